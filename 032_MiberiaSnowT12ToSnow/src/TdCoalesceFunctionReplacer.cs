@@ -19,8 +19,8 @@ namespace Miberia.Snow.T12ToSnow
         /// BinaryType is grouped with the numeric types, so binary arguments are also wrapped in
         /// TO_VARCHAR.
         /// </summary>
-        private static HashSet<SqlType> numericTypes = new() { SqlType.NumericType, SqlType.RealType, SqlType.DoubleType, SqlType.BigintType, SqlType.BinaryType,
-                                                               SqlType.FloatType, SqlType.IntegerType, SqlType.SmallintType, SqlType.TinyintType};
+        private static HashSet<SqlType> numericTypes = new() { SqlType.Numeric, SqlType.Real, SqlType.Double, SqlType.Bigint, SqlType.BinaryType,
+                                                               SqlType.FloatType, SqlType.Integer, SqlType.Smallint, SqlType.Tinyint};
         protected override object SelectionKey => "COALESCE";
 
         /// <summary>
@@ -44,9 +44,9 @@ namespace Miberia.Snow.T12ToSnow
             {
                 ObtainArgumentSymbols(node, context, localCtx);
                 numericFirst = numericTypes.Overlaps(localCtx.Symbols);
-                timeFirst = localCtx.Symbols.Contains(SqlType.TimeWithoutTimeZoneType);
-                dateFirst = localCtx.Symbols.Contains(SqlType.DateType);
-                hasTimestampTimeZoneSecond = localCtx.Symbols.Contains(SqlType.TimestampTimeZoneType);
+                timeFirst = localCtx.Symbols.Contains(SqlType.Time);
+                dateFirst = localCtx.Symbols.Contains(SqlType.Date);
+                hasTimestampTimeZoneSecond = localCtx.Symbols.Contains(SqlType.Timestamptz);
             }
 
             return (numericFirst && timeFirst) || (dateFirst && hasTimestampTimeZoneSecond);
@@ -68,7 +68,7 @@ namespace Miberia.Snow.T12ToSnow
                     var toVarcharArguments = GetToVarcharArguments(argument);
                     newArgs.Add(Sql.Argument(Sql.FunctionExpr(Sql.SingleNameExpr("TO_VARCHAR"), Sql.ArgumentList(toVarcharArguments))));
                 }
-                else if (type == SqlType.TimestampTimeZoneType)
+                else if (type == SqlType.Timestamptz)
                 {
                     // A timestamp with time zone is reduced to a date so it matches date arguments
                     // in the same call.
@@ -94,7 +94,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 var expression = CastSpecificationUtils.ObtainCastOperandExpr(castSpecification);
                 var castFormat = CastSpecificationUtils.ObtainCastFormat(castSpecification);
-                var snowFormat = NumberFormatConvertUtils.Instance.ConvertNumberFormat(castFormat, reverse: true);
+                var snowFormat = NumberFormatConvertUtils.Instance.ConvertNumberFormat(castFormat);
 
                 args.Add(Sql.Argument(expression));
 

@@ -12,11 +12,10 @@ using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.SymbolTable;
 using System.ComponentModel.Composition;
-using static Miberia.AnsiSql.AST.SqlRawExpr;
 using static Miberia.Snow.Common.BaseReplaceAstDelegate<
     Miberia.AnsiSql.AST.SqlInsertStatement,
     Miberia.AnsiSql.AST.SqlInsertStatement,
-    Miberia.Snow.Common.T12ToSnowReplacerContext,
+    Miberia.Snow.T12ToSnow.T12ToSnowReplacerContext,
     Miberia.Snow.T12ToSnow.InsertContextStruct>;
 using static Miberia.T12Data.Sql.Ast.TdExpressionSequence;
 
@@ -86,7 +85,7 @@ namespace Miberia.Snow.T12ToSnow
             var insertBody = originalIntoBody.InsertBody.Value;
             // Values bound to an untyped record field force a SELECT form below; the check needs
             // both the statement-level binding and that all values are select-list values.
-            bool valuesBindUntypedRecordField = node.ValuesBindUntypedRecordField(ctx.ItemInstance) && TdForLoopRecordField.AreSelectListValues(insertBody.ValuesOf());
+            bool valuesBindUntypedRecordField = node.ValuesBindUntypedRecordField(ctx.ItemInstance) && TdForLoopRecordField.AreSelectListValues(TdForLoopRecordField.ValuesOf(insertBody));
 
             result = insertBody switch
             {
@@ -97,7 +96,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // This runs after the result is built because the dropped-modifier check compares the
             // original node with the result.
-            EwiProcessor.ReportDroppedModifier(node, result, ctx);
+            TdIsolatedLoadingDiagnostics.ReportDroppedModifier(EwiProcessor, node, result, ctx);
 
             return true;
         }
@@ -137,7 +136,7 @@ namespace Miberia.Snow.T12ToSnow
 
             foreach (var expr in sequence)
             {
-                expr.SetDecorationDontBind(ctx.ItemInstance);
+                Decorations.SetDecorationDontBind(expr, ctx.ItemInstance);
             }
         }
 
@@ -240,7 +239,7 @@ namespace Miberia.Snow.T12ToSnow
 
                 return originalNode.Copy(Sql.InsertStartKeyword(),
                     originalIntoBody.Copy(
-                        valuesBindUntypedRecordField,
+                        true,
                         insertionTarget,
                         selectExpressions,
                         ctx

@@ -16,6 +16,7 @@ using Miberia.Snow.T12ToSnow.Utilities;
 using Miberia.Snow.T12ToSnow.Utilities.TdSessionModeHelpers;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.Snow.T12ToSnow
 {
@@ -94,11 +95,11 @@ namespace Miberia.Snow.T12ToSnow
 
             if (node is not TdLikeQuantified nodeQuantfied)
                 return node.Copy(
-                     leftExpression: newLeftExpr,
-                     notKeyword: node.Not,
-                     rightExpression: node.Right,
+                     left: newLeftExpr,
+                     @not: node.Not,
+                     right: node.Right,
                      escapeSpecifier: null,
-                     copyTracker: ctx);
+                     trackerTokenSource: ctx);
             // SOME is mapped to ANY; every other quantifier is kept as written.
             var quantifier = 
                 nodeQuantfied.Alias.Kind == Keyword.Some
@@ -108,10 +109,10 @@ namespace Miberia.Snow.T12ToSnow
             // The NOT keyword is passed as null here and reapplied below as an outer NOT. This
             // keeps the negation outside the quantified form.
             SqlExpr newTdLikeQuantified = (SqlExpr)Td.LikeQuantified(
-                leftExpression: newLeftExpr,
-                quantifier: quantifier,
-                rightExpression: (((SqlBinaryOperation)nodeQuantfied).Right),
-                notKeyword: null,
+                left: newLeftExpr,
+                alias: quantifier,
+                right: (((SqlBinaryOperation)nodeQuantfied).Right),
+                not: null,
                 escapeSpecifier: null);
 
             Option<SqlNotKeywordBase> notKeyword = ((SqlLikeExpression)nodeQuantfied).Not;
@@ -133,7 +134,7 @@ namespace Miberia.Snow.T12ToSnow
             // Only operands whose symbol resolves to CHAR are trimmed on the right. Unresolved
             // names and other types pass through untouched.
             if (symbol is not null && symbol.Type == SqlType.Char)
-                return node.Left.ApplyRTrim();
+                return CaseSensitivityUtils.ApplyRTrim(node.Left);
             return node.Left;
         }
 
@@ -144,7 +145,7 @@ namespace Miberia.Snow.T12ToSnow
             // The pattern side follows the same rule as the left: only a CHAR symbol is
             // right-trimmed.
             if (symbol is not null && symbol.Type == SqlType.Char)
-                return node.Right.ApplyRTrim();
+                return CaseSensitivityUtils.ApplyRTrim(node.Right);
             return node.Right;
         }
         private SqlExpr ProcessLike(
@@ -196,7 +197,7 @@ namespace Miberia.Snow.T12ToSnow
                 // with the same quantifier is produced.
                 result = noCaseSpecific
                     ? Td.LikeQuantified(left, quantifier, right)
-                    : Sql.ILikeExpression(left, right, quantifier: quantifier);
+                    : Sql.ILikeExpression(left, right, alias: quantifier);
 
                 var notKeyword = ((SqlLikeExpression)nodeQuantified).Not;
                 if (notKeyword.HasValue)
@@ -222,9 +223,9 @@ namespace Miberia.Snow.T12ToSnow
             // joined with AND. For example, x LIKE ALL ('a%', 'b%') becomes x ILIKE 'a%' AND x
             // ILIKE 'b%'. The NOT keyword is applied to each term rather than to the whole
             // conjunction.
-            result = Sql.ILikeExpression(left, seq.Expr.First, node.Not);
+            result = Sql.ILikeExpression(left, seq.Expr.First, node.Not.GetValueOrDefault());
             foreach (SqlExpr expr in seq.Expr.Skip(1))
-                result = Sql.And(result, Sql.ILikeExpression(left, expr, node.Not));
+                result = Sql.And(result, Sql.ILikeExpression(left, expr, node.Not.GetValueOrDefault()));
 
             return result;
         }
@@ -242,15 +243,15 @@ namespace Miberia.Snow.T12ToSnow
                 if (node.Right is not SqlParenthesizedExpr expr2)
                     return node;
                 var exprs = expr2.Expr;
-                result = Sql.LikeExpression(left, exprs[0], node.Not);
+                result = Sql.LikeExpression(left, exprs[0], node.Not.GetValueOrDefault());
 
                 for (int i = 1; i < exprs.Count; i++)
                 {
                     // ALL joins the terms with AND. Every other quantifier joins them with OR. For
                     // example, x LIKE ANY ('a', 'b') becomes x LIKE 'a' OR x LIKE 'b'.
                     if (nodeQuantified.Alias.Kind == Keyword.All)
-                        result = Sql.And(result, Sql.LikeExpression(left, exprs[i], node.Not));
-                    else result = Sql.Or(result, Sql.LikeExpression(left, exprs[i], node.Not));
+                        result = Sql.And(result, Sql.LikeExpression(left, exprs[i], node.Not.GetValueOrDefault()));
+                    else result = Sql.Or(result, Sql.LikeExpression(left, exprs[i], node.Not.GetValueOrDefault()));
                 }
                 return result;
             }
@@ -268,7 +269,7 @@ namespace Miberia.Snow.T12ToSnow
                 // Everything except ForceCaseSpecific becomes ILIKE ANY. Only ForceCaseSpecific
                 // keeps the case-sensitive LIKE ANY.
                 result = cs != CaseSensitivityEnum.ForceCaseSpecific
-                ? Sql.ILikeExpression(left, node.Right, quantifier: quantifier)
+                ? Sql.ILikeExpression(left, node.Right, alias: quantifier)
                 : Td.LikeQuantified(left, quantifier, node.Right);
 
                 result = node.Not.HasValue
@@ -293,10 +294,10 @@ namespace Miberia.Snow.T12ToSnow
 
             // Only ALL reaches this point without forced case specificity. The list is expanded
             // into per-pattern ILIKE terms joined with AND, and NOT is carried into each term.
-            result = Sql.ILikeExpression(left, expr.Expr.First, node.Not);
+            result = Sql.ILikeExpression(left, expr.Expr.First, node.Not.GetValueOrDefault());
             foreach (var newExpr in expr.Expr.Skip(1))
             {
-                result = Sql.And(result, Sql.ILikeExpression(left, newExpr, node.Not));
+                result = Sql.And(result, Sql.ILikeExpression(left, newExpr, node.Not.GetValueOrDefault()));
             }
             return result;
         }
@@ -311,11 +312,11 @@ namespace Miberia.Snow.T12ToSnow
                 .ReplaceComparisonOperands(left, right, caseSensitivity, ctx);
 
             return node.Copy(
-                leftExpression: newLeft,
-                notKeyword: node.Not,
-                rightExpression: newRight,
+                left: newLeft,
+                @not: node.Not,
+                right: newRight,
                 escapeSpecifier: null,
-                copyTracker: ctx);
+                trackerTokenSource: ctx);
         }
 
         private SqlExpr ProcessWithoutCollate(SqlExpr left, SqlExpr right, SqlLikeExpression node, T12ToSnowReplacerContext ctx)
@@ -328,10 +329,10 @@ namespace Miberia.Snow.T12ToSnow
             if (caseSensitivity == CaseSensitivityEnum.ForceCaseSpecific)
             {
                 return Sql.LikeExpression(
-                    left, right, node.Not, escapeSpecifier);
+                    left, right, node.Not.GetValueOrDefault(), escapeSpecifier);
             }
             return Sql.ILikeExpression(
-                left, right, node.Not, escapeSpecifier: escapeSpecifier);
+                left, right, node.Not.GetValueOrDefault(), escapeSpecifier: escapeSpecifier);
             
         }
     }

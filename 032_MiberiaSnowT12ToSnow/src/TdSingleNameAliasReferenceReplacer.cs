@@ -107,7 +107,7 @@ namespace Miberia.Snow.T12ToSnow
                 expandedAny = true;
                 return ParenthesizeIfNotSelfDelimited(expandedExpr);
             });
-            searcher.Execute(ref expression, Traversal.ByOrder);
+            searcher.Execute(ref expression, Traversal.InOrder);
             expanded = expandedAny;
             return expression;
         }

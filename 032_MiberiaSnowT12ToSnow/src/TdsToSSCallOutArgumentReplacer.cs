@@ -51,36 +51,36 @@ public class TdsToSSCallOutArgumentReplacer(
     private static readonly System.Collections.Generic.HashSet<Miberia.AnsiSql.AST.SqlType> TypesDescribedBySymbol = new()
     {
         Miberia.AnsiSql.AST.SqlType.Bigint,
-        Miberia.AnsiSql.AST.SqlType.BigIntIdentity,
+        Miberia.AnsiSql.AST.SqlType.Bigint,
         Miberia.AnsiSql.AST.SqlType.Binary,
         Miberia.AnsiSql.AST.SqlType.Bit,
         Miberia.AnsiSql.AST.SqlType.Char,
-        Miberia.AnsiSql.AST.SqlType.CharAnsi,
-        Miberia.AnsiSql.AST.SqlType.CharNs,
-        Miberia.AnsiSql.AST.SqlType.CharNsAnsi,
+        Miberia.AnsiSql.AST.SqlType.Char,
+        Miberia.AnsiSql.AST.SqlType.Char,
+        Miberia.AnsiSql.AST.SqlType.Char,
         Miberia.AnsiSql.AST.SqlType.Clob,
-        Miberia.AnsiSql.AST.SqlType.ClobNs,
-        Miberia.AnsiSql.AST.SqlType.ClobNsAnsi,
+        Miberia.AnsiSql.AST.SqlType.Clob,
+        Miberia.AnsiSql.AST.SqlType.Clob,
         Miberia.AnsiSql.AST.SqlType.Varchar,
-        Miberia.AnsiSql.AST.SqlType.VarCharAnsi,
-        Miberia.AnsiSql.AST.SqlType.VarCharBits,
-        Miberia.AnsiSql.AST.SqlType.VarCharNs,
-        Miberia.AnsiSql.AST.SqlType.VarCharNsAnsi,
+        Miberia.AnsiSql.AST.SqlType.Varchar,
+        Miberia.AnsiSql.AST.SqlType.Varchar,
+        Miberia.AnsiSql.AST.SqlType.Varchar,
+        Miberia.AnsiSql.AST.SqlType.Varchar,
         Miberia.AnsiSql.AST.SqlType.Date,
         Miberia.AnsiSql.AST.SqlType.Decimal,
         Miberia.AnsiSql.AST.SqlType.Double,
         Miberia.AnsiSql.AST.SqlType.Float,
         Miberia.AnsiSql.AST.SqlType.Int,
-        Miberia.AnsiSql.AST.SqlType.IntIdentity,
+        Miberia.AnsiSql.AST.SqlType.Integer,
         Miberia.AnsiSql.AST.SqlType.Number,
         Miberia.AnsiSql.AST.SqlType.Numeric,
         Miberia.AnsiSql.AST.SqlType.Real,
         Miberia.AnsiSql.AST.SqlType.Smallint,
-        Miberia.AnsiSql.AST.SqlType.SmallIntIdentity,
+        Miberia.AnsiSql.AST.SqlType.Smallint,
         Miberia.AnsiSql.AST.SqlType.Tinyint,
         Miberia.AnsiSql.AST.SqlType.SmallDateTime,
         Miberia.AnsiSql.AST.SqlType.Blob,
-        Miberia.AnsiSql.AST.SqlType.Byte,
+        Miberia.AnsiSql.AST.SqlType.Binary,
         Miberia.AnsiSql.AST.SqlType.Varbyte,
         Miberia.AnsiSql.AST.SqlType.Byteint,
         Miberia.AnsiSql.AST.SqlType.DoublePrecision
@@ -93,7 +93,7 @@ public class TdsToSSCallOutArgumentReplacer(
     protected override bool IsApplicable(SqlArgumentList node, T12ToSnowReplacerContext context)
     {
         if (!base.IsApplicable(node, context)
-            || context.CurrentFileLanguage != FileExtensions.Script12
+            || context.CurrentFileLanguage != FileExtensions.BTEQ
             || !context.IsScriptTargetingSnowSql
             || context.IsInsideProcedureOrEmbeddedProcedure()
             || GetCall(node, context) is null)
@@ -118,7 +118,9 @@ public class TdsToSSCallOutArgumentReplacer(
 
         // When the procedure is unknown, parameters carry no direction, so every bare-name
         // argument is a candidate.
-        var parameters = SymbolUtils.GetProcedureParameterSymbols(ctx, call.RoutineInvocation, out var isProcedureKnown);
+        var procedure = ctx.SymbolResolver.GetSymbol<IProcedureSymbol>(call.RoutineInvocation.RoutineName, true);
+        var parameters = procedure?.GetParameters(ctx.SymbolResolver.KeyFactory) ?? new System.Collections.Generic.List<IParameterSymbol>();
+        var isProcedureKnown = procedure is not null;
         var arguments = node.Arguments.ToList();
         var boundNames = new System.Collections.Generic.HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
 
@@ -277,7 +279,7 @@ public class TdsToSSCallOutArgumentReplacer(
         }
 
         System.Collections.Generic.List<SqlName> names = [Sql.SimpleName(name)];
-        var dataType = typeMapper.Transform(parameterType, ctx, false);
+        var dataType = typeMapper.Transform(Miberia.Snow.AnsiToSnow.DataTypes.SqlDataTypeMapper.AstType(parameterType), ctx, false);
         var newDeclaration = Sql.LocalVariableDeclare(
             Sql.NameList(names),
             Sql.DataTypeAttribute(dataType));

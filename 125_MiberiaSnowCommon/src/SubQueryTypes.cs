@@ -16,4 +16,8 @@ public enum SubQueryTypes
     UncorrelatedNonScalar = 4,
     JsonShredObject = 5,
     JsonShredArray = 6,
+    // The select-body kinds 032's TdSingleNameAliasReferenceReplacer reads (a subquery whose select list may
+    // name an alias of its own); no preprocess records them, so such a subquery is told by its FROM clause.
+    SqlSelectBody = 7,
+    QuerySpecification = 8,
 }

@@ -77,6 +77,9 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "labeled.sql"), "REPLACE PROCEDURE labeled()\nBEGIN\n  L1: INSERT INTO t1 VALUES(1);\nEND;\n");
         File.WriteAllText(Path.Combine(input, "sampled_fractions.sql"), "SELECT id FROM orders SAMPLE .25, .5;\n");
         File.WriteAllText(Path.Combine(input, "json_star.sql"), "CREATE TABLE jt (id INTEGER, j JSON(1000));\nSELECT j.a.* FROM jt;\n");
+        File.WriteAllText(Path.Combine(input, "like_all.sql"), "SELECT id FROM customers WHERE name NOT LIKE ALL ('a%', 'b%');\n");
+        File.WriteAllText(Path.Combine(input, "insert_pairs.sql"), "INSERT INTO orders (id = 1, amount = 2.5);\n");
+        File.WriteAllText(Path.Combine(input, "coalesce_time.sql"), "CREATE TABLE ct (n INTEGER, t TIME);\nSELECT COALESCE(n, t) FROM ct;\n");
         File.WriteAllText(Path.Combine(input, "pivoted.sql"), "CREATE TABLE sales (id INTEGER, qtr VARCHAR(2), amount DECIMAL(10,2));\nSELECT * FROM sales PIVOT (SUM(amount) AS s, COUNT(amount) AS c FOR qtr IN ('Q1' AS q1, 'Q2' AS q2)) AS p;\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -198,6 +201,12 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("CREATE OR REPLACE FUNCTION AIM_DB.PUBLIC.JSON_EXTRACT_DOT_NOTATION_UDF(INPUT VARIANT, PATH VARCHAR)", Converted(output, "JSON_EXTRACT_DOT_NOTATION_UDF.sql"));
         // A PIVOT with two aggregates becomes conditional aggregates grouped by the other columns (032 TdPivotReplacer with TdPivotMultiAggregateRewriter; the Teradata form passed through).
         Assert.Contains("SELECT * FROM(SELECT id, SUM(IFF(qtr = 'Q1', amount, NULL)) AS q1_s, COUNT(IFF(qtr = 'Q1', amount, NULL)) AS q1_c, SUM(IFF(qtr = 'Q2', amount, NULL)) AS q2_s, COUNT(IFF(qtr = 'Q2', amount, NULL)) AS q2_c FROM sales GROUP BY id) AS p;", Converted(output, "pivoted.sql"));
+        // NOT LIKE ALL over a pattern list becomes one NOT ILIKE a pattern joined with AND (032 TdLikeExpressionReplacer; it was left as LIKE ALL).
+        Assert.Contains("SELECT id FROM customers WHERE name NOT ILIKE 'a%' AND name NOT ILIKE 'b%';", Converted(output, "like_all.sql"));
+        // An INSERT of column = value pairs becomes a column list and VALUES (032 TdInsertStatementReplacer; it printed INSERT INTO orders(id = 1, amount = 2.5)).
+        Assert.Contains("INSERT INTO orders(id, amount) VALUES(1, 2.5);", Converted(output, "insert_pairs.sql"));
+        // COALESCE over a number and a TIME reads the number as text (032 TdCoalesceFunctionReplacer; the arguments were left as they were).
+        Assert.Contains("SELECT COALESCE(TO_VARCHAR(n), t) FROM ct;", Converted(output, "coalesce_time.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
@@ -219,6 +228,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "timemsg.bteq"), ".SET TIMEMSG DEFAULT;\nSELECT 1;\n");
         File.WriteAllText(Path.Combine(input, "import.bteq"), ".IMPORT VARTEXT ',' FILE = data.csv;\n.REPEAT *\nUSING (id VARCHAR(10)) INSERT INTO orders (id) VALUES (:id);\n");
         File.WriteAllText(Path.Combine(input, "export.bteq"), ".EXPORT DATA FILE = /data/out.txt;\nSELECT id FROM orders;\n.EXPORT RESET;\n");
+        File.WriteAllText(Path.Combine(input, "call_out.bteq"), "CALL unknownp(1, y);\n");
         File.WriteAllText(Path.Combine(input, "export_q.bteq"), ".EXPORT REPORT FILE = '/data/out.txt';\nSELECT id FROM orders;\n.EXPORT RESET;\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -243,6 +253,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("ApiNotSupported: TIMEMSG IS A BTEQ-ONLY DISPLAY SETTING. ***/\n/*.SET TIMEMSG DEFAULT*/\nNULL;", Converted(output, "timemsg_BTEQ.sql"));
         // .IMPORT stages its file: CREATE STAGE IF NOT EXISTS, terminated, and a PUT of file://<path> (032 TdsImportInformationCollector; it printed IF EXISTS, no terminators and file : / / data.csv).
         Assert.All(new[] { "CREATE STAGE IF NOT EXISTS sc_import_stage;", "PUT file://data.csv @sc_import_stage" }, part => Assert.Contains(part, Converted(output, "import_BTEQ.sql")));
+        // A CALL's bare-name argument to an unknown procedure is declared, reset and passed as :name (032 TdsToSSCallOutArgumentReplacer; it passed the undeclared y).
+        Assert.All(new[] { "y VARCHAR !!!RESOLVE EWI!!! /*** SSC-EWI-3028 - UnknownVariableTypeForCallOutArgument: y ***/!!!", "y := NULL;\nCALL unknownp(1, :y);" }, part => Assert.Contains(part, Converted(output, "call_out_BTEQ.sql")));
         // .EXPORT's GET copies to the path's directory as file://<dir>/, one token (032 BteqExportGetEmitter; it printed file : / / /data/, and file : / /./ for an unquoted path, whose file-URI node it did not read).
         Assert.All(new[] { "export_BTEQ.sql", "export_q_BTEQ.sql" }, name => Assert.Contains("/*GET @sc_export_stage/out.txt file:///data/*/;", Converted(output, name)));
     }
