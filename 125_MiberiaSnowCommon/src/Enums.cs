@@ -11,7 +11,11 @@ namespace Miberia.Snow.Common
         None = 0x0000,
         Call = 0x0001,
         Exec = 0x0002,
-        Select = 0x0004
+        Select = 0x0004,
+        // 099's UDF-call replacers: a call inside an IF helper of an embedded statement (TSqlUdfNotReplaced skips it)
+        // and a procedural helper a call binding can be emitted into (TSqlFunctionToCallHelperReplacer); no helper sets them yet.
+        If = 0x0008,
+        Procedural = 0x0010
     }
 
     /// <summary>

@@ -64,5 +64,8 @@ namespace Miberia.Snow.Common
 		ConvertedToProcedure = 20,
 		PrefixSchemaWithCTEs = 21,
 		MainCommand = 22,
+		// The T-SQL converter (099 TSqlUdfCallerReplacer): a function whose calls drop DEFAULT arguments, rewritten by
+		// another step, so their arguments are not reordered; no producer sets it yet.
+		RemoveDefaultParameter = 23,
 	}
 }

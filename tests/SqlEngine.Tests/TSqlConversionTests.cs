@@ -127,6 +127,7 @@ public sealed class TSqlConversionTests : IDisposable
             ("with_into.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id, total INTO dbo.o2 FROM c;"),
             ("with_sel.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id FROM c;"),
             ("f_orders.sql", "CREATE FUNCTION dbo.f_orders (@c INT) RETURNS TABLE AS RETURN (SELECT id, total FROM dbo.orders WHERE customer_id = @c);"),
+            ("tvf_call.sql", "SELECT id FROM dbo.f_orders(3);"),
             ("bitwise.sql", "SELECT id & 3 AS a, id | 3 AS b FROM dbo.orders;"),
             ("bitwise_proc.sql", "CREATE PROCEDURE dbo.pb @n INT AS BEGIN DECLARE @f INT = 1; SET @f = @f & 4; SET @f = @f ^ @n; END"),
             ("spexec.sql", "CREATE PROCEDURE dbo.p AS BEGIN INSERT INTO dbo.t2 (id) EXEC sp_executesql N'SELECT id FROM dbo.orders'; END"),
@@ -199,6 +200,7 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.DoesNotContain("<<BRANCH", Converted(output, "spexec.sql")); // the dynamic-SQL markers are dropped, not printed above CREATE PROCEDURE (stubs BlockComment.Lines read without the comment marks)
         Assert.Contains("INSERT INTO dbo.t2(id) EXECUTE IMMEDIATE", Converted(output, "spexec.sql")); // no stray close marker before EXECUTE IMMEDIATE (125 DynamicSqlExprReplacer writes each close with its open marker's head, so MarkerCommentFilter prunes it)
         Assert.Contains("V := REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REGEXP_REPLACE(TO_VARCHAR(XMLGET(IFF(GET(:X, '@') :: STRING = 'a', :X, null), 'b', 0)), '<[^>]+>', '')", Converted(output, "xml_var.sql")); // an XML variable's value() converts, not printed as :X.value(...) (099 TSqlDirectInvocationXmlReplacer)
+        Assert.Contains("SELECT id FROM TABLE(dbo.f_orders(3));", Converted(output, "tvf_call.sql")); // a table function's call is wrapped in TABLE() as Snowflake takes it in FROM, not printed as a plain call (099 TSqlTableValuedFunctionCallReplacer)
         AssertBatchAndQueries(output);
     }
 
