@@ -40,9 +40,9 @@ public class TSqlAlterTableAddMultiActionReplacer(
         var alterTable = (SqlAlterTableStatement) node.GetStatement();
         // Commented-out results are emitted as inactive statements.
         var newListOfStatements = AlterUtils.TransformAlterActions(alterTable, ref localContext, ctx)
-            .ConvertAll(item => (ISqlStatement)TSql.Stat(item, !Decorations.IsCommented(item, ctx.ItemInstance)));
+            .ConvertAll(item => (ISqlStatement)TSql.Stat((ISqlStatement)item, !Decorations.IsCommented(item, ctx.ItemInstance)));
 
-        foreach (var item in newListOfStatements.Where(item => item.Instance is SqlAlterTableStatement))
+        foreach (var item in newListOfStatements.Where(item => item is TSqlStat { Stat: SqlAlterTableStatement }))
         {
             // Decorations of the source statement are copied only onto results that are still
             // ALTER TABLE statements.

@@ -31,7 +31,8 @@ public class TSqlAlterTableAddMultiActionScriptOrMaskedWithDependenciesReplacer(
         // masking path runs.
         context.MaskingSignature = TSqlDecorations.GetMaskingSignature(node.Statement, context.ItemInstance);
 
-        if (node.Statement.IsError) return false;
+        // A statement that did not parse holds no Statement.
+        if (node.Statement is null || node.Statement.IsError) return false;
         if (node.Statement is not SqlAlterTableStatement) return false;
 
         return IsAlterTableStatementWithMaskingPolicyDecoration(node, context)

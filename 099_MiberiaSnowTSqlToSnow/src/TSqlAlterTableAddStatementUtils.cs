@@ -67,7 +67,7 @@ public class TSqlAlterTableAddStatementUtils
         {
             // Each added element becomes its own ALTER TABLE statement, so one multi-column ADD
             // turns into several single-element statements.
-            var newStatements = ProcessAlterAction(addAction, alterTable, ref localContext, ctx);
+            var newStatements = ProcessAlterAction((SqlAddColumnTableElement)addAction, alterTable, ref localContext, ctx);
             statements.AddRange(newStatements);
         }
 
@@ -346,9 +346,9 @@ public class TSqlAlterTableAddStatementUtils
                     ifExists: SqlEmit.Instance.IfNotExists(), columnName: new[] { sqlName }
                 );
 
-                var newDropStatements = SqlEmit.Instance.DropTableAction(columns: new[] { newDrop });
-                var alterTableSf = sf.AlterTableStatement(ifExists: sql.IfNotExists(isNonEmpty: false),
-                    tableName: alterTable.TableName, action: new[] { newDropStatements });
+                var newDropStatements = SqlEmit.Instance.DropTableAction(columnName: Sequence.Create<SqlDropTableElement, SqlComma>(newDrop));
+                var alterTableSf = sf.AlterTableStatement(ifExists: sql.IfNotExists(not: false),
+                    tableName: alterTable.TableName, alterTableAction: Sequence.Create<SqlAlterTableAction>(newDropStatements));
                 result.Add(alterTableSf);
             }
             return result;
@@ -363,9 +363,9 @@ public class TSqlAlterTableAddStatementUtils
             dropElement = newC;
         }
 
-        var dropStatements = SqlEmit.Instance.DropTableAction(columns: new[] { dropElement });
-        var alterTableSf1 = sf.AlterTableStatement(ifExists: sql.IfNotExists(isNonEmpty: false),
-            tableName: alterTable.TableName, action: new[] { dropStatements });
+        var dropStatements = SqlEmit.Instance.DropTableAction(columnName: Sequence.Create<SqlDropTableElement, SqlComma>(dropElement));
+        var alterTableSf1 = sf.AlterTableStatement(ifExists: sql.IfNotExists(not: false),
+            tableName: alterTable.TableName, alterTableAction: Sequence.Create<SqlAlterTableAction>(dropStatements));
 
         // This is tested against the original element, not the copy, to find constraint names with
         // no recorded target so the warning can list them.
@@ -413,12 +413,12 @@ public class TSqlAlterTableAddStatementUtils
         // Otherwise a new statement is built from only the table name and the action.
         if (!ifExistsNeeded)
         {
-            return alterTable.Copy(action: newActions);
+            return alterTable.Copy(alterTableAction: newActions);
         }
 
         return sf.AlterTableStatement(
-            ifExists: sql.IfNotExists(isNonEmpty: false), tableName: alterTable.TableName,
-            action: newActions);
+            ifExists: sql.IfNotExists(not: false), tableName: alterTable.TableName,
+            alterTableAction: newActions);
     }
 
     /// <summary>

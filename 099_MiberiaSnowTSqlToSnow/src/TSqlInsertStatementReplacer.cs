@@ -62,7 +62,7 @@ public class TSqlInsertStatementReplacer : TSqlTopLevelQueryReplaceAstDelegate<S
                 EwiProcessor.AddEwiDecoration(
                     node,
                     ctx,
-                    DynamicSqlNotSupported);
+                    DynamicSqlNotTranslated);
                 // Marks the whole top-level object invalid, so it is reported as untranslated
                 // rather than emitted as converted.
                 Miberia.Snow.Common.Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, node);
@@ -75,7 +75,7 @@ public class TSqlInsertStatementReplacer : TSqlTopLevelQueryReplaceAstDelegate<S
                 EwiProcessor.AddEwiDecoration(
                     node,
                     ctx,
-                    InsertValuesDefaultValuesNotSupported,
+                    NotSupportedInSnowflake,
                     CommentPos.Suffix,
                     "INSERT WITH DEFAULT VALUES");
                 Miberia.Snow.Common.Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, node);
@@ -88,10 +88,10 @@ public class TSqlInsertStatementReplacer : TSqlTopLevelQueryReplaceAstDelegate<S
                     // When INSERT is written without INTO, the copy is flagged with ewi, and
                     // column qualifiers are stripped the same way as in the INTO branch.
                     var newInto = into.Copy(
-                        ewi: true,
-                        columnList: into.ColumnList.Maybe(list => ExtractSingleNamesFromQualifiedNames(list, ctx)),
-                        ctx: ctx);
-                    result = node.Copy(body: tsqlInsertBodyStatement.Copy(intoBody: newInto, ctx: ctx), ctx: ctx);
+                        into: true,
+                        columnList: into.ColumnList.HasValue ? ExtractSingleNamesFromQualifiedNames(into.ColumnList.Value, ctx) : into.ColumnList,
+                        trackerTokenSource: ctx);
+                    result = node.Copy(body: tsqlInsertBodyStatement.Copy(intoBody: newInto, trackerTokenSource: ctx), trackerTokenSource: ctx);
                 }
                 else
                 {
@@ -99,9 +99,9 @@ public class TSqlInsertStatementReplacer : TSqlTopLevelQueryReplaceAstDelegate<S
                     // This is the same column-list rewrite without the ewi flag, because INTO is
                     // already present.
                     var newInto = into.Copy(
-                        columnList: into.ColumnList.Maybe(list => ExtractSingleNamesFromQualifiedNames(list, ctx)),
-                        ctx: ctx);
-                    result = node.Copy(body: tsqlInsertBodyStatement.Copy(intoBody: newInto, ctx: ctx), ctx: ctx);
+                        columnList: into.ColumnList.HasValue ? ExtractSingleNamesFromQualifiedNames(into.ColumnList.Value, ctx) : into.ColumnList,
+                        trackerTokenSource: ctx);
+                    result = node.Copy(body: tsqlInsertBodyStatement.Copy(intoBody: newInto, trackerTokenSource: ctx), trackerTokenSource: ctx);
                 }
             }
         }
@@ -111,7 +111,7 @@ public class TSqlInsertStatementReplacer : TSqlTopLevelQueryReplaceAstDelegate<S
             // left untouched.
             if (!insertIntoBody.Into.HasValue)
             {
-                var newInto = insertIntoBody.Copy(ewi: true, ctx: ctx);
+                var newInto = insertIntoBody.Copy(into: true, trackerTokenSource: ctx);
                 result = node.Copy(body: newInto, trackerTokenSource: ctx);
             }
         }
@@ -147,7 +147,7 @@ public class TSqlInsertStatementReplacer : TSqlTopLevelQueryReplaceAstDelegate<S
 
         // A qualified column such as t.col becomes just col; any other expression is kept as it
         // is, in the same order.
-        node.Expr.ForEach((expr, _, _) => resultList.Add(expr is TSqlQualifiedNameExpr qualifiedName ? qualifiedName.Right : expr));
+        node.Expr.ForEach((expr, _) => resultList.Add(expr is TSqlQualifiedNameExpr qualifiedName ? qualifiedName.Right : expr));
 
         return node.Copy(resultList, ctx);
     }

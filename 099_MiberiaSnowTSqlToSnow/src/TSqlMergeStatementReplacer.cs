@@ -125,16 +125,16 @@ public class TSqlMergeStatementReplacer
         // WITH, TOP and hint are dropped; output and option clauses pass through unchanged.
         result = TSqlEmit.Instance.MergeStatement(
             target: targetAction,
-            source: mergeUsing,
-            on: node.SearchCondition,
-            withCommon: null,
-            top: null,
-            include: true,
-            hint: null,
-            asCorrelation: node.AsCorrelationName,
-            mergeMatchOperations: mergeOperations,
-            output: node.OutputClause,
-            option: node.OptionClause);
+            mergeUsing: mergeUsing,
+            searchCondition: node.SearchCondition,
+            withCommonTableExpressions: null,
+            topClause: null,
+            into: true,
+            withMergeHint: null,
+            asCorrelationName: node.AsCorrelationName.GetValueOrDefault(),
+            mergeOperation: mergeOperations,
+            outputClause: node.OutputClause.GetValueOrDefault(),
+            optionClause: node.OptionClause.GetValueOrDefault());
         return true;
     }
 
@@ -163,7 +163,7 @@ public class TSqlMergeStatementReplacer
             // symbol; "T_ORDERS" becomes "ORDERS" and is looked up as "@ORDERS".
             string tableName = tSqlVariableFactor.Variable.GetName(NameFormat.SourceOriginal)
                 .Replace("T_", string.Empty);
-            bool isParameter = ctx.GetSymbol("@" + tableName) is IParameterSymbol;
+            bool isParameter = ctx.GetSymbol<IParameterSymbol>("@" + tableName) is IParameterSymbol;
             // Only procedure parameters take the parameter path; other table variables keep their
             // expression name.
             if (isParameter)
@@ -196,11 +196,11 @@ public class TSqlMergeStatementReplacer
 
             // May yield null or a non-subquery shape, which both fall through to the name
             // fallback.
-            ISqlDerivedTableFactor? flatten = flattenBuilder
+            SqlTableFactor? flatten = flattenBuilder
                 .TryBuildRowSource(
                     tableValuedParameterType,
                     renderedVariableName,
-                    rowSourceAlias: null,
+                    options: null,
                     ctx);
             if (flatten is SqlDerivedTableFactor
                 {
@@ -226,7 +226,7 @@ public class TSqlMergeStatementReplacer
                 mergeUsing,
                 ctx,
                 Snow.Issues.IssueName.SourceMergeUsingTableValuedParameter,
-                messageArgs: usingVariableName.GetName(NameFormat.SourceOriginal));
+                args: usingVariableName.GetName(NameFormat.SourceOriginal));
         }
 
         return mergeUsing;

@@ -183,7 +183,8 @@ public class TSqlObjectIdFunctionReplacer : TSqlSingleReplaceAstDelegate<SqlFunc
 		}
 
 		var consumer = parents[skip];
-		if (consumer is SqlNullPredicate || IsLiteralExistenceComparison(consumer))
+		// IS [NOT] NULL parses as 123's TSqlIs over a NULL literal.
+		if (consumer is SqlNullPredicate or TSqlIs { Right: SqlLiteralExpr { Literal.Kind: LiteralKind.NULL } } || IsLiteralExistenceComparison(consumer))
 		{
 			return true;
 		}
@@ -243,7 +244,7 @@ public class TSqlObjectIdFunctionReplacer : TSqlSingleReplaceAstDelegate<SqlFunc
 	private static bool IsLiteralExistenceComparison(Compound parent)
 	{
 		return parent is TSqlIs { Right: SqlLiteralExpr { Literal.Kind: LiteralKind.Boolean } }
-			|| parent is SqlComparisonOperation { Right: AtomExpr { Atom: SqlParameter } }
+			|| parent is SqlComparisonOperation { Right: SqlDynamicParameterSpecification }
 			|| (parent is SqlComparisonOperation comparison
 				&& TSqlObjectIdExistencePredicate.IsNonZeroComparison(comparison));
 	}

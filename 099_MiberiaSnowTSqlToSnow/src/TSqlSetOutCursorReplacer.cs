@@ -46,9 +46,9 @@ public class TSqlSetOutCursorReplacer : TSqlSingleReplaceAstDelegate<TSqlSetCurs
             // When a clause cannot be expressed, the original statement is emitted as-is with its
             // cursor properties flagged, rather than building a temporary table.
             return TSqlToSSCursorUtils.MarkCursorPropertiesErrors(
-                TSql.Stat(originalNode, autoPreserveComment: true),
+                TSql.Stat(originalNode),
                 context: ctx,
-                originalCursorProperties: originalNode.CursorProperties,
+                properties: originalNode.CursorProperties,
                 updatabilityClause: (SqlUpdatabilityClause)originalNode.UpdatabilityClause
             );
         }
@@ -56,20 +56,20 @@ public class TSqlSetOutCursorReplacer : TSqlSingleReplaceAstDelegate<TSqlSetCurs
         // Whether the unspecified row order must be kept depends on the original cursor parameters
         // and on whether we are inside a procedure with a simple name.
         var preserve = TSqlOutputCursorShape.PreservesUnspecifiedOrder(
-            originalCursorParams: originalNode,
-            isOutParameter: ctx.CurrentProcedureName is SqlSimpleName
+            cursor: originalNode,
+            procedureNameIsSimple: ctx.CurrentProcedureName is SqlSimpleName
         );
 
         // The output cursor becomes a temporary table filled from the assigned query.
         var emittedNode = OutParameterHelper.BuildTempTableForCursor(
             node.CursorName,
             node.Expr.Value1,
-            preserveUnspecifiedResultOrder: preserve
+            preserveUnspecifiedOrder: preserve
         );
 
         // Errors are marked from the transformed node's properties, with the properties marker
         // added.
         return TSqlToSSCursorUtils.MarkCursorPropertiesErrors(emittedNode, ctx,
-            node.CursorProperties, (SqlUpdatabilityClause)node.UpdatabilityClause, addPropertiesMarker: true);
+            node.CursorProperties, (SqlUpdatabilityClause)node.UpdatabilityClause, cursorRowsAreMaterialized: true);
     }
 }

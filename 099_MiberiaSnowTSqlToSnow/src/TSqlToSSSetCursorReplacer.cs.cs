@@ -50,7 +50,7 @@ public class TSqlToSSSetCursorReplacer : TSqlStatHandler
         TSqlStat node, TSqlToSnowContext ctx, out SqlStat[] result)
     {
         var setCursorStatement = (TSqlSetCursor)node.Stat;
-        var originalCursor = ctx.OriginalNode.GetOriginal(setCursorStatement);
+        var originalCursor = TSqlOriginalNodeUtils.GetOriginal(ctx.OriginalNode, setCursorStatement);
         var name = ProcedureVariableTransformationProvider.TransformAtName(setCursorStatement.CursorName, ctx);
         // index is -1 when no declaration with this name exists yet; isFirstDeclaration is true
         // only when the matching entry is already a cursor declaration.
@@ -64,19 +64,21 @@ public class TSqlToSSSetCursorReplacer : TSqlStatHandler
             ewiProcessor?.AddEwiDecoration(node, ctx,
                 IssueName.DeclareAfterReferencingCursor,
                 CommentPos.Prefix, name);
-            node = TSqlToSSCursorUtils.MarkCursorPropertiesErrors(node, ctx, setCursorStatement.CursorProperties, setCursorStatement.UpdatabilityClause);
+            node = TSqlToSSCursorUtils.MarkCursorPropertiesErrors(node, ctx, setCursorStatement.CursorProperties, setCursorStatement.UpdatabilityClause.GetValueOrDefault());
             result = [node];
             return true;
         }
         // Comments are cut from the statement so they travel with the declaration, which is
         // emitted elsewhere.
-        var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.Embedded);
+        var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
         var cursorDeclarationName = Sql.SimpleName(name);
-        var cursorQuery = Sql.CursorSetQueryOrName(setCursorStatement.Expr);
+        var cursorQuery = Sql.CursorSetQueryOrName(setCursorStatement.Expr.HasValue1
+            ? new Choice<ISqlQuery, SqlName>(setCursorStatement.Expr.Value1)
+            : setCursorStatement.Expr.Value2);
         var cursorDeclaration = Sf.CursorDeclaration(cursorDeclarationName, cursorQuery, null);
         var sqlDeclarationItem = Sql.DeclarationItemWithSemiColon(cursorDeclaration);
         sqlDeclarationItem = NodeCommentsUtils.AddOriginalComments(sqlDeclarationItem, comments);
-        sqlDeclarationItem = TSqlToSSCursorUtils.MarkCursorPropertiesErrors(sqlDeclarationItem, ctx, setCursorStatement.CursorProperties, setCursorStatement.UpdatabilityClause);
+        sqlDeclarationItem = TSqlToSSCursorUtils.MarkCursorPropertiesErrors(sqlDeclarationItem, ctx, setCursorStatement.CursorProperties, setCursorStatement.UpdatabilityClause.GetValueOrDefault());
         // Casts the context's original node directly, so the original must be a TSqlStat wrapping
         // a TSqlSetCursor.
         sqlDeclarationItem = TSqlToSSCursorUtils.MarkCursorBindNotSupported(sqlDeclarationItem, ctx, (TSqlSetCursor)((TSqlStat)ctx.OriginalNode).Stat);
@@ -86,7 +88,7 @@ public class TSqlToSSSetCursorReplacer : TSqlStatHandler
         {
             var previousDeclare = ctx.SnowScriptProcedureDeclarations[index];
             var previousComments =
-                CommentUtils.CopyNodeComments(previousDeclare, EmbeddedCommentsBehavior.Embedded);
+                CommentUtils.CopyNodeComments(previousDeclare, EmbeddedCommentsBehavior.All);
             sqlDeclarationItem = NodeCommentsUtils.AddOriginalComments(sqlDeclarationItem, previousComments);
             ctx.SnowScriptProcedureDeclarations[index] = sqlDeclarationItem;
         }
@@ -95,11 +97,11 @@ public class TSqlToSSSetCursorReplacer : TSqlStatHandler
 
         // The clause is read from the original cursor, not the possibly rewritten one. Unsupported
         // clauses keep the original statement in the output so its errors stay visible.
-        if (originalCursor.UpdatabilityClause.HasUnsupportedDeclarationClause())
+        if (TSqlCursorClauseSupport.HasUnsupportedDeclarationClause(originalCursor.UpdatabilityClause.GetValueOrDefault()))
         {
             var newCursor = TSql.Stat(originalCursor, true);
             newCursor = TSqlToSSCursorUtils.MarkCursorPropertiesErrors(
-                newCursor, ctx, originalCursor.CursorProperties, originalCursor.UpdatabilityClause);
+                newCursor, ctx, originalCursor.CursorProperties, originalCursor.UpdatabilityClause.GetValueOrDefault());
             result = [newCursor];
         }
         else

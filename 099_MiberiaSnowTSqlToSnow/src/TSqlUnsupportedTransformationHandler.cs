@@ -13,6 +13,7 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Issues;
 
 using TSql = Miberia.Transact.Sql.Ast;
+using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.Script.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
@@ -117,11 +118,11 @@ namespace Miberia.Snow.TSqlToSnow
         /// <summary>
         /// A node is commented out only when it parsed without error, its exact runtime type name
         /// is not in the set, and it is not an expression. Subclasses of listed types are matched
-        /// by their own name, so they must be listed too.
+        /// by their own name, so they must be listed too. A statement that did not parse comes as no
+        /// node (an error TSqlsStat holds no Statement) and is left alone.
         /// </summary>
         public bool ShouldBeCommentedOut(ICompound node) => 
-            !
-            node.IsError 
+            node is { IsError: false }
             &&
             !SupportedTypes.Contains(node.GetType().Name)
             && 

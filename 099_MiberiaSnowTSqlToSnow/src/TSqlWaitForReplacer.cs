@@ -46,7 +46,7 @@ namespace Miberia.Snow.TSqlToSnow
             return context.ShouldMigrateToSnowScript &&
                 node.Item is TSqlWaitForTimeOrDelay waitForDelay &&
                 waitForDelay.TimeOrDelay.Kind ==
-                    TSqlTokenKind.DelayCharacterString;
+                    Miberia.Transact.Sql.Ast.Keyword.Delay;
         }
 
         protected override ISqlStatement NewNode(
@@ -272,11 +272,11 @@ namespace Miberia.Snow.TSqlToSnow
             // the millisecond count in range for any time of day.
             var milliseconds = Sql.LocalVariableAssignExpression(
                 Sql.AssignEqual(Sql.AssignOperator(
-                    AssignOperators.PlusAssign)),
+                    AssignOperators.Equal)),
                 delay);
             var declare = Sql.LocalVariableDeclare(
-                Sql.NameList(Sql.SimpleName(
-                    millisecondsVariableName)),
+                Sql.NameList(new List<SqlName> { Sql.SimpleName(
+                    millisecondsVariableName) }),
                 Sql.DataTypeAttribute(Sql.SimpleDataType(
                     Sql.TypeAliasKeyword(SqlTypeAlias.Bigint))),
                 milliseconds);
@@ -289,14 +289,14 @@ namespace Miberia.Snow.TSqlToSnow
             var block = Sf.CompoundStat(
                 statements:
                 [
-                    Sf.Stat(Sf.InlineDeclaration(declare), ln: true),
-                    Sf.Stat(waitCall, ln: true)
+                    Sf.Stat(Sf.InlineDeclaration(declare), semicolon: true),
+                    Sf.Stat(waitCall, semicolon: true)
                 ]);
             // Wraps the whole block in an IS NOT NULL check so a null delay variable skips the
             // wait instead of calling SYSTEM$WAIT with null.
             return Sf.IfStatement(
                 CreateIsNotNullCondition(delayReference, ctx),
-                [Sf.Stat(block, ln: true)]);
+                [Sf.Stat(block, semicolon: true)]);
         }
 
         private static string GetMillisecondsVariableName(
@@ -435,7 +435,7 @@ namespace Miberia.Snow.TSqlToSnow
                 ctx.ItemInstance);
             return Sf.IfStatement(
                 CreateIsNotNullCondition(delayReference, ctx),
-                [Sf.Stat(waitCall, ln: true)]);
+                [Sf.Stat(waitCall, semicolon: true)]);
         }
 
         /// <summary>
@@ -449,7 +449,7 @@ namespace Miberia.Snow.TSqlToSnow
                 unsupportedNode,
                 ctx,
                 IssueName.MissingDetails,
-                EwiPosition.Before,
+                CommentPos.Before,
                 nameof(TSqlWaitFor));
 
             return unsupportedNode;
@@ -477,13 +477,13 @@ namespace Miberia.Snow.TSqlToSnow
             var condition = Sql.And(
                 CreateIsNotNullCondition(delayReference, ctx),
                 isNonNegative);
-            var fallback = Sf.IfStatement(condition, [Sf.Stat(waitCall, ln: true)]);
+            var fallback = Sf.IfStatement(condition, [Sf.Stat(waitCall, semicolon: true)]);
             var prettyPrintedExpression = expression.PrettyPrint();
             EwiProcessor.AddEwiDecoration(
                 fallback,
                 ctx,
                 IssueName.TSqlWaitForUnitValue,
-                EwiPosition.Before,
+                CommentPos.Before,
                 prettyPrintedExpression);
             return fallback;
         }
@@ -543,7 +543,7 @@ namespace Miberia.Snow.TSqlToSnow
                 unsupportedDelay,
                 ctx,
                 IssueName.TSqlWaitForUnsupportedExpression,
-                EwiPosition.Before,
+                CommentPos.Before,
                 prettyPrintedExpression);
             return unsupportedDelay;
         }

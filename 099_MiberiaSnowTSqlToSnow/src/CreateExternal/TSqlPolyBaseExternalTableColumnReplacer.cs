@@ -119,6 +119,6 @@ public class TSqlPolyBaseExternalTableColumnReplacer : SingleReplaceAstDelegate<
 
     private static bool IsCharacterType(SqlType type)
     {
-        return type is SqlType.Char or SqlType.NChar or SqlType.Text or SqlType.TSqlNText or SqlType.Varchar or SqlType.NVarchar;
+        return type is SqlType.Char or SqlType.NChar or SqlType.Text or SqlType.NText or SqlType.Varchar or SqlType.NVarchar;
     }
 }

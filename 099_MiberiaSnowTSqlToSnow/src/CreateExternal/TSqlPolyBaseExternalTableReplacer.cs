@@ -111,19 +111,19 @@ public class TSqlPolyBaseExternalTableReplacer : TSqlTopLevelObjectReplaceAstDel
         result = Sql.CreateExternalTable(
             createExternalTableStart,
             name,
-            other: node.TableContentsSource.Value,
-            options: options);
+            tableContentsSource: node.TableContentsSource.Value,
+            createTableOptions: options);
 
         // Reject options have no equivalent here, so the result is flagged for review rather than
         // the statement being dropped.
         if (localCtx.HasRejectType)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PartiallyUnsupportedOption, options: ["REJECT_TYPE"]);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PartiallyUnsupportedOption, args: ["REJECT_TYPE"]);
         }
 
         if (localCtx.HasRejectValue)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PartiallyUnsupportedOption, options: ["REJECT_VALUE"]);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PartiallyUnsupportedOption, args: ["REJECT_VALUE"]);
         }
 
         if (ctx.ShouldMigrateToSnowScript)
@@ -244,7 +244,7 @@ public class TSqlPolyBaseExternalTableReplacer : TSqlTopLevelObjectReplaceAstDel
     {
         return Sql.NameExprValue(
             Sql.SimpleName(optionName),
-            hasEqual: true,
+            equal: true,
             value: value);
     }
 

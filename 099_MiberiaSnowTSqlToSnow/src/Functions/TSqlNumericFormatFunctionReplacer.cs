@@ -17,6 +17,7 @@ using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
 using Zenletia.Common.AST;
 using Miberia.Snow.TSqlToSnow.Utils;
+using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.Functions
 {
@@ -126,8 +127,8 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
     {
         SqlType.Decimal,
         SqlType.Numeric,
-        SqlType.OdbcDecimal,
-        SqlType.OdbcNumeric
+        SqlType.Decimal,
+        SqlType.Numeric
     };
 
     private static readonly IReadOnlySet<SqlType> ScalableExactNumericTypes = new HashSet<SqlType>(DeclaredPrecisionExactNumericTypes)
@@ -138,10 +139,10 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
         SqlType.Smallint,
         SqlType.Int,
         SqlType.Bigint,
-        SqlType.OdbcInt,
-        SqlType.OdbcBigInt,
-        SqlType.OdbcSmallInt,
-        SqlType.OdbcTinyInt
+        SqlType.Int,
+        SqlType.Bigint,
+        SqlType.Smallint,
+        SqlType.Tinyint
     };
 
     private static readonly IReadOnlySet<SqlType> ApproximateNumericTypes = new HashSet<SqlType>
@@ -149,25 +150,25 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
         SqlType.Real,
         SqlType.Float,
         SqlType.Double,
-        SqlType.Single,
-        SqlType.OdbcReal,
-        SqlType.OdbcDouble,
-        SqlType.OdbcFloat,
-        SqlType.OdbcRealX
+        SqlType.Float4,
+        SqlType.Real,
+        SqlType.Double,
+        SqlType.Float,
+        SqlType.DoublePrecision
     };
 
     private static readonly IReadOnlySet<SqlType> DoublePrecisionTypes = new HashSet<SqlType>
     {
         SqlType.Float,
         SqlType.Double,
-        SqlType.OdbcDouble,
-        SqlType.OdbcRealX
+        SqlType.Double,
+        SqlType.DoublePrecision
     };
 
     private static readonly IReadOnlySet<SqlType> RoundedDoubleOperandTypes = new HashSet<SqlType>(DoublePrecisionTypes)
     {
-        SqlType.OdbcFloat,
-        SqlType.OdbcReal
+        SqlType.Float,
+        SqlType.Real
     };
 
     private static readonly IReadOnlyDictionary<string, PrefixedCurrencyPicture> PrefixedCurrencyPictures =
@@ -229,12 +230,12 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
         new Dictionary<SqlType, (int IntegerDigits, int Scale)>
         {
             [SqlType.Tinyint] = (3, 0),
-            [SqlType.OdbcTinyInt] = (3, 0),
+            [SqlType.Tinyint] = (3, 0),
             [SqlType.Smallint] = (5, 0),
             [SqlType.Int] = (10, 0),
-            [SqlType.OdbcInt] = (10, 0),
+            [SqlType.Int] = (10, 0),
             [SqlType.Bigint] = (19, 0),
-            [SqlType.OdbcBigInt] = (19, 0),
+            [SqlType.Bigint] = (19, 0),
             [SqlType.Money] = (15, 4),
             [SqlType.SmallMoney] = (6, 4)
         };

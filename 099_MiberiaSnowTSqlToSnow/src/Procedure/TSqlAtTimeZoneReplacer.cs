@@ -182,7 +182,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 			// DATETIMEOFFSET is excluded because it already has its own offset and must not be
 			// re-read in the target zone.
 			var kind = datetime.Alias.Kind;
-			return kind == Keyword.DATETIME || kind == Keyword.DATETIME2 || kind == Keyword.SMALLDATETIME;
+			return kind == Miberia.Transact.Sql.Ast.Keyword.Datetime || kind == Miberia.Transact.Sql.Ast.Keyword.Datetime2 || kind == Miberia.Transact.Sql.Ast.Keyword.Smalldatetime;
 		}
 
 		// Cast-string parse + per-AST precision/SmallDateTime rounding.
@@ -202,9 +202,9 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 
 		private static DateTime RoundToCastType(DateTime value, TSqlDateTimes datetime)
 		{
-			if (datetime.Alias.Kind == Keyword.SMALLDATETIME) return RoundToSqlSmallDateTime(value);
-			if (datetime.Alias.Kind == Keyword.DATETIME) return RoundToSqlDateTime(value);
-			if (datetime.Alias.Kind != Keyword.DATETIME2) return value;
+			if (datetime.Alias.Kind == Miberia.Transact.Sql.Ast.Keyword.Smalldatetime) return RoundToSqlSmallDateTime(value);
+			if (datetime.Alias.Kind == Miberia.Transact.Sql.Ast.Keyword.Datetime) return RoundToSqlDateTime(value);
+			if (datetime.Alias.Kind != Miberia.Transact.Sql.Ast.Keyword.Datetime2) return value;
 
 			// With no declared precision DATETIME2 defaults to 7 digits; out-of-range sizes are
 			// clamped into 0..7 so the power never goes negative.
@@ -312,7 +312,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 		{
 			var operandType = ResolveOperandType(sourceExpr, ctx);
 			// A TIMESTAMP_TZ already carries its own offset, so only the target shift is needed.
-			if (operandType != null && operandType == SqlType.TimestampTZ)
+			if (operandType != null && operandType == SqlType.Timestamptz)
 			{
 				return ConvertTimezone(targetZone, sourceExpr);
 			}

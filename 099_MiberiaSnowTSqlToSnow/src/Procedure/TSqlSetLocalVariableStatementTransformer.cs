@@ -40,14 +40,14 @@ public class TSqlSetLocalVariableStatementTransformer : TSqlBaseTransformer<TSql
         var exprStat = new JSExpressionStat.Builder();
         exprStat.Semicolon = true;
         var ass = exprStat.GetExprBuilder<JSAssign, JSAssign.Builder>(JSAssign.Factory)
-            .AddOriginalComments(comments, JSLanguageServices.Instance);
-        ass.Operator = GetOperator(node.Operator);
+            .AddOriginalComments<JSAssign.Builder, JSAssign>(comments, JSLanguageServices.Instance);
+        ass.Operator = GetOperator(node.Operator.Value);
         // The variable and the expression are routed into the left and right slots, so their own
         // transformers produce both sides.
         node.VariableName.SetTarget(ass.GetLeftSlot(), JSDefaults.DefaultExpression, ctx);
         node.Expr.Value.SetTarget(ass.GetRightSlot(), JSDefaults.DefaultExpression, ctx);
 
-        target.AddWithBuilder(exprStat);
+        target.AddWithBuilder<JSExpressionStat, JSExpressionStat.Builder>(exprStat);
     }
 
     protected override void AfterChildren(TSqlSetLocalVariableStatement node, TSqlToJSContext ctx)
@@ -60,17 +60,17 @@ public class TSqlSetLocalVariableStatementTransformer : TSqlBaseTransformer<TSql
         // Maps compound operators one to one, e.g. SET @x += 1 becomes x += 1.
         switch(op!.Kind)
         {
-            case Operator.Assign: return AsgOperator.Equal;
-            case Operator.PlusEqual: return AsgOperator.PlusEqual;
-            case Operator.MinusEqual: return AsgOperator.MinusEqual;
-            case Operator.MultEqual: return AsgOperator.MultiplyEqual;
-            case Operator.DivEqual: return AsgOperator.DividedEqual;
-            case Operator.ModEqual: return AsgOperator.ModEqual;
-            case Operator.AndEqual: return AsgOperator.BitwiseAndEqual;
-            case Operator.OrEqual: return AsgOperator.BitwiseOrEqual;
-            case Operator.XorEqual: return AsgOperator.BitwiseXOrEqual;
+            case Miberia.Transact.Sql.Ast.Operator.Assignment: return AsgOperator.Assign;
+            case Miberia.Transact.Sql.Ast.Operator.AddAssignment: return AsgOperator.Plus;
+            case Miberia.Transact.Sql.Ast.Operator.SubtractAssignment: return AsgOperator.Minus;
+            case Miberia.Transact.Sql.Ast.Operator.MultiplyAssignment: return AsgOperator.Mult;
+            case Miberia.Transact.Sql.Ast.Operator.DivideAssignment: return AsgOperator.Div;
+            case Miberia.Transact.Sql.Ast.Operator.ModulusAssignment: return AsgOperator.Mod;
+            case Miberia.Transact.Sql.Ast.Operator.BitwiseAndAssignment: return AsgOperator.And;
+            case Miberia.Transact.Sql.Ast.Operator.BitwiseOrAssignment: return AsgOperator.Or;
+            case Miberia.Transact.Sql.Ast.Operator.BitwiseExclusiveOrAssignment: return AsgOperator.Xor;
             // Any unlisted operator falls back to plain assignment.
-            default: return AsgOperator.Equal;
+            default: return AsgOperator.Assign;
         }
     }
 }

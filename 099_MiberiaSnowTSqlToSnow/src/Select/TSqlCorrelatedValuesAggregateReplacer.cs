@@ -34,9 +34,8 @@ public class TSqlCorrelatedValuesAggregateReplacer
     /// </summary>
     private static readonly HashSet<SqlType> OffsetDatetimeTypes = new()
     {
-        SqlType.DatetimeOffset,
-        SqlType.TzTimestampOrigin,
-        SqlType.TzTimestampDefault,
+        SqlType.DateTimeOffset,
+        SqlType.Timestamptz,
     };
     /// <summary>
     /// Aggregate names are matched case-insensitively, so that max and MAX both qualify.
@@ -60,10 +59,10 @@ public class TSqlCorrelatedValuesAggregateReplacer
         SqlType.Numeric,
         SqlType.Float,
         SqlType.Real,
-        SqlType.BinaryFloat,
-        SqlType.BinaryDouble,
+        SqlType.Float4,
+        SqlType.Double,
         SqlType.Number,
-        SqlType.FPFloat,
+        SqlType.FloatType,
     };
 
     private readonly IMigrationDataService migrationDataService;
@@ -618,8 +617,7 @@ public class TSqlCorrelatedValuesAggregateReplacer
         => TSqlTypeSolver.Instance.GetType(
             value,
             key => ctx.SymbolResolver.GetSymbol(key),
-            recursionContext: null,
-            throwTypeNotFoundException: true);
+            recursionContext: null);
 
     private static SqlExpr BuildRowWiseExtreme(List<SqlExpr> rows, string functionName)
         => Function(functionName, [.. rows]);
@@ -684,12 +682,12 @@ public class TSqlCorrelatedValuesAggregateReplacer
 
     private static SqlExpr SumOfNonNullValues(List<SqlExpr> rows)
         => rows
-            .Select(row => Function("NVL", [row, Sql.SignedNumericLiteral(0, null)]))
+            .Select(row => (SqlExpr)Function("NVL", [row, Sql.SignedNumericLiteral(0, null)]))
             .Aggregate((sum, value) => Sql.Plus(sum, value));
 
     private static SqlExpr CountOfNonNullValues(List<SqlExpr> rows)
         => rows
-            .Select(row => Function("IFF", [
+            .Select(row => (SqlExpr)Function("IFF", [
                 Sql.NullPredicate(row, Sql.NullPredicateIsNotNull(Sql.NotKeyword())),
                 Sql.SignedNumericLiteral(1, null),
                 Sql.SignedNumericLiteral(0, null),

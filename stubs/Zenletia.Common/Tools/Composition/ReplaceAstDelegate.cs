@@ -189,7 +189,10 @@ public abstract class ReplaceAstDelegate<TNode, TResult, TContext, TLocalContext
 
 internal static class ReplaceResults
 {
-    /// <summary>The nodes of a replacement (nulls dropped; none for null).</summary>
+    /// <summary>
+    /// The nodes of a replacement (nulls dropped; none for null). A result that is an array of nodes (a
+    /// lambda spec's replacement of type SqlStat[], say) stands for those nodes, in its order.
+    /// </summary>
     public static IAst[] From<T>(T[] results)
     {
         if (results == null || results.Length == 0)
@@ -199,6 +202,13 @@ internal static class ReplaceResults
         {
             if (r == null)
                 continue;
+            if (r is not IAst && r is Array several)
+            {
+                foreach (var item in several)
+                    if (item != null)
+                        list.Add(item as IAst ?? throw new InvalidOperationException($"A replacement of type {item.GetType().Name} is not a node."));
+                continue;
+            }
             list.Add(r as IAst ?? throw new InvalidOperationException($"A replacement of type {r.GetType().Name} is not a node."));
         }
         return list.ToArray();

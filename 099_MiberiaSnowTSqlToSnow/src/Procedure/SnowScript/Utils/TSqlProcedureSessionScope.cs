@@ -139,7 +139,7 @@ public static class TSqlProcedureSessionScope
         var block = body.Exception.HasValue
             ? Sf.CompoundStat(
                 null,
-                Sequence.Create<ISqlStatement>(Sf.Stat(Sf.CompoundStat(null, body.Statements, body.Exception.Value, null))),
+                Sequence.Create<ISqlStatement>(Sf.Stat(Sf.CompoundStat(null, body.Statements, body.Exception.Value, null), true)),
                 RestoreAndRaiseSection(parameters),
                 null)
             : Sf.CompoundStat(null, body.Statements, RestoreAndRaiseSection(parameters), null);
@@ -158,7 +158,7 @@ public static class TSqlProcedureSessionScope
             result.Add(SaveCallerValueStatement(parameter));
         }
 
-        result.Add(Sf.Stat(block));
+        result.Add(Sf.Stat(block, true));
         result.AddRange(RestoreStatements(parameters));
 
         // The declare section and end label stay on the outer block. The original handler, if any,
@@ -246,12 +246,12 @@ public static class TSqlProcedureSessionScope
 
         var statements = new List<ISqlStatement>
         {
-            Sf.Stat(Sf.InlineDeclaration(localVariableDeclare)),
+            Sf.Stat(Sf.InlineDeclaration(localVariableDeclare), true),
         };
 
         statements.AddRange(RestoreStatements(parameters));
 
-        statements.Add(Sf.Stat(Sql.ReturnStatement(Sql.SingleNameExpr(ReturnValueVariable))));
+        statements.Add(Sf.Stat(Sql.ReturnStatement(Sql.SingleNameExpr(ReturnValueVariable)), true));
 
         // Each spill gets its own block, so reusing the same variable name for several returns
         // does not produce duplicate declarations in one scope.
@@ -264,7 +264,7 @@ public static class TSqlProcedureSessionScope
         // The original statement's comments move to the block that replaces it.
         return
         [
-            Sf.Stat(block).AddOriginalComments(
+            Sf.Stat(block, true).AddOriginalComments(
                 statement.CopyNodeComments(EmbeddedCommentsBehavior.All)),
         ];
     }
@@ -314,7 +314,7 @@ public static class TSqlProcedureSessionScope
         statements.AddRange(RestoreStatements(parameters));
         // RAISE with no argument re-raises the caught error, so the caller still sees the original
         // failure after the session is restored.
-        statements.Add(Sf.Stat(Sf.Raise()));
+        statements.Add(Sf.Stat(Sf.Raise(), true));
 
         return Sql.ExceptionHandlerSection(
             DeclareOrExceptionKeyword.Exception,
@@ -337,7 +337,7 @@ public static class TSqlProcedureSessionScope
             Sql.ExecuteImmediate(),
             Sql.ExecuteBodyExpr(Sql.LiteralExpr(query)));
 
-        return Sf.Stat(execute);
+        return Sf.Stat(execute, true);
     }
 
     private static SfStat SaveCallerValueStatement(ScopedParameter parameter)
@@ -361,14 +361,14 @@ public static class TSqlProcedureSessionScope
 
         var storage = Sql.LocalVariableAssignExpression(
             assignment: Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
-            value: Sql.SubQuery(q));
+            value: Sql.SubQuery(q, true, true));
 
         var localVariableDeclare = Sql.LocalVariableDeclare(
             Sql.NameList(new SqlName[] { Sql.SimpleName(parameter.CallerValueVariable) }),
             Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))),
             storage);
 
-        return Sf.Stat(Sf.InlineDeclaration(localVariableDeclare));
+        return Sf.Stat(Sf.InlineDeclaration(localVariableDeclare), true);
     }
 
     private static IEnumerable<SfStat> RestoreStatements(IReadOnlyList<ScopedParameter> parameters)
@@ -396,7 +396,7 @@ public static class TSqlProcedureSessionScope
             Sql.ExecuteImmediate(),
             Sql.ExecuteBodyExpr(value));
 
-        return Sf.Stat(execute);
+        return Sf.Stat(execute, true);
     }
 
     private sealed record ScopedParameter(string Name, string CallerValueVariable, bool IsText);
