@@ -50,7 +50,7 @@ public class TSqlRaiserrorHelperGenerator
         var binds = js.NameValuePropertyAssignment("binds", array);
         var executeCall = js.ExprMemberAccess(js.SingleAccess((JSIdent)"snowflake"), js.Ident("execute"));
         var argument = js.ObjectLiteral(new List<JSPropertyAssignment> { sqlText, binds });
-        var callEcecuteExpresion = js.ExpressionStat(js.Call(executeCall, js.ArgList(argument)), handleError:true);
+        var callEcecuteExpresion = js.ExpressionStat(js.Call(executeCall, js.ArgList(argument)), semicolon: true);
         // The message template is a plain literal whose placeholders use template syntax; they are
         // filled only if the literal is emitted as a template string.
         var variable = js.VarStat(VarDeclarationKeyword.Var, js.VarDeclarator(js.Ident(Msg), js.Literal(MsgText)));

@@ -143,7 +143,9 @@ public sealed class TSqlConversionTests : IDisposable
             ("at_time_zone.sql", "SELECT created AT TIME ZONE 'Pacific Standard Time' AS t FROM dbo.orders2;"),
             ("values_agg.sql", "SELECT id, (SELECT MAX(v) FROM (VALUES (total), (id)) AS x(v)) AS m FROM dbo.orders;"),
             ("format.sql", "SELECT FORMAT(total, 'N2') AS f FROM dbo.orders;"),
-            ("lock_timeout.sql", "CREATE PROCEDURE dbo.plk AS BEGIN SET LOCK_TIMEOUT 2000; SELECT id FROM dbo.orders; END"));
+            ("lock_timeout.sql", "CREATE PROCEDURE dbo.plk AS BEGIN SET LOCK_TIMEOUT 2000; SELECT id FROM dbo.orders; END"),
+            ("dmv.sql", "SELECT p.query_plan FROM sys.dm_exec_query_plan(0x01) AS p;\nSELECT f.num_of_reads FROM sys.dm_io_virtual_file_stats(NULL, NULL) AS f;"),
+            ("tvp.sql", "CREATE TYPE dbo.IdList AS TABLE (id INT);\nGO\nCREATE PROCEDURE dbo.ptvp @ids dbo.IdList READONLY AS\nBEGIN\n  SELECT o.total FROM dbo.orders o WHERE o.id IN (SELECT id FROM @ids);\nEND"));
         Assert.Contains("THEN R := REPEAT('*', 10);\nELSE R := LPAD(IFF(:X < 0, '-', '') || IFF(ABS(:X) >= 1E21, ", Converted(output, "str_udf.sql")); // STR read as text in a scripting UDF is inlined (099 TSqlStrInSnowScriptUdfReplacer), not a call of the STR_UDF helper marked SSC-EWI-3151
         Assert.Contains("BEGIN CALL SYSTEM$WAIT(5);", Converted(output, "waitfor.sql")); // WAITFOR DELAY becomes SYSTEM$WAIT, not a MissingElementInTarget note over the T-SQL statement (099 TSqlWaitForReplacer)
         Assert.Contains("INSERT INTO dbo.orders(id, total) VALUES(3, 4);", Converted(output, "insert_nointo.sql")); // INSERT without INTO gets it, the column list loses its qualifiers (099 TSqlInsertStatementReplacer)
@@ -221,6 +223,8 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("INSERT INTO dbo.t2(id) EXECUTE IMMEDIATE", Converted(output, "spexec.sql")); // no stray close marker before EXECUTE IMMEDIATE (125 DynamicSqlExprReplacer writes each close with its open marker's head, so MarkerCommentFilter prunes it)
         Assert.Contains("V := REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REGEXP_REPLACE(TO_VARCHAR(XMLGET(IFF(GET(:X, '@') :: STRING = 'a', :X, null), 'b', 0)), '<[^>]+>', '')", Converted(output, "xml_var.sql")); // an XML variable's value() converts, not printed as :X.value(...) (099 TSqlDirectInvocationXmlReplacer)
         Assert.Contains("SELECT id FROM TABLE(dbo.f_orders(3));", Converted(output, "tvf_call.sql")); // a table function's call is wrapped in TABLE() as Snowflake takes it in FROM, not printed as a plain call (099 TSqlTableValuedFunctionCallReplacer)
+        Assert.Contains("SELECT f.num_of_reads FROM !!!RESOLVE EWI!!! /*** SSC-EWI-1618 - DMV_DMF_CALL_ALWAYS_NULL:  ***/!!!", Converted(output, "dmv.sql")); // a dynamic management function carries its own issue, not only FunctionNotAvailable (099 TSqlSpecificDynamicManagementFunctionReplacer)
+        Assert.Contains("CREATE OR REPLACE PROCEDURE dbo.ptvp(IDS ARRAY)", Converted(output, "tvp.sql")); // a table-valued parameter is an ARRAY, as the FLATTEN that reads it takes, not a VARIANT (099 TSqlTableValuedParameterArrayParameterReplacer)
         AssertBatchAndQueries(output);
     }
 

@@ -35,8 +35,7 @@ public sealed class TSqlTableFunctionInScopeTypePreProcess
     {
         // Resolved with the function-scope configuration.
         Func<ISymbolKey, ISymbol> symbolResolver =
-            TSqlDerivedColumnSymbolResolver.Create(ctx, TSqlTypeSolver.Instance,
-                functionScopeConfiguration: true);
+            TSqlDerivedColumnSymbolResolver.Create(ctx, TSqlTypeSolver.Instance);
         // A null type leaves the source-type decoration set to null rather than skipped.
         SqlSymbolType sqlSymbolType = TSqlTypeSolver.Instance.GetType(node, symbolResolver, null, true);
 

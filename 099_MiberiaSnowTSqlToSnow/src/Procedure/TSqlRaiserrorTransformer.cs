@@ -56,23 +56,23 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 			var translatedArgumentLists = new List<JSExpr>();
 			for (int i = 0; i < 3; i++)
 			{
-				SqlArgument argument = arguments.Arguments[i];
+				SqlArgumentBase argument = arguments.Arguments[i];
 				translatedArgumentLists.Add(TranslateArgument(argument, ctx));
-				argument.MarkTransformation(ctx, faseDone: true);
+				argument.MarkTransformation(ctx, overrideDecoration: true);
 			}
 			return translatedArgumentLists;
 		}
 
-		private JSExpr TranslateArgument(SqlArgument argument, TSqlToJSContext ctx)
+		private JSExpr TranslateArgument(SqlArgumentBase argument, TSqlToJSContext ctx)
 		{
 			// N-prefixed literals must be matched before plain literals; for N'abc', removing the
 			// N and then the quotes gives abc.
-			return argument.Expr switch
+			return argument.GetExpr() switch
 			{
 				SqlNLiteralExpr e => JSEmit.Instance.Literal(e.LiteralValue.Text.TrimStart('N').Trim('\'')),
 				TSqlAtNameExpr e => JSEmit.Instance.SingleAccess(ProcedureVariableTransformationProvider.TransformName(e, ctx)),
 				SqlLiteralExpr e => JSEmit.Instance.Literal(e.Literal.Text.Trim('\'')),
-				_ => throw new System.NotImplementedException($"{argument.Expr.GetType()} argument type is not supported yet.")
+				_ => throw new System.NotImplementedException($"{argument.GetExpr().GetType()} argument type is not supported yet.")
 			};
 		}
 	}

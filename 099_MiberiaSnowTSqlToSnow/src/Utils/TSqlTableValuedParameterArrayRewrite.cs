@@ -118,7 +118,7 @@ public static class TSqlTableValuedParameterArrayRewrite
         var selectBody = Sql.SelectBody(
             null,
             ProjectColumns(columns),
-            Sql.FromClause(true, [tableValuedCall]));
+            [Sql.FromClause(true, [tableValuedCall])]);
         var select = Sql.Select(selectBody);
 
         return Sql.DerivedTableFactor(
@@ -147,7 +147,7 @@ public static class TSqlTableValuedParameterArrayRewrite
         var selectBody = Sql.SelectBody(
             null,
             ProjectInferredColumns(columnNames),
-            Sql.FromClause(true, [tableValuedCall]));
+            [Sql.FromClause(true, [tableValuedCall])]);
         var select = Sql.Select(selectBody);
 
         return Sql.DerivedTableFactor(
@@ -309,7 +309,7 @@ public static class TSqlTableValuedParameterArrayRewrite
         if (!ctx.ShouldMigrateToSnowScript
             || ctx.ShouldEmitInlineSqlUdfBody
             || ctx.IsInTableValuedFunction
-            || ctx.FunctionPattern?.Pattern == Common.FunctionTargetTransformation.ScriptUdf)
+            || ctx.FunctionPattern?.Pattern == Common.FunctionTargetTransformation.ToSsFunction)
         {
             return false;
         }
@@ -424,10 +424,8 @@ public static class TSqlTableValuedParameterArrayRewrite
         {
             SqlType.Int
                 or SqlType.Tinyint
-                or SqlType.UtinyInt
                 or SqlType.Smallint
                 or SqlType.Bigint
-                or SqlType.MediumInt
                 or SqlType.Bit
                 or SqlType.Serial
                 or SqlType.Decimal
@@ -436,8 +434,7 @@ public static class TSqlTableValuedParameterArrayRewrite
                 or SqlType.Real
                 or SqlType.Double
                 or SqlType.Money
-                or SqlType.SmallMoney
-                or SqlType.UnsignedInt => Sf.NumberType(),
+                or SqlType.SmallMoney => Sf.NumberType(),
             _ => Sf.StringType()
         };
     }
@@ -460,7 +457,7 @@ public static class TSqlTableValuedParameterArrayRewrite
         // An explicit alias on the variable is kept; otherwise the derived table is named after
         // the parameter so outer column references still resolve.
         return correlationName is null
-            ? [Sql.AsCorrelationName(SimpleName: Sql.SimpleName(parameterName))]
+            ? [Sql.AsCorrelationName(correlationName: Sql.SimpleName(parameterName))]
             : [correlationName];
     }
 }

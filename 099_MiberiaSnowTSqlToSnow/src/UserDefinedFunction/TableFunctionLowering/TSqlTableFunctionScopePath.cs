@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using Miberia.Common.SymbolTable;
+using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Transact.SymbolTable.Interfaces;
 
