@@ -3333,6 +3333,9 @@ InformaticaPcSelfReferentialAccumulatorUnrecognized, // <%transformation_name%>,
     RunChainedScript,
     // Issue of 099's geometry STCentroid().ToString() replacer (TSqlGeometryCentroid.REPLACER.cs): the text built as WKT.
     GeometryConversion, // <%format%>
+    // Issues of 099's group-first select rewrite (TSqlGroupFirstSelectReplacer), on a projection whose subquery it declines.
+    SubqueryOrderByDirectionRemoved,
+    GroupByFunctionTransformed,
     BTEQFootingNotWrittenToExport = BteqFootingNotWrittenToExport,
     BTEQOmitNotAppliedToExport = BteqOmitNotAppliedToExport,
     Default = DEFAULT,

@@ -49,14 +49,7 @@ public partial class TSqlAgentDatetimeFunctionReplacer
         SqlType.Long,
         SqlType.Int8,
         SqlType.Int,
-        SqlType.Int4,
-        SqlType.Int16,
         SqlType.Integer,
-        SqlType.Integer8,
-        SqlType.Integer4,
-        SqlType.HugeInt,
-        SqlType.ULong,
-        SqlType.UnsignedType,
         SqlType.Bigint,
         SqlType.Decimal,
         SqlType.Dec,
@@ -214,7 +207,7 @@ public partial class TSqlAgentDatetimeFunctionReplacer
             {
                 Literal:
                 {
-                    Kind: LiteralKind.UnsignedInteger or LiteralKind.UnsignedRealNumber,
+                    Kind: LiteralKind.Integer or LiteralKind.Decimal,
                     Text: { } literalText
                 }
             } => NumericLiteralPattern.IsMatch(literalText),
@@ -410,6 +403,23 @@ public partial class TSqlAgentDatetimeFunctionReplacer
         return false;
     }
 
+    /// <summary>
+    /// An argument is integer-like when it is a character literal that reads as an integer, or a
+    /// value of a truncating numeric type (see IsTruncatingValue).
+    /// </summary>
+    private bool IsIntegerArgument(SqlArgumentBase argument, TSqlToSnowContext context)
+    {
+        if (AsIntegerLiteral(argument) is not null)
+        {
+            return true;
+        }
+
+        SqlExpr? expression = FunctionArgumentUtils.GetExpression(argument);
+        return expression is not null &&
+               CommonUtils.GetSingleInnerExpr(expression) is { } value &&
+               IsTruncatingValue(value, context);
+    }
+
     private static SqlSymbolType? GetSourceType(SqlExpr value, TSqlToSnowContext context)
     {
         return TSqlTypeSolver.Instance.GetType(value,
@@ -433,7 +443,7 @@ public partial class TSqlAgentDatetimeFunctionReplacer
         return value switch
         {
             SqlNLiteralExpr normal => normal.GetUnquotedLiteral(),
-            SqlLiteralExpr {Literal.Kind: LiteralKind.SingleQuotedVarchar or LiteralKind.NVarchar} literal =>
+            SqlLiteralExpr {Literal.Kind: LiteralKind.String or LiteralKind.NLiteral} literal =>
                 literal.GetUnquotedLiteral(),
             _ => null
         };

@@ -164,8 +164,8 @@ namespace Miberia.Snow.TSqlToSnow.Select
             var derivedTable = Sql.DerivedTableFactor(
                 Sql.SubQuery(
                     cte,
-                    queryHasParenthesis: true,
-                    isAliasAsExplicit: true),
+                    lpar: true,
+                    rpar: true),
                 new ISqlTableFactorOption[]
                 {
                     Sql.AsCorrelationName(
@@ -173,7 +173,7 @@ namespace Miberia.Snow.TSqlToSnow.Select
                         Sql.SimpleName(correlationName))
                 });
             var from = body.FromClause.Copy(
-                froms: new SqlFromElement[] { derivedTable },
+                tables: new SqlFromElement[] { derivedTable },
                 trackerTokenSource: ctx);
             var clauses = new List<SqlSelectBodyClause> { from };
             var rewrittenOrderBy = Option<SqlOrderBy>.Empty;
@@ -278,14 +278,14 @@ namespace Miberia.Snow.TSqlToSnow.Select
                     EwiProcessor.AddEwiDecoration(
                         projection,
                         ctx,
-                        EWIIssueName.SubqueryOrderByDirectionRemoved,
-                        base.AlwaysPos,
+                        IssueName.SubqueryOrderByDirectionRemoved,
+                        CommentPos.Above,
                         System.Array.Empty<string>());
                     EwiProcessor.AddEwiDecoration(
                         projection,
                         ctx,
-                        EWIIssueName.GroupByFunctionTransformed,
-                        base.AlwaysPos,
+                        IssueName.GroupByFunctionTransformed,
+                        CommentPos.Above,
                         System.Array.Empty<string>());
                 }
             }

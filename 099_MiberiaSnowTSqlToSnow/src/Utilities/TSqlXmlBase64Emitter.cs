@@ -25,21 +25,21 @@ public class TSqlXmlBase64Emitter
     private static readonly HashSet<SqlType> UnpaddedBinaryTypes =
     [
         SqlType.Binary, SqlType.Varbinary,
-        SqlType.ImageDataType, SqlType.Image,
+        SqlType.Image,
         SqlType.Timestamp, SqlType.RowVersion
     ];
 
     // Character types whose base64 result is always treated as unbounded.
     private static readonly HashSet<SqlType> UnboundedCharacterResultTypes =
     [
-        SqlType.NVarchar, SqlType.NVarCharMax, SqlType.NText, SqlType.VarCharDataType, SqlType.VarCharMax, SqlType.Text
+        SqlType.NVarchar, SqlType.NText, SqlType.Text
     ];
 
     // Character types whose base64 result is treated as unbounded only when declared with a MAX length.
     private static readonly HashSet<SqlType> LengthBearingCharacterResultTypes =
     [
-        SqlType.UniqueIDDataType, SqlType.Char, SqlType.Character, SqlType.XNVarChar,
-        SqlType.Varchar, SqlType.National
+        SqlType.UNIQUEIDENTIFIER, SqlType.Char, SqlType.Character,
+        SqlType.Varchar, SqlType.NationalCharacter
     ];
 
     private static SqlEmit Sql => SqlEmit.Instance;
@@ -57,7 +57,7 @@ public class TSqlXmlBase64Emitter
 
         // The literal is parsed as a T-SQL data type after its surrounding single quotes are
         // stripped; anything that is not a simple data type counts as bounded.
-        var parser = new TSqlParser(errorCustomizer: null, allowVariableParameterPlaceholders: false);
+        var parser = new TSqlParser(parsingErrorCustomizer: null);
         if (parser.ParseDataType(typeArgument.Literal.Text.Trim('\''), default) is not SqlSimpleDataType dataType)
         {
             return false;
