@@ -33,8 +33,9 @@ public abstract class TSqlDynamicManagementFunctionReplacer
         out TSqlDynamicManagementFunctionLocalContext localCtx)
     {
         localCtx = default;
-        // The name is read without its schema (sys.dm_exec_query_plan -> dm_exec_query_plan).
-        var objectName = LiteralEmitterUtils.RemoveMultipleQuotes(node.Name.GetName(NameFormat.Simple));
+        // The name is read as the common replacer reads a table function's name: without its schema
+        // (sys.dm_exec_query_plan -> dm_exec_query_plan), then qualified.
+        var objectName = CommonReplacer.GetMappedFunctionName(node, name => IsMarkedFunctionName(name) ? name : null);
         if (!IsMarkedFunctionName(objectName))
         {
             return false;

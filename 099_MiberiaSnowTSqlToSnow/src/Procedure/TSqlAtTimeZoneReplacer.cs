@@ -15,6 +15,7 @@ using Miberia.Snow.TSqlToSnow;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
+using Keyword = Miberia.Transact.Sql.Ast.Keyword;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure
 {
@@ -182,7 +183,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 			// DATETIMEOFFSET is excluded because it already has its own offset and must not be
 			// re-read in the target zone.
 			var kind = datetime.Alias.Kind;
-			return kind == Miberia.Transact.Sql.Ast.Keyword.Datetime || kind == Miberia.Transact.Sql.Ast.Keyword.Datetime2 || kind == Miberia.Transact.Sql.Ast.Keyword.Smalldatetime;
+			return kind == Keyword.Datetime || kind == Keyword.Datetime2 || kind == Keyword.Smalldatetime;
 		}
 
 		// Cast-string parse + per-AST precision/SmallDateTime rounding.
@@ -202,9 +203,9 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 
 		private static DateTime RoundToCastType(DateTime value, TSqlDateTimes datetime)
 		{
-			if (datetime.Alias.Kind == Miberia.Transact.Sql.Ast.Keyword.Smalldatetime) return RoundToSqlSmallDateTime(value);
-			if (datetime.Alias.Kind == Miberia.Transact.Sql.Ast.Keyword.Datetime) return RoundToSqlDateTime(value);
-			if (datetime.Alias.Kind != Miberia.Transact.Sql.Ast.Keyword.Datetime2) return value;
+			if (datetime.Alias.Kind == Keyword.Smalldatetime) return RoundToSqlSmallDateTime(value);
+			if (datetime.Alias.Kind == Keyword.Datetime) return RoundToSqlDateTime(value);
+			if (datetime.Alias.Kind != Keyword.Datetime2) return value;
 
 			// With no declared precision DATETIME2 defaults to 7 digits; out-of-range sizes are
 			// clamped into 0..7 so the power never goes negative.
