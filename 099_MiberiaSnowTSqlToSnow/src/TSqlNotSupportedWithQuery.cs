@@ -75,6 +75,7 @@ public class TSqlNotSupportedWithQuery
         return query switch
         {
             SqlInsertStatement or SqlDeleteStatement or TSqlUpdateStatement => true,
+            SqlSelect select => select.SelectBody.IntoClause == null,
             SqlSetOperation operation => ValidSetOperaton(operation),
             _ => false
         };

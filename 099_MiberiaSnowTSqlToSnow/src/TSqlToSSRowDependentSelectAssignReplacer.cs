@@ -42,6 +42,8 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
 
     private const string RecordSuffix = "_ROW_";
 
+    private const string CursorSuffix = "_CURSOR_";
+
     private const string AliasSuffix = "_VALUE";
 
     private const string RowPlaceholderAlias = "ROW_PRESENT";
@@ -193,7 +195,11 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
             trackerTokenSource: ctx);
         var resultSetLet = Sf.Stat(
             Sf.InlineDeclaration(
-                Sf.ResultsetDeclaration(recordTypeName, Sf.ColonAssign(), Sql.NestedQuery(resultSet))));
+                Sf.ResultsetDeclaration(recordTypeName, Sf.ColonAssign(), Sql.NestedQuery(resultSet))), true);
+        // Snowflake Scripting iterates a RESULTSET through a cursor declared for it.
+        var cursorName = Sql.SimpleName(targets[0] + CursorSuffix + counterText);
+        var cursorLet = Sf.Stat(Sf.InlineDeclaration(
+            Sf.CursorDeclaration(cursorName, Sql.CursorSetQueryOrName((Choice<ISqlQuery, SqlName>)recordTypeName))), true);
 
         var body = BuildAssignments(loop.Assignments);
         var rowCounter = GetRowCounter(node, ctx);
@@ -207,10 +213,10 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
         }
         var loopHeader = Sql.ForStatement(
             AsInKeyword.In,
-            Sf.ForCursorBody(recordTypeName),
+            Sf.ForCursorBody(cursorName),
             Sql.ForDoLoopBody(body.ToArray(), end_: true),
             Sql.NameList(Sequence.Create<SqlName, SqlComma>(recordName)));
-        var replacement = Sf.Stat(Sf.ForWithDeclarationStat(resultSetLet, loopHeader), false);
+        var replacement = Sf.Stat(Sf.ForWithDeclarationStat(resultSetLet, loopHeader, cursorLet), false);
         // The marker is added when an ADD assignment could not be re-expressed as an accumulation,
         // or when the select reads its own targets. In both cases per-row evaluation in the loop
         // may give a different result from the source.
@@ -533,7 +539,7 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
     private static List<ISqlStatement> BuildAssignments(List<LoopAssignment> assignments)
     {
         return assignments.Select(assignment => (ISqlStatement)Sf.Stat(
-            Sf.AssignStat(Sql.SimpleName(assignment.Variable), assignment.Value))).ToList();
+            Sf.AssignStat(Sql.SimpleName(assignment.Variable), assignment.Value), true)).ToList();
     }
 
     private static string? GetRowCounter(SqlSelect node, TSqlToSnowContext ctx)
@@ -550,7 +556,7 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
     private static ISqlStatement BuildCounterIncrement(string counter)
     {
         var increment = Sql.Plus(TSqlSetRowcountUtils.BuildVariableReference(counter), Sql.LiteralExpr(1));
-        return Sf.Stat(Sf.AssignStat(Sql.SimpleName(counter), increment));
+        return Sf.Stat(Sf.AssignStat(Sql.SimpleName(counter), increment), true);
     }
 
     /// <summary>

@@ -15,6 +15,13 @@ namespace Miberia.Snow.TSqlToSnow
     public class TSqlToSSSelectAccumulationReplacer : TSqlToSSRowDependentSelectAssignReplacer
     {
         /// <summary>
+        /// Takes the SELECTs the decorator gave an accumulation kind, which the base refuses.
+        /// </summary>
+        protected override bool IsApplicable(SqlSelect node, TSqlToSnowContext context)
+            => IsSnowScriptStatementSlot(context) && TSqlRowDependentSelectAssignAnalysis.IsAssignmentFromSource(node) &&
+               TSqlDecorations.GetSelectAccumulationKind(node, context.ItemInstance) != null;
+
+        /// <summary>
         /// Only a SELECT decorated with an accumulation kind is rewritten here; anything else goes
         /// to the row-dependent assignment lowering in the base class.
         /// </summary>

@@ -52,9 +52,9 @@ namespace Miberia.Snow.TSqlToSnow
                 this.keepSetSwap.DeclineUnreadableKeepSet(node.Stat, ctx);
                 return [node];
             }
-            ((ReplaceState)ctx).OriginalNode.MarkTransformation(ctx, AssessmentStatus.Completed, false, true, null);
+            ((ReplaceState)ctx).OriginalNode.MarkTransformation(ctx, AssessmentStatus.Migrated, false, true, null);
 
-            return swap.Select(statement => TSql.Stat(statement, ewi: true)).ToArray();
+            return swap.Select(statement => TSql.Stat((ISqlStatement)statement, semicolon: true)).ToArray();
         }
     }
 }

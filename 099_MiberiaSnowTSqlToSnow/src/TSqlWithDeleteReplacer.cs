@@ -61,7 +61,7 @@ namespace Miberia.Snow.TSqlToSnow
 
         private ITSqlsStatement AsScriptStatement(ISqlTopLevelStatement statement)
         {
-            return TSqls.Stat(statement, (TSqlsStatementTermination)null)!;
+            return TSqls.Stat(statement, TSqls.StatementTermination(StatementTerminationEnum.Semicolon))!;
         }
     }
 }

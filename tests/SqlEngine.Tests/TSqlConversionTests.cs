@@ -145,6 +145,7 @@ public sealed class TSqlConversionTests : IDisposable
             ("format.sql", "SELECT FORMAT(total, 'N2') AS f FROM dbo.orders;"),
             ("lock_timeout.sql", "CREATE PROCEDURE dbo.plk AS BEGIN SET LOCK_TIMEOUT 2000; SELECT id FROM dbo.orders; END"),
             ("dmv.sql", "SELECT p.query_plan FROM sys.dm_exec_query_plan(0x01) AS p;\nSELECT f.num_of_reads FROM sys.dm_io_virtual_file_stats(NULL, NULL) AS f;"),
+            ("isum.sql", "CREATE PROCEDURE dbo.isum AS\nBEGIN\n  DECLARE @n INT = 0;\n  SELECT @n = @n + id FROM dbo.orders;\n  SELECT @n AS n;\nEND"),
             ("tvp.sql", "CREATE TYPE dbo.IdList AS TABLE (id INT);\nGO\nCREATE PROCEDURE dbo.ptvp @ids dbo.IdList READONLY AS\nBEGIN\n  SELECT o.total FROM dbo.orders o WHERE o.id IN (SELECT id FROM @ids);\nEND"));
         Assert.Contains("THEN R := REPEAT('*', 10);\nELSE R := LPAD(IFF(:X < 0, '-', '') || IFF(ABS(:X) >= 1E21, ", Converted(output, "str_udf.sql")); // STR read as text in a scripting UDF is inlined (099 TSqlStrInSnowScriptUdfReplacer), not a call of the STR_UDF helper marked SSC-EWI-3151
         Assert.Contains("BEGIN CALL SYSTEM$WAIT(5);", Converted(output, "waitfor.sql")); // WAITFOR DELAY becomes SYSTEM$WAIT, not a MissingElementInTarget note over the T-SQL statement (099 TSqlWaitForReplacer)
@@ -225,6 +226,7 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("SELECT id FROM TABLE(dbo.f_orders(3));", Converted(output, "tvf_call.sql")); // a table function's call is wrapped in TABLE() as Snowflake takes it in FROM, not printed as a plain call (099 TSqlTableValuedFunctionCallReplacer)
         Assert.Contains("SELECT f.num_of_reads FROM !!!RESOLVE EWI!!! /*** SSC-EWI-1618 - DMV_DMF_CALL_ALWAYS_NULL:  ***/!!!", Converted(output, "dmv.sql")); // a dynamic management function carries its own issue, not only FunctionNotAvailable (099 TSqlSpecificDynamicManagementFunctionReplacer)
         Assert.Contains("CREATE OR REPLACE PROCEDURE dbo.ptvp(IDS ARRAY)", Converted(output, "tvp.sql")); // a table-valued parameter is an ARRAY, as the FLATTEN that reads it takes, not a VARIANT (099 TSqlTableValuedParameterArrayParameterReplacer)
+        Assert.Contains("BEGIN SELECT IFF(COUNT(*) = 0, :N, IFF(COUNT_IF(N_ELEMENT IS NULL) > 0, null, :N + SUM(N_ELEMENT))) INTO :N FROM(SELECT id AS N_ELEMENT FROM dbo.orders);", Converted(output, "isum.sql")); // an integer SELECT accumulation becomes one aggregate query (099 TSqlToSSSelectAccumulationReplacer), not SELECT :N + id INTO :N
         AssertBatchAndQueries(output);
     }
 

@@ -30,16 +30,16 @@ public static class TSqlRowDependentSelectAssignDecorator
 
         foreach (var select in assignments)
         {
+            // Selects that never read their assigned variable need no per-row loop: they stay a
+            // SELECT ... INTO, so they get no row-dependent marker.
+            if (!TSqlRowDependentSelectAssignAnalysis.ReadsAssignedVariable(select))
+            {
+                continue;
+            }
             TSqlDecorations.SetIsRowDependentSelectAssignment(select, instance);
             if (TSqlSkippedSubtreeScopes.NeedsOwnScopePassedOver(select, instance))
             {
                 TSqlDecorations.SetRowDependentSelectAssignmentPassesOverOwnScope(select, instance);
-            }
-            // Selects that never read their assigned variable keep only the row-dependent marker
-            // and need no further classification.
-            if (!TSqlRowDependentSelectAssignAnalysis.ReadsAssignedVariable(select))
-            {
-                continue;
             }
 
             // TARGET FIRST: if the assigned variable is read and the select is followed by a

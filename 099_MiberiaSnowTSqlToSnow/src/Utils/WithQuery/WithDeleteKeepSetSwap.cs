@@ -82,7 +82,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.WithQuery
                 statement,
                 ctx,
                 IssueName.WithCTENotImplemented,
-                CommentPos.replacingElement,
+                CommentPos.Above,
                 ["WITH CTE"]);
             Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, statement);
         }
@@ -238,7 +238,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.WithQuery
                 sf.TableScope(null, null),
                 null);
 
-            return sql.CreateTable(createStart, helperName, null, sql.AsSubqueryClause(sql.SubQuery(rankedSelect), null, cloneQuery: true), null);
+            return sql.CreateTable(createStart, helperName, null, sql.AsSubqueryClause(sql.SubQuery(rankedSelect), null, true), null);
         }
 
         private SqlInsertStatement BuildInsertBack(SqlName targetName, SqlName helperName)
@@ -374,7 +374,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.WithQuery
             SqlOverExpression prunedOverExpression = Zenletia.Common.Tools.CommentsManager.PruneComments(overExpression)!;
             return sql.CompositeFunction(
                 tsql.SingleNameExpr(functionName),
-                sql.ArgumentList(null, null),
+                sql.ArgumentList(arguments: null),
                 [prunedOverExpression]);
         }
 
