@@ -100,6 +100,7 @@ public static class LiteralEmitterUtils
             case LiteralKind.NlString:
                 return CreateSimpleLiteral(node, embeddedTransformer);
             case LiteralKind.Long:
+            case LiteralKind.Integer:
                 // Hexadecimal numbers (0x...) are converted to an INT
                 if(node.Literal.Text.StartsWith("0x"))
                 {
@@ -112,6 +113,7 @@ public static class LiteralEmitterUtils
 
                 return JSEmitExt.Literal(JSEmit.Instance, long.Parse(node.Literal.Text));
             case LiteralKind.Double:
+            case LiteralKind.Decimal:
                 // Type suffixes are stripped from both ends before parsing, so 1.5d becomes 1.5;
                 // parsing uses the current culture.
                 return JSEmitExt.Literal(JSEmit.Instance, double.Parse(node.Literal.Text.Trim('d', 'f', 'F', 'D')));
