@@ -48,8 +48,9 @@ namespace Miberia.T12Data.Sql.Parser
         }
 
         /// <summary>
-        /// The dialect keywords over the ANSI ones; a word both know (RESIGNAL, SQLEXCEPTION, ...) takes the
-        /// dialect's kind, the one its rules test.
+        /// The dialect keywords over the ANSI ones; a word both know (RESIGNAL, ...) takes the dialect's kind, the
+        /// one its rules test. SQLEXCEPTION and SQLWARNING keep their ANSI kinds: the ANSI handler condition rule
+        /// (ExceptionCondition), which the dialect does not override, tests those.
         /// </summary>
         protected override void SetupLiterals(ImmutableDictionary<string, int>.Builder literalKinds)
         {
@@ -259,10 +260,8 @@ namespace Miberia.T12Data.Sql.Parser
             literalKinds["SKEW"] = Tokens._SKEW;
             literalKinds["SPARSE"] = Tokens._SPARSE;
             literalKinds["SPOOL"] = Tokens._SPOOL;
-            literalKinds["SQLEXCEPTION"] = Tokens._SQLEXCEPTION;
             literalKinds["SQLTABLE"] = Tokens._SQLTABLE;
             literalKinds["SQLTEXT"] = Tokens._SQLTEXT;
-            literalKinds["SQLWARNING"] = Tokens._SQLWARNING;
             literalKinds["SS"] = Tokens._SS;
             literalKinds["SR"] = Tokens._SR;
             literalKinds["STARTUP"] = Tokens._STARTUP;

@@ -36,6 +36,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "orders.sql"), "CREATE MULTISET TABLE orders (id INTEGER, amount DECIMAL(10,2)) PRIMARY INDEX (id);\n");
         File.WriteAllText(Path.Combine(input, "top_orders.sql"), "CREATE VIEW top_orders AS SELECT id, amount FROM orders QUALIFY ROW_NUMBER() OVER (ORDER BY amount DESC) <= 10;\n");
         File.WriteAllText(Path.Combine(input, "add_order.sql"), "REPLACE PROCEDURE add_order (IN p_id INTEGER)\nBEGIN\n  DECLARE EXIT HANDLER FOR SQLEXCEPTION\n  BEGIN\n    INSERT INTO order_errors (id) VALUES (:p_id);\n  END;\n  INSERT INTO orders (id) VALUES (:p_id);\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "add_order_checked.sql"), "REPLACE PROCEDURE add_order_checked (IN p_id INTEGER)\nBEGIN\n  DECLARE CONTINUE HANDLER FOR SQLSTATE '22012'\n    INSERT INTO order_errors (id) VALUES (1);\n  DECLARE EXIT HANDLER FOR SQLEXCEPTION\n    INSERT INTO order_errors (id) VALUES (2);\n  INSERT INTO orders (id) VALUES (:p_id);\nEND;\n");
         File.WriteAllText(Path.Combine(input, "classify.sql"), "REPLACE PROCEDURE classify(IN p_id INTEGER, OUT p_label VARCHAR(20))\nBEGIN\n  DECLARE v_total DECIMAL(12,2);\n  SELECT amount INTO v_total FROM orders WHERE id = p_id;\n  IF v_total > 100 THEN\n    SET p_label = 'big';\n  ELSE\n    SET p_label = 'small';\n  END IF;\n  WHILE v_total > 0 DO\n    SET v_total = v_total - 50;\n  END WHILE;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "recent_orders.sql"), "SEL TOP 10 id, created (FORMAT 'YYYYMMDD') AS d FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "top_share.sql"), "SELECT TOP 10 PERCENT id FROM orders ORDER BY id;\n");
@@ -100,10 +101,14 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("CREATE OR REPLACE TABLE orders(id INTEGER, amount DECIMAL(10, 2)) COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "orders.sql"));
         // Teradata sorts NULLs lowest: a DESC key gets NULLS LAST (TdOrderDirectionReplacer).
         Assert.Contains("QUALIFY ROW_NUMBER() OVER(ORDER BY amount DESC NULLS LAST) <= 10;", Converted(output, "top_orders.sql"));
-        // The procedure becomes Snowflake Scripting; its EXIT handler becomes an EXCEPTION section after the body.
+        // The procedure becomes Snowflake Scripting; its EXIT handler for SQLEXCEPTION becomes the WHEN OTHER of an EXCEPTION
+        // section after the body (032 TdSqlExceptionSectionHandlerReplacer), which ends the block as Teradata's EXIT does.
         var procedure = Converted(output, "add_order.sql");
         Assert.StartsWith("CREATE OR REPLACE PROCEDURE add_order(P_ID INTEGER) RETURNS VARIANT LANGUAGE SQL COMMENT = ", procedure);
-        Assert.EndsWith("AS $$ BEGIN INSERT INTO orders(id) VALUES(:p_id);\nEXCEPTION WHEN OTHER EXIT THEN CASE WHEN SQLEXCEPTION THEN BEGIN INSERT INTO order_errors(id) VALUES(:p_id);\nEND;\nEND;\nRAISE;\nEND $$;", procedure.TrimEnd());
+        Assert.EndsWith("AS $$ BEGIN INSERT INTO orders(id) VALUES(:p_id);\nEXCEPTION WHEN OTHER THEN BEGIN INSERT INTO order_errors(id) VALUES(:p_id);\nEND;\nEND $$;", procedure.TrimEnd());
+        // A CONTINUE handler for one SQLSTATE beside an EXIT handler: the body runs in a sub-block whose CONTINUE handler
+        // takes that state, and re-raises any other to the EXIT section (a flag keeps a failing CONTINUE body out of it).
+        Assert.EndsWith("AS $$ DECLARE continue_handler_raised BOOLEAN DEFAULT FALSE;\nBEGIN BEGIN INSERT INTO orders(id) VALUES(:p_id);\nEXCEPTION WHEN OTHER CONTINUE THEN IF(SQLSTATE = '22012') THEN continue_handler_raised := TRUE;\nINSERT INTO order_errors(id) VALUES(1);\ncontinue_handler_raised := FALSE;\nELSE RAISE;\nEND IF;\nEND;\nEXCEPTION WHEN OTHER THEN IF(continue_handler_raised) THEN continue_handler_raised := FALSE;\nRAISE;\nEND IF;\nINSERT INTO order_errors(id) VALUES(2);\nEND $$;", Converted(output, "add_order_checked.sql").TrimEnd());
         // A procedure with an OUT parameter: its DECLARE moves to the DECLARE section, SET becomes :=, WHILE a LOOP;
         // the variable and parameter of its SELECT INTO are bound with ':'.
         var classify = Converted(output, "classify.sql");

@@ -18,7 +18,8 @@ using Atom = Zenletia.Common.AST.Atom;
 
 namespace Miberia.Snow.AnsiToSnow
 {
-    [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]
+    // Not exported for Teradata: 032's TdSqlExceptionSectionHandlerReplacer rewrites its blocks (as RS's own does for
+    // RS), and the walk would hand that rewrite on to this replacer, which wrapped it again.
     [Export("Db2->Snow", typeof(IExtensibleAstDelegate))]
     [Export("Dbx->Snow", typeof(IExtensibleAstDelegate))]
     [Export("Pg->Snow", typeof(IExtensibleAstDelegate))]

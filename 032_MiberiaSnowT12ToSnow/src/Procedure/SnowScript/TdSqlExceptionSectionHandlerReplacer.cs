@@ -270,7 +270,8 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
 
         // The copy passes empty options in place of the original exception section, so the old
         // Teradata handlers are removed.
-        SqlCompoundStat replacement = node.Copy(
+        SqlCompoundStat replacement = CopyBlock(
+            node,
             Sequence.Create(bodyStatements),
             Option.Empty,
             Option.Empty,
@@ -345,16 +346,16 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
 
         // The catch-all becomes WHEN OTHER and is added last, after every named arm.
         handlers.Add(Sf.ExceptionHandler(
-            withException: true,
+            when: true,
             Sequence.Create<SqlExceptionCondition, SqlComma>(Sf.ExceptionOther()),
-            actionHandler: null,
-            declareKeyword: true,
+            continueOrExit: null,
+            then: true,
             Sequence.Create<ISqlStatement>(NonEmpty(catchAllStatements, ctx.ItemInstance))));
 
         var namedSection = Sql.ExceptionHandlerSection(
             DeclareOrExceptionKeyword.Exception,
-            actionHandler: null,
-            withHandler: false,
+            exceptionActionHandler: null,
+            @for: false,
             Sequence.Create(handlers));
 
         // Only a section with a single handler whose condition is a bare SQLWARNING counts here.
@@ -380,7 +381,8 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
         bodyStatements.Add(namedSection);
 
         // Passing null here, where the general path passes Option.Empty, is kept as it is.
-        SqlCompoundStat replacement = node.Copy(
+        SqlCompoundStat replacement = CopyBlock(
+            node,
             Sequence.Create(bodyStatements),
             Option.Empty,
             null,
@@ -388,6 +390,22 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
 
         LeaveRewrittenHandlerBlock(node, replacement, ctx);
         return replacement;
+    }
+
+    /// <summary>
+    /// <c>node.Copy</c> with these parts; a Snowflake block is copied as one, so it keeps its DECLARE section
+    /// (the ANSI block's Copy builds an ANSI block, where the procedure body then gets no DECLARE section).
+    /// </summary>
+    private static SqlCompoundStat CopyBlock(
+        SqlCompoundStat node,
+        Sequence<ISqlStatement> statements,
+        Option<SqlExceptionHandlerSection>? exception,
+        Option<SqlName>? endLabelName,
+        ToSnowContext ctx)
+    {
+        return node is SfCompoundStat sfBlock
+            ? sfBlock.Copy(statements: statements, exception: exception, endLabelName: endLabelName, trackerTokenSource: ctx)
+            : node.Copy(statements, exception, endLabelName, ctx);
     }
 
     /// <summary>
@@ -479,11 +497,11 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
         IDecorable? instance)
     {
         return Sf.ExceptionHandler(
-            withException: true,
+            when: true,
             Sequence.Create<SqlExceptionCondition, SqlComma>(
                 Sql.ExceptionOrSequence(Sql.SimpleName(exceptionName.Name))),
             Sql.ContinueOrExitWithHandler(continueOrExit),
-            declareKeyword: true,
+            then: true,
             Sequence.Create<ISqlStatement>(NonEmpty(body, instance)));
     }
 
@@ -610,7 +628,7 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
                         // exception; this is valid only because
                         // IsDirectExitSqlExceptionHandlerBody has placed the body inside an EXIT
                         // handler.
-                        rewritten.Add(Sf.Stat(Sf.Raise(null)));
+                        rewritten.Add(Sf.Stat(Sf.Raise(null), semicolon: true));
                         index++;
                         continue;
                     }
@@ -700,24 +718,25 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
         List<SqlExceptionHandler> catchAllHandlers = [catchAllHandler];
         var exceptionSection = Sql.ExceptionHandlerSection(
             DeclareOrExceptionKeyword.Exception,
-            actionHandler: null,
-            withHandler: false,
+            exceptionActionHandler: null,
+            @for: false,
             Sequence.Create(catchAllHandlers));
 
         var guardedBlock = Sf.CompoundStat(
             declareSection: null,
-            beginSpecified: false,
+            atomic: false,
             Sequence.Create<ISqlStatement>(originalBody),
             exceptionSection);
         // The guarded block is marked as generated, so a later pass returns it as it is.
         TdDecorations.MarkAsGeneratedContinueHandlerSubBlock(guardedBlock, ctx.ItemInstance);
         Miberia.Snow.Common.Decorations.MarkAsCompoundStatWithExceptionHandler(guardedBlock, ctx.ItemInstance);
-        List<ISqlStatement> outerBody = [Sf.Stat(guardedBlock)];
+        List<ISqlStatement> outerBody = [Sf.Stat(guardedBlock, semicolon: true)];
         // The outer EXIT section receives the same flag, so an exception that the inner continue
         // arm has already handled is bypassed there.
         outerBody.Add(BuildExitHandlerSection(exitArms, exitCatchAll, hasUndoHandler, ctx, rescueFlag));
 
-        SqlCompoundStat replacement = node.Copy(
+        SqlCompoundStat replacement = CopyBlock(
+            node,
             Sequence.Create(outerBody),
             Option.Empty,
             null,
@@ -988,7 +1007,7 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
         // rather than being wrapped as an executable statement.
         return PrintsAsComment(container, ctx)
             ? StatementWithoutLiveLabel(container, ctx)
-            : Sf.Stat(container);
+            : Sf.Stat(container, semicolon: true);
     }
 
     private static ISqlStatement StatementWithoutLiveLabel(ISqlStatement container, ToSnowContext ctx)
@@ -1115,7 +1134,7 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
             {
                 SfCompoundStat sfBlock => sfBlock.Copy(
                     declareSection: null,
-                    beginSpecified: null,
+                    atomic: null,
                     Sequence.Create(CoverStatements(sfBlock.Statements, scope, ctx)),
                     null,
                     null,
@@ -1211,7 +1230,7 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
 
         SfCompoundStat subBlock = Sf.CompoundStat(
             declareSection: null,
-            beginSpecified: false,
+            atomic: false,
             Sequence.Create<ISqlStatement>(wrappedBody),
             innerHandler);
         // This mark lets IsApplicable and NewNode return the sub-block unchanged, so it is not
@@ -1219,7 +1238,7 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
         TdDecorations.MarkAsGeneratedContinueHandlerSubBlock(subBlock, ctx.ItemInstance);
         Miberia.Snow.Common.Decorations.MarkAsCompoundStatWithExceptionHandler(subBlock, ctx.ItemInstance);
 
-        SfStat formation = Sf.Stat(subBlock, isEnded: true);
+        SfStat formation = Sf.Stat(subBlock, semicolon: true);
         this.EwiProcessor.AddEwiDecoration(
             formation,
             ctx,
@@ -1296,7 +1315,7 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
             SqlBaseIf branching => RebuildNamedContinueBranches(branching, scope, ctx),
             SfCompoundStat sfBlock when !sfBlock.Exception.HasValue => sfBlock.Copy(
                 declareSection: null,
-                beginSpecified: null,
+                atomic: null,
                 Sequence.Create(WrapNamedContinueStatements(
                     sfBlock.Statements,
                     scope.Arms,
@@ -1389,8 +1408,8 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
     {
         // In assessment mode the issue is recorded as embedded rather than as a plain issue.
         var status = ctx is IEwiProcessorContext { ShouldMarkWithEmbeddedStatus: true }
-            ? AssessmentStatus.WithIssue_EmbeddedInAssessmentMode
-            : AssessmentStatus.WithIssue;
+            ? AssessmentStatus.EmbeddedMigratedWithWarnings
+            : AssessmentStatus.MigratedWithWarnings;
 
         foreach (var section in continueSections)
         {
@@ -1487,8 +1506,8 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
 
         return Sql.ExceptionHandlerSection(
             DeclareOrExceptionKeyword.Exception,
-            actionHandler: null,
-            withHandler: false,
+            exceptionActionHandler: null,
+            @for: false,
             Sequence.Create(handlers));
     }
 
@@ -1519,12 +1538,12 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
             // When nothing matches and there is no catch-all, RAISE passes the exception on
             // instead of swallowing it; this is valid only because the result is placed inside a
             // handler.
-            elseBranch = Sql.Else(Sequence.Create<ISqlStatement>(Sf.Stat(Sql.Raise())));
+            elseBranch = Sql.Else(Sequence.Create<ISqlStatement>(Sf.Stat(Sql.Raise(), semicolon: true)));
         }
 
         // The first arm becomes the IF and the later arms become ELSEIF branches, in their
         // original order, so the first matching guard wins.
-        var elseIfTail = arms.Skip(1).Select(arm => Sf.ElseIf(
+        var elseIfTail = arms.Skip(1).Select<DispatchArm, SqlElseIf>(arm => Sf.ElseIf(
             Sql.ElseIfStartDefinition(),
             arm.Guard,
             true,
@@ -1536,7 +1555,7 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
             Sequence.Create(elseIfTail),
             elseBranch);
 
-        return [Sf.Stat(ifStatement)];
+        return [Sf.Stat(ifStatement, semicolon: true)];
     }
 
     /// <summary>
@@ -1568,8 +1587,8 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
         {
             // For an UNDO handler the arm body runs between a ROLLBACK and a re-raise, so the
             // exception still propagates after the rollback.
-            statements.Insert(0, Sf.Stat(Sql.Rollback()));
-            statements.Add(Sf.Stat(Sql.Raise()));
+            statements.Insert(0, Sf.Stat(Sql.Rollback(), semicolon: true));
+            statements.Add(Sf.Stat(Sql.Raise(), semicolon: true));
         }
 
         return statements;
@@ -1630,10 +1649,10 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
         }
 
         return Sf.ExceptionHandler(
-            withException: true,
+            when: true,
             Sequence.Create<SqlExceptionCondition, SqlComma>(condition),
             actionHandler,
-            declareKeyword: true,
+            then: true,
             Sequence.Create<ISqlStatement>(statements));
     }
 
@@ -1721,7 +1740,7 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
         {
             // A NULL statement keeps the emitted handler body from being empty when every retained
             // statement is non-executable.
-            result.Add(Sf.Stat(Sql.NullStatement()));
+            result.Add(Sf.Stat(Sql.NullStatement(), semicolon: true));
         }
 
         return result;
@@ -1819,7 +1838,10 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
                         Sql.Eql(
                             Sql.SingleNameExpr(Sql.Ident("SQLSTATE")),
                             Sql.LiteralExpr(Sql.Literal(referencedSqlState))),
-                        body)
+                        body,
+                        false,
+                        false,
+                        true)
                 ];
             }
         }
