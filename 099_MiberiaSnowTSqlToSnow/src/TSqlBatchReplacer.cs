@@ -270,7 +270,7 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
             {
                 if (TryLowerDynamicSqlInsert(iSql, ctx, out var lowered))
                 {
-                    newBody.Add(Sf.Stat(lowered, isDdl: true));
+                    newBody.Add(Sf.Stat(lowered, semicolon: true));
                     continue;
                 }
 
@@ -282,7 +282,7 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
                     // The result is bound to the block-result-set variable.
                     iSql = Sf.AssignStat(
                         Sql.SimpleName(BlockResultSetConst),
-                        Sql.SubQuery(executeWithReturnValues, isParenthesized: true));
+                        Sql.SubQuery(executeWithReturnValues, lpar: true, rpar: true));
                 }
                 var converted = iSql;
                 // Commented-out, erroneous and labeled multi-statements are not wrapped as a
@@ -291,7 +291,7 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
                     iSql is not TSqlLabeledMultiStat)
                 {
                     // This is the right ansi statement to insert into an anonymous block
-                    var statStatement = Sf.Stat(iSql!, isDdl: true);
+                    var statStatement = Sf.Stat(iSql!, semicolon: true);
                     converted = statStatement;
                 }
 
@@ -304,7 +304,7 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
                     // zero within this call.
                     var helperDynamicSqlIdentifier = 0;
                     newBody.AddRange(TSqlExecuteSpExecuteSqlHelper.TransformExecuteSpExecuteSqlInsideProcedure(
-                        converted, execute, ctx, isInsideDynamicSql: true, hasCapturedOutput: false, ref helperDynamicSqlIdentifier));
+                        converted, execute, ctx, singleReturnset: true, declareMultipleResultSetVariable: false, ref helperDynamicSqlIdentifier));
                     continue;
                 }
 
@@ -369,7 +369,7 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
             // The call's rows are dynamic and returned as the block's single
             // result set, so the block's return variable takes the dynamic type.
             TSqlToSSReturnResultsetsEmitter.GetReturnVariableDeclaration(
-                1, ctx.AnonymousBlockDeclarations, BlockResultSetConst, isDynamic: true);
+                1, ctx.AnonymousBlockDeclarations, BlockResultSetConst, initializeEmpty: false);
             // Returns are rewritten before the result-set return is appended, so that only the
             // original returns are retyped.
             newBody = RetypeReturnsForCapturedRows(newBody, ctx);
@@ -385,7 +385,7 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
         nvarcharVariables.Add(RestoreHoistedDeclarationMarkers(
             newCompoundStat, frame, ctx, out var blockRetainedAnonymousScope));
         RecordStringBatch(frame, blockRetainedAnonymousScope, ctx);
-        result = TSqls.Batch(nvarcharVariables, isWithGo: node.Go);
+        result = TSqls.Batch(nvarcharVariables, go: node.Go);
 
         // Now we can empty the declarations with the values from the unit
         ctx.AnonymousBlockDeclarations?.Clear();
@@ -418,7 +418,7 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
         if (frame is { IsDynamicSqlString: true } && !ctx.IsEmbeddedInProceduralBlock)
         {
             ctx.ExecutedStringParameters?.RecordBatch(
-                emittedAsBlock, hasCapturedOutput: ctx.TotalResultSet > 0);
+                emittedAsBlock, returnsResultSet: ctx.TotalResultSet > 0);
         }
     }
 
@@ -433,7 +433,9 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
         out bool delimitsBlock)
     {
         delimitsBlock = false;
-        var term = (TSqlsStatementTermination)null;
+        // A Snowflake Scripting block at the top level ends with END; so the next statement
+        // starts on its own.
+        var term = TSqls.StatementTermination(StatementTerminationEnum.Semicolon);
         if (frame is not { HoistedDeclarationMarkers: { Count: > 0 } })
         {
             return TSqls.Stat(block, term);
@@ -516,7 +518,7 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
         {
             return null;
         }
-        return Sql.DeclareStatement(isDdl: true, declarationItems: Sql.DeclarationItemList(ctx.AnonymousBlockDeclarations));
+        return Sql.DeclareStatement(declare: true, value: Sql.DeclarationItemList(ctx.AnonymousBlockDeclarations));
     }
 
     private static bool IsConsumedDynamicSqlAssignment(ISqlStatement statement, TSqlToSnowContext context)
@@ -552,7 +554,7 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
         }
 
         // The insert target is the text before the first EXECUTE.
-        var insertText = Miberia.Snow.Common.CommonUtils.PrettyPrint(statement, new(context.CurrentFileLocator));
+        var insertText = Miberia.Snow.Common.CommonUtils.PrettyPrint(statement, context.CurrentFileLocator);
         // The sp_executesql spellings are searched first, then the string forms of EXEC; the first
         // one found is used.
         var executeIndex = insertText.IndexOf(

@@ -1,5 +1,6 @@
 using System.ComponentModel.Composition;
 using System.IO.Abstractions;
+using System.Text;
 using System.Text.RegularExpressions;
 using Miberia.Snow.Assessment;
 using Miberia.Transact.SymbolTable;
@@ -235,6 +236,34 @@ public partial class TSqlLinkedServerMigrationSqlFactory : ITSqlLinkedServerMigr
                 StringComparison.OrdinalIgnoreCase),
             DynamicRemoteProcedureRegex().IsMatch(source));
         return true;
+    }
+
+    /// <summary>
+    /// Reads the source file and its migration notes, the text file beside it named as the source
+    /// with ".md" added (dbo.sync.sql has its notes in dbo.sync.sql.md). A relative source name is
+    /// read under the input path. False when either file is missing or the notes are empty.
+    /// </summary>
+    private bool TryReadInput(string sourceName, out string source, out string context)
+    {
+        source = string.Empty;
+        context = string.Empty;
+        if (string.IsNullOrWhiteSpace(sourceName))
+        {
+            return false;
+        }
+
+        var path = fileSystem.Path.IsPathRooted(sourceName) || string.IsNullOrEmpty(migrationDataService.InputPath)
+            ? sourceName
+            : fileSystem.Path.Combine(migrationDataService.InputPath, sourceName);
+        var notesPath = path + ".md";
+        if (!fileSystem.File.Exists(path) || !fileSystem.File.Exists(notesPath))
+        {
+            return false;
+        }
+
+        source = fileSystem.File.ReadAllText(path);
+        context = fileSystem.File.ReadAllText(notesPath);
+        return !string.IsNullOrWhiteSpace(context);
     }
 
     public string BuildDeferredProcedure(string source)

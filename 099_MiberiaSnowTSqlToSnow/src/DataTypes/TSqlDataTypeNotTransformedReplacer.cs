@@ -17,7 +17,7 @@ namespace Miberia.Snow.TSqlToSnow.DataTypes;
 public class TSqlDataTypeNotTransformedReplacer
     : TSqlSingleReplaceAstDelegate<SqlDataType, SqlDataType, TSqlToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.High;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
     private static HashSet<SqlType> UnsupportedDataTypes { get; } =
         [
@@ -39,6 +39,8 @@ public class TSqlDataTypeNotTransformedReplacer
 
     protected override SqlDataType? NewNode(SqlDataType node, TSqlToSnowContext ctx)
     {
+        // A type a mapper already transformed (TIMESTAMP_TZ, BINARY, ...) is kept.
+        if (!UnsupportedDataTypes.Contains(node.Value)) return node;
         // The upper-cased source type name is what the warning text shows.
         var typeName = node.GetName().ToUpper();
         var variantType = Sql.VariantType();

@@ -4,6 +4,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.Snow.TSqlToSnow.DataTypes
 {
@@ -22,25 +23,25 @@ namespace Miberia.Snow.TSqlToSnow.DataTypes
 
         private static readonly Dictionary<Keyword, SqlDataType> Mapping = new()
         {
-            { Keyword.NVarChar, Sf.StringType() },
-            { Keyword.NText, Sf.StringType() },
-            { Keyword.NChar, Sf.StringType() },
-            { Keyword.SmallInt, Sql.SimpleDataType(SqlTypeAlias.SmallInt) },
-            { Keyword.BigInt, Sql.SimpleDataType(SqlTypeAlias.BigInt) },
-            { Keyword.Integer, Sql.SimpleDataType(SqlTypeAlias.Integer) },
-            { Keyword.Int, Sql.SimpleDataType(SqlTypeAlias.Int) },
-            { Keyword.Bit, Sql.SimpleDataType(SqlTypeAlias.Boolean) },
-            { Keyword.MoneyType, NumberDataTypeUtilities.GetNumberDataType() },
-            { Keyword.SmallMoney, NumberDataTypeUtilities.GetNumberDataType() },
-            { Keyword.TinyInt, Sql.SimpleDataType(SqlTypeAlias.TinyInt) },
+            { Keyword.NVarchar, Sf.StringType() },
+            { (Keyword)Miberia.Transact.Sql.Ast.Keyword.Ntext, Sf.StringType() },
+            { Keyword.Nchar, Sf.StringType() },
+            { Keyword.Smallint, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Smallint)) },
+            { Keyword.Bigint, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Bigint)) },
+            { Keyword.Integer, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Integer)) },
+            { Keyword.Int, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int)) },
+            { Keyword.Bit, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean)) },
+            { (Keyword)Miberia.Transact.Sql.Ast.Keyword.Money, NumberDataTypeUtilities.GetNumberDataType() },
+            { (Keyword)Miberia.Transact.Sql.Ast.Keyword.Smallmoney, NumberDataTypeUtilities.GetNumberDataType() },
+            { Keyword.Tinyint, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Tinyint)) },
             { Keyword.Char, Sf.StringType() },
-            { Keyword.VarChar, Sf.StringType() },
+            { Keyword.Varchar, Sf.StringType() },
             { Keyword.Text, Sf.StringType() },
-            { Keyword.Float, Sql.SimpleDataType(SqlTypeAlias.Float) },
-            { Keyword.Real, Sql.SimpleDataType(SqlTypeAlias.Real) },
+            { Keyword.Float, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Float)) },
+            { Keyword.Real, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Real)) },
         };
 
-        public override PriorityLevel SCPriority => PriorityLevel.P100;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override bool IsApplicable(SqlSimpleDataType node, TSqlToSnowContext context)
         {
@@ -51,6 +52,8 @@ namespace Miberia.Snow.TSqlToSnow.DataTypes
 
         protected override SqlDataType NewNode(SqlSimpleDataType node, TSqlToSnowContext ctx)
         {
+            // Run after the type mappers, it maps the parameter's source type.
+            node = ctx.OriginalNode as SqlSimpleDataType ?? node;
             if (node.Value == SqlType.VariantType)
             {
                 return Sql.VariantType();
@@ -91,11 +94,11 @@ namespace Miberia.Snow.TSqlToSnow.DataTypes
             else if (dataType.DataTypeSize.Value.Precision.HasValue && (!dataType.DataTypeSize.Value.Scale.HasValue
                 || dataType.DataTypeSize.Value.Scale.Value.GetPrecisionValue().Equals("0")))
             {
-                type = Sf.NumberType(dataType.DataTypeSize);
+                type = Sf.NumberType(dataType.DataTypeSize.Value);
             }
             else if (!dataType.DataTypeSize.Value.Scale.Value.GetPrecisionValue().Equals("0"))
             {
-                type = Sql.SimpleDataType(SqlTypeAlias.Float);
+                type = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Float));
             }
 
             return type;

@@ -330,7 +330,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
 
         protected override bool IsApplicable(SqlFunctionExpr node, TSqlToSnowContext context)
         {
-            return node.Name is ISqlName name && IsChooseNeighbor(
+            return node.Name is ISqlName name && !TSqlFunctionIdentity.HasDirectAsciiName(node, "CHOOSE") && IsChooseNeighbor(
                 name.GetName(NameFormat.Raw));
         }
 

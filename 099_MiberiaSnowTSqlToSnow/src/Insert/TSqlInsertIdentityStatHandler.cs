@@ -67,7 +67,7 @@ public class TSqlInsertIdentityStatHandler : TSqlStatHandler
     public override bool ReplaceNode(TSqlStat node, TSqlToSnowContext ctx, out SqlStat[] result)
     {
         var original = ctx.GetOriginalNode();
-        var migrated = TSql.Stat(node.Stat);
+        var migrated = TSql.Stat(node.Stat, true);
         // The original node is searched first because the statement list holds the original
         // statements; when it is not found there, the node itself is searched. A null list means
         // either no scope or no match, and then the statement counts as outside any transaction.
@@ -106,7 +106,7 @@ public class TSqlInsertIdentityStatHandler : TSqlStatHandler
         // A direct value lookup needs an open transaction and a resolved target table that exists.
         // In every other case, including a failed resolve, the query id is captured instead.
         if (inTransaction && identityInsertResolver.TryResolveIdentityInsert(
-                node, ctx, requireTableExists: true, out var info, out failure))
+                node, ctx, generatedInsideTransaction: true, out var info, out failure))
         {
             captureStatement = BuildValueCapture(containingScope, info, ctx);
         }
@@ -154,14 +154,14 @@ public class TSqlInsertIdentityStatHandler : TSqlStatHandler
         // per scope, since a second inline declaration of the same name would redeclare it.
         if (alreadyDeclared)
         {
-            return TSql.Stat(Sf.AssignStat(Sql.SimpleName(variable), value));
+            return TSql.Stat(Sf.AssignStat(Sql.SimpleName(variable), value), true);
         }
 
         var declare = Sql.LocalVariableDeclare(
             Sql.NameList(new SqlName[] { Sql.SimpleName(variable) }),
             Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(type))),
-            Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.EqualTo)), value));
-        return TSql.Stat(Sf.InlineDeclaration(declare));
+            Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)), value));
+        return TSql.Stat(Sf.InlineDeclaration(declare), true);
     }
 
     /// <summary>
@@ -191,7 +191,7 @@ public class TSqlInsertIdentityStatHandler : TSqlStatHandler
         // Without a containing scope nothing is tracked, so each capture declares the variable
         // again.
         var columnDeclared = containingScope is not null && TSqlDecorations.GetScopeIdentityColumnDeclared(containingScope, ctx.ItemInstance);
-        captures.Add(DeclareOrAssign(ScopeIdentityColumnVariable, SqlTypeAlias.Integer, identityReadQueryBuilder.BuildIdentityColumnLookup(convertedTarget), columnDeclared));
+        captures.Add(DeclareOrAssign(ScopeIdentityColumnVariable, SqlTypeAlias.Varchar, identityReadQueryBuilder.BuildIdentityColumnLookup(convertedTarget), columnDeclared));
         if (containingScope is not null)
         {
             TSqlDecorations.SetScopeIdentityColumnDeclared(containingScope, ctx.ItemInstance);
@@ -210,8 +210,8 @@ public class TSqlInsertIdentityStatHandler : TSqlStatHandler
         var guard = Sql.NullPredicate(Sql.SingleNameExpr(ScopeIdentityColumnVariable), Sql.NullPredicateIsNotNull(Sql.NotKeyword()));
         var assignLookup = TSql.Stat(Sf.AssignStat(
             Sql.SimpleName(ScopeIdentityValueVariable),
-            identityReadQueryBuilder.BuildLookedUpIdentityMaxQuery(convertedTarget, masterStandIn: !insideTransaction, ctx)));
-        captures.Add(TSql.Stat(Sf.IfStatement(guard, Sequence.Create<ISqlStatement>(assignLookup))));
+            identityReadQueryBuilder.BuildLookedUpIdentityMaxQuery(convertedTarget, timeTravel: !insideTransaction, ctx)), true);
+        captures.Add(TSql.Stat(Sf.IfStatement(guard, Sequence.Create<ISqlStatement>(assignLookup)), true));
 
         return captures;
     }
@@ -241,7 +241,7 @@ public class TSqlInsertIdentityStatHandler : TSqlStatHandler
             TSqlDecorations.SetScopeIdentityQueryIdDeclared(containingScope, ctx.ItemInstance);
         }
 
-        return DeclareOrAssign(ScopeIdentityQueryIdVariable, SqlTypeAlias.Integer, lastQueryId, alreadyDeclared);
+        return DeclareOrAssign(ScopeIdentityQueryIdVariable, SqlTypeAlias.Varchar, lastQueryId, alreadyDeclared);
     }
 
     private bool IsInsertToIdentityTable(SqlInsertStatement insert, TSqlToSnowContext ctx)

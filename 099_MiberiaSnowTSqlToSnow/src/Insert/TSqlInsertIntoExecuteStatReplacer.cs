@@ -1,6 +1,7 @@
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
+using Miberia.Snow.TSqlToSnow.DynamicSql;
 using Miberia.Snow.TSqlToSnow.Procedure;
 using Miberia.Snow.TSqlToSnow.Select;
 using Miberia.Snow.TSqlToSnow.Utilities;
@@ -142,7 +143,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
                 return boundCallExecute;
             }
 
-            return TSqlDecorations.GetTransformedCallForInsertExec(insertExecute.Execute, ctx.ItemInstance)
+            return (SqlQuery)TSqlDecorations.GetTransformedCallForInsertExec(insertExecute.Execute, ctx.ItemInstance)
                 ?? insertExecute.Execute;
         }
 
@@ -154,11 +155,11 @@ namespace Miberia.Snow.TSqlToSnow.Insert
         {
             var tableFunctionCall = TSqlSelectIntoTransformer.Instance.EmitTableFunctionCall();
 
-            var fromClause = Sql.FromClause(true, Sql.Comma(tableFunctionCall));
+            var fromClause = Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(tableFunctionCall));
             var selectColumns = columns ?? new List<SqlExpr> { Sql.SingleNameExpr("*") };
             var selectBody = Sql.SelectBody(null,
                 (Sequence<SqlExpr, SqlComma>)selectColumns,
-                Sql.Comma(fromClause));
+                Sequence.Create<SqlSelectBodyClause>(fromClause));
 
             return Sql.Select(selectBody);
         }
@@ -179,10 +180,10 @@ namespace Miberia.Snow.TSqlToSnow.Insert
             var newInsertIntoBody = insertIntoBody
                 .Copy(
                     insertBody: Sql.InsertValuesSubQuery(selectStatement),
-                    copyDecorationsContext: ctx);
+                    trackerTokenSource: ctx);
 
-            var newInsertBody = insertBody.Copy(intoBody: newInsertIntoBody, copyDecorationsContext: ctx);
-            return insert.Copy(insertBody: newInsertBody, copyDecorationsContext: ctx);
+            var newInsertBody = insertBody.Copy(intoBody: newInsertIntoBody, trackerTokenSource: ctx);
+            return insert.Copy(body: newInsertBody, trackerTokenSource: ctx);
         }
 
         private ISqlStatement[] HandleUnsupportedCase(
@@ -192,7 +193,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
             // The helper is optional under MEF; without it only the issue decoration is added.
             TSqlDynamicSqlUsagesHelper?.AddWarning(insert, ctx);
             EwiProcessor.AddEwiDecoration(insert, ctx, IssueName.UnableToTranslateDynamicSQLex);
-            return new[] { Sql.StatementWithTermination(insert) };
+            return new[] { Sql.StatementWithTermination(insert, true) };
         }
 
         private ISqlStatement[] TransformStatements(
@@ -203,7 +204,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
             TSqlToSnowContext ctx)
         {
             var insertStatement = BuildInsertWithResultScan(insert, insertBody, insertIntoBody, ctx);
-            var insertText = CommonUtils.PrettyPrint(insert, ctx.CurrentFileLocator, withoutSemicolon: true);
+            var insertText = CommonUtils.PrettyPrint(insert, ctx.CurrentFileLocator).TrimEnd().TrimEnd(';');
             // Searches the printed insert for the start of the dynamic execute, longest spellings
             // first, so "EXECUTE sp_executesql" wins over "EXECUTE (" and the prefix ends just
             // before the call.
@@ -260,14 +261,14 @@ namespace Miberia.Snow.TSqlToSnow.Insert
                         out var sourceExecute))
                     {
                         EwiProcessor.AddEwiDecoration(sourceExecute, ctx, IssueName.SpExecuteSqlFunctionalityRemoved);
-                        return [Sql.StatementWithTermination(sourceInsert)];
+                        return [Sql.StatementWithTermination(sourceInsert, true)];
                     }
 
                     EwiProcessor.AddEwiDecoration(
                         insertExecute.Execute,
                         ctx,
                         IssueName.SpExecuteSqlFunctionalityRemoved);
-                    return [Sql.StatementWithTermination(insert)];
+                    return [Sql.StatementWithTermination(insert, true)];
                 }
 
                 // A literal payload that could not be split representably still lowers, but
@@ -285,7 +286,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
             // results.
             if (TSqlDecorations.GetNativeDynamicSqlForInsertExec(insertExecute.Execute, ctx.ItemInstance) is ISqlStatement nativeDynamicSql)
             {
-                return [nativeDynamicSql, Sql.StatementWithTermination(insertStatement)];
+                return [nativeDynamicSql, Sql.StatementWithTermination(insertStatement, true)];
             }
 
             if (sourceExecuteIndex > 0 &&
@@ -330,7 +331,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
 
             // The call must come before the insert: the result-scan select reads the result set of
             // the statement just executed.
-            return [Sql.StatementWithTermination(callOrExecStatement), Sql.StatementWithTermination(insertStatement)];
+            return [Sql.StatementWithTermination(callOrExecStatement, true), Sql.StatementWithTermination(insertStatement, true)];
         }
 
         private SqlInsertStatement RenderBitResultColumns(

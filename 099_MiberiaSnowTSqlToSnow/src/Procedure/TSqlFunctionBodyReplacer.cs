@@ -33,10 +33,10 @@ public class TSqlFunctionBodyReplacer : TSqlSingleReplaceAstDelegate<TSqlRoutine
         var isMainBlock = context.FunctionPattern is not null
             && context.FunctionPattern.Pattern == FunctionTargetTransformation.MainCommand;
         var isInlineTableValuedFunction = context.Parent is ISqlNodeWithSignatureDefinition sqlFunction
-            && context.SymbolResolver.GetSymbol<IInlineTableValuedFunction>(sqlFunction) is not null;
+            && context.SymbolResolver.GetSymbol<IInlineTableValuedFunction>((ISqlNamedElement)sqlFunction) is not null;
         // Main-command bodies and inline table-valued functions are left to other steps; every
         // other body is replaced.
-        return !isMainBlock && !isInlineTableValuedFunction;
+        return !context.ShouldMigrateToSnowScript && !isMainBlock && !isInlineTableValuedFunction;
     }
 
     protected override void EnterNode(TSqlRoutineBody node, TSqlToSnowContext ctx)

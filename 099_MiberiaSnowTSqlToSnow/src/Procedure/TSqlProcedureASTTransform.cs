@@ -29,7 +29,7 @@ public class TSqlProcedureBodyReplacer : TSqlSingleReplaceAstDelegate<TSqlRoutin
     protected override bool IsApplicable(TSqlRoutineBody node, TSqlToSnowContext context)
     {
         // Only bodies directly under CREATE PROCEDURE are rewritten; function bodies pass through.
-        return context.GetParents().FirstOrDefault() is SqlCreateProcedure;
+        return !context.ShouldMigrateToSnowScript && context.GetParents().FirstOrDefault() is SqlCreateProcedure;
     }
 
     protected override TSqlRoutineBody NewNode(TSqlRoutineBody node, TSqlToSnowContext ctx)

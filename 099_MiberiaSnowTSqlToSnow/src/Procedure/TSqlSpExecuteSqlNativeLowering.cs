@@ -1030,7 +1030,7 @@ public static class TSqlSpExecuteSqlNativeLowering
         return -1;
     }
 
-    private static bool TryReadString(SqlExpr expression, TSqlToSnowContext context, out string value)
+    internal static bool TryReadString(SqlExpr expression, TSqlToSnowContext context, out string value)
     {
         value = null;
         if (expression is SqlLiteralExpr { Literal: var literal })
@@ -1383,7 +1383,7 @@ public static class TSqlSpExecuteSqlNativeLowering
         }
     }
 
-    private static bool TryRewriteSql(
+    internal static bool TryRewriteSql(
         string sql,
         IReadOnlyList<ParameterDeclaration> declarations,
         out string rewritten,

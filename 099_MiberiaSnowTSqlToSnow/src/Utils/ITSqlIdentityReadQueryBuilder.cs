@@ -12,6 +12,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils;
 public interface ITSqlIdentityReadQueryBuilder
 {
     SqlExpr BuildAtStatementQuery(TSqlIdentityRetrievalHelper.IdentityInsertInfo info, TSqlToSnowContext ctx);
+    SqlExpr BuildIdentityColumnLookup(SqlName convertedTarget);
     SqlExpr BuildLiveIdentityMaxQuery(TSqlIdentityRetrievalHelper.IdentityInsertInfo info, TSqlToSnowContext ctx);
     SqlExpr BuildLookedUpIdentityMaxQuery(SqlName convertedTarget, bool timeTravel, TSqlToSnowContext ctx);
 }

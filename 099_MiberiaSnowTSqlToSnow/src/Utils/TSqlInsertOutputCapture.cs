@@ -72,13 +72,13 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             //    the WHERE 1 = 0 keeps INSERT_OUT empty while it inherits the inserted columns' types.
             var selectSource = sql.Select(
                 sql.SelectBody(
-                    SelectBodyStartOptions: null,
-                    selectClause: [.. insertColumns.Select(column => column.ToNameExpr())],
-                    selectClauses:
+                    startOptions: null,
+                    columns: [.. insertColumns.Select(column => column.ToNameExpr())],
+                    selectBodyClauses:
                     [
                         sql.FromClause(
                             true,
-                            fromElements: [sql.TableOrQueryFactor(targetName, TableFactorOptions: null)]),
+                            tables: [sql.TableOrQueryFactor(targetName, options: null)]),
                         sql.WhereClause(
                             sql.Eql(sql.LiteralExpr(1), sql.LiteralExpr(0)))
                     ]));
@@ -86,15 +86,15 @@ namespace Miberia.Snow.TSqlToSnow.Utils
 
             // 2) the insert itself, redirected into INSERT_OUT with its column list and values preserved
             var stripped = sql.InsertStatement(
-                Start: sql.InsertStartKeyword(),
-                Body: TSqlEmit.Instance.InsertIntoBodyStatement(
-                    InsertionTarget: sql.InsertionTargetName(StagingName()),
-                    All: true,
-                    TableHints: null,
-                    ColumnList: body.ColumnList.Value,
-                    OutputClause: null,
-                    DefaultValues: null,
-                    InsertBody: body.InsertBody.Value));
+                insertStart: sql.InsertStartKeyword(),
+                body: TSqlEmit.Instance.InsertIntoBodyStatement(
+                    insertionTarget: sql.InsertionTargetName(StagingName()),
+                    into: true,
+                    withTableHint: null,
+                    columnList: body.ColumnList.Value,
+                    outputClause: null,
+                    defaultValues: null,
+                    insertBody: body.InsertBody.Value));
 
             // 3) INSERT INTO <target> ( <inserted columns> ) SELECT <inserted columns> FROM INSERT_OUT
             var writeBack = Insert(
@@ -118,7 +118,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
 
             // The OUTPUT target is converted unqualified, unlike the insert target, which is used
             // as already converted.
-            var writtenTable = tableNameConverter.Convert(profile.Target.Table, ctx, qualify: false);
+            var writtenTable = tableNameConverter.Convert(profile.Target.Table, ctx, isCreateTarget: false);
             var writeBackFromStaging = Insert(
                 writtenTable,
                 [.. profile.Target.Columns.Select(column => nameTransformer.Transform(column).ToNameExpr())],
@@ -242,13 +242,13 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 columnNames,
                 sql.Select(
                     sql.SelectBody(
-                        SelectBodyStartOptions: null,
-                        selectClause: values,
-                        selectClauses:
+                        startOptions: null,
+                        columns: values,
+                        selectBodyClauses:
                         [
                             sql.FromClause(
                                 true,
-                                fromElements: [sql.TableOrQueryFactor(StagingName(), TableFactorOptions: null)])
+                                tables: [sql.TableOrQueryFactor(StagingName(), options: null)])
                         ])));
 
         private SqlSimpleName StagingName() => sql.SimpleName(sql.Ident(StagingTable));
