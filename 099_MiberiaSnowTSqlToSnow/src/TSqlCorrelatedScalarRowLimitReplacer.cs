@@ -69,10 +69,10 @@ namespace Miberia.Snow.TSqlToSnow
                 // Parentheses are forced so the copy still parses as a scalar subquery wherever it
                 // is embedded.
                 return node.Copy(
-                    forceParenthesis: true,
+                    lpar: true,
                     queryExpression: newSelect,
-                    addCalledByNodeViewContext: true,
-                    ctx: ctx);
+                    rpar: true,
+                    trackerTokenSource: ctx);
             }
 
             private static SqlExpr? BuildProjection(
@@ -109,7 +109,7 @@ namespace Miberia.Snow.TSqlToSnow
                 switch (rewrite)
                 {
                     case CorrelatedScalarRowLimitRewrite.Max:
-                        return BuildCall("MAX", columnName.EmitSqlExprName());
+                        return BuildCall("MAX", CommonUtils.EmitSqlExprName(columnName));
 
                     case CorrelatedScalarRowLimitRewrite.NullAwareLeast:
                         return BuildNullAwareLeastValue(columnName);
@@ -126,7 +126,7 @@ namespace Miberia.Snow.TSqlToSnow
                 var nullLiteral = bufferSql.LiteralExpr(bufferSql.Literal("NULL", LiteralKind.Null));
                 // COUNT(*) = 0 turns the result into NULL when the correlated subquery matches no
                 // rows; otherwise the original expression is returned unchanged.
-                var noRowsCondition = bufferSql.Eql(BuildCall("COUNT", "*".EmitSqlExprName()), zero);
+                var noRowsCondition = bufferSql.Eql(BuildCall("COUNT", CommonUtils.EmitSqlExprName("*")), zero);
                 return BuildIff(noRowsCondition, nullLiteral, value);
             }
 
@@ -152,10 +152,10 @@ namespace Miberia.Snow.TSqlToSnow
                 // for example, 3 rows with one null give 3 > 2, so the result is NULL instead of
                 // the MIN of the two non-null values.
                 var hasNulls = bufferSql.Gt(
-                    BuildCall("COUNT", "*".EmitSqlExprName()),
-                    BuildCall("COUNT", columnName.EmitSqlExprName()));
+                    BuildCall("COUNT", CommonUtils.EmitSqlExprName("*")),
+                    BuildCall("COUNT", CommonUtils.EmitSqlExprName(columnName)));
                 var nullLiteral = bufferSql.LiteralExpr(bufferSql.Literal("NULL", LiteralKind.Null));
-                var minValue = BuildCall("MIN", columnName.EmitSqlExprName());
+                var minValue = BuildCall("MIN", CommonUtils.EmitSqlExprName(columnName));
                 return BuildIff(hasNulls, nullLiteral, minValue);
             }
 
@@ -166,7 +166,7 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 var typeAlias = TSqlDecorations.GetCorrelatedScalarEmptyResultType(node, ctx.ItemInstance);
                 // Without a known result type no cast can be emitted, so the node is declined.
-                if (typeAlias == SqlTypeAlias.None)
+                if (typeAlias == SqlTypeAlias.Unknown)
                     return Decline(node, ctx);
 
                 var bufferSql = Sql;

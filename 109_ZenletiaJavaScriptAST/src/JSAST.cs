@@ -572,6 +572,10 @@ namespace Zenletia.JavaScript.AST
        /// QuoteType '`'
        /// </summary>
        BackTick = 12,
+       /// <summary>
+       /// QuoteType none: the text is printed as given, without quotes
+       /// </summary>
+       NoQuotes = 13,
     }
     [GeneratedCode("Common.Tools.AstGeneratorTool", "3.1.100")]
     public enum Precedence : byte {

@@ -212,7 +212,7 @@ namespace Zenletia.JavaScript.AST
 
       public TBuilder GetConditionBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : JSExpr where TBuilder : BaseBuilder, IAstBuilder<TNode>
       {
-        return ((IBaseBuilder) this).GetBuilder<JSExpr, TNode, TBuilder>((IBuilderFactory<JSExpr, TBuilder>) factory, ref condition);
+        return ((IBaseBuilder) this).GetBuilder<JSExpr, TNode, TBuilder>(factory, ref condition);
       }
 
       public void SetConditionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : JSExpr
@@ -241,7 +241,7 @@ namespace Zenletia.JavaScript.AST
 
       public TBuilder GetThenBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : JSStat where TBuilder : BaseBuilder, IAstBuilder<TNode>
       {
-        return ((IBaseBuilder) this).GetBuilder<JSStat, TNode, TBuilder>((IBuilderFactory<JSStat, TBuilder>) factory, ref then);
+        return ((IBaseBuilder) this).GetBuilder<JSStat, TNode, TBuilder>(factory, ref then);
       }
 
       public void SetThenBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : JSStat
@@ -274,7 +274,7 @@ namespace Zenletia.JavaScript.AST
 
       public TBuilder GetElseBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : JSElse where TBuilder : BaseBuilder, IAstBuilder<TNode>
       {
-        return ((IBaseBuilder) this).GetBuilder<JSElse, TNode, TBuilder>((IBuilderFactory<JSElse, TBuilder>) factory, ref @else);
+        return ((IBaseBuilder) this).GetBuilder<JSElse, TNode, TBuilder>(factory, ref @else);
       }
 
       public void SetElseBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : JSElse

@@ -249,6 +249,9 @@ public struct LiteralValue
 
     internal static LiteralValue New(string value, QuoteType quoteType)
     {
+        // Without quotes there is no closing quote to guard, so the text is kept as given.
+        if(quoteType == QuoteType.NoQuotes)
+            return new LiteralValue(value, SimpleLiteralKind.BtString);
         char quote;
         IndexOfAny validator;
         SimpleLiteralKind kind;

@@ -12,4 +12,10 @@ public interface IProcedureVariableTransformationProvider
     TargetLanguages PLTargetLanguage { get; set; }
     string TransformName(ISqlName name, IAssessmentContext ctx);
     string TransformName(string variableName);
+
+    /// <summary>
+    /// The parameter name of a queued assignment operation, the function that receives each
+    /// value the statement yields (value =&gt; X += value).
+    /// </summary>
+    string OperationParameterName { get; }
 }

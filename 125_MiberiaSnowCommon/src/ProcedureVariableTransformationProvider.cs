@@ -62,6 +62,12 @@ namespace Miberia.Snow.Common
             return identifier.TransformIdentifierName(noAt, out isReservedKeywordReplacement);
         }
 
+        /// <summary>
+        /// Lower case, so it never meets a variable name, which TransformName gives in upper case;
+        /// the EXEC helper hands each value to the operation under the same name.
+        /// </summary>
+        public string OperationParameterName => "value";
+
         private IdentifierConverter GenerateProceduralIdentifierConverter()
         {
             // Maps @ to nothing so that T-SQL style variable names lose the prefix.

@@ -207,7 +207,11 @@ public abstract partial class BaseParser : ITokenMatcher
             endLine += text.Count(c => c == '\n');
             endCol = text.Length - lastBreak;
         }
-        return new LocationInfo(token.pos, token.pos + text.Length, token.line, token.col, endLine, endCol);
+        return new LocationInfo(token.pos, token.pos + text.Length, token.line, token.col, endLine, endCol)
+        {
+            VSpacing = token.VSpacing,
+            HSpacing = token.HSpacingRecorded ? HSpacingFactory.Create(token.HSpacingTabs, token.HSpacingSpaces) : null,
+        };
     }
 
     private AtomMetadata metadata;

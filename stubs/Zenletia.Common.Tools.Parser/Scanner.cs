@@ -96,6 +96,10 @@ public abstract class Scanner
             pos2 = second.pos2,
             line2 = second.line2,
             col2 = second.col2,
+            VSpacing = first.VSpacing,
+            HSpacingTabs = first.HSpacingTabs,
+            HSpacingSpaces = first.HSpacingSpaces,
+            HSpacingRecorded = first.HSpacingRecorded,
         };
     }
 
@@ -119,6 +123,9 @@ public abstract class Scanner
             line2 = token.line,
             col2 = token.col + index,
             VSpacing = token.VSpacing,
+            HSpacingTabs = token.HSpacingTabs,
+            HSpacingSpaces = token.HSpacingSpaces,
+            HSpacingRecorded = token.HSpacingRecorded,
         };
         var second = new Token
         {
@@ -131,6 +138,8 @@ public abstract class Scanner
             pos2 = token.pos2,
             line2 = token.line2,
             col2 = token.col2,
+            // The second part follows the first with no white space between them.
+            HSpacingRecorded = token.HSpacingRecorded,
         };
         return (first, second);
     }
@@ -244,10 +253,32 @@ public abstract class Scanner
     {
         var token = NextToken();
         token.VSpacing = Math.Max(0, token.line - lastLine);
+        RecordHSpacing(token);
         lastLine = token.line + (token.val == null ? 0 : token.val.Count(c => c == '\n'));
         if (token.kind == 0)
             atEnd = true;
         return token;
+    }
+
+    /// <summary>Counts the tabs and spaces right before <paramref name="token"/> back to the previous line end or other character.</summary>
+    private void RecordHSpacing(Token token)
+    {
+        if (buffer == null)
+            return;
+        int tabs = 0, spaces = 0;
+        for (int p = token.pos - 1; p >= 0; p--)
+        {
+            var c = buffer.GetString(p, p + 1);
+            if (c == " ")
+                spaces++;
+            else if (c == "\t")
+                tabs++;
+            else
+                break;
+        }
+        token.HSpacingTabs = tabs;
+        token.HSpacingSpaces = spaces;
+        token.HSpacingRecorded = true;
     }
 
     /// <summary>Puts the scanner on line <paramref name="line"/>, column <paramref name="col"/> (for a scan that starts inside a text).</summary>

@@ -49,12 +49,22 @@ public class Token
     /// <summary>Line ends between the token before and this one (0: on the same line; set by the scanner).</summary>
     public int VSpacing;
 
+    /// <summary>The tabs among the white space right before the token on its line (set by the scanner).</summary>
+    public int HSpacingTabs;
+
+    /// <summary>The spaces among the white space right before the token on its line (set by the scanner).</summary>
+    public int HSpacingSpaces;
+
+    /// <summary>Whether the scanner recorded <see cref="HSpacingTabs"/> and <see cref="HSpacingSpaces"/>.</summary>
+    public bool HSpacingRecorded;
+
     public int Pos2 => pos2;
 
     /// <summary>One token of kind <paramref name="kind"/> spanning <paramref name="first"/> to <paramref name="second"/> (088 merges a sign with the literal after it).</summary>
     public static Token Combine(Token first, Token second, int kind) => new Token
     {
         kind = kind, pos = first.pos, charPos = first.charPos, col = first.col, line = first.line, VSpacing = first.VSpacing,
+        HSpacingTabs = first.HSpacingTabs, HSpacingSpaces = first.HSpacingSpaces, HSpacingRecorded = first.HSpacingRecorded,
         val = first.val + second.val, next = second.next, pos2 = second.pos2, line2 = second.line2, col2 = second.col2,
     };
 

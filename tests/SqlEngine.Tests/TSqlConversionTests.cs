@@ -14,6 +14,7 @@ namespace SqlEngine.Tests;
 public sealed class TSqlConversionTests : IDisposable
 {
     private readonly string root = Directory.CreateTempSubdirectory("sqlengine-tsql-").FullName;
+    private string plTargetLanguage = "SnowScript";
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 
@@ -28,7 +29,7 @@ public sealed class TSqlConversionTests : IDisposable
         var activated = engine.ActivateCodeProcessor(dialect);
         Assert.True(activated.Ok, activated.Error?.Message);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
-            new Dictionary<string, string> { ["SourceLanguage"] = dialect.ToString() }));
+            new Dictionary<string, string> { ["SourceLanguage"] = dialect.ToString(), ["PLTargetLanguage"] = plTargetLanguage }));
         Assert.True(result.Ok, result.Error?.Message);
         var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken."));
@@ -126,6 +127,7 @@ public sealed class TSqlConversionTests : IDisposable
             ("tablevar_proc.sql", "CREATE PROCEDURE dbo.tv @n INT AS\nBEGIN\n  SET NOCOUNT ON;\n  DECLARE @t TABLE (id INT);\n  INSERT INTO @t VALUES (@n);\n  SELECT id FROM @t;\nEND"),
             ("with_into.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id, total INTO dbo.o2 FROM c;"),
             ("with_sel.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id FROM c;"),
+            ("with_upd.sql", "WITH c AS (SELECT id, total FROM dbo.orders) UPDATE dbo.o2 SET total = c.total FROM dbo.o2 JOIN c ON c.id = dbo.o2.id;"),
             ("f_orders.sql", "CREATE FUNCTION dbo.f_orders (@c INT) RETURNS TABLE AS RETURN (SELECT id, total FROM dbo.orders WHERE customer_id = @c);"),
             ("tvf_call.sql", "SELECT id FROM dbo.f_orders(3);"),
             ("bitwise.sql", "SELECT id & 3 AS a, id | 3 AS b FROM dbo.orders;"),
@@ -147,6 +149,9 @@ public sealed class TSqlConversionTests : IDisposable
             ("format.sql", "SELECT FORMAT(total, 'N2') AS f FROM dbo.orders;"),
             ("lock_timeout.sql", "CREATE PROCEDURE dbo.plk AS BEGIN SET LOCK_TIMEOUT 2000; SELECT id FROM dbo.orders; END"),
             ("dmv.sql", "SELECT p.query_plan FROM sys.dm_exec_query_plan(0x01) AS p;\nSELECT f.num_of_reads FROM sys.dm_io_virtual_file_stats(NULL, NULL) AS f;"),
+            ("convert_null.sql", "SELECT CONVERT(INT, '5', NULL) AS a;"),
+            ("convert_null_proc.sql", "CREATE PROCEDURE dbo.pcn @v INT AS\nBEGIN\n  SELECT CONVERT(VARCHAR(10), @v, NULL) AS c;\nEND"),
+            ("grouped_subquery.sql", "SELECT o.id, (SELECT COUNT(*) FROM dbo.items i WHERE i.order_id = o.id GROUP BY i.order_id) AS q FROM dbo.orders o;"),
             ("isum.sql", "CREATE PROCEDURE dbo.isum AS\nBEGIN\n  DECLARE @n INT = 0;\n  SELECT @n = @n + id FROM dbo.orders;\n  SELECT @n AS n;\nEND"),
             ("tvp.sql", "CREATE TYPE dbo.IdList AS TABLE (id INT);\nGO\nCREATE PROCEDURE dbo.ptvp @ids dbo.IdList READONLY AS\nBEGIN\n  SELECT o.total FROM dbo.orders o WHERE o.id IN (SELECT id FROM @ids);\nEND"),
             ("choose.sql", "CREATE TABLE dbo.t9 (k INT, v VARCHAR(10));\nGO\nSELECT CHOOSE(k, 'x', 'y') AS c FROM dbo.t9;"));
@@ -224,7 +229,8 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("INSERT INTO T_T VALUES(:N);", Converted(output, "tablevar_proc.sql")); // a table variable as INSERT target is its table, not a bound scalar (099 TsqlLocalVariableDeclarePreprocess fills TableVariableNames)
         Assert.DoesNotContain("NOCOUNT", Converted(output, "tablevar_proc.sql")); // SET NOCOUNT in a procedure is dropped as a removed SET XACT_ABORT is (099 TSqlSetNotCountPreprocess, TSqlStatementTermination)
         Assert.Contains("CREATE OR REPLACE TABLE dbo.o2 AS WITH c AS(SELECT id, total FROM dbo.orders) SELECT id, total FROM c;", Converted(output, "with_into.sql")); // WITH ... SELECT INTO becomes CREATE TABLE AS with the WITH inside, not an SSC-EWI-0013 (099 TSqlWithSelectIntoCreateTableReplacer)
-        Assert.Contains("WITH c AS(SELECT id, total FROM dbo.orders) SELECT id FROM c;", Converted(output, "with_sel.sql")); // a plain WITH ... SELECT stays as is, not an SSC-EWI-0013 (099 TSqlToSSWithUpdateReplacer skips it while no "Replacer" IWithUpdateHelper is exported)
+        Assert.Contains("WITH c AS(SELECT id, total FROM dbo.orders) SELECT id FROM c;", Converted(output, "with_sel.sql")); // a plain WITH ... SELECT stays as is, not an SSC-EWI-0013 (099 TSqlToSSWithUpdateReplacer and TSqlWithUpdateReplacer take only a WITH ... UPDATE)
+        Assert.Contains("UPDATE dbo.o2 SET total = c.total FROM(WITH c AS(SELECT id, total FROM dbo.orders) SELECT * FROM c) AS c WHERE c.id = dbo.o2.id;", Converted(output, "with_upd.sql")); // WITH ... UPDATE reads the CTE as a derived table re-declaring it, the join to the target becoming the WHERE (099 WithUpdateReplacer, the "Replacer" IWithUpdateHelper)
         Assert.Contains("SELECT BITAND(id, 3) AS a, BITOR(id, 3) AS b FROM dbo.orders;", Converted(output, "bitwise.sql")); // & and | become BITAND and BITOR (099 TSqlBitwiseReplacer; & was MissingElementInTarget: LogicalAnd, | did not parse: 144's scanner reads it as bitwise OR as it reads &)
         Assert.Contains("F := BITAND(:F, 4);\nF := BITXOR(:F, :N);", Converted(output, "bitwise_proc.sql")); // a bitwise operator's operands convert as SQL (099 TSqlDefaultTransformationReplacer no longer skips the children of &, |, ^)
         Assert.Contains("EXECUTE IMMEDIATE '\nSELECT id FROM dbo.orders", Converted(output, "spexec.sql")); // the sp_executesql payload is whole (a renamed name kept its trailing marker comment on its left: 125 SqlNameProvider.CarryLeafTrivia; 099 TSqlToSSExecuteProcedureReplacer no longer casts the replaced body)
@@ -235,6 +241,9 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("SELECT f.num_of_reads FROM !!!RESOLVE EWI!!! /*** SSC-EWI-1618 - DMV_DMF_CALL_ALWAYS_NULL:  ***/!!!", Converted(output, "dmv.sql")); // a dynamic management function carries its own issue, not only FunctionNotAvailable (099 TSqlSpecificDynamicManagementFunctionReplacer)
         Assert.Contains("CREATE OR REPLACE PROCEDURE dbo.ptvp(IDS ARRAY)", Converted(output, "tvp.sql")); // a table-valued parameter is an ARRAY, as the FLATTEN that reads it takes, not a VARIANT (099 TSqlTableValuedParameterArrayParameterReplacer)
         Assert.Contains("BEGIN SELECT IFF(COUNT(*) = 0, :N, IFF(COUNT_IF(N_ELEMENT IS NULL) > 0, null, :N + SUM(N_ELEMENT))) INTO :N FROM(SELECT id AS N_ELEMENT FROM dbo.orders);", Converted(output, "isum.sql")); // an integer SELECT accumulation becomes one aggregate query (099 TSqlToSSSelectAccumulationReplacer), not SELECT :N + id INTO :N
+        Assert.Contains("SELECT CAST(NULL AS INT) AS a;", Converted(output, "convert_null.sql")); // CONVERT with a NULL style is NULL of the target type (099 TSqlConvertNullStyleLiteralOperandReplacer)
+        Assert.Contains("SELECT NVL2(:V, CAST(NULL AS VARCHAR(10)), CAST(NULL AS VARCHAR(10))) AS c", Converted(output, "convert_null_proc.sql")); // the same over a variable still evaluates it once, not SSC-EWI-2801 TSQL0001_CONVERT_STYLE_NOT_SUPPORTED (099 TSqlConvertNullStyleEvaluatedOperandReplacer)
+        Assert.Contains("SELECT o.id, (SELECT IFF(COUNT(*) = 0, NULL, COUNT(*)) FROM dbo.items i WHERE i.order_id = o.id) AS q FROM dbo.orders o;", Converted(output, "grouped_subquery.sql")); // a correlated aggregate grouped on its correlation key drops the GROUP BY and stays NULL over no rows (099 TSqlCorrelatedScalarRowLimitReplacer after TSqlSubqueryTypePreProcess)
         AssertBatchAndQueries(output);
     }
 
@@ -247,6 +256,16 @@ public sealed class TSqlConversionTests : IDisposable
         var queries = Converted(output, "queries.sql");
         Assert.Contains("UPDATE dbo.orders o SET total = 0 FROM dbo.v_totals v WHERE v.customer_id = o.customer_id AND(v.n > 3);", queries);
         Assert.Contains("LEFT(TO_VARCHAR(created, 'yyyy-mm-dd hh:mi:ss'), 10) AS d", queries);
+    }
+
+    [Fact]
+    public async Task SqlServer_ProcedureConvertsToJavaScript()
+    {
+        plTargetLanguage = "JavaScript";
+        var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("jsp.sql", "CREATE PROCEDURE dbo.jsp @n INT AS\nBEGIN\n  DECLARE @i INT = 0;\n  DECLARE @t TABLE (id INT);\n  SELECT @n += id FROM @t;\n  WHILE 1 = 1\n  BEGIN\n    SET @i = @i + 1;\n    IF @i > @n BREAK;\n  END\nEND"));
+        // With PLTargetLanguage=JavaScript the procedure gets a JavaScript body (099 TSqlCreateProcedureReplacer, TSqlCreateProcedureTransformer, the DECLARE transformers, TSqlAssignExpressionReplacer; 109 JSIf cast its factory to the slot's, 099 TSqlLiteralExprTransformer ranked with the catch-all and 125's literal emitter knew no Integer, so the body was empty).
+        Assert.All(new[] { "LANGUAGE JAVASCRIPT", "let I = 0;\nEXEC(`CREATE OR REPLACE TEMPORARY TABLE T_t(id INT)`);\nEXEC(`SELECT id FROM T_t`, [], (value) => N += value);\nwhile(1 == 1) { I = I + 1;\nif(I > N) { break;" }, part => Assert.Contains(part, Converted(output, "jsp.sql")));
     }
 
     [Fact]

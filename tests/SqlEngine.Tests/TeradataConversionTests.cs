@@ -65,6 +65,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
         File.WriteAllText(Path.Combine(input, "add2.sql"), "REPLACE FUNCTION add2(x INTEGER) RETURNS INTEGER LANGUAGE SQL CONTAINS SQL RETURNS NULL ON NULL INPUT DETERMINISTIC SQL SECURITY DEFINER COLLATION INVOKER INLINE TYPE 1 RETURN x + 2;\n");
         File.WriteAllText(Path.Combine(input, "sampled.sql"), "SELECT id FROM orders SAMPLE .25;\n");
+        File.WriteAllText(Path.Combine(input, "prior_day.sql"), "SELECT id FROM stays WHERE arrived =PRIOR(arrived);\n");
         File.WriteAllText(Path.Combine(input, "xml_parse.sql"), "SELECT XMLPARSE(CONTENT payload STRIP WHITESPACE) FROM docs;\n");
         File.WriteAllText(Path.Combine(input, "balance_increases.sql"), "SELECT account_id, month_id, balance, ROW_NUMBER() OVER (PARTITION BY account_id ORDER BY month_id RESET WHEN balance <= SUM(balance) OVER (PARTITION BY account_id ORDER BY month_id ROWS BETWEEN 1 PRECEDING AND 1 PRECEDING)) - 1 AS balance_increases FROM account_balance;\n");
         File.WriteAllText(Path.Combine(input, "to_char.sql"), "CREATE TABLE tc (created TIMESTAMP(0));\nSELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI:SS') FROM tc;\nSELECT TO_CHAR(name, 'x', 'y') FROM customers;\n");
@@ -177,6 +178,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("SELECT id FROM orders SAMPLE(75) !!!RESOLVE EWI!!!", Converted(output, "sampled_fractions.sql"));
         // XMLPARSE with STRIP WHITESPACE becomes PARSE_XML with the retained-option EWI (032 TdXmlParseStripWhitespaceReplacer; it was an unsupported function).
         Assert.Contains("SELECT PARSE_XML(payload, TRUE) !!!RESOLVE EWI!!! /*** SSC-EWI-2475 - RetainedOption: XML ***/!!!", Converted(output, "xml_parse.sql"));
+        // An unsupported function written flush against the token before it is flagged after the call (032 TdNotSupportedFunctionReplacer; node locations carry the scanner's spacing).
+        Assert.Contains("SELECT id FROM stays WHERE arrived = PRIOR(arrived) !!!RESOLVE EWI!!! /*** SSC-EWI-2986 - UNSUPPORTEDTRANSFORMATION: PRIOR ***/!!!", Converted(output, "prior_day.sql"));
         // RESET WHEN with a window over the condition becomes a running reset count added to the partition, computed in two derived tables (032 TdWindowFunctionSpecificationReplacer; the helper's derived tables had no parentheses).
         Assert.Contains("ROW_NUMBER() OVER(PARTITION BY account_id, new_dynamic_part ORDER BY month_id) - 1 AS balance_increases FROM(SELECT account_id, month_id, balance, previous_value, SUM(dynamic_part) OVER(", Converted(output, "balance_increases.sql"));
         // TO_CHAR keeps the blanks of its format and drops a third argument (032 TdToCharFunctionReplacer; the blanks were removed as a FORMAT phrase's).
@@ -310,7 +313,7 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("  def s1(self) :\n    self.ddl_op()\n    exec(f\"\"\"DELETE FROM orders\"\"\")\n  def ddl_op(self) :\n    global args\n    self.con = snowconvert.helpers.log_on(user = 'u', password = 'p')\n", Converted(output, "ddl_job_TPT.py"));
         // A procedure converted to JavaScript (PLTargetLanguage) keeps its CONDITION FOR SQLSTATE, cursor FOR loop and LOOP (032 TdLocalConditionDeclarationTransformer with 125's literal emitter mapping NlString, TdForStatementTransformer, TdLoopTransformer: JSEmit.Comments threw on its default Comments).
         // An integer literal prints as a number (125's literal emitter mapped Long, not the parser's Integer: it printed null under SSC-EWI-3005),
-        // and an IF keeps its THEN block (the stand-in's builder factory took no factory of a derived node for a member's type: JSIf's GetThenBuilder threw, the IF was dropped).
+        // and an IF keeps its THEN block (109's JSIf cast a derived node's factory to the member's node type, which threw, and the IF was dropped).
         Assert.All(new[] { "var N = 0;", "var c2 = { sqlstate : \"22012\" };", "for(let C = new CURSOR(`SELECT id FROM orders`, [], false).OPEN(); C.NEXT();) {", "} C.CLOSE() L1 : { while(true) { N = N + 1;\nif(N > 3) { break L1;" }, part => Assert.Contains(part, Converted(output, "js_loops.sql")));
     }
 }

@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
+using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.DataTypes;
 
@@ -10,7 +11,7 @@ namespace Miberia.Snow.TSqlToSnow.DataTypes;
 public class TSqlHierarchyIdDataTypeReplacer : TypeReplaceDelegate
 {
     public override IEnumerable<SqlType> TypesToReplace =>
-        new List<SqlType>() { SqlType.HierarchyidType };
+        new List<SqlType>() { SqlType.HierarchyId };
 
     protected override SqlDataType CreateType(
         IType type,
@@ -20,8 +21,8 @@ public class TSqlHierarchyIdDataTypeReplacer : TypeReplaceDelegate
     {
         // The type is renamed to the hierarchyid alias, and the declared size is passed on
         // unchanged.
-        var returnType = TypeReplaceDelegate.Sql.TypeAliasKeyword(
-            SqlTypeAlias.Hierarchyid
+        var returnType = TSqlEmit.Instance.TypeAliasKeyword(
+            TSqlTypeAlias.Hierarchyid
         );
         return TypeReplaceDelegate.Sql.SimpleDataType(returnType, size);
     }

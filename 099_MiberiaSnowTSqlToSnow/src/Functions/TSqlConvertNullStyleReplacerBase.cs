@@ -4,6 +4,7 @@ using CommonAST = Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.PreProcessRules;
 using Miberia.Transact.Sql.Ast;
+using Miberia.Transact.SymbolTable.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,18 +30,16 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         private static readonly HashSet<CommonAST.SqlType> NullResultTypes = new HashSet<CommonAST.SqlType>
         {
             CommonAST.SqlType.Bit,
-            CommonAST.SqlType.BitVarying,
             CommonAST.SqlType.Binary,
             CommonAST.SqlType.BinaryVarying,
-            CommonAST.SqlType.SqlVariant,
+            CommonAST.SqlType.VariantType,
             CommonAST.SqlType.Integer,
-            CommonAST.SqlType.Int4,
+            CommonAST.SqlType.Int,
             CommonAST.SqlType.Smallint,
-            CommonAST.SqlType.Int2,
             CommonAST.SqlType.Tinyint,
             CommonAST.SqlType.Char,
             CommonAST.SqlType.CharVarying,
-            CommonAST.SqlType.Sysname,
+            CommonAST.SqlType.SysName,
             CommonAST.SqlType.NChar,
             CommonAST.SqlType.NCharVarying,
             CommonAST.SqlType.Date,
@@ -65,20 +64,16 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             CommonAST.SqlType.Money,
             CommonAST.SqlType.SmallMoney,
             CommonAST.SqlType.Varchar,
-            CommonAST.SqlType.VarCharMax,
             CommonAST.SqlType.UNIQUEIDENTIFIER
         };
 
         /// <summary>
         /// Type categories an operand may resolve to when the solver gives no concrete type,
-        /// accepted alongside NullResultTypes.
+        /// accepted alongside NullResultTypes: the numeric, string and date/time kinds of T-SQL,
+        /// and the approximate numeric the solver gives a literal such as 1E3.
         /// </summary>
-        private static readonly HashSet<CommonAST.SqlType> NullResultOperandCategories = new HashSet<CommonAST.SqlType>
-        {
-            CommonAST.SqlType.NumericCategory,
-            CommonAST.SqlType.StringCategory,
-            CommonAST.SqlType.DateTimeCategory
-        };
+        private static bool IsNullResultOperandCategory(CommonAST.SqlType type)
+            => type.IsIsNumeric() || type.IsString() || type.IsDateTime() || type == CommonAST.SqlType.AproxNumeric;
 
         /// <summary>
         /// Alias names matched case-insensitively after identifier delimiters are stripped, so
@@ -86,7 +81,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         /// </summary>
         private static readonly Dictionary<string, CommonAST.SqlType> BuiltInAliasTypes = new Dictionary<string, CommonAST.SqlType>(StringComparer.OrdinalIgnoreCase)
         {
-            ["Sysname"] = CommonAST.SqlType.Sysname,
+            ["Sysname"] = CommonAST.SqlType.SysName,
             ["UniqueIdentifier"] = CommonAST.SqlType.UNIQUEIDENTIFIER
         };
 
@@ -259,7 +254,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 key => ctx.SymbolResolver.GetSymbol(key),
                 null,
                 true)?.Value is { } type &&
-                (NullResultTypes.Contains(type) || NullResultOperandCategories.Contains(type));
+                (NullResultTypes.Contains(type) || IsNullResultOperandCategory(type));
         }
 
         private CommonAST.SqlType? GetSourceTargetType(CommonAST.SqlArgumentBase target)

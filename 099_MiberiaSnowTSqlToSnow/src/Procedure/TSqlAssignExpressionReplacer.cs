@@ -13,6 +13,7 @@ using Miberia.Snow.TSqlToSnow;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
 using static Miberia.Snow.Common.TargetUtils;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure;
 
@@ -40,11 +41,11 @@ public class TSqlAssignExpressionReplacer : TSqlSingleReplaceAstDelegate<TSqlLoc
     }
     protected override SqlExpr NewNode(TSqlLocalVariableAssignExpression node, TSqlEmbeddedStatementContext ctx)
     {
-        var variableName = ProcedureVariableTransformationProvider.TransformName(node.Variable, ctx);
+        var variableName = ProcedureVariableTransformationProvider.TransformName((ISqlName)node.Variable, ctx);
         // Queued assignments run later in the order they were added.
         ctx.AssignmentOperations.Add(GetOperation(variableName, node.Operator));
         var returnValue = node.Expression;
-        ((TSqlLocalVariableAssignExpression?)ctx.OriginalNode)!.Variable.MarkTransformation(ctx, Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Changed);
+        ((TSqlLocalVariableAssignExpression?)ctx.OriginalNode)!.Variable.MarkTransformation(ctx, Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Migrated);
         return returnValue;
     }
     private JSExpr GetOperation(string name,TSqlCompoundAssignmentOperator @operator)
@@ -62,15 +63,15 @@ public class TSqlAssignExpressionReplacer : TSqlSingleReplaceAstDelegate<TSqlLoc
         // Any operator kind not listed falls back to plain assignment.
         return @operator.Kind switch
         {
-            CompoundAssignmentOperator.Assign => AsgOperator.Assign,
-            CompoundAssignmentOperator.PlusAssign => AsgOperator.PlusAssign,
-            CompoundAssignmentOperator.SubtractAssign => AsgOperator.SubtractAssign,
-            CompoundAssignmentOperator.ModuleAssign => AsgOperator.ModuleAssign,
-            CompoundAssignmentOperator.MultiplicationAssign => AsgOperator.MultiplicationAssign,
-            CompoundAssignmentOperator.DivisionAssign => AsgOperator.DivisionAssign,
-            CompoundAssignmentOperator.BitAndAssign => AsgOperator.BitAndAssign,
-            CompoundAssignmentOperator.BitXorAssign => AsgOperator.BitXorAssign,
-            CompoundAssignmentOperator.BitOrAssign => AsgOperator.BitOrAssign,
+            Operator.Assignment => AsgOperator.Assign,
+            Operator.AddAssignment => AsgOperator.Plus,
+            Operator.SubtractAssignment => AsgOperator.Minus,
+            Operator.ModulusAssignment => AsgOperator.Mod,
+            Operator.MultiplyAssignment => AsgOperator.Mult,
+            Operator.DivideAssignment => AsgOperator.Div,
+            Operator.BitwiseAndAssignment => AsgOperator.And,
+            Operator.BitwiseExclusiveOrAssignment => AsgOperator.Xor,
+            Operator.BitwiseOrAssignment => AsgOperator.Or,
             _ => AsgOperator.Assign,
         };
     }

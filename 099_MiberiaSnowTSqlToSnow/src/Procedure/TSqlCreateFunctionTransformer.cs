@@ -41,13 +41,13 @@ public class TSqlCreateFunctionTransformer : TSqlBaseTransformer<SqlCreateFuncti
         
         if(target is IBuilderSlot<JSProgram> jsProgramBuilderSlot)
         {
-            var builder = CommentUtils.AddOriginalComments(jsProgramBuilderSlot.GetBuilder<JSProgram, JSProgram.Builder>(JSProgram.Factory), comments, JSLanguageServices.Instance);
+            var builder = CommentUtils.AddOriginalComments<JSProgram.Builder, JSProgram>(jsProgramBuilderSlot.GetBuilder<JSProgram, JSProgram.Builder>(JSProgram.Factory), comments, JSLanguageServices.Instance);
             localCtx.MainBuilderSlot = builder.ElementsBuilder;
             ctx.RootTarget = builder.ElementsBuilder;
             // The body is sent to its own buffer rather than the program, so helpers, variables
             // and labels can be placed ahead of it in AfterChildren.
             node.Body.Value.SetTarget(localCtx.ClientsCodeBuilder, ctx);
-            if(ctx is IJSContext jsContext)
+            if(ctx is TSqlToJSContext jsContext)
             {
                 TSqlExecHelperGenerator.Instance.ValidateExec(ctx.HelpersManager.HelpersBuilderSlot, jsContext);
             }

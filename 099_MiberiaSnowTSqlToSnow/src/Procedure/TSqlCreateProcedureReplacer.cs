@@ -22,6 +22,15 @@ public class TSqlCreateProcedureReplacer : TSqlTopLevelObjectReplaceAstDelegate<
     /// </summary>
     public override bool PreserveInnerComments => false;
 
+    /// <summary>
+    /// Takes the procedure only when it is not migrated to Snowflake Scripting (PLTargetLanguage
+    /// JavaScript); otherwise TSqlToSSCreateProcedureReplacer converts it.
+    /// </summary>
+    protected override bool IsApplicable(SqlCreateProcedure node, TSqlToSnowContext context)
+    {
+        return !context.ShouldMigrateToSnowScript;
+    }
+
     protected override bool ReplaceTopLevel(SqlCreateProcedure node, TSqlToSnowContext ctx, out SfCreateProcedure result)
     {
         var paramHeaderComments = CommentUtils.CopyNodeComments(node.ParameterList.Value, EmbeddedCommentsBehavior.ADD);

@@ -52,7 +52,7 @@ public class TSqlCreateProcedureTransformer : TSqlBaseTransformer<SqlCreateProce
 		// Resolve the concrete IBuilderSlot if needed so we store a seq-based slot.
 		if (target is IBuilderSlot<JSProgram> jsTarget)
 		{
-			var builder = CommentUtils.AddOriginalComments(jsTarget.GetBuilder(JSProgram.Factory), comments, JSLanguageServices.Instance);
+			var builder = CommentUtils.AddOriginalComments<JSProgram.Builder, JSProgram>(jsTarget.GetBuilder(JSProgram.Factory), comments, JSLanguageServices.Instance);
 			localCtx.MainBuilderSlot = builder.ElementsBuilder;
 			// The root target is set so helpers and nested code can reach the program's top-level
 			// element list.
@@ -81,7 +81,8 @@ public class TSqlCreateProcedureTransformer : TSqlBaseTransformer<SqlCreateProce
 
 		// Order matters: helpers come first, then the body, then variables and labels. The helper
 		// count tells where variables go, e.g. with 2 helpers they come after those 2 elements.
-		int qtyHelpers = ctx.HelpersManager.AddHelpersToTarget(target, ctx);
+		ctx.HelpersManager.AddHelpersToTarget(target, ctx);
+		int qtyHelpers = ctx.HelpersManager.HelpersBuilderSlot.Count;
 
 		// Add all the statements from the routine main body.
 		target.AddRange(localCtx.ClientsCodeBuilder.Build());

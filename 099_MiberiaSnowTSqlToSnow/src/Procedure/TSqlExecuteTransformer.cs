@@ -37,7 +37,7 @@ public class TSqlExecuteTransformer:TSqlBaseTransformer<SqlExecute, TSqlToJSCont
     protected override void Transform(SqlExecute node, IBuilderSlot target, TSqlToJSContext ctx, ref ExecuteProcedureContext localCtx)
     {
         var commentsSource = node.CopyNodeComments(EmbeddedCommentsBehavior.Above);
-        var statementScaffold = new JSExpressionStat.Builder().AddOriginalComments(
+        var statementScaffold = new JSExpressionStat.Builder().AddOriginalComments<JSExpressionStat.Builder, JSExpressionStat>(
                 commentsSource, JSLanguageServices.Instance);
 
         // This scaffold is added to the target only on the string branch; the procedure branch
@@ -53,7 +53,7 @@ public class TSqlExecuteTransformer:TSqlBaseTransformer<SqlExecute, TSqlToJSCont
             var argumentList = ObtainArgumentList(node, ctx, excProc, ref localCtx);
             // No arguments produce a null sequence rather than an empty one.
             var argumentsSequence = argumentList.Count > 0
-                ? Sequence.Create(argumentList)
+                ? Sequence.Create<SqlArgumentBase, SqlComma>(argumentList)
                 : null;
 
             var executeStatement = SqlEmit.Instance.Call(
@@ -89,7 +89,7 @@ public class TSqlExecuteTransformer:TSqlBaseTransformer<SqlExecute, TSqlToJSCont
                 transformer.TryTransform<CollectDynamicTSqlInfoContext>(out JSTemplateLiteral.Builder templateLiteralBuilder, out _, true);
                 argumentsBuilder.AddWithBuilder(templateLiteralBuilder);
                 //Add the final statement
-                TargetUtils.AddWithBuilder(target, statementScaffold);
+                TargetUtils.AddWithBuilder<JSExpressionStat, JSExpressionStat.Builder>(target, statementScaffold);
             }
         }
     }
@@ -129,7 +129,7 @@ public class TSqlExecuteTransformer:TSqlBaseTransformer<SqlExecute, TSqlToJSCont
 
         // Resolution is tried directly first and then through a synonym of the same name.
         if (node.ExecuteBody is TSqlExecuteBody executeBody)
-            procedureSymbol = ctx.SymbolResolver.GetSymbol<IProcedureSymbol>(executeBody);
+            procedureSymbol = ctx.SymbolResolver.GetSymbol<IProcedureSymbol>(executeBody.ModuleName.Name);
 
         procedureSymbol ??= synonymTransformer.ResolveProcedureThroughSynonym(procName, ctx.SymbolResolver);
 
@@ -193,7 +193,7 @@ public class TSqlExecuteTransformer:TSqlBaseTransformer<SqlExecute, TSqlToJSCont
         // The literal is replaced only when it is non-empty and the transform succeeds; otherwise
         // the original expression is kept.
         if (!string.IsNullOrEmpty(rawValue) &&
-            embeddedTransformer.TryTransformEmbeddedSql(rawValue, out string result, out _, postProcess: true))
+            embeddedTransformer.TryTransformEmbeddedSql(rawValue, out string result, out _))
         {
             // Backticks produced by the transform are turned back into single quotes.
             return SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.NlString(result.Replace("`", "'")));

@@ -10,7 +10,8 @@ namespace Miberia.Snow.TSqlToSnow.Procedure;
 [Export("TSql->Javascript", typeof(IExtensibleAstDelegate))]
 public class TSqlLiteralExprTransformer : TSqlBaseTransformer<SqlLiteralExpr, TSqlToJSContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Minimum;
+    // Last, not Minimum: Minimum ranks with the catch-all SqlDefaultTransformationToJsTransformer (Lowest), which then took the literals.
+    public override PriorityLevel SCPriority => PriorityLevel.Last;
     
     protected override void Transform(SqlLiteralExpr node, IBuilderSlot target, TSqlToJSContext ctx)
     {

@@ -23,7 +23,7 @@ public partial class TSqlLocalVariableDeclareTableTypeTransformer(): TSqlBaseTra
     {
         // Only table-typed variables reach this transformer; the sibling declare transformer takes
         // the inverse test, so each declaration is claimed by exactly one of the two.
-        return delegator.DataType.Value.DataType is SqlTableType;
+        return delegator.DataType.Value is SqlDataTypeAttribute { DataType: SqlTableType };
     }
 
     protected override void Transform(TSqlLocalVariableDeclare node, IBuilderSlot target, TSqlToJSContext ctx)
@@ -36,19 +36,33 @@ public partial class TSqlLocalVariableDeclareTableTypeTransformer(): TSqlBaseTra
         target.Add(expressionStatement);
     }
     
+    /// <summary>
+    /// The table backing the variable: CREATE OR REPLACE TEMPORARY TABLE with the columns of the
+    /// variable's table type, named as ObtainTableName gives it.
+    /// </summary>
+    SqlCreateTable CreateNewTableNode(TSqlLocalVariableDeclare node, TSqlToJSContext ctx, SfEmit sfEmit)
+    {
+        var sql = SqlEmit.Instance;
+        var tableType = (SqlTableType)((SqlDataTypeAttribute)node.DataType.Value).DataType;
+        var createTableStart = sql.CreateTableStart(sql.OrReplace(), sfEmit.TableScope(null), null);
+        return sql.CreateTable(createTableStart, ObtainTableName(node, ctx),
+            tableContentsSource: ((SqlTableTypeColumnDefinition)tableType.Elements).ColumnDefintionList);
+    }
+
     JSExpressionStat CreateExecWithTable(TSqlToJSContext ctx, SqlCreateTable newTable)
     {
-        // The CREATE TABLE text is embedded unquoted as the EXEC argument, so the printed SQL must
-        // already be a valid JavaScript expression at this point.
+        // The CREATE TABLE text goes to EXEC as its statement string, in back ticks as the EXEC calls
+        // beside it take theirs (unquoted it printed EXEC(CREATE OR REPLACE TEMPORARY TABLE ...)).
         var sql = CommonUtils.PrettyPrint(newTable, ctx.CurrentFileLocator, true, false, ctx.ItemInstance);
         var now = Js.Call
-            (Js.SingleAccess("EXEC"), Js.ArgList(Js.Literal(sql, QuoteType.NoQuotes)));
-            return Js.ExpressionStat(now);
+            (Js.SingleAccess("EXEC"), Js.ArgList(Js.Literal(sql, QuoteType.BackTick)));
+            return Js.ExpressionStat(now, true);
     }
     
     SqlName ObtainTableName(TSqlLocalVariableDeclare node, TSqlToJSContext ctx)
     {
-        var nameGenerator = new TSqlNameProvider(ctx.CustomSchemaName, ctx.CustomDatabaseName, "");
+        // The generated one-part name has no qualification of its own to keep.
+        var nameGenerator = new TSqlNameProvider(ctx.CustomSchemaName, ctx.CustomDatabaseName, "", false);
         // Only the first declared name is used. The "@" prefix becomes "T_", so "@orders" yields
         // table name "T_orders".
         var tableName = node.VariablesNames.Names.First.GetName(NameFormat.Original).Replace("@", "T_");

@@ -12,6 +12,7 @@ using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
+using Miberia.Transact.SymbolTable.Extensions;
 using JSVarDeclarator = Zenletia.JavaScript.AST.JSVarDeclarator;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure;
@@ -34,7 +35,7 @@ public class TSqlLocalVariableDeclareTransformer : TSqlBaseTransformer<TSqlLocal
     /// </summary>
     protected override bool IsApplicable(TSqlLocalVariableDeclare delegator, TSqlToJSContext context)
     {
-        return delegator.DataType.Value.DataType is not SqlTableType;
+        return delegator.DataType.Value is not SqlDataTypeAttribute { DataType: SqlTableType };
     }
 
     protected override void Transform(TSqlLocalVariableDeclare node, IBuilderSlot target, TSqlToJSContext ctx)
@@ -69,7 +70,7 @@ public class TSqlLocalVariableDeclareTransformer : TSqlBaseTransformer<TSqlLocal
     {
         // Comments are cut from the node before it is rewritten and reattached to the emitted
         // statement, so they are not lost or emitted twice.
-        var originalComments = CommentUtils.CutNodeComments(ref node);
+        var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
 
         if (ctx.IsLabelStatement)
         {
@@ -87,14 +88,14 @@ public class TSqlLocalVariableDeclareTransformer : TSqlBaseTransformer<TSqlLocal
         if (ctx.IsLabelStatement)
         {
             var variable = Js.VarStat(
-                Zenletia.JavaScript.AST.VarDeclarationKeyword.LET,
+                Zenletia.JavaScript.AST.VarDeclarationKeyword.Let,
                 Js.VarDeclarator(name));
             ctx.LabelManager.AddVariable(variable);
             return;
         }
 
         var varStatement = JSEmit.Instance.VarStat(
-            Zenletia.JavaScript.AST.VarDeclarationKeyword.LET,
+            Zenletia.JavaScript.AST.VarDeclarationKeyword.Let,
             new[] { JSEmit.Instance.VarDeclarator(name) },
             true);
 
@@ -112,7 +113,7 @@ public class TSqlLocalVariableDeclareTransformer : TSqlBaseTransformer<TSqlLocal
             Semicolon = true
         };
         var assignExpression = exprStatement.GetExprBuilder((JSAssign.Factory))
-            .AddOriginalComments(originalComments);
+            .AddOriginalComments<JSAssign.Builder, JSAssign>(originalComments, JSLanguageServices.Instance);
         
         assignExpression.Operator = AsgOperator.Assign;
 
@@ -123,7 +124,7 @@ public class TSqlLocalVariableDeclareTransformer : TSqlBaseTransformer<TSqlLocal
         target.AddWithBuilder<JSExpressionStat, JSExpressionStat.Builder>(exprStatement);
 
         var variable = Js.VarStat(
-            Zenletia.JavaScript.AST.VarDeclarationKeyword.LET,
+            Zenletia.JavaScript.AST.VarDeclarationKeyword.Let,
             Js.VarDeclarator(name));
         
         ctx.LabelManager.AddVariable(variable);
@@ -132,8 +133,8 @@ public class TSqlLocalVariableDeclareTransformer : TSqlBaseTransformer<TSqlLocal
     private void CreateVariableWithOutLabelStatement(TSqlLocalVariableDeclare node, IBuilderSlot target, TSqlToJSContext ctx, string name,
         Dictionary<CommentPos, List<IComment>> originalComments)
     {
-        var expressionStatement = new JSVarStat.Builder().AddOriginalComments(originalComments);
-        expressionStatement.VarDeclarationKeyword = Zenletia.JavaScript.AST.VarDeclarationKeyword.LET;
+        var expressionStatement = new JSVarStat.Builder().AddOriginalComments<JSVarStat.Builder, JSVarStat>(originalComments, JSLanguageServices.Instance);
+        expressionStatement.VarDeclarationKeyword = Zenletia.JavaScript.AST.VarDeclarationKeyword.Let;
         var varDeclarator = new JSVarDeclarator.Builder();
         varDeclarator.Name = name;
         // When no initializer is transformed, the declarator falls back to the default expression.

@@ -32,7 +32,7 @@ public static class TSqlCorrelatedScalarRowLimitAnalysis
         out SqlTypeAlias emptyResultType)
     {
         // Stays DEFAULT unless the TOP 0 path finds a null cast type.
-        emptyResultType = SqlTypeAlias.DEFAULT;
+        emptyResultType = SqlTypeAlias.Unknown;
         var body = node.SelectBody;
 
         if (!body.StartOptions.Any(startOption => startOption is TSqlTopClause))
@@ -316,7 +316,7 @@ public static class TSqlCorrelatedScalarRowLimitAnalysis
         PreProcessContext context,
         out SqlTypeAlias emptyResultType)
     {
-        emptyResultType = SqlTypeAlias.DEFAULT;
+        emptyResultType = SqlTypeAlias.Unknown;
 
         return orderBy is not null || ResolveProjectionType(projection, context) is not { } projectionType
                                    || !TryGetNullCastType(projectionType, context, out emptyResultType)
@@ -426,7 +426,7 @@ public static class TSqlCorrelatedScalarRowLimitAnalysis
 
     private static bool TryGetNullCastType(SqlType type, PreProcessContext context, out SqlTypeAlias typeAlias)
     {
-        typeAlias = SqlTypeAlias.DEFAULT;
+        typeAlias = SqlTypeAlias.Unknown;
         var typeSolver = context.TypeSolver;
 
         // The approximate check must come first, so that float-like types map to FLOAT rather than
@@ -458,8 +458,8 @@ public static class TSqlCorrelatedScalarRowLimitAnalysis
         // becomes TIMESTAMP.
         typeAlias = type switch
         {
-            SqlType.DATE => SqlTypeAlias.DATE,
-            SqlType.DATETIME or SqlType.DATETIME2 => SqlTypeAlias.DATETIME,
+            SqlType.Date => SqlTypeAlias.DATE,
+            SqlType.Datetime or SqlType.DateTime2 => SqlTypeAlias.TIMESTAMP_NTZ,
             _ => SqlTypeAlias.TIMESTAMP
         };
 

@@ -197,11 +197,12 @@ public abstract class Atom : IAtom
     /// <summary>Where the token stood in its source.</summary>
     public LocationInfo Location => location;
 
-    /// <summary>Fills <paramref name="location"/> with where the node starts (its source location).</summary>
-    public void GetLocation(AstLocatorToken locator, ref Location location)
+    /// <summary>Fills <paramref name="location"/> with where the node starts (its source location); false when it has none.</summary>
+    public bool GetLocation(AstLocatorToken locator, ref Location location)
     {
         location ??= new Location();
         location.Set(Location);
+        return !Location.IsEmpty;
     }
 
     /// <summary>The extent of the node in its source.</summary>

@@ -20,15 +20,11 @@ public interface IAstBuilder<out T> : IBuilder<T>
 {
 }
 
-/// <summary>
-/// Makes builders for nodes of one type (the node's static <c>Factory</c>). Covariant in the node type: the
-/// generated builders hand a member's slot a factory of a derived node type as one of the slot's type (JSIf's
-/// GetThenBuilder casts JSBlock's factory to IBuilderFactory&lt;JSStat, ...&gt;).
-/// </summary>
-public interface IBuilderFactory<out TNode, out TBuilder>
+/// <summary>Makes builders for nodes of one type (the node's static <c>Factory</c>).</summary>
+public interface IBuilderFactory<in TNode, out TBuilder>
 {
-    /// <summary>A builder that starts from <paramref name="node"/> (a new, empty one for null or a node of another type).</summary>
-    TBuilder CreateBuilder(object node);
+    /// <summary>A builder that starts from <paramref name="node"/> (a new, empty one for null).</summary>
+    TBuilder CreateBuilder(TNode node);
 }
 
 /// <summary>The place a builder can put a node: a member of another builder, or an item of a sequence builder.</summary>
@@ -427,10 +423,8 @@ public abstract class Factory<TNode, TBuilder> : Factory<TNode>, IBuilderFactory
     /// <summary>A builder that starts from <paramref name="node"/> (empty for null).</summary>
     public abstract TBuilder CreateBuilder(TNode node);
 
-    TBuilder IBuilderFactory<TNode, TBuilder>.CreateBuilder(object node) => CreateBuilder(node is TNode typed ? typed : default);
-
     /// <summary>A new, empty builder.</summary>
-    public TBuilder CreateBuilder() => CreateBuilder(default(TNode));
+    public TBuilder CreateBuilder() => CreateBuilder(default);
 
     /// <summary>An error node at a source location.</summary>
     protected internal abstract TNode CreateErrorNode(ref LocationInfo location);

@@ -36,6 +36,9 @@ public enum CommentPos
     Suffix = Right, Trail = Right, Same = Right, Infix = Right, Cursor = Right,
     // 023's dbt shrinker reads the comments waiting left of a token.
     PendingLeft = Left,
+    // 032's not-supported-function rule: DEF is the default place; NOALLINES the place that adds no line and does not
+    // come between a call written flush against the token before it and that token (after the call, on its line).
+    DEF = Above, NOALLINES = Right,
 }
 
 /// <summary>A source comment.</summary>

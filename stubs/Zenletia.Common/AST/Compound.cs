@@ -79,11 +79,12 @@ public abstract class Compound : ICompound
     /// <summary>True when the node holds no error text (an error node made from text has some).</summary>
     protected bool Empty => errorText == null || errorText.IsEmpty;
 
-    /// <summary>Fills <paramref name="location"/> with where the node starts (its source location).</summary>
-    public void GetLocation(AstLocatorToken locator, ref Location location)
+    /// <summary>Fills <paramref name="location"/> with where the node starts (its source location); false when it has none.</summary>
+    public bool GetLocation(AstLocatorToken locator, ref Location location)
     {
         location ??= new Location();
         location.Set(Location);
+        return !Location.IsEmpty;
     }
 
     /// <summary>The extent of the node in its source.</summary>

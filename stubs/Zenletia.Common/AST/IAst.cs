@@ -49,8 +49,8 @@ public enum NodeKind
 /// <summary>Something with a place in a source text (every node).</summary>
 public interface ILocatable
 {
-    /// <summary>Fills <paramref name="location"/> with where the node starts in the source of <paramref name="locator"/>.</summary>
-    void GetLocation(AstLocatorToken locator, ref Location location);
+    /// <summary>Fills <paramref name="location"/> with where the node starts in the source of <paramref name="locator"/>; false when it has no position.</summary>
+    bool GetLocation(AstLocatorToken locator, ref Location location);
 }
 
 /// <summary>A node made of child slots.</summary>

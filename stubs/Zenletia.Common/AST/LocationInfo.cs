@@ -23,6 +23,12 @@ public struct LocationInfo
     /// <summary>Column just past the last character (1-based; 0 = unknown).</summary>
     public int EndColumn;
 
+    /// <summary>Line ends between the token before and the first character (0: on the same line).</summary>
+    public int VSpacing;
+
+    /// <summary>The white space right before the first character on its line (null: not recorded).</summary>
+    public HSpacing HSpacing;
+
     public LocationInfo(int startOffset, int endOffset, int startLine, int startColumn, int endLine, int endColumn)
     {
         StartOffset = startOffset;
@@ -45,6 +51,7 @@ public struct LocationInfo
         if (b.StartOffset < a.StartOffset)
         {
             r.StartOffset = b.StartOffset; r.StartLine = b.StartLine; r.StartColumn = b.StartColumn;
+            r.VSpacing = b.VSpacing; r.HSpacing = b.HSpacing;
         }
         if (b.EndOffset > a.EndOffset)
         {

@@ -31,14 +31,24 @@ public class Location
     /// <summary>True when a position was found.</summary>
     public bool IsValid => Line > 0;
 
-    /// <summary>The white space before the node on its line: its column less one, as spaces (empty when unknown).</summary>
-    public HSpacing HSpacing => HSpacingFactory.Create(0, Column - 1);
+    /// <summary>Line ends between the token before the node and its start (0: on the same line).</summary>
+    public int VSpacing { get; set; }
+
+    /// <summary>
+    /// The white space right before the node on its line, as the scanner read it; where none was recorded, its
+    /// column less one, as spaces (empty when unknown).
+    /// </summary>
+    public HSpacing HSpacing => hSpacing ?? HSpacingFactory.Create(0, Column - 1);
+
+    private HSpacing hSpacing;
 
     internal void Set(in LocationInfo info)
     {
         Line = info.StartLine;
         Column = info.StartColumn;
         Offset1 = info.StartOffset;
+        VSpacing = info.VSpacing;
+        hSpacing = info.HSpacing;
     }
 }
 

@@ -18,6 +18,9 @@ public sealed class HSpacing
 
     public int Spaces { get; }
 
+    /// <summary>The width of the spacing, each tab counted <paramref name="tabWidth"/> columns and each space <paramref name="spaceWidth"/>.</summary>
+    public int GetWidth(int tabWidth, int spaceWidth) => Tabs * tabWidth + Spaces * spaceWidth;
+
     /// <summary>Writes the spacing to <paramref name="output"/>: its tabs, then its spaces.</summary>
     public void Write(ISpacingOutput output)
     {

@@ -394,13 +394,23 @@ public class SerializerContext
         w.Write7BitEncodedInt(l.StartColumn);
         w.Write7BitEncodedInt(l.EndLine);
         w.Write7BitEncodedInt(l.EndColumn);
+        w.Write7BitEncodedInt(l.VSpacing);
+        // The recorded spacing as tabs + 1 (0: none recorded) and spaces.
+        w.Write7BitEncodedInt(l.HSpacing == null ? 0 : l.HSpacing.Tabs + 1);
+        if (l.HSpacing != null)
+            w.Write7BitEncodedInt(l.HSpacing.Spaces);
     }
 
     internal LocationInfo ReadLocation()
     {
         var r = Reader;
-        return new LocationInfo(r.Read7BitEncodedInt(), r.Read7BitEncodedInt(), r.Read7BitEncodedInt(),
+        var l = new LocationInfo(r.Read7BitEncodedInt(), r.Read7BitEncodedInt(), r.Read7BitEncodedInt(),
             r.Read7BitEncodedInt(), r.Read7BitEncodedInt(), r.Read7BitEncodedInt());
+        l.VSpacing = r.Read7BitEncodedInt();
+        int tabs = r.Read7BitEncodedInt();
+        if (tabs > 0)
+            l.HSpacing = HSpacingFactory.Create(tabs - 1, r.Read7BitEncodedInt());
+        return l;
     }
 
     internal void WriteComments(Comments comments)

@@ -219,6 +219,10 @@ public class ReplacerContext : ICopyTrackerTokenSource
         public bool IsError => false;
         public bool IsCompound() => false;
         public bool SEquals(IAst other) => ReferenceEquals(this, other);
-        public void GetLocation(AstLocatorToken locator, ref Location location) => location ??= new Location();
+        public bool GetLocation(AstLocatorToken locator, ref Location location)
+        {
+            location ??= new Location();
+            return false;
+        }
     }
 }

@@ -1,4 +1,5 @@
-// Replaces Searcher, Searcher<T> and ReplaceSearcher of the maker's framework Zenletia.Common.Tools (not in
+// Replaces Searcher, Searcher<T>, ReplaceSearcher, ReplaceSearcher<TVisitor, TState> and ReplacerVisitor<TDelegate,
+// TState> of the maker's framework Zenletia.Common.Tools (not in
 // the first commit): walk a tree with the handlers of a spec (SpecDef<T>, made by Spec.New / RSpec<T>.New)
 // instead of the plug-in delegates of a contract. The walk is that of the transformation visitors
 // (Transform/VisitorCore.cs): the state gets the visitor (state.Visitor.SkipChildren(), SkipCurrent(),
@@ -104,4 +105,50 @@ public class ReplaceSearcher
     public bool Execute<TNode>(ref TNode node, ReplaceState state)
         where TNode : class, IAst
         => Execute(ref node, Traversal.Default, state);
+}
+
+/// <summary>
+/// The visitor of a <see cref="ReplaceSearcher{TVisitor, TState}"/>: walks a tree calling the handlers of a spec (the
+/// delegates, of kind <typeparamref name="TDelegate"/>) with walk states of type <typeparamref name="TState"/>, putting
+/// their results in place of the nodes they handle.
+/// </summary>
+public class ReplacerVisitor<TDelegate, TState>
+    where TState : ReplaceState
+{
+    /// <summary>Walks <paramref name="root"/> with the handlers of <paramref name="table"/>; the new root (or roots) and whether anything changed.</summary>
+    internal (WalkResult Result, bool Changed) ReplaceAll(IAst root, DelegateTable table, Traversal traversal, TState state)
+        => Searcher<TState>.CreateWalk(table, traversal, state).ReplaceAll(root, state, null);
+}
+
+/// <summary>
+/// Walks trees with a visitor of type <typeparamref name="TVisitor"/> and states of type <typeparamref name="TState"/>,
+/// putting the results of the handlers of <see cref="Spec"/> in place of the nodes they handle (as <see cref="ReplaceSearcher"/>).
+/// </summary>
+public class ReplaceSearcher<TVisitor, TState>
+    where TVisitor : ReplacerVisitor<IAstDelegate<TState>, TState>, new()
+    where TState : ReplaceState, new()
+{
+    /// <summary>The handlers the searcher walks with.</summary>
+    public SpecDef<TState> Spec { get; set; }
+
+    /// <summary>
+    /// Walks <paramref name="node"/> replacing the nodes the handlers replace, and puts the new tree in
+    /// <paramref name="node"/> (parents of replaced nodes are rebuilt, telling the state's CopyTracker).
+    /// Returns whether anything was replaced.
+    /// </summary>
+    public bool Execute<TNode>(ref TNode node, Traversal traversal = Traversal.Default, TState state = null)
+        where TNode : class, IAst
+    {
+        if (node == null)
+            return false;
+        state ??= new TState();
+        var (result, changed) = new TVisitor().ReplaceAll(node, Spec?.Table, traversal, state);
+        if (!changed)
+            return false;
+        if (result.IsMany)
+            throw new InvalidOperationException($"The root {node.GetType().Name} was replaced by {result.Many.Length} nodes.");
+        node = result.Single as TNode
+            ?? throw new InvalidOperationException($"The root {node.GetType().Name} was replaced by {result.Single?.GetType().Name ?? "nothing"}, which is not a {typeof(TNode).Name}.");
+        return true;
+    }
 }

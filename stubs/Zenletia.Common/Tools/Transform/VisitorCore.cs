@@ -89,14 +89,18 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
 
     private readonly struct Participant
     {
-        public Participant(ExtensibleAstDelegate d, object local)
+        public Participant(ExtensibleAstDelegate d, object local, HashSet<object> keys)
         {
             Delegate = d;
             Local = local;
+            Keys = keys;
         }
 
         public ExtensibleAstDelegate Delegate { get; }
         public object Local { get; }
+
+        /// <summary>The delegate's selection keys (null: every node).</summary>
+        public HashSet<object> Keys { get; }
     }
 
     private readonly DelegateTable table;
@@ -300,7 +304,7 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
                 continue;
             if (d.Kind == kind)
                 kindTaken = true;
-            result.Add(new Participant(d, local));
+            result.Add(new Participant(d, local, e.Keys));
         }
         return result;
     }
@@ -467,7 +471,9 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
     /// Hands <paramref name="current"/> to the replace delegates among <paramref name="ps"/>, highest priority first.
     /// Keys and applicability were judged on the original node: once a delegate selected by the node's key (a rule
     /// for that function name) has put another node in its place, the keyless catch-alls of low priority do not get
-    /// that rule's result (Oracle's NANVL becomes IFF, which the not-recognized-function catch-all would mark).
+    /// that rule's result (Oracle's NANVL becomes IFF, which the not-recognized-function catch-all would mark), and a
+    /// later keyed delegate gets it only when the new node's keys still select it (Teradata's NEXT becomes DATEADD,
+    /// which the rule flagging an unsupported NEXT would flag under its new name).
     /// </summary>
     private WalkResult Replace(List<Participant> ps, IAst original, IAst current)
     {
@@ -478,6 +484,9 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
             if (d.Kind != DelegateKind.Replace || current == null || !d.NodeType.IsInstanceOfType(current))
                 continue;
             if (replacedByKeyedRule && d.Priority <= CatchAllPriority && d.GetKeys() == null)
+                continue;
+            if (replacedByKeyedRule && p.Keys != null && !ReferenceEquals(current, original)
+                && !(state?.KeySelector?.GetKeys(current as ICompound) ?? (IReadOnlyList<object>)Array.Empty<object>()).Any(p.Keys.Contains))
                 continue;
             SetOriginal(original);
             IAst[] results;
