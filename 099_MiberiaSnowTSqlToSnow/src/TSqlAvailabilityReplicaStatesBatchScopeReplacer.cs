@@ -16,16 +16,19 @@ public class TSqlAvailabilityReplicaStatesBatchScopeReplacer :
     TSqlSingleReplaceAstDelegate<TSqlsBatch, TSqlsBatch, TSqlToSnowContext>
 {
     private readonly MissingDependenciesHelper missingDependenciesHelper;
+    private readonly Utils.IDefaultConstraintHelper defaultConstraintHelper;
 
     [ImportingConstructor]
     public TSqlAvailabilityReplicaStatesBatchScopeReplacer(
-        [Import(AllowDefault = true)] MissingDependenciesHelper missingDependenciesHelper)
+        [Import(AllowDefault = true)] MissingDependenciesHelper missingDependenciesHelper,
+        [Import(AllowDefault = true)] Utils.IDefaultConstraintHelper defaultConstraintHelper = null)
     {
         this.missingDependenciesHelper = missingDependenciesHelper;
+        this.defaultConstraintHelper = defaultConstraintHelper;
     }
 
     /// <summary>
-    /// Runs at the lowest priority. The batch node itself is never changed here.
+    /// Runs at the lowest priority. The batch node itself changes only through the default-constraint helper.
     /// </summary>
     public override PriorityLevel SCPriority => PriorityLevel.Lowest;
 
@@ -51,9 +54,13 @@ public class TSqlAvailabilityReplicaStatesBatchScopeReplacer :
 
     protected override TSqlsBatch NewNode(TSqlsBatch node, TSqlToSnowContext ctx)
     {
-        // The helper is an optional import and may be null. The node is returned unchanged, so
-        // this rule only acts through its checks and the flag.
+        // The helper is an optional import and may be null. The node is returned unchanged unless
+        // the default-constraint helper rewrote a CREATE TABLE of the batch or added its masking
+        // policy ALTERs.
         missingDependenciesHelper?.CheckForMissingDependencies(node, ctx);
-        return node;
+        var statements = defaultConstraintHelper?.HasToChangeCreateTable(node.Statements, ctx);
+        return statements is null || statements.SequenceEqual(node.Statements, ReferenceEqualityComparer.Instance)
+            ? node
+            : node.Copy(statements: statements, trackerTokenSource: ctx);
     }
 }

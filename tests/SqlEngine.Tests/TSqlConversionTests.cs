@@ -154,7 +154,8 @@ public sealed class TSqlConversionTests : IDisposable
             ("grouped_subquery.sql", "SELECT o.id, (SELECT COUNT(*) FROM dbo.items i WHERE i.order_id = o.id GROUP BY i.order_id) AS q FROM dbo.orders o;"),
             ("isum.sql", "CREATE PROCEDURE dbo.isum AS\nBEGIN\n  DECLARE @n INT = 0;\n  SELECT @n = @n + id FROM dbo.orders;\n  SELECT @n AS n;\nEND"),
             ("tvp.sql", "CREATE TYPE dbo.IdList AS TABLE (id INT);\nGO\nCREATE PROCEDURE dbo.ptvp @ids dbo.IdList READONLY AS\nBEGIN\n  SELECT o.total FROM dbo.orders o WHERE o.id IN (SELECT id FROM @ids);\nEND"),
-            ("choose.sql", "CREATE TABLE dbo.t9 (k INT, v VARCHAR(10));\nGO\nSELECT CHOOSE(k, 'x', 'y') AS c FROM dbo.t9;"));
+            ("choose.sql", "CREATE TABLE dbo.t9 (k INT, v VARCHAR(10));\nGO\nSELECT CHOOSE(k, 'x', 'y') AS c FROM dbo.t9;"),
+            ("masked.sql", "CREATE TABLE dbo.m (id INT, email VARCHAR(50) MASKED WITH (FUNCTION = 'email()'));"));
         Assert.Contains("THEN R := REPEAT('*', 10);\nELSE R := LPAD(IFF(:X < 0, '-', '') || IFF(ABS(:X) >= 1E21, ", Converted(output, "str_udf.sql")); // STR read as text in a scripting UDF is inlined (099 TSqlStrInSnowScriptUdfReplacer), not a call of the STR_UDF helper marked SSC-EWI-3151
         Assert.Contains("BEGIN CALL SYSTEM$WAIT(5);", Converted(output, "waitfor.sql")); // WAITFOR DELAY becomes SYSTEM$WAIT, not a MissingElementInTarget note over the T-SQL statement (099 TSqlWaitForReplacer)
         Assert.Contains("INSERT INTO dbo.orders(id, total) VALUES(3, 4);", Converted(output, "insert_nointo.sql")); // INSERT without INTO gets it, the column list loses its qualifiers (099 TSqlInsertStatementReplacer)
@@ -204,6 +205,7 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("WHILE(:T > 0) LOOP", classify);
         Assert.StartsWith("CREATE OR REPLACE PROCEDURE dbo.classify(ID INT, LABEL OUT STRING) RETURNS STRING", classify); // a VARCHAR parameter is an unsized STRING, as the DROP's signature reads it (099 TSqlProcedureParameterTypeReplacer, after the type mappers, on the source type)
         Assert.Contains("SELECT !!!RESOLVE EWI!!! /*** SSC-EWI-3042 - UnrecognizedFunction: CHOOSE ***/!!!\nCHOOSE(k, 'x', 'y') AS c FROM dbo.t9;", Converted(output, "choose.sql")); // a CHOOSE the CASE rewrite does not take carries one marker (099 TSqlUnsupportedChooseFunctionReplacer; the look-alike fallback leaves the exact name to it)
+        Assert.Matches(@"^CREATE OR REPLACE TABLE dbo\.m\(id INT, email VARCHAR\(50\)\) COMMENT = '.*';\nALTER TABLE IF EXISTS dbo\.m ALTER COLUMN email SET MASKING POLICY ""email"" ", Converted(output, "masked.sql")); // a column's MASKED WITH leaves the table and becomes a SET MASKING POLICY of the policy written to masking_policies.sql (099 TSqlColumnMaskedOptionReplacer, TSqlDefaultConstraintHelper called from the batch scope); it was kept as MASKED WITH under SSC-EWI-2193 NotTransformedColumnOption
         // EXEC of a string variable becomes EXECUTE IMMEDIATE (099 TSqlDynamicSqlExecuteReplacer); an alias type's variable takes its base type.
         Assert.Contains("\nEXECUTE IMMEDIATE :SQL;\n", Converted(output, "dynamic.sql"));
         Assert.Contains("DECLARE A DECIMAL(10, 2);", Converted(output, "dynamic.sql"));

@@ -50,9 +50,10 @@ public class TSqlColumnMaskedOptionReplacer : TSqlSingleReplaceAstDelegate<TSqlC
     {
         var signature = MaskingStatementPatternCheck.ExtractSignature(node.MaskFunction);
 
-        // Columns are recorded only for known mask functions inside a CREATE TABLE target;
-        // anything else is kept and flagged below.
-        if (!string.IsNullOrEmpty(signature) && IsKnownFunction(signature) && !string.IsNullOrEmpty(ctx.CreateTableTarget))
+        // Columns are recorded only for known mask functions inside a CREATE TABLE target, and
+        // only where the batch scope (Snowflake Scripting) adds their policy ALTERs; anything else
+        // is kept and flagged below.
+        if (!string.IsNullOrEmpty(signature) && IsKnownFunction(signature) && !string.IsNullOrEmpty(ctx.CreateTableTarget) && ctx.ShouldMigrateToSnowScript)
         {
             // A column with no name yields an empty string, and then nothing is recorded.
             var columnName = (ctx.Parent as SqlColumnDefinition)?.ColumnName.GetName() ?? string.Empty;

@@ -23,5 +23,5 @@ namespace Miberia.Snow.TSqlToSnow.Utils;
 /// <summary>The contract of <see cref="TSqlDefaultConstraintHelper"/>, as its callers use it.</summary>
 public interface IDefaultConstraintHelper
 {
-
+    Sequence<IScriptStat> HasToChangeCreateTable(Sequence<IScriptStat> statements, TSqlToSnowContext ctx);
 }

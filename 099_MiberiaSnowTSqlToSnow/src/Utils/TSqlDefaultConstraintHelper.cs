@@ -29,8 +29,8 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         /// </summary>
         private static readonly HashSet<SqlType> DefaultRejectingTypes = new HashSet<SqlType>
         {
-            SqlType.TinyIntegerType,
-            SqlType.UUIDType,
+            SqlType.Tinyint,
+            SqlType.UNIQUEIDENTIFIER,
         };
 
         private static SfEmit Sf => SfEmit.Instance;
@@ -165,22 +165,22 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 this.ewiProcessor.AddEwiDecoration(maskingPolicyStatement, ctx, Miberia.Snow.Issues.IssueName.AlterColumnMaskingPolicyTransform, CommentPos.Right);
 
                 // Build the `ALTER COLUMN {columnName} SET MASKING POLICY {maskingPolicyName}`
-                var alterColumnDefinitionElement = Sf.AlterColumnDefinitionElement(Sql.SimpleName(entityName), maskingPolicyStatement, setAlterModify: true);
+                var alterColumnDefinitionElement = Sf.AlterColumnDefinitionElement(Sql.SimpleName(entityName), maskingPolicyStatement, column: true);
                 var alterColumnElements = Sequence.Create<SfAlterColumnDefinitionElement, SqlComma>(
                     new List<SfAlterColumnDefinitionElement> { alterColumnDefinitionElement }, null, false);
                 var alterColumnDefinition = Sf.AlterColumnDefinition(
-                    alterDefinitionModifyKeyword: Sql.AlterModifyKeyword(AlterModify.AddOrAlter),
-                    hasColumnKeyword: default,
-                    alterColumnDefinitionElements: alterColumnElements,
-                    hasParenthesis: default);
+                    alterModify: Sql.AlterModifyKeyword(AlterModify.Alter),
+                    lpar: default,
+                    columnDefinitionElements: alterColumnElements,
+                    rpar: default);
                 var tableAlterationConstraint = Sequence.Create<SqlName, SqlComma>(
                     new List<SqlName> { createTable.TableName }, null, false);
                 var tableAlterations = Sequence.Create<SqlAlterTableAction>(
                     new List<SqlAlterTableAction> { alterColumnDefinition });
                 var alterTableStatement = Sf.AlterTableStatement(
                     ifExists: Sql.IfNotExists(false),
-                    tableNames: tableAlterationConstraint,
-                    tableAlterations: tableAlterations
+                    tableName: tableAlterationConstraint,
+                    alterTableAction: tableAlterations
                 );
                 var alterTableStatementTSqlStat = TSqls.Stat(alterTableStatement, TSqls.StatementTermination(StatementTerminationEnum.Semicolon));
                 newBatch.Add(alterTableStatementTSqlStat);
@@ -351,7 +351,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // through the identifier comparer, so the spelling may differ from the table's.
             var columnDefinitionWithInlinedDefault = SqlEmit.Instance.ColumnDefinition(
                 defaultConstraint.ColumnName,
-                columnDefinition.ColumnType,
+                columnDefinition.ColumnType.Value,
                 Sequence.Create(newColumnDefinitionOptions));
 
             newTableElements.Add(columnDefinitionWithInlinedDefault);
@@ -461,8 +461,8 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 return rewrittenNumericDefaultClause;
             }
 
-            var defaultClause = this.GetDefaultClauseForType(columnDefinition.ColumnType, defaultConstraint.DefaultClause);
-            return this.AddCastToDefaultClause(columnDefinition.ColumnType, defaultClause, out decision);
+            var defaultClause = this.GetDefaultClauseForType(columnDefinition.ColumnType.Value, defaultConstraint.DefaultClause);
+            return this.AddCastToDefaultClause(columnDefinition.ColumnType.Value, defaultClause, out decision);
         }
 
         private SqlDefaultClause AddCastToDefaultClause(
@@ -473,7 +473,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             var isDateTime = dataType is SqlDateTimeType;
             // Only boolean and datetime columns have their default wrapped in an explicit cast to
             // the column type.
-            var decisionGate = dataType.Value == SqlType.BooleanType || isDateTime;
+            var decisionGate = dataType.Value == SqlType.Boolean || isDateTime;
             var expressionToCast = (defaultClause.DefaultOption.Value as SqlDefaultOptionExpression)?.ValueExpression;
             decision = TSqlDatetimeDefaultLiteralFormat.TSqlDatetimeDefaultLiteralDecision.NoAction;
             // The literal decision is made only for datetime columns. For every other type it
@@ -567,7 +567,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         {
             var sqlEmit = SqlEmit.Instance;
 
-            if (dataType is SqlSimpleDataType simpleDataType && simpleDataType.TypeAlias.Kind == Keyword.BooleanType)
+            if (dataType is SqlSimpleDataType simpleDataType && simpleDataType.TypeAlias.Kind == Miberia.AnsiSql.AST.Keyword.Boolean)
             {
                 // This cast assumes a boolean default is always an expression option. Any other
                 // option kind throws here.
@@ -633,7 +633,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 // The column's precision is copied into an unsized timestamp cast. A column
                 // TIMESTAMP_NTZ(3) with the default CAST(x AS TIMESTAMP) becomes CAST(x AS
                 // TIMESTAMP(3)).
-                var newTimestamp = sqlEmit.Timestamp(dataTypeSize: sqlEmit.DataTypeSize(
+                var newTimestamp = sqlEmit.Timestamp(timePrecision: sqlEmit.DataTypeSize(
                     sqlEmit.LiteralPrecision(precision)));
 
                 newDefaultClause = sqlEmit.DefaultClause(
