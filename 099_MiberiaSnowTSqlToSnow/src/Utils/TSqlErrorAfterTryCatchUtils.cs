@@ -159,7 +159,7 @@ public static class TSqlErrorAfterTryCatchUtils
         }
     }
 
-    private static ICompound Unwrap(ICompound statement)
+    internal static ICompound Unwrap(ICompound statement)
     {
         ICompound current = statement;
         while (true)

@@ -20,7 +20,7 @@ public static class TSqlErrorResetAnalysis
     /// </summary>
     public static bool IsProvablyZero(TSqlAtNameExpr node, TSqlPreProcessContext ctx)
         => TryGetReadingStatement(node, ctx, out _, out var previous)
-           && CannotRaise(Unwrap(previous));
+           && CannotRaise(TSqlErrorAfterTryCatchUtils.Unwrap(previous));
 
     /// <summary>
     /// The read is the whole value assigned to a variable (SET @e = @@ERROR, SELECT @e = @@ERROR) right after a
@@ -28,8 +28,8 @@ public static class TSqlErrorResetAnalysis
     /// </summary>
     public static bool IsPassedZeroUnlessRaised(TSqlAtNameExpr node, TSqlPreProcessContext ctx)
         => TryGetReadingStatement(node, ctx, out var statement, out var previous)
-           && ResetsUnlessRaised(Unwrap(previous))
-           && IsAssignedValue(Unwrap(statement), node);
+           && ResetsUnlessRaised(TSqlErrorAfterTryCatchUtils.Unwrap(previous))
+           && IsAssignedValue(TSqlErrorAfterTryCatchUtils.Unwrap(statement), node);
 
     /// <summary>
     /// The read lies in the TRY part of a TRY/CATCH (not in its CATCH): an error raised there leaves the TRY
@@ -68,9 +68,9 @@ public static class TSqlErrorResetAnalysis
     /// </summary>
     public static bool IsReturnedZeroUnlessRaised(TSqlAtNameExpr node, TSqlPreProcessContext ctx)
         => TryGetReadingStatement(node, ctx, out var statement, out var previous)
-           && ResetsUnlessRaised(Unwrap(previous))
-           && Unwrap(statement) is SqlReturnStatement { ReturnValue.HasValue: true } returnStatement
-           && ReferenceEquals(WithoutParentheses(returnStatement.ReturnValue.Value as SqlExpr), node);
+           && ResetsUnlessRaised(TSqlErrorAfterTryCatchUtils.Unwrap(previous))
+           && TSqlErrorAfterTryCatchUtils.Unwrap(statement) is SqlReturnStatement { ReturnValue.HasValue: true } returnStatement
+           && ReferenceEquals(TSqlSessionOptionRewriteAdmission.Unparenthesize((returnStatement.ReturnValue.Value as SqlExpr)!), node);
 
     /// <summary>
     /// Finds the statement of a statement list that holds the read, and the one before it in that list.
@@ -148,40 +148,11 @@ public static class TSqlErrorResetAnalysis
         {
             return (!assignment.Operator.HasValue || assignment.Operator.Value.Kind == Operator.Assignment)
                    && assignment.Expr.HasValue
-                   && ReferenceEquals(WithoutParentheses(assignment.Expr.Value as SqlExpr), node);
+                   && ReferenceEquals(TSqlSessionOptionRewriteAdmission.Unparenthesize((assignment.Expr.Value as SqlExpr)!), node);
         }
 
         return statement.Descendants().OfType<SqlSelectBody>().FirstOrDefault() is { FromClause: null } body
                && body.Columns.Any(column => column is TSqlLocalVariableAssignExpression { Expression: var value }
-                   && ReferenceEquals(WithoutParentheses(value), node));
-    }
-
-    private static SqlExpr? WithoutParentheses(SqlExpr? expr)
-    {
-        while (expr is SqlParenthesizedExpr { Expr.Count: 1 } parenthesized)
-        {
-            expr = parenthesized.Expr.First;
-        }
-
-        return expr;
-    }
-
-    private static ICompound Unwrap(ICompound statement)
-    {
-        ICompound current = statement;
-        while (true)
-        {
-            ICompound? inner = current switch
-            {
-                ISqlStatementWithTermination withTermination => withTermination.GetStatement(),
-                global::SnowFlake.Common.Script.Ast.IScriptStatWithTermination withTermination => withTermination.GetStat(),
-                _ => null,
-            };
-            if (inner is null || ReferenceEquals(inner, current))
-            {
-                return current;
-            }
-            current = inner;
-        }
+                   && ReferenceEquals(TSqlSessionOptionRewriteAdmission.Unparenthesize(value), node));
     }
 }

@@ -92,6 +92,13 @@ public class ReplaceSearcher
         state ??= new ReplaceState();
         var walk = Searcher<ReplaceState>.CreateWalk(Spec?.Table, traversal, state);
         var (result, changed) = walk.ReplaceAll(node, state, null);
+        return PutRoot(ref node, result, changed);
+    }
+
+    /// <summary>Puts a walk's new root in <paramref name="node"/>; whether anything was replaced.</summary>
+    internal static bool PutRoot<TNode>(ref TNode node, WalkResult result, bool changed)
+        where TNode : class, IAst
+    {
         if (!changed)
             return false;
         if (result.IsMany)
@@ -143,12 +150,6 @@ public class ReplaceSearcher<TVisitor, TState>
             return false;
         state ??= new TState();
         var (result, changed) = new TVisitor().ReplaceAll(node, Spec?.Table, traversal, state);
-        if (!changed)
-            return false;
-        if (result.IsMany)
-            throw new InvalidOperationException($"The root {node.GetType().Name} was replaced by {result.Many.Length} nodes.");
-        node = result.Single as TNode
-            ?? throw new InvalidOperationException($"The root {node.GetType().Name} was replaced by {result.Single?.GetType().Name ?? "nothing"}, which is not a {typeof(TNode).Name}.");
-        return true;
+        return ReplaceSearcher.PutRoot(ref node, result, changed);
     }
 }
