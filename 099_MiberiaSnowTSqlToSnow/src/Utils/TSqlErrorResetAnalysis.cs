@@ -88,7 +88,7 @@ public static class TSqlErrorResetAnalysis
                 continue;
             }
 
-            if (TryGetStatements(parent, out var statements))
+            if (TryGetStatements(parent, child, out var statements))
             {
                 var index = statements.FindIndex(element => ReferenceEquals(element, child));
                 if (index <= 0)
@@ -107,12 +107,14 @@ public static class TSqlErrorResetAnalysis
         return false;
     }
 
-    private static bool TryGetStatements(IAst node, out List<ICompound> statements)
+    private static bool TryGetStatements(IAst node, IAst child, out List<ICompound> statements)
     {
         if (node is TSqlTryCatchStatement tryCatch)
         {
-            // Both parts are lists of their own; a read in either is judged within its part.
-            statements = tryCatch.TryStatement.OfType<ICompound>().Concat(tryCatch.CatchStatement.OfType<ICompound>()).ToList();
+            // Both parts are lists of their own; a read in either is judged within its part (the first
+            // statement of the CATCH does not follow the last of the TRY).
+            var inTry = tryCatch.TryStatement.Any(statement => ReferenceEquals(statement, child));
+            statements = (inTry ? tryCatch.TryStatement : tryCatch.CatchStatement).OfType<ICompound>().ToList();
             return true;
         }
 
