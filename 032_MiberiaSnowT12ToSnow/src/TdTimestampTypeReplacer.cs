@@ -23,7 +23,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 yield return SqlType.Timestamp;
                 yield return SqlType.Timestamptz;
-                yield return SqlType.TimestampWithLocalTimeZone;
+                yield return SqlType.Timestamp_LTZ;
                 yield return SqlType.TimestampNs;
             }
         }
@@ -44,10 +44,10 @@ namespace Miberia.Snow.T12ToSnow
             {
                 // Only the zoned and nanosecond variants get a decoration on the timestamp; a
                 // plain TIMESTAMP is emitted without one.
-                case SqlType.TimestampWithLocalTimeZone:
+                case SqlType.Timestamp_LTZ:
                 case SqlType.Timestamptz:
                 case SqlType.TimestampNs:
-                    timestamp.SetDecorationTimestamp(ctx.ItemInstance);
+                    Decorations.SetDecorationTimestamp(timestamp, ctx.ItemInstance);
                     break;
             }
             return Sql.DateTimeType(timestamp);

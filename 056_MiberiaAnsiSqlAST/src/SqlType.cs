@@ -76,6 +76,8 @@ public enum SqlType {
 	LongVarByte = 1051,
 	// A SQL Server CLR user-defined type, which has no Snowflake equivalent (099 TSqlReturnsClauseReplacer emits TEXT
 	// for it): no keyword ordinal, numbered on.
-	CLR_TYPE = 1052
+	CLR_TYPE = 1052,
+	// A timestamp with nanoseconds, which 032's timestamp replacer claims with the other timestamp kinds: numbered on.
+	TimestampNs = 1053
 }
 } // namespace Miberia.AnsiSql.AST

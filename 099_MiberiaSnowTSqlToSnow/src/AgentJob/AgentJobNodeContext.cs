@@ -9,12 +9,12 @@ namespace Miberia.Snow.TSqlToSnow.AgentJob;
 public class AgentJobNodeContext
 {
     public string ProcedureName { get; init; }
-    public string JobName { get; init; }
+    public string JobName { get; set; }
     public int? StepId { get; init; }
     public string StepName { get; init; }
     public string Subsystem { get; init; }
     public string Command { get; init; }
-    public bool IsDynamicJobName { get; init; }
+    public bool IsDynamicJobName { get; set; }
     public AgentJobEnabledState? EnabledValue { get; init; }
     public string ScheduleName { get; init; }
 }
