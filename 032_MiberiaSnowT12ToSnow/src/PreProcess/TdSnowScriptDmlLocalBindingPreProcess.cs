@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.Snow.Common;
@@ -94,7 +95,8 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
                 }
             }
 
-            foreach (var child in node.Children())
+            // A name written with ':' is bound already.
+            foreach (var child in node.Children().Where(child => child is not Miberia.AnsiSql.AST.SqlHostParameterName))
             {
                 MarkDmlLocalBindings(
                     child,
