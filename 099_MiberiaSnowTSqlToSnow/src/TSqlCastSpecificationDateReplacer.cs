@@ -113,7 +113,9 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
   /// <inheritdoc/>
   protected override SqlExpr NewNode(SqlCastSpecification node, TSqlToSnowContext ctx)
   {
-    var sqlType = (SqlDateTimeType)((SqlCastTargetType)node.Target!).TypeTarget;
+    // The target type is read off the cast as IsApplicable saw it: the type replacers have already rewritten the
+    // rebuilt node's (DATETIME as TIMESTAMP).
+    var sqlType = (SqlDateTimeType)((SqlCastTargetType)(((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode as SqlCastSpecification ?? node).Target!).TypeTarget;
     // For TIMESTAMP_NTZ the token text is used, because the name is the key into
     // equivalenceMapping.
     var name = sqlType.DateTime is SqlTimestampNTZ timestamp
@@ -131,10 +133,11 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
       return currentDate;
     }
 
-    // Targets other than DATE are looked up by name in equivalenceMapping.
+    // Targets other than DATE are looked up by name in equivalenceMapping; an unmapped one (DATETIME, whose
+    // replacer runs later) is returned unchanged.
     return sqlType.DateTime.Value == SqlType.Date
       ? NewDateConversion(node, ctx)
-      : NewConversionCall(node, equivalenceMapping[name]);
+      : equivalenceMapping.TryGetValue(name, out var function) ? NewConversionCall(node, function) : node;
   }
 
   /// <summary>

@@ -44,7 +44,7 @@ namespace Miberia.Snow.TSqlToSnow {
       // replacers.
       return node.Target is SqlCastTargetType {
         TypeTarget: SqlDateTimeType {
-          DateTime: TSqlDateTimes { Alias.Kind: TSqlKeyword.Datetime }
+          DateTime: TSqlDateTimes { Alias.Kind: Miberia.Transact.Sql.Ast.Keyword.Datetime }
         }
       };
     }
@@ -53,7 +53,7 @@ namespace Miberia.Snow.TSqlToSnow {
       var operandType = this.GetOperantType(node.CastOperand, ctx);
 
       // TIME operands go through a helper function instead of TO_TIMESTAMP_NTZ.
-      if (operandType is { Value: SqlSymbolType.Time }) {
+      if (operandType is { Value: SqlType.Time }) {
         return ReplaceCastWithUdf(node, node.CastOperand.Operand.Value1, CastTimeToTimestampUdf, ctx);
       }
 
@@ -81,7 +81,7 @@ namespace Miberia.Snow.TSqlToSnow {
         Sql.SingleNameExpr("TO_TIMESTAMP_NTZ"),
         Sql.ArgumentList(
           node.Lpar,
-          new List<SqlArgumentBase> { Sql.Argument((SqlExpr)node.CastOperand.Operand) },
+          new List<SqlArgumentBase> { Sql.Argument(node.CastOperand.Operand.Value1) },
           node.Rpar));
 
     private SqlExpr ReplaceCastWithUdf(SqlCastSpecification node, SqlExpr inputExpression, string udfName, TSqlToSnowContext ctx) {
