@@ -113,9 +113,10 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
   /// <inheritdoc/>
   protected override SqlExpr NewNode(SqlCastSpecification node, TSqlToSnowContext ctx)
   {
-    // The target type is read off the cast as IsApplicable saw it: the type replacers have already rewritten the
-    // rebuilt node's (DATETIME as TIMESTAMP).
-    var sqlType = (SqlDateTimeType)((SqlCastTargetType)(((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode as SqlCastSpecification ?? node).Target!).TypeTarget;
+    // The target type and the GETDATE() operand are read off the cast as IsApplicable saw it: in the rebuilt node the
+    // type replacers have made DATETIME a TIMESTAMP, and GETDATE() is already converted.
+    var original = ((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode as SqlCastSpecification ?? node;
+    var sqlType = (SqlDateTimeType)((SqlCastTargetType)original.Target!).TypeTarget;
     // For TIMESTAMP_NTZ the token text is used, because the name is the key into
     // equivalenceMapping.
     var name = sqlType.DateTime is SqlTimestampNTZ timestamp
@@ -125,7 +126,7 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
     if (string.IsNullOrEmpty(name)) return node;
     // GETDATE() maps to CURRENT_DATE only for a DATE target; other targets fall through to the
     // mapping.
-    if (TSqlDateCastShape.IsGetDateOperand(node) && sqlType.DateTime.Value == SqlType.Date)
+    if (TSqlDateCastShape.IsGetDateOperand(original) && sqlType.DateTime.Value == SqlType.Date)
     {
       var currentDate = Sql.FunctionExpr(Sql.SingleNameExpr(CurrentDateFunction), null);
       EwiProcessor!.AddEwiDecoration(
