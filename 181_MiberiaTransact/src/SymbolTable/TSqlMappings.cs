@@ -13,6 +13,7 @@ public class TSqlMappings : AnsiMappings
     public TSqlMappings()
     {
         UpdateFunctionTypes();
+        UpdatePredefinedSingleAccess();
     }
 
     /// <summary>LIKE patterns read bracketed character classes ([a-f], [^0-9]).</summary>
@@ -20,6 +21,22 @@ public class TSqlMappings : AnsiMappings
 
     /// <summary>Index keys are limited to 900 bytes (clustered) and 1700 bytes (nonclustered).</summary>
     public override IndexKeyByteBudget? IndexKeyByteBudget { get; } = new IndexKeyByteBudget(900, 1700);
+
+    /// <summary>
+    /// The @@ system variables the T-SQL rules name (TSqlSystemVariableUtils.IsSessionGlobal reads them here, keyed
+    /// with their @@ as the node spells them), with their SQL Server types.
+    /// </summary>
+    private void UpdatePredefinedSingleAccess()
+    {
+        foreach (var name in new[] { "@@ERROR", "@@ROWCOUNT", "@@TRANCOUNT", "@@FETCH_STATUS", "@@CURSOR_ROWS", "@@NESTLEVEL",
+                     "@@OPTIONS", "@@PROCID", "@@MICROSOFTVERSION" })
+            PredefinedSingleAccess[name] = SqlPredefinedTypes.Integer;
+        PredefinedSingleAccess["@@SPID"] = SqlPredefinedTypes.Smallint;
+        PredefinedSingleAccess["@@DATEFIRST"] = SqlPredefinedTypes.Tinyint;
+        PredefinedSingleAccess["@@IDENTITY"] = SqlPredefinedTypes.Decimal;
+        PredefinedSingleAccess["@@VERSION"] = TSqlPredefinedTypes.NVarchar;
+        PredefinedSingleAccess["@@SERVERNAME"] = TSqlPredefinedTypes.NVarchar;
+    }
 
     /// <summary>The return types of the SQL Server built-in functions whose type does not depend on their arguments.</summary>
     private void UpdateFunctionTypes()
