@@ -79,7 +79,7 @@ public class TdToSSSignalReplacer : TdMultiReplaceAstDelegate<TdStat, SqlStat, T
 
         var raiseInner = Sf.Raise(exceptionName);
 
-        var raiseStat = Sf.Stat(raiseInner);
+        var raiseStat = Sf.Stat(raiseInner, semicolon: true);
 
         if (setResult.HasUnsupportedItems)
         {
@@ -156,7 +156,7 @@ public class TdToSSSignalReplacer : TdMultiReplaceAstDelegate<TdStat, SqlStat, T
 
                 replacementStatements.Add(Sf.Stat(Sf.AssignStat(
                     Sql.SimpleName((SqlIdent)"CUSTOM_SQLERRM"),
-                    item.Right)));
+                    item.Right), semicolon: true));
             }
         }
 
@@ -199,7 +199,7 @@ public class TdToSSSignalReplacer : TdMultiReplaceAstDelegate<TdStat, SqlStat, T
 
                 replacementStatements.Add(Sf.Stat(Sf.AssignStat(
                     Sql.SimpleName((SqlIdent)"CUSTOM_SQLERRM"),
-                    item.Right)));
+                    item.Right), semicolon: true));
             }
 
             // Set for both literal and dynamic messages, which tells the caller a declaration

@@ -70,6 +70,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "balance_increases.sql"), "SELECT account_id, month_id, balance, ROW_NUMBER() OVER (PARTITION BY account_id ORDER BY month_id RESET WHEN balance <= SUM(balance) OVER (PARTITION BY account_id ORDER BY month_id ROWS BETWEEN 1 PRECEDING AND 1 PRECEDING)) - 1 AS balance_increases FROM account_balance;\n");
         File.WriteAllText(Path.Combine(input, "to_char.sql"), "CREATE TABLE tc (created TIMESTAMP(0));\nSELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI:SS') FROM tc;\nSELECT TO_CHAR(name, 'x', 'y') FROM customers;\n");
         File.WriteAllText(Path.Combine(input, "zoned.sql"), "CREATE TABLE ev (b VARCHAR(30));\nSELECT CAST(b AS TIMESTAMP(0) WITH TIME ZONE) FROM ev;\n");
+        File.WriteAllText(Path.Combine(input, "signal.sql"), "REPLACE PROCEDURE sig(IN p_id INTEGER)\nBEGIN\n  DECLARE c1 CONDITION;\n  IF p_id > 0 THEN\n    SIGNAL c1;\n  END IF;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "rename.sql"), "RENAME TABLE orders TO orders2;\n");
         File.WriteAllText(Path.Combine(input, "err_loads.sql"), "CREATE TABLE loads (id INTEGER, amount DECIMAL(10,2));\nCREATE ERROR TABLE err_loads FOR loads;\n");
         File.WriteAllText(Path.Combine(input, "literals.sql"), "SELECT created + INTERVAL '1' DAY, _LATIN'abc' FROM orders;\n");
@@ -187,6 +188,7 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.All(new[] { "SELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI:SS') FROM tc;", "SELECT TO_CHAR(name, 'x')" }, part => Assert.Contains(part, Converted(output, "to_char.sql")));
         // RENAME TABLE becomes ALTER TABLE ... RENAME TO (032 TdRenameTableReplacer; it was left with MissingElementInTarget).
         Assert.Contains("SELECT CAST(b AS TIMESTAMP(0)) FROM ev;", Converted(output, "zoned.sql")); // every timestamp kind maps to TIMESTAMP (032 TdTimestampTypeReplacer)
+        Assert.Contains("IF(:p_id > 0) THEN RAISE c1;\nEND IF;", Converted(output, "signal.sql")); // SIGNAL's RAISE is terminated (032 TdToSSSignalReplacer)
         Assert.Contains("ALTER TABLE orders RENAME TO orders2;", Converted(output, "rename.sql"));
         // A COLLECT STATISTICS sample option keeps its SYSTEM, NO, percentage and FOR CURRENT (117 handed its optional members out with slot.Fill, which drops an Option, so each printed USING SAMPLE).
         Assert.All(new[] { "COLLECT STATISTICS USING SAMPLE 10 PERCENT COLUMN(id) ON orders;", "COLLECT STATISTICS USING NO SAMPLE COLUMN(id) ON orders;", "COLLECT STATISTICS USING SYSTEM SAMPLE FOR CURRENT COLUMN(id) ON orders;" }, part => Assert.Contains(part, Converted(output, "stats.sql")));
