@@ -40,7 +40,7 @@ public static class TSqlDateCastShape
         if (node.CastOperand.Operand.HasValue1 &&
             node.CastOperand.Operand.Value1 is SqlLiteralExpr
             {
-                Literal.Kind: LiteralKind.STRING or LiteralKind.NATIONAL_STRING
+                Literal.Kind: LiteralKind.STRING or LiteralKind.NlString or LiteralKind.NATIONAL_STRING
             } literal)
         {
             return literal;
