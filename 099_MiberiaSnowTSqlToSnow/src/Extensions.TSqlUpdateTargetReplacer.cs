@@ -35,7 +35,7 @@ public class TSqlUpdateTargetReplacer : TSqlSingleReplaceAstDelegate<SqlUpdateTa
     {
         // The old target name is kept as the correlation name, so references to it in the rest of
         // the statement still resolve: the name as written, which the rebuilt node has already qualified.
-        var name = (((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode as SqlUpdateTargetName ?? node).NameTarget.GetName();
+        var name = (ctx.OriginalNode as SqlUpdateTargetName ?? node).NameTarget.GetName();
         SqlName? decoration = Decorations.GetDecorationForUpdate((TSqlUpdateStatement)ctx.Parent, ctx.ItemInstance);
         // The recorded decoration is looked up again here, since IsApplicable passed only a bool.
         var translated = TSqlNameProvider.ForContext(ctx).GetNewName(decoration);

@@ -115,7 +115,7 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
   {
     // The target type and the GETDATE() operand are read off the cast as IsApplicable saw it: in the rebuilt node the
     // type replacers have made DATETIME a TIMESTAMP, and GETDATE() is already converted.
-    var original = ((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode as SqlCastSpecification ?? node;
+    var original = ctx.OriginalNode as SqlCastSpecification ?? node;
     var sqlType = (SqlDateTimeType)((SqlCastTargetType)original.Target!).TypeTarget;
     // For TIMESTAMP_NTZ the token text is used, because the name is the key into
     // equivalenceMapping.
