@@ -156,7 +156,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
                 return this;
             }
             var fullName = ScopeHelper.ReplaceGenericName(FullName, concreteInfo, concreteInfo.Count);
-            if (symbolResolver.GetSymbol(fullName) is ISclScopeSymbol existingConcrete)
+            if (symbolResolver.GetSymbol(fullName, generateIfGeneric: false) is ISclScopeSymbol existingConcrete)
             {
                 return existingConcrete;
             }

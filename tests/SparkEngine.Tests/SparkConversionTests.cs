@@ -148,6 +148,32 @@ public sealed class SparkConversionTests : IDisposable
     }
 
     [Fact]
+    public void Controller_ConvertsScalaDollarColumnAfterSessionImplicits()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        File.WriteAllText(Path.Combine(input, "Dollar.scala"), """
+            import org.apache.spark.sql.SparkSession
+            import org.apache.spark.sql.functions._
+
+            object Dollar {
+              def main(args: Array[String]): Unit = {
+                val spark = SparkSession.builder().appName("etl").getOrCreate()
+                import spark.implicits._
+                val df = spark.read.parquet("/data/orders")
+                df.filter($"amount" > 0).show()
+              }
+            }
+            """);
+        // The engine resolved $"amount" through a concrete _Seq*[scala.Any], whose creation looked itself up and created
+        // itself again until the stack overflowed; it now resolves as the Column of StringContext's $ (016).
+        var output = Convert(input);
+        Assert.Contains("df.filter($\"amount\" > 0).show()", File.ReadAllText(Path.Combine(output, "Output", "Dollar.scala")));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),
+            line => line.StartsWith("org.apache.spark.sql.DataFrame.filter,in,Dollar.scala,") && line.Contains(",True,True,Direct,"));
+        Assert.Single(File.ReadAllLines(Path.Combine(output, "Reports", "Issues.csv")));
+    }
+
+    [Fact]
     public void Controller_ConvertsScalaSparkFileThroughEngineProcess()
     {
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
