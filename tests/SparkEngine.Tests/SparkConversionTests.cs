@@ -174,6 +174,32 @@ public sealed class SparkConversionTests : IDisposable
     }
 
     [Fact]
+    public void Controller_ConvertsScalaBraceImportsAndTheirSession()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        File.WriteAllText(Path.Combine(input, "EtlJob.scala"), """
+            import org.apache.spark.sql.{SaveMode, SparkSession}
+            import org.apache.spark.sql.functions.{col, when, count, udf, lit}
+
+            object EtlJob {
+              def main(args: Array[String]): Unit = {
+                val spark = SparkSession.builder.appName("etl").getOrCreate()
+                val sized = spark.read.parquet("/data/orders").withColumn("size", when(col("amount") > 100, lit("big")).otherwise(lit("small")))
+                sized.write.mode(SaveMode.Overwrite).saveAsTable("analytics.top")
+              }
+            }
+            """);
+        var output = Convert(input);
+
+        // 016 loads a brace import's names, so SparkSession resolves and 035's session replacer builds the Snowpark session;
+        // every selected name has its row (162) and org.apache.spark.sql its package rule (scala.map), so none is dropped.
+        var converted = File.ReadAllLines(Path.Combine(output, "Output", "EtlJob.scala"));
+        Assert.Equal("import com.snowflake.snowpark.{ SaveMode, Session }", converted[0].Trim());
+        Assert.Contains(converted, line => line.Trim() == "import com.snowflake.snowpark.functions.{ col, when, count, udf, lit }");
+        Assert.Contains(converted, line => line.Trim() == "val spark = Session.builder.configFile(\"connection.properties\").create");
+    }
+
+    [Fact]
     public void Controller_ConvertsScalaSparkFileThroughEngineProcess()
     {
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
