@@ -44,6 +44,17 @@ public sealed class SparkConversionTests : IDisposable
             events = spark.read.format("csv").load("/data/events.csv").withColumn("ts", unix_timestamp(col("when")))
             """);
         File.WriteAllText(Path.Combine(input, "broken.py"), "def broken(:\n    return 1\n");
+        File.WriteAllText(Path.Combine(input, "etl_job.py"), """
+            import pyspark.sql.functions as F
+            from pyspark.sql import SparkSession, Window
+            from pyspark.sql.types import IntegerType
+
+            spark = SparkSession.builder.master("local[*]").appName("etl").getOrCreate()
+            orders = spark.read.format("json").load("/data/orders.json")
+            w = Window.partitionBy("customer_id").orderBy(F.desc("amount"))
+            ranked = orders.withColumn("rn", F.row_number().over(w)).withColumn("top", F.when(F.col("rn") == 1, 1).otherwise(0))
+            totals = ranked.groupBy("country").agg(F.count("*").alias("n"), F.avg("amount").alias("avg_amount"))
+            """);
         var output = Convert(input);
 
         // Its SparkSession becomes Snowpark's Session, and the query tag the converter adds after it is a line of its own.
@@ -71,6 +82,14 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "IOFilesInventory.csv")), line => line.StartsWith("/data/out,in,job.py,1,True,Parquet,Specific,Write,True,11,"));
         // The session builder's members have their status rows (162), so line 6 carries no SPRKPY1032.
         Assert.DoesNotContain(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")), line => line.StartsWith("SPRKPY1032,") && line.Contains(",job.py,in,6,"));
+        // Builder.master, Window, IntegerType and the functions have their declarations (121) and rows (162): the master call
+        // is dropped and the chain after it converts, Window is imported from Snowpark, and no name is an "Error package".
+        var etl = File.ReadAllLines(Path.Combine(output, "Output", "PythonSnowConvert", "etl_job.py"));
+        Assert.Equal(["import snowflake.snowpark.functions as F", "from snowflake.snowpark import Session, Window", "from snowflake.snowpark.types import IntegerType"], etl[..3]);
+        Assert.Contains(etl, line => line.StartsWith("spark = Session.builder") && line.EndsWith(".app_name(\"etl\", True).getOrCreate()") && !line.Contains("master"));
+        Assert.Contains("w = Window.partition_by(\"customer_id\").order_by(F.desc(\"amount\"))", etl);
+        Assert.DoesNotContain(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")), line => line.Contains(",etl_job.py,"));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "IOFilesInventory.csv")), line => line.StartsWith("/data/orders.json,in,etl_job.py,1,True,JSON,"));
         // The syntax error is an issue of its file.
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")),
             line => line.StartsWith("SPRKPY1001,") && line.Contains(",broken.py,in,1,"));
