@@ -7,7 +7,7 @@ its sessions, and a workflow reading a table another writes depends on it; SSIS 
 executes another package comes before it). It writes cur_lineage.json: the workflows, the edges, the
 execution levels and, when both sides are read, the source edges the registry lacks (gaps).
 run_testing runs the seeded test cases for test capture (source) and test validate (Snowflake, with the coverage
-payload of the calls it ran under --coverage), and the converted ETL units for test etl-validate.
+payload of the calls it ran and of the statements they ran under --coverage), and the converted ETL units for test etl-validate.
 """
 import datetime
 import glob
@@ -224,6 +224,35 @@ def _run(connection, query, args):
     with connection.cursor() as cursor:
         cursor.execute(query, args)
         return [[None if v is None else str(v) for v in row] for row in cursor.fetchall()] if cursor.description else []
+
+
+def _log_nested_statements(connection):
+    """Has the server log the plan of every statement a call runs to this session (auto_explain, which a superuser
+    loads); False when it cannot, and only the calls are recorded."""
+    try:
+        with connection.cursor() as cursor:
+            cursor.execute("LOAD 'auto_explain'")
+            cursor.execute("SET auto_explain.log_min_duration = 0; SET auto_explain.log_nested_statements = on; "
+                           "SET auto_explain.log_format = json; SET client_min_messages = log")
+        connection.commit()
+        connection.notices = []
+        return True
+    except psycopg2.Error:
+        connection.rollback()
+        return False
+
+
+def _nested_statements(connection):
+    """The statements the session's last queries ran inside a call, from the plans logged since the notices were
+    cleared (the call itself logs none)."""
+    texts = []
+    for notice in connection.notices:
+        plan = notice[notice.find("{"):]
+        try:
+            texts.append(json.loads(plan)["Query Text"].strip().rstrip(";"))
+        except (ValueError, KeyError):
+            continue
+    return texts
 
 
 def _unit_name(unit):
@@ -484,6 +513,7 @@ def run_testing(config_json):
         baselines = {}
         # --coverage: the statements each procedure's cases ran on Snowflake, by registry unit.
         coverage = {} if mode == "validate" and config.get("coverage") else None
+        nested = coverage is not None and _log_nested_statements(connection)
         # --where: only the cases of the units the registry selected.
         only_units = config.get("unitIds")
         units = _registry_units(root) if coverage is not None or only_units is not None else []
@@ -510,12 +540,18 @@ def run_testing(config_json):
                     # The converted objects live in the validation database: the source database qualifier goes.
                     queries = [re.sub(r"^(\s*CALL\s+)\w+\.(\w+\.\w+)", r"\1\2", step["target_query"], flags=re.I)
                                for step in steps]
-                    rows = [_run(connection, query, args) for query in queries]
+                    rows, statements = [], []
+                    for query in queries:
+                        del connection.notices[:]
+                        rows.append(_run(connection, query, args))
+                        # The statements a call ran, read back from the plans the server logged (no call tree).
+                        statements += [(query, 0)] + ([(text, None) for text in _nested_statements(connection)]
+                                                      if nested and re.match(r"\s*CALL\b", query, re.I) else [])
                     unit = _unit_of_test(units, root, test_file) if coverage is not None else None
                     if unit is not None:
                         ran = coverage.setdefault(unit["id"], ((unit.get("source") or {}).get("name") or stem, {}))[1]
-                        for query in queries:
-                            ran[query] = ran.get(query, 0) + 1
+                        for statement in statements:
+                            ran[statement] = ran.get(statement, 0) + 1
                     if rows == baselines[stem][name]:
                         result["passed"] += 1
                     else:
@@ -531,12 +567,13 @@ def run_testing(config_json):
                 connection.rollback()
             yield json.dumps({"type": "progress", "procedure": name, "status": status})
         if coverage is not None:
-            yield json.dumps({"type": "coverage", "run_id": request.get("sessionId") or "validate", "complete": False,
-                              "incomplete_reasons": ["the Snowflake connection keeps no history of the statements a "
-                                                     "call runs, so only the calls themselves are recorded"],
+            yield json.dumps({"type": "coverage", "run_id": request.get("sessionId") or "validate", "complete": nested,
+                              "incomplete_reasons": [] if nested else [
+                                  "the Snowflake connection keeps no history of the statements a call runs, so only "
+                                  "the calls themselves are recorded"],
                               "procedures": [{"procedure_id": unit_id, "procedure": procedure,
-                                              "statements": [{"text": text, "count": count, "depth": 0}
-                                                             for text, count in ran.items()]}
+                                              "statements": [{"text": text, "count": count, "depth": depth}
+                                                             for (text, depth), count in ran.items()]}
                                              for unit_id, (procedure, ran) in coverage.items()]})
         if mode == "capture":
             for stem, cases in baselines.items():

@@ -3775,7 +3775,7 @@ public static class ScErrors
             Testing.CoverageInventoryEmpty,
             ErrorCategory.Testing,
             "No procedure inventory was found under {InventoryDirectory} ({Details})",
-            "The validate results above are unaffected. Coverage is measured against the source procedures in the project's registry, so check that the project has been converted and that the registry's source files are still on disk");
+            "The validate results above are unaffected. Coverage is measured against the source procedures in the project's registry, so check that the project has been converted and that the registry's source files are still on disk. The conversion registers procedures out of scope; --where measures those it names by id (id = '...')");
 
         Register(
             Testing.EtlConnectionNotApplicable,

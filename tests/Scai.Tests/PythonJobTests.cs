@@ -147,6 +147,49 @@ public sealed class PythonJobTests
         Assert.Contains("\"refresh_orders#1\"", File.ReadAllText(Path.Combine(user.WorkDir, ".scai", "baselines", "refresh_orders.json")));
     }
 
+    [Fact]
+    public void Test_validate_coverage_counts_the_statements_of_a_converted_procedure_the_where_names_by_id()
+    {
+        using var postgres = new SnowflakeStandIn.Tests.LocalPostgres();
+        Psql(postgres, "postgres", "CREATE DATABASE db1");
+        Psql(postgres, "postgres", "CREATE DATABASE demo");
+        const string Procedure = "CREATE PROCEDURE public.refresh_orders(p integer) LANGUAGE plpgsql AS $$ BEGIN IF p > 0 THEN "
+            + "DELETE FROM orders WHERE total < 0; ELSE UPDATE orders SET total = 0 WHERE total IS NULL; END IF; END; $$";
+        Psql(postgres, "db1", "CREATE TABLE orders (id int, total numeric); " + Procedure);
+        Psql(postgres, "demo", "CREATE TABLE orders (id int, total numeric); " + Procedure);
+        using var user = StandInUser(postgres, "redshift");
+        Assert.True(user.Run("init", "-n", "demo", "-l", "Redshift").ExitCode == 0);
+        // The registry and the converted file as the conversion writes them: a procedure is registered out of scope.
+        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, ".scai", "registry", "code-units.json"), """
+            {"schemaVersion": 1, "codeUnits": [
+             {"schemaVersion": 1, "kind": "databaseObject", "id": "00000000-0000-0000-0000-0000000000c1", "inScope": false,
+              "source": {"platform": "redshift", "format": "sql", "schema": "public", "name": "refresh_orders", "canonicalName": "public.refresh_orders", "objectType": "procedure"},
+              "target": {"format": "sql", "schema": "public", "name": "refresh_orders", "objectType": "procedure"},
+              "signature": {"parameters": {"arguments": [{"name": "p", "type": "INTEGER", "direction": "in", "required": true, "isCursor": false}]}},
+              "files": {"source": {"path": "source/refresh_orders.sql"}, "converted": {"path": "snowflake/refresh_orders.sql"}, "artifacts": {"path": "artifacts/refresh_orders"}}}]}
+            """);
+        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, "source", "refresh_orders.sql"), Procedure);
+        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, "snowflake", "refresh_orders.sql"), """
+            --** SSC-NORVEVEX-0007 - MissingDependency:  "orders" **
+            CREATE OR REPLACE PROCEDURE public.refresh_orders(p integer) RETURNS BOOLEAN LANGUAGE SQL COMMENT = '{ "origin": "sf_sc", "name": "snowconvert", "version": {  "major": 1,  "minor": 0,  "patch": "0" }, "attributes": {  "component": "redshift",  "convertedOn": "12/17/2026",  "domain": "no-domain-provided",  "migrationid": "UoGiAXWW1nGM2NvMkNx97w==" }}' EXECUTE AS CALLER AS $$ BEGIN IF(:p > 0) THEN DELETE FROM orders WHERE total < 0;
+            ELSE UPDATE orders SET total = 0 WHERE total IS NULL;
+            END IF;
+            END;
+            $$;
+            """);
+        Assert.True(user.Run("test", "seed", "--no-execution-log", "-s", "src").ExitCode == 0);
+        var cases = Path.Combine(user.WorkDir, "artifacts", "refresh_orders", "test", "refresh_orders.yml");
+        File.WriteAllText(cases, File.ReadAllText(cases).Replace("  # test_cases:\n  # - [<p>]", "  test_cases:\n  - [2]\n  - [3]"));
+        Assert.True(user.Run("test", "capture", "-s", "src").ExitCode == 0);
+        Assert.Contains("TST0011", user.Run("test", "validate", "--coverage").Output);
+
+        var run = user.Run("test", "validate", "--coverage", "--where", "id = '00000000-0000-0000-0000-0000000000c1'");
+
+        Assert.True(run.ExitCode == 0, run.ToString());
+        // The DELETE and the UPDATE are the body's executable statements; both cases take the IF's THEN, so the DELETE alone ran.
+        Assert.Contains("Converted assessable scope: 2/2 executable statements; coverage within scope: 50.0%", run.Output);
+    }
+
     /// <summary>A user whose Snowflake connection is the stand-in on <paramref name="postgres"/> (database demo) and
     /// whose source connection src of <paramref name="platform"/> is its database db1.</summary>
     private static ScaiUser StandInUser(SnowflakeStandIn.Tests.LocalPostgres postgres, string platform)

@@ -8,7 +8,8 @@ namespace Snowflake.SnowConvert.Testing.Coverage.Abstractions;
 internal interface IRegistryReader
 {
     /// <summary>
-    /// Takes the project root that entry paths are resolved against.
+    /// Takes the project root that entry paths are resolved against, and the ids of procedures the run
+    /// names (a --where pinning them by id), which are read even when out of scope.
     /// </summary>
-    RegistryReadResult ReadEntries(string projectRoot);
+    RegistryReadResult ReadEntries(string projectRoot, IReadOnlyCollection<string>? pinnedIds = null);
 }

@@ -19,10 +19,9 @@ internal static class AstTargetExtractor
     /// </summary>
     public static string? ExtractTargetTable(ICompound node)
     {
-        var refElement = node as ISqlReferencingElement;
         // Only insert, merge, update and delete kinds in either the T-SQL or ANSI grammar have a
         // target; any other node returns null.
-        if (refElement == null || !HasTargetTable(refElement.GetElementKind()))
+        if (Models.LeafKindMap.KindOf(node) is not { } kind || !HasTargetTable(kind))
             return null;
 
         ISqlName? target = ResolveTypedTarget(node);

@@ -73,12 +73,12 @@ namespace Snowflake.SnowConvert.Testing.Coverage.Alignment
 
             // A leaf's extent is its node's location in the tree, not a fresh search over the text,
             // which would match the same text where it occurs twice.
-            var spec = (ToolsSearch.SpecDef<SearchState>)RSpec<ReplaceState>.New<ISqlReferencingElement, SearchState>(
-                    (node, state) =>
+            var spec = (ToolsSearch.SpecDef<SearchState>)RSpec<ReplaceState>.New<ICompound, SearchState>(
+                    (compound, state) =>
                     {
                         // The kind comes from the node's own declared element kind; `null` is a kind
                         // with no leaf.
-                        if (node is ICompound compound && LeafKindMap.Map(node.GetElementKind()) is { } kind)
+                        if (LeafKindMap.KindOf(compound) is { } declared && LeafKindMap.Map(declared) is { } kind)
                         {
                             // The node's own span is also the node its target is read from.
                             Emit(kind, compound, compound, state);
@@ -121,7 +121,7 @@ namespace Snowflake.SnowConvert.Testing.Coverage.Alignment
                 var location = default(FullLocation);
                 // A node without a location produces no leaf, but its children are still skipped
                 // below.
-                if (((ILocatable)spanNode).GetLocation(locator, ref location))
+                if (Walkers.NodeExtent.Of(spanNode, locator, ref location))
                 {
                     var text = SliceSource(parsedText, location.Offset1, location.Offset2).Trim();
                     if (!string.IsNullOrWhiteSpace(text))

@@ -171,6 +171,19 @@ public sealed record InventoryBuildOutcome
 internal static class LeafKindMap
 {
     /// <summary>
+    /// The kind a node declares: a referencing element's, or the kind an ANSI DML statement declares
+    /// (<c>GetElementKind</c>) without taking that role; null for a node that declares none.
+    /// </summary>
+    public static ElementKind? KindOf(Zenletia.Common.AST.ICompound node) => node switch
+    {
+        ISqlReferencingElement element => element.GetElementKind(),
+        SqlInsertStatement insert => insert.GetElementKind(),
+        SqlUpdateStatement update => update.GetElementKind(),
+        SqlDelete delete => delete.GetElementKind(),
+        _ => null,
+    };
+
+    /// <summary>
     /// Returns null for any kind outside this table, so callers must choose their own fallback, as
     /// ClassifyWithCte does with DQL_SELECT.
     /// </summary>
@@ -195,7 +208,7 @@ internal static class LeafKindMap
     /// anything that does not map is treated as a plain select.
     /// </summary>
     public static string ClassifyWithCte(SqlWithCte cte)
-        => cte.Statement is ISqlReferencingElement element
-            ? Map(element.GetElementKind()) ?? "DQL_SELECT"
+        => cte.Statement is Zenletia.Common.AST.ICompound statement && KindOf(statement) is { } kind
+            ? Map(kind) ?? "DQL_SELECT"
             : "DQL_SELECT";
 }

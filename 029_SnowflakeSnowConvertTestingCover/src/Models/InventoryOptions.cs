@@ -21,6 +21,11 @@ public class InventoryOptions
     public IReadOnlyCollection<string>? ProcedureIds { get; set; }
 
     /// <summary>
+    /// Procedures the run names by id (--where id = '...'), inventoried even when out of scope.
+    /// </summary>
+    public IReadOnlyCollection<string>? PinnedProcedureIds { get; set; }
+
+    /// <summary>
     /// Companion analysis outputs keyed by expected artifact path.
     /// </summary>
     public IReadOnlyDictionary<string, string> Analyses { get; set; }

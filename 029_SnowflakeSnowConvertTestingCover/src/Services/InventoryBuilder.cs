@@ -25,7 +25,7 @@ internal sealed class InventoryBuilder(
     {
         var outputDir = options.OutputDirectory ?? Path.Combine(options.ProjectRoot, ".scai", "coverage");
         fs.Directory.CreateDirectory(outputDir);
-        var entries = registryReader.ReadEntries(options.ProjectRoot).Entries
+        var entries = registryReader.ReadEntries(options.ProjectRoot, options.PinnedProcedureIds).Entries
             .Where(e => options.ProcedureIds is null || options.ProcedureIds.Contains(e.Id))
             .ToList();
         var failed = new List<string>();

@@ -9,7 +9,7 @@ namespace Snowflake.SnowConvert.Testing.Coverage.Services;
 
 /// <summary>
 /// Projects scai's per-project registry snapshot onto <see cref="ScaiRegistryEntry"/>, keeping
-/// only in-scope procedures whose identity (id, source name, file path) is populated and
+/// only in-scope procedures (or those the run pins by id) whose identity (id, source name, file path) is populated and
 /// refusing any source path that reaches outside the project root. Artifact presence (<see cref="ScaiRegistryEntry.ConvertedFilePath"/>)
 /// is recorded per entry but never filters here.
 /// </summary>
@@ -27,7 +27,7 @@ internal sealed class ScaiRegistryReader : IRegistryReader
         this.logger = logger;
     }
 
-    public RegistryReadResult ReadEntries(string projectRoot)
+    public RegistryReadResult ReadEntries(string projectRoot, IReadOnlyCollection<string>? pinnedIds = null)
     {
         using var catalog = catalogFactory.Open(projectRoot);
         var entries = new List<ScaiRegistryEntry>();
@@ -35,7 +35,7 @@ internal sealed class ScaiRegistryReader : IRegistryReader
         // Candidates are sorted by id with ordinal comparison, so the entry list and the excluded
         // list come out in the same order on every run and culture.
         foreach (var codeUnit in catalog.FindAll()
-                     .Where(IsInScopeProcedure)
+                     .Where(codeUnit => IsInScopeProcedure(codeUnit, pinnedIds))
                      .Where(HasResolvableSource)
                      .OrderBy(codeUnit => codeUnit.Id, System.StringComparer.Ordinal))
         {
@@ -52,10 +52,11 @@ internal sealed class ScaiRegistryReader : IRegistryReader
     }
 
     /// <summary>
-    /// InScope is nullable, so a unit with no scope flag recorded counts as out of scope.
+    /// InScope is nullable, so a unit with no scope flag recorded counts as out of scope. A unit the
+    /// run pins by id is taken as designated, as code deploy takes one, whatever its flag.
     /// </summary>
-    private static bool IsInScopeProcedure(CodeUnit codeUnit) =>
-        codeUnit.InScope == true && codeUnit.Kind == CodeUnitKind.DatabaseObject && codeUnit.Source?.ObjectType == ObjectType.Procedure;
+    private static bool IsInScopeProcedure(CodeUnit codeUnit, IReadOnlyCollection<string>? pinnedIds) =>
+        (codeUnit.InScope == true || codeUnit.Id is { } id && pinnedIds?.Contains(id) == true) && codeUnit.Kind == CodeUnitKind.DatabaseObject && codeUnit.Source?.ObjectType == ObjectType.Procedure;
 
     /// <summary>
     /// These three are exactly the members ToEntry dereferences with the null-forgiving operator,

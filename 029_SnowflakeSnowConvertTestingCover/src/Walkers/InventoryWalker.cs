@@ -82,7 +82,7 @@ internal sealed class InventoryWalker : ISourceWalker
                 {
                     Emit(ctx, state, scope.Kind.ToString(), scope.Declaration, PredicateOf(ctx, node), [], node);
                 }
-                else if (node is ISqlReferencingElement referencing && LeafKindMap.Map(referencing.GetElementKind()) is { } transformedKind)
+                else if (LeafKindMap.KindOf(node) is { } kind && LeafKindMap.Map(kind) is { } transformedKind)
                 {
                     // Transformed element: recorded as one leaf with its target table; its children are skipped.
                     string? target = Snowflake.SnowConvert.Testing.Coverage.Alignment.AstTargetExtractor.ExtractTargetTable(node);
@@ -310,7 +310,7 @@ internal sealed class SourceLocator
     public int Offset(ICompound node)
     {
         FullLocation location = new();
-        return node.GetLocation(locator, ref location) ? OriginalOffset(location.Offset1) : 0;
+        return NodeExtent.Of(node, locator, ref location) ? OriginalOffset(location.Offset1) : 0;
     }
 
     /// <summary>The node's original offset, start and end position and trimmed original text; default when it has no usable location.</summary>
@@ -319,7 +319,7 @@ internal sealed class SourceLocator
         FullLocation location = new();
         // A start past the end of the parsed text cannot be mapped, so the node gets a default
         // span instead of an out-of-range slice.
-        if (!node.GetLocation(locator, ref location) || location.Offset1 < 0 || location.Offset1 > parsedSource.Length)
+        if (!NodeExtent.Of(node, locator, ref location) || location.Offset1 < 0 || location.Offset1 > parsedSource.Length)
         {
             return default;
         }
@@ -365,7 +365,7 @@ internal sealed class SourceLocator
     public string? Slice(ICompound? node)
     {
         FullLocation location = new();
-        if (node is null || !node.GetLocation(locator, ref location))
+        if (node is null || !NodeExtent.Of(node, locator, ref location))
         {
             return null;
         }

@@ -13,7 +13,8 @@ public sealed class SnowflakeWalkerFactory : IDialectWalkerFactory
     public ISourceWalker CreateWalker()
     {
         // Embedded SQL normalization is on because this parser can return decoded procedure bodies
-        // with offset maps.
-        return new InventoryWalker(new SnowflakeSourceParser());
+        // with offset maps. The converted view is credited by match key (the statements a run
+        // executed), so its leaves carry theirs.
+        return new InventoryWalker(new SnowflakeSourceParser(), emitMatchKeys: true);
     }
 }

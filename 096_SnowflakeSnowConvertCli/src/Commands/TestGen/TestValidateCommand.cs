@@ -124,6 +124,8 @@ public class TestValidateCommand : TestGenerationCommandBase<TestValidateOptions
             IsolationStrategy = settings.IsolationStrategy,
             IsolationRecovery = settings.IsolationRecovery,
             OnlyCases = onlyCases,
+            // A unit --where names by id is measured by --coverage even when out of scope.
+            PinnedUnitIds = Code.WhereClauseIdPins.PinnedIds(settings.Where ?? string.Empty),
             // --coverage-debug implies --coverage.
             Coverage = settings.Coverage || settings.CoverageDebug,
             CoverageDebug = settings.CoverageDebug

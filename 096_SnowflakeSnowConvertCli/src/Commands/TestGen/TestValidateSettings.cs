@@ -28,7 +28,7 @@ public class TestValidateSettings : CommandSettings, ISnowflakeConnectionSetting
     public bool SchemaOnly { get; set; }
 
     [CommandOption("--where <WHERE>")]
-    [Description("SQL-like WHERE clause to filter code units (same syntax as 'scai code deploy --where').")]
+    [Description("SQL-like WHERE clause to filter code units (same syntax as 'scai code deploy --where'). A procedure it names by id (id = '...' or id IN (...)) is measured by --coverage even when out of scope.")]
     public string? Where { get; set; }
 
     [CommandOption("--include-dependencies")]
@@ -44,7 +44,7 @@ public class TestValidateSettings : CommandSettings, ISnowflakeConnectionSetting
     public string? OutputDir { get; set; }
 
     [CommandOption("--coverage")]
-    [Description("Collect SQL code coverage and write a report to .scai/coverage/report/. Source-anchored coverage supports SQL Server (T-SQL), Redshift, Teradata and Oracle procedures; other dialects report the converted view only.")]
+    [Description("Collect SQL code coverage and write a report to .scai/coverage/report/. Source-anchored coverage supports SQL Server (T-SQL), Redshift, Teradata and Oracle procedures; other dialects report the converted view only. Measures the procedures in scope and those --where names by id.")]
     public bool Coverage { get; set; }
 
     [CommandOption("--coverage-debug")]

@@ -398,6 +398,7 @@ public class CSnakesTestingOrchestrator
                 validateOptions.ProjectRoot,
                 payload,
                 validateOptions.CoverageDebug,
+                validateOptions.PinnedUnitIds,
                 cancellationToken);
             if (!report.Ok)
             {

@@ -47,6 +47,7 @@ internal sealed class CoverageReportOrchestrator : ICoverageReportOrchestrator
         string projectRoot,
         CoveragePayload payload,
         bool debug,
+        IReadOnlyCollection<string> pinnedProcedureIds,
         CancellationToken ct)
     {
         // The inventory lives under the project's .scai/coverage folder and the report under
@@ -66,7 +67,8 @@ internal sealed class CoverageReportOrchestrator : ICoverageReportOrchestrator
                     ProcedureIds = payload.Procedures
                         .Select(p => p.ProcedureId)
                         .Distinct(System.StringComparer.Ordinal)
-                        .ToList()
+                        .ToList(),
+                    PinnedProcedureIds = pinnedProcedureIds
                 },
                 ct);
 

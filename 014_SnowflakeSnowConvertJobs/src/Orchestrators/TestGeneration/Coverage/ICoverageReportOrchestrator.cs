@@ -15,9 +15,11 @@ public interface ICoverageReportOrchestrator
     /// <param name="projectRoot">Migration project root.</param>
     /// <param name="payload">Parsed coverage payload from the runner.</param>
     /// <param name="debug">Debug mode flag.</param>
+    /// <param name="pinnedProcedureIds">Procedures the run names by id, measured even when out of scope.</param>
     Task<Result<CoverageOutcome>> GenerateAsync(
         string projectRoot,
         CoveragePayload payload,
         bool debug,
+        IReadOnlyCollection<string> pinnedProcedureIds,
         CancellationToken ct);
 }

@@ -407,6 +407,12 @@ public class TestValidateOptions : TestGenerationOptions
     /// </summary>
     public IReadOnlyList<int> OnlyCases { get; set; } = Array.Empty<int>();
 
+    /// <summary>
+    /// The unit ids --where names (id = '...' or id IN (...)): --coverage measures these procedures even
+    /// when they are out of scope, as code deploy deploys them.
+    /// </summary>
+    public IReadOnlyCollection<string> PinnedUnitIds { get; set; } = Array.Empty<string>();
+
     /// <inheritdoc />
     public override void ApplyTo(TestingOrchestrationConfig config)
     {
