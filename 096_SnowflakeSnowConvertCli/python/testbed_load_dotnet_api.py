@@ -33,8 +33,10 @@ def _snowflake(name, database):
         with open(os.path.join(home, "config.toml"), "rb") as f:
             name = tomllib.load(f).get("default_connection_name", "default")
     c = connections[name]
+    # A connection that names no database connects to the server's default one.
+    database = database or c.get("database")
     return psycopg2.connect(host=c.get("host", "localhost"), port=c.get("port", 5432), user=c.get("user"),
-                            password=c.get("password"), dbname=_name(database or c.get("database")),
+                            password=c.get("password"), dbname=_name(database) if database else None,
                             connect_timeout=10)
 
 

@@ -169,8 +169,12 @@ def probe_etl_connection(platform, connection_name, project_root):
         name, fields = _etl_connection(path, connection_name)
         steps.append({"name": "Credentials", "ok": True, "detail": ""})
     except (OSError, KeyError, tomllib.TOMLDecodeError) as error:
-        steps.append({"name": "Credentials", "ok": False, "detail": "no connection '%s' in %s (%s)" % (
-            connection_name, path, error)})
+        # The connection looked for: the one given, else the file's default_connection (the KeyError's key).
+        name = connection_name or (error.args[0] if isinstance(error, KeyError) else "")
+        detail = "no connection '%s' in %s" % (name, path) if name else "no ETL connection is named: none was given and %s %s" % (
+            path, "names no default_connection" if isinstance(error, KeyError) else "cannot be read")
+        steps.append({"name": "Credentials", "ok": False,
+                      "detail": detail if isinstance(error, KeyError) else "%s (%s)" % (detail, error)})
         return json.dumps({"ok": False, "message": steps[0]["detail"], "steps": steps})
     tool = fields.get("pmcmd_path") or ("pmcmd" if platform == "informatica" else "dtexec")
     found = shutil.which(tool) is not None
@@ -380,7 +384,7 @@ def _etl_validate(request, config, result):
         if status in ("FAIL", "ERROR"):
             result["failed_cases"].append({"name": name, "status": status.lower(), "error_message": message,
                                            "infra_reason": infra})
-        return json.dumps({"type": "progress", "procedure": name, "status": status})
+        return json.dumps({"type": "progress", "procedure": name, "status": status, "error_message": message})
 
     if config.get("checkEnv"):
         probe = json.loads(probe_etl_connection(platform, config.get("etlConnectionName"), root))
@@ -396,8 +400,10 @@ def _etl_validate(request, config, result):
             checks += [("pmrep executable", shutil.which(_pmrep(fields)) is not None, "'%s' is not an executable on this machine" % _pmrep(fields)),
                        ("deploy repository", bool(fields.get("repository")), "the ETL connection names no repository (--repository)")]
         for name, ok, message in checks:
-            result["total_cases"] += 1
             yield outcome(name, "PASS" if ok else "ERROR", None if ok else message, None if ok else "environment")
+        # The figures count the units, not the checks: each unit is ready when every check passed, an error if not.
+        failed = result["errors"] > 0
+        result.update(total_cases=len(units), passed=0 if failed else len(units), errors=len(units) if failed else 0)
         return
     for unit in units:
         if _cancel.is_set():

@@ -271,9 +271,13 @@ public sealed class PythonJobTests
               "files": {"source": {"path": "source/_etl/Load.dtsx"}, "artifacts": {"path": "artifacts/Load"}}}]}
             """);
 
+        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, "artifacts", "Load", "etl-test", "Load.yml"), "comparison:\n  tables: []\n");
+
         var run = user.Run("test", "etl-validate");
 
         Assert.Matches(@"Platform\s+│ ssis ", run.Output);
+        Assert.Contains("❌ Load -> the package cannot run on its platform here: no ETL connection is named: none was given and", run.Output);
+        Assert.Matches(@"Total ETL Units\s+│\s+1 │", user.Run("test", "etl-validate", "--check-env").Output);
         // A dry run resolves each unit's deploy and skips it.
         Assert.Contains("Deploy dry run: 1 unit(s) resolved and skipped", user.Run("test", "etl-validate", "--deploy-dry-run").Output);
     }
