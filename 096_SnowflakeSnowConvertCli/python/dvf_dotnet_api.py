@@ -5,7 +5,8 @@ DataValidationConfigWriter writes: tables, database_mappings, schema_mappings, v
 output_directory_path) on the source with its table on Snowflake, through the data-validation package
 (snowflake_data_validation: row counts, one checksum per column, the rows that differ). The source is reached
 through the connection fields it is handed (PostgreSQL and Redshift speak the PostgreSQL protocol); Snowflake
-through the named connection of connections.toml, on the target database. It yields the messages
+through the saved connection the target names (connectionName: connections.toml or config.toml's
+[connections.NAME], where the package finds them), on the target database. It yields the messages
 CSnakesProgressHandler reads: "progress" as each table starts, "error" (a classified failure: code, message,
 details) and "result" (success, errorMessage, tablesProcessed, errors, outputPath), and writes one row per
 table to validation_results.csv in the output directory.

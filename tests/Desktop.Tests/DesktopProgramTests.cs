@@ -83,22 +83,29 @@ public sealed class DesktopProgramTests : IDisposable
             Psql(postgres, database, "CREATE TABLE customers (id INT PRIMARY KEY, name VARCHAR(40)); INSERT INTO customers VALUES (1, 'ann'), (2, 'bob'); "
                 + "CREATE TABLE orders (id INT PRIMARY KEY, customer_id INT); INSERT INTO orders VALUES (10, 1), (11, 2)");
         }
-        var snowflakeHome = Directory.CreateDirectory(Path.Combine(root, "snowflake", "scai", "connections")).Parent!.Parent!.FullName;
-        File.WriteAllText(Path.Combine(snowflakeHome, "connections.toml"),
-            $"[default]\naccount = \"local\"\nuser = \"postgres\"\npassword = \"unused\"\nhost = \"localhost\"\nport = {postgres.Port}\ndatabase = \"demo\"\n");
-        File.WriteAllText(Path.Combine(snowflakeHome, "scai", "connections", "postgresql.toml"),
-            $"[connections.src]\nuser = \"postgres\"\nauth_method = \"standard\"\nhost = \"localhost\"\nport = \"{postgres.Port}\"\ndatabase = \"db1\"\npassword = \"unused\"\nssl_mode = \"Disable\"\n");
         var repository = new DirectoryInfo(AppContext.BaseDirectory);
         while (!File.Exists(Path.Combine(repository.FullName, "scai.slnx")))
         {
             repository = repository.Parent!;
         }
-        using var desktop = new DesktopSession(root, ("HOME", root), ("SNOWFLAKE_HOME", snowflakeHome), ("SCAI_PYTHON_PATH", "/usr/bin/python3"),
+        using var desktop = new DesktopSession(root, ("HOME", root), ("SCAI_PYTHON_PATH", "/usr/bin/python3"),
             ("DATA_VALIDATION_VERSION", Path.Combine(repository.FullName, "stubs", "snowflake-data-validation")));
+        // The connections are saved as the user interface saves them (the Snowflake one goes to ~/.config/snowflake/config.toml).
+        foreach (var credentials in new[]
+        {
+            new JObject { ["id"] = "sf1", ["dbType"] = "Snowflake", ["authMethod"] = "Standard", ["account"] = "local", ["username"] = "postgres",
+                ["password"] = "unused", ["host"] = "localhost", ["port"] = postgres.Port.ToString(), ["database"] = "demo" },
+            new JObject { ["id"] = "src", ["dbType"] = "Postgresql", ["authMethod"] = "Standard", ["username"] = "postgres",
+                ["password"] = "unused", ["host"] = "localhost", ["port"] = postgres.Port.ToString(), ["database"] = "db1", ["sslMode"] = "Disable" },
+        })
+        {
+            var saved = desktop.Request("credentials::createOrEditCredentials", new JObject { ["credentials"] = credentials });
+            Assert.True((bool?)saved?["Ok"], (string)credentials["id"]! + ": " + saved);
+        }
         var options = new JObject
         {
             ["sourceCredentialsId"] = new JObject { ["DbType"] = "Postgresql", ["Id"] = "src" },
-            ["targetCredentialsId"] = new JObject { ["DbType"] = "Snowflake", ["Id"] = "default" },
+            ["targetCredentialsId"] = new JObject { ["DbType"] = "Snowflake", ["Id"] = "sf1" },
             ["outputPath"] = Path.Combine(root, "validation"),
             ["sourcePlatform"] = "postgresql",
             ["tables"] = new JArray(new[] { "customers", "orders" }.Select(table =>

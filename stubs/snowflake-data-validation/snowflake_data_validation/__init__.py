@@ -14,14 +14,26 @@ import tomllib
 from collections import Counter
 
 
+def snowflake_home():
+    """The folder Snowflake's tools read connections from: SNOWFLAKE_HOME, else ~/.snowflake, else the user's
+    config folder (XDG_CONFIG_HOME, else ~/.config, then snowflake), the first that exists."""
+    home = pathlib.Path.home()
+    config_home = pathlib.Path(os.environ.get("XDG_CONFIG_HOME") or home / ".config") / "snowflake"
+    candidates = [pathlib.Path(p) for p in (os.environ.get("SNOWFLAKE_HOME"), home / ".snowflake") if p]
+    return next((p for p in candidates if p.is_dir()), config_home)
+
+
 def snowflake_connection(name=None):
-    """The Snowflake connection `name` of connections.toml (the stand-in's PostgreSQL server)."""
-    home = pathlib.Path(os.environ.get("SNOWFLAKE_HOME") or pathlib.Path.home() / ".snowflake")
-    config = home / "config.toml"
-    default = tomllib.loads(config.read_text()).get("default_connection_name") if config.exists() else None
-    connections = tomllib.loads((home / "connections.toml").read_text())
-    name = name or os.environ.get("SNOWFLAKE_CONNECTION_NAME") or default or "default"
-    entry = connections.get("connections", connections).get(name) or connections[name]
+    """The Snowflake connection `name` (the stand-in's PostgreSQL server): from connections.toml, else from
+    config.toml's [connections.NAME], in snowflake_home()."""
+    home = snowflake_home()
+    config = tomllib.loads((home / "config.toml").read_text()) if (home / "config.toml").exists() else {}
+    connections = dict(config.get("connections") or {})
+    if (home / "connections.toml").exists():
+        listed = tomllib.loads((home / "connections.toml").read_text())
+        connections.update(listed.get("connections", listed))
+    name = name or os.environ.get("SNOWFLAKE_CONNECTION_NAME") or config.get("default_connection_name") or "default"
+    entry = connections[name]
     host, _, port = str(entry.get("host") or "localhost").partition(":")
     return {"host": host, "port": entry.get("port") or port or 5432, "user": entry.get("user", "postgres"),
             "password": entry.get("password", ""), "database": pg_name(entry.get("database") or "postgres")}

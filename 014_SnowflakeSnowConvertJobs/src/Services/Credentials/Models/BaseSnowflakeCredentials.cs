@@ -232,12 +232,14 @@ public abstract class BaseSnowflakeCredentials : DbCredentials, IDataValidationT
 
     /// <summary>
     /// A non-null override replaces the stored database; empty optional fields become null so the
-    /// validation run omits them.
+    /// validation run omits them. The connection's saved name goes with it, so the validation reads
+    /// that connection.
     /// </summary>
     public SnowflakeConnection ToDataValidationTarget(string? targetDatabaseOverride)
     {
         return new SnowflakeConnection
         {
+            ConnectionName = Id,
             Account = Account,
             Username = Username,
             Database = targetDatabaseOverride ?? Database,
