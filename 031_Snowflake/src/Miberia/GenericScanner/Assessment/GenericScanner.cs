@@ -153,6 +153,9 @@ namespace Miberia.GenericScanner.Assessment
         {
             try
             {
+                // Each run counts its own input: a session runs the same scanner for each conversion.
+                TotalFiles = 0;
+                RootFolderDescriptors = new List<RootDirectoryDescriptor>();
                 FilesInventory = CreateFilesInventory(workerExecutionParameters.InputPath);
                 // A random name per run keeps concurrent or repeated runs from sharing a temporary
                 // folder.
