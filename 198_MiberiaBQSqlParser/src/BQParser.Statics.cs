@@ -3,8 +3,9 @@
 // BQParser.22.cs) and the texts that start SQL, but nothing assigns them (the PostgreSQL parser has
 // the same members filled in PgParser_generated.cs, the ANSI parser in SqlParser.98.cs). Written from
 // those declarations and the rules that use them, on the sets of the ANSI grammar.
-// NamesValidation stays null, as the other copy of its declaration (BQParser.10.cs) said: Name then
-// checks no extra words.
+// NamesValidation (the words a table alias may not be, read by AsCorrelationName) holds the ANSI parser's
+// ON, TO and END and, as the Hive parser's does, the clause words this dialect otherwise takes as names:
+// GROUP (in its identifier set) and LIMIT, so "FROM t GROUP BY 1" and "FROM t LIMIT 3" keep their clauses.
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
@@ -20,6 +21,15 @@ namespace Miberia.BQ.Sql.Parser
         static BQParser()
         {
             mapper = SqlKeywordMapperBase<BQKeywordMapper>.Instance;
+
+            NamesValidation = new HashSet<int>
+            {
+                AnsiSql.Parser.Tokens._ON,
+                AnsiSql.Parser.Tokens._TO_,
+                AnsiSql.Parser.Tokens._END_,
+                AnsiSql.Parser.Tokens._GROUP,
+                AnsiSql.Parser.Tokens._LIMIT
+            };
 
             // Statements end at a semicolon.
             SemicolonSet = new FollowSet.Builder()
