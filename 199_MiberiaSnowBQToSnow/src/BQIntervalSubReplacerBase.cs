@@ -38,8 +38,10 @@ namespace Miberia.Snow.BQToSnow
             var firstArg = FunctionArgumentUtils.GetExpression(
                 FunctionArgumentUtils.GetArgumentAt(node, 0));
 
+            // The interval is read off the call as it was judged by IsApplicable (the context's
+            // OriginalNode): the interval rules have already rewritten the one in the rebuilt node.
             if (!BQSubIntervalHelper.TryGetParts(
-                    FunctionArgumentUtils.GetExpression(FunctionArgumentUtils.GetArgumentAt(node, 1)),
+                    FunctionArgumentUtils.GetExpression(FunctionArgumentUtils.GetArgumentAt(ctx.OriginalNode as SqlFunctionExpr ?? node, 1)),
                     out var quotedUnit,
                     out var valueExpr,
                     out var hasNegativeSign))

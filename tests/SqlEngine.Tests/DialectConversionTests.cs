@@ -110,7 +110,7 @@ public sealed class DialectConversionTests : IDisposable
             ("unix.sql", "SELECT UNIX_SECONDS(created) AS s FROM dataset1.orders;"),
             ("struct.sql", "SELECT STRUCT(1 AS a, 'x' AS b) AS s;"),
             ("parse.sql", "SELECT PARSE_DATE('%Y-%m-%d', '2024-01-02') AS d;"),
-            ("queries.sql", "SELECT name, COUNT(*) FROM dataset1.customers GROUP BY name ORDER BY name;\nSELECT id FROM dataset1.orders LIMIT 3;"),
+            ("queries.sql", "SELECT name, COUNT(*) FROM dataset1.customers GROUP BY name ORDER BY name;\nSELECT TIMESTAMP_SUB(CURRENT_TIMESTAMP(), INTERVAL 30 DAY) AS t;\nSELECT id FROM dataset1.orders LIMIT 3;"),
             ("broken.sql", "CREATE TABLE dataset1.broken (id INT64,, name STRING;"));
         Assert.StartsWith("CREATE TABLE dataset1.customers(id INTEGER, name STRING) COMMENT = '", Converted(output, "customers.sql"));
         Assert.Contains("\"component\": \"bigquery\"", Converted(output, "customers.sql"));
@@ -127,8 +127,9 @@ public sealed class DialectConversionTests : IDisposable
         Assert.Contains("SELECT DATE_PART('epoch_seconds', created) AS s FROM dataset1.orders;", Converted(output, "unix.sql"));
         Assert.Contains("SELECT OBJECT_CONSTRUCT('a', 1, 'b', 'x') AS s;", Converted(output, "struct.sql"));
         Assert.Contains("SELECT TO_DATE('2024-01-02', 'YYYY-MM-DD') AS d;", Converted(output, "parse.sql"));
-        var queries = Converted(output, "queries.sql"); // GROUP and LIMIT are no table alias
+        var queries = Converted(output, "queries.sql"); // GROUP and LIMIT are no table alias; the interval leaves the file written
         Assert.Contains("SELECT name, COUNT(*) FROM dataset1.customers GROUP BY name ORDER BY name;", queries);
+        Assert.Contains("SELECT DATEADD('DAY', - 30, CURRENT_TIMESTAMP()) AS t;", queries);
         Assert.Contains("SELECT id FROM dataset1.orders LIMIT 3;", queries);
     }
 }
