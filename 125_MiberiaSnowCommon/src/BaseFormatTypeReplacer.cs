@@ -122,12 +122,16 @@ public abstract class BaseFormatTypeReplacer<TContext>
             provider
         );
 
+        // A provider whose elements are case sensitive (strftime's %m and %M) gets the format as
+        // written: upper-cased and with its spaces removed it would read %m as %M and drop the
+        // literal text between the elements.
         var sqlExpr =
             FormatTransformer.TransformFormat(
             format,
             inputExpression,
             provider,
-            context
+            context,
+            removeWhiteSpaces: provider.DefaultCaseOption.HasFlag(System.Text.RegularExpressions.RegexOptions.IgnoreCase)
         );
 
         if (!unsupportedItem)
