@@ -522,6 +522,10 @@ public partial class SqlEmit : Emit
     public SqlAssignOperator AssignOperator(AssignOperators kind, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments))
     {
         Zenletia.Common.AST.EmitMetadata metadata = default(Zenletia.Common.AST.EmitMetadata);
+        // An emitted assignment operator gives a declaration its value in the Snowflake Scripting the
+        // converters build, which reads the target's := there (it takes no =); a parsed one keeps its text.
+        if (kind == AssignOperators.Equal)
+            kind = AssignOperators.ColonAssign;
         return new SqlAssignOperator(kind, ref Emit.CreateEmitMetadata((LanguageServices)SqlLanguageServices.Instance, comments, ref metadata));
     }
 

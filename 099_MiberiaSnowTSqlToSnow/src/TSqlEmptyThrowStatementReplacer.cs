@@ -8,7 +8,9 @@ using Miberia.Transact.Sql.Ast;
 namespace Miberia.Snow.TSqlToSnow;
 
 /// <summary>
-/// Handles empty throw statements, converting it to a raise statement with an in-line exception.
+/// Handles empty throw statements, converting it to a raise statement with an in-line exception, or
+/// inside a CATCH handler (marked by TSqlTryCatchHandlerThrowPreprocess) to a bare RAISE, which
+/// re-raises the caught error.
 /// </summary>
 [Export(typeof(ITSqlStatHandler))]
 public class TSqlEmptyThrowStatementReplacer : TSqlStatHandler
@@ -16,14 +18,12 @@ public class TSqlEmptyThrowStatementReplacer : TSqlStatHandler
     private const string DeclaredException = "DECLARED_EXCEPTION";
 
     /// <summary>
-    /// Only a bare THROW with no arguments outside a CATCH handler qualifies; inside a handler, a
-    /// bare THROW rethrows the caught error.
+    /// Only a bare THROW with no arguments qualifies.
     /// </summary>
     public override bool IsApplicable(TSqlStat node, TSqlToSnowContext context)
     {
         if (node.Stat is not TSqlThrowStatement throwStatement) return false;
         if (throwStatement.ExprSequence.Any()) return false;
-        if (TSqlDecorations.IsInsideTryCatchHandler(throwStatement, context.ItemInstance)) return false;
 
         return true;
     }
@@ -36,6 +36,13 @@ public class TSqlEmptyThrowStatementReplacer : TSqlStatHandler
 
     public override bool ReplaceNode(TSqlStat node, TSqlToSnowContext ctx, out SqlStat[] result)
     {
+        // Inside a handler, a bare THROW rethrows the caught error.
+        if (node.Stat is TSqlThrowStatement throwStatement && TSqlDecorations.IsInsideTryCatchHandler(throwStatement, ctx.ItemInstance))
+        {
+            result = [TSql.Stat(Sf.Raise(), true)];
+            return true;
+        }
+
         // The declaration must come before the RAISE that names it.
         var newNodes = new List<SqlStat>{CreateInLineDeclaration(), CreateRaiseStat()};
         result = newNodes.ToArray();

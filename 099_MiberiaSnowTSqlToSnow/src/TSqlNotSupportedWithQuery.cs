@@ -70,7 +70,11 @@ public class TSqlNotSupportedWithQuery
         return true;
     }
 
-    private bool IsValidQuery(ISqlStatement query)
+    /// <summary>
+    /// Whether the statement under a WITH is one the WITH stays valid over (TSqlWithQueryReplacerSelect
+    /// flags a WITH ... SELECT only when it is not).
+    /// </summary>
+    internal static bool IsValidQuery(ISqlStatement query)
     {
         return query switch
         {
@@ -81,7 +85,7 @@ public class TSqlNotSupportedWithQuery
         };
     }
 
-    private bool ValidSetOperaton(SqlSetOperation node)
+    private static bool ValidSetOperaton(SqlSetOperation node)
     {
         // Only the left operand is checked; a SELECT with INTO there makes the set operation
         // invalid.

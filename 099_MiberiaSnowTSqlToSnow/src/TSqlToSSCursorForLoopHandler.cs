@@ -61,7 +61,7 @@ public class TSqlToSSCursorForLoopHandler : TSqlStatHandler
         var forStatement = Sql.ForStatement(
             AsInKeyword.In,
             Sf.ForCursorBody(cursorRef),
-            Sql.ForDoLoopBody(guardedBody),
+            Sql.ForDoLoopBody(guardedBody, end_: true),
             Sql.NameList(new SqlName[] { recordRef }));
 
         ewiProcessor?.AddEwiDecoration(forStatement, ctx,
@@ -73,13 +73,13 @@ public class TSqlToSSCursorForLoopHandler : TSqlStatHandler
         {
             result =
             [
-                Sf.Stat(forStatement),
-                Sf.Stat((ISqlStatement)Sql.CloseStatement(Sql.CloseStatementName(cursorRef)))
+                Sf.Stat(forStatement, true),
+                Sf.Stat((ISqlStatement)Sql.CloseStatement(Sql.CloseStatementName(cursorRef)), true)
             ];
             return true;
         }
 
-        result = [Sf.Stat(forStatement)];
+        result = [Sf.Stat(forStatement, true)];
         return true;
     }
 
@@ -133,7 +133,7 @@ public class TSqlToSSCursorForLoopHandler : TSqlStatHandler
             value = TSqlCharacterStoreTruncation.WrapStoredValue(value, columnType, variableType);
 
             var assignStat = Sf.AssignStat(Sql.SimpleName(variable), value);
-            statements.Add(Sf.Stat(assignStat));
+            statements.Add(Sf.Stat(assignStat, true));
         }
     }
 
@@ -149,7 +149,7 @@ public class TSqlToSSCursorForLoopHandler : TSqlStatHandler
 
             SqlExpr value = RecordField(info, @field);
             var assignStat = Sf.AssignStat(Sql.SimpleName(variable), value);
-            statements.Add(Sf.Stat(assignStat));
+            statements.Add(Sf.Stat(assignStat, true));
         }
     }
 

@@ -19,9 +19,11 @@ namespace Miberia.Snow.TSqlToSnow
 
         protected override bool IsApplicable(SqlWithCte node, TSqlToSnowContext context)
         {
-            // Plain WITH ... SELECT only. Select-into forms and statements whose FOR XML namespace
-            // prologue was already consumed go to other handlers.
+            // WITH ... SELECT only, and only one the tree counts as not supported
+            // (TSqlNotSupportedWithQuery): a plain one runs on Snowflake as written. Select-into forms
+            // and statements whose FOR XML namespace prologue was already consumed go to other handlers.
             return node.Statement is SqlSelect &&
+                !TSqlNotSupportedWithQuery.IsValidQuery(node.Statement) &&
                 !WithSelectIntoTransformation.IsAppplicable(node.Statement) &&
                 !TSqlDecorations.GetForXmlNamespacePrologueConsumed(node, context.ItemInstance);
         }

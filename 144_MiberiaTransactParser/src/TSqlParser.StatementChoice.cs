@@ -18,7 +18,8 @@ namespace Miberia.Transact.Parser
         /// <summary>A statement rule of the dialect, as the statement choice tries it.</summary>
         private delegate ISqlTopLevelStatement StatementAlternative(TSqlParser parser, in Fragment<Token> fragment);
 
-        /// <summary>Tried before the inherited statement choice, in this order (TRY...CATCH and BEGIN TRANSACTION before BEGIN...END).</summary>
+        /// <summary>Tried before the inherited statement choice, in this order (TRY...CATCH and BEGIN TRANSACTION before BEGIN...END;
+        /// DEALLOCATE, which the inherited choice reads as DEALLOCATE PREPARE, a form the dialect does not have, is a cursor's).</summary>
         private static readonly StatementAlternative[] LeadingStatements =
         {
             (TSqlParser p, in Fragment<Token> f) => p.TryCatchStatement(in f),
@@ -26,6 +27,7 @@ namespace Miberia.Transact.Parser
             (TSqlParser p, in Fragment<Token> f) => p.CompoundStat(in f),
             (TSqlParser p, in Fragment<Token> f) => p.IfStat(in f),
             (TSqlParser p, in Fragment<Token> f) => p.While(in f),
+            (TSqlParser p, in Fragment<Token> f) => p.DeallocateCursor(in f),
         };
 
         /// <summary>Tried after the inherited statement choice, in this order.</summary>
@@ -41,7 +43,6 @@ namespace Miberia.Transact.Parser
             (TSqlParser p, in Fragment<Token> f) => p.WaitFor(in f),
             (TSqlParser p, in Fragment<Token> f) => p.DbccStatement(in f),
             (TSqlParser p, in Fragment<Token> f) => p.Checkpoint(in f),
-            (TSqlParser p, in Fragment<Token> f) => p.DeallocateCursor(in f),
             (TSqlParser p, in Fragment<Token> f) => p.ReceiveStatement(in f),
             (TSqlParser p, in Fragment<Token> f) => p.SendStatement(in f),
             (TSqlParser p, in Fragment<Token> f) => p.ReconfigureStatement(in f),

@@ -153,7 +153,7 @@ public sealed class OracleConversionTests : IDisposable
         Assert.DoesNotContain("FUNCTION_NOT_SUPPORTED: IFF", Converted(output, "formats.sql"));
         Assert.Contains("WITH RECURSIVE GEN_LEVEL_1(LEVEL) AS(SELECT 1 UNION ALL SELECT LEVEL + 1 FROM GEN_LEVEL_1 WHERE LEVEL + 1 <= 3) SELECT LEVEL FROM GEN_LEVEL_1;", Converted(output, "formats.sql"));
         // SELECT INTO a collection element selects into a declared temporary, then writes it into the collection.
-        Assert.Contains("BEGIN LET SELECT_INTO_TEMP_1 VARIANT = null;\nSELECT total INTO :SELECT_INTO_TEMP_1 FROM orders WHERE id = 1;\nm := OBJECT_INSERT(COALESCE(m, OBJECT_CONSTRUCT()), '1', SELECT_INTO_TEMP_1, true);", Converted(output, "p_map.sql"));
+        Assert.Contains("BEGIN LET SELECT_INTO_TEMP_1 VARIANT := null;\nSELECT total INTO :SELECT_INTO_TEMP_1 FROM orders WHERE id = 1;\nm := OBJECT_INSERT(COALESCE(m, OBJECT_CONSTRUCT()), '1', SELECT_INTO_TEMP_1, true);", Converted(output, "p_map.sql"));
         // A named cursor's %ROWCOUNT has no Snowflake Scripting form: NULL with the expression and its issue beside it.
         Assert.Contains("v := null /*c % ROWCOUNT*/ !!!RESOLVE EWI!!! /*** SSC-EWI-2287 - OraTypeNotSupported4X: PL NAMED CURSOR PERCENT NUMERIC ***/!!! ;", Converted(output, "p_cnt.sql"));
         // VALUES with a converted XMLTYPE becomes a SELECT (PARSE_XML is not allowed in VALUES).

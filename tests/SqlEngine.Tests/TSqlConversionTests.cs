@@ -61,6 +61,35 @@ public sealed class TSqlConversionTests : IDisposable
         CREATE VIEW dbo.v_totals AS SELECT customer_id, SUM(total) AS total, COUNT(*) AS n, MAX(created) AS last_at FROM dbo.orders2 GROUP BY customer_id;
         GO
         """);
+    // A CTE Snowflake runs as written, and a procedure with a cursor loop, a rethrow in its CATCH and a DECLARE with a value.
+    private static readonly (string, string) Recent = ("recent.sql", "WITH recent AS (SELECT customer_id, SUM(total) AS s FROM dbo.orders GROUP BY customer_id) SELECT TOP 5 c.name, r.s FROM dbo.customers c JOIN recent r ON r.customer_id = c.id;");
+    private static readonly (string, string) Archive = ("archive_orders.sql", """
+        CREATE PROCEDURE dbo.archive_orders @days INT AS
+        BEGIN
+          DECLARE @id INT, @n INT = 0;
+          CREATE TABLE #tmp (id INT);
+          INSERT INTO #tmp SELECT id FROM dbo.orders WHERE created < DATEADD(day, -@days, GETDATE());
+          DECLARE c CURSOR FOR SELECT id FROM #tmp;
+          OPEN c;
+          FETCH NEXT FROM c INTO @id;
+          WHILE @@FETCH_STATUS = 0
+          BEGIN
+            SET @n = @n + 1;
+            FETCH NEXT FROM c INTO @id;
+          END
+          CLOSE c;
+          DEALLOCATE c;
+          BEGIN TRY
+            DELETE FROM dbo.orders WHERE id IN (SELECT id FROM #tmp);
+          END TRY
+          BEGIN CATCH
+            PRINT ERROR_MESSAGE();
+            THROW;
+          END CATCH
+          SELECT @n AS archived;
+        END
+        GO
+        """);
     private static readonly (string, string) Queries = ("queries.sql", """
         SELECT TOP 10 id, ISNULL(total, 0) AS t, CONVERT(VARCHAR(10), created, 120) AS d FROM dbo.orders;
         UPDATE o SET total = 0 FROM dbo.orders o JOIN dbo.v_totals v ON v.customer_id = o.customer_id WHERE v.n > 3;
@@ -102,7 +131,7 @@ public sealed class TSqlConversionTests : IDisposable
                     WHILE @t > 0 BEGIN SET @t = @t - 50; END
                 END
                 """),
-            Batch, Queries,
+            Batch, Queries, Recent, Archive,
             ("loopbreak.sql", "CREATE PROCEDURE dbo.lb @n INT AS\nBEGIN\n  DECLARE @i INT = 0;\n  WHILE 1 = 1\n  BEGIN\n    SET @i = @i + 1;\n    IF @i > @n BREAK;\n    IF @i = 2 CONTINUE;\n  END\nEND"),
             ("tablesample.sql", "SELECT id FROM dbo.orders TABLESAMPLE (10 PERCENT) REPEATABLE (42);"),
             ("digest.sql", "SELECT HASHBYTES('SHA2_256', 'abc') AS h, HASHBYTES('MD5', 'abc') AS m;"),
@@ -171,14 +200,14 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("BEGIN IF(CASE WHEN EXISTS(SELECT 1 FROM INFORMATION_SCHEMA.TABLES WHERE UPPER(TABLE_SCHEMA) = 'DBO' AND UPPER(TABLE_NAME) = 'ORDERS' AND TABLE_TYPE = 'BASE TABLE') THEN 1 END IS NOT NULL) THEN DROP TABLE IF EXISTS dbo.orders;\nEND IF;\nEND;", Converted(output, "objectid.sql")); // OBJECT_ID as an existence test reads INFORMATION_SCHEMA, not FUNCTION_NOT_SUPPORTED (099 TSqlObjectIdFunctionReplacer); the batch becomes a block ending END; (099 TSqlBatchReplacer), as a bare IF does not run outside one
         Assert.Contains("BEGIN EXECUTE IMMEDIATE '\nSELECT id FROM dbo.orders\n';\nINSERT INTO dbo.t2(id) SELECT * FROM TABLE(RESULT_SCAN(LAST_QUERY_ID()));", Converted(output, "spexec.sql")); // INSERT ... EXEC runs the statement, then inserts its rows through RESULT_SCAN (099 TSqlInsertIntoExecuteStatReplacer); it was INSERT INTO dbo.t2(id) EXECUTE IMMEDIATE ..., which Snowflake does not take
         Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE INSERT_OUT AS SELECT id, total FROM dbo.orders WHERE 1 = 0;\nINSERT INTO INSERT_OUT(id, total) VALUES(5, 6);\nINSERT INTO dbo.orders(id, total) SELECT id, total FROM INSERT_OUT;\nINSERT INTO dbo.audit(id) SELECT INSERT_OUT.id FROM INSERT_OUT;\nDROP TABLE IF EXISTS INSERT_OUT;", Converted(output, "insert_output.sql")); // INSERT ... OUTPUT INTO goes through a staging table (099 TSqlInsertOutputCapture); the OUTPUT clause was kept as is
-        Assert.Contains("VALUES(1);\nLET _scope_identity_query_id VARCHAR = LAST_QUERY_ID();\nX := (SELECT MAX(id) FROM dbo.orders2 AT(", Converted(output, "scope_identity.sql")); // the INSERT's query id is captured for SCOPE_IDENTITY() (099 TSqlInsertIdentityStatHandler); the read named an undeclared _scope_identity_query_id
+        Assert.Contains("VALUES(1);\nLET _scope_identity_query_id VARCHAR := LAST_QUERY_ID();\nX := (SELECT MAX(id) FROM dbo.orders2 AT(", Converted(output, "scope_identity.sql")); // the INSERT's query id is captured for SCOPE_IDENTITY() (099 TSqlInsertIdentityStatHandler); the read named an undeclared _scope_identity_query_id
         Assert.Contains("MERGE INTO dbo.orders AS t USING dbo.customers AS s ON t.id = s.id", Converted(output, "merge_plain.sql")); // a plain MERGE gets the INTO Snowflake requires (099 TSqlMergeStatementReplacer)
         Assert.Contains("ALTER TABLE dbo.orders ADD CONSTRAINT ck1 CHECK(total > 0) ENABLE NOVALIDATE;", Converted(output, "alter_add.sql")); // an ADD of a column and a constraint splits into one ALTER TABLE each, as Snowflake takes them (099 TSqlAlterTableAddMultiActionScriptOrMaskedWithDependenciesReplacer)
         Assert.Contains("SELECT CONVERT_TIMEZONE('America/Los_Angeles', created) AS t FROM dbo.orders2;", Converted(output, "at_time_zone.sql")); // AT TIME ZONE with a Windows zone name becomes CONVERT_TIMEZONE to its IANA zone, not MissingElementInTarget: DateTimeFactor (099 TSqlAtTimeZoneReplacer)
         Assert.Contains("SELECT id, GREATEST_IGNORE_NULLS(total, id) AS m FROM dbo.orders;", Converted(output, "values_agg.sql")); // MAX over a correlated VALUES row becomes GREATEST_IGNORE_NULLS (099 TSqlCorrelatedValuesAggregateReplacer)
         Assert.Contains("SELECT TO_CHAR(total, 'FM999,999,999,999,999,990.00') AS f FROM dbo.orders;", Converted(output, "format.sql")); // FORMAT(x, 'N2') gets a Snowflake format model, not TO_CHAR(total, 'N2') (099 TSqlNumericFormatFunctionReplacer)
         Assert.Contains("ALTER SESSION SET LOCK_TIMEOUT = 2;\nProcedureResultSet := (SELECT id FROM dbo.orders);\nEXECUTE IMMEDIATE 'ALTER SESSION SET LOCK_TIMEOUT = ' || SSC_CALLER_LOCK_TIMEOUT;\nRETURN TABLE(ProcedureResultSet);", Converted(output, "lock_timeout.sql")); // SET LOCK_TIMEOUT in a procedure becomes ALTER SESSION in seconds, the caller's value saved before the body and set back before RETURN (099 TSqlSetLockTimeoutReplacer with TSqlProcedureSessionScope; it stayed SET LOCK_TIMEOUT 2000 under SSC-EWI-2243)
-        Assert.Contains("B VARBINARY(4) = TO_BINARY('1A2B', 'HEX');", Converted(output, "hexlit.sql")); // a binary constant parses (144's scanner reads 0x and its hex digits as one Blob literal; it was SSC-EWI-0001) and initializes a VARBINARY variable as TO_BINARY (099 TSqlBinaryLiteralInitializer)
+        Assert.Contains("B VARBINARY(4) := TO_BINARY('1A2B', 'HEX');", Converted(output, "hexlit.sql")); // a binary constant parses (144's scanner reads 0x and its hex digits as one Blob literal; it was SSC-EWI-0001) and initializes a VARBINARY variable as TO_BINARY (099 TSqlBinaryLiteralInitializer)
         Assert.Matches(@"^CREATE OR REPLACE FUNCTION dbo\.f_orders\(C INT\) RETURNS TABLE\(id INT, total NUMBER\(38, 4\)\) COMMENT = '.*' AS \$\$ SELECT id, total FROM dbo\.orders WHERE customer_id = C \$\$;$", Converted(output, "f_orders.sql").Trim()); // an inline TVF keeps its RETURN query as its body, no SSC-EWI-2884 (099 TSqlInlineTableValuedFunctionReplacer; TSqlMultiStatementTableFunctionReplacer and TSqlCreateFunctionReplacer leave it); its RETURNS TABLE lists the returned columns with their mapped types, MONEY as NUMBER(38, 4) (099 TSqlReturnsClauseReplacer)
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
@@ -202,7 +231,7 @@ public sealed class TSqlConversionTests : IDisposable
         // The parameter list is parenthesized and the DECLARE becomes the block's DECLARE section, names without @.
         Assert.StartsWith("CREATE OR REPLACE PROCEDURE dbo.load_orders(N INT)", procedure);
         Assert.Contains("RETURNS STRING LANGUAGE SQL", procedure);
-        Assert.Contains("EXECUTE AS CALLER AS $$ DECLARE LIMIT INT = :N;", procedure);
+        Assert.Contains("EXECUTE AS CALLER AS $$ DECLARE LIMIT INT := :N;", procedure);
         Assert.Contains("EXCEPTION WHEN OTHER THEN", procedure);
         Assert.Contains("SQLERRM;\nEND;\n$$", procedure);
         // The body's T-SQL becomes Snowflake Scripting: assignment SELECT as SELECT ... INTO, SET as :=, ELSE IF as ELSEIF, WHILE as a loop.
@@ -239,7 +268,7 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("INSERT INTO T_T VALUES(:N);", Converted(output, "tablevar_proc.sql")); // a table variable as INSERT target is its table, not a bound scalar (099 TsqlLocalVariableDeclarePreprocess fills TableVariableNames)
         Assert.DoesNotContain("NOCOUNT", Converted(output, "tablevar_proc.sql")); // SET NOCOUNT in a procedure is dropped as a removed SET XACT_ABORT is (099 TSqlSetNotCountPreprocess, TSqlStatementTermination)
         Assert.Contains("CREATE OR REPLACE TABLE dbo.o2 AS WITH c AS(SELECT id, total FROM dbo.orders) SELECT id, total FROM c;", Converted(output, "with_into.sql")); // WITH ... SELECT INTO becomes CREATE TABLE AS with the WITH inside, not an SSC-EWI-0013 (099 TSqlWithSelectIntoCreateTableReplacer)
-        Assert.Contains("WITH c AS(SELECT id, total FROM dbo.orders) SELECT id FROM c;", Converted(output, "with_sel.sql")); // a plain WITH ... SELECT stays as is under SSC-EWI-3169 (099 TSqlWithQueryReplacerSelect), not an SSC-EWI-0013 (099 TSqlToSSWithUpdateReplacer and TSqlWithUpdateReplacer take only a WITH ... UPDATE)
+        Assert.Contains("WITH c AS(SELECT id, total FROM dbo.orders) SELECT id FROM c;", Converted(output, "with_sel.sql")); // a plain WITH ... SELECT stays as is, with no SSC-EWI-3169 (099 TSqlWithQueryReplacerSelect flags only one TSqlNotSupportedWithQuery counts as not supported), not an SSC-EWI-0013 (099 TSqlToSSWithUpdateReplacer and TSqlWithUpdateReplacer take only a WITH ... UPDATE)
         Assert.Contains("UPDATE dbo.o2 SET total = c.total FROM(WITH c AS(SELECT id, total FROM dbo.orders) SELECT * FROM c) AS c WHERE c.id = dbo.o2.id;", Converted(output, "with_upd.sql")); // WITH ... UPDATE reads the CTE as a derived table re-declaring it, the join to the target becoming the WHERE (099 WithUpdateReplacer, the "Replacer" IWithUpdateHelper)
         Assert.Contains("SELECT BITAND(id, 3) AS a, BITOR(id, 3) AS b FROM dbo.orders;", Converted(output, "bitwise.sql")); // & and | become BITAND and BITOR (099 TSqlBitwiseReplacer; & was MissingElementInTarget: LogicalAnd, | did not parse: 144's scanner reads it as bitwise OR as it reads &)
         Assert.Contains("F := BITAND(:F, 4);\nF := BITXOR(:F, :N);", Converted(output, "bitwise_proc.sql")); // a bitwise operator's operands convert as SQL (099 TSqlDefaultTransformationReplacer no longer skips the children of &, |, ^)
@@ -257,9 +286,17 @@ public sealed class TSqlConversionTests : IDisposable
         AssertBatchAndQueries(output);
     }
 
-    // The procedure that ends a GO batch is terminated; UPDATE alias ... FROM keeps its alias; CONVERT's style converts.
+    // The procedure that ends a GO batch is terminated; UPDATE alias ... FROM keeps its alias; CONVERT's style converts;
+    // a CTE carries no marker; the cursor loop, the CATCH's rethrow and a DECLARE with a value run on Snowflake.
     private static void AssertBatchAndQueries(string output)
     {
+        Assert.StartsWith("WITH recent AS(", Converted(output, "recent.sql")); // no SSC-EWI-3169 above it: 099 TSqlWithQueryReplacerSelect flags only a WITH ... SELECT TSqlNotSupportedWithQuery counts as not supported
+        var archive = Converted(output, "archive_orders.sql");
+        Assert.Contains("DECLARE ID INT;\nN INT := 0;", archive); // an emitted declaration's value takes := (056 SqlEmit.AssignOperator), not =
+        Assert.Contains("FOR c_rec IN c DO ID := c_rec.id;\nN := :N + 1;\nEND FOR;\nCLOSE c;\nBEGIN DELETE", archive); // 099 TSqlToSSCursorForLoopHandler: statements terminated, END FOR; the loop's FETCHes (099 TSqlToSSFetchStatementReplacer's SfEmptyQuery[] threw when the comments were carried over) and DEALLOCATE (144 read it as DEALLOCATE PREPARE) removed
+        Assert.DoesNotContain("FETCH", archive);
+        Assert.Contains("EXCEPTION WHEN OTHER THEN", archive);
+        Assert.Contains(":SQLERRM);\nRAISE;\nEND;", archive); // a bare THROW in a CATCH re-raises (099 TSqlEmptyThrowStatementReplacer reads TSqlTryCatchHandlerThrowPreprocess's mark)
         Assert.Contains("\n$$;\n", Converted(output, "batch.sql"));
         Assert.Contains("\nCREATE OR REPLACE VIEW dbo.v_totals COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "batch.sql")); // 099 TSqlCreateViewReplacer
         Assert.Contains("DEFAULT !!!RESOLVE EWI!!! /*** SSC-EWI-1878 - FunctionBehaviorChange: GETDATE() ***/!!!\nCURRENT_TIMESTAMP() :: TIMESTAMP_NTZ(3))", Converted(output, "batch.sql")); // 099 TSqlGetDateFunctionReplacer
@@ -283,7 +320,7 @@ public sealed class TSqlConversionTests : IDisposable
     {
         var output = await ConvertAsync(SourceDialect.AzureSynapse,
             ("sales.sql", "CREATE TABLE dbo.sales (id INT NOT NULL, amount DECIMAL(10, 2)) WITH (DISTRIBUTION = HASH(id), CLUSTERED COLUMNSTORE INDEX);"),
-            Batch, Queries,
+            Batch, Queries, Recent, Archive,
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         Assert.Contains("CREATE OR REPLACE TABLE dbo.sales(id INT NOT NULL, amount DECIMAL(10, 2))", Converted(output, "sales.sql"));
         AssertBatchAndQueries(output);

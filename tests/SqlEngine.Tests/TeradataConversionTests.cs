@@ -252,7 +252,7 @@ public sealed class TeradataConversionTests : IDisposable
         // The labels make one loop over SC_LABEL: the GOTO sets the next section and continues, the LABEL starts its section;
         // the SELECT runs after the status reset, ERRORCODE reads the status object and .QUIT returns its code.
         var script = Converted(output, "load_BTEQ.sql");
-        Assert.StartsWith("EXECUTE IMMEDIATE $$ DECLARE STATUS_OBJECT OBJECT = OBJECT_CONSTRUCT('SQLCODE', 0);\nSC_LABEL VARCHAR = 'SC_PROCESS';\nBEGIN LOOP IF(SC_LABEL = 'SC_PROCESS') THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', 0);", script);
+        Assert.StartsWith("EXECUTE IMMEDIATE $$ DECLARE STATUS_OBJECT OBJECT := OBJECT_CONSTRUCT('SQLCODE', 0);\nSC_LABEL VARCHAR := 'SC_PROCESS';\nBEGIN LOOP IF(SC_LABEL = 'SC_PROCESS') THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', 0);", script);
         Assert.Contains("SELECT name FROM customers;\nIF(STATUS_OBJECT ['SQLCODE'] != 0) THEN SC_LABEL := 'FAILED';\nCONTINUE;\nEND IF;\nRETURN 0;\nSC_LABEL := 'FAILED';\nCONTINUE;\nEND IF;\nIF(SC_LABEL = 'FAILED') THEN RETURN 8;\nEND IF;", script);
         Assert.EndsWith("LEAVE;\nEND LOOP;\nRETURN 0;\nEXCEPTION WHEN OTHER CONTINUE THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', SQLCODE, 'SQLERRM', SQLERRM, 'SQLSTATE', SQLSTATE);\nEND $$;", script.TrimEnd());
         // .RUN FILE with an unquoted path is parsed (005 FilePathPart reads the token before the path) and runs the called script's converted file from the run stage.

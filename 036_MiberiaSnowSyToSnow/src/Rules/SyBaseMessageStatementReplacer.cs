@@ -144,9 +144,8 @@ namespace Miberia.Snow.SyToSnow.Rules
             // expression; otherwise the declaration carries no default clause.
             if (node.DefaultValue.HasValue && node.DefaultValue.Value != null)
             {
-                // The declared default is emitted through an assign-equal wrapping the '='
-                // operator, as the T-SQL declaration gives it; changing either operator changes the
-                // emitted default syntax.
+                // The declared default is emitted through an assign-equal wrapping the emitted
+                // assignment operator, which prints as Snowflake Scripting's :=.
                 var assignOperator = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal));
                 defaultClause = Sql.LocalVariableAssignExpression(assignOperator, node.DefaultValue.Value);
             }

@@ -28,7 +28,7 @@ public class TSqlToSSFetchStatementReplacer : TSqlStatHandler
         // statement slot still exists but emits nothing.
         if (FetchHandler.IsRemovedByCursorForLoop(source, ctx))
         {
-            result = new[] { Sf.EmptyQuery() };
+            result = new SqlStat[] { Sf.EmptyQuery() };
             return true;
         }
 
