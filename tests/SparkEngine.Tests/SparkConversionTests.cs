@@ -133,6 +133,31 @@ public sealed class SparkConversionTests : IDisposable
     }
 
     [Fact]
+    public void Controller_ConvertsTheSqlCellsOfTwoNotebooksInOneRun()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        const string notebook = """
+            {"cells": [
+              {"cell_type": "code", "execution_count": null, "metadata": {}, "outputs": [], "source": ["x = 1"]},
+              {"cell_type": "code", "execution_count": null, "metadata": {}, "outputs": [], "source": SQL}],
+             "metadata": {"kernelspec": {"display_name": "Python 3", "language": "python", "name": "python3"}, "language_info": {"name": "python"}},
+             "nbformat": 4, "nbformat_minor": 5}
+            """;
+        File.WriteAllText(Path.Combine(input, "one.ipynb"), notebook.Replace("SQL", "\"%sql\\nSELECT region, COUNT(*) AS n FROM orders GROUP BY region\""));
+        File.WriteAllText(Path.Combine(input, "two.ipynb"), notebook.Replace("SQL", "[\"%%sql\\n\", \"SELECT region, COUNT(*) AS n FROM orders GROUP BY region\"]"));
+        var output = Convert(input);
+
+        // The notebooks are collected in parallel, each parsing its SQL cell through the one shared composition (069's container).
+        foreach (var name in new[] { "one.ipynb", "two.ipynb" })
+        {
+            using var converted = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", name)));
+            var sqlCell = converted.RootElement.GetProperty("cells")[1].GetProperty("source");
+            Assert.EndsWith("SELECT region, COUNT(*) AS n FROM orders GROUP BY region;",
+                sqlCell.ValueKind == System.Text.Json.JsonValueKind.String ? sqlCell.GetString() : string.Concat(sqlCell.EnumerateArray().Select(line => line.GetString())));
+        }
+    }
+
+    [Fact]
     public void Controller_ConvertsDatabricksSourceNotebook()
     {
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;

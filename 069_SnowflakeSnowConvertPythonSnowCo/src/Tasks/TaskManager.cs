@@ -370,10 +370,10 @@ public class TaskManager : TaskManagerBase
         assessmentManager.WriteProgressDescriptor = writeResultsProgressDescriptor;
         assessmentManager.Logger = customLogger;
         // DisableSilentRejection makes composition fail loudly when an import can't be satisfied,
-        // rather than dropping the part.
+        // rather than dropping the part; the items tasks compose from several files at once (as 006's container is, thread-safe).
         using var container = new System.ComponentModel.Composition.Hosting.CompositionContainer(
             catalog,
-            System.ComponentModel.Composition.Hosting.CompositionOptions.DisableSilentRejection
+            System.ComponentModel.Composition.Hosting.CompositionOptions.DisableSilentRejection | System.ComponentModel.Composition.Hosting.CompositionOptions.IsThreadSafe
         );
         container.AddParts<ISmaLogger>([customLogger], typeof(Microsoft.Extensions.Logging.ILogger).CreateExportDefinition());
         container.AddParts<ICustomExecutionParams>([customExecutionParams], typeof(ICustomExecutionParams).CreateExportDefinition());
