@@ -56,9 +56,10 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks
             // The language is wrapped in quotes here because GetMemberStringElement expects the
             // value to be quoted already.
             var sqlMetadata = GetJupyterMetadataMember("\"" + notebookLanguage + "\"");
-            var members = new List<JsonMember> { cellsMember, sqlMetadata };
+            // nbformat 4 with the keys its reader requires (a code cell's outputs and execution count below).
+            var members = new List<JsonMember> { cellsMember, sqlMetadata, GetMemberNumberElement("\"nbformat\"", "4"), GetMemberNumberElement("\"nbformat_minor\"", "4") };
 
-            // The result holds only cells and metadata. Every other top-level member of the source
+            // The result holds only cells, metadata and the format version. Every other top-level member of the source
             // object is dropped.
             var dbcJupyterNodeJsonObject = GetJsonObjectMembers(members);
             // Re-structuring will invalidate any location information
@@ -371,6 +372,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks
                 JsonElement newCellCode;
                 JsonMember cellType;
                 JsonMember codeLanguage;
+                JsonMember[] outputMembers = [];
 
                 // Only a general magic element whose id is md, in any case, becomes a markdown
                 // cell. Its text has escaped newlines turned into real ones and is then
@@ -391,14 +393,16 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks
                     cellType = GetJupyterCellTypeMember(isMarkdown: false);
                     codeLanguage = MetadataValue(cellCode, notebookLanguage);
                     newCellCode = cellCode;
+                    outputMembers = GetCodeCellOutputMembers();
                 }
 
                 jupyterCellsCode.Add(GetJsonObjectMembers(
-                    new List<JsonMember> {
+                    [
                         cellType,
                         codeLanguage,
                         Json.Member(@"""source""", newCellCode),
-                    }));
+                        .. outputMembers,
+                    ]));
             }
 
             return jupyterCellsCode;
@@ -479,9 +483,19 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks
                         cellTypeMember,
                         metadataMember,
                         Json.Member(@"""source""", cellCode),
+                        .. GetCodeCellOutputMembers(),
                     ]
                 );
         }
+
+        /// <summary>
+        /// The members nbformat 4 requires of a code cell that has not run: no outputs and a null execution count.
+        /// </summary>
+        private static JsonMember[] GetCodeCellOutputMembers() =>
+        [
+            Json.Member(Json.String(@"""outputs"""), Json.Array()),
+            Json.Member(Json.String(@"""execution_count"""), Json.NullElement()),
+        ];
 
         private static JsonMember GetJupyterCellsMember(List<JsonElement> list)
         {

@@ -182,6 +182,14 @@ public sealed class SparkConversionTests : IDisposable
         // The notebook's cells become a Jupyter notebook; its first cell is the implicit imports cell (030's
         // Assets.ImplicitImports.py), which 111's replacer ends with the session the other cells use.
         var notebook = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(output, "Output"), "report.ipynb", SearchOption.AllDirectories)));
+        // Written as nbformat 4, with the keys Jupyter's reader requires of it and of every code cell.
+        using (var written = System.Text.Json.JsonDocument.Parse(notebook))
+        {
+            Assert.Equal(4, written.RootElement.GetProperty("nbformat").GetInt32());
+            Assert.True(written.RootElement.TryGetProperty("nbformat_minor", out _));
+            Assert.All(written.RootElement.GetProperty("cells").EnumerateArray(), cell => Assert.Equal(0, cell.GetProperty("outputs").GetArrayLength()));
+            Assert.All(written.RootElement.GetProperty("cells").EnumerateArray(), cell => Assert.Equal(System.Text.Json.JsonValueKind.Null, cell.GetProperty("execution_count").ValueKind));
+        }
         Assert.Contains("\"source\": \"import sfutils\\nfrom snowflake.snowpark import Session\\nspark = Session.getActiveSession() or Session.builder.configs(connection_parameter).getOrCreate()\"", notebook);
         Assert.Contains("\"source\": \"from snowflake.snowpark.functions import col\\nsales = spark.read.option(", notebook);
         Assert.Contains("\"source\": \"display(sales)\"", notebook);
