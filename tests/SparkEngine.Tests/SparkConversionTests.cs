@@ -308,8 +308,11 @@ public sealed class SparkConversionTests : IDisposable
             line => line.StartsWith("/data/out,in,Job.scala,1,True,") && line.Contains(",Write,True,11,"));
         Assert.True(File.Exists(Path.Combine(output, "Reports", "DetailedReport.docx")));
         // A Databricks source notebook goes through the Databricks parser (046's .scala loader reads its JSON working copy)
-        // and becomes a Jupyter notebook whose SQL cell keeps its magic.
+        // and becomes a Jupyter notebook whose %sql cell converts through the SQL engine, as a Python notebook's does.
         using var notebook = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(output, "Output", "Report.ipynb")));
-        Assert.Equal("%sql \nSELECT region, COUNT(*) FROM sales GROUP BY region\n", notebook.RootElement.GetProperty("cells")[2].GetProperty("source").GetString());
+        Assert.Equal("SELECT region, COUNT(*) FROM sales GROUP BY region;", notebook.RootElement.GetProperty("cells")[2].GetProperty("source").GetString());
+        Assert.Equal(4, notebook.RootElement.GetProperty("nbformat").GetInt32());
+        // The notebook is sized once, under its own name (its working copy stands for it; the source is not read as Scala too).
+        Assert.StartsWith("Report.scala,", Assert.Single(File.ReadAllLines(Path.Combine(output, "Reports", "NotebookSizeInventory.csv")), line => line.Contains("Report.scala")));
     }
 }

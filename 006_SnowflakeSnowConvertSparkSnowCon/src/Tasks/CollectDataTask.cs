@@ -44,6 +44,9 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         [TaskParam(Required = true)]
         private readonly InventoryStorage<PackagesInventoryItem> packagesInventoryStorage;
 
+        [TaskParam(Required = true)]
+        private readonly Snowflake.SnowConvert.SparkCommon.Tasks.DbxExportedCode.DbxExportedAliasNamingUtils dbxExportedAliasNaming;
+
         public CollectDataTask() : base(parallelize: false) { }
 
         /// <inheritdoc />
@@ -70,8 +73,8 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         protected override ICollectorContext CreateCollectorContext(AstSource source, ref AstSourceBuilder builder)
         {
             // A null source yields a null file name, but the resolver below still receives the
-            // null source.
-            var fileName = source?.Name;
+            // null source. A Databricks notebook's working copy is reported under its source's name (as 069's CollectDataTask does).
+            var fileName = source is null ? null : dbxExportedAliasNaming.GetSource(source.Name);
             var sclSymbolResolver = (ISclSymbolResolver)sclSymbolTable.CreateSymbolResolver();
             sclSymbolResolver.Source = source;
             

@@ -35,8 +35,14 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         [TaskParam(Required = true)]
         private System.Collections.Generic.ICollection<string> filesToProcess;
 
+        // A Databricks source notebook is converted through its working copy, so the source itself is skipped (as in 069's ConversionBeginTask).
+        [TaskParam(Required = true)]
+        private System.Collections.Generic.ISet<string> filesToIgnore;
+
         protected bool ShouldProcessThisFile(string fileName)
         {
+            if (filesToIgnore.Contains(fileName))
+                return false;
             if (!GetFileNameExtensionHandler().IsFullSupportedExtension(fileSystem.Path.GetExtension(fileName)))
                 return false;
             lock (filesToProcess)

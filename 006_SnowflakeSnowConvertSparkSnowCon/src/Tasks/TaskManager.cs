@@ -266,6 +266,27 @@ public class TaskManager : TaskManagerBase
         // several threads. It is disposed before the .miberia directory is deleted.
         using (var compositionContainer = new CompositionContainer(directoryCatalog, CompositionOptions.IsThreadSafe))
         {
+            // The SQL engine's shared values, which the embedded-SQL converter (sessionData["snowConvert"] below) and its
+            // loader import, as 069's TaskManager composes them; without them no SQL loader composes. Its reports go where
+            // 102's FoldersOrganizer puts the SQL reports of a run (Reports/SnowConvertReports).
+            var snowConvertFolderPath = Path.Combine(executionParameters.AdditionalParameters["Root"], "Reports", SparkSnowCommon.Utils.SnowConvertApiUtils.ReportsFolderName);
+            DirectoriesHelper.CreateDirectory(snowConvertFolderPath);
+            Miberia.Snow.SnowConvert.API.SnowConvertLight.ComposeParts(
+                compositionContainer,
+                SparkSnowCommon.Utils.SqlUtils.GetSourceLanguange(SqlFlavor),
+                executionId,
+                executionParameters.InputPath,
+                executionParameters.OutputPath,
+                snowConvertFolderPath,
+                currentSessionTimestamp,
+                projectName: assessmentReportSummaryInformation!.ExecutionSummary!.ProjectName,
+                license: assessmentReportSummaryInformation.ExecutionSummary.Customer.License,
+                appVersion: assemblyCodeProcessorVersion.ToString(),
+                ownerEmail: assessmentReportSummaryInformation.ExecutionSummary.Customer.Email,
+                logger: customLogger,
+                codeModelWriter: codeModelWriter,
+                codeModelReader: codeModelReader
+            );
             var currentAssessmentSetup =
                 new Common.Assessment.AssessmentSetupBuilder("Scala", executionParameters.ReportsPath)
                     .BuildAssessmentSetup(codeModelWriter, codeModelReader, currentSessionTimestamp);

@@ -33,6 +33,17 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
             fileNameExtensionHandler = new SclFileNameExtensions();
         }
 
+        /// <summary>
+        /// The SQL engine, which converts a notebook's SQL cells, keeps them in the workspace's repository and reads its
+        /// symbol table (as 069's SQL literal task exports the one and initialises the other).
+        /// </summary>
+        protected override Task<bool> BeforeProcessingAsync()
+        {
+            System.ComponentModel.Composition.AttributedModelServices.ComposeExportedValue(Container, Repository.Value);
+            snowConvert.SymbolTable.Init();
+            return base.BeforeProcessingAsync();
+        }
+
         protected override bool Transform(
             AstSource source,
             ref IAstSource item,
@@ -69,6 +80,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
             var sclContext = new PySclReplacerContext
             {
                 TransformationVisitors = transformationVisitors.Value,
+                SnowConvert = snowConvert,
                 CodeModelWriter = codeModelWriter,
                 Logger = Logger,
                 InputPath = inputPath,

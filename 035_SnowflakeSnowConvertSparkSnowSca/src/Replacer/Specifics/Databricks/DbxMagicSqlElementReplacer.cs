@@ -8,22 +8,22 @@ using System.ComponentModel.Composition;
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Databricks;
 
 /// <summary>
-/// Wraps a SQL magic cell's unit in a Jupyter SQL magic command with the SQL keyword.
+/// Converts a SQL magic cell's SQL through the SQL engine into a Jupyter SQL cell, as 111's DbxMagicSqlElementReplacerConvert does.
 /// </summary>
 [Export("Scala->Snow", typeof(IExtensibleAstDelegate))]
-public class DbxMagicSqlElementReplacer : JsonReplacerBase<DbxMagicSqlElement, JupyterMagicStringSqlElement>
+public class DbxMagicSqlElementReplacer : JsonReplacerBase<DbxMagicSqlElement, JupyterStringSqlElement>
 {
     protected override bool Transform(
         DbxMagicSqlElement node,
         IPySclReplacerContext ctx,
         DbxMagicSqlElement originalNode,
-        out JupyterMagicStringSqlElement result)
+        out JupyterStringSqlElement result)
     {
-        // The SQL unit is kept as written, under the single % the Databricks magic had; only the cell kind changes.
-        // The Databricks unit holds the JSON string's quotes, which the Jupyter cell prints itself.
-        var command = Jupyter.MagicSqlCommand(true, Jupyter.SqlKeyword(), Jupyter.Text(Snowflake.SnowConvert.Json.AST.JsonUtils.RemoveStartAndFinalQuotes(node.Command.Unit.Text)));
+        // The Databricks unit holds the JSON string's quotes and escapes, which JsonDecode takes off.
+        ctx.SnowConvert.ParseAndLoad(Snowflake.SnowConvert.Json.AST.JsonUtils.JsonDecode(node.Command.Unit.Text), out var sqlSource, ctx.CurrentFileName);
+        ctx.SnowConvert.Convert(sqlSource, out string convertedSql);
 
-        result = Jupyter.MagicStringSqlElement(command);
+        result = Jupyter.StringSqlElement(Snowflake.SnowConvert.Json.AST.JsonUtils.JsonEncode(convertedSql, true));
 
         return true;
     }
