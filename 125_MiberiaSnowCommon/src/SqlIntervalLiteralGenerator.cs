@@ -147,6 +147,7 @@ public class SqlIntervalLiteralGenerator
         {
             end = IntervalField.None;
         }
+        values.CompressDays();
         start = IntervalField.Day;
     }
 
@@ -201,7 +202,7 @@ public class SqlIntervalLiteralGenerator
             // seconds becomes 02.5; year, month and day stay unpadded.
             var valueFormat = i == IntervalField.Year ||
                               i == IntervalField.Month ||
-                              i == IntervalField.Day ? DoubleFormat : "00." + DoubleFormat;
+                              i == IntervalField.Day ? DoubleFormat : "0" + DoubleFormat;
 
             // The first written field takes no separator, so a literal that starts at Day does not
             // open with a space.

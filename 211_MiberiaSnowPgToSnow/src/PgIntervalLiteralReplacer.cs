@@ -20,6 +20,21 @@ namespace Miberia.Snow.PgToSnow
     [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
     public class PgIntervalLiteralReplacer : BaseReplaceAstDelegate<SqlIntervalLiteral, SqlLiteralExpr, PgToSnowContext>
     {
+        private readonly IMigrationDataService MigrationDataService;
+
+        [ImportingConstructor]
+        public PgIntervalLiteralReplacer([Import(AllowDefault = true)] IMigrationDataService migrationDataService)
+        {
+            MigrationDataService = migrationDataService;
+        }
+
+        /// <summary>
+        /// Only when the interval data type is off: with it on, the shared interval literal replacer writes the literal
+        /// in the interval type's form, which this comma-separated form would rewrite again.
+        /// </summary>
+        protected override bool IsApplicable(SqlIntervalLiteral node, PgToSnowContext context)
+            => !MigrationDataService.UseIntervalDatatype;
+
         protected override bool Replace(SqlIntervalLiteral node, PgToSnowContext ctx, out SqlLiteralExpr result)
         {
             result = node;

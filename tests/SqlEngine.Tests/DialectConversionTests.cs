@@ -54,7 +54,9 @@ public sealed class DialectConversionTests : IDisposable
             ("sum_orders.sql", "CREATE PROCEDURE sum_orders(p_id INTEGER, INOUT s NUMERIC(12,2)) LANGUAGE plpgsql AS $$\nDECLARE r RECORD;\nBEGIN\n  s := 0;\n  FOR r IN SELECT total FROM orders WHERE customer_id = p_id LOOP\n    s := s + r.total;\n  END LOOP;\nEND;\n$$;"),
             ("load.sql", "COPY orders FROM 's3://my-bucket/orders/' IAM_ROLE default IGNOREHEADER 1;"),
             ("export.sql", "UNLOAD ('SELECT id FROM orders') TO 's3://my-bucket/out/orders_' IAM_ROLE default FORMAT AS PARQUET;"),
+            ("purge.sql", "DELETE FROM orders WHERE created < date_trunc('month', current_date) - INTERVAL '1 year';"),
             ("broken.sql", "CREATE TABLE broken (id integer,, name text;"));
+        Assert.Contains("- INTERVAL '365 00:00:00' DAY TO SECOND;", Converted(output, "purge.sql"));
         Assert.Contains("\"component\": \"redshift\"", Converted(output, "customers.sql"));
         Assert.Contains("AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;", Converted(output, "customer_orders.sql"));
         Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE orders SET id = id + :x;\nEND;\n$$;", Converted(output, "raise_ids.sql"));

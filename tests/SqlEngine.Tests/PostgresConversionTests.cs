@@ -31,6 +31,8 @@ public sealed class PostgresConversionTests : IDisposable
             "CREATE TABLE broken (id integer,, name text;\n");
         // A syntax error that leaves no matching token to report: the file still comes out, with its parsing error.
         File.WriteAllText(Path.Combine(input, "shop_broken.sql"), "CREATE TABLE shop.broken (id integer,, name text\n");
+        File.WriteAllText(Path.Combine(input, "recent.sql"),
+            "SELECT created + INTERVAL '1 day' AS a, created - INTERVAL '2 hours' AS b, created - INTERVAL '5 minutes 2.5 seconds' AS c FROM orders;\n");
 
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -64,6 +66,9 @@ public sealed class PostgresConversionTests : IDisposable
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",shop_broken.sql,1,26,") && line.Contains(",shop.broken,CREATE TABLE,"));
         Assert.Contains("CREATE TABLE shop.broken", Converted("shop_broken"));
         Assert.Contains(",broken.sql,1,21,", parsingError);
+
+        // Interval literals in the interval type's form, with two-digit time fields.
+        Assert.Contains("SELECT created + INTERVAL '1 00:00:00' DAY TO SECOND AS a, created - INTERVAL '0 02:00:00' DAY TO SECOND AS b, created - INTERVAL '0 00:05:02.5' DAY TO SECOND AS c FROM orders;", Converted("recent"));
     }
 
     [Fact]
