@@ -33,6 +33,8 @@ public sealed class PostgresConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "shop_broken.sql"), "CREATE TABLE shop.broken (id integer,, name text\n");
         File.WriteAllText(Path.Combine(input, "recent.sql"),
             "SELECT created + INTERVAL '1 day' AS a, created - INTERVAL '2 hours' AS b, created - INTERVAL '5 minutes 2.5 seconds' AS c FROM orders;\n");
+        File.WriteAllText(Path.Combine(input, "shop_t.sql"),
+            "CREATE TABLE shop.t (id serial PRIMARY KEY, big_id bigserial, amount money, tags text[], data jsonb, u uuid);\n");
 
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -69,6 +71,12 @@ public sealed class PostgresConversionTests : IDisposable
 
         // Interval literals in the interval type's form, with two-digit time fields.
         Assert.Contains("SELECT created + INTERVAL '1 00:00:00' DAY TO SECOND AS a, created - INTERVAL '0 02:00:00' DAY TO SECOND AS b, created - INTERVAL '0 00:05:02.5' DAY TO SECOND AS c FROM orders;", Converted("recent"));
+        // Serial columns become integers with IDENTITY, money the NUMBER of its replacer, the array behind its marker.
+        var types = Converted("shop_t");
+        Assert.Contains("CREATE TABLE shop.t(id INTEGER PRIMARY KEY IDENTITY, big_id BIGINT IDENTITY, amount NUMBER(38, 4) !!!RESOLVE EWI!!! /*** SSC-EWI-", types);
+        Assert.Contains(" - PotentialStorageSizeChange: MONEY, NUMBER ***/!!! , tags ARRAY !!!RESOLVE EWI!!! /*** SSC-EWI-", types);
+        Assert.Contains(" - ConvertedArrayToVariant: ArrayType ***/!!! , data jsonb !!!RESOLVE EWI!!! ", types);
+        Assert.Contains(", u VARIANT)", types);
     }
 
     [Fact]

@@ -48,7 +48,7 @@ public class PgToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, S
 
         (SqlType)Miberia.Pg.Sql.Ast.PgType.Box, (SqlType)Miberia.Pg.Sql.Ast.PgType.Circle, (SqlType)Miberia.Pg.Sql.Ast.PgType.Line, (SqlType)Miberia.Pg.Sql.Ast.PgType.Lseg, (SqlType)Miberia.Pg.Sql.Ast.PgType.Polygon, SqlType.Year,
 
-        (SqlType)Miberia.Pg.Sql.Ast.PgType.Unknown, SqlType.Double, SqlType.Text, SqlType.Money, SqlType.Character, SqlType.Boolean,
+        (SqlType)Miberia.Pg.Sql.Ast.PgType.Unknown, SqlType.Double, SqlType.Text, (SqlType)Miberia.Pg.Sql.Ast.PgType.Money, SqlType.Character, SqlType.Boolean,
 
     };
 
@@ -66,6 +66,8 @@ public class PgToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, S
     /// </summary>
     protected override SqlDataType NewNode(SqlDataType node, PgToSnowContext ctx)
     {
+        // The type as written: a delegate of the same priority may already have mapped it (an array to VARIANT).
+        node = ctx.OriginalNode as SqlDataType ?? node;
         // The warning below is attached to the mapped node, not the source node, so it travels
         // with the output.
         var transformedNode = DataTypeMapper.Transform(node, ctx);
@@ -85,7 +87,7 @@ public class PgToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, S
                 var arrayTypeName = node.GetName(NameFormat.Name);
                 EwiProcessor.AddEwiDecoration(transformedNode, ctx, IssueName.ConvertedArrayToVariant, CommentPos.Right, arrayTypeName);
                 break;
-            case SqlType.Money:
+            case (SqlType)Miberia.Pg.Sql.Ast.PgType.Money:
             case SqlType.Float8:
             case SqlType.Year:
                 // Both the source and the target type names go into the warning so the size change
