@@ -653,7 +653,7 @@ namespace Miberia.Pg.Sql.Parser
                             Fragment<ParserToken> fragment = c.c.CreateFragment();
                             // The lambda takes the fragment through its own parameter because a
                             // ref to the captured fragment cannot be used inside it.
-                            if (NullableMatch.MatcherOps.MλIsFail<bool>(base.Seq<ISqlTableElement, PgParser, SqlColumnDefinition>(this, ref fragment, new BaseParser.SequenceElementParser<ISqlTableElement, PgParser>((PgParser p, Fragment<ParserToken> s2) => p.FirstTableElement(ref s2)), _Tokens._COMMA, ColumnDefinitionRecovery, (Factory<SqlColumnDefinition>)SqlColumnDefinition.Factory, ref tableElements, ref commas, true, 0, Int32.MaxValue)))
+                            if (NullableMatch.MatcherOps.MλIsFail<bool>(base.Seq<ISqlTableElement, PgParser, SqlColumnDefinition>(this, ref fragment, new BaseParser.SequenceElementParser<ISqlTableElement, PgParser>((PgParser p, Fragment<ParserToken> s2) => p.FirstTableElement(ref s2)), _Tokens._COMMA, ColumnDefinitionRecovery, (Factory<SqlColumnDefinition>)SqlColumnDefinition.Factory, ref tableElements, ref commas, false, 0, Int32.MaxValue)))
                             {
                                 break;
                             }

@@ -29,8 +29,8 @@ public sealed class PostgresConversionTests : IDisposable
             "CREATE OR REPLACE FUNCTION order_count(cid integer) RETURNS integer AS $$\nDECLARE n integer;\nBEGIN\n  SELECT count(*) INTO n FROM orders WHERE customer_id = cid;\n  RETURN n;\nEND;\n$$ LANGUAGE plpgsql;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"),
             "CREATE TABLE broken (id integer,, name text;\n");
-        // A syntax error that leaves no matching token to report: the file still comes out, with its parsing error.
-        File.WriteAllText(Path.Combine(input, "shop_broken.sql"), "CREATE TABLE shop.broken (id integer,, name text\n");
+        // A syntax error inside a closed table: the file still comes out, with its parsing error at the second comma.
+        File.WriteAllText(Path.Combine(input, "shop_broken.sql"), "CREATE TABLE shop.broken (id integer,, name text);\n");
         File.WriteAllText(Path.Combine(input, "recent.sql"),
             "SELECT created + INTERVAL '1 day' AS a, created - INTERVAL '2 hours' AS b, created - INTERVAL '5 minutes 2.5 seconds' AS c FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "shop_t.sql"),
@@ -68,6 +68,11 @@ public sealed class PostgresConversionTests : IDisposable
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",shop_broken.sql,1,26,") && line.Contains(",shop.broken,CREATE TABLE,"));
         Assert.Contains("CREATE TABLE shop.broken", Converted("shop_broken"));
         Assert.Contains(",broken.sql,1,21,", parsingError);
+        // The marker names the failed token, stays one comment and is read back as the registry's issue; the table is not reported converted.
+        Assert.Contains("FAILED TOKEN WAS ',' ON LINE '1' COLUMN '38'.  ***/!!!", Converted("shop_broken"));
+        Assert.Contains(Snowflake.SnowConvert.Jobs.Services.CodeSync.ActiveResolveMarkers.MatchAll(Converted("shop_broken")), marker => marker.Code == "SSC-EWI-0001");
+        var codeUnits = File.ReadAllLines(Directory.GetFiles(output, "TopLevelCodeUnits.*.csv", SearchOption.AllDirectories).Single());
+        Assert.DoesNotContain(",Success,", Assert.Single(codeUnits, line => line.Contains(",shop.broken,")));
 
         // Interval literals in the interval type's form, with two-digit time fields.
         Assert.Contains("SELECT created + INTERVAL '1 00:00:00' DAY TO SECOND AS a, created - INTERVAL '0 02:00:00' DAY TO SECOND AS b, created - INTERVAL '0 00:05:02.5' DAY TO SECOND AS c FROM orders;", Converted("recent"));

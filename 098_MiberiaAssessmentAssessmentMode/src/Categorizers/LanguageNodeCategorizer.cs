@@ -81,9 +81,8 @@ public class LanguageNodeCategorizer : INodeCategorizer
 		category = default;
 		for (int i = 0; i < TotalCategoryCount; i++)
 		{
-			// Only bits below TotalCategoryCount are tested; the ushort cast keeps the low 16
-			// bits.
-			if (lineInfo[(short)i] > 0) statusAsFlag = (ushort)(statusAsFlag | (1 << i));
+			// Only bits below TotalCategoryCount are tested.
+			if (lineInfo[(short)i] > 0) statusAsFlag = (uint)(statusAsFlag | (1 << i));
 		}
 
 		SetLineCategory(ref category, ref statusAsFlag);

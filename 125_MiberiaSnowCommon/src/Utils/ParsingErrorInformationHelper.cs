@@ -19,7 +19,10 @@ public static class ParsingErrorInformationHelper
 
     private static readonly Regex FailedTokenExtractor = new(@"FAILED TOKEN WAS '(.*?)' ON LINE '(\d*)' COLUMN '(\d*)'", 
         RegexOptions.Compiled);
-    public const string UnavailableInformationPlaceholder = "/*unavailable info*/";
+    /// <summary>
+    /// Plain text: the arguments are written inside the marker's own block comment, which a comment of their own would close.
+    /// </summary>
+    public const string UnavailableInformationPlaceholder = "unavailable info";
 
     /// <summary>
     /// Whether a statement did not parse: the node is an error node, or a script statement around one.
