@@ -34,7 +34,7 @@ public class SclImportExprLoader : SclLoaderDelegate<SclImportExpr>
                 ctx.SymbolTableLoader.ScopeStack.Peek().AddSymbol(member);
     }
 
-    // A function is looked up by its signature (col(_Unresolved.String)), so a function imported from an object brings its
+    // A function is looked up by its signature (col(scala.String)), so a function imported from an object brings its
     // overloads themselves, as a wildcard does; any other member is the alias of its full name.
     private static void AddImported(string name, string stableId, string member, ISclSymbolTableLoaderContext ctx)
     {

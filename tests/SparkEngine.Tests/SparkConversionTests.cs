@@ -237,6 +237,8 @@ public sealed class SparkConversionTests : IDisposable
               def main(args: Array[String]): Unit = {
                 val spark = SparkSession.builder.appName("etl").getOrCreate()
                 val sized = spark.read.parquet("/data/orders").withColumn("size", when(col("amount") > 100, lit("big")).otherwise(lit("small")))
+                val orders = spark.read.format("json").load("/data/orders.json").filter(col("amount") > 0)
+                val totals = sized.groupBy("country").agg(count("*").as("n"))
                 sized.write.mode(SaveMode.Overwrite).saveAsTable("analytics.top")
               }
             }
@@ -249,6 +251,10 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Equal("import com.snowflake.snowpark.{ SaveMode, Session }", converted[0].Trim());
         Assert.Contains(converted, line => line.Trim() == "import com.snowflake.snowpark.functions.{ col, when, count, udf, lit }");
         Assert.Contains(converted, line => line.Trim() == "val spark = Session.builder.configFile(\"connection.properties\").create");
+        // 016 types a String parameter scala.String, as the resolver types a string literal and 035's rules key on, so
+        // format(...).load(path) becomes the reader of that format (Snowpark's reader has neither) and count("*") counts col("*").
+        Assert.Contains(converted, line => line.Trim() == "val orders = spark.read.json(\"/data/orders.json\").filter(col(\"amount\") > 0)");
+        Assert.Contains(converted, line => line.Trim() == "val totals = sized.groupBy(\"country\").agg(count(col(\"*\")).as(\"n\"))");
     }
 
     [Fact]
