@@ -112,7 +112,7 @@ public sealed class DialectConversionTests : IDisposable
             ("unix.sql", "SELECT UNIX_SECONDS(created) AS s FROM dataset1.orders;"),
             ("struct.sql", "SELECT STRUCT(1 AS a, 'x' AS b) AS s;"),
             ("parse.sql", "SELECT PARSE_DATE('%Y-%m-%d', '2024-01-02') AS d;"),
-            ("queries.sql", "SELECT name, COUNT(*) FROM dataset1.customers GROUP BY name ORDER BY name;\nSELECT TIMESTAMP_SUB(CURRENT_TIMESTAMP(), INTERVAL 30 DAY) AS t;\nSELECT id FROM dataset1.orders LIMIT 3;\nSELECT FORMAT_TIMESTAMP('%Y-%m-%d %H:%M', created) AS d FROM dataset1.orders;"),
+            ("queries.sql", "SELECT name, COUNT(*) FROM dataset1.customers GROUP BY name ORDER BY name;\nSELECT TIMESTAMP_SUB(CURRENT_TIMESTAMP(), INTERVAL 30 DAY) AS t;\nSELECT id FROM dataset1.orders WHERE created > CURRENT_TIMESTAMP() - INTERVAL 30 DAY;\nSELECT id FROM dataset1.orders LIMIT 3;\nSELECT FORMAT_TIMESTAMP('%Y-%m-%d %H:%M', created) AS d FROM dataset1.orders;"),
             ("broken.sql", "CREATE TABLE dataset1.broken (id INT64,, name STRING;"));
         Assert.StartsWith("CREATE TABLE dataset1.customers(id INTEGER, name STRING) COMMENT = '", Converted(output, "customers.sql"));
         Assert.Contains("\"component\": \"bigquery\"", Converted(output, "customers.sql"));
@@ -132,6 +132,7 @@ public sealed class DialectConversionTests : IDisposable
         var queries = Converted(output, "queries.sql"); // GROUP and LIMIT are no table alias; the interval leaves the file written
         Assert.Contains("SELECT name, COUNT(*) FROM dataset1.customers GROUP BY name ORDER BY name;", queries);
         Assert.Contains("SELECT DATEADD('DAY', - 30, CURRENT_TIMESTAMP()) AS t;", queries);
+        Assert.Contains("SELECT id FROM dataset1.orders WHERE created > CURRENT_TIMESTAMP() - INTERVAL '30 00:00:00' DAY TO SECOND;", queries);
         Assert.Contains("SELECT id FROM dataset1.orders LIMIT 3;", queries);
         Assert.Contains("SELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI') AS d FROM dataset1.orders;", queries);
     }

@@ -25,8 +25,14 @@ public class SqlIntervalLiteralExpr
 	}
 	protected override bool ReplaceNode(SqlIntervalLiteral node, ToSnowContext ctx, out SqlLiteralExpr result)
 	{
+        // IsApplicable judged the literal as parsed; one a delegate of higher priority has already rewritten (the
+        // interval type's form, or a literal without qualifier) is kept as it is.
+        if (node.IntervalQualifier.Value is not { To.HasValue: false })
+        {
+            result = node;
+        }
         // Directly under a select body the node is kept unchanged and only flagged.
-        if (ctx.Parent is SqlSelectBody)
+        else if (ctx.Parent is SqlSelectBody)
         {
             /*
                     Unsupported syntax: Direct interval calculation outside of statements like DATEADD,DATEDIFF.

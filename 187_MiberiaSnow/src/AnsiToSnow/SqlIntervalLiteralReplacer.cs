@@ -32,6 +32,13 @@ public class SqlIntervalLiteralReplacer : SingleReplaceAstDelegate<SqlIntervalLi
             return selectLiteralExpr;
         }
 
+        // IsApplicable judged the literal as parsed; one a delegate of higher priority has already rewritten (the
+        // interval type's DAY TO SECOND form, or a literal without qualifier) is kept as it is.
+        if (node.IntervalQualifier.Value is not { To.HasValue: false })
+        {
+            return node;
+        }
+
         var sign = node.Sign.HasValue ? node.Sign.Value.Operator.Text : string.Empty;
         var datetimeKeyword = node.IntervalQualifier.Value.Start.Keyword;
         var interval = datetimeKeyword.HasValue ? datetimeKeyword.Value.Text.ToLowerInvariant() : string.Empty;
