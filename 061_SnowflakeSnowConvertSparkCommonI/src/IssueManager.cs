@@ -5,6 +5,7 @@ using Microsoft.Extensions.Logging;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode.Model;
+using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Issue;
 
 namespace Snowflake.SnowConvert.SparkCommon.Issues
@@ -118,7 +119,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Issues
             var category = issueItem.Type.Category;
             if (node != null)
             {
-                AssessmentContext.RegisterNotification(node, issueCode, projectId, message, category);
+                AssessmentContext.RegisterNotification(node, issueCode, projectId, message, category, (AssessmentContext as IContext)?.CurrentNotebookCellId ?? 0);
             }
             else
             {

@@ -83,7 +83,10 @@ public static class NotificationExtensions
         if (context.CurrentItem.SourceBuilder != null && context.CurrentItem.SourceBuilder.Origin != null)
         {
             Location location = new Location();
-            ((ILocatable)node).GetLocation(context.CurrentItem.SourceBuilder.Origin.GetLocatorToken(), ref location);
+            var locator = context.CurrentItem.SourceBuilder.Origin.GetLocatorToken();
+            // A compound the parser built without a location of its own stands where its first token does.
+            if (!((ILocatable)node).GetLocation(locator, ref location) && node is ICompound compound && compound.GetStart() is { } start)
+                start.GetLocation(locator, ref location);
             return location;
         }
 

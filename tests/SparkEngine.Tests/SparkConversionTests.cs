@@ -305,6 +305,9 @@ public sealed class SparkConversionTests : IDisposable
             line => line.StartsWith("SPRKSCL1001,Parsing error,") && line.Contains(",Broken.scala,in,2,"));
         // The builder's appName has its status row (162), which 035's session replacer comments out: no "Not defined" on its line.
         Assert.DoesNotContain(File.ReadAllLines(Path.Combine(output, "Reports", "Issues.csv")), line => line.StartsWith("SPRKSCL1142,") && line.Contains(",Job.scala,in,6,"));
+        // The reader's option("header", ...) issue, registered against its node, has its node type, cell id, line and column.
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "Issues.csv")),
+            line => line.StartsWith("SPRKSCL1168,") && line.Contains(",None, Snowflake.SnowConvert.Scala.AST.SclTailCallFunction,0,Job.scala,in,8,27,"));
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SqlStatementsInventory.csv")),
             line => line.StartsWith("org.apache.spark.sql.SparkSession.sql,"));
         // The sql call is listed in the embedded-SQL inventory with its position, and the parquet write in the I/O inventory.
