@@ -208,9 +208,7 @@ public class FoldersOrganizer
 
         if (moved)
         {
-            // Directory.Delete without recursion only succeeds on an empty folder and throws
-            // otherwise, which aborts the reorganization.
-            Directory.Delete(snowConvertReportsPath);
+            Directory.Delete(snowConvertReportsPath, true);
         }
 
         // Moving tool folder files to root

@@ -68,7 +68,7 @@ public sealed class DesktopProgramTests : IDisposable
             });
 
             Assert.True((bool)result["ok"]!, run + ": " + result);
-            Assert.Contains("spark = Session.builder.getOrCreate()", File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", "job.py")));
+            Assert.Contains("spark = Session.builder.getOrCreate()", File.ReadAllText(Path.Combine(output, "Output", "job.py")));
             Assert.Single(Directory.GetFiles(Path.Combine(output, "Reports", "SnowConvertReports"), "Issues.*.csv"));
             // The scanner's inventory counts this run's input, not the earlier run's again.
             Assert.Equal("1", (string?)result["data"]!["CodeProcessorExecutionsResult"]!

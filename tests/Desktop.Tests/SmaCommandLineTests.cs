@@ -27,7 +27,7 @@ public class SmaCommandLineTests
         var exitCode = new CommandLine(text => output.Append(text)).Run([CliArgs.Platforms.Python, "-i", input, "-o", Path.Combine(root, "out"), "-y"]);
 
         Assert.True(exitCode == 0, output.ToString());
-        Assert.Contains("spark = Session.builder.getOrCreate()\n", File.ReadAllText(Path.Combine(root, "out", "Output", "PythonSnowConvert", "job.py")));
+        Assert.Contains("spark = Session.builder.getOrCreate()\n", File.ReadAllText(Path.Combine(root, "out", "Output", "job.py")));
         Directory.Delete(root, recursive: true);
     }
 }

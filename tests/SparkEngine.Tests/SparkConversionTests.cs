@@ -58,7 +58,7 @@ public sealed class SparkConversionTests : IDisposable
         var output = Convert(input);
 
         // Its SparkSession becomes Snowpark's Session, and the query tag the converter adds after it is a line of its own.
-        var converted = File.ReadAllLines(Path.Combine(output, "Output", "PythonSnowConvert", "job.py"));
+        var converted = File.ReadAllLines(Path.Combine(output, "Output", "job.py"));
         // 162's status rows for the mapped names: their imports become Snowpark's and carry no SPRKPY1032 (a name without a row does).
         Assert.Equal(["from snowflake.snowpark import Session", "from snowflake.snowpark.functions import col, udf"], converted[..2]);
         Assert.StartsWith("from snowflake.snowpark.types import StringType", converted[2]);
@@ -84,7 +84,7 @@ public sealed class SparkConversionTests : IDisposable
         Assert.DoesNotContain(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")), line => line.StartsWith("SPRKPY1032,") && line.Contains(",job.py,in,6,"));
         // Builder.master, Window, IntegerType and the functions have their declarations (121) and rows (162): the master call
         // is dropped and the chain after it converts, Window is imported from Snowpark, and no name is an "Error package".
-        var etl = File.ReadAllLines(Path.Combine(output, "Output", "PythonSnowConvert", "etl_job.py"));
+        var etl = File.ReadAllLines(Path.Combine(output, "Output", "etl_job.py"));
         Assert.Equal(["import snowflake.snowpark.functions as F", "from snowflake.snowpark import Session, Window", "from snowflake.snowpark.types import IntegerType"], etl[..3]);
         Assert.Contains(etl, line => line.StartsWith("spark = Session.builder") && line.EndsWith(".app_name(\"etl\", True).getOrCreate()") && !line.Contains("master"));
         Assert.Contains("w = Window.partition_by(\"customer_id\").order_by(F.desc(\"amount\"))", etl);
@@ -119,7 +119,7 @@ public sealed class SparkConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "broken.ipynb"), "{ \"cells\": [ {\"cell_type\": \"code\", \"source\": [\"x = 1\"] ");
         var output = Convert(input);
 
-        using var notebook = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", "sales.ipynb")));
+        using var notebook = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(output, "Output", "sales.ipynb")));
         string Source(int cell) => string.Concat(notebook.RootElement.GetProperty("cells")[cell].GetProperty("source").EnumerateArray().Select(line => line.GetString()));
         Assert.Contains("spark = Session.builder.app_name(\"nb\", True).getOrCreate()", Source(1));
         // 169's parser gives the %sql magic the cell's next lines, so the SELECT is the magic's SQL (111's magic collectors), converted.
@@ -129,7 +129,7 @@ public sealed class SparkConversionTests : IDisposable
         Assert.DoesNotContain(issues, line => line.StartsWith("SPRKPY1101,"));
         // A notebook that is not JSON gets its parse-error row (069's task reads it as a Python one) and is copied unchanged.
         Assert.Contains(issues, line => line.StartsWith("SPRKPY1001,") && line.Contains(",broken.ipynb,"));
-        Assert.Equal(File.ReadAllText(Path.Combine(input, "broken.ipynb")), File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", "broken.ipynb")));
+        Assert.Equal(File.ReadAllText(Path.Combine(input, "broken.ipynb")), File.ReadAllText(Path.Combine(output, "Output", "broken.ipynb")));
     }
 
     [Fact]
@@ -150,7 +150,7 @@ public sealed class SparkConversionTests : IDisposable
         // The notebooks are collected in parallel, each parsing its SQL cell through the one shared composition (069's container).
         foreach (var name in new[] { "one.ipynb", "two.ipynb" })
         {
-            using var converted = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", name)));
+            using var converted = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(output, "Output", name)));
             var sqlCell = converted.RootElement.GetProperty("cells")[1].GetProperty("source");
             Assert.EndsWith("SELECT region, COUNT(*) AS n FROM orders GROUP BY region;",
                 sqlCell.ValueKind == System.Text.Json.JsonValueKind.String ? sqlCell.GetString() : string.Concat(sqlCell.EnumerateArray().Select(line => line.GetString())));
@@ -321,6 +321,9 @@ public sealed class SparkConversionTests : IDisposable
         using var notebook = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(output, "Output", "Report.ipynb")));
         Assert.Equal("SELECT region, COUNT(*) FROM sales GROUP BY region;", notebook.RootElement.GetProperty("cells")[2].GetProperty("source").GetString());
         Assert.Equal(4, notebook.RootElement.GetProperty("nbformat").GetInt32());
+        // Its SQL reports reach the assessment model and its zip, as a Python run's do.
+        using var assessment = System.IO.Compression.ZipFile.OpenRead(Assert.Single(Directory.GetFiles(output, "AssessmentFiles_*.zip")));
+        Assert.Contains(assessment.Entries, entry => entry.FullName.StartsWith("SnowConvertReports/Issues."));
         // The notebook is sized once, under its own name (its working copy stands for it; the source is not read as Scala too).
         Assert.StartsWith("Report.scala,", Assert.Single(File.ReadAllLines(Path.Combine(output, "Reports", "NotebookSizeInventory.csv")), line => line.Contains("Report.scala")));
     }

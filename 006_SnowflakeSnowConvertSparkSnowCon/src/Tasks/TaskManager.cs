@@ -268,8 +268,8 @@ public class TaskManager : TaskManagerBase
         {
             // The SQL engine's shared values, which the embedded-SQL converter (sessionData["snowConvert"] below) and its
             // loader import, as 069's TaskManager composes them; without them no SQL loader composes. Its reports go where
-            // 102's FoldersOrganizer puts the SQL reports of a run (Reports/SnowConvertReports).
-            var snowConvertFolderPath = Path.Combine(executionParameters.AdditionalParameters["Root"], "Reports", SparkSnowCommon.Utils.SnowConvertApiUtils.ReportsFolderName);
+            // 102's TaskManagerBase and FoldersOrganizer read the SQL reports of a run.
+            var snowConvertFolderPath = SparkSnowCommon.Utils.SnowConvertApiUtils.GetSnowConvertFolderPath(executionParameters.AdditionalParameters["Root"]);
             DirectoriesHelper.CreateDirectory(snowConvertFolderPath);
             Miberia.Snow.SnowConvert.API.SnowConvertLight.ComposeParts(
                 compositionContainer,
