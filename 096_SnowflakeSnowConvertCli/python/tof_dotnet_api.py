@@ -170,11 +170,16 @@ def probe_etl_connection(platform, connection_name, project_root):
         steps.append({"name": "Credentials", "ok": True, "detail": ""})
     except (OSError, KeyError, tomllib.TOMLDecodeError) as error:
         # The connection looked for: the one given, else the file's default_connection (the KeyError's key).
-        name = connection_name or (error.args[0] if isinstance(error, KeyError) else "")
-        detail = "no connection '%s' in %s" % (name, path) if name else "no ETL connection is named: none was given and %s %s" % (
-            path, "names no default_connection" if isinstance(error, KeyError) else "cannot be read")
-        steps.append({"name": "Credentials", "ok": False,
-                      "detail": detail if isinstance(error, KeyError) else "%s (%s)" % (detail, error)})
+        missing = isinstance(error, KeyError)
+        name = connection_name or (error.args[0] if missing else "")
+        if name:
+            detail = "no connection '%s' in %s" % (name, path)
+        else:
+            detail = "no ETL connection is named: none was given and %s %s" % (
+                path, "names no default_connection" if missing else "cannot be read")
+        if not missing:
+            detail += " (%s)" % error
+        steps.append({"name": "Credentials", "ok": False, "detail": detail})
         return json.dumps({"ok": False, "message": steps[0]["detail"], "steps": steps})
     tool = fields.get("pmcmd_path") or ("pmcmd" if platform == "informatica" else "dtexec")
     found = shutil.which(tool) is not None

@@ -26,8 +26,8 @@ public class SqlIntervalLiteralExpr
 	protected override bool ReplaceNode(SqlIntervalLiteral node, ToSnowContext ctx, out SqlLiteralExpr result)
 	{
         // IsApplicable judged the literal as parsed; one a delegate of higher priority has already rewritten (the
-        // interval type's form, or a literal without qualifier) is kept as it is.
-        if (node.IntervalQualifier.Value is not { To.HasValue: false })
+        // interval type's form, or a literal without qualifier) no longer passes it and is kept as it is.
+        if (!IsApplicable(node, ctx))
         {
             result = node;
         }

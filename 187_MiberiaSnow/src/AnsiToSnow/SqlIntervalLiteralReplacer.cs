@@ -33,8 +33,8 @@ public class SqlIntervalLiteralReplacer : SingleReplaceAstDelegate<SqlIntervalLi
         }
 
         // IsApplicable judged the literal as parsed; one a delegate of higher priority has already rewritten (the
-        // interval type's DAY TO SECOND form, or a literal without qualifier) is kept as it is.
-        if (node.IntervalQualifier.Value is not { To.HasValue: false })
+        // interval type's DAY TO SECOND form, or a literal without qualifier) no longer passes it and is kept as it is.
+        if (!IsApplicable(node, ctx))
         {
             return node;
         }
