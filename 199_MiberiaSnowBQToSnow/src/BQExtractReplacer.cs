@@ -16,10 +16,11 @@ namespace Miberia.Snow.BQToSnow;
 /// <list type="bullet">
 ///   <item><c>DAYOFWEEK</c> → Snowflake <c>EXTRACT(DAYOFWEEK ...) + 1</c>.</item>
 ///   <item><c>ISOWEEK</c>   → Snowflake <c>WEEKISO</c>.</item>
+///   <item><c>YEAR</c>, <c>QUARTER</c>, <c>MONTH</c>, <c>DAY</c>, <c>DAYOFYEAR</c>, <c>HOUR</c>, <c>MINUTE</c>, <c>SECOND</c> → kept as written.</item>
 /// </list>
 /// </para>
 /// <para>
-/// Other parts are not handled by this replacer.
+/// Other parts (WEEK, ISOYEAR, MILLISECOND, DATE ...) Snowflake lacks or numbers otherwise; they keep the not-supported marker.
 /// </para>
 /// </summary>
 [Export("BQ->Snow", typeof(IExtensibleAstDelegate))]
@@ -36,6 +37,11 @@ public class BQExtractReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlEx
         "ISOWEEK"
     };
 
+    private static readonly HashSet<string> SnowflakeParts = new(StringComparer.OrdinalIgnoreCase)
+    {
+        "YEAR", "QUARTER", "MONTH", "DAY", "DAYOFYEAR", "HOUR", "MINUTE", "SECOND"
+    };
+
     private static readonly Dictionary<string, string> PartRenames =
         new(StringComparer.OrdinalIgnoreCase)
         {
@@ -50,7 +56,7 @@ public class BQExtractReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlEx
     protected override bool IsApplicable(SqlFunctionExpr node, BQToSnowContext context) =>
         FunctionArgumentUtils.GetArgumentAt(node, 0) is { } first
         && FunctionArgumentUtils.GetExpression<SqlSingleNameExpr>(first)?.Name.Text is { } partName
-        && SupportedParts.Contains(partName);
+        && (SupportedParts.Contains(partName) || SnowflakeParts.Contains(partName));
 
     protected override SqlExpr NewNode(SqlFunctionExpr node, BQToSnowContext ctx)
     {
@@ -63,6 +69,13 @@ public class BQExtractReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlEx
         if (partName == null)
         {
             return null;
+        }
+
+        // A part Snowflake reads as BigQuery does keeps the call as written: a direct migration.
+        if (SnowflakeParts.Contains(partName))
+        {
+            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, Miberia.Snow.Assessment.FunctionMigrationStatus.Direct);
+            return node;
         }
 
         // Renamed parts such as ISOWEEK need no arithmetic; only DAYOFWEEK reaches the +1 below.

@@ -113,6 +113,7 @@ public sealed class DialectConversionTests : IDisposable
             ("struct.sql", "SELECT STRUCT(1 AS a, 'x' AS b) AS s;"),
             ("parse.sql", "SELECT PARSE_DATE('%Y-%m-%d', '2024-01-02') AS d;"),
             ("queries.sql", "SELECT name, COUNT(*) FROM dataset1.customers GROUP BY name ORDER BY name;\nSELECT TIMESTAMP_SUB(CURRENT_TIMESTAMP(), INTERVAL 30 DAY) AS t;\nSELECT id FROM dataset1.orders WHERE created > CURRENT_TIMESTAMP() - INTERVAL 30 DAY;\nSELECT id FROM dataset1.orders LIMIT 3;\nSELECT FORMAT_TIMESTAMP('%Y-%m-%d %H:%M', created) AS d FROM dataset1.orders;"),
+            ("functions.sql", "CREATE TEMP FUNCTION add1(x INT64) RETURNS INT64 AS (x + 1);\nCREATE FUNCTION dataset1.add2(x INT64) RETURNS INT64 AS (x + 2);\nCREATE OR REPLACE FUNCTION dataset1.greet(n STRING) AS (CONCAT('hi ', n));\nSELECT EXTRACT(YEAR FROM created) AS y FROM dataset1.customers;"),
             ("broken.sql", "CREATE TABLE dataset1.broken (id INT64,, name STRING;"));
         Assert.StartsWith("CREATE TABLE dataset1.customers(id INTEGER, name STRING) COMMENT = '", Converted(output, "customers.sql"));
         Assert.Contains("\"component\": \"bigquery\"", Converted(output, "customers.sql"));
@@ -135,5 +136,13 @@ public sealed class DialectConversionTests : IDisposable
         Assert.Contains("SELECT id FROM dataset1.orders WHERE created > CURRENT_TIMESTAMP() - INTERVAL '30 00:00:00' DAY TO SECOND;", queries);
         Assert.Contains("SELECT id FROM dataset1.orders LIMIT 3;", queries);
         Assert.Contains("SELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI') AS d FROM dataset1.orders;", queries);
+        var functions = Converted(output, "functions.sql"); // one COMMENT a function, the declared type mapped, EXTRACT(YEAR ...) kept
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(functions, "COMMENT = ").Count);
+        Assert.Contains("CREATE TEMP FUNCTION add1(x INTEGER) RETURNS INTEGER COMMENT = '", functions);
+        Assert.Contains("CREATE FUNCTION dataset1.add2(x INTEGER) RETURNS INTEGER COMMENT = '", functions);
+        Assert.Contains("CREATE OR REPLACE FUNCTION dataset1.greet(n STRING) RETURNS VARIANT COMMENT = '", functions);
+        Assert.Contains("}}' AS $$ x + 1 $$;", functions);
+        Assert.Contains("\nSELECT EXTRACT(YEAR FROM created) AS y FROM dataset1.customers;", functions);
+        Assert.DoesNotContain("SSC-EWI", functions);
     }
 }

@@ -16,6 +16,8 @@ public class BQCreateFunctionWithoutReturnsClauseReplacer : BQTopLevelObjectRepl
     /// </summary>
     public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
+    protected override bool IsApplicable(SqlCreateFunction node, BQToSnowContext ctx) => node.ReturnsClause is { HasValue: false };
+
     protected override bool ReplaceTopLevel(SqlCreateFunction node, BQToSnowContext ctx, out SqlCreateFunction result)
     {
         result = EmitNewFunction(node, ctx);
@@ -24,10 +26,8 @@ public class BQCreateFunctionWithoutReturnsClauseReplacer : BQTopLevelObjectRepl
 
     private SqlCreateFunction EmitNewFunction(SqlCreateFunction node, BQToSnowContext ctx)
     {
-        // Non-characteristic options are dropped and the tag comment is added, as in the general
-        // function replacer.
+        // Non-characteristic options are dropped; the tag comment is the general function replacer's.
         var configurationOptions = node.GetConfigurationOptions().OfType<ISqlRoutineCharacteristic>().ToList();
-        ObjectTaggingProvider.AddObjectTagCommentAsDdlOption(configurationOptions, ctx);
         return Sql.CreateFunction(
                 functionStart: node.FunctionStart,
                 schemaQualifiedRoutineName: node.SchemaQualifiedRoutineName,
