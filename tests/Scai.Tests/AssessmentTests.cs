@@ -36,7 +36,12 @@ public sealed class AssessmentTests
         var run = user.Run("assessment", "waves");
 
         Assert.True(run.ExitCode == 0, run.ToString());
-        Assert.Single(Directory.GetFiles(Path.Combine(user.WorkDir, "assessment"), "waves_analysis_*.json"));
+        var analysis = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(
+            Assert.Single(Directory.GetFiles(Path.Combine(user.WorkDir, "assessment"), "waves_analysis_*.json"))))!;
+        // Each unit ranks after, and deploys after, the units it references: t1, f1, v1, p1.
+        Assert.Equal([1, 2, 3, 4], analysis["objects"]!.AsArray().Select(o => (int)o!["rank"]!));
+        Assert.Equal(Enumerable.Range(1, 4).Select(i => $"00000000-0000-0000-0000-00000000000{i}"),
+            analysis["partitions"]![0]!["deploymentOrder"]!.AsArray().Select(id => (string)id!));
     }
 
     [Fact]

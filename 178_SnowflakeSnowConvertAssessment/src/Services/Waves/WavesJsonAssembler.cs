@@ -396,8 +396,8 @@ internal static class WavesJsonAssembler
 
                 // successors and predecessors have keys for every group in the partition, so these
                 // indexers cannot miss once both ends passed the NodeToGroup check.
-                successors[sourceGroup].Add(targetGroup);
-                predecessors[targetGroup].Add(sourceGroup);
+                successors[targetGroup].Add(sourceGroup);
+                predecessors[sourceGroup].Add(targetGroup);
             }
         }
 
