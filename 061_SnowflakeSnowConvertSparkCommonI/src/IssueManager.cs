@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Microsoft.Extensions.Logging;
 using Miberia.Assessment.AssessmentMode;
+using Miberia.Assessment.AssessmentMode.Decorations;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode.Model;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
@@ -119,7 +120,11 @@ namespace Snowflake.SnowConvert.SparkCommon.Issues
             var category = issueItem.Type.Category;
             if (node != null)
             {
-                AssessmentContext.RegisterNotification(node, issueCode, projectId, message, category, (AssessmentContext as IContext)?.CurrentNotebookCellId ?? 0);
+                // Placed where the node stands, in the file the context names (a Databricks notebook's source, not its working copy).
+                var context = AssessmentContext as IContext;
+                var location = node.GetLocation(AssessmentContext);
+                AddIssueToInventory(issueItem, projectId, context?.CurrentFileName, context?.CurrentNotebookCellId ?? 0, location.Line, location.Column, node.GetType().ToString(), args);
+                node.RegisterWarning(AssessmentContext);
             }
             else
             {

@@ -78,7 +78,7 @@ public static class NotificationExtensions
     /// Returns an empty location when there is no source builder or origin. The node must be
     /// ILocatable, or the cast throws.
     /// </summary>
-    internal static Location GetLocation(this IAst node, IContextItem context)
+    public static Location GetLocation(this IAst node, IContextItem context)
     {
         if (context.CurrentItem.SourceBuilder != null && context.CurrentItem.SourceBuilder.Origin != null)
         {

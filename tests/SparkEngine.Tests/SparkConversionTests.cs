@@ -279,6 +279,8 @@ public sealed class SparkConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "Broken.scala"), "object Broken {\n  def f( = 1\n}\n");
         File.WriteAllText(Path.Combine(input, "Report.scala"), """
             // Databricks notebook source
+            import org.apache.spark.sql.SparkSession
+            val spark = SparkSession.builder.appName("report").getOrCreate()
             val sales = spark.read.option("header", "true").csv("/data/sales.csv")
 
             // COMMAND ----------
@@ -326,5 +328,8 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Contains(assessment.Entries, entry => entry.FullName.StartsWith("SnowConvertReports/Issues."));
         // The notebook is sized once, under its own name (its working copy stands for it; the source is not read as Scala too).
         Assert.StartsWith("Report.scala,", Assert.Single(File.ReadAllLines(Path.Combine(output, "Reports", "NotebookSizeInventory.csv")), line => line.Contains("Report.scala")));
+        // Its parse result and its option("header", ...) issue are named so too, not by the working copy.
+        Assert.EndsWith(",Success,False,", Assert.Single(File.ReadAllLines(Path.Combine(output, "Reports", "InputFilesInventory.csv")), line => line.StartsWith("Report.scala,")));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "Issues.csv")), line => line.StartsWith("SPRKSCL1168,") && line.Contains(",0,Report.scala,in,"));
     }
 }

@@ -22,6 +22,9 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
     {
         private readonly SclFileNameExtensions fileNameExtensionHandler = new();
 
+        [TaskParam(Required = true)]
+        private readonly Snowflake.SnowConvert.SparkCommon.Tasks.DbxExportedCode.DbxExportedAliasNamingUtils dbxExportedAliasNaming;
+
         public ConversionBeginTask(System.IO.Abstractions.IFileSystem fileSystem) : base(fileSystem)
         {
         }
@@ -44,8 +47,8 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
             var parseResult = HasParsingErrors(item) ? ParseResult.Error : ParseResult.Success;
             // The parse result is recorded for every processed file, before the Scala-only logging
-            // below.
-            InputSumarySingleton.GetInstance().inputSummary.UpdateFileParseResult(fileName, parseResult);
+            // below, under the name the inventory lists it by (a Databricks notebook's source, not its working copy).
+            InputSumarySingleton.GetInstance().inputSummary.UpdateFileParseResult(dbxExportedAliasNaming.GetSource(fileName), parseResult);
 
             // A file with a null root still gets its parse result recorded but never reaches the
             // logging step.

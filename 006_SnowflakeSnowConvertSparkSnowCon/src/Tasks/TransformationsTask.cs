@@ -84,7 +84,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
                 CodeModelWriter = codeModelWriter,
                 Logger = Logger,
                 InputPath = inputPath,
-                CurrentFileName = itemInstance.Name,
+                CurrentFileName = dbxExportedAliasNaming.GetSource(itemInstance.Name),
                 CurrentFileLocator = locator,
                 SclSymbolResolver = sclSymbolTable!.CreateSymbolResolver() as ISclSymbolResolver,
                 OutputPath = outputPath,
