@@ -22,6 +22,7 @@ public static class CoverageServices
         services.AddSingleton<IRegistryReader, ScaiRegistryReader>();
         services.AddSingleton<ArtifactResolver>();
         services.AddSingleton<ISourceNodeReader, SourceNodeReader>();
+        services.AddSingleton<Alignment.AlignmentOrchestrator>();
         services.AddSingleton(sp => new DialectWalkerFactoryRegistry(sp, sp.GetServices<SourceDialect>()));
         services.AddSingleton<IInventoryBuilder, InventoryBuilder>();
         services.AddSingleton<IInventoryLoader, InventoryLoader>();

@@ -264,6 +264,15 @@ def _nested_statements(connection):
     return texts
 
 
+def _binds(text, names):
+    """A statement a call ran, with each reference to one of the procedure's parameters written as the converted body
+    reads it, a bind (:name); quoted text, qualified names and binds stay as they are."""
+    if not names:
+        return text
+    pattern = r"""'(?:[^']|'')*'|"[^"]*"|(?<![\w.:$])(%s)(?![\w$])""" % "|".join(map(re.escape, names))
+    return re.sub(pattern, lambda match: ":" + match.group(1) if match.group(1) else match.group(0), text, flags=re.I)
+
+
 def _unit_name(unit):
     return (unit.get("source") or {}).get("name") or unit["id"]
 
@@ -551,14 +560,17 @@ def run_testing(config_json):
                     # The converted objects live in the validation database: the source database qualifier goes.
                     queries = [re.sub(r"^(\s*CALL\s+)\w+\.(\w+\.\w+)", r"\1\2", step["target_query"], flags=re.I)
                                for step in steps]
+                    unit = _unit_of_test(units, root, test_file) if coverage is not None else None
+                    parameters = [argument["name"] for argument in (((unit or {}).get("signature") or {}).get("parameters")
+                                                                    or {}).get("arguments") or []]
                     rows, statements = [], []
                     for query in queries:
                         del connection.notices[:]
                         rows.append(_run(connection, query, args))
-                        # The statements a call ran, read back from the plans the server logged (no call tree).
-                        statements += [(query, 0)] + ([(text, None) for text in _nested_statements(connection)]
+                        # The statements a call ran, read back from the plans the server logged (no call tree): they
+                        # stand for what Snowflake runs for the converted procedure, which reads its parameters as binds.
+                        statements += [(query, 0)] + ([(_binds(text, parameters), None) for text in _nested_statements(connection)]
                                                       if nested and re.match(r"\s*CALL\b", query, re.I) else [])
-                    unit = _unit_of_test(units, root, test_file) if coverage is not None else None
                     if unit is not None:
                         ran = coverage.setdefault(unit["id"], ((unit.get("source") or {}).get("name") or stem, {}))[1]
                         for statement in statements:

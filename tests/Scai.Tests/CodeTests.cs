@@ -12,7 +12,7 @@ public sealed class CodeTests
     }
 
     [Fact]
-    public void Add_splits_the_source_into_objects_then_stops_where_the_conversion_engine_is_missing()
+    public void Add_splits_the_source_into_objects_then_stops_at_the_licence_check()
     {
         using var user = UserWithProject();
         var input = Directory.CreateDirectory(Path.Combine(user.Root, "input")).FullName;
@@ -25,9 +25,9 @@ public sealed class CodeTests
         var rows = File.ReadAllLines(report);
         Assert.Contains(rows, row => row.StartsWith("table,defaultdb,dbo,t1,"));
         Assert.Contains(rows, row => row.StartsWith("procedure,defaultdb,dbo,p1,"));
-        // The SQL engine child process (Snowflake.SnowConvertDesktop.Sql) is not built yet.
+        // The SQL engine (sql/ beside scai) starts, and the conversion stops at the licence check: this checkout holds no keys.
         Assert.Equal(1, run.ExitCode);
-        Assert.Contains("CVT0006", run.Output);
+        Assert.Contains("CVT0007", run.Output);
     }
 
     [Fact]

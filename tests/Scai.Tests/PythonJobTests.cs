@@ -1,3 +1,12 @@
+using Microsoft.Extensions.Logging.Abstractions;
+using Miberia.Common.Contracts.CodeProcessor;
+using Snowflake.SnowConvert.Databases.Abstractions;
+using Snowflake.SnowConvert.Jobs.Controller;
+using Snowflake.SnowConvert.Jobs.Controller.Configuration;
+using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
+using Snowflake.SnowConvert.Jobs.Services.Etl;
+using Snowflake.SnowConvert.Jobs.Services.Project;
+
 namespace Scai.Tests;
 
 /// <summary>
@@ -148,46 +157,48 @@ public sealed class PythonJobTests
     }
 
     [Fact]
-    public void Test_validate_coverage_counts_the_statements_of_a_converted_procedure_the_where_names_by_id()
+    public async Task Test_validate_coverage_counts_the_statements_of_a_converted_procedure_the_where_names_by_id()
     {
         using var postgres = new SnowflakeStandIn.Tests.LocalPostgres();
         Psql(postgres, "postgres", "CREATE DATABASE db1");
         Psql(postgres, "postgres", "CREATE DATABASE demo");
-        const string Procedure = "CREATE PROCEDURE public.refresh_orders(p integer) LANGUAGE plpgsql AS $$ BEGIN IF p > 0 THEN "
-            + "DELETE FROM orders WHERE total < 0; ELSE UPDATE orders SET total = 0 WHERE total IS NULL; END IF; END; $$";
-        Psql(postgres, "db1", "CREATE TABLE orders (id int, total numeric); " + Procedure);
-        Psql(postgres, "demo", "CREATE TABLE orders (id int, total numeric); " + Procedure);
+        const string Procedure = "CREATE OR REPLACE PROCEDURE public.refresh_orders(p_min integer)\nLANGUAGE plpgsql\nAS $$\nBEGIN\n"
+            + "  IF p_min > 100 THEN\n    DELETE FROM public.orders WHERE amount < p_min;\n  ELSE\n"
+            + "    UPDATE public.orders SET amount = amount + 1 WHERE amount < p_min;\n  END IF;\nEND;\n$$;\n";
+        Psql(postgres, "db1", "CREATE TABLE orders (id int, amount numeric); " + Procedure);
+        Psql(postgres, "demo", "CREATE TABLE orders (id int, amount numeric); " + Procedure);
         using var user = StandInUser(postgres, "redshift");
         Assert.True(user.Run("init", "-n", "demo", "-l", "Redshift").ExitCode == 0);
-        // The registry and the converted file as the conversion writes them: a procedure is registered out of scope.
-        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, ".scai", "registry", "code-units.json"), """
-            {"schemaVersion": 1, "codeUnits": [
-             {"schemaVersion": 1, "kind": "databaseObject", "id": "00000000-0000-0000-0000-0000000000c1", "inScope": false,
-              "source": {"platform": "redshift", "format": "sql", "schema": "public", "name": "refresh_orders", "canonicalName": "public.refresh_orders", "objectType": "procedure"},
-              "target": {"format": "sql", "schema": "public", "name": "refresh_orders", "objectType": "procedure"},
-              "signature": {"parameters": {"arguments": [{"name": "p", "type": "INTEGER", "direction": "in", "required": true, "isCursor": false}]}},
-              "files": {"source": {"path": "source/refresh_orders.sql"}, "converted": {"path": "snowflake/refresh_orders.sql"}, "artifacts": {"path": "artifacts/refresh_orders"}}}]}
-            """);
-        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, "source", "refresh_orders.sql"), Procedure);
-        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, "snowflake", "refresh_orders.sql"), """
-            --** SSC-NORVEVEX-0007 - MissingDependency:  "orders" **
-            CREATE OR REPLACE PROCEDURE public.refresh_orders(p integer) RETURNS BOOLEAN LANGUAGE SQL COMMENT = '{ "origin": "sf_sc", "name": "snowconvert", "version": {  "major": 1,  "minor": 0,  "patch": "0" }, "attributes": {  "component": "redshift",  "convertedOn": "12/17/2026",  "domain": "no-domain-provided",  "migrationid": "UoGiAXWW1nGM2NvMkNx97w==" }}' EXECUTE AS CALLER AS $$ BEGIN IF(:p > 0) THEN DELETE FROM orders WHERE total < 0;
-            ELSE UPDATE orders SET total = 0 WHERE total IS NULL;
-            END IF;
-            END;
-            $$;
-            """);
+        var paths = ProjectPaths.GetCurrentProjectPaths(user.WorkDir);
+        ScaiUser.WriteUserFile(Path.Combine(paths.Source, "public", "procedure", "refresh_orders.sql"), Procedure);
+        // The registry, the converted file and the mapping artifact as the conversion writes them, with the engine
+        // parameters scai code convert passes (behind the licence check, started as the engine tests start it).
+        using (var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true))
+        {
+            var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+            Assert.True(engine.ActivateCodeProcessor(SourceDialect.Redshift).Ok);
+            var parameters = new Dictionary<string, string> { ["SourceLanguage"] = "Redshift" };
+            CoverageMappingEmission.Apply(parameters, SourceDialect.Redshift);
+            new CodeWorkflowService(engine, null!, null!, null!, null!, NullLogger<CodeWorkflowService>.Instance).AddProjectContextParameters(parameters, paths);
+            Assert.True((await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(
+                paths.Source, paths.EngineOutput, parameters, ExecutionMode.Conversion, paths.ConversionReports, paths.Logs))).Ok);
+        }
+        var id = (string?)System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(user.WorkDir, ".scai", "registry", "code-units.json")))!
+            ["codeUnits"]!.AsArray().Single(unit => (string?)unit!["source"]!["name"] == "refresh_orders")!["id"];
         Assert.True(user.Run("test", "seed", "--no-execution-log", "-s", "src").ExitCode == 0);
-        var cases = Path.Combine(user.WorkDir, "artifacts", "refresh_orders", "test", "refresh_orders.yml");
-        File.WriteAllText(cases, File.ReadAllText(cases).Replace("  # test_cases:\n  # - [<p>]", "  test_cases:\n  - [2]\n  - [3]"));
+        var cases = Path.Combine(user.WorkDir, "artifacts", "public", "procedure", "refresh_orders", "test", "refresh_orders.yml");
+        File.WriteAllText(cases, File.ReadAllText(cases).Replace("  # test_cases:\n  # - [<p_min>]", "  test_cases:\n  - [150]\n  - [200]"));
         Assert.True(user.Run("test", "capture", "-s", "src").ExitCode == 0);
         Assert.Contains("TST0011", user.Run("test", "validate", "--coverage").Output);
 
-        var run = user.Run("test", "validate", "--coverage", "--where", "id = '00000000-0000-0000-0000-0000000000c1'");
+        var run = user.Run("test", "validate", "--coverage", "--where", $"id = '{id}'");
 
         Assert.True(run.ExitCode == 0, run.ToString());
-        // The DELETE and the UPDATE are the body's executable statements; both cases take the IF's THEN, so the DELETE alone ran.
+        // The DELETE and the UPDATE are the body's executable statements, both reading the parameter (a bind once
+        // converted); both cases take the IF's THEN, so the DELETE alone ran, in both views.
         Assert.Contains("Converted assessable scope: 2/2 executable statements; coverage within scope: 50.0%", run.Output);
+        Assert.Contains("Source assessable scope: 0/2 executable statements", run.Output);
+        Assert.Contains("Legacy Source Coverage    │ 50.0% (1/2 statements)", run.Output);
     }
 
     /// <summary>A user whose Snowflake connection is the stand-in on <paramref name="postgres"/> (database demo) and

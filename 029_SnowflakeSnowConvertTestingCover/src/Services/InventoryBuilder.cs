@@ -9,13 +9,15 @@ namespace Snowflake.SnowConvert.Testing.Coverage.Services;
 
 /// <summary>
 /// Builds one <c>&lt;procedureId&gt;.inventory.json</c> per in-scope registry procedure: the converted view
-/// walked from the converted file with the Snowflake walker, the source view read from the mapping artifact.
+/// walked from the converted file with the Snowflake walker, the source view read from the mapping artifact and aligned
+/// to the converted statements.
 /// Written from its callers (CoverageReportOrchestrator, IInventoryLoader).
 /// </summary>
 internal sealed class InventoryBuilder(
     IRegistryReader registryReader,
     ISourceNodeReader sourceNodeReader,
     DialectWalkerFactoryRegistry walkers,
+    Alignment.AlignmentOrchestrator alignment,
     IFileSystem fs,
     IScaiLogger logger) : IInventoryBuilder
 {
@@ -42,6 +44,9 @@ internal sealed class InventoryBuilder(
                     ? walkers.GetFactory(SourceDialect.Snowflake).CreateWalker().Walk(fs.File.ReadAllText(converted), entry.Id)
                     : default;
                 var source = Path.Combine(options.ProjectRoot, entry.SourceFilePath);
+                var nodes = options.ReadSourceNodes ? sourceNodeReader.TryRead(entry, options.ProjectRoot) ?? [] : [];
+                // The source nodes take the match keys of the converted statements the mapping pairs them with.
+                await alignment.AlignAsync(nodes, entry, options.ProjectRoot, ct);
                 var inventory = new ProcedureInventory
                 {
                     ProcedureId = entry.Id,
@@ -55,7 +60,7 @@ internal sealed class InventoryBuilder(
                     ConvertedFilePath = entry.ConvertedFilePath,
                     NestedCallTargets = [.. walk.NestedCallTargets ?? []],
                     GeneratedAt = DateTimeOffset.UtcNow.ToString("O"),
-                    Nodes = options.ReadSourceNodes ? sourceNodeReader.TryRead(entry, options.ProjectRoot) ?? [] : [],
+                    Nodes = nodes,
                     ConvertedNodes = [.. walk.Nodes ?? []],
                 };
                 await fs.File.WriteAllTextAsync(

@@ -39,4 +39,11 @@ internal static class NodeExtent
 
         return found;
     }
+
+    /// <summary>The node's first and last source lines; 0 for a node with no extent.</summary>
+    public static (int Start, int End) Lines(ICompound node, AstLocatorToken locator)
+    {
+        FullLocation location = default;
+        return Of(node, locator, ref location) ? (location.Line, location.Line2) : (0, 0);
+    }
 }

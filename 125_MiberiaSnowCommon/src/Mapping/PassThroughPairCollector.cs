@@ -4,6 +4,7 @@ using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 using System.Linq;
+using Snowflake.SnowConvert.Testing.Coverage.Walkers;
 
 namespace Miberia.Snow.Common.Mapping;
 
@@ -25,8 +26,7 @@ internal sealed class PassThroughPairCollector : BaseSearchAstDelegate<ICompound
         }
 
         var loc = ctx.Locator;
-        var start = ctx.LocationService.GetNodeStartLine(node, loc);
-        var end = ctx.LocationService.GetNodeEndLine(node, loc);
+        var (start, end) = NodeExtent.Lines(node, loc);
         // Start and end lines are read from the post-transformation AST, and the frame records
         // whether a transformer consumed the node.
         ctx.OpenStatements.Push(new PassThroughFrame(node, start, end, ctx.TransformerConsumed.Contains(node)));

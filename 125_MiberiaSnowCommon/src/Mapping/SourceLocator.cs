@@ -2,6 +2,7 @@ using Zenletia.Common.AST;
 using System;
 using System.Collections.Generic;
 using TextSpan = (int Line, int Column);
+using Snowflake.SnowConvert.Testing.Coverage.Walkers;
 
 namespace Miberia.Snow.Common.Mapping
 {
@@ -32,13 +33,13 @@ namespace Miberia.Snow.Common.Mapping
         public int Offset(ICompound node)
         {
             FullLocation loc = default;
-            return node.GetLocation(locator, ref loc) ? OriginalOffset(loc.Offset1) : 0;
+            return NodeExtent.Of(node, locator, ref loc) ? OriginalOffset(loc.Offset1) : 0;
         }
 
         public NodeSpan Span(ICompound node)
         {
             FullLocation loc = default;
-            if (!node.GetLocation(locator, ref loc)) return default;
+            if (!NodeExtent.Of(node, locator, ref loc)) return default;
             // The span is built from the raw source slice so that the start and
             // end coordinates are measured against the same text.
             if (loc.Offset1 < 0 || loc.Offset1 > parsedSource.Length) return default;
@@ -82,7 +83,7 @@ namespace Miberia.Snow.Common.Mapping
         public string? Slice(ICompound? node)
         {
             FullLocation loc = default;
-            if (node is null || !node.GetLocation(locator, ref loc)) return null;
+            if (node is null || !NodeExtent.Of(node, locator, ref loc)) return null;
 
             var startOffset = OriginalOffset(loc.Offset1);
             var endOffset = OriginalOffset(loc.Offset2);

@@ -5,6 +5,7 @@ using Miberia.Snow.Configuration;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using Snowflake.SnowConvert.Testing.Coverage.Walkers;
 
 namespace Miberia.Snow.Common.Mapping;
 
@@ -47,8 +48,7 @@ internal sealed class TranslationMappingModelBuilder : ITranslationMappingModelB
         // Walk in reverse so the last pair recorded for a source range wins.
         foreach (var (source, rawTargets, pairKind) in ((IEnumerable<RawPair>)bucket.Pairs).Reverse())
         {
-            var start = locationService.GetNodeStartLine(source, locator);
-            var end = locationService.GetNodeEndLine(source, locator);
+            var (start, end) = NodeExtent.Lines(source, locator);
             // Invalid lines, wrappers, top-level containers and already-seen ranges are skipped.
             // Because of the reverse walk, the first range seen is the last one recorded.
             if (start < 1
@@ -251,8 +251,7 @@ internal sealed class TranslationMappingModelBuilder : ITranslationMappingModelB
         // Only direct children are searched, not deeper descendants.
         foreach (var child in parent.Children(false).OfType<ICompound>())
         {
-            var cStart = locationService.GetNodeStartLine(child, locator);
-            var cEnd = locationService.GetNodeEndLine(child, locator);
+            var (cStart, cEnd) = NodeExtent.Lines(child, locator);
             if (cStart == parentStart && cEnd == parentEnd && Decorations.IsCommented(child, itemInstance))
             {
                 return child;
