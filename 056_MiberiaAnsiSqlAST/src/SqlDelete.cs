@@ -13,7 +13,7 @@ namespace Miberia.AnsiSql.AST;
 /// Base node for the DELETE statement.
 /// </summary>
 public abstract class SqlDelete
-    : SqlDataManipulationLanguage, ISqlCodeUnit
+    : SqlDataManipulationLanguage, ISqlCodeUnit, ISqlCoverableElement
 {
     #region Attributos
     /// <summary>

@@ -16,7 +16,7 @@ namespace Miberia.AnsiSql.AST
     /// </summary>
     [Category("DML", true, false)]
     [GrammarElement("INSERT", true, false)]
-    public class SqlInsertStatement : SqlDataManipulationLanguage, ISqlCodeUnit, IScriptTopLevelElement
+    public class SqlInsertStatement : SqlDataManipulationLanguage, ISqlCodeUnit, IScriptTopLevelElement, ISqlCoverableElement
     {
         public string CodeUnitCategory
         {

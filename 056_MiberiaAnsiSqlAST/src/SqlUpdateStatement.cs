@@ -15,7 +15,7 @@ namespace Miberia.AnsiSql.AST
 	/// </summary>
 	[CategoryAttribute("DML")]
 	[GrammarElementAttribute("UPDATE")]
-	public class SqlUpdateStatement:SqlDataManipulationLanguage,ISqlUpdateStatement
+	public class SqlUpdateStatement:SqlDataManipulationLanguage,ISqlUpdateStatement,ISqlCoverableElement
 	{
 		public readonly SqlUpdateStart UpdateStart;
 		public readonly Sequence<ISqlUpdateTarget> TargetTable;

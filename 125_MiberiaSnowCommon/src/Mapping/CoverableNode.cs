@@ -100,8 +100,8 @@ internal sealed class CoverableNodeCollector : BaseSearchAstDelegate<ICompound, 
         // Any open suppressor means an ancestor is already recorded, a condition slot or a dynamic
         // block, so nothing below it is recorded again.
         if (ctx.CoverageSuppressors.Count > 0
-            || CoverageOf(node) is not (CoverageKind coverageKind, var traits)
-            || traits.HasFlag(CoverageTraits.Unclaimable))
+            || node is not ISqlCoverableElement { CoverageKind: CoverageKind coverageKind } coverable
+            || coverable.CoverageTraits.HasFlag(CoverageTraits.Unclaimable))
         {
             return;
         }
@@ -112,7 +112,7 @@ internal sealed class CoverableNodeCollector : BaseSearchAstDelegate<ICompound, 
 
         // An access scan opens a target-table fold; the targets accumulate
         // from the nodes nested inside it and close with it.
-        if (traits.HasFlag(CoverageTraits.RecordsTargets))
+        if (coverable.CoverageTraits.HasFlag(CoverageTraits.RecordsTargets))
         {
             // A CTE wrapper gathers its targets from the wrapped statement.
             ICompound rootForTargets = node is SqlWithCte { Statement: { } wrappedStatement }
@@ -164,19 +164,6 @@ internal sealed class CoverableNodeCollector : BaseSearchAstDelegate<ICompound, 
             suppressors.RemoveAt(suppressors.Count - 1);
         }
     }
-
-    /// <summary>
-    /// The coverage kind and traits a node declares: a coverable element's, or those an ANSI DML statement
-    /// declares without taking that role; no kind for any other node.
-    /// </summary>
-    private static (CoverageKind? Kind, CoverageTraits Traits) CoverageOf(ICompound node) => node switch
-    {
-        ISqlCoverableElement element => (element.CoverageKind, element.CoverageTraits),
-        SqlInsertStatement insert => (insert.CoverageKind, insert.CoverageTraits),
-        SqlUpdateStatement update => (update.CoverageKind, update.CoverageTraits),
-        SqlDelete delete => (delete.CoverageKind, delete.CoverageTraits),
-        _ => (null, CoverageTraits.None),
-    };
 
     /// <summary>
     /// Records the scope's anchor (deduplicated per anchor offset and kind)
