@@ -207,7 +207,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         private Snowflake.SnowConvert.Python.AST.PySimpleStat SimpleStat(in Fragment<Zenletia.Parsers.Coco.Token> input)
         {
             CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
-            uint _state = 0;
+            uint _state = 1;
             int rootIndex = 0;
             Snowflake.SnowConvert.Python.AST.PySmallStat first = null;
             IList<Snowflake.SnowConvert.Python.AST.PySmallStat> heads = null;
