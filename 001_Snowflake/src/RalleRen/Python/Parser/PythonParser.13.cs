@@ -665,8 +665,11 @@ namespace Snowflake.SnowConvert.Python.Parser
                     {
                         c.c.Sync();
                         c.c.Commit();
-                        c.c.SyncParent();
-                        return CreateParamWithDefault(param2, default2, default);
+                        if(!ContinueIfMatchToken(ref c.c, 62).MλIsFail())
+                        {
+                            c.c.SyncParent();
+                            return CreateParamWithDefault(param2, default2, default);
+                        }
                     }
                 }
             }
