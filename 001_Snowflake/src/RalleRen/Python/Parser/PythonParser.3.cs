@@ -340,8 +340,9 @@ public partial class PythonParser : BaseParser<PySource>
         }
         else
         {
-            // If allocation failed, canRetry is set so the retry path runs.
-            canRetry = true;
+            // If allocation failed, there is nothing to retry.
+            cursor.c.Reset(mark);
+            return null;
         }
 
         if (canRetry)
