@@ -154,11 +154,11 @@ namespace Snowflake.SnowConvert.Python.Parser
             PyToken backSlash0 = default(PyToken), backSlash1 = default(PyToken), backSlash2 = default(PyToken), backSlash3 = default(PyToken), backSlash4 = default(PyToken);
             SequenceCounts<int,int> backTrack0 = null;
             
-            // With no cursor there is nothing to match. Control goes straight into the backslash
-            // fallback with state0 still zero.
+            // With no cursor there is nothing to match. Control goes straight to the reset and a
+            // null result.
             if(!s.MλAlloc(ref c))
             {
-                goto _L2;
+                goto _L4;
             }
             savedIndex0 = c.c.RootIndex;
             c.c.Save();
