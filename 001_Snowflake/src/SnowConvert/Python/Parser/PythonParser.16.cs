@@ -576,6 +576,9 @@ namespace Snowflake.SnowConvert.Python.Parser
                     closeExpected = true;
                 }
             }
+            else {
+                return null;
+            }
             while (true) {
                 // MoveNext is false when the fragment ends right after the items or the opening
                 // bracket. That case falls through to the retry-or-fail check below rather than
@@ -719,6 +722,9 @@ namespace Snowflake.SnowConvert.Python.Parser
                     return CreateTupleExprSeq(t1, t2, t4);
                 }
                 cursor.c.Rollback();
+            }
+            else {
+                return null;
             }
             // This is reached only when the optional tail after the comma did not match. The first
             // time, the bit is clear, so the cursor returns to the point saved just after the
