@@ -167,7 +167,12 @@ namespace Snowflake.SnowConvert.Python.Parser
 				}
 			}
 			// Reached when the value is absent, but also when allocation failed and keyword is
-			// still null. In both cases a node is built rather than null returned.
+			// still null. Only the first case builds a node; the second returns null.
+			if (keyword == null)
+			{
+				cursor.c.Reset(root);
+				return null;
+			}
 			cursor.c.Restore();
 			value = savedValue;
 			cursor.c.SyncParent();
@@ -346,8 +351,13 @@ namespace Snowflake.SnowConvert.Python.Parser
 					return CreateAssertStat(keyword, condition, message);
 				}
 			}
-			// Also reached when allocation failed, with keyword and condition still null. A node
-			// is built in that case too.
+			// Also reached when allocation failed, with keyword and condition still null. Null
+			// is returned in that case.
+			if (keyword == null)
+			{
+				cursor.c.Reset(root);
+				return null;
+			}
 			cursor.c.Restore();
 			message = savedMessage;
 			cursor.c.SyncParent();
