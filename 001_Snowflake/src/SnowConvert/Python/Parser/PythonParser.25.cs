@@ -138,7 +138,7 @@ namespace Snowflake.SnowConvert.Python.Parser
             bool prefixMatched = false, skipImport = false;
             if (!s.MλAlloc(ref c))
             {
-                prefixMatched = true;
+                prefixMatched = false;
                 skipImport = true;
             }
             else
