@@ -534,6 +534,10 @@ namespace Snowflake.SnowConvert.Python.Parser
                 // This rewinds past the failed lookahead so "Comma" sees any unpaired trailing
                 // comma.
                 news.c.Rollback();
+                if(commas == default(IList<Token>) || commas.Count == 0) {
+                    news.c.Reset(start);
+                    return null;
+                }
                 news.c.Save();
                 savedComma = comma_opt;
                 news.c.Save();
