@@ -45,8 +45,8 @@ namespace Snowflake.SnowConvert.Python.Parser {
 		
 		/// <summary>
 		/// Matches exactly one augmented-assignment operator token. When the fragment is re-entered
-		/// without a fresh allocation, the scan starts at index 1, so the first operator in the
-		/// array is skipped.
+		/// without a fresh allocation, the scan resumes after the first operator that matches the
+		/// token, so that operator is skipped.
 		/// </summary>
 		private AST.PyAugAssign AugAssign(in Fragment<Token> source) {
 			var cursor = default(CursorForFragment<Token>);
@@ -83,6 +83,9 @@ namespace Snowflake.SnowConvert.Python.Parser {
 			}
 			else {
 				cursor.c.Restore();
+				while(firstAlternative <= operators.Length && !(cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(operators[firstAlternative - 1], this, default(RObjectType)))) {
+					firstAlternative++;
+				}
 			}
 			for(var k = firstAlternative; k < operators.Length; k++) {
 				if(cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(operators[k], this, default(RObjectType))) {
@@ -116,13 +119,13 @@ namespace Snowflake.SnowConvert.Python.Parser {
 			Token equal = null;
 			Token trailing = null;
 			Token trailingBackSlash = null;
-			// On re-entry the saved position is restored and an assign with every part null is
-			// returned. This happens because nothing was parsed on this path, and no failure is
-			// reported.
+			// On re-entry the saved position is restored and the rule fails, because nothing
+			// was parsed on this path.
 			if(!source.MλAlloc(ref cursor)) {
 				cursor.c.Restore();
-				cursor.c.SyncParent();
-				return CreateStarTargetsAssign(starTargets, leadingBackSlash, equal, trailingBackSlash);
+				cursor.c.Rollback();
+				cursor.c.Reset(rootIndex);
+				return null;
 			}
 			rootIndex = cursor.c.RootIndex;
 			cursor.c.Save();
@@ -398,6 +401,9 @@ namespace Snowflake.SnowConvert.Python.Parser {
 			}
 			else {
 				cursor.c.Restore();
+				while(firstAlternative <= kinds.Length && !(cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(kinds[firstAlternative - 1], this, default(RObjectType)))) {
+					firstAlternative++;
+				}
 			}
 			for(var k = firstAlternative; k < kinds.Length; k++) {
 				if(cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(kinds[k], this, default(RObjectType))) {
