@@ -407,12 +407,10 @@ namespace Snowflake.SnowConvert.Python.Parser
 			PyColonExpr o4 = l4;
 			PyExpr o3 = l3;
 			PyExpr o1 = l1;
-			// When no cursor could be allocated, the node is built from the still-default parts.
+			// When no cursor could be allocated, the required colon cannot be present, so the rule fails.
 			if ( !s.MλAlloc(ref c) ) {
-				c.c.Restore();
-				l4 = o4;
-				c.c.SyncParent();
-				return CreateSliceColon( l1, l2, l3, l4 );
+				c.c.Reset(root_reset);
+				return default;
 			}
 			root_reset = c.c.RootIndex;
 			c.c.Save();
