@@ -51,6 +51,18 @@ public class PythonParserTests
     }
 
     [Fact]
+    public void PositionalOnlyParametersAreAllKept()
+    {
+        const string code = "def add(a, /):\n    return a\n";
+        var source = Parse(code);
+
+        Assert.Empty(source.Errors);
+        var slash = Assert.Single(source.Root.Descendants().OfType<PySlashNoDefault>());
+        Assert.Equal("a", Assert.Single(slash.ParamsNoDefault).Descendants().OfType<PyName>().First().Text);
+        Assert.Equal(code, Print(source.Root) + "\n");
+    }
+
+    [Fact]
     public void WrongTextIsReportedAtTheFailedTokenAndKeptInTheTree()
     {
         const string code = "def broken(:\n    pass\nx = 1\n";

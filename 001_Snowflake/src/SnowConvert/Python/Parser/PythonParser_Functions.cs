@@ -622,8 +622,8 @@ namespace Snowflake.SnowConvert.Python.Parser
             var λi20 = 0;
             if(s.MλAlloc(ref λc9)) {
                 λi19 = λc9.c.RootIndex;
-                // λi20 is updated only after both matches in an iteration succeed, so SetLength
-                // keeps whole pairs only.
+                // λi20 is updated after each successful match, so SetLength keeps every matched
+                // parameter.
                 λi20 = λv83==null?0:λv83.Count;
                 // Each iteration tries two ParamNoDefault matches in a row. A failure in either
                 // one ends the loop.
@@ -639,6 +639,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                         λc9.c.Commit();
                         RuntimeOps.AddBinding<PyParamNoDefault, PyParamNoDefault>(ref λv83, disc53);
                     }
+                    λi20 = λv83==null?0:λv83.Count;
                     λc9.c.Save();
                     var λs24 = λc9.c.CreateFragment();
                     disc54 = ParamNoDefault(in λs24);
@@ -652,7 +653,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                     }
                     λi20 = λv83==null?0:λv83.Count;
                 } while(true);
-                // Cuts λv83 back to the count from the last complete pair.
+                // Cuts λv83 back to the count from the last successful match.
                 RuntimeOps.SetLength<PyParamNoDefault>(λv83, λi20);
                 λc9.c.Save();
                 var λs25 = λc9.c.CreateFragment();
