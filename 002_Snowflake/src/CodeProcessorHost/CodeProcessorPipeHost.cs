@@ -315,11 +315,12 @@ namespace CodeProcessorHost
 
         private CodeProcessorMessage Execute(CodeProcessorMessage response)
         {
-            // Sits outside the try block: a payload that fails to deserialize is not turned into
-            // an ExecuteResponse, and the client gets no reply.
-            var executeRequest = JsonSerializer.Deserialize<ExecuteCodeProcessorRequestPayload>((JsonElement)response.Payload);
+            // Read inside the try block, so a payload that fails to deserialize is answered with
+            // an ExecuteResponse carrying the error.
+            ExecuteCodeProcessorRequestPayload executeRequest = null;
             try
             {
+                executeRequest = JsonSerializer.Deserialize<ExecuteCodeProcessorRequestPayload>((JsonElement)response.Payload);
                 // The writer is disposed when the try block leaves, before the finally step runs,
                 // so AfterExecution sees the output already closed.
                 using var codeModelWriter = executeRequest.CreateCodeModelWriter(_codeProcessor);
@@ -348,7 +349,7 @@ namespace CodeProcessorHost
             finally
             {
                 // Run post-execution steps
-                EngineRunPostSteps.AfterExecution(executeRequest.WorkerExecutionParameters);
+                if (executeRequest != null) { EngineRunPostSteps.AfterExecution(executeRequest.WorkerExecutionParameters); }
             }
         }
 
@@ -376,9 +377,9 @@ namespace CodeProcessorHost
             string executorName,
             string responseCode)
         {
-            var executeRequest = JsonSerializer.Deserialize<ExecuteCodeProcessorRequestPayload>((JsonElement)response.Payload);
             try
             {
+                var executeRequest = JsonSerializer.Deserialize<ExecuteCodeProcessorRequestPayload>((JsonElement)response.Payload);
                 // Apply pre-execution filters
                 var workerParameters = _executionParametersProcessor.ProcessBeforeExecution(executeRequest.WorkerExecutionParameters);
 

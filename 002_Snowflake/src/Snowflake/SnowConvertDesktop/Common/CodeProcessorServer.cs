@@ -238,11 +238,11 @@ public class CodeProcessorServer : IAsyncDisposable
 
     private CodeProcessorMessage Convert(CodeProcessorMessage request)
     {
-        // Deserialization sits outside the try, so a malformed payload throws to the caller
-        // instead of becoming an error response.
-        var payload = JsonSerializer.Deserialize<ExecuteCodeProcessorRequestPayload>((JsonElement)request.Payload);
+        // Deserialization sits inside the try, so a malformed payload becomes an error response.
+        ExecuteCodeProcessorRequestPayload? payload = null;
         try
         {
+            payload = JsonSerializer.Deserialize<ExecuteCodeProcessorRequestPayload>((JsonElement)request.Payload);
             // The writer is disposed when the block ends, before the finally runs post-execution
             // steps.
             using var outputWriter = payload.CreateCodeModelWriter(internalCodeProcessor);
@@ -265,7 +265,7 @@ public class CodeProcessorServer : IAsyncDisposable
         {
             // Runs on success and failure alike, always with the unprocessed worker parameters
             // from the request.
-            EngineRunPostSteps.AfterExecution(payload.WorkerExecutionParameters);
+            if (payload != null) { EngineRunPostSteps.AfterExecution(payload.WorkerExecutionParameters); }
         }
     }
 
@@ -280,9 +280,9 @@ public class CodeProcessorServer : IAsyncDisposable
     // No code-model reader or writer is created.
     private CodeProcessorMessage ExecuteDedicatedPhase(CodeProcessorMessage request, Func<WorkerExecutionParameters, CodeProcessorExecutionResult>? executor, string modeName, string responseTag)
     {
-        var payload = JsonSerializer.Deserialize<ExecuteCodeProcessorRequestPayload>((JsonElement)request.Payload);
         try
         {
+            var payload = JsonSerializer.Deserialize<ExecuteCodeProcessorRequestPayload>((JsonElement)request.Payload);
             var workerParams = payload.WorkerExecutionParameters;
             workerParams = executionParametersProcessor.ProcessBeforeExecution(workerParams);
             // The null check comes after preprocessing, so ProcessBeforeExecution still runs for
