@@ -181,7 +181,7 @@ namespace CodeProcessorHost
         /// </summary>
         private static bool IsNullScalar(YamlDotNet.RepresentationModel.YamlScalarNode node) =>
         node.Style is YamlDotNet.Core.ScalarStyle.Plain
-        && node.Value is null or "" or "--" or "~" or "null";// synonyms for null.
+        && node.Value is null or "" or "~" or "null" or "Null" or "NULL";// synonyms for null.
 
         /// <summary>
         /// Keyed by full path and tagged with the file's write time and length, so a file edited in
