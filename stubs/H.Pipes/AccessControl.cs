@@ -1,5 +1,5 @@
 // Replaces the H.Pipes.AccessControl package (not served by any registry), as far as the parts
-// call it: widening a server pipe's ACL on Windows.
+// call it: setting a server pipe's ACL on Windows.
 using System.IO.Pipes;
 using System.Runtime.Versioning;
 using System.Security.AccessControl;
@@ -27,5 +27,12 @@ public static class PipeServerExtensions
         }
 
         server.PipeSecurity = security;
+    }
+
+    /// <summary>Sets the ACL each server stream of the pipe is created with (Windows only).</summary>
+    [SupportedOSPlatform("windows")]
+    public static void SetPipeSecurity<T>(this PipeServer<T> server, PipeSecurity pipeSecurity)
+    {
+        server.PipeSecurity = pipeSecurity;
     }
 }

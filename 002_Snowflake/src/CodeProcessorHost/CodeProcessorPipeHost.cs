@@ -11,7 +11,10 @@ using Snowflake.SnowConvertDesktop.Common.Responses;
 using Snowflake.SnowConvertDesktop.Common.Utils;
 using Snowflake.SnowConvertDesktop.Common.Wrappers;
 using System;
+using System.IO.Pipes;
 using System.Runtime.InteropServices;
+using System.Security.AccessControl;
+using System.Security.Principal;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
@@ -87,11 +90,14 @@ namespace CodeProcessorHost
         private static PipeServer<CodeProcessorMessage> BuildPipeServer(string pipeName)
         {
             var pipeServer = new PipeServer<CodeProcessorMessage>(pipeName);
-            // Access-control rules apply only on Windows; on other platforms the default pipe
-            // permissions stay as they are.
+            // Access-control rules apply only on Windows, where the pipe admits only the current
+            // user's processes (the controller that starts this host); on other platforms the
+            // default pipe permissions, owner only, stay as they are.
             if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
             {
-                pipeServer.AllowUsersReadWrite();
+                var pipeSecurity = new PipeSecurity();
+                pipeSecurity.AddAccessRule(new PipeAccessRule(WindowsIdentity.GetCurrent().User!, PipeAccessRights.FullControl, AccessControlType.Allow));
+                pipeServer.SetPipeSecurity(pipeSecurity);
             }
 
             return pipeServer;

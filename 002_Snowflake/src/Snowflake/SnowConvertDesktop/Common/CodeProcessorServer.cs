@@ -1,4 +1,7 @@
+using System.IO.Pipes;
 using System.Runtime.InteropServices;
+using System.Security.AccessControl;
+using System.Security.Principal;
 using System.Text.Json;
 using H.Pipes;
 using H.Pipes.AccessControl;
@@ -71,9 +74,12 @@ public class CodeProcessorServer : IAsyncDisposable
         PipeServer<CodeProcessorMessage> pipeServer = new(pipeName);
         if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
         {
-            // On Windows the pipe ACL is widened so other users' processes can connect; other
-            // platforms keep the library defaults.
-            pipeServer.AllowUsersReadWrite();
+            // On Windows the pipe ACL admits only the current user's processes (full control, so
+            // the server can also open the pipe's next instances); other platforms keep the
+            // library defaults, which admit only the owner.
+            var pipeSecurity = new PipeSecurity();
+            pipeSecurity.AddAccessRule(new PipeAccessRule(WindowsIdentity.GetCurrent().User!, PipeAccessRights.FullControl, AccessControlType.Allow));
+            pipeServer.SetPipeSecurity(pipeSecurity);
         }
 
         return pipeServer;
