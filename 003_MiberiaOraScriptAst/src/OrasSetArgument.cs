@@ -137,7 +137,7 @@ namespace Miberia.Ora.Script.Ast
             // The grammar element is keyed by the option name as written, upper-cased, so "set
             // serveroutput on" and "SET SERVEROUTPUT ON" report as the same element "SET
             // SERVEROUTPUT". Abbreviated spellings stay distinct, since no expansion is done here.
-            return $"SET {VariableName.Name.Text.ToUpper()}";
+            return $"SET {VariableName.Name.Text.ToUpperInvariant()}";
         }
 
         public const string NodeName = "SetArgument";

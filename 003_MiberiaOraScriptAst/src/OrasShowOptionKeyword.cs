@@ -26,7 +26,7 @@ namespace Miberia.Ora.Script.Ast
 		public string GetGrammarElement(IElementsContext elementsContext)
 		{	
 			if (validElements.Contains((ShowOptionKeywordEnum)this.Kind)){
-				return this.Text.ToUpper();
+				return this.Text.ToUpperInvariant();
 			}
 			return "IGNORE_GRAMMAR_ELEMENT";
 		}
