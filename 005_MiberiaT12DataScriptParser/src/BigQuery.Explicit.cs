@@ -526,6 +526,8 @@ namespace Miberia.T12Data.Script.Parser {
                     goto Success;
                 }
             }
+            else
+                return null;
             // A failed percent literal is not an error: the node is built with percent left as it
             // was before the attempt.
             if ((tried & 1u) == 0u) {
@@ -612,10 +614,9 @@ namespace Miberia.T12Data.Script.Parser {
             minResult = default(Miberia.T12Data.Script.Ast.TdsMLSessionsMin);
             Miberia.T12Data.Script.Ast.TdsMLSessionsMin savedMin;
             savedMin = min;
-            // With no cursor, the leave-out-min retry jumps straight to Success; keyword and
-            // maxToken stay at their defaults then.
+            // With no cursor, the rule fails at once and returns null.
             if (!s.MλAlloc(ref cursor))
-                goto RetryWithoutMin;
+                return null;
             start = cursor.c.RootIndex;
             if (!cursor.c.MoveNext())
                 goto Fail;
