@@ -142,7 +142,7 @@ namespace Miberia.T12Data.Script.Parser
 		{
 			var a = default(CursorForFragment<Token>);
 			int start = 0;
-			// These stay null when no HANG is found, so CreateHang can receive null tokens.
+			// These stay null until matched; argument stays null when no integer follows.
 			Token hang = null;
 			Token argument = null;
 			if (s.MλAlloc(ref a))
@@ -169,7 +169,8 @@ namespace Miberia.T12Data.Script.Parser
 			}
 			else
 			{
-				a.c.Restore();
+				a.c.Reset(start);
+				return null;
 			}
 
 			a.c.SyncParent();
