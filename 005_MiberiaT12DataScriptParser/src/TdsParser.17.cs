@@ -162,7 +162,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
 			root = cursor.c.RootIndex;
 			// The identifier must have zero vertical spacing, so it has to sit on the same line as
 			// LABEL. Identifier acceptance is switched on only for this match and switched off
-			// again once it succeeds.
+			// again whether or not it succeeds.
 			if (cursor.c.MoveNext() && cursor.c.Value.VSpacing == 0 && SetIsIdentValid(true))
 			{
 				var token = cursor.c.Value;
@@ -180,6 +180,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
 				else
 				{
 					this.MλFailed(token);
+					SetIsIdentValid(false);
 				}
 			}
 		}
