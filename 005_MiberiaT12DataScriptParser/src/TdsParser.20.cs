@@ -377,17 +377,17 @@ namespace Miberia.T12Data.Script.Parser {
             else {
                 cursor.c.Restore();
             }
-            // From here on the OFF result only decides whether a match or a failure is reported.
-            if (cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._OFF, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+            // From here on the OFF or ERRORONLY result decides whether the token is taken as the argument.
+            if (cursor.c.Value is not null && (cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._OFF, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) || cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._ERRORONLY, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {
                 this.MλMatched(cursor.c.Value);
+                argument = cursor.c.Value;
             }
             else {
                 this.MλFailed(cursor.c.Value);
+                cursor.c.Restore();
             }
-            // The argument is taken from the current token whether or not OFF matched, and Restore
-            // is not called on this path. A node built here can carry a token that is neither ON
-            // nor OFF, or null when the cursor was never allocated.
-            argument = cursor.c.Value;
+            // The argument is the OFF or ERRORONLY token when it matched. Otherwise Restore leaves the token
+            // after the keyword for the caller, and the argument stays null.
             cursor.c.SyncParent();
             return CreateEchoreq(point, set, keyword, argument);
         }

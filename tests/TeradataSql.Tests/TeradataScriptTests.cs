@@ -149,6 +149,24 @@ public class TeradataScriptTests
     }
 
     [Fact]
+    public void BteqEchoreqWithoutValueLeavesTheNextCommand()
+    {
+        const string bteq = """
+            .SET ECHOREQ ERRORONLY
+            .SET ECHOREQ
+            .QUIT 8;
+            """;
+        var source = ParseScript("echo.bteq", bteq);
+
+        AssertNoErrors(source);
+        var statements = Statements(source);
+        Assert.Equal(3, statements.Count);
+        Assert.Equal("ERRORONLY", StatementOf<TdsEchoreq>(statements[0]).EchoreqParameters.Value.Text);
+        Assert.False(StatementOf<TdsEchoreq>(statements[1]).EchoreqParameters.HasValue);
+        Assert.StartsWith(".QUIT", Print(StatementOf<TdsExitOrQuit>(statements[2])));
+    }
+
+    [Fact]
     public void SyntaxErrorIsReportedAndTheStatementsAroundItStay()
     {
         const string sql = """
