@@ -51,10 +51,15 @@ namespace Miberia.T12Data.Script.Parser
                     // Remembered so a failed attempt can reset the cursor to this point before the
                     // second form, or the caller, reads the same tokens again.
                     DG_mark = DG_cursorForFragment.c.RootIndex;
-                    // The keyword is compared by kind here, but through MλMatch in the second
-                    // form, so the two forms can differ on tokens that only MλMatch accepts.
-                    if (DG_cursorForFragment.c.MoveNext() && DG_cursorForFragment.c.Value.kind == Tokens._FOLDLINE)
+                    // The keyword is compared through MλMatch here, as in the second form, so the
+                    // two forms accept the same tokens.
+                    if (!DG_cursorForFragment.c.MoveNext())
                     {
+                        failed = true;
+                    }
+                    else if (DG_cursorForFragment.c.Value?.MλMatch(Tokens._FOLDLINE, this, default(RObjectType)) ?? false)
+                    {
+                        MλMatched(DG_cursorForFragment.c.Value);
                         keyword = DG_cursorForFragment.c.Value;
                         DG_cursorForFragment.c.Save();
                         // When nothing follows the keyword, flag 8 records that the switch is
@@ -85,6 +90,7 @@ namespace Miberia.T12Data.Script.Parser
                     }
                     else
                     {
+                        MλFailed(DG_cursorForFragment.c.Value);
                         failed = true;
                     }
                 }
