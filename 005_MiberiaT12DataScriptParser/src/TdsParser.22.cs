@@ -188,10 +188,10 @@ namespace Miberia.T12Data.Script.Parser
             Token? allToken = default!;
             Token? savedAllToken = allToken;
             Token? savedAllSwitch = allSwitch;
-            // When allocation fails, control goes straight to the ALL retry logic. There the skip
-            // bit is clear, so that path reports success.
+            // When allocation fails, no OMIT form can match, so control goes straight to the
+            // null result.
             if (!s.MλAlloc(ref cursor))
-                goto allFailed;
+                goto noMatch;
             rootIndex = cursor.c.RootIndex;
             if (!cursor.c.MoveNext())
                 goto secondFailed;
@@ -430,7 +430,7 @@ namespace Miberia.T12Data.Script.Parser
             Token? savedAllToken = allToken;
             Token? savedAllSwitch = allSwitch;
             if (!s.MλAlloc(ref cursor))
-                goto allFailed;
+                goto noMatch;
             rootIndex = cursor.c.RootIndex;
             if (!cursor.c.MoveNext())
                 goto secondFailed;
@@ -663,7 +663,7 @@ namespace Miberia.T12Data.Script.Parser
             Token? savedAllToken = allToken;
             Token? savedAllSwitch = allSwitch;
             if (!s.MλAlloc(ref cursor))
-                goto allFailed;
+                goto noMatch;
             rootIndex = cursor.c.RootIndex;
             if (!cursor.c.MoveNext())
                 goto secondFailed;
