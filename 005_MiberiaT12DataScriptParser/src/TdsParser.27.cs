@@ -120,7 +120,7 @@ namespace Miberia.T12Data.Script.Parser
 			MρTmp<Token, Token> tmp1 = null;
 			Token packn_prev = packn;
 
-			if (!s.MλAlloc(ref fc)) goto check1;
+			if (!s.MλAlloc(ref fc)) return null;
 			fmi = fc.c.RootIndex;
 
 			if (!fc.c.MoveNext()) goto fail1;
