@@ -178,7 +178,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
     Token maxReqValue = null;
     Token rc = null;
     Token rcValue = null;
-    Tuple<Token, Token> savedRc = null;
+    Tuple<Token, Token> savedRc = Tuple.Create(rcValue, rc);
     bool tryRcKeywords = false;
     if (s.MλAlloc(ref cursor))
     {
@@ -315,8 +315,8 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
       cursor.c.Rollback();
     }
     cursor.c.Restore();
-    // savedRc only has a value once the RC test is reached. It is read here on every fall-through
-    // path.
+    // savedRc starts with the empty return-code tokens and is taken again once the RC test is
+    // reached. It is read here on every fall-through path.
     rcValue = savedRc.Item1;
     rc = savedRc.Item2;
     cursor.c.SyncParent();
