@@ -584,9 +584,9 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
     }
     else
     {
-      // Reached only when no cursor could be allocated; the result is built from the default,
-      // empty fields.
-      cursor.cursor.Restore();
+      // Reached only when no cursor could be allocated; no begin-loading clause is parsed.
+      cursor.cursor.Reset(rootIndex);
+      return null;
     }
     cursor.cursor.SyncParent();
     // Optional parts that were absent are passed as null.
