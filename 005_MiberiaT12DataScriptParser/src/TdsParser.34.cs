@@ -148,7 +148,7 @@ namespace Miberia.T12Data.Script.Parser
             Token tPoint = null, tIdent = null;
             AstF.TdsFLText fAlt1 = null, f_ = null;
             AstF.TdsFLText tSyncPoint = fAlt1;
-            if (!s.MλAlloc(ref s3)) { goto NoT; }
+            if (!s.MλAlloc(ref s3)) { goto Fail; }
             sX = s3.c.RootIndex;
             if (!s3.c.MoveNext ()) { goto Fail; }
             s3.c.Save ();
@@ -173,7 +173,7 @@ namespace Miberia.T12Data.Script.Parser
             f_ = FLText(s3.c.CreateFragment());
             if (FailTest.MatcherOps.MλIsFail (f_)) { s3.c.Rollback (); }
             else { s3.c.Sync (); s3.c.Commit (); fAlt1 = f_; goto Ok; }
-           // Reached on a failed FLText, or when the fragment cannot be allocated; bit 2 lets this
+           // Reached on a failed FLText; bit 2 lets this
            // fallback run once and then return Ok with fAlt1 null.
            NoT: if ((m & (1U<<2)) == 0)
             {
