@@ -289,9 +289,8 @@ namespace Miberia.T12Data.Script.Parser
             TdsMLText _customMessage = null;
             if (!s.MλAlloc(ref cursor))
             {
-                cursor.c.Restore();
-                cursor.c.SyncParent();
-                return CreateMLExit(_exitToken, _codeOrIdentifier, _customMessage);
+                cursor.c.Reset(rootIndex);
+                return null;
             }
             rootIndex = cursor.c.RootIndex;
             if (!cursor.c.MoveNext())
