@@ -705,6 +705,10 @@ public partial class TdsParser: BaseParser<TdsSource>, IScriptParser
                 return CreateMLAcceptFile(fileToken, filePath, ignore);
             }
         }
+        else
+        {
+            return null;
+        }
         //Restore stack for tag '[ MLIgnore ]' 
         cursor.c.Restore();
         // This is the path-only form. The restore undoes any tokens the failed IGNORE attempt
