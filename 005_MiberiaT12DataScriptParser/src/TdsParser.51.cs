@@ -361,9 +361,8 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
         TdsTptUnionAll unionAll = null;
         if (!s.MλAlloc(ref cursor))
           {
-            cursor.c.Restore();
-            cursor.c.SyncParent();
-            return CreateTptApplyQuerySpecification(viaOperator, querySpecification, whereToken, whereExpression, unionAll);
+            cursor.c.Reset(0);
+            return null;
           }
         int rootIndex = cursor.c.RootIndex;
         // The double save gives the VIA attempt a point to roll back to and another to restore to,
