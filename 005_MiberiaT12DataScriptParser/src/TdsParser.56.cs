@@ -448,6 +448,7 @@ namespace Miberia.T12Data.Script.Parser
                             l |= 32u;
                             c.c.Restore();
                             slash = slashBackup;
+                            t = null;
                             goto AcceptSystem;
                         }
                         c.c.Rollback();
