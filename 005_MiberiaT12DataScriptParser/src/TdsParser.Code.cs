@@ -671,11 +671,19 @@ namespace Miberia.T12Data.Script.Parser
             if (s.MλAlloc(ref cursor))
             {
                 start = cursor.c.RootIndex;
-                // The caller's fragment goes straight to CommonImport, with no Save, sub-fragment
-                // or Commit around the call as in the logon and log-table rules.
-                found = CommonImport(in s, point);
-                if (!StructOps.MλIsFail(found))
+                cursor.c.Save();
+                Fragment<Token> fragment = cursor.c.CreateFragment();
+                // The import syntax is shared. This rule only wraps the result in a TPump import
+                // node.
+                found = CommonImport(in fragment, point);
+                if (StructOps.MλIsFail(found))
                 {
+                    cursor.c.Rollback();
+                }
+                else
+                {
+                    cursor.c.Sync();
+                    cursor.c.Commit();
                     import = found;
                     cursor.c.SyncParent();
                     return CreateTPImport(import);
