@@ -616,12 +616,21 @@ namespace Miberia.T12Data.Script.Parser
             cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
             TdsCommonImport import = null;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment;
             if(s.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
-                import = CommonImport(in s, point);
-                if(!import.MλIsFail())
+                cursor.c.Save();
+                fragment = cursor.c.CreateFragment();
+                import = CommonImport(in fragment, point);
+                if(import.MλIsFail())
                 {
+                    cursor.c.Rollback();
+                }
+                else
+                {
+                    cursor.c.Sync();
+                    cursor.c.Commit();
                     cursor.c.SyncParent();
                     return CreateMLImport(import);
                 }
