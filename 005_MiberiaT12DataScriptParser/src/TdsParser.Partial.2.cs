@@ -167,16 +167,19 @@ namespace Miberia.T12Data.Script.Parser
             }
 
             cursor.c.Save();
-            if (cursor.c.Value == null ? false : cursor.c.Value.MλMatch(Tokens._OPTIONAL, this, default(RObjectType)))
+            if (cursor.c.Value == null ? false : cursor.c.Value.MλMatch(Tokens._OPTIONAL, this, default(RObjectType)) || cursor.c.Value.MλMatch(Tokens._YES, this, default(RObjectType)))
             {
                 MλMatched(cursor.c.Value);
+                optional = cursor.c.Value;
             }
             else
             {
+                // The node needs its OPTIONAL or YES keyword: any other token fails the rule.
                 MλFailed(cursor.c.Value);
+                cursor.c.Reset(c1);
+                return null;
             }
 
-            optional = cursor.c.Value;
             cursor.c.Save();
             var f1 = cursor.c.CreateFragment();
             // The first literal is required here: if it fails, the node is built with no literal
