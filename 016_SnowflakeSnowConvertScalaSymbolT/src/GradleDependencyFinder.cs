@@ -19,7 +19,7 @@ public class GradleDependencyFinder : IGradleDependencyFinder
         if (File.Exists(filePath))
         {
             using var reader = new StreamReader(File.OpenRead(filePath));
-            if (Path.GetExtension(filePath) == ".gradle")
+            if (Path.GetExtension(filePath) == ".gradle" || filePath.EndsWith(".gradle.kts"))
             {
                 return GetDependencies(reader.ReadToEnd());
             };

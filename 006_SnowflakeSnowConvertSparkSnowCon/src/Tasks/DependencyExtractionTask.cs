@@ -45,10 +45,10 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
         public override bool ExecuteTask()
         {
-            // "build.gradle" is searched in all subdirectories, but "build.gradle.kt" only in the
+            // "build.gradle" is searched in all subdirectories, but "build.gradle.kts" only in the
             // top folder; the first match wins when several exist.
             var buildGradlePath = Directory.GetFiles(inputPath, "build.gradle", SearchOption.AllDirectories).FirstOrDefault()
-                ?? Directory.GetFiles(inputPath, "build.gradle.kt").FirstOrDefault();
+                ?? Directory.GetFiles(inputPath, "build.gradle.kts").FirstOrDefault();
 
 
             if (string.IsNullOrEmpty(buildGradlePath))
