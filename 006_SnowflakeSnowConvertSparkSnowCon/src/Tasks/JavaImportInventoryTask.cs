@@ -51,8 +51,8 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
         public override bool ExecuteTask()
         {
-            // Any exception stops the remaining files but is logged, and the task still reports
-            // success.
+            // Any exception stops the remaining files, is logged, and the task reports
+            // failure.
             try
             {
                 foreach (var filePath in fileSystem.Directory.GetFiles(inputPath, "*.java", SearchOption.AllDirectories))
@@ -77,6 +77,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
             catch (Exception ex)
             {
                 Logger?.LogError("An error occurred executing JavaImportInventoryTask: {Message}", ex.Message);
+                return false;
             }
 
             return true;

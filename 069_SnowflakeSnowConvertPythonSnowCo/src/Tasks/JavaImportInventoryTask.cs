@@ -61,7 +61,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
             try
             {
                 // Any exception ends the whole loop, so the files after a failing one are neither
-                // inventoried nor copied; the task still returns true.
+                // inventoried nor copied; the task then reports failure.
                 foreach (string sourceFilePath in fileSystem.Directory.GetFiles(inputPath, "*.java", SearchOption.AllDirectories))
                 {
                     // Separators are normalized to backslashes so that inventory paths look the
@@ -82,6 +82,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
             catch (System.Exception ex)
             {
                 Logger?.LogError("[SMA] An error occurred executing JavaImportInventoryTask: {Message}", ex.Message);
+                return false;
             }
 
             return true;
