@@ -11,12 +11,12 @@ public sealed class SparkConversionTests : IDisposable
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 
-    private string Convert(string input)
+    private string Convert(string input, ExecutionMode mode = ExecutionMode.Conversion)
     {
         var output = Path.Combine(root, "out");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
-        Assert.True(controller.ChangeActiveCodeProcessor(IsolatedCodeProcessorType.Python.ToString(), ExecutionMode.Conversion, false));
-        var parameters = new ProductExecutionParameters(input, output, ExecutionMode.Conversion, new Dictionary<string, string>());
+        Assert.True(controller.ChangeActiveCodeProcessor(IsolatedCodeProcessorType.Python.ToString(), mode, false));
+        var parameters = new ProductExecutionParameters(input, output, mode, new Dictionary<string, string>());
         Assert.Null(controller.ValidateAndGetCodeDescriptor(parameters).status.Error?.Message);
         Assert.All(controller.Execute(parameters).CodeProcessorExecutionsResult,
             result => Assert.Equal(FinalResult.Success, result.ExecutionStatus.FinalResult));
@@ -331,5 +331,41 @@ public sealed class SparkConversionTests : IDisposable
         // Its parse result and its option("header", ...) issue are named so too, not by the working copy.
         Assert.EndsWith(",Success,False,", Assert.Single(File.ReadAllLines(Path.Combine(output, "Reports", "InputFilesInventory.csv")), line => line.StartsWith("Report.scala,")));
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "Issues.csv")), line => line.StartsWith("SPRKSCL1168,") && line.Contains(",0,Report.scala,in,"));
+    }
+
+    [Fact]
+    public void Controller_KeepsThePomBuildSectionOfAScalaProject()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        File.WriteAllText(Path.Combine(input, "Job.scala"), "object Job {\n  def main(args: Array[String]): Unit = {}\n}\n");
+        File.WriteAllText(Path.Combine(input, "pom.xml"), """
+            <project xmlns="http://maven.apache.org/POM/4.0.0">
+              <modelVersion>4.0.0</modelVersion>
+              <groupId>org.demo</groupId>
+              <artifactId>app</artifactId>
+              <version>1.0</version>
+              <dependencies>
+                <dependency><groupId>org.apache.spark</groupId><artifactId>spark-core_2.12</artifactId><version>3.1.2</version></dependency>
+              </dependencies>
+              <build>
+                <plugins>
+                  <plugin>
+                    <groupId>net.alchim31.maven</groupId>
+                    <artifactId>scala-maven-plugin</artifactId>
+                    <dependencies>
+                      <dependency><groupId>org.scala-lang</groupId><artifactId>scala-compiler</artifactId><version>2.12.15</version></dependency>
+                    </dependencies>
+                  </plugin>
+                </plugins>
+              </build>
+            </project>
+            """);
+        var output = Convert(input, ExecutionMode.Assessment);
+
+        // 006's Maven processor rewrote everything from the first <dependencies> to the last </dependencies> (the
+        // plugin's), cutting the build section's opening tags: the rewritten pom did not parse and none was written.
+        var pom = File.ReadAllText(Assert.Single(Directory.GetFiles(output, "pom.xml", SearchOption.AllDirectories)));
+        Assert.Contains("<artifactId>scala-maven-plugin</artifactId>", pom);
+        Assert.Contains("<artifactId>scala-compiler</artifactId>", pom);
     }
 }

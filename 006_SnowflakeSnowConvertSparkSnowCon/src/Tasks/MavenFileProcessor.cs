@@ -21,17 +21,17 @@ public class MavenFileProcessor : BaseProjectFileProcessor
     /// <summary>
     /// Pattern used to get the dependencies section.
     /// </summary>
-    private const string DependenciesPattern = @"<dependencies>.*</dependencies>";
+    private const string DependenciesPattern = @"<dependencies>.*?</dependencies>";
 
     /// <summary>
     /// Pattern used to get the group id value.
     /// </summary>
-    private const string GroupIdPattern = @"<groupId>.*</groupId>";
+    private const string GroupIdPattern = @"<groupId>.*?</groupId>";
 
     /// <summary>
     /// Pattern used to get the artifact id value.
     /// </summary>
-    private const string ArtifactIdPattern = @"<artifactId>.*</artifactId>";
+    private const string ArtifactIdPattern = @"<artifactId>.*?</artifactId>";
 
     /// <summary>
     /// Pattern used to get the version value.
@@ -150,13 +150,30 @@ public class MavenFileProcessor : BaseProjectFileProcessor
     {
         var sourceDependencies = GetDependenciesList(InputPomFile);
         var targetDependencies = GetTargetDependencies(sourceDependencies);
-        // Singleline lets ".*" cross lines and, being greedy, spans from the first <dependencies>
-        // to the last </dependencies>. Everything in between, including any dependencyManagement
-        // section, becomes the single generated list.
-        string result = Regex.Replace(FileContent, DependenciesPattern, targetDependencies, RegexOptions.Singleline);
+        // Singleline lets ".*?" cross lines and, being lazy, each match is one dependencies
+        // section. Only the project-level section becomes the generated list; a pom without one
+        // gets the list added before the closing project tag.
+        var sectionIndex = GetProjectDependenciesSectionIndex();
+        var matchIndex = 0;
+        var projectEndIndex = FileContent.LastIndexOf("</project>", StringComparison.Ordinal);
+        string result = sectionIndex >= 0
+            ? Regex.Replace(FileContent, DependenciesPattern, m => matchIndex++ == sectionIndex ? targetDependencies : m.Value, RegexOptions.Singleline)
+            : projectEndIndex >= 0 ? FileContent.Insert(projectEndIndex, targetDependencies) : FileContent;
         // The joined section has no whitespace, so the result is pretty-printed with indentation
         // and UTF-8 without a BOM.
         return FormatMavenProjectConfigurationFile(result);
+    }
+
+    /// <summary>
+    /// Gets the position of the project-level dependencies section among all dependencies sections.
+    /// </summary>
+    private int GetProjectDependenciesSectionIndex()
+    {
+        var xmlNamespaceManager = new XmlNamespaceManager(InputPomFile.NameTable);
+        xmlNamespaceManager.AddNamespace("ns", InputPomFile.DocumentElement.NamespaceURI);
+        var sections = InputPomFile.SelectNodes("//ns:dependencies", xmlNamespaceManager).Cast<XmlNode>().ToList();
+        var projectSection = InputPomFile.SelectSingleNode("/ns:project/ns:dependencies", xmlNamespaceManager);
+        return projectSection == null ? -1 : sections.IndexOf(projectSection);
     }
 
     /// <summary>
@@ -310,8 +327,8 @@ public class MavenFileProcessor : BaseProjectFileProcessor
         // POM elements are usually in a default namespace, and XPath needs a prefix for it. With
         // no namespace the URI is empty.
         xmlNamespaceManager.AddNamespace("ns", pomFile.DocumentElement.NamespaceURI);
-        // "//" also finds dependency nodes nested inside dependencyManagement and plugins.
-        var dependencies = pomFile.SelectNodes("//ns:dependency", xmlNamespaceManager);
+        // Only the project-level dependencies are taken, not those in dependencyManagement or plugins.
+        var dependencies = pomFile.SelectNodes("/ns:project/ns:dependencies/ns:dependency", xmlNamespaceManager);
         var result = new List<string>();
 
         foreach (XmlNode node in dependencies)

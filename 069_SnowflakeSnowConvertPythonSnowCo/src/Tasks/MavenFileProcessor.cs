@@ -21,12 +21,11 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
     public class MavenFileProcessor : BaseProjectFileProcessor
     {
         /// <summary>
-        /// Used with Singleline, so the greedy ".*" spans from the first &lt;dependencies&gt; to
-        /// the last &lt;/dependencies&gt;, including any in dependencyManagement or profiles.
+        /// Used with Singleline; the lazy ".*?" matches one dependencies section at a time.
         /// </summary>
-        private const string DependenciesPattern = @"<dependencies>.*</dependencies>";
-        private const string GroupIdPattern = @"<groupId>.*</groupId>";
-        private const string ArtifactIdPattern = @"<artifactId>.*</artifactId>";
+        private const string DependenciesPattern = @"<dependencies>.*?</dependencies>";
+        private const string GroupIdPattern = @"<groupId>.*?</groupId>";
+        private const string ArtifactIdPattern = @"<artifactId>.*?</artifactId>";
         private const string VersionPattern = @"<version>.*</version>";
         private const string TagValuePattern = @">.*<";
         private const string XmlNamespacePattern = @"\s*xmlns="".*""";
@@ -115,10 +114,25 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
             var targetDependencies = GetDependenciesList(InputPomFile);
             string newDependenciesBlock = GetTargetDependencies(targetDependencies);
             
-            var newMavenConfiguration =
-                Regex.Replace(FileContent, DependenciesPattern, newDependenciesBlock, RegexOptions.Singleline);
+            // Only the project-level section becomes the generated list; a pom without one gets
+            // the list added before the closing project tag.
+            var sectionIndex = GetProjectDependenciesSectionIndex();
+            var matchIndex = 0;
+            var projectEndIndex = FileContent.LastIndexOf("</project>", StringComparison.Ordinal);
+            var newMavenConfiguration = sectionIndex >= 0
+                ? Regex.Replace(FileContent, DependenciesPattern, m => matchIndex++ == sectionIndex ? newDependenciesBlock : m.Value, RegexOptions.Singleline)
+                : projectEndIndex >= 0 ? FileContent.Insert(projectEndIndex, newDependenciesBlock) : FileContent;
             
             return FormatMavenProjectConfigurationFile(newMavenConfiguration);
+        }
+
+        private int GetProjectDependenciesSectionIndex()
+        {
+            var xmlnsManager = new XmlNamespaceManager(InputPomFile.NameTable);
+            xmlnsManager.AddNamespace("ns", InputPomFile.DocumentElement.NamespaceURI);
+            var sections = InputPomFile.SelectNodes("//ns:dependencies", xmlnsManager).Cast<XmlNode>().ToList();
+            var projectSection = InputPomFile.SelectSingleNode("/ns:project/ns:dependencies", xmlnsManager);
+            return projectSection == null ? -1 : sections.IndexOf(projectSection);
         }
 
         private string GetsPrecedingCommentOfNode(XmlNode node)
@@ -221,8 +235,8 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
             // POM elements usually sit in a default namespace, so XPath needs a prefix bound to it
             // to find dependency nodes.
             xmlnsManager.AddNamespace("ns", pomFile.DocumentElement.NamespaceURI);
-            // "//" also collects dependencies from dependencyManagement, plugins and profiles.
-            XmlNodeList dependencyNodes = pomFile.SelectNodes("//ns:dependency", xmlnsManager);
+            // Only the project-level dependencies, not those in dependencyManagement, plugins or profiles.
+            XmlNodeList dependencyNodes = pomFile.SelectNodes("/ns:project/ns:dependencies/ns:dependency", xmlnsManager);
             var sourceDependencies = new List<string>();
 
             foreach (XmlNode node in dependencyNodes)
