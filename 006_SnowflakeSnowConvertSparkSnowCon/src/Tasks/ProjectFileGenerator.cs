@@ -52,9 +52,8 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         public string ProjectId { get; private set; }
 
         /// <summary>
-        /// Names are matched without regard to case, but GetProjectFileProcessor uses an exact
-        /// switch. A name like "POM.xml" is found here yet gets a null processor, and the
-        /// NullReferenceException is caught and logged below.
+        /// Names are matched without regard to case, and GetProjectFileProcessor lowers the name
+        /// before its switch, so a name like "POM.xml" gets the same processor as "pom.xml".
         /// </summary>
         private static ImmutableHashSet<string> ProjectFileList =>
             ImmutableHashSet.Create(StringComparer.OrdinalIgnoreCase, "build.gradle", "build.sbt",
@@ -75,15 +74,17 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
                 var destinyDirectory = GenerateDestinyDirectory();
 
-                // Every match in every subfolder is written to the same output folder by file
-                // name, so build files with the same name overwrite each other and the last one
-                // wins.
+                // Every match is written under the output folder at its path relative to the
+                // input folder, so build files with the same name in different subfolders stay
+                // apart.
                 foreach (var originalProjectFileFullPath in projectConfigurationPath)
                 {
                     var originalProjectFile = fileSystem.FileInfo.New(originalProjectFileFullPath);
                     var originalProjectFileFullName = originalProjectFile.FullName;
                     var originalProjectName = originalProjectFile.Name;
-                    var destinyProjectFileFullPath = Path.Combine(destinyDirectory.FullName, originalProjectName);
+                    var relativeProjectFilePath = Path.GetRelativePath(inputPath, originalProjectFileFullName);
+                    var destinyProjectFileFullPath = Path.Combine(destinyDirectory.FullName, relativeProjectFilePath);
+                    fileSystem.Directory.CreateDirectory(Path.GetDirectoryName(destinyProjectFileFullPath));
                     var projectFileProcessor =
                         GetProjectFileProcessor(originalProjectName, codeModelWriter, assessmentContext);
 
@@ -139,7 +140,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         private BaseProjectFileProcessor GetProjectFileProcessor(string fileName,
             ICodeModelWriter codeModelWriter, IAssessmentContext assessmentContext)
         {
-            return fileName switch
+            return fileName.ToLowerInvariant() switch
             {
                 "build.gradle" =>
                     new GradleFileProcessor(dependenciesToAdd, dependenciesToRemove, logger, assessmentContext,
