@@ -119,7 +119,7 @@ public class SbtFileProcessor : BaseProjectFileProcessor
         // end of the file. The rewrite therefore rebuilds all text after it, and every one of
         // those lines is treated as a dependency line.
         var dependencyMatch = Regex.Match(FileContent, LibraryDependenciesPattern, RegexOptions.Singleline);
-        var targetDependenciesSection = GetTargetDependencies(dependencyMatch.Groups[0].Value.Split(new string[] { Environment.NewLine }, StringSplitOptions.None));
+        var targetDependenciesSection = GetTargetDependencies(dependencyMatch.Groups[0].Value.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None));
         return Regex.Replace(FileContent, LibraryDependenciesPattern, targetDependenciesSection, RegexOptions.Singleline);
     }
 
@@ -190,7 +190,7 @@ public class SbtFileProcessor : BaseProjectFileProcessor
     /// <param name="sbtFileContent">The Sbt file content.</param>
     /// <returns>The dependencies list.</returns>
     private IEnumerable<string> GetDependenciesList(string sbtFileContent) => Regex.Match(sbtFileContent, LibraryDependenciesPattern, RegexOptions.Singleline).Groups[0].Value
-        .Split(new[] { Environment.NewLine }, StringSplitOptions.None)
+        .Split(new[] { "\r\n", "\n" }, StringSplitOptions.None)
         .Select(x => x.Trim());
     #endregion
 
@@ -207,10 +207,10 @@ public class SbtFileProcessor : BaseProjectFileProcessor
             return string.Empty;
         }
 
-        // Matches from the first quote to the last quote around a "%"; "%%" entries then leave an
-        // empty element, which shifts the positions.
+        // Matches from the first quote to the last quote around a "%"; "%%" entries leave an
+        // empty element, which is discarded.
         var versionPattern = @""".*""\s*%\s*"".*""";
-        var values = Regex.Match(dependency, versionPattern).Groups[0].Value.Split('%').Select(x => x.Replace("\"", string.Empty).Trim()).ToArray();
+        var values = Regex.Match(dependency, versionPattern).Groups[0].Value.Split(new[] { '%' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Replace("\"", string.Empty).Trim()).ToArray();
         if (values.Length < 3)
         {
             return string.Empty;

@@ -92,7 +92,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
             var dependenciesMatch =
                 Regex.Match(FileContent, LibraryDependenciesPattern, RegexOptions.Singleline);
             var newDependenciesBlock = GetTargetDependencies(dependenciesMatch.Groups[0].Value
-                                                                              .Split(Environment.NewLine));
+                                                                              .Split(new[] { "\r\n", "\n" }, StringSplitOptions.None));
             
             return Regex.Replace(
                 FileContent,
@@ -163,7 +163,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
         {
             return Regex.Match(sbtFileContent, LibraryDependenciesPattern, RegexOptions.Singleline)
                         .Groups[0]
-                        .Value.Split(Environment.NewLine)
+                        .Value.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None)
                         .Select(x => x.Trim());
         }
 
@@ -174,9 +174,8 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
                 return string.Empty;
             }
             string pattern = "\".*\"\\s*%\\s*\".*\"";
-            // Splits on %, so "%%" leaves an empty part and shifts indexes, e.g. "org" %%
-            // "spark-core" % "3.1.2" gives "org::spark-core".
-            var formattedDependency = Regex.Match(dependency, pattern).Groups[0].Value.Split('%').Select(x => x
+            // Splits on %; the empty part a "%%" leaves is discarded.
+            var formattedDependency = Regex.Match(dependency, pattern).Groups[0].Value.Split(new[] { '%' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x
                 .Replace("\"", string.Empty).Trim()).ToArray();
             if (formattedDependency.Length < 3)
             {
