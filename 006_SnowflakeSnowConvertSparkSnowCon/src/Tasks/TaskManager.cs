@@ -239,6 +239,7 @@ public class TaskManager : TaskManagerBase
             // The encoding is read again straight from AdditionalParameters with the indexer, so
             // the "Encoding" key must be present whenever the check above passes.
             var encoding = GetEncoding(executionParameters.AdditionalParameters["Encoding"]);
+            itemMetadata.Add(new Zenletia.Common.Store.Loader.Encoding(encoding, ".scala"));
             itemMetadata.Add(new Zenletia.Common.Store.Loader.Encoding(encoding, ".py"));
             itemMetadata.Add(new Zenletia.Common.Store.Loader.Encoding(encoding, ".ipynb"));
             itemMetadata.Add(new Zenletia.Common.Store.Loader.Encoding(encoding, ".python"));
