@@ -77,6 +77,10 @@ public static class AssembliesHelper
     public static IEnumerable<IFile> GetResourceFiles(string searchPattern, string[] extensions = null, string assemblyName = null)
     {
         var assembly = GetAssembly(assemblyName);
+        if (assembly == null)
+        {
+            return Enumerable.Empty<IFile>();
+        }
         return GetResourceFiles(searchPattern, extensions, assembly);
     }
 
@@ -184,6 +188,10 @@ public static class AssembliesHelper
 
     public static string GetResourceFullName(string resourceName, Assembly assembly)
     {
+        if (assembly == null)
+        {
+            return string.Empty;
+        }
         // Matching is by suffix, so a short name may match several resources; an ambiguous name is
         // logged and treated as not found.
         var resources = assembly.GetManifestResourceNames()
