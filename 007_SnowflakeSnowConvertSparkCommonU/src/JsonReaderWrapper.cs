@@ -10,6 +10,7 @@ public ref struct JsonReaderWrapper
 {
     Utf8JsonReader _reader;
     byte[] _buffer;
+    int _length;
     readonly Stream _stream;
 
     public JsonReaderWrapper(Stream stream, int bufferSize = 4096)
@@ -17,10 +18,11 @@ public ref struct JsonReaderWrapper
         _buffer = new byte[bufferSize];
         _stream = stream;
         var bytesRead = _stream.Read(_buffer);
+        _length = bytesRead;
 
         // A short first read is taken as the whole input, so the reader is told this is the final
         // block.
-        _reader = new Utf8JsonReader(_buffer, bytesRead < _buffer.Length, state: default);
+        _reader = new Utf8JsonReader(_buffer.AsSpan(0, _length), bytesRead < _buffer.Length, state: default);
     }
 
     public JsonTokenType TokenType => _reader.TokenType;
@@ -36,10 +38,14 @@ public ref struct JsonReaderWrapper
     {
         if (!_reader.Read())
         {
-            int bytesRead;
-            if (_reader.BytesConsumed < _buffer.Length)
+            if (_reader.IsFinalBlock)
             {
-                Span<byte> leftover = _buffer.AsSpan((int)_reader.BytesConsumed);
+                return false;
+            }
+            int bytesRead;
+            if (_reader.BytesConsumed < _length)
+            {
+                Span<byte> leftover = _buffer.AsSpan((int)_reader.BytesConsumed, _length - (int)_reader.BytesConsumed);
                 // A single token fills the whole buffer, so the buffer doubles to make room for
                 // more bytes.
                 if (leftover.Length == _buffer.Length)
@@ -50,13 +56,15 @@ public ref struct JsonReaderWrapper
                 // of the buffer.
                 leftover.CopyTo(_buffer);
                 bytesRead = _stream.Read(_buffer.AsSpan(leftover.Length));
+                _length = leftover.Length + bytesRead;
             }
             else
             {
                 bytesRead = _stream.Read(_buffer);
+                _length = bytesRead;
             }
             // The reader keeps its state across buffers; a zero-byte read marks the final block.
-            _reader = new Utf8JsonReader(_buffer, bytesRead == 0, _reader.CurrentState);
+            _reader = new Utf8JsonReader(_buffer.AsSpan(0, _length), bytesRead == 0, _reader.CurrentState);
             return Read();
         }
         return true;
