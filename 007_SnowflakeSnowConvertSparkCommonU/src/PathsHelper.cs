@@ -92,7 +92,10 @@ public static class PathsHelper
 
         if (!string.IsNullOrWhiteSpace(normalizedPath)
             && !string.IsNullOrWhiteSpace(normalizedStartingPath)
-            && normalizedPath.StartsWith(normalizedStartingPath))
+            && normalizedPath.StartsWith(normalizedStartingPath)
+            && (normalizedPath.Length == normalizedStartingPath.Length
+                || normalizedPath[normalizedStartingPath.Length] == System.IO.Path.DirectorySeparatorChar
+                || normalizedStartingPath.EndsWith(System.IO.Path.DirectorySeparatorChar)))
         {
             strippedPath = normalizedPath[normalizedStartingPath.Length..]
                 .TrimStart(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar);
