@@ -125,14 +125,14 @@ namespace Miberia.Snow.Assessment
         private void FillSummaryFields(IAssessmentSummary summary, WordprocessingDocument docxFile)
         {
             // The whole document text is read once, all placeholders are replaced in that string,
-            // and it is written back once. Regex.Replace treats each key as a pattern and each
-            // value as a replacement string, so a "$" in a value is read as a substitution token.
+            // and it is written back once. Regex.Replace treats each key as a pattern, and each
+            // value has its "$" doubled so that it is written literally.
             string docxText = docxFile.GetText();
             //Iterates over each one of the DOCX Fields and replaces the key with the defined value.
             WriterModel.EnumerateInventory(summary, ReportFieldDefinition.DocxFields.Keys, (key, value) =>
             {
                 string regexKey = ReportFieldDefinition.DocxFields[key];
-                docxText = Regex.Replace(docxText, regexKey, value);
+                docxText = Regex.Replace(docxText, regexKey, value?.Replace("$", "$$") ?? string.Empty);
             });
 
             // Parse and format the start of conversion.
@@ -308,8 +308,9 @@ namespace Miberia.Snow.Assessment
             catch (Exception ex)
             {
                 string message = "Error copying the assessment template file." +
-                    "\\nError message: " + ex.Message;
+                    "\nError message: " + ex.Message;
                 Logger.LogError(ex, message);
+                throw;
             }
         }
 
