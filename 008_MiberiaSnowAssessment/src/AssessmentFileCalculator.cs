@@ -189,11 +189,11 @@ public class AssessmentFileCalculator : AssessmentCalculator, IAssessmentFileCal
         scriptParsingErrors = 0;
         scriptGeneratedFiles = 0;
         scriptFilesNotGenerated = 0;
+        scriptErrorLines = 0;
         emptyFileNames.Clear();
         fields.Clear();
         fileExtensionsFound.Clear();
-        // Clear does not reset scriptErrorLines, so it carries over into the next run, unlike the
-        // other script counters.
+        // Clear resets scriptErrorLines along with the other script counters.
         InitializeFields();
     }
 
