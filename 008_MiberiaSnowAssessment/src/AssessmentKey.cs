@@ -15,11 +15,11 @@ public class AssessmentKey(string key, string defaultValue = "0") : IAssessmentK
            a.Key.Equals(key, StringComparison.OrdinalIgnoreCase);
 
     /// <summary>
-    /// This hash uses the exact case of the key, while equality ignores case. Keys that differ only
-    /// in case are equal but can hash differently.
+    /// This hash ignores the case of the key, as equality does. Keys that differ only
+    /// in case are equal and hash the same.
     /// </summary>
     public override int GetHashCode()
-        => EqualityComparer<object>.Default.GetHashCode(ToString()!);
+        => StringComparer.OrdinalIgnoreCase.GetHashCode(key);
 
     public override string ToString() => key;
 }
