@@ -22,8 +22,8 @@ public class EtlAndBiRepointingCalculator : AssessmentDynamicCalculator, IEtlAnd
 
     private readonly ConcurrentBag<EtlAndBiRepointingReportItem> items = new();
     /// <summary>
-    /// The file name set is a plain HashSet, so unlike the bag it is not safe for concurrent Add
-    /// calls.
+    /// The file name set is a plain HashSet, so unlike the bag it is accessed under a lock for
+    /// concurrent Add calls.
     /// </summary>
     private readonly HashSet<string> fileNames = new(StringComparer.OrdinalIgnoreCase);
     public override ReportKind Kind => ReportKind.EtlAndBiRepointingReport;
@@ -34,7 +34,7 @@ public class EtlAndBiRepointingCalculator : AssessmentDynamicCalculator, IEtlAnd
     }
 
     public int Count => items.Count;
-    public int FileCount => fileNames.Count;
+    public int FileCount { get { lock (fileNames) { return fileNames.Count; } } }
     public IEnumerable<EtlAndBiRepointingReportItem> Items => items;
 
     /// <summary>
@@ -48,7 +48,10 @@ public class EtlAndBiRepointingCalculator : AssessmentDynamicCalculator, IEtlAnd
 
     public bool TryAddFile(string fileName)
     {
-        return fileNames.Add(fileName);
+        lock (fileNames)
+        {
+            return fileNames.Add(fileName);
+        }
     }
 
     [AssessmentField("TotalPowerBiFiles", "")]
