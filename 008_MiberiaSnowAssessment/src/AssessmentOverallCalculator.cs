@@ -196,7 +196,7 @@ public class AssessmentOverallCalculator : AssessmentCalculator, IAssessmentOver
     [AssessmentField(DisplayOrder = 91)]
     public int InvalidSystemObjects => scopeValidationSummary.InvalidSystemObjects;
     [AssessmentField(DisplayOrder = 85)]
-    public float OutOfScopePercentage => (float)(scopeValidationSummary.InvalidExtensions + untraceableAstCalculator.TotalElements) / (float)scopeValidationSummary.TotalValidatedFiles * 100;
+    public float OutOfScopePercentage => scopeValidationSummary.TotalValidatedFiles == 0 ? 0 : (float)(scopeValidationSummary.InvalidExtensions + untraceableAstCalculator.TotalElements) / (float)scopeValidationSummary.TotalValidatedFiles * 100;
 
     [AssessmentField(DisplayOrder = 17)]
     public string WarehouseName => migrationDataService.WarehouseName;
@@ -380,9 +380,9 @@ public class AssessmentOverallCalculator : AssessmentCalculator, IAssessmentOver
 
     [AssessmentField(DisplayName = "CodeCompletenessScore", DisplayOrder = 22)]
     public double GetCodeCompletenessScore(IAssessmentSummary summary){
-        // objectReferenceCalculator is optional in the constructor; this reads it without a null
-        // check.
-        int uniqueMissingObjectCallers = this.objectReferenceCalculator.UniqueMissingObjectCallers;
+        // objectReferenceCalculator is optional in the constructor; when absent, no missing-object
+        // callers are counted.
+        int uniqueMissingObjectCallers = this.objectReferenceCalculator?.UniqueMissingObjectCallers ?? 0;
         // Rows that call missing objects are subtracted from all rows, out-of-scope ones included;
         // for example 50 rows with 5 such callers gives a rate of 45 out of 50.
         return conversionRateCalculator.GetRate(this.cachedTotalRowCount, this.cachedTotalRowCount - uniqueMissingObjectCallers);
