@@ -209,9 +209,9 @@ public class AssessmentReadmeReportWriter : SnowSummaryReportWriter
 
         foreach (var valueReplacement in patternNameSubstitute)
         {
-            // Keys are regular expressions, not literal text, and values are replacement patterns,
-            // so a "$" in a value is read as a substitution.
-            templateText = Regex.Replace(templateText, valueReplacement.Key, valueReplacement.Value,
+            // Keys are regular expressions, not literal text; a "$" in a value is escaped so it is
+            // written literally.
+            templateText = Regex.Replace(templateText, valueReplacement.Key, valueReplacement.Value.Replace("$", "$$"),
                 RegexOptions.Compiled);
         }
     }
