@@ -47,13 +47,14 @@ namespace Miberia.Snow.Assessment
         private IObjectDefinition ObjectDefinition => configurationProvider.Configuration.ObjectDefinition;
 
         /// <summary>
-        /// objectsFound is not emptied here, so the unique count restarts at zero while earlier
-        /// command types remain and are not counted again after a Clear.
+        /// objectsFound is emptied here together with the counts, so every command type is
+        /// counted again after a Clear.
         /// </summary>
         public override void Clear()
         {
             totalCommandsCount = 0;
             totalUniqueCommandsCount = 0;
+            objectsFound.Clear();
 
             base.Clear();
         }
