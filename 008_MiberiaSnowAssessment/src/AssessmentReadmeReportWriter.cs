@@ -333,11 +333,11 @@ public class AssessmentReadmeReportWriter : SnowSummaryReportWriter
         {
             case AutomaticConversionEstimateCalculator:
                 // Automatic effort comes from the second total value, manual from the first;
-                // double.Parse uses the current culture.
-                automaticEffortTotal = double.Parse(totalValues[1].Value);
+                // both are written with the invariant culture.
+                automaticEffortTotal = double.Parse(totalValues[1].Value, CultureInfo.InvariantCulture);
                 break;
             case ManualConversionCalculator:
-                manualEffortTotal = double.Parse(totalValues[0].Value);
+                manualEffortTotal = double.Parse(totalValues[0].Value, CultureInfo.InvariantCulture);
                 break;
             default:
                 break;

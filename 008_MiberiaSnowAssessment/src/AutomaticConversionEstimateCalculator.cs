@@ -92,9 +92,9 @@ namespace Miberia.Snow.Assessment
 
             foreach (var effortItem in effortItems)
             {
-                // Parses with the current culture; text such as "1.5" may be misread or throw
-                // under a comma-decimal culture.
-                var totalEffortHours = double.Parse(effortItem.TotalEffortHours);
+                // Parses with the invariant culture; text such as "1.5" reads the same under
+                // a comma-decimal culture.
+                var totalEffortHours = double.Parse(effortItem.TotalEffortHours, CultureInfo.InvariantCulture);
                 var occurrences = int.Parse(effortItem.Occurrences);
 
                 // Any measure type other than Stabilization is counted as EWI effort.
