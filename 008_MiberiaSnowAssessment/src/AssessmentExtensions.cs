@@ -91,8 +91,8 @@ public static class AssessmentExtensions
         // Effort left after conversion, e.g. SizeEffort "10" at rate 0.75 gives 10 - 7.5 = 2.5; a
         // rate of 1 gives 0.
         var conversionRate = detailedConversionEntry.LoCConversionRate;
-        // Throws when "SizeEffort" is missing or not a number; parsing uses the current culture.
-        var objectSizeEffort = double.Parse(detailedConversionEntry.GetObjectSizeEffort());
+        // Throws when "SizeEffort" is missing or not a number; parsing uses the invariant culture.
+        var objectSizeEffort = double.Parse(detailedConversionEntry.GetObjectSizeEffort(), System.Globalization.CultureInfo.InvariantCulture);
         return objectSizeEffort - (objectSizeEffort * conversionRate);
     }
 

@@ -51,10 +51,9 @@ public class EffortEstimationFormulaCalculator : AssessmentDynamicCalculator, IE
                 ? this.ObjectDefinition.GetSizePriority(effort.MeasureValue)
                 : ewiInformationService.GetComplexity(effort.MeasureValue)))
         {
-            // The strings are parsed with the current culture but written with the invariant
-            // culture, so a culture with a decimal comma can read "1.5" wrongly or throw.
-            totalEffortMinutes += double.Parse(effortItem.TotalEffort);
-            totalEffortHours += double.Parse(effortItem.TotalEffortHours);
+            // The strings are written and parsed with the invariant culture.
+            totalEffortMinutes += double.Parse(effortItem.TotalEffort, CultureInfo.InvariantCulture);
+            totalEffortHours += double.Parse(effortItem.TotalEffortHours, CultureInfo.InvariantCulture);
             yield return effortItem;
         }
 

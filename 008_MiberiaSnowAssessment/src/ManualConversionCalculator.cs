@@ -86,9 +86,8 @@ public class ManualConversionCalculator : BaseReadmeTableCalculator
 
         foreach (var manualConversionItem in manualConversionItems)
         {
-            // Parsed with the current culture, unlike the invariant parsing used elsewhere;
-            // SizeEffort must be numeric.
-            item.ManualEffortHours += double.Parse(manualConversionItem.SizeEffort);
+            // Parsed with the invariant culture it is written with; SizeEffort must be numeric.
+            item.ManualEffortHours += double.Parse(manualConversionItem.SizeEffort, CultureInfo.InvariantCulture);
         }
 
         // SizeEffort is summed in minutes and converted to hours, e.g. 90 + 30 minutes gives 2
