@@ -95,16 +95,16 @@ public class EffortEstimationFormulaItem : IReportField
 	public string RefinedTotalEffortHours { get; set; } = string.Empty;
 
 	/// <summary>
-	/// The string arguments are parsed with the current culture and throw FormatException when they
-	/// are not numeric.
+	/// The effort arguments are parsed with the invariant culture; the string arguments throw
+	/// FormatException when they are not numeric.
 	/// </summary>
 	public EffortEstimationFormulaItem(string occurrences = "1", int totalSuccessConvertedLines = 0, int totalLines = 0, string totalManualEffort = "0", string totalManualEffortHours = "0")
 	{
 		this.totalSuccessConvertedLines = totalSuccessConvertedLines;
 		this.totalLines = totalLines;
 		this.occurrences = int.Parse(occurrences);
-		this.totalManualEffort = double.Parse(totalManualEffort);
-		this.totalManualEffortHours = double.Parse(totalManualEffortHours);
+		this.totalManualEffort = double.Parse(totalManualEffort, CultureInfo.InvariantCulture);
+		this.totalManualEffortHours = double.Parse(totalManualEffortHours, CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>
@@ -144,8 +144,8 @@ public class EffortEstimationFormulaItem : IReportField
 	internal EffortEstimationFormulaItem Update(string manualEffort, string manualEffortHours, string ewiSeverityOccurrences)
 	{
 		this.occurrences += int.Parse(ewiSeverityOccurrences);
-		this.totalManualEffort += double.Parse(manualEffort);
-		this.totalManualEffortHours += double.Parse(manualEffortHours);
+		this.totalManualEffort += double.Parse(manualEffort, CultureInfo.InvariantCulture);
+		this.totalManualEffortHours += double.Parse(manualEffortHours, CultureInfo.InvariantCulture);
 		return this;
 	}
 
