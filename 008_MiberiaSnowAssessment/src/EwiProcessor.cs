@@ -444,8 +444,8 @@ public class EwiProcessor : AssessmentCalculator, IEwiProcessor
         var undefinedString = originalNode is ISqlTopLevelObject ? string.Empty : "N/A";
 
         var source = context.CurrentItem.Source;
-        // A null source is treated as not ephemeral; SourceLanguage below still reads
-        // source.Language.
+        // A null source is treated as not ephemeral; SourceLanguage below falls back to its
+        // default value.
         var sourceElementIsEphmeral = source != null && source.Root.IsEphemeralSqlFragment(source);
 
         var ewiInfoBuilder = new EwiInfo.Builder(ewi.Code, "0", "0", [])
@@ -468,7 +468,7 @@ public class EwiProcessor : AssessmentCalculator, IEwiProcessor
             RelativeParentFile = migrationDataService.InputPath.GetRelativePath(ewi.FileId),
             Kind = ((int)ewi.IssueName).ToString(),
             DocumentationUrl = ewiInformation.GetDocumentationUrl(ewi.IssueName),
-            SourceLanguage = source.Language,
+            SourceLanguage = source != null ? source.Language : default,
             MigrationId = migrationDataService.MigrationId,
         };
 
