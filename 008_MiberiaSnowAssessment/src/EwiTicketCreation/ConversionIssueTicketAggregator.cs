@@ -302,6 +302,7 @@ namespace Miberia.Snow.Assessment.EwiTicketCreation
                         allId++;
                         var c = CloneEntry(source);
                         c.Id = allId;
+                        c.Count = acc.PairCounts.GetValueOrDefault(key);
                         c.CodeUnits = ToSortedList(acc.PairCodeUnits.GetValueOrDefault(key));
                         c.SampleFiles = PickSmallestSamples(acc.PairSamples.GetValueOrDefault(key) ?? new List<ConversionIssueSampleFile>(), MaxOutputSamples);
                         c.ObjectsImpacted = acc.PairObjects.GetValueOrDefault(key)?.Count ?? 0;
