@@ -43,7 +43,7 @@ public static class IssueTypesInformation
 
         // The code must have at least 7 characters, or Substring throws. For example,
         // "SSC-NORVEVEX-0003" has the prefix "SSC-NORVEVEX".
-        var issuePrefix = issueCode.Substring(0, 7);
+        var issuePrefix = issueCode.StartsWith("SSC-NORVEVEX", StringComparison.Ordinal) ? "SSC-NORVEVEX" : issueCode.Substring(0, 7);
         // Unknown prefixes fall back to Other.
         return IssuePrefixTypes.TryGetValue(issuePrefix, out var issueType) ? issueType : IssueType.Other;
     }

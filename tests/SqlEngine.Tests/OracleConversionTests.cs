@@ -211,6 +211,25 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("RETURN call_results;", Converted(output, "load.sql"));
     }
 
+    [Fact]
+    public async Task Oracle_MissingDependencyCountsAsFunctionalDifference()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "copy_all.sql"), "CREATE OR REPLACE PROCEDURE copy_all IS\nBEGIN\n  INSERT INTO orders_copy VALUES (1);\nEND;\n/\n");
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.Oracle).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
+            new Dictionary<string, string> { ["SourceLanguage"] = "Oracle" }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        // The SSC-NORVEVEX issue is a functional difference in the summary, not an "other" issue.
+        Assert.StartsWith("--** SSC-NORVEVEX-0007 - MissingDependency:", Converted(output, "copy_all.sql"));
+        var summary = File.ReadAllLines(Directory.GetFiles(output, "Assessment.*.csv", SearchOption.AllDirectories).Single());
+        Assert.Contains("FunctionalDifferenceMessages,1", summary);
+    }
+
     private static string Converted(string output, string name) =>
         File.ReadAllText(Directory.GetFiles(output, name, SearchOption.AllDirectories).Single());
 }
