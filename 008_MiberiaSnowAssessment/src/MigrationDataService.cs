@@ -44,7 +44,7 @@ public class MigrationDataService: IMigrationDataService
         [Import("ArtifactsPath", AllowDefault = true)] string? artifactsPath = null,
         [Import("WorkingDirectory", AllowDefault = true)] string? workingDirectory = null,
         [Import("EtlTargetBasePath", AllowDefault = true)] string? etlTargetBasePath = null,
-        [Import("SourceLanguage")] string? sourceLanguage = null,
+        [Import("SourceLanguage", AllowDefault = true)] string? sourceLanguage = null,
         [Import("WorkloadName", AllowDefault = true)] string? workloadName = null,
         [Import("EtlReplatformSourcesPath", AllowDefault = true)] string? etlInputPath = null,
         [Import("TransformExternalTablesToRegular", AllowDefault = true)] bool transformExternalTablesToRegular = false,
