@@ -18,14 +18,13 @@ namespace Miberia.Snow.Assessment
     /// </summary>
     public abstract class ObjectDefinition : IObjectDefinition
     {
-        private readonly Dictionary<string, IList<ObjectSizeInfo>> sizeInformation;
+        private Dictionary<string, IList<ObjectSizeInfo>>? sizeInformation;
         private IObjectSizeModelReader? objectSizeModelReader;
 
         protected ObjectDefinition()
         {
-            // Size and effort tables are loaded once per instance, at construction, and keyed by
+            // Size and effort tables are loaded once per instance, on first use, and keyed by
             // object type.
-            sizeInformation = ObjectSizeModelReader.ReadObjectSizeResources();
         }
 
         public abstract string SourceLanguage { get; }
@@ -278,6 +277,7 @@ namespace Miberia.Snow.Assessment
             // Starts with zero effort and the size class for this line count. That result is
             // returned when no table entry matches.
             var size = new ObjectSizeInfo { ManualEffort = 0, Size = GetObjectSize(loc, objectType) };
+            sizeInformation ??= ObjectSizeModelReader.ReadObjectSizeResources();
             if (!sizeInformation.TryGetValue(objectType, out var sizes))
             {
                 return size;
