@@ -186,7 +186,7 @@ public sealed class DatabaseObjectCodeUnitBuilder : SqlObjectCodeUnitBuilderProv
         {
             Database = SourceNameNormalizer.Normalize(info.SourceDatabase),
             Schema = SourceNameNormalizer.Normalize(info.SourceSchema),
-            Name = info.SourceName,
+            Name = SourceNameNormalizer.Normalize(info.SourceName) ?? string.Empty,
             ObjectType = ParseObjectType(info.SQLObjectType),
             Format = info.TargetFormat
         };
