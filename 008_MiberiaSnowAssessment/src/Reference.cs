@@ -146,10 +146,10 @@ public class Reference : IReportField
     }
 
     /// <summary>
-    /// The hash uses only caller and referenced full names, so objects that are equal under the
-    /// loose property comparison still share a hash.
+    /// The hash is constant because the ignore marker lets any value match, so objects that are
+    /// equal under the loose property comparison still share a hash.
     /// </summary>
-    public override int GetHashCode() => EqualityComparer<object>.Default.GetHashCode(ToString());
+    public override int GetHashCode() => 0;
 
     public override string ToString() => $"{CallerCodeUnitFullName}->{ReferencedElementFullName}";
 
