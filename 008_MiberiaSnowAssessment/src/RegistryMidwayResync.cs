@@ -281,12 +281,13 @@ namespace Miberia.Snow.Assessment
         logger.LogInformation("[CUR] Adopted {Count} new Snowflake objects into registry.", adoptedCount);
       }
 
-      // Adopted paths are collected from every adopt entry that has a path, even entries
-      // ProcessAdoptedEntries skipped because no parsed object was found. Those entries are still
-      // pruned and recorded as adopted.
+      // Adopted paths are collected only from adopt entries that have a path and a parsed object,
+      // matching the entries ProcessAdoptedEntries turned into registry units.
       var adoptedPaths = new HashSet<string>(
         adoptEntries
-          .Where(static e => !string.IsNullOrEmpty(e.SnowflakePath))
+          .Where(e => !string.IsNullOrEmpty(e.SnowflakePath)
+            && objectsByPath.ContainsKey(Path.GetFullPath(
+              Path.Combine(migrationDataService.ProjectPath!, e.SnowflakePath))))
           .Select(static e => e.SnowflakePath!),
         StringComparer.OrdinalIgnoreCase);
 
