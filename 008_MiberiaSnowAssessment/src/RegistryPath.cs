@@ -161,7 +161,7 @@ public static class RegistryPath
     private static string TrimTrailingSeparators(string path)
     {
         var trimmed = path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
-        // If trimming leaves nothing, as for "/", the original path is returned.
-        return trimmed.Length > 0 ? trimmed : path;
+        // If trimming leaves nothing, as for "/", or a bare drive such as "C:", the original path is returned.
+        return trimmed.Length > 0 && trimmed[^1] != Path.VolumeSeparatorChar ? trimmed : path;
     }
 }
