@@ -405,6 +405,7 @@ internal sealed class RegistryResyncDependencies
         return referenceCalculator
             .GetMissingReferences()
             .Where(entry => entry.CallerCodeUnitFullName != "N/A")
+            .Where(entry => changedFullNames.ContainsKey(entry.CallerCodeUnitFullName))
             .GroupBy(entry => entry.ReferencedElementFullName, comparer)
             .Select(group => group.First());
     }
