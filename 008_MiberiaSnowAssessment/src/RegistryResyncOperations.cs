@@ -76,9 +76,12 @@ internal sealed class RegistryResyncOperations : IDisposable
                 // paths stored in the registry (which may carry a project-folder prefix)
                 // can be matched against paths built with StripFirstFolder (no prefix).
                 var cacheKey = GetCacheKey(group.Key);
-                // TryAdd keeps the first group when two raw paths fold to the same key after the
-                // prefix is stripped; the later group is not added.
-                existingUnitsCache.TryAdd(cacheKey, group.ToList());
+                // Groups whose raw paths fold to the same key after the prefix is stripped are
+                // merged under that key, so the duplicate stays visible to later lookups.
+                existingUnitsCache.AddOrUpdate(
+                    cacheKey,
+                    _ => group.ToList(),
+                    (_, existing) => existing.Concat(group).ToList());
             }
         }
     }
