@@ -145,9 +145,9 @@ internal sealed class RegistryResyncDependencies
             TrackGeneratedHelper(codeUnit);
 
             // A null filter means full mode, so every loaded unit counts as changed. Otherwise the
-            // unit counts as changed when any changed path contains this item's path as a
-            // case-sensitive substring.
-            if (changedConvertedPaths == null || changedConvertedPaths.Any(c => c.Contains(item.FilePath)))
+            // unit counts as changed when a changed path, its project-folder prefix stripped, is
+            // this item's path.
+            if (changedConvertedPaths == null || changedConvertedPaths.Any(c => RegistryResyncOperations.GetCacheKey(c) == RegistryPath.ComparisonKey(item.FilePath)))
                 changedFullNames.TryAdd(fullName, 0);
         });
     }
@@ -471,9 +471,9 @@ internal sealed class RegistryResyncDependencies
 
         foreach (string fileName in scriptFileNames)
         {
-            // Scripts use a case-insensitive substring match against the changed paths, unlike the
-            // unit filter in LoadCodeUnitsFromPaths.
-            if (changedConvertedPaths != null && !changedConvertedPaths.Any(c => c.Contains(fileName, StringComparison.OrdinalIgnoreCase)))
+            // Scripts match the changed paths ignoring case, unlike the unit filter in
+            // LoadCodeUnitsFromPaths.
+            if (changedConvertedPaths != null && !changedConvertedPaths.Any(c => string.Equals(RegistryResyncOperations.GetCacheKey(c), RegistryPath.ComparisonKey(fileName), StringComparison.OrdinalIgnoreCase)))
                 continue;
 
             CodeUnit? scriptCodeUnit = resyncOperations.GetCodeUnitFromConvertedPath(fileName);

@@ -264,7 +264,7 @@ internal sealed class RegistryResyncOperations : IDisposable
     /// <c>File.Exists</c>/<c>CSharpFile.ReadAllText</c> behavior on
     /// case-insensitive filesystems.
     /// </summary>
-    private static string GetCacheKey(string objectItemPath) =>
+    internal static string GetCacheKey(string objectItemPath) =>
         RegistryPath.ComparisonKey(MidwayMappingHelper.StripFirstFolder(objectItemPath));
 
     /// <summary>

@@ -47,7 +47,10 @@ internal sealed class RegistryResyncSignatures
             // When a changed-path filter is active, skip items whose converted path did not
             // appear in the input delta. This keeps re-sync aligned with RegistryOperations,
             // which only re-indexes checksums for changed inputs.
-            if (changedConvertedPaths != null && !changedConvertedPaths.Any(c => c.Contains(item.FilePath)))
+            // Changed paths carry the project-folder prefix that the item's path lacks, so the
+            // prefix is stripped before the whole paths are compared.
+            if (changedConvertedPaths != null
+                && !changedConvertedPaths.Any(c => RegistryResyncOperations.GetCacheKey(c) == RegistryPath.ComparisonKey(item.FilePath)))
             {
                 return;
             }
