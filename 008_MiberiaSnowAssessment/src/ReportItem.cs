@@ -13,10 +13,10 @@ public class ReportItem : IReportField
     protected const string IgnoreStringValue = "<SC_IGNORE>";
 
     /// <summary>
-    /// The hash comes from the full property dump, so it changes whenever any property value
-    /// changes.
+    /// The hash is constant, because the ignore marker lets items with different property
+    /// values compare equal.
     /// </summary>
-    public override int GetHashCode() => EqualityComparer<object>.Default.GetHashCode(ToString());
+    public override int GetHashCode() => 0;
 
     public override string ToString()
     {
