@@ -47,14 +47,15 @@ public class ScopeValidationReportWriter : SnowSummaryReportWriter
 
         var fileInfo = new FileInfo(path);
         fileInfo.Directory?.Create();
-        // If the directory already holds any file, rows are appended to the first one listed, not
-        // to the path passed in, and no header is written. Only a new file gets a header.
+        // If the directory already holds a file, as the scope validator's report of this run, rows
+        // are appended to the latest one written, not to the path passed in, and no header is
+        // written. Only a new file gets a header.
         var filesInDirectory = fileInfo.Directory?.GetFiles();
         if (filesInDirectory is not null && filesInDirectory.Any())
         {
             // The row's header is written only when the file is new, so a later run adds data rows
             // under the existing header.
-            using var writer = filesInDirectory.First().AppendText();
+            using var writer = filesInDirectory.MaxBy(file => file.LastWriteTimeUtc)!.AppendText();
             WriteRecords(writer, hasHeaderRecord: false);
         }
         else
