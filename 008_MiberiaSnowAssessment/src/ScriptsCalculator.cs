@@ -57,6 +57,7 @@ CREATE INDEX IF NOT EXISTS idx_script_items_object_id ON script_items(object_id)
     private readonly Lock gate = new();
     private readonly List<ScriptItem> pending = new(); // added, not yet committed (AddScriptItem)
     private readonly List<ScriptItem> batch = new(); // committed, awaiting a bulk flush
+    private readonly Dictionary<ScriptItem, long> flushedUncommitted = new(); // added, written by a read before commit: its row id, 0 until written
 
     /// <summary>
     /// The schema must exist before the insert command is prepared against it.
@@ -116,23 +117,63 @@ CREATE INDEX IF NOT EXISTS idx_script_items_object_id ON script_items(object_id)
     public void CommitScriptItem(ScriptItem item)
     {
         List<ScriptItem>? snapshot = null;
+        bool flushed;
         using (gate.EnterScope())
         {
             // Removes the first entry that compares equal to the item. If the same item was added
             // twice, one copy stays pending and is written again by the next FlushPending.
-            pending.Remove(item);
-            batch.Add(item);
-            if (batch.Count >= BatchSize)
+            flushed = !pending.Remove(item) && flushedUncommitted.ContainsKey(item);
+            if (!flushed)
+            {
+                batch.Add(item);
+            }
+            if (!flushed && batch.Count >= BatchSize)
             {
                 snapshot = new List<ScriptItem>(batch);
                 batch.Clear();
             }
         }
 
+        if (flushed)
+        {
+            // Already written by a read while it was pending: its row is rewritten from the
+            // committed item rather than stored a second time.
+            db.ExecuteWrite(transaction => RewriteFlushedRow(transaction, item));
+        }
+
         if (snapshot != null)
         {
             FlushBatch(snapshot);
         }
+    }
+
+    /// <summary>
+    /// Writes run one at a time, so the read's flush of the item has either stored its row id
+    /// already, or has not run yet and will store the item as it now stands.
+    /// </summary>
+    private void RewriteFlushedRow(SqliteTransaction transaction, ScriptItem item)
+    {
+        long rowId;
+        using (gate.EnterScope())
+        {
+            flushedUncommitted.Remove(item, out rowId);
+        }
+        if (rowId == 0)
+        {
+            return;
+        }
+
+        using var cmd = transaction.Connection!.CreateCommand();
+        cmd.Transaction = transaction;
+        cmd.CommandText = "DELETE FROM script_items WHERE id = $id;";
+        cmd.Parameters.AddWithValue("$id", rowId);
+        cmd.ExecuteNonQuery();
+        insertCmd.Transaction = transaction;
+        Bind(item);
+        insertCmd.ExecuteNonQuery();
+        // The committed copy keeps the place of the copy it replaces.
+        cmd.CommandText = "UPDATE script_items SET id = $id WHERE id = last_insert_rowid();";
+        cmd.ExecuteNonQuery();
     }
 
     public void Clear()
@@ -143,6 +184,7 @@ CREATE INDEX IF NOT EXISTS idx_script_items_object_id ON script_items(object_id)
         {
             pending.Clear();
             batch.Clear();
+            flushedUncommitted.Clear();
         }
 
         db.ExecuteWrite(transaction =>
@@ -165,6 +207,10 @@ CREATE INDEX IF NOT EXISTS idx_script_items_object_id ON script_items(object_id)
         {
             snapshot = new List<ScriptItem>(batch);
             snapshot.AddRange(pending);
+            foreach (var item in pending)
+            {
+                flushedUncommitted[item] = 0;
+            }
             batch.Clear();
             pending.Clear();
         }
@@ -192,6 +238,18 @@ CREATE INDEX IF NOT EXISTS idx_script_items_object_id ON script_items(object_id)
             {
                 Bind(item);
                 insertCmd.ExecuteNonQuery();
+                using (gate.EnterScope())
+                {
+                    // A pending item written by a read keeps its row id, so its commit can rewrite
+                    // that row.
+                    if (flushedUncommitted.ContainsKey(item))
+                    {
+                        using var idCmd = transaction.Connection!.CreateCommand();
+                        idCmd.Transaction = transaction;
+                        idCmd.CommandText = "SELECT last_insert_rowid();";
+                        flushedUncommitted[item] = (long)idCmd.ExecuteScalar()!;
+                    }
+                }
             }
         });
     }
