@@ -218,7 +218,7 @@ public sealed class SignatureBuilder : ISignatureBuilder
                 {
                     returns.Add(CreateReturn(
                         null,
-                        tableValuedFunction.Type?.Name.ToUpper() ?? "UNKNOWN",
+                        tableValuedFunction.Type?.Name?.ToUpper() ?? "UNKNOWN",
                         isTarget));
                     break;
                 }
