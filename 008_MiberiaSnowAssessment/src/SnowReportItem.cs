@@ -32,9 +32,9 @@ public abstract class SnowReportItem : IReportField
 	/// <inheritdoc/>
 	public override int GetHashCode()
 	{
-		// The hash comes from the ToString text, which lists every property, while Equals ignores
-		// marked values, so equal items can have different hashes.
-		return EqualityComparer<object>.Default.GetHashCode(this.ToString());
+		// Equals lets the ignore marker match any value, so no property text can feed the hash;
+		// only the runtime type, which Equals also requires to match, is used.
+		return EqualityComparer<object>.Default.GetHashCode(this.GetType());
 	}
 
 	/// <inheritdoc/>
