@@ -64,8 +64,15 @@ public abstract class SnowTableRecordConverter<T> : ITableRecordConverter<T> whe
 		{
 			if (indexedReportColumns.TryGetValue(col.ReportColumn.After, out var beforeIndex))
 			{
-				// Indexes stored before this insert are not moved, so after several inserts a
-				// later anchor can point one or more slots early.
+				// Indexes stored after the insert point are moved one slot along, so later anchors
+				// still point at their properties.
+				foreach (var key in indexedReportColumns.Keys.ToList())
+				{
+					if (indexedReportColumns[key] > beforeIndex)
+					{
+						indexedReportColumns[key]++;
+					}
+				}
 				reportColumns.Insert(beforeIndex + 1, col);
 				// Add throws if the same property name is already indexed.
 				indexedReportColumns.Add(col.Property.Name, beforeIndex + 1);
