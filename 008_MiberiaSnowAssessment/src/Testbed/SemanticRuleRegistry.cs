@@ -98,7 +98,7 @@ public sealed class SemanticRuleRegistry
     [Export(typeof(ISemanticRule))]
     public ISemanticRule SqlServerBooleanFlag { get; } = new SemanticRule(
         7,
-        new Regex(@"^(IsActive|IsEnabled|IsDeleted|Is[A-Z][A-Za-z]*)$", Options),
+        new Regex(@"^(IsActive|IsEnabled|IsDeleted|Is(?-i:[A-Z])[A-Za-z]*)$", Options),
         Set("bit", "tinyint", "smallint"),
         "boolean_flag");
 
