@@ -42,7 +42,7 @@ public sealed class TestbedCallArgumentIndex : ITestbedCallArgumentIndex
         IReadOnlyDictionary<string, IReadOnlyList<CallArgumentRef>> byTarget = ByTarget();
 
         // An exact identity, signature included, always wins over the stripped fallback.
-        if (byTarget.TryGetValue(procedureIdentity, out IReadOnlyList<CallArgumentRef> exact))
+        if (!Overloaded().Contains(procedureIdentity) && byTarget.TryGetValue(procedureIdentity, out IReadOnlyList<CallArgumentRef> exact))
         {
             return exact;
         }
@@ -151,7 +151,8 @@ public sealed class TestbedCallArgumentIndex : ITestbedCallArgumentIndex
 
         // Matched case-insensitively, but the stored identity is returned rather than the caller's
         // spelling, so later case-sensitive comparisons see the stored name.
-        if (objectIds.TryGetValue(targetProcedure, out string stored))
+        if (objectIds.TryGetValue(targetProcedure, out string stored)
+            && (string.Equals(stored, targetProcedure, System.StringComparison.OrdinalIgnoreCase) || !Overloaded().Contains(targetProcedure)))
         {
             return stored;
         }
