@@ -63,10 +63,10 @@ public sealed class TestbedConsumerTypeFold
             IEnumerable<TestbedColumnConsumerType> sites)
         {
             var all = sites.ToList();
-            // Sites with neither integer bound are not integer evidence. Nullable ordering puts a
-            // missing upper bound first, so an open-high site sorts ahead of a bounded one.
+            // Sites with neither integer bound are not integer evidence. A missing upper bound
+            // counts as the full long range, so an open-high site sorts after a bounded one.
             var integer = all.Where(site => site.IntegerLow is not null || site.IntegerHigh is not null)
-                .OrderBy(site => site.IntegerHigh)
+                .OrderBy(site => site.IntegerHigh ?? long.MaxValue)
                 .ThenByDescending(site => site.IntegerLow)
                 .ThenBy(site => site.Consumer, StringComparer.Ordinal)
                 .ThenBy(site => site.SourceType, StringComparer.Ordinal)
@@ -86,7 +86,7 @@ public sealed class TestbedConsumerTypeFold
 
             // The head site keeps its upper bound and identity, but takes the highest lower bound
             // across all integer sites. For example, sites [0..100] and [10..null] give the
-            // null-high site with low 10.
+            // [0..100] site with low 10.
             return new ColumnConsumerProfile(
                 integer[0] with
                 {
