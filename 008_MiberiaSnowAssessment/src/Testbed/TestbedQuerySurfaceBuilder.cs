@@ -556,11 +556,11 @@ public sealed class TestbedQuerySurfaceBuilder : ITestbedQuerySurfaceBuilder
     private static string CanonicalEdgeKey(JoinEdgeRecord edge)
     {
         // Edge key is order-independent: each side is rendered as table.columns#definitions, and
-        // the two sides are joined in ordinal order. A→B and B→A with the same join type and anti
-        // flag therefore collapse to one edge.
+        // the two sides are joined in case-insensitive ordinal order. A→B and B→A with the same join
+        // type and anti flag therefore collapse to one edge.
         var left = $"{edge.LeftTable}.{string.Join(",", edge.LeftColumns)}#{DefinitionKey(edge.LeftColumnDefinitions)}";
         var right = $"{edge.RightTable}.{string.Join(",", edge.RightColumns)}#{DefinitionKey(edge.RightColumnDefinitions)}";
-        var first = string.CompareOrdinal(left, right) <= 0 ? left + "|" + right : right + "|" + left;
+        var first = string.Compare(left, right, StringComparison.OrdinalIgnoreCase) <= 0 ? left + "|" + right : right + "|" + left;
         return $"{first}|{edge.JoinType}|{edge.IsAnti}";
     }
 
