@@ -106,7 +106,7 @@ namespace Miberia.Snow.Assessment
             // as well.
             foreach (var property in GetType().GetProperties())
             {
-                if (!PropertyEquals(property.GetValue(this).ToString(), property.GetValue(item).ToString()))
+                if (!PropertyEquals(property.GetValue(this)?.ToString(), property.GetValue(item)?.ToString()))
                 {
                     return false;
                 }
