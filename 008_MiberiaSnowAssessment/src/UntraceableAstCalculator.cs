@@ -145,15 +145,10 @@ public class UntraceableAstCalculator : AssessmentCalculator, IUntraceableAstCal
         // Files whose extension is not mapped all fall under FileExtensions.None.
         var sourceExtension = FileDefinition.GetFileExtension(untraceableAst.FileName);
 
-        // The update delegate mutates the existing summary in place; AddOrUpdate may run it more
-        // than once under contention, which could count a file twice.
+        // The update delegate builds a new summary and leaves the existing one untouched, so
+        // AddOrUpdate may safely run it more than once under contention.
         categorizedAstInformation.AddOrUpdate(sourceExtension, new SummarizedUntraceableAst(1, (ulong) untraceableAst.Lines, (ulong) untraceableAst.Characters), (_, summarized) =>
-        {
-            summarized.Count++;
-            summarized.Characters += (ulong) untraceableAst.Characters;
-            summarized.Lines += (ulong) untraceableAst.Lines;
-            return summarized;
-        });
+            new SummarizedUntraceableAst(summarized.Count + 1, summarized.Lines + (ulong) untraceableAst.Lines, summarized.Characters + (ulong) untraceableAst.Characters));
 
     }
 
