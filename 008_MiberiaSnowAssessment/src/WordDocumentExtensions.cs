@@ -41,13 +41,13 @@ public static class WordDocumentExtensions
             return;
 
         var siblingElement = textElement.NextSibling();
-        // RemoveChild on the body expects the match to be a direct child of the body.
-        body.RemoveChild(textElement);
+        // The match is removed from its own parent, which need not be the body.
+        textElement.Remove();
 
         while (removeTextBelow && siblingElement is not null)
         {
             var nextSibling = siblingElement.NextSibling();
-            body.RemoveChild(siblingElement);
+            siblingElement.Remove();
             siblingElement = nextSibling;
         }
     }
