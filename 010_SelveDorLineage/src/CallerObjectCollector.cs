@@ -99,7 +99,7 @@ namespace SelveDor.Lineage
 
 		protected override void ExitNode(TNode node, ILineageContext ctx)
 		{
-			if (!ShouldAddressNode(node, ctx))
+			if (!ShouldAddressNode(node, ctx) || GetObjectNames(GetName(node, ctx), node, ctx) == null)
 			{
 				return;
 			}
