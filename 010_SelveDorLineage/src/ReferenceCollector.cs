@@ -313,6 +313,11 @@ namespace SelveDor.Lineage
             return result ? ctx.LineOffset + nodeLocation.Line : -1;
         }
 
+        private static string GetNamePart(IList<string>? names, int index)
+        {
+            return names is not null && index < names.Count ? names[index] : string.Empty;
+        }
+
         private void AddReference(IReferenceSymbol? reference, TNode node, ISqlName nodeName, string nodeNameStr, LineageContext ctx)
         {
             var nodeLine = GetNodeLine(node, ctx);
@@ -341,11 +346,11 @@ namespace SelveDor.Lineage
                 var names = GetObjectNames(nodeName, ctx);
                 var missingInfo = new ReferenceInfo(
                     nodeLine,
-                    names[2],
+                    GetNamePart(names, 2),
                     relationType,
-                    names[0],
-                    names[1],
-                    (nodeName is Miberia.Ora.Sql.Ast.OraAtDbLinkName) ? nodeNameStr : names[3],
+                    GetNamePart(names, 0),
+                    GetNamePart(names, 1),
+                    (nodeName is Miberia.Ora.Sql.Ast.OraAtDbLinkName) ? nodeNameStr : GetNamePart(names, 3),
                     null);
 
                 ctx.Tracker.MissingObjects?.Add(missingInfo);
