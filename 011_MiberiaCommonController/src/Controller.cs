@@ -194,6 +194,10 @@ public class Controller : IController, IDisposable, IAssessmentModelHolder
             ControllerDependencies dependenciesForUpdate = new(fileSystemValidator: fileSystemValidator, controllerMonitor: dependencies.ControllerMonitor, fingerprintManager: dependencies.FingerprintManager, trialModeManager: dependencies.TrialModeManager, initializationManager: dependencies.InitializationManager);
             dependencies = new ControllerDependenciesInitializer(this, settings, loggerManager, isDemoMode)
                 .SetupDependencies(dependenciesForUpdate, false);
+            if (dependencies.ControllerLogger != null)
+            {
+                dependencies.ControllerLogger.LogEventOcurred += ControllerErrorHandler;
+            }
             settings.CodeProcessorProduct.Logger = dependencies.ControllerLogger;
             controllerValidator = new ControllerValidator(codeProcessorProductId, dependencies, settings);
             controllerExecuter = new ControllerExecuter(dependencies, settings, loggerManager, codeDescriptor, SessionId, errorHandler, fingerprint);
