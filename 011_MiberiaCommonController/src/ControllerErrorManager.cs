@@ -67,7 +67,7 @@ namespace Miberia.Common.Controller
         {
             lock (lockObject)
             {
-                controllerMonitor.ReportErrorEvent(codeProcessorExecutionId, e, details);
+                controllerMonitor.ReportErrorEvent(codeProcessorExecutionId, e ?? (string.IsNullOrEmpty(message) ? null : new Exception(message)), details);
 
                 try
                 {
