@@ -63,6 +63,7 @@ namespace Miberia.Common.Controller
             this.executableCodeProcessorWorkers = executableCodeProcessorWorkers;
             var stopwatch = new Stopwatch();
             List<CodeProcessorExecutionResult> codeProcessorExecutionsResult = new List<CodeProcessorExecutionResult>();
+            var controllerExecutionStatus = new ExecutionStatus(FinalResult.Success, null);
             try
             {
                 ExecuteCodeProcessors(codeProcessorProductId, productExecutionParameters, stopwatch, codeProcessorExecutionsResult);
@@ -70,13 +71,14 @@ namespace Miberia.Common.Controller
             }
             catch (Exception ex)
             {
+                controllerExecutionStatus = new ExecutionStatus(FinalResult.Fatal, ex);
                 ReportError(ex, "There was an exception trying to setup and execute the code processor workers.");
             }
             finally
             {
                 // Must come before Dispose. The writer is not used again after this point, and the
                 // upload below reads the written model from its output path.
-                dependencies.AssessmentModelManager.AssessmentModelWriter.FinalizeControllerExecution(new ExecutionStatus(FinalResult.Success, null));
+                dependencies.AssessmentModelManager.AssessmentModelWriter.FinalizeControllerExecution(controllerExecutionStatus);
                 dependencies.AssessmentModelManager.AssessmentModelWriter.Dispose();
 
                 // Kept inside finally so an upload is still attempted when worker execution threw.
