@@ -75,7 +75,7 @@ public class ConversionStatusService : IConversionStatusService
             var responseStream = await response.Content.ReadAsStreamAsync();
             await using var _ = responseStream.ConfigureAwait(false);
 
-            var jsonDocument = await JsonDocument.ParseAsync(responseStream);
+            using var jsonDocument = await JsonDocument.ParseAsync(responseStream);
             
             if (jsonDocument.RootElement.ValueKind != JsonValueKind.Array)
             {
