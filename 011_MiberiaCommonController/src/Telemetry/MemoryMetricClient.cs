@@ -92,19 +92,19 @@ public class MemoryMetricClient
     }
 
     /// <summary>
-    /// Assumes both figures are in gigabytes: with "PhysMem: 16G used (2759M wired), 77M unused."
-    /// the "G" removal leaves "16", giving 16384 MB.
+    /// Accepts figures in gigabytes or megabytes: with "PhysMem: 16G used (2759M wired), 77M unused."
+    /// "16G" gives 16384 MB and "77M" gives 77 MB.
     /// </summary>
     private static MemoryMetrics ParseMacOsMetrics(string commandOutput)
     {
-        commandOutput = RemoveTextParts(commandOutput, "PhysMem: ", ",", ".", "G");
+        commandOutput = RemoveTextParts(commandOutput, "PhysMem: ", ",", ".");
         commandOutput = RemoveTextBetweenParentheses(commandOutput);
 
         var memory = commandOutput.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         // Token 0 is the used figure and token 2 the unused one, after the parentheses and
         // punctuation have been removed.
-        var memoryUsed = double.Parse(memory[0]) * 1024;
-        var memoryUnused = double.Parse(memory[2]) * 1024;
+        var memoryUsed = ParseMacOsMemoryValue(memory[0]);
+        var memoryUnused = ParseMacOsMemoryValue(memory[2]);
 
         return new MemoryMetrics
         {
@@ -112,6 +112,19 @@ public class MemoryMetricClient
             Used = memoryUsed,
             Total = memoryUnused + memoryUsed
         };
+    }
+
+    /// <summary>
+    /// Converts a figure such as "16G" or "77M" to megabytes.
+    /// </summary>
+    private static double ParseMacOsMemoryValue(string value)
+    {
+        if (value.EndsWith('G'))
+        {
+            return double.Parse(value.TrimEnd('G')) * 1024;
+        }
+
+        return double.Parse(value.TrimEnd('M'));
     }
 
     /// <summary>
