@@ -51,7 +51,7 @@ namespace Miberia.Common.Controller
 
             try
             {
-                var results = File.ReadAllBytes(ZipOutputPath(outputPath));
+                var results = ReadZipAndDelete(outputPath);
 
                 if (string.Equals(appType, CliAppTypeValue, StringComparison.OrdinalIgnoreCase))
                 {
@@ -101,7 +101,7 @@ namespace Miberia.Common.Controller
 
             try
             {
-                var results = File.ReadAllBytes(ZipOutputPath(outputPath));
+                var results = ReadZipAndDelete(outputPath);
 
                 var url = assessmentApiUri + "/api/Assessment/GenerateDatasets";
                 var request = new HttpRequestMessage(HttpMethod.Post, url) { Content = PrepareUploadContent(results, catalogName, catalogVersion, configuration) };
@@ -141,7 +141,12 @@ namespace Miberia.Common.Controller
             }
             catch (IOException exception )
             {
+                TryDeleteDirectory(Path.GetDirectoryName(zipFilePath));
                 throw new InvalidOperationException("The assessment model zip file cannot be created in the Uploader", exception);
+            }
+            finally
+            {
+                TryDeleteDirectory(tempDirectory);
             }
 
             return zipFilePath;
@@ -165,6 +170,36 @@ namespace Miberia.Common.Controller
         private static string GetTempFileName()
         {
             return Path.Combine(Path.GetTempPath(), DateTime.UtcNow.Ticks.ToString());
+        }
+
+        private static byte[] ReadZipAndDelete(string outputPath)
+        {
+            var zipFilePath = ZipOutputPath(outputPath);
+            try
+            {
+                return File.ReadAllBytes(zipFilePath);
+            }
+            finally
+            {
+                TryDeleteDirectory(Path.GetDirectoryName(zipFilePath));
+            }
+        }
+
+        private static void TryDeleteDirectory(string directory)
+        {
+            try
+            {
+                if (Directory.Exists(directory))
+                {
+                    Directory.Delete(directory, true);
+                }
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
         }
 
         private static HttpContent PrepareUploadContent(byte[] results, string productExecutionId, string productName, string productVersion, ProjectData projectData, string licenseId = "")
