@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 
 namespace Miberia.Snow.Issues
@@ -338,7 +339,8 @@ namespace Miberia.Snow.Issues
         /// <summary>
         /// Gets the issue effort in hours.
         /// </summary>
-        public double ManualEffortHours => double.Parse(ManualEffort) / 60;
+        public double ManualEffortHours =>
+            double.TryParse(ManualEffort, NumberStyles.Float, CultureInfo.InvariantCulture, out var minutes) ? minutes / 60 : 0;
 
         /// <summary>
         /// Gets a value indicating whether the current EWIs has Mass Manual Fix.
