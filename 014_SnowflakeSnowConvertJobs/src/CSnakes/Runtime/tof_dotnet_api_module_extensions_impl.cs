@@ -108,7 +108,7 @@ public static class TofDotnetApiExtensions
 
     /// <summary>
     /// Takes the interpreter lock like every call, so it can only reach Python while no other
-    /// thread holds it. The Python result is discarded and not disposed here.
+    /// thread holds it. The Python result is discarded and disposed here.
     /// </summary>
     public void RequestTestingCancel()
     {
@@ -116,7 +116,7 @@ public static class TofDotnetApiExtensions
             if (logger is not null && logger.IsEnabled(Microsoft.Extensions.Logging.LogLevel.Debug)) {
                 logger.LogDebug( "Invoking Python function: {FunctionName}", "request_testing_cancel");
             }
-        __func_request_testing_cancel.Call();
+        using var pyResult = __func_request_testing_cancel.Call();
     }
 
     /// <summary>
