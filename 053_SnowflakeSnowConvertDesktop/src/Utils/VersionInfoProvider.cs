@@ -33,7 +33,7 @@ public class VersionInfoProvider : IVersionInfoProvider
     private static string AppendChannelName(string versionString) {
         // With an empty Channel, the version is returned unchanged.
         if (string.IsNullOrEmpty(Channel)) return versionString;
-        return $"{versionString}-";
+        return $"{versionString}-{Channel}";
     }
 
     private static string GetVersionForCodeProcessor(

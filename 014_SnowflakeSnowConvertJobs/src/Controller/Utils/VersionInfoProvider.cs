@@ -57,9 +57,8 @@ public class VersionInfoProvider : IVersionInfoProvider
 
     private static string AppendChannelName(string versionString)
     {
-        // With a non-empty Channel, the result is the version followed by "-" and the channel name
-        // is not included.
-        return string.IsNullOrEmpty(Channel) ? versionString : $"{versionString}-";
+        // With a non-empty Channel, the result is the version followed by "-" and the channel name.
+        return string.IsNullOrEmpty(Channel) ? versionString : $"{versionString}-{Channel}";
     }
 
     private static string GetVersionForCodeProcessor(IsolatedCodeProcessorType isolatedCodeProcessorType, string dllFileName)
