@@ -117,6 +117,12 @@ public class JobManager<TResult, TState> : IJobManager<TResult, TState>
             context.State.Message = "Job cancelled by user";
             return true;
         }
+        catch when (context.CancellationSource.IsCancellationRequested)
+        {
+            context.State.Status = JobStatus.Cancelled;
+            context.State.Message = "Job cancelled by user";
+            throw;
+        }
         catch
         {
             return false;
