@@ -521,13 +521,13 @@ public abstract class JobOrchestratorBase<TOptions, TResult, TStateData>
         {
             const BindingFlags publicInstance = BindingFlags.Public | BindingFlags.Instance;
             // Reflection copies each non-null public instance property; a property named Success
-            // or Duration replaces the explicit values already set.
+            // or Duration is skipped so the explicit values already set are kept.
             foreach (var property in resultPayload.GetType().GetProperties(publicInstance))
             {
                 object? value = property.GetValue(resultPayload);
                 if (value != null)
                 {
-                    resultProperties[property.Name] = value;
+                    resultProperties.TryAdd(property.Name, value);
                 }
             }
         }
