@@ -11,7 +11,7 @@ public static class JobStatusExtensions
     /// <returns>True if the job is complete; otherwise, false.</returns>
     public static bool IsComplete(this JobStatus status) => status switch
     {
-        JobStatus.Finished or JobStatus.Failed or JobStatus.Cancelled => true,
+        JobStatus.Finished or JobStatus.FinishedWithWarnings or JobStatus.Failed or JobStatus.Cancelled => true,
         _ => false,
     };
 
