@@ -35,7 +35,7 @@ public static class SnowflakeProxyEnvironmentReader
 
         // A value without a scheme, such as "host:8080", is not a valid absolute URI here and
         // fails loudly instead of being silently ignored.
-        if (!Uri.TryCreate(proxyUrl, UriKind.Absolute, out var uri))
+        if (!Uri.TryCreate(proxyUrl, UriKind.Absolute, out var uri) || string.IsNullOrEmpty(uri.Host))
         {
             throw new InvalidOperationException(
                 $"Invalid proxy URL set in environment variable {sourceVariable}: {proxyUrl}");
