@@ -1842,16 +1842,25 @@ public abstract partial class PythonPackageEnvironmentManager : IPythonPackageEn
                 return;
             }
 
-            _lines.Enqueue(line);
-            // Keeps at most 60 lines: the 61st line pushes out the first.
-            while (_lines.Count > MaxLines)
+            lock (_lines)
             {
-                _lines.Dequeue();
+                _lines.Enqueue(line);
+                // Keeps at most 60 lines: the 61st line pushes out the first.
+                while (_lines.Count > MaxLines)
+                {
+                    _lines.Dequeue();
+                }
             }
         }
 
         /// <summary>The retained tail, oldest line first.</summary>
-        public string ToTailString() => string.Join(Environment.NewLine, _lines);
+        public string ToTailString()
+        {
+            lock (_lines)
+            {
+                return string.Join(Environment.NewLine, _lines);
+            }
+        }
     }
 
     /// <summary>
