@@ -104,7 +104,7 @@ public static class EnvironmentUtils
         var snowflakeDir = GetSnowflakeConfigDirectory(homeDirectoryPath);
 
         // Fallback to legacy .snowflake if snowflake config doesn't exist
-        snowflakeDir ??= Path.Combine(homeDirectoryPath ?? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ConfigConstants.DotSnowflakeFolder);
+        snowflakeDir ??= Path.Combine(string.IsNullOrEmpty(homeDirectoryPath) ? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) : homeDirectoryPath, ConfigConstants.DotSnowflakeFolder);
 
         return Path.Combine(snowflakeDir, ConfigConstants.ScaiSubDir);
     }
@@ -178,9 +178,12 @@ public static class EnvironmentUtils
         }
 
         // 2. Check ~/.snowflake (all platforms)
-        if (!string.IsNullOrEmpty(homeDirectoryPath))
+        var homeDir = string.IsNullOrEmpty(homeDirectoryPath)
+            ? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile)
+            : homeDirectoryPath;
+        if (!string.IsNullOrEmpty(homeDir))
         {
-            var homeSnowflakeDir = Path.Combine(homeDirectoryPath, ConfigConstants.DotSnowflakeFolder);
+            var homeSnowflakeDir = Path.Combine(homeDir, ConfigConstants.DotSnowflakeFolder);
             if (Directory.Exists(homeSnowflakeDir))
             {
                 return homeSnowflakeDir;
@@ -207,7 +210,7 @@ public static class EnvironmentUtils
             RuntimeInformation.IsOSPlatform(OSPlatform.OSX) ? OSPlatform.OSX :
             RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ? OSPlatform.Windows :
                 (OSPlatform?)null,
-            homeDirectoryPath ?? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile),
+            string.IsNullOrEmpty(homeDirectoryPath) ? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) : homeDirectoryPath,
             Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
             Environment.GetEnvironmentVariable(ConfigConstants.XdgConfigHomeVar));
     }
