@@ -116,7 +116,13 @@ public static class ScaiHomePaths
         }
         catch (Exception e) when (e is IOException or UnauthorizedAccessException)
         {
-            // A concurrent scai adopted the file first, or the home is read-only: keep using the
+            // When a concurrent scai already moved the file, only the destination is left to read.
+            if (!File.Exists(legacy) && File.Exists(destination))
+            {
+                return destination;
+            }
+
+            // The home is read-only or the move failed otherwise: keep using the
             // legacy file in place.
             logger?.LogWarning(e, "Could not move {Legacy} to {Destination}; reading the legacy file", legacy, destination);
             // The caller reads the legacy file in this case, so it has to stay where it is.
