@@ -38,6 +38,9 @@ public class ShellProcess
     // True once StopAsync was called: WaitForExitAsync then keeps the exit code instead of
     // retrying with another shell (see WaitForExitAsync).
     private volatile bool stopRequested;
+    // Guards stopRequested together with the swap to the retry process, so a stop either prevents
+    // the bash retry or sees the started retry process.
+    private readonly object retryLock = new();
 
     /// <summary>
     /// Only valid after the process has exited; Process throws otherwise.
@@ -186,9 +189,13 @@ public class ShellProcess
     {
         // Set before anything else so a wait that ends during the stop does not start the bash
         // retry.
-        stopRequested = true;
-        // Captured locally because WaitForExitAsync can replace the field with the retry process.
-        var managedProcess = process;
+        Process managedProcess;
+        lock (retryLock)
+        {
+            stopRequested = true;
+            // Captured locally because WaitForExitAsync can replace the field with the retry process.
+            managedProcess = process;
+        }
         if (HasExited(managedProcess))
         {
             return;
@@ -305,13 +312,21 @@ public class ShellProcess
             // The start info is reused, so the arguments, environment and working directory of the
             // bash run are the same as for the zsh run.
             var startInfo = process.StartInfo;
-            startInfo.FileName = DefaultLinuxShell;
+            lock (retryLock)
+            {
+                if (stopRequested)
+                {
+                    return process.ExitCode;
+                }
 
-            process = new Process { StartInfo = startInfo };
-            process.Start();
-            // Reading is started only after Start, because BeginOutputReadLine throws on a process
-            // that has not been started.
-            ResetHandlersForStreams();
+                startInfo.FileName = DefaultLinuxShell;
+
+                process = new Process { StartInfo = startInfo };
+                process.Start();
+                // Reading is started only after Start, because BeginOutputReadLine throws on a process
+                // that has not been started.
+                ResetHandlersForStreams();
+            }
             await process.WaitForExitAsync();
         }
 
