@@ -42,7 +42,7 @@ public partial class CodeDeploymentOrchestrator : JobOrchestratorBase<
             .Where(o => o.Type == TopLevelObjectType.Schema)
             .Select(o => (
                 Database: resolvedTargets.GetValueOrDefault(o, o.Database),
-                Schema: o.Schema
+                Schema: DeclaredSchemaName(o)
             ))
             .Where(s => !string.IsNullOrWhiteSpace(s.Schema))
             .Select(s => SchemaContainerKey(s.Database, s.Schema!))
