@@ -107,20 +107,26 @@ public partial class CodeDeploymentOrchestrator
                 continue;
             }
 
-            // A repeated path (compared case-insensitively) is reported as completed without a
-            // second deploy, so each target is deployed once. Planning has already rejected a path
+            // A repeated path (compared case-insensitively) is given the outcome of the first part
+            // with that path, without a second deploy, so each target is deployed once. Planning has already rejected a path
             // shared by a dbt part and a non-dbt part, so a repeat always has the same kind as the
             // first.
             if (!seenPaths.Add(part.Path))
             {
+                var firstForPath = pkgResult.Parts.First(p =>
+                    !string.IsNullOrEmpty(p.Format)
+                    && string.Equals(p.Path, part.Path, StringComparison.OrdinalIgnoreCase));
                 pkgResult.Parts.Add(
                     new EtlPartDeploymentResult
                     {
                         PartId = part.PartId,
                         Format = part.Format,
-                        Status = "completed",
+                        Status = firstForPath.Status,
                         Path = part.Path,
-                        DeployedAt = DateTime.UtcNow,
+                        DeployedAt = firstForPath.DeployedAt,
+                        ErrorCode = firstForPath.ErrorCode,
+                        ErrorMessage = firstForPath.ErrorMessage,
+                        Suggestion = firstForPath.Suggestion,
                     }
                 );
                 continue;
