@@ -307,8 +307,18 @@ internal static class DynamicSqlExtractor
         }
 
         var expressionAt = executeAt + 2;
-        var usingAt = statement.FindIndex(expressionAt, t => t.IsWord("USING"));
-        var expressionEnd = usingAt < 0 ? statement.Count : usingAt;
+        var statementEnd = statement.Count;
+        if (executeAt > 0 && statement[executeAt - 1].IsSymbol(OpenParen))
+        {
+            var wrapCloseAt = FindClosingParen(statement, executeAt - 1);
+            if (statement[wrapCloseAt].IsSymbol(CloseParen))
+            {
+                statementEnd = wrapCloseAt;
+            }
+        }
+
+        var usingAt = statement.FindIndex(expressionAt, statementEnd - expressionAt, t => t.IsWord("USING"));
+        var expressionEnd = usingAt < 0 ? statementEnd : usingAt;
         var expression = statement.GetRange(expressionAt, expressionEnd - expressionAt);
 
         var usingValues = new List<SqlToken>();
