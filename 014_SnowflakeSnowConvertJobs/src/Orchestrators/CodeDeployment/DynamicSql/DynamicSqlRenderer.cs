@@ -198,9 +198,9 @@ internal static class DynamicSqlRenderer
             switch (value)
             {
                 case LiteralPart literal:
-                    // Only an all-digit literal goes in bare; anything else is quoted, and an
-                    // empty text also counts as all digits and is written bare.
-                    text.Append(literal.Text.All(char.IsDigit) ? literal.Text : $"'{literal.Text.Replace("'", "''")}'");
+                    // Only a non-empty all-digit literal goes in bare; anything else, an empty
+                    // text included, is quoted.
+                    text.Append(literal.Text.Length > 0 && literal.Text.All(char.IsDigit) ? literal.Text : $"'{literal.Text.Replace("'", "''")}'");
                     break;
                 case ValuePart valuePart when BindLiteral(valuePart.Type) is { } literal:
                     text.Append(literal);
