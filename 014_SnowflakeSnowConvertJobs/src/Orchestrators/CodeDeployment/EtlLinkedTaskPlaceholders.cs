@@ -181,7 +181,9 @@ internal sealed class EtlLinkedTaskPlaceholders
 
             foreach (var (path, keys) in needed)
             {
-                var byKey = files[path].ToDictionary(task => task.Key, StringComparer.OrdinalIgnoreCase);
+                var byKey = files[path]
+                    .GroupBy(task => task.Key, StringComparer.OrdinalIgnoreCase)
+                    .ToDictionary(group => group.Key, group => group.First(), StringComparer.OrdinalIgnoreCase);
 
                 // The awaited tasks and, within this script, every task they run after.
                 var wanted = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
