@@ -194,6 +194,23 @@ internal sealed class EtlSqlFileBinder
                 out error);
         }
 
+        // Identity bindings are applied first, then the database bindings below.
+        if (identityBindings is not null && identityBindings.Count > 0)
+        {
+            if (!EtlSqlIdentifier.TryReplace(
+                sql,
+                EtlSqlIdentifier.CreateBindingIdentifier(identityBindings.Keys),
+                match => identityBindings[match.Groups["name"].Value],
+                out var identityBound,
+                out error))
+            {
+                rewritten = sql;
+                return false;
+            }
+
+            sql = identityBound;
+        }
+
         // AIM_DB is resolved from the bindings and the selected database, then added. If
         // WithAimDatabase gives null, the original bindings are used unchanged.
         var bindings = DatabaseBindingSubstitutor.WithAimDatabase(
