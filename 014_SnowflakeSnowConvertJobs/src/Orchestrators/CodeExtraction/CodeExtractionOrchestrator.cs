@@ -140,7 +140,7 @@ public class CodeExtractionOrchestrator(
             // When ContinueOnError is false, the first failure stops the loop. That failed result
             // is still recorded, but no progress update is sent for it, so FailedElements lags the
             // recorded results by one.
-            if (!result.Success && !options.ContinueOnError)
+            if (!result.Success && !result.Skipped && !options.ContinueOnError)
             {
                 break;
             }
