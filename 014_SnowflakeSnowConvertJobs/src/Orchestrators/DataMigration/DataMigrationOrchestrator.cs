@@ -252,8 +252,7 @@ namespace Snowflake.SnowConvert.Jobs.Orchestrators.DataMigration
                     newJobState.Data.Timestamp = DateTime.UtcNow;
 
                     Logger.LogInformation("Data migration phase: {Phase} - {Operation}", newJobState.Data.Phase, "Initializing data migration");
-                    // Telemetry receives the state from before this update, not newJobState.
-                    TelemetryService.TrackEvent(InitializedDataMigration, jobState.Data, jobContext.JobTags);
+                    TelemetryService.TrackEvent(InitializedDataMigration, newJobState.Data, jobContext.JobTags);
 
                     return newJobState;
                 });
@@ -296,9 +295,8 @@ namespace Snowflake.SnowConvert.Jobs.Orchestrators.DataMigration
                     newJobState.Status = JobStatus.InProgress; // Not finished yet
 
                     Logger.LogInformation("Data migration phase: {Phase} - {Operation}", newJobState.Data.Phase, "Data migration completed successfully");
-                    // As at initialization, the tracked payload is the previous state rather than
-                    // the completed one.
-                    TelemetryService.TrackEvent(CompletedDataMigration, jobState.Data, jobContext.JobTags);
+                    // As at initialization, the tracked payload is the updated state.
+                    TelemetryService.TrackEvent(CompletedDataMigration, newJobState.Data, jobContext.JobTags);
 
                     return newJobState;
                 });
