@@ -205,9 +205,9 @@ public sealed class FakerValueGenerator : IValueGenerator
         if (demand.Unique)
         {
             provider = "lexify";
-            // The mask length is the effective cap, for example 40 '?' characters for MaxLength
+            // The mask length is MaxLength capped at 256, for example 40 '?' characters for MaxLength
             // 40. With no MaxLength it is 256.
-            args = [new string('?', EffectiveCap(demand))];
+            args = [new string('?', Math.Min(demand.MaxLength ?? 256, 256))];
             return true;
         }
 
