@@ -127,7 +127,7 @@ public static class CodeAddInputGuard
         {
             // The comparison ignores case on every platform, so on case-sensitive file systems it
             // may exclude more than the exact path.
-            if (!Path.GetFullPath(file).StartsWith(excluded, StringComparison.OrdinalIgnoreCase))
+            if (!(Path.GetFullPath(file) + Path.DirectorySeparatorChar).StartsWith(excluded, StringComparison.OrdinalIgnoreCase))
             {
                 yield return file;
             }
