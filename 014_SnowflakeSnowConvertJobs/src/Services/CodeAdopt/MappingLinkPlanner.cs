@@ -231,10 +231,13 @@ internal static partial class MappingLinkPlanner
                 })
                 .ToList();
 
-            var modelRefs = parts.ToDictionary(
-                part => part.Name,
-                part => part.Refs ?? [],
-                StringComparer.Ordinal);
+            // Models of different projects can share a name, so their refs are merged under it.
+            var modelRefs = parts
+                .GroupBy(part => part.Name, StringComparer.Ordinal)
+                .ToDictionary(
+                    group => group.Key,
+                    group => group.SelectMany(part => part.Refs ?? []).Distinct().ToList(),
+                    StringComparer.Ordinal);
 
             // head model: an out-degree zero model (sorted by path to keep the choice deterministic)
             var head = parts.Where(part => modelRefs[part.Name].Count == 0).ToList();
@@ -376,7 +379,7 @@ internal static partial class MappingLinkPlanner
 
             // The project is matched by name. If there is no match or no path, the converted path
             // is left unchanged.
-            var project = proposal.Projects.FirstOrDefault(entry => entry.Name == mapping.Project);
+            var project = proposal.Projects.FirstOrDefault(entry => (entry.Name ?? "") == mapping.Project);
             if (!string.IsNullOrWhiteSpace(project?.PathInProject))
             {
                 catalog.SetConverted(unit, project.PathInProject);
@@ -671,7 +674,7 @@ internal static partial class MappingLinkPlanner
                 // Hits are narrowed to the row's project when given. They are deduplicated because
                 // one model can appear under several keys for the same reference.
                 modelsHit = (models.GetValueOrDefault(normalized) ?? [])
-                    .Where(hit => project is null || hit.Project.Equals(project.Name, StringComparison.OrdinalIgnoreCase))
+                    .Where(hit => project is null || hit.Project.Equals(project.Name ?? "", StringComparison.OrdinalIgnoreCase))
                     .GroupBy(hit => (hit.Project, hit.Model.Path))
                     .Select(group => group.First())
                     .ToList();
