@@ -404,9 +404,10 @@ internal static class NameMatchPlanner
 
         foreach (var item in proposal.Matched)
         {
-            // A missing decision leaves decision null, so the proposed target and its evidence are
-            // used; any other decision string is taken as the user's target FQN.
+            // A missing or empty decision leaves decision null, so the proposed target and its evidence
+            // are used; any other decision string is taken as the user's target FQN.
             decisions.TryGetValue(item.Id, out var decision);
+            decision = string.IsNullOrEmpty(decision) ? null : decision;
             if (decision == "skip")
             {
                 AdoptNames.Bump(stats, "skipped");
