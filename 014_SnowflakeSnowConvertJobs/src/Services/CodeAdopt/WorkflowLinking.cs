@@ -136,7 +136,7 @@ internal static class WorkflowRootPlanner
 
                 part.Target ??= new PartTarget();
                 // The format is written explicitly on every linked part.
-                part.Target.Format = TargetFormat.file;
+                part.Target.Format = Enum.Parse<TargetFormat>(change.Target.Format, true);
                 part.Target.ObjectType = change.Target.ObjectType;
                 part.Target.Path = change.Target.Path;
                 // Clears any model name so the part is identified by its path.
