@@ -644,10 +644,10 @@ public class CodeWorkflowService : ICodeWorkflowService
         // pipeline flag use the arrangement-only layout instead of aborting the run.
         var isRegistryPreProcessingError = result.Error?.Code == "INT0008";
 
-        // Stages that fall back to the code-conversion-only layout count as success, except when
-        // the cause is INT0008. A failure with no error object is reported as CVT0008 with the
+        // Stages that fall back to the code-conversion-only layout count as success when the
+        // cause is INT0008. A failure with no error object is reported as CVT0008 with the
         // stage name.
-        if (result.IsSuccess || (result.Stage.ShouldFallbackToCodeConversionOnlyLayout() && !isRegistryPreProcessingError))
+        if (result.IsSuccess || (result.Stage.ShouldFallbackToCodeConversionOnlyLayout() && isRegistryPreProcessingError))
         {
             return Result<CodeSplitExecutionResult>.Success(result);
         }
