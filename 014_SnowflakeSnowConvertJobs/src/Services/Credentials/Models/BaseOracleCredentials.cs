@@ -199,10 +199,11 @@ public abstract partial class BaseOracleCredentials : DbCredentials
         var sb = new System.Text.StringBuilder();
 
         sb.Append($"Data Source={dataSource};");
-        // User Id and Password are added unquoted, unlike the optional wallet and TNS values
-        // below.
+        // User Id is added unquoted. Password is quoted when needed, like the optional wallet and
+        // TNS values below; one holding both quote kinds has no quoted form and stays as it is.
         sb.Append($"User Id={Username};");
-        sb.Append($"Password={GetPassword()};");
+        var password = GetPassword();
+        sb.Append($"Password={(string.IsNullOrEmpty(password) || HasBothQuoteKinds(password) ? password : QuoteConnectionStringValue(password, "password"))};");
 
         // Tns_Admin comes from EffectiveTnsAdmin, so in alias mode it may be the wallet directory.
         AppendIfSet(sb, "Tns_Admin", EffectiveTnsAdmin, "tns_admin");
