@@ -126,8 +126,8 @@ public abstract class BaseSnowflakeCredentials : DbCredentials, IDataValidationT
         {
             builder.Append($"database={database};");
         }
-        // Unlike the other fields, an empty warehouse is still written, giving "warehouse=;".
-        if (warehouse != null)
+        // Like the other fields, an empty warehouse is omitted.
+        if (!string.IsNullOrEmpty(warehouse))
         {
             builder.Append($"warehouse={warehouse};");
         }
@@ -335,7 +335,7 @@ public abstract class BaseSnowflakeCredentials : DbCredentials, IDataValidationT
             SnowflakeAuthMethod.OAuthClientCredentials
                 => CreateSnowflakeOAuthClientCredentialsCredentials(table, user, connectionTimeout),
             _
-                => throw new InvalidOperationException("Invalid authenticator {authMethod}"),
+                => throw new InvalidOperationException($"Invalid authenticator {authMethod}"),
         };
     }
 
