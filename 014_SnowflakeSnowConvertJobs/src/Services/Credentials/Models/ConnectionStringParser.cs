@@ -27,7 +27,10 @@ public static class ConnectionStringParser
         var database = GetRequiredValue(builder, "Database", "Initial Catalog");
 
         // Check if it's Windows Authentication
-        var integratedSecurity = builder.ContainsKey("Integrated Security") || builder.ContainsKey("Trusted_Connection");
+        var integratedSecurityValue = GetValue(builder, "Integrated Security", "Trusted_Connection")?.Trim();
+        var integratedSecurity = integratedSecurityValue != null &&
+                                 !integratedSecurityValue.Equals("false", StringComparison.OrdinalIgnoreCase) &&
+                                 !integratedSecurityValue.Equals("no", StringComparison.OrdinalIgnoreCase);
         // This value is optional, because integrated security can proceed without it.
         var username = GetValue(builder, "User ID", "UID");
 
@@ -43,8 +46,8 @@ public static class ConnectionStringParser
                 port = parts[1].Trim();
         }
 
-        // Integrated security is detected by the key being present, not by its value, so
-        // "Integrated Security=false" still selects Windows credentials.
+        // Integrated security is selected when the key is present and its value is not "false"
+        // or "no", so "Integrated Security=false" selects SQL Server credentials.
         if (integratedSecurity)
         {
             // For Windows Auth, use the current user as the credential name if Username isn't provided
