@@ -24,10 +24,14 @@ public class RedshiftStandardCredentials : BaseRedshiftCredentials, IDataValidat
     {
         var connectionStringBuilder = new StringBuilder();
         // Redshift uses port 5439 by default (not PostgreSQL's 5432).
-        connectionStringBuilder.Append($"Host={Host};");
-        connectionStringBuilder.Append($"Database={Database};");
-        connectionStringBuilder.Append($"Username={Username};");
-        connectionStringBuilder.Append($"Password={Password};");
+        System.Data.Common.DbConnectionStringBuilder.AppendKeyValuePair(connectionStringBuilder, "Host", Host);
+        connectionStringBuilder.Append(';');
+        System.Data.Common.DbConnectionStringBuilder.AppendKeyValuePair(connectionStringBuilder, "Database", Database);
+        connectionStringBuilder.Append(';');
+        System.Data.Common.DbConnectionStringBuilder.AppendKeyValuePair(connectionStringBuilder, "Username", Username);
+        connectionStringBuilder.Append(';');
+        System.Data.Common.DbConnectionStringBuilder.AppendKeyValuePair(connectionStringBuilder, "Password", Password);
+        connectionStringBuilder.Append(';');
         // A blank or whitespace port falls back to RedshiftDefaultPort; a non-numeric value is
         // passed through unchecked.
         connectionStringBuilder.Append($"Port={(string.IsNullOrWhiteSpace(Port) ? RedshiftDefaultPort : Port)};");
