@@ -38,7 +38,7 @@ public class SnowflakeStandardCredentials : BaseSnowflakeCredentials
         var password = Password.Trim();
 
         var builder = BuildBaseConnectionString()
-            .Append($"password={password};");
+            .Append($"password=\"{password.Replace("\"", "\"\"")}\";");
 
         if (!string.IsNullOrEmpty(Passcode))
         {
