@@ -340,8 +340,8 @@ public class SnowflakeConnectionsProvider
             return Result<IEnumerable<string>>.Failure(readResult.Error);
         }
 
-        // Data may be null on success (Result<TomlTable?>), and then reading Keys throws.
-        return Result<IEnumerable<string>>.Success(readResult.Data.Keys);
+        // Data may be null on success (Result<TomlTable?>), and then the list is empty.
+        return Result<IEnumerable<string>>.Success(readResult.Data?.Keys ?? new List<string>());
     }
 
     /// <summary>
@@ -352,9 +352,9 @@ public class SnowflakeConnectionsProvider
     public virtual List<(string Name, string Source)> ListConnectionsWithSources()
     {
         var result = new List<(string Name, string Source)>();
-        // Names are compared case-insensitively, so "Dev" in config.toml is hidden by "dev" in
-        // connections.toml. The key stored is the first spelling seen.
-        var seen = new HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
+        // Names are compared case-sensitively, matching how connections are resolved, so "Dev" in
+        // config.toml is still listed alongside "dev" in connections.toml.
+        var seen = new HashSet<string>(System.StringComparer.Ordinal);
 
         // A file that is missing or unreadable adds no entries and is skipped without error, so
         // the list can be partial.
