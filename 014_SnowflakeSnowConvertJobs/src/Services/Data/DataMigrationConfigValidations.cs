@@ -121,7 +121,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.Data;
                 Extraction = MergeExtraction(defaults.Extraction, table.Extraction),
                 ColumnNamesToPartitionBy = table.ColumnNamesToPartitionBy ?? defaults.ColumnNamesToPartitionBy,
                 ColumnTypeMappings = table.ColumnTypeMappings ?? defaults.ColumnTypeMappings,
-                CustomColumnTransforms = table.CustomColumnTransforms,
+                CustomColumnTransforms = table.CustomColumnTransforms ?? defaults.CustomColumnTransforms,
                 PrimaryKeyColumns = table.PrimaryKeyColumns ?? defaults.PrimaryKeyColumns,
                 PartitionByDate = table.PartitionByDate ?? defaults.PartitionByDate,
             };
