@@ -81,7 +81,7 @@ public sealed class DevChannelImageCatalog : IDevChannelImageCatalog
 
             return Result<DevChannelCatalog>.Success(catalog);
         }
-        catch (OperationCanceledException)
+        catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
         {
             // Caller cancelled — surface as-is so the cancellation path runs cleanly.
             throw;
