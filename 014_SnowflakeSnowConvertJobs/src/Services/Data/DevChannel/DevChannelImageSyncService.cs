@@ -290,9 +290,16 @@ public sealed class DevChannelImageSyncService : IDevChannelImageSyncService
             // The store hashes while it writes, so the digest is checked without a second read of
             // the file.
             var computedSha256 = await _store.SaveTarballAsync(latest.Sha, imageName, arch, stream, cancellationToken);
-            return VerifyTarballDigest(latest, imageName, arch, computedSha256);
+            var verifyResult = VerifyTarballDigest(latest, imageName, arch, computedSha256);
+            if (!verifyResult.Ok)
+            {
+                // A tarball that fails its digest is not kept, so the next sync downloads it again.
+                File.Delete(_store.GetTarballPath(latest.Sha, imageName, arch));
+            }
+
+            return verifyResult;
         }
-        catch (OperationCanceledException)
+        catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
         {
             // Cancellation is rethrown so it reaches the caller instead of being reported as a
             // download failure.
