@@ -84,7 +84,7 @@ public sealed class SnowCliInvoker : ISnowCliInvoker
         var output = stdout.Trim();
         if (exitCode != 0)
         {
-            var errorText = stderr.Length > 0 ? stderr.Trim() : output;
+            var errorText = string.IsNullOrWhiteSpace(stderr) ? output : stderr.Trim();
             return new SnowCliResult(false, output, $"snow CLI exit {exitCode}: {errorText}");
         }
 
