@@ -1225,7 +1225,7 @@ public partial class DewService : IDewService, IDisposable
         // No output callback: this runs before the orchestrator's render loop has started, so any
         // direct stdout/stderr write from here would interleave with the live dashboard/list
         // output. A failure becomes the warning below.
-        var env = await EnsureEnvironmentAsync(skipPipUpgrade, configPath);
+        var env = await EnsureEnvironmentAsync(skipPipUpgrade, configPath, cancellationToken);
 
         if (!env.Ok)
         {
@@ -1321,9 +1321,12 @@ public partial class DewService : IDewService, IDisposable
                 }
             });
 
-            await process.WaitForExitAsync();
+            await process.WaitForExitAsync(
+                cancellationToken,
+                PythonProcessHelpers.ForegroundStopGracePeriod,
+                warning => _logger.LogWarning(ForegroundStopWarningTemplate, warning));
         }
-        catch (Exception ex)
+        catch (Exception ex) when (ex is not OperationCanceledException)
         {
             _logger.LogWarning(ex, "DEW doctor process failed");
             return new[]
@@ -1337,6 +1340,8 @@ public partial class DewService : IDewService, IDisposable
                 }
             };
         }
+
+        cancellationToken.ThrowIfCancellationRequested();
 
         if (process.ExitCode != 0)
         {
