@@ -219,6 +219,10 @@ public class LocalProcessRegistry : ILocalProcessRegistry
       TryDeleteMarker(path);
       return false;
     }
+    catch (IOException)
+    {
+      return false;
+    }
 
     if (info is null || info.Pid <= 0)
     {
