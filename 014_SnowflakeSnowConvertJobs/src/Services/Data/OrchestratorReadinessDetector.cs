@@ -31,7 +31,7 @@ public sealed class OrchestratorReadinessDetector : ILocalProcessReadinessDetect
     {
       // At a cycle start, any failure seen since the last boundary is pinned to the cycle that
       // just ended, if it has not completed yet.
-      cycleFailed = failureSinceBoundary;
+      cycleFailed = failureSinceBoundary ? true : cycleFailed;
       failureSinceBoundary = false;
     }
     else if (line.Contains(LocalProcessReadyMarkers.OrchestratorReady, StringComparison.Ordinal))
