@@ -506,17 +506,17 @@ public class OrchestratorService : IOrchestratorService, IDisposable
             throw new OrchestratorStartupException(message, exitCode: null, tail: outputTail.Snapshot);
         }
 
-        // onStarted runs outside the try block, so if it throws, the finally never runs and the
-        // orchestrator keeps running.
-        if (onStarted is not null)
-        {
-            _logger.LogDebug("Executing onStarted for background process");
-            onStarted();
-            _logger.LogDebug("onStarted executed");
-        }
-
         try
         {
+            // onStarted runs inside the try block, so if it throws, the finally still stops the
+            // orchestrator.
+            if (onStarted is not null)
+            {
+                _logger.LogDebug("Executing onStarted for background process");
+                onStarted();
+                _logger.LogDebug("onStarted executed");
+            }
+
             T? result;
             try
             {
@@ -685,9 +685,9 @@ public class OrchestratorService : IOrchestratorService, IDisposable
     /// <inheritdoc />
     public async Task<IReadOnlyList<DoctorCheck>> RunDoctorAsync(string? snowflakeConnectionId, string? configPath, CancellationToken cancellationToken, bool skipPipUpgrade = false, string? sourcePlatform = null)
     {
-        // Cancellation is not passed on to the environment setup or the doctor process, so this
-        // run always goes to completion.
-        var provisionResult = await EnsureEnvironmentAsync(skipPipUpgrade);
+        // Cancellation is passed on to the environment setup and the doctor process, which is
+        // stopped when the token is cancelled.
+        var provisionResult = await EnsureEnvironmentAsync(skipPipUpgrade, cancellationToken: cancellationToken);
 
         // An environment that fails to build blocks local runs, unlike the other doctor warnings
         // below.
@@ -770,7 +770,9 @@ public class OrchestratorService : IOrchestratorService, IDisposable
                 _logger.LogDebug("[data-migration-orchestrator doctor | stderr] {message}", args.Data);
             });
 
-            await process.WaitForExitAsync();
+            await process.WaitForExitAsync(cancellationToken,
+                PythonProcessHelpers.ForegroundStopGracePeriod,
+                onWarning: warning => _logger.LogWarning("Orchestrator doctor stop: {warning}", warning));
         }
         catch (Exception ex)
         {
@@ -786,6 +788,8 @@ public class OrchestratorService : IOrchestratorService, IDisposable
                 }
             };
         }
+
+        cancellationToken.ThrowIfCancellationRequested();
 
         if (process.ExitCode != 0)
         {
@@ -1034,9 +1038,6 @@ public class OrchestratorService : IOrchestratorService, IDisposable
         // A fresh GUID in the file name keeps concurrent validations from writing over each
         // other's temp file.
         var tempJsonPath = Path.Combine(Path.GetTempPath(), $"scai-workflow-config-{Guid.NewGuid():N}.json");
-        // The file is written outside the try/finally below, so if this write throws, the cleanup
-        // does not run.
-        await File.WriteAllTextAsync(tempJsonPath, convertResult.Data!, cancellationToken);
 
         var env = PythonProcessHelpers.BuildPythonChildEnvironment(pythonEnvBinDir.FullName);
         var arguments = new List<string>
@@ -1059,6 +1060,10 @@ public class OrchestratorService : IOrchestratorService, IDisposable
 
         try
         {
+            // The file is written inside the try/finally, so if this write throws, the cleanup
+            // still runs.
+            await File.WriteAllTextAsync(tempJsonPath, convertResult.Data!, cancellationToken);
+
             var process = new ShellProcess(
                 pythonExecutable,
                 arguments.ToList(),
