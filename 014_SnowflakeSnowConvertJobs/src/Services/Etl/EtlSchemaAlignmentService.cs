@@ -255,10 +255,10 @@ public sealed class EtlSchemaAlignmentService : IEtlSchemaAlignmentService
             normalizedSchemas.Add(normalized);
         }
 
-        // Case-insensitive dedupe: "Sales" and "SALES" count as one schema, so they do not make
-        // the result ambiguous.
+        // Plain names are upper-cased by normalization, so "Sales" and "SALES" count as one schema
+        // and do not make the result ambiguous.
         dependencySchemas = normalizedSchemas
-            .Distinct(StringComparer.OrdinalIgnoreCase)
+            .Distinct(StringComparer.Ordinal)
             .ToList();
 
         // Two or more distinct dependency schemas are ambiguous and fall through to the unit's own
