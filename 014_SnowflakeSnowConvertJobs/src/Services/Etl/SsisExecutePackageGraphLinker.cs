@@ -653,7 +653,8 @@ internal sealed class SsisExecutePackageGraphLinker
             var marked = lines[index].Contains(AsyncExecutePackageMarker, StringComparison.Ordinal);
             var firstLine = marked ? index : PreviousNonEmpty(lines, index);
             // Calls with no marker on either line stay in the body and are never linked.
-            if (marked || (firstLine >= 0 && lines[firstLine].Contains(AsyncExecutePackageMarker, StringComparison.Ordinal)))
+            if (marked || (firstLine >= 0 && lines[firstLine].Contains(AsyncExecutePackageMarker, StringComparison.Ordinal)
+                && !ExecuteTaskRegex.IsMatch(lines[firstLine])))
             {
                 executes.Add(new ExecuteSite(_naming.TaskKey(match.Groups["name"].Value), firstLine, index));
             }
