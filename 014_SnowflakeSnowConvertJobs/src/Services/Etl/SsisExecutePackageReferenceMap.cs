@@ -26,7 +26,7 @@ internal sealed class SsisExecutePackageReferenceMap
     private const string PropertyNameAttribute = "Name";
 
     private static readonly Regex DtsxNameRegex = new(
-        @"[^\\/""':*?<>|]+" + Regex.Escape(DtsxExtension),
+        @"[^\\/""':*?<>|=]+" + Regex.Escape(DtsxExtension),
         RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.CultureInvariant);
 
     // Keys are produced by SsisPackageNaming so an alias, file name, and display name compare consistently.
