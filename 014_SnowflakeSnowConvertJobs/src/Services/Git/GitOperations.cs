@@ -67,10 +67,10 @@ public class GitOperations : Infrastructure.IGitOperations
 
     public async Task<bool> HasPendingChangesAsync(string workingDirectory)
     {
-        var result = await RunGitAsync(workingDirectory, "status", "--porcelain");
+        var result = await RunGitAsyncWithAssert(workingDirectory, "status", "--porcelain");
 
         // Porcelain output is empty for a clean tree, so any text means changes, including
-        // untracked files. The exit code is not checked, so a failed status reads as clean.
+        // untracked files. A failed status throws rather than reading as clean.
         return !string.IsNullOrWhiteSpace(result.StandardOutput);
     }
 
