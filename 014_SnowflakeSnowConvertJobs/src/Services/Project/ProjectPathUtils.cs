@@ -62,6 +62,8 @@ public static class ProjectPathUtils
         // both leading separators are checked explicitly.
         return path.StartsWith(ForwardSlash)
                || path.StartsWith(Backslash)
+               || (path.Length >= 2 && path[1] == ':'
+                   && ((path[0] >= 'a' && path[0] <= 'z') || (path[0] >= 'A' && path[0] <= 'Z')))
                || Path.IsPathRooted(path);
     }
 
@@ -349,7 +351,7 @@ public static class ProjectPathUtils
         // segment.
         var relativePath = Path.GetRelativePath(projectRoot, absolutePath);
 
-        if (ContainsParentTraversal(relativePath))
+        if (ContainsParentTraversal(relativePath) || IsRootedPath(relativePath))
         {
             return Result<string>.Failure(
                 "PRJ0014",
