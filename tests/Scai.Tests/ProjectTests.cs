@@ -56,6 +56,18 @@ public sealed class ProjectTests
     }
 
     [Fact]
+    public void Project_info_reads_a_local_defaults_file_that_holds_only_a_comment()
+    {
+        using var user = UserWithProject();
+        File.WriteAllText(Path.Combine(user.WorkDir, ".scai", "config", "project.local.yml"), "# my local settings\n");
+
+        var run = user.Run("project", "info");
+
+        Assert.True(run.ExitCode == 0, run.ToString());
+        Assert.Contains("demo", run.Output);
+    }
+
+    [Fact]
     public void Project_status_reports_an_empty_registry()
     {
         using var user = UserWithProject();

@@ -303,7 +303,12 @@ public class ProjectService : IProjectService
         if (!fileInfo.Exists || fileInfo.Length == 0)
             return Result<TDefaults>.Success(new TDefaults());
 
-        return LoadMetadataByPath<TDefaults>(projectDirectory, metadataRelativePath);
+        var result = LoadMetadataByPath<TDefaults>(projectDirectory, metadataRelativePath);
+        // A file holding only whitespace or comments reads as success with null data.
+        if (result.Ok && result.Data == null)
+            return Result<TDefaults>.Success(new TDefaults());
+
+        return result;
     }
 
     private Result<TMetadata> LoadMetadataByPath<TMetadata>(string projectDirectory, string metadataRelativePath)
