@@ -538,7 +538,8 @@ public class TestbedLoadService : ITestbedLoadService
             return Result<SourceLoadSummary>.Failure(
                 failureCode,
                 BuildFailureDetails(summary, diagnostics, diagnosticsOverflow,
-                    failedTables.Count, failedMigrations.Count, failureLog),
+                    Math.Min(failedTables.Count, MaxListedFailures),
+                    Math.Min(failedMigrations.Count, MaxListedFailures), failureLog),
                 context.ToArray());
         }
 
