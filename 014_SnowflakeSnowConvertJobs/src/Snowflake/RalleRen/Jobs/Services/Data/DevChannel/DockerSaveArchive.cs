@@ -53,6 +53,7 @@ internal sealed class DockerSaveArchive : IDisposable
         {
             var files = new Dictionary<string, string>(StringComparer.Ordinal);
             var links = new Dictionary<string, string>(StringComparer.Ordinal);
+            var blobCount = 0;
 
             await using (var file = File.OpenRead(tarballPath))
             await using (var archive = await OpenPossiblyGzippedAsync(file, cancellationToken))
@@ -87,7 +88,7 @@ internal sealed class DockerSaveArchive : IDisposable
                             // ever becomes a path on disk.
                             var target = Path.Combine(
                                 directory,
-                                $"{files.Count:D4}.blob");
+                                $"{blobCount++:D4}.blob");
                             await using (var output = File.Create(target))
                             {
                                 await entry.DataStream!.CopyToAsync(output, cancellationToken);
