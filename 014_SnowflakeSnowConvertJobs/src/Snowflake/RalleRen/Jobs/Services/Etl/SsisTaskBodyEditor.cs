@@ -63,7 +63,7 @@ internal sealed class SsisTaskBodyEditor
         for (var index = 0; index < lines.Count; index++)
         {
             var trimmed = lines[index].Trim();
-            var statement = trimmed.TrimEnd(';').TrimEnd();
+            var statement = Regex.Replace(trimmed, @"\s*--.*$", string.Empty).TrimEnd(';').TrimEnd();
             if (IsIgnored(trimmed, statement))
             {
                 continue;
