@@ -179,6 +179,10 @@ namespace Miberia.Common.Tasks
 					{
 						terminationCheckOnCurrent = await ProcessContainerAsync(row).ConfigureAwait(false);
 					}
+					else
+					{
+						terminationCheckOnCurrent = true;
+					}
 				}
 				else
 				{
@@ -200,8 +204,12 @@ namespace Miberia.Common.Tasks
 					}
 				}
 			}
-			catch
-			{ }
+			catch (Exception x)
+			{
+				if (row.IsContainer)
+					terminationCheckOnCurrent = true;
+				GetExceptionHandler(false)(this, x);
+			}
 			finally
 			{
 				try
@@ -247,7 +255,7 @@ namespace Miberia.Common.Tasks
 			container.GetCount(out bool isComplete);
 
 			if ((settings.Global & ActionOnContainer) > 0 && await StartContainerAsync(row).ConfigureAwait(false) == false)
-				return false;
+				return true;
 
 			// The deferred completion lock is held while children are listed and queued, and it is
 			// released even if queuing throws.
