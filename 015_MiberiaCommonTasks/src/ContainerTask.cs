@@ -201,9 +201,12 @@ public abstract partial class ContainerTask : EFCustomTask
                 }
             }
         }
-        catch
+        catch (Exception e)
         {
             DebuggerExt.BreakOrWaitAttach("ProcessRowAsync");
+            // Logged and reported to the handlers (an unhandled one marks the task faulted), but not
+            // rethrown: the other rows go on, as ProcessRowAsync's callers expect.
+            this.GetExceptionHandler(false)(this, e);
         }
         finally
         {
@@ -219,8 +222,8 @@ public abstract partial class ContainerTask : EFCustomTask
                         if (containerRow.SignalChildProcessed((int)signalExcess))
                             await this.CompleteContainerAsync(containerRow, false).ConfigureAwait(false);
                     }
-                    else if (row.parent?.SignalChildProcessed(1) ?? true)
-                        await this.CompleteContainerAsync(row.parent ?? containerRow, true).ConfigureAwait(false);
+                    else
+                        await this.CompleteContainerAsync(containerRow, true).ConfigureAwait(false);
                 }
                 else if (row.parent.SignalChildProcessed(1))
                     await this.CompleteContainerAsync(row.parent, false).ConfigureAwait(false);

@@ -92,6 +92,20 @@ public sealed class UpperCaseTask : WorkspaceTask
     }
 }
 
+/// <summary>Upper-cases the text of every source, and fails on a source that reads "bad".</summary>
+[Export(typeof(EFTask)), PartCreationPolicy(CreationPolicy.NonShared)]
+public sealed class FailingOnBadTextTask : WorkspaceTask
+{
+    protected override Task<RepositoryItemBuilder> UpdateItemAsync(Row itemRow, IAstSource item)
+    {
+        if (((TextSource)item).Text == "bad")
+            throw new InvalidOperationException("bad source");
+        var builder = (TextSource.Builder)((TextSource)item).ToBuilder();
+        builder.Text = builder.Text.ToUpperInvariant();
+        return Task.FromResult<RepositoryItemBuilder>(builder);
+    }
+}
+
 public class WorkspaceTaskTests
 {
     private static readonly WorkspaceRelation Texts = ("Texts", ".txt");
@@ -147,5 +161,47 @@ public class WorkspaceTaskTests
             texts.Add((Path.GetRelativePath(inputs.Path, source.Name), source.Text));
         }
         Assert.Equal([("a.txt", "SELECT 1"), (Path.Combine("sub", "b.txt"), "SELECT 2")], texts);
+    }
+
+    /// <summary>
+    /// A source whose update throws does not end the walk or vanish: the other sources are still
+    /// updated, and the task reports the failure (015's ContainerTask swallowed it and reported Completed).
+    /// </summary>
+    [Fact]
+    public void WorkspaceTask_ReportsAFailingSourceAndUpdatesTheOthers()
+    {
+        using var inputs = new TempFolder();
+        using var repoFolder = new TempFolder();
+        File.WriteAllText(Path.Combine(inputs.Path, "a.txt"), "select 1");
+        File.WriteAllText(Path.Combine(inputs.Path, "b.txt"), "bad");
+        var workspaceName = Path.Combine(inputs.Path, "input.wsp");
+
+        using var catalog = new AggregateCatalog(
+            new AssemblyCatalog(typeof(Repository).Assembly),
+            new AssemblyCatalog(typeof(Workspace).Assembly),
+            new TypeCatalog(typeof(TextSource.Serializer), typeof(TextSource.Provider), typeof(FailingOnBadTextTask)));
+        using var container = new CompositionContainer(catalog);
+        ItemMetadata metadata = new ItemMetadata.Builder { new Workspace.Setup(Texts) };
+        var repository = new Lazy<Repository>(() => new Repository(container, null, repoFolder.Path, null));
+
+        using (var process = new EFProcess
+        {
+            Container = container,
+            SessionData = new Dictionary<string, object>
+            {
+                ["InputContainers"] = new[] { workspaceName },
+                ["ItemMetadata"] = metadata,
+                ["Repository"] = repository,
+                ["RepositoryDirectory"] = repoFolder.Path,
+            },
+        })
+        {
+            process.Run();
+            Assert.Equal(EFTaskStatus.Faulted, process.GetTask(nameof(FailingOnBadTextTask))!.Status);
+        }
+        repository.Value.Dispose();
+
+        using var repo = new Repository(container, null, repoFolder.Path, null);
+        Assert.Equal(2, repo.GetVersionCount(Path.Combine(inputs.Path, "a.txt")));
     }
 }
