@@ -44,17 +44,17 @@ namespace Miberia.Common.Tasks
 
         private protected async override Task RunAsync()
         {
-            // ProgressSpanMillis is itself a task parameter, but it is only read here, after
-            // construction and before LoadParamsAsync fills it, so unless a subclass sets it
-            // earlier the default of 2000 ms applies. Example: 2000 ms gives 20,000,000 ticks.
-            progressSpanTicks = (ProgressSpanMillis ?? 2000) * TimeSpan.TicksPerMillisecond;
-            // Backdating the last report by a quarter span makes the first ReportProgressOnSpan
-            // fire after three quarters of a span rather than a full one. Example: with 2000 ms
-            // the first report comes after about 1500 ms.
-            lastProgressTicks = DateTime.UtcNow.Ticks - progressSpanTicks / 4;
             using (Logger.BeginScope($"Task {Name}:{SessionId}"))
             {
                 var prms = await LoadParamsAsync().ConfigureAwait(false);
+                // ProgressSpanMillis is itself a task parameter, so it is read here, after
+                // LoadParamsAsync fills it; when it has no value the default of 2000 ms
+                // applies. Example: 2000 ms gives 20,000,000 ticks.
+                progressSpanTicks = (ProgressSpanMillis ?? 2000) * TimeSpan.TicksPerMillisecond;
+                // Backdating the last report by a quarter span makes the first ReportProgressOnSpan
+                // fire after three quarters of a span rather than a full one. Example: with 2000 ms
+                // the first report comes after about 1500 ms.
+                lastProgressTicks = DateTime.UtcNow.Ticks - progressSpanTicks / 4;
                 // LoadParamsAsync must run first: it fills enabled, and Required makes it throw
                 // rather than leave enabled null, so .Value here does not fail on a missing value.
                 // When the task is disabled or a step returns false, parameters are not stored.
@@ -278,7 +278,7 @@ namespace Miberia.Common.Tasks
                 // persistent value must be an IRepositoryItem, or the cast throws.
                 if (value != null && !value.Equals(field.initialValue))
                     if (field.isPersistent)
-                        Repository.Value.StoreAsync((IRepositoryItem)value, exceptionHandler: GetExceptionHandler(false), ct: CancellationToken);
+                        Repository.Value.StoreAsync((IRepositoryItem)value, exceptionHandler: GetExceptionHandler(false), ct: CancellationToken).GetAwaiter().GetResult();
                     else
                         lock (Process.sessionData) Process.sessionData[field.name] = value;
             }
