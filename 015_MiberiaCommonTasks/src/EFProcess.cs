@@ -492,7 +492,7 @@ public class EFProcess : MarshalByRefObject, IDisposable
             TransformationVisitors? transformations = null;
             try {
                 // A caller-owned container may already be disposed.
-                transformations = container!.GetExportedValueOrDefault<TransformationVisitors>();
+                transformations = container?.GetExportedValueOrDefault<TransformationVisitors>();
             }
             catch (ObjectDisposedException) {
             }
