@@ -70,7 +70,7 @@ public abstract class EFTask : MarshalByRefObject
             cancellationToken = lnkTokenSource.Token;
         }
         else
-            cancellationToken = (parent?.cancellationTokenSource ?? process.CancellationTokenSource).Token;
+            cancellationToken = parent == null ? process.CancellationToken : parent.CancellationToken;
     }
 
     protected static bool IsGenericName(string name) => name == SequenceName || name == ContinuationName || name == AsyncName;
@@ -137,6 +137,7 @@ public abstract class EFTask : MarshalByRefObject
 
             async Task Work() {
                 try {
+                    taskStarted?.Handler?.Invoke(this);
                     if (predecessors != null) {
                         foreach (var pre in predecessors)
                             await pre.Execute(inParallel);
