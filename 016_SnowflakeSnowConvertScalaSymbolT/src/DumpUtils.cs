@@ -95,10 +95,10 @@ public static class DumpUtils
                 }
 
                 break;
-            // Plain scopes are always printed regardless of the filter, and their name has no line
-            // break, so the first content line follows on the same line.
+            // Plain scopes are always printed regardless of the filter, and their name is on its own
+            // line.
             case Scope:
-                builder.Append(scopeItem.Name);
+                builder.AppendLine(scopeItem.Name);
                 DumpFlattenedScopeContents(formatter, filter, scopeItem, builder, scopeItem);
                 break;
             default:
