@@ -10,6 +10,7 @@ public class GradleDependencyFinder : IGradleDependencyFinder
     /// </summary>
     private const string Pattern = @"^dependencies\s*{\s*((?:.*\n)+?)}";
     private const string BlockCommentPattern = @"\/\*(?:\*(?!\/)|[^*])*\*\/";
+    private const string NestedClosurePattern = @"(?<!\$)\{[^{}]*\}";
     private const string SparkGroupId = "org.apache.spark";
 
     public bool SparkExclusiveDependencies { get; set; }
@@ -47,7 +48,7 @@ public class GradleDependencyFinder : IGradleDependencyFinder
     {
         // Block comments are stripped before splitting so multi-line comments do not yield stray
         // lines; lines starting with "test" drop testImplementation and similar configurations.
-        return Regex.Replace(dependencies, BlockCommentPattern, string.Empty)
+        return Regex.Replace(Regex.Replace(dependencies, BlockCommentPattern, string.Empty), NestedClosurePattern, string.Empty)
             .Split('\n')
             .Select(x => x.Trim())
             .Where(x => !string.IsNullOrEmpty(x) && !x.StartsWith("//") && !x.StartsWith("test"))
