@@ -31,10 +31,10 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
             var match = Regex.Match(artifact, Pattern);
             if (match.Success)
             {
-                // Assumes at least three colon-separated parts; "a:b" throws
-                // IndexOutOfRangeException, and extra parts such as a classifier are ignored.
+                // Assumes at least two colon-separated parts; a missing version becomes empty,
+                // and extra parts such as a classifier are ignored.
                 var parts = match.Groups[1].Value.Split(':');
-                return Create(parts[0], parts[1], parts[2]);
+                return Create(parts[0], parts[1], parts.Length > 2 ? parts[2] : string.Empty);
             }
             // Falls back to the map form, e.g. group: 'g', name: 'n', version: 'v', where keys may
             // appear in any order.
