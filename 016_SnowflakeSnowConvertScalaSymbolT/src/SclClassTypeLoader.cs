@@ -372,15 +372,16 @@ public class SclClassTypeLoader : SclLoaderDelegate<SclTmplDef>
         var fullTypesName = $"this({eTypes})";
         
         // If the signature differs from the first pass (for example a type resolves now but did
-        // not then), the constructor is not found and parameters stay unresolved.
-        var constructorSym = ctx.SymbolResolver.GetSymbol(fullTypesName);
+        // not then), the first constructor declared in this scope is used instead.
+        var constructorSym = ctx.SymbolResolver.GetSymbol(fullTypesName)
+            ?? ctx.SymbolResolver.GetSymbols().OfType<ISclFunctionSymbol>().FirstOrDefault(s => s.Name.StartsWith("this("));
         if (constructorSym is null)
         {
             Console.WriteLine($"symbol '{fullTypesName}' can't be resolved at Visit2 of method 'ResolveTypeForParams' for node '{node.GetName()}'");
             return;
         }
 
-        MustOpenResolverScope(fullTypesName, ctx);
+        MustOpenResolverScope(constructorSym.Name, ctx);
         MustOpenLoaderScope(constructorSym as SclScopeSymbol, ctx);
         
         foreach (var paramClause in classDef.ClassDef.ClassParamClauses.Value.ClassParamClause)
