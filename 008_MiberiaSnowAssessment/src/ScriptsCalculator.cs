@@ -51,7 +51,7 @@ CREATE INDEX IF NOT EXISTS idx_script_items_object_id ON script_items(object_id)
     private readonly IAssessmentDb db;
     private readonly SqliteCommand insertCmd;
     /// <summary>
-    /// Guards pending and batch only. Database writes happen outside it so other threads can keep
+    /// Guards pending, batch and flushedUncommitted only. Database writes happen outside it so other threads can keep
     /// queuing while a flush runs.
     /// </summary>
     private readonly Lock gate = new();
@@ -126,11 +126,11 @@ CREATE INDEX IF NOT EXISTS idx_script_items_object_id ON script_items(object_id)
             if (!flushed)
             {
                 batch.Add(item);
-            }
-            if (!flushed && batch.Count >= BatchSize)
-            {
-                snapshot = new List<ScriptItem>(batch);
-                batch.Clear();
+                if (batch.Count >= BatchSize)
+                {
+                    snapshot = new List<ScriptItem>(batch);
+                    batch.Clear();
+                }
             }
         }
 
@@ -203,9 +203,11 @@ CREATE INDEX IF NOT EXISTS idx_script_items_object_id ON script_items(object_id)
     private void FlushPending()
     {
         List<ScriptItem> snapshot;
+        int pendingFrom;
         using (gate.EnterScope())
         {
             snapshot = new List<ScriptItem>(batch);
+            pendingFrom = batch.Count;
             snapshot.AddRange(pending);
             foreach (var item in pending)
             {
@@ -221,37 +223,49 @@ CREATE INDEX IF NOT EXISTS idx_script_items_object_id ON script_items(object_id)
             return;
         }
 
-        FlushBatch(snapshot);
+        FlushBatch(snapshot, pendingFrom);
     }
 
     /// <summary>
     /// Reuses the single prepared insert command. Concurrent flushes would rebind the same
-    /// parameters, so correctness depends on ExecuteWrite running one write at a time.
+    /// parameters, so correctness depends on ExecuteWrite running one write at a time. The items
+    /// from pendingFrom on are pending ones a read writes.
     /// </summary>
-    private void FlushBatch(List<ScriptItem> snapshot)
+    private void FlushBatch(List<ScriptItem> snapshot, int pendingFrom = int.MaxValue)
     {
         db.ExecuteWrite(transaction =>
         {
             // The reused command must be attached to each new transaction before it runs.
             insertCmd.Transaction = transaction;
-            foreach (var item in snapshot)
+            for (var i = 0; i < snapshot.Count; i++)
             {
-                Bind(item);
+                Bind(snapshot[i]);
                 insertCmd.ExecuteNonQuery();
-                using (gate.EnterScope())
+                if (i >= pendingFrom)
                 {
-                    // A pending item written by a read keeps its row id, so its commit can rewrite
-                    // that row.
-                    if (flushedUncommitted.ContainsKey(item))
-                    {
-                        using var idCmd = transaction.Connection!.CreateCommand();
-                        idCmd.Transaction = transaction;
-                        idCmd.CommandText = "SELECT last_insert_rowid();";
-                        flushedUncommitted[item] = (long)idCmd.ExecuteScalar()!;
-                    }
+                    RecordRowId(transaction, snapshot[i]);
                 }
             }
         });
+    }
+
+    /// <summary>
+    /// A pending item written by a read keeps its row id, so its commit can rewrite that row; one
+    /// committed meanwhile (its rewrite found no row id) is written as it now stands and not kept.
+    /// </summary>
+    private void RecordRowId(SqliteTransaction transaction, ScriptItem item)
+    {
+        using var idCmd = transaction.Connection!.CreateCommand();
+        idCmd.Transaction = transaction;
+        idCmd.CommandText = "SELECT last_insert_rowid();";
+        var rowId = (long)idCmd.ExecuteScalar()!;
+        using (gate.EnterScope())
+        {
+            if (flushedUncommitted.ContainsKey(item))
+            {
+                flushedUncommitted[item] = rowId;
+            }
+        }
     }
 
     private List<ScriptItem> Read(bool distinct)
