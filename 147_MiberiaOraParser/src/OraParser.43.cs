@@ -47,8 +47,8 @@ namespace Miberia.Ora.Parser
 
             if (!s.MλAlloc(ref ss))
             {
-                // The loop below still runs, with the SET-less path as its only attempt.
-                optionalFailed = true;
+                // Without a fragment there is nothing to parse, so the method fails.
+                return default;
             }
             else
             {
@@ -333,10 +333,8 @@ namespace Miberia.Ora.Parser
 
             if (!s.MλAlloc(ref ss))
             {
-                // Entry without an allocated fragment goes straight to the unit checks. matched
-                // stays false unless the no-unit fallback at the end fires.
-                ss.c.Restore();
-                tryUnits = true;
+                // Without an allocated fragment there is no number to read, so the method fails.
+                return default;
             }
             else
             {
@@ -679,7 +677,7 @@ namespace Miberia.Ora.Parser
                                 RuntimeOps.SetLength<OraStorageClauseItem>(t_56_49, __i__1_51);
 
                                 // Fetch next available token from the input stream
-                                if (ss.c.MoveNext())
+                                if (__i__1_51 > 0 && ss.c.MoveNext())
                                 {
                                     // For each terminal node in the state-machine compile the correct terminal code.
                                     if (!((ss.c.Value is not null) && ss.c.Value.MλMatch<RObjectType>(AnsiTokens._RPAR, this, default)))
