@@ -160,9 +160,10 @@ namespace Miberia.Ora.Parser
                             {
                                 MλMatched(c.c.Value);
                                 _TOKEN_INDEX2 = c.c.Value;
-                                // A checkpoint is saved after INDEX, and DONE0 is reached straight
-                                // from here without being committed.
+                                // A checkpoint is saved after INDEX and committed before DONE0 is
+                                // reached.
                                 c.c.Save();
+                                c.c.Commit();
                                 goto DONE0;
                             }
                             else
@@ -176,10 +177,6 @@ namespace Miberia.Ora.Parser
                         MλFailed(c.c.Value);
                     }
                 }
-            }
-            else
-            {
-                c.c.Rollback();
             }
             // A failure on either keyword rewinds to the start, so a lone UNIQUE is left for the
             // standard rule to read.
@@ -728,9 +725,9 @@ namespace Miberia.Ora.Parser
             // PRODUCTION:   ((%TOKEN._EDITION|%TOKEN._INDEXTYPE|%TOKEN._OPERATOR) (%1=.) (@%AST._SqlName %2=outputOfTheName2) @%0)
             if (!s.MλAlloc(ref c))
             {
-                // When no cursor can be allocated, this path skips straight to Restore and the
-                // keyword tests below.
-                goto LOOP16;
+                // When no cursor can be allocated, this path skips straight to the reset and the
+                // next alternative.
+                goto NEXT15;
             }
             _CursorRoot = c.c.RootIndex;
             if (!c.c.MoveNext())
