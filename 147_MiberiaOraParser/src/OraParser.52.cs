@@ -83,12 +83,11 @@ namespace Miberia.Ora.Parser
       SqlFetchFirstClause fetchFirstClause = null;
       SqlForUpdate forUpdate = null;
       Token originalSelect = init;
-      // Without a cursor, a select is still built, with every clause null.
+      // Without a cursor, no select is built.
       if (!s.MλAlloc(ref c))
       {
-        c.c.Restore();
-        c.c.SyncParent();
-        return CreateSelect(init, body, orderBy, resultOffsetClause, fetchFirstClause, forUpdate);
+        c.c.Reset(rootIndex);
+        return null;
       }
       rootIndex = c.c.RootIndex;
       position = c.c.RootIndex + 1;
