@@ -552,13 +552,12 @@ public partial class OraParser
       OraPlCDeclarationParametersClause parametersClause = null;
       bool hasLanguage;
       bool hasName;
-      // When allocation fails, this path still builds a node. Every clause is at its initial value
-      // here: a default choice and null clauses.
+      // When allocation fails, this path fails the rule without building a node.
       if (!s.MλAlloc(ref c))
       {
         c.c.Restore();
-        c.c.SyncParent();
-        return CreatePlCDeclaration(matchValueSql, name, library, nameClause, language, languageClause, agentInClause, withContext, parametersClause);
+        c.c.Reset(start);
+        return default;
       }
       start = c.c.RootIndex;
       c.c.Save();
