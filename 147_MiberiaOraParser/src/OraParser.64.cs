@@ -79,6 +79,11 @@ namespace Miberia.Ora.Parser
                 // parameters left null.
                 c.c.Rollback();
             }
+            else
+            {
+                c.c.Reset(rootIndex);
+                return null;
+            }
             // The parameter list is optional: go on without it.
             c.c.Restore();
             // Here parameters is null, so the node holds only PROCEDURE and the name.
