@@ -638,18 +638,23 @@ namespace Miberia.Ora.Parser
 			if (s.MλAlloc(out cursor))
 			{
 				root = cursor.c.RootIndex;
-				// A name at the start of the fragment is parsed from s itself, since the cursor
-				// has already moved past the peeked token.
+				// The cursor is reset to the start of the fragment before the name is parsed,
+				// since it has already moved past the peeked token.
 				if (cursor.c.MoveNext() && !(cursor.c.Value.kind == Tokens._LOB))
 				{
 					{
-						nameResult = this.Name(s);
+						cursor.c.Reset(root);
+						cursor.c.Save();
+						nameResult = this.Name(cursor.c.CreateFragment());
 
 						if (!nameResult.MλIsFail())
 						{
+							cursor.c.Sync();
+							cursor.c.Commit();
 							name = nameResult;
 							goto _COR_FIN;
 						}
+						cursor.c.Rollback();
 					}
 				}
 			}
