@@ -114,10 +114,9 @@ namespace Miberia.Ora.Parser
             }
             else
             {
-                // Reached only when the fragment could not be allocated; the node is still built
-                // from null parts.
-                c.c.Restore();
-                s8 = r0;
+                // Reached only when the fragment could not be allocated; no node is built.
+                c.c.Reset(token);
+                return null;
             }
             c.c.SyncParent();
             return CreatePartitionByRange(
@@ -197,8 +196,8 @@ namespace Miberia.Ora.Parser
             }
             else
             {
-                c.c.Restore();
-                s6 = r0;
+                c.c.Reset(token);
+                return null;
             }
             c.c.SyncParent();
             return CreatePartitionByInterval(
