@@ -417,9 +417,9 @@ namespace Miberia.Ora.Parser
       OraTablePartitionDescription tblp_2 = tblp_1;
       SqlName n_2 = n_1;
       OraListPartitionItem recovered = default(OraListPartitionItem);
-      // When the fragment cannot be allocated, the rpeek checks below see a default token. They
-      // then fail through to the recovery at the end.
-      if (!s.MλAlloc(ref c)) goto rule_2_loop_exit_2;
+      // When the fragment cannot be allocated, the rule goes straight to the recovery at the
+      // end.
+      if (!s.MλAlloc(ref c)) goto rule_fail;
       root = c.RootIndex;
       if (!c.MoveNext()) goto rule_failed;
       if (!(c.Value != default(Token) && (c.Value).MλMatch((Miberia.AnsiSql.Parser.Tokens._PARTITION), this, default(RObjectType))))
