@@ -29,10 +29,8 @@ namespace Miberia.Ora.Parser
             n_1_tmp1 = n_1;
             n_2_tmp1 = n_2;
             if (!s.MλAlloc(ref c)) {
-                c.c.Restore();
-                n_2 = n_2_tmp1;
-                c.c.SyncParent();
-                return CreateReferencePartitioningDesc(o_1, n_1, n_2);
+                c.c.Reset(c_index0);
+                return null;
             }
             // Remember where this rule started so that any failure can rewind the cursor to it
             // before returning null.
@@ -460,7 +458,7 @@ namespace Miberia.Ora.Parser
                     }
                 }
             } else {
-                c.c.Restore();
+                f_overflowMatched = false;
                 n_2 = n_2_tmp1;
             }
             if (f_overflowMatched) {
