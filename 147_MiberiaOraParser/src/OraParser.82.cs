@@ -506,13 +506,9 @@ public partial class OraParser : SqlParser
 				MλFailed(c.c.Value);
 			}
 		}
-		else
-		{
-			c.c.Restore();
-		}
 		// This runs when the first token was read, so the DELETING test sees the token INSERTING
 		// rejected. The Rollback on failure returns to the position saved before that shared test.
-		if (!allocated || moved)
+		if (allocated && moved)
 		{
 			if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._DELETING, this, default(RObjectType)))
 			{
