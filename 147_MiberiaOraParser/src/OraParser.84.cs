@@ -157,12 +157,12 @@ using System.Collections.Immutable;
             else
             {
                 // When the fragment cannot be allocated, the optional-part snapshot is restored
-                // and this alternative is treated as matched.
+                // and this alternative is treated as failed.
                 _c.c.Restore();
                 rpar = rr_option22.rpar;
                 intgExpr_ = rr_option22.expr;
                 lpar = rr_option22.lpar;
-                succeeded = true;
+                succeeded = false;
             }
 
             if (succeeded)
@@ -474,7 +474,7 @@ using System.Collections.Immutable;
             if (left is OraGeneralizedInvocationTarget old)
             {
                 oldFunctionInvocation = old;
-                bool headFailed = false;
+                bool headFailed = true;
                 bool argumentsParsed = false;
 
                 if (s.MλAlloc(ref _c))
