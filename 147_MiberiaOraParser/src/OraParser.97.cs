@@ -483,10 +483,10 @@ namespace Miberia.Ora.Parser
             }
             else
             {
-                // When no cursor could be allocated, the clause is still built from the unset
-                // fields.
-                c.c.Restore();
-                optional_2 = savedWaitOption;
+                // When no cursor could be allocated, the rule fails with the cursor reset to its
+                // start.
+                c.c.Reset(parentIndex_3);
+                return null;
             }
 
             c.c.SyncParent();
