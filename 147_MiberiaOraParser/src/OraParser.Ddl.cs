@@ -463,7 +463,7 @@ namespace Miberia.Ora.Parser
             return null;
         }
         /// <summary>
-        /// Accepts one inline constraint per call and succeeds only when the list holds at least
+        /// Accepts inline constraints repeatedly and succeeds only when the list holds at least
         /// one entry. Otherwise it returns null.
         /// </summary>
         protected virtual OraColumnConstraintSequence ColumnConstraintSequence(in Fragment<Token> s)
@@ -481,6 +481,7 @@ namespace Miberia.Ora.Parser
             }
             rootIndex=c.c.RootIndex;
             topIndex=c.c.RootIndex+1;
+            __repeat_147:
             c.c.Save();
             bail&= ~1u;
             // Records the list length before the attempt so that SetLength can cut away anything a
@@ -499,6 +500,8 @@ namespace Miberia.Ora.Parser
                 // AddBinding creates the list on first use. A null constraint_ therefore means
                 // nothing was bound, and the success test below relies on that.
                 Zenletia.Matchine.Runtime.MatcherOps.AddBinding<OraColumnInlineConstraint, OraColumnInlineConstraint>(ref constraint_, constraint);
+                c.c.Commit();
+                goto __repeat_147;
             }
             inner_chain_end:
             c.c.CreateSlice(topIndex,out anySlice);

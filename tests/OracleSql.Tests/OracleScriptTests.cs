@@ -127,6 +127,21 @@ public class OracleScriptTests
     }
 
     [Fact]
+    public void ViewAliasWithSeveralInlineConstraints()
+    {
+        const string sql = "CREATE VIEW emp_v (empno UNIQUE RELY DISABLE NOVALIDATE PRIMARY KEY RELY DISABLE NOVALIDATE, ename) AS SELECT empno, ename FROM emp;";
+        var source = ParseScript(sql);
+
+        AssertNoErrors(source);
+        var view = StatementOf<SqlCreateView>(Assert.Single(Statements(source)));
+        var alias = view.Descendants().OfType<OraViewAliasInlineConstraint>().First();
+        var constraints = Assert.Single(alias.Descendants().OfType<OraColumnConstraintSequence>());
+        Assert.Equal(2, constraints.Descendants().OfType<OraColumnInlineConstraint>().Count());
+
+        AssertWritesBack(source, sql);
+    }
+
+    [Fact]
     public void SelectWithConnectByAndOuterJoinOperator()
     {
         const string sql = """

@@ -25,6 +25,7 @@ public sealed class OracleConversionTests : IDisposable
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
         var output = Path.Combine(root, "out");
         File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE customers (id NUMBER(10), name VARCHAR2(100), created DATE);\n");
+        File.WriteAllText(Path.Combine(input, "notes.sql"), "CREATE TABLE notes (id NUMBER(10), body CLOB DEFAULT EMPTY_CLOB() NOT NULL);\n");
         File.WriteAllText(Path.Combine(input, "customer_names.sql"),
             "CREATE VIEW customer_names AS SELECT NVL(c.name, 'none') AS name, DECODE(c.id, 1, 'first', 'other') AS kind FROM customers c;\n");
         File.WriteAllText(Path.Combine(input, "pkg_spec.sql"), "CREATE OR REPLACE PACKAGE pkg AS\n  FUNCTION get_name(p_id NUMBER) RETURN VARCHAR2;\n  PROCEDURE touch(p_id NUMBER);\nEND pkg;\n/\n");
@@ -93,6 +94,7 @@ public sealed class OracleConversionTests : IDisposable
         // NUMBER(10) stays, VARCHAR2 becomes VARCHAR and DATE becomes TIMESTAMP (with its issue): the Oracle converter's types.
         Assert.Contains("customers(id NUMBER(10), name VARCHAR(100), created TIMESTAMP", Converted(output, "customers.sql"));
         Assert.StartsWith("CREATE OR REPLACE TABLE customers(", Converted(output, "customers.sql")); // the table replacer
+        Assert.Contains("body CLOB NOT NULL)", Converted(output, "notes.sql")); // a large object's DEFAULT goes, the constraints after it stay
         // NVL and DECODE stay, as Snowflake has both; the package body, trigger and script are written out.
         Assert.Contains("NVL(c.name, 'none') AS name, DECODE(c.id, 1, 'first', 'other') AS kind", Converted(output, "customer_names.sql"));
         Assert.StartsWith("CREATE OR REPLACE VIEW customer_names COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "customer_names.sql")); // the view replacer

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
@@ -12,7 +13,7 @@ namespace Miberia.Snow.OraToSnow.Tables;
 /// Removes the DEFAULT clause of columns with BLOB, CLOB, NCLOB and BFILE data types.
 /// </summary>
 [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
-public class OraColumnDefinitionDefaultReplacer : OraSingleReplaceAstDelegate<OraColumnConstraintSequence, SqlDefaultColumnConstraint, OraToSnowContext>
+public class OraColumnDefinitionDefaultReplacer : OraSingleReplaceAstDelegate<OraColumnConstraintSequence, OraColumnConstraintSequence, OraToSnowContext>
 {
     /// <summary>
     /// Matching ignores case, so "clob" and "CLOB" are treated alike.
@@ -34,10 +35,11 @@ public class OraColumnDefinitionDefaultReplacer : OraSingleReplaceAstDelegate<Or
         return false;
     }
 
-    protected override SqlDefaultColumnConstraint? NewNode(OraColumnConstraintSequence node, OraToSnowContext ctx)
+    protected override OraColumnConstraintSequence? NewNode(OraColumnConstraintSequence node, OraToSnowContext ctx)
     {
-        // Returning null drops the whole constraint sequence for a large-object column.
-        return null;
+        // The DEFAULT is dropped and the constraints after it stay; returning null drops a sequence
+        // that holds the DEFAULT alone.
+        return node.ColumnConstraint.Count == 1 ? null : node.Copy(node.ColumnConstraint.Skip(1).ToSeq());
     }
 
     protected virtual bool IsDefaultColumnConstraint(OraColumnConstraintSequence node)
