@@ -272,6 +272,10 @@ namespace Miberia.Ora.Parser
                 }
                 MλFailed(cursor.c.Value);
             }
+            else
+            {
+                return null;
+            }
             // Reached when the token after DUPLICATE is not ALL: that token is handed back and the
             // node is built with the ALL token left null.
             cursor.c.Restore();
@@ -489,10 +493,7 @@ namespace Miberia.Ora.Parser
                 cursor.c.Reset(root);
                 return null;
             }
-            cursor.c.Restore();
-            trailingOptions = savedTrailing;
-            cursor.c.SyncParent();
-            return CreateRecordFormatInfo(recordsToken, leadingOptions, fixedOrVariable, delimitedBy, xmlTag, trailingOptions);
+            return null;
         }
 
         /// <summary>
