@@ -456,7 +456,8 @@ namespace Miberia.Ora.Parser
             }
             else
             {
-                ckz_fragment.c.Restore();
+                ckz_fragment.c.Reset(LλIndex);
+                return null;
             }
             ckz_fragment.c.SyncParent();
             return CreateJsonValueReturningClause(returningTk, returnType, asciiTk);
