@@ -87,7 +87,8 @@ public partial class OraParser : SqlParser
         }
         else
         {
-            c.c.Restore();
+            c.c.Reset(index0);
+            return null;
         }
         c.c.SyncParent();
         return CreateNestedTableColProperties(nested, table, name, columnValue, cv, localOrGlobal, STORE, AS, storageTable, nested_properties, return_as);
