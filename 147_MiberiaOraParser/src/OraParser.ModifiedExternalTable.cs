@@ -210,6 +210,9 @@ namespace Miberia.Ora.Parser
                                         }
                                         else
                                         {
+                                            // An opening "(" requires the closing ")".
+                                            if (lparToken != null)
+                                                continue;
                                             // Without a matched ")", the peeked token is given
                                             // back so it stays available to the caller.
                                             if (rparAvailable)
