@@ -515,10 +515,10 @@ partial class OraParser
     Ora.Sql.Ast.OraByReference r0I2Saved = r0I2;
     Ora.Sql.Ast.OraPlCDeclarationProperty r0I1Saved = r0I1;
 
-    // If no cursor can be allocated, the jump lands in the name fallback with r0OptionCase zero,
-    // sets bit 0 and returns through SyncParent with every part null.
+    // If no cursor can be allocated, the jump lands in the final reset and the clause fails with
+    // the default value.
     if (!s.MλAlloc(ref cursor))
-      goto r0_3;
+      goto r0_6;
 
     r0Initial = cursor.c.RootIndex;
     cursor.c.Save();
