@@ -40,7 +40,7 @@ namespace Miberia.Ora.Parser
             OraTableMemoptimize r1 = s0;
             OraTableMemoptimize p1 = o;
 
-            if (!s.λAlloc(out c)) goto m2;
+            if (!s.λAlloc(out c)) goto m6;
 
             f = c.RootIndex;
 
