@@ -616,10 +616,9 @@ namespace Miberia.Ora.Parser
             if (!s.MλAlloc(ref c))
             {
                 c.c.Restore();
-                c.c.SyncParent();
-                // Returns a compute-statistics node built from the still-default tokens and a null
-                // for clause.
-                return CreateComputeStatistics(compute, system, statistics, forClauseInit);
+                c.c.Reset(mark);
+                // No cursor could be allocated, so the rule fails with the null failure value.
+                return null;
             }
             mark = c.c.RootIndex;
             if (!c.c.MoveNext())
