@@ -46,13 +46,12 @@ namespace Miberia.Ora.Parser
 			SqlOrReplace savedOrReplace = orReplace;
 			Fragment<Token> fragment;
 
-			// With no cursor available, it builds a start from the still-null parts and does not
-			// fail.
+			// With no cursor available, the match fails and null is returned.
 			if (!s.MλAlloc(ref c))
 			{
 				c.c.Restore();
 				c.c.SyncParent();
-				return CreateCreatePackageStart(init, orReplace, editionable, package, body, ifNotExists, name, sharing);
+				return null;
 			}
 
 			rootIndex = c.c.RootIndex;
@@ -257,6 +256,7 @@ namespace Miberia.Ora.Parser
 											c.c.Restore();
 											bodySkipped = true;
 											body = savedBody;
+											isPackageBody = false;
 											tryIfNotExists = true;
 											continue;
 										}
