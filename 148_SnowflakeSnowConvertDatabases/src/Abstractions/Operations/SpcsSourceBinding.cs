@@ -33,7 +33,7 @@ public sealed record SpcsSourceBinding(
     /// consumers) pass no project and are unchanged.
     /// </summary>
     public bool DiffersFrom(string? type, string host, int port, string? database, string? project = null) =>
-        (Type is not null && !string.Equals(Type, type, StringComparison.OrdinalIgnoreCase))
+        (Type is not null && type is not null && !string.Equals(Type, type, StringComparison.OrdinalIgnoreCase))
         || !string.Equals(Host, host, StringComparison.OrdinalIgnoreCase)
         || (Port is not null && Port != port)
         || (Database is not null && !string.Equals(Database, database, StringComparison.OrdinalIgnoreCase))
