@@ -28,8 +28,10 @@ public static class SpcsSpecHiddenRecovery
     /// <summary>
     /// Doubles any embedded quote and wraps the whole name in quotes, so a role name is always
     /// emitted as a quoted identifier. For example, ab"c becomes "ab""c". A name SHOW already
-    /// printed with quotes gets its quotes doubled inside a new pair, so it stays one identifier.
+    /// printed with quotes is kept as it is, since it is already one quoted identifier.
     /// </summary>
     private static string WriteRoleName(string storedName) =>
-        "\"" + storedName.Replace("\"", "\"\"") + "\"";
+        storedName.Length >= 2 && storedName.StartsWith('"') && storedName.EndsWith('"')
+            ? storedName
+            : "\"" + storedName.Replace("\"", "\"\"") + "\"";
 }
