@@ -27,10 +27,10 @@ public static class SourceDialectExtensions
         // "googlebigquery" so it matches an alias below. Only spaces are removed, not tabs or
         // other whitespace, and a null input throws here instead of returning null.
         var normalized = input.ToLower().Replace(" ", "");
-        // Enum.TryParse also accepts numeric strings, so an input like "3" parses to whatever
-        // member has that value, even one not defined in the enum, instead of falling through to
-        // null.
-        if (System.Enum.TryParse<SourceDialect>(normalized, ignoreCase: true, out var parsed))
+        // Enum.TryParse also accepts numeric strings, so the result is kept only when the token is
+        // an actual member name; numeric input like "3" falls through to null.
+        if (System.Enum.TryParse<SourceDialect>(normalized, ignoreCase: true, out var parsed)
+            && System.Enum.GetNames<SourceDialect>().Contains(normalized.Trim(), StringComparer.OrdinalIgnoreCase))
             return parsed;
         // Aliases are checked only after the enum names fail, so an alias can never shadow a real
         // member name.
