@@ -127,13 +127,18 @@ public class AzureSynapseObjectDefinitionOperations : DefaultObjectDefinitionOpe
             
             // Check if schema name appears in the statement
             var schemaPattern = $@"\b{System.Text.RegularExpressions.Regex.Escape(objectSelector.ParentSchema)}\b";
-            // When the schema is not found, every whole-word occurrence of the object name becomes
+            // When the schema is not found, the first whole-word occurrence of the object name becomes
             // schema.object, for example orders becomes dbo.orders.
             if (!System.Text.RegularExpressions.Regex.IsMatch(normalized, schemaPattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase))
             {
                 // Schema is not explicitly in the statement (e.g., dbo.table_name where dbo is implied)
                 // Add schema qualifier to the CREATE TABLE statement
-                normalized = ReplaceIdentifierInStatement(normalized, objectSelector.ObjectName, $"{normalizedSchemaName}.{normalizedObjectName}");
+                var firstMatch = System.Text.RegularExpressions.Regex.Match(normalized, $@"\[?\b{System.Text.RegularExpressions.Regex.Escape(objectSelector.ObjectName)}\b\]?", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                if (firstMatch.Success)
+                {
+                    var headerEnd = firstMatch.Index + firstMatch.Length;
+                    normalized = ReplaceIdentifierInStatement(normalized.Substring(0, headerEnd), objectSelector.ObjectName, $"{normalizedSchemaName}.{normalizedObjectName}") + normalized.Substring(headerEnd);
+                }
             }
             else
             {
@@ -159,7 +164,7 @@ public class AzureSynapseObjectDefinitionOperations : DefaultObjectDefinitionOpe
         var bracketPattern = $@"\[{System.Text.RegularExpressions.Regex.Escape(originalIdentifier)}\]";
         // Bracket forms are tried first. When any of them matches, the double-quoted and bare
         // forms are left alone, so a statement mixing styles is only partly rewritten.
-        var bracketResult = System.Text.RegularExpressions.Regex.Replace(statement, bracketPattern, normalizedIdentifier, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        var bracketResult = System.Text.RegularExpressions.Regex.Replace(statement, bracketPattern, normalizedIdentifier.Replace("$", "$$"), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         // Comparing strings with != is enough to detect a change, because Regex.Replace gives back
         // an equal string when nothing matches.
         if (bracketResult != statement)
@@ -173,7 +178,7 @@ public class AzureSynapseObjectDefinitionOperations : DefaultObjectDefinitionOpe
         {
             // This has no word boundaries, because the quotes themselves bound the match.
             var doubleQuotePattern = System.Text.RegularExpressions.Regex.Escape(originalIdentifier);
-            var doubleQuoteResult = System.Text.RegularExpressions.Regex.Replace(statement, doubleQuotePattern, normalizedIdentifier, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            var doubleQuoteResult = System.Text.RegularExpressions.Regex.Replace(statement, doubleQuotePattern, normalizedIdentifier.Replace("$", "$$"), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             // Falls through to the bare-word pass when the quoted form is absent.
             if (doubleQuoteResult != statement)
             {
@@ -203,7 +208,7 @@ public class AzureSynapseObjectDefinitionOperations : DefaultObjectDefinitionOpe
         
         // \b only works at word-character edges, so an identifier that starts or ends with a
         // non-word character may fail to match even when present.
-        var result = System.Text.RegularExpressions.Regex.Replace(statement, unquotedPattern, normalizedIdentifier, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        var result = System.Text.RegularExpressions.Regex.Replace(statement, unquotedPattern, normalizedIdentifier.Replace("$", "$$"), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         return result;
     }
 }

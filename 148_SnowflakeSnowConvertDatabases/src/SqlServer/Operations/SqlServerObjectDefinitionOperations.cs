@@ -123,9 +123,15 @@ public class SqlServerObjectDefinitionOperations(
             // so a schema name that shows up elsewhere counts as present and no prefix is added.
             if (!schemaPreecedesupObject)
             {               
-                // Prefixes the schema onto the object name; the object was already normalized
-                // above, so this matches only where the original name text still remains.
-                normalizedStatement = ReplaceIdentifierInStatement(normalizedStatement, objectSelector.ObjectName, normalizedSchemaName + "." + normalizedObjectName);
+                // Prefixes the schema onto the first occurrence of the object name only; the object
+                // was already normalized above, so this matches only where the original name text
+                // still remains.
+                var firstMatch = Regex.Match(normalizedStatement, $@"\[?\b{Regex.Escape(objectSelector.ObjectName)}\b\]?", RegexOptions.IgnoreCase);
+                if (firstMatch.Success)
+                {
+                    var headerEnd = firstMatch.Index + firstMatch.Length;
+                    normalizedStatement = ReplaceIdentifierInStatement(normalizedStatement.Substring(0, headerEnd), objectSelector.ObjectName, normalizedSchemaName + "." + normalizedObjectName) + normalizedStatement.Substring(headerEnd);
+                }
             }
             else
             {
@@ -145,7 +151,7 @@ public class SqlServerObjectDefinitionOperations(
        string escapedForBrackets = Regex.Escape(originalIdentifier);
         // The first strategy that changes the text wins, so after a bracketed match bare
         // occurrences of the same name are left alone.
-        string replaced = Regex.Replace(statement, $@"\[{escapedForBrackets}\]", normalizedIdentifier, RegexOptions.IgnoreCase);
+        string replaced = Regex.Replace(statement, $@"\[{escapedForBrackets}\]", normalizedIdentifier.Replace("$", "$$"), RegexOptions.IgnoreCase);
         if (replaced != statement)
         {
             return replaced;
@@ -157,7 +163,7 @@ public class SqlServerObjectDefinitionOperations(
             string escapedOriginal = Regex.Escape(originalIdentifier);
             // Only reached for names passed in with double quotes already; every case-insensitive
             // occurrence is replaced, with no word-boundary check.
-            string trialQuoted = Regex.Replace(statement, escapedOriginal, normalizedIdentifier, RegexOptions.IgnoreCase);
+            string trialQuoted = Regex.Replace(statement, escapedOriginal, normalizedIdentifier.Replace("$", "$$"), RegexOptions.IgnoreCase);
             if (trialQuoted != statement)
             {
                 return trialQuoted;
@@ -182,7 +188,7 @@ public class SqlServerObjectDefinitionOperations(
         }
         // \b needs a word character at both ends, so names starting or ending in a non-word
         // character such as a quote or space will not match here.
-        return Regex.Replace(statement, wordBoundaryPattern, normalizedIdentifier, RegexOptions.IgnoreCase);
+        return Regex.Replace(statement, wordBoundaryPattern, normalizedIdentifier.Replace("$", "$$"), RegexOptions.IgnoreCase);
     }
 
 }
