@@ -50,7 +50,7 @@ SELECT 'CREATE DATABASE ' + QUOTENAME(@DatabaseName) +
     /// </summary>
     public IEnumerable<ParameterizedQuery> GetSchemaDefinitionQuery(ObjectSelector objectSelector)
     {
-        // This is the bare schema name; the query adds it to the CREATE SCHEMA text unquoted.
+        // This is the bare schema name; the query quotes it with QUOTENAME in the CREATE SCHEMA text.
         var schemaName = objectSelector.ObjectName;
 
         // A schema with no matching principal still yields a statement, only without
@@ -61,8 +61,8 @@ SELECT @SchemaOwner = dp.name
 FROM sys.schemas s
 JOIN sys.database_principals dp ON s.principal_id = dp.principal_id
 WHERE s.name = @SchemaName;
-SELECT 'CREATE SCHEMA ' + @SchemaName +
-       CASE WHEN @SchemaOwner IS NOT NULL THEN ' AUTHORIZATION ' + @SchemaOwner ELSE '' END +
+SELECT 'CREATE SCHEMA ' + QUOTENAME(@SchemaName) +
+       CASE WHEN @SchemaOwner IS NOT NULL THEN ' AUTHORIZATION ' + QUOTENAME(@SchemaOwner) ELSE '' END +
        ';' AS ddl;", new Dictionary<string, object>
         {
             { "SHEX_schemaName", schemaName }
