@@ -135,6 +135,13 @@ public sealed class BigQueryClient : IDisposable
         return ReadJob(json);
     }
 
+    internal async Task<BigQueryJob> CancelJobAsync(JobReference reference, CancellationToken cancellationToken)
+    {
+        // The service answers with the job under "job".
+        var json = await SendAsync(HttpMethod.Post, JobPath("jobs", reference, null, "/cancel"), null, cancellationToken).ConfigureAwait(false);
+        return ReadJob(json?["job"]);
+    }
+
     /// <summary>
     /// Reads every row of a query job's result, page after page, waiting for the job to finish if
     /// it is still running. A job that failed gives a <see cref="GoogleApiException"/>.
@@ -169,7 +176,7 @@ public sealed class BigQueryClient : IDisposable
 
     public void Dispose() => _httpClient.Dispose();
 
-    private string JobPath(string collection, JobReference reference, string pageToken)
+    private string JobPath(string collection, JobReference reference, string pageToken, string action = "")
     {
         var query = new List<string>();
         if (!string.IsNullOrEmpty(reference.Location))
@@ -187,7 +194,7 @@ public sealed class BigQueryClient : IDisposable
             query.Add("pageToken=" + Escape(pageToken));
         }
 
-        var path = $"projects/{Escape(reference.ProjectId ?? ProjectId)}/{collection}/{Escape(reference.JobId)}";
+        var path = $"projects/{Escape(reference.ProjectId ?? ProjectId)}/{collection}/{Escape(reference.JobId)}{action}";
         return query.Count == 0 ? path : path + "?" + string.Join("&", query);
     }
 

@@ -40,4 +40,8 @@ public sealed class BigQueryJob
 
         return job;
     }
+
+    /// <summary>Asks the service to cancel the job and returns the job as the service then reports it.</summary>
+    public Task<BigQueryJob> CancelAsync(CancellationToken cancellationToken = default) =>
+        _client.CancelJobAsync(Reference, cancellationToken);
 }

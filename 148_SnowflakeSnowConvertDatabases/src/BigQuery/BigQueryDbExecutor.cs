@@ -112,7 +112,7 @@ public sealed class BigQueryDbExecutor : IDbExecutor
             return typedValue;
         }
 
-        return (T?)Convert.ChangeType(firstValue, typeof(T));
+        return (T?)Convert.ChangeType(firstValue, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
     }
 
     public Task<List<Dictionary<string, object?>>> ExecuteQueryAsync(
@@ -238,13 +238,22 @@ public sealed class BigQueryDbExecutor : IDbExecutor
             {
                 // Bound the whole client-side poll so it can't outlive the caller's deadline.
                 using var cts = new CancellationTokenSource(TimeSpan.FromSeconds(timeoutSeconds.Value));
-                // The token only stops local polling when it fires; it surfaces as
-                // OperationCanceledException, which the retry loop treats as transient.
-                await job.PollUntilCompletedAsync(cancellationToken: cts.Token);
+                // The token only stops local polling when it fires, so the server job is asked to
+                // stop and the error is raised as non-transient so the statement is not resubmitted.
+                try
+                {
+                    job = await job.PollUntilCompletedAsync(cancellationToken: cts.Token);
+                }
+                catch (OperationCanceledException) when (cts.IsCancellationRequested)
+                {
+                    await job.CancelAsync();
+                    throw new InvalidOperationException(
+                        $"BigQuery job {job.Reference.JobId} did not complete within {timeoutSeconds.Value} seconds.");
+                }
             }
             else
             {
-                await job.PollUntilCompletedAsync();
+                job = await job.PollUntilCompletedAsync();
             }
 
             // A completed job can still carry an error. It is turned into an exception here, and
