@@ -41,7 +41,7 @@ public class OracleMetadataQueries : IMetadataQueries
                 TABLE_NAME AS name,
                 OWNER AS {DdoColumnAliases.ParentSchemaColumn}
             FROM ALL_TABLES
-            WHERE IOT_TYPE IS NULL
+            WHERE (IOT_TYPE IS NULL OR IOT_TYPE = 'IOT')
             AND NESTED = 'NO'
             AND SECONDARY = 'N'
             AND {BuildSchemaFilterClause("OWNER", schemaFilters)}
