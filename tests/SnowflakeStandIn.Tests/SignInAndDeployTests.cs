@@ -59,6 +59,26 @@ public sealed class SignInAndDeployTests : IClassFixture<LocalPostgres>
     }
 
     [Fact]
+    public async Task Extracts_a_postgresql_table_whose_first_column_was_dropped()
+    {
+        var source = $"Host=localhost;Port={postgres.Port};Username=postgres;Database=postgres;SSL Mode=Disable";
+        await using (var setup = new NpgsqlConnection(source))
+        {
+            await setup.OpenAsync();
+            await using var command = new NpgsqlCommand(
+                "CREATE TABLE public.customers (legacy_id int, name text); ALTER TABLE public.customers DROP COLUMN legacy_id;", setup);
+            await command.ExecuteNonQueryAsync();
+        }
+
+        var extracted = await factory.CreateSourceOperations(DbType.Postgresql, source, default).ObjectDefinitions
+            .GetObjectDefinitionAsync(new ObjectSelector(TopLevelObjectType.Table, "customers", [], "public", "postgres"));
+
+        Assert.True(extracted.Success, extracted.ErrorMessage);
+        Assert.Contains("    name text", extracted.DdlStatement);
+        Assert.DoesNotContain(",    name text", extracted.DdlStatement);
+    }
+
+    [Fact]
     public async Task Sign_in_to_a_closed_port_fails_with_the_driver_error()
     {
         var signIn = await factory.CreateSourceOperations(DbType.Snowflake, ConnectionString(1), default).TestConnectionAsync();

@@ -48,7 +48,7 @@ public partial class PostgresqlObjectDefinitionQueries : IObjectDefinitionQuerie
             new Dictionary<string, object>
             {
                 ["DBEX_databaseName"] = objectSelector.ParentDatabase ?? string.Empty,
-                ["SHEX_schemaName"] = objectSelector.ObjectName,
+                ["SHEX_schemaName"] = PostgresqlIdentifiers.UnquoteIdentifierPart(objectSelector.ObjectName),
             });
     }
 
@@ -83,7 +83,7 @@ public partial class PostgresqlObjectDefinitionQueries : IObjectDefinitionQuerie
                     bt.schemaname,
                     bt.tablename,
                     100000000 + a.attnum AS seq,
-                    CASE WHEN a.attnum > 1 THEN ',' ELSE '' END
+                    CASE WHEN ROW_NUMBER() OVER (PARTITION BY a.attrelid ORDER BY a.attnum) > 1 THEN ',' ELSE '' END
                     || '    ' || quote_ident(a.attname) || ' '
                     || pg_catalog.format_type(a.atttypid, a.atttypmod)
                     || CASE WHEN a.attnotnull THEN ' NOT NULL' ELSE '' END
