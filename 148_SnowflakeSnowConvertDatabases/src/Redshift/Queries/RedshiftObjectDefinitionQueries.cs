@@ -169,7 +169,7 @@ ORDER BY a.attnum;
         QueryUtils.ValidateRequiredObjectNameAndSchema(objectSelector);
 
         string schemaName = objectSelector.ParentSchema; // validated non-null by ValidateRequiredObjectNameAndSchema
-        // NOTE: We rely on att.attnum ordering to preserve column order per constraint
+        // NOTE: Rows are ordered by each column's position in con.conkey to preserve column order per constraint
         return new ParameterizedQuery(
             """
 SELECT con.oid AS constraint_id,
@@ -183,7 +183,7 @@ WHERE c.relkind = 'r'
 AND n.nspname = @SHEX_schemaName
 AND c.relname = @TBEX_tableName
 AND con.contype IN ('p', 'u')
-ORDER BY con.oid, att.attnum;
+ORDER BY con.oid, POSITION(',' || att.attnum::text || ',' IN ',' || array_to_string(con.conkey, ',') || ',');
 """,
             parameters: UnquotedTableNameParameters(schemaName, objectSelector.ObjectName));
     }
