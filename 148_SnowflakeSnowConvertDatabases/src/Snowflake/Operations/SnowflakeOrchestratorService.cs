@@ -104,12 +104,20 @@ public class SnowflakeOrchestratorService : SnowflakeSpcsServiceBase, ISnowflake
     /// Blocks until the SCHEMA_MIGRATION_DATA_MIGRATION_VALIDATION_FRAMEWORK table contains
     /// the expected number of successfully applied migrations, or the timeout is reached.
     /// </summary>
-    public Task WaitForSchemaMigrationsToBeReady(CancellationToken cancellationToken = default)
+    public async Task WaitForSchemaMigrationsToBeReady(CancellationToken cancellationToken = default)
     {
         var executor = ExecutorProvider.GetOrCreateExecutorAsync(GetConnectionString());
         // WaitAsync bounds the whole polling loop to TimeoutMinutes (5). On expiry it throws
-        // TimeoutException, but it does not cancel the loop itself.
-        return WaitForMigrationCount(executor, cancellationToken).WaitAsync(TimeSpan.FromMinutes(TimeoutMinutes), cancellationToken);
+        // TimeoutException, and the linked token then cancels the loop itself.
+        using var loopCts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+        try
+        {
+            await WaitForMigrationCount(executor, loopCts.Token).WaitAsync(TimeSpan.FromMinutes(TimeoutMinutes), cancellationToken);
+        }
+        finally
+        {
+            loopCts.Cancel();
+        }
     }
 
     /// <summary>
