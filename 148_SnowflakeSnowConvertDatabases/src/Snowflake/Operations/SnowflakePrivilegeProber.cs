@@ -559,9 +559,9 @@ public class SnowflakePrivilegeProber : ISnowflakePrivilegeProber
                 return false;
             }
 
-            // The message "does not exist" is matched as text. Any such error is read as
-            // authorized, whichever object it names.
-            if (IsDependencyNotFoundError(ex))
+            // The message "does not exist" is matched as text, and it counts as authorized only
+            // when it names one of the placeholder objects.
+            if (IsDependencyNotFoundError(ex) && NamesProbePlaceholder(ex))
             {
                 return true;
             }
@@ -869,6 +869,17 @@ public class SnowflakePrivilegeProber : ISnowflakePrivilegeProber
 
             && snowflakeEx.Message.Contains("does not exist", StringComparison.OrdinalIgnoreCase);
 
+    }
+
+    /// <summary>
+    /// True when the Snowflake error message names one of the nonexistent
+    /// placeholder objects referenced by the dependency probes.
+    /// </summary>
+    private static bool NamesProbePlaceholder(Exception ex)
+    {
+        var message = ExceptionUtils.GetInnermostSnowflakeDbException(ex)?.Message ?? string.Empty;
+        return message.Contains(ProbeComputePool, StringComparison.OrdinalIgnoreCase)
+            || message.Contains("SC_PROBE_DB_NONEXISTENT", StringComparison.OrdinalIgnoreCase);
     }
 
     /// <summary>
