@@ -500,17 +500,25 @@ LIMIT 1";
  WHERE TP.WORKFLOW_ID = ?;";
     }
 
-    public Task WaitForProgressViewToBeReady(CancellationToken? cancellationToken = null)
+    public async Task WaitForProgressViewToBeReady(CancellationToken? cancellationToken = null)
     {
         var token = cancellationToken ?? CancellationToken.None;
         var executor = ExecutorProvider.GetOrCreateExecutorAsync(GetConnectionString());
-        return WaitForResourceInSchema(
-                executor,
-                ViewResourceType,
-                ProgressViewName,
-                DataValidationSchemaName,
-                token)
-            .WaitAsync(TimeSpan.FromMinutes(8), token);
+        using var pollingCts = CancellationTokenSource.CreateLinkedTokenSource(token);
+        try
+        {
+            await WaitForResourceInSchema(
+                    executor,
+                    ViewResourceType,
+                    ProgressViewName,
+                    DataValidationSchemaName,
+                    pollingCts.Token)
+                .WaitAsync(TimeSpan.FromMinutes(8), token);
+        }
+        finally
+        {
+            pollingCts.Cancel();
+        }
     }
 
     /// <summary>

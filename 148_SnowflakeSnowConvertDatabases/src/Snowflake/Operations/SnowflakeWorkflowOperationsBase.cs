@@ -68,17 +68,25 @@ public abstract class SnowflakeWorkflowOperationsBase : OperationsContext
         = [TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(2)];
 
     // Waits for the workflow table to be present, bounded by the readiness timeout.
-    public virtual Task WaitForWorkflowTableToBeReady(CancellationToken cancellationToken = default)
+    public virtual async Task WaitForWorkflowTableToBeReady(CancellationToken cancellationToken = default)
     {
         // GetOrCreateExecutorAsync is used without await, and its return value is passed on as the
         // executor.
         var executor = ExecutorProvider.GetOrCreateExecutorAsync(GetConnectionString(), null);
-        return WaitForResourceToBeReady(
-            executor,
-            TableResourceType,
-            WorkflowsTableName,
-            cancellationToken)
-            .WaitAsync(TimeSpan.FromMinutes(TimeoutForResourceReadinessInMinutes), cancellationToken);
+        using var pollingCts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+        try
+        {
+            await WaitForResourceToBeReady(
+                executor,
+                TableResourceType,
+                WorkflowsTableName,
+                pollingCts.Token)
+                .WaitAsync(TimeSpan.FromMinutes(TimeoutForResourceReadinessInMinutes), cancellationToken);
+        }
+        finally
+        {
+            pollingCts.Cancel();
+        }
     }
 
     // Probes whether the WORKFLOW table exists yet. A missing database or schema counts as not ready.
@@ -231,7 +239,7 @@ public abstract class SnowflakeWorkflowOperationsBase : OperationsContext
         var executor = ExecutorProvider.GetOrCreateExecutorAsync(GetConnectionString(), null);
         var commandText =
             $"SELECT ID, STATUS FROM {SnowConvertAiDatabaseName}.{SchemaName}.{WorkflowsTableName} " +
-            $"WHERE NAME = ?";
+            $"WHERE NAME = ? ORDER BY ID DESC LIMIT 1";
         var parameters = new Dictionary<string, object> { ["@workflowName"] = workflowName };
 
         var result = await executor.ExecuteQueryAsync(commandText, parameters);
