@@ -37,8 +37,8 @@ public class SnowflakeDeploymentQueries : IDeploymentQueries
             TopLevelObjectType.Table => $"DROP TABLE IF EXISTS {objectName}",
             TopLevelObjectType.View => $"DROP VIEW IF EXISTS {objectName}",
             TopLevelObjectType.MaterializedView => $"DROP MATERIALIZED VIEW IF EXISTS {objectName}",
-            TopLevelObjectType.Procedure => $"DROP PROCEDURE IF EXISTS {objectName}",
-            TopLevelObjectType.Function => $"DROP FUNCTION IF EXISTS {objectName}",
+            TopLevelObjectType.Procedure => $"DROP PROCEDURE IF EXISTS {objectName}{FormatArgTypes(argTypes)}",
+            TopLevelObjectType.Function => $"DROP FUNCTION IF EXISTS {objectName}{FormatArgTypes(argTypes)}",
             TopLevelObjectType.Sequence => $"DROP SEQUENCE IF EXISTS {objectName}",
             _ => throw new NotSupportedException($"DROP IF EXISTS is not supported for object type '{objectType}' on Snowflake."),
         };
@@ -53,5 +53,10 @@ public class SnowflakeDeploymentQueries : IDeploymentQueries
         // Both statements go back as one string split by a semicolon and newline, so the runner
         // must accept multi-statement text.
         return $"USE DATABASE {selectedDatabase};\n{drop}";
+    }
+
+    private static string FormatArgTypes(IReadOnlyList<string>? argTypes)
+    {
+        return argTypes is null ? string.Empty : $"({string.Join(", ", argTypes)})";
     }
 }
