@@ -353,8 +353,8 @@ public class SpcsManager : ISpcsManager
         {
             if (kvp.Value is string s)
             {
-                // String values are JSON-quoted into single-quoted SQL literals; escape single quotes.
-                return kvp.Key + " => '" + JsonConvert.SerializeObject(s).Replace("'", "''") + "'";
+                // String values are JSON-quoted into single-quoted SQL literals; escape backslashes and single quotes.
+                return kvp.Key + " => '" + JsonConvert.SerializeObject(s).Replace("\\", "\\\\").Replace("'", "''") + "'";
             }
             // Non-string values are passed as JSON between $$ delimiters; JSON containing "$$"
             // would end the literal early.
