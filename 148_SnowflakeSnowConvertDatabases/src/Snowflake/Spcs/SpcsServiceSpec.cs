@@ -107,7 +107,8 @@ public sealed class SpcsServiceSpec
             sb.Append($"      {Keys.StageConfig}:\n");
             // Only the stage name is quoted, so a name with dots or quotes still reads as one YAML
             // string.
-            sb.Append($"        name: \"{volume.Stage}\"\n");
+            var stage = volume.Stage.Replace("\\", "\\\\").Replace("\"", "\\\"");
+            sb.Append($"        name: \"{stage}\"\n");
         }
     }
 }
