@@ -27,11 +27,13 @@ namespace Snowflake.SnowConvert.Databases.SqlServer.Queries
             string? selectedDatabase,
             IReadOnlyList<string>? argTypes = null)
         {
-            // The normalized name is prefixed with the selected database as `[db]..`, except for schemas.
+            // The normalized name is prefixed with the selected database as `[db]..` (or `[db].` when
+            // the name is schema-qualified), except for schemas.
             var normalizedObject = SqlServerIdentifiers.NormalizeQualifiedName(objectName);
             // The `[db]..` form leaves the schema part empty; an already schema-qualified name
-            // would add another part after the database.
-            var dbPrefix = string.IsNullOrEmpty(selectedDatabase) ? string.Empty : $"[{selectedDatabase.Replace("]", "]]")}]..";
+            // takes `[db].` so that no extra part is added after the database.
+            var dbSeparator = HasSchemaPart(normalizedObject) ? "." : "..";
+            var dbPrefix = string.IsNullOrEmpty(selectedDatabase) ? string.Empty : $"[{selectedDatabase.Replace("]", "]]")}]{dbSeparator}";
 
             // Schemas get no database prefix, because DROP SCHEMA accepts only a schema name.
             // Table types and alias types both map to DROP TYPE.
@@ -49,6 +51,26 @@ namespace Snowflake.SnowConvert.Databases.SqlServer.Queries
                 TopLevelObjectType.Synonym => $"DROP SYNONYM IF EXISTS {dbPrefix}{normalizedObject}",
                 _ => throw new NotSupportedException($"DROP IF EXISTS is not supported for object type '{objectType}' on SQL Server.")
             };
+        }
+
+        private static bool HasSchemaPart(string name)
+        {
+            var inBrackets = false;
+            for (var i = 0; i < name.Length; i++)
+            {
+                var c = name[i];
+                if (inBrackets)
+                {
+                    if (c == ']')
+                    {
+                        if (i + 1 < name.Length && name[i + 1] == ']') i++;
+                        else inBrackets = false;
+                    }
+                }
+                else if (c == '[') inBrackets = true;
+                else if (c == '.') return true;
+            }
+            return false;
         }
     }
 }
