@@ -20,14 +20,13 @@ namespace Snowflake.SnowConvert.Databases.SqlServer.Queries
             var parameters = new Dictionary<string, object>();
 
             // System databases to exclude
-            var systemDatabases = new[] { "tempdb", "model", "msdb", "Resource", "distribution", "Information_Schema" };
+            var systemDatabases = new[] { "master", "tempdb", "model", "msdb", "Resource", "distribution", "Information_Schema" };
 
             var sql = @"SELECT  name as name 
 FROM  sys.databases
 WHERE  state_desc = 'ONLINE'";
 
-            // The system names are fixed literals, so they are inlined instead of bound. master is
-            // not in the list and is returned.
+            // The system names are fixed literals, so they are inlined instead of bound.
             sql += $"\nAND name NOT IN ({string.Join(", ", systemDatabases.Select(db => $"'{db}'"))})";
 
             if (databaseFilters != null && databaseFilters.Count > 0)
