@@ -104,7 +104,7 @@ BEGIN
         ROW_NUMBER() OVER (ORDER BY c.column_id) AS rn,
         '    ' + QUOTENAME(c.name) + ' ' +
             CASE
-                WHEN t.name IN ('char', 'varchar')
+                WHEN t.name IN ('char', 'varchar', 'binary', 'varbinary')
                     THEN t.name + '(' +
                          CASE WHEN c.max_length = -1 THEN 'MAX' ELSE CAST(c.max_length AS VARCHAR) END + ')'
                 WHEN t.name IN ('nchar', 'nvarchar')
@@ -112,6 +112,8 @@ BEGIN
                          CASE WHEN c.max_length = -1 THEN 'MAX' ELSE CAST(c.max_length / 2 AS VARCHAR) END + ')'
                 WHEN t.name IN ('decimal', 'numeric')
                     THEN t.name + '(' + CAST(c.precision AS VARCHAR) + ', ' + CAST(c.scale AS VARCHAR) + ')'
+                WHEN t.name IN ('datetime2', 'datetimeoffset', 'time')
+                    THEN t.name + '(' + CAST(c.scale AS VARCHAR) + ')'
                 ELSE t.name
             END +
             CASE WHEN c.collation_name IS NOT NULL AND t.name IN ('char', 'varchar', 'nchar', 'nvarchar', 'text', 'ntext')
@@ -235,7 +237,7 @@ WHERE
 
         // The inner joins need both a data source and a file format. If either is missing, the
         // variables stay NULL and the concatenated statement comes out NULL. Unlike the plain
-        // table query, varbinary also gets a length here, and no COLLATE clause is added.
+        // table query, no COLLATE clause is added.
         yield return new ParameterizedQuery(@"DECLARE @TableCompleteName NVARCHAR(MAX) = @ETEX_externalTableNameSchemaQualified;
 DECLARE @obj_id INT = OBJECT_ID(@TableCompleteName);
 DECLARE @DDL NVARCHAR(MAX) = '';
@@ -288,7 +290,7 @@ BEGIN
     BEGIN
         SET @line = '    ' + QUOTENAME(@col_name) + ' ' +
             CASE
-                WHEN @data_type IN ('char', 'varchar', 'varbinary')
+                WHEN @data_type IN ('char', 'varchar', 'binary', 'varbinary')
                     THEN @data_type + '(' +
                          CASE WHEN @max_length = -1 THEN 'MAX' ELSE CAST(@max_length AS VARCHAR) END + ')'
                 WHEN @data_type IN ('nchar', 'nvarchar')
@@ -296,6 +298,8 @@ BEGIN
                          CASE WHEN @max_length = -1 THEN 'MAX' ELSE CAST(@max_length / 2 AS VARCHAR) END + ')'
                 WHEN @data_type IN ('decimal', 'numeric')
                     THEN @data_type + '(' + CAST(@precision AS VARCHAR) + ', ' + CAST(@scale AS VARCHAR) + ')'
+                WHEN @data_type IN ('datetime2', 'datetimeoffset', 'time')
+                    THEN @data_type + '(' + CAST(@scale AS VARCHAR) + ')'
                 ELSE @data_type
             END +
             CASE WHEN @is_nullable = 1 THEN ' NULL' ELSE ' NOT NULL' END;

@@ -37,7 +37,7 @@ SELECT @SchemaOwner = dp.name
 FROM sys.schemas s
 JOIN sys.database_principals dp ON s.principal_id = dp.principal_id
 WHERE s.name = @SchemaName;
-SELECT 'CREATE SCHEMA ' + @SchemaName + ' AUTHORIZATION ' + @SchemaOwner + ';' AS ddl;",
+SELECT 'CREATE SCHEMA ' + QUOTENAME(@SchemaName) + ' AUTHORIZATION ' + QUOTENAME(@SchemaOwner) + ';' AS ddl;",
 
             new Dictionary<string, object> { { "SHEX_schemaName", objectSelector.ObjectName } }
         );
@@ -63,7 +63,7 @@ SELECT 'CREATE SCHEMA ' + @SchemaName + ' AUTHORIZATION ' + @SchemaOwner + ';' A
         "ELSE\n" +
         "CASE\n" +
         "    /* max_length is byte count; Unicode types store 2 bytes per character (match table types / alias types). */\n" +
-        "    WHEN data_type IN ('char', 'varchar')\n" +
+        "    WHEN data_type IN ('char', 'varchar', 'binary', 'varbinary')\n" +
         "        THEN data_type + '(' +\n" +
         "             CASE WHEN max_length = -1 THEN 'MAX' ELSE CAST(max_length AS VARCHAR) END + ')'\n" +
         "    WHEN data_type IN ('nchar', 'nvarchar')\n" +
@@ -71,6 +71,8 @@ SELECT 'CREATE SCHEMA ' + @SchemaName + ' AUTHORIZATION ' + @SchemaOwner + ';' A
         "             CASE WHEN max_length = -1 THEN 'MAX' ELSE CAST(max_length / 2 AS VARCHAR) END + ')'\n" +
         "    WHEN data_type IN ('decimal', 'numeric')\n" +
         "        THEN data_type + '(' + CAST(precision AS VARCHAR) + ', ' + CAST(scale AS VARCHAR) + ')'\n" +
+        "    WHEN data_type IN ('datetime2', 'datetimeoffset', 'time')\n" +
+        "        THEN data_type + '(' + CAST(scale AS VARCHAR) + ')'\n" +
         "    ELSE data_type\n" +
         "END +\n" +
         "CASE WHEN collation_name IS NOT NULL AND data_type IN ('char', 'varchar', 'nchar', 'nvarchar', 'text', 'ntext')\n" +
