@@ -128,6 +128,7 @@ return Snowflake.SnowConvert.InfExpr.AST.Operator.Different;
 case Tokens.CARET_NOT_EQUALS:
 return Snowflake.SnowConvert.InfExpr.AST.Operator.CaretNotEqualTo;
 case Tokens.CONCATPIPE:
+case Tokens.CONCATEXCL:
 return Snowflake.SnowConvert.InfExpr.AST.Operator.ConcatPipe;
 default:
 throw new System.ArgumentOutOfRangeException(nameof(optk));}
@@ -213,6 +214,7 @@ var resultOp = ToAtom(op, kind);
 switch (op.kind)
 {
 case Tokens.CONCATPIPE:
+case Tokens.CONCATEXCL:
 return new Snowflake.SnowConvert.InfExpr.AST.InfExprConcatPipe (leftOrExp, resultOp, right);
 default:
 throw new System.ArgumentOutOfRangeException(nameof(op));
@@ -835,7 +837,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                         {
                             var current = c.c.Value;
                             // The "!" form is matched here. CreateConcatenativeExpression and
-                            // GetOperatorKind map only CONCATPIPE to a node.
+                            // GetOperatorKind map it to the same concatenation node as CONCATPIPE.
                             bool matched = current != null && (alternative == 0
                                 ? current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._CONCATPIPE, this, default)
                                 : current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._CONCATEXCL, this, default));

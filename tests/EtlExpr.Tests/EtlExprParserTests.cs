@@ -46,6 +46,14 @@ public class EtlExprParserTests
     }
 
     [Fact]
+    public void InformaticaExclamationConcatenationParses()
+    {
+        var tree = new InfExprParser().ParseExpr("in_first ! in_last");
+
+        Assert.IsType<InfExprConcatPipe>(tree);
+    }
+
+    [Fact]
     public void DataStageBasicExpressionParsesAndPrintsBack()
     {
         const string expr = "If IsNull(lnk.Amount) Then 0 Else lnk.Amount * 2 : \"X\"";
