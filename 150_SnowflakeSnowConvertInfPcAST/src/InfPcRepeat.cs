@@ -125,6 +125,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		protected InfPcRepeat(ref LocationInfo locationInfo, Option<InfPcLiteral> type, Option<InfPcLiteral> interval, Sequence<InfPcFilter> filters)
 			: base(ref locationInfo, isError: false)
 		{
+			MemberValidation(filters);
 			Type = type;
 			Interval = interval;
 			Filters = filters;
