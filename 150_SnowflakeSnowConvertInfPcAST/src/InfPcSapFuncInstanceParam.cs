@@ -115,11 +115,10 @@ namespace Snowflake.SnowConvert.InfPc.AST
                                     FuncInstanceParamFlds.Add(global::Snowflake.SnowConvert.InfPc.AST.InfPcSapFuncInstanceParamFld.ReadFrom(reader));
                                     break;
                                 // Child elements with unknown names are not rejected: the reader
-                                // advances one node and moves on. Any descendants are then visited
-                                // by this same loop, and only nested SAPFUNCINSTANCEPARAMFLD
-                                // elements are collected.
+                                // skips the whole element, including any descendants, and moves
+                                // on.
                                 default:
-                                    reader.Read();
+                                    reader.Skip();
                                     continue;
                             }
                             break;
