@@ -14,7 +14,7 @@ public partial class InfPcXmlInfo: InfPcCompound
 	public const string NodeName = "XmlInfo";
 	/// <summary>
 	/// Expects the reader positioned on the XmlInfo start element; on return it sits past the
-	/// matching end element, or still on the element when it is empty.
+	/// matching end element, or just past the element when it is empty.
 	/// </summary>
 	public static InfPcXmlInfo ReadFrom(
 		XmlReader reader) {
@@ -66,6 +66,10 @@ public partial class InfPcXmlInfo: InfPcCompound
 				}
 			}
 			reader.ReadEndElement();
+		}
+		else
+		{
+			reader.Read();
 		}
 		return InfPcEmit.Instance.XmlInfo(
 			(InfPcLiteral)type,

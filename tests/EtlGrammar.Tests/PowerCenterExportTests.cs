@@ -32,6 +32,27 @@ public class PowerCenterExportTests
     }
 
     [Fact]
+    public void EmptyXmlInfoElementIsReadPast()
+    {
+        var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+        File.WriteAllText(path, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Load.xml"))
+            .Replace("<TARGETFIELD ", "<XMLINFO TYPE=\"XSD\" TEXT=\"\"/>\n    <TARGETFIELD "));
+        try
+        {
+            var load = Task.Run(() => Load(path));
+            Assert.True(load.Wait(TimeSpan.FromSeconds(30)), "the loader did not finish");
+
+            var folder = Assert.Single(Assert.Single(load.Result.Repositories).Folders);
+            Assert.Single(Assert.Single(folder.Targets).TargetFields);
+            Assert.Single(folder.Mappings);
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+
+    [Fact]
     public void MalformedExportIsReportedNotThrown()
     {
         var export = Load("Broken.xml");
