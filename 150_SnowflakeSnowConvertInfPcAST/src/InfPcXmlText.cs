@@ -88,6 +88,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 {
                     reader.Read();
                 }
+                reader.Read(); // consume end element
             }
             else reader.Read();
 
