@@ -62,24 +62,30 @@ namespace Miberia.Common.ElectronCGIAdapter
 
         private void SubscribeProgress()
         {
-            this.controller.ProgressDescriptor.ProgressChanged += (object sender, ProgressChangedEventArgs args) =>
+            this.controller.ProgressDescriptor.ProgressChanged -= OnProgressChanged;
+            this.controller.ProgressDescriptor.ProgressChanged += OnProgressChanged;
+        }
+
+        private void OnProgressChanged(object sender, ProgressChangedEventArgs args)
+        {
+            LockAction(() =>
             {
-                LockAction(() =>
-                {
-                    ExecutionConnection.Send("progress", args.Progress);
-                });
-            };
+                ExecutionConnection.Send("progress", args.Progress);
+            });
         }
 
         private void SubscribeScopeValidationProgress()
         {
-            this.controller.ScopeValidationProgressDescriptor.ProgressChanged += (object sender, ProgressChangedEventArgs args) =>
+            this.controller.ScopeValidationProgressDescriptor.ProgressChanged -= OnScopeValidationProgressChanged;
+            this.controller.ScopeValidationProgressDescriptor.ProgressChanged += OnScopeValidationProgressChanged;
+        }
+
+        private void OnScopeValidationProgressChanged(object sender, ProgressChangedEventArgs args)
+        {
+            LockAction(() =>
             {
-                LockAction(() =>
-                {
-                    ExecutionConnection.Send("scopeValidationProgress", args.Progress);
-                });
-            };
+                ExecutionConnection.Send("scopeValidationProgress", args.Progress);
+            });
         }
 
         private void SubscribeTelemetryTracking()
@@ -111,12 +117,12 @@ namespace Miberia.Common.ElectronCGIAdapter
             ExecutionConnection.On<object, string>("migratorVersion", (_) => controller.GetCodeProcessorVersion());
             ExecutionConnection.On<object, ControllerExecutionResult>("convert", (_) =>
             {
-                // A new handler is attached on every convert request, so repeated conversions send
-                // each progress event once per earlier subscription.
+                // The handler is attached at most once, so repeated conversions send each progress
+                // event once.
                 SubscribeProgress();
                 // Sends the current progress state before execution starts, ahead of any change
                 // events.
-                ExecutionConnection.Send("progress", controller.ProgressDescriptor);
+                LockAction(() => ExecutionConnection.Send("progress", controller.ProgressDescriptor));
                 ControllerExecutionResult executionResult = controller.Execute(productExecutionParameters);
                 // Critical is raised only when no processor succeeded; one success is enough to
                 // suppress it.
@@ -132,10 +138,10 @@ namespace Miberia.Common.ElectronCGIAdapter
             });
             ExecutionConnection.On<JObject, List<JObject>>("validateScope", (JObject _) =>
             {
-                // Like convert, each request adds another progress handler.
+                // Like convert, the progress handler is attached at most once.
                 SubscribeScopeValidationProgress();
                 IProgressDescriptor progressDescriptor = controller.ScopeValidationProgressDescriptor;
-                ExecutionConnection.Send("scopeValidationProgress", progressDescriptor);
+                LockAction(() => ExecutionConnection.Send("scopeValidationProgress", progressDescriptor));
                 List<IScopeValidationResult> resultList = controller.ValidateScope(productExecutionParameters).ToList();
                 // Each result is re-parsed from its own JSON so the response is a list of plain
                 // JSON objects.
