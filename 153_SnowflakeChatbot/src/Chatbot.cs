@@ -16,8 +16,8 @@ namespace Snowflake.Chatbot
 {
     /// <summary>
     /// Single shared instance, obtained through GetInstance, that backs every IPC call. Database is
-    /// filled in by the first connection that reaches SetDatabase and is then reused by all later
-    /// calls.
+    /// filled in by SetDatabase for the calling connection and is rebuilt whenever the connection
+    /// changes.
     /// </summary>
     public class Chatbot : IChatbot
     {
@@ -28,6 +28,7 @@ namespace Snowflake.Chatbot
         private static Chatbot? _instance;
 
         public string Database { get; set; } = string.Empty;
+        private Guid? databaseConnectionId;
         public string Schema { get; set; } = "Chatbot";
         /// <summary>
         /// Joins database and schema for qualified names. For example, Database "DB" and Schema
@@ -391,12 +392,12 @@ namespace Snowflake.Chatbot
         }
 
         /// <summary>
-        /// Runs only while Database is empty, so the name built for the first connection is kept
-        /// for every later one.
+        /// Runs while Database is empty or was built for another connection, so each connection
+        /// gets the name built from its own user and role.
         /// </summary>
         private void SetDatabase(Guid connectionId)
         {
-            if (!string.IsNullOrEmpty(Database))
+            if (!string.IsNullOrEmpty(Database) && databaseConnectionId == connectionId)
             {
                 return;
             }
@@ -417,6 +418,7 @@ namespace Snowflake.Chatbot
             }
 
             Database = res.ToString();
+            databaseConnectionId = connectionId;
         }
 
         /// <summary>
