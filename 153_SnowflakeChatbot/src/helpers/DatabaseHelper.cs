@@ -31,7 +31,7 @@ public class DatabaseHelper
     /// <returns>True if database and schema set, False if not</returns>
     public static bool SetDatabaseAndSchema(string databaseName, string schemaName, Guid connectionId)
     {
-        // Both USE helpers always report true, so this returns true whenever neither query throws.
+        // Each USE helper reports whether its query succeeded, so this returns true only when both do.
         // The && still means the schema is only set after the database call finishes.
         return UseDatabase(databaseName, connectionId).Result && UseSchema(schemaName, connectionId).Result;
     }
@@ -45,10 +45,9 @@ public class DatabaseHelper
     private static async Task<bool> UseDatabase(string databaseName, Guid connectionId)
     {
         // Use database
-        await snowflakeDataSource.ExecuteQuery($"USE DATABASE {databaseName}", connectionId);
-        // The status of the query result is not checked here, so callers cannot tell a failed USE
-        // apart from a successful one.
-        return true;
+        IpcResponse result = await snowflakeDataSource.ExecuteQuery($"USE DATABASE {databaseName}", connectionId);
+        // The status of the query result tells callers whether the USE succeeded.
+        return result.Status.Equals(DataSourceConnectionStatus.Connected.ToString());
     }
     
     
@@ -60,9 +59,9 @@ public class DatabaseHelper
     private static async Task<bool> UseSchema(string schemaName, Guid connectionId)
     {
         // Use schema
-        await snowflakeDataSource.ExecuteQuery($"USE SCHEMA {schemaName}", connectionId);
+        IpcResponse result = await snowflakeDataSource.ExecuteQuery($"USE SCHEMA {schemaName}", connectionId);
 
-        return true;
+        return result.Status.Equals(DataSourceConnectionStatus.Connected.ToString());
     }
     
     
@@ -216,8 +215,8 @@ public class DatabaseHelper
         // Create Tables
         foreach (var table in TableCreateStatements.Tables)
         {
-            // CreateTable always returns true, so this rollback branch runs only if the query
-            // throws inside the awaited task.
+            // CreateTable returns false when the statement's status is not Connected, which triggers
+            // this rollback.
             if (!CreateTable(table.Value, connectionId).Result)
             {
                 // Rollback transaction
@@ -244,10 +243,9 @@ public class DatabaseHelper
     /// <returns>True if table creations are successful, False otherwise</returns>
     public static async Task<bool> CreateTable(string statement, Guid connectionId)
     {
-        // The result status is ignored, so a failed CREATE TABLE does not stop the loop in
-        // CreateTables.
-        await snowflakeDataSource.ExecuteQuery(statement, connectionId);
-        return true;
+        // A failed CREATE TABLE returns false, which stops the loop in CreateTables.
+        IpcResponse result = await snowflakeDataSource.ExecuteQuery(statement, connectionId);
+        return result.Status.Equals(DataSourceConnectionStatus.Connected.ToString());
     }
     
     
@@ -272,10 +270,18 @@ public class DatabaseHelper
                 return false;
             
             // Create database
-            await snowflakeDataSource.ExecuteQuery(string.Format(constants.Chatbot.CreateReplaceDatabase, databaseName), connectionId);
+            if (!(await snowflakeDataSource.ExecuteQuery(string.Format(constants.Chatbot.CreateReplaceDatabase, databaseName), connectionId)).Status.Equals(DataSourceConnectionStatus.Connected.ToString()))
+            {
+                RollbackTransaction(transaction, connectionId);
+                return false;
+            }
             
             // Create schema
-            await snowflakeDataSource.ExecuteQuery(string.Format(constants.Chatbot.CreateReplaceSchema, schemaName), connectionId);
+            if (!(await snowflakeDataSource.ExecuteQuery(string.Format(constants.Chatbot.CreateReplaceSchema, schemaName), connectionId)).Status.Equals(DataSourceConnectionStatus.Connected.ToString()))
+            {
+                RollbackTransaction(transaction, connectionId);
+                return false;
+            }
             
             // Commit transaction
             await snowflakeDataSource.CommitTransaction(transaction, connectionId);
@@ -309,12 +315,12 @@ public class DatabaseHelper
         // Only rows whose embedding is still NULL are filled, so running this again skips rows
         // that already have an embedding. EMBED_TEXT_768 with 'e5-base-v2' produces 768-value
         // vectors.
-        await snowflakeDataSource.ExecuteQuery(@"  UPDATE documentation_metadata
+        IpcResponse result = await snowflakeDataSource.ExecuteQuery(@"  UPDATE documentation_metadata
 SET embedding = SNOWFLAKE.CORTEX.EMBED_TEXT_768('e5-base-v2', documentation_text)
 WHERE embedding IS NULL;", connectionId);
 
-        // This returns true regardless of the query outcome.
-        return true;
+        // This returns true only when the UPDATE succeeded.
+        return result.Status.Equals(DataSourceConnectionStatus.Connected.ToString());
     }
     
     
@@ -369,15 +375,14 @@ WHERE embedding IS NULL;", connectionId);
     /// </summary>
     /// <param name="transaction">Transaction</param>
     /// <param name="connectionId">Connection ID</param>
-    public static async void RollbackTransaction(DbTransaction? transaction, Guid connectionId)
+    public static void RollbackTransaction(DbTransaction? transaction, Guid connectionId)
     {
         // A null transaction is a no-op, so callers may pass whatever BeginTransaction returned.
         if (transaction == null)
             return;
 
-        // Because the method is async void, exceptions from the awaited rollback cannot be caught
-        // by the caller.
-        await snowflakeDataSource.RollbackTransaction(transaction, connectionId);
+        // The rollback completes before this returns, and its exceptions reach the caller.
+        snowflakeDataSource.RollbackTransaction(transaction, connectionId).GetAwaiter().GetResult();
     }
     
     /// <summary>
@@ -390,7 +395,7 @@ WHERE embedding IS NULL;", connectionId);
         if (transaction == null)
             return;
 
-        // As with rollback, the caller cannot await this commit or see its failure.
+        // The caller cannot await this commit or see its failure.
         await snowflakeDataSource.CommitTransaction(transaction, connectionId);
     }
 
@@ -474,6 +479,8 @@ WHERE embedding IS NULL;", connectionId);
         if (!Path.Exists(tempDirectory))
             Directory.CreateDirectory(tempDirectory);
 
+        try
+        {
         // Extract zip file contents to temp directory
         System.IO.Compression.ZipFile.ExtractToDirectory(filePath, tempDirectory);
 
@@ -575,6 +582,13 @@ WHERE embedding IS NULL;", connectionId);
         
         // This is also returned when the zip held no matching JSON files.
         return ResponseHelper.CreateResponse(ResponseStatus.Success.ToString(), "Csv files uploaded successfully.");
+        }
+        finally
+        {
+            // The extracted files are only needed while this call runs.
+            if (Directory.Exists(tempDirectory))
+                Directory.Delete(tempDirectory, true);
+        }
     }
 
 
