@@ -120,11 +120,11 @@ public static class FileHelper
         try
         {
             // The prefix "AssessmentFiles_" is 16 characters, so the GUID is read from index 16
-            // for 36 characters. A name shorter than 52 characters makes Substring throw, and the
-            // catch then returns empty.
+            // for 36 characters. A name shorter than 52 characters is skipped.
             var zipFile = Directory.GetFiles(assessmentPath, "*.zip")
                 .FirstOrDefault(file =>
                     Path.GetFileName(file)?.StartsWith("AssessmentFiles_") == true &&
+                    (Path.GetFileName(file)?.Length ?? 0) >= 52 &&
                     Guid.TryParse(Path.GetFileName(file)?.Substring(16, 36), out _));
 
             if (zipFile == null)
