@@ -77,7 +77,7 @@ public static class DbtJinjaDetokenizer
             }
 
             var end = token.IndexOf(')', start);
-            var placeholder = (end < 0 ? token.Substring(start) : token[start..end]).Trim('"').Trim();
+            var placeholder = (end < 0 ? token.Substring(start) : token[start..end]).Trim().Trim('"');
             return lookup.TryGetValue(placeholder, out var original) ? original : match.Value;
         });
 
