@@ -18,8 +18,21 @@ public static class DbtPostProcessCleaner
             return sql;
         }
 
-        // Only the last semicolon is considered; earlier statement terminators are never touched.
+        // Only the last semicolon outside a line comment is considered; earlier statement
+        // terminators are never touched.
         var lastSemi = sql.LastIndexOf(';');
+        while (lastSemi != -1)
+        {
+            var lineStart = sql.LastIndexOf('\n', lastSemi) + 1;
+            var dash = sql.IndexOf("--", lineStart, lastSemi - lineStart, System.StringComparison.Ordinal);
+            if (dash == -1)
+            {
+                break;
+            }
+
+            lastSemi = dash == 0 ? -1 : sql.LastIndexOf(';', dash - 1);
+        }
+
         if (lastSemi == -1)
         {
             return sql;
