@@ -51,8 +51,9 @@ internal static class JinjaReferenceRescuer
         }
 
         // Counts placeholders, not lines: one run holding two swallowed references reports two.
-        rescuedCount = swallowed.Count;
-        return string.Join(lineEnding, lines);
+        var result = string.Join(lineEnding, lines);
+        rescuedCount = swallowed.Count(p => JinjaTextScanner.CountLiveOccurrences(result, p) > 0);
+        return result;
     }
 
     /// <summary>
