@@ -530,6 +530,17 @@ public class DbtPostProcessTask : IPostProcessTask
     /// <summary>For models that have a sidecar but were not emitted by the converter.</summary>
     private void CopyAndRestoreUnconvertedModels(string sidecarsRoot, HashSet<string> alreadyProcessedOutputPaths)
     {
+        // Sidecars matched by basename to a converted file emitted under another directory.
+        var basenameLookup = BuildSidecarBasenameLookup(sidecarsRoot);
+        var claimedByBasename = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        foreach (var processed in alreadyProcessedOutputPaths)
+        {
+            if (TryResolveByBasename(processed, basenameLookup, out var claimed))
+            {
+                claimedByBasename.Add(claimed);
+            }
+        }
+
         foreach (var sidecarPath in Directory.GetFiles(sidecarsRoot, "*.jinja-map.json", SearchOption.AllDirectories))
         {
             try
@@ -542,7 +553,7 @@ public class DbtPostProcessTask : IPostProcessTask
 
                 // Either already restored by RestoreFile or present on disk; both must be skipped or
                 // we would over-write the output with raw input text.
-                if (alreadyProcessedOutputPaths.Contains(dest) || File.Exists(dest))
+                if (alreadyProcessedOutputPaths.Contains(dest) || File.Exists(dest) || claimedByBasename.Contains(sidecarPath))
                 {
                     continue;
                 }
