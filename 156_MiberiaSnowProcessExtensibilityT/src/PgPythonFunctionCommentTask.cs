@@ -42,7 +42,7 @@ public class PgPythonFunctionCommentTask : PgBaseCodePreparationTask
   /// they are not equal.
   /// </summary>
   private static readonly Regex PythonFunctionBodyPattern = new Regex(
-    @"(?<funcdef>CREATE\s+(?:OR\s+REPLACE\s+)?FUNCTION\s+[^\(]+\((?<params>[^\)]*)\))(?<between>[^$]*?)(?<prefix>AS\s*)\$(?<openTag>[a-zA-Z0-9_]*)\$(?<body>[\s\S]*?)\$(?<closeTag>[a-zA-Z0-9_]*)\$(?<suffix>\s*LANGUAGE\s+plpython[3]?u)",
+    @"(?<funcdef>CREATE\s+(?:OR\s+REPLACE\s+)?FUNCTION\s+[^\(]+\((?<params>(?:[^()]|\([^()]*\))*)\))(?<between>[^$]*?)(?<prefix>AS\s*)\$(?<openTag>[a-zA-Z0-9_]*)\$(?<body>[\s\S]*?)\$(?<closeTag>[a-zA-Z0-9_]*)\$(?<suffix>\s*LANGUAGE\s+plpython[3]?u)",
     RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
   public string CommentOutIfPythonFunction(string code)
@@ -147,7 +147,8 @@ public class PgPythonFunctionCommentTask : PgBaseCodePreparationTask
     {
       var names = new List<string>();
       int argIndex = 1;
-      foreach (string rawParam in paramsRaw.Split(','))
+      // Commas inside a type modifier such as numeric(10,2) do not separate parameters.
+      foreach (string rawParam in Regex.Split(paramsRaw, @",(?![^()]*\))"))
       {
         string[] tokens = rawParam.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
         if (tokens.Length == 0)
@@ -165,9 +166,9 @@ public class PgPythonFunctionCommentTask : PgBaseCodePreparationTask
         }
         else
         {
-          // Three tokens are taken as mode, name, type; any other length takes the first token, so
-          // a type made of several words can end up as the name.
-          int nameIdx = tokens.Length == 3 ? 1 : 0;
+          // With a mode the name is the second token, otherwise the first; the remaining tokens
+          // are the type, which may be made of several words.
+          int nameIdx = hasMode ? 1 : 0;
           names.Add(tokens[nameIdx]);
         }
       }
