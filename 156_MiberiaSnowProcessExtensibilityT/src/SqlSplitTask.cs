@@ -207,7 +207,7 @@ public class SqlSplitTask : IPreProcessTask
     private void SerializeObjects(ConcurrentBag<SqlTopLevelObjectInformation> objects)
     {
         // This runs on one thread after the parallel split, so a plain Dictionary is enough here.
-        var destinationFileCounts = new Dictionary<string, int>();
+        var destinationFileCounts = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
 
         foreach (var obj in objects)
         {
