@@ -91,7 +91,7 @@ public class HvsParser : BaseParser<HvsSource>, IScriptParser
     public ICompound ParseEmbedded(string code, CancellationToken cancellationToken = default)
     {
         // Empty or unparsable input still yields a root, which holds only the comments.
-        Compound compound = Parse(null, new StringBuffer(code), cancellationToken)?.Root;
+        Compound compound = Parse(null, new StringBuffer(ReplaceCustomSeparators(code)), cancellationToken)?.Root;
         return compound ?? CreateCommentedRoot();
     }
 
