@@ -81,9 +81,12 @@ namespace Miberia.Transact.Script.Parser {
 
 	    public ICompound ParseName(string code, CancellationToken cancellationToken = default)
         {
-            // This nested parser does not get DropNestedCommentCloses; only SqlStat sets it, and
-            // whichever call comes first decides which instance is kept.
-            this.nested ??= new TSqlParser(this.parsingErrorMessageCustomizer, this.isDynamicSqlContext);
+            // This nested parser gets DropNestedCommentCloses as in SqlStat, so whichever call
+            // comes first keeps the same setting.
+            this.nested ??= new TSqlParser(this.parsingErrorMessageCustomizer, this.isDynamicSqlContext)
+            {
+                DropNestedCommentCloses = this.DropNestedCommentCloses
+            };
             return this.nested.ParseName(new Zenletia.Parsers.Coco.Buffers.StringBuffer(code), cancellationToken);
         }
 
@@ -366,10 +369,10 @@ namespace Miberia.Transact.Script.Parser {
 		    }
 		    else
 		    {
-		        // An empty fragment produces a statement with a null body and no terminator.
+		        // An empty fragment produces no statement.
 		        cursor.c.Restore();
 		        cursor.c.SyncParent();
-		        return CreateStatement(stat, termination);
+		        return null;
 		    }
 
 		    // Second form: a lone semicolon becomes an empty statement.
