@@ -565,7 +565,7 @@ namespace Miberia.DB2.Sql.Ast
 			".."};
         static PunctuatorExt()
         {
-            if (Values.Length != 0)
+            if (Values.Length != 1)
             {
                 throw new System.InvalidOperationException("Punctuator enumeration is out of sync.");
             }

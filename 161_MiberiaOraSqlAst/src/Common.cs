@@ -518,7 +518,7 @@ namespace Miberia.Ora.Sql.Ast
 
         static PunctuatorExt()
         {
-            if (Values.Length != 0)
+            if (Values.Length != 2)
             {
                 throw new System.InvalidOperationException("Punctuator enumeration is out of sync.");
             }
