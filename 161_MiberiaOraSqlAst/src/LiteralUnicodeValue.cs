@@ -33,14 +33,18 @@ namespace Miberia.Ora.Sql.Ast
 
         static internal LiteralUnicodeValue UStringLiteral(string value)
         {
-            // IndexOf returns -1 when there is no quote, and value[-1] then throws
-            // IndexOutOfRangeException.
+            // IndexOf returns -1 when there is no quote; such text is rejected with
+            // ArgumentException.
             int index=value.IndexOf('\'');
+            if (index < 0)
+            {
+                throw new System.ArgumentException("The Literal has no opening quote");
+            }
 			char delimiterSymbol = value[index];
 			char delimiterSymbolEnd = value[value.LastIndexOf('\'')];
             // A mismatch makes the conversion throw ArgumentException instead of producing a
             // value.
-            if (delimiterSymbol != delimiterSymbolEnd )
+            if (delimiterSymbol != delimiterSymbolEnd || value.LastIndexOf('\'') <= index)
             {
                 throw new System.ArgumentException("The Literal is not properly ended");
             }
