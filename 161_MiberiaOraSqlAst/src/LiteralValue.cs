@@ -45,7 +45,7 @@ namespace Miberia.Ora.Sql.Ast
 			// The first closing delimiter followed by a quote must sit exactly at the last two
 			// characters. For q'[abc]' (length 8) the pair "]'" is found at index 6, which is 8 -
 			// 2.
-			if (value.IndexOf(delimiterSymbolEnd.ToString() + '\'') != value.Length - 2 || !strvalue.EndsWith(delimiterSymbolEnd.ToString() + '\''))
+			if (strvalue.IndexOf(delimiterSymbolEnd.ToString() + '\'') != strvalue.Length - 2 || !strvalue.EndsWith(delimiterSymbolEnd.ToString() + '\''))
 	        {
 	            throw new System.ArgumentException("The Literal is not properly ended");
 	        }
