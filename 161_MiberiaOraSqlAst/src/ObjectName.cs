@@ -26,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// Error nodes have no keyword, and a keyword with null Text gives an empty string here
 			// instead of null.
-			return this.Object.Text ?? "";
+			return this.Object?.Text ?? "";
 		}
 
 		#endregion
