@@ -251,7 +251,7 @@ namespace Miberia.Ora.Sql.Ast
         {
           // With an origin, Copy keeps the origin's AS when the flag is null and the origin's
           // alias when no new alias is set.
-          return Origin.Copy(aas, alias.GetValue(), CopyTrackerToken);
+          return Origin.Copy(aas == Origin.Aas.HasValue ? null : aas, alias.GetValue(), CopyTrackerToken);
         }
 
         try
