@@ -145,7 +145,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraCreateOperatorGrant Copy(bool? any = default, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             AST.Option<SqlKeyword> anyKeyword = Any;
-            if (any.HasValue)
+            if (any.HasValue && (!any.Value || !Any.HasValue))
             {
                 anyKeyword = any.Value
                     ? (AST.Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Any
