@@ -210,7 +210,9 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         public OraCursorExpression Copy(SqlSubQuery subQuery = null, ICopyTrackerTokenSource trackerTokenSource = null) {
             // The Cursor keyword is always kept from this node. A null subQuery keeps the current
-            // one. A new node is created even when nothing changes.
+            // one. This instance is returned when nothing changes.
+            if (subQuery == null || ReferenceEquals(subQuery, this.SubQuery))
+                return this;
             OraCursorExpression copy = OraEmit.Instance.CreateCursorExpression(this.Cursor, subQuery ?? this.SubQuery);
             // The copy is tied to the original's later changes only when a token source is
             // supplied.
