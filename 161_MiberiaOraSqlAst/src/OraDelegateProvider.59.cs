@@ -54,7 +54,7 @@ namespace Miberia.Ora.Sql.Ast
 		protected virtual void VisitNumberPrecisionWithoutParenthesis(OraNumberPrecisionWithoutParenthesis node, TContext ctx)
 		{
 			// This node has no more specific handler than Compound. These calls are virtual,
-			// unlike the OraSysPrefix region, so Compound overrides do apply here.
+			// so Compound overrides do apply here.
 			VisitCompound(node, ctx);
 		}
 		[DelegateRequest(1157, VisitorRequest.BeforeChildren)]
@@ -217,41 +217,39 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(1162, VisitorRequest.Visit)]
 		protected virtual void VisitSysPrefix(OraSysPrefix node, TContext ctx)
 		{
-			// This uses base.VisitCompound, not VisitCompound. The call is non-virtual, so an
-			// override of VisitCompound in this class or in a derived converter is skipped for
-			// OraSysPrefix nodes. Only the SqlDelegateProvider implementation runs. Keep the base.
-			// prefix only if that bypass is wanted.
-			base.VisitCompound(node, ctx);
+			// This routes to Compound through a virtual call, so an override of VisitCompound in
+			// this class or in a derived converter applies to OraSysPrefix nodes.
+			VisitCompound(node, ctx);
 		}
 		[DelegateRequest(1162, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSysPrefix(OraSysPrefix node, TContext ctx)
 		{
-			// Like Visit above, this base. call skips any override of BeforeChildrenCompound for
-			// OraSysPrefix nodes.
-			base.BeforeChildrenCompound(node, ctx);
+			// Like Visit above, this virtual call lets an override of BeforeChildrenCompound apply
+			// to OraSysPrefix nodes.
+			BeforeChildrenCompound(node, ctx);
 		}
 
 		[DelegateRequest(1162, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSysPrefix(OraSysPrefix node, TContext ctx)
 		{
-			// The base. call skips overrides of AfterChildrenCompound, so compound-level
-			// customisation does not reach OraSysPrefix here.
-			base.AfterChildrenCompound(node, ctx);
+			// The virtual call lets overrides of AfterChildrenCompound apply, so compound-level
+			// customisation reaches OraSysPrefix here.
+			AfterChildrenCompound(node, ctx);
 		}
 
 		[DelegateRequest(1162, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSysPrefix(OraSysPrefix node, TContext ctx)
 		{
-			// The base. call skips overrides of EnterNodeCompound. All five OraSysPrefix steps
-			// behave the same way.
-			base.EnterNodeCompound(node, ctx);
+			// The virtual call lets overrides of EnterNodeCompound apply. All five OraSysPrefix
+			// steps behave the same way.
+			EnterNodeCompound(node, ctx);
 		}
 
 		[DelegateRequest(1162, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSysPrefix(OraSysPrefix node, TContext ctx)
 		{
-			// The base. call skips overrides of ExitNodeCompound for OraSysPrefix nodes.
-			base.ExitNodeCompound(node, ctx);
+			// The virtual call lets overrides of ExitNodeCompound apply to OraSysPrefix nodes.
+			ExitNodeCompound(node, ctx);
 		}
 		#endregion
 
@@ -537,8 +535,7 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(1328, VisitorRequest.Visit)]
 		protected virtual void VisitAlterSessionOption(OraAlterSessionOption node, TContext ctx)
 		{
-			// This routes to Compound through a virtual call, unlike the set clause option below,
-			// which uses base.
+			// This routes to Compound through a virtual call, like the set clause option below.
 			VisitCompound(node, ctx);
 		}
 		[DelegateRequest(1328, VisitorRequest.BeforeChildren)]
@@ -572,8 +569,8 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// Only the Visit request is registered for id 1329. BeforeChildren, AfterChildren,
 			// EnterNode and ExitNode for OraAlterSessionSetClauseOption get no handler in this
-			// region. The base. call also skips any override of VisitCompound.
-			base.VisitCompound(node, ctx);
+			// region. The call is virtual, so an override of VisitCompound applies.
+			VisitCompound(node, ctx);
 		}
 		#endregion
 	}
