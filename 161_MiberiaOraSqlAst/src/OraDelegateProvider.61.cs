@@ -263,41 +263,38 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(1, 1372, VisitorRequest.Visit)]
         protected virtual void VisitCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
         {
-            // Unlike the other fragments, this hook calls base.VisitCompound directly, so it skips
-            // this class's OraCompound hooks and any subclass override of them. Use
-            // this.VisitCompound if that handling should run for this node too.
-            base.VisitCompound(node, ctx);
+            // Uses this rather than base, like the other fragments, so a subclass override of
+            // VisitCompound(SqlCompound) also applies to this node.
+            this.VisitCompound(node, ctx);
         }
          
         [DelegateRequest(1, 1372, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
         {
-            // Calls base directly, so overrides of BeforeChildrenCompound in this class or derived
-            // classes are not reached for this node.
-            base.BeforeChildrenCompound(node, ctx);
+            // Uses this, so overrides of BeforeChildrenCompound in this class or derived classes
+            // are reached for this node.
+            this.BeforeChildrenCompound(node, ctx);
         }
          
         [DelegateRequest(1, 1372, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
         {
-            // Calls base directly, so overrides of AfterChildrenCompound are not reached for this
-            // node.
-            base.AfterChildrenCompound(node, ctx);
+            // Uses this, so overrides of AfterChildrenCompound are reached for this node.
+            this.AfterChildrenCompound(node, ctx);
         }
          
         [DelegateRequest(1, 1372, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
         {
-            // Calls base directly, so overrides of EnterNodeCompound are not reached for this
-            // node.
-            base.EnterNodeCompound(node, ctx);
+            // Uses this, so overrides of EnterNodeCompound are reached for this node.
+            this.EnterNodeCompound(node, ctx);
         }
          
         [DelegateRequest(1, 1372, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
         {
-            // Calls base directly, so overrides of ExitNodeCompound are not reached for this node.
-            base.ExitNodeCompound(node, ctx);
+            // Uses this, so overrides of ExitNodeCompound are reached for this node.
+            this.ExitNodeCompound(node, ctx);
         }
 
         [DelegateRequest(1, 1373, VisitorRequest.Visit)]
