@@ -39,10 +39,10 @@ namespace Miberia.Ora.Sql.Ast
 
 		/// <exclude/>
 		[ExcludeFromCodeCoverage]
-		internal OraLiteralOrMaxValue(Choice<SqlKeyword, SqlExpr> maxvalueOrLiteral) : this(maxvalueOrLiteral, 0) { }
+		internal OraLiteralOrMaxValue(Choice<SqlKeyword, SqlExpr> maxvalueOrLiteral) : this(MemberValidation(maxvalueOrLiteral) ? maxvalueOrLiteral : default, 0) { }
 
 		[ExcludeFromCodeCoverage]
-		internal OraLiteralOrMaxValue(Choice<SqlKeyword, SqlExpr> maxvalueOrLiteral, ref LocationInfo locationInfo) : this(ref locationInfo, maxvalueOrLiteral) { }
+		internal OraLiteralOrMaxValue(Choice<SqlKeyword, SqlExpr> maxvalueOrLiteral, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(maxvalueOrLiteral) ? maxvalueOrLiteral : default) { }
 
 		[ExcludeFromCodeCoverage]
 		protected OraLiteralOrMaxValue(Choice<SqlKeyword, SqlExpr> maxvalueOrLiteral, int __filler) : base(0)
