@@ -155,9 +155,11 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		public OraMemberExpressionMember Copy(ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			// The child is copied too, so the copy shares no subtree with this node; a null
-			// CurrentMember on an error node would throw here.
-			var copy = OraEmit.Instance.CreateMemberExpressionMember(CurrentMember.Copy(trackerTokenSource));
+			// The child is copied too, so the copy shares no subtree with this node; an error
+			// node with no CurrentMember is cloned as it is.
+			var copy = CurrentMember == null
+				? (OraMemberExpressionMember)MemberwiseClone()
+				: OraEmit.Instance.CreateMemberExpressionMember(CurrentMember.Copy(trackerTokenSource));
 			this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
