@@ -148,7 +148,6 @@ namespace Miberia.Ora.Sql.Ast
         {
             Values = new string[]
 						{
-						":=",
 						"**",
 						"EQUAL",
 						
