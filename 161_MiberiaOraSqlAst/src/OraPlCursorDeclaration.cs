@@ -34,7 +34,7 @@ namespace Miberia.Ora.Sql.Ast
         public global::Miberia.AnsiSql.AST.ISqlName GetName()
         {
             // The declaration's name is the cursor name held in the name-and-parameters child.
-            return CursorNameParameters.CursorName;
+            return CursorNameParameters?.CursorName;
         }
         public string CodeUnitCategory => "CURSORS";
 
@@ -83,8 +83,8 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         /// <summary>
-        /// Error and text-only nodes leave both children null, so GetName throws a
-        /// NullReferenceException on them.
+        /// Error and text-only nodes leave both children null, so GetName returns null for
+        /// them.
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected OraPlCursorDeclaration(ref LocationInfo locationInfo, bool isError)
