@@ -35,10 +35,10 @@ namespace Miberia.Ora.Sql.Ast
 		/// uses it when rebuilding nodes.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		internal OraTableCompression(Zenletia.Common.AST.Option<OraRowColumnKeyword> rowColumn, Zenletia.Common.AST.Option<OraKeyword> store, OraCompressNoCompressKeyword compressNoCompress, Zenletia.Common.AST.Sequence<OraTableCompressionOption> tableCompressionOptions) : this(rowColumn, store, compressNoCompress, tableCompressionOptions, 0) { }
+		internal OraTableCompression(Zenletia.Common.AST.Option<OraRowColumnKeyword> rowColumn, Zenletia.Common.AST.Option<OraKeyword> store, OraCompressNoCompressKeyword compressNoCompress, Zenletia.Common.AST.Sequence<OraTableCompressionOption> tableCompressionOptions) : this(MemberValidation(compressNoCompress, tableCompressionOptions) ? rowColumn : default, store, compressNoCompress, tableCompressionOptions, 0) { }
 
 		[ExcludeFromCodeCoverage]
-		internal OraTableCompression(Zenletia.Common.AST.Option<OraRowColumnKeyword> rowColumn, Zenletia.Common.AST.Option<OraKeyword> store, OraCompressNoCompressKeyword compressNoCompress, Zenletia.Common.AST.Sequence<OraTableCompressionOption> tableCompressionOptions, ref LocationInfo locationInfo) : this(ref locationInfo, rowColumn, store, compressNoCompress, tableCompressionOptions) { }
+		internal OraTableCompression(Zenletia.Common.AST.Option<OraRowColumnKeyword> rowColumn, Zenletia.Common.AST.Option<OraKeyword> store, OraCompressNoCompressKeyword compressNoCompress, Zenletia.Common.AST.Sequence<OraTableCompressionOption> tableCompressionOptions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(compressNoCompress, tableCompressionOptions) ? rowColumn : default, store, compressNoCompress, tableCompressionOptions) { }
 
 		[ExcludeFromCodeCoverage]
 		protected OraTableCompression(Zenletia.Common.AST.Option<OraRowColumnKeyword> rowColumn, Zenletia.Common.AST.Option<OraKeyword> store, OraCompressNoCompressKeyword compressNoCompress, Zenletia.Common.AST.Sequence<OraTableCompressionOption> tableCompressionOptions, int __filler)
