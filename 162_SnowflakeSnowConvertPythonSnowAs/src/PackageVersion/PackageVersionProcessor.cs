@@ -30,11 +30,11 @@ public class PackageVersionProcessor
     private const string ConstraintVersionPattern = @$"(?'constraintVersion'{ConstraintPattern}{SpacePattern}*{VersionPattern})";
     private const string ConstraintVersionListPattern = @$"(?>{ConstraintVersionPattern}(?>{SpacePattern}*,{SpacePattern}*{ConstraintVersionPattern})*)";
     /// <summary>
-    /// A match must fill a whole semicolon-delimited segment, so a line such as "pandas[sql] &gt;=
+    /// A match must fill the first semicolon-delimited segment, so a line such as "pandas[sql] &gt;=
     /// 1.5, &lt;2.0" yields package "pandas" with constraints "&gt;= 1.5" and "&lt;2.0".
     /// </summary>
     private const string PackageVersionPattern =
-    $@"(?<=;|^){SpacePattern}*{PackagePattern}{SpacePattern}*{ExtraPattern}?{SpacePattern}*{ConstraintVersionListPattern}?{SpacePattern}*(?=;|$)";
+    $@"^{SpacePattern}*{PackagePattern}{SpacePattern}*{ExtraPattern}?{SpacePattern}*{ConstraintVersionListPattern}?{SpacePattern}*(?=;|$)";
 
     public static readonly TimeSpan DefaultRegexTimeout = TimeSpan.FromMilliseconds(100);
     public TimeSpan CurrentRegexTimeout { get; }
