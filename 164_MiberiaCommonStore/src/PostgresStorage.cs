@@ -279,7 +279,9 @@ namespace Miberia.Common.Store
                     command.CommandText = "SELECT n.name, v.unique_id, v.version, v.last_write_time, v.flags\n" +
                         "FROM ef_item_name n\n" +
                         "JOIN ef_item_version v ON v.item_name_id = n.id\n" +
-                        "WHERE n.store_key IS NULL AND n.name = @name";
+                        "WHERE n.store_key IS NULL AND n.name = @name\n" +
+                        "ORDER BY v.last_write_time DESC\n" +
+                        "LIMIT 1";
                 }
                 command.Parameters.AddWithValue("name", name);
                 using NpgsqlDataReader reader = command.ExecuteReader(CommandBehavior.Default);
@@ -466,7 +468,7 @@ namespace Miberia.Common.Store
             // share a hash prefix with the folder they belong to and differ only in the suffix.
             if (string.Equals(leaf, "CommonEF", StringComparison.OrdinalIgnoreCase) || symbols || lineage)
             {
-                string? parent = Path.GetDirectoryName(path);
+                string? parent = Path.GetDirectoryName(path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
                 if (!string.IsNullOrEmpty(parent))
                 {
                     path = parent!;

@@ -678,7 +678,7 @@ public class SqliteStorage : SqlStorage<SqliteStorage.Connection>
                     getItemInfo2Cmd2.CommandText =
                         $@"SELECT name, uniqueId, version, lastWriteTime, flags FROM ItemName "
                         + "JOIN ItemVersion ON rowid = itemNameRowId " 
-                        + @"WHERE storeKey IS NULL AND name = @itemName;";
+                        + @"WHERE storeKey IS NULL AND name = @itemName ORDER BY lastWriteTime DESC LIMIT 1;";
                     param = getItemInfo2Cmd2.Parameters.Add("itemName", SqliteType.Text);
                     getItemInfo2Cmd2.Prepare();
                 }
