@@ -65,7 +65,7 @@ public class InventoryKey
         {
             return true;
         }
-        else if (key.Element.Equals(Element) && key.ProjectId.Equals(ProjectId) && key.FileId.Equals(FileId)
+        else if (key != null && key.Element.Equals(Element) && key.ProjectId.Equals(ProjectId) && key.FileId.Equals(FileId)
             && key.Attributes.Count().Equals(Attributes.Count()))
         {
             foreach (var a in key.Attributes.Zip(Attributes, (p, q) => new { FirstAtt = p, SecondAtt = q }))
