@@ -106,7 +106,8 @@ public class LibraryElementKey
         var element = obj as LibraryElementKey;
         // All members compare with ==, which for strings compares values, so two null members
         // count as equal.
-        return LibraryId == element.LibraryId &&
+        return element != null &&
+               LibraryId == element.LibraryId &&
                DeclaringTypeId == element.DeclaringTypeId &&
                ElementSignature == element.ElementSignature &&
                SignatureAttribute == element.SignatureAttribute &&
