@@ -65,9 +65,9 @@ namespace Snowflake.SnowConvert.Python.AST
 
         public override string GetName()
         {
-            // The entry takes its name from its key, which fails on an error node whose KeyPattern
-            // is null.
-            return this.KeyPattern.GetName();
+            // The entry takes its name from its key; an error node whose KeyPattern is null gets
+            // null.
+            return this.KeyPattern?.GetName();
         }
 
         /// <summary>
