@@ -53,9 +53,9 @@ public class PyOpenSequencePattern : PyPatterns
 
     public override string[] GetNames()
     {
-        // Names come only from the trailing sequence, so the leading MaybeStarPattern is not
-        // included; with no trailing sequence an empty array is returned, never null.
-        return MaybeSequencePattern.Value?.GetNames() ?? [];
+        // Names come from the leading MaybeStarPattern followed by the trailing sequence; an
+        // empty array is returned when neither binds a name, never null.
+        return [.. (MaybeStarPattern?.GetNames() ?? []), .. (MaybeSequencePattern.Value?.GetNames() ?? [])];
     }
 
     /// <summary>
