@@ -71,7 +71,7 @@ namespace Snowflake.SnowConvert.Python.AST
         /// </summary>
         public override string GetName()
         {
-            return Param.GetName();
+            return Param?.GetName();
         }
 
         /// <summary>
