@@ -15,7 +15,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
         public const string NodeName = "Set";
 
-        public override string GetName() { return StarNamedExprs.GetName(); }
+        public override string GetName() { return StarNamedExprs != null ? StarNamedExprs.GetName() : NodeName; }
 
         [ExcludeFromCodeCoverage]
         internal PySet(PyPunctuator lbrace, PyStarNamedExprs starNamedExprs, PyPunctuator rbrace) :
