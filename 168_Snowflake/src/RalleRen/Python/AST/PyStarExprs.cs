@@ -24,9 +24,9 @@ namespace Snowflake.SnowConvert.Python.AST
         /// </return>
         public override string GetName()
         {
-            // Unlike PySimpleStat, StarExprs is not null-checked here, so calling it on an error
-            // node built without children throws.
-            return StarExprs.FirstOrDefault()?.GetName();
+            // As in PySimpleStat, StarExprs is null-checked here, since an error node is built
+            // without children.
+            return StarExprs?.FirstOrDefault()?.GetName();
         }
         #endregion
         #region GetNamesOverride
