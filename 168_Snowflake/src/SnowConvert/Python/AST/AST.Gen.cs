@@ -63,7 +63,7 @@ namespace Snowflake.SnowConvert.Python.AST
         /// <summary>
         /// Takes its name from the inner expression, not from the keywords.
         /// </summary>
-        public override string GetName() { return Expr.GetName(); }
+        public override string GetName() { return Expr?.GetName(); }
 
         #region Members
 
