@@ -657,8 +657,15 @@ public class PyStarExprStar: PyStarExpr
 
         protected override PyStarExprStar BuildImpl()
         {
-            // Unlike the sibling builders, this one has no Origin branch and always emits a fresh
-            // node from the member value.
+            // A builder started from an existing node emits a node from the member value and
+            // tracks it as a copy of the origin.
+            if (Origin != default)
+            {
+                var copy = PyEmit.Instance.CreateStarExprStar(starBitwiseOr.GetValue());
+                Origin.TrackCopy(copy, CopyTrackerToken);
+                return copy;
+            }
+
             try
             {
                 return PyEmit.Instance.StarExprStar(starBitwiseOr.GetValue());
