@@ -28,8 +28,8 @@ public class PyDoubleStarExpr : PyCompound
 	public override string GetName()
 	{
 		// The node's name is the name of the wrapped expression. For example, **kwargs reports the
-		// expression's name.
-		return Expr.GetName();
+		// expression's name; an error node has no expression and gets null.
+		return Expr?.GetName();
 	}
 	
 
@@ -315,8 +315,8 @@ public class PyDoubleStarExpr : PyCompound
 		
 		public override string GetName()
 		{
-			// A keyword argument is named after its keyword, taken from Name.
-			return Name.GetName();
+			// A keyword argument is named after its keyword, taken from Name; null on an error node.
+			return Name?.GetName();
 		}
 		
 		[ExcludeFromCodeCoverage]
