@@ -27,8 +27,8 @@ namespace Snowflake.SnowConvert.Python.AST
 		private const long uniqueKey = 638309936253373070L;
 		public override string GetName()
 		{
-			// Takes the name from the asserted expression, which MemberValidation keeps non-null.
-			return this.Expr.GetName();
+			// Takes the name from the asserted expression; an error node has none and gets null.
+			return this.Expr?.GetName();
 		}
 
 		#region Constructors
