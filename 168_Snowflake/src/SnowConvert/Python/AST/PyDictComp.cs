@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // The node takes its name from the key-value pair, so two comprehensions with the same
             // pair report the same name whatever their clauses.
-            return Kvpair.GetName();
+            return Kvpair?.GetName();
         }
 
         /// <summary>
