@@ -32,7 +32,7 @@ namespace Snowflake.SnowConvert.Python.AST
     {
       // The name comes from the chained clause rather than NodeName, so it reflects whatever kind
       // of node ends the chain.
-      return ElifStat.GetName();
+      return ElifStat?.GetName();
     }
 
     /// <summary>
