@@ -75,7 +75,7 @@ public enum AssignOperator : long
         /// This is the same literal as Operator.Plus, SumOperator.Plus, FactorOperator.Plus and
         /// UnaryOperator.Plus. All of them must change together.
         /// </summary>
-        Plus = 8586934592,
+        Plus = 8589934592,
         Minus = 67108864,
         Star = 549755813888,
         Div = 16384,
@@ -109,7 +109,7 @@ public enum AssignOperator : long
     }
     public enum FactorOperator : long
     {
-        Plus = 8586934592,
+        Plus = 8589934592,
         Minus = 67108864,
         Invert = 2199023255552,
     }
@@ -240,7 +240,7 @@ public enum AssignOperator : long
         /// Written in decimal unlike its neighbours. Every narrower enum holding Plus reuses this
         /// exact number.
         /// </summary>
-        Plus=8586934592,
+        Plus=8589934592,
         PlusAssign=0x00000004_00000000,
         ShiftLeft=0x00000008_00000000,
         ShiftLeftAssign=0x00000010_00000000,
@@ -296,7 +296,7 @@ public enum AssignOperator : long
     public enum SumOperator : long
     {
         Minus = 67108864,
-        Plus = 8586934592
+        Plus = 8589934592
     }
     public enum TermOperator : long
     {
@@ -309,7 +309,7 @@ public enum AssignOperator : long
     public enum UnaryOperator : long
     {
         Minus = 67108864,
-        Plus = 8586934592,
+        Plus = 8589934592,
         Invert = 2199023255552,
         Not = 1073741824,
         DoubleStar = 2048        
