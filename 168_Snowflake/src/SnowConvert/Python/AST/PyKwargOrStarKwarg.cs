@@ -23,8 +23,8 @@ namespace Snowflake.SnowConvert.Python.AST
 
         public override string GetName()
         {
-            // Takes the name from Kwarg, which is null on error nodes, so this throws there.
-            return Kwarg.GetName();
+            // Takes the name from Kwarg; error nodes have no Kwarg and return null.
+            return Kwarg?.GetName();
         }
 
         [ExcludeFromCodeCoverage]
