@@ -319,7 +319,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 try
                 {
                     value = this.kwargsStarSeq.GetValue();
-                    kwargsDoubleStarSeq = this.kwargsDoubleStarSeq.Builder?.Build() ?? this.kwargsDoubleStarSeq.Value;
+                    kwargsDoubleStarSeq = this.kwargsDoubleStarSeq.GetValue();
                 }
                 catch (ArgumentNullException innerException)
                 {
