@@ -49,7 +49,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // The name comes from the slash-part child rather than from NodeName, so this node
             // reports the same name as that child.
-            return this.LambdaSlashNoDefault.GetName();
+            return this.LambdaSlashNoDefault?.GetName();
         }
 
         // This constructor is for local use.
