@@ -23,7 +23,7 @@ public class PyLitStringLiteral : PyLitString
     public override string GetName()
     {
         // The name is passed through from the wrapped string.
-        return String.GetName();
+        return String?.GetName();
     }
 
     /// <summary>
