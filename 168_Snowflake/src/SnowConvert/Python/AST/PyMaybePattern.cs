@@ -17,7 +17,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public override string GetName()
         {
             // The node's name comes from the wrapped pattern, not from NodeName.
-            return Pattern.GetName();
+            return Pattern?.GetName();
         }
         [ExcludeFromCodeCoverage]
         internal PyMaybePattern(
