@@ -16,9 +16,9 @@ public class PyTryExcepts : PyTry {
     private static Factory440 factory;
     private const long uniqueKey = 638309936253312150L;
     /// <summary>
-    /// The node's name is taken from its Body rather than from NodeName.
+    /// The node's name is taken from its Body; it is null when there is no Body.
     /// </summary>
-    public override string GetName() => Body.GetName();
+    public override string GetName() => Body?.GetName();
     [ExcludeFromCodeCoverage]
     internal PyTryExcepts(PyKeyword @try, PyPunctuator colon, PyBlock body, Sequence<PyExcept> excepts, Option<PyElse> @else, Option<PyFinally> @finally)
       : this(MemberValidation(@try, colon, body, excepts) ? @try : default(PyKeyword), colon, body, excepts, @else, @finally, 0) { }
