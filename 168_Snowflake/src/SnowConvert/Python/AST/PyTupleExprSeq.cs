@@ -20,7 +20,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public override string GetName()
         {
             // The node's name comes from its first element, not from NodeName.
-            return StarNamedExpr.GetName();
+            return StarNamedExpr?.GetName();
         }
         [ExcludeFromCodeCoverage]
         internal PyTupleExprSeq(
