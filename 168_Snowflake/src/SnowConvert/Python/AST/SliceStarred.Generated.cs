@@ -32,7 +32,7 @@ namespace Snowflake.SnowConvert.Python.AST
     public override string GetName()
     {
       // The name is taken from the starred expression.
-      return StarredExpr.GetName();
+      return StarredExpr?.GetName();
     }
 
     /// <summary>
