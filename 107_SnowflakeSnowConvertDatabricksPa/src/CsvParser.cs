@@ -121,6 +121,7 @@ namespace Snowflake.SnowConvert.Databricks.Parser
 
         protected override Json.AST.JsonSource ParseSource()
         {
+            currentCellNum = 0;
             // When no file exists, the language set by an earlier parse call, or the default, is
             // used.
             if (File.Exists(Filename))
@@ -229,7 +230,7 @@ namespace Snowflake.SnowConvert.Databricks.Parser
         private Json.AST.JsonElement CreateDatabricksElement(Json.AST.JsonStringElement commandStringElement)
         {
             // The cell counter increases before parsing so Scala error messages report this cell's
-            // number; it is never reset, so numbering runs across the parser's lifetime.
+            // number; it is reset at the start of each parse.
             currentCellNum++;
             GetCommandInfo(commandStringElement,
                 out string commandType,

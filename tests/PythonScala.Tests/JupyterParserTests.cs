@@ -5,6 +5,8 @@ using Snowflake.SnowConvert.Json.AST;
 using Snowflake.SnowConvert.Jupyter.AST;
 using Snowflake.SnowConvert.Jupyter.Parser;
 using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Scala.Parser;
+using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Parsers.Coco.Buffers;
 
@@ -39,5 +41,24 @@ public class JupyterParserTests
 
         Assert.Single(source.Errors);
         Assert.Single(source.Root.Descendants().OfType<JupyterCodeCell>());
+    }
+
+    private sealed class ScalaParams : IScalaParserParams
+    {
+        public TimeSpan Timeout => default;
+        public System.IO.Abstractions.IFileSystem FileSystem => null;
+        public Microsoft.Extensions.Logging.ILogger Logger => null;
+        public Func<ImmutableArray<string>, ImmutableArray<string>> ParsingErrorCustomization => m => m;
+    }
+
+    [Fact]
+    public void ScalaErrorCellNumberStartsAgainForEachNotebook()
+    {
+        var code = Notebook("val totals = sales.groupBy((").Replace("\"python\"", "\"scala\"");
+        var parser = new JupyterParser(new ScalaParams(), null);
+        parser.Parse("first.ipynb", new StringBuffer(code), CancellationToken.None);
+        var source = parser.Parse("second.ipynb", new StringBuffer(code), CancellationToken.None);
+
+        Assert.Contains(source.Errors, e => e.Text.Contains("at cell 2!"));
     }
 }

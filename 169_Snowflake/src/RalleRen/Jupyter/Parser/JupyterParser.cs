@@ -139,6 +139,7 @@ namespace Snowflake.SnowConvert.Jupyter.Parser
                 // Parse errors are cleared before and after the parse so that errors from one
                 // notebook never carry over into the next use of this parser.
                 pendingParseErrors.Clear();
+                currentCellNum = 0;
 
                 // The language can only be detected when Filename points to an existing file.
                 // Otherwise the value from the previous parse, or the initial one, is kept.
