@@ -327,7 +327,7 @@ internal sealed class EtlKeyUniverseBuilder
         // and K0002, so names stay stable across runs whatever root the union-find chose.
         var classRoots = aligned
                          .GroupBy(n => classes.Find(n.Key), StringComparer.Ordinal)
-                         .OrderBy(g => g.Min(n => n.Key), StringComparer.Ordinal)
+                         .OrderBy(g => g.Select(n => n.Key).Min(StringComparer.Ordinal), StringComparer.Ordinal)
                          .Select((g, i) => (Root: g.Key, Name: ClassPrefix + (i + 1).ToString("D4")))
                          .ToDictionary(x => x.Root, x => x.Name, StringComparer.Ordinal);
 
