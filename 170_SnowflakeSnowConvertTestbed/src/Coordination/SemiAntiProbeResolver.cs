@@ -132,6 +132,9 @@ namespace Snowflake.SnowConvert.Testbed.Coordination
             var resolvedChildColumns = childColumnStates.Select(c => c.Name).ToList();
             // A re-mine of the same correlation adds nothing.
             if ((child.ProbeAntiJoins ?? System.Array.Empty<AntiJoinProbeBindingState>())
+                .Concat(ledger.BindingsByChild.TryGetValue(child.Object, out var bound)
+                    ? bound
+                    : Enumerable.Empty<AntiJoinProbeBindingState>())
                 .Any(existing => IsSameBinding(existing, parent.Object, resolvedChildColumns, parentColumns)))
             {
                 return;
