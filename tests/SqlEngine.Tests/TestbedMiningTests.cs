@@ -7,6 +7,7 @@ using Snowflake.SnowConvert.Jobs.Controller;
 using Snowflake.SnowConvert.Jobs.Controller.Configuration;
 using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
 using Snowflake.SnowConvert.Jobs.Services.Etl;
+using Snowflake.SnowConvert.Testbed.Generation;
 using Snowflake.SnowConvert.Testbed.Hosting;
 using Snowflake.SnowConvert.Testbed.Init;
 using Snowflake.SnowConvert.Testbed.Spec;
@@ -69,5 +70,35 @@ public sealed class TestbedMiningTests : IDisposable
         // Both arms of the IF on the parameter, each with its satisfying and negating view, and the UPDATEs' WHERE filters.
         Assert.Equal(["ELSE", "IF", "WHERE_FILTER"], procedure.Branches.Select(branch => branch.ConstructKind).Distinct().Order());
         Assert.Contains(procedure.Branches, branch => branch.ConstructKind == "IF" && branch.PredicateText == "p_limit > 100");
+    }
+    [Fact]
+    public async Task Generate_DrawsValuesInsideAStrictCheckBound()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "source")).FullName;
+        var artifacts = Directory.CreateDirectory(Path.Combine(root, "artifacts")).FullName;
+        File.WriteAllText(Path.Combine(input, "items.sql"),
+            "CREATE TABLE items (id integer PRIMARY KEY, qty integer NOT NULL CHECK (qty > 0 AND qty < 2));\n");
+
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, Path.Combine(root, "snowflake"),
+            new Dictionary<string, string> { ["SourceLanguage"] = "Postgresql", ["ProjectPath"] = root, ["ArtifactsPath"] = artifacts }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        var services = new ServiceCollection().AddSingleton<ITestbedArtifactReader, TestbedArtifactReader>()
+            .AddTestbedState().AddTestbedStateBuilders().AddTestbedInitializer().BuildServiceProvider();
+        using var registry = Registry.Open(root);
+        var workspace = Path.Combine(root, ".scai");
+        var init = await services.GetRequiredService<TestbedInitializer>().InitializeAsync(root, workspace, "test", registry.FindAll());
+        Assert.True(init.Ok, init.Error?.Message);
+        var generated = await new TestbedGenerator().GenerateAsync(
+            new GenerateRequest(root, workspace) { Rows = 20, SourceDialect = SourceDialect.Postgresql }, null, CancellationToken.None);
+        Assert.True(generated.Ok, generated.Error?.Message);
+
+        // "qty > 0 AND qty < 2" leaves 1 as the only integer: neither bound may be drawn.
+        var csv = File.ReadAllLines(Directory.GetFiles(root, "*items*.csv", SearchOption.AllDirectories).Single());
+        var qty = Array.IndexOf(csv[0].Split(','), csv[0].Split(',').Single(h => h.Trim('"').Equals("qty", StringComparison.OrdinalIgnoreCase)));
+        Assert.All(csv.Skip(1), line => Assert.Equal("1", line.Split(',')[qty].Trim('"')));
     }
 }

@@ -89,14 +89,26 @@ internal static class CheckHintFolder
         {
             "IN" when values.Count > 0 => new CheckHint { InDomain = values.ToArray() },
             "BETWEEN" when values.Count >= 2 => new CheckHint { Low = values[0], High = values[1] },
-            ">=" or ">" when values.Count >= 1 => new CheckHint { Low = values[0] },
-            "<=" or "<" when values.Count >= 1 => new CheckHint { High = values[0] },
+            ">=" when values.Count >= 1 => new CheckHint { Low = values[0] },
+            ">" when values.Count >= 1 => new CheckHint { Low = StrictBound(values[0], 1) },
+            "<=" when values.Count >= 1 => new CheckHint { High = values[0] },
+            "<" when values.Count >= 1 => new CheckHint { High = StrictBound(values[0], -1) },
             "==" or "=" when values.Count >= 1 => new CheckHint { Low = values[0], High = values[0] },
             "IS NULL" => new CheckHint { ForceNull = true },
             "IS NOT NULL" => new CheckHint { ForceNotNull = true },
             _ => CheckHint.Empty
         };
     }
+
+    /// <summary>
+    /// A strict bound on an integer literal steps one past it ("> 5" admits 6 up); any other literal
+    /// stays an inclusive bound, the nearest the folder can state without the column's scale.
+    /// </summary>
+    private static string StrictBound(string value, int step) =>
+        long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var bound)
+        && bound != (step > 0 ? long.MaxValue : long.MinValue)
+            ? (bound + step).ToString(CultureInfo.InvariantCulture)
+            : value;
 
     /// <summary>
     /// Conjunctive merge: value sets intersect, bounds tighten, NULL rules accumulate.
