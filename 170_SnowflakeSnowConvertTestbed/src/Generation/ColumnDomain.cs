@@ -15,7 +15,7 @@ internal sealed class ColumnDomain
     private readonly ValueKind[] _kinds;
     private readonly bool[] _protectedColumn;
     private readonly CheckHint[] _ownHint;
-    private readonly HashSet<string>?[] _enumDomain;
+    private readonly HashSet<object>?[] _enumDomain;
 
     public ColumnDomain(TestbedTableState table, bool[] fkColumn)
     {
@@ -37,7 +37,7 @@ internal sealed class ColumnDomain
         _kinds = new ValueKind[Columns.Count];
         _protectedColumn = new bool[Columns.Count];
         _ownHint = new CheckHint[Columns.Count];
-        _enumDomain = new HashSet<string>?[Columns.Count];
+        _enumDomain = new HashSet<object>?[Columns.Count];
         for (var i = 0; i < Columns.Count; i++)
         {
             var state = Columns[i];
@@ -52,8 +52,8 @@ internal sealed class ColumnDomain
             // Only the declared domain is held here; check-parsed values are tested separately
             // through the folded hint.
             _enumDomain[i] = state.EffectiveEnum is { Count: > 0 }
-                ? [.. state.EffectiveEnum]
-                : (HashSet<string>?)null;
+                ? [.. state.EffectiveEnum.Select(member => _kinds[i].TryCoerce(member, out var canonical) ? canonical! : member)]
+                : (HashSet<object>?)null;
         }
     }
 
@@ -102,9 +102,9 @@ internal sealed class ColumnDomain
             return false;
         }
 
-        // Domain membership tests the raw text rather than the coerced value, so a differently
-        // formatted equal value fails.
-        if (_enumDomain[idx] is { } domain && !domain.Contains(value))
+        // Domain membership tests the coerced value against the canonical domain, so a differently
+        // formatted equal value passes.
+        if (_enumDomain[idx] is { } domain && !domain.Contains(coerced!))
         {
             return false;
         }
