@@ -192,6 +192,7 @@ internal sealed class ComputedColumnExclusion
     private sealed class ForeignKeyReach
     {
         private readonly ILookup<string, string> _parents;
+        private readonly List<(string Child, string Parent)> _added = [];
 
         public ForeignKeyReach(IEnumerable<TestbedTableState> tables)
         {
@@ -202,6 +203,8 @@ internal sealed class ComputedColumnExclusion
                         .Concat(table.ForeignKeyGroups.Select(group => (Child: table.Object, Parent: group.ParentTable))))
                 .ToLookup(edge => edge.Child, edge => edge.Parent, StringComparer.OrdinalIgnoreCase);
         }
+
+        public void Add(string child, string parent) => _added.Add((child, parent));
 
         public bool Reaches(string from, string to)
         {
@@ -217,7 +220,9 @@ internal sealed class ComputedColumnExclusion
                     return true;
                 }
 
-                foreach (var parent in _parents[current])
+                foreach (var parent in _parents[current].Concat(_added
+                    .Where(edge => string.Equals(edge.Child, current, StringComparison.OrdinalIgnoreCase))
+                    .Select(edge => edge.Parent)))
                 {
                     if (visited.Add(parent))
                     {
@@ -442,9 +447,11 @@ internal sealed class ComputedColumnExclusion
                 // child column. ChildColumns and ParentColumns are read as pairs in the same
                 // order.
                 context.Reversed.Add(home, new ForeignKeyState { Column = parentColumns[0], References = $"{table.Object}.{correlation.ChildColumns[0]}" });
+                context.Reach.Add(home, table.Object);
             }
             else
             {
+                context.Reach.Add(home, table.Object);
                 context.Reversed.Add(home, new ForeignKeyGroupState
                 {
                     ChildColumns = parentColumns,
