@@ -184,9 +184,8 @@ internal sealed class FkPool
         IReadOnlyList<int> keySlots
     )
     {
-        // Unlike DistinctCount, keys are compared ignoring case, so "A1" and "a1" collapse to the
-        // first tuple seen.
-        var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        // Like DistinctCount, keys are compared ordinally, so "A1" and "a1" stay distinct.
+        var seen = new HashSet<string>(StringComparer.Ordinal);
         var representatives = new List<IReadOnlyList<object?>>();
         var key = new StringBuilder();
         foreach (var tuple in tuples)
