@@ -45,7 +45,13 @@ internal sealed class MultiplyInverse : IInvertibleOperation
         }
 
         // Example: target 12 with others 3 and 2 gives a child target of 2.
-        childTarget = (product / others).ToString(CultureInfo.InvariantCulture);
+        var quotient = product / others;
+        if (quotient * others != product)
+        {
+            return false;
+        }
+
+        childTarget = quotient.ToString(CultureInfo.InvariantCulture);
         return true;
     }
 }
