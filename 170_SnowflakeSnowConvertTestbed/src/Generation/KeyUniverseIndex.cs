@@ -95,7 +95,8 @@ internal sealed class KeyUniverseIndex
             if (!tablesByName.TryGetValue(table, out var tableState))
                 continue;
             foreach (var key in UniqueKeysWithin(tableState, _boundByTable[table]))
-                _uniqueKeys.Add([.. key.Select(column => _classByColumn[ColumnKey(table, column)])]);
+                if (key.All(column => _classByColumn.ContainsKey(ColumnKey(table, column))))
+                    _uniqueKeys.Add([.. key.Select(column => _classByColumn[ColumnKey(table, column)])]);
         }
     }
 
