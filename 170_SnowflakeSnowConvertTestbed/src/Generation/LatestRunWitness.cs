@@ -292,7 +292,7 @@ internal sealed class LatestRunWitness
     }
 
     /// <summary>Moves every other row of the set whose timestamp lies on or after the run
-    /// date to one day before it. Rows whose timestamp is foreign-key bound, or whose value
+    /// date to one day before it. Rows whose timestamp is held, or whose value
     /// cannot be shifted, are counted and reported.</summary>
     private static string? MoveLaterRowsBeforeTheRunDate(
         GateTarget target,
@@ -312,9 +312,9 @@ internal sealed class LatestRunWitness
                 continue;
             }
 
-            // A foreign-key-bound timestamp must keep its drawn value. It is counted instead of
-            // moved.
-            if (!target.Buffers.FkBound[firstColumn][row]
+            // A held timestamp, foreign-key or branch bound, must keep its value. It is counted
+            // instead of moved.
+            if (!target.IsHeld(firstColumn, row)
                 && DayBefore(current, target.RunDate) is { } earlier)
             {
                 target.Buffers.Cells[firstColumn][row] = earlier;
