@@ -68,7 +68,9 @@ internal sealed class CastFunction : IScalarFunction
         var type = (typeName ?? string.Empty).Trim().ToUpperInvariant();
         if (type.Contains("DATE") || type.Contains("TIME"))
         {
-            return DateOnly.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date)
+            // A time alone names no date, so it fails the cast rather than taking today's date.
+            return DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.NoCurrentDateDefault, out var date)
+                   && (date.Date != default || DateOnly.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out _))
                 ? date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)
                 : null;
         }
