@@ -10,7 +10,7 @@ namespace Snowflake.SnowConvert.Testbed.Generation.ScalarFunctions;
 /// <c>TRIM</c>, <c>LTRIM</c> and <c>RTRIM</c> of a string literal.
 /// </summary>
 /// <remarks>
-/// Only the one-argument shape is folded, and it removes whitespace.
+/// Only the one-argument shape is folded, and it removes spaces.
 /// </remarks>
 internal sealed class TrimFunction : IScalarFunction
 {
@@ -26,13 +26,13 @@ internal sealed class TrimFunction : IScalarFunction
             return false;
         }
 
-        // The parameterless trims strip every Unicode whitespace character, and any name other
+        // The one-argument trims strip only spaces, and any name other
         // than LTRIM or RTRIM trims both ends.
         result = fn switch
         {
-            "LTRIM" => source.TrimStart(),
-            "RTRIM" => source.TrimEnd(),
-            _ => source.Trim(),
+            "LTRIM" => source.TrimStart(' '),
+            "RTRIM" => source.TrimEnd(' '),
+            _ => source.Trim(' '),
         };
         return true;
     }
