@@ -897,9 +897,12 @@ internal sealed class ScriptInputFileWriter
                 var scale = widths.Count > 1 ? int.Parse(widths[1].Value, CultureInfo.InvariantCulture) : 0;
                 // For NUMERIC(3,2), there is only one integer digit, so row 0 gives "1.55". For
                 // NUMERIC(10,4), row 1 gives "20.5500".
-                var integer = widths.Count > 0 && int.Parse(widths[0].Value, CultureInfo.InvariantCulture) - scale < 2
-                    ? row % 9 + 1
-                    : row * 10 + 10;
+                var digits = widths.Count > 0 ? int.Parse(widths[0].Value, CultureInfo.InvariantCulture) - scale : int.MaxValue;
+                var integer = digits < 1
+                    ? 0
+                    : digits < 2
+                        ? row % 9 + 1
+                        : row * 10 + 10;
                 return scale > 0
                     ? $"{integer.ToString(CultureInfo.InvariantCulture)}.{new string('5', Math.Min(scale, 2)).PadRight(scale, '0')}"
                     : integer.ToString(CultureInfo.InvariantCulture);
