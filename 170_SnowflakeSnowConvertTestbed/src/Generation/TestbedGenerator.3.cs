@@ -94,7 +94,8 @@ public sealed partial class TestbedGenerator
         fkPlan.Plan();
         var tables = persistedState.Tables
             .Where(table => string.Equals(table.ObjectType, "TABLE", StringComparison.OrdinalIgnoreCase))
-            .ToDictionary(table => table.Object, StringComparer.OrdinalIgnoreCase);
+            .GroupBy(table => table.Object, StringComparer.OrdinalIgnoreCase)
+            .ToDictionary(group => group.Key, group => group.First(), StringComparer.OrdinalIgnoreCase);
         var topologicalLevels = new TableOrderBuilder(tables, persistedState.GetEtlLookupEdges(), KeyUniverseIndex.From(persistedState, tables))
                                             .Build();
         var csvFileNames = CsvFileNames(persistedState);
