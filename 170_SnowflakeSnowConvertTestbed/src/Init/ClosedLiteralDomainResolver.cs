@@ -289,6 +289,7 @@ internal sealed class ClosedLiteralDomainResolver
         // outside the supported operators leaves the domain open.
         if (uses is null
             || uses.HasNonLiteralWrite
+            || uses.HasOpaqueUse
             || HasDeclaredDomain(column)
             || IsKeyOrSystemValued(table, column)
             || uses.Comparisons.Any(comparison => !EnumWitnessable(comparison)))
