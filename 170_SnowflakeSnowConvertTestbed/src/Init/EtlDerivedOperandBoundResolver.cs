@@ -424,7 +424,7 @@ internal static class EtlDerivedOperandBoundResolver
             : definition.Name;
         var expression = definition.Expression is { Length: > 0 }
             ? definition.Expression
-            : string.Join(", ", definition.Inputs.Select(input => input.Column));
+            : string.Join(", ", (definition.Inputs ?? Enumerable.Empty<DerivedColumnInputState>()).Select(input => input.Column));
         return $"Derived column '{subject}' computes '{expression}' into a narrower declared range, but its operands " +
                $"were left unbounded: {reason}. Generated values may exceed what the expression's target can represent.";
     }
