@@ -138,9 +138,9 @@ internal sealed class FlatFileSinkTypeAdopter
 
     private static ColumnState? BoundIntegerDigits(ColumnState column, int? width)
     {
-        // With no width, or one wider than a long's all-nines digits, no bound is imposed; a
-        // single missing bound clears both so only a full pair is kept.
-        if (width is not { } characters || characters > MaxLongDigits)
+        // With no width, or one wider than a long's all-nines digits and a sign, no bound is
+        // imposed; a single missing bound clears both so only a full pair is kept.
+        if (width is not { } characters || characters > MaxLongDigits + 1)
         {
             return column.IntegerLow is null || column.IntegerHigh is null
                 ? column with { IntegerLow = null, IntegerHigh = null }
@@ -150,7 +150,9 @@ internal sealed class FlatFileSinkTypeAdopter
         // The sign takes one character, so negatives get one digit fewer: a width of 3 gives the
         // range -99 to 999.
         var low = Math.Max(column.IntegerLow ?? long.MinValue, -AllNines(characters - 1));
-        var high = Math.Min(column.IntegerHigh ?? long.MaxValue, AllNines(characters));
+        var high = characters > MaxLongDigits
+            ? column.IntegerHigh ?? long.MaxValue
+            : Math.Min(column.IntegerHigh ?? long.MaxValue, AllNines(characters));
         // When the declared range lies wholly outside what the width prints, the column keeps the
         // string type.
         return low > high ? null : column with { IntegerLow = low, IntegerHigh = high };
