@@ -81,7 +81,7 @@ public static class SqlServerIdentifiers
                     : trimmed;
             }));
 
-    private static List<string> SplitParts(string name)
+    internal static List<string> SplitParts(string name)
     {
         var parts = new List<string>();
         var start = 0;

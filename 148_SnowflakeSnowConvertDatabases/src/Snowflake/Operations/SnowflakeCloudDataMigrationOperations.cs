@@ -95,23 +95,17 @@ public class SnowflakeCloudDataMigrationOperations : SnowflakeWorkflowOperations
         string? affinityFilter = null)
         => ListWorkflowsByTypeAsync(WorkflowType, statusFilter, limit, affinityFilter);
 
-    public async Task WaitForProgressViewToBeReady(CancellationToken? cancellationToken = default)
+    public Task WaitForProgressViewToBeReady(CancellationToken? cancellationToken = default)
     {
         var token = cancellationToken ?? CancellationToken.None;
         var executor = ExecutorProvider.GetOrCreateExecutorAsync(GetConnectionString());
         // The readiness wait is capped at eight minutes; WaitAsync throws TimeoutException after
         // that, or cancels when the token fires. A null token means the wait can only end by
         // readiness or the timeout. The polling loop is cancelled when the wait ends.
-        using var pollingCts = CancellationTokenSource.CreateLinkedTokenSource(token);
-        try
-        {
-            await WaitForResourceToBeReady(executor, ViewResourceType, ProgressViewName, pollingCts.Token)
-                .WaitAsync(TimeSpan.FromMinutes(8), token);
-        }
-        finally
-        {
-            pollingCts.Cancel();
-        }
+        return WaitBoundedAsync(
+            pollingToken => WaitForResourceToBeReady(executor, ViewResourceType, ProgressViewName, pollingToken),
+            TimeSpan.FromMinutes(8),
+            token);
     }
 
     public async Task<List<TablePartitionProgress>> GetTablePartitionProgressAsync(long workflowId)

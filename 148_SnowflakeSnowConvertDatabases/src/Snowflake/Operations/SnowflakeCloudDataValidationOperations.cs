@@ -500,25 +500,19 @@ LIMIT 1";
  WHERE TP.WORKFLOW_ID = ?;";
     }
 
-    public async Task WaitForProgressViewToBeReady(CancellationToken? cancellationToken = null)
+    public Task WaitForProgressViewToBeReady(CancellationToken? cancellationToken = null)
     {
         var token = cancellationToken ?? CancellationToken.None;
         var executor = ExecutorProvider.GetOrCreateExecutorAsync(GetConnectionString());
-        using var pollingCts = CancellationTokenSource.CreateLinkedTokenSource(token);
-        try
-        {
-            await WaitForResourceInSchema(
-                    executor,
-                    ViewResourceType,
-                    ProgressViewName,
-                    DataValidationSchemaName,
-                    pollingCts.Token)
-                .WaitAsync(TimeSpan.FromMinutes(8), token);
-        }
-        finally
-        {
-            pollingCts.Cancel();
-        }
+        return WaitBoundedAsync(
+            pollingToken => WaitForResourceInSchema(
+                executor,
+                ViewResourceType,
+                ProgressViewName,
+                DataValidationSchemaName,
+                pollingToken),
+            TimeSpan.FromMinutes(8),
+            token);
     }
 
     /// <summary>

@@ -104,20 +104,12 @@ public class SnowflakeOrchestratorService : SnowflakeSpcsServiceBase, ISnowflake
     /// Blocks until the SCHEMA_MIGRATION_DATA_MIGRATION_VALIDATION_FRAMEWORK table contains
     /// the expected number of successfully applied migrations, or the timeout is reached.
     /// </summary>
-    public async Task WaitForSchemaMigrationsToBeReady(CancellationToken cancellationToken = default)
+    public Task WaitForSchemaMigrationsToBeReady(CancellationToken cancellationToken = default)
     {
         var executor = ExecutorProvider.GetOrCreateExecutorAsync(GetConnectionString());
-        // WaitAsync bounds the whole polling loop to TimeoutMinutes (5). On expiry it throws
-        // TimeoutException, and the linked token then cancels the loop itself.
-        using var loopCts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
-        try
-        {
-            await WaitForMigrationCount(executor, loopCts.Token).WaitAsync(TimeSpan.FromMinutes(TimeoutMinutes), cancellationToken);
-        }
-        finally
-        {
-            loopCts.Cancel();
-        }
+        // The whole polling loop is bounded to TimeoutMinutes (5). On expiry it throws
+        // TimeoutException, and the loop itself is cancelled.
+        return WaitBoundedAsync(loopToken => WaitForMigrationCount(executor, loopToken), TimeSpan.FromMinutes(TimeoutMinutes), cancellationToken);
     }
 
     /// <summary>

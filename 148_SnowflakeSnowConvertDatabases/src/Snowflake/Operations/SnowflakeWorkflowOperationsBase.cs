@@ -68,20 +68,32 @@ public abstract class SnowflakeWorkflowOperationsBase : OperationsContext
         = [TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(2)];
 
     // Waits for the workflow table to be present, bounded by the readiness timeout.
-    public virtual async Task WaitForWorkflowTableToBeReady(CancellationToken cancellationToken = default)
+    public virtual Task WaitForWorkflowTableToBeReady(CancellationToken cancellationToken = default)
     {
         // GetOrCreateExecutorAsync is used without await, and its return value is passed on as the
         // executor.
         var executor = ExecutorProvider.GetOrCreateExecutorAsync(GetConnectionString(), null);
-        using var pollingCts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
-        try
-        {
-            await WaitForResourceToBeReady(
+        return WaitBoundedAsync(
+            pollingToken => WaitForResourceToBeReady(
                 executor,
                 TableResourceType,
                 WorkflowsTableName,
-                pollingCts.Token)
-                .WaitAsync(TimeSpan.FromMinutes(TimeoutForResourceReadinessInMinutes), cancellationToken);
+                pollingToken),
+            TimeSpan.FromMinutes(TimeoutForResourceReadinessInMinutes),
+            cancellationToken);
+    }
+
+    /// <summary>
+    /// Runs a polling loop bounded by a timeout: WaitAsync throws TimeoutException on expiry, or
+    /// cancels when the token fires, and the loop's own token is cancelled when the wait ends, so
+    /// the loop stops polling too.
+    /// </summary>
+    protected static async Task WaitBoundedAsync(Func<CancellationToken, Task> poll, TimeSpan timeout, CancellationToken cancellationToken)
+    {
+        using var pollingCts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+        try
+        {
+            await poll(pollingCts.Token).WaitAsync(timeout, cancellationToken);
         }
         finally
         {

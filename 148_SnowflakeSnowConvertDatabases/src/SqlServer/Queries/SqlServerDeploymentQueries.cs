@@ -32,7 +32,7 @@ namespace Snowflake.SnowConvert.Databases.SqlServer.Queries
             var normalizedObject = SqlServerIdentifiers.NormalizeQualifiedName(objectName);
             // The `[db]..` form leaves the schema part empty; an already schema-qualified name
             // takes `[db].` so that no extra part is added after the database.
-            var dbSeparator = HasSchemaPart(normalizedObject) ? "." : "..";
+            var dbSeparator = SqlServerIdentifiers.SplitParts(normalizedObject).Count > 1 ? "." : "..";
             var dbPrefix = string.IsNullOrEmpty(selectedDatabase) ? string.Empty : $"[{selectedDatabase.Replace("]", "]]")}]{dbSeparator}";
 
             // Schemas get no database prefix, because DROP SCHEMA accepts only a schema name.
@@ -51,26 +51,6 @@ namespace Snowflake.SnowConvert.Databases.SqlServer.Queries
                 TopLevelObjectType.Synonym => $"DROP SYNONYM IF EXISTS {dbPrefix}{normalizedObject}",
                 _ => throw new NotSupportedException($"DROP IF EXISTS is not supported for object type '{objectType}' on SQL Server.")
             };
-        }
-
-        private static bool HasSchemaPart(string name)
-        {
-            var inBrackets = false;
-            for (var i = 0; i < name.Length; i++)
-            {
-                var c = name[i];
-                if (inBrackets)
-                {
-                    if (c == ']')
-                    {
-                        if (i + 1 < name.Length && name[i + 1] == ']') i++;
-                        else inBrackets = false;
-                    }
-                }
-                else if (c == '[') inBrackets = true;
-                else if (c == '.') return true;
-            }
-            return false;
         }
     }
 }
