@@ -413,9 +413,9 @@ internal static class UniquenessRepair
     {
         if (low > high) return null;
         var candidate = Math.Clamp(value, low, high);
-        // The loop runs high - low times, which visits every other value in the range once. For
+        // The loop runs WalkLength(low, high) times, which visits every other value in the range once. For
         // example, with low 1, high 3 and value 3, it tries 1 and then 2.
-        for (var tried = high - low; tried > 0; tried--)
+        for (var tried = WalkLength(low, high); tried > 0; tried--)
         {
             candidate = NextInRange(candidate, low, high);
             if (seen.Add(candidate)) return candidate;
