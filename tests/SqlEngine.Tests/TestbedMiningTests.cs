@@ -101,4 +101,34 @@ public sealed class TestbedMiningTests : IDisposable
         var qty = Array.IndexOf(csv[0].Split(','), csv[0].Split(',').Single(h => h.Trim('"').Equals("qty", StringComparison.OrdinalIgnoreCase)));
         Assert.All(csv.Skip(1), line => Assert.Equal("1", line.Split(',')[qty].Trim('"')));
     }
+
+    [Fact]
+    public async Task Enrich_TakesAnEmptyInferredEnumAsNone()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "source")).FullName;
+        var artifacts = Directory.CreateDirectory(Path.Combine(root, "artifacts")).FullName;
+        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE customers (id integer PRIMARY KEY, tier varchar(10));\n");
+
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, Path.Combine(root, "snowflake"),
+            new Dictionary<string, string> { ["SourceLanguage"] = "Postgresql", ["ProjectPath"] = root, ["ArtifactsPath"] = artifacts }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        var services = new ServiceCollection().AddSingleton<ITestbedArtifactReader, TestbedArtifactReader>()
+            .AddTestbedState().AddTestbedStateBuilders().AddTestbedInitializer().BuildServiceProvider();
+        using var registry = Registry.Open(root);
+        var workspace = Path.Combine(root, ".scai");
+        var init = await services.GetRequiredService<TestbedInitializer>().InitializeAsync(root, workspace, "test", registry.FindAll());
+        Assert.True(init.Ok, init.Error?.Message);
+
+        // The entry that only sets a null fraction gives no enum, as an empty list; it does not conflict with the entry that does.
+        var applied = await new EnrichmentApplier().ApplyAsync(workspace, """
+            {"column_enrichments": [
+              {"table": "customers", "column": "tier", "inferred_enum": [], "must_include": [], "null_fraction_override": 0.5, "source_evidence": "a"},
+              {"table": "customers", "column": "tier", "inferred_enum": ["gold", "silver"], "must_include": [], "source_evidence": "b"}]}
+            """);
+        Assert.True(applied.Ok, applied.Error?.Message);
+    }
 }

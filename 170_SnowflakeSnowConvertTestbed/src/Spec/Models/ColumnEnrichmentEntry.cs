@@ -23,10 +23,10 @@ internal sealed record ColumnEnrichmentEntry([property: JsonRequired] string Tab
   /// </summary>
   public IEnumerable<ConflictClaim> ConflictClaims()
   {
-    // An empty list still yields a claim with an empty signature; only null skips it. Values join
+    // A null or empty list yields no claim, since both mean none. Values join
     // in declared order, so the same set in another order is a different signature and reads as a
     // conflict.
-    if (InferredEnum is not null)
+    if (InferredEnum is { Count: > 0 })
     {
       yield return
         new ConflictClaim(

@@ -76,10 +76,10 @@ internal sealed record BranchValueEntry(
 {
     public IEnumerable<ConflictClaim> ConflictClaims()
     {
-        // InferredEnum is not marked required, so deserialized input may leave it null; then no
-        // enum claim is produced and this entry cannot conflict with others. MustInclude is never
-        // claimed.
-        if (InferredEnum is { } e)
+        // InferredEnum is not marked required, so deserialized input may leave it null; a null or
+        // empty list means none, so no enum claim is produced and this entry cannot conflict with
+        // others. MustInclude is never claimed.
+        if (InferredEnum is { Count: > 0 } e)
             yield return new ConflictClaim(
                 $"enum|{ConflictSignature.Norm(Table)}|{ConflictSignature.Norm(Column)}",
                 string.Join('\u001F', e),
