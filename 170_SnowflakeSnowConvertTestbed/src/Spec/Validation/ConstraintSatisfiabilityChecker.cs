@@ -54,7 +54,7 @@ internal static class ConstraintSatisfiabilityChecker
                             "all_null_required",
                             "NullFraction == 1 on a NOT NULL / PK / NOT NULL-FK-child column; unsatisfiable."));
                     }
-                    else if (!col.Nullable && nf > 0 && nf < 1)
+                    else if (mustBeNull && nf > 0 && nf < 1)
                     {
                         issues.Add(Unsat(table, col.Name,
                             "nullable_contradicts_not_null",
