@@ -89,7 +89,9 @@ public sealed class TestbedValidator : ITestbedValidator
         if (!read.Ok)
             return Result<ScopedValidationBatch>.Failure(read.Error!);
         TestbedState state = read.Data!;
-        ValidationReport full = BuildReport(state.Tables, state.ConstraintSources);
+        IReadOnlyList<UnsatisfiedConstraintIssue> frozenCsvIssues =
+            await FrozenCsvChecker.CheckAsync(_fileSystem, workspace, state, cancellationToken);
+        ValidationReport full = BuildReport(state.Tables, state.ConstraintSources, state.CorrelatedGroups, frozenCsvIssues);
         IssuesByTableName naming = new(full);
         GenerateParents parents = new(state);
         List<ScopedValidation> validations = new();
