@@ -80,7 +80,7 @@ namespace Snowflake.SnowConvert.Testbed.State
             if (left is not { Display: { } leftText })
             {
                 return new PredicateDetail(
-                    CompleteFallback(fallbackText) ?? fallbackText ?? string.Empty,
+                    CompleteFallback(fallbackText) ?? string.Empty,
                     left?.Operand,
                     op,
                     rightSnapshot,
