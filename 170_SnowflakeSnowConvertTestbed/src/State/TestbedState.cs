@@ -203,11 +203,11 @@ internal sealed record TestbedState
         => GetObjects().FirstOrDefault(o => IsMatch(o, request));
 
     /// <summary>
-    /// A name that matches a non-constraint object first yields null, even when a constraint source
-    /// with the same name appears later.
+    /// The first constraint source a request names, even when an object of another kind with the
+    /// same name appears earlier.
     /// </summary>
     internal TestbedConstraintSourceState FindConstraintSource(string request)
-        => FindObject(request) as TestbedConstraintSourceState;
+        => GetObjects().Where(o => IsMatch(o, request)).OfType<TestbedConstraintSourceState>().FirstOrDefault();
 }
 
 internal static class TestbedStateFormat
