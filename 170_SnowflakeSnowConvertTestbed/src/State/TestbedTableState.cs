@@ -215,7 +215,7 @@ internal sealed record TestbedTableState : ITestbedObjectState
             return true;
         }
 
-        ColumnState? column = FindColumn(name);
+        ColumnState? column = FindColumnIgnoringQuotes(name);
         if (column is not null && (column.Unique || column.InferredUnique))
         {
             return true;
