@@ -94,7 +94,7 @@ namespace Miberia.Snow.ScopeValidator.EncodingUtils
             reader.Peek();
             Encoding encoding = reader.CurrentEncoding;
 
-            return object.Equals(encoding, Encoding.UTF8) ? null : encoding;
+            return object.Equals(encoding, Encoding.UTF8) ? new UTF8Encoding(false) : encoding;
         }
     }
 }
