@@ -26,7 +26,7 @@ public class ScopeValidationResults : IScopeValidationResult
 
     public bool IsExtracted() => ScopeValidationInfo.ExtractionValidationInfo.Passed;
     public bool HasValidFormat() => ScopeValidationInfo.FileFormatValidationInfo.Passed;
-    public bool HasAmbiguousComment() => ScopeValidationInfo.AmbiguousCommentValidationInfo.Passed;
+    public bool HasAmbiguousComment() => !ScopeValidationInfo.AmbiguousCommentValidationInfo.Passed;
 
     public IScopeValidationInfo GetScopeValidationInfo() => ScopeValidationInfo;
 
