@@ -1,6 +1,7 @@
 using Microsoft.Extensions.Logging.Abstractions;
 using Miberia.Common.Contracts.CodeProcessor;
 using Scai.Tests;
+using Snowflake.SnowConvert.Assessment.Services.Etl;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Controller;
 using Snowflake.SnowConvert.Jobs.Controller.Configuration;
@@ -59,5 +60,18 @@ public sealed class EtlAssessmentTests
             Assert.True(run.ExitCode == 0, run.ToString());
             Assert.Contains("Load", run.Output);
         }
+    }
+
+    // `scai assessment etl update` checks an analysis section by section: a header after a blank line is one
+    // whether it is indented or has a tab before its colon, so a one-word section under it is too brief.
+    [Fact]
+    public void Analysis_validation_checks_an_indented_section()
+    {
+        const string words = " the package reads the staged customer rows, filters inactive ones, and loads the rest into the warehouse table";
+        var analysis = "Classification: Data load." + words + words + "\n\nSources & Destinations: Staging." + words +
+            "\n\n Purpose: Loads.\n\nConversion\t: Easy.";
+        var errors = new EtlAnalysisValidator().Validate(analysis, "Load.dtsx").Errors;
+        Assert.Contains(errors, error => error.StartsWith("Purpose section is too brief"));
+        Assert.Contains(errors, error => error.StartsWith("Conversion section is too brief"));
     }
 }

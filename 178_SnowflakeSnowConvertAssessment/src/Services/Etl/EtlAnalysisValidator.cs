@@ -164,16 +164,22 @@ public sealed partial class EtlAnalysisValidator : IEtlAnalysisValidator
             var idx = 0;
             while ((idx = text.IndexOf(header, idx, StringComparison.OrdinalIgnoreCase)) >= 0)
             {
-                var atStart = idx == 0;
+                var lead = idx;
+                while (lead > 0 && char.IsWhiteSpace(text[lead - 1]))
+                {
+                    lead--;
+                }
+
+                var atStart = lead == 0;
                 // Same rule as the header regexes: a header is only at the start or after a blank
                 // line.
-                var afterBlank = idx >= 2 && text.AsSpan(idx - 2, 2).SequenceEqual("\n\n");
+                var afterBlank = text.IndexOf("\n\n", lead, idx - lead, StringComparison.Ordinal) >= 0;
                 if (atStart || afterBlank)
                 {
                     var after = idx + header.Length;
-                    // Only spaces may come between the header word and the colon; a tab or newline
-                    // there means it is not a header.
-                    while (after < text.Length && text[after] == ' ')
+                    // Only whitespace may come between the header word and the colon, as in the
+                    // header regexes.
+                    while (after < text.Length && char.IsWhiteSpace(text[after]))
                     {
                         after++;
                     }
@@ -181,7 +187,7 @@ public sealed partial class EtlAnalysisValidator : IEtlAnalysisValidator
                     if (after < text.Length && text[after] == ':')
                     {
                         var normalized = header == "Sources and Destinations" ? SourcesAndDestinationsHeader : header;
-                        // The stored length covers the header, any spaces and the colon, so the
+                        // The stored length covers the header, any whitespace and the colon, so the
                         // body starts just past the colon.
                         boundaries.Add((idx, normalized, (after - idx) + 1));
                     }
