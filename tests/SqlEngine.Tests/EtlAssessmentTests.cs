@@ -1,7 +1,11 @@
 using Microsoft.Extensions.Logging.Abstractions;
 using Miberia.Common.Contracts.CodeProcessor;
 using Scai.Tests;
+using Snowflake.SnowConvert.Assessment.Core.Models;
+using Snowflake.SnowConvert.Assessment.Models.ObjectExclusion;
+using Snowflake.SnowConvert.Assessment.Output.ObjectExclusion;
 using Snowflake.SnowConvert.Assessment.Services.Etl;
+using Snowflake.SnowConvert.Assessment.Services.ObjectExclusion;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Controller;
 using Snowflake.SnowConvert.Jobs.Controller.Configuration;
@@ -73,5 +77,22 @@ public sealed class EtlAssessmentTests
         var errors = new EtlAnalysisValidator().Validate(analysis, "Load.dtsx").Errors;
         Assert.Contains(errors, error => error.StartsWith("Purpose section is too brief"));
         Assert.Contains(errors, error => error.StartsWith("Conversion section is too brief"));
+    }
+
+    // `scai assessment object-exclusion`: a name defined twice in one file and once in another keeps all three
+    // objects, and the summary counts the two copies in one duplicate group.
+    [Fact]
+    public void Object_exclusion_keeps_and_counts_every_duplicate()
+    {
+        ExcludableDatabaseObject Table(string id, string file) => new()
+        {
+            Id = id, Name = "T", FullName = "dbo.T", Schema = "dbo", SourceFile = file,
+            Type = Snowflake.SnowConvert.Databases.Abstractions.Models.TopLevelObjectType.Table,
+        };
+        var (objects, groups) = new DuplicateDetectionService().DetectDuplicates([Table("1", "a.sql"), Table("2", "a.sql"), Table("3", "b.sql")]);
+        Assert.Equal(["1", "2", "3"], objects.Select(o => o.Id).Order());
+        var summary = ObjectExclusionOutputMapper.MapToOutput(
+            new ObjectExclusionResult { AllObjects = objects, Duplicates = groups }, ExclusionDetailLocation.Json).Summary;
+        Assert.Equal((2, 1), (summary.DuplicateObjectsCount, summary.UniqueDuplicateObjectsCount));
     }
 }

@@ -46,11 +46,10 @@ public sealed class DuplicateDetectionService : IDuplicateDetectionService
 
             processedObjects.Add(primaryWithDuplicateInfo);
 
-            // Copies are matched to the primary by an exact, case-sensitive SourceFile comparison,
-            // so any other entry from the primary's own file is dropped from both the output and
-            // Duplicates.
+            // Copies are matched to the primary by reference, so every entry other than the
+            // primary itself appears in both the output and Duplicates.
             var duplicateObjects = duplicates
-                .Where(o => o.SourceFile != primary.SourceFile)
+                .Where(o => !ReferenceEquals(o, primary))
                 .Select(o => o with
                 {
                     DuplicateInfo = new DuplicateInfo
