@@ -442,7 +442,7 @@ internal sealed class PowerBiEnrichmentPlanner
             objectType.ToString(), platform?.ToString(), identity.CustomKind, identity.Database, identity.Schema, identity.Name);
         // Only missing-object stubs with the same identity are reused. The current form wins whenever both
         // exist, and the legacy unit is queued for removal rather than left as a duplicate.
-        var identityCandidates = Candidates(_unitsByIdentity, desiredKey, codeUnitId)
+        var identityCandidates = Candidates(_unitsByIdentity, desiredKey, string.Empty)
             .Where(unit => unit.IsMissing ?? false)
             .ToArray();
         var candidates = identityCandidates.Where(unit => !PowerBiIdentity.IsLegacyMissingObjectCodeUnitId(unit.Id)).ToArray();
