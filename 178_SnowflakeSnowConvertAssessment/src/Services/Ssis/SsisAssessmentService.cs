@@ -489,16 +489,15 @@ public sealed class SsisAssessmentService : ISsisAssessmentService
     {
         return UnderAssessmentLock(projectRoot, () =>
         {
-            var loaded = Load(projectRoot);
+            var jsonPath = ResolveLatestJsonPath(projectRoot);
+            var loaded = jsonPath is null ? Load(projectRoot) : _tracker.Load(jsonPath, _fs);
             if (!loaded.Ok) return Result<string>.Failure(loaded.Error!);
 
             var mutated = mutate(loaded.Data!);
             if (!mutated.Ok) return Result<string>.Failure(mutated.Error!);
 
-            // The save target is resolved again at save time rather than reused from Load. A
-            // missing file at this point gets the same ASM0017 "generate first" message as the
-            // other entry points.
-            var jsonPath = ResolveLatestJsonPath(projectRoot);
+            // The save target is the same file that was loaded, so a newer report that a generate
+            // run wrote meanwhile is left as it is. A missing file already failed the load above.
             if (jsonPath is null)
                 return Result<string>.Failure("ASM0017",
                     $"No {AssessmentJsonGlob} to update in '{ResolveOutputDirectory(projectRoot)}'. " +
