@@ -62,7 +62,7 @@ namespace Snowflake.SnowConvert.Assessment.Services.Waves.Discovery
             // Only the first 40 lines are scanned, so a header starting later is not seen.
             foreach (var raw in text.Split('\n').Take(HeaderScanLines))
             {
-                var line = raw.Trim();
+                var line = raw.Trim().Replace("*/", string.Empty, System.StringComparison.Ordinal);
                 // A shebang line is not a comment; block comment continuation lines starting with
                 // * are taken as header text.
                 var content = line.StartsWith("--", System.StringComparison.Ordinal) ? line[2..]
