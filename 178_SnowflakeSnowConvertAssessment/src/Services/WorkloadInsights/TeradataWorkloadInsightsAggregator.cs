@@ -243,7 +243,7 @@ internal sealed class TeradataWorkloadInsightsAggregator
                 Count = _errors,
                 PctOfExecutions = Percent(_errors, _total),
                 AbortCount = _aborts,
-                AbortPctOfErrors = Percent(_aborts, _errors),
+                AbortPctOfErrors = Percent(_abortErrors, _errors),
                 OutcomeMix =
                 [
                     new OutcomeMixRow { Outcome = "Completed", Count = _total - _errors - (_aborts - _abortErrors) },
