@@ -27,15 +27,15 @@ internal sealed class WorkloadInsightsAggregator
     private static int CompareLongExecution(LongExecution a, LongExecution b)
     {
         // Returns positive when a is longer. On equal duration it returns positive when a is
-        // older, then when a has the lower sequence, so two distinct records never compare equal.
+        // more recent, then when a has the higher sequence, so two distinct records never compare equal.
         var byDuration = a.DurationUs.CompareTo(b.DurationUs);
         if (byDuration != 0)
         {
             return byDuration;
         }
 
-        var byRecency = b.Timestamp.CompareTo(a.Timestamp);
-        return byRecency != 0 ? byRecency : b.Sequence.CompareTo(a.Sequence);
+        var byRecency = a.Timestamp.CompareTo(b.Timestamp);
+        return byRecency != 0 ? byRecency : a.Sequence.CompareTo(b.Sequence);
     }
 
     private readonly Dictionary<StatementType, long> _statementMix = new();
