@@ -1037,6 +1037,11 @@ internal static class EffortEstimateCalculator
             return "Critical: hours × objects, with EWI grouping. Non-critical: one budget for the type.";
         }
 
+        if (template.Pricing == "per_object")
+        {
+            return $"{Rate(template.UnitHours ?? 0)} hours per object";
+        }
+
         if (template.BandRates is null)
         {
             return "Not priced per object; covered by a flat budget";
