@@ -103,11 +103,11 @@ internal static class SsisCurInventory
 
         // Filename + directory heuristic; survives prefix and assessment.source_path mismatches.
         string? fileNameMatch = null;
-        var fileName = Path.GetFileName(csvFileName);
+        var fileName = Path.GetFileName(csvFileName.Replace('\\', '/'));
 
         foreach (var curPath in curPaths)
         {
-            if (!string.Equals(Path.GetFileName(curPath), fileName, StringComparison.OrdinalIgnoreCase))
+            if (!string.Equals(Path.GetFileName(curPath.Replace('\\', '/')), fileName, StringComparison.OrdinalIgnoreCase))
             {
                 continue;
             }
