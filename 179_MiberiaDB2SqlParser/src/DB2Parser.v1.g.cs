@@ -28,7 +28,7 @@ namespace Miberia.DB2.Sql.Parser
                 Zenletia.Parsers.Coco.Token kindOfSize_op0 = default;
                 Zenletia.Parsers.Coco.Token o5 = kindOfSize_op0;
                 SqlExpr constantExpression_o0 = default;
-                if (s.MλAlloc(ref c) == false) goto term;
+                if (s.MλAlloc(ref c) == false) goto free;
                 rootIndex = c.c.RootIndex;
                 if (c.c.MoveNext() == false) goto fail;
                 if (c.c.Value == null || c.c.Value.MλMatch(Tokens._INITIALSIZE, this, default(RObjectType)) == false) { MλFailed(c.c.Value); goto fail; }
@@ -111,7 +111,7 @@ namespace Miberia.DB2.Sql.Parser
                 Zenletia.Parsers.Coco.Token increaseSize_op0 = default;
                 Zenletia.Parsers.Coco.Token kindOfSize_op0 = default;
                 SqlExpr constantExpression_o0 = default;
-                if (s.MλAlloc(ref c) == false) goto term;
+                if (s.MλAlloc(ref c) == false) goto free;
                 rootIndex = c.c.RootIndex;
                 if (c.c.MoveNext() == false) goto fail;
                 if (c.c.Value == null || c.c.Value.MλMatch(Tokens._INCREASESIZE, this, default(RObjectType)) == false) { MλFailed(c.c.Value); goto fail; }
@@ -220,7 +220,7 @@ namespace Miberia.DB2.Sql.Parser
                 int rootIndex = default;
 
 
-                if (s.MλAlloc(ref c) == false) goto term;
+                if (s.MλAlloc(ref c) == false) goto free;
                 rootIndex = c.c.RootIndex;
                 if (c.c.MoveNext() == false) goto fail;
                 if (c.c.Value == null || c.c.Value.MλMatch(Tokens._MAXSIZE, this, default(RObjectType)) == false) { MλFailed(c.c.Value); goto fail; }
@@ -295,7 +295,7 @@ namespace Miberia.DB2.Sql.Parser
                 b<Token, Token, Token> x = default;
                 uint _v = default;
                 int rootIndex = default;
-                if (s.MλAlloc(ref c) == false) goto fail;
+                if (s.MλAlloc(ref c) == false) goto free;
                 rootIndex = c.c.RootIndex;
                 if (c.c.MoveNext() == false) goto failFinish;
                 if (c.c.Value == null || c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._IN, this, default(RObjectType)) == false) { MλFailed(c.c.Value); goto failFinish; }
@@ -369,7 +369,7 @@ namespace Miberia.DB2.Sql.Parser
                 Zenletia.Parsers.Coco.Token kindOfSize_op0 = default;
                 Zenletia.Parsers.Coco.Token o2 = kindOfSize_op0;
                 SqlExpr constantExpression_o0 = default;
-                if (s.MλAlloc(ref c) == false) goto fail;
+                if (s.MλAlloc(ref c) == false) goto free;
                 rootIndex = c.c.RootIndex;
                 if (c.c.MoveNext() == false) goto failFinish;
                 if (c.c.Value == null || c.c.Value.MλMatch(Tokens._PAGESIZE, this, default(RObjectType)) == false) { MλFailed(c.c.Value); goto failFinish; }
@@ -454,7 +454,7 @@ namespace Miberia.DB2.Sql.Parser
                 SqlResultOffsetClause o2_save = o2;
                 SqlFetchFirstClause o3_save = o3;
                 Zenletia.Parsers.Coco.Token o5 = init;
-                if (s.MλAlloc(ref c) == false) goto retryFetch;
+                if (s.MλAlloc(ref c) == false) goto free;
                 rootIndex = c.c.RootIndex;
                 if (c.c.MoveNext() == false) goto failFinish;
                 if (c.c.Value == null || c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType)) == false) { MλFailed(c.c.Value); goto failFinish; }
