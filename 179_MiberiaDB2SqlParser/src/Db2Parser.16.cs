@@ -438,6 +438,14 @@ namespace Miberia.DB2.Sql.Parser
                     cfs.c.Restore();
                     rightParen = rightParenBackup;
                 }
+
+                if (leftParen != null && rightParen == null)
+                {
+                    cfs.c.Rollback();
+                    cfs.c.Rollback();
+                    cfs.c.Reset(axbposbk);
+                    return null;
+                }
             }
             else
             {
@@ -445,8 +453,7 @@ namespace Miberia.DB2.Sql.Parser
                 rightParen = rightParenBackup;
             }
 
-            // An opening parenthesis without a matching close still produces a row, with
-            // rightParen left null.
+            // A row without an opening parenthesis is produced with rightParen left null.
             cfs.c.SyncParent();
 
             return CreateDb2ValuesRow(leftParen, expressions, separators, rightParen);

@@ -38,4 +38,12 @@ public class Db2ParserTests
         Assert.Equal(Squash(sql), Squash(printed));
         Assert.True(statement.SEquals(Parse(new Db2Parser(null, false), printed)), printed);
     }
+
+    [Fact]
+    public void Db2ValuesRowWithoutItsClosingParenthesisIsNoRow()
+    {
+        const string sql = "VALUES (1, 2), (3, 4";
+        var statement = new Db2Parser(null, false).ParseStat(new StringBuffer(sql, 0, sql.Length), CancellationToken.None);
+        Assert.Equal("VALUES(1,2)", Squash(Print((IAst)statement)));
+    }
 }
