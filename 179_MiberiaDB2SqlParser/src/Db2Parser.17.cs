@@ -136,10 +136,10 @@ namespace Miberia.DB2.Sql.Parser
                     @params = savedParams;
                 }
 
-                // Characteristics that were added on an earlier pass stay in chars. Starting the
-                // count from chars.Count lets SetLength cut the list back to the matched length
-                // rather than clearing it.
-                _chars_matchCount = chars == null ? 0 : chars.Count;
+                // Characteristics that were added on an earlier pass are cut from chars, so each
+                // pass starts with an empty list and SetLength keeps only what this pass matched.
+                _chars_matchCount = 0;
+                BindingOps.SetLength<ISqlRoutineCharacteristic>(chars, _chars_matchCount);
 
                 // Zero or more characteristics. The first one that fails to parse is rolled back
                 // and ends the loop; it does not make the procedure fail.
@@ -415,7 +415,8 @@ namespace Miberia.DB2.Sql.Parser
                     atomic = savedAtomic;
                 }
 
-                _stats_matchCount = stats == null ? 0 : stats.Count;
+                _stats_matchCount = 0;
+                BindingOps.SetLength<ISqlStatement>(stats, _stats_matchCount);
 
                 // Statements are read one after another with SemicolonFollow. The first failure
                 // ends the list without failing the block, so the list may be empty.
