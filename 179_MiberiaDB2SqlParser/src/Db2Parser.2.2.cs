@@ -61,7 +61,7 @@ namespace Miberia.DB2.Sql.Parser
       var flags = (uint)0;
       var root = 0;
       var keyword = (Zenletia.Parsers.Coco.Token)null;
-      if (!s.MλAlloc(ref c)) goto L3;
+      if (!s.MλAlloc(ref c)) goto L5;
       root = c.c.RootIndex;
       if (!c.c.MoveNext()) goto L2;
       c.c.Save();
