@@ -695,7 +695,7 @@ public partial class Db2Parser : SqlParser
 
         if (!s.MλAlloc(ref cursor))
         {
-            goto μIfNotExistsAlt;
+            goto μF;
         }
         position = cursor.c.RootIndex;
         if (!cursor.c.MoveNext())
