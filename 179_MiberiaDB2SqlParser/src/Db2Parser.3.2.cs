@@ -24,7 +24,7 @@ namespace Miberia.DB2.Sql.Parser
       var toToken = (Zenletia.Parsers.Coco.Token)null;
       var returnTarget = (Zenletia.Parsers.Coco.Token)null;
       var saved = (ad<Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token>)null;
-      if (!s.MλAlloc(ref c)) goto L4;
+      if (!s.MλAlloc(ref c)) goto L7;
       root = c.c.RootIndex;
       if (!c.c.MoveNext()) goto L3;
       if (c.c.Value is null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._WITH, this, default(RObjectType)))
