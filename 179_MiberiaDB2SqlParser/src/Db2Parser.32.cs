@@ -124,7 +124,7 @@ namespace Miberia.DB2.Sql.Parser
 				// choice.
 				if(c.c.Value.MλMatch(AnsiSql.Parser.Tokens._SYSTEM, this)) { MλMatched(c.c.Value); matched = true; }
 				else MλFailed(c.c.Value);
-			} else c.c.Restore();
+			} else { c.c.Reset(beforeBranch); return null; }
 			if(!matched && (m & 1u) == 0u){ m |= 1u;
 				if(c.c.Value.MλMatch(AnsiSql.Parser.Tokens._USER, this)) { MλMatched(c.c.Value); matched = true; }
 				else MλFailed(c.c.Value);
