@@ -33,9 +33,9 @@ using AST = Miberia.AnsiSql.AST;
 				AST.SqlTypeList typelist = null;
 				Token savedNotTok = notTok;
 				Token savedIsTok  = isTok;
-				// When the fragment cannot be allocated, the flow reaches __2 with both bits
-				// clear, so it still runs through the retry labels before the final reset.
-				if( !s.MλAlloc( ref c ) ) goto __2;
+				// When the fragment cannot be allocated, there is nothing to match, so the flow
+				// goes straight to the null return without touching the cursor.
+				if( !s.MλAlloc( ref c ) ) goto __5;
 				start = c.c.RootIndex;
 				c.c.Save();
 				// Running out of input at the IS position counts as IS being absent, so that retry
