@@ -89,7 +89,7 @@ namespace Miberia.DB2.Sql.Parser
       Token tkkeyword = default;
       if (!s.MλAlloc(ref c))
       {
-        goto L3;
+        goto L5;
       }
 
       r1 = c.c.RootIndex;
@@ -535,7 +535,7 @@ namespace Miberia.DB2.Sql.Parser
       SqlDataTypeSize savedCharTypeSize = charTypeSize;
       if (!s.MλAlloc(ref c))
       {
-        goto L3;
+        goto L10;
       }
 
       r1 = c.c.RootIndex;
