@@ -44,9 +44,8 @@ namespace Miberia.DB2.Sql.Parser
       var savedParameters = parameters;
       var savedSensitivity = sensitivity;
       var savedLpar = lpar;
-      // If the fragment cannot be allocated, jumping to L5 starts the backtracking chain, which
-      // ends in L13 and returns null.
-      if (!s.MλAlloc(ref c)) goto L5;
+      // If the fragment cannot be allocated, the rule jumps straight to L13 and returns null.
+      if (!s.MλAlloc(ref c)) goto L13;
       root = c.c.RootIndex;
       c.c.Save();
       if (!c.c.MoveNext())
