@@ -36,7 +36,7 @@ namespace Miberia.DB2.Sql.Parser
       // its own saved copy to undo only its own attempt.
       var savedTrailingProcedure = procedureToken;
       var savedLeadingProcedure = procedureToken;
-      if (!s.MλAlloc(ref c)) goto L2;
+      if (!s.MλAlloc(ref c)) goto L12;
       root = c.c.RootIndex;
       if (!c.c.MoveNext()) goto L4;
       if (c.c.Value is null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._DECLARE, this, default(RObjectType)))
