@@ -513,7 +513,7 @@ namespace Miberia.DB2.Sql.Parser
 			// Fallback means the pattern parsed, but the following token was not ESCAPE or the
 			// escape expression failed. The condition is still built, with escape values from the
 			// snapshot.
-			if (escapeFallback)
+			if (escapeFallback && escapeSnapshot != null)
 			{
 				cursor.c.Restore();
 				escapeExpr = escapeSnapshot.Item1;
