@@ -501,7 +501,7 @@ protected virtual Miberia.DB2.Sql.Ast.Db2AlterTableAccessControl AlterTableAcces
     int step;
     if (!s.MλAlloc(ref c))
     {
-        step = 2;
+        step = 6;
     }
     else
     {
