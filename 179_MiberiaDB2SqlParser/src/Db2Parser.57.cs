@@ -261,12 +261,13 @@ namespace Miberia.DB2.Sql.Parser
 					crs.c.SyncParent();
 					return CreateDb2HostParameterName(t, _3_name, indicator);
 				}
+				// Reached only after the colon and name have matched and the indicator failed; the
+				// cursor is put back to just after the name.
+				crs.c.Restore();
+				crs.c.SyncParent();
+				return CreateDb2HostParameterName(t, _3_name, indicator);
 			}
-			// Reached only after the colon and name have matched and the indicator failed; the
-			// cursor is put back to just after the name.
-			crs.c.Restore();
-			crs.c.SyncParent();
-			return CreateDb2HostParameterName(t, _3_name, indicator);
+			return null;
 		}
 
 		/// <summary>
