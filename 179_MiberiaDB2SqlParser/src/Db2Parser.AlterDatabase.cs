@@ -92,7 +92,7 @@ namespace Miberia.DB2.Sql.Parser
             // 0: optional QUERY, 1: sub query and table, 2: retry without QUERY, 3: retry without MATERIALIZED, 4: failed
             var next = 0;
             if(!s.MλAlloc(ref cursor))
-                next = 2;
+                next = 4;
             else
             {
                 start = cursor.c.RootIndex;
