@@ -90,7 +90,7 @@ namespace Miberia.DB2.Sql.Parser
 			if(reachedKeyword) {
 				// When no fragment was allocated there is no saved position from ADD, so restore
 				// on the first pass is skipped and only the SET test runs.
-				bool restore = !allocated;
+				bool restore = allocated;
 				while(true) {
 					if(keywordMatched) {
 						keyword = _.c.Value;
@@ -168,13 +168,10 @@ namespace Miberia.DB2.Sql.Parser
 			IList<Token> savedCommas = null;
 			IList<Db2AlterNicknameColumnActions> savedColumnActions = null;
 			Token savedColumn = column;
-			// With no fragment to allocate, the rule returns a node with every part null instead
-			// of failing.
+			// With no fragment to allocate, the rule fails.
 			if(!s.MλAlloc(out _)) {
-				_.c.Restore();
-				optionClause = savedOptionClause;
-				_.c.SyncParent();
-				return CreateAlterNicknameAlterColumn(alter, column, name, columnActions, commas, optionClause);
+				_.c.Reset(i);
+				return default;
 			}
 			i = _.c.RootIndex;
 			if(_.c.MoveNext()) {
