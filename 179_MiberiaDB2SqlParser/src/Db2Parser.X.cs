@@ -282,7 +282,7 @@ namespace Miberia.DB2.Sql.Parser
             // null.
             var ch = by;
             var do_ = t;
-            if (!s.MλAlloc(ref c)) goto read_simple_option;
+            if (!s.MλAlloc(ref c)) goto opt_4;
             r = c.c.RootIndex;
             c.c.Save();
             // Bit 2 governs the retry without AS, and bit 1 governs accepting the node without a
@@ -317,8 +317,8 @@ namespace Miberia.DB2.Sql.Parser
                 c.c.Commit();
                 by = cd;
                 goto opt_L2;}}
-            // Also the target when allocation fails. l is then zero, so this path restores and
-            // jumps to build the node with all parts null.
+            // Reached when the column list is absent; this path restores and jumps to build the
+            // node without it.
             read_simple_option:
             if ((l & 1u) == 0) {{
                 l |= 1u;
