@@ -269,7 +269,7 @@ namespace Miberia.DB2.Sql.Parser
 
 			if (!s.MλAlloc(ref c))
 			{
-				backtrack = true;
+				return null;
 			}
 			else {
 				p_9 = c.c.RootIndex;
