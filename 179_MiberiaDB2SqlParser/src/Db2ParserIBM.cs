@@ -153,6 +153,10 @@ public partial class Db2Parser
 				tryRest = true;
 			}
 		}
+		else
+		{
+			return null;
+		}
 
 		while (true)
 		{
@@ -528,18 +532,9 @@ public partial class Db2Parser
 		}
 		else
 		{
-			// This branch runs only when the allocation fails; the tokens that would make up the
-			// tag are then null.
-			c.c.Restore();
-			if (c.c.Value is not null && c.c.Value.MλMatch(AnsiTokens._NONE, this, default(RObjectType)))
-			{
-				this.MλMatched(c.c.Value);
-				inheritanceTok = c.c.Value;
-				c.c.SyncParent();
-				return CreateDataTag(dataTok, tagTok, inheritanceTok);
-			}
-			this.MλFailed(c.c.Value);
-			c.c.Rollback();
+			// This branch runs only when the allocation fails; there is no input, so neither
+			// alternative can match.
+			return null;
 		}
 		c.c.Reset(start);
 
@@ -636,8 +631,12 @@ public partial class Db2Parser
 		}
 
 		// Reached when ALL was matched but the next token is not PRIVILEGES, and also when the
-		// allocation fails. The cursor goes back to the point saved after ALL, so the grant ends
-		// without PRIVILEGES and the following token is left for the caller.
+		// allocation fails, which returns null. The cursor goes back to the point saved after ALL,
+		// so the grant ends without PRIVILEGES and the following token is left for the caller.
+		if (allTok == null)
+		{
+			return null;
+		}
 		c.c.Restore();
 		c.c.SyncParent();
 		return CreateAllPrivileges(allTok, privilegesTok);
