@@ -55,9 +55,8 @@ namespace Miberia.DB2.Sql.Parser
 			int count = 0;
 			Db2AlterNicknameOptionClause tmp__extraOptions1_ = cl__extraOptions;
 			Fragment<Token> fragment;
-			// If no cursor can be allocated, control goes to Exit_fo, which takes the empty-option
-			// branch first and then fails only on the second pass.
-			if (!s.MλAlloc(ref c)) goto Exit_fo;
+			// If no cursor can be allocated, the rule fails at once.
+			if (!s.MλAlloc(ref c)) goto Exit__1;
 			c_rsp = c.c.RootIndex;
 			if (!c.c.MoveNext()) goto RuleFailed;
 			if (c.c.Value is null || !c.c.Value.MλMatch<RObjectType>(AnsiTokens._ALTER, this, default(RObjectType)))
@@ -308,7 +307,7 @@ namespace Miberia.DB2.Sql.Parser
 
 			Token /*!*/ _DISALLOW_CACHING_tk = null;
 
-			if (!s.MλAlloc(ref c)) goto Exit_or;
+			if (!s.MλAlloc(ref c)) goto Exit__1;
 			c_rsp = c.c.RootIndex;
 			// Both alternatives share the first token read here; DISALLOW is tested against the
 			// same token after ALLOW fails.
@@ -342,8 +341,8 @@ namespace Miberia.DB2.Sql.Parser
 					goto Exit_do_4;
 				}
 			}
-			// Reached when CACHING is missing after ALLOW or DISALLOW, or when no cursor was
-			// allocated; it restores to the save point before trying DISALLOW.
+			// Reached when CACHING is missing after ALLOW or DISALLOW; it restores to the save point
+			// before trying DISALLOW.
 			Exit_or:;
 			c.c.Restore();
 			Exit_or_5:;
@@ -510,7 +509,7 @@ namespace Miberia.DB2.Sql.Parser
 			Fragment <Token> fragment;
 
 			// alternative [ DROP <key-specification> [ <constraint-name> ] ]
-			if (!s.MλAlloc(ref c)) goto Exit_or_9;
+			if (!s.MλAlloc(ref c)) goto Exit__1;
 			c_rsp = c.c.RootIndex;
 			if (!c.c.MoveNext()) goto RuleFailed;
 			// terminal
@@ -551,8 +550,7 @@ namespace Miberia.DB2.Sql.Parser
 			c.c.Commit();
 			outConv_dropRequiredSeparatorNameToken = dropRequiredSeparatorNameToken;
 			goto Exit_do_7;
-			// Also the target of a failed name parse, and the point where a missing cursor lands;
-			// the retry path always returns a drop node.
+			// Also the target of a failed name parse; the retry path always returns a drop node.
 			Exit_or_9:;
 			if ((m___ & 1U) == 0U)
 			{
@@ -674,9 +672,7 @@ namespace Miberia.DB2.Sql.Parser
 
 			// alternative [ CHECK ]
 			Next_alt_2:;
-			// If no cursor can be allocated, control goes to Exit_or_restore and from there to the
-			// CONSTRAINT test.
-			if (!s.MλAlloc(ref c)) goto Exit_or_restore;
+			if (!s.MλAlloc(ref c)) goto Exit_if_1;
 			c_rsp = c.c.RootIndex;
 			if (!c.c.MoveNext()) goto Exit_if_1;
 			c.c.Save();
@@ -713,9 +709,6 @@ namespace Miberia.DB2.Sql.Parser
 			Exit_if_1:;
 			c.c.Reset(c_rsp);
 			goto Next_alt_3;
-			Exit_or_restore:;
-			c.c.Restore();
-			goto Exit_or_12;
 
 			Exit_do_13:;
 			c.c.SyncParent();
