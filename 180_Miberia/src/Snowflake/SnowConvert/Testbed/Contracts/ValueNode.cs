@@ -181,7 +181,7 @@ public sealed class ValueNode
         {
             // Recursion depth stays bounded because construction keeps every stored tree under
             // MaxHeight.
-            args.Add(arg.MapLeaves(rewrite));
+            args.Add(arg?.MapLeaves(rewrite)!);
         }
         // WithArgs rebuilds through the constructor, so Height and the MaxHeight clipping are
         // applied again to the rewritten children.
@@ -241,7 +241,7 @@ public sealed class ValueNode
             KindLiteral => node.Type == StringLiteralType
                 // The written form where one was kept, else the value in quotes.
                 ? node.Text ?? "'" + node.Literal + "'"
-                : node.Text ?? node.Literal!,
+                : node.Text ?? (node.Type != null ? node.Type + " '" + node.Literal + "'" : node.Literal!),
             KindParameter => node.Text ?? node.Parameter!,
             KindType => node.Type!,
             _ => node.Text!,
