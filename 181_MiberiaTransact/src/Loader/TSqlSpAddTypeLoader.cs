@@ -93,8 +93,9 @@ public class TSqlSpAddTypeLoader : SearchAstDelegate<SqlExecute, TSqlSymbolLoade
     }
 
     /// <summary>
-    /// Trims whitespace, then single and then double quotes from both ends, so for example '
-    /// varchar(10) ' becomes varchar(10). Quotes inside the text are left alone.
+    /// Trims whitespace and any Unicode prefix, then single and then double quotes from both ends,
+    /// so for example N'varchar(10)' becomes varchar(10). Quotes inside the text are left alone.
     /// </summary>
-    private static string Unquote(string text) => text.Trim().Trim('\'').Trim('"');
+    private static string Unquote(string text) =>
+        (text.Trim() is ['N' or 'n', '\'', ..] prefixed ? prefixed[1..] : text.Trim()).Trim('\'').Trim('"');
 }

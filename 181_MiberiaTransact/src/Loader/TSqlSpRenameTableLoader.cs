@@ -146,9 +146,15 @@ namespace Miberia.Transact.Loader
 
         private static string Unquote(string text)
         {
-            // Strips surrounding whitespace, then single quotes, then double quotes, in that
-            // order.
-            return text.Trim().Trim('\'').Trim('"');
+            // Strips surrounding whitespace and any Unicode prefix, then single quotes, then double
+            // quotes, in that order.
+            var trimmed = text.Trim();
+            if (trimmed.Length > 1 && (trimmed[0] == 'N' || trimmed[0] == 'n') && trimmed[1] == '\'')
+            {
+                trimmed = trimmed.Substring(1);
+            }
+
+            return trimmed.Trim('\'').Trim('"');
         }
     }
 }
