@@ -66,8 +66,8 @@ public static class TSqlSymbolTableExtensions
             return false;
         }
 
-        // Cuts index characters from the front but only one from the end, so "[[a]]" yields "[a]".
-        name = originalName[index .. ^1];
+        // Cuts index characters from the front and from the end, so "[[a]]" yields "a".
+        name = originalName[index .. ^index];
         return true;
     }
 
