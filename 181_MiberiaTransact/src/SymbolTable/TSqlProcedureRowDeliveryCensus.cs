@@ -93,8 +93,8 @@ public static class TSqlProcedureRowDeliveryCensus
     /// <summary>The leftmost operand of a set operation resolves to a plain SELECT.</summary>
     private static SqlSelect? GetLeftSelect(SqlSetOperation setOperation) => setOperation.Left switch
     {
-        SqlSelect s => s,
-        TSqlParenthesizedSelect { SetQuery: SqlSelect s } => s,
+        SqlSelect { SelectBody: not null } s => s,
+        TSqlParenthesizedSelect { SetQuery: SqlSelect { SelectBody: not null } s } => s,
         _ => null,
     };
 
