@@ -157,7 +157,7 @@ public sealed class TSqlProcedureTableUsage
                 guardedNames.Add(creation.Name);
             }
         }
-        unknownVariables.UnionWith(literalDynamicCalleeNames);
+        unknownVariables.UnionWith(literalDynamicCalleeNames ?? Enumerable.Empty<string>());
         return new TSqlProcedureTableUsage(
             ToSortedList(createdNames),
             ToSortedList(createdNames.Except(guardedNames, StringComparer.OrdinalIgnoreCase)),
