@@ -1,3 +1,4 @@
+using System.Data.Common;
 using System.Text;
 using Snowflake.SmaDataSource.constants;
 using Snowflake.SmaDataSource.interfaces;
@@ -16,8 +17,10 @@ public class ConnectionStringBuilder
     {
         if (value != null) 
         {
-            // Values are appended as is, so a value holding ';' or '=' would split the pair.
-            stringBuilder.Append(string.Concat(overrideKey ?? key, "=", value, ";"));
+            // Values are quoted as needed, so a value holding ';' or '=' stays within its pair.
+            var pair = new StringBuilder();
+            DbConnectionStringBuilder.AppendKeyValuePair(pair, overrideKey ?? key, value);
+            stringBuilder.Append(pair).Append(';');
         }
         return this;
     }
