@@ -255,10 +255,10 @@ namespace Miberia.Sybase.Sql.Ast
 
             protected override SyCurrent BuildImpl()
             {
-                // With an origin, the keyword is always passed as a value, so Copy always creates
-                // a new keyword node rather than reusing the origin's.
+                // With an origin, the keyword is passed only when its kind changed, so Copy reuses
+                // the origin's keyword node otherwise.
                 if (this.Origin != null)
-                    return this.Origin.Copy(this.keyword, this.CopyTrackerToken);
+                    return this.Origin.Copy((CurrentValueKeyword)this.Origin.Keyword.Kind == this.keyword ? (CurrentValueKeyword?)null : this.keyword, this.CopyTrackerToken);
                 try
                 {
                     return SyEmit.Instance.Current(this.keyword, this.Comments);
