@@ -49,7 +49,7 @@ public class OraDbmsLobWritePipelineProcedureCallReplacer : OraToSSSingleReplace
 
     protected override bool CustomIsApplicable(OraPlProcedureCall node, OraToSnowContext ctx)
     {
-        var calledMember = node.Name.GetName(NameFormat.FULL_QUALIFIED);
+        var calledMember = node.Name.GetName(NameFormat.FULL_QUALIFIED).Split('.').Last();
         if (!IsWritePipelineMember(calledMember))
         {
             return false;
@@ -107,7 +107,7 @@ public class OraDbmsLobWritePipelineProcedureCallReplacer : OraToSSSingleReplace
     {
         // OPEN and CLOSE calls are commented out whole, so the visitor is told not to skip their
         // children and they stay in the output tree.
-        if (ResourceMembers.Contains(node.Name.GetName(NameFormat.FULL_QUALIFIED)))
+        if (ResourceMembers.Contains(node.Name.GetName(NameFormat.FULL_QUALIFIED).Split('.').Last()))
         {
             ctx.Visitor.SkipChildren(false);
         }
@@ -117,7 +117,7 @@ public class OraDbmsLobWritePipelineProcedureCallReplacer : OraToSSSingleReplace
 
     protected override SqlStat NewNode(OraPlProcedureCall node, OraToSnowContext ctx)
     {
-        var calledMember = node.Name.GetName(NameFormat.FULL_QUALIFIED);
+        var calledMember = node.Name.GetName(NameFormat.FULL_QUALIFIED).Split('.').Last();
         if (ResourceMembers.Contains(calledMember))
         {
             EwiProcessor.AddEwiDecoration(node, ctx, IssueName.TEMP_COMMENTED_CODE_FROM_ORACLE_DBMS_LOB, CommentPos.Prefix, node.Name.GetName(NameFormat.WITHOUT_QUOTING));
