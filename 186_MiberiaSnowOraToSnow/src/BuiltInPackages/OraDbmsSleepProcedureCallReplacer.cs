@@ -105,6 +105,9 @@ public class OraDbmsSleepProcedureCallReplacer : SingleReplaceAstDelegate<OraPlP
         // emitted as the integer 5 rather than the string.
         bool isNumericString = seconds is SqlLiteralExpr bareLiteral && bareLiteral.Literal?.Kind == LiteralKind.StringLit
             && numericText.Length > 0;
+        // A quoted whole number outside int range is not convertible either.
+        convertible = convertible && !(isNumericString && !isFractionalLiteral
+            && !int.TryParse(numericText, NumberStyles.Integer, CultureInfo.InvariantCulture, out _));
 
         // Only a delay that names a runtime value (NULL does not count) is
         // waited on dynamically.
