@@ -220,8 +220,18 @@ public static class OraJsonObjectTypeApiUtils
     /// <summary>A key argument rendered as a quoted identifier name, when it is a string literal.</summary>
     private static SqlSimpleName? KeyName(Sequence<SqlArgumentBase, SqlComma> arguments) =>
         OraJsonVariantEmit.FirstArgExpr(arguments) is SqlLiteralExpr { Literal.Kind: LiteralKind.STRING or LiteralKind.QUOTED_STRING or LiteralKind.NlString } literal
-            ? Sql.SimpleName(Sql.Ident("\"" + ((Atom)literal.Literal).Text.Trim('\'') + "\""))
+            ? Sql.SimpleName(Sql.Ident("\"" + KeyText(((Atom)literal.Literal).Text) + "\""))
             : null;
+
+    /// <summary>The value of a string literal: the text between the quotes or the alternative-quoting delimiters.</summary>
+    private static string KeyText(string text)
+    {
+        if (text.Length >= 5 && text[0] is 'q' or 'Q' && text[1] == '\'' && text[^1] == '\'')
+            return text[3..^2];
+        if (text.Length >= 2 && text[0] == '\'' && text[^1] == '\'')
+            return text[1..^1].Replace("''", "'");
+        return text.Trim('\'');
+    }
 
     private static bool IsNumericLiteral(SqlExpr expr) =>
         expr is SqlLiteralExpr { Literal.Kind: LiteralKind.INT or LiteralKind.FLOAT };
