@@ -233,9 +233,9 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
                 && int.TryParse(position.Literal.Text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var oneBased)
                 && oneBased >= 1)
             {
-                result = Sql.HostParameterName(Sql.ArrayAccess(
-                    owner,
-                    Sql.DimsExpr(Sql.LiteralExpr(oneBased - 1))));
+                result = Sql.ArrayAccess(
+                    OraJsonVariantEmit.Bind(owner),
+                    Sql.DimsExpr(Sql.LiteralExpr(oneBased - 1)));
                 return true;
             }
 
@@ -287,7 +287,9 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
 
             // Removes the outer single quotes and collapses doubled quotes, so 'it''s' becomes
             // it's.
-            var key = text.Trim('\'').Replace("''", "'");
+            var key = (text.Length >= 2 && text[0] == '\'' && text[text.Length - 1] == '\''
+                ? text.Substring(1, text.Length - 2)
+                : text).Replace("''", "'");
 
             // The key is emitted as a double-quoted identifier with inner double quotes doubled,
             // so its case and any special characters are kept.
