@@ -186,9 +186,9 @@ namespace Miberia.Snow.OraToSnow
             if (isPrecision && node.DataTypeSize.Value.HasPrecision)
                 return node.DataTypeSize.Value.Precision.Value.GetPrecisionValue();
             
-            // If there is no precision, this branch also answers a precision request. A size with
-            // only a scale then returns the scale as the precision.
-            if (node.DataTypeSize.Value.HasScale)
+            // This branch answers only a scale request. A size with only a scale then gives no
+            // precision.
+            if (!isPrecision && node.DataTypeSize.Value.HasScale)
                 return node.DataTypeSize.Value.Scale.Value.GetPrecisionValue();
             
             return null;
