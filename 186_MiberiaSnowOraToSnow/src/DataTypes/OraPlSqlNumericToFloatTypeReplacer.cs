@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.Composition;
 using System.Collections.Generic;
 
@@ -17,7 +18,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         /// <summary>
         /// Type names that should be replaced with Float when used inside a procedural block.
         /// </summary>
-        private static readonly HashSet<string> NumericTypes = new HashSet<string>()
+        private static readonly HashSet<string> NumericTypes = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "DOUBLE PRECISION",
             "REAL",
@@ -40,8 +41,8 @@ namespace Miberia.Snow.OraToSnow.DataTypes
 
         protected override bool IsApplicable(SqlDataType node, OraToSnowContext context)
         {
-            // Lookup is case-sensitive on the name as written, since the set uses the default
-            // string comparer.
+            // Lookup is case-insensitive on the name as written, since the set uses an
+            // ordinal ignore-case comparer.
             return NumericTypes.Contains(node.GetName(NameFormat.Original))
                 && (context.ProceduralContext.To(Constants.TargetLanguages.JavaScript) || IsFunctionTargetJs(context));
         }
