@@ -38,8 +38,8 @@ namespace Miberia.Snow.OraToSnow
 
         public bool AddPattern(ForAllTransformation forAllTransformation, ref ForAllInfo forAllInfo, ref CursorInfo cursorInfo, IDecorable decorable, bool isFirstInLoop = false)
         {
-            // The transformation argument is ignored; every added pattern is stored as Pattern.
-            var pattern = new ForAllPattern(ForAllTransformation.Pattern, ref forAllInfo, ref cursorInfo, isFirstInLoop);
+            // Every added pattern is stored with the transformation passed in.
+            var pattern = new ForAllPattern(forAllTransformation, ref forAllInfo, ref cursorInfo, isFirstInLoop);
             pattern.PreserveDynamicSqlDecoration(decorable, ref cursorInfo);
             // With a null list the pattern is built and its decoration still moved, but it is not
             // kept.
