@@ -50,11 +50,11 @@ public class OraDbmsLobInstrFunctionReplacer : OraSingleReplaceAstDelegate<SqlFu
 
     protected override SqlExpr NewNode(SqlFunctionExpr node, OraToSnowContext ctx)
     {
-        // Index 0 is read before the count check, so a call with no arguments reaches this indexer
-        // before any issue is attached.
+        // Index 0 is read before the count check, so a call with no arguments gets no operand
+        // and the check below attaches the issue.
         var arguments = node.ArgumentList.Arguments;
-        SqlArgumentBase operand = arguments[OperandPosition];
-        SqlSymbolType? operandType = OraTypeSolver.Instance.GetType(
+        SqlArgumentBase operand = arguments.Count > OperandPosition ? arguments[OperandPosition] : null;
+        SqlSymbolType? operandType = operand is null ? null : OraTypeSolver.Instance.GetType(
             operand,
             key => ctx.SymbolResolver.GetSymbol(key));
 
