@@ -23,7 +23,7 @@ new Dictionary<string, string>() {
 	{ "ANY_VALUE",          "ANY_VALUE"},
 	{ "BIT_AND_AGG",        "BITAND_AGG"},
 	{ "BITMAP_CONSTRUCT_AGG", "BITMAP_CONSTRUCT_AGG"},
-	{ "BITMAP_COUNT",       "BITMAP_BIT_COUNT"},
+	{ "BITMAP_COUNT",       "BITMAP_COUNT"},
 	{ "BITMAP_OR_AGG",      "BITMAP_OR_AGG"},
 	{ "BIT_OR_AGG",         "BITOR_AGG"},
     { "BIT_XOR_AGG",        "BITXOR_AGG"},
