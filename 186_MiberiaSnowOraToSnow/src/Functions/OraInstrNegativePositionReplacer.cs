@@ -17,7 +17,7 @@ namespace Miberia.Snow.OraToSnow.Functions
     /// Snowflake:
     /// CASE WHEN POSITION('o', 'Hello World') = 0
     /// THEN 0
-    /// ELSE LENGTH('Hello World') - POSITION('o', REVERSE('Hello World')) + 1
+    /// ELSE LENGTH('Hello World') - POSITION(REVERSE('o'), REVERSE('Hello World')) - LENGTH('o') + 2
     /// END
     /// </example>
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
@@ -85,7 +85,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             if (args.Count == 3)
             {
                 // Worked example: 'Hello World' has length 11; REVERSE gives 'dlroW olleH', where
-                // 'o' is at 4, so 11 - 4 + 1 = 8, the last 'o'.
+                // 'o' is at 4, so 11 - 4 - 1 + 2 = 8, the last 'o'.
                 return BuildFindLastOccurrence(stringExpr, substringExpr);
             }
             else if (args.Count >= 4)
@@ -105,7 +105,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             /*
              * CASE
              *   WHEN POSITION('o', 'Hello World') = 0 THEN 0
-             *   ELSE LENGTH('Hello World') - POSITION('o', REVERSE('Hello World')) + 1
+             *   ELSE LENGTH('Hello World') - POSITION(REVERSE('o'), REVERSE('Hello World')) - LENGTH('o') + 2
              * END
              */
 
@@ -115,19 +115,21 @@ namespace Miberia.Snow.OraToSnow.Functions
                 Sql.SignedNumericLiteral(0) // 0
             );
 
-            // For a multi-character substring, POSITION on the reversed string only matches the
-            // substring written backwards, and the result points at its last character rather than
-            // its first.
+            // Both strings are reversed, and the substring length is subtracted so the result points
+            // at the first character of the last match rather than its last.
             var secondPart = Sql.Plus(
                 Sql.Minus(
-                    BuildFunctionCall("LENGTH", stringExpr),
-                    BuildPositionCall(substringExpr, BuildFunctionCall("REVERSE", stringExpr))
+                    Sql.Minus(
+                        BuildFunctionCall("LENGTH", stringExpr),
+                        BuildPositionCall(BuildFunctionCall("REVERSE", substringExpr), BuildFunctionCall("REVERSE", stringExpr))
+                    ),
+                    BuildFunctionCall("LENGTH", substringExpr)
                 ),
-                Sql.SignedNumericLiteral(1)
+                Sql.SignedNumericLiteral(2)
             );
 
             // The WHEN branch keeps Oracle's 0 for no match; without it the ELSE formula would
-            // return LENGTH + 1.
+            // return LENGTH - LENGTH(substring) + 2.
             return Sql.CaseExpr(
                 null,
                 Sequence.Create((SqlCaseOption)Sql.CaseWhen(check, Sql.SignedNumericLiteral(0)), Sql.CaseElse(secondPart))
