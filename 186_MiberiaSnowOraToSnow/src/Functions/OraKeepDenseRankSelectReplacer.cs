@@ -691,7 +691,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
         var rankCte = Sql.CommonTableExpression(
             Sql.SimpleName(rankCteAlias),
             Sql.Select(joinedRankCteSelect),
-            recursive: true);
+            recursive: false);
 
         SqlExpr rankCondition = Sql.Eql(Sql.SingleNameExpr(DenseRankAlias), Sql.LiteralExpr(1));
         foreach (var keyRef in alignedKeys)
@@ -1487,7 +1487,8 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
 
         var isMax = OraFirstOrLastFunctionReplacer.IsMaxFunction(composite);
         var isFirstWithMax = keep.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.First && isMax;
-        var isLastWithMin = keep.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.LAST && !isMax;
+        var isMin = GetExprText(composite.Name).Equals("MIN", StringComparison.OrdinalIgnoreCase);
+        var isLastWithMin = keep.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.LAST && isMin;
 
         return isFirstWithMax || isLastWithMin;
     }
