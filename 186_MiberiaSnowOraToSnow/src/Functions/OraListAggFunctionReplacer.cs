@@ -27,8 +27,9 @@ public class OraListAggFunctionReplacer : OraSingleReplaceAstDelegate<SqlFunctio
 	/// <inheritdoc/>
 	protected override bool IsApplicable(SqlFunctionExpr node, OraToSnowContext context)
 	{
-		// The overflow clause is looked for only on the second argument (the delimiter position)
-		// and ALL only on the first; LISTAGG calls with neither are left to other replacers.
+		// The overflow clause is looked for on the second argument (the delimiter position) or,
+		// when there is no delimiter, on the first, and ALL only on the first; LISTAGG calls
+		// with neither are left to other replacers.
 		var secondArg = node.GetArgumentAt<SqlCompositeArgument>(1);
 		var overflowClause = secondArg?.GetFirstPostArgumentOfType<SqlListaggOverflowClause>();
 
@@ -36,7 +37,9 @@ public class OraListAggFunctionReplacer : OraSingleReplaceAstDelegate<SqlFunctio
 		var setQuantifier = firstArg?.GetFirstPreArgumentOfType<SqlSetQuantifier>();
 		var hasSetQuantifierAll = IsSetQuantifierAll(setQuantifier);
 
-		return overflowClause != null || hasSetQuantifierAll;
+		return overflowClause != null
+			|| firstArg?.GetFirstPostArgumentOfType<SqlListaggOverflowClause>() != null
+			|| hasSetQuantifierAll;
 	}
 
 	/// <inheritdoc/>
