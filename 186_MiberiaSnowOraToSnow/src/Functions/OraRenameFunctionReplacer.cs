@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         private static readonly Dictionary<string, (string, SqlArgumentList)> FunctionMaps =
             new Dictionary<string, (string, SqlArgumentList)>(StringComparer.OrdinalIgnoreCase)
             {
-                { "EMPTY_CLOB", new("TO_VARCHAR", SqlEmit.ArgumentList(new[] { SqlEmit.Argument(SqlEmit.LiteralExpr(" - ")) })) },
+                { "EMPTY_CLOB", new("TO_VARCHAR", SqlEmit.ArgumentList(new[] { SqlEmit.Argument(SqlEmit.LiteralExpr("")) })) },
                 { "EMPTY_BLOB", new("TO_BINARY", SqlEmit.ArgumentList(
                     new[] { SqlEmit.Argument(SqlEmit.LiteralExpr(" ")) })) }
             };
