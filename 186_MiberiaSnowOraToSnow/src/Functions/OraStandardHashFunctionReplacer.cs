@@ -60,22 +60,28 @@ namespace Miberia.Snow.OraToSnow.Functions
 
             ApplyWarnings(node, ctx);
 
-            // The switch has no default arm, so an unlisted method such as SHA224 throws
-            // SwitchExpressionException. Matching is case-sensitive, so 'sha256' throws as well.
+            // An unlisted method such as SHA224 is flagged and the call is left as it is.
+            // Matching ignores case, so 'sha256' maps like 'SHA256'.
             SqlIdent? name = GenerateFunctionName(cryptoMethod, ref argList);
+            if (name is null)
+            {
+                ctx.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.HashTypeAlgorithmUnsupported);
+                return node;
+            }
             var arguments = Sequence.Create<SqlArgumentBase, SqlComma>(argList);
             return node.Copy(sqlEmit.SingleNameExpr(name), sqlEmit.ArgumentList(arguments), ctx);
         }
 
         private static SqlIdent GenerateFunctionName(string crytoMethod, ref List<SqlArgumentBase> argumentList)
         {
-            SqlIdent function = CleanLiteral(crytoMethod) switch
+            SqlIdent function = CleanLiteral(crytoMethod).ToUpperInvariant() switch
             {
                 MD5 => CreateIdent(MD5),
                 SHA256 => CreateIdent(SHA2, 256, ref argumentList),
                 SHA384 => CreateIdent(SHA2, 384, ref argumentList),
                 SHA512 => CreateIdent(SHA2, 512, ref argumentList),
                 SHA1 => CreateIdent(SHA1),
+                _ => null!,
             };
 
             return function;
