@@ -80,9 +80,10 @@ namespace Miberia.Snow.OraToSnow.Functions
 
         private SqlFunctionExpr BuildFunctionForUserENV(OraToSnowContext ctx, SqlFunctionExpr node)
         {
-            // The second argument must be a plain literal; any other expression makes this cast
-            // throw.
-            var literalExpr = ((SqlLiteralExpr)((SqlArgument)node.ArgumentList.Arguments[1]).Expr).Literal.Text;
+            // The second argument is expected to be a plain literal; any other expression is
+            // reported as unsupported using its text.
+            var argumentExpr = (node.ArgumentList.Arguments[1] as SqlArgument)?.Expr;
+            var literalExpr = (argumentExpr as SqlLiteralExpr)?.Literal.Text ?? OraToSnowFunctionUtils.GetExprText(argumentExpr);
             if (functionMaps.ContainsKey(literalExpr))
             {
                 // ISDBA has no zero-argument equivalent, so it becomes IS_ROLE_IN_SESSION('DBA');
