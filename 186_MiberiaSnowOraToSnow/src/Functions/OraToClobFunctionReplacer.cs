@@ -35,7 +35,7 @@ namespace Miberia.Snow.OraToSnow.Functions
 
         private static void SetWarningDecorationsAboutFunctionArguments(SqlFunctionExpr inputNode, SqlFunctionExpr resultNode, OraToSnowContext ctx)
         {
-            var fullIntputFunction = resultNode.GetNodeName();
+            var fullIntputFunction = inputNode.GetNodeName();
             ctx.EwiProcessor.AddEwiDecoration(resultNode, ctx, IssueName.ManualReviewRequired);
 
             // The loop starts at 1 because the first argument is carried over. Each dropped
