@@ -16,10 +16,10 @@ namespace Miberia.Snow.OraToSnow.Functions
     public class OraToNumberOfIntervalTextFieldReplacer : OraToNumberReplacer
     {
         /// <summary>
-        /// Low priority keeps this narrower replacer in the same selection as the general TO_NUMBER
-        /// replacer without taking precedence.
+        /// High priority keeps this narrower replacer in the same selection as the general TO_NUMBER
+        /// replacer and lets it take precedence.
         /// </summary>
-        public override Miberia.Snow.Common.PriorityLevel SCPriority => Miberia.Snow.Common.PriorityLevel.Low;
+        public override Miberia.Snow.Common.PriorityLevel SCPriority => Miberia.Snow.Common.PriorityLevel.High;
 
         /// Digit field ranges of the day-to-second interval text,
         /// '<d> HH:MM:SS[.s]'.
