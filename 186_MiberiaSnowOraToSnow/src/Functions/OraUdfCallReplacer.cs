@@ -265,7 +265,7 @@ public class OraUdfCallReplacer : OraSingleReplaceAstDelegate<SourceContext, Tar
                 // Only the innermost IF or ELSIF condition counts: a call nested deeper than the
                 // condition's direct child is not treated as an IF condition, and the search stops
                 // at the first condition found.
-                return i > 0 && ReferenceEquals(condition, parents[i - 1]);
+                return i == 1 && ReferenceEquals(condition, parents[0]);
             }
         }
 
