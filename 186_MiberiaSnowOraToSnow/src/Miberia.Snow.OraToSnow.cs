@@ -401,8 +401,8 @@ namespace Miberia.Snow.OraToSnow
       IAst originalNode,
       ICompound convertedNode)
     {
-      // Only UTL_FILE.FOPEN carries a parameter for its warning; every other member passes an
-      // empty string.
+      // Only UTL_FILE.FOPEN carries a parameter for its warning; every other member passes its
+      // own name.
       string parameters = this.GetParameters(builtInPackageName);
       List<IssueName> issueNameList;
       if (!OraBuiltInPackageUtils.SupportedBuiltInPackages.TryGetValue(builtInPackageName, out issueNameList))
@@ -413,7 +413,7 @@ namespace Miberia.Snow.OraToSnow
         // FOPEN keeps the raw parameter name, while the others are wrapped in the UDF naming
         // format first.
         if (!builtInPackageName.Equals("UTL_FILE.FOPEN"))
-          str = OraBuiltInPackageTransformationUtils.AddUdfFormatToBuiltInPackage(str);
+          str = OraBuiltInPackageTransformationUtils.AddUdfFormatToBuiltInPackage(builtInPackageName);
         this.ewiProcessor.AddEwiDecoration(convertedNode, originalNode, ctx, issueName, CommentPos.Above, new string[1]
         {
           str
