@@ -82,8 +82,8 @@ namespace Miberia.Snow.OraToSnow
 
         private static void CheckForAIorCI(ref string literalValue, ref bool ai, ref bool ci)
         {
-            // Only one suffix is removed, so "german_ci" gives "german" with ci set, while an
-            // unlisted ending such as "french_m" stays whole and misses the mapping.
+            // Only one suffix is removed, so "german_ci" gives "german" with ci set; any other
+            // variant ending such as "_m" in "french_m" is then dropped, leaving the language.
             if (literalValue.EndsWith("_ci"))
             {
                 ci = true;
@@ -94,17 +94,23 @@ namespace Miberia.Snow.OraToSnow
                 ai = true;
                 literalValue = literalValue.Substring(0, literalValue.Length - 3);
             }
+
+            var underscore = literalValue.IndexOf('_');
+            if (underscore >= 0)
+            {
+                literalValue = literalValue.Substring(0, underscore);
+            }
         }
 
         private static string GetCollateSpecification(string literalValue, bool ai, bool ci)
         {
             var newValue = LanguageMapping[literalValue];
 
-            // Accent-insensitive wins when both flags are set, though CheckForAIorCI only ever
-            // sets one of them.
+            // Accent-insensitive also implies case-insensitive and wins when both flags are set,
+            // though CheckForAIorCI only ever sets one of them.
             if (ai)
             {
-                newValue += "-ai";
+                newValue += "-ai-ci";
             }
             else if (ci)
             {

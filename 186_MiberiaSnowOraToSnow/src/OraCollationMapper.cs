@@ -108,8 +108,8 @@ namespace Miberia.Snow.OraToSnow
 
         /// <summary>
         /// Peels the sensitivity suffixes off the end of an Oracle name. A name can carry more than
-        /// one; every <c>_CI</c> and <c>_AI</c> found sets its flag, while <c>_CS</c> and <c>_AS</c>
-        /// are only removed.
+        /// one; every <c>_CI</c> found sets the case flag and every <c>_AI</c> both flags, while <c>_CS</c>
+        /// and <c>_AS</c> are only removed.
         /// </summary>
         private static void PeelSensitivitySuffixes(
             ref string baseName,
@@ -130,7 +130,9 @@ namespace Miberia.Snow.OraToSnow
                 }
                 else if (baseName.EndsWith("_AI", StringComparison.Ordinal))
                 {
+                    // Oracle's accent-insensitive collations are case-insensitive too.
                     accentInsensitive = true;
+                    caseInsensitive = true;
                     peeled = true;
                 }
                 else if (baseName.EndsWith("_CS", StringComparison.Ordinal)
