@@ -100,7 +100,8 @@ public class OraAdditionOrSubtractionWithNumToIntervalReplacer:OraSingleReplaceA
                     ctx);
             }
 
-            if (intervalExpression is SqlFunctionExpr intervalFunction)
+            if (intervalExpression is SqlFunctionExpr intervalFunction &&
+                !TryGetToIntervalLiteral(intervalFunction, out _, out _))
             {
                 List<SqlArgumentBase> dateAddArguments = new();
                 var intervalArguments = intervalFunction.ArgumentList!.Arguments;
@@ -381,16 +382,15 @@ public class OraAdditionOrSubtractionWithNumToIntervalReplacer:OraSingleReplaceA
                 !OraToIntervalLiteralText.TryParse(
                     intervalFunction.GetFunctionName(),
                     literalExpr.Literal.Text,
-                    out var isYearMonth,
+                    out var isNull,
                     out var snowflakeIntervalLiteral))
             {
                 return originalNode;
             }
 
-            // A year-month TO_*INTERVAL literal is replaced by a NULL literal rather than an
-            // interval expression. Because of this early return, the clamp warning further down in
-            // this method is only reached for literals that are not year-month.
-            if (isYearMonth)
+            // An empty TO_*INTERVAL literal is NULL in Oracle, so the whole date arithmetic is
+            // replaced by a NULL literal.
+            if (isNull)
             {
                 return Sql.LiteralExpr(Sql.Literal(LiteralValue.Null));
             }
