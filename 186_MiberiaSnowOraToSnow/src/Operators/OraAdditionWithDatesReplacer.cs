@@ -22,7 +22,6 @@ namespace Miberia.Snow.OraToSnow.Operators;
 public class OraAdditionWithDatesReplacer : OraDateOperationBaseReplacer
     {
         private const string DateAddUdf = "DATEADD_UDF";
-        private const string DateAddUdfInterval = "DATEADD_INTERVAL_UDF.sql";
 
         [ImportingConstructor]
         public OraAdditionWithDatesReplacer(
@@ -48,7 +47,7 @@ public class OraAdditionWithDatesReplacer : OraDateOperationBaseReplacer
 
         protected override SqlExpr EmitDateNumberUdf((SqlSymbolType?, SqlSymbolType?) symbolTypes, SqlBinaryOperation node, OraToSnowContext ctx)
         {
-            return EmitDateAdd(symbolTypes, node, ctx, DateAddUdfInterval);
+            return EmitDateAdd(symbolTypes, node, ctx, "DATEADD_UDF.sql");
         }
 
         private Miberia.AnsiSql.AST.SqlExpr EmitDateAdd(
