@@ -50,6 +50,7 @@ namespace Miberia.Snow.OraToSnow.Operators
                 return false;
             }
 
+            // Only an untyped left operand qualifies; a typed date is OraSubtractionWithDatesReplacer's.
             var leftType = ResolveType(node.Left, context);
             if (leftType != null)
             {
@@ -398,13 +399,20 @@ namespace Miberia.Snow.OraToSnow.Operators
                 // The scale is 10 raised to the number of fraction digits, so leading zeros in the
                 // fraction count. For example "1.05" gives 1*100 + 5 = 105 over 100, which reduces
                 // to 21/20.
-                scale = 1;
-                for (int i = 0; i < fracPart.Length; i++)
+                try
                 {
-                    scale *= 10;
-                }
+                    scale = 1;
+                    for (int i = 0; i < fracPart.Length; i++)
+                    {
+                        scale = checked(scale * 10);
+                    }
 
-                valueScaled = (intValue * scale) + fracValue;
+                    valueScaled = checked((intValue * scale) + fracValue);
+                }
+                catch (OverflowException)
+                {
+                    return false;
+                }
             }
 
             if (negative)
