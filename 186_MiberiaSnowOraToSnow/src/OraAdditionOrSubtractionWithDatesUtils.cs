@@ -123,7 +123,7 @@ namespace Miberia.Snow.OraToSnow
 
 			// An EWI is needed only when the other operand is not numeric and could not be turned
 			// into a literal or interval.
-			processEWI = !this.symbolTypeHelper.IsNumericType(rightSymbolType) && validOperand == null;
+			processEWI = !this.symbolTypeHelper.IsNumericType(this.symbolTypeHelper.IsNumericType(leftSymbolType) ? leftSymbolType : rightSymbolType) && validOperand == null;
 		}
 
 		public SqlExpr EmitUdf(SqlBinaryOperation node, string udfName, OraToSnowContext context, string? udfFileName = null)
@@ -219,7 +219,7 @@ namespace Miberia.Snow.OraToSnow
 			}
 			else if (valueSolate is SqlLiteralExpr floatningValue)
 			{
-				validOperand = valueSolate;
+				validOperand = rightValue;
 			}
 
 			return validOperand;

@@ -28,6 +28,13 @@ public sealed class OraclePackageCallAndCollationTests : IDisposable
         Assert.Contains("COLLATE 'fr-ci-ai'", Converted(output, "t_coll.sql")); // so is a column's _AI collation
     }
 
+    [Fact]
+    public async Task Oracle_DatePlusNegativeFractionKeepsSign()
+    {
+        var output = await Convert(("p_dates.sql", "CREATE OR REPLACE PROCEDURE p_dates IS\n  d DATE := SYSDATE;\n  r DATE;\nBEGIN\n  r := d + -1.5;\nEND;\n/\n"));
+        Assert.Contains("r := AIM_DB.PUBLIC.DATEADD_UDF(:d, - 1.5);", Converted(output, "p_dates.sql"));
+    }
+
     private async Task<string> Convert(params (string Name, string Text)[] files)
     {
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
