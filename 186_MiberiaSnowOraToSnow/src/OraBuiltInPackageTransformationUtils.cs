@@ -158,7 +158,7 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
             // instead of a bare call statement.
             if (ctx.IsTopLevelAnonymousBlock())
             {
-                newNode = GetAssigmentForAnonymousBlock(ctx, node, argumentList);
+                newNode = GetAssigmentForAnonymousBlock(ctx, node, argumentList).AddOriginalComments(originalComments);
             }
 
             this.OraBuiltInPackageUtils.AddWarnings(formattedBuiltInPackageName, ctx, ctx.OriginalNode, newNode);
@@ -376,10 +376,11 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
     private SqlStat GetAssigmentForAnonymousBlock(OraToSnowContext ctx, OraPlProcedureCall node, SqlArgumentList parameterList)
     {
         SqlStat? statement = null;
-        // The UDP suffix is added only when the unformatted call name is itself recognised as a
+        // The UDP suffix is added only when the formatted call name is recognised as a
         // supported package; otherwise the name is used as written.
-        var name = this.OraBuiltInPackageUtils.IsSupportedBuiltInPackage(node.Name.GetName(NameFormat.Actual)) ?
-                AddUdpFormatToBuiltInPackage(node.Name.GetName(NameFormat.Actual)) :
+        var formattedCallName = this.OraBuiltInPackageUtils.FormatBuiltInPackageName(node.Name.GetName(NameFormat.Actual));
+        var name = this.OraBuiltInPackageUtils.IsSupportedBuiltInPackage(formattedCallName) ?
+                AddUdpFormatToBuiltInPackage(formattedCallName) :
                 node.Name.GetName(NameFormat.Actual);
         var call = Sql.Call(Sql.RoutineInvocation(Sql.SimpleName(Sql.Ident(name)), parameterList));
         // Inside an exception handler the result goes to error_results, and elsewhere to

@@ -35,6 +35,16 @@ public sealed class OraclePackageCallAndCollationTests : IDisposable
         Assert.Contains("r := AIM_DB.PUBLIC.DATEADD_UDF(:d, - 1.5);", Converted(output, "p_dates.sql"));
     }
 
+    [Fact]
+    public async Task Oracle_LowercaseBuiltInCallInAnonymousBlock()
+    {
+        // The call keeps its comment and calls the helper procedure, however the package name is written.
+        var output = await Convert(("anon.sql", "BEGIN\n  -- say hello\n  dbms_output.put_line('hello');\nEND;\n/\n"));
+        var anon = Converted(output, "anon.sql");
+        Assert.Contains("call_results := (CALL AIM_DB.DBMS_OUTPUT.PUT_LINE_UDP('hello'));", anon);
+        Assert.Contains("-- say hello", anon);
+    }
+
     private async Task<string> Convert(params (string Name, string Text)[] files)
     {
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
