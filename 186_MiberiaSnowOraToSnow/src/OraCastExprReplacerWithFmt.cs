@@ -205,9 +205,9 @@ namespace Miberia.Snow.OraToSnow
             }
             if (node.FmtClause.Value.Nlsparam.HasValue)
             {
-                // Assumes the NLS parameter is a literal; any other expression throws at this
-                // cast.
-                EwiProcessor.AddEwiDecoration(result, ctx, (IssueName)NORVEVEX.EWI_SRW_164, default, ((SqlLiteralExpr)node.FmtClause.Value.Nlsparam.Value).Literal.Text);
+                // A literal NLS parameter is reported by its text; any other expression by its
+                // string form.
+                EwiProcessor.AddEwiDecoration(result, ctx, (IssueName)NORVEVEX.EWI_SRW_164, default, (node.FmtClause.Value.Nlsparam.Value as SqlLiteralExpr)?.Literal.Text ?? node.FmtClause.Value.Nlsparam.Value?.ToString());
             }
 
             return result;
