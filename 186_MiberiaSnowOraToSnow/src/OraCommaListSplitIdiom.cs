@@ -96,7 +96,6 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         internal static SqlExpr RewriteLevel(SqlExpr expr, Func<SqlExpr> level)
         {
-            expr = Unwrap(expr);
             if (IsLevel(expr))
             {
                 return level();
