@@ -41,9 +41,13 @@ public class OraConcatenationTransformer : OraBaseTransformAstDelegate<SqlConcat
                 placeholders.Add(expressionKey, expr);
             }
         }
-        // The success flag of TryTransform is not checked, so whatever template literal comes out
-        // is returned as the result.
-        localContext.DynamicSqlTransformer.TryTransform(out JSTemplateLiteral templateLiteral, out _, placeholders, true);
+        // If the chain cannot be turned into a template literal, the default expression is returned
+        // instead.
+        if (!localContext.DynamicSqlTransformer.TryTransform(out JSTemplateLiteral templateLiteral, out _, placeholders, true))
+        {
+            result = DefaultValue;
+            return false;
+        }
         result = templateLiteral;
         return true;
     }
