@@ -100,8 +100,8 @@ public static class OraCursorArgumentsUtils
             // Once the call arguments run out, nodeValue is null and the parameter falls back to
             // its default.
             arguments.TryDequeue(out var nodeValue);
-            // The index and parameter are passed by ref because a named argument can skip ahead
-            // over several parameters.
+            // The index and parameter are passed by ref because a named argument holds the index
+            // back, so the current parameter is taken up again by the next call argument.
             AddParameterValue(args, nodeValue, parameters, ref i, ref parameter);
         }
 
@@ -142,7 +142,7 @@ public static class OraCursorArgumentsUtils
         switch (value)
         {
             case null:
-                parameters.Add(parameter!.Name, parameter.DefaultValue);
+                parameters.TryAdd(parameter!.Name, parameter.DefaultValue);
                 break;
             case SqlArgument argument:
                 parameters.Add(parameter!.Name, argument.Expr);
@@ -151,18 +151,16 @@ public static class OraCursorArgumentsUtils
                 {
                     var name = namedValue.ParameterName!.GetName();
 
-                    // Every parameter before the named one gets its default, so a named argument
-                    // also fills the positional gap in front of it.
-                    while (!parameter!.Name.Equals(name, StringComparison.OrdinalIgnoreCase)
-                        && parameterIndex < symbols.Count)
+                    var named = symbols.FirstOrDefault(s => s!.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+
+                    // A named argument fills only the parameter it names; parameters left unfilled
+                    // once the call arguments run out take their defaults.
+                    if (named is not null)
                     {
-                        // Dictionary.Add throws on a duplicate key, so a parameter filled twice
-                        // (for example named after already being set) raises an exception.
-                        parameters.Add(parameter.Name, parameter.DefaultValue);
-                        parameter = symbols[++parameterIndex];
+                        parameters[named.Name] = namedValue.Expr;
                     }
 
-                    parameters.Add(parameter!.Name, namedValue.Expr);
+                    parameterIndex--;
                     break;
                 }
         }
