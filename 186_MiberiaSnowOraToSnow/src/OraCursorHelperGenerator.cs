@@ -345,14 +345,14 @@ namespace Miberia.Snow.OraToSnow
                         )
                 );
 
-            // When a record is given, this block returns false even after a row has been copied.
+            // When a record is given, this block returns true after the row has been copied.
             return JsHelperGenerator.Js
                 .If(recordKeysSignleAccess,
                 JsHelperGenerator.Js.Block(
                     forStatement,
                     JsHelperGenerator.Js.Return(
                         JsHelperGenerator.Js.Literal(
-                            false
+                            true
                         )
                     )
 
