@@ -75,7 +75,7 @@ namespace Miberia.Snow.OraToSnow
                 return false;
             }
 
-            var methodName = node.Name.GetName(NameFormat.Default);
+            var methodName = node.Name.GetName(NameFormat.Default).Split('.')[^1];
             var qualifiedMemberName = DbmsSessionPackage + "." + methodName;
             return this.oraBuiltInPackageUtils.TryGetRemovedNoOpBuiltInPackageIssue(qualifiedMemberName, out _) ||
                    TryGetNlsMapping(node, methodName, out _, out _);
@@ -97,7 +97,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         protected override SqlStat NewNode(OraPlProcedureCall node, OraToSnowContext ctx)
         {
-            var methodName = node.Name.GetName(NameFormat.Default);
+            var methodName = node.Name.GetName(NameFormat.Default).Split('.')[^1];
             if (TryGetNlsMapping(node, methodName, out var parameterName, out var translatedFormat))
             {
                 return BuildNlsStatement(parameterName, translatedFormat, ctx);

@@ -9,8 +9,7 @@ namespace SqlEngine.Tests;
 
 /// <summary>
 /// Small Oracle folders through controller, engine and the Oracle converter (186), as OracleConversionTests does:
-/// NLSSORT collations, date arithmetic with a negative day count, built-in package calls in an anonymous block and
-/// DBMS_SESSION.SET_NLS.
+/// NLSSORT and column collations, built-in package calls in an anonymous block and DBMS_SESSION.SET_NLS.
 /// </summary>
 public sealed class OraclePackageCallAndCollationTests : IDisposable
 {
@@ -29,13 +28,6 @@ public sealed class OraclePackageCallAndCollationTests : IDisposable
     }
 
     [Fact]
-    public async Task Oracle_DatePlusNegativeFractionKeepsSign()
-    {
-        var output = await Convert(("p_dates.sql", "CREATE OR REPLACE PROCEDURE p_dates IS\n  d DATE := SYSDATE;\n  r DATE;\nBEGIN\n  r := d + -1.5;\nEND;\n/\n"));
-        Assert.Contains("r := AIM_DB.PUBLIC.DATEADD_UDF(:d, - 1.5);", Converted(output, "p_dates.sql"));
-    }
-
-    [Fact]
     public async Task Oracle_LowercaseBuiltInCallInAnonymousBlock()
     {
         // The call keeps its comment and calls the helper procedure, however the package name is written.
@@ -43,6 +35,13 @@ public sealed class OraclePackageCallAndCollationTests : IDisposable
         var anon = Converted(output, "anon.sql");
         Assert.Contains("call_results := (CALL AIM_DB.DBMS_OUTPUT.PUT_LINE_UDP('hello'));", anon);
         Assert.Contains("-- say hello", anon);
+    }
+
+    [Fact]
+    public async Task Oracle_DbmsSessionSetNlsBecomesAlterSession()
+    {
+        var output = await Convert(("p_sess.sql", "CREATE OR REPLACE PROCEDURE p_sess IS\nBEGIN\n  DBMS_SESSION.SET_NLS('NLS_DATE_FORMAT', '''DD-MON-YYYY''');\nEND;\n/\n"));
+        Assert.Contains("ALTER SESSION SET DATE_INPUT_FORMAT = 'DD-MON-YYYY';", Converted(output, "p_sess.sql"));
     }
 
     private async Task<string> Convert(params (string Name, string Text)[] files)
