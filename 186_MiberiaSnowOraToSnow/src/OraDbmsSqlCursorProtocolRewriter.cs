@@ -566,7 +566,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
             }
 
             var extracted = ExtractColumnValues(scalarIf.Statements, plan.CursorName, instance);
-            if (extracted is null)
+            if (extracted is null || extracted.Count != scalarIf.Statements.Count())
             {
                 return false;
             }
@@ -617,7 +617,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
         plan.EmptyScalarFetch = plan.FetchKind == FetchKind.Scalar
             && plan.StaticSql is not null
             && EmptyScalarQuery.IsMatch(plan.StaticSql);
-        return true;
+        return !plan.EmptyScalarFetch || plan.FetchDestinations.Count == 1;
     }
 
     private static bool IsConventionalFetchExit(ISqlStatement statement, string cursorName)
@@ -715,8 +715,10 @@ public static class OraDbmsSqlCursorProtocolRewriter
 
         // Ordinals must be unique on each side, and the defined ordinals must equal the fetched
         // ordinals. For example, defines {1,2} with fetches {2,1} pass, while defines {1,2} with
-        // fetches {1} fail.
+        // fetches {1} fail. A fetch loop reads the row's fields by column name, so its SQL must be
+        // static.
         if (plan.FetchKind == FetchKind.None || plan.FetchDestinations.Count == 0
+            || plan.FetchKind == FetchKind.Loop && plan.StaticSql is null
             || plan.Defines.Select(item => item.Ordinal).Distinct().Count() != plan.Defines.Count
             || plan.FetchDestinations.Select(item => item.Ordinal).Distinct().Count() != plan.FetchDestinations.Count)
         {
@@ -976,8 +978,8 @@ public static class OraDbmsSqlCursorProtocolRewriter
     {
         if (plan.FetchKind == FetchKind.Scalar)
         {
-            // An empty scalar fetch supports exactly one destination. Single throws when there are
-            // more.
+            // An empty scalar fetch supports exactly one destination; AnalyzeFetch declines one
+            // with more.
             var destination = plan.FetchDestinations.Single();
             return
             [
@@ -1016,6 +1018,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
                 fetchedOrdinals.Add(ordinal);
             }
             else if (OraDbmsSqlProtocolHelpers.Unwrap(originalStatements[index]) is OraPlAssignmentStatement assignment
+                     && assignment.Expression is not SqlSignedNumericLiteral
                      && TryGetAssignmentTarget(assignment, out var target)
                      && TryBuildSqlAssignmentExpression(assignment.Expression, plan, out var expression, fetchedOrdinals))
             {
@@ -1091,10 +1094,10 @@ public static class OraDbmsSqlCursorProtocolRewriter
         var handlers = new List<SqlExceptionHandler>();
         foreach (var handler in exception.Value.ExceptionHandlers)
         {
-            // Handlers lose their direct DBMS_SQL calls, such as closing the cursor, and their
-            // generated error returns. Other statements stay.
+            // Handlers lose their direct or IF-guarded DBMS_SQL calls, such as closing the cursor,
+            // and their generated error returns. Other statements stay.
             var statements = handler.Statements
-                .Where(statement => !IsDirectDbmsSqlCall(statement) && !OraDbmsSqlProtocolHelpers.IsGeneratedErrorReturn(statement))
+                .Where(statement => !IsDirectDbmsSqlCall(statement) && !IsGuardedDbmsSqlCall(statement) && !OraDbmsSqlProtocolHelpers.IsGeneratedErrorReturn(statement))
                 .ToList();
             handlers.Add(handler.Copy(default, null, default, Sequence.Create(statements), ctx));
         }
@@ -1441,6 +1444,21 @@ public static class OraDbmsSqlCursorProtocolRewriter
         return unwrapped is OraPlProcedureCall call
                && OraDbmsSqlProtocolHelpers.TryGetCallName(call, out var name)
                && OraDbmsSqlProtocolNames.Classify(name) != OraDbmsSqlProtocolFacts.None;
+    }
+
+    private static bool IsGuardedDbmsSqlCall(ISqlStatement statement)
+    {
+        var unwrapped = OraDbmsSqlProtocolHelpers.Unwrap(statement);
+        if (statement is SfStat sfStatement)
+        {
+            unwrapped = sfStatement.Stat;
+        }
+
+        return unwrapped is SqlIfStatement guard
+               && guard.ElseIf.Count == 0
+               && !guard.Else.HasValue
+               && guard.Statements.Any()
+               && guard.Statements.All(IsDirectDbmsSqlCall);
     }
 
     private static bool TryGetLiteralText(SqlExpr expression, out string text)
