@@ -227,12 +227,14 @@ public static class OraDbmsSqlReturnResultRewriter
         }
 
         var cursorText = cursorName.GetName(NameFormat.FormatOnly);
-        var openFor = statements
+        var openForCandidates = statements
             .Select(OraDbmsSqlProtocolHelpers.Unwrap)
             .OfType<OraPlOpenForStatement>()
-            .SingleOrDefault(candidate =>
+            .Where(candidate =>
                 candidate.CursorVariable.Value is ISqlName name &&
-                OraDbmsSqlProtocolHelpers.NamesEqual(name.GetName(NameFormat.FormatOnly), cursorText));
+                OraDbmsSqlProtocolHelpers.NamesEqual(name.GetName(NameFormat.FormatOnly), cursorText))
+            .ToList();
+        var openFor = openForCandidates.Count == 1 ? openForCandidates[0] : null;
 
         // The cursor must be opened exactly once, with a static query and no USING clause; bind
         // values from USING would have nowhere to go in the assignment.
