@@ -117,6 +117,10 @@ public class OraExceptionHandlerHelper
                 if (procedureExceptions.TryGetValue(exceptionName.ToUpper(), out var result))
                 {
                     result.Pop();
+                    if (result.Count == 0)
+                    {
+                        procedureExceptions.Remove(exceptionName.ToUpper());
+                    }
                 }
             }
         }
