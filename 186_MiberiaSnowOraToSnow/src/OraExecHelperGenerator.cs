@@ -94,6 +94,7 @@ namespace Miberia.Snow.OraToSnow
             }
           
             var stmtResult = CommonUtils.PrettyPrint(node, ctx?.CurrentFileLocator, decorated:ctx?.ItemInstance as IDecorated);
+            stmtResult = stmtResult.Replace("`", "\\`");
             var literal = JsHelperGenerator.Js.Literal(stmtResult.Trim(), QuoteType.BackTick);
             List<JSExpr> argumentList = new List<JSExpr> { literal };
             if (hasBindings)
@@ -102,7 +103,7 @@ namespace Miberia.Snow.OraToSnow
             }
 
             var calledFunction = JsHelperGenerator.Js.SingleAccess("EXEC");
-            return JsHelperGenerator.Js.Call(calledFunction, JsHelperGenerator.Js.ArgList(argumentList));
+            return JsHelperGenerator.Js.Call(calledFunction, JsHelperGenerator.Js.ArgList(argumentList)).AddOriginalComments(originalComments);
         }
 
         #region impl FunctionExpr
