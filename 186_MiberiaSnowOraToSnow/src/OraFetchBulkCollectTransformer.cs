@@ -27,10 +27,10 @@ namespace Miberia.Snow.OraToSnow
 
         protected override void BeforeChildren(SqlFetchStatement node, OraToJsContext ctx)
         {
-            if (node.Action.HasValue)
+            if (node.Action.HasValue && !(node.Action.Value is OraFetchBulkCollect))
             {
-                // Children are skipped whenever an action is present, so the postfix results hold
-                // only what was already transformed for this node.
+                // Children are skipped only for actions other than bulk collect, so the cursor and
+                // targets of a bulk collect reach the postfix results.
                 ctx.Visitor.SkipChildren();
             }
         }
