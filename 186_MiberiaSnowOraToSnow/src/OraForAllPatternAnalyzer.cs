@@ -1732,8 +1732,8 @@ public class OraForAllPatternAnalyzer : IOraForAllPatternAnalyzer
                                     {
                                         Stat: OraPlForAllStatement
                                         {
-                                            DmlStatement: ISqlDml
-                                        }
+                                            DmlStatement: ISqlDml dml
+                                        } forAll
                                     })
                                 {
                                     fetch.c.Save();
@@ -1751,11 +1751,18 @@ public class OraForAllPatternAnalyzer : IOraForAllPatternAnalyzer
                                             if (!fetch.c.MoveNext())
                                             {
                                                 fetch.c.SyncParent();
-                                                // These Set results are not checked, unlike the
-                                                // other patterns.
-                                                forallInfo.Set(beforeOpen, afterClose, fetchStatement, resolver);
-                                                cursorInfo.Set(open, resolver);
-                                                return AnalyzeBodyStats(afterClose, declarationItems, decorable, resolver, ref cursorInfo, ref forallInfo, ref patternSummary);
+                                                // The forall is taken from the catalog and checked
+                                                // in the same way as the other patterns.
+                                                if (TryGetCursorInfo(open, out var fetchCursorInfo)
+                                                    && fetchCursorInfo.Set(open, resolver)
+                                                    && forAllInfoCatalog.TryGetValue(forAll, out var forAllInfo)
+                                                    && forAllInfo.Set(beforeOpen, afterClose, fetchStatement, resolver)
+                                                    && forAllInfo.Set(dml)
+                                                    && ValidateForAllDml(ref forAllInfo, decorable))
+                                                {
+                                                    patternSummary.AddPattern(ForAllTransformation.Pattern, ref forAllInfo, ref fetchCursorInfo, decorable);
+                                                    return AnalyzeBodyStats(afterClose, declarationItems, decorable, resolver, ref fetchCursorInfo, ref forAllInfo, ref patternSummary);
+                                                }
                                             }
                                         }
 
