@@ -34,9 +34,8 @@ public class OraCreateFunctionCollector
         // apart.
         var functionName = node.GetName().GetName(AnsiSql.AST.NameFormat.FullyQualified);
 
-        // The udf transformation service is imported with AllowDefault, so this call assumes one
-        // was supplied.
-        UdfTransformationService.UpdateFunctionCategoryAssessment(functionName, ctx);
+        // The udf transformation service is imported with AllowDefault, so it may be missing.
+        UdfTransformationService?.UpdateFunctionCategoryAssessment(functionName, ctx);
         // Every CREATE FUNCTION adds one to the count of functions outside packages, whatever its
         // shape.
         SourceCalculator.Add(Key);

@@ -39,7 +39,7 @@ namespace Miberia.Snow.OraToSnow
             // different packages are kept apart.
             var functionKeyName = OraUdfTransformationService.GetFunctionDefinitionKey(node, parentPackageName);
 
-            UdfTransformationService.UpdateFunctionCategoryAssessment(functionKeyName, ctx);
+            UdfTransformationService?.UpdateFunctionCategoryAssessment(functionKeyName, ctx);
             RegisterAssessmentNode(node, ctx);
 
             base.VisitLogic(node, ctx);
