@@ -50,6 +50,11 @@ public static class OraIntervalLiteralUtils
     else
     {
       ArrayList<string> values = new ArrayList<string>();
+      if (literalValue.StartsWith("-") || literalValue.StartsWith("+"))
+      {
+        sign = literalValue.Substring(0, 1);
+        literalValue = literalValue.Substring(1);
+      }
       string[] timeParts;
       if (start.Equals("DAY", StringComparison.OrdinalIgnoreCase))
       {
@@ -67,7 +72,9 @@ public static class OraIntervalLiteralUtils
       // 4m".
       int timeUnitPosition = OraIntervalLiteralUtils.GetTimeUnitPosition(start);
       OraIntervalLiteralUtils.AddCorrespondingSuffix(ref values, OraIntervalLiteralUtils.SfIntervalSuffix, timeUnitPosition);
-      content = string.Join(", ", (IEnumerable<string>) values);
+      string prefix = sign == "-" ? "-" : string.Empty;
+      content = string.Join(", ", ((IEnumerable<string>) values).Select(v => prefix + v));
+      sign = string.Empty;
     }
     return sign + content;
   }
@@ -91,7 +98,7 @@ public static class OraIntervalLiteralUtils
       newTimeParts[index] = strArray[0];
       if (strArray.Length >= 2)
       {
-        string str = strArray[1];
+        string str = strArray[1].PadRight(3, '0').Substring(0, 3);
         newTimeParts.Add(str);
       }
     }
