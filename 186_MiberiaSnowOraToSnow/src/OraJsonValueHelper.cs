@@ -107,7 +107,7 @@ public class OraJsonValueHelper : IOraJsonValueHelper
                 var result = AddDataTypeToUdf(dataType, ctx, argumentBaseList);
                 //Output type is used to truncate the JSON source node result since the UDF returns the result in
                 //string type and the output shows all the value inside the node (including any json fragment).
-                if (dataType.DataTypeSize.HasValue && dataType.TypeAlias.Text.Equals("VARCHAR2"))
+                if (dataType.DataTypeSize.HasValue && dataType.TypeAlias.Text.Equals("VARCHAR2", StringComparison.OrdinalIgnoreCase))
                 {
                     // The declared VARCHAR2 size becomes the LEFT length, e.g. VARCHAR2(20) wraps
                     // the call as LEFT(udf(...), 20).
