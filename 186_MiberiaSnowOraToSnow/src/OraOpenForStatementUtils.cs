@@ -39,8 +39,10 @@ namespace Miberia.Snow.OraToSnow
             // be renamed; otherwise the assignment is returned unchanged.
             if (OraDecorations.ShouldNewCursorDeclarationBeRenamed(openForStatement, context.ItemInstance))
             {
-                // Reads Value2, the alternate form of the cursor variable.
-                string cursorVariableName = openForStatement.CursorVariable.Value2.GetName(NameFormat.PlainText);
+                // Reads the primary form when it is a plain name, else Value2, the alternate form.
+                string cursorVariableName = openForStatement.CursorVariable.Value is ISqlName
+                    ? GetCursorVariableName(openForStatement)
+                    : openForStatement.CursorVariable.Value2.GetName(NameFormat.PlainText);
 
                 ewiProcessor.AddEwiDecoration(
                     cursorAssignment,
