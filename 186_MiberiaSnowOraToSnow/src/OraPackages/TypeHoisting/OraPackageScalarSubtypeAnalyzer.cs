@@ -794,6 +794,11 @@ public static class OraPackageScalarSubtypeAnalyzer
     private static SqlDataType? BuildDataTypeFromSymbolType(SymbolType symbolType)
     {
         Miberia.AnsiSql.SymbolTable.SqlSymbolTypeSize? size = symbolType.Size;
+        if ((size == null || !size.HasPrecision || !size.HasScale) && !IsMappedTypeAlias(symbolType.Name))
+        {
+            return null;
+        }
+
         // Precision together with scale always becomes a Snowflake NUMBER(p,s), whatever the
         // original alias was. Precision alone keeps the alias, as in VARCHAR2(30). With no
         // precision, only the bare alias is emitted.
@@ -826,6 +831,11 @@ public static class OraPackageScalarSubtypeAnalyzer
             "DATE" => SqlTypeAlias.DATE,
             _ => SqlTypeAlias.NUMBER
         };
+    }
+
+    private static bool IsMappedTypeAlias(string typeName)
+    {
+        return typeName.ToUpperInvariant() is "NUMBER" or "INTEGER" or "VARCHAR2" or "CHAR" or "DATE";
     }
 
     private static bool IsNotNull(OraPlSubtypeDefinition subtype)
