@@ -103,9 +103,11 @@ public static class OraPackageScalarSubtypeProcedureCallBridge
                 continue;
             }
 
-            // Derived from the formal parameter name, so a parameter "p_amt" gets the temporary
-            // "p_amt_scalar"; two calls to the same procedure in one scope reuse one temporary.
-            string scalarLocalName = parameterSimpleName + "_scalar";
+            // Derived from the package, procedure and formal parameter names, so a parameter "p_amt"
+            // gets a temporary ending in "p_amt_scalar"; two calls to the same procedure in one scope reuse one temporary.
+            string scalarLocalName = OraPackageVariablesTransformationUtils.FixPackageName(identifierConverter, packageName)
+                + "_" + procedureDefinition.Heading.Name.GetName(Miberia.AnsiSql.AST.NameFormat.Verbatim)
+                + "_" + parameterSimpleName + "_scalar";
             // The argument is checked against the subtype's domain before the call, so an
             // out-of-range value is caught on entry rather than inside the procedure.
             SqlExpr enforcedArgument = OraPackageTypeDomainEnforcer.Enforce(argument.Expr, parameterDomain);
@@ -252,7 +254,9 @@ public static class OraPackageScalarSubtypeProcedureCallBridge
 
         string? targetName = argumentExpr switch
         {
+            SqlHostParameterName { Identifier: ISqlQualifiedName } => null,
             SqlHostParameterName { Identifier: ISqlName name } => name.GetName(Miberia.AnsiSql.AST.NameFormat.Verbatim),
+            ISqlQualifiedName => null,
             ISqlName name => name.GetName(Miberia.AnsiSql.AST.NameFormat.Verbatim),
             _ => null,
         };
@@ -295,8 +299,8 @@ public static class OraPackageScalarSubtypeProcedureCallBridge
             return false;
         }
 
-        // The first procedure whose package and name match case-insensitively wins, so overloads
-        // of one name resolve to whichever the index yields first.
+        // A single procedure whose package and name match case-insensitively is required, so
+        // overloads of one name are not resolved here.
         foreach (OraItemRoutine routine in OraPackageTypeItemIndex.GetProcedures(ctx.ItemInstance, parentNode))
         {
             if (routine.Node is not OraPlProcedureDefinition candidateProcedure)
@@ -317,11 +321,16 @@ public static class OraPackageScalarSubtypeProcedureCallBridge
                 continue;
             }
 
+            if (procedureDefinition is not null && !ReferenceEquals(procedureDefinition, candidateProcedure))
+            {
+                procedureDefinition = null!;
+                return false;
+            }
+
             procedureDefinition = candidateProcedure;
-            return true;
         }
 
-        return false;
+        return procedureDefinition is not null;
     }
 
     private static bool TryResolveCalledProcedureName(
