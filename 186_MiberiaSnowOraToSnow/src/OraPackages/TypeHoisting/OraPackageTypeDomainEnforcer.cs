@@ -125,6 +125,9 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
             if (domain.Kind == OraPackageTypeDomainKind.Char)
             {
                 // Fixed length: pad to the declared width with blanks.
+                // An empty string becomes NULL before padding, since padding would make it blanks.
+                if (CanRenderEmptyString(value))
+                    enforced = Call("NULLIF", enforced, Sql.LiteralExpr(Sql.Literal(string.Empty)));
                 enforced = Call(
                     "RPAD",
                     Atomic(enforced),
