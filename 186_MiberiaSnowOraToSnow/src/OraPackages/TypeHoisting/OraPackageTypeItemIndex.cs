@@ -84,7 +84,8 @@ public static class OraPackageTypeItemIndex
         var memo = new Dictionary<string, OraPackageTypeHoistFacts>(OraPackageTypeIdentifier.Comparer);
         foreach (var recordType in RecordTypeDefinitionsOf(itemScope))
             memo[recordType.TypeName.GetName(NameFormat.None)] = classify(recordType, anchors);
-        entry.RecordTypes = memo;
+        if (ReferenceEquals(entry.AnchorScope, itemScope))
+            entry.RecordTypes = memo;
         return memo;
     }
 
@@ -104,7 +105,8 @@ public static class OraPackageTypeItemIndex
         // GetAnchorResolver owns AnchorScope; setting it only when unset lets this memo be trusted
         // later, but a later resolver built for another scope clears SubtypeDefinitions.
         entry.AnchorScope ??= itemScope;
-        entry.SubtypeDefinitions = definitions;
+        if (ReferenceEquals(entry.AnchorScope, itemScope))
+            entry.SubtypeDefinitions = definitions;
         return definitions;
     }
 
@@ -215,6 +217,7 @@ public static class OraPackageTypeItemIndex
         entry.PackageRecordTypes = packageRecordTypes;
         entry.Subtypes = subtypes;
         entry.SubtypeOwners = subtypeOwners;
+        entry.AllFunctionsTargetScripting = null;
         // FunctionScope is set only after all lists are stored, so a throw during the walk leaves
         // the previous scope's data intact rather than a half-filled entry.
         entry.FunctionScope = itemScope;
@@ -256,8 +259,7 @@ public static class OraPackageTypeItemIndex
     {
         var entry = Index.GetOrCreateValue(instance);
         // The memo is tied to FunctionScope, so a new function list for another scope also
-        // invalidates it; it is not reset by GetFunctions itself, but the scope check makes a
-        // stale value unused.
+        // invalidates it; GetFunctions resets it whenever it rebuilds the lists for a scope.
         if (entry.AllFunctionsTargetScripting is { } cached && ReferenceEquals(entry.FunctionScope, itemScope))
             return cached;
 
