@@ -143,18 +143,7 @@ namespace Miberia.Snow.OraToSnow
                 return false;
             }
 
-            SqlExpr condition;
-            if (inItem.Expr is SqlLiteralExpr literal &&
-                literal.Literal?.Kind == LiteralKind.Number)
-            {
-                condition = Sql.Eql(
-                    Sql.SignedNumericLiteral(1),
-                    Sql.SignedNumericLiteral(0));
-            }
-            else
-            {
-                condition = Sql.Eql(pivotColumn.Column.ToNameExpr(), inItem.Expr);
-            }
+            SqlExpr condition = Sql.Eql(pivotColumn.Column.ToNameExpr(), inItem.Expr);
             SqlExpr whenResult;
             if (countStar)
             {
