@@ -103,17 +103,17 @@ namespace Miberia.Snow.OraToSnow
                     // The lookarounds keep a parameter from matching inside a longer identifier:
                     // p_id is replaced in "p_id = 1" but not in "p_id2". Matching ignores case, as
                     // PL/SQL names do.
-                    string pattern = @"(?<![A-Za-z0-9_])" + Regex.Escape(paramName) + @"(?![A-Za-z0-9_])";
+                    string pattern = @"(''(?:[^']|'''')*'')|(?<![A-Za-z0-9_.])" + Regex.Escape(paramName) + @"(?![A-Za-z0-9_])";
                     string replacement = "@@" + paramName + "@@";
 
                     selectQuery = Regex.Replace(selectQuery,
                         pattern,
-                        _ => replacement,
+                        m => m.Groups[1].Success ? m.Value : replacement,
                         RegexOptions.IgnoreCase);
 
                     openDefinition = Regex.Replace(openDefinition,
                         pattern,
-                        _ => replacement,
+                        m => m.Groups[1].Success ? m.Value : replacement,
                         RegexOptions.IgnoreCase);
                     // Names are kept in declaration order, which is the positional order of the
                     // cursor arguments.
@@ -158,8 +158,8 @@ namespace Miberia.Snow.OraToSnow
         {
             string normalized = Regex.Replace(
                 sql.Trim(),
-                @"--[^\r\n]*",
-                string.Empty);
+                @"('(?:[^']|'')*')|--[^\r\n]*",
+                m => m.Groups[1].Success ? m.Value : string.Empty);
 
             return Regex.Replace(normalized, @"\s+", " ").Trim();
         }
