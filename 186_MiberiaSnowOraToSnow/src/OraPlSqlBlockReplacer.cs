@@ -203,12 +203,15 @@ namespace Miberia.Snow.OraToSnow
                                                      OraPlSqlBlock      originalNode,
                                                      OraToSnowContext   ctx)
         {
-            var declarationItems = GetDeclarationItemList(originalNode.DeclareSection);
+            var declarationItems = GetDeclarationItemList(node.DeclareSection);
+            var functionIndexes = GetDeclarationItemList(originalNode.DeclareSection)?.List
+                .Select((item, index) => IsOraPlFunctionDefinition(item) ? index : -1)
+                .Where(index => index != -1)
+                .ToList() ?? [];
             // Function definitions are removed from the declarations because they are moved into
             // the body as create statements.
-            var originalComponents = (declarationItems is null
-                    ? null
-                    : CommonUtils.RemoveElementsFromSequence<SqlDeclarationItemWithSemiColon, SqlDeclarationItemWithSemiColon>(declarationItems.List, IsOraPlFunctionDefinition))?
+            var originalComponents = declarationItems?.List
+                .Where((item, index) => !functionIndexes.Contains(index))
                 .ToList() ?? [];
 
             // Undeclared variables are added after function removal so their names are checked
