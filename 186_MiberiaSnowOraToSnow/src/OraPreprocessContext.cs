@@ -132,11 +132,11 @@ namespace Miberia.Snow.OraToSnow
         public IOraNestedRoutineTracker OraNestedRoutineTracker { get; init; } = new OraNestedRoutineTracker();
 
         /// <summary>
-        /// Compared with the current culture ignoring case, so "sum" and "Sum" both match; the
-        /// comparer varies with the culture setting.
+        /// Compared ordinally ignoring case, so "sum" and "Sum" both match; the
+        /// comparer does not vary with the culture setting.
         /// </summary>
         public override System.Collections.Generic.HashSet<string> AggregateFunctionsInventory { get; set; } =
-            new(System.StringComparer.CurrentCultureIgnoreCase)
+            new(System.StringComparer.OrdinalIgnoreCase)
             {
                 "ANY_VALUE", "APPROX_COUNT", "APPROX_COUNT_DISTINCT", "APPROX_COUNT_DISTINCT_AGG",
                 "APPROX_COUNT_DISTINCT_DETAIL", "APPROX_MEDIAN", "APPROX_PERCENTILE",
