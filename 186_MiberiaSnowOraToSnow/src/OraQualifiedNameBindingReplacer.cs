@@ -97,7 +97,7 @@ namespace Miberia.Snow.OraToSnow
                 {
                     var variableName = sqlMemberAccessExpr.GetName(NameFormat.InternalQuotedOptions);
                     var symbolKey = SqlSymbolKeyFactory.Instance.CreateKey(variableName);
-                    var constantSymbol = (OraConstantSymbol)ctx.SymbolResolver.GetSymbol(symbolKey);
+                    var constantSymbol = ctx.SymbolResolver.GetSymbol(symbolKey) as OraConstantSymbol;
                     return constantSymbol?.Type.Value;
                 }
             }
