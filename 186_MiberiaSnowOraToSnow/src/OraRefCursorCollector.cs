@@ -38,7 +38,8 @@ namespace Miberia.Snow.OraToSnow
       var refCursor = node.DataType.Value
                         is OraPlDataTypeAttributeRef;
       var dataTypeName = node.DataType.Value.GetTypeName();
-      return refCursor || dataTypeName.Equals("SYS_REFCURSOR", StringComparison.OrdinalIgnoreCase)
+      return (refCursor && dataTypeName.Equals("SYS_REFCURSOR", StringComparison.OrdinalIgnoreCase))
+             || dataTypeName.Equals("SYS_REFCURSOR", StringComparison.OrdinalIgnoreCase)
              || OraTypeSolver.Instance.IsType(dataTypeName, key => ctx.SymbolResolver.GetSymbol(key), out _, typeof(IOraRefCursorTypeSymbol));
     }
   }
