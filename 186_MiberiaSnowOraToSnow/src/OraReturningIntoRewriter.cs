@@ -157,7 +157,9 @@ internal static class OraReturningIntoRewriter
             return RewritePlan.SelectThenDml;
         }
 
-        if (!TryComputeColumnSets((OraUpdateStatement)node.Stat, returningExprs,
+        // The SELECT reads from the UPDATE target, so only a plain table name can be used.
+        if (((OraUpdateStatement)node.Stat).TargetTable.First is not SqlUpdateTargetName
+            || !TryComputeColumnSets((OraUpdateStatement)node.Stat, returningExprs,
                 out var predicateColumns, out var setColumns, out var returnedColumns))
         {
             return RewritePlan.None;
