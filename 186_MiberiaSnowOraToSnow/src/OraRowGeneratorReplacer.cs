@@ -97,6 +97,12 @@ namespace Miberia.Snow.OraToSnow
                 generatorFrom = null;
             }
 
+            var recursiveFrom = generatorFrom == null ? null : CopyFromClause(generatorFrom, ctx);
+            if (generatorFrom != null && recursiveFrom == null)
+            {
+                return false;
+            }
+
             // The name is reserved but the counter is only bumped further down, so an early exit
             // never consumes a number.
             var generator = GeneratorPrefix + (ctx.RowGeneratorCounter + 1);
@@ -120,7 +126,7 @@ namespace Miberia.Snow.OraToSnow
                     },
                     selectBodyClauses: new List<SqlSelectBodyClause>
                     {
-                        GeneratorFrom(generator, generatorFrom),
+                        GeneratorFrom(generator, recursiveFrom),
                         Sql.WhereClause(predicate),
                     }));
 
@@ -130,8 +136,8 @@ namespace Miberia.Snow.OraToSnow
             ctx.RowGeneratorCounter++;
 
             var cte = GeneratorCte(generator, anchor, recursive);
-            // The same FROM instance goes both to the recursive member and to the outer query.
-            // Only its Tables are copied into each new FROM, not the clause itself.
+            // The recursive member reads a copy of the carried relations, and the outer query
+            // takes the original relations into its new FROM.
             var outer = BuildOuterQuery(node, body, generator, carriedSource: generatorFrom);
 
             result = WrapWith(node, outer, cte, ctx);
@@ -216,7 +222,7 @@ namespace Miberia.Snow.OraToSnow
 
             var generator = GeneratorPrefix + (ctx.RowGeneratorCounter + 1);
 
-            // One expression instance is used in both the recursive member and leg 2.
+            // LEVEL + 1 for the recursive member; leg 2 builds its own instance.
             var deeper = Sql.Plus(
                 Sql.SingleNameExpr("LEVEL"),
                 Sql.SignedNumericLiteral(1, null));
@@ -265,7 +271,14 @@ namespace Miberia.Snow.OraToSnow
             // (SELECT LEVEL + 1, ALIAS.* FROM GEN_LEVEL_n, <source> WHERE predicate)
             var deeperLeg = Sql.Select(
                 Sql.SelectBody(
-                    columns: new List<SqlExpr> { deeper, sourceColumns },
+                    columns: new List<SqlExpr>
+                    {
+                        Sql.Plus(
+                            Sql.SingleNameExpr("LEVEL"),
+                            Sql.SignedNumericLiteral(1, null)),
+                        Sql.QualifiedAsterisk(
+                            Sql.AllFieldsReference(Sql.SingleNameExpr(sourceAlias), null)),
+                    },
                     selectBodyClauses: new List<SqlSelectBodyClause>
                     {
                         GeneratorFrom(generator, deeperLegFrom),
@@ -328,6 +341,20 @@ namespace Miberia.Snow.OraToSnow
                 : element is SqlDerivedTableFactor derived
                 ? derived.Copy(null, null, ctx)
                 : (SqlFromElement?)null;
+        }
+
+        private static SqlFromClause? CopyFromClause(SqlFromClause from, OraToSnowContext ctx)
+        {
+            var copies = new List<SqlFromElement>();
+            foreach (var table in from.Tables)
+            {
+                if (CopyFromElement(table as SqlFromElement, ctx) is not { } copy)
+                {
+                    return null;
+                }
+                copies.Add(copy);
+            }
+            return Sql.FromClause(from: true, tables: copies.ToSeq<SqlFromElement, SqlComma>());
         }
 
         /// <summary>
