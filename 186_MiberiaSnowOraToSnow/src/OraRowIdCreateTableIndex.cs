@@ -31,12 +31,11 @@ namespace Miberia.Snow.OraToSnow
         }
 
         /// <summary>
-        /// The instance is passed on to GetOrCreateValue without a null check, unlike Clear and
-        /// Find.
+        /// A null instance is skipped, as in Clear and Find.
         /// </summary>
         public static void Register(IDecorable? instance, SqlCreateTable createTable)
         {
-            if (createTable.TableName is null) return;
+            if (instance is null || createTable.TableName is null) return;
 
             var entry = Index.GetOrCreateValue(instance);
             var full = createTable.TableName.GetName(NameFormat.SourceCode | NameFormat.IdentifierDelimiters);
