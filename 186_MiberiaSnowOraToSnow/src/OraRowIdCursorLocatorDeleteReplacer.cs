@@ -20,9 +20,9 @@ namespace Miberia.Snow.OraToSnow
 
         protected override bool IsApplicable(SqlDeleteStatement node, OraToSnowContext context)
         {
-            // The check here looks only at the current node; the fallback to the original DELETE
-            // happens in ReplaceTopLevel.
-            return OraRowIdCursorLocatorBind.ReadAlias(node, null, context.ItemInstance) != null;
+            // The check here falls back to the original DELETE when the current node has lost
+            // the alias decoration.
+            return OraRowIdCursorLocatorBind.ReadAlias(node, context.OriginalNode as SqlDeleteStatement, context.ItemInstance) != null;
         }
 
         protected override bool ReplaceTopLevel(SqlDeleteStatement node, OraToSnowContext ctx, out SqlDeleteStatement result)
