@@ -136,7 +136,7 @@ public class OraRowTypeRecordTransformer(
         // When the type name is quoted, its unquoted text inside the table name is swapped back to
         // the quoted form to keep its case. For example, the type "MyTab" with the table name
         // a.MyTab gives a."MyTab".
-        var caseReplacedTableName = dataTypeName.StartsWith("\"") ? tableName.Replace(dataTypeName.Trim('"'), dataTypeName) : tableName;
+        var caseReplacedTableName = dataTypeName.StartsWith("\"") && !tableName.Contains(dataTypeName) ? tableName.Replace(dataTypeName.Trim('"'), dataTypeName) : tableName;
 
         var argList = Js.ArgList(Js.Literal(caseReplacedTableName));
 
