@@ -64,9 +64,15 @@ public class OraSequenceGeneratorOptionReplacer
             return false;
         }
 
-        // The result of TryParse is ignored. Text that does not parse as ulong, such as an
-        // overflowing value, leaves auxResult at 0 and is not flagged.
-        _ = ulong.TryParse(((SqlLiteralExpr)startValue.StartValue).Literal.Text, out var auxResult);
+        // Text that does not parse as ulong leaves auxResult at 0, except an integer beyond the
+        // unsigned range, which is treated as the largest value so that it is flagged.
+        var literalText = ((SqlLiteralExpr)startValue.StartValue).Literal.Text;
+        if (!ulong.TryParse(literalText, out var auxResult)
+            && System.Numerics.BigInteger.TryParse(literalText, out var bigResult)
+            && bigResult > ulong.MaxValue)
+        {
+            auxResult = ulong.MaxValue;
+        }
 
         // The sign is a separate token from the literal, so the literal text holds only the
         // magnitude.
