@@ -26,7 +26,7 @@ public class OraSplitterReplacer :
     {
         // Only top-level statements carrying a split-candidate decoration qualify; -1 is the value
         // that means the statement is not a candidate.
-        return node.GetStat() is ISqlTopLevelStatement statement && 
+        return packageSplitter != null && node.GetStat() is ISqlTopLevelStatement statement && 
             Decorations.GetSplitObjectCandidateDecoration(statement, context.ItemInstance) != -1;
     }
 
