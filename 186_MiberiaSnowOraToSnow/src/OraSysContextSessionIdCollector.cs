@@ -4,6 +4,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using System;
 using System.ComponentModel.Composition;
+using System.Linq;
 
 namespace Miberia.Snow.OraToSnow
 {
@@ -31,14 +32,20 @@ namespace Miberia.Snow.OraToSnow
         }
 
         /// <summary>
-        /// Assumes at least two arguments, both plain literals; any other argument shape fails the
-        /// casts.
+        /// Expects at least two arguments, both plain literals; any other argument shape is not
+        /// counted.
         /// </summary>
         private bool HasSessionIdArgs(SqlFunctionExpr node)
         {
             var args = node.ArgumentList.Arguments;
-            string firstArg = ((SqlLiteralExpr)((SqlArgument)args[0]).Expr).Literal.Text;
-            string secondArg = ((SqlLiteralExpr)((SqlArgument)args[1]).Expr).Literal.Text;
+            if (args.Count() < 2)
+                return false;
+            var firstLiteral = (args[0] as SqlArgument)?.Expr as SqlLiteralExpr;
+            var secondLiteral = (args[1] as SqlArgument)?.Expr as SqlLiteralExpr;
+            if (firstLiteral == null || secondLiteral == null)
+                return false;
+            string firstArg = firstLiteral.Literal.Text;
+            string secondArg = secondLiteral.Literal.Text;
 
             // Case-insensitive, so 'userenv' and 'SessionId' also match.
             return firstArg.Equals(UserEnv, StringComparison.OrdinalIgnoreCase)
