@@ -41,7 +41,7 @@ public class OraToSSCurrentDateSingleNameExprReplacer : SingleReplaceAstDelegate
     /// CURRENT_TIMESTAMP, which keeps the time part that an Oracle date value carries.
     /// </summary>
     protected override SqlExpr NewNode(SqlSingleNameExpr node, ToSnowContext ctx) =>
-        ConversionFlagsService.DisableDateAsTimestamp ?
+        ConversionFlagsService?.DisableDateAsTimestamp == true ?
         Sql.FunctionExpr(Sql.SingleNameExpr((SqlIdent) "CURRENT_DATE")) :
         Sql.FunctionExpr(Sql.SingleNameExpr((SqlIdent) "CURRENT_TIMESTAMP"));
 }

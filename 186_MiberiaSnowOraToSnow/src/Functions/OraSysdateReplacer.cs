@@ -25,7 +25,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         {
             // SYSDATE carries a time part, so it maps to CURRENT_TIMESTAMP unless the conversion
             // flags ask for DATE semantics.
-            var currentFunctionName = ConversionFlagsService.DisableDateAsTimestamp ? CurrentDate : CurrentTimestamp;
+            var currentFunctionName = ConversionFlagsService?.DisableDateAsTimestamp == true ? CurrentDate : CurrentTimestamp;
 
             // The null argument list still prints empty parentheses after the function name.
             var argumentList = Sql.ArgumentList(null);
