@@ -13,6 +13,7 @@ using Miberia.Snow.OraToSnow.Utilities;
 using Miberia.SnowFlake.Sql.Ast;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using System.Linq;
 using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
 using static Miberia.Snow.Common.NodeCommentsUtils;
 using Miberia.Ora.SymbolTable.Interfaces;
@@ -99,6 +100,8 @@ namespace Miberia.Snow.OraToSnow
             var fieldList = (recordCustomType?.Kind as IOraRecordCustomTypeSymbol)?.TypeElementNameList;
 
             var originalArgumentList = node.ArgumentList.Arguments;
+            if (fieldList == null || fieldList.Count() < originalArgumentList.Count)
+                return node; // preserved: avoid a malformed/incomplete node
 
             // Coerce each positional field value to the domain tracked for the
             // store target, when such domains are tracked.
