@@ -62,7 +62,7 @@ public class OraToSSDeclarationStatementNotReplaced : OraToSSDeclarationItemRepl
         var declarationItemWithSemiColon = node;
         // Dependencies are recorded before the node is commented out, so they are still reported
         // for code that no longer appears in the output.
-        this.AddMissingDependencies<OraPlTypeDefinition>(declarationItemWithSemiColon, ctx);
+        this.AddMissingDependencies<OraPlPragma>(declarationItemWithSemiColon, ctx);
         EwiProcessor.AddEwiDecoration(node, ctx, IssueName.OraPlTypeDefinitionNotReplaced, CommentPos.Inline, [nodeName]);
         // The warning is attached before commenting out so it travels with the commented text.
         PrettyPrinter.CommentOut(ctx.ItemInstance, declarationItemWithSemiColon, default(ImmutableArray<string>));
