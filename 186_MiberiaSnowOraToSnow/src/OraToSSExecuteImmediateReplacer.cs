@@ -44,8 +44,8 @@ public class OraToSSExecuteImmediateReplacer : OraToSSSingleReplaceAstDelegate<S
             transformed ? newExpression : body.Expr,
             body.ExecuteOptions);
         var execute = Sql.Execute(node.ExecuteStart, executeBody);
-        // The warning is added whether or not the transformation succeeded.
-        OraDynamicSqlUsagesHelper.AddWarning(execute, ctx);
+        // The warning is added, when a usages helper is available, whether or not the transformation succeeded.
+        OraDynamicSqlUsagesHelper?.AddWarning(execute, ctx);
 
         if (transformed) return execute;
 
