@@ -90,6 +90,12 @@ namespace Miberia.Snow.OraToSnow
                     return false;
                 }
 
+                // An OUT item cannot be re-emitted as a plain input.
+                if (item.Out.HasValue)
+                {
+                    return false;
+                }
+
                 if (item.In.HasValue)
                 {
                     hasInput = true;
