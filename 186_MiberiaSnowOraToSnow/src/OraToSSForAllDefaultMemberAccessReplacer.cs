@@ -120,7 +120,11 @@ namespace Miberia.Snow.OraToSnow
             // limits, when the original owner is not a name, or when that name is not among the
             // limits.
             if (limits is null ||
-                originalNode is not SqlMemberAccessExpr { Owner: ISqlName ownerName } ||
+                originalNode is not SqlMemberAccessExpr { Owner: ISqlName ownerName } countAccess ||
+                !string.Equals(
+                    countAccess.Member.GetName(NameFormat.SimpleNameCaseInSensitive),
+                    "COUNT",
+                    StringComparison.OrdinalIgnoreCase) ||
                 !limits.Contains(ownerName.GetName(NameFormat.SimpleNameCaseInSensitive)))
             {
                 return null;
