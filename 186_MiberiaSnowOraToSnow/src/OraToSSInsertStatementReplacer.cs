@@ -38,9 +38,9 @@ namespace Miberia.Snow.OraToSnow
 			return node.TableValueConstructor.Any(value =>
 			{
 				var name = OraRecordsUtils.GetValueName(value);
-				// A FOR loop iterator name in the context makes every VALUES list applicable,
-				// whatever its items are.
-				return IsRecordSymbol(name, context) || !string.IsNullOrEmpty(context.ForLoopIteratorName) || IsCollectionElementAccess(value, context);
+				// A value naming the FOR loop iterator in the context makes the VALUES list
+				// applicable.
+				return IsRecordSymbol(name, context) || (name != null && !string.IsNullOrEmpty(context.ForLoopIteratorName) && SnowflakeIdentifierComparer.Instance.Equals(context.ForLoopIteratorName, name.GetName(NameFormat.Id))) || IsCollectionElementAccess(value, context);
 			})
 				|| IsUserDefinedFunctionCallInSingleRowValues(node, context);
 		}
