@@ -88,7 +88,7 @@ namespace Miberia.Snow.OraToSnow
             ctx.IsInsidePackageOwnerLookupFunction = false;
             // Functions whose source was stored by the splitter are marked with the original
             // node's hash, so the split output can match them.
-            if (PackageSplitter.IsSourceStored(ctx.CurrentFileName, ctx.OriginalNode.GetHashCode()))
+            if (PackageSplitter?.IsSourceStored(ctx.CurrentFileName, ctx.OriginalNode.GetHashCode()) == true)
             {
                 result.SetSplitObjectCandidateDecoration(ctx.OriginalNode.GetHashCode(), ctx.ItemInstance);
             }

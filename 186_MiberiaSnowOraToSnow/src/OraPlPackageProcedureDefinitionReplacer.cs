@@ -97,7 +97,7 @@ namespace Miberia.Snow.OraToSnow
                 body, ctx, comment, Miberia.SnowFlake.Sql.Ast.LanguageName.SQL);
 
             // Store packaged object
-            if (PackageSplitter.IsSourceStored(ctx.CurrentFileName, ctx.OriginalNode.GetHashCode()))
+            if (PackageSplitter?.IsSourceStored(ctx.CurrentFileName, ctx.OriginalNode.GetHashCode()) == true)
             {
                 // This is decorated only when the splitter has stored the source for this file and
                 // node hash, so that the procedure can later be split out with its own source.

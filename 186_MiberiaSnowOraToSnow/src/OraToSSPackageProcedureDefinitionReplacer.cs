@@ -124,9 +124,8 @@ namespace Miberia.Snow.OraToSnow
                 tagComment,
                 Miberia.SnowFlake.Sql.Ast.LanguageName.SQL);
 
-            // The splitter is dereferenced without a null check although its import allows a
-            // default.
-            if (PackageSplitter!.IsSourceStored(ctx.CurrentFileName, ctx.OriginalNode.GetHashCode()))
+            // The splitter import allows a default; without a splitter the marking is skipped.
+            if (PackageSplitter?.IsSourceStored(ctx.CurrentFileName, ctx.OriginalNode.GetHashCode()) == true)
             {
                 result.SetSplitObjectCandidateDecoration(ctx.OriginalNode.GetHashCode(), ctx.ItemInstance);
             }
