@@ -66,11 +66,6 @@ namespace Miberia.Snow.OraToSnow
             ctx.RecordVariablesToBeDeclared = new Dictionary<string, Miberia.AnsiSql.SymbolTable.SqlSymbolType>(System.StringComparer.OrdinalIgnoreCase);
             SetForallPattern(node, ctx);
 
-            // Runs after SetForallPattern and overwrites it with the first identified pattern, or
-            // null when there is no summary.
-            ctx.ForAllPattern = node.GetForAllPatternSummary(ctx.ItemInstance)
-                ?.IdentifiedPatterns?.FirstOrDefault();
-
             base.EnterNode(node, ctx);
         }
 
@@ -98,15 +93,13 @@ namespace Miberia.Snow.OraToSnow
         }
 
         /// <summary>
-        /// Sets the pattern only when the summary is the default one, reading index 0.
+        /// Sets the pattern only when the summary is the default one, reading index 0; otherwise
+        /// clears the pattern an earlier routine left.
         /// </summary>
         private void SetForallPattern(TNode node, OraToSnowContext ctx)
         {
             var summary = node.GetForAllPatternSummary(ctx.ItemInstance);
-            if (summary != null && summary.IsDefaultPattern())
-            {
-                ctx.ForAllPattern = summary.IdentifiedPatterns[0];
-            }
+            ctx.ForAllPattern = summary != null && summary.IsDefaultPattern() ? summary.IdentifiedPatterns[0] : null;
         }
     }
 }
