@@ -83,7 +83,10 @@ public partial class OraToSSSelectBulkCollectReplacer(
                 node,
                 ctx,
                 movedLimitShape.WithSourceValues(
-                    originalNode.SelectBody.Columns.ToList()));
+                    movedLimitShape.Aggregation
+                        == WrappedBulkCollectAggregation.DenseRecordObjectArray
+                        ? movedLimitShape.SourceValues
+                        : originalNode.SelectBody.Columns.ToList()));
         }
 
         if (!TryBuildHostBoundInto(node, out var plainInto, out var projectedColumn))
