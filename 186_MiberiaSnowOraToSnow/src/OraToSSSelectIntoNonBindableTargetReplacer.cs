@@ -374,7 +374,7 @@ namespace Miberia.Snow.OraToSnow
 
             return Sql.Select(
                 Sql.SelectBody(
-                    null,
+                    select.SelectBody.StartOptions,
                     select.SelectBody.Columns,
                     replacementClauses.Build()),
                 select.OrderBy.GetValueOrDefault(),
