@@ -121,10 +121,9 @@ namespace Miberia.Snow.OraToSnow
                 hasMembers,
                 hasMapOrOrderMember);
             ResolvePendingSubtypes();
-            // The subtype is resolved only when attributes now exist under its name. If the name
-            // already had attributes from an earlier Seed, this returns true even while the new
-            // subtype is still pending.
-            return typeAttributes.ContainsKey(typeName);
+            // The subtype is resolved only when it is no longer pending. Attributes left under its
+            // name by an earlier Seed do not count.
+            return !pendingSubtypes.ContainsKey(typeName);
         }
 
         public void MarkSubtypeDeclared(string baseTypeName)
@@ -310,6 +309,7 @@ namespace Miberia.Snow.OraToSnow
             collectionDeclarations.Remove(typeName);
             typesWithMembers.Remove(typeName);
             typesWithMapOrOrderMembers.Remove(typeName);
+            pendingSubtypes.Remove(typeName);
         }
 
         private static void SetTypeFlag(HashSet<string> types, string typeName, bool present)
