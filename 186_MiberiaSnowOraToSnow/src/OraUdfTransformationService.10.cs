@@ -449,7 +449,7 @@ public partial class OraUdfTransformationService
                     }
                 }
 
-                return Sql.CaseExpr(null, Sequence.Create(branches));
+                return Sql.CaseExpr(caseExpr.Expr.GetValueOrDefault(), Sequence.Create(branches));
 
             default:
                 // A known category that disagrees with the declared return-type category,
