@@ -42,7 +42,7 @@ namespace Miberia.Snow.OraToSnow
 
             if (!IsScalarSelectInto(select, out string intoVariable))
             {
-                return true;
+                return false;
             }
 
             // Outer parentheses are removed so that RETURN (v) matches as well as RETURN v.
