@@ -577,7 +577,18 @@ namespace Miberia.Snow.OraToSnow
             if (seeds.Count == 0)
                 return;
 
-            var declaredInitializers = GetDeclareInitializers(node, liftedCapturedLocals, null).Count();
+            // A NULL initializer replaced by a leading assignment is no longer at the head, so only
+            // the initializers still present there are counted.
+            var declaredInitializers = 0;
+            foreach (var declared in GetDeclareInitializers(node, liftedCapturedLocals, null))
+            {
+                if (declaredInitializers < leadingAssignments.Count
+                    && NormalizeVariableName(leadingAssignments[declaredInitializers].Variable).Equals(NormalizeVariableName(declared.Variable), StringComparison.Ordinal)
+                    && (!ExpressionUtils.IsNullExpression(declared.Value) || ExpressionUtils.IsNullExpression(leadingAssignments[declaredInitializers].Value)))
+                {
+                    declaredInitializers++;
+                }
+            }
             if (leadingAssignments.Count < declaredInitializers)
                 return;
 
