@@ -7,8 +7,8 @@ namespace Miberia.Snow.OraToSnow;
 internal static class OraCursorIsOpenStatementLocator
 {
     /// <summary>
-    /// Returns the statement's position in the nearest enclosing body, together with the child that
-    /// sits in that body, or -1 and null.
+    /// Returns the statement's position in the outermost enclosing body of its procedure, together with
+    /// the child that sits in that body, or -1 and null.
     /// </summary>
     public static (int Index, ICompound? Parent) Locate(ICompound node, OraPreprocessContext ctx)
     {
