@@ -1433,28 +1433,20 @@ public static class OraDbmsSqlCursorProtocolRewriter
         return !string.IsNullOrEmpty(fetchCursor) && OraDbmsSqlProtocolHelpers.NamesEqual(fetchCursor, cursorName);
     }
 
+    /// <summary>The statement inside an Oracle or a Snowflake statement wrapper.</summary>
+    private static ISqlStatement UnwrapStatement(ISqlStatement statement)
+        => statement is SfStat sfStatement ? sfStatement.Stat : OraDbmsSqlProtocolHelpers.Unwrap(statement);
+
     private static bool IsDirectDbmsSqlCall(ISqlStatement statement)
     {
-        var unwrapped = OraDbmsSqlProtocolHelpers.Unwrap(statement);
-        if (statement is SfStat sfStatement)
-        {
-            unwrapped = sfStatement.Stat;
-        }
-
-        return unwrapped is OraPlProcedureCall call
+        return UnwrapStatement(statement) is OraPlProcedureCall call
                && OraDbmsSqlProtocolHelpers.TryGetCallName(call, out var name)
                && OraDbmsSqlProtocolNames.Classify(name) != OraDbmsSqlProtocolFacts.None;
     }
 
     private static bool IsGuardedDbmsSqlCall(ISqlStatement statement)
     {
-        var unwrapped = OraDbmsSqlProtocolHelpers.Unwrap(statement);
-        if (statement is SfStat sfStatement)
-        {
-            unwrapped = sfStatement.Stat;
-        }
-
-        return unwrapped is SqlIfStatement guard
+        return UnwrapStatement(statement) is SqlIfStatement guard
                && guard.ElseIf.Count == 0
                && !guard.Else.HasValue
                && guard.Statements.Any()
