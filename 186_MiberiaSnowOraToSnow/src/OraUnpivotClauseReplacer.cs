@@ -25,7 +25,7 @@ namespace Miberia.Snow.OraToSnow
 
             // An unpivot over several columns cannot be cut down, so the node is returned
             // unchanged and flagged.
-            if (node.UnpivotedColumns.HasValue2)
+            if (node.UnpivotedColumns.HasValue2 && node.UnpivotedColumns.Value2.ColumnNames.Count() > 1)
             {
                 errorMessage = MultipleColumn;
                 result = node;
