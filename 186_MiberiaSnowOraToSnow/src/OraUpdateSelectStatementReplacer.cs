@@ -99,10 +99,10 @@ namespace Miberia.Snow.OraToSnow
 
             // Skips the nine characters of "PARALLEL(" so the value starts right after the open
             // parenthesis; for "PARALLEL(t, 4)" the result is "t".
-            string subString = textComment.Substring(index + 9);
-            // A comma ends the value as well as a close parenthesis, so only the first hint
+            string subString = textComment.Substring(index + 9).TrimStart();
+            // A comma or whitespace ends the value as well as a close parenthesis, so only the first hint
             // argument is taken, which is read as a table name or alias.
-            int closeParenthesisIndex = subString.IndexOfAny(new char[] { ')', ',' });
+            int closeParenthesisIndex = subString.IndexOfAny(new char[] { ')', ',', ' ', '\t', '\r', '\n' });
 
             if (closeParenthesisIndex == -1)
             {
