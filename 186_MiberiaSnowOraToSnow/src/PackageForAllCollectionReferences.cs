@@ -32,13 +32,13 @@ namespace Miberia.Snow.OraToSnow
 
             return references.AddOrUpdate(
                 packageName,
-                new Dictionary<string, PackageVariableCollectionInfo>(StringComparer.OrdinalIgnoreCase)
+                new ConcurrentDictionary<string, PackageVariableCollectionInfo>(StringComparer.OrdinalIgnoreCase)
                 {
-                    { variableName, info }
+                    [variableName] = info
                 },
                 /* updateValueFactory => */ (key, value) =>
                 {
-                    _ = value.TryAdd(variableName, info);
+                    _ = ((ConcurrentDictionary<string, PackageVariableCollectionInfo>)value).TryAdd(variableName, info);
                     return value;
                 });
         }
