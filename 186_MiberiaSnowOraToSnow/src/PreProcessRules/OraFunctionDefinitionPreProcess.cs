@@ -197,15 +197,15 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
         }
 
         /// <summary>
-        /// Restores the context. Clearing the name compares it to the case-sensitive name without
-        /// the External format used when it was set, so the two strings may differ.
+        /// Restores the context. Clearing the name compares it to the case-sensitive name with
+        /// the External format used when it was set.
         /// </summary>
         protected override void ExtendedExitNode(OraPlFunctionDefinition node, OraPreprocessContext ctx)
         {
             ctx.FunctionEmbedmentLevel--;
             ctx.OriginalProcedureOrFunctionName = 
                 string.Equals(ctx.OriginalProcedureOrFunctionName,
-                    node.Heading.Name.GetName(NameFormat.CaseSensitive)) ?
+                    node.Heading.Name.GetName(NameFormat.CaseSensitive | NameFormat.External)) ?
                     string.Empty : ctx.OriginalProcedureOrFunctionName;
             ctx.IsInsideFunction = false;
             ctx.ToSnowScriptUdf = true;
