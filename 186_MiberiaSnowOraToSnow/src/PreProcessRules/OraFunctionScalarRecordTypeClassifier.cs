@@ -104,7 +104,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 {
                     OraDecorations.SetUnambiguousFunctionScalarRecordTypeReference(declaration, ctx.ItemInstance);
                 }
-                else if (!aliasBlocked)
+                else
                 {
                     foreach (var name in declaration.VariablesNames.Names)
                     {
