@@ -108,7 +108,7 @@ public class OraLabelQualifierReferencePreProcess : BaseSearchAstDelegate<SqlMem
         {
             // The new name is label plus index, e.g. label outer and index i give outer_i, so it
             // cannot collide with the nearer loop's i.
-            string renamed = $"{names[0]}_{indexName}";
+            string renamed = $"{matched.Labels.First.LabelName.GetName()}_{indexName}";
             remaining[0] = renamed;
 
             if (innerStatement is ICompound renameSite)
@@ -170,8 +170,9 @@ public class OraLabelQualifierReferencePreProcess : BaseSearchAstDelegate<SqlMem
             remaining[0] = renamed;
 
             StampBareReferences(block, referencedName, renamed,
-                descendant => descendant is OraPlSqlBlock inner && inner != block &&
-                              OraDeclaredVariableUtils.GetDeclaredNames(inner).Contains(referencedName), ctx);
+                descendant => (descendant is OraPlSqlBlock inner && inner != block &&
+                              OraDeclaredVariableUtils.GetDeclaredNames(inner).Contains(referencedName)) ||
+                              referencedName.Equals(GetLoopIndexName(descendant), StringComparison.OrdinalIgnoreCase), ctx);
         }
 
         OraDecorations.SetLabelQualifierStripTarget(node, ctx.ItemInstance, string.Join(".", remaining));
@@ -192,8 +193,9 @@ public class OraLabelQualifierReferencePreProcess : BaseSearchAstDelegate<SqlMem
     {
         // The nearest enclosing block that declares the name must be the labeled block itself.
         var found = ctx.GetParents().FirstOrDefault(ctx, (_, parent) =>
-            parent is OraPlSqlBlock enclosing &&
-            OraDeclaredVariableUtils.GetDeclaredNames(enclosing).Contains(variableName));
+            (parent is OraPlSqlBlock enclosing &&
+            OraDeclaredVariableUtils.GetDeclaredNames(enclosing).Contains(variableName)) ||
+            variableName.Equals(GetLoopIndexName(parent), StringComparison.OrdinalIgnoreCase));
         // Also true when no enclosing block declares the name at all, since found is then null and
         // differs from the labeled block.
         return found != labeledBlock;
