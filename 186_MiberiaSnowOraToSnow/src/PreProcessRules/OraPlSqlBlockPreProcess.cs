@@ -15,8 +15,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
     {
         protected override void BeforeChildren(OraPlSqlBlock node, OraPreprocessContext ctx)
         {
-            // This flag is not a counter: leaving any nested block sets it to false, even while an
-            // outer block is still open.
+            // This flag is not a counter: it stays set until the outermost block (TopBlock) is left.
             ctx.IsInsideAnonymousBlock = true;
 
             var nestedBindingNames = new HashSet<string>(StringComparer.Ordinal);
@@ -74,7 +73,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 ctx.ActiveAmbiguousRecordVariableNames.Pop();
             }
 
-            ctx.IsInsideAnonymousBlock = false;
+            ctx.IsInsideAnonymousBlock = ctx.TopBlock != null && ctx.TopBlock != node;
 
             // Only the block that set TopBlock clears it on exit.
             if (ctx.TopBlock == node)
