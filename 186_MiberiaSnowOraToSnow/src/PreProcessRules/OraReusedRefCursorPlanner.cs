@@ -402,16 +402,20 @@ public static class OraReusedRefCursorPlanner
     private static string NextFreeName(string cursorName, HashSet<string> usedNames)
     {
         var suffix = 1;
+        var baseName = Unquote(cursorName);
 
         // HashSet.Add both tests and reserves the name, so repeated calls never hand out the same
         // name twice. For example, with cur_1 already used, cursor cur gets cur_2 and the next
         // site gets cur_3.
-        while (!usedNames.Add($"{cursorName}_{suffix}"))
+        while (!usedNames.Add($"{baseName}_{suffix}"))
         {
             suffix++;
         }
 
-        return $"{cursorName}_{suffix}";
+        var freeName = $"{baseName}_{suffix}";
+
+        // A delimited cursor name keeps its delimiters around the whole new name.
+        return baseName.Length == cursorName.Length ? freeName : $"\"{freeName}\"";
     }
 
     /// <summary>
