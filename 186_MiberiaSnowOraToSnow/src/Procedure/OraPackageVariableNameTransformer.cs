@@ -41,15 +41,16 @@ namespace Miberia.Snow.OraToSnow.Procedure
             {
                 member = OraCreatePackageTransformationUtils.GetQualifiedPackageNameWithoutQuotes(node);
                 // Only simple names take the object name from the implicit hierarchy; dotted names
-                // keep it empty before FixPackageName.
+                // take it from their decorated parent package.
                 implictHierachyName = context.GetImplicitHierarchyName();
             }
             else if(node is SqlDotName dotName)
             {
                 member = JSNameEmitterUtils.TransformNameToJSIdent(ProceduralIdentifierConverter,  dotName.Right, context);
+                implictHierachyName = OraDecorations.GetDecorationParentPackage(node, context.ItemInstance);
             }
 
-            // Normalized here for both branches, including the empty value left by a dotted name.
+            // Normalized here for both branches.
             implictHierachyName = OraPackageVariablesTransformationUtils.FixPackageName(ProceduralIdentifierConverter, implictHierachyName);
 
             result = Js.ExprMemberAccess(Js.SingleAccess(implictHierachyName), member);
