@@ -332,7 +332,7 @@ namespace Miberia.Snow.OraToSnow
 
             var newFromValues = new List<SqlFromElement> { joinElement };
 
-            foreach (var item in node.FromClause.Tables)
+            foreach (var item in fromValue.Tables)
             {
                 if (!OraDecorations.GetTableJoinRefDecoration(item, ctx.ItemInstance))
                 {
