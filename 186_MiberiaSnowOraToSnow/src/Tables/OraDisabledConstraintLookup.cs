@@ -116,6 +116,9 @@ internal static class OraDisabledConstraintLookup
 
     private static bool HasDisabledInlineConstraint(SqlColumnDefinition column)
     {
+        if (column.ColumnOptions == null)
+            return false;
+
         foreach (var option in column.ColumnOptions)
         {
             if (option is not OraColumnConstraintSequence constraints)
