@@ -31,7 +31,7 @@ namespace Miberia.Snow.OraToSnow.Utilities
                     // The match is a case-insensitive comparison of the resolved symbol name with
                     // the user-defined return type name. A built-in return type gives an empty
                     // name and does not match.
-                    if (returnType != null && symbol.ObjectName.Equals(GetReturnType(returnType), System.StringComparison.CurrentCultureIgnoreCase))
+                    if (returnType != null && symbol.ObjectName.Equals(GetReturnType(returnType), System.StringComparison.OrdinalIgnoreCase))
                     {
                         return true;
                     }
