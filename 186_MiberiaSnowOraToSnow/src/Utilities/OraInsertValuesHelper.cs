@@ -69,12 +69,11 @@ public static class OraInsertValuesHelper
         SqlExpr firstExpr = valuesConstructor.TableValueConstructor[0];
 
         // Direct match: e.g. VALUES 123 or VALUES funcCall(x).
-        if (firstExpr is { } firstExprValue &&
+        if (firstExpr is { } firstExprValue and not SqlParenthesizedExpr &&
             CommonUtils.ContainsExpression(firstExprValue, target))
         {
             // A single unparenthesized value is treated as the first column; this check runs
-            // before the list scan, so any target found anywhere inside the first row expression
-            // lands here.
+            // before the list scan but skips parenthesized rows, which the list scan handles.
             return 0;
         }
 
