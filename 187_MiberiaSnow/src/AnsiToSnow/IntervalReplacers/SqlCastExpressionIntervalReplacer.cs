@@ -48,7 +48,7 @@ public class SqlCastExpressionIntervalReplacer : BaseReplaceAstDelegate<SqlCastS
     /// and the parent is a column alias or canonical expression.
     /// </summary>
     protected override bool IsApplicable(SqlCastSpecification node, ToSnowContext context)
-    => !MigrationDataService.UseIntervalDatatype
+    => !(MigrationDataService?.UseIntervalDatatype ?? false)
         && context.IsParentColumnOrExprAlias(true)
         && node.Target is SqlCastTargetType
         {
