@@ -28,7 +28,7 @@ namespace Miberia.Snow.AnsiToSnow
         /// <summary>
         /// SQLSTATE used in place of the source NOT FOUND condition.
         /// </summary>
-        private const string SQLStateNotFoundPattern = "42S02";
+        private const string SQLStateNotFoundPattern = "02000";
 
         /// <summary>
         /// The not-found condition is rewritten as a one-item exception list holding an error-state
