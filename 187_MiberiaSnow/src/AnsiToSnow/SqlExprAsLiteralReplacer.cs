@@ -21,7 +21,7 @@ namespace Miberia.Snow.AnsiToSnow
       // The N' prefix is removed after trimming, so N'abc' becomes abc.
       var aliasName = node.Alias.LiteralValue.Text.Trim('\'');
       if (aliasName.StartsWith("N'")) {
-        aliasName = aliasName.Replace("N'", string.Empty);
+        aliasName = aliasName.Substring(2);
       }
 
       return Sql.ExprAlias(node.Expr, Sql.AsClause(AliasName(aliasName), node.Alias.Aas.HasValue));

@@ -35,9 +35,8 @@ namespace Miberia.Snow.AnsiToSnow
             string columnAlias = node.Alias.LiteralValue.Text.Trim('\'');
             if (columnAlias.StartsWith("N'"))
             {
-                // Replace removes every "N'" occurrence, not just the leading one, so such
-                // sequences inside the alias are also dropped.
-                columnAlias = columnAlias.Replace("N'", string.Empty);
+                // Only the leading "N'" is removed; the same pair inside the alias stays.
+                columnAlias = columnAlias.Substring(2);
             }
             if (columnAlias.StartsWith("@"))
             {
