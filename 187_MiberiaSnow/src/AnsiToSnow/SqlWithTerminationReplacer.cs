@@ -18,8 +18,7 @@ public abstract class SqlWithTerminationReplacer<TDelegator> : SingleReplaceAstD
     where TDelegator : class, ICompound, IStatement
 {
     /// <summary>
-    /// May be null because the import allows a default, yet it is dereferenced whenever a commented
-    /// statement is a code unit.
+    /// May be null because the import allows a default; code units are then not registered.
     /// </summary>
     private readonly ISqlCodeUnitStateHandler? codeUnitStateHandler;
     protected readonly IEwiInformationService EwiInformationService;
@@ -80,12 +79,12 @@ public abstract class SqlWithTerminationReplacer<TDelegator> : SingleReplaceAstD
 
         // The wrapper is registered as the code unit when it is one, otherwise the inner
         // statement, so each unit is recorded once.
-        if (node is ISqlCodeUnit)
+        if (codeUnitStateHandler is not null && node is ISqlCodeUnit)
         {
             codeUnitStateHandler.AddCodeUnit(node, ctx);
             codeUnitStateHandler.UpdateCodeUnitContextFlags(node, node, ctx);
         }
-        else if (statement is ISqlCodeUnit)
+        else if (codeUnitStateHandler is not null && statement is ISqlCodeUnit)
         {
             codeUnitStateHandler.AddCodeUnit(statement, ctx);
             codeUnitStateHandler.UpdateCodeUnitContextFlags(statement, statement, ctx);
