@@ -17,8 +17,8 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules {
       // The level is raised before the children are walked, so Visit sees this node's own depth: 1
       // for a procedure that no other procedure contains, and 2 for one directly inside it.
       ++ctx.ProcedureEmbedmentLevel;
-      // The flag is a plain boolean rather than a counter, so ExitNode clears it even when an
-      // outer procedure is still open.
+      // The flag is a plain boolean; ExitNode recomputes it from the enclosing nodes so it stays set
+      // while an outer procedure is still open.
       ctx.IsInsideProcedure = true;
 
       ExtendedBeforeChildren(node, ctx);
@@ -75,13 +75,13 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules {
       // Lowering the level here undoes the increment in BeforeChildren, so sibling procedures are
       // classified at the same depth.
       --ctx.ProcedureEmbedmentLevel;
-      ctx.IsInsideProcedure = false;
+      ctx.IsInsideProcedure = ctx.GetParents().Any(parent => parent is SqlCreateProcedure or ISqlNestedProcedureDefinition);
 
       ExtendedExitNode(node, ctx);
     }
 
     /// <summary>
-    /// Hook invoked after the counter restores the nesting level and clears the inside-procedure flag once the
+    /// Hook invoked after the counter restores the nesting level and the inside-procedure flag once the
     /// node's subtree has been exited.
     /// </summary>
     protected virtual void ExtendedExitNode(ISqlNestedProcedureDefinition node, TContext ctx) {
