@@ -198,7 +198,7 @@ void ScanBlockCommentContinuation()
 			valCh = (char) ch;
 			// valCh keeps the original case for the token text, while ch is lower-cased and used
 			// only to make decisions.
-			ch = char.ToLower((char)ch) // lower-cased so that mixed-case identifiers are recognized
+			ch = char.ToLowerInvariant((char)ch) // lower-cased so that mixed-case identifiers are recognized
 			; 
 		}
 	}
