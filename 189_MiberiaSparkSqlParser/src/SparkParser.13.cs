@@ -553,7 +553,7 @@ namespace Miberia.Spark.Sql.Parser
 			Token _t_0_bak = _t_0;
 
 			if (!s.MλAlloc(ref tm0))
-				goto N0;
+				return null;
 
 			m_1 = tm0.c.RootIndex;
 			tm0.c.Save();
