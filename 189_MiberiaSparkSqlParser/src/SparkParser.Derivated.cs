@@ -86,7 +86,7 @@ namespace Miberia.Spark.Sql.Parser
       Token purge_2_1 = purge_1_1;
       SqlIfNotExists ifNotExists_bk = ifNotExists_2;
 
-      if (!s.MλAlloc(ref c)) goto phase2;
+      if (!s.MλAlloc(ref c)) goto @default;
 
       idx0 = c.c.RootIndex;
       c.c.Save();
