@@ -172,6 +172,7 @@ namespace Miberia.Vt.Sql.Parser {
 			}
 
 			AddCh();
+			int recKind = noSym;
 
 			for (;;)
 			{
@@ -179,13 +180,15 @@ namespace Miberia.Vt.Sql.Parser {
 				{
 					case -1: {t.kind = eofSym; break;} // NextCh already done
 					// Reached when a dialect path dead-ends. The token is cut back to the last
-					// accepting position saved in recEnd and the scanner is moved behind it, then
-					// the base scanner resumes. For example, "||x" enters state 35, saves recEnd
-					// after the first '|', moves to state 1, and fails on 'x'.
+					// accepting position saved in recEnd and the scanner is moved behind it. A token
+					// accepted there is returned; otherwise the base scanner resumes. For example,
+					// "||x" enters state 35, saves recEnd after the first '|', moves to state 1,
+					// and fails on 'x'.
 					case 0:
 						{
 							tlen = recEnd - t.pos;
 							SetScannerBehindT();
+							if (recKind != noSym) {t.kind = recKind; break;}
 							return base.NextTokenImpl(recEnd);
 						}
 					// "||/" yields Extent+1, while "||" followed by anything else falls back
@@ -225,8 +228,8 @@ namespace Miberia.Vt.Sql.Parser {
 					case 11:
 						{t.kind = Tokens.Extent + 7; break;}
 					// Only the lowercase spelling "likeb" is matched here. An identifier that
-					// starts with 'l' but differs, such as "lower", falls back to the base
-					// scanner.
+					// starts with 'l' but differs, such as "lower", or only begins with it, such as
+					// "likebar", falls back to the base scanner.
 					case 12:
 						{
 							if (ch == 'i') {AddCh(); state = 13; continue;}
@@ -248,7 +251,10 @@ namespace Miberia.Vt.Sql.Parser {
 							else {state = 0; continue;}
 						}
 					case 16:
-						{t.kind = Tokens.Extent + 8; break;}
+						{
+							if (IsIdentPart(ch)) {state = 0; continue;}
+							t.kind = Tokens.Extent + 8; break;
+						}
 					case 17:
 						{
 							if (ch == 'l') {AddCh(); state = 18; continue;}
@@ -275,7 +281,10 @@ namespace Miberia.Vt.Sql.Parser {
 							else {state = 0; continue;}
 						}
 					case 22:
-						{t.kind = Tokens.Extent + 9; break;}
+						{
+							if (IsIdentPart(ch)) {state = 0; continue;}
+							t.kind = Tokens.Extent + 9; break;
+						}
 					case 23:
 						{t.kind = Tokens.Extent + 12; break;}
 					case 24:
@@ -310,7 +319,7 @@ namespace Miberia.Vt.Sql.Parser {
 					// looking further. "|/" gives Extent+22 and "||" continues to state 1.
 					case 35:
 						{
-							recEnd = pos;
+							recEnd = pos; recKind = Tokens.Extent + 18;
 							if (ch == '|') {AddCh(); state = 1; continue;}
 							else if (ch == '/') {AddCh(); state = 29; continue;}
 							else {t.kind = Tokens.Extent + 18; break;}
@@ -324,7 +333,7 @@ namespace Miberia.Vt.Sql.Parser {
 					// '?' alone is complete (Extent+20). "??" and "?+" extend it to longer tokens.
 					case 37:
 						{
-							recEnd = pos;
+							recEnd = pos; recKind = Tokens.Extent + 20;
 							if (ch == '?') {AddCh(); state = 4; continue;}
 							else if (ch == '+') {AddCh(); state = 28; continue;}
 							else {t.kind = Tokens.Extent + 20; break;}
@@ -357,25 +366,25 @@ namespace Miberia.Vt.Sql.Parser {
 					// 45 follow the same pattern for "~#", "!~~" and "!~#".
 					case 42:
 						{
-							recEnd = pos;
+							recEnd = pos; recKind = Tokens.Extent + 10;
 							if (ch == '*') {AddCh(); state = 23; continue;}
 							else {t.kind = Tokens.Extent + 10; break;}
 						}
 					case 43:
 						{
-							recEnd = pos;
+							recEnd = pos; recKind = Tokens.Extent + 11;
 							if (ch == '*') {AddCh(); state = 24; continue;}
 							else {t.kind = Tokens.Extent + 11; break;}
 						}
 					case 44:
 						{
-							recEnd = pos;
+							recEnd = pos; recKind = Tokens.Extent + 14;
 							if (ch == '*') {AddCh(); state = 25; continue;}
 							else {t.kind = Tokens.Extent + 14; break;}
 						}
 					case 45:
 						{
-							recEnd = pos;
+							recEnd = pos; recKind = Tokens.Extent + 15;
 							if (ch == '*') {AddCh(); state = 26; continue;}
 							else {t.kind = Tokens.Extent + 15; break;}
 						}
