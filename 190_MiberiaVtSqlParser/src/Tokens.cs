@@ -44,11 +44,11 @@ namespace Miberia.Vt.Sql.Parser
 		public static readonly int _GZIP_COMP = _GROUPED + 1;
 		public static readonly int _KSAFE = _GZIP_COMP + 1;
 		public static readonly int _MATERIALIZE = _KSAFE + 1;
-		public static readonly int _MANAGED = _KSAFE + 1;
+		public static readonly int _MANAGED = _MATERIALIZE + 1;
 		public static readonly int _MERGEOUT = _MANAGED + 1;
 		public static readonly int _MONEY = _MERGEOUT + 1;
 		public static readonly int _NODES = _MONEY + 1;
-		public static readonly int _NULLSEQUAL = _MONEY + 1;
+		public static readonly int _NULLSEQUAL = _NODES + 1;
 		public static readonly int _PARTITIONING = _NULLSEQUAL + 1;
 		public static readonly int _PATTERN = _PARTITIONING + 1;
 		public static readonly int _PLPGSQL = _PATTERN + 1;
