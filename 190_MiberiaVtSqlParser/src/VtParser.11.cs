@@ -440,7 +440,7 @@ namespace Miberia.Vt.Sql.Parser
                                     {
                                         c.c.Save();
                                         fragment = c.c.CreateFragment();
-                                        var elseIf = this.ElseIf(ref fragment);
+                                        var elseIf = this.ElseIf(in fragment);
                                         if (FT.MλIsFail(elseIf))
                                         {
                                             c.c.Rollback();
