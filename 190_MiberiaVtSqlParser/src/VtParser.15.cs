@@ -20,7 +20,7 @@ namespace Miberia.Vt.Sql.Parser {
     protected virtual VtLikeOperator? LikeOperator(in Fragment<Token> s) {
       CursorForFragment<Token> c = default;
       int p0 = 0;
-      int first = 1;
+      int first = 0;
       if (s.MλAlloc(ref c)) {
         p0 = c.c.RootIndex;
         if (!c.c.MoveNext()) {
