@@ -48,9 +48,11 @@ namespace Snowflake.Assessment.GenericScanner.Common.Utils
       FileDescriptor fileDescriptor = null;
       try
       {
-        // Every occurrence of RealPath is replaced, not only the prefix; with root "/a" and
-        // display "X", "/a/b/a/c" becomes "X/b/X/c".
-        string displayFilePath = fullFilePath.Replace(descriptor.RealPath, descriptor.DisplayPath);
+        // Only the leading RealPath is replaced; with root "/a" and display "X", "/a/b/a/c"
+        // becomes "X/b/a/c".
+        string displayFilePath = fullFilePath.StartsWith(descriptor.RealPath, StringComparison.Ordinal)
+          ? descriptor.DisplayPath + fullFilePath.Substring(descriptor.RealPath.Length)
+          : fullFilePath;
         // A null extension becomes empty so files without an extension still get a descriptor.
         string extensionName = fileSystem.GetExtension(fullFilePath) ?? "";
         // A size failure never throws here: it logs a warning and yields 0, so such a file is

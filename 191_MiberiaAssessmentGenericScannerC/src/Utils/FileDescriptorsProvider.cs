@@ -37,9 +37,11 @@ namespace Miberia.Assessment.GenericScanner.Common.Utils
             try
             {
 
-                // Swaps every occurrence of the real root for the display root, so a real root
-                // text appearing again deeper in the path is replaced too.
-                string displayPath = fullFilePath.Replace(descriptor.RealPath, descriptor.DisplayPath);
+                // Swaps the leading real root for the display root; real root text appearing
+                // again deeper in the path is left as it is.
+                string displayPath = fullFilePath.StartsWith(descriptor.RealPath, StringComparison.Ordinal)
+                    ? descriptor.DisplayPath + fullFilePath.Substring(descriptor.RealPath.Length)
+                    : fullFilePath;
                 // A null extension becomes empty so the descriptor constructor's lower-casing does
                 // not throw.
                 string extension = fileSystem.GetExtension(fullFilePath) ?? "";
