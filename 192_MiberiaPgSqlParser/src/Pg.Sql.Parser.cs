@@ -6,7 +6,7 @@ namespace Miberia.Pg.Sql.Parser
     {
         /// <summary>
         /// Codes that record which statement or clause the parser was inside when it recovered from
-        /// a syntax error. Values run from 63 to 99 so later stages can tell them apart from other
+        /// a syntax error. Values run from 63 to 100 so later stages can tell them apart from other
         /// error codes.
         /// </summary>
         public static class RecoveryErrorCodes
@@ -85,7 +85,7 @@ namespace Miberia.Pg.Sql.Parser
 
             public const int _ANALYZE_STATEMENT = 96;
 
-            public const int _ROUTINE_BODY = 96;
+            public const int _ROUTINE_BODY = 100;
 
             /// <summary>
             /// 97 and 98 record an expected END or semicolon, not a statement kind.
@@ -97,10 +97,10 @@ namespace Miberia.Pg.Sql.Parser
             public const int _IF_STATEMENT = 99;
 
             /// <summary>
-            /// One past the highest code in use (99), so a check like code &lt; _LAST_ERROR_CODE
-            /// covers this whole set. A new code would take 100 and move this marker up.
+            /// One past the highest code in use (100), so a check like code &lt; _LAST_ERROR_CODE
+            /// covers this whole set. A new code would take 101 and move this marker up.
             /// </summary>
-            public const int _LAST_ERROR_CODE = 100;
+            public const int _LAST_ERROR_CODE = 101;
         }
     }
 }
