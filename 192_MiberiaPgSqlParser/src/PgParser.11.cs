@@ -441,10 +441,9 @@ namespace Miberia.Pg.Sql.Parser {
         expression = parsedExpression;
 
         // Peeks at the token after the expression without consuming it; if no token can be read,
-        // the rule fails rather than building an ORDER BY item with no direction.
+        // nextToken stays null and the item is built with no direction.
         if(!RuntimeOps.GetRelativeItem(ref cursor.c, 0, ref nextToken)) {
-          cursor.c.Reset(root);
-          return null;
+          nextToken = null;
         }
         // A LIMIT right after the sort expression makes this rule fail as a whole, so the LIMIT
         // clause stays for the caller to parse instead of being taken as part of the ORDER BY
@@ -485,9 +484,9 @@ namespace Miberia.Pg.Sql.Parser {
           nullsFirstLast = parsedNullsFirstLast;
         }
       } else {
-        // Reached only when the fragment cannot be allocated; the result is then built from the
-        // null expression, direction and nulls ordering set at the top.
-        cursor.c.Restore();
+        // Reached only when the fragment cannot be allocated; the rule then fails.
+        cursor.c.Reset(root);
+        return null;
       }
       cursor.c.SyncParent();
       return CreateOrderDirection(expression, direction, nullsFirstLast);
