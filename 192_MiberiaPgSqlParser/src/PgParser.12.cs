@@ -511,8 +511,7 @@ namespace Miberia.Pg.Sql.Parser
 		}
 
 		/// <summary>
-		/// Matches SHARE UPDATE and then takes whatever non-failing token follows as the third
-		/// word. That token is not checked against EXCLUSIVE here.
+		/// Matches SHARE UPDATE and then requires EXCLUSIVE as the third word.
 		/// </summary>
 		protected virtual PgShareUpdateExclusive ShareUpdateExclusiveMode(in Fragment<Token> s)
 		{
@@ -552,8 +551,9 @@ namespace Miberia.Pg.Sql.Parser
 								if (cursor.c.MoveNext())
 								{
 									nextToken = cursor.c.Value;
-									if (!RT::FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(nextToken))
+									if (!RT::FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(nextToken) && nextToken.MλMatch<RObjectType>(Tokens._EXCLUSIVE, this, default(RObjectType)))
 									{
+										this.MλMatched(nextToken);
 										exclusiveToken = nextToken;
 										cursor.c.SyncParent();
 										return GenerateShareUpdateExclusive(shareToken, updateToken, exclusiveToken);
@@ -569,7 +569,7 @@ namespace Miberia.Pg.Sql.Parser
 		}
 
 		/// <summary>
-		/// Matches SHARE ROW and then takes the next non-failing token as the third word, in the
+		/// Matches SHARE ROW and then requires EXCLUSIVE as the third word, in the
 		/// same way as ShareUpdateExclusiveMode.
 		/// </summary>
 		protected virtual PgShareRowExclusive ShareRowExclusiveMode(in Fragment<Token> s)
@@ -608,8 +608,9 @@ namespace Miberia.Pg.Sql.Parser
 								if (cursor.c.MoveNext())
 								{
 									nextToken = cursor.c.Value;
-									if (!RT::FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(nextToken))
+									if (!RT::FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(nextToken) && nextToken.MλMatch<RObjectType>(Tokens._EXCLUSIVE, this, default(RObjectType)))
 									{
+										this.MλMatched(nextToken);
 										exclusiveToken = nextToken;
 										cursor.c.SyncParent();
 										return GenerateShareRowExclusive(shareToken, rowToken, exclusiveToken);
