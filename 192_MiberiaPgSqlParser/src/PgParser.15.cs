@@ -505,13 +505,12 @@ namespace Miberia.Pg.Sql.Parser
             SqlResultOffsetClause offsetClause = null;
             SqlFetchFirstClause fetchFirstClause = null;
 
-            // If the cursor cannot be allocated, a query is built from the all-null fields instead
-            // of returning null.
+            // If the cursor cannot be allocated, no query is built and null is returned.
             if (!s.MλAlloc(ref cursor))
             {
                 cursor.c.Restore();
-                cursor.c.SyncParent();
-                return CreateValuesQuery(valuesToken, rows, rowCommas, orderBy, limitClause, offsetClause, fetchFirstClause);
+                cursor.c.Reset(rootPosition);
+                return null;
             }
             rootPosition = cursor.c.RootIndex;
 
