@@ -29,7 +29,7 @@ public partial class PgParser : SqlParser
 		(s).MλAlloc
 		(ref 
 		cursor))
-		 goto L2;
+		 goto fail;
 		rootIndex = cursor.c.RootIndex; 
 		(cursor.c).Save();
 		
