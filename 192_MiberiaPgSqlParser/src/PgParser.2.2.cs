@@ -99,7 +99,7 @@ partial class PgParser
         else
         {
             Zenletia.Matchine.Runtime.MatcherOps.SetLength<ISqlAlterStatementAction>(actions, actionCount);
-            started = true;
+            return null;
         }
         if (started)
         {
