@@ -406,13 +406,12 @@ namespace Miberia.Pg.Sql.Parser
       SqlName endLabel = null;
       Zenletia.Parsers.Coco.Token colon = null;
       Fragment<Zenletia.Parsers.Coco.Token> fragment;
-      // Reached when the fragment cannot be allocated; a CompoundStat node is still built, with
-      // every part left null, instead of failing.
+      // Reached when the fragment cannot be allocated; the block fails with null, as the other
+      // rules do.
       if (!s.MλAlloc(ref cursor))
       {
-        cursor.c.Restore();
-        cursor.c.SyncParent();
-        return CreateCompoundStat(beginKeyword, atomicKeyword, statements, exceptionHandlers, endKeyword, endLabel);
+        cursor.c.Reset(offset);
+        return null;
       }
       offset = cursor.c.RootIndex;
       //SEQUENCE ELEMENT 1: Terminal(BEGIN) 
@@ -534,7 +533,7 @@ namespace Miberia.Pg.Sql.Parser
             cursor.c.Commit();
             endLabel = label;
             // Looks one token past the parsed name without consuming it; if no such token exists,
-            // keepLabel stays false and the name is given back.
+            // no COLON follows, so the name is kept.
             if (IL.GetRelativeItem(ref cursor.c, 1, ref colon))
             {
               if (colon != null && colon.MλMatch(Miberia.AnsiSql.Parser.Tokens._COLON, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
@@ -545,6 +544,8 @@ namespace Miberia.Pg.Sql.Parser
                 keepLabel = true;
               }
             }
+            else
+              keepLabel = true;
           }
           // Unless the label was confirmed, the cursor returns to the save point taken before the
           // name and endLabel gets its earlier value, so the name's tokens stay unconsumed.
