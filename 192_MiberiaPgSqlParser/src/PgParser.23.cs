@@ -70,10 +70,8 @@ namespace Miberia.Pg.Sql.Parser
             #endregion
             if (!s.MλAlloc(ref c))
             {
-                c.c.Restore();
-                _v_2_3 = __v_2_3;
-                c.c.SyncParent();
-                return CreateTableOnlyClause(_v_2_0, _v_2_2, _v_2_3);
+                c.c.Reset(mark);
+                return null;
             }
             mark = c.c.RootIndex;
             c.c.Save();
