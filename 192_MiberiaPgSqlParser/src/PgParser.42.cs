@@ -249,6 +249,7 @@ namespace Miberia.Pg.Sql.Parser
                 mλi1 = ro1;
                 goto alt7_1_round1_endalt;
             }
+            goto alt7_endalt;
             // The optional clause after IDENTITY did not match. The cursor is restored to just
             // after IDENTITY, and the node is built with mλi1 left at default.
             alt7_1_endalt:;
@@ -554,7 +555,7 @@ namespace Miberia.Pg.Sql.Parser
             SqlUniqueSpecification mλi2 = default;
             PgUsingIndex mλi3 = default;
             global::System.Collections.Generic.IList<ISqlConstraintCharacteristics> mλArray1 = default;
-            if (!s.MλAlloc(ref c)) goto alt14_1_endalt;
+            if (!s.MλAlloc(ref c)) goto alt14_endalt;
             mλPos = c.c.RootIndex;
             if (!c.c.MoveNext()) goto alt14_endalt;
             if (c.c.Value?.MλMatch(Tokens._ADD, this) != true)
