@@ -564,9 +564,7 @@ namespace Miberia.Pg.Sql.Parser
             bool attempt = true;
             Fragment<Token> frag;
             if (!s.MλAlloc(ref c)) {
-              c.c.Restore();
-              c.c.SyncParent();
-              return CreateLikePredicate(l, t0, b1, b5, b7);
+              return null;
             }
             i0 = c.c.RootIndex;
             c.c.Save();
