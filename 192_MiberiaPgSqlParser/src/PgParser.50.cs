@@ -53,7 +53,8 @@ namespace Miberia.Pg.Sql.Parser
 			}
 			else
 			{
-				cursor.c.Restore();
+				cursor.c.Reset(rootIndex);
+				return null;
 			}
 
 			bool matched = false;
