@@ -74,7 +74,7 @@ namespace Miberia.Pg.Sql.Parser {
             SqlCreateIndexProperties savedProperties = _CreateIndexPropertiesResult;
             Fragment<Token> fragment;
             bool matched;
-            int step = s.MλAlloc(ref mutated_s) ? StepCreate : RetryOnly;
+            int step = s.MλAlloc(ref mutated_s) ? StepCreate : StepReset;
             while (true) {
                 switch (step) {
                     case StepCreate:
@@ -571,11 +571,8 @@ namespace Miberia.Pg.Sql.Parser {
             Fragment<Token> fragment;
             bool matched;
             if (!s.MλAlloc(ref mutated_s)) {
-                S_AsSubqueryClause |= 1u;
-                mutated_s.c.Restore();
-                _DataFillingOptionResult = savedDataFillingOption;
-                mutated_s.c.SyncParent();
-                return this.CreatePgAsSubqueryClause(_ColumnNameListResult, _CreateTableOptions, _AS, _SubQueryResult, _DataFillingOptionResult);
+                mutated_s.c.Reset(rootIndex);
+                return null;
             }
             rootIndex = mutated_s.c.RootIndex;
             mutated_s.c.Save();
