@@ -237,7 +237,7 @@ partial class PgParser
         else
         {
             c.c.Restore();
-            matched = true;
+            matched = false;
         }
         if (matched)
         {
