@@ -23,8 +23,8 @@ namespace Miberia.Pg.Sql.Parser
 			Token p = null;
 			if (!(s.MλAlloc(ref c)))
 			{
-				c.c.Restore();
-				goto L_fail;
+				c.c.Reset(l);
+				goto L_fail_1;
 			}
 			l = c.c.RootIndex;
 			if (!(c.c.MoveNext()))
@@ -54,9 +54,8 @@ namespace Miberia.Pg.Sql.Parser
 			// which re-tests the same current token and does not advance the cursor.
 			if ((c.c.Value == null ? !(Tokens._SUPERUSER == null) : !(c.c.Value.MλMatch<RObjectType>(Tokens._SUPERUSER, this, default(RObjectType)))))
 			{
-				// This is reached both when the first token is not SUPERUSER and when the cursor
-				// could not be allocated. In both cases the method goes on to the remaining
-				// keywords.
+				// This is reached when the first token is not SUPERUSER. The method then goes on
+				// to the remaining keywords.
 				this.MλFailed(c.c.Value);
 				goto L_fail;
 			}
