@@ -201,7 +201,10 @@ namespace Miberia.Pg.Sql.Parser
 
             return new PgGeometryTypeParameters(
                 ToAtom(lpar, Punctuator.Lpar),
-                (PgGeometryTypeKeyword)mapper.GetKeyword<PgGeometryTypeKeywords>(tkgeometryType, category),
+                new PgGeometryTypeKeyword(
+                    tkgeometryType.val,
+                    mapper.GetKeyword<PgGeometryTypeKeywords>(tkgeometryType, category),
+                    ref CreateAtomMetadata(tkgeometryType)),
                 ToAtom(comma, Punctuator.Comma),
                 srid,
                 ToAtom(rpar, Punctuator.Rpar));
