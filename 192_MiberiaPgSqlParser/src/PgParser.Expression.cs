@@ -403,7 +403,7 @@ public partial class PgParser
 			}
 			goto L2;
 		}
-		goto L1;
+		goto L4;
 		L0:
 		cγ.c.Save();
 		var fγ0 = cγ.c.CreateFragment();
