@@ -485,7 +485,7 @@ namespace Miberia.Pg.Sql.Parser
 			var en = w;
 			if (!(s.MλAlloc(ref f)))
 			{
-				goto L4;
+				goto L8;
 			}
 			t = f.c.RootIndex;
 			if (!(f.c.MoveNext()))
