@@ -354,6 +354,8 @@ public partial class PgParser
 
         if (!s.MλAlloc(ref c))
         {
+            c.Reset(c_mark);
+            return null;
             c.Restore();
             c_state |= 1U;
             if (c.Value.MλMatch(Tokens._RESTRICT, this))
@@ -593,6 +595,8 @@ public partial class PgParser
 
         if (!s.MλAlloc(ref c))
         {
+            c.Reset(c_mark);
+            return null;
             c_state |= 1U;
             c.Restore();
             N_first_13 = c_backup_14;
