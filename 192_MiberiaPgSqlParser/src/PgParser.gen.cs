@@ -205,7 +205,7 @@ namespace Miberia.Pg.Sql.Parser
 
 	        if (s.MλAlloc(ref cursor) == false)
 	        {
-	            step = StepRetryWithoutTimes;
+	            return null;
 	        }
 	        else
 	        {
