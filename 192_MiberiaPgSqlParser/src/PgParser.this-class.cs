@@ -29,7 +29,7 @@ namespace Miberia.Pg.Sql.Parser
             // it back.
             Token c_no = t3;
             Fragment<Token> frag;
-            if (!s.MλAlloc(ref c)) goto __fail;
+            if (!s.MλAlloc(ref c)) goto _fatal;
             l = c.c.RootIndex;
 
             if (!c.c.MoveNext()) goto __reset;
@@ -121,7 +121,7 @@ namespace Miberia.Pg.Sql.Parser
             // restore it.
             SqlParameterList saved_args = c_args;
             Fragment<Token> frag;
-            if (!s.MλAlloc(ref c)) goto _backrev;
+            if (!s.MλAlloc(ref c)) goto _fatal;
             l = c.c.RootIndex;
 
             if (!c.c.MoveNext()) goto __reset;
