@@ -95,6 +95,7 @@ namespace Snowflake.SnowConvert.Json.Parser
                         .Save(node, locationStructure);
                 }
 
+                pendingParseErrors.Clear();
                 pendingLocationNode.Clear();
                 mainSource = (JsonSource)completeSourceBuilder.ToSource();
             }
