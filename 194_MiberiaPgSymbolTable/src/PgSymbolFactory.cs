@@ -33,7 +33,7 @@ namespace Miberia.Pg.SymbolTable
             IFunctionSymbol symbol;
             // A TABLE return type gives a table-valued symbol. Every other return type gives a
             // PgScalarFunctionSymbol.
-            if (node.ReturnsClause.Value.ReturnsType is SqlReturnsDataType sqlReturnsDataType && sqlReturnsDataType.DataType is SqlTableType)
+            if (node.ReturnsClause.Value?.ReturnsType is SqlReturnsDataType sqlReturnsDataType && sqlReturnsDataType.DataType is SqlTableType)
             {
                 symbol = this.CreateTableValuedFunction(key, language, node.ParameterList.Value, type, isMultiStatement, ctx);
             }
