@@ -62,8 +62,12 @@ namespace Miberia.Common.SymbolTable.Interfaces
             {
                 ["NAME"] = name,
                 ["SYMBOLTYPE"] = SymbolTypeName,
-                [TypeKey] = SqlTypeName,
             };
+
+            if (SqlTypeName != null)
+            {
+                result[TypeKey] = SqlTypeName;
+            }
 
             AddDeclaredSize(result);
             result["INNERSYMBOLS"] = innerSymbols;
