@@ -449,9 +449,12 @@ namespace Miberia.Common.SymbolTable
 
 		private ISymbol TryGetAsLocalSymbol(ISymbolKey symbolKey)
 		{
-			if (_symbols.ContainsKey(symbolKey))
+			lock (_collectionsLock)
 			{
-				return _symbols[symbolKey];
+				if (_symbols.ContainsKey(symbolKey))
+				{
+					return _symbols[symbolKey];
+				}
 			}
 
 			return null;
@@ -459,7 +462,14 @@ namespace Miberia.Common.SymbolTable
 
 		private ISymbol TryGetAsNamedContext(ISymbolKey symbolKey, ExceptionHandler exceptionHandler, CancellationToken cancellationToken)
 		{
-			if (_namedScopes.TryGetValue(symbolKey, out ScopeRef item))
+			ScopeRef item;
+			bool found;
+			lock (_collectionsLock)
+			{
+				found = _namedScopes.TryGetValue(symbolKey, out item);
+			}
+
+			if (found)
 			{
 				return (ISymbol)(item.Item ?? item.GetItem(_repo, exceptionHandler, cancellationToken));
 			}
@@ -479,7 +489,24 @@ namespace Miberia.Common.SymbolTable
 
 		private void RemoveScopeSymbol(IScopeSymbol scopeSymbol)
 		{
-			RemoveLocked(_namedScopes, scopeSymbol.Key);
+			if (scopeSymbol.Key == null)
+			{
+				lock (_collectionsLock)
+				{
+					for (int i = 0; i < Scopes.Count; i++)
+					{
+						if (ReferenceEquals(Scopes[i].Item, scopeSymbol))
+						{
+							Scopes.RemoveAt(i);
+							break;
+						}
+					}
+				}
+			}
+			else
+			{
+				RemoveLocked(_namedScopes, scopeSymbol.Key);
+			}
 			lock (_collectionsLock) _scopesHardRefs?.Remove(scopeSymbol);
 		}
 
