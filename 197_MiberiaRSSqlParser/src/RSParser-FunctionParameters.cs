@@ -35,6 +35,7 @@ public partial class RSParser
                 StartSet.Builder builder = new StartSet.Builder();
                 builder.Add(Miberia.AnsiSql.Parser.Tokens._VOLATILE);
                 builder.Add(Miberia.Pg.Sql.Parser.Tokens._STABLE);
+                builder.Add(Miberia.Pg.Sql.Parser.Tokens._IMMUTABLE);
                 builder.Add(Tokens._LAMBDA);
                 builder.Add(Tokens._IAM_ROLE);
                 builder.Add(Tokens._RETRY_TIMEOUT);
@@ -55,6 +56,7 @@ public partial class RSParser
             FollowSet.Builder builder = new FollowSet.Builder();
             builder.Add(Miberia.AnsiSql.Parser.Tokens._VOLATILE);
             builder.Add(Miberia.Pg.Sql.Parser.Tokens._STABLE);
+            builder.Add(Miberia.Pg.Sql.Parser.Tokens._IMMUTABLE);
             builder.Add(Tokens._LAMBDA);
             builder.Add(Tokens._IAM_ROLE);
             builder.Add(Tokens._RETRY_TIMEOUT);
