@@ -362,8 +362,8 @@ namespace Miberia.RS.Sql.Parser
             }
             else
             {
-                cursor.c.Restore();
-                firstEncoding = 1;
+                cursor.c.Reset(start);
+                return null;
             }
 
             // The same current token is compared against each listed encoding in turn, and the
