@@ -229,7 +229,7 @@ namespace Miberia.RS.Sql.Parser
 			Token formatToken = null;
 			if ((! (s.MλAlloc(ref c))))
 			{
-			goto LBL_2;
+			goto LBL_5;
 			}
 			l = ((int)(c.c).RootIndex);
 			if ((! (c.c.MoveNext())))
