@@ -218,7 +218,7 @@ public partial class RSParser : PgParser
         IList<AST.RSPartitionLocation> __location43 = null;
         IList<Token> __p44 = null;
         var _e42 = __IfNotExists42;
-        if (!s.MλAlloc(ref ___f)) goto __L5;
+        if (!s.MλAlloc(ref ___f)) goto __L1;
         _l = ___f.c.RootIndex;
         if (!___f.c.MoveNext()) goto __L2;
         System.Boolean ___s756;
