@@ -286,8 +286,8 @@ namespace Miberia.RS.Sql.Parser
 			if (!s.MλAlloc(ref c))
 			{
 				c.c.Restore();
-				c.c.SyncParent();
-				return CreateAlterRowLevelSecurity(rowLevelSecurity, onOff, conjunction, forDataShares);
+				c.c.Reset(root);
+				return null;
 			}
 
 			root = c.c.RootIndex;
