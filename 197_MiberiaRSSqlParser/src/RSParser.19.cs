@@ -42,7 +42,7 @@ namespace Miberia.RS.Sql.Parser
 
             if (!s.MλAlloc(ref cursor))
             {
-                goto L2;
+                goto L5;
             }
 
             rootIndex = cursor.c.RootIndex;
