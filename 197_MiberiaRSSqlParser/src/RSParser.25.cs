@@ -428,6 +428,8 @@ namespace Miberia.RS.Sql.Parser
                             }
                             else {
                                 this.MλFailed(cursor.c.Value);
+                                cursor.c.Restore();
+                                cursor.c.MoveNext();
                             }
                         }
                     }
