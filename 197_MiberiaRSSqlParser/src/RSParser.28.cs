@@ -30,9 +30,7 @@ public partial class RSParser : PgParser
 		Token savedAsToken = asToken;
 		if (!s.MλAlloc(ref c))
 		{
-			c.c.Restore();
-			c.c.SyncParent();
-			return CreateUnloadOptionAsLiteralValue(keyword, asToken, literal, unit);
+			return null;
 		}
 		int rootIndex = c.c.RootIndex;
 		bool asFailed = false;
@@ -334,6 +332,10 @@ public partial class RSParser : PgParser
 				return CreatePartitionBy(partitionToken, byToken, leftParen, elements, commas, rightParen, includeToken);
 			}
 			MλFailed(c.c.Value);
+		}
+		else
+		{
+			return null;
 		}
 		// The node is built without INCLUDE, and the cursor is restored to just after the closing
 		// paren.
