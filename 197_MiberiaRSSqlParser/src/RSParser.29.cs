@@ -238,10 +238,9 @@ public partial class RSParser
         queryIdToken = default(Token);
         queryIdTokenLoopLatch = queryIdToken;
 
-        // A failed allocation jumps to the optional-branch fallback, and the cursor is used there
-        // without being allocated.
+        // A failed allocation ends the rule and returns default before the cursor is used.
         if (!s.MλAlloc(out c))
-            goto _IfThenElse;
+            goto parserBlockEnd;
         originalRoot = c.RootIndex;
 
         if (!c.MoveNext())
@@ -343,7 +342,7 @@ public partial class RSParser
         loopTest = 0U;
 
         if (!s.MλAlloc(out c))
-            goto _AllocFailed;
+            goto parserBlockEnd;
         BeginTransaction_originalRoot = c.RootIndex;
 
         if (!c.MoveNext())
@@ -452,8 +451,7 @@ public partial class RSParser
         c.Reset(BeginTransaction_originalRoot);
         goto parserBlockEnd;
 
-    // A failed allocation jumps into the WORK fallback, and the cursor is used there without being
-    // allocated.
+    // Not reached: a failed allocation returns default before the cursor is used.
     _AllocFailed:
         c.Restore();
         goto _IfThenElse24;
@@ -561,7 +559,7 @@ public partial class RSParser
         loopTest = 0U;
 
         if (!s.MλAlloc(out c))
-            goto _AllocFailed;
+            goto parserBlockEnd;
         originalRoot = c.RootIndex;
 
         if (!c.MoveNext())
@@ -603,8 +601,7 @@ public partial class RSParser
         c.Reset(originalRoot);
         goto parserBlockEnd;
 
-    // A failed allocation jumps into the EXIT_HANDLER fallback, and the cursor is used there
-    // without being allocated.
+    // Not reached: a failed allocation returns default before the cursor is used.
     _AllocFailed:
         c.Restore();
         goto _IfThenElse;
