@@ -155,14 +155,20 @@ public partial class RSParser : PgParser
         if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
-            // Receives the same fragment s as the base call. The pivot attempt has to leave the
+            // Runs on a fragment of this cursor, from the same start as the base call. The pivot attempt has to leave the
             // position unchanged on failure so base.AfterTableReference starts at the same place.
-            var pivotQuery = PivotUnPivotQuery(tr, in s);
+            cursor.c.Save();
+            var pivotFragment = cursor.c.CreateFragment();
+            var pivotQuery = PivotUnPivotQuery(tr, in pivotFragment);
             if (!AnyFail.MλIsFail(pivotQuery))
             {
+                cursor.c.Sync();
+                cursor.c.Commit();
                 cursor.c.SyncParent();
                 return pivotQuery;
             }
+
+            cursor.c.Rollback();
         }
 
         // Undoes anything the failed pivot attempt moved before handing off to the base parser.
