@@ -65,7 +65,7 @@ namespace Miberia.RS.Sql.Parser
             (Token perm, Token with) dc = default;
             if ( !s.MλAlloc(ref c)) 
             {
-                goto L2;
+                goto L6;
             }
             // The root index is kept so that a total failure can rewind the cursor to where this
             // rule started.
@@ -370,8 +370,11 @@ L6: ;
                     goto L1;
                 }
             }
-            // This retry runs once. It is also reached when the fragment could not be allocated,
-            // and then Restore and Rollback act on a default cursor.
+            else
+            {
+                goto L2;
+            }
+            // This retry runs once. It is reached only after the fragment was allocated.
             if(( l & 1u) == 0) 
             {
                 l |= 1;
