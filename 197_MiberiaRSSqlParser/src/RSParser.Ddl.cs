@@ -107,10 +107,7 @@ public partial class RSParser : PgParser
 		return null;
 
 		allocFailed:
-		cursor.c.Restore();
-		// Reaching this after a failed allocation still attempts UNRESTRICTED, since bit 0 of
-		// tried starts clear.
-		goto tryUnrestricted;
+		return null;
 
 		matchResult:
 		cursor.c.SyncParent();
@@ -313,6 +310,8 @@ public partial class RSParser : PgParser
 		}
 		cursor.c.Rollback();
 	}
+	else
+		return null;
 	// Clauses are optional: on failure, restore the position before them and succeed with the
 	// saved, empty lists.
 	if((tried & (1u << 0)) == 0)
@@ -413,7 +412,7 @@ Token savedActionToken = actionToken;
 	Fragment<Token> fragment;
 
 	if(!s.MλAlloc(out cursor))
-		goto clausesFailed;
+		return null;
 	rootIndex = cursor.c.RootIndex;
 
 	// ALTER
