@@ -97,8 +97,7 @@ public partial class RSParser : Miberia.Pg.Sql.Parser.PgParser
 				}
 			}
 		} else {
-			λInput.Restore();
-			λTrySchema = true;
+			λTrySchema = false;
 		}
 		
 		// When TABLE fails, the cursor is still on the token after EXTERNAL, so SCHEMA is tested
