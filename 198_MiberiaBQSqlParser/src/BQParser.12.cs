@@ -189,7 +189,7 @@ namespace Miberia.BQ.Sql.Parser
 		Miberia.AnsiSql.AST.SqlLiteralExpr l1;
 
 
-			if(!s.MλAlloc(ref c)) goto Lcf0;
+			if(!s.MλAlloc(ref c)) return default(Miberia.BQ.Sql.Ast.BQCollate);
 			l2=c.c.RootIndex;
 			if(!c.c.MoveNext()) goto Lf0;
 			if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLLATE,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; }
@@ -244,7 +244,7 @@ namespace Miberia.BQ.Sql.Parser
 			// through Lcf0.
 			if((object)v1!=null) {
 				if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v8=c.c.Value;  goto Lp0;  } 
-				this.MλFailed(c.c.Value);
+				this.MλFailed(c.c.Value); l0|=1u;
 			}
 			Lcf0:
 			if((l0&1u)==0u){ c.c.Restore();l0|=1u; v8=v9; goto Lp0; }
@@ -314,7 +314,8 @@ namespace Miberia.BQ.Sql.Parser
 			// After the three keywords, the column list is optional. Bit 1 of l0 allows a single
 			// fallback that restores the cursor to just after COLUMNS and returns with v4 at its
 			// earlier value.
-			if(s.MλAlloc(ref c)) { 
+			if(!s.MλAlloc(ref c)) return default(Miberia.BQ.Sql.Ast.BQWithPartitionColumnsTableOption);
+			{ 
 				l2=c.c.RootIndex;
 				if(!c.c.MoveNext()) goto Lf0;
 				if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._WITH,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; }
@@ -333,8 +334,8 @@ namespace Miberia.BQ.Sql.Parser
 					if(Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(v3)){ c.c.Rollback(); } else { c.c.Sync(); c.c.Commit(); v4=v3; goto Lp0;}
 				}
 			}
-			// This point is also reached when MλAlloc fails. The fallback then runs on a cursor
-			// that was never allocated.
+			// This point is reached when ColumnDefinitionList fails. The fallback then returns
+			// the option without a column list.
 			if((l0&1u)==0u){l0|=1u; c.c.Restore(); v4=v5; goto Lp0;} 
 			c.c.Rollback();
 			Lf0:
@@ -392,8 +393,8 @@ namespace Miberia.BQ.Sql.Parser
 		Token v1=default(Token);
 
 
-			// When allocation fails, control jumps to the VALUE test without a cursor position.
-			if(!s.MλAlloc(ref c)) { c.c.Restore(); goto Lalt0; }
+			// When allocation fails, the match fails at once.
+			if(!s.MλAlloc(ref c)) return default(Miberia.BQ.Sql.Ast.BQAsStructValue);
 			l2=c.c.RootIndex;
 			if(!c.c.MoveNext()) goto Lf0;
 			if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._AS,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; }
