@@ -136,8 +136,7 @@ namespace Miberia.BQ.Sql.Parser
             List<SqlStartOption> options = null;
             Token view = null;
             SqlIfNotExists ifNotExists = null;
-            // When allocation fails, every token stays null and the else branch restores the
-            // cursor before the start node is still built from those nulls.
+            // When allocation fails, the else branch resets the cursor and returns null.
             if (s.MλAlloc(ref f))
             {
                 root = f.c.RootIndex;
@@ -195,7 +194,8 @@ namespace Miberia.BQ.Sql.Parser
             }
             else
             {
-                f.c.Restore();
+                f.c.Reset(root);
+                return null;
             }
 
             f.c.SyncParent();
