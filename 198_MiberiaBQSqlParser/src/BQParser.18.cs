@@ -704,9 +704,8 @@ next_branch_1:
   }
 
   /// <summary>
-  /// Takes the leading token without a kind test and keeps it in t1, so whether the statement
-  /// matches depends on SetAlterSchemaProperty. Returns null, with the cursor reset, if there is no
-  /// token or the property fails.
+  /// Takes the leading SET token and keeps it in t1, and then requires SetAlterSchemaProperty.
+  /// Returns null, with the cursor reset, if there is no SET token or the property fails.
   /// </summary>
   protected virtual BQSetAlterSchema? SetAlterSchema(in Fragment<Token> s)
   {
@@ -721,6 +720,15 @@ next_branch_1:
       if (!a.c.MoveNext())
         goto RollbackW;
       
+      if (a.c.Value is null || !a.c.Value.MλMatch<RObjectType>(Tokens._SET, this, default(RObjectType)))
+      {
+        MλFailed(a.c.Value);
+        goto RollbackW;
+      }
+      else
+      {
+        MλMatched(a.c.Value);
+      }
       /* Terminal */
       t0 = a.c.Value;
       t1 = t0;
