@@ -407,6 +407,11 @@ namespace Miberia.BQ.Sql.Parser
 				}
 			}
 
+			if (_RAISE == null)
+			{
+				return null;
+			}
+
 			cursor.c.Restore();
 			// This cuts the option list back to its length before USING was tried. Since when_
 			// starts empty, that length is 0.
@@ -414,8 +419,7 @@ namespace Miberia.BQ.Sql.Parser
 
 			cursor.c.SyncParent();
 
-			// This is reached even when RAISE itself did not match but the cursor was allocated
-			// past it. _RAISE may then be null.
+			// This is reached only after RAISE itself matched, so _RAISE is set.
 			return CreateRaise(_RAISE, when_, default(IList<Token>));
 		}
 
