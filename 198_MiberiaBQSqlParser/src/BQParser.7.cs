@@ -230,7 +230,7 @@ public partial class BQParser
         BQOptions? options2 = default;
         SqlNotNullClause? savedNnull = _nnull;
         SqlName? savedName = _name;
-        if (!s.MλAlloc(ref c)) goto retry_options;
+        if (!s.MλAlloc(ref c)) goto error;
 
         root = c.c.RootIndex;
         c.c.Save();
