@@ -455,12 +455,10 @@ namespace Miberia.BQ.Sql.Parser
 			int mCount79633991 = 0;
 			Miberia.AnsiSql.AST.SqlReturnsClause szBackupVar8ed70f5d_returnsClause = szBackupVer250f4374_returnsClause;
 			Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> a79633991;
-			// If no cursor can be allocated, control jumps into the suffix-options skip handler.
-			// With bit 1 still clear, that path builds a definition from the still-empty bindings
-			// instead of failing.
+			// If no cursor can be allocated, the match fails.
 			if (!s.λAlloc(out cl79633991))
 			{
-				goto szBackupLbl250f66310_controlloop;
+				goto M79633991_fail;
 			}
 			k79633991 = cl79633991.c.RootIndex;
 			cl79633991.c.Save();
