@@ -36,7 +36,7 @@ namespace Miberia.Snow.BQToSnow
         {
             // A single \x anywhere switches the whole literal to HEX, so any plain characters must
             // also be hex-encoded.
-            var hasHexEscape = node.Literal.Text.Contains(HexEscapePrefix);
+            var hasHexEscape = node.Literal.Text.IndexOf(HexEscapePrefix, StringComparison.OrdinalIgnoreCase) >= 0;
             var format = hasHexEscape ? HexFormat : Utf8Format;
 
             var literalText = ParseByteLiteral(node.Literal.Text, hasHexEscape);
