@@ -50,15 +50,17 @@ public class BQCaseInsensitiveComparisonReplacer : SingleReplaceAstDelegate<ISql
                 : exp;
         }
 
-        // Otherwise each literal becomes its own SEARCH and they are joined with OR, e.g. IN
-        // ('a','b') gives SEARCH(..'a'..) OR SEARCH(..'b'..).
+        // Otherwise each literal becomes its own SEARCH and they are joined with OR (AND when
+        // negated), e.g. IN ('a','b') gives SEARCH(..'a'..) OR SEARCH(..'b'..).
         foreach (var arg in arguments)
         {
             var literal = TrimQuotes(arg.GetValue());
             var search = CreateSearchFunction(node, literal);
             resultExpression = resultExpression == null
                 ? search
-                : Sql.Or(resultExpression, search);
+                : node.IsNegativeComparison()
+                    ? (SqlExpr)Sql.And(resultExpression, search)
+                    : (SqlExpr)Sql.Or(resultExpression, search);
         }
 
         return resultExpression;
