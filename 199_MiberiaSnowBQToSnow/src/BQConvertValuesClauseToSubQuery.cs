@@ -44,10 +44,10 @@ public class BQConvertValuesClauseToSubQuery : IBQConvertValuesClauseToSubQuery
             Sf.SelectBody(null, (tableValueConstructor.First as SqlParenthesizedExpr)?.Expr, null));
         var unionParts = new List<ISqlQuery>();
 
-        // A single row needs no set operation; this path does not pass the column list on.
+        // A single row needs no set operation.
         if (tableValueConstructor.Count == 1)
         {
-            return Sql.InsertValuesSubQuery(firstSelect);
+            return Sql.InsertValuesSubQuery(firstSelect, node.ColumnList.Value);
         }
 
         // The explicit cast throws on any row that is not parenthesized, so callers must check
