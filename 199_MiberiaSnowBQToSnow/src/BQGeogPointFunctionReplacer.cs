@@ -30,8 +30,8 @@ public class BQGeogPointFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionE
             var lat = (SqlArgument)(SqlArgumentBase)node.ArgumentList.Arguments[1];
             string longitude = GetSignedNumericLiteral(lng.Expr);
             string latitude = GetSignedNumericLiteral(lat.Expr);
-            // Example: ST_GEOGPOINT(-73.9, 40.7) becomes 'POINT(73.9 40.7)', because the negate
-            // branch returns the literal text without its minus sign.
+            // Example: ST_GEOGPOINT(-73.9, 40.7) becomes 'POINT(-73.9 40.7)', because the negate
+            // branch returns the literal text with its minus sign.
             string result = $"POINT({longitude} {latitude})";
             expr = Sql.Argument(Sql.LiteralExpr(result));
             EwiProcessor.AddEwiDecoration(expr, ctx, IssueName.FunctionAttributesRemoved,
@@ -54,7 +54,7 @@ public class BQGeogPointFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionE
     {
         if (expr is SqlNegate { Expr: SqlSignedNumericLiteral negative })
         {
-            return negative.Literal.Text;
+            return "-" + negative.Literal.Text;
         }
 
         if (expr is SqlPositive { Expr: SqlSignedNumericLiteral positive })
