@@ -25,13 +25,13 @@ namespace Miberia.Snow.BQToSnow
             var firstArg = node.ArgumentList.Arguments.First;
 
 
-            // With only the JSON argument, a NULL literal is passed as the path so the call still
-            // has two arguments.
+            // With only the JSON argument, an empty path literal (the root) is passed as the path
+            // so the call still has two arguments.
             if (node.ArgumentList.Arguments.Count == 1)
             {
                 var args = Sql.ArgumentList(
                     firstArg,
-                    Sql.Argument(Sql.LiteralExpr(SqlLiteral.Null)));
+                    Sql.Argument(Sql.LiteralExpr("")));
                 return node.Copy(functionName, args, ctx);
             }
 
