@@ -35,7 +35,7 @@ namespace Miberia.Snow.BQToSnow
 
             // A null redundant set means nothing is suppressed for this function. Container
             // options are only non-empty inside a Python UDF.
-            var effectiveNames = optionNames.Where(name => (redundantNames == null || !redundantNames.Contains(name)) &&
+            var effectiveNames = (optionNames ?? Enumerable.Empty<string>()).Where(name => (redundantNames == null || !redundantNames.Contains(name)) &&
                                                            !containerNames.Contains(name));
             var joinedNames = string.Join(", ", effectiveNames).ToUpperInvariant();
 
