@@ -13,7 +13,7 @@ public class BQTimestampLiteralReplacer : SingleReplaceAstDelegate<SqlLiteralExp
     /// An offset such as "+05" or "-08:00", or a slash-separated zone name such as
     /// "America/Los_Angeles", must end the literal for it to count as zoned.
     /// </summary>
-    private const string TimestampTzRegex = "([-+]\\d{1,2}(:\\d{2})?|[A-Za-z]+(?:\\/[A-Za-z_]+)+)$";
+    private const string TimestampTzRegex = "((?<=:\\d{1,2}(?:\\.\\d+)?\\s?)[-+]\\d{1,2}(:\\d{2})?|[A-Za-z]+(?:\\/[A-Za-z_]+)+)$";
     private const string TimezoneNameRegex = "[A-Za-z]+(?:\\/[A-Za-z_]+)+$";
     private const string UniversalTime = "UTC";
 
