@@ -58,9 +58,9 @@ namespace Miberia.Snow.BQToSnow.CreateFunction
                 else if (expr is BQRawStringLiteralExpr rawString)
                 {
                     var literal = rawString.LiteralValue.Text;
-                    // Trim removes every leading and trailing 'r', then quotes, so a body that
+                    // Trim removes every leading and trailing 'r' or 'R', then quotes, so a body that
                     // starts or ends with the letter r also loses it.
-                    literal = literal.Trim('r');
+                    literal = literal.Trim('r', 'R');
                     literal = literal.Trim('\"');
                     literal = literal.Trim('\'');
                     routineBody = Sf.AsStringBody(Sf.ProcedureBodyString(literal));
@@ -68,9 +68,9 @@ namespace Miberia.Snow.BQToSnow.CreateFunction
                 else if (expr is BQMultipleQuotesLiteralExpr multipleQuotesLiteral)
                 {
                     var literal = multipleQuotesLiteral.LiteralValue.Text;
-                    // Only double quotes are trimmed here; single quotes around a multi-quote
-                    // literal stay in the body.
-                    literal = literal.Trim('\"');
+                    // The opening quote character decides whether single or double quotes are
+                    // trimmed around a multi-quote literal.
+                    literal = literal.Trim(literal.StartsWith("'") ? '\'' : '\"');
                     routineBody = Sf.AsStringBody(Sf.ProcedureBodyString(literal));
                 }
 
