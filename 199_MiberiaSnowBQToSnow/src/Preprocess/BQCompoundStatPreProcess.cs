@@ -24,8 +24,8 @@ namespace Miberia.Snow.BQToSnow.Preprocess
         {
             ctx.CompoundStatementCounter -= 1;
 
-            // This resets to false even when an outer block is still open.
-            if (!ctx.InsideRoutineBody)
+            // This resets to false only once the outermost block has closed.
+            if (!ctx.InsideRoutineBody && ctx.CompoundStatementCounter == 0)
                 ctx.IsEmbedded = false;
         }
     }
