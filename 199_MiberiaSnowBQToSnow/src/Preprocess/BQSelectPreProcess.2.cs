@@ -22,7 +22,7 @@ namespace Miberia.Snow.BQToSnow.PreProcess
         {
             var currentScopeColumns = ctx.SymbolResolver.ScopeStack?.TryPeek(out var scopeRef) is true ? scopeRef.Item1 : null;
             var columns = currentScopeColumns?.NamedSymbols()
-                .OfType<IScope>().SelectMany(scope => scope.Symbols).DistinctBy(symbol => symbol.Key.Key)
+                .OfType<IScope>().SelectMany(scope => scope.Symbols).DistinctBy(symbol => symbol.Key.Key, StringComparer.OrdinalIgnoreCase)
                   .ToDictionary(symbol => symbol.Key.Key, symbol => false, StringComparer.OrdinalIgnoreCase) ?? [];
             var scopeInfo = new SelectScopeInfo(columns);
 
