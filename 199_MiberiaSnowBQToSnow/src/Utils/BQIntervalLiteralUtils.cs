@@ -179,7 +179,7 @@ public static class BQIntervalLiteralUtils
     private static void GetNewTimeParts(string literalValue, string endField, List<string> outputParts, string sign)
     {
         // The dot is not a separator here, so the last token keeps its fractional part; '1:2:3.25'
-        // gives 3.25, and the digits after the dot are emitted with the ms label.
+        // gives 3.25, and the digits after the dot are scaled to nanoseconds and emitted with the ns label.
         var timeValues = Regex.Split(literalValue, @"[\s:]+");
 
         if (!endField.Equals("SECOND"))
@@ -191,7 +191,7 @@ public static class BQIntervalLiteralUtils
         if (lastElements.Length < 2)
             return;
 
-        var nanosecondsValue = lastElements[1];
-        outputParts.Add(sign + nanosecondsValue + "ms");
+        var nanosecondsValue = lastElements[1].PadRight(9, '0');
+        outputParts.Add(sign + nanosecondsValue + "ns");
     }
 }
