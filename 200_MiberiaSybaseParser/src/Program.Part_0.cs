@@ -32,6 +32,7 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 			Miberia.AnsiSql.AST.SqlRoutineBody body_1 = null;
 			Miberia.AnsiSql.AST.SqlRoutineBody body = null;
 			int listCountCreateProcedure_4 = 0;
+			bool procReturnSet = false;
 			if (s.MλAlloc(ref c)) {
 				rootIdxCreateProcedure_1 = c.c.RootIndex;
 				c.c.Save();
@@ -43,10 +44,11 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 					c.c.Sync();
 					c.c.Commit();
 					start = start_1;
-					// Procedure-return mode is switched on before the name and switched off only
-					// after the body has parsed. The node is built only when that second call
-					// returns true.
+					// Procedure-return mode is switched on before the name and switched off
+					// after the body has parsed, or before the base grammar fallback when a part
+					// fails. The node is built only when that second call returns true.
 					if (base.SetProcedureReturn(true)) {
+						procReturnSet = true;
 						c.c.Save();
 						f = c.c.CreateFragment();
 						procName_1 = this.Name(in f);
@@ -94,6 +96,7 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 									c.c.Sync();
 									c.c.Commit();
 									body = body_1;
+									procReturnSet = false;
 									if (base.SetProcedureReturn(false)) {
 										c.c.SyncParent();
 										return base.CreateCreateProcedure(start, procName, pars, charas, body);
@@ -106,6 +109,9 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 			}
 			// Resetting to the root index undoes any partial consumption before the base grammar
 			// tries the same fragment.
+			if (procReturnSet) {
+				base.SetProcedureReturn(false);
+			}
 			c.c.Reset(rootIdxCreateProcedure_1);
 			return base.CreateProcedure(s, isNested);
 		}
