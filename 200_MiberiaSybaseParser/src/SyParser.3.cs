@@ -704,6 +704,11 @@ namespace Miberia.Sybase.Parser
                     return CreateRangePartitionDeclaration(match02, token, token2, token3, match04, token4, group1);
                 }
             }
+            else
+            {
+                cursor.c.Reset(initialStatus);
+                return null;
+            }
             // Reached when the IN clause does not match. The declaration is still built, with the
             // cursor restored to just after ")" and group1 restored to its saved value. A missing
             // IN therefore never fails an otherwise complete declaration.
