@@ -334,7 +334,7 @@ namespace Miberia.Sybase.Parser {
 									c.c.Save();
 									Fragment<Zenletia.Parsers.Coco.Token> fragment =
 										c.c.CreateFragment();
-									// A minimum of zero elements lets empty parentheses match.
+									// A minimum of one element keeps empty parentheses from matching.
 									// Here a failed sequence does not return at once: control
 									// falls through to the Restore and the SUBPARTITION pass.
 									if (NullableFail.MλIsFail(base.Seq<
@@ -343,7 +343,7 @@ namespace Miberia.Sybase.Parser {
 										SyPartitionElement, SyParser>((p, s2) =>
 										p.PartitionElement(s2)),
 										AnsiTokens._COMMA, ref elements, ref commas,
-										false, 0, int.MaxValue))) {
+										false, 1, int.MaxValue))) {
 										c.c.Rollback();
 									} else {
 										c.c.Sync();
