@@ -548,7 +548,7 @@ namespace Miberia.Sybase.Parser {
 					messageDestination = parsedDestination;
 				}
 			} else {
-				c.c.Restore();
+				return base.PrintMessage(in s);
 			}
 			c.c.SyncParent();
 			return CreateMessageStatement(message, expressions, delim, clientType, messageDestination);
