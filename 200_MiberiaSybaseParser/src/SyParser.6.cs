@@ -69,7 +69,7 @@ namespace Miberia.Sybase.Parser
 			SqlIfNotExists savedIfNotExists=ifNotExistsResult;
 			SqlTableScope savedTableScope=tableScopeResult;
 			SqlOrReplace savedOrReplace=orReplaceResult;
-			if(!s.MλAlloc(ref c)) goto failAlt4;
+			if(!s.MλAlloc(ref c)) goto failAlt;
 			alt = c.RootIndex;
 			if(!c.MoveNext()) goto failAlt;
 			c.Save();
