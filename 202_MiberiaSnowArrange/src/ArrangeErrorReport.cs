@@ -18,7 +18,7 @@ public class ArrangeErrorReport(string path, string executionTimestamp) : Arrang
                 // Commas inside messages become semicolons, so each error fills exactly one field
                 // after COUNT, e.g. "a, b" becomes "a; b".
                 var inOnlyOneLine = string.Join(",", element.Value.Errors.Select(x => x.Replace(",", ";")));
-                Report.WriteLine($"{element.Value.Source},{element.Value.Destination},{element.Value.Errors.Count},{inOnlyOneLine}");
+                Report.WriteLine($"{ArrangedObjectReport.Csv(element.Value.Source)},{ArrangedObjectReport.Csv(element.Value.Destination)},{element.Value.Errors.Count},{inOnlyOneLine}");
             }
         }
 

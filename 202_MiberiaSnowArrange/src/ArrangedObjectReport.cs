@@ -14,6 +14,12 @@ public class ArrangedObjectReport(string path, string executionTimestamp) : Arra
     /// </summary>
     private static readonly string[] ReportHeaders = ["OBJECT_TYPE", " DATABASE_NAME", "SCHEMA_NAME", "OBJECT_NAME", "RELATIVE_PATH", "EXTENSION", "TECHNOLOGY", "STATUS", "ISBINARY", "CONTENT_TYPE", "CONTENT_LINES", "COMMENT_LINES", "BLANK_LINES", "SIZE", "MANUAL_EFFORT", "AUTOMATIC_EFFORT", "PRIORITY", "ID", "CONVERSION_SCOPE", "CONVERSION_STATUS", "CONVERSION_DATE", "ASSIGNED_TO", "TESTING_STATUS", "TESTING_DATE", "RETESTING_DATE", "DELIVERY_DATE", "NOTES", "ERROR_TYPE", "ERROR_MESSAGE", "DUPLICATES"];
 
+    internal static string Csv(object? value)
+    {
+        var text = value?.ToString() ?? string.Empty;
+        return text.IndexOfAny([',', '"', '\r', '\n']) >= 0 ? "\"" + text.Replace("\"", "\"\"") + "\"" : text;
+    }
+
     public override void GenerateReport(ConcurrentDictionary<string, ArrangedElement> arrangedElements)
     {
         Report.WriteLine(string.Join(",", ReportHeaders));
@@ -24,7 +30,7 @@ public class ArrangedObjectReport(string path, string executionTimestamp) : Arra
             // For example, database "Sales", type "TABLE", schema "dbo" and name "Orders" give
             // "Sales.TABLE.dbo.Orders".
             var uniqueObjName = $"{database}{arrangedElement.ObjectType}.{arrangedElement.Schema}.{arrangedElement.ObjectName}";
-            Report.WriteLine($"{arrangedElement.ObjectType},{arrangedElement.Database},{arrangedElement.Schema},{arrangedElement.ObjectName},{arrangedElement.Destination},sql,SQL,OK,FALSE,{Scope},{arrangedElement.Loc},,,,,,,{uniqueObjName},Needed,Open,,,Open,,,,,,,{arrangedElement.Duplicated}");
+            Report.WriteLine($"{Csv(arrangedElement.ObjectType)},{Csv(arrangedElement.Database)},{Csv(arrangedElement.Schema)},{Csv(arrangedElement.ObjectName)},{Csv(arrangedElement.Destination)},sql,SQL,OK,FALSE,{Scope},{arrangedElement.Loc},,,,,,,{Csv(uniqueObjName)},Needed,Open,,,Open,,,,,,,{arrangedElement.Duplicated}");
         }
 
         // Closing the writer means each report instance can produce its file once.
