@@ -517,12 +517,11 @@ namespace Miberia.Snow.Arrange
             var destinationFile = Path.Combine(element.Destination, "unarranged_files", element.ObjectFolder);
             Directory.CreateDirectory(destinationFile);
 
-            // This name is not made unique. A second unknown file with the same lower-cased name
-            // writes to the same path, and the First precedence means it replaces the earlier
-            // content.
-            var targetFilename = Path.Combine(destinationFile, $"{SanitizePathSegment(element.ObjectName.ToLower())}.sql");
+            // This name is made unique through GetUniqueFilename. A second unknown file with the same
+            // lower-cased name gets its own path and key, so neither replaces the other.
+            var targetFilename = GetUniqueFilename(Path.Combine(destinationFile, $"{SanitizePathSegment(element.ObjectName.ToLower())}.sql"));
 
-            var targetFileKey = GetTargetFileId(element);
+            var targetFileKey = $"{GetTargetFileId(element)}.{Path.GetFileName(targetFilename).ToLower()}";
 
             var uniqueNumberId = 0;
             WriteElement(targetFileKey, targetFilename, element, ref uniqueNumberId);
