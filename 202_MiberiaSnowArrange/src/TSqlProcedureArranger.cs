@@ -26,11 +26,12 @@ namespace Miberia.Snow.Arrange
 
         /// <summary>
         /// Rewrites a leading ALTER PROC or ALTER PROCEDURE as CREATE OR ALTER PROCEDURE and strips
-        /// the whitespace before it. The lookbehind stops "CREATE OR ALTER" from being rewritten a
-        /// second time.
+        /// the whitespace before it. Only the statement start, after the comments Print puts above
+        /// it, is rewritten; the same words later in the body are left alone.
         /// </summary>
         private static string NormalizeProcedureStart(string sql)
-          => Regex.Replace(sql, @"[\n\r\s]*((?<!CREATE OR )ALTER[\n\r\s]*(PROCEDURE|PROC))", "CREATE OR ALTER PROCEDURE",
+          => Regex.Replace(sql, @"\A((?:\s*(?:--[^\r\n]*|/\*[\s\S]*?\*/))*)[\n\r\s]*ALTER[\n\r\s]*(PROCEDURE|PROC)\b",
+            match => (match.Groups[1].Length > 0 ? match.Groups[1].Value + "\n" : string.Empty) + "CREATE OR ALTER PROCEDURE",
             RegexOptions.IgnoreCase);
     }
 }
