@@ -491,7 +491,7 @@ namespace Miberia.Snow.Arrange
             Logger?.LogError(errorMessage);
 
             var fileInfo = new FileInfo(filename);
-            var name = fileInfo.Name.Replace(fileInfo.Extension, string.Empty);
+            var name = Path.GetFileNameWithoutExtension(fileInfo.Name);
             var sql = File.ReadAllText(filename);
             var lineCount = CountLines(sql);
 

@@ -24,7 +24,7 @@ namespace Miberia.Snow.Arrange
             FileInfo fileInfo = new FileInfo(fileName);
             // The unit is named after the file without its extension. For example, "setup.sql"
             // gives "setup".
-            name = fileInfo.Name.Replace(fileInfo.Extension, string.Empty);
+            name = Path.GetFileNameWithoutExtension(fileInfo.Name);
             schema = "dbo";
             database = "database_unspecified";
             return node.Print();
