@@ -29,6 +29,6 @@ namespace Miberia.Snow.T12ToPython
         /// The check is made against the functional-equivalent table kept for Python conversion.
         /// </summary>
         protected override bool NodeIsFunctionalEquivalent(Compound node, T12ToPythonContext ctx)
-            => TdsFunctionalEquivalentNodes.TdsToPy.Contains("node");
+            => TdsFunctionalEquivalentNodes.TdsToPy.Contains(node.GetType().Name);
     }
 }
