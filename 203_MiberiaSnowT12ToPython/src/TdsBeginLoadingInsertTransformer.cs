@@ -105,8 +105,8 @@ namespace Miberia.Snow.T12ToPython
         }
 
         /// <summary>
-        /// Returns null when the conversion reports no change or yields another shape, and the
-        /// caller then dereferences it.
+        /// Returns the original body when the conversion reports no change or yields another
+        /// shape.
         /// </summary>
         private SqlInsertIntoBody GetConvertedBody(ISqlTopLevelStatement node, T12ToPythonContext ctx)
         {
@@ -119,7 +119,7 @@ namespace Miberia.Snow.T12ToPython
                 if (tmpNode is SqlInsertStatement s
                     && s.Body is SqlInsertIntoBody body)
                     return body;
-            return null;
+            return (node as SqlInsertStatement)?.Body as SqlInsertIntoBody;
         }
 
         /// <summary>
