@@ -33,10 +33,10 @@ namespace Miberia.Snow.T12ToPython
 
             var varName = match.Groups[1].Value;
             // Without a default the lookup falls back to Python None. A given default is emitted
-            // as a bare name, not as a quoted string.
-            var defValue = match.Groups[3].Success ? match.Groups[3].Value : None;
+            // as a quoted string.
+            var defValue = match.Groups[3].Success ? "'" + match.Groups[3].Value + "'" : None;
 
-            // For "${HOME:-x}" this yields os.getenv('HOME', x).
+            // For "${HOME:-x}" this yields os.getenv('HOME', 'x').
             var varNameExpr = Py.SingleAccess("'" + varName + "'");
             var defValueExpr = Py.SingleAccess(Py.Name(defValue));
             var args = new PyExpr[] { varNameExpr, defValueExpr };
