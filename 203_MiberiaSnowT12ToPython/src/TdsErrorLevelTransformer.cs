@@ -29,9 +29,10 @@ namespace Miberia.Snow.T12ToPython
                 {
                     AddSeverity(ctx.SnowConvertHelperModuleName, severity, pythonErrorLevelStatements);
                 }
-                // Original comments go only on the first emitted call. This throws if every
+                // Original comments go only on the first emitted call. Nothing is attached if every
                 // severity was skipped, since the list is then empty.
-                pythonErrorLevelStatements[0] = pythonErrorLevelStatements[0].AddOriginalComments(comments);
+                if (pythonErrorLevelStatements.Count > 0)
+                    pythonErrorLevelStatements[0] = pythonErrorLevelStatements[0].AddOriginalComments(comments);
             }
             target.AddRange(pythonErrorLevelStatements);
         }
