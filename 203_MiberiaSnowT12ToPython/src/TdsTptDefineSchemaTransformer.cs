@@ -60,9 +60,8 @@ public class TdsTptDefineSchemaTransformer :
         if (node.ColumnsOrFrom.HasValue1)
         {
             var count = 0;
-            // Counts error columns too. If the last column is an error, the last column written
-            // still keeps its trailing comma.
-            var maxCount = node.ColumnsOrFrom.Value1.Columns.Count-1;
+            // Counts only non-error columns, so the last column written has no trailing comma.
+            var maxCount = node.ColumnsOrFrom.Value1.Columns.Count(c => !c.IsError)-1;
             foreach (var column in node.ColumnsOrFrom.Value1.Columns)
             {
 
