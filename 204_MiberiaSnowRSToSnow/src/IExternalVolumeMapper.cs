@@ -84,7 +84,8 @@ public class ExternalVolumeMapper : IExternalVolumeMapper
         foreach (KeyValuePair<string, string> entry in cfg.Volumes)
         {
             string normalizedKey = entry.Key.TrimEnd('/');
-            if (s3Location.StartsWith(normalizedKey, StringComparison.OrdinalIgnoreCase))
+            if (s3Location.StartsWith(normalizedKey, StringComparison.OrdinalIgnoreCase)
+                && (s3Location.Length == normalizedKey.Length || s3Location[normalizedKey.Length] == '/'))
             {
                 // When two keys of equal length both match, the first one enumerated wins.
                 if (bestKey is null || normalizedKey.Length > bestKey.Length)
