@@ -57,14 +57,26 @@ public class RSAddAndToDateUtils
     {
         return expr switch
         {
-            SqlLiteralExpr literalExpr => IntegerType.FromString(literalExpr.Literal.Text),
-            SqlNegate { Expr: SqlSignedNumericLiteral sqlSignedNumericLiteral } => -IntegerType.FromString(sqlSignedNumericLiteral.Literal.Text),
+            SqlLiteralExpr literalExpr => TryIntegerFromString(literalExpr.Literal.Text),
+            SqlNegate { Expr: SqlSignedNumericLiteral sqlSignedNumericLiteral } => -TryIntegerFromString(sqlSignedNumericLiteral.Literal.Text),
             SqlMinus binaryOperation => EvaluateExpression(binaryOperation.Left, binaryOperation.Operator, binaryOperation.Right),
             SqlPlus binaryOperation => EvaluateExpression(binaryOperation.Left, binaryOperation.Operator, binaryOperation.Right),
             SqlMult binaryOperation => EvaluateExpression(binaryOperation.Left, binaryOperation.Operator, binaryOperation.Right),
             SqlDiv binaryOperation => EvaluateExpression(binaryOperation.Left, binaryOperation.Operator, binaryOperation.Right),
             _ => null,
         };
+    }
+
+    private static int? TryIntegerFromString(string text)
+    {
+        try
+        {
+            return IntegerType.FromString(text);
+        }
+        catch
+        {
+            return null;
+        }
     }
 
     /// <summary>
