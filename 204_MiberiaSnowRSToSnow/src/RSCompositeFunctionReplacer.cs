@@ -1,5 +1,6 @@
 #pragma warning disable RS2008
 
+using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
@@ -69,9 +70,9 @@ namespace Miberia.Snow.RSToSnow
                     functions,
                     ctx);
 
-            // The name is compared after quote removal and case-sensitively, so only an uppercase
-            // LEAD gets the warning.
-            if (GetFunctionName(node) == "LEAD")
+            // The name is compared after quote removal and case-insensitively, so LEAD in any
+            // casing gets the warning.
+            if (string.Equals(GetFunctionName(node), "LEAD", StringComparison.OrdinalIgnoreCase))
             {
                 EwiProcessor.AddEwiDecoration(
                     nuNode,
