@@ -31,6 +31,12 @@ namespace Miberia.Snow.RSToSnow
 
         protected override bool ReplaceTopLevel(SqlCreateMaterializedView node, RSToSnowContext ctx, out SfCreateDynamicTable result)
         {
+            if (dynamicTableReplacer is null)
+            {
+                result = null;
+                return false;
+            }
+
             // An empty sort-key list adds no cluster clause and no issue marker.
             var columnWithSortkey = RSDecorations.GetColumnWithSortkey(node, ctx.ItemInstance);
             var tableOptions = new List<ISqlCreateTableOption>();
