@@ -100,7 +100,7 @@ namespace Miberia.Snow.RSToSnow
 
 				// The result is passed by ref so the tagging step can replace the node with a new
 				// one.
-				ObjectTaggingUtils.AddCommentClauseToTable(result, ctx, out result);
+				ObjectTaggingUtils?.AddCommentClauseToTable(result, ctx, out result);
 				return true;
 			}
 
@@ -110,7 +110,7 @@ namespace Miberia.Snow.RSToSnow
 			if (result.TableContentsSource.Value is SqlTableElementList elements && elements.TableElements.IsEmpty)
 				EwiProcessor.AddEwiDecoration(result, ctx, IssueName.EmptyTableDefinition);
 
-			ObjectTaggingUtils.AddCommentClauseToTable(result, ctx, out result);
+			ObjectTaggingUtils?.AddCommentClauseToTable(result, ctx, out result);
 			return true;
 		}
 

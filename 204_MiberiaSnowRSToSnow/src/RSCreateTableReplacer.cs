@@ -71,12 +71,20 @@ public class RSCreateTableReplacer : BaseTopLevelReplaceAstDelegate<SqlCreateTab
     protected override void AfterChildren(SqlCreateTable node, ToSnowContext ctx)
     {
         ctx.IsInCreateTable = false;
+    }
 
+    /// <summary>
+    /// Runs after ReplaceTopLevel, whose FoldTrailingConstraints still reads the flag.
+    /// </summary>
+    protected override void ExitNode(SqlCreateTable node, ToSnowContext ctx)
+    {
         if (ctx is RSToSnowContext rsCtx)
         {
             // Reset so the flag does not carry over into the next statement.
             rsCtx.KeepCreateTableForeignKeys = false;
         }
+
+        base.ExitNode(node, ctx);
     }
 
     protected override bool ReplaceTopLevel(SqlCreateTable node, ToSnowContext ctx, out SqlCreateTable result)
@@ -129,7 +137,7 @@ public class RSCreateTableReplacer : BaseTopLevelReplaceAstDelegate<SqlCreateTab
             var adaptedSelect = RemoveCtasQueryGrouping(asSelectContent.TableSubquery, requiresUngroupedCtas, ctx);
             tableContentsSource = asSelectContent.Copy(tableOptions: mergedCreateTableOptions, tableSubquery: adaptedSelect);
             result = node.Copy(tableContentsSource: Option.New(tableContentsSource));
-            ObjectTaggingUtils.AddCommentClauseToTable(result, ctx, out result);
+            ObjectTaggingUtils?.AddCommentClauseToTable(result, ctx, out result);
             return true;
         }
         else if (tableContentsSource is SqlAsSubqueryClause { IsError: false } asSubqueryClause)
@@ -185,7 +193,7 @@ public class RSCreateTableReplacer : BaseTopLevelReplaceAstDelegate<SqlCreateTab
             createTableOptions: mergedCreateTableOptions,
             trackerTokenSource: ctx);
 
-        ObjectTaggingUtils.AddCommentClauseToTable(result, ctx, out result);
+        ObjectTaggingUtils?.AddCommentClauseToTable(result, ctx, out result);
 
         // Runs after tagging, so a converted hybrid table keeps the comment clause.
         if (HybridTableCreateTableConverter.TryConvert(result, this.MigrationDataService, EwiProcessor, ctx, out SqlCreateTable convertedCreateTable, SourceCalculator))
@@ -232,7 +240,9 @@ public class RSCreateTableReplacer : BaseTopLevelReplaceAstDelegate<SqlCreateTab
 
             // The marker stops a second pass from adding another issue or commenting the
             // constraint out twice.
-            if (isForeignKeyConstraint && !Decorations.HasCommentOutMarker(constraintDef, ctx.ItemInstance))
+            if (isForeignKeyConstraint
+                && !(ctx is RSToSnowContext { KeepCreateTableForeignKeys: true })
+                && !Decorations.HasCommentOutMarker(constraintDef, ctx.ItemInstance))
             {
                 EwiProcessor.AddEwiDecoration(constraintDef, ctx, IssueName.RSToSnowUnsupportedForeignKeyConstraint);
                 PrettyPrinter.CommentOut(ctx.ItemInstance, constraintDef);
