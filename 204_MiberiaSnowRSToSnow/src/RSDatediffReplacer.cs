@@ -41,7 +41,7 @@ namespace Miberia.Snow.RSToSnow
             // unit was already chosen in ProcessArguments.
             if (IsUnsupportedDatePart(datePart))
             {
-                dateDiff = CreateDiv(dateDiff, datePartAsInt);
+                dateDiff = PgFunctionUtils.CreateNewFunction("TRUNC", Sql.ArgumentList(new List<SqlArgumentBase> { Sql.Argument(CreateDiv(dateDiff, datePartAsInt)) }));
             }
 
             return dateDiff;
