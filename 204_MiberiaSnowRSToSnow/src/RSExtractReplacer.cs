@@ -72,8 +72,8 @@ namespace Miberia.Snow.RSToSnow
         }
 
         /// <summary>
-        /// Builds MOD(FLOOR(nanos / divisor), 1000). For 123456789 ns, divisor 1000 gives 123456
-        /// and then 456 microseconds; divisor 1000000 gives 123 milliseconds.
+        /// Builds MOD(FLOOR(nanos / divisor), 1000000000 / divisor). For 123456789 ns, divisor 1000
+        /// gives 123456 microseconds; divisor 1000000 gives 123 milliseconds.
         /// </summary>
         private SqlFunctionExpr CreateModOfFloorNanosecondDiv(SqlExpr timestampExpr, int divisor)
         {
@@ -85,7 +85,7 @@ namespace Miberia.Snow.RSToSnow
             return PgFunctionUtils.CreateNewFunction(
                 "MOD",
                 Sql.Argument(flooredDivision),
-                Sql.Argument(Sql.SignedNumericLiteral(1000, null)));
+                Sql.Argument(Sql.SignedNumericLiteral(1_000_000_000 / divisor, null)));
         }
     }
 }
