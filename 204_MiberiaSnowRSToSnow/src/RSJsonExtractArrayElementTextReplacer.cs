@@ -39,7 +39,7 @@ namespace Miberia.Snow.RSToSnow
             var cloned = node.Copy(Sql.SingleNameExpr(fnName), Sql.ArgumentList(new[] { args[0] }), ctx)!;
 
             // For example, (s, 2) becomes PARSE_JSON(s)[2], so the index passes through unchanged.
-            var dims = Sql.DimsExpr((SqlExpr)args[1]);
+            var dims = Sql.DimsExpr(((SqlArgument)args[1]).Expr);
             return Sql.ArrayAccess(cloned, dims);
         }
     }
