@@ -97,6 +97,10 @@ namespace Miberia.Snow.RSToSnow
             {
                 return new[] { node };
             }
+            if (MergeTransformationHelper == null)
+            {
+                return new[] { node };
+            }
             return MergeTransformationHelper.GetReplacement(delete)
                 .Select(stat => RSEmit.Instance.Stat((ISqlStatement)stat, true))
                 .ToArray();

@@ -41,6 +41,9 @@ namespace Miberia.Snow.RSToSnow
             if (node.GetStat() is not PgDelete deleteStatement)
                 return new[] { node };
 
+            if (this.MergeTransformationHelper == null)
+                return new[] { node };
+
             // Each statement of the replacement gets its own termination, so one input statement
             // can become several terminated statements.
             return this.MergeTransformationHelper
