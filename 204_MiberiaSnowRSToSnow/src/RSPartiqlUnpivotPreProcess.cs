@@ -71,7 +71,7 @@ namespace Miberia.Snow.RSToSnow
             // either alias collides with a relation name or with the other alias, since a
             // rewritten reference would then be ambiguous.
             if (root == null
-                || !relations.Any(relation => IsSameName(RSTableReference.GetCorrelationName(relation), root, ctx))
+                || !relationNames.Any(name => IsSameName(name, root, ctx))
                 || relationNames.Any(name => IsSameName(name, elementAlias, ctx))
                 || relationNames.Any(name => IsSameName(name, indexAlias, ctx))
                 || IsSameName(elementAlias, indexAlias, ctx))
@@ -133,7 +133,7 @@ namespace Miberia.Snow.RSToSnow
 
             List<SqlTableOrQueryFactor> root = relations.OfType<SqlTableOrQueryFactor>()
                 .Where(relation => !ReferenceEquals(relation, candidate)
-                    && IsSameName(RSTableReference.GetCorrelationName(relation), members[0], ctx))
+                    && IsSameName(RSTableReference.GetReferenceName(relation), members[0], ctx))
                 .Take(2)
                 .ToList();
 
