@@ -165,7 +165,6 @@ namespace Miberia.Snow.RSToSnow
                     // rewritten; only \\ is otherwise accepted, and any other escape declines.
                     if (escaped == LiteralEscapeLetter)
                     {
-                        output.Append(pattern[index].Text);
                         rewritten = true;
                     }
                     else if (escaped != Backslash)
