@@ -46,9 +46,10 @@ namespace Miberia.Snow.RSToSnow
             }
 
             // The base may be written quoted or unquoted; a non-numeric base such as a column
-            // falls back to the UDF.
+            // falls back to the UDF, as does any base other than 10 or 16.
             var baseString = LiteralEmitterUtils.RemoveQuotes(baseArg.Literal.Text);
-            if (!int.TryParse(baseString, out int baseValue))
+            if (!int.TryParse(baseString, out int baseValue) ||
+                (baseValue != BASE_DECIMAL && baseValue != BASE_HEXADECIMAL))
             {
                 return ReplaceStrtolWithUdf(node, ctx);
             }
