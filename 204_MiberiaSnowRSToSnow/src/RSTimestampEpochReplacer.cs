@@ -28,7 +28,7 @@ namespace Miberia.Snow.RSToSnow
         /// '1 second' or 1 secs, in any case.
         /// </summary>
         private static readonly Regex OneSecondIntervalRegex = new Regex(
-            @"['""]?1['""]?\s*(s|sec|secs|second|seconds)\b",
+            @"^\s*['""]?1['""]?\s*(s|sec|secs|second|seconds)\b['""]?\s*$",
             RegexOptions.IgnoreCase | RegexOptions.Compiled);
         /// <summary>
         /// Type names checked when the solver reports a name rather than a known integer SqlType.
