@@ -152,8 +152,8 @@ static class HopMacros
     {%- set order_in_key = ((['b.' ~ spec['stream_date']] if spec['stream_date'] else []) + (tracked if tracked else keys)) | join(', ') -%}
     {%- set new_key_from = min_date if alt == 'none' else (run_ts if alt == 'pipeline_start' else 'n.hop_start_vdate__') -%}
     {%- set new_version_from = run_ts if alt == 'pipeline_start' else 'n.hop_start_vdate__' -%}
-    {%- set close_next = 'n.hop_next_vdate__' if alt == 'none' else run_ts -%}
-    {%- set close_current = 's.hop_close_vdate__' if alt == 'none' else run_ts -%}
+    {%- set close_next = run_ts if alt == 'pipeline_start' else 'n.hop_next_vdate__' -%}
+    {%- set close_current = run_ts if alt == 'pipeline_start' else 's.hop_close_vdate__' -%}
     {%- if spec['unknown_row'] %}
     INSERT INTO {{ target_relation }} ({{ tk }}, {{ version }})
     SELECT {{ spec['not_found_key'] }}, 1
