@@ -64,8 +64,8 @@ namespace AssessmentAdapters
                         sourceName,
                         nodeEntry.TryGetProperty(StringTable.GetString222(), out var modelEl) ? modelEl.GetString() : null));
                     // Failed stages are kept apart from the graph, but their ids must still be
-                    // unique among failed stages.
-                    if (!failedNodeIds.Add(nodeId))
+                    // unique among all stages, failed or converted.
+                    if (!failedNodeIds.Add(nodeId) || nodeIndex.ContainsKey(nodeId))
                         throw new InvalidOperationException(StringTable.GetString223() + nodeId + StringTable.GetString213());
                     continue;
                 }
