@@ -580,6 +580,8 @@ namespace Miberia.Netezza.Script.Ast
                         return new StatWithTerminationDelegate(this, request);
                     case 2:
                         return new UnitDelegate(this, request);
+                    case 10:
+                        return new TextCommentDelegate(this, request);
                     default:
                         // Type numbers not listed here go to the parent, as do all other extents.
                         break;
@@ -1008,6 +1010,47 @@ namespace Miberia.Netezza.Script.Ast
             protected override void ExitNode(NzsUnit node, TContext ctx)
             {
                 this.owner.ExitNodeUnit((PgsUnit)node, ctx);
+            }
+        }
+
+        /// <summary>
+        /// Forwards text-comment callbacks to the owner's text-comment hooks.
+        /// </summary>
+        private class TextCommentDelegate : AstDelegate<NzsTextComment, TContext>
+        {
+            private readonly NzsDelegateProvider<TContext> owner;
+
+            public TextCommentDelegate(
+                NzsDelegateProvider<TContext> owner,
+                VisitorRequest request)
+                : base(request)
+            {
+                this.owner = owner;
+            }
+
+            protected override void Visit(NzsTextComment node, TContext ctx)
+            {
+                this.owner.VisitTextComment(node, ctx);
+            }
+
+            protected override void BeforeChildren(NzsTextComment node, TContext ctx)
+            {
+                this.owner.BeforeChildrenTextComment(node, ctx);
+            }
+
+            protected override void AfterChildren(NzsTextComment node, TContext ctx)
+            {
+                this.owner.AfterChildrenTextComment(node, ctx);
+            }
+
+            protected override void EnterNode(NzsTextComment node, TContext ctx)
+            {
+                this.owner.EnterNodeTextComment(node, ctx);
+            }
+
+            protected override void ExitNode(NzsTextComment node, TContext ctx)
+            {
+                this.owner.ExitNodeTextComment(node, ctx);
             }
         }
     }
