@@ -186,9 +186,14 @@ public class ColumnMappingsEmbeddedSqlValidator
         if (!columnMappingsGenerator.IsSelectAllColumn(columnName))
             return TryProcessRegularColumn(columnName, tableQualifier, tableSymbolsMap);
 
-        // SELECT * expands using every table resolved so far. The mappings collected from earlier
+        // SELECT * expands using every table resolved so far, or only the named table when the
+        // select-all is qualified by a resolved table. The mappings collected from earlier
         // columns are passed in so the generator can take them into account.
-        return columnMappingsGenerator.GenerateMappingsForSelectStar(tableSymbolsMap, existingMappings);
+        var selectAllTables = tableSymbolsMap;
+        if (!string.IsNullOrEmpty(tableQualifier) && tableSymbolsMap.TryGetValue(tableQualifier, out var qualifiedTable))
+            selectAllTables = new Dictionary<string, ITableSymbol>(StringComparer.OrdinalIgnoreCase) { [tableQualifier] = qualifiedTable };
+
+        return columnMappingsGenerator.GenerateMappingsForSelectStar(selectAllTables, existingMappings);
     }
 
     /// <summary>
