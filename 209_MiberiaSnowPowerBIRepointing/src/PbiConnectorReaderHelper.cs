@@ -549,12 +549,12 @@ namespace Miberia.Snow.PowerBIRepointing
         }
 
         /// <summary>
-        /// Toggles the string state on any quote not preceded by a backslash. M escapes quotes by
+        /// Toggles the string state on any quote. M escapes quotes by
         /// doubling them, and a doubled quote toggles twice, which leaves the state unchanged.
         /// </summary>
         private bool IsStringDelimiter(char currentChar, char previousChar)
         {
-            return currentChar == DoubleQuoteSymbol && previousChar != BackslashSymbol;
+            return currentChar == DoubleQuoteSymbol;
         }
 
         /// <summary>
@@ -895,7 +895,8 @@ namespace Miberia.Snow.PowerBIRepointing
             tmpIdx++; // Skip '#'
 
             // parse on the function name
-            if (!TryParseIdentifier(line, tmpIdx, out string? functionName, out tmpIdx))
+            if (!((tmpIdx < line.Length && IsEscapeStringLiteral(line, tmpIdx, out _, out tmpIdx)) ||
+                  TryParseIdentifier(line, tmpIdx, out string? functionName, out tmpIdx)))
                 return false;
 
             if (!ExpectChar(line, tmpIdx, OpeningLeftParenthesisSymbol, out tmpIdx))
@@ -1454,14 +1455,21 @@ namespace Miberia.Snow.PowerBIRepointing
                 return null;
             }
 
-            // The regex runs over the whole line, not from the current index. Its SQL is appended
-            // whenever it matches anywhere, even when the list did not parse.
+            // The SQL pattern is only accepted when the list parsed and the match starts at the
+            // closing quote of its last argument.
             bool hasParams = IsCommaSeparatedList(line, currentInx, '(', ')', ParameterParser, out args, out newIdx);
             // SQL that follows the connector arguments is appended as an extra argument
-            if (TryExtractOutsideOfParamsSqlPattern(line, out string sql, out int idx))
+            if (hasParams)
             {
-                args.Add(sql);
-                newIdx = idx;
+                int quoteIdx = newIdx - 2;
+                while (quoteIdx > currentInx && char.IsWhiteSpace(line[quoteIdx]))
+                    quoteIdx--;
+                var sqlMatch = CompiledOutsideOfConnectorSqlExtractorRegex.Match(line, quoteIdx);
+                if (sqlMatch.Success && sqlMatch.Index == quoteIdx)
+                {
+                    args.Add(sqlMatch.Groups[1].Value);
+                    newIdx = sqlMatch.Index + sqlMatch.Length;
+                }
             }
             return hasParams;
         }
