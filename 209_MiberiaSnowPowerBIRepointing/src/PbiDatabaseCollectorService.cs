@@ -26,13 +26,16 @@ public class PbiDatabaseCollectorService
         HashSet<string> dbNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         ScanTablesForDatabaseNames(pbiRepointingContext, readerFactory, dbNames);
         ScanExpressionsForDatabaseNames(pbiRepointingContext, readerFactory, dbNames);
-        ScanUnappliedChangesForDatabaseNames(pbiRepointingContext, parsedDataModelSchema, readerFactory, dbNames);
+        HashSet<string> unappliedDbNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        ScanUnappliedChangesForDatabaseNames(pbiRepointingContext, parsedDataModelSchema, readerFactory, unappliedDbNames);
+        dbNames.UnionWith(unappliedDbNames);
         // Lineage detection runs only with multi-database enabled, a BigQuery source and a lookup
         // supplied; otherwise only names parsed from the queries are returned.
         if (pbiRepointingContext.PbiMultiDbEnabled && pbiRepointingContext.SourceLanguage == SourceLanguage.BigQuery && lineageLookup != null)
         {
             HashSet<string> orphanedPrimaryCandidates = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             HashSet<string> stillNeededPrimaryNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            stillNeededPrimaryNames.UnionWith(unappliedDbNames);
             ScanEmbeddedQueriesForForeignDatabaseNames(pbiRepointingContext, parsedDataModelSchema, readerFactory, lineageLookup, dbNames, orphanedPrimaryCandidates, stillNeededPrimaryNames);
             // A parsed primary is dropped only if lineage replaced it in every query that used it.
             // Example: query A's primary "x" is promoted to "y" but query B still confirms "x";
@@ -133,6 +136,7 @@ public class PbiDatabaseCollectorService
         if (result.PromotedPrimaryDbName != null)
         {
             dbNames.Add(result.PromotedPrimaryDbName);
+            stillNeededPrimaryNames.Add(result.PromotedPrimaryDbName);
             // The override is keyed per file, so the promoted primary only applies to this query's
             // SQL.
             pbiRepointingContext.PrimaryDatabaseOverrideByFile[sqlRelativeFileName] = result.PromotedPrimaryDbName;
@@ -151,6 +155,7 @@ public class PbiDatabaseCollectorService
         foreach (ForeignDatabaseReference foreignReference in result.ForeignReferences)
         {
             dbNames.Add(foreignReference.SourceDbName);
+            stillNeededPrimaryNames.Add(foreignReference.SourceDbName);
         }
         // Stored only when at least one foreign reference exists, so consumers can treat a missing
         // key as none.
