@@ -41,9 +41,10 @@ public class PbiFileCompressor : IRepointingFileHandler
         }
         catch (Exception exception)
         {
-            // Errors are logged and not rethrown, so callers cannot tell from this method whether
+            // Errors are logged and rethrown, so callers can tell from this method whether
             // the archive was written.
             logger.LogError(exception, "Error while compressing the file for PBIT final creation: {Message}", exception.Message);
+            throw;
         }
     }
 }
