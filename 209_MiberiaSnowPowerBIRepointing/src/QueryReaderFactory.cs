@@ -71,9 +71,9 @@ namespace Miberia.Snow.PowerBIRepointing
                 // entirely.
                 if (!PbiConnectorReaderHelper.Instance.HasMultipleDatabaseConnections(text))
                 {
-                    // Every reader that parses the query and yields a query model adds an entry.
-                    // Several readers matching one query produce several result rows, and the last
-                    // one's bindings are kept.
+                    // The first reader that parses the query and yields a query model adds an entry.
+                    // Later readers are not tried for that query, so its bindings come from that
+                    // first reader.
                     foreach (var pbiRepointingConnectorReader in RepointingConnectorReaders)
                     {
                         var mQueryUnit = pbiRepointingConnectorReader.ParseQuery(text);
@@ -96,6 +96,7 @@ namespace Miberia.Snow.PowerBIRepointing
 
                                 pbiRepointingContext.DynamicSqlBindings[bindingsKey] = scenariosFromDynamicQuery;
                                 result.Add((displayName, updatedExpressionStr));
+                                break;
                             }
                         }
                     }
