@@ -42,6 +42,7 @@ public class PgCursorDeclareReplacer : ScopeReplaceAstDelegate<PgCursorDeclare, 
         // With no bound variables the declaration, including its argument list, is left as it is.
         if (ctx.CursorBoundVariableNames.Count == 0)
         {
+            ctx.OpenCursorBindingsInformation.Remove(node.GetName().GetName(NameFormat.SimpleQualified));
             result = node;
             return true;
         }
