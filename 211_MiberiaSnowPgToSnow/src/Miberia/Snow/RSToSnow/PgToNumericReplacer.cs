@@ -145,7 +145,7 @@ namespace Miberia.Snow.RSToSnow
             format = format.Trim('\'', '"');
             // Removes sign, currency and fill-mode markers so that only digits and separators
             // remain.
-            format = Regex.Replace(format, "(SG?)|(PL)|(MI)|(PR)|(FM)|(L)|($)", string.Empty, RegexOptions.IgnoreCase);
+            format = Regex.Replace(format, @"(SG?)|(PL)|(MI)|(PR)|(FM)|(L)|(\$)", string.Empty, RegexOptions.IgnoreCase);
             // G and D become literal separators so that the split treats them like ',' and '.'.
             format = Regex.Replace(format, "G", ",", RegexOptions.IgnoreCase);
             format = Regex.Replace(format, "D", ".", RegexOptions.IgnoreCase);
