@@ -158,7 +158,7 @@ public class PgAlterTableStatementUtils
             ctx.EwiProcessor.AddEwiDecoration(invalidAlterTable, ctx, issueAction.name, default, actionStr);
             PrettyPrinter.CommentOut(ctx.ItemInstance, invalidAlterTable, default);
             node.MarkTransformation(ctx, Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.NotSupported);
-            _outOfScopeCodeUnitCalculator.AddOutOfScopeLinesOfCode(invalidAlterTable, ctx.LocatorToken);
+            _outOfScopeCodeUnitCalculator?.AddOutOfScopeLinesOfCode(invalidAlterTable, ctx.LocatorToken);
         }
         else
         {
