@@ -65,8 +65,8 @@ namespace Miberia.Snow.PgToSnow
             int chronologicalInterval = PgFunctionUtils.ConvertStringChronologicalIntervalToNumber(
                 FunctionArgumentUtils.ExtractLiteralArgument(node, 0));
 
-            // The timestamp is taken from the last argument, whatever comes between.
-            SqlArgumentBase timestamp = node.ArgumentList.Arguments.Last;
+            // The timestamp is taken from the second argument; a trailing time zone is not used here.
+            SqlArgumentBase timestamp = node.ArgumentList.Arguments[1];
 
             SqlFunctionExpr functionExpr;
             if (IsDefaultChronologicalInterval(chronologicalInterval))
