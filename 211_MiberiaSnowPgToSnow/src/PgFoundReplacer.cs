@@ -57,9 +57,8 @@ namespace Miberia.Snow.PgToSnow
         private SfIfStatement IfDefinition(SqlIfStatement ifStat)
         {
             SqlExpr expression = Sql.FunctionExpr(Sql.SingleNameExpr(FoundUDF));
-            // Negation is kept only when the condition is a parenthesised NOT FOUND; a bare NOT
-            // FOUND condition becomes a call without NOT.
-            if (ifStat.ConditionalExpression is SqlParenthesizedExpr pExpr && IsNotFound(pExpr.Expr.First))
+            // Negation is kept when the condition is a bare or parenthesised NOT FOUND.
+            if (IsNotFound(ifStat.ConditionalExpression) || ifStat.ConditionalExpression is SqlParenthesizedExpr pExpr && IsNotFound(pExpr.Expr.First))
             {
                 expression = Sql.Not(expression);
             }
