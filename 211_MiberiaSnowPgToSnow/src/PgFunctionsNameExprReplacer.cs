@@ -52,8 +52,8 @@ public class PgFunctionsNameExprReplacer : SingleReplaceAstDelegate<SqlQualified
         var nameWithoutQuotes = ((SqlExprName)node)
             .GetName(NameFormat.SimpleQualified)
             .RemoveQuotes();
-        // Upper-cased with the current culture, not invariant, so results can vary by locale.
-        var newName = nameWithoutQuotes.ToUpper();
+        // Upper-cased with the invariant culture, so results do not vary by locale.
+        var newName = nameWithoutQuotes.ToUpperInvariant();
         return Sql.SingleNameExpr(Sql.Ident(newName));
     }
 
