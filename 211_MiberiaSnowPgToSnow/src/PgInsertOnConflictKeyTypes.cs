@@ -33,9 +33,6 @@ namespace Miberia.Snow.PgToSnow
 
         private static readonly HashSet<SqlType> UnpaddedStringTypes = new HashSet<SqlType>
         {
-            SqlType.NChar,
-            SqlType.Char,
-            SqlType.Character,
             SqlType.NCharVarying,
             SqlType.String
         };
@@ -234,12 +231,12 @@ namespace Miberia.Snow.PgToSnow
             }
 
             // Whole-number sources are accepted without comparing ranges against the key type.
-            if (IntegerTypes.Contains(valueType.Value))
+            if (IntegerTypes.Contains(valueType.Value) && GetScale(valueType) == 0)
             {
                 return true;
             }
 
-            if (!DecimalTypes.Contains(valueType.Value))
+            if (!DecimalTypes.Contains(valueType.Value) && !IntegerTypes.Contains(valueType.Value))
             {
                 return false;
             }
@@ -257,7 +254,7 @@ namespace Miberia.Snow.PgToSnow
 
         private static int? GetScale(SqlSymbolType type)
         {
-            if (IntegerTypes.Contains(type.Value))
+            if (IntegerTypes.Contains(type.Value) && !(type.Size is SqlSymbolTypeSize declared && declared.HasScale))
             {
                 return 0;
             }
