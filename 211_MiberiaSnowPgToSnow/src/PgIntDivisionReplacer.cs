@@ -15,8 +15,8 @@ using Miberia.AnsiSql.SymbolTable;
 namespace Miberia.Snow.PgToSnow
 {
     /// <summary>
-    /// Wraps division of two integer-typed operands in FLOOR, e.g. 7 / 2 becomes FLOOR(7 / 2), so
-    /// the result is the whole-number quotient.
+    /// Wraps division of two integer-typed operands in TRUNC, e.g. 7 / 2 becomes TRUNC(7 / 2), so
+    /// the result is the whole-number quotient truncated toward zero.
     /// </summary>
     [Export("Pg->Snow", typeof(IExtensibleAstDelegate))]
     [Export("Nz->Snow", typeof(IExtensibleAstDelegate))]
@@ -41,6 +41,6 @@ namespace Miberia.Snow.PgToSnow
         }
 
         protected override SqlFunctionExpr NewNode(SqlDiv node, PgToSnowContext ctx)
-            => Sql.FunctionExpr(Sql.SingleNameExpr("FLOOR"), Sql.ArgumentList(new List<SqlArgumentBase> { Sql.Argument(node) }));
+            => Sql.FunctionExpr(Sql.SingleNameExpr("TRUNC"), Sql.ArgumentList(new List<SqlArgumentBase> { Sql.Argument(node) }));
     }
 }
