@@ -35,7 +35,7 @@ namespace Miberia.Snow.PgToSnow
         private const string RegexIntervalFullDate = @"(?=\d+\s*(y[a-z]*?|mon[a-z]*?|d[a-z]*?|h[a-z]*?|min[a-z]*?|s[a-z]*?))
                    (?<YEAR>\d+\s*y[a-z]*)?\s*
                    (?<MONTH>\d+\s*mon[a-z]*)?\s*
-                   (?<DAY>\d+\s*d(ay|ays)?)?\s*
+                   (?<DAY>\d+\s*d(ays|ay)?)?\s*
                    (?<HOUR>\d+\s*h[a-z]*)?\s*
                    (?<MINUTES>\d+\s*m[a-z]*)?\s*
                    (?<SECOND>\d+(\.\d{1,3}\d*)?\s*s[a-z]*)?";
@@ -81,7 +81,7 @@ namespace Miberia.Snow.PgToSnow
             }
             if (m.Groups.TryGetValue("mseconds", out var gmseconds) && !string.IsNullOrEmpty(gmseconds.Value))
             {
-                transformedLiteral += ", " + gmseconds.Value.Replace(" ", string.Empty) + " ms";
+                transformedLiteral += ", " + gmseconds.Value.Replace(" ", string.Empty).PadRight(3, '0') + " ms";
             }
 
             return transformedLiteral;
@@ -121,7 +121,7 @@ namespace Miberia.Snow.PgToSnow
                 // Removing only dots leaves any spaces inside the fraction before the digits are
                 // cut to three.
                 string pureValue = mseconds.Value.Replace(".", string.Empty);
-                string limitedValue = pureValue.Length > 3 ? pureValue.Substring(0, 3) : pureValue;
+                string limitedValue = pureValue.Length > 3 ? pureValue.Substring(0, 3) : pureValue.PadRight(3, '0');
                 stringList.Add(limitedValue + " ms");
             }
 
@@ -209,12 +209,12 @@ namespace Miberia.Snow.PgToSnow
             var literalParts = LiteralEmitterUtils.RemoveQuotes(literal).Split('.');
 
             // Accepts only text that parses as a number and has exactly one dot, e.g. '1.5' gives
-            // "1 seconds, 5 ms"; whole numbers return null.
+            // "1 seconds, 500 ms"; whole numbers return null.
             if (!float.TryParse(LiteralEmitterUtils.RemoveQuotes(literal), out _) || literalParts.Length != 2)
                 return null;
 
             // The fraction is cut to three digits, not rounded.
-            string milisecond = literalParts[1].Length > 3 ? literalParts[1].Substring(0, 3) : literalParts[1];
+            string milisecond = literalParts[1].Length > 3 ? literalParts[1].Substring(0, 3) : literalParts[1].PadRight(3, '0');
 
             string literalTransformed = literalParts[0] + " seconds, " + milisecond + " ms";
 
