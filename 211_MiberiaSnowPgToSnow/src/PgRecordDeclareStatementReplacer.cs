@@ -57,10 +57,9 @@ public class PgRecordDeclareStatementReplacer : SingleReplaceAstDelegate<SqlDecl
             }
         }
 
-        // When every surviving item is a comment, the whole declare is commented out so that no
-        // empty live DECLARE remains; if every item was removed, the statement is left
-        // uncommented.
-        if (!anyKept && removed.Count > 0)
+        // When every surviving item is a comment, or every item was removed, the whole declare is
+        // commented out so that no empty live DECLARE remains.
+        if (!anyKept)
         {
             Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
             Decorations.SetHasCommentOutMarker(node, ctx.ItemInstance);
