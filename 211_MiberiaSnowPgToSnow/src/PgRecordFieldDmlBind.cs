@@ -92,7 +92,14 @@ public static class PgRecordFieldDmlBind
         }
 
         SqlInsertStatement? insert = InsertOf(statement);
-        if (insert == null)
+        // An insert nested deeper than the statement or its direct wrapper is left in place, so
+        // the surrounding statement is kept.
+        if (
+            insert == null
+            || !(statement is SqlInsertStatement
+                || statement is PgStat { Stat: SqlInsertStatement }
+                || statement is SfStat { Stat: SqlInsertStatement })
+        )
         {
             yield return statement;
             yield break;
@@ -583,7 +590,7 @@ public static class PgRecordFieldDmlBind
     )
     {
         string local = LocalName(
-            field,
+            seenFields.TryGetValue(field, out string? seenField) ? seenField : field,
             useDynamicSingleFieldName,
             sourceOwnedNames
         );
