@@ -160,7 +160,7 @@ public static class PgRecordResultsetExpand
 		}
 
 		// A select-level OFFSET lives outside the body clauses. It is appended to the clause list
-		// after a new LIMIT NULL, and the select-level slot is passed as null so the offset is not
+		// after a new LIMIT NULL, and the select-level slot is cleared so the offset is not
 		// emitted twice.
 		if (!inserted && hasSelectOffset)
 		{
@@ -174,7 +174,7 @@ public static class PgRecordResultsetExpand
 			return select.Copy(
 				normalizedBody,
 				orderBy: null,
-				resultOffset: null,
+				resultOffset: default(Option<SqlResultOffsetClause>),
 				fetchFirstClause: null,
 				ctx);
 		}
