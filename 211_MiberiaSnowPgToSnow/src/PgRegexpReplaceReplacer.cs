@@ -169,6 +169,16 @@ public class PgRegexpReplaceReplacer : SingleReplaceAstDelegate<SqlFunctionExpr,
 
         // Position is passed through unchanged.
         var argument = arguments[FourthParameter];
+        if (FunctionArgumentUtils.GetExpression(argument) is SqlLiteralExpr flagsLiteral
+            && flagsLiteral.Literal.Text.StartsWith('\''))
+        {
+            // A string in this position holds the flags, so default position and occurrence go first.
+            newArguments.Add(Sql.Argument(Sql.LiteralExpr((SqlLiteral)1)));
+            newArguments.Add(Sql.Argument(Sql.LiteralExpr((SqlLiteral)OccurrencesParameter)));
+            newArguments.Add(RemovePearlCompatibility(argument));
+            return newArguments;
+        }
+
         newArguments.Add(argument);
 
         return newArguments;
