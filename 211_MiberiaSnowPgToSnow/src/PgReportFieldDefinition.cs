@@ -36,7 +36,7 @@ namespace Miberia.Snow.PgToSnow
             docxFields.Add(new AssessmentKey($"AggregateTotalParsingErrors", "-"), "@Ag05");
 
             docxFields.Add(new AssessmentKey($"MaterializedViewObjectConversionRate", "-"), "@Ma01");
-            docxFields.Add(new AssessmentKey($"SqlMaterializedView{ConversionRate}", "-"), "@Ma02");
+            docxFields.Add(new AssessmentKey($"MaterializedView{ConversionRate}", "-"), "@Ma02");
             docxFields.Add(new AssessmentKey($"MaterializedViewTotalLinesOfCode", "-"), "@Ma03");
             docxFields.Add(new AssessmentKey($"MaterializedViewTotalOccurrences", "-"), "@Ma04");
             docxFields.Add(new AssessmentKey($"MaterializedViewTotalParsingErrors", "-"), "@Ma05");
