@@ -62,16 +62,18 @@ public class PgSelectDistinctReplacer : PgTopLevelQueryReplaceAstDelegate<ISqlSe
          fetchFirstClause: (SqlFetchFirstClause)select.FetchFirstClause);
 
       // With DISTINCT ON (a, b), the output is the select followed by QUALIFY row_number() OVER
-      // (PARTITION BY a, b ORDER BY a, b) = 1, keeping one row per key.
+      // (PARTITION BY a, b ORDER BY <select order>) = 1, keeping one row per key.
       if (setQuantifier is not null)
       {
          SqlWindowPartitionClause partition = Sql.WindowPartitionClause(
             null, setQuantifier.OnExpression.Value.Expr, null);
 
-         // The window is ordered by the same keys it is partitioned on, so which row survives in
-         // each group is not fixed by the original ORDER BY.
-         SqlOrderBy orderBy = Sql.OrderBy(
-            CreateOrderByValuesFromColumns(setQuantifier.OnExpression.Value.Expr));
+         // The window follows the original ORDER BY, at select level or among the body clauses, so
+         // the first row by that order survives in each group. Without an ORDER BY it is ordered by
+         // the partition keys.
+         SqlOrderBy orderBy = (SqlOrderBy)select.OrderBy
+            ?? select.SelectBody.SelectBodyClauses.OfType<SqlOrderBy>().FirstOrDefault()
+            ?? Sql.OrderBy(CreateOrderByValuesFromColumns(setQuantifier.OnExpression.Value.Expr));
 
          SqlWindowSpecification window = Sql.WindowSpecification(
             existingWindowName: null,
