@@ -96,7 +96,8 @@ namespace Miberia.Snow.PgToSnow
                 string contentToDiscard = LiteralEmitterUtils.RemoveMultipleQuotes(escapeLiteral.GetValue());
                 // Replaces every occurrence of the escape text, not only occurrences used as
                 // escapes.
-                adjustedValue = adjustedValue.Replace(contentToDiscard, DefaultEscape);
+                if (!string.IsNullOrEmpty(contentToDiscard))
+                    adjustedValue = adjustedValue.Replace(contentToDiscard, DefaultEscape);
             }
 
             return PerformReplacements(adjustedValue, replacements);
