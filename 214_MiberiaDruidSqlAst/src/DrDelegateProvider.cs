@@ -167,16 +167,16 @@ namespace Miberia.Druid.Sql.Ast
             }
 
             /// <summary>
-            /// These calls cast the node to SqlInsertIntoBody before invoking the owner. That
-            /// selects the SQL-level overloads, so the DrInsertIntoBody overloads declared further
-            /// down are not the ones this delegate invokes. An override of those dialect overloads
-            /// therefore takes no effect for this node kind through this delegate.
+            /// These calls pass the node to the owner without a cast. That selects the
+            /// DrInsertIntoBody overloads declared further down, so those are the ones this delegate
+            /// invokes. An override of those dialect overloads therefore takes effect for this node
+            /// kind through this delegate.
             /// </summary>
-            protected override void Visit(DrInsertIntoBody node, TContext ctx) { owner.VisitInsertIntoBody((SqlInsertIntoBody)node, ctx); }
-            protected override void BeforeChildren(DrInsertIntoBody node, TContext ctx) { owner.BeforeChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx); }
-            protected override void AfterChildren(DrInsertIntoBody node, TContext ctx) { owner.AfterChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx); }
-            protected override void EnterNode(DrInsertIntoBody node, TContext ctx) { owner.EnterNodeInsertIntoBody((SqlInsertIntoBody)node, ctx); }
-            protected override void ExitNode(DrInsertIntoBody node, TContext ctx) { owner.ExitNodeInsertIntoBody((SqlInsertIntoBody)node, ctx); }
+            protected override void Visit(DrInsertIntoBody node, TContext ctx) { owner.VisitInsertIntoBody(node, ctx); }
+            protected override void BeforeChildren(DrInsertIntoBody node, TContext ctx) { owner.BeforeChildrenInsertIntoBody(node, ctx); }
+            protected override void AfterChildren(DrInsertIntoBody node, TContext ctx) { owner.AfterChildrenInsertIntoBody(node, ctx); }
+            protected override void EnterNode(DrInsertIntoBody node, TContext ctx) { owner.EnterNodeInsertIntoBody(node, ctx); }
+            protected override void ExitNode(DrInsertIntoBody node, TContext ctx) { owner.ExitNodeInsertIntoBody(node, ctx); }
         }
         #endregion // InsertIntoBodyDelegate
 
