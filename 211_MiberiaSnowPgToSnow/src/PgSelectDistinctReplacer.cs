@@ -94,6 +94,18 @@ public class PgSelectDistinctReplacer : PgTopLevelQueryReplaceAstDelegate<ISqlSe
 
          SqlQualify qualify = Sql.Qualify(eql);
 
+         // Snowflake reads QUALIFY before ORDER BY, LIMIT, OFFSET, FETCH and FOR UPDATE, so where
+         // the body holds one of them the QUALIFY goes in just before it.
+         var clauses = select.SelectBody.SelectBodyClauses.ToList();
+         int tail = clauses.FindIndex(clause => clause is SqlOrderBy or SqlLimitClause or SqlResultOffsetClause
+            or SqlFetchFirstClause or SqlForUpdate);
+         if (tail >= 0)
+         {
+            clauses.Insert(tail, qualify);
+            select = select.Copy(selectBody: select.SelectBody.Copy(selectBodyClauses: new Sequence<SqlSelectBodyClause>(clauses)));
+            qualify = null;
+         }
+
          result = Sf.QuerySyntax(
             query: (ISqlQuery)select,
             qualify: qualify,

@@ -29,7 +29,8 @@ public sealed class PgSelectDistinctReplacerTests : IDisposable
         Assert.True(result.Ok, result.Error?.Message);
 
         var converted = File.ReadAllText(Directory.GetFiles(output, "q.sql", SearchOption.AllDirectories).Single());
-        // The row kept per key is the first by the query's ORDER BY, so the window is ordered by it.
-        Assert.Contains("QUALIFY row_number() OVER(PARTITION BY a ORDER BY a, b DESC) = 1", converted);
+        // The row kept per key is the first by the query's ORDER BY, so the window is ordered by it;
+        // Snowflake reads QUALIFY before ORDER BY.
+        Assert.Contains("SELECT a, b FROM parts QUALIFY row_number() OVER(PARTITION BY a ORDER BY a, b DESC) = 1 ORDER BY a, b DESC;", converted);
     }
 }
