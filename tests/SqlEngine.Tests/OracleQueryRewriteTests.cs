@@ -10,7 +10,8 @@ namespace SqlEngine.Tests;
 /// <summary>
 /// Small Oracle folders through controller, engine and the Oracle converter (186), as OracleConversionTests does:
 /// interval literals, JSON_VALUE's RETURNING size, a package cursor's registered text,
-/// an anonymous block with an embedded function, an OPEN/FETCH BULK COLLECT/FORALL/CLOSE body and a sequence's START WITH.
+/// an anonymous block with an embedded function, an OPEN/FETCH BULK COLLECT/FORALL/CLOSE body, a sequence's START WITH,
+/// NUMBER defaults and a reused quoted cursor's new name.
 /// </summary>
 public sealed class OracleQueryRewriteTests : IDisposable
 {
@@ -72,6 +73,27 @@ public sealed class OracleQueryRewriteTests : IDisposable
     {
         var output = await Convert(("s_big.sql", "CREATE SEQUENCE s_big START WITH 99999999999999999999999;\n"));
         Assert.Contains("SequenceStartValueExceedsMaxValue", Converted(output, "s_big.sql"));
+    }
+
+    [Fact]
+    public async Task Oracle_NumberDefaultKeepsEveryDigit()
+    {
+        var output = await Convert(("defs.sql",
+            "CREATE TABLE defs (a NUMBER DEFAULT 12345678901234567890123, b NUMBER DEFAULT 1.50, c NUMBER(38) DEFAULT 3.14159265358979323846);\n"));
+        var converted = Converted(output, "defs.sql");
+        // Values a double cannot hold exactly stay as written; one it holds is still normalized (1.50 gives 1.5).
+        Assert.Contains("DEFAULT 12345678901234567890123, b DECFLOAT", converted);
+        Assert.Contains("DEFAULT 1.5, c NUMBER(38) DEFAULT 3.14159265358979323846)", converted);
+    }
+
+    [Fact]
+    public async Task Oracle_QuotedReusedCursorKeepsQuotesAroundNewName()
+    {
+        var output = await Convert(("tables.sql", "CREATE TABLE orders (id NUMBER(10));\nCREATE TABLE customers (id NUMBER(10));\n"),
+            ("cur.sql", "CREATE OR REPLACE PROCEDURE p_cur(p OUT SYS_REFCURSOR) IS\n  \"Cur\" SYS_REFCURSOR;\nBEGIN\n" +
+            "  OPEN \"Cur\" FOR SELECT id FROM orders;\n  CLOSE \"Cur\";\n  OPEN \"Cur\" FOR SELECT id FROM customers;\n  CLOSE \"Cur\";\nEND;\n/\n"));
+        // The second site's name is the delimited "Cur_1", not "Cur"_1 with the suffix after the closing quote.
+        Assert.Contains("LET \"Cur_1\" CURSOR FOR SELECT id FROM customers;\nOPEN \"Cur_1\";\nCLOSE \"Cur_1\";", Converted(output, "cur.sql"));
     }
 
     private async Task<string> Convert(params (string Name, string Text)[] files)
