@@ -30,6 +30,11 @@ namespace Snowflake.SnowConvert.SsisExpr.AST
             ns = null;
             name = null;
 
+            if (Id == null)
+            {
+                return false;
+            }
+
             // Parse SSIS variable reference format: @[namespace::variable]
             var match = Regex.Match(Id.Text, @"@\[([^:]*)::([^:]*)\]");
             if (match.Success)
