@@ -222,6 +222,7 @@ public class SqliteStorage : SqlStorage<SqliteStorage.Connection>
             ReleaseFileId(file, fileFlags, offset + length);
             File subFile = default; 
             long subOffset = 0;
+            FileFlags subFileFlags = default;
             try
             {
                 foreach (ItemVersion part in parts)
@@ -233,7 +234,7 @@ public class SqliteStorage : SqlStorage<SqliteStorage.Connection>
                         conn = GetConnection();
                         try
                         {
-                            subFile = GetFileId(GetFileFlags(part.Flags & AllParts), out subOffset, conn, (localConnection, flags)
+                            subFile = GetFileId(subFileFlags = GetFileFlags(part.Flags & AllParts), out subOffset, conn, (localConnection, flags)
                                 => localConnection.GetFileId(DateTime.UtcNow, flags));
                         }
                         finally
@@ -259,7 +260,7 @@ public class SqliteStorage : SqlStorage<SqliteStorage.Connection>
                 // The parts' file is released, with the offset reached so far, only if one was
                 // actually taken.
                 if(!string.IsNullOrEmpty(subFile.objFilename))
-                    ReleaseFileId(subFile, fileFlags, subOffset);
+                    ReleaseFileId(subFile, subFileFlags, subOffset);
             }
         }
 
@@ -976,7 +977,7 @@ public class SqliteStorage : SqlStorage<SqliteStorage.Connection>
                     {
                         rowid = (uint)reader.GetInt64(0);
                         versionCount = reader.GetInt32(1);
-                        if (!reader.Read())
+                        if (key.SameConcreteItem(reader.GetString(2)) || !reader.Read()) // name column
                             return;
                         do
                             if (key.SameConcreteItem(reader.GetString(2))) // name column
