@@ -345,12 +345,6 @@ public partial class VtsParser : BaseParser<VtsSource>, IScriptParser
                 return CreateStatWithTermination(h1, h2);
             }
         }
-        else
-        {
-            c.c.Restore();
-            c.c.SyncParent();
-            return CreateStatWithTermination(null, null);
-        }
 
         // Second alternative: a lone semicolon becomes an empty statement.
         if (s.MλAlloc(out c))

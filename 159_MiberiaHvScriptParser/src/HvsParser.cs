@@ -349,14 +349,6 @@ public class HvsParser : BaseParser<HvsSource>, IScriptParser
                 return CreateStatWithTermination(stat, terminator);
             }
         }
-        else
-        {
-            // Reached when the fragment cannot even be allocated, and yields a statement with
-            // neither body nor terminator.
-            cursor.c.Restore();
-            cursor.c.SyncParent();
-            return CreateStatWithTermination(null, null);
-        }
 
         // Last choice: a lone semicolon becomes an empty statement.
         if (s.MλAlloc(ref cursor))

@@ -257,14 +257,6 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
                     return CreateStatWithTermination(stat, terminator);
                 }
             }
-            else
-            {
-                cursor.c.Restore();
-                cursor.c.SyncParent();
-                // When the fragment cannot be allocated, an empty statement with no terminator is
-                // returned.
-                return CreateStatWithTermination(null, null);
-            }
 
             // a lone semicolon is an empty statement
             if (s.MλAlloc(ref cursor))

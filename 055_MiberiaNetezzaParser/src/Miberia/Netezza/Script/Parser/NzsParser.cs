@@ -344,12 +344,6 @@ public class NzsParser : BaseParser<NzsSource>, IScriptParser
                 return CreateStatWithTermination(h1, h2);
             }
         }
-        else
-        {
-            c.c.Restore();
-            c.c.SyncParent();
-            return CreateStatWithTermination(null, null);
-        }
 
         // Second alternative: a lone semicolon becomes an empty statement.
         if (s.MλAlloc(out c))

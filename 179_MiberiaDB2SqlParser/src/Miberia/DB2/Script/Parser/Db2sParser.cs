@@ -343,12 +343,6 @@ public class Db2sParser : BaseParser<Db2sSource>, IScriptParser
                 return CreateStatWithTermination(h1, h2);
             }
         }
-        else
-        {
-            c.c.Restore();
-            c.c.SyncParent();
-            return CreateStatWithTermination(null, null);
-        }
 
         // Second alternative: a lone semicolon becomes an empty statement.
         if (s.MλAlloc(out c))
