@@ -245,7 +245,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             /// </summary>
             protected override SparkStatement BuildImpl() {
                 if(this.Origin != null) {
-                    return this.Origin.Copy(this.stat.GetValue(), this.semicolon, this.CopyTrackerToken);
+                    return this.Origin.Copy(this.stat.GetValue(), this.semicolon == this.Origin.Semicolon.HasValue ? null : this.semicolon, this.CopyTrackerToken);
                 }
                 try {
                     return SparkEmit.Instance.Statement(this.stat.GetValue(), this.semicolon,this.Comments);
