@@ -146,8 +146,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 			// the state is still popped.
 			while (ch != Zenletia.Parsers.Coco.Buffer.EOF)
 			{
-				// Closing braces are not appended, so the token text holds no closing brace.
-				if (ch != '}')
+				// A closing "}}" is not appended; a lone "}" is kept as part of the block text.
+				if (ch != '}' || !AreDoubleRBraces(buffer.Peek()))
 				{
 					AddCh();
 				}
