@@ -96,8 +96,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             }
             else
             {
-                cursor.c.Restore();
-                firstOperator = 1;
+                cursor.c.Reset(rootIndex);
+                return base.ComparisonExpressions(l, in s);
             }
 
             // Tries %, RLIKE and IS in that order against the single token read above. A mismatch
