@@ -40,6 +40,7 @@ public class SparkKeywordMapper : Miberia.AnsiSql.Parser.KeywordMapping.SqlKeywo
         // SparkBinaryOperators
         { (_IS,                    "BinaryOperator"), AST.BinaryOperator.Is },
         { (_PERC,                  "BinaryOperator"), AST.BinaryOperator.Perc },
+        { (Tokens._RLIKE,          "BinaryOperator"), AST.BinaryOperator.RLike },
         { (_DESCRIBE,              "BinaryOperator"), AST.BinaryOperator.DESCRIBE },
     };
 

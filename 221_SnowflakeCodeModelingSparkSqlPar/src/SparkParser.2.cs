@@ -63,12 +63,12 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser {
         }
         protected SparkExpr CreateBinaryExpression(SqlExpr left, Zenletia.Parsers.Coco.Token op, SqlExpr right)
         {
-            // The lookup result is discarded; the call is kept only for whatever the mapper does
-            // with the token, and the node is always built with BinaryOperator.unknone.
-            _ = mapper.GetKeyword<BinaryOperator>(op, typeof(BinaryOperator).Name);
+            // The operator enum is resolved from the token through the mapper, and the node is
+            // built with that value.
+            var binaryOperator = mapper.GetKeyword<BinaryOperator>(op, typeof(BinaryOperator).Name);
             // The original operator spelling survives in op.val, so output can still print the
-            // token even though the enum value carries no meaning.
-            return CreateBinaryExpr(left, op, right, BinaryOperator.unknone);
+            // token as written.
+            return CreateBinaryExpr(left, op, right, binaryOperator);
         }
         protected Miberia.AnsiSql.AST.SqlExpr CreateIntegerDivision(Miberia.AnsiSql.AST.SqlExpr left, Zenletia.Parsers.Coco.Token oper, Miberia.AnsiSql.AST.SqlExpr right)
         {
