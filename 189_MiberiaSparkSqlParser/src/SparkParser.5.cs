@@ -387,7 +387,7 @@ namespace Miberia.Spark.Sql.Parser {
                     zOrderClause = zOrderResult;
                 }
             } else {
-                cursor.c.Restore();
+                return null;
             }
             cursor.c.SyncParent();
             return this.CreateOptimize(optimizeToken, name, whereClause, zOrderClause);

@@ -69,7 +69,8 @@ protected override SqlExpr NameExpr(in Fragment<Token> s)
     }
     else
     {
-        cursor.c.Restore();
+        cursor.c.Reset(rootIndex);
+        return null;
     }
     if (!matched)
     {

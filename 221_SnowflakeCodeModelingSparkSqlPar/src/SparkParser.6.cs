@@ -122,15 +122,11 @@ public partial class SparkParser : SqlParser
         global::Snowflake.CodeModeling.Spark.Sql.AST.SparkZOrderClause _cr1 = null;
         global::Snowflake.CodeModeling.Spark.Sql.AST.SparkZOrderClause _sr1 = _cr1;
         global::Miberia.AnsiSql.AST.SqlWhereClause _sr2 = _br2;
-        // When no cursor can be allocated, this builds a node from all-null parts instead of
-        // returning null. A caller checking only for null will get an OPTIMIZE node even though no
-        // token was read.
+        // When no cursor can be allocated, nothing is read and null is returned.
         if (!s.MλAlloc(ref _cur))
         {
-            _cur.c.Restore();
-            _cr1 = _sr1;
-            _cur.c.SyncParent();
-            return CreateOptimize(_curOPTIMIZE, _br1, _br2, _cr1);
+            _cur.c.Reset(_Save);
+            return null;
         }
         _Save = _cur.c.RootIndex;
         if (_cur.c.MoveNext())
@@ -456,7 +452,7 @@ public partial class SparkParser : SqlParser
                 _matched = true;
             }
         }
-        else { _cur.c.Restore(); }
+        else { _cur.c.Reset(_Save); return null; }
         // Identifier kinds are tried in a fixed order against the same token: plain, quoted,
         // multi-line quoted, concatenated, then the dialect's own form. The first one that matches
         // wins.
