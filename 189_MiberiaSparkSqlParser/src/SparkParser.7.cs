@@ -96,8 +96,7 @@ public partial class SparkParser : HvParser {
 
 		bool matched;
 		if (!(s.MλAlloc(ref c))) {
-			c.c.Rollback();
-			matched = false;
+			return default(bool?);
 		} else {
 			t = c.c.RootIndex;
 			// Records the incoming name count so a failed match can trim names back to it. A null

@@ -71,10 +71,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
       }
       else
       {
-        c.c.Rollback();
-        // If the fragment cannot be allocated, starting at 1 skips the first kind. Matching then
-        // works on a cursor that was never positioned.
-        first = 1;
+        // If the fragment cannot be allocated, no name can start here and the rule fails.
+        return default;
       }
 
       bool found = false;
