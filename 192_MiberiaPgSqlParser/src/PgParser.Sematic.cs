@@ -356,23 +356,6 @@ public partial class PgParser
         {
             c.Reset(c_mark);
             return null;
-            c.Restore();
-            c_state |= 1U;
-            if (c.Value.MλMatch(Tokens._RESTRICT, this))
-            {
-                this.MλMatched(c.Value);
-                N_first_7 = c.Value;
-            }
-            else
-            {
-                this.MλFailed(c.Value);
-                c_state |= 2U;
-                c.Restore();
-                N_first_7 = c_backup_9;
-            }
-
-            c.SyncParent();
-            return this.CreateAddAttributeElement(_n_alter , _n_attribute , N_first_3 , N_first_4 , _n_type , N_first_5 , N_first_6 , N_first_7);
         }
 
         c_mark = c.RootIndex;
@@ -597,11 +580,6 @@ public partial class PgParser
         {
             c.Reset(c_mark);
             return null;
-            c_state |= 1U;
-            c.Restore();
-            N_first_13 = c_backup_14;
-            c.SyncParent();
-            return this.CreateAddValue(_n_add , _n_value , N_first_11 , N_first_12 , N_first_13);
         }
 
         c_mark = c.RootIndex;

@@ -337,11 +337,6 @@ namespace Miberia.RS.Sql.Parser
 			LBL_1:;
 			(c.c).Reset(l);
 			goto LBL_5;
-			// Restore jumps to the alternatives without first calling Save; code placed between
-			// these two labels runs only through an explicit goto.
-			LBL_2:;
-			(c.c).Restore();
-			goto LBL_0;
 			LBL_4:;
 			(c.c).SyncParent();
 			return CreateDataFileTypeFormat(formatToken);

@@ -451,11 +451,6 @@ public partial class RSParser
         c.Reset(BeginTransaction_originalRoot);
         goto parserBlockEnd;
 
-    // Not reached: a failed allocation returns default before the cursor is used.
-    _AllocFailed:
-        c.Restore();
-        goto _IfThenElse24;
-
     _IfThenEnd:
 
         c.SyncParent();
@@ -600,11 +595,6 @@ public partial class RSParser
     _IfThenFailed:
         c.Reset(originalRoot);
         goto parserBlockEnd;
-
-    // Not reached: a failed allocation returns default before the cursor is used.
-    _AllocFailed:
-        c.Restore();
-        goto _IfThenElse;
 
     _IfThenEnd:
 
