@@ -56,12 +56,13 @@ public class OraColumnDefaultNumericReplacer
             // Quotes are stripped so a string literal like '5' becomes the number 5. Integer
             // parsing is tried first, so "7" stays integral, while "7.0" and values beyond the int
             // range fall through to double parsing when the double keeps the exact value.
-            if (int.TryParse(sqlLiteralExpr.Literal.Text.Replace("'", string.Empty), NumberStyles.Integer,
+            var text = sqlLiteralExpr.Literal.Text.Replace("'", string.Empty);
+            if (int.TryParse(text, NumberStyles.Integer,
                     CultureInfo.InvariantCulture, out var numericTypeCast))
                 result = NumericTypeDefaultClause(numericTypeCast);
-            else if (double.TryParse(sqlLiteralExpr.Literal.Text.Replace("'", string.Empty), NumberStyles.Float,
+            else if (double.TryParse(text, NumberStyles.Float,
                          CultureInfo.InvariantCulture, out var floatTypeCast) &&
-                     decimal.TryParse(sqlLiteralExpr.Literal.Text.Replace("'", string.Empty), NumberStyles.Float,
+                     decimal.TryParse(text, NumberStyles.Float,
                          CultureInfo.InvariantCulture, out var exactValue) &&
                      decimal.TryParse(floatTypeCast.ToString("R", CultureInfo.InvariantCulture), NumberStyles.Float,
                          CultureInfo.InvariantCulture, out var roundTripValue) &&
