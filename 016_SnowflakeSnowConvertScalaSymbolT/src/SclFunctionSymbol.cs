@@ -349,7 +349,7 @@ public class SclFunctionSymbol : SclScopeSymbol, ISclFunctionSymbol, ISclSymbolW
             ctx.Writer.Write((byte)node.Origin);
             ctx.Writer.Write((byte)node.ScopeKind);
             ctx.Writer.Write((byte)node.AccessModifier);
-            ctx.Writer.Write(node.TypeFullName);
+            ctx.Writer.Write(node.TypeFullName ?? string.Empty);
             ctx.Writer.Write(node.LibraryName ?? string.Empty);
             ctx.Write(node.IsConcreteFromGeneric);
             // The cast holds because ParameterTypes always returns an SclListBaseRef.
