@@ -187,8 +187,11 @@ public class SclLambdaSymbol : SclTypeSymbol, ISclLambdaSymbol
         {
             while (reader.Read() && reader.TokenType != JsonTokenType.EndArray)
             {
-                // Unlike the function reader, a null entry throws here, although
-                // WriteParameterTypes can write nulls.
+                // A null entry, which WriteParameterTypes can write, is skipped.
+                if (reader.TokenType == JsonTokenType.Null)
+                {
+                    continue;
+                }
                 if (reader.TokenType == JsonTokenType.Number)
                 {
                     var item = (ISclSymbol)ctx.GetObjectFromIndex(reader.GetInt(), true)!;
