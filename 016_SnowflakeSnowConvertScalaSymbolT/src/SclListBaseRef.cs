@@ -16,8 +16,7 @@ public class SclListBaseRef : IList<ISclSymbol>
 
     private SclListBaseRef(List<SclSymbolRef> list)
     {
-        // Copy passes the same backing list, so the "copy" shares its storage with the source; it
-        // also has no Repository set.
+        // Copy passes its own copy of the backing list and sets the Repository itself.
         this.list = list;
     }
 
@@ -46,7 +45,7 @@ public class SclListBaseRef : IList<ISclSymbol>
 
     public bool Contains(ISclSymbol item) => throw new NotImplementedException();
 
-    public SclListBaseRef Copy() => new SclListBaseRef(this.list);
+    public SclListBaseRef Copy() => new SclListBaseRef(new List<SclSymbolRef>(this.list)) { Repository = this.Repository };
 
     public IEnumerator<ISclSymbol> GetEnumerator()
     {
@@ -66,10 +65,9 @@ public class SclListBaseRef : IList<ISclSymbol>
     public void RemoveAt(int index) => this.list.RemoveAt(index);
 
     /// <summary>
-    /// The non-generic enumerator yields the SclSymbolRef wrappers, not the symbols the generic
-    /// enumerator gives.
+    /// The non-generic enumerator yields the same symbols the generic enumerator gives.
     /// </summary>
-    IEnumerator IEnumerable.GetEnumerator() => this.list.GetEnumerator();
+    IEnumerator IEnumerable.GetEnumerator() => this.GetEnumerator();
 
     public void AddRange(IEnumerable<ISclSymbol> collection)
     {
