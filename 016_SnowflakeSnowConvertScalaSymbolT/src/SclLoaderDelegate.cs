@@ -217,11 +217,11 @@ public abstract class SclLoaderDelegate<TDelegator> : SearchAstDelegate<TDelegat
 
             var lastName = GenericsHelper.GetGenericName(name).Split('.').LastOrDefault();
 
-            symbol = GetOrCreateUnresolvedSymbol($"{lastName}[{parameters}]", ctx);
+            symbol = GetOrCreateUnresolvedSymbol($"{lastName}[{parameters}]", ctx, origin);
         }
         else
         {
-            symbol = GetOrCreateUnresolvedSymbol(name.Split('.').LastOrDefault(), ctx);
+            symbol = GetOrCreateUnresolvedSymbol(name.Split('.').LastOrDefault(), ctx, origin);
         }
         // The symbol is added to the package again even when it was already found there.
         unresolvedPackageSymbol.AddSymbol(symbol);
@@ -239,13 +239,17 @@ public abstract class SclLoaderDelegate<TDelegator> : SearchAstDelegate<TDelegat
     /// Looks up the name in the "_Unresolved" package first. A new placeholder is only constructed
     /// here and is not added to the package.
     /// </summary>
-    private ISclUnresolvedSymbol GetOrCreateUnresolvedSymbol(string name, ISclSymbolTableLoaderContext ctx)
+    private ISclUnresolvedSymbol GetOrCreateUnresolvedSymbol(
+        string name,
+        ISclSymbolTableLoaderContext ctx,
+        SparkCommon.Utils.Enums.Origin origin
+    )
     {
         var unresolvedSymbol = GetOrCreateUnresolvedPackage(ctx).GetSymbol(name) as ISclUnresolvedSymbol;
         if (unresolvedSymbol is null)
         {
             var qualifiedName = "_Unresolved." + name;
-            unresolvedSymbol = new SclUnresolvedSymbol(name, qualifiedName, "_Unresolved", "_Unresolved", ctx.CurrentOrigin);
+            unresolvedSymbol = new SclUnresolvedSymbol(name, qualifiedName, "_Unresolved", "_Unresolved", origin);
         }
         return unresolvedSymbol;
     }
