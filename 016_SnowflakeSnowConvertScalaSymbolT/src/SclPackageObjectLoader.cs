@@ -118,6 +118,8 @@ public class SclPackageObjectLoader : SclLoaderDelegate<SclPackageObject>
         // We'll be able to get symbols from our loaded library with this.SymbolResolver.GetSymbol
         var symbolFound = ctx.SymbolResolver.GetSymbol(fullName, true);
 
-        return new SclPackageSymbol(name, fullName, ctx.CurrentLibraryName, name, ctx.CurrentOrigin);
+        var separatorIndex = fullName.Length - name.Length - 1;
+        var packageName = separatorIndex > 0 ? fullName.Substring(0, separatorIndex) : string.Empty;
+        return new SclPackageSymbol(name, fullName, ctx.CurrentLibraryName, packageName, ctx.CurrentOrigin);
     }
 }
