@@ -164,7 +164,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
             // itself a concrete copy.
             var isFullyConcrete = concreteInfo.All(x => !GenericsHelper.IsGeneric(x.Value) || x.Value.IsConcreteFromGeneric);
             var name = ScopeHelper.ReplaceGenericName(Name, concreteInfo, concreteInfo.Count);
-            var concreteResult = new SclClassSymbol(name, fullName, LibraryName, PackageName, Origin, SclSymbolKind.Class, ScopeKind, AccessModifier, isFullyConcrete);
+            var concreteResult = new SclClassSymbol(name, fullName, LibraryName, PackageName, Origin, Kind, ScopeKind, AccessModifier, isFullyConcrete);
 
             var parentFullName = ScopeHelper.GetScopeFullName(fullName);
             // Falls back to the scope that holds the generic original when the substituted parent
