@@ -837,8 +837,8 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
         #region Symbols
         private string GetPrecedenceTypeNumber(IEnumerable<string> types)
         {
-            // Types without a rank get "99". Full names such as "scala.Int" do not match the short
-            // keys, so their parameters also fall to "99".
+            // Types without a rank get "99". Callers pass short names such as "Int", which match
+            // the keys.
             return string.Join(string.Empty, types.Select(x => typePrecedence.ContainsKey(x) ? typePrecedence[x] : "99"));
         }
 
@@ -981,7 +981,8 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
             // "]". For example, _Seq*[scala.Int] and _Seq*[scala.Long] compare Int with Long,
             // using widening.
             if (actualFullName.Contains(seqTypeName) && expectedFullName.Contains(seqTypeName)
-                || actual.Name.StartsWith("Seq") && expected.Name.StartsWith("Seq"))
+                || actual.Name.StartsWith("Seq") && expected.Name.StartsWith("Seq")
+                    && actualFullName.EndsWith("]") && expectedFullName.EndsWith("]"))
             {
                 actualFullName = actualFullName.Substring(actualFullName.IndexOf("[") + 1);
                 actualFullName = actualFullName.Remove(actualFullName.LastIndexOf("]"));
@@ -1005,7 +1006,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
                 .Where(s => (s.Name.StartsWith(name + "(") || s.Name.StartsWith(name + "["))
                     && s.ParamListCount >= paramListCount && s.ParameterTypes.Count >= paramTypesCount)
                 .Where(x => x.ParameterTypes.All(param => param != null))
-                .OrderBy(funct => GetPrecedenceTypeNumber(funct.ParameterTypes.Select(x => x.FullName)))
+                .OrderBy(funct => GetPrecedenceTypeNumber(funct.ParameterTypes.Select(x => x.Name)))
                 .ThenBy(x => x.ParameterTypes.Count);
         }
 
@@ -1163,7 +1164,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
                 }, this, new List<ISclTypeSymbol>());
                 // The concrete function is added to the receiver scope so that later lookups find
                 // it directly.
-                scope.AddSymbol(typeParam);
+                scope?.AddSymbol(typeParam);
                 return typeParam as ISclFunctionSymbol;
             }
 
@@ -1197,7 +1198,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
                     NameMatches(name, function) && function.ParamListCount >= paramListCount &&
                     function.ParameterTypes.All(paramt => paramt != null) &&
                     ((ISclScopeSymbol)function).GetAllSymbols().OfType<SclParamSymbol>().Any(paramt => paramt.HasAsterisk))
-                .OrderBy(function => GetPrecedenceTypeNumber(function.ParameterTypes.Select(paramt => paramt.FullName)));
+                .OrderBy(function => GetPrecedenceTypeNumber(function.ParameterTypes.Select(paramt => paramt.Name)));
             return functionCandidates;
         }
 
@@ -1230,7 +1231,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
 
         private bool AllParametersAreEquivalents(IList<ISclSymbol> paramTypes, ISclSymbol expected)
         {
-            if (expected == null || !paramTypes.Any())
+            if (expected == null)
             {
                 return false;
             }
