@@ -53,9 +53,12 @@ public abstract class SclTypeSymbol : SclScopeSymbol, ISclTypeSymbol, ISclConcre
     }
 
     /// <summary>
-    /// Parameterless constructor for JSON restore; ExtendTypes stays unset here.
+    /// Parameterless constructor for JSON restore; ExtendTypes starts empty here.
     /// </summary>
-    protected SclTypeSymbol() { }
+    protected SclTypeSymbol()
+    {
+        this.ExtendTypes = new SclListBaseRef(Repository);
+    }
 
     /// <summary>
     /// Returns an empty list unless the type was made concrete from a generic one.
