@@ -211,6 +211,24 @@ public class SclTypeParamSymbol : SclSymbol, ISclTypeParamSymbol
                 ScalaSymbolJsonHelper.ThrowForUnexpectedToken(reader.TokenType);
             }
         }
+        else if (reader.ValueTextEquals("ConcreteTypeRef"))
+        {
+            if (reader.Read() && reader.TokenType == JsonTokenType.Number)
+            {
+                if (ctx.GetObjectFromIndex(reader.GetInt()) is ISclSymbol concreteSymbol)
+                {
+                    ConcreteType = concreteSymbol;
+                }
+                else
+                {
+                    ScalaSymbolJsonHelper.ThrowForIdNotFound(reader.GetInt());
+                }
+            }
+            else
+            {
+                ScalaSymbolJsonHelper.ThrowForUnexpectedToken(reader.TokenType);
+            }
+        }
         else
         {
             base.DeserializeExtendedJsonProperty(ref reader, ctx);
