@@ -26,6 +26,9 @@ public static class SymbolTableExtensions
     private const string SymbolLoaderContractName = "SymbolLoader";
     private const string ThirdPartySymbolJsonResourceName = "Snowflake.SnowConvert.Scala.SymbolTable.Assets.ThirdPartyLibs.BuiltinAndThirdPartySymbols.json";
 
+    private static readonly Lazy<System.ComponentModel.Composition.Hosting.ApplicationCatalog> SymbolLoaderCatalog =
+        new(() => new System.ComponentModel.Composition.Hosting.ApplicationCatalog());
+
     /// <summary>
     /// Loads all symbols on all sources from a particular folder
     /// </summary>
@@ -152,8 +155,9 @@ public static class SymbolTableExtensions
         ILogger logger = null)
     {
         // Loader delegates are discovered through MEF under the SymbolLoader contract name.
-        var transformations = new TransformationVisitors(new System.ComponentModel.Composition.Hosting.CompositionContainer(
-            new System.ComponentModel.Composition.Hosting.ApplicationCatalog(), true));
+        using var container = new System.ComponentModel.Composition.Hosting.CompositionContainer(
+            SymbolLoaderCatalog.Value, true);
+        var transformations = new TransformationVisitors(container);
         symbolTable.LoaderContext.Iteration = 0;
         symbolTable.LoaderContext.SetCurrentLibraryName(libraryName);
         var collector = transformations.GetCollector<ISclSymbolTableLoaderContext>(
@@ -190,11 +194,11 @@ public static class SymbolTableExtensions
     [ExcludeFromCodeCoverage]
     internal static void LoadScalaSymbols(this SclSymbolTable symbolTable, string version, ILogger logger = null)
     {
+        using var loggerFactory = logger == null ? LoggerFactory.Create(builder => builder.AddConsole()) : null;
         if (logger == null)
         {
             // The factory is disposed when this method returns, so this logger only serves the
             // load below.
-            using var loggerFactory = LoggerFactory.Create(builder => builder.AddConsole());
             logger = loggerFactory.CreateLogger<SclSymbolTable>();
         }
         
