@@ -95,7 +95,7 @@ internal class FileStateAndCountManager
 	}
 
 	/// <summary>
-	/// Each pass first checks for the end sequence, then any escaped sequences, and only then
+	/// Each pass first checks any escaped sequences, then the end sequence, and only then
 	/// consumes one plain token; otherwise an escape that contains the end text would close the
 	/// block too soon.
 	/// </summary>
@@ -104,16 +104,10 @@ internal class FileStateAndCountManager
 		MarkLineKindAs(block.Kind);
 		while (!tokens.EOS)
 		{
-			if (tokens.TokensMatch(block.EndTokens, out var newLines))
-			{
-				CountKeywordLines(newLines, 0);
-				break;
-			}
-
 			var ignored = false;
 			foreach (var ignoreToken in block.IgnoreTokens)
 			{
-				if (tokens.TokensMatch(ignoreToken, out newLines))
+				if (tokens.TokensMatch(ignoreToken, out var newLines))
 				{
 					ignored = true;
 					CountKeywordLines(newLines, 0);
@@ -123,6 +117,12 @@ internal class FileStateAndCountManager
 
 			if (!ignored)
 			{
+				if (tokens.TokensMatch(block.EndTokens, out var endNewLines))
+				{
+					CountKeywordLines(endNewLines, 0);
+					break;
+				}
+
 				CountTokenLines(tokens.Pop().NewLines, block.Kind);
 			}
 		}
