@@ -9,10 +9,6 @@ public class CountResults
 	public string Technology { get; private set; }
 	public string ContentType { get; private set; }
 	public LineCounts LineCounts { get; private set; }
-	/// <summary>
-	/// May be a deferred query over shared keyword state, so enumerate it before processing the
-	/// next file with the same configuration.
-	/// </summary>
 	public IEnumerable<ElementCount> KeywordCounts { get; private set; }
 
 	public CountResults(

@@ -299,13 +299,14 @@ public class GenericCounter
 		var streamTokens = tokenizer.GetTokens();
 		ProcessTokens(langConfiguration, lineCounts, streamTokens);
 
-		// The query is deferred and reads the shared Keyword counts only when enumerated, so a
-		// later file's counting changes these results.
+		// The counts are copied out now, because the shared Keyword objects are reset and
+		// recounted for later files.
 		var counts = langConfiguration.KeywordDictionary.Values
 			.SelectMany(l => l)
 			.Where(k => k.Count > 0)
 			.Where(kw => !kw.Ignore)
-			.Select(kw => new ElementCount(kw.ToString(), kw.Count));
+			.Select(kw => new ElementCount(kw.ToString(), kw.Count))
+			.ToList();
 
 		return new CountResults(binaryClassification, technology, langConfiguration.ContentType, lineCounts, counts);
 	}
