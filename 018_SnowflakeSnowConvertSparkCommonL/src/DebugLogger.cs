@@ -48,8 +48,8 @@ public class DebugLogger : ISmaLogger
             return;
         }
 
-        // The private helpers add "[SMA] " again, so most entries carry the prefix twice.
-        var message = $"[SMA] {formatter(state, exception)}";
+        // The private helpers add the "[SMA] " prefix.
+        var message = formatter(state, exception);
         switch (logLevel)
         {
             case LogLevel.Critical:
@@ -73,7 +73,7 @@ public class DebugLogger : ISmaLogger
                 break;
             case LogLevel.None:
             default:
-                Logger.LogInfo(message);
+                Logger.LogInfo($"[SMA] {message}");
                 break;
         }
     }
