@@ -16,8 +16,11 @@ public static class FileIdHelper
         var bytes = Encoding.UTF8.GetBytes(file);
 
         // The shared Crc32 instance holds state between Append and GetHashAndReset, so calls from
-        // several threads at once can mix their input.
-        Crc32Object.Append(bytes);
-        return BitConverter.ToString(Crc32Object.GetHashAndReset()).Replace(Separator, string.Empty);
+        // several threads are serialised on it.
+        lock (Crc32Object)
+        {
+            Crc32Object.Append(bytes);
+            return BitConverter.ToString(Crc32Object.GetHashAndReset()).Replace(Separator, string.Empty);
+        }
     }
 }
