@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Threading;
 
 namespace Snowflake.SnowConvert.SparkCommon.Logging.FileId;
 
@@ -26,9 +27,14 @@ public sealed class FileIdStorage : IFileIdStorage
     /// </summary>
     public static IFileIdStorage GetInstance(bool useShortFileIds = false)
     {
-        // The null check and assignment are not atomic, so two threads racing on the first call
-        // can each build an instance.
-        return instance ??= new FileIdStorage(useShortFileIds);
+        // The assignment is atomic, so only one instance is ever published when threads race on the
+        // first call.
+        if (instance == null)
+        {
+            Interlocked.CompareExchange(ref instance, new FileIdStorage(useShortFileIds), null);
+        }
+
+        return instance;
     }
 
     public string Get(string file)
@@ -50,8 +56,8 @@ public sealed class FileIdStorage : IFileIdStorage
             return DefaultFileName;
         }
 
-        // Check and add are separate steps, so two threads adding the same new path can make Add
-        // throw on the duplicate key.
+        // Check and add are separate steps; when two threads add the same new path, the first
+        // stored id is kept.
         if (!storage.ContainsKey(file))
         {
             Add(file);
@@ -63,6 +69,6 @@ public sealed class FileIdStorage : IFileIdStorage
     private void Add(string file)
     {
         var id = FileIdHelper.GenerateId(file);
-        storage.Add(file, id);
+        ((ConcurrentDictionary<string, string>)storage).TryAdd(file, id);
     }
 }
