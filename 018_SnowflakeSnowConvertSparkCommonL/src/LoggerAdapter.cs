@@ -148,9 +148,8 @@ public class LoggerAdapter : ILoggerAdapter
         }
         else
         {
-            // With fewer than two parts the entry is always written at Error level, even for
-            // Critical.
-            LogDirect(LogLevel.Error, string.Join("₡", information));
+            // With fewer than two parts the entry is written directly at its own level.
+            LogDirect(logLevel, string.Join("₡", information));
         }
     }
 
