@@ -156,6 +156,8 @@ namespace Miberia.Netezza.Sql.Ast
         {
             // The keyword is always carried over from this node. Only days can change, and a null
             // days keeps the current value.
+            if (days is null || ReferenceEquals(days, this.Days))
+                return this;
             var copy = NzEmit.Instance.CreateDataVersionRetentionTime(this.DataVersionRetentionTime, days ?? this.Days);
             ((Compound)this).TrackCopy(copy, trackerTokenSource);
             return copy;
