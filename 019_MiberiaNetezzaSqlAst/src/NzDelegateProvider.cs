@@ -1287,9 +1287,8 @@ namespace Miberia.Netezza.Sql.Ast
         #region NzStat visitor template methods
 
         /// <summary>
-        /// Every hook in this delegate casts the node to the Pg statement type before calling the
-        /// owner. The cast makes overload resolution choose the parent-level Stat overload instead
-        /// of the NzStat hooks declared below.
+        /// Every hook in this delegate passes the node typed as NzStat to the owner, so overload
+        /// resolution chooses the NzStat hooks declared below.
         /// </summary>
         sealed class StatDelegate : AstDelegate<NzStat, TContext>
         {
@@ -1301,34 +1300,33 @@ namespace Miberia.Netezza.Sql.Ast
 
             protected override void Visit(NzStat node, TContext ctx)
             {
-                // Without the cast, the NzStat overload of the same name would be chosen instead.
-                owner.VisitStat((Pg.Sql.Ast.PgStat)node, ctx);
+                // The node is typed as NzStat, so the NzStat overload of the same name is chosen.
+                owner.VisitStat(node, ctx);
             }
 
             protected override void BeforeChildren(NzStat node, TContext ctx)
             {
-                owner.BeforeChildrenStat((Pg.Sql.Ast.PgStat)node, ctx);
+                owner.BeforeChildrenStat(node, ctx);
             }
 
             protected override void AfterChildren(NzStat node, TContext ctx)
             {
-                owner.AfterChildrenStat((Pg.Sql.Ast.PgStat)node, ctx);
+                owner.AfterChildrenStat(node, ctx);
             }
 
             protected override void EnterNode(NzStat node, TContext ctx)
             {
-                owner.EnterNodeStat((Pg.Sql.Ast.PgStat)node, ctx);
+                owner.EnterNodeStat(node, ctx);
             }
 
             protected override void ExitNode(NzStat node, TContext ctx)
             {
-                owner.ExitNodeStat((Pg.Sql.Ast.PgStat)node, ctx);
+                owner.ExitNodeStat(node, ctx);
             }
         }
 
         /// <summary>
-        /// The NzStat hooks are not called by StatDelegate, because it uses the cast overloads.
-        /// These hooks are reached only when code calls them with a node typed as NzStat.
+        /// The NzStat hooks are called by StatDelegate, which passes the node typed as NzStat.
         /// </summary>
         [DelegateProviderBase.DelegateRequest(2, 13, VisitorRequest.Visit)]
         protected virtual void VisitStat(NzStat node, TContext ctx)
