@@ -14,6 +14,8 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
 		/// Reading this makes sure the language services are set up before any atom exists.
 		/// </summary>
 		private static readonly Nil InitToken = SMapLanguageServices.InitToken;
+
+		static SMapAtom() { }
     	
 
         /// <summary>
