@@ -24,7 +24,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// HasAsterisk checks if the parameter is also type *
         /// </summary>
-        public bool HasAsterisk => ParamType.Value.ParamType is SclParamTypeTypeAsterix;
+        public bool HasAsterisk => ParamType.Value?.ParamType is SclParamTypeTypeAsterix;
         /// <summary>
         /// The parameter name is the identifier's text.
         /// </summary>
