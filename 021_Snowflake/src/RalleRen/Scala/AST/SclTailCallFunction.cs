@@ -35,7 +35,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         public override string GetName()
         {
-            return Id.GetName();
+            return Id != null ? Id.GetName() : base.GetName();
         }
 
         [ExcludeFromCodeCoverage]
