@@ -192,7 +192,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                 // DOT STARTING REAL
                 "(?# DOT STARTING REAL)" + 
                 "[-]?\\.\\d(?:[\\d_]*\\d)?" +  
-                "(?:[eE][+-]?\\d(?:[\\d_]*\\d)?[FfDd]?)?" +
+                "(?:[eE][+-]?\\d(?:[\\d_]*\\d)?)?[FfDd]?" +
 
                 // OR
 
@@ -341,8 +341,8 @@ namespace Snowflake.SnowConvert.Scala.AST
         // Since there is no concept of a string literal for boolean in our grammar
         public static explicit operator LiteralValue(bool v)
         {
-            // bool.ToString yields "True" or "False", capitalised.
-            return new LiteralValue(v.ToString(), LiteralKind.Boolean);
+            // Scala boolean literals are lowercase: "true" or "false".
+            return new LiteralValue(v ? "true" : "false", LiteralKind.Boolean);
         }
     }
     public class SclLocalModifierKeyword : SclKeyword, IUnfixedAtom
