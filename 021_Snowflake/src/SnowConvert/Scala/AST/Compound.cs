@@ -713,18 +713,24 @@ namespace Snowflake.SnowConvert.Scala.AST
             [ExcludeFromCodeCoverage]
             protected override SclCompoundTypeRefinement BuildImpl()
             {
-                // Origin is not consulted here, and nothing goes through Copy. A nested builder's
-                // result wins over the stored Value, and a missing refinement becomes the
-                // missing-member exception.
+                // Nothing goes through Copy; with an origin the built node is tracked as its copy.
+                // A nested builder's result wins over the stored Value, and a missing refinement
+                // becomes the missing-member exception.
+                SclCompoundTypeRefinement result;
                 try
                 {
-                    return SclEmit.Instance.CompoundTypeRefinement(
+                    result = SclEmit.Instance.CompoundTypeRefinement(
                         /*refinement=*/ this.refinement.Builder?.Build() ?? this.refinement.Value);
                 }
                 catch(System.ArgumentNullException ex)
                 {
                     throw this.GetMissingMemberException(ex);
                 }
+                if(this.Origin != null)
+                {
+                    this.Origin.TrackCopy(result, this.CopyTrackerToken);
+                }
+                return result;
             }
         }
     }
