@@ -45,10 +45,9 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions
                 var tailExprSymbols = node.TailExpr.Select(f =>
                     ctx.SclSymbolResolver.GetSymbolWithParent(f, node));
 
-                // This tests whether the resolved name is a substring of the literal, so a shorter
-                // name such as "org.apache.spark.sql.SparkSession" also counts as a read.
-                isRead = tailExprSymbols.Any(f => f?.FullName != null && "org.apache.spark.sql.SparkSession.read()".Contains(f.FullName));
-                isWrite = tailExprSymbols.Any(f => f?.FullName != null && "org.apache.spark.sql.DataFrame.write()".Contains(f.FullName));
+                // Only a resolved name equal to the read or write call counts.
+                isRead = tailExprSymbols.Any(f => f?.FullName != null && IsRead(f.FullName));
+                isWrite = tailExprSymbols.Any(f => f?.FullName != null && IsWrite(f.FullName));
             }
 
             if (isRead | isWrite)
@@ -110,9 +109,12 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions
                             break;
                         }
 
-                        // Dictionary.Add throws when the same option key appears twice in one
-                        // chain.
-                        options.Add(optionPair.Key, optionPair.Value);
+                        // Calls are walked from last to first, so the first value seen for a key
+                        // is the one set latest in the chain and is kept.
+                        if (!options.ContainsKey(optionPair.Key))
+                        {
+                            options.Add(optionPair.Key, optionPair.Value);
+                        }
                         break;
 
                     case "format":

@@ -67,8 +67,8 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Functions
                 var callName = tailCall.Id.GetName();
                 switch (callName)
                 {
-                    // Options whose key is not a literal are skipped. A repeated literal key makes
-                    // Dictionary.Add throw.
+                    // Options whose key is not a literal are skipped. For a repeated key the first
+                    // value seen, the one set latest in the chain, is kept.
                     case "option":
                         var option = GetOption(tailCall);
                         if (option.Key == null)
@@ -76,7 +76,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Functions
                             break;
                         }
 
-                        optionSettings.Add(option.Key, option.Value);
+                        optionSettings.TryAdd(option.Key, option.Value);
                         break;
                     case "format":
                         // "format" keeps the element name and literal flag from any earlier load
@@ -172,8 +172,8 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Functions
                 // calls are checked instead, so the chain is found even when read or write comes
                 // later in the chain.
                 var symbols = node.TailExpr.Select(f => ctx.SclSymbolResolver.GetSymbolWithParent(f, node));
-                isRead = symbols.Any((f) => f?.FullName != null && ReadFullName.Contains(f.FullName));
-                isWrite = symbols.Any((f) => f?.FullName != null && WriteFullName.Contains(f.FullName));
+                isRead = symbols.Any((f) => f?.FullName != null && IsRead(f.FullName));
+                isWrite = symbols.Any((f) => f?.FullName != null && IsWrite(f.FullName));
             }
 
             if (isRead || isWrite)
