@@ -96,10 +96,10 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions
             var siblingParents = ctx.JoinsList.Where(a=>a.ParentLineNumber == currentParent).ToList();
             if (siblingParents.Any())  absoluteReference = siblingParents.Last().ConcatenatedNumbers;
             // Siblings under the same parent extend the last sibling with a dot, e.g. "12.15";
-            // with no sibling the current line is appended to the most recent join with an
+            // with no sibling the current line is appended to the most recent join, if any, with an
             // underscore, e.g. "12_20".
             absoluteReference = string.IsNullOrEmpty(absoluteReference)
-                ? ctx.JoinsList.Last().ConcatenatedNumbers + "_" + currentLineNumber
+                ? (ctx.JoinsList.Any() ? ctx.JoinsList.Last().ConcatenatedNumbers + "_" : string.Empty) + currentLineNumber
                 : absoluteReference + "." + currentLineNumber;
 
             return absoluteReference;
