@@ -47,7 +47,7 @@ public class SqlEmbeddedUsageInventoryItem : NotebookInventoryItem
     public SparkEnums.SqlParsingStatus ParsingStatus { get; init; }
     public bool HasInterpolation { get; init; }
     public int Column { get; init; }
-    // An EL argument with neither a quoted literal nor an interpolation (022 SqlEmbeddedCodeCollector).
+    // An EL argument with a quoted literal and no interpolation (022 SqlEmbeddedCodeCollector).
     public bool IsSingleLiteralStatic { get; init; }
 
     /// <summary>

@@ -50,9 +50,9 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions
                 // Interpolation is not reported once a function call is found in the argument.
                 bool hasInterpolation = !hasFunction && CheckHasInterpolation(descendants);
                 // Every collected call has status EL, so a call counts as single literal static
-                // when its argument has no quoted literal matching the pattern and no
+                // when its argument has a quoted literal matching the pattern and no
                 // interpolation.
-                bool isSingleLiteralStatic = status == SqlParsingStatus.EL && !hasLiteral && !hasInterpolation;
+                bool isSingleLiteralStatic = status == SqlParsingStatus.EL && hasLiteral && !hasInterpolation;
 
                 var inventoryItem = new SqlEmbeddedUsageInventoryItem(
                     element: expression,
