@@ -209,8 +209,8 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors
             var elementPackage = GetElementPackage(ctx, fullname);
             var technology = Technology.Scala.ToString();
 
-            // The first fullname parameter fills both Element and FullName. The separate fullName
-            // parameter is accepted but not written into the item.
+            // The first fullname parameter fills Element, and the separate fullName parameter
+            // fills FullName.
             var item = new ImportUsagesInventoryItem
             {
                 Element = fullname,
@@ -232,7 +232,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors
                 ExecutionId = ctx.ExecutionId,
                 Origin = origin.ToString(),
                 Technology = technology,
-                FullName = fullname,
+                FullName = fullName,
             };
 
             ctx.ImportUsagesInventoryStorage.AddItem(item);
