@@ -36,8 +36,7 @@ public abstract class SclCollectorScopeBase<T> : SclCollectorBase<T> where T : c
 
     protected override void EnterNode(T node, IPySclCollectorContext ctx)
     {
-        // Nodes that failed to parse open no scope; their exit still closes one, so a subclass
-        // close may then act on the enclosing scope.
+        // Nodes that failed to parse open no scope, and ExitNode closes none for them.
         if (((Zenletia.Common.AST.ICompound)node).IsError)
         {
             return;
@@ -63,6 +62,12 @@ public abstract class SclCollectorScopeBase<T> : SclCollectorBase<T> where T : c
 
     protected override void ExitNode(T node, IPySclCollectorContext ctx)
     {
+        // A unit still closes the package scopes opened by its children.
+        if (((Zenletia.Common.AST.ICompound)node).IsError && node is not SclUnit)
+        {
+            return;
+        }
+
         try
         {
             ctx.Logger?.OpenLogScope($"START exit node of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);

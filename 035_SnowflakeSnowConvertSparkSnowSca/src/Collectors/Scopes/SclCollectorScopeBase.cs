@@ -21,7 +21,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Scopes
 
         protected override void EnterNode(T node, PySclCollectorContext ctx)
         {
-            // Error nodes open no scope, yet ExitNode still runs CloseScope for them.
+            // Error nodes open no scope, and ExitNode closes none for them.
             if (node.IsError) return;
             try
             {
@@ -44,6 +44,8 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Scopes
         }
         protected override void ExitNode(T node, PySclCollectorContext ctx)
         {
+            // A unit still closes the package scopes opened by its children.
+            if (node.IsError && node is not SclUnit) return;
             try
             {
                 ctx.Logger?.OpenLogScope($"START exit node of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
