@@ -83,8 +83,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Functions
 
             if (conversionItem.Equals(context.ConversionStatusData.ScalaDefaultValue()))
             {
-                cleanedSymbolName = SparkFullNameUtils.CleanFullName(symbol?.FullName);
-                conversionItem = context.ConversionStatusData.GetConversionStatusItem(cleanedSymbolName);
+                conversionItem = context.ConversionStatusData.GetConversionStatusItem(symbol.FullName);
             }
 
             return conversionItem.Supported;

@@ -69,8 +69,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Functions
             var conversionStatusItem = context.ConversionStatusData.GetConversionStatusItem(fullName);
             if (conversionStatusItem.Equals(context.ConversionStatusData.ScalaDefaultValue()))
             {
-                fullName = SparkFullNameUtils.CleanFullName(symbol?.FullName);
-                conversionStatusItem = context.ConversionStatusData.GetConversionStatusItem(fullName);
+                conversionStatusItem = context.ConversionStatusData.GetConversionStatusItem(symbol.FullName);
             }
             return conversionStatusItem.Supported;
         }
