@@ -32,9 +32,9 @@ public class SclImportExprIdReplacer : SclImportReplacer<SclImportExprId>
         }
         else
         {
-            // Keeps only the path segments that do not occur in the source full name and appends
+            // Keeps only the path segments that are not segments of the source full name and appends
             // them to the target path.
-            var importIdNameParts = node.StableId.GetNames().Where(x => !mapping.SourceFullName.Contains(x)).ToList();
+            var importIdNameParts = node.StableId.GetNames().Where(x => !mapping.SourceFullName.Split('.').Contains(x)).ToList();
             nameParts.AddRange(importIdNameParts);
 
             sclStableId = SclReplacerUtils.GetStableId(nameParts.ToArray());

@@ -37,10 +37,9 @@ public class SclImportExprIdReplacer : SclImportReplacer<SclImportExprId>
         else
         {
             // Otherwise the source path segments not in the source full name are appended to the
-            // target path, and the original identifier is kept. The check is a substring match, so
-            // a segment contained anywhere in the source name is also dropped.
+            // target path, and the original identifier is kept. Whole segments are compared.
             var otherNodeNames =  node.StableId.GetNames()
-                .Where(x => !mapping.SourceFullName.Contains(x))
+                .Where(x => !mapping.SourceFullName.Split('.').Contains(x))
                 .ToList()
             ;
 
