@@ -27,7 +27,7 @@ public class SclImportExprSelectorReplacer : SclImportReplacer<SclImportExprImpo
 
         // Path segments beyond the mapped source name are appended after the target name, so
         // deeper packages are carried over.
-        var importIdNameParts = node.StableId.GetNames().Where(x => !mapping.SourceFullName.Contains(x)).ToList();
+        var importIdNameParts = node.StableId.GetNames().Where(x => !mapping.SourceFullName.Split('.').Contains(x)).ToList();
 
         nameParts.AddRange(importIdNameParts);
         var sclStableId = SclReplacerUtils.GetStableId(nameParts.ToArray());

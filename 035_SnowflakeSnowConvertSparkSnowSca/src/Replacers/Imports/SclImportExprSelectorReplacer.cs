@@ -22,10 +22,10 @@ public class SclImportExprSelectorReplacer : SclImportReplacer<SclImportExprImpo
     {
         var mapping =  mappings.FirstOrDefault();
         // The target path is extended with the node's path segments that do not appear in the
-        // source full name. This is a substring test, so short segments may be dropped.
+        // source full name. Whole segments are compared.
         var domainNames = mapping.TargetFullName.Split('.').ToList();
         var otherNodeNames =  node.StableId.GetNames()
-            .Where(x => !mapping.SourceFullName.Contains(x))
+            .Where(x => !mapping.SourceFullName.Split('.').Contains(x))
             .ToList()
         ;
 
