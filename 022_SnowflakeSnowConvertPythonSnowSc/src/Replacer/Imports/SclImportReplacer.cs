@@ -33,7 +33,7 @@ public abstract class SclImportReplacer<T> : SclMappingReplacer<T, SclImportExpr
         // First looks for a rule whose source name prefixes the resolved symbol's full name, then
         // falls back to a prefix match on the written name.
         var ancestorsRuleMapping = RuleMappings.FirstOrDefault(x => symbol?.FullName.StartsWith(x.Value.First()?.SourceFullName) ?? false).Value;
-        var descendansRuleMapping = ancestorsRuleMapping ?? RuleMappings.FirstOrDefault(x => name.StartsWith(x.Value.First().SourceFullName)).Value;
+        var descendansRuleMapping = ancestorsRuleMapping ?? RuleMappings.FirstOrDefault(x => name == x.Value.First().SourceFullName || name.StartsWith(x.Value.First().SourceFullName + ".")).Value;
         // Issue detection uses the resolved symbol when there is one, otherwise the raw name.
         var shouldBeRemoved = symbol == null ? name.IsIssueApplicableByName(ctx) : symbol.IsIssueApplicableBySymbol(ctx);
         var mapping = ancestorsRuleMapping?.First() ?? descendansRuleMapping?.First();

@@ -48,7 +48,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Imports
             var mappingMatchingSymbolFullName = RuleMappings.FirstOrDefault(x => symbol?.FullName.StartsWith(x.Value.First()?.SourceFullName) ?? false).Value;
             // The node name is only tried as a fallback when the symbol gives no match or is
             // unresolved.
-            var mappingMatchingNodeFullName = mappingMatchingSymbolFullName is null ? RuleMappings.FirstOrDefault(x => name.StartsWith(x.Value.First().SourceFullName)).Value : null;
+            var mappingMatchingNodeFullName = mappingMatchingSymbolFullName is null ? RuleMappings.FirstOrDefault(x => name == x.Value.First().SourceFullName || name.StartsWith(x.Value.First().SourceFullName + ".")).Value : null;
 
             // An applicable issue overrides any match, so the import is reported rather than
             // rewritten.
