@@ -264,6 +264,7 @@ public static class SclReplacerUtils
         // Only the first argument clause is read, so f(a)(b) yields just a. First() throws when
         // the call has no argument clauses.
         if (node.Arguments.First() is not SclParArgumentExprs parArgumentExprs) return null;
+        if (!parArgumentExprs.Exprs.HasValue) return [];
         return parArgumentExprs.Exprs.Value.Exprs.ToArray();
     }
 
