@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using System.Linq;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Scala.AST;
 using Zenletia.Common.Tools.Composition;
@@ -30,8 +31,9 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Contai
             // The lookup repeats on the original node, so symbol resolution sees the unmodified
             // tree.
             var containsNode = GetContainsNode(originalNode, context) as SclTailCallFunction;
-            // The receiver call becomes the first argument of the new contains call.
-            var firstArgument = GetCallFunctionAsExpr(originalNode);
+            // The receiver call, with the tail expressions before contains, becomes the first
+            // argument of the new contains call.
+            var firstArgument = SclReplacerUtils.ToExpr(originalNode.Copy(originalNode.CallFunction, [.. originalNode.TailExpr.TakeWhile(tail => tail != containsNode)]));
 
             // The argument of contains is turned into a column-typed expression for the second
             // argument.
@@ -40,9 +42,8 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Contai
 
             var functionName = Scl.Path1Id("com.snowflake.snowpark.functions.contains");
             var newIsCall = containsNode.Copy(false, id: functionName, arguments: newArgs);
-            // The empty tail list drops every tail expression of the original call, leaving only
-            // the rewritten contains call.
-            result = originalNode.Copy(newIsCall,[]);
+            // The tail expressions after contains are kept on the rewritten contains call.
+            result = originalNode.Copy(newIsCall, [.. originalNode.TailExpr.SkipWhile(tail => tail != containsNode).Skip(1)]);
             return true;
         }
 

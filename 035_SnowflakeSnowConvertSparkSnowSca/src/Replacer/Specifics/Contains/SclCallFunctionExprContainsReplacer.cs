@@ -29,9 +29,9 @@ public class SclCallFunctionExprContainsReplacer : SclReplacer<SclCallFunctionEx
         // Searches the original node, so replacements made to children earlier do not hide the
         // contains tail.
         SclTailCallFunction containsNode = GetContainsNode(originalNode, context) as SclTailCallFunction;
-        // The receiver call, without its tails, becomes the first argument: col("a").contains(x)
-        // becomes contains(col("a"), x).
-        SclExpr firstArgument = GetCallFunctionAsExpr(originalNode);
+        // The receiver call, with the tails before contains, becomes the first argument:
+        // col("a").contains(x) becomes contains(col("a"), x).
+        SclExpr firstArgument = SclReplacerUtils.ToExpr(originalNode.Copy(originalNode.CallFunction, [.. originalNode.TailExpr.TakeWhile(tail => tail != containsNode)]));
         // The original argument is converted to a column type so both arguments are columns.
         SclExpr secondArgument = SclContainsReplacerUtils.GetContainsCurrentArgumentAsColumnType(containsNode, context);
         Sequence<SclArgumentExprs> newContainsArgument = GetNewContainsArgument(containsNode, firstArgument, secondArgument);
@@ -40,8 +40,8 @@ public class SclCallFunctionExprContainsReplacer : SclReplacer<SclCallFunctionEx
         // Copies the contains tail but swaps in the fully qualified function name.
         var containsCall = containsNode.Copy(false, null, newId, null, newContainsArgument);
 
-        // Every tail is dropped, so calls chained after contains are lost in the result.
-        result = originalNode.Copy(containsCall, Sequence<SclTailExpr>.Empty);
+        // The tails after contains are kept on the rewritten contains call.
+        result = originalNode.Copy(containsCall, [.. originalNode.TailExpr.SkipWhile(tail => tail != containsNode).Skip(1)]);
         return true;
     }
 
