@@ -67,12 +67,13 @@ public class SclSimpleExprContainsReplacer : SclReplacer<SclSimpleExpr, SclSimpl
         out SclSimpleExpr result)
     {
         // Extract the contains() method call and its arguments
-        var containsNode = node.TailExpr.FirstOrDefault() as SclTailCallFunction;
+        var containsNode = node.TailExpr.OfType<SclTailCallFunction>()
+            .FirstOrDefault(tail => context.SclSymbolResolver.GetSymbolWithParent(tail, node)?.FullName
+                .Contains("org.apache.spark.sql.Column.contains(scala.Any)") == true);
         // Only the first interpolation found under the single expression becomes the column
         // argument; if there is none, a null is passed on.
         var interpolation = GetInterpolationAsExpr(node);
-        // The rewrite reads the first tail as the contains() call, even when ShouldTransform
-        // matched the signature on a later tail.
+        // The rewrite reads the call tail that resolves to the Spark contains() signature.
         var containsArgument = SclContainsReplacerUtils.GetContainsCurrentArgumentAsColumnType(containsNode, context);
         
         // Create new Snowpark contains() arguments: functions.contains(column, value)
@@ -81,9 +82,11 @@ public class SclSimpleExprContainsReplacer : SclReplacer<SclSimpleExpr, SclSimpl
         // Replace the method call with functions.contains()
         var newId = GetNewContainsId();
 
-        // Keeps the node shape but swaps the head for the functions path and the tails for the
-        // single two-argument call, so every original tail is dropped.
-        result = node.Copy(newId, newTailExprArguments);
+        // Keeps the node shape but swaps the head for the functions path and the tails up to the
+        // contains() call for the single two-argument call; tails after that call are kept.
+        result = node.Copy(newId, newTailExprArguments
+            .Concat(node.TailExpr.SkipWhile(tail => !ReferenceEquals(tail, containsNode)).Skip(1))
+            .ToArray());
         return true; // Transformation always succeeds
     }
 

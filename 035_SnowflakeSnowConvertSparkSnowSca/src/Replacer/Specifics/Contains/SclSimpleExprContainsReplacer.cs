@@ -38,8 +38,10 @@ public class SclSimpleExprContainsReplacer : SclReplacer<SclSimpleExpr, SclSimpl
 
     protected override bool Transform(SclSimpleExpr node, PySclReplacerContext context, SclSimpleExpr originalNode, out SclSimpleExpr result)
     {
-        // Assumes the first tail is the contains call; the check accepts a match on any tail.
-        SclTailCallFunction containsNode = node.TailExpr.FirstOrDefault() as SclTailCallFunction;
+        // The contains call is the call tail that resolves to the Spark contains() signature.
+        SclTailCallFunction containsNode = node.TailExpr.OfType<SclTailCallFunction>()
+            .FirstOrDefault(tail => context.SclSymbolResolver.GetSymbolWithParent(tail, node)?.FullName
+                .Contains("org.apache.spark.sql.Column.contains(scala.Any)") == true);
         // The first interpolation found in the receiver becomes the first argument, e.g.
         // $"a".contains(x) becomes contains($"a", x).
         SclExpr firstArgument = GetInterporlationAsExpr(node);
@@ -48,8 +50,10 @@ public class SclSimpleExprContainsReplacer : SclReplacer<SclSimpleExpr, SclSimpl
 
         SclSingleExprPath newContainsId = GetNewContainsId();
 
-        // Replaces both the head and all tails, so tails other than contains are dropped.
-        SclSimpleExpr newNode = node.Copy(newContainsId, newContainsArgument);
+        // Replaces the head and the tails up to contains; tails after contains are kept.
+        SclSimpleExpr newNode = node.Copy(newContainsId, newContainsArgument
+            .Concat(node.TailExpr.SkipWhile(tail => !ReferenceEquals(tail, containsNode)).Skip(1))
+            .ToArray());
         result = newNode;
 
         return true;
