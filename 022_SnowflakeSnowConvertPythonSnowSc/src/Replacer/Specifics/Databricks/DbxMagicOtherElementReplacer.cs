@@ -72,9 +72,10 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Databr
                 // The match takes the percent sign and the word after it, so "%run ./x" yields
                 // "%run".
                 var match = Regex.Match(magicWithValue, @"%(\w+)");
-                // Skips the match length plus one for the separating character: for "%run ./x" the
+                // Skips past the end of the match plus one for the separating character: for "%run ./x" the
                 // match has 4 characters and the value is "./x".
-                var value = magicWithValue.Substring(match.Length + 1);
+                var start = match.Index + match.Length + 1;
+                var value = start < magicWithValue.Length ? magicWithValue.Substring(start) : string.Empty;
                 // An empty value is replaced by a single space so the magic command gets non-empty
                 // text.
                 value = value == string.Empty ? " " : value;
