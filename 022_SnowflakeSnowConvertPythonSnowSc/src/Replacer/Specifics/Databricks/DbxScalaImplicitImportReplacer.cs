@@ -50,8 +50,8 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Databr
             var sessionPatDefinition = CreatePatDefSession();
             SclTemplateStat[] statement = { Scl.TemplateStatDef(sessionPatDefinition) };
             var sessionStat = Scl.TopStatScript(statement);
-            // The session definition is appended last, after every existing statement of the cell.
-            nodes.Add(sessionStat);
+            // The session definition is inserted first, before every existing statement of the cell.
+            nodes.Insert(0, sessionStat);
             return nodes;
         }
         
