@@ -19,8 +19,8 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Datase
         {
             var symbolName = node.GetName();
             var symbol = context.SclSymbolResolver.GetSymbol(symbolName, true);
-            // A prefix match, so any name beginning with the Dataset full name also qualifies.
-            return symbol != null && symbol.FullName.StartsWith(SourceDatasetFullName);
+            // Only a name equal to the Dataset full name qualifies.
+            return symbol != null && symbol.FullName == SourceDatasetFullName;
         }
 
         protected override bool Transform(

@@ -27,8 +27,8 @@ public class SclDatasetReplacer : SclReplacer<SclSimpleTypeTypeArgs, SclSimpleTy
 
        ISclSymbol symbol = context.SclSymbolResolver.GetSymbol(identifier);
 
-       // StartsWith also matches longer names sharing the Dataset prefix, not only the exact type.
-       return symbol is not null && symbol.FullName.StartsWith(SourceDatasetFullName);
+       // Only a name equal to the Dataset full name qualifies.
+       return symbol is not null && symbol.FullName == SourceDatasetFullName;
    }
 
    protected override bool Transform(SclSimpleTypeTypeArgs node, PySclReplacerContext context, SclSimpleTypeTypeArgs originalNode, out SclSimpleTypeStableId result)
