@@ -122,10 +122,9 @@ public class SclSimpleExprReaderSpecialReplacer : SclReplacer<SclSimpleExpr, Scl
     {
         var args = SclReplacerUtils.GetTailCallFunctionArguments(tail as SclTailCallFunction);
         var param = SclReplacerUtils.ToString(args[0]);
-        // Each option call overwrites the flag, so only the last option call decides whether a
-        // query was seen.
-        context.ReaderReplacerFlags.HasSpecialReplacerOptionQuery = param.Equals(QueryConstant);
-        if (context.ReaderReplacerFlags.HasSpecialReplacerOptionQuery) {
+        // An option call with the query key sets the flag; later option calls do not clear it.
+        if (param.Equals(QueryConstant)) {
+            context.ReaderReplacerFlags.HasSpecialReplacerOptionQuery = true;
             // The query expression is kept as written and becomes the argument of the generated
             // sql call.
             context.ReaderReplacerFlags.SpecialReplacerQuery = args[1];

@@ -118,12 +118,10 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Reader
         {
             var arguments = SclReplacerUtils.GetTailCallFunctionArguments(tail as SclTailCallFunction);
             var firstParameter = SclReplacerUtils.ToString(arguments[0]);
-            // Every option call overwrites the flag, so only the last option in the chain decides
-            // whether a query was given.
-            context.ReaderReplacerFlags.HasSpecialReplacerOptionQuery = firstParameter.Equals(QueryConstant);
-
-            if (context.ReaderReplacerFlags.HasSpecialReplacerOptionQuery)
+            // An option call with the query key sets the flag; later option calls do not clear it.
+            if (firstParameter.Equals(QueryConstant))
             {
+                context.ReaderReplacerFlags.HasSpecialReplacerOptionQuery = true;
                 // Stores the argument expression, not its text, so a non-literal query is carried
                 // into the sql call unchanged.
                 context.ReaderReplacerFlags.SpecialReplacerQuery = arguments[1];
