@@ -194,8 +194,8 @@ public class AgentJobOrchestrationGenerator : IAgentJobOrchestrationGenerator
         var sb = new StringBuilder();
 
         // The integration is emitted before the tasks because each task's ERROR_INTEGRATION refers
-        // to it by name.
-        if (job.NotifyLevelEmail is AgentJobNotifyLevel.OnFailure or AgentJobNotifyLevel.OnSuccess)
+        // to it by name; the procedure's success notification uses it too.
+        if (job.NotifyLevelEmail is AgentJobNotifyLevel.OnSuccess or AgentJobNotifyLevel.OnFailure or AgentJobNotifyLevel.Always)
         {
             AppendNotificationIntegrationDdl(sb, job);
             sb.AppendLine();
@@ -287,9 +287,9 @@ public class AgentJobOrchestrationGenerator : IAgentJobOrchestrationGenerator
 
     private static void AppendPostTaskDdl(StringBuilder sb, AgentJobDefinition job, string taskName)
     {
-        // This must match the condition that emitted the integration, or the task would point at
+        // This must stay within the condition that emitted the integration, or the task would point at
         // an integration that was never created.
-        if (job.NotifyLevelEmail is AgentJobNotifyLevel.OnFailure or AgentJobNotifyLevel.OnSuccess)
+        if (job.NotifyLevelEmail is AgentJobNotifyLevel.OnFailure or AgentJobNotifyLevel.Always)
         {
             sb.AppendLine();
             sb.AppendLine($"ALTER TASK {taskName} SET ERROR_INTEGRATION = etl_notification_integration;");
