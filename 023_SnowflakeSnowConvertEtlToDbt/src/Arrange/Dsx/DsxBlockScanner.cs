@@ -199,13 +199,13 @@ public sealed class DsxBlockScanner : IEnumerable<DsxScanEvent>
         // Bare token (e.g. `Property "Status" 0`): the token's own bytes are the value; the rest of the
         // line is skipped.
         cursor.SkipToEndOfLine();
-        // ReadWord built the token one char per byte, so encoding it as UTF-8 turns any byte at or
-        // above 0x80 into two bytes; the bare value is not byte-exact.
+        // ReadWord built the token one char per byte, so encoding it as Latin-1 gives back the
+        // token's original bytes; the bare value is byte-exact.
         return new DsxScanEvent
         {
             Kind = DsxScanEventKind.Property,
             Key = key,
-            Value = Encoding.UTF8.GetBytes(token),
+            Value = Encoding.Latin1.GetBytes(token),
             IsRawLiteral = false,
             StartOffset = recordStart,
             EndOffset = cursor.Position,
