@@ -289,8 +289,9 @@ public sealed class DsxFileSplitter
                 }
                 fileSystem.MoveFile(tempPath, path, overwrite: true);
             }
-            catch (IOException)
+            catch (IOException e)
             {
+                logger.LogWarning(e, "Catalogue file {Path} could not be written", path);
                 fileSystem.DeleteFile(tempPath);
             }
         }
