@@ -36,6 +36,12 @@ public static class InfPcParameterFileParser
                 line = line[..^1];
             }
 
+            // Comment lines are ignored even when they contain '='.
+            if (line.TrimStart().StartsWith('#'))
+            {
+                continue;
+            }
+
             var equalsIndex = line.IndexOf('=');
             if (equalsIndex < 0)
             {
