@@ -44,6 +44,7 @@ public sealed class EtlSchemaObjectSource : ITestbedObjectSource
     {
         TestbedSchemaMerger merger = new();
         Dictionary<string, List<TestbedSchemaEvidence>> byKey = schemaStore.Evidence()
+            .Where(entry => entry.Value.Count > 0)
             .ToDictionary(entry => entry.Key, entry => entry.Value.ToList(), StringComparer.OrdinalIgnoreCase);
         Dictionary<string, (TestbedTable Table, TestbedSchemaOrigin Origin)> merged = byKey
             .ToDictionary(entry => entry.Key, entry => merger.Merge(entry.Value), StringComparer.OrdinalIgnoreCase);

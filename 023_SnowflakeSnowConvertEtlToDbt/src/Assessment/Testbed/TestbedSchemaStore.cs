@@ -57,8 +57,8 @@ public sealed class TestbedSchemaStore : ITestbedSchemaStore
     public IReadOnlyDictionary<string, TestbedTable> Snapshot()
     {
         var merger = new TestbedSchemaMerger();
-        // Each path's evidence is non-empty here, which the merger needs to choose a base move.
-        return Evidence().ToDictionary(
+        // Paths whose evidence is still empty are skipped, as the merger needs a move to choose a base.
+        return Evidence().Where(entry => entry.Value.Count > 0).ToDictionary(
             entry => entry.Key,
             entry => merger.Merge(entry.Value).Table,
             StringComparer.OrdinalIgnoreCase);
