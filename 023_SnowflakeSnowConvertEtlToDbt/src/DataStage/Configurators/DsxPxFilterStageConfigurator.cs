@@ -219,9 +219,9 @@ public class DsxPxFilterStageConfigurator : BaseDataStageConfigurator, ITransfor
         "6" or "7" or "8" => "FLOAT",
 
         // SQL_DATE / SQL_TIME / SQL_TIMESTAMP
-        "91" => "DATE",
-        "92" => "TIME",
-        "93" => "TIMESTAMP_NTZ",
+        "9" or "91" => "DATE",
+        "10" or "92" => "TIME",
+        "11" or "93" => "TIMESTAMP_NTZ",
 
         _ => UnknownColumnType,
     };
