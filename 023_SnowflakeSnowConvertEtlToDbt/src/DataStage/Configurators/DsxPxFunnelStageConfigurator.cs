@@ -48,8 +48,8 @@ public class DsxPxFunnelStageConfigurator : BaseDataStageConfigurator, ITransfor
         // expression map.
         var livePinNames = arms.Select(arm => arm.PinName).ToList();
         // the output schema's columns share position; derive each column's per-arm
-        // expression from the FIRST output pin's columns
-        var outputPin = source.OutputPins.First();
+        // expression from the columns of the FIRST output pin that has typed, named columns
+        var outputPin = source.OutputPins.FirstOrDefault(HasOutputColumns) ?? source.OutputPins.First();
         var outputColumns = new System.Collections.Generic.List<DsxFunnelOutputColumn>();
         foreach (var record in outputPin.Content.OfType<DsxSubRecord>()) {
             // Only subrecords with a SqlType and a non-empty Name count as columns, so the
