@@ -84,8 +84,9 @@ public class DsxSequentialFileSourceConfigurator : BaseDataStageConfigurator, IT
         transformation.FilePath = DsxEncodedPropertyValue.Decode(filePath) ?? string.Empty;
 
         var firstLineColumnNames = FindPropertyValue(props, "firstLineColumnNames");
-        // Any non-blank value turns the header row on, so even a value such as "false" sets it.
-        transformation.HeaderRow = !string.IsNullOrWhiteSpace(firstLineColumnNames);
+        // Any non-blank value other than an explicit "false" turns the header row on.
+        transformation.HeaderRow = !string.IsNullOrWhiteSpace(firstLineColumnNames)
+            && !string.Equals(firstLineColumnNames.Trim(), "false", StringComparison.OrdinalIgnoreCase);
     }
 
     /// <summary>

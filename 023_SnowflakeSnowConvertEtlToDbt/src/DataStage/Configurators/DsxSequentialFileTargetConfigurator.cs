@@ -89,8 +89,9 @@ public class DsxSequentialFileTargetConfigurator : BaseDataStageConfigurator, IT
         transformation.Overwrite = !string.Equals(writeMode, "append", StringComparison.OrdinalIgnoreCase);
 
         string? headerRow = FindPropertyValue(props, "firstLineColumnNames");
-        // Any non-blank value turns the header row on, so even a value such as "false" sets it.
-        transformation.HeaderRow = !string.IsNullOrWhiteSpace(headerRow);
+        // Any non-blank value other than an explicit "false" turns the header row on.
+        transformation.HeaderRow = !string.IsNullOrWhiteSpace(headerRow)
+            && !string.Equals(headerRow.Trim(), "false", StringComparison.OrdinalIgnoreCase);
     }
 
     /// <summary>
