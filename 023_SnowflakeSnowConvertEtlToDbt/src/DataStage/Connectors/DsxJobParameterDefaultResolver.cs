@@ -66,7 +66,7 @@ public static class DsxJobParameterDefaultResolver
     /// Trims a resolved value, or returns null for a blank value or a sentinel.
     /// </summary>
     public static string? NormalizeResolvedValue(string? value) =>
-        string.IsNullOrWhiteSpace(value) || IsSentinel(value)
+        string.IsNullOrWhiteSpace(value) || IsSentinel(value.Trim())
             ? null
             : value.Trim();
 }
