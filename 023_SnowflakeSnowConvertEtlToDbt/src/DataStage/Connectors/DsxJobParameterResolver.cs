@@ -2,6 +2,7 @@ using Snowflake.SnowConvert.Dsx.AST;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Connectors;
 
@@ -32,6 +33,7 @@ public static class DsxJobParameterResolver
 
         var result = value!;
         var unresolved = new List<string>();
+        var replacements = new Dictionary<string, string>(StringComparer.Ordinal);
         // Token names come from the original value and are deduplicated. Each is resolved and
         // reported once, and Replace then swaps all of its occurrences.
         foreach (var tokenName in ExtractTokenNames(value!).Distinct(StringComparer.Ordinal))
@@ -45,7 +47,13 @@ public static class DsxJobParameterResolver
 
             // Substituted text is not rescanned, so a '#' inside a default is never treated as a
             // new token.
-            result = result.Replace("#" + tokenName + "#", resolved, StringComparison.Ordinal);
+            replacements["#" + tokenName + "#"] = resolved;
+        }
+
+        if (replacements.Count > 0)
+        {
+            var pattern = string.Join("|", replacements.Keys.Select(Regex.Escape));
+            result = Regex.Replace(value!, pattern, m => replacements[m.Value]);
         }
 
         return (result, unresolved);
