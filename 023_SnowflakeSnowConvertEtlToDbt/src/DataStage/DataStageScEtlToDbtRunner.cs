@@ -339,10 +339,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage
                         .ExtractDefinitions(job, jobName)
                         .Concat(parameterSetVars)
                         .ToList();
-                    // Keyed by job name, so a later job with the same name replaces the earlier
+                    // Keyed by job name, so a later job with the same name keeps the earlier
                     // definitions here, while dbtProjects.Add below throws for a duplicate and
                     // sends that job to the catch block.
-                    jobVariableDefinitions[jobName] = variableDefinitions;
+                    jobVariableDefinitions.TryAdd(jobName, variableDefinitions);
 
                     var jobPathInfo = new MigrationPathInfo(EtlReplatformPath, outputDir, source.GetItemName(), false);
                     var processingContext = new DsxDbtJobProcessingContext(
