@@ -21,7 +21,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
     private static SqlExpr? TryTranslateLiteralMantissa(DsBasicExprExpression expr)
     {
         // The sign is tracked as a toggle, so "- -5" nets out positive. A sign written inside the
-        // literal text then forces negate to true instead of toggling it.
+        // literal text toggles it as well.
         var negate = false;
         while (expr is DsBasicExprUnaryExpr u)
         {
@@ -39,7 +39,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         // Only the fraction is kept, so the sign is peeled off first to keep it out of the digit
         // text. For example, "-3.0450" yields 450, negated.
         if (text.Length > 0 && text[0] == '+') text = text.Substring(1);
-        else if (text.Length > 0 && text[0] == '-') { negate = true; text = text.Substring(1); }
+        else if (text.Length > 0 && text[0] == '-') { negate = !negate; text = text.Substring(1); }
         var dot = text.IndexOf('.');
         var frac = dot < 0 ? string.Empty : text.Substring(dot + 1);
         foreach (var ch in frac)
