@@ -151,7 +151,8 @@ public class DsxExceptionHandlerRoute
             ordered.Add(stage);
             foreach (var link in linksByInitialStage[stage])
             {
-                if (--waitingInputs[link.GetFinalTaskName()] == 0)
+                if (waitingInputs.ContainsKey(link.GetFinalTaskName())
+                    && --waitingInputs[link.GetFinalTaskName()] == 0)
                 {
                     ready.Enqueue(link.GetFinalTaskName());
                 }
