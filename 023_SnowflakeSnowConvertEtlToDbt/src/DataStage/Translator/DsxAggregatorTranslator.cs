@@ -133,7 +133,7 @@ public class DsxAggregatorTranslator : BaseGenericTransformationTranslator<DsxAg
             source = Call("NULLIF", source, MissingValueLiteral(reduction.MissingValue));
         }
 
-        // MissingCount counts the rows still non-null after the marker is nulled out, which is why
+        // MissingCount counts the rows that are null after the marker is nulled out, which is why
         // it is checked after the NULLIF is applied.
         if (reduction.Function == DsxAggregateFunction.MissingCount)
         {
@@ -152,8 +152,8 @@ public class DsxAggregatorTranslator : BaseGenericTransformationTranslator<DsxAg
             missingValue,
             NumberStyles.Number,
             CultureInfo.InvariantCulture,
-            out _)
-            ? Sql.LiteralExpr(Sql.Literal(missingValue, LiteralKind.Number))
+            out var parsed)
+            ? Sql.LiteralExpr(Sql.Literal(parsed.ToString(CultureInfo.InvariantCulture), LiteralKind.Number))
             : Sql.LiteralExpr(Sql.Literal(missingValue));
     }
 
