@@ -121,10 +121,13 @@ public class DsxFilterTranslator : BaseGenericTransformationTranslator<DsxFilter
         foreach (var unresolvedName in predicateContext.UnresolvedParameters)
         {
             // A parameter counts as referenced if it matches an extracted token or appears
-            // anywhere in the text, ignoring case. A name that is only a substring of longer text
-            // is still flagged.
+            // as a whole word in the text, ignoring case. A name that is only a substring of longer
+            // text is not flagged.
             if (referencedTokens.Any(token => token.Equals(unresolvedName, System.StringComparison.OrdinalIgnoreCase)) ||
-                predicateText.Contains(unresolvedName, System.StringComparison.OrdinalIgnoreCase))
+                System.Text.RegularExpressions.Regex.IsMatch(
+                    predicateText,
+                    @"(?<!\w)" + System.Text.RegularExpressions.Regex.Escape(unresolvedName) + @"(?!\w)",
+                    System.Text.RegularExpressions.RegexOptions.IgnoreCase))
             {
                 referenced.Add(unresolvedName);
             }
