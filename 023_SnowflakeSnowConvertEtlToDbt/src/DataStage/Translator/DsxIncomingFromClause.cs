@@ -20,22 +20,23 @@ internal static class DsxIncomingFromClause
         string? aliasName = null)
     {
         // Every incoming entity becomes its own FROM element; several entities give a comma list
-        // with one shared alias.
+        // in which only the first element carries the alias.
         var fromElements = new List<SqlFromElement>();
         var incomingEntities = ctx.GetIncomingEntities(transformation);
         foreach (var entity in incomingEntities)
         {
+            var elementAlias = fromElements.Count == 0 ? aliasName : null;
             // Source entities are read through a source call rather than a model reference.
             if (entity is Source)
             {
-                fromElements.Add(BaseEtlElementTranslator.CreateSourceCall(entity.Name, aliasName));
+                fromElements.Add(BaseEtlElementTranslator.CreateSourceCall(entity.Name, elementAlias));
                 continue;
             }
 
             var sourceModel = ctx.GetSourceModelNameForRelation(entity, transformation);
             // The model kind comes from the transformation, not the entity, so all non-source
             // entities share one kind.
-            fromElements.Add(BaseEtlElementTranslator.CreateTableRef(sourceModel, ctx.GetIncomingModelKind(transformation), ctx, aliasName));
+            fromElements.Add(BaseEtlElementTranslator.CreateTableRef(sourceModel, ctx.GetIncomingModelKind(transformation), ctx, elementAlias));
         }
 
         // Returns null rather than an empty FROM clause when nothing flows in.
