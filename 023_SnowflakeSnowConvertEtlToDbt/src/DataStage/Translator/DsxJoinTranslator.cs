@@ -129,16 +129,29 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
         {
             // Later links drop the key columns through EXCLUDE so each key appears only once,
             // taken from the first link. For example, links A(k,x) and B(k,y) project A.*, B.*
-            // EXCLUDE (k), which yields k, x, y. Under a right or full join the surviving k is the
-            // first link's copy and can be NULL.
+            // EXCLUDE (k), which yields k, x, y. Under a right or full join every link drops its
+            // keys and each key is emitted first as the COALESCE of all links' copies.
             var keyNames = transformation.JoinKeys.Select(key => key.ColumnName).ToList();
+            var coalesceKeys = transformation.JoinType == JoinType.RightJoin || transformation.JoinType == JoinType.FullJoin;
             var columns = new List<SqlExpr>();
+            if (coalesceKeys)
+            {
+                foreach (var key in keyNames.Distinct(StringComparer.OrdinalIgnoreCase))
+                {
+                    var copies = transformation.InputLinks.Select(link => (SqlArgumentBase)Sql.Argument(
+                        Sql.QualifiedNameExpr(
+                            Sql.SingleNameExpr(QuoteIfNeeded(link.LinkName)),
+                            Sql.SingleNameExpr(QuoteIfNeeded(key))))).ToList();
+                    SqlExpr merged = Sql.FunctionExpr(Sql.SingleNameExpr("COALESCE"), Sql.ArgumentList(copies));
+                    columns.Add(Sql.ExprAlias(merged, Sql.AsClause(Sql.SimpleName(QuoteIfNeeded(key)), true)));
+                }
+            }
             for (var i = 0; i < transformation.InputLinks.Count; i++)
             {
                 // The ".*" is appended after quoting, so the link name is quoted on its own and
                 // the star is left bare.
                 var linkAll = Sql.SingleNameExpr(QuoteIfNeeded(transformation.InputLinks[i].LinkName) + ".*");
-                if (i == 0)
+                if (i == 0 && !coalesceKeys)
                 {
                     columns.Add(linkAll);
                     continue;
