@@ -67,7 +67,7 @@ public class DsxSortTranslator : BaseGenericTransformationTranslator<DsxSortTran
         // Partitioning by every sort key means one row survives per distinct key combination; for
         // keys (A, B), rows (1,x) and (1,y) are both kept.
         SqlExpr[] partitionExprs = transformation.SortKeys.Select(key =>
-            (SqlExpr)BaseEtlElementTranslator.Sql.SingleNameExpr(key.ColumnName)).ToArray();
+            (SqlExpr)BaseEtlElementTranslator.Sql.SingleNameExpr(DsxSqlIdentifiers.QuoteIfNeeded(key.ColumnName))).ToArray();
 
         var overExpr = BaseEtlElementTranslator.Sql.OverExpression(
             BaseEtlElementTranslator.Sql.WindowNameOrSpecification(
@@ -105,7 +105,7 @@ public class DsxSortTranslator : BaseGenericTransformationTranslator<DsxSortTran
         SqlOrderByValue[] orderByItems = transformation.SortKeys
             .Select(key =>
             {
-                var expr = BaseEtlElementTranslator.Sql.SingleNameExpr(key.ColumnName);
+                var expr = BaseEtlElementTranslator.Sql.SingleNameExpr(DsxSqlIdentifiers.QuoteIfNeeded(key.ColumnName));
                 return BaseEtlElementTranslator.Sql.OrderDirection(
                     expr,
                     ToSqlDirection(key.Direction),
