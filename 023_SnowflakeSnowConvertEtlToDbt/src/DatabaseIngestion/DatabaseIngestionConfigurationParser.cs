@@ -72,7 +72,14 @@ public static class DatabaseIngestionConfigurationParser
         JObject root;
         try
         {
-            root = JObject.Parse(json);
+            using (var reader = new JsonTextReader(new System.IO.StringReader(json)) { DateParseHandling = DateParseHandling.None })
+            {
+                root = JObject.Load(reader);
+                // Reads to the end so that trailing content other than comments is rejected.
+                while (reader.Read())
+                {
+                }
+            }
         }
         catch (JsonException exception)
         {
