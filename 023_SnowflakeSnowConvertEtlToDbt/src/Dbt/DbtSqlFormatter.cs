@@ -185,6 +185,11 @@ public static class DbtSqlFormatter
         }
 
         var semicolonIndex = sql.LastIndexOf(';');
+        while (semicolonIndex > 0 && IsInsideLineComment(sql, semicolonIndex))
+        {
+            semicolonIndex = sql.LastIndexOf(';', semicolonIndex - 1);
+        }
+
         if (semicolonIndex == -1)
         {
             return sql;
@@ -216,6 +221,22 @@ public static class DbtSqlFormatter
 
         // Only the semicolon character is cut; any trailing whitespace or comment text is kept.
         return sql.Substring(0, semicolonIndex) + sql.Substring(semicolonIndex + 1);
+    }
+
+    private static bool IsInsideLineComment(string sql, int index)
+    {
+        var lineStart = sql.LastIndexOf('\n', index) + 1;
+        for (var pos = sql.IndexOf("--", lineStart, index - lineStart, StringComparison.Ordinal);
+             pos >= 0;
+             pos = sql.IndexOf("--", pos + 1, index - pos - 1, StringComparison.Ordinal))
+        {
+            if (!IsInsideQuotedText(sql.AsSpan(lineStart, pos - lineStart)))
+            {
+                return true;
+            }
+        }
+
+        return false;
     }
 
     public static int CountTableRefExpressions(string? sql)
