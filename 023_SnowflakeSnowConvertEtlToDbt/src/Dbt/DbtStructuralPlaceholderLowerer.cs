@@ -87,10 +87,10 @@ public static class DbtStructuralPlaceholderLowerer
             // Each input becomes its own Jinja loop over that input's carry_columns; a missing
             // input or key yields an empty list, so the loop renders nothing rather than failing
             // at compile time.
-            builder.AppendLine($"{{% for carry_col in inbound_sources.get('{inputName}', {{}}).get('carry_columns', []) %}}");
+            builder.AppendLine($"{{% for carry_col in inbound_sources.get({Quote(inputName)}, {{}}).get('carry_columns', []) %}}");
             // Emits "source_ref.original AS alias ," per carry column; the trailing comma assumes
             // further select items follow the carried columns.
-            builder.AppendLine($"      {{{{ inbound_sources['{inputName}']['source_ref'] }}}}.{{{{ carry_col[0] }}}} AS {{{{ carry_col[1] }}}} ,");
+            builder.AppendLine($"      {{{{ inbound_sources[{Quote(inputName)}]['source_ref'] }}}}.{{{{ carry_col[0] }}}} AS {{{{ carry_col[1] }}}} ,");
             builder.Append("{% endfor %}");
             // No line break after the last endfor, so the fragment ends exactly where the
             // placeholder call stood. For two inputs: leading newline, loop A, newline, loop B.
@@ -115,7 +115,7 @@ public static class DbtStructuralPlaceholderLowerer
         for (int i = 0; i < inputs.Count; i++)
         {
             var inputName = inputs[i];
-            builder.AppendLine($"{{% for carry_col in inbound_sources.get('{inputName}', {{}}).get('carry_columns', []) %}}");
+            builder.AppendLine($"{{% for carry_col in inbound_sources.get({Quote(inputName)}, {{}}).get('carry_columns', []) %}}");
             // Passthrough emits only the alias (carry_col[1]), so it fits downstream of a model
             // that has already projected the carried columns under those names.
             builder.AppendLine("      {{ carry_col[1] }} ,");
@@ -144,7 +144,7 @@ public static class DbtStructuralPlaceholderLowerer
         var jinjaArguments = GetJinjaArguments(function);
         var replacement = functionName switch
         {
-            RefFunctionName when literalArguments is { Count: 1 } => $"{{{{ ref('{literalArguments[0]}') }}}}",
+            RefFunctionName when literalArguments is { Count: 1 } => $"{{{{ ref({Quote(literalArguments[0])}) }}}}",
             SourceFunctionName when jinjaArguments.Count > 0 => $"{{{{ source({string.Join(", ", jinjaArguments)}) }}}}",
             InboundSourceRefFunctionName when literalArguments is { Count: 1 } => $"{{{{ inbound_sources[\"{EscapeDoubleQuotes(literalArguments[0])}\"][\"source_ref\"] }}}}",
             _ => null
@@ -267,9 +267,9 @@ public static class DbtStructuralPlaceholderLowerer
     }
 
     /// <summary>
-    /// Doubles embedded single quotes, so "o'k" becomes 'o''k'.
+    /// Backslash-escapes embedded backslashes and single quotes, so "o'k" becomes 'o\'k'.
     /// </summary>
-    private static string Quote(string value) => $"'{value.Replace("'", "''", StringComparison.Ordinal)}'";
+    private static string Quote(string value) => $"'{value.Replace("\\", "\\\\", StringComparison.Ordinal).Replace("'", "\\'", StringComparison.Ordinal)}'";
 
     /// <summary>
     /// Backslash-escapes double quotes so names can sit inside the double-quoted dictionary keys
