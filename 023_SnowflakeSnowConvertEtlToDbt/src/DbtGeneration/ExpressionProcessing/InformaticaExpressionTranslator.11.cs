@@ -76,7 +76,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                     {
                         // Single distinct oldChar and not known to be case-insensitive:
                         // plain SQL REPLACE(input, oldChar, newExpr).
-                        var quotedSingle = BuildStringLiteralExpr($"'{distinctChars[0]}'");
+                        var quotedSingle = BuildStringLiteralExpr($"'{distinctChars[0].ToString().Replace(@"\", @"\\")}'");
                         var replaceOneArgs = SqlEmit.Instance.ArgumentList(new SqlArgumentBase[]
                         {
                             SqlEmit.Instance.Argument(inputExpr),
@@ -100,9 +100,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                             classContent.Append(EscapeForRegexCharClass(ch));
                         }
 
-                        // Each class character is escaped first. For example, the chars ], a and -
-                        // become the pattern '[\]a\-]'.
-                        var quotedClass = BuildStringLiteralExpr($"'[{classContent}]'");
+                        // Each class character is escaped first, then every backslash is doubled for
+                        // the string literal. For example, the chars ], a and - become '[\\]a\\-]'.
+                        var quotedClass = BuildStringLiteralExpr($"'[{classContent.ToString().Replace(@"\", @"\\")}]'");
 
                         SqlArgumentList regexpReplaceArgs;
                         if (caseSensitive == false)
