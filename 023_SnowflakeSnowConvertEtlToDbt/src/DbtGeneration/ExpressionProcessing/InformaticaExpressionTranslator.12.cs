@@ -276,9 +276,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 return CreateBuiltInVariableWithEwi(ctx, variableName);
             }
 
-            // Unlike the folder and instance-name paths, quotes in the mapping name are not
+            // As in the folder and instance-name paths, quotes in the mapping name are
             // doubled here.
-            return SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal($"'{ctx.MappingName}'", LiteralKind.String));
+            return SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal($"'{ctx.MappingName.Replace("'", "''")}'", LiteralKind.String));
         }
 
         /// <summary>
@@ -299,7 +299,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 }
 
                 // Embed the actual workflow name (e.g. "wkf_def_sample_json").
-                return SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal($"'{ctx.OrchestratorName}'", LiteralKind.String));
+                return SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal($"'{ctx.OrchestratorName.Replace("'", "''")}'", LiteralKind.String));
             }
 
             return CreateVarcharBuiltInVariableTranslation("PMWORKFLOWNAME");
