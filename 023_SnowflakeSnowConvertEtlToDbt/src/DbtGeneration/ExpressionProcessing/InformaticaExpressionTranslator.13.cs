@@ -68,7 +68,6 @@ public partial class InformaticaExpressionTranslator
     private static readonly HashSet<string> DateReturningFunctions = new(System.StringComparer.OrdinalIgnoreCase)
     {
         "add_to_date",
-        "get_date_part",
         "last_day",
         "make_date_time",
         "set_date_part",
