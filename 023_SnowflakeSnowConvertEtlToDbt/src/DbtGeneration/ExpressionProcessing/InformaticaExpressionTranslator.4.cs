@@ -54,6 +54,7 @@ public partial class InformaticaExpressionTranslator
         {
             InfExprLiteralExpr literal => literal.Value.Kind != LiteralKind.String,
             InfExprIdAccess idAccess => ctx.IsKnownPort(idAccess.Id.Text) && !ctx.IsStringTypedPort(idAccess.Id.Text),
+            InfExprConcatPipe => false,
             InfExprBinaryOperation => true,
             InfExprNegative => true,
             InfExprPositive => true,
