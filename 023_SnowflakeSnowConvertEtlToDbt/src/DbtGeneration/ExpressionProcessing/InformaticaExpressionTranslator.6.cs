@@ -88,7 +88,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
 
             // A part given as an expression can't be checked here, so the result is flagged for
             // review. Mapped literal parts are returned without a warning.
-            return call.Args[1] is not InfExprLiteralExpr
+            return call.Args[1] is not InfExprLiteralExpr { Value.Kind: InfLiteralKind.String }
                 ? ctx.AddEwiToExpression(functionExpr, IssueName.DynamicDatePartDateAdd)
                 : functionExpr;
         }
