@@ -208,9 +208,8 @@ public partial class InformaticaExpressionTranslator
         }
 
         /// <summary>
-        /// This copy does not pass rowErrorConditions, so the derived context always has
-        /// RowErrorConditions null even when the current one has a list. TopLevelExpression is also
-        /// not carried over.
+        /// This copy passes rowErrorConditions, so the derived context shares the current
+        /// RowErrorConditions list. TopLevelExpression is not carried over.
         /// </summary>
         public TranslationContext WithInsideLookupArgument() =>
             new(idsToQualify: idsToQualify,
@@ -230,7 +229,8 @@ public partial class InformaticaExpressionTranslator
                 instanceTableNames: InstanceTableNames,
                 macroPackagePrefix: MacroPackagePrefix,
                 lookupPackagePrefixes: LookupPackagePrefixes,
-                receivingColumn: ReceivingColumn);
+                receivingColumn: ReceivingColumn,
+                rowErrorConditions: RowErrorConditions);
 
         /// <summary>
         /// Adds an Error and Warning to an expression if the reporter is available.
@@ -461,15 +461,12 @@ public partial class InformaticaExpressionTranslator
         {
             var cache = new Dictionary<string, (InfExprExpression Parsed, string RawText)>(System.StringComparer.OrdinalIgnoreCase);
 
-            // Local port names are gathered in a first pass so that a formula referencing a Local
+            // Port names are gathered in a first pass so that a formula referencing a port
             // declared after it in the list is still rejected by ReferencesAnyPort.
             var localPortNames = new HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
             foreach (var column in GetNamedColumns(currentColumns))
             {
-                if (column is Models.Columns.ColumnExpression cle && cle.IsLocal)
-                {
-                    localPortNames.Add(cle.Name);
-                }
+                localPortNames.Add(column.Name);
             }
 
             var parser = new InfExprParser();
@@ -495,8 +492,7 @@ public partial class InformaticaExpressionTranslator
                     continue;
                 }
                 if (expr == null) continue;
-                // Only references to Local ports are checked here, so a reference to a non-Local
-                // port does not by itself exclude the formula.
+                // References to any port of the current transformation exclude the formula.
                 if (ReferencesAnyPort(expr, localPortNames)) continue;
                 if (ContainsMacroOrCallNode(expr)) continue;
                 // Raw text is trimmed for storage but parsing used the untrimmed text. The indexer
