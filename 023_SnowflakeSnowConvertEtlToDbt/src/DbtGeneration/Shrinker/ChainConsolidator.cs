@@ -742,8 +742,7 @@ public sealed class ChainConsolidator
 
     /// <summary>
     /// Decomposes the tail query into its WITH clause CTEs and core statement body.
-    /// References to chain members are rewritten in the CTE bodies, or in the statement
-    /// when the tail is a plain select.
+    /// References to chain members are rewritten in the CTE bodies and in the statement.
     /// </summary>
     private static TailComponents ExtractTailComponents(
         ICompound tailQuery,
@@ -754,7 +753,7 @@ public sealed class ChainConsolidator
             SqlWithCte withCte => new TailComponents(
                 Ctes: [.. withCte.CTEs.OfType<SqlCommonTableExpression>()
                     .Select(cte => cte.Copy(query: (ISqlDml)DbtRefRewriter.RewriteRefsForChainMembers(cte.Query, formattedToOriginal)))],
-                Statement: withCte.Statement),
+                Statement: (ISqlStatement)DbtRefRewriter.RewriteRefsForChainMembers(withCte.Statement, formattedToOriginal)),
             SqlSelect selectStatement => new TailComponents(
                 Ctes: [],
                 Statement: (ISqlStatement)DbtRefRewriter.RewriteRefsForChainMembers(selectStatement, formattedToOriginal)),
