@@ -62,6 +62,8 @@ public sealed class IdentityReprojectCteRemover
 
             for (var index = 0; index < allCtes.Count; index++)
             {
+                var snapshot = allCtes.ToList();
+                var tailSnapshot = tailStatement;
                 try
                 {
                     if (!TryDropAt(allCtes, index, ref tailStatement))
@@ -74,6 +76,9 @@ public sealed class IdentityReprojectCteRemover
                 {
                     // Best-effort: if the remainder cannot be computed or the query cannot be
                     // rewritten, keep this CTE and try the next one.
+                    allCtes.Clear();
+                    allCtes.AddRange(snapshot);
+                    tailStatement = tailSnapshot;
                     continue;
                 }
             }
@@ -157,6 +162,11 @@ public sealed class IdentityReprojectCteRemover
             return false;
         }
 
+        if (!isStarBody && ConsumerJoinsWithBareColumn(remainingQueries, candidateName))
+        {
+            return false;
+        }
+
         // Prefer CTE consumers first so column-list CTEs and SELECT internals keep
         // their original comments; the tail statement must never absorb the
         // candidate's comments before a consumer does.
@@ -190,6 +200,22 @@ public sealed class IdentityReprojectCteRemover
             commentsToTransfer, ref commentsCopied);
         allCtes.RemoveAt(index);
         return true;
+    }
+
+    private static bool ConsumerJoinsWithBareColumn(IReadOnlyList<ICompound> remainingQueries, string candidateName)
+    {
+        foreach (var select in CollectSelects(remainingQueries))
+        {
+            var fromFactors = CollectFactors(select);
+            if (fromFactors.Count >= 2
+                && fromFactors.Any(f => NamesMatch(f.TableOrQuery.GetName(NameFormat.Raw), candidateName))
+                && SelectHasUnqualifiedColumn(select, fromFactors))
+            {
+                return true;
+            }
+        }
+
+        return false;
     }
 
     private static bool TryCollectFactorsToRetarget(
