@@ -421,7 +421,7 @@ public sealed class PassthroughCteMerger
             if (query is not SqlSelect consumer || !SelectFromNamesTable(consumer, candidateName))
                 continue;
 
-            if (HasComments(consumer) || !IsRenameSetSafe(renames, consumer))
+            if (HasComments(consumer) || !IsRenameSetSafe(renames, consumer) || RenamedNameAppearsInClauses(consumer, renames))
                 return false;
         }
 
@@ -659,6 +659,24 @@ public sealed class PassthroughCteMerger
         }
 
         return true;
+    }
+
+    private static bool RenamedNameAppearsInClauses(SqlSelect consumer, Dictionary<string, SqlSingleNameExpr> renames)
+    {
+        // Only the select list is substituted, so a renamed output name used in any other clause
+        // would not exist once FROM reads the upstream.
+        var found = false;
+        var spec = Spec.New<SqlIdent>(ident =>
+        {
+            if (renames.ContainsKey(ident.Text))
+                found = true;
+        });
+        var searcher = new Searcher { Spec = spec };
+
+        foreach (var clause in consumer.SelectBody.SelectBodyClauses)
+            searcher.Execute(clause);
+
+        return found;
     }
 
     private static bool SelectListIsOnlyStar(SqlSelect select)
