@@ -104,6 +104,19 @@ public sealed class SourceDataCteHandler : ICteTransformationHandler
                 return n;
             });
         replacer.Execute(ref newSelect);
+        // The inlined FROM is restored afterwards so its own column names are kept as written.
+        var replacedBuilder = newSelect.SelectBody.SelectBodyClauses.ToBuilder();
+        for (var i = 0; i < replacedBuilder.Count; i++)
+        {
+            if (replacedBuilder[i] is SqlFromClause)
+            {
+                replacedBuilder[i] = nestedFromClause;
+            }
+        }
+        newSelect = newSelect.Copy(newSelect.SelectBody.Copy(
+            null, // StartOption
+            null, // Columns
+            replacedBuilder.Build()));
         return cte.Copy(query: newSelect);
     }
 }
