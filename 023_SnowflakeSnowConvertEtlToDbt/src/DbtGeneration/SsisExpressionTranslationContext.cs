@@ -163,7 +163,9 @@ public class SsisExpressionTranslationContext(
             ReverseCollisionCausingColumns, UdfManager, UdfProcessorContext, newSet)
         {
             DecorableInstance = DecorableInstance,
-            AddEwiHandler = AddEwiHandler
+            AddEwiHandler = AddEwiHandler,
+            SystemVariableResolver = SystemVariableResolver,
+            VariableResolver = VariableResolver
         };
     }
 
