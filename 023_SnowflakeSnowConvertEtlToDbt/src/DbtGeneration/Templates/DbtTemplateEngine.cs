@@ -91,16 +91,16 @@ public class DbtTemplateEngine
 
         // Handle numeric values using invariant culture for consistent formatting
         if (int.TryParse(valueString, NumberStyles.Integer, CultureInfo.InvariantCulture, out _) ||
-            decimal.TryParse(valueString, NumberStyles.Number, CultureInfo.InvariantCulture, out _))
+            decimal.TryParse(valueString, NumberStyles.Number & ~NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _))
         {
-            // The number is emitted in its original text; for example "1,000" parses with
-            // NumberStyles.Number and is left unquoted.
+            // The number is emitted in its original text; for example "1,000" does not parse
+            // without thousands separators and is quoted as a string.
             return valueString;
         }
 
         // Default: treat as string and add quotes
         // This ensures all string values are properly quoted for DBT macro parameters
-        return $"'{valueString}'";
+        return $"'{valueString.Replace("\\", "\\\\").Replace("'", "\\'")}'";
     }
 
 }
