@@ -600,16 +600,16 @@ public abstract class ExpressionTranslatorBase
 
         var cteLevels = BuildCteLevels(exprTransformation, localMetadata);
 
-        // If levels could not be built because of a cycle, the build falls back without the row
-        // filter. Note that rowFilter is not passed on this path.
+        // If levels could not be built because of a cycle, the build falls back to the
+        // single-body build, keeping the row filter.
         if (cteLevels.Count == 0)
         {
             return Snowflake.SnowConvert.EtlToDbt.SqlHelpers.EtlExpressionSqlHelper.Build(
-                exprTransformation, sourceCte, columns, hasSetVariable, passthroughColumnNames, null);
+                exprTransformation, sourceCte, columns, hasSetVariable, passthroughColumnNames, rowFilter);
         }
 
         return BuildWithCteLevels(sourceCte, cteLevels, columnMap, exprTransformation,
-            hasSetVariable, passthroughColumnNames);
+            hasSetVariable, passthroughColumnNames, rowFilter);
     }
 
     /// <summary>
@@ -714,7 +714,8 @@ public abstract class ExpressionTranslatorBase
         Dictionary<string, SqlExpr> columnMap,
         ExpressionTransformation exprTransformation,
         bool hasSetVariable,
-        IReadOnlyCollection<string>? passthroughColumnNames)
+        IReadOnlyCollection<string>? passthroughColumnNames,
+        SqlExpr? rowFilter)
     {
         var ctes = new List<SqlCommonTableExpression> { sourceCte };
         // The first level reads from the source CTE's output name. Each later level reads from the
@@ -795,7 +796,10 @@ public abstract class ExpressionTranslatorBase
             new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(previousOutput)) }
         );
 
-        var finalBody = Sql.SelectBody(null, finalSelect.ToArray(), new SqlSelectBodyClause[] { finalFrom });
+        SqlSelectBodyClause[] finalClauses = rowFilter is null
+            ? [finalFrom]
+            : [finalFrom, Sql.WhereClause(rowFilter)];
+        var finalBody = Sql.SelectBody(null, finalSelect.ToArray(), finalClauses);
         var finalSql = Sql.Select(finalBody);
 
         var finalCte = Sql.CommonTableExpression(
