@@ -431,6 +431,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 .Replace("'", "\\'")
                 .Replace("\"", "\\\"")
                 .Replace("{{", "{ {")
+                .Replace("{{", "{ {")
+                .Replace("}}", "} }")
                 .Replace("}}", "} }")
                 .Replace("{%", "{ %")
                 .Replace("%}", "% }");
