@@ -148,10 +148,13 @@ public class InfPcJoinerTranslator
             sharedUpstream,
             tableAliasOverride: primaryAlias);
 
-        // No de-duplication against the master columns here, unlike the two-source branch. A name
-        // present on both sides is projected twice, once per alias.
+        // Detail columns exclude those already sourced from the master side, as in the two-source
+        // branch, so no column name is projected twice.
+        var masterColumnNames = transformation.LeftTableColumns
+            .Select(c => c.Name)
+            .ToHashSet(StringComparer.OrdinalIgnoreCase);
         var rightSelectExprs = InformaticaPowerCenterTranslatorHelper.TranslateColumns(
-            transformation.RightTableColumns,
+            transformation.RightTableColumns.Where(c => !masterColumnNames.Contains(c.Name)),
             transformation,
             ctx,
             sharedUpstream,
