@@ -269,7 +269,7 @@ public abstract class InfPcLookupTranslatorBase :
         BaseEtlElementTranslator.Sql.SingleNameExpr(port.outputPort))
     );
 
-    if (lookupChangedExpr is not null)
+    if (keyCondition is null && lookupChangedExpr is not null)
     {
       caseOptions.Add(
         BaseEtlElementTranslator.Sql.CaseWhen(
