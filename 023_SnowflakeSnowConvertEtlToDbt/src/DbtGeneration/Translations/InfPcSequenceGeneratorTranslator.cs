@@ -42,9 +42,9 @@ public class InfPcSequenceGeneratorTranslator : InfPcSequenceGeneratorTranslator
         IEtlIrToDbtContext context,
         IInfPcReusableTransformationTracker tracker)
     {
-        // Duplication is reported exactly when a standalone model is generated, so a hub used more
-        // than once produces neither.
-        return ShouldGenerateReusableMacro(transformation, context, tracker);
+        // Duplication is reported exactly when no standalone model is generated, so a hub used more
+        // than once is reported while a single-use declaration is not.
+        return !ShouldGenerateReusableMacro(transformation, context, tracker);
     }
 
     protected override ITranslationResult[] Translate(
