@@ -11,9 +11,9 @@ internal static class InfPcSqlTransformHookSql
     // `Miberia.Snow.Common.Issues.Language.WriteLineIssue`). The message can contain
     // `*` characters (e.g. "Wildcard **ALL** in column list") which would otherwise
     // break a naive `[^*]` regex. [\s\S]*? is non-greedy match-anything used with a
-    // two-character terminator `**` — works in any .NET regex.
+    // two-character terminator `**` that must end the line — works in any .NET regex.
     private static readonly Regex SnowConvertLineIssueMarker = new(
-        @"--(\*\*\s*SSC-[A-Z0-9]+-\d+\s*-[\s\S]*?\*\*)",
+        @"--(\*\*\s*SSC-[A-Z0-9]+-\d+\s*-[\s\S]*?\*\*)(?=[ \t]*(?:\r?\n|$))",
         RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
     /// <summary>
