@@ -411,6 +411,12 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                     return null;
                 }
 
+                // Only a single row list can become one SELECT over the model relation.
+                if (IndexOfToken(sql, ',', close + 1) >= 0)
+                {
+                    return null;
+                }
+
                 var list = sql[(open + 1)..close];
                 return sql[..valuesAt].TrimEnd()
                     + $" SELECT {list.Trim()} FROM {ModelRelation} {BindAlias}"
@@ -466,8 +472,36 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             }
 
             // The model relation is cross-joined, so each source row pairs with each model row,
-            // and the join is placed before any top-level WHERE.
-            return InjectBeforeWhereOrEnd(sql, " CROSS JOIN " + ModelRelation + " " + BindAlias);
+            // and the join is placed before the first top-level clause that follows the sources.
+            var clauseAt = IndexOfTopLevelClause(sql, IndexOfTopLevelKeyword(sql, "FROM"));
+            var crossJoin = "CROSS JOIN " + ModelRelation + " " + BindAlias;
+            return clauseAt < 0
+                ? sql + " " + crossJoin
+                : sql[..clauseAt] + crossJoin + " " + sql[clauseAt..];
+        }
+
+        private static int IndexOfTopLevelClause(string sql, int start)
+        {
+            var masked = SqlTextMasking.MaskLiteralsAndComments(sql);
+            var parenthesesDepth = 0;
+            for (var index = Math.Max(0, start); index < masked.Length; index++)
+            {
+                if (masked[index] == '(')
+                {
+                    parenthesesDepth++;
+                }
+                else if (masked[index] == ')')
+                {
+                    parenthesesDepth = Math.Max(0, parenthesesDepth - 1);
+                }
+                else if (parenthesesDepth == 0 && FromTerminators.Any(keyword =>
+                    !string.Equals(keyword, "PIVOT", StringComparison.OrdinalIgnoreCase) && IsKeywordAt(masked, index, keyword)))
+                {
+                    return index;
+                }
+            }
+
+            return -1;
         }
 
         private static bool HasBareSelectStar(string sql, int selectAt, int fromAt)
