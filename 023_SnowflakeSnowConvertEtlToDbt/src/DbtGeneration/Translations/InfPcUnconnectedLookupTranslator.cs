@@ -245,7 +245,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             }
 
             // Add lookup filter to WHERE clause if specified
-            if (where != null)
+            if (where != null || !string.IsNullOrWhiteSpace(transformation.Filter))
             {
                 where = AddFilterToWhereClause(transformation, ctx, where);
             }
@@ -398,6 +398,7 @@ $@"(
             SqlAnd and;
             if (filterCondition != null)
             {
+                if (whereCondition == null) return filterCondition;
                 and = Sql.And(whereCondition, filterCondition);
                 return and;
             }
@@ -405,7 +406,7 @@ $@"(
             {
                 // An untranslatable filter keeps the query valid by ANDing TRUE and attaching the
                 // raw filter text to the issue marker.
-                and = Sql.And(whereCondition, Sql.LiteralExpr(Sql.Literal(true)));
+                and = Sql.And(whereCondition ?? Sql.LiteralExpr(Sql.Literal(true)), Sql.LiteralExpr(Sql.Literal(true)));
                 return ctx.AddIssueToElement(and, IssueName.LookupFilterUnsupported, filter);
             }
         }
