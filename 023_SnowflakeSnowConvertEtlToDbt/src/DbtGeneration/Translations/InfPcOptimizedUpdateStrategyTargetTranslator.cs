@@ -247,6 +247,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
             ReferencedModelKind.Intermediate);
 
         var uniqueKeyList = string.Join(", ", uniqueKey);
+        var sourceKeyList = SourceKeyList(transformation, uniqueKey, ctx);
         // Marking the referenced model keeps it generated and recorded, even though the hook
         // reaches it only through a raw ref() string.
         ctx.ProjectGenerationContext.MarkModelAsHookReferenced(updateStrategyModelRef);
@@ -259,7 +260,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
             deleteHookRaw = $@"
       DELETE FROM {{{{ this }}}}
       WHERE ({uniqueKeyList}) IN (
-        SELECT {uniqueKeyList}
+        SELECT {sourceKeyList}
         FROM {{{{ ref('{updateStrategyModelRef}') }}}}
       )
     ";
@@ -271,7 +272,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
             deleteHookRaw = $@"
       DELETE FROM {{{{ this }}}}
       WHERE ({uniqueKeyList}) IN (
-        SELECT {uniqueKeyList}
+        SELECT {sourceKeyList}
         FROM {{{{ ref('{updateStrategyModelRef}') }}}}
         WHERE {expressionString}
       )
@@ -649,6 +650,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
 
         // The hook is rendered as an isolated string, so the expression is pretty-printed.
         var uniqueKeyList = string.Join(", ", uniqueKey);
+        var sourceKeyList = SourceKeyList(transformation, uniqueKey, ctx);
         var expressionSql = TranslateUpdateStrategyExpression(inlinedExpression, ctx);
 
         string deleteHookRaw;
@@ -659,7 +661,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
             deleteHookRaw = $@"
       DELETE FROM {{{{ this }}}}
       WHERE ({uniqueKeyList}) IN (
-        SELECT {uniqueKeyList}
+        SELECT {sourceKeyList}
         FROM {{{{ ref('{updateStrategyModelRef}') }}}}
       )
     ";
@@ -674,7 +676,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
             deleteHookRaw = $@"
       DELETE FROM {{{{ this }}}}
       WHERE ({uniqueKeyList}) IN (
-        SELECT {uniqueKeyList}
+        SELECT {sourceKeyList}
         FROM {{{{ ref('{updateStrategyModelRef}') }}}}
         WHERE {expressionString}
       )
@@ -1337,6 +1339,21 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         }
 
         return columns;
+    }
+
+    /// <summary>
+    /// The key columns as the incoming model names them, for the DELETE hooks that read that model.
+    /// </summary>
+    private static string SourceKeyList(OptimizedUpdateStrategyTargetTransformation transformation, string[] keyColumns, IEtlIrToDbtContext ctx)
+    {
+        var incomingNode = ctx.GetIncomingEntity(transformation);
+        return string.Join(", ", keyColumns.Select(key =>
+        {
+            var column = transformation.Columns.FirstOrDefault(c => c.Name == key);
+            return column == null
+                ? key
+                : EtlSourceDataCteBuilder.ResolveSourceColumnName(ctx, transformation, column, incomingNode);
+        }));
     }
 
     private string[] ExtractUniqueKey(OptimizedUpdateStrategyTargetTransformation transformation, IEtlIrToDbtContext ctx)

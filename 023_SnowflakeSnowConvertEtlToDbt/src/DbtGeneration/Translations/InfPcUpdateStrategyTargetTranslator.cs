@@ -110,7 +110,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             SqlSelect selectNode = Sql.Select(selectBody);
 
             var uniqueKey = ExtractUniqueKey(transformation, ctx);
-            string[] mergeUpdateColumns = ExtractMergeUpdateColumns(transformation);
+            string[] mergeUpdateColumns = ConnectedUpdateColumns(transformation, ctx);
             string preHook = BuildPreHookForDeletes(transformation, uniqueKey, upstreamModel, ctx);
 
             // Build DBT metadata
@@ -259,6 +259,15 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             return updateColumns;
         }
 
+        private string[] ConnectedUpdateColumns(UpdateStrategyTargetTransformation transformation, IEtlIrToDbtContext ctx)
+        {
+            var connected = ExtractMergeUpdateColumns(transformation)?
+                .Where(name => transformation.Columns.Any(
+                    col => col.Name == name && ctx.IsInputColumnConnected(transformation, col)))
+                .ToArray();
+            return connected?.Length > 0 ? connected : null;
+        }
+
         /// <summary>
         /// Extracts unique key from target transformation
         /// Returns single string or array of strings for composite keys
@@ -325,7 +334,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 .Select(column => column.Name)
                 .ToList();
 
-            var updateColumns = ExtractMergeUpdateColumns(transformation) ?? [];
+            var updateColumns = ConnectedUpdateColumns(transformation, ctx) ?? [];
 
             return new UpdateStrategyReplayPlan(
                 UpdateStrategyReplayKind.ControlColumn,
@@ -393,6 +402,14 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             };
 
             var keyList = string.Join(", ", keyColumns);
+            var incomingNode = ctx.GetIncomingEntity(transformation);
+            var sourceKeyList = string.Join(", ", keyColumns.Select(key =>
+            {
+                var column = transformation.Columns.FirstOrDefault(c => c.Name == key);
+                return column == null
+                    ? key
+                    : EtlSourceDataCteBuilder.ResolveSourceColumnName(ctx, transformation, column, incomingNode);
+            }));
 
             // The delete runs as a pre-hook against the existing target ({{ this }}) before the
             // merge, because the merge model's own SELECT drops delete rows. Keys are matched as a
@@ -401,7 +418,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             return $@"
       DELETE FROM {{{{ this }}}}
       WHERE ({keyList}) IN (
-        SELECT {keyList}
+        SELECT {sourceKeyList}
         FROM {{{{ ref('{referencedModelName}') }}}}
         WHERE {ControlColumnName} = 2 /*DELETE*/
       )
