@@ -160,11 +160,13 @@ public class InfPcUpdateStrategyTranslator(ILogger logger)
         Transformation? incomingTransformation =
             incomingEntities.FirstOrDefault(e => e is not UpdateStrategyTransformation)
             ?? incomingEntities.FirstOrDefault();
+        // Origin names resolve against the immediate upstream, which is the model the FROM reads.
+        Transformation? immediateIncoming = incomingTransformation;
         // Peel chained update strategies to reach the upstream transformation.
         while (incomingTransformation is UpdateStrategyTransformation)
         {
-            // Walks up through chained update strategies so origin names resolve against the first
-            // real upstream transformation.
+            // Walks up through chained update strategies to reach the first real upstream
+            // transformation.
             var nextEntities = ctx.GetIncomingEntities(incomingTransformation);
             var nextIncoming = nextEntities.FirstOrDefault(e => e is not UpdateStrategyTransformation)
                                ?? nextEntities.FirstOrDefault();
@@ -180,8 +182,8 @@ public class InfPcUpdateStrategyTranslator(ILogger logger)
         List<SqlExpr> outputExpressions = [];
         foreach (var column in transformation.OutputColumns)
         {
-            var sourceColumnName = incomingTransformation is not null
-                ? ctx.GetOriginColumnName(incomingTransformation, transformation, column.Name) ?? column.Name
+            var sourceColumnName = immediateIncoming is not null
+                ? ctx.GetOriginColumnName(immediateIncoming, transformation, column.Name) ?? column.Name
                 : column.Name;
             var origin = sourceColumnName;
             SqlSingleNameExpr columnExpression = Sql.SingleNameExpr(Sql.Ident(origin));
