@@ -123,7 +123,7 @@ public abstract class RouterTranslator<T>
             return false;
         }
 
-        return router.Groups.Count >= 2
+        return router.Groups.Count >= 1
             || router.DefaultGroup.Columns.Any(column => ctx.IsOutputColumnConnected(router, column));
     }
 
@@ -216,7 +216,8 @@ public abstract class RouterTranslator<T>
         var translatedExpr = BaseEtlElementTranslator.TranslateExpression(
             expr,
             ctx,
-            GetConditionColumns(group)
+            GetConditionColumns(group),
+            variableReferences
         );
 
         // The group's condition holds only when none of the earlier conditions do, so a row goes
@@ -315,7 +316,8 @@ public abstract class RouterTranslator<T>
         int groupIdx,
         List<Group> groups,
         Group group,
-        IEtlIrToDbtContext ctx
+        IEtlIrToDbtContext ctx,
+        IEnumerable<EtlVariableReference>? variableReferences = null
     )
     {
         SqlExpr? toNegate = null;
@@ -323,7 +325,7 @@ public abstract class RouterTranslator<T>
         // so nothing is negated for it.
         for (int i = 0; i < groupIdx; i++)
         {
-            toNegate = TranslateExpressionToNegate(toNegate, groups[i].Expression, group, ctx);
+            toNegate = TranslateExpressionToNegate(toNegate, groups[i].Expression, group, ctx, variableReferences);
         }
         return toNegate;
     }
@@ -619,7 +621,7 @@ public abstract class RouterTranslator<T>
                 );
             }
         }
-        else
+        else if (!string.IsNullOrWhiteSpace(groupExpression))
         {
             toNegate = Sql.Or(
                 toNegate,

@@ -49,7 +49,7 @@ public abstract class SsisRouterTranslatorBase : RouterTranslator<SsisRouterTran
 
         // Non-default groups also negate earlier conditions so that each row lands in one branch
         // only, matching first-match routing.
-        var negationOfPrevious = GetExpressionToNegate(groupIdx, groups, group, ctx);
+        var negationOfPrevious = GetExpressionToNegate(groupIdx, groups, group, ctx, routerVariableReferences);
         return GenerateForIntermediateGroup(expr, negationOfPrevious, group, routerVariableReferences, ctx);
     }
 
