@@ -281,7 +281,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 // Look up the output name from FuzzyOutputColumns
                 var outputCol = transformation.FuzzyOutputColumns.FirstOrDefault(oc =>
                     oc.ColumnType == FuzzyColumnType.PassThrough &&
-                    oc.SourceInputColumnName == inputCol.Name);
+                    string.Equals(oc.SourceInputColumnName, inputCol.Name, StringComparison.OrdinalIgnoreCase));
 
                 var columnExpr = Sql.QualifiedNameExpr(
                     Sql.SingleNameExpr(InputCteAliasName),
