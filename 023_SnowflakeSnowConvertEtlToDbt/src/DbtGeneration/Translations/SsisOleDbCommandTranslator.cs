@@ -250,7 +250,7 @@ public class SsisOleDbCommandTranslator
             OleDbCommandType.Delete => target.UniqueKeyColumns,
             OleDbCommandType.Update => target.UniqueKeyColumns
                 .Concat(target.UpdateColumns)
-                .Distinct()
+                .Distinct(StringComparer.OrdinalIgnoreCase)
                 .ToList(),
             _ => throw new InvalidOperationException($"Unsupported OleDbCommandType: {target.CommandType}")
         };
