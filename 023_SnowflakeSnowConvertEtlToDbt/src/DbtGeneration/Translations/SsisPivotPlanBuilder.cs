@@ -503,7 +503,9 @@ public static class SsisPivotPlanBuilder
     private static SqlLiteralExpr StringLiteral(string value)
     {
         // Single quotes are doubled so a key such as O'Neil becomes the literal 'O''Neil'.
-        var escapedValue = value.Replace("'", "''", System.StringComparison.Ordinal);
+        var escapedValue = value
+            .Replace("\\", "\\\\", System.StringComparison.Ordinal)
+            .Replace("'", "''", System.StringComparison.Ordinal);
         return Sql.LiteralExpr(Sql.Literal($"'{escapedValue}'", LiteralKind.String));
     }
 
