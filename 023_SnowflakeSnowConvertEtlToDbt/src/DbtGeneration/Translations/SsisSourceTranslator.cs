@@ -248,7 +248,7 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
 
     /// <summary>
     /// For mode "1" the table name comes from the variable's current value; an empty value or other
-    /// modes fall back to the table name, then to "source_table".
+    /// modes fall back to the table name, then to the default table name.
     /// </summary>
     private string GetSourceTableName(SsisSourceTransformation sourceTransformation)
     {
@@ -263,7 +263,7 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
             }
         }
 
-        return sourceTransformation.TableName ?? "source_table";
+        return sourceTransformation.TableName ?? DefaultTableName;
     }
 
     /// <summary>
