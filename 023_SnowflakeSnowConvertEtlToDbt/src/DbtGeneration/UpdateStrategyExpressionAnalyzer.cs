@@ -143,8 +143,8 @@ public static class UpdateStrategyExpressionAnalyzer
                 throw new InvalidOperationException("IIF requires at least 2 arguments");
 
             var then = AnalyzeExpressionAst(call.Args[1]);
-            // A two-argument IIF contributes None for its missing else branch.
-            var else_ = call.Args.Count > 2 ? AnalyzeExpressionAst(call.Args[2]) : UpdateStrategyOperations.None;
+            // A two-argument IIF yields NULL for its missing else branch, which is treated as INSERT.
+            var else_ = call.Args.Count > 2 ? AnalyzeExpressionAst(call.Args[2]) : UpdateStrategyOperations.Insert;
             return then | else_;
         }
 
