@@ -146,7 +146,14 @@ public sealed class SsisFullReplaceAnalyzer : ISsisFullReplaceAnalyzer
         if (resolution.LiteralText is null) return;
         AstSource parsed;
         try { parsed = sqlProcessor.ParseSqlQueryWithoutSemantics(resolution.LiteralText, "full-replace.sql"); }
-        catch (Exception e) { logger.LogWarning(e, "Full-replace parse failed for executable {Executable}", taskRefId); return; }
+        catch (Exception e)
+        {
+            logger.LogWarning(e, "Full-replace parse failed for executable {Executable}", taskRefId);
+            // Unparsed text still records any write targets the pattern can find.
+            foreach (Match match in KnownWriteTargetRegex.Matches(resolution.LiteralText))
+                if (IdentityFromQualifiedName(match.Groups["target"].Value, ConnectionId(sqlTaskData), packageDtsId, packagePath) is { } identity) result.Writers.Add(new(taskRefId, identity));
+            return;
+        }
         if (parsed?.Root is null) return;
         var connectionId = ConnectionId(sqlTaskData);
         var resetBatch = ClassifyResetBatch(parsed.Root, connectionId, packageDtsId, packagePath);
@@ -402,9 +409,9 @@ public sealed class SsisFullReplaceAnalyzer : ISsisFullReplaceAnalyzer
         // Takes only the first string literal in the condition as the guard's table name; later
         // literals are ignored, so the name must appear before any other string.
         foreach (var atom in condition.DescendentAtoms(false)) if (atom is SqlLiteral literal && literal.Kind is Miberia.AnsiSql.AST.LiteralKind.String or Miberia.AnsiSql.AST.LiteralKind.UnicodeString && guardTable is null) guardTable = IdentityFromQualifiedName(literal.Text, connectionId, packageDtsId, packagePath);
-        // Accepts IF EXISTS ... OBJECT_ID or a negated OBJECT_ID test, and only when the guarded
+        // Accepts a non-negated IF EXISTS ... OBJECT_ID or a negated OBJECT_ID test without EXISTS, and only when the guarded
         // name resolves to exactly the emptied table; any other guard leaves the task opaque.
-        return sqlServerExists && objectId && guardTable is not null && guardTable.Matches(emptyingTable) || negated && objectId && guardTable is not null && guardTable.Matches(emptyingTable);
+        return sqlServerExists && !negated && objectId && guardTable is not null && guardTable.Matches(emptyingTable) || !sqlServerExists && negated && objectId && guardTable is not null && guardTable.Matches(emptyingTable);
     }
 
     private SqlClassification ClassifyCoreStatement(ICompound statement, string? connectionId, string packageDtsId, string packagePath)
@@ -471,6 +478,7 @@ public sealed class SsisFullReplaceAnalyzer : ISsisFullReplaceAnalyzer
         SqlInsertStatement insert when insert.Body is SqlInsertIntoBody { InsertionTarget: SqlInsertionTargetName target } => target.InsertionTarget,
         SqlInsertStatement { Body: TSqlInsertBodyStatement { IntoBody.InsertionTarget: SqlInsertionTargetName tsql } } => tsql.InsertionTarget,
         SqlMergeStatement merge => merge.GetTargetTable(),
+        SqlTruncateTableStatement { Names.Count: 1 } truncate => truncate.Names[0],
         SqlDelete delete => delete.GetTableName() as SqlName,
         _ => null
     };
@@ -598,8 +606,8 @@ public sealed class SsisFullReplaceAnalyzer : ISsisFullReplaceAnalyzer
     private static bool AncestorBlocked(string? refId, CensusResult census)
     {
         var current = refId;
-        // Walks up through recorded parents; the destination's own data-flow flags are not checked
-        // here, only its ancestors'.
+        // Checks the data flow's own Disabled expression, then walks up through recorded parents.
+        if (current is not null && census.DisabledExpression.Contains(current)) return true;
         while (current is not null && census.Parents.TryGetValue(current, out var parent))
         {
             if (census.Disabled.Contains(parent) || census.DisabledExpression.Contains(parent)) return true;
