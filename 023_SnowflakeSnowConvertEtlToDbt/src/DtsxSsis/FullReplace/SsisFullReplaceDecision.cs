@@ -271,7 +271,20 @@ public sealed class SsisFullReplaceDirectPairIndex
 
     private static bool HasForcedResult(DtsxControlFlowExecutable executable)
     {
-        return IsForcing(executable.ForceExecutionResult) || IsForcing(executable.ForceExecValue);
+        return IsForcingResult(executable.ForceExecutionResult) || IsForcing(executable.ForceExecValue);
+    }
+
+    private static bool IsForcingResult(Option<DtsxLiteral> value)
+    {
+        if (!value.HasValue)
+        {
+            return false;
+        }
+
+        var text = (string?)value.Value.Value.AsString();
+        // Empty, "None" and "-1" count as not forced; "0" (Success) and any other value force the result.
+        return !string.IsNullOrWhiteSpace(text) &&
+               !string.Equals(text, "None", StringComparison.OrdinalIgnoreCase) && text != "-1";
     }
 
     private static bool IsForcing(Option<DtsxLiteral> value)
