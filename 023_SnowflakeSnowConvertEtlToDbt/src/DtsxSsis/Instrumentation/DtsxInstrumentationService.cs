@@ -174,7 +174,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis.Instrumentation
         private void CopyPropertyAndAddLoggingPackage(string relatedFile, string targetRelatedFileName)
         {
             // Add Package node
-            var xElement = XDocument.Load(fsService.CreateFileReader(relatedFile));
+            using TextReader projectReader = fsService.CreateFileReader(relatedFile);
+            var xElement = XDocument.Load(projectReader);
             // The project file uses the SSIS namespace rather than the DTS namespace, so element
             // names must be qualified with it to match.
             var packagesName = SsisProjectXmlNamespace + "Packages";
@@ -351,9 +352,16 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis.Instrumentation
             if (logProviders == null)
             {
                 logProviders = new XElement(DtsNs + "LogProviders");
-                // This step depends on Variables existing; if the package has neither LogProviders
-                // nor Variables, the null dereference throws.
-                variables.AddAfterSelf(logProviders);
+                // This step places LogProviders after Variables; if the package has neither
+                // LogProviders nor Variables, it is appended to the root instead.
+                if (variables != null)
+                {
+                    variables.AddAfterSelf(logProviders);
+                }
+                else
+                {
+                    doc.Root.Add(logProviders);
+                }
             }
             // Clears any existing providers so that the injected provider is the only one.
             logProviders.RemoveAll();
