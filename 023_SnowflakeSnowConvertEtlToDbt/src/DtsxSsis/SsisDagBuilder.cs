@@ -78,9 +78,8 @@ public class SsisDagBuilder : IDagBuilder<DtsxControlFlowExecutable, DtsxCompone
                         logger.LogWarning("Path endId '{EndId}' not found in component inputs. Path '{PathName}' will be skipped.", endId, path.Name.Value?.AsString());
                         continue;
                     }
-                    // A component whose RefId was null is keyed as "UNKNOWN_NAME" here but as
-                    // "UKNOWN" in the input and output maps, so paths touching it fail this lookup
-                    // and add no edge.
+                    // A component whose RefId was null is keyed as "UNKNOWN_NAME" here and in
+                    // the input and output maps, so paths touching it resolve to that node.
                     if (nodesDependencyDagMap.TryGetValue(componentOutputId, out var startNode) && nodesDependencyDagMap.TryGetValue(componentInputId, out var endNode))
                     {
                         var edgeInfo = new Dictionary<string, string>
@@ -113,7 +112,7 @@ public class SsisDagBuilder : IDagBuilder<DtsxControlFlowExecutable, DtsxCompone
     {
         // Later components overwrite earlier entries if an input RefId repeats, so the last owner
         // wins.
-        var componentId = component.RefId.Value?.Value.AsString() ?? "UKNOWN";
+        var componentId = component.RefId.Value?.Value.AsString() ?? "UNKNOWN_NAME";
         if (component.Inputs.Count > 0)
         {
             foreach (var input in component.Inputs)
@@ -207,7 +206,7 @@ public class SsisDagBuilder : IDagBuilder<DtsxControlFlowExecutable, DtsxCompone
 
     private void FillOutputs(DtsxComponent component, Dictionary<string, string> componentVsOutputs)
     {
-        var componentId = component.RefId.Value?.Value.AsString() ?? "UKNOWN";
+        var componentId = component.RefId.Value?.Value.AsString() ?? "UNKNOWN_NAME";
         if (component.Outputs.Count > 0)
         {
             foreach (var output in component.Outputs)
