@@ -28,7 +28,7 @@ public static class SsisReviewedFunctions
         {
             "TRIM", "RTRIM", "LTRIM", "LEFT", "RIGHT", "LEN",
             "UPPER", "LOWER", "REPLACE", "SUBSTRING",
-            "ABS", "EXP", "FLOOR", "LOG", "POWER",
+            "ABS", "EXP", "FLOOR", "POWER",
             "ROUND", "SIGN", "SQUARE", "SQRT",
             "DATEADD", "DATEDIFF", "DATEPART", "DAY", "MONTH", "YEAR"
         };
