@@ -30,10 +30,10 @@ public class AdoNetSourceVariableReferenceExtractor : BaseDtsxVariableReferenceE
         // The display name comes from the reference id's text rather than the component name, so
         // log messages identify the component by its path.
         var componentName = component.RefId.Value?.Value.Text ?? "Unknown";
-        // The scope hierarchy is built from the reference id without a null guard, so a component
-        // lacking one fails here rather than at the name lookup above.
+        // The scope hierarchy is built from the reference id, falling back to an empty path when
+        // the component lacks one, as the name lookup above does.
         var scopeHierarchy = SsisNameUtilities.BuildScopeHierarchy(
-            component.RefId.Value.Value.AsString()
+            component.RefId.Value?.Value.AsString() ?? string.Empty
         );
         var sqlCommand = FindPropertyByName(component, "SqlCommand")?.TextContents.Value.AsString();
         // A missing or empty command yields an empty list, not an error.

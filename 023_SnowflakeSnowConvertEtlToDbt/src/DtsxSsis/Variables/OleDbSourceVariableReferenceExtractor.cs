@@ -75,9 +75,8 @@ public class OleDbSourceVariableReferenceExtractor : BaseDtsxVariableReferenceEx
     {
         var references = new List<EtlVariableReference>();
         var componentName = component.RefId.Value?.Value.Text ?? "Unknown";
-        // The RefId is dereferenced with '!' here, while componentName above tolerates a missing
-        // RefId, so a component without one fails at this line.
-        var scopeHierarchy = SsisNameUtilities.BuildScopeHierarchy(component.RefId!.Value.Value.AsString());
+        // Like componentName above, a missing RefId falls back to an empty path.
+        var scopeHierarchy = SsisNameUtilities.BuildScopeHierarchy(component.RefId.Value?.Value.AsString() ?? string.Empty);
 
         // Find relevant properties that could contain variable references
         var sqlCommandProperty = FindPropertyByName(component, "SqlCommand");

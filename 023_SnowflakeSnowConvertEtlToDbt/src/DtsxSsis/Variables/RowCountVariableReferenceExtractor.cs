@@ -52,9 +52,8 @@ public class RowCountVariableReferenceExtractor : BaseDtsxVariableReferenceExtra
         var references = new List<EtlVariableReference>();
         
         var componentName = component.Name.Value?.Value.AsString() ?? "Unknown";
-        // The RefId is dereferenced with '!', so a component without a RefId throws here rather
-        // than using the "Unknown" fallback.
-        var scopeHierarchy = SsisNameUtilities.BuildScopeHierarchy(component.RefId!.Value.Value.AsString());
+        // A component without a RefId falls back to an empty path.
+        var scopeHierarchy = SsisNameUtilities.BuildScopeHierarchy(component.RefId.Value?.Value.AsString() ?? string.Empty);
 
         // Find the VariableName property which could contain variable references
         var variableNameProperty = component.Properties.FirstOrDefault(p =>
