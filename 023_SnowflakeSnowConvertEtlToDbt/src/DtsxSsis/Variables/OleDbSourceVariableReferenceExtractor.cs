@@ -30,10 +30,10 @@ public class OleDbSourceVariableReferenceExtractor : BaseDtsxVariableReferenceEx
 
     /// <summary>
     /// Regex pattern to extract parameter name (group 1) and variable GUID (group 2) from
-    /// ParameterMapping entries like: "Parameter0","{GUID}"
+    /// ParameterMapping entries like: "Parameter0:Input",{GUID} or "Parameter0","{GUID}"
     /// </summary>
     private static readonly Regex ParameterMappingRegex = new(
-        @"""(Parameter\d+)""\s*,\s*(\{[0-9A-Fa-f\-]+\})",
+        @"""(Parameter\d+)(?::\w+)?""\s*,\s*""?(\{[0-9A-Fa-f\-]+\})",
         RegexOptions.Compiled);
 
     /// <summary>
