@@ -112,10 +112,11 @@ public static class WindowsPathStageBinder
         // drives it is empty, so null is returned below.
         var commonPrefix = CommonDirectoryPrefix(paths);
 
-        // A single file path can be its own common prefix. Step up to its directory
+        // A file path shared by every variable can be its own common prefix. Step up to its directory
         // so that a lone file path becomes a scoped stage path rather than the stage
         // root itself.
-        if (paths.Count == 1 && LooksLikeFile(paths[0]) && commonPrefix.Contains('\\'))
+        if (paths.All(path => path.Equals(commonPrefix, System.StringComparison.OrdinalIgnoreCase)) &&
+            LooksLikeFile(commonPrefix) && commonPrefix.Contains('\\'))
         {
             var parentDirectory = commonPrefix.Substring(0, commonPrefix.LastIndexOf('\\'));
             if (!string.IsNullOrEmpty(parentDirectory))
