@@ -403,13 +403,14 @@ internal class SsisPackageUpgrader
             };
         }
 
-        // Fallback when no type string carries "Version=": format 2 or 3 maps to 2005, 6 to 2008,
-        // 8 to 2012, and anything else, including 0, maps to Unknown.
+        // Fallback when no type string carries "Version=": format 2 maps to 2005, 3 to 2008,
+        // 6 to 2012, 8 to 2014, and anything else, including 0, maps to Unknown.
         return versionInfo.PackageFormatVersion switch
         {
-            2 or 3 => SqlServerVersion.Sql2005,
-            6 => SqlServerVersion.Sql2008,
-            8 => SqlServerVersion.Sql2012,
+            2 => SqlServerVersion.Sql2005,
+            3 => SqlServerVersion.Sql2008,
+            6 => SqlServerVersion.Sql2012,
+            8 => SqlServerVersion.Sql2014,
             _ => SqlServerVersion.Unknown
         };
     }
