@@ -138,11 +138,11 @@ public class InfPcAssignmentTaskTranslator : InfPcTaskToSfTaskTranslator<InfPcAs
         System.Collections.Generic.IReadOnlyList<Snowflake.SnowConvert.EtlToDbt.Variables.EtlVariableDefinition> targetReferenceDefinitions,
         string workflowScope)
     {
-        // A blank expression becomes a literal instead of going to the parser, so the declaration
+        // A blank expression becomes SQL NULL instead of going to the parser, so the declaration
         // still gets a right-hand side.
         if (string.IsNullOrWhiteSpace(expression))
         {
-            return Sql.LiteralExpr(Sql.Literal("NULL"));
+            return Sql.SingleNameExpr("NULL");
         }
 
         var combinedReferences = variableReferences;
