@@ -40,15 +40,15 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             InfPcControlTask task,
             IOrchestratorTaskTranslationContext context)
         {
-            // Only Control tasks that end up raising keep the base class assessment; every other
+            // Only Control tasks that do not raise keep the base class assessment; every other
             // one is reported as ETL ready here.
-            if (ShouldRaise(task, context))
+            if (!ShouldRaise(task, context))
             {
                 base.RegisterInitialAssessmentDetails(task, context);
                 return;
             }
 
-            // No exception is raised for this Control task, so it is registered
+            // This Control task raises its exception, so it is registered
             // as ETL ready together with its successors.
             context.OrchestratorAssessmentBuilder.RegisterSubtype(task.FullName, task.PlatformTaskType);
             context.OrchestratorAssessmentBuilder.RegisterStatus(task.FullName, EtlReplatformStatus.Ready);
