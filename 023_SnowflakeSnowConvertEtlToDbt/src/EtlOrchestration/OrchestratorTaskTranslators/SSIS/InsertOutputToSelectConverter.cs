@@ -75,7 +75,16 @@ public class InsertOutputToSelectConverter : IInsertOutputToSelectConverter
         // marker.
         parameterBindings = orderedParameterBindings.OfType<EtlParameterBindingReference>().ToList();
 
-        var uniqueKey = FindUniqueKeyColumn(parseResult.InsertColumns, parameterBindings);
+        // Only a single-row VALUES list of markers and literals keeps each value on its own column.
+        if (parseResult.SimpleValues == null)
+        {
+            return false;
+        }
+
+        var uniqueKey = FindUniqueKeyColumn(
+            parseResult.InsertColumns,
+            BindingsByColumn(parseResult.SimpleValues, parameterBindings)
+        );
         // With no run identifier there is no exact row to read back, so MAX only stands in when a
         // single value is returned and the VALUES list is simple.
         if (uniqueKey == null)
@@ -282,8 +291,9 @@ public class InsertOutputToSelectConverter : IInsertOutputToSelectConverter
         // System.ExecutionInstanceGUID is used as the unique identifier.
         for (int i = 0; i < insertColumns.Count && i < parameterBindings.Count; i++)
         {
-            var variable = parameterBindings[i].ReferencedVariable;
-            if (variable.Namespace.Equals("System", StringComparison.OrdinalIgnoreCase) &&
+            var variable = parameterBindings[i]?.ReferencedVariable;
+            if (variable != null &&
+                variable.Namespace.Equals("System", StringComparison.OrdinalIgnoreCase) &&
                 variable.Name.Equals("ExecutionInstanceGUID", StringComparison.OrdinalIgnoreCase))
             {
                 return (insertColumns[i], SsisNameUtilities.SanitizeName(variable.ConstantReference));
@@ -291,6 +301,26 @@ public class InsertOutputToSelectConverter : IInsertOutputToSelectConverter
         }
 
         return null;
+    }
+
+    /// <summary>
+    /// Maps each VALUES item to the binding of its marker, or null when the item is a literal.
+    /// </summary>
+    private static IReadOnlyList<EtlParameterBindingReference> BindingsByColumn(
+        IReadOnlyList<SqlExpr> simpleValues,
+        IReadOnlyList<EtlParameterBindingReference> parameterBindings
+    )
+    {
+        var result = new List<EtlParameterBindingReference>();
+        int markerIndex = 0;
+        foreach (var expr in simpleValues)
+        {
+            result.Add(expr is SqlDynamicParameterSpecification && markerIndex < parameterBindings.Count
+                ? parameterBindings[markerIndex++]
+                : null);
+        }
+
+        return result;
     }
 
     /// <summary>
