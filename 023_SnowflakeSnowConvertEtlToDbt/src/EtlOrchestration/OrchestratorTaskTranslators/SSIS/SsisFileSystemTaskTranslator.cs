@@ -931,13 +931,13 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         if (isVariable)
         {
             // For a variable folder the runtime value is placed between "COPY INTO " and the
-            // marker clause without quotes or escaping.
-            var placeholderPath = Slash + placeholder + " " + FromEmptySelect + " " + fileFormatClause;
+            // marker clause, quoted together with the marker name and with its apostrophes doubled.
+            var placeholderPath = EscapeLiteral(Slash + placeholder + Apostrophe) + " " + FromEmptySelect + " " + fileFormatClause;
             TryResolveSystemVariable(path, task, context, Sql.SingleNameExpr(":" + path), out var pathExpr, out _);
             return EmitExecuteImmediateConcatStatement(new[]
             {
-                Sql.LiteralExpr(Sql.Literal(CopyInto)),
-                pathExpr,
+                Sql.LiteralExpr(Sql.Literal(EscapeLiteral(CopyInto + Apostrophe))),
+                EscapeRuntimeLiteral(pathExpr),
                 Sql.LiteralExpr(Sql.Literal(placeholderPath))
             });
         }
@@ -946,7 +946,7 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         // "@st/dir/" plus ".dummy" gives "@st/dir/.dummy".
         var stage = StagePath(path, isLandBound: isLandBound).TrimEnd('/');
         return EmitExecuteImmediateLiteralStatement(
-            $"{CopyInto}{stage}{Slash}{placeholder} {FromEmptySelect} {fileFormatClause}");
+            $"{CopyInto}{EscapeLiteral(Apostrophe + EscapeLiteral(stage + Slash + placeholder) + Apostrophe)} {FromEmptySelect} {fileFormatClause}");
     }
 
     /// <summary>Path expression: the stage path literal, or the expression of the referenced variable.</summary>
@@ -960,7 +960,7 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
     {
         if (!isVariable)
         {
-            return Sql.LiteralExpr(Sql.Literal(StagePath(path, suffix, isLandBound)));
+            return Sql.LiteralExpr(Sql.Literal(EscapeLiteral(StagePath(path, suffix, isLandBound))));
         }
 
         return GetExpressionForVariableReference(path, task, context);
