@@ -78,7 +78,8 @@ public class SsisForLoopContainerTaskTranslator : SsisExecutableToSfTaskTranslat
         if (!string.IsNullOrWhiteSpace(task.InitExpression))
         {
             whileStatements.AddRange(
-                CreateAssignmentFromForLoopExpression(task.InitExpression, context, savesLoopVariable));
+                CreateAssignmentFromForLoopExpression(task.InitExpression, context, savesLoopVariable)
+                ?? System.Array.Empty<ISqlStatement>());
         }
         
         // The assign expression follows the nested tasks so the step runs after each pass of the
@@ -86,7 +87,12 @@ public class SsisForLoopContainerTaskTranslator : SsisExecutableToSfTaskTranslat
         var bodyStatements = new List<ISqlStatement>(convertedNestedTasks);
         if (!string.IsNullOrWhiteSpace(task.AssignExpression))
         {
-            bodyStatements.AddRange(CreateAssignmentFromForLoopExpression(task.AssignExpression, context, savesLoopVariable));
+            var stepStatements = CreateAssignmentFromForLoopExpression(task.AssignExpression, context, savesLoopVariable);
+            if (stepStatements is null)
+            {
+                return CreateFallbackStatements(task, context, convertedNestedTasks, isTopLevel);
+            }
+            bodyStatements.AddRange(stepStatements);
         }
         
         // The test is translated after the init and assign statements are built. If it fails,
@@ -166,10 +172,10 @@ public class SsisForLoopContainerTaskTranslator : SsisExecutableToSfTaskTranslat
         var sqlVariableName = SsisVariableReferenceUtils.ConvertToDbtConstantReference(targetVariable.Replace("@","User::"));
 
         var translatedValue = TranslateForLoopExpression(rawValue, context);
-        // An untranslatable value drops only this assignment; the loop is still emitted.
+        // An untranslatable value yields null so the caller can decide how to proceed.
         if (translatedValue == null)
         {
-            return System.Array.Empty<ISqlStatement>();
+            return null;
         }
         
         var assignStat = Sf.AssignStat(Sql.SimpleName(sqlVariableName), translatedValue);
