@@ -63,9 +63,14 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             var messageBody = BuildMessageBody(task);
             // A missing subject becomes an empty string literal rather than a null argument.
             var subject = task.EmailData.Subject ?? string.Empty;
-            // The recipient list is built a second time here and must match the one in the
-            // integration, because the email call can only reach addresses the integration allows.
-            var allRecipients = CollectAllRecipients(task);
+            // The recipient list is built here from To, Cc and Bcc only, leaving out the sender; each
+            // address is also in the integration, because the email call can only reach addresses the integration allows.
+            var emailData = task.EmailData;
+            var allRecipients = new[] { emailData.ToLine, emailData.CcLine, emailData.BccLine }
+                .Where(s => !string.IsNullOrWhiteSpace(s))
+                .SelectMany(s => s.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries))
+                .Select(e => e.Trim())
+                .Distinct();
             // Joined with a bare comma and left unquoted, since this becomes a single string
             // literal rather than an SQL list.
             var recipients = string.Join(",", allRecipients);
