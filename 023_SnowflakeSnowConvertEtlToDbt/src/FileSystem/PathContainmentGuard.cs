@@ -61,6 +61,11 @@ public static class PathContainmentGuard
     {
         // The trailing separator is trimmed so "C:\\out\\" and "C:\\out" compare equal.
         var physicalPath = Path.TrimEndingDirectorySeparator(Path.GetFullPath(path));
+        // Parent folders are resolved first, so links anywhere along the path (or above a
+        // directory not yet created) are followed as well.
+        var parent = Path.GetDirectoryName(physicalPath);
+        if (parent != null)
+            physicalPath = Path.Combine(Canonicalize(parent), Path.GetFileName(physicalPath));
         if (Directory.Exists(physicalPath))
         {
             // returnFinalTarget follows a chain of links to its end; a path that is not a link
