@@ -83,7 +83,7 @@ public class InfPcSelfReferenceAnalyzer : IInfPcSelfReferenceAnalyzer
                 // matching above.
                 sq.RefOverrides ??= new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
                 // Keyed by the source's table name when it has one, otherwise by the node name.
-                var sqRelation = (incoming as Source)?.TableName ?? incoming.Name;
+                var sqRelation = (incoming as Source)?.TableName is { Length: > 0 } tableName ? tableName : incoming.Name;
                 sq.RefOverrides[sqRelation] = chosen.Name;
             }
         }
