@@ -109,7 +109,7 @@ public static class InfPcEmbeddedSqlVariableNormalizer
         if (string.Equals(variable.IsExpressionVariable.Value?.Value.AsString(), "YES", StringComparison.OrdinalIgnoreCase))
             return false;
 
-        var trimmed = variable.DefaultValue.Value.Value.AsString();
+        var trimmed = variable.DefaultValue.Value.Value.AsString()?.Trim();
         // An empty default is treated as no default, so the token is left in place rather than
         // replaced by nothing.
         if (string.IsNullOrEmpty(trimmed)) return false;
