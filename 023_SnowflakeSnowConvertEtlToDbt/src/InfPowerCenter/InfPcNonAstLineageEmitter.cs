@@ -203,10 +203,14 @@ public class InfPcNonAstLineageEmitter : IInfPcNonAstLineageEmitter
             // Folder-level definitions are looked up case-insensitively. A name that is null maps
             // to the empty key.
             Dictionary<string, InfPcTransformation> standaloneTransformations =
-                folder.Transformations.ToDictionary(
-                    transformation => transformation.Name.Value.AsString() ?? string.Empty,
-                    transformation => transformation,
-                    StringComparer.OrdinalIgnoreCase);
+                folder.Transformations
+                    .GroupBy(
+                        transformation => transformation.Name.Value.AsString() ?? string.Empty,
+                        StringComparer.OrdinalIgnoreCase)
+                    .ToDictionary(
+                        group => group.Key,
+                        group => group.First(),
+                        StringComparer.OrdinalIgnoreCase);
 
             foreach (InfPcMapping mapping in folder.Mappings)
             {
@@ -219,10 +223,14 @@ public class InfPcNonAstLineageEmitter : IInfPcNonAstLineageEmitter
                 // Mapping-local definitions are tried first, so a mapping-local definition hides a
                 // folder-level one with the same name.
                 Dictionary<string, InfPcTransformation> inlineTransformations =
-                    mapping.Transformations.ToDictionary(
-                        transformation => transformation.Name.Value.AsString() ?? string.Empty,
-                        transformation => transformation,
-                        StringComparer.OrdinalIgnoreCase);
+                    mapping.Transformations
+                        .GroupBy(
+                            transformation => transformation.Name.Value.AsString() ?? string.Empty,
+                            StringComparer.OrdinalIgnoreCase)
+                        .ToDictionary(
+                            group => group.Key,
+                            group => group.First(),
+                            StringComparer.OrdinalIgnoreCase);
 
                 foreach (InfPcInstanceElement instance in mapping.Instances)
                 {
