@@ -30,19 +30,19 @@ internal static class InfPcIdentityPassthroughShape
             return false;
         }
 
-        // SingleOrDefault returns null both when no instance has the type and when several do, so
+        // SingleOrNull returns null both when no instance has the type and when several do, so
         // a duplicate role also ends in rejection below.
-        var sourceInstance = mapping.Instances.SingleOrDefault(instance =>
+        var sourceInstance = SingleOrNull(mapping.Instances, instance =>
             string.Equals(
                 instance.TransformationType.Value?.Value.AsString(),
                 "Source Definition",
                 System.StringComparison.OrdinalIgnoreCase));
-        var targetInstance = mapping.Instances.SingleOrDefault(instance =>
+        var targetInstance = SingleOrNull(mapping.Instances, instance =>
             string.Equals(
                 instance.TransformationType.Value?.Value.AsString(),
                 RelationalTargetType,
                 System.StringComparison.OrdinalIgnoreCase));
-        var sourceQualifierInstance = mapping.Instances.SingleOrDefault(instance =>
+        var sourceQualifierInstance = SingleOrNull(mapping.Instances, instance =>
             string.Equals(
                 instance.TransformationType.Value?.Value.AsString(),
                 "Source Qualifier",
@@ -66,12 +66,12 @@ internal static class InfPcIdentityPassthroughShape
             ?? sourceInstance.GetName();
         var targetDefinitionName = targetInstance.TransformationName.Value?.Value.AsString()?.Trim()
             ?? targetInstance.GetName();
-        var source = folder.Sources.SingleOrDefault(definition =>
+        var source = SingleOrNull(folder.Sources, definition =>
             string.Equals(
                 definition.Name.Value.AsString()?.Trim(),
                 sourceDefinitionName,
                 System.StringComparison.OrdinalIgnoreCase));
-        var target = folder.Targets.SingleOrDefault(definition =>
+        var target = SingleOrNull(folder.Targets, definition =>
             string.Equals(
                 definition.Name.Value.AsString()?.Trim(),
                 targetDefinitionName,
@@ -276,6 +276,16 @@ internal static class InfPcIdentityPassthroughShape
     /// </summary>
     private static bool HasValue(Zenletia.Common.AST.Option<InfPcLiteral> value) =>
         value.HasValue && !string.IsNullOrWhiteSpace(value.Value.Value.AsString());
+
+    /// <summary>
+    /// Returns the only matching item, or null when there is no match or more than one.
+    /// </summary>
+    private static T? SingleOrNull<T>(System.Collections.Generic.IEnumerable<T> items, System.Func<T, bool> predicate)
+        where T : class
+    {
+        var matches = items.Where(predicate).Take(2).ToList();
+        return matches.Count == 1 ? matches[0] : null;
+    }
 
     /// <summary>
     /// Names are matched exactly and case-sensitively, while values are compared ignoring case.
