@@ -235,8 +235,8 @@ public sealed class InfPcMappingLocationOverrideMetadataApplier : IInfPcMappingL
     }
 
     /// <summary>
-    /// Source Qualifier instances that carry their own <c>Sql Query</c>, either in the mapping
-    /// or in a recorded session.
+    /// Source Qualifier instances that carry their own <c>Sql Query</c>, and lookup instances that
+    /// carry their own <c>Lookup Sql Override</c>, either in the mapping or in a recorded session.
     /// </summary>
     private static HashSet<string> CollectSqlOverriddenInstances(
         InfPcMappingRecord mapping,
@@ -248,16 +248,18 @@ public sealed class InfPcMappingLocationOverrideMetadataApplier : IInfPcMappingL
 
         foreach (var instance in mapping.Instances)
         {
-            if (!string.Equals(instance.TransformationType, "Source Qualifier", StringComparison.OrdinalIgnoreCase) ||
+            var isLookup = string.Equals(instance.TransformationType, "Lookup Procedure", StringComparison.OrdinalIgnoreCase);
+            if ((!isLookup && !string.Equals(instance.TransformationType, "Source Qualifier", StringComparison.OrdinalIgnoreCase)) ||
                 string.IsNullOrEmpty(instance.InstanceName))
             {
                 continue;
             }
 
             // The instance-level attribute wins. The transformation definition is consulted only
-            // when the instance has no "Sql Query" attribute at all. An empty value still counts
+            // when the instance has no SQL attribute at all. An empty value still counts
             // as no SQL.
-            var sql = ReadTableAttribute(instance, "Sql Query");
+            var sqlAttribute = isLookup ? "Lookup Sql Override" : "Sql Query";
+            var sql = ReadTableAttribute(instance, sqlAttribute);
             if (sql is null)
             {
                 // Instances may refer to a reusable transformation by TransformationName. Without
@@ -268,7 +270,7 @@ public sealed class InfPcMappingLocationOverrideMetadataApplier : IInfPcMappingL
                 if (qualifier is not null)
                 {
                     sql = InfPcMappingSessionOverrideService.GetTableAttribute(
-                        qualifier.TableAttributes, "Sql Query");
+                        qualifier.TableAttributes, sqlAttribute);
                 }
             }
 
@@ -278,14 +280,16 @@ public sealed class InfPcMappingLocationOverrideMetadataApplier : IInfPcMappingL
             }
         }
 
-        // Recorded sessions may carry their own Sql Query on Source Qualifier instances.
+        // Recorded sessions may carry their own Sql Query on Source Qualifier instances, or their
+        // own Lookup Sql Override on lookup instances.
         foreach (var session in sessions)
         {
             foreach (var recorded in session.TransformationInstances)
             {
-                if (string.Equals(recorded.TransformationType, "Source Qualifier", StringComparison.OrdinalIgnoreCase) &&
+                var recordedIsLookup = string.Equals(recorded.TransformationType, "Lookup Procedure", StringComparison.OrdinalIgnoreCase);
+                if ((recordedIsLookup || string.Equals(recorded.TransformationType, "Source Qualifier", StringComparison.OrdinalIgnoreCase)) &&
                     !string.IsNullOrEmpty(recorded.SInstanceName) &&
-                    !string.IsNullOrEmpty(InfPcMappingSessionOverrideService.GetAttribute(recorded.Attributes, "Sql Query")))
+                    !string.IsNullOrEmpty(InfPcMappingSessionOverrideService.GetAttribute(recorded.Attributes, recordedIsLookup ? "Lookup Sql Override" : "Sql Query")))
                 {
                     // Session names are trimmed before insertion, while mapping names are added as
                     // they are.
