@@ -399,7 +399,7 @@ internal static class InfPcRecordedSessionExtractor
             writerTruncateAny && IsMethodInsert(extension),
             writerTruncateAny,
             ReadWriterFlag(extension, InsertAttribute, defaultValue: true),
-            ReadWriterFlag(extension, UpdateElseInsertAttribute, defaultValue: true),
+            ReadWriterFlag(extension, UpdateElseInsertAttribute, defaultValue: false),
             ResolveConnectionName(extension));
     }
 
