@@ -28,7 +28,7 @@ public static class InfPcRelationalObjectCollector
         RegexOptions.Compiled);
 
     private static readonly Regex SelectAllPattern = new(
-        @"^\s*SELECT\s+\*\s+FROM\s+(?<table>.+?)\s*;?\s*$",
+        @"^\s*SELECT\s+\*\s+FROM\s+(?<table>(?:""[^""]*""|\[[^\]]*\]|[^\s;""\[])+)\s*;?\s*$",
         RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
     private static readonly Regex InsertDefaultPattern = new(
@@ -580,8 +580,8 @@ public static class InfPcRelationalObjectCollector
     private static bool TryExtractTable(string sql, out string table)
     {
         // The SELECT form is tried before the INSERT form. Both patterns are anchored to the whole
-        // text, so extra clauses such as a WHERE keep the match group holding the rest, e.g. "t
-        // WHERE a=1".
+        // text. The SELECT form accepts only a single table name, so extra clauses such as a WHERE
+        // make it fail and the SQL stays an opaque query.
         var match = SelectAllPattern.Match(sql);
         if (!match.Success)
         {
