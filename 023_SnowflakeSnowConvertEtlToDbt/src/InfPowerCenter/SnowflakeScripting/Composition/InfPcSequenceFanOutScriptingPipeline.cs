@@ -367,9 +367,9 @@ public class InfPcSequenceFanOutScriptingPipeline : IInfPcScriptingPipeline
             resolvedSourceField = InfPcScriptingPortResolver.ResolveIncomingSourceField(incomingEdge, input.Name);
         }
 
-        // Only an input linked from a sequence generator through the NEXTVAL port, compared
+        // Only an input linked from a fan-out sequence generator through the NEXTVAL port, compared
         // without regard to case, is replaced. Every other input keeps its default projection.
-        if (incomingEdge?.From?.Element is InfPcSequenceGeneratorTransformation
+        if (incomingEdge?.From?.Element is InfPcSequenceGeneratorTransformation { IsFanOut: true }
             && string.Equals(resolvedSourceField, nextValPortName, StringComparison.OrdinalIgnoreCase))
         {
             return Sql.QualifiedNameExpr(
