@@ -678,9 +678,8 @@ public class InfPcAggregatorToSnowflakeTranslator
 
         var sortKeyNames = orderKeys.Select(k => k.ColumnName)
             .ToHashSet(StringComparer.OrdinalIgnoreCase);
-        // orderKeys[0] is read unconditionally, so this path assumes at least one resolved sort
-        // key; an empty key list throws here before any SQL is built.
-        var firstSortKey = orderKeys[0];
+        // With no resolved sort key, tie-breakers fall back to ascending with nulls not low.
+        var hasSortKey = orderKeys.Count > 0;
         foreach (var col in connectedGroupByColumns)
         {
             if (!sortKeyNames.Contains(col.Name))
@@ -689,11 +688,13 @@ public class InfPcAggregatorToSnowflakeTranslator
                 // tie-breakers; they reuse the first key's direction and null treatment so the
                 // whole ORDER BY inverts consistently.
                 orderTerms.Add(BuildInvertedOrderTermText(
-                    col.Name, firstSortKey.Direction, firstSortKey.NullTreatedLow));
+                    col.Name,
+                    hasSortKey ? orderKeys[0].Direction : null,
+                    hasSortKey && orderKeys[0].NullTreatedLow));
             }
         }
 
-        var overExpr = "ORDER BY " + string.Join(", ", orderTerms);
+        var overExpr = "ORDER BY " + (orderTerms.Count > 0 ? string.Join(", ", orderTerms) : "NULL");
         // With no connected group-by columns the window spans the whole input, and rn = 1 then
         // keeps a single row for the entire source.
         if (partitionByText.Length > 0)
@@ -1213,6 +1214,12 @@ public class InfPcAggregatorToSnowflakeTranslator
         // Two or more keys cannot be expressed with MIN_BY/MAX_BY, so the rows are sorted inside
         // ARRAY_AGG and element 0 is taken. LAST reverses every key so that its last row becomes
         // element 0.
+        if (orderKeys.Count == 0)
+        {
+            // No resolved order: the picked element is arbitrary, so no WITHIN GROUP is emitted.
+            return Verbatim($"GET(ARRAY_AGG({value.RenderInline()}), 0)");
+        }
+
         var list = first ? orderKeys : orderKeys.Select(ReverseDirection);
         var orderTerms = string.Join(", ", list.Select(RenderOrderTerm));
         // WITHIN GROUP (ORDER BY ...) is emitted as text.
