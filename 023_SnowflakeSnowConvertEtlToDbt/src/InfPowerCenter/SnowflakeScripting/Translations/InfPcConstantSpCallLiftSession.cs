@@ -37,6 +37,7 @@ public sealed class InfPcConstantSpCallLiftSession
     private readonly List<ISqlStatement> preHookStatements = [];
     private readonly List<RowLift> rowLifts = [];
     private readonly Dictionary<string, int> bindSuffixByPort = new(StringComparer.OrdinalIgnoreCase);
+    private readonly HashSet<string> issuedBindNames = new(StringComparer.OrdinalIgnoreCase);
 
     private string? currentPortName;
     private Column? currentPort;
@@ -619,13 +620,20 @@ public sealed class InfPcConstantSpCallLiftSession
     /// </summary>
     private string NextBindName(string portName)
     {
-        // The first call on a port gets no suffix; the second gets _2. Counting is
-        // case-insensitive, so "Amt" and "AMT" share a counter.
-        var suffix = bindSuffixByPort.GetValueOrDefault(portName) + 1;
-        bindSuffixByPort[portName] = suffix;
-
+        // The first call on a port gets no suffix; the second gets _2, skipping any name
+        // already issued. Counting is case-insensitive, so "Amt" and "AMT" share a counter.
         var sanitized = SanitizePortForBind(portName);
-        return suffix == 1 ? $"sp_lift_{sanitized}" : $"sp_lift_{sanitized}_{suffix}";
+        var suffix = bindSuffixByPort.GetValueOrDefault(portName);
+        string name;
+        do
+        {
+            suffix++;
+            name = suffix == 1 ? $"sp_lift_{sanitized}" : $"sp_lift_{sanitized}_{suffix}";
+        }
+        while (!issuedBindNames.Add(name));
+
+        bindSuffixByPort[portName] = suffix;
+        return name;
     }
 
     // ==========================================
