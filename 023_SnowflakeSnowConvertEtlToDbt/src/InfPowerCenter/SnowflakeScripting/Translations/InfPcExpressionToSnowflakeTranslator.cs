@@ -141,7 +141,7 @@ public class InfPcExpressionToSnowflakeTranslator : ExpressionTranslatorBase, IE
         // The gate is computed even when suppressed, because the evaluated port set also decides
         // which ports feed the row-error filter in RenderColumn.
         var (_, computedAbortReached, computedAbortEvaluatedPorts) = BuildExpressionAbortGate(exprTransformation, infPcContext, infPcContext.GetIncomingEntity(exprTransformation));
-        abortReached = computedAbortReached;
+        abortReached = suppressAbortGate ? null : computedAbortReached;
         abortEvaluatedPorts = computedAbortEvaluatedPorts;
 
         var liftSession = new InfPcConstantSpCallLiftSession(
