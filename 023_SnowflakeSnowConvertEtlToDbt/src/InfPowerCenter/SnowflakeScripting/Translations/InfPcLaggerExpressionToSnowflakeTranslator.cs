@@ -319,12 +319,14 @@ public class InfPcLaggerExpressionToSnowflakeTranslator : BaseSnowflakeElementTr
         // assignment order. A read of index i from a local at index j ≥ i sees the previous row's
         // value.
         var (locals, expressions) = InfPcLaggerDetectionHelper.CollectLocalVariables(lagger);
-        // Accumulators, section counters and unrecognized self-references are lowered by their own
+        // Accumulators, section counters (lookup-seeded ones included) and unrecognized self-references are lowered by their own
         // windows later, so they never become stage columns. A staged expression that reads one of
         // them makes staging fail.
         var unstaged = new HashSet<string>(
             Enumerable.Concat(
-                Enumerable.Concat(lagger.AccumulatorColumns.Keys, lagger.SectionCounterColumns.Keys),
+                Enumerable.Concat(
+                    Enumerable.Concat(lagger.AccumulatorColumns.Keys, lagger.SectionCounterColumns.Keys),
+                    lagger.LookupSeededCounterColumns.Keys),
                 lagger.UnrecognizedSelfRefVarNames),
             StringComparer.OrdinalIgnoreCase);
         hasUnresolvedLocalRead = HasUnresolvedLocalRead(lagger, locals, expressions, unstaged);
