@@ -537,9 +537,8 @@ public class InfPcLookupToSnowflakeTranslator
                             (SqlArgumentBase)Sql.Argument(qualifiedOriginColumn),
                             (SqlArgumentBase)Sql.Argument(translatedDefault));
                         var coalesce = Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("COALESCE")), substître);
-                        // The COALESCE is aliased to the origin name, not to the output column
-                        // name.
-                        return (SqlExpr)Sql.ExprAlias(coalesce, Sql.AsClause(Sql.SimpleName(originName)));
+                        // The COALESCE is aliased to the output column name.
+                        return (SqlExpr)Sql.ExprAlias(coalesce, Sql.AsClause(Sql.SimpleName(column.Name)));
                     }
                 }
 
