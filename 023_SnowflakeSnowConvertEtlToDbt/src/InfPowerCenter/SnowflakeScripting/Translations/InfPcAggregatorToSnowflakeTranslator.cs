@@ -216,8 +216,10 @@ public class InfPcAggregatorToSnowflakeTranslator
             extraUnits = new[] { new SnowflakeAstStatUnit(defName, defName, new ISqlStatement[] { definition }) };
         }
 
-        var inputTableName = InfPcInlineNamingConventions.ReusableAggregatorInputTableName(defName);
-        var outputTableName = InfPcInlineNamingConventions.ReusableAggregatorOutputTableName(defName);
+        // Temp tables are named per instance so instances sharing one definition keep their rows apart.
+        var instanceTableName = $"{defName}_{infPcContext.GenerateCteName(agg)}";
+        var inputTableName = InfPcInlineNamingConventions.ReusableAggregatorInputTableName(instanceTableName);
+        var outputTableName = InfPcInlineNamingConventions.ReusableAggregatorOutputTableName(instanceTableName);
 
         var sourceCte = EtlSourceDataCteBuilder.BuildSourceDataCte(
             infPcContext,

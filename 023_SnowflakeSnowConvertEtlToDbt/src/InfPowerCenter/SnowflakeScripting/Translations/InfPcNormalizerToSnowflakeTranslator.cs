@@ -187,8 +187,10 @@ public class InfPcNormalizerToSnowflakeTranslator : InfPcNormalizerTranslatorBas
 
         // Canonical shared shape: VARCHAR source temp -> def procedure -> TABLE(RESULTSET) scan -> output
         // temp. Downstream refs the anchor temp (output).
-        var inputTableName = InfPcInlineNamingConventions.ReusableLookupInputTableName(defName);
-        var outputTableName = InfPcInlineNamingConventions.ReusableLookupOutputTableName(defName);
+        // Temp tables are named per instance so instances sharing one definition keep their rows apart.
+        var instanceTableName = $"{defName}_{context.GenerateCteName(normalizer)}";
+        var inputTableName = InfPcInlineNamingConventions.ReusableLookupInputTableName(instanceTableName);
+        var outputTableName = InfPcInlineNamingConventions.ReusableLookupOutputTableName(instanceTableName);
 
         // The per-instance Router group condition (null: unfiltered contract). Passed to the
         // source snapshot so the shared def is called with the pre-filtered instance rows.
