@@ -235,8 +235,9 @@ public class InfPcSqlTransformToSnowflakeTranslator
             return false;
         }
 
-        // Only SELECTs with binds are handled here.
-        if (ExtractBindNames(sqlQuery).Count == 0)
+        // Only SELECTs with binds and an upstream relation to bind them to are handled here.
+        if (ExtractBindNames(sqlQuery).Count == 0 ||
+            string.IsNullOrEmpty(infPcContext.GetUpstreamCteName(transformation)))
         {
             return false;
         }
@@ -317,6 +318,12 @@ public class InfPcSqlTransformToSnowflakeTranslator
         // Exactly one converted statement is required. A SELECT that splits into several
         // statements is rejected.
         if (statements.Count != 1 || !IsResultReturning(statements[0]))
+        {
+            return false;
+        }
+
+        // A query with its own WITH definitions is not lowered here, since they would be lost.
+        if (statements[0] is SqlWithCte)
         {
             return false;
         }
