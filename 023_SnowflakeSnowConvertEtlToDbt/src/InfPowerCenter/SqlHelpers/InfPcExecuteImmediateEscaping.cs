@@ -3,16 +3,16 @@ using System.Text.RegularExpressions;
 namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SqlHelpers;
 
 /// <summary>
-/// Doubles naked single quotes so SQL text can be embedded in a Snowflake SQL
-/// literal; a naked single quote would otherwise terminate the literal.
+/// Doubles every single quote so SQL text can be embedded in a Snowflake SQL
+/// literal; a single quote would otherwise terminate the literal.
 /// </summary>
 public static class InfPcExecuteImmediateEscaping
 {
     /// <summary>
-    /// Lookarounds skip quotes already doubled, so escaping text that holds '' leaves those pairs
-    /// as they are. A run of three quotes is left untouched entirely.
+    /// Matches every single quote, including those already doubled, so that embedded '' pairs
+    /// decode back to the original text.
     /// </summary>
-    private const string NakedSingleQuoteRegex = @"(?<!')'(?!')";
+    private const string NakedSingleQuoteRegex = @"'";
 
     public static string EscapeSqlLiteral(string sql)
     {
