@@ -68,11 +68,12 @@ public static class InfPcKnownLobColumnTypes
                     // Teradata non-LOB columns register a known scalar type, or NonLob for
                     // anything unlisted, under the table keys only, not under the source-name key.
                     var teradataType = TeradataDataTypes.GetValueOrDefault(column.DataType?.Trim() ?? string.Empty, NonLob);
-                    foreach (var key in TableKeys(source, primary, column.Name))
+                    var tableKeys = TableKeys(source, primary, column.Name);
+                    foreach (var key in tableKeys)
                     {
                         AddLobKey(map, rejected, key, teradataType);
                     }
-                    foreach (var qualifiedKey in qualifiedKeys)
+                    foreach (var qualifiedKey in qualifiedKeys.Except(tableKeys))
                     {
                         replayCandidates.Add((column.Name, qualifiedKey));
                     }
