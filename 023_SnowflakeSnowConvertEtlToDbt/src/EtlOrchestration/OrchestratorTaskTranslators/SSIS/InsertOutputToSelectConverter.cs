@@ -420,7 +420,7 @@ public class InsertOutputToSelectConverter : IInsertOutputToSelectConverter
     {
         if (index < 0 || index >= parameterBindings.Count)
         {
-            return Sql.LiteralExpr(Sql.Literal("NULL"));
+            return Sql.SingleNameExpr("NULL");
         }
 
         var paramName = SsisNameUtilities.SanitizeName(parameterBindings[index].ReferencedVariable.ConstantReference);

@@ -141,7 +141,7 @@ public class InfPcUnionToSnowflakeTranslator : InfPcUnionTranslatorBase, IEtlIrE
         if (column.SourceColumnName == null)
         {
             expression = Sql.CastSpecification(
-                Sql.CastOperand(Sql.LiteralExpr(Sql.Literal("NULL"))),
+                Sql.CastOperand(Sql.SingleNameExpr("NULL")),
                 Sql.CastTargetType(
                     column.NullCastType
                     ?? throw new InvalidOperationException($"UnionArmColumn '{column.OutputName}' carries neither a source column nor a NULL cast type.")));
