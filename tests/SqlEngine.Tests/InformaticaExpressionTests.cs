@@ -7,9 +7,9 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 
 namespace SqlEngine.Tests;
 
-public sealed class Mends103G4InformaticaExpressionTests : IDisposable
+public sealed class InformaticaExpressionTests : IDisposable
 {
-    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-infpc-g4-").FullName;
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-infpc-expression-").FullName;
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 

@@ -7,9 +7,9 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 
 namespace SqlEngine.Tests;
 
-public sealed class Mends103G3InformaticaTranslationTests : IDisposable
+public sealed class InformaticaUpdateStrategyTests : IDisposable
 {
-    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-infpc-g3-").FullName;
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-infpc-update-strategy-").FullName;
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 

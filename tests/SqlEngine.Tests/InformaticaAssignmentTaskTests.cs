@@ -7,9 +7,9 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 
 namespace SqlEngine.Tests;
 
-public sealed class Mends103G6AssignmentTests : IDisposable
+public sealed class InformaticaAssignmentTaskTests : IDisposable
 {
-    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-g6-").FullName;
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-infpc-assignment-").FullName;
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 

@@ -4,9 +4,9 @@ using Snowflake.SnowConvert.Jobs.Controller.Configuration;
 
 namespace SparkEngine.Tests;
 
-public sealed class Mends103G2ReaderOptionTests : IDisposable
+public sealed class ScalaReaderOptionTests : IDisposable
 {
-    private readonly string root = Directory.CreateTempSubdirectory("sparkengine-g2-").FullName;
+    private readonly string root = Directory.CreateTempSubdirectory("sparkengine-reader-options-").FullName;
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 

@@ -7,9 +7,9 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 
 namespace SqlEngine.Tests;
 
-public sealed class Mends103G7InformaticaScriptingTests : IDisposable
+public sealed class InformaticaScriptingTests : IDisposable
 {
-    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-g7-").FullName;
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-infpc-scripting-").FullName;
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 

@@ -6,7 +6,7 @@ using Zenletia.Common.AST;
 namespace PythonScala.Tests;
 
 [Collection("Application folder")]
-public class Mends103G1SclResolverTests
+public class SclFunctionResolutionTests
 {
     [Fact]
     public void CallWithoutVarargsArgumentsResolvesToTheVarargsFunction()

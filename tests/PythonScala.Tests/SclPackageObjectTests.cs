@@ -6,7 +6,7 @@ using Zenletia.Common.AST;
 namespace PythonScala.Tests;
 
 [Collection("Application folder")]
-public class Mends103G1SclPackageObjectTests
+public class SclPackageObjectTests
 {
     [Fact]
     public void PackageObjectBelongsToItsEnclosingPackage()

@@ -8,9 +8,9 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 namespace SqlEngine.Tests;
 
 // DataStage jobs converted through the engine, as EtlConversionTests.Controller_ConvertsADataStageJob does.
-public sealed class Mends103G8DataStageTests : IDisposable
+public sealed class DataStageTranslationTests : IDisposable
 {
-    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-g8-").FullName;
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-datastage-").FullName;
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 
