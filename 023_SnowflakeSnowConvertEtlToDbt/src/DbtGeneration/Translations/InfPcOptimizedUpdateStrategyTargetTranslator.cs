@@ -247,7 +247,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
             ReferencedModelKind.Intermediate);
 
         var uniqueKeyList = string.Join(", ", uniqueKey);
-        var sourceKeyList = SourceKeyList(transformation, uniqueKey, ctx);
+        var sourceKeyList = InfPcUpdateStrategyTranslatorBase.SourceKeyList(transformation, uniqueKey, ctx);
         // Marking the referenced model keeps it generated and recorded, even though the hook
         // reaches it only through a raw ref() string.
         ctx.ProjectGenerationContext.MarkModelAsHookReferenced(updateStrategyModelRef);
@@ -650,7 +650,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
 
         // The hook is rendered as an isolated string, so the expression is pretty-printed.
         var uniqueKeyList = string.Join(", ", uniqueKey);
-        var sourceKeyList = SourceKeyList(transformation, uniqueKey, ctx);
+        var sourceKeyList = InfPcUpdateStrategyTranslatorBase.SourceKeyList(transformation, uniqueKey, ctx);
         var expressionSql = TranslateUpdateStrategyExpression(inlinedExpression, ctx);
 
         string deleteHookRaw;
@@ -1339,21 +1339,6 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         }
 
         return columns;
-    }
-
-    /// <summary>
-    /// The key columns as the incoming model names them, for the DELETE hooks that read that model.
-    /// </summary>
-    private static string SourceKeyList(OptimizedUpdateStrategyTargetTransformation transformation, string[] keyColumns, IEtlIrToDbtContext ctx)
-    {
-        var incomingNode = ctx.GetIncomingEntity(transformation);
-        return string.Join(", ", keyColumns.Select(key =>
-        {
-            var column = transformation.Columns.FirstOrDefault(c => c.Name == key);
-            return column == null
-                ? key
-                : EtlSourceDataCteBuilder.ResolveSourceColumnName(ctx, transformation, column, incomingNode);
-        }));
     }
 
     private string[] ExtractUniqueKey(OptimizedUpdateStrategyTargetTransformation transformation, IEtlIrToDbtContext ctx)

@@ -402,14 +402,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             };
 
             var keyList = string.Join(", ", keyColumns);
-            var incomingNode = ctx.GetIncomingEntity(transformation);
-            var sourceKeyList = string.Join(", ", keyColumns.Select(key =>
-            {
-                var column = transformation.Columns.FirstOrDefault(c => c.Name == key);
-                return column == null
-                    ? key
-                    : EtlSourceDataCteBuilder.ResolveSourceColumnName(ctx, transformation, column, incomingNode);
-            }));
+            var sourceKeyList = InfPcUpdateStrategyTranslatorBase.SourceKeyList(transformation, keyColumns, ctx);
 
             // The delete runs as a pre-hook against the existing target ({{ this }}) before the
             // merge, because the merge model's own SELECT drops delete rows. Keys are matched as a

@@ -160,30 +160,12 @@ public class InfPcUpdateStrategyTranslator(ILogger logger)
         Transformation? incomingTransformation =
             incomingEntities.FirstOrDefault(e => e is not UpdateStrategyTransformation)
             ?? incomingEntities.FirstOrDefault();
-        // Origin names resolve against the immediate upstream, which is the model the FROM reads.
-        Transformation? immediateIncoming = incomingTransformation;
-        // Peel chained update strategies to reach the upstream transformation.
-        while (incomingTransformation is UpdateStrategyTransformation)
-        {
-            // Walks up through chained update strategies to reach the first real upstream
-            // transformation.
-            var nextEntities = ctx.GetIncomingEntities(incomingTransformation);
-            var nextIncoming = nextEntities.FirstOrDefault(e => e is not UpdateStrategyTransformation)
-                               ?? nextEntities.FirstOrDefault();
-            // Stops when the chain ends or an entity points back to itself, which would otherwise
-            // loop forever.
-            if (nextIncoming is null || nextIncoming == incomingTransformation)
-            {
-                break;
-            }
-            incomingTransformation = nextIncoming;
-        }
         SqlFromClause fromClause = CreateFromClauseToModelForFirstConnectedColumn(transformation, ctx);
         List<SqlExpr> outputExpressions = [];
         foreach (var column in transformation.OutputColumns)
         {
-            var sourceColumnName = immediateIncoming is not null
-                ? ctx.GetOriginColumnName(immediateIncoming, transformation, column.Name) ?? column.Name
+            var sourceColumnName = incomingTransformation is not null
+                ? ctx.GetOriginColumnName(incomingTransformation, transformation, column.Name) ?? column.Name
                 : column.Name;
             var origin = sourceColumnName;
             SqlSingleNameExpr columnExpression = Sql.SingleNameExpr(Sql.Ident(origin));

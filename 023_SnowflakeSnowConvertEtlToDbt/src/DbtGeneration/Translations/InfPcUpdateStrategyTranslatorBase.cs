@@ -4,6 +4,7 @@ using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
+using Snowflake.SnowConvert.EtlToDbt.SqlHelpers;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 
@@ -53,6 +54,21 @@ public abstract class InfPcUpdateStrategyTranslatorBase
             .Where(c => !c.IsPrimaryKey)
             .Select(c => c.Name)
             .ToList();
+    }
+
+    /// <summary>
+    /// The key columns as the target's incoming model names them, for a DELETE hook that reads that model.
+    /// </summary>
+    public static string SourceKeyList(TargetTransformation transformation, IEnumerable<string> keyColumns, IEtlIrToDbtContext ctx)
+    {
+        var incomingNode = ctx.GetIncomingEntity(transformation);
+        return string.Join(", ", keyColumns.Select(key =>
+        {
+            var column = transformation.Columns.FirstOrDefault(c => c.Name == key);
+            return column == null
+                ? key
+                : EtlSourceDataCteBuilder.ResolveSourceColumnName(ctx, transformation, column, incomingNode);
+        }));
     }
 
     /// <summary>alias.column AST.</summary>

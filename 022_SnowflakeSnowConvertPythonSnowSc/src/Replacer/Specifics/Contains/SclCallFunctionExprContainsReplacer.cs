@@ -33,7 +33,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Contai
             var containsNode = GetContainsNode(originalNode, context) as SclTailCallFunction;
             // The receiver call, with the tail expressions before contains, becomes the first
             // argument of the new contains call.
-            var firstArgument = SclReplacerUtils.ToExpr(originalNode.Copy(originalNode.CallFunction, [.. originalNode.TailExpr.TakeWhile(tail => tail != containsNode)]));
+            var firstArgument = GetCallFunctionAsExpr(originalNode, containsNode);
 
             // The argument of contains is turned into a column-typed expression for the second
             // argument.
@@ -53,9 +53,9 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Contai
             return new Sequence<SclArgumentExprs>([newArgsList]);
         }
 
-        private SclExpr GetCallFunctionAsExpr(SclCallFunctionExpr node)
+        private SclExpr GetCallFunctionAsExpr(SclCallFunctionExpr node, SclTailExpr containsNode)
         {
-            return SclReplacerUtils.ToExpr(Scl.CallFunctionExpr(node.CallFunction));
+            return SclReplacerUtils.ToExpr(node.Copy(node.CallFunction, [.. node.TailExpr.TakeWhile(tail => tail != containsNode)]));
         }
 
         private SclTailExpr GetContainsNode(SclCallFunctionExpr node, IPySclReplacerContext context)

@@ -1,7 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
-using Snowflake.SnowConvert.InfExpr.AST;
 using System.Linq;
 
 namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Translations;
@@ -30,48 +29,8 @@ internal static class UpdateStrategyScriptingPlanner
             return UpdateStrategyExpressionAnalyzer.UpdateStrategyOperations.Insert;
         }
 
-        var operations = UpdateStrategyExpressionAnalyzer.AnalyzeExpression(expression);
-        // The analyzer only sees the operations written in the expression, so the insert from a
-        // two-argument IIF's implicit else is added here.
-        if (HasImplicitInsertBranch(expression))
-        {
-            operations |= UpdateStrategyExpressionAnalyzer.UpdateStrategyOperations.Insert;
-        }
-
-        return operations;
-    }
-
-    /// <summary>
-    /// True when the expression is an <c>IIF(cond, operation)</c> with no else-branch: the implicit
-    /// else is INSERT (e.g. <c>IIF(ISNULL(ID), DD_UPDATE)</c>).
-    /// </summary>
-    private static bool HasImplicitInsertBranch(string expression)
-    {
-        // Any parse failure returns false, leaving the analyzer's flags unchanged rather than
-        // failing the whole analysis.
-        try
-        {
-            var parser = new Snowflake.SnowConvert.InfExpr.Parser.InfExprParser();
-            var parsed = parser.ParseExpr(expression, CancellationToken.None);
-            // Only one level of enclosing parentheses is removed; a doubly wrapped call is not
-            // recognised as an IIF.
-            var unwrapped = parsed is InfExprNestedExpr nested ? nested.Expr : parsed;
-
-            if (unwrapped is not InfExprCall call)
-            {
-                return false;
-            }
-
-            // Exactly two arguments means no else branch; three-argument IIFs state their else and
-            // need no extra insert.
-            return "IIF".Equals(call.FunctionName.Text, StringComparison.OrdinalIgnoreCase)
-                && call.Args.Count == 2;
-        }
-        catch
-        {
-            // Fall back to analyzer behavior if parsing fails.
-            return false;
-        }
+        // The analyzer counts a two-argument IIF's implicit else as INSERT.
+        return UpdateStrategyExpressionAnalyzer.AnalyzeExpression(expression);
     }
 
     public static bool IsControlColumnDispatch(UpdateStrategyExpressionAnalyzer.UpdateStrategyOperations operations)

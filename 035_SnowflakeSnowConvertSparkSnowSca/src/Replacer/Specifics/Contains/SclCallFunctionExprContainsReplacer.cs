@@ -31,7 +31,7 @@ public class SclCallFunctionExprContainsReplacer : SclReplacer<SclCallFunctionEx
         SclTailCallFunction containsNode = GetContainsNode(originalNode, context) as SclTailCallFunction;
         // The receiver call, with the tails before contains, becomes the first argument:
         // col("a").contains(x) becomes contains(col("a"), x).
-        SclExpr firstArgument = SclReplacerUtils.ToExpr(originalNode.Copy(originalNode.CallFunction, [.. originalNode.TailExpr.TakeWhile(tail => tail != containsNode)]));
+        SclExpr firstArgument = GetCallFunctionAsExpr(originalNode, containsNode);
         // The original argument is converted to a column type so both arguments are columns.
         SclExpr secondArgument = SclContainsReplacerUtils.GetContainsCurrentArgumentAsColumnType(containsNode, context);
         Sequence<SclArgumentExprs> newContainsArgument = GetNewContainsArgument(containsNode, firstArgument, secondArgument);
@@ -51,9 +51,9 @@ public class SclCallFunctionExprContainsReplacer : SclReplacer<SclCallFunctionEx
         return new List<SclArgumentExprs> { parArgumentExprs };
     }
 
-    private SclExpr GetCallFunctionAsExpr(SclCallFunctionExpr node)
+    private SclExpr GetCallFunctionAsExpr(SclCallFunctionExpr node, SclTailExpr containsNode)
     {
-        return SclReplacerUtils.ToExpr(Scl.CallFunctionExpr(node.CallFunction));
+        return SclReplacerUtils.ToExpr(node.Copy(node.CallFunction, [.. node.TailExpr.TakeWhile(tail => tail != containsNode)]));
     }
 
     private SclTailExpr GetContainsNode(SclCallFunctionExpr node, IPySclReplacerContext context)
