@@ -56,7 +56,9 @@ public sealed record InfPcFlatFileReadPlan(
     private const string LinePositional = "$1";
     private const string RecordDelimiterOption = "RECORD_DELIMITER";
     private const string FileBodyColumn = "FILE_BODY";
+    private const string FileRowNumberColumn = "FILE_ROW_NUMBER";
     private const string FlattenValueColumn = "VALUE";
+    private const string FlattenIndexColumn = "INDEX";
     private const string AsciiNullCharType = "ASCII";
     private const string BinaryNullCharType = "BINARY";
 
@@ -305,7 +307,9 @@ public sealed record InfPcFlatFileReadPlan(
             fileRowNumber = new SqlExpr[]
             {
                 Sql.ExprAlias(
-                    Sql.SingleNameExpr("METADATA$FILE_ROW_NUMBER"),
+                    Sql.SingleNameExpr(Kind == InfPcFlatFileReadKind.FixedWidthSliced && !Source.IsLineSequential
+                        ? FileRowNumberColumn
+                        : "METADATA$FILE_ROW_NUMBER"),
                     Sql.AsClause(Sql.SimpleName(fileRowNumberColumn))),
             };
         }
@@ -473,6 +477,7 @@ public sealed record InfPcFlatFileReadPlan(
         // multi-byte. Every column also needs exactly one layout, because the slice code pairs
         // columns with layouts by position.
         if (source.HasDisagreeingSessionLayouts
+            || source.CodePage == null
             || !FlatFileStageHelper.CodePageToEncoding.ContainsKey(source.CodePage)
             || MultiByteCodePages.Contains(source.CodePage)
             || !TryBuildNullCharacter(source, out _)
@@ -491,16 +496,18 @@ public sealed record InfPcFlatFileReadPlan(
         // In-order, non-overlapping layouts only: the slice algebra advances
         // through the layouts as one monotone cursor.
         int nextOffset = 0;
-        // Layouts are checked in offset order. Every layout needs an offset and a positive length,
-        // with no occurs count and no field property. Each offset must not fall before the
-        // previous field's end, so overlapping fields are refused.
-        foreach (var layout in source.FieldLayouts.OrderBy(layout => layout.PhysicalOffset))
+        // Line-sequential layouts are checked in offset order; unframed layouts in list order and
+        // without gaps, as slicing accumulates their lengths. Every layout needs an offset and a
+        // positive length, with no occurs count and no field property. Each offset must not fall
+        // before the previous field's end, so overlapping fields are refused.
+        foreach (var layout in source.FieldLayouts.OrderBy(layout => source.IsLineSequential ? layout.PhysicalOffset : 0))
         {
             if (layout?.PhysicalOffset is not { } offset
                 || layout.PhysicalLength is not > 0
                 || layout.Occurs != 0
                 || layout.FieldProperty != 0
-                || offset < nextOffset)
+                || offset < nextOffset
+                || (!source.IsLineSequential && offset != nextOffset))
             {
                 return false;
             }
@@ -653,6 +660,9 @@ public sealed record InfPcFlatFileReadPlan(
                 columns: new SqlExpr[]
                 {
                     Call("SUBSTR", fileBody, Sql.Plus(Sql.SingleNameExpr(FlattenValueColumn), Sql.LiteralExpr(Sql.Literal(1))), Sql.LiteralExpr(Sql.Literal(recordLength))),
+                    // The whole body is one stage row, so each record is numbered by its 1-based
+                    // position in the body instead of METADATA$FILE_ROW_NUMBER.
+                    Sql.ExprAlias(Sql.Plus(Sql.SingleNameExpr(FlattenIndexColumn), Sql.LiteralExpr(Sql.Literal(1))), Sql.AsClause(Sql.SimpleName(FileRowNumberColumn))),
                 },
                 selectBodyClauses: new SqlSelectBodyClause[]
                 {
