@@ -21,7 +21,7 @@ public class InfPcAggregatorVariableReferenceExtractor
     public override bool IsApplicable(InfPcTransformation component)
     {
         // Matching ignores case, so "aggregator" also qualifies.
-        var transformationType = component.Type.Value.AsString();
+        var transformationType = component.Type.Value?.AsString();
         return !string.IsNullOrEmpty(transformationType)
             && transformationType.Equals(
                 "Aggregator",
@@ -37,7 +37,7 @@ public class InfPcAggregatorVariableReferenceExtractor
     )
     {
         // The fallback name appears only in labels for log and diagnostic context.
-        var transformationName = component.Name.Value.AsString() ?? "UnknownAggregator";
+        var transformationName = component.Name.Value?.AsString() ?? "UnknownAggregator";
 
         // Aggregator ports are a kind of expression field, so scan TransformFields for variable refs.
         return FindVariableReferencesFromFieldExpressions(

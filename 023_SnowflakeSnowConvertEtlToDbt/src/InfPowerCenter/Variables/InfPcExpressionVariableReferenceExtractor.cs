@@ -21,7 +21,7 @@ public class InfPcExpressionVariableReferenceExtractor
     public override bool IsApplicable(InfPcTransformation component)
     {
         // Matching ignores case; an empty type never qualifies.
-        var transformationType = component.Type.Value.AsString();
+        var transformationType = component.Type.Value?.AsString();
         return !string.IsNullOrEmpty(transformationType)
             && transformationType.Equals(
                 "Expression",
@@ -37,7 +37,7 @@ public class InfPcExpressionVariableReferenceExtractor
     )
     {
         // The fallback name keeps diagnostic labels readable when the transformation has no name.
-        var transformationName = component.Name.Value.AsString() ?? "UnknownExpression";
+        var transformationName = component.Name.Value?.AsString() ?? "UnknownExpression";
 
         return FindVariableReferencesFromFieldExpressions(
             component, availableVariables, containerName, transformationName, "expression field");

@@ -20,7 +20,7 @@ public class InfPcFilterVariableReferenceExtractor
     /// <inheritdoc />
     public override bool IsApplicable(InfPcTransformation component)
     {
-        var transformationType = component.Type.Value.AsString();
+        var transformationType = component.Type.Value?.AsString();
         return !string.IsNullOrEmpty(transformationType)
             && transformationType.Equals(
                 "Filter",
@@ -36,7 +36,7 @@ public class InfPcFilterVariableReferenceExtractor
     )
     {
         var exactNs = containerName;
-        var transformationName = component.Name.Value.AsString() ?? "UnknownFilter";
+        var transformationName = component.Name.Value?.AsString() ?? "UnknownFilter";
 
         // An empty container name leaves the scope list empty, and the exact-namespace lookup is
         // then skipped as well.

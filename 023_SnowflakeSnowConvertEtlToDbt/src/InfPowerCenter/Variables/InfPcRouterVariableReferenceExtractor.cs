@@ -38,7 +38,7 @@ public class InfPcRouterVariableReferenceExtractor
     )
     {
         var exactNs = containerName;
-        var transformationName = component.Name.Value.AsString() ?? "UnknownRouter";
+        var transformationName = component.Name.Value?.AsString() ?? "UnknownRouter";
 
         var componentScope = new List<string>();
         if (!string.IsNullOrEmpty(exactNs))
@@ -60,7 +60,7 @@ public class InfPcRouterVariableReferenceExtractor
                 continue;
             }
 
-            var groupName = group.Name.Value.AsString() ?? "UnknownGroup";
+            var groupName = group.Name.Value?.AsString() ?? "UnknownGroup";
             AppendVariableReferencesFromExpression(
                 expression,
                 availableVariables,
