@@ -82,7 +82,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Variables.ReferenceExtra
                             value,
                             availableVariables,
                             sessionNames,
-                            session.Name.Value.AsString() ?? "UnknownSession",
+                            session.Name.Value?.AsString() ?? "UnknownSession",
                             PreSessionVariableAssignmentTypeValue);
 
                         // Marked as input only, because the resolved variable comes from the value
