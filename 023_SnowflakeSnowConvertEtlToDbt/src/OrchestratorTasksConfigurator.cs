@@ -40,7 +40,7 @@ public abstract class OrchestratorTaskConfiguratorRegistry<TOrchestratorTask, TP
         // Configurators are grouped by task type, case-insensitively, and each group is sorted
         // highest priority first, so the first match in a group takes precedence.
         this.configurators = configurators
-            .GroupBy(c => c.TaskType)
+            .GroupBy(c => c.TaskType, StringComparer.OrdinalIgnoreCase)
             .ToDictionary(
                 group => group.Key,
                 group => group.OrderByDescending(c => c.Priority)
