@@ -69,7 +69,8 @@ public sealed class SsisLoopBoundStatement : ISsisLoopBoundStatement
             }
 
             var constant = Constant.Matches(statement).FirstOrDefault(match => Same(match, "variable", current));
-            if (constant is not null)
+            if (constant is not null
+                && !shifts.Any(match => Same(match, "target", current) && match.Index > constant.Index))
             {
                 // The sign is captured separately because the value group holds only digits.
                 var value = long.Parse(constant.Groups["value"].Value, CultureInfo.InvariantCulture);
