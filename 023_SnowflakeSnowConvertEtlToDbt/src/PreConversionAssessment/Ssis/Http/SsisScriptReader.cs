@@ -611,7 +611,7 @@ public sealed class SsisScriptReader : ISsisScriptReader
         private static bool IsStatementLevel(StatementSyntax statement) => statement.Parent switch
         {
             BlockSyntax => true,
-            SwitchSectionSyntax section => section.Statements.IndexOf(statement) > 0,
+            SwitchSectionSyntax section => section.Statements.IndexOf(statement) >= 0,
             _ => false
         };
     }
