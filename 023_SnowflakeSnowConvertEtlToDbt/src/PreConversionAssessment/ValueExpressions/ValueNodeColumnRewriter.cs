@@ -38,6 +38,8 @@ public sealed class ValueNodeColumnRewriter
     {
         // Only column leaves reach the callback; parameters, literals, type references and opaque
         // nodes are returned as the same instance.
+        if (node is null)
+            return null;
         switch (node.Kind)
         {
             case "column":
