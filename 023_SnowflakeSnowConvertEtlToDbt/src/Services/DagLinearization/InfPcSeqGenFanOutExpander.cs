@@ -94,7 +94,7 @@ public static class InfPcSeqGenFanOutExpander
 
             // Downstream names are grouped case-insensitively, so "Exp_A" and "EXP_A" share one
             // clone named with the first spelling seen.
-            foreach (IGrouping<string, InfPcConnector> downstreamGroup in seqGenConnectors.GroupBy(
+            foreach (IGrouping<string, InfPcConnector> downstreamGroup in outgoingConnectors.GroupBy(
                 connector => InfPcExtensionUtils.GetName(connector.ToInstance),
                 StringComparer.OrdinalIgnoreCase))
             {
@@ -114,7 +114,8 @@ public static class InfPcSeqGenFanOutExpander
                     InfPcEmit.Instance.Literal(cloneName));
                 instances.Add(cloneInstance);
 
-                foreach (InfPcConnector connector in downstreamGroup)
+                foreach (InfPcConnector connector in downstreamGroup.Where(groupConnector =>
+                    InfPcExtensionUtils.GetName(groupConnector.FromField).Equals("NEXTVAL", StringComparison.OrdinalIgnoreCase)))
                 {
                     // Each recreated connector uses the literal type "Sequence" whatever casing
                     // the original had. Field and target names are kept.
@@ -157,8 +158,8 @@ public static class InfPcSeqGenFanOutExpander
                 instances.Remove(seqGenInstance);
             }
 
-            // This removes the original's connectors towards every downstream, whether or not a
-            // clone replaced them.
+            // This removes the original's connectors towards every downstream, each of which a
+            // clone now replaces.
             foreach (InfPcConnector connector in outgoingConnectors)
             {
                 connectors.Remove(connector);
