@@ -325,7 +325,7 @@ internal static class GraphvizHelper
         
         // Check if this is an updated version of an existing connection
         var sameConnection = originalEdges.FirstOrDefault(e => 
-            ReferenceEquals(e.From, newEdge.From) && ReferenceEquals(e.To, newEdge.To));
+            e.From.Id == newEdge.From.Id && e.To.Id == newEdge.To.Id);
         
         if (sameConnection is not null)
         {
