@@ -225,15 +225,17 @@ public class SsisConnectionManagerService : ISsisConnectionManagerService
     }
 
     /// <summary>
-    /// Path keys end in ":" plus the raw DTSID, so both the braced and brace-stripped forms are
-    /// tried; a lone candidate is returned without scoring.
+    /// Path keys end in ":" plus the raw DTSID, which is compared with braces stripped on both
+    /// sides; a lone candidate is returned without scoring.
     /// </summary>
     private DtsxExecutableConnectionManager? FindConnectionManagerByPathProximity(string dtsId, string pathHint)
     {
         // Find all connection managers that match this DTSID across different files
         var candidateConnectionManagers = connectionManagersByPath
-            .Where(kvp => kvp.Key.EndsWith($":{dtsId}", StringComparison.OrdinalIgnoreCase) ||
-                          kvp.Key.EndsWith($":{StripBraces(dtsId)}", StringComparison.OrdinalIgnoreCase))
+            .Where(kvp => string.Equals(
+                StripBraces(kvp.Key[(kvp.Value.SourcePath.Length + 1)..]),
+                StripBraces(dtsId),
+                StringComparison.OrdinalIgnoreCase))
             .ToList();
 
         if (candidateConnectionManagers.Count == 0)
