@@ -460,7 +460,10 @@ public class SsisDynamicSqlConverter : ISsisDynamicSqlConverter
             case SsisExprLiteralExpr literalExpr:
                 // Surrounding double quotes are trimmed. Any escapes inside the literal are kept
                 // as they are.
-                var literalValue = literalExpr.Value.Text.Trim('"');
+                var literalText = literalExpr.Value.Text;
+                var literalValue = literalText.Length >= 2 && literalText[0] == '"' && literalText[^1] == '"'
+                    ? literalText.Substring(1, literalText.Length - 2)
+                    : literalText.Trim('"');
                 components.Add((isVariable: false, value: literalValue));
                 return true;
 
