@@ -91,13 +91,13 @@ public class ExpressionToSnowflakeTranslator : SsisBaseSnowflakeElementTranslato
         // Non-expression columns pass through by sanitized name.
         var expr = Sql.SingleNameExpr(sanitizedName);
 
-        // When the source reference differs from the name, the column is aliased to the reference,
-        // i.e. name AS reference.
+        // When the source reference differs from the name, the reference is aliased to the name,
+        // i.e. reference AS name.
         if (!string.IsNullOrEmpty(outputCol.TableColumnReference)
             && outputCol.TableColumnReference != outputCol.Name)
         {
             var sanitizedSource = EtlNameUtilities.SanitizeIdentifier(outputCol.TableColumnReference, true);
-            return Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(sanitizedSource), true));
+            return Sql.ExprAlias(Sql.SingleNameExpr(sanitizedSource), Sql.AsClause(Sql.SimpleName(sanitizedName), true));
         }
 
         return expr;
