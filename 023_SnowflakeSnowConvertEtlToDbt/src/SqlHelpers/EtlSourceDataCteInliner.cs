@@ -90,9 +90,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.SqlHelpers
                 return false;
             }
 
-            // Only FROM and WHERE are rewritten; other clauses keep their names, which is
-            // acceptable because MentionsSourceDataOutsideFrom already rejected any that name the
-            // CTE.
+            // FROM is replaced and every other clause has its renamed names substituted;
+            // MentionsSourceDataOutsideFrom already rejected any clause that names the CTE.
             var builder = consumer.SelectBody.SelectBodyClauses.ToBuilder();
             for (int i = 0; i < builder.Count; i++)
             {
@@ -102,17 +101,17 @@ namespace Snowflake.SnowConvert.EtlToDbt.SqlHelpers
                     // carrying its tables and aliases over verbatim.
                     builder[i] = pass_through_from;
                 }
-                else if (builder[i] is SqlWhereClause where)
+                else
                 {
-                    builder[i] = SubstituteRenames(where, renames);
+                    builder[i] = SubstituteRenames(builder[i], renames);
                 }
             }
 
-            // The consumer's start options are cleared, so a DISTINCT on the consumer does not
-            // survive the rewrite.
+            // The consumer's start options are kept, so a DISTINCT on the consumer survives the
+            // rewrite.
             inlined = consumer.Copy(
                 consumer.SelectBody.Copy(
-                    startOptions: null,
+                    startOptions: consumer.SelectBody.StartOptions,
                     columns: SubstituteRenamesAndDropIdentityAliases(consumer.SelectBody.Columns, renames),
                     selectBodyClauses: builder.Build()));
             return true;
