@@ -127,10 +127,9 @@ private void ConfigureFilterConditions(FilterTransformation filterTransformation
 }
 
 /// <summary>
-/// Both sides are always evaluated because of the non-short-circuit "&amp;", so the value is read
-/// even when the name does not match.
+/// The value is read only when the name matches, because of the short-circuit "&amp;&amp;".
 /// </summary>
 private bool IsFilterConditionAttribute(InfPcNameValuePair attr)
     => attr.Name.Value.AsString()?.Equals("Filter Condition", StringComparison.OrdinalIgnoreCase) == true
-       & !string.IsNullOrWhiteSpace(attr.Value.Value.AsString());
+       && !string.IsNullOrWhiteSpace(attr.Value?.Value.AsString());
 }
