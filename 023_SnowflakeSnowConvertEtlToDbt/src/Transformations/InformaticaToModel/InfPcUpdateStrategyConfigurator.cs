@@ -98,9 +98,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel
                 var fieldName = field.Name.Value.AsString() ?? string.Empty;
                 if (!alreadyProcessedColumns.Add(fieldName))
                 {
-                    // A repeated name stops the whole scan, not just that field. Every field after
-                    // the first duplicate is dropped.
-                    break;
+                    // A repeated name skips only that field. Fields after the duplicate are
+                    // still processed.
+                    continue;
                 }
 
                 var column = new Column
