@@ -83,6 +83,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel
                         Precision = InformaticaProjectionHelper.ParseIntOrZero(field.Precision.Value.AsString()),
                         Scale = InformaticaProjectionHelper.ParseIntOrZero(field.Scale.Value?.Value.AsString()),
                         IsPrimaryKey = isPrimaryKey,
+                        IsNullable = InfPcTranslationHelpers.IsFieldNullable(field),
                     };
 
                     columns.Add(column);
