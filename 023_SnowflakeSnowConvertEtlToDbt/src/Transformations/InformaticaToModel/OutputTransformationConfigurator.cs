@@ -71,7 +71,8 @@ public class OutputTransformationConfigurator : BaseInformaticaPowerCenterConfig
                 {
                     Name = fieldName,
                     DataType = field.DataType.Value?.AsString() ?? DefaultDataType,
-                    Precision = 0
+                    Precision = int.TryParse(field.Precision.Value?.AsString(), out var fieldPrecision) ? fieldPrecision : 0,
+                    Scale = int.TryParse(field.Scale.Value?.Value.AsString(), out var fieldScale) ? fieldScale : 0
                 };
                 columns.Add(column);
 
