@@ -81,13 +81,12 @@ public class RouterTransformationConfigurator : BaseInformaticaPowerCenterConfig
                         : [];
                     return modelGroup;
                 })];
-            // Whitespace-only expressions count as blank here, while the default-group test below
-            // only accepts null or empty. A group whose expression is only spaces is therefore
-            // neither conditional nor the default.
+            // Whitespace-only expressions count as blank here and in the default-group test below,
+            // so a group whose expression is only spaces is treated like the default.
             routerTransformation.Groups = [.. groups.Where(group => !string.IsNullOrWhiteSpace(group.Expression))];
             // The default group is picked by its empty expression, not by the OUTPUT/DEFAULT type.
             // If several groups qualify, the one with the lowest order wins.
-            routerTransformation.DefaultGroup = groups.FirstOrDefault(group => string.IsNullOrEmpty(group.Expression));
+            routerTransformation.DefaultGroup = groups.FirstOrDefault(group => string.IsNullOrWhiteSpace(group.Expression));
 
             var inputColumns = new List<Column>();
             foreach (var field in transformationDefinition.TransformFields.Where(field => field.Group.Value?.Value.AsString() == InputGroupType))
