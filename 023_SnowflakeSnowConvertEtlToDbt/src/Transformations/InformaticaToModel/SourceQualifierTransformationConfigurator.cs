@@ -127,13 +127,13 @@ public class SourceQualifierTransformationConfigurator : BaseInformaticaPowerCen
         if (transformationDef.TableAttributes == null)
             return;
 
-        // ToDictionary throws if two attributes share the same name, since the key comparison here
-        // is case-sensitive.
+        // If an attribute name repeats, its last occurrence wins. Keys are compared case-sensitively.
         var attributesDict = transformationDef.TableAttributes
             .Where(attr => attr.Name.Value?.AsString() != null)
+            .GroupBy(attr => attr.Name.Value.AsString() ?? string.Empty)
             .ToDictionary(
-                attr => attr.Name.Value.AsString() ?? string.Empty,
-                attr => attr.Value.Value?.AsString() ?? string.Empty
+                group => group.Key,
+                group => group.Last().Value.Value?.AsString() ?? string.Empty
             );
 
         // Attribute names must match exactly in case; a missing attribute gives an empty string

@@ -311,13 +311,14 @@ public class TargetTransformationConfigurator
             return;
         }
 
-        // ToDictionary throws on duplicate attribute names. Keys are compared case-sensitively, so
+        // If an attribute name repeats, its last occurrence wins. Keys are compared case-sensitively, so
         // "Pre SQL" must match exactly, unlike the write overrides.
         var attributeDict = attributes
             .Where(attr => attr.Name.Value?.AsString() is not null)
+            .GroupBy(attr => attr.Name.Value.AsString() ?? string.Empty)
             .ToDictionary(
-                attr => attr.Name.Value.AsString() ?? string.Empty,
-                attr => attr.Value.Value?.AsString() ?? string.Empty
+                group => group.Key,
+                group => group.Last().Value.Value?.AsString() ?? string.Empty
             );
 
         targetTransformation.PreSql = attributeDict.GetValueOrDefault("Pre SQL");
