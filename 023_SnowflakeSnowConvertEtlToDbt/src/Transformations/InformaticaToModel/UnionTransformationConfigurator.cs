@@ -80,7 +80,7 @@ public class UnionTransformationConfigurator : BaseInformaticaPowerCenterConfigu
         // differing only in case share one bucket.
         var allFieldsByGroup = transformationDef.TransformFields
             .Where(field => !string.IsNullOrWhiteSpace(field.Group.Value?.Value.AsString()))
-            .GroupBy(field => field.Group.Value?.Value.AsString())
+            .GroupBy(field => field.Group.Value?.Value.AsString(), StringComparer.OrdinalIgnoreCase)
             .ToDictionary(g => g.Key!, g => g.ToList(), StringComparer.OrdinalIgnoreCase);
 
         // Only the first OUTPUT group is used; if there is none, or it has no fields, the output
