@@ -298,7 +298,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
             // excluded from the collision Source side.
             var passthroughSourceNames = fuzzyTransformation.FuzzyOutputColumns
                 .Where(oc => oc.ColumnType == FuzzyColumnType.PassThrough && oc.SourceInputColumnName != null)
-                .Select(oc => oc.SourceInputColumnName!)
+                .Select(oc => EtlNameUtilities.SanitizeIdentifier(oc.SourceInputColumnName!, true))
                 .ToHashSet(StringComparer.OrdinalIgnoreCase);
 
             // InputColumns is narrowed only for the base collision pass and restored afterwards,
