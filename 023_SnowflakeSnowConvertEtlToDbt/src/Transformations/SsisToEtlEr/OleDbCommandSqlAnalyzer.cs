@@ -168,11 +168,12 @@ public class OleDbCommandSqlAnalyzer
     {
         if (updateNode.TargetTable.First is SqlUpdateTargetName target)
         {
-            ExtractTableAndSchema(target.NameTarget, result);
-            // TargetName is set twice: ExtractTableAndSchema stores the written target, then this
-            // line replaces it with the table resolved through a FROM alias, or null when the
-            // resolved source has no name.
-            result.TargetName = UpdatedTable(updateNode)?.GetName();
+            var updatedTable = UpdatedTable(updateNode);
+            ExtractTableAndSchema(updatedTable ?? target.NameTarget, result);
+            // TargetName is set twice: ExtractTableAndSchema stores the resolved target (or the
+            // written one when nothing resolves), then this line replaces it with the table resolved
+            // through a FROM alias, or null when the resolved source has no name.
+            result.TargetName = updatedTable?.GetName();
         }
 
         foreach (var element in GetSetAssignments(updateNode))
@@ -510,7 +511,6 @@ public class OleDbCommandSqlAnalyzer
         var cleanName = string.Join(
             ".",
             CleanIdentifier(name)
-                .Replace(" ", string.Empty)
                 .Split('.')
                 .Select(part => CleanIdentifier(part)));
 
