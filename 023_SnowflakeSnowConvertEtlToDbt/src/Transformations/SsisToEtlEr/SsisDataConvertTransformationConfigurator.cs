@@ -61,7 +61,7 @@ public class SsisDataConvertTransformationConfigurator: BaseSsisConfigurator,
 
                     conversions.Add(new ColumnConversion
                     {
-                        SourceName = EtlNameUtilities.SanitizeIdentifier(correspondingInput?.CachedName.Value.Value.AsString(), true),
+                        SourceName = EtlNameUtilities.SanitizeIdentifier(correspondingInput?.CachedName.Value?.Value.AsString(), true),
                         SourceType = correspondingInput?.CachedDataType.Value?.Value.AsString(),
                         TargetName = targetName,
                         TargetType = targetType ?? "VARCHAR",
