@@ -338,13 +338,13 @@ public class SsisDerivedColumnTransformationConfigurator : BaseSsisConfigurator,
         string candidate = baseName;
         // Numbering starts at 2, so the candidates are base, base_2, base_3 and so on.
         int suffix = 2;
-        while (usedNames.Contains(candidate))
+        while (usedNames.Contains(EtlNameUtilities.SanitizeIdentifier(candidate, true)!))
         {
             candidate = $"{baseName}_{suffix}";
             suffix++;
         }
-        // The uniqueness check runs before the final sanitising, so the sanitised result could
-        // still match a name that is already used.
+        // The uniqueness check compares the sanitised form, so the returned name matches what
+        // was checked against the used names.
         return EtlNameUtilities.SanitizeIdentifier(candidate, true)!;
     }
 
