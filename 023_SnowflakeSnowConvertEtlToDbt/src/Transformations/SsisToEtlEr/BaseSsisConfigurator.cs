@@ -191,9 +191,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
         {
             foreach (var detailColumn in component.Inputs.SelectMany(input => input.InputColumns.Columns))
             {
-                // Metadata is always looked up on the first input, even when a column comes from a
-                // later input. A column on another input may therefore find no metadata name.
-                var metadataColumns = component.Inputs?.FirstOrDefault()?.ExternalMetadataColumns;
+                // Metadata is looked up on the input that owns the column.
+                var metadataColumns = component.Inputs?.FirstOrDefault(input => input.InputColumns.Columns.Contains(detailColumn))?.ExternalMetadataColumns;
                 var columnName = GetMatchingOutputMetadataColumnName(metadataColumns,
                     detailColumn.ExternalMetadataColumnId.Value?.Value.AsString() ?? string.Empty);
 

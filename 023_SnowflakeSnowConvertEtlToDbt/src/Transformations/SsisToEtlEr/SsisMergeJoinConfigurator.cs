@@ -110,9 +110,9 @@ public class
         {
             // The actual metadata columns are stored in the inputs and not the outputs of the transformation.
             var externalMetadataColumns = component.Inputs
-                .FirstOrDefault()
+                .FirstOrDefault(input => input.InputColumns.Columns.Contains(column))
                 ?.ExternalMetadataColumns;
-            // Metadata is always taken from the first input, even for columns of the second input.
+            // Metadata is taken from the input that owns the column.
             var referencedOutputColumnName = GetMatchingOutputMetadataColumnName(externalMetadataColumns,
                 column.ExternalMetadataColumnId.Value?.Value.AsString() ?? string.Empty);
             // A missing or unparsable precision or scale leaves 0; the type mapper may then adjust
