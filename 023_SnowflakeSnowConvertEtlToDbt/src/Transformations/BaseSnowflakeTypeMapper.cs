@@ -36,8 +36,8 @@ public abstract class BaseSnowflakeTypeMapper : ITypeMapper
 
     public virtual SqlDataType GetSqlDataTypeFromSfType(string sfType, SqlDataTypeSize? dimension)
     {
-        // The comparison ignores case. TEXT is emitted as VARCHAR, and TIMESTAMP_NTZ and VARIANT
-        // ignore the dimension.
+        // The comparison ignores case. TEXT is emitted as VARCHAR, and TIMESTAMP_TZ, TIMESTAMP_NTZ
+        // and VARIANT ignore the dimension.
         return sfType.ToUpperInvariant() switch
         {
             "VARCHAR"       => sql.SimpleDataType(sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR), dimension),
@@ -52,6 +52,7 @@ public abstract class BaseSnowflakeTypeMapper : ITypeMapper
             "TIME"          => sql.SimpleDataType(sql.TypeAliasKeyword(SqlTypeAlias.TIME), dimension),
             "TIMESTAMP"     => sql.SimpleDataType(sql.TypeAliasKeyword(SqlTypeAlias.TIMESTAMP), dimension),
             "TIMETZ"        => sql.SimpleDataType(sql.TypeAliasKeyword(SqlTypeAlias.TIMETZ), dimension), 
+            "TIMESTAMP_TZ"  => sql.SimpleDataType(sql.TypeAliasKeyword(SqlTypeAlias.Timestamptz)),
             "TIMESTAMP_NTZ" => sql.DateTimeType(sql.TimestampNTZ()),
             "BINARY"        => sql.SimpleDataType(sql.TypeAliasKeyword(SqlTypeAlias.BINARY), dimension),
             "CHAR"          => sql.SimpleDataType(sql.TypeAliasKeyword(SqlTypeAlias.CHAR), dimension),

@@ -26,7 +26,7 @@ public class SsisToSnowflakeTypeMapper : BaseSnowflakeTypeMapper
         { "R8", "FLOAT8" },
         { "DBTIME2", "TIME" },
         { "DBTIMESTAMP2", "TIMESTAMP" },
-        { "DBTIMESTAMPOFFSET", "TIMETZ" }
+        { "DBTIMESTAMPOFFSET", "TIMESTAMP_TZ" }
     };
 
     /// <summary>
