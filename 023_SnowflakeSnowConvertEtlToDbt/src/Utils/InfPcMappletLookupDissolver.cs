@@ -79,7 +79,7 @@ public static class InfPcMappletLookupDissolver
         var inputRefByPort = BuildRefByPort(interfaceTransformation, InputMappletGroup);
         var outputRefByPort = BuildRefByPort(interfaceTransformation, OutputMappletGroup);
 
-        var inputBoundaryByField = new Dictionary<string, ConnectorEndpoint>(StringComparer.OrdinalIgnoreCase);
+        var inputBoundaryByField = new Dictionary<string, List<ConnectorEndpoint>>(StringComparer.OrdinalIgnoreCase);
         var outputBoundaryByField = new Dictionary<string, ConnectorEndpoint>(StringComparer.OrdinalIgnoreCase);
 
         foreach (var connector in mapplet.GetConnectors())
@@ -89,13 +89,19 @@ public static class InfPcMappletLookupDissolver
 
             if ("Input Transformation".Equals(fromInstanceType, StringComparison.OrdinalIgnoreCase))
             {
-                // Only the last connector per interface field is kept; a later connector from the
-                // same input port overwrites the earlier one, so a port that fans out to several
-                // inner steps is rewired to just one of them.
-                inputBoundaryByField[connector.FromField.Value.AsString()] = new ConnectorEndpoint(
+                // Every connector per interface field is kept, so a port that fans out to several
+                // inner steps is rewired to all of them.
+                var inputField = connector.FromField.Value.AsString();
+                if (!inputBoundaryByField.TryGetValue(inputField, out var targets))
+                {
+                    targets = new List<ConnectorEndpoint>();
+                    inputBoundaryByField[inputField] = targets;
+                }
+
+                targets.Add(new ConnectorEndpoint(
                     connector.ToInstance.Value.AsString(),
                     connector.ToInstanceType.Value.AsString(),
-                    connector.ToField.Value.AsString());
+                    connector.ToField.Value.AsString()));
             }
             else if ("Output Transformation".Equals(toInstanceType, StringComparison.OrdinalIgnoreCase))
             {
@@ -167,20 +173,24 @@ public static class InfPcMappletLookupDissolver
                 // connectors use the referenced field. This maps the first onto the second,
                 // falling back to the port name when no reference exists.
                 var mappletInputPort = inputRefByPort.GetValueOrDefault(inputPortName, inputPortName);
-                // A connector into an input port with no matching inner boundary link is left as
-                // it is. It stays pointing at the mapplet instance, which is removed below.
-                if (!inputBoundaryByField.TryGetValue(mappletInputPort, out var source))
+                // A connector into an input port with no matching inner boundary link is dropped,
+                // since the mapplet instance it points at is removed below.
+                if (!inputBoundaryByField.TryGetValue(mappletInputPort, out var sources))
                 {
+                    connectorsToRemove.Add(connector);
                     continue;
                 }
 
-                connectorsToAdd.Add(InfPcAstBuilderUtility.CreateConnector(
-                    connector.FromInstance.Value.AsString(),
-                    connector.FromInstanceType.Value.AsString(),
-                    connector.FromField.Value.AsString(),
-                    source.Instance,
-                    source.InstanceType,
-                    source.Field));
+                foreach (var source in sources)
+                {
+                    connectorsToAdd.Add(InfPcAstBuilderUtility.CreateConnector(
+                        connector.FromInstance.Value.AsString(),
+                        connector.FromInstanceType.Value.AsString(),
+                        connector.FromField.Value.AsString(),
+                        source.Instance,
+                        source.InstanceType,
+                        source.Field));
+                }
                 connectorsToRemove.Add(connector);
                 continue;
             }
