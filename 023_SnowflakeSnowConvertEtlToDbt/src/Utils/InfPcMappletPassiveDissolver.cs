@@ -90,9 +90,9 @@ public static class InfPcMappletPassiveDissolver
         var outputBoundaries = BuildPortMap(interfaceTransformation, OutputPortType);
 
         // Endpoint maps: (boundaryInstance, boundaryField) -> (otherInstance, type, otherField)
-        var upstreamByBoundary = new Dictionary<string, ConnectorEndpoint>(StringComparer.OrdinalIgnoreCase);
-        // Both maps hold one endpoint per boundary port; if several internal connectors leave the
-        // same port, the last one read wins.
+        var upstreamByBoundary = new Dictionary<string, List<ConnectorEndpoint>>(StringComparer.OrdinalIgnoreCase);
+        // The upstream map holds every endpoint an input port feeds; the downstream map holds one
+        // endpoint per output port, and the last one read wins.
         var downstreamByBoundary = new Dictionary<string, ConnectorEndpoint>(StringComparer.OrdinalIgnoreCase);
 
         var connectorsToAdd = new List<InfPcConnector>();
@@ -109,12 +109,15 @@ public static class InfPcMappletPassiveDissolver
             // each input port leads inside the mapplet.
             if ("Input Transformation".Equals(fromType, StringComparison.OrdinalIgnoreCase))
             {
-                upstreamByBoundary[BoundaryKey(
+                var upstreamKey = BoundaryKey(
                     connector.FromInstance.Value.AsString(),
-                    connector.FromField.Value.AsString())] = new ConnectorEndpoint(
+                    connector.FromField.Value.AsString());
+                if (!upstreamByBoundary.TryGetValue(upstreamKey, out var endpoints))
+                    upstreamByBoundary[upstreamKey] = endpoints = new List<ConnectorEndpoint>();
+                endpoints.Add(new ConnectorEndpoint(
                     connector.ToInstance.Value.AsString(),
                     connector.ToInstanceType.Value.AsString(),
-                    connector.ToField.Value.AsString());
+                    connector.ToField.Value.AsString()));
                 continue;
             }
 
@@ -160,22 +163,23 @@ public static class InfPcMappletPassiveDissolver
         // connectors are never rewired.
         foreach (var connector in mapping.GetConnectors())
         {
-            // An outer connector into the mapplet becomes a connector from its source to the
+            // An outer connector into the mapplet becomes connectors from its source to each
             // internal consumer of the matching input port. With no matching port or internal
             // endpoint, the connector stays as it is.
             if (mappletInstanceName.Equals(connector.ToInstance.Value.AsString(), StringComparison.OrdinalIgnoreCase))
             {
                 var toField = connector.ToField.Value.AsString();
                 if (inputBoundaries.TryGetValue(toField, out var inputBoundary) &&
-                    upstreamByBoundary.TryGetValue(BoundaryKey(inputBoundary.Instance, inputBoundary.Field), out var upstream))
+                    upstreamByBoundary.TryGetValue(BoundaryKey(inputBoundary.Instance, inputBoundary.Field), out var upstreams))
                 {
-                    connectorsToAdd.Add(InfPcAstBuilderUtility.CreateConnector(
-                        connector.FromInstance.Value.AsString(),
-                        connector.FromInstanceType.Value.AsString(),
-                        connector.FromField.Value.AsString(),
-                        upstream.Instance,
-                        upstream.InstanceType,
-                        upstream.Field));
+                    foreach (var upstream in upstreams)
+                        connectorsToAdd.Add(InfPcAstBuilderUtility.CreateConnector(
+                            connector.FromInstance.Value.AsString(),
+                            connector.FromInstanceType.Value.AsString(),
+                            connector.FromField.Value.AsString(),
+                            upstream.Instance,
+                            upstream.InstanceType,
+                            upstream.Field));
                     connectorsToRemove.Add(connector);
                 }
                 // Skips the outgoing check, so a connector from the mapplet instance to itself is
