@@ -202,6 +202,7 @@ public static class InfPcNameUtilities
         // Taken before splitting, because RemoveEmptyEntries drops the empty segments that mark a
         // UNC "//" start.
         var isUncPath = normalized.StartsWith("//", StringComparison.Ordinal);
+        var isRootedPath = !isUncPath && normalized.StartsWith('/');
         var filteredSegments = normalized
             .Split('/', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
             .Where(segment => !IsServiceDirectoryVariable(segment));
@@ -212,7 +213,7 @@ public static class InfPcNameUtilities
         if (rebuilt.Length == 0)
             return string.Empty;
 
-        return isUncPath ? "//" + rebuilt : rebuilt;
+        return isUncPath ? "//" + rebuilt : isRootedPath ? "/" + rebuilt : rebuilt;
     }
 
     public static bool HasVariableSyntax(string? name)
