@@ -30,8 +30,13 @@ public static class InfPcVariableTypeDefaults
 
     public static bool TryGetTypeDefault(string? dataType, [NotNullWhen(true)] out string? value)
     {
-        // A null dataType reaches Dictionary.TryGetValue, which throws on a null key instead of
-        // returning false.
+        // A null dataType has no default and returns false.
+        if (dataType is null)
+        {
+            value = null;
+            return false;
+        }
+
         return DefaultValuesByType.TryGetValue(dataType, out value);
     }
 }
