@@ -73,7 +73,8 @@ public static class IspacExtractor
             }
             catch (InvalidDataException ex)
             {
-                // No cleanup runs here. The archive is counted as failed.
+                // A partial extraction is removed. The archive is counted as failed.
+                CleanupPartialExtraction(fsService, targetDirectory, logger);
                 logger.LogWarning(
                     "ISPAC extraction: File appears to be corrupt or not a valid ZIP archive, skipping: {ispacFile}. Error: {errorMessage}",
                     ispacFile, ex.Message);
