@@ -153,7 +153,8 @@ public abstract class SfCreateTaskEmitter : ISfCreateTaskEmitter
     protected virtual IEnumerable<ISfCreateTaskOption> GetAdditionalTaskOptions(IOrchestratorTask orchestratorTask, IOrchestratorTaskTranslationContext translationContext) =>
         Array.Empty<ISfCreateTaskOption>();
 
-    protected virtual string FormatRootTaskName(string orchestratorName) => orchestratorName;
+    protected virtual string FormatRootTaskName(string orchestratorName) =>
+        SsisNameUtilities.GetFormattedSsisIdentifier(orchestratorName);
 
     protected virtual string GetRootTaskOrchestratorName(IEtlOrchestrator orchestrator, IOrchestrationConversionContext conversionContext) =>
         orchestrator.GetName();
