@@ -395,7 +395,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Utils
             // example, "S/a/b" splits into "S" and "a/b".
             var idx = boundStagePath.IndexOf('/', System.StringComparison.Ordinal);
             return idx < 0
-                ? (boundStagePath, boundStagePath)
+                ? (boundStagePath, string.Empty)
                 : (boundStagePath.Substring(0, idx), boundStagePath.Substring(idx + 1));
         }
 
