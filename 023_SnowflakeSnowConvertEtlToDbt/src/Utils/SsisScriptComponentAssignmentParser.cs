@@ -8,7 +8,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Utils;
 public static class SsisScriptComponentAssignmentParser
 {
     private static readonly Regex AssignmentRegex = new(
-        @"Row\.(?<column>\w+)\s*=\s*(?<rhs>[^;]+);",
+        @"Row\.(?<column>\w+)\s*=(?!=)\s*(?<rhs>[^;]+);",
         RegexOptions.Compiled);
 
     public static IReadOnlyList<SsisScriptColumnAssignment> Parse(string? source)
@@ -62,7 +62,8 @@ public static class SsisScriptComponentAssignmentParser
         literal = null;
         sourceColumn = null;
 
-        if (rhs.Length >= 2 && rhs.StartsWith('"') && rhs.EndsWith('"'))
+        if (rhs.Length >= 2 && rhs.StartsWith('"') && rhs.EndsWith('"') &&
+            !rhs[1..^1].Replace("\\\"", string.Empty).Contains('"'))
         {
             kind = SsisScriptColumnAssignmentKind.Literal;
             // The quoted text is taken between the outer quotes and \" becomes a quote. Other
@@ -84,7 +85,8 @@ public static class SsisScriptComponentAssignmentParser
         // longer is treated as an expression.
         if (rhs.StartsWith("Row.", StringComparison.Ordinal) &&
             rhs.IndexOf(' ', StringComparison.Ordinal) < 0 &&
-            rhs.IndexOf('(', StringComparison.Ordinal) < 0)
+            rhs.IndexOf('(', StringComparison.Ordinal) < 0 &&
+            Regex.IsMatch(rhs, @"^Row\.\w*\z"))
         {
             kind = SsisScriptColumnAssignmentKind.InputCopy;
             sourceColumn = rhs["Row.".Length..];
