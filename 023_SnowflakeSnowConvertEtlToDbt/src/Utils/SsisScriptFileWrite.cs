@@ -170,6 +170,22 @@ public static class SsisScriptFileWriteParser
             AppendPathArgument(arguments[index], parts, unknown);
         }
 
+        // Text after the closing parenthesis is kept: a '+' suffix is appended to the path and
+        // anything else, such as a chained call, is reported as untranslated.
+        var closeParen = openParen + arguments.Sum(argument => argument.Length) + arguments.Count;
+        var trailing = trimmed[(closeParen + 1)..].Trim();
+        if (trailing.Length > 0)
+        {
+            if (trailing[0] == '+')
+            {
+                parts.AddRange(NormalizePathSeparators(ParseConcatenation(trailing[1..], unknown)));
+            }
+            else
+            {
+                unknown.Add(trailing);
+            }
+        }
+
         return parts;
     }
 
