@@ -227,7 +227,7 @@ public sealed class EtlConversionTests : IDisposable
         var etlOutput = Path.Combine(output, "Output", "SnowConvert", "ETL");
         // The Script Task's File.WriteAllText stages the file's text; the term it cannot read is marked.
         var enrichGraph = File.ReadAllText(Path.Combine(etlOutput, "Enrich", "Enrich.sql"));
-        Assert.Contains("EXECUTE IMMEDIATE 'COPY INTO @<STAGE_PLACEHOLDER>/done.txt FROM (SELECT ''Loaded ' || :User_Count || CHR(10) || ''')", enrichGraph);
+        Assert.Contains("EXECUTE IMMEDIATE 'COPY INTO @<STAGE_PLACEHOLDER>/done.txt FROM (SELECT ''Loaded ' || REPLACE(COALESCE(TO_VARCHAR(:User_Count), ''), '''', '''''') || CHR(10) || ''')", enrichGraph);
         Assert.Contains("SSC-EWI-0827 - SSISExpressionCannotBeConverted: Suffix()", enrichGraph);
         Assert.Contains("FROM {{ ref('int_FIL_NOT_NULL') }}", File.ReadAllText(Path.Combine(etlOutput, "REPO", "SALES", "pipelines", "m_load_customers", "models", "marts", "DIM_CUSTOMER.sql")));
         // The SQL command's table is read through source() by its table name, as sources.yml lists it.

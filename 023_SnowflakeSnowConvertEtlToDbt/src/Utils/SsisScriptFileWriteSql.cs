@@ -102,7 +102,25 @@ public static class SsisScriptFileWriteSql
 							Sql.LiteralExpr(Sql.Literal("10", LiteralKind.NumberLiteral)))!)!));
 					break;
 				case SsisScriptTextPartKind.Variable:
-					addExpression(Sql.SingleNameExpr(":" + part.VariableName!));
+					// A NULL value becomes an empty string; in content a quote in the value is
+					// doubled at run time for the inner literal.
+					SqlExpr value = Sql.FunctionExpr(
+						Sql.SingleNameExpr("COALESCE"),
+						Sql.ArgumentList(
+							Sql.Argument(Sql.FunctionExpr(
+								Sql.SingleNameExpr("TO_VARCHAR"),
+								Sql.ArgumentList(Sql.Argument(Sql.SingleNameExpr(":" + part.VariableName!))!)!)),
+							Sql.Argument(QuotedSqlString(null, false)))!);
+					if (insideContent)
+					{
+						value = Sql.FunctionExpr(
+							Sql.SingleNameExpr("REPLACE"),
+							Sql.ArgumentList(
+								Sql.Argument(value),
+								Sql.Argument(QuotedSqlString("'", false)),
+								Sql.Argument(QuotedSqlString("''", false)))!);
+					}
+					addExpression(value);
 					break;
 				case SsisScriptTextPartKind.Timestamp:
 					addExpression(Sql.FunctionExpr(
