@@ -135,9 +135,8 @@ public class EtlVariableDefinition
       {
         return string.Join(".", ScopeHierarchy);
       }
-      // Scope defaults to an empty string, so an unset Scope renders blank; "unknown" appears only
-      // when Scope was set to null.
-      return Scope ?? "unknown";
+      // Scope defaults to an empty string, so an unset or null Scope renders as "unknown".
+      return string.IsNullOrEmpty(Scope) ? "unknown" : Scope;
     }
   }
 
