@@ -154,7 +154,7 @@ public static class VariableCodeGenerationHelper
 
         // Use TRY_TO_TIMESTAMP_NTZ for TIMESTAMP_NTZ to conditionally parse dates.
         // Try the date-time format first, fallback to the date-only format.
-        if (variable.DataType.Equals("TIMESTAMP_NTZ", StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(variable.DataType, "TIMESTAMP_NTZ", StringComparison.OrdinalIgnoreCase))
         {
             // TIMESTAMP_NTZ is the one type not handled by a plain cast; it goes through the
             // two-format parse instead.
@@ -162,9 +162,9 @@ public static class VariableCodeGenerationHelper
         }
 
         // Cast the UDF result to the appropriate Snowflake type
-        var sqlDataType = typeMapper.GetSqlDataTypeFromSfType(variable.DataType);
-        // The data type is read here without a null check, so a variable reaching this point needs
-        // a non-null DataType.
+        var sqlDataType = typeMapper.GetSqlDataTypeFromSfType(
+            string.IsNullOrEmpty(variable.DataType) ? "VARCHAR" : variable.DataType);
+        // A null or empty data type is cast as VARCHAR, the same default the let declaration uses.
         return Sql.ExplicitCast(functionExpr, sqlDataType);
     }
 
