@@ -13,8 +13,14 @@ public static class CsvFilesHelper
     public static IEnumerable<string[]> ReadAllLinesCSV(string resourceName, System.Reflection.Assembly assembly)
     {
         var resourceFullName = GetResourceFullName(resourceName, assembly);
-        var csvReader = new CsvReader(assembly.GetManifestResourceStream(resourceFullName));
-        return csvReader.ReadToEnd();
+        using (var resourceStream = assembly.GetManifestResourceStream(resourceFullName))
+        using (var csvReader = new CsvReader(resourceStream))
+        {
+            foreach (var row in csvReader.ReadToEnd())
+            {
+                yield return row;
+            }
+        }
     }
 
     /// <summary>
