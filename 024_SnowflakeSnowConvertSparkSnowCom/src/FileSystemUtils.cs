@@ -74,7 +74,7 @@ public static class FileSystemUtils
         var filePath = path.ChangeDirectorySeparator(fileSystem: fileSystem);
         if (fileSystem.Path.HasExtension(filePath))
         {
-            filePath = fileSystem.Path.GetDirectoryName(filePath); // If the path will be a file, this will get the directory where this file is
+            filePath = fileSystem.Path.GetDirectoryName(fileSystem.Path.GetFullPath(filePath)); // If the path will be a file, this will get the directory where this file is
         }
 
         return new DirectoryInfo(filePath!).Name;
@@ -90,7 +90,9 @@ public static class FileSystemUtils
             return false;
         }
 
-        return path.Contains("\\.") || path.Contains("/.");
+        // A leading "." or ".." is a relative-path step, not a hidden segment.
+        var firstSegment = path.Split('/', '\\')[0];
+        return (firstSegment.StartsWith('.') && firstSegment != "." && firstSegment != "..") || path.Contains("\\.") || path.Contains("/.");
     }
     
     /// <summary>
