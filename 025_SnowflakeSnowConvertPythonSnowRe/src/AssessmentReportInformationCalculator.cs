@@ -53,8 +53,9 @@ namespace Snowflake.SnowConvert.PythonSnow.Reports
         public void ComputeConversionTime(DateTime? initialTime, DateTime finalTime)
         {
             // A null initial time gives a null TimeSpan, which stores a null string under the key.
-            // The format drops days, so 26 hours are stored as 02:00:00.
-            var conversionTimeFormatted = CalculateConversionTime(initialTime, finalTime)?.ToString(@"hh\:mm\:ss");
+            // Runs of a day or more are stored with a leading day count, so 26 hours are stored as 1.02:00:00.
+            var conversionTimeSpan = CalculateConversionTime(initialTime, finalTime);
+            var conversionTimeFormatted = conversionTimeSpan?.ToString(conversionTimeSpan.Value.Days > 0 ? @"d\.hh\:mm\:ss" : @"hh\:mm\:ss");
             AddValueExecutionInformation("ConversionTime", conversionTimeFormatted);
         }
 
@@ -92,8 +93,8 @@ namespace Snowflake.SnowConvert.PythonSnow.Reports
             var conversionTime = GetValueExecutionInformation("ConversionTime");
             var totalLinesOfCodeInt = int.Parse(totalLinesOfCode);
             // Because the time was stored to whole seconds, a run under one second parses to 0
-            // seconds.
-            var totalSeconds = TimeSpan.Parse(conversionTime).TotalSeconds;
+            // seconds, so at least one second is used.
+            var totalSeconds = Math.Max(1, TimeSpan.Parse(conversionTime).TotalSeconds);
             var totalConversionSpeed = CalculateConversionSpeed(totalLinesOfCodeInt, totalSeconds);
             AddValueExecutionInformation("ConversionSpeed", totalConversionSpeed.ToString());
         }

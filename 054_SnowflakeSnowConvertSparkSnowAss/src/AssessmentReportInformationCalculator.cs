@@ -93,8 +93,8 @@ namespace Snowflake.SnowConvert.SparkSnow.Assessment
         {
             string conversionTimeString;
             TimeSpan? conversionTime = CalculateConversionTime(initialTime, finalTime);
-            // The hh\:mm\:ss format drops days, so a run of 25 hours is stored as "01:00:00".
-            conversionTimeString = conversionTime == null ? null : ((TimeSpan)conversionTime).ToString(ReportConstants.TimeFormat);
+            // Runs of a day or more get a leading day count, so a run of 25 hours is stored as "1.01:00:00".
+            conversionTimeString = conversionTime == null ? null : ((TimeSpan)conversionTime).ToString((conversionTime.Value.Days > 0 ? @"d\." : "") + ReportConstants.TimeFormat);
             AddValueExecutionInformation(ReportConstants.ConversionTime, conversionTimeString);
         }
 
@@ -107,7 +107,8 @@ namespace Snowflake.SnowConvert.SparkSnow.Assessment
             // Lines are divided by whole seconds from the formatted time, e.g. 12000 lines over
             // "00:02:00" gives 100 lines per second.
             int TotalLinesOfCodeInt = int.Parse(GetValueExecutionInformation(ReportConstants.TotalLinesOfCode)!);
-            double TotalSeconds = TimeSpan.Parse(GetValueExecutionInformation(ReportConstants.ConversionTime)!).TotalSeconds;
+            // The time is stored to whole seconds, so a run under one second counts as one second.
+            double TotalSeconds = Math.Max(1, TimeSpan.Parse(GetValueExecutionInformation(ReportConstants.ConversionTime)!).TotalSeconds);
             long conversionSpeed = CalculateConversionSpeed(TotalLinesOfCodeInt, TotalSeconds);
             AddValueExecutionInformation(ReportConstants.ConversionSpeed, conversionSpeed.ToString());
         }
