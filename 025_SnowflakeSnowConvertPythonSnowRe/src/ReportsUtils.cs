@@ -21,9 +21,8 @@ namespace Snowflake.SnowConvert.PythonSnow.Reports
         public static IList<string> ReadAllLines(string fileName)
         {
             var fileContent = GetCodeFromEmbeddedResource(fileName);
-            // Splits only on this platform's newline, so a resource saved with other line endings
-            // can come back as a single line; each line is trimmed.
-            var lines = fileContent.Split(new[] { Environment.NewLine }, StringSplitOptions.None).Select(line => line.Trim()).ToList();
+            // Splits on CRLF, CR or LF line endings, whatever the platform; each line is trimmed.
+            var lines = fileContent.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None).Select(line => line.Trim()).ToList();
             return lines;
         }
         
