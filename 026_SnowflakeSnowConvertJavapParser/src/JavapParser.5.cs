@@ -171,13 +171,11 @@ public partial class JavapParser : BaseParser<SclSource>
             SclTypeArgs typeArgs = null;
             IList<Token> arrays = null;
             
-            // If the fragment cannot be allocated, a type is still built from the empty qualId,
-            // arrays and typeArgs rather than returning null.
+            // If the fragment cannot be allocated, the rule fails and null is returned.
             if (!s.MλAlloc(ref c))
             {
-                c.c.Restore();
-                c.c.SyncParent();
-                return CreateType(qualId, arrays, typeArgs);
+                c.c.Reset(0);
+                return null;
             }
             
             int root = c.c.RootIndex;
