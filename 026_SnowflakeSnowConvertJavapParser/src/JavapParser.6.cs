@@ -248,10 +248,9 @@ namespace Snowflake.SnowConvert.Javap.Parser
             g<IList<Token>, IList<SclQualId>, Token> savedThrows = null;
             SclParams savedParameters = parameters;
             SclFunTypeParamClause savedTypeParams = typeParams;
-            // If no cursor can be allocated, control goes to retryThrows with every bit clear.
-            // That path restores and jumps to parseArrays.
+            // If no cursor can be allocated, the method fails and returns null.
             if (!source.MλAlloc(ref cursor))
-                goto retryThrows;
+                goto fail;
             rootIndex = cursor.c.RootIndex;
             cursor.c.Save();
             // Bit 4 guards the single retry that drops the generic clause and reparses from the
