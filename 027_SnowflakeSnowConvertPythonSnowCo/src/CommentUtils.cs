@@ -71,11 +71,12 @@ namespace Snowflake.SnowConvert.PythonSnow.Common
             // the previous step, so comments accumulate in array order.
             foreach (var message in messages.Where(m => !string.IsNullOrEmpty(m)))
             {
-                // Below has no branch here, so it falls to the default and leaves the node
+                // Any other location falls to the default and leaves the node
                 // unchanged.
                 currentNode = commentLocation switch
                 {
                     CommentLocation.Above => AddCommentToNodeAbove(currentNode, message),
+                    CommentLocation.Below => AddCommentToNodeBelow(currentNode, message),
                     CommentLocation.Right => AddCommentToNodeRight(currentNode, message),
                     CommentLocation.Left => AddCommentToNodeLeft(currentNode, message),
                     _ => currentNode
@@ -108,6 +109,18 @@ namespace Snowflake.SnowConvert.PythonSnow.Common
             {
                 commentBuilder.Add(comment);
             }, null);
+        }
+
+        /// <summary>
+        /// Adds a comment below the node
+        /// </summary>
+        private static ICompound AddCommentToNodeBelow(ICompound node, string message)
+        {
+            var comment = Py.LineComment(message);
+            return node.ApplyToComments(null, null, null, commentBuilder =>
+            {
+                commentBuilder.Add(comment);
+            });
         }
 
         /// <summary>
