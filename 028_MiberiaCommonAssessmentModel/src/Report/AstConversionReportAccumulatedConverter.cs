@@ -28,16 +28,20 @@ namespace Miberia.Common.AssessmentModel.Report
             return new string?[] { obj.NodeType, obj.AccumulatedSuccess_Occurrences.ToString(), obj.AccumulatedSuccess_CharCount.ToString(), obj.AccumulatedPartial_Occurrences.ToString(), obj.AccumulatedPartial_CharCount.ToString(), obj.AccumulatedNotSupported_Occurrences.ToString(), obj.AccumulatedNotSupported_CharCount.ToString(), obj.AccumulatedFailed_Occurrences.ToString(), obj.AccumulatedFailed_CharCount.ToString() };
         }
         /// <summary>
-        /// Every char count cell must hold a number on read; an empty cell written for a null count
-        /// makes int.Parse throw.
+        /// An empty char count cell, written for a null count, is read back as null.
         /// </summary>
         public AstConversionRateReportEntry? StringArrayToObject(string?[] value)
         {
             // Named arguments are needed because the accumulated parameters come after the direct
             // ones in the constructor.
-            return new AstConversionRateReportEntry(value[0], accumulated_success_Occurrences: int.Parse(value[1]), accumulated_success_CharCount: int.Parse(value[2]),
-                                                    accumulated_partial_Occurrences: int.Parse(value[3]), accumulated_partial_CharCount: int.Parse(value[4]), accumulated_notSupported_Occurrences: int.Parse(value[5]),
-                                                    accumulated_notSupported_CharCount: int.Parse(value[6]), accumulated_failed_Occurrences: int.Parse(value[7]), accumulated_failed_CharCount: int.Parse(value[8]));
+            return new AstConversionRateReportEntry(value[0], accumulated_success_Occurrences: int.Parse(value[1]), accumulated_success_CharCount: ParseNullableInt(value[2]),
+                                                    accumulated_partial_Occurrences: int.Parse(value[3]), accumulated_partial_CharCount: ParseNullableInt(value[4]), accumulated_notSupported_Occurrences: int.Parse(value[5]),
+                                                    accumulated_notSupported_CharCount: ParseNullableInt(value[6]), accumulated_failed_Occurrences: int.Parse(value[7]), accumulated_failed_CharCount: ParseNullableInt(value[8]));
+        }
+
+        private static int? ParseNullableInt(string? s)
+        {
+            return string.IsNullOrEmpty(s) ? (int?)null : int.Parse(s);
         }
     }
 }
