@@ -45,14 +45,19 @@ namespace Miberia.Common.AssessmentModel.Report
                 obj.AccumulatedFailed_Occurrences.ToString(), obj.AccumulatedFailed_CharCount.ToString() };
         }
         /// <summary>
-        /// Reading back needs all seventeen cells filled; an empty accumulated char count cell
-        /// makes int.Parse throw.
+        /// Reading back needs all seventeen cells; an empty accumulated char count cell, written
+        /// for a null count, is read back as null.
         /// </summary>
         public AstConversionRateReportEntry? StringArrayToObject(string?[] value)
         {
             return new AstConversionRateReportEntry(value[0], int.Parse(value[1]), int.Parse(value[2]), int.Parse(value[3]), int.Parse(value[4]),
-                                                    int.Parse(value[5]), int.Parse(value[6]), int.Parse(value[7]), int.Parse(value[8]), int.Parse(value[9]), int.Parse(value[10]),
-                                                    int.Parse(value[11]), int.Parse(value[12]), int.Parse(value[13]), int.Parse(value[14]) ,int.Parse(value[15]), int.Parse(value[16]));
+                                                    int.Parse(value[5]), int.Parse(value[6]), int.Parse(value[7]), int.Parse(value[8]), int.Parse(value[9]), ParseCount(value[10]),
+                                                    int.Parse(value[11]), ParseCount(value[12]), int.Parse(value[13]), ParseCount(value[14]) ,int.Parse(value[15]), ParseCount(value[16]));
+        }
+
+        private static int? ParseCount(string? cell)
+        {
+            return string.IsNullOrEmpty(cell) ? null : int.Parse(cell);
         }
     }
 }
