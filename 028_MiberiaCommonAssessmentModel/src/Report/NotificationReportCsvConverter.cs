@@ -19,15 +19,16 @@ namespace Miberia.Common.AssessmentModel.Report
 
         public string?[]? ObjectToStringArray(NotificationReportEntry obj)
         {
-            // Line and column are written as text and must parse as integers when read back.
+            // Line and column are written as text; a null one is written as an empty cell.
             return new string?[] { obj.Code, obj.Message, obj.Severity, obj.File, obj.Project, obj.Line.ToString(), obj.Column.ToString() };
         }
 
         public NotificationReportEntry? StringArrayToObject(string?[] value)
         {
-            // Convert.ToInt32 turns a null cell into 0 but throws on non-numeric text.
+            // An empty or null cell means no value; any other text must be numeric.
             return new NotificationReportEntry(value[0], value[1], value[2], value[3], value[4],
-                                               Convert.ToInt32(value[5]), Convert.ToInt32(value[6]));
+                                               string.IsNullOrEmpty(value[5]) ? (int?)null : Convert.ToInt32(value[5]),
+                                               string.IsNullOrEmpty(value[6]) ? (int?)null : Convert.ToInt32(value[6]));
         }
     }
 }
