@@ -71,10 +71,9 @@ namespace Miberia.Common.AssessmentModel.Writer
         public ICodeModelWriter CreateModelWriter(CodeProcessorDescriptor descriptor, Guid executionId)
         {
             var execution = new ToolExecution(descriptor, executionId);
-            // TryAdd leaves an existing entry in place for a repeated descriptor, but a new model
-            // writer is still returned for the new execution, and that execution is never recorded
-            // or serialized.
-            codeProcessorExecutions.TryAdd(descriptor, execution);
+            // A repeated descriptor replaces the earlier entry, so errors, finalization and
+            // serialization go to the newest execution.
+            codeProcessorExecutions[descriptor] = execution;
             // Each code processor gets its own subfolder named after the descriptor's Name.
             execution.Model = new CodeModelWriter(execution, System.IO.Path.Combine(outputFolder, descriptor.Name), false);
 
