@@ -302,7 +302,8 @@ namespace Miberia.Common.AssessmentModel.Writer
                 var originalFilePath = System.IO.Path.Combine(OutputPath, fingerprintFileName);
                 foreach (var path in _additionalPaths)
                 {
-                    File.Copy(originalFilePath, System.IO.Path.Combine(path, fingerprintFileName));
+                    if (path != null)
+                        File.Copy(originalFilePath, System.IO.Path.Combine(path, fingerprintFileName));
                 }
             }
         }
