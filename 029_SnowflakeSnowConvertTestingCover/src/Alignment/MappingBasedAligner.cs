@@ -458,7 +458,7 @@ internal static class MappingBasedAligner
             // An empty or non-statement target still counts as one obligation. For example,
             // targets ["A; B", ";"] parse to two fingerprints for the first and none for the
             // second, giving an expected count of 1 + 1 = 2, while parsed holds two fingerprints.
-            expected += Math.Max(1, fingerprints.Count);
+            expected += 1;
             parsed.AddRange(fingerprints);
         }
 
