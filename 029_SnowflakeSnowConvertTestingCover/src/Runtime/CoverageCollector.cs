@@ -45,7 +45,7 @@ public sealed class CoverageCollector
         var report = new RunReport
         {
             RunId = payload.RunId,
-            GeneratedAt = generatedAt.UtcDateTime.ToString("yyyy-MM-ddTHH:mm:ssZ"),
+            GeneratedAt = generatedAt.UtcDateTime.ToString("yyyy-MM-ddTHH:mm:ssZ", System.Globalization.CultureInfo.InvariantCulture),
         // The run is complete only when the payload says so and every tagged procedure had an
         // inventory. A skipped procedure also appends "missing_inventory" to the payload's
         // reasons.
