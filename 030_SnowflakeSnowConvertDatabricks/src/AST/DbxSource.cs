@@ -147,8 +147,8 @@ namespace Snowflake.SnowConvert.Databricks.AST
                 case DbxMagicPythonCommand magicPythonCommand:
                     {
                         string command = magicPythonCommand.Percentage.Text + magicPythonCommand.Name.Text;
-                        // Python magic commands are printed with the Scala printer here.
-                        string unit = DbxUtils.ScalaPrint(magicPythonCommand.Unit, decorated);
+                        // Python magic commands are printed with the Python printer here.
+                        string unit = DbxUtils.PythonPrint(magicPythonCommand.Unit);
                         string commandWithNewLine = $"{command} {unit}";
                         result.Append(commandWithNewLine);
                         break;
