@@ -75,11 +75,20 @@ public class BaseCodeProcessorProduct : ICodeProcessorProduct
     {
         try
         {
+            var createdFolders = new List<string>();
+            for (var dir = new DirectoryInfo(path); dir != null && !dir.Exists; dir = dir.Parent)
+            {
+                createdFolders.Add(dir.FullName);
+            }
             Directory.CreateDirectory(path);
             // The result is read before the Delete call, so a later failure to delete turns the
             // whole check into false through the catch.
             var exists = Directory.Exists(path);
             Directory.Delete(path);
+            for (var i = 1; i < createdFolders.Count; i++)
+            {
+                Directory.Delete(createdFolders[i]);
+            }
             return exists;
         }
         catch
