@@ -215,7 +215,7 @@ public class SummaryInfoGenerator
         var extension = fileName.Split('.').Last().ToLower();
         // A name with no dot splits into itself, so it gets an empty extension. "README" gives "",
         // while ".gitignore" gives "gitignore".
-        return fileName == extension ? string.Empty : extension;
+        return fileName.Contains('.') ? extension : string.Empty;
     }
 
 
