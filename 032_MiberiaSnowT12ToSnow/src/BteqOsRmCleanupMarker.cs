@@ -39,24 +39,10 @@ internal static class BteqOsRmCleanupMarker
 
     private static bool CanNameExportTarget(string rmPath, string exportPath)
     {
-        // Exact match ignoring case, so "/tmp/Out.txt" matches "/tmp/out.txt".
-        if (string.Equals(rmPath, exportPath, StringComparison.OrdinalIgnoreCase))
-        {
-            return true;
-        }
-
-        // An absolute export target may name the rm path by its file name;
-        // that still removes exactly the file being exported. A relative
-        // path never does: the shell resolves it against the batch working
-        // directory while the exporter writes the exact spelling.
-        if (rmPath.Contains('/', StringComparison.Ordinal)
-            || !exportPath.StartsWith("/", StringComparison.Ordinal))
-        {
-            return false;
-        }
-        // The file name is taken after the last slash; for "/out.txt" it is "out.txt".
-        var fileName = exportPath[(exportPath.LastIndexOf('/') + 1)..];
-        return string.Equals(rmPath, fileName, StringComparison.OrdinalIgnoreCase);
+        // Only the exact spelling, case included, names the export target: "/tmp/Out.txt" is
+        // another file than "/tmp/out.txt", and a bare "out.txt" is resolved by the shell against
+        // the batch working directory, not against the export file's directory.
+        return string.Equals(rmPath, exportPath, StringComparison.Ordinal);
     }
 
     /// <summary>
