@@ -148,9 +148,9 @@ namespace Miberia.Snow.T12ToSnow
                 format = FormatTransformer.TransformFormat(format, formatProvider, true);
             SqlExpr formatted = CastSpecificationUtils.CreateToStringMethodDateTimes(node, ctx, SqlEmit.Instance, operandExpr, format);
 
-            // The TO_CHAR result is still registered as DATE, which keeps the node's recorded type
-            // the same as the source cast target.
-            return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Date, ctx, ref formatted);
+            // The TO_CHAR result is registered as VARCHAR, because the result no longer carries
+            // the DATE type.
+            return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, ref formatted);
         }
     }
 }
