@@ -35,7 +35,7 @@ namespace Miberia.Snow.T12ToSnow.Expressions
 
         /// <summary>
         /// AllowDefault means MEF can pass null when no service is exported, and IsApplicable
-        /// dereferences it without a check.
+        /// then treats interval types as not kept as a data type.
         /// </summary>
         [ImportingConstructor]
         public TdDatetimePlusNonLiteralIntervalReplacer([Import(AllowDefault = true)] IMigrationDataService migrationDataService)
@@ -47,7 +47,7 @@ namespace Miberia.Snow.T12ToSnow.Expressions
         {
             localCtx = default(TdNonLiteralIntervalAddLocalContext);
             // When interval types are kept as a data type, the arithmetic is left as it is.
-            if (MigrationDataService.UseIntervalDatatype)
+            if (MigrationDataService?.UseIntervalDatatype == true)
                 return false;
             if (node is not SqlPlus && node is not SqlMinus)
                 return false;
