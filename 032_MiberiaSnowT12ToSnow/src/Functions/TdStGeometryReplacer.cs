@@ -21,8 +21,8 @@ public class TdStGeometryReplacer : TdSingleReplaceAstDelegate<SqlNewExpr, SqlEx
     protected override bool IsApplicable(SqlNewExpr node, T12ToSnowReplacerContext context)
     {
         Sequence<SqlArgumentBase,SqlComma> arguments = node.ArgumentList.Arguments;
-        // With no arguments there is no first literal to inspect.
-        if (arguments.Count == 0)
+        // Without the type literal and both point arguments the call cannot be rewritten.
+        if (arguments.Count < 3)
         {
             return false;
         }
