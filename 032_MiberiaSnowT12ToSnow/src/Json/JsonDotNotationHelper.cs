@@ -105,8 +105,8 @@ class JsonDotNotationHelper
                 jsonPath.Append('*');
                 break;
 
-            // Each index is followed by ':', and the last one is then removed, so [1,2] becomes
-            // "1:2". An empty IndexList would remove the character written before it.
+            // Each index is followed by ',', and the last one is then removed, so [1,2] becomes
+            // "1,2". An empty IndexList would remove the character written before it.
             case TdJsonArrayStepIndexList jsonArrayStepAccess:
                 ConvertJsonArrayStepIndexListToJsonPath(jsonPath, jsonArrayStepAccess);
                 break;
@@ -131,7 +131,7 @@ class JsonDotNotationHelper
     {
         foreach (var expression in jsonArrayAccess.IndexList)
         {
-            // Indexes that are neither literals nor single names add only the ':' separator.
+            // Indexes that are neither literals nor single names add only the ',' separator.
             switch (expression)
             {
                 case SqlLiteralExpr literalExpression:
@@ -143,10 +143,10 @@ class JsonDotNotationHelper
                     break;
             }
 
-            jsonPath.Append(':');
+            jsonPath.Append(',');
         }
 
-        // Drop the trailing ':' separator.
+        // Drop the trailing ',' separator.
         jsonPath.Remove(jsonPath.Length - 1, 1);
     }
 

@@ -1,7 +1,8 @@
 -- The project's helper definition of JSON_EXTRACT_DOT_NOTATION_UDF, written from its callers (032 JsonDotNotationHelper: a Teradata JSON dot-notation access,
 -- j.a.b, j.a.*, j..b, j[0], j[*], j[1:3], becomes JSON_EXTRACT_DOT_NOTATION_UDF(j, '$.a.b') with the access as a JSON path).
 -- A path of names and single indexes gives the one value it reaches; a path with a wildcard, a recursive descent (..) or a range gives the array of
--- every value it reaches; either gives NULL when nothing is reached. A range a:b[:c] takes the indexes from a up to b, b included, by steps of c.
+-- every value it reaches; either gives NULL when nothing is reached. A range a:b[:c] takes the indexes from a up to b, b included, by steps of c;
+-- a list a,b,... takes each listed index.
 CREATE OR REPLACE FUNCTION JSON_EXTRACT_DOT_NOTATION_UDF(INPUT VARIANT, PATH VARCHAR)
 RETURNS VARIANT
 LANGUAGE JAVASCRIPT
@@ -20,7 +21,7 @@ while ((match = re.exec(PATH.substring(1))) !== null) {
     var deep = match[1] === '..' || match[3] === '..';
     var key = match[2] !== undefined ? match[2] : match[4];
     var isIndex = match[2] === undefined;
-    if (deep || key === '*' || (isIndex && key.indexOf(':') >= 0)) {
+    if (deep || key === '*' || (isIndex && /[:,]/.test(key))) {
         many = true;
     }
     steps.push({ deep: deep, key: key, isIndex: isIndex });
@@ -45,6 +46,9 @@ function select(value, step) {
     }
     if (!Array.isArray(value)) {
         return [];
+    }
+    if (step.key.indexOf(',') >= 0) {
+        return step.key.split(',').map(function (p) { return value[parseInt(p, 10)]; }).filter(function (v) { return v !== undefined; });
     }
     var parts = step.key.split(':').map(function (p) { return parseInt(p, 10); });
     if (parts.length === 1) {
