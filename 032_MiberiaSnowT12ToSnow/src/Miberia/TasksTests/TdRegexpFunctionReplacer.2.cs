@@ -176,6 +176,7 @@ namespace Miberia.TasksTests
             var cursor = openIndex + 1;
             if (cursor < text.Length && text[cursor] == '^') cursor++;
             var lastWasPosixClass = false;
+            var sawPosixClass = false;
             var pendingEndpoint = false;
             // SkipBracketPrefix lets a leading ']' count as a member instead of closing the class.
             for (var index = SkipBracketPrefix(text, openIndex + 1); index < text.Length; index++)
@@ -185,24 +186,30 @@ namespace Miberia.TasksTests
                 {
                     index++;
                     if (index >= text.Length || !IsSharedEscape(text[index], true)) return -1;
+                    lastWasPosixClass = pendingEndpoint = false;
                     continue;
                 }
                 if (current == '[')
                 {
                     var end = IndexAfterSharedPosixClass(text, index);
-                    if (end < 0) return -1;
-                    lastWasPosixClass = true;
+                    if (end < 0 || pendingEndpoint) return -1;
+                    lastWasPosixClass = sawPosixClass = true;
                     index = end - 1;
                     continue;
                 }
                 if (current == ']')
                     return lastWasPosixClass && pendingEndpoint ? -1 : index;
                 if (current == '-' && index != cursor && (index + 1 >= text.Length || text[index + 1] != ']'))
+                {
+                    if (lastWasPosixClass) return -1;
                     pendingEndpoint = true;
+                    continue;
+                }
+                lastWasPosixClass = pendingEndpoint = false;
             }
             // An unclosed class ends the outer scan. It is still rejected if it contained a POSIX
             // class.
-            return lastWasPosixClass ? -1 : text.Length - 1;
+            return sawPosixClass ? -1 : text.Length - 1;
         }
 
         private static int IndexAfterSharedPosixClass(string text, int openIndex)
