@@ -424,7 +424,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             // A bare asterisk has no single name.
             if (column is SqlExprName exprName && !(column is ISqlSelectAllColumns { HasAsterisk: true }))
             {
-                name = exprName.GetName(NameFormat.Original);
+                name = exprName.Names.Last();
                 return true;
             }
 
