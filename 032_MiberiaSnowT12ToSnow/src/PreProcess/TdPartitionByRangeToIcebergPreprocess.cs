@@ -84,7 +84,7 @@ public class TdPartitionByRangeToIcebergPreprocess : BaseSearchAstDelegate<TdRan
 		
 		// Looks at the EACH size; a non-interval size or an interval without a qualifier is
 		// rejected.
-		var interval = rangeExpression.EachRangeSize.Value.RangeSize as SqlIntervalLiteral;
+		var interval = rangeExpression.EachRangeSize.Value?.RangeSize as SqlIntervalLiteral;
 		if (interval is not { IntervalQualifier.HasValue: true })
 			return false;
 
