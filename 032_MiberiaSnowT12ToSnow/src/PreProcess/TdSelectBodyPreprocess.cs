@@ -219,9 +219,9 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
         }
 
         /// <summary>
-        /// The returned index counts only non-error columns, yet the caller uses it to index the
-        /// full column list. For example, with columns [error, a, p] where p is a period, the
-        /// result is 1, not 2.
+        /// The returned index counts every column, error columns included, so the caller can index
+        /// the full column list. For example, with columns [error, a, p] where p is a period, the
+        /// result is 2.
         /// </summary>
         private static bool TryGetFirstPeriodColumnIndex(
             IEnumerable<SqlExpr> columnList,
@@ -233,6 +233,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             {
                 if (columnExpr.IsError)
                 {
+                    columnIndex++;
                     continue;
                 }
 
