@@ -172,12 +172,13 @@ namespace Miberia.Snow.T12ToSnow.Procedure.SnowScript
             if (conditionType.Equals("SQLEXCEPTION", StringComparison.OrdinalIgnoreCase))
             {
                 // SQLEXCEPTION adds a catch-all only in the leading position. In a later position
-                // it is accepted but adds nothing, which makes coverage less likely.
-                if (leadingCondition)
+                // it cannot be compared, so collection fails.
+                if (!leadingCondition)
                 {
-                    conditions.Add(ContinueCondition.CatchAll());
+                    return false;
                 }
 
+                conditions.Add(ContinueCondition.CatchAll());
                 return true;
             }
 
