@@ -1709,10 +1709,10 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
             statement = handlerSingleStatement.HandlerStatement;
         }
 
-        // Any statement that is not a compound counts as non-executable, so an executable
-        // statement is added only when some compound in the body is executable.
-        return statement is not ICompound compound
-            || EmptyBranchGuard.IsNonExecutable(compound, instance);
+        // Any statement that is not a compound counts as executable; a compound counts as
+        // non-executable only when EmptyBranchGuard flags it.
+        return statement is ICompound compound
+            && EmptyBranchGuard.IsNonExecutable(compound, instance);
     }
 
     private static bool DeclaresLocals(SqlCompoundStat body)
