@@ -29,9 +29,9 @@ namespace Miberia.Snow.T12ToSnow.Procedure
         {
           var targetArray = targetExpr.GetBuilder(JSArrayLiteral.Factory);
           node.Expr.SetTarget(targetArray.ExprsBuilder, ctx);
+          return;
         }
-        // This runs after the array branch too, so the first expression is also sent to the same
-        // slot.
+        // Otherwise the first expression is sent straight to the slot.
         var expr = node.Expr.First;
         if (expr == null)
         {
