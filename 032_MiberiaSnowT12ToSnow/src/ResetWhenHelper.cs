@@ -148,11 +148,11 @@ namespace Miberia.Snow.T12ToSnow
             var windowSpecification = Sql.WindowNameOrSpecification(
                 rightPart.Copy(frameClause: frameClause));
 
-            // The outer call reuses the original function name but with dynamic_part as its only
-            // argument, replacing the original arguments.
+            // The outer call is SUM with dynamic_part as its only argument, replacing the original
+            // function and arguments.
             var outerFunctionExpr =
                 Sql.FunctionExpr(
-                    function.Name,
+                    Sql.SingleNameExpr("SUM"),
                     Sql.ArgumentList(
                         Sequence.Create<SqlArgumentBase, SqlComma>(
                             Sql.Argument(
