@@ -354,8 +354,8 @@ namespace Miberia.Snow.T12ToSnow.ScriptsToSnow
             T12ScriptsToSnowTransformerContext ctx)
         {
             // The declared value interpolates both constants around the original name; for an
-            // original name "tbl" it is "sc_.tbl._staging".
-            var variableValue = $"sc_.{originalName}.{StagingSuffix}";
+            // original name "tbl" it is "sc_tbl_staging".
+            var variableValue = $"{StagingTablePrefix}{originalName}{StagingSuffix}";
             var declarationItem = LocalVariableHelper.BuildVariableDeclaration(variableValue, stagingVariableName);
             ctx.T12ToSnowReplacerContext.GeneratedVariableDeclarations.Add(declarationItem);
         }
