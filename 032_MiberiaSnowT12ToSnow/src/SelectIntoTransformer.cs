@@ -40,7 +40,7 @@ namespace Miberia.Snow.T12ToSnow
             if (ctx.CounterForContinueHandler > 1)
             {
                 var nots = js.Not(js.SingleAccess(js.Ident("SQLCODE")));
-                target.Add(js.And(nots, assig));
+                target.Add(js.ExpressionStat(js.And(nots, assig)));
             }
             else
             {
