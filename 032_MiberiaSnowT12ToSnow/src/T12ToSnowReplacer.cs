@@ -317,7 +317,7 @@ namespace Miberia.Snow.T12ToSnow
             // TrimStart takes a set of characters, not a prefix. It drops every leading '&', 'U'
             // or 'u' (per the char array), so a name whose body itself starts with 'U' would lose
             // that character too.
-            string nodeName = node.GetName(NameFormat.KeepUnicode).TrimStart("&U".ToCharArray());
+            string nodeName = node.GetName(NameFormat.KeepUnicode).TrimStart("&Uu".ToCharArray());
             // The quotes around the escape literal and around the name are stripped first. The
             // custom UESCAPE character is then rewritten to a backslash form, so that
             // ReplaceUnicodeEscapeToChar can match it.
