@@ -352,7 +352,7 @@ namespace Miberia.Snow.T12ToSnow
 			}
 
 			// Excluded columns follow the source column order when it is known, else the token order.
-			excludedColumns = sourceColumns == null ? order.Where(excluded.Contains).ToList()
+			excludedColumns = sourceColumns == null ? order.Where(excluded.Contains).Distinct(System.StringComparer.OrdinalIgnoreCase).ToList()
 				: sourceColumns.Where(excluded.Contains).ToList();
 
 			return true;
