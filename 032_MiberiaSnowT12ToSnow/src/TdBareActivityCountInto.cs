@@ -456,7 +456,7 @@ public static class TdBareActivityCountInto
         }
 
         // A select over tables replaces the count.
-        if (node is SqlSelect { SelectBody.FromClause.Tables: not null })
+        if (node is SqlSelect { SelectBody.FromClause.Tables: not null } && !ReadsBuiltin(node))
         {
             return CountWindow.Resets;
         }
