@@ -95,7 +95,7 @@ public abstract class TdBaseTransformAstDelegate<TDelegator, TContext> :
         // not counted.
         if (replacerCtx is not null)
         {
-            OverallCalculator.AddUnrecognizedElement(ewiNumber, replacerCtx.CurrentFileLanguage);
+            OverallCalculator?.AddUnrecognizedElement(ewiNumber, replacerCtx.CurrentFileLanguage);
         }
     }
 }
