@@ -30,10 +30,9 @@ namespace Miberia.Snow.T12ToSnow
         {
             localCtx = new CallContextStruct();
 
-            // When the argument list is absent the null-conditional yields null, which is not
-            // equal to 0, so the check passes and the later indexing relies on the list being
-            // present.
-            if (delegator.IsError || delegator.RoutineInvocation.ArgumentList.Value?.Arguments.Count == 0)
+            // When the argument list is absent the null-conditional yields null, which is
+            // treated as an empty list, so the transformer is not applicable.
+            if (delegator.IsError || (delegator.RoutineInvocation.ArgumentList.Value?.Arguments.Count ?? 0) == 0)
                 return false;
 
             var functionName = delegator.RoutineInvocation.RoutineName.GetName();
