@@ -32,7 +32,7 @@ namespace Miberia.Snow.T12ToSnow
             SqlConcatenation concatenation = null;
             // When RoutineInvocation is null the comparison is false, so the node is skipped
             // instead of throwing.
-            if (delegator.RoutineInvocation?.ArgumentList.Value.Arguments.Count > 0)
+            if (delegator.RoutineInvocation?.ArgumentList.Value?.Arguments.Count > 0)
             {
                 concatenation = (delegator.RoutineInvocation.ArgumentList.Value.Arguments[0] as SqlArgument)?.Expr as SqlConcatenation;
                 localCtx.Concatenation = concatenation;
