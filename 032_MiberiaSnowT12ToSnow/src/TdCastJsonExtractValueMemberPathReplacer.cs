@@ -49,7 +49,6 @@ namespace Miberia.Snow.T12ToSnow
 
         protected override SqlExpr NewNode(SqlFunctionExpr node, T12ToSnowReplacerContext ctx, ref TdCastJsonExtractValueMemberPathLocalContext localCtx)
         {
-            var document = ReadDocument(node);
             if (ctx.OriginalNode is SqlFunctionExpr originalFunction)
                 originalFunction.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
@@ -60,7 +59,7 @@ namespace Miberia.Snow.T12ToSnow
                 Sql.SingleNameExpr("GET_PATH"),
                 Sql.ArgumentList(new SqlArgumentBase[]
                 {
-                    Sql.Argument(document),
+                    Sql.Argument(ReadDocument(node)),
                     Sql.Argument(Sql.LiteralExpr(memberPath))
                 }));
 
