@@ -709,9 +709,9 @@ namespace Miberia.Snow.T12ToSnow
             // From here the format is dropped and the bare operand, aliased if named, is the
             // result.
             SqlExpr strippedOperand = WrapWithAlias(node.Expr, asClauseName);
-            if (TryConvertCharacterContextFormatPhrase(node, strippedOperand, ctx, operandType, out var formattedOperand))
+            if (TryConvertCharacterContextFormatPhrase(node, node.Expr, ctx, operandType, out var formattedOperand))
             {
-                return formattedOperand;
+                return WrapWithAlias(formattedOperand, asClauseName);
             }
 
             // Recorded as Time so later rewrites see the typed value once its format is dropped.
