@@ -98,9 +98,9 @@ namespace Miberia.Snow.T12ToSnow
 
                 args.Add(Sql.Argument(expression));
 
-                // The format is passed only for a non-NULL literal operand; other operands get
-                // TO_VARCHAR with one argument.
-                if (expression is SqlLiteralExpr literal && !literal.Literal.Text.Equals("NULL", StringComparison.InvariantCultureIgnoreCase))
+                // The format is passed for every operand except a NULL literal; a NULL literal, or a
+                // cast without FORMAT, gets TO_VARCHAR with one argument.
+                if (!string.IsNullOrEmpty(castFormat) && !(expression is SqlLiteralExpr literal && literal.Literal.Text.Equals("NULL", StringComparison.InvariantCultureIgnoreCase)))
                 {
                     args.Add(Sql.Argument(Sql.LiteralExpr(snowFormat)));
                 }
