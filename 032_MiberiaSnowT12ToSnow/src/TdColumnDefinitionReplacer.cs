@@ -213,9 +213,9 @@ public class TdColumnDefinitionReplacer
 
    private bool ShouldPreserveColumnOption(ISqlColumnDefinitionOption option, SqlDataType type)
    {
-      // Throws if the optional service was not imported, unlike the null-tolerant checks in
+      // Treated as false when the optional service was not imported, like the null-tolerant checks in
       // AddCollateCaseInsensitive.
-      var isCaseSpecificAndUsesCollation = this.TdSessionModeConversionService!.UseCollateForCaseSpecification;
+      var isCaseSpecificAndUsesCollation = this.TdSessionModeConversionService is { UseCollateForCaseSpecification: true };
       var isNotCaseSpecific = option is not TdCaseSpecificColumnConstraint;
       var isCaseSpecificOnValidComplexDataTypes = option is TdCaseSpecificColumnConstraint &&
                                                   (type is TdJsonType or TdXmlType);
