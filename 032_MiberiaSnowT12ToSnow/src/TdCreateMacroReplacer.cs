@@ -6,6 +6,7 @@ using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
+using Miberia.Snow.Issues;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 
@@ -40,15 +41,18 @@ namespace Miberia.Snow.T12ToSnow
     protected override bool ReplaceTopLevel(TdCreateMacro node, T12ToSnowReplacerContext ctx, out SfCreateProcedure result)
     {
       string macroName = node.MacroName.GetName();
-      // Stays null if building the body throws; the procedure is still emitted, with whatever body
-      // a null program yields.
-      JSProgram jsbody = null;
+      // If building the body throws, the procedure gets an empty body and an error-in-input
+      // warning that carries the macro name and the source line, as TdCreateProcedureReplacer does.
+      SqlRoutineBody body;
       try
       {
-        jsbody = GetJsBodyForProcedure(node, ctx, macroName);
+        body = Sf.ProcedureJsBody(GetJsBodyForProcedure(node, ctx, macroName));
       }
       catch (Exception)
       {
+        body = Sf.AsStringBody(Sf.ProcedureBodyString(EmptyBodyExceptionString));
+        EwiProcessor.AddEwiDecoration(body, ctx, IssueName.ErrorInInput, CommentPos.Left,
+          macroName, LocationService.GetLocation(ctx.OriginalNode, ctx).Line.ToString());
       }
       var characteristics = new List<ISqlRoutineCharacteristic>() {
         Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(Miberia.SnowFlake.Sql.Ast.LanguageName.Javascript))),
@@ -61,7 +65,7 @@ namespace Miberia.Snow.T12ToSnow
         Sql.CreateProcedureStart(new SqlStartOption[] { Sql.OrReplace() }),
         node.MacroName,
         Sql.ReturnsClause(Sql.ReturnsDataType(Sf.StringType())),
-        Sf.ProcedureJsBody(jsbody),
+        body,
         TransformMacroColumnsIntoParameters(node),
         Sequence.Create(characteristics),
         commentClause: null, null);
