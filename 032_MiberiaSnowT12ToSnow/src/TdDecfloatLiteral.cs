@@ -92,10 +92,10 @@ public static class TdDecfloatLiteral
 		{
 			if (TryGetNumericText(neglit, out var subText))
 			{
-				// A literal whose text already starts with a minus sign is negated only once, so
-				// the result keeps a single leading minus rather than becoming "--".
+				// A literal whose text already starts with a minus sign is negated by dropping that
+				// sign, so the result is positive rather than becoming "--".
 				if (subText.StartsWith('-'))
-					text = subText;
+					text = subText.Substring(1);
 				else
 					text = "-" + subText;
 				return true;
