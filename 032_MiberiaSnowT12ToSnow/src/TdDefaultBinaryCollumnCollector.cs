@@ -23,7 +23,6 @@ namespace Miberia.Snow.T12ToSnow
             "BLOB",
             "BINARY LARGE OBJECT",
             "BYTE",
-            "BYTEINT",
             "VARBYTE",
         };
 
