@@ -12,7 +12,7 @@ public class TdDirectionPostArgumentReplacer : TdSingleReplaceAstDelegate<TdDire
 {
     #region Overrided Methods
     /// <summary>
-    /// The source sorts nulls as the lowest value, so a descending sort must put nulls first to
+    /// The source sorts nulls as the lowest value, so a descending sort must put nulls last to
     /// keep the same row order.
     /// </summary>
     protected override bool IsApplicable(TdDirectionPostArgument node, T12ToSnowReplacerContext context)
@@ -27,11 +27,11 @@ public class TdDirectionPostArgumentReplacer : TdSingleReplaceAstDelegate<TdDire
 
     protected override TdDirectionPostArgument NewNode(TdDirectionPostArgument node, T12ToSnowReplacerContext ctx)
     {
-        // Rebuilt with an explicit NULLS FIRST; nodes that already specify null ordering are left
+        // Rebuilt with an explicit NULLS LAST; nodes that already specify null ordering are left
         // alone.
         return TdEmit.Instance.DirectionPostArgument(
                         Direction.Desc,
-                        SqlEmit.Instance.NullsFirstLast(NullDirection.First));
+                        SqlEmit.Instance.NullsFirstLast(NullDirection.Last));
     }
 
     #endregion Overrided Methods
