@@ -18,8 +18,8 @@ namespace Miberia.Snow.T12ToSnow
 
         protected override bool IsApplicable(SqlColumnDefinition node, TdPreConversionAssessmentContext ctx)
         {
-            // GetName is called before the null check below, so a missing column name throws here.
-            var columnNameText = node.ColumnName.GetName(NameFormat.NoDelimiters | NameFormat.Mixed | NameFormat.Upper | NameFormat.Lower);
+            // GetName is skipped when the column name is missing; the null check below handles that case.
+            var columnNameText = node.ColumnName?.GetName(NameFormat.NoDelimiters | NameFormat.Mixed | NameFormat.Upper | NameFormat.Lower);
 
             // With checkReservedWords false only the special characters condition is validated;
             // the reservedKeyword condition is validated elsewhere and this way the logic is not duplicated
