@@ -149,7 +149,8 @@ TdSingleReplaceAstDelegate<SqlArgumentList, SqlArgumentList, T12ToSnowReplacerCo
         {
             // Whatever is neither a negate over a number nor a signed numeric literal is treated
             // as a date; CreateVarcharCast only sends dates here. A negate over something else
-            // also ends up here.
+            // is returned as it is.
+            if (argument is SqlNegate) return argument;
             innerType = SqlType.Date;
         }
 
@@ -354,9 +355,8 @@ TdSingleReplaceAstDelegate<SqlArgumentList, SqlArgumentList, T12ToSnowReplacerCo
             return SqlType.Integer;
         }
 
-        // The check is for an upper-case E only; a lower-case exponent such as 1e5 is typed
-        // Decimal.
-        if (text.Contains("E"))
+        // The check ignores case, so a lower-case exponent such as 1e5 is typed Float too.
+        if (text.Contains("E", StringComparison.OrdinalIgnoreCase))
         {
             return SqlType.Float;
         }
