@@ -681,7 +681,8 @@ namespace Miberia.Snow.T12ToSnow
         private static bool IsSameSign(SqlExpr expression, LeadingSign sign)
         {
             return sign == LeadingSign.Minus
-                ? expression is SqlNegate
+                ? expression is SqlNegate ||
+                  (expression is SqlLiteralExpr literal && literal.Literal?.Text?.StartsWith('-') == true)
                 : expression is SqlPositive;
         }
 
