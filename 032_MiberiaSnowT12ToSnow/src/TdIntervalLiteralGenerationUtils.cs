@@ -120,8 +120,11 @@ public static class TdIntervalLiteralGenerationUtils
             for (int index = endIndex; index >= startIndex; index--)
             {
                 var currentField = TeradataDateTimeHierarchy[index];
-                // int.Parse throws on a fractional value such as 10.5 seconds.
-                var originalValue = int.Parse(numericValues[valuesIndex--].Value);
+                // Only the integer part is normalised; a fractional part such as the .5 of 10.5 seconds is kept as is.
+                var rawValue = numericValues[valuesIndex--].Value;
+                var fractionIndex = rawValue.IndexOf('.');
+                var fractionPart = fractionIndex >= 0 ? rawValue.Substring(fractionIndex) : string.Empty;
+                var originalValue = int.Parse(fractionIndex >= 0 ? rawValue.Substring(0, fractionIndex) : rawValue);
                 var isStartField = index == startIndex;
 
                 // The start field takes the carried excess without wrapping. Example: HOUR TO
@@ -133,7 +136,7 @@ public static class TdIntervalLiteralGenerationUtils
                     ? "0" + originalFieldValue.ToString()
                     : originalFieldValue.ToString();
 
-                result = currentSeparator + fieldStringValueRepresentation + result;
+                result = currentSeparator + fieldStringValueRepresentation + fractionPart + result;
             }
 
             return isNegative ? "-" + result : result;
