@@ -167,8 +167,8 @@ namespace Miberia.Snow.T12ToSnow
                 return firstType;
             }
             //The intervals can have start/end, so first we split it up
-            var firstTypeValues = firstType.Split(new string[] { " TO " }, StringSplitOptions.None);
-            var secondTypeValues = secondType.Split(new string[] { " TO " }, StringSplitOptions.None);
+            var firstTypeValues = RemoveIntervalAndParentheses(firstType).Trim().Split(new string[] { " TO " }, StringSplitOptions.None);
+            var secondTypeValues = RemoveIntervalAndParentheses(secondType).Trim().Split(new string[] { " TO " }, StringSplitOptions.None);
 
             // A single-unit qualifier splits into one element, so it serves as both start and end.
             var newStart = intervalValues[firstTypeValues.First()] > intervalValues[secondTypeValues.First()] ? firstTypeValues.First() : secondTypeValues.First();
