@@ -35,9 +35,9 @@ namespace Miberia.Snow.T12ToSnow
 
         protected override SqlLiteralExpr NewNode(SqlIntervalLiteral node, T12ToSnowReplacerContext ctx)
         {
-            // A minus either from an enclosing negation or on the literal's own sign makes the
+            // A minus from exactly one of an enclosing negation or the literal's own sign makes the
             // emitted value negative.
-            var negate = ctx.Parent is SqlNegate || (node.Sign.HasValue && node.Sign.Value.Operator.Text.Equals("-"));
+            var negate = (ctx.Parent is SqlNegate) != (node.Sign.HasValue && node.Sign.Value.Operator.Text.Equals("-"));
 
             var str = TdIntervalLiteralGenerationUtils.FixStringRepresentation(node.Literal.Text.Trim('\''), 
                 node.IntervalQualifier.Value, negate);
