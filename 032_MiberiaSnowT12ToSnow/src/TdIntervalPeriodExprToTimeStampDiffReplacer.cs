@@ -37,10 +37,10 @@ namespace Miberia.Snow.T12ToSnow
             var beginArgument = periodFunctionExpression?.ArgumentList.Arguments[0];
             var endArgument = periodFunctionExpression?.ArgumentList.Arguments[1];
             var part = intervalQualifier?.Start.Keyword.Value.Text ?? string.Empty;
-            // Ranged qualifiers such as DAY TO SECOND, a plain SECOND, or a missing qualifier all
-            // give a null part literal; only a single non-SECOND unit passes through, for example
+            // Ranged qualifiers such as DAY TO SECOND, or a missing qualifier, give a null part
+            // literal; a single unit passes through, for example
             // DAY gives TIMESTAMPDIFF(DAY, b, e).
-            var normalizedPart = intervalQualifier is null || intervalQualifier.To.HasValue || part.Equals("SECOND", StringComparison.OrdinalIgnoreCase)
+            var normalizedPart = intervalQualifier is null || intervalQualifier.To.HasValue
                 ? null
                 : part;
 
