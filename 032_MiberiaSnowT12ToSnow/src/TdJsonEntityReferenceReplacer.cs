@@ -50,9 +50,15 @@ namespace Miberia.Snow.T12ToSnow
 				return false;
 			}
 
+			// Without the dot-notation helper the reference cannot be converted.
+			if (JsonRegexAccess == null)
+			{
+				return false;
+			}
+
 			// ST_SPHERICALDISTANCE written with dot syntax is a function call, not JSON access, so
 			// it is left alone.
-			if ((node.JsonAccessSequence.First as TdJsonObjectMemberAccess)?.Name.Text.Equals("ST_SPHERICALDISTANCE") == true)
+			if ((node.JsonAccessSequence.First as TdJsonObjectMemberAccess)?.Name.Text.Equals("ST_SPHERICALDISTANCE", StringComparison.OrdinalIgnoreCase) == true)
 			{
 				return false;
 			}
