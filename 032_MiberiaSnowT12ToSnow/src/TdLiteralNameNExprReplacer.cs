@@ -25,7 +25,7 @@ public class TdLiteralNameNExprReplacer : TdSingleReplaceAstDelegate<TdLiteralNa
         // example 'abc'x becomes 'abc' and then abc.
         text = text.Trim('\'');
 
-        return Sql.SingleNameExpr(Sql.Ident($"\"{text}\""));
+        return Sql.SingleNameExpr(Sql.Ident($"\"{text.Replace("\"", "\"\"")}\""));
 
     }
 }
