@@ -27,9 +27,9 @@ namespace Miberia.Snow.T12ToSnow
                                              out LocalSingleAccessContextStruct localCtx)
         {
             localCtx = new LocalSingleAccessContextStruct();
-            // Match is an exact, case-sensitive comparison of the key against the name text; the
+            // Match is a case-insensitive comparison of the key against the name text; the
             // first matching key wins.
-            var item = context.LocalVariablesNames.FirstOrDefault((x) => x.Key.Equals(node.Name.Text));
+            var item = context.LocalVariablesNames.FirstOrDefault((x) => x.Key.Equals(node.Name.Text, System.StringComparison.OrdinalIgnoreCase));
             // A default KeyValuePair has a null key, so a null Key means the name is not a local
             // variable.
             if(item.Key != null)
