@@ -179,18 +179,23 @@ namespace Miberia.Snow.T12ToSnow
                 return EmitInvariantNumber(() => this.js.Literal(isNegative ? -integerValue : integerValue));
             }
 
+            // A default that is not a literal has no text and gets no JavaScript default.
+            if (literalText == null)
+            {
+                return null;
+            }
+
             if (AproxNumericTypes.Contains(dataTypeName))
             {
                 // Text that is not integer-looking is parsed with the invariant culture so "1.5"
-                // reads the same on every machine; a default that is not a literal leaves the text
-                // null and makes the parse throw.
+                // reads the same on every machine.
                 var number = double.Parse(literalText, System.Globalization.CultureInfo.InvariantCulture);
                 return EmitInvariantNumber(() => this.js.Literal(isNegative ? -number : number));
             }
 
             if (ExactNumericTypes.Contains(dataTypeName))
             {
-                long number = long.Parse(literalText, System.Globalization.CultureInfo.InvariantCulture);
+                double number = double.Parse(literalText, System.Globalization.CultureInfo.InvariantCulture);
                 return EmitInvariantNumber(() => this.js.Literal(isNegative ? -number : number));
             }
 
