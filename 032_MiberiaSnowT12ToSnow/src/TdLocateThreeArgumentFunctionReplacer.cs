@@ -33,18 +33,12 @@ namespace Miberia.Snow.T12ToSnow
                     arguments[2],
                     Sql.Argument(Sql.LiteralExpr(Sql.Literal(1)))));
 
-            // Searches only the suffix from the start position onward, so the position returned is
-            // relative to that suffix, not the full string.
-            var substr = Sql.FunctionExpr(
-                Sql.SingleNameExpr("SUBSTR"),
-                Sql.ArgumentList(
-                    arguments[1],
-                    Sql.Argument(greatest)));
-
-            // The search string keeps its place as the first argument.
+            // The search string keeps its place as the first argument; the clamped start position is
+            // passed as the third, so the position returned is relative to the full string.
             var argList = Sql.ArgumentList(
                 arguments[0],
-                Sql.Argument(substr));
+                arguments[1],
+                Sql.Argument(greatest));
 
             return node.Copy(Sql.SingleNameExpr("CHARINDEX"), argList, ctx);
         }
