@@ -19,8 +19,7 @@ public class TdCaseSpecificColumnConstraintReplacer : BaseCommentOutEwiReplacer<
     private readonly TdSessionModeConversionService TdSessionModeConversionService;
 
     /// <summary>
-    /// The service import allows a default, so it can be null, and IsApplicable dereferences it
-    /// without a check.
+    /// The service import allows a default, so it can be null; it then counts as not using COLLATE.
     /// </summary>
     [ImportingConstructor]
     public TdCaseSpecificColumnConstraintReplacer([Import(AllowDefault = true)] TdSessionModeConversionService tdSessionModeConversionService)
@@ -34,7 +33,7 @@ public class TdCaseSpecificColumnConstraintReplacer : BaseCommentOutEwiReplacer<
         // for COLLATE; any other case constraint is left to other handlers.
         return context.Parent is SqlColumnDefinition { ColumnType: { 
             Value: TdJsonType or TdXmlType 
-        } } && TdSessionModeConversionService.UseCollateForCaseSpecification;
+        } } && TdSessionModeConversionService?.UseCollateForCaseSpecification == true;
     }
 
     protected override IssueName IssueToApply(TdCaseSpecificColumnConstraint node, T12ToSnowReplacerContext ctx)

@@ -28,7 +28,8 @@ public class TdNotCaseSpecificColumnConstraintReplacer :
     private readonly TdSessionModeConversionService TdSessionModeConversionService;
 
     /// <summary>
-    /// The service import allows a default, so it may be null; NewNode reads it without a check.
+    /// The service import allows a default, so it may be null; it then counts as not using COLLATE,
+    /// as in TdColumnDefinitionReplacer.
     /// </summary>
     [ImportingConstructor]
     public TdNotCaseSpecificColumnConstraintReplacer([Import(AllowDefault = true)] TdSessionModeConversionService tdSessionModeConversionService)
@@ -43,7 +44,7 @@ public class TdNotCaseSpecificColumnConstraintReplacer :
     {
         // Without COLLATE the constraint is dropped, and the table is flagged so
         // case-insensitivity is applied at query level instead.
-        if (!TdSessionModeConversionService.UseCollateForCaseSpecification)
+        if (TdSessionModeConversionService?.UseCollateForCaseSpecification != true)
         {
             ctx.TableHasQueryLevelCollation = true;
             return null;
