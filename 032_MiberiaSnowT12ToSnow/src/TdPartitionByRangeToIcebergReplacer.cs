@@ -35,11 +35,11 @@ public class TdPartitionByRangeToIcebergReplacer : SingleReplaceAstDelegate<TdRa
         return GenerateBucketPartitionTransform(arguments, values);
     }
 
-    private int GetValueFromLiteral(SqlSignedNumericLiteral literal)
+    private decimal GetValueFromLiteral(SqlSignedNumericLiteral literal)
     {
         var sign = literal.Sign.Value is SqlMinusOperator ? -1 : 1;
-        // Text that does not parse as an int gives 0, and that 0 is not multiplied by the sign.
-        var hasValue = int.TryParse(literal.Literal.Text, out var value);
+        // Text that does not parse as a number gives 0, and that 0 is not multiplied by the sign.
+        var hasValue = decimal.TryParse(literal.Literal.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var value);
         return hasValue is false ? 0 : value * sign;
     }
 
@@ -57,9 +57,9 @@ public class TdPartitionByRangeToIcebergReplacer : SingleReplaceAstDelegate<TdRa
         var increment = GetValueFromLiteral(values.Increment);
 
         // Counts range steps including both ends, for example start 1, end 100, increment 10 gives
-        // |99/10|+1 = 10. Integer division truncates, and an increment that parses to 0 throws
-        // DivideByZeroException.
-        var amount = Math.Abs((end - start) / increment) + 1;
+        // |99/10|+1 = 10. The quotient is truncated, and a fractional EACH such as 0.5 counts its
+        // steps the same way.
+        var amount = (int)Math.Abs((end - start) / increment) + 1;
 
         // Insertamos el primer argumento (la cantidad de buckets)
         arguments.Insert(0, Sql.Argument(Sql.LiteralExpr(amount)));
