@@ -42,6 +42,9 @@ namespace Miberia.Snow.T12ToSnow
             if (!base.IsApplicable(node, context, out localCtx))
                 return false;
 
+            if (JsonRegexAccess == null)
+                return false;
+
             // Applies either when the identifier path resolves to JSON or when an all-fields
             // reference has the solved type named Json.
             return JsonEntityReferenceUtils.IsJsonIdentList(GetSqlIdentifierPeriodAsteriskIdentList(node), context, ref localCtx) || VerifySqlAllFieldsReferenceType(node, context);

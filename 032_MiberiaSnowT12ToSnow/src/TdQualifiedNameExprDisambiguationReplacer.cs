@@ -35,7 +35,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Only the outermost qualified name is handled, so the whole chain is converted once
             // rather than piece by piece.
-            if (!base.IsApplicable(node, context, out localCtx) ||
+            if (!base.IsApplicable(node, context, out localCtx) || JsonRegexAccess == null ||
                 context.Parent is SqlQualifiedNameExpr or TdJsonEntityReference)
             {
                 return false;
