@@ -53,6 +53,9 @@ public class TdRenameDbcDotNameReplacer
 		if (T12ReservedWordsMapping.DbcWordsDictionary.ContainsKey(fragments[1])) {
 			var name = T12ReservedWordsMapping.DbcWordsDictionary[fragments[1]];
 			sqlDotNameToReplace = Sql.DotName(SqlIntroducer, Sql.SimpleName(name));
+			for (int i = 2; i < fragments.Length; i++) {
+				sqlDotNameToReplace = Sql.DotName(sqlDotNameToReplace, Sql.SimpleName(fragments[i]));
+			}
 
 			if (fragments[1].Equals(ColumnsV, StringComparison.OrdinalIgnoreCase)) {
 				isDotNameFromColumnsV = true;
