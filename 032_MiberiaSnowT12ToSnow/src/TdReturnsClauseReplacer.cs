@@ -18,11 +18,11 @@ namespace Miberia.Snow.T12ToSnow
         protected override SqlReturnsClause NewNode(SqlReturnsClause node, T12ToSnowReplacerContext ctx)
         {
             var result = node;
+            // ReturnsType is cast with "as", so a return type that is not a data type gives null
+            // and is left as it is.
             var returnType = node.ReturnsType as SqlReturnsDataType;
-            if (ctx.IsProcedure)
+            if (ctx.IsProcedure && returnType != null)
             {
-                // ReturnsType is cast with "as", so a return type that is not a data type gives
-                // null here.
                 var transformExistingType = TdToSnowTransformationUtilities.TransformType(returnType.DataType);
                 result = node.Copy(Sql.ReturnsDataType(transformExistingType));
             }
