@@ -223,7 +223,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 // A fractional part is read as a decimal fraction of an hour, not as minutes: 2.5
                 // gives 2 hours 30 minutes.
-                var doubleOffset = double.Parse(tdTimeZoneString);
+                var doubleOffset = double.Parse(tdTimeZoneString, System.Globalization.CultureInfo.InvariantCulture);
                 var hours = (int)Math.Truncate(doubleOffset);
                 // Truncation drops sub-minute remainders, for example 2.31 gives 2 hours 18
                 // minutes (0.31 × 60 = 18.6).
