@@ -204,7 +204,7 @@ namespace Miberia.Snow.T12ToSnow
             var parents = context.GetParents();
             // The element before the direct parent is the grandparent; requires at least two
             // parents.
-            return parents[parents.Count - 2] is SqlExpr;
+            return parents.Count >= 2 && parents[parents.Count - 2] is SqlExpr;
         }
 
         /// <summary>
