@@ -184,7 +184,8 @@ namespace Miberia.Snow.T12ToSnow
             
             // A point that is not built by concatenation cannot be split into coordinates, so no
             // HAVERSINE call is produced.
-            if (firstPointTokens == null || secondPointTokens == null)
+            if (firstPointTokens == null || secondPointTokens == null
+                || firstPointTokens.Count < 4 || secondPointTokens.Count < 4)
             {
                 return null;
             }
