@@ -498,8 +498,8 @@ namespace Miberia.Snow.T12ToSnow
                 return false;
             }
 
-            // A sample next to QUALIFY needs its own outer query, so that sampling is applied to
-            // rows that QUALIFY has already filtered.
+            // A sample next to a filter or QUALIFY needs its own outer query, so that sampling is
+            // applied to rows that the filter and QUALIFY have already kept.
             if (SampleReadsQualifiedRows(samples, trailing))
             {
                 return TrySampleQualifiedRows(body.StartOptions, fromClause, column, samples, trailing, tracker, out rewritten);
@@ -525,7 +525,7 @@ namespace Miberia.Snow.T12ToSnow
 
             foreach (var clause in trailing)
             {
-                if (clause is SqlQualify)
+                if (clause is SqlQualify or SqlWhereClause)
                 {
                     return true;
                 }
