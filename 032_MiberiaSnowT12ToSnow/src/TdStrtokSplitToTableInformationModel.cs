@@ -288,12 +288,20 @@ public class TdStrtokSplitToTableInformationModel
                     {
                         AddAllColumns(newColumns, firstParameterExpression, index, value, comments);
                     }
+                    else
+                    {
+                        newColumns.Add(column);
+                    }
                     break;
                 }
             case SqlQualifiedNameExpr qualified:
                 if (ReturnColumns.Aliases.Contains(qualified.Right.GetName(NameFormat.NoAlias)))
                 {
                     newColumns.Add(InsertTransformedFirstColumn(qualified, qualified.Right.GetName(NameFormat.NoAlias)));
+                }
+                else
+                {
+                    newColumns.Add(column);
                 }
                 break;
             case SqlQualifiedAsterisk _:
