@@ -66,7 +66,9 @@ public class TdStrtokSplitToTableReplacer : TdSingleReplaceAstDelegate<TdSplitTo
         var em = SqlEmit.Instance;
         // Values positions 1 and 2 become the two arguments; position 0 is kept separately as
         // FirstParameterExpression.
+        argumentPosition = QualifiedPosition(((SqlParenthesizedExpr)node.Values).Expr, 1);
         var firstExpression = GetTransformedExpression(ctx, ((SqlParenthesizedExpr)node.Values).Expr[1]);
+        argumentPosition = QualifiedPosition(((SqlParenthesizedExpr)node.Values).Expr, 2);
         var secondExpression = GetTransformedExpression(ctx, ((SqlParenthesizedExpr)node.Values).Expr[2]);
 
         CollectValuesInformation(ctx, node);
@@ -106,12 +108,25 @@ public class TdStrtokSplitToTableReplacer : TdSingleReplaceAstDelegate<TdSplitTo
         return result;
     }
 
+    private static int QualifiedPosition(IEnumerable<SqlExpr> items, int index)
+    {
+        int position = 0, i = 0;
+        foreach (var current in items)
+        {
+            if (i++ > index) break;
+            if (current is ISqlName currentName && NameManipulationUtils.IsQualifiedName(currentName)) position++;
+        }
+        return position;
+    }
+
     private SqlExpr GetTransformedExpression(T12ToSnowReplacerContext ctx, SqlExpr item)
     {
+        var position = argumentPosition;
+        argumentPosition = 1;
         if (item is ISqlName name && NameManipulationUtils.IsQualifiedName(name))
         {
-            // Always looks up the flag for position 1, whichever argument is passed in.
-            var leftPart = GetConvertedLeftPart(ctx, name, ctx.GetQueryContext().StrtokSplitToTableInformation.ParameterPositionIsTable[1]);
+            // Looks up the flag for the position set by the caller.
+            var leftPart = GetConvertedLeftPart(ctx, name, ctx.GetQueryContext().StrtokSplitToTableInformation.ParameterPositionIsTable[position]);
             var rightPart = NameManipulationUtils.GetRightPart(name).GetName(NameFormat.DotIdentifier);
 
             leftPart = string.Join(".", leftPart, rightPart);
