@@ -96,7 +96,7 @@ public class TdToCharFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctionEx
         // timestamp pattern.
         if (firstArgType is not null && numericTypes.Contains(firstArgType.Value))
             return false;
-        if (node.ArgumentList.Arguments.Count < 2)
+        if (node.ArgumentList.Arguments.Count != 2)
             return false;
         if (node.ArgumentList.Arguments[1].GetExpression() is not SqlLiteralExpr formatArg)
             return false;
