@@ -82,7 +82,7 @@ public class TdCallSysExecSqlReplacer : TdSingleReplaceAstDelegate<SqlCall, SqlQ
             Sql.ExecuteBodyExpr(oldExprArg.Expr);
         
         // Remove surrounding quotes to transform the string into a raw string.
-        string rawString = CommonUtils.PrettyPrint(oldExprArg.Expr, ctx.CurrentFileLocator).Trim('\'');
+        string rawString = CommonUtils.PrettyPrint(oldExprArg.Expr, ctx.CurrentFileLocator).SingleTrim('\'');
 
         bool bypassHarvesting = false;
         TdEmbeddedTransformer<T12ToSnowReplacerContext> transformer = new(ctx, oldExprArg.Expr);

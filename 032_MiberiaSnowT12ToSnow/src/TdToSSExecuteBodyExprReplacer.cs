@@ -50,7 +50,8 @@ namespace Miberia.Snow.T12ToSnow
             var transformer = new TdEmbeddedTransformer<T12ToSnowReplacerContext>(ctx, execBody.Expr);
             // Strips the surrounding quotes of the literal, e.g. 'SELECT 1' becomes SELECT 1,
             // before parsing it as embedded SQL.
-            sOriginalStatement = sOriginalStatement.Trim('\'');
+            if (sOriginalStatement.Length >= 2 && sOriginalStatement[0] == '\'' && sOriginalStatement[sOriginalStatement.Length - 1] == '\'')
+                sOriginalStatement = sOriginalStatement.Substring(1, sOriginalStatement.Length - 2);
 
             if (transformer.TryTransformEmbeddedSql(sOriginalStatement, out string replacement, out IAst parsedAst))
             {
