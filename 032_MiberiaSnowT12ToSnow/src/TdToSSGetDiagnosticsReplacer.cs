@@ -206,9 +206,14 @@ public class TdToSSGetDiagnosticsReplacer : TdMultiReplaceAstDelegate<TDAst.TdSt
         {
             return sqlErrmExpr;
         }
-        // Builds IFF(SQLERRM = NULL, CUSTOM_SQLERRM, SQLERRM), so a message held in CUSTOM_SQLERRM
-        // is used when SQLERRM compares equal to NULL.
-        var eql = Sql.Eql(sqlErrmExpr, Sql.LiteralExpr(NullString));
+        // Builds IFF(EQUAL_NULL(SQLERRM, NULL), CUSTOM_SQLERRM, SQLERRM), so a message held in CUSTOM_SQLERRM
+        // is used when SQLERRM is NULL.
+        var eql = Sql.FunctionExpr(Sql.SingleNameExpr("EQUAL_NULL"), Sql.ArgumentList(
+        new List<SQLAst.SqlArgumentBase>
+        {
+            Sql.Argument(sqlErrmExpr),
+            Sql.Argument(Sql.LiteralExpr(NullString))
+        }));
         var argList = Sql.ArgumentList(
         new List<SQLAst.SqlArgumentBase>
         {
