@@ -89,7 +89,7 @@ namespace Miberia.Snow.T12ToSnow
             IAst ast = node;
             ApplyTransformToSnow(ref ast, ctx, out embeddedContext);
 
-            if (ast is SqlCompound newNode)
+            if (embeddedContext != null && ast is SqlCompound newNode)
             {
                 // Children are skipped only when a compound came back, since the whole node has
                 // been replaced by its converted form.
@@ -485,7 +485,7 @@ namespace Miberia.Snow.T12ToSnow
             }
             else if (node.DateTime.DateTime is SqlTime)
             {
-                if (originalNode.DateTime.DateTime is SqlTime sqlTime && sqlTime.WithWithoutTimeZone.HasValue == true)
+                if (originalNode?.DateTime.DateTime is SqlTime sqlTime && sqlTime.WithWithoutTimeZone.HasValue == true)
                 {
                     return 46;
                 }
