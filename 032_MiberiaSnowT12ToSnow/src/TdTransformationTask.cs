@@ -84,9 +84,8 @@ namespace Miberia.Snow.T12ToSnow
 
             if (!language.IsScript())
             {
-                // The offsets and cell id are not forwarded to the base call, so the base defaults
-                // apply.
-                return base.Transform(source, ref builder, out ewiProcessorContext);
+                // The offsets and cell id are forwarded to the base call.
+                return base.Transform(source, ref builder, out ewiProcessorContext, lineOffset, columnOffset, cellId);
             }
 
             return ExecuteScriptTransformer(source, language, ref builder, out ewiProcessorContext);            
