@@ -10,7 +10,7 @@ namespace Miberia.Snow.T12ToSnow
   /// specification is kept only when a trim character is given.
   /// </summary>
   [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]
-  public class TdTrimBothReplacer : TdSingleReplaceAstDelegate<SqlTrimFunction, SfTrim, T12ToSnowReplacerContext>
+  public class TdTrimBothReplacer : TdSingleReplaceAstDelegate<SqlTrimFunction, SqlExpr, T12ToSnowReplacerContext>
   {
     protected override bool IsApplicable(SqlTrimFunction node, T12ToSnowReplacerContext context)
     {
@@ -19,17 +19,21 @@ namespace Miberia.Snow.T12ToSnow
       return node.Operands.Specification.Value?.Specification.Value is SqlBothTrimSpecification;
     }
 
-    protected override SfTrim NewNode(SqlTrimFunction node, T12ToSnowReplacerContext ctx)
+    protected override SqlExpr NewNode(SqlTrimFunction node, T12ToSnowReplacerContext ctx)
     {
-      // A trim character that is not a literal is treated as absent.
-      var character = node.Operands.Specification.Value.Character.Value as SqlLiteralExpr;
+      // Any trim character expression is kept, literal or not.
+      var character = node.Operands.Specification.Value.Character.Value;
       var source = node.Operands.Source;
 
       // Without a character the BOTH keyword is dropped, since a plain TRIM already removes
       // characters from both ends.
       if (character == null) return Sf.Trim(Sql.TrimOperands(source));
 
-      return Sf.Trim(Sql.TrimOperands(source), comma: true, character: character);
+      // Snowflake's TRIM node holds only a literal character, so any other one is passed as the
+      // second argument of a plain TRIM call.
+      if (character is not SqlLiteralExpr literal) return Sql.FunctionExpr(Sql.SingleNameExpr("TRIM"), Sql.ArgumentList(new List<SqlArgumentBase> { Sql.Argument(source), Sql.Argument(character) }));
+
+      return Sf.Trim(Sql.TrimOperands(source), comma: true, character: literal);
     }
   }
 }
