@@ -18,11 +18,11 @@ namespace Miberia.Snow.T12ToSnow
 
         protected override SqlUnpivotOperation NewNode(SqlUnpivotOperation node, T12ToSnowReplacerContext ctx)
         {
-            // Evaluates true only when every IN item is a multi-column unpivot item. Any plain
-            // item, or a single-column one, makes it false. An empty list also yields true.
+            // Evaluates true when any IN item is a multi-column unpivot item. Plain items and
+            // single-column ones do not count. An empty list yields false.
             bool existUnPivotInMultipleColumn = node.For.InClause.ItemsOrSubquery.Value1.Items
                 .ToImmutableList()
-                .TrueForAll(item => (item as TdUnpivotInItem)?.Columns.Value2?.ColumnNames.Count > 1);
+                .Exists(item => (item as TdUnpivotInItem)?.Columns.Value2?.ColumnNames.Count > 1);
 
             // Multi-column cases cannot be reduced to one column, so the node is returned
             // unchanged with only an issue attached.
