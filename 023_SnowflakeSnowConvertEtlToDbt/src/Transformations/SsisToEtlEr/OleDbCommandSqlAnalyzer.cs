@@ -498,7 +498,8 @@ public class OleDbCommandSqlAnalyzer
     }
 
     // Rejects names that are not a real stored procedure call (variables and sp_executesql) and
-    // removes brackets, quotes and stray spaces around the '.' separators.
+    // removes brackets, quotes and stray spaces around the '.' separators; a part with a space
+    // inside is double-quoted, so the CALL names it as a valid Snowflake identifier.
     private static string? NormalizeProcedureName(string? name)
     {
         // A name starting with '@' is a variable holding the procedure name, which cannot be
@@ -512,7 +513,8 @@ public class OleDbCommandSqlAnalyzer
             ".",
             CleanIdentifier(name)
                 .Split('.')
-                .Select(part => CleanIdentifier(part)));
+                .Select(part => CleanIdentifier(part))
+                .Select(part => part.Contains(' ') ? $"\"{part}\"" : part));
 
         if (cleanName.Length == 0)
         {
