@@ -55,9 +55,6 @@ public class SsisSfCreateTaskEmitter : SfCreateTaskEmitter
 
 	private static SqlEmit Sql => SqlEmit.Instance;
 
-	protected override string FormatRootTaskName(string orchestratorName) =>
-		SsisNameUtilities.GetFormattedSsisIdentifier(orchestratorName);
-
 	protected override string GetRootTaskOrchestratorName(
 		IEtlOrchestrator orchestrator,
 		IOrchestrationConversionContext conversionContext)

@@ -66,10 +66,8 @@ public class TdStrtokSplitToTableReplacer : TdSingleReplaceAstDelegate<TdSplitTo
         var em = SqlEmit.Instance;
         // Values positions 1 and 2 become the two arguments; position 0 is kept separately as
         // FirstParameterExpression.
-        argumentPosition = QualifiedPosition(((SqlParenthesizedExpr)node.Values).Expr, 1);
-        var firstExpression = GetTransformedExpression(ctx, ((SqlParenthesizedExpr)node.Values).Expr[1]);
-        argumentPosition = QualifiedPosition(((SqlParenthesizedExpr)node.Values).Expr, 2);
-        var secondExpression = GetTransformedExpression(ctx, ((SqlParenthesizedExpr)node.Values).Expr[2]);
+        var firstExpression = GetTransformedExpression(ctx, ((SqlParenthesizedExpr)node.Values).Expr, 1);
+        var secondExpression = GetTransformedExpression(ctx, ((SqlParenthesizedExpr)node.Values).Expr, 2);
 
         CollectValuesInformation(ctx, node);
 
@@ -83,7 +81,7 @@ public class TdStrtokSplitToTableReplacer : TdSingleReplaceAstDelegate<TdSplitTo
         var expressions = ((SqlParenthesizedExpr)node.Values).Expr;
         var transformedArguments = TransformedTableReferences(ctx, expressions!);
         ctx.GetQueryContext().StrtokSplitToTableInformation.TableReferences = transformedArguments;
-        ctx.GetQueryContext().StrtokSplitToTableInformation.FirstParameterExpression = GetTransformedExpression(ctx,expressions[0]);
+        ctx.GetQueryContext().StrtokSplitToTableInformation.FirstParameterExpression = GetTransformedExpression(ctx, expressions, 0);
     }
 
     private List<string> TransformedTableReferences(T12ToSnowReplacerContext ctx, IEnumerable<SqlExpr> items)
@@ -119,14 +117,13 @@ public class TdStrtokSplitToTableReplacer : TdSingleReplaceAstDelegate<TdSplitTo
         return position;
     }
 
-    private SqlExpr GetTransformedExpression(T12ToSnowReplacerContext ctx, SqlExpr item)
+    private SqlExpr GetTransformedExpression(T12ToSnowReplacerContext ctx, Sequence<SqlExpr, SqlComma> values, int index)
     {
-        var position = argumentPosition;
-        argumentPosition = 1;
+        var item = values[index];
         if (item is ISqlName name && NameManipulationUtils.IsQualifiedName(name))
         {
-            // Looks up the flag for the position set by the caller.
-            var leftPart = GetConvertedLeftPart(ctx, name, ctx.GetQueryContext().StrtokSplitToTableInformation.ParameterPositionIsTable[position]);
+            // Looks up the flag of the argument's own position among the qualified arguments.
+            var leftPart = GetConvertedLeftPart(ctx, name, ctx.GetQueryContext().StrtokSplitToTableInformation.ParameterPositionIsTable[QualifiedPosition(values, index)]);
             var rightPart = NameManipulationUtils.GetRightPart(name).GetName(NameFormat.DotIdentifier);
 
             leftPart = string.Join(".", leftPart, rightPart);

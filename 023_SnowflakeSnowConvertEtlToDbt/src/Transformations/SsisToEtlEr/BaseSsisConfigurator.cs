@@ -189,11 +189,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
             bool fillColumns,
             bool fillInputColumns)
         {
-            foreach (var detailColumn in component.Inputs.SelectMany(input => input.InputColumns.Columns))
+            foreach (var (input, detailColumn) in component.Inputs.SelectMany(input => input.InputColumns.Columns.Select(column => (input, column))))
             {
                 // Metadata is looked up on the input that owns the column.
-                var metadataColumns = component.Inputs?.FirstOrDefault(input => input.InputColumns.Columns.Contains(detailColumn))?.ExternalMetadataColumns;
-                var columnName = GetMatchingOutputMetadataColumnName(metadataColumns,
+                var columnName = GetMatchingOutputMetadataColumnName(input.ExternalMetadataColumns,
                     detailColumn.ExternalMetadataColumnId.Value?.Value.AsString() ?? string.Empty);
 
             

@@ -106,14 +106,11 @@ public class
         SsisProjectionContext context, bool fillColumns, bool fillInputColumns)
     {
         var typedTransformation = (SsisJoinerTransformation)transformation;
-        foreach (var column in component.Inputs.SelectMany(input => input.InputColumns.Columns))
+        foreach (var (input, column) in component.Inputs.SelectMany(input => input.InputColumns.Columns.Select(column => (input, column))))
         {
-            // The actual metadata columns are stored in the inputs and not the outputs of the transformation.
-            var externalMetadataColumns = component.Inputs
-                .FirstOrDefault(input => input.InputColumns.Columns.Contains(column))
-                ?.ExternalMetadataColumns;
-            // Metadata is taken from the input that owns the column.
-            var referencedOutputColumnName = GetMatchingOutputMetadataColumnName(externalMetadataColumns,
+            // The actual metadata columns are stored in the inputs and not the outputs of the transformation;
+            // metadata is taken from the input that owns the column.
+            var referencedOutputColumnName = GetMatchingOutputMetadataColumnName(input.ExternalMetadataColumns,
                 column.ExternalMetadataColumnId.Value?.Value.AsString() ?? string.Empty);
             // A missing or unparsable precision or scale leaves 0; the type mapper may then adjust
             // both through the ref parameters.
