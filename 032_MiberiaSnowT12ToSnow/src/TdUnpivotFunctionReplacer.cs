@@ -299,8 +299,8 @@ namespace Miberia.Snow.T12ToSnow
             {
                 if (expression is SqlSingleNameExpr columnAst)
                 {
-                    // The comparison ignores case in the current culture, while FilterTableColumns
-                    // below compares with case.
+                    // The comparison ignores case in the current culture, as FilterTableColumns
+                    // below does.
                     if (columnsToRemove.Contains(columnAst.Name.Text,StringComparer.CurrentCultureIgnoreCase))
                     {
                         continue;
@@ -368,7 +368,7 @@ namespace Miberia.Snow.T12ToSnow
             var columnNames = GetTableColumnNames(tableSymbol, ref localContext);
             foreach (var columnName in columnNames)
             {
-                if (!columnsToRemove.Contains(columnName))
+                if (!columnsToRemove.Contains(columnName, StringComparer.CurrentCultureIgnoreCase))
                 {
                     result.Add(Sql.SingleNameExpr(columnName));
                 }
