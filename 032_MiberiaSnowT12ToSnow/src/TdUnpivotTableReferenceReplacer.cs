@@ -584,7 +584,7 @@ public class TdUnpivotTableReferenceReplacer : TdSingleReplaceAstDelegate<SqlPiv
             return aliasClause.CorrelationName.Value.GetName(NameFormat.WithoutQuotes | NameFormat.WithoutSchemaName | NameFormat.WithoutDatabaseName);
         }
 
-        return originalSource.TableOrQuery.GetName(NameFormat.MinimumRepresentation);
+        return originalSource.TableOrQuery.GetName(NameFormat.Simple);
     }
 
     private static SqlExpr WrapValueColumn(SqlSingleNameExpr columnRef, TdUnpivotTypeUnificationLocalContext localCtx)
