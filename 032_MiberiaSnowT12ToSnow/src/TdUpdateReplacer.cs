@@ -475,7 +475,7 @@ namespace Miberia.Snow.T12ToSnow
             // tableName "T2".
             bool inFromList = fromList.Any(str => str.Equals(name, StringComparison.OrdinalIgnoreCase) || str.Equals(tableName, StringComparison.OrdinalIgnoreCase));
             // "tableName.Equals(name)" is for case "Table.Field = ...", because td perform an implicit join since tableFactor is missing
-            bool isLocalRef = tableName.Equals(targetTableName, StringComparison.OrdinalIgnoreCase) || inFromList || localCtx.NewItemsAdded.Contains(name);
+            bool isLocalRef = tableName.Equals(targetTableName, StringComparison.OrdinalIgnoreCase) || inFromList || localCtx.NewItemsAdded.Contains(name, StringComparer.OrdinalIgnoreCase);
             bool forLoopRecordDefined = TdForLoopRecordField.IsRecord(name, ctx.SymbolResolver);
             // The qualifier becomes a new FROM table only when it is not a local variable, not the
             // target, not in FROM, not already added and not a FOR loop record.
