@@ -31,7 +31,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Registers the first update target as a known table name before children are visited,
             // so later delegates can see it.
-            KnownTableNamesHelper.AddKnownTableName((node.TargetTable.First as SqlUpdateTargetName)?.NameTarget, ctx);
+            KnownTableNamesHelper?.AddKnownTableName((node.TargetTable.First as SqlUpdateTargetName)?.NameTarget, ctx);
 
             base.BeforeChildren(node, ctx);
         }
