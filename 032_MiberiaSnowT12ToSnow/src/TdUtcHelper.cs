@@ -84,7 +84,7 @@ namespace Miberia.Snow.T12ToSnow
             {"GMT-10", "Etc/GMT+10"},
             {"GMT-8", "Etc/GMT+8"},
             {"GMT-7", "Etc/GMT+7"},
-            {"GMT-6:30", "Asia/Calcutta"},
+            {"GMT-6:30", "Etc/GMT+7"},
             {"GMT-6", "Etc/GMT+6"},
             {"GMT-5", "Etc/GMT+5"},
             {"GMT-4", "Etc/GMT+4"},
