@@ -135,8 +135,11 @@ namespace Miberia.Snow.T12ToSnow
             SqlExpr result;
             if (caseInsensitiveCondition != null && caseSensitiveCondition != null)
             {
-                // When both groups exist, their predicates are joined with OR.
-                result = Sql.Or(caseSensitiveCondition, caseInsensitiveCondition);
+                // When both groups exist, their predicates are joined with OR, or with AND when
+                // the predicate is negated.
+                result = node.Not.HasValue
+                    ? Sql.And(caseSensitiveCondition, caseInsensitiveCondition)
+                    : Sql.Or(caseSensitiveCondition, caseInsensitiveCondition);
             }
             else
             {
