@@ -44,15 +44,15 @@ namespace Miberia.Snow.T12ToSnow;
             var ctes = order.Select(index => node.CTEs[index]).ToList();
 
             // If any CTE is recursive, the whole clause is rebuilt with the recursive flag only on
-            // the first element, the others cleared. The casts assume every element is a named
-            // CTE.
-            if (ctes.Any(x => (bool)((SqlCommonTableExpression)x).Recursive))
+            // the first element, the others cleared. Elements that are not named CTEs are kept as
+            // they are.
+            if (ctes.Any(x => x is SqlCommonTableExpression c && (bool)c.Recursive))
             {
-                var rebuildedCtes = new List<SqlWithElement> { BuildCTE((SqlCommonTableExpression)ctes[0], true) };
+                var rebuildedCtes = new List<SqlWithElement> { ctes[0] is SqlCommonTableExpression first ? BuildCTE(first, true) : ctes[0] };
 
                 for (int i = 1; i < ctes.Count; i++)
                 {
-                    rebuildedCtes.Add(BuildCTE((SqlCommonTableExpression)ctes[i], false));
+                    rebuildedCtes.Add(ctes[i] is SqlCommonTableExpression other ? BuildCTE(other, false) : ctes[i]);
                 }
                 ctes = rebuildedCtes;
             }
