@@ -37,7 +37,7 @@ namespace Miberia.Snow.T12ToSnow
             var variant = Sql.VariantType();
             // A type that is not a TdXmlType, or one whose Xml is null, gives an empty original
             // text instead of failing.
-            string variableOriginalValue = (type as TdXmlType)?.Xml.Text ?? string.Empty;
+            string variableOriginalValue = (type as TdXmlType)?.Xml?.Text ?? string.Empty;
             AddEwi(variant, ctx, IssueName.XmlDataTypeComment, CommentPos.Before, variableOriginalValue, variant.GetName(NameFormat.ORIGINAL), string.Empty);
             return variant;
         }
