@@ -19,7 +19,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // The builder starts with no statements; the filtered and converted list replaces
             // them.
-            var builder = new TdsUnit.Builder(null)
+            var builder = new TdsUnit.Builder(node)
             {
                 Stats = null
             };

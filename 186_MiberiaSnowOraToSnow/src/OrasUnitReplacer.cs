@@ -43,7 +43,7 @@ namespace Miberia.Snow.OraToSnow
         }
         protected override bool ReplaceScope(OrasUnit node, OraToSnowContext ctx, out OrasUnit result)
         {
-            var builder = new OrasUnit.Builder(null)
+            var builder = new OrasUnit.Builder(node)
             {
                 Stats = null
             };
