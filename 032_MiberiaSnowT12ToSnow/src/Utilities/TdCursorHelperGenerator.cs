@@ -92,7 +92,7 @@ public class TdCursorHelperGenerator : CursorHelperGenerator<T12ToJsTransformerC
                 }
 
                 // Replace the statement arrow definition using from database statements
-                var sqlCompound = convertedSelectOrSetOperation as SqlCompound;
+                var sqlCompound = convertedNode as SqlCompound;
                 // The whole compound is printed, not only the select used for mapping, so set
                 // operations keep every branch.
                 statement = Js.Literal(CommonUtils.PrettyPrint(sqlCompound, embeddedContext.CurrentFileLocator, true), QuoteType.BackTick);
