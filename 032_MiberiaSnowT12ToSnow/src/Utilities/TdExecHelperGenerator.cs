@@ -36,10 +36,10 @@ public class TdExecHelperGenerator : ExecHelperGenerator<T12ToJsTransformerConte
     {
         var itemsList = new List<JSExpr> { node };
 
-        // For error handlers a literal true is appended as the second EXEC argument, giving
-        // EXEC(node, true).
+        // For error handlers an empty bindings array and a literal true are appended as the second
+        // and third EXEC arguments, giving EXEC(node, [], true).
         itemsList = isErrorHandler
-            ? AddToList<JSExpr>(Js.SingleAccess(JsLit("true")), itemsList)
+            ? AddToList<JSExpr>(Js.SingleAccess(JsLit("true")), AddToList<JSExpr>(Js.ArrayLiteral(null), itemsList))
             : itemsList;
 
         var argsList = Js.ArgList(Sequence.Create<JSExpr, JSComma>(itemsList));
