@@ -468,7 +468,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
         private static SqlType ExpressionType(SqlExpr expr, T12ToSnowReplacerContext ctx)
         {
             SqlType? type = Miberia.T12Data.SymbolTable.TdTypeSolver.Instance.GetType(expr,
-                    key => ctx.SymbolResolver.GetSymbol(key))?.Value;
+                    key => ctx.SymbolResolver?.GetSymbol(key))?.Value;
             return type ?? SqlType.UnknownType;
         }
 
