@@ -159,9 +159,15 @@ public static class TdNumericPictureEmitter
         // value that does not fit still overflows the picture instead of the conversion.
         SqlLiteralExpr minimumValue = Sql.LiteralExpr(Sql.Literal("1"
             + new string('0', picture.IntegerDigits), LiteralKind.Number));
-        // The cast to NUMBER gives GREATEST and LEAST an exact operand, so the clamp does not
-        // shift the value.
-        SqlCastSpecification operandDigits = Sql.CastSpecification(Sql.CastOperand(operand),
+        // The magnitude is rounded half to even before the cast to NUMBER, which alone would round
+        // half away from zero; ROUND's HALF_TO_EVEN mode takes no FLOAT or character operand, so
+        // a value halfway above an even integer is floored instead. The cast gives GREATEST and
+        // LEAST an exact operand, so the clamp does not shift the value.
+        SqlExpr magnitude = Call("ABS", operand);
+        SqlEql isHalfAboveEven = Sql.Eql(Call("MOD", magnitude, Sql.LiteralExpr(Two)),
+            Sql.LiteralExpr(Sql.Literal(EvenIntegerHalf, LiteralKind.Number)));
+        SqlCastSpecification operandDigits = Sql.CastSpecification(Sql.CastOperand(Call("IFF", isHalfAboveEven,
+            Call("FLOOR", magnitude), Call("ROUND", magnitude))),
             Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Number))));
         SqlExpr operandMagnitude = Call("LEAST", Call("GREATEST", operandDigits,
             Sql.Negate(minimumValue)), minimumValue);
