@@ -82,9 +82,11 @@ public static class TdOutputFormatToChar
             return null;
         }
 
-        // The unresolved operand goes through the same TO_CHAR path as a resolved numeric one;
-        // BuildForUnresolvedOperand is not called here.
-        return TdNumericPictureEmitter.BuildToChar(operand, numericPicture);
+        // A digits-only picture goes through the emitter's unresolved-operand path, which renders
+        // any operand type; any other picture keeps the TO_CHAR path of a resolved numeric one.
+        return TdNumericPictureEmitter.RendersAnyNumericOperand(numericPicture)
+            ? TdNumericPictureEmitter.BuildForUnresolvedOperand(operand, numericPicture)
+            : TdNumericPictureEmitter.BuildToChar(operand, numericPicture);
     }
 
     /// <summary>
