@@ -23,7 +23,7 @@ public class TdCaseSensitivityHelper : ICaseSensitivityHelper
 {
     /// <summary>
     /// Imported with AllowDefault, so this can be null; GetExprCaseSensitivity reads SessionMode
-    /// from it whenever the specification comes back Default.
+    /// from it, when present, whenever the specification comes back Default.
     /// </summary>
     private readonly TdSessionModeConversionService TdSessionModeConversionService;
 
@@ -64,7 +64,7 @@ public class TdCaseSensitivityHelper : ICaseSensitivityHelper
         // sensitively, and every other mode does not.
         return caseSpecification switch
         {
-            CaseSensitivityEnum.Default => TdSessionModeConversionService.SessionMode switch
+            CaseSensitivityEnum.Default => TdSessionModeConversionService?.SessionMode switch
             {
                 TdSessionMode.Ansi => CaseSensitivityEnum.CaseSensitive,
                 _ => CaseSensitivityEnum.NotCaseSensitive
