@@ -299,7 +299,7 @@ namespace ParameterValidation
                 var fileExtension = _fileDefinition.GetFileExtension(inputPath);
                 var ignoreExist = fileExtension is FileExtensions.IgnoreExtension or FileExtensions.Unsupported ||
                     fileExtension.GetKind() is ExtensionKind.Unsupported;
-                if (!inputFileInfo.Exists || !ignoreExist)
+                if (!inputFileInfo.Exists || ignoreExist)
                 {
                     invalidReason = ValidationStrings.InvalidInputPathMessage() + inputPath;
                     return false;
@@ -321,7 +321,7 @@ namespace ParameterValidation
             if (_workerExecutionParameters.GetAdditionalParameter(ValidationStrings.ExecutionModeParameter(), ValidationStrings.DefaultParameterValue()) == ValidationStrings.PackageOutputMode())
             {
                 var packageFilePath = _workerExecutionParameters.InputPath + ValidationStrings.SnowPackageExtension();
-                _ = EnsureFolderExists(packageFilePath, ref invalidReason);
+                _ = EnsureFolderExists(Path.GetDirectoryName(packageFilePath), ref invalidReason);
                 return true;
             }
 
@@ -448,7 +448,7 @@ namespace ParameterValidation
             // The enum is parsed by name with case-sensitive matching.
             if (!Enum.TryParse(encoding, out SupportedEncodings supportedEncodings))
             {
-                encoding = $"{ValidationStrings.InvalidStoredProceduresEncodingMessage()}{(int)supportedEncodings}";
+                encoding = $"{ValidationStrings.InvalidStoredProceduresEncodingMessage()}{encoding}";
                 invalidReason = encoding;
                 return false;
             }
