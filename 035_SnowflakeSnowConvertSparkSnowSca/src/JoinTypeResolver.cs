@@ -39,6 +39,7 @@ public static class JoinTypeResolver
             return literalArguments[2] switch
             {
                 "inner" => JoinType.Inner,
+                "cross" => JoinType.Cross,
                 "outer" or "full" or "fullouter" or "full_outer" => JoinType.Outer,
                 "left" or "leftouter" or "left_outer" => JoinType.Left,
                 "right" or "rightouter" or "right_outer" => JoinType.Right,

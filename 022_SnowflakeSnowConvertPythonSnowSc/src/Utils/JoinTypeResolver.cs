@@ -53,6 +53,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Utils
                 return literalArgs[2] switch
                 {
                     "inner" => JoinType.Inner,
+                    "cross" => JoinType.Cross,
                     "outer" => JoinType.Outer,
                     "full" => JoinType.Outer,
                     "fullouter" => JoinType.Outer,
