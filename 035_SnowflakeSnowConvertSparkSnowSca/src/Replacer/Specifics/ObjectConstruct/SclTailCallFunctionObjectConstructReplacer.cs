@@ -83,7 +83,7 @@ public class SclTailCallFunctionObjectConstructReplacer : SclReplacer<SclTailCal
         }
 
         // The alias is confirmed by full symbol name, not just by the "as" identifier.
-        return context.SclSymbolResolver.GetSymbolWithParent(tailFunction, lastTailExpr).FullName.Equals(AsFunctionFullName);
+        return context.SclSymbolResolver.GetSymbolWithParent(tailFunction, lastTailExpr)?.FullName.Equals(AsFunctionFullName) == true;
     }
 
     private SclArgumentExprs TransformArgs(SclArgumentExprs args)
