@@ -124,9 +124,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Reader
         private void AddIssueReaderFormatOnDataFrameReaderIsUndefined(SclTailCallFunction node, IPySclReplacerContext context)
         {
             var readerFormatOnDataFrameReaderIsUndefinedIssueCode = SclIssueResources.GetInstance().ReaderFormatOnDataFrameReaderIsUndefinedIssueCode;
-            // Always registered with inventory set to true, unlike the other two issues, which
-            // follow ShouldAddEwiToInventory.
-            var ewi = context.IssueManager.GetAndRegisterIssue(readerFormatOnDataFrameReaderIsUndefinedIssueCode, context.ProjectId, node, true);
+            var ewi = context.IssueManager.GetAndRegisterIssue(readerFormatOnDataFrameReaderIsUndefinedIssueCode, context.ProjectId, node, context.ShouldAddEwiToInventory);
             context.CollectEwi(ewi);
         }
 

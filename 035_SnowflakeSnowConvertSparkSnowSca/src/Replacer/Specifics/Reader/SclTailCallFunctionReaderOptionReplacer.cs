@@ -166,7 +166,7 @@ public class SclTailCallFunctionReaderOptionReplacer : SclReplacer<SclTailCallFu
     private void AddIssueReaderFormatOnDataFrameReaderIsUndefined(SclTailCallFunction node, IPySclReplacerContext context)
     {
         string issueCode = SclIssueResources.GetInstance().ReaderFormatOnDataFrameReaderIsUndefinedIssueCode;
-        string errorMessage = context.IssueManager.GetAndRegisterIssue(issueCode, context.ProjectId, node, true);
+        string errorMessage = context.IssueManager.GetAndRegisterIssue(issueCode, context.ProjectId, node, context.ShouldAddEwiToInventory);
         context.CollectEwi(errorMessage);
     }
 
