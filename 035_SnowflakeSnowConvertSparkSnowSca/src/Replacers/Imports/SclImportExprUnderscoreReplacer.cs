@@ -31,7 +31,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Imports
             // The mapping's source name is a prefix of the import name, so removing that many
             // characters keeps only the tail. For example, with source "a.b", target "x.y" and
             // import "a.b.c", the residual is ".c" and the new name is "x.y.c".
-            var residualName = node.GetName().Remove(0, mapping.SourceFullName.Length);
+            var residualName = node.StableId.GetName().Remove(0, mapping.SourceFullName.Length);
             var newFullName = mapping.TargetFullName + residualName;
             var stableId = SclReplacerUtils.GetStableId(newFullName);
 
