@@ -278,9 +278,9 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow
 
         internal static bool IsExprALiteralExpr(SclExpr expr)
         {
-            // Follows the same cast chain as GetIdentFromExpr, so a non-literal expression can
-            // throw instead of returning false.
-            return ((((expr as SclExprExpr1).Expr as SclExpr1PostfixExpr).PostfixExpr.InfixExpr as SclPrefixExpr).Expr as SclSimpleExpr).SingleExpr is SclSingleExprLiteral;
+            // Follows the same cast chain as GetIdentFromExpr, but a non-literal expression
+            // returns false.
+            return ((((expr as SclExprExpr1)?.Expr as SclExpr1PostfixExpr)?.PostfixExpr.InfixExpr as SclPrefixExpr)?.Expr as SclSimpleExpr)?.SingleExpr is SclSingleExprLiteral;
         }
 
         internal static string GetSingleArgumentValueFromCallFunction(SclTailCallFunction callFunction)
