@@ -29,8 +29,8 @@ namespace Miberia.Snow.SyToSnow.Rules
             }
 
             var severity = items[0];
-            var log = items[0];
-            var message = items[1];
+            var log = items[1];
+            var message = items[2];
             return Sql.ArgumentList(log, severity, message);
         }
     }
