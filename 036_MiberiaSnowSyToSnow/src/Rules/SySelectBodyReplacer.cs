@@ -60,7 +60,7 @@ namespace Miberia.Snow.SyToSnow.Rules
 
         private SfLimit TransformTop(SyTopClause topClause) 
                 => Sf.Limit(topClause.Expression, 
-                        Sf.Offset(topClause.StartAt.Value.Expression));
+                        topClause.StartAt.HasValue ? Sf.Offset(topClause.StartAt.Value.Expression) : null);
 
     }
 }
