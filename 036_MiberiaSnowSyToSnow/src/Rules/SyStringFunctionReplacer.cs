@@ -56,7 +56,7 @@ namespace Miberia.Snow.SyToSnow.Rules
             List<SqlArgumentBase> newArguments = new() 
             { 
                 arrayExpressionArgument,
-                Sql.Argument(stringSeparatorArgument)
+                stringSeparatorArgument
             };
 
             // Copy keeps the rest of the original node; only the name and arguments change.
