@@ -81,9 +81,9 @@ namespace Snowflake.SnowConvert.Dtsx.AST {
     public static DtsxBulkInsertTaskObjectData ReadFrom(XElement element) {
       if (element is null) throw new ArgumentNullException(nameof(element));
       // Attributes are looked up in the namespace bound to the "BulkInsertTask" prefix; when that
-      // prefix is not declared, the element's default namespace is used, so unprefixed attributes
-      // in a default-namespaced element still resolve.
-      XNamespace ns = element.GetNamespaceOfPrefix("BulkInsertTask") ?? element.GetDefaultNamespace();
+      // prefix is not declared, no namespace is used, since unprefixed attributes never take the
+      // element's default namespace.
+      XNamespace ns = element.GetNamespaceOfPrefix("BulkInsertTask") ?? XNamespace.None;
       // DestinationTableName is the only required attribute; without it reading fails at once with
       // an exception rather than building a node with a null member.
       var destinationTableName = element.Attribute(ns + "DestinationTableName")?.Value
