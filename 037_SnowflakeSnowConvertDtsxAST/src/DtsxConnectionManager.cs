@@ -156,6 +156,15 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             UseFile.IfSome(v => writer.WriteAttributeString("UseFile", v.Value.AsString()));
             UseEncryption.IfSome(v => writer.WriteAttributeString("UseEncryption", v.Value.AsString()));
             RetainData.IfSome(v => writer.WriteAttributeString("RetainData", v.Value.AsString()));
+            if (FlatFileColumns != null && FlatFileColumns.Any())
+            {
+                writer.WriteStartElement("FlatFileColumns", Utils.Dts.NamespaceName);
+                foreach (var column in FlatFileColumns)
+                {
+                    column.WriteTo(writer);
+                }
+                writer.WriteEndElement();
+            }
             // Closes the element opened above. Any early exit between the start and this call
             // would leave the writer with an unbalanced element.
             writer.WriteEndElement();

@@ -141,6 +141,23 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <inheritdoc />
         public override void WriteTo(XmlWriter writer)
         {
+            // Written in the Dts namespace that ReadFrom looks the attributes up in; optional
+            // attributes only when present.
+            var ns = Utils.Dts.NamespaceName;
+            writer.WriteStartElement(NodeName, ns);
+            writer.WriteAttributeString("DTSID", ns, Dtsid.Value.AsString());
+            writer.WriteAttributeString("ObjectName", ns, ObjectName.Value.AsString());
+            Description.IfSome(v => writer.WriteAttributeString("Description", ns, v.Value.AsString()));
+            writer.WriteAttributeString("CreationName", ns, CreationName.Value.AsString());
+            ColumnType.IfSome(v => writer.WriteAttributeString("ColumnType", ns, v.Value.AsString()));
+            ColumnDelimiter.IfSome(v => writer.WriteAttributeString("ColumnDelimiter", ns, v.Value.AsString()));
+            ColumnWidth.IfSome(v => writer.WriteAttributeString("ColumnWidth", ns, v.Value.AsString()));
+            MaximumWidth.IfSome(v => writer.WriteAttributeString("MaximumWidth", ns, v.Value.AsString()));
+            DataType.IfSome(v => writer.WriteAttributeString("DataType", ns, v.Value.AsString()));
+            DataPrecision.IfSome(v => writer.WriteAttributeString("DataPrecision", ns, v.Value.AsString()));
+            DataScale.IfSome(v => writer.WriteAttributeString("DataScale", ns, v.Value.AsString()));
+            TextQualified.IfSome(v => writer.WriteAttributeString("TextQualified", ns, v.Value.AsString()));
+            writer.WriteEndElement();
         }
 
         #endregion
