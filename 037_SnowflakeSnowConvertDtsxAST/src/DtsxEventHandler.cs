@@ -70,28 +70,29 @@ namespace Snowflake.SnowConvert.Dtsx.AST
     /// </summary>
     public override void WriteTo(global::System.Xml.XmlWriter writer)
     {
-      writer.WriteStartElement(NodeName);
+      var ns = Utils.Dts.NamespaceName;
+      writer.WriteStartElement(NodeName, ns);
 
       // Optional attributes are written only when present, so an absent one reads back as absent.
-      this.Description.IfSome(desc => writer.WriteAttributeString("Description", desc.Value.AsString()));
-      writer.WriteAttributeString("DTSID", this.DTSID.Value.AsString());
-      writer.WriteAttributeString("CreationName", this.CreationName.Value.AsString());
-      this.ObjectName.IfSome(objName => writer.WriteAttributeString("ObjectName", objName.Value.AsString()));
-      this.ForceExecValue.IfSome(attr => writer.WriteAttributeString("ForceExecValue", attr.Value.AsString()));
-      this.ExecValue.IfSome(attr => writer.WriteAttributeString("ExecValue", attr.Value.AsString()));
-      this.ForceExecutionResult.IfSome(attr => writer.WriteAttributeString("ForceExecutionResult", attr.Value.AsString()));
-      this.Disabled.IfSome(attr => writer.WriteAttributeString("Disabled", attr.Value.AsString()));
-      this.FailPackageOnFailure.IfSome(attr => writer.WriteAttributeString("FailPackageOnFailure", attr.Value.AsString()));
-      this.FailParentOnFailure.IfSome(attr => writer.WriteAttributeString("FailParentOnFailure", attr.Value.AsString()));
-      this.MaxErrorCount.IfSome(attr => writer.WriteAttributeString("MaxErrorCount", attr.Value.AsString()));
-      this.ISOLevel.IfSome(attr => writer.WriteAttributeString("ISOLevel", attr.Value.AsString()));
-      this.LocaleID.IfSome(attr => writer.WriteAttributeString("LocaleID", attr.Value.AsString()));
-      this.TransactionOption.IfSome(attr => writer.WriteAttributeString("TransactionOption", attr.Value.AsString()));
-      this.DelayValidation.IfSome(attr => writer.WriteAttributeString("DelayValidation", attr.Value.AsString()));
-      this.ExecValueType.IfSome(attr => writer.WriteAttributeString("ExecValueType", attr.Value.AsString()));
-      this.EventID.IfSome(attr => writer.WriteAttributeString("EventID", attr.Value.AsString()));
-      writer.WriteAttributeString("EventName", this.EventName.Value.AsString());
-      writer.WriteAttributeString("refId", this.RefId.Value.AsString());
+      this.Description.IfSome(desc => writer.WriteAttributeString("Description", ns, desc.Value.AsString()));
+      writer.WriteAttributeString("DTSID", ns, this.DTSID.Value.AsString());
+      writer.WriteAttributeString("CreationName", ns, this.CreationName.Value.AsString());
+      this.ObjectName.IfSome(objName => writer.WriteAttributeString("ObjectName", ns, objName.Value.AsString()));
+      this.ForceExecValue.IfSome(attr => writer.WriteAttributeString("ForceExecValue", ns, attr.Value.AsString()));
+      this.ExecValue.IfSome(attr => writer.WriteAttributeString("ExecValue", ns, attr.Value.AsString()));
+      this.ForceExecutionResult.IfSome(attr => writer.WriteAttributeString("ForceExecutionResult", ns, attr.Value.AsString()));
+      this.Disabled.IfSome(attr => writer.WriteAttributeString("Disabled", ns, attr.Value.AsString()));
+      this.FailPackageOnFailure.IfSome(attr => writer.WriteAttributeString("FailPackageOnFailure", ns, attr.Value.AsString()));
+      this.FailParentOnFailure.IfSome(attr => writer.WriteAttributeString("FailParentOnFailure", ns, attr.Value.AsString()));
+      this.MaxErrorCount.IfSome(attr => writer.WriteAttributeString("MaxErrorCount", ns, attr.Value.AsString()));
+      this.ISOLevel.IfSome(attr => writer.WriteAttributeString("ISOLevel", ns, attr.Value.AsString()));
+      this.LocaleID.IfSome(attr => writer.WriteAttributeString("LocaleID", ns, attr.Value.AsString()));
+      this.TransactionOption.IfSome(attr => writer.WriteAttributeString("TransactionOption", ns, attr.Value.AsString()));
+      this.DelayValidation.IfSome(attr => writer.WriteAttributeString("DelayValidation", ns, attr.Value.AsString()));
+      this.ExecValueType.IfSome(attr => writer.WriteAttributeString("ExecValueType", ns, attr.Value.AsString()));
+      this.EventID.IfSome(attr => writer.WriteAttributeString("EventID", ns, attr.Value.AsString()));
+      writer.WriteAttributeString("EventName", ns, this.EventName.Value.AsString());
+      writer.WriteAttributeString("refId", ns, this.RefId.Value.AsString());
 
       foreach (var expression in this.PropertyExpressions)
       {
@@ -101,7 +102,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
       // The Variables wrapper is always written, even when empty. An input without it comes back
       // with an empty Variables element.
-      writer.WriteStartElement("Variables");
+      writer.WriteStartElement("Variables", ns);
       foreach (var variable in this.Variables)
       {
         variable.WriteTo(writer);
@@ -120,7 +121,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
       // The PrecedenceConstraints wrapper is always written, even with no constraints, matching
       // how Variables is handled.
-      writer.WriteStartElement("PrecedenceConstraints");
+      writer.WriteStartElement("PrecedenceConstraints", ns);
       foreach (var constraint in this.PrecedenceConstraints)
       {
         constraint.WriteTo(writer);
