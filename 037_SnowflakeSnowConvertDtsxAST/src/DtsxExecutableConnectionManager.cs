@@ -87,7 +87,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             writer.WriteAttributeString("CreationName", CreationName.Value.AsString());
             ObjectName.IfSome(v => writer.WriteAttributeString("ObjectName", v.Value.AsString()));
             DelayValidation.IfSome(v => writer.WriteAttributeString("DelayValidation", v.Value.AsString()));
-            writer.WriteAttributeString("refId", RefId.Value?.Value.AsString());
+            RefId.IfSome(v => writer.WriteAttributeString("refId", v.Value.AsString()));
             // Property expressions are written before ObjectData, in sequence order.
             foreach(var e in PropertyExpressions)
             {
