@@ -64,11 +64,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         {
             // All attributes must be written before any child element. XmlWriter cannot add
             // attributes once child content has started.
-            writer.WriteStartElement(NodeName);
-            Description.IfSome(desc => writer.WriteAttributeString("Description", desc.Value.AsString()));
-            writer.WriteAttributeString("DTSID", this.DTSID.Value.AsString());
-            writer.WriteAttributeString("CreationName", this.CreationName.Value.AsString());
-            this.ObjectName.IfSome(objName => writer.WriteAttributeString("ObjectName", objName.Value.AsString()));
+            writer.WriteStartElement(NodeName, Utils.Dts.NamespaceName);
+            Description.IfSome(desc => writer.WriteAttributeString("Description", Utils.Dts.NamespaceName, desc.Value.AsString()));
+            writer.WriteAttributeString("DTSID", Utils.Dts.NamespaceName, this.DTSID.Value.AsString());
+            writer.WriteAttributeString("CreationName", Utils.Dts.NamespaceName, this.CreationName.Value.AsString());
+            this.ObjectName.IfSome(objName => writer.WriteAttributeString("ObjectName", Utils.Dts.NamespaceName, objName.Value.AsString()));
             // Property expressions are written before ObjectData, which is the same order ReadFrom
             // reads them in.
             foreach (var propertyExpression in this.PropertyExpressions)
