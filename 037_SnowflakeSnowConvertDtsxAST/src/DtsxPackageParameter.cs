@@ -67,28 +67,28 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// </summary>
         public override void WriteTo(System.Xml.XmlWriter writer)
         {
-            writer.WriteAttributeString("CreationName", CreationName.Value.AsString());
-            writer.WriteAttributeString("DataType", DataType.Value.AsString());
+            writer.WriteAttributeString("CreationName", Utils.Dts.NamespaceName, CreationName.Value.AsString());
+            writer.WriteAttributeString("DataType", Utils.Dts.NamespaceName, DataType.Value.AsString());
             
             // Optional attributes are emitted only when present, so a None value is left out of
             // the output, not written as empty.
             Description.IfSome((@desc) => 
-                writer.WriteAttributeString("Description", @desc.Value.AsString()));
+                writer.WriteAttributeString("Description", Utils.Dts.NamespaceName, @desc.Value.AsString()));
             
-            writer.WriteAttributeString("DTSID", DTSID.Value.AsString());
-            writer.WriteAttributeString("ObjectName", ObjectName.Value.AsString());
+            writer.WriteAttributeString("DTSID", Utils.Dts.NamespaceName, DTSID.Value.AsString());
+            writer.WriteAttributeString("ObjectName", Utils.Dts.NamespaceName, ObjectName.Value.AsString());
             
             Required.IfSome((@req) =>
-                writer.WriteAttributeString("Required", @req.Value.AsString()));
+                writer.WriteAttributeString("Required", Utils.Dts.NamespaceName, @req.Value.AsString()));
             
             Sensitive.IfSome((@sens) =>
-                writer.WriteAttributeString("Sensitive", @sens.Value.AsString()));
+                writer.WriteAttributeString("Sensitive", Utils.Dts.NamespaceName, @sens.Value.AsString()));
 
             // Each property gets its own element, and the property writes its contents inside it.
             // The start and end calls must stay paired around WriteTo.
             foreach (DtsxPackageParameterProperty property in Property)
             {
-                writer.WriteStartElement("Property");
+                writer.WriteStartElement("Property", Utils.Dts.NamespaceName);
                 property.WriteTo(writer);
                 writer.WriteEndElement();
             }

@@ -80,8 +80,8 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         public override void WriteTo(XmlWriter writer)
         {
             // The attribute is written only when DataType has a value, which mirrors ReadFrom.
-            DataType.IfSome(dt => writer.WriteAttributeString("DataType", dt.Value.AsString()));
-            writer.WriteAttributeString("Name", Name.Value.AsString());
+            DataType.IfSome(dt => writer.WriteAttributeString("DataType", Utils.Dts.NamespaceName, dt.Value.AsString()));
+            writer.WriteAttributeString("Name", Utils.Dts.NamespaceName, Name.Value.AsString());
             // Text is skipped when it is empty, so no empty text node is added. Reading the result
             // back gives an empty literal again.
             if (!string.IsNullOrEmpty(TextContents.Value.AsString()))
@@ -92,7 +92,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             // writes only its contents.
             foreach (var property in Property)
             {
-                writer.WriteStartElement("Property");
+                writer.WriteStartElement("Property", Utils.Dts.NamespaceName);
                 property.WriteTo(writer);
                 writer.WriteEndElement();
             }
