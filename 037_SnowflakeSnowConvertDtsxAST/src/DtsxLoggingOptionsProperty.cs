@@ -63,9 +63,9 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             writer.WriteAttributeString("Name", this.Name.Value.AsString());
             this.DataType.IfSome(attr => writer.WriteAttributeString("DataType", attr.Value.AsString()));
             this.EventName.IfSome(attr => writer.WriteAttributeString("EventName", attr.Value.AsString()));
-            // Text is written before the child elements, so on a round trip any text that sat
-            // between children comes back ahead of them.
-            writer.WriteString(this.TextContents.Value.AsString());
+            // Text is written only when there are no child properties: with them it already holds
+            // their text, which they write themselves, so it is not written twice.
+            if (Property.Count == 0) writer.WriteString(this.TextContents.Value.AsString());
             foreach(var element in Property)
             {
                 element.WriteTo(writer);

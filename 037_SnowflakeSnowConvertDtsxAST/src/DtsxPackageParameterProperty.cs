@@ -83,8 +83,9 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             DataType.IfSome(dt => writer.WriteAttributeString("DataType", Utils.Dts.NamespaceName, dt.Value.AsString()));
             writer.WriteAttributeString("Name", Utils.Dts.NamespaceName, Name.Value.AsString());
             // Text is skipped when it is empty, so no empty text node is added. Reading the result
-            // back gives an empty literal again.
-            if (!string.IsNullOrEmpty(TextContents.Value.AsString()))
+            // back gives an empty literal again. With child properties the text already holds
+            // theirs, which they write themselves, so it is not written twice.
+            if (Property.Count == 0 && !string.IsNullOrEmpty(TextContents.Value.AsString()))
             {
                 writer.WriteString(TextContents.Value.AsString());
             }
