@@ -20,10 +20,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             // element.Value joins all descendant text, and is an empty string when there is none,
             // so TextContents is never null here.
             DtsxLiteral TextContents = DtsxEmit.Instance.LiteralString(element.Value);
+            // The emitter takes the text before the optional data type.
             return DtsxEmit.Instance.PackageVariableProperty(
             Name,
-            DataType,
-            TextContents
+            TextContents,
+            DataType
             );
         }
         public override void WriteTo(System.Xml.XmlWriter writer)
