@@ -36,17 +36,16 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
         public override void WriteTo(XmlWriter writer)
         {
-            // WriteTo writes the attributes with no namespace, unlike ReadFrom, which looks them
-            // up under Utils.SqlTask. Reading the output back with ReadFrom only finds them if the
-            // writer or the surrounding element supplies that namespace.
+            // WriteTo writes the attributes in the Utils.SqlTask namespace, the same one ReadFrom
+            // looks them up under, so reading the output back with ReadFrom finds them.
             writer.WriteStartElement(NodeName);
-            writer.WriteAttributeString("ParameterName", ParameterName.Value.AsString());
+            writer.WriteAttributeString("ParameterName", Utils.SqlTask.NamespaceName, ParameterName.Value.AsString());
             // Optional members that are absent write no attribute at all, not an empty one, so an
             // absent value stays absent when the node is written and read again.
-            DtsVariableName.IfSome(v => writer.WriteAttributeString("DtsVariableName", v.Value.AsString()));
-            ParameterDirection.IfSome(v => writer.WriteAttributeString("ParameterDirection", v.Value.AsString()));
-            DataType.IfSome(v => writer.WriteAttributeString("DataType", v.Value.AsString()));
-            ParameterSize.IfSome(v => writer.WriteAttributeString("ParameterSize", v.Value.AsString()));
+            DtsVariableName.IfSome(v => writer.WriteAttributeString("DtsVariableName", Utils.SqlTask.NamespaceName, v.Value.AsString()));
+            ParameterDirection.IfSome(v => writer.WriteAttributeString("ParameterDirection", Utils.SqlTask.NamespaceName, v.Value.AsString()));
+            DataType.IfSome(v => writer.WriteAttributeString("DataType", Utils.SqlTask.NamespaceName, v.Value.AsString()));
+            ParameterSize.IfSome(v => writer.WriteAttributeString("ParameterSize", Utils.SqlTask.NamespaceName, v.Value.AsString()));
             writer.WriteEndElement();
         }
 

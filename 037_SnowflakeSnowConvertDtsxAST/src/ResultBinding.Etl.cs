@@ -22,10 +22,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 		public override void WriteTo(System.Xml.XmlWriter writer)
 		{
 			writer.WriteStartElement(NodeName);
-			writer.WriteAttributeString("ResultName", ResultName.Value.AsString());
+			writer.WriteAttributeString("ResultName", Utils.SqlTask.NamespaceName, ResultName.Value.AsString());
 			// DtsVariableName is optional, so the attribute is written only when a value is
 			// present.
-			this.DtsVariableName.IfSome(v => writer.WriteAttributeString("DtsVariableName", v.Value.AsString()));
+			this.DtsVariableName.IfSome(v => writer.WriteAttributeString("DtsVariableName", Utils.SqlTask.NamespaceName, v.Value.AsString()));
 			writer.WriteEndElement();
 		}
 
