@@ -120,7 +120,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             }
             // Id is required by the constructor's validation, so it always gets a default literal
             // instead of Empty.
-            var id = element.Attribute("id")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value)) ?? DtsxEmit.Instance.LiteralString("\"\"");
+            var id = element.Attribute("id")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value)) ?? DtsxEmit.Instance.LiteralString(string.Empty);
             var name = element.Attribute("name")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value)) ?? Option<DtsxLiteral>.Empty;
             var version = element.Attribute("version")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value)) ?? Option<DtsxLiteral>.Empty;
             var description = element.Attribute("description")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value)) ?? Option<DtsxLiteral>.Empty;
