@@ -274,10 +274,9 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// </summary>
         public static DtsxPrecedenceConstraint ReadFrom(XElement element)
         {
-            // Child PropertyExpression elements are looked up by local name with no namespace,
-            // while attributes are looked up in the Utils.Dts namespace. An element with no such
-            // children gives an empty array.
-            var propertyExpression = element.Elements("PropertyExpression")
+            // Child PropertyExpression elements are looked up in the Utils.Dts namespace, as the
+            // attributes are. An element with no such children gives an empty array.
+            var propertyExpression = element.Elements(Utils.Dts + "PropertyExpression")
                 .Select(DtsxPropertyExpression.ReadFrom)
                 .ToArray();
 
