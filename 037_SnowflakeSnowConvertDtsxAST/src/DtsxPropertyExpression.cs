@@ -30,9 +30,10 @@ public class DtsxPropertyExpression : DtsxCompound
     public override void WriteTo(System.Xml.XmlWriter writer)
     {
         writer.WriteStartElement(NodeName);
-        // The attribute is written without the namespace used by ReadFrom, so the output is not
+        // The attribute is written with the namespace used by ReadFrom, so the output can be
         // read back by ReadFrom as is.
-        writer.WriteAttributeString("Name", Name.Value.AsString());
+        XName nameAttribute = Utils.Dts + "Name";
+        writer.WriteAttributeString(nameAttribute.LocalName, nameAttribute.NamespaceName, Name.Value.AsString());
         writer.WriteString(TextContents.Value.AsString());
         writer.WriteEndElement();
     }
