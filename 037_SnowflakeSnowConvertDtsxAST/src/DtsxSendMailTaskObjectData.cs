@@ -51,8 +51,8 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             }
 
             // Attributes are looked up in the namespace bound to the "SendMailTask" prefix. If
-            // that prefix is not declared on the element, the default namespace is used instead.
-            XNamespace ns = element.GetNamespaceOfPrefix("SendMailTask") ?? element.GetDefaultNamespace();
+            // that prefix is not declared on the element, unprefixed attributes (no namespace) are used instead.
+            XNamespace ns = element.GetNamespaceOfPrefix("SendMailTask") ?? XNamespace.None;
 
             // To is the only member that is always produced: a missing attribute becomes an empty
             // string literal, so ToLine is never null after reading.
