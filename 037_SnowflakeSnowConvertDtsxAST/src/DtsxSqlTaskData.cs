@@ -71,22 +71,23 @@ public class DtsxSqlTaskData: DtsxBaseExecutableObjectData
 	/// </summary>
 	public override void WriteTo(System.Xml.XmlWriter writer)
 	{
-		// The element and attribute names are written with no namespace, even though ReadFrom
-		// looks them up in the Utils.SqlTask namespace.
-		writer.WriteStartElement(NodeName);
+		// The element and attribute names are written in the Utils.SqlTask namespace, the same
+		// namespace ReadFrom looks them up in.
+		var ns = Snowflake.SnowConvert.Dtsx.AST.Utils.SqlTask.NamespaceName;
+		writer.WriteStartElement(NodeName, ns);
 
 		Connection.IfSome(v => 
-				writer.WriteAttributeString("Connection", v.Value.AsString()) );
+				writer.WriteAttributeString("Connection", ns, v.Value.AsString()) );
 		TimeOut.IfSome(v => 
-				writer.WriteAttributeString("TimeOut", v.Value.AsString()) );
+				writer.WriteAttributeString("TimeOut", ns, v.Value.AsString()) );
 		SqlStatementSource.IfSome(v => 
-				writer.WriteAttributeString("SqlStatementSource", v.Value.AsString()) );
+				writer.WriteAttributeString("SqlStatementSource", ns, v.Value.AsString()) );
 		SqlStmtSourceType.IfSome(v => 
-				writer.WriteAttributeString("SqlStmtSourceType", v.Value.AsString()) );
+				writer.WriteAttributeString("SqlStmtSourceType", ns, v.Value.AsString()) );
 		IsStoredProc.IfSome(v => 
-				writer.WriteAttributeString("IsStoredProc", v.Value.AsString()) );
+				writer.WriteAttributeString("IsStoredProc", ns, v.Value.AsString()) );
 		ResultSetType.IfSome(v => 
-				writer.WriteAttributeString("ResultType", v.Value.AsString()) );
+				writer.WriteAttributeString("ResultType", ns, v.Value.AsString()) );
 
 		// The parameter bindings must be written before the result bindings, and each group keeps
 		// its own order, so the output matches the order ReadFrom collects them in.
