@@ -83,20 +83,21 @@ public class DtsxVariable : DtsxCompound
 
     public override void WriteTo(XmlWriter writer)
     {
-        writer.WriteStartElement(NodeName);
+        string ns = Utils.Dts.NamespaceName;
+        writer.WriteStartElement(NodeName, ns);
         // The required attributes are always written. The optional ones below are written only
         // when present, so an attribute missing on input is also missing on output.
-        writer.WriteAttributeString("CreationName", CreationName.Value.AsString());
-        writer.WriteAttributeString("Namespace", Namespace.Value.AsString());
-        DataType.IfSome(v => writer.WriteAttributeString("DataType", v.Value.AsString()));
-        Expression.IfSome(v => writer.WriteAttributeString("Expression", v.Value.AsString()));
-        EvaluateAsExpression.IfSome(v => writer.WriteAttributeString("EvaluateAsExpression", v.Value.AsString()));
-        ReadOnly.IfSome(v => writer.WriteAttributeString("ReadOnly", v.Value.AsString()));
-        RaiseChangedEvent.IfSome(v => writer.WriteAttributeString("RaiseChangedEvent", v.Value.AsString()));
-        IncludeInDebugDump.IfSome(v => writer.WriteAttributeString("IncludeInDebugDump", v.Value.AsString()));
-        Description.IfSome(v => writer.WriteAttributeString("Description", v.Value.AsString()));
-        DTSID.IfSome(v => writer.WriteAttributeString("DTSID", v.Value.AsString()));
-        ObjectName.IfSome(v => writer.WriteAttributeString("ObjectName", v.Value.AsString()));
+        writer.WriteAttributeString("CreationName", ns, CreationName.Value.AsString());
+        writer.WriteAttributeString("Namespace", ns, Namespace.Value.AsString());
+        DataType.IfSome(v => writer.WriteAttributeString("DataType", ns, v.Value.AsString()));
+        Expression.IfSome(v => writer.WriteAttributeString("Expression", ns, v.Value.AsString()));
+        EvaluateAsExpression.IfSome(v => writer.WriteAttributeString("EvaluateAsExpression", ns, v.Value.AsString()));
+        ReadOnly.IfSome(v => writer.WriteAttributeString("ReadOnly", ns, v.Value.AsString()));
+        RaiseChangedEvent.IfSome(v => writer.WriteAttributeString("RaiseChangedEvent", ns, v.Value.AsString()));
+        IncludeInDebugDump.IfSome(v => writer.WriteAttributeString("IncludeInDebugDump", ns, v.Value.AsString()));
+        Description.IfSome(v => writer.WriteAttributeString("Description", ns, v.Value.AsString()));
+        DTSID.IfSome(v => writer.WriteAttributeString("DTSID", ns, v.Value.AsString()));
+        ObjectName.IfSome(v => writer.WriteAttributeString("ObjectName", ns, v.Value.AsString()));
         // XmlWriter needs all attributes written before any child element. Writing an attribute
         // after the values would throw InvalidOperationException, so the values must come last.
         foreach (DtsxVariableValue value in VariableValue)
