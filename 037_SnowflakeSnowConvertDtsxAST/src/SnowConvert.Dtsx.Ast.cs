@@ -63,11 +63,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             // Attributes are written in the same order as the members are declared. CreationName
             // is always written, and is empty when it was absent on read.
             writer.WriteStartElement(NodeName);
-            writer.WriteAttributeString("CreationName", this.CreationName.Value.AsString());
-            writer.WriteAttributeString("DTSID", this.DTSID.Value.AsString());
-            writer.WriteAttributeString("ObjectName", this.ObjectName.Value.AsString());
-            writer.WriteAttributeString("ValueIndex", this.ValueIndex.Value.AsString());
-            writer.WriteAttributeString("VariableName", this.VariableName.Value.AsString());
+            writer.WriteAttributeString("CreationName", Snowflake.SnowConvert.Dtsx.AST.Utils.Dts.NamespaceName, this.CreationName.Value.AsString());
+            writer.WriteAttributeString("DTSID", Snowflake.SnowConvert.Dtsx.AST.Utils.Dts.NamespaceName, this.DTSID.Value.AsString());
+            writer.WriteAttributeString("ObjectName", Snowflake.SnowConvert.Dtsx.AST.Utils.Dts.NamespaceName, this.ObjectName.Value.AsString());
+            writer.WriteAttributeString("ValueIndex", Snowflake.SnowConvert.Dtsx.AST.Utils.Dts.NamespaceName, this.ValueIndex.Value.AsString());
+            writer.WriteAttributeString("VariableName", Snowflake.SnowConvert.Dtsx.AST.Utils.Dts.NamespaceName, this.VariableName.Value.AsString());
             writer.WriteEndElement();
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
