@@ -128,6 +128,8 @@ namespace Snowflake.Common.SymbolTable
 
       var reference = new ScopeRef(newScope);
       Scopes.AddSafe(reference);
+      if (this.scopesHardRefs == null)
+        this.scopesHardRefs = new List<IScope>();
       scopesHardRefs.AddSafe(newScope);
     }
 
