@@ -167,7 +167,9 @@ namespace Miberia.BQ.Sql.Ast
 		{
 			// Only the columns can be replaced. Table and both punctuators always come from this
 			// node, and null keeps the current columns.
-			BQReturnsTable copy = BQEmit.Instance.CreateReturnsTable(Table, Ltype, columnDeclaration ?? ColumnDeclaration, Rtype);
+			if(columnDeclaration == null || columnDeclaration == ColumnDeclaration)
+				return this;
+			BQReturnsTable copy = BQEmit.Instance.CreateReturnsTable(Table, Ltype, columnDeclaration, Rtype);
 			// This records the copy against this node so the token source can link the two.
 			base.TrackCopy(copy, trackerTokenSource);
 			return copy;
