@@ -46,9 +46,9 @@ namespace Miberia.BQ.Sql.Ast
     public override string GetName(NameFormat format) {
       if(format.HasFlag(NameFormat.Qualified))
       {
-        // Dot.Value is read whenever Right has a value, so a node with Right but no Dot will fail
-        // here.
-        return Right.HasValue ? this.Name.Text + this.Dot.Value.Text + this.Right.Value.GetName(format) : this.Name.Text;
+        // Dot.Value is read only when Dot has a value, so a node with Right but no Dot joins the
+        // two names directly.
+        return Right.HasValue ? this.Name.Text + (this.Dot.HasValue ? this.Dot.Value.Text : "") + this.Right.Value.GetName(format) : this.Name.Text;
       }
 
       return this.Name.Text;
