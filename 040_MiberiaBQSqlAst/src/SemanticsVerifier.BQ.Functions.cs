@@ -37,8 +37,8 @@ namespace Miberia.BQ.Sql.Ast
         /// </summary>
         public string GetGrammarElement(IElementsContext elementsContext)
         {
-            // Throws NullReferenceException on an error node, where PivotUnpivot is null.
-            return PivotUnpivot.Text.ToUpper();
+            // Returns null on an error node, where PivotUnpivot is null.
+            return PivotUnpivot?.Text?.ToUpperInvariant();
         }
 
         [ExcludeFromCodeCoverage]
