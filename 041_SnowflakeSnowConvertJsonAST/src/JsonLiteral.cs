@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 using System.Text;
 
 using Zenletia.Common;
@@ -109,38 +110,61 @@ namespace Snowflake.SnowConvert.Json.AST
         private LiteralValue(string text, LiteralKind kind) => (Text, Kind) = (text, kind);
 
         public static implicit operator LiteralValue(int value) =>
-            new LiteralValue(value.ToString(), LiteralKind.Number);
+            new LiteralValue(value.ToString(CultureInfo.InvariantCulture), LiteralKind.Number);
 
         public static implicit operator LiteralValue(uint value) =>
             new LiteralValue(value.ToString(), LiteralKind.Number);
 
         public static implicit operator LiteralValue(long value) =>
-            new LiteralValue(value.ToString(), LiteralKind.Number);
+            new LiteralValue(value.ToString(CultureInfo.InvariantCulture), LiteralKind.Number);
 
         public static implicit operator LiteralValue(ulong value) =>
             new LiteralValue(value.ToString(), LiteralKind.Number);
 
         public static implicit operator LiteralValue(decimal value) =>
-            new LiteralValue(value.ToString(), LiteralKind.Number);
+            new LiteralValue(value.ToString(CultureInfo.InvariantCulture), LiteralKind.Number);
 
         /// <summary>
-        /// Uses the current culture's ToString, so 1.5 can come out as "1,5" under some cultures.
+        /// Uses the invariant culture's ToString, so 1.5 always comes out as "1.5".
         /// </summary>
         public static implicit operator LiteralValue(double value) =>
-            new LiteralValue(value.ToString(), LiteralKind.Number);
+            new LiteralValue(value.ToString(CultureInfo.InvariantCulture), LiteralKind.Number);
 
         /// <summary>
-        /// Wraps the value in double quotes with no escaping, so a value containing a quote gives
-        /// invalid JSON text; a null value throws.
+        /// Wraps the value in double quotes, escaping characters as JSON requires;
+        /// a null value throws.
         /// </summary>
         public static implicit operator LiteralValue(string value)
         {
-            var text = new StringBuilder(value.Length + 2)
-                .Append('"')
-                .Append(value)
+            var text = AppendEscaped(new StringBuilder(value.Length + 2)
+                .Append('"'), value)
                 .Append('"')
                 .ToString();
             return new LiteralValue(text, LiteralKind.String);
+        }
+
+        private static StringBuilder AppendEscaped(StringBuilder sb, string value)
+        {
+            foreach (var c in value)
+            {
+                switch (c)
+                {
+                    case '"': sb.Append("\\\""); break;
+                    case '\\': sb.Append("\\\\"); break;
+                    case '\n': sb.Append("\\n"); break;
+                    case '\r': sb.Append("\\r"); break;
+                    case '\t': sb.Append("\\t"); break;
+                    case '\b': sb.Append("\\b"); break;
+                    case '\f': sb.Append("\\f"); break;
+                    default:
+                        if (c < ' ')
+                            sb.Append("\\u").Append(((int)c).ToString("x4", CultureInfo.InvariantCulture));
+                        else
+                            sb.Append(c);
+                        break;
+                }
+            }
+            return sb;
         }
     }
 }
