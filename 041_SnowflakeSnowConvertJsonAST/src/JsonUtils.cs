@@ -248,9 +248,8 @@ namespace Snowflake.SnowConvert.Json.AST
             {
                 embedded.Append(code[index]);
                 index++;
-                // The check index - 2 > 0 treats a quote at position 1 as escaped, so an empty
-                // literal at the start of the code is not closed here.
-                bool isNotEscapedChar = index - 2 > 0 && code[index - 2] != BackSlash;
+                // A quote closes the literal unless the character before it is a backslash.
+                bool isNotEscapedChar = index - 2 >= 0 && code[index - 2] != BackSlash;
                 if (code[index - 1] == openChar && isNotEscapedChar)
                 {
                     break;
@@ -395,7 +394,7 @@ namespace Snowflake.SnowConvert.Json.AST
         private const char TChar = 't';
         private const char FChar = 'f';
         private const char VChar = 'v';
-        private const string CommentPattern = @"(#.*|//.*|/\*[^*]*((\*[^/][^*]*)|([^*]*))*\*/|'''(?:[^']|')*'''|""""""(?:[^""""]|"")*"""""")";
+        private const string CommentPattern = @"(#.*|//.*|/\*[^*]*(\*[^/][^*]*)*\*/|'''(?:[^']|')*'''|""""""(?:[^""""]|"")*"""""")";
 
         /// <summary>
         /// True when any matched comment or docstring holds an odd number of apostrophes, for
