@@ -68,51 +68,61 @@ namespace Snowflake.SnowConvert.SparkCommon.CsvToJson
             var maxFiles = 1;
             SerializeBegin(maxFiles);
 
-            // index of the last row that closed a chunk
-            var lastIndexPerChunk = -1;
-
-            // Read the entire CSV file
-            var csvLines = FileSystemUtils.ReadAllLinesCsv(inputFilePath, out reader);
-
-            var i = 1;
-
-            foreach (var jobj in GetJObjects(csvLines))
+            try
             {
-                SerializeRow(jobj);
+                // index of the last row that closed a chunk
+                var lastIndexPerChunk = -1;
 
-                // Splits CSV into multiple JSON files
-                if (i % ChunkSize == 0)
+                // Read the entire CSV file
+                var csvLines = FileSystemUtils.ReadAllLinesCsv(inputFilePath, out reader);
+
+                var i = 1;
+
+                foreach (var jobj in GetJObjects(csvLines))
                 {
-                    maxFiles++;
-                    SerializeEnd();
-                    SerializeBegin(maxFiles);
-                    lastIndexPerChunk = i;
+                    SerializeRow(jobj);
+
+                    // Splits CSV into multiple JSON files
+                    if (i % ChunkSize == 0)
+                    {
+                        maxFiles++;
+                        SerializeEnd();
+                        SerializeBegin(maxFiles);
+                        lastIndexPerChunk = i;
+                    }
+
+                    i++;
                 }
 
-                i++;
+
+                // the last opened file received no rows
+                if (lastIndexPerChunk == i - 1 && maxFiles > 1)
+                {
+                    // The cancelled file was never added to outputFiles, so the returned list only
+                    // names files that were closed with "]".
+                    SerializeCancel();
+                }
+                // normal case, close the file like always
+                else
+                {
+                    SerializeEnd();
+                }
+
+                // Renames a file only if it was only one 
+                RenameIfOnlyFile(maxFiles);
+
+                // Dispose file
+                reader.Dispose();
+
+                return outputFiles;
             }
-
-
-            // the last opened file received no rows
-            if (lastIndexPerChunk == i - 1 && maxFiles > 1)
+            catch
             {
-                // The cancelled file was never added to outputFiles, so the returned list only
-                // names files that were closed with "]".
-                SerializeCancel();
+                reader?.Dispose();
+                writer?.Dispose();
+                File.Delete(Path.GetFullPath(currentFileNamePath));
+                throw;
             }
-            // normal case, close the file like always
-            else
-            {
-                SerializeEnd();
-            }
-
-            // Renames a file only if it was only one 
-            RenameIfOnlyFile(maxFiles);
-
-            // Dispose file
-            reader.Dispose();
-
-            return outputFiles;
         }
 
         private void RenameIfOnlyFile(int fileIndex)
