@@ -224,14 +224,12 @@ namespace Miberia.T12Data.Sql.Parser {
 			Miberia.T12Data.Sql.Ast.TdModifyUserFirstOptions tdModifyUserFirstOptions1 = default;
 			Zenletia.Parsers.Coco.Token comma1 = default;
 			Miberia.T12Data.Sql.Ast.TdModifyUserLastOptions tdModifyUserLastOptions2 = default;
-			// If the input fragment cannot be allocated, a node is still built from the
-			// all-default fields, so callers get a ModifyUser whose user, name, AS and option
-			// parts are all unset instead of null.
+			// If the input fragment cannot be allocated, the rule does not match and null is
+			// returned to the caller.
 			if (!s.MλAlloc(ref _fragment_))
 			{
-				_fragment_.Restore();
-				_fragment_.SyncParent();
-				return CreateModifyUser(modify, _USER, name, _AS, tdModifyUserFirstOptions1, comma1, tdModifyUserLastOptions2);
+				_fragment_.Reset(_position_);
+				return null;
 			}
 			_position_ = _fragment_.RootIndex;
 			var headMatched = false;
