@@ -40,12 +40,12 @@ namespace Miberia.T12Data.Sql.Parser
             bool tryAlternative = false;
             bool restore = false;
             bool parsed = false;
-            // If no cursor can be allocated, the loop below still runs once through the IN branch.
-            // The restore flag brings the cursor back first.
+            // If no cursor can be allocated, the loop below is skipped and control goes on to the
+            // recovery pass.
             if (!s.MλAlloc(ref cursor))
             {
-                restore = true;
-                tryAlternative = true;
+                restore = false;
+                tryAlternative = false;
             }
             else
             {
@@ -343,10 +343,9 @@ namespace Miberia.T12Data.Sql.Parser
             bool parsed = false;
             if (!s.MλAlloc(ref cursor))
             {
-                cursor.c.Restore();
                 stateToTry |= 1u;
                 closingCaseToken = savedClosingCaseToken;
-                parsed = true;
+                parsed = false;
             }
             else
             {
