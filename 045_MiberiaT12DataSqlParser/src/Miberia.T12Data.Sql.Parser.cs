@@ -36,14 +36,12 @@ public partial class TdParser : SqlParser
 		SqlName savedName = name;
 		Token savedAllToken = allToken;
 		Fragment<Token> fragment;
-		// When the fragment cannot be allocated, a definition built from all-null parts is
-		// returned instead of null. This differs from the failure path at the end, which returns
-		// null.
+		// When the fragment cannot be allocated, null is returned, as on the failure path at the
+		// end.
 		if (!s.MλAlloc(ref cu))
 		{
-			cu.c.Restore();
-			cu.c.SyncParent();
-			return CreateIndexCreateDefinition(uniqueToken, indexToken, name, allToken, columns, ordering, loading);
+			cu.c.Reset(rootIndex);
+			return null;
 		}
 		rootIndex = cu.c.RootIndex;
 		cu.c.Save();
