@@ -32,9 +32,8 @@ public partial class TdParser : SqlParser
 		SqlColumnNameList columnNameList = null;
 		if (!s.MλAlloc(ref cursor))
 		{
-			cursor.c.Restore();
-			cursor.c.SyncParent();
-			return CreateJsonPublish(jsonPublishKeyword, lpar, onExpression, usingClause, rpar, asClause, columnNameList);
+			cursor.c.Reset(JsonPublishMark);
+			return null;
 		}
 		JsonPublishMark = cursor.c.RootIndex;
 		if (!cursor.c.MoveNext())
@@ -222,9 +221,8 @@ public partial class TdParser : SqlParser
 		SqlColumnNameList columnNameList = null;
 		if (!s.MλAlloc(ref cursor))
 		{
-			cursor.c.Restore();
-			cursor.c.SyncParent();
-			return CreateGeometryToRows(geometryToRowsKeyword, lpar, onExpression, usingClause, rpar, asClause, columnNameList);
+			cursor.c.Reset(GeometryToRowsMark);
+			return null;
 		}
 		GeometryToRowsMark = cursor.c.RootIndex;
 		if (!cursor.c.MoveNext())
