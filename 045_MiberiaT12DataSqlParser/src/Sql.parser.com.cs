@@ -32,9 +32,7 @@ namespace Miberia.T12Data.Sql.Parser
 
 			if (!(s . MλAlloc ( ref cursor ) ))
 			{
-				cursor . c . Restore();
-				cursor . c . SyncParent();
-				return CreateEndIsolatedLoading ( endToken , concurrentToken , isolatedToken , loadingToken , forToken , queryBandToken , literal , overrideSession );
+				return null;
 			}
 			// This is the position every failure path resets to, so a failed statement consumes no
 			// tokens.
