@@ -62,11 +62,11 @@ namespace Miberia.T12Data.Sql.Parser
 
             CursorForFragment<Token> stream;
             stream = default(CursorForFragment<Token>);
-            // If no cursor can be allocated over the fragment, control jumps into the backtrack
-            // chain. The bit-1 test there is still clear, so it reaches Restore before any Save.
+            // If no cursor can be allocated over the fragment, control skips the backtrack chain
+            // and returns default, since there is no cursor to restore or reset.
             if (!s.MλAlloc(ref stream))
             {
-                goto MλNEXT_0_Local;
+                goto MλEPSILON_Local;
             }
             // Stored before the first MoveNext, so a reset also undoes the END token.
             luo__Rollback__Local = stream.c.RootIndex;
