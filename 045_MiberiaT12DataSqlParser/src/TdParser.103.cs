@@ -638,6 +638,11 @@ namespace Miberia.T12Data.Sql.Parser
                     return CreateQueryBand(p1, p2, p4, p6);
                 }
             }
+            else
+            {
+                body.c.Reset(m);
+                return null;
+            }
             // This is reached when the optional NotDefault is absent or does not match. The query
             // band is still valid. For example, "QUERY_BAND = 'x'" followed by a comma yields a
             // node without NotDefault, and the comma stays for the option list.
