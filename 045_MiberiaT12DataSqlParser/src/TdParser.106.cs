@@ -186,16 +186,15 @@ namespace Miberia.T12Data.Sql.Parser
             var rpar2 = rpar;
             var lpar2 = lpar;
 
-            // When allocation fails, this path still builds a node, but no OF keyword or list has
-            // been read, so _of, columnNames and commas are still default. The result is not null
-            // here, unlike the other failure exits.
+            // When allocation fails, no OF keyword or list has been read, so _of, columnNames and
+            // commas are still default. The result is null here, like the other failure exits.
             if(!s.MλAlloc(out var fragment))
             {
                 fragment.c.Restore();
                 flags |= HAS_POSSIBLE_ERROR_BETWEEN_COLUMN_LIST_AND_RPAR;
                 rpar = rpar2;
-                fragment.c.SyncParent();
-                return CreateSqlOfColumns(_of, lpar, columnNames, commas, rpar);
+                fragment.c.Reset(idx);
+                return null;
             }
 
             idx = fragment.c.RootIndex;
