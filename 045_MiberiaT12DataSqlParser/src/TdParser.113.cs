@@ -225,11 +225,9 @@ public partial class TdParser : SqlParser
         cursor.c.Reset(startId);
         goto fail;
 
-        // Jumping into the second-part fallbacks with an unallocated cursor skips the first part
-        // entirely.
+        // An allocation failure means no part can be matched, so the method returns null.
         ALLOC_FAILED:
-        cursor.c.Restore();
-        goto ALTERNATIVES_ONE;
+        goto fail;
 
         #region . . . Final Code Block . . .
 
@@ -479,9 +477,8 @@ public partial class TdParser : SqlParser
         Fragment<Token> fragment;
         if (!s.MλAlloc(ref cursor))
         {
-            // An allocation failure goes to the fallback chain. With both labels clear it restores
-            // and retries the following steps.
-            goto match2;
+            // An allocation failure means USING cannot be matched, so the method returns null.
+            goto fail;
         }
         startId = cursor.c.RootIndex;
         if (!cursor.c.MoveNext())
