@@ -181,6 +181,7 @@ namespace Miberia.T12Data.Sql.Parser
                                                             st2 &= 4294967294u;
                                                             // cc29 starts at the count already held in
                                                             // _bRight30. A null list counts as zero.
+                                                            _bRight30 = null;
                                                             int cc29 = _bRight30 == null ? 0 : _bRight30.Count;
                                                             Miberia.AnsiSql.AST.ISqlStatement _tRight30Idx30i;    /* $tRight30Idx30@i */
                                                             while (true)
