@@ -544,7 +544,7 @@ namespace Miberia.T12Data.Sql.Parser
             
             if (!fragment.MλAlloc(ref s))
             {
-                goto label3;
+                goto label7;
             }
             index = s.c.RootIndex;
             if (!s.c.MoveNext())
