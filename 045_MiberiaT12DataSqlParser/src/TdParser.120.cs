@@ -95,8 +95,10 @@ namespace Miberia.T12Data.Sql.Parser
 			else { __c.c.Rollback(); }
 
 			// Re-initialize for FALLOUT
-			RuntimeMatcherOps.SetLength(dots, __test.Value.dots);
-			RuntimeMatcherOps.SetLength(names, __test.Value.names);
+			if (__test.HasValue) {
+				RuntimeMatcherOps.SetLength(dots, __test.Value.dots);
+				RuntimeMatcherOps.SetLength(names, __test.Value.names);
+			}
 			// Trimming to the prior count also removes the identifier bound at the start, so a
 			// failed match leaves no partial names behind.
 			RuntimeMatcherOps.SetLength(names, __priorNames);
