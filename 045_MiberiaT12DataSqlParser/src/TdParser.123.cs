@@ -316,6 +316,11 @@ namespace Miberia.T12Data.Sql.Parser
                 }
                 b.c.Rollback();
             }
+            if (start is null)
+            {
+                b.c.Reset(i);
+                return null;
+            }
             b.c.Restore();
             b.c.SyncParent();
             // Reached when the optional second part is absent; the result then has a null third
