@@ -143,10 +143,9 @@ namespace Miberia.T12Data.Sql.Parser
             stream = default(CursorForFragment<Token>);
             if (!s.MλAlloc(ref stream))
             {
-                // With no cursor, control goes to Restore and then into the alternative chain.
-                // Every alternative then tests stream.c.Value, which the null check turns into a
-                // failure.
-                goto MλNEXT_POS_00661_0_Local;
+                // With no cursor, control goes straight to the failure exit and default is
+                // returned.
+                goto MλEPSILON_Local;
             }
             luo__Rollback__Local = stream.c.RootIndex;
             // An empty fragment has no keyword, so it fails at once.
