@@ -710,6 +710,11 @@ namespace Miberia.T12Data.Sql.Parser
                         }
                     }
 
+                    if (LPAR != null && RPAR == null)
+                    {
+                        cursor.c.Reset(root);
+                        return null;
+                    }
                     cursor.c.SyncParent();
                     return CreateLockingQuery(LockingClause, LPAR, LockingQuery, RPAR);
                 }
