@@ -145,8 +145,8 @@ namespace Miberia.T12Data.Sql.Parser
 						{
 							cursorForFragment.c.Sync();
 							cursorForFragment.c.Commit();
-							// This branch returns only when Select yields a SqlSetQuery and the
-							// set-operator tail after it also parses.
+							// When Select yields a SqlSetQuery, a set-operator tail after it is
+							// tried. Otherwise, or if the tail fails, the plain query is returned.
 							if (select is Miberia.AnsiSql.AST.SqlSetQuery sqlSetQuery)
 							{
 								cursorForFragment.c.Save();
@@ -164,6 +164,8 @@ namespace Miberia.T12Data.Sql.Parser
 									return setQuery;
 								}
 							}
+							cursorForFragment.c.SyncParent();
+							return select;
 						}
 					}
 				}
