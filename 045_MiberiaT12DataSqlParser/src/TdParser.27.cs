@@ -325,14 +325,10 @@ namespace Miberia.T12Data.Sql.Parser {
             Zenletia.Parsers.Coco.Token alloptional2 = null;
             var alloptional2Start = alloptional2;
 
-            // With no cursor to allocate, the rule builds a node from the null tokens instead of
-            // failing.
+            // With no cursor to allocate, the rule fails and returns null.
             if (!s.MλAlloc(ref sc)) {
-                sc.c.Restore();
-                repls0 |= 1u;
-                alloptional2 = alloptional2Start;
-                sc.c.SyncParent();
-                return this.CreateDropTable(drop, tempopt1, table2, name2, alloptional2);
+                sc.c.Reset(scStart);
+                return null;
             }
             scStart = sc.c.RootIndex;
             sc.c.Save();
