@@ -70,10 +70,10 @@ namespace Miberia.T12Data.Sql.Parser {
                     }
                 }
             }
-            // The suffix tokens are consumed but no node is returned. Null tells the caller this
+            // The position is reset and no node is returned. Null tells the caller this
             // alternative does not apply.
             if (followedBySuffix) {
-                cursor.c.SyncParent();
+                cursor.c.Reset(rootIndex);
                 return null;
             }
             // Second pass: the position is reset to the start and the asterisk is parsed again,
