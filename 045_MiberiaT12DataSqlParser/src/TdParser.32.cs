@@ -384,7 +384,7 @@ namespace Miberia.T12Data.Sql.Parser
                 tktime_0 = tktimezone;
                 // Both tokens must match to count as TIME ZONE; a lone TIME or ZONE still goes
                 // down the expression path.
-                if (tktime_0.kind != Miberia.AnsiSql.Parser.Tokens._TIME || tkzone.kind != Miberia.AnsiSql.Parser.Tokens._ZONE)
+                if (tktime_0.kind != Miberia.AnsiSql.Parser.Tokens._TIME || tkzone == null || tkzone.kind != Miberia.AnsiSql.Parser.Tokens._ZONE)
                 {
                     exp_a = Expression(in s);
                     if (!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(exp_a))
