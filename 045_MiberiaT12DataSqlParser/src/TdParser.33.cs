@@ -450,12 +450,8 @@ protected override Miberia.AnsiSql.AST.SqlCreateTypeBaseBody TypeBody(in Avx s)
 	}
 	}
 	else {
-	// Reached when AS does not match. The attribute is marked as skipped and built is set, so the
-	// body is created from the defaults.
-	ce |= 1u;
-	cursor.c.Restore();
-	cm = lObj3b;
-	built = true;
+	// Reached when the fragment cannot be allocated. Nothing is built, so the rule falls back below.
+	built = false;
 	}
 	if (built) {
 	cursor.c.SyncParent();
@@ -566,9 +562,9 @@ protected virtual Miberia.T12Data.Sql.Ast.TdSchemaWith SchemaWith(in Avx s)
 	}
 	else {
 	cursor.c.Sync();
-	// The list rule can succeed while leaving commas null if there is only one property, so this
-	// check can reject a single-property list.
-	if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<System.Collections.Generic.IList<eBvx>>(cg) || FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<System.Collections.Generic.IList<Token>>(ch)) {
+	// The list rule can succeed while leaving commas null if there is only one property, so only
+	// the property list is checked here.
+	if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<System.Collections.Generic.IList<eBvx>>(cg)) {
 	cursor.c.Rollback();
 	}
 	else {
