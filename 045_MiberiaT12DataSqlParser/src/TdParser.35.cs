@@ -213,6 +213,7 @@ namespace Miberia.T12Data.Sql.Parser {
                                     RuntimeOps.AddBinding(ref exprs, p_3);
                                 }
                                 c.c.Commit(); // b_2
+                                c.c.Commit(); // b_0
                             }
                             // Discard the b_0 checkpoint. The closing parenthesis must follow the
                             // last consumed token.
