@@ -439,6 +439,7 @@ public partial class TdParser : SqlParser
       CursorForFragment<Token> λCursor___0 = default;
       uint λState___0 = 0u;
       int RestoreTokenIndex___0 = 0;
+      bool λStartsWithIf___0 = false;
       Fragment<Token> λFragment___0;
       
       if (s.MλAlloc(ref λCursor___0))
@@ -455,6 +456,7 @@ public partial class TdParser : SqlParser
           {
             MλMatched(λCursor___0.Value);
             Token IfKeyword___0 = λCursor___0.Value;
+            λStartsWithIf___0 = true;
             λCursor___0.Save();
 
             SqlExpr? Condition___0 = null;
@@ -622,13 +624,16 @@ public partial class TdParser : SqlParser
 
       SqlIfStatement? λSqlIfStatementReduction___0 = null;
       SqlIfStatement? λSqlIfStatementResult___0 = null;
-      // This recovery runs for every failure of the strict form, whatever the first token was. It
+      // This recovery runs for a failure of the strict form only when the first token was IF. It
       // starts from the original fragment, because the cursor has already been reset.
-      λSqlIfStatementReduction___0 = (TryRecover(in s, IfStatRecovery, SqlIfStatement.Factory));
-      if (!(λSqlIfStatementReduction___0.MλIsFail()))
+      if (λStartsWithIf___0)
       {
-        λSqlIfStatementResult___0 = λSqlIfStatementReduction___0;
-        return λSqlIfStatementResult___0;
+        λSqlIfStatementReduction___0 = (TryRecover(in s, IfStatRecovery, SqlIfStatement.Factory));
+        if (!(λSqlIfStatementReduction___0.MλIsFail()))
+        {
+          λSqlIfStatementResult___0 = λSqlIfStatementReduction___0;
+          return λSqlIfStatementResult___0;
+        }
       }
       return null;
     }
