@@ -221,8 +221,8 @@ namespace Miberia.T12Data.Sql.Parser
                             {
                                 this.MλMatched(_fragId.c.Value);
                                 Token _cr_sEND = (Token)_fragId.c.Value;
-                                // Optional end label. It is taken only when a name is followed by
-                                // something that is not a colon; a name followed by a colon is
+                                // Optional end label. It is taken when a name is not followed by a
+                                // colon; a name followed by a colon is
                                 // treated as the start of something else and the label is dropped.
                                 SqlName _cr_Opt_cId = null;
                                 Token _cr_Opt_cColon = null;
@@ -257,13 +257,18 @@ namespace Miberia.T12Data.Sql.Parser
                                             this.MλMatched(_cr_Opt_cColon);
                                         }
                                     }
+                                    else
+                                    {
+                                        // No token follows the name, so it is the END label.
+                                        _keepName = true;
+                                    }
                                 }
                                 else
                                 {
                                     _fragId.c.Rollback();
                                 }
 
-                                // Reached when there was no name, no token after the name, or the
+                                // Reached when there was no name, or the
                                 // name was followed by a colon. The first time, the cursor
                                 // restores to the point just after END and the label is cleared;
                                 // since bit 2 starts clear here, the return null branch is not

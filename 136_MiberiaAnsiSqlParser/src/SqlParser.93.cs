@@ -255,9 +255,9 @@
 					handler = savedHandler;
 				}
 
-				// An optional name after END is kept as the block's end name only when the token
-				// after it is not a colon. A name followed by a colon is a label for the next
-				// statement, so it is restored to the stream.
+				// An optional name after END is kept as the block's end name when no colon follows
+				// it. A name followed by a colon is a label for the next statement, so it is
+				// restored to the stream.
 				b.c.Save();
 				savedName = endName;
 				b.c.Save();
@@ -282,6 +282,11 @@
 						{
 							MλMatched(next);
 						}
+					}
+					else
+					{
+						// No token follows the name, so it is the END label.
+						keepName = true;
 					}
 				}
 				// In every case where keepName stays false, the saved position is restored and
