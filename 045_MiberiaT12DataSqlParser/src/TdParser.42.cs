@@ -297,7 +297,7 @@ namespace Miberia.T12Data.Sql.Parser
         label_4: ;
             c.CreateSlice(index, ref slice);
             //---Start of if
-            if ((begin == null || end == null) && statementWithDelims == null)
+            if ((begin != null && end == null) || ((begin == null || end == null) && statementWithDelims == null))
             {
                 goto label_5;
             }
