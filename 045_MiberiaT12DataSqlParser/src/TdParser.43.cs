@@ -584,14 +584,10 @@ namespace Miberia.T12Data.Sql.Parser
             Token savedRightParen = rightParen;
             SqlSignedNumericLiteral savedNumber = number;
             Token savedLeftParen = leftParen;
-            // When no cursor can be allocated, this returns a time-series option whose tokens are
-            // all still null.
+            // When no cursor can be allocated, no option is found at this position.
             if (!s.MλAlloc(ref cursor))
             {
-                cursor.c.Restore();
-                cursor.c.CreateSlice(start, ref slice);
-                cursor.c.SyncParent();
-                return CreateTimeSeriesPrimaryTimeIndex(sequenceToken, leftParen, number, rightParen);
+                return null;
             }
             sequenceStart = cursor.c.RootIndex;
             if (cursor.c.MoveNext())
