@@ -249,9 +249,8 @@ public partial class TdParser : SqlParser
 
         if (!s.MλAlloc(out cursor))
         {
-            cursor.c.Restore();
-            cursor.c.SyncParent();
-            return CreateRangeNExpression(times, expression, andEnd, eachRangeSize);
+            cursor.c.Reset(rootIndex);
+            return null;
         }
 
         rootIndex = cursor.c.RootIndex;
