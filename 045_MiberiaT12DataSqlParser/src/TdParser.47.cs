@@ -265,6 +265,7 @@ public partial class TdParser : SqlParser
 		else
 		{
 			it.c.Restore();
+			return null;
 		}
 		it.c.SyncParent();
 		return CreateLocking(lockOrLocking, config, preposition, lockingType, modeToken, nowaitToken);
