@@ -110,7 +110,7 @@ namespace Miberia.T12Data.Sql.Parser {
         {
             var result = new TdCollectUsingMaxValueLengthOption(
                 system: ToAtom(system, Keyword.System),
-                maxValueLength: ToAtom(maxValueLength, TdKeyword.MaxIntervals),
+                maxValueLength: ToAtom(maxValueLength, TdKeyword.MaxValueLength),
                 number: number == null ? null : ToAtom(number, ToLiteral(number)),
                 forCurrent: forCurrent);
             return result;
