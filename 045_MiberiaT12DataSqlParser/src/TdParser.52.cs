@@ -445,7 +445,8 @@ public partial class TdParser : SqlParser
 		}
 		else
 		{
-			c.c.Restore();
+			c.c.Reset(mCLevels);
+			return null;
 		}
 
 		c.c.SyncParent();
