@@ -25,7 +25,7 @@ namespace Miberia.T12Data.Sql.Parser {
             Zenletia.Parsers.Coco.Token _STORAGE0 = null, _FORMAT0 = null, _BSON0 = null, _AVRO0 = null, temp0 = null;
             var temp1 = _AVRO0;
             if (!s.AcquireCursor(ref fork0))
-                goto nextAlternative;
+                goto returnNull;
             idx = fork0.RootIndex;
             if (!fork0.MoveNext())
                 goto returnNull;
@@ -163,8 +163,8 @@ namespace Miberia.T12Data.Sql.Parser {
             returnNull:
             fork0.Reset(idx);
             goto endOfNonTerminal0;
-            // Reached only when no cursor could be acquired; this path leads to the backtracking
-            // handlers, which end in returnNull.
+            // Not reached from the rule's entry, since a failed cursor acquisition goes straight
+            // to returnNull; this path leads to the backtracking handlers, which end in returnNull.
             @nextAlternative:
             if ((mask & 2u) == 0u)
                      {
