@@ -246,10 +246,9 @@ protected override ISqlPostArgument PostArgument(in Fragment<Token> s)
             SqlNullsFirstLast Mλ_8=MF23;
             if(!s.MλAlloc(ref cc)) // Alloc
             {
-                // If no cursor can be allocated, the code jumps into the optional-suffix block
-                // with MλM still at zero. That block then restores and commits, so this path can
-                // produce a direction node with a null keyword.
-                goto MλL15;
+                // If no cursor can be allocated, the code resets and moves on to the next
+                // alternative.
+                goto MλL17;
             }
             MλP=cc.c.RootIndex; // Save
             if(!cc.c.MoveNext())
