@@ -38,8 +38,8 @@ public partial class TdParser : SqlParser
                 ? new TdWindowSpecification(
                     ToAtom(lpar, Punctuator.Lpar),
                     id,
-                    Option.New(wpc),
-                    Option.New(ob),
+                    Option.NewNullable(wpc),
+                    Option.NewNullable(ob),
                     wt,
                     wfc,
                     ToAtom(rpar, Punctuator.Rpar))
@@ -100,8 +100,8 @@ public partial class TdParser : SqlParser
     /// </summary>
     protected List<SqlArgumentBase> TokenToArgumentList(IList<Token> stList)
     {
-        // Any exception thrown while converting a token yields null instead of a partial list, so
-        // callers must handle a null argument list.
+        // Any exception thrown while converting a token is passed on to the caller instead of
+        // returning a partial list.
         try
         {
             List<SqlArgumentBase> l = new List<SqlArgumentBase>();
@@ -112,9 +112,9 @@ public partial class TdParser : SqlParser
             }
             return l;
         }
-        catch (System.Exception e)
+        catch (System.Exception)
         {
-            return null;
+            throw;
         }
     }
 
