@@ -223,6 +223,11 @@ namespace Miberia.T12Data.Sql.Parser
                 }
             }
 
+            if (w0 is null)
+            {
+                cursor.c.Reset(root);
+                return null;
+            }
             // Reached when WITH did not match or its value failed. Restore rewinds to the point
             // saved after CURRENT, and the node is built as if no tail were written, so "TO
             // CURRENT WITH junk" still parses its first part.
