@@ -678,8 +678,8 @@ namespace Miberia.T12Data.Sql.Parser
 					c.c.Save();
 					ci = c.c.CreateFragment();
 					// The items are a comma-separated sequence of expressions, each with an
-					// optional AS clause, with bounds 0 and int.MaxValue.
-					if (NullableFailTest.MλIsFail<bool>(base.Seq<SqlExpr, TdParser>(this, ref ci, new BaseParser.SequenceElementParser<SqlExpr, TdParser>((TdParser p, Fragment<Token> s2) => p.ExpressionWithOptionalAsClause(ref s2, false)), SqlTokens._COMMA, ref xexprs, ref commas, false, 0, int.MaxValue)))
+					// optional AS clause, with bounds 1 and int.MaxValue.
+					if (NullableFailTest.MλIsFail<bool>(base.Seq<SqlExpr, TdParser>(this, ref ci, new BaseParser.SequenceElementParser<SqlExpr, TdParser>((TdParser p, Fragment<Token> s2) => p.ExpressionWithOptionalAsClause(ref s2, false)), SqlTokens._COMMA, ref xexprs, ref commas, false, 1, int.MaxValue)))
 					{
 						c.c.Rollback();
 						// The item list has no absent alternative of its own, so its failure goes
