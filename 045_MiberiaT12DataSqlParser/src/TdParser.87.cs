@@ -22,7 +22,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// <summary>
         /// Matches the period keywords after tkon in this order: OVERLAPS, MEETS OR OVERLAPS, then
         /// OVERLAPS OR MEETS. The first alternative that matches is returned. The bare OVERLAPS
-        /// form consumes one token and returns without looking at what follows it. Returns null
+        /// form consumes one token and is passed over when OR MEETS follows it. Returns null
         /// when none matches.
         /// </summary>
         protected virtual TdOnOverlapsValues OnOverlapsValues(Token tkon, in Fragment<Token> s) 
@@ -43,10 +43,18 @@ namespace Miberia.T12Data.Sql.Parser
                     } else {
                         MλMatched(cur1.c.Value);
                         tkoverlaps = cur1.c.Value;
-                        // SyncParent is called only on a full match, just before the node is
-                        // built.
-                        cur1.c.SyncParent();
-                        return CreateTdOnOverlaps(tkon,tkoverlaps);
+                        // OVERLAPS followed by OR MEETS is left to the third alternative.
+                        cur1.c.Save();
+                        bool orMeets = cur1.c.MoveNext() && cur1.c.Value is Token tkor0 && tkor0.MλMatch<RObjectType>(_OR,this,default(RObjectType))
+                            && cur1.c.MoveNext() && cur1.c.Value is Token tkmeets0 && tkmeets0.MλMatch<RObjectType>(_MEETS,this,default(RObjectType));
+                        cur1.c.Restore();
+                        cur1.c.Rollback();
+                        if (!orMeets) {
+                            // SyncParent is called only on a full match, just before the node is
+                            // built.
+                            cur1.c.SyncParent();
+                            return CreateTdOnOverlaps(tkon,tkoverlaps);
+                        }
                     }
                 }
             }
