@@ -542,6 +542,7 @@ namespace Miberia.T12Data.Sql.Parser
       {
         sʹ.Restore();
         mayBeUsingInSession_Session = savedInSession;
+        return null;
       }
       sʹ.SyncParent();
       return CreateBeginIsolatedLoading(begin, concurrent, isolated, loading, on, exceptSchemas, exceptSchemasSeparatorTokens, @using, queryBand, queryBandLiteral, mayBeUsingInSession_Session);
