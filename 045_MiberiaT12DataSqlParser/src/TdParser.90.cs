@@ -295,6 +295,7 @@ matched_not_c061bf971ed447b2bc96aa30aced10a6:
         _IDENTITY_ba3a43cc191a407a9e14fb7ebc18b452 = cur.Value;
                 goto option_done_22b52a0a9e084e2c9764fa30cd50cf47_2;
         }
+        goto rollback_22b52a0a9e084e2c9764fa30cd50cf47_3;
 // A token other than IDENTITY is not consumed: the cursor is restored, the IDENTITY slot returns
 // to default and the match still succeeds.
 alternative_add_30cb095dcbdc4b2690b7a8b3d8018598_0:
