@@ -101,7 +101,8 @@ namespace Miberia.T12Data.Sql.Parser {
                 step = ReplaceLoggingStep.WithOptions;
             }
             else {
-                step = ReplaceLoggingStep.LimitFallback;
+                cursor.c.Reset(rootIndex);
+                return null;
             }
             // Each optional clause is tried present first and skipped second. A failure further on
             // walks back through the fallbacks in reverse order, so every present/absent
