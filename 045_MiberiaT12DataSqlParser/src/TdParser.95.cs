@@ -149,9 +149,10 @@ public partial class TdParser : SqlParser {
 		TdAlterPartitioning? partition_1 = null, partition_1_ = partition_1;
 		bm<Token?, int, Token?>? parenthesesMark = null;
 		bl<int, int>? commaMark = null;
+		var commasMark_2 = 0;
 		Fragment<Token> fragment;
 		if (!s.MλAlloc(ref cursor)) {
-			goto RetryPartition;
+			goto Fail;
 		}
 		orgIndex_0 = cursor.c.RootIndex;
 		if (!cursor.c.MoveNext()) {
@@ -268,8 +269,9 @@ public partial class TdParser : SqlParser {
 		else {
 			Failures &= ~2u;
 			// The snapshot is taken before LPAR, so dropping the column list restores RPAR, LPAR
-			// and the name count together.
+			// and the name and comma counts together.
 			parenthesesMark = new bm<Token?, int, Token?>(RPAR, idsStore_2?.Count ?? 0, LPAR);
+			commasMark_2 = commasStore_2?.Count ?? 0;
 			if (cursor.c.Value is null || !cursor.c.Value.MλMatch(SqlTokens._LPAR, this, default(RObjectType))) {
 				this.MλFailed(cursor.c.Value);
 				goto RetryParentheses;
@@ -361,6 +363,7 @@ public partial class TdParser : SqlParser {
 			Failures |= 2;
 			RPAR = parenthesesMark!.rpar;
 			MatcherOps.SetLength(idsStore_2, parenthesesMark.ids);
+			MatcherOps.SetLength(commasStore_2, commasMark_2);
 			LPAR = parenthesesMark.lpar;
 			goto AfterParentheses;
 		}
