@@ -110,9 +110,9 @@ namespace Miberia.T12Data.Sql.Parser
 			}
 			else
 			{
-				// When no cursor could be allocated, this enters the retry chain. With every bit
-				// still clear, RetryReferencing restores and jumps to TriggeredActionStep.
-				step = RetryReferencing;
+				// When no cursor could be allocated, the rule fails at once, as the other rules do.
+				cursorForFragment.c.Reset(oldEndIndex_X1);
+				return null;
 			}
 			while (true)
 			{
