@@ -77,9 +77,9 @@ public partial class TdParser {
             ri = fl.c.RootIndex;
             retry = ParseFrom(Start);
         } else {
-            // When the fragment cannot be allocated, starting with the lowest bit lets the loop
-            // walk every part and end in the failure return.
-            retry = AsClauseBit;
+            // When the fragment cannot be allocated, no part can be parsed and the whole call fails.
+            fl.c.Reset(ri);
+            return null;
         }
 
         // backtrack to the latest optional part not yet tried absent
