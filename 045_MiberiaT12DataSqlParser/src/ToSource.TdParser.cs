@@ -567,6 +567,10 @@ namespace Miberia.T12Data.Sql.Parser
                     goto PRODLBL_0_3;
                 }
             }
+            else
+            {
+                goto PRODLBL_0_4;
+            }
             // The second condition is optional. On its first failure, the save point taken after
             // the first condition is restored, and the node is built with _0_var3 reset to null.
             if ((state_0 & (1U << 0)) == 0U)
