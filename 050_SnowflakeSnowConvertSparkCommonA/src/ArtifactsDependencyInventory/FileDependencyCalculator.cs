@@ -33,11 +33,12 @@ public class FileDependencyCalculator
         DependencyGraph dependencyGraph)
     {
         var fileInventoryItem = Enumerable.Empty<Contracts.Assessment.CsvInventories.ArtifactDependencyInventory.ArtifactDependency>();
-        // The lookup keys were normalized when the table was built, but sourceFile is used here as
-        // given.
-        if (filesWithUserDefinedImports.ContainsKey(sourceFile))
+        // The lookup keys were normalized when the table was built, so sourceFile is normalized
+        // the same way before the lookup.
+        var normalizedSourceFile = sourceFile.NormalizePath();
+        if (filesWithUserDefinedImports.ContainsKey(normalizedSourceFile))
         {
-            var filesWithUserDefined = filesWithUserDefinedImports[sourceFile];
+            var filesWithUserDefined = filesWithUserDefinedImports[normalizedSourceFile];
             // This query is lazy. The artifacts are built, and the graph relationships added, only
             // when the result is enumerated, and they are built again on every enumeration. Import
             // names that resolve to the same file are grouped into one dependency.
