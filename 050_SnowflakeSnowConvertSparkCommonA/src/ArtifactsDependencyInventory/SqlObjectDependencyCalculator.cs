@@ -110,7 +110,9 @@ public class SqlObjectDependencyCalculator
         // Union removes duplicate tuples, so a reference listed twice in the same input yields one
         // artifact, while the same reference in both inputs stays as two entries with opposite
         // flags.
-        return listMissingReferences.Union(listReferences);
+        return listMissingReferences.UnionBy(
+            listReferences,
+            t => (t.Item1.File, t.Item1.Cell, t.Item1.Line, t.Item1.Name, t.Item1.Category, t.Item1.Dialect, t.Item2));
     }
 
     /// <summary>
