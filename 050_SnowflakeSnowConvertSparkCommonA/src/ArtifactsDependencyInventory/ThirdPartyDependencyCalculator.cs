@@ -98,7 +98,7 @@ public class ThirdPartyDependencyCalculator
                 .OrderByDescending(importUsageItem => importUsageItem.Element)
                 .GroupByMatch(
                     importUsageItem => importUsageItem.Element,
-                    (importUsageItemA, importUsageItemB) => importUsageItemA.Element.StartsWith(importUsageItemB.Element));
+                    (importUsageItemA, importUsageItemB) => importUsageItemA.Element == importUsageItemB.Element || importUsageItemA.Element.StartsWith(importUsageItemB.Element + "."));
         return groupedItems;
     }
 }
