@@ -58,9 +58,9 @@ public class ConversionStatusLibraryData
 
         // If there's no direct match, check each possible prefix of the full package name
         var partsOfPackageName = packageName.Split('.');
-        // Tries the shortest prefix first, so for "a.b.c" the entry "a" wins over "a.b". The last
+        // Tries the longest prefix first, so for "a.b.c" the entry "a.b" wins over "a". The first
         // pass rebuilds the full name, which already missed above.
-        for (var i = 1; i <= partsOfPackageName.Length; i++)
+        for (var i = partsOfPackageName.Length; i >= 1; i--)
         {
             // For "a.b.c" with i = 2, this gives "a.b".
             var wildcardPackagePrefix = string.Join(".", partsOfPackageName[..i]);
