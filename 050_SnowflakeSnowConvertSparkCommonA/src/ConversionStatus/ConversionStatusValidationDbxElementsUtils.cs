@@ -23,8 +23,7 @@ public static class ConversionStatusValidationDbxElementsUtils
     public const int Ewi = 5;
 
     /// <summary>
-    /// Static and never cleared, so errors pile up across calls and the expected count covers every
-    /// file checked in the process.
+    /// Cleared and used under a lock by each VerifyConversionStatus call.
     /// </summary>
     private static readonly List<StatusErrorInfo> ErrorList = new ();
     private static readonly string[] ValidStatusValues = MappingStatusUtils.GetValues();
@@ -44,21 +43,25 @@ public static class ConversionStatusValidationDbxElementsUtils
     private const string MappingStatusColumn = "MAPPING_STATUS";
     private const string EwiColumn = "EWI";
     /// <summary>
-    /// Not anchored, so a code passes if the pattern appears anywhere in it; connect codes such as
+    /// Anchored, so the whole code must match the pattern; connect codes such as
     /// the SPRKCNTPY default do not match.
     /// </summary>
-    private const string EwiCodePattern = "((SPRK|PNDS)(PY|SCL)[0-9]{4})";
+    private const string EwiCodePattern = "^((SPRK|PNDS)(PY|SCL)[0-9]{4})$";
     private const string False = "FALSE";
     private const string True = "TRUE";
 
     public static void VerifyConversionStatus(string fileName, IEnumerable<string[]> data, int expectedErrors)
     {
-        // Only the header is checked here. VerifyRows then gets every line including the header,
-        // so the header is also checked as row 0.
-        VerifyHeader(data.First());
-        VerifyRows(data.ToList());
+        // Only the header is checked here. VerifyRows then gets every line after the header,
+        // so the first data line is row 0.
+        lock (ErrorList)
+        {
+            ErrorList.Clear();
+            VerifyHeader(data.First());
+            VerifyRows(data.Skip(1).ToList());
 
-        ErrorList.Should().HaveCount(expectedErrors, $"File {fileName}, ErrorList missmatch");
+            ErrorList.Should().HaveCount(expectedErrors, $"File {fileName}, ErrorList missmatch");
+        }
     }
 
     private static void AddError(string errorMessage, int line = 0)
@@ -76,7 +79,7 @@ public static class ConversionStatusValidationDbxElementsUtils
         var headersText = string.Join(",", headers);
         if (!ColumnsHeader.Equals(headersText))
         {
-            AddError("Header values does not match expected ones", 1);
+            AddError("Header values does not match expected ones", -1);
         }
     }
 
@@ -94,8 +97,14 @@ public static class ConversionStatusValidationDbxElementsUtils
 
     private static void VerifyRow(string[] row, List<string> fullnames, int line)
     {
-        // Columns are read by index before the length check, so a row shorter than five fields
-        // throws instead of being reported.
+        // The length is checked before columns are read by index, so a row shorter than five fields
+        // is reported instead of throwing.
+        VerifyRowLength(row, line);
+        if (row.Length <= MappingStatus)
+        {
+            return;
+        }
+
         var category = row[Category];
         var fullname = row[Element];
         var toolSupported = row[ToolSupported];
@@ -106,7 +115,6 @@ public static class ConversionStatusValidationDbxElementsUtils
         var ewiCode = row.Length > Ewi ? row[Ewi] : "noEwi_Code";
         var mappingStatus = MappingStatusUtils.Parse(status);
 
-        VerifyRowLength(row, line);
         VerifyFullName(fullname, fullnames, line);
         VerifyBooleanColumns(toolSupported, ToolSupportedColumn, line);
         VerifyBooleanColumns(snowflakeSupported, SnowflakeSupportedColumn, line);
