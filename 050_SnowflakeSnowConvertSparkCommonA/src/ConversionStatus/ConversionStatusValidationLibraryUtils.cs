@@ -8,8 +8,8 @@ using Snowflake.SnowConvert.SparkCommon.Utils;
 namespace Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;
 
 /// <summary>
-/// Static validator for the library mapping table; errors collect in one static list shared by
-/// every call, so results from earlier calls stay in the list and are returned again.
+/// Static validator for the library mapping table; errors collect in one static list that is
+/// cleared at the start of each call, and each call returns its own copy.
 /// </summary>
 public static class ConversionStatusValidationLibraryUtils
 {
@@ -21,8 +21,7 @@ public static class ConversionStatusValidationLibraryUtils
     public const int LibraryTarget = 5;
     public const int SourceLanguage = 6;
     /// <summary>
-    /// Never cleared, so a second VerifyConversionStatus call returns the errors of the first call
-    /// as well.
+    /// Cleared and used under a lock by each VerifyConversionStatus call.
     /// </summary>
     private static readonly List<StatusErrorInfo> ErrorList = new();
     private const string ColumnsHeader = "SOURCE_LIBRARY_NAME,LIBRARY_PREFIX,ORIGIN,SUPPORTED,STATUS,TARGET_LIBRARY_NAME,SOURCE_LANGUAGE";
@@ -40,20 +39,24 @@ public static class ConversionStatusValidationLibraryUtils
     private const string True = "TRUE";
 
     /// <summary>
-    /// The first element is checked as the header and then checked again as a data row, because
-    /// VerifyRows receives the whole sequence; an empty sequence throws in First.
+    /// The first element is checked as the header and the remaining elements as data rows; an
+    /// empty sequence throws in First.
     /// </summary>
     public static IEnumerable<StatusErrorInfo> VerifyConversionStatus(IEnumerable<string[]> data)
     {
-        VerifyHeader(data.First());
-        VerifyRows(data.ToList());
-        return ErrorList;
+        lock (ErrorList)
+        {
+            ErrorList.Clear();
+            VerifyHeader(data.First());
+            VerifyRows(data.Skip(1).ToList());
+            return ErrorList.ToList();
+        }
     }
 
     private static void AddError(string errorMessage, int line = 0)
     {
         // Stored line is the row index plus 2, so row index 0 is reported as line 2 and the header
-        // call with 1 is reported as line 3.
+        // call with -1 is reported as line 1.
         var error = new StatusErrorInfo(lineNumber: line + 2, errorMessage);
         LoggerHelper.Logger?.LogInformation(error.ErrorMessage);
         ErrorList.Add(error);
@@ -66,7 +69,7 @@ public static class ConversionStatusValidationLibraryUtils
         var header = string.Join(",", headers);
         if (!ColumnsHeader.Equals(header))
         {
-            AddError("Header values does not match expected ones", 1);
+            AddError("Header values does not match expected ones", -1);
         }
     }
 
@@ -87,8 +90,12 @@ public static class ConversionStatusValidationLibraryUtils
         var sourceLibraryNameIndex = GetIndex(SourceLibraryNameColumn);
         var supportedIndex = GetIndex(SupportedColumn);
         var statusIndex = GetIndex(StatusColumn);
-        // The cells are read by index before the length check, so a row shorter than the STATUS
-        // position throws instead of reporting a column-count error.
+        // A row shorter than the STATUS position reports a column-count error and is not read further.
+        if (row.Length <= statusIndex)
+        {
+            VerifyRowLength(row, line);
+            return;
+        }
         var fullname = row[sourceLibraryNameIndex];
         var supportedColumn = row[supportedIndex];
         var statusColumn = row[statusIndex];
