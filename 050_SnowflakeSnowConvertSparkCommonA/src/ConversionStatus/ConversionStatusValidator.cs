@@ -12,10 +12,9 @@ namespace Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;
 public abstract partial class ConversionStatusValidator
 {
     /// <summary>
-    /// Not anchored: a code passes if it contains a match anywhere, e.g. "xSPRKPY1234x" is
-    /// accepted.
+    /// Anchored, so the whole code must match, e.g. "xSPRKPY1234x" is rejected.
     /// </summary>
-    private const string EwiCodePattern = @"((SPRK|PNDS)(PY|SCL|CNT)[0-9]{4})";
+    private const string EwiCodePattern = @"^((SPRK|PNDS)(PY|SCL|CNT)[0-9]{4})$";
     private static readonly string[] ValidStatusValues = MappingStatusUtils.GetValues();
     private static readonly string[] ValidBooleanValues = ["TRUE", "FALSE"];
     private readonly List<StatusErrorInfo> _errorList = [];
@@ -28,7 +27,7 @@ public abstract partial class ConversionStatusValidator
     protected abstract int ExpectedColumnCount { get; }
     protected abstract void VerifyRow(string[] row, ICollection<string> fullNames, int line);
     /// <summary>
-    /// The header row is also validated as data row 0, since all rows go to VerifyRows; an empty
+    /// The header row is checked only by VerifyHeader, and VerifyRows starts after it; an empty
     /// input throws in First.
     /// </summary>
     public IEnumerable<StatusErrorInfo> VerifyConversionStatus(IEnumerable<string[]> data)
@@ -57,7 +56,7 @@ public abstract partial class ConversionStatusValidator
         VerifyBooleanColumns(snowflakeSupported, SnowflakeSupportedColumn, line);
         VerifyStatus(statusColumn, line);
         // WorkAround and NotSupported rows require a non-empty code; any non-empty code must
-        // contain the pattern.
+        // match the pattern.
         VerifyEwiCode(status, ewiCode, line);
         VerifyToolSnowflakeSupported(toolSupported, snowflakeSupported, line);
         // Each TOOL/SNOWFLAKE pair allows its own statuses, e.g. FALSE/TRUE allows only
@@ -114,7 +113,8 @@ public abstract partial class ConversionStatusValidator
     private void VerifyRows(IReadOnlyList<string[]> rows)
     {
         var fullNames = new List<string>();
-        for (var line = 0; line < rows.Count; line++)
+        // Row 0 is the header, which VerifyHeader checks.
+        for (var line = 1; line < rows.Count; line++)
         {
             VerifyRow(rows[line], fullNames, line);
         }
@@ -122,8 +122,8 @@ public abstract partial class ConversionStatusValidator
         VerifyCategoryFullNamesOrder(fullNames);
     }
     /// <summary>
-    /// Unlike the library validator, the line is stored as given, so data row index 0 is reported
-    /// as line 0.
+    /// Unlike the library validator, the line is stored as given, so the first data row (index 1)
+    /// is reported as line 1.
     /// </summary>
     protected void AddError(string errorMessage, int line = 0)
     {
