@@ -52,7 +52,8 @@ public class ExecutionInfo
 
     /// <summary>
     /// Writes the header line and one data line, replacing any existing file at filePath. Values
-    /// are not quoted, so a comma inside a value adds an extra column.
+    /// are not quoted, so a comma inside a value adds an extra column, except that company and
+    /// project name are quoted when they contain a comma, quote or line break.
     /// </summary>
     public void GenerateExecutionInfoFile(string filePath)
     {
@@ -70,13 +71,23 @@ public class ExecutionInfo
         writeExecutionBuilder.AppendFormat("{0},", MappingVersion);
         writeExecutionBuilder.AppendFormat("{0},", ConversionScore ?? "N/A");
         writeExecutionBuilder.AppendFormat("{0},", SessionId);
-        writeExecutionBuilder.AppendFormat("{0},", Company);
-        writeExecutionBuilder.AppendFormat("{0},", ProjectName);
+        writeExecutionBuilder.AppendFormat("{0},", QuoteCsvValue(Company));
+        writeExecutionBuilder.AppendFormat("{0},", QuoteCsvValue(ProjectName));
         // The last column has no trailing comma, so the data row has the same field count as the
         // header.
         writeExecutionBuilder.AppendFormat("{0}", ParsingScore);
         writeExecutionBuilder.AppendLine();
 
         File.WriteAllText(filePath, writeExecutionBuilder.ToString());
+    }
+
+    private static string? QuoteCsvValue(string? value)
+    {
+        if (value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+        {
+            return value;
+        }
+
+        return "\"" + value.Replace("\"", "\"\"") + "\"";
     }
 }

@@ -62,8 +62,8 @@ public class ExecutionInfoFile(string path)
     private static void GenerateFile(ExecutionInfo info, string filePath)
     {
         var stringBuilder = new StringBuilder();
-        // Values are joined without quoting or escaping. A comma inside any value, such as a
-        // company name, adds an extra column and shifts every later field.
+        // Values are joined without quoting or escaping, except that company and project name
+        // are quoted when they contain a comma, quote or line break.
         stringBuilder.AppendLine(string.Join(",", info.ExecutionInfoColumnNames));
         // This order must match ExecutionInfoColumnNames exactly. Note that Python comes before
         // Scala here, which differs from the order used when building info.
@@ -82,8 +82,8 @@ public class ExecutionInfoFile(string path)
                             info.MappingVersion,
                             info.ConversionScore,
                             info.SessionId,
-                            info.Company,
-                            info.ProjectName,
+                            QuoteCsvValue(info.Company),
+                            QuoteCsvValue(info.ProjectName),
                             info.ParsingScore,
                             info.ScosReadinessScore,];
 
@@ -97,6 +97,16 @@ public class ExecutionInfoFile(string path)
     /// delimiter.
     /// </summary>
     private static string FormatScore(double? score) => score?.ToString(CultureInfo.InvariantCulture) ?? "N/A";
+
+    private static string? QuoteCsvValue(string? value)
+    {
+        if (value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+        {
+            return value;
+        }
+
+        return "\"" + value.Replace("\"", "\"\"") + "\"";
+    }
 
     private static string GetFileName()
     {
