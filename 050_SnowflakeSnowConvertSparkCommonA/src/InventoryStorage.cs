@@ -84,9 +84,10 @@ public class InventoryStorage<TInventoryItem> : IInventoryStorage<TInventoryItem
         }
         catch
         {
-            // Any failure while setting up the inventory is swallowed here, so the constructor
-            // never throws from this step.
+            // Any failure while setting up the inventory is passed on to the caller, so the
+            // constructor throws from this step.
             Console.WriteLine();
+            throw;
         }
     }
 }
