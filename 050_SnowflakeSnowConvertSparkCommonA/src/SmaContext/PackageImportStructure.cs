@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text;
 
 namespace Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
@@ -37,9 +38,10 @@ public class PackageImportStructure
 
     public override bool Equals(object? obj)
     {
-        // Equality is defined as equal hash codes, so any string-hash collision makes two
-        // different structures equal. Order of ImportNames matters.
-        return obj is PackageImportStructure object2 && GetHashCode() == object2.GetHashCode();
+        // Equality compares FromName and each name and alias in turn. Order of ImportNames matters.
+        return obj is PackageImportStructure object2
+            && string.Equals(FromName, object2.FromName)
+            && ImportNames.Select(n => (n.Name, n.Alias)).SequenceEqual(object2.ImportNames.Select(n => (n.Name, n.Alias)));
     }
 }
 
