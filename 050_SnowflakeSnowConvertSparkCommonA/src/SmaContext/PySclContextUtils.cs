@@ -51,7 +51,7 @@ public static class PySclContextUtils
     }
 
     /// <summary>
-    /// Same skip behaviour for JSON nodes, but the message built here is never logged.
+    /// Same skip behaviour for JSON nodes; the message built here is logged as an error.
     /// </summary>
     public static void PerformCatchLogic(this IPySclContext ctx, string funcName, IJson node, bool isScope, Exception ex)
     {
@@ -71,6 +71,7 @@ public static class PySclContextUtils
             log.AppendLine().Append("The node will be skipped.");
         }
 
+        ((IContext)ctx).Logger?.LogError(ex, log.ToString());
     }
 
     /// <summary>
