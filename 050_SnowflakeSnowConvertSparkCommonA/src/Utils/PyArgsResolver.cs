@@ -205,9 +205,9 @@ public static class PyArgsResolver
     private static PyArgInfo[] Resolve(PyKwargsStarDoubleStar kwargsStarDoubleStar, int idx)
     {
         var starArgs = Resolve(kwargsStarDoubleStar.KwargsStarSeq, idx);
-        // Double-star numbering starts at the last star index, so the first double-star item
-        // shares that index with the last star item.
-        var doubleStarArgs = Resolve(kwargsStarDoubleStar.KwargsDoubleStarSeq, starArgs.Length - 1);
+        // Double-star numbering continues right after the last star index, so the first double-star
+        // item takes the next index after the last star item.
+        var doubleStarArgs = Resolve(kwargsStarDoubleStar.KwargsDoubleStarSeq, idx + starArgs.Length);
         return [.. starArgs.Concat(doubleStarArgs)];
     }
 
