@@ -78,7 +78,7 @@ public record PyLiteralInfo
     /// Gets a boolean value indicating if the Python literal has the f prefix used in
     /// interpolation. This can be combined with format and concatenation
     /// </summary>
-    public bool HasFStringInterpolation => Prefix.Contains('f');
+    public bool HasFStringInterpolation => Prefix.ToLowerInvariant().Contains('f');
 
     /// <summary>
     /// Gets a boolean value indicating if this Python literal is the result of a concatenation.
