@@ -233,8 +233,8 @@ public class PyLiteralResolver
         }
 
         // (['\"]{3}|['\"]{1}) Python delimited are either 3 quotes or 1 quote (prefix must occur before)
-        var pythonRegexPattern = @"^([fru]{1,3})?((['""]{3}|['""]{1})[\s\S]*)";
-        // Up to three f/r/u letters in any case count as the prefix, e.g. rf"x" gives prefix rf
+        var pythonRegexPattern = @"^([bfru]{1,3})?((['""]{3}|['""]{1})[\s\S]*)";
+        // Up to three b/f/r/u letters in any case count as the prefix, e.g. rf"x" gives prefix rf
         // and text "x" with its quotes. If no quote follows, the whole text is returned and the
         // prefix stays empty.
         var regexMatch = Regex.Match(literalValue, pythonRegexPattern, RegexOptions.IgnoreCase);
