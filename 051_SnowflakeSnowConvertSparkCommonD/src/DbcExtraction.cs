@@ -72,9 +72,9 @@ namespace Snowflake.SnowConvert.SparkCommon.DBCExtract
                     LoggerHelper.Logger?.LogError(logMessage);
                     return false;
                 }
-                Int32 totalSize = 0;
+                Int64 totalSize = 0;
                 Int32 entryCount = 0;
-                using (var file = new FileStream(filePath, FileMode.Open))
+                using (var file = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                 using (var zipArchive = new ZipArchive(file, ZipArchiveMode.Read))
                 {
                     foreach (ZipArchiveEntry entry in zipArchive.Entries)
@@ -88,6 +88,10 @@ namespace Snowflake.SnowConvert.SparkCommon.DBCExtract
                             {
                                 i = stream.Read(buffer, 0, 1024);
                                 totalSize += i; // Read in 1Kb chunks
+                                if (totalSize > ThresholdSize)
+                                {
+                                    return false;
+                                }
                             }
                         }
                         if (totalSize > ThresholdSize || entryCount > ThresholdEntries)
@@ -122,6 +126,16 @@ namespace Snowflake.SnowConvert.SparkCommon.DBCExtract
             return path.Replace('\\', directorySeparator.Value).Replace('/', directorySeparator.Value);
         }
 
+        private static bool IsInsideFolder(string folderPath, string candidatePath)
+        {
+            var root = Path.GetFullPath(folderPath);
+            if (!root.EndsWith(Path.DirectorySeparatorChar))
+            {
+                root += Path.DirectorySeparatorChar;
+            }
+            return Path.GetFullPath(candidatePath).StartsWith(root, StringComparison.Ordinal);
+        }
+
         /// <summary>
         /// Extract a .dbc zip file to the output path given.
         /// </summary>
@@ -135,7 +149,7 @@ namespace Snowflake.SnowConvert.SparkCommon.DBCExtract
             try
             {
                 var normalizedOutputPath = PathsHelper.NormalizePath(outputFolderPath);
-                using var file = new FileStream(sourceFilePath, FileMode.Open);
+                using var file = new FileStream(sourceFilePath, FileMode.Open, FileAccess.Read);
                 using var zipArchive = new ZipArchive(file);
                 foreach (ZipArchiveEntry entry in zipArchive.Entries)
                 {
@@ -143,7 +157,12 @@ namespace Snowflake.SnowConvert.SparkCommon.DBCExtract
                     if (modifiedPath.EndsWith(Path.DirectorySeparatorChar) ||
                         modifiedPath.EndsWith(Path.AltDirectorySeparatorChar))
                     {
-                        Directory.CreateDirectory(Path.Combine(normalizedOutputPath, modifiedPath));
+                        var directoryPath = Path.Combine(normalizedOutputPath, modifiedPath);
+                        if (!IsInsideFolder(normalizedOutputPath, directoryPath))
+                        {
+                            throw new InvalidDataException($"The entry '{entry.FullName}' is outside the output folder.");
+                        }
+                        Directory.CreateDirectory(directoryPath);
                     }
                     else if (!modifiedPath.EndsWith(Path.DirectorySeparatorChar))
                     {
@@ -153,6 +172,10 @@ namespace Snowflake.SnowConvert.SparkCommon.DBCExtract
                             modifiedPath = Path.ChangeExtension(modifiedPath, ".dbxsql");
                         }
                         var fullPath = Path.Combine(normalizedOutputPath, modifiedPath);
+                        if (!IsInsideFolder(normalizedOutputPath, fullPath))
+                        {
+                            throw new InvalidDataException($"The entry '{entry.FullName}' is outside the output folder.");
+                        }
                         var fileDirectoryName = Path.GetDirectoryName(fullPath);
 
                         if (!string.IsNullOrEmpty(fileDirectoryName))
