@@ -20,9 +20,10 @@ public static class XmlUtils
         {
             xmlDoc.Save(writer);
         }
-        // GetBuffer can be larger than the data, so only Length bytes are decoded; the bytes are
-        // read as UTF-8 whatever encoding the settings name, and a byte order mark written by the
-        // writer stays in the text.
-        return Encoding.UTF8.GetString(memoryStream.GetBuffer(), 0, (int)memoryStream.Length);
+        // The bytes are decoded with the encoding the settings name, and a byte order mark
+        // written by the writer is skipped.
+        memoryStream.Position = 0;
+        using var reader = new StreamReader(memoryStream, settings?.Encoding ?? Encoding.UTF8, true);
+        return reader.ReadToEnd();
     }
 }
