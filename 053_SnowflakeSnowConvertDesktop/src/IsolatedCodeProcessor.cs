@@ -400,17 +400,21 @@ namespace Snowflake.SnowConvertDesktop
             client.MessageReceived += Handler;
             isolatedProcess.ErrorDataReceived += ExceptionHandler;
 
-            await client.WriteAsync(request);
-            // If the helper never replies with the expected tag and writes nothing to stderr, this
-            // await does not complete; there is no timeout.
-            var response = await responseSource.Task;
+            try
+            {
+                await client.WriteAsync(request);
+                // If the helper never replies with the expected tag and writes nothing to stderr, this
+                // await does not complete; there is no timeout.
+                var response = await responseSource.Task;
 
-            // The handlers are detached only after a result. When the task faults, the await
-            // throws first, so both handlers stay attached to the client and the process.
-            isolatedProcess.ErrorDataReceived -= ExceptionHandler;
-            client.MessageReceived -= Handler;
-
-            return response;
+                return response;
+            }
+            finally
+            {
+                // The handlers are detached whether the request completes or faults.
+                isolatedProcess.ErrorDataReceived -= ExceptionHandler;
+                client.MessageReceived -= Handler;
+            }
         }
 
         /// <summary>
