@@ -73,9 +73,9 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // list from a bare one.
         return Factory.CreateSqlTableIndexDefinitionMatcher(
             PrepareTypeMatcher((ICompound)x.TableName, ctxt),
-            PrepareOptionTypeMatcher(true, x.Lpar.HasValue ? PrepareAtomValueMatcher((Atom)x.Lpar.Value, ctxt) : null),
+            PrepareOptionTypeMatcher(false, x.Lpar.HasValue ? PrepareAtomValueMatcher((Atom)x.Lpar.Value, ctxt) : null),
             PrepareCompoundSequenceTypeMatcher(x.ElementList, ctxt),
-            PrepareOptionTypeMatcher(true, x.Rpar.HasValue ? PrepareAtomValueMatcher((Atom)x.Rpar.Value, ctxt) : null)
+            PrepareOptionTypeMatcher(false, x.Rpar.HasValue ? PrepareAtomValueMatcher((Atom)x.Rpar.Value, ctxt) : null)
         );
     }
     
@@ -434,7 +434,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
     }
     
     /// <summary>
-    /// Unlike the index definition, the parentheses here use false because they are atoms; the flag
+    /// As in the index definition, the parentheses here use false because they are atoms; the flag
     /// follows the atom/compound split.
     /// </summary>
     public virtual IMatcher PrepareClusterByMatcher(ICompound xP, IPrepareContext ctxt)
