@@ -1190,7 +1190,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         public const string EXPORTEJECT = "EXPORTEJECT";
 
-        public const string EXTRACT = "EXTARCT";
+        public const string EXTRACT = "EXTRACT";
 
         /// <summary>
         /// Represents a FETCH statement used to fetch data from a cursor as per SQL:.

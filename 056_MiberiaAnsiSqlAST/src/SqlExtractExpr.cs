@@ -11,7 +11,7 @@ namespace Miberia.AnsiSql.AST {
   /// required and never null once built through the validating constructors.
   /// </summary>
   [CategoryAttribute("Functions & Expressions", true, false)]
-  [GrammarElement("EXTARCT", true, false)]
+  [GrammarElement("EXTRACT", true, false)]
   public class SqlExtractExpr : SqlExpr {
     public readonly SqlKeyword Extract;
     public readonly SqlPunctuator Lpar;
