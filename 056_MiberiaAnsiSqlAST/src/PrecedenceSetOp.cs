@@ -4,8 +4,8 @@
 
 namespace Miberia.AnsiSql.AST {
 /// <summary>
-/// A higher value binds tighter: UNION (3) binds above INTERSECT (2). Min (1) is the starting
+/// A higher value binds tighter: INTERSECT (3) binds above UNION (2). Min (1) is the starting
 /// level.
 /// </summary>
-public enum PrecedenceSetOp : byte { UnionOperator = 3, IntersectOperator = 2, Min = 1 }
+public enum PrecedenceSetOp : byte { UnionOperator = 2, IntersectOperator = 3, Min = 1 }
 } // namespace Miberia.AnsiSql.AST
