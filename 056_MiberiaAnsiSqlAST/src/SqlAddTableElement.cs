@@ -349,7 +349,12 @@ namespace Miberia.AnsiSql.AST
             {
                 if (Origin != null)
                 {
-                    return Origin.Copy(column, lpar, ((BaseBuilder<Sequence<SqlAddColumnElement, SqlComma>>)elementsBuilder)?.Build() ?? elements, rpar, CopyTrackerToken);
+                    return Origin.Copy(
+                        column == Origin.Column.HasValue ? null : column,
+                        lpar == Origin.Lpar.HasValue ? null : lpar,
+                        ((BaseBuilder<Sequence<SqlAddColumnElement, SqlComma>>)elementsBuilder)?.Build() ?? elements,
+                        rpar == Origin.Rpar.HasValue ? null : rpar,
+                        CopyTrackerToken);
                 }
 
                 try

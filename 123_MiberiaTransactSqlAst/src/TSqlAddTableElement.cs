@@ -397,7 +397,13 @@ namespace Miberia.Transact.Sql.Ast
 					// With an origin the result is a copy, so Add is always taken from the origin
 					// and any child the builder never set keeps the origin's value; a null bool?
 					// for Column, Lpar or Rpar also means keep the origin's token.
-					return Origin.Copy(Option.New<TSqlWithCheckNoCheck>(builtWithCheckNoCheck), column, lpar, builtElements, rpar, CopyTrackerToken);
+					return Origin.Copy(
+						Option.New<TSqlWithCheckNoCheck>(builtWithCheckNoCheck),
+						column == Origin.Column.HasValue ? null : column,
+						lpar == Origin.Lpar.HasValue ? null : lpar,
+						builtElements,
+						rpar == Origin.Rpar.HasValue ? null : rpar,
+						CopyTrackerToken);
 				}
 
 				// Without an origin a new node is emitted; a null required member surfaces as
