@@ -23,10 +23,10 @@ namespace Miberia.AnsiSql.AST
         public string CodeUnitCategory => "INDEX";
 
         /// <summary>
-        /// Hides the base GetElementKind rather than overriding it, so a caller holding a
-        /// SqlAlterStatement reference gets ElementKind.Alter, not AlterIndex.
+        /// Overrides the base GetElementKind, so a caller holding a SqlAlterStatement reference
+        /// gets ElementKind.AlterIndex.
         /// </summary>
-        public new ElementKind GetElementKind() => ElementKind.AlterIndex;
+        public override ElementKind GetElementKind() => ElementKind.AlterIndex;
 
         #endregion
 

@@ -23,7 +23,7 @@ namespace Miberia.AnsiSql.AST
 		public const string NodeName = "AlterStatement";
 		#region IScriptElement
 		/// <summary>
-		/// Virtual here, but the subclasses shown hide it with new instead of overriding it.
+		/// Virtual; the subclasses override it with their own kind.
 		/// </summary>
 		public virtual ElementKind GetElementKind() => ElementKind.Alter;
 		public virtual ISqlName GetName() => null;

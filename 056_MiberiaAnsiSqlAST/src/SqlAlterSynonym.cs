@@ -22,10 +22,10 @@ namespace Miberia.AnsiSql.AST
         public string CodeUnitCategory => "SYNONYM";
 
         /// <summary>
-        /// Hides the base method with new, so calls through a SqlAlterStatement reference return
-        /// ElementKind.Alter.
+        /// Overrides the base method, so calls through a SqlAlterStatement reference return
+        /// ElementKind.AlterSynonym.
         /// </summary>
-        public new ElementKind GetElementKind() => ElementKind.AlterSynonym;
+        public override ElementKind GetElementKind() => ElementKind.AlterSynonym;
 
         #endregion
 
