@@ -26,7 +26,7 @@ namespace Miberia.AnsiSql.AST
 				// Upper-casing makes names that differ only in letter case report the same grammar
 				// element.
 				var fullName = item.Right.GetName(NameFormat.Fullname);
-				return fullName.ToUpper();
+				return fullName.ToUpperInvariant();
 			}
 			return "IGNORE_GRAMMAR_ELEMENT";
 		}

@@ -52,7 +52,7 @@ namespace Miberia.AnsiSql.AST
             {
                 // The full name is upper-cased, so grammar element keys do not depend on how the
                 // script cases the function name.
-                return funcName.GetName(NameFormat.Fullname).ToUpper();
+                return funcName.GetName(NameFormat.Fullname).ToUpperInvariant();
             }
             else
             {

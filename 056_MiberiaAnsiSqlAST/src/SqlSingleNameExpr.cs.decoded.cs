@@ -59,7 +59,7 @@ namespace Miberia.AnsiSql.AST
 		public string GetGrammarElement(Miberia.Assessment.AssessmentMode.Model.IElementsContext elementsContext)
 		{
 			// In general, if a expression (or function) name is unqualified, it will match just by the simple name. If it is qualified (e.g. 'schema.emp.func'), the whole name will be compared.
-			string nodeName = GetName(NameFormat.Fullname).ToUpper();
+			string nodeName = GetName(NameFormat.Fullname).ToUpperInvariant();
 			// The set uses OrdinalIgnoreCase, so the ToUpper call only fixes the returned
 			// spelling, e.g. "current_date" returns "CURRENT_DATE".
 			if (this.grammarElementsToBeCounted.Contains(nodeName))

@@ -37,7 +37,7 @@ public class TSqlAtNameExpr : SqlExprName, ITSqlAst, IDynamicGrammarElement
     {
         // Every name part is requested, but GetName only reads the BasicName bit, so the result is
         // the bare text, such as @@rowcount, in upper case.
-        var grammarElement = GetName(NameFormat.Fullname).ToUpper();
+        var grammarElement = GetName(NameFormat.Fullname).ToUpperInvariant();
         // Any name outside the list comes back as "IGNORE_GRAMMAR_ELEMENT", so assessment counts
         // only known system variables. For example, @@ROWCOUNT is reported, while @@FOO is
         // ignored.

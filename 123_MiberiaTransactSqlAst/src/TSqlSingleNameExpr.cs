@@ -259,7 +259,7 @@ using System.Collections.Immutable;
 		if(!Elementsnames.Contains(this.GetName(NameFormat.Fullname)))	{	return "IGNORE_GRAMMAR_ELEMENT";	}
 			// Upper-cased so callers always get one spelling per element, e.g. "current_user" is
 			// reported as "CURRENT_USER".
-			return this.GetName(NameFormat.Fullname).ToUpper();
+			return this.GetName(NameFormat.Fullname).ToUpperInvariant();
 		}
 
 		public override string GetParameterName()
