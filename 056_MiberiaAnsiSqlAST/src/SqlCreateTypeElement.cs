@@ -53,7 +53,7 @@ namespace Miberia.AnsiSql.AST
         protected internal SqlCreateTypeElement(Sequence<PlainAtom> text) : base(text) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected internal SqlCreateTypeElement(ref LocationInfo locationInfo) : base(ref locationInfo) { }
+        protected internal SqlCreateTypeElement(ref LocationInfo locationInfo) : base(ref locationInfo, true) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlCreateTypeElement(PlainAtom node) : base(node) { }
@@ -168,7 +168,7 @@ namespace Miberia.AnsiSql.AST
                     { 
                         // An empty Choice reaches the emitter here. Its ArgumentNullException is
                         // rethrown as the missing-member error.
-                        return SqlEmit.Instance.CreateTypeElement( this.typeElementBuilder != null ? (this.typeElement = (this.typeElementBuilder).Build()) : this.typeElement);
+                        return SqlEmit.Instance.CreateCreateTypeElement( this.typeElementBuilder != null ? (this.typeElement = (this.typeElementBuilder).Build()) : this.typeElement);
                     }
                     catch(System.ArgumentNullException ex)
                     {
