@@ -20,12 +20,15 @@ namespace Miberia.AnsiSql.AST
     public readonly SqlExpr StateCode;
     public new const string NodeName = "ErrorStateCondition";
     /// <summary>
-    /// Assumes both optional parts are present; with either absent, reading Value throws rather
-    /// than omitting it. Output is the three texts joined by single spaces.
+    /// Either optional part that is absent is omitted. Output is the present texts joined by
+    /// single spaces.
     /// </summary>
     public virtual string GetConditionValue()
     {
-      return this.SqlState.Value.Text + " " + this.Value.Value.Text + " " + this.StateCode.GetValue();
+      string prefix = "";
+      if (this.SqlState.HasValue) prefix += this.SqlState.Value.Text + " ";
+      if (this.Value.HasValue) prefix += this.Value.Value.Text + " ";
+      return prefix + this.StateCode.GetValue();
     }
 
     #region NodeFactory class
