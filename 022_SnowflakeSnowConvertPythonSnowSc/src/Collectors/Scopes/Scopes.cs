@@ -34,6 +34,9 @@ public abstract class SclCollectorScopeBase<T> : SclCollectorBase<T> where T : c
 
     protected override bool IsScope => true;
 
+    // Nodes whose scope failed to open; ExitNode closes none for them.
+    private readonly HashSet<T> nodesWithoutScope = new HashSet<T>(ReferenceEqualityComparer.Instance);
+
     protected override void EnterNode(T node, IPySclCollectorContext ctx)
     {
         // Nodes that failed to parse open no scope, and ExitNode closes none for them.
@@ -52,6 +55,7 @@ public abstract class SclCollectorScopeBase<T> : SclCollectorBase<T> where T : c
             // When a scope cannot be opened, the children are skipped so that nothing is resolved
             // in the wrong scope.
             ctx.Visitor.SkipChildren();
+            nodesWithoutScope.Add(node);
             ctx.PerformCatchLogic("OpenScope", node, IsScope, error);
         }
         finally
@@ -63,7 +67,7 @@ public abstract class SclCollectorScopeBase<T> : SclCollectorBase<T> where T : c
     protected override void ExitNode(T node, IPySclCollectorContext ctx)
     {
         // A unit still closes the package scopes opened by its children.
-        if (((Zenletia.Common.AST.ICompound)node).IsError && node is not SclUnit)
+        if ((((Zenletia.Common.AST.ICompound)node).IsError && node is not SclUnit) || nodesWithoutScope.Remove(node))
         {
             return;
         }

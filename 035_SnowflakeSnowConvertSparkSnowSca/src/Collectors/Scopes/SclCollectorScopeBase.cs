@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
@@ -18,6 +19,8 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Scopes
     {
         protected abstract void OpenScope(T node, IPySclCollectorContext ctx);
         protected override bool IsScope => true;
+        // Nodes whose scope failed to open; ExitNode closes none for them.
+        private readonly HashSet<T> nodesWithoutScope = new HashSet<T>(ReferenceEqualityComparer.Instance);
 
         protected override void EnterNode(T node, PySclCollectorContext ctx)
         {
@@ -33,6 +36,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Scopes
                 // On failure the children are skipped so they are not resolved inside a scope that
                 // was never opened.
                 ctx.Visitor.SkipChildren(true);
+                nodesWithoutScope.Add(node);
                 PySclContextUtils.PerformCatchLogic(ctx, "OpenScope", node, IsScope, exception);
             }
             finally
@@ -45,7 +49,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Scopes
         protected override void ExitNode(T node, PySclCollectorContext ctx)
         {
             // A unit still closes the package scopes opened by its children.
-            if (node.IsError && node is not SclUnit) return;
+            if ((node.IsError && node is not SclUnit) || nodesWithoutScope.Remove(node)) return;
             try
             {
                 ctx.Logger?.OpenLogScope($"START exit node of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
