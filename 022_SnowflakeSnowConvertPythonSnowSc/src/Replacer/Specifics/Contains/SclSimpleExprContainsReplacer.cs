@@ -70,14 +70,13 @@ public class SclSimpleExprContainsReplacer : SclReplacer<SclSimpleExpr, SclSimpl
         var containsNode = node.TailExpr.OfType<SclTailCallFunction>()
             .FirstOrDefault(tail => context.SclSymbolResolver.GetSymbolWithParent(tail, node)?.FullName
                 .Contains("org.apache.spark.sql.Column.contains(scala.Any)") == true);
-        // Only the first interpolation found under the single expression becomes the column
-        // argument; if there is none, a null is passed on.
-        var interpolation = GetInterpolationAsExpr(node);
+        // The receiver, with the tails before contains, becomes the column argument.
+        var receiver = GetReceiverAsExpr(node, containsNode);
         // The rewrite reads the call tail that resolves to the Spark contains() signature.
         var containsArgument = SclContainsReplacerUtils.GetContainsCurrentArgumentAsColumnType(containsNode, context);
         
         // Create new Snowpark contains() arguments: functions.contains(column, value)
-        var newTailExprArguments = GetNewContainsArgument(containsNode, interpolation, containsArgument);
+        var newTailExprArguments = GetNewContainsArgument(containsNode, receiver, containsArgument);
         
         // Replace the method call with functions.contains()
         var newId = GetNewContainsId();
@@ -91,20 +90,12 @@ public class SclSimpleExprContainsReplacer : SclReplacer<SclSimpleExpr, SclSimpl
     }
 
     /// <summary>
-    /// Extracts the string interpolation expression from the simple expression.
-    /// This is used as the first argument to the Snowpark contains() function.
+    /// The receiver of contains(), with the tails before it, as the first argument to the
+    /// Snowpark contains() function.
     /// </summary>
-    /// <param name="node">The simple expression containing the interpolation</param>
-    /// <returns>The interpolation as an expression</returns>
-    private SclExpr GetInterpolationAsExpr(SclSimpleExpr node)
+    private SclExpr GetReceiverAsExpr(SclSimpleExpr node, SclTailExpr containsNode)
     {
-        // Passing false to DescendentCompounds limits how far the search walks; the first hit in
-        // traversal order wins.
-        var interpolation = node.SingleExpr.DescendentCompounds(false)
-                    .OfType<SclInterpolation>()
-                    .FirstOrDefault();
-        // Wrapped with no tails so the interpolation stands alone as a plain expression argument.
-        return SclReplacerUtils.ToExpr(SclReplacerUtils.CreateSimpleExpr(interpolation, Array.Empty<SclTailExpr>()));
+        return SclReplacerUtils.ToExpr(node.Copy(node.SingleExpr, node.TailExpr.TakeWhile(tail => tail != containsNode).ToArray()));
     }
 
     /// <summary>

@@ -42,9 +42,9 @@ public class SclSimpleExprContainsReplacer : SclReplacer<SclSimpleExpr, SclSimpl
         SclTailCallFunction containsNode = node.TailExpr.OfType<SclTailCallFunction>()
             .FirstOrDefault(tail => context.SclSymbolResolver.GetSymbolWithParent(tail, node)?.FullName
                 .Contains("org.apache.spark.sql.Column.contains(scala.Any)") == true);
-        // The first interpolation found in the receiver becomes the first argument, e.g.
+        // The receiver, with the tails before contains, becomes the first argument, e.g.
         // $"a".contains(x) becomes contains($"a", x).
-        SclExpr firstArgument = GetInterporlationAsExpr(node);
+        SclExpr firstArgument = GetReceiverAsExpr(node, containsNode);
         SclExpr secondArgument = SclContainsReplacerUtils.GetContainsCurrentArgumentAsColumnType(containsNode, context);
         SclTailExpr[] newContainsArgument = GetNewContainsArgument(containsNode, firstArgument, secondArgument);
 
@@ -59,13 +59,9 @@ public class SclSimpleExprContainsReplacer : SclReplacer<SclSimpleExpr, SclSimpl
         return true;
     }
 
-    /// <summary>
-    /// If no interpolation is present, FirstOrDefault gives null and that null is passed on to the
-    /// helpers.
-    /// </summary>
-    private SclExpr GetInterporlationAsExpr(SclSimpleExpr node)
+    private SclExpr GetReceiverAsExpr(SclSimpleExpr node, SclTailExpr containsNode)
     {
-        return SclReplacerUtils.ToExpr(SclReplacerUtils.CreateSimpleExpr(node.SingleExpr.DescendentCompounds().OfType<SclInterpolation>().FirstOrDefault()));
+        return SclReplacerUtils.ToExpr(node.Copy(node.SingleExpr, [.. node.TailExpr.TakeWhile(tail => tail != containsNode)]));
     }
 
     private SclTailExpr[] GetNewContainsArgument(SclTailCallFunction containsNode, SclExpr firstArgument, SclExpr secondArgument)
