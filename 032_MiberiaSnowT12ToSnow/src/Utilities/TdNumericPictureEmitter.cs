@@ -82,13 +82,7 @@ public static class TdNumericPictureEmitter
     /// </summary>
     public static SqlExpr BuildForUnresolvedOperand(SqlExpr operand, TdNumericPicture picture)
     {
-        SqlExpr magnitude = Call("ABS", operand);
-
-        // A value exactly halfway above an even integer rounds down to it; every other value
-        // rounds to the nearest integer.
-        SqlEql isHalfAboveEven = Sql.Eql(Call("MOD", magnitude, Sql.LiteralExpr(Two)),
-            Sql.LiteralExpr(Sql.Literal(EvenIntegerHalf, LiteralKind.Number)));
-        SqlExpr rounded = Call("IFF", isHalfAboveEven, Call("FLOOR", magnitude), Call("ROUND", magnitude));
+        SqlExpr rounded = RoundMagnitudeHalfToEven(operand);
 
         // The bound is 1 followed by 19 zeros, wider than any 18-digit picture, so a value too
         // large for the picture still renders too wide and is starred rather than failing the
@@ -160,14 +154,9 @@ public static class TdNumericPictureEmitter
         SqlLiteralExpr minimumValue = Sql.LiteralExpr(Sql.Literal("1"
             + new string('0', picture.IntegerDigits), LiteralKind.Number));
         // The magnitude is rounded half to even before the cast to NUMBER, which alone would round
-        // half away from zero; ROUND's HALF_TO_EVEN mode takes no FLOAT or character operand, so
-        // a value halfway above an even integer is floored instead. The cast gives GREATEST and
-        // LEAST an exact operand, so the clamp does not shift the value.
-        SqlExpr magnitude = Call("ABS", operand);
-        SqlEql isHalfAboveEven = Sql.Eql(Call("MOD", magnitude, Sql.LiteralExpr(Two)),
-            Sql.LiteralExpr(Sql.Literal(EvenIntegerHalf, LiteralKind.Number)));
-        SqlCastSpecification operandDigits = Sql.CastSpecification(Sql.CastOperand(Call("IFF", isHalfAboveEven,
-            Call("FLOOR", magnitude), Call("ROUND", magnitude))),
+        // half away from zero. The cast gives GREATEST and LEAST an exact operand, so the clamp
+        // does not shift the value.
+        SqlCastSpecification operandDigits = Sql.CastSpecification(Sql.CastOperand(RoundMagnitudeHalfToEven(operand)),
             Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Number))));
         SqlExpr operandMagnitude = Call("LEAST", Call("GREATEST", operandDigits,
             Sql.Negate(minimumValue)), minimumValue);
@@ -207,6 +196,21 @@ public static class TdNumericPictureEmitter
             Sql.CaseWhen(widthIsExact, exactWidthThreshold),
             Sql.CaseElse(Sql.LiteralExpr(0))
         });
+    }
+
+    /// <summary>
+    /// ABS(operand) rounded to an integer half to even, for an operand of any numeric or character
+    /// type (ROUND's HALF_TO_EVEN mode takes fixed-point input only).
+    /// </summary>
+    private static SqlExpr RoundMagnitudeHalfToEven(SqlExpr operand)
+    {
+        SqlExpr magnitude = Call("ABS", operand);
+
+        // A value exactly halfway above an even integer rounds down to it; every other value
+        // rounds to the nearest integer.
+        SqlEql isHalfAboveEven = Sql.Eql(Call("MOD", magnitude, Sql.LiteralExpr(Two)),
+            Sql.LiteralExpr(Sql.Literal(EvenIntegerHalf, LiteralKind.Number)));
+        return Call("IFF", isHalfAboveEven, Call("FLOOR", magnitude), Call("ROUND", magnitude));
     }
 
     private static SqlExpr Render(SqlExpr magnitude, TdNumericPicture picture, string renderingFunction)
