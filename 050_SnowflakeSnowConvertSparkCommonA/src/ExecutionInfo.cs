@@ -81,7 +81,11 @@ public class ExecutionInfo
         File.WriteAllText(filePath, writeExecutionBuilder.ToString());
     }
 
-    private static string? QuoteCsvValue(string? value)
+    /// <summary>
+    /// The value as one CSV field: quoted, with its quotes doubled, when it holds a comma, quote
+    /// or line break; else as it is.
+    /// </summary>
+    public static string? QuoteCsvValue(string? value)
     {
         if (value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
         {

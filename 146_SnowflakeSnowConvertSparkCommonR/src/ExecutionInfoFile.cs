@@ -82,8 +82,8 @@ public class ExecutionInfoFile(string path)
                             info.MappingVersion,
                             info.ConversionScore,
                             info.SessionId,
-                            QuoteCsvValue(info.Company),
-                            QuoteCsvValue(info.ProjectName),
+                            Assessment.ExecutionInfo.QuoteCsvValue(info.Company),
+                            Assessment.ExecutionInfo.QuoteCsvValue(info.ProjectName),
                             info.ParsingScore,
                             info.ScosReadinessScore,];
 
@@ -97,16 +97,6 @@ public class ExecutionInfoFile(string path)
     /// delimiter.
     /// </summary>
     private static string FormatScore(double? score) => score?.ToString(CultureInfo.InvariantCulture) ?? "N/A";
-
-    private static string? QuoteCsvValue(string? value)
-    {
-        if (value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
-        {
-            return value;
-        }
-
-        return "\"" + value.Replace("\"", "\"\"") + "\"";
-    }
 
     private static string GetFileName()
     {
