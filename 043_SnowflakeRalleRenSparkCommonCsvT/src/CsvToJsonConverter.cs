@@ -119,8 +119,7 @@ namespace Snowflake.SnowConvert.SparkCommon.CsvToJson
             catch
             {
                 reader?.Dispose();
-                writer?.Dispose();
-                File.Delete(Path.GetFullPath(currentFileNamePath));
+                SerializeCancel();
                 throw;
             }
         }
