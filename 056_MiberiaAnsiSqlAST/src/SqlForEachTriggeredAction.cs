@@ -211,7 +211,7 @@ namespace Miberia.AnsiSql.AST
 			///<inheritdoc/>
 			public Builder(SqlForEachTriggeredAction origin = default): base(origin)
 			{
-				if (!(origin is null))
+				if (!(origin is null) && !(origin.RowOrStatement is null))
 				{
 					// Relies on the keyword's Kind mapping onto RowStatementKeyword values.
 					rowOrStatement = (RowStatementKeyword) origin.RowOrStatement.Kind;
