@@ -248,9 +248,9 @@ namespace Miberia.AnsiSql.AST
 			 System.Nullable<Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlWithinGroup>> withinGroupSpecification = null 
 , Zenletia.Common.Tools.ICopyTrackerTokenSource    trackerTokenSource   = null )
 		{
-			// A true comma always produces a fresh token, so any comments attached to the old
-			// comma are dropped. Only null preserves the original token.
-			SqlListaggFunction result = SqlEmit.Instance.CreateListaggFunction(this.Listagg , this.Lpar , allOrDistinct.HasValue? allOrDistinct.Value : this.AllOrDistinct , characterValueExpression ?? this.CharacterValueExpression , comma.HasValue? (comma.Value? (Option<SqlComma>) SqlEmit.Instance.Comma(default(Zenletia.Common.AST.Comments)) : (Option<SqlComma>)Option.Empty) : this.Comma , listaggSeparator.HasValue? listaggSeparator.Value : this.ListaggSeparator , listaggOverflowClause.HasValue? listaggOverflowClause.Value : this.ListaggOverflowClause , this.Rpar , withinGroupSpecification.HasValue? withinGroupSpecification.Value : this.WithinGroupSpecification  );
+			// A true comma keeps the existing token and its comments when there is one, and
+			// otherwise produces a fresh token. Null also preserves the original token.
+			SqlListaggFunction result = SqlEmit.Instance.CreateListaggFunction(this.Listagg , this.Lpar , allOrDistinct.HasValue? allOrDistinct.Value : this.AllOrDistinct , characterValueExpression ?? this.CharacterValueExpression , comma.HasValue? (comma.Value? (this.Comma.HasValue? this.Comma : (Option<SqlComma>) SqlEmit.Instance.Comma(default(Zenletia.Common.AST.Comments))) : (Option<SqlComma>)Option.Empty) : this.Comma , listaggSeparator.HasValue? listaggSeparator.Value : this.ListaggSeparator , listaggOverflowClause.HasValue? listaggOverflowClause.Value : this.ListaggOverflowClause , this.Rpar , withinGroupSpecification.HasValue? withinGroupSpecification.Value : this.WithinGroupSpecification  );
 			// The new node is registered with the copy tracker so that later passes can relate it
 			// to this node.
 			TrackCopy( result, trackerTokenSource );
