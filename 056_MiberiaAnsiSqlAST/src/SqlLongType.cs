@@ -143,7 +143,7 @@ namespace Miberia.AnsiSql.AST
         /// Ignores format and upper-cases the alias text, so an alias written as "raw" gives "LONG
         /// RAW".
         /// </summary>
-        public override string GetName(NameFormat format) => $"LONG {this.Alias.Text.ToUpper()}";
+        public override string GetName(NameFormat format) => $"LONG {this.Alias.Text.ToUpperInvariant()}";
 
         #endregion
         #region Compound overrides
