@@ -168,7 +168,7 @@ namespace Miberia.AnsiSql.AST
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public Builder(SqlDateTimeValueOption origin = null) : base(origin)
             {
-                if (origin != null)
+                if (origin != null && origin.Alias != null)
                 {
                     // Reads the kind back from the keyword node, because the builder stores the
                     // enum value rather than the node.
