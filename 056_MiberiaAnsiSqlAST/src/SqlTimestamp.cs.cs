@@ -49,11 +49,14 @@ namespace Miberia.AnsiSql.AST {
     }
     
     /// <summary>
-    /// The result depends only on whether a time-zone clause is present.
+    /// The result depends on whether a time-zone clause is present and on its keyword.
     /// </summary>
     public string GetGrammarElement(IElementsContext elementsContext) {
       if (!this.WithWithoutTimeZone.HasValue) {
         return "TIMESTAMP";
+      }
+      if (this.WithWithoutTimeZone.Value.WithOrWithoutKeyword.Kind != Keyword.With) {
+        return "TIMESTAMP WITHOUT TIME ZONE";
       }
       return "TIMESTAMP WITH TIME ZONE";
     }
