@@ -360,7 +360,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         public override string GetText()
         {
-            return this.StartField.Keyword.Keyword.Text.ToUpper() + " TO " + this.EndField.GetText();
+            return this.StartField.Keyword.Keyword.Text.ToUpperInvariant() + " TO " + this.EndField.GetText();
         }
 
         /// <summary>

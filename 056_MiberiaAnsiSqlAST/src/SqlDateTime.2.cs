@@ -19,7 +19,7 @@ namespace Miberia.AnsiSql.AST
 
 		public override string GetText()
 		{
-			return Keyword.Keyword.Text.ToUpper();
+			return Keyword.Keyword.Text.ToUpperInvariant();
 		}
 
 		public const string NodeName = "NonSecondEndField";

@@ -39,7 +39,7 @@ namespace Miberia.AnsiSql.AST
         {
             // Upper-cases the source text, so a lower-case keyword such as "leave" is reported as
             // "LEAVE".
-            return Action.Text.ToUpper();
+            return Action.Text.ToUpperInvariant();
         }
 
         public ElementKind GetElementKind()

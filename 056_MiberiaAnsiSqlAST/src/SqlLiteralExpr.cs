@@ -48,7 +48,7 @@ namespace Miberia.AnsiSql.AST
 
             if (grammarElementsToBeCounted.Contains(text))
             {
-                return text.ToUpper();
+                return text.ToUpperInvariant();
             }
 
             return "IGNORE_GRAMMAR_ELEMENT";

@@ -20,7 +20,7 @@ namespace Miberia.AnsiSql.AST {
             // This assumes Keyword has a value. Because keywords can be absent or the node can be
             // an error node, it could fail on those, and its output is the keyword text
             // upper-cased.
-            return Keyword.Value.Keyword.Text.ToUpper();
+            return Keyword.Value.Keyword.Text.ToUpperInvariant();
         }
 
         [ExcludeFromCodeCoverage]

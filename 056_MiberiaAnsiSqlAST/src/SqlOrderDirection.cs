@@ -34,7 +34,7 @@ public class SqlOrderDirection : SqlOrderByValue, IDynamicGrammarElement {
   /// <param name="elementsContext">Current model context.</param>
   /// <returns>The direction uppercased or ignore if this instance does not contain it.</returns>
   public string GetGrammarElement(IElementsContext elementsContext) {
-    return Direc.HasValue && Direc.Value is SqlAscDescDirection ascDescDireccion ? (ascDescDireccion.Direction.Text.ToUpper()) : "IGNORE_GRAMMAR_ELEMENT";
+    return Direc.HasValue && Direc.Value is SqlAscDescDirection ascDescDireccion ? (ascDescDireccion.Direction.Text.ToUpperInvariant()) : "IGNORE_GRAMMAR_ELEMENT";
   }
 
   // Factory method

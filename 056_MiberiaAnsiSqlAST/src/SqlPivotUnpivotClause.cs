@@ -52,7 +52,7 @@ namespace Miberia.AnsiSql.AST
         {
             // The grammar element comes from the keyword text, so PIVOT and UNPIVOT report
             // separately; this throws if PivotUnpivot is null, as it is on error nodes.
-            return PivotUnpivot.Text.ToUpper();
+            return PivotUnpivot.Text.ToUpperInvariant();
         }
         
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

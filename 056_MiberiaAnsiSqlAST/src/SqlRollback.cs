@@ -33,7 +33,7 @@ namespace Miberia.AnsiSql.AST
       {
         if (!this.WorkOrTransaction.HasValue)
           return "ROLLBACK";
-        return "ROLLBACK " + this.WorkOrTransaction.Value.Text.ToUpper();
+        return "ROLLBACK " + this.WorkOrTransaction.Value.Text.ToUpperInvariant();
       }
 
       public ElementKind GetElementKind()

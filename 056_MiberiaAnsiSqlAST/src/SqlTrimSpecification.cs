@@ -37,7 +37,7 @@ public string GetGrammarElement(IElementsContext elementsContext)
 {
 	// The grammar element is the keyword text upper-cased, so "leading" and "Leading" both report
 	// as "LEADING".
-	return Keyword.Text.ToUpper();
+	return Keyword.Text.ToUpperInvariant();
 }
 
 [ExcludeFromCodeCoverage]

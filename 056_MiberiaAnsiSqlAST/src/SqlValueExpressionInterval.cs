@@ -63,7 +63,7 @@ namespace Miberia.AnsiSql.AST
             // Builds the grammar element name from the qualifier text, upper-cased and followed by
             // " INTERVAL". For example, a qualifier rendered as "day to second" gives "DAY TO
             // SECOND INTERVAL".
-            return IntervalQualifier.GetText().ToUpper() + " INTERVAL";
+            return IntervalQualifier.GetText().ToUpperInvariant() + " INTERVAL";
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Miberia.Hv.Sql.Ast
 		{
 			// The keyword text is upper-cased, so the output text does not depend on the source
 			// casing.
-			return Keyword.Text.ToUpper();
+			return Keyword.Text.ToUpperInvariant();
 		}
 
 		#region Constructors

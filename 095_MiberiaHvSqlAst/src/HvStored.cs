@@ -43,7 +43,7 @@ namespace Miberia.Hv.Sql.Ast
         /// </summary>
         public string GetGrammarElement(IElementsContext elementsContext)
         {
-            return $"STORED {AsOrBy.Text.ToUpper()} {StoredOption.StoredType}";
+            return $"STORED {AsOrBy.Text.ToUpperInvariant()} {StoredOption.StoredType}";
         }
 
         #region Constructors

@@ -33,7 +33,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The grammar element is the keyword text as written, upper-cased, so "exit" and
             // "Exit" both report as EXIT.
-            return ExitOrQuit.Text.ToUpper();
+            return ExitOrQuit.Text.ToUpperInvariant();
         }
 
         

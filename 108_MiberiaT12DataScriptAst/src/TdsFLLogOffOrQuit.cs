@@ -28,7 +28,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// </summary>
 		public string GetGrammarElement(IElementsContext elementsContext)
 		{
-			return this.LogOrQuitKeyword.Text.ToUpper();
+			return this.LogOrQuitKeyword.Text.ToUpperInvariant();
 		}
 
 		/// <summary>

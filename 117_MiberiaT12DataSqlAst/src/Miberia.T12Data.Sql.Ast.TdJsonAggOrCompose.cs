@@ -28,7 +28,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// The grammar element reported for assessment is the upper-cased alias text, so one
 			// node type reports under whichever keyword was written.
-			return Alias.Text.ToUpper();
+			return Alias.Text.ToUpperInvariant();
 		}
 
 		public const string NodeName = "JsonAggOrCompose";

@@ -27,7 +27,7 @@ public abstract class TdEndIsFunction : TdCompound, IDynamicGrammarElement, ISql
     {
         // Upper-cased so the report shows the same form whatever case the source used, e.g. "is
         // until_changed" becomes "IS UNTIL_CHANGED / IS NOT UNTIL_CHANGED".
-        var keyword = Keyword.Text.ToUpper();
+        var keyword = Keyword.Text.ToUpperInvariant();
         return $"IS {keyword} / IS NOT {keyword}";
     }
 

@@ -24,7 +24,7 @@ public class TdPeriodDiffFunctionExpr : AnsiSql.AST.SqlExpr, IT12DataAst, IAst, 
 
         // The grammar element is the keyword text in upper case, so the two spellings map to one
         // element each whatever their source casing.
-        return Keyword.Keyword.Text.ToUpper();
+        return Keyword.Keyword.Text.ToUpperInvariant();
     }
     protected override AnsiSql.AST.Precedence Precedence => Precedence.Additive;
     /// <summary>

@@ -50,7 +50,7 @@ public partial class TdShowStatement:SqlDataDefinitionLanguage, IT12DataAst, IDy
     /// </summary>
     public string GetGrammarElement(IElementsContext elementsContext)
     {
-        return $"SHOW {Object.Text.ToUpper()}";
+        return $"SHOW {Object.Text.ToUpperInvariant()}";
 
     }
 

@@ -32,7 +32,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Builds the assessment label from the keyword text, so "type" and "TYPE" both yield
             // "%TYPE ATTRIBUTE".
-            return "%" + Keyword.Text.ToUpper() + " ATTRIBUTE";
+            return "%" + Keyword.Text.ToUpperInvariant() + " ATTRIBUTE";
         }
         public override string GetTypeName()
         {

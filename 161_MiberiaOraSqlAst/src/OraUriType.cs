@@ -26,7 +26,7 @@ public override SqlType Value => (SqlType)TypeAlias.Kind;
     public string GetGrammarElement(IElementsContext elementsContext)
     {
         // Upper-cased so the grammar element does not depend on how the source was cased.
-        return GetName(NameFormat.Simple).ToUpper();
+        return GetName(NameFormat.Simple).ToUpperInvariant();
     }
 
     public override string GetName(NameFormat format)
