@@ -29,7 +29,7 @@ namespace Miberia.AnsiSql.AST
                 ElementKind.CreatePackageBodyProcedure => ExpectedCreatePackageBodyProcedure,
                 ElementKind.GotoLabel => ExpectedGotoLabel,
                 ElementKind.BeginEnd => ExpectedBeginEnd,
-                _ => Regex.Replace(kind.ToString(), ExpectedUppercasePattern, " $1").ToUpper()
+                _ => Regex.Replace(kind.ToString(), ExpectedUppercasePattern, " $1").ToUpperInvariant()
             };
         }
 
@@ -48,7 +48,7 @@ namespace Miberia.AnsiSql.AST
                 SnowFlake.Common.Script.Ast.RelationKind.SelectGroupBy => "SELECT - GROUP BY",
                 SnowFlake.Common.Script.Ast.RelationKind.SelectHaving => "SELECT - HAVING",
                 SnowFlake.Common.Script.Ast.RelationKind.SelectOrderBy => "SELECT - ORDER BY",
-                _ => Regex.Replace(kind.ToString(), ExpectedUppercasePattern, " $1").ToUpper()
+                _ => Regex.Replace(kind.ToString(), ExpectedUppercasePattern, " $1").ToUpperInvariant()
             };
         }
     }

@@ -831,7 +831,7 @@ namespace Miberia.AnsiSql.AST
 		{
 			// The keyword text is upper-cased so that the TIMESTAMP comparison below matches
 			// whatever case the kind text has.
-			string name = GetName(NameFormat.Name).ToUpper();
+			string name = GetName(NameFormat.Name).ToUpperInvariant();
 			// TIMESTAMP returns a marker string in place of the keyword, so callers get no grammar
 			// element named TIMESTAMP from this node.
 			if(name.Equals("TIMESTAMP"))

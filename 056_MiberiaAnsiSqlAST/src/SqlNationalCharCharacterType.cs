@@ -47,7 +47,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         public override string GetName(NameFormat format) 
         {
-            return $"NATIONAL {EnumValues.ToText(CharCharacter.Kind).ToUpper()}";
+            return $"NATIONAL {EnumValues.ToText(CharCharacter.Kind).ToUpperInvariant()}";
         }
 
         /// <summary>

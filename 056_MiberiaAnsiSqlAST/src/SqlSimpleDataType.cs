@@ -36,7 +36,7 @@ namespace Miberia.AnsiSql.AST
         {
             // The grammar element is the alias type name in upper case, so the alias's letter case
             // does not affect it.
-            return TypeAlias.GetTypeName().ToUpper();
+            return TypeAlias.GetTypeName().ToUpperInvariant();
         }
 
         public const string NodeName = "SimpleDataType";

@@ -9,10 +9,10 @@ namespace Miberia.AnsiSql.AST {
         protected SqlTypeAliasKeywordBase(Keyword kind, ref EmitMetadata md) : base(kind, ref md) { }
         protected SqlTypeAliasKeywordBase(string text, Keyword kind, ref AtomMetadata md) : base(text, kind, ref md) { }
         /// <summary>
-        /// The type name is the keyword's text in upper case using the current culture, so the same
-        /// text can differ across cultures.
+        /// The type name is the keyword's text in upper case using the invariant culture, so the same
+        /// text gives the same name in every culture.
         /// </summary>
-        public virtual string GetTypeName() { return base.Text.ToUpper(); }
+        public virtual string GetTypeName() { return base.Text.ToUpperInvariant(); }
     }
     
 }

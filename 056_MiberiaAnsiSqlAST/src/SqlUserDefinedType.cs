@@ -38,7 +38,7 @@ namespace Miberia.AnsiSql.AST {
 		public string GetGrammarElement(IElementsContext elementsContext)
 		{
 			//The uppercase is used to simulate an insensitive comparison.
-			return TypeName.GetName(NameFormat.Name).ToUpper();
+			return TypeName.GetName(NameFormat.Name).ToUpperInvariant();
 		}
 
 
