@@ -24,12 +24,12 @@ namespace Miberia.AnsiSql.AST {
     private const long uniqueKey = 639276723486178115;
 
     /// <summary>
-    /// Only the literal quantifier text "ALL" gets a fixed string; any other quantifier text is
+    /// An ALL quantifier, in any letter case, gets a fixed string; any other quantifier text is
     /// appended after a single space, so both paths yield the same shape.
     /// </summary>
     public string GetGrammarElement(IElementsContext elementsContext) {
       if (this.Quantifier.HasValue) {
-        if (this.Quantifier.Value.GetSetQuantifierText().Equals("ALL")) return "EXCEPT ALL";
+        if (this.Quantifier.Value.GetSetQuantifierText().Equals("ALL", StringComparison.OrdinalIgnoreCase)) return "EXCEPT ALL";
         return "EXCEPT " + this.Quantifier.Value.GetSetQuantifierText();
       }
 

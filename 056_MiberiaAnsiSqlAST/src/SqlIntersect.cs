@@ -29,7 +29,7 @@ namespace Miberia.AnsiSql.AST {
     /// </summary>
     public string GetGrammarElement(IElementsContext elementsContext) {
       if (!this.Quantifier.HasValue) return "INTERSECT";
-      if (this.Quantifier.Value.GetSetQuantifierText().Equals("ALL")) return "INTERSECT ALL";
+      if (this.Quantifier.Value.GetSetQuantifierText().Equals("ALL", StringComparison.OrdinalIgnoreCase)) return "INTERSECT ALL";
       return "INTERSECT " + this.Quantifier.Value.GetSetQuantifierText();
     }
 

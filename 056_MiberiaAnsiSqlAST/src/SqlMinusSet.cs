@@ -42,7 +42,7 @@ namespace Miberia.AnsiSql.AST {
             {
                 return "MINUS";
             }
-            else if (!this.Quantifier.Value.GetSetQuantifierText().Equals("ALL"))
+            else if (!this.Quantifier.Value.GetSetQuantifierText().Equals("ALL", StringComparison.OrdinalIgnoreCase))
             {
                 // A quantifier other than ALL, for example DISTINCT, is appended after one space,
                 // giving "MINUS DISTINCT".
