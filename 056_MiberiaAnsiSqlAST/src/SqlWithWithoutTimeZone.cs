@@ -18,9 +18,9 @@ public class SqlWithWithoutTimeZone : SqlCompound
 
      public override string ToString()
      {
-        // Assumes both members are set; an error node built from location or text leaves them null
-        // and this would throw.
-        return $"{WithOrWithoutKeyword.Text} {TimeZone}";
+        // An error node built from location or text leaves both members null; they print as empty
+        // text.
+        return $"{WithOrWithoutKeyword?.Text} {TimeZone}";
      }
 
      /// <summary>
