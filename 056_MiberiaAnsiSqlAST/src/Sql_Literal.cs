@@ -152,7 +152,7 @@ namespace Miberia.AnsiSql.AST
 		/// Returns the shared True or False values.
 		/// </summary>
 		public static implicit operator LiteralValue(bool value) { return value ? True : False; }
-		public static implicit operator LiteralValue(char value) { return new LiteralValue(new StringBuilder(3).Append('\'').Append(value).Append('\'').ToString(), AST.LiteralKind.Char); }
+		public static implicit operator LiteralValue(char value) { return new LiteralValue(new StringBuilder(3).Append('\'').Append(value == '\'' ? "''" : value.ToString()).Append('\'').ToString(), AST.LiteralKind.Char); }
 
 		/// <summary>
 		/// X4 pads to at least four hex digits, so Hex(255) gives 0x00FF and Hex(-1) gives
@@ -189,13 +189,16 @@ namespace Miberia.AnsiSql.AST
 	public static class SqlLiteralExtensions {
 		/// <summary>
 		/// Drops one trailing letter, so 42L becomes 42 and 1.5D becomes 1.5. Quoted text ends in a
-		/// quote and is kept as is.
+		/// quote and is kept as is, and so are true, false, null and a hex number's last digit.
 		/// </summary>
 		public static SqlLiteral ToUnformattedLiteral(this SqlLiteral literal)
 		{
 			var txt = literal.Text;
 			var ix = txt.Length - 1;
-			txt = char.IsLetter(txt[ix]) ? txt.Remove(ix) : txt;
+			var last = char.ToUpperInvariant(txt[ix]);
+			var keep = literal.Kind == LiteralKind.Bool || literal.Kind == LiteralKind.Boolean || literal.Kind == LiteralKind.Null
+				|| (txt.StartsWith("0x", StringComparison.OrdinalIgnoreCase) && last != 'U' && last != 'L');
+			txt = char.IsLetter(txt[ix]) && !keep ? txt.Remove(ix) : txt;
 			return new LiteralValue(txt, literal.Kind);
 		}
 	}
