@@ -40,7 +40,7 @@ namespace Miberia.Common.Store
             {
                 throw;
             }
-            catch (Exception ex) when (exceptionHandler(this, ex.SetData(nameof(StoreItemAsync), item.Name, default, RepositoryOperation.Store)))
+            catch (Exception ex) when (exceptionHandler(this, ex.SetData(nameof(StoreItem), item.Name, default, RepositoryOperation.Store)))
             {
             }
         }
