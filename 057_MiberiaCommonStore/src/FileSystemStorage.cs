@@ -163,7 +163,7 @@ namespace Miberia.Common.Store
         {
             var fs = fileSystem ?? FileSystem.GetInstance();
             if (Directory.Exists(cachePath))
-                foreach (var filename in fs.ListFiles(cachePath, RepositoryFileExt, static (in ReadOnlySpan<char> filename, FileAttributes attributes, DateTime lastWriteTime) => filename.ToString(),
+                foreach (var filename in fs.ListFiles(cachePath, RepositoryFilePattern, static (in ReadOnlySpan<char> filename, FileAttributes attributes, DateTime lastWriteTime) => filename.ToString(),
                     (in ReadOnlySpan<char> filename, FileAttributes attributes) => ValidStorageFile(filename.Length, attributes)))
                 {
                     try

@@ -49,6 +49,20 @@ public class StorageTests
     }
 
     [Fact]
+    public void FileSystemStorage_ResetDropsTheStoredItems()
+    {
+        using var folder = new TempFolder();
+        using var container = NoteItem.CreateContainer();
+        using (var repo = new Repository(container, null, folder.Path, "Miberia.Common.Store.FileSystemStorage"))
+            repo.Store(new NoteItem("notes/a.txt", "first"));
+
+        new Miberia.Common.Store.FileSystemStorage(container, folder.Path).Reset();
+
+        using (var repo = new Repository(container, null, folder.Path, "Miberia.Common.Store.FileSystemStorage"))
+            Assert.Null(repo.Retrieve("notes/a.txt"));
+    }
+
+    [Fact]
     public void SqliteStorage_StoresRetrievesAndVersions()
     {
         using var folder = new TempFolder();
