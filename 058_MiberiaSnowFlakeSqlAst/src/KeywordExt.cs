@@ -75,8 +75,8 @@ public static class KeywordExt
     static KeywordExt()
     {
         // Fails at type load if an enum member is added or removed without a matching entry here;
-        // e.g. LastValue 655 needs exactly 55 entries.
-        if (Values.Length != (int)Keyword.LastValue - lastAnsiKeywordValue)
+        // e.g. LastValue 655 needs exactly 56 entries.
+        if (Values.Length != (int)Keyword.LastValue - lastAnsiKeywordValue + 1)
             throw new InvalidOperationException("Keyword enumeration is out of sync.");
     }
 
