@@ -31,12 +31,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         private const long uniqueKey = 639276724022978918L;
 
         /// <summary>
-        /// Joins the two keyword texts with two spaces between them, e.g. "DYNAMIC" and "TABLE"
-        /// give "DYNAMIC  TABLE".
+        /// Joins the two keyword texts with one space between them, e.g. "DYNAMIC" and "TABLE"
+        /// give "DYNAMIC TABLE".
         /// </summary>
         public string GetCommentType()
         {
-            return this.Dynamic.Text + "  " + this.Table.Text;
+            return this.Dynamic.Text + " " + this.Table.Text;
         }
 
         [ExcludeFromCodeCoverage]
