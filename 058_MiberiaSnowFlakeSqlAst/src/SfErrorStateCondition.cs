@@ -89,7 +89,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// <returns>The condition ready to print</returns>
         public override string GetConditionValue()
         {
-            return $"{SqlState.Value.Text} {Equal.Value.Text} {StateCode.GetValue()}";
+            return $"{(SqlState.HasValue ? SqlState.Value.Text + " " : string.Empty)}{(Equal.HasValue ? Equal.Value.Text + " " : string.Empty)}{StateCode.GetValue()}";
         }
         #endregion
 
