@@ -24,12 +24,11 @@ namespace Miberia.SnowFlake.Sql.Ast
         //------------ Methods to implement in SfTimestampTZ ------------
         public override SqlType Value {get{ return SqlType.Timestamptz;}}
         /// <summary>
-        /// Returns the wrapped precision, so callers should check Precision.HasValue first when the
-        /// type may have been written without one.
+        /// Returns the wrapped precision, or null when the type was written without one.
         /// </summary>
         public override SqlDataTypeSize GetSize()
         {
-            return Precision.Value;
+            return Precision.HasValue ? Precision.Value : null;
         }
 
         //------------ Node documented class ------------
