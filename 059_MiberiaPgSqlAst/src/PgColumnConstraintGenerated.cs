@@ -31,7 +31,7 @@ namespace Miberia.Pg.Sql.Ast
 		/// </summary>
 		public override SqlConstraintType GetConstraintType()
         {
-            if (this.GeneratedClause.Value is SqlGeneratedAsIdentity)
+            if (this.GeneratedClause?.Value is SqlGeneratedAsIdentity)
             {
                 return base.GetConstraintType() | SqlConstraintType.Identity;
             }
