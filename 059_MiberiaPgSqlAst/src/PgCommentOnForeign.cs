@@ -24,11 +24,11 @@ namespace Miberia.Pg.Sql.Ast
 		public const string NodeName = "CommentOnForeign";
 		
 		/// <summary>
-		/// Built from Foreign and Keyword only, so an optional Wrapper keyword never appears in the
-		/// reported type.
+		/// Built from Foreign and Keyword, followed by the Wrapper keyword when it is present.
 		/// </summary>
 		public string GetCommentType() {
-			return this.Foreign.Text +" "+ this.Keyword.Text;
+			return this.Foreign.Text +" "+ this.Keyword.Text
+				+ (this.Wrapper.HasValue ? " " + this.Wrapper.Value.Text : "");
 		}
 
 		private static new NodeFactory factory;
