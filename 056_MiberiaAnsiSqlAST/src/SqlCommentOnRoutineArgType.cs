@@ -37,7 +37,7 @@ public const string NodeName = "CommentOnRoutineArgType";
 
 public string GetCommentType() {
     // A keyword with null text gives an empty comment type, never null.
-    return this.Keyword.Text ?? "";
+    return this.Keyword?.Text ?? "";
 }
 
 #region Construction

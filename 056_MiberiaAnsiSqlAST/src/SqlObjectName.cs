@@ -26,7 +26,7 @@ namespace Miberia.AnsiSql.AST {
 		public string GetCommentType() {
 			// A null keyword text yields an empty string rather than null; Keyword itself must be
 			// non-null here.
-			return this.Keyword.Text ?? "";
+			return this.Keyword?.Text ?? "";
 		}
 
 		[ExcludeFromCodeCoverage]

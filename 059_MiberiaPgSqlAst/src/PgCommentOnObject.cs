@@ -24,7 +24,7 @@ namespace Miberia.Pg.Sql.Ast
         /// <summary>
         /// Returns an empty string when the keyword text is null.
         /// </summary>
-        public string GetCommentType()=>this.Keyword.Text ?? "";
+        public string GetCommentType()=>this.Keyword?.Text ?? "";
 
         #region Constructors
 

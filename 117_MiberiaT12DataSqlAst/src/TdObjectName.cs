@@ -20,7 +20,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// The comment type is the keyword's text, or the empty string when that text is null.
         /// </summary>
-        public string GetCommentType() => this.Keyword.Text ?? "";
+        public string GetCommentType() => this.Keyword?.Text ?? "";
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdObjectName(TdObjectNameKeyword keyword, SqlName objectName) : this(MemberValidation(keyword, objectName) ? keyword : default(TdObjectNameKeyword), objectName, 0)

@@ -32,7 +32,7 @@ namespace Miberia.Sybase.Sql.Ast
         public string GetCommentType()
         {
             // A null keyword text yields an empty string rather than null.
-            return  this.Keyword.Text ?? "";
+            return  this.Keyword?.Text ?? "";
         }
 
         #region Constructors
