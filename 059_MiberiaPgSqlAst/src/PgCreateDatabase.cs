@@ -518,7 +518,7 @@ namespace Miberia.Pg.Sql.Ast
 
                                 Option.New(ifNotExists.Builder?.Build() ?? ifNotExists.Value),
                                 name.GetValue(),
-                                with,
+                                (with == true && Origin.With.HasValue) ? null : with,
                                 optionsBuilder?.Build() ?? options,
                                 CopyTrackerToken);
                 }
