@@ -122,7 +122,7 @@ namespace Miberia.Pg.Sql.Ast
 		static PunctuatorExt()
 		{
 			Values = new string[] { "<<", ">>", };
-			if (Values.Length != 1)
+			if (Values.Length != 2)
 				throw new InvalidOperationException("Punctuator enumeration is out of sync.");
 		}
 

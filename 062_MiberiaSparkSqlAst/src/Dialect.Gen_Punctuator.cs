@@ -14,7 +14,10 @@ namespace Miberia.Spark.Sql.Ast
 		static readonly string[] Values;
 		static PunctuatorExt()
 		{
-			Values = new string[] {"{{","}}"};
+			// The kinds start at 28, so each text is placed at its member's value.
+			Values = new string[30];
+			Values[(int)Punctuator.DoubleLBraces] = "{{";
+			Values[(int)Punctuator.DoubleRBraces] = "}}";
 			// Checked once at type load. A length mismatch makes every use of this type fail.
 			if (Values.Length != 30)
 			{
