@@ -432,6 +432,14 @@ namespace Miberia.Pg.Sql.Ast
                 // a stored value for optional members.
                 if (this.Origin != null)
                 {
+                    // Copy keeps CASCADE/RESTRICT when given null, so a cleared clause is emitted directly.
+                    if (cascadeOrRestrict == null && this.Origin.CascadeOrRestrict.HasValue)
+                    {
+                        var c = this.Origin.Copy(name.GetValue(), Option.New<PgSetData>(setData.Builder?.Build() ?? setData.Value), typeSpecification.GetValue(), Option.New<SqlCollate>(collate.Builder?.Build() ?? collate.Value));
+                        var res = PgEmit.Instance.CreateAlterAttributeElement(c.Alter, c.Attribute, c.Name, c.SetData, c.Type, c.TypeSpecification, c.Collate, Option.Empty);
+                        this.Origin.TrackCopy(res, this.CopyTrackerToken);
+                        return res;
+                    }
                     return this.Origin.Copy(
                         name.GetValue(),
                         Option.New<PgSetData>(setData.Builder?.Build() ?? setData.Value),

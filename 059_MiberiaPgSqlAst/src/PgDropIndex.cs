@@ -324,6 +324,13 @@ namespace Miberia.Pg.Sql.Ast
 				// With an origin, the node is rebuilt through Copy, so the origin's Drop and Index
 				// keywords are kept and the copy is tracked.
 				if(base.Origin != null) {
+					// Copy keeps CASCADE/RESTRICT when given null, so a cleared clause is emitted directly.
+					if (cascadeOrRestrict == null && base.Origin.CascadeOrRestrict.HasValue) {
+						var c = base.Origin.Copy(concurrently, Option.New(ifExists.Builder?.Build() ?? ifExists.Value), indexNamesBuilder?.Build() ?? indexNames);
+						var res = PgEmit.Instance.CreateDropIndex(c.Drop, c.Index, c.Concurrently, c.IfExists, c.IndexNames, Option.Empty);
+						base.Origin.TrackCopy(res, base.CopyTrackerToken);
+						return res;
+					}
 					return base.Origin.Copy(concurrently, Option.New(ifExists.Builder?.Build() ?? ifExists.Value), indexNamesBuilder?.Build() ?? indexNames, cascadeOrRestrict, base.CopyTrackerToken);
 				}
 				else {

@@ -313,12 +313,22 @@ public class PgRefreshMaterializedView : SqlDataDefinitionLanguage, ISqlCodeUnit
             // MATERIALIZED and VIEW keywords and any slot left untouched come from the origin
             // node.
             if (Origin is not null)
+            {
+                // Copy keeps CASCADE/RESTRICT when given null, so a cleared clause is emitted directly.
+                if (cascadeOrRestrict == null && Origin.CascadeOrRestrict.HasValue)
+                {
+                    var c = Origin.Copy(concurrently: concurrently, name: name.GetValue(), withData: Option.New(withData.Builder?.Build() ?? withData.Value));
+                    var res = PgEmit.Instance.CreateRefreshMaterializedView(c.Refresh, c.Materialized, c.View, c.Concurrently, c.Name, c.WithData, Option.Empty);
+                    Origin.TrackCopy(res, CopyTrackerToken);
+                    return res;
+                }
                 return Origin.Copy(
                     concurrently: concurrently,
                     name: name.GetValue(),
                     withData: Option.New(withData.Builder?.Build() ?? withData.Value),
                     cascadeOrRestrict: cascadeOrRestrict,
                     trackerTokenSource: CopyTrackerToken);
+            }
 
             try
             {

@@ -268,8 +268,15 @@ namespace Miberia.Pg.Sql.Ast
             {
                 if (Origin != null)
                 {
-                    // With an origin, the build goes through Copy. The keyword nodes of the origin
+                    // With an origin, the build goes through Copy unless an existing CASCADE/RESTRICT
+                    // was cleared. The keyword nodes of the origin
                     // are kept, and any member left unset falls back to the origin's value.
+                    if (this.cascadeOrRestrict == null && Origin.CascadeOrRestrict.HasValue)
+                    {
+                        var res = PgEmit.Instance.CreateRenameAttributeTo(Origin.Rename, Origin.Attribute, this.oldName.GetValue() ?? Origin.OldName, Origin.To, this.newName.GetValue() ?? Origin.NewName, default(Option<SqlCascadeRestrictKeyword>));
+                        Origin.TrackCopy(res, CopyTrackerToken);
+                        return res;
+                    }
                     return Origin.Copy(this.oldName.GetValue(), this.newName.GetValue(), this.cascadeOrRestrict, CopyTrackerToken);
                 }
         
