@@ -236,7 +236,7 @@ namespace Miberia.Pg.Sql.Ast
             /// <summary>
             /// Unlike the row clause builder, this builder does not seed its members from the
             /// origin, so BuildImpl passes whatever has been set and Copy falls back to the origin
-            /// only for the name and the star.
+            /// for the name, the star and the alias when they are unset.
             /// </summary>
             public Builder(PgUpdateTargetName origin = null) : base(origin)
             {
@@ -247,9 +247,9 @@ namespace Miberia.Pg.Sql.Ast
             {
                 if (Origin != null)
                 {
-                    // The alias is always wrapped in an Option here, so an unset alias replaces
-                    // the origin's alias with an empty one instead of keeping it.
-                    return Origin.Copy(nameTarget.GetValue(), this.multiply, Zenletia.Common.AST.Option.New<Miberia.AnsiSql.AST.SqlAsCorrelationName>(this.asCorrelationName.Builder?.Build() ?? this.asCorrelationName.Value), CopyTrackerToken);
+                    // An unset alias is passed as null, so Copy keeps the origin's alias; an alias
+                    // set to null removes it.
+                    return Origin.Copy(nameTarget.GetValue(), this.multiply, this.asCorrelationName.IsModified ? Zenletia.Common.AST.Option.New<Miberia.AnsiSql.AST.SqlAsCorrelationName>(this.asCorrelationName.Builder?.Build() ?? this.asCorrelationName.Value) : (Option<SqlAsCorrelationName>?)null, CopyTrackerToken);
                 }
                 try 
                 { 
