@@ -283,7 +283,14 @@ namespace Miberia.Spark.Sql.Ast
                 {
                     // The if-exists value is always wrapped in Option.New, so the built copy
                     // replaces the origin's clause with the builder's, including when it was left
-                    // unset.
+                    // unset. Copy keeps CASCADE/RESTRICT when given null, so a cleared clause is
+                    // emitted directly.
+                    if (!this.cascadeOrRestrict.HasValue && Origin.CascadeOrRestrict.HasValue)
+                    {
+                        var res = SparkEmit.Instance.CreateDropConstraint(Origin.Constraint, Option.New<Miberia.AnsiSql.AST.SqlIfNotExists>(ifExist.Builder?.Build() ?? ifExist.Value), name.GetValue() ?? Origin.Name, Option.Empty);
+                        Origin.TrackCopy(res, CopyTrackerToken);
+                        return res;
+                    }
                     return Origin.Copy(Option.New<Miberia.AnsiSql.AST.SqlIfNotExists>(ifExist.Builder?.Build() ?? ifExist.Value), name.GetValue(), this.cascadeOrRestrict, CopyTrackerToken);
                 }
                 try

@@ -264,6 +264,13 @@ namespace Miberia.Spark.Sql.Ast {
         {
           // Primary and Key cannot be changed through the builder; Copy always reuses the origin's
           // own keyword tokens.
+          if (!cascadeOrRestrict.HasValue && Origin.CascadeOrRestrict.HasValue)
+          {
+            // Copy keeps the clause when given null, so a cleared clause is emitted directly.
+            SparkDropPrimaryKey result = SparkEmit.Instance.CreateDropPrimaryKey(Origin.Primary, Origin.Key, Option.New(ifExist.Builder?.Build() ?? ifExist.Value), Option.New((SqlCascadeRestrictKeyword)null));
+            Origin.TrackCopy(result, CopyTrackerToken);
+            return result;
+          }
           return Origin.Copy(
             Option.New(ifExist.Builder?.Build() ?? ifExist.Value),
             cascadeOrRestrict,
