@@ -153,10 +153,9 @@ namespace Miberia.Spark.Sql.Ast
 		}
 
 		/// <summary>
-		/// Getter-only with no initializer in any constructor shown, so this stays null unless the
-		/// base class sets it.
+		/// The single name part, taken from the raw identifier text.
 		/// </summary>
-		public override IEnumerable<string> Names { get; }
+		public override IEnumerable<string> Names { get { return new[] { this.Ident.Text }; } }
 
 		[ExcludeFromCodeCoverage]
 		public SparkName Copy(SparkIdent ident = null, ICopyTrackerTokenSource trackerTokenSource = null)

@@ -199,7 +199,7 @@ public class SparkName: Miberia.AnsiSql.AST.SqlName {
         );
     }
     #region LinearServices
-    public override IEnumerable<string> Names { get; }
+    public override IEnumerable<string> Names { get { return new[] { this.Ident.Text }; } }
 
     /// <summary>
     /// Every format returns the raw identifier text. The format argument is not consulted.
