@@ -193,7 +193,7 @@ namespace Miberia.Spark.Sql.Ast
 
             public Builder(SparkNoRelyConstraint origin = null) : base(origin)
             {
-                if  (origin != null)
+                if  (origin != null && origin.RelyNorely != null)
                 {
                     // Copies just the kind, so comments attached to the origin's keyword are not
                     // kept by the builder.
