@@ -99,6 +99,7 @@ namespace Miberia.T12Data.SymbolTable
                 {new TypeKey(SqlType.Decimal,SqlType.Integer), SqlPredefinedTypes.Decimal},
                 {new TypeKey(SqlType.Decimal,SqlType.Bigint), SqlPredefinedTypes.Decimal},
                 {new TypeKey(SqlType.Decimal,SqlType.Decimal), SqlPredefinedTypes.Decimal},
+                {new TypeKey(SqlType.Decimal,SqlType.Number), SqlPredefinedTypes.Number},
                 {new TypeKey(SqlType.Decimal,SqlType.Float), SqlPredefinedTypes.Float},
                 {new TypeKey(SqlType.Decimal,SqlType.Double), SqlPredefinedTypes.Float},
 
@@ -213,7 +214,7 @@ namespace Miberia.T12Data.SymbolTable
                 {new TypeKey(SqlType.Byteint,SqlType.Date), SqlPredefinedTypes.Integer},
                 {new TypeKey(SqlType.Smallint,SqlType.Date), SqlPredefinedTypes.Integer},
                 {new TypeKey(SqlType.Integer,SqlType.Date), SqlPredefinedTypes.Integer},
-                {new TypeKey(SqlType.Bigint,SqlType.Date), SqlPredefinedTypes.Date},
+                {new TypeKey(SqlType.Bigint,SqlType.Date), SqlPredefinedTypes.Bigint},
                 {new TypeKey(SqlType.Decimal,SqlType.Date), SqlPredefinedTypes.Decimal},
                 {new TypeKey(SqlType.Number,SqlType.Date), SqlPredefinedTypes.Number},
             };
@@ -237,7 +238,7 @@ namespace Miberia.T12Data.SymbolTable
                 {new TypeKey(SqlType.Byteint,SqlType.Date), SqlPredefinedTypes.Integer},
                 {new TypeKey(SqlType.Smallint,SqlType.Date), SqlPredefinedTypes.Integer},
                 {new TypeKey(SqlType.Integer,SqlType.Date), SqlPredefinedTypes.Integer},
-                {new TypeKey(SqlType.Bigint,SqlType.Date), SqlPredefinedTypes.Date},
+                {new TypeKey(SqlType.Bigint,SqlType.Date), SqlPredefinedTypes.Bigint},
                 {new TypeKey(SqlType.Decimal,SqlType.Date), SqlPredefinedTypes.Decimal},
                 {new TypeKey(SqlType.Number,SqlType.Date), SqlPredefinedTypes.Number},
             };
@@ -261,7 +262,7 @@ namespace Miberia.T12Data.SymbolTable
                 {new TypeKey(SqlType.Byteint,SqlType.Date), SqlPredefinedTypes.Integer},
                 {new TypeKey(SqlType.Smallint,SqlType.Date), SqlPredefinedTypes.Integer},
                 {new TypeKey(SqlType.Integer,SqlType.Date), SqlPredefinedTypes.Integer},
-                {new TypeKey(SqlType.Bigint,SqlType.Date), SqlPredefinedTypes.Date},
+                {new TypeKey(SqlType.Bigint,SqlType.Date), SqlPredefinedTypes.Bigint},
                 {new TypeKey(SqlType.Decimal,SqlType.Date), SqlPredefinedTypes.Decimal},
             };
 
