@@ -34,8 +34,8 @@ namespace Miberia.Snow.HvToSnow
         private readonly IExternalTableManager externalTableManager;
 
         /// <summary>
-        /// The table manager import allows a default, so it can be null; NewNode calls it without
-        /// checking.
+        /// The table manager import allows a default, so it can be null; NewNode skips it when
+        /// absent.
         /// </summary>
         [ImportingConstructor]
         public HvCreateExternalTableReplacer(
@@ -85,7 +85,7 @@ namespace Miberia.Snow.HvToSnow
             // set the file format name and queue extra statements on the context.
             var copyIntoStatements = CreateCopyInto(ctx, node.TableName);
 
-            this.externalTableManager.AddCopyInto(copyIntoStatements);
+            this.externalTableManager?.AddCopyInto(copyIntoStatements);
 
             // Partition columns are collected per statement; clearing them here keeps them out of
             // the next external table handled with the same context.
