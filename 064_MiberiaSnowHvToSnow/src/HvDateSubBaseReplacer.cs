@@ -30,7 +30,7 @@ namespace Miberia.Snow.HvToSnow
             // DATE_SUB(d, n) becomes DATEADD(day, -n, d), since Snowflake has no day-subtract
             // function of that form.
             SqlArgument secondArg = Sql.Argument(Sql.Negate(numDaysExpr));
-            SqlArgument thirdArg = TransformDateArgument(node.GetArgumentAt(0));
+            SqlArgument thirdArg = TransformDateArgument(node.GetArgumentAt(0).GetExpression());
 
             List<SqlArgumentBase> newArguments = [firstArg, secondArg, thirdArg];
             // Argument positions 0 and 1 are read directly, so a call with fewer than two
