@@ -102,9 +102,10 @@ namespace Miberia.Snow.HvToSnow
                 return timezoneExpr;
 
             var sign = match.Groups[1].Value;
-            var hours = match.Groups[2].Value;
-            // Sign flip, e.g. 'GMT-3' becomes 'Etc/GMT+3'; digits are copied as written, so
-            // 'GMT+05' gives 'Etc/GMT-05'.
+            var hours = match.Groups[2].Value.TrimStart('0');
+            if (hours.Length == 0) hours = "0";
+            // Sign flip, e.g. 'GMT-3' becomes 'Etc/GMT+3'; leading zeros are dropped, so
+            // 'GMT+05' gives 'Etc/GMT-5'.
             var negatedSign = sign == "+" ? "-" : "+";
             var posixTimezone = $"Etc/GMT{negatedSign}{hours}";
 
