@@ -32,7 +32,7 @@ namespace Miberia.Snow.HvToSnow
             if (timestampExpr is SqlTimestampLiteral)
                 return true;
 
-            var tsKnd = context.TypeSolver.GetType((SqlExpr)firstArg, key => context.SymbolResolver.GetSymbol(key), null, false)?.Value;
+            var tsKnd = context.TypeSolver.GetType(timestampExpr, key => context.SymbolResolver.GetSymbol(key), null, false)?.Value;
             // Plain, local-time-zone and zoned timestamps match; other datetime types such as DATE
             // fall through to the date replacer.
             return tsKnd is SqlType.Timestamp
