@@ -46,8 +46,8 @@ namespace Miberia.Snow.HvToSnow
       // When no quoting rule matches, the name is emitted bare, e.g. `ID` becomes ID.
       if (ShouldAddQuotes(unquotedText))
       {
-        // Embedded double quotes are not escaped, so the text is wrapped exactly as it stands.
-        string quotedText = $"\"{unquotedText}\"";
+        // Embedded double quotes are doubled so the quoted identifier stays well formed.
+        string quotedText = $"\"{unquotedText.Replace("\"", "\"\"")}\"";
         return Sql.Ident(quotedText);
       }
       else
