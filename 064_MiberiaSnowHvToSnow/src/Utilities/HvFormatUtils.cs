@@ -50,7 +50,7 @@ public static class HvFormatUtils
         (new Regex("XX", RegexOptions.Compiled), "TZHTZM"),
         (new Regex("X", RegexOptions.Compiled), "TZH"),
         (new Regex("zzz?z?", RegexOptions.Compiled), "TZR"),
-        (new Regex("Z", RegexOptions.Compiled), "TZHTZM")
+        (new Regex("(?<!T)Z|Z(?![HMR])", RegexOptions.Compiled), "TZHTZM")
     };
 
     public static string ConvertToSnowflakeFormat(string hiveFormat)
