@@ -394,8 +394,8 @@ public class DataflowComponentTransformer
             string? originalPrecision = column.Attribute("precision")?.Value;
             string? originalScale = column.Attribute("scale")?.Value;
             
-            // dataType is always written, even when the type was read from cachedDataType.
-            column.SetAttributeValue("dataType", result.odbcDataType);
+            // The new type is written back to whichever attribute it was read from.
+            column.SetAttributeValue(column.Attribute("dataType") != null ? "dataType" : "cachedDataType", result.odbcDataType);
             
             // Set attributes
             foreach (KeyValuePair<string, string> attr in result.attributes)
