@@ -75,8 +75,8 @@ public class DataFlowComponent
         if (string.IsNullOrEmpty(ComponentType))
             return false;
 
-        // The generic "Destination" and "Dest" entries already cover every longer name here, so
-        // the specific entries change no result.
+        // The generic "Destination" and "Dest" entries already cover every longer name here except
+        // the ODBC "Dst" form, which only its own entry matches.
         return DestinationIdentifiers.Any(d => ComponentType.IndexOf(d, StringComparison.OrdinalIgnoreCase) >= 0);
     }
 
@@ -141,7 +141,7 @@ public class DataFlowComponent
 
             // Destination Aliases
             "OLEDBDestination", "FlatFileDestination", "ExcelDestination",
-            "SSISODBCDest", "RawDestination", "SQLServerDestination",
+            "SSISODBCDest", "SSISODBCDst", "RawDestination", "SQLServerDestination",
             "ADONETDestination", "DataReaderDestination", "ODBCDestination", 
             "RecordsetDestination", "ScriptDestination", 
             "ExchangeDestination", "FileDestination", "CacheDestination", 
