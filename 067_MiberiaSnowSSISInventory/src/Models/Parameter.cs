@@ -24,7 +24,7 @@ public class Parameter
         // An empty or null default leaves out the assignment, so the variable starts as SQL NULL.
         var defaultValueString = string.IsNullOrEmpty(DefaultValue) ? 
             string.Empty : 
-            $" = {(DataType.NeedsQuotesInSqlDeclaration() ? $"'{DefaultValue}'" : DefaultValue)}";
+            $" = {(DataType.NeedsQuotesInSqlDeclaration() ? $"'{DefaultValue.Replace("'", "''")}'" : DefaultValue)}";
         
         return $"DECLARE {GetVariableName()} {DataType.ToSqlServerType()}{defaultValueString};";
     }
