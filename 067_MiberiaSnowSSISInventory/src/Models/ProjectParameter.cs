@@ -21,7 +21,7 @@ public class ProjectParameter
     {           
         var defaultValueString = string.IsNullOrEmpty(DefaultValue) ? 
             string.Empty : 
-            $" = {(DataType.NeedsQuotesInSqlDeclaration() ? $"'{DefaultValue}'" : DefaultValue)}";
+            $" = {(DataType.NeedsQuotesInSqlDeclaration() ? $"'{DefaultValue.Replace("'", "''")}'" : DefaultValue)}";
         
         return $"DECLARE {GetVariableName()} {DataType.ToSqlServerType()}{defaultValueString};";
     }
