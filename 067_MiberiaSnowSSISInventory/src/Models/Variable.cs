@@ -22,10 +22,10 @@ public class Variable
         var defaultValueString = string.Empty;
 
         // A table-name variable's default is written raw, never quoted, so it can stand for an
-        // identifier; an empty default then gives " = " and invalid SQL.
+        // identifier; an empty default then gives no assignment.
         if (IsTableName)
         {
-            defaultValueString = $" = {DefaultValue}";
+            defaultValueString = string.IsNullOrEmpty(DefaultValue) ? string.Empty : $" = {DefaultValue}";
         }
         else
         {
@@ -33,7 +33,7 @@ public class Variable
             // quote it when the type needs quotes.
             defaultValueString = string.IsNullOrEmpty(DefaultValue) ? 
             string.Empty : 
-            $" = {(DataType.NeedsQuotesInSqlDeclaration() ? $"'{DefaultValue}'" : DefaultValue)}";
+            $" = {(DataType.NeedsQuotesInSqlDeclaration() ? $"'{DefaultValue.Replace("'", "''")}'" : DefaultValue)}";
         }
         
         return $"DECLARE {GetVariableName()} {DataType.ToSqlServerType()}{defaultValueString};";
