@@ -36,6 +36,8 @@ public class PackageParser : BaseExecutableParser
     /// </summary>
     public Package Parse(string filePath)
     {
+        ErrorMessages.Clear();
+
         if (string.IsNullOrEmpty(filePath))
         {
             var errorMessage = "File path cannot be null or empty";
@@ -96,6 +98,14 @@ public class PackageParser : BaseExecutableParser
     /// </summary>
     private void ParsePackageElements(XElement executableElement, Package package, string packageId, string packageName)
     {
+        _variableParser.ErrorMessages?.Clear();
+        _parameterParser.ErrorMessages?.Clear();
+        _connectionParser.ErrorMessages?.Clear();
+        _eventHandlerParser.ErrorMessages?.Clear();
+        _precedenceConstraintParser.ErrorMessages?.Clear();
+        _dataFlowComponentParser.ErrorMessages?.Clear();
+        _taskParser.ErrorMessages?.Clear();
+
         package.Variables = _variableParser.Parse(executableElement);
         if (_variableParser?.ErrorMessages?.Any() == true)
             ErrorMessages.AddRange(_variableParser.ErrorMessages);
