@@ -143,7 +143,7 @@ public static class SSISExpressionConverter
         result = result.Replace("||", "OR").Replace("&&", "AND");
 
         // Return with quotes if requested
-        return returnQuoted ? $"'{result}'" : result;
+        return returnQuoted ? $"'{result.Replace("'", "''")}'" : result;
     }
 
     #region Type Casting Functions
@@ -341,7 +341,9 @@ public static class SSISExpressionConverter
         {
             // Check "{1}" before "{0}", because both numeric entries contain both placeholders.
             // Defaults: "(DT_NUMERIC)" gives NUMERIC(18,0) and "(DT_WSTR)" gives NVARCHAR(255).
-            if (sqlType.Contains("{1}"))
+            if (sqlType.Contains("{1}") && scale == null && dataType.Equals("decimal", StringComparison.OrdinalIgnoreCase))
+                return string.Format(sqlType, "18", length ?? "0");
+            else if (sqlType.Contains("{1}"))
                 return string.Format(sqlType, length ?? "18", scale ?? "0");
             else if (sqlType.Contains("{0}"))
                 return string.Format(sqlType, length ?? "255");
@@ -372,7 +374,7 @@ public static class SSISExpressionConverter
             var parts = expression.Split(new[] { '?' }, 2);
             var condition = parts[0].Trim();
 
-            var resultParts = parts[1].Split(new[] { ':' }, 2);
+            var resultParts = new Regex(@"(?<!:):(?!:)").Split(parts[1], 2);
             var truePart = resultParts[0].Trim();
             var falsePart = resultParts[1].Trim();
 
