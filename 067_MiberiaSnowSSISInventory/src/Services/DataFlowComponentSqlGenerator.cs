@@ -28,7 +28,7 @@ namespace Miberia.Snow.SSISInventory.Services
             RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         private static readonly Regex UpdateTableRegex = new(
-            @"UPDATE\s+(?:\[?(\w+)\]?\.)?(?:\[?(\w+)\]?)",
+            @"\bUPDATE\s+(?:\[?(\w+)\]?\.)?(?:\[?(\w+)\]?)",
             RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Miberia.Snow.SSISInventory.Services
         /// reports the target, not the source.
         /// </summary>
         private static readonly Regex FromTableRegex = new(
-            @"FROM\s+(?:\[?(\w+)\]?\.)?(?:\[?(\w+)\]?)",
+            @"\bFROM\s+(?:\[?(\w+)\]?\.)?(?:\[?(\w+)\]?)",
             RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         /// <summary>
