@@ -103,6 +103,19 @@ public class ExecutionOrderAnalyzer
         {
             task.ExecutionOrder = 1;
         }
+
+        // Record source and destination orders on every constraint, including those that did not place their destination
+        foreach (var constraint in constraints)
+        {
+            var sourceTask = tasks.FirstOrDefault(t => t.RefID == constraint.SourceTask);
+            var destinationTask = tasks.FirstOrDefault(t => t.RefID == constraint.DestinationTask);
+
+            if (sourceTask != null && destinationTask != null)
+            {
+                constraint.SourceExecutionOrder = sourceTask.ExecutionOrder;
+                constraint.DestinationExecutionOrder = destinationTask.ExecutionOrder;
+            }
+        }
     }
 
     /// <summary>
