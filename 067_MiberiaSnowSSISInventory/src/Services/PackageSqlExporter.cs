@@ -113,11 +113,10 @@ namespace Miberia.Snow.SSISInventory.Services
 
                         string sanitizedTaskName = SanitizeFileName(task.Name);
 
-                        string prefix = task.ParentContainerName;
+                        string prefix = SanitizeFileName(task.ParentContainerName ?? string.Empty);
                         // The file name is not unique per task. Two tasks with the same container
                         // and sanitized name overwrite each other, and the count still grows for
-                        // both. The prefix is used unsanitized, so invalid characters in
-                        // ParentContainerName reach the path.
+                        // both. The prefix is sanitized the same way as the task name.
                         string file = $"{prefix}.{sanitizedTaskName}.sql";
 
                         string fullFilePath = Path.Combine(packagesFolderPath, file);
@@ -155,8 +154,7 @@ namespace Miberia.Snow.SSISInventory.Services
 
                     foreach (var dataFlowTask in dataFlowTasks)
                     {
-                        // This name prefixes only the SqlCommandParam file. The SqlCommand file
-                        // uses the component's own ParentContainerName instead.
+                        // This name prefixes both the SqlCommand and SqlCommandParam files.
                         string taskFolderPath = SanitizeFileName(dataFlowTask.ParentContainerName + '.' + dataFlowTask.Name);
 
                         foreach (var component in dataFlowTask.DataFlowComponents.Where(c => c.ContainsSQLCode))
@@ -171,7 +169,7 @@ namespace Miberia.Snow.SSISInventory.Services
                             // Save SQL Command if present
                             if (!string.IsNullOrWhiteSpace(component.SqlCommand))
                             {
-                                string prefix = component.ParentContainerName;
+                                string prefix = taskFolderPath;
                                 string fileName = $"{prefix}.{componentFolderPath}.SqlCommand.sql";
                                 string fullFilePath = Path.Combine(packageFolderPath, fileName);
 
@@ -252,9 +250,9 @@ namespace Miberia.Snow.SSISInventory.Services
                 return string.Empty;
             }
 
-            // This is a plain string prefix test, so a sibling folder such as "base2" under
-            // basePath "base" also matches. After trimming, "2" is left as its relative path.
-            if (directoryPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
+            // The prefix test requires a separator after basePath, so a sibling folder such as
+            // "base2" under basePath "base" does not match.
+            if (directoryPath.StartsWith(basePath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
             {
                 return directoryPath.Substring(basePath.Length).TrimStart(Path.DirectorySeparatorChar);
             }
