@@ -159,7 +159,7 @@ public class PackageSqlReplacer
                 // Find the task first
                 Miberia.Snow.SSISInventory.Models.Task? task = package.Tasks.FirstOrDefault(t =>
                                         string.Equals(SanitizeForComparison(t.ParentContainerName), SanitizeForComparison(parentTaskName), StringComparison.OrdinalIgnoreCase) &&
-                                        string.Equals(SanitizeForComparison(t.Name), SanitizeForComparison(taskName)));
+                                        string.Equals(SanitizeForComparison(t.Name), SanitizeForComparison(taskName), StringComparison.OrdinalIgnoreCase));
 
                 // Find the component within the task
                 DataFlowComponent? component = task?.DataFlowComponents.FirstOrDefault(c =>
