@@ -271,9 +271,9 @@ public new class Builder : Zenletia.Common.AST.CompoundBuilder<Ast.PgCopyWithNul
 	{
 		if (Origin != null)
 		{
-			// The origin path keeps Null from the origin and passes the three-state aas through,
-			// so leaving it null keeps the origin's AS.
-			return Origin.Copy(   this.aas
+			// The origin path keeps Null from the origin; an aas that matches the origin's
+			// passes null, which keeps the origin's AS token.
+			return Origin.Copy(   this.aas == Origin.Aas.HasValue ? (bool?)null : this.aas
 			,   this.value.GetValue()
 			, this.CopyTrackerToken);
 		}

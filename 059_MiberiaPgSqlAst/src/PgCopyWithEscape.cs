@@ -306,7 +306,7 @@ namespace Miberia.Pg.Sql.Ast
 			{
 				// With an origin, the node is rebuilt through Copy, so unchanged members keep
 				// their original tokens and the copy is tracked with CopyTrackerToken.
-				if ((this.Origin) != null)return Origin.Copy(aas, escapeExpr.GetValue(), CopyTrackerToken);
+				if ((this.Origin) != null)return Origin.Copy(aas == Origin.Aas.HasValue ? (bool?)null : aas, escapeExpr.GetValue(), CopyTrackerToken);
 				try
 				{
 					return PgEmit.Instance.CopyWithEscape(escapeExpr.GetValue(), aas, Comments);
