@@ -57,9 +57,9 @@ public static class IndentationManager
                 offset += (spaces - 1);
             }
             
-            // Each run of tabSize whitespace characters becomes one four-space level, so 16
-            // columns at tabSize 8 become 8 spaces.
-            indentation = Regex.Replace(indentation, $@"\s{{{tabSize}}}", "    ");
+            // Indentation width is scaled so tabSize columns become one four-space level, so 16
+            // columns at tabSize 8 become 8 spaces and 4 columns become 2.
+            indentation = new string(' ', (indentation.Length * 4 + tabSize - 1) / tabSize);
             lines[i] = indentation + lines[i][codeMatch.Index..];
         }
         // Lines are joined with the platform newline, so the file's original line endings and any
