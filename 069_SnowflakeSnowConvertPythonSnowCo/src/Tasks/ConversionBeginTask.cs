@@ -44,7 +44,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
 
 
         /// <summary>
-        /// Counts the files whose parse succeeded; Parsed increments it without taking LockObj.
+        /// Counts the files whose parse succeeded; Parsed increments it under LockObj.
         /// </summary>
         [TaskParam(Required = true)]
         private int? parsedFilesCount = 0;
@@ -235,7 +235,10 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
             {
                 return false;
             }
-            parsedFilesCount++;
+            lock (LockObj)
+            {
+                parsedFilesCount++;
+            }
             return true;
         }
 
