@@ -57,10 +57,9 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
         private void DeleteWorkspaceFile()
         {
-            // When the input path is a file rather than a directory, its parent is taken by
-            // cutting at the last separator; e.g. "a/b/x.scala" gives "a/b". A path with no
-            // separator makes LastIndexOf return -1 and Substring throw.
-            var workspacePath = Directory.Exists(taskParams.InputPath) ? taskParams.InputPath : taskParams.InputPath.Substring(0,taskParams.InputPath.LastIndexOf(Path.DirectorySeparatorChar));
+            // When the input path is a file rather than a directory, its parent is taken;
+            // e.g. "a/b/x.scala" gives "a/b", and a path with no folder part the current directory.
+            var workspacePath = Directory.Exists(taskParams.InputPath) ? taskParams.InputPath : Path.GetDirectoryName(taskParams.InputPath) ?? string.Empty;
             FilesHelper.DeleteFile(Path.Combine(workspacePath, "input.wsp"));
         }
     }

@@ -71,9 +71,9 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
         /// </summary>
         private void DeleteWorkspaceFile()
         {
-            // When the input is a file, its parent folder is used; a path with no separator makes
-            // LastIndexOf return -1 and Substring throw.
-            var workspacePath = Directory.Exists(taskParams.InputPath) ? taskParams.InputPath : taskParams.InputPath.Substring(0, taskParams.InputPath.LastIndexOf(Path.DirectorySeparatorChar));
+            // When the input is a file, its parent folder is used; a path with no folder part
+            // resolves to the current directory.
+            var workspacePath = Directory.Exists(taskParams.InputPath) ? taskParams.InputPath : Path.GetDirectoryName(taskParams.InputPath) ?? string.Empty;
             var deleteFullName = Path.Combine(workspacePath, "input.wsp");
             FilesHelper.DeleteFile(deleteFullName);
         }
