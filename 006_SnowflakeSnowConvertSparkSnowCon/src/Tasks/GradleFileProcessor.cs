@@ -111,9 +111,15 @@ public class GradleFileProcessor : BaseProjectFileProcessor
         // The block is split on Environment.NewLine. If the file's line endings differ from the
         // platform's, the whole block stays one entry.
         var targetDependenciesSection = GetTargetDependencies(dependencyMatch.Groups[1].Value.Split(new string[] { Environment.NewLine }, StringSplitOptions.None));
+        // With no dependencies block, a new one holding the added dependencies is appended.
+        if (!dependencyMatch.Success && dependenciesToAdd.Any())
+        {
+            return file + Environment.NewLine + targetDependenciesSection + Environment.NewLine;
+        }
+
         // Replace substitutes every matching block, so all dependencies blocks in the file become
-        // the same generated section.
-        return Regex.Replace(file, DependenciesPattern, targetDependenciesSection, RegexOptions.Multiline);
+        // the same generated section; the evaluator keeps a "$" in it as written.
+        return Regex.Replace(file, DependenciesPattern, _ => targetDependenciesSection, RegexOptions.Multiline);
     }
 
     /// <summary>
@@ -213,13 +219,18 @@ public class GradleFileProcessor : BaseProjectFileProcessor
     /// <returns>Returns the dependency name from group string.</returns>
     private string GetNameOfDependencyGroup(string value)
     {
-        // If fewer than three single-quoted values are present, the index access throws; that is
-        // caught and an empty name is returned.
+        // If fewer than two quoted values are present, the index access throws; that is
+        // caught and an empty name is returned. A missing version gives "group:name".
         try
         {
-            var matches = Regex.Matches(value, @"'(.*?)'");
+            var matches = Regex.Matches(value, @"[""'](.*?)[""']");
             var group = matches[0].Groups[1].Value;
             var name = matches[1].Groups[1].Value;
+            if (matches.Count < 3)
+            {
+                return $"{group}:{name}";
+            }
+
             var version = matches[2].Groups[1].Value;
 
             return $"{group}:{name}:{version}";
@@ -294,9 +305,9 @@ public class GradleFileProcessor : BaseProjectFileProcessor
         var componentValue = component.Split(':');
         if (componentValue.Length > 1)
         {
-            // Keeps the text after the first colon and strips spaces and single quotes: " name:
+            // Keeps the text after the first colon and strips spaces and quotes: " name:
             // 'spark-core_2.12'" gives "spark-core_2.12".
-            value = componentValue[1].Trim(' ', '\'');
+            value = componentValue[1].Trim(' ', '\'', '"');
         }
 
         return value;

@@ -94,13 +94,16 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
         private string GetTargetGradleFile(string file)
         {
             var dependenciesMatch = Regex.Match(file, DependenciesPattern, RegexOptions.Multiline);
-            // With no dependencies block, Groups[1] is empty and Replace has nothing to replace,
-            // so the file comes back unchanged.
+            // With no dependencies block, Groups[1] is empty and a new block holding the added
+            // dependencies is appended to the file.
             var newDependenciesBlock = GetTargetDependencies(dependenciesMatch.Groups[1].Value.Split(Environment.NewLine));
+            if (!dependenciesMatch.Success && dependenciesToAdd.Any())
+            {
+                return file + Environment.NewLine + newDependenciesBlock + Environment.NewLine;
+            }
 
-            // The replacement string is used as a Regex substitution, so any "$" in an added
-            // dependency would be read as a group reference.
-            return Regex.Replace(file, DependenciesPattern, newDependenciesBlock, RegexOptions.Multiline);
+            // The new block is returned from an evaluator, so a "$" in it is kept as written.
+            return Regex.Replace(file, DependenciesPattern, _ => newDependenciesBlock, RegexOptions.Multiline);
         }
 
         private string GetTargetDependencies(string[] sourceDependencies)
@@ -165,11 +168,15 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
         {
             try
             {
-                // Fewer than three quoted values throws on indexing; the catch turns that into an
-                // empty name.
-                var dependencyMatches =  Regex.Matches(value, @"'(.*?)'");
+                // Fewer than two quoted values throws on indexing; the catch turns that into an
+                // empty name. A missing version gives "group:artifact".
+                var dependencyMatches =  Regex.Matches(value, @"[""'](.*?)[""']");
                 var groupName = dependencyMatches[0].Groups[1].Value;
                 var artifactName = dependencyMatches[1].Groups[1].Value;
+                if (dependencyMatches.Count < 3)
+                {
+                    return $"{groupName}:{artifactName}";
+                }
                 var version = dependencyMatches[2].Groups[1].Value;
                 // Example: implementation group: 'org.x', name: 'y', version: '1.0' gives
                 // "org.x:y:1.0".
@@ -230,7 +237,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
             {
                 // Takes the text after the first colon, stripped of quotes and spaces, e.g. "
                 // name: 'spark-core_2.12'" gives "spark-core_2.12".
-                extractedValue = split[1].Trim('\'', ' ');
+                extractedValue = split[1].Trim('\'', '"', ' ');
             }
             return extractedValue;
         }
