@@ -148,7 +148,7 @@ public class PySclReplacerContext
     /// </summary>
     public int GetLineFromLocation(ICompound node)
     {
-        int line = NotebookCellLocationDecoration.TryGetValue(node, out var notebookCellLocation)
+        int line = NotebookCellLocationDecoration?.TryGetValue(node, out var notebookCellLocation) == true
             ? notebookCellLocation.line : node.GetLocation(CurrentFileLocator).Line;
         return line;
     }

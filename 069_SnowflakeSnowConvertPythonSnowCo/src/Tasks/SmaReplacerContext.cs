@@ -132,7 +132,7 @@ public class SmaReplacerContext : ReplaceContext, IPySclReplacerContext
         SqlQueryTag = SitTaggingHelper.GetSqlTaggingComment(sqlFlavor, assemblyCoreVersion);
         PythonTag = SitTaggingHelper.GetSmaTaggingComment(Language.Python, assemblyCoreVersion);
         ScalaTag = SitTaggingHelper.GetSmaTaggingComment(Language.Scala, assemblyCoreVersion);
-        // The EWI stack starts empty, so CurrentEwiList throws until a scope pushes its list.
+        // The EWI stack starts empty; CurrentEwiList creates a list when none is available.
         EwiStack = new Stack<IList<string>>();
         OptionsToAdd = new Dictionary<string, PyArgInfo>();
         PackageNamesToImport = new HashSet<PackageImportStructure>();
@@ -189,9 +189,16 @@ public class SmaReplacerContext : ReplaceContext, IPySclReplacerContext
     public Stack<IList<string>> EwiStack { get; }
 
     public IList<string> CurrentEwiList {
-        // Stack.Peek throws InvalidOperationException on an empty stack, so this must only be read
-        // inside a scope that has pushed a list.
-        get => EwiStack.Peek();
+        // An empty stack or a null entry on top is replaced by a new list before it is returned.
+        get
+        {
+            if (EwiStack.Count == 0 || EwiStack.Peek() == null)
+            {
+                if (EwiStack.Count > 0) EwiStack.Pop();
+                EwiStack.Push(new List<string>());
+            }
+            return EwiStack.Peek();
+        }
     }
 
     public ReaderReplacerFlags ReaderReplacerFlags { get; set; }
@@ -208,8 +215,7 @@ public class SmaReplacerContext : ReplaceContext, IPySclReplacerContext
     public int CurrentNotebookCellId { get; set; }
 
     /// <summary>
-    /// Fails the same way as CurrentEwiList when no scope is open, and adds to a null entry if null
-    /// was pushed.
+    /// Adds to the list given by CurrentEwiList, which is created when no list is available.
     /// </summary>
     public void CollectEwi(string ewi)
     {
@@ -223,14 +229,14 @@ public class SmaReplacerContext : ReplaceContext, IPySclReplacerContext
     public AstLocatorToken? LocatorToken => CurrentFileLocator;
 
     /// <summary>
-    /// A notebook cell location takes precedence over the file location. Unlike
-    /// GetLineFromLocation, this throws if NotebookCellLocationDecoration has not been set.
+    /// A notebook cell location takes precedence over the file location. Like
+    /// GetLineFromLocation, this uses the file location if NotebookCellLocationDecoration has not been set.
     /// </summary>
     public int GetLocationLine(ICompound node)
     {
         int returnValue = 0;
 
-        if (NotebookCellLocationDecoration.TryGetValue(node, out var notebookLocation))
+        if (NotebookCellLocationDecoration?.TryGetValue(node, out var notebookLocation) == true)
         {
             returnValue = notebookLocation.line;
         }
