@@ -173,6 +173,11 @@ namespace Miberia.SnowFlake.Script.Parser
                 // returned covers only the current line.
                 if (ch == LineFeed || ch == CarriageReturn)
                 {
+                    if (tlen == 0)
+                    {
+                        AddCh();
+                        continue;
+                    }
                     t.kind = 20001;
                     break;
                 }
@@ -678,9 +683,9 @@ namespace Miberia.SnowFlake.Script.Parser
                     case 58:
                         if (ch <= 9 || ch >= 11 && ch <= 12 || ch >= 14 && ch <= '!' || ch >= '#' && ch <= '[' || ch >= ']' && ch <= 65535) { AddCh(); state = 25; continue; }
                         if (ch == '"') { AddCh(); state = 69; continue; }
-                        // Consecutive backslashes stay in the escape state, so "\\\\" does not end
-                        // the string early.
-                        if (ch == '\\') { AddCh(); continue; }
+                        // An escaped backslash returns to the string body, so "\\\\" does not
+                        // escape the quote that follows it.
+                        if (ch == '\\') { AddCh(); state = 25; continue; }
                         state = 0; continue;
                     case 59:
                         if (ch == '"' || ch == '\'' || ch == '0' || ch == '\\'

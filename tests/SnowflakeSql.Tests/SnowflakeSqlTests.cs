@@ -144,6 +144,17 @@ public class SnowflakeSqlTests
     }
 
     [Fact]
+    public void QuotedNameEndingInEscapedBackslashEndsAtItsClosingQuote()
+    {
+        const string sql = "SELECT \"a\\\\\" AS x, \"b\" AS y FROM t1;";
+        var source = Load(sql);
+
+        Assert.Empty(source.Errors);
+        Assert.Single(Statements(source));
+        AssertWritesBack(source, sql);
+    }
+
+    [Fact]
     public void StatementWithSyntaxErrorIsReportedAndTheNextOneStillParses()
     {
         const string sql = "SELECT a, FROM t;\nCREATE TABLE t2 (c INT);";
