@@ -118,7 +118,7 @@ namespace App.Conversion
                 && DirectoriesHelper.TouchDirectory(_parameters.LogsPath, ref validationMessage)
                 && DirectoriesHelper.TouchDirectory(_parameters.ReportsPath, ref validationMessage)
                 && DirectoriesHelper.TouchDirectory(assessmentFolderPath, ref validationMessage)
-                && DirectoriesHelper.TouchDirectory(encryptionKeyPath, ref validationMessage);
+                && DirectoriesHelper.TouchDirectory(Path.GetDirectoryName(encryptionKeyPath), ref validationMessage);
         }
 
         /// <summary>
