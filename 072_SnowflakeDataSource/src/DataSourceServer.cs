@@ -50,8 +50,8 @@ namespace Snowflake.DataSource
 
         private void SubscribeConnectAsyncToDataSource(IExecutionConnection connection)
         {
-            // An exception thrown while registering the handler is swallowed, so the route may
-            // quietly stay unregistered.
+            // An exception thrown while registering the handler is logged to standard error, so a
+            // failed registration does not go unnoticed and the blocking handler stays usable.
             try
             {
                 connection.OnAsync<Credentials, IpcResponse>("connectAsyncToDataSource", async credentials =>
@@ -76,7 +76,10 @@ namespace Snowflake.DataSource
                     }
                 });
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine($"[WARNING] Failed to subscribe async handler for 'connectAsyncToDataSource': {ex.Message}");
+            }
         }
     }
 }
