@@ -68,9 +68,14 @@ namespace Snowflake.DataSource
                     }
                     else
                     {
-                        // Drops the stale entry; it is removed by credential key, and the id
-                        // passed is the fresh, unstored one, so the old id's reverse entry stays.
+                        // Drops the stale entry by credential key and by its stored id, then
+                        // releases the old session.
+                        if (data.TryGetValue("connection_id", out var staleIdObj) && staleIdObj is Guid staleConnectionId)
+                        {
+                            ActiveConnectionStrings.Remove(staleConnectionId);
+                        }
                         RemoveActiveConnection(credentialsString, connectionId);
+                        sfConnection.Dispose();
                     }
                 }
 
@@ -117,7 +122,12 @@ namespace Snowflake.DataSource
                     }
                     else
                     {
+                        if (data.TryGetValue("connection_id", out var staleIdObj) && staleIdObj is Guid staleConnectionId)
+                        {
+                            ActiveConnectionStrings.Remove(staleConnectionId);
+                        }
                         RemoveActiveConnection(credentialsString, connectionId);
+                        await sfConnection.DisposeAsync();
                     }
                 }
 
@@ -492,10 +502,10 @@ namespace Snowflake.DataSource
             }
             else
             {
-                connection.CloseAsync();
-                // Only the credential-keyed entry is removed here; the id entry in
-                // ActiveConnectionStrings remains.
-                ActiveConnections.Remove(credentialsString);
+                // Both the credential-keyed entry and the id entry in
+                // ActiveConnectionStrings are removed here.
+                RemoveActiveConnection(credentialsString, connectionId);
+                connection.Dispose();
                 return ConnectionErrorResponse(reason);
             }
         }

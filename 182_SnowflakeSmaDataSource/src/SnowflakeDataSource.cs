@@ -77,9 +77,14 @@ namespace Snowflake.SmaDataSource
 
                     }
 
-                    // Clears the entry under this credentials key so the Add in
-                    // StoreActiveConnection does not throw on a duplicate key.
+                    // Clears the entry under this credentials key and its stored id so the Add in
+                    // StoreActiveConnection does not throw on a duplicate key, then releases the old session.
+                    if (value.TryGetValue("connection_id", out var staleIdObj) && staleIdObj is Guid staleConnectionId)
+                    {
+                        ActiveConnectionStrings.Remove(staleConnectionId);
+                    }
                     RemoveActiveConnection(credentialsString, connectionId);
+                    existingConnection.Dispose();
                 }
 
                 var connection = new SnowflakeDbConnection
@@ -137,7 +142,12 @@ namespace Snowflake.SmaDataSource
 
                     }
 
+                    if (value.TryGetValue("connection_id", out var staleIdObj) && staleIdObj is Guid staleConnectionId)
+                    {
+                        ActiveConnectionStrings.Remove(staleConnectionId);
+                    }
                     RemoveActiveConnection(credentialsString, connectionId);
+                    await existingConnection.DisposeAsync();
                 }
 
                 connection = new SnowflakeDbConnection
@@ -592,8 +602,8 @@ namespace Snowflake.SmaDataSource
             }
             else
             {
-                connection.CloseAsync();
-                ActiveConnections.Remove(credentialsString);
+                RemoveActiveConnection(credentialsString, connectionId);
+                connection.Dispose();
                 return ConnectionErrorResponse(connectionErrorMessage);
             }
         }
