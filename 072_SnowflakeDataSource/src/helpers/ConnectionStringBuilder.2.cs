@@ -1,3 +1,4 @@
+using System.Data.Common;
 using System.Text;
 using Snowflake.DataSource.constants;
 using Snowflake.DataSource.interfaces;
@@ -16,7 +17,12 @@ public class ConnectionStringBuilder
     {
         // Null values are skipped, so an unset credential adds nothing; empty strings are still
         // written as "key=;".
-        if (value != null) stringBuilder.Append($"{overrideKey ?? key}={value};");
+        if (value != null)
+        {
+            var pair = new StringBuilder();
+            DbConnectionStringBuilder.AppendKeyValuePair(pair, overrideKey ?? key, value);
+            stringBuilder.Append(pair).Append(';');
+        }
         return this;
     }
 
