@@ -19,6 +19,7 @@ namespace Snowflake.DataSource.helpers
         {
             { "Password", AddPasswordAuthenticationToConnectionString },
             { "OAuth", AddOAuthAuthenticationToConnectionString },
+            { "PAT", AddPatAuthenticationToConnectionString },
             { "SSO", AddSSOAuthenticationToConnectionString },
             { "Key Pair", AddKeyPairAuthenticationToConnectionString }
         };
@@ -65,6 +66,11 @@ namespace Snowflake.DataSource.helpers
             Credentials? sfCredentials = credentials as Credentials;
             // The value comes from Pat but is written under the name "token".
             return new ConnectionStringBuilder(cb).Add("pat", sfCredentials.Pat, "token");
+        }
+        private static ConnectionStringBuilder AddPatAuthenticationToConnectionString(ICredentials credentials, StringBuilder cb)
+        {
+            // The token is sent as the password.
+            return new ConnectionStringBuilder(cb).Add("password", ((Credentials)credentials).Pat);
         }
         private static ConnectionStringBuilder AddSSOAuthenticationToConnectionString(ICredentials credentials, StringBuilder cb)
         {
