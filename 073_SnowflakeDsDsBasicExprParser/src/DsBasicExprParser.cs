@@ -89,6 +89,11 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             var ts = CommentsFilter.ScanAll();
             var fr = ts.ToFragment();
             var unit = SingleExpression(in fr);
+            if (unit == null)
+            {
+                var euprog = new AST.DsBasicExprProg(Array.Empty<AST.DsBasicExprExpression>());
+                return CreateSource(euprog);
+            }
             var prog = new AST.DsBasicExprProg(new AST.DsBasicExprExpression[] { unit });
             return CreateSource(prog);
         }

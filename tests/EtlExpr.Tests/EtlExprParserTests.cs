@@ -66,6 +66,15 @@ public class EtlExprParserTests
     }
 
     [Fact]
+    public void DataStageIncompleteExpressionGivesEmptyProgram()
+    {
+        var source = new DsBasicExprParser().ParseExpr("lnk.Amount *");
+
+        var prog = Assert.IsType<DsBasicExprProg>(source.Root);
+        Assert.Empty(prog.Exprs);
+    }
+
+    [Fact]
     public void IncompleteExpressionIsNoTree()
     {
         // Trailing or missing operands: the parsers give no expression rather than a partial one.
