@@ -262,6 +262,10 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
 				OnNextTokenCore();
 				return t;
 			} else {
+				if (tlen > 0) {
+					tlen = 0;
+					SetScannerBehindT();
+				}
 				return NextTokenImpl(recEnd);
 			}
 		}

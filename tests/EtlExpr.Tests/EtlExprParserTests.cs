@@ -75,6 +75,16 @@ public class EtlExprParserTests
     }
 
     [Fact]
+    public void DataStageUnclosedStringLiteralIsNotDropped()
+    {
+        // The unclosed literal must not vanish and leave "lnk.Amount" parsing as the whole expression.
+        var source = new DsBasicExprParser().ParseExpr("lnk.Amount \"abc");
+
+        var prog = Assert.IsType<DsBasicExprProg>(source.Root);
+        Assert.Empty(prog.Exprs);
+    }
+
+    [Fact]
     public void IncompleteExpressionIsNoTree()
     {
         // Trailing or missing operands: the parsers give no expression rather than a partial one.
