@@ -17,9 +17,9 @@ namespace SparkSnowRunner
         static async Task Main(string[] args)
         {
             var sourceDirectory = args.Length != 0 ? args[0] : StringTable.DefaultInputPath();
-            // At least two arguments are required: the second must parse as a boolean, or
+            // The second argument, when given, must parse as a boolean, or
             // bool.Parse throws before any work starts.
-            var asyncActions = bool.Parse(args[1]);
+            var asyncActions = args.Length > 1 && bool.Parse(args[1]);
             string executionId = args.Length > 2 ? args[2] : StringTable.DefaultOutputPath();
             SparkSnowConfiguration config = ConfigurationLoader.LoadSection<SparkSnowConfiguration>(sourceDirectory, StringTable.DefaultDialect(), StringTable.DefaultProfileName());
             var codeProcessor = new SparkSnowCodeProcessor(config, StringTable.DefaultDialect());
