@@ -728,13 +728,16 @@ namespace Miberia.Python.AST
             /// </summary>
             protected override PyArgStarExpr BuildImpl()
             {
-                // No origin branch here: even when built from an origin, the value comes from the
-                // member set in the constructor and a fresh node is emitted, so no copy is tracked
-                // against the origin.
+                // No separate origin branch here: even when built from an origin, the value comes from the
+                // member set in the constructor and a fresh node is emitted, which is then tracked
+                // as a copy of the origin.
                 try
                 {
-                    return PyEmit.Instance.ArgStarExpr(
+                    var node = PyEmit.Instance.ArgStarExpr(
                      starredExpr: this.starredExpr.GetValue());
+                    if (this.Origin != null)
+                        this.Origin.TrackCopy(node, CopyTrackerToken);
+                    return node;
                 }
                 catch (System.ArgumentNullException e)
                 {
