@@ -82,7 +82,12 @@ namespace Miberia.Python.AST
 
     public static implicit operator LiteralValue(double value)
     {
-      return new LiteralValue(value.ToString(System.Globalization.CultureInfo.InvariantCulture), AllLiteralKind.Real);
+      var text = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+      if (text.IndexOfAny(new[] { '.', 'E', 'e', 'N', 'I' }) < 0)
+      {
+        text += ".0";
+      }
+      return new LiteralValue(text, AllLiteralKind.Real);
     }
 
     public static implicit operator LiteralValue(string value)

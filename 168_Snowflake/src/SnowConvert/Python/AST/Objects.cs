@@ -491,7 +491,12 @@ public struct LiteralValue
 
     public static implicit operator LiteralValue(double value)
     {
-        return new LiteralValue(value.ToString(CultureInfo.InvariantCulture), AllLiteralKind.Real);
+        var text = value.ToString("R", CultureInfo.InvariantCulture);
+        if (text.IndexOfAny(new[] { '.', 'E', 'e', 'N', 'I' }) < 0)
+        {
+            text += ".0";
+        }
+        return new LiteralValue(text, AllLiteralKind.Real);
     }
 
     /// <summary>
