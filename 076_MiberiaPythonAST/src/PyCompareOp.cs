@@ -166,7 +166,7 @@ namespace Miberia.Python.AST
             /// Holds the CompareOperator value rather than the node; the node is created only at
             /// build time.
             /// </summary>
-            private CompareOperator @operator;
+            private CompareOperator? @operator;
             public Builder(PyCompareOp origin = null) 
                 : base(origin)
             {
@@ -179,7 +179,7 @@ namespace Miberia.Python.AST
             public override int TypeId => PyConstants.CompareOp;
             public CompareOperator Operator
             {
-                get { return this.@operator; }
+                get { return this.@operator.GetValueOrDefault(); }
                 // null is rejected only when the builder has an origin; for a fresh builder a null
                 // surfaces at Build as a missing-member error.
                 set { if (this.Origin != null && value == null) { throw new System.ArgumentNullException(nameof(value), "Operator value can't be null."); } this.@operator = value; this.SetModified(); }
@@ -192,7 +192,9 @@ namespace Miberia.Python.AST
                 // is turned into the builder's missing-member error.
                 try
                 {
-                    return PyEmit.Instance.CompareOp(this.@operator, this.Comments);
+                    if (this.@operator == null)
+                        throw new System.ArgumentNullException(nameof(Operator));
+                    return PyEmit.Instance.CompareOp(this.@operator.Value, this.Comments);
                 }
                 catch (System.ArgumentNullException ex)
                 {
