@@ -221,7 +221,7 @@ namespace Miberia.Python.AST
 		{
 			#region Values and basic accesors
 
-			private FactorOperator @operator;
+			private FactorOperator? @operator;
 			private Member<PyFactor> factor;
 
 
@@ -239,7 +239,7 @@ namespace Miberia.Python.AST
 
 			public FactorOperator Operator
 			{
-				get { return @operator; }
+				get { return @operator.GetValueOrDefault(); }
 				set
 				{
 					// A null operator is rejected only for builders without an origin. Builders
@@ -289,7 +289,7 @@ namespace Miberia.Python.AST
 				{
 					try
 					{
-						return PyEmit.Instance.FactorOp(@operator, factor.GetValue(), Comments);
+						return PyEmit.Instance.FactorOp(@operator ?? throw new ArgumentNullException("Operator"), factor.GetValue(), Comments);
 					}
 					catch (ArgumentNullException p)
 					{
