@@ -173,7 +173,8 @@ namespace Miberia.Python.AST
                 if(origin != null)
                 {
                     // Relies on Kind being a numeric value of CompareOperator.
-                    this.@operator = (CompareOperator)origin.Operator.Kind;
+                    if (origin.Operator != null)
+                        this.@operator = (CompareOperator)origin.Operator.Kind;
                 }
             }
             public override int TypeId => PyConstants.CompareOp;

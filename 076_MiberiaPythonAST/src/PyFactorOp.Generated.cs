@@ -229,7 +229,7 @@ namespace Miberia.Python.AST
 			/// The operator is kept as its kind, not the node, so BuildImpl rebuilds the operator
 			/// node.
 			/// </summary>
-			public Builder(PyFactorOp origin = null) : base(origin) { if (origin != null) { @operator = (FactorOperator)origin.Operator.Kind; factor.Value = origin.Factor; } }
+			public Builder(PyFactorOp origin = null) : base(origin) { if (origin != null) { if (origin.Operator != null) @operator = (FactorOperator)origin.Operator.Kind; factor.Value = origin.Factor; } }
 
 
 			public override int TypeId

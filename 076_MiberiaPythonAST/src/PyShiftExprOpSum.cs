@@ -216,7 +216,8 @@ namespace Miberia.Python.AST
                 {
                     this.sum.Value = origin.Sum;
                     // Relies on Kind being a numeric value of ShiftOperator.
-                    this.@operator = (ShiftOperator)origin.Operator.Kind;
+                    if (origin.Operator != null)
+                        this.@operator = (ShiftOperator)origin.Operator.Kind;
                     this.shiftExpr.Value = origin.ShiftExpr;
                 }
             }

@@ -242,7 +242,8 @@ namespace Miberia.Python.AST
                 if (origin != null)
                 {
                     this.term.Value = origin.Term;
-                    this.@operator = (SumOperator)origin.Operator.Kind;
+                    if (origin.Operator != null)
+                        this.@operator = (SumOperator)origin.Operator.Kind;
                     this.sum.Value = origin.Sum;
                 }
             }
