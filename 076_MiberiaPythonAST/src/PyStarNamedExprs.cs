@@ -155,6 +155,7 @@ public class PyStarNamedExprs:PyCompound
 		Sequence<PyStarNamedExpr, PyComma> starNamedExpr;
 		SequenceBuilder<PyStarNamedExpr, PyComma> starNamedExprBuilder;
 		bool? comma;
+		bool commaChanged;
 		
 		public Builder(PyStarNamedExprs origin = null): base(origin)
 		{
@@ -207,6 +208,7 @@ public class PyStarNamedExprs:PyCompound
 			set
 			{
 				comma = value;
+				commaChanged = true;
 				SetModified();
 			}
 		}
@@ -215,7 +217,7 @@ public class PyStarNamedExprs:PyCompound
 		{
 			if(Origin != null)
 				return Origin.Copy(starNamedExprBuilder?.Build() ?? starNamedExpr
-                    ,Comma, CopyTrackerToken);
+                    ,commaChanged ? Comma : null, CopyTrackerToken);
 			try
 			{	
 				var result = PyEmit.Instance.StarNamedExprs(starNamedExprBuilder?.Build() ?? starNamedExpr
