@@ -188,7 +188,7 @@ namespace Miberia.Python.AST
             protected override PyCompareOp BuildImpl()
             {
                 if(this.Origin != null)
-                    return this.Origin.Copy(@operator: this.@operator, trackerTokenSource: this.CopyTrackerToken);
+                    return this.Origin.Copy(@operator: this.Origin.Operator != null && this.@operator == (CompareOperator)this.Origin.Operator.Kind ? null : this.@operator, trackerTokenSource: this.CopyTrackerToken);
                 // A fresh builder with no operator set fails in PyEmit; that ArgumentNullException
                 // is turned into the builder's missing-member error.
                 try

@@ -284,7 +284,7 @@ namespace Miberia.Python.AST
 			protected override PyFactorOp BuildImpl()
 			{
 				if (Origin != null)
-					return Origin.Copy(@operator, factor.GetValue(), CopyTrackerToken);
+					return Origin.Copy(Origin.Operator != null && @operator == (FactorOperator)Origin.Operator.Kind ? null : @operator, factor.GetValue(), CopyTrackerToken);
 				else
 				{
 					try
