@@ -133,9 +133,9 @@ namespace Snowflake.SnowConvertDesktop.Cli.DynamicSettings
                     // |  --name: text" against "--name: text".
                     var shortNameMessage = !setting.CliShortName.HasValue
                         ? string.Empty
-                        : $"{setting.CliShortName}  |  ";
+                        : $"-{setting.CliShortName}  |  ";
 
-                    stringBuilder.AppendLine($"\t-{shortNameMessage}--{setting.CliLongName}: {setting.HelpText}");
+                    stringBuilder.AppendLine($"\t{shortNameMessage}--{setting.CliLongName}: {setting.HelpText}");
                 }
             }
 
