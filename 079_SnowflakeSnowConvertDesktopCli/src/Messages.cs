@@ -52,7 +52,7 @@ public static class Messages
     /// The first slot is the short flag and the second the long name, printed right after a single
     /// and a double dash.
     /// </summary>
-    public const string TemplateForExecutionOptionHelp = "\t-{0}--{1}: {2}";
+    public const string TemplateForExecutionOptionHelp = "\t-{0}  |  --{1}: {2}";
     public const string NoLicensesFounded = "There are no access codes installed.";
 
     public static readonly string HelpForAccessCodeInstallation =
