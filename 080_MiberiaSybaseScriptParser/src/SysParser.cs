@@ -214,6 +214,7 @@ namespace Miberia.Sybase.Script.Parser
 			else
 			{
 				cursor.c.Restore();
+				matched = false;
 			}
 			if (matched)
 			{
