@@ -14,7 +14,8 @@ public record SourceCodeChanges(
 {
     internal static SourceCodeChanges FromJson(string json)
     {
-        var root = JsonDocument.Parse(json).RootElement;
+        using var doc = JsonDocument.Parse(json);
+        var root = doc.RootElement;
 
         var changes = new Dictionary<string, IReadOnlyList<FileChange>>();
         if (root.TryGetProperty("code_unit_changes", out var cu))
@@ -63,7 +64,7 @@ public record ChecksumValidationReport(IReadOnlyList<ChecksumValidationEntry> En
     /// </summary>
     internal static ChecksumValidationReport FromJson(string json)
     {
-        var doc = JsonDocument.Parse(json);
+        using var doc = JsonDocument.Parse(json);
         var entries = new List<ChecksumValidationEntry>();
 
         var entriesArray = doc.RootElement.GetProperty("entries");
@@ -93,7 +94,8 @@ public record ValidationReport(
 {
     internal static ValidationReport FromJson(string json)
     {
-        var root = JsonDocument.Parse(json).RootElement;
+        using var doc = JsonDocument.Parse(json);
+        var root = doc.RootElement;
         // "is_valid", "files_checked" and "issues" are required. Here "files_checked" must fit in
         // an Int32.
         var isValid = root.GetProperty("is_valid").GetBoolean();

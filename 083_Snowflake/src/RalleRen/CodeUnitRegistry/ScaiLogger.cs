@@ -266,7 +266,8 @@ public sealed class ScaiLogger : IScaiLogger
         try
         {
             var infoJson = raw.info_json.IntoString();
-            var info = ErrorInfo.FromJson(JsonDocument.Parse(infoJson).RootElement);
+            using var doc = JsonDocument.Parse(infoJson);
+            var info = ErrorInfo.FromJson(doc.RootElement);
             return new ScaiException(info.Message, info.Code, info, ex);
         }
         finally
