@@ -379,12 +379,14 @@ public sealed class Registry : IDisposable
 
     public static string GenerateId()
     {
-        return Interop.scai_generate_id().IntoString();
+        using var result = Interop.scai_generate_id();
+        return result.IntoString();
     }
 
     public static string QueryReference()
     {
-        return Interop.scai_query_reference().IntoString();
+        using var result = Interop.scai_query_reference();
+        return result.IntoString();
     }
 
     /// <summary>
@@ -502,7 +504,7 @@ public sealed class Registry : IDisposable
         try
         {
             var infoJson = errVal.info_json.IntoString();
-            var doc = JsonDocument.Parse(infoJson);
+            using var doc = JsonDocument.Parse(infoJson);
             var info = ErrorInfo.FromJson(doc.RootElement);
             return new ScaiException(info.Message, info.Code, info, ex);
         }
