@@ -2,6 +2,7 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.SymbolTable;
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using Miberia.Common.SymbolTable.Interfaces;
@@ -19,18 +20,21 @@ public class SqlArrayTypeVisitor : SearchAstDelegate<SqlArrayType,SqlSymbolLoade
 {
     public override int Priority => 0;
 
+    private readonly Stack<bool> _previousInsideArray = new Stack<bool>();
+
     protected override void BeforeChildren(SqlArrayType node, SqlSymbolLoaderContext ctx)
     {
-        // The flag is a plain bool, not a counter, so leaving a nested array type clears it for
-        // the enclosing one too.
+        // The flag is a plain bool, so its previous value is saved and restored on leaving, which
+        // keeps it set for an enclosing array type.
+        _previousInsideArray.Push(ctx.IsInsideArrayTypeDefinition);
         ctx.IsInsideArrayTypeDefinition = true;
         base.BeforeChildren(node, ctx);
     }
 
     protected override void AfterChildren(SqlArrayType node, SqlSymbolLoaderContext ctx)
     {
-        // Cleared before the base call, mirroring the set before the base call on entry.
-        ctx.IsInsideArrayTypeDefinition = false;
+        // Restored before the base call, mirroring the set before the base call on entry.
+        ctx.IsInsideArrayTypeDefinition = _previousInsideArray.Count > 0 && _previousInsideArray.Pop();
         base.AfterChildren(node, ctx);
     }
 }
