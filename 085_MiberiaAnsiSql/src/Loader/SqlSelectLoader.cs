@@ -554,5 +554,12 @@ public class SqlSelectLoader : BaseScopeLoader<SqlSelect, SqlSymbolLoaderContext
         {
             yield return t2;
         }
+        else if (node.Join.TableReference2.Value is SqlJoinedTable rightJoinedTable)
+        {
+            foreach (var rightTable in GetJoinedTables(rightJoinedTable))
+            {
+                yield return rightTable;
+            }
+        }
     }
 }
