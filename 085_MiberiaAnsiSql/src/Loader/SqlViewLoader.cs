@@ -61,7 +61,7 @@ public class SqlViewLoader : TopLevelScopeLoader<SqlCreateView, SqlSymbolLoaderC
     /// </summary>
     private string? GetFromTableReference(ISqlStatement node)
     {
-        var selectQuery = GetViewQuery(node);
+        var selectQuery = node is SqlCreateView view ? GetViewQuery(view) as ISqlSelect : GetViewQuery(node);
         if (selectQuery is null || selectQuery.IsError)
             return null;
         
