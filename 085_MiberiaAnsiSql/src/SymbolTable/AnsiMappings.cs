@@ -100,6 +100,7 @@ public class AnsiMappings : ILanguageMappings
         { "current_date", SqlPredefinedTypes.Datetime },
         { "current_time", SqlPredefinedTypes.Datetime },
         { "current_timestamp", SqlPredefinedTypes.Datetime },
+        { "localtime", SqlPredefinedTypes.Datetime },
         { "localtimestamp", SqlPredefinedTypes.Datetime },
     };
     // Reserved variable names that hold statement status codes.
@@ -478,6 +479,7 @@ public class AnsiMappings : ILanguageMappings
         var typeCoercionMapping = new Dictionary<SqlType, ISet<SqlType>>();
 
         UpdateNumericTypes();
+        UpdateAproxNumericTypes();
         UpdateStringTypes();
         UpdateDateTimeTypes();
         UpdateBinaryTypes();
