@@ -528,13 +528,19 @@ public class AnsiTypeSolver
         }
         var typeLeft = GetTypeSafe((SqlExpr)expr.ArgumentList.Arguments.First, recursionContext, getSymbol, forceOriginalType);
         var typeRight = GetTypeSafe(expr.ArgumentList.Arguments[1], recursionContext, getSymbol, forceOriginalType);
-        // Only SqlType.Real on either side makes the result approximate. An unknown argument type
-        // on either side still gives ExactNumeric.
-        if ((typeLeft != null && typeLeft.Value == SqlType.Real) || (typeRight != null && typeRight.Value == SqlType.Real))
+        // An approximate type (Real, an approximate mapping, or the folded approximate category) on
+        // either side makes the result approximate. An unknown argument type on either side still
+        // gives ExactNumeric.
+        if (IsApproximatePowerOperand(typeLeft) || IsApproximatePowerOperand(typeRight))
         {
             return SqlPredefinedTypes.AproxNumeric;
         }
         return SqlPredefinedTypes.ExactNumeric;
+    }
+
+    private bool IsApproximatePowerOperand(SqlSymbolType type)
+    {
+        return type != null && (type.Value == SqlType.Real || type.Value == SqlPredefinedTypes.AproxNumeric.Value || IsAproxNumberType(type.Value));
     }
 
     protected virtual SqlSymbolType ReturnSameTypeFirstArgment(SqlFunctionExpr expr, Func<ISymbolKey, ISymbol> getSymbol, LazySymbolSolverRecursionContext recursionContext, bool forceOriginalType)
