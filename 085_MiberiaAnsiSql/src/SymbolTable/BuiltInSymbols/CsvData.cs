@@ -47,7 +47,7 @@ public class CsvData(List<string> row, Dictionary<string,int> headers):IData
     public string GetSymbolType()
     {
         Headers.TryGetValue(SymbolType, out var symbolTypeIndex);
-        return Row[symbolTypeIndex];
+        return symbolTypeIndex < Row.Count ? Row[symbolTypeIndex] : string.Empty;
     }
     
     /// <summary>
