@@ -39,9 +39,10 @@ public class JsonData : IData
     IEnumerable<IData> IData.GetInnerSymbolData()
     {
         var innerSymbols = new List<IData>();
-        // A missing INNERSYMBOLS property throws, and a non-array value makes EnumerateArray
+        // A missing INNERSYMBOLS property yields no inner symbols, and a non-array value makes EnumerateArray
         // throw.
-        var innerSymbolsJson = JsonObject.GetProperty(InnerSymbols);
+        if (!JsonObject.TryGetProperty(InnerSymbols, out var innerSymbolsJson))
+            return innerSymbols;
         foreach (var jsonElement in innerSymbolsJson.EnumerateArray())
         {
             innerSymbols.Add(new JsonData(jsonElement));
