@@ -136,8 +136,7 @@ public abstract class SymbolLoader
 
     protected IFileReader GetReader(string extension)
     {
-        // Rebuilt on every call. The lookup uses the default case-sensitive comparer, and
-        // duplicate reader extensions throw.
-        return Readers.ToDictionary(reader => reader.Extension, reader => reader).GetValueOrDefault(extension);
+        // Rebuilt on every call. The lookup ignores case, and duplicate reader extensions throw.
+        return Readers.ToDictionary(reader => reader.Extension, reader => reader, StringComparer.OrdinalIgnoreCase).GetValueOrDefault(extension);
     }
 }
