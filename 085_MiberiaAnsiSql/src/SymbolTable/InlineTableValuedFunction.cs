@@ -73,7 +73,7 @@ public class InlineTableValuedFunction : SignatureSymbol, IInlineTableValuedFunc
         }
     }
 
-    public System.Collections.Immutable.ImmutableList<string> ParametersNameList { get; }
+    public System.Collections.Immutable.ImmutableList<string> ParametersNameList { get; private set; }
 
     public override ElementKind ReferencedElementKind => ElementKind.CreateFunction;
 
@@ -105,10 +105,11 @@ public class InlineTableValuedFunction : SignatureSymbol, IInlineTableValuedFunc
 
     protected override Scope CreateClone()
     {
-        // The clone copies only the key and the names; parameter names, scopes and
+        // The clone copies only the key, the names and the parameter names; scopes and
         // RequireExplicitSchema keep their defaults.
         return new InlineTableValuedFunction
         {
+            ParametersNameList = ParametersNameList,
             Key = Key,
             ObjectName = ObjectName,
             SchemaName = SchemaName,
