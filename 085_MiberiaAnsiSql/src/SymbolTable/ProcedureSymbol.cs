@@ -145,10 +145,10 @@ namespace Miberia.AnsiSql.SymbolTable
             var paramNumber = symbolKey is not null && symbolKey.Key.StartsWith("$") && int.TryParse(symbolKey.Key.Substring(1), out int parameterPosition)
                 ? parameterPosition - 1
                 : ParametersNameList.Count;
-            // Out-of-range positions such as "$0" (index -1 fails no check here) or "$9" on a
-            // three-parameter procedure are handled by this comparison; only indexes below Count
+            // Out-of-range positions such as "$0" (index -1) or "$9" on a
+            // three-parameter procedure are handled by this comparison; only indexes from zero up to below Count
             // are translated to a named key.
-            var parameterKey = paramNumber < ParametersNameList.Count
+            var parameterKey = paramNumber >= 0 && paramNumber < ParametersNameList.Count
                 ? SqlSymbolKeyFactory.Instance.CreateKey(ParametersNameList[paramNumber])
                 : symbolKey;
 
