@@ -63,7 +63,7 @@ namespace Miberia.AnsiSql.SymbolTable
         /// <summary>
         /// Only for indexes extracted from <c>CREATE TABLE</c> — the quoted name of the table that declares
         /// the index. Standalone <c>CREATE [UNIQUE] INDEX</c> statements leave this <c>null</c>.
-        /// When set, the symbol key appends <c>.&lt;NameScopeTable&gt;.&lt;ObjectName&gt;</c>, which disambiguates indexes
+        /// When set, the symbol key appends the name built by <c>GetTableScopedName</c>, which disambiguates indexes
         /// declared on different tables sharing the same name (e.g. <c>PK</c>).
         /// </summary>
         public string NameScopeTable
@@ -94,7 +94,7 @@ namespace Miberia.AnsiSql.SymbolTable
             {
                     DatabaseName,
                     SchemaName,
-                    $"{NameScopeTable}.{ObjectName}"
+                    GetTableScopedName(NameScopeTable, ObjectName)
             } : base.Names;
 
         public override ElementKind ReferencedElementKind => ElementKind.CreateIndex;
