@@ -115,6 +115,12 @@ public class SqlUseScopeHandler : ISqlUseScopeHandler
     private void CloseScopes()
     {
         if (globalCount == 0) return;
+        // Scopes already closed temporarily are not popped again, and the new USE replaces them.
+        if (shouldReopenDatabaseScope)
+        {
+            shouldReopenDatabaseScope = false;
+            return;
+        }
         if (shouldCloseDatabaseScope)
         {
             symbolResolver.CloseScope();
