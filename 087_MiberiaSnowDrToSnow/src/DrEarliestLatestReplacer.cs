@@ -39,7 +39,7 @@ namespace Miberia.Snow.DrToSnow
             if (valueExpr is null)
                 return node;
 
-            (bool isEarliest, bool hasExplicitTime) = functionName switch
+            (bool isEarliest, bool hasExplicitTime) = functionName?.ToUpperInvariant() switch
             {
                 "EARLIEST"     => (true,  false),
                 "LATEST"       => (false, false),
