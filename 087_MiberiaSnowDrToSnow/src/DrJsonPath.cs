@@ -49,7 +49,7 @@ internal static class DrJsonPath
 
         // This check runs after the root is stripped, so a leading "$" never reaches the character
         // filter.
-        if (HasUnsupportedJsonPathSyntax(memberPath))
+        if (HasUnsupportedJsonPathSyntax(memberPath) || literal.Contains(".."))
         {
             return null;
         }
