@@ -186,13 +186,15 @@ namespace Snowflake.SnowConvert.Scala.Parser {
           cursor.c.SyncParent();
           return CreateTypeInfixType(infixType, existentialClause);
         }
+        cursor.c.Restore();
+        // A failed clause leaves the clause value as it was before the attempt, which is null here,
+        // so the node carries no clause.
+        existentialClause = savedClause;
+        cursor.c.SyncParent();
+        return CreateTypeInfixType(infixType, existentialClause);
       }
-      cursor.c.Restore();
-      // A failed clause leaves the clause value as it was before the attempt, which is null here,
-      // so the node carries no clause.
-      existentialClause = savedClause;
-      cursor.c.SyncParent();
-      return CreateTypeInfixType(infixType, existentialClause);
+      cursor.c.Reset(mark);
+      return null;
     }
 
     private SclExistentialClause ExistentialClause(in Fragment<Token> s) {
