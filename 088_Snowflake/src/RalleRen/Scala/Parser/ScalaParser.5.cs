@@ -283,9 +283,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 
 			if (!s.MλAlloc(ref c))
 			{
-				c.c.Restore();
-				c.c.SyncParent();
-				return CreateTryExpr1(mThree, mFive2, mSeven2, mNine2);
+				return null;
 			}
 
 			mNaught = c.c.RootIndex;
