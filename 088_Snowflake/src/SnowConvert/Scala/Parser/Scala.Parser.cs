@@ -258,7 +258,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 
             return new SclBlock(
                 ToKeywordSeq(stats, semis, ToSemi),
-                Option.New<SclResultExpr>(null));
+                restBlock is not null ? restBlock.Result : Option.New<SclResultExpr>(null));
         }
 
         private SclPattern CreatePatternWithoutLastTypeFunctionArgTypes(
