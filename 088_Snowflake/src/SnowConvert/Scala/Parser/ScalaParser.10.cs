@@ -409,13 +409,12 @@ namespace Snowflake.SnowConvert.Scala.Parser
             SclClassTemplateOpt classTemplateOpt = null;
             int constrAnnotationCount = 0;
 
-            // If the fragment cannot be allocated the result is built from the still-null locals,
-            // so every part including the identifier is null.
+            // If the fragment cannot be allocated there is no identifier, so the class definition
+            // fails and null is returned.
             if (!s.MλAlloc(ref cursor))
             {
-                cursor.c.Restore();
-                cursor.c.SyncParent();
-                return CreateClassDef(ident, typeParamClause, constrAnnotations, accessModifier, classParamClauses, classTemplateOpt);
+                cursor.c.Reset(rootIndex);
+                return null;
             }
 
             rootIndex = cursor.c.RootIndex;
