@@ -557,7 +557,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			Token _token__ASSIGN = default(Token);
 			SclExpr _var_rhs = default;
 			SclColonType _backupTyp1 = _tmp_typ;
-			if (!s.MλAlloc(ref _l)) goto _L2_1;
+			if (!s.MλAlloc(ref _l)) goto _L_1;
 			_p = _l.c.RootIndex;
 			_l.c.Save();
 			Fragment<Token> _l3 = _l.c.CreateFragment();
