@@ -290,10 +290,11 @@ public partial class ScalaParser : BaseParser<SclSource>
 		}
 		else
 		{
-			c.c.Restore();
+			c.c.Reset(rootIndex);
+			return null;
 		}
 		c.c.SyncParent();
-		// When no cursor could be allocated, this still builds a parameter from the null fields.
+		// Optional parts that were not found are passed as null fields.
 		return CreateParam(annotations, name, colonType, defaultValue);
 	}
 
