@@ -65,4 +65,31 @@ public class ScalaParserTests
 
         Assert.NotEmpty(source.Errors);
     }
+
+    [Fact]
+    public void BlockCommentInsideInterpolatedBlockIsClosed()
+    {
+        var source = Parse("object A {\n  val a = s\"v ${ /* c */ x} w\"\n  val b = 2\n}\n");
+
+        Assert.Empty(source.Errors);
+        Assert.Contains("b", source.Root.Descendants().OfType<SclIdent>().Select(i => i.Text));
+    }
+
+    [Fact]
+    public void InterpolatedStringWithEscapedQuoteEndsAtItsClosingQuote()
+    {
+        var source = Parse("object A {\n  val a = s\"x\\\"y\"\n  val b = 2\n}\n");
+
+        Assert.Empty(source.Errors);
+        Assert.Contains("b", source.Root.Descendants().OfType<SclIdent>().Select(i => i.Text));
+    }
+
+    [Fact]
+    public void InterpolatedStringEndingInEscapedDollarEndsAtItsClosingQuote()
+    {
+        var source = Parse("object A {\n  val a = s\"x$$\"\n  val b = 2\n}\n");
+
+        Assert.Empty(source.Errors);
+        Assert.Contains("b", source.Root.Descendants().OfType<SclIdent>().Select(i => i.Text));
+    }
 }

@@ -95,9 +95,9 @@ public partial class Scanner : Zenletia.Common.Tools.Parser.Scanner
             }
             else if (state == InBlockComment)
             {
-                // Leave the comment state only when the closing part leaves nesting balanced, so
-                // nested block comments stay open.
-                if (t.kind == Tokens.BLOCKCOMMENT && IsBalanced())
+                // Leave the comment state only when the closing part closes the outermost comment,
+                // so nested block comments stay open.
+                if (t.kind == Tokens.BLOCKCOMMENT && nesting.Peek() != NestingKind.OpenComment)
                 {
                     PopState();
                 }

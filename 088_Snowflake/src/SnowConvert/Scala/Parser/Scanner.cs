@@ -66,7 +66,7 @@ public partial class Scanner : Zenletia.Common.Tools.Parser.Scanner
 			{
 				AddCh(2);
 				nesting.Pop();
-				if (IsBalanced())
+				if (nesting.Peek() != NestingKind.OpenComment)
 				{
 					tlen -= 2;
 					t.kind = 20000;
@@ -137,9 +137,9 @@ public partial class Scanner : Zenletia.Common.Tools.Parser.Scanner
 			if (IsEscapedQuoted(PeekedChars))
 			{
 				AddCh(2);
-				// An escaped quote toggles the pending flag, so the next quote does not close a
+				// The escaped quote is consumed here, so it is never taken as the closing quote of a
 				// single-line string.
-				HasScapeQuotePending = !HasScapeQuotePending;
+				HasScapeQuotePending = false;
 			}
 			if (ShouldBreak(PeekedChars))
 				break;
@@ -174,6 +174,7 @@ public partial class Scanner : Zenletia.Common.Tools.Parser.Scanner
 				t.kind = Tokens._IPSTRINGTEXT;
 				return true;
 			}
+			return ShouldBreak(PeekedChars);
 		}
 		else if (!IsMultilineInterpolated)
 		{
