@@ -11,7 +11,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 		/// Underscore aliases are static readonly, so they are read at run time and are not folded
 		/// in as constants.
 		/// </summary>
-		public static readonly int _IPSTRINGTEXT = IPSTRING;
+		public static readonly int _IPSTRINGTEXT = IPSTRINGTEXT;
 		public static readonly int _CLOSEIPSTRING = CLOSEIPSTRING;
 		/// <summary>
 		/// First kind number after CLOSEIPSTRING (20004), so any added scanner-only kind must take
