@@ -21,7 +21,7 @@ namespace Miberia.Snow.Db2ToSnow
         {
             ISqlStatement statement = node.Stat;
             //the id of the last declare statement is saved in this list to be used later
-            int id = 0;
+            int? id = null;
             if (statement is SqlCompoundStat compoundStat)
             {
                 foreach (var stats in compoundStat.Statements)
@@ -32,11 +32,11 @@ namespace Miberia.Snow.Db2ToSnow
                     }
                 }
             }
-            // A hash code can be zero or negative. Such an id is never recorded, exactly like the
-            // no-DECLARE case.
-            if (id > 0)
+            // A hash code can be zero or negative. Such an id is recorded too; only the
+            // no-DECLARE case records nothing.
+            if (id.HasValue)
             {
-                ctx.LastDeclareStatementId.Add(id);
+                ctx.LastDeclareStatementId.Add(id.Value);
             }
         }
         protected override SfRoutineBody NewNode(Db2ProcedureBody node, Db2ToSnowContext ctx)
