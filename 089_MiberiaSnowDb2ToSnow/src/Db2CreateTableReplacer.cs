@@ -110,10 +110,11 @@ public class Db2CreateTableReplacer : Db2TopLevelObjectReplaceAstDelegate<SqlCre
         if (!ReferenceEquals(resultWithReferentialKeys, result))
         {
             ctx.CurrentItem.SourceBuilder.CopyDecorations(result, resultWithReferentialKeys, true);
+            result = resultWithReferentialKeys;
         }
 
-        // The keys are saved against the result without the restored keys, because the hybrid path
-        // has already returned.
+        // The keys are saved against the result with the restored keys; the hybrid path has
+        // already returned.
         SetReferentialKeys(result, ctx);
         return true;
     }

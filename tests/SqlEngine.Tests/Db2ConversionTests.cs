@@ -31,4 +31,15 @@ public sealed partial class ScriptDialectConversionTests
         Assert.Contains("ORDER BY total DESC FETCH FIRST 10 ROWS ONLY;", Converted(output, "top_orders"));
         AssertParsingError(output, "broken");
     }
+
+    [Fact]
+    public async Task Db2_TableWithForeignKey_KeepsItsReferentialConstraint()
+    {
+        // 089 Db2TableElementListReplacer takes the key out of the element list; Db2CreateTableReplacer put it back
+        // only for hybrid tables, so the table came out without it.
+        var output = await Convert(SourceDialect.Db2, "Db2",
+            ("parent", "CREATE TABLE parent (id INTEGER NOT NULL PRIMARY KEY);\n"),
+            ("child", "CREATE TABLE child (id INTEGER, pid INTEGER, CONSTRAINT fk1 FOREIGN KEY (pid) REFERENCES parent (id));\n"));
+        Assert.Contains("CREATE TABLE child(id INTEGER, pid INTEGER, CONSTRAINT fk1 FOREIGN KEY(pid) REFERENCES parent(id))", Converted(output, "child"));
+    }
 }
