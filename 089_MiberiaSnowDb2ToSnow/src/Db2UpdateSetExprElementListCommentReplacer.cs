@@ -28,7 +28,7 @@ namespace Miberia.Snow.Db2ToSnow
             }
 
             var expr = (node.SetClauseList.First as SqlUpdateSetExprElement)?.Expr as SqlEql;
-            return IsDifferentSize(expr) || IsDifferentType(expr);
+            return expr != null && (IsDifferentSize(expr) || IsDifferentType(expr));
         }
 
         protected override SqlUpdateSetClause NewNode(SqlUpdateSetClause node, Db2ToSnowContext ctx)
