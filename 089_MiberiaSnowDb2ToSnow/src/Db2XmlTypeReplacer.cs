@@ -16,8 +16,8 @@ namespace Miberia.Snow.Db2ToSnow
         private const string Variant = "VARIANT";
         protected override bool IsApplicable(SqlSimpleDataType node, Db2ToSnowContext context)
         {
-            // Exact, case-sensitive comparison on the alias text.
-            return node.TypeAlias.Text == "XML";
+            // Case-insensitive comparison on the alias text.
+            return string.Equals(node.TypeAlias.Text, "XML", System.StringComparison.OrdinalIgnoreCase);
         }
 
         protected override SqlDataType NewNode(SqlSimpleDataType node, Db2ToSnowContext ctx)
