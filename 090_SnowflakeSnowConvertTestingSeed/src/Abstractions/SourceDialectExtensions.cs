@@ -30,7 +30,8 @@ public static class SourceDialectExtensions
             .Replace("_", "");
 
         // Try direct parse first
-        if (Enum.TryParse<SourceDialect>(normalized, ignoreCase: true, out var result))
+        if (Enum.TryParse<SourceDialect>(normalized, ignoreCase: true, out var result)
+            && Enum.IsDefined(result) && !normalized.Contains(','))
             return result;
 
         // Try common aliases
