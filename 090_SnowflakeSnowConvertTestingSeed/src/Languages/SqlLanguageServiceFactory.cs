@@ -250,9 +250,9 @@ internal class SqlLanguageServiceFactory : ILanguageServiceFactory
 
     public virtual string GetExecTemplate(CodeUnitWithSignatureTest procedure)
     {
-        // Output parameters are left out of the call; only inputs get placeholder slots.
+        // Every parameter, output ones included, appears in the call with a placeholder slot.
         IEnumerable<ProcedureParameter>
-            inputParams = procedure.OrderedParameters.Where(p => !p.IsOutput);
+            inputParams = procedure.OrderedParameters;
 
         SqlCall.Builder builder = new();
         SqlRoutineInvocation.Builder invocationBuilder =
