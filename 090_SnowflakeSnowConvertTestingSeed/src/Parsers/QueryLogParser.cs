@@ -328,7 +328,7 @@ internal class QueryLogParser : IQueryLogParser
             return decimalValue;
 
         // Try date
-        if (DateTime.TryParse(rawValue, out var dateValue))
+        if (DateOnly.TryParse(rawValue, out var dateValue))
             return dateValue.ToString("yyyy-MM-dd");
 
         // Keep as string
