@@ -35,8 +35,8 @@ internal class S3UserActivityLogReadStrategy(
     {
         _logger.Debug($"Reading Redshift activity log: {filePath}");
 
-        // Taken from the first matching entry and never replaced, so continuation lines are always
-        // stripped of that first prefix, even when later entries carry a different one.
+        // Taken from the most recent matching entry, so continuation lines are stripped of the
+        // prefix of the entry they belong to.
         string? carriagePrefix = null;
         string? currentStatement = null;
 
@@ -57,7 +57,7 @@ internal class S3UserActivityLogReadStrategy(
                 // When the entry has no prefix, group 1 is still successful with an empty value,
                 // so the prefix becomes the empty string and stripping then only removes a leading
                 // ':'.
-                carriagePrefix ??= match.Groups[1].Value; 
+                carriagePrefix = match.Groups[1].Value;
                 currentStatement = match.Groups[2].Value;
             }
             else if (currentStatement is not null)
