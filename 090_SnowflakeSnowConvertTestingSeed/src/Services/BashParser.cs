@@ -469,7 +469,15 @@ internal static partial class BashParser
             // is not pulled in as its own dependency.
             values[name] = new ParsedValue.Expression(BuildExpressionRecipe(name, self, deps, dynamics));
             Literals.Remove(name);
-            dynamics[name] = new DynamicAssignment($"{name}={self}", deps, dynamicOrder++);
+            var line = $"{name}={self}";
+            IReadOnlySet<string> lineDeps = deps;
+            if (deps.Contains(name) && dynamics.TryGetValue(name, out var previous))
+            {
+                line = previous.Line + "\n" + line;
+                lineDeps = new HashSet<string>(
+                    previous.Deps.Concat(deps).Where(d => d != name), StringComparer.Ordinal);
+            }
+            dynamics[name] = new DynamicAssignment(line, lineDeps, dynamicOrder++);
         }
 
         public void RecordReferencedPositions(string text)
