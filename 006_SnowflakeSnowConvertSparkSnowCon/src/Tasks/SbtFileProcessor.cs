@@ -120,7 +120,14 @@ public class SbtFileProcessor : BaseProjectFileProcessor
         // those lines is treated as a dependency line.
         var dependencyMatch = Regex.Match(FileContent, LibraryDependenciesPattern, RegexOptions.Singleline);
         var targetDependenciesSection = GetTargetDependencies(dependencyMatch.Groups[0].Value.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None));
-        return Regex.Replace(FileContent, LibraryDependenciesPattern, targetDependenciesSection, RegexOptions.Singleline);
+        if (!dependencyMatch.Success)
+        {
+            return string.IsNullOrEmpty(targetDependenciesSection)
+                ? FileContent
+                : FileContent + Environment.NewLine + targetDependenciesSection;
+        }
+
+        return Regex.Replace(FileContent, LibraryDependenciesPattern, _ => targetDependenciesSection, RegexOptions.Singleline);
     }
 
     /// <summary>

@@ -93,11 +93,17 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
                 Regex.Match(FileContent, LibraryDependenciesPattern, RegexOptions.Singleline);
             var newDependenciesBlock = GetTargetDependencies(dependenciesMatch.Groups[0].Value
                                                                               .Split(new[] { "\r\n", "\n" }, StringSplitOptions.None));
+            if (!dependenciesMatch.Success)
+            {
+                return string.IsNullOrEmpty(newDependenciesBlock)
+                    ? FileContent
+                    : FileContent + Environment.NewLine + newDependenciesBlock;
+            }
             
             return Regex.Replace(
                 FileContent,
                 LibraryDependenciesPattern,
-                newDependenciesBlock,
+                _ => newDependenciesBlock,
                 RegexOptions.Singleline);
         }
 
