@@ -51,12 +51,14 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
         public override bool ExecuteTask()
         {
-            // Any exception stops the remaining files, is logged, and the task reports
-            // failure.
+            // An exception in one file is logged and the loop continues with the next file;
+            // only a failure to list the files makes the task report failure.
             try
             {
                 foreach (var filePath in fileSystem.Directory.GetFiles(inputPath, "*.java", SearchOption.AllDirectories))
                 {
+                    try
+                    {
                     // Paths are made relative and use backslashes, so inventory file ids look the
                     // same on every platform.
                     var trimmedPath = PathsHelper.TrimStartPath(filePath, inputPath).Replace(Path.DirectorySeparatorChar, '\\');
@@ -72,6 +74,11 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
                     // Files are copied after their imports are recorded, so ignored files still
                     // appear in the inventory.
                     CopyFileToOutputDirectory(filePath);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger?.LogError("An error occurred executing JavaImportInventoryTask: {Message}", ex.Message);
+                    }
                 }
             }
             catch (Exception ex)

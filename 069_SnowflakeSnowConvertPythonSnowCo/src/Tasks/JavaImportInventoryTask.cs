@@ -60,10 +60,12 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
         {
             try
             {
-                // Any exception ends the whole loop, so the files after a failing one are neither
-                // inventoried nor copied; the task then reports failure.
+                // An exception in one file is logged and the loop continues with the next file;
+                // only a failure to list the files makes the task report failure.
                 foreach (string sourceFilePath in fileSystem.Directory.GetFiles(inputPath, "*.java", SearchOption.AllDirectories))
                 {
+                    try
+                    {
                     // Separators are normalized to backslashes so that inventory paths look the
                     // same on every platform.
                     string relativeFilePath = PathsHelper.TrimStartPath(sourceFilePath, inputPath).Replace(System.IO.Path.DirectorySeparatorChar, '\\');
@@ -77,6 +79,11 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
                     AddImportsToInventory(imports, relativeFilePath, Technology.Java);
 
                     CopyFileToOutputDirectory(sourceFilePath);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        Logger?.LogError("[SMA] An error occurred executing JavaImportInventoryTask: {Message}", ex.Message);
+                    }
                 }
             }
             catch (System.Exception ex)
