@@ -70,10 +70,6 @@ namespace Snowflake.DataSource
                     {
                         // Drops the stale entry by credential key and by its stored id, then
                         // releases the old session.
-                        if (data.TryGetValue("connection_id", out var staleIdObj) && staleIdObj is Guid staleConnectionId)
-                        {
-                            ActiveConnectionStrings.Remove(staleConnectionId);
-                        }
                         RemoveActiveConnection(credentialsString, connectionId);
                         sfConnection.Dispose();
                     }
@@ -122,10 +118,6 @@ namespace Snowflake.DataSource
                     }
                     else
                     {
-                        if (data.TryGetValue("connection_id", out var staleIdObj) && staleIdObj is Guid staleConnectionId)
-                        {
-                            ActiveConnectionStrings.Remove(staleConnectionId);
-                        }
                         RemoveActiveConnection(credentialsString, connectionId);
                         await sfConnection.DisposeAsync();
                     }
@@ -524,6 +516,11 @@ namespace Snowflake.DataSource
 
         private void RemoveActiveConnection(string credentialsString, Guid connectionId)
         {
+            // The id stored with the entry goes too, which is not the one passed when the entry is stale.
+            if (ActiveConnections.TryGetValue(credentialsString, out var entry) && entry.TryGetValue("connection_id", out var storedId) && storedId is Guid storedConnectionId)
+            {
+                ActiveConnectionStrings.Remove(storedConnectionId);
+            }
             ActiveConnections.Remove(credentialsString);
             ActiveConnectionStrings.Remove(connectionId);
         }

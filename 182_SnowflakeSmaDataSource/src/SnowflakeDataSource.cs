@@ -79,10 +79,6 @@ namespace Snowflake.SmaDataSource
 
                     // Clears the entry under this credentials key and its stored id so the Add in
                     // StoreActiveConnection does not throw on a duplicate key, then releases the old session.
-                    if (value.TryGetValue("connection_id", out var staleIdObj) && staleIdObj is Guid staleConnectionId)
-                    {
-                        ActiveConnectionStrings.Remove(staleConnectionId);
-                    }
                     RemoveActiveConnection(credentialsString, connectionId);
                     existingConnection.Dispose();
                 }
@@ -142,10 +138,6 @@ namespace Snowflake.SmaDataSource
 
                     }
 
-                    if (value.TryGetValue("connection_id", out var staleIdObj) && staleIdObj is Guid staleConnectionId)
-                    {
-                        ActiveConnectionStrings.Remove(staleConnectionId);
-                    }
                     RemoveActiveConnection(credentialsString, connectionId);
                     await existingConnection.DisposeAsync();
                 }
@@ -624,6 +616,11 @@ namespace Snowflake.SmaDataSource
 
         private void RemoveActiveConnection(string credentialsString, Guid connectionId)
         {
+            // The id stored with the entry goes too, which is not the one passed when the entry is stale.
+            if (ActiveConnections.TryGetValue(credentialsString, out var entry) && entry.TryGetValue("connection_id", out var storedId) && storedId is Guid storedConnectionId)
+            {
+                ActiveConnectionStrings.Remove(storedConnectionId);
+            }
             ActiveConnections.Remove(credentialsString);
             ActiveConnectionStrings.Remove(connectionId);
         }
