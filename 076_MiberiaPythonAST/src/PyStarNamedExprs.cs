@@ -155,7 +155,6 @@ public class PyStarNamedExprs:PyCompound
 		Sequence<PyStarNamedExpr, PyComma> starNamedExpr;
 		SequenceBuilder<PyStarNamedExpr, PyComma> starNamedExprBuilder;
 		bool? comma;
-		bool commaChanged;
 		
 		public Builder(PyStarNamedExprs origin = null): base(origin)
 		{
@@ -208,7 +207,6 @@ public class PyStarNamedExprs:PyCompound
 			set
 			{
 				comma = value;
-				commaChanged = true;
 				SetModified();
 			}
 		}
@@ -217,7 +215,7 @@ public class PyStarNamedExprs:PyCompound
 		{
 			if(Origin != null)
 				return Origin.Copy(starNamedExprBuilder?.Build() ?? starNamedExpr
-                    ,commaChanged ? Comma : null, CopyTrackerToken);
+                    ,comma == true && Origin.Comma.HasValue ? (bool?)null : comma, CopyTrackerToken);
 			try
 			{	
 				var result = PyEmit.Instance.StarNamedExprs(starNamedExprBuilder?.Build() ?? starNamedExpr
