@@ -24,8 +24,7 @@ namespace Miberia.AnsiSql.AST {
 		private const long uniqueKey = 639276723485522578L;
 
 		public string GetCommentType() {
-			// A null keyword text yields an empty string rather than null; Keyword itself must be
-			// non-null here.
+			// A missing keyword or a null keyword text yields an empty string rather than null.
 			return this.Keyword?.Text ?? "";
 		}
 
