@@ -52,6 +52,19 @@ internal static class BindingsYamlCommenter
         var entryIndent = indent + "  ";
         var output = new System.Text.StringBuilder(yaml.Length);
 
+        // The bindings block ends at the first content line indented no deeper than its key.
+        var blockEnd = lines.Length;
+        for (var i = bindingsLine + 1; i < lines.Length; i++)
+        {
+            var trimmed = lines[i].Trim();
+            if (trimmed.Length > 0 && !trimmed.StartsWith('#')
+                && LeadingWhitespace(lines[i]).Length <= indent.Length)
+            {
+                blockEnd = i;
+                break;
+            }
+        }
+
         for (var index = 0; index < lines.Length; index++)
         {
             if (index == bindingsLine)
@@ -59,7 +72,8 @@ internal static class BindingsYamlCommenter
                 // The header goes above the bindings key line itself, at the key's indent.
                 AppendBlockHeader(output, indent);
             }
-            else if (TryReadBindingKey(lines[index], entryIndent, out var name)
+            else if (index > bindingsLine && index < blockEnd
+                     && TryReadBindingKey(lines[index], entryIndent, out var name)
                      && kindByName.TryGetValue(name, out var kind))
             {
                 AppendKindHint(output, entryIndent, kind);
