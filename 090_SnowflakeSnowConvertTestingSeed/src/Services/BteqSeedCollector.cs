@@ -145,7 +145,7 @@ internal sealed partial class BteqSeedCollector
         {
             script = _fileSystem.File.ReadAllText(sourcePath);
         }
-        catch (IOException)
+        catch (Exception ex) when (ex is IOException or UnauthorizedAccessException)
         {
             /* Unreadable: the script is recorded for the report and no names are returned. */
             _unreadableScripts.Add(sourcePath);
