@@ -195,7 +195,7 @@ internal sealed class StepConfigVisitor : ICodeUnitTestVisitor<StepBasedTestConf
             steps.Add(new StepDefinition
             {
                 SourceCursor = _sourceFactoryPeer.RenderCursorReference(unit, param),
-                TargetCursor = _targetFactoryPeer.RenderCursorReference(unit, param)
+                TargetCursor = _targetFactoryPeer.RenderCursorReference(targetUnit, param)
             });
         }
 
