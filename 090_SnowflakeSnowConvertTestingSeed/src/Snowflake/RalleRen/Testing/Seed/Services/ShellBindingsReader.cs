@@ -36,15 +36,18 @@ internal sealed class ShellBindingsReader : IShellBindingsReader
 
         var merged = new ConcurrentDictionary<string, ParsedValue>(StringComparer.Ordinal);
         var referenced = new HashSet<int>();
-        Parallel.ForEach(files, path =>
+        var perFile = new List<KeyValuePair<string, ParsedValue>>[files.Count];
+        Parallel.ForEach(files, (path, _, index) =>
         {
             var parsed = BashParser.ParseFile(path, _fileSystem, options.BindingsArgs, options.SourceBindingWrappers);
+            var values = new List<KeyValuePair<string, ParsedValue>>();
             foreach (var (key, value) in parsed.Values)
             {
-                // Files are parsed concurrently, so when two files define the same key, which
-                // value is kept depends on completion order rather than the sorted file order.
-                merged[key] = value;
+                // Files are parsed concurrently, so values are kept per file and merged below
+                // in the sorted file order; a later file's value for the same key wins.
+                values.Add(new KeyValuePair<string, ParsedValue>(key, value));
             }
+            perFile[index] = values;
             if (parsed.ReferencedArgPositions.Count > 0)
             {
                 // HashSet is not thread-safe, so unions from parallel workers must be serialized.
@@ -54,6 +57,13 @@ internal sealed class ShellBindingsReader : IShellBindingsReader
                 }
             }
         });
+        foreach (var values in perFile)
+        {
+            foreach (var (key, value) in values)
+            {
+                merged[key] = value;
+            }
+        }
 
         _logger.Info("Parsed bindings-source values", new Dictionary<string, object?>
         {
