@@ -156,7 +156,7 @@ namespace Miberia.Ora.SymbolTable
             FunctionTypes["numtoyminterval"] = SqlPredefinedTypes.Interval;
             FunctionTypes["ora_dst_affected"] = SqlPredefinedTypes.Number;
             FunctionTypes["ora_dst_convert"] = SqlPredefinedTypes.Timestamp;
-            FunctionTypes["ora_dst_error"] = SqlPredefinedTypes.Timestamp;
+            FunctionTypes["ora_dst_error"] = SqlPredefinedTypes.Number;
             FunctionTypes["sessiontimezone"] = SqlPredefinedTypes.String;
             FunctionTypes["sys_extract_utc"] = SqlPredefinedTypes.Timestamp;
             FunctionTypes["nls_charset_decl_len"] = SqlPredefinedTypes.Number;
