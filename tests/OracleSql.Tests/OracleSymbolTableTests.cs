@@ -107,4 +107,49 @@ public sealed class OracleSymbolTableTests : IDisposable
         Assert.Equal(ElementKind.CreatePackageBodyProcedure, procedure.ReferencedElementKind);
         Assert.Equal(["p_pct"], procedure.ParametersNameList);
     }
+
+    [Fact]
+    public void SynonymsForEachOtherStillGiveARealObjectName()
+    {
+        const string sql = """
+            CREATE SYNONYM syn_a FOR syn_b;
+            CREATE SYNONYM syn_b FOR syn_a;
+            """;
+        var source = new ScriptParser(null, false).Parse("script.sql", sql, CancellationToken.None);
+        Assert.Empty(source.Errors);
+        var builder = (AstSourceBuilder)source.ToBuilder();
+
+        using var catalog = new AggregateCatalog(
+            new AssemblyCatalog(typeof(Repository).Assembly),
+            new AssemblyCatalog(typeof(FileSystemStorage).Assembly),
+            new AssemblyCatalog(typeof(SqlSelect).Assembly),
+            new AssemblyCatalog(typeof(OraCreatePackage).Assembly),
+            new AssemblyCatalog(typeof(Miberia.Common.SymbolTable.Scope).Assembly),
+            new AssemblyCatalog(typeof(AnsiSymbolTable).Assembly),
+            new AssemblyCatalog(typeof(OraSymbolTable).Assembly),
+            new TypeCatalog(typeof(OracleNames)));
+        using var container = new CompositionContainer(catalog);
+        using var repository = new Repository(container, null, folder, null);
+        var table = new OraSymbolTable(repository, null, null);
+        table.Init();
+        var visitors = new TransformationVisitors(container);
+        foreach (var contract in new[] { "PartialSemanticAnalysis", "FullSemanticAnalysis" })
+        {
+            var context = new OraSymbolLoaderContext
+            {
+                SymbolResolver = (IAnsiSymbolResolver)table.CreateSymbolResolver(),
+                SymbolTableLoader = (IOraScopeLoader)table.CreateScopeLoader(),
+                ItemInstance = builder,
+                ParentFileName = "script.sql",
+            };
+            context.EnableParentTracking();
+            visitors.GetCollector<OraSymbolLoaderContext>(contract, Traversal.PreOrder).Execute(builder, context);
+        }
+        table.CompleteLoading();
+
+        // The cycle stops where it closes instead of following the chain without end.
+        var resolver = (IAnsiSymbolResolver)table.CreateSymbolResolver();
+        var synonym = Assert.IsType<SqlSynonymSymbol>(resolver.GetSymbol<ISqlSynonymSymbol>("syn_a"));
+        Assert.Equal("syn_b", synonym.GetRealObjectName());
+    }
 }

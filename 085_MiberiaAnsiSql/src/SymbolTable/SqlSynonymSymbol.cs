@@ -52,7 +52,16 @@ namespace Miberia.AnsiSql.SymbolTable
         {
             // Uses the first named child scope, with a fresh context that has no root, so a lazy
             // child resolves only through its stored root.
-            return GetRealObjectName(GetNamedScopes().FirstOrDefault() as ISqlScope, new SymbolResolutionContext(null));
+            return GetRealObjectName(new HashSet<ISymbolKey>());
+        }
+
+        private string GetRealObjectName(HashSet<ISymbolKey> visited)
+        {
+            // A synonym met again closes a cycle, so its own target name is given instead of
+            // following the chain without end.
+            if (!visited.Add(Key))
+                return ForObjectName;
+            return GetRealObjectName(GetNamedScopes().FirstOrDefault() as ISqlScope, new SymbolResolutionContext(null), visited);
         }
 
         /// <summary>
@@ -92,14 +101,14 @@ namespace Miberia.AnsiSql.SymbolTable
         /// </summary>
         /// <param name="scope"></param>
         /// <returns> The real object name if the synonym comes from a local variable the synonym name will be returned </returns>
-        private string GetRealObjectName(ISqlScope scope, SymbolResolutionContext context)
+        private string GetRealObjectName(ISqlScope scope, SymbolResolutionContext context, HashSet<ISymbolKey> visited)
         {
             // A synonym child delegates to that synonym's own resolution. A lazy child is resolved
             // and then re-examined. Anything else, including null, falls back to ForObjectName.
             return scope switch
             {
-                SqlSynonymSymbol synonym => synonym.GetRealObjectName(),
-                ISqlLazyScope lazyScope => GetRealObjectName(lazyScope.GetSymbolReference(context) as ISqlScope, context),
+                SqlSynonymSymbol synonym => synonym.GetRealObjectName(visited),
+                ISqlLazyScope lazyScope => GetRealObjectName(lazyScope.GetSymbolReference(context) as ISqlScope, context, visited),
                 _ => ForObjectName
             };
         }

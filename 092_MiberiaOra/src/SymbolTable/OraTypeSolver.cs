@@ -679,20 +679,21 @@ namespace Miberia.Ora.SymbolTable
         }
 
         /// <summary>
-        /// Follows synonym chains recursively until a scalar function is found or a target is
-        /// neither a function nor a synonym; a synonym cycle would recurse without end.
+        /// Follows synonym chains until a scalar function is found or a target is neither a
+        /// function nor a synonym; a synonym cycle stops the walk and gives null.
         /// </summary>
         private SqlSymbolType GetUserDefinedFunctionFromSynonym(SqlSynonymSymbol synonymSymbol, Func<ISymbolKey, ISymbol?>? getSymbol)
         {
-            var realObjectName = synonymSymbol.GetRealObjectName();
+            var visitedNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            object? symbol = synonymSymbol;
 
-            var symbol = SearchNoParametersFunctionCall(getSymbol, realObjectName);
-
-            return (symbol as IScalarFunction)?.Type ?? (symbol as SqlSynonymSymbol) switch
+            while (symbol is SqlSynonymSymbol synonym && visitedNames.Add(synonym.GetRealObjectName()))
             {
-                {} synonym => GetUserDefinedFunctionFromSynonym(synonym, getSymbol),
-                _ => null
-            };
+                var realObjectName = synonym.GetRealObjectName();
+                symbol = SearchNoParametersFunctionCall(getSymbol, realObjectName);
+            }
+
+            return (symbol as IScalarFunction)?.Type;
         }
 
         private SqlSymbolType GetFunctionSymbolTypeUsingSynonym(string originalFunctionName, SqlArgumentList functionArguments, Func<ISymbolKey, ISymbol> getSymbol)
