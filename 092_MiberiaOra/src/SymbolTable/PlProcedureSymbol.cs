@@ -124,6 +124,7 @@ public class PlProcedureSymbol : ProcedureSymbol, IEmbeddedObjectSymbol
             Key = Key,
             ObjectName = ObjectName,
             SchemaName = SchemaName,
+            DatabaseName = DatabaseName,
             IsBuiltInElement = IsBuiltInElement,
             ParametersNameList = ParametersNameList,
             ParentObjectName = ParentObjectName,
