@@ -13,9 +13,8 @@ namespace Snowflake.SnowConvert.SeldavexRepointing
     public class TblConnectionRelationRepointer : TblSqlTransformationBase
     {
         /// <summary>
-        /// These fields are set while attributes are processed and keep their values across nodes.
-        /// A relation without table or connection attributes reports the values left over from an
-        /// earlier node.
+        /// These fields are set while attributes are processed and are reset for each node.
+        /// A relation without table or connection attributes reports empty values.
         /// </summary>
         private string currentConnectionName = string.Empty;
         private string currentConnectorName = string.Empty;
@@ -39,6 +38,8 @@ namespace Snowflake.SnowConvert.SeldavexRepointing
 
         protected override bool Replace(XmElement node, SeldavexRepointContext ctx, out XmElement result)
         {
+            currentConnectionName = string.Empty;
+            currentConnectorName = string.Empty;
             XmElement currentNode = node;
             bool modified = false;
             bool repointed = false;
