@@ -367,7 +367,8 @@ public abstract class AsyncJobCommandBase<TOptions, TLoadingOptions, TState, TRe
     {
         // Set only by the callback, and only on the first terminal state; later terminal states
         // are ignored by TrySetResult.
-        var jobCompletionSource = new TaskCompletionSource<JobState<TState>>();
+        var jobCompletionSource = new TaskCompletionSource<JobState<TState>>(
+            TaskCreationOptions.RunContinuationsAsynchronously);
         // Continuations run asynchronously so that TrySetResult, called inside the state callback,
         // does not resume the awaiting watch loop on the orchestrator's callback thread.
         var pickupTimedOut = new TaskCompletionSource<TimeSpan>(

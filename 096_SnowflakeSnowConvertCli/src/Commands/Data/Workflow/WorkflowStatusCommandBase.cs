@@ -286,7 +286,10 @@ public abstract class WorkflowStatusCommandBase<TOptions, TLoadingOptions, TStat
     private async Task<Result<TState>> WatchWithLiveDisplayAsync(
         string projectId, string workflowName, TLoadingOptions loadingOptions)
     {
-        var completionSource = new TaskCompletionSource<Result<TState>>();
+        // Continuations run asynchronously, so the await below does not resume on the polling
+        // callback's thread and stop polling from inside it.
+        var completionSource = new TaskCompletionSource<Result<TState>>(
+            TaskCreationOptions.RunContinuationsAsynchronously);
 
         TState? latestState = default;
 
@@ -354,7 +357,10 @@ public abstract class WorkflowStatusCommandBase<TOptions, TLoadingOptions, TStat
     private async Task<Result<TState>> WatchWithoutLiveDisplayAsync(
         string projectId, string workflowName, TLoadingOptions loadingOptions)
     {
-        var completionSource = new TaskCompletionSource<Result<TState>>();
+        // Continuations run asynchronously, so the await below does not resume on the polling
+        // callback's thread and stop polling from inside it.
+        var completionSource = new TaskCompletionSource<Result<TState>>(
+            TaskCreationOptions.RunContinuationsAsynchronously);
         TState? latestState = default;
 
         var watchResult = await Orchestrator.WatchJobAsync(projectId, workflowName, loadingOptions, jobState =>
