@@ -339,6 +339,7 @@ public class CodeAdoptParamsCommand(CommandDependencies dependencies, ICodeAdopt
 {
     readonly ICodeAdoptService _adopt = adopt;
     protected override string CommandName => "CodeAdoptParams";
+    protected override bool TracksCodeUnits => true;
     protected override bool SupportsOfflineMode => true;
     protected override SnowflakeResolutionPolicy SnowflakePolicy => SnowflakeResolutionPolicy.None;
 
