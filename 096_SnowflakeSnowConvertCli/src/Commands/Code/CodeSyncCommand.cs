@@ -116,6 +116,7 @@ public class CodeSyncCommand : SimpleCommandBase<CodeSyncSettings>
             if (!projectResult.Ok)
             {
                 TelemetryService.TrackEvent("Cli code sync failed", new { step = "CreateProject", error = projectResult.Error?.Message });
+                CleanupProjectDirectory(projectDirectory);
                 return projectResult;
             }
 
