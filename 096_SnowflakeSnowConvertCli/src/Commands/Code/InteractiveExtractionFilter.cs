@@ -64,9 +64,10 @@ public static class InteractiveExtractionFilter
         console.Header("Code Extraction - Selection");
 
         var selectedSchemas = PromptSchemaSelection(console, selectors);
-        // Reached only when no selector carries a schema name, because the schema prompt is
-        // Required and offers every schema.
-        if (selectedSchemas.Count == 0)
+        // Reached only when no selector carries a schema name and none is database-level, because
+        // the schema prompt is Required and offers every schema.
+        if (selectedSchemas.Count == 0
+            && selectors.All(s => s.ObjectType != TopLevelObjectType.Database))
         {
             return [];
         }
