@@ -104,7 +104,9 @@ namespace Snowflake.SnowConvert.Cli.Commands.Connection
             // Choices come from Auths.Keys, so this lookup cannot miss.
             var auth = Auths[choice];
 
-            foreach (var field in auth.Fields.Where(ShouldPrompt))
+            // Fields given on the command line are not asked again; an int option left out (the
+            // connection timeout) reads as "0", which means not given.
+            foreach (var field in auth.Fields.Where(f => ShouldPrompt(f) && Get(settings, f.Name) is null or "" or "0"))
             {
                 var label = GetPromptLabel(field);
                 var prompt = new TextPrompt<string>($"{label}:");
@@ -112,12 +114,10 @@ namespace Snowflake.SnowConvert.Cli.Commands.Connection
                 {
                     prompt.AllowEmpty();
                 }
-                // A field with a default gets a fresh prompt titled by its raw name, which
-                // discards the label, the AllowEmpty set above and anything configured before this
-                // point; later steps still apply to the new prompt.
+                // A field with a default shows it on the same prompt, keeping the label and the
+                // AllowEmpty set above.
                 if (!string.IsNullOrEmpty(field.DefaultValue))
                 {
-                    prompt = new TextPrompt<string>(field.Name);
                     prompt.DefaultValue(field.DefaultValue);
                     prompt.ShowDefaultValue();
                 }
@@ -133,8 +133,8 @@ namespace Snowflake.SnowConvert.Cli.Commands.Connection
                 }
 
                 var value = Console.Prompt(prompt);
-                // Every prompted field is written back into the settings, overwriting any value
-                // passed on the command line for that field.
+                // Every prompted field is written back into the settings; fields passed on the
+                // command line are not prompted.
                 Set(settings, field.Name, value);
             }
 
