@@ -216,7 +216,7 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
 
         if (JsonEnvelope.IsActive)
         {
-            // UpdateApplied is set to the same value as UpdateAvailable, and
+            // UpdateApplied is always false because resume keeps the deployed image, and
             // OrchestratorRegistered is always false on this path.
             JsonEnvelope.SetResult(
                 new
@@ -224,7 +224,7 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
                     ConfigurationExists = true,
                     OrchestratorRegistered = false,
                     UpdateAvailable = updateAvailable,
-                    UpdateApplied = updateAvailable,
+                    UpdateApplied = false,
                     CurrentVersion = workerStatus.DeployedVersion,
                     TargetVersion = workerStatus.TargetVersion,
                     data = ResolvedDataIdentity(SnowConvertMetadata.MigrationSchema)
