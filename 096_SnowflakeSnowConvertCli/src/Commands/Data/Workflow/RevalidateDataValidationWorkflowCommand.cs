@@ -394,7 +394,7 @@ public class RevalidateDataValidationWorkflowCommand : SnowflakeSimpleCommandBas
 
         // Completion may come from a terminal status in the callback or from the finished final
         // state; TrySetResult keeps whichever arrives first and ignores the rest.
-        await liveWriter.WriteLiveUpdatesAsync(async ctx =>
+        var liveTask = liveWriter.WriteLiveUpdatesAsync(async ctx =>
         {
             var result = await _orchestrator.WatchJobAsync(
                 projectId,
@@ -436,6 +436,7 @@ public class RevalidateDataValidationWorkflowCommand : SnowflakeSimpleCommandBas
         // ends.
         try
         {
+            await liveTask.WaitAsync(cancellationToken);
             return await completionSource.Task.WaitAsync(cancellationToken);
         }
         catch (OperationCanceledException)
