@@ -73,6 +73,19 @@ public sealed class ProfileTests
     }
 
     [Fact]
+    public void Show_prints_square_brackets_as_written()
+    {
+        using var user = UserWithProject();
+        var create = user.Run("profile", "create", "dev", "--snowflake-connection", "default", "--no-source-connection", "--description", "my [dev] box");
+        Assert.True(create.ExitCode == 0, create.ToString());
+
+        var run = user.Run("profile", "show", "dev");
+
+        Assert.True(run.ExitCode == 0, run.ToString());
+        Assert.Contains("Description: my [dev] box", run.Output);
+    }
+
+    [Fact]
     public void Remove_deletes_the_profile()
     {
         using var user = UserWithProject();

@@ -65,19 +65,19 @@ public sealed class ProfileShowCommand : ProfileCommandBase<ProfileShowSettings>
             return Task.FromResult(Result.Success());
         }
 
-        // The name and fields go into MarkupLine unescaped, so text with square brackets is read
-        // as Spectre markup.
-        Console.MarkupLine($"Name: {name}");
+        // The name and fields are escaped before MarkupLine, so text with square brackets prints
+        // as written.
+        Console.MarkupLine($"Name: {Markup.Escape(name)}");
         Console.MarkupLine($"Default: {(isDefault ? "yes" : "no")}");
-        Console.MarkupLine($"Snowflake connection: {profile.SnowflakeConnection}");
-        Console.MarkupLine($"Source connection: {profile.SourceConnection}");
-        Console.MarkupLine($"Database bindings: {profile.DatabaseBindings}");
+        Console.MarkupLine($"Snowflake connection: {Markup.Escape($"{profile.SnowflakeConnection}")}");
+        Console.MarkupLine($"Source connection: {Markup.Escape($"{profile.SourceConnection}")}");
+        Console.MarkupLine($"Database bindings: {Markup.Escape($"{profile.DatabaseBindings}")}");
         Console.MarkupLine($"Sandbox: {(profile.Sandbox ? "true" : "false")}");
         // The description line appears only when it has non-space text; the other fields print
         // even when empty.
         if (!string.IsNullOrWhiteSpace(profile.Description))
         {
-            Console.MarkupLine($"Description: {profile.Description}");
+            Console.MarkupLine($"Description: {Markup.Escape(profile.Description)}");
         }
 
         return Task.FromResult(Result.Success());
