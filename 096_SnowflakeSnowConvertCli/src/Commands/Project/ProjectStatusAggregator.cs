@@ -106,7 +106,7 @@ public static class ProjectStatusAggregator
         }
 
         var untracked = d.UntrackedFiles.Count;
-        var hasDrift = d.CodeUnitChanges.Count > 0 || untracked > 0;
+        var hasDrift = modified + nonModified > 0 || untracked > 0;
         return new SqlDriftSummary(
             QuerySucceeded: true,
             QueryError: null,
