@@ -44,7 +44,7 @@ public sealed class BteqBinaryProbe : IBteqBinaryProbe
             string candidate = Path.Combine(dir, binaryName);
             // The first hit in PATH order wins, matching how the OS would pick the binary.
             if (File.Exists(candidate))
-                return new BteqProbeResult(true, candidate, TryReadVersion(binaryName));
+                return new BteqProbeResult(true, candidate, TryReadVersion(candidate));
         }
 
         return new BteqProbeResult(false, null, null);
