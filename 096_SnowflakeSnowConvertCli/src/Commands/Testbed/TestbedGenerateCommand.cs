@@ -105,8 +105,18 @@ public sealed class TestbedGenerateCommand : TestbedCommandBase<GenerateSettings
                     // The reader sees no target until the generating step has been added.
                     var reader = PollFakerProgressAsync(() => generateStep, progressFile, readerCts.Token);
 
+                    // Progress callbacks can run concurrently on the thread pool, so they are serialized
+                    // and ignored once the final values have been set.
+                    var progressGate = new object();
+                    var progressDone = false;
                     var progress = new Progress<GenerateProgress>(p =>
                     {
+                        lock (progressGate)
+                        {
+                        if (progressDone)
+                        {
+                            return;
+                        }
                         switch (p.Phase)
                         {
                             case GeneratePhase.GeneratingValues:
@@ -135,6 +145,7 @@ public sealed class TestbedGenerateCommand : TestbedCommandBase<GenerateSettings
                                 }
                                 break;
                         }
+                        }
                     });
 
                     var r = await _generator.GenerateAsync(
@@ -146,6 +157,9 @@ public sealed class TestbedGenerateCommand : TestbedCommandBase<GenerateSettings
                     // poll cannot overwrite them.
                     CancelReader(readerCts);
                     await reader;
+                    lock (progressGate)
+                    {
+                    progressDone = true;
                     // Every step that exists is forced to full, including the case where the
                     // generator skipped reporting a phase.
                     readStep.Value = readStep.MaxValue;
@@ -157,6 +171,7 @@ public sealed class TestbedGenerateCommand : TestbedCommandBase<GenerateSettings
                     if (writeStep is not null)
                     {
                         writeStep.Value = writeStep.MaxValue;
+                    }
                     }
                     return r;
                 });
