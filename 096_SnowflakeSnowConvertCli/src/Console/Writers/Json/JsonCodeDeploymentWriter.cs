@@ -140,7 +140,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers.Json
                     units_succeeded = totalSucceeded,
                     units_failed = failed,
                     units_skipped = result.SkippedUnitCount,
-                    units_not_supported = result.Units,
+                    units_not_supported = result.SkippedObjects.Count,
                     nothing_deployed = result.NothingDeployed,
                     objects = new
                     {
