@@ -37,7 +37,7 @@ public static class FileSystemUtils
         try
         {
             // The caller owns neither the process nor its exit, so it is released on return.
-            Process.Start(BuildOpenDirectoryStartInfo(path));
+            Process.Start(BuildOpenDirectoryStartInfo(path))?.Dispose();
             return true;
         }
         catch (Exception ex)
