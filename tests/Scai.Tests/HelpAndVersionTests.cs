@@ -48,6 +48,17 @@ public sealed class HelpAndVersionTests
     }
 
     [Fact]
+    public void Code_help_lists_the_adopt_branch()
+    {
+        using var user = new ScaiUser();
+
+        var run = user.Run("code", "--help");
+
+        Assert.True(run.ExitCode == 0, run.ToString());
+        Assert.Matches(@"(?m)^│ adopt\s+Preview feature\.", run.Output);
+    }
+
+    [Fact]
     public void Version_shows_the_version_table_and_the_channel_from_appsettings()
     {
         using var user = new ScaiUser();

@@ -81,7 +81,8 @@ public static partial class CommandHelpDefinitions
         // Branch entries: multi-subcommand parents shown in the help tree
         HelpRegistry.RegisterBranch("code", new HelpRegistry.BranchHelpInfo(
             Description: "Manage code migration operations. Convert your source database code (stored procedures, functions, views, and SQL scripts) to Snowflake SQL.",
-            LocalCommands: ["extract", "convert", "add", "deploy", "deploy-and-call", "find", "accept", "where", "resync", "sync"]));
+            LocalCommands: ["extract", "convert", "add", "deploy", "deploy-and-call", "find", "accept", "where", "resync", "sync"],
+            BranchChildren: ["adopt"]));
 
         // The children migrate, validate, worker and orchestrator are registered further down as
         // "data" + child paths. Keep these names in step with those calls.
