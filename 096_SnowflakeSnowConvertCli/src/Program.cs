@@ -232,6 +232,8 @@ public class Program
 
                 // The version path exits explicitly after flushing the JSON envelope so nothing
                 // further is written to stdout once the envelope has been emitted.
+                serviceProvider.Dispose();
+                Log.CloseAndFlush();
                 Environment.Exit(0);
                 return 0;
             }
