@@ -124,7 +124,11 @@ public sealed class NetworkConnectivityChecker : INetworkConnectivityChecker
         // The probe runs outside the lock, so two concurrent misses may both probe; the later
         // store wins.
         var result = await IsInternetAvailableCoreAsync(cancellationToken, snowflakeConnectionName);
-        StoreCachedResult(cacheKey, result);
+        // A verdict from a probe the caller cancelled is not kept.
+        if (!cancellationToken.IsCancellationRequested)
+        {
+            StoreCachedResult(cacheKey, result);
+        }
 
         return result;
     }
@@ -183,7 +187,10 @@ public sealed class NetworkConnectivityChecker : INetworkConnectivityChecker
 
             // Recorded from direct host probes only — the licensing/app fallback below answers
             // its own question and says nothing about this host.
-            RecordConnectionHostOutcome(connectionProbe, outcome);
+            if (!cancellationToken.IsCancellationRequested)
+            {
+                RecordConnectionHostOutcome(connectionProbe, outcome);
+            }
 
             if (outcome == ProbeOutcome.Reachable)
             {
@@ -247,8 +254,8 @@ public sealed class NetworkConnectivityChecker : INetworkConnectivityChecker
     {
         lock (cacheLock)
         {
-            // A null URI throws here, not false.
-            return unreachableHosts.Contains(probeUri.Authority);
+            // A null URI means no connection host is configured, so it is not unreachable.
+            return probeUri is not null && unreachableHosts.Contains(probeUri.Authority);
         }
     }
 
