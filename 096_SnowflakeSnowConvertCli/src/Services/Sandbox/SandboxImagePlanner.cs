@@ -434,7 +434,7 @@ public static class SandboxImagePlanner
 				recipe.Type.Equals("windows", StringComparison.OrdinalIgnoreCase));
 		var dockerfile = string.IsNullOrWhiteSpace(recipe.Dockerfile)
 			? null
-			: Path.GetFullPath(recipe.Dockerfile, context);
+			: Path.GetFullPath(recipe.Dockerfile, Path.GetFullPath(string.IsNullOrEmpty(context) ? "." : context));
 		return Result<SandboxImageRecipe>.Success(new SandboxImageRecipe(
 			windows,
 			recipe.Platform ?? recipe.Type,
