@@ -322,19 +322,34 @@ public sealed class SandboxImageService : ISandboxImageService
             // A generated Dockerfile is written to a temp file that takes
             // the place of the "-" argument.
             var arguments = build;
+            string? generatedPath = null;
             if (plan.GeneratedDockerfile is { } dockerfile)
             {
                 var path = Path.Combine(Path.GetTempPath(), $"sandbox-{Guid.NewGuid():N}.Dockerfile");
+                generatedPath = path;
                 await File.WriteAllTextAsync(path, dockerfile, cancellationToken);
                 // Every argument that is exactly "-" is replaced with the temp file path. The file
-                // is not deleted after the build.
+                // is deleted once the build finishes.
                 arguments = [.. build.Select(arg => arg == "-" ? path : arg)];
             }
 
             // The build runs with the recipe's context directory as working directory, so relative
             // paths in the build arguments resolve against it; a failed build returns before any
             // upload is attempted.
-            var built = Refused(await _process.RunAsync(DockerCli, arguments, loaded.ContextDirectory, cancellationToken));
+            SandboxProcessResult buildResult;
+            try
+            {
+                buildResult = await _process.RunAsync(DockerCli, arguments, loaded.ContextDirectory, cancellationToken);
+            }
+            finally
+            {
+                if (generatedPath is not null)
+                {
+                    File.Delete(generatedPath);
+                }
+            }
+
+            var built = Refused(buildResult);
             if (built is not null)
             {
                 return Result<SandboxImageUploadOutcome>.Failure(built);
