@@ -1174,7 +1174,9 @@ public sealed class SandboxInstanceService : ISandboxInstanceService
 
         // A snapshot name with no dot is placed in the service's database and schema. For example,
         // "snap1" becomes "DB.S.snap1".
-        var qualified = snapshot.Contains('.') ? snapshot : $"{database}.{schema}.{snapshot}";
+        var qualified = snapshot.Count(c => c == '.') >= 2
+            ? snapshot
+            : snapshot.Contains('.') ? $"{database}.{snapshot}" : $"{database}.{schema}.{snapshot}";
         try
         {
             await executor.ExecuteNonQueryAsync(SandboxInstanceSql.SuspendService(instance.Fqn), null!);
@@ -1255,7 +1257,7 @@ public sealed class SandboxInstanceService : ISandboxInstanceService
     {
         var parts = qualified.Split('.');
         // This assumes a name with exactly three parts. CreateSnapshotCoreAsync always passes a
-        // qualified name, but a caller-supplied name with one dot would have only two parts.
+        // qualified name, adding the database to a name with one dot.
         var sql = SandboxInstanceSql.ShowSnapshotsLike(parts[0], parts[1], parts[2]);
         var deadline = UtcNow.AddSeconds(1800);
         var state = "not visible";
