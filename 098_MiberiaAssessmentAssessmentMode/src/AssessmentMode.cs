@@ -235,7 +235,7 @@ namespace Miberia.Assessment.AssessmentMode
                                 AssessmentStatus.EmbeddedFailed :
                                 AssessmentStatus.Failed;
 
-            ((IReplaceState)context).ReplaceState.OriginalNode.MarkTransformation((IAssessmentContext)context, status, true, false);
+            ((IReplaceState)context).ReplaceState.OriginalNode.MarkTransformation((IAssessmentContext)context, status, true, true);
             CheckAndCloseScope(((IReplaceState)context).ReplaceState.OriginalNode, (IAssessmentContext)context);
         }
 
