@@ -186,28 +186,36 @@ namespace Miberia.Assessment.AssessmentMode.Model
         /// <param name="fileType">See <see cref="ElementsEntry.FileType"/></param>
         public string GetKey(string category, string grammarElement, string topLevelObject, string fileType, string fileId = "")
         {
-            // Only the parts selected by the mask are appended, in a fixed order and without
-            // separators. For example, Category|FileType with "Loop" and "sql" gives "Loopsql".
+            // Only the parts selected by the mask are appended, in a fixed order, each prefixed
+            // with its length. For example, Category|FileType with "Loop" and "sql" gives "4:Loop3:sql".
             var sb = new StringBuilder();
 
             if (KeyMask.HasFlag(ElementsEntryKeyParts.Category))
-                _ = sb.Append(category);
+                AppendPart(sb, category);
 
             if (KeyMask.HasFlag(ElementsEntryKeyParts.GrammarElement))
-                _ = sb.Append(grammarElement);
+                AppendPart(sb, grammarElement);
 
             if (KeyMask.HasFlag(ElementsEntryKeyParts.TopLevelObject))
-                _ = sb.Append(topLevelObject);
+                AppendPart(sb, topLevelObject);
 
             if (KeyMask.HasFlag(ElementsEntryKeyParts.FileType))
-                _ = sb.Append(fileType);
+                AppendPart(sb, fileType);
 
             // The file id is part of the key only when masked in. Otherwise entries from different
             // files merge.
             if (KeyMask.HasFlag(ElementsEntryKeyParts.FileId))
-                _ = sb.Append(fileId);
+                AppendPart(sb, fileId);
 
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// Appends one key part prefixed with its length.
+        /// </summary>
+        private static void AppendPart(StringBuilder sb, string? part)
+        {
+            _ = sb.Append(part?.Length ?? 0).Append(':').Append(part);
         }
         #endregion
     }
