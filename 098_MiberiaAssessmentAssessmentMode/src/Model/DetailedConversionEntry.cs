@@ -21,6 +21,7 @@ namespace Miberia.Assessment.AssessmentMode.Model
         {
             NodeConversionSummary = new ConversionSummaryEntry();
             CategorizedCharacterDetails = new Dictionary<ConversionResult, CharacterConversionSummaryEntry>();
+            CategorizedLineDetails = new Dictionary<ConversionResult, LineConversionSummaryEntry>();
             Scopes = new List<AssessmentScope>();
             IsEmbedded = false;
         }
