@@ -28,7 +28,8 @@ public static class NotificationExtensions
 
     /// <summary>
     /// Appends the node type and parent file to the message arguments, and shifts the reported line
-    /// by offset. The node is also flagged with a warning decoration even when no writer is set.
+    /// by offset. The node is also flagged with a warning decoration even when no writer is set;
+    /// a null context records nothing.
     /// </summary>
     public static void RegisterNotification(this IAssessmentContext context, IAst node, string code, int offset, string? projectId = null, params object[] messageArgs)
     {
@@ -39,17 +40,15 @@ public static class NotificationExtensions
         messageArgsList.Add(nodeType);
         messageArgsList.Add(fileIdString);
 
-        // The location is computed before the context null check, and GetLocation reads
-        // context.CurrentItem, so a null context fails here.
-        var loc = GetLocation(node, context);
+        // GetLocation reads context.CurrentItem, so it is only called when a context is present.
+        var loc = context != null ? GetLocation(node, context) : new Location();
         var messageArgsArray = messageArgsList.ConvertAll(x => x?.ToString() ?? string.Empty).ToArray();
 
         if (context != null)
         {
             context.CodeModelWriter?.AddNotification(code, messageArgsArray, projectId, fileId, loc.Line + offset, loc.Column);
+            WarningDecoration.RegisterWarning(node, context);
         }
-
-        WarningDecoration.RegisterWarning(node, context!);
     }
 
     /// <summary>
