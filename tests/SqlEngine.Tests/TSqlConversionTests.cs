@@ -316,6 +316,14 @@ public sealed class TSqlConversionTests : IDisposable
     }
 
     [Fact]
+    public async Task SqlServer_PolyBaseLocationKeepsOneSlash()
+    {
+        var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("ext.sql", "CREATE EXTERNAL TABLE dbo.ext (id INT) WITH (LOCATION = '/files/2024/', DATA_SOURCE = MyStage, FILE_FORMAT = MyFormat);"));
+        Assert.Contains("LOCATION = @\"MyStage\"/files/2024/ ", Converted(output, "ext.sql")); // the root-relative PolyBase path after the stage's own slash (099 TSqlExternalTablePolyBaseOptionsReplacer)
+    }
+
+    [Fact]
     public async Task AzureSynapse_FolderConverts()
     {
         var output = await ConvertAsync(SourceDialect.AzureSynapse,

@@ -39,7 +39,7 @@ namespace Miberia.Snow.TSqlToSnow.CreateExternal
             // re-quoted uniformly below; an empty or unreadable value yields an empty name rather
             // than an exception.
             var externalStageName = CleanIdentifier(localCtx.DataSource.Value);
-            var locationPath = CleanStringLiteral(localCtx.Location.Value);
+            var locationPath = CleanStringLiteral(localCtx.Location.Value).TrimStart('/');
             var fileFormatName = CleanIdentifier(localCtx.FileFormat.Value);
              
             // For data source MyStage and location files/2024, this produces
