@@ -53,7 +53,7 @@ public class TSqlDateTimeTypeReplacer
     )
     {
         var type = node.DateTime as TSqlDateTimes;
-        return SupportedTypes.ContainsKey(type.Alias.Kind.ToString());
+        return type != null && SupportedTypes.ContainsKey(type.Alias.Kind.ToString());
     }
 
     protected override void EnterNode(
