@@ -13,14 +13,14 @@ namespace Miberia.Snow.TSqlToSnow.DateLiterals;
 /// </summary>
 internal static class TSqlDateLiteralFormat
 {
-    private static readonly Regex AllDigits = new Regex("^\\d+$", RegexOptions.Compiled);
+    private static readonly Regex AllDigits = new Regex("^[0-9]+$", RegexOptions.Compiled);
 
     /// <summary>
     /// The same separator must appear twice: "2024-01/05" does not match. The optional time carries
     /// hours, minutes, seconds and up to seven fractional digits.
     /// </summary>
     private static readonly Regex SeparatedDate = new Regex(
-        "^(?<a>\\d{1,4})(?<sep>[-/.])(?<b>\\d{1,2})\\k<sep>(?<c>\\d{1,4})(?<time> \\d{1,2}:\\d{2}(?::\\d{2}(?:\\.\\d{1,7})?)?)?$",
+        "^(?<a>[0-9]{1,4})(?<sep>[-/.])(?<b>[0-9]{1,2})\\k<sep>(?<c>[0-9]{1,4})(?<time> [0-9]{1,2}:[0-9]{2}(?::[0-9]{2}(?:\\.[0-9]{1,7})?)?)?$",
         RegexOptions.Compiled | RegexOptions.CultureInvariant);
 
     /// <summary>

@@ -78,10 +78,10 @@ public static class TSqlDatetimeDefaultLiteralFormat
     private static readonly Regex AllDigits = new(@"^\d+$", RegexOptions.Compiled);
 
     private static readonly Regex SeparatedDate = new(
-        @"^(?<a>\d{1,4})(?<sep>[-/.])(?<b>\d{1,2})\k<sep>(?<c>\d{1,4})$", RegexOptions.Compiled);
+        @"^(?<a>[0-9]{1,4})(?<sep>[-/.])(?<b>[0-9]{1,2})\k<sep>(?<c>[0-9]{1,4})$", RegexOptions.Compiled);
 
     private static readonly Regex TimeOfDay = new(
-        @"^(?<h>\d{1,2}):(?<m>\d{2})(?::(?<s>\d{2})(?:\.(?<f>\d{1,7}))?)?$", RegexOptions.Compiled);
+        @"^(?<h>[0-9]{1,2}):(?<m>[0-9]{2})(?::(?<s>[0-9]{2})(?:\.(?<f>[0-9]{1,7}))?)?$", RegexOptions.Compiled);
 
     private static readonly Regex CanonicalTimeOfDay = new(
         @"^\d{2}:\d{2}:(?<s>\d{2})(?:\.(?<f>\d+))?$", RegexOptions.Compiled);
