@@ -243,7 +243,7 @@ internal static class TSqlDateLiteralRewriter
 
     private static TSqlDateLiteralDecision Reformat(
         TSqlDateLiteralAction action, string text, TSqlDateLiteralInterpretation reading, string source) =>
-        new(action, text, UsesTwoDigitYearCutoff: reading.Shape == TSqlDateLiteralShape.SixDigitPacked,
+        new(action, text, UsesTwoDigitYearCutoff: reading.Shape is TSqlDateLiteralShape.SixDigitPacked or TSqlDateLiteralShape.TwoDigitYear,
             DependsOnDateOrder: ReadingDependsOnDateOrder(reading, source));
 
     // The rewritten text has no slash for an enclosing statement to misread later, so the baked
