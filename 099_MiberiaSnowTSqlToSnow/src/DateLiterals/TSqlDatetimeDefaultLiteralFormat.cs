@@ -464,14 +464,19 @@ public static class TSqlDatetimeDefaultLiteralFormat
             case SqlFunctionExpr function
                 when ConversionFunctions.TryGetValue(FunctionArgumentUtils.GetFunctionName(function, NameFormat.DataType | NameFormat.Type), out Destination readAs)
                      && function.ArgumentList.Arguments.Count == 1:
+                int conversionsBefore = conversions.Crossed.Count;
+
                 if (FunctionArgumentUtils.ToRegularArgument(function.ArgumentList.Arguments[0])?.Expr is not { } tryConvertValue
                     || !TryReadLiteral(tryConvertValue, conversions, out literal))
                 {
                     return false;
                 }
 
-                // The function names a family but no precision.
-                conversions.Add(new Conversion(readAs, TimePrecision.Minutes, 0));
+                // The function names a family but no precision. It does not read a bare number as a
+                // day count, so such a number is left with no known family.
+                conversions.Add(!literal.IsString && conversions.Crossed.Count == conversionsBefore
+                    ? Conversion.Unclassified
+                    : new Conversion(readAs, TimePrecision.Minutes, 0));
                 return true;
 
             case SqlPositive positive:
