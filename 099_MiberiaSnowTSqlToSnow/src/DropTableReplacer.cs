@@ -54,8 +54,9 @@ namespace Miberia.Snow.TSqlToSnow
             foreach (var targetName in dropTable.TableNames)
             {
                 // Quoted name shown in the issue text, e.g. table Foo appears as "Foo" after the
-                // message.
-                var guify = "\"" + targetName.GetName(NameFormat.NameWithQuotes) + "\"";
+                // message; a name holding a double-quoted part is shown as written.
+                var writtenName = targetName.GetName(NameFormat.NameWithQuotes);
+                var guify = writtenName.Contains('"') ? writtenName : "\"" + writtenName + "\"";
 
                 // No IF EXISTS clause is added to the split statements.
                 var ifNotExists = Sql.IfNotExists(false);
