@@ -23,13 +23,13 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
 
         protected override bool IsApplicable(SqlCastSpecification node, TSqlToSnowContext context)
         {
-            // The operand's type is resolved before HasValue1 is checked, so Value1 is read even
-            // when that flag is false. Any binary type from the mappings qualifies, and the
+            // HasValue1 is checked before the operand's type is resolved, so Value1 is only read
+            // when that flag is true. Any binary type from the mappings qualifies, and the
             // declared length is ignored.
-            return OperandIsOfHierarchyType(node.CastOperand.Operand.Value1, context)
+            return node.CastOperand.Operand.HasValue1
+                && OperandIsOfHierarchyType(node.CastOperand.Operand.Value1, context)
                 && node.Target is SqlCastTargetType targetType
-                && context.Mappings.BinaryTypes.Contains(targetType.TypeTarget.Value)
-                && node.CastOperand.Operand.HasValue1;
+                && context.Mappings.BinaryTypes.Contains(targetType.TypeTarget.Value);
         }
 
         protected override SqlFunctionExpr NewNode(SqlCastSpecification node, TSqlToSnowContext ctx)
