@@ -283,7 +283,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             foreach (var expression in projection)
             {
                 var outputName = expression is ISqlColumnAlias alias ? alias.GetAliasName() :
-                    expression is SqlExprName projectedColumn ? projectedColumn.GetName(NameFormat.Complete) : null;
+                    expression is SqlExprName projectedColumn ? projectedColumn.Names.LastOrDefault() : null;
                 if (outputName is null)
                 {
                     // One unnamed projection (e.g. an expression without an alias) makes the whole
