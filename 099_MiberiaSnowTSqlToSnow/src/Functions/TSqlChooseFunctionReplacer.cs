@@ -338,7 +338,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         {
             // Compatibility normalization plus removal of combining marks and format characters
             // makes full-width letters, accented forms and zero-width characters still compare as
-            // CHOOSE. Any name starting with CHOOSE matches.
+            // CHOOSE. Only a name equal to CHOOSE after this normalization matches.
             var comparableName = string.Concat(CommonUtils.StripIdentifierDelimiters(rawName)
                 .Normalize(NormalizationForm.FormKD)
                 .EnumerateRunes()
@@ -351,7 +351,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                         or UnicodeCategory.EnclosingMark
                         or UnicodeCategory.Format);
                 }));
-            return comparableName.StartsWith("CHOOSE", StringComparison.OrdinalIgnoreCase);
+            return string.Equals(comparableName, "CHOOSE", StringComparison.OrdinalIgnoreCase);
         }
     }
 
