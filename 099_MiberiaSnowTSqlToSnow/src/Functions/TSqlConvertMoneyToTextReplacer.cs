@@ -182,7 +182,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
 
         /// <remarks>
         /// A declared length casts the result to <c>VARCHAR</c> of that length.
-        /// A fixed-length target is additionally padded with <c>LPAD</c> to its
+        /// A fixed-length target is additionally padded with <c>RPAD</c> to its
         /// declared length, or to the default length when none is declared.
         /// </remarks>
         private static SqlExpr FitToTarget(SqlFunctionExpr text, SqlSimpleDataType target)
@@ -207,10 +207,10 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             if (!hasDeclaredLength)
                 length = DefaultCharacterLength.ToString(CultureInfo.InvariantCulture);
 
-            // LPAD pads on the left to the length, e.g. "12.50" in CHAR(8) becomes three blanks
-            // then "12.50".
+            // RPAD pads on the right to the length, e.g. "12.50" in CHAR(8) becomes "12.50"
+            // then three blanks.
             return Sql.FunctionExpr(
-                Sql.SingleNameExpr("LPAD"),
+                Sql.SingleNameExpr("RPAD"),
                 Sql.ArgumentList(
                 [
                     Sql.Argument(result),
