@@ -38,7 +38,7 @@ public class TSqlDateTruncFunctionReplacer : TSqlDateTruncFunctionReplacerBase
             ctx);
 
         return node.Copy(
-            Sql.SingleNameExpr(TSqlFunctionNames.DateTrunc),
+            Sql.SingleNameExpr("DATE_TRUNC"),
             truncArguments,
             ctx);
     }
