@@ -237,6 +237,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         {
             // NULL is excluded because NULL = NULL is UNKNOWN, and that would skip the branch.
             if (expression is SqlEql equality
+                && equality.Left is SqlLiteralExpr or SqlNLiteralExpr
                 && !IsNullLiteral(equality.Left)
                 && equality.Left.SEquals(equality.Right))
             {
