@@ -306,6 +306,15 @@ public sealed class TSqlConversionTests : IDisposable
     }
 
     [Fact]
+    public async Task SqlServer_PatIndexPlainTextMatchesLiterally()
+    {
+        var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("customers.sql", "CREATE TABLE dbo.customers (id INT, name VARCHAR(100));"),
+            ("patindex.sql", "SELECT PATINDEX('%a.b%', name) AS p FROM dbo.customers;"));
+        Assert.Contains("REGEXP_INSTR(name, 'a\\\\.b'", Converted(output, "patindex.sql")); // a wildcard-free pattern's dot matches a dot, not any character (099 TSqlPatIndexInliner)
+    }
+
+    [Fact]
     public async Task SqlServer_ProcedureConvertsToJavaScript()
     {
         plTargetLanguage = "JavaScript";

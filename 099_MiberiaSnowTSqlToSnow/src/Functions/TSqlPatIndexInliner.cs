@@ -21,11 +21,6 @@ internal static class TSqlPatIndexInliner
     private const string RegexStart = "^";
     private const string RegexEnd = "$";
     private const string TrailingBlanks = " *";
-    /// <summary>
-    /// Any of these characters in the inner pattern means it needs regex translation instead of
-    /// being used as plain text.
-    /// </summary>
-    private static readonly char[] WildcardChars = [WildcardAny, WildcardSingle, ClassOpen];
 
     private static readonly SqlEmit Sql = SqlEmit.Instance;
 
@@ -61,18 +56,13 @@ internal static class TSqlPatIndexInliner
         // Strips the leading and trailing '%', so '%abc%' gives 'abc'; IsContainsPattern
         // guarantees at least one character remains.
         var innerPattern = patternBody[1..^1];
-        // Wildcard-free text is emitted as is, keeping its doubled quotes, because it goes
-        // straight back into a string literal.
-        var regexBody = innerPattern;
-        if (innerPattern.IndexOfAny(WildcardChars) >= 0)
-        {
-            // Doubled quotes are collapsed before translation so the regex sees one quote; the
-            // escaping step then re-quotes it for the target literal.
-            var regex = TSqlPatternRegex.ToRegex(innerPattern.Replace("''", "'", StringComparison.Ordinal));
-            regexBody = isSnowScriptUdfBody
-                ? SnowScriptUdfHelperInlineExpr.ToScriptingLiteralBody(regex)
-                : TSqlPatternRegex.ToSnowflakeStringLiteralBody(regex);
-        }
+        // Wildcard-free text is translated as well, so its regex metacharacters match literally.
+        // Doubled quotes are collapsed before translation so the regex sees one quote; the
+        // escaping step then re-quotes it for the target literal.
+        var regex = TSqlPatternRegex.ToRegex(innerPattern.Replace("''", "'", StringComparison.Ordinal));
+        var regexBody = isSnowScriptUdfBody
+            ? SnowScriptUdfHelperInlineExpr.ToScriptingLiteralBody(regex)
+            : TSqlPatternRegex.ToSnowflakeStringLiteralBody(regex);
 
         return BuildRegexpInstr(searchedExpr, Sql.LiteralExpr(Sql.Literal(regexBody)));
     }
