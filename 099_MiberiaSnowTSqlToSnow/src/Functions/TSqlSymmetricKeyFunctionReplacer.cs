@@ -404,8 +404,8 @@ public sealed class TSqlSymmetricKeyFunctionReplacer
                 isUnicode = true;
                 return true;
 
-            case SqlLiteralExpr:
-                isUnicode = false;
+            case SqlLiteralExpr literal:
+                isUnicode = literal.Literal.Kind is LiteralKind.NString or LiteralKind.UnicodeString;
                 return true;
 
             case SqlExplicitCast cast:
