@@ -152,11 +152,11 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // Adding the divisor before the second MOD lifts a negative remainder into range,
             // since MOD keeps the dividend's sign. Example for milliseconds: epoch value -1 gives
             // MOD -1, then 999, then 999.
-            var shifted    = Sql.Plus(remainder, divisor);
+            var shifted    = Sql.Plus(remainder, Sql.SignedNumericLiteral(modulo));
             return Sql.FunctionExpr(Sql.SingleNameExpr("MOD"), Sql.ArgumentList(new List<SqlArgumentBase>
             {
                 Sql.Argument(shifted),
-                Sql.Argument(divisor)
+                Sql.Argument(Sql.SignedNumericLiteral(modulo))
             }));
         }
 
