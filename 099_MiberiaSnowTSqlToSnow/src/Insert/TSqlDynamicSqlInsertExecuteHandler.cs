@@ -247,6 +247,10 @@ public class TSqlDynamicSqlInsertExecuteHandler : ITSqlsStatHandler
         {
             executeIndex = rendered.IndexOf("EXEC(", StringComparison.OrdinalIgnoreCase);
         }
+        if (executeIndex < 0)
+        {
+            executeIndex = rendered.IndexOf("EXEC (", StringComparison.OrdinalIgnoreCase);
+        }
         // Prepare runs before the children are translated, so this prefix is the INSERT head as it
         // is rendered at that point. AfterChildren may overwrite the prepared result with one
         // built from the translated tree.
