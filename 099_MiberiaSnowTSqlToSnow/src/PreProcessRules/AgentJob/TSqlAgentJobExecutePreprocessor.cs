@@ -76,6 +76,14 @@ public class TSqlAgentJobExecutePreprocessor : BaseSearchAstDelegate<SqlExecute,
         ProcSpAddCategory
     };
 
+    // Agent-job SP names whose first parameter is @job_name.
+    private static readonly HashSet<string> JobNameFirstProcedureNames = new(StringComparer.OrdinalIgnoreCase)
+    {
+        ProcSpAddJob,
+        ProcSpStartJob,
+        ProcSpStopJob
+    };
+
     /// <summary>Per-agent map of T-SQL variable names assigned from sp_add_job job_id output (key: agentName::@varName, value: job name).</summary>
     private readonly ConcurrentDictionary<string, string> jobIdVariableMap
         = new(StringComparer.OrdinalIgnoreCase);
@@ -107,12 +115,14 @@ public class TSqlAgentJobExecutePreprocessor : BaseSearchAstDelegate<SqlExecute,
         var agentName = ctx.ItemInstance?.Origin?.GetItemName(); // file name is the agent name
 
         var namedParams = ParseNamedParameters(executeBody);
-        // A positional first argument stands in for @job_name only when it is a literal and comes
-        // before any named argument.
-        var jobName = GetParameterValue(namedParams, ParamJobName) ?? GetFirstPositionalLiteralValue(executeBody);
+        // A positional first argument stands in for @job_name only when it is a literal, comes
+        // before any named argument, and the procedure's first parameter is @job_name.
+        var positionalIsJobName = JobNameFirstProcedureNames.Contains(procName);
+        var jobName = GetParameterValue(namedParams, ParamJobName)
+            ?? (positionalIsJobName ? GetFirstPositionalLiteralValue(executeBody) : null);
         // A non-literal first argument (column reference, concatenation,
         // user-defined function call, ...) marks the job name as dynamic.
-        var isDynamicJobName = jobName == null && (HasParameter(executeBody, ParamJobName) || HasPositionalArguments(executeBody));
+        var isDynamicJobName = jobName == null && (HasParameter(executeBody, ParamJobName) || (positionalIsJobName && HasPositionalArguments(executeBody)));
 
         // Resolve @command value: try literal first, then variable reference via registry.
         var commandValue = GetParameterValue(namedParams, ParamCommand);
