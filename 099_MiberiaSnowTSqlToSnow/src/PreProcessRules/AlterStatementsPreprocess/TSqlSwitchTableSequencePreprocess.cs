@@ -120,7 +120,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules.AlterStatementsPreprocess
             ITableSymbol? table = ctx.SymbolResolver.GetSymbol<ITableSymbol>(tableName, false);
             // Tables with no columns, or with partitions, keys, indexes, checks or foreign keys,
             // have no comparable shape.
-            if (table is null || table.TypeElementNameList.Count == 0 || HasAdditionalTableMetadata(table))
+            if (table is null || table.TypeElementNameList is null || table.TypeElementNameList.Count == 0 || HasAdditionalTableMetadata(table))
             {
                 return false;
             }
