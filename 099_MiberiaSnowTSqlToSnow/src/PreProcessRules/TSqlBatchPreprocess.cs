@@ -337,8 +337,8 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 
         /// <summary>
         /// Declared string literals are gathered from the source statements up to the first
-        /// sp_executesql; the transformed statements' sp_executesql calls whose first argument
-        /// names such a variable are then tagged.
+        /// sp_executesql; the first sp_executesql call of the transformed statements is then
+        /// tagged when its first argument names such a variable.
         /// </summary>
         private static void MarkStaticSpExecuteSqlText(
             Sequence<IScriptStat> statements,
@@ -406,13 +406,14 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
                 if (parameters[0] is not TSqlExecuteProcedureArg { Value: ISqlName sqlNameNode }
                     || !knownStrings.TryGetValue(NormalizeVariableName(sqlNameNode), out string literal))
                 {
-                    continue;
+                    break;
                 }
                 // The text is set on the execute, its body and its first argument, so a lookup
                 // through any of them finds it.
                 TSqlDecorations.SetSpExecuteSqlStaticText(sqlExecute, literal, context.ItemInstance);
                 TSqlDecorations.SetSpExecuteSqlStaticText(tSqlExecBody, literal, context.ItemInstance);
                 TSqlDecorations.SetSpExecuteSqlStaticText(tSqlExecBody.Parameters[0], literal, context.ItemInstance);
+                break;
             }
         }
 
