@@ -78,13 +78,13 @@ public class TSqlForXmlPathClausePreprocess : BaseSearchAstDelegate<TSqlForClaus
 
         const string DefaultRootTagLiteral = "'root'";
 
-        // This reads Auto.Value without a HasValue check, unlike the PATH lookup above.
+        // This checks Auto.HasValue before reading Auto.Value, like the PATH lookup above.
         var rootOption = node.Arguments.Arguments.FirstOrDefault(argument =>
         {
             if (argument is TSqlForArgumentsCallsOptions callOption)
             {
                 Option<TSqlForOptionsModesKeyword> auto = callOption.Auto;
-                return auto.Value.Text.Equals("ROOT", StringComparison.OrdinalIgnoreCase);
+                return auto.HasValue && auto.Value.Text.Equals("ROOT", StringComparison.OrdinalIgnoreCase);
             }
             return false;
         }) as TSqlForArgumentsCallsOptions;
