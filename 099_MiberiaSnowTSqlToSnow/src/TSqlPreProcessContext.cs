@@ -134,6 +134,11 @@ public class TSqlPreProcessContext : PreProcessContext
         set;
     }
 
+    /// <summary>
+    /// HasCreateOrDrop of each enclosing IF, saved while a nested IF is visited.
+    /// </summary>
+    public Stack<bool> EnclosingCreateOrDrop { get; } = new();
+
     public bool HasEmbeddedBulkInsert
     {
         get;

@@ -30,6 +30,7 @@ public class TSqlIfStatementPreprocess : BaseSearchAstDelegate<SqlBaseIf, TSqlPr
     {
         // The flag is reset on entry so that only CREATE or DROP found inside this IF marks it in
         // ExitNode.
+        ctx.EnclosingCreateOrDrop.Push(ctx.HasCreateOrDrop);
         ctx.HasCreateOrDrop = false;
         base.EnterNodeLogic(node, ctx);
     }
@@ -137,6 +138,9 @@ public class TSqlIfStatementPreprocess : BaseSearchAstDelegate<SqlBaseIf, TSqlPr
         {
             TSqlDecorations.MarkWithCreateOrDropTable(node, ctx.ItemInstance);
         }
+
+        var enclosing = ctx.EnclosingCreateOrDrop.Count > 0 && ctx.EnclosingCreateOrDrop.Pop();
+        ctx.HasCreateOrDrop = enclosing || ctx.HasCreateOrDrop;
 
         base.ExitNode(node, ctx);
     }
