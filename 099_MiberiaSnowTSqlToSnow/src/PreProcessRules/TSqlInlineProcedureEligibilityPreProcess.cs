@@ -172,6 +172,6 @@ public class TSqlInlineProcedureEligibilityPreProcess
     private static string? GetDatabaseQualifier(string qualifiedName)
     {
         var parts = qualifiedName.Split('.');
-        return parts.Length >= 3 ? parts[0] : null;
+        return parts.Length >= 3 ? parts[parts.Length - 3] : null;
     }
 }
