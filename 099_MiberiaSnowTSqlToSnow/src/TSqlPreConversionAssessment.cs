@@ -148,9 +148,9 @@ namespace Miberia.Snow.TSqlToSnow
 
             if (ctx.ItemInstance is TSqlsSourceInstance sourceInstance)
             {
-                // The collector import allows a default, so it can be null when no
+                // The collector import allows a default, so it is skipped when no
                 // FunctionCollectorContract export exists.
-                AssessmentFunctionCollector.AddAssessmentInformation(node,
+                AssessmentFunctionCollector?.AddAssessmentInformation(node,
                                                                      sourceInstance.Origin.GetLocatorToken(),
                                                                      string.Empty,
                                                                      "ScalarFunctionLoc");

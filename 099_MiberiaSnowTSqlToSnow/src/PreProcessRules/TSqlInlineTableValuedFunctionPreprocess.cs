@@ -138,7 +138,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 		{
 			if (ctx.SymbolResolver.GetSymbol<ITableValuedFunction>(node) != null)
 			{
-				AssessmentFunctionCollector.AddAssessmentInformation(node, ctx.CurrentFileLocator, "", "FunctionTableValuedLoc");
+				AssessmentFunctionCollector?.AddAssessmentInformation(node, ctx.CurrentFileLocator, "", "FunctionTableValuedLoc");
 			}
 		}
 	}
