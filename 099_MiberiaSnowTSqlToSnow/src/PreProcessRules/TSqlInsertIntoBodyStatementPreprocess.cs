@@ -90,7 +90,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 			if (target is SqlInsertionTargetName targetNameClause)
 			{
 				var name = targetNameClause.InsertionTarget.GetName(NameFormat.FriendlyName);
-				symbol = ctx.SymbolResolver.GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(name));
+				symbol = ctx.SymbolResolver?.GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(name));
 				return symbol is ITableSymbol;
 			}
 			symbol = null;
