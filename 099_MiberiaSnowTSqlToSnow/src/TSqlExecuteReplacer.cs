@@ -87,9 +87,9 @@ namespace Miberia.Snow.TSqlToSnow
 
             if (!isExecNested)
             {
-                // TSqlDynamicSqlUsagesHelper is dereferenced without a null check here, although
-                // its import allows a default.
-                TSqlDynamicSqlUsagesHelper.AddWarning(result, ctx);
+                // The helper import allows a default, so the warning is skipped when the
+                // composition does not provide it.
+                TSqlDynamicSqlUsagesHelper?.AddWarning(result, ctx);
             }
 
             // Shape detection runs only when the original node is not already marked, so the

@@ -29,9 +29,9 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             // Constraint owners and dynamic SQL usage are recorded for every insert, before the
             // INSERT ... EXEC filter is applied.
             ctx.NamedConstraintOwners.RegisterInsert(node, ctx);
-            // The helper import allows a default, so this call assumes a composition that provides
-            // it.
-            TSqlDynamicSqlUsagesHelper.MarkDynamicSqlUsage(node, ctx);
+            // The helper import allows a default, so this call is skipped when the composition does
+            // not provide it.
+            TSqlDynamicSqlUsagesHelper?.MarkDynamicSqlUsage(node, ctx);
 
             var insertIntoExecute = GetInsertIntoExecute(node);
             if (insertIntoExecute is null)
