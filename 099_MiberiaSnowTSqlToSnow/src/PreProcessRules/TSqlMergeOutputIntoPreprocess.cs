@@ -52,9 +52,12 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 			var outputTable = node.OutputClause.Value.TableVariable.Value;
 			// When the output target parsed as a function call, its name stands for the table.
 			outputTable = outputTable is SqlFunctionExpr resolvedOutput ? resolvedOutput.Name.GetExpr() : outputTable;
-			// Nothing is recorded when the context has no table map; a repeated name makes Add
-			// throw.
-			ctx.MergeOutputTables?.Add(((ISqlName)outputTable).GetName(NameFormat.Tsql), ActionType);
+			// Nothing is recorded when the context has no table map; a repeated name replaces the
+			// earlier action set.
+			if (ctx.MergeOutputTables != null)
+			{
+				ctx.MergeOutputTables[((ISqlName)outputTable).GetName(NameFormat.Tsql)] = ActionType;
+			}
 		}
 
 		private static void SaveOutputLoweringKind(TSqlMergeStatement node, TSqlPreProcessContext ctx)
