@@ -120,6 +120,11 @@ public class TSqlOpenJsonWithSchemaShredPreprocess
             if (covered.Contains(name))
                 continue;
 
+            // The right side of a qualified name is judged with its qualifier, not as a bare name.
+            if (node.DescendentCompounds().OfType<TSqlQualifiedNameExpr>()
+                    .Any(q => ReferenceEquals(q.Right, name)))
+                continue;
+
             if (NamesShreddedRowset(name, alias, declared))
                 return true;
         }
