@@ -148,9 +148,8 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             var conversion = GetConversion(type, parameterKind);
             // Truncation is refused when money appears anywhere inside the expression, even though
             // the overall type is a plain numeric.
-            if (conversion == TSqlPartitionNumberArgumentConversion.None
-                || (conversion == TSqlPartitionNumberArgumentConversion.Truncate
-                    && TSqlPartitionNumberArgumentTypeResolver.HasMoneyInside(argument, ctx)))
+            if (conversion == TSqlPartitionNumberArgumentConversion.Truncate
+                && TSqlPartitionNumberArgumentTypeResolver.HasMoneyInside(argument, ctx))
             {
                 return TSqlPartitionNumberArgumentConversion.Unsupported;
             }
