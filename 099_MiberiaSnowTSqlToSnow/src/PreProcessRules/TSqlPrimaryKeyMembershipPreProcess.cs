@@ -332,7 +332,7 @@ public class TSqlPrimaryKeyMembershipPreProcess
         // conditions are skipped because the join is rewritten separately.
         foreach (Compound candidate in descendants)
         {
-            if (linkageNodes.Contains(candidate))
+            if (linkageNodes.Contains(candidate) || ignoredNodes.Contains(candidate))
             {
                 continue;
             }
