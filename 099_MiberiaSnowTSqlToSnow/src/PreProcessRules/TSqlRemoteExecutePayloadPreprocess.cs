@@ -55,8 +55,9 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
                             declaration.AssignExpression is not {HasValue: true, Value.Value: ISqlLiteral})
                             return false;
                         ++textualSources;
-                        // The declaration's own name node is not counted as a reference, so it
-                        // can't make the count reach one.
+                        // The walk still visits the declaration's own name node, so it is offset
+                        // here and can't make the count reach one.
+                        --references;
                         continue;
                     }
                 }
