@@ -328,12 +328,13 @@ public class TsqlAtNamePreprocess : BaseSearchAstDelegate<TSqlAtName, TSqlPrePro
             collector.CollectFromBodyClauses(enclosingBody, requireQualifier: multipartSource);
         }
         var noFromClause = collector.Names.Count == 0;
-        // Inference is dropped on a star, on a column qualified by the parameter name, on an empty
-        // result when the structure is unexpected or a name could not be attributed, or when an
-        // unqualified column might bind to a table of an enclosing scope.
+        // Inference is dropped on a star, on a column qualified by the parameter name, on a name
+        // that could not be attributed, on an empty result when the structure is unexpected, or
+        // when an unqualified column might bind to a table of an enclosing scope.
         if (collector.HasStar
             || collector.HasParameterNameQualifier
-            || (noFromClause && (enclosingBody is null || !hasOutsideScope || collector.HasUnattributedName))
+            || collector.HasUnattributedName
+            || (noFromClause && (enclosingBody is null || !hasOutsideScope))
             || (collector.HasUnqualifiedColumnName && enclosingBody is not null && CanSeeEnclosingTableSources(enclosingBody, joinLinks)))
         {
             return;
