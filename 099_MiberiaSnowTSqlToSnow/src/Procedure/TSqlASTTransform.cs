@@ -100,6 +100,7 @@ public class TSqlObjectNameReplacer : TSqlSingleReplaceAstDelegate<SqlFunctionEx
     protected override bool IsApplicable(SqlFunctionExpr node, TSqlEmbeddedStatementContext context)
     {
         return node.Name.GetStart().Text.Equals(OBJECTNAME, StringComparison.OrdinalIgnoreCase)
+            && node.ArgumentList.Arguments.Count > 0
             && node.ArgumentList.Arguments[0].GetEnd().Text.Equals("@@PROCID", StringComparison.OrdinalIgnoreCase)
             && context.IsEmbeddedInProceduralBlock;
     }

@@ -22,9 +22,9 @@ public abstract class TSqlToSSFunctionInDeclareReplacer : TSqlSingleReplaceAstDe
 
     protected override bool IsApplicable(SqlFunctionExpr node, TSqlToSnowContext context)
     {
-        // Reads the first argument without a count check, so a call with no arguments is not
-        // expected to reach here.
+        // Reads the first argument only when the call has at least one argument.
         return context.IsInsideDeclare &&
+               node.ArgumentList.Arguments.Count > 0 &&
                node.ArgumentList.Arguments[0].GetEnd().Text.Equals("@@PROCID", StringComparison.OrdinalIgnoreCase) &&
                context.ShouldMigrateToSnowScript;
     }
