@@ -109,6 +109,7 @@ public static class TSqlErrorGuardShape
             // A success test (error equals zero) needs the failure flag, which can only be
             // declared in a procedure or anonymous block, never in dynamic SQL.
             if (!IsClaimablePlacement(index, guard) || (!failureTest && !HasFailureFlagScope(context)) ||
+                !RunsCaptureAfterFailure(context) ||
                 !DeliversNoRows(list[index], null, guard, context, insideLoop))
             {
                 return false;
