@@ -52,7 +52,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils
             // Any other node is allowed in the range.
             return node switch
             {
-                SqlGoto statement => !TSqlForwardGotoSkipClaim.SameSpelling(
+                SqlGoto statement => TSqlForwardGotoSkipClaim.SameSpelling(
                     statement.Label?.GetName(NameFormat.Unescaped), labelName),
                 TSqlLabeledMultiStat or SqlDeclareStatement or ISqlDeclarationItem => false,
                 TSqlTryCatchStatement nested => CountJumps(new[] { nested }, labelName) == 0,
