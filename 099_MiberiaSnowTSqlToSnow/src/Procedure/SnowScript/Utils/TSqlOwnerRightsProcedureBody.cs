@@ -26,7 +26,7 @@ public static class TSqlOwnerRightsProcedureBody
         // Temporary tables are gathered over the whole body first, so a drop is accepted even when
         // it comes before its create in traversal order.
         var temporaryTables = new HashSet<string>(SnowflakeIdentifierComparer.Instance);
-        CollectSessionTemporaryTables(body, temporaryTables);
+        CollectSessionTemporaryTables(body, temporaryTables, instance);
 
         // Depth-first walk over every node; the first refused node ends the check with false.
         var pending = new Stack<Compound>(body.Children());
@@ -103,11 +103,12 @@ public static class TSqlOwnerRightsProcedureBody
         };
     }
 
-    static void CollectSessionTemporaryTables(Compound root, HashSet<string> names)
+    static void CollectSessionTemporaryTables(Compound root, HashSet<string> names, IDecorable instance)
     {
         var pending = new Stack<Compound>(root.Children());
         while (pending.TryPop(out var node))
         {
+            if (node.IsCommented(instance)) continue;
             if (node is SqlCreateTable { } createTable && IsSessionTemporaryTable(createTable))
                 names.Add(NameKey(createTable.TableName));
             foreach (var child in node.Children()) pending.Push(child);
