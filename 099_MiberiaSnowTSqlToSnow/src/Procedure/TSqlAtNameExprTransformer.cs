@@ -37,9 +37,9 @@ public class TSqlAtNameExprTransformer : TSqlBaseTransformer<TSqlAtNameExpr, TSq
         var variableName = node.GetName(~NameFormat.TokenKind);
         if(mappedNames.ContainsKey(variableName))
         {
-            // Equals here is case-sensitive while the dictionary lookup is not, so "@@trancount"
-            // maps to the SELECT call without registering the SELECT helper.
-            if(variableName.Equals(TRANCOUNTTOKEN))
+            // Equals here is case-insensitive like the dictionary lookup, so any casing of
+            // the transaction-count name registers the SELECT helper it maps to.
+            if(variableName.Equals(TRANCOUNTTOKEN, StringComparison.OrdinalIgnoreCase))
             {
                 ctx.HelpersManager.AddHelperAdderMethod<TSqlToJSContext>("SELECT", TSqlExecHelperGenerator.Instance.EmitSelectHelper);
             }
