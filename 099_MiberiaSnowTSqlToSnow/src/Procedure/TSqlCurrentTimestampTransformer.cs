@@ -23,8 +23,8 @@ public class TSqlCurrentTimestampTransformer : TSqlBaseTransformer<TSqlSingleNam
 	protected override bool IsApplicable(TSqlSingleNameExpr delegator, TSqlToJSContext context)
 	{
 		// The match ignores case and delimiters, so [current_timestamp] also matches. The
-		// comparison uses the current culture.
-		return delegator.GetName(NameFormat.NameWithNoDelimitersOrBrackets).Equals(CURRENT_TIMESTAMP, StringComparison.CurrentCultureIgnoreCase);
+		// comparison is ordinal and does not depend on the current culture.
+		return delegator.GetName(NameFormat.NameWithNoDelimitersOrBrackets).Equals(CURRENT_TIMESTAMP, StringComparison.OrdinalIgnoreCase);
 	}
 
 	protected override void Transform(TSqlSingleNameExpr node, IBuilderSlot target, TSqlToJSContext ctx)
