@@ -170,7 +170,7 @@ public class TSqlExecuteTransformer:TSqlBaseTransformer<SqlExecute, TSqlToJSCont
 
         if (argument is TSqlExecuteProcedureArg arg)
         {
-            return TSql.SingleNameExpr(arg.GetStart().Text);
+            return TSql.SingleNameExpr(arg.Value.GetStart().Text);
         }
 
         // Arguments that are not procedure arguments yield null.
@@ -185,7 +185,7 @@ public class TSqlExecuteTransformer:TSqlBaseTransformer<SqlExecute, TSqlToJSCont
         // string literal.
         string rawValue = expr switch
         {
-            SqlNLiteralExpr nLiteral => nLiteral.LiteralValue.Text.Replace("N'", "'"),
+            SqlNLiteralExpr nLiteral => nLiteral.LiteralValue.Text.StartsWith("N'", StringComparison.Ordinal) ? nLiteral.LiteralValue.Text.Substring(1) : nLiteral.LiteralValue.Text,
             SqlLiteralExpr literalExpr => literalExpr.Literal.Text,
             _ => string.Empty,
         };
