@@ -25,8 +25,9 @@ public class TSqlNLiteralExprTransformer : TSqlBaseTransformer<SqlNLiteralExpr, 
         // kept.
         var literal = LiteralEmitterUtils.RemoveQuotes(string.IsNullOrEmpty(newSql) ? literaltext : newSql);
         var sb = new StringBuilder(literal);
-        // Backticks are escaped because the text is emitted without quotes, as in a template
-        // literal.
+        // Backslashes and backticks are escaped because the text is emitted without quotes, as
+        // in a template literal.
+        sb.Replace("\\", "\\\\");
         sb.Replace("`", "\\`");
         // Every "$$" becomes a template placeholder, so a "$$" sequence never appears in the
         // generated code.
