@@ -46,11 +46,12 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 				.Substring(1, node.GetEnd().Text.Length - 2);
 
 			var textResult = new System.Text.StringBuilder();
+			int backslashes = 0;
 			foreach (char c in literalValue)
 			{
-				// Every quote gets one backslash added, so a quote that already had a backslash is
-				// escaped again.
-				if (QuotesEquivalences.ContainsKey(c))
+				// Every quote gets one backslash added, unless it is already escaped by an odd run
+				// of backslashes before it.
+				if (QuotesEquivalences.ContainsKey(c) && backslashes % 2 == 0)
 				{
 					textResult.Append(QuotesEquivalences[c]);
 				}
@@ -58,6 +59,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 				{
 					textResult.Append(c);
 				}
+				backslashes = c == '\\' ? backslashes + 1 : 0;
 			}
 			return Sql.LiteralExpr(Sql.NlString(textResult.ToString()));
 		}
