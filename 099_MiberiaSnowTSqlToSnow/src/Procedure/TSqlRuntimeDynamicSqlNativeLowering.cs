@@ -127,6 +127,8 @@ public static class TSqlRuntimeDynamicSqlNativeLowering
             return;
         }
 
+        context.NativeDynamicSqlIdentifierAliases.Remove(targetName);
+
         // A template that binds its own target is rejected, because the assignment replaces the
         // value that it would bind.
         if (!TryBuildTemplate(text, context, out var template) ||
