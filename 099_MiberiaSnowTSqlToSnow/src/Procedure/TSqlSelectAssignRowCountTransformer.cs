@@ -46,8 +46,8 @@ public class TSqlSelectAssignRowCountTransformer: TSqlBaseTransformer<SqlSelect,
                     Expression: TSqlAtNameExpr atName
                 } )
         {
-            // The comparison is exact and case-sensitive, so only the spelling @@ROWCOUNT matches.
-            return atName.GetName(NameFormat.FullyQualified).Equals("@@ROWCOUNT");
+            // The comparison ignores case, matching how T-SQL treats @@ROWCOUNT.
+            return atName.GetName(NameFormat.FullyQualified).ToUpperInvariant().Equals("@@ROWCOUNT");
         }
 
         return false;
