@@ -918,14 +918,16 @@ public static class TSqlSpExecuteSqlNativeLowering
     private static string TrimBlock(string sql)
     {
         var trimmed = sql.Trim();
+        var hadBegin = false;
         if (trimmed.StartsWith("BEGIN", StringComparison.OrdinalIgnoreCase) &&
             (trimmed.Length == 5 || !DynamicSqlBlockMarker.IsNamePart(trimmed[5])))
         {
             trimmed = trimmed[5..].TrimStart();
+            hadBegin = true;
         }
 
         trimmed = trimmed.TrimEnd().TrimEnd(';').TrimEnd();
-        if (trimmed.EndsWith("END", StringComparison.OrdinalIgnoreCase) &&
+        if (hadBegin && trimmed.EndsWith("END", StringComparison.OrdinalIgnoreCase) &&
             (trimmed.Length == 3 || !DynamicSqlBlockMarker.IsNamePart(trimmed[^4])))
         {
             trimmed = trimmed[..^3].TrimEnd().TrimEnd(';');
@@ -1004,11 +1006,12 @@ public static class TSqlSpExecuteSqlNativeLowering
     private static bool IsSingleRowOutput(string sql)
     {
         return FindWord(sql, "FROM", 0) < 0 ||
-               sql.Contains("MAX(", StringComparison.OrdinalIgnoreCase) ||
+               FindWord(sql, "GROUP", 0) < 0 &&
+               (sql.Contains("MAX(", StringComparison.OrdinalIgnoreCase) ||
                sql.Contains("MIN(", StringComparison.OrdinalIgnoreCase) ||
                sql.Contains("COUNT(", StringComparison.OrdinalIgnoreCase) ||
                sql.Contains("SUM(", StringComparison.OrdinalIgnoreCase) ||
-               sql.Contains("AVG(", StringComparison.OrdinalIgnoreCase);
+               sql.Contains("AVG(", StringComparison.OrdinalIgnoreCase));
     }
 
     private static int FindWord(string text, string word, int start)
@@ -1219,7 +1222,7 @@ public static class TSqlSpExecuteSqlNativeLowering
         {
             var projection = projections[index].Trim();
             var aliasIndex = projection.LastIndexOf(" AS ", StringComparison.OrdinalIgnoreCase);
-            if (aliasIndex >= 0)
+            if (aliasIndex >= 0 && projection.IndexOf(')', aliasIndex) < 0)
             {
                 projection = projection[(aliasIndex + 4)..].Trim();
             }
@@ -1233,6 +1236,13 @@ public static class TSqlSpExecuteSqlNativeLowering
             while (start > 0 && DynamicSqlBlockMarker.IsNamePart(projection[start - 1]))
             {
                 start--;
+            }
+
+            var isName = (start == 0 || projection[start - 1] is '.' or '"') &&
+                (end == projection.Length || projection[end] == '"');
+            if (start < end && !isName && !IsSingleRowOutput(sql))
+            {
+                return false;
             }
 
             columnNames.Add(start == end ? $"COLUMN{index + 1}" : projection[start..end]);
