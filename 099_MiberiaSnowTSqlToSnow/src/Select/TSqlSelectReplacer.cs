@@ -26,7 +26,7 @@ namespace Miberia.Snow.TSqlToSnow.Select
             // Pops the clause pushed in BeforeChildren so push and pop stay paired across nested
             // selects.
             ctx.WindowClauses.TryPop(out var _);
-            base.BeforeChildren(node, ctx);
+            base.AfterChildren(node, ctx);
         }
 
         protected override bool ReplaceTopLevel(SqlSelect node, TSqlToSnowContext ctx,
