@@ -30,16 +30,27 @@ namespace Miberia.Snow.TSqlToSnow
             SortedDictionary<int, string> node,
             SerializerContext ctx)
         {
-            // This assigns only to the parameter, so the instance built by CreateObject gets no
-            // entries from here.
-            node = (SortedDictionary<int, string>)ctx.Read();
+            // Reads the entries written by Serialize into the instance built by CreateObject.
+            var count = ctx.Read<int>();
+            for (var index = 0; index < count; index++)
+            {
+                var key = ctx.Read<int>();
+                node[key] = ctx.Read<string>();
+            }
         }
 
         protected override void Serialize(
             SortedDictionary<int, string> node,
             SerializerContext ctx)
         {
-            ctx.Write(node);
+            // The count, then each key and its value; writing the dictionary itself would only
+            // write a reference back to it.
+            ctx.Write(node.Count);
+            foreach (var entry in node)
+            {
+                ctx.Write(entry.Key);
+                ctx.Write(entry.Value);
+            }
         }
     }
 }
