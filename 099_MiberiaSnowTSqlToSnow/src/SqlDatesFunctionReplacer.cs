@@ -70,9 +70,11 @@ namespace Miberia.Snow.TSqlToSnow
             ReplaceArgument(newArgumentList, LastDateIndex);
 
             // The system-table path builds its own list from the untouched source arguments. The
-            // interval and last-date rewrites above are therefore not carried into it.
+            // interval and last-date rewrites are therefore applied to it as well.
             if (isDateDiff && IsSystemTableForeignKeyTranslation(node, ctx, out var newArgumentListWithKeys))
             {
+                MapInterval(newArgumentListWithKeys);
+                ReplaceArgument(newArgumentListWithKeys, LastDateIndex);
                 ReplaceArgument(
                     index: FirstDateIndex,
                     newArgumentList: newArgumentListWithKeys);

@@ -325,6 +325,15 @@ public sealed class TSqlConversionTests : IDisposable
     }
 
     [Fact]
+    public async Task SqlServer_DateDiffOverForeignKeysConvertsItsArguments()
+    {
+        var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("fk_age.sql", "SELECT DATEDIFF(dd, modify_date, 0) AS a FROM sys.foreign_keys;"));
+        // DATEDIFF over sys.foreign_keys gets the date part mapping and the day-number date the other DATEDIFFs get (099 SqlDatesFunctionReplacer); it kept the number 0, which Snowflake does not take as a date
+        Assert.Contains("DATEDIFF(day, LAST_ALTERED, ('01/01/1900' :: DATE)) AS a", Converted(output, "fk_age.sql"));
+    }
+
+    [Fact]
     public async Task SqlServer_PolyBaseLocationKeepsOneSlash()
     {
         var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
