@@ -238,7 +238,8 @@ public static class TSqlSystemDatabasesUnusedFlagColumn
 
                 // Arithmetic and bitwise operators always take numbers.
                 case SqlPlus or SqlMinus or SqlMult or SqlDiv or SqlMod
-                    or SqlLShift or SqlRShift or SqlNegate or SqlPositive or SqlBitwiseNot:
+                    or SqlLShift or SqlRShift or SqlNegate or SqlPositive or SqlBitwiseNot
+                    or SqlLogicalAnd or SqlLogicalOr or Miberia.Transact.Sql.Ast.TSqlBitwiseExclusiveOr:
                     return true;
 
                 // A cast says what the value is rendered as: to a number or to character data.
