@@ -188,15 +188,15 @@ public static class TSqlSystemObjectKindPredicate
         codes = ImmutableArray<string>.Empty;
 
         // The literal on the right is tried first, so type = 'U' and 'U' = type both read, with
-        // the other side as the column.
-        if (TryReadStringLiteral(equality.Right, out var rightCode)
+        // the other side as the column. An empty code does not read.
+        if (TryReadStringLiteral(equality.Right, out var rightCode) && rightCode.Length > 0
             && TryReadColumnOperand(equality.Left, admitsUpperCaseFold, out kindColumn))
         {
             codes = [rightCode];
             return true;
         }
 
-        if (TryReadStringLiteral(equality.Left, out var leftCode)
+        if (TryReadStringLiteral(equality.Left, out var leftCode) && leftCode.Length > 0
             && TryReadColumnOperand(equality.Right, admitsUpperCaseFold, out kindColumn))
         {
             codes = [leftCode];
@@ -215,7 +215,8 @@ public static class TSqlSystemObjectKindPredicate
         if (inPredicate.Not.HasValue || !TryReadColumnOperand(inPredicate.RowValuePredicand, admitsUpperCaseFold, out var columnOperand))
             return false;
 
-        if (!TryReadLiteralList(inPredicate.InPredicateValue, out var literals))
+        // A list holding an empty code does not read.
+        if (!TryReadLiteralList(inPredicate.InPredicateValue, out var literals) || literals.Contains(string.Empty))
             return false;
 
         kindColumn = columnOperand;
