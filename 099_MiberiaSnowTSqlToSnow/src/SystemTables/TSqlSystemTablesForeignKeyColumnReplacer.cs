@@ -26,6 +26,7 @@ public class TSqlSystemTablesForeignKeyColumnReplacer(
     protected override bool IsApplicable(SqlEql node, TSqlToSnowContext ctx)
         => TSqlDecorations.IsSysTableForeignKeys(node, ctx.ItemInstance)
         && node.Left.GetExpr().TryGetName(NameFormat.NoEscape, out var id)
+        && SystemCatalogMapper is not null
         && SystemCatalogMapper
                 .TryToMapColumn(
                     ctx.SymbolResolver.GetSymbol<IColumnSymbol>(id).Parent as IDdlSymbol,
