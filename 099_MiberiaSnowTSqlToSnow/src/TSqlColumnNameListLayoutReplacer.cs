@@ -51,7 +51,7 @@ public class TSqlColumnNameListLayoutReplacer
 
     private static SqlName PreferTemplateSpacing(SqlName columnName, TSqlToSnowContext ctx)
     {
-        if (columnName is not SqlSimpleName simpleName)
+        if (columnName is not SqlSimpleName simpleName || simpleName.Name is null)
         {
             return columnName;
         }
