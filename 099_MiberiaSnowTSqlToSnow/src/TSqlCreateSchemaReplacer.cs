@@ -115,9 +115,9 @@ namespace Miberia.Snow.TSqlToSnow
         public override bool ReplaceNode(TSqlsStat node, TSqlToSnowContext ctx, out ITSqlsStatement[] result)
         {
             var currentScriptNode = ((TSqlsStat)ctx.OriginalNode).Statement;
-            // The provider import allows a default, so it may be null, yet it is dereferenced here
-            // without a check.
-            var objectTagComment = ObjectTaggingProvider.GetObjectTagComment(ctx);
+            // The provider import allows a default, so it may be null, and then no tag comment
+            // is produced.
+            var objectTagComment = ObjectTaggingProvider?.GetObjectTagComment(ctx);
             var resultTSqlsStats = CreateSchemaReplacer.Replace(node.Statement, objectTagComment, ctx);
 
             // Replace always returns at least the CREATE SCHEMA, so in practice this empty branch
