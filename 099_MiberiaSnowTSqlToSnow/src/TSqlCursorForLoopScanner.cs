@@ -718,7 +718,7 @@ public static class TSqlCursorForLoopScanner
     // Under "= 0", each leading read of the status is known to be zero. Under "<> -1", only the
     // explicit -2 tests are provable, because the status there may be 0 or -2 and the lowered loop
     // yields only fetched rows.
-    List<TSqlAtNameExpr> proven = fetchSuccess ? leadingSuccessReads : leadingStatusTests;
+    List<TSqlAtNameExpr> proven = fetchSuccess ? leadingSuccessReads : (MayRemoveUnfetchedRows(candidate, ctx) ? [] : leadingStatusTests);
     // If the leading expression could itself run code, such as a function call or subquery,
     // nothing after it is proven. The whole set is dropped, including tests already collected.
     if (!leadingIsPreserving)
