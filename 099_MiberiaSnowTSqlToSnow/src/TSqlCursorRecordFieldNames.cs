@@ -190,7 +190,7 @@ public static class TSqlCursorRecordFieldNames
                     }
                 }
 
-                foreach (var name in orderColumn.Expr.DescendentCompounds(includeSelf: false).OfType<ISqlSingleNameExpr>())
+                foreach (var name in orderColumn.Expr.DescendentCompounds(includeSelf: true).OfType<ISqlSingleNameExpr>())
                 {
                     var rawName = name.GetName(NameFormat.Plain);
                     if (!string.IsNullOrEmpty(rawName)
