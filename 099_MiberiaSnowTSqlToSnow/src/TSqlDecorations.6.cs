@@ -662,7 +662,7 @@ namespace Miberia.Snow.TSqlToSnow
             IDecorable instance,
             bool sensitive)
         {
-            unit.SetDecoration(instance, DmlOutputUnitCaptureSensitiveKey, sensitive);
+            unit.SetDecoration<bool?>(instance, DmlOutputUnitCaptureSensitiveKey, sensitive);
         }
 
         public static bool? GetDmlOutputUnitCaptureSensitive(
