@@ -416,7 +416,16 @@ namespace Miberia.Snow.TSqlToSnow
 
                 SqlDataType declared;
                 string name = TSqlRuntimeAssembledSqlPlanner.NormalizeName(variable.GetName(NameFormat.AtPrefix));
-                if (!declaredTypes.TryGetValue(name, out declared) || !IsIntegerType(declared))
+                var target = cast.Target as SqlCastTargetType;
+                long width;
+                long castWidth;
+                // The cast must be at least as wide as the integer's longest text; an unsized cast
+                // target counts as 30 characters.
+                if (!declaredTypes.TryGetValue(name, out declared) || !IsIntegerType(declared)
+                    || target == null || target.TypeTarget == null
+                    || !TryGetTextWidth(declared, out width)
+                    || !TSqlDataTypeSizeUtils.TryGetDeclaredLength(target.TypeTarget, UnsizedCastLength, out castWidth)
+                    || castWidth < width)
                 {
                     return null;
                 }
