@@ -240,11 +240,11 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
             // with the procedure name bound first to IDENTIFIER(?), so the argument binds must be
             // added in the same order as argumentReferences.
             string argumentReference = "?";
-            // For a VARIANT parameter the bound value is cast to INTEGER and then wrapped in
-            // TO_VARIANT. Its helper is declared as VARIANT in GetBindExpression.
+            // For a VARIANT parameter the bound value is wrapped in TO_VARIANT. Its helper is
+            // declared as VARIANT in GetBindExpression.
             if (IsVariantParameter(parameters, index))
             {
-                argumentReference = "TO_VARIANT(?::INTEGER)";
+                argumentReference = "TO_VARIANT(?)";
             }
             if (argument is SqlNamedArgument named)
             {
@@ -461,9 +461,10 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
                 Sql.CaseElse(BuildNormalizedProcedureName(procedureVariableName))));
     }
 
-    // Inside an anonymous block the callee is qualified with CURRENT_DATABASE() and, unless the
-    // name already carries a qualifier, CURRENT_SCHEMA(). A literal name is resolved at transform
-    // time; a variable reference is UPPER()-normalized at run time.
+    // Inside an anonymous block an unqualified callee is qualified with CURRENT_DATABASE() and
+    // CURRENT_SCHEMA(), a schema-qualified one with CURRENT_DATABASE() only, and a fully qualified
+    // one is used as written. A literal name is resolved at transform time; a variable reference
+    // has its brackets removed and is UPPER()-normalized at run time.
     private static SqlExpr BuildAnonymousBlockQualifiedProcedureExpression(
         string procedureVariableName, string literalProcedureName)
     {
@@ -471,12 +472,16 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
         if (literalProcedureName is not null)
         {
             // The literal is resolved at transform time. Brackets are removed and the name is
-            // upper-cased, so [dbo].[p] becomes DBO.P. Any dot counts as a qualifier, and then
-            // only the database is prepended.
+            // upper-cased, so [dbo].[p] becomes DBO.P. One dot counts as a schema qualifier, and
+            // then only the database is prepended; with more dots the name is used as written.
             var normalized = literalProcedureName
                 .Replace("[", string.Empty)
                 .Replace("]", string.Empty)
                 .ToUpperInvariant();
+            if (normalized.Count(c => c == '.') > 1)
+            {
+                return Sql.LiteralExpr(normalized);
+            }
             return normalized.Contains('.', StringComparison.Ordinal)
                 ? Sql.Concatenation(currentDatabase, Sql.LiteralExpr("." + normalized))
                 : Sql.Concatenation(
@@ -484,13 +489,24 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
                     Sql.LiteralExpr("." + normalized));
         }
 
-        var dynamicName = BuildFunction(
-            "UPPER", Sql.SingleNameExpr(procedureVariableName));
-        return Sql.Concatenation(
-            Sql.Concatenation(
-                BuildDatabaseAndSchemaPrefix(currentDatabase),
-                Sql.LiteralExpr(".")),
-            dynamicName);
+        SqlExpr DynamicName() => BuildFunction(
+            "UPPER", BuildNormalizedProcedureName(procedureVariableName));
+        var dynamicName = DynamicName();
+        return Sql.CaseExpr(null,
+            Sequence.Create<SqlCaseOption>(
+                Sql.CaseWhen(
+                    Sql.Eql(BuildDotCount(procedureVariableName), Sql.SignedNumericLiteral(0)),
+                    Sql.Concatenation(
+                        Sql.Concatenation(
+                            BuildDatabaseAndSchemaPrefix(currentDatabase),
+                            Sql.LiteralExpr(".")),
+                        dynamicName)),
+                Sql.CaseWhen(
+                    Sql.Eql(BuildDotCount(procedureVariableName), Sql.SignedNumericLiteral(1)),
+                    Sql.Concatenation(
+                        Sql.Concatenation(BuildFunction("CURRENT_DATABASE"), Sql.LiteralExpr(".")),
+                        DynamicName())),
+                Sql.CaseElse(DynamicName())));
     }
 
     private static SqlExpr BuildDatabaseAndSchemaPrefix(SqlExpr currentDatabase) =>
