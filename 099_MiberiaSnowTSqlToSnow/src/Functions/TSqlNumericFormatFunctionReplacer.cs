@@ -2030,8 +2030,8 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
         var positiveText = Sql.Concatenation(
             Sql.LiteralExpr(picture.PositivePrefix),
             positiveMagnitude);
-        // The first arm tests IS NOT NULL and yields NULL. The remaining arms are evaluated in
-        // order: zero text, then negative, then positive.
+        // The first arm tests IS NULL (a null predicate without NOT) and yields NULL. The remaining
+        // arms are evaluated in order: zero text, then negative, then positive.
         var options = new List<SqlCaseOption>
         {
             Sql.CaseWhen(notNullCondition, Sql.LiteralExpr(SqlLiteral.Null))

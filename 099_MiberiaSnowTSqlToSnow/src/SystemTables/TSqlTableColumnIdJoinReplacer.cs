@@ -43,8 +43,8 @@ public class TSqlTableColumnIdJoinReplacer :
             return TSqlViewObjectIdJoinWriter.Write(left, right, ctx);
         }
 
-        // The type condition goes on the operand opposite the tables role. If tables is on the
-        // left, it is applied to left; otherwise to right.
+        // The type condition goes on the tables operand, as TABLE_TYPE is a column of TABLES: if
+        // tables is on the left, it is applied to left; otherwise to right.
         var columnsOperand = node.IsTablesOperandLeft(ctx.ItemInstance) ? left : right;
 
         // The result is schemas equal AND the original id equality AND TABLE_TYPE = 'BASE TABLE'.

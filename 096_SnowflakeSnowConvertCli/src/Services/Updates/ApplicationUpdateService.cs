@@ -1357,7 +1357,7 @@ public class ApplicationUpdateService : IApplicationUpdateService, IUpdateChanne
             }
 
             // Extract version directory from target path
-            // e.g., ".../0.3.8/launcher/bin/scai" -> ".../0.3.8"
+            // e.g., ".../0.3.8/orchestrator/scai" -> ".../0.3.8"
             var versionDir = Path.GetDirectoryName(Path.GetDirectoryName(targetPath));
             return versionDir == null ? null : Path.GetFullPath(versionDir);
         }
