@@ -40,12 +40,12 @@ public static class NotificationExtensions
         messageArgsList.Add(nodeType);
         messageArgsList.Add(fileIdString);
 
-        // GetLocation reads context.CurrentItem, so it is only called when a context is present.
-        var loc = context != null ? GetLocation(node, context) : new Location();
         var messageArgsArray = messageArgsList.ConvertAll(x => x?.ToString() ?? string.Empty).ToArray();
 
         if (context != null)
         {
+            // GetLocation reads context.CurrentItem, so it is only called when a context is present.
+            var loc = GetLocation(node, context);
             context.CodeModelWriter?.AddNotification(code, messageArgsArray, projectId, fileId, loc.Line + offset, loc.Column);
             WarningDecoration.RegisterWarning(node, context);
         }

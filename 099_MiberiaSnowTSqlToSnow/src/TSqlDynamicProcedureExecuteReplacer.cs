@@ -491,7 +491,6 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
 
         SqlExpr DynamicName() => BuildFunction(
             "UPPER", BuildNormalizedProcedureName(procedureVariableName));
-        var dynamicName = DynamicName();
         return Sql.CaseExpr(null,
             Sequence.Create<SqlCaseOption>(
                 Sql.CaseWhen(
@@ -500,7 +499,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
                         Sql.Concatenation(
                             BuildDatabaseAndSchemaPrefix(currentDatabase),
                             Sql.LiteralExpr(".")),
-                        dynamicName)),
+                        DynamicName())),
                 Sql.CaseWhen(
                     Sql.Eql(BuildDotCount(procedureVariableName), Sql.SignedNumericLiteral(1)),
                     Sql.Concatenation(

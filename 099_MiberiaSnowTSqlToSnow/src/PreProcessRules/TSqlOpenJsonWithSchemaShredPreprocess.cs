@@ -115,14 +115,14 @@ public class TSqlOpenJsonWithSchemaShredPreprocess
             .Concat(shredElement.DescendentCompounds())
             .ToHashSet();
 
+        // The right side of a qualified name is judged with its qualifier, not as a bare name.
+        HashSet<Compound> qualifiedRights = node.DescendentCompounds().OfType<TSqlQualifiedNameExpr>()
+            .Select(q => q.Right)
+            .ToHashSet<Compound>(ReferenceEqualityComparer.Instance);
+
         foreach (var name in node.DescendentCompounds().OfType<SqlExprName>())
         {
-            if (covered.Contains(name))
-                continue;
-
-            // The right side of a qualified name is judged with its qualifier, not as a bare name.
-            if (node.DescendentCompounds().OfType<TSqlQualifiedNameExpr>()
-                    .Any(q => ReferenceEquals(q.Right, name)))
+            if (covered.Contains(name) || qualifiedRights.Contains(name))
                 continue;
 
             if (NamesShreddedRowset(name, alias, declared))
