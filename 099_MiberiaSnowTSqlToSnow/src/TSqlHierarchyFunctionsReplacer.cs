@@ -67,10 +67,10 @@ public class TSqlHierarchyFunctionsReplacer
     protected override SqlExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
     {
         var qualifiedName = (TSqlQualifiedNameExpr)node.GetName();
-        var methodName = ((SqlExprName)qualifiedName.Right).GetName();
+        var methodName = ((SqlExprName)qualifiedName.Right).GetName().Trim('[', ']');
         List<SqlArgumentBase> arguments = [];
 
-        // The lookup throws if the method name still carries brackets, because the dictionary keys
+        // The method name has its brackets removed above, because the dictionary keys
         // have none.
         var snowFlakeFunctionName = TranslateHierarchyFunctions[methodName].SnowFlakeFunctionName;
         // ToString maps to an empty name, so the call is replaced by its receiver alone:
