@@ -68,7 +68,10 @@ namespace Miberia.Snow.TSqlToSnow
 
             // Repeats the lookup, this time reading the schema qualification from the original
             // node.
-            TryGetProjection(node, originalNode, ctx, out var projection);
+            if (!TryGetProjection(node, originalNode, ctx, out var projection))
+            {
+                return null;
+            }
 
             // The derived table keeps the view's column names and types but has no rows.
             return TSqlEmptyRelation.BuildDerivedTable(projection, node);
