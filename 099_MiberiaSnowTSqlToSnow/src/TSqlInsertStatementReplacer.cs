@@ -55,9 +55,9 @@ public class TSqlInsertStatementReplacer : TSqlTopLevelQueryReplaceAstDelegate<S
             // if it's an execute and we're not inside a procedural block, we can't translate it, we don't support dynamic sql
             if (into.InsertBody.Value is TSqlInsertIntoExecute && !ctx.IsEmbeddedInProceduralBlock)
             {
-                // This runs before the decoration, and the helper is dereferenced without a null
-                // check even though the import allows a default.
-                tSqlDynamicSqlUsagesHelper.AddWarning(node, ctx);
+                // This runs before the decoration, and is skipped when the import allows a default
+                // and no helper was supplied.
+                tSqlDynamicSqlUsagesHelper?.AddWarning(node, ctx);
 
                 EwiProcessor.AddEwiDecoration(
                     node,

@@ -57,8 +57,8 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
                     break;
             }
 
-            //Mark statements that generate Dynamic SQL
-            TSqlDynamicSqlUsagesHelper.MarkDynamicSqlUsage(node, ctx);
+            //Mark statements that generate Dynamic SQL; the helper may be absent because its import allows a default
+            TSqlDynamicSqlUsagesHelper?.MarkDynamicSqlUsage(node, ctx);
 
             ctx.NamedConstraintOwners.RegisterRenameExecute(node, ctx);
 
