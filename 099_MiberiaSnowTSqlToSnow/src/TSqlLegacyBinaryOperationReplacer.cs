@@ -72,7 +72,7 @@ namespace Miberia.Snow.TSqlToSnow
                 case SqlLegacyLtEq legacyBinOperation:
                     return Sql.LtEq(legacyBinOperation.Left, legacyBinOperation.Right, legacyBinOperation.Alias.GetValueOrDefault());
                 case SqlLegacyNotEq legacyBinOperation:
-                    return Sql.NotEq(legacyBinOperation.Left, legacyBinOperation.Right);
+                    return Sql.NotEq(legacyBinOperation.Left, legacyBinOperation.Right, legacyBinOperation.Alias.GetValueOrDefault());
                 // Only reached by an ISqlLegacyOperation type not listed above; such a node is
                 // returned unchanged.
                 default:

@@ -393,4 +393,12 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.DoesNotContain("MissingElementInTarget", classify);
         Assert.DoesNotContain("MissingElementInTarget", procedure); // what a rule converted (statement, parameter, body) is not marked missing
     }
+
+    [Fact]
+    public async Task SqlServer_LegacyNotEqualKeepsItsQuantifier()
+    {
+        var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("legacy_ne.sql", "SELECT id FROM dbo.orders WHERE total ! = ALL (SELECT total FROM dbo.orders WHERE id < 0);"));
+        Assert.Contains("WHERE total != ALL(SELECT total FROM dbo.orders WHERE id < 0);", Converted(output, "legacy_ne.sql")); // the two-token ! = keeps its ALL (099 TSqlLegacyBinaryOperationReplacer), not a plain != against a many-row subquery
+    }
 }

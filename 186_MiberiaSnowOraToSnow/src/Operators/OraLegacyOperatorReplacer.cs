@@ -26,8 +26,8 @@ namespace Miberia.Snow.OraToSnow.Operators
                 {
                     SqlLegacyGtEq => Sql.GtEq(node.Left, node.Right),
                     SqlLegacyLtEq => Sql.LtEq(node.Left, node.Right),
-                    SqlLegacyNotEq => Sql.NotEq(node.Left, node.Right),
-                    SqlLegacyDifferent => Sql.Different(node.Left, node.Right),
+                    SqlLegacyNotEq notEq => Sql.NotEq(node.Left, node.Right, notEq.Alias.GetValueOrDefault()),
+                    SqlLegacyDifferent different => Sql.Different(node.Left, node.Right, different.Alias.GetValueOrDefault()),
                     _ => node,
                 };
 
