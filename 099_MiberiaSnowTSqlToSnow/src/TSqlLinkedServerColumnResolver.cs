@@ -137,11 +137,13 @@ namespace Miberia.Snow.TSqlToSnow
                         if (KeyOf(namedColumn.GetAliasName(), resolver) == targetKey)
                             return (namedColumn.GetExpression().GetExpr() as ISqlName)
                                 ?.GetName(NameFormat.CaseInsensitive);
+                        if (!string.IsNullOrEmpty(namedColumn.GetAliasName()))
+                            continue;
                         break;
                 }
 
-                // This is reached for unaliased columns and for aliased columns whose alias did
-                // not match, so an aliased column can still match on the name under its alias.
+                // This is reached only for unaliased columns, so a column matches on its own name
+                // and an aliased column never matches on the name under its alias.
                 if (selectColumn?.GetExpr() is ISqlName columnExpression &&
                     KeyOf(columnExpression.GetName(NameFormat.CaseInsensitive), resolver) == targetKey)
                 {
