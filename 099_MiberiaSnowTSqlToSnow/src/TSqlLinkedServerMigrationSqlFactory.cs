@@ -148,7 +148,7 @@ public partial class TSqlLinkedServerMigrationSqlFactory : ITSqlLinkedServerMigr
         RegexOptions.IgnoreCase)]
     private static partial Regex NameMappingRegex();
 
-    [GeneratedRegex(@"DECLARE\s+(?<name>@[A-Za-z_][A-Za-z0-9_]*)\s+[^=]+=(?<value>.*?);",
+    [GeneratedRegex(@"DECLARE\s+(?<name>@[A-Za-z_][A-Za-z0-9_]*)\s+[^=]+=(?<value>(?:'(?:''|[^'])*'|[^';])*);",
         RegexOptions.IgnoreCase | RegexOptions.Singleline)]
     private static partial Regex VariableAssignmentRegex();
 
@@ -314,7 +314,7 @@ public partial class TSqlLinkedServerMigrationSqlFactory : ITSqlLinkedServerMigr
 
         // A command that is itself an EXEC becomes a CALL whose arguments are the remaining EXEC
         // arguments.
-        if (command.TrimStart().StartsWith("EXEC ", StringComparison.OrdinalIgnoreCase))
+        if (Regex.IsMatch(command, @"^\s*EXEC(?:UTE)?\s", RegexOptions.IgnoreCase))
         {
             return $"{BuildCall(command, arguments.Skip(1), mappings)}\n";
         }
@@ -540,8 +540,8 @@ public partial class TSqlLinkedServerMigrationSqlFactory : ITSqlLinkedServerMigr
             string.Equals(initializer.Groups["width"].Value.Trim(), "128", StringComparison.Ordinal))
         {
             boundedExpression =
-                "'" + initializer.Groups["value"].Value.Replace("''", "'", StringComparison.Ordinal)
-                    .Replace("'", "''", StringComparison.Ordinal) + "'";
+                "LEFT('" + EscapeLiteral(initializer.Groups["value"].Value.Replace("''", "'", StringComparison.Ordinal))
+                    + "', 128)";
         }
         else
         {
@@ -815,7 +815,9 @@ public partial class TSqlLinkedServerMigrationSqlFactory : ITSqlLinkedServerMigr
         }
 
         var renderedArguments = string.Join(", ",
-            arguments.Select(argument => argument.Trim().TrimStart('@').ToUpperInvariant()));
+            arguments.Select(argument => argument.Trim().StartsWith("@", StringComparison.Ordinal)
+                ? argument.Trim().TrimStart('@').ToUpperInvariant()
+                : argument.Trim()));
         return $"CALL {target}({renderedArguments})";
     }
 
@@ -837,17 +839,23 @@ public partial class TSqlLinkedServerMigrationSqlFactory : ITSqlLinkedServerMigr
         {
             // Both the bracketed form and the dotted plain form of each source name are replaced,
             // since rendered text may carry either one.
-            rewritten = rewritten.Replace(mapping.Source, mapping.Target, StringComparison.OrdinalIgnoreCase);
-            rewritten = rewritten.Replace(NormalizeName(mapping.Source), mapping.Target, StringComparison.OrdinalIgnoreCase);
+            rewritten = ReplaceName(rewritten, mapping.Source, mapping.Target);
+            rewritten = ReplaceName(rewritten, NormalizeName(mapping.Source), mapping.Target);
         }
 
         return rewritten;
     }
 
+    private static string ReplaceName(string text, string name, string replacement)
+    {
+        return Regex.Replace(text, Regex.Escape(name) + @"(?![\w@$#])", _ => replacement,
+            RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+    }
+
     private static bool IsAsUserOrLoginExecute(string source)
     {
-        return source.Contains(" AS USER", StringComparison.OrdinalIgnoreCase) ||
-            source.Contains(" AS LOGIN", StringComparison.OrdinalIgnoreCase);
+        return Regex.IsMatch(BlankCommentsAndStringLiterals(source), @"\bAS\s+(?:USER|LOGIN)\s*=",
+            RegexOptions.IgnoreCase);
     }
 
     private static IReadOnlyList<TSqlLinkedServerNameMapping> GetMappings(string context)
@@ -1070,7 +1078,8 @@ public partial class TSqlLinkedServerMigrationSqlFactory : ITSqlLinkedServerMigr
 
         return
             "  " +
-            normalized.Replace("@", ":", StringComparison.Ordinal)
+            Regex.Replace(normalized, @"'(?:''|[^'])*'|@@\w*|@",
+                    match => match.Value == "@" ? ":" : match.Value)
                 .Replace("\n", "\n  ", StringComparison.Ordinal) +
             "\n";
     }
