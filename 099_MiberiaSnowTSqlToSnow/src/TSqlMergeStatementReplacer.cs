@@ -159,10 +159,11 @@ public class TSqlMergeStatementReplacer
             return Sf.MergeUsing(derivedTable, asName);
         } else if (mergeUsing is SqlMergeUsingTableReference { TableReference: TSqlVariableFactor tSqlVariableFactor }) {
             SqlAsCorrelationName? asName = tSqlVariableFactor.GetOption<SqlAsCorrelationName>();
-            // Strips every "T_" in the name, not only a prefix, before looking up the "@"-prefixed
+            // Strips a leading "T_" from the name before looking up the "@"-prefixed
             // symbol; "T_ORDERS" becomes "ORDERS" and is looked up as "@ORDERS".
-            string tableName = tSqlVariableFactor.Variable.GetName(NameFormat.SourceOriginal)
-                .Replace("T_", string.Empty);
+            string tableName = tSqlVariableFactor.Variable.GetName(NameFormat.SourceOriginal);
+            if (tableName.StartsWith("T_", System.StringComparison.Ordinal))
+                tableName = tableName.Substring(2);
             bool isParameter = ctx.GetSymbol<IParameterSymbol>("@" + tableName) is IParameterSymbol;
             // Only procedure parameters take the parameter path; other table variables keep their
             // expression name.
