@@ -199,6 +199,6 @@ public static class TSqlObjectIdArgument
     private static SqlExpr CreateArgumentExpression(SqlName fullObjectName)
     {
         // Upper-cased with double quotes removed, e.g. "Db"."dbo"."T" becomes DB.DBO.T.
-        return Sql.LiteralExpr(Sql.Literal(fullObjectName.GetName(NameFormat.AsAlias).ToUpper().Replace("\"", string.Empty)));
+        return Sql.LiteralExpr(Sql.Literal(fullObjectName.GetName(NameFormat.AsAlias).ToUpperInvariant().Replace("\"", string.Empty)));
     }
 }
