@@ -16,6 +16,7 @@ public static class TSqlOrderByNullOrderingRewriter
     private const string NullsKeyword = "NULLS";
     private const string FirstKeyword = "FIRST";
     private const string LastKeyword = "LAST";
+    private const string OffsetKeyword = "OFFSET";
 
     public static string Rewrite(string command)
     {
@@ -30,10 +31,11 @@ public static class TSqlOrderByNullOrderingRewriter
         var suffix = string.Empty;
         // A single trailing semicolon is set aside so it does not end up glued to the last key
         // before the NULLS placement.
-        if (orderByClause.EndsWith(';'))
+        var trimmedClause = orderByClause.TrimEnd();
+        if (trimmedClause.EndsWith(';'))
         {
-            orderByClause = orderByClause[..^1];
-            suffix = ";";
+            suffix = orderByClause[(trimmedClause.Length - 1)..];
+            orderByClause = trimmedClause[..^1];
         }
 
         var keysStart = FindByKeywordEnd(orderByClause);
@@ -44,6 +46,26 @@ public static class TSqlOrderByNullOrderingRewriter
 
         var keywords = orderByClause[..keysStart];
         var orderKeys = orderByClause[keysStart..];
+        // A top-level OFFSET/FETCH paging clause after the keys is set aside like the semicolon.
+        // OFFSET counts only after a complete key, so a column named offset (t.offset, a + offset)
+        // stays a key.
+        var pagingStart = -1;
+        ScanTopLevel(orderKeys, (index, word) =>
+        {
+            var preceding = orderKeys[..index].TrimEnd();
+            if (pagingStart < 0 && preceding.Length > 0 &&
+                (char.IsLetterOrDigit(preceding[^1]) || ")]\"'".Contains(preceding[^1])) &&
+                string.Equals(word, OffsetKeyword, StringComparison.OrdinalIgnoreCase))
+            {
+                pagingStart = index;
+            }
+        });
+        if (pagingStart >= 0)
+        {
+            suffix = orderKeys[pagingStart..] + suffix;
+            orderKeys = orderKeys[..pagingStart];
+        }
+
         var keys = SplitTopLevel(orderKeys).Select(AddNullOrdering);
         return prefix + keywords + string.Join(",", keys) + suffix;
     }
