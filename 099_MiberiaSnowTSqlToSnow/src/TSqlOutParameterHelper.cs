@@ -362,8 +362,8 @@ namespace Miberia.Snow.TSqlToSnow
         }
 
         /// <summary>
-        /// Builds the object result with the SC_RET_VALUE key first. The returned value follows it
-        /// only when the RETURN statement has one, and the output-parameter pairs come after.
+        /// Builds the object result with the SC_RET_VALUE key first. The returned value follows it,
+        /// or 0 when the RETURN statement has none, and the output-parameter pairs come after.
         /// </summary>
         protected SqlExpr GenerateObjectConstructWithExistingReturn(SqlReturnStatement node, IEnumerable<IParameterSymbol> outParameters)
         {
@@ -375,6 +375,11 @@ namespace Miberia.Snow.TSqlToSnow
             if (node.ReturnValue.HasValue)
             {
                 procedureArguments.Add(this.sql.Argument(node.ReturnValue.Value as SqlExpr));
+            }
+            else
+            {
+                // A bare RETURN gives the caller the status 0.
+                procedureArguments.Add(this.sql.Argument(this.sql.SignedNumericLiteral(0)));
             }
 
             this.GetConstructArguments(outParameters, procedureArguments);
