@@ -290,10 +290,10 @@ public static class TSqlPlusSemantics
             return null;
         }
 
-        // The type is resolved again here without stripping the unary plus, unlike in
+        // The type is resolved again here, stripping the unary plus as in
         // ClassifyOperand.
-        var symbolType = ResolveType(originalOperand, ctx.SymbolResolver) ??
-                         ResolveType(operand, ctx.SymbolResolver);
+        var symbolType = ResolveType(StripUnaryPlusOrNull(originalOperand), ctx.SymbolResolver) ??
+                         ResolveType(StripUnaryPlus(operand), ctx.SymbolResolver);
 
         if (symbolType is null)
         {
