@@ -275,7 +275,7 @@ namespace Miberia.Snow.TSqlToSnow
             // The declaring built-in source recorded for the reference may still map the column.
             var declaringSource = TSqlDecorations.GetDeclaringBuiltinSource(node, ctx.ItemInstance);
             // Present only when the FROM-clause fallback claimed the column in IsApplicable.
-            if (!string.IsNullOrEmpty(declaringSource))
+            if (!isKindReroute && !string.IsNullOrEmpty(declaringSource))
             {
                 var declaringSourceSymbol = ctx.SymbolResolver.GetSymbol<AnsiSql.SymbolTable.Interfaces.IDdlSymbol>(declaringSource);
                 if (declaringSourceSymbol is not null
