@@ -108,7 +108,7 @@ namespace Miberia.Snow.TSqlToSnow
         public static SqlEql GenerateNameEquality(SqlIdent columnName, string nameValue)
         {
             SqlExpr columnExpr = TSqlEmit.Instance.SingleNameExpr(columnName);
-            string value = nameValue.ToUpper();
+            string value = nameValue.ToUpperInvariant();
             SqlExpr nameExpr = SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal(value));
             return SqlEmit.Instance.Eql(
                 columnExpr,

@@ -45,7 +45,7 @@ public class TSqlSystemTablesForeignKeyColumnReplacer(
                 startIndex: 0,
                 count: 1).Remove(
                 startIndex: node.Right.GetExpr().GetEnd().Text.Remove(startIndex: 0, count: 1).Length - 1,
-                count: 1).ToUpper()));
+                count: 1).ToUpperInvariant()));
 
         // Passing default for left and quantifier leaves those parts as they were; only the right
         // side changes.

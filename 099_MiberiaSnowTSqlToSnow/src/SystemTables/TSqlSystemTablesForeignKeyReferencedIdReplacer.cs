@@ -159,7 +159,7 @@ public class TSqlSystemTablesForeignKeyReferencedIdReplacer
     static SqlExpr ColumnEqualsLiteral(string referencedTableColumn, string value)
         => Sql.Eql(
             QualifiedColumn(ReferencedTableAlias, referencedTableColumn),
-            Sql.LiteralExpr(Sql.Literal(value.ToUpper())));
+            Sql.LiteralExpr(Sql.Literal(value.ToUpperInvariant())));
 
     static SqlExpr QualifiedColumn(string alias, string columnName)
         => Sql.QualifiedNameExpr(
