@@ -435,9 +435,10 @@ namespace Miberia.Snow.TSqlToSnow
                 return int32Assignment;
             }
 
-            // The operator is read without a HasValue check. Reaching this point without an
-            // operator would throw.
-            SqlExpr assignedExpression = ((TSqlOperator)node.Operator.Value).Kind switch
+            // A missing operator is treated as a plain assignment.
+            SqlExpr assignedExpression = (node.Operator is { HasValue: true }
+                ? ((TSqlOperator)node.Operator.Value).Kind
+                : Transact.Sql.Ast.Operator.Assignment) switch
             {
                 Transact.Sql.Ast.Operator.AddAssignment =>
                     TSqlPlusSemantics.BuildAddAssignment(
@@ -470,10 +471,9 @@ namespace Miberia.Snow.TSqlToSnow
             // also truncated when storing into the target drops the fraction.
             if (assignedExpression is SqlDiv)
             {
-                // This cast assumes OriginalNode is a set statement whenever a division is
-                // produced. A null OriginalNode yields null here and would fail in
-                // ResolveSourceDivisionType.
-                var divisionStatement = (TSqlSetLocalVariableStatement)context.OriginalNode;
+                // The original set statement is used when one exists, and the current node
+                // otherwise.
+                var divisionStatement = context.OriginalNode as TSqlSetLocalVariableStatement ?? node;
                 if (TSqlIntegerDivisionTruncation.RequiresTruncation(ResolveSourceDivisionType(divisionStatement, context), context.Mappings)
                     || TSqlIntegerDivisionTruncation.TargetTruncatesOnStore(ResolveTargetType(divisionStatement, context), context.Mappings))
                 {
