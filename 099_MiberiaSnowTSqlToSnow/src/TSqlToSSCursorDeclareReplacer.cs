@@ -51,8 +51,9 @@ public class TSqlToSSCursorDeclareReplacer : TSqlStatHandler
     }
     if (!DeclarationHandler.FileDeclaration(cursor, originalNode, ctx, embeddedComments))
     {
-      // An empty result removes the statement; the scope is not closed on this path.
+      // An empty result removes the statement.
       result = [];
+      ctx.TryCloseScope(syNode);
       return true;
     }
     result = BuildSnapshotAssignments(originalNode, ctx);
