@@ -60,10 +60,10 @@ public static class TSqlToSSCursorUtils
             }
 
             // The data type is read through a cast that tolerates null, so a declaration with no
-            // data type is skipped. The name check is case-sensitive here, unlike IsCursorType in
+            // data type is skipped. The name check ignores case, like IsCursorType in
             // the scan.
             SqlDataType? dataType = ((SqlDataTypeAttribute?)variableDeclaration.DataType)?.DataType;
-            if (dataType != null && dataType.GetName() == "CURSOR")
+            if (dataType != null && string.Equals(dataType.GetName(), "CURSOR", System.StringComparison.OrdinalIgnoreCase))
             {
                 context.EwiManager.AddEwiDecoration(declaration, context, IssueName.ErrorParsingAllProgressEvent);
             }
