@@ -321,10 +321,9 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
                 selected = addExpansion.Right;
             }
 
-            // Accumulation is reapplied only on the first pass. The fallback pass projects the
-            // full column value, including a stripped expansion's right side, without adding it
-            // back onto the target.
-            var accumulation = evaluatesPerRow ? addExpansion : null;
+            // Accumulation is reapplied on both passes. A stripped expansion's right side is
+            // projected and added back onto the target in the loop body.
+            var accumulation = addExpansion;
             var alias = NextAlias(aliases, targets[index]);
             selects.Add(Sql.ExprAlias(selected, Sql.AsClause(Sql.SimpleName(alias))));
             assignments.Add(new LoopAssignment(

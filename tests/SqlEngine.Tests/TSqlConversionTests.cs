@@ -401,4 +401,15 @@ public sealed class TSqlConversionTests : IDisposable
             ("legacy_ne.sql", "SELECT id FROM dbo.orders WHERE total ! = ALL (SELECT total FROM dbo.orders WHERE id < 0);"));
         Assert.Contains("WHERE total != ALL(SELECT total FROM dbo.orders WHERE id < 0);", Converted(output, "legacy_ne.sql")); // the two-token ! = keeps its ALL (099 TSqlLegacyBinaryOperationReplacer), not a plain != against a many-row subquery
     }
+
+    [Fact]
+    public async Task SqlServer_RowDependentAddAssignmentReadByRowCountKeepsAccumulating()
+    {
+        var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("customers.sql", "CREATE TABLE dbo.customers (id INT, name VARCHAR(100));"),
+            ("concat_rowcount.sql", "CREATE PROCEDURE dbo.concat_rowcount AS\nBEGIN\n  DECLARE @s VARCHAR(100) = '';\n  SELECT @s += name FROM dbo.customers WHERE name > @s;\n  SELECT @@ROWCOUNT AS n, @s AS s;\nEND"));
+        // A += select that reads its target takes the projected pass; the loop adds each row's value back onto the
+        // variable (099 TSqlToSSRowDependentSelectAssignReplacer), it kept only the last row's value
+        Assert.Contains("FOR S_ROW_1 IN S_CURSOR_1 DO S := S || S_ROW_1.S_VALUE;", Converted(output, "concat_rowcount.sql"));
+    }
 }
