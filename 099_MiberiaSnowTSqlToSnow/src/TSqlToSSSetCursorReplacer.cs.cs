@@ -79,9 +79,8 @@ public class TSqlToSSSetCursorReplacer : TSqlStatHandler
         var sqlDeclarationItem = Sql.DeclarationItemWithSemiColon(cursorDeclaration);
         sqlDeclarationItem = NodeCommentsUtils.AddOriginalComments(sqlDeclarationItem, comments);
         sqlDeclarationItem = TSqlToSSCursorUtils.MarkCursorPropertiesErrors(sqlDeclarationItem, ctx, setCursorStatement.CursorProperties, setCursorStatement.UpdatabilityClause.GetValueOrDefault());
-        // Casts the context's original node directly, so the original must be a TSqlStat wrapping
-        // a TSqlSetCursor.
-        sqlDeclarationItem = TSqlToSSCursorUtils.MarkCursorBindNotSupported(sqlDeclarationItem, ctx, (TSqlSetCursor)((TSqlStat)ctx.OriginalNode).Stat);
+        // Uses the original cursor looked up from the context's original node.
+        sqlDeclarationItem = TSqlToSSCursorUtils.MarkCursorBindNotSupported(sqlDeclarationItem, ctx, originalCursor);
         // The matching slot holds a plain variable declare. The cursor declaration takes its
         // place, and that declare's comments are copied over so they are not lost.
         if (index >= 0)
