@@ -189,7 +189,8 @@ public class TSqlUpdateReplacer : TSqlTopLevelQueryReplaceAstDelegate<TSqlUpdate
 
         // When the rewrite cannot be built, the statement keeps its copied parts and the TOP
         // clause is flagged as unrecognized.
-        var statement = BuildWithOptions(node, []);
+        var statement = BuildWithOptions(node,
+            [.. node.UpdateOptions.Where(option => option is SqlUpdateFromOption or SqlUpdateWhereOption)]);
         EwiProcessor.AddEwiDecoration(statement, node, ctx, IssueName.UnrecognizedConstruct, default, "TOP CLAUSE");
         return statement;
     }
