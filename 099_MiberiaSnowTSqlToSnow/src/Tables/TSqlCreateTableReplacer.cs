@@ -349,8 +349,8 @@ public class TSqlCreateTableReplacer(
 
         foreach (var element in tableElementList.TableElements)
         {
-            // Only the first UNIQUE option of a computed column is taken. Once one is found, all
-            // options of that column are dropped, not just the UNIQUE.
+            // Only the first UNIQUE option of a computed column is taken. Once one is found, that
+            // UNIQUE is removed from the column and its other options are kept.
             if (element is not SfComputedColumnDefinition computedColumn ||
                 computedColumn.ColumnOption?.OfType<SqlUniqueColumnConstraint>().FirstOrDefault() is not { } unique)
             {
@@ -361,7 +361,8 @@ public class TSqlCreateTableReplacer(
             // The copy loses its decorations, so they are copied over from the source column right
             // after. Otherwise warnings attached to the original column would be lost.
             var newComputedColumn = computedColumn.Copy(
-                columnOption: Sequence<ISqlColumnDefinitionOption>.Empty,
+                columnOption: Sequence.Create(computedColumn.ColumnOption
+                    .Where(option => !ReferenceEquals(option, unique)).ToList()),
                 trackerTokenSource: ctx);
             ctx.CurrentItem.SourceBuilder.CopyDecorations(newComputedColumn, computedColumn);
             tableElements.Add(newComputedColumn);
