@@ -232,6 +232,12 @@ public static class SnowScriptUdfCallRewriter
             return null;
         }
 
+        // Without an ELSE, a CASE with no matching WHEN keeps the variable's current value.
+        if (!caseStat.ElseCase.HasValue)
+        {
+            caseOptions.Add((SqlCaseOption)Sql.CaseElse(VarRef(commonVarName)));
+        }
+
         // A searched CASE has no value to match, so valueToMatch stays null and a searched CASE
         // expression is built.
         var valueToMatch = caseStat.ValueToMatch.GetValueOrDefault();
