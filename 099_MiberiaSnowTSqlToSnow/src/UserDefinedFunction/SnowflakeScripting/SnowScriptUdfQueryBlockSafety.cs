@@ -59,7 +59,13 @@ public static class SnowScriptUdfQueryBlockSafety
     {
         // Each helper call is lifted into its own scalar subquery, so two identical calls become
         // two separate query blocks that no longer share one evaluation.
-        if (expr is SqlFunctionExpr fn && isHelperCall(fn)) return AsScalarSubquery(fn);
+        if (expr is SqlFunctionExpr fn && isHelperCall(fn))
+        {
+            // The lifted call opens its own block: repeated helper calls in its arguments are isolated
+            // first, so that block holds no repeats.
+            if (!HasRepeatedCall(fn, isHelperCall)) return AsScalarSubquery(fn);
+            return RebuildFunction(fn, isHelperCall, ctx) is SqlFunctionExpr rebuilt ? AsScalarSubquery(rebuilt) : null;
+        }
         // A call-free subtree is returned unchanged, so unsupported node kinds only fail when they
         // actually hold a helper call.
         if (!ContainsCall(expr, isHelperCall)) return expr;
