@@ -83,8 +83,8 @@ public class TSqlAssignExpressionReplacer
             case SqlType.Numeric:
             case SqlType.Money:
                 var size = declaredType.GetSize();
-                // Only when both precision and scale are declared; a bare DECIMAL is left uncast.
-                return size is not null && size.HasPrecision && size.HasScale;
+                // Only when precision is declared; a bare DECIMAL is left uncast.
+                return size is not null && size.HasPrecision;
             default:
                 return false;
         }
