@@ -764,7 +764,7 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.TableFunctionLowering
                     {
                         var partition = groupBy.Columns.OfType<SqlGroupingExpr>().Select(key => key.Expr).ToList();
                         var window = Sql.WindowPartitionClause(false, partition, false);
-                        var sort = Sql.OrderDirection(extremeExpression, Sql.AscDescDirection(Sql.DirectionKeyword(ExtremeDirection(TSqlTableFunctionBodyShape.Unaliased(originals[extreme])))), Sql.NullsFirstLast(NullDirection.FIRST));
+                        var sort = Sql.OrderDirection(extremeExpression, Sql.AscDescDirection(Sql.DirectionKeyword(ExtremeDirection(TSqlTableFunctionBodyShape.Unaliased(originals[extreme])))), Sql.NullsFirstLast(NullDirection.LAST));
                         qualified = Sql.Qualify(Sql.Eql(RowNumber(window, [sort]), Sql.SignedNumericLiteral(1)));
                         continue;
                     }
