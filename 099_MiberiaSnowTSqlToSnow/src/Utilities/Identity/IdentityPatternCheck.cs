@@ -41,17 +41,16 @@ public class IdentityPatternCheck
     }
 
     /// <summary>
-    /// The result of each element check is discarded, so this returns true for any list, including
-    /// an empty one.
+    /// True when any element carries an identity option; an empty list gives false.
     /// </summary>
     public bool CreateTableElementsChecker(IEnumerable<ISqlTableElement> tableElements)
     {
         foreach (var tableElement in tableElements)
         {
-            ColumnElementChecker(tableElement);
+            if (ColumnElementChecker(tableElement)) return true;
         }
 
-        return true;
+        return false;
     }
 
     /// <summary>
@@ -72,16 +71,16 @@ public class IdentityPatternCheck
     }
 
     /// <summary>
-    /// Like the create-table walk, each element result is discarded and the answer is always true.
+    /// Like the create-table walk, true when any element carries an identity option.
     /// </summary>
     public bool AlterTableElementsChecker(IEnumerable<SqlAddColumnElement> columnElements)
     {
         foreach (var columnElement in columnElements)
         {
-            SupportedTableElement(columnElement);
+            if (SupportedTableElement(columnElement)) return true;
         }
 
-        return true;
+        return false;
     }
 
     public bool SupportedTableElement(SqlAddColumnElement element)
