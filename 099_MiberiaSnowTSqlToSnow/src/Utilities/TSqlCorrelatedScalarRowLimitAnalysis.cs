@@ -70,7 +70,7 @@ public static class TSqlCorrelatedScalarRowLimitAnalysis
         // nothing. With an ORDER BY that reasoning is not applied.
         if (isAggregateProjection)
         {
-            if (orderBy is null)
+            if (orderBy is null && body.GroupByClause is null)
             {
                 return CorrelatedScalarRowLimitRewrite.AggregateCallRowRedundant;
             }
