@@ -110,12 +110,12 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             ?? reference.GetBaseTableName();
 
         /// <summary>
-        /// Only name is checked for null; other is dereferenced as is, so a null target with a
-        /// non-null name reaches other!.Names.
+        /// Both names are checked for null; a null name on either side never matches.
         /// </summary>
         private static bool AreSameName(ISqlName? name, ISqlName? other) =>
             name is not null
-            && name.Names.SequenceEqual(other!.Names, TSqlIdentifierName.PartComparer);
+            && other is not null
+            && name.Names.SequenceEqual(other.Names, TSqlIdentifierName.PartComparer);
 
         /// <summary>
         /// Multi-part names such as schema.table give null, so they never match a cte name and
