@@ -100,9 +100,9 @@ public static class TSqlDynamicProcedureCallUtilities
         // value names the callee.
         ILocalVariableSymbol scalar = symbolResolver.GetSymbol(key) as ILocalVariableSymbol;
 
-        // A literal default wins even for a parameter, because the parameter check comes after
-        // this one.
-        if (GetLiteralRoutineName(scalar?.DefaultValue) is { } scalarTargetName)
+        // A literal default decides the callee only for a local variable, not for a parameter.
+        if (scalar is not IParameterSymbol
+            && GetLiteralRoutineName(scalar?.DefaultValue) is { } scalarTargetName)
         {
             return symbolResolver.GetAnyOverload<IProcedureSymbol>(scalarTargetName);
         }
@@ -261,7 +261,10 @@ public static class TSqlDynamicProcedureCallUtilities
 
         // A single visible procedure, even this one, is not enough context.
         return invokers.Count > 1
-               && invokers.Any(candidate => TSqlRoutineName.Comparer.Equals(candidate, identity));
+               && AllProcedures(symbolResolver)
+                   .Where(candidate => !candidate.IsBuiltInElement)
+                   .Any(candidate => TSqlRoutineName.Comparer.Equals(
+                       TSqlRoutineName.Unqualified(candidate.ScopeName), identity));
     }
 
     /// <summary>
