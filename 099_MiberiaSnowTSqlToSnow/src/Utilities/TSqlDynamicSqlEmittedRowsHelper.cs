@@ -36,7 +36,7 @@ public static class TSqlDynamicSqlEmittedRowsHelper
 
         // Source text may begin with an assignment/EXEC-string quote. Inspect its actual
         // SQL body rather than the first lexical character.
-        return emittedString.Substring(1).TrimStart().StartsWith(
+        return (emittedString[0] == '\'' ? emittedString.Substring(1) : emittedString).TrimStart().StartsWith(
                    "SELECT",
                    StringComparison.OrdinalIgnoreCase)
                || emittedString.Contains(ReturnTable, StringComparison.OrdinalIgnoreCase);
