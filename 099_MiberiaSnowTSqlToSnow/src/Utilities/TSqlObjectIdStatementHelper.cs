@@ -478,12 +478,14 @@ internal static class TSqlObjectIdStatementHelper
             objectName = referencedName.Name;
         }
 
-        // Double-dot names are returned raw, without adding the default schema the literal side
-        // inserts.
-        if (objectName is TSqlDoubleDotIdentifier
-            || objectName is SqlReferencedName { Name: TSqlDoubleDotIdentifier })
+        // Double-dot names get the same default schema the literal side inserts. Their raw name
+        // is only the right part, so the prefix and the schema are joined here.
+        var doubleDot = objectName as TSqlDoubleDotIdentifier
+                        ?? (objectName as SqlReferencedName)?.Name as TSqlDoubleDotIdentifier;
+        if (doubleDot is not null)
         {
-            return objectName.GetName(NameFormat.Raw);
+            var prefix = doubleDot.Left.HasValue ? doubleDot.Left.Value.GetName(NameFormat.Raw) : string.Empty;
+            return $"{prefix}.{resolver.DefaultSchema}.{doubleDot.Right.GetName(NameFormat.Raw)}";
         }
 
         if (!(objectName is SqlDotName))
