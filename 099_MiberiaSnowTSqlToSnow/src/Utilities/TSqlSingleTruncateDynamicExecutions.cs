@@ -50,7 +50,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             {
                 if (execution.IsInsideLoop)
                     continue;
-                if (execution.Node is not SqlExecute { ExecuteBody: TSqlExecuteSpExecSqlBody })
+                if (execution.Node is SqlExecute { ExecuteBody: TSqlExecuteSpExecSqlBody })
                     continue;
                 if (!IsSingleTruncateInEveryBranch(execution.Expression))
                     continue;
