@@ -864,6 +864,14 @@ public class TSqlXmlFunctionHandler
             return EmitDescendantExistenceTest(document, path.Steps[0].Name, ctx);
         }
 
+        // An absolute path names its root element: an unequal root name makes every later XMLGET
+        // return NULL, as in value() and query().
+        SqlExpr stepRoot = path.IsAbsolute && path.Steps.Count > 0
+            ? TSqlXmlNodeEmit.Iff(
+                TSqlXmlNodeEmit.NodeTagMatches(document, path.Steps[0].Name),
+                document,
+                Sql.LiteralExpr(SqlLiteral.Null))
+            : document;
         var steps = path.StepsToEmit();
         var lastStep = steps.Count > 0 ? steps[^1] : null;
 
@@ -871,7 +879,7 @@ public class TSqlXmlFunctionHandler
         // last step is supported; such a predicate on an earlier step makes the path return null.
         if (lastStep is { HasAttributeValuePredicate: true, PredicateAttributeName: { } attributeName })
         {
-            return EmitFilteredSiblingTest(steps, document,
+            return EmitFilteredSiblingTest(steps, stepRoot,
                 EmitAttributeComparison(attributeName, lastStep.PredicateAttributeValue));
         }
 
@@ -888,10 +896,10 @@ public class TSqlXmlFunctionHandler
             {
                 return null;
             }
-            return EmitFilteredSiblingTest(steps, document, EmitHasTextChild());
+            return EmitFilteredSiblingTest(steps, stepRoot, EmitHasTextChild());
         }
 
-        var stepChain = EmitStepChain(path, document);
+        var stepChain = EmitStepChain(path, stepRoot);
         if (path.AttributeName != null)
         {
             // The attribute key is already normalized to "@name" by ParseAttributeKey.
@@ -1216,8 +1224,13 @@ public class TSqlXmlFunctionHandler
         // query('/a/b') followed by value('b/c') walks only "c" from the b node. If the value path
         // starts with any other name, stepsToWalk stays null and the caller treats the read as an
         // empty sequence.
-        var queryLeaf = queryPath!.Steps[^1].Name;
-        if (!string.Equals(valuePath.Steps[0].Name, queryLeaf, StringComparison.Ordinal))
+        // A context-item query selects the document element itself, so its tag is tested instead.
+        if (queryPath!.Steps.Count == 0)
+            contextNode = TSqlXmlNodeEmit.Iff(
+                TSqlXmlNodeEmit.NodeTagMatches(contextNode, valuePath.Steps[0].Name),
+                contextNode,
+                Sql.LiteralExpr(SqlLiteral.Null));
+        else if (!string.Equals(valuePath.Steps[0].Name, queryPath.Steps[^1].Name, StringComparison.Ordinal))
             return true;
 
         if (valuePath.Steps.Count > 1)
