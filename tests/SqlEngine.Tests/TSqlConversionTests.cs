@@ -342,6 +342,15 @@ public sealed class TSqlConversionTests : IDisposable
     }
 
     [Fact]
+    public async Task SqlServer_XmlValueOuterIndexOverFirstIndexIsNotReadAsSecond()
+    {
+        var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("xml_first.sql", "CREATE PROCEDURE dbo.px2 AS\nBEGIN\n  DECLARE @x XML = '<r><a>1</a><a>2</a></r>';\n  DECLARE @v INT;\n  SET @v = @x.value('(/r/a[1])[2]', 'INT');\nEND"));
+        // (/r/a[1])[2] is the second of the first <a> elements, none in T-SQL; an outer [n] does not stack on a[1], so it is not read as a[2] (099 TSqlXmlPathParser)
+        Assert.DoesNotContain("'a', 1)", Converted(output, "xml_first.sql"));
+    }
+
+    [Fact]
     public async Task AzureSynapse_FolderConverts()
     {
         var output = await ConvertAsync(SourceDialect.AzureSynapse,

@@ -263,7 +263,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
 
             // An outer [n] cannot stack on a last step that already has an index or attribute
             // predicate; an unpredicated step has Instance 0.
-            if (steps[steps.Count - 1].Instance != 0 || steps[steps.Count - 1].HasAttributeValuePredicate)
+            if (steps[steps.Count - 1].Instance != 0 || steps[steps.Count - 1].HasExplicitPredicate || steps[steps.Count - 1].HasAttributeValuePredicate)
             {
                 return null;
             }
