@@ -67,12 +67,11 @@ public class TSqlFunctionCallCycles : ITSqlFunctionCallCycles, ILineageCheckpoin
         // reachability or cycles.
         if (calleesOfCaller.TryAdd(callee, 0))
         {
-            reachableFunctions.Clear();
-
-            // The lock keeps this reset from interleaving with a component computation that is
-            // about to publish its result.
+            // The lock keeps this reset from interleaving with a component or reachability
+            // computation that is about to publish its result.
             lock (componentLock)
             {
+                reachableFunctions.Clear();
                 components = null;
             }
         }
@@ -147,8 +146,13 @@ public class TSqlFunctionCallCycles : ITSqlFunctionCallCycles, ILineageCheckpoin
     /// </summary>
     /// <param name="function">The function identity at the root of the reachability.</param>
     /// <returns>The functions reachable from the function.</returns>
-    public IReadOnlyCollection<ISymbolKey> GetReachableFunctions(ISymbolKey function) =>
-        reachableFunctions.GetOrAdd(function, FindReachableFunctions);
+    public IReadOnlyCollection<ISymbolKey> GetReachableFunctions(ISymbolKey function)
+    {
+        lock (componentLock)
+        {
+            return reachableFunctions.GetOrAdd(function, FindReachableFunctions);
+        }
+    }
 
     /// <summary>
     /// Breadth first walk over the call edges; the root is in the result even when it calls
