@@ -195,17 +195,17 @@ public static partial class TSqlScalarUdfFoldAdmission
                     evaluatedByRead[step.Variable] = ownEvaluations;
                     break;
                 case TSqlScalarUdfFoldStepKind.GuardedWrite:
-                    ownEvaluations.UnionWith(EvaluatedStores(step.Condition, evaluatedByRead));
                     if (step.ElseValue == null)
                     {
                         // No ELSE: the path that skips the write keeps what was evaluated before it.
-                        ownEvaluations.UnionWith(
+                        ownEvaluations.IntersectWith(
                             evaluatedByRead.GetValueOrDefault(step.Variable) ?? new HashSet<int>());
                     }
                     else
                     {
-                        ownEvaluations.UnionWith(EvaluatedStores(step.ElseValue, evaluatedByRead));
+                        ownEvaluations.IntersectWith(EvaluatedStores(step.ElseValue, evaluatedByRead));
                     }
+                    ownEvaluations.UnionWith(EvaluatedStores(step.Condition, evaluatedByRead));
                     if (!IsRaiseFreeSplitMatch(step, declaredTypes))
                         raisingStores.Add(index);
                     // The guarded write itself always counts as evaluated by a later read of the
