@@ -227,8 +227,9 @@ public static partial class TSqlScalarUdfFlatLookupStoreChecker
 
         // The widest rank the expression can deliver, or null when it may
         // deliver something other than an integer: NULL counts as TINYINT, an
-        // integer literal as its narrowest fitting rank, and a sign or an
-        // addition, subtraction, or multiplication as its widest operand.
+        // integer literal as its narrowest fitting rank, a plus sign as its
+        // operand, and a negation or an addition, subtraction, or
+        // multiplication as its widest operand but at least SMALLINT.
         private int? IntegerRankOf(SqlExpr value)
         {
             // NULL counts as the narrowest rank, so it never widens the result.
@@ -269,10 +270,14 @@ public static partial class TSqlScalarUdfFlatLookupStoreChecker
                     => IntegerRankOf(parenthesized.Expr[0]),
                 SqlUnaryExpr { Expr: var inner }
                     when value is SqlNegate or SqlPositive
-                    => IntegerRankOf(inner),
+                    => value is SqlNegate && IntegerRankOf(inner) is { } innerRank
+                        ? Math.Max(innerRank, SmallintRank)
+                        : IntegerRankOf(inner),
                 SqlBinaryOperation { Left: var left, Right: var right }
                     when value is SqlPlus or SqlMinus or SqlMult
-                    => WidestRank([left, right]),
+                    => WidestRank([left, right]) is { } widestRank
+                        ? Math.Max(widestRank, SmallintRank)
+                        : (int?)null,
                 _ => LeafIntegerRank(value)
             };
         }
