@@ -162,8 +162,9 @@ public sealed class TSqlIfConversionScopeReplay {
             // its children count from zero under holders plus 2.
             this.positions[node] = new(holders, next, next + 1);
             List<int> innerHolders = [.. holders, next];
+            var innerNext = 0;
             foreach (var child in node.Children(false)) {
-                this.RecordChild(child, innerHolders, 0, instance);
+                innerNext = this.RecordChild(child, innerHolders, innerNext, instance);
             }
 
             return next + 1;
