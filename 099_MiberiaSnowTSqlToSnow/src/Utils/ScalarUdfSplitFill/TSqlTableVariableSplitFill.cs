@@ -539,7 +539,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill
         /// characters can reach when its separator has <paramref name="separatorLength"/> characters.
         /// </summary>
         private static long JoinedLength(long listLength, int separatorLength) =>
-            listLength + Math.Max(0, separatorLength - 1) * ((listLength - 1) / 2);
+            listLength + 1 + separatorLength * listLength;
 
         /// <summary>
         /// The normalized name of the lone table variable the declaration declares, or <c>null</c>.
