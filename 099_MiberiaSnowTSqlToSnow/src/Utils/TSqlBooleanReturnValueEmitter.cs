@@ -83,9 +83,9 @@ public static class TSqlBooleanReturnValueEmitter
                 CultureInfo.InvariantCulture,
                 out var number))
         {
-            // The folded value is emitted as a string literal holding TRUE or FALSE, e.g. 0.00
+            // The folded value is emitted as the boolean keyword TRUE or FALSE, e.g. 0.00
             // becomes FALSE and 5 becomes TRUE.
-            return Sql.LiteralExpr(Sql.Literal(BooleanText(number), LiteralKind.StringLit));
+            return Sql.SingleNameExpr(BooleanText(number));
         }
 
         return Sql.FunctionExpr(
