@@ -87,6 +87,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         // those bodies sees the IF that owns it.
         public Dictionary<IAst, IAst?> ReturnsCteCollection { get; set; } = new();
         private SqlBaseIf? CurrentIf { get; set; }
+        private readonly Stack<SqlBaseIf?> enclosingIfs = new();
         public bool HasIfWithReturn { get; set; }
         private bool HasMainReturnExpression { get; set; }
 
@@ -228,7 +229,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // so an IF that backs a RETURN draws no alias.
             if (!NodeRequiresCteName)
             {
-                ReturnsCteCollection.Add(node, CurrentIf);
+                ReturnsCteCollection[node] = CurrentIf;
             }
 
             // Inside an IF, each later RETURN replaces MainReturnExpression until one found in an
@@ -274,6 +275,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // An outermost IF then sees level 0 and is treated as non-nested when it draws its
             // alias.
             DecreaseIfNestingLevel();
+            CurrentIf = enclosingIfs.Pop();
             if (CteNameManager.FunctionObjectNames.ContainsKey(if_))
             {
                 return if_;
@@ -296,6 +298,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         {
             if (if_ is not null)
             {
+                enclosingIfs.Push(CurrentIf);
                 CurrentIf = if_;
             }
             return true;
@@ -777,7 +780,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         }
         private SqlStat? AddIfPatternMt(SqlBaseIf if_)
         {
-            // With an ELSE, ExitElse runs only after the ELSE body succeeds.
+            // With an ELSE, ExitElse runs once the ELSE body has been analyzed.
             if (if_.Else.HasValue
                 && !MatcherOps.MλIsFail(AnalyzeStatement(if_.Statements))
                 && !MatcherOps.MλIsFail(EnterElse()))
@@ -787,13 +790,19 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 {
                     return AddIfPattern(if_);
                 }
+
+                ExitElse();
+                CurrentIf = enclosingIfs.Pop();
+                return null;
             }
 
             // Without an ELSE, only the THEN body decides the outcome.
-            if (!MatcherOps.MλIsFail(AnalyzeStatement(if_.Statements)))
+            if (!if_.Else.HasValue
+                && !MatcherOps.MλIsFail(AnalyzeStatement(if_.Statements)))
             {
                 return AddIfPattern(if_);
             }
+            CurrentIf = enclosingIfs.Pop();
             return null;
         }
         private bool ValidateTwoStatementFunctions(IEnumerable<ISqlStatement> statements)
