@@ -389,7 +389,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             for (int i = 0; i < ewis.Count;)
             {
                 var ewi = ewis[i];
-                if (ewi.IssueName != Miberia.Snow.Issues.IssueName.ReturnStatementMissing)
+                if (ewi.IssueName != Miberia.Snow.Issues.IssueName.DefaultNotAllowed)
                 {
                     i++;
                     continue;
