@@ -351,6 +351,15 @@ public sealed class TSqlConversionTests : IDisposable
     }
 
     [Fact]
+    public async Task SqlServer_ForXmlExplicitNullBitIsNoZero()
+    {
+        var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("flags.sql", "CREATE TABLE dbo.flags (id INT, active BIT NULL);\nGO\nSELECT 1 AS Tag, NULL AS Parent, id AS [f!1!id], active AS [f!1!active] FROM dbo.flags FOR XML EXPLICIT;"));
+        // a NULL bit renders as no value, not as '0' (099 TSqlForXmlExplicitLowering)
+        Assert.Contains("NVL2(active, IFF(active, '1', '0'), TO_VARCHAR(active))", Converted(output, "flags.sql"));
+    }
+
+    [Fact]
     public async Task AzureSynapse_FolderConverts()
     {
         var output = await ConvertAsync(SourceDialect.AzureSynapse,

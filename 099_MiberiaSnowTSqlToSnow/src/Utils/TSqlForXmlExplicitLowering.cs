@@ -721,14 +721,19 @@ public static class TSqlForXmlExplicitLowering
             return false;
         }
 
-        // Each branch yields text. For example, a bit column becomes IFF(x, '1', '0'), and a date
-        // becomes TO_VARCHAR(x, 'YYYY-MM-DD'), so 2024-03-05 is rendered as "2024-03-05".
+        // Each branch yields text, and NULL stays NULL. For example, a bit column becomes
+        // NVL2(x, IFF(x, '1', '0'), TO_VARCHAR(x)), and a date becomes TO_VARCHAR(x, 'YYYY-MM-DD'),
+        // so 2024-03-05 is rendered as "2024-03-05".
         SqlExpr rendered = rendering switch
         {
             Rendering.Text => expr,
             Rendering.Integer => Call("TO_VARCHAR", expr),
             Rendering.Binary => Call("BASE64_ENCODE", expr),
-            Rendering.Bit => Call("IFF", expr, StringLiteral(One), StringLiteral(Zero)),
+            Rendering.Bit => Call(
+                "NVL2",
+                expr,
+                Call("IFF", expr, StringLiteral(One), StringLiteral(Zero)),
+                Call("TO_VARCHAR", expr)),
             Rendering.Date => Call("TO_VARCHAR", expr, StringLiteral(IsoDateFormat)),
             Rendering.DateTime => TemporalText(
                 expr,
