@@ -205,17 +205,17 @@ public static class TSqlLikeRegexRewriteGuard
     }
 
     /// <summary>
-    /// True when the operand resolves to a non-character type or to NVARCHAR, both through the symbol
-    /// resolver and through the derived-column resolver.
+    /// True when the operand resolves to a non-character type or to NVARCHAR, through either the symbol
+    /// resolver or the derived-column resolver.
     /// </summary>
     private static bool IsResolvedToOtherThanNonUnicodeCharacter(SqlExpr operand, TSqlToSnowContext ctx)
     {
         ISymbol? GetSymbol(ISymbolKey key) => ctx.SymbolResolver.GetSymbol(key);
 
-        // Both resolvers must agree; if either one leaves the type unresolved or character-typed,
-        // the result is false.
+        // Either resolver suffices; the result is false only when neither resolves the type to a
+        // non-character or Unicode type.
         return IsResolvedToOtherThanNonUnicodeCharacter(operand, GetSymbol)
-            && IsResolvedToOtherThanNonUnicodeCharacter(operand, TSqlDerivedColumnSymbolResolver.Create(ctx, TSqlTypeSolver.Instance, true));
+            || IsResolvedToOtherThanNonUnicodeCharacter(operand, TSqlDerivedColumnSymbolResolver.Create(ctx, TSqlTypeSolver.Instance, true));
     }
 
     private static bool IsResolvedToOtherThanNonUnicodeCharacter(SqlExpr operand, Func<ISymbolKey, ISymbol?> getSymbol)
