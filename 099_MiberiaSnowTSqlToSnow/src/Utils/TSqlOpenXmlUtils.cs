@@ -117,8 +117,8 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // Reads typeSize.Value without checking for a size; GetPrecision then falls back to
             // "100" when no precision is given.
             var columnTypeProperties = GetPrecision(typeSize.Value);
-            // Adding uses the column name as key, so a repeated column name raises an exception.
-            provider.ColumnDefinitions.Add(columnName, columnTypeProperties);
+            // The column name is the key, so a repeated column name keeps a single entry.
+            provider.ColumnDefinitions[columnName] = columnTypeProperties;
             return true;
         }
 
