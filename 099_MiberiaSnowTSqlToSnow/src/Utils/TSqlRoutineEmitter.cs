@@ -45,7 +45,8 @@ public static class TSqlRoutineEmitter
         }
         else
         {
-            body = Sf.ProcedureJsBody(GetJSTextBodyForProcedure(node, ctx, funcName, "TSql->Javascript"));
+            var jsProgram = GetJSTextBodyForProcedure(node, ctx, funcName, "TSql->Javascript");
+            body = jsProgram != null ? Sf.ProcedureJsBody(jsProgram) : null;
         }
 
         SqlDataDefinitionLanguage result;
@@ -71,7 +72,7 @@ public static class TSqlRoutineEmitter
         Dictionary<CommentPos, List<IComment>> headerComments, SfCommentClause comment)
     {
         var funcName = routineName.GetName();
-        var linesOfCode = ctx.LocationService.GetLinesOfCodeNumber(node, ctx.CurrentFileLocator);
+        var startLine = ctx.LocationService.GetNodeStartLine(node, ctx.CurrentFileLocator);
         var jsbody = GetJSTextBodyForProcedure(node, ctx, funcName, "TSql->Javascript");
         var jsparameterList =
             SqlEmit.ParameterList(parametersDeclarionList: parameterlist?.ParametersDeclarionList);
@@ -85,7 +86,7 @@ public static class TSqlRoutineEmitter
             jsparameterList = jsparameterList.AddOriginalComments(movedComments);
         }
 
-        var procedures = EmitProcedureCaller(jsbody, routineName, linesOfCode, jsparameterList, ctx, headerComments,
+        var procedures = EmitProcedureCaller(jsbody, routineName, startLine, jsparameterList, ctx, headerComments,
             comment);
 
         // Resets the owner flag after each procedure so the next routine starts with EXECUTE AS
