@@ -413,6 +413,16 @@ public sealed class TSqlConversionTests : IDisposable
     }
 
     [Fact]
+    public async Task SqlServer_DateFunctionCastsEachReturnItsOwnValue()
+    {
+        plTargetLanguage = "JavaScript";
+        var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("pick_date.sql", "CREATE FUNCTION dbo.pick_date(@id INT) RETURNS DATE AS\nBEGIN\n  DECLARE @d DATE;\n  SELECT @d = MAX(created) FROM dbo.orders WHERE id = @id;\n  IF @id = 0\n    RETURN @d;\n  RETURN DATEADD(day, 1, @d);\nEND"));
+        // Each WHEN of a DATE function casts its own RETURN, not the main one (099 TSqlScalarFunctionReturnEmitter).
+        Assert.Contains("CASE WHEN ID = 0 THEN(SELECT(SELECT CTE1.D FROM CTE1) :: DATE) ELSE(SELECT DATEADD(day, 1, (SELECT CTE1.D FROM CTE1)) :: DATE) END", Converted(output, "pick_date.sql"));
+    }
+
+    [Fact]
     public async Task SqlServer_LegacyNotEqualKeepsItsQuantifier()
     {
         var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),

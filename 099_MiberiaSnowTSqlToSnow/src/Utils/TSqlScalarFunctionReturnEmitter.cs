@@ -132,7 +132,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 else
                 {
                     // Se agrega un cast a DATE a la instrucción RETURN de TSQL.
-                    AddExplicitCastToDate(ctx, selectBody);
+                    AddExplicitCastToDate(ctx, return_, selectBody);
                 }
             }
         }
@@ -243,19 +243,20 @@ namespace Miberia.Snow.TSqlToSnow.Utils
 
         private static void AddExplicitCastToDate(
             TSqlFunctionToSqlContext ctx,
+            Miberia.AnsiSql.AST.SqlReturnStatement return_,
             TSqlSelectBody.Builder selectBodyBuilder)
         {
             var selectBuilder = new SequenceBuilder<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma>(null);
             // This pass only resolves the value into a throwaway builder for its side effects on
             // the context; the cast below is built from a separate transform of the same node.
-            ctx.FunctionPattern?.MainReturnStatement.ReturnValue.Value.SetTarget(selectBuilder, ctx);
+            return_?.ReturnValue.Value.SetTarget(selectBuilder, ctx);
 
-            IAst expression = ctx.FunctionPattern?.MainReturnStatement.ReturnValue.Value;
+            IAst expression = return_?.ReturnValue.Value;
 
-            // The flag is forced to true here because this path always casts the main return, even
-            // when AddReturnValue was called for a branch return.
+            // The flag is true only when the cast return is the main return, so branch returns are
+            // transformed outside main-return mode.
             var previousInsideMainReturn = ctx.IsInsideMainReturn;
-            ctx.IsInsideMainReturn = true;
+            ctx.IsInsideMainReturn = ReferenceEquals(return_, ctx.FunctionPattern?.MainReturnStatement);
             ApplyTransformToSnowForFunctions(ref expression, ctx);
             ctx.IsInsideMainReturn = previousInsideMainReturn;
 
