@@ -168,7 +168,7 @@ public static class TSqlScalarUdfNestedBranchShape
         {
             // Any FROM, WHERE or other clause would turn the assignment into a row read, so only a
             // bare `SELECT @x = expr` qualifies.
-            if (select.SelectBody.SelectBodyClauses.Any() || ReadsLocal(assign, locals))
+            if (select.SelectBody.SelectBodyClauses.Any() || ReadsLocal(assign.Expression, locals))
             {
                 return false;
             }
