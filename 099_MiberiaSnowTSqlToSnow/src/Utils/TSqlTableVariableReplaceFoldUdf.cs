@@ -57,7 +57,11 @@ public static class TSqlTableVariableReplaceFoldUdf
     /// </summary>
     private readonly record struct StringType(SqlType Type, long Length);
 
-    private sealed record TableColumn(string Name, long Length);
+    private sealed record TableColumn(string Name, long Length)
+    {
+        // A CHAR column stores its values padded with spaces to the declared width.
+        public bool Padded { get; init; }
+    }
 
     /// <summary>
     /// Alias is the FROM alias through which Search and Replacement read row columns.
@@ -153,18 +157,24 @@ public static class TSqlTableVariableReplaceFoldUdf
         }
 
         // ACC carries the text so far and ROW_VALUES is one pair object. The lambda returns the
-        // text after that pair's replacement.
-        var body = Sf.LambdaArrowExpression(
-            Sequence.Create<SqlExpr, SqlComma>(
-                Sql.SingleNameExpr(AccumulatorParameter),
-                Sql.SingleNameExpr(RowParameter)),
-            Function("REGEXP_REPLACE",
+        // text after that pair's replacement, cut to the declared width when there is one.
+        SqlExpr step = Function("REGEXP_REPLACE",
                 Sql.SingleNameExpr(AccumulatorParameter),
                 RowMember(SearchMember),
                 RowMember(ReplacementMember),
                 Sql.SignedNumericLiteral(FirstPosition),
                 Sql.SignedNumericLiteral(EveryOccurrence),
-                StringLiteral(CaseInsensitiveParameter)));
+                StringLiteral(CaseInsensitiveParameter));
+        if (shape.Length is { } stepWidth)
+        {
+            step = Function("LEFT", step, Sql.SignedNumericLiteral(stepWidth));
+        }
+
+        var body = Sf.LambdaArrowExpression(
+            Sequence.Create<SqlExpr, SqlComma>(
+                Sql.SingleNameExpr(AccumulatorParameter),
+                Sql.SingleNameExpr(RowParameter)),
+            step);
 
         return Sf.RoutineBody(Sf.DoubleDollarSignBody(
             Sequence.Create<ISqlStatement>(Function("REDUCE",
@@ -233,7 +243,10 @@ public static class TSqlTableVariableReplaceFoldUdf
                 return false;
             }
 
-            columns.Add(new TableColumn(definition.ColumnName.GetName(NameFormat.Simple), folded.Length));
+            columns.Add(new TableColumn(definition.ColumnName.GetName(NameFormat.Simple), folded.Length)
+            {
+                Padded = folded.Type == SqlType.Char && folded.Length <= MaxWrittenLength
+            });
         }
 
         // SingleDeclaration has already ensured exactly one name, so First is that name.
@@ -292,7 +305,9 @@ public static class TSqlTableVariableReplaceFoldUdf
                     return false;
                 }
 
-                row[columnOrder[columnIndex].Name] = cell;
+                row[columnOrder[columnIndex].Name] = columnOrder[columnIndex].Padded
+                    ? cell.PadRight((int)columnOrder[columnIndex].Length)
+                    : cell;
             }
 
             rows.Add(row);
