@@ -33,10 +33,9 @@ public static class TSqlTopClauseMarker
         IEwiProcessor ewiProcessor,
         TSqlToSnowContext ctx)
     {
-        // Only the expression is kept, so the copy drops the WITH TIES flag along with any other
-        // option or comment of the original.
-        TSqlTopClause cleanClause = TSqlEmit.Instance.TopClause(
-            topClause.Expression, default(bool?), default(SqlWithTies), default(Comments));
+        // The TOP keyword with its comments, the expression and the PERCENT flag are kept, so the
+        // copy drops only the WITH TIES flag of the original.
+        TSqlTopClause cleanClause = topClause.Copy(withTies: Option<SqlWithTies>.Empty, trackerTokenSource: ctx);
         ewiProcessor.AddEwiDecoration(
             cleanClause, ctx,
             IssueName.TSqlTranslationComment, CommentPos.Right, clauseName);
