@@ -555,7 +555,8 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // The alias wins over any column of the same name, matching how the ORDER BY name
             // binds.
             if (
-                expr is ISqlSingleNameExpr singleName
+                depth == ProofDepthLimit
+                && expr is ISqlSingleNameExpr singleName
                 && GetAliasedExpression(node, singleName.GetName(NameFormat.Original))
                     is { } aliasedExpression
             )
