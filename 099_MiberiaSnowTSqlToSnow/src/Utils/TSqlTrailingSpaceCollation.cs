@@ -443,6 +443,10 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             var collates = new List<SqlExprCollate>();
             // Reference equality, so two structurally equal COLLATE nodes stay distinct entries.
             var directCollates = new HashSet<SqlExprCollate>(ReferenceEqualityComparer.Instance);
+            if (item is SqlExprCollate itemCollate)
+            {
+                collates.Add(itemCollate);
+            }
             // Any nested SELECT or LIKE that reads the column refuses outright, since a trimmed
             // grouped value would change what those see.
             foreach (var descendant in item.DescendentCompounds(includeSelf: false))
