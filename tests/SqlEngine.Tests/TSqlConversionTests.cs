@@ -423,6 +423,15 @@ public sealed class TSqlConversionTests : IDisposable
     }
 
     [Fact]
+    public async Task SqlServer_MergeOnTargetCteKeepsItsOrFilterTogether()
+    {
+        var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("merge_or.sql", "WITH tgt AS (SELECT id, total FROM dbo.orders WHERE total > 0 OR id < 0)\nMERGE tgt USING dbo.src AS s ON tgt.id = s.id\nWHEN MATCHED THEN UPDATE SET total = s.total;"));
+        // The target CTE's WHERE joins ON in parentheses, so AND does not take only its first disjunct (099 WithMergeReplacer).
+        Assert.Contains("ON tgt.id = s.id AND(tgt.total > 0 OR tgt.id < 0) WHEN MATCHED", Converted(output, "merge_or.sql"));
+    }
+
+    [Fact]
     public async Task SqlServer_LegacyNotEqualKeepsItsQuantifier()
     {
         var output = await ConvertAsync(SourceDialect.SqlServer, ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),

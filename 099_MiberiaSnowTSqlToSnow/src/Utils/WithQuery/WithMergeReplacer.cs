@@ -566,7 +566,7 @@ public class WithMergeReplacer
     {
         return whereClause?.Condition is null
             ? searchCondition
-            : sql.And(searchCondition, whereClause.Condition);
+            : sql.And(ParenthesizedOr(searchCondition), ParenthesizedOr(whereClause.Condition));
     }
 
     private Sequence<SqlWithElement, SqlComma> GetCtesExcept(
