@@ -136,7 +136,7 @@ public class WithUpdateReplacer : WithUpdateTransformerHelper
         // alias node.
         correlationName = updateStatement.AsCorrelationName is { } alias
             ? Sql.AsCorrelationName(true, alias.CorrelationName.Value)
-            : null;
+            : Sql.AsCorrelationName(true, name);
         return true;
     }
 
