@@ -1,6 +1,7 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
+using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
@@ -55,9 +56,9 @@ public class WithUpdateTransformer : WithUpdateTransformerHelper
             {
                 if (table is SqlJoinedTable joinedTable && joinedTable.TableReference is SqlTableOrQueryFactor tableFactor)
                 {
-                    // This comparison is ordinal and case-sensitive, unlike the identifier
+                    // This comparison is ordinal and case-insensitive, like the identifier
                     // comparer.
-                    returnValue = tableFactor.TableOrQuery.GetName() != lastCteName;
+                    returnValue = !string.Equals(tableFactor.TableOrQuery.GetName(), lastCteName, StringComparison.OrdinalIgnoreCase);
                     return true;
                 }
             }
@@ -106,18 +107,19 @@ public class WithUpdateTransformer : WithUpdateTransformerHelper
                 if (joinedTable.TableReference is SqlTableOrQueryFactor tableOrQueryFactor)
                 {
                     // A matching left side returns its alias node as-is, which may be null.
-                    if (tableOrQueryFactor.TableOrQuery.GetName().Equals(firstCteName.GetName()))
+                    if (string.Equals(tableOrQueryFactor.TableOrQuery.GetName(), firstCteName.GetName(), StringComparison.OrdinalIgnoreCase))
                     {
                         return tableOrQueryFactor.GetOption<SqlAsCorrelationName>();
                     }
                     else if (joinedTable.Join is TSqlNaturalQualifiedJoin naturalQualifiedJoin)
                     {
                         if (naturalQualifiedJoin.TableReference2.Value is SqlTableOrQueryFactor toqFactor
-                            && toqFactor.TableOrQuery.GetName().Equals(firstCteName.GetName()))
+                            && string.Equals(toqFactor.TableOrQuery.GetName(), firstCteName.GetName(), StringComparison.OrdinalIgnoreCase))
                         {
-                            // A match on the right side gets a fresh alias node; this assumes the
-                            // right table has an alias, otherwise it throws.
-                            return Sql.AsCorrelationName(true, toqFactor.GetOption<SqlAsCorrelationName>().CorrelationName.Value);
+                            // A match on the right side gets a fresh alias node; when the right
+                            // table has no alias, null is returned.
+                            SqlAsCorrelationName rightAlias = toqFactor.GetOption<SqlAsCorrelationName>();
+                            return rightAlias == null ? null : Sql.AsCorrelationName(true, rightAlias.CorrelationName.Value);
                         }
                     }
                 }
