@@ -54,7 +54,10 @@ public class TSqlForXmlAutoNestedReplacer : TSqlSingleReplaceAstDelegate<SqlSele
             return selectBody;
         }
 
-        TryReadLevels(node, projectionLevels, out var levels, out var rootName, ctx.SymbolResolver?.DefaultSchema);
+        if (!TryReadLevels(node, projectionLevels, out var levels, out var rootName, ctx.SymbolResolver?.DefaultSchema))
+        {
+            return selectBody;
+        }
 
         var renderings = TSqlDecorations.GetForXmlValueRenderings(decorated, ctx.ItemInstance);
 
