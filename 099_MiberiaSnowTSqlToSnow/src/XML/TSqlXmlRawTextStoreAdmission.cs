@@ -266,7 +266,10 @@ public static class TSqlXmlRawTextStoreAdmission
                 // Only the argument list of a function is scanned, so the function's own name is
                 // never mistaken for a column.
                 case SqlFunctionExpr function:
-                    scan.Push( function.ArgumentList );
+                    if( function.ArgumentList is { } argumentList )
+                    {
+                        scan.Push( argumentList );
+                    }
                     break;
                 case var children:
                     foreach( var child in children.Children( false ) ) scan.Push( child );
