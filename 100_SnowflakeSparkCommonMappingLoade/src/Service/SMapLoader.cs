@@ -49,9 +49,9 @@ namespace Snowflake.SparkCommon.MappingLoader.Service
 
         private IList<string> GetFiles(string directoryPath)
         {
-            // Existence is checked with the static Directory class, not the injected FileSystem,
-            // so a mock file system does not affect which files are found.
-            if (!Directory.Exists(directoryPath))
+            // Existence is checked with the injected FileSystem, so a mock file system decides
+            // which files are found.
+            if (!FileSystem.Directory.Exists(directoryPath))
             {
                 LogHelper.LogInputDirectoryError(directoryPath);
                 // A missing folder is recorded as an error and yields an empty list, so nothing is
@@ -60,7 +60,7 @@ namespace Snowflake.SparkCommon.MappingLoader.Service
             }
 
             // Only the top folder is searched; files in subfolders are not loaded.
-            var result = Directory.GetFiles(directoryPath, "*" + MapExtension).ToList();
+            var result = FileSystem.Directory.GetFiles(directoryPath, "*" + MapExtension).ToList();
             LogHelper.LogLoadFilesCount(result.Count);
             return result;
         }
@@ -170,7 +170,7 @@ namespace Snowflake.SparkCommon.MappingLoader.Service
                 // The stored target is reported so the message shows which target was kept, e.g.
                 // "a.b to x (target y was ignored)".
                 var targetFullname = mappings.GetMappingValue(sourceName).TargetFullName;
-                LogHelper.LogDuplicatedMapping(sourceName, targetName, targetFullname);
+                LogHelper.LogDuplicatedMapping(sourceName, targetFullname, targetName);
 
                 return false;
             }
