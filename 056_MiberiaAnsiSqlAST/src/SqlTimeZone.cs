@@ -10,7 +10,7 @@ namespace Miberia.AnsiSql.AST {
       public override string ToString()
       {
           // Joins the two keyword texts with one space, giving for example "TIME ZONE".
-          return $"{this.Time.Text} {this.Zone.Text}";
+          return this.Time is null ? base.ToString() : $"{this.Time.Text} {this.Zone.Text}";
       }
 
   }

@@ -29,7 +29,7 @@ namespace Miberia.Vt.Sql.Ast
         /// </summary>
         public override string ToString()
         {
-            return Timezone.Text;
+            return Timezone is null ? base.ToString() : Timezone.Text;
         }
 
         /// <summary>

@@ -22,4 +22,14 @@ public class VtScannerTests
         Assert.Contains("likebar", names);
         Assert.Contains("ilikebx", names);
     }
+
+    [Fact]
+    public void TimezoneErrorNodePrintsWithoutThrowing()
+    {
+        // An error node for unparseable input has no Timezone keyword; it prints as its own (empty) text.
+        var location = default(LocationInfo);
+        var errorNode = Miberia.Vt.Sql.Ast.VtTimezone.Factory.NewErrorNode(ref location);
+
+        Assert.Equal(string.Empty, errorNode.ToString());
+    }
 }
