@@ -209,12 +209,13 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks.CollectData
         ISet<EntryPoint> GetEntryPoints(InvokedKey invokedKey, List<ExecutionFlowInventoryRow> callerRowList, ISet<string> visited)
         {
             // Results are memoized per invoked key, so a key reached again from another walk
-            // returns its earlier set, which may be partial if that walk was cut short by the
-            // visited set.
+            // returns its earlier set; only sets from a walk started at that key are stored.
             if (scopeEntryPoints.TryGetValue(invokedKey, out var callerEntryPoints))
             {
                 return callerEntryPoints;
             }
+
+            var isWalkRoot = visited.Count == 1;
 
             var entryPoints = new HashSet<EntryPoint>();
             foreach (var callerRow in callerRowList)
@@ -229,7 +230,10 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks.CollectData
 
             // The set is cached even when empty, so an invoked key with no reachable module caller
             // is not walked again.
-            scopeEntryPoints[invokedKey] = entryPoints;
+            if (isWalkRoot)
+            {
+                scopeEntryPoints[invokedKey] = entryPoints;
+            }
 
             return entryPoints;
         }
