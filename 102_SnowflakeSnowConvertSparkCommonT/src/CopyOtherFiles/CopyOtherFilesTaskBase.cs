@@ -95,9 +95,9 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks.CopyOtherFiles
             var files = hiddenFiles.Union(filesInHiddenDirectories).ToList();
             foreach (var hiddenFile in files.Select(file => fileSystem.FileInfo.New(file)))
             {
-                // The output folder is derived by replacing the input root text in the path; a
+                // The output folder is derived from the path relative to the input root; a
                 // null directory name passes null on.
-                var receiver = hiddenFile.DirectoryName?.Replace(inputPath, outputPath);
+                var receiver = hiddenFile.DirectoryName is null ? null : Path.Combine(outputPath, Path.GetRelativePath(inputPath, hiddenFile.DirectoryName));
                 // skipExisting false means hidden files overwrite whatever the main copy placed
                 // there.
                 FilesHelper.CopyFile(hiddenFile, receiver, deleteSourceFile: false);
