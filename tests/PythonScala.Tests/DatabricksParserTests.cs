@@ -37,4 +37,16 @@ public class DatabricksParserTests
         Assert.Empty(nodes.OfType<DbxMagicPythonElement>());
         Assert.Contains(nodes.OfType<JsonStringElement>(), e => e.String.Text.Contains("spark.table(("));
     }
+
+    [Fact]
+    public void MultiLineSqlCellIsExportedWithEveryLineAsAMagicLine()
+    {
+        // 102's DbxExportedWriter writes a %sql cell back as exported source: each SQL line is a MAGIC line, and a
+        // later "%sql" inside the SQL stays.
+        var exported = new Snowflake.SnowConvert.SparkCommon.Tasks.DbxExportedCode.DbxExportedWriter(null).Convert(
+            "{\"language\": \"python\", \"commands\": [{\"command\": \"%sql\\nSELECT a\\nFROM t WHERE c LIKE '%sql%'\"}]}")
+            .ReplaceLineEndings("\n");
+
+        Assert.Contains("# MAGIC %sql\n# MAGIC SELECT a\n# MAGIC FROM t WHERE c LIKE '%sql%'\n", exported);
+    }
 }

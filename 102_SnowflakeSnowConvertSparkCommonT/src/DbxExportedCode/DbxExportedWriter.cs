@@ -152,14 +152,16 @@ public class DbxExportedWriter : IDbxExportedWriter
     private string ProcessMagicSqlCell(string cellCodeContent)
     {
         StringBuilder magicCodeContentBuilder = new StringBuilder();
-        // Takes the text after the last "%sql", so a cell that mentions "%sql" again loses its
-        // earlier part.
-        var sqlStatement = cellCodeContent.Split(SqlMagicToken).Last().TrimStart();
+        // Takes the text after the leading "%sql"; later mentions of "%sql" are kept.
+        var sqlStatement = cellCodeContent.Substring(SqlMagicToken.Length).TrimStart();
         var magicSqlContent = string.Format(CodeLineFormat, commentToken, SqlMagicToken);
         magicCodeContentBuilder.AppendLine(magicSqlContent);
-        // All of the SQL goes on one MAGIC line, so only its first line gets the comment prefix.
-        var sqlContent = string.Format(CodeLineFormat, commentToken, sqlStatement);
-        magicCodeContentBuilder.AppendLine(sqlContent);
+        // Each SQL line goes on its own MAGIC line, so every line gets the comment prefix.
+        foreach (var sqlLine in sqlStatement.Split(EndLineCharacter))
+        {
+            var sqlContent = string.Format(CodeLineFormat, commentToken, sqlLine);
+            magicCodeContentBuilder.AppendLine(sqlContent);
+        }
 
         return magicCodeContentBuilder.ToString();
     }
@@ -169,8 +171,8 @@ public class DbxExportedWriter : IDbxExportedWriter
     {
         StringBuilder magicCodeContentBuilder = new StringBuilder();
         var magicContent = magicRegex.Match(cellCodeContent).Value;
-        // Each body line becomes its own MAGIC line, which, unlike the SQL path, keeps the cell
-        // readable as a notebook on re-import.
+        // Each body line becomes its own MAGIC line, which keeps the cell readable as a
+        // notebook on re-import.
         var magicUsageContent = cellCodeContent.Split(magicContent).Last().Trim().Split(EndLineCharacter);
         var magicFirstLine = string.Format(CodeLineFormat, commentToken, magicContent);
         magicCodeContentBuilder.AppendLine(magicFirstLine);
