@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Microsoft.VisualBasic.CompilerServices;
 using Snowflake.SnowConvert.Json.AST;
 using Snowflake.SnowConvert.Jupyter.AST;
 using Snowflake.SnowConvert.PythonSnow.Assessment;
@@ -349,7 +349,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks
         private static double GetDbxCellPosition(JsonObject member)
         {
             var positionMember = GetDbxCellMember(member, "\"position\"");
-            return positionMember == null ? -1 : Conversions.ToDouble(((JsonNumberElement)positionMember).Number.Text);
+            return positionMember == null ? -1 : double.Parse(((JsonNumberElement)positionMember).Number.Text, NumberStyles.Float, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
