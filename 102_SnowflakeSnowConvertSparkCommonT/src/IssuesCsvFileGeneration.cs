@@ -250,12 +250,11 @@ public static class IssuesCsvFileGeneration
 
     private static string GetIssueCell(string value)
     {
-        // Quotes are doubled, but the doubled text is returned only when the cell also contains a
-        // comma or newline; otherwise the original value is returned, so lone quotes are not
-        // escaped.
+        // Quotes are doubled, and the doubled text is returned quoted when the cell contains a
+        // quote, comma or newline; otherwise the original value is returned.
         var formattedValue = value.Replace("\"", "\"\"");
 
-        if (formattedValue.Contains(",") || formattedValue.Contains("\n"))
+        if (formattedValue.Contains(",") || formattedValue.Contains("\n") || value.Contains("\""))
         {
             return $"\"{formattedValue}\"";
         }
