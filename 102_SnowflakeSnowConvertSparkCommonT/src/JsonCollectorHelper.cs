@@ -29,12 +29,12 @@ public static class JsonCollectorHelper
     public static bool IsDatabricksCellCode(JsonMember node)
     {
         // A member is a Databricks code cell when its name, without quotes and with normalised
-        // line endings, is exactly "command" and its raw text has no "%md".
+        // line endings, is exactly "command" and its command content has no "%md".
         return JsonUtils.RemoveStartAndFinalQuotes(node.String.Text)
                    .ReplaceLineEndings()
                    .Equals(CommandText)
-               && !JsonUtils.RemoveStartAndFinalQuotes(node.String.Text)
-                   .Contains("%md");
+               && !((node.Element as JsonStringElement)?.String.Text
+                   .Contains("%md") ?? false);
     }
 
     public static bool IsJupyterCode(JsonMembers? jsonMembers)
