@@ -118,10 +118,10 @@ public class StoredProceduresGenerator
         }
         catch (Exception ex)
         {
-            // A failed read is logged as critical and returns null instead of throwing.
+            // A failed read is logged as critical and then rethrown.
             var fileId = FileIdStorage.GetInstance(false).Get(path);
             logger.LogCritical(ex, $"An error occured while loading the Setup template file: {{FileId}}", fileId);
-            return null;
+            throw;
         }
     }
 
@@ -142,7 +142,7 @@ public class StoredProceduresGenerator
         {
             var fileId = FileIdStorage.GetInstance(false).Get(path);
             logger.LogCritical(ex, $"An error occured while loading the Create Procedure template file: {{FileId}}", fileId);
-            return null;
+            throw;
         }
     }
 }
