@@ -63,7 +63,7 @@ namespace Miberia.Cal.Sql.Parser {
 			statementStart.Add(AnsiTokens._CASE);
 			statementStart.Add(AnsiTokens._CLOSE);
 			statementStart.Add(AnsiTokens._COLLECT);
-			statementStart.Add(AnsiTokens._COMMA);
+			statementStart.Add(AnsiTokens._COMMIT);
 			statementStart.Add(AnsiTokens._CREATE);
 			statementStart.Add(AnsiTokens._DEALLOCATE);
 			statementStart.Add(AnsiTokens._DECLARE);
