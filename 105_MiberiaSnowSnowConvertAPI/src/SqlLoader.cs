@@ -65,8 +65,7 @@ public class SqlLoader : ISqlLoader, ISqlQueryParser
         var result = this.Repository.CreateItem(virtualName, content, loader);
         result.Get(out var items);
 
-        // The first created item is taken as the source and the last one is stored; with one item
-        // both refer to the same entry.
+        // The first created item is taken as the source; its rebuilt ephemeral copy is stored.
         var source = items.FirstOrDefault() as AstSource;
         var lastItem = items.LastOrDefault();
         if (source is null)
@@ -86,9 +85,9 @@ public class SqlLoader : ISqlLoader, ISqlQueryParser
         source = builder.ToSource();
         if (lastItem is not null)
         {
-            // The stored item is the one captured before marking, not the rebuilt ephemeral
-            // source.
-            this.Repository.Store(lastItem);
+            // The stored item is the rebuilt ephemeral source, not the one captured before
+            // marking.
+            this.Repository.Store(source);
         }
 
         // The caller's original name is restored when ".sql" was added, so the virtual name never
