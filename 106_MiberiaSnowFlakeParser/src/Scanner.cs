@@ -273,27 +273,31 @@ namespace Miberia.SnowFlake.Parser
           ScanFileUri();
           return;
         }
-        // The '::', '$$', '//', '**' and '<%' branches do not return, so after setting t.kind
-        // control still reaches base.ExtendedScan.
+        // Each branch below scans one whole token and returns.
         if (ch == ':' && buffer.Peek() == ':')
         {
           ScanDoubleColonExtension();
+          return;
         }
         if (ch == '$' && buffer.Peek() == '$')
         {
           ScanDoubleDollar();
+          return;
         }
         if (ch == '/' && buffer.Peek() == '/')
         {
           ScanInlineComment(ref tstart);
+          return;
         }
         if (ch == '*' && buffer.Peek() == '*')
         {
           ScanDoubleAsterisk();
+          return;
         }
         if (ch == '<' && buffer.Peek() == '%')
         {
           ScanLtPercentIdent();
+          return;
         }
         if (ch == '{' && buffer.Peek() == '%')
         {
@@ -725,7 +729,7 @@ namespace Miberia.SnowFlake.Parser
       // The lookahead begins after the first '$', so the second '$' is skipped here.
       if (i < s.Length && s[i] == '$') i++;
       i = SkipScriptingBodyTrivia(s, i);
-      // This is a prefix match with no word boundary, so "BEGINNING" or "WITHIN" also count as
+      // The keyword must end at a word boundary, so "BEGINNING" or "WITHIN" do not count as
       // scripting.
       return StartsWithKeyword(s, i, "BEGIN")
           || StartsWithKeyword(s, i, "DECLARE")
@@ -769,13 +773,14 @@ namespace Miberia.SnowFlake.Parser
 
     /// <summary>
     /// True when <paramref name="s"/> at index <paramref name="i"/> begins with
-    /// <paramref name="keyword"/> (case-insensitive), regardless of what follows.
+    /// <paramref name="keyword"/> (case-insensitive), not followed by an identifier character.
     /// </summary>
     private static bool StartsWithKeyword(string s, int i, string keyword)
     {
       return i >= 0
           && i + keyword.Length <= s.Length
-          && string.Compare(s, i, keyword, 0, keyword.Length, StringComparison.OrdinalIgnoreCase) == 0;
+          && string.Compare(s, i, keyword, 0, keyword.Length, StringComparison.OrdinalIgnoreCase) == 0
+          && (i + keyword.Length == s.Length || !IsDcmIdentPart(s[i + keyword.Length]));
     }
 
     private void ScanRoutineBodyLiteral()

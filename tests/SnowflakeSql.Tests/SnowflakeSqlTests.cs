@@ -193,4 +193,16 @@ public class SnowflakeSqlTests
             "{ var rs = snowflake.execute({ sqlText : \"SELECT COUNT(*) FROM t\" });\nif(rs.next()) { return rs.getColumnValue(1);\n} return null;\n}",
             JSPrettyPrinter.Instance.Print(body));
     }
+
+    [Fact]
+    public void JavaScriptFunctionBodyStartingWithAKeywordPrefixIsKeptAsItsBody()
+    {
+        const string sql = "CREATE OR REPLACE FUNCTION f(X FLOAT) RETURNS FLOAT LANGUAGE JAVASCRIPT AS $$\nselectedValue = X * 2;\nreturn selectedValue;\n$$;";
+        var source = Load(sql);
+
+        Assert.Empty(source.Errors);
+        var function = Assert.IsType<SfCreateFunction>(Assert.Single(Statements(source)).Stat);
+        Assert.Single(function.Descendants().OfType<SfRoutineBody>());
+        AssertWritesBack(source, sql);
+    }
 }
