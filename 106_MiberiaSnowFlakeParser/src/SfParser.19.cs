@@ -385,15 +385,14 @@ namespace Miberia.SnowFlake.Parser
             SfPrivacyPolicyEntityKey kPrivacyPolicyEntityKey_r = default!;
             var kPrivacyPolicyEntityKey_s = kPrivacyPolicyEntityKey_r;
             var kWith_r = kWith_a;
-            // When no cursor can be allocated, the method returns a node at once, built from the
-            // still-default tokens and an absent entity key. It does not return default.
+            // When no cursor can be allocated, the method fails at once and returns default.
             if (!s.MλAlloc(ref c))
             {
                 m |= kPrivacyPolicyEntityKey;
                 c.c.Restore();
                 kPrivacyPolicyEntityKey_r = kPrivacyPolicyEntityKey_s;
                 c.c.SyncParent();
-                return CreateWithPrivacyPolicy(kWith_a, kPrivacy_r, kPolicy_r, kName_r, kPrivacyPolicyEntityKey_r);
+                return default!;
             }
             var matching = true;
             r = c.c.RootIndex;
