@@ -205,7 +205,7 @@ public partial class SfParser : SqlParser
             (Token? rpar, SqlDataType? elementType, Token? lpar) @switch = default;
             if (!s.MλAlloc(ref c))
             {
-                goto L11;
+                goto L12;
             }
             reset = c.c.RootIndex;
             if (!c.c.MoveNext())
@@ -353,7 +353,7 @@ public partial class SfParser : SqlParser
         Token? identifier = null;
         if (!s.MλAlloc(ref c))
         {
-            goto L3;
+            goto L5;
         }
         reset = c.c.RootIndex;
         if (!c.c.MoveNext())
@@ -407,11 +407,6 @@ public partial class SfParser : SqlParser
     L2:
         c.c.Reset(reset);
         goto L5;
-    // L3 is only reached by goto and nothing jumps to it on the path taken when allocation fails,
-    // so a failed allocation goes straight to the base rule.
-    L3:
-        c.c.Restore();
-        goto L1;
     L4:
         c.c.SyncParent();
         return CreateSfSemiStructuredAccessExpression(left, _tok, identifier);
