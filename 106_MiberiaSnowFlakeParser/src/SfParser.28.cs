@@ -517,12 +517,13 @@ namespace Miberia.SnowFlake.Parser
                     if (!((p.c.Value != null) && p.c.Value.MλMatch<RObjectType>(Tokens._DOUBLE, this, default(RObjectType)))) { this.MλFailed(p.c.Value); }
                     else { this.MλMatched(p.c.Value);
                         // GetRelativeItem with offset 1 reads the following token into a. If no
-                        // following token exists, the method returns null.
+                        // following token exists, the bare DOUBLE is accepted.
                         if (Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref p.c, 1, ref a))
                         {
                             u &= ~0x01u;
                             if (!((a != null) && a.MλMatch<RObjectType>(Tokens._PRECISION, this, default(RObjectType)))) { this.MλFailed(a); goto r1;}
-                            else { this.MλMatched(a);}}}}}
+                            else { this.MλMatched(a);}}
+                        else { goto r1; }}}}
             p.c.Reset(q);
             goto r2;
             r1:;
