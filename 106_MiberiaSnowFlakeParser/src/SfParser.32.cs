@@ -303,9 +303,10 @@ namespace Miberia.SnowFlake.Parser
 					return DcmKinds(kindToken);
 				}
 			} else {
-				// Reached only when allocation fails. The checks below then run against whatever
-				// token the cursor currently holds.
-				c.c.Restore();
+				// Reached only when allocation fails. No token can be read, so it rewinds and
+				// returns null instead of running the keyword checks.
+				c.c.Reset(root);
+				return null;
 			}
 
 			// Works like an ordered choice: each check runs only while nothing has matched, so the
