@@ -106,6 +106,10 @@ public partial class SfParser : SqlParser
                 signatureMatched = true;
             }
         }
+        else
+        {
+            return null;
+        }
         
         // The signature is optional. When none parses, the extra save taken before the attempt is
         // restored, and clause parsing starts right after the name.
@@ -733,6 +737,7 @@ public partial class SfParser : SqlParser
         else
         {
             c.c.Restore();
+            return null;
         }
         
         c.c.SyncParent();
