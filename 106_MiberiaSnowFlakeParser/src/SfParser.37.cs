@@ -115,6 +115,8 @@ namespace Miberia.SnowFlake.Parser {
                 } else {
                     headFailed = true;
                 }
+            } else {
+                headFailed = true;
             }
             if (headFailed) {
                 // Rewinds every token consumed since the root, so a caller trying another
@@ -306,6 +308,8 @@ namespace Miberia.SnowFlake.Parser {
                 } else {
                     headFailed = true;
                 }
+            } else {
+                headFailed = true;
             }
             // A missing or failed FROM is not an error. The cursor goes back to just after "*" and
             // from stays null.
@@ -368,6 +372,8 @@ namespace Miberia.SnowFlake.Parser {
                 } else {
                     headFailed = true;
                 }
+            } else {
+                headFailed = true;
             }
             if (!headFailed) {
                 if (!fromMatched) {
