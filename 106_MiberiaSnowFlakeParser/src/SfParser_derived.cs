@@ -338,9 +338,8 @@ public partial class SfParser : Miberia.AnsiSql.Parser.SqlParser
             // keyword when no keyword is used.
             Zenletia.Parsers.Coco.Token BnfCmd__8 = t__6;
             Miberia.AnsiSql.AST.SqlName BnfCmd__11 = null, BnfCmd__12 = null;
-            // When allocation fails, flag 0x4 is still clear, so control passes through the
-            // restore path on a cursor that was never set up.
-            if(!s.MλAlloc(ref c)) goto MλL33;
+            // When allocation fails, the statement fails at once without touching the cursor.
+            if(!s.MλAlloc(ref c)) goto MλL32;
             i = c.c.RootIndex;
             if(!c.c.MoveNext()) goto MλL28;
             if(!(c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._USE, this, default))) { MλFailed(c.c.Value); goto MλL28; }
