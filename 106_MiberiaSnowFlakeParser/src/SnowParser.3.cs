@@ -42,9 +42,9 @@ namespace Miberia.SnowFlake.Parser
             // cancellation token that scanning reads.
             Init(null, buffer, cancellationToken);
 
-            // Any exception raised while scanning or parsing is turned into a null result. This
-            // includes an OperationCanceledException raised through the token, so callers cannot
-            // tell a cancelled run from a parse failure.
+            // Any exception raised while scanning or parsing is turned into a null result, except
+            // an OperationCanceledException, which propagates so callers can tell a cancelled run
+            // from a parse failure.
             try
             {
                 // Every token is scanned up front through the comments filter. The sentence rule
@@ -52,7 +52,7 @@ namespace Miberia.SnowFlake.Parser
                 Fragment<Token> allTokens = CommentsFilter.ScanAll().ToFragment();
                 return Sentence(allTokens);
             }
-            catch (Exception)
+            catch (Exception ex) when (ex is not OperationCanceledException)
             {
                 return null;
             }
