@@ -476,10 +476,10 @@ namespace Miberia.T12Data.Script.Ast
 
 			protected override TdsTptFactor BuildImpl()
 			{
-				// With an origin, a null @operator makes Copy keep the origin's sign, so clearing
-				// Operator on a builder made from an existing node does not drop the sign from the
-				// built node.
-				if (Origin != null)
+				// With an origin, a null @operator makes Copy keep the origin's sign, so when
+				// Operator was cleared on a builder made from a signed node, the emitter builds the
+				// node instead.
+				if (Origin != null && (@operator != null || !Origin.Operator.HasValue))
 					return Origin.Copy(@operator, expression.GetValue(), this.CopyTrackerToken);
 				try
 				{
