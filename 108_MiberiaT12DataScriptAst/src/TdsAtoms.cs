@@ -31,8 +31,8 @@ public class TdsIdent: TdsAtom, IUnfixedAtom , INonTopLevelUnit
 
 
     /// <summary>
-    /// Structural equality for identifiers ignores the text entirely: any two identifiers compare
-    /// equal, and only the other node's type id is checked. A null argument returns false.
+    /// Structural equality for identifiers checks the other node's type id and compares the text.
+    /// A null argument returns false.
     /// </summary>
     public override bool SEquals(IAst other)
     {
@@ -40,7 +40,7 @@ public class TdsIdent: TdsAtom, IUnfixedAtom , INonTopLevelUnit
             return false;
         // Compares by TypeId rather than by CLR type, so a node of another class that reports the
         // Ident type id also matches.
-        return other.TypeId == TdsConstants.Ident;
+        return other.TypeId == TdsConstants.Ident && (other as TdsAtom)?.Text == Text;
     }
 
     public string GetName()
@@ -238,12 +238,11 @@ public class TdsNlString : TdsLiteral
 public class TdsOperator : TdsAtom, IUnfixedAtom
 {
     /// <summary>
-    /// When built from EmitMetadata the text is the enum member name, while the AtomMetadata
-    /// overload uses EnumValues.GetText; the two constructors can therefore store different text
-    /// for the same operator.
+    /// Both the EmitMetadata and the AtomMetadata overloads use EnumValues.GetText, so the two
+    /// constructors store the same text for the same operator.
     /// </summary>
     internal TdsOperator(Operator kind, ref EmitMetadata md)
-        : base(kind.ToString(), (int)kind, ref md)
+        : base(EnumValues.GetText(kind), (int)kind, ref md)
     {
     }
 

@@ -190,4 +190,12 @@ public class TeradataScriptTests
 
         Assert.Equal(Squash(sql), Squash(Print(source.Root)));
     }
+
+    [Fact]
+    public void EmittedOperatorHoldsItsSpelling()
+    {
+        // An operator made by the emitter carries the operator's text, as a parsed one does, so it prints as "+".
+        var plus = TdsEmit.Instance.Operator(Miberia.T12Data.Script.Ast.Operator.Plus);
+        Assert.Equal("+", plus.Text);
+    }
 }
