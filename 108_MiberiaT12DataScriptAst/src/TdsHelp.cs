@@ -201,7 +201,7 @@ namespace Miberia.T12Data.Script.Ast
             // Only the point operator can vary. The Help and Bteq tokens are shared with the
             // source node unchanged.
             TdsHelp copy = TdsEmit.Instance.CreateHelp(
-                point.HasValue ? point.Value ? Operator.Point : Option<TdsOperator>.Empty : Point,
+                point.HasValue ? point.Value ? (Point.HasValue ? Point : Operator.Point) : Option<TdsOperator>.Empty : Point,
                 Help,
                 Bteq);
             TrackCopy(copy, trackerTokenSource);
@@ -230,7 +230,7 @@ namespace Miberia.T12Data.Script.Ast
             {
                 if (origin != null)
                 {
-                    // Only presence is recorded. An unchanged point stays null, so Copy keeps the
+                    // Only presence is recorded. A point that stays present makes Copy keep the
                     // original token and its comments.
                     point = origin.Point.HasValue ? true : (bool?)null;
                 }
