@@ -24,7 +24,7 @@ namespace Miberia.T12Data.Script.Ast
 
         [ExcludeFromCodeCoverage]
         internal TdsMLLayout(TdsKeyword layout, TdsIdent layoutname, Option<TdsContinueIfOrIndicators> indicators)
-            : this(Option<TdsOperator>.Empty, layout, layoutname, indicators, 0)
+            : this(Option<TdsOperator>.Empty, layout, layoutname, indicators)
         {
         }
 

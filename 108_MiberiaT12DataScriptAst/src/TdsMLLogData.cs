@@ -24,7 +24,7 @@ namespace Miberia.T12Data.Script.Ast
 
         [ExcludeFromCodeCoverage]
         internal TdsMLLogData(TdsKeyword logdata)
-            : this(Option<TdsOperator>.Empty, logdata, 0)
+            : this(Option<TdsOperator>.Empty, logdata)
         {
         }
 
