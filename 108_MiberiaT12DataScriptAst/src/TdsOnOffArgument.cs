@@ -356,11 +356,11 @@ namespace Miberia.T12Data.Script.Ast
 			{
 				if (this.Origin != null)
 				{
-					// With an origin, the copy is always given a concrete onOff. Copy therefore
-					// always emits a fresh keyword node rather than reusing the origin's.
+					// With an origin, onOff is passed only when its kind differs from the origin's.
+					// Otherwise Copy reuses the origin's keyword node.
 					return this.Origin.Copy
 					(
-						onOff: onOff,
+						onOff: onOff == (OnOffKeywords) this.Origin.OnOff.Kind ? (OnOffKeywords?) null : onOff,
 						trackerTokenSource: this.CopyTrackerToken
 					);
 				}
