@@ -21,7 +21,7 @@ namespace Zenletia.JavaScript.AST
         /// </summary>
         const long uniqueKey = 637375086704495103L;
 
-        public override Precedence Precedence => Precedence.Primary;
+        public override Precedence Precedence => Precedence.Assignment;
 
         [ExcludeFromCodeCoverage]
         static bool MemberValidation(JSArgumentList arguments, JSOperator arrow, Choice<JSExpr, JSBlock> body)

@@ -205,4 +205,13 @@ public class SnowflakeSqlTests
         Assert.Single(function.Descendants().OfType<SfRoutineBody>());
         AssertWritesBack(source, sql);
     }
+
+    [Fact]
+    public void ArrowFunctionIsParenthesizedWhenAMemberOfItIsCalled()
+    {
+        var js = JSEmit.Instance;
+        var arrow = js.ArrowFunction(js.ArgList(js.Id("x")), (Choice<JSExpr, JSBlock>)(JSExpr)js.Id("x"));
+
+        Assert.Equal("((x) => x).call(null, 1)", JSPrettyPrinter.Instance.Print(js.Call(js.Dot(arrow, "call"), js.Null(), js.Literal(1))));
+    }
 }
