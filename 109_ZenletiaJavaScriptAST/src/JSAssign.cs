@@ -172,7 +172,7 @@ namespace Zenletia.JavaScript.AST
             /// Held as an AsgOperator kind, not as a node. Build turns it into a node through Copy
             /// or JSEmit.
             /// </summary>
-            AsgOperator @operator;
+            AsgOperator? @operator;
             Member<JSExpr> right;
 
             public Builder(JSAssign origin = null) : base(origin)
@@ -212,7 +212,7 @@ namespace Zenletia.JavaScript.AST
             public MemberProxy<JSExpr> GetLeftSlot () => CreateMemberProxy<Builder, JSExpr> (this, builder => ref builder.left);
 
             public AsgOperator Operator  {
-                 get { return @operator; }
+                 get { return @operator.GetValueOrDefault(); }
                  // Null is allowed only when editing an existing node. Copy then treats a null
                  // operator as "keep the origin's operator".
                  set { if (Origin == null && value == null) throw new ArgumentNullException ("value", "Operator value can't be null."); @operator = value; SetModified(); }
@@ -243,7 +243,7 @@ namespace Zenletia.JavaScript.AST
                     return Origin.Copy(left.GetValue(), @operator, right.GetValue(), CopyTrackerToken);
                 try
                 {
-                    return JSEmit.Instance.Assign(left.GetValue(), @operator, right.GetValue(), Comments);
+                    return JSEmit.Instance.Assign(left.GetValue(), @operator ?? throw new ArgumentNullException("Operator"), right.GetValue(), Comments);
                 }
                 catch (ArgumentNullException e)
                 {
