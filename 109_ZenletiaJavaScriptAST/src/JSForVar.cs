@@ -262,7 +262,7 @@ namespace Zenletia.JavaScript.AST
             private static MemberAccessor<JSExpr, Builder> incrementAccessor;
             private static MemberAccessor<JSStat, Builder> bodyAccessor;
 
-            private VarDeclarationKeyword varDeclarationKeyword;
+            private VarDeclarationKeyword? varDeclarationKeyword;
             private Sequence<JSVarDecl, JSComma> initDeclarators;
             private SequenceBuilder<JSVarDecl, JSComma> initDeclaratorsBuilder;
             private Member<JSExpr> condition;
@@ -295,7 +295,7 @@ namespace Zenletia.JavaScript.AST
 
             public VarDeclarationKeyword VarDeclarationKeyword
             {
-                get { return this.varDeclarationKeyword; }
+                get { return this.varDeclarationKeyword.GetValueOrDefault(); }
                 set
                 {
                     // A null keyword is allowed only when editing an existing node, where it means
@@ -370,7 +370,7 @@ namespace Zenletia.JavaScript.AST
                 {
                     // A missing required member surfaces from the emitter as ArgumentNullException
                     // and is rethrown with this builder's missing-member message.
-                    try { return JSEmit.Instance.ForVar( varDeclarationKeyword, body.GetValue(), ( ( SequenceBuilder<JSVarDecl, JSComma> )initDeclaratorsBuilder )?.Build() ?? this.initDeclarators, ( ( IBuilder<JSExpr> )condition.Builder )?.Build() ?? this.condition.Value, ( ( IBuilder<JSExpr> )increment.Builder )?.Build() ?? this.increment.Value, this.Comments ); }
+                    try { return JSEmit.Instance.ForVar( varDeclarationKeyword ?? throw new System.ArgumentNullException("VarDeclarationKeyword"), body.GetValue(), ( ( SequenceBuilder<JSVarDecl, JSComma> )initDeclaratorsBuilder )?.Build() ?? this.initDeclarators, ( ( IBuilder<JSExpr> )condition.Builder )?.Build() ?? this.condition.Value, ( ( IBuilder<JSExpr> )increment.Builder )?.Build() ?? this.increment.Value, this.Comments ); }
                     catch ( System.ArgumentNullException exc ) { throw this.GetMissingMemberException(exc); }
                 }
             }

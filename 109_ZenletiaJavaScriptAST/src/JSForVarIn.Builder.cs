@@ -10,7 +10,7 @@ public partial class JSForVarIn
     /// <summary>
     /// Held as a keyword kind rather than a token, so a new token is emitted at build time.
     /// </summary>
-    private VarDeclarationKeyword varDeclarationKeyword;
+    private VarDeclarationKeyword? varDeclarationKeyword;
 
     private Member<JSVarDecl> iterationVar;
     private Member<JSExpr> collectionExpr;
@@ -36,7 +36,7 @@ public partial class JSForVarIn
 
     public VarDeclarationKeyword VarDeclarationKeyword
     {
-      get => varDeclarationKeyword;
+      get => varDeclarationKeyword.GetValueOrDefault();
       set
       {
         // Null is accepted only when editing an existing node, where it means keeping the origin's
@@ -121,7 +121,7 @@ public partial class JSForVarIn
       try
       {
         return JSEmit.Instance.ForVarIn(
-            varDeclarationKeyword,
+            varDeclarationKeyword ?? throw new System.ArgumentNullException("VarDeclarationKeyword"),
             iterationVar.GetValue(),
             collectionExpr.GetValue(),
             body.GetValue(),

@@ -256,7 +256,7 @@ namespace Zenletia.JavaScript.AST
 			/// Only the enum kind is kept here, not the token, so the token is rebuilt when the
 			/// node is built.
 			/// </summary>
-			VarDeclarationKeyword varDeclarationKeyword;
+			VarDeclarationKeyword? varDeclarationKeyword;
 			Member<JSVarDecl> iterationVar;
 			Member<JSExpr> collectionExpr;
  			Member<JSStat> body;
@@ -287,7 +287,7 @@ namespace Zenletia.JavaScript.AST
 			{
 				get
 				{
-					return varDeclarationKeyword;
+					return varDeclarationKeyword.GetValueOrDefault();
 				}
 
 				set
@@ -407,7 +407,7 @@ namespace Zenletia.JavaScript.AST
 					return Origin.Copy(varDeclarationKeyword, iterationVar.GetValue(), collectionExpr.GetValue(), body.GetValue(), CopyTrackerToken);
 				try
 				{
-					return JSEmit.Instance.ForVarOf(varDeclarationKeyword, iterationVar.GetValue(), collectionExpr.GetValue(), body.GetValue(), this.Comments);
+					return JSEmit.Instance.ForVarOf(varDeclarationKeyword ?? throw new ArgumentNullException("VarDeclarationKeyword"), iterationVar.GetValue(), collectionExpr.GetValue(), body.GetValue(), this.Comments);
 				}
 				catch (ArgumentNullException ex)
 				{

@@ -169,7 +169,7 @@ namespace Zenletia.JavaScript.AST {
       /// <summary>
       /// The keyword is held as its kind value and rebuilt as a node when the statement is built.
       /// </summary>
-      private VarDeclarationKeyword varDeclarationKeyword;
+      private VarDeclarationKeyword? varDeclarationKeyword;
       private Sequence<JSVarDecl, JSComma> declarators;
       private SequenceBuilder<JSVarDecl, JSComma> declaratorsBuilder;
       /// <summary>
@@ -201,7 +201,7 @@ namespace Zenletia.JavaScript.AST {
 
       #region Properties
       public VarDeclarationKeyword VarDeclarationKeyword {
-        get { return varDeclarationKeyword; }
+        get { return varDeclarationKeyword.GetValueOrDefault(); }
         set { varDeclarationKeyword = value; base.SetModified(); }
       }
       public SequenceBuilder<JSVarDecl, JSComma> DeclaratorsBuilder {
@@ -238,7 +238,7 @@ namespace Zenletia.JavaScript.AST {
           // builder's missing-member error.
           try {
             return JSEmit.Instance.VarStat(
-              varDeclarationKeyword
+              varDeclarationKeyword ?? throw new ArgumentNullException("VarDeclarationKeyword")
               , declaratorsBuilder == null ? declarators : declaratorsBuilder.Build()
               , semicolon
               , Comments
