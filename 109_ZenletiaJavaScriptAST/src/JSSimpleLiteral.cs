@@ -151,10 +151,10 @@ public class JSBtickLiteral : JSSimpleLiteral
     internal JSBtickLiteral(string value, SimpleLiteralKind kind, ref AtomMetadata md)
         : base(value, kind, ref md)
     {
-        // Only the DqString kind is accepted on this path, even though LiteralValue.New gives back
-        // tick text the BtString kind.
-        if(kind != SimpleLiteralKind.DqString)
-            throw new ArgumentException($"Kind must be {SimpleLiteralKind.DqString}.");
+        // Only the BtString kind is accepted on this path, the kind LiteralValue.New gives back
+        // tick text.
+        if(kind != SimpleLiteralKind.BtString)
+            throw new ArgumentException($"Kind must be {SimpleLiteralKind.BtString}.");
     }
 
     internal JSBtickLiteral(LiteralValue value, ref EmitMetadata md)
@@ -221,11 +221,11 @@ public struct LiteralValue
     /// <summary>
     /// Converts an <see cref="int"/> to a LiteralValue.
     /// </summary>
-    public static implicit operator LiteralValue(int value) => new(value.ToString(), SimpleLiteralKind.Integer);
+    public static implicit operator LiteralValue(int value) => new(value.ToString(CultureInfo.InvariantCulture), SimpleLiteralKind.Integer);
     /// <summary>
     /// Converts a <see cref="long"/> to a LiteralValue.
     /// </summary>
-    public static implicit operator LiteralValue(long value) => new(value.ToString(), SimpleLiteralKind.Integer);
+    public static implicit operator LiteralValue(long value) => new(value.ToString(CultureInfo.InvariantCulture), SimpleLiteralKind.Integer);
     /// <summary>
     /// Converts a <see cref="double"/> to a LiteralValue.
     /// </summary>
