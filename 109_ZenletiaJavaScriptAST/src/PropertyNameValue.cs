@@ -25,8 +25,8 @@ namespace Zenletia.JavaScript.AST
 
         public static PropertyNameValue Number(int propertyName)
         {
-            // Uses the current culture's integer format, so -5 becomes "-5".
-            return new PropertyNameValue(propertyName.ToString(), JSPropertyNameKind.Number);
+            // Uses the invariant culture's integer format, so -5 becomes "-5".
+            return new PropertyNameValue(propertyName.ToString(System.Globalization.CultureInfo.InvariantCulture), JSPropertyNameKind.Number);
         }
 
         public static PropertyNameValue String(string propertyName)

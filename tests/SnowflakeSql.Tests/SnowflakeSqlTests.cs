@@ -3,6 +3,7 @@
 // script into statements and nests 106's SfParser on each. The trees are 137's script nodes around 058's
 // (and 056's) SQL nodes, written back by the language services' pretty printer. And 109's JavaScript
 // AST, which the converters build JavaScript procedure bodies with (JSEmit) and print (JSPrettyPrinter).
+using System.Globalization;
 using System.Text.RegularExpressions;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Script.Ast;
@@ -213,5 +214,22 @@ public class SnowflakeSqlTests
         var arrow = js.ArrowFunction(js.ArgList(js.Id("x")), (Choice<JSExpr, JSBlock>)(JSExpr)js.Id("x"));
 
         Assert.Equal("((x) => x).call(null, 1)", JSPrettyPrinter.Instance.Print(js.Call(js.Dot(arrow, "call"), js.Null(), js.Literal(1))));
+    }
+
+    [Fact]
+    public void NegativeNumbersArePrintedWithAnAsciiMinusUnderAnyCulture()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        try
+        {
+            // Swedish writes a negative number with U+2212, which is no minus sign in JavaScript.
+            CultureInfo.CurrentCulture = new CultureInfo("sv-SE");
+            Assert.Equal("-5", JSPrettyPrinter.Instance.Print(JSEmit.Instance.Literal(-5)));
+            Assert.Equal("-5", PropertyNameValue.Number(-5).Text);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }
