@@ -29,7 +29,7 @@ namespace CodeProcessing
         private SingleProgressDescriptor _validationProgressDescriptor;
 
         private SingleProgressDescriptor _scopeValidationProgressDescriptor;
-        public IProgressDescriptor ScopeValidationProgressDescriptor { get; }
+        public IProgressDescriptor ScopeValidationProgressDescriptor => _scopeValidationProgressDescriptor;
         public ILogger Logger { get; set; }
 
         /// <summary>
