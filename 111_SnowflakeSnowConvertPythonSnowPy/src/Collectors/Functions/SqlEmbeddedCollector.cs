@@ -98,11 +98,12 @@ public class SqlEmbeddedCollector : PyCollectorBase<PyFuncCall>
     private bool CheckHasInterpolation(PyFuncCall node)
     {
         // Only the first string literal under the whole call is tested. Any text not starting with
-        // a double quote, such as a prefixed or single-quoted string, returns true. No literals
+        // a double or single quote, such as a prefixed string, returns true. No literals
         // returns false.
         var stringNodes = node.DescendentAtoms().OfType<PyLiteralString>().ToArray();
         return stringNodes.Any()
-               && !stringNodes.First().Text.StartsWith('\u0022');
+               && !stringNodes.First().Text.StartsWith('\u0022')
+               && !stringNodes.First().Text.StartsWith('\u0027');
     }
 
     private string Print(PyArguments node, bool force = false)
