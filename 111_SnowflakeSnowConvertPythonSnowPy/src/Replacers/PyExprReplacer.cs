@@ -151,7 +151,7 @@ public class PyExprReplacer : PyReplacerBase<PyExpr, PyExpr>
 
         result = notNullTails.Any() || !ShouldRemovePrimary(ctx) || primaryNode is not PyPrimaryAtomElem
             ? result.Copy(
-                primaryNode.Copy(tail: notNullTails.ToArray()))
+                ((PyPrimary)result.FExpr).Copy(tail: notNullTails.ToArray()))
             : NullNodes.FExprIf;
 
         return result;
@@ -161,13 +161,13 @@ public class PyExprReplacer : PyReplacerBase<PyExpr, PyExpr>
     {
         result = node;
 
-        notNullTails = notNullTails.Where(
+        var tailsToCheck = notNullTails.ToArray();
+        notNullTails = tailsToCheck.Where(
             (tail, index) =>
             {
                 var isNullSlashedTail = NullNodes.IsNullSlashedNode(tail);
-                // Index refers to the filtered sequence but looks up the unfiltered tail list, so
-                // the two can disagree once null tails have been removed.
-                var isPreviousNullSlashedTail = index > 0 && NullNodes.IsNullSlashedNode(primaryNode.Tail[index - 1]);
+                // Index and lookup both refer to the same filtered tail list.
+                var isPreviousNullSlashedTail = index > 0 && NullNodes.IsNullSlashedNode(tailsToCheck[index - 1]);
 
                 // Of two backslash markers in a row, only the first is kept.
                 return !isNullSlashedTail || !isPreviousNullSlashedTail;
@@ -195,11 +195,10 @@ public class PyExprReplacer : PyReplacerBase<PyExpr, PyExpr>
 
     private PyTail[] RemoveNullSlashedTails(IEnumerable<PyTail> nodeTails)
     {
-        var firstNode = nodeTails.FirstOrDefault();
-        // Seeded with the first element even when it is null or a marker.
-        var tails = new Collection<PyTail> { firstNode };
+        // Starts empty, so a leading null or marker is dropped like any other.
+        var tails = new Collection<PyTail>();
 
-        foreach (var currentNode in nodeTails.Skip(1))
+        foreach (var currentNode in nodeTails)
         {
             if (!NullNodes.IsNullSlashedNode(currentNode))
             {
