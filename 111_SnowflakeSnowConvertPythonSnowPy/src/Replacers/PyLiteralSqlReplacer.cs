@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations;
 using Snowflake.SnowConvert.Python.AST;
@@ -50,6 +51,13 @@ public class PyLiteralSqlReplacer : PyReplacerBase<PyLiteralSql, PyLitString>
             string prefix,
             Dictionary<string, string>? inlineInterpolationArguments
         ) = SqlEmbeddedHelper.GetSqlInterpolation(node, ctx.ItemInstance);
+
+        // A double quote that would end the triple-quoted string early (the first of three in a
+        // row, or the last character) is escaped; other double quotes stay as they are.
+        if (prefix.IndexOfAny(new[] { 'r', 'R' }) < 0)
+        {
+            transpiledSource = Regex.Replace(transpiledSource, "\"(?=\"\"|\\z)", "\\\"");
+        }
 
         // Converted SQL carries the converter's placeholders; they must be turned back into format
         // or f-string fields, or the Python string would lose its arguments.
