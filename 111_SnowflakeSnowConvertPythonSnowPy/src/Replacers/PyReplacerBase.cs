@@ -83,8 +83,8 @@ public abstract class PyReplacerBase<TInput, TOutput> : SingleReplacerBase<TInpu
     protected string[] GetEwiMessagesFromNodeSymbols(TOutput node, IPySclReplacerContext ctx)
     {
         var messages = new List<string?>();
-        // Null entries are filtered out, but a null array from GetSymbols is not.
-        var nodeSymbols = GetSymbols(node, ctx).Where(sym => sym != null);
+        // Null entries are filtered out, and a null array from GetSymbols counts as empty.
+        var nodeSymbols = (GetSymbols(node, ctx) ?? new IPySymbol?[0]).Where(sym => sym != null);
         foreach (var symbol in nodeSymbols)
         {
             // Get needed values
