@@ -62,10 +62,16 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
                 // Takes the first %word in the line; the expression is everything after that match
                 // plus one separating character.
                 var match = Regex.Match(magic, @"%(\w+)");
+                if (!match.Success)
+                {
+                    // A '%' with no word after it has no magic name; the line is kept as a comment.
+                    magicComments.Add("# " + magic);
+                    continue;
+                }
                 // Example: "%sh ls" gives the match "%sh" (length 3), and Substring(4) gives "ls".
-                // If the match is not at the start of the line, the offset does not line up with
-                // the match.
-                var magicExpr = magic.Length > match.Length + 1 ? magic.Substring(match.Length + 1) : string.Empty;
+                // The offset is counted from where the match starts in the line.
+                var exprStart = match.Index + match.Length + 1;
+                var magicExpr = magic.Length > exprStart ? magic.Substring(exprStart) : string.Empty;
                 if( magicExpr == string.Empty)
                 {
                     // An empty expression becomes a single space, so the magic command is always
