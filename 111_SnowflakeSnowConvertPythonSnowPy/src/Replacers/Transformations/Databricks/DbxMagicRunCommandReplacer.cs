@@ -39,13 +39,13 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
                 .Replace("\\r", string.Empty)
                 .Trim();
 
-            // The quote checks are satisfied by one character, so a lone "\"" passes and
-            // Substring(1, -1) would throw.
-            bool simpleQuotes = notebookName.StartsWith("\"") && notebookName.EndsWith("\"");
+            // The quote checks alone are satisfied by one character, so the length check keeps a
+            // lone "\"" out of the Substring below.
+            bool simpleQuotes = notebookName.Length >= 2 && notebookName.StartsWith("\"") && notebookName.EndsWith("\"");
             // Matches escaped quotes written as backslash-quote. Example: \"nb\" becomes
             // "nb.ipynb". Any name that matches here has already matched the plain-quote check
             // above, so this branch is never reached.
-            bool doubleQuotes = notebookName.StartsWith("\\\"") && notebookName.EndsWith("\\\"");
+            bool doubleQuotes = notebookName.Length >= 4 && notebookName.StartsWith("\\\"") && notebookName.EndsWith("\\\"");
 
             string fileNameExpr;
             JupyterText expr;
