@@ -146,7 +146,8 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
         /// </summary>
         private JsonMember CreateCommentedSource(JsonMember existingSource, string ewiMessage)
         {
-            var originalContent = ExtractSourceText(existingSource.Element);
+            // The decoded source keeps its line breaks, so every line after the first is commented too.
+            var originalContent = ExtractSourceText(existingSource.Element).Replace("\n", "\n# ");
             var commentedContent = DbxToJupyterHelper.CreateCommentedSourceText(originalContent, ewiMessage);
 
             // The combined text is re-encoded as one JSON string, so an array-form source becomes
@@ -164,9 +165,9 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
             // Handle string element
             if (element is JsonStringElement stringElement)
             {
-                // Token text still carries its JSON quotes; they are stripped, but escape
-                // sequences inside are left as they are.
-                return JsonUtils.RemoveStartAndFinalQuotes(stringElement.String.Text);
+                // Token text still carries its JSON quotes; it is decoded as a JSON string, so
+                // escape sequences inside become the characters they stand for.
+                return global::System.Text.Json.JsonSerializer.Deserialize<string>(stringElement.String.Text) ?? string.Empty;
             }
 
             // Handle array element (list of strings)
@@ -179,7 +180,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
                     // separator because notebook source lines carry their own newlines.
                     var strings = elements.Value.Element
                         .OfType<JsonStringElement>()
-                        .Select(e => JsonUtils.RemoveStartAndFinalQuotes(e.String.Text))
+                        .Select(e => global::System.Text.Json.JsonSerializer.Deserialize<string>(e.String.Text) ?? string.Empty)
                         .ToList();
                     return string.Join(string.Empty, strings);
                 }
