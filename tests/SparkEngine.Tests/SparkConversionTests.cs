@@ -68,7 +68,7 @@ public sealed class SparkConversionTests : IDisposable
         // The read resolves as pyspark.sql.readwriter's DataFrameReader, so 111's reader replacer gives its option Snowpark's name.
         Assert.Contains(converted, line => line.StartsWith("sales = spark.read.option(\"PARSE_HEADER\", \"true\").csv("));
         // DataFrameReader.format and .load have their declarations (121) and rows (162): 111's reader replacers turn the load into csv.
-        Assert.Contains(converted, line => line.StartsWith("events = spark.read.csv(\"/data/events.csv\")"));
+        Assert.Contains(converted, line => line.StartsWith("events = spark.read.csv(\"@MIGRATION_STAGE/data/events.csv\")"));
         // unix_timestamp has its declaration and row, so its import is converted, not dropped.
         Assert.Contains("from snowflake.snowpark.functions import unix_timestamp, col", converted);
         // spark.sql's literal goes through the SQL engine's Spark conversion (069's SQL-literal task, 111's LiteralSql walk).

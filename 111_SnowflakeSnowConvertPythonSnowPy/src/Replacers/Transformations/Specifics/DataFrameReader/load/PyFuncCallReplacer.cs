@@ -110,20 +110,19 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
             string resultExpr;            
 
             // A relative path "./data/x.csv" becomes "@MIGRATION_STAGE/data/x.csv".
-            if (exprName.StartsWith('.'))
+            if (exprName.StartsWith("./"))
             {
                 resultExpr = $"{MigrationStageName}{exprName[1..]}";
             }
             else if (exprName.StartsWith(ctx.InputPath))
             {
-                // Replace swaps every occurrence of the input path, not only the leading one.
-                resultExpr = exprName.Replace(ctx.InputPath, MigrationStageName);
+                // Only the leading input path is swapped for the stage name.
+                resultExpr = $"{MigrationStageName}{exprName[ctx.InputPath.Length..]}";
             }
             else
             {
-                // Path.Combine uses the host separator, and a rooted exprName makes it return
-                // exprName alone.
-                resultExpr = Path.Combine(MigrationStageName, exprName);
+                // The stage path always uses '/', and a rooted exprName keeps the stage prefix.
+                resultExpr = $"{MigrationStageName}/{exprName.TrimStart('/')}";
             }
 
             // Quoted so that the name emitted through FExpr_Name reads as a string literal.
