@@ -815,9 +815,9 @@ public partial class TSqlLinkedServerMigrationSqlFactory : ITSqlLinkedServerMigr
         }
 
         var renderedArguments = string.Join(", ",
-            arguments.Select(argument => argument.Trim().StartsWith("@", StringComparison.Ordinal)
-                ? argument.Trim().TrimStart('@').ToUpperInvariant()
-                : argument.Trim()));
+            arguments.Select(argument => argument.Trim()).Select(argument => argument.StartsWith("@", StringComparison.Ordinal)
+                ? argument.TrimStart('@').ToUpperInvariant()
+                : argument));
         return $"CALL {target}({renderedArguments})";
     }
 

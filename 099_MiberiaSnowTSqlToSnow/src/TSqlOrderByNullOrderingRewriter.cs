@@ -52,10 +52,14 @@ public static class TSqlOrderByNullOrderingRewriter
         var pagingStart = -1;
         ScanTopLevel(orderKeys, (index, word) =>
         {
+            if (pagingStart >= 0 || !string.Equals(word, OffsetKeyword, StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+
             var preceding = orderKeys[..index].TrimEnd();
-            if (pagingStart < 0 && preceding.Length > 0 &&
-                (char.IsLetterOrDigit(preceding[^1]) || ")]\"'".Contains(preceding[^1])) &&
-                string.Equals(word, OffsetKeyword, StringComparison.OrdinalIgnoreCase))
+            if (preceding.Length > 0 &&
+                (char.IsLetterOrDigit(preceding[^1]) || ")]\"'".Contains(preceding[^1])))
             {
                 pagingStart = index;
             }

@@ -458,10 +458,7 @@ public class TSqlXmlFunctionHandler
             {
                 // The root-name guard wraps the navigation root, not the final chain. A wrong root
                 // name therefore makes every later XMLGET return NULL.
-                navigationRoot = TSqlXmlNodeEmit.Iff(
-                    TSqlXmlNodeEmit.NodeTagMatches(navigationRoot, path.Steps[0].Name),
-                    navigationRoot,
-                    Sql.LiteralExpr(SqlLiteral.Null));
+                navigationRoot = TSqlXmlNodeEmit.NullUnlessTagMatches(navigationRoot, path.Steps[0].Name);
             }
             stepsToWalk = path.StepsToEmit();
         }
@@ -867,10 +864,7 @@ public class TSqlXmlFunctionHandler
         // An absolute path names its root element: an unequal root name makes every later XMLGET
         // return NULL, as in value() and query().
         SqlExpr stepRoot = path.IsAbsolute && path.Steps.Count > 0
-            ? TSqlXmlNodeEmit.Iff(
-                TSqlXmlNodeEmit.NodeTagMatches(document, path.Steps[0].Name),
-                document,
-                Sql.LiteralExpr(SqlLiteral.Null))
+            ? TSqlXmlNodeEmit.NullUnlessTagMatches(document, path.Steps[0].Name)
             : document;
         var steps = path.StepsToEmit();
         var lastStep = steps.Count > 0 ? steps[^1] : null;
@@ -1226,10 +1220,7 @@ public class TSqlXmlFunctionHandler
         // empty sequence.
         // A context-item query selects the document element itself, so its tag is tested instead.
         if (queryPath!.Steps.Count == 0)
-            contextNode = TSqlXmlNodeEmit.Iff(
-                TSqlXmlNodeEmit.NodeTagMatches(contextNode, valuePath.Steps[0].Name),
-                contextNode,
-                Sql.LiteralExpr(SqlLiteral.Null));
+            contextNode = TSqlXmlNodeEmit.NullUnlessTagMatches(contextNode, valuePath.Steps[0].Name);
         else if (!string.Equals(valuePath.Steps[0].Name, queryPath.Steps[^1].Name, StringComparison.Ordinal))
             return true;
 

@@ -105,4 +105,13 @@ public static class TSqlXmlNodeEmit
         // rows instead of failing.
         return Iff(NodeTagMatches(receiver, rootTag), children, Function("ARRAY_CONSTRUCT"));
     }
+
+    /// <summary>
+    /// Builds <c>IFF(GET(node, '@')::STRING = rootTag, node, NULL)</c> - the node only when its tag is the
+    /// given root tag, so every later XMLGET on a node with another tag returns NULL.
+    /// </summary>
+    public static SqlExpr NullUnlessTagMatches(SqlExpr node, string rootTag)
+    {
+        return Iff(NodeTagMatches(node, rootTag), node, Sql.LiteralExpr(SqlLiteral.Null));
+    }
 }

@@ -94,9 +94,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers
             var finallyBlock = PyReplacerUtils.AddReturnNodeToFinally(tryExceptStar.Finally.Value);
             var exceptStarBlocks = PyReplacerUtils.AddReturnNodeToExceptStar(tryExceptStar.Excepts, Py.Literal(1));
             tryExceptStar = tryExceptStar.Copy(mainReturn, exceptStarBlocks, elseClause, finallyBlock);
-            // The rebuilt block replaces only the try, so any statements after it in the original
-            // block are kept.
-            return block.Copy(Sequence.Create(block.Stats.Select((stat, i) => i == 0 ? tryExceptStar : stat).ToList()));
+            return ReplaceFirstStatement(block, tryExceptStar);
         }
 
         private PyBlock ConvertTryExceptsNode(PyTryExcepts tryExcepts, PyBlock block, PySmallStat sessionDeclaration, PySmallStat queryTag)
@@ -106,7 +104,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers
             var elseClause = PyReplacerUtils.AddReturnNodeToElse(tryExcepts.Else.Value);
             var finallyBlock = PyReplacerUtils.AddReturnNodeToFinally(tryExcepts.Finally.Value);
             tryExcepts = tryExcepts.Copy(mainReturn, exceptsWithReturn, elseClause, finallyBlock);
-            return block.Copy(Sequence.Create(block.Stats.Select((stat, i) => i == 0 ? tryExcepts : stat).ToList()));
+            return ReplaceFirstStatement(block, tryExcepts);
         }
 
         /// <summary>
@@ -118,7 +116,16 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers
             var mainReturn = CreateBlockWithReturn(tryFinally.Body, sessionDeclaration, queryTag);
             var tryFinallyBlock = PyReplacerUtils.AddReturnNodeToFinally(tryFinally.Finally);
             tryFinally = tryFinally.Copy(mainReturn, tryFinallyBlock);
-            return block.Copy(Sequence.Create(block.Stats.Select((stat, i) => i == 0 ? tryFinally : stat).ToList()));
+            return ReplaceFirstStatement(block, tryFinally);
+        }
+
+        /// <summary>
+        /// The rebuilt try replaces only the block's first statement, so any statements after it in
+        /// the original block are kept.
+        /// </summary>
+        private static PyBlock ReplaceFirstStatement(PyBlock block, PyStat rebuiltTry)
+        {
+            return block.Copy(Sequence.Create(block.Stats.Select((stat, i) => i == 0 ? rebuiltTry : stat).ToList()));
         }
 
         private PyBlock CreateBlockWithReturn(PyBlock block, PySmallStat sessionDeclaration, PySmallStat queryTag)

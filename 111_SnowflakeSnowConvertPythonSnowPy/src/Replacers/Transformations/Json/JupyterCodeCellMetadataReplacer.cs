@@ -165,9 +165,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
             // Handle string element
             if (element is JsonStringElement stringElement)
             {
-                // Token text still carries its JSON quotes; it is decoded as a JSON string, so
-                // escape sequences inside become the characters they stand for.
-                return global::System.Text.Json.JsonSerializer.Deserialize<string>(stringElement.String.Text) ?? string.Empty;
+                return DecodeJsonString(stringElement.String.Text);
             }
 
             // Handle array element (list of strings)
@@ -180,7 +178,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
                     // separator because notebook source lines carry their own newlines.
                     var strings = elements.Value.Element
                         .OfType<JsonStringElement>()
-                        .Select(e => global::System.Text.Json.JsonSerializer.Deserialize<string>(e.String.Text) ?? string.Empty)
+                        .Select(e => DecodeJsonString(e.String.Text))
                         .ToList();
                     return string.Join(string.Empty, strings);
                 }
@@ -189,6 +187,15 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
             // Any other element kind, or an empty array, yields an empty string, so the commented
             // source holds only the EWI message.
             return string.Empty;
+        }
+
+        /// <summary>
+        /// Token text still carries its JSON quotes; it is decoded as a JSON string, so escape
+        /// sequences inside become the characters they stand for.
+        /// </summary>
+        private static string DecodeJsonString(string tokenText)
+        {
+            return global::System.Text.Json.JsonSerializer.Deserialize<string>(tokenText) ?? string.Empty;
         }
 
         /// <summary>
