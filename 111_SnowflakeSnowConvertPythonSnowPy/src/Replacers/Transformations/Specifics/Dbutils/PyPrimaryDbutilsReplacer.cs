@@ -130,7 +130,7 @@ public class PyPrimaryDbutilsReplacer : PyReplacerBase<PyPrimaryAtomElem, PyPrim
         // is none.
         var funcCall = newPyPrimaryAtom.Tail.OfType<PyTailFuncCall>().FirstOrDefault()?.FuncCall;
         // Special cases
-        if (ContainsUriPathArgument(funcCall))
+        if (funcCall != null && ContainsUriPathArgument(funcCall))
         {
             // The renamed node is still emitted, but it carries the URI path issue.
             newPyPrimaryAtom = AttachEwiMessagesToNode(newPyPrimaryAtom, ctx, symbol,
