@@ -102,6 +102,24 @@ public sealed class SparkConversionTests : IDisposable
     }
 
     [Fact]
+    public void Controller_WarnsOnUdfGivenOnlyItsReturnType()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        File.WriteAllText(Path.Combine(input, "job.py"), """
+            from pyspark.sql.functions import udf
+            from pyspark.sql.types import IntegerType
+
+            add_one = udf(returnType=IntegerType())(lambda x: x + 1)
+            """);
+        var output = Convert(input);
+
+        // A udf call with its return type as its only, keyword, argument has no function to keep: it stays as written
+        // and carries 111's udf warning.
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")),
+            line => line.StartsWith("SPRKPY1073,") && line.Contains(",job.py,in,4,"));
+    }
+
+    [Fact]
     public void Controller_ConvertsJupyterNotebookWithSqlMagicCell()
     {
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;

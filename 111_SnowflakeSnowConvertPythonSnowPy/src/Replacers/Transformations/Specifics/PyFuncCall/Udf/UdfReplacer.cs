@@ -70,12 +70,22 @@ public static class UdfReplacer
         /* Remove the returnType and useArrow arguments; the return type is
             passed again as the return_type keyword argument.
         */
-        var argExprs = ((PyArgsExprs)node.Arguments.Value.Args).ArgExprs
+        if (node.Arguments.Value.Args is not PyArgsExprs argsExprs)
+        {
+            AddEwiMessage(transformedNode, ctx, hasDecoratorParent);
+            return transformedNode;
+        }
+        var argExprs = argsExprs.ArgExprs
             .Select((argExpr, ind) => (argExpr, ind))
             .Where(x => x.ind != argTypeIndex && x.ind != argArrowIndex);
 
         // Only the first remaining argument, the function, is kept; any others besides returnType
-        // and useArrow are dropped. This fails if nothing remains.
+        // and useArrow are dropped. If nothing remains, the call is kept with a warning.
+        if (!argExprs.Any())
+        {
+            AddEwiMessage(transformedNode, ctx, hasDecoratorParent);
+            return transformedNode;
+        }
         var arguments = Py.Arguments(Py.ArgsExprs(Sequence.Create<PyArgExpr, PyComma>(new List<PyArgExpr> { argExprs.First().argExpr }),
                  Py.CommaKwargs(WrapReturnTypeArg(argType))));
         transformedNode = node.Copy(arguments: arguments);
