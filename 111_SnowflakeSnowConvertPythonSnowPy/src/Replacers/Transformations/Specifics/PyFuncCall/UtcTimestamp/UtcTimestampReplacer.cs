@@ -40,9 +40,9 @@ public static class UtcTimestampReplacer
 
     public static PyFuncCall Transform(PyFuncCall node, IPySclReplacerContext ctx, PyFuncCall originalNode)
     {
-        // Starts from originalNode, so when no wrapping is needed any changes already made to node
-        // are discarded.
-        PyFuncCall transformedNode = originalNode;
+        // Starts from node, so when no wrapping is needed any changes already made to node
+        // are kept.
+        PyFuncCall transformedNode = node;
         if (ItNeedsWrapper(node, ctx))
         {
             transformedNode = node.Copy(arguments: FuncCallHelper.WrapSecondParameterWithAFunction(node, "lit"));
