@@ -111,7 +111,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
                 .SelectMany(p => p.Tail.OfType<PyTailFuncCall>()
                         .Where(t => t.FuncCall.Name.Text == "format")
                         .Select(t => ctx.PySymbolResolver.GetSymbolWithParent(t, p)))
-                .Any(symbol => symbol.FullName == "str.format");
+                .Any(symbol => symbol?.FullName == "str.format");
 
             if (hasFormatCall)
             {
