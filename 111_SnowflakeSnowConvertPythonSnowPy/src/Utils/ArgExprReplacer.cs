@@ -45,7 +45,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
                     newSequence[idx] = argExpr;
                     result = argExprs.Copy(argExprs: newSequence);
                 }
-                else if (argExprs.CommaKwargs.HasValue && idx == argExprs.ArgExprs.Count)
+                else if (argExprs.CommaKwargs.HasValue && idx >= argExprs.ArgExprs.Count)
                 {
                     result = argExprs.Copy(commaKwargs: Replace(argExprs.CommaKwargs.Value, idx - argExprs.ArgExprs.Count, expr));
                 }
