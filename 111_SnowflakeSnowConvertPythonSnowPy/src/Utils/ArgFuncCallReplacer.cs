@@ -34,9 +34,9 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
         private static List<PyCommaKwargOrStar> GetModeNode(PyArgInfo[] argsInfo)
         {
             var list = new List<PyCommaKwargOrStar>();
-            // A mode with a single argument is already the first keyword and is not repeated. With
+            // A mode without a name is already the first keyword and is not repeated. With
             // a name and a mode by keyword but exactly one argument, mode is dropped.
-            if (!HasMode(argsInfo) || HasMode(argsInfo) && argsInfo.Count().Equals(1)) return list;
+            if (!HasMode(argsInfo) || !HasName(argsInfo) || argsInfo.Count().Equals(1)) return list;
 
             var node = GetMode(argsInfo);
             list.Add(PyCommaKwargOrStar(node.Expr));
