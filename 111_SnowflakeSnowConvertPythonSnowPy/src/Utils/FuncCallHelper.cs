@@ -305,7 +305,7 @@ internal static class FuncCallHelper
             ["mode"] = (-1, "mode"),
             ["columnNameOfCorruptRecord"] = (-1, "columnNameOfCorruptRecord"),
             ["compression"] = (-1, "COMPRESSION"),
-            ["code"] = (-1, "COMPRESSION")
+            ["codec"] = (-1, "COMPRESSION")
         };
     internal static readonly IDictionary<string, (int Index, string Alias)> JdbcOptionAliasList =
         new Dictionary<string, (int Index, string Alias)>
