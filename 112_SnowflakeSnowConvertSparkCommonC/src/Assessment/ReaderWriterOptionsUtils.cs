@@ -51,12 +51,23 @@ public static class ReaderWriterOptionsUtils
             // Relative or malformed strings, and a null value, throw here and fall through to the
             // catch.
             var uri = new Uri(url);
-            return uri.GetLeftPart(UriPartial.Path);
+            var sanitized = uri.GetComponents(UriComponents.SchemeAndServer | UriComponents.Path, UriFormat.UriEscaped);
+            var semicolon = sanitized.IndexOf(';');
+            if (semicolon >= 0)
+                sanitized = sanitized.Substring(0, semicolon);
+            var at = sanitized.LastIndexOf('@');
+            if (at >= 0)
+            {
+                var start = sanitized.LastIndexOf("//", at, StringComparison.Ordinal);
+                if (start >= 0 && sanitized.IndexOf('/', start + 2, at - start - 2) < 0)
+                    sanitized = sanitized.Remove(start + 2, at - start - 1);
+            }
+            return sanitized;
         }
         catch (Exception)
         {
-            // Not a valid URL, return original
-            return url;
+            // Not a valid URL, return an empty value
+            return string.Empty;
         }
     }
 }
