@@ -28,12 +28,12 @@ namespace Miberia.T12Data.Sql.Ast
     	public readonly TdWithIsolatedLoading WithIsolatedLoading;
     	
     	/// <summary>
-    	/// A node of this type always carries the clause, because every constructor that sets
-    	/// members refuses a null WithIsolatedLoading.
+    	/// Every constructor that sets members refuses a null WithIsolatedLoading, but error
+    	/// nodes leave it unset, so the clause is present only when the member is not null.
     	/// </summary>
     	public bool HasIsolatedLoadingClause()
     	{
-    		return true;
+    		return this.WithIsolatedLoading != null;
     	}
 
         public const string NodeName = "InsertStatementWithIsolatedLoading";
