@@ -242,7 +242,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 			public Builder(TdAlterTableSetResetDown origin = null) : base(origin)
 			{
-				if (origin != null)
+				if (origin?.Keyword != null)
 				{
 					// Only the kind of the keyword is kept, so its comments and location are
 					// dropped unless the node is copied from Origin.
@@ -274,7 +274,8 @@ namespace Miberia.T12Data.Sql.Ast
 			{
 				if (Origin != null)
 				{
-					return Origin.Copy(keyword, CopyTrackerToken);
+					var kept = Origin.Keyword != null && (SetOrResetKeyword)Origin.Keyword.Kind == keyword;
+					return Origin.Copy(kept ? (SetOrResetKeyword?)null : keyword, CopyTrackerToken);
 				}
 
 				try
