@@ -241,7 +241,7 @@ namespace Miberia.T12Data.Sql.Ast
                     // With an origin, the build goes through Copy so the new node stays linked to
                     // the origin through the copy tracker. Only the edited members change, and the
                     // rest, including the double dot, follow Copy's null-means-keep rule.
-                    return Origin.Copy(doubleDot, array.GetValue(), CopyTrackerToken);
+                    return Origin.Copy(doubleDot == Origin.DoubleDot.HasValue ? null : doubleDot, array.GetValue(), CopyTrackerToken);
                 }
                 try
                 {
