@@ -411,42 +411,40 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 413, VisitorRequest.Visit)]
     protected virtual void VisitAtNameExpr(TdAtNameExpr node, TContext ctx)
     {
-        // This calls base, not this. An override of VisitExpr in a class derived from this
-        // provider is therefore skipped for TdAtNameExpr nodes, while the other node types here
+        // This calls this, not base. An override of VisitExpr in a class derived from this
+        // provider therefore also runs for TdAtNameExpr nodes, as the other node types here
         // reach overrides of their parent hooks.
-        base.VisitExpr(node, ctx);
+        this.VisitExpr(node, ctx);
     }
 
     [DelegateRequest(1, 413, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAtNameExpr(TdAtNameExpr node, TContext ctx)
     {
-        // As in the visit hook, base bypasses any derived override of BeforeChildrenExpr for this
+        // As in the visit hook, this reaches any derived override of BeforeChildrenExpr for this
         // node type.
-        base.BeforeChildrenExpr(node, ctx);
+        this.BeforeChildrenExpr(node, ctx);
     }
 
     [DelegateRequest(1, 413, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAtNameExpr(TdAtNameExpr node, TContext ctx)
     {
-        // base binds to the parent class's AfterChildrenExpr directly, so derived overrides of it
-        // do not see TdAtNameExpr nodes.
-        base.AfterChildrenExpr(node, ctx);
+        // The call is virtual, so derived overrides of AfterChildrenExpr also see TdAtNameExpr
+        // nodes.
+        this.AfterChildrenExpr(node, ctx);
     }
 
     [DelegateRequest(1, 413, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAtNameExpr(TdAtNameExpr node, TContext ctx)
     {
-        // base binds to the parent class's EnterNodeExpr, so a derived override of EnterNodeExpr
-        // is not reached from here.
-        base.EnterNodeExpr(node, ctx);
+        // The call is virtual, so a derived override of EnterNodeExpr is reached from here.
+        this.EnterNodeExpr(node, ctx);
     }
 
     [DelegateRequest(1, 413, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAtNameExpr(TdAtNameExpr node, TContext ctx)
     {
-        // base binds to the parent class's ExitNodeExpr, skipping derived overrides of it for this
-        // node type.
-        base.ExitNodeExpr(node, ctx);
+        // The call is virtual, so derived overrides of ExitNodeExpr also run for this node type.
+        this.ExitNodeExpr(node, ctx);
     }
     [DelegateRequest(1, 414, VisitorRequest.Visit)]
     protected virtual void VisitAutoCompress(TdAutoCompress node, TContext ctx)
