@@ -259,11 +259,11 @@ namespace Miberia.T12Data.Sql.Ast
 
             protected override TdPartitionBy BuildImpl()
             {
-                // With an origin, unset flags keep the origin's tokens through Copy; without one,
-                // the emitter decides the defaults.
+                // With an origin, unset flags and flags matching the origin keep the origin's
+                // tokens through Copy; without one, the emitter decides the defaults.
                 if ((this.Origin != null))
                 {
-                    return this.Origin.Copy(lpar: this.lpar, partitioningLevel: this.partitioningLevelBuilder?.Build() ?? this.partitioningLevel, rpar: this.rpar, comma: this.comma, trackerTokenSource: CopyTrackerToken);
+                    return this.Origin.Copy(lpar: this.lpar == this.Origin.Lpar.HasValue ? null : this.lpar, partitioningLevel: this.partitioningLevelBuilder?.Build() ?? this.partitioningLevel, rpar: this.rpar == this.Origin.Rpar.HasValue ? null : this.rpar, comma: this.comma == this.Origin.Comma.HasValue ? null : this.comma, trackerTokenSource: CopyTrackerToken);
                 }
 
                 try
