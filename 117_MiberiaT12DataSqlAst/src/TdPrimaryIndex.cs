@@ -57,7 +57,7 @@ namespace Miberia.T12Data.Sql.Ast
             // This builds the label for assessment reports, taking the UNIQUE text from the source
             // token and uppercasing it. For example, "unique" gives "[Create Table] UNIQUE PRIMARY
             // INDEX", and with no UNIQUE the result is "[Create Table] PRIMARY INDEX".
-            return "[Create Table] " + (this.Unique.HasValue ? $"{this.Unique.Value.Text.ToUpper()} " : string.Empty) + "PRIMARY INDEX";
+            return "[Create Table] " + (this.Unique.HasValue ? $"{this.Unique.Value.Text.ToUpperInvariant()} " : string.Empty) + "PRIMARY INDEX";
         }
 
         #region Node infrastructure
