@@ -23,9 +23,9 @@ namespace Miberia.T12Data.Sql.Ast
 
         /// <summary>
         /// Any language keyword other than SQL flags the routine as out of scope. Error nodes have
-        /// a null Languague, so reading this on one throws.
+        /// a null Languague and are not flagged.
         /// </summary>
-        public bool IsOutOfScope => Languague.Kind != Keyword.SQL;
+        public bool IsOutOfScope => Languague != null && Languague.Kind != Keyword.SQL;
 
 		/// <summary>
 		/// Validates the single member, then chains to the unchecked constructor. The int argument
