@@ -54,9 +54,9 @@ public class TdXmlDeclaration : SqlCompound, IT12DataAst, ISqlPostArgument {
 
             set
             {
-                // Reading Origin here discards the result, and the assignment below always runs.
-                // Any value, including the current one, marks the builder modified.
-                _ = this.Origin;
+                // With an origin, only a value that differs from the current one is stored and
+                // marks the builder modified.
+                if (this.Origin == null || this.inEx != value)
                 {
                     this.inEx = value;
                     this.SetModified();
