@@ -23,8 +23,8 @@ namespace Miberia.T12Data.Sql.Ast {
         /// Assessment category reported for this statement node.
         /// </summary>
         public string GetCategory(IElementsContext elementsContext) {
-            new[] { ".ml", ".mload" }.Any(item => elementsContext.CurrentDetailedConversionEntry.FileName.EndsWith(item,StringComparison.OrdinalIgnoreCase));
-            return "Multi Load";
+            bool isMultiLoad = new[] { ".ml", ".mload" }.Any(item => elementsContext.CurrentDetailedConversionEntry.FileName.EndsWith(item,StringComparison.OrdinalIgnoreCase));
+            return isMultiLoad ? "Multi Load" : "Statement";
         }
         
         /// <summary>
