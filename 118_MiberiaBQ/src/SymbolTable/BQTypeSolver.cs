@@ -59,12 +59,12 @@ namespace Miberia.BQ.SymbolTable
         }
 
         /// <summary>
-        /// Text that parses as a 32-bit integer, after stripping single quotes, is typed INT64;
+        /// Text that parses as a 64-bit integer, after stripping single quotes, is typed INT64;
         /// anything else, including larger integers or decimals, becomes approximate numeric.
         /// </summary>
         protected override SqlSymbolType GetNumericTypeFromLiteralString(string text)
         {
-            if (!Int32.TryParse(text.Trim('\''), out _))
+            if (!Int64.TryParse(text.Trim('\''), out _))
             {
                 return SqlPredefinedTypes.AproxNumeric;
             }
