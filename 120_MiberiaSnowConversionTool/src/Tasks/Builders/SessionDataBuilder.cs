@@ -284,7 +284,7 @@ internal sealed class SessionDataBuilder
             return result;
         }
         // Etl only (no Seldavex)
-        if (string.IsNullOrEmpty(seldavexWspPath) && !string.IsNullOrEmpty(etlWspPath))
+        if (string.IsNullOrEmpty(seldavexPath) && !string.IsNullOrEmpty(etlWspPath))
         {
             var result = new ItemMetadata.Builder();
             result.Add(EtlWorkspaceSetup.CreateEtlWorkspaceSetup(etlWspPath));
