@@ -90,7 +90,7 @@ public class ConversionEndTask : WorkspaceTask
         // "/a/b/x.sql" gives "/a/b".
         var inputDirectory = Directory.Exists(inputPath) ?
             inputPath :
-            inputPath.Substring(0, inputPath.LastIndexOf(Path.DirectorySeparatorChar));
+            inputPath.Substring(0, Math.Max(0, inputPath.LastIndexOf(Path.DirectorySeparatorChar)));
         DeleteWorkspaceFileFromInputDirectory(inputDirectory);
     }
 
