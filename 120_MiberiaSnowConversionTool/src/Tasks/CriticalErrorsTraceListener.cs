@@ -27,7 +27,7 @@ public class CriticalErrorsTraceListener : TraceListener
     public override void TraceEvent(TraceEventCache? eventCache, string source,
         TraceEventType eventType, int id, string exceptionText, params object?[]? args)
     {
-        customLogger.LogCritical(exceptionText);
+        customLogger.LogCritical(args == null ? exceptionText : string.Format(exceptionText, args));
     }
 
     /// <summary>
