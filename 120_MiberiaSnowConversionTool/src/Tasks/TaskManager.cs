@@ -128,7 +128,7 @@ namespace Miberia.Snow.ConversionTool.Tasks
         {
             // Arrange-only mode always writes next to the input, e.g. "C:\src" becomes
             // "C:\src_Processed", whatever OutputPath says.
-            var outputPath = executionParameters.InputPath + "_Processed";
+            var outputPath = Path.TrimEndingDirectorySeparator(executionParameters.InputPath) + "_Processed";
             var reportsPath = Path.Combine(outputPath, "Reports");
             Directory.CreateDirectory(reportsPath);
             var logPath = Path.Combine(reportsPath, $"ArrangeLog.{DateTime.Now:yyyyMMdd.HHmmss}") + ".log";
@@ -655,6 +655,7 @@ namespace Miberia.Snow.ConversionTool.Tasks
                 }
                 catch (ReflectionTypeLoadException)
                 {
+                    throw;
                 }
                 finally
                 {
@@ -847,7 +848,8 @@ namespace Miberia.Snow.ConversionTool.Tasks
         {
             // .miberia sits next to the output folder, e.g. "C:\out\run" gives
             // "C:\out\.miberia".
-            var miberiaDirectoryPath = Path.Combine(executionParameters.OutputPath[..executionParameters.OutputPath.LastIndexOf(Path.DirectorySeparatorChar)], ".miberia");
+            var outputParentPath = Path.GetDirectoryName(Path.TrimEndingDirectorySeparator(executionParameters.OutputPath)) ?? string.Empty;
+            var miberiaDirectoryPath = Path.Combine(outputParentPath, ".miberia");
 
             if (!Directory.Exists(miberiaDirectoryPath))
             {
