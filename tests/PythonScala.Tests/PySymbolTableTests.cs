@@ -64,4 +64,39 @@ public class PySymbolTableTests
             Directory.Delete(work, true);
         }
     }
+
+    [Fact]
+    public void RelativeWildcardImportInPackageInitLoadsWithoutError()
+    {
+        // A package's __init__ module takes everything from its own package.
+        var table = Load("from . import *\n\nlimit = 10\n", "etl.sub.__init__");
+        Assert.Empty(table.ErrorList);
+    }
+
+    // Loads one source as the first test does, with the catalog pointed at a copy of the product's assemblies.
+    private static PySymbolTable Load(string code, string packageName)
+    {
+        var source = PythonParser.Parse(code, packageName);
+        Assert.Empty(source.Errors);
+        var work = Directory.CreateTempSubdirectory("pysymtab").FullName;
+        var appFolder = Directory.CreateDirectory(Path.Combine(work, "app")).FullName;
+        var baseDirectory = AppContext.GetData("APP_CONTEXT_BASE_DIRECTORY");
+        try
+        {
+            foreach (var dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
+                         .Where(f => Path.GetFileName(f) is var n && (n.StartsWith("Snowflake.") || n.StartsWith("Zenletia.") || n.StartsWith("Miberia."))))
+            {
+                File.Copy(dll, Path.Combine(appFolder, Path.GetFileName(dll)));
+            }
+            AppContext.SetData("APP_CONTEXT_BASE_DIRECTORY", appFolder + Path.DirectorySeparatorChar);
+            var table = new PySymbolTable(DumpUtils.GetDumpRepository(), TimeSpan.MaxValue, null, false, false, loadStdLibs: false, usePrepopulated: false);
+            Assert.Single(table.LoadSources(new[] { source }, false, null));
+            return table;
+        }
+        finally
+        {
+            AppContext.SetData("APP_CONTEXT_BASE_DIRECTORY", baseDirectory);
+            Directory.Delete(work, true);
+        }
+    }
 }

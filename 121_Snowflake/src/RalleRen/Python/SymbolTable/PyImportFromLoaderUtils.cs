@@ -28,9 +28,9 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
                 {
                     // We add 1 when the current module is an __init__ package
                     stepsOut = NamesHelper.IsInitModule(ctx.SymbolResolver.Source.Name) ? stepsOut + 1 : stepsOut;
-                    // After the __init__ increment, stepsOut can equal the stack length and make
-                    // this index go out of range.
-                    targetScopeName = scopedPackageNames[stepsOut];
+                    // After the __init__ increment, stepsOut can equal the stack length, so it is
+                    // checked against the length before indexing.
+                    targetScopeName = stepsOut < scopedPackageNames.Length ? scopedPackageNames[stepsOut] : null;
                 }
             }
             
