@@ -490,7 +490,8 @@ public class PyLoaderContext : SearchContext, IPyLoaderContext
         {
             // Discard from the first variable to the position of star.
             // 1, 2.3, c, skip(1) = 2.3, 'c'
-            possibleTypeParameters = tupleType.TypeParameterNames.Skip(varInfo.Index).Distinct().ToArray();
+            possibleTypeParameters = tupleType.TypeParameterNames.Skip(varInfo.Index)
+                .Take(tupleType.TypeParameterNames.Length - (varInfo.Length - 1)).Distinct().ToArray();
         }
 
         // Differing element types collapse to list of any. Identical ones are merged by Distinct
