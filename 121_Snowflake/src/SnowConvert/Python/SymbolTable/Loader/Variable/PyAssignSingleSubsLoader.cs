@@ -24,6 +24,10 @@ namespace Snowflake.SnowConvert.Python.SymbolTable.Loader.Variable
 
             IPySymbol objectSymbol = ctx.SymbolResolver.GetSymbol(objectPath, null);
             IPyScopeSymbol classScope = ctx.SymbolResolver.ResolveType(objectSymbol) as IPyScopeSymbol;
+            if (classScope == null)
+            {
+                return;
+            }
             string fullName = classScope.FullName + "." + varName;
             var typeHint = GetTypeHintName(node, ctx);
             var varKind = GetVariableKind(classScope);
