@@ -15,9 +15,11 @@ namespace Snowflake.SnowConvert.Python.SymbolTable.Loader.Variable
     {
         protected override PyVariableInfo[] GetVariableNames(PyAssignStar node)
         {
-            // Names are filtered before positions are given, so Index and Length count only the
-            // names that were kept.
-            var parts = node.GetNames().Where(n => IsValidVariableName(n)).Select(n => BuildVariableInfo(n)).ToArray();
+            // Positions are taken before names are filtered, so Index and Length count every
+            // target in the pattern.
+            var names = node.GetNames().ToArray();
+            var kept = Enumerable.Range(0, names.Length).Where(i => IsValidVariableName(names[i])).ToArray();
+            var parts = kept.Select(i => BuildVariableInfo(names[i])).ToArray();
             if (parts.Length > 0)
             {
                 // FromStart is true for every target when the first one is not starred; a leading
@@ -26,8 +28,8 @@ namespace Snowflake.SnowConvert.Python.SymbolTable.Loader.Variable
                 for (int i = 0; i < parts.Length; i++)
                 {
                     parts[i].FromStart = reverse;
-                    parts[i].Index = i;
-                    parts[i].Length = parts.Length;
+                    parts[i].Index = kept[i];
+                    parts[i].Length = names.Length;
                 }
             }
             return parts;
