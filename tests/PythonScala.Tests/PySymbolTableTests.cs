@@ -73,6 +73,15 @@ public class PySymbolTableTests
         Assert.Empty(table.ErrorList);
     }
 
+    [Fact]
+    public void ClassDerivedFromImportedClassOfTheSameNameLoadsWithoutError()
+    {
+        // The base is renamed after its import source in the first pass; the second pass looks it up by that name too.
+        var table = Load("from lib import Job\n\nclass Job(Job):\n    pass\n", "etl.jobs");
+        Assert.IsType<PyClassSymbol>(table.Context.SymbolResolver.GetSymbolFromRoot("etl.jobs.Job"));
+        Assert.Empty(table.ErrorList);
+    }
+
     // Loads one source as the first test does, with the catalog pointed at a copy of the product's assemblies.
     private static PySymbolTable Load(string code, string packageName)
     {

@@ -66,6 +66,11 @@ public class PyTailArgumentsLoader : PyLoaderDelegate<PyTailArguments>
             foreach (var name in node.GetNames())
             {
                 var symbolName = CreateInheritanceImportedName(name); 
+                if(ctx.CurrentSymbol.Name == name)
+                {
+                    var sourceFullName = ctx.SymbolResolver.GetSymbols().OfType<PyImportedSymbol>().FirstOrDefault(x => x.Name.Equals(name))?.SourceFullNames.FirstOrDefault();
+                    symbolName = sourceFullName != null ? CreateInheritanceImportedName(sourceFullName) : symbolName;
+                }
                 // Looks up the symbol made in pass 1 by the same "name.*" form and refreshes its
                 // sources before opening it.
                 var currentSymbol = ctx.SymbolResolver.GetSymbolBase(symbolName) as PyImportedSymbol;
