@@ -311,12 +311,10 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
                             typeParameters.Add(TypeParameterNames[j]);
                         }
                     }
-                    // When no parameter name matched, the argument in the same position is used
-                    // instead; this indexes past the end if there are fewer arguments than the
-                    // type names.
+                    // When no parameter name matched, the type argument is kept as written.
                     if (typeParameters.Count == i)
                     {
-                        typeParameters.Add(TypeParameterNames[i]);
+                        typeParameters.Add(typeParameterName[i]);
                     }
                 }
                 return GenericsHelper.BuildGenericName(namePart, typeParameters);
