@@ -27,6 +27,7 @@ public class PyImportedSymbol : PySymbol
 
     public PyImportedSymbol()
     {
+        this.SourceFullNames = new List<string>();
     }
 
     public IList<string> SourceFullNames { get; set; }
