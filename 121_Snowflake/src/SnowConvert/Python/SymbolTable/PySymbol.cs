@@ -92,7 +92,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
         /// </summary>
         public static void RestoreFromJson(string tmpDumpjsonbiJson, IScope symbolResolverRootScope, Origin defaultOrigin, Repository repository)
         {
-            using var stream = new FileStream(tmpDumpjsonbiJson, FileMode.Open);
+            using var stream = new FileStream(tmpDumpjsonbiJson, FileMode.Open, FileAccess.Read);
             PythonSymbolJsonHelper.RestoreFromJsonStream(symbolResolverRootScope, stream, defaultOrigin, repository);
         }
 
