@@ -154,8 +154,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             {
                 OpenLogScope(nameof(GetSymbol), name);
                 // The timeout budget here is based on the scope stack depth. If the stack is
-                // empty, the budget is zero, so the first CheckTimeout throws unless the limit is
-                // unbounded.
+                // empty, the budget falls back to one node.
                 var fullNameSegments = base.ScopeStackCount;
 
                 InitializeTimeout(fullNameSegments);
@@ -545,6 +544,10 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             {
                 //SimpleName of a symbol inside a _SpecialErrorPackage
                 return CreateUnResolvedSymbol(name, symbol.Name, null, $"could not find the type for '{name}'");
+            }
+            else
+            {
+                return null;
             }
 
             symbol = GetSymbolFromImportedSymbol(symbol, ctx: ctx);
@@ -1496,10 +1499,10 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             // The budget scales with the amount of work. For example, a 50 ms per-node timeout
             // with 12 nodes gives a deadline 600 ms from now. The result is cast to int, so a very
             // large product would overflow.
-            var timeoutInMilliseconds = (int)Math.Round(TimeoutPerNode.TotalMilliseconds * nodesToResolve);
-            // Environment.TickCount is a signed 32-bit millisecond counter that wraps, so the
-            // deadline is compared in that same unit.
-            TimeoutOccursAt = Environment.TickCount + timeoutInMilliseconds;
+            var timeoutInMilliseconds = (int)Math.Round(TimeoutPerNode.TotalMilliseconds * Math.Max(nodesToResolve, 1));
+            // Environment.TickCount64 is a 64-bit millisecond counter, so the deadline is
+            // compared in that same unit.
+            TimeoutOccursAt = Environment.TickCount64 + timeoutInMilliseconds;
         }
 
         private void CheckTimeout()
@@ -1512,7 +1515,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             // This throws instead of returning, so the private recursion unwinds all the way to
             // the public wrapper. The wrapper logs the exception and returns null or an empty
             // result.
-            if (Environment.TickCount >= TimeoutOccursAt)
+            if (Environment.TickCount64 >= TimeoutOccursAt)
                 throw new TimeoutException("Symbol resolution has timed out.");
         }
 
@@ -1536,9 +1539,8 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             var nodeTypeName = node?.GetType().FullName ?? "NoNodeType";
             log.AppendLine($"Node type: {nodeTypeName}");
 
-            // Source is used without a null check here. For a node, a null Source throws inside
-            // the logger and replaces the original error.
-            var lineResult = node?.GetLine(Source.GetLocatorToken()) ?? "NoLineNumber";
+            // The line is looked up only when Source is set.
+            var lineResult = (Source != null ? node?.GetLine(Source.GetLocatorToken()) : null) ?? "NoLineNumber";
             log.AppendLine($"Line: {lineResult}");
 
             var statement = node?.Print() ?? "NoStatement";
@@ -2822,7 +2824,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
                 // This maps a type parameter to its concrete argument by position. For a class
                 // declared with parameters [K, V] and concrete names [str, int], a __getitem__
                 // typed V gives int.
-                var parameterNameIndex = Array.IndexOf(genericTypeNames, symbol.Name);
+                var parameterNameIndex = Array.IndexOf(genericTypeNames, symbol?.Name ?? name);
                 if (parameterNameIndex >= 0 && parameterNameIndex < concreteTypeNames.Length)
                 {
                     var concreteTypeParameter = concreteTypeNames[parameterNameIndex];
