@@ -169,7 +169,9 @@ public sealed class PySymbolTable : Snowflake.Common.SymbolTable.SymbolTable
     /// </summary>
     private void ExecuteSymbolLoaderVisitors<T>(IReadOnlyCollection<T> sources, bool isFinalLoading) where T : AstSource
     {
-        var tranformationVisitors = new Zenletia.Common.Tools.Transform.TransformationVisitors(new CompositionContainer(new ApplicationCatalog(), true));
+        using var catalog = new ApplicationCatalog();
+        using var container = new CompositionContainer(catalog, true);
+        var tranformationVisitors = new Zenletia.Common.Tools.Transform.TransformationVisitors(container);
         try
         {
             _context!.Iteration = 0;
