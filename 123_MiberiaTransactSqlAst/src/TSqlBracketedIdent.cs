@@ -68,8 +68,8 @@ namespace Miberia.Transact.Sql.Ast
 		}
 
 		/// <summary>
-		/// The loop counts up to three leading '[' characters, and the same number is assumed to
-		/// close at the end. Example: "[[a]]" gives start 2 and checks one character ("a") for
+		/// The loop counts up to three leading '[' characters, and the same number must close at
+		/// the end. Example: "[[a]]" gives start 2 and checks one character ("a") for
 		/// stray brackets. The length check runs before indexing, so one-character input returns
 		/// false.
 		/// </summary>
@@ -77,8 +77,11 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			int start = 0, end = ident.Length;
 			while (start < end && start < 3 && ident[start] == '[') ++start;
+			int close = 0;
+			while (close < start && close < end && ident[end - 1 - close] == ']') ++close;
 			return
 				end >= 2 &&
+				end >= start * 2 && close == start &&
 				ident[0] == '[' && ident[end - 1] == ']' &&
 				ident.IndexOfAny(new char[] {'[', ']' }, start, end - (start * 2)) < 0;
 		}
