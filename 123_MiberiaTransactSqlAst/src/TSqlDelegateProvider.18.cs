@@ -19,11 +19,11 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 342, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInsertIntoValues(TSqlInsertIntoValues node, TContext ctx)
         {
-            // Unlike the other hooks here, this one calls the base class hook of the same name
-            // instead of the hook of a more general node kind. Any handling the base visitor gives
+            // Like the other hooks here, the cast to SqlInsertIntoValues selects the general hook
+            // of the same name, including any override of it. Any handling the base visitor gives
             // this node at exit therefore still runs. An override that skips this call also skips
             // that handling.
-            base.ExitNodeInsertIntoValues(node, ctx);
+            ExitNodeInsertIntoValues((SqlInsertIntoValues)node, ctx);
         }
 
 
