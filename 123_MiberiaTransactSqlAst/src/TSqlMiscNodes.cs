@@ -259,7 +259,7 @@ namespace Miberia.Transact.Sql.Ast
 				start = 2;
 			// The literal needs at least two quote characters after the prefix, so "''" decodes to
 			// the empty string while "'" or "N'" yields null.
-			if (literal.Length < start + 2 || literal[start - 1] != '\'' || literal[literal.Length - 1] != '\'')
+			if (literal.Length < start + 1 || literal[start - 1] != '\'' || literal[literal.Length - 1] != '\'')
 				return null;
 			var sb = new System.Text.StringBuilder(literal.Length);
 			int endExclusive = literal.Length - 1;

@@ -142,6 +142,20 @@ public class TransactSqlParserTests
     }
 
     [Fact]
+    public void EmptyStringLiteralBeforeEqualsIsAColumnAlias()
+    {
+        const string sql = "SELECT '' = 1 FROM t;";
+        var source = ParseScript(sql);
+
+        Assert.Empty(source.Errors);
+        var select = Assert.IsType<SqlSelect>(Assert.Single(Statements(Assert.Single(Batches(source)))));
+        var alias = Assert.Single(select.Descendants().OfType<TSqlExprAlias>());
+        Assert.Equal("1", Squash(Print(alias.Expr)));
+
+        AssertWritesBack(source, sql);
+    }
+
+    [Fact]
     public void BatchWithSyntaxErrorReportsItAndTheOtherStatementsStillParse()
     {
         const string sql = "SELECT a FROM t;\nSELECT FROM WHERE;\nGO\nUPDATE t SET a = 1 WHERE b = 2;";
