@@ -17,7 +17,7 @@ namespace Miberia.Transact.Sql.Ast
         /// uses the same code.
         /// </summary>
         Serializable = 504,
-        Readcommitted = Keyword.Readuncommitted,
+        Readcommitted = Keyword.Readcommitted,
         Tablock = Keyword.Tablock,
         Tablockx = Keyword.Tablockx,
         Paglock = Keyword.Paglock,
