@@ -37,7 +37,7 @@ public class AiContextBuilder : IAiContextBuilder
         this.migrationDataService = migrationDataService;
         // Output_AI is placed next to the output folder, for example "C:\run\out" gives
         // "C:\run\Output_AI". For a root path with no parent, it goes inside the output folder.
-        aiOutputPath = Path.Combine(Path.GetDirectoryName(migrationDataService.OutputPath) ?? migrationDataService.OutputPath, "Output_AI");
+        aiOutputPath = Path.Combine(Path.GetDirectoryName(Path.TrimEndingDirectorySeparator(migrationDataService.OutputPath)) ?? migrationDataService.OutputPath, "Output_AI");
         // Output paths are matched case-insensitively, matching the lookup done by Build.
         filesToFix = new(StringComparer.OrdinalIgnoreCase);
         inputFiles = new(StringComparer.OrdinalIgnoreCase);
