@@ -86,8 +86,9 @@ public class CoCoCliApi
 
             return process.ExitCode == 0;
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            logger?.LogError($"Cortex CLI process failed: {ex}");
             return false;
         }
     }
