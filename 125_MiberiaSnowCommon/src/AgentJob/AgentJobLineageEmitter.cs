@@ -196,7 +196,7 @@ public class AgentJobLineageEmitter
             return 0;
         }
 
-        // This is null when the command does not start with sqlcmd or has no -Q, as with sqlcmd -i
+        // This is null when the command does not start with sqlcmd or has no -Q or -q, as with sqlcmd -i
         // script.sql. No entry is emitted then.
         var query = ExtractSqlcmdQuery(step.Command);
         if (query == null)
@@ -352,10 +352,10 @@ public class AgentJobLineageEmitter
 
     /// <summary>
     /// Extracts the SQL query from a SQL Agent CmdExec step that runs SQLCMD.
-    /// Returns null if the command is not SQLCMD or has no -Q argument.
+    /// Returns null if the command is not SQLCMD or has no -Q (or -q) argument.
     /// </summary>
     public static string? ExtractSqlcmdQuery(string command) =>
-        ExtractSqlcmdArg(command, "-Q");
+        ExtractSqlcmdArg(command, "-Q") ?? ExtractSqlcmdArg(command, "-q");
 
     /// <summary>
     /// Extracts the value of a SQLCMD argument from a full command string.
@@ -374,11 +374,11 @@ public class AgentJobLineageEmitter
             return null;
         }
 
-        // The flag must follow a space, and the first match wins, ignoring case, so -s also
-        // matches -S. The value may follow directly or after spaces: -SSRV1 and -S SRV1 both give
+        // The flag must follow a space and match case exactly, so -s does not match -S, and the
+        // first match wins. The value may follow directly or after spaces: -SSRV1 and -S SRV1 both give
         // SRV1.
         var flag = " " + argFlag;
-        var flagIdx = trimmed.IndexOf(flag, StringComparison.OrdinalIgnoreCase);
+        var flagIdx = trimmed.IndexOf(flag, StringComparison.Ordinal);
         if (flagIdx < 0)
         {
             return null;
