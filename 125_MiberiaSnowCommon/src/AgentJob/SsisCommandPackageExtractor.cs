@@ -6,15 +6,15 @@ namespace Miberia.Snow.Common.AgentJob;
 public static class SsisCommandPackageExtractor
 {
     /// <summary>
-    /// Captures up to the next double quote, so an unquoted path runs to the first quote or the end
-    /// of the command, spaces and following switches included.
+    /// A quoted path is captured up to the next double quote; an unquoted path runs to the next
+    /// switch, a quote or the end of the command, spaces included.
     /// </summary>
     private static readonly Regex FilePattern = new Regex(
-        @"/FILE\s+""?([^""]+)""?",
+        @"/FILE\s+(?<q>"")?((?(q)[^""]+|[^""]+?(?=\s+/|""|$)))""?",
         RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
     private static readonly Regex IsServerPattern = new Regex(
-        @"/ISSERVER\s+""?\\?([^""]+)""?",
+        @"/ISSERVER\s+(?<q>"")?\\?((?(q)[^""]+|[^""]+?(?=\s+/|""|$)))""?",
         RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
     /// <summary>
