@@ -19,7 +19,7 @@ public static class TsqlCommandReferenceExtractor
     /// name can be read from those.
     /// </summary>
     private static readonly Regex ExecPattern = new Regex(
-        @"(?:EXEC(?:UTE)?)\s+(?![(@'])((?:\[[\w\s]+\]|""[\w\s]+""|[\w]+)(?:\.(?:\[[\w\s]+\]|""[\w\s]+""|[\w]+))*)",
+        @"\b(?:EXEC(?:UTE)?)\s+(?![(@'])((?:\[[\w\s]+\]|""[\w\s]+""|[\w]+)(?:\.(?:\[[\w\s]+\]|""[\w\s]+""|[\w]+))*)",
         RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
     private static readonly Regex InsertPattern = new Regex(
