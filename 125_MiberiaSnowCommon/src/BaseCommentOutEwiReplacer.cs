@@ -82,7 +82,7 @@ public abstract class BaseCommentOutEwiReplacer<TDelegator, TContext> :
 
         // Passes both the original and the result, which are the same instance unless the hook
         // replaced it.
-        codeUnitStateHandler.UpdateCodeUnitContextFlags(node, result, ctx);
+        codeUnitStateHandler?.UpdateCodeUnitContextFlags(node, result, ctx);
 
         return true;
     }
@@ -97,7 +97,7 @@ public abstract class BaseCommentOutEwiReplacer<TDelegator, TContext> :
     }
 
     /// <summary>
-    /// Optional import, but EnterNode and ReplaceNode call it without a null check.
+    /// Optional import; EnterNode and ReplaceNode skip it when it is absent.
     /// </summary>
     [Import("Unit", AllowDefault = true)]
     private ISqlCodeUnitStateHandler codeUnitStateHandler;
@@ -109,7 +109,7 @@ public abstract class BaseCommentOutEwiReplacer<TDelegator, TContext> :
     {
         // The code unit is registered before base entry so later handling on this node can find
         // it.
-        codeUnitStateHandler.AddCodeUnit(node, ctx);
+        codeUnitStateHandler?.AddCodeUnit(node, ctx);
         base.EnterNode(node, ctx);
     }
 }
