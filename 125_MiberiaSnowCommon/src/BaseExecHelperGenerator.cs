@@ -42,10 +42,9 @@ public abstract class BaseExecHelperGenerator<T> : JsHelperGenerator, IExecHelpe
         Dictionary<CommentPos, List<IComment>>? originalComments = null, 
         bool isErrorHandler = false, string? catchExecFunction = null)
     {
-        // When ctx.Bindings is null, ?.Count is null and null != 0 is true, so a null list counts
-        // as having bindings, and InitializeArgumentListForExecCall then passes null to
-        // ArrayLiteral.
-        var hasBindings = ctx.Bindings?.Count != 0;        
+        // When ctx.Bindings is null, the count is taken as 0, so a null list counts as having
+        // no bindings and InitializeArgumentListForExecCall adds no bindings array.
+        var hasBindings = (ctx.Bindings?.Count ?? 0) != 0;
         comments = [];
         HandleBindingsWithMissingDependencies(node, ctx, comments, hasBindings);
         var prettyQuery = CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, true, false,
