@@ -67,7 +67,7 @@ namespace Miberia.Snow.Common
         /// </summary>
         public virtual void AddCodeUnit<TDelegator, TContext>(TDelegator node, TContext ctx) where TDelegator : class, ICompound where TContext : ToSnowContext
         {
-            if (!ShouldCount(node, ctx))
+            if (topLevelCalculator == null || !ShouldCount(node, ctx))
                 return;
 
             // The identity is built before the information because the calculator needs it to
@@ -98,7 +98,7 @@ namespace Miberia.Snow.Common
         {
             ctx.VerifySemanticError((ICompound)ctx.OriginalNode, result);
 
-            if (!ShouldCount(node, ctx))
+            if (topLevelCalculator == null || !ShouldCount(node, ctx))
                 return;
 
             var objectKind = ObjectDefinition.GetTopLevelType(node, ctx);
