@@ -23,4 +23,9 @@ public class ColumnInformation
         return obj is ColumnInformation column
             && ID.Equals(column.ID);
     }
+
+    public override int GetHashCode()
+    {
+        return ID?.GetHashCode() ?? 0;
+    }
 }
