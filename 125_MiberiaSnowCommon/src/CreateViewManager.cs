@@ -82,12 +82,11 @@ public class CreateViewManager : ICreateViewManager, IGeneratedViewsInventory
         fileSystem.Directory.CreateDirectory(outputDirectory);
 
         // FileMode.Create truncates any existing file, so a rerun replaces the earlier output.
-        using var stream = new FileStream(
+        using var stream = fileSystem.File.Open(
             filePath,
             FileMode.Create,
             FileAccess.Write,
-            FileShare.None,
-            bufferSize: 81920);
+            FileShare.None);
         using var writer = new StreamWriter(stream, new System.Text.UTF8Encoding(false));
         writer.WriteLine(text);
     }
