@@ -112,9 +112,9 @@ namespace Miberia.Snow.Common
 
                 try
                 {
-                    // The expression is escaped, so its characters are taken literally. Any
+                    // The expression is used as a regular expression pattern. Any
                     // case-insensitive substring match counts, so "ID" also matches "CUSTOMER_ID".
-                    var customRegex = new Regex(Regex.Escape(regex), RegexOptions.IgnoreCase);
+                    var customRegex = new Regex(regex, RegexOptions.IgnoreCase);
                     if (customRegex.IsMatch(columnName))
                     {
                         // Array order decides, and the first matching entry wins. Place narrower
