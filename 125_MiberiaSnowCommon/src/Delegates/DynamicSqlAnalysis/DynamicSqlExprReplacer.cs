@@ -176,10 +176,23 @@ namespace Miberia.Snow.Common.Delegates.DynamicSqlAnalysis
 
         private static bool PrintedBranchHasBareWrap(string printed, string bareVarName)
         {
-            // The marker is matched as a prefix, so any bare-wrap comment starting with this
-            // variable name counts.
+            // The marker counts only when the variable name is not continued by further name
+            // characters, so a longer variable name sharing this prefix does not match.
             var marker = "/*<<BARE:" + bareVarName;
-            return printed.Contains(marker, StringComparison.Ordinal);
+            var start = printed.IndexOf(marker, StringComparison.Ordinal);
+            while (start >= 0)
+            {
+                var end = start + marker.Length;
+                if (end >= printed.Length || !IsBareNameChar(printed[end]))
+                    return true;
+                start = printed.IndexOf(marker, start + 1, StringComparison.Ordinal);
+            }
+            return false;
+        }
+
+        private static bool IsBareNameChar(char c)
+        {
+            return char.IsLetterOrDigit(c) || c == '_' || c == '$' || c == '#' || c == '@';
         }
 
         private static void StampInvalidResolvedQuery(IExpressionEvalResult evaluated, DynamicSqlAnalysisContext ctx)
