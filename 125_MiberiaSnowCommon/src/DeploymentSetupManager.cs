@@ -89,7 +89,7 @@ public class DeploymentSetupManager : IDeploymentSetupManager, ILineageCheckpoin
             file.WriteLine(message);
         }
 
-        foreach (var statement in statements)
+        foreach (var statement in statements.Reverse())
         {
             // Each statement is given its terminator before pretty printing, and a blank line
             // separates statements.
