@@ -59,18 +59,19 @@ public class EvaluatedExpression : IExpressionEvalResult, IBackPropOrigin
         switch (Confidence)
         {
             case VariableConfidence.Certain:
-                // Values are not deduplicated here, so identical branches yield the same string
-                // more than once.
+                // A certain result yields at most its single resolved value.
                 if (ResolvedValue is not null)
                     yield return ResolvedValue;
                 break;
             case VariableConfidence.Conditional:
                 if (BranchResults is not null)
                 {
+                    var seen = new HashSet<string>();
                     foreach (var branch in BranchResults)
                     {
                         foreach (var v in branch.GetAllResolvedValues())
-                            yield return v;
+                            if (seen.Add(v))
+                                yield return v;
                     }
                 }
                 break;
