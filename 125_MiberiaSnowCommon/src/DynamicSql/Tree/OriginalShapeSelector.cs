@@ -322,7 +322,7 @@ internal static class OriginalShapeSelector
 
             if (!isNameless && !onChain
                 && !string.IsNullOrEmpty(marker.OriginalInnerText)
-                && !EqualIgnoringWhitespace(Flatten(marker.Children), marker.OriginalInnerText))
+                && ContentDiffersFromOriginal(marker))
             {
                 return true;
             }
