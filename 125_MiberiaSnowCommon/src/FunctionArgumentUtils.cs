@@ -70,10 +70,10 @@ public static class FunctionArgumentUtils
         };
 
     /// <summary>
-    /// ArgumentList is dereferenced without a null check here, unlike GetFirstArgumentOfType below.
+    /// A missing ArgumentList gives null here, as in GetFirstArgumentOfType below.
     /// </summary>
     public static Miberia.AnsiSql.AST.SqlArgumentBase? GetArgumentAt(this Miberia.AnsiSql.AST.SqlFunctionExpr functionExpr, int position)
-        => functionExpr.ArgumentList.Arguments.GetArgumentAt(position);
+        => functionExpr.ArgumentList?.Arguments.GetArgumentAt(position);
 
     public static T? GetArgumentAt<T>(this Miberia.AnsiSql.AST.SqlFunctionExpr functionExpr, int position)
         where T : class
