@@ -75,6 +75,11 @@ public abstract class HelperFilesManager<T> : IUsedHelpersInventory
 
         foreach (var helper in UsedHelpers)
         {
+            if (helper.FileName == null)
+            {
+                continue;
+            }
+
             string udfTag = objectTaggingProvider.GetObjectUdfTagComment();
             var dbSystemFolder = fileSystem.Path.Combine(helpersFolder, helper.DatabaseMgmtSystem.ToString());
             var fullHelperFilePath = fileSystem.Path.Combine(dbSystemFolder, helper.FileName);
