@@ -60,11 +60,11 @@ public static class JoinConditionUtils
         tableReference = joinElement.TableReference2.Value;
         switch (joinElement)
         {
-            // The cast assumes the specification is an ON condition; any other specification
-            // throws InvalidCastException here.
+            // Only an ON condition yields an expression; any other or missing specification
+            // returns null.
             case SqlNaturalQualifiedJoin sqlNaturalQualifiedJoin:
                 joinType = GetJoinType(sqlNaturalQualifiedJoin.Type.Value);
-                return ((SqlOnCondition)sqlNaturalQualifiedJoin.Specification.Value).Condition;
+                return (sqlNaturalQualifiedJoin.Specification.Value as SqlOnCondition)?.Condition;
             case SqlCrossJoin:
                 // Cross join cannot have an specified join condition
                 joinType = JoinType.CROSS;
@@ -103,6 +103,9 @@ public static class JoinConditionUtils
         {
             case SqlEql sqlEql:
                 return GetNewEqualOperation(sqlEql, joinData, appliedSchema);
+
+            case SqlEvaluationOperation sqlComparison when expression is SqlLtEq or SqlLt or SqlGtEq or SqlGt or SqlDifferent or SqlNotEq:
+                return GetNewEqualOperation(sqlComparison, joinData, appliedSchema);
 
             case SqlEvaluationOperation sqlEvaluationOperation:
                 {
@@ -204,12 +207,11 @@ public static class JoinConditionUtils
         var firstName = (secondTableReference.GetTableAlias() ?? secondTableReference.GetName())
             .GetName(NameFormat.SimpleQualified);
 
-        // Both the left and right parts of the qualified name are checked, so the column matches
-        // whether the qualifier sits in either position.
+        // Only the left part of the qualified name, the qualifier, decides the match; the right
+        // part is the column name.
         bool isLeftPart = SameTableReference(firstName, qualifiedCondition.GetLeftPart().GetName(NameFormat.SimpleQualified), appliedSchema);
-        bool isRightPart = SameTableReference(firstName, qualifiedCondition.GetRightPart().GetName(NameFormat.SimpleQualified), appliedSchema);
 
-        return isLeftPart || isRightPart;
+        return isLeftPart;
     }
 
     private static SqlExpr AddExpressionJoinToValue(SqlExpr? conditionPart, SqlExpr otherPart, JoinElementData joinData, string? appliedSchema)
