@@ -53,7 +53,7 @@ public static class ListExtensions
         var isValidJson = true;
         try
         {
-            JsonDocument.Parse(jsonFormat);
+            using (JsonDocument.Parse(jsonFormat)) { }
             list.Add((key, resultText));
         }
         catch
