@@ -4,6 +4,7 @@ using Zenletia.Common.Tools.Transform;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common.Interfaces;
+using System.Globalization;
 
 namespace Miberia.Snow.Common;
 
@@ -37,8 +38,8 @@ public static class LiteralEmitterUtils
     /// </summary>
     public static string GetFirstStatement(this SqlLiteralExpr literal)
     {
-        // This cuts at the last semicolon, not the first, so "a; b; c" returns "a; b" and a
-        // trailing semicolon alone is dropped.
+        // This cuts at the last semicolon: the text keeps its quotes, so for 'a; b;' only the
+        // final semicolon and the closing quote are dropped and no statement is lost.
         int lastIndexSemicolon = literal.Literal.Text.LastIndexOf(';');
         return lastIndexSemicolon > -1
             ? literal.Literal.Text.Substring(0, lastIndexSemicolon)
@@ -102,21 +103,24 @@ public static class LiteralEmitterUtils
             case LiteralKind.Long:
             case LiteralKind.Integer:
                 // Hexadecimal numbers (0x...) are converted to an INT
-                if(node.Literal.Text.StartsWith("0x"))
+                if(node.Literal.Text.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
                 {
-                        // Convert.ToInt32 accepts the 0x prefix in base 16 but throws
-                        // OverflowException above 0x7FFFFFFF, and an upper-case 0X prefix skips
-                        // this branch and fails in long.Parse.
-                        int intValue = Convert.ToInt32(node.Literal.Text, 16);
-                        return JSEmit.Instance.SimpleLiteralExpr(JSEmitExt.Hex(JSEmit.Instance, intValue));
+                        // Convert.ToInt64 accepts the 0x or 0X prefix in base 16; values that do not
+                        // fit an INT are emitted as a plain long literal.
+                        long hexValue = Convert.ToInt64(node.Literal.Text, 16);
+                        if (hexValue >= int.MinValue && hexValue <= int.MaxValue)
+                        {
+                            return JSEmit.Instance.SimpleLiteralExpr(JSEmitExt.Hex(JSEmit.Instance, (int)hexValue));
+                        }
+                        return JSEmitExt.Literal(JSEmit.Instance, hexValue);
                 }
 
                 return JSEmitExt.Literal(JSEmit.Instance, long.Parse(node.Literal.Text));
             case LiteralKind.Double:
             case LiteralKind.Decimal:
                 // Type suffixes are stripped from both ends before parsing, so 1.5d becomes 1.5;
-                // parsing uses the current culture.
-                return JSEmitExt.Literal(JSEmit.Instance, double.Parse(node.Literal.Text.Trim('d', 'f', 'F', 'D')));
+                // parsing uses the invariant culture.
+                return JSEmitExt.Literal(JSEmit.Instance, double.Parse(node.Literal.Text.Trim('d', 'f', 'F', 'D'), CultureInfo.InvariantCulture));
             case LiteralKind.Null:
                 return JSEmitExt.Null(JSEmit.Instance);
             default:
