@@ -19,7 +19,7 @@ public class LocationService : ILocationService
     private readonly ILogger? logger;
 
     [ImportingConstructor]
-    public LocationService(ILogger? logger = null)
+    public LocationService([Import(AllowDefault = true)] ILogger? logger = null)
     {
         this.logger = logger;
     }
