@@ -118,7 +118,7 @@ namespace Miberia.Snow.Common.Mapping
             if (originalOffsets is null) return parsedOffset;
 
             // Offsets past the end of the map have no original position.
-            if (parsedOffset < 0) return 0;
+            if (parsedOffset < 0) return -1;
             // A parsed offset past the map returns -1, which callers treat as out of range.
             return parsedOffset >= originalOffsets.Count ? -1 : originalOffsets[parsedOffset];
         }
