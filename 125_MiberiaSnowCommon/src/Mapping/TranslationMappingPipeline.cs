@@ -148,7 +148,7 @@ internal sealed class TranslationMappingPipeline : ITranslationMappingPipeline
         // The input path may name one file or a directory; for a file its containing directory is
         // the root.
         string inputDir = Path.GetFullPath(File.Exists(inputPath)
-            ? Path.GetDirectoryName(inputPath)!
+            ? Path.GetDirectoryName(Path.GetFullPath(inputPath))!
             : inputPath);
 
         string fullSource = Path.GetFullPath(sourceFileName);
