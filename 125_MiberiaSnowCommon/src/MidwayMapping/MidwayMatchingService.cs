@@ -101,7 +101,7 @@ namespace Miberia.Snow.Common.MidwayMapping
                 // Normalized the same way as the indexes, so the check against claimed paths lines
                 // up.
                 var normalizedPath = MidwayMappingHelper.NormalizeRelativePath(userFile, input.ProjectRoot);
-                if (!matchedUserFilePaths.Contains(normalizedPath))
+                if (matchedUserFilePaths.Add(normalizedPath))
                 {
                     string snowflakeCanonicalId = null;
                     if (
