@@ -141,7 +141,7 @@ public class ObjectTaggingProvider : IObjectTaggingProvider
               .Replace("<SnowConvertMinorVersion>", matches.Groups.Values.ElementAt(2).Value)
               .Replace("<SnowConvertPatchVersion>", matches.Groups.Values.ElementAt(3).Value)
               .Replace("<Component>", component)
-              .Replace("<ConversionDate>", dateTimeProvider.GetDateTime().ToString("MM/dd/yyyy"))
+              .Replace("<ConversionDate>", (dateTimeProvider?.GetDateTime() ?? DateTime.Now).ToString("MM/dd/yyyy"))
               .Replace("<Domain>", GetDomain())
               .Replace("<MigrationId>", migrationDataService.MigrationId)
               .Replace("\n", string.Empty)
