@@ -183,6 +183,10 @@ namespace Miberia.Snow.Common
             // directory once before any further work.
             resolvedInputPath ??= ResolveInputDirectory();
             var inputDirectoryFullPath = fileSystem.Path.GetFullPath(resolvedInputPath);
+            if (inputDirectoryFullPath.Length > (fileSystem.Path.GetPathRoot(inputDirectoryFullPath)?.Length ?? 0))
+            {
+                inputDirectoryFullPath = inputDirectoryFullPath.TrimEnd(fileSystem.Path.DirectorySeparatorChar, fileSystem.Path.AltDirectorySeparatorChar);
+            }
             // Plain text removal of the input directory; the file path must be in the same
             // full-path form for it to match.
             var relativePath = fileSystem.Path.GetDirectoryName(fileName)!.Replace(inputDirectoryFullPath, string.Empty).TrimStart(fileSystem.Path.DirectorySeparatorChar);
