@@ -20,11 +20,12 @@ public static class ParenthesizedExprTransformer
             {
                 var arrayLiteral = exprTarget.GetBuilder(JSArrayLiteral.Factory);
                 listExpr.SetTarget(arrayLiteral.ExprsBuilder, ctx);
+                return;
             }
             // An empty list produces nothing; the target is left unset.
             if (node.Expr.First is not { } singleExpr)
                 return;
-            // This also runs after the array case and sends the first element to the same slot.
+            // A single expression is sent to the slot directly.
             singleExpr.SetTarget(exprTarget, JSDefaults.DefaultExpression, ctx);
         }
         else if (target is ISequenceBuilder<JSExpr> exprsTarget)
