@@ -115,6 +115,12 @@ public class AggregateSubqueryCardinalityGate : ICardinalityGate
             temp => string.Equals(temp.TempTable, tableName, StringComparison.OrdinalIgnoreCase));
         if (temp != null)
         {
+            // The subquery's own filter cannot be combined with the defining filter here.
+            if (body.WhereClause?.Condition != null)
+            {
+                return false;
+            }
+
             node = PredicateNode.Cardinality(
                 temp.BaseTable, aggregate, op, operand, temp.Filter);
             columns = temp.FilterColumns;
