@@ -101,8 +101,8 @@ public static class ParameterRangeInversion
 
         // Type and operand are picked by kind, not by position, so cast(x AS T) and convert(T, x)
         // both resolve.
-        var typeName = arguments.FirstOrDefault(IsType)?.Type;
-        var narrowed = arguments.FirstOrDefault(argument => !IsType(argument));
+        var typeName = arguments.FirstOrDefault(argument => argument != null && IsType(argument))?.Type;
+        var narrowed = arguments.FirstOrDefault(argument => argument != null && !IsType(argument));
         if (string.IsNullOrEmpty(typeName) || narrowed == null)
         {
             return null;
