@@ -72,6 +72,30 @@ public sealed class TestbedMiningTests : IDisposable
         Assert.Contains(procedure.Branches, branch => branch.ConstructKind == "IF" && branch.PredicateText == "p_limit > 100");
     }
     [Fact]
+    public async Task Conversion_MinesAValueOnTheLeftWithTheOperatorFlipped()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "source")).FullName;
+        var artifacts = Directory.CreateDirectory(Path.Combine(root, "artifacts")).FullName;
+        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE customers (id integer PRIMARY KEY, tier integer);\n");
+        File.WriteAllText(Path.Combine(input, "raise_tier.sql"),
+            "CREATE OR REPLACE PROCEDURE raise_tier() LANGUAGE plpgsql AS $$\nBEGIN\n  UPDATE customers SET tier = 2 WHERE 100 < id;\nEND;\n$$;\n");
+
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, Path.Combine(root, "snowflake"),
+            new Dictionary<string, string> { ["SourceLanguage"] = "Postgresql", ["ProjectPath"] = root, ["ArtifactsPath"] = artifacts }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        var raiseTier = File.ReadAllText(Directory.GetFiles(artifacts, "raise_tier.testbed.json", SearchOption.AllDirectories).Single());
+        var predicates = System.Text.Json.JsonDocument.Parse(raiseTier).RootElement.GetProperty("predicates").EnumerateArray()
+            .Select(p => $"{p.GetProperty("column")} {p.GetProperty("operator")} {string.Join(", ", p.GetProperty("values").EnumerateArray())}");
+        // "100 < id" is recorded column-on-left as "id > 100", not as the reverse inequality.
+        Assert.Contains("id > 100", predicates);
+        Assert.DoesNotContain("id < 100", predicates);
+    }
+
+    [Fact]
     public async Task Generate_DrawsValuesInsideAStrictCheckBound()
     {
         var input = Directory.CreateDirectory(Path.Combine(root, "source")).FullName;

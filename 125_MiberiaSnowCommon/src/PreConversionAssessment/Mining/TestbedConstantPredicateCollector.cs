@@ -66,7 +66,7 @@ public class TestbedConstantPredicateCollector : TestbedValuePredicateCollectorB
         }
         else if (right != null && left == null)
         {
-            Emit(ctx, right, node.Operator, node.Left, node.Right);
+            Emit(ctx, right, node.Operator, node.Left, node.Right, flipOperator: true);
         }
     }
 
