@@ -43,7 +43,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining
             var literals = LiteralValues(expressions);
             // No literals from the list can mean either a list with no literal elements or an
             // unparenthesized single value; the printed value covers the latter.
-            if (literals.Count == 0)
+            if (literals.Count == 0 && expressions.Count == 0)
             {
                 //`IN ('x')` parses the single literal as a scalar expression, not an
                 //expression list; it is printed as-is.
