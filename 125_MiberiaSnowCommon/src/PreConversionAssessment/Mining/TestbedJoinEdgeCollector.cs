@@ -150,9 +150,9 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining
                     string.Equals(leftTable, rightTable, StringComparison.OrdinalIgnoreCase))
                     continue;
 
-                // Ordering the tables by ordinal comparison makes A=B and B=A share one
+                // Ordering the tables by case-insensitive ordinal comparison makes A=B and B=A share one
                 // accumulator; the dictionary still matches keys case-insensitively.
-                bool leftIsFirst = string.CompareOrdinal(leftTable, rightTable) <= 0;
+                bool leftIsFirst = string.Compare(leftTable, rightTable, StringComparison.OrdinalIgnoreCase) <= 0;
                 string first = leftIsFirst ? leftTable : rightTable;
                 string second = leftIsFirst ? rightTable : leftTable;
 
