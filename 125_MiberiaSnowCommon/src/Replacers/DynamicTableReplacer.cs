@@ -38,11 +38,11 @@ namespace Miberia.Snow.Common.Replacers
         {
             // An empty or missing lag falls back to "1 day", which is also the value the check
             // below treats as "not supplied by the user".
-            var targetLag = string.IsNullOrEmpty(ConversionFlagsService.TargetLagValue) ? "1 day" : ConversionFlagsService.TargetLagValue;
+            var targetLag = string.IsNullOrEmpty(ConversionFlagsService?.TargetLagValue) ? "1 day" : ConversionFlagsService.TargetLagValue;
             var ddlTargetLag = Sf.SimpleDdlConfigurationElement(Sf.DdlConfigurationKeyword(DdlConfigurationOption.Target_Lag), Sf.DdlLiteralConfigurationValue(Sql.NlString(targetLag)));
             // Warehouse names that are not plain identifiers get quoted by FormatWarehouseName, so
             // the emitted value is an identifier, not a string literal.
-            var warehouseName = string.IsNullOrEmpty(ConversionFlagsService.WarehouseName) ? "UPDATE_DUMMY_WAREHOUSE" : FormatWarehouseName();
+            var warehouseName = string.IsNullOrEmpty(ConversionFlagsService?.WarehouseName) ? "UPDATE_DUMMY_WAREHOUSE" : FormatWarehouseName();
             var ddlWarehouse = Sf.SimpleDdlConfigurationElement(Sf.DdlConfigurationKeyword(DdlConfigurationOption.Warehouse), Sf.DdlIdentConfigurationValue(Sql.SimpleName(warehouseName)));
 
             // A user who types exactly "1 day" is also flagged, because the default and an
@@ -99,7 +99,7 @@ namespace Miberia.Snow.Common.Replacers
             // A value already wrapped in double or single quotes is passed through unchanged, so
             // it is never quoted twice.
             var quotesRegex = new Regex(@"^"".*""$|^'.*'$");
-            var formattedName = !accentuatedCharsRegex.IsMatch(warehouseNameString) && !quotesRegex.IsMatch(warehouseNameString) ? $"\"{warehouseNameString}\"" : warehouseNameString;
+            var formattedName = !accentuatedCharsRegex.IsMatch(warehouseNameString) && !quotesRegex.IsMatch(warehouseNameString) ? $"\"{warehouseNameString.Replace("\"", "\"\"")}\"" : warehouseNameString;
             return formattedName;
         }
     }
