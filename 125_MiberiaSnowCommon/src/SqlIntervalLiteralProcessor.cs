@@ -71,6 +71,10 @@ public class SqlIntervalLiteralProcessor
         var literalString = literal.GetStringRepresentation().Trim('\'').Trim();
         // The sign is marked on the values before any field is added.
         var negateInterval = IsNegativeInterval(literal.GetSign(), literalString);
+        if (literalString.StartsWith('-') && !Regex.IsMatch(literalString, QuantityUnitPairRegex))
+        {
+            literalString = literalString[1..];
+        }
         var fieldValues = new SqlIntervalFieldValues();
         if (negateInterval)
         {
@@ -165,7 +169,7 @@ public class SqlIntervalLiteralProcessor
     {
         // In ISO durations the part before 'T' holds dates and the part after holds times; an
         // absent T leaves only the date part.
-        var parts = literal.Split('T');
+        var parts = Regex.Split(literal, @"T|t(?=[-\d.])");
         ExtractValuesFromIsoPart(parts[0], true, fieldValues);
         if (parts.Length == 2)
         {

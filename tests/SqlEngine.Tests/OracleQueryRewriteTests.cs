@@ -32,6 +32,14 @@ public sealed class OracleQueryRewriteTests : IDisposable
     }
 
     [Fact]
+    public async Task Oracle_NegativeSingleFieldIntervalStaysNegative()
+    {
+        var output = await Convert(("orders.sql", Orders), ("niv.sql", "SELECT created + INTERVAL '-5' DAY AS d FROM orders;\n"));
+        // The literal's own minus negates the interval once; it was read again as the value's sign and cancelled out.
+        Assert.Contains("INTERVAL '-5 day' AS d", Converted(output, "niv.sql"));
+    }
+
+    [Fact]
     public async Task Oracle_JsonValueLowerCaseVarchar2IsTruncated()
     {
         var output = await Convert(("jdocs.sql", "CREATE TABLE jdocs (doc VARCHAR2(4000));\n"), ("jv.sql",
