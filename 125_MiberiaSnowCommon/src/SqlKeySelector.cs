@@ -24,7 +24,7 @@ namespace Miberia.Snow.Common
                     case SqlQualifiedNameExpr sqlQualifiedNameExpr:
                         // For a qualified call only the final name part is used, so SCHEMA.FN and
                         // FN share the key "FN".
-                        return sqlQualifiedNameExpr.GetEnd().Text.ToUpperInvariant();
+                        return LiteralEmitterUtils.RemoveQuotes(sqlQualifiedNameExpr.GetEnd().Text.ToUpperInvariant());
                     case SqlMemberAccessExpr sqlMemberAccessExpr:
                         return sqlMemberAccessExpr.GetEnd().Text.ToUpperInvariant();
                     case SqlExprName sqlExprName:
