@@ -123,9 +123,9 @@ WHERE caller_code_unit_full_name = $c
   AND relation_type = $t
   AND is_missing = 0
 LIMIT 1";
-                check.Parameters.AddWithValue("$c", reference.CallerCodeUnitFullName);
-                check.Parameters.AddWithValue("$r", reference.ReferencedElementFullName);
-                check.Parameters.AddWithValue("$t", reference.RelationType);
+                check.Parameters.AddWithValue("$c", reference.CallerCodeUnitFullName ?? string.Empty);
+                check.Parameters.AddWithValue("$r", reference.ReferencedElementFullName ?? string.Empty);
+                check.Parameters.AddWithValue("$t", reference.RelationType ?? string.Empty);
                 // A row was found: added stays false and nothing is written.
                 if (check.ExecuteScalar() != null)
                     return;
