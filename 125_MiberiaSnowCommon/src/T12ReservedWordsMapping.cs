@@ -27,7 +27,7 @@ public static class T12ReservedWordsMapping
             { "CONSTRAINTNAME", "CONSTRAINT_NAME" },
             { "CONSTRAINTTEXT", "CONSTRAINT_TYPE" },
             { "DATABASENAME", "TABLE_SCHEMA" },
-            { "DATABASES", "DATABASES" },
+            { "DATABASES", "SCHEMATA" },
             { "DATABASESV", "SCHEMATA" },
             { "DBC", "INFORMATION_SCHEMA" },
             { "FINALWDNAME", "SESSION_ID" },
