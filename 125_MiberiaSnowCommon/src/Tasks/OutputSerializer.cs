@@ -126,9 +126,9 @@ public class OutputSerializer : IOutputSerializer
         }
         catch (Exception ex)
         {
-            // The "\n" is a verbatim literal, so the message holds a backslash and an n rather
-            // than a line break.
-            string error = "Error copying the file dependencies." + @"\n" + "Error message: " + ex.Message;
+            // The "\n" is a regular literal, so the message holds a line break rather
+            // than a backslash and an n.
+            string error = "Error copying the file dependencies." + "\n" + "Error message: " + ex.Message;
             LogUtils.LogErrorAndDebug(logger, ex, error);
         }
     }
