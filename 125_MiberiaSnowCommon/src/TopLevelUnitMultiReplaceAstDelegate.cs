@@ -82,7 +82,7 @@ namespace Miberia.Snow.Common
 
             // When the output wraps a statement with its terminator, the inner statement is used,
             // so decorations and context flags go to the statement itself and not to the wrapper.
-            ICompound nodeToUse = result[0] is IScriptStatWithTermination scriptOut ? scriptOut.GetStat() : result[0];
+            ICompound nodeToUse = result.Length == 0 ? null : result[0] is IScriptStatWithTermination scriptOut ? scriptOut.GetStat() : result[0];
 
             if (result.Length > 0)
             {
@@ -166,7 +166,7 @@ namespace Miberia.Snow.Common
 
             // The inner statement of a terminated wrapper is used so decorations and flags land on
             // the statement, as in the non-local-context variant.
-            ICompound nodeToUse = result[0] is IScriptStatWithTermination scriptOut ? scriptOut.GetStat() : result[0];
+            ICompound nodeToUse = result.Length == 0 ? null : result[0] is IScriptStatWithTermination scriptOut ? scriptOut.GetStat() : result[0];
 
             if (result.Length > 0)
             {
