@@ -109,7 +109,7 @@ public static class UdfHelperCatalog
 
     /// <summary>
     /// Prepares a rendered helper body for file persistence: targets qualified, plus a
-    /// USE DATABASE AIM_DB header.
+    /// USE DATABASE header naming the helper database in the write format.
     /// </summary>
     public static string PrepareForSerialization(string content, bool generateBindableFormat)
     {
@@ -117,6 +117,6 @@ public static class UdfHelperCatalog
         // by the CREATE regex.
         var prepared = QualifyCreateTargets(content, generateBindableFormat);
 
-        return $"USE DATABASE AIM_DB;{NewLine}{NewLine}{prepared}";
+        return $"USE DATABASE {GetDatabaseName(generateBindableFormat)};{NewLine}{NewLine}{prepared}";
     }
 }
