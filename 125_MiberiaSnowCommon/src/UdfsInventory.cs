@@ -74,7 +74,8 @@ public class UdfsInventory : AssessmentDynamicCalculator, IUdfsInventory
         var deployOrderById = packageCursorHelperManager.Helpers
             .Where(h => h.SQLObjectId is not null)
             .Select((h, index) => (h.SQLObjectId!, index))
-            .ToDictionary(x => x.Item1, x => x.index, StringComparer.OrdinalIgnoreCase);
+            .GroupBy(x => x.Item1, StringComparer.OrdinalIgnoreCase)
+            .ToDictionary(g => g.Key, g => g.First().index, StringComparer.OrdinalIgnoreCase);
 
         var usedPackageHelpers = packageCursorHelperManager.UsedHelpers.OfType<DatabaseObjectsHelper>().Where(h => h.SQLObjectId is not null);
         foreach (var helper in usedPackageHelpers)
@@ -147,15 +148,15 @@ public class UdfsInventory : AssessmentDynamicCalculator, IUdfsInventory
 
     public IReadOnlyDictionary<string, List<TopLevelCodeUnitReportItem>> GetUdfsRequiredBy(IAssessmentModeModel model)
     {
-        // This check runs before the lock, so a reader can see the cache while another thread is
-        // still filling it, because the field is assigned before indexing finishes.
+        // This check runs under the lock, so a reader cannot see the cache while another thread is
+        // still filling it, even though the field is assigned before indexing finishes.
+        using var scope = locker.EnterScope();
         if (udfsRequiredByCodeUnitsCache is not null)
         {
             return udfsRequiredByCodeUnitsCache;
 
         }
 
-        using var scope = locker.EnterScope();
         // Each call that gets past the check rebuilds the cache from scratch. Clear resets it to
         // null so the next call recomputes it.
         udfsRequiredByCodeUnitsCache = [];
