@@ -203,8 +203,8 @@ public class FunctionDependenciesGraph : IDirectedGraph<ISymbolKey>, ILineageChe
                 {
                     functionQueue.Enqueue(child);
                     // Only children that are themselves graph nodes are checked here, and
-                    // patterns[child] throws if such a node was never given a pattern.
-                    if (patterns[child] == FunctionTargetTransformation.ToJsProcedure)
+                    // such a node that was never given a pattern is not treated as a procedure.
+                    if (patterns.TryGetValue(child, out var childPattern) && childPattern == FunctionTargetTransformation.ToJsProcedure)
                     {
                         // Finding one procedure anywhere below also marks the starting function as
                         // a procedure, so the next call takes the fast path at line 45.
