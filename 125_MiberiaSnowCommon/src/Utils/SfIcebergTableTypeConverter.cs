@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using System;
 using System.Linq;
+using System.Threading;
 
 namespace Miberia.Snow.Common.Utils
 {
@@ -41,6 +42,7 @@ namespace Miberia.Snow.Common.Utils
         private IDeploymentSetupManager setupManager;
         private readonly ConcurrentDictionary<string, byte> databasesWithIcebergTables = new ConcurrentDictionary<string, byte>();
         private readonly ConcurrentDictionary<string, byte> schemasWithIcebergTables = new ConcurrentDictionary<string, byte>();
+        private int alterCommentWritten;
         #endregion
 
         #region Constructor
@@ -73,12 +75,6 @@ namespace Miberia.Snow.Common.Utils
 
         #region Properties
         public SfTableType TargetType => SfTableType.SnowflakeIceberg;
-        /// <summary>
-        /// True once more than one distinct database or schema has been recorded; the TryAdd that
-        /// sets this up runs before the check, so the setup comment is written only for the first
-        /// entry.
-        /// </summary>
-        private bool AlterCommentAlreadyAdded => databasesWithIcebergTables.Count + schemasWithIcebergTables.Count > 1;
         #endregion
 
         #region Functionality
@@ -174,7 +170,7 @@ namespace Miberia.Snow.Common.Utils
             {
                 return;
             }
-            if (!AlterCommentAlreadyAdded)
+            if (Interlocked.Exchange(ref alterCommentWritten, 1) == 0)
             {
                 setupManager.AddComment(AlterSetupMessage);
             }
