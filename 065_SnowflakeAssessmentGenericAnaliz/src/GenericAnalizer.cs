@@ -153,9 +153,9 @@ public class GenericAnalizer : IAnalyzer
                 break;
         }
         var binaryKind = ConvertEntryBinaryClassificationToFileBinaryKind(fileEntry.IsBinaryFile);
-        // The byte count and line counts are narrowed to int, so values above int.MaxValue do not
-        // keep their size.
-        AddFileInBothCodeModelWriters(fileEntry.FileName, fileEntry.Technology, fileKind, binaryKind, (int)fileEntry.Bytes);
+        // The byte count is capped at int.MaxValue; the line counts are narrowed to int, so values
+        // above int.MaxValue do not keep their size.
+        AddFileInBothCodeModelWriters(fileEntry.FileName, fileEntry.Technology, fileKind, binaryKind, (int)Math.Min(fileEntry.Bytes, int.MaxValue));
         AddLineCountInBothCodeModelWriters(fileEntry.FileName, lineKind, (int)fileEntry.ContentLines);
         AddLineCountInBothCodeModelWriters(fileEntry.FileName, LineKind.Comment, (int)fileEntry.CommentLines);
         AddLineCountInBothCodeModelWriters(fileEntry.FileName, LineKind.Blank, (int)fileEntry.BlankLines);

@@ -150,7 +150,7 @@ namespace Miberia.Assessment.GenericAnalizer
 
             // Bytes and line counts are long on FileEntry but int in the code model, so they are
             // narrowed here.
-            this.AddFileInBothCodeModelWriters(fileEntry.FileName, fileEntry.Technology, fileKind, fileBinaryKind, (int)fileEntry.Bytes);
+            this.AddFileInBothCodeModelWriters(fileEntry.FileName, fileEntry.Technology, fileKind, fileBinaryKind, (int)Math.Min(fileEntry.Bytes, int.MaxValue));
 
             this.AddLineCountInBothCodeModelWriters(fileEntry.FileName, lineKind, (int)fileEntry.ContentLines);
 
