@@ -28,8 +28,9 @@ public class TSqlsTemplateReader : SqlTemplateReader
             TSqlsConstants.Unit]);
         // An empty statement is grouped under the general statement type, so templates written for
         // statements also apply to it.
-        ret.Add("EmptyStat", [
-            TSqlsConstants.Stat]);
+        ret.Add("Stat", [
+            TSqlsConstants.Stat,
+            TSqlsConstants.EmptyStat]);
         return ret;
     }
 }
