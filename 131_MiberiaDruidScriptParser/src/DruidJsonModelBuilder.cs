@@ -261,11 +261,12 @@ namespace Miberia.Druid.Script.Parser
 
         private static SqlExpr Contains(SqlExpr dimension, string value, bool caseSensitive)
         {
-            // The value is not escaped here, so % or _ inside it act as LIKE wildcards.
-            var pattern = Sql.LiteralExpr((SqlLiteral)("%" + value + "%"));
+            // CONTAINS matches the value as a literal substring, so % or _ inside it are plain
+            // characters.
+            var literal = Sql.LiteralExpr((SqlLiteral)value);
             return caseSensitive
-                ? Sql.LikeExpression(dimension, pattern)
-                : Sql.ILikeExpression(dimension, pattern);
+                ? Call("CONTAINS", dimension, literal)
+                : Call("CONTAINS", Call("LOWER", dimension), Call("LOWER", literal));
         }
 
         /// <summary>
@@ -557,7 +558,9 @@ namespace Miberia.Druid.Script.Parser
             }
 
             SqlExpr limit = GetProperty(limitSpec, "limit") is { ValueKind: JsonValueKind.Number } limitNumber
-                ? Sql.LiteralExpr((SqlLiteral)limitNumber.GetInt32())
+                ? Sql.LiteralExpr((SqlLiteral)(limitNumber.TryGetInt32(out var rows)
+                    ? rows
+                    : throw new DruidConversionException("limitSpec requires an integer limit.")))
                 : null;
 
             return Dr.LimitSpec(Sequence.Create(orderByColumns), limit);
@@ -1529,11 +1532,10 @@ namespace Miberia.Druid.Script.Parser
         private static DrDimension DefaultDimension(JsonElement dimension,
             IReadOnlyDictionary<string, string> virtualColumns)
         {
-            var dimName = GetString(dimension, "dimension");
+            var dimName = RequireName(GetString(dimension, "dimension"), "dimension");
             var outputName = GetString(dimension, "outputName");
-            // The output name wins over the dimension name. The dimension name is required only
-            // when no output name is given.
-            SqlExpr nameExpr = Sql.SingleNameExpr((SqlIdent)(outputName ?? RequireName(dimName, "dimension")));
+            // The output name wins over the dimension name. The dimension name is always required.
+            SqlExpr nameExpr = Sql.SingleNameExpr((SqlIdent)(outputName ?? dimName));
 
             if (dimName == TimeColumn)
             {
@@ -1665,7 +1667,7 @@ namespace Miberia.Druid.Script.Parser
         {
             SqlExpr pattern = Sql.LiteralExpr(
                 (SqlLiteral)RequireName(GetString(extractionFn, "expr"), "regex extractionFn expr"));
-            var groupIndex = GetInt(extractionFn, "index") ?? 0;
+            var groupIndex = GetInt(extractionFn, "index") ?? 1;
             // A non-zero group index selects that capture group. The extra arguments are start
             // position 1, occurrence 1 and the "e" extraction flag. Index 0 keeps the whole match.
             if (groupIndex != 0)
