@@ -220,9 +220,9 @@ public partial class GPParser:PgParser
         if (!asSkipped)
         {
           Token next = cursor.c.Value;
-          // The token following NEWLINE is not checked against any AS keyword; whatever token is
-          // there fills the slot on the first attempt.
-          if (FailCheck.MλIsFail<Token>(next))
+          // The token following NEWLINE fills the slot on the first attempt only when it is the AS
+          // keyword.
+          if (FailCheck.MλIsFail<Token>(next) || !MatchCurrentToken(next, AnsiTokens._AS))
             asReady = false;
           else
             tkAs = next;

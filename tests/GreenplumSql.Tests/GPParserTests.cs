@@ -38,4 +38,16 @@ public class GPParserTests
         Assert.Equal(Squash(sql), Squash(printed));
         Assert.True(statement.SEquals(Parse(new GPParser(null, false), printed)), printed);
     }
+
+    [Fact]
+    public void GPCopyNewlineWithoutAsKeepsItsValue()
+    {
+        const string sql = "COPY t FROM '/data/t.csv' WITH NEWLINE 'LF' DELIMITER ','";
+        var statement = Parse(new GPParser(null, false), sql);
+        var option = Assert.Single(statement.Descendants().OfType<GPCopyNewLineOption>());
+        Assert.False(option.Aas.HasValue);
+
+        var printed = Print(statement);
+        Assert.Equal(Squash(sql), Squash(printed));
+    }
 }
