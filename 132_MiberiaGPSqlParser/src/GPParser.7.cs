@@ -249,7 +249,7 @@ namespace Miberia.GP.Sql.Parser
         /// <summary>
         /// Parses DROP EXTERNAL [WEB] TABLE [IF EXISTS-style clause] name [, name ...]
         /// [options...]. The DROP token is already consumed and passed in. Two optional parts are
-        /// handled by backtracking instead of lookahead. The first pass keeps the token after
+        /// handled by backtracking instead of lookahead. The first pass keeps a WEB token after
         /// EXTERNAL as tkWeb and the optional clause after TABLE. On failure, each choice is undone
         /// at most once, controlled by webRetried and ifNotExistsRetried.
         /// </summary>
@@ -293,8 +293,15 @@ namespace Miberia.GP.Sql.Parser
                     c.c.Save();
                     if (!c.c.MoveNext())
                         webRetried = true;
+                    else if (c.c.Value is null || !c.c.Value.MλMatch<RObjectType>(Tokens._WEB, this, default(RObjectType)))
+                    {
+                        MλFailed(c.c.Value);
+                        c.c.Restore();
+                        webRetried = true;
+                    }
                     else
                     {
+                        MλMatched(c.c.Value);
                         // savedTkWeb keeps the value tkWeb had before this token was taken, which
                         // is null here. A retry then builds the node with no WEB token.
                         savedTkWeb = tkWeb;
