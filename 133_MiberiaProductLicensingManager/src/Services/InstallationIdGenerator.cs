@@ -156,7 +156,7 @@ namespace Miberia.Product.Licensing.Manager.Services
 
         private static string ExecuteCommand(string command, string arguments)
         {
-            var process = new Process
+            using var process = new Process
             {
                 StartInfo = new ProcessStartInfo
                 {
@@ -204,7 +204,8 @@ namespace Miberia.Product.Licensing.Manager.Services
                 originalText = originalText.RemoveWhitespace();
             }
             // Output is 64 bytes of SHA-512, which encodes to an 88-character Base64 string.
-            var bytes = SHA512.Create().ComputeHash(Encoding.UTF8.GetBytes(originalText));
+            using var sha512 = SHA512.Create();
+            var bytes = sha512.ComputeHash(Encoding.UTF8.GetBytes(originalText));
             return Convert.ToBase64String(bytes);
         }
     }
