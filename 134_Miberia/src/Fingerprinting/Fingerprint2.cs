@@ -148,8 +148,9 @@ namespace Fingerprinting
         public static Fingerprint2 Load(Stream stream)
         {
             using (var profileCatalog = new TypeCatalog(typeof(FingerprintDelegate), typeof(FingerprintProfile.FingerprintProfileSerializer)))
+            using (var compositionContainer = new CompositionContainer(profileCatalog))
             {
-                Serializer serializer = new Serializer(new CompositionContainer(profileCatalog));
+                Serializer serializer = new Serializer(compositionContainer);
 
                 Fingerprint2 result = null;
                 try
