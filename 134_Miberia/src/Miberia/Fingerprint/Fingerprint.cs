@@ -163,7 +163,7 @@ public class Fingerprint : IFingerprint
     public static Fingerprint? DeserializeFromStream(Stream stream)
     {
         using var catalog = new TypeCatalog([typeof(FingerprintSerializerDelegate), typeof(Profile.ProfileSerializerDelegate)]);
-        var container = new CompositionContainer(catalog);
+        using var container = new CompositionContainer(catalog);
         var serializer = new Serializer(container);
         Fingerprint? result = null;
         try
