@@ -53,7 +53,7 @@ public partial class SqlParser
                 AcceptGrantToken(subject.c.Value, subject.c.Value?.MλMatch(Tokens._FUNCTION, this) is true, ref second))
             {
                 subject.c.SyncParent();
-                return CreateCreateFunctionGrant(first, second);
+                return CreateAlterFunctionGrant(first, second);
             }
         }
 

@@ -215,4 +215,18 @@ public class AnsiSqlParserTests
             File.Delete(path);
         }
     }
+
+    [Fact]
+    public void GrantOfAlterFunctionBuildsAnAlterFunctionPrivilege()
+    {
+        const string sql = "GRANT ALTER FUNCTION ON f TO u;";
+        var source = ParseScript(sql);
+
+        Assert.Empty(source.Errors);
+        var statement = Assert.Single(Statements(source));
+        Assert.Single(statement.Descendants().OfType<SqlAlterFunctionGrant>());
+        Assert.Empty(statement.Descendants().OfType<SqlCreateFunctionGrant>());
+
+        AssertWritesBack(source, sql);
+    }
 }
