@@ -17,6 +17,7 @@ using Miberia.SnowFlake.Script.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Assessment.Models;
 using Miberia.Snow.Common.DynamicSql;
+using Miberia.Snow.Common.DynamicSql.Tree;
 
 namespace Miberia.Snow.Common.Delegates.DynamicSqlAnalysis
 {
@@ -183,16 +184,11 @@ namespace Miberia.Snow.Common.Delegates.DynamicSqlAnalysis
             while (start >= 0)
             {
                 var end = start + marker.Length;
-                if (end >= printed.Length || !IsBareNameChar(printed[end]))
+                if (end >= printed.Length || !DynamicSqlBlockMarker.IsNamePart(printed[end]))
                     return true;
                 start = printed.IndexOf(marker, start + 1, StringComparison.Ordinal);
             }
             return false;
-        }
-
-        private static bool IsBareNameChar(char c)
-        {
-            return char.IsLetterOrDigit(c) || c == '_' || c == '$' || c == '#' || c == '@';
         }
 
         private static void StampInvalidResolvedQuery(IExpressionEvalResult evaluated, DynamicSqlAnalysisContext ctx)
