@@ -22,7 +22,7 @@ namespace Miberia.AnsiSql.Parser {
             => new SqlDropProfileGrant(ToAtom(drop, Keyword.Drop), ToAtom(profile, Keyword.Profile));
         protected virtual SqlDropRoleGrant CreateDropRoleGrant(Zenletia.Parsers.Coco.Token drop,
             Zenletia.Parsers.Coco.Token procedure)
-            => new SqlDropRoleGrant(ToAtom(drop, Keyword.Drop), ToAtom(procedure, Keyword.Procedure));
+            => new SqlDropRoleGrant(ToAtom(drop, Keyword.Drop), ToAtom(procedure, Keyword.Role));
         protected virtual SqlDropTableGrant CreateDropTableGrant(Zenletia.Parsers.Coco.Token drop,
             Zenletia.Parsers.Coco.Token table)
             => new SqlDropTableGrant(ToAtom(drop, Keyword.Drop), ToAtom(table, Keyword.Table));
