@@ -211,11 +211,11 @@ public partial class SqlParser:
             ToCascadeRestrictKeyword(token));
 
     /// <summary>
-    /// The first token is mapped to Keyword.Alter, even though the parameter list describes a DROP
+    /// The first token is mapped to Keyword.Drop, as the parameter list describes a DROP
     /// attribute action.
     /// </summary>
     protected virtual ISqlAlterStatementAction CreateDropAttributeElement(Token alter, Token attribute, SqlIfNotExists ifNotExists, SqlName name, Token token) =>
-        new SqlDropAttributeElement(ToAtom(alter, Keyword.Alter), ToAtom(attribute, Keyword.Attribute), ifNotExists, name, ToCascadeRestrictKeyword(token));
+        new SqlDropAttributeElement(ToAtom(alter, Keyword.Drop), ToAtom(attribute, Keyword.Attribute), ifNotExists, name, ToCascadeRestrictKeyword(token));
 
     protected virtual SqlReturningContent CreateReturningContent(Token r, Token c) =>
         new SqlReturningContent(ToAtom(r, Keyword.Returning), ToAtom(c, Keyword.Content));
