@@ -18,7 +18,7 @@ namespace Miberia.AnsiSql.Parser
 		/// <summary>
 		/// The nesting pairs make recovery skip over whole bracketed or block-structured regions
 		/// instead of stopping inside them. Multi-token closers such as END IF must match in full.
-		/// This set does not list REPEAT ... END REPEAT, unlike the For, Repeat and Case variants
+		/// This set lists REPEAT ... END REPEAT as well, like the For, Repeat and Case variants
 		/// below.
 		/// </summary>
 		private static NestingPairs CreateLoopStatNesting()
@@ -30,6 +30,7 @@ namespace Miberia.AnsiSql.Parser
 			_builder.AddSequence(Tokens._IF_, new int[] { Tokens._END_, Tokens._IF_ });
 			_builder.AddSequence(Tokens._WHILE, new int[] { Tokens._END_, Tokens._WHILE });
 			_builder.AddSequence(Tokens._LOOP, new int[] { Tokens._END_, Tokens._LOOP });
+			_builder.AddSequence(Tokens._REPEAT, new int[] { Tokens._END_, Tokens._REPEAT });
 			return _builder;
 		}
 
