@@ -171,7 +171,7 @@ Token savedRpar = null;
 Token savedLpar = null;
 SqlCursorCall savedCursorCall = null;
 if (!s.MλAlloc(ref cursor))
-goto I_3;
+goto I_7;
 q = cursor.c.RootIndex;
 cursor.c.Save();
 flags &= ~4u;
