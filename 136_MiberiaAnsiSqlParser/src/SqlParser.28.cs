@@ -723,9 +723,12 @@ __END:;
 					goto ___ClearStackAndReturnNode;
 				}
 			}
+			else
+			{
+				goto ___Ops_1;
+			}
 
-			// Reached after the size fails, and also when MλAlloc fails, in which case the keyword
-			// is null.
+			// Reached after the size fails.
 			if ((state & 1u) == 0u)
 			{
 				state |= 1u;
