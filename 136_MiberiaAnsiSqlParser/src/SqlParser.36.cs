@@ -58,12 +58,10 @@ public partial class SqlParser : global::Zenletia.Common.Tools.Parser.BaseParser
 		// branch starts at the same token the INNER attempt started at.
 		if (!s.MλAlloc(ref cursor))
 		{
-			cursor.c.Restore();
-			outer = outerBackup;
-			cursor.c.SyncParent();
-			// When the fragment cannot be allocated, this still builds an outer join node; keyword
-			// is null here, so ToOuterJoinTypeKeyword receives null.
-			return CreateJoinTypeOuter(ToOuterJoinTypeKeyword(keyword), outer);
+			// When the fragment cannot be allocated, no join type is present, so this fails with
+			// the cursor reset.
+			cursor.c.Reset(rootSavepoint);
+			return default;
 		}
 		rootSavepoint = cursor.c.RootIndex;
 		if (cursor.c.MoveNext())
