@@ -306,6 +306,7 @@ namespace Miberia.AnsiSql.Parser
                 while (true)
                 {
                     cur.c.Save();
+                    cur.c.Save();
                     op = SetOperator(cur.c.CreateFragment());
                     if (FailOps.MλIsFail(op))
                     {
@@ -323,6 +324,7 @@ namespace Miberia.AnsiSql.Parser
                     if (FailOps.MλIsFail(exp))
                     {
                         cur.c.Rollback();
+                        cur.c.Restore();
                         // An operator with no query after it has already been added to _op. The
                         // break leaves _op one longer than _exp, and the SetLength calls below
                         // remove that extra entry. For example, "UNION SELECT.. UNION" without a

@@ -229,4 +229,14 @@ public class AnsiSqlParserTests
 
         AssertWritesBack(source, sql);
     }
+
+    [Fact]
+    public void SetOperatorWithoutAQueryAfterItIsNotDropped()
+    {
+        const string sql = "SELECT a FROM t1 UNION SELECT b FROM t2 UNION;";
+        var source = ParseScript(sql);
+
+        Assert.NotEmpty(source.Errors);
+        Assert.Equal(Squash(sql), Squash(Print(source.Root)));
+    }
 }
