@@ -455,7 +455,7 @@ public partial class SqlParser : Zenletia.Common.Tools.Parser.BaseParser<Miberia
 		offset_within_backup = offset_within_element1;
 		if(!s.MλAlloc(ref c))
 		{
-		goto l1;
+		goto l2;
 		}
 		index = c.c.RootIndex;
 		if(!c.c.MoveNext())
