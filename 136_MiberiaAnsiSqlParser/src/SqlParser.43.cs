@@ -139,11 +139,9 @@ LBL2:;
 LBL3:;
       c.c.Reset (m4);
       goto LBL6;
-// This is reached only when the fragment cannot be allocated. It restores the cursor and retries
-// the INTCON branch at LBL2.
+// This is reached only when the fragment cannot be allocated. It returns null.
 LBL4:;
-      c.c.Restore ();
-      goto LBL2;
+      goto LBL6;
 LBL5:;
       c.c.SyncParent ();
       return CreateDollarExpression(t1, t2);
