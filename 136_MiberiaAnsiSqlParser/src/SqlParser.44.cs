@@ -28,9 +28,8 @@ namespace Miberia.AnsiSql.Parser
             SqlIntervalQualifier qualifier = null;
             if (!s.MλAlloc(ref cursor))
             {
-                cursor.c.Restore();
-                cursor.c.SyncParent();
-                return CreateIntervalLiteral (intervalToken, sign, literal, qualifier);
+                cursor.c.Reset(0);
+                return null;
             }
             var root = cursor.c.RootIndex;
             if (!cursor.c.MoveNext())
@@ -208,10 +207,9 @@ namespace Miberia.AnsiSql.Parser
             }
             else
             {
-                cursor.c.Restore();
-                // When allocation fails, the position is restored and matching starts at the
-                // second alternative.
-                first = 1;
+                // When allocation fails, the fragment rewinds to its root and the rule fails.
+                cursor.c.Reset(root);
+                return null;
             }
             for (var index = first; index < alternatives.Length; index++)
             {
