@@ -452,11 +452,11 @@ namespace Miberia.AnsiSql.Parser
                     IList<SqlAST.SqlName> names = null;
                     IList<Token> commas = null;
                     Fragment<Token> fragment = cursor.c.CreateFragment();
-                    // Unlike PrivilegedObjectNames, this sequence has a minimum of 0, so the
-                    // object kind alone, with no names after it, is accepted.
+                    // Like PrivilegedObjectNames, this sequence has a minimum of 1, so the
+                    // object kind must be followed by at least one name.
                     if (!NullableFail.MλIsFail(base.Seq<SqlAST.SqlName, SqlParser>(this, ref fragment,
                             new BaseParser.SequenceElementParser<SqlAST.SqlName, SqlParser>((SqlParser p, Fragment<Token> s2) => p.Name(in s2)),
-                            Tokens._COMMA, ref names, ref commas, false, 0, int.MaxValue)))
+                            Tokens._COMMA, ref names, ref commas, false, 1, int.MaxValue)))
                     {
                         cursor.c.Sync();
                         cursor.c.Commit();
