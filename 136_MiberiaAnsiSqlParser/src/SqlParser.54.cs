@@ -275,6 +275,11 @@ namespace Miberia.AnsiSql.Parser {
 					matched = true;
 				}
 			}
+			else
+			{
+				cursor.State.Reset(_jump_label);
+				return default;
+			}
 			// When the optional part did not match, the cursor is restored to just after the path
 			// and parsing succeeds. The else branch only runs if this fallback has already been
 			// used.
@@ -353,6 +358,11 @@ namespace Miberia.AnsiSql.Parser {
 					_3_var = _2_var;
 					matched = true;
 				}
+			}
+			else
+			{
+				cursor.State.Reset(_jump_label);
+				return default;
 			}
 			// When no PATH clause follows, the cursor is restored to just after the character set,
 			// and the result carries a null path.
@@ -725,6 +735,11 @@ namespace Miberia.AnsiSql.Parser {
 					_1_var = _2_var;
 					matched = true;
 				}
+			}
+			else
+			{
+				cursor.State.Reset(_jump_label);
+				return default;
 			}
 			// IF NOT EXISTS is absent: the cursor restores to just after FUNCTION and the node
 			// gets a null for it.
