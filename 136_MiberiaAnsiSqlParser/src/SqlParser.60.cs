@@ -833,6 +833,7 @@ namespace Miberia.AnsiSql.Parser
                 rpar = listBackup.rpar;
                 #line 921 "AnsiSql.grammar"
                 MatcherOps.SetLength(eles, listBackup.ele);
+                MatcherOps.SetLength(commas, 0);
                 #line default
                 #line 912 "AnsiSql.grammar"
                 lpar = listBackup.lpar;
