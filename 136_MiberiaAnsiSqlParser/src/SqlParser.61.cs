@@ -297,6 +297,7 @@ namespace Miberia.AnsiSql.Parser
                             // tokens were given back.
                             cursor.c.Restore();
                             elementType = savedElementType;
+                            elementOptions = null;
                         }
                         parseOptions = false;
                         sliceStart = cursor.c.RootIndex + 1;
@@ -574,6 +575,7 @@ namespace Miberia.AnsiSql.Parser
                             retried = true;
                             cursor.c.Restore();
                             elementType = savedElementType;
+                            elementOptions = null;
                         }
                         parseOptions = false;
                         sliceStart = cursor.c.RootIndex + 1;
