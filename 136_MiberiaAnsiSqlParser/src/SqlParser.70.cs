@@ -39,9 +39,9 @@ namespace Miberia.AnsiSql.Parser
 			Token cascadedOrLocalmax = cascadedOrLocal;
 
 			
-			// If the fragment cannot be allocated, field is still zero, so control reaches
-			// matchedLocal through retry and tries LOCAL against an unset cursor.
-			if (!s.MλAlloc(ref c)) goto retry;
+			// If the fragment cannot be allocated, there is nothing to match, so the rule
+			// returns null.
+			if (!s.MλAlloc(ref c)) goto end;
 			parentIndex = c.c.RootIndex;
 			
 			// "with" _
@@ -599,9 +599,8 @@ namespace Miberia.AnsiSql.Parser
 			ISqlAlterViewOption temp13 = null;
 
 
-			// If allocation fails, field is zero, so retry runs Restore and the parse without IF
-			// NOT EXISTS once before giving up.
-			if (!s.MλAlloc(ref c)) goto retry;
+			// If allocation fails, there is nothing to match, so the rule returns null.
+			if (!s.MλAlloc(ref c)) goto end;
 			parentIndex = c.c.RootIndex;
 			
 			// "view" _
