@@ -202,9 +202,9 @@ public partial class SqlParser
 		var canRetryWithoutWith = false;
 		if (!s.MλAlloc(ref cursor))
 		{
-			// No fragment could be allocated; the cursor is restored and the literal loop still
-			// runs.
-			cursor.c.Restore();
+			// No fragment could be allocated; the rule fails without consuming input.
+			cursor.c.Reset(start);
+			return default!;
 		}
 		else
 		{
