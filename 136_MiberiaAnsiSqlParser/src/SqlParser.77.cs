@@ -163,10 +163,10 @@ namespace Miberia.AnsiSql.Parser
             // Keeps the argument value from before the optional list was tried, so a failed list
             // falls back to it.
             SqlArgumentList savedArguments = arguments;
-            // Starts as true but is cleared as soon as a fragment is allocated. It is set again
-            // only after a dot and a name have matched and the argument list then failed. A lone
+            // Starts as false and is also cleared when a fragment is allocated. It is set only
+            // after a dot and a name have matched and the argument list then failed. A lone
             // dot, or a dot without a valid name, therefore never reaches the fallback.
-            bool tryWithoutArguments = true;
+            bool tryWithoutArguments = false;
             if (s.MλAlloc(ref cursor))
             {
                 restoreIndex = cursor.c.RootIndex;
