@@ -481,6 +481,11 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
                     return CreateUnnestFunction(rawToken_UnnestFunction_Unnest_ArgumentList1, rawResult_UnnestFunction_Unnest_ArgumentList_ArgumentList1, rawResult_UnnestFunction_Unnest_ArgumentList_WithOrdinality1);
                 }
             }
+            else
+            {
+                cc.c.Reset(restoreIndex);
+                return null;
+            }
             // This is reached when WITH ORDINALITY does not follow. UNNEST and its argument list
             // were already matched, so the result is built with a null ordinality instead of
             // failing the whole production.
