@@ -314,6 +314,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
                                 // matched.
                                 L0:
                                 operatorToken = cursor.c.Value;
+                                quantifierToken = null;
                                 cursor.c.Save();
                                 // No token follows the operator. The quantifier is skipped by
                                 // marking the no-quantifier form as chosen (bit 2) and going
@@ -493,6 +494,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
                                 {
                                     MλMatched(cursor.c.Value);
                                     intersectToken = cursor.c.Value;
+                                    quantifierToken = null;
                                     cursor.c.Save();
                                     // INTERSECT is the last token, so parsing goes straight to the
                                     // operand with no quantifier.

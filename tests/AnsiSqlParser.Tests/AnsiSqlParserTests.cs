@@ -239,4 +239,18 @@ public class AnsiSqlParserTests
         Assert.NotEmpty(source.Errors);
         Assert.Equal(Squash(sql), Squash(Print(source.Root)));
     }
+
+    [Fact]
+    public void MultisetUnionWithoutQuantifierKeepsNoneAfterAnAllUnion()
+    {
+        const string sql = "SELECT a MULTISET UNION ALL b MULTISET UNION c FROM t;";
+        var source = ParseScript(sql);
+
+        Assert.Empty(source.Errors);
+        var unions = Assert.Single(Statements(source)).Descendants().OfType<SqlMultisetUnion>().ToList();
+        Assert.Equal(2, unions.Count);
+        Assert.Single(unions, u => u.AllOrDistinct.HasValue);
+
+        AssertWritesBack(source, sql);
+    }
 }
