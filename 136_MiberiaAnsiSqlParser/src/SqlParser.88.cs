@@ -50,10 +50,12 @@ namespace Miberia.AnsiSql.Parser {
 						// on its own. A trailing operator with no operand is rolled back and left
 						// unconsumed, so "a +" parses as "a".
 						c.c.Save();
+						c.c.Save();
 
 						@operator = this.AdditiveOperatorToken(c.c.CreateFragment());
 
 						if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Token>(@operator)) {
+							c.c.Rollback();
 							c.c.Rollback();
 							break;
 						}
@@ -66,6 +68,7 @@ namespace Miberia.AnsiSql.Parser {
 						ead = this.UnaryExpression(c.c.CreateFragment());
 
 						if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SqlExpr>(ead)) {
+							c.c.Rollback();
 							c.c.Rollback();
 							break;
 						}
@@ -82,6 +85,7 @@ namespace Miberia.AnsiSql.Parser {
 
 						if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SqlExpr>(ead2)) {
 							c.c.Rollback();
+							c.c.Rollback();
 							break;
 						}
 						c.c.Sync();
@@ -93,8 +97,10 @@ namespace Miberia.AnsiSql.Parser {
 						// If the node factory rejects the combination, parsing stops at the
 						// previous result instead of failing the whole expression.
 						if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SqlExpr>(r3)) {
+							c.c.Rollback();
 							break;
 						}
+						c.c.Commit();
 						l = r3;
 
 						__ret0 = new { l, r = r2, op = operator2 };

@@ -241,6 +241,16 @@ public class AnsiSqlParserTests
     }
 
     [Fact]
+    public void AdditiveOperatorWithoutAnOperandIsNotDropped()
+    {
+        const string sql = "SELECT a + FROM t;";
+        var source = ParseScript(sql);
+
+        Assert.NotEmpty(source.Errors);
+        Assert.Equal(Squash(sql), Squash(Print(source.Root)));
+    }
+
+    [Fact]
     public void MultisetUnionWithoutQuantifierKeepsNoneAfterAnAllUnion()
     {
         const string sql = "SELECT a MULTISET UNION ALL b MULTISET UNION c FROM t;";
