@@ -425,13 +425,8 @@ namespace Miberia.AnsiSql.Parser
                 cR.c.Reset(cRoot);
                 return null;
             }
-            cR.c.Restore();
-            cR.c.SyncParent();
-            return CreateCommentOnStatement(
-                comment,
-                on,
-                objectType,
-                asIsComment);
+            cR.c.Reset(cRoot);
+            return null;
         }
         /// <summary>
         /// Parses comment text introduced by AS, by IS, or by no keyword at all. Returns null when
