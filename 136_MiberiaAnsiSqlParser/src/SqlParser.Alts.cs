@@ -590,13 +590,11 @@ namespace Miberia.AnsiSql.Parser
             Token endCaseToken = null;
             Token savedEndCase = null;
             int whenCount = 0;
-            // This path runs when the fragment cannot give a cursor. It builds a CaseStatement
-            // from the still-empty locals without reading any token.
+            // This path runs when the fragment cannot give a cursor. No token can be read, so
+            // the statement fails.
             if (!s.MλAlloc(ref cursor))
             {
-                cursor.c.Restore();
-                cursor.c.SyncParent();
-                return CreateCaseStatement(caseToken, condition, whens, elseClause, endToken, endCaseToken);
+                return null;
             }
             startIdx = cursor.c.RootIndex;
             if (!cursor.c.MoveNext())
