@@ -36,7 +36,7 @@ public partial class SqlParser
 		Fragment<Token> Base_frag;
 		// SEQ
 		if (!s.MλAlloc(ref c))
-			goto L1;
+			goto L2;
 		Base_mark = c.c.RootIndex;
 		// KW
 		if (!c.c.MoveNext())
