@@ -315,7 +315,7 @@ namespace Miberia.AnsiSql.Parser
             aw<int, Token> t = null;
             Fragment<Zenletia.Parsers.Coco.Token> s1;
             if (!s.MλAlloc(ref c))
-                goto L5;
+                goto L10;
             a1 = c.c.RootIndex;
             // t snapshots the operator count and last operator. When a prefix attempt fails, L3
             // truncates x0 back to this count and restores s0, discarding anything from the failed
@@ -442,7 +442,7 @@ namespace Miberia.AnsiSql.Parser
             uint a0 = 0;
             int a1 = default(int);
             if (!s.MλAlloc(ref c))
-                goto L3;
+                goto L5;
             a1 = c.c.RootIndex;
             if (!c.c.MoveNext())
                 goto L2;
