@@ -748,6 +748,8 @@ namespace Miberia.AnsiSql.Parser
                         else
                         {
                             c.Rollback();
+                            r1 = null;
+                            goto __block_0;
                         }
                     }
                 }
