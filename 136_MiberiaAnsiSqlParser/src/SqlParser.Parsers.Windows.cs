@@ -542,6 +542,11 @@ public partial class SqlParser
                 collated = true;
             }
         }
+        else
+        {
+            cursor.c.Reset(rootIndex);
+            return null;
+        }
 
         // Without a collation, the cursor goes back to just after the column, so no tokens read
         // while trying COLLATE are consumed.
