@@ -76,8 +76,8 @@ using NullableFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 		{
 			var cursor = default(CursorForFragment<Token>);
 			var rootIndex = 0;
-			// The order matters to the allocation-failure path below, which skips the first entry
-			// by starting at index 1.
+			// The allocation-failure path below tries these in the same order, starting at
+			// index 0.
 			var keywords = new[] { Tokens._NEXT, Tokens._PRIOR, Tokens._FIRST, Tokens._LAST, Tokens._ALL };
 
 			// First option: NEXT | PRIOR | FIRST | LAST | ALL followed by FROM | IN
@@ -104,8 +104,8 @@ using NullableFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 				}
 				cursor.c.Rollback();
 				cursor.c.Restore();
-				// Starting the loop at 1 leaves NEXT out of the keywords tried on this path.
-				firstKeyword = 1;
+				// Starting the loop at 0 tries every keyword, NEXT included, on this path.
+				firstKeyword = 0;
 			}
 			if (tryKeywords)
 			{
