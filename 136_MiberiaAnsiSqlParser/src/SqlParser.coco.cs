@@ -38,7 +38,7 @@ namespace Miberia.AnsiSql.Parser
 
 
 			// Nothing was consumed when allocation fails, so there is nothing to reset.
-			if (!s.MλAlloc(ref c)) goto _q_2_;
+			if (!s.MλAlloc(ref c)) goto _q_8_;
 			ri = c.RootIndex;
 			// to start a matching for an one token terminal write the code for it here
 			if (!c.MoveNext()) goto _q_5;
