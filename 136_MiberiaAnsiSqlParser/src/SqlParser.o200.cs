@@ -135,6 +135,11 @@ namespace Miberia.AnsiSql.Parser
                     }
                 }
             }
+            if (updateToken == null)
+            {
+                cur.Reset(rootIndex);
+                return null;
+            }
             // This path covers both a missing OF keyword and an OF with no valid first name. The
             // position and the bindings return to just after UPDATE.
             if (!ofClauseParsed)
