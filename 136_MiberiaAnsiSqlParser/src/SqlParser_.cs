@@ -153,9 +153,9 @@ namespace Miberia.AnsiSql.Parser
 			Choice<SqlKeyword, SqlWithTies> tmp_2_1 = default(Choice<SqlKeyword, SqlWithTies>);
 			SqlFetchFirstQuantity saved_2_3 = segment_2_3;
 			Fragment<Token> fragment_3_1;
-			// Starts at RestoreRows, but is reset to NoMatch once the fragment is allocated, so
+			// Starts at NoMatch, and is set to NoMatch again once the fragment is allocated, so
 			// only a successful FETCH match leads into the other steps.
-			var step_1_1 = RestoreRows;
+			var step_1_1 = NoMatch;
 			if (s.MλAlloc(ref match_1_1))
 			{
 				index_1_1 = match_1_1.c.RootIndex;
