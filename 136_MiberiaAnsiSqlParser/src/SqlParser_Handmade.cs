@@ -74,7 +74,7 @@ namespace Miberia.AnsiSql.Parser
             }
             else
             {
-                resumeArguments = true;
+                return null;
             }
 
             while (true)
@@ -635,6 +635,10 @@ namespace Miberia.AnsiSql.Parser
                     // When an exclusion parses, it is consumed and included in the clause.
                     return CreateWindowFrameClause(p_0_2, p_1_2, p_2_AR);
                 }
+            }
+            else
+            {
+                return null;
             }
 
             // When the exclusion fails, bit 0 is still clear, so the clause is built without it.
