@@ -53,7 +53,7 @@ namespace Miberia.SnowFlake.Script.Ast
         {
         }
 
-        public override bool SEquals(IAst other) => other != null && other.TypeId == SfsConstants.Ident;
+        public override bool SEquals(IAst other) => other != null && other.TypeId == SfsConstants.Ident && other is SfsIdent id && id.Text == Text;
 
         [ExcludeFromCodeCoverage] protected override int AstType => SfsConstants.Ident;
         [ExcludeFromCodeCoverage] protected override int NodeIndex => nodeIndex;
