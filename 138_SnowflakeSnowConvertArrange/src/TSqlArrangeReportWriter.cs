@@ -69,16 +69,24 @@ namespace Snowflake.SnowConvert.Arrange
                 var name = $"{databaseName}{element.ObjectType}.{element.Schema}.{element.ObjectName}";
                 var loc = element.Loc.ToString(CultureInfo.InvariantCulture);
                 var liv = element.Duplicated.ToString(CultureInfo.InvariantCulture);
-                // Field values are joined without quoting, so a comma inside a name or path would
-                // split it into extra columns.
+                // Field values containing a comma, quote or line break are quoted so they stay in
+                // one column.
                 builder
-                    .Append($"{element.ObjectType},{element.Database},{element.Schema},{element.ObjectName},{element.Destination},sql,SQL,OK,FALSE,Code,{loc},,,,,,,{name},Needed,Open,,,Open,,,,,,,{liv}")
+                    .Append($"{Quote(element.ObjectType)},{Quote(element.Database)},{Quote(element.Schema)},{Quote(element.ObjectName)},{Quote(element.Destination)},sql,SQL,OK,FALSE,Code,{loc},,,,,,,{Quote(name)},Needed,Open,,,Open,,,,,,,{liv}")
                     .Append(newLine);
             }
 
             // UTF8Encoding(false) keeps the file free of a byte order mark; the file is rewritten
             // whole on each call.
             fileSystem.File.WriteAllText(file, builder.ToString(), new UTF8Encoding(false));
+        }
+
+        private static string Quote(object? value)
+        {
+            var text = value?.ToString() ?? string.Empty;
+            return text.IndexOfAny([',', '"', '\r', '\n']) >= 0
+                ? "\"" + text.Replace("\"", "\"\"") + "\""
+                : text;
         }
     }
 }
