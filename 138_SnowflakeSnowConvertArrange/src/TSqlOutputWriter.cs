@@ -173,7 +173,7 @@ public sealed class TSqlOutputWriter
 
         var directory = fileSystem.Path.Combine(outputDirectory, "unarranged_files", element.ObjectFolder);
         fileSystem.Directory.CreateDirectory(directory);
-        var file = fileSystem.Path.Combine(directory, TSqlPathSegment.Sanitize(stem.ToLowerInvariant()) + ".sql");
+        var file = GetUniqueFileName(fileSystem.Path.Combine(directory, TSqlPathSegment.Sanitize(stem.ToLowerInvariant()) + ".sql"));
         // Unknown files always use PrintPrecedence.First, so the index is never advanced and the
         // file is overwritten rather than appended.
         var uniqueId = 0;
@@ -361,6 +361,6 @@ public sealed class TSqlOutputWriter
 
         return string.IsNullOrEmpty(extension)
             ? fileName
-            : fileName.Replace(extension, string.Empty, StringComparison.Ordinal);
+            : fileName.Substring(0, fileName.Length - extension.Length);
     }
 }
