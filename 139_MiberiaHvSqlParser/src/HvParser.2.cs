@@ -122,7 +122,7 @@ namespace Miberia.Hv.Sql.Parser {
 						}
 					}
 				} else {
-					optional = true;
+					optional = false;
 				}
 				if (optional) {
 					while (true) {
@@ -244,7 +244,7 @@ namespace Miberia.Hv.Sql.Parser {
 						}
 					}
 				} else {
-					optional = true;
+					optional = false;
 				}
 				if (optional) {
 					// Here the retry does not reparse anything: it restores the cursor to before
@@ -365,9 +365,9 @@ namespace Miberia.Hv.Sql.Parser {
 					MλFailed(c.c.Value);
 				}
 			} else {
-				// When the fragment cannot be allocated the cursor is restored, and the kind
-				// checks below run on its current value.
-				c.c.Restore( );
+				// When the fragment cannot be allocated there is no token to check, so the
+				// call fails.
+				return default;
 			}
 			if (!matched) {
 				if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._IDENT, this, default)) {
