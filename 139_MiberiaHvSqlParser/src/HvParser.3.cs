@@ -79,6 +79,8 @@ namespace Miberia.Hv.Sql.Parser
 				}
 				c.Rollback();
 			}
+			else
+			{ c.Reset( __P_c_Index ); return null; }
 			// Only the path where IF NOT EXISTS did not match reaches this point with an open
 			// Save; Restore closes it so the cursor ends just after ")".
 			c.Restore();
@@ -123,9 +125,8 @@ namespace Miberia.Hv.Sql.Parser
 
 			if ( !s.Alloc( out c ))
 			{
-				// With no cursor available, the retries run first, so every alternative is tried
-				// before Failure is reached.
-				__step = RetryWithoutPartition;
+				// With no cursor available, the parse goes straight to Failure.
+				__step = Failure;
 			}
 			else
 			{
