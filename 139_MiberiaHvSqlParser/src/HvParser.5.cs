@@ -365,9 +365,9 @@ namespace Miberia.Hv.Sql.Parser
 			}
 			else
 			{
-				// Allocation failed, so the loop is entered with nothing to try. It does one
-				// restore-and-retry pass before giving up to the base grammar.
-				tryBuckets = true;
+				// Allocation failed, so the loop is skipped and the base grammar gets the
+				// original fragment.
+				tryBuckets = false;
 			}
 			if (tryBuckets)
 			{
@@ -621,11 +621,9 @@ namespace Miberia.Hv.Sql.Parser
 				c.c.Reset(failRootIndex);
 				return null;
 			}
-			// This path is reached only when allocation fails. It builds a node from fields that
-			// are all still null.
-			c.c.Restore();
-			c.c.SyncParent();
-			return CreateSkewedBy(skewedToken, byToken, columns, onToken, values, commas, stored);
+			// This path is reached only when allocation fails. No clause is matched.
+			c.c.Reset(failRootIndex);
+			return null;
 		}
 	}
 }
