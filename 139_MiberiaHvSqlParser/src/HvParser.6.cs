@@ -37,7 +37,7 @@ namespace Miberia.Hv.Sql.Parser
 			N3 = default(HvStoredOption);
 			if (!s.MλAlloc(ref c))
 			{
-				goto Label_Fail0;
+				goto Label_Fail1;
 			}
 			// Entry index that every failure path resets to, so a failed rule consumes no tokens.
 			__CI0 = c.RootIndex;
@@ -613,6 +613,10 @@ namespace Miberia.Hv.Sql.Parser
 						}
 					}
 				}
+			}
+			else
+			{
+				goto Label_Fail1;
 			}
 			// Reached when Escaped fails. The first time, the clause is treated as absent and the
 			// rule still succeeds with only FIELDS and the body.
