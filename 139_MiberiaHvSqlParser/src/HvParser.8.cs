@@ -124,9 +124,10 @@ namespace Miberia.Hv.Sql.Parser
             }
             while (true)
             {
-                // The count before this pass's options are read, so that options bound in an
-                // earlier pass can be trimmed back by SetLength.
-                int count = options == null ? 0 : options.Count;
+                // Options bound in an earlier, failed pass are trimmed away by SetLength before
+                // this pass reads its own.
+                int count = 0;
+                MatcherOps.SetLength(options, count);
                 while (true)
                 {
                     cursor.c.Save();
