@@ -11,6 +11,7 @@ namespace Miberia.Databricks.Sql.Ast
     public abstract class DbxAtom : SparkAtom, IDbxAtom
     {
         private static readonly Nil InitToken = DbxLanguageServices.InitToken;
+        static DbxAtom() { }
         protected DbxAtom() { }
         protected DbxAtom(int kind, ref EmitMetadata md)
             : base(kind, ref md) { }
