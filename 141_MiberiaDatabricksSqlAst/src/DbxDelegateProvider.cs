@@ -368,15 +368,14 @@ public abstract class DbxDelegateProvider<TContext> : Spark.Sql.Ast.SparkDelegat
         private readonly DbxDelegateProvider<TContext> owner;
         public StatDelegate(DbxDelegateProvider<TContext> owner, VisitorRequest request) : base(request) { this.owner = owner; }
         /// <summary>
-        /// These calls cast to SparkStat before calling owner, so they pick the Spark overloads and
-        /// skip the Dbx Stat hooks. An override of VisitStat(DbxStat) and its siblings is not
-        /// reached through this delegate.
+        /// These calls go to the Dbx Stat hooks on owner, which in turn pick the Spark overloads.
+        /// An override of VisitStat(DbxStat) and its siblings is reached through this delegate.
         /// </summary>
-        protected override void Visit(DbxStat node, TContext ctx) { owner.VisitStat((Spark.Sql.Ast.SparkStat)node, ctx); }
-        protected override void BeforeChildren(DbxStat node, TContext ctx) { owner.BeforeChildrenStat((Spark.Sql.Ast.SparkStat)node, ctx); }
-        protected override void AfterChildren(DbxStat node, TContext ctx) { owner.AfterChildrenStat((Spark.Sql.Ast.SparkStat)node, ctx); }
-        protected override void EnterNode(DbxStat node, TContext ctx) { owner.EnterNodeStat((Spark.Sql.Ast.SparkStat)node, ctx); }
-        protected override void ExitNode(DbxStat node, TContext ctx) { owner.ExitNodeStat((Spark.Sql.Ast.SparkStat)node, ctx); }
+        protected override void Visit(DbxStat node, TContext ctx) { owner.VisitStat(node, ctx); }
+        protected override void BeforeChildren(DbxStat node, TContext ctx) { owner.BeforeChildrenStat(node, ctx); }
+        protected override void AfterChildren(DbxStat node, TContext ctx) { owner.AfterChildrenStat(node, ctx); }
+        protected override void EnterNode(DbxStat node, TContext ctx) { owner.EnterNodeStat(node, ctx); }
+        protected override void ExitNode(DbxStat node, TContext ctx) { owner.ExitNodeStat(node, ctx); }
     }
     private sealed class DeltaTableReferenceDelegate : AstDelegate<DbxDeltaTableReference, TContext>
     {
