@@ -53,15 +53,15 @@ WHERE
     c.TABLE_SCHEMA = ANY (STRING_TO_ARRAY(@Schemas, ',')) AND
     c.TABLE_NAME = ANY (STRING_TO_ARRAY(@Tables, ','));";
 
-        // Size is read as megabytes: dividing by 1024.0 gives the GB figure reported as
-        // TABLE_SIZE_MB, and size * 1024 * 1024 / rows would be bytes, but here size * 1024 / rows
-        // gives KB per row. A zero-row table gets 0 to avoid dividing by zero.
+        // Size is read as megabytes: it is reported as TABLE_SIZE_MB directly, and
+        // size * 1024 * 1024 / rows gives bytes per row. A zero-row table gets 0 to avoid dividing
+        // by zero.
         _extractMetadataQuery = @"SELECT schema AS TABLE_SCHEMA,
     ""table"" AS TABLE_NAME,
     tbl_rows AS TOTAL_ROWS, 
-    size / 1024.0 AS TABLE_SIZE_MB,
+    size AS TABLE_SIZE_MB,
     CASE
-        WHEN tbl_rows > 0 THEN (size * 1024) / tbl_rows
+        WHEN tbl_rows > 0 THEN (size * 1024.0 * 1024.0) / tbl_rows
         ELSE 0
     END AS AVERAGE_ROW_BYTES
 FROM svv_table_info 
@@ -110,13 +110,16 @@ WHERE schema = ANY (STRING_TO_ARRAY(@Schemas, ',')) AND ""table"" = ANY (STRING_
                 t => t);
 
             // Schemas and tables are matched as separate lists, so rows can come back for
-            // schema/table pairs that were never requested; such tables are still cached with
-            // database "UNKNOWN".
+            // schema/table pairs that were never requested; such rows are skipped.
             foreach(var row in catalogResults)
             {
                 var schema = row["table_schema"]?.ToString()!;
                 var tableName = row["table_name"]?.ToString()!;
                 var tableKey = (Schema: schema, Name: tableName);
+                if (!tablesBySchemaAndName.ContainsKey(tableKey))
+                {
+                    continue;
+                }
 
                 if (!Cache.TryGetValue(tableKey, out var table))
                 {
