@@ -134,7 +134,7 @@ public class SnowflakeConnectionStringBuilder : IConnectionStringBuilder
         Account = GetValue(builder, PARAM_ACCOUNT, true);
         User = GetValue(builder, PARAM_USER);
         Warehouse = GetValue(builder, PARAM_WAREHOUSE);
-        Database = GetValue(builder, PARAM_DATABASE);
+        Database = GetValue(builder, PARAM_DATABASE) ?? GetValue(builder, PARAM_DB);
         Port = GetValue(builder, PARAM_PORT);
         Scheme = GetValue(builder, PARAM_SCHEME);
         PrivateKeyPath = GetValue(builder, PARAM_PRIVATE_KEY_FILE);
@@ -267,7 +267,7 @@ public class SnowflakeConnectionStringBuilder : IConnectionStringBuilder
         // Optional parameters
         if (!string.IsNullOrWhiteSpace(Database))
         {
-            // Read from "database" but always emitted under the shorter "db" key.
+            // Read from "database" or "db" but always emitted under the shorter "db" key.
             sb.Append($";{PARAM_DB}={Database}");
         }
 
@@ -278,7 +278,7 @@ public class SnowflakeConnectionStringBuilder : IConnectionStringBuilder
 
         if (!string.IsNullOrWhiteSpace(Password))
         {
-            sb.Append($";{PARAM_PASSWORD}={Password}");
+            sb.Append($";{PARAM_PASSWORD}=\"{Password.Replace("\"", "\"\"")}\"");
         }
 
         if (!string.IsNullOrWhiteSpace(Host))
