@@ -35,7 +35,15 @@ public class SqlServerDbConnector : IDbConnector
             var connection = CreateConnection();
             if (connection is SqlConnection sqlConnection) sqlConnection.RetryLogicProvider = retryProvider;
 
-            await connection.OpenAsync();
+            try
+            {
+                await connection.OpenAsync();
+            }
+            catch
+            {
+                await connection.DisposeAsync();
+                throw;
+            }
             return connection;
         }
         catch (Exception e)
