@@ -163,6 +163,10 @@ namespace Snowflake.DataMigrator.Core.DbExecutors
             command.CommandTimeout = commandTimeoutSeconds;
             AddParameters(command, parameters);
             var result = await command.ExecuteScalarAsync();
+            if (result is DBNull)
+            {
+                result = null;
+            }
             // A direct cast: a null result (no rows) works only for reference or nullable T, and
             // the provider type must match T exactly, or the cast throws.
             return (T)result;
