@@ -49,6 +49,8 @@ public sealed class SingleConnectionDbExecutor : IDbExecutor, IAsyncDisposable
         command.CommandTimeout = timeoutOverride ?? timeoutSeconds;
         AddParameters(command, parameters);
         var queryResult = await command.ExecuteScalarAsync();
+        if (queryResult is DBNull)
+            return default;
         // The result is cast without conversion, so T must match the runtime type the provider
         // returns.
         return (T?)queryResult!;
