@@ -50,7 +50,8 @@ public class RedshiftDefaultExtraction : RedshiftBaseExtraction
         // We cannot migrate to a Snowflake table that does not have any compatible columns
         if (!redshiftTableMetadata.IsSnowflakeCompatible)
             return new ExtractionResult(tableMetadata, tablePath, ExtractionStatus.Failure, TimeSpan.FromHours(0),
-                redshiftTableMetadata.TotalRows, Name);
+                redshiftTableMetadata.TotalRows, Name,
+                $"Table {redshiftTableMetadata} has no Snowflake-compatible columns.");
 
         // The select list is embedded inside the quoted UNLOAD query text.
         var columnList = string.Join(',', _columnCastingProvider.GetCastExpressions(redshiftTableMetadata.Columns));
