@@ -60,16 +60,26 @@ public class RedshiftExtractionService : IExtractionService
         
         // The task is started but not awaited here, so workers fill the channel while the loop
         // below drains it; awaiting first could block forever once the channel is full.
-        var extractionTask = CreateExtractionTask(cancellationToken, tablesWithStrategies, maxParallelExtractions, channel);
+        using var linkedCts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+        var extractionTask = CreateExtractionTask(linkedCts.Token, tablesWithStrategies, maxParallelExtractions, channel);
         
-        await foreach (var r in channel.Reader.ReadAllAsync(cancellationToken))
+        try
         {
-            yield return r;
+            await foreach (var r in channel.Reader.ReadAllAsync(cancellationToken))
+            {
+                yield return r;
+            }
+            
+            // Awaited after the reader finishes, which happens only once the writer is completed in
+            // the finally block.
+            await extractionTask;
         }
-        
-        // Awaited after the reader finishes, which happens only once the writer is completed in
-        // the finally block.
-        await extractionTask;
+        finally
+        {
+            // Stops the workers if the caller stops enumerating early, so none waits on a full channel.
+            linkedCts.Cancel();
+            await extractionTask;
+        }
     }
 
     private async Task CreateExtractionTask(CancellationToken cancellationToken,
