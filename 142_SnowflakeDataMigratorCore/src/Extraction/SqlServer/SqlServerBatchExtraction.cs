@@ -76,10 +76,17 @@ public class SqlServerBatchExtraction : SqlServerBaseExtraction
         // The bounded channel makes batch workers wait when ten files are queued and not yet taken
         // by the uploader.
         var fileTransferChannel = Channel.CreateBounded<string>(_maxFilesTransferInParallel);
+        Task? transferFilesTask = null;
         try
         {
             // Started before extraction so uploads run while batches are still being read.
-            var transferFilesTask = TransferFilesAsync(tableMetadata, _maxFilesTransferInParallel, stagePath, fileTransferChannel, cancellationToken);
+            transferFilesTask = TransferFilesAsync(tableMetadata, _maxFilesTransferInParallel, stagePath, fileTransferChannel, cancellationToken);
+            // If the uploader stops, closing the channel releases workers waiting to write.
+            _ = transferFilesTask.ContinueWith(
+                t => fileTransferChannel.Writer.TryComplete(t.Exception),
+                CancellationToken.None,
+                TaskContinuationOptions.OnlyOnFaulted,
+                TaskScheduler.Default);
             var rowsPerBatch = CalculateRowsPerBatch(tableMetadata.AverageRowSizeInBytes, BatchSizeBytes);
             // Batch count uses the table size, while rows per batch uses the average row size;
             // both must agree for the row ranges to cover every row.
@@ -119,7 +126,7 @@ public class SqlServerBatchExtraction : SqlServerBaseExtraction
                 });
             // Completing the writer lets the uploader leave its read loop and send the remaining
             // files; without it the await below would never finish.
-            fileTransferChannel.Writer.Complete();
+            fileTransferChannel.Writer.TryComplete();
             await transferFilesTask;
             stopwatch.Stop();
 
@@ -130,6 +137,18 @@ public class SqlServerBatchExtraction : SqlServerBaseExtraction
         }
         catch (Exception ex)
         {
+            fileTransferChannel.Writer.TryComplete();
+            if (transferFilesTask != null)
+            {
+                try
+                {
+                    await transferFilesTask;
+                }
+                catch (Exception transferEx)
+                {
+                    _logger.LogError(transferEx, "Error transferring files for table {table}", tableMetadata);
+                }
+            }
             stopwatch.Stop();
             return ExtractionResult.Failure(tableMetadata, stagePath, Name,
                stopwatch.Elapsed, totalExtractedRows, Name + " failed: " + ex.Message);
