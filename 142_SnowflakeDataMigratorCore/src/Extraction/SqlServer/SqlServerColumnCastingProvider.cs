@@ -10,7 +10,7 @@ public class SqlServerColumnCastingProvider : IColumnCastingProvider
     /// </summary>
     private static readonly Dictionary<string, Func<string, string>> _castingRules = new()
     {
-        { "datetimeoffset", columnName => $"CAST({SqlServerIdentifierHelper.SanitizeIdentifier(columnName)} AS DATETIME) AS {SqlServerIdentifierHelper.SanitizeIdentifier(columnName)}" },
+        { "datetimeoffset", columnName => $"CAST(SWITCHOFFSET({SqlServerIdentifierHelper.SanitizeIdentifier(columnName)}, '+00:00') AS DATETIME2) AS {SqlServerIdentifierHelper.SanitizeIdentifier(columnName)}" },
         { "geography", columnName => $"{SqlServerIdentifierHelper.SanitizeIdentifier(columnName)}.STAsText() AS {SqlServerIdentifierHelper.SanitizeIdentifier(columnName)}" },
         { "geometry", columnName => $"{SqlServerIdentifierHelper.SanitizeIdentifier(columnName)}.STAsText() AS {SqlServerIdentifierHelper.SanitizeIdentifier(columnName)}" }
     };
