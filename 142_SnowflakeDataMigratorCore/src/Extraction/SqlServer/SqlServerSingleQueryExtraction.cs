@@ -52,13 +52,14 @@ public class SqlServerSingleQueryExtraction : SqlServerBaseExtraction
         stopwatch.Start();
         // Computed before the try block, so a Failure result still carries the stage path.
         var stagePath = SqlServerMigrationHelper.GenerateStageFolderName(tableMetadata);
+        // File transfer channel with bounded capacity to avoid memory issues
+        var fileTransferChannel = Channel.CreateBounded<string>(capacity: 1);
+        Task? filesUploadAsync = null;
         try
         {
-            // File transfer channel with bounded capacity to avoid memory issues
-            var fileTransferChannel = Channel.CreateBounded<string>(capacity: 1);
             // The upload consumer starts before the query so it is already waiting on the channel.
             // It ends only after the writer is completed, which happens just below.
-            var filesUploadAsync =
+            filesUploadAsync =
                 TransferFilesAsync(tableMetadata, 1, stagePath, fileTransferChannel, cancellationToken);
             var query = GetExtractionQuery(tableMetadata);
             // Every row is loaded into memory at once. This is acceptable only because Qualifies
@@ -75,6 +76,18 @@ public class SqlServerSingleQueryExtraction : SqlServerBaseExtraction
         catch (Exception ex)
         {
             stopwatch.Stop();
+            fileTransferChannel.Writer.TryComplete(ex);
+            if (filesUploadAsync != null)
+            {
+                try
+                {
+                    await filesUploadAsync;
+                }
+                catch
+                {
+                    // The original error is reported in the result below.
+                }
+            }
 
             return ExtractionResult.Failure(tableMetadata, stagePath, Name, stopwatch.Elapsed, 0, 
                 $"{Name} failed: " + ex.Message);
