@@ -150,15 +150,23 @@ public abstract class ExternalDriverLoader : IExternalDriverLoader
             // isolated in a TFM subdirectory, and native dependencies need to travel with the selected DLL.
             foreach (var libEntry in archive.Entries)
             {
-                // Entries with an empty Name are folder entries; subfolder paths are flattened
-                // because only the file name is kept.
+                // Entries with an empty Name are folder entries; subfolder paths are kept
+                // relative to the framework lib folder.
                 if (!libEntry.FullName.StartsWith(libPrefix, StringComparison.OrdinalIgnoreCase) ||
                     string.IsNullOrEmpty(libEntry.Name))
                 {
                     continue;
                 }
 
-                libEntry.ExtractToFile(Path.Combine(extractDir, libEntry.Name));
+                var targetPath = Path.GetFullPath(Path.Combine(extractDir, libEntry.FullName[libPrefix.Length..]));
+
+                if (!targetPath.StartsWith(Path.GetFullPath(extractDir) + Path.DirectorySeparatorChar, StringComparison.Ordinal))
+                {
+                    continue;
+                }
+
+                Directory.CreateDirectory(Path.GetDirectoryName(targetPath)!);
+                libEntry.ExtractToFile(targetPath);
             }
 
             try
