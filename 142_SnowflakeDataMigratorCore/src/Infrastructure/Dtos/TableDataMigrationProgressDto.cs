@@ -71,7 +71,7 @@ public class TableDataMigrationProgressDto
             MigratedTableRows, 
             SourceTableRows, 
             IsTableMigrated, 
-            ErrorMessage);
+            StringComparer.OrdinalIgnoreCase.GetHashCode(ErrorMessage ?? string.Empty));
     }
 
     /// <summary>
