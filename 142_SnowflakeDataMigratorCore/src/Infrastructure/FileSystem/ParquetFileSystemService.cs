@@ -11,9 +11,9 @@ public class ParquetFileSystemService : FileSystemService, IParquetFileSystemSer
     public async Task WriteParquetFile(string path, ParquetSchema parquetSchema,
         List<Dictionary<string, object?>> tableRows)
     {
-        // OpenWrite does not truncate, so writing a shorter file over a longer one leaves old
+        // Create truncates, so writing a shorter file over a longer one leaves no old
         // bytes at the end.
-        var outputFileStream = File.OpenWrite(path);
+        var outputFileStream = File.Create(path);
 
         try
         {
