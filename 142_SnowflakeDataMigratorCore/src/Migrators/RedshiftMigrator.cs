@@ -56,6 +56,7 @@ public class RedshiftMigrator : ISourceMigrator
                 _logger.LogError(
                     $"Error during extraction of table {result.TableMetadata.Schema}.{result.TableMetadata.Name}: {result.Error}");
                 ReportExtractionFailureResult(result);
+                TrackTableExtraction(result);
                 continue;
             }
 
