@@ -62,16 +62,33 @@ public class SqlServerMigrator : ISourceMigrator
 
             _logger.LogInformation("Starting data migration process");
 
-            await foreach (var extractionResult in _extractionService.ExtractTablesAsync(
-                               _migrationSettings.Tables, cancellationToken))
+            try
             {
-                // Waiting here before starting each table caps the concurrent COPY INTO runs at
-                // MAX_PARALLEL_COPY_INTO and also stalls the extraction stream, so at most five
-                // extracted tables wait for loading at once.
-                await copyIntoSemaphore.WaitAsync(cancellationToken);
-                // The task is not awaited here; ProcessExtractionResult must release the semaphore
-                // on every path, or the loop above would block forever once five slots leak.
-                copyIntoTasks.Add(ProcessExtractionResult(extractionResult, copyIntoSemaphore, cancellationToken));
+                await foreach (var extractionResult in _extractionService.ExtractTablesAsync(
+                                   _migrationSettings.Tables, cancellationToken))
+                {
+                    // Waiting here before starting each table caps the concurrent COPY INTO runs at
+                    // MAX_PARALLEL_COPY_INTO and also stalls the extraction stream, so at most five
+                    // extracted tables wait for loading at once.
+                    await copyIntoSemaphore.WaitAsync(cancellationToken);
+                    // The task is not awaited here; ProcessExtractionResult must release the semaphore
+                    // on every path, or the loop above would block forever once five slots leak.
+                    copyIntoTasks.Add(ProcessExtractionResult(extractionResult, copyIntoSemaphore, cancellationToken));
+                }
+            }
+            catch
+            {
+                // Let loads already started finish before the original exception propagates.
+                try
+                {
+                    await Task.WhenAll(copyIntoTasks);
+                }
+                catch (Exception loadEx)
+                {
+                    _logger.LogError(loadEx, "Error while waiting for running COPY INTO tasks.");
+                }
+
+                throw;
             }
 
             // Per-table failures are caught inside ProcessExtractionResult, so this await only
