@@ -746,11 +746,10 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 100, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitAppendOption(global::Miberia.DB2.Sql.Ast.Db2AppendOption node, TContext ctx)
 	{
-		// The explicit base call binds to the parent class's VisitCompound and bypasses virtual
-		// dispatch. An override of VisitCompound in this class or a subclass is therefore not
-		// reached for Db2AppendOption nodes. Most other node kinds in this file call VisitCompound
-		// without base, so they do reach such an override.
-		base.VisitCompound(node, ctx);
+		// The call dispatches virtually to VisitCompound. An override of VisitCompound in this
+		// class or a subclass is therefore reached for Db2AppendOption nodes, as for the other
+		// node kinds in this file that call VisitCompound.
+		VisitCompound(node, ctx);
 	}
 	/// <summary>
 	/// Delegate prepared for PreVisit phase for BeforeChildrenAppendOption .
@@ -760,10 +759,9 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 100, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenAppendOption(global::Miberia.DB2.Sql.Ast.Db2AppendOption node, TContext ctx)
 	{
-		// Like the Visit hook above, this calls the base BeforeChildrenCompound directly. An
-		// override of BeforeChildrenCompound is skipped for Db2AppendOption; override this method
-		// instead.
-		base.BeforeChildrenCompound(node, ctx);
+		// Like the Visit hook above, this dispatches virtually to BeforeChildrenCompound, so an
+		// override of BeforeChildrenCompound also handles Db2AppendOption.
+		BeforeChildrenCompound(node, ctx);
 	}
 	/// <summary>
 	/// Delegate prepared for PostVisit phase for AfterChildrenAppendOption .
@@ -773,9 +771,9 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 100, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenAppendOption(global::Miberia.DB2.Sql.Ast.Db2AppendOption node, TContext ctx)
 	{
-		// This binds non-virtually to the base AfterChildrenCompound, so an overridden
-		// AfterChildrenCompound does not see Db2AppendOption nodes.
-		base.AfterChildrenCompound(node, ctx);
+		// This dispatches virtually to AfterChildrenCompound, so an overridden
+		// AfterChildrenCompound sees Db2AppendOption nodes.
+		AfterChildrenCompound(node, ctx);
 	}
 	/// <summary>
 	/// Delegate prepared for EnterNode phase for EnterNodeAppendOption .
@@ -785,9 +783,9 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 100, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAppendOption(global::Miberia.DB2.Sql.Ast.Db2AppendOption node, TContext ctx)
 	{
-		// This binds non-virtually to the base EnterNodeCompound, so an overridden
-		// EnterNodeCompound does not see Db2AppendOption nodes.
-		base.EnterNodeCompound(node, ctx);
+		// This dispatches virtually to EnterNodeCompound, so an overridden
+		// EnterNodeCompound sees Db2AppendOption nodes.
+		EnterNodeCompound(node, ctx);
 	}
 	/// <summary>
 	/// Delegate prepared for ExitNode phase for ExitNodeAppendOption .
@@ -797,9 +795,9 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 100, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAppendOption(global::Miberia.DB2.Sql.Ast.Db2AppendOption node, TContext ctx)
 	{
-		// This binds non-virtually to the base ExitNodeCompound, so an overridden ExitNodeCompound
-		// does not see Db2AppendOption nodes.
-		base.ExitNodeCompound(node, ctx);
+		// This dispatches virtually to ExitNodeCompound, so an overridden ExitNodeCompound
+		// sees Db2AppendOption nodes.
+		ExitNodeCompound(node, ctx);
 	}
 	/// <summary>
 	/// Delegate prepared for Visit phase for VisitBoundarySpec.
@@ -809,8 +807,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 101, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitBoundarySpec(global::Miberia.DB2.Sql.Ast.Db2BoundarySpec node, TContext ctx)
 	{
-		// This dispatches virtually to VisitCompound, unlike the Db2AppendOption hooks, which use
-		// base calls.
+		// This dispatches virtually to VisitCompound, like the Db2AppendOption hooks.
 		VisitCompound(node, ctx);
 	}
 	/// <summary>
@@ -861,10 +858,9 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 102, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitCcsidAsciiUnicode(global::Miberia.DB2.Sql.Ast.Db2CcsidAsciiUnicode node, TContext ctx)
 	{
-		// The call goes straight to the base VisitCompound, so an override of VisitCompound is not
-		// reached for Db2CcsidAsciiUnicode. This differs from node kinds such as Db2BoundarySpec,
-		// which dispatch virtually.
-		base.VisitCompound(node, ctx);
+		// The call dispatches virtually to VisitCompound, so an override of VisitCompound is
+		// reached for Db2CcsidAsciiUnicode, as for node kinds such as Db2BoundarySpec.
+		VisitCompound(node, ctx);
 	}
 }
 }
