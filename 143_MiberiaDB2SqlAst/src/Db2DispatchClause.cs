@@ -253,7 +253,7 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage]
         public new Db2DispatchClause Copy(ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var newNode = Db2Emit.Instance.CreateDispatchClause(DispatchClause.Copy(trackerTokenSource));
+            var newNode = DispatchClause is null ? new Db2DispatchClause(ErrorText) : Db2Emit.Instance.CreateDispatchClause(DispatchClause.Copy(trackerTokenSource));
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }
