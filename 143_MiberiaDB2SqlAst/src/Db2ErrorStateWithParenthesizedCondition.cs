@@ -28,13 +28,15 @@ namespace Miberia.DB2.Sql.Ast
 
         /// <summary>
         /// Joins the keyword texts, the state code and the expression with single spaces. For
-        /// example, four parts A, B, C and D become "A B C D". Both options are cast and read
-        /// without a HasValue check.
+        /// example, four parts A, B, C and D become "A B C D". An empty option is left out
+        /// together with its separating space.
         /// </summary>
         public virtual string GetConditionValue()
         {
-            return ((Zenletia.Common.AST.Atom)SqlState.Value).Text + " " +
-                ((Zenletia.Common.AST.Atom)Value.Value).Text + " " +
+            string prefix = "";
+            if (SqlState.HasValue) prefix += ((Zenletia.Common.AST.Atom)SqlState.Value).Text + " ";
+            if (Value.HasValue) prefix += ((Zenletia.Common.AST.Atom)Value.Value).Text + " ";
+            return prefix +
                 StateCode.GetValue() + " " +
                 ((Miberia.AnsiSql.AST.SqlExpr)Expr).GetValue();
         }
