@@ -542,9 +542,9 @@ public class Db2PredicateSpecification : SqlCompound, IDb2Ast, ISqlRoutineCharac
 			if (Origin is not null)
 			{
 				Db2PredicateSpecification origin = Origin;
-				// The operator is always passed as a value, so Copy always emits a fresh operator
-				// node, even if the operator did not change.
-				ComparisonOperator? operatorValue = comparisonOperator;
+				// The operator is passed only when it changed, so Copy keeps the original operator
+				// node otherwise.
+				ComparisonOperator? operatorValue = comparisonOperator == (ComparisonOperator)origin.ComparisonOperator.Kind ? (ComparisonOperator?)null : comparisonOperator;
 				Choice<SqlLiteralExpr, Db2ExpressionAs> expressions = comparisonExpressionsBuilder != null
 					? (comparisonExpressions = comparisonExpressionsBuilder.Build())
 					: comparisonExpressions;
