@@ -49,6 +49,7 @@ namespace Miberia.DB2.Sql.Ast
         internal Db2TypeStringConstant(LiteralValue value, ref EmitMetadata md)
             : base(value.Text, ref md)
         {
+            kind = (ushort)value.Kind;
         }
 
         #endregion
