@@ -31,7 +31,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		public override String GetName(NameFormat format)
 		{
-			return "VaryingType";
+			return NodeName;
 		}
 		[ExcludeFromCodeCoverage]
 		internal Db2VariableDeclarationResultSet(Db2Keyword rESULT_SET_LOCATOR, SqlKeyword varying) : this(MemberValidation(rESULT_SET_LOCATOR, varying) ? rESULT_SET_LOCATOR : null, varying, 0)
