@@ -386,7 +386,7 @@ namespace Miberia.Transact.Parser {
 			int mλl120 = 0;
 			Token result119 = null;
 			if (!s.MλAlloc(ref cursor))
-				goto mλOut118;
+				goto mλOut123;
 			mλl120 = cursor.c.RootIndex;
 			if (!cursor.c.MoveNext())
 				goto mλOut122;
