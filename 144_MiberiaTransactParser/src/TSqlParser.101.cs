@@ -466,7 +466,7 @@ public partial class TSqlParser : SqlParser
         }
         else
         {
-            c.c.Restore();
+            return base.TypeBody(in s);
         }
         c.c.SyncParent();
         return CreateCreateTypeFromBody(from, dataType, notNull);
