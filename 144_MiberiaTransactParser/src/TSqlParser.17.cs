@@ -46,9 +46,9 @@ namespace Miberia.Transact.Parser
             Miberia.AnsiSql.AST.SqlInto dc = by;
             Miberia.Transact.Sql.Ast.TSqlTopClause dn = v;
             Zenletia.Parsers.Coco.Token @do = p;
-            // If no cursor can be allocated, L5 is reached with e at 0, so the ")" retry still
-            // runs before any other backtracking.
-            if (!s.MλAlloc(out c)) goto L5;
+            // If no cursor can be allocated, L11 is reached at once and default is returned as
+            // the failure value.
+            if (!s.MλAlloc(out c)) goto L11;
             // n is the root index at entry. The final Reset(n) returns the cursor there when every
             // combination has failed.
             n = c.c.RootIndex;
