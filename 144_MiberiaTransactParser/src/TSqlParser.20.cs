@@ -368,10 +368,10 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
             checkpoint = c.c.RootIndex;
             c.c.Save();
             var fragment = c.c.CreateFragment();
-            // The bounds 0 and int.MaxValue are passed as they stand. The list form fails only
+            // The bounds 1 and int.MaxValue require at least one name. The list form fails only
             // when Seq reports failure, and the result carries both the names and the comma
             // tokens.
-            if (!NullableFailOps.MλIsFail<bool>(base.Seq<SqlName, TSqlParser>(this, ref fragment, static (TSqlParser p, Fragment s2) => p.Name(ref s2), AnsiTokens._COMMA, ref names, ref separators, false, 0, int.MaxValue))) {
+            if (!NullableFailOps.MλIsFail<bool>(base.Seq<SqlName, TSqlParser>(this, ref fragment, static (TSqlParser p, Fragment s2) => p.Name(ref s2), AnsiTokens._COMMA, ref names, ref separators, false, 1, int.MaxValue))) {
                 c.c.Sync();
                 c.c.Commit();
                 c.c.SyncParent();

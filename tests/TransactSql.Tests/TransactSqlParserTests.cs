@@ -156,6 +156,13 @@ public class TransactSqlParserTests
     }
 
     [Fact]
+    public void CheckConstraintWithoutNamesIsReported()
+    {
+        Assert.Empty(ParseScript("ALTER TABLE t NOCHECK CONSTRAINT c1, c2;").Errors);
+        Assert.Single(ParseScript("ALTER TABLE t NOCHECK CONSTRAINT;").Errors);
+    }
+
+    [Fact]
     public void BatchWithSyntaxErrorReportsItAndTheOtherStatementsStillParse()
     {
         const string sql = "SELECT a FROM t;\nSELECT FROM WHERE;\nGO\nUPDATE t SET a = 1 WHERE b = 2;";
