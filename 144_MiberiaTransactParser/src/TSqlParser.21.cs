@@ -529,11 +529,11 @@ namespace Miberia.Transact.Parser
 
             c1.c.Save();
             Fragment<Token> fragment2 = c1.c.CreateFragment();
-            // Minimum 0 clauses: an empty pair of parentheses is accepted here, unlike the name
+            // Minimum 1 clause: an empty pair of parentheses is not accepted, like the name
             // lists above, which need at least one.
             if (base.Seq<TSqlConnectionClause, TSqlParser>(this, fragment2,
                 (TSqlParser p, Fragment<Token> s2) => p.ConnectionClause(s2),
-                AnsiTokens._COMMA, ref clauses, ref commas, false, 0, int.MaxValue).MλIsFail())
+                AnsiTokens._COMMA, ref clauses, ref commas, false, 1, int.MaxValue).MλIsFail())
             {
                 c1.c.Rollback();
                 c1.c.Reset(indx);
