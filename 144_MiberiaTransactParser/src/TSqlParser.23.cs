@@ -162,7 +162,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
 
       if (!s.MλAlloc(out _cursor))
       {
-        goto _first_0;
+        goto end_first;
       }
       _index = _cursor.RootIndex;
       _cursor.Save();
