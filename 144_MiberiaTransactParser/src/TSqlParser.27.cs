@@ -125,11 +125,11 @@ namespace Miberia.Transact.Parser
 			
 			int step;
 			
-			// When the fragment cannot be allocated, the step is set to SkipOnPartition. Every
-			// skip then falls through to rollbacks and ends at GiveUp without parsing anything.
+			// When the fragment cannot be allocated, the step is set to GiveUp, so the loop ends
+			// without parsing anything.
 			if (!s.MλAlloc(ref c))
 			{
-				step = SkipOnPartition;
+				step = GiveUp;
 			}
 			else
 			{
@@ -432,7 +432,7 @@ namespace Miberia.Transact.Parser
 			
 			if (!s.MλAlloc(ref c))
 			{
-				step = SkipOnPartition;
+				step = GiveUp;
 			}
 			else
 			{
