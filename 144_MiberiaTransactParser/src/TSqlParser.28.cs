@@ -53,15 +53,14 @@ namespace Miberia.Transact.Parser
 			var matched_ClusteredNonClusteredKeyword = validClusteredNonClusteredKeyword;
 			var matched_COLUMNSTORE = COLUMNSTORE;
 
-			// When the cursor cannot be allocated, an index node is still built from the initial
-			// nulls rather than returning null, so callers always receive an object on this path
-			// even though no tokens were consumed.
+			// When the cursor cannot be allocated, null is returned so callers see that no index
+			// clause is present and no tokens were consumed.
 			if(!s.MλAlloc(ref c))
 			{
 				c.c.Restore();
 				validFileStreamOn = fallback1;
 				c.c.SyncParent();
-				return CreateTableIndex(INDEX, validName, UNIQUE, validClusteredNonClusteredKeyword, COLUMNSTORE, LPAR, ci, commas, RPAR, validWithIndexOption, validOnPartitionOrExpr, validFileStreamOn);
+				return null;
 			}
 
 			// MATCHING LITERAL OPTION (REQUIRED): INDEX
