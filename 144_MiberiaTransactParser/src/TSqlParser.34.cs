@@ -221,6 +221,7 @@ namespace Miberia.Transact.Parser
                                 consumeMask |= 32u;
                                 c.c.Restore();
                                 type = prevTrueTypeTrueToken;
+                                options = null;
                                 continue;
                             }
 
