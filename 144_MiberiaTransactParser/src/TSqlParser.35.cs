@@ -528,10 +528,10 @@ namespace Miberia.Transact.Parser
 							// starts right after the final name.
 							cs.c.Rollback();
 							e |= 2u;
-							// The outer loop tries Name again. It ends when the next token is not
-							// a name, for example "SET A B arg". Each pass moves nameCount up to
-							// the names kept so far.
+							// The name list is read once. The token after the last name starts the
+							// argument. nameCount is set to the names kept so far.
 							nameCount = name3s == null ? 0 : name3s.Count;
+							break;
 						}
 						if ((e & 2u) != 0u)
 						{
