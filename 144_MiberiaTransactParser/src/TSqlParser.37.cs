@@ -178,13 +178,12 @@ namespace Miberia.Transact.Parser
             bool matched;
             Fragment<Token> fragment;
 
-            // If allocation fails, this still builds an assembly node with every part null rather
-            // than returning null, unlike the other rules here.
+            // If allocation fails, this returns null, like the other rules here.
             if (!s.MλAlloc(ref c))
             {
                 c.c.Restore();
-                c.c.SyncParent();
-                return CreateCreateAssembly(createToken, assemblyToken, name, authorizationToken, ownerName, fromToken, sources, separators, permissionSet);
+                c.c.Reset(rootIndex);
+                return null;
             }
 
             rootIndex = c.c.RootIndex;
