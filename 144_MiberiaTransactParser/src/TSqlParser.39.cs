@@ -104,7 +104,7 @@ protected override SqlTableIndexDefinition TableIndexDefinition (
           // upper bound; the elements and commas are returned through the two ref lists.
           var sequenceResult = Seq<SqlIndexElement, TSqlParser>(this, ref fragment,
             new BaseParser.SequenceElementParser<SqlIndexElement, TSqlParser>((TSqlParser parser, Fragment<Token> elementFragment) => parser.IndexElement(ref elementFragment)),
-            Miberia.AnsiSql.Parser.Tokens._COMMA, ref elements, ref commas, false, 0, int.MaxValue);
+            Miberia.AnsiSql.Parser.Tokens._COMMA, ref elements, ref commas, false, 1, int.MaxValue);
           if (global::Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(sequenceResult)) {
             cursor.c.Rollback();
           } else {
@@ -216,14 +216,9 @@ protected virtual TSqlSetUserStatement SetUserStatement (
   Token noresetToken = null;
   (Token with, Token noreset) savedOptional = default;
   SqlExpr savedUser = user;
-  // When the fragment cannot be allocated, a statement is still built from the null tokens, so
-  // this rule never returns null on an empty input.
+  // When the fragment cannot be allocated, the rule fails and returns null on an empty input.
   if (!s.MλAlloc(ref cursor)) {
-    cursor.c.Restore();
-    noresetToken = savedOptional.noreset;
-    withToken = savedOptional.with;
-    cursor.c.SyncParent();
-    return CreateSetUserStatement (setUserToken, user, withToken, noresetToken);
+    return null;
   }
   rootIndex = cursor.c.RootIndex;
   if (cursor.c.MoveNext ()) {
@@ -289,7 +284,7 @@ protected virtual TSqlSetUserStatement SetUserStatement (
       return CreateSetUserStatement (setUserToken, user, withToken, noresetToken);
     }
   }
-  // Only a missing or mismatched SETUSER keyword makes this rule fail; the cursor returns to the
+  // A missing or mismatched SETUSER keyword makes this rule fail; the cursor returns to the
   // root and null signals the failure to the caller.
   cursor.c.Reset(rootIndex);
   return null;
