@@ -32,13 +32,11 @@ public partial class TSqlParser : SqlParser
         // Holds the COLUMN token as it was before the optional match, so the retry pass can clear
         // it back to its earlier value.
         var savedColumnKeyword = columnKeyword;
-        // When the fragment cannot be allocated, this path builds a node from the still-empty
-        // fields rather than reporting failure.
+        // When the fragment cannot be allocated, this path reports failure.
         if (!s.MλAlloc(out cursor))
         {
-            cursor.c.Restore();
-            cursor.c.SyncParent();
-            return this.CreateAlterColumnDefinition(alterKeyword, columnKeyword, name, action, withOnline);
+            cursor.c.Reset(root);
+            return default!;
         }
 
         root = cursor.c.RootIndex;
@@ -312,11 +310,10 @@ public partial class TSqlParser : SqlParser
         Token? sparseKeyword = default;
         if (!s.MλAlloc(out cursor))
         {
-            // On allocation failure a node is built from the default fields, as in the other rules
-            // with this shape.
-            cursor.c.Restore();
-            cursor.c.SyncParent();
-            return this.CreateAlterColumnDataType(dataType, collate, notKeyword, nullKeyword, sparseKeyword);
+            // On allocation failure the rule reports failure, as in the other rules with this
+            // shape.
+            cursor.c.Reset(root);
+            return default!;
         }
 
         root = cursor.c.RootIndex;
