@@ -391,16 +391,14 @@ namespace Miberia.Transact.Parser
             SqlLocalVariableAssignExpression _1_assignment = default(SqlLocalVariableAssignExpression);
             SqlLocalVariableAssignExpression _parsedElement_in_current_method_or_tackleErrorTokenElement = _1_assignment;
             Token _parsedElement_in_current_method_or_tackleErrorTokenDelimiter = _0_as;
-            // When allocation fails, a declaration node is still built from the all-default names,
-            // AS, type and assignment instead of reporting failure; callers should not assume
-            // every field is set.
+            // When allocation fails, no declaration node is built and the rule reports failure.
             if (!s.MλAlloc(ref _))
             {
                 parsed_productions |= 0b1U;
                 _.c.Restore();
                 _1_assignment = _parsedElement_in_current_method_or_tackleErrorTokenElement;
-                _.c.SyncParent();
-                return CreateLocalVariableDeclare(_1_nameslist, _0_as, _1_typeattribute, _1_assignment);
+                _.c.Reset(yield_location_in_current_method);
+                return default;
             }
             yield_location_in_current_method = _.c.RootIndex;
             _.c.Save();
