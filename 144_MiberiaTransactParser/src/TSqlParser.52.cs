@@ -450,8 +450,8 @@ public partial class TSqlParser : SqlParser {
                             c.c.Save();
                             if (c.c.MoveNext()) {
                                 // With an opening parenthesis, a matching ")" completes the list
-                                // here. Any other token is put back by Restore and the list is
-                                // built below with tok_par2 left null.
+                                // here. Any other token is put back by Restore and this attempt
+                                // fails, so the bare form is tried next.
                                 if (tok_par1 != null) {
                                     var _1 = c.c.Value != null
                                         && c.c.Value.MλMatch(SqlTokens._RPAR, this, default(RObjectType));
@@ -468,8 +468,11 @@ public partial class TSqlParser : SqlParser {
                             };
                             // The bare form ends at the last declaration; the token after it is
                             // left for the caller.
-                            c.c.SyncParent();
-                            return CreateParameterList(tok_par1, v1, o1, tok_par2);
+                            if (tok_par1 == null) {
+                                c.c.SyncParent();
+                                return CreateParameterList(tok_par1, v1, o1, tok_par2);
+                            };
+                            c.c.Rollback();
                         };
                     };
                 };
@@ -482,6 +485,8 @@ public partial class TSqlParser : SqlParser {
                 c.c.Restore();
                 x0 |= 2U;
                 tok_par1 = null;
+                v1 = null;
+                o1 = null;
             };
             // Both attempts failed, so the saved state is dropped and the cursor returns to where
             // this rule began.

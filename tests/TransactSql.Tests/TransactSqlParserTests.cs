@@ -156,6 +156,15 @@ public class TransactSqlParserTests
     }
 
     [Fact]
+    public void ParameterListWithoutClosingParenthesisIsReported()
+    {
+        var source = ParseScript("CREATE PROCEDURE p (@a INT AS SELECT 1;");
+
+        var error = Assert.Single(source.Errors);
+        Assert.Contains("FAILED TOKEN: 'AS'", error.Text);
+    }
+
+    [Fact]
     public void CheckConstraintWithoutNamesIsReported()
     {
         Assert.Empty(ParseScript("ALTER TABLE t NOCHECK CONSTRAINT c1, c2;").Errors);
