@@ -70,6 +70,7 @@ namespace Miberia.Transact.Parser
             else
             {
                 cursor.c.Restore();
+                return null;
             }
             cursor.c.SyncParent();
             // Reached whenever a name was read, with equalsToken and value each possibly null, as
@@ -313,6 +314,7 @@ namespace Miberia.Transact.Parser
             else
             {
                 cursor.c.Restore();
+                return null;
             }
             cursor.c.SyncParent();
             return CreateNoExpandHint(noExpandToken, value);
