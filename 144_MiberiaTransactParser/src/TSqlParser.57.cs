@@ -42,7 +42,7 @@ protected virtual TSqlKeywordTableHint KeywordTableHint(in Fragment<Token> s)
   }
   else
   {
-    c.c.Restore();
+    return null;
   }
   // Every check below tests this same token. The matched flag skips the later checks once one
   // keyword has matched, so the first match wins.
