@@ -177,8 +177,7 @@ namespace Miberia.Transact.Parser
             }
             else
             {
-                cur.c.Restore ();
-                MP_TryChoice = true;
+                MP_TryChoice = false;
             }
 
             // Each later choice runs only if nothing has matched and its bit is still clear.
@@ -537,9 +536,8 @@ namespace Miberia.Transact.Parser
                 // Alloc block for try
                 if (!s.MλAlloc (ref cur))
                 {
-                    // Allocation failed, so MP_Tail is set but MP_AtRpar is not. The tail loop
-                    // then reaches Restore on a cursor that was never saved.
-                    MP_Tail = true;
+                    // Allocation failed, so MP_Tail stays false and the tail loop is skipped.
+                    MP_Tail = false;
                     break;
                 }
                 // Prepare for backtracking
