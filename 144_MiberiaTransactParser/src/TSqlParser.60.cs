@@ -392,7 +392,7 @@ namespace Miberia.Transact.Parser
       Token savedSystem = systemToken;
       if (!s.MλAlloc(out cursor))
       {
-        goto l3;
+        goto l7;
       }
       start = cursor.c.RootIndex;
       if (!cursor.c.MoveNext())
