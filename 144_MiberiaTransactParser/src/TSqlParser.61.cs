@@ -371,7 +371,7 @@ namespace Miberia.Transact.Parser
             else
             {
                 c.c.Restore();
-                executeMatched = true;
+                executeMatched = false;
             }
             if (executeMatched)
             {
