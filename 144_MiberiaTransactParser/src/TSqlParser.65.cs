@@ -299,7 +299,7 @@ namespace Miberia.Transact.Parser
 			Token oldAsToken = asToken;
 			SqlExpr old_xpath = _xpathSep;
 			if ( !s.MλAlloc( ref loaner ) )
-				goto json_Failed;
+				goto parse_Failed;
 			index = loaner.c.RootIndex;
 			loaner.c.Save();
 			var pExprf = loaner.c.CreateFragment();
@@ -422,8 +422,8 @@ namespace Miberia.Transact.Parser
 				goto iseq_0;
 			}
 			loaner.c.Rollback();
-			// Reached only when the expression or type fails, or when every optional retry has
-			// been used; the cursor is reset to the start.
+			// Reached only when the cursor cannot be allocated, the expression or type fails, or
+			// when every optional retry has been used; the cursor is reset to the start.
 			parse_Failed:;
 			loaner.c.Reset( index );
 			return null;
