@@ -340,7 +340,7 @@ namespace Miberia.Transact.Parser
             // argument list is dropped on retry.
             var ag = t;
             if (!s.MλAlloc(ref c))
-                goto L1;
+                goto L4;
             l = c.c.RootIndex;
             c.c.Save();
             var as1 = c.c.CreateFragment();
