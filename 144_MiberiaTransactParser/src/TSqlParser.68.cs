@@ -81,7 +81,8 @@ namespace Miberia.Transact.Parser {
                             cursor.c.Sync();
                             cursor.c.Commit();
                             properties = parsedProperties;
-                            if (MatcherOps.GetRelativeItem(ref cursor.c, 1, ref nextToken))
+                            isCursorDeclaration = !MatcherOps.GetRelativeItem(ref cursor.c, 1, ref nextToken);
+                            if (!isCursorDeclaration)
                             {
                                 // Match: COMMA
                                 if (nextToken is not null
@@ -93,8 +94,8 @@ namespace Miberia.Transact.Parser {
                                 {
                                     MλFailed(nextToken);
                                     // A comma after the properties means a variable list, not a
-                                    // cursor declaration, so only a non-comma token lets parsing
-                                    // go on. The token is not consumed here; the FOR match below
+                                    // cursor declaration, so only a non-comma token or the end of
+                                    // input lets parsing go on. The token is not consumed here; the FOR match below
                                     // reads it again.
                                     isCursorDeclaration = true;
                                 }
