@@ -62,6 +62,11 @@ public partial class TSqlParser : SqlParser
 				optionMatched = true;
 			}
 		}
+		else
+		{
+			cursor.c.Reset(parent);
+			return null;
+		}
 		// The option is optional: when it is absent, the sequence is still built from the MOVE
 		// list with a null recovery option.
 		if (!optionMatched)
@@ -69,8 +74,8 @@ public partial class TSqlParser : SqlParser
 			cursor.c.Restore();
 			restoreRecoveryOption2 = savedRecoveryOption;
 		}
-		// Reached on success with or without the recovery option. Only a failed MOVE list returns
-		// null.
+		// Reached on success with or without the recovery option. Only a failed MOVE list or cursor
+		// allocation returns null.
 		cursor.c.SyncParent();
 		return CreateMoveToSequence(moveTos, commas, restoreRecoveryOption2);
 	}
@@ -239,6 +244,11 @@ public partial class TSqlParser : SqlParser
 				optionMatched = true;
 			}
 		}
+		else
+		{
+			cursor.c.Reset(parent);
+			return null;
+		}
 		// When the input ends at the FILESTREAM clause, optionMatched stays false and the option
 		// is left null.
 		if (!optionMatched)
@@ -341,6 +351,11 @@ public partial class TSqlParser : SqlParser
 				restoreRecoveryOption2 = restoreRecoveryOption;
 				optionMatched = true;
 			}
+		}
+		else
+		{
+			cursor.c.Reset(parent);
+			return null;
 		}
 		if (!optionMatched)
 		{
