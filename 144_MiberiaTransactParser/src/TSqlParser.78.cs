@@ -77,7 +77,7 @@ using SqlCheckColumnConstraint = Miberia.AnsiSql.AST.SqlCheckColumnConstraint;
 			SqlJoinType co = v;
 			Token dc = r;
 			SqlPartitionedJoinTable dn = p;
-			if (!s.MλAlloc(ref c)) goto C;
+			if (!s.MλAlloc(ref c)) goto Fatal;
 			// Remembers the root cursor index so that a complete failure can reset the cursor to
 			// where this rule began.
 			l = c.c.RootIndex;
