@@ -453,7 +453,7 @@ f1:
             // Holds the comma state before any comma was read (null), so the retry builds the node
             // without a comma token.
             var c2_ = c_;
-            if (!s.MλAlloc(ref c)) goto f2;
+            if (!s.MλAlloc(ref c)) goto f1;
             r_ = c.c.RootIndex;
             c.c.Save();
             // With no token at all there is nothing to retry, so bit 8 is set at once.
