@@ -525,7 +525,7 @@ namespace Miberia.Transact.Parser
 			Fragment<Token> _fragment;
 			if (!s.MλAlloc(out c))
 			{
-				goto L4;
+				goto L14;
 			}
 			//"Test if input has the correct RObjectType on the current position"
 			root = c.RootIndex;
