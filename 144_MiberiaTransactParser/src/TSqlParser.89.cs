@@ -104,10 +104,9 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser
         }
         else
         {
-            // When allocation fails, the cursor is restored instead of advanced and the loop
-            // starts at index 1, so DEFAULT_DATABASE is not tried on this path.
-            c.c.Restore();
-            first = 1;
+            // When allocation fails, no keyword is tried and the method returns null.
+            c.c.Reset(start_0);
+            return null;
         }
 
         // choice between the option keywords
@@ -222,14 +221,11 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser
         // can put its field back.
         Miberia.Transact.Sql.Ast.TSqlSetPasswordOption? option_1 = option;
         Zenletia.Parsers.Coco.Token? op3_1 = op3;
-        // When the fragment cannot allocate, the cursor is restored and a node is built from the
-        // still-unset fields instead of returning null.
+        // When the fragment cannot allocate, the cursor is reset and null is returned.
         if (!s.MλAlloc(ref c))
         {
-            c.c.Restore();
-            option = option_1;
-            c.c.SyncParent();
-            return CreateSetPassword(op1, op2, expression, op3, option);
+            c.c.Reset(start_0);
+            return null;
         }
 
         start_0 = c.c.RootIndex;
