@@ -230,11 +230,9 @@ namespace Miberia.Transact.Parser
 				c.c.Reset( p0 );
 				return default;
 			}
-			// Reached only when the fragment cannot be allocated; a node is still built from
-			// all-null tokens.
-			c.c.Restore();
-			c.c.SyncParent();
-			return CreateRollbackAfterValue(_ROLLBACK,_AFTER,_INTCON,_SECONDS);
+			// Reached only when the fragment cannot be allocated; the default node is returned.
+			c.c.Reset( p0 );
+			return default;
 		}
 		protected virtual Miberia.Transact.Sql.Ast.TSqlRollbackImmediate RollbackImmediate(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
@@ -561,11 +559,9 @@ namespace Miberia.Transact.Parser
 				c.c.Reset( p0 );
 				return default;
 			}
-			// Reached only when the fragment cannot be allocated; the node is built from unset
-			// fields.
-			c.c.Restore();
-			c.c.SyncParent();
-			return CreateSetOptionWithTermination(_SET,_options,_COMMAS,termination);
+			// Reached only when the fragment cannot be allocated; the default node is returned.
+			c.c.Reset( p0 );
+			return default;
 		}
 	}
 }
