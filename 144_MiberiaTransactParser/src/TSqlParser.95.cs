@@ -582,7 +582,7 @@ public partial class TSqlParser : SqlParser
     )
     {
         CursorForFragment<Token> value = default;
-        uint RuleQueryCapturePolicyOptionListState = 0;
+        uint RuleQueryCapturePolicyOptionListState = 0b1u;
         int RuleQueryCapturePolicyOptionListSP = 0;
         TSqlKeywordEqualNumber keywordEqualNumber = default!;
         TSqlRetentionPeriodKeyword retentionPeriodKeyword = default!;
