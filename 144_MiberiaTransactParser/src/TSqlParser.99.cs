@@ -40,7 +40,8 @@ namespace Miberia.Transact.Parser
 				}
 			}
 			else {
-				c.c.Restore();
+				c.c.Reset(restore128);
+				return null;
 			}
 			// Each later check tests the same current token without advancing, so the alternatives
 			// compete for one token and the first match in this order wins.
