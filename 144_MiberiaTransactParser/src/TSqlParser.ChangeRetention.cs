@@ -195,8 +195,8 @@ public partial class TSqlParser
         return null;
     }
     /// <summary>
-    /// Parses = ON|OFF with an optional parenthesised-free option list after it. Unlike the other
-    /// parsers it still builds a node when the cursor cannot be allocated, with null parts.
+    /// Parses = ON|OFF with an optional parenthesised-free option list after it. Like the other
+    /// parsers it returns null when the cursor cannot be allocated.
     /// </summary>
     protected virtual TSqlChangeTrackingOnOff ChangeTrackingOnOff(in Fragment<Token> s)
     {
@@ -259,7 +259,8 @@ public partial class TSqlParser
         }
         else
         {
-            cursor.c.Restore();
+            cursor.c.Reset(firstConsumed);
+            return null;
         }
         // Both the success and the missing-list paths reach here, so the node may carry null
         // options.
