@@ -61,8 +61,8 @@ namespace Miberia.Transact.Parser
             }
             else
             {
-                // When allocation fails, the constraint is still created, carrying only ndef.
-                localpos.c.Restore();
+                // When allocation fails, no default clause was parsed, so no constraint is created.
+                return null;
             }
             localpos.c.SyncParent();
             return CreateDefaultColumnConstraint(ndef, t_withvaluesholder_local2, t_valuesclauseholder_local3);
