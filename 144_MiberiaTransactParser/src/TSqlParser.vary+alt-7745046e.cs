@@ -475,6 +475,12 @@ namespace Miberia.Transact.Parser
                     }
                 }
 
+                if (r1 == null)
+                {
+                    c.c.Reset(ri);
+                    return null;
+                }
+
                 // Bit 0 of var_l2 starts at 0 and is cleared above, so this fallback always runs
                 // once when the second keyword is absent. That makes the second keyword optional.
                 if ((var_l2 & 1u) == 0)
