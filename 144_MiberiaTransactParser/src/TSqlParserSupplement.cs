@@ -415,8 +415,7 @@ namespace Miberia.Transact.Parser
             Token percent = token2;
             if (!s.MλAlloc(ref c))
             {
-                c.c.Restore();
-                ret = stack;
+                return null;
             }
             else
             {
@@ -494,8 +493,8 @@ namespace Miberia.Transact.Parser
                     ret = ties;
                 }
             }
-            // Reached whether or not PERCENT and WITH TIES matched. Only the missing TOP and
-            // missing count paths return null.
+            // Reached whether or not PERCENT and WITH TIES matched. Only the failed allocation,
+            // missing TOP and missing count paths return null.
             c.c.SyncParent();
             return CreateTopClause(token, count, token2, ret);
         }
