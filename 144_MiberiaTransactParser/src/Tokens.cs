@@ -108,7 +108,7 @@ namespace Miberia.Transact.Parser
 		public static readonly int _DUMP = _DOCUMENT + 1;
 		public static readonly int _E = _DUMP + 1;
 		public static readonly int _ELEMENTS = _E + 1;
-		public static readonly int _ENABLE_BROKER = _ELEMENTS;
+		public static readonly int _ENABLE_BROKER = _ELEMENTS + 1;
 		public static readonly int _ENCRYPTED = _ENABLE_BROKER + 1;
 		public static readonly int _ENCRYPTION = _ENCRYPTED + 1;
 		public static readonly int _ENCRYPTION_TYPE = _ENCRYPTION + 1;
@@ -130,7 +130,7 @@ namespace Miberia.Transact.Parser
 		public static readonly int _FILTER_COLUMN = _FILLFACTOR + 1;
 		public static readonly int _FORCED = _FILTER_COLUMN + 1;
 		public static readonly int _FORCE_LAST_GOOD_PLAN = _FORCED + 1;
-		public static readonly int _FORCESCAN = _FORCED + 1;
+		public static readonly int _FORCESCAN = _FORCE_LAST_GOOD_PLAN + 1;
 		public static readonly int _FORCESEEK = _FORCESCAN + 1;
 		public static readonly int _FORWARD_ONLY = _FORCESEEK + 1;
 		public static readonly int _FREETEXT = _FORWARD_ONLY + 1;
