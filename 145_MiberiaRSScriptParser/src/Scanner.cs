@@ -126,6 +126,7 @@ namespace Miberia.RS.Script.Parser
 						this.t.kind = 20000;
 						return;
 					}
+					continue;
 				}
 				else if (this.ch == Buffer.EOF)
 				{
