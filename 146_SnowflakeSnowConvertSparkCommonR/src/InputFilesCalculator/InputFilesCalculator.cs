@@ -94,8 +94,8 @@ public class InputFilesCalculator : IInputFilesCalculator
         var validFileTypes = ImmutableHashSet.Create<string>("py", "scala", "java", "ipynb", "python", "sql", "hql");
         foreach (var file in data)
         {
-            // Python, PySpark and ScalaSpark files all land in the "python" bucket whatever their
-            // extension, so a Spark .scala file is counted as "python".
+            // Python and PySpark files land in the "python" bucket whatever their extension; other
+            // files, such as Spark .scala files, are bucketed by extension.
             var fileType = GetFileType(file.Extension, file.Technology);
             if (validFileTypes.Contains(fileType))
             {
@@ -279,7 +279,7 @@ public class InputFilesCalculator : IInputFilesCalculator
     private static string GetFileType(string extension, Technology fileTechnology) =>
         fileTechnology switch
         {
-            Technology.Python or Technology.PySpark or Technology.ScalaSpark => "python",
+            Technology.Python or Technology.PySpark => "python",
             _ => extension.Replace(Dot, string.Empty)
         };
 }
