@@ -96,7 +96,7 @@ public class NotebooksDbxElementsCalculator
             totalElementCount == 0 ? "-" : totalElementCount.ToString();
         // A zero total shows as "-" in both columns instead of 0 or 0%.
         string percentageRow =
-            totalElementCountPercentage == 0 ? "-" : totalElementCountPercentage + "%";
+            totalElementCountPercentage == 0 ? "-" : totalElementCountPercentage.ToString(System.Globalization.CultureInfo.InvariantCulture) + "%";
         var row =
             new NotebookDbxElementsTableRow(
                 "Total",
