@@ -929,9 +929,9 @@ namespace Snowflake.SnowConvert.SparkCommon.Reports.Reports.JSON.Generator
             jsonReport.Add(CustomerCompany, FormatValue(info.Customer.CompanyName));
             jsonReport.Add(CustomerEmail, FormatValue(info.Customer.Email));
             jsonReport.Add(SessionId, FormatValue(info.SessionId));
-            // In a .NET custom format "/" and ":" are the current culture's date and time
-            // separators, so the output can differ by machine locale.
-            jsonReport.Add(Timestamp, FormatValue(info.TimeStamp.ToString("yyyy/MM/dd HH:mm:ss")));
+            // In a .NET custom format "/" and ":" are the culture's date and time separators,
+            // so the invariant culture is used to keep the output the same on every machine.
+            jsonReport.Add(Timestamp, FormatValue(info.TimeStamp.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture)));
             jsonReport.Add(SnowConvertVersion, FormatValue(info.SnowConvertVersion));
             jsonReport.Add(SnowparkPythonLibraryVersion, FormatValue(info.SnowparkPythonLibraryVersion));
             jsonReport.Add(SnowparkPandasLibraryVersion, FormatValue(info.SnowparkPandasLibraryVersion));
