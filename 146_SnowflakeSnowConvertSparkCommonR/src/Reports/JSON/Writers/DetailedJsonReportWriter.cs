@@ -38,12 +38,12 @@ public class DetailedJsonReportWriter : ReportWriterBase
             AssessmentManager.NotifyAssessmentJsonReportGenerationWriting();
 
             var jsonPath = Path.Combine(reportPath, ReportName);
-            // Writes through the injectable IFile, but the result check below uses the static
-            // File, so a mocked IFile must be paired with a real file for true to return.
+            // Writes through the injectable IFile, and the result check below uses the same
+            // IFile.
             fileSystemFile.WriteAllText(jsonPath, jsonContent);
 
             AssessmentManager.NotifyAssessmentJsonReportGenerationFinish();
-            return File.Exists(jsonPath);
+            return fileSystemFile.Exists(jsonPath);
         }
         catch (Exception e)
         {
