@@ -39,12 +39,11 @@ public class SummaryJsonReportWriter : ReportWriterBase
             AssessmentManager.NotifyAssessmentJsonReportGenerationWriting();
 
             var jsonPath = Path.Combine(reportPath, ReportName);
-            // Writes through the injectable IFile, but the result check below uses the static
-            // File, so a mocked IFile must be paired with a real file for true to return.
+            // Writes and checks the result through the injectable IFile.
             fileSystemFile.WriteAllText(jsonPath, jsonContent);
 
             AssessmentManager.NotifyAssessmentJsonReportGenerationFinish();
-            return File.Exists(jsonPath);
+            return fileSystemFile.Exists(jsonPath);
         }
         catch (Exception e)
         {
