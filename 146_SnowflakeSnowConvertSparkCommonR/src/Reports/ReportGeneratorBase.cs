@@ -52,7 +52,7 @@ public abstract class ReportGeneratorBase
         }
         catch (Exception ex)
         {
-            var message = $"Error reading the report template file.\\nError message: {ex.Message}";
+            var message = $"Error reading the report template file.\nError message: {ex.Message}";
             Logger?.LogError(ex, message);
             return string.Empty;
         }
