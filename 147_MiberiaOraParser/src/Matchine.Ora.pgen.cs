@@ -98,7 +98,7 @@ OraDeferredSegmentCreation? t13 = null, t15 = null;
 OraPartitioningStorageClause? t17 = null, t19 = null;
 OraParser _this;
 Fragment<Token> ___s_;
-if (!s.MλAlloc(ref c)) goto L5;
+if (!s.MλAlloc(ref c)) goto L11;
 r0r1r2r3 = c.c.RootIndex;
 if (!c.c.MoveNext()) goto L11;
 c.c.Save(); mask0 &= ~(1U<<5);
@@ -189,7 +189,7 @@ OraTableOrIndexCompression? t8 = null, t9 = null;
 OraOverFlowStoreIn? t11 = null, t12 = null;
 OraParser _this;
 Fragment<Token> _s_;
-if (!s.MλAlloc(ref c)) goto L2;
+if (!s.MλAlloc(ref c)) goto L5;
 r0r1r2r3 = c.c.RootIndex;
 if (!c.c.MoveNext()) goto L5;
 if (!(c.c.Value?.MλMatch(Tokens._PARTITIONS, this, default(RObjectType)) ?? false)) {this.MλFailed(c.c.Value); goto L5;}
