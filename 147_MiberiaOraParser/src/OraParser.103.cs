@@ -46,7 +46,7 @@ namespace Miberia.Ora.Parser
             Zenletia.Parsers.Coco.Token tmp_27 = FOR;
             if (!s.MλAlloc(ref c))
             {
-                goto block_1;
+                goto block_9;
             }
             index_0 = c.c.RootIndex;
             if (!c.c.MoveNext())
@@ -214,7 +214,7 @@ namespace Miberia.Ora.Parser
             Zenletia.Parsers.Coco.Token tmp_32 = BLOCK;
             if (!s.MλAlloc(ref c))
             {
-                goto block_19;
+                goto block_30;
             }
             index_0 = c.c.RootIndex;
             if (!c.c.MoveNext())
