@@ -51,10 +51,9 @@ public partial class OraParser : SqlParser {
         Token pvWhere2 = t2;
         bool matched = false;
         Fragment<Token> pvfg;
-        // When the fragment cannot be allocated, the optional alias branch is taken at once and
-        // matched is set, so the method goes on to build a node from whatever bindings are still
-        // null.
+        // When the fragment cannot be allocated, nothing can match and the method returns null.
         if (!s.MλAlloc(ref c)) {
+            return null;
             MλFlags |= 0x1u;
             c.c.Restore();
             pvBinder7 = pvWhere7;
@@ -129,10 +128,10 @@ public partial class OraParser : SqlParser {
                                 }
                                 for (;;) {
                                     if (tryColumns) {
-                                        // Remembers the list length before the error behaviors, so
-                                        // SetLength can cut off entries added during a pass that
-                                        // was later rolled back.
-                                        c_t5 = lst5 == null ? 0 : lst5.Count;
+                                        // Empties the list before the error behaviors, so entries
+                                        // added during a pass that was later rolled back are dropped.
+                                        c_t5 = 0;
+                                        MatcherOps.SetLength<SqlJsonTableBehavior>(lst5, c_t5);
                                         // Zero or more error behaviors; the first one that fails
                                         // ends the list and takes the cursor back to the last
                                         // committed behavior.
@@ -592,7 +591,7 @@ public partial class OraParser : SqlParser {
         SqlExpr pvBinder1 = null;
         bj<SqlExpr, Token> pvBinder = null;
         bool matched = false;
-        bool tryFallback = true;
+        bool tryFallback = false;
         Fragment<Token> pvfg;
         if (s.MλAlloc(ref c)) {
             pos0 = c.c.RootIndex;
