@@ -500,11 +500,8 @@ protected virtual global::Miberia.Ora.Sql.Ast.OraPlBoundsClauseIndices PlBoundsC
     c0.c.Reset(c0_root_8);
     return null;
   }
-  c0.c.Restore();
-  c0.c.SyncParent();
-  return this
-    .CreatePlBoundsClauseIndices(
-      null, null, null, null);
+  c0.c.Reset(c0_root_8);
+  return null;
 }
 /// <summary>
 /// Matches expression .. expression for a lower and upper bound. Both bounds use the full
