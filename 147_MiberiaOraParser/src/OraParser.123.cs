@@ -318,8 +318,7 @@ namespace Miberia.Ora.Parser
       }
       else
       {
-        c.c.Restore();
-        comma = savedComma;
+        return null;
       }
 
       c.c.SyncParent();
@@ -473,10 +472,7 @@ namespace Miberia.Ora.Parser
 
       if (!s.MλAlloc(ref c))
       {
-        c.c.Restore();
-        name = savedName;
-        c.c.SyncParent();
-        return CreateCaseStatement(caseToken, expression, caseWhens, caseElse, endToken, endCase, name);
+        return null;
       }
 
       start = c.c.RootIndex;
