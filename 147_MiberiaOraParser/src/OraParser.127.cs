@@ -149,7 +149,7 @@ namespace Miberia.Ora.Parser
             // absent.
             if (!s.MλAlloc(ref c))
             {
-                goto Acep3;
+                goto Rechazo3;
             }
             c0 = (c.c.RootIndex);
             if (!c.c.MoveNext())
