@@ -208,23 +208,20 @@ protected virtual OraModifyCollectionRetrieval ModifyCollectionRetrieval(in Frag
         // This Save lets a token that is neither LOCATOR nor VALUE be rolled back without losing
         // the tokens already matched.
         c.c.Save();
-        // LOCATOR is tested before VALUE on the same token. With the short-circuit ||, VALUE is
-        // tried only when LOCATOR fails.
-        if (AcceptToken(c.c.Value, c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LOCATOR, this, default(RObjectType)), out retrievalToken) ||
-            AcceptToken(c.c.Value, c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._VALUE, this, default(RObjectType)), out retrievalToken)) {
+        // LOCATOR is tested before VALUE on the same token. VALUE is tried, after a Restore,
+        // only when LOCATOR fails.
+        if (AcceptToken(c.c.Value, c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LOCATOR, this, default(RObjectType)), out retrievalToken)) {
+          c.c.SyncParent();
+          return CreateModifyCollectionRetrieval(modifyToken, nestedToken, tableToken, collectionItem, returnToken, asToken, retrievalToken);
+        }
+        c.c.Restore();
+        if (AcceptToken(c.c.Value, c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._VALUE, this, default(RObjectType)), out retrievalToken)) {
           c.c.SyncParent();
           return CreateModifyCollectionRetrieval(modifyToken, nestedToken, tableToken, collectionItem, returnToken, asToken, retrievalToken);
         }
         c.c.Rollback();
       }
     }
-  } else {
-    c.c.Restore();
-    if (AcceptToken(c.c.Value, c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._VALUE, this, default(RObjectType)), out retrievalToken)) {
-      c.c.SyncParent();
-      return CreateModifyCollectionRetrieval(modifyToken, nestedToken, tableToken, collectionItem, returnToken, asToken, retrievalToken);
-    }
-    c.c.Rollback();
   }
 
   c.c.Reset(r0);
