@@ -114,8 +114,8 @@ namespace Miberia.Ora.Parser
 			bool skipGroupAttempt = false;
 			if (!s.MλAlloc(ref c))
 			{
-				groupReached = true;
-				skipGroupAttempt = true;
+				groupReached = false;
+				skipGroupAttempt = false;
 			}
 			else
 			{
