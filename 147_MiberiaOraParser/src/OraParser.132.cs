@@ -113,9 +113,9 @@ namespace Miberia.Ora.Parser
 			IList<SqlColumnDefinition> definitions = null;
 			IList<Token> commas = null;
 			Token rpar = null;       // )
-			// Starts true so that if the fragment cannot be allocated, the method still takes the
-			// restore path below rather than the bare form.
-			bool restoreWithoutHandling = true;
+			// Starts false so that if the fragment cannot be allocated, the method does not take
+			// the restore path below, which needs a save point after the closing parenthesis.
+			bool restoreWithoutHandling = false;
 
 			// Paren form first.
 			if (s.MλAlloc(ref c))
