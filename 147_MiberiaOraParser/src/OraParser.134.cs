@@ -36,7 +36,7 @@ public partial class OraParser : Miberia.AnsiSql.Parser.SqlParser
 	
 		if (!s.MλAlloc(ref c))
 		{
-			goto choice2;
+			goto choice0;
 		}
 		s_root = c.c.RootIndex;
 		if (!c.c.MoveNext())
@@ -461,7 +461,7 @@ public partial class OraParser : Miberia.AnsiSql.Parser.SqlParser
 	
 		if (!s.MλAlloc(ref c))
 		{
-			goto choice6;
+			goto choice8;
 		}
 		s_root = c.c.RootIndex;
 		if (!c.c.MoveNext())
@@ -543,9 +543,7 @@ public partial class OraParser : Miberia.AnsiSql.Parser.SqlParser
 			@pl_streaming_clause00 = @pl_streaming_clause;
 			goto choice7;
 		}
-		// This is reached directly when the streaming clause fails, and also when the first
-		// allocation fails. On an allocation failure the choice bits are still zero, so the code
-		// restores and continues to choice7.
+		// This is reached directly when the streaming clause fails.
 		choice6:
 		if ((choice & 1u) == 0u)
 		{
