@@ -221,7 +221,7 @@ namespace Miberia.Ora.Parser
             OraPolicyClause savedPolicy = policy;
             // This is true while the keywords are unmatched. It keeps the optional-policy fallback
             // below from accepting input that never had ADD POLICY.
-            bool keywordsFailed = false;
+            bool keywordsFailed = true;
             bool reduced = false;
             if (s.MλAlloc(ref cursor))
             {
