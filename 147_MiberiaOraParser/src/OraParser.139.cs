@@ -575,6 +575,10 @@ namespace Miberia.Ora.Parser
 			// The optional "( seq )" did not fully match. The cursor goes back to just after LOCAL
 			// and the snapshot is restored, so the node holds only LOCAL. If allocation failed,
 			// saved is still null at this point.
+			if (saved == null) {
+				c.c.Reset(rootIndex);
+				return null;
+			}
 			c.c.Restore();
 			rparToken = saved.rpar;
 			partitionODCIParametersSeq = saved.seq;
