@@ -142,8 +142,8 @@ namespace Miberia.Ora.Parser
                     body = body1;
                 }
             } else {
-                c.c.Restore();
-                body = body_bak;
+                c.c.Reset(cRoot);
+                return null;
             }
             c.c.SyncParent();
             return CreateCommit(tkCOMMIT, tkWORK, body);
