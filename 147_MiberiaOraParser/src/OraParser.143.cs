@@ -65,7 +65,7 @@ namespace Miberia.Ora.Parser
 			Token comma = null;
 			Token scale = null;
 			// When the fragment cannot be allocated, only a lone integer is accepted, and it is
-			// stored as the scale while precision and comma stay null.
+			// stored as the precision while comma and scale stay null.
 			if (!s.MλAlloc(ref c))
 			{
 				c.c.Restore();
@@ -73,7 +73,7 @@ namespace Miberia.Ora.Parser
 				if (c.c.Value?.MλMatch<RObjectType>(AnsiTokens._INTCON, this, default(RObjectType)) ?? false)
 				{
 					this.MλMatched(c.c.Value);
-					scale = c.c.Value;
+					precision = c.c.Value;
 					c.c.SyncParent();
 					return CreateNumberPrecisionWithoutParenthesis(precision, comma, scale);
 				}
@@ -404,11 +404,22 @@ namespace Miberia.Ora.Parser
 										c.c.Restore();
 									}
 								}
-								// Whatever token follows is taken as the degree without checking
-								// its kind, and it is null at the end of input.
+								// An integer literal that follows is taken as the degree; any other
+								// token is not consumed, and the degree stays null.
 								c.c.Save();
 								if (c.c.MoveNext())
-									degree = c.c.Value;
+								{
+									if (c.c.Value?.MλMatch<RObjectType>(AnsiTokens._INTCON, this, default(RObjectType)) ?? false)
+									{
+										this.MλMatched(c.c.Value);
+										degree = c.c.Value;
+									}
+									else
+									{
+										this.MλFailed(c.c.Value);
+										c.c.Restore();
+									}
+								}
 								c.c.SyncParent();
 								return CreateAlterSessionParallel(directive, parallelToken, scope, secondParallelToken, degree);
 							}

@@ -214,4 +214,16 @@ public class OracleScriptTests
         Assert.Single(StatementOf<SqlSelect>(statements[1]).Descendants().OfType<SqlLiteral>());
         Assert.Equal(Squash(sql), Squash(Print(source.Root)));
     }
+
+    [Fact]
+    public void AlterSessionParallelWithoutDegree()
+    {
+        const string sql = "ALTER SESSION ENABLE PARALLEL DML;";
+        var source = ParseScript(sql);
+
+        AssertNoErrors(source);
+        Assert.Single(source.Root.Descendants().OfType<OraAlterSessionParallel>());
+
+        AssertWritesBack(source, sql);
+    }
 }
