@@ -391,13 +391,9 @@ namespace Miberia.Ora.Parser {
             savedName = name;
             savedMasterKeyword = masterKeyword;
             savedDefaultKW = defaultKW;
-            // When no cursor can be allocated, an item is returned whose keyword and name fields
-            // are all null, not a failure value.
+            // When no cursor can be allocated, the item fails and null is returned.
             if (!s.MλAlloc( ref c )) {
-                c.c.Restore();
-                name = savedName;
-                c.c.SyncParent();
-                return CreateRollbackSegmentItem( defaultKW, masterKeyword, rollbackKeyword, segmentKeyword, name );
+                return null;
             }
             i = c.c.RootIndex;
             c.c.Save();
