@@ -538,12 +538,11 @@ public partial class OraParser : Miberia.AnsiSql.Parser.SqlParser
 		Token option = null;
 		Token online = null;
 		OraDeferredImmediateInvalidation invalidation = null;
-		// When the fragment cannot be allocated a node is still built, with every part null.
+		// When the fragment cannot be allocated the rule fails and no node is built.
 		if (!s.MλAlloc(ref cursor))
 		{
-			cursor.c.Restore();
-			cursor.c.SyncParent();
-			return CreateAlterUsableUnusableOption(option, online, invalidation);
+			cursor.c.Reset(start);
+			return null;
 		}
 		start = cursor.c.RootIndex;
 		if (!cursor.c.MoveNext())
