@@ -123,7 +123,7 @@ namespace Miberia.Ora.Parser
       Token tk_2 = null;
       Token lkt_0 = tk_2;
       Token lkt_1 = tk_1;
-      if(!s.MλAlloc(ref c)) goto ExitChoice;  // immdecl: c
+      if(!s.MλAlloc(ref c)) goto ExitChoice_2;  // immdecl: c
       // Choice
       idx_0 = c.RootIndex; // save root index for reset at the end
       if(!c.MoveNext()) goto ExitChoice_2;
