@@ -28,7 +28,7 @@ namespace Miberia.Ora.Parser {
             Token rpar = null;
             cz<Token, SqlDataType, Token, Token, Token> savedOptional = null;
             if (!(s.MλAlloc(ref c))) {
-                goto Retry;
+                goto Reset;
             }
             rootIndex = c.c.RootIndex;
             if (!(c.c.MoveNext())) {
