@@ -656,6 +656,7 @@ namespace Miberia.Ora.Parser
                 saved = new db<SqlExpr, SqlExpr, Token>(l, r1, oper1);
                 while (true)
                 {
+                    var stepPos = cursor.c.RootIndex;
                     cursor.c.Save();
                     // The loop ends at the first token that is not a valid multiplicative
                     // operator. That is the normal way out.
@@ -676,6 +677,7 @@ namespace Miberia.Ora.Parser
                     if (MatcherOps.MλIsFail(r0))
                     {
                         cursor.c.Rollback();
+                        cursor.c.Reset(stepPos);
                         break;
                     }
                     cursor.c.Sync();

@@ -226,4 +226,16 @@ public class OracleScriptTests
 
         AssertWritesBack(source, sql);
     }
+
+    [Fact]
+    public void MultiplicationChainLeavesModForTheAlias()
+    {
+        const string sql = "SELECT a * b mod FROM t;";
+        var source = ParseScript(sql);
+
+        AssertNoErrors(source);
+        StatementOf<SqlSelect>(Assert.Single(Statements(source)));
+
+        AssertWritesBack(source, sql);
+    }
 }
