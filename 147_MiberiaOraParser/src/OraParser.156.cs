@@ -434,6 +434,10 @@ public partial class OraParser: SqlParser
 		// expression alone, after rewinding to just after it. If allocation failed, expr3 was
 		// never set.
 		if (!matched) {
+			if (expr3 is null) {
+				c.c.Reset(rule0);
+				return null;
+			}
 			c.c.Restore();
 			expr2 = expr3.expr2;
 			cl = expr3.cl;
@@ -617,6 +621,10 @@ public partial class OraParser: SqlParser
 			}
 		}
 		if (!matched) {
+			if (sp is null) {
+				c.c.Reset(rule0);
+				return null;
+			}
 			c.c.Restore();
 			json = sp.json;
 			format = sp.format;
