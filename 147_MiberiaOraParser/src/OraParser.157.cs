@@ -337,7 +337,7 @@ namespace Miberia.Ora.Parser
 			// Allocate the copy of production fragment.
 
 			if (!s.MλAlloc(ref c)) // Only a single choice
-				goto L_30;
+				goto L_28;
 
 			ckp_1 = c.c.RootIndex;
 
