@@ -57,9 +57,12 @@ public partial class OraParser : SqlParser
             // The type name serves as the keyword group passed to the mapper, so it must match the
             // group the mapper knows for StrictLaxKeyword.
             var name = typeof(StrictLaxKeyword).Name;
-            // The mapped keyword is cast to OraStrictLaxKeyword; a mapper that returned another
-            // keyword type for this group would give null here.
-            keyword = (OraStrictLaxKeyword?)mapper.GetKeyword<StrictLaxKeyword>(strictLaxKeyword, name);
+            // The keyword node is built from the token text, the mapped keyword and its metadata.
+            var metadata = default(AtomMetadata);
+            keyword = new OraStrictLaxKeyword(
+                strictLaxKeyword.val,
+                mapper.GetKeyword<StrictLaxKeyword>(strictLaxKeyword, name),
+                ref CreateAtomMetadata(strictLaxKeyword, ref metadata));
         }
 
         return new OraIsJsonExpr(left, ToAtom(isToken, Sql.Keyword.Is), ToAtom(notToken, Sql.Keyword.Not), ToAtom(jsonToken, Sql.Keyword.Json), formatJson, keyword, withUniqueKeys);

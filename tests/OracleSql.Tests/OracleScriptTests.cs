@@ -216,6 +216,19 @@ public class OracleScriptTests
     }
 
     [Fact]
+    public void IsJsonKeepsStrictKeywordAsWritten()
+    {
+        const string sql = "SELECT a FROM t WHERE b IS JSON /* mode */ strict;";
+        var source = ParseScript(sql);
+
+        AssertNoErrors(source);
+        var select = StatementOf<SqlSelect>(Assert.Single(Statements(source)));
+        Assert.Single(select.Descendants().OfType<OraIsJsonExpr>());
+
+        AssertWritesBack(source, sql);
+    }
+
+    [Fact]
     public void AlterSessionParallelWithoutDegree()
     {
         const string sql = "ALTER SESSION ENABLE PARALLEL DML;";
