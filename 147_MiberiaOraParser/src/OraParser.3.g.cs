@@ -333,9 +333,8 @@ namespace Miberia.Ora.Parser
 
             if (!s.MλAlloc(ref c))
             {
-                c.c.Restore();
-                c.c.SyncParent();
-                return CreateJsonValueOnMismatchClause(keyword, onToken, mismatchToken, values);
+                c.c.Reset(root0);
+                return null;
             }
 
             root0 = c.c.RootIndex;
