@@ -510,11 +510,8 @@ namespace Miberia.Ora.Parser
 
             if (!s.MλAlloc(ref c))
             {
-                c.c.Restore();
-                keysKeyword = keysBackup.keysKeyword;
-                allKeyword = keysBackup.allKeyword;
-                c.c.SyncParent();
-                return CreateLogicalReplication(switchKeyword, logicalKeyword, replicationKeyword, allKeyword, keysKeyword);
+                c.c.Reset(rootIndex);
+                return null;
             }
 
             rootIndex = c.c.RootIndex;
