@@ -555,10 +555,12 @@ namespace Miberia.Ora.Parser
 					return CreateLobParameterOrTablespace(tablespaceOrParameters, storageClause);
 				}
 				cursorForFragment.c.Rollback();
+				cursorForFragment.c.Restore();
+				cursorForFragment.c.SyncParent();
+				return CreateLobParameterOrTablespace(tablespaceOrParameters, storageClause);
 			}
-			cursorForFragment.c.Restore();
-			cursorForFragment.c.SyncParent();
-			return CreateLobParameterOrTablespace(tablespaceOrParameters, storageClause);
+			cursorForFragment.c.Reset(rootIndex);
+			return null;
 		}
 	}
 }
