@@ -155,11 +155,7 @@ namespace Miberia.Ora.Parser
 
             if (!s.MλAlloc(ref c))
             {
-                c.c.Restore();
-                Comma = __Comma35;
-
-                c.c.SyncParent();
-                return CreateFieldListItem(ColumnName, PosSpec, DataTypeSpec, InitSpec, LLSClause, Comma);
+                return default;
             }
 
             d = c.c.RootIndex;
