@@ -218,7 +218,7 @@ namespace Miberia.Ora.Parser{
 		Token F=default;
 		(Token emb, Token wth) W = default;
 
-		if(!s.MλAlloc(out c)) goto MλLabel3;
+		if(!s.MλAlloc(out c)) return null;
 		r = c.RootIndex;
 		if(!c.MoveNext()) goto MλLabel2;
 		if(c.Value is null || !c.Value.MλMatch(Tokens._CSV, this)) {
