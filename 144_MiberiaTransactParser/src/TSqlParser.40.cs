@@ -105,11 +105,11 @@ namespace Miberia.Transact.Parser
                 //Query
                 var root2 = s.Root();
                 var primary = this.QueryExpressionPrimary(s.New());
-                // An operator with no operand after it ends the loop; the operator stays in the
-                // list but is cut off by the length fix below.
+                // An operator with no operand after it ends the loop; its token is given back, and
+                // the length fix below cuts it off the list.
                 if (primary.IsFail())
                 {
-                    root2.Rollback();
+                    root1.Rollback();
                     break;
                 }
                 root2.Commit();
