@@ -112,8 +112,7 @@ public sealed class TSqlElementExtractor
     }
 
     /// <summary>
-    /// Replace removes every ordinal occurrence of the extension text, not just the suffix, e.g.
-    /// "a.sql.sql" becomes "a".
+    /// Only the trailing extension is removed, e.g. "a.sql.sql" becomes "a.sql".
     /// </summary>
     private string GetFileStem(string fileName)
     {
@@ -121,6 +120,6 @@ public sealed class TSqlElementExtractor
         string extension = path.GetExtension(fileName);
         return string.IsNullOrEmpty(extension)
             ? name
-            : name.Replace(extension, string.Empty, StringComparison.Ordinal);
+            : name.Substring(0, name.Length - extension.Length);
     }
 }
