@@ -46,15 +46,23 @@ public class SqlServerExtractionService : IExtractionService
        
         // Not awaited here. The producer runs alongside the loop below, and it completes the
         // writer in its finally block, which is what ends ReadAllAsync.
-        var task = StartExtractionAsync(cancellationToken, tablesWithStrategies, maxParallelExtractions, channel);
+        using var linkedCts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+        var task = StartExtractionAsync(linkedCts.Token, tablesWithStrategies, maxParallelExtractions, channel);
 
-        await foreach (var result in channel.Reader.ReadAllAsync(cancellationToken))
+        try
         {
-            yield return result;
+            await foreach (var result in channel.Reader.ReadAllAsync(cancellationToken))
+            {
+                yield return result;
+            }
         }
-
-        // Await to handle exceptions
-        await task;
+        finally
+        {
+            // Stops the workers if the caller stops enumerating early, so none waits on a full channel.
+            linkedCts.Cancel();
+            // Await to handle exceptions
+            await task;
+        }
     }
 
     private async Task StartExtractionAsync(
