@@ -70,17 +70,24 @@ public class SqlServerStreamingExtraction : SqlServerBaseExtraction
         var totalRowsExtracted = 0L;
         var stagePath = tableMetadata.GenerateStageFolderName();
         _logger.LogInformation("Starting streaming extraction for table {table}", tableMetadata);
+        // At most 10 file names wait for upload; once full, WriteAsync waits, so extraction
+        // cannot run far ahead of the uploads.
+        const int maxCapacity = 10;
+        var fileTransferChannel = Channel.CreateBounded<string>(maxCapacity);
+        Task? filesUploadAsync = null;
         try
         {
             var sqlQuery = BuildQuery(tableMetadata);
-            // At most 10 file names wait for upload; once full, WriteAsync waits, so extraction
-            // cannot run far ahead of the uploads.
-            const int maxCapacity = 10;
-            var fileTransferChannel = Channel.CreateBounded<string>(maxCapacity);
             // The upload task starts before any rows are read so files are transferred while later
             // batches are still being extracted.
-            var filesUploadAsync =
+            filesUploadAsync =
                 TransferFilesAsync(tableMetadata, maxCapacity, stagePath, fileTransferChannel, cancellationToken);
+            // If the uploader stops, closing the channel releases the writer waiting on it.
+            _ = filesUploadAsync.ContinueWith(
+                t => fileTransferChannel.Writer.TryComplete(t.Exception),
+                CancellationToken.None,
+                TaskContinuationOptions.OnlyOnFaulted,
+                TaskScheduler.Default);
             var calculatedBatches = CalculateBatches(tableMetadata.TotalTableSizeInMb,
                 tableMetadata.AverageRowSizeInBytes, _batchSizeMb, tableMetadata.TotalRows);
             // A single batch buffers the whole table, so the chunk size is the total row count.
@@ -151,7 +158,7 @@ public class SqlServerStreamingExtraction : SqlServerBaseExtraction
 
             // Completing the writer lets the upload loop end; without it, awaiting the upload task
             // would never return.
-            fileTransferChannel.Writer.Complete();
+            fileTransferChannel.Writer.TryComplete();
             await filesUploadAsync;
             stopwatch.Stop();
             _logger.LogInformation("Streaming extraction for table {table} completed", tableMetadata);
@@ -160,6 +167,19 @@ public class SqlServerStreamingExtraction : SqlServerBaseExtraction
         catch (Exception ex)
         {
             stopwatch.Stop();
+            fileTransferChannel.Writer.TryComplete(ex);
+            if (filesUploadAsync != null)
+            {
+                try
+                {
+                    await filesUploadAsync;
+                }
+                catch
+                {
+                    // The original error is reported in the result below.
+                }
+            }
+
             return ExtractionResult.Failure(tableMetadata, stagePath, Name, stopwatch.Elapsed, totalRowsExtracted,
                 $"{Name} failed: {ex.Message}");
         }
