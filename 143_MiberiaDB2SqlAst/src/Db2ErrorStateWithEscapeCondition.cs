@@ -51,9 +51,11 @@ namespace Miberia.DB2.Sql.Ast
         {
             // The five parts are joined with single spaces in slot order. For example, SQLSTATE,
             // VALUE, '38001', ESCAPE and '!' give "SQLSTATE VALUE '38001' ESCAPE !", if GetValue
-            // renders them that way. Every optional member is read through .Value, so this call
-            // expects all of them to be present.
-            return SqlState.Value.Text + " " + Value.Value.Text + " " + StateCode.GetValue() + " " + Escape.Value.Text + " " + EscapeCharacter.Value.GetValue();
+            // renders them that way. An absent optional member is left out with its space.
+            string prefix = "";
+            if (SqlState.HasValue) prefix += SqlState.Value.Text + " ";
+            if (Value.HasValue) prefix += Value.Value.Text + " ";
+            return prefix + StateCode.GetValue() + (Escape.HasValue ? " " + Escape.Value.Text : "") + (EscapeCharacter.HasValue ? " " + EscapeCharacter.Value.GetValue() : "");
         }
 
         #endregion
