@@ -130,6 +130,7 @@ namespace Miberia.Pg.Script.Parser
 						this.t.kind = 20000;
 						return;
 					}
+					continue;
 				}
 				else if (this.ch == Buffer.EOF)
 				{
