@@ -487,9 +487,6 @@ namespace Miberia.AnsiSql.Parser
         L2: ;
             c.c.Reset(a1);
             goto L5;
-        L3: ;
-            c.c.Restore();
-            goto L1;
         L4: ;
             c.c.SyncParent();
             return true;

@@ -498,9 +498,6 @@ namespace Miberia.Transact.Parser {
           mλOut122:;
 			  cursor.c.Reset(mλl120);
 		goto mλOut123;
-		mλOut118:;
-			cursor.c.Restore();
-		goto mλIn127;
 		mλOut119:;
 			cursor.c.SyncParent();
 			return result119;

@@ -160,14 +160,6 @@ public partial class OraParser : Miberia.AnsiSql.Parser.SqlParser
 		choice5:
 		c.c.Reset(s_root);
 		goto choice0;
-		choice2:
-		if ((choice & 2u) == 0u)
-		{
-			c.c.Restore();
-			goto choice3;
-		}
-		c.c.Rollback();
-		goto choice4;
 		choice1:
 		c.c.SyncParent();
 		// Passes @if_not_exists0 rather than @if_not_exists, so a discarded IfNotExists match

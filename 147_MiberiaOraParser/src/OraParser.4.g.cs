@@ -263,13 +263,6 @@ namespace Miberia.Ora.Parser{
 		MλLabel2:
 		c.Reset(r);
 		return null;
-		MλLabel3:
-		if((I&(0b10)) is 0) {
-			c.Restore();
-			goto MλLabel1;
-		}
-		c.Rollback();
-		goto MλLabel2;
 		MλDone:
 			c.SyncParent(); return CreateFieldDefinitionCSV(H,G,F);
 			}
