@@ -69,10 +69,6 @@ public class RedshiftExtractionService : IExtractionService
             {
                 yield return r;
             }
-            
-            // Awaited after the reader finishes, which happens only once the writer is completed in
-            // the finally block.
-            await extractionTask;
         }
         finally
         {
