@@ -1,6 +1,6 @@
 // Added: the token automaton of the Python scanner (NextTokenImpl), which the generated scanner holds and the
 // first commit does not: NextToken (Scanner.cs) skips the blanks and line ends, runs the custom scan (comments
-// and magic arguments, Scanner.2.cs) and hands every other token to this method. Written from the token
+// and magic arguments, Scanner.CustomScan.cs) and hands every other token to this method. Written from the token
 // kinds of Tokens.cs, the keyword table of InitLiterals and the parser's use of the tokens: names (keywords
 // through CheckLiteral), numbers, strings with their prefixes and quote styles, operators and punctuators
 // (longest match), the line-continuation backslash. ch is the lower-cased current character, valCh the
