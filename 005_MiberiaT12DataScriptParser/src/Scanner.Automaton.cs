@@ -1,6 +1,6 @@
 // Added: the token automaton of the script scanner (NextTokenImpl) is not in the first commit, which holds
-// its start table (Scanner.2.cs: the state each character begins a token in), its keyword table
-// (Scanner.3.cs), the comment scanning (CustomScan) and NextToken, which hands every token that is not a
+// its start table (Scanner.StartTable.cs: the state each character begins a token in), its keyword table
+// (Scanner.CharacterReadingAndNextToken.cs), the comment scanning (CustomScan) and NextToken, which hands every token that is not a
 // comment to NextTokenImpl. Written from those and from the token kinds of Tokens.cs: names (letters,
 // '_', '#', '@', '&' and the characters of the start table's letter state, then letters, digits, '_',
 // '#', '$', '@'; a name in the keyword table takes the keyword's kind; LOGDATA, LOGMECH, OS, SYSTEM and
