@@ -1,7 +1,7 @@
 // Added: the token automaton of the javap scanner (NextTokenImpl), which the generated scanner holds and the
 // first commit does not: NextToken (Snowflake.SnowConvert.Javap.Parser.cs) skips the blanks and line ends,
-// runs the custom scan (Scanner.2.cs) and hands every other token to this method. Written from the token
-// kinds of Tokens (Scanner.2.cs), the start table of the static constructor (Scanner.cs: names start with a
+// runs the custom scan (Scanner.CustomScan.cs) and hands every other token to this method. Written from the token
+// kinds of Tokens (Scanner.CustomScan.cs), the start table of the static constructor (Scanner.cs: names start with a
 // letter or '$', one state per punctuation character, '.' may begin '...') and the keyword table of
 // InitLiterals. ch is the lower-cased current character, valCh the character as written (the one AddCh keeps).
 using Token = Zenletia.Parsers.Coco.Token;
