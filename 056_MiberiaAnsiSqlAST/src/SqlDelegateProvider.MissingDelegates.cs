@@ -1,6 +1,6 @@
-// Added: the delegate classes that SqlDelegateProvider.CreateDelegate (SqlDelegateProvider.54.cs) creates
+// Added: the delegate classes that SqlDelegateProvider.CreateDelegate (SqlDelegateProvider.CreateDelegateSwitch.cs) creates
 // but that no file of the first commit declares; written like the generated ones beside them
-// (SqlDelegateProvider.3.g.cs): each dispatches a node to the provider's five hooks of its kind;
+// (SqlDelegateProvider.CreateTypeCursorAndPrivilegeDelegates.g.cs): each dispatches a node to the provider's five hooks of its kind;
 // and the missing halves (provider reference, constructor, hooks) of three partial delegates.
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -3006,7 +3006,7 @@ namespace Miberia.AnsiSql.AST
             }
         }
 
-        // The other half of FetchNameDelegate (SqlDelegateProvider.63.cs): the provider reference, the constructor and the hooks that half does not forward.
+        // The other half of FetchNameDelegate (SqlDelegateProvider.FetchNameToNaturalQualifiedJoinDelegates.cs): the provider reference, the constructor and the hooks that half does not forward.
         private partial class FetchNameDelegate
         {
             readonly SqlDelegateProvider<TContext> owner;
@@ -3033,7 +3033,7 @@ namespace Miberia.AnsiSql.AST
             }
         }
 
-        // The other half of AbsoluteReferenceDelegate (SqlDelegateProvider.71.cs): the provider reference, the constructor.
+        // The other half of AbsoluteReferenceDelegate (SqlDelegateProvider.AbsoluteReferenceToAlterRoleDelegates.cs): the provider reference, the constructor.
         private partial class AbsoluteReferenceDelegate
         {
             readonly SqlDelegateProvider<TContext> owner;
@@ -3045,7 +3045,7 @@ namespace Miberia.AnsiSql.AST
             }
         }
 
-        // The other half of VariantTypeDelegate (SqlDelegateProvider.81.cs): the provider reference, the constructor and the hooks that half does not forward.
+        // The other half of VariantTypeDelegate (SqlDelegateProvider.UpdateStatementAndWindowDelegates.cs): the provider reference, the constructor and the hooks that half does not forward.
         private partial class VariantTypeDelegate
         {
             readonly SqlDelegateProvider<TContext> owner;
