@@ -1,4 +1,4 @@
-// Added: the node kinds SparkDelegateProvider.CreateDelegate switches on (SparkDelegateProvider.6.cs)
+// Added: the node kinds SparkDelegateProvider.CreateDelegate switches on (SparkDelegateProvider.InitiallyDeferrableToDropForeignKeyDelegates.cs)
 // but that the first commit does not hold; written from that caller: each member is the SparkConstants
 // kind of the node of the same name.
 namespace Miberia.Spark.Sql.Ast
