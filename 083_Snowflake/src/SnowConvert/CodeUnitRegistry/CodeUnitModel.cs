@@ -2,7 +2,7 @@ using System.Text.Json.Serialization;
 
 namespace Snowflake.SnowConvert.CodeUnitRegistry;
 
-// The nested objects of a CodeUnit (see CodeUnit.2.cs). The first commit holds CodeUnit itself but
+// The nested objects of a CodeUnit (see CodeUnit.GeneratedSchemaClass.cs). The first commit holds CodeUnit itself but
 // not these; they are written from their callers (converters, jobs, assessment, cli), with the JSON
 // names the registry's query language addresses (e.g. "source.name", "codeStatus.conversion.status").
 // Unknown keys are kept in AdditionalProperties so newer payloads round-trip.
