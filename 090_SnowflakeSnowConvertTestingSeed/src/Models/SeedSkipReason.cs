@@ -30,7 +30,7 @@ public enum SeedSkipReason
     /// <summary>A routine-less proc whose only statements are <c>CREATE TABLE</c> — default test presence.</summary>
     TableDefinitionOnly,
 
-    // The ETL seed's reasons (held in SeedSkipReason.2.cs, another version of this enum).
+    // The ETL seed's reasons (held in SeedSkipReason.OtherVersion.cs, another version of this enum).
     NoEligibleParts,
     MixedFormat,
     PendingFormat,
