@@ -1,4 +1,4 @@
-// Added: the hooks of these node kinds; the first commit holds their delegate classes (VtDelegateProvider.6.cs)
+// Added: the hooks of these node kinds; the first commit holds their delegate classes (VtDelegateProvider.AddTableElementToEncodingKeywordDelegates.cs)
 // and registrations but not the hooks the delegates call. Written in the form of the other hooks: each forwards
 // to the hook of the node's base kind.
 using Zenletia.Common.Visitor;
