@@ -1,4 +1,4 @@
-// Added: the cursor the hand-written rules of HvParser.14.cs walk their fragment with
+// Added: the cursor the hand-written rules of HvParser.StartOptionAndLoadData.cs walk their fragment with
 // (`s is { c: var c } && c.MoveNext() && c.Value ... c.Save() && Rule(in c.CreateFragment()) ... c.Sync()
 // && c.Commit()`), which the first commit does not hold; written from those callers on the runtime's
 // fragment cursor. Each read of a fragment's `c` hands out a new cursor at the start of the fragment (so

@@ -456,7 +456,7 @@ namespace Miberia.Hv.Sql.Parser
         protected SqlExpr CreateBitwiseExpr(SqlExpr left, Token oper, SqlExpr right) { return new HvBitwiseExpr(left, this.ToAtom(oper, Ast.Operator.Caret), right); }
         protected SqlExpr CreateDoubleEqualExpr(SqlExpr left, Token oper, SqlExpr right) { return new HvDoubleEqlExpr(left, this.ToAtom(oper, Ast.Operator.DoubleEqual), right); }
         protected SqlExpr CreateHvEquals(SqlExpr left, Token oper, SqlExpr right) { return new HvEqualExpr(left, this.ToAtom(oper, Ast.Operator.Equals), right); }
-        // Added: the two builders HvParser.MultiplicativeExpression (HvParser.14.cs) calls but the first
+        // Added: the two builders HvParser.MultiplicativeExpression (HvParser.StartOptionAndLoadData.cs) calls but the first
         // commit does not hold; REGEXP builds its Hive node, and % the remainder node the base parser
         // builds for it.
         protected SqlExpr CreateRegexpExpr(SqlExpr left, Token oper, SqlExpr right) { return new HvRegexp(left, this.ToAtom(oper, Ast.Operator.Regexp), right); }
