@@ -1,6 +1,6 @@
 // The rules of Oracle's alternative-quoting literals (q'[...]', scanned as one QSTRING token) and of the
-// U'...' unicode literals (one USTRING token) are not in the first commit; OracleLiteralExpr (OraParser.75.cs)
-// tries them and CreateQstirngLiteralExpr / CreateUStringLiteralExpr (OraParser.18.cs) build their nodes.
+// U'...' unicode literals (one USTRING token) are not in the first commit; OracleLiteralExpr (OraParser.DirectoryLocationAndValueExpressionPrimary.cs)
+// tries them and CreateQstirngLiteralExpr / CreateUStringLiteralExpr (OraParser.CreateTypeGrantsToPlCollectionType.cs) build their nodes.
 // Written in the shape of the other one-token rules (ArrayStepPointer).
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;

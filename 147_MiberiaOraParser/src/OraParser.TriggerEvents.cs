@@ -1,4 +1,4 @@
-// The rules of the one-keyword trigger events are not in the first commit: TriggerEvent (OraParser.120.cs)
+// The rules of the one-keyword trigger events are not in the first commit: TriggerEvent (OraParser.TriggerEventsAndTimingPoints.cs)
 // tries DdlTriggerEvent and DatabaseTriggerEvent, CreateDdlTriggerEvent / CreateDatabaseTriggerEvent
 // (OraParser.Project.ConcreteParser.cs) build their nodes, and the keyword mapper's DdlEvents and
 // DatabaseEvents entries (OraKeywordMapper.cs) name the tokens each event is written with.
