@@ -1,6 +1,6 @@
 // Added: the hooks of the group kinds ArgExpr .. TargetWithStarAtom (PyConstants 308-322), which the hooks of
 // their member kinds forward to (VisitArgExprExpr -> VisitArgExpr ...) but no slice of the first commit holds
-// (PyDelegateProvider.14.cs starts in the middle of TargetWithStarAtom). Written in the form of the other slices:
+// (PyDelegateProvider.TPrimarySuffixToPatternsHooks.cs starts in the middle of TargetWithStarAtom). Written in the form of the other slices:
 // each hook forwards to the same hook of the kind's base class.
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

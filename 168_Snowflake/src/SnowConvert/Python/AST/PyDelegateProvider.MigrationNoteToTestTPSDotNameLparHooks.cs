@@ -385,7 +385,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     protected virtual void AfterChildrenTestDelStatSemiColon(PyTestDelStatSemiColon node, TContext ctx) => AfterChildrenCompound(node, ctx);
 
     // Added: the hooks of the last compound kinds (273 to 277), cut off at the end of this file in the first
-    // commit; the delegates in PyDelegateProvider.4.cs call them. Written in the form of the hooks above.
+    // commit; the delegates in PyDelegateProvider.AssignOperatorToLambdaKwdsHooks.cs call them. Written in the form of the hooks above.
     [DelegateRequest(0, 273, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTestDelStatSemiColon(PyTestDelStatSemiColon node, TContext ctx) => EnterNodeCompound(node, ctx);
 
