@@ -1,6 +1,6 @@
 // The halves of two checked-in generated formatters that the first commit lacks: the Serialize of
 // ProcedureParameterColumnStateFormatter (its Deserialize stands in MessagePackFormatter.g.cs) and the
-// Deserialize of PredicateDiagnosticStateFormatter (its Serialize stands in GeneratedMessagePackResolver.10.cs),
+// Deserialize of PredicateDiagnosticStateFormatter (its Serialize stands in GeneratedMessagePackResolver.KeyUsageToPredicateDiagnostic.cs),
 // written in the same positional-array layout as their other halves.
 namespace MessagePack
 {
