@@ -4,7 +4,7 @@
 // 190 and 198 have theirs.
 namespace Miberia.DB2.Sql.Parser
 {
-    /// <summary>Before another attempt in Db2Parser.14.cs: the bound expression and TO token of a range bound.</summary>
+    /// <summary>Before another attempt in Db2Parser.ContainersAndStorageGroup.cs: the bound expression and TO token of a range bound.</summary>
     internal sealed class a<T1, T2>
     {
         public readonly T1 bound;
@@ -32,7 +32,7 @@ namespace Miberia.DB2.Sql.Parser
         }
     }
 
-    /// <summary>Before another attempt in Db2Parser.24.cs: the literal and EVERY token of an EVERY clause.</summary>
+    /// <summary>Before another attempt in Db2Parser.PartitioningClause.cs: the literal and EVERY token of an EVERY clause.</summary>
     internal sealed class g<T1, T2>
     {
         public readonly T1 expr;
@@ -45,7 +45,7 @@ namespace Miberia.DB2.Sql.Parser
         }
     }
 
-    /// <summary>Before another attempt in Db2Parser.24.cs: the partition name or number and its PARTITION token.</summary>
+    /// <summary>Before another attempt in Db2Parser.PartitioningClause.cs: the partition name or number and its PARTITION token.</summary>
     internal sealed class h<T1, T2>
     {
         public readonly T1 partitionNameOrNumber;
@@ -71,7 +71,7 @@ namespace Miberia.DB2.Sql.Parser
         }
     }
 
-    /// <summary>Before another attempt in Db2Parser.35.cs: the comma list, the column list and the OF token of an UPDATE OF clause.</summary>
+    /// <summary>Before another attempt in Db2Parser.SelectBodyClauses.cs: the comma list, the column list and the OF token of an UPDATE OF clause.</summary>
     internal sealed class m<T1, T2, T3>
     {
         public readonly T1 commas;
@@ -86,7 +86,7 @@ namespace Miberia.DB2.Sql.Parser
         }
     }
 
-    /// <summary>Before another attempt in Db2Parser.42.cs: two list lengths (expressions, then the other list).</summary>
+    /// <summary>Before another attempt in Db2Parser.TableFunctionAndIndexOptions.cs: two list lengths (expressions, then the other list).</summary>
     internal sealed class u<T1, T2>
     {
         public readonly T1 expr;
@@ -99,7 +99,7 @@ namespace Miberia.DB2.Sql.Parser
         }
     }
 
-    /// <summary>Before another attempt in Db2Parser.42.cs: the comma count, typed-column count and last comma of a typed column list.</summary>
+    /// <summary>Before another attempt in Db2Parser.TableFunctionAndIndexOptions.cs: the comma count, typed-column count and last comma of a typed column list.</summary>
     internal sealed class v<T1, T2, T3>
     {
         public readonly T1 commas;
@@ -114,7 +114,7 @@ namespace Miberia.DB2.Sql.Parser
         }
     }
 
-    /// <summary>Before another attempt in Db2Parser.3.2.cs: the return target and TO token.</summary>
+    /// <summary>Before another attempt in Db2Parser.CursorReturnability.cs: the return target and TO token.</summary>
     internal sealed class ad<T1, T2>
     {
         public readonly T1 tk;
@@ -127,7 +127,7 @@ namespace Miberia.DB2.Sql.Parser
         }
     }
 
-    /// <summary>Before another attempt in Db2Parser.52.cs: the dot count and name count of a qualified name.</summary>
+    /// <summary>Before another attempt in Db2Parser.AlterTableAction.cs: the dot count and name count of a qualified name.</summary>
     internal sealed class af<T1, T2>
     {
         public readonly T1 dots;
@@ -140,7 +140,7 @@ namespace Miberia.DB2.Sql.Parser
         }
     }
 
-    /// <summary>Before another attempt in Db2Parser.39.cs: the last repeated item and its separator.</summary>
+    /// <summary>Before another attempt in Db2Parser.TypedViewDefinitions.cs: the last repeated item and its separator.</summary>
     internal sealed class _KleeneShell<T1, T2>
     {
         public readonly T1 item;
@@ -153,7 +153,7 @@ namespace Miberia.DB2.Sql.Parser
         }
     }
 
-    /// <summary>Before another attempt in Db2Parser.48.cs: the SQLSTATE condition and FOR token of a handler condition.</summary>
+    /// <summary>Before another attempt in Db2Parser.CursorAndVariableDeclarations.cs: the SQLSTATE condition and FOR token of a handler condition.</summary>
     internal sealed class ErrorStateSnapshot<T1, T2>
     {
         public readonly T1 state;
@@ -166,7 +166,7 @@ namespace Miberia.DB2.Sql.Parser
         }
     }
 
-    /// <summary>Before another attempt in Db2Parser.48.cs: the DEFAULT constant and DEFAULT token of a declaration.</summary>
+    /// <summary>Before another attempt in Db2Parser.CursorAndVariableDeclarations.cs: the DEFAULT constant and DEFAULT token of a declaration.</summary>
     internal sealed class DefaultClauseSnapshot<T1, T2>
     {
         public readonly T1 defaultConstant;
