@@ -1,5 +1,5 @@
-// The rule helpers the hand-written Vertica rules call (VtParser.5.cs: MλMatched/MλMatchedAndSaveContext
-// with the matched token as out value; VtParser.17.cs: MOptional, MOrOptional, MAnyTimes, MTest, MIsFail on a
+// The rule helpers the hand-written Vertica rules call (VtParser.TableOptionsAndColumnDefinitionOptions.cs: MλMatched/MλMatchedAndSaveContext
+// with the matched token as out value; VtParser.TableStartFetchAndAlterTableSet.cs: MOptional, MOrOptional, MAnyTimes, MTest, MIsFail on a
 // fragment cursor the rule holds in a using block) are not in the first commit. Written from those
 // rules on the framework's cursor and separated-list parsing.
 using System;

@@ -1,5 +1,5 @@
 // The snapshot class of a generated rule is not in the first commit: the named-argument rule
-// (VtParser.18.cs) keeps the ":=" token and the name bound before it tries "name :=" in it and puts
+// (VtParser.ForBodiesAndCursorArguments.cs) keeps the ":=" token and the name bound before it tries "name :=" in it and puts
 // them back for the positional retry. Written from that rule, as 136, 144 and 147 have theirs.
 namespace Miberia.Vt.Sql.Parser
 {
