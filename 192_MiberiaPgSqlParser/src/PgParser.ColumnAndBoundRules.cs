@@ -1,5 +1,5 @@
-// Added: the rules ColumnDefinitionOption (PgParser.24.cs), AlterColumnSetStorage/AlterColumnSetCompression
-// (PgParser.42.cs) and ForValues (PgParser.24.cs) call but the first commit does not hold. Written from
+// Added: the rules ColumnDefinitionOption (PgParser.PartitionOfAndColumnDefinitionOption.cs), AlterColumnSetStorage/AlterColumnSetCompression
+// (PgParser.AlterColumnActions.cs) and ForValues (PgParser.PartitionOfAndColumnDefinitionOption.cs) call but the first commit does not hold. Written from
 // their callers and the node factories beside them (CreateColumnStorage, CreateColumnCompression,
 // CreateWithOptions, CreateBoundSpecIn/FromTo/FromToBody/With in PGParser.partial.cs), in the form of the
 // generated rules of this parser:
@@ -212,7 +212,7 @@ public partial class PgParser
 {
     /// <summary>
     /// The alias of an UPDATE target: [AS] name, where the name may not be one of the <paramref name="forbidden"/>
-    /// token kinds (e.g. SET, which starts the SET clause after the target). Added: PgParser.17.cs and .18.cs
+    /// token kinds (e.g. SET, which starts the SET clause after the target). Added: PgParser.DeleteReturningAndUpdateStatement.cs and .18.cs
     /// call this form, which the first commit does not hold; the name test follows Name(s, forbidden).
     /// </summary>
     protected virtual SqlAsCorrelationName AsCorrelationName(in Fragment<Token> s, HashSet<int> forbidden)
