@@ -1,4 +1,4 @@
-// The generated rule ExceptReplaceOperator (BQParser.10.cs) ends with a check of its bound operand
+// The generated rule ExceptReplaceOperator (BQParser.PivotSelectSublistAndIfStat.cs) ends with a check of its bound operand
 // against itself, written in the form the generator uses for tokens (value.MλMatch(pattern, parser),
 // then MλMatched/MλFailed on the value). The framework's forms take tokens; these take the expression
 // node the rule binds. Written from that rule.

@@ -1,6 +1,6 @@
 // The snapshot class of a generated rule is not in the first commit: a rule that tries another
 // ", literal" keeps the list lengths and the last comma bound before the attempt in it and puts them
-// back when it backtracks. Written from the rule that uses it (BQParser.12.cs), as 136, 144 and 147
+// back when it backtracks. Written from the rule that uses it (BQParser.CreateTableOptions.cs), as 136, 144 and 147
 // have theirs.
 namespace Miberia.BQ.Sql.Parser
 {
