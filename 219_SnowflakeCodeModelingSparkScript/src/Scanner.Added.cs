@@ -1,4 +1,4 @@
-// Added: the scanner members the first commit's Scanner.cs/Scanner.2.cs call but do not hold (the constructor,
+// Added: the scanner members the first commit's Scanner.cs/Scanner.CustomScan.cs call but do not hold (the constructor,
 // NextCh, NextToken, AddCh and the comment scans CustomScan calls), brought over from the Snowflake script
 // scanner twin (070_MiberiaSnowFlakeScriptParser/src/Scanner.cs), which has the same shape: a lower-casing DFA
 // (NextTokenImpl) behind a CustomScan for comments.
