@@ -14,7 +14,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        // SparkMaskClauseMatcher.MultiMatchCompound is in MatcherProcessor.3.cs (with the rest of that matcher); a second copy here was removed (CS0111).
+        // SparkMaskClauseMatcher.MultiMatchCompound is in MatcherProcessor.DeleteStatementToMaskClause.cs (with the rest of that matcher); a second copy here was removed (CS0111).
 
         /// <summary>
         /// Matches a SparkName node by its Ident atom only.
