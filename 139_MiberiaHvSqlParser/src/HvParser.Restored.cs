@@ -1,7 +1,7 @@
 // Added: rules of the Hive SQL parser that its other rules call but that the first commit does not
-// hold: ComputeStatistics (HvParser.11: ANALYZE TABLE ... COMPUTE STATISTICS) with its FOR [ALL] COLUMNS
-// clause, TableProperties (HvParser.5 and HvParser.14: TBLPROPERTIES (...)), DashableTokenName (HvParser.2:
-// the name parts of SET names such as hive.exec.dynamic-partition) and LocalVariableSetParen (HvParser.10:
+// hold: ComputeStatistics (HvParser.MetadataStatementsAndDescribe: ANALYZE TABLE ... COMPUTE STATISTICS) with its FOR [ALL] COLUMNS
+// clause, TableProperties (HvParser.CreateTableOptions and HvParser.StartOptionAndLoadData: TBLPROPERTIES (...)), DashableTokenName (HvParser.IfStatAndNames:
+// the name parts of SET names such as hive.exec.dynamic-partition) and LocalVariableSetParen (HvParser.LocalVariablesAndAssignment:
 // SET (a, b) = (x, y)). Written from those callers and the node builders beside them
 // (CreateComputeStatistics, CreateForClause, CreateTableProperties, CreateLocalVariableSetParen), in the
 // form of the generated rules (the Spark parser's ComputeStatistics and LocalVariableSetParen, 189, parse

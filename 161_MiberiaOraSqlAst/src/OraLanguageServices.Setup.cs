@@ -1,6 +1,6 @@
 // Written for the build: the first commit holds no CreateLanguageSetup for the Oracle SQL language, which
 // the framework's LanguageServices runs to learn the language's extent, prefix and node-kind table (the
-// other languages carry theirs as generated tables: SqlLanguageServices.2.cs, TSqlLanguageServices.2.cs,
+// other languages carry theirs as generated tables: SqlLanguageServices.LanguageSetup.cs, TSqlLanguageServices.OtherVersion.cs,
 // OrasLanguageServices.cs). Without it the Oracle nodes have no extent, so the delegate providers skip
 // them, and their prefix and kind names (125 FriendlyNameManager, 186 OraAssessmentSetup) are empty.
 // The table is read from what the tree holds: OraConstants names every kind by its code, and a category

@@ -1,7 +1,7 @@
 // The static setup of BQParser is not in the first commit: BQParser.cs declares its keyword mapper, its
 // statement start and follow sets, the expected-token and recovery setups (with the error codes of
 // BQParser.RecoveryErrorCodes.cs) and the texts that start SQL, but nothing assigns them (the PostgreSQL parser has
-// the same members filled in PgParser_generated.cs, the ANSI parser in SqlParser.98.cs). Written from
+// the same members filled in PgParser_generated.cs, the ANSI parser in SqlParser.StaticConstructor.cs). Written from
 // those declarations and the rules that use them, on the sets of the ANSI grammar.
 // NamesValidation (the words a table alias may not be, read by AsCorrelationName) holds the ANSI parser's
 // ON, TO and END and, as the Hive parser's does, the clause words this dialect otherwise takes as names:

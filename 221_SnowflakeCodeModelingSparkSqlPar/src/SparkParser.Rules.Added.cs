@@ -1,6 +1,6 @@
 // Added: a rule SparkParser calls but does not hold, written in the form of the Hive parser's rules
-// (139, HvParser.14.cs): SetUnsetKeyword (SET or UNSET; SparkParser.15 calls it). (Options, which
-// SparkParser.11 calls, stands in SparkParser.Options.cs.)
+// (139, HvParser.StartOptionAndLoadData.cs): SetUnsetKeyword (SET or UNSET; SparkParser.MaskDropToDatabaseProperties calls it). (Options, which
+// SparkParser.ComparisonExpressionsToMultiplicativeExpression calls, stands in SparkParser.Options.cs.)
 using Miberia.AnsiSql.AST;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
