@@ -16,7 +16,7 @@ public class SetOperatorGrammarElementTests
         var source = parser.Parse("script.sql", "SELECT a FROM t1 union all SELECT b FROM t2;", CancellationToken.None);
 
         Assert.Empty(source.Errors);
-        var union = Assert.Single(((Compound)source.Root).Descendants().OfType<SqlUnion>());
+        var union = Assert.Single(source.Root.Descendants().OfType<SqlUnion>());
         Assert.Equal("UNION ALL", union.GetGrammarElement(null));
     }
 }

@@ -16,7 +16,7 @@ public class TimestampGrammarElementTests
         var source = parser.Parse("script.sql", "CREATE TABLE t1 (created TIMESTAMP WITHOUT TIME ZONE);", CancellationToken.None);
 
         Assert.Empty(source.Errors);
-        var timestamp = Assert.Single(((Compound)source.Root).Descendants().OfType<SqlTimestamp>());
+        var timestamp = Assert.Single(source.Root.Descendants().OfType<SqlTimestamp>());
         Assert.Equal(SqlType.Timestampntz, timestamp.Value);
         Assert.Equal("TIMESTAMP WITHOUT TIME ZONE", timestamp.GetGrammarElement(null));
     }

@@ -56,7 +56,7 @@ public sealed class OracleSymbolTableTests : IDisposable
             """;
         var source = new ScriptParser(null, false).Parse("script.sql", sql, CancellationToken.None);
         Assert.Empty(source.Errors);
-        var builder = (AstSourceBuilder)source.ToBuilder();
+        var builder = source.ToBuilder();
 
         using var catalog = new AggregateCatalog(
             new AssemblyCatalog(typeof(Repository).Assembly),
@@ -117,7 +117,7 @@ public sealed class OracleSymbolTableTests : IDisposable
             """;
         var source = new ScriptParser(null, false).Parse("script.sql", sql, CancellationToken.None);
         Assert.Empty(source.Errors);
-        var builder = (AstSourceBuilder)source.ToBuilder();
+        var builder = source.ToBuilder();
 
         using var catalog = new AggregateCatalog(
             new AssemblyCatalog(typeof(Repository).Assembly),

@@ -38,7 +38,7 @@ public class ScalaToSnowTests
 
             using var container = new CompositionContainer(new AssemblyCatalog(typeof(SclUnitReplacer).Assembly));
             var visitors = new TransformationVisitors(container);
-            var builder = (AstSourceBuilder)source.ToBuilder();
+            var builder = source.ToBuilder();
             var ctx = new PySclReplacerContext
             {
                 TransformationVisitors = visitors, CurrentFileName = source.Name, CurrentFileLocator = source.GetLocatorToken(),

@@ -48,7 +48,7 @@ public sealed class TeradataSymbolTableTests : IDisposable
             """;
         var source = new TdsParser(null, false).Parse("orders.sql", sql, CancellationToken.None);
         Assert.True(source.Errors.Count == 0, string.Join(Environment.NewLine, source.Errors));
-        var builder = (AstSourceBuilder)source.ToBuilder();
+        var builder = source.ToBuilder();
 
         using var catalog = new AggregateCatalog(
             new AssemblyCatalog(typeof(Repository).Assembly),

@@ -52,7 +52,7 @@ public sealed class TransactSymbolTableTests : IDisposable
         IScriptParser parser = new TSqlScriptParser(null, isDynamicSqlContext: false);
         var source = parser.Parse("script.sql", sql, CancellationToken.None);
         Assert.Empty(source.Errors);
-        var builder = (AstSourceBuilder)source.ToBuilder();
+        var builder = source.ToBuilder();
 
         using var catalog = new AggregateCatalog(
             new AssemblyCatalog(typeof(Repository).Assembly),

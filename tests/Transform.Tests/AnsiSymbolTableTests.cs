@@ -41,7 +41,7 @@ public sealed class AnsiSymbolTableTests : IDisposable
         IScriptParser parser = new AnsisParser(null, false);
         var source = parser.Parse("script.sql", sql, CancellationToken.None);
         Assert.Empty(source.Errors);
-        var builder = (AstSourceBuilder)source.ToBuilder();
+        var builder = source.ToBuilder();
 
         using var catalog = new AggregateCatalog(
             new AssemblyCatalog(typeof(Repository).Assembly),

@@ -57,7 +57,7 @@ public class ReplacerTests
         IScriptParser parser = new AnsisParser(null, false);
         var source = parser.Parse("script.sql", sql, CancellationToken.None);
         Assert.Empty(source.Errors);
-        var builder = (AstSourceBuilder)source.ToBuilder();
+        var builder = source.ToBuilder();
 
         using var container = new CompositionContainer(new TypeCatalog(typeof(RenameTableRule)));
         var events = EventAggregator.Export(container);

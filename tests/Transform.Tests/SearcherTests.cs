@@ -16,7 +16,7 @@ public class SearcherTests
     {
         var source = new AnsisParser(null, false).Parse("script.sql", sql, CancellationToken.None);
         Assert.Empty(source.Errors);
-        return (ICompound)source.Root;
+        return source.Root;
     }
 
     [Fact]

@@ -286,7 +286,7 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
                 continue;
             if (e.Keys != null)
             {
-                keys ??= state?.KeySelector?.GetKeys(node as ICompound) ?? (IReadOnlyList<object>)Array.Empty<object>();
+                keys ??= state?.KeySelector?.GetKeys(node as ICompound) ?? Array.Empty<object>();
                 if (!keys.Any(e.Keys.Contains))
                     continue;
             }
@@ -486,7 +486,7 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
             if (replacedByKeyedRule && d.Priority <= CatchAllPriority && d.GetKeys() == null)
                 continue;
             if (replacedByKeyedRule && p.Keys != null && !ReferenceEquals(current, original)
-                && !(state?.KeySelector?.GetKeys(current as ICompound) ?? (IReadOnlyList<object>)Array.Empty<object>()).Any(p.Keys.Contains))
+                && !(state?.KeySelector?.GetKeys(current as ICompound) ?? Array.Empty<object>()).Any(p.Keys.Contains))
                 continue;
             SetOriginal(original);
             IAst[] results;
