@@ -1,5 +1,5 @@
 // Added: SqlSetUnsetKeyword (and part 058) create this keyword through SqlEmit.SetUnsetKeyword, which
-// the first commit does not hold; written like the keyword factories beside it (ast.emit.cs).
+// the first commit does not hold; written like the keyword factories beside it (SqlEmit.KeywordFactories.cs).
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 
