@@ -17,7 +17,7 @@ namespace Miberia.DB2.Sql.Parser
         }
     }
 
-    /// <summary>Before another attempt in DB2Parser.v1.g.cs: the DATABASE PARTITION GROUP tokens of IN DATABASE PARTITION GROUP (group, partition, database).</summary>
+    /// <summary>Before another attempt in Db2Parser.TablespaceSizeClausesAndSelect.g.cs: the DATABASE PARTITION GROUP tokens of IN DATABASE PARTITION GROUP (group, partition, database).</summary>
     internal sealed class b<T1, T2, T3>
     {
         public readonly T1 group;
