@@ -1,7 +1,7 @@
 // The static setup of BQParser is not in the first commit: BQParser.cs declares its keyword mapper, its
 // statement start and follow sets, the expected-token and recovery setups (with the error codes of
 // BQParser.RecoveryErrorCodes.cs) and the texts that start SQL, but nothing assigns them (the PostgreSQL parser has
-// the same members filled in PgParser_generated.cs, the ANSI parser in SqlParser.StaticConstructor.cs). Written from
+// the same members filled in PgParser.RecoverTableContents.g.cs, the ANSI parser in SqlParser.StaticConstructor.cs). Written from
 // those declarations and the rules that use them, on the sets of the ANSI grammar.
 // NamesValidation (the words a table alias may not be, read by AsCorrelationName) holds the ANSI parser's
 // ON, TO and END and, as the Hive parser's does, the clause words this dialect otherwise takes as names:
@@ -86,7 +86,7 @@ namespace Miberia.BQ.Sql.Parser
             IfStatRecovery = new RecoverySetup(RecoveryErrorCodes._IF_STATEMENT, "IF Statement", IfStart, EndIfUnNestedFollow, IfStatNesting, true);
 
             // Texts that start SQL besides the base parser's, in any case: the set the generated
-            // dialect parsers share (PgParser_generated.cs, VtParser.RecoveryErrorCodes.cs).
+            // dialect parsers share (PgParser.RecoverTableContents.g.cs, VtParser.RecoveryErrorCodes.cs).
             SqlDataStartTokens = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
             {
                 "GET", "GRANT", "HOLD", "INCLUDE", "SAVEPOINT", "SIGNAL", "WHENEVER"
