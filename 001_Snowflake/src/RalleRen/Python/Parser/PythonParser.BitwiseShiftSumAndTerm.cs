@@ -64,7 +64,7 @@ namespace Snowflake.SnowConvert.Python.Parser{
 				savedLeftNewLine=leftNewLine;
 				// Token kind 54 is treated as the optional line break before the operator; any
 				// other token fails this branch and falls to the retry without it.
-				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
+				if (!(c.c.Value != null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
 				{
 					this.MλFailed(c.c.Value);
 					goto _L3;
@@ -91,7 +91,7 @@ namespace Snowflake.SnowConvert.Python.Parser{
 			{
 				flags&=4294967294;
 				savedRightNewLine=rightNewLine;
-				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
+				if (!(c.c.Value != null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
 				{
 					this.MλFailed(c.c.Value);
 					goto _L2;
@@ -526,7 +526,7 @@ namespace Snowflake.SnowConvert.Python.Parser{
 			{
 				flags&=4294967291;
 				savedLeftNewLine=leftNewLine;
-				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
+				if (!(c.c.Value != null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
 				{
 					this.MλFailed(c.c.Value);
 					goto _L5;
@@ -557,7 +557,7 @@ namespace Snowflake.SnowConvert.Python.Parser{
 			{
 				flags&=4294967294;
 				savedRightNewLine=rightNewLine;
-				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
+				if (!(c.c.Value != null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
 				{
 					this.MλFailed(c.c.Value);
 					goto _L3;

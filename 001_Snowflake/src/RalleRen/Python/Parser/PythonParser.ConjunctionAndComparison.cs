@@ -20,7 +20,7 @@ public partial class PythonParser
         #region INIT
         CursorForFragment<Token> __c;
         __c = default(CursorForFragment<Token>);
-        uint __fmask = (uint)0;
+        uint __fmask = 0;
         int __localRootIndex = 0;
         Token lBackSlash0 = null;
         Token op = null;
@@ -38,13 +38,13 @@ public partial class PythonParser
         // retries from __L0 without the token.
         __c.Save();
         if (!__c.MoveNext())
-            __fmask |= (uint)1;
+            __fmask |= 1;
         else
         {
             #region TRY MATCH !lBackSlash
             // Clears bit 0 so a later failure comes back through __L1 and gets one retry without
             // the optional token.
-            __fmask &= ((uint)4294967294);
+            __fmask &= 4294967294;
             // Remembers the value to put back into lBackSlash0 if the retry without the token is
             // taken.
             __block = lBackSlash0;
@@ -65,7 +65,7 @@ public partial class PythonParser
         if (__c.MoveNext())
         {
             #region MATCH op
-            if (__c.Value?.MλMatch((int)Tokens._NOT, this)??false)
+            if (__c.Value?.MλMatch(Tokens._NOT, this)??false)
                 this.MλMatched(__c.Value);
             else
             {
@@ -99,10 +99,10 @@ public partial class PythonParser
         // Reached on any failure. If bit 0 is still clear, the parse is retried once without the
         // optional token; after that retry the method gives up.
         __L1:
-        if ((__fmask & (uint)1) == (uint)0)
+        if ((__fmask & 1) == 0)
         {
             __c.Restore();
-            __fmask |= (uint)1;
+            __fmask |= 1;
             lBackSlash0 = __block;
             goto __L0;
         }
@@ -206,7 +206,7 @@ public partial class PythonParser
         #region INIT
         CursorForFragment<Token> __c;
         __c = default(CursorForFragment<Token>);
-        uint __fmask = (uint)0;
+        uint __fmask = 0;
         int __localRootIndex = 0;
         Token lBackSlash0 = null;
         PyFExpr conjunction_op_inversion = null;
@@ -220,11 +220,11 @@ public partial class PythonParser
         #region OPT {0}
         __c.Save();
         if (!__c.MoveNext())
-            __fmask |= (uint)1;
+            __fmask |= 1;
         else
         {
             #region TRY MATCH !lBackSlash
-            __fmask &= ((uint)4294967294);
+            __fmask &= 4294967294;
             __block = lBackSlash0;
             if (__c.Value?.MλMatch(54, this)??false)
                 this.MλMatched(__c.Value);
@@ -257,10 +257,10 @@ public partial class PythonParser
         }
         #endregion PUSH conjunction_op_inversion
         __L1:
-        if ((__fmask & (uint)1) == (uint)0)
+        if ((__fmask & 1) == 0)
         {
             __c.Restore();
-            __fmask |= (uint)1;
+            __fmask |= 1;
             lBackSlash0 = __block;
             goto __L0;
         }
@@ -285,7 +285,7 @@ public partial class PythonParser
         #region INIT
         CursorForFragment<Token> __c;
         __c = default(CursorForFragment<Token>);
-        uint __fmask = (uint)0;
+        uint __fmask = 0;
         int __localRootIndex = 0;
         Token op = null;
         Token lBackSlash1 = null;
@@ -300,7 +300,7 @@ public partial class PythonParser
         // the reset at __L2.
         if (!__c.MoveNext()) goto __L2;
         #region MATCH op
-        if (__c.Value?.MλMatch((int)Tokens._AND, this)??false)
+        if (__c.Value?.MλMatch(Tokens._AND, this)??false)
             this.MλMatched(__c.Value);
         else
         {
@@ -314,11 +314,11 @@ public partial class PythonParser
         #region OPT {0}
         __c.Save();
         if (!__c.MoveNext())
-            __fmask |= (uint)1;
+            __fmask |= 1;
         else
         {
             #region TRY MATCH !lBackSlash
-            __fmask &= ((uint)4294967294);
+            __fmask &= 4294967294;
             __block = lBackSlash1;
             if (__c.Value?.MλMatch(54, this)??false)
                 this.MλMatched(__c.Value);
@@ -348,10 +348,10 @@ public partial class PythonParser
         }
         #endregion PUSH inversion
         __L1:
-        if ((__fmask & (uint)1) == (uint)0)
+        if ((__fmask & 1) == 0)
         {
             __c.Restore();
-            __fmask |= (uint)1;
+            __fmask |= 1;
             lBackSlash1 = __block;
             goto __L0;
         }
@@ -379,7 +379,7 @@ public partial class PythonParser
         #region INIT
         CursorForFragment<Token> __c;
         __c = default(CursorForFragment<Token>);
-        uint __fmask = (uint)0;
+        uint __fmask = 0;
         int __localRootIndex = 0;
         Token op = null;
         Token not = null;
@@ -394,7 +394,7 @@ public partial class PythonParser
             if (__c.MoveNext())
             {
                 #region MATCH op
-                if (__c.Value?.MλMatch((int)Tokens._IS, this)??false)
+                if (__c.Value?.MλMatch(Tokens._IS, this)??false)
                     this.MλMatched(__c.Value);
                 else
                 {
@@ -406,7 +406,7 @@ public partial class PythonParser
                 if (__c.MoveNext())
                 {
                     #region MATCH not
-                    if (__c.Value?.MλMatch((int)Tokens._NOT, this)??false)
+                    if (__c.Value?.MλMatch(Tokens._NOT, this)??false)
                         this.MλMatched(__c.Value);
                     else
                     {
@@ -443,7 +443,7 @@ public partial class PythonParser
         __fmask &= 0xfffffffd;
         __fmask &= 0xfffffffe;
         #region MATCH lop
-        if (__c.Value?.MλMatch((int)Tokens._DOUBLE_EQUAL, this)??false)
+        if (__c.Value?.MλMatch(Tokens._DOUBLE_EQUAL, this)??false)
             this.MλMatched(__c.Value);
         else
         {
@@ -457,11 +457,11 @@ public partial class PythonParser
         // A chain of alternatives: each failed match falls through to the next operator. A success
         // jumps back to __L3, which records lop.
         __L4:
-        if ((__fmask & (uint)1) == (uint)0)
+        if ((__fmask & 1) == 0)
         {
-            __fmask |= (uint)1;
+            __fmask |= 1;
             #region MATCH lop
-            if (__c.Value?.MλMatch((int)Tokens._DISTINCT, this)??false)
+            if (__c.Value?.MλMatch(Tokens._DISTINCT, this)??false)
             {
                 this.MλMatched(__c.Value);
                 goto __L3;
@@ -469,11 +469,11 @@ public partial class PythonParser
             this.MλFailed(__c.Value);
             #endregion MATCH lop
         }
-        if ((__fmask & (uint)2) == (uint)0)
+        if ((__fmask & 2) == 0)
         {
-            __fmask |= (uint)2;
+            __fmask |= 2;
             #region MATCH lop
-            if (__c.Value?.MλMatch((int)Tokens._DISTINCT_LG, this)??false)
+            if (__c.Value?.MλMatch(Tokens._DISTINCT_LG, this)??false)
             {
                 this.MλMatched(__c.Value);
                 goto __L3;
@@ -481,11 +481,11 @@ public partial class PythonParser
             this.MλFailed(__c.Value);
             #endregion MATCH lop
         }
-        if ((__fmask & (uint)4) == (uint)0)
+        if ((__fmask & 4) == 0)
         {
-            __fmask |= (uint)4;
+            __fmask |= 4;
             #region MATCH lop
-            if (__c.Value?.MλMatch((int)Tokens._LT, this)??false)
+            if (__c.Value?.MλMatch(Tokens._LT, this)??false)
             {
                 this.MλMatched(__c.Value);
                 goto __L3;
@@ -493,11 +493,11 @@ public partial class PythonParser
             this.MλFailed(__c.Value);
             #endregion MATCH lop
         }
-        if ((__fmask & (uint)8) == (uint)0)
+        if ((__fmask & 8) == 0)
         {
-            __fmask |= (uint)8;
+            __fmask |= 8;
             #region MATCH lop
-            if (__c.Value?.MλMatch((int)Tokens._LT_EQUAL, this)??false)
+            if (__c.Value?.MλMatch(Tokens._LT_EQUAL, this)??false)
             {
                 this.MλMatched(__c.Value);
                 goto __L3;
@@ -505,11 +505,11 @@ public partial class PythonParser
             this.MλFailed(__c.Value);
             #endregion MATCH lop
         }
-        if ((__fmask & (uint)16) == (uint)0)
+        if ((__fmask & 16) == 0)
         {
-            __fmask |= (uint)16;
+            __fmask |= 16;
             #region MATCH lop
-            if (__c.Value?.MλMatch((int)Tokens._GT, this)??false)
+            if (__c.Value?.MλMatch(Tokens._GT, this)??false)
             {
                 this.MλMatched(__c.Value);
                 goto __L3;
@@ -517,11 +517,11 @@ public partial class PythonParser
             this.MλFailed(__c.Value);
             #endregion MATCH lop
         }
-        if ((__fmask & (uint)32) == (uint)0)
+        if ((__fmask & 32) == 0)
         {
-            __fmask |= (uint)32;
+            __fmask |= 32;
             #region MATCH lop
-            if (__c.Value?.MλMatch((int)Tokens._GT_EQUAL, this)??false)
+            if (__c.Value?.MλMatch(Tokens._GT_EQUAL, this)??false)
             {
                 this.MλMatched(__c.Value);
                 goto __L3;
@@ -529,11 +529,11 @@ public partial class PythonParser
             this.MλFailed(__c.Value);
             #endregion MATCH lop
         }
-        if ((__fmask & (uint)64) == (uint)0)
+        if ((__fmask & 64) == 0)
         {
-            __fmask |= (uint)64;
+            __fmask |= 64;
             #region MATCH lop
-            if (__c.Value?.MλMatch((int)Tokens._IS, this)??false)
+            if (__c.Value?.MλMatch(Tokens._IS, this)??false)
             {
                 this.MλMatched(__c.Value);
                 goto __L3;
@@ -541,11 +541,11 @@ public partial class PythonParser
             this.MλFailed(__c.Value);
             #endregion MATCH lop
         }
-        if ((__fmask & (uint)128) == (uint)0)
+        if ((__fmask & 128) == 0)
         {
-            __fmask |= (uint)128;
+            __fmask |= 128;
             #region MATCH lop
-            if (__c.Value?.MλMatch((int)Tokens._IN, this)??false)
+            if (__c.Value?.MλMatch(Tokens._IN, this)??false)
             {
                 this.MλMatched(__c.Value);
                 goto __L3;
@@ -578,7 +578,7 @@ public partial class PythonParser
             if (__c.MoveNext())
             {
                 #region MATCH not0
-                if (__c.Value?.MλMatch((int)Tokens._NOT, this)??false)
+                if (__c.Value?.MλMatch(Tokens._NOT, this)??false)
                     this.MλMatched(__c.Value);
                 else
                 {
@@ -590,7 +590,7 @@ public partial class PythonParser
                 if (__c.MoveNext())
                 {
                     #region MATCH lop
-                    if (__c.Value?.MλMatch((int)Tokens._IN, this)??false)
+                    if (__c.Value?.MλMatch(Tokens._IN, this)??false)
                         this.MλMatched(__c.Value);
                     else
                     {
@@ -693,7 +693,7 @@ public partial class PythonParser
         #region INIT
         CursorForFragment<Token> __c;
         __c = default(CursorForFragment<Token>);
-        uint __fmask = (uint)0;
+        uint __fmask = 0;
         int __localRootIndex = 0;
         Token lBackSlash0 = null;
         PyFExpr compare_op_bitwiseor_pair = null;
@@ -707,11 +707,11 @@ public partial class PythonParser
         #region OPT {0}
         __c.Save();
         if (!__c.MoveNext())
-            __fmask |= (uint)1;
+            __fmask |= 1;
         else
         {
             #region TRY MATCH !lBackSlash
-            __fmask &= ((uint)4294967294);
+            __fmask &= 4294967294;
             __block = lBackSlash0;
             if (__c.Value?.MλMatch(54, this)??false)
                 this.MλMatched(__c.Value);
@@ -742,10 +742,10 @@ public partial class PythonParser
         }
         #endregion PUSH compare_op_bitwiseor_pair
         __L1:
-        if ((__fmask & (uint)1) == (uint)0)
+        if ((__fmask & 1) == 0)
         {
             __c.Restore();
-            __fmask |= (uint)1;
+            __fmask |= 1;
             lBackSlash0 = __block;
             goto __L0;
         }
@@ -769,7 +769,7 @@ public partial class PythonParser
         #region INIT
         CursorForFragment<Token> __c;
         __c = default(CursorForFragment<Token>);
-        uint __fmask = (uint)0;
+        uint __fmask = 0;
         int __localRootIndex = 0;
         PyBinaryOperator compareOp = null;
         PyBinaryOperator op = null;
@@ -800,11 +800,11 @@ public partial class PythonParser
         #region OPT {0}
         __c.Save();
         if (!__c.MoveNext())
-            __fmask |= (uint)1;
+            __fmask |= 1;
         else
         {
             #region TRY MATCH !lBackSlash
-            __fmask &= ((uint)4294967294);
+            __fmask &= 4294967294;
             __block = lBackSlash1;
             if (__c.Value?.MλMatch(54, this)??false)
                 this.MλMatched(__c.Value);
@@ -837,10 +837,10 @@ public partial class PythonParser
         }
         #endregion PUSH bitwiseOr
         __L1:
-        if ((__fmask & (uint)1) == (uint)0)
+        if ((__fmask & 1) == 0)
         {
             __c.Restore();
-            __fmask |= (uint)1;
+            __fmask |= 1;
             lBackSlash1 = __block;
             goto __L0;
         }

@@ -29,7 +29,7 @@ namespace Snowflake.SnowConvert.Python.Parser
     l0 = c . c . RootIndex;
     if (c . c . MoveNext ())
     {
-     if (!(((object) c . c . Value) != null && c . c . Value . MλMatch <RObjectType> (Tokens . _TRY, this)))
+     if (!(c.c.Value != null && c . c . Value . MλMatch <RObjectType> (Tokens . _TRY, this)))
       MλFailed (c . c . Value);
      else
      {
@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.Python.Parser
       t0 = c . c . Value;
       if (c . c . MoveNext ())
       {
-       if (!(((object) c . c . Value) != null && c . c . Value . MλMatch <RObjectType> (Tokens . _COLON, this)))
+       if (!(c.c.Value != null && c . c . Value . MλMatch <RObjectType> (Tokens . _COLON, this)))
         MλFailed (c . c . Value);
        else
        {
@@ -115,7 +115,7 @@ namespace Snowflake.SnowConvert.Python.Parser
    l1 = c . c . RootIndex;
    if (!c . c . MoveNext ())
     goto l3;
-   if (!(((object) c . c . Value) != null && c . c . Value . MλMatch <RObjectType> (Tokens . _TRY, this)))
+   if (!(c.c.Value != null && c . c . Value . MλMatch <RObjectType> (Tokens . _TRY, this)))
    {
     MλFailed (c . c . Value);
     goto l3;
@@ -124,7 +124,7 @@ namespace Snowflake.SnowConvert.Python.Parser
    t0 = c . c . Value;
    if (!c . c . MoveNext ())
     goto l3;
-   if (!(((object) c . c . Value) != null && c . c . Value . MλMatch <RObjectType> (Tokens . _COLON, this)))
+   if (!(c.c.Value != null && c . c . Value . MλMatch <RObjectType> (Tokens . _COLON, this)))
    {
     MλFailed (c . c . Value);
     goto l3;
@@ -277,7 +277,7 @@ namespace Snowflake.SnowConvert.Python.Parser
    l1 = c . c . RootIndex;
    if (!c . c . MoveNext ())
     goto l3;
-   if (!(((object) c . c . Value) != null && c . c . Value . MλMatch <RObjectType> (Tokens . _TRY, this)))
+   if (!(c.c.Value != null && c . c . Value . MλMatch <RObjectType> (Tokens . _TRY, this)))
    {
     MλFailed (c . c . Value);
     goto l3;
@@ -286,7 +286,7 @@ namespace Snowflake.SnowConvert.Python.Parser
    t0 = c . c . Value;
    if (!c . c . MoveNext ())
     goto l3;
-   if (!(((object) c . c . Value) != null && c . c . Value . MλMatch <RObjectType> (Tokens . _COLON, this)))
+   if (!(c.c.Value != null && c . c . Value . MλMatch <RObjectType> (Tokens . _COLON, this)))
    {
     MλFailed (c . c . Value);
     goto l3;
@@ -416,7 +416,7 @@ namespace Snowflake.SnowConvert.Python.Parser
     // any token is consumed.
     if (!NullableFailOps . MλIsFail <bool> (MatchIndentation (ref c . c, GetCurrentIndentation ())) && c . c . MoveNext ())
     {
-     if (!(((object) c . c . Value) != null && c . c . Value . MλMatch <RObjectType> (Tokens . _FINALLY, this)))
+     if (!(c.c.Value != null && c . c . Value . MλMatch <RObjectType> (Tokens . _FINALLY, this)))
       MλFailed (c . c . Value);
      else
      {
@@ -424,7 +424,7 @@ namespace Snowflake.SnowConvert.Python.Parser
       t0 = c . c . Value;
       if (c . c . MoveNext ())
       {
-       if (!(((object) c . c . Value) != null && c . c . Value . MλMatch <RObjectType> (Tokens . _COLON, this)))
+       if (!(c.c.Value != null && c . c . Value . MλMatch <RObjectType> (Tokens . _COLON, this)))
         MλFailed (c . c . Value);
        else
        {
@@ -508,7 +508,7 @@ namespace Snowflake.SnowConvert.Python.Parser
     l0 = c . c . RootIndex;
     if (c . c . MoveNext ())
     {
-     if (!(((object) c . c . Value) != null && c . c . Value . MλMatch <RObjectType> (Tokens . _IF_, this)))
+     if (!(c.c.Value != null && c . c . Value . MλMatch <RObjectType> (Tokens . _IF_, this)))
       MλFailed (c . c . Value);
      else
      {
@@ -528,7 +528,7 @@ namespace Snowflake.SnowConvert.Python.Parser
        n0 = n;
        if (c . c . MoveNext ())
        {
-        if (!(((object) c . c . Value) != null && c . c . Value . MλMatch <RObjectType> (Tokens . _COLON, this)))
+        if (!(c.c.Value != null && c . c . Value . MλMatch <RObjectType> (Tokens . _COLON, this)))
          MλFailed (c . c . Value);
         else
         {

@@ -81,7 +81,7 @@ public partial class PythonParser : BaseParser<PySource>
       // straight to the exhausted-alternative handling without reading tokens.
       if (matchLpar && c.c.MoveNext())
       {
-        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._LPAR, (BaseParser) this, new RObjectType())))
+        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, new RObjectType())))
           this.MλFailed(c.c.Value);
         else
         {
@@ -181,7 +181,7 @@ public partial class PythonParser : BaseParser<PySource>
       index = c.c.RootIndex;
       if (c.c.MoveNext())
       {
-        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._RPAR, (BaseParser) this, new RObjectType())))
+        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, new RObjectType())))
           this.MλFailed(c.c.Value);
         else
         {
@@ -213,7 +213,7 @@ public partial class PythonParser : BaseParser<PySource>
       index = c.c.RootIndex;
       if (c.c.MoveNext())
       {
-        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._RPAR, (BaseParser) this, new RObjectType())))
+        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, new RObjectType())))
           this.MλFailed(c.c.Value);
         else
         {
@@ -244,7 +244,7 @@ public partial class PythonParser : BaseParser<PySource>
       index = c.c.RootIndex;
       if (c.c.MoveNext())
       {
-        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._AWAIT, (BaseParser) this, new RObjectType())))
+        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._AWAIT, this, new RObjectType())))
           this.MλFailed(c.c.Value);
         else
         {
@@ -494,7 +494,7 @@ public partial class PythonParser : BaseParser<PySource>
       {
         flags &= 4294967293U;
         savedBackSlash = backSlash;
-        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, (BaseParser) this, new RObjectType())))
+        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, this, new RObjectType())))
           this.MλFailed(c.c.Value);
         else
         {
@@ -513,7 +513,7 @@ public partial class PythonParser : BaseParser<PySource>
       retryName = false;
       if (matchDot && c.c.MoveNext())
       {
-        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._DOT, (BaseParser) this, new RObjectType())))
+        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._DOT, this, new RObjectType())))
           this.MλFailed(c.c.Value);
         else
         {
@@ -531,7 +531,7 @@ public partial class PythonParser : BaseParser<PySource>
           {
             flags &= 4294967294U;
             savedNameToken = nameToken;
-            if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(54, (BaseParser) this, new RObjectType())))
+            if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(54, this, new RObjectType())))
               this.MλFailed(c.c.Value);
             else
             {
@@ -618,7 +618,7 @@ public partial class PythonParser : BaseParser<PySource>
       {
         flags &= 4294967294U;
         savedBackSlash = backSlash;
-        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, (BaseParser) this, new RObjectType())))
+        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, this, new RObjectType())))
           this.MλFailed(c.c.Value);
         else
         {

@@ -482,7 +482,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                 goto ALT1;
             // . '('
             var isLpar = c.c.Value is not null
-                && c.c.Value.MλMatch<RObjectType>(Tokens._LPAR, (BaseParser)this, default(RObjectType));
+                && c.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType));
             if (!isLpar)
             {
                 this.MλFailed(c.c.Value);
@@ -507,7 +507,7 @@ namespace Snowflake.SnowConvert.Python.Parser
             if (!c.c.MoveNext())
                 goto ALT2;
             var isRpar = c.c.Value is not null
-                && c.c.Value.MλMatch<RObjectType>(Tokens._RPAR, (BaseParser)this, default(RObjectType));
+                && c.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType));
             if (!isRpar)
             {
                 this.MλFailed(c.c.Value);
@@ -603,7 +603,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                     // not followed by a newline, the list briefly holds 3 and is cut back to 2.
                     t1 = t0 != null ? t0.Count : 0;
                     var isBackSlash = c.c.Value is not null
-                        && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, (BaseParser)this, default(RObjectType));
+                        && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, this, default(RObjectType));
                     if (!isBackSlash)
                     {
                         this.MλFailed(c.c.Value);
@@ -661,7 +661,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                         goto NXT0;
                     t1 = t0 != null ? t0.Count : 0;
                     var isBackSlash = c.c.Value is not null
-                        && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, (BaseParser)this, default(RObjectType));
+                        && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, this, default(RObjectType));
                     if (!isBackSlash)
                     {
                         this.MλFailed(c.c.Value);
@@ -731,7 +731,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                 if (c.c.MoveNext())
                 {
                     var isBackSlash = c.c.Value is not null
-                        && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, (BaseParser)this, default(RObjectType));
+                        && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, this, default(RObjectType));
                     if (!isBackSlash)
                     {
                         this.MλFailed(c.c.Value);
@@ -776,7 +776,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                 if (c.c.MoveNext())
                 {
                     var isBackSlash = c.c.Value is not null
-                        && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, (BaseParser)this, default(RObjectType));
+                        && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, this, default(RObjectType));
                     if (!isBackSlash)
                     {
                         this.MλFailed(c.c.Value);

@@ -51,8 +51,8 @@ namespace Snowflake.SnowConvert.Python.Parser
                     // to the reset and null is returned.
                     if (c.c.MoveNext())
                     {
-                        bool matched = (object)c.c.Value != null
-                            && c.c.Value.MλMatch<RObjectType>(Tokens._COLON, (BaseParser)this, default(RObjectType));
+                        bool matched = c.c.Value != null
+                            && c.c.Value.MλMatch<RObjectType>(Tokens._COLON, this, default(RObjectType));
                         if (!matched)
                         {
                             // Records the mismatch on this token. The entry still fails, since key
@@ -332,8 +332,8 @@ namespace Snowflake.SnowConvert.Python.Parser
                 // Empty input cannot start a double-star pattern and goes straight to the reset.
                 if (c.c.MoveNext())
                 {
-                    bool matched = (object)c.c.Value != null
-                        && c.c.Value.MλMatch<RObjectType>(Tokens._DOUBLE_STAR, (BaseParser)this, default(RObjectType));
+                    bool matched = c.c.Value != null
+                        && c.c.Value.MλMatch<RObjectType>(Tokens._DOUBLE_STAR, this, default(RObjectType));
                     if (!matched)
                     {
                         MλFailed(c.c.Value);

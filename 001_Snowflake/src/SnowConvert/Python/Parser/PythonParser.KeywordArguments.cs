@@ -203,7 +203,7 @@ namespace Snowflake.SnowConvert.Python.Parser
               // Snapshot of the element and comma counts taken before the next comma is tried, so
               // a failed "COMMA item" pair can be cut back to the last complete item.
               r4 = new SequenceCounts<int, int>(r1 == null ? 0 : r1.Count, r2 == null ? 0 : r2.Count);
-              if ( (object)c.c.Value == null || !c.c.Value.MλMatch<RObjectType>(Tokens._COMMA, (BaseParser)this, default(RObjectType)) )
+              if (c.c.Value == null || !c.c.Value.MλMatch<RObjectType>(Tokens._COMMA, this, default(RObjectType)) )
               {
                 this.MλFailed(c.c.Value);
                 break;
@@ -384,7 +384,7 @@ namespace Snowflake.SnowConvert.Python.Parser
       var r3 = default( global::Snowflake.SnowConvert.Python.AST.PyKwargOrStar );
 
       // bit 0 is set once the optional token may no longer be given up
-      uint r4 = (uint)0;
+      uint r4 = 0;
       var savedR2 = r2;
       var parseRest = false;
 
@@ -399,7 +399,7 @@ namespace Snowflake.SnowConvert.Python.Parser
           return default( global::Snowflake.SnowConvert.Python.AST.PyCommaKwargOrStar );
         }
 
-        if ( (object)c.c.Value == null || !c.c.Value.MλMatch<RObjectType>(Tokens._COMMA, (BaseParser)this, default(RObjectType)) )
+        if (c.c.Value == null || !c.c.Value.MλMatch<RObjectType>(Tokens._COMMA, this, default(RObjectType)) )
         {
           this.MλFailed(c.c.Value);
           // fail
@@ -415,7 +415,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         // set at once and the rest is tried only once.
         if ( !c.c.MoveNext() )
         {
-          r4 |= (uint)(1 << 0);
+          r4 |= 1 << 0;
           parseRest = true;
         }
         else
@@ -424,7 +424,7 @@ namespace Snowflake.SnowConvert.Python.Parser
           // path.
           r4 &= ~((uint)(1 << 0));
           savedR2 = r2;
-          if ( (object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, (BaseParser)this, default(RObjectType)) )
+          if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, this, default(RObjectType)) )
           {
             this.MλMatched(c.c.Value);
             r2 = c.c.Value;
@@ -469,7 +469,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         // retry without the optional token
         c.c.Restore();
-        r4 |= (uint)(1 << 0);
+        r4 |= 1 << 0;
         r2 = savedR2;
         parseRest = true;
       } while(true);
@@ -564,7 +564,7 @@ namespace Snowflake.SnowConvert.Python.Parser
       var r3 = default( global::Snowflake.SnowConvert.Python.AST.PyExpr );
 
       // bit 0 is set once the optional token may no longer be given up
-      uint r4 = (uint)0;
+      uint r4 = 0;
       var savedR1 = r1;
       var parseRest = false;
 
@@ -576,14 +576,14 @@ namespace Snowflake.SnowConvert.Python.Parser
         c.c.Save();
         if ( !c.c.MoveNext() )
         {
-          r4 |= (uint)(1 << 0);
+          r4 |= 1 << 0;
           parseRest = true;
         }
         else
         {
           r4 &= ~((uint)(1 << 0));
           savedR1 = r1;
-          if ( (object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, (BaseParser)this, default(RObjectType)) )
+          if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, this, default(RObjectType)) )
           {
             this.MλMatched(c.c.Value);
             r1 = c.c.Value;
@@ -603,7 +603,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         // falls through to the retry check.
         if ( parseRest && c.c.MoveNext() )
         {
-          if ( (object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._STAR, (BaseParser)this, default(RObjectType)) )
+          if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._STAR, this, default(RObjectType)) )
           {
             this.MλMatched(c.c.Value);
             r2 = c.c.Value;
@@ -636,7 +636,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         // retry without the optional token
         c.c.Restore();
-        r4 |= (uint)(1 << 0);
+        r4 |= 1 << 0;
         r1 = savedR1;
         parseRest = true;
       } while(true);
@@ -666,7 +666,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
           // No optional backslash here: the first token must be DOUBLE_STAR or the whole sequence
           // fails without a retry.
-          if ( (object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._DOUBLE_STAR, (BaseParser)this, default(RObjectType)) )
+          if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._DOUBLE_STAR, this, default(RObjectType)) )
           {
             this.MλMatched(c.c.Value);
             r1 = c.c.Value;
@@ -710,7 +710,7 @@ namespace Snowflake.SnowConvert.Python.Parser
       var r4 = default( global::Snowflake.SnowConvert.Python.AST.PyExpr );
 
       // bit 0 is set once the optional token may no longer be given up
-      uint r5 = (uint)0;
+      uint r5 = 0;
       var savedR1 = r1;
       var parseRest = false;
 
@@ -722,14 +722,14 @@ namespace Snowflake.SnowConvert.Python.Parser
         c.c.Save();
         if ( !c.c.MoveNext() )
         {
-          r5 |= (uint)(1 << 0);
+          r5 |= 1 << 0;
           parseRest = true;
         }
         else
         {
           r5 &= ~((uint)(1 << 0));
           savedR1 = r1;
-          if ( (object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, (BaseParser)this, default(RObjectType)) )
+          if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._BACKSLASH, this, default(RObjectType)) )
           {
             this.MλMatched(c.c.Value);
             r1 = c.c.Value;
@@ -765,7 +765,7 @@ namespace Snowflake.SnowConvert.Python.Parser
             // rewinds past it because the outer save stays open.
             if ( c.c.MoveNext() )
             {
-              if ( (object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._EQUAL, (BaseParser)this, default(RObjectType)) )
+              if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._EQUAL, this, default(RObjectType)) )
               {
                 this.MλMatched(c.c.Value);
                 r3 = c.c.Value;
@@ -802,7 +802,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         // retry without the optional token
         c.c.Restore();
-        r5 |= (uint)(1 << 0);
+        r5 |= 1 << 0;
         r1 = savedR1;
         parseRest = true;
       } while(true);

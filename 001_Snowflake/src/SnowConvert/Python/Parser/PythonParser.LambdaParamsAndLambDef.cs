@@ -103,7 +103,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
 			// star result, then succeeds without a star part. Bit 0 is set first, so a second
 			// failure falls through and fails the rule instead of looping.
 			fail_7:
-			if((avldNt_0 & (uint) 1) == 0) {
+			if((avldNt_0 & 1) == 0) {
 				avldNt_0 |= 1;
 				c.c.Restore();
 				v_3 = svEnPs_0;
@@ -268,7 +268,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
 			}
 
 			fail_7:
-			if((avldNt_0 & (uint) 1) == 0) {
+			if((avldNt_0 & 1) == 0) {
 				avldNt_0 |= 1;
 				c.c.Restore();
 				v_5 = svEnPs_0;
@@ -409,7 +409,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
 			}
 
 			fail_7:
-			if((avldNt_0 & (uint) 1) == 0) {
+			if((avldNt_0 & 1) == 0) {
 				avldNt_0 |= 1;
 				c.c.Restore();
 				v_4 = svEnPs_0;
@@ -580,7 +580,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
 			}
 
 			fail_7:
-			if((avldNt_0 & (uint) 1) == 0) {
+			if((avldNt_0 & 1) == 0) {
 				avldNt_0 |= 1;
 				c.c.Restore();
 				v_6 = svEnPs_0;

@@ -36,13 +36,13 @@ namespace Snowflake.SnowConvert.Python.Parser
             {
                 PyPattern lastPattern = pps.Patterns.Last;
                 List<PyPattern> firstPatterns = pps.Patterns.Take(pps.Patterns.Count - 1).ToList();
-                var cp = PyEmit.Instance.Pattern((PyOrPattern)null, (PyAsPatternCaptureTarget)null);
+                var cp = PyEmit.Instance.Pattern(null, null);
                 // The rebuilt sequence is created with a null separator, so the comma that
                 // preceded the moved pattern is not kept in pps.
-                Sequence<PyPattern, PyComma> newPatterns = Sequence.Create<PyPattern, PyComma>(firstPatterns, (PyComma)null, false);
+                Sequence<PyPattern, PyComma> newPatterns = Sequence.Create<PyPattern, PyComma>(firstPatterns, null, false);
                 // Reassigning through ref replaces the caller's positional patterns with the
                 // shortened copy.
-                pps = pps.Copy(newPatterns, (ICopyTrackerTokenSource)null);
+                pps = pps.Copy(newPatterns, null);
                 return new PyKeywordPatterns(lastPattern, SequenceExt.ToSeq(keywordPatterns));
             }
 
@@ -118,12 +118,12 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         protected PyLiteralPatternOrStr CreateLiteralPatternOrStr(PyLiteralPattern literalPattern)
         {
-            return new PyLiteralPatternOrStr(Choice.Create<PyLiteralPattern, PyAtomStrings>(literalPattern, (PyAtomStrings)null));
+            return new PyLiteralPatternOrStr(Choice.Create<PyLiteralPattern, PyAtomStrings>(literalPattern, null));
         }
 
         protected PyLiteralPatternOrStr CreateLiteralPatternOrStr(PyAtomStrings atomStrings)
         {
-            return new PyLiteralPatternOrStr(Choice.Create<PyLiteralPattern, PyAtomStrings>((PyLiteralPattern)null, atomStrings));
+            return new PyLiteralPatternOrStr(Choice.Create<PyLiteralPattern, PyAtomStrings>(null, atomStrings));
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Snowflake.SnowConvert.Python.Parser
             // A magic name seen in extra mode switches the scanner into reading its arguments.
             if ((oldState & ScriptState) == ScriptState)
             {
-                if (t.kind == (int)Tokens.MAGICNAME)
+                if (t.kind == Tokens.MAGICNAME)
                 {
                     PushState(InMagicArgsState);
                 }
@@ -61,7 +61,7 @@ namespace Snowflake.SnowConvert.Python.Parser
             // returning to the prior state.
             if (oldState == InMagicArgsState)
             {
-                if (t.kind == (int)Tokens.MAGICARGS) 
+                if (t.kind == Tokens.MAGICARGS) 
                 {
                     PopState();
                 }
