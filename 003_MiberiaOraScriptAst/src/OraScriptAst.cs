@@ -89,7 +89,7 @@ namespace Miberia.Ora.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected OrasWrappedBody(OrasKeyword wrapped, Sequence<OrasWrappedLineCompound> wrappedLines, Int32 __filler) : base((Int32) 0)
+        protected OrasWrappedBody(OrasKeyword wrapped, Sequence<OrasWrappedLineCompound> wrappedLines, Int32 __filler) : base(0)
         { Wrapped = wrapped; WrappedLines = wrappedLines; }
 
         [ExcludeFromCodeCoverage]
@@ -284,7 +284,7 @@ namespace Miberia.Ora.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected OrasWrappedLineCompound(OrasWrappedLine wrapped, Int32 __filler) : base((Int32) 0)
+        protected OrasWrappedLineCompound(OrasWrappedLine wrapped, Int32 __filler) : base(0)
         { Wrapped = wrapped; }
 
         [ExcludeFromCodeCoverage]
@@ -441,7 +441,7 @@ namespace Miberia.Ora.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected OrasAcceptFormatOption(OrasFormatClause format, Int32 __filler) : base((Int32) 0)
+        protected OrasAcceptFormatOption(OrasFormatClause format, Int32 __filler) : base(0)
         { Format = format; }
 
         [ExcludeFromCodeCoverage]
@@ -583,7 +583,7 @@ namespace Miberia.Ora.Script.Ast
         public const string NodeName = "AcceptOption";
 
         [ExcludeFromCodeCoverage]
-        protected OrasAcceptOption(Int32 __filler) : base((Int32) 0)
+        protected OrasAcceptOption(Int32 __filler) : base(0)
         { }
 
         [ExcludeFromCodeCoverage]

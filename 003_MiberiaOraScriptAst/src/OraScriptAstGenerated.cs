@@ -52,7 +52,7 @@ namespace Miberia.Ora.Script.Ast
         }
         
         [ExcludeFromCodeCoverage]
-        protected OrasAccept(OrasKeyword accept, OrasLiteralExpr variable, Sequence<OrasAcceptOption> options, int __filler) : base((int)0)
+        protected OrasAccept(OrasKeyword accept, OrasLiteralExpr variable, Sequence<OrasAcceptOption> options, int __filler) : base(0)
         {
             this.Accept = accept;
             this.Variable = variable;
@@ -377,7 +377,7 @@ namespace Miberia.Ora.Script.Ast
         }
         
         [ExcludeFromCodeCoverage]
-        protected OrasAliasClause(OrasKeyword alias, OrasLiteralExpr text, int __filler) : base((int)0)
+        protected OrasAliasClause(OrasKeyword alias, OrasLiteralExpr text, int __filler) : base(0)
         {
             this.Alias = alias;
             this.Text = text;
@@ -661,7 +661,7 @@ namespace Miberia.Ora.Script.Ast
         }
         
         [ExcludeFromCodeCoverage]
-        protected OrasAppend(OrasKeyword append, OrasTextArgument arguments, int __filler) : base((int)0)
+        protected OrasAppend(OrasKeyword append, OrasTextArgument arguments, int __filler) : base(0)
         {
             this.Append = append;
             this.Arguments = arguments;

@@ -47,7 +47,7 @@ namespace Miberia.Ora.Script.Ast
             // first.
             var argName = prompt == null ? "Prompt"
                        : text == null ? "Text"
-                       : (string)null;
+                       : null;
 
             if (argName != null)
                 throw new ArgumentNullException(argName, "OrasAcceptPromptClause must not contain null members.");
@@ -202,7 +202,7 @@ namespace Miberia.Ora.Script.Ast
         /// Serializer key stored with saved trees; changing it stops older saved data from loading
         /// as this node.
         /// </summary>
-        private const long uniqueKey = unchecked((Int64)639276724017945197L);
+        private const long uniqueKey = unchecked(639276724017945197L);
 
         [ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<OrasAcceptPromptClause>

@@ -320,14 +320,14 @@ namespace Miberia.Ora.Script.Ast
             {
                 if (this.Origin != null)
                 {
-                    return this.Origin.Copy(assigmentTarget.GetValue(), assign, (Sequence<OrasLiteralExpr>?)expressionBuilder?.Build() ?? expression, CopyTrackerToken);
+                    return this.Origin.Copy(assigmentTarget.GetValue(), assign, (expressionBuilder?.Build()) ?? expression, CopyTrackerToken);
                 }
 
                 try
                 {
                     // Without an origin, a missing target or expression makes construction throw
                     // ArgumentNullException, which is turned into a missing-member error below.
-                    return OrasEmit.Instance.AssignmentStatement(assigmentTarget.GetValue(), assign, (Sequence<OrasLiteralExpr>?)expressionBuilder?.Build() ?? expression, Comments);
+                    return OrasEmit.Instance.AssignmentStatement(assigmentTarget.GetValue(), assign, (expressionBuilder?.Build()) ?? expression, Comments);
                 }
                 catch (System.ArgumentNullException ex)
                 {

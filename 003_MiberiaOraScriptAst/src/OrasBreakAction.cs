@@ -34,7 +34,7 @@ namespace Miberia.Ora.Script.Ast {
         static bool MemberValidation(Miberia.Ora.Script.Ast.OrasBreakKeyword on, Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlExpr, Miberia.Ora.Script.Ast.OrasBreakKeyword>  reportElement, Zenletia.Common.AST.Sequence<Miberia.Ora.Script.Ast.OrasBreakReportElementAction>  reportElementAction) {
             // ReportElement is a Choice, so the check looks at its Value rather than the Choice
             // itself; an empty Choice counts as missing.
-            string name = ((object)on == null ? "On" : ((object)reportElement.Value == null ? "ReportElement" : ((object)reportElementAction == null ? "ReportElementAction" : null)));
+            string name = (on == null ? "On" : (reportElement.Value == null ? "ReportElement" : (reportElementAction == null ? "ReportElementAction" : null)));
             if (name != null) {
                 throw new ArgumentNullException(name, "OrasBreakAction must not contain null members.");
             }
@@ -139,7 +139,7 @@ namespace Miberia.Ora.Script.Ast {
         [ExcludeFromCodeCoverage]
         public OrasBreakAction Copy(Miberia.Ora.Script.Ast.OrasBreakKeyword on = default(Miberia.Ora.Script.Ast.OrasBreakKeyword), Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlExpr, Miberia.Ora.Script.Ast.OrasBreakKeyword>  reportElement = default(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlExpr, Miberia.Ora.Script.Ast.OrasBreakKeyword>), Zenletia.Common.AST.Sequence<Miberia.Ora.Script.Ast.OrasBreakReportElementAction>  reportElementAction = default(Zenletia.Common.AST.Sequence<Miberia.Ora.Script.Ast.OrasBreakReportElementAction>), ICopyTrackerTokenSource trackerTokenSource= default(Zenletia.Common.Tools.ICopyTrackerTokenSource)) {
             // Kind 0 is taken to mean an unset Choice, so a Choice cannot be cleared through Copy.
-            var n = OrasEmit.Instance.CreateBreakAction(((object)on == null ? this.On : on), (reportElement.Kind == 0 ? this.ReportElement : reportElement), (reportElementAction ?? this.ReportElementAction));
+            var n = OrasEmit.Instance.CreateBreakAction((on == null ? this.On : on), (reportElement.Kind == 0 ? this.ReportElement : reportElement), (reportElementAction ?? this.ReportElementAction));
             // Records the link from this node to the copy for the given tracker token source.
             this.TrackCopy(n, trackerTokenSource);
             return n;
@@ -153,13 +153,13 @@ namespace Miberia.Ora.Script.Ast {
         [ExcludeFromCodeCoverage]
         private class NodeFactory : Zenletia.Common.AST.Factory<OrasBreakAction, OrasBreakAction.Builder> {
             protected override OrasBreakAction CreateErrorNode(ref LocationInfo location) {
-                return (OrasBreakAction)new OrasBreakAction(ref location);
+                return new OrasBreakAction(ref location);
             }
             protected override OrasBreakAction CreateErrorNode(Sequence<PlainAtom> text) {
-                return (OrasBreakAction)new OrasBreakAction(text);
+                return new OrasBreakAction(text);
             }
             public override OrasBreakAction.Builder CreateBuilder(OrasBreakAction node) {
-                return (OrasBreakAction.Builder)new OrasBreakAction.Builder(node);
+                return new OrasBreakAction.Builder(node);
             }
         }
         #endregion

@@ -40,7 +40,7 @@ namespace Miberia.Ora.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         static bool MemberValidation(Miberia.Ora.Script.Ast.OrasKeyword btitle, Zenletia.Common.AST.Sequence<Miberia.Ora.Script.Ast.OrasLiteralExpr>  text, Zenletia.Common.AST.Sequence<Miberia.Ora.Script.Ast.OrasTitleOption>  btitleOption) {
-            string name = ((object)btitle == null ? "Btitle" : ((object)text == null ? "Text" : ((object)btitleOption == null ? "BtitleOption" : null)));
+            string name = (btitle == null ? "Btitle" : (text == null ? "Text" : (btitleOption == null ? "BtitleOption" : null)));
             if (name != null) {
                 throw new ArgumentNullException(name, "OrasBtitle must not contain null members.");
             }
@@ -147,13 +147,13 @@ namespace Miberia.Ora.Script.Ast {
         [ExcludeFromCodeCoverage]
         private class NodeFactory : Zenletia.Common.AST.Factory<OrasBtitle, OrasBtitle.Builder> {
             protected override OrasBtitle CreateErrorNode(ref LocationInfo location) {
-                return (OrasBtitle)new OrasBtitle(ref location);
+                return new OrasBtitle(ref location);
             }
             protected override OrasBtitle CreateErrorNode(Sequence<PlainAtom> text) {
-                return (OrasBtitle)new OrasBtitle(text);
+                return new OrasBtitle(text);
             }
             public override OrasBtitle.Builder CreateBuilder(OrasBtitle node) {
-                return (OrasBtitle.Builder)new OrasBtitle.Builder(node);
+                return new OrasBtitle.Builder(node);
             }
         }
         #endregion

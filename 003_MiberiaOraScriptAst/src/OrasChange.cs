@@ -37,7 +37,7 @@ namespace Miberia.Ora.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         static bool MemberValidation(Miberia.Ora.Script.Ast.OrasKeyword change, Miberia.Ora.Script.Ast.OrasTextArgument expr) {
-            string name = ((object)change == null ? "Change" : ((object)expr == null ? "Expr" : null));
+            string name = (change == null ? "Change" : (expr == null ? "Expr" : null));
             if (name != null) {
                 throw new ArgumentNullException(name, "OrasChange must not contain null members.");
             }
@@ -134,13 +134,13 @@ namespace Miberia.Ora.Script.Ast {
         [ExcludeFromCodeCoverage]
         private class NodeFactory : Zenletia.Common.AST.Factory<OrasChange, OrasChange.Builder> {
             protected override OrasChange CreateErrorNode(ref LocationInfo location) {
-                return (OrasChange)new OrasChange(ref location);
+                return new OrasChange(ref location);
             }
             protected override OrasChange CreateErrorNode(Sequence<PlainAtom> text) {
-                return (OrasChange)new OrasChange(text);
+                return new OrasChange(text);
             }
             public override OrasChange.Builder CreateBuilder(OrasChange node) {
-                return (OrasChange.Builder)new OrasChange.Builder(node);
+                return new OrasChange.Builder(node);
             }
         }
         #endregion

@@ -38,7 +38,7 @@ namespace Miberia.Ora.Script.Ast
     /// </summary>
     [ExcludeFromCodeCoverage]
     static bool MemberValidation(OrasFunctionKeyword/*!*/ function) {
-      var msg = (object)function == null ? "Function"
+      var msg = function == null ? "Function"
       : null;
       if (msg != null)
         throw new ArgumentNullException(msg, "OrasComputeFunctionOption must not contain null members.");
@@ -102,7 +102,7 @@ namespace Miberia.Ora.Script.Ast
     [ExcludeFromCodeCoverage]
     public OrasComputeFunctionOption/*!*/ Copy(OrasFunctionKeyword/*?*/ function = null, Option<OrasComputeLabelClause>? label = null, ICopyTrackerTokenSource trackerTokenSource = null) {
       var result = OrasEmit.Instance.CreateComputeFunctionOption(
-        (object)function == null ? this.Function : function,
+        function == null ? this.Function : function,
         label.HasValue ? label.Value : this.Label
       );
       // Records the copy against this node so later tooling can relate the new node to its source.
@@ -142,7 +142,7 @@ namespace Miberia.Ora.Script.Ast
       /// empty label leaves the member unset.
       /// </summary>
       public Builder(OrasComputeFunctionOption/*?*/ origin = null) : base(origin) {
-        if ((object)origin != null) {
+        if (origin != null) {
           this.function = origin.Function;
           if (origin.Label.HasValue) this.label.Value = origin.Label.Value;
         }
@@ -153,7 +153,7 @@ namespace Miberia.Ora.Script.Ast
         set {
           // A null Function is refused only when there is no origin. With an origin it is
           // accepted, and Copy then treats null as "keep the origin's Function".
-          if ((object)Origin == null && (object)value == null) throw new ArgumentNullException("value", "Function value can't be null.");
+          if (Origin == null && value == null) throw new ArgumentNullException("value", "Function value can't be null.");
           this.function = value;
           SetModified();
         }

@@ -32,8 +32,8 @@ namespace Miberia.Ora.Script.Ast
     /// </summary>
     [ExcludeFromCodeCoverage]
     static bool MemberValidation(OrasKeyword/*!*/ label,OrasLiteralExpr/*!*/ text) {
-      var msg = (object)label == null ? "Label"
-      : (object)text == null ? "Text"
+      var msg = label == null ? "Label"
+      : text == null ? "Text"
       : null;
       if (msg != null)
         throw new ArgumentNullException(msg, "OrasComputeLabelClause must not contain null members.");
@@ -121,7 +121,7 @@ namespace Miberia.Ora.Script.Ast
     public class Builder : CompoundBuilder<OrasComputeLabelClause> {
       Member<OrasLiteralExpr> text;
       public Builder(OrasComputeLabelClause/*?*/ origin = null) : base(origin) {
-        if ((object)origin != null) {
+        if (origin != null) {
           this.text.Value = origin.Text;
         }
       }

@@ -31,8 +31,8 @@ namespace Miberia.Ora.Script.Ast
     ) { }
     [ExcludeFromCodeCoverage]
     static bool MemberValidation(OrasKeyword/*!*/ of,Sequence<OrasLiteralExpr>/*!*/ expr) {
-      var msg = (object)of == null ? "Of"
-      : (object)expr == null ? "Expr"
+      var msg = of == null ? "Of"
+      : expr == null ? "Expr"
       : null;
       if (msg != null)
         throw new ArgumentNullException(msg, "OrasComputeOfOption must not contain null members.");
@@ -123,7 +123,7 @@ namespace Miberia.Ora.Script.Ast
       /// </summary>
       SequenceBuilder<OrasLiteralExpr> exprBuilder;
       public Builder(OrasComputeOfOption/*?*/ origin = null) : base(origin) {
-        if ((object)origin != null) {
+        if (origin != null) {
           this.expr = origin.Expr;
         }
       }

@@ -216,7 +216,7 @@ namespace Miberia.Ora.Script.Ast
 				if (Origin != null) {
 					// With an origin, a pending ReportBuilder wins over the plain field, and On is
 					// taken over from the origin by Copy.
-					return Origin.Copy((Zenletia.Common.AST.Sequence<Miberia.Ora.Script.Ast.OrasComputeReportClause>)this.reportBuilder?.Build() ?? this.report, CopyTrackerToken);
+					return Origin.Copy((this.reportBuilder?.Build()) ?? this.report, CopyTrackerToken);
 				}
 				else {
 				try {

@@ -250,7 +250,7 @@ namespace Miberia.Ora.Script.Ast
 				if (Origin != null) {
 					// For each member a pending child builder takes precedence over the stored
 					// value; Copy then fills any remaining null from the origin.
-					return Origin.Copy((Zenletia.Common.AST.Sequence<Miberia.Ora.Script.Ast.OrasComputeFunctionOption>)this.functionBuilder?.Build() ?? this.function, this.of.Builder?.Build() ?? this.of.Value, this.on.Builder?.Build() ?? this.on.Value, CopyTrackerToken);
+					return Origin.Copy((this.functionBuilder?.Build()) ?? this.function, this.of.Builder?.Build() ?? this.of.Value, this.on.Builder?.Build() ?? this.on.Value, CopyTrackerToken);
 				}
 				else {
 				try {

@@ -42,7 +42,7 @@ namespace Miberia.Ora.Script.Ast
         private static bool MemberValidation(OrasAcceptDataTypeOption dataType)
         {
             var argName = dataType == null ? "DataType"
-                       : (string)null;
+                       : null;
 
             if (argName != null)
                 throw new ArgumentNullException(argName, "OrasDataTypeOption must not contain null members.");
@@ -183,7 +183,7 @@ namespace Miberia.Ora.Script.Ast
         /// <summary>
         /// Persisted serializer key; it must stay stable for saved trees to load.
         /// </summary>
-        private const long uniqueKey = unchecked((Int64)639276724017946421L);
+        private const long uniqueKey = unchecked(639276724017946421L);
 
         /// <summary>
         /// Unlike the text builders, this one keeps the child as a plain field with no nested

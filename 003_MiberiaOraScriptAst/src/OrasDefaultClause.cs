@@ -42,7 +42,7 @@ namespace Miberia.Ora.Script.Ast
             // The first null in slot order is reported, so "Default" wins when both are null.
             var argName = @default == null ? "Default"
                        : text == null ? "Text"
-                       : (string)null;
+                       : null;
 
             if (argName != null)
                 throw new ArgumentNullException(argName, "OrasDefaultClause must not contain null members.");
@@ -189,7 +189,7 @@ namespace Miberia.Ora.Script.Ast
         /// <summary>
         /// Persisted key identifying this node in saved trees; do not change it.
         /// </summary>
-        private const long uniqueKey = unchecked((Int64)639276724017947578L);
+        private const long uniqueKey = unchecked(639276724017947578L);
 
         [ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<OrasDefaultClause>

@@ -160,7 +160,7 @@ namespace Miberia.Ora.Script.Ast
     public OrasDuplicatesAction Copy(OrasBreakKeyword value = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
     {
       // A null argument keeps the current Value, so Copy cannot be used to clear it.
-      OrasDuplicatesAction result = OrasEmit.Instance.CreateDuplicatesAction(((object) value == null) ? Value : value);
+      OrasDuplicatesAction result = OrasEmit.Instance.CreateDuplicatesAction((value == null) ? Value : value);
       TrackCopy(result, trackerTokenSource);
       return result;
     }
@@ -200,13 +200,13 @@ namespace Miberia.Ora.Script.Ast
         get { return value; }
         // Null is refused only when there is no Origin; with an Origin a null means "keep the
         // original" when built.
-        set { this.value = ((object)Origin == null && value == null) ? throw new ArgumentNullException("value", "Value value can't be null.") : value; SetModified();  }
+        set { this.value = (Origin == null && value == null) ? throw new ArgumentNullException("value", "Value value can't be null.") : value; SetModified();  }
       }
       protected override OrasDuplicatesAction BuildImpl()
       {
         // With an Origin, builds through Copy so a null builder value falls back to Origin.Value
         // and the copy is tracked.
-        if ((object)Origin != null) return Origin.Copy(value, CopyTrackerToken);
+        if (Origin != null) return Origin.Copy(value, CopyTrackerToken);
        // Without an Origin, a null value makes the emitter throw, and that is turned into a
        // missing-member error.
        try { return OrasEmit.Instance.DuplicatesAction(value); }

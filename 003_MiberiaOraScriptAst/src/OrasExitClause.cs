@@ -323,7 +323,7 @@ namespace Miberia.Ora.Script.Ast
         // Uses the non-validating constructor, so a stream holding a null keyword loads without
         // throwing.
         return new OrasExitClause(
-          (OrasExitQuitKeyword)(object)ctx.Read(),
+          (OrasExitQuitKeyword)ctx.Read(),
           Option<OrasExitClauseArgument>.Read(ctx),
           Option<OrasCommitRollbackNone>.Read(ctx),
           0);

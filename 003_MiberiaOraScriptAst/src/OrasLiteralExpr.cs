@@ -46,7 +46,7 @@ namespace Miberia.Ora.Script.Ast
             // Holds the name of the first null member, or null when all members are present, so
             // one throw can report which member was missing.
             string __memberName =
-                ((object)name == null) ? "Name" :
+                (name == null) ? "Name" :
                 null;
             if (__memberName != null)
             {
@@ -213,7 +213,7 @@ namespace Miberia.Ora.Script.Ast
             {
                 // Reading skips validation through the filler overload, so a stored null child is
                 // loaded as is.
-                return new OrasLiteralExpr((OrasIdent)(object)ctx.Read(),
+                return new OrasLiteralExpr((OrasIdent)ctx.Read(),
                 0);
             }
         }
@@ -243,7 +243,7 @@ public OrasIdent Name
     {
         // A null value is refused only for a fresh builder; with an origin, null means keep the
         // origin's member because Copy falls back on null.
-        if (this.Origin == null && (object)value == null)
+        if (this.Origin == null && value == null)
         {
             throw new ArgumentNullException("value", "Name value can't be null.");
         }

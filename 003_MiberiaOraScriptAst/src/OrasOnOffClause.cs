@@ -45,7 +45,7 @@ namespace Miberia.Ora.Script.Ast
         {
             // Names the missing member, or is null when OnOff is present.
             string __memberName =
-                ((object)onOff == null) ? "OnOff" :
+                (onOff == null) ? "OnOff" :
                 null;
             if (__memberName != null)
             {
@@ -208,7 +208,7 @@ namespace Miberia.Ora.Script.Ast
             {
                 // Loading uses the unchecked overload, so a stored null child is not rejected
                 // here.
-                return new OrasOnOffClause((OrasOnOffKeyword)(object)ctx.Read(),
+                return new OrasOnOffClause((OrasOnOffKeyword)ctx.Read(),
                 0);
             }
         }
@@ -238,7 +238,7 @@ public OrasOnOffKeyword OnOff
     {
         // Null is refused only when there is no origin, because a build with an origin falls back
         // on the origin's value.
-        if (this.Origin == null && (object)value == null)
+        if (this.Origin == null && value == null)
         {
             throw new ArgumentNullException("value", "OnOff value can't be null.");
         }

@@ -52,8 +52,8 @@ namespace Miberia.Ora.Script.Ast
             Sequence<OrasLiteralExpr> text)
         {
             string __memberName =
-                ((object)printSpec == null) ? "PrintSpec" :
-                ((object)text == null) ? "Text" :
+                (printSpec == null) ? "PrintSpec" :
+                (text == null) ? "Text" :
                 null;
             if (__memberName != null)
             {
@@ -239,7 +239,7 @@ namespace Miberia.Ora.Script.Ast
 
             protected override OrasPrintSpecFormatOption CreateObject(SerializerContext ctx)
             {
-                return new OrasPrintSpecFormatOption((OrasPrintSpecKeyword)(object)ctx.Read(),
+                return new OrasPrintSpecFormatOption((OrasPrintSpecKeyword)ctx.Read(),
                 Option<OrasLiteralExpr>.Read(ctx),
                 Sequence<OrasLiteralExpr>.Read(ctx),
                 0);
@@ -276,7 +276,7 @@ public OrasPrintSpecKeyword PrintSpec
     get { return printSpec; } 
     set
     {
-        if (this.Origin == null && (object)value == null)
+        if (this.Origin == null && value == null)
         {
             throw new ArgumentNullException("value", "PrintSpec value can't be null.");
         }

@@ -41,7 +41,7 @@ namespace Miberia.Ora.Script.Ast
         {
             // Only Errors is checked: ErrorArgument and ArgumentName are Option values whose
             // absence is a valid state, not a null member.
-            string member = (object)errors == null? "Errors": null;
+            string member = errors == null? "Errors": null;
             if (member != null)
             {
                 // The parameter name passed here is the member name, which BuildImpl turns into a
@@ -231,7 +231,7 @@ namespace Miberia.Ora.Script.Ast
             /// </summary>
             protected override OrasShowErrorOption CreateObject(SerializerContext ctx)
             {
-                return new OrasShowErrorOption((OrasKeyword)(object)ctx.Read(), Option<OrasShowErrorOptionArgument>.Read(ctx), Option<OrasLiteralExpr>.Read(ctx), 0);
+                return new OrasShowErrorOption((OrasKeyword)ctx.Read(), Option<OrasShowErrorOptionArgument>.Read(ctx), Option<OrasLiteralExpr>.Read(ctx), 0);
             }
         }
 
@@ -252,7 +252,7 @@ namespace Miberia.Ora.Script.Ast
             {
                 // Errors is not copied into the builder; BuildImpl takes it from Origin through
                 // Copy.
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     if (origin.ErrorArgument.HasValue)
                     {

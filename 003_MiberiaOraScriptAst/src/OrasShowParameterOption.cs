@@ -39,7 +39,7 @@ namespace Miberia.Ora.Script.Ast
         {
             // ParameterKind is the only required member; ParameterName is an Option and may be
             // empty.
-            string member = (object)parameterKind == null? "ParameterKind": null;
+            string member = parameterKind == null? "ParameterKind": null;
             if (member != null)
             {
                 // The member name passed here is what BuildImpl turns into a missing-member error.
@@ -157,7 +157,7 @@ namespace Miberia.Ora.Script.Ast
             // Unlike the error option, the required member can be replaced too: a null
             // ParameterKind keeps the current one, and a null nullable ParameterName keeps the
             // current name.
-            var copy = OrasEmit.Instance.CreateShowParameterOption((object)parameterKind == null? this.ParameterKind: parameterKind, parameterName.HasValue? parameterName.Value :this.ParameterName);
+            var copy = OrasEmit.Instance.CreateShowParameterOption(parameterKind == null? this.ParameterKind: parameterKind, parameterName.HasValue? parameterName.Value :this.ParameterName);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -213,7 +213,7 @@ namespace Miberia.Ora.Script.Ast
             /// </summary>
             protected override OrasShowParameterOption CreateObject(SerializerContext ctx)
             {
-                return new OrasShowParameterOption((OrasParameterKind)(object)ctx.Read(), Option<OrasLiteralExpr>.Read(ctx), 0);
+                return new OrasShowParameterOption((OrasParameterKind)ctx.Read(), Option<OrasLiteralExpr>.Read(ctx), 0);
             }
         }
 
@@ -234,7 +234,7 @@ namespace Miberia.Ora.Script.Ast
             {
                 // ParameterKind is copied into the builder, unlike the error option's keyword, so
                 // it can be read and changed before Build.
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.parameterKind = origin.ParameterKind;
                     if (origin.ParameterName.HasValue)

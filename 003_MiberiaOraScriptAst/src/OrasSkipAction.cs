@@ -220,14 +220,14 @@ namespace Miberia.Ora.Script.Ast
         get { return this.skipValue; }
         // Setting the choice directly drops any pending choice builder, so that builder's edits
         // are lost.
-        set { this.skipValue = ((object)Origin == null && value.Value == null) ? throw new ArgumentNullException("value", "SkipValue value can't be null.") : value; SetModified(); skipValueBuilder = null; }
+        set { this.skipValue = (Origin == null && value.Value == null) ? throw new ArgumentNullException("value", "SkipValue value can't be null.") : value; SetModified(); skipValueBuilder = null; }
       }
       protected override OrasSkipAction BuildImpl()
       {
         // The built choice is written back into skipValue so a second Build sees the same value.
         // Passing a null skip to Copy keeps Origin's Skip, so with an Origin the Skip keyword
         // cannot be removed here.
-        if ((object)Origin != null) return Origin.Copy(skip, skipValueBuilder != null ? skipValue = skipValueBuilder.Build() : skipValue, CopyTrackerToken);
+        if (Origin != null) return Origin.Copy(skip, skipValueBuilder != null ? skipValue = skipValueBuilder.Build() : skipValue, CopyTrackerToken);
        // Arguments go in a different order from the constructor (choice first, then skip); a null
        // choice payload becomes a missing-member error.
        try { return OrasEmit.Instance.SkipAction(skipValueBuilder != null ? skipValue = skipValueBuilder.Build() : skipValue, skip); }

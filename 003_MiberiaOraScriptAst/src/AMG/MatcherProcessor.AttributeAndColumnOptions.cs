@@ -33,7 +33,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     var TypedCompound = ((OrasAttributeFormatOption)compound);
                     IMatchResult Bs = new MatchResult(true);
                     IMatchResult B;
-                    B = this.FormatPropMatcher.MatchCompound(((OrasAttributeFormatOption)TypedCompound).Format);
+                    B = this.FormatPropMatcher.MatchCompound(TypedCompound.Format);
                     // A failing child result is returned as it is, not replaced by
                     // MatchResult.Fail, so the caller sees the child's own failure.
                     if (!B.Success) { return B; }
@@ -58,7 +58,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                 var TypedCompound = ((OrasAttributeFormatOption)compound);
                 // Each alternative the Format child finds, starting from the incoming bindings, is
                 // one complete match of this node. The count of results equals the child's count.
-                foreach (IMatchResult B1 in this.FormatPropMatcher.MultiMatchCompound(((OrasAttributeFormatOption)TypedCompound).Format, B, ctxt))
+                foreach (IMatchResult B1 in this.FormatPropMatcher.MultiMatchCompound(TypedCompound.Format, B, ctxt))
                 {
                     B = B1;
                     yield return B;
@@ -107,7 +107,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     IMatchResult B;
                     // Like is matched as a compound, so the given matcher must accept compound
                     // nodes.
-                    B = this.LikePropMatcher.MatchCompound(((OrasAttributeLikeOption)TypedCompound).Like);
+                    B = this.LikePropMatcher.MatchCompound(TypedCompound.Like);
                     if (!B.Success) { return B; }
                     Bs = Bs.Combine(B);
                     return Bs;
@@ -125,7 +125,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                 var TypedCompound = ((OrasAttributeLikeOption)compound);
                 // Every alternative of the Like child becomes one result for this node, in the
                 // child's order.
-                foreach (IMatchResult B1 in this.LikePropMatcher.MultiMatchCompound(((OrasAttributeLikeOption)TypedCompound).Like, B, ctxt))
+                foreach (IMatchResult B1 in this.LikePropMatcher.MultiMatchCompound(TypedCompound.Like, B, ctxt))
                 {
                     B = B1;
                     yield return B;
@@ -167,7 +167,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     var TypedCompound = ((OrasAttributeOnOffOption)compound);
                     IMatchResult Bs = new MatchResult(true);
                     IMatchResult B;
-                    B = this.OnOffPropMatcher.MatchCompound(((OrasAttributeOnOffOption)TypedCompound).OnOff);
+                    B = this.OnOffPropMatcher.MatchCompound(TypedCompound.OnOff);
                     if (!B.Success) { return B; }
                     Bs = Bs.Combine(B);
                     return Bs;
@@ -183,7 +183,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
             if (compound is OrasAttributeOnOffOption)
             {
                 var TypedCompound = ((OrasAttributeOnOffOption)compound);
-                foreach (IMatchResult B1 in this.OnOffPropMatcher.MultiMatchCompound(((OrasAttributeOnOffOption)TypedCompound).OnOff, B, ctxt))
+                foreach (IMatchResult B1 in this.OnOffPropMatcher.MultiMatchCompound(TypedCompound.OnOff, B, ctxt))
                 {
                     B = B1;
                     yield return B;
@@ -228,7 +228,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     IMatchResult B;
                     // Only one field is checked, so the result is either this child's failure or
                     // the empty start result combined with its bindings.
-                    B = this.ValuePropMatcher.MatchAtom(((OrasDuplicatesAction)TypedCompound).Value);
+                    B = this.ValuePropMatcher.MatchAtom(TypedCompound.Value);
                     if (!B.Success) { return B; }
                     Bs = Bs.Combine(B);
                     return Bs;
@@ -244,7 +244,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
             if (compound is OrasDuplicatesAction)
             {
                 var TypedCompound = ((OrasDuplicatesAction)compound);
-                foreach (IMatchResult B1 in this.ValuePropMatcher.MultiMatchAtom(((OrasDuplicatesAction)TypedCompound).Value, B, ctxt))
+                foreach (IMatchResult B1 in this.ValuePropMatcher.MultiMatchAtom(TypedCompound.Value, B, ctxt))
                 {
                     B = B1;
                     yield return B;
@@ -297,7 +297,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     {
                         // Skip is nullable, so the atom passed on is its unwrapped Value. The null
                         // test above makes this access sound.
-                        B = this.SkipPropMatcher.Matcher.MatchAtom(((OrasSkipAction)TypedCompound).Skip.Value);
+                        B = this.SkipPropMatcher.Matcher.MatchAtom(TypedCompound.Skip.Value);
                     }
                     else if (!TypedCompound.Skip.HasValue && !SkipPropMatcher.Specified)
                     {
@@ -309,15 +309,15 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     if (!B.Success) { return B; }
                     Bs = Bs.Combine(B);
                     // From field: SkipValue
-                    if (((OrasSkipAction)TypedCompound).SkipValue.Kind == this.SkipValuePropMatcher.Kind)
+                    if (TypedCompound.SkipValue.Kind == this.SkipValuePropMatcher.Kind)
                     {
-                        switch (((OrasSkipAction)TypedCompound).SkipValue.Kind)
+                        switch (TypedCompound.SkipValue.Kind)
                         {
                             case 1:
-                                B = this.SkipValuePropMatcher.Matcher.MatchCompound(((OrasSkipAction)TypedCompound).SkipValue.Value1);
+                                B = this.SkipValuePropMatcher.Matcher.MatchCompound(TypedCompound.SkipValue.Value1);
                                 break;
                             case 2:
-                                B = this.SkipValuePropMatcher.Matcher.MatchAtom(((OrasSkipAction)TypedCompound).SkipValue.Value2);
+                                B = this.SkipValuePropMatcher.Matcher.MatchAtom(TypedCompound.SkipValue.Value2);
                                 break;
                             // Any kind other than 1 or 2 fails, even when both sides agree on it.
                             default:
@@ -353,7 +353,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                 // without yielding anything.
                 if (TypedCompound.Skip.HasValue && this.SkipPropMatcher.Specified)
                 {
-                    M = this.SkipPropMatcher.Matcher.MultiMatchAtom(((OrasSkipAction)TypedCompound).Skip.Value, B, ctxt);
+                    M = this.SkipPropMatcher.Matcher.MultiMatchAtom(TypedCompound.Skip.Value, B, ctxt);
                 }
                 else if (!TypedCompound.Skip.HasValue && !SkipPropMatcher.Specified)
                 {
@@ -371,15 +371,15 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     System.Collections.Generic.IEnumerable<IMatchResult> M1;
                     // The kind test does not depend on B. A mismatch therefore ends the whole
                     // sequence during the first Skip alternative, before any result is yielded.
-                    if (((OrasSkipAction)TypedCompound).SkipValue.Kind == this.SkipValuePropMatcher.Kind)
+                    if (TypedCompound.SkipValue.Kind == this.SkipValuePropMatcher.Kind)
                     {
-                        switch (((OrasSkipAction)TypedCompound).SkipValue.Kind)
+                        switch (TypedCompound.SkipValue.Kind)
                         {
                             case 1:
-                                M1 = this.SkipValuePropMatcher.Matcher.MultiMatchCompound(((OrasSkipAction)TypedCompound).SkipValue.Value1, B, ctxt);
+                                M1 = this.SkipValuePropMatcher.Matcher.MultiMatchCompound(TypedCompound.SkipValue.Value1, B, ctxt);
                                 break;
                             case 2:
-                                M1 = this.SkipValuePropMatcher.Matcher.MultiMatchAtom(((OrasSkipAction)TypedCompound).SkipValue.Value2, B, ctxt);
+                                M1 = this.SkipValuePropMatcher.Matcher.MultiMatchAtom(TypedCompound.SkipValue.Value2, B, ctxt);
                                 break;
                             default:
                                 yield break;
@@ -443,7 +443,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     var TypedCompound = ((OrasColumnAliasOption)compound);
                     IMatchResult Bs = new MatchResult(true);
                     IMatchResult B;
-                    B = this.AliasPropMatcher.MatchCompound(((OrasColumnAliasOption)TypedCompound).Alias);
+                    B = this.AliasPropMatcher.MatchCompound(TypedCompound.Alias);
                     if (!B.Success) { return B; }
                     Bs = Bs.Combine(B);
                     return Bs;
@@ -459,7 +459,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
             if (compound is OrasColumnAliasOption)
             {
                 var TypedCompound = ((OrasColumnAliasOption)compound);
-                foreach (IMatchResult B1 in this.AliasPropMatcher.MultiMatchCompound(((OrasColumnAliasOption)TypedCompound).Alias, B, ctxt))
+                foreach (IMatchResult B1 in this.AliasPropMatcher.MultiMatchCompound(TypedCompound.Alias, B, ctxt))
                 {
                     B = B1;
                     yield return B;
@@ -501,7 +501,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     var TypedCompound = ((OrasColumnClearOption)compound);
                     IMatchResult Bs = new MatchResult(true);
                     IMatchResult B;
-                    B = this.ClearPropMatcher.MatchCompound(((OrasColumnClearOption)TypedCompound).Clear);
+                    B = this.ClearPropMatcher.MatchCompound(TypedCompound.Clear);
                     if (!B.Success) { return B; }
                     Bs = Bs.Combine(B);
                     return Bs;
@@ -517,7 +517,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
             if (compound is OrasColumnClearOption)
             {
                 var TypedCompound = ((OrasColumnClearOption)compound);
-                foreach (IMatchResult B1 in this.ClearPropMatcher.MultiMatchCompound(((OrasColumnClearOption)TypedCompound).Clear, B, ctxt))
+                foreach (IMatchResult B1 in this.ClearPropMatcher.MultiMatchCompound(TypedCompound.Clear, B, ctxt))
                 {
                     B = B1;
                     yield return B;
@@ -560,7 +560,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     var TypedCompound = ((OrasColumnFormatOption)compound);
                     IMatchResult Bs = new MatchResult(true);
                     IMatchResult B;
-                    B = this.FormatPropMatcher.MatchCompound(((OrasColumnFormatOption)TypedCompound).Format);
+                    B = this.FormatPropMatcher.MatchCompound(TypedCompound.Format);
                     if (!B.Success) { return B; }
                     Bs = Bs.Combine(B);
                     return Bs;
@@ -576,7 +576,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
             if (compound is OrasColumnFormatOption)
             {
                 var TypedCompound = ((OrasColumnFormatOption)compound);
-                foreach (IMatchResult B1 in this.FormatPropMatcher.MultiMatchCompound(((OrasColumnFormatOption)TypedCompound).Format, B, ctxt))
+                foreach (IMatchResult B1 in this.FormatPropMatcher.MultiMatchCompound(TypedCompound.Format, B, ctxt))
                 {
                     B = B1;
                     yield return B;
@@ -618,7 +618,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     var TypedCompound = ((OrasColumnLikeOption)compound);
                     IMatchResult Bs = new MatchResult(true);
                     IMatchResult B;
-                    B = this.LikePropMatcher.MatchCompound(((OrasColumnLikeOption)TypedCompound).Like);
+                    B = this.LikePropMatcher.MatchCompound(TypedCompound.Like);
                     if (!B.Success) { return B; }
                     Bs = Bs.Combine(B);
                     return Bs;
@@ -634,7 +634,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
             if (compound is OrasColumnLikeOption)
             {
                 var TypedCompound = ((OrasColumnLikeOption)compound);
-                foreach (IMatchResult B1 in this.LikePropMatcher.MultiMatchCompound(((OrasColumnLikeOption)TypedCompound).Like, B, ctxt))
+                foreach (IMatchResult B1 in this.LikePropMatcher.MultiMatchCompound(TypedCompound.Like, B, ctxt))
                 {
                     B = B1;
                     yield return B;
@@ -676,7 +676,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     var TypedCompound = ((OrasColumnOnOffOption)compound);
                     IMatchResult Bs = new MatchResult(true);
                     IMatchResult B;
-                    B = this.OnOffPropMatcher.MatchCompound(((OrasColumnOnOffOption)TypedCompound).OnOff);
+                    B = this.OnOffPropMatcher.MatchCompound(TypedCompound.OnOff);
                     if (!B.Success) { return B; }
                     Bs = Bs.Combine(B);
                     return Bs;
@@ -692,7 +692,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
             if (compound is OrasColumnOnOffOption)
             {
                 var TypedCompound = ((OrasColumnOnOffOption)compound);
-                foreach (IMatchResult B1 in this.OnOffPropMatcher.MultiMatchCompound(((OrasColumnOnOffOption)TypedCompound).OnOff, B, ctxt))
+                foreach (IMatchResult B1 in this.OnOffPropMatcher.MultiMatchCompound(TypedCompound.OnOff, B, ctxt))
                 {
                     B = B1;
                     yield return B;
@@ -735,7 +735,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     var TypedCompound = ((OrasEntmapClause)compound);
                     IMatchResult Bs = new MatchResult(true);
                     IMatchResult B;
-                    B = this.OnOffPropMatcher.MatchAtom(((OrasEntmapClause)TypedCompound).OnOff);
+                    B = this.OnOffPropMatcher.MatchAtom(TypedCompound.OnOff);
                     if (!B.Success) { return B; }
                     Bs = Bs.Combine(B);
                     return Bs;
@@ -751,7 +751,7 @@ namespace Miberia.Ora.Script.Ast.AMG {
             if (compound is OrasEntmapClause)
             {
                 var TypedCompound = ((OrasEntmapClause)compound);
-                foreach (IMatchResult B1 in this.OnOffPropMatcher.MultiMatchAtom(((OrasEntmapClause)TypedCompound).OnOff, B, ctxt))
+                foreach (IMatchResult B1 in this.OnOffPropMatcher.MultiMatchAtom(TypedCompound.OnOff, B, ctxt))
                 {
                     B = B1;
                     yield return B;

@@ -37,11 +37,11 @@ namespace Miberia.Ora.Script.Ast.AMG
                         // Kind 1 means the choice is held in Value1 and is compared as an atom.
                         if ((target.ArgumentOption.Kind == 1))
                         {
-                            r = this.ArgumentOptionPropMatcher.Matcher.MatchAtom(((Atom)(target.ArgumentOption.Value1)));
+                            r = this.ArgumentOptionPropMatcher.Matcher.MatchAtom(target.ArgumentOption.Value1);
                         }
                         else if ((target.ArgumentOption.Kind == 2))
                         {
-                            r = this.ArgumentOptionPropMatcher.Matcher.MatchCompound(((ICompound)(target.ArgumentOption.Value2)));
+                            r = this.ArgumentOptionPropMatcher.Matcher.MatchCompound(target.ArgumentOption.Value2);
                         }
                         else
                         {
@@ -101,11 +101,11 @@ namespace Miberia.Ora.Script.Ast.AMG
                             // Each alternative of the sub-matcher starts from the caller's base
                             // result, so bindings already made by enclosing patterns carry into
                             // every alternative.
-                            seq283 = this.ArgumentOptionPropMatcher.Matcher.MultiMatchAtom(((Atom)(target.ArgumentOption.Value1)), currResult, ctxt);
+                            seq283 = this.ArgumentOptionPropMatcher.Matcher.MultiMatchAtom(target.ArgumentOption.Value1, currResult, ctxt);
                         }
                         else if ((target.ArgumentOption.Kind == 2))
                         {
-                            seq283 = this.ArgumentOptionPropMatcher.Matcher.MultiMatchCompound(((ICompound)(target.ArgumentOption.Value2)), currResult, ctxt);
+                            seq283 = this.ArgumentOptionPropMatcher.Matcher.MultiMatchCompound(target.ArgumentOption.Value2, currResult, ctxt);
                         }
                         else
                         {
@@ -182,7 +182,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     IMatchResult r;
                     // Text is compared as a compound, so the pattern given for it must be able to
                     // match a compound node.
-                    r = this.TextPropMatcher.MatchCompound(((ICompound)(target.Text)));
+                    r = this.TextPropMatcher.MatchCompound(target.Text);
                     if ((r.Success == false))
                     {
                         // The failing sub-result is returned as it is, so no partial success leaks
@@ -217,7 +217,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     OrasFormatClause target = ((OrasFormatClause)(compound));
                     // One result is yielded for each way the Text sub-pattern matches, each one
                     // built on the caller's base result.
-                    foreach (IMatchResult r285 in this.TextPropMatcher.MultiMatchCompound(((ICompound)(target.Text)), currResult, ctxt))
+                    foreach (IMatchResult r285 in this.TextPropMatcher.MultiMatchCompound(target.Text, currResult, ctxt))
                     {
                         currResult = r285;
                         yield return currResult;
@@ -277,7 +277,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     // The sequence matcher starts at position 0, so the pattern is applied from
                     // the first argument onward. How an empty list is treated is left to the
                     // sequence matcher.
-                    r = this.ArgumentsPropMatcher.Match(0, ((ISequence<OrasTextArgument>)(target.Arguments)));
+                    r = this.ArgumentsPropMatcher.Match(0, target.Arguments);
                     if ((r.Success == false))
                     {
                         // A failed sequence match is returned as it is, with no partial bindings.
@@ -311,7 +311,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     OrasHost target = ((OrasHost)(compound));
                     // A sequence pattern can fit a list in several ways, and each is yielded in
                     // turn. The matching again starts at position 0.
-                    foreach (IMatchResult r287 in this.ArgumentsPropMatcher.MultiMatch(0, ((ISequence<OrasTextArgument>)(target.Arguments)), currResult, ctxt))
+                    foreach (IMatchResult r287 in this.ArgumentsPropMatcher.MultiMatch(0, target.Arguments, currResult, ctxt))
                     {
                         currResult = r287;
                         yield return currResult;
@@ -370,7 +370,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     result = new Matching.MatchResult(true);
                     IMatchResult r;
                     // Text is compared as a compound node, as in the format clause.
-                    r = this.TextPropMatcher.MatchCompound(((ICompound)(target.Text)));
+                    r = this.TextPropMatcher.MatchCompound(target.Text);
                     if ((r.Success == false))
                     {
                         return r;
@@ -403,7 +403,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     OrasLikeClause target = ((OrasLikeClause)(compound));
                     // Each way the Text sub-pattern matches becomes one result, each built on the
                     // caller's base.
-                    foreach (IMatchResult r289 in this.TextPropMatcher.MultiMatchCompound(((ICompound)(target.Text)), currResult, ctxt))
+                    foreach (IMatchResult r289 in this.TextPropMatcher.MultiMatchCompound(target.Text, currResult, ctxt))
                     {
                         currResult = r289;
                         yield return currResult;
@@ -462,7 +462,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     IMatchResult r;
                     // Name is an atom, so the atom form of the sub-matcher is used. A compound
                     // pattern given here would go through the atom path.
-                    r = this.NamePropMatcher.MatchAtom(((Atom)(target.Name)));
+                    r = this.NamePropMatcher.MatchAtom(target.Name);
                     if ((r.Success == false))
                     {
                         return r;
@@ -495,7 +495,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     OrasLiteralExpr target = ((OrasLiteralExpr)(compound));
                     // Each way the atom pattern matches the Name is yielded on top of the caller's
                     // base result.
-                    foreach (IMatchResult r291 in this.NamePropMatcher.MultiMatchAtom(((Atom)(target.Name)), currResult, ctxt))
+                    foreach (IMatchResult r291 in this.NamePropMatcher.MultiMatchAtom(target.Name, currResult, ctxt))
                     {
                         currResult = r291;
                         yield return currResult;
@@ -552,7 +552,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     result = new Matching.MatchResult(true);
                     IMatchResult r;
                     // OnOff is compared as an atom through the atom form of the sub-matcher.
-                    r = this.OnOffPropMatcher.MatchAtom(((Atom)(target.OnOff)));
+                    r = this.OnOffPropMatcher.MatchAtom(target.OnOff);
                     if ((r.Success == false))
                     {
                         return r;
@@ -585,7 +585,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     OrasOnOffClause target = ((OrasOnOffClause)(compound));
                     // Each way the OnOff pattern matches becomes one result built on the caller's
                     // base.
-                    foreach (IMatchResult r293 in this.OnOffPropMatcher.MultiMatchAtom(((Atom)(target.OnOff)), currResult, ctxt))
+                    foreach (IMatchResult r293 in this.OnOffPropMatcher.MultiMatchAtom(target.OnOff, currResult, ctxt))
                     {
                         currResult = r293;
                         yield return currResult;
@@ -649,7 +649,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     IMatchResult r;
                     // PrintSpec is checked first. If it fails, Precision and Text are never
                     // compared.
-                    r = this.PrintSpecPropMatcher.MatchAtom(((Atom)(target.PrintSpec)));
+                    r = this.PrintSpecPropMatcher.MatchAtom(target.PrintSpec);
                     if ((r.Success == false))
                     {
                         return r;
@@ -666,7 +666,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     {
                         // The value is compared only when both sides are present, so
                         // Precision.Value is read only when HasValue is true.
-                        r = this.PrecisionPropMatcher.Matcher.MatchCompound(((ICompound)(target.Precision.Value)));
+                        r = this.PrecisionPropMatcher.Matcher.MatchCompound(target.Precision.Value);
                     }
                     else if (((target.Precision.HasValue == false) 
                                 && (this.PrecisionPropMatcher.Specified == false)))
@@ -687,7 +687,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     result = result.Combine(r);
                     // Text is matched as a sequence from position 0, after the first two
                     // properties have passed.
-                    r = this.TextPropMatcher.Match(0, ((ISequence<OrasLiteralExpr>)(target.Text)));
+                    r = this.TextPropMatcher.Match(0, target.Text);
                     if ((r.Success == false))
                     {
                         return r;
@@ -722,7 +722,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     // example, 2 PrintSpec alternatives times 1 Precision result times 3 Text
                     // alternatives gives 6 results, each built on the result of the step before
                     // it.
-                    foreach (IMatchResult r295 in this.PrintSpecPropMatcher.MultiMatchAtom(((Atom)(target.PrintSpec)), currResult, ctxt))
+                    foreach (IMatchResult r295 in this.PrintSpecPropMatcher.MultiMatchAtom(target.PrintSpec, currResult, ctxt))
                     {
                         IEnumerable<IMatchResult> seq298;
                         currResult = r295;
@@ -733,7 +733,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                         {
                             // Precision alternatives are built on the current PrintSpec
                             // alternative, so they keep its bindings.
-                            seq298 = this.PrecisionPropMatcher.Matcher.MultiMatchCompound(((ICompound)(target.Precision.Value)), currResult, ctxt);
+                            seq298 = this.PrecisionPropMatcher.Matcher.MultiMatchCompound(target.Precision.Value, currResult, ctxt);
                         }
                         else if (((target.Precision.HasValue == false) 
                                     && (this.PrecisionPropMatcher.Specified == false)))
@@ -756,7 +756,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                             currResult = r298;
                             // Text alternatives are built on the current PrintSpec-and-Precision
                             // result, not on the caller's base.
-                            seq299 = this.TextPropMatcher.MultiMatch(0, ((ISequence<OrasLiteralExpr>)(target.Text)), currResult, ctxt);
+                            seq299 = this.TextPropMatcher.MultiMatch(0, target.Text, currResult, ctxt);
                             foreach (IMatchResult r299 in seq299)
                             {
                                 currResult = r299;
@@ -834,7 +834,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     IMatchResult r;
                     // Unlike the host and remark commands, Arguments here is one atom and goes
                     // through the atom form of the sub-matcher.
-                    r = this.ArgumentsPropMatcher.MatchAtom(((Atom)(target.Arguments)));
+                    r = this.ArgumentsPropMatcher.MatchAtom(target.Arguments);
                     if ((r.Success == false))
                     {
                         return r;
@@ -867,7 +867,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     OrasPrompt target = ((OrasPrompt)(compound));
                     // Each way the atom pattern matches the Arguments is yielded on top of the
                     // caller's base result.
-                    foreach (IMatchResult r301 in this.ArgumentsPropMatcher.MultiMatchAtom(((Atom)(target.Arguments)), currResult, ctxt))
+                    foreach (IMatchResult r301 in this.ArgumentsPropMatcher.MultiMatchAtom(target.Arguments, currResult, ctxt))
                     {
                         currResult = r301;
                         yield return currResult;
@@ -925,7 +925,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     result = new Matching.MatchResult(true);
                     IMatchResult r;
                     // The sequence is matched from position 0, its first argument.
-                    r = this.ArgumentsPropMatcher.Match(0, ((ISequence<OrasTextArgument>)(target.Arguments)));
+                    r = this.ArgumentsPropMatcher.Match(0, target.Arguments);
                     if ((r.Success == false))
                     {
                         return r;
@@ -958,7 +958,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     OrasRemark target = ((OrasRemark)(compound));
                     // Each way the sequence pattern fits the argument list is yielded in turn,
                     // starting from position 0.
-                    foreach (IMatchResult r303 in this.ArgumentsPropMatcher.MultiMatch(0, ((ISequence<OrasTextArgument>)(target.Arguments)), currResult, ctxt))
+                    foreach (IMatchResult r303 in this.ArgumentsPropMatcher.MultiMatch(0, target.Arguments, currResult, ctxt))
                     {
                         currResult = r303;
                         yield return currResult;
@@ -1017,7 +1017,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     IMatchResult r;
                     // The sequence is matched from position 0. Each element is an OrasSetArgument,
                     // so the sequence pattern usually holds set-argument matchers.
-                    r = this.VariablesPropMatcher.Match(0, ((ISequence<OrasSetArgument>)(target.Variables)));
+                    r = this.VariablesPropMatcher.Match(0, target.Variables);
                     if ((r.Success == false))
                     {
                         return r;
@@ -1049,7 +1049,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                 {
                     OrasSet target = ((OrasSet)(compound));
                     // Each way the sequence pattern fits the variables list is yielded in turn.
-                    foreach (IMatchResult r305 in this.VariablesPropMatcher.MultiMatch(0, ((ISequence<OrasSetArgument>)(target.Variables)), currResult, ctxt))
+                    foreach (IMatchResult r305 in this.VariablesPropMatcher.MultiMatch(0, target.Variables, currResult, ctxt))
                     {
                         currResult = r305;
                         yield return currResult;
@@ -1109,7 +1109,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     result = new Matching.MatchResult(true);
                     IMatchResult r;
                     // The name is checked first. If it fails, the value is never compared.
-                    r = this.VariableNamePropMatcher.MatchCompound(((ICompound)(target.VariableName)));
+                    r = this.VariableNamePropMatcher.MatchCompound(target.VariableName);
                     if ((r.Success == false))
                     {
                         return r;
@@ -1122,7 +1122,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                                 == true))
                     {
                         // The value is read only when both sides are present.
-                        r = this.VariableValuePropMatcher.Matcher.MatchAtom(((Atom)(target.VariableValue.Value)));
+                        r = this.VariableValuePropMatcher.Matcher.MatchAtom(target.VariableValue.Value);
                     }
                     else if (((target.VariableValue.HasValue == false) 
                                 && (this.VariableValuePropMatcher.Specified == false)))
@@ -1167,7 +1167,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     OrasSetArgument target = ((OrasSetArgument)(compound));
                     // Each name alternative is combined with the value alternatives. For example,
                     // 2 name alternatives times 1 value result gives 2 results.
-                    foreach (IMatchResult r307 in this.VariableNamePropMatcher.MultiMatchCompound(((ICompound)(target.VariableName)), currResult, ctxt))
+                    foreach (IMatchResult r307 in this.VariableNamePropMatcher.MultiMatchCompound(target.VariableName, currResult, ctxt))
                     {
                         IEnumerable<IMatchResult> seq308;
                         currResult = r307;
@@ -1176,7 +1176,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                         if (((target.VariableValue.HasValue & this.VariableValuePropMatcher.Specified) 
                                     == true))
                         {
-                            seq308 = this.VariableValuePropMatcher.Matcher.MultiMatchAtom(((Atom)(target.VariableValue.Value)), currResult, ctxt);
+                            seq308 = this.VariableValuePropMatcher.Matcher.MultiMatchAtom(target.VariableValue.Value, currResult, ctxt);
                         }
                         else if (((target.VariableValue.HasValue == false) 
                                     && (this.VariableValuePropMatcher.Specified == false)))

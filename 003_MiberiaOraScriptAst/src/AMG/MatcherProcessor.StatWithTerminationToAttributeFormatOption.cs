@@ -47,7 +47,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 
 					result = new MatchResult(true);
 					
-					stepResult = StatPropMatcher.MatchCompound((ICompound)castCompound.Stat);
+					stepResult = StatPropMatcher.MatchCompound(castCompound.Stat);
 							
 					if(!stepResult.Success)
 					{
@@ -62,7 +62,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 					// fails against a specified matcher.
 					if(castCompound.StatTermination.HasValue && StatTerminationPropMatcher.Specified)
 					{
-						stepResult = StatTerminationPropMatcher.Matcher.MatchAtom((Atom)castCompound.StatTermination.Value);
+						stepResult = StatTerminationPropMatcher.Matcher.MatchAtom(castCompound.StatTermination.Value);
 					}
 					else if(!castCompound.StatTermination.HasValue && !StatTerminationPropMatcher.Specified)
 					{
@@ -109,13 +109,13 @@ namespace Miberia.Ora.Script.Ast.AMG
 					// step. The result is the cross product of the two, with statement
 					// alternatives in the outer loop, so callers see them grouped by the statement
 					// match.
-					foreach(IMatchResult step1Out in StatPropMatcher.MultiMatchCompound((ICompound)castObj.Stat, oldState, ctxt))
+					foreach(IMatchResult step1Out in StatPropMatcher.MultiMatchCompound(castObj.Stat, oldState, ctxt))
 					{
 						oldState = step1Out;
 						
 						if(castObj.StatTermination.HasValue && StatTerminationPropMatcher.Specified)
 						{
-							stepResults = StatTerminationPropMatcher.Matcher.MultiMatchAtom((Atom)castObj.StatTermination.Value, oldState, ctxt);
+							stepResults = StatTerminationPropMatcher.Matcher.MultiMatchAtom(castObj.StatTermination.Value, oldState, ctxt);
 						}
 						else if(!castObj.StatTermination.HasValue && !StatTerminationPropMatcher.Specified)
 						{
@@ -353,7 +353,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 				{
 					var castObj = (OrasWrappedLineCompound)compound;
 					
-					foreach(IMatchResult step1Out in WrappedPropMatcher.MultiMatchAtom((Atom)castObj.Wrapped, oldState, ctxt))
+					foreach(IMatchResult step1Out in WrappedPropMatcher.MultiMatchAtom(castObj.Wrapped, oldState, ctxt))
 					{
 						oldState = step1Out;
 						yield return oldState;
@@ -423,7 +423,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 				{
 					var castObj = (OrasAcceptFormatOption)compound;
 					
-					foreach(IMatchResult step1Out in FormatPropMatcher.MultiMatchCompound((ICompound)castObj.Format, oldState, ctxt))
+					foreach(IMatchResult step1Out in FormatPropMatcher.MultiMatchCompound(castObj.Format, oldState, ctxt))
 					{
 						oldState = step1Out;
 						yield return oldState;
@@ -466,7 +466,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 
 					result = new MatchResult(true);
 					
-					stepResult = TextPropMatcher.MatchCompound((ICompound)castCompound.Text);
+					stepResult = TextPropMatcher.MatchCompound(castCompound.Text);
 							
 					if(!stepResult.Success)
 					{
@@ -490,7 +490,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 				{
 					var castObj = (OrasAcceptPromptClause)compound;
 					
-					foreach(IMatchResult step1Out in TextPropMatcher.MultiMatchCompound((ICompound)castObj.Text, oldState, ctxt))
+					foreach(IMatchResult step1Out in TextPropMatcher.MultiMatchCompound(castObj.Text, oldState, ctxt))
 					{
 						oldState = step1Out;
 						yield return oldState;
@@ -535,7 +535,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 					
 					// DataType is matched as an atom, unlike the other single-property option
 					// matchers here, which match compounds.
-					stepResult = DataTypePropMatcher.MatchAtom((Atom)castCompound.DataType);
+					stepResult = DataTypePropMatcher.MatchAtom(castCompound.DataType);
 							
 					if(!stepResult.Success)
 					{
@@ -559,7 +559,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 				{
 					var castObj = (OrasDataTypeOption)compound;
 					
-					foreach(IMatchResult step1Out in DataTypePropMatcher.MultiMatchAtom((Atom)castObj.DataType, oldState, ctxt))
+					foreach(IMatchResult step1Out in DataTypePropMatcher.MultiMatchAtom(castObj.DataType, oldState, ctxt))
 					{
 						oldState = step1Out;
 						yield return oldState;
@@ -602,7 +602,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 
 					result = new MatchResult(true);
 					
-					stepResult = TextPropMatcher.MatchCompound((ICompound)castCompound.Text);
+					stepResult = TextPropMatcher.MatchCompound(castCompound.Text);
 							
 					if(!stepResult.Success)
 					{
@@ -626,7 +626,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 				{
 					var castObj = (OrasDefaultClause)compound;
 					
-					foreach(IMatchResult step1Out in TextPropMatcher.MultiMatchCompound((ICompound)castObj.Text, oldState, ctxt))
+					foreach(IMatchResult step1Out in TextPropMatcher.MultiMatchCompound(castObj.Text, oldState, ctxt))
 					{
 						oldState = step1Out;
 						yield return oldState;
@@ -731,11 +731,11 @@ namespace Miberia.Ora.Script.Ast.AMG
 					{
 						if(castCompound.Noprompt.Kind == 1u)
 						{
-							stepResult = NopromptPropMatcher.Matcher.MatchCompound((ICompound)castCompound.Noprompt.Value1);
+							stepResult = NopromptPropMatcher.Matcher.MatchCompound(castCompound.Noprompt.Value1);
 						}
 						else if(castCompound.Noprompt.Kind == 2u)
 						{
-							stepResult = NopromptPropMatcher.Matcher.MatchAtom((Atom)castCompound.Noprompt.Value2);
+							stepResult = NopromptPropMatcher.Matcher.MatchAtom(castCompound.Noprompt.Value2);
 						}
 						else
 						{
@@ -777,11 +777,11 @@ namespace Miberia.Ora.Script.Ast.AMG
 					{
 						if(castObj.Noprompt.Kind == 1u)
 						{
-							stepResults = NopromptPropMatcher.Matcher.MultiMatchCompound((ICompound)castObj.Noprompt.Value1, oldState, ctxt);
+							stepResults = NopromptPropMatcher.Matcher.MultiMatchCompound(castObj.Noprompt.Value1, oldState, ctxt);
 						}
 						else if(castObj.Noprompt.Kind == 2u)
 						{
-							stepResults = NopromptPropMatcher.Matcher.MultiMatchAtom((Atom)castObj.Noprompt.Value2, oldState, ctxt);
+							stepResults = NopromptPropMatcher.Matcher.MultiMatchAtom(castObj.Noprompt.Value2, oldState, ctxt);
 						}
 						else
 						{
@@ -837,7 +837,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 					
 					// Alias is matched as a compound. Its alternatives are yielded in the order
 					// the inner matcher produces them.
-					stepResult = AliasPropMatcher.MatchCompound((ICompound)castCompound.Alias);
+					stepResult = AliasPropMatcher.MatchCompound(castCompound.Alias);
 							
 					if(!stepResult.Success)
 					{
@@ -861,7 +861,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 				{
 					var castObj = (OrasAttributeAliasOption)compound;
 					
-					foreach(IMatchResult step1Out in AliasPropMatcher.MultiMatchCompound((ICompound)castObj.Alias, oldState, ctxt))
+					foreach(IMatchResult step1Out in AliasPropMatcher.MultiMatchCompound(castObj.Alias, oldState, ctxt))
 					{
 						oldState = step1Out;
 						yield return oldState;
@@ -906,7 +906,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 					
 					// Clear is matched as a compound in the same way as the other single-property
 					// option matchers.
-					stepResult = ClearPropMatcher.MatchCompound((ICompound)castCompound.Clear);
+					stepResult = ClearPropMatcher.MatchCompound(castCompound.Clear);
 							
 					if(!stepResult.Success)
 					{
@@ -930,7 +930,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 				{
 					var castObj = (OrasAttributeClearOption)compound;
 					
-					foreach(IMatchResult step1Out in ClearPropMatcher.MultiMatchCompound((ICompound)castObj.Clear, oldState, ctxt))
+					foreach(IMatchResult step1Out in ClearPropMatcher.MultiMatchCompound(castObj.Clear, oldState, ctxt))
 					{
 						oldState = step1Out;
 						yield return oldState;
