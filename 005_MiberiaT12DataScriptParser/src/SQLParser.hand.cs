@@ -56,25 +56,25 @@ J4:
   goto L76;
 J0:
   if (!((a & 1) == 0)) goto J5;
-  unchecked { a |= (byte)1 << (1 - 1); }
+  unchecked { a |= 1 << (1 - 1); }
   if (!(c.c.@Value == null ? Tokens._RESPBUFLEN == null : c.c.@Value!.MλMatch(Tokens._RESPBUFLEN, this, default(RObjectType)))) { MλFailed(c.c.@Value); goto J5; }
   MλMatched(c.c.@Value);
   goto J4;
 J5:
   if (!((a & (1 << (2 - 1))) == 0)) goto J6;
-  unchecked { a |= (byte)1 << (2 - 1); }
+  unchecked { a |= 1 << (2 - 1); }
   if (!(c.c.@Value == null ? Tokens._SQLFLAG == null : c.c.@Value!.MλMatch(Tokens._SQLFLAG, this, default(RObjectType)))) { MλFailed(c.c.@Value); goto J6; }
   MλMatched(c.c.@Value);
   goto J4;
 J6:
   if (!((a & (1 << (3 - 1))) == 0)) goto J7;
-  unchecked { a |= (byte)1 << (3 - 1); }
+  unchecked { a |= 1 << (3 - 1); }
   if (!(c.c.@Value == null ? Tokens._TRANSACTION == null : c.c.@Value!.MλMatch(Tokens._TRANSACTION, this, default(RObjectType)))) { MλFailed(c.c.@Value); goto J7; }
   MλMatched(c.c.@Value);
   goto J4;
 J7:
   if (!((a & (1 << (4 - 1))) == 0)) goto J8;
-  unchecked { a |= (byte)1 << (4 - 1); }
+  unchecked { a |= 1 << (4 - 1); }
   if (!(c.c.@Value == null ? Tokens._TWORESPBUFS == null : c.c.@Value!.MλMatch(Tokens._TWORESPBUFS, this, default(RObjectType)))) { MλFailed(c.c.@Value); goto J8; }
   MλMatched(c.c.@Value);
   goto J4;

@@ -63,7 +63,7 @@ namespace Miberia.T12Data.Script.Parser
                 if (c.c.MoveNext())
                 {
                 // Match terminal sleep-0
-                    if ((c.c.Value == null ? Tokens._SLEEP != null: !c.c.Value.MλMatch((int) Tokens._SLEEP, this, default(RObjectType))))
+                    if ((c.c.Value == null ? Tokens._SLEEP != null: !c.c.Value.MλMatch(Tokens._SLEEP, this, default(RObjectType))))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -137,7 +137,7 @@ namespace Miberia.T12Data.Script.Parser
                 if (c.c.MoveNext())
                 {
                 // Match terminal tenacity-0
-                    if ((c.c.Value == null ? Tokens._TENACITY != null: !c.c.Value.MλMatch((int) Tokens._TENACITY, this, default(RObjectType))))
+                    if ((c.c.Value == null ? Tokens._TENACITY != null: !c.c.Value.MλMatch(Tokens._TENACITY, this, default(RObjectType))))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -220,7 +220,7 @@ namespace Miberia.T12Data.Script.Parser
                 if (c.c.MoveNext())
                 {
                 // Match terminal logon-0
-                    if ((c.c.Value == null ? Tokens._LOGON != null: !c.c.Value.MλMatch((int) Tokens._LOGON, this, default(RObjectType))))
+                    if ((c.c.Value == null ? Tokens._LOGON != null: !c.c.Value.MλMatch(Tokens._LOGON, this, default(RObjectType))))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -283,7 +283,7 @@ namespace Miberia.T12Data.Script.Parser
                         {
                             goto NotAcceptedSlash;
                         }
-                        if ((c.c.Value == null ? Tokens._SLASH != null: !c.c.Value.MλMatch((int) Tokens._SLASH, this, default(RObjectType))))
+                        if ((c.c.Value == null ? Tokens._SLASH != null: !c.c.Value.MλMatch(Tokens._SLASH, this, default(RObjectType))))
                         {
                             MλFailed(c.c.Value);
                             goto NotAcceptedSlash;
@@ -325,7 +325,7 @@ namespace Miberia.T12Data.Script.Parser
                         {
                             l &= ~(4u);
                             commaBackup = comma;
-                            if ((c.c.Value == null ? Tokens._COMMA != null: !c.c.Value.MλMatch((int) Tokens._COMMA, this, default(RObjectType))))
+                            if ((c.c.Value == null ? Tokens._COMMA != null: !c.c.Value.MλMatch(Tokens._COMMA, this, default(RObjectType))))
                             {
                                 MλFailed(c.c.Value);
                                 // A token other than COMMA is not consumed; NotAcceptedComma
@@ -371,7 +371,7 @@ namespace Miberia.T12Data.Script.Parser
                         // STRINGCON" (a comma with no string after it) can be undone without
                         // losing them.
                         acctidState = new { acctid, comma2 };
-                        if ((c.c.Value == null ? Tokens._COMMA != null: !c.c.Value.MλMatch((int) Tokens._COMMA, this, default(RObjectType))))
+                        if ((c.c.Value == null ? Tokens._COMMA != null: !c.c.Value.MλMatch(Tokens._COMMA, this, default(RObjectType))))
                         {
                             MλFailed(c.c.Value);
                         }
@@ -381,7 +381,7 @@ namespace Miberia.T12Data.Script.Parser
                             comma2 = c.c.Value;
                             if (c.c.MoveNext())
                             {
-                                if ((c.c.Value == null ? Tokens._STRINGCON != null: !c.c.Value.MλMatch((int) Tokens._STRINGCON, this, default(RObjectType))))
+                                if ((c.c.Value == null ? Tokens._STRINGCON != null: !c.c.Value.MλMatch(Tokens._STRINGCON, this, default(RObjectType))))
                                 {
                                     MλFailed(c.c.Value);
                                 }
@@ -526,7 +526,7 @@ namespace Miberia.T12Data.Script.Parser
                     {
                         l &= ~(2u);
                         pointBackup = point;
-                        if ((c.c.Value == null ? Tokens._POINT != null: !c.c.Value.MλMatch((int) Tokens._POINT, this, default(RObjectType))))
+                        if ((c.c.Value == null ? Tokens._POINT != null: !c.c.Value.MλMatch(Tokens._POINT, this, default(RObjectType))))
                         {
                             MλFailed(c.c.Value);
                             goto NotAcceptedPoint;
@@ -549,7 +549,7 @@ namespace Miberia.T12Data.Script.Parser
                     // Keeps port and colon so that a COLON with no number after it can be undone
                     // and the value accepted without a port.
                     portState = new { port, colon };
-                    if ((c.c.Value == null ? Tokens._COLON != null: !c.c.Value.MλMatch((int) Tokens._COLON, this, default(RObjectType))))
+                    if ((c.c.Value == null ? Tokens._COLON != null: !c.c.Value.MλMatch(Tokens._COLON, this, default(RObjectType))))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -637,7 +637,7 @@ namespace Miberia.T12Data.Script.Parser
                 // Protect state in case we mess up later
                 c.c.Save();
                 l &= ~(1u);
-                if ((c.c.Value == null ? Tokens._IDENT != null: !c.c.Value.MλMatch((int) Tokens._IDENT, this, default(RObjectType))))
+                if ((c.c.Value == null ? Tokens._IDENT != null: !c.c.Value.MλMatch(Tokens._IDENT, this, default(RObjectType))))
                 {
                     MλFailed(c.c.Value);
                     goto _p0_;
@@ -651,7 +651,7 @@ namespace Miberia.T12Data.Script.Parser
                     if ((l == 0u))
                 {
                         l |= 1u;
-                        if ((c.c.Value == null ? Tokens._STRINGCON != null: !c.c.Value.MλMatch((int) Tokens._STRINGCON, this, default(RObjectType))))
+                        if ((c.c.Value == null ? Tokens._STRINGCON != null: !c.c.Value.MλMatch(Tokens._STRINGCON, this, default(RObjectType))))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -703,7 +703,7 @@ namespace Miberia.T12Data.Script.Parser
                 c.c.Save();
                 l &= ~(2u);
                 l &= ~(1u);
-                if ((c.c.Value == null ? Tokens._IDENT != null: !c.c.Value.MλMatch((int) Tokens._IDENT, this, default(RObjectType))))
+                if ((c.c.Value == null ? Tokens._IDENT != null: !c.c.Value.MλMatch(Tokens._IDENT, this, default(RObjectType))))
                 {
                     MλFailed(c.c.Value);
                     goto _p0_;
@@ -717,7 +717,7 @@ namespace Miberia.T12Data.Script.Parser
                     if ((l == 0u))
                 {
                         l |= 1u;
-                        if ((c.c.Value == null ? Tokens._INTCON != null: !c.c.Value.MλMatch((int) Tokens._INTCON, this, default(RObjectType))))
+                        if ((c.c.Value == null ? Tokens._INTCON != null: !c.c.Value.MλMatch(Tokens._INTCON, this, default(RObjectType))))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -731,7 +731,7 @@ namespace Miberia.T12Data.Script.Parser
                     if (((l & 2u) == 0u))
                 {
                         l |= 2u;
-                        if ((c.c.Value == null ? Tokens._REALCON != null: !c.c.Value.MλMatch((int) Tokens._REALCON, this, default(RObjectType))))
+                        if ((c.c.Value == null ? Tokens._REALCON != null: !c.c.Value.MλMatch(Tokens._REALCON, this, default(RObjectType))))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -776,7 +776,7 @@ namespace Miberia.T12Data.Script.Parser
                 if (c.c.MoveNext())
                 {
                 // Match terminal indicators-0
-                    if ((c.c.Value == null ? Tokens._INDICATORS != null: !c.c.Value.MλMatch((int) Tokens._INDICATORS, this, default(RObjectType))))
+                    if ((c.c.Value == null ? Tokens._INDICATORS != null: !c.c.Value.MλMatch(Tokens._INDICATORS, this, default(RObjectType))))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -815,7 +815,7 @@ namespace Miberia.T12Data.Script.Parser
                     if (c.c.MoveNext())
                     {
                     // Match terminal continueif-0
-                        if ((c.c.Value == null ? Tokens._CONTINUEIF != null: !c.c.Value.MλMatch((int) Tokens._CONTINUEIF, this, default(RObjectType))))
+                        if ((c.c.Value == null ? Tokens._CONTINUEIF != null: !c.c.Value.MλMatch(Tokens._CONTINUEIF, this, default(RObjectType))))
                         {
                             MλFailed(c.c.Value);
                         }
@@ -886,7 +886,7 @@ namespace Miberia.T12Data.Script.Parser
                 if (c.c.MoveNext())
                 {
                 // Match terminal dataencryption-0
-                    if ((c.c.Value == null ? Tokens._DATAENCRYPTION != null: !c.c.Value.MλMatch((int) Tokens._DATAENCRYPTION, this, default(RObjectType))))
+                    if ((c.c.Value == null ? Tokens._DATAENCRYPTION != null: !c.c.Value.MλMatch(Tokens._DATAENCRYPTION, this, default(RObjectType))))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -901,7 +901,7 @@ namespace Miberia.T12Data.Script.Parser
                         // Protect state in case we mess up later
                             c.c.Save();
                             l &= ~(1u);
-                            if ((c.c.Value == null ? Tokens._ON != null: !c.c.Value.MλMatch((int) Tokens._ON, this, default(RObjectType))))
+                            if ((c.c.Value == null ? Tokens._ON != null: !c.c.Value.MλMatch(Tokens._ON, this, default(RObjectType))))
                         {
                             MλFailed(c.c.Value);
                             goto _p1_;
@@ -915,7 +915,7 @@ namespace Miberia.T12Data.Script.Parser
                             if ((l == 0u))
                         {
                                 l |= 1u;
-                                if ((c.c.Value == null ? Tokens._OFF != null: !c.c.Value.MλMatch((int) Tokens._OFF, this, default(RObjectType))))
+                                if ((c.c.Value == null ? Tokens._OFF != null: !c.c.Value.MλMatch(Tokens._OFF, this, default(RObjectType))))
                             {
                                 MλFailed(c.c.Value);
                             }

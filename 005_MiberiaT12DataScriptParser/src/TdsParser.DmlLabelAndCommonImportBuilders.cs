@@ -183,13 +183,13 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			return null;
 		}
 		MissingExtra keyWordEnum;
-		if (tk.kind == (int)Tokens._MISSING)
+		if (tk.kind == Tokens._MISSING)
 		{
 			keyWordEnum = MissingExtra.Missing;
 		}
 		else
 		{
-			if (tk.kind != (int)Tokens._EXTRA)
+			if (tk.kind != Tokens._EXTRA)
 			{
 				// Reaching this means the grammar passed a token this converter was not written
 				// for; failing here stops a wrong keyword variant from entering the tree.
@@ -222,13 +222,13 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			return null;
 		}
 		ExecOrExecute keyWordEnum;
-		if (tk.kind == (int)Tokens._EXEC)
+		if (tk.kind == Tokens._EXEC)
 		{
 			keyWordEnum = ExecOrExecute.Exec;
 		}
 		else
 		{
-			if (tk.kind != (int)Tokens._EXECUTE)
+			if (tk.kind != Tokens._EXECUTE)
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
@@ -244,14 +244,14 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			return null;
 		}
 		MarkIgnore keyWordEnum;
-		if (tk.kind == (int)Tokens._MARK)
+		if (tk.kind == Tokens._MARK)
 		{
 			keyWordEnum = MarkIgnore.Mark;
 		}
 		else
 		{
 			// The token constant carries a trailing underscore, while the enum member does not.
-			if (tk.kind != (int)Tokens._IGNORE_)
+			if (tk.kind != Tokens._IGNORE_)
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
@@ -267,13 +267,13 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			return null;
 		}
 		UpdateDelete keyWordEnum;
-		if (tk.kind == (int)Tokens._UPDATE)
+		if (tk.kind == Tokens._UPDATE)
 		{
 			keyWordEnum = UpdateDelete.Update;
 		}
 		else
 		{
-			if (tk.kind != (int)Tokens._DELETE)
+			if (tk.kind != Tokens._DELETE)
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
@@ -288,13 +288,13 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			return null;
 		}
 		InsertUpdate keyWordEnum;
-		if (tk.kind == (int)Tokens._INSERT)
+		if (tk.kind == Tokens._INSERT)
 		{
 			keyWordEnum = InsertUpdate.Insert;
 		}
 		else
 		{
-			if (tk.kind != (int)Tokens._UPDATE)
+			if (tk.kind != Tokens._UPDATE)
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
@@ -312,13 +312,13 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		// The enum is named CharacterOrChar while the node and method name the variants the other
 		// way round; both map CHAR and CHARACTER the same way.
 		CharacterOrChar keyWordEnum;
-		if (tk.kind == (int)Tokens._CHAR)
+		if (tk.kind == Tokens._CHAR)
 		{
 			keyWordEnum = CharacterOrChar.Char;
 		}
 		else
 		{
-			if (tk.kind != (int)Tokens._CHARACTER)
+			if (tk.kind != Tokens._CHARACTER)
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
@@ -341,13 +341,13 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		// The enum lists the variants as FreeHold, the reverse of the method and node names; only
 		// the token kind decides the value.
 		FreeHold keyWordEnum;
-		if (tk.kind == (int)Tokens._HOLD)
+		if (tk.kind == Tokens._HOLD)
 		{
 			keyWordEnum = FreeHold.Hold;
 		}
 		else
 		{
-			if (tk.kind != (int)Tokens._FREE)
+			if (tk.kind != Tokens._FREE)
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
@@ -379,13 +379,13 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			return null;
 		}
 		ForThru keyWordEnum;
-		if (tk.kind == (int)Tokens._FOR)
+		if (tk.kind == Tokens._FOR)
 		{
 			keyWordEnum = ForThru.For;
 		}
 		else
 		{
-			if (tk.kind != (int)Tokens._THRU)
+			if (tk.kind != Tokens._THRU)
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
@@ -415,13 +415,13 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		// CreateCommonTrimNone.
 		switch (tk.kind)
 		{
-			case (int)Tokens.LEADING:
+			case Tokens.LEADING:
 				keyWordEnum = LeadingTrailingBoth.Leading;
 				break;
-			case (int)Tokens.TRAILING:
+			case Tokens.TRAILING:
 				keyWordEnum = LeadingTrailingBoth.Trailing;
 				break;
-			case (int)Tokens.BOTH:
+			case Tokens.BOTH:
 				keyWordEnum = LeadingTrailingBoth.Both;
 				break;
 			default:

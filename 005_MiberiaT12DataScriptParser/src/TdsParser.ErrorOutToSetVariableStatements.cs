@@ -37,7 +37,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
 
         if (!cursor.c.MoveNext()) { goto λ0; }
         if (!(cursor.c.Value is not null
-            && cursor.c.Value.MλMatch<RObjectType>(Tokens._ERROROUT, (BaseParser)this, default(RObjectType))
+            && cursor.c.Value.MλMatch<RObjectType>(Tokens._ERROROUT, this, default(RObjectType))
         )) {
             this.MλFailed(cursor.c.Value);
             goto λ0;
@@ -51,7 +51,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
         // STDERR is attempted once only and cannot loop back.
         bits &= 4294967294u;
         if (!(cursor.c.Value is not null
-            && cursor.c.Value.MλMatch<RObjectType>(Tokens._STDOUT, (BaseParser)this, default(RObjectType))
+            && cursor.c.Value.MλMatch<RObjectType>(Tokens._STDOUT, this, default(RObjectType))
         )) {
             this.MλFailed(cursor.c.Value);
             goto λ2;
@@ -67,7 +67,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
         // STDERR is tested against that same token without advancing.
         if (0 == (bits & (1))) {bits |= 1;
             if (cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._STDERR, (BaseParser)this, default(RObjectType))) {
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._STDERR, this, default(RObjectType))) {
                 this.MλMatched(cursor.c.Value);
                 goto λ1;
             }
@@ -113,7 +113,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
 
             if (!cursor.c.MoveNext()) { goto λ0; }
             if (!(cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._MAXERROR, (BaseParser)this, default(RObjectType))
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._MAXERROR, this, default(RObjectType))
             )) {
                 this.MλFailed(cursor.c.Value);
                 goto λ0;
@@ -131,7 +131,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
             bits &= 4294967294u;
             backupRE = rE;
             if (!(cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._INTCON, (BaseParser)this, default(RObjectType))
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._INTCON, this, default(RObjectType))
             )) {
                 this.MλFailed(cursor.c.Value);
             } else {
@@ -178,7 +178,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
 
             if (cursor.c.MoveNext()) {
                 if (!(cursor.c.Value is not null
-                    && cursor.c.Value.MλMatch<RObjectType>(Tokens._PAGELENGTH, (BaseParser)this, default(RObjectType))
+                    && cursor.c.Value.MλMatch<RObjectType>(Tokens._PAGELENGTH, this, default(RObjectType))
                 )) {
                     this.MλFailed(cursor.c.Value);
                 } else {
@@ -187,7 +187,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
 
                     if (cursor.c.MoveNext()) {
                         if (!(cursor.c.Value is not null
-                            && cursor.c.Value.MλMatch<RObjectType>(Tokens._INTCON, (BaseParser)this, default(RObjectType))
+                            && cursor.c.Value.MλMatch<RObjectType>(Tokens._INTCON, this, default(RObjectType))
                         )) {
                             this.MλFailed(cursor.c.Value);
                         } else {
@@ -224,7 +224,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
 
             if (cursor.c.MoveNext()) {
                 if (!(cursor.c.Value is not null
-                    && cursor.c.Value.MλMatch<RObjectType>(Tokens._DEFAULTS, (BaseParser)this, default(RObjectType))
+                    && cursor.c.Value.MλMatch<RObjectType>(Tokens._DEFAULTS, this, default(RObjectType))
                 )) {
                     this.MλFailed(cursor.c.Value);
                 } else {
@@ -266,7 +266,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
 
         if (!cursor.c.MoveNext()) { goto λ4; }
         if (!(cursor.c.Value is not null
-            && cursor.c.Value.MλMatch<RObjectType>(Tokens._NULL, (BaseParser)this, default(RObjectType))
+            && cursor.c.Value.MλMatch<RObjectType>(Tokens._NULL, this, default(RObjectType))
         )) {
             this.MλFailed(cursor.c.Value);
             goto λ4;
@@ -284,7 +284,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
             bits &= 4294967293u;
             backupRE = rE;
             if (!(cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._AS_, (BaseParser)this, default(RObjectType))
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._AS_, this, default(RObjectType))
             )) {
                 this.MλFailed(cursor.c.Value);
                 goto λ5;
@@ -304,7 +304,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
         bits &= 4294967294u;
         backupC = c;
         if (!(cursor.c.Value is not null
-            && cursor.c.Value.MλMatch<RObjectType>(Tokens._STRINGCON, (BaseParser)this, default(RObjectType))
+            && cursor.c.Value.MλMatch<RObjectType>(Tokens._STRINGCON, this, default(RObjectType))
         )) {
             this.MλFailed(cursor.c.Value);
         } else {
@@ -366,7 +366,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
         // HEADING test allows exactly one retry with HEAD.
         bits &= 4294967293u;
         if (!(cursor.c.Value is not null
-            && cursor.c.Value.MλMatch<RObjectType>(Tokens._HEADING, (BaseParser)this, default(RObjectType))
+            && cursor.c.Value.MλMatch<RObjectType>(Tokens._HEADING, this, default(RObjectType))
         )) {
             this.MλFailed(cursor.c.Value);
             goto λ4;
@@ -409,7 +409,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
         λ4:;
         if (0 == (bits & (2))) {bits |= 2;
             if (cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._HEAD, (BaseParser)this, default(RObjectType))) {
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._HEAD, this, default(RObjectType))) {
                 this.MλMatched(cursor.c.Value);
                 goto λ0;
             }
@@ -447,7 +447,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
         cursor.c.Save();
         bits &= 4294967294u;
         if (!(cursor.c.Value is not null
-            && cursor.c.Value.MλMatch<RObjectType>(Tokens._ON, (BaseParser)this, default(RObjectType))
+            && cursor.c.Value.MλMatch<RObjectType>(Tokens._ON, this, default(RObjectType))
         )) {
             this.MλFailed(cursor.c.Value);
             goto λ6;
@@ -463,7 +463,7 @@ public partial class TdsParser : BaseParser<TdsSource>, SnowFlake.Common.Script.
         λ6:;
         if (0 == (bits & (1))) {bits |= 1;
             if (cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._OFF, (BaseParser)this, default(RObjectType))) {
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._OFF, this, default(RObjectType))) {
                 this.MλMatched(cursor.c.Value);
                 goto λ1;
             }
@@ -493,7 +493,7 @@ Token stringcon = default;
         if (cursor.c.MoveNext()
         ){
             if (!(cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._STRINGCON, (BaseParser)this, default(RObjectType))
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._STRINGCON, this, default(RObjectType))
             )) {
                 this.MλFailed(cursor.c.Value);
             } else {
@@ -530,7 +530,7 @@ Token stringcon = default;
 
         if (!cursor.c.MoveNext()) { goto λ2; }
         if (!(cursor.c.Value is not null
-            && cursor.c.Value.MλMatch<RObjectType>(Tokens._TITLES, (BaseParser)this, default(RObjectType))
+            && cursor.c.Value.MλMatch<RObjectType>(Tokens._TITLES, this, default(RObjectType))
         )) {
             this.MλFailed(cursor.c.Value);
             goto λ2;
@@ -542,7 +542,7 @@ Token stringcon = default;
         cursor.c.Save();
         bits &= 4294967294u;
         if (!(cursor.c.Value is not null
-            && cursor.c.Value.MλMatch<RObjectType>(Tokens._ON, (BaseParser)this, default(RObjectType))
+            && cursor.c.Value.MλMatch<RObjectType>(Tokens._ON, this, default(RObjectType))
         )) {
             this.MλFailed(cursor.c.Value);
             goto λ4;
@@ -554,7 +554,7 @@ Token stringcon = default;
         λ4:;
         if (0 == (bits & (1))) {bits |= 1;
             if (cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._OFF, (BaseParser)this, default(RObjectType))) {
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._OFF, this, default(RObjectType))) {
                 this.MλMatched(cursor.c.Value);
                 goto λ0;
             }
@@ -596,7 +596,7 @@ goto λ4;
 
         if (!cursor.c.MoveNext()) { goto λ4; }
         if (!(cursor.c.Value is not null
-            && cursor.c.Value.MλMatch<RObjectType>(Tokens._RECORDLENGTH, (BaseParser)this, default(RObjectType))
+            && cursor.c.Value.MλMatch<RObjectType>(Tokens._RECORDLENGTH, this, default(RObjectType))
         )) {
             this.MλFailed(cursor.c.Value);
             goto λ4;
@@ -613,7 +613,7 @@ goto λ4;
             bits &= 4294967291u;
             backupRE = rE;
             if (!(cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._EQ, (BaseParser)this, default(RObjectType))
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._EQ, this, default(RObjectType))
             )) {
                 this.MλFailed(cursor.c.Value);
                 goto λ3;
@@ -631,7 +631,7 @@ goto λ4;
         bits &= 4294967294u;
 
         if (!(cursor.c.Value is not null
-            && cursor.c.Value.MλMatch<RObjectType>(Tokens._MAX64, (BaseParser)this, default(RObjectType))
+            && cursor.c.Value.MλMatch<RObjectType>(Tokens._MAX64, this, default(RObjectType))
         )) {
             this.MλFailed(cursor.c.Value);
             goto λ2;
@@ -645,7 +645,7 @@ goto λ4;
         λ2:;
         if (0 == (bits & (1))) {bits |= 1;
             if (cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._MAX1MB, (BaseParser)this, default(RObjectType))) {
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._MAX1MB, this, default(RObjectType))) {
                 this.MλMatched(cursor.c.Value);
                 goto λ8;
             }
@@ -653,7 +653,7 @@ goto λ4;
         }
         if (0 == (bits & (2))) {bits |= 2;
             if (cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._DEFAULTS, (BaseParser)this, default(RObjectType))) {
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._DEFAULTS, this, default(RObjectType))) {
                 this.MλMatched(cursor.c.Value);
                 goto λ8;
             }
@@ -725,7 +725,7 @@ goto λ2;
             bits &= 4294967294u;
             backupC = c;
             if (!(cursor.c.Value is not null
-                && cursor.c.Value.MλMatch<RObjectType>(Tokens._TO_, (BaseParser)this, default(RObjectType))
+                && cursor.c.Value.MλMatch<RObjectType>(Tokens._TO_, this, default(RObjectType))
             )) {
                 this.MλFailed(cursor.c.Value);
                 goto λ3;

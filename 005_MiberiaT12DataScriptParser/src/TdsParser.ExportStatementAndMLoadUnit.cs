@@ -69,7 +69,7 @@ namespace Miberia.T12Data.Script.Parser {
 			δinflags &= 4294967294;
 
 			if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._IDENT,
-				(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                this, default(RObjectType))) {
 				MλFailed(__ms.c.Value);
 				goto γL4;
 			}
@@ -82,7 +82,7 @@ namespace Miberia.T12Data.Script.Parser {
 				δinflags |= 1;
 
 				if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._NUMBERBRACEIDENTIFIER,
-					(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                    this, default(RObjectType))) {
 					MλFailed(__ms.c.Value);
 				} else {
 					MλMatched(__ms.c.Value);
@@ -130,7 +130,7 @@ namespace Miberia.T12Data.Script.Parser {
 				goto γL2;
 			}
 			if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._DATEFORM,
-				(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                this, default(RObjectType))) {
 				MλFailed(__ms.c.Value);
 				goto γL2;
 			}
@@ -145,7 +145,7 @@ namespace Miberia.T12Data.Script.Parser {
 			δinflags &= 4294967294;
 
 			if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._INTEGERDATE,
-				(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                this, default(RObjectType))) {
 				MλFailed(__ms.c.Value);
 				goto γL1;
 			}
@@ -158,7 +158,7 @@ namespace Miberia.T12Data.Script.Parser {
 				δinflags |= 1;
 
 				if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._ANSIDATE,
-					(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                    this, default(RObjectType))) {
 					MλFailed(__ms.c.Value);
 				} else {
 					MλMatched(__ms.c.Value);
@@ -223,7 +223,7 @@ namespace Miberia.T12Data.Script.Parser {
 				γ5 = op;
 
 				if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._POINT,
-					(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                    this, default(RObjectType))) {
 					MλFailed(__ms.c.Value);
 					goto γL1;
 				}
@@ -237,7 +237,7 @@ namespace Miberia.T12Data.Script.Parser {
 			}
 
 			if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._EXPORT,
-				(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                this, default(RObjectType))) {
 				MλFailed(__ms.c.Value);
 				goto γL1;
 			}
@@ -248,7 +248,7 @@ namespace Miberia.T12Data.Script.Parser {
 			}
 
 			if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._OUTFILE,
-				(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                this, default(RObjectType))) {
 				MλFailed(__ms.c.Value);
 				goto γL1;
 			}
@@ -336,7 +336,7 @@ namespace Miberia.T12Data.Script.Parser {
 				goto γL2;
 			}
 			if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._FORMAT,
-				(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                this, default(RObjectType))) {
 				MλFailed(__ms.c.Value);
 				goto γL2;
 			}
@@ -353,7 +353,7 @@ namespace Miberia.T12Data.Script.Parser {
 			δinflags &= 4294967294;
 
 			if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._FASTLOAD,
-				(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                this, default(RObjectType))) {
 				MλFailed(__ms.c.Value);
 				goto γL1;
 			}
@@ -366,7 +366,7 @@ namespace Miberia.T12Data.Script.Parser {
 				δinflags |= 1;
 
 				if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._BINARY,
-					(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                    this, default(RObjectType))) {
 					MλFailed(__ms.c.Value);
 				} else {
 					MλMatched(__ms.c.Value);
@@ -378,7 +378,7 @@ namespace Miberia.T12Data.Script.Parser {
 				δinflags |= 2;
 
 				if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._TEXT,
-					(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                    this, default(RObjectType))) {
 					MλFailed(__ms.c.Value);
 				} else {
 					MλMatched(__ms.c.Value);
@@ -390,7 +390,7 @@ namespace Miberia.T12Data.Script.Parser {
 				δinflags |= 4;
 
 				if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._UNFORMAT,
-					(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                    this, default(RObjectType))) {
 					MλFailed(__ms.c.Value);
 				} else {
 					MλMatched(__ms.c.Value);
@@ -417,14 +417,14 @@ namespace Miberia.T12Data.Script.Parser {
 				γsave0 = __ms.c.RootIndex;
 				if (__ms.c.MoveNext()) {
 					if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._MODE,
-						(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                        this, default(RObjectType))) {
 						MλFailed(__ms.c.Value);
 					} else {
 						MλMatched(__ms.c.Value);
 						pm = __ms.c.Value;
 						if (__ms.c.MoveNext()) {
 							if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._RECORD,
-								(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                                this, default(RObjectType))) {
 								MλFailed(__ms.c.Value);
 							} else {
 								MλMatched(__ms.c.Value);
@@ -545,7 +545,7 @@ namespace Miberia.T12Data.Script.Parser {
 				γ3 = point;
 
 				if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._POINT,
-					(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                    this, default(RObjectType))) {
 					MλFailed(__ms.c.Value);
 					goto γL3;
 				}
@@ -578,7 +578,7 @@ namespace Miberia.T12Data.Script.Parser {
 			γ2 = γ1;
 
 			if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._SEMICOLON,
-				(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                this, default(RObjectType))) {
 				MλFailed(__ms.c.Value);
 			} else {
 				MλMatched(__ms.c.Value);
@@ -619,7 +619,7 @@ namespace Miberia.T12Data.Script.Parser {
 				γsave0 = __ms.c.RootIndex;
 				if (__ms.c.MoveNext()) {
 					if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._SEMICOLON,
-						(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                        this, default(RObjectType))) {
 						MλFailed(__ms.c.Value);
 					} else {
 						MλMatched(__ms.c.Value);
@@ -671,7 +671,7 @@ namespace Miberia.T12Data.Script.Parser {
 				γ2 = dot;
 
 				if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._POINT,
-					(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                    this, default(RObjectType))) {
 					MλFailed(__ms.c.Value);
 					goto γL4;
 				}
@@ -686,7 +686,7 @@ namespace Miberia.T12Data.Script.Parser {
 			δinflags &= 4294967294;
 
 			if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._ELSE,
-				(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                this, default(RObjectType))) {
 				MλFailed(__ms.c.Value);
 				goto γL2;
 			}
@@ -699,7 +699,7 @@ namespace Miberia.T12Data.Script.Parser {
 				δinflags |= 1;
 
 				if (__ms.c.Value == null || !__ms.c.Value.MλMatch(global::Miberia.T12Data.Script.Parser.Tokens._ENDIF,
-					(global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType))) {
+                    this, default(RObjectType))) {
 					MλFailed(__ms.c.Value);
 				} else {
 					MλMatched(__ms.c.Value);

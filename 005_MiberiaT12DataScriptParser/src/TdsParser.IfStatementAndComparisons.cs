@@ -97,8 +97,8 @@ namespace Miberia.T12Data.Script.Parser {
       m = c.Value;
       goto m69;
     m68:
-      if((g & (UInt32)0x01) != (UInt32)0x01) {
-        g |= (UInt32)0x01;
+      if((g & 0x01) != 0x01) {
+        g |= 0x01;
         if(c.Value.MλMatch(Tokens._VERSION, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
           MλMatched(c.Value);
           goto m67;
@@ -276,12 +276,12 @@ namespace Miberia.T12Data.Script.Parser {
             MatcherOps.AddBinding(ref k, j);
             // Bit 0 marks that at least one part matched; without it, the code after m99 falls
             // through to the reset and the single-comparison alternative.
-            g |= (UInt32)0x01;
+            g |= 0x01;
             m97 = k == null ? 0 : k.Count;
             goto L100;
           }
         m99:
-          if((g & (UInt32)0x01) != (UInt32)0x00) {
+          if((g & 0x01) != 0x00) {
             MatcherOps.SetLength(k, m97);
             goto m94;
           }
@@ -368,8 +368,8 @@ namespace Miberia.T12Data.Script.Parser {
     m106:
       c.Restore();
     m108:
-      if((g & (UInt32)0x01) != (UInt32)0x01) {
-        g |= (UInt32)0x01;
+      if((g & 0x01) != 0x01) {
+        g |= 0x01;
         if(c.Value.MλMatch(Tokens._OR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
           MλMatched(c.Value);
           goto m107;
@@ -409,7 +409,7 @@ namespace Miberia.T12Data.Script.Parser {
       if(!(c.MoveNext())) {
         // With no token at all, bit 0 is set directly so the jump at m116 is not taken and the
         // rule fails rather than looping.
-        g |= (UInt32)0x01;
+        g |= 0x01;
       }
       else {
         g &= (UInt32)4294967294UL;
@@ -459,9 +459,9 @@ namespace Miberia.T12Data.Script.Parser {
     // First pass without a NOT match lands here with bit 0 clear: the cursor is restored, NOT is
     // dropped and LPAR is tried from the same token; the bit ensures this retry happens only once.
     m116:
-      if((g & (UInt32)0x01) != (UInt32)0x01) {
+      if((g & 0x01) != 0x01) {
         c.Restore();
-        g |= (UInt32)0x01;
+        g |= 0x01;
         e = p;
         goto m114;
       }
@@ -567,48 +567,48 @@ namespace Miberia.T12Data.Script.Parser {
     m126:
       c.Restore();
     m129:
-      if((g & (UInt32)0x01) != (UInt32)0x01) {
-        g |= (UInt32)0x01;
+      if((g & 0x01) != 0x01) {
+        g |= 0x01;
         if(c.Value.MλMatch(Tokens._NEQ, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
           MλMatched(c.Value);
           goto m127;
         }
         MλFailed(c.Value);
       }
-      if((g & (UInt32)0x02) != (UInt32)0x02) {
-        g |= (UInt32)0x02;
+      if((g & 0x02) != 0x02) {
+        g |= 0x02;
         if(c.Value.MλMatch(Tokens._GT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
           MλMatched(c.Value);
           goto m127;
         }
         MλFailed(c.Value);
       }
-      if((g & (UInt32)0x04) != (UInt32)0x04) {
-        g |= (UInt32)0x04;
+      if((g & 0x04) != 0x04) {
+        g |= 0x04;
         if(c.Value.MλMatch(Tokens._GTEQ, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
           MλMatched(c.Value);
           goto m127;
         }
         MλFailed(c.Value);
       }
-      if((g & (UInt32)0x08) != (UInt32)0x08) {
-        g |= (UInt32)0x08;
+      if((g & 0x08) != 0x08) {
+        g |= 0x08;
         if(c.Value.MλMatch(Tokens._LT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
           MλMatched(c.Value);
           goto m127;
         }
         MλFailed(c.Value);
       }
-      if((g & (UInt32)0x10) != (UInt32)0x10) {
-        g |= (UInt32)0x10;
+      if((g & 0x10) != 0x10) {
+        g |= 0x10;
         if(c.Value.MλMatch(Tokens._LTEQ, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
           MλMatched(c.Value);
           goto m127;
         }
         MλFailed(c.Value);
       }
-      if((g & (UInt32)0x20) != (UInt32)0x20) {
-        g |= (UInt32)0x20;
+      if((g & 0x20) != 0x20) {
+        g |= 0x20;
         if(c.Value.MλMatch(Tokens._NOTEQ, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
           MλMatched(c.Value);
           goto m127;

@@ -37,7 +37,7 @@ namespace Miberia.T12Data.Script.Parser
                 {
                     // A null token counts as a mismatch, so the end of input falls through to the
                     // MEDIUM/HIGH branch instead of throwing.
-                    bool lowMatched = (object)cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._LOW, this, default(RObjectType));
+                    bool lowMatched = cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._LOW, this, default(RObjectType));
                     if(!lowMatched)
                     {
                         MλFailed(cursor.c.Value);
@@ -93,7 +93,7 @@ namespace Miberia.T12Data.Script.Parser
                 // Bit 0 records whether HIGH has been tried. Clearing it allows exactly one HIGH
                 // attempt.
                 backtrack &= ~(uint)1;
-                levelMatched = (object)cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._MEDIUM, this, default(RObjectType));
+                levelMatched = cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._MEDIUM, this, default(RObjectType));
                 if(levelMatched)
                 {
                     MλMatched(cursor.c.Value);
@@ -137,7 +137,7 @@ namespace Miberia.T12Data.Script.Parser
                 if((backtrack & (1u << 0)) == 0)
                 {
                     backtrack |= (1u << 0);
-                    if((object)cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._HIGH, this, default(RObjectType)))
+                    if(cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._HIGH, this, default(RObjectType)))
                     {
                         MλMatched(cursor.c.Value);
                         levelMatched = true;
@@ -311,7 +311,7 @@ namespace Miberia.T12Data.Script.Parser
                     // fallback path.
                     return default(TdsMLQueue);
                 }
-                bool queueMatched = (object)cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._QUEUE, this, default(RObjectType));
+                bool queueMatched = cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._QUEUE, this, default(RObjectType));
                 if(!queueMatched)
                 {
                     MλFailed(cursor.c.Value);
@@ -728,7 +728,7 @@ namespace Miberia.T12Data.Script.Parser
                 // token kind can be tested.
                 cursor.c.Save();
                 backtrack &= ~(uint)1;
-                matched = (object)cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._IDENT, this, default(RObjectType));
+                matched = cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._IDENT, this, default(RObjectType));
                 if(matched)
                 {
                     MλMatched(cursor.c.Value);
@@ -746,7 +746,7 @@ namespace Miberia.T12Data.Script.Parser
             if(!matched && (backtrack & (1u << 0)) == 0)
             {
                 backtrack |= (1u << 0);
-                matched = (object)cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._NUMBERBRACEIDENTIFIER, this, default(RObjectType));
+                matched = cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._NUMBERBRACEIDENTIFIER, this, default(RObjectType));
                 if(matched)
                 {
                     MλMatched(cursor.c.Value);

@@ -92,7 +92,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
     {
         // The semantic of ParseEmbedded is to parse sql/code that will be
         // "embedded" somewhere else rather than a determined place or "body".
-        return Parse((string)null, new StringBuffer(code), cancellationToken)?.Root ?? CreateCommentedRoot();
+        return Parse(null, new StringBuffer(code), cancellationToken)?.Root ?? CreateCommentedRoot();
     }
 
     /// <summary>
@@ -334,7 +334,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
                     nested = p.nested ??= new Sql.Parser.TdParser(p.parsingErrorMessageCustomizer, p.isDynamicSqlContext);
                     return InitializeNestedParser(tokens, nested);
                 },
-                static (Sql.Parser.TdParser p, in Fragment<Token> tokens, string _ ) => p.ParseSqlDataType(in tokens, p.CancellationToken)) as SqlDataType;
+                static (Sql.Parser.TdParser p, in Fragment<Token> tokens, string _ ) => p.ParseSqlDataType(in tokens, p.CancellationToken));
         }
         catch
         {

@@ -335,7 +335,7 @@ namespace Miberia.T12Data.Script.Parser
 		{
 			var token = a.c.Value;
 			// A null token at the end of input counts as a failed match.
-			bool matched = (object)token != null && token.MλMatch<RObjectType>(kind, (BaseParser)this, default(RObjectType));
+			bool matched = token != null && token.MλMatch<RObjectType>(kind, this, default(RObjectType));
 			if (matched)
 				this.MλMatched(token);
 			else

@@ -317,7 +317,7 @@ namespace Miberia.T12Data.Script.Parser
                 if (a.c.MoveNext())
                 {
                     bool isSemicolon = a.c.Value is not null
-                        && a.c.Value.MλMatch<RObjectType>(Tokens._SEMICOLON, (BaseParser) this, default(RObjectType));
+                        && a.c.Value.MλMatch<RObjectType>(Tokens._SEMICOLON, this, default(RObjectType));
                     if (!isSemicolon)
                     {
                         this.MλFailed(a.c.Value);
@@ -369,7 +369,7 @@ namespace Miberia.T12Data.Script.Parser
                 // MλMatched or MλFailed, before it is consumed. Every keyword check in this file
                 // follows this pattern.
                 bool isDml = a.c.Value is not null
-                    && a.c.Value.MλMatch<RObjectType>(Tokens._DML, (BaseParser) this, default(RObjectType));
+                    && a.c.Value.MλMatch<RObjectType>(Tokens._DML, this, default(RObjectType));
                 if (!isDml)
                 {
                     this.MλFailed(a.c.Value);
@@ -385,7 +385,7 @@ namespace Miberia.T12Data.Script.Parser
                     return null;
                 }
                 bool isLabel = a.c.Value is not null
-                    && a.c.Value.MλMatch<RObjectType>(Tokens._LABEL, (BaseParser) this, default(RObjectType));
+                    && a.c.Value.MλMatch<RObjectType>(Tokens._LABEL, this, default(RObjectType));
                 if (!isLabel)
                 {
                     this.MλFailed(a.c.Value);
@@ -584,7 +584,7 @@ namespace Miberia.T12Data.Script.Parser
                     return null;
                 }
                 bool isDo = a.c.Value is not null
-                    && a.c.Value.MλMatch<RObjectType>(Tokens._DO, (BaseParser) this, default(RObjectType));
+                    && a.c.Value.MλMatch<RObjectType>(Tokens._DO, this, default(RObjectType));
                 if (!isDo)
                 {
                     this.MλFailed(a.c.Value);
@@ -600,7 +600,7 @@ namespace Miberia.T12Data.Script.Parser
                     return null;
                 }
                 bool isInsert = a.c.Value is not null
-                    && a.c.Value.MλMatch<RObjectType>(Tokens._INSERT, (BaseParser) this, default(RObjectType));
+                    && a.c.Value.MλMatch<RObjectType>(Tokens._INSERT, this, default(RObjectType));
                 if (!isInsert)
                 {
                     this.MλFailed(a.c.Value);
@@ -616,7 +616,7 @@ namespace Miberia.T12Data.Script.Parser
                     return null;
                 }
                 bool isFor = a.c.Value is not null
-                    && a.c.Value.MλMatch<RObjectType>(Tokens._FOR, (BaseParser) this, default(RObjectType));
+                    && a.c.Value.MλMatch<RObjectType>(Tokens._FOR, this, default(RObjectType));
                 if (!isFor)
                 {
                     this.MλFailed(a.c.Value);
@@ -645,7 +645,7 @@ namespace Miberia.T12Data.Script.Parser
                     savedUpdate = updateToken;
                     savedMissing = missingToken;
                     bool isMissing = a.c.Value is not null
-                        && a.c.Value.MλMatch<RObjectType>(Tokens._MISSING, (BaseParser) this, default(RObjectType));
+                        && a.c.Value.MλMatch<RObjectType>(Tokens._MISSING, this, default(RObjectType));
                     if (!isMissing)
                     {
                         // If the token after FOR is not MISSING, tryRows stays false. The first
@@ -660,7 +660,7 @@ namespace Miberia.T12Data.Script.Parser
                         if (a.c.MoveNext())
                         {
                             bool isUpdate = a.c.Value is not null
-                                && a.c.Value.MλMatch<RObjectType>(Tokens._UPDATE, (BaseParser) this, default(RObjectType));
+                                && a.c.Value.MλMatch<RObjectType>(Tokens._UPDATE, this, default(RObjectType));
                             if (!isUpdate)
                             {
                                 this.MλFailed(a.c.Value);
@@ -685,7 +685,7 @@ namespace Miberia.T12Data.Script.Parser
                 if (tryRows && a.c.MoveNext())
                 {
                     bool isRows = a.c.Value is not null
-                        && a.c.Value.MλMatch<RObjectType>(Tokens._ROWS, (BaseParser) this, default(RObjectType));
+                        && a.c.Value.MλMatch<RObjectType>(Tokens._ROWS, this, default(RObjectType));
                     if (!isRows)
                     {
                         this.MλFailed(a.c.Value);

@@ -45,7 +45,7 @@ namespace Miberia.T12Data.Script.Parser
 						MλMatched(cursor.Value);
 						_TDP = cursor.Value;
 						cursor.Save();
-						pathAttempt = FilePath( ((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)(cursor.CreateFragment())), false, false );
+						pathAttempt = FilePath(cursor.CreateFragment(), false, false );
 						if (pathAttempt.MλIsFail())
 						{
 							cursor.Rollback();

@@ -114,7 +114,7 @@ namespace Miberia.T12Data.Script.Parser
 										operatorSpec = spec;
 										// A default Choice has neither alternative set; only a
 										// spec with one of them filled completes the clause.
-										if ((object)operatorSpec.Value1 != null || (object)operatorSpec.Value2 != null)
+										if (operatorSpec.Value1 != null || operatorSpec.Value2 != null)
 										{
 											cursor.c.SyncParent();
 											return CreateTptApplyToOperator(applyToken, sequence, toToken, operatorToken, operatorSpec);

@@ -234,7 +234,7 @@ namespace Miberia.T12Data.Script.Parser
                 // Marks the position after the prefix. Restore in the outer loop returns here to
                 // retry without brackets.
                 cursorfragments.Cursor.Save();
-                mλflags &= ~((uint)0x00000002U);
+                mλflags &= ~0x00000002U;
                 r600brackets = brackets;
             }
             // Without an allocated cursor the rule resumes directly at the fallback without attributes.
@@ -270,7 +270,7 @@ namespace Miberia.T12Data.Script.Parser
                         // Marks the position after the brackets so the inner loop can retry the
                         // closing parenthesis without attributes.
                         cursorfragments.Cursor.Save();
-                        mλflags &= ~((uint)0x00000001U);
+                        mλflags &= ~0x00000001U;
                         r500attrDecl = attrDecl;
                         cursorfragments.Cursor.Save();
                         Fragment<Token> r4 = cursorfragments.Cursor.CreateFragment();

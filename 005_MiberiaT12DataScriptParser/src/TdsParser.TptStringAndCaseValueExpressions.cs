@@ -192,7 +192,7 @@ namespace Miberia.T12Data.Script.Parser {
                     bool nullMatched;
                     // A null token value counts as a mismatch rather than an error, so running out
                     // of input just fails this rule.
-                    if (((object)(__cursor.c.Value)) == (null)) {
+                    if (__cursor.c.Value == (null)) {
                         nullMatched = (false);
                     }
                     else {
@@ -206,7 +206,7 @@ namespace Miberia.T12Data.Script.Parser {
                         nullToken = __cursor.c.Value;
                         if (__cursor.c.MoveNext()) {
                             bool lparMatched;
-                            if (((object)(__cursor.c.Value)) == (null)) {
+                            if (__cursor.c.Value == (null)) {
                                 lparMatched = (false);
                             }
                             else {
@@ -226,7 +226,7 @@ namespace Miberia.T12Data.Script.Parser {
                                     dataTypeResult = dataType;
                                     if (__cursor.c.MoveNext()) {
                                         bool rparMatched;
-                                        if (((object)(__cursor.c.Value)) == (null)) {
+                                        if (__cursor.c.Value == (null)) {
                                             rparMatched = (false);
                                         }
                                         else {
@@ -342,7 +342,7 @@ namespace Miberia.T12Data.Script.Parser {
                 rootIndex = __cursor.c.RootIndex;
                 if (__cursor.c.MoveNext()) {
                     bool concatMatched;
-                    if (((object)(__cursor.c.Value)) == (null)) {
+                    if (__cursor.c.Value == (null)) {
                         concatMatched = (false);
                     }
                     else {
@@ -502,7 +502,7 @@ namespace Miberia.T12Data.Script.Parser {
                 rootIndex = __cursor.c.RootIndex;
                 if (__cursor.c.MoveNext()) {
                     bool lparMatched;
-                    if (((object)(__cursor.c.Value)) == (null)) {
+                    if (__cursor.c.Value == (null)) {
                         lparMatched = (false);
                     }
                     else {
@@ -531,7 +531,7 @@ namespace Miberia.T12Data.Script.Parser {
                             // the whole rule and resets to rootIndex.
                             if (__cursor.c.MoveNext()) {
                                 bool rparMatched;
-                                if (((object)(__cursor.c.Value)) == (null)) {
+                                if (__cursor.c.Value == (null)) {
                                     rparMatched = (false);
                                 }
                                 else {
@@ -578,7 +578,7 @@ namespace Miberia.T12Data.Script.Parser {
                 rootIndex = __cursor.c.RootIndex;
                 if (__cursor.c.MoveNext()) {
                     bool caseMatched;
-                    if (((object)(__cursor.c.Value)) == (null)) {
+                    if (__cursor.c.Value == (null)) {
                         caseMatched = (false);
                     }
                     else {
@@ -634,7 +634,7 @@ namespace Miberia.T12Data.Script.Parser {
                                 whenElseResult = whenElse;
                                 if (__cursor.c.MoveNext()) {
                                     bool endMatched;
-                                    if (((object)(__cursor.c.Value)) == (null)) {
+                                    if (__cursor.c.Value == (null)) {
                                         endMatched = (false);
                                     }
                                     else {
@@ -683,7 +683,7 @@ namespace Miberia.T12Data.Script.Parser {
                 rootIndex = __cursor.c.RootIndex;
                 if (__cursor.c.MoveNext()) {
                     bool whenMatched;
-                    if (((object)(__cursor.c.Value)) == (null)) {
+                    if (__cursor.c.Value == (null)) {
                         whenMatched = (false);
                     }
                     else {
@@ -710,7 +710,7 @@ namespace Miberia.T12Data.Script.Parser {
                             conditionResult = condition;
                             if (__cursor.c.MoveNext()) {
                                 bool thenMatched;
-                                if (((object)(__cursor.c.Value)) == (null)) {
+                                if (__cursor.c.Value == (null)) {
                                     thenMatched = (false);
                                 }
                                 else {
@@ -767,7 +767,7 @@ namespace Miberia.T12Data.Script.Parser {
                 rootIndex = __cursor.c.RootIndex;
                 if (__cursor.c.MoveNext()) {
                     bool elseMatched;
-                    if (((object)(__cursor.c.Value)) == (null)) {
+                    if (__cursor.c.Value == (null)) {
                         elseMatched = (false);
                     }
                     else {
