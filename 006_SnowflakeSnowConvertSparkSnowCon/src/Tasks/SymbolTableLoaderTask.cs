@@ -44,7 +44,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
             sclSymbolTable = new SclSymbolTable(repository, Logger, symbolTableTimeOut);
 
             Logger?.LogInformation("Loading spark symbols");
-            (sclSymbolTable as SclSymbolTable).LoadSparkSymbols(repository);
+            sclSymbolTable.LoadSparkSymbols(repository);
             Logger?.LogInformation("Done loading spark symbols");
         }
 
