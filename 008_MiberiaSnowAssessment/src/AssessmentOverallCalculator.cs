@@ -196,7 +196,7 @@ public class AssessmentOverallCalculator : AssessmentCalculator, IAssessmentOver
     [AssessmentField(DisplayOrder = 91)]
     public int InvalidSystemObjects => scopeValidationSummary.InvalidSystemObjects;
     [AssessmentField(DisplayOrder = 85)]
-    public float OutOfScopePercentage => scopeValidationSummary.TotalValidatedFiles == 0 ? 0 : (float)(scopeValidationSummary.InvalidExtensions + untraceableAstCalculator.TotalElements) / (float)scopeValidationSummary.TotalValidatedFiles * 100;
+    public float OutOfScopePercentage => scopeValidationSummary.TotalValidatedFiles == 0 ? 0 : (scopeValidationSummary.InvalidExtensions + untraceableAstCalculator.TotalElements) / (float)scopeValidationSummary.TotalValidatedFiles * 100;
 
     [AssessmentField(DisplayOrder = 17)]
     public string WarehouseName => migrationDataService.WarehouseName;

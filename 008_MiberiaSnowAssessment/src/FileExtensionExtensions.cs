@@ -71,7 +71,7 @@ public static class FileExtensionExtensions
         // Fallback to exact name match and ignore case
         return Enum.TryParse<SourceFormat>(fileExtension.Value.ToString(), true, out var match)
             ? match
-            : (SourceFormat?)null;
+            : null;
     }
 
     /// <summary>

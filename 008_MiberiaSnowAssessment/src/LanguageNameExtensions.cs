@@ -42,6 +42,6 @@ public static class LanguageNameExtensions
         // Fallback to exact name match
         return Enum.TryParse<SourcePlatform>(sourceLanguage, true, out var match)
             ? match
-            : (SourcePlatform?)null;
+            : null;
     }
 }

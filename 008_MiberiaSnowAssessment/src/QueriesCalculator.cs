@@ -230,7 +230,7 @@ public class QueriesCalculator : IQueryCalculator, IAssessmentComponent
         insertCmd.Parameters["$kind"].Value = (int)item.Kind;
         // Nullable enums are stored as their integer value or as SQL NULL, which ReadDistinct maps
         // back to null.
-        insertCmd.Parameters["$file_extension"].Value = item.FileExtension.HasValue ? (object)(int)item.FileExtension.Value : DBNull.Value;
-        insertCmd.Parameters["$target_format"].Value = item.TargetFormat.HasValue ? (object)(int)item.TargetFormat.Value : DBNull.Value;
+        insertCmd.Parameters["$file_extension"].Value = item.FileExtension.HasValue ? (int)item.FileExtension.Value : DBNull.Value;
+        insertCmd.Parameters["$target_format"].Value = item.TargetFormat.HasValue ? (int)item.TargetFormat.Value : DBNull.Value;
     }
 }

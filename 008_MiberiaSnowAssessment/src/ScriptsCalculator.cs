@@ -359,8 +359,8 @@ VALUES (
             LinesOfCode = reader.GetString(5),
             LineNumber = reader.GetString(6),
             SourceName = reader.GetString(7),
-            FileExtension = reader.IsDBNull(8) ? (FileExtensions?)null : (FileExtensions)reader.GetInt32(8),
-            TargetFormat = reader.IsDBNull(9) ? (TargetFormat?)null : (TargetFormat)reader.GetInt32(9),
+            FileExtension = reader.IsDBNull(8) ? null : (FileExtensions)reader.GetInt32(8),
+            TargetFormat = reader.IsDBNull(9) ? null : (TargetFormat)reader.GetInt32(9),
             Bindings = bindings,
             Io = io,
         };

@@ -37,7 +37,7 @@ public abstract class SnowObjectSummary(ObjectSummary summary)
                 return 0;
             }
 
-            return ((CharacterConversionSummaryEntry)summaryEntry).Occurrences;
+            return summaryEntry.Occurrences;
         }
     }
 

@@ -182,8 +182,8 @@ public sealed class SqliteAssessmentModeRepository : IAssessmentModeRepository
             NodeType: entry.NodeType ?? string.Empty,
             ConversionResult: (int)rateEntry.ConversionResult,
             AccumulatedConversionResult: (int)accumulated,
-            CharCount: (long)rateEntry.CharCount,
-            Occurrences: (long)rateEntry.Occurrences,
+            CharCount: rateEntry.CharCount,
+            Occurrences: rateEntry.Occurrences,
             CopyScopeIds(scopeIds));
 
         lock (pendingLock)
@@ -268,25 +268,25 @@ public sealed class SqliteAssessmentModeRepository : IAssessmentModeRepository
         // Snapshot the categorized details into flat bucket lists at the time the entry is added.
         var categorizedCharsBuckets = SnapshotBuckets(
             entry.CategorizedCharacterDetails,
-            bucket => (long)bucket.TotalCharCount,
-            bucket => (long)bucket.Occurrences);
+            bucket => bucket.TotalCharCount,
+            bucket => bucket.Occurrences);
         var categorizedLinesBuckets = SnapshotBuckets(
             entry.CategorizedLineDetails,
-            bucket => (long)bucket.TotalLineCharacters,
-            bucket => (long)bucket.TotalLineCount);
+            bucket => bucket.TotalLineCharacters,
+            bucket => bucket.TotalLineCount);
 
         var pendingEntry = new PendingDetailedEntry(
             NodeType: entry.NodeType ?? string.Empty,
             SelfConversionResult: (int)summary.SelfConversionResult,
             ConversionResult: (int)summary.ConversionResult,
-            SelfSizeCharCounts: (long)summary.SelfSizeCharCounts,
-            TotalCharCount: (long)summary.TotalCharCount,
-            TotalLineCount: (long)summary.TotalLineCount,
-            Occurrences: (long)summary.Occurrences,
+            SelfSizeCharCounts: summary.SelfSizeCharCounts,
+            TotalCharCount: summary.TotalCharCount,
+            TotalLineCount: summary.TotalLineCount,
+            Occurrences: summary.Occurrences,
             IsEmbedded: entry.IsEmbedded,
-            ParsingErrors: (long)entry.ParsingErrors,
-            Warnings: (long)entry.Warnings,
-            ConversionErrors: (long)entry.ConversionErrors,
+            ParsingErrors: entry.ParsingErrors,
+            Warnings: entry.Warnings,
+            ConversionErrors: entry.ConversionErrors,
             AdditionalDetailsJson: SerializeDetails(entry.AdditionalDetails),
             FileName: entry.FileName ?? string.Empty,
             CodeUnitCategory: entry.CodeUnitCategory ?? string.Empty,

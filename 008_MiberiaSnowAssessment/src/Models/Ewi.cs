@@ -72,7 +72,7 @@ public class Ewi : INotificationItem
         }
         public Builder(IAst node, IEwiProcessorContext ctx)
         {
-            AstSourceBuilder source = ((IContextItem)ctx).CurrentItem.SourceBuilder;
+            AstSourceBuilder source = ctx.CurrentItem.SourceBuilder;
             Location location = default;
             node.GetLocation(source.Origin.GetLocatorToken(), ref location);
             CodeUnitInformation? unit = ctx.CodeUnitInformationHierarchy.GetHighestCodeUnit();

@@ -259,7 +259,7 @@ public sealed class SignatureBuilder : ISignatureBuilder
             return;
         }
 
-        var targetColumns = ((IScope)targetScope).Symbols
+        var targetColumns = targetScope.Symbols
             .OfType<IColumnSymbol>()
             .ToList();
 
@@ -396,7 +396,7 @@ public sealed class SignatureBuilder : ISignatureBuilder
     private static ICollection<Columns> CreateColumns(IScopeSymbol scopeSymbol, bool isTarget, IScope rootScope, IAnsiSymbolResolver resolver)
     {
         var columns = new List<Columns>();
-        foreach (var symbol in ((IScope)scopeSymbol).Symbols)
+        foreach (var symbol in scopeSymbol.Symbols)
         {
             if (symbol is IColumnSymbol column)
             {
