@@ -201,7 +201,7 @@ namespace SelveDor.Lineage
 			
 			// The parent node is the preferred key into the fragment map; a null entry counts as
 			// no fragment.
-			if (lineageCtx.Parent != null && embeddedSql.TryGetValue((ICompound)lineageCtx.Parent, out isEmbeddedSqlFragment))
+			if (lineageCtx.Parent != null && embeddedSql.TryGetValue(lineageCtx.Parent, out isEmbeddedSqlFragment))
 			{
 				return isEmbeddedSqlFragment != null;
 			}

@@ -79,7 +79,7 @@ public class LineageContext : ScopeAwareContext, ILineageContext
     {
         // Only Dtsx and InfPc sources get implicit context handling, since those are the only
         // languages this checks for.
-        var language = ((AstSource)CurrentItem.Source)?.Language;
+        var language = CurrentItem.Source?.Language;
         return language == "Dtsx" || language == "InfPc";
     }
 

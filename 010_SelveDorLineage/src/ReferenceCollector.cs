@@ -243,7 +243,7 @@ namespace SelveDor.Lineage
         private bool IsContextConceptualTable(string nodeNameStr, ILineageContext ctx)
         {
             if (ctx.CurrentItem.Source is null ||
-                !((AstSource)ctx.CurrentItem.Source).Language.Equals("Transact", StringComparison.OrdinalIgnoreCase))
+                !ctx.CurrentItem.Source.Language.Equals("Transact", StringComparison.OrdinalIgnoreCase))
             {
                 return false;
             }
@@ -376,8 +376,8 @@ namespace SelveDor.Lineage
 
         protected override ISqlName? GetName(SqlMemberAccessExpr node, ILineageContext ctx)
         {
-            var member = ((SqlName)node.Member).GetName(NameFormat.Simple);
-            var language = ((AstSource?)ctx.CurrentItem.Source)?.Language;
+            var member = node.Member.GetName(NameFormat.Simple);
+            var language = ctx.CurrentItem.Source?.Language;
 
             if (SequenceSupportedLanguages.Contains(language) && ValidSequenceProps.Contains(member))
             {
