@@ -247,7 +247,7 @@ namespace Miberia.Common.Controller
         {
             // Valid extensions exist only when the active processor itself is among the workers
             // the base class picked for execution.
-            return executableCodeProcessorWorkers.Contains((ICodeProcessorWorker?)activeIsolatedCodeProcessor);
+            return executableCodeProcessorWorkers.Contains(activeIsolatedCodeProcessor);
         }
 
         private static List<ICodeProcessorWorker> CreateEmptyWorkersList()

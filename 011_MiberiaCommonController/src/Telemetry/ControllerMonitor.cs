@@ -63,8 +63,8 @@ public class ControllerMonitor : Interfaces.IControllerMonitor, IDisposable
                                                                appName,
                                                                instrumentationKey,
                                                                telemetryApiUrl,
-                                                               (string?)null,
-                                                               (Miberia.Common.TelemetryMonitor.Interfaces.IHttpClient?)null,
+                                                               null,
+                                                               null,
                                                                logger,
                                                                true,
                                                                true)
