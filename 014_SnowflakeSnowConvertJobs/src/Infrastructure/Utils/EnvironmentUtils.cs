@@ -209,7 +209,7 @@ public static class EnvironmentUtils
             RuntimeInformation.IsOSPlatform(OSPlatform.Linux) ? OSPlatform.Linux :
             RuntimeInformation.IsOSPlatform(OSPlatform.OSX) ? OSPlatform.OSX :
             RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ? OSPlatform.Windows :
-                (OSPlatform?)null,
+                null,
             string.IsNullOrEmpty(homeDirectoryPath) ? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) : homeDirectoryPath,
             Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
             Environment.GetEnvironmentVariable(ConfigConstants.XdgConfigHomeVar));

@@ -80,7 +80,7 @@ public sealed class CSnakesIsolationDoctorRunner(
         {
             return Result<IReadOnlyList<IsolationDoctorFinding>>.Failure(
                 ScErrors.Testing.IsolationDoctorFailed,
-                ("details", (object)(result.ErrorMessage ?? "the isolation check reported a failure")));
+                ("details", result.ErrorMessage ?? "the isolation check reported a failure"));
         }
 
         return Result<IReadOnlyList<IsolationDoctorFinding>>.Success(findings);

@@ -88,7 +88,7 @@ public sealed class FakerValueGenerator : IValueGenerator
             isFaker[index] = true;
             manifest.Add(new FillDemand(
                 index.ToString(CultureInfo.InvariantCulture),
-                (long)demand.Seed,
+                demand.Seed,
                 provider,
                 demand.Count,
                 args,

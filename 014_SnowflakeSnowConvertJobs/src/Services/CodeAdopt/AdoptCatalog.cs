@@ -313,7 +313,7 @@ internal sealed class AdoptCatalog
             if (touch.Converted)
             {
                 // Converted is only flagged by SetConverted, which always assigns Files first.
-                values["files.converted"] = (object?)unit.Files!.Converted;
+                values["files.converted"] = unit.Files!.Converted;
             }
             if (touch.Midway)
             {
@@ -324,17 +324,17 @@ internal sealed class AdoptCatalog
             // A touched field whose value is null is omitted rather than written as null.
             if (touch.Stabilization && unit.CodeStatus?.Stabilization != null)
             {
-                values["codeStatus.stabilization"] = (object?)unit.CodeStatus.Stabilization;
+                values["codeStatus.stabilization"] = unit.CodeStatus.Stabilization;
             }
             if (touch.Target && unit.Target != null)
             {
-                values["target.database"] = (object?)unit.Target.Database;
-                values["target.schema"] = (object?)unit.Target.Schema;
-                values["target.name"] = (object?)unit.Target.Name;
+                values["target.database"] = unit.Target.Database;
+                values["target.schema"] = unit.Target.Schema;
+                values["target.name"] = unit.Target.Name;
             }
             if (touch.Scope)
             {
-                values["inScope"] = (object?)unit.InScope;
+                values["inScope"] = unit.InScope;
             }
             // A unit touched only on fields that are null here yields no entry at all.
             if (values.Count > 0) updates.Add((id, values));

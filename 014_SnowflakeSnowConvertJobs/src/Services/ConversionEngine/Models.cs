@@ -45,7 +45,7 @@ public static class ConversionErrorReason
             return "Unknown error.";
         }
         // A non-null "error" entry in the context wins over Details and Message.
-        if (((IReadOnlyDictionary<string, object>)error.Context).TryGetValue("error", out var reason) && reason is not null)
+        if (error.Context.TryGetValue("error", out var reason) && reason is not null)
         {
             return reason.ToString()!;
         }

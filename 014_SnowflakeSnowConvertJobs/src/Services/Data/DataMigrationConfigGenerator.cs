@@ -63,7 +63,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.Data
             var profile = ResolveTargetProfile(options);
 
             var sourceDialect = projectMetadata.SourceDialect != SourceDialect.Unknown
-                ? (SourceDialect?)projectMetadata.SourceDialect
+                ? projectMetadata.SourceDialect
                 : options.SourceDialect;
 
             var exportDataValidation = ValidateExportData(options, sourceDialect);

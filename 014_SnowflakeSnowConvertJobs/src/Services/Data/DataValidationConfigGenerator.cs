@@ -134,7 +134,7 @@ public class DataValidationConfigGenerator : IDataValidationConfigGenerator
     {
         // An absent language leaves the dialect null, which ResolveExtraction accepts.
         var dialect = string.IsNullOrWhiteSpace(options.SourceLanguage)
-            ? (SourceDialect?)null
+            ? null
             : SourceDialectExtensions.ParseDialect(options.SourceLanguage!);
 
         var extraction = ResolveExtraction(dialect, options, options.ProjectRoot);
@@ -209,7 +209,7 @@ public class DataValidationConfigGenerator : IDataValidationConfigGenerator
         DataValidationConfigGenerationOptions options)
     {
         var dialect = string.IsNullOrWhiteSpace(options.SourceLanguage)
-            ? (SourceDialect?)null
+            ? null
             : SourceDialectExtensions.ParseDialect(options.SourceLanguage!);
 
         var extraction = ResolveExtraction(dialect, options, options.ProjectRoot);
@@ -370,7 +370,7 @@ public class DataValidationConfigGenerator : IDataValidationConfigGenerator
                 {
                     // Views carry no primary keys, so their key columns stay unset.
                     var (indexColumnList, targetIndexColumnList) = isView
-                        ? ((string[]?)null, (string[]?)null)
+                        ? (null, null)
                         : ResolvePrimaryKeyColumns(pair.Code);
                     // A missing key list is not an error; the entry is still written, but row
                     // validation needs it filled in by hand.

@@ -66,7 +66,7 @@ public sealed class WorkerSnowflakeService : SnowflakeServiceBase, IWorkerSnowfl
         CancellationToken cancellationToken = default)
     {
         var ops = await ResolveWorkerAsync(credentials, serviceName, cancellationToken);
-        return await ((ISpcsService)ops).GetServiceLogsAsync(lines);
+        return await ops.GetServiceLogsAsync(lines);
     }
 
     /// <inheritdoc cref="IWorkerSnowflakeService.ResumeAsync"/>
@@ -76,7 +76,7 @@ public sealed class WorkerSnowflakeService : SnowflakeServiceBase, IWorkerSnowfl
         CancellationToken cancellationToken = default)
     {
         var ops = await ResolveWorkerAsync(credentials, serviceName, cancellationToken);
-        return await ((ISpcsService)ops).ResumeService();
+        return await ops.ResumeService();
     }
 
     /// <inheritdoc cref="IWorkerSnowflakeService.GetDeployedComputePoolAsync"/>
@@ -86,7 +86,7 @@ public sealed class WorkerSnowflakeService : SnowflakeServiceBase, IWorkerSnowfl
         CancellationToken cancellationToken = default)
     {
         var ops = await ResolveWorkerAsync(credentials, serviceName, cancellationToken);
-        return await ((ISpcsService)ops).GetDeployedComputePoolAsync();
+        return await ops.GetDeployedComputePoolAsync();
     }
 
     /// <inheritdoc cref="IWorkerSnowflakeService.GetDeployedSpecAsync"/>
@@ -113,7 +113,7 @@ public sealed class WorkerSnowflakeService : SnowflakeServiceBase, IWorkerSnowfl
         // Resolution and name setup happen before the upgrade check, so the comparison runs
         // against the named service.
         var ops = await ResolveWorkerAsync(credentials, serviceName, cancellationToken);
-        return await ((ISpcsService)ops)
+        return await ops
             .UpgradeIfNeededAsync(computePoolName, warehouseName, customImagePath, onUpgradeStarting);
     }
 
@@ -129,7 +129,7 @@ public sealed class WorkerSnowflakeService : SnowflakeServiceBase, IWorkerSnowfl
         var ops = await ResolveWorkerAsync(credentials, serviceName, cancellationToken);
         // The cancellation token reaches the wait loop as well, so a long poll can be cancelled
         // and not only the connection setup.
-        return await ((ISpcsService)ops).WaitForServiceRunningAsync(timeout, pollInterval, onProgress, cancellationToken);
+        return await ops.WaitForServiceRunningAsync(timeout, pollInterval, onProgress, cancellationToken);
     }
 
     /// <inheritdoc cref="IWorkerSnowflakeService.StopAsync"/>
@@ -141,7 +141,7 @@ public sealed class WorkerSnowflakeService : SnowflakeServiceBase, IWorkerSnowfl
     {
         var ops = await ResolveWorkerAsync(credentials, serviceName, cancellationToken);
         // When drop is true the call goes beyond stopping; the flag is passed through unchanged.
-        return await ((ISpcsService)ops).StopService(drop);
+        return await ops.StopService(drop);
     }
 
     /// <inheritdoc cref="IWorkerSnowflakeService.StartServiceIfNeededAsync"/>
@@ -154,7 +154,7 @@ public sealed class WorkerSnowflakeService : SnowflakeServiceBase, IWorkerSnowfl
         CancellationToken cancellationToken = default)
     {
         var ops = await ResolveWorkerAsync(credentials, serviceName, cancellationToken);
-        return await ((ISpcsService)ops).StartServiceIfNeededAsync(computePoolName, warehouseName, customImagePath);
+        return await ops.StartServiceIfNeededAsync(computePoolName, warehouseName, customImagePath);
     }
 
     /// <inheritdoc cref="IWorkerSnowflakeService.StartServiceIfNeededAsync(Snowflake.SnowConvert.Jobs.Services.Credentials.Models.BaseSnowflakeCredentials, string, string, string, Snowflake.SnowConvert.Databases.Snowflake.Models.SourceServiceParams, System.Collections.Generic.IReadOnlyList{string}, string?, string?, System.Threading.CancellationToken)"/>
@@ -172,7 +172,7 @@ public sealed class WorkerSnowflakeService : SnowflakeServiceBase, IWorkerSnowfl
         var ops = await ResolveWorkerAsync(credentials, serviceName, cancellationToken);
         // This overload also carries source parameters, external access integrations and affinity,
         // for workers that read the source directly.
-        return await ((ISpcsService)ops).StartServiceIfNeededAsync(
+        return await ops.StartServiceIfNeededAsync(
             computePoolName,
             warehouseName,
             sourceParams,

@@ -38,7 +38,7 @@ internal sealed class SsisPartDependencyRebinder
         var owners = new OwnerIndex(ssisUnits);
         // Keys on object identity, not equality, so two units that compare equal still keep
         // separate snapshots.
-        var before = ssisUnits.ToDictionary(unit => (object)unit, Signature, ReferenceEqualityComparer.Instance);
+        var before = ssisUnits.ToDictionary(unit => unit, Signature, ReferenceEqualityComparer.Instance);
 
         foreach (var reference in references)
         {

@@ -115,7 +115,7 @@ public class SnowflakeConnectionRequirements
         // job type.
         if (credentials == null)
         {
-            return Result.Failure("JOB0003", ("JobType", (object)jobType));
+            return Result.Failure("JOB0003", ("JobType", jobType));
         }
 
         // Check auth method is supported

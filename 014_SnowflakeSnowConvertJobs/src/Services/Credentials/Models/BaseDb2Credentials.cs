@@ -41,7 +41,7 @@ public abstract class BaseDb2Credentials : DbCredentials
         // until a case is added here.
         return authMethod switch
         {
-            Db2AuthMethod.Standard => ((JToken)json).ToObject<Db2StandardCredentials>()!,
+            Db2AuthMethod.Standard => json.ToObject<Db2StandardCredentials>()!,
             _ => throw new NotSupportedException($"Unsupported DB2 auth method: {authMethod}")
         };
     }

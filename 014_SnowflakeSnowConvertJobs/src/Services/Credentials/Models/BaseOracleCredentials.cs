@@ -178,7 +178,7 @@ public abstract partial class BaseOracleCredentials : DbCredentials
 
         return authMethod switch
         {
-            OracleAuthMethod.Standard => ((JToken)json).ToObject<OracleStandardCredentials>()!,
+            OracleAuthMethod.Standard => json.ToObject<OracleStandardCredentials>()!,
             _ => throw new NotSupportedException($"Unsupported Oracle auth method: {authMethod}")
         };
     }

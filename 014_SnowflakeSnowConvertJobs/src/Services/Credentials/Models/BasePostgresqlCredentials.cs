@@ -115,7 +115,7 @@ public abstract class BasePostgresqlCredentials : DbCredentials
             // range throws and ends as null through the catch.
             int? connectionTimeout = table.TryGetValue("connection_timeout", out var ctValue)
                 ? Convert.ToInt32(ctValue)
-                : (int?)null;
+                : null;
 
             // Parsing ignores case, so "STANDARD" and "standard" resolve to the same method.
             if (!EnumMemberParser.TryParse<PostgresqlAuthMethod>(storedAuthMethod, true, out var authMethod))

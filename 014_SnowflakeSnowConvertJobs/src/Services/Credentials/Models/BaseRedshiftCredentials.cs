@@ -150,7 +150,7 @@ public abstract class BaseRedshiftCredentials : DbCredentials
             // A timeout outside the int range throws and ends as null through the catch below.
             int? connectionTimeout = table.TryGetValue("connection_timeout", out var ctValue)
                 ? Convert.ToInt32(ctValue)
-                : (int?)null;
+                : null;
 
             // Case is ignored, so stored values differing only in case select the same variant.
             if (!EnumMemberParser.TryParse<RedshiftAuthMethod>(storedAuthMethod, ignoreCase: true, out var authMethod))

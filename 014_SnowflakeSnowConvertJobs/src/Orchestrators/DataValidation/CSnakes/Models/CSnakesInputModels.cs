@@ -87,14 +87,14 @@ public class SourceConnection
             CSnakesSourceRoute.InProcess => Results.Result<SourceConnection>.Success(this),
             CSnakesSourceRoute.RouteToDea => Results.Result<SourceConnection>.Failure(
                 "DVL0008",
-                (CSnakesSourceRouting.DialectContextKey, (object)Platform),
-                (CSnakesSourceRouting.RoutingHintContextKey, (object)CSnakesSourceRouting.DeaRoutingHint),
-                (CSnakesSourceRouting.SupportedChannelsContextKey, (object)CSnakesSourceRouting.DeaChannel),
-                (CSnakesSourceRouting.DocAnchorContextKey, (object)CSnakesSourceRouting.DocAnchor)),
+                (CSnakesSourceRouting.DialectContextKey, Platform),
+                (CSnakesSourceRouting.RoutingHintContextKey, CSnakesSourceRouting.DeaRoutingHint),
+                (CSnakesSourceRouting.SupportedChannelsContextKey, CSnakesSourceRouting.DeaChannel),
+                (CSnakesSourceRouting.DocAnchorContextKey, CSnakesSourceRouting.DocAnchor)),
             _ => Results.Result<SourceConnection>.Failure(
                 "DVL0007",
-                ("SourceLanguage", (object)Platform),
-                ("SupportedLanguages", (object)string.Join(", ", CSnakesSupportedPlatformsOrdered))),
+                ("SourceLanguage", Platform),
+                ("SupportedLanguages", string.Join(", ", CSnakesSupportedPlatformsOrdered))),
         };
     }
 

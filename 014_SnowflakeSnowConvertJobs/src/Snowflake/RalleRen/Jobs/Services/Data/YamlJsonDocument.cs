@@ -159,7 +159,7 @@ internal static partial class YamlJsonDocument
 
         // Values that fit in 64 bits are stored as long; larger ones stay as BigInteger so that,
         // for example, 0x1_0000_0000_0000_0000 keeps all its digits.
-        value = integer >= long.MinValue && integer <= long.MaxValue ? new JValue((long)integer) : new JValue((object)integer);
+        value = integer >= long.MinValue && integer <= long.MaxValue ? new JValue((long)integer) : new JValue(integer);
         return true;
     }
 
@@ -197,7 +197,7 @@ internal static partial class YamlJsonDocument
         }
 
         digits *= sign;
-        return digits >= long.MinValue && digits <= long.MaxValue ? new JValue((long)digits) : new JValue((object)digits);
+        return digits >= long.MinValue && digits <= long.MaxValue ? new JValue((long)digits) : new JValue(digits);
     }
 
     /// <summary>
