@@ -84,7 +84,7 @@ public abstract partial class ContainerTask : EFCustomTask
         // The metadata is finalised once, before the host is built, and every container shares
         // that host.
         this.itemMetadata = this.SetupMetadata(this.itemMetadata ?? ItemMetadata.Empty);
-        using var host = new LoaderHost(this.itemMetadata.Value, (LoaderHost?)null);
+        using var host = new LoaderHost(this.itemMetadata.Value, null);
 
         await this.workingSet.Value.ForEachAsync(
                     this.containers
@@ -103,7 +103,7 @@ public abstract partial class ContainerTask : EFCustomTask
                             )
 
                     , async (container, host) =>
-                        (container as IItemContainer) is {} isContainer ? await ProcessContainerAsync((IRepositoryItem)isContainer, host).ConfigureAwait(false) : null
+                        (container as IItemContainer) is {} isContainer ? await ProcessContainerAsync(isContainer, host).ConfigureAwait(false) : null
 
                 )
                 .ConfigureAwait(false);
@@ -432,7 +432,7 @@ public abstract partial class ContainerTask : EFCustomTask
             // rows are merged into the parent's builder under the same id.
             if (itemRow.parent == null)
             {
-                await this.Repository.Value.StoreAsync((IRepositoryItem)newItem, origin.Id, eh, this.CancellationToken).ConfigureAwait(false);
+                await this.Repository.Value.StoreAsync(newItem, origin.Id, eh, this.CancellationToken).ConfigureAwait(false);
             }
             else
             {

@@ -98,7 +98,7 @@ public abstract class EFTask : MarshalByRefObject
 
     public string Name => name ??= GetType().Name;
 
-    public EFTaskStatus Status => (EFTaskStatus)taskStatus;
+    public EFTaskStatus Status => taskStatus;
 
     public IEnumerable<EFTask?> ChildTasks => EnumerateChildTasks();
 
