@@ -28,7 +28,7 @@ public class SclPackageObjectLoader : SclLoaderDelegate<SclPackageObject>
             scopeSymbol = symbol;
             // The scope is opened on the loader directly; a new symbol is only added, and
             // ExitNode1 closes one loader scope in both cases.
-            ctx.SymbolTableLoader.OpenScope((IScope)symbol);
+            ctx.SymbolTableLoader.OpenScope(symbol);
         }
         else
         {

@@ -1037,7 +1037,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
         /// <returns>Is a function parameter asterisk</returns>
         private bool IsFunctionWithoutParentheses(ISclFunctionSymbol functionSymbol)
         {
-            var parameters = ((ISclScopeSymbol)functionSymbol).GetAllSymbols().OfType<SclParamSymbol>().ToArray();
+            var parameters = functionSymbol.GetAllSymbols().OfType<SclParamSymbol>().ToArray();
             var isVarArg = false;
 
             if (parameters.Length == 1)
@@ -1088,7 +1088,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
             // Each declared parameter is checked in order against a named argument if one exists,
             // or otherwise against the next positional argument. The index also advances on named
             // parameters.
-            foreach (var candidateParam in ((ISclScopeSymbol)candidate).GetAllSymbols().OfType<ISclParamSymbol>())
+            foreach (var candidateParam in candidate.GetAllSymbols().OfType<ISclParamSymbol>())
             {
                 // Named parameter
                 if (@params.ContainsKey(candidateParam.Name))
@@ -1197,7 +1197,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
                 .Where(function =>
                     NameMatches(name, function) && function.ParamListCount >= paramListCount &&
                     function.ParameterTypes.All(paramt => paramt != null) &&
-                    ((ISclScopeSymbol)function).GetAllSymbols().OfType<SclParamSymbol>().Any(paramt => paramt.HasAsterisk))
+                    function.GetAllSymbols().OfType<SclParamSymbol>().Any(paramt => paramt.HasAsterisk))
                 .OrderBy(function => GetPrecedenceTypeNumber(function.ParameterTypes.Select(paramt => paramt.Name)));
             return functionCandidates;
         }

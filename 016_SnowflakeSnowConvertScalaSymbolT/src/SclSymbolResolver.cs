@@ -763,7 +763,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
 
             // An empty dictionary, never null, tells BuildGenericFromConcreteTypeName that no
             // concrete type can be built.
-            return ((ISclScopeSymbol)null, new Dictionary<string, ISclTypeSymbol>());
+            return (null, new Dictionary<string, ISclTypeSymbol>());
         }
 
         private bool TryMatchGenericTypeParams(ISclScopeSymbol genericSymbol, ISclTypeSymbol[] concreteTypes, out IDictionary<string, ISclTypeSymbol> concreteTypesMatch)
