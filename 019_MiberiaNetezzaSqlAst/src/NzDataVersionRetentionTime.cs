@@ -159,7 +159,7 @@ namespace Miberia.Netezza.Sql.Ast
             if (days is null || ReferenceEquals(days, this.Days))
                 return this;
             var copy = NzEmit.Instance.CreateDataVersionRetentionTime(this.DataVersionRetentionTime, days ?? this.Days);
-            ((Compound)this).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 

@@ -43,7 +43,7 @@ namespace Miberia.Netezza.Sql.Ast {
             string paramName =
                 on == null ? "On" :
                 tableName == null ? "TableName" :
-                (string)null;
+                null;
 
             if (paramName != null)
                 throw new ArgumentNullException(paramName, "NzExternalTableOnClause must not contain null members.");

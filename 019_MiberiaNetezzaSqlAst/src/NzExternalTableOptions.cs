@@ -60,7 +60,7 @@ namespace Miberia.Netezza.Sql.Ast {
                 lpar == null ? "Lpar" :
                 optionsList == null ? "OptionsList" :
                 rpar == null ? "Rpar" :
-                (string)null;
+                null;
 
             if (paramName != null)
                 throw new ArgumentNullException(paramName, "NzExternalTableOptions must not contain null members.");

@@ -30,20 +30,20 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
 		// The slot count is fixed. Adding a node kind whose constant is 18 or more means growing
 		// this array first.
 		functions = new Func<ICompound, IPrepareContext, IMatcher>[18];
-		functions[(int)NzConstants.DataVersionRetentionTime] = PrepareDataVersionRetentionTimeMatcher;
-		functions[(int)NzConstants.DistributeOn] = PrepareDistributeOnMatcher;
-		functions[(int)NzConstants.DistributeOnHash] = PrepareDistributeOnHashMatcher;
-		functions[(int)NzConstants.DistributeOnRandom] = PrepareDistributeOnRandomMatcher;
-		functions[(int)NzConstants.ExternalTableOnClause] = PrepareExternalTableOnClauseMatcher;
-		functions[(int)NzConstants.ExternalTableOptions] = PrepareExternalTableOptionsMatcher;
-		functions[(int)NzConstants.ExternalTableSameas] = PrepareExternalTableSameasMatcher;
-		functions[(int)NzConstants.OrganizeOn] = PrepareOrganizeOnMatcher;
-		functions[(int)NzConstants.OrganizeOnColumn] = PrepareOrganizeOnColumnMatcher;
-		functions[(int)NzConstants.OrganizeOnNone] = PrepareOrganizeOnNoneMatcher;
-		functions[(int)NzConstants.RowSecurity] = PrepareRowSecurityMatcher;
-		functions[(int)NzConstants.DoubleDotIdentifier] = PrepareDoubleDotIdentifierMatcher;
-		functions[(int)NzConstants.SetCatalogStatement] = PrepareSetCatalogStatementMatcher;
-		functions[(int)NzConstants.Stat] = PrepareStatMatcher;
+		functions[NzConstants.DataVersionRetentionTime] = PrepareDataVersionRetentionTimeMatcher;
+		functions[NzConstants.DistributeOn] = PrepareDistributeOnMatcher;
+		functions[NzConstants.DistributeOnHash] = PrepareDistributeOnHashMatcher;
+		functions[NzConstants.DistributeOnRandom] = PrepareDistributeOnRandomMatcher;
+		functions[NzConstants.ExternalTableOnClause] = PrepareExternalTableOnClauseMatcher;
+		functions[NzConstants.ExternalTableOptions] = PrepareExternalTableOptionsMatcher;
+		functions[NzConstants.ExternalTableSameas] = PrepareExternalTableSameasMatcher;
+		functions[NzConstants.OrganizeOn] = PrepareOrganizeOnMatcher;
+		functions[NzConstants.OrganizeOnColumn] = PrepareOrganizeOnColumnMatcher;
+		functions[NzConstants.OrganizeOnNone] = PrepareOrganizeOnNoneMatcher;
+		functions[NzConstants.RowSecurity] = PrepareRowSecurityMatcher;
+		functions[NzConstants.DoubleDotIdentifier] = PrepareDoubleDotIdentifierMatcher;
+		functions[NzConstants.SetCatalogStatement] = PrepareSetCatalogStatementMatcher;
+		functions[NzConstants.Stat] = PrepareStatMatcher;
 	}
 	#region Metodos DataVersionRetentionTimeMatcher
 
