@@ -71,7 +71,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
     /// <summary>
     /// The builder is seeded from this source, so edits start from its current contents.
     /// </summary>
-    protected override global::Zenletia.Common.Store.RepositoryItemBuilder CreateBuilder() => new global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapSourceBuilder((global::Zenletia.Common.AST.AstSource) this);
+    protected override global::Zenletia.Common.Store.RepositoryItemBuilder CreateBuilder() => new global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapSourceBuilder(this);
 
     public override string Language => global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapLanguageServices.Instance.Name;
 
@@ -80,7 +80,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
     {
     }
 
-    internal SMapSource(SMapSourceBuilder sourceBuilder): base((global::Zenletia.Common.AST.AstSourceBuilder) sourceBuilder)
+    internal SMapSource(SMapSourceBuilder sourceBuilder): base(sourceBuilder)
     {
     }
 
@@ -156,7 +156,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static bool MemberValidation(global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapFullName name)
     {
-      string memberName = (object) name == null? "Name" : null;
+      string memberName = name == null? "Name" : null;
       if (memberName != null)
         throw new System.ArgumentNullException(memberName, "SMapTargetName must not contain null members.");
       return true;
@@ -243,7 +243,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
       // Unlike SMapUnit.Copy, the Name child is always copied too. The name and suffixes arguments
       // are handed to that inner copy, and null there keeps the existing parts.
       var result = global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapEmit.Instance.CreateTargetName(this.Name.Copy(name, suffixes, trackerTokenSource));
-      this.TrackCopy((global::Zenletia.Common.AST.Compound) result, trackerTokenSource);
+      this.TrackCopy(result, trackerTokenSource);
       return result;
     }
 
@@ -285,7 +285,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
       private global::Zenletia.Common.AST.BaseBuilder.Member<global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapFullName> name;
       public Builder(SMapTargetName origin = null): base(origin)
       {
-        if((object) origin != null)
+        if(origin != null)
         {
           this.name.Value = origin.Name;
         }
@@ -353,7 +353,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static bool MemberValidation(global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapRule> rules)
     {
-      string memberName = (object) rules == null? "Rules" : null;
+      string memberName = rules == null? "Rules" : null;
       if (memberName != null)
         throw new System.ArgumentNullException(memberName, "SMapUnit must not contain null members.");
       return true;
@@ -431,7 +431,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
       // A null rules argument means "keep the current rules". The existing sequence object is
       // reused, not copied.
       var result = global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapEmit.Instance.CreateUnit(rules ?? this.Rules);
-      this.TrackCopy((global::Zenletia.Common.AST.Compound) result, trackerTokenSource);
+      this.TrackCopy(result, trackerTokenSource);
       return result;
     }
 
@@ -472,7 +472,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
       private global::Zenletia.Common.AST.SequenceBuilder<global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapRule> rulesBuilder;
       public Builder(SMapUnit origin = null): base(origin)
       {
-        if((object) origin != null)
+        if(origin != null)
         {
           this.rules = origin.Rules;
         }
@@ -548,7 +548,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
     private static bool MemberValidation(global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapPunctuator dot, global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapName name)
     {
       // Dot is checked before Name, so when both are null the exception names "Dot".
-      string memberName = (object) dot == null? "Dot" : (object) name == null? "Name" : null;
+      string memberName = dot == null? "Dot" : name == null? "Name" : null;
       if (memberName != null)
         throw new System.ArgumentNullException(memberName, "SMapDotNameSuffix must not contain null members.");
       return true;
@@ -631,8 +631,8 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
     {
       // The existing Dot is always reused. Copy can replace only Name, and a null name keeps the
       // current one.
-      var result = global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapEmit.Instance.CreateDotNameSuffix(this.Dot, (object) name == null? this.Name : name);
-      this.TrackCopy((global::Zenletia.Common.AST.Compound) result, trackerTokenSource);
+      var result = global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapEmit.Instance.CreateDotNameSuffix(this.Dot, name == null? this.Name : name);
+      this.TrackCopy(result, trackerTokenSource);
       return result;
     }
 
@@ -679,7 +679,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
       private global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapName name;
       public Builder(SMapDotNameSuffix origin = null): base(origin)
       {
-        if((object) origin != null)
+        if(origin != null)
         {
           this.name = origin.Name;
         }
