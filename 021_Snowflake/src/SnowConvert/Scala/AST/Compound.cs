@@ -126,7 +126,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         {
             // A null typeDcl means "keep the current one", so Copy cannot clear TypeDcl. The Type
             // keyword is passed through unchanged.
-            var result = (SclExistentialDclType)SclEmit.Instance.CreateExistentialDclType(
+            var result = SclEmit.Instance.CreateExistentialDclType(
                 /*Type*/ this.Type,
                 /*TypeDcl*/ typeDcl ?? this.TypeDcl);
             this.TrackCopy(result, trackerTokenSource);
@@ -375,7 +375,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // A null valDcl keeps the current one, so Copy cannot clear ValDcl.
-            var result = (SclExistentialDclVal)SclEmit.Instance.CreateExistentialDclVal(
+            var result = SclEmit.Instance.CreateExistentialDclVal(
                 /*Val*/ this.Val,
                 /*ValDcl*/ valDcl ?? this.ValDcl);
             this.TrackCopy(result, trackerTokenSource);
@@ -612,8 +612,8 @@ namespace Snowflake.SnowConvert.Scala.AST
             Sequence<SclRefineStat, SclSemi> refineStats = null,
             Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = (SclCompoundTypeRefinement)SclEmit.Instance.CreateCompoundTypeRefinement(
-                /*Refinement*/ this.Refinement.Copy(refineStats,trackerTokenSource));
+            var result = SclEmit.Instance.CreateCompoundTypeRefinement(
+                /*Refinement*/ this.Refinement.Copy(refineStats, trackerTokenSource));
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }

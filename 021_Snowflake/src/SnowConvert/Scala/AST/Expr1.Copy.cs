@@ -121,7 +121,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         protected override int GetSlot(int index, ref Zenletia.Common.AST.Slot slot)
         {
             // Slot 0 is the only slot, which matches SlotCount returning 1.
-            if (((int)index == 0))
+            if ((index == 0))
             {
                 return slot.Fill(this.PostfixExpr);
             }
@@ -210,7 +210,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                 where TNode : SclPostfixExpr
                 { postfixExpr.SetBuilder(builder, this); }
             public MemberProxy<SclPostfixExpr> GetPostfixExprSlot()
-                { return CreateMemberProxy(this, __b => ref ((Builder)__b).postfixExpr); }
+                { return CreateMemberProxy(this, __b => ref __b.postfixExpr); }
 
             /// <summary>
             /// Unlike the subclass builder, this one always builds fresh, even when there is an

@@ -48,7 +48,7 @@ namespace Snowflake.SnowConvert.Scala.AST {
             // Members are checked in field order and only the first null one is named, so with
             // Left and Right both null the exception names "Left". TypeArgs is an Option and is
             // never checked.
-            string missing = (object)left == null ? "Left" : (object)ident == null ? "Ident" : (object)right == null ? "Right" : null;
+            string missing = left == null ? "Left" : ident == null ? "Ident" : right == null ? "Right" : null;
             if (missing != null) {
                 throw new System.ArgumentNullException(missing, "SclBinaryIdentExpr must not contain null members.");
             }
@@ -129,10 +129,10 @@ namespace Snowflake.SnowConvert.Scala.AST {
             // A null argument means "keep the current member", so Copy cannot set any member to
             // null. TypeArgs is wrapped in Nullable, so an explicitly empty Option can still
             // replace a present one.
-            SclBinaryIdentExpr copy = SclEmit.Instance.CreateBinaryIdentExpr(left ?? Left, (object)ident == null ? Ident : ident, typeArgs.HasValue ? typeArgs.Value : TypeArgs, right ?? Right);
+            SclBinaryIdentExpr copy = SclEmit.Instance.CreateBinaryIdentExpr(left ?? Left, ident == null ? Ident : ident, typeArgs.HasValue ? typeArgs.Value : TypeArgs, right ?? Right);
             // The copy is registered with the tracker, so callers can follow which node it came
             // from.
-            TrackCopy((Zenletia.Common.AST.Compound)copy, trackerTokenSource);
+            TrackCopy(copy, trackerTokenSource);
             return copy;
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -175,7 +175,7 @@ namespace Snowflake.SnowConvert.Scala.AST {
                 // Values are read back in the order WriteChildren writes them: Left, Ident,
                 // TypeArgs, Right. Changing either method alone misaligns every later read. This
                 // path goes through the unvalidated constructor, so nulls are not rejected here.
-                return new SclBinaryIdentExpr((SclInfixExpr)(object)ctx.Read(), (SclIdent)(object)ctx.Read(), Zenletia.Common.AST.Option<SclTypeArgs>.Read(ctx), (SclInfixExpr)(object)ctx.Read(), 0);
+                return new SclBinaryIdentExpr((SclInfixExpr)ctx.Read(), (SclIdent)ctx.Read(), Zenletia.Common.AST.Option<SclTypeArgs>.Read(ctx), (SclInfixExpr)ctx.Read(), 0);
             }
             public Serializer() {
             }
@@ -187,7 +187,7 @@ namespace Snowflake.SnowConvert.Scala.AST {
             private Zenletia.Common.AST.BaseBuilder.Member<SclTypeArgs> typeArgs;
             private Zenletia.Common.AST.BaseBuilder.Member<SclInfixExpr> right;
             public Builder(SclBinaryIdentExpr origin = null) : base(origin) {
-                if ((object)origin != null) {
+                if (origin != null) {
                     left.Value = origin.Left;
                     ident = origin.Ident;
                     // TypeArgs is stored only when present, so an absent TypeArgs leaves the
@@ -210,14 +210,14 @@ namespace Snowflake.SnowConvert.Scala.AST {
                 set {
                     // Left can never be cleared through the setter. Use a builder instead if the
                     // value comes later.
-                    left.SetValue(value ?? throw new System.ArgumentNullException("value", "Left value can't be null."), (Zenletia.Common.AST.BaseBuilder)this);
+                    left.SetValue(value ?? throw new System.ArgumentNullException("value", "Left value can't be null."), this);
                 }
             }
             public TBuilder GetLeftBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory) where TNode : SclInfixExpr where TBuilder : Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode> {
                 return ((Zenletia.Common.AST.BaseBuilder.IBaseBuilder)this).GetBuilder<SclInfixExpr, TNode, TBuilder>(factory, ref left);
             }
             public void SetLeftBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : SclInfixExpr {
-                left.SetBuilder((Zenletia.Common.AST.IAstBuilder<SclInfixExpr>)builder, (Zenletia.Common.AST.BaseBuilder)this);
+                left.SetBuilder((Zenletia.Common.AST.IAstBuilder<SclInfixExpr>)builder, this);
             }
             public Zenletia.Common.AST.MemberProxy<SclInfixExpr> GetLeftSlot() {
                 return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<SclBinaryIdentExpr.Builder, SclInfixExpr>(this, (SclBinaryIdentExpr.Builder builder) => ref builder.left);
@@ -229,7 +229,7 @@ namespace Snowflake.SnowConvert.Scala.AST {
                 set {
                     // A null Ident is rejected only when there is no origin. With an origin, null
                     // means "keep the origin's Ident" once Copy runs.
-                    if ((object)base.Origin == null && (object)value == null) {
+                    if (Origin == null && value == null) {
                         throw new System.ArgumentNullException("value", "Ident value can't be null.");
                     }
                     ident = value;
@@ -241,17 +241,17 @@ namespace Snowflake.SnowConvert.Scala.AST {
                     return typeArgs.Value;
                 }
                 set {
-                    typeArgs.SetValue(value, (Zenletia.Common.AST.BaseBuilder)this);
+                    typeArgs.SetValue(value, this);
                 }
             }
             public TBuilder GetTypeArgsBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory) where TNode : SclTypeArgs where TBuilder : Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode> {
                 return ((Zenletia.Common.AST.BaseBuilder.IBaseBuilder)this).GetBuilder<SclTypeArgs, TNode, TBuilder>(factory, ref typeArgs);
             }
             public SclTypeArgs.Builder GetTypeArgsBuilder() {
-                return this.GetTypeArgsBuilder<SclTypeArgs, SclTypeArgs.Builder>((Zenletia.Common.AST.IBuilderFactory<SclTypeArgs, SclTypeArgs.Builder>)SclTypeArgs.Factory);
+                return this.GetTypeArgsBuilder<SclTypeArgs, SclTypeArgs.Builder>(SclTypeArgs.Factory);
             }
             public void SetTypeArgsBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : SclTypeArgs {
-                typeArgs.SetBuilder((Zenletia.Common.AST.IAstBuilder<SclTypeArgs>)builder, (Zenletia.Common.AST.BaseBuilder)this);
+                typeArgs.SetBuilder((Zenletia.Common.AST.IAstBuilder<SclTypeArgs>)builder, this);
             }
             public Zenletia.Common.AST.MemberProxy<SclTypeArgs> GetTypeArgsSlot() {
                 return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<SclBinaryIdentExpr.Builder, SclTypeArgs>(this, (SclBinaryIdentExpr.Builder builder) => ref builder.typeArgs);
@@ -261,20 +261,20 @@ namespace Snowflake.SnowConvert.Scala.AST {
                     return right.Value;
                 }
                 set {
-                    right.SetValue(value ?? throw new System.ArgumentNullException("value", "Right value can't be null."), (Zenletia.Common.AST.BaseBuilder)this);
+                    right.SetValue(value ?? throw new System.ArgumentNullException("value", "Right value can't be null."), this);
                 }
             }
             public TBuilder GetRightBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory) where TNode : SclInfixExpr where TBuilder : Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode> {
                 return ((Zenletia.Common.AST.BaseBuilder.IBaseBuilder)this).GetBuilder<SclInfixExpr, TNode, TBuilder>(factory, ref right);
             }
             public void SetRightBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : SclInfixExpr {
-                right.SetBuilder((Zenletia.Common.AST.IAstBuilder<SclInfixExpr>)builder, (Zenletia.Common.AST.BaseBuilder)this);
+                right.SetBuilder((Zenletia.Common.AST.IAstBuilder<SclInfixExpr>)builder, this);
             }
             public Zenletia.Common.AST.MemberProxy<SclInfixExpr> GetRightSlot() {
                 return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<SclBinaryIdentExpr.Builder, SclInfixExpr>(this, (SclBinaryIdentExpr.Builder builder) => ref builder.right);
             }
             protected override SclBinaryIdentExpr BuildImpl() {
-                if ((object)base.Origin != null) {
+                if (Origin != null) {
                     // With an origin, building goes through Copy. A null ident therefore keeps the
                     // origin's Ident, and a pending TypeArgs builder takes precedence over a
                     // stored TypeArgs value.
@@ -329,7 +329,7 @@ namespace Snowflake.SnowConvert.Scala.AST {
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(SclPunctuator lbrace, SclPunctuator rbrace) {
             // When both braces are null, only "Lbrace" is reported.
-            string missing = (object)lbrace == null ? "Lbrace" : (object)rbrace == null ? "Rbrace" : null;
+            string missing = lbrace == null ? "Lbrace" : rbrace == null ? "Rbrace" : null;
             if (missing != null) {
                 throw new System.ArgumentNullException(missing, "SclBlockExprBlock must not contain null members.");
             }
@@ -399,7 +399,7 @@ namespace Snowflake.SnowConvert.Scala.AST {
         public SclBlockExprBlock Copy(System.Nullable<Zenletia.Common.AST.Option<SclBlock>> block = default, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null) {
             // Copy can only replace Block. Both braces are always taken from this node.
             SclBlockExprBlock copy = SclEmit.Instance.CreateBlockExprBlock(Lbrace, block.HasValue ? block.Value : Block, Rbrace);
-            TrackCopy((Zenletia.Common.AST.Compound)copy, trackerTokenSource);
+            TrackCopy(copy, trackerTokenSource);
             return copy;
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -439,7 +439,7 @@ namespace Snowflake.SnowConvert.Scala.AST {
             protected override SclBlockExprBlock CreateObject(Zenletia.Common.Serialization.SerializerContext ctx) {
                 // Values are read in the same order WriteChildren writes them, through the
                 // unvalidated constructor.
-                return new SclBlockExprBlock((SclPunctuator)(object)ctx.Read(), Zenletia.Common.AST.Option<SclBlock>.Read(ctx), (SclPunctuator)(object)ctx.Read(), 0);
+                return new SclBlockExprBlock((SclPunctuator)ctx.Read(), Zenletia.Common.AST.Option<SclBlock>.Read(ctx), (SclPunctuator)ctx.Read(), 0);
             }
             public Serializer() {
             }
@@ -452,7 +452,7 @@ namespace Snowflake.SnowConvert.Scala.AST {
             /// the emitter when building from nothing.
             /// </summary>
             public Builder(SclBlockExprBlock origin = null) : base(origin) {
-                if ((object)origin != null) {
+                if (origin != null) {
                     // An absent Block leaves the member unset instead of storing an empty value.
                     if (origin.Block.HasValue) {
                         block.Value = origin.Block.Value;
@@ -469,23 +469,23 @@ namespace Snowflake.SnowConvert.Scala.AST {
                     return block.Value;
                 }
                 set {
-                    block.SetValue(value, (Zenletia.Common.AST.BaseBuilder)this);
+                    block.SetValue(value, this);
                 }
             }
             public TBuilder GetBlockBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory) where TNode : SclBlock where TBuilder : Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode> {
                 return ((Zenletia.Common.AST.BaseBuilder.IBaseBuilder)this).GetBuilder<SclBlock, TNode, TBuilder>(factory, ref block);
             }
             public SclBlock.Builder GetBlockBuilder() {
-                return this.GetBlockBuilder<SclBlock, SclBlock.Builder>((Zenletia.Common.AST.IBuilderFactory<SclBlock, SclBlock.Builder>)SclBlock.Factory);
+                return this.GetBlockBuilder<SclBlock, SclBlock.Builder>(SclBlock.Factory);
             }
             public void SetBlockBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : SclBlock {
-                block.SetBuilder((Zenletia.Common.AST.IAstBuilder<SclBlock>)builder, (Zenletia.Common.AST.BaseBuilder)this);
+                block.SetBuilder((Zenletia.Common.AST.IAstBuilder<SclBlock>)builder, this);
             }
             public Zenletia.Common.AST.MemberProxy<SclBlock> GetBlockSlot() {
                 return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<SclBlockExprBlock.Builder, SclBlock>(this, (SclBlockExprBlock.Builder builder) => ref builder.block);
             }
             protected override SclBlockExprBlock BuildImpl() {
-                if ((object)base.Origin != null) {
+                if (Origin != null) {
                     // A pending Block builder takes precedence over a stored Block value. Comments
                     // gathered on the builder are not passed along on this path.
                     return base.Origin.Copy(new System.Nullable<Zenletia.Common.AST.Option<SclBlock>>((Zenletia.Common.AST.Option<SclBlock>)(((Zenletia.Common.AST.IBuilder<SclBlock>)block.Builder)?.Build() ?? block.Value)), base.CopyTrackerToken);

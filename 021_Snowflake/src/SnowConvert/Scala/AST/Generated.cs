@@ -580,7 +580,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             public SclFunTypeParamClause.Builder GetFunTypeParamClauseBuilder()
             {
                 return GetFunTypeParamClauseBuilder<SclFunTypeParamClause, SclFunTypeParamClause.Builder>(
-                    (IBuilderFactory<SclFunTypeParamClause, SclFunTypeParamClause.Builder>)SclFunTypeParamClause.Factory);
+                    SclFunTypeParamClause.Factory);
             }
 
             public void SetFunTypeParamClauseBuilder<TNode>(IAstBuilder<TNode> builder)
@@ -610,7 +610,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             public SclParamClauses.Builder GetParamClausesBuilder()
             {
                 return GetParamClausesBuilder<SclParamClauses, SclParamClauses.Builder>(
-                    (IBuilderFactory<SclParamClauses, SclParamClauses.Builder>)SclParamClauses.Factory);
+                    SclParamClauses.Factory);
             }
 
             public void SetParamClausesBuilder<TNode>(IAstBuilder<TNode> builder)

@@ -36,7 +36,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 						result = new MatchResult(true);
 						// The sequence matcher starts at position 0, so the pattern is matched
 						// against the whole AnnotTypes list from its first element.
-						IMatchResult res = AnnotTypesPropMatcher.Match(0, (ISequence<SclAnnotType>)castedCompound.AnnotTypes);
+						IMatchResult res = AnnotTypesPropMatcher.Match(0, castedCompound.AnnotTypes);
 						if (!res.Success) return res;
 						result = result.Combine(res);
 						// The optional Refinement has three outcomes. If both it and the pattern
@@ -73,7 +73,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 					if(compound is SclCompoundTypeAnnotType)
 					{
 					    var castedCompound = ((SclCompoundTypeAnnotType)compound);
-						foreach (var aRes in AnnotTypesPropMatcher.MultiMatch(0, (ISequence<SclAnnotType>)castedCompound.AnnotTypes, result, ctxt))
+						foreach (var aRes in AnnotTypesPropMatcher.MultiMatch(0, castedCompound.AnnotTypes, result, ctxt))
 						{
 							// result is overwritten on each alternative so the Refinement step
 							// builds on the bindings of this AnnotTypes alternative, not on those
@@ -394,7 +394,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 					{
 					var castedCompound = ((SclFunctionArgTypesParamTypes)compound);
 						result = new MatchResult(true);
-						IMatchResult res = ParamTypesPropMatcher.Match(0, (ISequence<SclParamType>)castedCompound.ParamTypes);
+						IMatchResult res = ParamTypesPropMatcher.Match(0, castedCompound.ParamTypes);
 						if (!res.Success) return res;
 						result = result.Combine(res);
 					}
@@ -411,7 +411,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 					if(compound is SclFunctionArgTypesParamTypes)
 					{
 					    var castedCompound = ((SclFunctionArgTypesParamTypes)compound);
-						foreach (var pRes in ParamTypesPropMatcher.MultiMatch(0, (ISequence<SclParamType>)castedCompound.ParamTypes, result, ctxt))
+						foreach (var pRes in ParamTypesPropMatcher.MultiMatch(0, castedCompound.ParamTypes, result, ctxt))
 						{
 							result = pRes;
 							yield return result;
@@ -581,7 +581,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 						IMatchResult res = SympleTypePropMatcher.MatchCompound(castedCompound.SympleType);
 						if (!res.Success) return res;
 						result = result.Combine(res);
-						res = AnnotationPropMatcher.Match(0, (ISequence<SclAnnotation>)castedCompound.Annotation);
+						res = AnnotationPropMatcher.Match(0, castedCompound.Annotation);
 						if (!res.Success) return res;
 						result = result.Combine(res);
 					}
@@ -606,7 +606,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 						foreach (var sRes in SympleTypePropMatcher.MultiMatchCompound(castedCompound.SympleType, result, ctxt))
 						{
 							result = sRes;
-							foreach (var aRes in AnnotationPropMatcher.MultiMatch(0, (ISequence<SclAnnotation>)castedCompound.Annotation, result, ctxt))
+							foreach (var aRes in AnnotationPropMatcher.MultiMatch(0, castedCompound.Annotation, result, ctxt))
 							{
 								result = aRes;
 								yield return result;
@@ -716,7 +716,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 					{
 					var castedCompound = ((SclExistentialClause)compound);
 						result = new MatchResult(true);
-						IMatchResult res = ExistentialDclPropMatcher.Match(0, (ISequence<SclExistentialDcl>)castedCompound.ExistentialDcl);
+						IMatchResult res = ExistentialDclPropMatcher.Match(0, castedCompound.ExistentialDcl);
 						if (!res.Success) return res;
 						result = result.Combine(res);
 					}
@@ -733,7 +733,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 					if(compound is SclExistentialClause)
 					{
 					    var castedCompound = ((SclExistentialClause)compound);
-						foreach (var eRes in ExistentialDclPropMatcher.MultiMatch(0, (ISequence<SclExistentialDcl>)castedCompound.ExistentialDcl, result, ctxt))
+						foreach (var eRes in ExistentialDclPropMatcher.MultiMatch(0, castedCompound.ExistentialDcl, result, ctxt))
 						{
 							result = eRes;
 							yield return result;
@@ -780,7 +780,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 					{
 					var castedCompound = ((SclIdCompoundType)compound);
 						result = new MatchResult(true);
-						IMatchResult res = IdPropMatcher.MatchAtom((Atom)castedCompound.Id);
+						IMatchResult res = IdPropMatcher.MatchAtom(castedCompound.Id);
 						if (!res.Success) return res;
 						result = result.Combine(res);
 						res = CompoundTypePropMatcher.MatchCompound(castedCompound.CompoundType);

@@ -50,7 +50,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             // Checks run in slot order, so the exception names the first null member: At, then
             // SimpleType, then ArgumentExprs. An empty ArgumentExprs sequence is allowed; only
             // null is rejected.
-            string message = ((object)@At == null) ? "At" : ((object)@SimpleType == null) ? "SimpleType" : ((object)@ArgumentExprs == null) ? "ArgumentExprs" : null;
+            string message = (@At == null) ? "At" : (@SimpleType == null) ? "SimpleType" : (@ArgumentExprs == null) ? "ArgumentExprs" : null;
             if (message != null) { throw new ArgumentNullException(message, "SclAnnotation must not contain null members."); }
             return true;
         }

@@ -178,8 +178,8 @@ namespace Snowflake.SnowConvert.Scala.AST
             {
                 // Write order must match the Read order in CreateObject, colon first and then
                 // infix type, because reading is positional.
-                ctx.Write<SclPunctuator>((SclPunctuator)node.Colon);
-                ctx.Write<SclInfixType> ((SclInfixType)node.InfixType);
+                ctx.Write<SclPunctuator>(node.Colon);
+                ctx.Write<SclInfixType> (node.InfixType);
             }
 
             protected override SclAscriptionInfixType CreateObject(SerializerContext ctx)
@@ -440,9 +440,9 @@ namespace Snowflake.SnowConvert.Scala.AST
             {
                 // Positional format: the three writes must stay in the same order as the three
                 // reads in CreateObject.
-                ctx.Write<SclPunctuator>((SclPunctuator)node.Colon);
-                ctx.Write<SclPunctuator>((SclPunctuator)node.Underscore);
-                ctx.Write<SclOperator> ((SclOperator)node.Multiply);
+                ctx.Write<SclPunctuator>(node.Colon);
+                ctx.Write<SclPunctuator>(node.Underscore);
+                ctx.Write<SclOperator> (node.Multiply);
             }
 
             protected override SclAscriptionUnderscoreAsterisk CreateObject(SerializerContext ctx)

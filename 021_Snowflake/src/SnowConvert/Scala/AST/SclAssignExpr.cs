@@ -197,11 +197,11 @@ namespace Snowflake.SnowConvert.Scala.AST
                 // one, the emitter must supply Assign itself.
                 if (!(Origin is null))
                 {
-                    return Origin.Copy((SclExpr)expr.GetValue(), CopyTrackerToken);
+                    return Origin.Copy(expr.GetValue(), CopyTrackerToken);
                 }
                 try
                 {
-                    return SclEmit.Instance.AssignExpr((SclExpr)expr.GetValue(), Comments);
+                    return SclEmit.Instance.AssignExpr(expr.GetValue(), Comments);
                 }
                 catch (ArgumentNullException e)
                 {

@@ -259,7 +259,7 @@ namespace Snowflake.SnowConvert.Scala.AST {
             /// <summary>Returns the Slot of ColonType member using the given
             /// builder.</summary>
             public MemberProxy<SclColonType> GetColonTypeSlot() {
-                return BaseBuilder.CreateMemberProxy(this, (BaseBuilder.MemberAccessor<SclColonType, SclBindingUnderscore.Builder>)((builder) => ref builder.colonType));
+                return BaseBuilder.CreateMemberProxy(this, (builder) => ref builder.colonType);
             }
 
             /// <summary>Builds the node.</summary>

@@ -53,7 +53,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         private static bool MemberValidation(SclPunctuator @Lpar, Sequence<SclBinding, SclComma> @Bindings, SclPunctuator @Rpar) {
             // First null wins in slot order Lpar, Bindings, Rpar; an empty bindings sequence, as
             // in "()", passes.
-            string message = ((object)@Lpar == null) ? "Lpar" : ((object)@Bindings == null) ? nameof(Bindings) : ((object)@Rpar == null) ? "Rpar" : null;
+            string message = (@Lpar == null) ? "Lpar" : (@Bindings == null) ? nameof(Bindings) : (@Rpar == null) ? "Rpar" : null;
             if (message != null) { throw new ArgumentNullException(message, "SclBindings must not contain null members."); }
             return true;
         }

@@ -47,7 +47,7 @@ namespace Snowflake.SnowConvert.Scala.AST
     " name but firsts letter lowercased.")]
     [ExcludeFromCodeCoverage]
     internal SclBitNot(SclOperator @operator, SclSimpleExprBase expr)
-    : this(MemberValidation(@operator, expr) ? @operator : (SclOperator)null, expr, 0)
+    : this(MemberValidation(@operator, expr) ? @operator : null, expr, 0)
     {
     }
 
@@ -80,7 +80,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
     [ExcludeFromCodeCoverage]
     internal SclBitNot(SclOperator @operator, SclSimpleExprBase expr, ref LocationInfo locationInfo)
-    : this(ref locationInfo, MemberValidation(@operator, expr) ? @operator : (SclOperator)null, expr)
+    : this(ref locationInfo, MemberValidation(@operator, expr) ? @operator : null, expr)
     {
     }
 

@@ -188,7 +188,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             // Only CaseClauses can be replaced. A null argument keeps the current clauses, and the
             // catch keyword and braces are reused.
             var copy = Snowflake.SnowConvert.Scala.AST.SclEmit.Instance.CreateCatchClause(Catch, Lbrace, caseClauses ?? this.CaseClauses, Rbrace);
-            this.TrackCopy((Zenletia.Common.AST.Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
         /// <summary>

@@ -200,11 +200,11 @@ namespace Snowflake.SnowConvert.Scala.AST
                 // An origin-based build copies it, keeping the original location and colon token.
                 if (!(Origin is null))
                 {
-                    return Origin.Copy((SclParamType)paramType.GetValue(), CopyTrackerToken);
+                    return Origin.Copy(paramType.GetValue(), CopyTrackerToken);
                 }
                 try
                 {
-                    return SclEmit.Instance.ColonParamType((SclParamType)paramType.GetValue(), Comments);
+                    return SclEmit.Instance.ColonParamType(paramType.GetValue(), Comments);
                 }
                 catch (ArgumentNullException e)
                 {

@@ -850,7 +850,7 @@ namespace Snowflake.SnowConvert.Scala.AST
       public
       SclValDcl.Builder GetValDclBuilder()
       {
-        return GetValDclBuilder((IBuilderFactory<SclValDcl, SclValDcl.Builder>) SclValDcl.Factory);
+        return GetValDclBuilder(SclValDcl.Factory);
       }
 
       public

@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 namespace Snowflake.SnowConvert.Scala.AST {
-[DelegateProviderBase.DelegateProviderRoot((byte)0, 258)]
+[DelegateProviderBase.DelegateProviderRoot(0, 258)]
 public abstract partial class SclDelegateProvider<TContext>:DelegateProviderBase<TContext> {
 /// <summary>
 /// Adapter for SclTopStatPackaging nodes. Each of the five traversal hooks forwards the same node

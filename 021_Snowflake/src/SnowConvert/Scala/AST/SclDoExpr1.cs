@@ -45,7 +45,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                     lpar == null ? "Lpar" :
                     conditionExpr == null ? "ConditionExpr" :
                     rpar == null ? "Rpar" :
-                    (string)null;
+                    null;
             if (pn != null)
             {
                 throw new ArgumentNullException(pn, "SclDoExpr1 must not contain null members.");

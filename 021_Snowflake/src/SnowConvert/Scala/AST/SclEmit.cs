@@ -17,7 +17,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             // The keyword appears only when @case, or the class-level default used when @case is
             // null, is true. Otherwise the Option is empty. The same comments are attached to both
             // this keyword and the object keyword.
-            var Case = ((@case ?? tmplDefObjectDefCaseDefaultValue) == true ? ((Zenletia.Common.AST.Option<SclKeyword>)(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Case, comments))) : ((Zenletia.Common.AST.Option<SclKeyword>)(Zenletia.Common.AST.Option<SclKeyword>.Empty)));
+            var Case = ((@case ?? tmplDefObjectDefCaseDefaultValue) == true ? ((Zenletia.Common.AST.Option<SclKeyword>)(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Case, comments))) : Option<SclKeyword>.Empty);
             var @object = Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Object, comments);
             return CreateTmplDefObjectDef(@case: Case, @object: @object, objectDef: objectDef);
         }
@@ -126,7 +126,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             // The extends keyword is optional here: it is included only if extends, or its class
             // default when extends is null, is true. TraitTemplateOptTraitTemplate below always
             // includes it.
-            var extendsKeyword = ((extends ?? traitTemplateOptTemplateBodyExtendsDefaultValue) == true ? ((Zenletia.Common.AST.Option<SclKeyword>)(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Extends, comments))) : ((Zenletia.Common.AST.Option<SclKeyword>)(Zenletia.Common.AST.Option<SclKeyword>.Empty)));
+            var extendsKeyword = ((extends ?? traitTemplateOptTemplateBodyExtendsDefaultValue) == true ? ((Zenletia.Common.AST.Option<SclKeyword>)(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Extends, comments))) : Option<SclKeyword>.Empty);
             templateBody = (templateBody ?? Instance.TemplateBody());
             return CreateTraitTemplateOptTemplateBody(extends: extendsKeyword, templateBody: templateBody);
         }
@@ -209,11 +209,11 @@ namespace Snowflake.SnowConvert.Scala.AST
             var lbrace = Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lbrace, comments);
             // Each optional newline is controlled by its own flag, falling back to its own
             // class-level default when the flag is null.
-            var NewLine = ((newLine ?? braceArgumentExprsNewLineDefaultValue) == true ? ((Zenletia.Common.AST.Option<SclPunctuator>)(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.NewLine, comments))) : ((Zenletia.Common.AST.Option<SclPunctuator>)(Zenletia.Common.AST.Option<SclPunctuator>.Empty)));
+            var NewLine = ((newLine ?? braceArgumentExprsNewLineDefaultValue) == true ? ((Zenletia.Common.AST.Option<SclPunctuator>)(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.NewLine, comments))) : Option<SclPunctuator>.Empty);
             // Null becomes an empty Option<SclExprs>, so the braces can enclose nothing. Each
             // newline flag is resolved on its own, so either newline can appear without the other.
             exprs = (exprs ?? (SclExprs)Zenletia.Common.AST.Option<SclExprs>.Empty);
-            var NewLine2 = ((newLine2 ?? braceArgumentExprsNewLine2DefaultValue) == true ? ((Zenletia.Common.AST.Option<SclPunctuator>)(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.NewLine, comments))) : ((Zenletia.Common.AST.Option<SclPunctuator>)(Zenletia.Common.AST.Option<SclPunctuator>.Empty)));
+            var NewLine2 = ((newLine2 ?? braceArgumentExprsNewLine2DefaultValue) == true ? ((Zenletia.Common.AST.Option<SclPunctuator>)(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.NewLine, comments))) : Option<SclPunctuator>.Empty);
             var rbrace = Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rbrace, comments);
             return CreateBraceArgumentExprs(lbrace: lbrace, newLine: NewLine, exprs: exprs, newLine2: NewLine2, rbrace: rbrace);
         }
@@ -457,7 +457,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             // Yield is emitted only when requested, explicitly or through
             // forExpr1YieldDefaultValue. Without it the node is a plain for loop, not a
             // for-comprehension.
-            var yieldKeyword = ((yield ?? forExpr1YieldDefaultValue) == true ? ((Zenletia.Common.AST.Option<SclKeyword>)(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Yield, comments))) : ((Zenletia.Common.AST.Option<SclKeyword>)(Zenletia.Common.AST.Option<SclKeyword>.Empty)));
+            var yieldKeyword = ((yield ?? forExpr1YieldDefaultValue) == true ? ((Zenletia.Common.AST.Option<SclKeyword>)(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Yield, comments))) : Option<SclKeyword>.Empty);
             return CreateForExpr1(@for: @for, enumeratorClause: enumeratorClause, @yield: yieldKeyword, expr: expr);
         }
         [ExcludeFromCodeCoverage]

@@ -30,7 +30,7 @@ this(MemberValidation(forSome, lbrace, existentialDcl, rbrace) ? forSome : null,
 string __Null_Argument_Member__;
 // Members are checked in declaration order, so only the first null one is named in the exception
 // even if several are missing.
-__Null_Argument_Member__ = (((object)forSome == null) ? "ForSome" : (((object)lbrace == null) ? "Lbrace" : (((object)existentialDcl == null) ? "ExistentialDcl" : (((object)rbrace == null) ? "Rbrace" : null))));
+__Null_Argument_Member__ = ((forSome == null) ? "ForSome" : ((lbrace == null) ? "Lbrace" : ((existentialDcl == null) ? "ExistentialDcl" : ((rbrace == null) ? "Rbrace" : null))));
 if (__Null_Argument_Member__ != null)
 {
 throw new global::System.ArgumentNullException(__Null_Argument_Member__,"SclExistentialClause must not contain null members.");
@@ -200,7 +200,7 @@ private Zenletia.Common.AST.SequenceBuilder<SclExistentialDcl, SclSemi> existent
 public Builder(SclExistentialClause origin = null) : 
 base(origin)
 {
-if ((object)origin != null)
+if (origin != null)
 {
 existentialDcl = origin.ExistentialDcl;
 }

@@ -143,10 +143,10 @@ namespace Snowflake.SnowConvert.Scala.AST
         {
             // Slot 0 is PostfixExpr and slot 1 is Ascription. This must stay in line with
             // SlotCount, which is 2.
-            if (((int)index == 0)) {
+            if ((index == 0)) {
                 return slot.Fill(this.PostfixExpr);
             }
-            if (((int)index == 1))
+            if ((index == 1))
             {
                 return slot.Fill(this.Ascription);
             }
@@ -245,7 +245,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                 where TNode : SclPostfixExpr
                 { postfixExpr.SetBuilder(builder, this); }
             public MemberProxy<SclPostfixExpr> GetPostfixExprSlot()
-                { return CreateMemberProxy(this, __b => ref ((Builder)__b).postfixExpr); }
+                { return CreateMemberProxy(this, __b => ref __b.postfixExpr); }
 
             public SclAscription Ascription
             {
@@ -268,7 +268,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                 where TNode : SclAscription
                 { ascription.SetBuilder(builder, this); }
             public MemberProxy<SclAscription> GetAscriptionSlot()
-                { return CreateMemberProxy(this, __b => ref ((Builder)__b).ascription); }
+                { return CreateMemberProxy(this, __b => ref __b.ascription); }
 
 
             /// <summary>

@@ -57,13 +57,13 @@ namespace Snowflake.SnowConvert.Scala.AST
             string memberName;
             // NewLines is checked first, so when both arguments are null the exception names
             // "NewLines".
-            if ((((object)(newLines)) == null))
+            if ((newLines == null))
             {
                 memberName = "NewLines";
             }
             else
             {
-                if ((((object)(expr)) == null))
+                if ((expr == null))
                 {
                     memberName = "Expr";
                 }
@@ -348,7 +348,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             {
                 // The member accessor is cached in a static the first time it is requested;
                 // concurrent first calls may each create one.
-                return BaseBuilder.CreateMemberProxy(this, ((BaseBuilder.MemberAccessor<global::Snowflake.SnowConvert.Scala.AST.SclExpr1, SclExprExpr1.Builder>)(SclExprExpr1.Builder.ExprAccessorCache.Accessor ?? (SclExprExpr1.Builder.ExprAccessorCache.Accessor = new BaseBuilder.MemberAccessor<global::Snowflake.SnowConvert.Scala.AST.SclExpr1, SclExprExpr1.Builder>(SclExprExpr1.Builder.ExprAccessorCache.Instance.GetExpr)))));
+                return BaseBuilder.CreateMemberProxy(this, SclExprExpr1.Builder.ExprAccessorCache.Accessor ?? (SclExprExpr1.Builder.ExprAccessorCache.Accessor = new BaseBuilder.MemberAccessor<global::Snowflake.SnowConvert.Scala.AST.SclExpr1, SclExprExpr1.Builder>(SclExprExpr1.Builder.ExprAccessorCache.Instance.GetExpr)));
             }
 
             protected override SclExprExpr1 BuildImpl()

@@ -33,7 +33,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         private static bool MemberValidation(SclGuard guard)
         {
             string memberName;
-            if ((((object)(guard)) == null))
+            if ((guard == null))
             {
                 memberName = "Guard";
             }
@@ -285,7 +285,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             
             public MemberProxy<SclGuard> GetGuardSlot()
             {
-                return BaseBuilder.CreateMemberProxy(this, ((BaseBuilder.MemberAccessor<global::Snowflake.SnowConvert.Scala.AST.SclGuard, SclGeneratorGuard.Builder>)(SclGeneratorGuard.Builder.GuardAccessorCache.Accessor ?? (SclGeneratorGuard.Builder.GuardAccessorCache.Accessor = new BaseBuilder.MemberAccessor<global::Snowflake.SnowConvert.Scala.AST.SclGuard, SclGeneratorGuard.Builder>(SclGeneratorGuard.Builder.GuardAccessorCache.Instance.GetGuard)))));
+                return BaseBuilder.CreateMemberProxy(this, SclGeneratorGuard.Builder.GuardAccessorCache.Accessor ?? (SclGeneratorGuard.Builder.GuardAccessorCache.Accessor = new BaseBuilder.MemberAccessor<global::Snowflake.SnowConvert.Scala.AST.SclGuard, SclGeneratorGuard.Builder>(SclGeneratorGuard.Builder.GuardAccessorCache.Instance.GetGuard)));
             }
 
             protected override SclGeneratorGuard BuildImpl()

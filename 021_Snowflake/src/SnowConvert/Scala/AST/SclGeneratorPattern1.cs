@@ -43,7 +43,7 @@ namespace Snowflake.SnowConvert.Scala.AST
     " name but firsts letter lowercased.")]
     [ExcludeFromCodeCoverage]
     internal SclGeneratorPattern1(SclSemi semi, SclPattern1 pattern1, SclOperator assign, SclExpr expr)
-    : this(MemberValidation(semi, pattern1, assign, expr) ? semi : (SclSemi)null, pattern1, assign, expr, 0)
+    : this(MemberValidation(semi, pattern1, assign, expr) ? semi : null, pattern1, assign, expr, 0)
     {
     }
 
@@ -86,7 +86,7 @@ namespace Snowflake.SnowConvert.Scala.AST
     " type names with the same name but firsts letter lowercased.")]
     [ExcludeFromCodeCoverage]
     internal SclGeneratorPattern1(SclSemi semi, SclPattern1 pattern1, SclOperator assign, SclExpr expr, ref LocationInfo locationInfo)
-    : this(ref locationInfo, MemberValidation(semi, pattern1, assign, expr) ? semi : (SclSemi)null, pattern1, assign, expr)
+    : this(ref locationInfo, MemberValidation(semi, pattern1, assign, expr) ? semi : null, pattern1, assign, expr)
     {
     }
 

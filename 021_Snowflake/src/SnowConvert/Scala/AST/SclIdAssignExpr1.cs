@@ -38,7 +38,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                     id == null ? "Id" :
                     assign == null ? "Assign" :
                     expr == null ? "Expr" :
-                    (string)null;
+                    null;
             if (pn != null)
             {
                 throw new ArgumentNullException(pn, "SclIdAssignExpr1 must not contain null members.");

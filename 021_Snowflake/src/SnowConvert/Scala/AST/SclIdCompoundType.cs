@@ -21,7 +21,7 @@ this(MemberValidation(id, compoundType) ? id : null, compoundType, 0)
 {
 string __Null_Argument_Member__;
 // Id is checked first, so when both are null the exception names Id.
-__Null_Argument_Member__ = (((object)id == null) ? "Id" : (((object)compoundType == null) ? "CompoundType" : null));
+__Null_Argument_Member__ = ((id == null) ? "Id" : ((compoundType == null) ? "CompoundType" : null));
 if (__Null_Argument_Member__ != null)
 {
 throw new global::System.ArgumentNullException(__Null_Argument_Member__,"SclIdCompoundType must not contain null members.");
@@ -129,7 +129,7 @@ private const long uniqueKey = 637643535326683441;
 {
 SclIdCompoundType copy;
 // A null argument means "keep the current member", so Copy can never clear a member.
-copy = SclEmit.Instance.CreateIdCompoundType((((object)id == null)) ? this.Id : id, compoundType ?? this.CompoundType);
+copy = SclEmit.Instance.CreateIdCompoundType(((id == null)) ? this.Id : id, compoundType ?? this.CompoundType);
 TrackCopy(copy, trackerTokenSource);
 return copy;
 }
@@ -173,7 +173,7 @@ private Zenletia.Common.AST.BaseBuilder.Member<SclCompoundType> compoundType;
 public Builder(SclIdCompoundType origin = null) : 
 base(origin)
 {
-if ((object)origin != null)
+if (origin != null)
 {
 id = origin.Id;
 compoundType.Value = origin.CompoundType;

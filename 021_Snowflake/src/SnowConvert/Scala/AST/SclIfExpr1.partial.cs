@@ -255,7 +255,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                 get => conditionExpr.Value;
                 // The setter rejects null because the node requires a condition; the else setter
                 // below allows null.
-                set => conditionExpr.SetValue((SclExpr)(value ?? throw new System.ArgumentNullException("value", "ConditionExpr value can't be null.")), this);
+                set => conditionExpr.SetValue(value ?? throw new System.ArgumentNullException("value", "ConditionExpr value can't be null."), this);
             }
             public TBuilder GetConditionExprBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
                 where TNode : SclExpr where TBuilder : BaseBuilder, IAstBuilder<TNode> => ((BaseBuilder.IBaseBuilder)this).GetBuilder<SclExpr, TNode, TBuilder>(factory, ref conditionExpr);
@@ -271,7 +271,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             public new SclExpr ThenExpr
             {
                 get => thenExpr.Value;
-                set => thenExpr.SetValue((SclExpr)(value ?? throw new System.ArgumentNullException("value", "ThenExpr value can't be null.")), this);
+                set => thenExpr.SetValue(value ?? throw new System.ArgumentNullException("value", "ThenExpr value can't be null."), this);
             }
             public TBuilder GetThenExprBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
                 where TNode : SclExpr where TBuilder : BaseBuilder, IAstBuilder<TNode> => ((BaseBuilder.IBaseBuilder)this).GetBuilder<SclExpr, TNode, TBuilder>(factory, ref thenExpr);

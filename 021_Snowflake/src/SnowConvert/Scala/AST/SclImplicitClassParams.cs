@@ -52,7 +52,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             @implicit == null ? "Implicit" :
             classParams == null ? "ClassParams" :
             rpar == null ? "Rpar" :
-            (string)null;
+            null;
          // Throwing here, inside the argument list of the chained constructor call, rejects null
          // members before any base constructor runs.
          if (nullMember != null)

@@ -22,7 +22,7 @@ this(MemberValidation(compoundType, idCompoundType) ? compoundType : null, idCom
 string __Null_Argument_Member__;
 // The sequence reference itself must be non-null; this check says nothing about whether an empty
 // sequence is allowed.
-__Null_Argument_Member__ = (((object)compoundType == null) ? "CompoundType" : (((object)idCompoundType == null) ? "IdCompoundType" : null));
+__Null_Argument_Member__ = ((compoundType == null) ? "CompoundType" : ((idCompoundType == null) ? "IdCompoundType" : null));
 if (__Null_Argument_Member__ != null)
 {
 throw new global::System.ArgumentNullException(__Null_Argument_Member__,"SclInfixType must not contain null members.");
@@ -185,7 +185,7 @@ private Zenletia.Common.AST.SequenceBuilder<SclIdCompoundType> idCompoundTypeBui
 public Builder(SclInfixType origin = null) : 
 base(origin)
 {
-if ((object)origin != null)
+if (origin != null)
 {
 compoundType.Value = origin.CompoundType;
 idCompoundType = origin.IdCompoundType;

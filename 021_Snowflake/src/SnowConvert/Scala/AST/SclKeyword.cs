@@ -28,7 +28,7 @@ public static class KeywordExt
 	{
 		// Fails type initialization if the array length differs from the highest Keyword value
 		// plus one, catching a word added to one side only.
-		if (values.Length != (int)Enum.GetValues(typeof(Keyword)).Cast<Int32>().Max() + 1)
+		if (values.Length != Enum.GetValues(typeof(Keyword)).Cast<Int32>().Max() + 1)
 			throw new InvalidOperationException("Keyword is not consistent.");
 		var hs = new HashSet<string>();
 		foreach (var v in values)

@@ -44,7 +44,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SclKeyword @Override) {
             // Only null is rejected; which keyword text the token holds is not checked here.
-            string message = ((object)@Override == null) ? "Override" : null;
+            string message = (@Override == null) ? "Override" : null;
             if (message != null) { throw new ArgumentNullException(message, "SclModifierOverride must not contain null members."); }
             return true;
         }

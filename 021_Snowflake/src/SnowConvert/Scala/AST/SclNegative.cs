@@ -40,7 +40,7 @@ namespace Snowflake.SnowConvert.Scala.AST
     private static bool MemberValidation(SclOperator @operator, SclSimpleExprBase expr)
     {
       // Operator is checked before Expr, so when both are null the exception names "Operator".
-      string argName = ( (object)@operator == null)?"Operator":( (object)expr == null)?"Expr":default(string);
+      string argName = (@operator == null)?"Operator":(expr == null)?"Expr":default(string);
       if ((argName != default(string)))
       {
         throw new System.ArgumentNullException(argName, "SclNegative must not contain null members.");
@@ -233,7 +233,7 @@ namespace Snowflake.SnowConvert.Scala.AST
               base(origin)
       {
         // With no origin the operand starts unset, and BuildImpl reports it as a missing member.
-        if (((object)origin != null))
+        if ((origin != null))
         {
           this.expr.Value = origin.Expr;
         }

@@ -204,7 +204,7 @@ public class SclTraitTemplate : SclCompound
             // overload that takes no location info.
             return new SclTraitTemplate(
                 Zenletia.Common.AST.Option<SclEarlyDefs>.Read(ctx),
-                (SclTraitParents)(object)ctx.Read(),
+                (SclTraitParents)ctx.Read(),
                 Zenletia.Common.AST.Option<SclTemplateBody>.Read(ctx),
                 0);
         }

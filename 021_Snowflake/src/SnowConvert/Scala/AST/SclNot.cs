@@ -40,7 +40,7 @@ namespace Snowflake.SnowConvert.Scala.AST
     private static bool MemberValidation(SclOperator @operator, SclSimpleExprBase expr)
     {
       // Operator is tested first, so when both are null the exception names "Operator".
-      string argName = ( (object)@operator == null)?"Operator":( (object)expr == null)?"Expr":default(string);
+      string argName = (@operator == null)?"Operator":(expr == null)?"Expr":default(string);
       if ((argName != default(string)))
       {
         throw new System.ArgumentNullException(argName, "SclNot must not contain null members.");
@@ -221,7 +221,7 @@ namespace Snowflake.SnowConvert.Scala.AST
       {
         // Without an origin the operand stays unset until assigned, otherwise building fails as a
         // missing member.
-        if (((object)origin != null))
+        if ((origin != null))
         {
           this.expr.Value = origin.Expr;
         }

@@ -84,7 +84,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         protected SclNotebook(PlainAtom node) : base(node) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)SclConstants.Notebook; } }
+        protected override int AstType { get { return SclConstants.Notebook; } }
 
         /// <summary>
         /// Slot 0 is the only slot and must agree with SlotCount.
@@ -190,7 +190,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
             public override int TypeId
             {
-                get { return (int)SclConstants.Notebook; }
+                get { return SclConstants.Notebook; }
             }
 
             public SclUnit Unit

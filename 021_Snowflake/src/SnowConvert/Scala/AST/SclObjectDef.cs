@@ -83,7 +83,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         protected SclObjectDef(PlainAtom node) : base(node) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)SclConstants.ObjectDef; } }
+        protected override int AstType { get { return SclConstants.ObjectDef; } }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)
@@ -190,7 +190,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
             public override int TypeId
             {
-                get { return (int)SclConstants.ObjectDef; }
+                get { return SclConstants.ObjectDef; }
             }
 
             public SclIdent Id

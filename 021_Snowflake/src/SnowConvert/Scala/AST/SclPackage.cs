@@ -80,7 +80,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         protected SclPackage(PlainAtom node) : base(node) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)SclConstants.Package; } }
+        protected override int AstType { get { return SclConstants.Package; } }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)
@@ -191,7 +191,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
             public override int TypeId
             {
-                get { return (int)SclConstants.Package; }
+                get { return SclConstants.Package; }
             }
 
             public SclQualId Id

@@ -54,7 +54,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         {
             var message =
             ReferenceEquals(paths, null) ? "Paths" :
-            (string)null;
+            null;
             if (message != null)
                 throw new ArgumentNullException(message, "SclPath must not contain null members.");
             return true;

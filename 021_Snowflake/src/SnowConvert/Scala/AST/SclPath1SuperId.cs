@@ -46,7 +46,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             ReferenceEquals(super, null) ? "Super" :
             ReferenceEquals(dot, null) ? "Dot" :
             ReferenceEquals(id, null) ? "Id" :
-            (string)null;
+            null;
             if (message != null)
                 throw new ArgumentNullException(message, "SclPath1SuperId must not contain null members.");
             return true;

@@ -28,7 +28,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         {
             var message =
             ReferenceEquals(@this, null) ? "This" :
-            (string)null;
+            null;
             if (message != null)
                 throw new ArgumentNullException(message, "SclPath1This must not contain null members.");
             return true;

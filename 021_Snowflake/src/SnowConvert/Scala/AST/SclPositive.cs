@@ -40,7 +40,7 @@ namespace Snowflake.SnowConvert.Scala.AST
     private static bool MemberValidation(SclOperator @operator, SclSimpleExprBase expr)
     {
       // Operator is tested before Expr; when both are null, "Operator" is the name reported.
-      string argName = ( (object)@operator == null)?"Operator":( (object)expr == null)?"Expr":default(string);
+      string argName = (@operator == null)?"Operator":(expr == null)?"Expr":default(string);
       if ((argName != default(string)))
       {
         throw new System.ArgumentNullException(argName, "SclPositive must not contain null members.");
@@ -225,7 +225,7 @@ namespace Snowflake.SnowConvert.Scala.AST
       {
         // A builder with no origin starts without an operand; building it as is raises a
         // missing-member error.
-        if (((object)origin != null))
+        if ((origin != null))
         {
           this.expr.Value = origin.Expr;
         }

@@ -13,7 +13,7 @@ public static class PunctuatorExt
 {
 	private static string[] Check(string[] values)
 	{
-		if (values.Length != (int)Enum.GetValues(typeof(Punctuator)).Cast<Int32>().Max() + 1)
+		if (values.Length != Enum.GetValues(typeof(Punctuator)).Cast<Int32>().Max() + 1)
 			throw new InvalidOperationException("Punctuator is not consistent.");
 		return values;
 	}

@@ -187,7 +187,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             // In @implicit, null keeps the current Implicit, true inserts the implicit keyword,
             // and false clears it. Colon and RightArrow are always taken from this node and cannot
             // be overridden through Copy.
-            var node = SclEmit.Instance.CreateResultExprBlockCompoundTypeId(@implicit == null ? Implicit : (@implicit == true ? (AST.Option<SclKeyword>)(SclKeyword)Keyword.Implicit : (AST.Option<SclKeyword>)AST.Option.Empty), id == null ? Id : id, Colon, compoundType ?? (SclCompoundType)CompoundType, RightArrow, block ?? (SclBlock)Block);
+            var node = SclEmit.Instance.CreateResultExprBlockCompoundTypeId(@implicit == null ? Implicit : (@implicit == true ? (AST.Option<SclKeyword>)(SclKeyword)Keyword.Implicit : (AST.Option<SclKeyword>)AST.Option.Empty), id == null ? Id : id, Colon, compoundType ?? CompoundType, RightArrow, block ?? Block);
             TrackCopy(node, trackerTokenSource);
             return node;
         }

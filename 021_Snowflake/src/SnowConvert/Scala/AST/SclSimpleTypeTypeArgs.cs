@@ -428,7 +428,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             {
                 // Convenience overload that uses the default TypeArgs factory; SympleType has no
                 // such overload.
-                return this.GetTypeArgsBuilder((IBuilderFactory<SclTypeArgs, SclTypeArgs.Builder>)SclTypeArgs.Factory);
+                return this.GetTypeArgsBuilder(SclTypeArgs.Factory);
             }
 
             /// <summary>

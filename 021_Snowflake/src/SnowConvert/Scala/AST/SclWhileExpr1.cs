@@ -206,7 +206,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             // never clear a member.
             var copy = Snowflake.SnowConvert.Scala.AST.SclEmit.Instance.CreateWhileExpr1(@While, Lpar, conditionExpr ?? this.ConditionExpr, Rpar, expr ?? this.Expr);
             // Links the copy to this node so later passes can trace it back to its source.
-            this.TrackCopy((Zenletia.Common.AST.Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
         /// <summary>

@@ -186,9 +186,9 @@ namespace Snowflake.SnowConvert.Scala.AST
             /// </summary>
             protected override void WriteChildren(SclSimpleTypeId node, SerializerContext ctx)
             {
-                ctx.Write((SclSimpleType)node.SympleType);
-                ctx.Write((SclPunctuator)node.Numsign);
-                ctx.Write((SclIdent)node.Id);
+                ctx.Write(node.SympleType);
+                ctx.Write(node.Numsign);
+                ctx.Write(node.Id);
             }
 
             protected override SclSimpleTypeId CreateObject(SerializerContext ctx)
@@ -410,9 +410,9 @@ namespace Snowflake.SnowConvert.Scala.AST
             /// </summary>
             protected override void WriteChildren(SclSimpleTypePathType node, SerializerContext ctx)
             {
-                ctx.Write((SclPath)node.Path);
-                ctx.Write((SclPunctuator)node.Dot);
-                ctx.Write((SclKeyword)node.Type);
+                ctx.Write(node.Path);
+                ctx.Write(node.Dot);
+                ctx.Write(node.Type);
             }
 
             protected override SclSimpleTypePathType CreateObject(SerializerContext ctx)
@@ -610,7 +610,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
             protected override void WriteChildren(SclSimpleTypeStableId node, SerializerContext ctx)
             {
-                ctx.Write((SclStableId)node.StableId);
+                ctx.Write(node.StableId);
             }
 
             protected override SclSimpleTypeStableId CreateObject(SerializerContext ctx)

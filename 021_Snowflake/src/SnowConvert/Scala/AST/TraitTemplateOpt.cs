@@ -34,7 +34,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         {
             // Only the template body is checked; an empty Extends option is a valid state and is
             // never reported as missing.
-            string missingMember = (object)templateBody == null ? "TemplateBody" : null;
+            string missingMember = templateBody == null ? "TemplateBody" : null;
             if (missingMember != null)
             {
                 throw new ArgumentNullException(missingMember, "SclTraitTemplateOptTemplateBody must not contain null members.");
@@ -215,7 +215,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
             public Builder(SclTraitTemplateOptTemplateBody origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     // When the origin has no keyword, the field stays null instead of false, so
                     // building from the origin keeps that state by leaving it unchanged.
@@ -286,7 +286,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
             protected override SclTraitTemplateOptTemplateBody BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     // With an origin, a pending child builder wins over the stored value, and the
                     // copy keeps tracking through CopyTrackerToken.
@@ -351,7 +351,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         {
             // Extends is checked first, so when both members are null the reported name is
             // "Extends".
-            string missingMember = (object)extends == null ? "Extends" : (object)traitTemplate == null ? "TraitTemplate" : null;
+            string missingMember = extends == null ? "Extends" : traitTemplate == null ? "TraitTemplate" : null;
             if (missingMember != null)
             {
                 throw new ArgumentNullException(missingMember, "SclTraitTemplateOptTraitTemplate must not contain null members.");
@@ -511,7 +511,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
             public Builder(SclTraitTemplateOptTraitTemplate origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     traitTemplate.Value = origin.TraitTemplate;
                 }
@@ -561,7 +561,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
             protected override SclTraitTemplateOptTraitTemplate BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     return Origin.Copy(((IBuilder<SclTraitTemplate>)traitTemplate.Builder)?.Build() ?? traitTemplate.Value, CopyTrackerToken);
                 }

@@ -39,7 +39,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				// option never matches a modifier that has no qualifier.
 				if (real_compound.AccessQualifier.HasValue && AccessQualifierPropMatcher.Specified)
 				{
-					tmp_res = AccessQualifierPropMatcher.Matcher.MatchCompound(((ICompound)(real_compound.AccessQualifier.Value)));
+					tmp_res = AccessQualifierPropMatcher.Matcher.MatchCompound(real_compound.AccessQualifier.Value);
 				}
 				else if (!real_compound.AccessQualifier.HasValue && !AccessQualifierPropMatcher.Specified)
 				{
@@ -75,7 +75,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					// empty, which is how the multi-match form reports failure.
 					if (real_compound.AccessQualifier.HasValue && AccessQualifierPropMatcher.Specified)
 					{
-						tmp_it = AccessQualifierPropMatcher.Matcher.MultiMatchCompound(((ICompound)(real_compound.AccessQualifier.Value)),tmp_res,ctxt);
+						tmp_it = AccessQualifierPropMatcher.Matcher.MultiMatchCompound(real_compound.AccessQualifier.Value, tmp_res,ctxt);
 					}
 					else if (!real_compound.AccessQualifier.HasValue && !AccessQualifierPropMatcher.Specified)
 					{
@@ -141,7 +141,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				// succeeds, and any other combination fails.
 				if (real_compound.AccessQualifier.HasValue && AccessQualifierPropMatcher.Specified)
 				{
-					tmp_res = AccessQualifierPropMatcher.Matcher.MatchCompound(((ICompound)(real_compound.AccessQualifier.Value)));
+					tmp_res = AccessQualifierPropMatcher.Matcher.MatchCompound(real_compound.AccessQualifier.Value);
 				}
 				else if (!real_compound.AccessQualifier.HasValue && !AccessQualifierPropMatcher.Specified)
 				{
@@ -169,7 +169,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					// A presence mismatch ends the sequence with no results.
 					if (real_compound.AccessQualifier.HasValue && AccessQualifierPropMatcher.Specified)
 					{
-						tmp_it = AccessQualifierPropMatcher.Matcher.MultiMatchCompound(((ICompound)(real_compound.AccessQualifier.Value)),tmp_res,ctxt);
+						tmp_it = AccessQualifierPropMatcher.Matcher.MultiMatchCompound(real_compound.AccessQualifier.Value, tmp_res,ctxt);
 					}
 					else if (!real_compound.AccessQualifier.HasValue && !AccessQualifierPropMatcher.Specified)
 					{
@@ -241,7 +241,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					SclAccessQualifierId real_compound = ((SclAccessQualifierId)(compound));
 					// Each binding produced by the Id matcher is yielded directly, because this
 					// node has no other property to constrain.
-					foreach (IMatchResult tmp_2 in IdPropMatcher.MultiMatchAtom(((Atom)(real_compound.Id)),tmp_res,ctxt))
+					foreach (IMatchResult tmp_2 in IdPropMatcher.MultiMatchAtom(real_compound.Id, tmp_res,ctxt))
 					{
 						tmp_res = tmp_2;
 						yield return tmp_res;
@@ -338,7 +338,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				IMatchResult result = new MatchResult(true);
 				// Id is checked before ColonType, so a failing Id returns its own result and
 				// ColonType is never inspected.
-				IMatchResult tmp_res = IdPropMatcher.MatchAtom(((Atom)(real_compound.Id)));
+				IMatchResult tmp_res = IdPropMatcher.MatchAtom(real_compound.Id);
 				if (!tmp_res.Success)
 				{
 					return tmp_res;
@@ -348,7 +348,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				// binding that has no type annotation.
 				if (real_compound.ColonType.HasValue && ColonTypePropMatcher.Specified)
 				{
-					tmp_res = ColonTypePropMatcher.Matcher.MatchCompound(((ICompound)(real_compound.ColonType.Value)));
+					tmp_res = ColonTypePropMatcher.Matcher.MatchCompound(real_compound.ColonType.Value);
 				}
 				else if (!real_compound.ColonType.HasValue && !ColonTypePropMatcher.Specified)
 				{
@@ -374,7 +374,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					SclBindingId real_compound = ((SclBindingId)(compound));
 					// This enumerates the Id bindings first, and then for each one the ColonType
 					// bindings that extend it. The total is the product of the two counts.
-					foreach (IMatchResult tmp_2 in IdPropMatcher.MultiMatchAtom(((Atom)(real_compound.Id)),tmp_res,ctxt))
+					foreach (IMatchResult tmp_2 in IdPropMatcher.MultiMatchAtom(real_compound.Id, tmp_res,ctxt))
 					{
 						tmp_res = tmp_2;
 						// tmp_res holds the current Id binding here, so the ColonType matcher
@@ -382,7 +382,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 						IEnumerable<IMatchResult> tmp_it;
 						if (real_compound.ColonType.HasValue && ColonTypePropMatcher.Specified)
 						{
-							tmp_it = ColonTypePropMatcher.Matcher.MultiMatchCompound(((ICompound)(real_compound.ColonType.Value)),tmp_res,ctxt);
+							tmp_it = ColonTypePropMatcher.Matcher.MultiMatchCompound(real_compound.ColonType.Value, tmp_res,ctxt);
 						}
 						else if (!real_compound.ColonType.HasValue && !ColonTypePropMatcher.Specified)
 						{
@@ -451,7 +451,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				// and otherwise the match fails.
 				if (real_compound.ColonType.HasValue && ColonTypePropMatcher.Specified)
 				{
-					tmp_res = ColonTypePropMatcher.Matcher.MatchCompound(((ICompound)(real_compound.ColonType.Value)));
+					tmp_res = ColonTypePropMatcher.Matcher.MatchCompound(real_compound.ColonType.Value);
 				}
 				else if (!real_compound.ColonType.HasValue && !ColonTypePropMatcher.Specified)
 				{
@@ -479,7 +479,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					// A presence mismatch yields nothing, in the same way that Match returns Fail.
 					if (real_compound.ColonType.HasValue && ColonTypePropMatcher.Specified)
 					{
-						tmp_it = ColonTypePropMatcher.Matcher.MultiMatchCompound(((ICompound)(real_compound.ColonType.Value)),tmp_res,ctxt);
+						tmp_it = ColonTypePropMatcher.Matcher.MultiMatchCompound(real_compound.ColonType.Value, tmp_res,ctxt);
 					}
 					else if (!real_compound.ColonType.HasValue && !ColonTypePropMatcher.Specified)
 					{
@@ -534,7 +534,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				IMatchResult result = new MatchResult(true);
 				// The Id matcher's result is combined only on success, and a failure is returned
 				// as it stands.
-				IMatchResult tmp_res = IdPropMatcher.MatchAtom(((Atom)(real_compound.Id)));
+				IMatchResult tmp_res = IdPropMatcher.MatchAtom(real_compound.Id);
 				if (!tmp_res.Success)
 				{
 					return tmp_res;
@@ -550,7 +550,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				{
 					SclImportSelectorId real_compound = ((SclImportSelectorId)(compound));
 					// Each Id binding is passed straight through as a result.
-					foreach (IMatchResult tmp_2 in IdPropMatcher.MultiMatchAtom(((Atom)(real_compound.Id)),tmp_res,ctxt))
+					foreach (IMatchResult tmp_2 in IdPropMatcher.MultiMatchAtom(real_compound.Id, tmp_res,ctxt))
 					{
 						tmp_res = tmp_2;
 						yield return tmp_res;
@@ -598,7 +598,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				SclImportSelectorLambdaId real_compound = ((SclImportSelectorLambdaId)(compound));
 				IMatchResult result = new MatchResult(true);
 				// Id is tested before Id2, so Id2 is skipped once Id fails.
-				IMatchResult tmp_res = IdPropMatcher.MatchAtom(((Atom)(real_compound.Id)));
+				IMatchResult tmp_res = IdPropMatcher.MatchAtom(real_compound.Id);
 				if (!tmp_res.Success)
 				{
 					return tmp_res;
@@ -606,7 +606,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				 result = result.Combine(tmp_res);
 				// tmp_res is reused for Id2. The Id result is already kept in result, so
 				// overwriting it loses nothing.
-				tmp_res = Id2PropMatcher.MatchAtom(((Atom)(real_compound.Id2)));
+				tmp_res = Id2PropMatcher.MatchAtom(real_compound.Id2);
 				if (!tmp_res.Success)
 				{
 					return tmp_res;
@@ -623,10 +623,10 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					SclImportSelectorLambdaId real_compound = ((SclImportSelectorLambdaId)(compound));
 					// This is a nested enumeration. For example, 2 Id bindings with 3 Id2 bindings
 					// each give 6 results, and Id2 always starts from the current Id binding.
-					foreach (IMatchResult tmp_2 in IdPropMatcher.MultiMatchAtom(((Atom)(real_compound.Id)),tmp_res,ctxt))
+					foreach (IMatchResult tmp_2 in IdPropMatcher.MultiMatchAtom(real_compound.Id, tmp_res,ctxt))
 					{
 						tmp_res = tmp_2;
-						foreach (IMatchResult tmp_3 in Id2PropMatcher.MultiMatchAtom(((Atom)(real_compound.Id2)),tmp_res,ctxt))
+						foreach (IMatchResult tmp_3 in Id2PropMatcher.MultiMatchAtom(real_compound.Id2, tmp_res,ctxt))
 						{
 							tmp_res = tmp_3;
 							yield return tmp_res;
@@ -676,7 +676,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				}
 				SclImportSelectorLambdaUnderscore real_compound = ((SclImportSelectorLambdaUnderscore)(compound));
 				IMatchResult result = new MatchResult(true);
-				IMatchResult tmp_res = IdPropMatcher.MatchAtom(((Atom)(real_compound.Id)));
+				IMatchResult tmp_res = IdPropMatcher.MatchAtom(real_compound.Id);
 				if (!tmp_res.Success)
 				{
 					return tmp_res;
@@ -692,7 +692,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				{
 					SclImportSelectorLambdaUnderscore real_compound = ((SclImportSelectorLambdaUnderscore)(compound));
 					// Every Id binding is yielded, extended from currBs.
-					foreach (IMatchResult tmp_2 in IdPropMatcher.MultiMatchAtom(((Atom)(real_compound.Id)),tmp_res,ctxt))
+					foreach (IMatchResult tmp_2 in IdPropMatcher.MultiMatchAtom(real_compound.Id, tmp_res,ctxt))
 					{
 						tmp_res = tmp_2;
 						yield return tmp_res;
@@ -808,13 +808,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					SclImportExprId real_compound = ((SclImportExprId)(compound));
 					// Outer loop over StableId bindings, with an inner loop over Id bindings that
 					// extend each one. The loop order fixes the order of the yielded results.
-					foreach (IMatchResult tmp_2 in StableIdPropMatcher.MultiMatchCompound(((ICompound)(real_compound.StableId)),tmp_res,ctxt))
+					foreach (IMatchResult tmp_2 in StableIdPropMatcher.MultiMatchCompound(real_compound.StableId, tmp_res,ctxt))
 					{
 						tmp_res = tmp_2;
 						// tmp_res was just set to the StableId binding, so the Id matcher builds
 						// on it. Moving that assignment below this call would lose the StableId
 						// bindings.
-						foreach (IMatchResult tmp_3 in IdPropMatcher.MultiMatchAtom(((Atom)(real_compound.Id)),tmp_res,ctxt))
+						foreach (IMatchResult tmp_3 in IdPropMatcher.MultiMatchAtom(real_compound.Id, tmp_res,ctxt))
 						{
 							tmp_res = tmp_3;
 							yield return tmp_res;

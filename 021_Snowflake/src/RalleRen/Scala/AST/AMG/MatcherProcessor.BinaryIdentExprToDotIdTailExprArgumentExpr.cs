@@ -22,13 +22,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				if(compound is SclBinaryIdentExpr) {
 					var node = ((SclBinaryIdentExpr)compound);
 				
-						foreach (var bs1 in LeftPropMatcher.MultiMatchCompound(((ICompound)node.Left), bs, ctxt))
+						foreach (var bs1 in LeftPropMatcher.MultiMatchCompound(node.Left, bs, ctxt))
 						{
 							// bs is reassigned to the current candidate so the next property's
 							// matcher extends these bindings rather than the caller's starting
 							// set.
 							bs = bs1;
-							foreach (var bs2 in IdentPropMatcher.MultiMatchAtom(((Atom)node.Ident), bs, ctxt))
+							foreach (var bs2 in IdentPropMatcher.MultiMatchAtom(node.Ident, bs, ctxt))
 							{
 								bs = bs2;
 								IEnumerable<IMatchResult> references;
@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 								// against it, absent with unspecified passes unchanged, and any
 								// mismatch ends this candidate with no results.
 								if ((node.TypeArgs.HasValue && TypeArgsPropMatcher.Specified)) {
-									references = TypeArgsPropMatcher.Matcher.MultiMatchCompound(((ICompound)node.TypeArgs.Value), bs, ctxt); 
+									references = TypeArgsPropMatcher.Matcher.MultiMatchCompound(node.TypeArgs.Value, bs, ctxt); 
 								} else if ((!node.TypeArgs.HasValue && !TypeArgsPropMatcher.Specified)) {
 									// An absent value with an unspecified matcher adds no
 									// bindings, so the bindings gathered so far pass through as
@@ -55,7 +55,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 								foreach (var bs3 in references)
 								{
 									bs = bs3;
-									foreach (var bs4 in RightPropMatcher.MultiMatchCompound(((ICompound)node.Right), bs, ctxt))
+									foreach (var bs4 in RightPropMatcher.MultiMatchCompound(node.Right, bs, ctxt))
 									{
 										bs = bs4;
 										yield return bs;
@@ -133,7 +133,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 						// Same presence rule as in the multi-match: both present or both absent
 						// succeeds, anything else fails.
 						if ((node.Block.HasValue && BlockPropMatcher.Specified)) {
-							result2 = BlockPropMatcher.Matcher.MatchCompound(((ICompound)node.Block.Value)); 
+							result2 = BlockPropMatcher.Matcher.MatchCompound(node.Block.Value); 
 						} else if ((!node.Block.HasValue && !BlockPropMatcher.Specified)) {
 							result2 = new MatchResult(true); 
 						} else {
@@ -161,7 +161,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 						// A presence mismatch yields no results at all; an absent Block with an
 						// unspecified matcher yields the incoming bindings once.
 						if ((node.Block.HasValue && BlockPropMatcher.Specified)) {
-							references = BlockPropMatcher.Matcher.MultiMatchCompound(((ICompound)node.Block.Value), bs, ctxt); 
+							references = BlockPropMatcher.Matcher.MultiMatchCompound(node.Block.Value, bs, ctxt); 
 						} else if ((!node.Block.HasValue && !BlockPropMatcher.Specified)) {
 							references = MatchResult.SingleElementSequence(bs);
 						} else {
@@ -211,7 +211,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					IMatchResult result = new MatchResult(true);
 					IMatchResult result2; 
 					{
-						result2 = BlockPropMatcher.MatchCompound(((ICompound)node.Block)); 
+						result2 = BlockPropMatcher.MatchCompound(node.Block); 
 						
 						if (!result2.Success)
 							return result2;
@@ -230,7 +230,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				if(compound is SclBlockExprBlockForLambda) {
 					var node = ((SclBlockExprBlockForLambda)compound);
 				
-						foreach (var bs1 in BlockPropMatcher.MultiMatchCompound(((ICompound)node.Block), bs, ctxt))
+						foreach (var bs1 in BlockPropMatcher.MultiMatchCompound(node.Block, bs, ctxt))
 						{
 							bs = bs1;
 							yield return bs;
@@ -273,7 +273,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					IMatchResult result = new MatchResult(true);
 					IMatchResult result2; 
 					{
-						result2 = CaseClausesPropMatcher.MatchCompound(((ICompound)node.CaseClauses)); 
+						result2 = CaseClausesPropMatcher.MatchCompound(node.CaseClauses); 
 						
 						if (!result2.Success)
 							return result2;
@@ -292,7 +292,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				if(compound is SclBlockExprCaseClause) {
 					var node = ((SclBlockExprCaseClause)compound);
 				
-						foreach (var bs1 in CaseClausesPropMatcher.MultiMatchCompound(((ICompound)node.CaseClauses), bs, ctxt))
+						foreach (var bs1 in CaseClausesPropMatcher.MultiMatchCompound(node.CaseClauses, bs, ctxt))
 						{
 							bs = bs1;
 							yield return bs;
@@ -342,7 +342,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					{
 						// Sequence matchers take a start index; 0 means the pattern is applied
 						// from the first annotation.
-						result2 = AnnotationsPropMatcher.Match(0, ((ISequence<SclAnnotation>)node.Annotations)); 
+						result2 = AnnotationsPropMatcher.Match(0, node.Annotations); 
 						
 						if (!result2.Success)
 							return result2;
@@ -354,7 +354,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 						// value and the sub-matcher exist, passed when neither does, failed
 						// otherwise.
 						if ((node.ImplicitOrLazy.HasValue && ImplicitOrLazyPropMatcher.Specified)) {
-							result2 = ImplicitOrLazyPropMatcher.Matcher.MatchAtom(((Atom)node.ImplicitOrLazy.Value)); 
+							result2 = ImplicitOrLazyPropMatcher.Matcher.MatchAtom(node.ImplicitOrLazy.Value); 
 						} else if ((!node.ImplicitOrLazy.HasValue && !ImplicitOrLazyPropMatcher.Specified)) {
 							result2 = new MatchResult(true); 
 						} else {
@@ -367,7 +367,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					}
 
 					{
-						result2 = DefPropMatcher.MatchCompound(((ICompound)node.Def)); 
+						result2 = DefPropMatcher.MatchCompound(node.Def); 
 						
 						if (!result2.Success)
 							return result2;
@@ -391,12 +391,12 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				if(compound is SclBlockStatDef) {
 					var node = ((SclBlockStatDef)compound);
 				
-						foreach (var bs1 in AnnotationsPropMatcher.MultiMatch(0, ((ISequence<SclAnnotation>)node.Annotations), bs, ctxt))
+						foreach (var bs1 in AnnotationsPropMatcher.MultiMatch(0, node.Annotations, bs, ctxt))
 						{
 							bs = bs1;
 							IEnumerable<IMatchResult> references1;
 							if ((node.ImplicitOrLazy.HasValue && ImplicitOrLazyPropMatcher.Specified)) {
-								references1 = ImplicitOrLazyPropMatcher.Matcher.MultiMatchAtom(((Atom)node.ImplicitOrLazy.Value), bs, ctxt); 
+								references1 = ImplicitOrLazyPropMatcher.Matcher.MultiMatchAtom(node.ImplicitOrLazy.Value, bs, ctxt); 
 							} else if ((!node.ImplicitOrLazy.HasValue && !ImplicitOrLazyPropMatcher.Specified)) {
 								references1 = MatchResult.SingleElementSequence(bs);
 							} else {
@@ -408,7 +408,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 							foreach (var bs2 in references1)
 							{
 								bs = bs2;
-								foreach (var bs3 in DefPropMatcher.MultiMatchCompound(((ICompound)node.Def), bs, ctxt))
+								foreach (var bs3 in DefPropMatcher.MultiMatchCompound(node.Def, bs, ctxt))
 								{
 									bs = bs3;
 									yield return bs;
@@ -469,7 +469,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					IMatchResult result = new MatchResult(true);
 					IMatchResult result2; 
 					{
-						result2 = ExprPropMatcher.MatchCompound(((ICompound)node.Expr)); 
+						result2 = ExprPropMatcher.MatchCompound(node.Expr); 
 						
 						if (!result2.Success)
 							return result2;
@@ -488,7 +488,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				if(compound is SclBlockStatExpr1) {
 					var node = ((SclBlockStatExpr1)compound);
 				
-						foreach (var bs1 in ExprPropMatcher.MultiMatchCompound(((ICompound)node.Expr), bs, ctxt))
+						foreach (var bs1 in ExprPropMatcher.MultiMatchCompound(node.Expr, bs, ctxt))
 						{
 							bs = bs1;
 							yield return bs;
@@ -531,7 +531,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					IMatchResult result = new MatchResult(true);
 					IMatchResult result2; 
 					{
-						result2 = ImportPropMatcher.MatchCompound(((ICompound)node.Import)); 
+						result2 = ImportPropMatcher.MatchCompound(node.Import); 
 						
 						if (!result2.Success)
 							return result2;
@@ -550,7 +550,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				if(compound is SclBlockStatImport) {
 					var node = ((SclBlockStatImport)compound);
 				
-						foreach (var bs1 in ImportPropMatcher.MultiMatchCompound(((ICompound)node.Import), bs, ctxt))
+						foreach (var bs1 in ImportPropMatcher.MultiMatchCompound(node.Import, bs, ctxt))
 						{
 							bs = bs1;
 							yield return bs;
@@ -598,7 +598,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					IMatchResult result = new MatchResult(true);
 					IMatchResult result2; 
 					{
-						result2 = AnnotationsPropMatcher.Match(0, ((ISequence<SclAnnotation>)node.Annotations)); 
+						result2 = AnnotationsPropMatcher.Match(0, node.Annotations); 
 						
 						if (!result2.Success)
 							return result2;
@@ -606,7 +606,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					}
 
 					{
-						result2 = LocalModifiersPropMatcher.Match(0, ((ISequence<SclModifierLocal>)node.LocalModifiers)); 
+						result2 = LocalModifiersPropMatcher.Match(0, node.LocalModifiers); 
 						
 						if (!result2.Success)
 							return result2;
@@ -614,7 +614,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					}
 
 					{
-						result2 = TmplDefPropMatcher.MatchCompound(((ICompound)node.TmplDef)); 
+						result2 = TmplDefPropMatcher.MatchCompound(node.TmplDef); 
 						
 						if (!result2.Success)
 							return result2;
@@ -637,13 +637,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				if(compound is SclBlockStatTmplDef) {
 					var node = ((SclBlockStatTmplDef)compound);
 				
-						foreach (var bs1 in AnnotationsPropMatcher.MultiMatch(0, ((ISequence<SclAnnotation>)node.Annotations), bs, ctxt))
+						foreach (var bs1 in AnnotationsPropMatcher.MultiMatch(0, node.Annotations, bs, ctxt))
 						{
 							bs = bs1;
-							foreach (var bs2 in LocalModifiersPropMatcher.MultiMatch(0, ((ISequence<SclModifierLocal>)node.LocalModifiers), bs, ctxt))
+							foreach (var bs2 in LocalModifiersPropMatcher.MultiMatch(0, node.LocalModifiers, bs, ctxt))
 							{
 								bs = bs2;
-								foreach (var bs3 in TmplDefPropMatcher.MultiMatchCompound(((ICompound)node.TmplDef), bs, ctxt))
+								foreach (var bs3 in TmplDefPropMatcher.MultiMatchCompound(node.TmplDef, bs, ctxt))
 								{
 									bs = bs3;
 									yield return bs;
@@ -703,7 +703,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					IMatchResult result2; 
 					{
 						// Id is an atom, so it goes through MatchAtom rather than MatchCompound.
-						result2 = IdPropMatcher.MatchAtom(((Atom)node.Id)); 
+						result2 = IdPropMatcher.MatchAtom(node.Id); 
 						
 						if (!result2.Success)
 							return result2;
@@ -711,7 +711,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					}
 
 					{
-						result2 = TailsPropMatcher.Match(0, ((ISequence<SclDotIdTailExpr>)node.Tails)); 
+						result2 = TailsPropMatcher.Match(0, node.Tails); 
 						
 						if (!result2.Success)
 							return result2;
@@ -733,10 +733,10 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				if(compound is SclDotIdTail) {
 					var node = ((SclDotIdTail)compound);
 				
-						foreach (var bs1 in IdPropMatcher.MultiMatchAtom(((Atom)node.Id), bs, ctxt))
+						foreach (var bs1 in IdPropMatcher.MultiMatchAtom(node.Id, bs, ctxt))
 						{
 							bs = bs1;
-							foreach (var bs2 in TailsPropMatcher.MultiMatch(0, ((ISequence<SclDotIdTailExpr>)node.Tails), bs, ctxt))
+							foreach (var bs2 in TailsPropMatcher.MultiMatch(0, node.Tails, bs, ctxt))
 							{
 								bs = bs2;
 								yield return bs;
@@ -786,7 +786,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 					IMatchResult result = new MatchResult(true);
 					IMatchResult result2; 
 					{
-						result2 = ArgumentsPropMatcher.MatchCompound(((ICompound)node.Arguments)); 
+						result2 = ArgumentsPropMatcher.MatchCompound(node.Arguments); 
 						
 						if (!result2.Success)
 							return result2;
@@ -805,7 +805,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 				if(compound is SclDotIdTailExprArgumentExpr) {
 					var node = ((SclDotIdTailExprArgumentExpr)compound);
 				
-						foreach (var bs1 in ArgumentsPropMatcher.MultiMatchCompound(((ICompound)node.Arguments), bs, ctxt))
+						foreach (var bs1 in ArgumentsPropMatcher.MultiMatchCompound(node.Arguments, bs, ctxt))
 						{
 							bs = bs1;
 							yield return bs;

@@ -31,7 +31,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     // than a failed result.
                     if (compound is SclDclTypeDcl match)
                     {
-                        foreach (var TypeDclResult in TypeDclPropMatcher.MultiMatchCompound((ICompound)match.TypeDcl, current, ctxt))
+                        foreach (var TypeDclResult in TypeDclPropMatcher.MultiMatchCompound(match.TypeDcl, current, ctxt))
                         {
                             current = TypeDclResult;
                             // Each TypeDcl alternative is yielded as its own binding set, so the
@@ -96,7 +96,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                         // bindings to it.
                         result = new MatchResult(true);
 
-                        var ValDclResult = this.ValDclPropMatcher.MatchCompound((ICompound) typedNode.ValDcl);
+                        var ValDclResult = this.ValDclPropMatcher.MatchCompound(typedNode.ValDcl);
                         // The failed child result is returned as is, not wrapped, and no bindings
                         // from it are combined.
                         if (!ValDclResult.Success)
@@ -188,7 +188,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 
                         // The single VarDcl property decides the whole match, and its bindings
                         // become the result.
-                        var VarDclResult = this.VarDclPropMatcher.MatchCompound((ICompound) typedNode.VarDcl);
+                        var VarDclResult = this.VarDclPropMatcher.MatchCompound(typedNode.VarDcl);
                         if (!VarDclResult.Success)
                             return VarDclResult;
                         result = result.Combine(VarDclResult);
@@ -215,7 +215,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     {
                         // Each VarDcl alternative becomes one result, and no result is produced
                         // when the child matcher gives none.
-                        foreach (var VarDclResult in VarDclPropMatcher.MultiMatchCompound((ICompound)match.VarDcl, current, ctxt))
+                        foreach (var VarDclResult in VarDclPropMatcher.MultiMatchCompound(match.VarDcl, current, ctxt))
                         {
                             current = VarDclResult;
                             yield return current;
@@ -272,7 +272,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 
                         // FunDef is the only property checked, and its failure is returned
                         // directly.
-                        var FunDefResult = this.FunDefPropMatcher.MatchCompound((ICompound) typedNode.FunDef);
+                        var FunDefResult = this.FunDefPropMatcher.MatchCompound(typedNode.FunDef);
                         if (!FunDefResult.Success)
                             return FunDefResult;
                         result = result.Combine(FunDefResult);
@@ -298,7 +298,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     if (compound is SclDefFunDef match)
                     {
                         // Results come out in the order the FunDef matcher gives them.
-                        foreach (var FunDefResult in FunDefPropMatcher.MultiMatchCompound((ICompound)match.FunDef, current, ctxt))
+                        foreach (var FunDefResult in FunDefPropMatcher.MultiMatchCompound(match.FunDef, current, ctxt))
                         {
                             current = FunDefResult;
                             yield return current;
@@ -355,7 +355,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 
                         // PatVarDef is the only property checked, and its failure is returned
                         // directly.
-                        var PatVarDefResult = this.PatVarDefPropMatcher.MatchCompound((ICompound) typedNode.PatVarDef);
+                        var PatVarDefResult = this.PatVarDefPropMatcher.MatchCompound(typedNode.PatVarDef);
                         if (!PatVarDefResult.Success)
                             return PatVarDefResult;
                         result = result.Combine(PatVarDefResult);
@@ -381,7 +381,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     if (compound is SclDefPatVarDef match)
                     {
                         // One result is produced for each PatVarDef alternative.
-                        foreach (var PatVarDefResult in PatVarDefPropMatcher.MultiMatchCompound((ICompound)match.PatVarDef, current, ctxt))
+                        foreach (var PatVarDefResult in PatVarDefPropMatcher.MultiMatchCompound(match.PatVarDef, current, ctxt))
                         {
                             current = PatVarDefResult;
                             yield return current;
@@ -438,7 +438,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 
                         // TmplDef is the only property checked, and its failure is returned
                         // directly.
-                        var TmplDefResult = this.TmplDefPropMatcher.MatchCompound((ICompound) typedNode.TmplDef);
+                        var TmplDefResult = this.TmplDefPropMatcher.MatchCompound(typedNode.TmplDef);
                         if (!TmplDefResult.Success)
                             return TmplDefResult;
                         result = result.Combine(TmplDefResult);
@@ -464,7 +464,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     if (compound is SclDefTmplDef match)
                     {
                         // One result is produced for each TmplDef alternative.
-                        foreach (var TmplDefResult in TmplDefPropMatcher.MultiMatchCompound((ICompound)match.TmplDef, current, ctxt))
+                        foreach (var TmplDefResult in TmplDefPropMatcher.MultiMatchCompound(match.TmplDef, current, ctxt))
                         {
                             current = TmplDefResult;
                             yield return current;
@@ -521,7 +521,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 
                         // TypeDef is the only property checked, and its failure is returned
                         // directly.
-                        var TypeDefResult = this.TypeDefPropMatcher.MatchCompound((ICompound) typedNode.TypeDef);
+                        var TypeDefResult = this.TypeDefPropMatcher.MatchCompound(typedNode.TypeDef);
                         if (!TypeDefResult.Success)
                             return TypeDefResult;
                         result = result.Combine(TypeDefResult);
@@ -547,7 +547,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     if (compound is SclDefTypeDef match)
                     {
                         // One result is produced for each TypeDef alternative.
-                        foreach (var TypeDefResult in TypeDefPropMatcher.MultiMatchCompound((ICompound)match.TypeDef, current, ctxt))
+                        foreach (var TypeDefResult in TypeDefPropMatcher.MultiMatchCompound(match.TypeDef, current, ctxt))
                         {
                             current = TypeDefResult;
                             yield return current;
@@ -604,7 +604,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 
                         // ConstrBlock is the only property checked, and its failure is returned
                         // directly.
-                        var ConstrBlockResult = this.ConstrBlockPropMatcher.MatchCompound((ICompound) typedNode.ConstrBlock);
+                        var ConstrBlockResult = this.ConstrBlockPropMatcher.MatchCompound(typedNode.ConstrBlock);
                         if (!ConstrBlockResult.Success)
                             return ConstrBlockResult;
                         result = result.Combine(ConstrBlockResult);
@@ -630,7 +630,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     if (compound is SclFunDefConstrBlock match)
                     {
                         // One result is produced for each ConstrBlock alternative.
-                        foreach (var ConstrBlockResult in ConstrBlockPropMatcher.MultiMatchCompound((ICompound)match.ConstrBlock, current, ctxt))
+                        foreach (var ConstrBlockResult in ConstrBlockPropMatcher.MultiMatchCompound(match.ConstrBlock, current, ctxt))
                         {
                             current = ConstrBlockResult;
                             yield return current;
@@ -687,7 +687,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 
                         // ConstrExpr is the only property checked, and its failure is returned
                         // directly.
-                        var ConstrExprResult = this.ConstrExprPropMatcher.MatchCompound((ICompound) typedNode.ConstrExpr);
+                        var ConstrExprResult = this.ConstrExprPropMatcher.MatchCompound(typedNode.ConstrExpr);
                         if (!ConstrExprResult.Success)
                             return ConstrExprResult;
                         result = result.Combine(ConstrExprResult);
@@ -713,7 +713,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     if (compound is SclFunDefConstrExpr match)
                     {
                         // One result is produced for each ConstrExpr alternative.
-                        foreach (var ConstrExprResult in ConstrExprPropMatcher.MultiMatchCompound((ICompound)match.ConstrExpr, current, ctxt))
+                        foreach (var ConstrExprResult in ConstrExprPropMatcher.MultiMatchCompound(match.ConstrExpr, current, ctxt))
                         {
                             current = ConstrExprResult;
                             yield return current;
@@ -773,7 +773,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 
                         // FunSig is required and is checked before the optional Block, so a FunSig
                         // failure is returned without looking at Block.
-                        var FunSigResult = this.FunSigPropMatcher.MatchCompound((ICompound) typedNode.FunSig);
+                        var FunSigResult = this.FunSigPropMatcher.MatchCompound(typedNode.FunSig);
                         if (!FunSigResult.Success)
                             return FunSigResult;
                         result = result.Combine(FunSigResult);
@@ -785,7 +785,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                         {
                             // The earlier FunSig outcome is already folded into result, so the
                             // variable is reused here for the Block outcome.
-                            FunSigResult = BlockPropMatcher.Matcher.MatchCompound((ICompound) typedNode.Block.Value);
+                            FunSigResult = BlockPropMatcher.Matcher.MatchCompound(typedNode.Block.Value);
                         }
                         else if (!typedNode.Block.HasValue && !BlockPropMatcher.Specified)
                         {
@@ -822,7 +822,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     IMatchResult current = currBs;
                     if (compound is SclFunDefBlock match)
                     {
-                        foreach (var FunSigResult in FunSigPropMatcher.MultiMatchCompound((ICompound)match.FunSig, current, ctxt))
+                        foreach (var FunSigResult in FunSigPropMatcher.MultiMatchCompound(match.FunSig, current, ctxt))
                         {
                             // Later steps extend these bindings. Each FunSig alternative restarts
                             // from its own result rather than from what an earlier alternative
@@ -835,7 +835,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                             // unchanged.
                             if (match.Block.HasValue && BlockPropMatcher.Specified)
                             {
-                                BlockResult = BlockPropMatcher.Matcher.MultiMatchCompound((ICompound) match.Block.Value, current, ctxt);
+                                BlockResult = BlockPropMatcher.Matcher.MultiMatchCompound(match.Block.Value, current, ctxt);
                             }
                             else if (!match.Block.HasValue && !BlockPropMatcher.Specified)
                             {
@@ -923,7 +923,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 
                         // ParamClause is required and is checked first. Its failure is returned
                         // directly.
-                        var ParamClauseResult = this.ParamClausePropMatcher.MatchCompound((ICompound) typedNode.ParamClause);
+                        var ParamClauseResult = this.ParamClausePropMatcher.MatchCompound(typedNode.ParamClause);
                         if (!ParamClauseResult.Success)
                             return ParamClauseResult;
                         result = result.Combine(ParamClauseResult);
@@ -932,7 +932,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                         // and the pattern agree on whether it exists.
                         if (typedNode.ParamClauses.HasValue && ParamClausesPropMatcher.Specified)
                         {
-                            ParamClauseResult = ParamClausesPropMatcher.Matcher.MatchCompound((ICompound) typedNode.ParamClauses.Value);
+                            ParamClauseResult = ParamClausesPropMatcher.Matcher.MatchCompound(typedNode.ParamClauses.Value);
                         }
                         else if (!typedNode.ParamClauses.HasValue && !ParamClausesPropMatcher.Specified)
                         {
@@ -951,7 +951,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
 
                         // FunDefConstrClause is checked only after both earlier steps succeed, so
                         // its bindings are always combined last.
-                        ParamClauseResult = this.FunDefConstrClausePropMatcher.MatchCompound((ICompound) typedNode.FunDefConstrClause);
+                        ParamClauseResult = this.FunDefConstrClausePropMatcher.MatchCompound(typedNode.FunDefConstrClause);
                         if (!ParamClauseResult.Success)
                             return ParamClauseResult;
                         result = result.Combine(ParamClauseResult);
@@ -977,7 +977,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     if (compound is SclFunDefConstr match)
                     {
                         // The outer loop goes over the alternatives for the required ParamClause.
-                        foreach (var ParamClauseResult in ParamClausePropMatcher.MultiMatchCompound((ICompound)match.ParamClause, current, ctxt))
+                        foreach (var ParamClauseResult in ParamClausePropMatcher.MultiMatchCompound(match.ParamClause, current, ctxt))
                         {
                             current = ParamClauseResult;
 
@@ -986,7 +986,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                             // current ParamClause alternative.
                             if (match.ParamClauses.HasValue && ParamClausesPropMatcher.Specified)
                             {
-                                ParamClausesResult = ParamClausesPropMatcher.Matcher.MultiMatchCompound((ICompound) match.ParamClauses.Value, current, ctxt);
+                                ParamClausesResult = ParamClausesPropMatcher.Matcher.MultiMatchCompound(match.ParamClauses.Value, current, ctxt);
                             }
                             else if (!match.ParamClauses.HasValue && !ParamClausesPropMatcher.Specified)
                             {
@@ -1011,7 +1011,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                                 // FunDefConstrClause is matched against bindings that already hold
                                 // the ParamClause and ParamClauses choices, so names bound earlier
                                 // constrain it.
-                                foreach ( var specBindings in FunDefConstrClausePropMatcher.MultiMatchCompound((ICompound) match.FunDefConstrClause, current, ctxt))
+                                foreach ( var specBindings in FunDefConstrClausePropMatcher.MultiMatchCompound(match.FunDefConstrClause, current, ctxt))
                                 {
                                     current = specBindings;
                                     yield return current;

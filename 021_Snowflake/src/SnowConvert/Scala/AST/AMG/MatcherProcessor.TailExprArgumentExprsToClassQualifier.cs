@@ -20,7 +20,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                 if (compound is SclTailExprArgumentExprs _SclTailExprArgumentExprs)
                 {
                     foreach (var res in ArgumentsPropMatcher.MultiMatchCompound(
-                    (ICompound)_SclTailExprArgumentExprs.Arguments, matcherCombiner, ctxt))
+                    _SclTailExprArgumentExprs.Arguments, matcherCombiner, ctxt))
                     {
                         matcherCombiner = res;
                         yield return matcherCombiner;
@@ -623,7 +623,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     {
                         matcherCombinerTmp = 
                         ClassQualifierPropMatcher.Matcher.MultiMatchCompound(
-                        (ICompound)_SclPath1SuperId.ClassQualifier.Value, matcherCombiner, ctxt);
+                        _SclPath1SuperId.ClassQualifier.Value, matcherCombiner, ctxt);
                     }
                     else if (_SclPath1SuperId.ClassQualifier.HasValue || ClassQualifierPropMatcher.Specified)
                     {

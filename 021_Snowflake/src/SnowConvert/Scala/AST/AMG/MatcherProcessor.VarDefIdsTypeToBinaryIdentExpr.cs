@@ -198,7 +198,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					// a present value against an unspecified pattern (or the reverse) fails.
 					imr = ((val.Exprs.HasValue && ExprsPropMatcher.Specified)
 						? ExprsPropMatcher.Matcher.MatchCompound(val.Exprs.Value)
-						: ((!val.Exprs.HasValue && !ExprsPropMatcher.Specified) ? ((IMatchResult)new MatchResult(success: true)) : MatchResult.Fail));
+						: ((!val.Exprs.HasValue && !ExprsPropMatcher.Specified) ? new MatchResult(success: true) : MatchResult.Fail));
 					if (!imr.Success)
 					{
 						return imr;
@@ -335,7 +335,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			// The three optional children are matched in declaration order, NewLine, Exprs,
 			// NewLine2, and each level is seeded with a binding produced by the level before.
 			// Reordering them changes the order in which results are yielded.
-			IEnumerable<IMatchResult> value = ((val.NewLine.HasValue && NewLinePropMatcher.Specified) ? NewLinePropMatcher.Matcher.MultiMatchAtom((Atom)val.NewLine.Value, imr5, ctxt) : ((val.NewLine.HasValue || NewLinePropMatcher.Specified) ? null : ((IEnumerable<IMatchResult>?)MatchResult.SingleElementSequence(imr5))));
+			IEnumerable<IMatchResult> value = ((val.NewLine.HasValue && NewLinePropMatcher.Specified) ? NewLinePropMatcher.Matcher.MultiMatchAtom(val.NewLine.Value, imr5, ctxt) : ((val.NewLine.HasValue || NewLinePropMatcher.Specified) ? null : ((IEnumerable<IMatchResult>?)MatchResult.SingleElementSequence(imr5))));
 			if (value == null)
 			{
 				yield break;
@@ -352,7 +352,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				}
 				foreach (IMatchResult imr7 in value2)
 				{
-					IEnumerable<IMatchResult> value3 = ((val.NewLine2.HasValue && NewLine2PropMatcher.Specified) ? NewLine2PropMatcher.Matcher.MultiMatchAtom((Atom)val.NewLine2.Value, imr5 = imr7, ctxt) : ((!val.NewLine2.HasValue && !NewLine2PropMatcher.Specified) ? ((IEnumerable<IMatchResult>?)MatchResult.SingleElementSequence(imr5 = imr7)) : null));
+					IEnumerable<IMatchResult> value3 = ((val.NewLine2.HasValue && NewLine2PropMatcher.Specified) ? NewLine2PropMatcher.Matcher.MultiMatchAtom(val.NewLine2.Value, imr5 = imr7, ctxt) : ((!val.NewLine2.HasValue && !NewLine2PropMatcher.Specified) ? ((IEnumerable<IMatchResult>?)MatchResult.SingleElementSequence(imr5 = imr7)) : null));
 					// Like value2 above, value3 is null for every binding or for none, so ending
 					// the whole sequence here is equivalent to skipping each remaining iteration.
 					if (value3 == null)
@@ -470,7 +470,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					IMatchResult matchResult = new MatchResult(success: true);
 					imr = ((val.Exprs.HasValue && ExprsPropMatcher.Specified)
 						? ExprsPropMatcher.Matcher.MatchCompound(val.Exprs.Value)
-						: ((!val.Exprs.HasValue && !ExprsPropMatcher.Specified) ? ((IMatchResult)new MatchResult(success: true)) : MatchResult.Fail));
+						: ((!val.Exprs.HasValue && !ExprsPropMatcher.Specified) ? new MatchResult(success: true) : MatchResult.Fail));
 					if (!imr.Success)
 					{
 						return imr;
@@ -717,7 +717,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					// Explicit type arguments never match such a pattern.
 					imr = ((val.TypeArgs.HasValue && TypeArgsPropMatcher.Specified)
 						? TypeArgsPropMatcher.Matcher.MatchCompound(val.TypeArgs.Value)
-						: ((!val.TypeArgs.HasValue && !TypeArgsPropMatcher.Specified) ? ((IMatchResult)new MatchResult(success: true)) : MatchResult.Fail));
+						: ((!val.TypeArgs.HasValue && !TypeArgsPropMatcher.Specified) ? new MatchResult(success: true) : MatchResult.Fail));
 					if (!imr.Success)
 					{
 						return imr;
