@@ -40,7 +40,7 @@ public abstract class SclCollectorScopeBase<T> : SclCollectorBase<T> where T : c
     protected override void EnterNode(T node, IPySclCollectorContext ctx)
     {
         // Nodes that failed to parse open no scope, and ExitNode closes none for them.
-        if (((Zenletia.Common.AST.ICompound)node).IsError)
+        if (node.IsError)
         {
             return;
         }
@@ -67,7 +67,7 @@ public abstract class SclCollectorScopeBase<T> : SclCollectorBase<T> where T : c
     protected override void ExitNode(T node, IPySclCollectorContext ctx)
     {
         // A unit still closes the package scopes opened by its children.
-        if ((((Zenletia.Common.AST.ICompound)node).IsError && node is not SclUnit) || nodesWithoutScope.Remove(node))
+        if ((node.IsError && node is not SclUnit) || nodesWithoutScope.Remove(node))
         {
             return;
         }

@@ -18,7 +18,7 @@ public class SclImportExprSelectorReplacer : SclImportReplacer<SclImportExprImpo
     /// The name used for mapping lookup is the stable id before the selector braces, not the
     /// selectors themselves.
     /// </summary>
-    protected override string GetImportName(SclImportExprImportSelector node) => (node as SclImportExpr).StableId.GetName();
+    protected override string GetImportName(SclImportExprImportSelector node) => node.StableId.GetName();
 
     protected override SclImportExpr GetImportExpr(IMapping[] mappings, SclImportExprImportSelector node, SmaContext.IPySclReplacerContext ctx)
     {
@@ -54,7 +54,7 @@ public class SclImportExprSelectorReplacer : SclImportReplacer<SclImportExprImpo
         // renamed to the same target name collapse into one; null markers left by removed
         // selectors are then filtered out.
         return node.ImportSelector.ImportSelectors
-            .GroupBy(x => (x as SclCompound).GetName())
+            .GroupBy(x => x.GetName())
             .Select(x => x.First())
             .Where(x => !x.Equals(SclNullNodeUtils.ImportSelectorIdNullNode))
             .ToArray();

@@ -17,7 +17,7 @@ public class SclImportExprUnderscoreReplacer : SclImportReplacer<SclImportExprUn
     /// <summary>
     /// Underscore imports are looked up by their stable id, the package being wildcard-imported.
     /// </summary>
-    protected override string GetImportName(SclImportExprUnderscore node) => (node as SclImportExpr).StableId.GetName();
+    protected override string GetImportName(SclImportExprUnderscore node) => node.StableId.GetName();
 
     protected override SclImportExpr GetImportExpr(IMapping[] mappings, SclImportExprUnderscore node, SmaContext.IPySclReplacerContext ctx)
     {

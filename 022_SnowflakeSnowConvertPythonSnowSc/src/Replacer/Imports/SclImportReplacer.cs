@@ -43,7 +43,7 @@ public abstract class SclImportReplacer<T> : SclMappingReplacer<T, SclImportExpr
         return shouldBeRemoved ? new Mapping(name, true) : mapping;
     }
 
-    protected virtual string GetImportName(T node) => (node as SclCompound).GetName();
+    protected virtual string GetImportName(T node) => node.GetName();
 
     protected abstract SclImportExpr GetImportExpr(IMapping[] mappings, T node, SmaContext.IPySclReplacerContext ctx);
 }

@@ -33,7 +33,7 @@ public class SclImportSelectorReplacer : SclMappingReplacer<SclImportSelector, S
         var parent = GetParent(ctx);
         // Selectors only carry a simple name, so the full name is built from the nearest enclosing
         // selector import's stable id; with no such parent it starts with a dot.
-        var fullName = parent?.StableId.GetName() + "." + (node as SclCompound).GetName();
+        var fullName = parent?.StableId.GetName() + "." + node.GetName();
         var mapping = GetMapping(fullName, ctx);
         var symbol = ctx.SclSymbolResolver.GetSymbol(fullName);
         var shouldBeRemoved = symbol != null ? symbol.IsIssueApplicableBySymbol(ctx) : fullName.IsIssueApplicableByName(ctx);

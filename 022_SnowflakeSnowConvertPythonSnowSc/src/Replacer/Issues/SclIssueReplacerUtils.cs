@@ -225,10 +225,10 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Issues
             {
                 SclBinaryIdentExpr m => ctx.SclSymbolResolver.GetSymbol(m),
                 SclPath m => ctx.SclSymbolResolver.GetSymbol(m),
-                SclTailCallFunction m => ctx.SclSymbolResolver.GetSymbolWithParent(m, ((IContext)ctx).Parents.OfType<SclSimpleExprBase>().FirstOrDefault()),
-                SclTailExprDotId m => ctx.SclSymbolResolver.GetSymbolWithParent(m, ((IContext)ctx).Parents.OfType<SclSimpleExprBase>().FirstOrDefault()),
+                SclTailCallFunction m => ctx.SclSymbolResolver.GetSymbolWithParent(m, ctx.Parents.OfType<SclSimpleExprBase>().FirstOrDefault()),
+                SclTailExprDotId m => ctx.SclSymbolResolver.GetSymbolWithParent(m, ctx.Parents.OfType<SclSimpleExprBase>().FirstOrDefault()),
                 SclPrefixOperatorExpr m => ctx.SclSymbolResolver.GetSymbol(m),
-                SclPath1Id m => ctx.SclSymbolResolver.GetSymbolWithParent(m, ((IContext)ctx).Parents.OfType<SclPath>().FirstOrDefault()),
+                SclPath1Id m => ctx.SclSymbolResolver.GetSymbolWithParent(m, ctx.Parents.OfType<SclPath>().FirstOrDefault()),
                 SclSimpleExpr m => ctx.SclSymbolResolver.GetSymbol(m),
                 _ => null,
             };

@@ -37,7 +37,7 @@ public abstract class SclReaderWriterReplacer : SclReplacer<SclSimpleExpr, SclSi
 
     protected List<SclPath1> FilterName(SclSingleExpr? singleExpr, string name)
     {
-        return ((SclStableId)((SclSingleExprPath)singleExpr!).Path).Paths
+        return ((SclSingleExprPath)singleExpr!).Path.Paths
             .Where(x => !x.GetName().Equals(name))
             .ToList();
     }

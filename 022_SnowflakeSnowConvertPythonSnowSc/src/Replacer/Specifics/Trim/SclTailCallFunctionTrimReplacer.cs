@@ -25,7 +25,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Trim
         {
             // The name is checked first so that symbol lookup happens only for trim, ltrim and
             // rtrim.
-            var name = (node.Id as SclCompound).GetName();
+            var name = node.Id.GetName();
 
             return CheckFullName(node, context, name);
         }
@@ -41,7 +41,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Trim
         {
             if (!CheckName(name)) return false;
 
-            var symbol = context.SclSymbolResolver.GetSymbol(node as ISclCompound);
+            var symbol = context.SclSymbolResolver.GetSymbol(node);
             if (symbol == null) return false;
 
             var fullnameOneArg = GenerateFullNameOneArgument(name);
@@ -60,7 +60,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Trim
 
         private SclTailCallFunction GetTrimFunction(SclTailCallFunction node)
         {
-            var functionName = (node.Id as SclCompound).GetName();
+            var functionName = node.Id.GetName();
             var numberOfArguments = GetArgumentsQuantity(node);
             var arguments = node.Arguments.First;
 

@@ -27,7 +27,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Writer
 
         protected override bool ShouldTransform(SclSimpleExpr node, IPySclReplacerContext context)
         {
-            var symbol = context.SclSymbolResolver.GetSymbol(node.SingleExpr as ISclCompound);
+            var symbol = context.SclSymbolResolver.GetSymbol(node.SingleExpr);
             if (symbol == null) return false;
             // Only chains rooted at DataFrame.write() are rewritten; an unresolved symbol leaves
             // the node unchanged.
