@@ -183,7 +183,7 @@ namespace Snowflake.SnowConvert.EtlToDbt
         private static IReadOnlyList<ISqlStatement> ProcedureVariableUpdates(SsisOrchestrationConversionContext context)
         {
             return PersistedProcedureVariables(context)
-                .Select(variable => (ISqlStatement)
+                .Select(variable =>
                     VariableCodeGenerationHelper.CreateUpdateControlVariableCall(variable.ConstantReference, variable.Scope))
                 .ToList();
         }
@@ -196,7 +196,7 @@ namespace Snowflake.SnowConvert.EtlToDbt
         {
             return PersistedProcedureVariables(context)
                 .Where(variable => !variable.HasExpression)
-                .Select(variable => (ISqlStatement)
+                .Select(variable =>
                     VariableCodeGenerationHelper.CreateReloadFromControlTable(
                         variable,
                         SsisToSnowflakeTypeMapper.Instance,

@@ -35,7 +35,7 @@ public static class SsisStringExpressionUtils
 			"{LF}" => "\\n",
 			"{TAB}" => "\\t",
 			"Tab" => "\\t",
-			_ => (string?)null,
+			_ => null,
 		};
 		if (translated != null)
 		{

@@ -37,7 +37,7 @@ public static class MacroCallModelFactory
         if (macroCall.LeadingComments.Any())
         {
             var macroCallExpr = SqlEmit.Instance.SingleNameExpr(
-                (SqlIdent)SqlEmit.Instance.IdentMultipleLinesRaw(sqlContent, default));
+                SqlEmit.Instance.IdentMultipleLinesRaw(sqlContent, default));
             sqlContent = DbtSqlFormatter.PrintAstFragment(
                 macroCallExpr.ApplyToComments(comments => comments.Add(macroCall.LeadingComments)));
         }

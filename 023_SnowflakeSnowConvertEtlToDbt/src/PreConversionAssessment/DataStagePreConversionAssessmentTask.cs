@@ -44,7 +44,7 @@ public class DataStagePreConversionAssessmentTask : BaseEtlPreConversionAssessme
         return new DataStagePreConversionAssessmentContext
         {
             ItemInstance = builder,
-            ParentFilePath = ((IRepositoryItem)source).GetItemName(),
+            ParentFilePath = source.GetItemName(),
             ProjectId = projectId
         };
     }
@@ -65,7 +65,7 @@ public class DataStagePreConversionAssessmentTask : BaseEtlPreConversionAssessme
         {
             logger.LogWarning(
                 "[CUR-DATASTAGE] {Path} is not arranged ({UnitCount} jobs and shared containers); the DataStage registry needs arranged input (a single job or shared container per file). Skipping registry collection for this file - run via `scai code add` or pass `--etl-arrange`.",
-                ((IRepositoryItem)source).GetItemName(),
+                source.GetItemName(),
                 unitCount);
         }
 

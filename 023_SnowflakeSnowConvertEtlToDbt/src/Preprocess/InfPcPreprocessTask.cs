@@ -29,6 +29,6 @@ public class InfPcPreprocessTask : BaseEtlPreprocessTask<InfPcPreprocessContext>
         new()
         {
             ItemInstance = builder,
-            ParentFilePath = ((IRepositoryItem)source).GetItemName(),
+            ParentFilePath = source.GetItemName(),
         };
 }

@@ -29,6 +29,6 @@ public class SsisPreprocessTask : BaseEtlPreprocessTask<SsisPreprocessContext>
         new()
         {
             ItemInstance = builder,
-            ParentFilePath = ((IRepositoryItem)source).GetItemName(),
+            ParentFilePath = source.GetItemName(),
         };
 }

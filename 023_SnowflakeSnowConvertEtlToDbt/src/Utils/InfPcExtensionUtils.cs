@@ -143,7 +143,7 @@ public static class InfPcExtensionUtils
         return mapplet
             .GetTransformations()
             .FirstOrDefault(tr =>
-                ((InfPcBasePipelineElement)tr).Name
+                tr.Name
                 .GetName()
                 .Equals(mapplet.Name.GetName(), StringComparison.OrdinalIgnoreCase) &&
                 "Mapplet".Equals(tr.Type.Value?.AsString(), StringComparison.OrdinalIgnoreCase));

@@ -6,7 +6,7 @@ public static class SsisErrorCodes
     public const int DataConvertTruncated = -1071607680;
     public const int DataConvertDataOverflow = -1071607678;
 
-    public const int LookupRowLookupError = unchecked((int)-1071607778);
+    public const int LookupRowLookupError = unchecked(-1071607778);
 
     public const int FlatFileSourceCantConvertValue = -1071607676;
     public const int FlatFileSourceTruncated = -1071607675;

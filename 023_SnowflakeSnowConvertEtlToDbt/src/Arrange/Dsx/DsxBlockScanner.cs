@@ -55,10 +55,10 @@ public sealed class DsxBlockScanner : IEnumerable<DsxScanEvent>
     System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => this.GetEnumerator();
 
     /// <summary>Tab and space (the only whitespace the DataStage DSX grammar uses for indentation).</summary>
-    private static bool IsBlank(int b) => b == (int)' ' || b == (int)'\t';
+    private static bool IsBlank(int b) => b == ' ' || b == '\t';
 
     /// <summary>Line-feed or carriage-return.</summary>
-    private static bool IsLineEnd(int b) => b == (int)'\n' || b == (int)'\r';
+    private static bool IsLineEnd(int b) => b == '\n' || b == '\r';
 
     /// <summary>
     /// Scans the stream into block/property events. Deliberately lenient: stray structure it cannot
@@ -154,7 +154,7 @@ public sealed class DsxBlockScanner : IEnumerable<DsxScanEvent>
         int first = cursor.Peek();
         // A quote only opens a quoted value when it is the value's first byte; a quote inside a
         // bare token stays part of the token.
-        if (first == (int)'"')
+        if (first == '"')
         {
             cursor.Read();
             byte[] quoted = ReadQuotedValue(cursor);
@@ -229,13 +229,13 @@ public sealed class DsxBlockScanner : IEnumerable<DsxScanEvent>
                 return [.. value];
             }
 
-            if (b == (int)'\\')
+            if (b == '\\')
             {
                 int next = cursor.Peek();
                 // Keeping the backslash with its escaped byte means the caller sees exactly what
                 // the file holds, e.g. a\"b comes back as the four bytes a \ " b, and decoding
                 // escapes is left to consumers.
-                if (next == (int)'"' || next == (int)'\\')
+                if (next == '"' || next == '\\')
                 {
                     value.Add((byte)b);
                     // Consuming the escaped quote here is what stops it from ending the value.
@@ -246,7 +246,7 @@ public sealed class DsxBlockScanner : IEnumerable<DsxScanEvent>
                     value.Add((byte)b);
                 }
             }
-            else if (b == (int)'"')
+            else if (b == '"')
             {
                 return [.. value];
             }
@@ -420,7 +420,7 @@ public sealed class DsxBlockScanner : IEnumerable<DsxScanEvent>
                 int b = this.Read();
                 // Only line feed ends a line here; a lone CR is not treated as a line end, so on a
                 // CR-only file this consumes lines up to the next LF or to end of stream.
-                if (b < 0 || b == (int)'\n')
+                if (b < 0 || b == '\n')
                 {
                     return;
                 }

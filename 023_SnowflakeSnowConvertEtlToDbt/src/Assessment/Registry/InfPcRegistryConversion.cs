@@ -107,7 +107,7 @@ public class InfPcRegistryConversion : IRegistryStrategy
         try
         {
             // Use the symbol key factory of the source language so inventory paths match the registry keys.
-            var ansiResolver = (IAnsiSymbolResolver)((ISymbolTable)symbolTableProvider.GetSymbolTable(migrationDataService.SourceLanguage)).CreateSymbolResolver();
+            var ansiResolver = (IAnsiSymbolResolver)symbolTableProvider.GetSymbolTable(migrationDataService.SourceLanguage).CreateSymbolResolver();
             using var ops = new RegistryOperations(
                 logger,
                 referenceCalculator,

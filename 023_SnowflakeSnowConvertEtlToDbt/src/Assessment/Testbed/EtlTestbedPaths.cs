@@ -52,7 +52,7 @@ internal static class EtlTestbedPaths
     }
 
     internal static int? ParseInt(string value)
-        => int.TryParse(value, out int parsed) ? parsed : (int?)null;
+        => int.TryParse(value, out int parsed) ? parsed : null;
 
     internal static string BareName(string name)
         => name.Substring(name.LastIndexOf('.') + 1);

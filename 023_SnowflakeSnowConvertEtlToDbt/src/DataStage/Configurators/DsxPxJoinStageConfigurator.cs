@@ -198,7 +198,7 @@ public class DsxPxJoinStageConfigurator
         "leftouterjoin" => JoinType.LeftJoin,
         "rightouterjoin" => JoinType.RightJoin,
         "fullouterjoin" => JoinType.FullJoin,
-        _ => (JoinType?)null,
+        _ => null,
     };
 
     /// <summary>

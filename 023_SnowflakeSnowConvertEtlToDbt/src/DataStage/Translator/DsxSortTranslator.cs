@@ -55,7 +55,7 @@ public class DsxSortTranslator : BaseGenericTransformationTranslator<DsxSortTran
 
         // Ordering is carried by the body clauses, so the statement-level ORDER BY stays null to
         // avoid emitting it twice.
-        var selectStatement = BaseEtlElementTranslator.Sql.Select(selectBody, (SqlOrderBy)null);
+        var selectStatement = BaseEtlElementTranslator.Sql.Select(selectBody, null);
 
         string modelName = ctx.GetModelName(transformation);
         var metadata = new DbtArtifactMetadata(Materialization: null);

@@ -104,7 +104,7 @@ public class DbtPackageWriter : IDbtPackageWriter
         // whole package.
         var vars = package.Variables
             .Where(v => EtlVariableDefinition.IsNamespacedProjectVariable(v) && v.Value != null)
-            .ToDictionary(v => v.ConstantReference!, v => (object)v.Value!);
+            .ToDictionary(v => v.ConstantReference!, v => v.Value!);
         if (vars.Count > 0)
             projectSpec.Vars = vars;
 

@@ -284,7 +284,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
         private static SqlExpr FormatInPredicate(SqlExpr value, IEnumerable<string> formats, bool negated)
         {
             var list = SqlEmit.Instance.ParenthesizedExpr(
-                formats.Select(format => (SqlExpr)BuildStringLiteralExpr("'" + format + "'")).ToArray());
+                formats.Select(format => BuildStringLiteralExpr("'" + format + "'")).ToArray());
             return negated
                 ? SqlEmit.Instance.InPredicate(value, list, SqlEmit.Instance.NotKeyword())
                 : SqlEmit.Instance.InPredicate(value, list);

@@ -79,7 +79,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             }
 
             return Miberia.AnsiSql.AST.SqlEmit.Instance.CaseExpr(
-                (Miberia.AnsiSql.AST.SqlExpr)null,
+                null,
                 whenThenClauses.ToArray());
         }
 

@@ -36,9 +36,9 @@ public partial class InformaticaExpressionTranslator
             .Zip(rawLeaves, (leaf, raw) =>
                 (SqlExpr)SqlEmit.Instance.NullPredicate(
                     BuildGuardNullCheckOperand(leaf, raw, ctx),
-                    (SqlNullPredicateOption)SqlEmit.Instance.NullPredicateIsNotNull()))
+                    SqlEmit.Instance.NullPredicateIsNotNull()))
             .Aggregate((left, right) =>
-                (SqlExpr)SqlEmit.Instance.And(left, right));
+                SqlEmit.Instance.And(left, right));
         // The emitted form is IFF(all leaves not null, NULL, concat), exactly as built here with
         // the guard predicate first.
         return SqlEmit.Instance.FunctionExpr(

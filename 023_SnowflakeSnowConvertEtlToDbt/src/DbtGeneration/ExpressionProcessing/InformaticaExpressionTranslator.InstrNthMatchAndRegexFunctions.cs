@@ -35,7 +35,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 && searchLiteral.Value.Kind == InfLiteralKind.String
             )
             {
-                var searchLiteralText = ((Atom)searchLiteral.Value).Text;
+                var searchLiteralText = searchLiteral.Value.Text;
                 // The length counts Unicode runes between the enclosing quotes, so a surrogate
                 // pair counts as one character. For 'abc' the quoted text is 5 characters long,
                 // Substring(1, 3) keeps abc, and the value is 3.
@@ -50,7 +50,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 // It is then wrapped in a new quoted pattern.
                 var escapedLiteralTextStringExpr = Snowflake.SnowConvert
                     .EtlToDbt.SsisStringExpressionUtils.EscapeRegexSpecialCharacters(
-                        ((Atom)searchLiteral.Value).Text
+                        searchLiteral.Value.Text
                     );
                 // The greedy ^.* consumes as much as possible before the group, so the group,
                 // which is reported through subexpression 1, lands on the rightmost match within
@@ -155,7 +155,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 && occurrenceLiteral.Value.Kind
                     == Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Number
                 && int.TryParse(
-                    ((Atom)occurrenceLiteral.Value).Text,
+                    occurrenceLiteral.Value.Text,
                     System.Globalization.NumberStyles.None,
                     System.Globalization.CultureInfo.InvariantCulture,
                     out occurrence
@@ -294,7 +294,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             // value, including a non-literal expression, is not reflected in the emitted call.
             if (
                 call.Args.Count == 4
-                && !(call.Args[3] is InfExprLiteralExpr lit && ((Atom)lit.Value).Text == "0")
+                && !(call.Args[3] is InfExprLiteralExpr lit && lit.Value.Text == "0")
             )
             {
                 return ctx.AddEwiToExpression(regExtractCall, IssueName.RegExtractUnsupportedArgument);
@@ -354,8 +354,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                     !(
                         call.Args[3] is InfExprLiteralExpr countLit
                         && (
-                            ((Atom)countLit.Value).Text == "0"
-                            || ((Atom)countLit.Value).Text == "1"
+                            countLit.Value.Text == "0"
+                            || countLit.Value.Text == "1"
                         )
                     )
                 )
@@ -390,7 +390,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             // replaced with ''. Expressions that merely evaluate to null are translated unchanged.
             if (
                 arg is InfExprIdAccess idAccess
-                && ((Atom)idAccess.Id).Text.Equals(
+                && idAccess.Id.Text.Equals(
                     InformaticaNullIdentifier,
                     StringComparison.OrdinalIgnoreCase
                 )

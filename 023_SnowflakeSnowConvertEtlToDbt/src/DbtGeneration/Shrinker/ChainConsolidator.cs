@@ -674,7 +674,7 @@ public sealed class ChainConsolidator
     {
         // Without a qualified use of the old name, a rename alone is enough, and adding an alias
         // would only add noise.
-        if (!IdentityReprojectCteRemover.HasNameOutsideTablePosition([(ICompound)query], oldName))
+        if (!IdentityReprojectCteRemover.HasNameOutsideTablePosition([query], oldName))
         {
             return query;
         }

@@ -54,7 +54,7 @@ public class AggregatorNoGroupByTransformationTranslator : AggregatorNoGroupByTr
         SqlCommonTableExpression[] ctes = hasLocalColumns
             ? [sourceCte, CreateLocalVariablesCte(aggTransformation, ctx)]
             : [sourceCte];
-        SqlWithCte withCte = Sql.WithCte(innerSelect, null, (SqlWithElement[])ctes);
+        SqlWithCte withCte = Sql.WithCte(innerSelect, null, ctes);
 
         var passthroughNames = GetPassthroughColumnNames(aggTransformation,
             col => ctx.IsOutputColumnConnected(aggTransformation, col),

@@ -76,10 +76,10 @@ public class DataConvertTranslator : BaseEtlElementTranslator
         // not depend on whether the caller chose to split.
         var errorScopes = BuildRedirectPredicates(transformation);
         var errorWhere = ctx.AddIssueToElement(
-            (SqlWhereClause)Sql.WhereClause(DataConvertDispositionRules.CombineRedirectPredicates(errorScopes)),
+            Sql.WhereClause(DataConvertDispositionRules.CombineRedirectPredicates(errorScopes)),
             IssueName.SSISDataConversionUnsupported);
         var selectStatement = CreateSourceDataSelect(projected, errorWhere);
-        var errorQueryWithCte = Sql.WithCte((SqlSelect)selectStatement, cTEs: new SqlWithElement[] { CreateCteFromInput(transformation, ctx) });
+        var errorQueryWithCte = Sql.WithCte(selectStatement, cTEs: new SqlWithElement[] { CreateCteFromInput(transformation, ctx) });
         return new IntermediateQueryForDbt(
             errorQueryWithCte,
             modelName,

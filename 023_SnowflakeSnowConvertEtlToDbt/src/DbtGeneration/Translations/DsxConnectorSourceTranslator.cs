@@ -342,7 +342,7 @@ public class DsxConnectorSourceTranslator : BaseEtlElementTranslator
         var ingested = sqlProcessor.ParseSqlQuery(
             processedQuery,
             ctx.CurrentFileName,
-            (Miberia.Snow.Common.SourceLanguage)dialect.Value);
+            dialect.Value);
         // A null parse result or a null root counts the same as a query that is not a read.
         if (ingested?.Root is not { } parsedQuery || !IsSelectRead(parsedQuery))
         {
@@ -358,7 +358,7 @@ public class DsxConnectorSourceTranslator : BaseEtlElementTranslator
             (builder, issues) = sqlProcessor.TransformSqlQuery(
                 processedQuery,
                 ctx.CurrentFileName,
-                (Miberia.Snow.Common.SourceLanguage)dialect.Value,
+                dialect.Value,
                 etlVariablePlaceholderMapping: constants);
         }
         catch (System.NotSupportedException)
@@ -399,7 +399,7 @@ public class DsxConnectorSourceTranslator : BaseEtlElementTranslator
                 identifierBySourceName[sourceName] = DsxJobParameterResolver.BuildIdentifierExpression(token);
                 return sourceName;
             },
-            (tableOrQuery, _) => ((SqlTableFactor)tableOrQuery).Options.ToArray(),
+            (tableOrQuery, _) => tableOrQuery.Options.ToArray(),
             null,
             false,
             null,

@@ -254,7 +254,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
                 if (generatesNewLookupRow && associatedInputByPort.TryGetValue(column.Name, out var originalInputPortName))
                 {
                     var originalInputReference = InfPcUpdateStrategyTranslatorBase.QualifiedName(InputCteAliasName, originalInputPortName);
-                    return (SqlExpr)Sql.ExprAlias(originalInputReference, Sql.AsClause(Sql.SimpleName(column.Name)));
+                    return Sql.ExprAlias(originalInputReference, Sql.AsClause(Sql.SimpleName(column.Name)));
                 }
 
                 // Resolve renamed lookup columns to their original database column name
@@ -267,7 +267,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
                 {
                     var coalesceFunction = BuildCoalesceExpr(columnName, column, ctx);
                     var asClause = Sql.AsClause(Sql.SimpleName(columnName));
-                    return (SqlExpr)Sql.ExprAlias(coalesceFunction, asClause);
+                    return Sql.ExprAlias(coalesceFunction, asClause);
                 }
 
                 return InfPcUpdateStrategyTranslatorBase.QualifiedName(LookupCteAliasName, columnName);

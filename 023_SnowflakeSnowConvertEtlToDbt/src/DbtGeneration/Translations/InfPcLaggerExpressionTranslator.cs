@@ -438,8 +438,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             var zeroLiteral = Sql.LiteralExpr(Sql.Literal(0));
             // IncrementOnTrueBranch picks which IFF branch adds the increment; the other adds 0.
             // For example, increments 2, 0 and 3 over three rows give running values 2, 2 and 5.
-            var trueBranch = spec.IncrementOnTrueBranch ? incrementExpr : (SqlExpr)zeroLiteral;
-            var falseBranch = spec.IncrementOnTrueBranch ? (SqlExpr)zeroLiteral : incrementExpr;
+            var trueBranch = spec.IncrementOnTrueBranch ? incrementExpr : zeroLiteral;
+            var falseBranch = spec.IncrementOnTrueBranch ? zeroLiteral : incrementExpr;
             var iffFunction = Sql.CompositeFunction(
                 Sql.SingleNameExpr("IFF"),
                 Sql.ArgumentList(new SqlArgumentBase[]

@@ -1165,13 +1165,13 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
                 {
                     if (transformation.UnconnectedColumns.Contains(col))
                     {
-                        return (SqlExpr)InfPcTranslationHelpers.BuildNullColumnProjection(col);
+                        return InfPcTranslationHelpers.BuildNullColumnProjection(col);
                     }
 
                     var columnName = col.Name;
                     SqlExpr reference = Sql.MemberAccessExpr(sdAlias, Sql.SimpleName(Sql.IdentMultipleLines(columnName)));
                     var aliasClause = Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(columnName)), true);
-                    return (SqlExpr)Sql.ExprAlias(reference, aliasClause);
+                    return Sql.ExprAlias(reference, aliasClause);
                 })
                 .ToArray();
         }

@@ -39,7 +39,7 @@ public class SortTranslator : BaseGenericTransformationTranslator<SortTransforma
         // row order of the sort is not carried into the model.
         var clauses = new List<SqlSelectBodyClause>
         {
-            (SqlSelectBodyClause)fromClause
+            fromClause
         };
         if (plan.EliminateDuplicates)
         {

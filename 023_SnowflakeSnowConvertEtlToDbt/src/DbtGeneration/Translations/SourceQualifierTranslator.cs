@@ -703,8 +703,8 @@ public class SourceQualifierTranslator : InfPcSourceQualifierTranslatorBase
     /// Creates un-aliased SqlTableOrQueryFactor options as the factor previously had no alias.
     /// </summary>
     protected internal override ISqlTableFactorOption[] GetTableOptions(SqlTableOrQueryFactor tblOrQuery, string simpleName)
-        => !((SqlTableFactor)tblOrQuery).Options.IsEmpty
-            ? [.. ((SqlTableFactor)tblOrQuery).Options]
+        => !tblOrQuery.Options.IsEmpty
+            ? [.. tblOrQuery.Options]
             : [Sql.AsCorrelationName(true, Sql.SimpleName(simpleName))];
 
     /// <summary>

@@ -175,7 +175,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             // The single column read from the UDF is named "data"; the parsed CTE reads each field
             // out of it through BuildDataColumnAccess.
-            var singleExprSeq = (SqlSingleNameExpr)Sql.SingleNameExpr("data");
+            var singleExprSeq = Sql.SingleNameExpr("data");
             var fromClause = Sql.FromClause(true, new SqlFromElement[] { tableFunctionFactor });
 
             var selectBody = Sql.SelectBody(null, new SqlExpr[] { singleExprSeq }, new SqlSelectBodyClause[] { fromClause });
@@ -338,7 +338,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         /// </summary>
         SqlSelect BuildFinalSelect()
         {
-            var singleExprSeq = (SqlSingleNameExpr)Sql.SingleNameExpr("*");
+            var singleExprSeq = Sql.SingleNameExpr("*");
             var fromClause = Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(ParsedDataCteName), null) });
 
             var selectBody = Sql.SelectBody(null, new SqlExpr[] { singleExprSeq }, new SqlSelectBodyClause[] { fromClause });

@@ -364,7 +364,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 var errorSqlSourceInstance =
                     new TSqlsSourceInstance(ErrorSqlFileName, System.Text.Encoding.UTF8)
                     {
-                        Root = (Compound)errorSqlNode
+                        Root = errorSqlNode
                     };
 
                 return (errorSqlSourceInstance, new HashSet<string>());

@@ -474,11 +474,11 @@ public class TargetTranslator : TargetTranslatorBase
         for (var i = 1; i < legSelects.Count; i++)
         {
             // joinKeyword = "UNION", setQuantifier = "ALL"
-            unionParts.Add(Sql.SetOperationPart(Sql.Union(Sql.SetQuantifierAll()), (ISqlSetQuery)legSelects[i]));
+            unionParts.Add(Sql.SetOperationPart(Sql.Union(Sql.SetQuantifierAll()), legSelects[i]));
         }
 
         var setOperation = Sql.SetOperation(
-            left: (ISqlStatement)legSelects[0],
+            left: legSelects[0],
             parts: [.. unionParts]);
 
         // Wrap: WITH source_1 AS (...), source_2 AS (...) SELECT ... UNION ALL SELECT ...

@@ -86,7 +86,7 @@ internal static class SsisDirectLoadEligibility
             var simple = Sql.SimpleName((SqlIdent)QuoteWhenNotBareIdentifier(part));
             name = name is null
                 ? simple
-                : Sql.DotName(name, (SqlName)simple, default(Comments));
+                : Sql.DotName(name, simple, default(Comments));
         }
 
         // When every part is blank, the result is a simple name built from the table value, or

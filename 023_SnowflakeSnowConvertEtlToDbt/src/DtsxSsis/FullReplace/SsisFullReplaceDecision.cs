@@ -88,8 +88,8 @@ public sealed class SsisFullReplaceDirectPairIndex
         var byKey = new Dictionary<string, DtsxControlFlowExecutable>(StringComparer.OrdinalIgnoreCase);
         foreach (var child in children)
         {
-            var refId = (string?)child.RefId.Value.AsString();
-            var dtsId = (string?)child.DTSID.Value.AsString();
+            var refId = child.RefId.Value.AsString();
+            var dtsId = child.DTSID.Value.AsString();
             if (!string.IsNullOrEmpty(refId))
             {
                 byKey[refId] = child;
@@ -107,13 +107,13 @@ public sealed class SsisFullReplaceDirectPairIndex
         foreach (var constraint in constraints)
         {
             // Constraints whose target is not a sibling in this scope are ignored here.
-            var toRef = (string?)constraint.To.Value.AsString();
+            var toRef = constraint.To.Value.AsString();
             if (toRef is null || !byKey.TryGetValue(toRef, out var to))
             {
                 continue;
             }
 
-            var targetKey = (string?)to.RefId.Value.AsString();
+            var targetKey = to.RefId.Value.AsString();
             if (targetKey is null)
             {
                 continue;
@@ -130,7 +130,7 @@ public sealed class SsisFullReplaceDirectPairIndex
 
         foreach (var child in children)
         {
-            var refId = (string?)child.RefId.Value.AsString();
+            var refId = child.RefId.Value.AsString();
             // Only data-flow tasks ("Microsoft.Pipeline") are recorded; other executables are
             // handled only as containers below.
             if (refId is null || ExecutableTypeName(child) != "Microsoft.Pipeline")
@@ -184,7 +184,7 @@ public sealed class SsisFullReplaceDirectPairIndex
             return resetTaskRefId;
         }
 
-        var childRefId = (string?)child.RefId.Value.AsString();
+        var childRefId = child.RefId.Value.AsString();
         return childRefId is not null
                && currentEntryResetTaskRefId is not null
                && !incoming.ContainsKey(childRefId)
@@ -205,7 +205,7 @@ public sealed class SsisFullReplaceDirectPairIndex
     {
         // Set because the out parameter must be assigned; callers read it only on true.
         resetTaskRefId = string.Empty;
-        var targetRefId = (string?)target.RefId.Value.AsString();
+        var targetRefId = target.RefId.Value.AsString();
         if (targetRefId is null || !incoming.TryGetValue(targetRefId, out var links) || links.Count != 1)
         {
             return false;
@@ -213,7 +213,7 @@ public sealed class SsisFullReplaceDirectPairIndex
 
         // Failure constraints are deliberately never part of the direct pair.
         var constraint = links[0];
-        var fromRef = (string?)constraint.From.Value.AsString();
+        var fromRef = constraint.From.Value.AsString();
         if (fromRef is null || !byKey.TryGetValue(fromRef, out var from)
             || ExecutableTypeName(from) != "Microsoft.ExecuteSQLTask"
             || !IsSuccessConstraint(constraint) || HasForcedResult(from))
@@ -221,7 +221,7 @@ public sealed class SsisFullReplaceDirectPairIndex
             return false;
         }
 
-        var fromRefId = (string?)from.RefId.Value.AsString();
+        var fromRefId = from.RefId.Value.AsString();
         if (fromRefId is null)
         {
             return false;
@@ -237,13 +237,13 @@ public sealed class SsisFullReplaceDirectPairIndex
     /// </summary>
     private static bool IsSuccessConstraint(DtsxPrecedenceConstraint constraint)
     {
-        var value = constraint.Value.HasValue ? (string?)constraint.Value.Value.Value.AsString() : "0";
+        var value = constraint.Value.HasValue ? constraint.Value.Value.Value.AsString() : "0";
         if (value != "0" && !string.Equals(value, "Success", StringComparison.OrdinalIgnoreCase))
         {
             return false;
         }
 
-        var operation = constraint.EvalOp.HasValue ? (string?)constraint.EvalOp.Value.Value.AsString() : "0";
+        var operation = constraint.EvalOp.HasValue ? constraint.EvalOp.Value.Value.AsString() : "0";
         // Evaluation "0" or "2" and "Constraint" pass; any other value, one that also involves an
         // expression, rejects.
         if (operation != "0" && operation != "2"
@@ -252,7 +252,7 @@ public sealed class SsisFullReplaceDirectPairIndex
             return false;
         }
 
-        var logicalAnd = constraint.LogicalAnd.HasValue ? (string?)constraint.LogicalAnd.Value.Value.AsString() : "True";
+        var logicalAnd = constraint.LogicalAnd.HasValue ? constraint.LogicalAnd.Value.Value.AsString() : "True";
         // Only an explicit False or 0 for LogicalAnd rejects; any other text counts as AND.
         return !string.Equals(logicalAnd, "False", StringComparison.OrdinalIgnoreCase) && logicalAnd != "0";
     }
@@ -260,13 +260,13 @@ public sealed class SsisFullReplaceDirectPairIndex
     private static string? ExecutableTypeName(DtsxControlFlowExecutable executable)
     {
         // ExecutableType is used first; CreationName is the fallback when it is empty.
-        var value = (string?)executable.ExecutableType.Value.AsString();
+        var value = executable.ExecutableType.Value.AsString();
         if (!string.IsNullOrEmpty(value))
         {
             return value;
         }
 
-        return executable.CreationName.HasValue ? (string?)executable.CreationName.Value.Value.AsString() : null;
+        return executable.CreationName.HasValue ? executable.CreationName.Value.Value.AsString() : null;
     }
 
     private static bool HasForcedResult(DtsxControlFlowExecutable executable)
@@ -281,7 +281,7 @@ public sealed class SsisFullReplaceDirectPairIndex
             return false;
         }
 
-        var text = (string?)value.Value.Value.AsString();
+        var text = value.Value.Value.AsString();
         // Empty, "None" and "-1" count as not forced; "0" (Success) and any other value force the result.
         return !string.IsNullOrWhiteSpace(text) &&
                !string.Equals(text, "None", StringComparison.OrdinalIgnoreCase) && text != "-1";
@@ -294,7 +294,7 @@ public sealed class SsisFullReplaceDirectPairIndex
             return false;
         }
 
-        var text = (string?)value.Value.Value.AsString();
+        var text = value.Value.Value.AsString();
         // Empty, "None", "False" and "0" count as not forced; any other text means the task's
         // result is overridden, so its success says nothing about the truncate.
         return !string.IsNullOrWhiteSpace(text) &&

@@ -116,7 +116,7 @@ public static class InfPcTargetSqlHelper
         // Only a DELETE without USING whose WHERE is a single IN predicate over a subquery is
         // rewritten. Any other condition wraps the whole statement.
         if (delete is { SfUsing.HasValue: false }
-            && ((SqlDelete)delete).Where is { HasValue: true, Value: { Condition: SqlInPredicate { InPredicateValue: SqlSubQuery { QueryExpression: { } innerQuery } subQuery } inPredicate } deleteWhere })
+            && delete.Where is { HasValue: true, Value: { Condition: SqlInPredicate { InPredicateValue: SqlSubQuery { QueryExpression: { } innerQuery } subQuery } inPredicate } deleteWhere })
         {
             var queryWithCtes = InfPcSourceQualifierSqlHelper.WrapCtesFlatteningNestedWith(innerQuery, ctes);
 

@@ -260,7 +260,7 @@ public abstract class InfPcSequenceGeneratorTranslatorBase
         if (offset < 0)
         {
             // Abs is safe here because the clamp excludes int.MinValue.
-            return Sql.Minus(rowNumber, Sql.LiteralExpr(Sql.Literal((int)Math.Abs(offset))));
+            return Sql.Minus(rowNumber, Sql.LiteralExpr(Sql.Literal(Math.Abs(offset))));
         }
 
         return Sql.Plus(rowNumber, Sql.LiteralExpr(Sql.Literal(offset)));
@@ -285,7 +285,7 @@ public abstract class InfPcSequenceGeneratorTranslatorBase
         var correctionInt = (int)Math.Clamp(correction, -int.MaxValue, int.MaxValue);
         if (correctionInt < 0)
         {
-            return Sql.Minus(scaled, Sql.LiteralExpr(Sql.Literal((int)Math.Abs(correctionInt))));
+            return Sql.Minus(scaled, Sql.LiteralExpr(Sql.Literal(Math.Abs(correctionInt))));
         }
 
         return Sql.Plus(scaled, Sql.LiteralExpr(Sql.Literal(correctionInt)));

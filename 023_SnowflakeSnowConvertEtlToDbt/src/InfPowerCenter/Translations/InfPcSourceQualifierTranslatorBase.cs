@@ -1036,7 +1036,7 @@ public abstract class InfPcSourceQualifierTranslatorBase
                         ReferenceEquals(setOperation, outermostSetOperation)
                             ? ReconcileSetOperationBranches(setOperation, portNames, downstreamConnectedPortNames)
                             : setOperation);
-                var performed = (ICompound)compound;
+                var performed = compound;
                 searcher.Execute(ref performed);
                 return performed;
             }
@@ -1069,10 +1069,10 @@ public abstract class InfPcSourceQualifierTranslatorBase
                     }
 
                     rewritten = true;
-                    return (SqlSelect)select.Copy(newBody);
+                    return select.Copy(newBody);
                 });
 
-            var performedSelect = (ICompound)compound;
+            var performedSelect = compound;
             selectOnlySearcher.Execute(ref performedSelect);
             return performedSelect;
         }
@@ -1221,10 +1221,10 @@ public abstract class InfPcSourceQualifierTranslatorBase
                     var newBody = ReconcileSelectBodyByName(cteSelect.SelectBody, portNames);
                     if (newBody == null) return withCte;
                     cteHandled = true;
-                    var newCteSelect = (SqlSelect)cteSelect.Copy(newBody);
+                    var newCteSelect = cteSelect.Copy(newBody);
                     return withCte.Copy(default, withCte.CTEs.ToList(), default, newCteSelect);
                 });
-            var current = (ICompound)compound;
+            var current = compound;
             searcher.Execute(ref current);
             // Once the CTE form succeeded, the single-SELECT fallback is skipped, so the outer
             // SELECT is not re-aliased a second time.
@@ -1244,7 +1244,7 @@ public abstract class InfPcSourceQualifierTranslatorBase
                     rewritten = true;
                     return newBody;
                 });
-            var current2 = (ICompound)compound;
+            var current2 = compound;
             fallbackSearcher.Execute(ref current2);
             return current2;
         }

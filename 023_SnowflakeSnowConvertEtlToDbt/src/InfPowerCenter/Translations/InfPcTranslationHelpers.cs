@@ -48,8 +48,8 @@ public static class InfPcTranslationHelpers
             IContextWithVariables withVars and IEtlIrToDbtContext dbtCtx =>
                 (withVars.AllDefinitions, dbtCtx.CurrentContextName),
             IContextWithVariables withVars =>
-                (withVars.AllDefinitions, (string?)null),
-            _ => ((IReadOnlyList<EtlVariableDefinition>?)null, (string?)null)
+                (withVars.AllDefinitions, null),
+            _ => (null, null)
         };
     }
 
@@ -219,13 +219,13 @@ public static class InfPcTranslationHelpers
     {
         var letRef = Sql.SingleNameExpr((SqlIdent)letName);
         var notNullPred = Sql.NullPredicate(
-            (SqlExpr)letRef,
+            letRef,
             Sql.NullPredicateIsNotNull(Sql.NotKeyword()));
         // Both checks are needed: a NULL value fails the IS NOT NULL test, and an empty string
         // would execute an empty BEGIN/END block.
         var differentPred = Sql.Different(
-            (SqlExpr)letRef,
-            (SqlExpr)Sql.LiteralExpr(Sql.Literal((LiteralValue)string.Empty)));
+            letRef,
+            Sql.LiteralExpr(Sql.Literal((LiteralValue)string.Empty)));
         var andExpr = Sql.And(notNullPred, differentPred);
         var parenExpr = Sql.ParenthesizedBooleanValueExpression(andExpr);
 
@@ -233,7 +233,7 @@ public static class InfPcTranslationHelpers
         var executeImmediateStmt = BuildExecuteImmediateFromHostParam(letName);
 
         var ifStmt = Sql.IfStatement(
-            (SqlExpr)parenExpr,
+            parenExpr,
             new ISqlStatement[] { executeImmediateStmt },
             null,
             null);
@@ -416,8 +416,8 @@ public static class InfPcTranslationHelpers
         // src_name AS user_name.
         var mapped = SanitizedIdent(sourceColumnName);
         SqlExpr columnExpr = incomingEntityAlias is null
-            ? Sql.SingleNameExpr((SqlIdent)mapped)
-            : Sql.MemberAccessExpr(incomingEntityAlias, Sql.SimpleName((SqlIdent)mapped));
+            ? Sql.SingleNameExpr(mapped)
+            : Sql.MemberAccessExpr(incomingEntityAlias, Sql.SimpleName(mapped));
 
         return BuildAliasedExpression(
             Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations.ExternalMetadataCastHelper.Apply(columnExpr, col),

@@ -45,7 +45,7 @@ public static class EtlSqlImplicitScopeRewriter
                         var qualifiedName = QualifyName(implicitDatabaseName, tableOrQueryFactor.TableOrQuery);
                         return ReferenceEquals(tableOrQueryFactor.TableOrQuery, qualifiedName)
                             ? tableOrQueryFactor
-                            : tableOrQueryFactor.Copy(qualifiedName, (Sequence<ISqlTableFactorOption>?)null, default);
+                            : tableOrQueryFactor.Copy(qualifiedName, null, default);
                     })
                    | RSpec<ReplaceState>.New<SqlUpdateTargetName, SqlUpdateTargetName>(
                         updateTarget =>

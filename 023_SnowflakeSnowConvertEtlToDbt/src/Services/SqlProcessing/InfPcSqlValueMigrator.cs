@@ -138,13 +138,13 @@ public class InfPcSqlValueMigrator : IInfPcSqlValueMigrator
             {
                 (astSourceBuilder, ewis) = multiDialectSqlProcessor.TransformSqlQuery(
                     substitutedSql, fileName, dialect.Value, implicitLineageContext: lineageComponentName,
-                    etlVariablePlaceholderMapping: (Dictionary<string, string>)placeholderMapping);
+                    etlVariablePlaceholderMapping: placeholderMapping);
             }
             else
             {
                 (astSourceBuilder, ewis) = sqlProcessor.TransformSqlQuery(substitutedSql, fileName,
                     implicitLineageContext: lineageComponentName,
-                    etlVariablePlaceholderMapping: (Dictionary<string, string>)placeholderMapping);
+                    etlVariablePlaceholderMapping: placeholderMapping);
             }
 
             // Collect the names of table sources built from variables while table references are rewritten.
@@ -252,7 +252,7 @@ public class InfPcSqlValueMigrator : IInfPcSqlValueMigrator
         {
             var (astSourceBuilder, ewis) = sqlProcessor.TransformSqlQuery(
                 substitutedSql, fileName, implicitLineageContext: lineageComponentName,
-                etlVariablePlaceholderMapping: (Dictionary<string, string>)placeholderMapping);
+                etlVariablePlaceholderMapping: placeholderMapping);
 
             var resultSql = SqlPlaceholderUtils.AstToString(astSourceBuilder);
 
@@ -511,10 +511,10 @@ public class InfPcSqlValueMigrator : IInfPcSqlValueMigrator
             var (astSourceBuilder, ewis) = knownLobColumnTypes == null
                 ? sqlProcessor.TransformSqlQuery(
                     substitutedSql, fileName, implicitLineageContext: lineageComponentName,
-                    etlVariablePlaceholderMapping: (Dictionary<string, string>)placeholderMapping)
+                    etlVariablePlaceholderMapping: placeholderMapping)
                 : sqlProcessor.TransformSqlQuery(
                     substitutedSql, fileName, implicitScope: null, implicitLineageContext: lineageComponentName,
-                    etlVariablePlaceholderMapping: (Dictionary<string, string>)placeholderMapping,
+                    etlVariablePlaceholderMapping: placeholderMapping,
                     knownLobColumnTypes: knownLobColumnTypes);
 
             if (norvevexComments is { Count: > 0 })

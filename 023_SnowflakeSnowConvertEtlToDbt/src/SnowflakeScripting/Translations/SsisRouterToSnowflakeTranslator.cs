@@ -266,7 +266,7 @@ public class SsisRouterToSnowflakeTranslator
         var selectExpressions = CreateColumnExpressions(payloadColumns)
             .ToList();
         selectExpressions.Add(
-            (SqlExpr)Sql.ExprAlias(
+            Sql.ExprAlias(
                 routingExpression,
                 Sql.AsClause(Sql.SimpleName(routingColumnName))
             )

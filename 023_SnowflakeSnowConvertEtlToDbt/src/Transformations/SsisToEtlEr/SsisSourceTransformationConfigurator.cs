@@ -189,7 +189,7 @@ public class SsisSourceTransformationConfigurator : BaseSsisConfigurator, ITrans
                 context.EtlAssessmentBuilderForPipelineContainer.RegisterEwi(containerContext, issueCode, parameters);
             }
 
-            var transformedSql = CommonUtils.PrettyPrint((ICompound)ast.Root, null).Trim();
+            var transformedSql = CommonUtils.PrettyPrint(ast.Root, null).Trim();
             // The cache and the variable are updated only after a successful transform and issue
             // registration.
             context.TransformedSqlCache[variable.Id] = transformedSql;

@@ -116,7 +116,7 @@ public static class SsisSqlCommandExpressionParser
         List<string> variableKeys,
         IReadOnlyList<EtlVariableDefinition> definitions)
     {
-        var (variableNamespace, name) = SsisVariableReferenceUtils.ParseVariableReference(((Zenletia.Common.AST.Atom)variable.Id).Text);
+        var (variableNamespace, name) = SsisVariableReferenceUtils.ParseVariableReference(variable.Id.Text);
         var matching = definitions
             .Where(d => d is not EtlSyntheticVariableDefinition
                         && string.Equals(d.Namespace, variableNamespace, StringComparison.OrdinalIgnoreCase)

@@ -51,7 +51,7 @@ public class InfPcAssignmentTaskConfigurator
         var name = pipelineElement.GetName();
         // The task name is read as a raw atom and its extra quotes are removed so it matches the
         // definition name used in the lookup.
-        var taskName = ((Atom)pipelineElement.TaskName.Value).Text.RemoveMultipleQuotes();
+        var taskName = pipelineElement.TaskName.Value.Text.RemoveMultipleQuotes();
         var taskDefinition = lookupService.GetTaskDefinitionByName(taskName);
 
         var assignments = ExtractAssignments(taskDefinition);

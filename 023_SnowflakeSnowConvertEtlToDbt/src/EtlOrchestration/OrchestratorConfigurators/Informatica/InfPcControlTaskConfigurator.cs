@@ -58,7 +58,7 @@ public class InfPcControlTaskConfigurator
 
     private string ReadControlOption(InfPcTaskInstance pipelineElement, InfPcWorkflowDagProjectionContext context)
     {
-        var taskName = ((Zenletia.Common.AST.Atom)pipelineElement.TaskName.Value).Text.RemoveMultipleQuotes();
+        var taskName = pipelineElement.TaskName.Value.Text.RemoveMultipleQuotes();
         // Only a missing definition is handled here. Any other exception from the lookup still
         // reaches the caller.
         try

@@ -39,7 +39,7 @@ public class InfPcDecisionTaskConfigurator
         var lookupService = this.lookupServiceFactory.Create(context);
 
         var name = pipelineElement.GetName();
-        var taskName = ((Zenletia.Common.AST.Atom)pipelineElement.TaskName.Value).Text.RemoveMultipleQuotes();
+        var taskName = pipelineElement.TaskName.Value.Text.RemoveMultipleQuotes();
         // Unlike the control configurator, no exception from this lookup is caught here.
         var taskDefinition = lookupService.GetTaskDefinitionByName(taskName);
 

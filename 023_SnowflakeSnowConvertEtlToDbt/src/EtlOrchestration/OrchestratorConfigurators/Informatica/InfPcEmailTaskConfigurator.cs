@@ -37,7 +37,7 @@ public class InfPcEmailTaskConfigurator
         var lookupService = this.lookupServiceFactory.Create(context);
 
         var name = pipelineElement.GetName();
-        var taskName = ((Atom)pipelineElement.TaskName.Value).Text.RemoveMultipleQuotes();
+        var taskName = pipelineElement.TaskName.Value.Text.RemoveMultipleQuotes();
         var taskDefinition = lookupService.GetTaskDefinitionByName(taskName);
 
         var recipients = taskDefinition.Attributes.GetAttributeValue("Email User Name");

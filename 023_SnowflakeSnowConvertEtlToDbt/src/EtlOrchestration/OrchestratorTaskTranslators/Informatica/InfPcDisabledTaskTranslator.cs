@@ -49,7 +49,7 @@ public class InfPcDisabledTaskTranslator : OrchestratorTaskTranslator<InfPcDisab
         innerTranslators = new Lazy<IReadOnlyDictionary<string, IOrchestratorTaskTranslator>>(
             () => allTranslators
                 .Select(l => l.Value)
-                .Where(t => t != (IOrchestratorTaskTranslator)this)
+                .Where(t => t != this)
                 .ToDictionary(t => t.OrchestratorTaskType, StringComparer.OrdinalIgnoreCase)
         );
     }

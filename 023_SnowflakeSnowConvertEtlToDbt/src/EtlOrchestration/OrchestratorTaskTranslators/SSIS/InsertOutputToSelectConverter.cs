@@ -460,7 +460,7 @@ public class InsertOutputToSelectConverter : IInsertOutputToSelectConverter
             null,
             Sequence.Create<SqlExpr, SqlComma>(new SqlExpr[] { functionExpr }),
             Sequence.Create(
-                (SqlSelectBodyClause)intoClause,
+                intoClause,
                 (SqlSelectBodyClause)fromClause
             )
         );
@@ -504,9 +504,9 @@ public class InsertOutputToSelectConverter : IInsertOutputToSelectConverter
             null,
             Sequence.Create<SqlExpr, SqlComma>(selectExprs),
             Sequence.Create(
-                (SqlSelectBodyClause)intoClause,
-                (SqlSelectBodyClause)fromClause,
-                (SqlSelectBodyClause)whereClause,
+                intoClause,
+                fromClause,
+                whereClause,
                 (SqlSelectBodyClause)limitClause
             )
         );

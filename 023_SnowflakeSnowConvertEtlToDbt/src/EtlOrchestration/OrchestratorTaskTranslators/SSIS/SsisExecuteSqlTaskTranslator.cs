@@ -497,7 +497,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
 
         // A commented-out statement is printed and its lines turned into "--" comments, so its
         // text survives as comments and is not run.
-        var rawText = PrintNode(statement, decorable as IDecorated);
+        var rawText = PrintNode(statement, decorable);
         SfEmptyQuery preservedStatement = Sf.EmptyQuery();
         var lines = rawText.Split(['\r', '\n'], StringSplitOptions.RemoveEmptyEntries);
         foreach (var rawLine in lines)

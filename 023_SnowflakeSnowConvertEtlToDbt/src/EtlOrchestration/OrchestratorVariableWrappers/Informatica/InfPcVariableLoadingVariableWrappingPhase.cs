@@ -604,7 +604,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorVariableWr
                 {
                     // Without a mapping instance, look the source up by name in the current folder.
                     sourceDefinition = currentFolder.Sources.LastOrDefault(source =>
-                        string.Equals(((InfPcBasePipelineElement)source).Name.Value.AsString(), definitionName, StringComparison.OrdinalIgnoreCase));
+                        string.Equals(source.Name.Value.AsString(), definitionName, StringComparison.OrdinalIgnoreCase));
                 }
 
                 if (sourceDefinition == null)
@@ -641,7 +641,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorVariableWr
                 sources.Add(new Snowflake.SnowConvert.EtlToDbt.Models.Source
                 {
                     Name = sourceName!,
-                    TableName = ((InfPcBasePipelineElement)resolvedInstance).Name.Value.AsString()?.Trim(),
+                    TableName = resolvedInstance.Name.Value.AsString()?.Trim(),
                     Schema = resolvedInstance.OwnerName.Value?.Value.AsString(),
                     Columns = columns
                 });

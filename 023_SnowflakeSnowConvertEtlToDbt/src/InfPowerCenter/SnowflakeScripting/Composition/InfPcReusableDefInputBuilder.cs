@@ -47,13 +47,13 @@ public static class InfPcReusableDefInputBuilder
 
         // Builds a three-part name, database.schema.table, from the placeholders and the sanitized
         // source name.
-        var tableRef = Sql.DotName((SqlName)Sql.DotName(
-            (SqlName)Sql.SimpleName((SqlIdent)LookupFallbackDatabase),
-            (SqlName)Sql.SimpleName((SqlIdent)LookupFallbackSchema)),
-            (SqlName)Sql.SimpleName((SqlIdent)EtlNameUtilities.SanitizeIdentifier(sourceName, true)));
+        var tableRef = Sql.DotName(Sql.DotName(
+            Sql.SimpleName((SqlIdent)LookupFallbackDatabase),
+            Sql.SimpleName((SqlIdent)LookupFallbackSchema)),
+            Sql.SimpleName((SqlIdent)EtlNameUtilities.SanitizeIdentifier(sourceName, true)));
 
         var selectBody = Sql.SelectBody(
-            (Sequence<ISqlSelectBodyStartOption>?)null,
+            null,
             new Sequence<SqlExpr, SqlComma>(columns),
             new SqlSelectBodyClause[] { Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(tableRef) }) });
         var select = Sql.Select(selectBody);

@@ -103,7 +103,7 @@ public class InfPcReusableLookupDefProcedureBuilder : IInfPcReusableLookupDefPro
 
         var bodyStatements = new List<ISqlStatement>
         {
-            (ISqlStatement)InfPcReusableDefProcSqlHelper.BuildResultsetReturnCompound(innerBody),
+            InfPcReusableDefProcSqlHelper.BuildResultsetReturnCompound(innerBody),
         };
 
         var parameters = new List<SqlParameterDeclaration>

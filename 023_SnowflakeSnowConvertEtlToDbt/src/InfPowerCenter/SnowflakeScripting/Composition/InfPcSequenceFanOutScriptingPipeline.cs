@@ -65,7 +65,7 @@ public class InfPcSequenceFanOutScriptingPipeline : IInfPcScriptingPipeline
         // A null pipeline result hands the flow to later pipelines or to the generic compositor.
         // No extra orchestration units are produced.
         return baseSeqGen is null
-            ? (InfPcScriptingPipelineResult?)null
+            ? null
             : InfPcScriptingPipelineSupport.CreatePipelineResult(
             EmitSequenceFanOutPipeline(transformations, baseSeqGen, infPcContext),
             Array.Empty<ISnowflakeEtlOrchestrationUnit>());

@@ -152,7 +152,7 @@ public class InfPcAggregatorNoGroupByToSnowflakeTranslator : InfPcAggregatorToSn
 
         // The source and local CTEs are nested inside one named wrapper CTE so the caller receives
         // a single CTE for this transformation.
-        var rootWithCte = Sql.WithCte((ISqlStatement)innerSelect, null, ctes);
+        var rootWithCte = Sql.WithCte(innerSelect, null, ctes);
         var wrapperCte = Sql.CommonTableExpression(
             Sql.SimpleName(spCtx.GenerateCteName(noGroupBy)),
             rootWithCte,

@@ -617,7 +617,7 @@ public class InfPcAggregatorToSnowflakeTranslator
             return function;
         });
         windowReplacer.Execute(ref wholeExpr);
-        return (SqlExpr)wholeExpr;
+        return wholeExpr;
     }
 
     /// <summary>

@@ -26,7 +26,7 @@ internal static class InfPcMergeStatementBuilder
         var nonPrimaryKeyColumns = InfPcUpdateStrategyTranslatorBase.NonPrimaryKeyColumnNames(target);
         // The identity mapping keeps the column name unchanged on both sides of every comparison
         // and assignment.
-        var resolveSource = sourceColumnName ?? (Func<string, string>)(column => column);
+        var resolveSource = sourceColumnName ?? (column => column);
 
         // Every key column must match for a row to count as matched. The aliases "tgt" and "src"
         // must agree with the target alias set below and with the alias the caller gives the USING

@@ -170,7 +170,7 @@ public class InfPcNormalizerToSnowflakeTranslator : InfPcNormalizerTranslatorBas
 
                 List<ISqlStatement> bodyStatements =
                 [
-                    Sf.Stat(Sf.AssignStat((ISqlSetTarget)Sql.SimpleName("res"), Sql.SelectExpr(body)), true),
+                    Sf.Stat(Sf.AssignStat(Sql.SimpleName("res"), Sql.SelectExpr(body)), true),
                     InfPcReusableDefProcSqlHelper.BuildReturnTableResStatement()
                 ];
 
@@ -243,7 +243,7 @@ public class InfPcNormalizerToSnowflakeTranslator : InfPcNormalizerTranslatorBas
         }
 
         var select = Sql.Select(Sql.SelectBody(
-            (Sequence<ISqlSelectBodyStartOption>?)null,
+            null,
             (Sequence<SqlExpr, SqlComma>)items.ToArray(),
             (Sequence<SqlSelectBodyClause>)new SqlSelectBodyClause[]
             {
@@ -332,7 +332,7 @@ public class InfPcNormalizerToSnowflakeTranslator : InfPcNormalizerTranslatorBas
         }
 
         var body = Sql.SelectBody(
-            (Sequence<ISqlSelectBodyStartOption>?)null,
+            null,
             (Sequence<SqlExpr, SqlComma>)selectExpr,
             (Sequence<SqlSelectBodyClause>)clauses.ToArray());
 

@@ -493,7 +493,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
         // name>.
         var columnNames = ConnectedColumnNames(target);
         var values = columnNames
-            .Select(column => (SqlExpr)QualifiedName(SourceAlias, sourceColumnName(column)))
+            .Select(column => QualifiedName(SourceAlias, sourceColumnName(column)))
             .ToList();
 
         // Inserts only the rows that pass the folded predicate and whose primary key is not yet in the target.

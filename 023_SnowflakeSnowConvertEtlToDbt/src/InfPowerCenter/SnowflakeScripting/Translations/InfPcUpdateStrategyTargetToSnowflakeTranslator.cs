@@ -168,7 +168,7 @@ public class InfPcUpdateStrategyTargetToSnowflakeTranslator : TargetTranslatorBa
                         selectColumns,
                         new SqlSelectBodyClause[]
                         {
-                            sql.FromClause(true, new[] { sql.TableOrQueryFactor((SqlName)sql.SimpleName(upstreamCteName)) }),
+                            sql.FromClause(true, new[] { sql.TableOrQueryFactor(sql.SimpleName(upstreamCteName)) }),
                             sql.WhereClause(sql.Eql(
                                 left: sql.SingleNameExpr((SqlIdent)"etl_dml_operation__"),
                                 right: UpdateStrategyScriptingPlanner.UpdateBuiltin())),
@@ -262,7 +262,7 @@ public class InfPcUpdateStrategyTargetToSnowflakeTranslator : TargetTranslatorBa
         var sql = BaseEtlElementTranslator.Sql;
         var keySearchClause = sql.FromClause(
             true,
-            new[] { sql.TableOrQueryFactor((SqlName)sql.SimpleName(upstreamCteName)) });
+            new[] { sql.TableOrQueryFactor(sql.SimpleName(upstreamCteName)) });
         var whereClause = sql.WhereClause(controlColumnPredicate);
         var body = sql.SelectBody(
             null,

@@ -189,7 +189,7 @@ internal static class UpdateStrategyScriptingPlanner
         // Recreate integer literals so their opcode comments are not carried over.
         var shiftedArgs = args
             .Select(arg => arg is SqlLiteralExpr literal && int.TryParse(literal.Literal?.Text, out var value)
-                ? (SqlExpr)SqlEmit.Instance.LiteralExpr(value)
+                ? SqlEmit.Instance.LiteralExpr(value)
                 : arg)
             .Select(expr => SqlEmit.Instance.Argument(expr))
             .ToArray();

@@ -87,7 +87,7 @@ public sealed class SsisScriptWorkbookInputFileBuilder : ISsisScriptWorkbookInpu
         // The first argument is taken as the subfolder variable only when the listing excludes
         // subfolders; otherwise subfolder tests are not recognised.
         if (listing.ExcludedSubfolders is not null
-            && ((CommonForEachStatementSyntax)loop).Expression is InvocationExpressionSyntax { ArgumentList.Arguments: [{ Expression: IdentifierNameSyntax subfolder }, ..] })
+            && loop.Expression is InvocationExpressionSyntax { ArgumentList.Arguments: [{ Expression: IdentifierNameSyntax subfolder }, ..] })
         {
             return subfolder.Identifier.ValueText;
         }
@@ -117,7 +117,7 @@ public sealed class SsisScriptWorkbookInputFileBuilder : ISsisScriptWorkbookInpu
         // The match and JSON parts of the scope stay empty because a workbook loop has no match or
         // JSON variable.
         var scope = new SsisScriptValueScope(loop.Identifier.ValueText, subfolder, workbook.RowVariable, workbook.Workbook.HeaderRow, sharedColumn, null, null, null);
-        var command = commands.Read(((CommonForEachStatementSyntax)loop).Statement, script, scope);
+        var command = commands.Read(loop.Statement, script, scope);
         var sink = sinks.Build(script, listings, trees);
         var (locationIssues, nameConvention, countRule) = folders.LocationIssues(listing, folder, sink, command, ctx);
         // The location issue list is reused and extended in place; duplicates across the three
