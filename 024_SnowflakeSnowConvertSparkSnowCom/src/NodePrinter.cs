@@ -14,15 +14,15 @@ public static class NodePrinter
     {
         using var stringWriter = new StringWriter();
         var printerOptions = PrettyPrinterOptions.Spaced(
-            (byte) 3,
-            (byte) 3,
+             3,
+             3,
             null,
             false,
             null,
             int.MaxValue,
-            (EolFinder?) null,
+             null,
             null);
-        node.Services.PrettyPrinter.Print(node, stringWriter, printerOptions, decorable as IDecorated, locator);
+        node.Services.PrettyPrinter.Print(node, stringWriter, printerOptions, decorable, locator);
         return stringWriter.ToString();
     }
 }
