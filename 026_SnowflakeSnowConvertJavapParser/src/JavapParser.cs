@@ -112,7 +112,7 @@ namespace Snowflake.SnowConvert.Javap.Parser{
 			var blockExpr = new Scl::SclBlockExprBlock(Scl::Punctuator.Lbrace, block, Scl::Punctuator.Rbrace);
 			var argExprBlockExpr = new Scl::SclArgumentExprsBlockExpr(blockExpr);
 			List<Scl::SclArgumentExprs> argExprs = new List<Scl::SclArgumentExprs>() { argExprBlockExpr };
-			var constr = new Scl::SclConstr(GetAnnotType(enumerationQualId, (Scl::SclTypeArgs) null), argExprs);
+			var constr = new Scl::SclConstr(GetAnnotType(enumerationQualId, null), argExprs);
 			var parents = new Scl::SclClassParents(constr, new List<Scl::SclWithAnnotType>());
 			// The object template has no body of its own; everything lives in the constructor
 			// block built above.
