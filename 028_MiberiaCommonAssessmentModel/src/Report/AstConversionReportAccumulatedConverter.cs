@@ -41,7 +41,7 @@ namespace Miberia.Common.AssessmentModel.Report
 
         private static int? ParseNullableInt(string? s)
         {
-            return string.IsNullOrEmpty(s) ? (int?)null : int.Parse(s);
+            return string.IsNullOrEmpty(s) ? null : int.Parse(s);
         }
     }
 }

@@ -27,8 +27,8 @@ namespace Miberia.Common.AssessmentModel.Report
         {
             // An empty or null cell means no value; any other text must be numeric.
             return new NotificationReportEntry(value[0], value[1], value[2], value[3], value[4],
-                                               string.IsNullOrEmpty(value[5]) ? (int?)null : Convert.ToInt32(value[5]),
-                                               string.IsNullOrEmpty(value[6]) ? (int?)null : Convert.ToInt32(value[6]));
+                                               string.IsNullOrEmpty(value[5]) ? null : Convert.ToInt32(value[5]),
+                                               string.IsNullOrEmpty(value[6]) ? null : Convert.ToInt32(value[6]));
         }
     }
 }
