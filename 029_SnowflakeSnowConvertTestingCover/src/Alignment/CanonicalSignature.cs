@@ -188,7 +188,7 @@ internal static class CanonicalSignature
 
             if (!excluded.Contains(child))
             {
-                members.Add((key, tie++, (IAst)child));
+                members.Add((key, tie++, child));
             }
         }
 

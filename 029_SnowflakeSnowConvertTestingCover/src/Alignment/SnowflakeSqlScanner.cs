@@ -73,7 +73,7 @@ namespace Snowflake.SnowConvert.Testing.Coverage.Alignment
 
             // A leaf's extent is its node's location in the tree, not a fresh search over the text,
             // which would match the same text where it occurs twice.
-            var spec = (ToolsSearch.SpecDef<SearchState>)RSpec<ReplaceState>.New<ICompound, SearchState>(
+            var spec = RSpec<ReplaceState>.New<ICompound, SearchState>(
                     (compound, state) =>
                     {
                         // The kind comes from the node's own declared element kind; `null` is a kind
@@ -84,7 +84,7 @@ namespace Snowflake.SnowConvert.Testing.Coverage.Alignment
                             Emit(kind, compound, compound, state);
                         }
                     })
-                + (ToolsSearch.SpecDef<SearchState>)RSpec<ReplaceState>.New<SqlWithCte, SearchState>(
+                + RSpec<ReplaceState>.New<SqlWithCte, SearchState>(
                     (cte, state) =>
                     {
                         // A leaf is the statement the `WITH` prefix belongs to, spanning the prefix too.
@@ -94,12 +94,12 @@ namespace Snowflake.SnowConvert.Testing.Coverage.Alignment
                         // statement, the CTE itself is used.
                         EmitRoutineStatement(kind, cte, (ICompound)cte.Statement ?? cte, state);
                     })
-                + (ToolsSearch.SpecDef<SearchState>)RSpec<ReplaceState>.New<SqlSelect, SearchState>(
+                + RSpec<ReplaceState>.New<SqlSelect, SearchState>(
                     (node, state) => EmitRoutineStatement("DQL_SELECT", node, node, state))
                 // A set operation is metered as one leaf.
-                + (ToolsSearch.SpecDef<SearchState>)RSpec<ReplaceState>.New<SqlSetOperation, SearchState>(
+                + RSpec<ReplaceState>.New<SqlSetOperation, SearchState>(
                     (node, state) => EmitRoutineStatement("DQL_SELECT", node, node, state))
-                + (ToolsSearch.SpecDef<SearchState>)RSpec<ReplaceState>.New<SqlCall, SearchState>(
+                + RSpec<ReplaceState>.New<SqlCall, SearchState>(
                     (node, state) => Emit("DQL_SELECT", node, node, state));
 
             // The whole file is walked as one, with parent links kept so a node's scope can be asked of

@@ -60,7 +60,7 @@ internal sealed class NodeStatusClassifier
             // A branch with no children reads no states and comes out as not_measurable.
             var childStates = childrenByParent.TryGetValue(branch.Id, out var children)
                 ? children.Select(child => status[child.Id])
-                : (IEnumerable<string>)Array.Empty<string>();
+                : Array.Empty<string>();
             status[branch.Id] = PropagateBranch(childStates);
         }
 
