@@ -33,7 +33,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
 
         [ExcludeFromCodeCoverage]
         internal DbxMagicPythonCommand(DbxPunctuator percentage, DbxName name, PyProgram unit)
-          : this(MemberValidation(percentage, name, unit) ? percentage : (DbxPunctuator) null, name, unit, 0)
+          : this(MemberValidation(percentage, name, unit) ? percentage : null, name, unit, 0)
         {
         }
 
@@ -46,7 +46,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         {
             // Only the first null member in the order Percentage, Name, Unit is reported, so a
             // node missing both Name and Unit names just Name.
-            string str = percentage == null ? "Percentage" : (name == null ? "Name" : (unit == null ? "Unit" : (string) null));
+            string str = percentage == null ? "Percentage" : (name == null ? "Name" : (unit == null ? "Unit" : null));
             if (str != null)
                 throw new ArgumentNullException(str, "DbxMagicPythonCommand must not contain null members.");
             return true;
@@ -65,7 +65,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
 
         [ExcludeFromCodeCoverage]
         internal DbxMagicPythonCommand(DbxPunctuator percentage, DbxName name, PyProgram unit, ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(percentage, name, unit) ? percentage : (DbxPunctuator) null, name, unit)
+          : this(ref locationInfo, MemberValidation(percentage, name, unit) ? percentage : null, name, unit)
         {
         }
 
@@ -132,13 +132,13 @@ namespace Snowflake.SnowConvert.Databricks.AST
         protected override int SlotCount => 3;
 
         [ExcludeFromCodeCoverage]
-        public static Factory<DbxMagicPythonCommand, Builder> Factory => factory ?? (factory = (Factory534) new Factory534());
+        public static Factory<DbxMagicPythonCommand, Builder> Factory => factory ?? (factory = new Factory534());
 
         [ExcludeFromCodeCoverage]
         protected override DbxMagicCommandBase CopyMagicCommandBase(DbxName name, ICopyTrackerTokenSource trackerTokenSource)
         {
             // Passing null for unit keeps the current Unit, so only the name changes.
-            return (DbxMagicCommandBase) this.Copy(name, (PyProgram) null, trackerTokenSource);
+            return this.Copy(name, null, trackerTokenSource);
         }
 
         [ExcludeFromCodeCoverage]
@@ -146,9 +146,9 @@ namespace Snowflake.SnowConvert.Databricks.AST
         {
             // A null name or unit keeps this node's value; Percentage is always carried over and
             // cannot be replaced through Copy.
-            DbxMagicPythonCommand node = DbxEmit.Instance.CreateMagicPythonCommand(this.Percentage, (object) name == null ? this.Name : name, unit ?? this.Unit);
+            DbxMagicPythonCommand node = DbxEmit.Instance.CreateMagicPythonCommand(this.Percentage, name == null ? this.Name : name, unit ?? this.Unit);
             // Records the copy against the source node so the copy tracker can relate the two.
-            this.TrackCopy((Compound) node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
@@ -157,7 +157,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         {
             // Each child goes through the replacer context, so replacements anywhere below this
             // node are applied while building the new node.
-            return (Compound) DbxEmit.Instance.CreateMagicPythonCommand(ctx.Apply<DbxPunctuator>(this.Percentage), ctx.Apply<DbxName>(this.Name), ctx.Apply<PyProgram>(this.Unit));
+            return DbxEmit.Instance.CreateMagicPythonCommand(ctx.Apply<DbxPunctuator>(this.Percentage), ctx.Apply<DbxName>(this.Name), ctx.Apply<PyProgram>(this.Unit));
         }
 
         [ExcludeFromCodeCoverage]
@@ -241,7 +241,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
             {
                 get => this.unit.Value;
                 // Null is rejected here whether or not an origin exists.
-                set => this.unit.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Unit value can't be null."), (BaseBuilder) this);
+                set => this.unit.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Unit value can't be null."), this);
             }
 
             /// <summary>
@@ -257,12 +257,12 @@ namespace Snowflake.SnowConvert.Databricks.AST
 
             public Python.AST.PyProgram.Builder GetUnitBuilder()
             {
-                return this.GetUnitBuilder<PyProgram, Python.AST.PyProgram.Builder>((IBuilderFactory<PyProgram, Python.AST.PyProgram.Builder>) Python.AST.PyProgram.Factory);
+                return this.GetUnitBuilder<PyProgram, Python.AST.PyProgram.Builder>(PyProgram.Factory);
             }
 
             public void SetUnitBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PyProgram
             {
-                this.unit.SetBuilder((IAstBuilder<PyProgram>) builder, (BaseBuilder) this);
+                this.unit.SetBuilder((IAstBuilder<PyProgram>) builder, this);
             }
 
             public MemberProxy<PyProgram> GetUnitSlot()

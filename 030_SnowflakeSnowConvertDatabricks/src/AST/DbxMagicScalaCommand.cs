@@ -33,7 +33,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
 
         [ExcludeFromCodeCoverage]
         internal DbxMagicScalaCommand(DbxPunctuator percentage, DbxName name, SclUnit unit)
-          : this(MemberValidation(percentage, name, unit) ? percentage : (DbxPunctuator) null, name, unit, 0)
+          : this(MemberValidation(percentage, name, unit) ? percentage : null, name, unit, 0)
         {
         }
 
@@ -46,7 +46,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         {
             // Checks members in the order Percentage, Name, Unit and reports only the first null
             // one.
-            string str = percentage == null ? "Percentage" : (name == null ? "Name" : (unit == null ? "Unit" : (string) null));
+            string str = percentage == null ? "Percentage" : (name == null ? "Name" : (unit == null ? "Unit" : null));
             if (str != null)
                 throw new ArgumentNullException(str, "DbxMagicScalaCommand must not contain null members.");
             return true;
@@ -73,7 +73,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
           DbxName name,
           SclUnit unit,
           ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(percentage, name, unit) ? percentage : (DbxPunctuator) null, name, unit)
+          : this(ref locationInfo, MemberValidation(percentage, name, unit) ? percentage : null, name, unit)
         {
         }
 
@@ -140,7 +140,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         protected override int SlotCount => 3;
 
         [ExcludeFromCodeCoverage]
-        public static Factory<DbxMagicScalaCommand, Builder> Factory => DbxMagicScalaCommand.factory ?? (DbxMagicScalaCommand.factory = (Factory535) new Factory535());
+        public static Factory<DbxMagicScalaCommand, Builder> Factory => DbxMagicScalaCommand.factory ?? (DbxMagicScalaCommand.factory = new Factory535());
 
         [ExcludeFromCodeCoverage]
         protected override DbxMagicCommandBase CopyMagicCommandBase(
@@ -148,7 +148,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
           ICopyTrackerTokenSource trackerTokenSource)
         {
             // Null unit means keep the existing Unit, so only the name may change.
-            return (DbxMagicCommandBase) this.Copy(name, (SclUnit) null, trackerTokenSource);
+            return this.Copy(name, null, trackerTokenSource);
         }
 
         [ExcludeFromCodeCoverage]
@@ -159,9 +159,9 @@ namespace Snowflake.SnowConvert.Databricks.AST
         {
             // Null arguments fall back to this node's members; Percentage is always reused from
             // the original.
-            DbxMagicScalaCommand node = DbxEmit.Instance.CreateMagicScalaCommand(this.Percentage, (object) name == null ? this.Name : name, unit ?? this.Unit);
+            DbxMagicScalaCommand node = DbxEmit.Instance.CreateMagicScalaCommand(this.Percentage, name == null ? this.Name : name, unit ?? this.Unit);
             // Links the new node to this one so copy tracking can follow it.
-            this.TrackCopy((Compound) node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
@@ -170,7 +170,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         {
             // Every child passes through the replacer, so nested substitutions are carried into
             // the rebuilt node.
-            return (Compound) DbxEmit.Instance.CreateMagicScalaCommand(ctx.Apply<DbxPunctuator>(this.Percentage), ctx.Apply<DbxName>(this.Name), ctx.Apply<SclUnit>(this.Unit));
+            return DbxEmit.Instance.CreateMagicScalaCommand(ctx.Apply<DbxPunctuator>(this.Percentage), ctx.Apply<DbxName>(this.Name), ctx.Apply<SclUnit>(this.Unit));
         }
 
         [ExcludeFromCodeCoverage]
@@ -255,7 +255,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
             {
                 get => this.unit.Value;
                 // Null is always rejected, with or without an origin.
-                set => this.unit.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Unit value can't be null."), (BaseBuilder) this);
+                set => this.unit.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Unit value can't be null."), this);
             }
 
             /// <summary>
@@ -269,12 +269,12 @@ namespace Snowflake.SnowConvert.Databricks.AST
 
             public SclUnit.Builder GetUnitBuilder()
             {
-                return this.GetUnitBuilder<SclUnit, SclUnit.Builder>((IBuilderFactory<SclUnit, SclUnit.Builder>) Scala.AST.SclUnit.Factory);
+                return this.GetUnitBuilder<SclUnit, SclUnit.Builder>(SclUnit.Factory);
             }
 
             public void SetUnitBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SclUnit
             {
-                this.unit.SetBuilder((IAstBuilder<SclUnit>) builder, (BaseBuilder) this);
+                this.unit.SetBuilder((IAstBuilder<SclUnit>) builder, this);
             }
 
             public MemberProxy<SclUnit> GetUnitSlot()

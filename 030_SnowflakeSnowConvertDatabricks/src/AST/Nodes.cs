@@ -141,7 +141,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         {
             // A null program argument means "keep the current one", so Copy cannot be used to
             // clear Program. The quotes are always reused from this node.
-            var result = (DbxPythonImplicitImportsElement)DbxEmit.Instance.CreatePythonImplicitImportsElement(Quote1, program ?? Program, Quote2);
+            var result = DbxEmit.Instance.CreatePythonImplicitImportsElement(Quote1, program ?? Program, Quote2);
             // Records the copy with the tracker token source so later steps can relate the copy to
             // this node.
             TrackCopy(result, trackerTokenSource);
@@ -292,7 +292,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
                         // Without an origin the emitter makes the node from Program and the
                         // builder's comments; a missing Program raises ArgumentNullException
                         // there.
-                        return (DbxPythonImplicitImportsElement)DbxEmit.Instance.PythonImplicitImportsElement(program.Builder?.Build() ?? program.Value, Comments);
+                        return DbxEmit.Instance.PythonImplicitImportsElement(program.Builder?.Build() ?? program.Value, Comments);
                     }
                     catch (System.ArgumentNullException e)
                     {
@@ -433,7 +433,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         public DbxScalaImplicitImportsElement Copy(Scala.AST.SclUnit unit = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // A null unit argument keeps the current Unit, so Copy cannot clear it.
-            var result = (DbxScalaImplicitImportsElement)DbxEmit.Instance.CreateScalaImplicitImportsElement(Quote1, unit ?? Unit, Quote2);
+            var result = DbxEmit.Instance.CreateScalaImplicitImportsElement(Quote1, unit ?? Unit, Quote2);
             TrackCopy(result, trackerTokenSource);
             return result;
         }
@@ -567,7 +567,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
                 {
                     try
                     {
-                        return (DbxScalaImplicitImportsElement)DbxEmit.Instance.ScalaImplicitImportsElement(unit.Builder?.Build() ?? unit.Value, Comments);
+                        return DbxEmit.Instance.ScalaImplicitImportsElement(unit.Builder?.Build() ?? unit.Value, Comments);
                     }
                     catch (System.ArgumentNullException e)
                     {

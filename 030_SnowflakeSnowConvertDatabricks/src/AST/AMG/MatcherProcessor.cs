@@ -214,14 +214,14 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                     // Start from an empty success and fold in each property result, so the
                     // bindings from every property end up in one result.
                     result = new MatchResult(true);
-                    IMatchResult nameProp = NamePropMatcher.MatchAtom((Atom)_.Name);
+                    IMatchResult nameProp = NamePropMatcher.MatchAtom(_.Name);
                     // Stop at the first failing property and return its result as it is. Text is
                     // never tried when Name has already failed.
                     if (!nameProp.Success)
                         return nameProp;
                     result = result.Combine(nameProp);
 
-                    IMatchResult textProp = TextPropMatcher.MatchAtom((Atom)_.Text);
+                    IMatchResult textProp = TextPropMatcher.MatchAtom(_.Text);
                     if (!textProp.Success)
                         return textProp;
                     result = result.Combine(textProp);
@@ -240,12 +240,12 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxMagicCommand)
                 {
                     DbxMagicCommand _ = (DbxMagicCommand)compound;
-                    foreach (var item1 in NamePropMatcher.MultiMatchAtom((Atom)_.Name, result, ctxt))
+                    foreach (var item1 in NamePropMatcher.MultiMatchAtom(_.Name, result, ctxt))
                     {
                         // Each Text match has to build on the bindings of the Name match that came
                         // before it, so the current result is handed down to the inner matcher.
                         result = item1;
-                        foreach (var item2 in TextPropMatcher.MultiMatchAtom((Atom)_.Text, result, ctxt))
+                        foreach (var item2 in TextPropMatcher.MultiMatchAtom(_.Text, result, ctxt))
                         {
                             result = item2;
                             yield return result;
@@ -304,14 +304,14 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 {
                     DbxMagicPythonCommand _ = (DbxMagicPythonCommand)compound;
                     result = new MatchResult(true);
-                    IMatchResult nameProp = NamePropMatcher.MatchAtom((Atom)_.Name);
+                    IMatchResult nameProp = NamePropMatcher.MatchAtom(_.Name);
                     if (!nameProp.Success)
                         return nameProp;
                     result = result.Combine(nameProp);
 
                     // Unit is matched with MatchCompound, not MatchAtom, because it holds a
                     // subtree.
-                    IMatchResult unitProp = UnitPropMatcher.MatchCompound((ICompound)_.Unit);
+                    IMatchResult unitProp = UnitPropMatcher.MatchCompound(_.Unit);
                     if (!unitProp.Success)
                         return unitProp;
                     result = result.Combine(unitProp);
@@ -329,10 +329,10 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxMagicPythonCommand)
                 {
                     DbxMagicPythonCommand _ = (DbxMagicPythonCommand)compound;
-                    foreach (var item1 in NamePropMatcher.MultiMatchAtom((Atom)_.Name, result, ctxt))
+                    foreach (var item1 in NamePropMatcher.MultiMatchAtom(_.Name, result, ctxt))
                     {
                         result = item1;
-                        foreach (var item2 in UnitPropMatcher.MultiMatchCompound((ICompound)_.Unit, result, ctxt))
+                        foreach (var item2 in UnitPropMatcher.MultiMatchCompound(_.Unit, result, ctxt))
                         {
                             result = item2;
                             yield return result;
@@ -384,12 +384,12 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 {
                     DbxMagicScalaCommand _ = (DbxMagicScalaCommand)compound;
                     result = new MatchResult(true);
-                    IMatchResult nameProp = NamePropMatcher.MatchAtom((Atom)_.Name);
+                    IMatchResult nameProp = NamePropMatcher.MatchAtom(_.Name);
                     if (!nameProp.Success)
                         return nameProp;
                     result = result.Combine(nameProp);
 
-                    IMatchResult unitProp = UnitPropMatcher.MatchCompound((ICompound)_.Unit);
+                    IMatchResult unitProp = UnitPropMatcher.MatchCompound(_.Unit);
                     if (!unitProp.Success)
                         return unitProp;
                     result = result.Combine(unitProp);
@@ -403,10 +403,10 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxMagicScalaCommand)
                 {
                     DbxMagicScalaCommand _ = (DbxMagicScalaCommand)compound;
-                    foreach (var item1 in NamePropMatcher.MultiMatchAtom((Atom)_.Name, result, ctxt))
+                    foreach (var item1 in NamePropMatcher.MultiMatchAtom(_.Name, result, ctxt))
                     {
                         result = item1;
-                        foreach (var item2 in UnitPropMatcher.MultiMatchCompound((ICompound)_.Unit, result, ctxt))
+                        foreach (var item2 in UnitPropMatcher.MultiMatchCompound(_.Unit, result, ctxt))
                         {
                             result = item2;
                             yield return result;
@@ -480,10 +480,10 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxMagicSqlCommand)
                 {
                     DbxMagicSqlCommand _ = (DbxMagicSqlCommand)compound;
-                    foreach (var item1 in NamePropMatcher.MultiMatchAtom((Atom)_.Name, result, ctxt))
+                    foreach (var item1 in NamePropMatcher.MultiMatchAtom(_.Name, result, ctxt))
                     {
                         result = item1;
-                        foreach (var item2 in UnitPropMatcher.MultiMatchAtom((Atom)_.Unit, result, ctxt))
+                        foreach (var item2 in UnitPropMatcher.MultiMatchAtom(_.Unit, result, ctxt))
                         {
                             result = item2;
                             yield return result;
@@ -534,7 +534,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 {
                     DbxMagicOtherElement _ = (DbxMagicOtherElement)compound;
                     result = new MatchResult(true);
-                    IMatchResult commandProp = CommandPropMatcher.MatchCompound((ICompound)_.Command);
+                    IMatchResult commandProp = CommandPropMatcher.MatchCompound(_.Command);
                     if (!commandProp.Success)
                         return commandProp;
                     result = result.Combine(commandProp);
@@ -552,7 +552,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxMagicOtherElement)
                 {
                     DbxMagicOtherElement _ = (DbxMagicOtherElement)compound;
-                    foreach (var item1 in CommandPropMatcher.MultiMatchCompound((ICompound)_.Command, result, ctxt))
+                    foreach (var item1 in CommandPropMatcher.MultiMatchCompound(_.Command, result, ctxt))
                     {
                         result = item1;
                         yield return result;
@@ -593,7 +593,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 {
                     DbxMagicPythonElement _ = (DbxMagicPythonElement)compound;
                     result = new MatchResult(true);
-                    IMatchResult commandProp = CommandPropMatcher.MatchCompound((ICompound)_.Command);
+                    IMatchResult commandProp = CommandPropMatcher.MatchCompound(_.Command);
                     if (!commandProp.Success)
                         return commandProp;
                     result = result.Combine(commandProp);
@@ -607,7 +607,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxMagicPythonElement)
                 {
                     DbxMagicPythonElement _ = (DbxMagicPythonElement)compound;
-                    foreach (var item1 in CommandPropMatcher.MultiMatchCompound((ICompound)_.Command, result, ctxt))
+                    foreach (var item1 in CommandPropMatcher.MultiMatchCompound(_.Command, result, ctxt))
                     {
                         result = item1;
                         yield return result;
@@ -648,7 +648,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 {
                     DbxMagicScalaElement _ = (DbxMagicScalaElement)compound;
                     result = new MatchResult(true);
-                    IMatchResult commandProp = CommandPropMatcher.MatchCompound((ICompound)_.Command);
+                    IMatchResult commandProp = CommandPropMatcher.MatchCompound(_.Command);
                     if (!commandProp.Success)
                         return commandProp;
                     result = result.Combine(commandProp);
@@ -662,7 +662,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxMagicScalaElement)
                 {
                     DbxMagicScalaElement _ = (DbxMagicScalaElement)compound;
-                    foreach (var item1 in CommandPropMatcher.MultiMatchCompound((ICompound)_.Command, result, ctxt))
+                    foreach (var item1 in CommandPropMatcher.MultiMatchCompound(_.Command, result, ctxt))
                     {
                         result = item1;
                         yield return result;
@@ -704,7 +704,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 {
                     DbxMagicSqlElement _ = (DbxMagicSqlElement)compound;
                     result = new MatchResult(true);
-                    IMatchResult commandProp = CommandPropMatcher.MatchCompound((ICompound)_.Command);
+                    IMatchResult commandProp = CommandPropMatcher.MatchCompound(_.Command);
                     if (!commandProp.Success)
                         return commandProp;
                     result = result.Combine(commandProp);
@@ -718,7 +718,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxMagicSqlElement)
                 {
                     DbxMagicSqlElement _ = (DbxMagicSqlElement)compound;
-                    foreach (var item1 in CommandPropMatcher.MultiMatchCompound((ICompound)_.Command, result, ctxt))
+                    foreach (var item1 in CommandPropMatcher.MultiMatchCompound(_.Command, result, ctxt))
                     {
                         result = item1;
                         yield return result;
@@ -759,7 +759,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 {
                     DbxPythonImplicitImportsElement _ = (DbxPythonImplicitImportsElement)compound;
                     result = new MatchResult(true);
-                    IMatchResult programProp = ProgramPropMatcher.MatchCompound((ICompound)_.Program);
+                    IMatchResult programProp = ProgramPropMatcher.MatchCompound(_.Program);
                     if (!programProp.Success)
                         return programProp;
                     result = result.Combine(programProp);
@@ -773,7 +773,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxPythonImplicitImportsElement)
                 {
                     DbxPythonImplicitImportsElement _ = (DbxPythonImplicitImportsElement)compound;
-                    foreach (var item1 in ProgramPropMatcher.MultiMatchCompound((ICompound)_.Program, result, ctxt))
+                    foreach (var item1 in ProgramPropMatcher.MultiMatchCompound(_.Program, result, ctxt))
                     {
                         result = item1;
                         yield return result;
@@ -814,7 +814,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 {
                     DbxScalaImplicitImportsElement _ = (DbxScalaImplicitImportsElement)compound;
                     result = new MatchResult(true);
-                    IMatchResult unitProp = UnitPropMatcher.MatchCompound((ICompound)_.Unit);
+                    IMatchResult unitProp = UnitPropMatcher.MatchCompound(_.Unit);
                     if (!unitProp.Success)
                         return unitProp;
                     result = result.Combine(unitProp);
@@ -828,7 +828,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxScalaImplicitImportsElement)
                 {
                     DbxScalaImplicitImportsElement _ = (DbxScalaImplicitImportsElement)compound;
-                    foreach (var item1 in UnitPropMatcher.MultiMatchCompound((ICompound)_.Unit, result, ctxt))
+                    foreach (var item1 in UnitPropMatcher.MultiMatchCompound(_.Unit, result, ctxt))
                     {
                         result = item1;
                         yield return result;
@@ -869,7 +869,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 {
                     DbxStringPythonElement _ = (DbxStringPythonElement)compound;
                     result = new MatchResult(true);
-                    IMatchResult programProp = ProgramPropMatcher.MatchCompound((ICompound)_.Program);
+                    IMatchResult programProp = ProgramPropMatcher.MatchCompound(_.Program);
                     if (!programProp.Success)
                         return programProp;
                     result = result.Combine(programProp);
@@ -883,7 +883,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxStringPythonElement)
                 {
                     DbxStringPythonElement _ = (DbxStringPythonElement)compound;
-                    foreach (var item1 in ProgramPropMatcher.MultiMatchCompound((ICompound)_.Program, result, ctxt))
+                    foreach (var item1 in ProgramPropMatcher.MultiMatchCompound(_.Program, result, ctxt))
                     {
                         result = item1;
                         yield return result;
@@ -924,7 +924,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 {
                     DbxStringScalaElement _ = (DbxStringScalaElement)compound;
                     result = new MatchResult(true);
-                    IMatchResult unitProp = UnitPropMatcher.MatchCompound((ICompound)_.Unit);
+                    IMatchResult unitProp = UnitPropMatcher.MatchCompound(_.Unit);
                     if (!unitProp.Success)
                         return unitProp;
                     result = result.Combine(unitProp);
@@ -938,7 +938,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxStringScalaElement)
                 {
                     DbxStringScalaElement _ = (DbxStringScalaElement)compound;
-                    foreach (var item1 in UnitPropMatcher.MultiMatchCompound((ICompound)_.Unit, result, ctxt))
+                    foreach (var item1 in UnitPropMatcher.MultiMatchCompound(_.Unit, result, ctxt))
                     {
                         result = item1;
                         yield return result;
@@ -980,7 +980,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 {
                     DbxStringSqlElement _ = (DbxStringSqlElement)compound;
                     result = new MatchResult(true);
-                    IMatchResult unitProp = UnitPropMatcher.MatchAtom((Atom)_.Unit);
+                    IMatchResult unitProp = UnitPropMatcher.MatchAtom(_.Unit);
                     if (!unitProp.Success)
                         return unitProp;
                     result = result.Combine(unitProp);
@@ -994,7 +994,7 @@ namespace Snowflake.SnowConvert.Databricks.AST.AMG
                 if (compound is DbxStringSqlElement)
                 {
                     DbxStringSqlElement _ = (DbxStringSqlElement)compound;
-                    foreach (var item1 in UnitPropMatcher.MultiMatchAtom((Atom)_.Unit, result, ctxt))
+                    foreach (var item1 in UnitPropMatcher.MultiMatchAtom(_.Unit, result, ctxt))
                     {
                         result = item1;
                         yield return result;
