@@ -62,7 +62,7 @@ internal static class BteqExportGetEmitter
             IssueName.BTEQUnsupportedExport,
             GetCommandToken);
 
-        return Sfs.StatWithTermination((ScriptTopLevelElement)(SfGet)getStatement, true);
+        return Sfs.StatWithTermination((SfGet)getStatement, true);
     }
 
     /// <summary>

@@ -243,9 +243,9 @@ namespace Miberia.Snow.T12ToSnow
                 Sql.TypeAliasKeyword(SqlTypeAlias.Varchar),
                 null);
 
-            var copiedTarget = castTargetType.Copy(simpleDataType) as SqlCastTargetType;
+            var copiedTarget = castTargetType.Copy(simpleDataType);
             // Only the target is replaced; the null first argument leaves the rest to Copy.
-            return node.Copy(null, copiedTarget) as SqlCastSpecification;
+            return node.Copy(null, copiedTarget);
         }
         #endregion
 

@@ -81,7 +81,7 @@ public class ConcatenationUtils
             && EmitsLimitWithoutSample(rewritten);
         if (keeps)
         {
-            var sourceBuilder = ((ReplaceContext)ctx).CurrentItem.SourceBuilder;
+            var sourceBuilder = ctx.CurrentItem.SourceBuilder;
             Decorations.SetBackPropId(original, sourceBuilder, sourceBuilder.NextBackPropId(original));
         }
 

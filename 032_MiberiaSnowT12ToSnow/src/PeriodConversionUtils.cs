@@ -183,8 +183,7 @@ namespace Miberia.Snow.T12ToSnow
             // The begin expression's own type is resolved; when it cannot be resolved the element
             // type is null and the expression's shape decides the literal.
             SqlSymbolType? elementSymbolType = TdTypeSolver.Instance
-                .GetType(beginExpr, key => ctx.SymbolResolver.GetSymbol(key))
-                as SqlSymbolType;
+                .GetType(beginExpr, key => ctx.SymbolResolver.GetSymbol(key));
             // Element precision is ignored here, so any timestamp bound always carries six
             // fractional digits.
             return BuildNativeMaxBoundLiteralFromElementSymbolType(elementSymbolType, beginExpr, useElementPrecision: false);

@@ -312,7 +312,7 @@ public class QueryColumnCollectionHelper : IQueryColumnCollectionHelper
             {
                 // The sort key is copied with its direction and NULLS ordering kept, and only its
                 // expression is swapped for the rename alias.
-                sortKeys.Add((SqlOrderByValue)direction.Copy(
+                sortKeys.Add(direction.Copy(
                     SqlEmit.Instance.SingleNameExpr(renameAlias),
                     direction.Direc,
                     direction.NullsDirec,
@@ -330,7 +330,7 @@ public class QueryColumnCollectionHelper : IQueryColumnCollectionHelper
         {
             if (clause is SqlOrderBy orderByClause)
             {
-                selectBodyClauses.Add((SqlSelectBodyClause)orderByClause.Copy(
+                selectBodyClauses.Add(orderByClause.Copy(
                     Sequence.Create<SqlOrderByValue, SqlComma>(sortKeys),
                     ctx));
             }

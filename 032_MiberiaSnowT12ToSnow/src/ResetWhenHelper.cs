@@ -47,7 +47,7 @@ namespace Miberia.Snow.T12ToSnow
         public bool IsResetWhenTransformationRequired(SqlSelectBody node, T12ToSnowReplacerContext ctx, out Dictionary<string, object> decoration)
         {
             // A null decoration means the select has no reset condition to rewrite.
-            decoration = (Dictionary<string, object>)Decorations.GetDecorationSelectHasResetWhenCondition(node, ctx.ItemInstance);
+            decoration = Decorations.GetDecorationSelectHasResetWhenCondition(node, ctx.ItemInstance);
             return decoration != null;
         }
 

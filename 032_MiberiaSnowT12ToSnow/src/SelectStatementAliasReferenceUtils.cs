@@ -34,7 +34,7 @@ namespace Miberia.Snow.T12ToSnow
                 // Decorations of the original node are copied onto the new tree so later passes
                 // still see them.
                 changedAST = (SqlSelectBody)aliasReferenceAst;
-                ((ReplaceContext)ctx).CurrentItem.SourceBuilder.CopyDecorations(changedAST, node, true);
+                ctx.CurrentItem.SourceBuilder.CopyDecorations(changedAST, node, true);
             }
             else
             {

@@ -473,7 +473,7 @@ public class T12ToSnowReplacerContext :
         }
 
         SqlDeclarationItemWithSemiColon with = SqlEmit.Instance
-            .DeclarationItemWithSemiColon((ISqlTopLevelStatement)declaration);
+            .DeclarationItemWithSemiColon(declaration);
         return ProcedureDeclarationItemTracker.AddDeclarationToOutermostScope(with);
     }
 
@@ -499,7 +499,7 @@ public class T12ToSnowReplacerContext :
             }
 
             SqlDeclarationItemWithSemiColon with = SqlEmit.Instance
-                .DeclarationItemWithSemiColon((ISqlTopLevelStatement)updatedDeclaration);
+                .DeclarationItemWithSemiColon(updatedDeclaration);
             ProcedureDeclarationItemTracker.UpdateDeclarationItemAtIndex(i, with);
             return;
         }
@@ -530,10 +530,10 @@ public class T12ToSnowReplacerContext :
             return;
         }
 
-        string itemName = NamingUtils.GetItemName((IAst)result, null, out _);
+        string itemName = NamingUtils.GetItemName(result, null, out _);
 
         EwiProcessor.AddEwiDecoration(
-            (ICompound)result,
+            result,
             this,
 
             IssueName.CannotBeResolved,

@@ -26,7 +26,7 @@ public class TdAddMonthsFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctio
 
         // Copying keeps the original node's other properties while swapping in the new name and
         // argument list.
-        return (SqlFunctionExpr)node.Copy(dateAddFunctionName, newArgumentList);
+        return node.Copy(dateAddFunctionName, newArgumentList);
     }
 
     private SqlArgumentList TransformAddMonthsArguments(SqlArgumentList argumentList)

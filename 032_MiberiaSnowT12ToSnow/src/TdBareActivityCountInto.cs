@@ -107,7 +107,7 @@ public static class TdBareActivityCountInto
     public static SfStat Build(string targetName)
     {
         var countExtendedFunction = Sf.AssignStat(
-            (ISqlSetTarget)Sql.SimpleName(targetName),
+            Sql.SimpleName(targetName),
             Sql.SingleNameExpr("ACTIVITY_COUNT"),
             default);
 

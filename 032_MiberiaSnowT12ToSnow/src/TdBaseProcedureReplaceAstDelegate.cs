@@ -94,7 +94,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // Returns null when the target never received a builder; the result is not necessarily
             // a JSProgram either, and a different type also gives null.
-            return builder == null ? null : builder.Build() as JSProgram;
+            return builder == null ? null : builder.Build();
         }
 
         protected void CheckReturnStatementMacro(T12ToJsTransformerContext context, Target<JSProgram> target)

@@ -102,7 +102,7 @@ namespace Miberia.Snow.T12ToSnow
             }
 
             return T12ProcedureResultCodeVariablesUtils.IsProcedureResultCodeVariable(node)
-                || IsLocalVariableOrParameter((Zenletia.Common.AST.ICompound)node, ctx)
+                || IsLocalVariableOrParameter(node, ctx)
                 || isQualifiedParamOrLocal;
         }
 

@@ -190,7 +190,7 @@ namespace Miberia.Snow.T12ToSnow
                                 SqlExpr? left2 = ((SqlCalculationOperation)calculation).Right;
                                 // Unlike shape A, shape B requires 100 to be a signed numeric
                                 // literal, not only matching text.
-                                if (left2 is SqlSignedNumericLiteral && ((SqlLiteralExpr)(SqlSignedNumericLiteral)left2).Literal.Text.Equals("100"))
+                                if (left2 is SqlSignedNumericLiteral && ((SqlSignedNumericLiteral)left2).Literal.Text.Equals("100"))
                                 {
                                     return true;
                                 }

@@ -858,9 +858,9 @@ namespace Miberia.Snow.T12ToSnow
                 {
                     // A column whose type the solver cannot find may be a number.
                     if (!functionNames.Contains(node)
-                        && ((AnsiTypeSolver)TdTypeSolver.Instance).GetType(
+                        && TdTypeSolver.Instance.GetType(
                             name,
-                            key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key),
+                            key => ctx.SymbolResolver.GetSymbol(key),
                             null,
                             false) == null)
                     {

@@ -19,7 +19,7 @@ public class TdCharacterSetDataTypeAttributeReplacer : TdSingleReplaceAstDelegat
    /// </summary>
    protected override bool IsApplicable(TdCharacterSetDataTypeAttribute node, T12ToSnowReplacerContext context)
    {
-      var parents = ((SearchState)context).GetParents();
+      var parents = context.GetParents();
       return !parents.Any(context, (ctx, x) =>
       {
          return x is TdPartitionBy || x is TdMacroArgumentAttributes;

@@ -81,7 +81,7 @@ public class TdColumnDefinitionReplacer
    {
       // Reads the type from before replacement so issues and option filtering see the source type,
       // not the rewritten one.
-      var originalDataType = (((ReplaceState)ctx).OriginalNode as SqlColumnDefinition)?.ColumnType.Value;
+      var originalDataType = (ctx.OriginalNode as SqlColumnDefinition)?.ColumnType.Value;
 
       // A varchar request wins over everything. Otherwise a period over a timestamp keeps its
       // period wrapper with a time-zone inner type, and any other type goes through the plain
@@ -127,7 +127,7 @@ public class TdColumnDefinitionReplacer
          return;
       }
 
-      if (((ReplaceState)ctx).OriginalNode is SqlColumnDefinition original)
+      if (ctx.OriginalNode is SqlColumnDefinition original)
       {
          if (original.ColumnOptions.FirstOrDefault(item => item is SqlAsClause) is SqlAsClause
              asClause)
@@ -171,7 +171,7 @@ public class TdColumnDefinitionReplacer
 
    private void CheckIfTableHasJsonColumns(T12ToSnowReplacerContext ctx)
    {
-      if (((ReplaceState)ctx).OriginalNode is SqlColumnDefinition original &&
+      if (ctx.OriginalNode is SqlColumnDefinition original &&
           original.ColumnType is { HasValue: true } columnType && columnType.Value is TdJsonType)
       {
          ctx.TableHasJsonColumns = true;

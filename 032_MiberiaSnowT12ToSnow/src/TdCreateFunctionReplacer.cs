@@ -159,7 +159,7 @@ namespace Miberia.Snow.T12ToSnow
                 }
 
                 // The expression is emitted as the only statement of a $$-delimited body.
-                return Sf.RoutineBody(Sf.DoubleDollarSignBody([(ISqlStatement)returnedExpression]));
+                return Sf.RoutineBody(Sf.DoubleDollarSignBody([returnedExpression]));
             }
 
             // Other function bodies cannot be expressed as a SQL expression,

@@ -483,7 +483,7 @@ public static class TdDbcIndicesVPrimaryIndexRead
                         // Table name nodes are remembered by reference, so a single-part table
                         // name such as "IndexName" is not taken for a catalog column reference
                         // below.
-                        tableNames.Add((Compound)nestedFactor.TableOrQuery);
+                        tableNames.Add(nestedFactor.TableOrQuery);
                         break;
                     case SqlTableFactor nestedFactor:
                         if (nestedFactor.HasOptionType<SqlAsCorrelationName>())

@@ -326,14 +326,14 @@ namespace Miberia.Snow.T12ToSnow
 
             // The dictionary lives on the tree root, so every node of one tree shares it. It is
             // created on first write only.
-            var existing = ((ICompound)instance.Root).GetDecoration<Dictionary<string, bool>>(instance, VerifiedHourTextSourceKey, null);
+            var existing = instance.Root.GetDecoration<Dictionary<string, bool>>(instance, VerifiedHourTextSourceKey, null);
             if (existing == null)
             {
                 // Ordinal comparison makes keys differ by case. GetHourTextSourceKey builds them
                 // from ids and symbol keys, so the same declaration always gives the same
                 // spelling.
                 existing = new Dictionary<string, bool>(StringComparer.Ordinal);
-                ((ICompound)instance.Root).SetDecoration(instance, VerifiedHourTextSourceKey, existing);
+                instance.Root.SetDecoration(instance, VerifiedHourTextSourceKey, existing);
             }
             // A later call for the same key overwrites the earlier verdict, so recording false
             // after true un-verifies the source.
@@ -346,7 +346,7 @@ namespace Miberia.Snow.T12ToSnow
             // Only an AstSourceBuilder can reach the root-wide dictionary. Any other decorable
             // reports false, never an exception.
             if (instance is not AstSourceBuilder source) return false;
-            var all = ((ICompound)source.Root).GetDecoration<Dictionary<string, bool>>(instance, VerifiedHourTextSourceKey, null);
+            var all = source.Root.GetDecoration<Dictionary<string, bool>>(instance, VerifiedHourTextSourceKey, null);
             // Both an unknown key and a key recorded as false give false. This getter can't tell
             // them apart.
             return all != null && all.TryGetValue(key, out var value) && value;
@@ -392,7 +392,7 @@ namespace Miberia.Snow.T12ToSnow
             // The request keeps the rows first, then the same list is shared under every column
             // name in the root registry.
             node.SetDecoration(instance, HourTextRowsKey, rows);
-            var registry = ((ICompound)instance.Root)
+            var registry = instance.Root
                 .GetDecoration<Dictionary<string, List<Dictionary<string, string>>>>(
                     instance, HourTextSourceRowsKey, null);
             // The registry is created on the root the first time any request records rows.
@@ -400,7 +400,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 registry = new Dictionary<string, List<Dictionary<string, string>>>(
                     StringComparer.Ordinal);
-                ((ICompound)instance.Root).SetDecoration(instance, HourTextSourceRowsKey, registry);
+                instance.Root.SetDecoration(instance, HourTextSourceRowsKey, registry);
             }
             // columns must not be null, since it is enumerated with no check.
             foreach (var column in columns)
@@ -423,7 +423,7 @@ namespace Miberia.Snow.T12ToSnow
         public static List<Dictionary<string, string>> GetHourTextSourceRows(
             this AstSourceBuilder instance, string key)
         {
-            var registry = ((ICompound)instance.Root)
+            var registry = instance.Root
                 .GetDecoration<Dictionary<string, List<Dictionary<string, string>>>>(
                     instance, HourTextSourceRowsKey, null);
             // Null when no registry exists yet or the name was never registered. The lookup is
@@ -1310,7 +1310,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             var precision = GetDecoration<int>(node, instance, PeriodStringLiteralPrecisionKey, -1);
             // 0 is a real precision. Only negative values mean "none recorded".
-            return precision < 0 ? (int?)null : precision;
+            return precision < 0 ? null : precision;
         }
 
         public static void MarkShouldWrapInUpper(this ICompound node, IDecorable instance)

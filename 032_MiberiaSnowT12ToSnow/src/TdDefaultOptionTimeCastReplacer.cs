@@ -40,7 +40,7 @@ namespace Miberia.Snow.T12ToSnow
 			ctx.TryGetColumnDataTypeFromContext(out var d);
 			var sqlTime = (SqlTime)((SqlDateTimeType)d!).DateTime;
 			var precise = sqlTime.TimePrecision;
-			var literal = ((SqlLiteralExpr)(node.Time.Value as SqlTimeLiteral)!).Literal;
+			var literal = (node.Time.Value as SqlTimeLiteral)!.Literal;
 
 			return Sql.DefaultOptionExpression(
 				SqlEmit.Instance.ExplicitCast(

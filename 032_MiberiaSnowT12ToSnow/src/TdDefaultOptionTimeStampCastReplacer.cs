@@ -44,9 +44,9 @@ namespace Miberia.Snow.T12ToSnow
 			// Any time zone setting, with or without, yields the time zone type; only an absent
 			// setting keeps the plain timestamp.
 			SqlDateTime sqlDateTime = !timeStamp.WithWithoutTimeZone.HasValue 
-				? (SqlDateTime)Sql.Timestamp((SqlDataTypeSize)precise, null, default)
-				: SfEmit.Instance.TimestampTZ((SqlDataTypeSize)precise, default);
-			var literal = ((SqlLiteralExpr)(node.ValueExpression as SqlTimestampLiteral)!).Literal;
+				? Sql.Timestamp((SqlDataTypeSize)precise, null, default)
+                : SfEmit.Instance.TimestampTZ((SqlDataTypeSize)precise, default);
+			var literal = (node.ValueExpression as SqlTimestampLiteral)!.Literal;
 
 			return Sql.DefaultOptionExpression(
 				SqlEmit.Instance.ExplicitCast(

@@ -14,7 +14,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // When the enclosing select has a fixed-interval expansion plan, EXPAND ON is
             // translated elsewhere and must not be commented out here.
-            if (TdFixedIntervalExpander.TryGetPlan(((SearchState)context).GetParents().FirstOfType<Miberia.AnsiSql.AST.SqlSelectBody>(context), context, out _))
+            if (TdFixedIntervalExpander.TryGetPlan(context.GetParents().FirstOfType<Miberia.AnsiSql.AST.SqlSelectBody>(context), context, out _))
             {
                 return false;
             }
@@ -40,7 +40,7 @@ namespace Miberia.Snow.T12ToSnow
 
         private bool SelectHasResetWhenClause(T12ToSnowReplacerContext ctx)
         {
-            var sqlSelect = ((SearchState)ctx).GetParents().FirstOfType<Miberia.AnsiSql.AST.SqlSelectBody>(ctx);
+            var sqlSelect = ctx.GetParents().FirstOfType<Miberia.AnsiSql.AST.SqlSelectBody>(ctx);
             return sqlSelect != null && Decorations.GetDecorationSelectHasResetWhenCondition(sqlSelect, ctx.ItemInstance) != null;
         }
     }

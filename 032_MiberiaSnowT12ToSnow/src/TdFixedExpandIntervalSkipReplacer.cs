@@ -17,7 +17,7 @@ namespace Miberia.Snow.T12ToSnow
         protected override bool IsApplicable(Miberia.T12Data.Sql.Ast.TdExpandInterval node, T12ToSnowReplacerContext context)
         {
             return TdFixedIntervalExpander.TryGetPlan(
-                ((SearchState)context).GetParents().FirstOfType<Miberia.AnsiSql.AST.SqlSelectBody>(context),
+                context.GetParents().FirstOfType<Miberia.AnsiSql.AST.SqlSelectBody>(context),
                 context,
                 out _);
         }

@@ -23,7 +23,7 @@ public class TdHostParameterLayoutReferenceReplacer
 			return false;
 
 		return context.ScriptLayoutFieldNames is not null
-			&& context.ScriptLayoutFieldNames.Contains(((SqlExprName)layoutFieldName).GetName(NameFormat.Normalized));
+			&& context.ScriptLayoutFieldNames.Contains(layoutFieldName.GetName(NameFormat.Normalized));
 	}
 
 	/// <summary>
@@ -31,6 +31,6 @@ public class TdHostParameterLayoutReferenceReplacer
 	/// </summary>
 	protected override SqlExprName NewNode(SqlHostParameterName node, T12ToSnowReplacerContext ctx)
 		=> Sql.QualifiedNameExpr(
-			(SqlExprName)Sql.SingleNameExpr("SRC"),
-			(SqlExprName)(SqlSingleNameExpr)node.Identifier);
+            Sql.SingleNameExpr("SRC"),
+            (SqlSingleNameExpr)node.Identifier);
 }

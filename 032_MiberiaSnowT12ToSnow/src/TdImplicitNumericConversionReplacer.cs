@@ -522,7 +522,7 @@ namespace Miberia.Snow.T12ToSnow
                     else
                     {
                         changed = true;
-                        rewrittenOptions.Add((SqlCaseOption)caseWhen.Copy(null, rewrittenExpr, context));
+                        rewrittenOptions.Add(caseWhen.Copy(null, rewrittenExpr, context));
                     }
 
                     continue;
@@ -538,7 +538,7 @@ namespace Miberia.Snow.T12ToSnow
                     else
                     {
                         changed = true;
-                        rewrittenOptions.Add((SqlCaseOption)caseElse.Copy(rewrittenExpr, context));
+                        rewrittenOptions.Add(caseElse.Copy(rewrittenExpr, context));
                     }
 
                     continue;

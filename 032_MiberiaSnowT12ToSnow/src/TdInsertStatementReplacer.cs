@@ -122,8 +122,8 @@ namespace Miberia.Snow.T12ToSnow
                     // The right side of each assignment is the value and the left side is the
                     // column, so "a = 1, b = 2" becomes columns (a, b) with values (1, 2), in the
                     // same order.
-                    valuesColumnList.Add(((SqlBinaryOperation)sqlExpr).Right);
-                    valuesColumns.Add(((SqlBinaryOperation)sqlExpr).Left);
+                    valuesColumnList.Add(sqlExpr.Right);
+                    valuesColumns.Add(sqlExpr.Left);
                 }
             }
 
@@ -190,11 +190,11 @@ namespace Miberia.Snow.T12ToSnow
                 originalIntoBody.Copy(
                     true,
                     insertionTarget,
-                    ((SqlInsertIntoValues)entry.Copy(
+                    entry.Copy(
                         null,
                         null,
                         null,
-                        ctx)),
+                        ctx),
                     ctx
                 ),
             ctx);

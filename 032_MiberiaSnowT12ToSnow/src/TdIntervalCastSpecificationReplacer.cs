@@ -144,7 +144,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 (sourceStart, sourceEnd) = GetStartAndEndFields(literalInterval.IntervalQualifier.Value);
                 localCtx.CastOperand = CreateFixedIntervalString(
-                    ((SqlLiteralExpr)literalInterval).Literal.Text,
+                    literalInterval.Literal.Text,
                     literalInterval.IntervalQualifier.Value,
                     isNegativeValue);
             }

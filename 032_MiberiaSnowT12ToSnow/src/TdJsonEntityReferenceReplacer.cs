@@ -89,7 +89,7 @@ namespace Miberia.Snow.T12ToSnow
 
 			if (node != null)
 			{
-				var nodeCopy = node as TdJsonEntityReference;
+				var nodeCopy = node;
 				jsonAccessList.AddRange(nodeCopy.JsonAccessSequence.ToList());
 
 				// Key is the base expression of the Json Access sequence

@@ -108,14 +108,14 @@ namespace Miberia.Snow.T12ToSnow
 
             // The NOT keyword is passed as null here and reapplied below as an outer NOT. This
             // keeps the negation outside the quantified form.
-            SqlExpr newTdLikeQuantified = (SqlExpr)Td.LikeQuantified(
+            SqlExpr newTdLikeQuantified = Td.LikeQuantified(
                 left: newLeftExpr,
                 alias: quantifier,
-                right: (((SqlBinaryOperation)nodeQuantfied).Right),
+                right: (nodeQuantfied.Right),
                 not: null,
                 escapeSpecifier: null);
 
-            Option<SqlNotKeywordBase> notKeyword = ((SqlLikeExpression)nodeQuantfied).Not;
+            Option<SqlNotKeywordBase> notKeyword = nodeQuantfied.Not;
             if (notKeyword.HasValue)
                 return Sql.Not(newTdLikeQuantified);
 
@@ -181,7 +181,7 @@ namespace Miberia.Snow.T12ToSnow
             {
 
                 result = Td.LikeQuantified(left, quantifier, right);
-                var notKeyword = ((SqlLikeExpression)nodeQuantified).Not;
+                var notKeyword = nodeQuantified.Not;
                 if (notKeyword.HasValue)
                     return Sql.Not(result);
 
@@ -199,7 +199,7 @@ namespace Miberia.Snow.T12ToSnow
                     ? Td.LikeQuantified(left, quantifier, right)
                     : Sql.ILikeExpression(left, right, alias: quantifier);
 
-                var notKeyword = ((SqlLikeExpression)nodeQuantified).Not;
+                var notKeyword = nodeQuantified.Not;
                 if (notKeyword.HasValue)
                     result = Sql.Not(result);
                 return result;
@@ -208,7 +208,7 @@ namespace Miberia.Snow.T12ToSnow
             if (noCaseSpecific)
             {
                 result = Td.LikeQuantified(left, quantifier, right);
-                var notKeyword = ((SqlLikeExpression)nodeQuantified).Not;
+                var notKeyword = nodeQuantified.Not;
                 if (notKeyword.HasValue)
                     result = Sql.Not(result);
                 return result;

@@ -18,7 +18,7 @@ public class TdLiteralNameNExprReplacer : TdSingleReplaceAstDelegate<TdLiteralNa
     protected override SqlExprName NewNode(TdLiteralNameNExpr node, T12ToSnowReplacerContext ctx)
     {
         // Assumes the literal is an Atom. A text shorter than one character makes Substring throw.
-        string fullName = ((Zenletia.Common.AST.Atom)node.LiteralValue.Literal).Text;
+        string fullName = node.LiteralValue.Literal.Text;
         //remove the last char '
         string text = fullName.Substring(0, fullName.Length - 1);
         // After the last character is cut, leading and trailing single quotes are trimmed. For

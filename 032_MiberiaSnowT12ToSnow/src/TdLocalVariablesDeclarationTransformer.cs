@@ -249,7 +249,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 // The default expression is typed through the symbol resolver; an integer result
                 // means the legacy integer date encoding.
-                var dataTypeDef = ((AnsiSql.SymbolTable.AnsiTypeSolver)TdTypeSolver.Instance).GetType(dataType, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), null, false);
+                var dataTypeDef = TdTypeSolver.Instance.GetType(dataType, key => ctx.SymbolResolver.GetSymbol(key, null, default), null, false);
                 if (dataTypeDef == Miberia.AnsiSql.SymbolTable.SqlPredefinedTypes.Integer)
                 {
                     // This assumes the integer came from a literal; text that is null or not an
@@ -282,20 +282,20 @@ namespace Miberia.Snow.T12ToSnow
             // 19000000 = 20230415.
             dateInt += 19000000;
             var args = new List<JSExpr>();
-            args.Insert(0, this.js.Literal((long)(dateInt % 100))); // Day
+            args.Insert(0, this.js.Literal(dateInt % 100)); // Day
             dateInt /= 100;
             // JavaScript months count from zero, so the month is reduced by one: for 20230415 the
             // arguments are 2023, 3, 15.
-            args.Insert(0, this.js.Literal((long)((dateInt % 100) - 1))); // Month
+            args.Insert(0, this.js.Literal((dateInt % 100) - 1)); // Month
             dateInt /= 100;
-            args.Insert(0, this.js.Literal((long)dateInt)); // Year
+            args.Insert(0, this.js.Literal(dateInt)); // Year
 
             return args;
         }
 
         private JSVarDeclarator VarDeclaratiorWithoutDefault(string varName)
         {
-            return this.js.VarDeclarator(varName, (JSVarInit)null!);
+            return this.js.VarDeclarator(varName, null!);
         }
 
         /// <summary>

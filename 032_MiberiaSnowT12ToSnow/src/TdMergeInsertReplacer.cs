@@ -33,7 +33,7 @@ public class TdMergeInsertReplacer : TdSingleReplaceAstDelegate<TdMergeInsertSta
             // gives columns (a, b) and values (1, x).
             var mergeIntoArguments = GetNewColumnsAndArguments(node.Body.Arguments);
             var newColumns = Sql.InsertColumnList(mergeIntoArguments.Columns);
-            result = Td.MergeInsertStatement(InsInsertKeyword.Insert, newColumns, Sql.MergeInsertValuesBody(true, Sequence.Create<SqlExpr, SqlComma>((IList<SqlExpr>)mergeIntoArguments.Arguments, null, false)));
+            result = Td.MergeInsertStatement(InsInsertKeyword.Insert, newColumns, Sql.MergeInsertValuesBody(true, Sequence.Create<SqlExpr, SqlComma>(mergeIntoArguments.Arguments, null, false)));
         }
         else
         {

@@ -36,7 +36,7 @@ public class TdMonthEndFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunction
 
     protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, T12ToSnowReplacerContext ctx)
     {
-        if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalNode)
+        if (ctx.OriginalNode is SqlFunctionExpr originalNode)
         {
             // Status is recorded on the original node, not the rewritten copy, so the assessment
             // reports against the source code.

@@ -48,7 +48,7 @@ public class TdNextFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctionExpr
             return node;
         }
 
-        if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalNode)
+        if (ctx.OriginalNode is SqlFunctionExpr originalNode)
         {
             AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }

@@ -13,7 +13,7 @@ public static class TdNextOperandTyping
 
         // Types are read from the original node because the transformed node's arguments may no
         // longer resolve; falls back to the transformed node if no original is recorded.
-        SqlFunctionExpr original = ((ReplaceState)ctx).OriginalNode as SqlFunctionExpr ?? transformed;
+        SqlFunctionExpr original = ctx.OriginalNode as SqlFunctionExpr ?? transformed;
         if (original.ArgumentList.Arguments.Count != 1)
         {
             return false;

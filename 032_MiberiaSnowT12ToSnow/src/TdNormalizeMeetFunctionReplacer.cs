@@ -31,7 +31,7 @@ public class TdNormalizeMeetFunctionReplacer : TdSingleReplaceAstDelegate<SqlFun
 
     protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, T12ToSnowReplacerContext ctx)
     {
-        if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalNode)
+        if (ctx.OriginalNode is SqlFunctionExpr originalNode)
         {
             AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }

@@ -230,7 +230,7 @@ namespace Miberia.Snow.T12ToSnow
             // sum gives each row the number of its island within its key.
             var islands = Window("SUM", isNewIsland, keysWithNames,
                 Sql.WindowFrameClause(Sql.RowsUnit(), Sql.WindowFrameExtent(
-                        (SqlWindowFrameStart)Sql.UnboundedPreceding()), null));
+                        Sql.UnboundedPreceding()), null));
 
             var withIslands = Select(new List<SqlExpr>
             {
@@ -254,7 +254,7 @@ namespace Miberia.Snow.T12ToSnow
                 Sql.GroupBy(Sequence.Create<SqlGroupingElement, SqlComma>(
                     islandsWithNames.Select<SqlExpr, SqlGroupingElement>(expression => Sql.GroupingExpr(expression)).ToList(), null, false), null));
             // The status is set on the original function node, not on the replaced one.
-            if (((ReplaceState)ctx).OriginalNode is TdTableFunction { Function: SqlFunctionExpr resolvedFunction })
+            if (ctx.OriginalNode is TdTableFunction { Function: SqlFunctionExpr resolvedFunction })
             {
                 resolvedFunction.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }

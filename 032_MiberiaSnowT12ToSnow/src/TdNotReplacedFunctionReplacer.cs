@@ -21,7 +21,7 @@ public class TdNotReplacedFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunct
     {
         // Both cases are claimed here, so user-defined function calls reach this replacer and are
         // returned unchanged, which keeps any lower-priority rule from rewriting them.
-        return node is TdAmbiguousCastOrFunction || ((AnsiTypeSolver)TdTypeSolver.Instance).IsUserDefinedFunction(node, (ISymbolKey key) => context.SymbolResolver.GetSymbol(key), out var _);
+        return node is TdAmbiguousCastOrFunction || TdTypeSolver.Instance.IsUserDefinedFunction(node, (ISymbolKey key) => context.SymbolResolver.GetSymbol(key), out var _);
     }
 
     protected override SqlExpr NewNode(SqlFunctionExpr node, T12ToSnowReplacerContext ctx)

@@ -17,7 +17,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Missing size and an undefined precision both count, so NUMBER and NUMBER(*) are
             // reported alike.
-            return ((SqlKeyword)node.TypeAlias).Kind == Miberia.AnsiSql.AST.Keyword.Number && base.IsApplicable(node, ctx) &&
+            return node.TypeAlias.Kind == Miberia.AnsiSql.AST.Keyword.Number && base.IsApplicable(node, ctx) &&
                 (!node.DataTypeSize.HasValue || node.DataTypeSize.Value.TypePrecision is TdPrecisionIntegerUndefined);
         }
     }

@@ -43,7 +43,7 @@ public abstract class TdOnOrBeforeWeekdayFunctionReplacer : TdSingleReplaceAstDe
     {
         // The call is recorded as migrated before the rewrite, using the original node rather than
         // the one being replaced.
-        if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr functionExpr)
+        if (ctx.OriginalNode is SqlFunctionExpr functionExpr)
         {
             AssessmentDecorations.SetMigrationStatus(functionExpr, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
@@ -67,7 +67,7 @@ public abstract class TdOnOrBeforeWeekdayFunctionReplacer : TdSingleReplaceAstDe
     {
         // The original node is checked when present so that earlier rewrites of the arguments
         // cannot change whether this rule applies.
-        Sequence<SqlArgumentBase, SqlComma> arguments = ((((ReplaceState)ctx).OriginalNode as SqlFunctionExpr) ?? transformed).ArgumentList.Arguments;
+        Sequence<SqlArgumentBase, SqlComma> arguments = ((ctx.OriginalNode as SqlFunctionExpr) ?? transformed).ArgumentList.Arguments;
         // Only the date alone, or the date plus a calendar, is accepted; any other argument count
         // leaves the call untouched.
         if (arguments.Count != 1 && arguments.Count != 2)

@@ -68,7 +68,7 @@ public class TdPartitioningConstraintsViewReplacer
         // Every column is emitted as a typed NULL aliased to the view's column name, so readers of
         // the view still resolve each column with its type.
         var columns = Projection
-            .Select(p => (SqlExpr)BuildNullColumn(p))
+            .Select(p => BuildNullColumn(p))
             .ToList();
         // WHERE FALSE keeps the derived table empty while the typed projection stays in place.
         var selectBody = Sql.SelectBody(

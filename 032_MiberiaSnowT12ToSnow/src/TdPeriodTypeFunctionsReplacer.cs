@@ -136,7 +136,7 @@ public class TdPeriodTypeFunctionsReplacer : TdSingleReplaceAstDelegate<SqlFunct
 		// can be spotted.
 		var (defaultDatePart, defaultValue) = TdPeriodGranuleHelper.DefaultDayGranule;
 		var result = TdPeriodGranuleHelper.BuildGranuleDateAdd(defaultDatePart, -defaultValue, boundedEnd);
-		base.EwiProcessor.AddEwiDecoration((ICompound)result, ctx, IssueName.PeriodLastGranuleApproximation, CommentPos.Before, Array.Empty<string>());
+		base.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PeriodLastGranuleApproximation, CommentPos.Before, Array.Empty<string>());
 		return result;
 	}
 
@@ -150,7 +150,7 @@ public class TdPeriodTypeFunctionsReplacer : TdSingleReplaceAstDelegate<SqlFunct
 		if (derived is not null)
 		{
 			// A derived period takes its granule from its DateTime element type.
-			return TdPeriodGranuleHelper.TryGetGranule(((TdPeriodSymbolType)derived).DateTime, out datePart, out value);
+			return TdPeriodGranuleHelper.TryGetGranule(derived.DateTime, out datePart, out value);
 		}
 
 		var periodArg = node.ArgumentList.Arguments.FirstOrDefault()?.GetExpression();
@@ -174,7 +174,7 @@ public class TdPeriodTypeFunctionsReplacer : TdSingleReplaceAstDelegate<SqlFunct
 
 		// The type is inferred through the symbol resolver; anything that is not a period type
 		// yields no granule.
-		var period = ((VSqlSolver)TdTypeSolver.Instance).GetType(
+		var period = TdTypeSolver.Instance.GetType(
 				periodExpr,
 				key => ctx.SymbolResolver.GetSymbol(key))
 			as TdPeriodSymbolType;

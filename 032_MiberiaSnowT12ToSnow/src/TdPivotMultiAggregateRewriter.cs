@@ -136,7 +136,7 @@ namespace Miberia.Snow.T12ToSnow
                     if (!TryBuildConditionalAggregate(
                         pivotColumnExprs,
                         item,
-                        (SqlAggregateExpressionAs)aggregateObj,
+                        aggregateObj,
                         blankPaddedMatch,
                         ctx,
                         out var expr))
@@ -476,7 +476,7 @@ namespace Miberia.Snow.T12ToSnow
                 // list.
                 SqlArgumentBase? originalArgument = originalArgs.Count == 0
                     ? null
-                    : originalArgs[0] as SqlArgumentBase;
+                    : originalArgs[0];
 
                 if (originalArgument is null)
                 {

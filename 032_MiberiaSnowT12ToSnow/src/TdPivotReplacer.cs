@@ -57,7 +57,7 @@ public class TdPivotReplacer
                 ctx,
                 out SqlTableReference? multiAggregateReplacement))
         {
-            ((ReplaceContext)ctx).CurrentItem.SourceBuilder.CopyDecorations(
+            ctx.CurrentItem.SourceBuilder.CopyDecorations(
                 multiAggregateReplacement!,
                 node,
                 true);

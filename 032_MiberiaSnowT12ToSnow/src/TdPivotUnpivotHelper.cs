@@ -129,7 +129,7 @@ namespace Miberia.Snow.T12ToSnow
                 return Sql.SimpleName(Sql.Ident(quoted));
             }
 
-            return Sql.SimpleName((SqlIdent)Sql.IdentMultipleLinesRaw(quoted));
+            return Sql.SimpleName(Sql.IdentMultipleLinesRaw(quoted));
         }
 
         /// <summary>

@@ -226,7 +226,6 @@ namespace Miberia.Snow.T12ToSnow
                     {
                         arguments.Add(
                             Sql.Argument(PreserveTimeZoneIn(expression, context))
-                                as SqlArgumentBase
                         );
                     }
                 }

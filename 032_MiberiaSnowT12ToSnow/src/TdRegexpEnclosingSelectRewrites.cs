@@ -88,18 +88,18 @@ namespace Miberia.Snow.T12ToSnow
             // other bodies use the base copy.
             SqlSelectBody result =
                 body is TdSelectBody td
-                    ? (SqlSelectBody)
+                    ?
                         td.Copy(
                             null,
                             (Sequence<SqlExpr, SqlComma>)newCols,
                             null,
-                            (ICopyTrackerTokenSource)ctx
+                            ctx
                         )
                     : body.Copy(
                         null,
                         (Sequence<SqlExpr, SqlComma>)newCols,
                         null,
-                        (ICopyTrackerTokenSource)ctx
+                        ctx
                     );
 
             // Decorations from the old body are carried onto the copy so later passes still see

@@ -55,7 +55,7 @@ public class TdRegexpSplitToTableReplacer : TdSingleReplaceAstDelegate<TdTableFu
     {
         // Every ancestor is checked further down. A nested SELECT body, or any statement other
         // than a SELECT or a set operation with no parts, rejects the rewrite.
-        var ancestors = ((SearchState)context).GetParents();
+        var ancestors = context.GetParents();
         var body = ancestors.FirstOfType<SqlSelectBody>(context);
         var from = body?.FromClause?.Tables;
         // Only a plain ALL-or-default SELECT with FROM, WHERE and ORDER BY clauses, reading this
@@ -99,11 +99,11 @@ public class TdRegexpSplitToTableReplacer : TdSingleReplaceAstDelegate<TdTableFu
         // Sequence column keys are built both bare and qualified by the user alias, so ORDER BY
         // may use either spelling.
         var sequenceKey = SqlSymbolKeyFactory.Instance.CreateKey(
-            ((SqlColumnNameDataType)plan.Columns[1]).ColumnName
+            plan.Columns[1].ColumnName
             .GetName(NameFormat.OriginalNamesButWithoutDelimiters));
         var qualifiedSequenceKey = SqlSymbolKeyFactory.Instance.CreateKey(
             Sql.QualifiedNameExpr(node.AsClause!.Value.Name.ToNameExpr(),
-                ((SqlColumnNameDataType)plan.Columns[1]).ColumnName
+                plan.Columns[1].ColumnName
                     .ToNameExpr())
             .GetName(NameFormat.OriginalNamesButWithoutDelimiters));
         if (sequenceKey is null || qualifiedSequenceKey is null)
@@ -288,7 +288,7 @@ public class TdRegexpSplitToTableReplacer : TdSingleReplaceAstDelegate<TdTableFu
         T12ToSnowReplacerContext ctx, ref Plan localCtx)
     {
         // The migration status is set on the original function node, not on the rewritten tree.
-        if (((ReplaceState)ctx).OriginalNode is TdTableFunction
+        if (ctx.OriginalNode is TdTableFunction
             { Function: SqlFunctionExpr original })
         {
             AssessmentDecorations.SetMigrationStatus(original,

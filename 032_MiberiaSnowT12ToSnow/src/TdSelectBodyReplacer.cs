@@ -368,7 +368,7 @@ namespace Miberia.Snow.T12ToSnow
             // The fixed-interval plan is built from the node before replacement, while the EXPAND
             // ON clause is taken from the current result; when both exist this path wins over the
             // generic expansion.
-            if (((ReplaceState)ctx).OriginalNode is SqlSelectBody originalSelectBody &&
+            if (ctx.OriginalNode is SqlSelectBody originalSelectBody &&
                 TdFixedIntervalExpander.TryGetPlan(originalSelectBody, ctx, out TdFixedIntervalExpansionPlan? fixedIntervalPlan))
             {
                 TdExpandOn? expandOn = result.SelectBodyClauses.OfType<TdExpandOn>().FirstOrDefault();

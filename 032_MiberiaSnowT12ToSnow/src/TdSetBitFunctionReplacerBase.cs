@@ -225,7 +225,7 @@ public abstract class TdSetBitFunctionReplacerBase : TdSingleReplaceAstDelegate<
         // 128 and mask 255, so 200 becomes ((200 + 128) & 255) - 128 = -56.
         var signThreshold = BigInteger.One << (width - 1);
         var mask = (BigInteger.One << width) - BigInteger.One;
-        return Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>((SqlExpr)Sql.Minus(
+        return Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(Sql.Minus(
             Function("BITAND",
                 Sql.Plus(result, NumberLiteral(signThreshold)),
                 NumberLiteral(mask)),

@@ -31,7 +31,7 @@ namespace Miberia.Snow.T12ToSnow
             switch (node.Name)
             {
                 case TdJsonEntityReference jsonEntityReference:
-                    var originalName = NamingUtils.GetNonTopLevelObjectName((IAst)jsonEntityReference.JsonAccessSequence.First);
+                    var originalName = NamingUtils.GetNonTopLevelObjectName(jsonEntityReference.JsonAccessSequence.First);
                     if (!originalName.Equals("ST_SPHERICALDISTANCE", StringComparison.OrdinalIgnoreCase))
                     {
                         return false;
@@ -43,7 +43,7 @@ namespace Miberia.Snow.T12ToSnow
                     return true;
                 
                 case SqlQualifiedNameExpr nameExpr:
-                    return NamingUtils.GetNonTopLevelObjectName((IAst)nameExpr).ToUpper()
+                    return NamingUtils.GetNonTopLevelObjectName(nameExpr).ToUpper()
                         .Contains("ST_SPHERICALDISTANCE");
                 
                 default:
@@ -88,7 +88,7 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         private SqlExpr ConverSphericalDistanceWithQualifiedNameArguments(SqlFunctionExpr node, T12ToSnowReplacerContext ctx, SqlQualifiedNameExpr nameExpr)
         {
-            var point1 = Sql.Argument((SqlExpr)nameExpr.Left);
+            var point1 = Sql.Argument(nameExpr.Left);
             var point2 = node.ArgumentList.Arguments.First;
             
             var argumentList = Sql.ArgumentList(new List<SqlArgumentBase> { point1, point2 });

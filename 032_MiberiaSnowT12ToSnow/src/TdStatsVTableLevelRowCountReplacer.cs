@@ -287,7 +287,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // The rebuilt clause is copied through the tracker from the original WHERE clause
             // rather than built fresh.
-            rewritten = (SqlWhereClause)whereClause.Copy(result2, tracker);
+            rewritten = whereClause.Copy(result2, tracker);
             return true;
         }
 

@@ -179,7 +179,7 @@ public static class TdTablesCatalogViewDefinition
 
     private static bool IsWhereAndConjunct(TdTablesCatalogViewDefinitionScope scope, T12PreProcessContext context)
     {
-        foreach (var parent in ((SearchState)context).GetParents())
+        foreach (var parent in context.GetParents())
         {
             // Reaching the SELECT body before any WHERE means the comparison lies outside this
             // query's WHERE, for example in a nested expression, so it is not taken as the view

@@ -62,7 +62,7 @@ public class TdToBytesFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctionE
 
             // The status is set on the original node, not on the working node, so the migration
             // report points at the source call.
-            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)((ReplaceState)ctx).OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Pending);
+            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Pending);
             return node;
         }
     }

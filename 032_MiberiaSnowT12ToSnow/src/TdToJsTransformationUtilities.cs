@@ -204,7 +204,7 @@ string reviewMessage = ctx.EwiManager.ProcessEWI(node, ctx, IssueName.BpReview);
             JSArgList argumentsRow = Js.ArgList(Js.SingleAccess((JSIdent)"ROW_COUNT"), Js.SingleAccess((JSIdent)"_ROWS"), Js.SingleAccess((JSIdent)"_RS"));
             // INTO forwards its three arguments unchanged to fetch, which is added right after so
             // that both helpers exist together.
-            JSArrowFunction body = JSEmit.Instance.ArrowFunction(argumentsRow, (Choice<JSExpr, JSBlock>)(JSExpr)Js.Call(Js.SingleAccess((JSIdent)"fetch"), argumentsRow));
+            JSArrowFunction body = JSEmit.Instance.ArrowFunction(argumentsRow, (Choice<JSExpr, JSBlock>)Js.Call(Js.SingleAccess((JSIdent)"fetch"), argumentsRow));
             var varDeclarators = JSEmit.Instance.VarStat(VarDeclarationKeyword.Const, JSEmitExt.VarDeclarator(JSEmit.Instance, Js.Ident("INTO"), body));
 
             TargetUtils.Add(target, varDeclarators);
@@ -304,7 +304,7 @@ string reviewMessage = ctx.EwiManager.ProcessEWI(node, ctx, IssueName.BpReview);
 
         public void DeclarateExitHandlerException(IBuilderSlot target)
         {
-            var varer = Js.VarDeclarator((JSIdent)"EXIT_HANDLER_EX", Js.NewObject(Js.SingleAccess((JSIdent)"Error"), (JSArgumentList)JSEmitExt.ArgList(Js, Js.SimpleLiteralExpr("EXIT_HANDLER"))));
+            var varer = Js.VarDeclarator((JSIdent)"EXIT_HANDLER_EX", Js.NewObject(Js.SingleAccess((JSIdent)"Error"), Js.ArgList(Js.SimpleLiteralExpr("EXIT_HANDLER"))));
             var vars = JSEmitExt.VarStat(JSEmit.Instance, varer);
             // Inserted at position 0 so handlers emitted later can refer to EXIT_HANDLER_EX.
             TargetUtils.Insert(target, vars, 0);
@@ -337,7 +337,7 @@ string reviewMessage = ctx.EwiManager.ProcessEWI(node, ctx, IssueName.BpReview);
                 JSEmitExt.VarDeclarator(Js, Js.Ident("ACTIVITY_COUNT"), JSEmitExt.Literal(Js, 0L)),
                 Js.VarDeclarator((JSIdent)"INTO", null),
                 JSEmitExt.VarDeclarator(Js, Js.Ident("_OUTQUERIES"), Js.ArrayLiteral(null)),
-                JSEmitExt.VarDeclarator(Js, Js.Ident("DYNAMIC_RESULTS"), JSEmitExt.Literal(Js, (long)ctx.DynamicResults))
+                JSEmitExt.VarDeclarator(Js, Js.Ident("DYNAMIC_RESULTS"), JSEmitExt.Literal(Js, ctx.DynamicResults))
             }, null, false);
 
             JSVarStat vars = JSEmitExt.VarStat(emit, declSeq);

@@ -83,7 +83,7 @@ public class TdToSSAbortReplacer : TdMultiReplaceAstDelegate<TdStat, ISqlStateme
             return string.Empty;
 
         return CommonUtils.PrettyPrint(
-                (ICompound)GetTimeOptionExprNode(node),
+                GetTimeOptionExprNode(node),
                 ctx.CurrentItem.Source.GetLocatorToken(),
                 true);
     }

@@ -32,7 +32,7 @@ namespace Miberia.Snow.T12ToSnow
         protected override void EnterNode(TdStat node, T12ToSnowReplacerContext ctx)
         {
             ctx.IsInsideCursorDeclaration = true;
-            ctx.ParentCursorDeclarationName = NamingUtils.GetNonTopLevelObjectName((IAst)node.Stat);
+            ctx.ParentCursorDeclarationName = NamingUtils.GetNonTopLevelObjectName(node.Stat);
             base.EnterNode(node, ctx);
         }
 

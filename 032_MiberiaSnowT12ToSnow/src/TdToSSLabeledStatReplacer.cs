@@ -52,7 +52,7 @@ public class TdToSSLabeledStatReplacer: TdMultiReplaceAstDelegate<SQLAst.SqlLabe
 
         // ctx.OriginalNode is the source labeled statement; the leave flag
         // is stored on the source node, so it is looked up from there.
-        var originalLabeledStat = ((ReplaceState)ctx).OriginalNode as SQLAst.SqlLabeledStat ?? node;
+        var originalLabeledStat = ctx.OriginalNode as SQLAst.SqlLabeledStat ?? node;
         var leaveFlagName = TdDecorations.GetInnerCompoundLeaveFlagName(originalLabeledStat, ctx.ItemInstance);
         // A leave flag means the block is exited by LEAVE; the body is inlined and the statements
         // after each exit are guarded by the flag.

@@ -74,7 +74,7 @@ namespace Miberia.Snow.T12ToSnow
                 // Create unique cursor declaration so the same statement can be opened multiple times
                 var cursorDeclaration = Sf.CursorDeclaration(
                     dynamicCursorVarName,
-                    Sql.CursorSetQueryOrName((SqlName)preparedCursorIdentSimpleName),
+                    Sql.CursorSetQueryOrName(preparedCursorIdentSimpleName),
                     null);
 
                 var inlineCursorDeclarationStat = Sf.InlineDeclaration(cursorDeclaration);

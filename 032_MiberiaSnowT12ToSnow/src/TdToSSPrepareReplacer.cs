@@ -123,7 +123,7 @@ namespace Miberia.Snow.T12ToSnow
                     // Executes the auxiliary variable rather than the source text directly, so the
                     // USING options attach to the same query text assigned just above.
                     var execute = Sql.Execute(Sql.ExecuteImmediate(),
-                        Sql.ExecuteBodyExpr((SqlExpr)CommonUtils.NameToExprName(prepareQuerySqlExpr), usingClauses));
+                        Sql.ExecuteBodyExpr(CommonUtils.NameToExprName(prepareQuerySqlExpr), usingClauses));
                     var assign =
                         Sf.AssignStat(tdSqlPrepareStatement.StatementName, Sql.SubQuery(execute));
                     var prepareSnowflakeStat = Sf.Stat(assign, semicolon: true);

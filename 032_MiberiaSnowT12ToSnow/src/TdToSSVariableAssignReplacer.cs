@@ -134,7 +134,7 @@ public class TdToSSVariableAssignReplacer : TdSingleReplaceAstDelegate<TdStat, S
         if (node.Stat is TdAssignmentStat plainAssignment
             && TdDecorations.GetSecondsIntervalRewriteKind(plainAssignment, ctx.ItemInstance)
                 == SecondsIntervalRewriteKind.Assignment
-            && ((ReplaceState)ctx).OriginalNode is TdStat enclosingOriginal
+            && ctx.OriginalNode is TdStat enclosingOriginal
             && enclosingOriginal.Stat is TdAssignmentStat enclosingAssignment
             && TdDecorations.GetSecondsIntervalRewriteKind(enclosingAssignment, ctx.ItemInstance)
                 == SecondsIntervalRewriteKind.Assignment

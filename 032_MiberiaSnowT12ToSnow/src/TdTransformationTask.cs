@@ -262,7 +262,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Parsing errors are registered from the original tree before EWIs are printed on the
             // converted tree, and assessment data is collected afterwards from the original tree.
-            AssessmentMode?.InitializeAssessmentScopeAndRegisterParsingErrors((ICompound)builder.Origin.Root, assessmentContext);
+            AssessmentMode?.InitializeAssessmentScopeAndRegisterParsingErrors(builder.Origin.Root, assessmentContext);
             var printEwisTraverser = new EwisReporterPrinter(assessmentContext, ctx.TransformationVisitors, false);
             printEwisTraverser.ReportPrintEwis(ref rootConverted);
             AssessmentMode?.CollectAssessmentData(builder.Origin.Root, assessmentContext);

@@ -101,7 +101,7 @@ namespace Miberia.Snow.T12ToSnow
             // between the trim and the select list; after it, any enclosing expression or set
             // operation means the select is nested.
             bool crossedOwnedSelectItem = false;
-            foreach (Compound parent in ((SearchState)context).GetParents())
+            foreach (Compound parent in context.GetParents())
             {
                 if (!crossedOwnedSelectItem)
                 {

@@ -90,7 +90,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // Marks the original call as converted for assessment reporting; the mark goes on the
             // original node, not the new one.
-            if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalFunction)
+            if (ctx.OriginalNode is SqlFunctionExpr originalFunction)
             {
                 originalFunction.SetMigrationStatus(
                     ctx.ItemInstance,

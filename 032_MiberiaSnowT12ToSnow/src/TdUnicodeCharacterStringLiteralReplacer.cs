@@ -43,7 +43,7 @@ namespace Miberia.Snow.T12ToSnow
             // The UESCAPE literal is kept with its quotes, so they are trimmed to get the bare
             // escape character.
             string unicodeIdentifier = node.EscapeSpecifier.Value.UescapeLiteral.Text.Trim('\'');
-            string currentNodeString = ((SqlLiteralExpr)node).Literal.Text;
+            string currentNodeString = node.Literal.Text;
 
             string newUnicodeStringLiteral = TdUnicodeTransformationHelper.GetNewUnicodeText(unicodeIdentifier, currentNodeString);
             SqlLiteralExpr newNode = Sql.LiteralExpr(newUnicodeStringLiteral);

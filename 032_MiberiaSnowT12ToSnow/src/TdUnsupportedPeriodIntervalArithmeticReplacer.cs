@@ -67,7 +67,7 @@ namespace Miberia.Snow.T12ToSnow
             // Only plus and minus are copied; any other calculation type reaching here throws.
             var replacementNode = node switch
             {
-                SqlPlus plusNode => (SqlCalculationOperation)plusNode.Copy(null, null, ctx),
+                SqlPlus plusNode => plusNode.Copy(null, null, ctx),
                 SqlMinus minusNode => (SqlCalculationOperation)minusNode.Copy(null, null, ctx),
                 _ => throw new InvalidOperationException(
                     $"Unsupported PERIOD interval arithmetic operation: {node.GetType().Name}.")

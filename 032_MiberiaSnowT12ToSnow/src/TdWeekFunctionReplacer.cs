@@ -49,7 +49,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // The migration status goes on the node from before this rewrite, because that is the
             // node the replacer context reports as original.
-            if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
+            if (ctx.OriginalNode is SqlFunctionExpr original)
                 original.SetMigrationStatus(ctx.ItemInstance, Miberia.Snow.Assessment.FunctionMigrationStatus.Transformation);
 
             var operand = FunctionArgumentUtils.GetExpression(node.ArgumentList.Arguments.First);
@@ -122,7 +122,7 @@ namespace Miberia.Snow.T12ToSnow
             // The operand and the source decorations are read from the node before this rewrite
             // when there is one, because this check needs them.
             var operandNode = transformed;
-            if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
+            if (ctx.OriginalNode is SqlFunctionExpr original)
                 operandNode = original;
 
             var operand = TdWeekOperandProfile.GetOperand(operandNode);
@@ -147,7 +147,7 @@ namespace Miberia.Snow.T12ToSnow
             // A literal ending in an offset such as '+5:30' is rejected. Any other timestamp
             // literal is accepted.
             if (operand is SqlTimestampLiteral timestamp)
-                return !TimeZoneOffsetPattern.IsMatch(((Atom)timestamp.Literal).Text.RemoveQuotes());
+                return !TimeZoneOffsetPattern.IsMatch(timestamp.Literal.Text.RemoveQuotes());
 
             // A predefined name is rejected here even though it has its own single-access mapping.
             if (operand is not SqlExprName name

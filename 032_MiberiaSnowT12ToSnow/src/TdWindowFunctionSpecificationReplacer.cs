@@ -37,9 +37,9 @@ namespace Miberia.Snow.T12ToSnow
             // A frame clause needs an ordering, so a window with a frame but no ORDER BY gets
             // ORDER BY 1.
             if (!node.OrderByClause.HasValue && node.FrameClause.HasValue)
-                sqlWindowSpecification = node.Copy(orderByClause: new Option<ISqlWindowOrdering>((ISqlWindowOrdering)Sql.OrderBy(new SequenceBuilder<SqlOrderByValue, SqlComma>()
+                sqlWindowSpecification = node.Copy(orderByClause: new Option<ISqlWindowOrdering>(Sql.OrderBy(new SequenceBuilder<SqlOrderByValue, SqlComma>()
                 {
-                    (SqlOrderByValue)Sql.OrderDirection((SqlExpr)Sql.LiteralExpr(Sql.Literal((LiteralValue)1)))
+                    Sql.OrderDirection(Sql.LiteralExpr(Sql.Literal((LiteralValue)1)))
                 }.Build())));
             bool flag;
             // The rewrite applies only when the window already partitions and its ordering carries
@@ -53,20 +53,20 @@ namespace Miberia.Snow.T12ToSnow
                     List<SqlExpr> partitionElements = node.PartitionClause.Value.GetPartitionElements().ToList();
                     // This key is appended after the existing ones, so PARTITION BY a becomes
                     // PARTITION BY a, new_dynamic_part.
-                    partitionElements.Add((SqlExpr)Sql.SingleNameExpr(Sql.Ident("new_dynamic_part")));
+                    partitionElements.Add(Sql.SingleNameExpr(Sql.Ident("new_dynamic_part")));
                     SqlWindowPartitionClause sqlWindowPartitionClause = Sql.WindowPartitionClause(new bool?(), new SequenceBuilder<SqlExpr, SqlComma>((Sequence<SqlExpr, SqlComma>)partitionElements).Build(), new bool?());
                     // The ordering is rebuilt from its criteria alone, so the reset expression
                     // does not reach the output.
-                    sqlWindowSpecification = sqlWindowSpecification.Copy(partitionClause: new Option<ISqlWindowPartitioning>((ISqlWindowPartitioning)sqlWindowPartitionClause), orderByClause: new Option<ISqlWindowOrdering>((ISqlWindowOrdering)Sql.OrderBy(node.OrderByClause.Value.GetOrderingCriteria())));
+                    sqlWindowSpecification = sqlWindowSpecification.Copy(partitionClause: new Option<ISqlWindowPartitioning>(sqlWindowPartitionClause), orderByClause: new Option<ISqlWindowOrdering>(Sql.OrderBy(node.OrderByClause.Value.GetOrderingCriteria())));
                 }
                 else
                 {
                     // The unsupported ordering is kept, but its reset expression is replaced by an
                     // empty expression.
-                    var orderByCopy = orderByClause.Copy((Sequence<SqlOrderByValue, SqlComma>)null, new bool?(false), new bool?(false), new Option<SqlExpr>((SqlExpr)Td.EmptyExpr()), (ICopyTrackerTokenSource)ctx);
+                    var orderByCopy = orderByClause.Copy(null, new bool?(false), new bool?(false), new Option<SqlExpr>(Td.EmptyExpr()), ctx);
                     // The warning goes on the kept ordering and refers back to the original node.
-                    this.EwiProcessor.AddEwiDecoration((ICompound)orderByCopy, ctx.OriginalNode, (IEwiProcessorContext)ctx, IssueName.ResetWhenUnsupported);
-                    sqlWindowSpecification = sqlWindowSpecification.Copy(orderByClause: new Option<ISqlWindowOrdering>((ISqlWindowOrdering)orderByCopy));
+                    this.EwiProcessor.AddEwiDecoration(orderByCopy, ctx.OriginalNode, ctx, IssueName.ResetWhenUnsupported);
+                    sqlWindowSpecification = sqlWindowSpecification.Copy(orderByClause: new Option<ISqlWindowOrdering>(orderByCopy));
                 }
             }
             return sqlWindowSpecification;

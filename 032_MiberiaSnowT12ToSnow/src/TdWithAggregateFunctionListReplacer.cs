@@ -22,7 +22,7 @@ namespace Miberia.Snow.T12ToSnow
             SqlWithAggregateFunctionList sqlWithAggregateFunctionList = node;
             // The warning names the construct as "WITH CLAUSE" so the issue can be told apart from
             // other procedure sections.
-            this.EwiProcessor.AddEwiDecoration((ICompound)sqlWithAggregateFunctionList, (IReplacerEwiProcessorContext)ctx, IssueName.ProcedureSection, args: new string[1] { "WITH CLAUSE" });
+            this.EwiProcessor.AddEwiDecoration(sqlWithAggregateFunctionList, ctx, IssueName.ProcedureSection, args: new string[1] { "WITH CLAUSE" });
             return sqlWithAggregateFunctionList;
         }
     }

@@ -50,7 +50,7 @@ namespace Miberia.Snow.T12ToSnow
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, T12ToSnowReplacerContext ctx)
         {
             // Mark the original function as already processed.
-            if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalFunction)
+            if (ctx.OriginalNode is SqlFunctionExpr originalFunction)
             {
                 AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }

@@ -61,7 +61,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // The OMIT rewrite runs on the already converted SELECT, not on the source query.
             var (effectiveInfo, effectiveSelect, omitFallbackUsed) = ApplyOmit(info, convertedSelect);
-            var stat = (SqlStat)BteqExportCopyIntoBuilder.Build(effectiveInfo with { BoundSelect = effectiveSelect });
+            var stat = BteqExportCopyIntoBuilder.Build(effectiveInfo with { BoundSelect = effectiveSelect });
 
             if (omitFallbackUsed)
             {

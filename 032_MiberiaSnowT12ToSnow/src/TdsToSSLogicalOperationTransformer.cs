@@ -109,7 +109,7 @@ public class TdsToSSLogicalOperationTransformer : TdBaseTransformAstDelegate<Tds
     {
         // At the last part the node gets both operands directly, with no further recursion.
         var sqlExprBuilder = logicalOperationPart.LogicalOperator.Kind != Operator.Or
-            ? (IAstBuilder<SqlExpr>)CreateAndOperationBuilder(left, logicalOperationPart.Right, ctx)
+            ? CreateAndOperationBuilder(left, logicalOperationPart.Right, ctx)
             : (IAstBuilder<SqlExpr>)CreateOrOperationBuilder(left, logicalOperationPart.Right, ctx);
 
         return sqlExprBuilder;

@@ -100,7 +100,7 @@ public class TdsToSSRunTransformer :
         // identifier @sc_run_stage/load.sql.
         SqlSimpleName scRunName = Sql.SimpleName(
             Sql.Ident("@sc_run_stage/" + resolution.OutputBasename));
-        SfExecuteImmediateFromBody execBody = Sf.ExecuteImmediateFromBody((SqlName)scRunName);
+        SfExecuteImmediateFromBody execBody = Sf.ExecuteImmediateFromBody(scRunName);
         SqlExecute execute = Sql.Execute(Sql.ExecuteImmediate(), execBody);
 
         // Wrapped as a warehouse statement so the issue decorations below can attach to it.

@@ -29,7 +29,7 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         protected override void Transform(ISqlTopLevelStatement node, IBuilderSlot target, T12ScriptsToSnowTransformerContext ctx)
         {
-            if (!Decorations.GetDecorationForTdQuery((ICompound)node, ctx.ItemInstance))
+            if (!Decorations.GetDecorationForTdQuery(node, ctx.ItemInstance))
             {
                 if (target is ISequenceBuilder<ISqlStatement> seqBuilder)
                 {
@@ -37,7 +37,7 @@ namespace Miberia.Snow.T12ToSnow
                     // to drop names left over from an earlier statement.
                     IList<string> callOutArgumentResets = ctx.T12ToSnowReplacerContext.CallOutArgumentResets;
                     callOutArgumentResets.Clear();
-                    ISqlTopLevelStatement ssSqlStatement = this.ExecuteT12ToSnowReplacers(node, ctx) as ISqlTopLevelStatement;
+                    ISqlTopLevelStatement ssSqlStatement = this.ExecuteT12ToSnowReplacers(node, ctx);
                     // The status reset goes ahead of the statement so its result is not read from
                     // an earlier request.
                     if (ctx.IsSupportedScriptToSnow)
@@ -45,7 +45,7 @@ namespace Miberia.Snow.T12ToSnow
                     // Each collected call-out argument is set to NULL before the statement, in the
                     // order the replacers recorded it.
                     foreach (string callOutArgumentName in callOutArgumentResets)
-                        seqBuilder.Add(Sf.Stat((ISqlStatement)Sf.AssignStat((ISqlSetTarget)Sql.SimpleName((SqlIdent)callOutArgumentName), (ISqlVariableValue)Sql.LiteralExpr(Sql.Literal(Null, Miberia.AnsiSql.AST.LiteralKind.Null, new Comments())), new Comments()), new bool?(true), new Comments()));
+                        seqBuilder.Add(Sf.Stat(Sf.AssignStat(Sql.SimpleName((SqlIdent)callOutArgumentName), Sql.LiteralExpr(Sql.Literal(Null, Miberia.AnsiSql.AST.LiteralKind.Null, new Comments())), new Comments()), new bool?(true), new Comments()));
                     // Cleared again so these names are not emitted a second time by a later
                     // statement.
                     callOutArgumentResets.Clear();
@@ -66,7 +66,7 @@ namespace Miberia.Snow.T12ToSnow
                                         CommentPos.TrailingSameLine,
                                         collectedComments
                                     }
-                                }, (ICopyTrackerTokenSource)null);
+                                }, null);
                             seqBuilder.Add(Sf.Stat((ISqlStatement)dropIfExists, new bool?(true), new Comments()));
                             // The rewritten drop replaces the ordinary statement, so the method
                             // returns without emitting it.
@@ -74,7 +74,7 @@ namespace Miberia.Snow.T12ToSnow
                         }
                     }
                     SfStat sfStat = Sf.Stat((ISqlStatement)ssSqlStatement, new bool?(true), new Comments());
-                    seqBuilder.Add((ISqlStatement)sfStat);
+                    seqBuilder.Add(sfStat);
                     return;
                 }
             }
@@ -96,18 +96,18 @@ namespace Miberia.Snow.T12ToSnow
                     return Sql.DropTableStatement(sqlIfNotExists, Sequence.Create<SqlName, SqlComma>(new SqlName[1]
                     {
                         tdDropTable.Name
-                    }), (Sequence<ISqlDropTableOption>)null, new Comments());
+                    }), null, new Comments());
                 case SqlDropTableStatement _:
-                    return ((SqlDropTableStatement)transformedQuery).Copy(new Option<SqlIfNotExists>?((Option<SqlIfNotExists>)sqlIfNotExists), (Sequence<SqlName, SqlComma>)null, (Sequence<ISqlDropTableOption>)null, (ICopyTrackerTokenSource)null);
+                    return ((SqlDropTableStatement)transformedQuery).Copy(new Option<SqlIfNotExists>?((Option<SqlIfNotExists>)sqlIfNotExists), null, null, null);
                 case SqlDropViewStatement _:
-                    return ((SqlDropViewStatement)transformedQuery).Copy(new Option<SqlIfNotExists>?((Option<SqlIfNotExists>)sqlIfNotExists), (Sequence<SqlName, SqlComma>)null, new Option<SqlDropBehavior>?(), (ICopyTrackerTokenSource)null);
+                    return ((SqlDropViewStatement)transformedQuery).Copy(new Option<SqlIfNotExists>?((Option<SqlIfNotExists>)sqlIfNotExists), null, new Option<SqlDropBehavior>?(), null);
                 case TdDropProcedureStatement dropProcedureStatement:
-                    return Sf.DropProcedure((SqlProcedureStart)Sql.DropProcedureStart(new Comments()), sqlIfNotExists, Sequence.Create<SqlName, SqlComma>(new SqlName[1]
+                    return Sf.DropProcedure(Sql.DropProcedureStart(new Comments()), sqlIfNotExists, Sequence.Create<SqlName, SqlComma>(new SqlName[1]
                     {
                         dropProcedureStatement.ProcedureName
-                    }), (Sequence<SqlDataType, SqlComma>)null, new Comments());
+                    }), null, new Comments());
                 default:
-                    return (ISqlTopLevelStatement)null;
+                    return null;
             }
         }
 

@@ -29,7 +29,7 @@ namespace Miberia.Snow.T12ToSnow
     /// <summary>
     /// These dot commands are emitted without a trailing semicolon.
     /// </summary>
-    private static readonly IReadOnlySet<Type> NoSemicolonNodes = (IReadOnlySet<Type>) new HashSet<Type>()
+    private static readonly IReadOnlySet<Type> NoSemicolonNodes = new HashSet<Type>()
     {
       typeof (TdsLabel),
       typeof (TdsGoto),
@@ -61,16 +61,16 @@ namespace Miberia.Snow.T12ToSnow
       }
       else
       {
-        if (node.Statement is ISqlTopLevelStatement statement && !Decorations.GetDecorationForTdQuery((ICompound) statement, ctx.ItemInstance))
+        if (node.Statement is ISqlTopLevelStatement statement && !Decorations.GetDecorationForTdQuery(statement, ctx.ItemInstance))
         {
-          TargetUtils.SetTarget((ICompound) statement, target, (IPrefixTransformContext) ctx);
+          TargetUtils.SetTarget(statement, target, ctx);
         }
         else
         {
           // An exit or quit is delegated to its own transformer only when the unit has labels.
           if (ctx.UnitHasLabels && node.Statement is TdsExitOrQuit)
           {
-            TargetUtils.SetTarget((ICompound) node.Statement, target, (IPrefixTransformContext) ctx);
+            TargetUtils.SetTarget(node.Statement, target, ctx);
           }
           else
           {
@@ -81,17 +81,17 @@ namespace Miberia.Snow.T12ToSnow
               (IssueName, string) tuple1 = TdsUnsupportedClauseDotCommand.GetIssueToApply(statement1) ?? (IssueName.ToSnowUnsupportedStatement, statement1.Services.GetCompoundName(statement1.TypeId));
               IssueName issueName = tuple1.Item1;
               string name = tuple1.Item2;
-              ISqlStatement node1 = NodeCommentsUtils.CommentOutSqlNodeWithEwiAsQuery(statement1, (IAst) node, (IAssessmentContext) ctx, issueName, name);
+              ISqlStatement node1 = NodeCommentsUtils.CommentOutSqlNodeWithEwiAsQuery(statement1, node, ctx, issueName, name);
               TargetUtils.Add<ISqlStatement>(target, node1);
               // A commented-out skip line also gets a NULL statement after it.
               if (statement1 is TdsSkipLine)
-                TargetUtils.Add<SfStat>(target, Sf.Stat((ISqlStatement) Sql.NullStatement(new Comments()), new bool?(true), new Comments()));
-              node.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: (IAssessmentContext) ctx);
+                TargetUtils.Add<SfStat>(target, Sf.Stat(Sql.NullStatement(new Comments()), new bool?(true), new Comments()));
+              node.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: ctx);
             }
             else
             {
               SfEmptyQuery node1 = Sf.EmptyQuery(new Comments());
-              SfStat.Builder by = TargetUtils.AddSqlStatToBuilder<SfStat, SfStat.Builder>(target, (IBuilderFactory<SfStat, SfStat.Builder>) SfStat.Factory);
+              SfStat.Builder by = TargetUtils.AddSqlStatToBuilder<SfStat, SfStat.Builder>(target, SfStat.Factory);
               by.Semicolon = new bool?(this.ShouldBeTransformedWithSColon(node.Statement, ctx));
               MemberProxy<ISqlStatement> statSlot = by.GetStatSlot();
               node.Statement.SetTarget<ISqlStatement>(statSlot, node1, ctx);
@@ -116,15 +116,15 @@ namespace Miberia.Snow.T12ToSnow
       IBuilderSlot target,
       T12ScriptsToSnowTransformerContext ctx)
     {
-      node.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: (IAssessmentContext) ctx);
-      repeat.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: (IAssessmentContext) ctx);
-      repeat.Repeat.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: (IAssessmentContext) ctx);
-      repeat.LoopArg.Value1.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: (IAssessmentContext) ctx);
-      Dictionary<CommentPos, List<IComment>> originalComments = CommentUtils.CopyNodeComments<TdsStatementSColon>(node, EmbeddedCommentsBehavior.None, new CommentPos?(), (IDecorable) null);
+      node.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: ctx);
+      repeat.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: ctx);
+      repeat.Repeat.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: ctx);
+      repeat.LoopArg.Value1.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: ctx);
+      Dictionary<CommentPos, List<IComment>> originalComments = CommentUtils.CopyNodeComments<TdsStatementSColon>(node, EmbeddedCommentsBehavior.None, new CommentPos?(), null);
       if (originalComments != null)
-        TargetUtils.Add<SfEmptyQuery>(target, NodeCommentsUtils.AddOriginalComments<SfEmptyQuery>(Sf.EmptyQuery(new Comments()), originalComments, (ICopyTrackerTokenSource) null));
+        TargetUtils.Add<SfEmptyQuery>(target, NodeCommentsUtils.AddOriginalComments<SfEmptyQuery>(Sf.EmptyQuery(new Comments()), originalComments, null));
       foreach (ISqlTopLevelStatement topLevelStatement in  repeat.StatementRequest.OfType<ISqlTopLevelStatement>())
-        TargetUtils.SetTarget((ICompound) topLevelStatement, target, (IPrefixTransformContext) ctx);
+        TargetUtils.SetTarget(topLevelStatement, target, ctx);
     }
 
     private bool ShouldBeTransformedWithSColon(ICompound node, T12ScriptsToSnowTransformerContext ctx)

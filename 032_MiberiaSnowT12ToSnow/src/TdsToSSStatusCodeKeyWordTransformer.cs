@@ -78,7 +78,7 @@ namespace Miberia.Snow.T12ToSnow
       T12ScriptsToSnowTransformerContext ctx,
       string tdLiteralText)
     {
-      string ewiComment = this.EwiProcessor.ProcessEWI((IAst) sqlExpr, (IEwiProcessorContext) ctx, IssueName.BteqWarningErrorCodeMismatch, Array.Empty<object>());
+      string ewiComment = this.EwiProcessor.ProcessEWI(sqlExpr, ctx, IssueName.BteqWarningErrorCodeMismatch, Array.Empty<object>());
       if (!string.IsNullOrEmpty(tdLiteralText))
       {
         // Puts the literal inside the closing marker, so "X **" with literal 4 becomes "X: 4 **".
@@ -87,7 +87,7 @@ namespace Miberia.Snow.T12ToSnow
         else
           ewiComment = ewiComment + ": " + tdLiteralText;
       }
-      return NodeCommentsUtils.ApplyBlockCommentToSqlNodeRight<SqlArrayAccess>(sqlExpr, ewiComment, (ToSnowContext) null);
+      return NodeCommentsUtils.ApplyBlockCommentToSqlNodeRight<SqlArrayAccess>(sqlExpr, ewiComment, null);
     }
 
     private bool ShouldEmitErrorCodeMismatchNorvevex(
@@ -95,12 +95,12 @@ namespace Miberia.Snow.T12ToSnow
       T12ScriptsToSnowTransformerContext ctx,
       out string tdLiteralText)
     {
-      tdLiteralText = (string) null;
+      tdLiteralText = null;
       // When compared in a binary operation, only a comparison with the integer literal 0 skips
       // the warning; any other literal, or a non-literal side, keeps it.
       if (ctx.Parent is TdsBinaryOperation parent)
       {
-        var otherSide = (object) parent.Left == (object) node ? parent.Right : parent.Left;
+        var otherSide = parent.Left == node ? parent.Right : parent.Left;
         if (otherSide is TdsLiteralExpr literalExpr && int.TryParse(literalExpr.Literal.Text, out int literalValue))
         {
           if (literalValue == 0)
@@ -112,7 +112,7 @@ namespace Miberia.Snow.T12ToSnow
       }
       // Outside a binary operation the warning is skipped only when the keyword sits under an exit
       // or quit.
-      return !ctx.GetParents().HasOfType<TdsExitOrQuit>((IPrefixTransformContext) ctx);
+      return !ctx.GetParents().HasOfType<TdsExitOrQuit>(ctx);
     }
   }
 }

@@ -19,7 +19,7 @@ public class TdsToSSTimemsgTransformer : TdBaseTransformAstDelegate<TdsTimemsg, 
 
     protected override void Transform(TdsTimemsg node, IBuilderSlot target, T12ScriptsToSnowTransformerContext ctx)
     {
-        string ewi = EwiProcessor.ProcessEWI(node, (IEwiProcessorContext)ctx, IssueName.ApiNotSupported, NorvevexArgument);
+        string ewi = EwiProcessor.ProcessEWI(node, ctx, IssueName.ApiNotSupported, NorvevexArgument);
         string statement = CommonUtils.PrettyPrintBlockCommentAware(node, ctx.CurrentFileLocator);
 
         // Sequence targets take the null statement wrapped as a statement; other targets take the

@@ -188,7 +188,7 @@ namespace Miberia.Snow.T12ToSnow
             };
             var execStart = execStat.GetStatBuilder<SqlExecute, SqlExecute.Builder>(SqlExecute.Factory);
             execStart.ExecuteStart =
-                (SqlExecuteStart)Sql.ExecuteImmediate();
+                Sql.ExecuteImmediate();
             var sqlStatements = execStart
                 .GetExecuteBodyBuilder(SfExecuteDollarSignBody.Factory)
                 .GetDollarSignBodyBuilder(SfDoubleDollarSignBody.Factory)

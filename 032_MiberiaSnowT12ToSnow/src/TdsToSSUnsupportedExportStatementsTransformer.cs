@@ -49,7 +49,7 @@ namespace Miberia.Snow.T12ToSnow
             // dropped.
             var stat = node.CommentOutSqlNodeWithEwiAsQuery(node, ctx, IssueName.ApplyNotSupported, reason);
             target.Add(stat);
-            ((IAst)node).MarkTransformation(ctx, AssessmentStatus.NotSupported, true, true);
+            node.MarkTransformation(ctx, AssessmentStatus.NotSupported, true, true);
         }
     }
 }

@@ -47,7 +47,7 @@ namespace Miberia.Snow.T12ToSnow
             // Marked as a significant change so assessment counts the commented-out import.
             var stat = node.CommentOutSqlNodeWithEwiAsQuery(node, ctx, IssueName.FastLoadCommandNotSupported, reason);
             target.Add(stat);
-            ((IAst)node).MarkTransformation(ctx, AssessmentStatus.NotSupported, true, true);
+            node.MarkTransformation(ctx, AssessmentStatus.NotSupported, true, true);
         }
     }
 }

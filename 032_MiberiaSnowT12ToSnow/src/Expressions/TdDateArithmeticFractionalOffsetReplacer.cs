@@ -42,10 +42,10 @@ namespace Miberia.Snow.T12ToSnow.Expressions
             if (node is SqlMinus)
             {
                 // For MINUS only DATE - offset qualifies; offset - DATE is left as it is.
-                if (!IsFractionalNumericOffset(((SqlBinaryOperation)node).Right, context))
+                if (!IsFractionalNumericOffset(node.Right, context))
                     return false;
 
-                if (!IsDateExpression(((SqlBinaryOperation)node).Left, context))
+                if (!IsDateExpression(node.Left, context))
                     return false;
 
                 // An EXTRACT operand is left unconverted even when the arithmetic matches.
@@ -53,11 +53,11 @@ namespace Miberia.Snow.T12ToSnow.Expressions
             }
 
             // PLUS: the fractional offset may be either operand (DATE + 0.5 / 0.5 + DATE)
-            if (!IsFractionalNumericOffset(((SqlBinaryOperation)node).Right, context) || !IsDateExpression(((SqlBinaryOperation)node).Left, context))
+            if (!IsFractionalNumericOffset(node.Right, context) || !IsDateExpression(node.Left, context))
             {
                 // This is reached only when DATE + offset did not match, so the mirrored order
                 // offset + DATE is tried next.
-                if (!IsFractionalNumericOffset(((SqlBinaryOperation)node).Left, context) || !IsDateExpression(((SqlBinaryOperation)node).Right, context))
+                if (!IsFractionalNumericOffset(node.Left, context) || !IsDateExpression(node.Right, context))
                     return false;
             }
 
@@ -69,10 +69,10 @@ namespace Miberia.Snow.T12ToSnow.Expressions
             // The right operand is tested first, so the right one is truncated whenever it
             // qualifies, even if the left one would qualify too. For DATE + 0.5 the 0.5 is
             // wrapped; for 0.5 + DATE the left is wrapped.
-            bool fractionalIsLeft = IsFractionalNumericOffset(((SqlBinaryOperation)node).Right, ctx);
+            bool fractionalIsLeft = IsFractionalNumericOffset(node.Right, ctx);
             var fractionalOperand = fractionalIsLeft
-                ? ((SqlBinaryOperation)node).Right
-                : ((SqlBinaryOperation)node).Left;
+                ? node.Right
+                : node.Left;
 
             var sqlEmit = SqlEmit.Instance;
 

@@ -51,8 +51,8 @@ namespace Miberia.Snow.T12ToSnow.Expressions
                 return false;
             if (node is not SqlPlus && node is not SqlMinus)
                 return false;
-            var leftType = TdTypeSolver.Instance.GetType(((SqlBinaryOperation)node).Left, x => context.SymbolResolver.GetSymbol(x));
-            var rightType = TdTypeSolver.Instance.GetType(((SqlBinaryOperation)node).Right, x => context.SymbolResolver.GetSymbol(x));
+            var leftType = TdTypeSolver.Instance.GetType(node.Left, x => context.SymbolResolver.GetSymbol(x));
+            var rightType = TdTypeSolver.Instance.GetType(node.Right, x => context.SymbolResolver.GetSymbol(x));
 
             // The left operand is checked first, so if both operands are intervals the left one is
             // taken as the interval.
@@ -63,14 +63,14 @@ namespace Miberia.Snow.T12ToSnow.Expressions
                 localCtx.OtherOperandType = rightType != null ? rightType.Value : SqlType.UnknownType;
                 // An unresolved type becomes Unknown, which is not in applicableTypes, so the rule
                 // does not fire.
-                return applicableTypes.Contains(localCtx.OtherOperandType) && !IntervalExprWillProduceLiteral(((SqlBinaryOperation)node).Left);
+                return applicableTypes.Contains(localCtx.OtherOperandType) && !IntervalExprWillProduceLiteral(node.Left);
             }
 
             if (rightType is SqlIntervalSymbolType rightType2)
             {
                 localCtx.IntervalInformation = rightType2;
                 localCtx.OtherOperandType = leftType != null ? leftType.Value : SqlType.UnknownType;
-                return applicableTypes.Contains(localCtx.OtherOperandType) && !IntervalExprWillProduceLiteral(((SqlBinaryOperation)node).Right);
+                return applicableTypes.Contains(localCtx.OtherOperandType) && !IntervalExprWillProduceLiteral(node.Right);
             }
             return false;
         }
@@ -78,12 +78,12 @@ namespace Miberia.Snow.T12ToSnow.Expressions
         protected override SqlFunctionExpr NewNode(SqlCalculationOperation node, T12ToSnowReplacerContext ctx, ref TdNonLiteralIntervalAddLocalContext localCtx)
         {
             var expr = localCtx.IntervalIsLeftOperand
-                                    ? ((SqlBinaryOperation)node).Right 
-                                    : ((SqlBinaryOperation)node).Left;
+                                    ? node.Right 
+                                    : node.Left;
            
             var intervalExpr = localCtx.IntervalIsLeftOperand
-                            ? ((SqlBinaryOperation)node).Left 
-                            : ((SqlBinaryOperation)node).Right;
+                            ? node.Left 
+                            : node.Right;
             
             // The unit name of the interval's start field is upper-cased and passed as a literal
             // argument.

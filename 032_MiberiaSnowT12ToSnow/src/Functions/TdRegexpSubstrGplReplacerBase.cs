@@ -88,7 +88,7 @@ namespace Miberia.Snow.T12ToSnow.Functions
         protected override SqlExpr NewNode(SqlFunctionExpr node, T12ToSnowReplacerContext ctx, ref TdRegexpSubstrGplLocalContext localCtx)
         {
             // Marks the migration status of the original call.
-            if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
+            if (ctx.OriginalNode is SqlFunctionExpr original)
             {
                 original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
             }

@@ -106,7 +106,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             }
 
             Func<ISymbolKey, Miberia.Common.SymbolTable.Interfaces.ISymbol> resolve = key =>
-                ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null);
+                ctx.SymbolResolver.GetSymbol(key, null);
 
             SqlSymbolType type = ctx.TypeSolver.GetType(
                 monthsArgument,

@@ -392,8 +392,8 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
                 // refused.
                 if (symbol != null && !symbol.HasAddedColumns && !symbol.HasAlteredColumns)
                 {
-                    columns.UnionWith(((IScope)symbol).Symbols.OfType<IColumnSymbol>()
-                        .Select(column => ((ISqlSymbol)column).Name));
+                    columns.UnionWith(symbol.Symbols.OfType<IColumnSymbol>()
+                        .Select(column => column.Name));
                     // A table whose symbol lists no columns is refused.
                     return columns.Count > 0;
                 }
@@ -440,7 +440,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
         {
             // Each column and all of its nested nodes are checked, so a window function inside an
             // expression also disqualifies.
-            foreach (IAst node in columns.SelectMany(column => column.Descendants(false).Prepend((IAst)column)))
+            foreach (IAst node in columns.SelectMany(column => column.Descendants(false).Prepend(column)))
             {
                 if (node is ISqlSelectAllColumns { HasAsterisk: true }
                     || IsComputedOverInputRows(node)
@@ -451,8 +451,8 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
                 // input's qualifier; t.c is accepted when the qualifier is t, while s.c or a.t.c
                 // is refused.
                 if (node is SqlQualifiedNameExpr qualified
-                    && (((SqlExprName)qualified).Names.Count() != 2
-                        || !NameComparer.Equals(((SqlExprName)qualified).Names.First(), qualifier)))
+                    && (qualified.Names.Count() != 2
+                        || !NameComparer.Equals(qualified.Names.First(), qualifier)))
                     return false;
             }
 

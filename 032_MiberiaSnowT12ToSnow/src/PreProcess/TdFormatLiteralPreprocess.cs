@@ -108,7 +108,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             var parents = ctx.GetParents();
             // parents[evalIndex - 1] is the child of the operation on the path to the literal;
             // when evalIndex is 0 the literal itself is the direct operand.
-            var child = evalIndex > 0 ? (Compound)parents[evalIndex - 1] : node;
+            var child = evalIndex > 0 ? parents[evalIndex - 1] : node;
 
             // The operand opposite the literal side is the column expression.
             var result = TdColumnFormatHelper.ResolveFormatFromColumnExpression(

@@ -33,7 +33,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             // Skip(1) leaves the first argument, the source string, unmarked even when it is a hex
             // literal.
             foreach (var argument in node.ArgumentList.Arguments.Skip(1).ToList()
-                .Where(argument => IsHexConstant(((SqlExpr)argument).GetExpr().GetValue())))
+                .Where(argument => IsHexConstant(argument.GetExpr().GetValue())))
             {
                 TdDecorations.SetDecorationIsHexFormat(argument, ctx.ItemInstance);
             }

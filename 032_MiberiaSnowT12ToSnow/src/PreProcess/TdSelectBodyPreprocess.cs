@@ -93,7 +93,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             // unmarked.
             if (TryGetFirstPeriodColumnIndex(node.Columns, ctx, out int periodColumnIndex))
             {
-                Decorations.SetDecorationFirstPeriodColumn(node.Columns[periodColumnIndex], (IDecorable)ctx.ItemInstance);
+                Decorations.SetDecorationFirstPeriodColumn(node.Columns[periodColumnIndex], ctx.ItemInstance);
             }
 
             fixedIntervalExpandOnPlanReader.Decorate(node, ctx);

@@ -27,7 +27,7 @@ public class TdUpdateRowSourceScopePreProcess : BaseSearchAstDelegate<SqlUpdateS
         {
             // Searches every compound under each option, so WHERE clauses nested inside options
             // are found too.
-            foreach (var wherePredicateRegion in ((Compound)option).DescendentCompounds(false))
+            foreach (var wherePredicateRegion in option.DescendentCompounds(false))
             {
                 if (wherePredicateRegion is SqlWhereClause whereClause)
                 {

@@ -28,7 +28,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure
         // The operand goes into the JSNot's own slot, with the default condition used when it
         // yields nothing.
         var notExpr = TargetUtils.AddWithFactory(target, JSNot.Factory);
-        ((SqlUnaryExpr)node).Expr
+                node.Expr
             .SetTarget(
                 notExpr.GetExprSlot(),
                 JSDefaults.DefaultCondition,

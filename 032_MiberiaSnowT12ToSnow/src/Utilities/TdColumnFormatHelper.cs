@@ -497,12 +497,12 @@ namespace Miberia.Snow.T12ToSnow.Utilities
             // get format and type together or not at all.
             if (col == null
                 || string.IsNullOrEmpty(col.ColumnFormatValue)
-                || ((ISqlTypeSymbol)col).Type == null)
+                || col.Type == null)
             {
                 return null;
             }
 
-            return (col.ColumnFormatValue, ((ISqlTypeSymbol)col).Type.Value);
+            return (col.ColumnFormatValue, col.Type.Value);
         }
 
         private static SqlExpr CreateFunctionCall(

@@ -224,7 +224,7 @@ public class TdCursorHelperGenerator : CursorHelperGenerator<T12ToJsTransformerC
     {
         JSSingleAccess sqlcodeAccess = Js.SingleAccess("SQLCODE");
         // Widened to long so the literal takes the numeric overload.
-        return Js.ExpressionStat(Js.Assign(sqlcodeAccess, Js.Literal((long)value)), true);
+        return Js.ExpressionStat(Js.Assign(sqlcodeAccess, Js.Literal(value)), true);
     }
 
     private JSStat SqlStateAssign(string value)

@@ -1056,7 +1056,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
 				Zenletia.Common.AST.Compound node = pending.Pop();
 				if (node is SqlSingleNameExpr nameExpr &&
 					TdProjectedColumnReferenceScope.ColumnNameComparer.Equals(name,
-						TdProjectedColumnReferenceScope.ColumnNameKey(((SqlExprName)nameExpr).GetName(NameFormat.AsIs))))
+						TdProjectedColumnReferenceScope.ColumnNameKey(nameExpr.GetName(NameFormat.AsIs))))
 					return true;
 				// Names are leaves for this search, so the parts of a qualified name are not
 				// matched one by one. Nested select bodies have their own columns and are skipped.

@@ -134,7 +134,7 @@ public static class TdHourTextSourceProof
                 {
                     var symbol = ((Miberia.Common.SymbolTable.Interfaces.ISymbolResolver)ctx.SymbolResolver)?.GetSymbol(
                         key,
-                        (ExceptionHandler?)null);
+                        null);
                     if (symbol is ILazyColumnExpressionSymbol lazy)
                     {
                         // The key is captured as a side effect while the type is solved; it stays
@@ -157,7 +157,7 @@ public static class TdHourTextSourceProof
         T12PreProcessContext ctx)
     {
         var parents = new List<Compound>();
-        foreach (var parent in ((SearchState)ctx).GetParents())
+        foreach (var parent in ctx.GetParents())
         {
             // Ancestors appear to be listed innermost first, and the walk stops when it reaches
             // the call itself.

@@ -167,7 +167,7 @@ public static class TdSecondsIntervalVariableAdmitter {
 
     private static void AdmitDeclaredNames(TdLocalVariableDeclare declaration, BodyProfile profile,
         List<(ICompound NormalizeNode, SecondsIntervalRewriteKind Kind)> plan) {
-        if (((SqlLocalVariableDeclare)declaration).DataType.Value is not SqlDataTypeAttribute attribute
+        if (declaration.DataType.Value is not SqlDataTypeAttribute attribute
             || attribute.DataType is not SqlIntervalType intervalType
             || !TdSecondsIntervalShape.IsSelectedIntervalType(intervalType))
             return;
@@ -175,8 +175,8 @@ public static class TdSecondsIntervalVariableAdmitter {
         SqlIntervalLiteral literalNormalizeNode = null;
         // A default other than a readable seconds interval literal rules out the whole
         // declaration.
-        if (((SqlLocalVariableDeclare)declaration).AssignExpression.HasValue) {
-            if (((SqlLocalVariableDeclare)declaration).AssignExpression.Value is not
+        if (declaration.AssignExpression.HasValue) {
+            if (declaration.AssignExpression.Value is not
                     { Assignment: SqlAssignDefault } assignment
                 || assignment.Value is not SqlIntervalLiteral literal
                 || !TdSecondsIntervalShape.TryReadLiteralSeconds(literal, out _))
@@ -187,7 +187,7 @@ public static class TdSecondsIntervalVariableAdmitter {
         var names = new List<(ICompound NormalizeNode, SecondsIntervalRewriteKind Kind)>();
         // All names of one declaration share its type node, so one name failing rejects them all
         // and nothing is added.
-        foreach (var name in ((SqlLocalVariableDeclare)declaration).VariablesNames.Names) {
+        foreach (var name in declaration.VariablesNames.Names) {
             var group = TryAdmit(name.GetName(), profile);
             if (group == null)
                 return;

@@ -221,15 +221,15 @@ namespace Miberia.TasksTests
                 {
                     // Both sides of a join are pushed. The second side is optional, as with a join
                     // that has no second table reference.
-                    pending.Push((SqlFromElement)joined.TableReference);
+                    pending.Push(joined.TableReference);
                     if (joined.Join != null && joined.Join.TableReference2.HasValue)
                     {
-                        pending.Push((SqlFromElement)joined.Join.TableReference2.Value);
+                        pending.Push(joined.Join.TableReference2.Value);
                     }
                 }
                 else if (element is SqlParenthesizedJoinedTable parenthesized)
                 {
-                    pending.Push((SqlFromElement)parenthesized.Element);
+                    pending.Push(parenthesized.Element);
                 }
                 else if (element is SqlDerivedTableFactor derived
                     && derived.DerivedTable is SqlSubQuery subquery)
@@ -272,15 +272,15 @@ namespace Miberia.TasksTests
                 }
                 if (element is SqlJoinedTable joined)
                 {
-                    pending.Push((SqlFromElement)joined.TableReference);
+                    pending.Push(joined.TableReference);
                     if (joined.Join != null && joined.Join.TableReference2.HasValue)
                     {
-                        pending.Push((SqlFromElement)joined.Join.TableReference2.Value);
+                        pending.Push(joined.Join.TableReference2.Value);
                     }
                 }
                 else if (element is SqlParenthesizedJoinedTable parenthesized)
                 {
-                    pending.Push((SqlFromElement)parenthesized.Element);
+                    pending.Push(parenthesized.Element);
                 }
                 else if (!(element is SqlDerivedTableFactor derived
                     && derived.DerivedTable is SqlSubQuery))

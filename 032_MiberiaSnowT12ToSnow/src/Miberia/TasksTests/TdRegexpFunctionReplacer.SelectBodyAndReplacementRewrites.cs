@@ -122,20 +122,20 @@ namespace Miberia.TasksTests
                 // branch.
                 rewrittenBody = clausesChanged
                     ? tdBody.Copy(
-                        (Sequence<ISqlSelectBodyStartOption>?)null,
+                        null,
                         columns,
                         clauses,
                         ctx)
                     : tdBody.Copy(
-                        (Sequence<ISqlSelectBodyStartOption>?)null,
+                        null,
                         columns,
-                        (Sequence<SqlSelectBodyClause>?)null,
+                        null,
                         ctx);
             }
             else if (clausesChanged)
             {
                 rewrittenBody = body.Copy(
-                    (Sequence<ISqlSelectBodyStartOption>?)null,
+                    null,
                     columns,
                     clauses,
                     ctx);
@@ -143,9 +143,9 @@ namespace Miberia.TasksTests
             else
             {
                 rewrittenBody = body.Copy(
-                    (Sequence<ISqlSelectBodyStartOption>?)null,
+                    null,
                     columns,
-                    (Sequence<SqlSelectBodyClause>?)null,
+                    null,
                     ctx);
             }
 
