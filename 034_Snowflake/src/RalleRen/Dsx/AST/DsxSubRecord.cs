@@ -306,11 +306,11 @@ namespace Snowflake.SnowConvert.Dsx.AST
             protected override DsxSubRecord CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 return new DsxSubRecord(
-                    (DsxKeyword)(object)ctx.Read(),
-                    (DsxKeyword)(object)ctx.Read(),
+                    (DsxKeyword)ctx.Read(),
+                    (DsxKeyword)ctx.Read(),
                     Sequence<DsxProperty>.Read(ctx),
-                    (DsxKeyword)(object)ctx.Read(),
-                    (DsxKeyword)(object)ctx.Read(),
+                    (DsxKeyword)ctx.Read(),
+                    (DsxKeyword)ctx.Read(),
                     0);
             }
         }

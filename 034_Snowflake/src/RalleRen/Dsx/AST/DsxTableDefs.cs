@@ -295,11 +295,11 @@ namespace Snowflake.SnowConvert.Dsx.AST
             protected override DsxTableDefs CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 return new DsxTableDefs(
-                    (DsxKeyword)(object)ctx.Read(),
-                    (DsxKeyword)(object)ctx.Read(),
+                    (DsxKeyword)ctx.Read(),
+                    (DsxKeyword)ctx.Read(),
                     Sequence<DsxRecord>.Read(ctx),
-                    (DsxKeyword)(object)ctx.Read(),
-                    (DsxKeyword)(object)ctx.Read(),
+                    (DsxKeyword)ctx.Read(),
+                    (DsxKeyword)ctx.Read(),
                     0);
             }
         }

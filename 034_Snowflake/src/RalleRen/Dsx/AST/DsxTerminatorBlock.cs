@@ -244,9 +244,9 @@ namespace Snowflake.SnowConvert.Dsx.AST
             protected override DsxTerminatorBlock CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 return new DsxTerminatorBlock(
-                    (DsxPunctuator)(object)ctx.Read(),
+                    (DsxPunctuator)ctx.Read(),
                     Option<DsxLiteral>.Read(ctx),
-                    (DsxPunctuator)(object)ctx.Read(),
+                    (DsxPunctuator)ctx.Read(),
                     0);
             }
         }

@@ -174,7 +174,7 @@ namespace Snowflake.SnowConvert.Dsx.AST {
         /// Returns node type.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected override int AstType { [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "method should be private in final versions of node.")] get { return (int)DsxConstants.Job;}}
+        protected override int AstType { [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "method should be private in final versions of node.")] get { return DsxConstants.Job; }}
 
         /// <summary>
         /// gets Slot given its index.
@@ -313,7 +313,7 @@ namespace Snowflake.SnowConvert.Dsx.AST {
                 }
             }
             
-            public override int TypeId { [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "method should be private in final versions of node.")] get { return (int) DsxConstants.Job;} }
+            public override int TypeId { [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "method should be private in final versions of node.")] get { return DsxConstants.Job; } }
 
             private Sequence<DsxProperty> topLevelProperties;
             private SequenceBuilder<DsxProperty> topLevelPropertiesBuilder;

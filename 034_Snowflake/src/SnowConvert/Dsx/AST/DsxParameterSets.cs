@@ -147,7 +147,7 @@ namespace Snowflake.SnowConvert.Dsx.AST {
         /// Returns node type.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected override int AstType { [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "method should be private in final versions of node.")] get { return (int)DsxConstants.ParameterSets;}}
+        protected override int AstType { [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "method should be private in final versions of node.")] get { return DsxConstants.ParameterSets; }}
 
         /// <summary>
         /// gets Slot given its index.
@@ -270,7 +270,7 @@ namespace Snowflake.SnowConvert.Dsx.AST {
                 }
             }
             
-            public override int TypeId { [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "method should be private in final versions of node.")] get { return (int) DsxConstants.ParameterSets;} }
+            public override int TypeId { [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "method should be private in final versions of node.")] get { return DsxConstants.ParameterSets; } }
 
             private Sequence<DsxRecord> records;
             private SequenceBuilder<DsxRecord> recordsBuilder;

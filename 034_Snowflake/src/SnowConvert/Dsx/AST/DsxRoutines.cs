@@ -41,7 +41,7 @@ namespace Snowflake.SnowConvert.Dsx.AST
                 records == null ? nameof(Records) :
                 end == null ? nameof(End) :
                 dsRoutinesEnd == null ? nameof(DsRoutinesEnd) :
-                (string) null;
+                 null;
             if(nullMember != null)
             {
                 throw new ArgumentNullException(nullMember, "DsxRoutines must not contain null members.");

@@ -41,7 +41,7 @@ namespace Snowflake.SnowConvert.Dsx.AST
                 dsScript == null ? nameof(DsScript) :
                 end == null ? nameof(End) :
                 dsScriptEnd == null ? nameof(DsScriptEnd) :
-                (string) null;
+                 null;
             if(nullMember != null)
             {
                 throw new ArgumentNullException(nullMember, "DsxScript must not contain null members.");

@@ -83,7 +83,7 @@ namespace Snowflake.SnowConvert.Dsx.AST {
         protected DsxSharedContainer(Zenletia.Common.AST.PlainAtom node) : base(node) {
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
-        protected override int AstType { get => (int)DsxConstants.SharedContainer; }
+        protected override int AstType { get => DsxConstants.SharedContainer; }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         protected override int GetSlot(int index, ref Zenletia.Common.AST.Slot slot) {
             switch (index) {
@@ -156,7 +156,7 @@ namespace Snowflake.SnowConvert.Dsx.AST {
                     this.records = origin.Records;
                 }
             }
-            public override int TypeId { get => (int)DsxConstants.SharedContainer; }
+            public override int TypeId { get => DsxConstants.SharedContainer; }
             public Zenletia.Common.AST.SequenceBuilder<DsxProperty> TopLevelPropertiesBuilder => this.topLevelPropertiesBuilder ?? (this.topLevelPropertiesBuilder = base.CreateSequenceBuilder(this.topLevelProperties));
             /// <summary>
             /// Setting the sequence drops any open builder, so edits made through the old builder
@@ -253,7 +253,7 @@ namespace Snowflake.SnowConvert.Dsx.AST {
         protected DsxStageTypes(Zenletia.Common.AST.PlainAtom node) : base(node) {
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
-        protected override int AstType { get => (int)DsxConstants.StageTypes; }
+        protected override int AstType { get => DsxConstants.StageTypes; }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         protected override int GetSlot(int index, ref Zenletia.Common.AST.Slot slot) {
             switch (index) {
@@ -319,7 +319,7 @@ namespace Snowflake.SnowConvert.Dsx.AST {
                     this.records = origin.Records;
                 }
             }
-            public override int TypeId { get => (int)DsxConstants.StageTypes; }
+            public override int TypeId { get => DsxConstants.StageTypes; }
             public Zenletia.Common.AST.SequenceBuilder<DsxRecord> RecordsBuilder => this.recordsBuilder ?? (this.recordsBuilder = base.CreateSequenceBuilder(this.records));
             /// <summary>
             /// Setting Records drops any open RecordsBuilder and discards edits made through it.

@@ -11,10 +11,10 @@ namespace Snowflake.SnowConvert.Dsx.AST ;
 public class DsxSource : AstSource
 {
 	/// <summary> Key identifying the serializer of <see cref="DsxSource"/> instances. </summary>
-	private const long uniqueKey = (long)639276723401742097L;
+	private const long uniqueKey = 639276723401742097L;
 
 	/// <summary> Initializing constructor, used by the instance builder. </summary>
-	internal DsxSource(DsxSourceInstance builder) : base((AstSourceBuilder)builder) {}
+	internal DsxSource(DsxSourceInstance builder) : base(builder) {}
 
 	/// <summary> Initializing constructor. </summary>
 	internal DsxSource(in AstSourceMetadata md, Compound root) : base(md: md) {}

@@ -7,7 +7,7 @@ namespace Snowflake.SnowConvert.Dsx.AST ;
 public class DsxSourceInstance : AstSourceBuilder
 {
 	/// <inheritdoc/>
-	public DsxSourceInstance(DsxSource source) : base((AstSource) source) {}
+	public DsxSourceInstance(DsxSource source) : base(source) {}
 
 	/// <inheritdoc/>
 	public DsxSourceInstance(string name, Encoding encoding) : base(name: name, encoding: encoding ?? Encoding.Default) {}

@@ -39,23 +39,23 @@ namespace Snowflake.SnowConvert.Dsx.AST.AMG
             // The order of these assignments does not matter because each one writes its own slot.
             // Adding a new element kind means adding its constant, a Prepare method and a line
             // here, and growing the array if the constant reaches 21.
-            this.functions[(int)DsxConstants.BpBinary] = PrepareBpBinaryMatcher;
-            this.functions[(int)DsxConstants.BpSource] = PrepareBpSourceMatcher;
-            this.functions[(int)DsxConstants.Comment] = PrepareCommentMatcher;
-            this.functions[(int)DsxConstants.ExecJob] = PrepareExecJobMatcher;
-            this.functions[(int)DsxConstants.Header] = PrepareHeaderMatcher;
-            this.functions[(int)DsxConstants.Job] = PrepareJobMatcher;
-            this.functions[(int)DsxConstants.ParameterSets] = PrepareParameterSetsMatcher;
-            this.functions[(int)DsxConstants.Property] = PreparePropertyMatcher;
-            this.functions[(int)DsxConstants.Record] = PrepareRecordMatcher;
-            this.functions[(int)DsxConstants.Routines] = PrepareRoutinesMatcher;
-            this.functions[(int)DsxConstants.Script] = PrepareScriptMatcher;
-            this.functions[(int)DsxConstants.SharedContainer] = PrepareSharedContainerMatcher;
-            this.functions[(int)DsxConstants.StageTypes] = PrepareStageTypesMatcher;
-            this.functions[(int)DsxConstants.SubRecord] = PrepareSubRecordMatcher;
-            this.functions[(int)DsxConstants.TableDefs] = PrepareTableDefsMatcher;
-            this.functions[(int)DsxConstants.TerminatorBlock] = PrepareTerminatorBlockMatcher;
-            this.functions[(int)DsxConstants.Unit] = PrepareUnitMatcher;
+            this.functions[DsxConstants.BpBinary] = PrepareBpBinaryMatcher;
+            this.functions[DsxConstants.BpSource] = PrepareBpSourceMatcher;
+            this.functions[DsxConstants.Comment] = PrepareCommentMatcher;
+            this.functions[DsxConstants.ExecJob] = PrepareExecJobMatcher;
+            this.functions[DsxConstants.Header] = PrepareHeaderMatcher;
+            this.functions[DsxConstants.Job] = PrepareJobMatcher;
+            this.functions[DsxConstants.ParameterSets] = PrepareParameterSetsMatcher;
+            this.functions[DsxConstants.Property] = PreparePropertyMatcher;
+            this.functions[DsxConstants.Record] = PrepareRecordMatcher;
+            this.functions[DsxConstants.Routines] = PrepareRoutinesMatcher;
+            this.functions[DsxConstants.Script] = PrepareScriptMatcher;
+            this.functions[DsxConstants.SharedContainer] = PrepareSharedContainerMatcher;
+            this.functions[DsxConstants.StageTypes] = PrepareStageTypesMatcher;
+            this.functions[DsxConstants.SubRecord] = PrepareSubRecordMatcher;
+            this.functions[DsxConstants.TableDefs] = PrepareTableDefsMatcher;
+            this.functions[DsxConstants.TerminatorBlock] = PrepareTerminatorBlockMatcher;
+            this.functions[DsxConstants.Unit] = PrepareUnitMatcher;
 
 
         }
