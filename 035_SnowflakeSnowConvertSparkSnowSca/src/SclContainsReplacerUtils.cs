@@ -29,15 +29,15 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow
             var parameterArgumentExpressions = containsNode.Arguments.First as SclParArgumentExprs;
             var expressionsList = new List<SclExpr>()
             {
-                (SclExpr)firstArgument,
-                (SclExpr)secondArgument
+                firstArgument,
+                secondArgument
             };
             // The existing expression list is copied with exactly the two given arguments, so any
             // other arguments of the original call are dropped.
             var expresions =
-                (SclExprs)parameterArgumentExpressions.Exprs.Value.Copy(expressionsList);
+                parameterArgumentExpressions.Exprs.Value.Copy(expressionsList);
             var newContainsArgument =
-                (SclParArgumentExprs)parameterArgumentExpressions.Copy(
+                parameterArgumentExpressions.Copy(
                     (Option<SclExprs>)expresions);
             return newContainsArgument;
         }
