@@ -1117,7 +1117,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                 (Connections is null) ? nameof(Connections) :
                 (Inputs is null) ? nameof(Inputs) :
                 (Outputs is null) ? nameof(Outputs) :
-                (string)null;
+                null;
             if (nullMemberName != null) throw new ArgumentNullException(nullMemberName, "DtsxComponent must not contain null members.");
             return true;
         }

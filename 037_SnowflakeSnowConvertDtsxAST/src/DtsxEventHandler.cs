@@ -52,7 +52,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
       // A missing Variables wrapper gives an empty array, never null, because the node's sequence
       // members must not be null.
       var Variables = element.Element(Utils.Dts + "Variables")?.Elements(Utils.Dts + "Variable").Select(DtsxVariable.ReadFrom).ToArray() ?? Array.Empty<DtsxVariable>();
-      var LoggingOptions = element.Element(Utils.Dts + "LoggingOptions")?.Let((Func<XElement, DtsxLoggingOptions>)DtsxLoggingOptions.ReadFrom);
+      var LoggingOptions = element.Element(Utils.Dts + "LoggingOptions")?.Let(DtsxLoggingOptions.ReadFrom);
       // The embedded SQL parser is passed only to the executables, since they are the only
       // children here that take it.
       var Executables = element.Element(Utils.Dts + "Executables")?.Let((element1) => DtsxExecutables.ReadFrom(element1, embeddedSqlParser));

@@ -49,7 +49,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST {
         /// </summary>
         [ExcludeFromCodeCoverage()]
         internal DtsxExpressionTaskObjectData(DtsxLiteral expression) : 
-                this(MemberValidation(expression) ? expression : default(DtsxLiteral), ((int)(0)))
+                this(MemberValidation(expression) ? expression : default(DtsxLiteral), 0)
         {
         }
         [ExcludeFromCodeCoverage()]
@@ -68,7 +68,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST {
         /// </summary>
         [ExcludeFromCodeCoverage()]
         protected DtsxExpressionTaskObjectData(DtsxLiteral expression, int __filler) : 
-                base(((int)(0)))
+                base(0)
         {
             this.Expression = expression;
         }
@@ -196,7 +196,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST {
             }
             protected override DtsxExpressionTaskObjectData CreateObject(SerializerContext ctx)
             {
-                return new DtsxExpressionTaskObjectData(((DtsxLiteral)(ctx.Read())), ((int)(0)));
+                return new DtsxExpressionTaskObjectData(((DtsxLiteral)(ctx.Read())), 0);
             }
         }
         [ExcludeFromCodeCoverage()]

@@ -168,7 +168,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         [ExcludeFromCodeCoverage]
         protected override int AstType
         {
-            get { return (int) DtsxConstants.FEFEProperty;}
+            get { return DtsxConstants.FEFEProperty; }
         }
 
         [ExcludeFromCodeCoverage]

@@ -154,7 +154,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
     { }
 
     [ExcludeFromCodeCoverage]
-    protected override int AstType => (int)DtsxConstants.FeeAdo;
+    protected override int AstType => DtsxConstants.FeeAdo;
 
     /// <summary>
     /// Slot order is EnumType then VarName and must match SlotCount and the serializer's write
@@ -287,7 +287,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         }
       }
 
-      public override int TypeId => (int)DtsxConstants.FeeAdo;
+      public override int TypeId => DtsxConstants.FeeAdo;
 
       public DtsxLiteral EnumType
       {

@@ -132,7 +132,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
     { }
 
     [ExcludeFromCodeCoverage]
-    protected override int AstType => (int)DtsxConstants.FeeFve;
+    protected override int AstType => DtsxConstants.FeeFve;
 
     [ExcludeFromCodeCoverage]
     protected override int GetSlot(
@@ -249,7 +249,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         }
       }
 
-      public override int TypeId => (int)DtsxConstants.FeeFve;
+      public override int TypeId => DtsxConstants.FeeFve;
 
       public DtsxLiteral VariableName
       {

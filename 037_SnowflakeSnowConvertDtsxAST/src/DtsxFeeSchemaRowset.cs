@@ -213,7 +213,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return DtsxEmit.Instance.CreateFeeSchemaRowset(ctx.Apply((Sequence<DtsxRestriction>)(this.Restrictions)), ctx.Apply((DtsxLiteral)(this.Connection)), ctx.Apply((DtsxLiteral)(this.Schema)));
+            return DtsxEmit.Instance.CreateFeeSchemaRowset(ctx.Apply(this.Restrictions), ctx.Apply(this.Connection), ctx.Apply(this.Schema));
         }
 
         [ExcludeFromCodeCoverage]

@@ -181,7 +181,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return DtsxEmit.Instance.CreateFeeSmo(ctx.Apply((DtsxLiteral)(this.EnumURN)));
+            return DtsxEmit.Instance.CreateFeeSmo(ctx.Apply(this.EnumURN));
         }
 
         [ExcludeFromCodeCoverage]

@@ -210,7 +210,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                 refId == null ? "RefId" :
                 lineageId == null ? "LineageId" :
                 properties == null ? "Properties" :
-                (string)null;
+                null;
             if (__missingMember != null)
             {
                 // The parameter name carries the member name. The builder relies on this exception

@@ -30,7 +30,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         {
             // isUsed is taken as raw text without parsing; a missing attribute gives an empty
             // Option, not a literal.
-            DtsxLiteral c = element.Attribute("isUsed")?.Let(a => (DtsxLiteral)DtsxEmit.Instance.LiteralString(a.Value));
+            DtsxLiteral c = element.Attribute("isUsed")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value));
             DtsxExternalMetadataColumn[] d = element.Elements("externalMetadataColumn").Select(e => DtsxExternalMetadataColumn.ReadFrom(e, embeddedSqlParser)).ToArray();
             return DtsxEmit.Instance.CreateMetadataColumns((Zenletia.Common.AST.Option<DtsxLiteral>)c, (Zenletia.Common.AST.Sequence<DtsxExternalMetadataColumn>)d);
         }

@@ -51,7 +51,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST {
         /// </summary>
         [ExcludeFromCodeCoverage()]
         internal DtsxParameterAssignment(DtsxLiteral parameterName, DtsxLiteral bindedVariableOrParameterName) : 
-                this(MemberValidation(parameterName, bindedVariableOrParameterName) ? parameterName : default(DtsxLiteral), bindedVariableOrParameterName, ((int)(0)))
+                this(MemberValidation(parameterName, bindedVariableOrParameterName) ? parameterName : default(DtsxLiteral), bindedVariableOrParameterName, 0)
         {
         }
         [ExcludeFromCodeCoverage()]
@@ -71,7 +71,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST {
         /// </summary>
         [ExcludeFromCodeCoverage()]
         protected DtsxParameterAssignment(DtsxLiteral parameterName, DtsxLiteral bindedVariableOrParameterName, int __filler) : 
-                base(((int)(0)))
+                base(0)
         {
             this.ParameterName = parameterName;
             this.BindedVariableOrParameterName = bindedVariableOrParameterName;
@@ -216,7 +216,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST {
             {
                 // C# evaluates arguments left to right, so the first Read gives ParameterName and
                 // the second BindedVariableOrParameterName, matching WriteChildren.
-                return new DtsxParameterAssignment(((DtsxLiteral)(ctx.Read())), ((DtsxLiteral)(ctx.Read())), ((int)(0)));
+                return new DtsxParameterAssignment(((DtsxLiteral)(ctx.Read())), ((DtsxLiteral)(ctx.Read())), 0);
             }
         }
         [ExcludeFromCodeCoverage()]

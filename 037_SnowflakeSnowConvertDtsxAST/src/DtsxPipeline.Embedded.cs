@@ -511,7 +511,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                 where TBuilder : BaseBuilder, IAstBuilder<TNode> =>
                     this.GetBuilder(factory, ref components);
             public DtsxPipelineComponents.Builder GetComponentsBuilder()
-                => this.GetComponentsBuilder<DtsxPipelineComponents, DtsxPipelineComponents.Builder>((IBuilderFactory<DtsxPipelineComponents, DtsxPipelineComponents.Builder>) DtsxPipelineComponents.Factory);
+                => this.GetComponentsBuilder<DtsxPipelineComponents, DtsxPipelineComponents.Builder>(DtsxPipelineComponents.Factory);
             public void SetComponentsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : DtsxPipelineComponents =>
                 components.SetBuilder(builder, this);
             public MemberProxy<DtsxPipelineComponents> GetComponentsSlot() =>
@@ -526,7 +526,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                 where TBuilder : BaseBuilder, IAstBuilder<TNode> =>
                     this.GetBuilder(factory, ref paths);
             public DtsxPipelinePaths.Builder GetPathsBuilder()
-                => this.GetPathsBuilder<DtsxPipelinePaths, DtsxPipelinePaths.Builder>((IBuilderFactory<DtsxPipelinePaths, DtsxPipelinePaths.Builder>) DtsxPipelinePaths.Factory);
+                => this.GetPathsBuilder<DtsxPipelinePaths, DtsxPipelinePaths.Builder>(DtsxPipelinePaths.Factory);
             public void SetPathsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : DtsxPipelinePaths =>
                 paths.SetBuilder(builder, this);
             public MemberProxy<DtsxPipelinePaths> GetPathsSlot() =>

@@ -288,12 +288,12 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                 )
                 : null;
 
-            var dTSID = (element.Attribute(Utils.Dts + "DTSID") as XAttribute)?.Let
+            var dTSID = element.Attribute(Utils.Dts + "DTSID")?.Let
             (a =>
                 DtsxEmit.Instance.LiteralString(a.Value)
             ) ?? throw new ArgumentException("DTSID attribute is required");
 
-            var creationName = (element.Attribute(Utils.Dts + "CreationName") as XAttribute)?.Let
+            var creationName = element.Attribute(Utils.Dts + "CreationName")?.Let
             (a =>
                 DtsxEmit.Instance.LiteralString(a.Value)
             ) ?? throw new ArgumentException("CreationName attribute is required");
@@ -328,18 +328,18 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                 )
                 : null;
 
-            var from = (element.Attribute(Utils.Dts + "From") as XAttribute)?.Let
+            var from = element.Attribute(Utils.Dts + "From")?.Let
             (a =>
                 DtsxEmit.Instance.LiteralString(a.Value)
             ) ?? throw new ArgumentException("From attribute is required");
 
-            var to = (element.Attribute(Utils.Dts + "To") as XAttribute)?.Let
+            var to = element.Attribute(Utils.Dts + "To")?.Let
             (a =>
                 DtsxEmit.Instance.LiteralString(a.Value)
             ) ?? throw new ArgumentException("To attribute is required");
 
             // The lookup name is lower-case "refId", unlike the other attribute names.
-            var refId = (element.Attribute(Utils.Dts + "refId") as XAttribute)?.Let
+            var refId = element.Attribute(Utils.Dts + "refId")?.Let
             (a =>
                 DtsxEmit.Instance.LiteralString(a.Value)
             ) ?? throw new ArgumentException("refId attribute is required");
@@ -566,7 +566,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
             public MemberProxy<DtsxLiteral> GetDescriptionSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<DtsxLiteral, Builder>)(b => ref b.description));
+                return CreateMemberProxy(this, b => ref b.description);
             }
 
             public DtsxLiteral DTSID
@@ -595,7 +595,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
             public MemberProxy<DtsxLiteral> GetDTSIDSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<DtsxLiteral, Builder>)(b => ref b.dTSID));
+                return CreateMemberProxy(this, b => ref b.dTSID);
             }
 
             public DtsxLiteral CreationName
@@ -623,7 +623,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
             public MemberProxy<DtsxLiteral> GetCreationNameSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<DtsxLiteral, Builder>)(b => ref b.creationName));
+                return CreateMemberProxy(this, b => ref b.creationName);
             }
 
             public DtsxLiteral ObjectName
@@ -651,7 +651,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
             public MemberProxy<DtsxLiteral> GetObjectNameSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<DtsxLiteral, Builder>)(b => ref b.objectName));
+                return CreateMemberProxy(this, b => ref b.objectName);
             }
 
             public DtsxLiteral Value
@@ -679,7 +679,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
             public MemberProxy<DtsxLiteral> GetValueSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<DtsxLiteral, Builder>)(b => ref b.value));
+                return CreateMemberProxy(this, b => ref b.value);
             }
 
             public DtsxLiteral EvalOp
@@ -707,7 +707,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
             public MemberProxy<DtsxLiteral> GetEvalOpSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<DtsxLiteral, Builder>)(b => ref b.evalOp));
+                return CreateMemberProxy(this, b => ref b.evalOp);
             }
 
             public DtsxLiteral LogicalAnd
@@ -735,7 +735,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
             public MemberProxy<DtsxLiteral> GetLogicalAndSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<DtsxLiteral, Builder>)(b => ref b.logicalAnd));
+                return CreateMemberProxy(this, b => ref b.logicalAnd);
             }
 
             public DtsxLiteral Expression
@@ -763,7 +763,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
             public MemberProxy<DtsxLiteral> GetExpressionSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<DtsxLiteral, Builder>)(b => ref b.expression));
+                return CreateMemberProxy(this, b => ref b.expression);
             }
 
             public DtsxLiteral From
@@ -791,7 +791,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
             public MemberProxy<DtsxLiteral> GetFromSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<DtsxLiteral, Builder>)(b => ref b.from));
+                return CreateMemberProxy(this, b => ref b.from);
             }
 
             public DtsxLiteral To
@@ -819,7 +819,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
             public MemberProxy<DtsxLiteral> GetToSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<DtsxLiteral, Builder>)(b => ref b.to));
+                return CreateMemberProxy(this, b => ref b.to);
             }
 
             public DtsxLiteral RefId
@@ -847,7 +847,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
             public MemberProxy<DtsxLiteral> GetRefIdSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<DtsxLiteral, Builder>)(b => ref b.refId));
+                return CreateMemberProxy(this, b => ref b.refId);
             }
 
             protected override DtsxPrecedenceConstraint BuildImpl()

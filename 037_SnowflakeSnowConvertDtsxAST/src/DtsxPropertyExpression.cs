@@ -39,7 +39,7 @@ public class DtsxPropertyExpression : DtsxCompound
     }
 
     [ExcludeFromCodeCoverage]
-    internal DtsxPropertyExpression(DtsxLiteral textContents, DtsxLiteral name) : this(MemberValidation(textContents, name) ? textContents : (DtsxLiteral)null, name, 0) { }
+    internal DtsxPropertyExpression(DtsxLiteral textContents, DtsxLiteral name) : this(MemberValidation(textContents, name) ? textContents : null, name, 0) { }
 
     [ExcludeFromCodeCoverage]
     private static bool MemberValidation(DtsxLiteral textContents, DtsxLiteral name)
@@ -66,7 +66,7 @@ public class DtsxPropertyExpression : DtsxCompound
     }
 
     [ExcludeFromCodeCoverage]
-    internal DtsxPropertyExpression(DtsxLiteral textContents, DtsxLiteral name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(textContents, name) ? textContents : (DtsxLiteral)null, name) { }
+    internal DtsxPropertyExpression(DtsxLiteral textContents, DtsxLiteral name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(textContents, name) ? textContents : null, name) { }
 
     [ExcludeFromCodeCoverage]
     protected DtsxPropertyExpression(ref LocationInfo locationInfo, DtsxLiteral textContents, DtsxLiteral name) : base(ref locationInfo, false)

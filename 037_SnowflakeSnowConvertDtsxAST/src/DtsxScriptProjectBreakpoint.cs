@@ -541,7 +541,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                 {
                     // Every member is passed as an explicit Option. Copy therefore takes all
                     // eleven from this builder and none from the origin's own fields.
-                    return ((DtsxScriptProjectBreakpoint)Origin).Copy(
+                    return Origin.Copy(
                       name: Option.New<DtsxLiteral>(((IBuilder<DtsxLiteral>)name.Builder)?.Build() ?? name.Value),
                       enabled: Option.New<DtsxLiteral>(((IBuilder<DtsxLiteral>)enabled.Builder)?.Build() ?? enabled.Value),
                       function: Option.New<DtsxLiteral>(((IBuilder<DtsxLiteral>)function.Builder)?.Build() ?? function.Value),

@@ -139,7 +139,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             string text = default;
             // The exception's parameter name is "ToLine" so callers can see which member was
             // missing.
-            text = ((object)toLine == null) ? "ToLine" : null;
+            text = (toLine == null) ? "ToLine" : null;
             if (text != null)
             {
                 throw new System.ArgumentNullException(text, "DtsxSendMailTaskObjectData must not contain null members.");

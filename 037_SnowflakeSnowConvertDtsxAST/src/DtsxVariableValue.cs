@@ -52,14 +52,14 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// </summary>
         public static DtsxVariableValue ReadFrom(System.Xml.Linq.XElement element)
         {
-            DtsxLiteral dataType = (DtsxLiteral)(element.Attribute(Utils.Dts + "DataType")?.Let((a) => DtsxEmit.Instance.LiteralString(a.Value)));
+            DtsxLiteral dataType = element.Attribute(Utils.Dts + "DataType")?.Let((a) => DtsxEmit.Instance.LiteralString(a.Value));
             // The ?? default applies only when the attribute is missing; a present but empty
             // attribute yields an empty literal, not "String".
-            DtsxLiteral valueType = (DtsxLiteral)(element.Attribute(Utils.Dts + "ValueType")?.Let((a) => DtsxEmit.Instance.LiteralString(a.Value)) ?? DtsxEmit.Instance.LiteralString("String"));
-            DtsxLiteral expressionType = (DtsxLiteral)(element.Attribute(Utils.Dts + "ExpressionType")?.Let((a) => DtsxEmit.Instance.LiteralString(a.Value)));
+            DtsxLiteral valueType = element.Attribute(Utils.Dts + "ValueType")?.Let((a) => DtsxEmit.Instance.LiteralString(a.Value)) ?? DtsxEmit.Instance.LiteralString("String");
+            DtsxLiteral expressionType = element.Attribute(Utils.Dts + "ExpressionType")?.Let((a) => DtsxEmit.Instance.LiteralString(a.Value));
             // Argument order here is value type, text, data type, expression type, unlike the
             // field order used elsewhere.
-            return DtsxEmit.Instance.VariableValue(valueType, DtsxEmit.Instance.LiteralString(element.Value ?? string.Empty), (DtsxLiteral)dataType, (DtsxLiteral)expressionType);
+            return DtsxEmit.Instance.VariableValue(valueType, DtsxEmit.Instance.LiteralString(element.Value ?? string.Empty), dataType, expressionType);
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                 message = nameof(TextContents);
 
             if (message != null)
-                throw new System.ArgumentNullException((string)message, $"{nameof(DtsxVariableValue)} must not contain null members.");
+                throw new System.ArgumentNullException(message, $"{nameof(DtsxVariableValue)} must not contain null members.");
 
             return true;
         }
@@ -320,7 +320,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                     return Origin.Copy(dataType: Option.New(((IBuilder<DtsxLiteral>)this.dataType.Builder)?.Build() ?? this.dataType.Value), valueType: this.valueType.GetValue(), expressionType: Option.New(((IBuilder<DtsxLiteral>)this.expressionType.Builder)?.Build() ?? this.expressionType.Value), textContents: this.textContents.GetValue(), trackerTokenSource: CopyTrackerToken);
                 try
                 {
-                    return DtsxEmit.Instance.VariableValue(valueType: (DtsxLiteral)this.valueType.GetValue(), textContents: (DtsxLiteral)this.textContents.GetValue(), dataType: ((IBuilder<DtsxLiteral>)this.dataType.Builder)?.Build() ?? this.dataType.Value, expressionType: ((IBuilder<DtsxLiteral>)this.expressionType.Builder)?.Build() ?? this.expressionType.Value);
+                    return DtsxEmit.Instance.VariableValue(valueType: this.valueType.GetValue(), textContents: this.textContents.GetValue(), dataType: ((IBuilder<DtsxLiteral>)this.dataType.Builder)?.Build() ?? this.dataType.Value, expressionType: ((IBuilder<DtsxLiteral>)this.expressionType.Builder)?.Build() ?? this.expressionType.Value);
                 }
                 catch (System.ArgumentNullException ex)
                 {

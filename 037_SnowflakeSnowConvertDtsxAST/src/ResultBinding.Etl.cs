@@ -191,7 +191,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 				// Reads children in the same order WriteChildren writes them: ResultName first,
 				// then the optional DtsVariableName. Changing one order without the other breaks
 				// stored data.
-				return new DtsxResultBinding((DtsxLiteral)(object)ctx.Read(), Option<DtsxLiteral>.Read(ctx), 0);
+				return new DtsxResultBinding((DtsxLiteral)ctx.Read(), Option<DtsxLiteral>.Read(ctx), 0);
 			}
 		}
 

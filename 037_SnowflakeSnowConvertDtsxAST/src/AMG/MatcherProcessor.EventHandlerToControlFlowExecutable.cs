@@ -399,14 +399,14 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
                     result = result.Combine(matchResult);
                     // EventName and RefId are handed to their IMatcher directly, the same way as
                     // DTSID and CreationName.
-                    matchResult = this.EventNamePropMatcher.MatchCompound((ICompound)specificCompound.EventName);
+                    matchResult = this.EventNamePropMatcher.MatchCompound(specificCompound.EventName);
                     if (!matchResult.Success)
                     {
                         return matchResult;
                     }
 
                     result = result.Combine(matchResult);
-                    matchResult = this.RefIdPropMatcher.MatchCompound((ICompound)specificCompound.RefId);
+                    matchResult = this.RefIdPropMatcher.MatchCompound(specificCompound.RefId);
                     if (!matchResult.Success)
                     {
                         return matchResult;
