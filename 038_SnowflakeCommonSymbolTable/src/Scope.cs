@@ -124,7 +124,7 @@ namespace Snowflake.Common.SymbolTable
 
     public void AddScope(IScope newScope)
     {
-      ((IRepositoryAwareObject)newScope).SetRepository(this.repo);
+            newScope.SetRepository(this.repo);
 
       var reference = new ScopeRef(newScope);
       Scopes.AddSafe(reference);
@@ -174,7 +174,7 @@ namespace Snowflake.Common.SymbolTable
     /// </summary>
     private void AddScopeSymbol(IScopeSymbol scope)
     {
-      ((IRepositoryAwareObject)scope).SetRepository(this.repo);
+            scope.SetRepository(this.repo);
 
       var refe = new ScopeRef(scope);
       namedScopes.AddSafe(scope.Key, refe);
