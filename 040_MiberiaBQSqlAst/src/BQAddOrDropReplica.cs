@@ -58,7 +58,7 @@ public class BQAddOrDropReplica : BQCompound, IBQAlterSchemaAction
         var nullMember = keyword is null ? nameof(Keyword)
             : replica is null ? nameof(Replica)
             : replicaName is null ? nameof(ReplicaName)
-            : (string)null;
+            : null;
 
         if (nullMember is not null)
         {
@@ -262,7 +262,7 @@ public class BQAddOrDropReplica : BQCompound, IBQAlterSchemaAction
             ctx.Write(node.Keyword);
             ctx.Write(node.Replica);
             ctx.Write(node.ReplicaName);
-            ((Option<BQOptions>)node.Options).Serialize(ctx);
+            node.Options.Serialize(ctx);
         }
 
         protected override BQAddOrDropReplica CreateObject(SerializerContext ctx)

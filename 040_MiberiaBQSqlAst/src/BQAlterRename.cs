@@ -66,7 +66,7 @@ namespace Miberia.BQ.Sql.Ast
                 rename == null ? nameof(Rename)
                 : to == null ? nameof(To)
                 : targetColumnName == null ? nameof(TargetColumnName)
-                : (string)null;
+                : null;
             if (paramName != null) throw new ArgumentNullException(paramName, "BQAlterRename must not contain null members.");
             // The result is always true. Callers put this call inside their ": this(...)"
             // arguments so the check runs before any base constructor does, and the original

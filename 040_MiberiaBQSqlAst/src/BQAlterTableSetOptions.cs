@@ -20,7 +20,7 @@ namespace Miberia.BQ.Sql.Ast
         [SuppressMessage("Usage", "MNA0005:BaseTypeHasConstructorsMarkedForSerialization", Justification="Constructors are not used for node deserialization")]
         [ExcludeFromCodeCoverage]
         internal BQAlterTableSetOptions(BQSetOptions setOptions)
-            : this(MemberValidation(setOptions) ? setOptions : default, (int) default)
+            : this(MemberValidation(setOptions) ? setOptions : default, default)
         {
         }
 

@@ -204,9 +204,9 @@ namespace Miberia.BQ.Sql.Ast
 			{
 				return new BQArrayLiteralExpr(
 					Option<SqlArrayType>.Read(ctx),
-					(SqlPunctuator)(object)ctx.Read(),
+					(SqlPunctuator)ctx.Read(),
 					Sequence<SqlExpr, SqlComma>.Read(ctx),
-					(SqlPunctuator)(object)ctx.Read(),
+					(SqlPunctuator)ctx.Read(),
 					0);
 			}
 		}

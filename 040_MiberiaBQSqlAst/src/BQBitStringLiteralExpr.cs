@@ -161,7 +161,7 @@ namespace Miberia.BQ.Sql.Ast
 
 			protected override BQBitStringLiteralExpr CreateObject(SerializerContext ctx)
 			{
-				return new BQBitStringLiteralExpr((BQBitStringLiteral)(object)ctx.Read(), 0);
+				return new BQBitStringLiteralExpr((BQBitStringLiteral)ctx.Read(), 0);
 			}
 		}
 

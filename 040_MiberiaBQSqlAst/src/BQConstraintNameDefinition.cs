@@ -45,7 +45,7 @@ namespace Miberia.BQ.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         internal BQConstraintNameDefinition(SqlKeyword constraint, Option<SqlIfNotExists> ifExists, SqlName name)
-          : this(MemberValidation(constraint, name) ? constraint : (SqlKeyword)null, ifExists, name, 0)
+          : this(MemberValidation(constraint, name) ? constraint : null, ifExists, name, 0)
         {
         }
         /// <summary>
@@ -55,7 +55,7 @@ namespace Miberia.BQ.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlKeyword constraint, SqlName name)
         {
-            string paramName = constraint == null ? "Constraint" : name == null ? "Name" : (string)null;
+            string paramName = constraint == null ? "Constraint" : name == null ? "Name" : null;
             if (paramName != null)
                 throw new ArgumentNullException(paramName, "BQConstraintNameDefinition must not contain null members.");
             return true;
@@ -81,7 +81,7 @@ namespace Miberia.BQ.Sql.Ast
           Option<SqlIfNotExists> ifExists,
           SqlName name,
           ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(constraint, name) ? constraint : (SqlKeyword)null, ifExists, name)
+          : this(ref locationInfo, MemberValidation(constraint, name) ? constraint : null, ifExists, name)
         {
         }
         [ExcludeFromCodeCoverage]
@@ -90,7 +90,7 @@ namespace Miberia.BQ.Sql.Ast
           SqlKeyword constraint,
           Option<SqlIfNotExists> ifExists,
           SqlName name)
-          : base(ref locationInfo, (SqlKeyword)constraint, (SqlName)name)
+          : base(ref locationInfo, constraint, name)
         {
             Nil initToken = BQConstraintNameDefinition.InitToken;
             this.IfExists = ifExists;
@@ -186,21 +186,21 @@ namespace Miberia.BQ.Sql.Ast
             // Goes through BQEmit rather than the constructor so copies are built the same way as
             // other emitted nodes.
             BQConstraintNameDefinition nameDefinition = BQEmit.Instance.CreateConstraintNameDefinition(this.Constraint, ifExists.HasValue ? ifExists.Value : this.IfExists, name != null ? name : this.Name);
-            this.TrackCopy((Compound)nameDefinition, trackerTokenSource);
+            this.TrackCopy(nameDefinition, trackerTokenSource);
             return nameDefinition;
         }
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
             // Rewrites every child, including the keyword, through the replacer context.
-            return (Compound)BQEmit.Instance.CreateConstraintNameDefinition(ctx.Apply<SqlKeyword>(this.Constraint), ctx.Apply<SqlIfNotExists>(this.IfExists), ctx.Apply<SqlName>(this.Name));
+            return BQEmit.Instance.CreateConstraintNameDefinition(ctx.Apply<SqlKeyword>(this.Constraint), ctx.Apply<SqlIfNotExists>(this.IfExists), ctx.Apply<SqlName>(this.Name));
         }
         [ExcludeFromCodeCoverage]
         public override LanguageServices Services
         {
             get
             {
-                return (LanguageServices)BQLanguageServices.Instance;
+                return BQLanguageServices.Instance;
             }
         }
         [ExcludeFromCodeCoverage]
@@ -264,7 +264,7 @@ namespace Miberia.BQ.Sql.Ast
                 // none.
                 if (origin.IfExists.HasValue)
                     this.ifExists.Value = origin.IfExists.Value;
-                this.name.Value = origin.Name == null ? (SqlName)null : origin.Name;
+                this.name.Value = origin.Name == null ? null : origin.Name;
             }
             public override int TypeId
             {
@@ -281,7 +281,7 @@ namespace Miberia.BQ.Sql.Ast
                 }
                 set
                 {
-                    this.ifExists.SetValue(value, (BaseBuilder)this);
+                    this.ifExists.SetValue(value, this);
                 }
             }
             public TBuilder GetIfExistsBuilder<TNode, TBuilder>(
@@ -293,7 +293,7 @@ namespace Miberia.BQ.Sql.Ast
             }
             public void SetIfExistsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlIfNotExists
             {
-                this.ifExists.SetBuilder((IAstBuilder<SqlIfNotExists>)builder, (BaseBuilder)this);
+                this.ifExists.SetBuilder((IAstBuilder<SqlIfNotExists>)builder, this);
             }
             public MemberProxy<SqlIfNotExists> GetIfExistsSlot()
             {
@@ -309,7 +309,7 @@ namespace Miberia.BQ.Sql.Ast
                 {
                     // Name is required, so null is rejected here instead of failing later in
                     // BuildImpl.
-                    this.name.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Name value can't be null."), (BaseBuilder)this);
+                    this.name.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Name value can't be null."), this);
                 }
             }
             public TBuilder GetNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlName where TBuilder : BaseBuilder, IAstBuilder<TNode>
@@ -318,7 +318,7 @@ namespace Miberia.BQ.Sql.Ast
             }
             public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
             {
-                this.name.SetBuilder((IAstBuilder<SqlName>)builder, (BaseBuilder)this);
+                this.name.SetBuilder((IAstBuilder<SqlName>)builder, this);
             }
             public MemberProxy<SqlName> GetNameSlot()
             {
@@ -340,7 +340,7 @@ namespace Miberia.BQ.Sql.Ast
                 }
                 catch (ArgumentNullException ex)
                 {
-                    throw this.GetMissingMemberException((Exception)ex);
+                    throw this.GetMissingMemberException(ex);
                 }
             }
             /// <summary>

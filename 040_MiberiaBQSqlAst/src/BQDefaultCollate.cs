@@ -29,7 +29,7 @@ namespace Miberia.BQ.Sql.Ast
         private const long uniqueKey = 639276723729978585L;
         [ExcludeFromCodeCoverage]
         internal BQDefaultCollate(SqlKeyword @default, BQCollate collate)
-          : this(MemberValidation(@default, collate) ? @default : (SqlKeyword)null, collate, 0)
+          : this(MemberValidation(@default, collate) ? @default : null, collate, 0)
         {
         }
         /// <summary>
@@ -39,7 +39,7 @@ namespace Miberia.BQ.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlKeyword @default, BQCollate collate)
         {
-            string paramName = @default == null ? "Default" : collate == null ? "Collate" : (string)null;
+            string paramName = @default == null ? "Default" : collate == null ? "Collate" : null;
             if (paramName != null)
                 throw new ArgumentNullException(paramName, "BQDefaultCollate must not contain null members.");
             return true;
@@ -59,7 +59,7 @@ namespace Miberia.BQ.Sql.Ast
           SqlKeyword @default,
           BQCollate collate,
           ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(@default, collate) ? @default : (SqlKeyword)null, collate)
+          : this(ref locationInfo, MemberValidation(@default, collate) ? @default : null, collate)
         {
         }
         [ExcludeFromCodeCoverage]
@@ -144,14 +144,14 @@ namespace Miberia.BQ.Sql.Ast
           ICopyTrackerTokenSource trackerTokenSource = null)
         {
             BQDefaultCollate bqDefaultCollate = BQEmit.Instance.CreateDefaultCollate(this.Default, collate ?? this.Collate);
-            this.TrackCopy((Compound)bqDefaultCollate, trackerTokenSource);
+            this.TrackCopy(bqDefaultCollate, trackerTokenSource);
             return bqDefaultCollate;
         }
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
             // Every child, including the keyword, is passed through the replacer.
-            return (Compound)BQEmit.Instance.CreateDefaultCollate(ctx.Apply<SqlKeyword>(this.Default), ctx.Apply<BQCollate>(this.Collate));
+            return BQEmit.Instance.CreateDefaultCollate(ctx.Apply<SqlKeyword>(this.Default), ctx.Apply<BQCollate>(this.Collate));
         }
         [ExcludeFromCodeCoverage]
         private class NodeFactory : Factory<BQDefaultCollate, BQDefaultCollate.Builder>
@@ -207,7 +207,7 @@ namespace Miberia.BQ.Sql.Ast
             {
                 if (origin == null)
                     return;
-                this.collate.Value = origin.Collate == null ? (BQCollate)null : origin.Collate;
+                this.collate.Value = origin.Collate == null ? null : origin.Collate;
             }
             public override int TypeId
             {
@@ -225,7 +225,7 @@ namespace Miberia.BQ.Sql.Ast
                 set
                 {
                     // Collate is required, so null is rejected at the setter.
-                    this.collate.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Collate value can't be null."), (BaseBuilder)this);
+                    this.collate.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Collate value can't be null."), this);
                 }
             }
             public TBuilder GetCollateBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : BQCollate where TBuilder : BaseBuilder, IAstBuilder<TNode>
@@ -237,11 +237,11 @@ namespace Miberia.BQ.Sql.Ast
             /// </summary>
             public BQCollate.Builder GetCollateBuilder()
             {
-                return this.GetCollateBuilder<BQCollate, BQCollate.Builder>((IBuilderFactory<BQCollate, BQCollate.Builder>)BQCollate.Factory);
+                return this.GetCollateBuilder<BQCollate, BQCollate.Builder>(BQCollate.Factory);
             }
             public void SetCollateBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : BQCollate
             {
-                this.collate.SetBuilder((IAstBuilder<BQCollate>)builder, (BaseBuilder)this);
+                this.collate.SetBuilder((IAstBuilder<BQCollate>)builder, this);
             }
             public MemberProxy<BQCollate> GetCollateSlot()
             {
@@ -262,7 +262,7 @@ namespace Miberia.BQ.Sql.Ast
                 }
                 catch (ArgumentNullException ex)
                 {
-                    throw this.GetMissingMemberException((Exception)ex);
+                    throw this.GetMissingMemberException(ex);
                 }
             }
             /// <summary>

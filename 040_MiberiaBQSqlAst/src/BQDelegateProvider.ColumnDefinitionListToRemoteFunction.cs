@@ -180,31 +180,31 @@ namespace Miberia.BQ.Sql.Ast
 			// Python language nodes are treated as ordinary language names. Overriding the
 			// SqlLanguageName handlers therefore also affects BQPythonLanguage and
 			// BQSpecificLanguage unless these wrappers are overridden too.
-			VisitLanguageName((SqlLanguageName)node, ctx);
+			VisitLanguageName(node, ctx);
 		}
 
 		[DelegateRequest(1, 21, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPythonLanguage(BQPythonLanguage node, TContext ctx)
 		{
-			BeforeChildrenLanguageName((SqlLanguageName)node, ctx);
+			BeforeChildrenLanguageName(node, ctx);
 		}
 
 		[DelegateRequest(1, 21, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPythonLanguage(BQPythonLanguage node, TContext ctx)
 		{
-			AfterChildrenLanguageName((SqlLanguageName)node, ctx);
+			AfterChildrenLanguageName(node, ctx);
 		}
 
 		[DelegateRequest(1, 21, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePythonLanguage(BQPythonLanguage node, TContext ctx)
 		{
-			EnterNodeLanguageName((SqlLanguageName)node, ctx);
+			EnterNodeLanguageName(node, ctx);
 		}
 
 		[DelegateRequest(1, 21, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePythonLanguage(BQPythonLanguage node, TContext ctx)
 		{
-			ExitNodeLanguageName((SqlLanguageName)node, ctx);
+			ExitNodeLanguageName(node, ctx);
 		}
 
 
@@ -345,31 +345,31 @@ namespace Miberia.BQ.Sql.Ast
 			// System variable names are visited as ordinary expression names. Code that must tell
 			// them apart from user names has to override these wrappers rather than the ExprName
 			// handlers.
-			VisitExprName((SqlExprName)node, ctx);
+			VisitExprName(node, ctx);
 		}
 
 		[DelegateRequest(1, 26, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSystemVariableName(BQSystemVariableName node, TContext ctx)
 		{
-			BeforeChildrenExprName((SqlExprName)node, ctx);
+			BeforeChildrenExprName(node, ctx);
 		}
 
 		[DelegateRequest(1, 26, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSystemVariableName(BQSystemVariableName node, TContext ctx)
 		{
-			AfterChildrenExprName((SqlExprName)node, ctx);
+			AfterChildrenExprName(node, ctx);
 		}
 
 		[DelegateRequest(1, 26, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSystemVariableName(BQSystemVariableName node, TContext ctx)
 		{
-			EnterNodeExprName((SqlExprName)node, ctx);
+			EnterNodeExprName(node, ctx);
 		}
 
 		[DelegateRequest(1, 26, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSystemVariableName(BQSystemVariableName node, TContext ctx)
 		{
-			ExitNodeExprName((SqlExprName)node, ctx);
+			ExitNodeExprName(node, ctx);
 		}
 
 
@@ -378,31 +378,31 @@ namespace Miberia.BQ.Sql.Ast
 		{
 			// Aggregate parameter declarations reuse the generic parameter-declaration-value
 			// handlers in every phase.
-			VisitParameterDeclarationValue((SqlParameterDeclarationValue)node, ctx);
+			VisitParameterDeclarationValue(node, ctx);
 		}
 
 		[DelegateRequest(1, 27, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAggregateParameterDeclaration(BQAggregateParameterDeclaration node, TContext ctx)
 		{
-			BeforeChildrenParameterDeclarationValue((SqlParameterDeclarationValue)node, ctx);
+			BeforeChildrenParameterDeclarationValue(node, ctx);
 		}
 
 		[DelegateRequest(1, 27, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAggregateParameterDeclaration(BQAggregateParameterDeclaration node, TContext ctx)
 		{
-			AfterChildrenParameterDeclarationValue((SqlParameterDeclarationValue)node, ctx);
+			AfterChildrenParameterDeclarationValue(node, ctx);
 		}
 
 		[DelegateRequest(1, 27, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAggregateParameterDeclaration(BQAggregateParameterDeclaration node, TContext ctx)
 		{
-			EnterNodeParameterDeclarationValue((SqlParameterDeclarationValue)node, ctx);
+			EnterNodeParameterDeclarationValue(node, ctx);
 		}
 
 		[DelegateRequest(1, 27, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAggregateParameterDeclaration(BQAggregateParameterDeclaration node, TContext ctx)
 		{
-			ExitNodeParameterDeclarationValue((SqlParameterDeclarationValue)node, ctx);
+			ExitNodeParameterDeclarationValue(node, ctx);
 		}
 
 
@@ -410,31 +410,31 @@ namespace Miberia.BQ.Sql.Ast
 		protected virtual void VisitAggregateStartOption(BQAggregateStartOption node, TContext ctx)
 		{
 			// The aggregate start option is forwarded to the generic start-option handlers.
-			VisitStartOption((SqlStartOption)node, ctx);
+			VisitStartOption(node, ctx);
 		}
 
 		[DelegateRequest(1, 28, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAggregateStartOption(BQAggregateStartOption node, TContext ctx)
 		{
-			BeforeChildrenStartOption((SqlStartOption)node, ctx);
+			BeforeChildrenStartOption(node, ctx);
 		}
 
 		[DelegateRequest(1, 28, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAggregateStartOption(BQAggregateStartOption node, TContext ctx)
 		{
-			AfterChildrenStartOption((SqlStartOption)node, ctx);
+			AfterChildrenStartOption(node, ctx);
 		}
 
 		[DelegateRequest(1, 28, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAggregateStartOption(BQAggregateStartOption node, TContext ctx)
 		{
-			EnterNodeStartOption((SqlStartOption)node, ctx);
+			EnterNodeStartOption(node, ctx);
 		}
 
 		[DelegateRequest(1, 28, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAggregateStartOption(BQAggregateStartOption node, TContext ctx)
 		{
-			ExitNodeStartOption((SqlStartOption)node, ctx);
+			ExitNodeStartOption(node, ctx);
 		}
 
 
@@ -510,7 +510,7 @@ namespace Miberia.BQ.Sql.Ast
 		{
 			// Remote functions are treated as plain compound nodes, not as function definitions.
 			// BQCreateFunction-specific handling does not apply to them.
-			VisitCompound((SqlCompound)node, ctx);
+			VisitCompound(node, ctx);
 		}
 
 		[DelegateRequest(1, 31, VisitorRequest.BeforeChildren)]
@@ -518,7 +518,7 @@ namespace Miberia.BQ.Sql.Ast
 		{
 			// Only the Visit and BeforeChildren phases are registered for value 31 here. Other
 			// phases for this node type are not routed by these methods.
-			BeforeChildrenCompound((SqlCompound)node, ctx);
+			BeforeChildrenCompound(node, ctx);
 		}
 
 	}

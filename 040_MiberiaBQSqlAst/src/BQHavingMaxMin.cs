@@ -225,7 +225,7 @@ ctx.Write(node.Expr);
             {
                 return new BQHavingMaxMin(
 
-(SqlKeyword)(object)ctx.Read(), (BQMaxMinKeyword)(object)ctx.Read(), (SqlExpr)(object)ctx.Read(), 0);
+(SqlKeyword)ctx.Read(), (BQMaxMinKeyword)ctx.Read(), (SqlExpr)ctx.Read(), 0);
             }
         }
 

@@ -48,7 +48,7 @@ public class BQLogicalXor: BQBinaryOperatorBase
 		var nullMemberName =
 			left is null ? "Left" :
 			@operator is null ? "Operator" :
-			right is null ? "Right" : (String)null;
+			right is null ? "Right" : null;
 		if( nullMemberName != null ) {
 			throw new ArgumentNullException(nullMemberName, "BQLogicalXor must not contain null members.");
 		}

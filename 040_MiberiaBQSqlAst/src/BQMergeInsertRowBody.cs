@@ -46,7 +46,7 @@ public class BQMergeInsertRowBody
 	{
 		// Finds the first null member so the exception can name it; Row is the only member here.
 		var nullMemberName =
-			row is null ? "Row" : (String)null;
+			row is null ? "Row" : null;
 		if( nullMemberName != null ) {
 			throw new ArgumentNullException(nullMemberName, "BQMergeInsertRowBody must not contain null members.");
 		}

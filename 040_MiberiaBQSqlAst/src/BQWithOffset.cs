@@ -206,7 +206,7 @@ node.Aas.Serialize(ctx);
             protected override BQWithOffset CreateObject(SerializerContext ctx)
             {
                 return new BQWithOffset(
-(SqlKeyword)(object)ctx.Read(), (SqlKeyword)(object)ctx.Read(), Option<SqlAsCorrelationName>.Read(ctx), 0);
+(SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), Option<SqlAsCorrelationName>.Read(ctx), 0);
             }
         }
 

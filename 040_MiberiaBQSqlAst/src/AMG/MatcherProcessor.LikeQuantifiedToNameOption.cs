@@ -25,7 +25,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is BQLikeQuantified)
 			{
 				BQLikeQuantified cmp = (BQLikeQuantified)(object)compound;
-				foreach (IMatchResult bs2 in LeftPropMatcher.MultiMatchCompound(((SqlBinaryOperation)cmp).Left, bs, ctxt))
+				foreach (IMatchResult bs2 in LeftPropMatcher.MultiMatchCompound(cmp.Left, bs, ctxt))
 				{
 					bs = bs2;
 					IEnumerable<IMatchResult> r;

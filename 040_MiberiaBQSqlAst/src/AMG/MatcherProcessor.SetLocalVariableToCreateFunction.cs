@@ -447,11 +447,11 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 // Name is read through SqlParameterDeclaration, so this checks the member declared
                 // on that base type even if BQAggregateParameterDeclaration declares its own
                 // member with the same name.
-                if (((Miberia.AnsiSql.AST.SqlParameterDeclaration)c).Name.HasValue && (NamePropMatcher.Specified))
+                if (c.Name.HasValue && (NamePropMatcher.Specified))
                 {
-                    comp_m0 = NamePropMatcher.Matcher.MatchCompound(((Miberia.AnsiSql.AST.SqlParameterDeclaration)c).Name.Value);
+                    comp_m0 = NamePropMatcher.Matcher.MatchCompound(c.Name.Value);
                 }
-                else if ((!((Miberia.AnsiSql.AST.SqlParameterDeclaration)c).Name.HasValue && !(NamePropMatcher.Specified)))
+                else if ((!c.Name.HasValue && !(NamePropMatcher.Specified)))
                 {
                     comp_m0 = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 }
@@ -506,11 +506,11 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> matchResultList1;
                     // The same base-type Name used in Match is read here, so the single-result and
                     // multi-result forms always inspect the same value.
-                    if (((Miberia.AnsiSql.AST.SqlParameterDeclaration)c).Name.HasValue && (NamePropMatcher.Specified))
+                    if (c.Name.HasValue && (NamePropMatcher.Specified))
                     {
-                        matchResultList1 = NamePropMatcher.Matcher.MultiMatchCompound(((Miberia.AnsiSql.AST.SqlParameterDeclaration)c).Name.Value, curr_bs, ctxt);
+                        matchResultList1 = NamePropMatcher.Matcher.MultiMatchCompound(c.Name.Value, curr_bs, ctxt);
                     }
-                    else if ((!((Miberia.AnsiSql.AST.SqlParameterDeclaration)c).Name.HasValue && !(NamePropMatcher.Specified)))
+                    else if ((!c.Name.HasValue && !(NamePropMatcher.Specified)))
                     {
                         matchResultList1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(curr_bs);
                     }

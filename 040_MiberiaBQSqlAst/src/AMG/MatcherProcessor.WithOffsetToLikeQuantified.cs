@@ -619,7 +619,7 @@ namespace Miberia.BQ.Sql.Ast.AMG
                     matches = AliasPropMatcher.MatchAtom(c.Alias);
                     if (!matches.Success) { return matches; }
                     ret = ret.Combine(matches);
-                    matches = RightPropMatcher.MatchCompound(((SqlBinaryOperation)c).Right);
+                    matches = RightPropMatcher.MatchCompound(c.Right);
                     if (!matches.Success) { return matches; }
                     ret = ret.Combine(matches);
                     // EscapeSpecifier follows the same presence rule as Not: present only with a

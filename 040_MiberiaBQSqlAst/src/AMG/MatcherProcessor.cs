@@ -199,7 +199,7 @@ namespace Miberia.BQ.Sql.Ast.AMG
             // Name is read through SqlParameterDeclaration rather than from t directly. This
             // selects that base type's member, which may differ from any Name that
             // BQAggregateParameterDeclaration declares itself.
-            return Factory.CreateBQAggregateParameterDeclarationMatcher(PrepareOptionTypeMatcher (true, (t.ParameterMode).HasValue ? PrepareTypeMatcher((t.ParameterMode).Value, ctxt) : null), PrepareOptionTypeMatcher (true, (((SqlParameterDeclaration)t).Name).HasValue ? PrepareTypeMatcher((((SqlParameterDeclaration)t).Name).Value, ctxt) : null), PrepareTypeMatcher(t.ColumnType, ctxt));
+            return Factory.CreateBQAggregateParameterDeclarationMatcher(PrepareOptionTypeMatcher (true, (t.ParameterMode).HasValue ? PrepareTypeMatcher((t.ParameterMode).Value, ctxt) : null), PrepareOptionTypeMatcher (true, (t.Name).HasValue ? PrepareTypeMatcher((t.Name).Value, ctxt) : null), PrepareTypeMatcher(t.ColumnType, ctxt));
         }
 
         public virtual IMatcher PrepareAggregateStartOptionMatcher(ICompound xP, IPrepareContext ctxt)
