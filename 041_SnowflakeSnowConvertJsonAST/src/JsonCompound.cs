@@ -31,7 +31,7 @@ namespace Snowflake.SnowConvert.Json.AST
         /// </summary>
         public virtual string GetLine(AstLocatorToken locator) 
         {
-            return ((IJsonAtom) (GetStart() as IJsonAtom))?.GetLine(locator);
+            return (GetStart() as IJsonAtom)?.GetLine(locator);
         }
 
         public virtual string GetName()

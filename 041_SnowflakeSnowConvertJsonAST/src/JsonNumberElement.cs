@@ -28,7 +28,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
         [ExcludeFromCodeCoverage]
         internal JsonNumberElement(JsonNumber number)
-            : this(MemberValidation(number) ? number : (JsonNumber)null, 0)
+            : this(MemberValidation(number) ? number : null, 0)
         {
         }
 
@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.Json.AST
         {
             // Returns the member name so the ArgumentNullException names the missing child, here
             // "Number".
-            var missingMember = number == null ? "Number" : (string)null;
+            var missingMember = number == null ? "Number" : null;
             if (missingMember != null)
             {
                 throw new ArgumentNullException(missingMember, "JsonNumberElement must not contain null members.");
@@ -60,7 +60,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
         [ExcludeFromCodeCoverage]
         internal JsonNumberElement(JsonNumber number, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(number) ? number : (JsonNumber)null)
+            : this(ref locationInfo, MemberValidation(number) ? number : null)
         {
         }
 
@@ -175,7 +175,7 @@ namespace Snowflake.SnowConvert.Json.AST
         public JsonNumberElement Copy(JsonNumber number = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // A null argument keeps the current Number, so Copy cannot be used to clear the child.
-            var newNode = JsonEmit.Instance.CreateNumberElement((object)number == null ? this.Number : number);
+            var newNode = JsonEmit.Instance.CreateNumberElement(number == null ? this.Number : number);
             // Links the copy to this node so copy tracking can follow the rewrite.
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
@@ -219,7 +219,7 @@ namespace Snowflake.SnowConvert.Json.AST
             protected override JsonNumberElement CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 // Uses the unchecked constructor, so a null read back is not rejected here.
-                return new JsonNumberElement((JsonNumber)(object)ctx.Read(), 0);
+                return new JsonNumberElement((JsonNumber)ctx.Read(), 0);
             }
         }
         #endregion
@@ -232,7 +232,7 @@ namespace Snowflake.SnowConvert.Json.AST
             private JsonNumber number;
             public Builder(JsonNumberElement origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     number = origin.Number;
                 }
@@ -247,7 +247,7 @@ namespace Snowflake.SnowConvert.Json.AST
                 set {
                     // Null is refused only for a builder without an origin; with an origin, null
                     // makes Copy keep the origin's Number.
-                    if ((object)Origin == null && value == null)
+                    if (Origin == null && value == null)
                     {
                         throw new ArgumentNullException("value", "Number value can't be null.");
                     }
@@ -258,7 +258,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
             protected override JsonNumberElement BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     // Origin path copies so the new node stays tracked to the node it came from.
                     return Origin.Copy(number, CopyTrackerToken);

@@ -35,7 +35,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
         [ExcludeFromCodeCoverage]
         internal JsonObject(JsonPunctuator lbrace, Option<JsonMembers> members, JsonPunctuator rbrace)
-            : this(MemberValidation(lbrace, rbrace) ? lbrace : (JsonPunctuator)null, members, rbrace, 0)
+            : this(MemberValidation(lbrace, rbrace) ? lbrace : null, members, rbrace, 0)
         {
         }
 
@@ -43,7 +43,7 @@ namespace Snowflake.SnowConvert.Json.AST
         private static bool MemberValidation(JsonPunctuator lbrace, JsonPunctuator rbrace)
         {
             // Lbrace is checked first, so with both null the exception names "Lbrace".
-            var missingMember = lbrace == null ? "Lbrace" : rbrace == null ? "Rbrace" : (string)null;
+            var missingMember = lbrace == null ? "Lbrace" : rbrace == null ? "Rbrace" : null;
             if (missingMember != null)
             {
                 throw new ArgumentNullException(missingMember, "JsonObject must not contain null members.");
@@ -65,7 +65,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
         [ExcludeFromCodeCoverage]
         internal JsonObject(JsonPunctuator lbrace, Option<JsonMembers> members, JsonPunctuator rbrace, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(lbrace, rbrace) ? lbrace : (JsonPunctuator)null, members, rbrace)
+            : this(ref locationInfo, MemberValidation(lbrace, rbrace) ? lbrace : null, members, rbrace)
         {
         }
 
@@ -235,7 +235,7 @@ namespace Snowflake.SnowConvert.Json.AST
             {
                 // Arguments are evaluated left to right, which keeps the reads in the written
                 // order.
-                return new JsonObject((JsonPunctuator)(object)ctx.Read(), Option<JsonMembers>.Read(ctx), (JsonPunctuator)(object)ctx.Read(), 0);
+                return new JsonObject((JsonPunctuator)ctx.Read(), Option<JsonMembers>.Read(ctx), (JsonPunctuator)ctx.Read(), 0);
             }
         }
         #endregion
@@ -248,7 +248,7 @@ namespace Snowflake.SnowConvert.Json.AST
             private BaseBuilder.Member<JsonMembers> members;
             public Builder(JsonObject origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     // An empty Members is left unset in the builder rather than copied.
                     if (origin.Members.HasValue)
@@ -293,7 +293,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
             protected override JsonObject BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     // A pending Members builder wins over a plain value; if neither is set, null
                     // is passed and Copy keeps the origin's Members.

@@ -27,7 +27,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
         [ExcludeFromCodeCoverage]
         internal JsonStringElement(JsonString @string)
-            : this(MemberValidation(@string) ? @string : (JsonString)null, 0)
+            : this(MemberValidation(@string) ? @string : null, 0)
         {
         }
 
@@ -35,7 +35,7 @@ namespace Snowflake.SnowConvert.Json.AST
         private static bool MemberValidation(JsonString @string)
         {
             // The exception names the missing member "String".
-            var missingMember = @string == null ? "String" : (string)null;
+            var missingMember = @string == null ? "String" : null;
             if (missingMember != null)
             {
                 throw new ArgumentNullException(missingMember, "JsonStringElement must not contain null members.");
@@ -55,7 +55,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
         [ExcludeFromCodeCoverage]
         internal JsonStringElement(JsonString @string, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(@string) ? @string : (JsonString)null)
+            : this(ref locationInfo, MemberValidation(@string) ? @string : null)
         {
         }
 
@@ -165,7 +165,7 @@ namespace Snowflake.SnowConvert.Json.AST
         public JsonStringElement Copy(JsonString @string = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // A null argument keeps the current String, so Copy cannot clear it.
-            var newNode = JsonEmit.Instance.CreateStringElement((object)@string == null ? this.String : @string);
+            var newNode = JsonEmit.Instance.CreateStringElement(@string == null ? this.String : @string);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }
@@ -205,7 +205,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
             protected override JsonStringElement CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                return new JsonStringElement((JsonString)(object)ctx.Read(), 0);
+                return new JsonStringElement((JsonString)ctx.Read(), 0);
             }
         }
         #endregion
@@ -218,7 +218,7 @@ namespace Snowflake.SnowConvert.Json.AST
             private JsonString @string;
             public Builder(JsonStringElement origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     @string = origin.String;
                 }
@@ -233,7 +233,7 @@ namespace Snowflake.SnowConvert.Json.AST
                 set {
                     // Null is refused only when there is no origin; with an origin, null makes
                     // Copy keep the origin's String.
-                    if ((object)Origin == null && value == null)
+                    if (Origin == null && value == null)
                     {
                         throw new ArgumentNullException("value", "String value can't be null.");
                     }
@@ -244,7 +244,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
             protected override JsonStringElement BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     // Copying from the origin keeps copy tracking intact.
                     return Origin.Copy(@string, CopyTrackerToken);

@@ -28,7 +28,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
         [ExcludeFromCodeCoverage]
         internal JsonTrueElement(JsonKeyword @true)
-            : this(MemberValidation(@true) ? @true : (JsonKeyword)null, 0)
+            : this(MemberValidation(@true) ? @true : null, 0)
         {
         }
 
@@ -36,7 +36,7 @@ namespace Snowflake.SnowConvert.Json.AST
         private static bool MemberValidation(JsonKeyword @true)
         {
             // The exception names the missing member "True".
-            var missingMember = @true == null ? "True" : (string)null;
+            var missingMember = @true == null ? "True" : null;
             if (missingMember != null)
             {
                 throw new ArgumentNullException(missingMember, "JsonTrueElement must not contain null members.");
@@ -56,7 +56,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
         [ExcludeFromCodeCoverage]
         internal JsonTrueElement(JsonKeyword @true, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(@true) ? @true : (JsonKeyword)null)
+            : this(ref locationInfo, MemberValidation(@true) ? @true : null)
         {
         }
 
@@ -202,7 +202,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
             protected override JsonTrueElement CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                return new JsonTrueElement((JsonKeyword)(object)ctx.Read(), 0);
+                return new JsonTrueElement((JsonKeyword)ctx.Read(), 0);
             }
         }
         #endregion
@@ -224,7 +224,7 @@ namespace Snowflake.SnowConvert.Json.AST
 
             protected override JsonTrueElement BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     return Origin.Copy(CopyTrackerToken);
                 }

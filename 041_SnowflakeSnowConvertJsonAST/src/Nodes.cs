@@ -107,7 +107,7 @@ namespace Snowflake.SnowConvert.Json.AST {
 			// The brackets are always reused from this node; only the elements can be replaced
 			// here.
 			JsonArray copy = JsonEmit.Instance.CreateArray(Lbracket, elements ?? Elements, Rbracket);
-			TrackCopy((Compound)copy, trackerTokenSource);
+			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
 
@@ -157,7 +157,7 @@ namespace Snowflake.SnowConvert.Json.AST {
 				// The reads must follow the exact order WriteChildren writes: left bracket,
 				// optional elements, right bracket. Reordering either side corrupts every stored
 				// array.
-				return new JsonArray((JsonPunctuator)(object)ctx.Read(), Option<JsonElements>.Read(ctx), (JsonPunctuator)(object)ctx.Read(), 0);
+				return new JsonArray((JsonPunctuator)ctx.Read(), Option<JsonElements>.Read(ctx), (JsonPunctuator)ctx.Read(), 0);
 			}
 		}
 
@@ -181,7 +181,7 @@ namespace Snowflake.SnowConvert.Json.AST {
 
 			public JsonElements Elements {
 				get { return elements.Value; }
-				set { elements.SetValue(value, (BaseBuilder)this); }
+				set { elements.SetValue(value, this); }
 			}
 
 			public TBuilder GetElementsBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -195,7 +195,7 @@ namespace Snowflake.SnowConvert.Json.AST {
 			}
 
 			public void SetElementsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : JsonElements {
-				elements.SetBuilder((IAstBuilder<JsonElements>)builder, (BaseBuilder)this);
+				elements.SetBuilder((IAstBuilder<JsonElements>)builder, this);
 			}
 
 			public MemberProxy<JsonElements> GetElementsSlot() {
@@ -320,7 +320,7 @@ namespace Snowflake.SnowConvert.Json.AST {
 		/// </summary>
 		public JsonElements Copy(Sequence<JsonElement, JsonComma> element = null, ICopyTrackerTokenSource trackerTokenSource = null) {
 			JsonElements copy = JsonEmit.Instance.CreateElements(element ?? Element);
-			TrackCopy((Compound)copy, trackerTokenSource);
+			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
 
@@ -471,7 +471,7 @@ namespace Snowflake.SnowConvert.Json.AST {
 		/// </summary>
 		public JsonFalseElement Copy(ICopyTrackerTokenSource trackerTokenSource = null) {
 			JsonFalseElement copy = JsonEmit.Instance.CreateFalseElement(False);
-			TrackCopy((Compound)copy, trackerTokenSource);
+			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
 
@@ -504,7 +504,7 @@ namespace Snowflake.SnowConvert.Json.AST {
 			}
 
 			override protected JsonFalseElement CreateObject(SerializerContext ctx) {
-				return new JsonFalseElement((JsonKeyword)(object)ctx.Read(), 0);
+				return new JsonFalseElement((JsonKeyword)ctx.Read(), 0);
 			}
 		}
 
@@ -597,7 +597,7 @@ namespace Snowflake.SnowConvert.Json.AST {
 
 		public JsonNullElement Copy(ICopyTrackerTokenSource trackerTokenSource = null) {
 			JsonNullElement copy = JsonEmit.Instance.CreateNullElement(Null);
-			TrackCopy((Compound)copy, trackerTokenSource);
+			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
 
@@ -630,7 +630,7 @@ namespace Snowflake.SnowConvert.Json.AST {
 			}
 
 			override protected JsonNullElement CreateObject(SerializerContext ctx) {
-				return new JsonNullElement((JsonKeyword)(object)ctx.Read(), 0);
+				return new JsonNullElement((JsonKeyword)ctx.Read(), 0);
 			}
 		}
 
