@@ -42,7 +42,7 @@ namespace Miberia.T12Data.Sql.Parser
 				cursor . c . Reset ( rootIndex ) ;
 				return null;
 			}
-			if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _END_ , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+			if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _END_ , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 			{
 				this . MλFailed ( cursor . c . Value ) ;
 				cursor . c . Reset ( rootIndex ) ;
@@ -67,7 +67,7 @@ namespace Miberia.T12Data.Sql.Parser
 			else
 			{
 				retried = false;
-				if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _CONCURRENT , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+				if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _CONCURRENT , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 				{
 					this . MλFailed ( cursor . c . Value ) ;
 					matched = false;
@@ -113,7 +113,7 @@ namespace Miberia.T12Data.Sql.Parser
 			global::System.Boolean ParseRemainder()
 			{
 				if (!(cursor . c . MoveNext ( ) )) return false;
-				if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _ISOLATED , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+				if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _ISOLATED , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 				{
 					this . MλFailed ( cursor . c . Value ) ;
 					return false;
@@ -122,7 +122,7 @@ namespace Miberia.T12Data.Sql.Parser
 				isolatedToken = cursor . c . Value;
 
 				if (!(cursor . c . MoveNext ( ) )) return false;
-				if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _LOADING , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+				if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _LOADING , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 				{
 					this . MλFailed ( cursor . c . Value ) ;
 					return false;
@@ -131,7 +131,7 @@ namespace Miberia.T12Data.Sql.Parser
 				loadingToken = cursor . c . Value;
 
 				if (!(cursor . c . MoveNext ( ) )) return false;
-				if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _FOR , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+				if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _FOR , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 				{
 					this . MλFailed ( cursor . c . Value ) ;
 					return false;
@@ -140,7 +140,7 @@ namespace Miberia.T12Data.Sql.Parser
 				forToken = cursor . c . Value;
 
 				if (!(cursor . c . MoveNext ( ) )) return false;
-				if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _QUERY_BAND , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+				if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _QUERY_BAND , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 				{
 					this . MλFailed ( cursor . c . Value ) ;
 					return false;
@@ -209,7 +209,7 @@ namespace Miberia.T12Data.Sql.Parser
 				rootIndex = cursor . c . RootIndex;
 				if (cursor . c . MoveNext ( ) )
 				{
-					if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _OVERRIDE , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+					if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _OVERRIDE , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 					{
 						this . MλFailed ( cursor . c . Value ) ;
 					}
@@ -219,7 +219,7 @@ namespace Miberia.T12Data.Sql.Parser
 						overrideToken = cursor . c . Value;
 						if (cursor . c . MoveNext ( ) )
 						{
-							if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _SESSION , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+							if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _SESSION , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 							{
 								this . MλFailed ( cursor . c . Value ) ;
 							}
@@ -373,7 +373,7 @@ namespace Miberia.T12Data.Sql.Parser
 				rootIndex = cursor . c . RootIndex;
 				if (cursor . c . MoveNext ( ) )
 				{
-					if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _DROP , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+					if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _DROP , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 					{
 						this . MλFailed ( cursor . c . Value ) ;
 					}
@@ -399,7 +399,7 @@ namespace Miberia.T12Data.Sql.Parser
 						// collected are dropped with the null result.
 						if (cursor . c . MoveNext ( ) )
 						{
-							if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _CONSTRAINT , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+							if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _CONSTRAINT , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 							{
 								this . MλFailed ( cursor . c . Value ) ;
 							}
@@ -440,7 +440,7 @@ namespace Miberia.T12Data.Sql.Parser
 				rootIndex = cursor . c . RootIndex;
 				if (cursor . c . MoveNext ( ) )
 				{
-					if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _DROP , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+					if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _DROP , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 					{
 						this . MλFailed ( cursor . c . Value ) ;
 					}
@@ -450,7 +450,7 @@ namespace Miberia.T12Data.Sql.Parser
 						dropToken = cursor . c . Value;
 						if (cursor . c . MoveNext ( ) )
 						{
-							if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _INCONSISTENT , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+							if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( Tokens . _INCONSISTENT , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 							{
 								this . MλFailed ( cursor . c . Value ) ;
 							}
@@ -460,7 +460,7 @@ namespace Miberia.T12Data.Sql.Parser
 								inconsistentToken = cursor . c . Value;
 								if (cursor . c . MoveNext ( ) )
 								{
-									if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _REFERENCES , (global::Zenletia . Common . Tools . Parser . BaseParser) this , default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
+									if (cursor . c . Value is null || !cursor . c . Value . MλMatch < global::Zenletia.Matchine.Runtime.Matcher.RObjectType > ( global::Miberia . AnsiSql . Parser . Tokens . _REFERENCES , this, default ( global::Zenletia.Matchine.Runtime.Matcher.RObjectType ) ))
 									{
 										this . MλFailed ( cursor . c . Value ) ;
 									}

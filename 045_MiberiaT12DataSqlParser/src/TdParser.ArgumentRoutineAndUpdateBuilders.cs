@@ -273,7 +273,7 @@ namespace Miberia.T12Data.Sql.Parser
             {
                 // Each name token becomes one simple name part, in source order; an empty token
                 // list gives a compound name with no parts.
-                lst.Add((SqlName)CreateSimpleName(n));
+                lst.Add(CreateSimpleName(n));
             }
             return new TdCompoundName(Sequence.Create(lst));
         }

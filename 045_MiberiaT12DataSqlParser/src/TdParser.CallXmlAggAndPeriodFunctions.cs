@@ -240,13 +240,13 @@ namespace Miberia.T12Data.Sql.Parser
 				bool prefixMatched = false;
 				if (cursor.c.MoveNext())
 				{
-					if ((object)cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._XMLAGG, this, default))
+					if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._XMLAGG, this, default))
 					{
 						this.MλMatched(cursor.c.Value);
 						xmlagg = cursor.c.Value;
 						if (cursor.c.MoveNext())
 						{
-							if ((object)cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default))
+							if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default))
 							{
 								this.MλMatched(cursor.c.Value);
 								lpar = cursor.c.Value;
@@ -347,7 +347,7 @@ namespace Miberia.T12Data.Sql.Parser
 					{
 						if (matchClose && cursor.c.MoveNext())
 						{
-							if ((object)cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default))
+							if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default))
 							{
 								this.MλMatched(cursor.c.Value);
 								rpar = cursor.c.Value;
@@ -406,13 +406,13 @@ namespace Miberia.T12Data.Sql.Parser
 				commit = cursor.c.RootIndex;
 				if (cursor.c.MoveNext())
 				{
-					if ((object)cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RETURNING, this, default))
+					if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RETURNING, this, default))
 					{
 						this.MλMatched(cursor.c.Value);
 						returning = cursor.c.Value;
 						if (cursor.c.MoveNext())
 						{
-							if ((object)cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SEQUENCE, this, default))
+							if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SEQUENCE, this, default))
 							{
 								this.MλMatched(cursor.c.Value);
 								sequence = cursor.c.Value;
@@ -548,7 +548,7 @@ namespace Miberia.T12Data.Sql.Parser
 				commit = cursor.c.RootIndex;
 				if (cursor.c.MoveNext())
 				{
-					if ((object)cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._RDIFF, this, default))
+					if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._RDIFF, this, default))
 					{
 						this.MλMatched(cursor.c.Value);
 						rdiff = cursor.c.Value;
@@ -566,7 +566,7 @@ namespace Miberia.T12Data.Sql.Parser
 				commit = cursor.c.RootIndex;
 				if (cursor.c.MoveNext())
 				{
-					if ((object)cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._LDIFF, this, default))
+					if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._LDIFF, this, default))
 					{
 						this.MλMatched(cursor.c.Value);
 						ldiff = cursor.c.Value;
@@ -598,13 +598,13 @@ namespace Miberia.T12Data.Sql.Parser
 				commit = cursor.c.RootIndex;
 				if (cursor.c.MoveNext())
 				{
-					if ((object)cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._INTERVAL, this, default))
+					if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._INTERVAL, this, default))
 					{
 						this.MλMatched(cursor.c.Value);
 						interval = cursor.c.Value;
 						if (cursor.c.MoveNext())
 						{
-							if ((object)cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default))
+							if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default))
 							{
 								this.MλMatched(cursor.c.Value);
 								lpar = cursor.c.Value;
@@ -619,7 +619,7 @@ namespace Miberia.T12Data.Sql.Parser
 									cursor.c.Commit();
 									if (cursor.c.MoveNext())
 									{
-										if ((object)cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default))
+										if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default))
 										{
 											this.MλMatched(cursor.c.Value);
 											rpar = cursor.c.Value;
@@ -679,7 +679,7 @@ namespace Miberia.T12Data.Sql.Parser
 					SqlExpr result = diff;
 					// A non-fail result can still be null here; in that case control falls to the
 					// general expression alternative.
-					if ((object)result != null)
+					if (result != null)
 					{
 						cursor.c.SyncParent();
 						return result;

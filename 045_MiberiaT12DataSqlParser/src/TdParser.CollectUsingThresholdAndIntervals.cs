@@ -92,7 +92,7 @@ public partial class TdParser : SqlParser
    }
    // Clearing bits 4 and 2 re-arms the DAYS/% alternatives for this attempt; 4294967291U is ~4 as
    // an unsigned mask.
-   fℙ &= unchecked( (uint)4294967291U );
+   fℙ &= unchecked(4294967291U);
    // The previous tD is kept so that dropping the optional unit can put it back when the qualifier
    // path is retried without it.
    tDℙ = tD;
@@ -301,7 +301,7 @@ public partial class TdParser : SqlParser
     fℙ |= 4;
     goto next_01;
    }
-   fℙ &= unchecked( (uint)4294967291U );
+   fℙ &= unchecked(4294967291U);
    tDℙ = tD;
    fℙ &= unchecked( (uint)-3 );
 
@@ -656,7 +656,7 @@ public partial class TdParser : SqlParser
 
   // Bit 4 is reused here as the once-only guard for the optional qualifier of the real-number
   // form.
-  fℙ &= unchecked( (uint)4294967291U );
+  fℙ &= unchecked(4294967291U);
   rFC201ℙ = rFC201;
 
   t.c.Save();

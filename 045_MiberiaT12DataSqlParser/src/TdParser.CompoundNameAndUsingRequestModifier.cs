@@ -32,7 +32,7 @@ public partial class TdParser : SqlParser
         // Each bit marks an alternative already tried at one step, so a retry does not loop back
         // into the same branch. Bits 4 and 5 cover the first part, bits 2 and 3 the second, and
         // bits 0 and 1 each later part.
-        uint sequenceLabels = (uint)0b00000000; // 0x00000000;
+        uint sequenceLabels = 0b00000000; // 0x00000000;
         int startId = 0;
         Tν? currentToken = null;
         IList<Tν>? ids = null;
@@ -461,7 +461,7 @@ public partial class TdParser : SqlParser
         var cursor = new CursorForFragment<Token>();
         // Bit 1 means the opening parenthesis has already been given up. Bit 0 means the closing
         // parenthesis has already been given up. Each is dropped at most once before failing.
-        uint labels = (uint)0b00000000; // 0x00000000;
+        uint labels = 0b00000000; // 0x00000000;
         int startId = 0;
         Token? _using = null;
         Token? lpar = null;
@@ -498,7 +498,7 @@ public partial class TdParser : SqlParser
         cursor.c.Save();
         if (!cursor.c.MoveNext())
         {
-            labels |= (uint)0b00000000_00000010;
+            labels |= 0b00000000_00000010;
         }
         else
         {
@@ -528,7 +528,7 @@ public partial class TdParser : SqlParser
         cursor.c.Save();
         if (!cursor.c.MoveNext())
         {
-            labels |= (uint)0b00000000_00000001;
+            labels |= 0b00000000_00000001;
         }
         else
         {

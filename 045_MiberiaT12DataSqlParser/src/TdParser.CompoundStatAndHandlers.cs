@@ -37,7 +37,7 @@ namespace Miberia.T12Data.Sql.Parser
                     else
                     {
                         this.MλMatched(_fragId.c.Value);
-                        Token _cId = (Token)_fragId.c.Value;
+                        Token _cId = _fragId.c.Value;
                         // Save marks a backtrack point before the sub-rule; Sync/Commit keep its
                         // consumed tokens on success, Rollback discards them on failure.
                         _fragId.c.Save();
@@ -56,7 +56,7 @@ namespace Miberia.T12Data.Sql.Parser
                                 else
                                 {
                                     this.MλMatched(_fragId.c.Value);
-                                    Token _cB = (Token)_fragId.c.Value;
+                                    Token _cB = _fragId.c.Value;
                                     _fragId.c.Save();
                                     SqlExpr _cC;
                                     if (((_cC = Expression(_fragId.c.CreateFragment())).MλIsFail()) != true)
@@ -90,7 +90,7 @@ namespace Miberia.T12Data.Sql.Parser
             // Null is returned only when recovery also fails.
             if ((((_ret_value = TryRecover<TdAssignmentStat>(in s, AssigmentRecovery, TdAssignmentStat.Factory)).MλIsFail()) != true))
             {
-                TdAssignmentStat _tmp_ret_value = (TdAssignmentStat)_ret_value;
+                TdAssignmentStat _tmp_ret_value = _ret_value;
                 return _tmp_ret_value;
             }
             return null;
@@ -105,7 +105,7 @@ namespace Miberia.T12Data.Sql.Parser
         protected override SqlCompoundStat CompoundStat(in Fragment<Token> s)
         {
             CursorForFragment<Token> _fragId;
-            uint _altId = ((uint)0U);
+            uint _altId = 0U;
             if (s.MλAlloc(out _fragId))
             {
                 int cur_fragId_index = _fragId.c.RootIndex;
@@ -118,7 +118,7 @@ namespace Miberia.T12Data.Sql.Parser
                     else
                     {
                         this.MλMatched(_fragId.c.Value);
-                        Token _cr_sBEGIN = (Token)_fragId.c.Value;
+                        Token _cr_sBEGIN = _fragId.c.Value;
                         IList<ISqlStatement> _cr_sStatement = null;
                         // The list stays null until the first binding, so every count treats null
                         // as zero.
@@ -220,7 +220,7 @@ namespace Miberia.T12Data.Sql.Parser
                             else
                             {
                                 this.MλMatched(_fragId.c.Value);
-                                Token _cr_sEND = (Token)_fragId.c.Value;
+                                Token _cr_sEND = _fragId.c.Value;
                                 // Optional end label. It is taken when a name is not followed by a
                                 // colon; a name followed by a colon is
                                 // treated as the start of something else and the label is dropped.
@@ -275,7 +275,7 @@ namespace Miberia.T12Data.Sql.Parser
                                 // reached in a single pass.
                                 if (!_keepName)
                                 {
-                                    if ((((_altId & ((System.UInt32)2L))) == ((System.UInt32)0U)))
+                                    if ((((_altId & ((System.UInt32)2L))) == 0U))
                                     {
                                         _altId |= ((System.UInt32)2L);
                                         _fragId.c.Restore();
@@ -310,7 +310,7 @@ namespace Miberia.T12Data.Sql.Parser
         protected override SqlExceptionHandlerSection DeclareExceptionHandler(in Fragment<Token> s)
         {
             CursorForFragment<Token> _fragId;
-            uint _altId = ((uint)0U);
+            uint _altId = 0U;
             if (s.MλAlloc(out _fragId))
             {
                 int cur_fragId_index = _fragId.c.RootIndex;
@@ -323,7 +323,7 @@ namespace Miberia.T12Data.Sql.Parser
                     else
                     {
                         this.MλMatched(_fragId.c.Value);
-                        Token _cId_2 = (Token)_fragId.c.Value;
+                        Token _cId_2 = _fragId.c.Value;
                         _fragId.c.Save();
                         ISqlExceptionActionHandler _cA;
                         if (((_cA = ContinueOrExitHandler(_fragId.c.CreateFragment())).MλIsFail()) != true)
@@ -358,7 +358,7 @@ namespace Miberia.T12Data.Sql.Parser
                                 else
                                 {
                                     this.MλMatched(_fragId.c.Value);
-                                    _cFor = (Token)_fragId.c.Value;
+                                    _cFor = _fragId.c.Value;
                                     _tryHandler = true;
                                 }
                             }
@@ -390,7 +390,7 @@ namespace Miberia.T12Data.Sql.Parser
                                 // Bit 1 clear means the pass without FOR has not run yet. Restore
                                 // returns to the point before the optional FOR, and _cFor is reset
                                 // to null.
-                                if ((((_altId & ((System.UInt32)1L))) == ((System.UInt32)0U)))
+                                if ((((_altId & ((System.UInt32)1L))) == 0U))
                                 {
                                     _fragId.c.Restore();
                                     _altId |= ((System.UInt32)1L);
@@ -426,7 +426,7 @@ namespace Miberia.T12Data.Sql.Parser
         protected override SqlForQueryBody ForQueryBody(in Fragment<Token> s)
         {
             CursorForFragment<Token> _fragId;
-            uint _altId = ((uint)0U);
+            uint _altId = 0U;
             if (s.MλAlloc(out _fragId))
             {
                 int cur_fragId_index = _fragId.c.RootIndex;
@@ -465,7 +465,7 @@ namespace Miberia.T12Data.Sql.Parser
                         else
                         {
                             this.MλMatched(_fragId.c.Value);
-                            Token _cLP = (Token)_fragId.c.Value;
+                            Token _cLP = _fragId.c.Value;
                             _fragId.c.Save();
                             ISqlQuery _cI;
                             if (((_cI = Query(_fragId.c.CreateFragment())).MλIsFail()) != true)
@@ -501,7 +501,7 @@ namespace Miberia.T12Data.Sql.Parser
                                             {
                                                 this.MλFailed(_cB);
                                                 bool _isSetOperator = false;
-                                                if ((((_altId & ((System.UInt32)1L))) == ((System.UInt32)0U)))
+                                                if ((((_altId & ((System.UInt32)1L))) == 0U))
                                                 {
                                                     _altId |= ((System.UInt32)1L);
                                                     if (_cB is not null && _cB.MλMatch(Tokens._UNION, this, default(RObjectType)))
@@ -515,7 +515,7 @@ namespace Miberia.T12Data.Sql.Parser
                                                     }
                                                 }
 
-                                                if (!_isSetOperator && (((_altId & ((System.UInt32)2L))) == ((System.UInt32)0U)))
+                                                if (!_isSetOperator && (((_altId & ((System.UInt32)2L))) == 0U))
                                                 {
                                                     _altId |= ((System.UInt32)2L);
                                                     if (_cB is not null && _cB.MλMatch(Tokens._INTERSECT, this, default(RObjectType)))
@@ -529,7 +529,7 @@ namespace Miberia.T12Data.Sql.Parser
                                                     }
                                                 }
 
-                                                if (!_isSetOperator && (((_altId & ((System.UInt32)4L))) == ((System.UInt32)0U)))
+                                                if (!_isSetOperator && (((_altId & ((System.UInt32)4L))) == 0U))
                                                 {
                                                     _altId |= ((System.UInt32)4L);
                                                     if (_cB is not null && _cB.MλMatch(Tokens._EXCEPT, this, default(RObjectType)))
@@ -549,7 +549,7 @@ namespace Miberia.T12Data.Sql.Parser
                                                 // advanced by the lookahead.
                                                 if (!_isSetOperator)
                                                 {
-                                                    Token _cRP = (Token)_fragId.c.Value;
+                                                    Token _cRP = _fragId.c.Value;
                                                     _fragId.c.SyncParent();
                                                     return CreateForQueryBody(null, _cAlias, _cLP, _cIId, _cRP);
                                                 }
@@ -571,7 +571,7 @@ namespace Miberia.T12Data.Sql.Parser
 
                     // Bit 16 clear: restore to before the optional cursor call, drop it, and retry
                     // once without it.
-                    if ((((_altId & ((System.UInt32)16L))) == ((System.UInt32)0U)))
+                    if ((((_altId & ((System.UInt32)16L))) == 0U))
                     {
                         _altId |= ((System.UInt32)16L);
                         _fragId.c.Restore();
@@ -632,7 +632,7 @@ namespace Miberia.T12Data.Sql.Parser
                         }
                     }
 
-                    if ((((_altId & ((System.UInt32)32L))) == ((System.UInt32)0U)))
+                    if ((((_altId & ((System.UInt32)32L))) == 0U))
                     {
                         _altId |= ((System.UInt32)32L);
                         _fragId.c.Restore();
@@ -726,7 +726,7 @@ namespace Miberia.T12Data.Sql.Parser
                         else
                         {
                             this.MλMatched(_fragId.c.Value);
-                            Token _cr_aCONDITION = (Token)_fragId.c.Value;
+                            Token _cr_aCONDITION = _fragId.c.Value;
                             _fragId.c.SyncParent();
                             return CreateConditionHandler(_tmpSqlName2_, _cr_aCONDITION);
                         }

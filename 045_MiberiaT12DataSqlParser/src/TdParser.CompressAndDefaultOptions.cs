@@ -777,7 +777,7 @@ public partial class TdParser : SqlParser
 						return this.CreateFunctionExpr(
 							this.CreateQualifiedNameExpr(
 							periodToken,
-							(IList<Token>?)null),
+                            null),
 							argsExpr);
 					}
 				}

@@ -343,7 +343,7 @@ protected override Miberia.AnsiSql.AST.SqlCreateTypeBaseBody TypeBody(in Avx s)
 	if (s.MλAlloc(ref cursor)) {
 	cd = cursor.c.RootIndex;
 	if (cursor.c.MoveNext()) {
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._AS, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if (cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._AS, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	cf = cursor.c.Value;
 	cursor.c.Save();
 	Avx remaining = cursor.c.CreateFragment();
@@ -382,9 +382,9 @@ protected override Miberia.AnsiSql.AST.SqlCreateTypeBaseBody TypeBody(in Avx s)
 	if (tryCast) {
 	bool typeParsed = false;
 	if (cursor.c.MoveNext()) {
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._CAST, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if (cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._CAST, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	if (cursor.c.MoveNext()) {
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._FROM_, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if (cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._FROM_, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	cursor.c.Save();
 	remaining = cursor.c.CreateFragment();
 	cj = Type(ref remaining);
@@ -548,11 +548,11 @@ protected virtual Miberia.T12Data.Sql.Ast.TdSchemaWith SchemaWith(in Avx s)
 	if (s.MλAlloc(ref cursor)) {
 	cd = cursor.c.RootIndex;
 	if (cursor.c.MoveNext()) {
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._WITH, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if (cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._WITH, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	ce = cursor.c.Value;
 	if (cursor.c.MoveNext()) {
 
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if (cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	cf = cursor.c.Value;
 	cursor.c.Save();
 	Avx remaining = cursor.c.CreateFragment();
@@ -571,7 +571,7 @@ protected virtual Miberia.T12Data.Sql.Ast.TdSchemaWith SchemaWith(in Avx s)
 	cursor.c.Commit();
 	if (cursor.c.MoveNext()) {
 
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if (cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	ci = cursor.c.Value;
 	cursor.c.SyncParent();
 	return CreateSchemaWith(ce, cf, cg, ch, ci);
@@ -632,7 +632,7 @@ protected virtual System.Nullable<bool> SchemaPropertyList(in Avx s, out System.
 	// the snapshot is {2, 1}, and trimming restores those lengths.
 	cg = new System.Collections.Generic.List<int> { ((prop == null) ? (0) : (prop.Count)), ((commas == null) ? (0) : (commas.Count)) };
 
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COMMA, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); break; } else { MλMatched(cursor.c.Value);
+	if (cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COMMA, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); break; } else { MλMatched(cursor.c.Value);
 	MatcherOps.AddBinding<Token, Token>(ref commas, cursor.c.Value);
 	cursor.c.Save();
 	remaining = cursor.c.CreateFragment();

@@ -534,7 +534,7 @@ namespace Miberia.T12Data.Sql.Parser
             c.SyncParent();
             // Order matters: the condition form is tried first, because its leading name could
             // otherwise be taken by the general declaration item list.
-            return CreateDeclareStatement(declare, (SqlDeclareStatementBody)handleri);
+            return CreateDeclareStatement(declare, handleri);
         label_1: ;
             //---Start of choice[1]
             var list = default(SqlDeclareStatementBody);
@@ -828,7 +828,7 @@ namespace Miberia.T12Data.Sql.Parser
         /*---End of choice---*/
         label_2: ;
             c.SyncParent();
-            return CreateLocalVariableAssignExpression(assigni, (ISqlVariableValue)number);
+            return CreateLocalVariableAssignExpression(assigni, number);
         label_3: ;
             return null;
         }

@@ -267,7 +267,7 @@ public partial class TdParser : global::Miberia.AnsiSql.Parser.SqlParser
             // first hit jumps to the shared success path.
             if ((λ1 & 1) == 0)
             {
-                λ1 |= (uint) 1;
+                λ1 |= 1;
                 var λ4 = λ0.c.Value != null && λ0.c.Value.MλMatch<MλRObjectType>(Tokens._DUAL, this, default);
                 if (λ4)
                 {
@@ -279,7 +279,7 @@ public partial class TdParser : global::Miberia.AnsiSql.Parser.SqlParser
 
             if ((λ1 & 2) == 0)
             {
-                λ1 |= (uint) 2;
+                λ1 |= 2;
                 var λ5 = λ0.c.Value != null && λ0.c.Value.MλMatch<MλRObjectType>(AnsiTokens._LOCAL, this, default);
                 if (λ5)
                 {
@@ -389,7 +389,7 @@ public partial class TdParser : global::Miberia.AnsiSql.Parser.SqlParser
             {
                 // End of input right after OVERRIDE marks the NOT option as already used up, so
                 // the later failure does not retry.
-                λ1 |= (uint) 1;
+                λ1 |= 1;
             }
             else
             {
@@ -440,7 +440,7 @@ public partial class TdParser : global::Miberia.AnsiSql.Parser.SqlParser
             if ((λ1 & 1) == 0)
             {
                 λ0.c.Restore();
-                λ1 |= (uint) 1;
+                λ1 |= 1;
                 _Not_1 = _Not;
                 goto λ8;
             }
@@ -505,7 +505,7 @@ public partial class TdParser : global::Miberia.AnsiSql.Parser.SqlParser
             {
                 // With no token after the expression, BYTES is marked as settled and parsing moves
                 // on to the optional skew, which then finds no input.
-                λ1 |= (uint) 2;
+                λ1 |= 2;
             }
             else
             {
@@ -550,7 +550,7 @@ public partial class TdParser : global::Miberia.AnsiSql.Parser.SqlParser
             if ((λ1 & 1) == 0)
             {
                 λ0.c.Restore();
-                λ1 |= (uint) 1;
+                λ1 |= 1;
                 _StorageOption_1 = _StorageOption;
                 goto λ12;
             }
@@ -563,7 +563,7 @@ public partial class TdParser : global::Miberia.AnsiSql.Parser.SqlParser
             if ((λ1 & 2) == 0)
             {
                 λ0.c.Restore();
-                λ1 |= (uint) 2;
+                λ1 |= 2;
                 _BYTES_1 = _BYTES;
                 goto λ8;
             }
@@ -640,7 +640,7 @@ public partial class TdParser : global::Miberia.AnsiSql.Parser.SqlParser
                 // End of input right after the expression still succeeds, without PERCENT.
                 if (!λ0.c.MoveNext())
                 {
-                    λ1 |= (uint) 1;
+                    λ1 |= 1;
                     goto λ9;
                 }
                 λ1 &= ~(uint) 1;
@@ -664,7 +664,7 @@ public partial class TdParser : global::Miberia.AnsiSql.Parser.SqlParser
             if ((λ1 & 1) == 0)
             {
                 λ0.c.Restore();
-                λ1 |= (uint) 1;
+                λ1 |= 1;
                 _PERCENT_1 = _PERCENT;
                 goto λ9;
             }

@@ -20,7 +20,7 @@ namespace Miberia.T12Data.Sql.Parser
             // One bit per optional part records that the part has already been tried in its
             // "absent" form. 16 is DENIALS, 8 is WITH TEXT, 4 is the constraint, 2 is users and 1
             // is objects. A set bit stops a second retry, so backtracking ends.
-            uint ram_Local_Depth_Flag_Local_Var = (uint)0x0;
+            uint ram_Local_Depth_Flag_Local_Var = 0x0;
             // Root position taken after allocation. Every full failure resets to it, so a failed
             // parse consumes no tokens.
             int luo__Rollback__Local = 0;
@@ -109,10 +109,10 @@ namespace Miberia.T12Data.Sql.Parser
             {
                 // End of input where DENIALS could start counts as DENIALS absent. The bit is set
                 // so no retry is attempted later.
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 16U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 16U;
                 goto MλNEXT_OPT_00171_0_Local;
             }
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFEF);
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFEF;
             // Keeps the value DENIALS held before this attempt. The retry writes it back, so a
             // failed match leaves no stale token.
             i4_comma__OPT_00171__Local = i3_denials__OPT_00171__Local;
@@ -136,10 +136,10 @@ namespace Miberia.T12Data.Sql.Parser
             stream.c.Save();
             if (!stream.c.MoveNext())
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 8U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 8U;
                 goto MλNEXT_OPT_00172_0_Local;
             }
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFF7);
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFF7;
             // Snapshot of both tokens. The retry restores text and with from it, so a half-matched
             // WITH leaves no token set.
             ram_Local_Bkp_Local = new bq<Token, Token>(i6_text__OPT_00172__Local, i5_with__OPT_00172__Local);
@@ -212,7 +212,7 @@ namespace Miberia.T12Data.Sql.Parser
             stream.c.Save();
             // Clears the constraint bit so this checkpoint gets a fresh retry each time the path
             // is re-entered after an earlier optional was dropped.
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFB);
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFB;
             r2_ForConstraint__OPT_00173__Local3 = r2_ForConstraint__OPT_00173__Local2;
 
             stream.c.Save();
@@ -231,7 +231,7 @@ namespace Miberia.T12Data.Sql.Parser
             r2_ForConstraint__OPT_00173__Local2 = r2_ForConstraint__OPT_00173__Local;
         MλNEXT_OPT_00173_0_Local:;
             stream.c.Save();
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFD);
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFD;
             r3_ByUsers__OPT_00174__Local3 = r3_ByUsers__OPT_00174__Local2;
 
             stream.c.Save();
@@ -248,7 +248,7 @@ namespace Miberia.T12Data.Sql.Parser
             r3_ByUsers__OPT_00174__Local2 = r3_ByUsers__OPT_00174__Local;
         MλNEXT_OPT_00174_0_Local:;
             stream.c.Save();
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFE);
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFE;
             r4_OnLogAccessObjects__RPT_00176__Local3 = r4_OnLogAccessObjects__RPT_00176__Local2;
 
             stream.c.Save();
@@ -270,9 +270,9 @@ namespace Miberia.T12Data.Sql.Parser
         // and resumes without its part, or rolls back the checkpoint and falls through to the step
         // for the part before it.
         MλNEXT_0_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000001U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000001U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 1U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 1U;
                 stream.c.Restore();
                 r4_OnLogAccessObjects__RPT_00176__Local2 = r4_OnLogAccessObjects__RPT_00176__Local3;
 
@@ -280,9 +280,9 @@ namespace Miberia.T12Data.Sql.Parser
             }
             stream.c.Rollback();
         MλNEXT_OPT_00174_0_Local_Backup:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000002U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000002U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 2U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 2U;
                 stream.c.Restore();
                 r3_ByUsers__OPT_00174__Local2 = r3_ByUsers__OPT_00174__Local3;
 
@@ -290,9 +290,9 @@ namespace Miberia.T12Data.Sql.Parser
             }
             stream.c.Rollback();
         MλNEXT_OPT_00173_0_Local_Backup:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000004U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000004U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 4U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 4U;
                 stream.c.Restore();
                 r2_ForConstraint__OPT_00173__Local2 = r2_ForConstraint__OPT_00173__Local3;
 
@@ -300,10 +300,10 @@ namespace Miberia.T12Data.Sql.Parser
             }
             stream.c.Rollback();
         MλNEXT_OPT_00172_1_Local_Retry:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000008U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000008U) == 0x0)
             {
                 stream.c.Restore();
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 8U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 8U;
                 // Back to the tokens held before the WITH attempt, so a partial match does not
                 // reach CreateEndLogging.
                 i6_text__OPT_00172__Local = ram_Local_Bkp_Local.text;
@@ -313,10 +313,10 @@ namespace Miberia.T12Data.Sql.Parser
             }
             stream.c.Rollback();
         MλNEXT_OPT_00171_2_Local_Retry:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000010U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000010U) == 0x0)
             {
                 stream.c.Restore();
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 16U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 16U;
                 i3_denials__OPT_00171__Local = i4_comma__OPT_00171__Local;
 
                 goto MλNEXT_OPT_00171_2_Local;

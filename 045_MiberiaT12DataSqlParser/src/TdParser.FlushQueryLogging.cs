@@ -135,7 +135,7 @@ namespace Miberia.T12Data.Sql.Parser
         {
             // Bit n is set once alternative n+1 (after ALL) has been tried. Bits 0 to 15 cover the
             // sixteen alternatives after ALL, and each is tried at most once.
-            uint ram_Local_Depth_Flag_Local_Var = (uint)0x0;
+            uint ram_Local_Depth_Flag_Local_Var = 0x0;
             int luo__Rollback__Local = 0;
             Token r1_all__POS_00661__Local = null;
 
@@ -158,22 +158,22 @@ namespace Miberia.T12Data.Sql.Parser
             stream.c.Save();
             // Clears all sixteen alternative bits, from 0x8000 down to 0x1, so the chain starts
             // fresh.
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFF7FFF);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFBFFF);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFDFFF);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFEFFF);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFF7FF);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFBFF);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFDFF);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFEFF);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFF7F);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFBF);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFDF);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFEF);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFF7);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFB);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFD);
-            ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFE);
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFF7FFF;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFBFFF;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFDFFF;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFEFFF;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFF7FF;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFBFF;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFDFF;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFEFF;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFF7F;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFBF;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFDF;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFEF;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFF7;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFB;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFD;
+            ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var & 0xFFFFFFFE;
             if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._ALL, this, default(RObjectType)))
             {
                 this.MλFailed(stream.c.Value);
@@ -194,9 +194,9 @@ namespace Miberia.T12Data.Sql.Parser
             // on success jump to the shared record point. On a miss each block falls to the next
             // keyword. Because the bit is set before the test, an alternative is never tried
             // twice.
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000001U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000001U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 1U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 1U;
                 // An ALLDBQL token is checked only after ALL has failed. A token that could match
                 // both is recorded as ALL.
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._ALLDBQL, this, default(RObjectType)))
@@ -212,9 +212,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_1_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000002U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000002U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 2U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 2U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._ALLTDWM, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -228,9 +228,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_2_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000004U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000004U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 4U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 4U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._DEFAULT, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -244,9 +244,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_3_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000008U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000008U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 8U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 8U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._EXPLAIN, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -260,9 +260,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_4_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000010U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000010U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 16U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 16U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._LOCK, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -276,9 +276,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_5_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000020U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000020U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 32U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 32U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._OBJECTS, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -292,9 +292,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_6_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000040U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000040U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 64U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 64U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._PARAMINFO, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -308,9 +308,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_7_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000080U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000080U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 128U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 128U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SQL, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -324,9 +324,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_8_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000100U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000100U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 256U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 256U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._STATUSAGE, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -340,9 +340,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_9_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000200U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000200U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 512U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 512U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._STEPINFO, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -356,9 +356,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_10_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000400U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000400U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 1024U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 1024U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._SUMMARY, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -372,9 +372,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_11_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00000800U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00000800U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 2048U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 2048U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._TDWMEVENT, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -388,9 +388,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_12_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00001000U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00001000U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 4096U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 4096U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._TDWMEXCEPTION, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -404,9 +404,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_13_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00002000U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00002000U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 8192U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 8192U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._TDWMHISTORY, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -420,9 +420,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_14_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00004000U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00004000U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 16384U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 16384U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._USECOUNT, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);
@@ -436,9 +436,9 @@ namespace Miberia.T12Data.Sql.Parser
                 goto MλTEP_NOT_0_Local;
             }
         MλNEXT_POS_00661_1_Local_15_Local:;
-            if ((ram_Local_Depth_Flag_Local_Var & (uint)0x00008000U) == (uint)0x0)
+            if ((ram_Local_Depth_Flag_Local_Var & 0x00008000U) == 0x0)
             {
-                ram_Local_Depth_Flag_Local_Var = (uint)((uint)ram_Local_Depth_Flag_Local_Var | 32768U);
+                ram_Local_Depth_Flag_Local_Var = ram_Local_Depth_Flag_Local_Var | 32768U;
                 if (stream.c.Value is null || !stream.c.Value.MλMatch<RObjectType>(Tokens._XMLPLAN, this, default(RObjectType)))
                 {
                     this.MλFailed(stream.c.Value);

@@ -425,7 +425,7 @@ namespace Miberia.T12Data.Sql.Parser
                                     // The single asterisk token is wrapped as a qualified name
                                     // with no qualifier parts, so both alternatives produce the
                                     // same TdHelpColumn shape.
-                                    return CreateHelpColumn(help, columnKeyword, CreateQualifiedNameExpr(asterisks, (IList<Token>)null), helpTable);
+                                    return CreateHelpColumn(help, columnKeyword, CreateQualifiedNameExpr(asterisks, null), helpTable);
                                 }
                                 cursor.c.Rollback();
                             }

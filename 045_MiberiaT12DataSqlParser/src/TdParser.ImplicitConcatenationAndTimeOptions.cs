@@ -16,10 +16,10 @@ namespace Miberia.T12Data.Sql.Parser
             int d = 0;
             int e = 0;
             Zenletia.Matchine.Runtime.Collections.Slice<Zenletia.Parsers.Coco.Token> f = default(Zenletia.Matchine.Runtime.Collections.Slice<Zenletia.Parsers.Coco.Token>);
-            Miberia.AnsiSql.AST.SqlExpr h = (Miberia.AnsiSql.AST.SqlExpr)null;
-            System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr> i = (System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr>)null;
-            Miberia.AnsiSql.AST.SqlUnicodeEscapeSpecifier l = (Miberia.AnsiSql.AST.SqlUnicodeEscapeSpecifier)null;
-            Miberia.AnsiSql.AST.SqlUnicodeEscapeSpecifier m = (Miberia.AnsiSql.AST.SqlUnicodeEscapeSpecifier)null;
+            Miberia.AnsiSql.AST.SqlExpr h = null;
+            System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr> i = null;
+            Miberia.AnsiSql.AST.SqlUnicodeEscapeSpecifier l = null;
+            Miberia.AnsiSql.AST.SqlUnicodeEscapeSpecifier m = null;
             int n = 0;
             Miberia.T12Data.Sql.Ast.TdCharacterStringLiteral o = default(Miberia.T12Data.Sql.Ast.TdCharacterStringLiteral);
             Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> p = default(Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>);
@@ -42,7 +42,7 @@ namespace Miberia.T12Data.Sql.Parser
                     p = b.c.CreateFragment();
                     // A fresh fragment is created on every pass, so each element starts at the
                     // current cursor position.
-                    h = ((Miberia.AnsiSql.AST.SqlExpr)ab.ImplicitConcatenationElement(in p));
+                    h = ab.ImplicitConcatenationElement(in p);
                     if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(h))
                     {
                         b.c.Rollback();
@@ -72,12 +72,12 @@ namespace Miberia.T12Data.Sql.Parser
                         o = i[0] as Miberia.T12Data.Sql.Ast.TdCharacterStringLiteral;
                         // Only the first element decides the Unicode form. Later elements may be
                         // hexadecimal byte literals or other string literals.
-                        if ((((Miberia.T12Data.Sql.Ast.TdCharacterStringLiteral)null) != o))
+                        if ((null != o))
                         {
                             // The Unicode form needs a U& prefix on the first literal's text.
                             // Without the prefix, the escape clause is never tried and the plain
                             // form is used.
-                            if (((Miberia.AnsiSql.AST.SqlLiteralExpr)o).Literal.Text.StartsWith(@"U&"))
+                            if (o.Literal.Text.StartsWith(@"U&"))
                             {
                                 b.c.Save();
                                 Miberia.T12Data.Sql.Parser.TdParser ak = this;
@@ -85,7 +85,7 @@ namespace Miberia.T12Data.Sql.Parser
                                 // An escape specifier is only taken after at least two elements
                                 // and a U& first literal. If it is absent, the whole attempt is
                                 // reset and parsing falls through to the plain form.
-                                l = ((Miberia.AnsiSql.AST.SqlUnicodeEscapeSpecifier)ak.UnicodeEscapeSpecifier(ref p));
+                                l = ak.UnicodeEscapeSpecifier(ref p);
                                 if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(l))
                                 {
                                     b.c.Rollback();
@@ -113,8 +113,8 @@ namespace Miberia.T12Data.Sql.Parser
             return this.CreateUnicodeConcatenation(i, m);
         Option2:
             Zenletia.Matchine.Runtime.Collections.Slice<Zenletia.Parsers.Coco.Token> q = default(Zenletia.Matchine.Runtime.Collections.Slice<Zenletia.Parsers.Coco.Token>);
-            Miberia.AnsiSql.AST.SqlExpr r = (Miberia.AnsiSql.AST.SqlExpr)null;
-            System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr> t = (System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr>)null;
+            Miberia.AnsiSql.AST.SqlExpr r = null;
+            System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr> t = null;
             int u = 0;
             if (s.MλAlloc(ref b))
             {
@@ -129,7 +129,7 @@ namespace Miberia.T12Data.Sql.Parser
                     b.c.Save();
                     Miberia.T12Data.Sql.Parser.TdParser als = this;
                     p = b.c.CreateFragment();
-                    r = ((Miberia.AnsiSql.AST.SqlExpr)als.ImplicitConcatenationElement(in p));
+                    r = als.ImplicitConcatenationElement(in p);
                     if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(r))
                     {
                         b.c.Rollback();
@@ -159,7 +159,7 @@ namespace Miberia.T12Data.Sql.Parser
             b.c.SyncParent();
             return this.CreateImplicitConcatenation(t);
         __ConcRes1:
-            return (Miberia.T12Data.Sql.Ast.TdImplicitConcatenation)null;
+            return null;
         }
         /// <summary>
         /// Ordered choice: a hexadecimal byte literal is tried before a character string literal,
@@ -169,15 +169,15 @@ namespace Miberia.T12Data.Sql.Parser
         {
             Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> b = default(Zenletia.Matchine.Runtime.CursorForFragment <Zenletia.Parsers.Coco.Token>);
             int c = 0;
-            Miberia.AnsiSql.AST.SqlExpr d = (Miberia.AnsiSql.AST.SqlExpr)null;
-            Miberia.AnsiSql.AST.SqlExpr e = (Miberia.AnsiSql.AST.SqlExpr)null;
+            Miberia.AnsiSql.AST.SqlExpr d = null;
+            Miberia.AnsiSql.AST.SqlExpr e = null;
             Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f = default(Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>);
             if (s.MλAlloc(ref b))
             {
                 c = b.c.RootIndex;
                 b.c.Save();
                 f = b.c.CreateFragment();
-                d = ((Miberia.AnsiSql.AST.SqlExpr)HexadecimalByteLiteral(in f));
+                d = HexadecimalByteLiteral(in f);
                 if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(d))
                 {
                     b.c.Rollback();
@@ -197,8 +197,8 @@ namespace Miberia.T12Data.Sql.Parser
             b.c.SyncParent();
             return e;
         Option3:
-            Miberia.AnsiSql.AST.SqlExpr h = (Miberia.AnsiSql.AST.SqlExpr)null;
-            Miberia.AnsiSql.AST.SqlExpr i = (Miberia.AnsiSql.AST.SqlExpr)null;
+            Miberia.AnsiSql.AST.SqlExpr h = null;
+            Miberia.AnsiSql.AST.SqlExpr i = null;
             if (s.MλAlloc(ref b))
             {
                 c = b.c.RootIndex;
@@ -207,7 +207,7 @@ namespace Miberia.T12Data.Sql.Parser
                 f = b.c.CreateFragment();
                 // The false argument is passed through to CharacterStringLiteral unchanged; its
                 // meaning is defined there.
-                h = ((Miberia.AnsiSql.AST.SqlExpr)ai.CharacterStringLiteral(in f, false));
+                h = ai.CharacterStringLiteral(in f, false);
                 if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(h))
                 {
                     b.c.Rollback();
@@ -228,7 +228,7 @@ namespace Miberia.T12Data.Sql.Parser
             return i;
         Option7:
         __ConcRes2:
-            return (Miberia.AnsiSql.AST.SqlExpr)null;
+            return null;
         }
         /// <summary>
         /// Parses an optional constraint name, then an optional time qualifier, then a required
@@ -241,14 +241,14 @@ namespace Miberia.T12Data.Sql.Parser
             Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> b = default(Zenletia.Matchine.Runtime.CursorForFragment <Zenletia.Parsers.Coco.Token>);
             System.UInt32 c = 0;
             int d = 0;
-            Miberia.AnsiSql.AST.SqlConstraintNameDefinition e = (Miberia.AnsiSql.AST.SqlConstraintNameDefinition)null;
-            Miberia.AnsiSql.AST.SqlConstraintNameDefinition f = (Miberia.AnsiSql.AST.SqlConstraintNameDefinition)null;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionExpression h = (Miberia.T12Data.Sql.Ast.TdTimeOptionExpression)null;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionExpression i = (Miberia.T12Data.Sql.Ast.TdTimeOptionExpression)null;
-            Miberia.AnsiSql.AST.SqlTableConstraint l = (Miberia.AnsiSql.AST.SqlTableConstraint)null;
-            Miberia.AnsiSql.AST.SqlTableConstraint m = (Miberia.AnsiSql.AST.SqlTableConstraint)null;
-            Miberia.AnsiSql.AST.ISqlConstraintCharacteristics n = (Miberia.AnsiSql.AST.ISqlConstraintCharacteristics)null;
-            System.Collections.Generic.IList<Miberia.AnsiSql.AST.ISqlConstraintCharacteristics> o = (System.Collections.Generic.IList<Miberia.AnsiSql.AST.ISqlConstraintCharacteristics>)null;
+            Miberia.AnsiSql.AST.SqlConstraintNameDefinition e = null;
+            Miberia.AnsiSql.AST.SqlConstraintNameDefinition f = null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionExpression h = null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionExpression i = null;
+            Miberia.AnsiSql.AST.SqlTableConstraint l = null;
+            Miberia.AnsiSql.AST.SqlTableConstraint m = null;
+            Miberia.AnsiSql.AST.ISqlConstraintCharacteristics n = null;
+            System.Collections.Generic.IList<Miberia.AnsiSql.AST.ISqlConstraintCharacteristics> o = null;
             int p = 0;
             // q and r keep the values from before the attempt. When an optional part is backed
             // out, the binding is restored from them.
@@ -264,7 +264,7 @@ namespace Miberia.T12Data.Sql.Parser
             b.c.Save();
             Miberia.T12Data.Sql.Parser.TdParser u = this;
             Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> t = b.c.CreateFragment();
-            e = ((Miberia.AnsiSql.AST.SqlConstraintNameDefinition)u.ConstraintNameDefinition(ref t));
+            e = u.ConstraintNameDefinition(ref t);
             if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(e))
             {
                 b.c.Rollback();
@@ -282,7 +282,7 @@ namespace Miberia.T12Data.Sql.Parser
             b.c.Save();
             Miberia.T12Data.Sql.Parser.TdParser v = this;
             t = b.c.CreateFragment();
-            h = ((Miberia.T12Data.Sql.Ast.TdTimeOptionExpression)v.TimeOptionExpression(in t));
+            h = v.TimeOptionExpression(in t);
             if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(h))
             {
                 b.c.Rollback();
@@ -297,7 +297,7 @@ namespace Miberia.T12Data.Sql.Parser
             b.c.Save();
             Miberia.T12Data.Sql.Parser.TdParser ac = this;
             t = b.c.CreateFragment();
-            l = ((Miberia.AnsiSql.AST.SqlTableConstraint)ac.TableConstraint(ref t));
+            l = ac.TableConstraint(ref t);
             if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(l))
             {
                 b.c.Rollback();
@@ -318,7 +318,7 @@ namespace Miberia.T12Data.Sql.Parser
             t = b.c.CreateFragment();
             // Only one characteristics element is parsed here; o will hold at most that single
             // binding.
-            n = ((Miberia.AnsiSql.AST.ISqlConstraintCharacteristics)al.ConstraintCharacteristics(ref t));
+            n = al.ConstraintCharacteristics(ref t);
             if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(n))
             {
                 b.c.Rollback();
@@ -369,7 +369,7 @@ namespace Miberia.T12Data.Sql.Parser
             b.c.SyncParent();
             // With no time qualifier, a plain constraint definition node is built. Otherwise the
             // temporal variant carries the qualifier.
-            if (((Miberia.T12Data.Sql.Ast.TdTimeOptionExpression)null) == i)
+            if (null == i)
             {
                 return this.CreateTableConstraintDefinition(f, m, o);
             }
@@ -378,7 +378,7 @@ namespace Miberia.T12Data.Sql.Parser
                 return this.CreateTemporalTableConstraintDefinition(f, i, m, o);
             }
         Option5:
-            return (Miberia.AnsiSql.AST.SqlTableConstraintDefinition)null;
+            return null;
         }
         /// <summary>
         /// The first alternative is one qualifier, optionally followed by AND and a second
@@ -390,12 +390,12 @@ namespace Miberia.T12Data.Sql.Parser
             Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> b = default(Zenletia.Matchine.Runtime.CursorForFragment <Zenletia.Parsers.Coco.Token>);
             System.UInt32 c = 0;
             int d = 0;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier e = (Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier)null;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier f = (Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier)null;
-            Zenletia.Parsers.Coco.Token h = (Zenletia.Parsers.Coco.Token)null;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier i = (Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier)null;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier l = (Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier)null;
-            br<Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier, Zenletia.Parsers.Coco.Token> m = (br<Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier, Zenletia.Parsers.Coco.Token>)null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier e = null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier f = null;
+            Zenletia.Parsers.Coco.Token h = null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier i = null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier l = null;
+            br<Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier, Zenletia.Parsers.Coco.Token> m = null;
             Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> n = default(Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>);
             if (s.MλAlloc(ref b))
             {
@@ -403,7 +403,7 @@ namespace Miberia.T12Data.Sql.Parser
                 b.c.Save();
                 Miberia.T12Data.Sql.Parser.TdParser r = this;
                 n = b.c.CreateFragment();
-                e = ((Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier)r.TimeOptionQualifier(in n));
+                e = r.TimeOptionQualifier(in n);
                 if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(e))
                 {
                     b.c.Rollback();
@@ -422,7 +422,7 @@ namespace Miberia.T12Data.Sql.Parser
                 // it when the AND tail fails.
                 m = new br<Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier, Zenletia.Parsers.Coco.Token>(l, h);
             Terminal2:
-                if (((Zenletia.Parsers.Coco.Token)null) == b.c.Value)
+                if (null == b.c.Value)
                 {
                     _ = Miberia.AnsiSql.Parser.Tokens._AND;
                     if (!(false))
@@ -444,7 +444,7 @@ namespace Miberia.T12Data.Sql.Parser
                 b.c.Save();
                 Miberia.T12Data.Sql.Parser.TdParser af = this;
                 n = b.c.CreateFragment();
-                i = ((Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier)af.TimeOptionQualifier(in n));
+                i = af.TimeOptionQualifier(in n);
                 if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(i))
                 {
                     b.c.Rollback();
@@ -473,17 +473,17 @@ namespace Miberia.T12Data.Sql.Parser
         Option2:
             b.c.SyncParent();
             // f is always set here. h and l are null unless an AND tail was fully matched.
-            return this.CreateTimeOptionExpression(f, h, l, (Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf)null);
+            return this.CreateTimeOptionExpression(f, h, l, null);
         Option3:
-            Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf o = (Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf)null;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf p = (Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf)null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf o = null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf p = null;
             if (s.MλAlloc(ref b))
             {
                 d = b.c.RootIndex;
                 b.c.Save();
                 Miberia.T12Data.Sql.Parser.TdParser aq = this;
                 n = b.c.CreateFragment();
-                o = ((Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf)aq.TimeOptionAsOf(in n));
+                o = aq.TimeOptionAsOf(in n);
                 if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(o))
                 {
                     b.c.Rollback();
@@ -505,7 +505,7 @@ namespace Miberia.T12Data.Sql.Parser
             return this.CreateTimeOptionExpression(null,null,null, p);
         Option6:
         __ConcRes3:
-            return (Miberia.T12Data.Sql.Ast.TdTimeOptionExpression)null;
+            return null;
         }
         /// <summary>
         /// Transaction time is tried before valid time. Input that both rules accept is therefore
@@ -515,8 +515,8 @@ namespace Miberia.T12Data.Sql.Parser
         {
             Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> b = default(Zenletia.Matchine.Runtime.CursorForFragment <Zenletia.Parsers.Coco.Token>);
             int c = 0;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionTransactionTime d = (Miberia.T12Data.Sql.Ast.TdTimeOptionTransactionTime)null;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionTransactionTime e = (Miberia.T12Data.Sql.Ast.TdTimeOptionTransactionTime)null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionTransactionTime d = null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionTransactionTime e = null;
             Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f = default(Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>);
             if (s.MλAlloc(ref b))
             {
@@ -524,7 +524,7 @@ namespace Miberia.T12Data.Sql.Parser
                 b.c.Save();
                 Miberia.T12Data.Sql.Parser.TdParser l = this;
                 f = b.c.CreateFragment();
-                d = ((Miberia.T12Data.Sql.Ast.TdTimeOptionTransactionTime)l.TimeOptionTransactionTime(in f));
+                d = l.TimeOptionTransactionTime(in f);
                 if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(d))
                 {
                     b.c.Rollback();
@@ -544,15 +544,15 @@ namespace Miberia.T12Data.Sql.Parser
             b.c.SyncParent();
             return e;
         Option3:
-            Miberia.T12Data.Sql.Ast.TdTimeOptionValidTime h = (Miberia.T12Data.Sql.Ast.TdTimeOptionValidTime)null;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionValidTime i = (Miberia.T12Data.Sql.Ast.TdTimeOptionValidTime)null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionValidTime h = null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionValidTime i = null;
             if (s.MλAlloc(ref b))
             {
                 c = b.c.RootIndex;
                 b.c.Save();
                 Miberia.T12Data.Sql.Parser.TdParser m = this;
                 f = b.c.CreateFragment();
-                h = ((Miberia.T12Data.Sql.Ast.TdTimeOptionValidTime)m.TimeOptionValidTime(in f));
+                h = m.TimeOptionValidTime(in f);
                 if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(h))
                 {
                     b.c.Rollback();
@@ -573,7 +573,7 @@ namespace Miberia.T12Data.Sql.Parser
             return i;
         Option7:
         __ConcRes4:
-            return (Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier)null;
+            return null;
         }
         /// <summary>
         /// Shape: an optional CURRENT, SEQUENCED or NONSEQUENCED token, then TRANSACTIONTIME, then
@@ -584,10 +584,10 @@ namespace Miberia.T12Data.Sql.Parser
             Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> b = default(Zenletia.Matchine.Runtime.CursorForFragment <Zenletia.Parsers.Coco.Token>);
             System.UInt32 c = 0;
             int d = 0;
-            Zenletia.Parsers.Coco.Token e = (Zenletia.Parsers.Coco.Token)null;
-            Zenletia.Parsers.Coco.Token f = (Zenletia.Parsers.Coco.Token)null;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf h = (Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf)null;
-            Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf i = (Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf)null;
+            Zenletia.Parsers.Coco.Token e = null;
+            Zenletia.Parsers.Coco.Token f = null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf h = null;
+            Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf i = null;
             Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf l = i;
             Zenletia.Parsers.Coco.Token m = e;
             if (!(s.MλAlloc(ref b)))
@@ -609,7 +609,7 @@ namespace Miberia.T12Data.Sql.Parser
             c = (c & 4294967291);
             c = (c & 4294967293);
         Terminal12:
-            if (((Zenletia.Parsers.Coco.Token)null) == b.c.Value)
+            if (null == b.c.Value)
             {
                 _ = Miberia.AnsiSql.Parser.Tokens._CURRENT;
                 if (!(false))
@@ -635,7 +635,7 @@ namespace Miberia.T12Data.Sql.Parser
             if (!(b.c.MoveNext()))
         goto Option10;
         Terminal15:
-            if (((Zenletia.Parsers.Coco.Token)null) == b.c.Value)
+            if (null == b.c.Value)
             {
                 _ = Miberia.T12Data.Sql.Parser.Tokens._TRANSACTIONTIME;
                 if (!(false))
@@ -660,7 +660,7 @@ namespace Miberia.T12Data.Sql.Parser
             b.c.Save();
             Miberia.T12Data.Sql.Parser.TdParser al = this;
             Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> o = b.c.CreateFragment();
-            h = ((Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf)al.TimeOptionAsOf(in o));
+            h = al.TimeOptionAsOf(in o);
             if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(h))
             {
                 b.c.Rollback();
@@ -694,7 +694,7 @@ namespace Miberia.T12Data.Sql.Parser
             if ((c & 2) == 0)
             {
                 c = (c | 2);
-                if (((Zenletia.Parsers.Coco.Token)null) == b.c.Value)
+                if (null == b.c.Value)
                 {
                     _ = Miberia.T12Data.Sql.Parser.Tokens._SEQUENCED;
                     if (!(false))
@@ -718,7 +718,7 @@ namespace Miberia.T12Data.Sql.Parser
             if ((c & 4) == 0)
             {
                 c = (c | 4);
-                if (((Zenletia.Parsers.Coco.Token)null) == b.c.Value)
+                if (null == b.c.Value)
                 {
                     _ = Miberia.T12Data.Sql.Parser.Tokens._NONSEQUENCED;
                     if (!(false))
@@ -757,7 +757,7 @@ namespace Miberia.T12Data.Sql.Parser
             // e is null when no prefix was used, and i is null when there was no AS OF clause.
             return this.CreateTimeOptionTransactionTime(e, f, i);
         Option12:
-            return (Miberia.T12Data.Sql.Ast.TdTimeOptionTransactionTime)null;
+            return null;
         }
     }
 }

@@ -491,7 +491,7 @@ namespace Miberia.T12Data.Sql.Parser
 				__c.c.Commit();
 				__c.c.SyncParent();
 				// No dispatch clause is parsed in this dialect, so null is always passed.
-				return CreateCreateFunctionDefinition(st, name, paramList, retClause, _rtChars_List0, (SqlDispatchClause)null, routineBodyWithRecovery);
+				return CreateCreateFunctionDefinition(st, name, paramList, retClause, _rtChars_List0, null, routineBodyWithRecovery);
 			}
 			__c.c.Reset(__markerName);
 			return null;

@@ -484,7 +484,7 @@ public partial class TdParser {
                 fl.c.SyncParent();
                 // The nested query node gets no order, limit or similar parts here, only the
                 // parentheses and the query body.
-                return CreateOnOptionQuery((SqlNestedQuery)CreateNestedQuery(lparToken, (ISqlQuery)query, null, null, null, rparToken));
+                return CreateOnOptionQuery((SqlNestedQuery)CreateNestedQuery(lparToken, query, null, null, null, rparToken));
             }
         }
         fl.c.Reset(ri);

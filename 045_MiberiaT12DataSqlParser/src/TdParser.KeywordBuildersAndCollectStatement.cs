@@ -339,7 +339,7 @@ in Fragment<Zenletia.Parsers.Coco.Token> s)
             {
                 // The prior value is kept so that the pass without SUMMARY can restore it.
                 previousSummaryToken = summaryToken;
-                if ((object)cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Tokens._SUMMARY, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
+                if (cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Tokens._SUMMARY, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
                     MλMatched(cursorForFragment.c.Value);
                     summaryToken = cursorForFragment.c.Value;
@@ -425,7 +425,7 @@ in Fragment<Zenletia.Parsers.Coco.Token> s)
                                     {
                                         // ON is required in this form. Any other token falls
                                         // through to the next USING alternative.
-                                        if ((object)cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ON, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
+                                        if (cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ON, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                                         {
                                             MλMatched(cursorForFragment.c.Value);
                                             onToken = cursorForFragment.c.Value;
@@ -612,7 +612,7 @@ in Fragment<Zenletia.Parsers.Coco.Token> s)
             else
             {
                 previousSummaryToken = summaryToken;
-                if ((object)cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Tokens._SUMMARY, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
+                if (cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Tokens._SUMMARY, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
                     MλMatched(cursorForFragment.c.Value);
                     summaryToken = cursorForFragment.c.Value;
@@ -679,7 +679,7 @@ in Fragment<Zenletia.Parsers.Coco.Token> s)
                                 else
                                 {
                                     previousOnToken = onToken;
-                                    if ((object)cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ON, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
+                                    if (cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ON, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                                     {
                                         MλMatched(cursorForFragment.c.Value);
                                         onToken = cursorForFragment.c.Value;
@@ -711,7 +711,7 @@ in Fragment<Zenletia.Parsers.Coco.Token> s)
                                         else
                                         {
                                             previousTemporaryToken = temporaryToken;
-                                            if ((object)cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._TEMPORARY, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
+                                            if (cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._TEMPORARY, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                                             {
                                                 MλMatched(cursorForFragment.c.Value);
                                                 temporaryToken = cursorForFragment.c.Value;
@@ -802,7 +802,7 @@ in Fragment<Zenletia.Parsers.Coco.Token> s)
                                                 // The cursor still points at the token that failed
                                                 // to match TEMPORARY, so the same token is tested
                                                 // for VOLATILE.
-                                                if ((object)cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._VOLATILE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
+                                                if (cursorForFragment.c.Value != null && cursorForFragment.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._VOLATILE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                                                 {
                                                     MλMatched(cursorForFragment.c.Value);
                                                     temporaryToken = cursorForFragment.c.Value;

@@ -59,8 +59,8 @@ namespace Miberia.T12Data.Sql.Parser
 					ruleFragment.c.Reset(intial_index);
 					return null;
 				}
-				bool matched = (object)ruleFragment.c.Value != null
-					&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._INSERT, (BaseParser)this, default(AnyMatch));
+				bool matched = ruleFragment.c.Value != null
+					&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._INSERT, this, default(AnyMatch));
 				if (!matched)
 				{
 					this.MλFailed(ruleFragment.c.Value);
@@ -163,8 +163,8 @@ namespace Miberia.T12Data.Sql.Parser
 				{
 					fail_label &= 4294967294u;
 					local2_synt = values;
-					matched = (object)ruleFragment.c.Value != null
-						&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._VALUES, (BaseParser)this, default(AnyMatch));
+					matched = ruleFragment.c.Value != null
+						&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._VALUES, this, default(AnyMatch));
 					if (!matched)
 					{
 						this.MλFailed(ruleFragment.c.Value);
@@ -181,8 +181,8 @@ namespace Miberia.T12Data.Sql.Parser
 			{
 				if (parseRest && ruleFragment.c.MoveNext())
 				{
-					matched = (object)ruleFragment.c.Value != null
-						&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._LPAR, (BaseParser)this, default(AnyMatch));
+					matched = ruleFragment.c.Value != null
+						&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._LPAR, this, default(AnyMatch));
 					if (!matched)
 					{
 						this.MλFailed(ruleFragment.c.Value);
@@ -212,8 +212,8 @@ namespace Miberia.T12Data.Sql.Parser
 								ruleFragment.c.Commit();
 								if (ruleFragment.c.MoveNext())
 								{
-									matched = (object)ruleFragment.c.Value != null
-										&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._RPAR, (BaseParser)this, default(AnyMatch));
+									matched = ruleFragment.c.Value != null
+										&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._RPAR, this, default(AnyMatch));
 									if (!matched)
 									{
 										this.MλFailed(ruleFragment.c.Value);
@@ -295,8 +295,8 @@ namespace Miberia.T12Data.Sql.Parser
 				intial_index = ruleFragment.c.RootIndex;
 				if (ruleFragment.c.MoveNext())
 				{
-					bool matched = (object)ruleFragment.c.Value != null
-						&& ruleFragment.c.Value.MλMatch<AnyMatch>(Tokens._PRINT, (BaseParser)this, default(AnyMatch));
+					bool matched = ruleFragment.c.Value != null
+						&& ruleFragment.c.Value.MλMatch<AnyMatch>(Tokens._PRINT, this, default(AnyMatch));
 					if (!matched)
 					{
 						this.MλFailed(ruleFragment.c.Value);
@@ -387,8 +387,8 @@ namespace Miberia.T12Data.Sql.Parser
 				intial_index = ruleFragment.c.RootIndex;
 				if (ruleFragment.c.MoveNext())
 				{
-					bool matched = (object)ruleFragment.c.Value != null
-						&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._UNIQUE, (BaseParser)this, default(AnyMatch));
+					bool matched = ruleFragment.c.Value != null
+						&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._UNIQUE, this, default(AnyMatch));
 					if (!matched)
 					{
 						this.MλFailed(ruleFragment.c.Value);
@@ -423,8 +423,8 @@ namespace Miberia.T12Data.Sql.Parser
 				intial_index = ruleFragment.c.RootIndex;
 				if (ruleFragment.c.MoveNext())
 				{
-					bool matched = (object)ruleFragment.c.Value != null
-						&& ruleFragment.c.Value.MλMatch<AnyMatch>(Tokens._ECHO, (BaseParser)this, default(AnyMatch));
+					bool matched = ruleFragment.c.Value != null
+						&& ruleFragment.c.Value.MλMatch<AnyMatch>(Tokens._ECHO, this, default(AnyMatch));
 					if (!matched)
 					{
 						this.MλFailed(ruleFragment.c.Value);
@@ -445,7 +445,7 @@ namespace Miberia.T12Data.Sql.Parser
 							ruleFragment.c.Sync();
 							ruleFragment.c.Commit();
 							ast.SqlLiteralExpr literal = expression as ast.SqlLiteralExpr;
-							if ((object)literal != null)
+							if (literal != null)
 							{
 								literal_synt = literal;
 								ruleFragment.c.SyncParent();
@@ -488,8 +488,8 @@ namespace Miberia.T12Data.Sql.Parser
 					ruleFragment.c.Reset(intial_index);
 					return null;
 				}
-				bool matched = (object)ruleFragment.c.Value != null
-					&& ruleFragment.c.Value.MλMatch<AnyMatch>(Tokens._ABORT, (BaseParser)this, default(AnyMatch));
+				bool matched = ruleFragment.c.Value != null
+					&& ruleFragment.c.Value.MλMatch<AnyMatch>(Tokens._ABORT, this, default(AnyMatch));
 				if (!matched)
 				{
 					this.MλFailed(ruleFragment.c.Value);
@@ -506,8 +506,8 @@ namespace Miberia.T12Data.Sql.Parser
 					ast.SqlLiteral saved_literal = literal_synt;
 					Token saved_literal_token = literal_token;
 					bool literalParsed = false;
-					matched = (object)ruleFragment.c.Value != null
-						&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._STRINGCON, (BaseParser)this, default(AnyMatch));
+					matched = ruleFragment.c.Value != null
+						&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._STRINGCON, this, default(AnyMatch));
 					if (!matched)
 					{
 						this.MλFailed(ruleFragment.c.Value);
@@ -617,8 +617,8 @@ namespace Miberia.T12Data.Sql.Parser
 					ruleFragment.c.Reset(intial_index);
 					return null;
 				}
-				bool matched = (object)ruleFragment.c.Value != null
-					&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._AND, (BaseParser)this, default(AnyMatch));
+				bool matched = ruleFragment.c.Value != null
+					&& ruleFragment.c.Value.MλMatch<AnyMatch>(SqlTokens._AND, this, default(AnyMatch));
 				if (!matched)
 				{
 					this.MλFailed(ruleFragment.c.Value);
@@ -632,8 +632,8 @@ namespace Miberia.T12Data.Sql.Parser
 					ruleFragment.c.Reset(intial_index);
 					return null;
 				}
-				matched = (object)ruleFragment.c.Value != null
-					&& ruleFragment.c.Value.MλMatch<AnyMatch>(Tokens._CONSUME, (BaseParser)this, default(AnyMatch));
+				matched = ruleFragment.c.Value != null
+					&& ruleFragment.c.Value.MλMatch<AnyMatch>(Tokens._CONSUME, this, default(AnyMatch));
 				if (!matched)
 				{
 					this.MλFailed(ruleFragment.c.Value);
@@ -647,8 +647,8 @@ namespace Miberia.T12Data.Sql.Parser
 					ruleFragment.c.Reset(intial_index);
 					return null;
 				}
-				matched = (object)ruleFragment.c.Value != null
-					&& ruleFragment.c.Value.MλMatch<AnyMatch>(Tokens._TOP, (BaseParser)this, default(AnyMatch));
+				matched = ruleFragment.c.Value != null
+					&& ruleFragment.c.Value.MλMatch<AnyMatch>(Tokens._TOP, this, default(AnyMatch));
 				if (!matched)
 				{
 					this.MλFailed(ruleFragment.c.Value);

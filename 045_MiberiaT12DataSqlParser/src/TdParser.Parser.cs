@@ -27,7 +27,7 @@ namespace Miberia.T12Data.Sql.Parser
                 rootIndex=cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._ADD), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
+                    if (cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._ADD), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
                         MλFailed(cursor.c.Value);
                     else
                     {
@@ -47,7 +47,7 @@ namespace Miberia.T12Data.Sql.Parser
                             cursor.c.Commit();
                             if (cursor.c.MoveNext())
                             {
-                                if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._CONSTRAINT), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
+                                if (cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._CONSTRAINT), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
                                     MλFailed(cursor.c.Value);
                                 else
                                 {
@@ -151,7 +151,7 @@ namespace Miberia.T12Data.Sql.Parser
                 rootIndex=cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._ADD), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
+                    if (cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._ADD), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
                         MλFailed(cursor.c.Value);
                     else
                     {
@@ -188,7 +188,7 @@ namespace Miberia.T12Data.Sql.Parser
                 rootIndex=cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._DROP), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
+                    if (cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._DROP), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
                         MλFailed(cursor.c.Value);
                     else
                     {
@@ -196,7 +196,7 @@ namespace Miberia.T12Data.Sql.Parser
                         dropToken = cursor.c.Value;
                         if (cursor.c.MoveNext())
                         {
-                            if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._NORMALIZE), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
+                            if (cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._NORMALIZE), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
                                 MλFailed(cursor.c.Value);
                             else
                             {
@@ -392,7 +392,7 @@ namespace Miberia.T12Data.Sql.Parser
                 bool headMatched = false;
                 if (cursor.c.MoveNext())
                 {
-                    if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._BEGIN), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
+                    if (cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._BEGIN), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
                         MλFailed(cursor.c.Value);
                     else
                     {
@@ -400,7 +400,7 @@ namespace Miberia.T12Data.Sql.Parser
                         beginToken = cursor.c.Value;
                         if (cursor.c.MoveNext())
                         {
-                            if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._QUERY), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
+                            if (cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((T._QUERY), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
                                 MλFailed(cursor.c.Value);
                             else
                             {
@@ -410,7 +410,7 @@ namespace Miberia.T12Data.Sql.Parser
                                 {
                                     // This token is looked up in Tokens rather than through the T
                                     // alias used elsewhere.
-                                    if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((Tokens._LOGGING), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
+                                    if (cursor.c.Value == null || !cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>((Tokens._LOGGING), this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) 
                                         MλFailed(cursor.c.Value);
                                     else
                                     {

@@ -109,7 +109,7 @@ namespace Miberia.T12Data.Sql.Parser
 				positionStart = bm.c.RootIndex;
 				if (bm.c.MoveNext())
 				{
-					if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._TIMES, (BaseParser)this, default(RObjectType))))
+					if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._TIMES, this, default(RObjectType))))
 					{
 						this.MλFailed(bm.c.Value);
 					}
@@ -119,7 +119,7 @@ namespace Miberia.T12Data.Sql.Parser
 						firstTimes = bm.c.Value;
 						if (bm.c.MoveNext())
 						{
-							if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._TIMES, (BaseParser)this, default(RObjectType))))
+							if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._TIMES, this, default(RObjectType))))
 							{
 								this.MλFailed(bm.c.Value);
 							}
@@ -158,7 +158,7 @@ namespace Miberia.T12Data.Sql.Parser
 					positionStart = bm.c.RootIndex;
 					if (bm.c.MoveNext())
 					{
-						if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._OVER, (BaseParser)this, default(RObjectType))))
+						if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._OVER, this, default(RObjectType))))
 						{
 							this.MλFailed(bm.c.Value);
 						}
@@ -242,7 +242,7 @@ namespace Miberia.T12Data.Sql.Parser
 				positionStart = bm.c.RootIndex;
 				if (bm.c.MoveNext())
 				{
-					if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._LPAR, (BaseParser)this, default(RObjectType))))
+					if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._LPAR, this, default(RObjectType))))
 					{
 						this.MλFailed(bm.c.Value);
 					}
@@ -265,7 +265,7 @@ namespace Miberia.T12Data.Sql.Parser
 							// missing, the Reset below still rewinds to positionStart.
 							if (bm.c.MoveNext())
 							{
-								if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._RPAR, (BaseParser)this, default(RObjectType))))
+								if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._RPAR, this, default(RObjectType))))
 								{
 									this.MλFailed(bm.c.Value);
 								}
@@ -304,7 +304,7 @@ namespace Miberia.T12Data.Sql.Parser
 				positionStart = bm.c.RootIndex;
 				if (bm.c.MoveNext())
 				{
-					if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._LPAR, (BaseParser)this, default(RObjectType))))
+					if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._LPAR, this, default(RObjectType))))
 					{
 						this.MλFailed(bm.c.Value);
 					}
@@ -324,7 +324,7 @@ namespace Miberia.T12Data.Sql.Parser
 							bm.c.Commit();
 							if (bm.c.MoveNext())
 							{
-								if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._RPAR, (BaseParser)this, default(RObjectType))))
+								if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._RPAR, this, default(RObjectType))))
 								{
 									this.MλFailed(bm.c.Value);
 								}
@@ -351,7 +351,7 @@ namespace Miberia.T12Data.Sql.Parser
 				positionStart = bm.c.RootIndex;
 				if (bm.c.MoveNext())
 				{
-					if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._LPAR, (BaseParser)this, default(RObjectType))))
+					if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._LPAR, this, default(RObjectType))))
 					{
 						this.MλFailed(bm.c.Value);
 					}
@@ -371,7 +371,7 @@ namespace Miberia.T12Data.Sql.Parser
 							bm.c.Commit();
 							if (bm.c.MoveNext())
 							{
-								if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._COMMA, (BaseParser)this, default(RObjectType))))
+								if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._COMMA, this, default(RObjectType))))
 								{
 									this.MλFailed(bm.c.Value);
 								}
@@ -395,7 +395,7 @@ namespace Miberia.T12Data.Sql.Parser
 										bm.c.Commit();
 										if (bm.c.MoveNext())
 										{
-											if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._RPAR, (BaseParser)this, default(RObjectType))))
+											if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._RPAR, this, default(RObjectType))))
 											{
 												this.MλFailed(bm.c.Value);
 											}
@@ -428,7 +428,7 @@ namespace Miberia.T12Data.Sql.Parser
 				positionStart = bm.c.RootIndex;
 				if (bm.c.MoveNext())
 				{
-					if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._LPAR, (BaseParser)this, default(RObjectType))))
+					if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._LPAR, this, default(RObjectType))))
 					{
 						this.MλFailed(bm.c.Value);
 					}
@@ -462,7 +462,7 @@ namespace Miberia.T12Data.Sql.Parser
 								// later restores the lists to the last complete attribute.
 								attributeCount = __loopVar1268 == null ? 0 : __loopVar1268.Count;
 								separatorCount = CastExpression_CastArgumentDataAttribute_removeByComma_separator == null ? 0 : CastExpression_CastArgumentDataAttribute_removeByComma_separator.Count;
-								if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._COMMA, (BaseParser)this, default(RObjectType))))
+								if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._COMMA, this, default(RObjectType))))
 								{
 									this.MλFailed(bm.c.Value);
 									break;
@@ -494,7 +494,7 @@ namespace Miberia.T12Data.Sql.Parser
 							bm.c.Rollback();
 							if (bm.c.MoveNext())
 							{
-								if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._COMMA, (BaseParser)this, default(RObjectType))))
+								if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._COMMA, this, default(RObjectType))))
 								{
 									this.MλFailed(bm.c.Value);
 								}
@@ -514,7 +514,7 @@ namespace Miberia.T12Data.Sql.Parser
 										bm.c.Commit();
 										if (bm.c.MoveNext())
 										{
-											if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._RPAR, (BaseParser)this, default(RObjectType))))
+											if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._RPAR, this, default(RObjectType))))
 											{
 												this.MλFailed(bm.c.Value);
 											}
@@ -542,7 +542,7 @@ namespace Miberia.T12Data.Sql.Parser
 				positionStart = bm.c.RootIndex;
 				if (bm.c.MoveNext())
 				{
-					if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._LPAR, (BaseParser)this, default(RObjectType))))
+					if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._LPAR, this, default(RObjectType))))
 					{
 						this.MλFailed(bm.c.Value);
 					}
@@ -562,7 +562,7 @@ namespace Miberia.T12Data.Sql.Parser
 							bm.c.Commit();
 							if (bm.c.MoveNext())
 							{
-								if (!((object)bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._RPAR, (BaseParser)this, default(RObjectType))))
+								if (!(bm.c.Value != null && bm.c.Value.MλMatch<RObjectType>(Patterns._RPAR, this, default(RObjectType))))
 								{
 									this.MλFailed(bm.c.Value);
 								}

@@ -131,7 +131,7 @@ namespace Miberia.T12Data.Sql.Parser
 		/// </summary>
 		protected Miberia.T12Data.Sql.Ast.TdReturnsNameOrList CreateReturnsNameOrList(Token rt, Miberia.AnsiSql.AST.SqlName tn, Miberia.T12Data.Sql.Ast.TdColumnNameDataTypeList cndtl)
 		=>	new Miberia.T12Data.Sql.Ast.TdReturnsNameOrList( ToAtom(rt,Miberia.AnsiSql.AST.Keyword.Returns)
-				, (object)tn != null?(Zenletia.Common.AST.Choice<SqlName,TdColumnNameDataTypeList>) tn:(Zenletia.Common.AST.Choice<SqlName,TdColumnNameDataTypeList>) cndtl
+				, tn != null?(Zenletia.Common.AST.Choice<SqlName,TdColumnNameDataTypeList>) tn:(Zenletia.Common.AST.Choice<SqlName,TdColumnNameDataTypeList>) cndtl
 			)
 		;
 		/// <summary>
@@ -201,7 +201,7 @@ namespace Miberia.T12Data.Sql.Parser
 		/// </summary>
 		protected Miberia.T12Data.Sql.Ast.TdParamFormatAsName CreateParamFormatAsName(Miberia.AnsiSql.AST.SqlDataType type, Miberia.AnsiSql.AST.SqlExpr expr, Token lpar, Miberia.T12Data.Sql.Ast.TdFormatDataTypeAttribute fdta, Token rpar, Miberia.AnsiSql.AST.SqlAsClause asClause)
 		=>	new Miberia.T12Data.Sql.Ast.TdParamFormatAsName(
-				(object)type != null?(Zenletia.Common.AST.Choice<SqlDataType,SqlExpr>) type:(Zenletia.Common.AST.Choice<SqlDataType,SqlExpr>) expr
+                type != null?(Zenletia.Common.AST.Choice<SqlDataType,SqlExpr>) type:(Zenletia.Common.AST.Choice<SqlDataType,SqlExpr>) expr
 				, ToAtom(lpar, Punctuator.Lpar), fdta, ToAtom(rpar, Punctuator.Rpar), asClause
 			)
 		;

@@ -43,7 +43,7 @@ public partial class TdParser : SqlParser
       return null;
     }
     token = cursor.c.Value;
-    if (token is null || !token.MλMatch<RObjectType>(_PARTITION, (BaseParser)this, default(RObjectType)))
+    if (token is null || !token.MλMatch<RObjectType>(_PARTITION, this, default(RObjectType)))
     {
       MλFailed(token);
       cursor.c.Reset(root);
@@ -60,7 +60,7 @@ public partial class TdParser : SqlParser
       return null;
     }
     token = cursor.c.Value;
-    if (token is null || !token.MλMatch<RObjectType>(_BY, (BaseParser)this, default(RObjectType)))
+    if (token is null || !token.MλMatch<RObjectType>(_BY, this, default(RObjectType)))
     {
       MλFailed(token);
       cursor.c.Reset(root);
@@ -84,7 +84,7 @@ public partial class TdParser : SqlParser
     {
       leftParenSettled = false;
       token = cursor.c.Value;
-      tryLevels = token is not null && token.MλMatch<RObjectType>(_LPAR, (BaseParser)this, default(RObjectType));
+      tryLevels = token is not null && token.MλMatch<RObjectType>(_LPAR, this, default(RObjectType));
       if (tryLevels)
       {
         MλMatched(token);
@@ -147,7 +147,7 @@ public partial class TdParser : SqlParser
     if (cursor.c.MoveNext())
     {
       token = cursor.c.Value;
-      if (token is not null && token.MλMatch<RObjectType>(_RPAR, (BaseParser)this, default(RObjectType)))
+      if (token is not null && token.MλMatch<RObjectType>(_RPAR, this, default(RObjectType)))
       {
         MλMatched(token);
         rightParen = token;
@@ -198,7 +198,7 @@ public partial class TdParser : SqlParser
       if (cursor.c.MoveNext())
       {
         var token = cursor.c.Value;
-        if (token is null || !token.MλMatch<RObjectType>(_ADD, (BaseParser)this, default(RObjectType)))
+        if (token is null || !token.MλMatch<RObjectType>(_ADD, this, default(RObjectType)))
         {
           MλFailed(token);
         }
@@ -252,7 +252,7 @@ public partial class TdParser : SqlParser
         return null;
       }
       var token = cursor.c.Value;
-      if (token is null || !token.MλMatch<RObjectType>(_DROP, (BaseParser)this, default(RObjectType)))
+      if (token is null || !token.MλMatch<RObjectType>(_DROP, this, default(RObjectType)))
       {
         MλFailed(token);
         cursor.c.Reset(root);
@@ -412,7 +412,7 @@ public partial class TdParser : SqlParser
       if (cursor.c.MoveNext())
       {
         token = cursor.c.Value;
-        if (token is null || !token.MλMatch<RObjectType>(_WITH, (BaseParser)this, default(RObjectType)))
+        if (token is null || !token.MλMatch<RObjectType>(_WITH, this, default(RObjectType)))
         {
           MλFailed(token);
         }
@@ -423,7 +423,7 @@ public partial class TdParser : SqlParser
           if (cursor.c.MoveNext())
           {
             token = cursor.c.Value;
-            if (token is null || !token.MλMatch<RObjectType>(_INSERT, (BaseParser)this, default(RObjectType)))
+            if (token is null || !token.MλMatch<RObjectType>(_INSERT, this, default(RObjectType)))
             {
               MλFailed(token);
             }
@@ -442,7 +442,7 @@ public partial class TdParser : SqlParser
               else
               {
                 token = cursor.c.Value;
-                if (token is not null && token.MλMatch<RObjectType>(_INTO, (BaseParser)this, default(RObjectType)))
+                if (token is not null && token.MλMatch<RObjectType>(_INTO, this, default(RObjectType)))
                 {
                   MλMatched(token);
                   intoToken = token;
@@ -507,7 +507,7 @@ public partial class TdParser : SqlParser
       if (cursor.c.MoveNext())
       {
         token = cursor.c.Value;
-        if (token is null || !token.MλMatch<RObjectType>(_WITH, (BaseParser)this, default(RObjectType)))
+        if (token is null || !token.MλMatch<RObjectType>(_WITH, this, default(RObjectType)))
         {
           MλFailed(token);
         }
@@ -518,7 +518,7 @@ public partial class TdParser : SqlParser
           if (cursor.c.MoveNext())
           {
             token = cursor.c.Value;
-            if (token is null || !token.MλMatch<RObjectType>(_DELETE, (BaseParser)this, default(RObjectType)))
+            if (token is null || !token.MλMatch<RObjectType>(_DELETE, this, default(RObjectType)))
             {
               MλFailed(token);
             }
@@ -551,7 +551,7 @@ public partial class TdParser : SqlParser
       if (cursor.c.MoveNext())
       {
         var token = cursor.c.Value;
-        if (token is null || !token.MλMatch<RObjectType>(_RANGE, (BaseParser)this, default(RObjectType)))
+        if (token is null || !token.MλMatch<RObjectType>(_RANGE, this, default(RObjectType)))
         {
           MλFailed(token);
         }
@@ -730,7 +730,7 @@ public partial class TdParser : SqlParser
       if (cursor.c.MoveNext())
       {
         var token = cursor.c.Value;
-        if (token is null || !token.MλMatch<RObjectType>(_UNKNOWN, (BaseParser)this, default(RObjectType)))
+        if (token is null || !token.MλMatch<RObjectType>(_UNKNOWN, this, default(RObjectType)))
         {
           MλFailed(token);
         }

@@ -47,8 +47,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
                         __cursor__.c.Save();
                         // If RETURN matched but no expression follows, this alternative fails and
                         // the external-name attempt starts again from the root index.
-                        v_expr = (
-                            Expression(s: __cursor__.c.CreateFragment())) as SqlExpr;
+                        v_expr = 
+                            Expression(s: __cursor__.c.CreateFragment());
                         if (FailOps.MλIsFail(v_expr))
                             __cursor__.c.Rollback();
                         else
@@ -77,8 +77,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
             {
                 __p__ = __cursor__.c.RootIndex;
                 __cursor__.c.Save();
-                v_ext = (
-                    ExternalName(s: __cursor__.c.CreateFragment())) as Miberia.T12Data.Sql.Ast.TdExternalName;
+                v_ext = 
+                    ExternalName(s: __cursor__.c.CreateFragment());
                 if (FailOps.MλIsFail(v_ext))
                     __cursor__.c.Rollback();
                 else
@@ -100,8 +100,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
             {
                 __p__ = __cursor__.c.RootIndex;
                 __cursor__.c.Save();
-                v_body = (
-                    RoutineBody(s: __cursor__.c.CreateFragment())) as SqlRoutineBody;
+                v_body = 
+                    RoutineBody(s: __cursor__.c.CreateFragment());
                 if (FailOps.MλIsFail(v_body))
                     __cursor__.c.Rollback();
                 else
@@ -126,7 +126,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
                 SqlRoutineSpec.Factory);
 
             if (!FailOps.MλIsFail(result))
-                return (result as SqlRoutineSpec);
+                return result;
         }
 
         // Null means no form of routine body could be parsed, even through recovery.
@@ -214,8 +214,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
                         this.MλMatched(__cursor__.c.Value);
                         v_lang = __cursor__.c.Value;
                         __cursor__.c.Save();
-                        v_specific = (
-                            SpecificLanguage(s: __cursor__.c.CreateFragment())) as SqlLanguageName;
+                        v_specific = 
+                            SpecificLanguage(s: __cursor__.c.CreateFragment());
                         if (FailOps.MλIsFail(v_specific))
                             __cursor__.c.Rollback();
                         else
@@ -328,8 +328,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
         {
             __p__ = __cursor__.c.RootIndex;
             __cursor__.c.Save();
-            var v_type = (
-                Type(_s: __cursor__.c.CreateFragment())) as SqlDataType;
+            var v_type = 
+                Type(_s: __cursor__.c.CreateFragment());
             if (FailOps.MλIsFail(v_type))
             {
                 __cursor__.c.Rollback();
@@ -346,8 +346,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
             // behind.
             v_saved = v_atomic;
             __cursor__.c.Save();
-            var v_char = (
-                CharacterSetPhrase(s: __cursor__.c.CreateFragment())) as Miberia.T12Data.Sql.Ast.TdAbstractCharacterDataType;
+            var v_char = 
+                CharacterSetPhrase(s: __cursor__.c.CreateFragment());
             if (FailOps.MλIsFail(v_char))
                 __cursor__.c.Rollback();
             else
@@ -399,8 +399,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
                         this.MλMatched(__cursor__.c.Value);
                         v_at = __cursor__.c.Value;
                         __cursor__.c.Save();
-                        v_expr = (
-                            QualifiedNameExpr(s: __cursor__.c.CreateFragment())) as SqlExpr;
+                        v_expr = 
+                            QualifiedNameExpr(s: __cursor__.c.CreateFragment());
                         if (FailOps.MλIsFail(v_expr))
                             __cursor__.c.Rollback();
                         else
@@ -443,8 +443,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
                         this.MλMatched(__cursor__.c.Value);
                         v_qm = __cursor__.c.Value;
                         __cursor__.c.Save();
-                        v_expr = (
-                            QualifiedNameExpr(s: __cursor__.c.CreateFragment())) as SqlExpr;
+                        v_expr = 
+                            QualifiedNameExpr(s: __cursor__.c.CreateFragment());
                         if (FailOps.MλIsFail(v_expr))
                             __cursor__.c.Rollback();
                         else
@@ -485,8 +485,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
         {
             __p__ = __cursor__.c.RootIndex;
             __cursor__.c.Save();
-            var v_subselect = (
-                ForeignTableSubqueryOrName(s: __cursor__.c.CreateFragment())) as Miberia.T12Data.Sql.Ast.TdForeignTableSubqueryOrName;
+            var v_subselect = 
+                ForeignTableSubqueryOrName(s: __cursor__.c.CreateFragment());
             if (FailOps.MλIsFail(v_subselect))
             {
                 __cursor__.c.Rollback();
@@ -507,8 +507,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
             this.MλMatched(__cursor__.c.Value);
             v_at = __cursor__.c.Value;
             __cursor__.c.Save();
-            var v_selectSource = (
-                QualifiedNameExpr(s: __cursor__.c.CreateFragment())) as SqlExpr;
+            var v_selectSource = 
+                QualifiedNameExpr(s: __cursor__.c.CreateFragment());
             if (FailOps.MλIsFail(v_selectSource))
             {
                 __cursor__.c.Rollback();
@@ -526,8 +526,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
             __mask__ &= uint.MaxValue ^ (1U);
             v_saved = v_as;
             __cursor__.c.Save();
-            var v_clause = (
-                AsClause(s: __cursor__.c.CreateFragment())) as SqlAsClause;
+            var v_clause = 
+                AsClause(s: __cursor__.c.CreateFragment());
             if (FailOps.MλIsFail(v_clause))
                 __cursor__.c.Rollback();
             else
@@ -612,8 +612,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
             {
                 __p__ = __cursor__.c.RootIndex;
                 __cursor__.c.Save();
-                var v_value = (
-                        QualifiedNameExpr(s: __cursor__.c.CreateFragment())) as SqlExpr;
+                var v_value = 
+                        QualifiedNameExpr(s: __cursor__.c.CreateFragment());
                 if (FailOps.MλIsFail(v_value))
                     __cursor__.c.Rollback();
                 else
@@ -641,8 +641,8 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
             {
                 __p__ = __cursor__.c.RootIndex;
                 __cursor__.c.Save();
-                v_subquery = (
-                        ForeignTableSubquery(s: __cursor__.c.CreateFragment())) as Miberia.T12Data.Sql.Ast.TdForeignTableSubquery;
+                v_subquery = 
+                        ForeignTableSubquery(s: __cursor__.c.CreateFragment());
                 if (FailOps.MλIsFail(v_subquery))
                     __cursor__.c.Rollback();
                 else

@@ -39,7 +39,7 @@ namespace Miberia.T12Data.Sql.Parser {
             if (!cursor.c.MoveNext()) {
                 goto reset;
             }
-            if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._DOTKEYWORD, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+            if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._DOTKEYWORD, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                 this .MλFailed(cursor.c.Value);
                 goto reset;
             }
@@ -48,7 +48,7 @@ namespace Miberia.T12Data.Sql.Parser {
             if (!cursor.c.MoveNext()) {
                 goto reset;
             }
-            if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._NOTATION, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+            if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._NOTATION, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                 this .MλFailed(cursor.c.Value);
                 goto reset;
             }
@@ -65,7 +65,7 @@ namespace Miberia.T12Data.Sql.Parser {
             // none is retried. This stops the ON ERROR tail from sending the loop back to the same
             // alternative forever.
             attempts = ((attempts & 4294967291u) & 4294967293u) & 4294967294u;
-            if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._DEFAULT, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+            if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._DEFAULT, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                 this .MλFailed(cursor.c.Value);
                 // A failed DEFAULT has not moved the cursor, so this jumps past the restore.
                 goto alternatives;
@@ -79,7 +79,7 @@ namespace Miberia.T12Data.Sql.Parser {
             // falls through to try the remaining alternatives. Only when all four have failed does
             // the whole rule fail.
             if (cursor.c.MoveNext()) {
-                if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._ON, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._ON, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                     this .MλFailed(cursor.c.Value);
                 }
                 else {
@@ -87,7 +87,7 @@ namespace Miberia.T12Data.Sql.Parser {
                     // The ON token is stored in list; the factory receives it under that name.
                     list = cursor.c.Value;
                     if (cursor.c.MoveNext()) {
-                        if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._ERROR, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                        if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._ERROR, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                             this .MλFailed(cursor.c.Value);
                         }
                         else {
@@ -107,7 +107,7 @@ namespace Miberia.T12Data.Sql.Parser {
             alternatives:
             if ((attempts & 1u) == 0u) {
                 attempts |= 1u;
-                if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._LIST, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._LIST, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                     this .MλFailed(cursor.c.Value);
                 }
                 else {
@@ -117,7 +117,7 @@ namespace Miberia.T12Data.Sql.Parser {
             }
             if ((attempts & 2u) == 0u) {
                 attempts |= 2u;
-                if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._NULL, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._NULL, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                     this .MλFailed(cursor.c.Value);
                 }
                 else {
@@ -127,7 +127,7 @@ namespace Miberia.T12Data.Sql.Parser {
             }
             if ((attempts & 4u) == 0u) {
                 attempts |= 4u;
-                if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._ERROR, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._ERROR, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                     this .MλFailed(cursor.c.Value);
                 }
                 else {
@@ -179,7 +179,7 @@ namespace Miberia.T12Data.Sql.Parser {
             if (!cursor.c.MoveNext()) {
                 goto reset;
             }
-            if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._FOR, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+            if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._FOR, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                 this .MλFailed(cursor.c.Value);
                 goto reset;
             }
@@ -194,7 +194,7 @@ namespace Miberia.T12Data.Sql.Parser {
                 attempts &= 4294967293u;
                 // Keeps the pre-match value so the retry can null out NO again.
                 savedNo = no;
-                if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._NO, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._NO, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                     this .MλFailed(cursor.c.Value);
                     goto no_retry;
                 }
@@ -215,7 +215,7 @@ namespace Miberia.T12Data.Sql.Parser {
                 // this reopens the CONCURRENT retry for the new position.
                 attempts &= 4294967294u;
                 savedConcurrent = concurrent;
-                if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._CONCURRENT, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._CONCURRENT, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                     this .MλFailed(cursor.c.Value);
                     goto concurrent_retry;
                 }
@@ -231,14 +231,14 @@ namespace Miberia.T12Data.Sql.Parser {
             // retries below, starting with the most recent optional word.
             concurrent_done:
             if (cursor.c.MoveNext()) {
-                if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._ISOLATED, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._ISOLATED, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                     this .MλFailed(cursor.c.Value);
                 }
                 else {
                     this .MλMatched(cursor.c.Value);
                     isolated = cursor.c.Value;
                     if (cursor.c.MoveNext()) {
-                        if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._LOADING, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                        if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._LOADING, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                             this .MλFailed(cursor.c.Value);
                         }
                         else {
@@ -465,7 +465,7 @@ namespace Miberia.T12Data.Sql.Parser {
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()) {
-                    if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._UPD, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                    if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._UPD, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                         this .MλFailed(cursor.c.Value);
                     }
                     else {
@@ -586,7 +586,7 @@ namespace Miberia.T12Data.Sql.Parser {
             if (cursor.c.MoveNext()) {
                 attempts &= 4294967291u;
                 savedAll = all;
-                if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._ALL, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._ALL, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                     this .MλFailed(cursor.c.Value);
                     goto all_retry;
                 }
@@ -724,7 +724,7 @@ namespace Miberia.T12Data.Sql.Parser {
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()) {
-                    if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._DELETE, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                    if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Miberia.AnsiSql.Parser.Tokens._DELETE, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                         this .MλFailed(cursor.c.Value);
                     }
                     else {
@@ -757,7 +757,7 @@ namespace Miberia.T12Data.Sql.Parser {
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()) {
-                    if ((object)cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._DEL, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                    if (cursor.c.Value == null || !cursor.c.Value .MλMatch< Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._DEL, (Zenletia.Common.Tools.Parser.BaseParser)(object)this, default( Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                         this .MλFailed(cursor.c.Value);
                     }
                     else {

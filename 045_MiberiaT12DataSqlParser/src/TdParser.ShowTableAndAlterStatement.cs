@@ -52,7 +52,7 @@ namespace Miberia.T12Data.Sql.Parser
             // element is first tried and set once the parse is retried without it. Bit 2 is
             // TEMPORARY, bit 1 is the name and bit 0 is the column list, so each element is
             // dropped at most once.
-            if ((object)b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_INDEX, this, default(RObjectType)))
+            if (b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_INDEX, this, default(RObjectType)))
             {
                 MλFailed(b.c.Value); goto r1_0_0_failed;
             }
@@ -179,7 +179,7 @@ namespace Miberia.T12Data.Sql.Parser
                 if (b.c.MoveNext())
                 {
 
-                    if ((object)b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_TEMPORARY, this, default(RObjectType)))
+                    if (b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_TEMPORARY, this, default(RObjectType)))
                     {
                         MλFailed(b.c.Value); goto fail;
                     }
@@ -272,7 +272,7 @@ namespace Miberia.T12Data.Sql.Parser
                 s2 = t3;
 
 
-                if ((object)b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_TEMPORARY, this, default(RObjectType)))
+                if (b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_TEMPORARY, this, default(RObjectType)))
                 {
                     // A token other than TEMPORARY goes to the retry path. That path restores the
                     // position and matches the same token again as TABLE, as in SHOW TABLE x.
@@ -288,7 +288,7 @@ namespace Miberia.T12Data.Sql.Parser
                 goto r2_0_0_failed;
             }
 
-            if ((object)b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_TABLE, this, default(RObjectType)))
+            if (b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_TABLE, this, default(RObjectType)))
             {
                 MλFailed(b.c.Value); goto r2_0_0_failed;
             }
@@ -389,7 +389,7 @@ namespace Miberia.T12Data.Sql.Parser
                 goto r2_0_0_1_failed;
             }
 
-            if ((object)b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_MAP, this, default(RObjectType)))
+            if (b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_MAP, this, default(RObjectType)))
             {
                 MλFailed(b.c.Value); goto r2_0_0_1_failed;
             }
@@ -452,7 +452,7 @@ namespace Miberia.T12Data.Sql.Parser
                 if (b.c.MoveNext())
                 {
 
-                    if ((object)b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_IN, this, default(RObjectType)))
+                    if (b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_IN, this, default(RObjectType)))
                     {
                         MλFailed(b.c.Value); goto fail;
                     }
@@ -462,7 +462,7 @@ namespace Miberia.T12Data.Sql.Parser
                     if (b.c.MoveNext())
                     {
 
-                        if ((object)b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_XML, this, default(RObjectType)))
+                        if (b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_XML, this, default(RObjectType)))
                         {
                             MλFailed(b.c.Value); goto fail;
                         }
@@ -517,7 +517,7 @@ namespace Miberia.T12Data.Sql.Parser
             rule &= ~(1u);
             // FUNCTION is tested first. On a mismatch the same current token is compared with
             // PROCEDURE and then VIEW, without advancing the cursor.
-            if ((object)b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_FUNCTION, this, default(RObjectType)))
+            if (b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_FUNCTION, this, default(RObjectType)))
             {
                 MλFailed(b.c.Value); goto r2_0_0_failed;
             }
@@ -550,7 +550,7 @@ namespace Miberia.T12Data.Sql.Parser
                 rule |= (1u << 0);
                 // The rule bits ensure each of PROCEDURE and VIEW is tried at most once, so the
                 // jumps back to r0 cannot repeat without end.
-                if ((object)b.c.Value != null && b.c.Value.MλMatch<RObjectType>(_PROCEDURE, this, default(RObjectType)))
+                if (b.c.Value != null && b.c.Value.MλMatch<RObjectType>(_PROCEDURE, this, default(RObjectType)))
                 {
                     MλMatched(b.c.Value);
                     goto r0;
@@ -561,7 +561,7 @@ namespace Miberia.T12Data.Sql.Parser
             if ((rule & (1u << 1)) == 0u)
             {
                 rule |= (1u << 1);
-                if ((object)b.c.Value != null && b.c.Value.MλMatch<RObjectType>(_VIEW, this, default(RObjectType)))
+                if (b.c.Value != null && b.c.Value.MλMatch<RObjectType>(_VIEW, this, default(RObjectType)))
                 {
                     MλMatched(b.c.Value);
                     goto r0;
@@ -617,7 +617,7 @@ namespace Miberia.T12Data.Sql.Parser
                 goto r1_0_0_failed;
             }
 
-            if ((object)b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_JOIN, this, default(RObjectType)))
+            if (b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_JOIN, this, default(RObjectType)))
             {
                 MλFailed(b.c.Value); goto r1_0_0_failed;
             }
@@ -629,7 +629,7 @@ namespace Miberia.T12Data.Sql.Parser
                 goto r1_0_0_failed;
             }
 
-            if ((object)b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_INDEX, this, default(RObjectType)))
+            if (b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_INDEX, this, default(RObjectType)))
             {
                 MλFailed(b.c.Value); goto r1_0_0_failed;
             }
@@ -656,7 +656,7 @@ namespace Miberia.T12Data.Sql.Parser
                 goto r1_0_0_failed;
             }
 
-            if ((object)b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_COMMA, this, default(RObjectType)))
+            if (b.c.Value == null || !b.c.Value.MλMatch<RObjectType>(_COMMA, this, default(RObjectType)))
             {
                 MλFailed(b.c.Value); goto r1_0_0_failed;
             }

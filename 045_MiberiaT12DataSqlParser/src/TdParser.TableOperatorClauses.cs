@@ -33,7 +33,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 			// apply sequence start
 			matched = c.c.MoveNext();
 			if (matched) {
-				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ON, (B)this, default(RObjectType));
+				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ON, this, default(RObjectType));
 				if (!matched) {
 					this.MλFailed(c.c.Value);
 				} else {
@@ -45,7 +45,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 				matched = c.c.MoveNext();
 			}
 			if (matched) {
-				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, (B)this, default(RObjectType));
+				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType));
 				if (!matched) {
 					this.MλFailed(c.c.Value);
 				} else {
@@ -77,7 +77,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 				matched = c.c.MoveNext();
 			}
 			if (matched) {
-				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, (B)this, default(RObjectType));
+				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType));
 				if (!matched) {
 					this.MλFailed(c.c.Value);
 				} else {
@@ -366,7 +366,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 				// backup variables substituted by the semantic actions
 				c.c.Save();
 
-				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._HASH, (B)this, default(RObjectType));
+				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._HASH, this, default(RObjectType));
 				if (!matched) {
 					this.MλFailed(c.c.Value);
 				} else {
@@ -417,7 +417,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 
 					// No MoveNext here: PARTITION is matched against the same token that failed as
 					// HASH, because both words hold the same position in the clause.
-					matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._PARTITION, (B)this, default(RObjectType));
+					matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._PARTITION, this, default(RObjectType));
 					if (!matched) {
 						this.MλFailed(c.c.Value);
 						break;
@@ -437,7 +437,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 		if (s.MλAlloc(ref c)) {
 			start = c.c.RootIndex;
 			if (c.c.MoveNext()) {
-				if (!(c.c.Value is not null && c.c.Value.MλMatch(Tokens._DIMENSION, (B)this, default(RObjectType)))) {
+				if (!(c.c.Value is not null && c.c.Value.MλMatch(Tokens._DIMENSION, this, default(RObjectType)))) {
 					this.MλFailed(c.c.Value);
 				} else {
 					this.MλMatched(c.c.Value);
@@ -467,7 +467,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 		if (s.MλAlloc(ref c)) {
 			start = c.c.RootIndex;
 			if (c.c.MoveNext()) {
-				if (!(c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._BY, (B)this, default(RObjectType)))) {
+				if (!(c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._BY, this, default(RObjectType)))) {
 					this.MλFailed(c.c.Value);
 				} else {
 					this.MλMatched(c.c.Value);
@@ -511,7 +511,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 		if (s.MλAlloc(ref c)) {
 			start = c.c.RootIndex;
 			if (c.c.MoveNext()) {
-				if (!(c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EXECUTE, (B)this, default(RObjectType)))) {
+				if (!(c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EXECUTE, this, default(RObjectType)))) {
 					this.MλFailed(c.c.Value);
 				} else {
 					this.MλMatched(c.c.Value);
@@ -631,7 +631,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 
 			matched = c.c.MoveNext();
 			if (matched) {
-				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._OUT, (B)this, default(RObjectType));
+				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._OUT, this, default(RObjectType));
 				if (!matched) {
 					this.MλFailed(c.c.Value);
 				} else {
@@ -643,7 +643,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 				matched = c.c.MoveNext();
 			}
 			if (matched) {
-				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._TABLE, (B)this, default(RObjectType));
+				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._TABLE, this, default(RObjectType));
 				if (!matched) {
 					this.MλFailed(c.c.Value);
 				} else {
@@ -675,7 +675,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 				matched = c.c.MoveNext();
 			}
 			if (matched) {
-				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, (B)this, default(RObjectType));
+				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType));
 				if (!matched) {
 					this.MλFailed(c.c.Value);
 				} else {
@@ -707,7 +707,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 				matched = c.c.MoveNext();
 			}
 			if (matched) {
-				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, (B)this, default(RObjectType));
+				matched = c.c.Value is not null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType));
 				if (!matched) {
 					this.MλFailed(c.c.Value);
 				} else {

@@ -19,7 +19,7 @@ namespace Miberia.T12Data.Sql.Parser
         {
             // When a keyword separator was parsed it wins. Otherwise the token c is treated as a
             // comma, so callers must pass a non-null s or a comma token.
-            return new TdSubstrFunctionSeparator(s != null ? (TdSubstrFunctionSeparatorKeyword)s : this.ToAtom(c, Punctuator.Comma));
+            return new TdSubstrFunctionSeparator(s != null ? s : this.ToAtom(c, Punctuator.Comma));
         }
 
         protected TdTryCast CreateTryCast(Zenletia.Parsers.Coco.Token tc, Zenletia.Parsers.Coco.Token lpar, SqlExpr expr, Zenletia.Parsers.Coco.Token asTk, SqlDataType type, Zenletia.Parsers.Coco.Token rpar)

@@ -206,7 +206,7 @@ private TdTimeZoneValues TimeZoneValue(in Fragment<Token> s)
 	timeZoneString:
 	var SignResult = (SqlSign)null;
 	var SqlSignValue = (SqlSign)null;
-	SqlExpr LiteralResult = (SqlExpr)null, LiteralValue = (SqlExpr)null;
+	SqlExpr LiteralResult = null, LiteralValue = null;
 	// Holds the sign value from before the attempt, so a failed sign try cannot leave a stale sign
 	// behind.
 	var SavedSign = SqlSignValue;
@@ -302,7 +302,7 @@ private TdDateform Dateform(in Fragment<Token> s)
 	int RootMark = 0;
 	var DateformToken = (Token)null;
 	var EqToken = (Token)null;
-	TdDateformKeyword TdDateformKeywordValue = (TdDateformKeyword)null, DateformKeyword = (TdDateformKeyword)null;
+	TdDateformKeyword TdDateformKeywordValue = null, DateformKeyword = null;
 	if(s.MλAlloc(ref b))
 	{
 	//sequence: Dateform.S
@@ -477,7 +477,7 @@ private TdDefaultCharacterSet DefaultCharacterSet(in Fragment<Token> s)
 	var b = default(CursorForFragment<Token>);
 	int RootMark = 0;
 	var DefaultToken = (Token)null;
-	TdAbstractCharacterDataType CharacterSetPhraseValue = (TdAbstractCharacterDataType)null, CharacterSetValue = (TdAbstractCharacterDataType)null;
+	TdAbstractCharacterDataType CharacterSetPhraseValue = null, CharacterSetValue = null;
 	if(s.MλAlloc(ref b))
 	{
 	//sequence: DefaultCharacterSet.S
@@ -743,7 +743,7 @@ protected TdDefaultRoleValue DefaultRoleValue(in Fragment<Token> s)
 {
 	var b = default(CursorForFragment<Token>);
 	int RootMark = 0;
-	TdSetRoleValuesKeyword DefaultRoleKeywordValueValue = (TdSetRoleValuesKeyword)null, StoredKeywordValue = (TdSetRoleValuesKeyword)null;
+	TdSetRoleValuesKeyword DefaultRoleKeywordValueValue = null, StoredKeywordValue = null;
 	Fragment<Token> ValueFragment;
 	if(s.MλAlloc(ref b))
 	{
@@ -781,7 +781,7 @@ protected TdDefaultRoleValue DefaultRoleValue(in Fragment<Token> s)
 	return CreateDefaultRoleValue(StoredKeywordValue);
 	// Falls back to a plain role name. Returns null when neither form matches.
 	nameValue:
-	SqlName SqlNameValue = (SqlName)null, StoredName = (SqlName)null;
+	SqlName SqlNameValue = null, StoredName = null;
 	if(s.MλAlloc(ref b))
 	{
 	RootMark = b.c.RootIndex;
@@ -909,7 +909,7 @@ protected TdProfile Profile(in Fragment<Token> s)
 	int RootMark = 0;
 	var ProfileToken = (Token)null;
 	var EqToken = (Token)null;
-	TdProfileValue ProfileValueValue = (TdProfileValue)null, StoredProfileValue = (TdProfileValue)null;
+	TdProfileValue ProfileValueValue = null, StoredProfileValue = null;
 	if(s.MλAlloc(ref b))
 	{
 	//sequence: Profile.S

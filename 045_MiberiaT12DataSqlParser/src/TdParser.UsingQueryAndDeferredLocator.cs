@@ -47,7 +47,7 @@ namespace Miberia.T12Data.Sql.Parser
                             // A null current token counts as a failed match and does not throw.
                             // The discarded read of the keyword only names the token that was
                             // expected.
-                            if ((object)((cursor).c.Value) == (object)(default(Token)))
+                            if ((cursor).c.Value == default(Token))
                             {
                                 _ = Tokens._SELECT;
                                 selectMatched = false;
@@ -181,7 +181,7 @@ L_next_alt_2:
                         if ((cursor).c.MoveNext())
                         {
                             bool deleteMatched;
-                            if ((object)((cursor).c.Value) == (object)(default(Token)))
+                            if ((cursor).c.Value == default(Token))
                             {
                                 _ = Tokens._DELETE;
                                 deleteMatched = false;
@@ -225,14 +225,14 @@ L_next_alt_3:
                     // TryRecover runs only after every alternative has failed. It works on s
                     // directly, not through the cursor, and any recovered node it builds is an
                     // SqlSelect made by SqlSelect.Factory.
-                    recovered = (this).TryRecover<SqlSelect>(in s, (RecoverySetup)(QueryRecovery2), (Factory<SqlSelect>)(SqlSelect.Factory));
+                    recovered = (this).TryRecover<SqlSelect>(in s, QueryRecovery2, SqlSelect.Factory);
                     if (!(recovered).MλIsFail())
                     {
                         recoveredResult = recovered;
                         return recoveredResult;
                     }
 L_next_alt_4:
-                    return (ISqlDml)null;
+                    return null;
                 }
 
 /// <summary>
@@ -295,7 +295,7 @@ protected virtual Miberia.T12Data.Sql.Ast.TdUsingRequestModifierColumn UsingRequ
                         flags &= 0xfffffffb;
                         leftParenBackup = leftParen;
                         bool leftParenMatched;
-                        if ((object)((cursor).c.Value) == (object)(default(Token)))
+                        if ((cursor).c.Value == default(Token))
                         {
                             _ = Tokens._LPAR;
                             leftParenMatched = false;
@@ -340,12 +340,12 @@ L_next_alt_0:
                         rightParenBackup = rightParen;
                         // ")" is accepted only when "(" was matched. Without a "(", the jump to
                         // L_bt_3 skips the right parenthesis and goes on to the attributes.
-                        if ((object)(leftParen) == (object)(default(Token)))
+                        if (leftParen == default(Token))
                         {
                             goto L_bt_3;
                         }
                         bool rightParenMatched;
-                        if ((object)((cursor).c.Value) == (object)(default(Token)))
+                        if ((cursor).c.Value == default(Token))
                         {
                             _ = Tokens._RPAR;
                             rightParenMatched = false;
@@ -445,7 +445,7 @@ L_epilogue:
                     // skipped. attributes stays null when no attribute matched.
                     return CreateUsingRequestModifierColumn(nameResult, leftParen, dataTypeResult, rightParen, attributes, locatorResult);
 L_next_alt_3:
-                    return (TdUsingRequestModifierColumn)null;
+                    return null;
                 }
 
 /// <summary>
@@ -512,7 +512,7 @@ L_epilogue2:
                     (cursor).c.SyncParent();
                     return caseSpecificResult;
 L_next_alt_1:
-                    return (TdDataTypeAttribute)null;
+                    return null;
                 }
 
 /// <summary>
@@ -546,7 +546,7 @@ protected virtual Miberia.T12Data.Sql.Ast.TdAsDeferredLocator AsDeferredLocator(
                         goto L_bt_2;
                     }
                     bool asMatched;
-                    if ((object)((cursor).c.Value) == (object)(default(Token)))
+                    if ((cursor).c.Value == default(Token))
                     {
                         _ = Tokens._AS;
                         asMatched = false;
@@ -598,7 +598,7 @@ L_next_alt:
                         flags &= 0xfffffffe;
                         locatorBackup = locatorToken;
                         bool locatorMatched;
-                        if ((object)((cursor).c.Value) == (object)(default(Token)))
+                        if ((cursor).c.Value == default(Token))
                         {
                             _ = Tokens._LOCATOR;
                             locatorMatched = false;
@@ -620,8 +620,8 @@ L_bt_0:
                     // This enforces the rule that AS needs at least one part. When both parts are
                     // missing, control goes to L_bt, then to L_bt_1 to retry without DEFERRED, and
                     // finally fails.
-                    if ((object)(deferredResult) != (object)(default(TdDeferredByName))
-                            || (object)(locatorToken) != (object)(default(Token)))
+                    if (deferredResult != default(TdDeferredByName)
+                            || locatorToken != default(Token))
                     {
                         goto L_epilogue;
                     }
@@ -655,7 +655,7 @@ L_epilogue:
                     (cursor).c.SyncParent();
                     return CreateAsDeferredLocator(asToken, deferredResult, locatorToken);
 L_next_alt_0:
-                    return (TdAsDeferredLocator)null;
+                    return null;
                 }
 
 /// <summary>
@@ -682,7 +682,7 @@ protected virtual Miberia.T12Data.Sql.Ast.TdDeferredByName DeferredByName(
                             goto L_next_alt_0;
                         }
                         bool deferredMatched;
-                        if ((object)((cursor).c.Value) == (object)(default(Token)))
+                        if ((cursor).c.Value == default(Token))
                         {
                             _ = Tokens._DEFERRED;
                             deferredMatched = false;
@@ -712,7 +712,7 @@ protected virtual Miberia.T12Data.Sql.Ast.TdDeferredByName DeferredByName(
                         // in the node.
                         backup = new bw<Token, Token>(nameToken, byToken);
                         bool byMatched;
-                        if ((object)((cursor).c.Value) == (object)(default(Token)))
+                        if ((cursor).c.Value == default(Token))
                         {
                             _ = Tokens._BY;
                             byMatched = false;
@@ -732,7 +732,7 @@ protected virtual Miberia.T12Data.Sql.Ast.TdDeferredByName DeferredByName(
                             if ((cursor).c.MoveNext())
                             {
                                 bool nameMatched;
-                                if ((object)((cursor).c.Value) == (object)(default(Token)))
+                                if ((cursor).c.Value == default(Token))
                                 {
                                     _ = Tokens._NAME;
                                     nameMatched = false;
@@ -772,7 +772,7 @@ L_next_alt_1:
                     (cursor).c.SyncParent();
                     return CreateDeferredByName(deferredToken, byToken, nameToken);
 L_next_alt_2:
-                    return (TdDeferredByName)null;
+                    return null;
                 }
 
         }

@@ -506,7 +506,7 @@ public partial class TdParser : SqlParser
             ToAtom(join, Keyword.Join),
             ToAtom(index, Keyword.Index),
             ToReferencedName(name),
-            (SqlPunctuator)ToComma(comma),
+            ToComma(comma),
             mapOption);
     }
 
@@ -521,7 +521,7 @@ public partial class TdParser : SqlParser
         TdMapOption mapOption)
     {
         return new TdAlterTableMapColocation(ToAtom(alter, Keyword.Alter),
-            ToAtom(table, Keyword.Table), ToReferencedName(name), (SqlPunctuator)ToComma(comma), mapOption);
+            ToAtom(table, Keyword.Table), ToReferencedName(name), ToComma(comma), mapOption);
     }
 
     /// <summary>

@@ -37,7 +37,7 @@ namespace Miberia.T12Data.Sql.Parser
 				c0 = c.c.RootIndex;
 				if (c.c.MoveNext())
 				{
-					if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._OPTION, this, default(RObjectType)))
+					if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._OPTION, this, default(RObjectType)))
 					{
 						MλFailed(c.c.Value);
 					}
@@ -47,7 +47,7 @@ namespace Miberia.T12Data.Sql.Parser
 						tk0 = c.c.Value;
 						if (c.c.MoveNext())
 						{
-							if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._EMPTY, this, default(RObjectType)))
+							if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._EMPTY, this, default(RObjectType)))
 							{
 								MλFailed(c.c.Value);
 							}
@@ -57,7 +57,7 @@ namespace Miberia.T12Data.Sql.Parser
 								tk1 = c.c.Value;
 								if (c.c.MoveNext())
 								{
-									if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._ON, this, default(RObjectType)))
+									if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._ON, this, default(RObjectType)))
 									{
 										MλFailed(c.c.Value);
 									}
@@ -67,7 +67,7 @@ namespace Miberia.T12Data.Sql.Parser
 										tk2 = c.c.Value;
 										if (c.c.MoveNext())
 										{
-											if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._NULL, this, default(RObjectType)))
+											if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._NULL, this, default(RObjectType)))
 											{
 												MλFailed(c.c.Value);
 											}
@@ -111,7 +111,7 @@ namespace Miberia.T12Data.Sql.Parser
 				c0 = c.c.RootIndex;
 				if (c.c.MoveNext())
 				{
-					if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._OPTION, this, default(RObjectType)))
+					if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._OPTION, this, default(RObjectType)))
 					{
 						MλFailed(c.c.Value);
 					}
@@ -121,7 +121,7 @@ namespace Miberia.T12Data.Sql.Parser
 						tk0 = c.c.Value;
 						if (c.c.MoveNext())
 						{
-							if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._ABSENT, this, default(RObjectType)))
+							if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._ABSENT, this, default(RObjectType)))
 							{
 								MλFailed(c.c.Value);
 							}
@@ -131,7 +131,7 @@ namespace Miberia.T12Data.Sql.Parser
 								tk1 = c.c.Value;
 								if (c.c.MoveNext())
 								{
-									if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._ON, this, default(RObjectType)))
+									if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._ON, this, default(RObjectType)))
 									{
 										MλFailed(c.c.Value);
 									}
@@ -141,7 +141,7 @@ namespace Miberia.T12Data.Sql.Parser
 										tk2 = c.c.Value;
 										if (c.c.MoveNext())
 										{
-											if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._NULL, this, default(RObjectType)))
+											if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._NULL, this, default(RObjectType)))
 											{
 												MλFailed(c.c.Value);
 											}
@@ -213,7 +213,7 @@ namespace Miberia.T12Data.Sql.Parser
 				bool started = false;
 				if (c.c.MoveNext())
 				{
-					if ((object)c.c.Value == null || !c.c.Value.MλMatch(Tokens._XMLELEMENT, this, default(RObjectType)))
+					if (c.c.Value == null || !c.c.Value.MλMatch(Tokens._XMLELEMENT, this, default(RObjectType)))
 					{
 						MλFailed(c.c.Value);
 					}
@@ -223,7 +223,7 @@ namespace Miberia.T12Data.Sql.Parser
 						tk0 = c.c.Value;
 						if (c.c.MoveNext())
 						{
-							if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._LPAR, this, default(RObjectType)))
+							if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._LPAR, this, default(RObjectType)))
 							{
 								MλFailed(c.c.Value);
 							}
@@ -233,7 +233,7 @@ namespace Miberia.T12Data.Sql.Parser
 								tk1 = c.c.Value;
 								if (c.c.MoveNext())
 								{
-									if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._NAME, this, default(RObjectType)))
+									if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._NAME, this, default(RObjectType)))
 									{
 										MλFailed(c.c.Value);
 									}
@@ -288,7 +288,7 @@ namespace Miberia.T12Data.Sql.Parser
 						// put them back.
 						xnsd1_ = xnsd1;
 						tk4_ = tk4;
-						if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._COMMA, this, default(RObjectType)))
+						if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._COMMA, this, default(RObjectType)))
 						{
 							MλFailed(c.c.Value);
 							failed = StageNamespaces;
@@ -327,7 +327,7 @@ namespace Miberia.T12Data.Sql.Parser
 						tried &= ~8u;
 						xa1_ = xa1;
 						tk6_ = tk6;
-						if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._COMMA, this, default(RObjectType)))
+						if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._COMMA, this, default(RObjectType)))
 						{
 							MλFailed(c.c.Value);
 							failed = StageAttributes;
@@ -367,7 +367,7 @@ namespace Miberia.T12Data.Sql.Parser
 						tried &= ~4u;
 						xvalue1_ = xvalue1;
 						tk8_ = tk8;
-						if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._COMMA, this, default(RObjectType)))
+						if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._COMMA, this, default(RObjectType)))
 						{
 							MλFailed(c.c.Value);
 							failed = StageValue;
@@ -439,7 +439,7 @@ namespace Miberia.T12Data.Sql.Parser
 				{
 					if (c.c.MoveNext())
 					{
-						if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._RPAR, this, default(RObjectType)))
+						if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._RPAR, this, default(RObjectType)))
 						{
 							MλFailed(c.c.Value);
 						}
@@ -602,7 +602,7 @@ namespace Miberia.T12Data.Sql.Parser
 				bool started = false;
 				if (c.c.MoveNext())
 				{
-					if ((object)c.c.Value == null || !c.c.Value.MλMatch(Tokens._XMLFOREST, this, default(RObjectType)))
+					if (c.c.Value == null || !c.c.Value.MλMatch(Tokens._XMLFOREST, this, default(RObjectType)))
 					{
 						MλFailed(c.c.Value);
 					}
@@ -612,7 +612,7 @@ namespace Miberia.T12Data.Sql.Parser
 						tk0 = c.c.Value;
 						if (c.c.MoveNext())
 						{
-							if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._LPAR, this, default(RObjectType)))
+							if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._LPAR, this, default(RObjectType)))
 							{
 								MλFailed(c.c.Value);
 							}
@@ -660,7 +660,7 @@ namespace Miberia.T12Data.Sql.Parser
 						{
 							failed = StageNamespaces;
 						}
-						else if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._COMMA, this, default(RObjectType)))
+						else if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._COMMA, this, default(RObjectType)))
 						{
 							MλFailed(c.c.Value);
 							failed = StageNamespaces;
@@ -735,7 +735,7 @@ namespace Miberia.T12Data.Sql.Parser
 				{
 					if (c.c.MoveNext())
 					{
-						if ((object)c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._RPAR, this, default(RObjectType)))
+						if (c.c.Value == null || !c.c.Value.MλMatch(SqlTokens._RPAR, this, default(RObjectType)))
 						{
 							MλFailed(c.c.Value);
 						}

@@ -175,7 +175,7 @@ public partial class TdParser : SqlParser
                     {
                         continue;
                     }
-                    if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._ON, this, default(RObjectType)))
+                    if (cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._ON, this, default(RObjectType)))
                     {
                         MλFailed(cursor.c.Value);
                         continue;
@@ -199,7 +199,7 @@ public partial class TdParser : SqlParser
                     {
                         continue;
                     }
-                    if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._FROM_, this, default(RObjectType)))
+                    if (cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._FROM_, this, default(RObjectType)))
                     {
                         MλFailed(cursor.c.Value);
                         continue;
@@ -300,7 +300,7 @@ public partial class TdParser : SqlParser
                 cursor.c.Reset(rootIndex);
                 return null;
             }
-            if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._VALUES, this, default(RObjectType)))
+            if (cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._VALUES, this, default(RObjectType)))
             {
                 MλFailed(cursor.c.Value);
                 cursor.c.Reset(rootIndex);
@@ -313,7 +313,7 @@ public partial class TdParser : SqlParser
             // different next token is given back through the restore.
             if (cursor.c.MoveNext())
             {
-                if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._SEQUENCED, this, default(RObjectType)))
+                if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._SEQUENCED, this, default(RObjectType)))
                 {
                     MλFailed(cursor.c.Value);
                     cursor.c.Restore();
@@ -357,7 +357,7 @@ public partial class TdParser : SqlParser
                 cursor.c.Reset(rootIndex);
                 return null;
             }
-            if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._FOR, this, default(RObjectType)))
+            if (cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._FOR, this, default(RObjectType)))
             {
                 MλFailed(cursor.c.Value);
                 cursor.c.Reset(rootIndex);
@@ -370,7 +370,7 @@ public partial class TdParser : SqlParser
             {
                 querySkipped = true;
             }
-            else if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._QUERY, this, default(RObjectType)))
+            else if (cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._QUERY, this, default(RObjectType)))
             {
                 MλFailed(cursor.c.Value);
                 cursor.c.Restore();
@@ -428,7 +428,7 @@ public partial class TdParser : SqlParser
             rootIndex = cursor.c.RootIndex;
             if (cursor.c.MoveNext())
             {
-                if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._SAMPLEID, this, default(RObjectType)))
+                if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._SAMPLEID, this, default(RObjectType)))
                 {
                     MλFailed(cursor.c.Value);
                 }
@@ -473,7 +473,7 @@ public partial class TdParser : SqlParser
             rootIndex = cursor.c.RootIndex;
             if (cursor.c.MoveNext())
             {
-                if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._USING, this, default(RObjectType)))
+                if (cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._USING, this, default(RObjectType)))
                 {
                     MλFailed(cursor.c.Value);
                 }
@@ -483,7 +483,7 @@ public partial class TdParser : SqlParser
                     usingToken = cursor.c.Value;
                     if (cursor.c.MoveNext())
                     {
-                        if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._MODIFIED, this, default(RObjectType)))
+                        if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._MODIFIED, this, default(RObjectType)))
                         {
                             MλFailed(cursor.c.Value);
                         }
@@ -535,7 +535,7 @@ public partial class TdParser : SqlParser
             cursor.c.Reset(rootIndex);
             return null;
         }
-        if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._NORMALIZE, this, default(RObjectType)))
+        if (cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._NORMALIZE, this, default(RObjectType)))
         {
             MλFailed(cursor.c.Value);
             cursor.c.Reset(rootIndex);
@@ -580,7 +580,7 @@ public partial class TdParser : SqlParser
             {
                 continue;
             }
-            if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._ON, this, default(RObjectType)))
+            if (cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._ON, this, default(RObjectType)))
             {
                 MλFailed(cursor.c.Value);
                 continue;
@@ -611,7 +611,7 @@ public partial class TdParser : SqlParser
             overlapsBefore = overlaps;
             overlapsOnTokenBefore = overlapsOnToken;
             bool overlapsMatched = false;
-            if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._ON, this, default(RObjectType)))
+            if (cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._ON, this, default(RObjectType)))
             {
                 MλFailed(cursor.c.Value);
             }
@@ -664,7 +664,7 @@ public partial class TdParser : SqlParser
             rootIndex = cursor.c.RootIndex;
             if (cursor.c.MoveNext())
             {
-                if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._ALL, this, default(RObjectType)))
+                if (cursor.c.Value == null || !cursor.c.Value.MλMatch(AnsiTokens._ALL, this, default(RObjectType)))
                 {
                     MλFailed(cursor.c.Value);
                 }
@@ -674,7 +674,7 @@ public partial class TdParser : SqlParser
                     allToken = cursor.c.Value;
                     if (cursor.c.MoveNext())
                     {
-                        if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._BUT, this, default(RObjectType)))
+                        if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._BUT, this, default(RObjectType)))
                         {
                             MλFailed(cursor.c.Value);
                         }

@@ -41,14 +41,14 @@ namespace Miberia.T12Data.Sql.Parser
             cursor_native.c.Save();
             // Bits 0 to 7 each guard one keyword test below. Clearing them here means every
             // keyword may be tried once on this attempt.
-            state_0 &= (uint)~(1U << 7);
-            state_0 &= (uint)~(1U << 6);
-            state_0 &= (uint)~(1U << 5);
-            state_0 &= (uint)~(1U << 4);
-            state_0 &= (uint)~(1U << 3);
-            state_0 &= (uint)~(1U << 2);
-            state_0 &= (uint)~(1U << 1);
-            state_0 &= (uint)~(1U << 0);
+            state_0 &= ~(1U << 7);
+            state_0 &= ~(1U << 6);
+            state_0 &= ~(1U << 5);
+            state_0 &= ~(1U << 4);
+            state_0 &= ~(1U << 3);
+            state_0 &= ~(1U << 2);
+            state_0 &= ~(1U << 1);
+            state_0 &= ~(1U << 0);
             // ALL is tested first and without a guard bit. Only when it fails does control fall
             // into the guarded chain below.
             if (cursor_native.c.Value != null && cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._ALL, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
@@ -68,7 +68,7 @@ namespace Miberia.T12Data.Sql.Parser
             PRODLBL_0_7:
             if ((state_0 & (1U << 0)) == 0U)
             {
-                state_0 |= (uint)(1U << 0);
+                state_0 |= 1U << 0;
                 if (cursor_native.c.Value != null && cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.T12Data.Sql.Parser.Tokens._EXPLAIN, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
                     MλMatched(cursor_native.c.Value);
@@ -78,7 +78,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             if ((state_0 & (1U << 1)) == 0U)
             {
-                state_0 |= (uint)(1U << 1);
+                state_0 |= 1U << 1;
                 if (cursor_native.c.Value != null && cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._NONE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
                     MλMatched(cursor_native.c.Value);
@@ -88,7 +88,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             if ((state_0 & (1U << 2)) == 0U)
             {
-                state_0 |= (uint)(1U << 2);
+                state_0 |= 1U << 2;
                 if (cursor_native.c.Value != null && cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.T12Data.Sql.Parser.Tokens._PARAMINFO, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
                     MλMatched(cursor_native.c.Value);
@@ -98,7 +98,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             if ((state_0 & (1U << 3)) == 0U)
             {
-                state_0 |= (uint)(1U << 3);
+                state_0 |= 1U << 3;
                 if (cursor_native.c.Value != null && cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.T12Data.Sql.Parser.Tokens._FEATUREINFO, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
                     MλMatched(cursor_native.c.Value);
@@ -108,7 +108,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             if ((state_0 & (1U << 4)) == 0U)
             {
-                state_0 |= (uint)(1U << 4);
+                state_0 |= 1U << 4;
                 if (cursor_native.c.Value != null && cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._SQL, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
                     MλMatched(cursor_native.c.Value);
@@ -118,7 +118,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             if ((state_0 & (1U << 5)) == 0U)
             {
-                state_0 |= (uint)(1U << 5);
+                state_0 |= 1U << 5;
                 if (cursor_native.c.Value != null && cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.T12Data.Sql.Parser.Tokens._STEPINFO, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
                     MλMatched(cursor_native.c.Value);
@@ -128,7 +128,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             if ((state_0 & (1U << 6)) == 0U)
             {
-                state_0 |= (uint)(1U << 6);
+                state_0 |= 1U << 6;
                 if (cursor_native.c.Value != null && cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.T12Data.Sql.Parser.Tokens._USECOUNT, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
                     MλMatched(cursor_native.c.Value);
@@ -138,7 +138,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             if ((state_0 & (1U << 7)) == 0U)
             {
-                state_0 |= (uint)(1U << 7);
+                state_0 |= 1U << 7;
                 if (cursor_native.c.Value != null && cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.T12Data.Sql.Parser.Tokens._UTILITYINFO, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
                     MλMatched(cursor_native.c.Value);
@@ -176,7 +176,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             root_1 = cursor_native.c.RootIndex;
             cursor_native.c.Save();
-            state_1 &= (uint)~(1U << 8);
+            state_1 &= ~(1U << 8);
             _1_var2 = _1_var1;
             // The nested save lets a failed NoColumns parse be undone without losing the outer
             // save point that the retry restores.
@@ -210,7 +210,7 @@ namespace Miberia.T12Data.Sql.Parser
             PRODLBL_1_8:
             if ((state_1 & (1U << 8)) == 0U)
             {
-                state_1 |= (uint)(1U << 8);
+                state_1 |= 1U << 8;
                 cursor_native.c.Restore();
                 _1_var1 = _1_var2;
                 goto PRODLBL_1_13;
@@ -241,11 +241,11 @@ namespace Miberia.T12Data.Sql.Parser
             // failure path below gives up.
             if (!cursor_native.c.MoveNext())
             {
-                state_2 |= (uint)(1U << 9);
+                state_2 |= 1U << 9;
             }
             else
             {
-                state_2 &= (uint)~(1U << 9);
+                state_2 &= ~(1U << 9);
                 _2_var1 = _2_opt0;
                 if (cursor_native.c.Value == null || !cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.T12Data.Sql.Parser.Tokens._DETAILED, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
@@ -270,7 +270,7 @@ namespace Miberia.T12Data.Sql.Parser
             if (state_2 == 0U)
             {
                 cursor_native.c.Restore();
-                state_2 |= (uint)(1U << 9);
+                state_2 |= 1U << 9;
                 _2_opt0 = _2_var1;
                 goto PRODLBL_2_13;
             }
@@ -297,11 +297,11 @@ namespace Miberia.T12Data.Sql.Parser
             cursor_native.c.Save();
             if (!cursor_native.c.MoveNext())
             {
-                state_3 |= (uint)(1U << 10);
+                state_3 |= 1U << 10;
             }
             else
             {
-                state_3 &= (uint)~(1U << 10);
+                state_3 &= ~(1U << 10);
                 _3_var1 = _3_opt0;
                 if (cursor_native.c.Value == null || !cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.T12Data.Sql.Parser.Tokens._VERBOSE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
@@ -326,7 +326,7 @@ namespace Miberia.T12Data.Sql.Parser
             if (state_3 == 0U)
             {
                 cursor_native.c.Restore();
-                state_3 |= (uint)(1U << 10);
+                state_3 |= 1U << 10;
                 _3_opt0 = _3_var1;
                 goto PRODLBL_3_13;
             }
@@ -361,11 +361,11 @@ namespace Miberia.T12Data.Sql.Parser
             // does not loop.
             if (!cursor_native.c.MoveNext())
             {
-                state_0 |= (uint)(1U << 0);
+                state_0 |= 1U << 0;
             }
             else
             {
-                state_0 &= (uint)~(1U << 0);
+                state_0 &= ~(1U << 0);
                 _0_var2 = _0_opt0;
                 if (cursor_native.c.Value == null || !cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._NO, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
@@ -390,7 +390,7 @@ namespace Miberia.T12Data.Sql.Parser
             if (state_0 == 0U)
             {
                 cursor_native.c.Restore();
-                state_0 |= (uint)(1U << 0);
+                state_0 |= 1U << 0;
                 _0_opt0 = _0_var2;
                 goto PRODLBL_0_13;
             }
@@ -548,7 +548,7 @@ namespace Miberia.T12Data.Sql.Parser
                 // This save point is what the retry below restores when the AND-prefixed second
                 // condition is missing.
                 cursor_native.c.Save();
-                state_0 &= (uint)~(1U << 0);
+                state_0 &= ~(1U << 0);
                 _0_var4 = _0_var3;
                 cursor_native.c.Save();
                 var _0_parser1 = this;
@@ -575,7 +575,7 @@ namespace Miberia.T12Data.Sql.Parser
             // the first condition is restored, and the node is built with _0_var3 reset to null.
             if ((state_0 & (1U << 0)) == 0U)
             {
-                state_0 |= (uint)(1U << 0);
+                state_0 |= 1U << 0;
                 cursor_native.c.Restore();
                 _0_var3 = _0_var4;
                 goto PRODLBL_0_3;
@@ -619,11 +619,11 @@ namespace Miberia.T12Data.Sql.Parser
             if (!cursor_native.c.MoveNext())
             {
                 // With no tokens there is nothing to retry, so the flag is set at once.
-                state_0 |= (uint)(1U << 0);
+                state_0 |= 1U << 0;
             }
             else
             {
-                state_0 &= (uint)~(1U << 0);
+                state_0 &= ~(1U << 0);
                 _0_var3 = _0_opt0;
                 if (cursor_native.c.Value == null || !cursor_native.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._AND, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                 {
@@ -662,7 +662,7 @@ namespace Miberia.T12Data.Sql.Parser
             if ((state_0 & (1U << 0)) == 0U)
             {
                 cursor_native.c.Restore();
-                state_0 |= (uint)(1U << 0);
+                state_0 |= 1U << 0;
                 _0_opt0 = _0_var3;
                 goto PRODLBL_0_10;
             }
