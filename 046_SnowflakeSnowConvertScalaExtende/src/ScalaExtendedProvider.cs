@@ -25,7 +25,7 @@ namespace Snowflake.SnowConvert.ScalaExtended
         /// </summary>
         [Import(AllowDefault = true)]
         private IScalaParserParams scalaParserParams;
-        private readonly int LBraceByte = (int)'{';
+        private readonly int LBraceByte = '{';
 
         protected override IRepoLoader CreateLoader(string itemName, LoaderHost host, FileSystem fileSystem)
         {
