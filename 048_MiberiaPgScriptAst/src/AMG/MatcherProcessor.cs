@@ -25,10 +25,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
         // The array is indexed by node type constant, so its length must stay above the largest
         // constant registered here; slots without a registered node type stay null.
         this.functions = new Func<ICompound, IPrepareContext, IMatcher>[11];
-        this.functions[(int)PgsConstants.CommandOption] = this.PrepareCommandOptionMatcher;
-        this.functions[(int)PgsConstants.EmtpyStat] = this.PrepareEmtpyStatMatcher;
-        this.functions[(int)PgsConstants.StatWithTermination] = this.PrepareStatWithTerminationMatcher;
-        this.functions[(int)PgsConstants.Unit] = this.PrepareUnitMatcher;
+        this.functions[PgsConstants.CommandOption] = this.PrepareCommandOptionMatcher;
+        this.functions[PgsConstants.EmtpyStat] = this.PrepareEmtpyStatMatcher;
+        this.functions[PgsConstants.StatWithTermination] = this.PrepareStatWithTerminationMatcher;
+        this.functions[PgsConstants.Unit] = this.PrepareUnitMatcher;
     }
 
     /// <summary>
