@@ -27,7 +27,7 @@ public static class PySclContextUtils
         var performed = GetPerformSkipAction(ctx, isScope);
         log.AppendLine(performed);
 
-        var filename = ((IContext)ctx).CurrentFileName;
+        var filename = ctx.CurrentFileName;
         var fileId = FileIdStorage.GetInstance().Get(filename);
         var lineNumber = ctx.GetLine(node);
         log.AppendLine($"File: '{fileId}' Line number: '{lineNumber}'");
@@ -40,13 +40,13 @@ public static class PySclContextUtils
         // Regex timeouts are logged as warnings; every other failure is an error.
         if (ex is System.Text.RegularExpressions.RegexMatchTimeoutException)
         {
-            ((IContext)ctx).Logger?.LogWarning(ex, str);
+            ctx.Logger?.LogWarning(ex, str);
         }
         else
         {
             // The file id is placed in front of the message, with '₡' between the two.
             var prefixedMessaged = fileId + "₡" + str;
-            ((IContext)ctx).Logger?.LogError(ex, prefixedMessaged);
+            ctx.Logger?.LogError(ex, prefixedMessaged);
         }
     }
 
@@ -71,7 +71,7 @@ public static class PySclContextUtils
             log.AppendLine().Append("The node will be skipped.");
         }
 
-        ((IContext)ctx).Logger?.LogError(ex, log.ToString());
+        ctx.Logger?.LogError(ex, log.ToString());
     }
 
     /// <summary>

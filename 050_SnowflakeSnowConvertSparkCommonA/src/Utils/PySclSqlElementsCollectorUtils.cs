@@ -21,9 +21,9 @@ public static class PySclSqlElementsCollectorUtils
         }
 
         // A node the conversion made has no place in the file; the nearest enclosing one that has gives it.
-        var located = new[] { host }.Concat(ctx.Parents).FirstOrDefault(node => ((IContext)ctx).GetLineNumber(node) > 0) ?? host;
-        var line = ((IContext)ctx).GetLineNumber(located);
-        var column = ((IContext)ctx).GetColumnNumber(located);
+        var located = new[] { host }.Concat(ctx.Parents).FirstOrDefault(node => ctx.GetLineNumber(node) > 0) ?? host;
+        var line = ctx.GetLineNumber(located);
+        var column = ctx.GetColumnNumber(located);
         foreach (var statement in sqlSource.Root.Children().Where(child => child.DescendentAtoms().Any()))
         {
             // A statement with its terminator is listed as the statement it holds.

@@ -46,7 +46,7 @@ public static class PySclSqlStatementsCollectorUtils
        var sqlLiteralInformation = new SclSqlProcessor().GetLiteralInformation(node);
        // Each recorded call has a count of 1, and the line number is taken from the call node.
        var sqlStatementsInventoryItem = new SqlStatementsInventoryItem(fullName, ctx.ProjectId,
-           ctx.GetCurrentFileId(),1, ctx.SessionId, ((IPySclContext)ctx).GetLineNumber(node).ToString(), ctx.ExecutionId)
+           ctx.GetCurrentFileId(),1, ctx.SessionId, ctx.GetLineNumber(node).ToString(), ctx.ExecutionId)
        {
            InterpolationCount = sqlLiteralInformation.InterpolationCount,
            Keywords = sqlLiteralInformation.KeywordsCount.AsJsonString(),
@@ -77,7 +77,7 @@ public static class PySclSqlStatementsCollectorUtils
        }
 
        var sqlLiteralInformation = new PySqlProcessor().GetLiteralInformation(node);
-       var lineNumber = ((IContext)ctx).GetLineNumber(node).ToString();
+       var lineNumber = ctx.GetLineNumber(node).ToString();
 
        var sqlStatementsInventoryItem = GetSqlStatementsInventoryItem(ctx, sqlLiteralInformation, fullName, lineNumber);
        ctx.SqlStatementsInventoryStorage.AddItem(sqlStatementsInventoryItem);
