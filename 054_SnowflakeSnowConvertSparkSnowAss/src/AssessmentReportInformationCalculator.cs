@@ -220,7 +220,7 @@ namespace Snowflake.SnowConvert.SparkSnow.Assessment
         private TimeSpan? CalculateConversionTime(DateTime? initialTime, DateTime finalTime)
         {
             // Subtracting from a null initialTime gives a null TimeSpan instead of throwing.
-            return (TimeSpan?)(finalTime - initialTime!);
+            return finalTime - initialTime!;
         }
 
         /// <summary>
