@@ -1144,7 +1144,7 @@ namespace Miberia.Netezza.Parser
                     Token domain = aux_saved.c.Value;
                     aux_saved.c.SyncParent();
                     return CreateCreateTypeStart(
-                        create, (IList<SqlStartOption>)new List<SqlStartOption>(), domain, TypeOrDomainKeyword.Domain);
+                        create, new List<SqlStartOption>(), domain, TypeOrDomainKeyword.Domain);
                 }
             }
             aux_saved.c.Reset(root);
@@ -1179,7 +1179,7 @@ namespace Miberia.Netezza.Parser
                         aux_saved.c.SyncParent();
                         // The parsed type is wrapped as a predefined type definition, for example
                         // AS INTEGER.
-                        return CreateCreateTypeBody((SqlCreateTypeSubtypeClause)null, CreateTypeDefinition(aS, (SqlCreateTypeDefinitionBody)CreatePredefinedTypeDefinition(type)), (SqlCreateTypeOptionList)null);
+                        return CreateCreateTypeBody(null, CreateTypeDefinition(aS, CreatePredefinedTypeDefinition(type)), null);
                     }
                 }
             }
