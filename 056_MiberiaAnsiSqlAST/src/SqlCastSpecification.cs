@@ -26,7 +26,7 @@ namespace Miberia.AnsiSql.AST
         /// Hands the visitor the operand's first value shape and the target printed as text, so
         /// visitors never see the target node itself.
         /// </summary>
-        public override ValueNode Accept(IValueExpressionVisitor visitor) => visitor.Cast((IValueExpressionShape) this.CastOperand.Operand.Value1!, RenderTarget(this.Target));
+        public override ValueNode Accept(IValueExpressionVisitor visitor) => visitor.Cast(this.CastOperand.Operand.Value1!, RenderTarget(this.Target));
 
         private static string RenderTarget(SqlCastTarget target)
         {

@@ -27,7 +27,7 @@ namespace Miberia.AnsiSql.AST
         /// Identifies this node type in serialized streams; changing it makes previously serialized
         /// trees unreadable as this type.
         /// </summary>
-        private const long uniqueKey = ((long)(639276723486220506L));
+        private const long uniqueKey = 639276723486220506L;
         
         /// <summary>
         /// A domain-name target carries no resolved data type, so callers get null and must resolve

@@ -27,7 +27,7 @@ namespace Miberia.AnsiSql.AST
         /// Identifies this node type in serialized streams; changing it makes previously serialized
         /// trees unreadable as this type.
         /// </summary>
-        private const long uniqueKey = ((long)(639276723486221515L));
+        private const long uniqueKey = 639276723486221515L;
         
         /// <summary>
         /// An expression target has no data type of its own here, so this always returns null.

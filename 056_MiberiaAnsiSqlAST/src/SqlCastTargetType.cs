@@ -27,7 +27,7 @@ namespace Miberia.AnsiSql.AST
         /// Identifies this node type in serialized streams; changing it breaks reading existing
         /// serialized trees.
         /// </summary>
-        private const long uniqueKey = ((long)(639276723486222553L));
+        private const long uniqueKey = 639276723486222553L;
         
         /// <summary>
         /// Throws on error nodes, whose TypeTarget is null.

@@ -59,7 +59,7 @@ public partial class SqlCheckConstraintDefinition: SqlTableConstraint {
     private static bool MemberValidation(SqlKeyword check, SqlPunctuator lpar, SqlPunctuator rpar) {
         // Reports only the first null member, in declaration order, so a node missing several
         // members names just one of them.
-        var name = check is null ? "Check" : lpar is null ? "Lpar" : rpar is null ? "Rpar" : (String?)null;
+        var name = check is null ? "Check" : lpar is null ? "Lpar" : rpar is null ? "Rpar" : null;
         if (name != null) {
             throw new ArgumentNullException(name, "SqlCheckConstraintDefinition must not contain null members.");
         }

@@ -37,7 +37,7 @@ public partial class SqlColumnNameElement: SqlCompound {
     }
     [ExcludeFromCodeCoverage]
     private static bool MemberValidation(SqlName columnName) {
-        var name = columnName is null ? "ColumnName" : (String?)null;
+        var name = columnName is null ? "ColumnName" : null;
         if (name != null) {
             throw new ArgumentNullException(name, "SqlColumnNameElement must not contain null members.");
         }

@@ -310,7 +310,7 @@ namespace Miberia.AnsiSql.AST
             {
                  // The proxy reaches the statement field by ref through the builder, so edits made
                  // via the slot change this builder's member in place.
-                 return CreateMemberProxy(this, (bb) => ref ((Builder)bb).statement);
+                 return CreateMemberProxy(this, (bb) => ref bb.statement);
             }
 
 

@@ -13,7 +13,7 @@ namespace Miberia.AnsiSql.AST
         /// the same number. Reusing a number with the same step would bind two handlers to one
         /// slot.
         /// </summary>
-        [DelegateRequest((byte)0, 363, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 363, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenReferencesGrant(SqlReferencesGrant node, TContext ctx) 
@@ -25,7 +25,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 363, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 363, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenReferencesGrant(SqlReferencesGrant node, TContext ctx) 
@@ -35,7 +35,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 363, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 363, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeReferencesGrant(SqlReferencesGrant node, TContext ctx) 
@@ -45,7 +45,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 363, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 363, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeReferencesGrant(SqlReferencesGrant node, TContext ctx) 
@@ -59,7 +59,7 @@ namespace Miberia.AnsiSql.AST
         /// The number rises by one for each node kind in declaration order. Renumbering a kind
         /// breaks its binding to this handler.
         /// </summary>
-        [DelegateRequest((byte)0, 364, VisitorRequest.Visit)
+        [DelegateRequest(0, 364, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitSelectGrant(SqlSelectGrant node, TContext ctx)
@@ -69,7 +69,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 364, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 364, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenSelectGrant(SqlSelectGrant node, TContext ctx) 
@@ -77,7 +77,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 364, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 364, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenSelectGrant(SqlSelectGrant node, TContext ctx) 
@@ -85,7 +85,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 364, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 364, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeSelectGrant(SqlSelectGrant node, TContext ctx) 
@@ -93,7 +93,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 364, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 364, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeSelectGrant(SqlSelectGrant node, TContext ctx) 
@@ -101,7 +101,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 365, VisitorRequest.Visit)
+        [DelegateRequest(0, 365, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitTableGrant(SqlTableGrant node, TContext ctx)
@@ -109,7 +109,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 365, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 365, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenTableGrant(SqlTableGrant node, TContext ctx) 
@@ -117,7 +117,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 365, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 365, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenTableGrant(SqlTableGrant node, TContext ctx) 
@@ -125,7 +125,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 365, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 365, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeTableGrant(SqlTableGrant node, TContext ctx) 
@@ -133,7 +133,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 365, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 365, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeTableGrant(SqlTableGrant node, TContext ctx) 
@@ -141,7 +141,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 366, VisitorRequest.Visit)
+        [DelegateRequest(0, 366, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitTriggerGrant(SqlTriggerGrant node, TContext ctx)
@@ -149,7 +149,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 366, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 366, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenTriggerGrant(SqlTriggerGrant node, TContext ctx) 
@@ -157,7 +157,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 366, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 366, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenTriggerGrant(SqlTriggerGrant node, TContext ctx) 
@@ -165,7 +165,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 366, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 366, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeTriggerGrant(SqlTriggerGrant node, TContext ctx) 
@@ -173,7 +173,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 366, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 366, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeTriggerGrant(SqlTriggerGrant node, TContext ctx) 
@@ -181,7 +181,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 367, VisitorRequest.Visit)
+        [DelegateRequest(0, 367, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitUpdateGrant(SqlUpdateGrant node, TContext ctx)
@@ -189,7 +189,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 367, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 367, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenUpdateGrant(SqlUpdateGrant node, TContext ctx) 
@@ -197,7 +197,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 367, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 367, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenUpdateGrant(SqlUpdateGrant node, TContext ctx) 
@@ -205,7 +205,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 367, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 367, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeUpdateGrant(SqlUpdateGrant node, TContext ctx) 
@@ -213,7 +213,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 367, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 367, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeUpdateGrant(SqlUpdateGrant node, TContext ctx) 
@@ -221,7 +221,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 368, VisitorRequest.Visit)
+        [DelegateRequest(0, 368, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitUserGrant(SqlUserGrant node, TContext ctx)
@@ -229,7 +229,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 368, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 368, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenUserGrant(SqlUserGrant node, TContext ctx) 
@@ -237,7 +237,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 368, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 368, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenUserGrant(SqlUserGrant node, TContext ctx) 
@@ -245,7 +245,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 368, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 368, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeUserGrant(SqlUserGrant node, TContext ctx) 
@@ -253,7 +253,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 368, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 368, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeUserGrant(SqlUserGrant node, TContext ctx) 
@@ -261,7 +261,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 369, VisitorRequest.Visit)
+        [DelegateRequest(0, 369, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitViewGrant(SqlViewGrant node, TContext ctx)
@@ -269,7 +269,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 369, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 369, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenViewGrant(SqlViewGrant node, TContext ctx) 
@@ -277,7 +277,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 369, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 369, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenViewGrant(SqlViewGrant node, TContext ctx) 
@@ -285,7 +285,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 369, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 369, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeViewGrant(SqlViewGrant node, TContext ctx) 
@@ -293,7 +293,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 369, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 369, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeViewGrant(SqlViewGrant node, TContext ctx) 
@@ -301,7 +301,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 370, VisitorRequest.Visit)
+        [DelegateRequest(0, 370, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitEmptyGroupingSet(SqlEmptyGroupingSet node, TContext ctx)
@@ -311,7 +311,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 370, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 370, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenEmptyGroupingSet(SqlEmptyGroupingSet node, TContext ctx) 
@@ -321,7 +321,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 370, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 370, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenEmptyGroupingSet(SqlEmptyGroupingSet node, TContext ctx) 
@@ -329,7 +329,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 370, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 370, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeEmptyGroupingSet(SqlEmptyGroupingSet node, TContext ctx) 
@@ -337,7 +337,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 370, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 370, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeEmptyGroupingSet(SqlEmptyGroupingSet node, TContext ctx) 
@@ -345,7 +345,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 371, VisitorRequest.Visit)
+        [DelegateRequest(0, 371, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitGroupingExpr(SqlGroupingExpr node, TContext ctx)
@@ -355,7 +355,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 371, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 371, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenGroupingExpr(SqlGroupingExpr node, TContext ctx) 
@@ -363,7 +363,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 371, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 371, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenGroupingExpr(SqlGroupingExpr node, TContext ctx) 
@@ -371,7 +371,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 371, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 371, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeGroupingExpr(SqlGroupingExpr node, TContext ctx) 
@@ -379,7 +379,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 371, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 371, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeGroupingExpr(SqlGroupingExpr node, TContext ctx) 
@@ -387,7 +387,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 372, VisitorRequest.Visit)
+        [DelegateRequest(0, 372, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitGroupingSets(SqlGroupingSets node, TContext ctx)
@@ -397,7 +397,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 372, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 372, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenGroupingSets(SqlGroupingSets node, TContext ctx) 
@@ -405,7 +405,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 372, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 372, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenGroupingSets(SqlGroupingSets node, TContext ctx) 
@@ -413,7 +413,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 372, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 372, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeGroupingSets(SqlGroupingSets node, TContext ctx) 
@@ -421,7 +421,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 372, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 372, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeGroupingSets(SqlGroupingSets node, TContext ctx) 
@@ -429,7 +429,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeGroupingElement(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 373, VisitorRequest.Visit)
+        [DelegateRequest(0, 373, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitConnectBy(SqlConnectBy node, TContext ctx)
@@ -440,7 +440,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitHierarchicalQueryClauseItem(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 373, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 373, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenConnectBy(SqlConnectBy node, TContext ctx) 
@@ -450,7 +450,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenHierarchicalQueryClauseItem(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 373, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 373, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenConnectBy(SqlConnectBy node, TContext ctx) 
@@ -458,7 +458,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenHierarchicalQueryClauseItem(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 373, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 373, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeConnectBy(SqlConnectBy node, TContext ctx) 
@@ -466,7 +466,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeHierarchicalQueryClauseItem(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 373, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 373, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeConnectBy(SqlConnectBy node, TContext ctx) 
@@ -474,7 +474,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeHierarchicalQueryClauseItem(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 374, VisitorRequest.Visit)
+        [DelegateRequest(0, 374, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitHierarchicalQueryClause(SqlHierarchicalQueryClause node, TContext ctx)
@@ -484,7 +484,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitSelectBodyClause(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 374, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 374, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenHierarchicalQueryClause(SqlHierarchicalQueryClause node, TContext ctx) 
@@ -494,7 +494,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenSelectBodyClause(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 374, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 374, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenHierarchicalQueryClause(SqlHierarchicalQueryClause node, TContext ctx) 
@@ -502,7 +502,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenSelectBodyClause(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 374, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 374, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeHierarchicalQueryClause(SqlHierarchicalQueryClause node, TContext ctx) 
@@ -510,7 +510,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeSelectBodyClause(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 374, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 374, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeHierarchicalQueryClause(SqlHierarchicalQueryClause node, TContext ctx) 
@@ -518,7 +518,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeSelectBodyClause(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 375, VisitorRequest.Visit)
+        [DelegateRequest(0, 375, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitStartWith(SqlStartWith node, TContext ctx)
@@ -528,7 +528,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitHierarchicalQueryClauseItem(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 375, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 375, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenStartWith(SqlStartWith node, TContext ctx) 
@@ -536,7 +536,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenHierarchicalQueryClauseItem(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 375, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 375, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenStartWith(SqlStartWith node, TContext ctx) 
@@ -544,7 +544,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenHierarchicalQueryClauseItem(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 375, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 375, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeStartWith(SqlStartWith node, TContext ctx) 
@@ -552,7 +552,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeHierarchicalQueryClauseItem(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 375, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 375, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeStartWith(SqlStartWith node, TContext ctx) 
@@ -560,7 +560,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeHierarchicalQueryClauseItem(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 376, VisitorRequest.Visit)
+        [DelegateRequest(0, 376, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitBaseIf(SqlBaseIf node, TContext ctx)
@@ -570,7 +570,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitStat(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 376, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 376, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenBaseIf(SqlBaseIf node, TContext ctx) 
@@ -578,7 +578,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 376, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 376, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenBaseIf(SqlBaseIf node, TContext ctx) 
@@ -586,7 +586,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 376, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 376, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeBaseIf(SqlBaseIf node, TContext ctx) 
@@ -596,7 +596,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 376, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 376, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeBaseIf(SqlBaseIf node, TContext ctx) 
@@ -606,7 +606,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeStat(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 377, VisitorRequest.Visit)
+        [DelegateRequest(0, 377, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitElse(SqlElse node, TContext ctx)
@@ -616,7 +616,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 377, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 377, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenElse(SqlElse node, TContext ctx) 
@@ -625,7 +625,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 377, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 377, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenElse(SqlElse node, TContext ctx) 
@@ -633,7 +633,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 377, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 377, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeElse(SqlElse node, TContext ctx) 
@@ -641,7 +641,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 377, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 377, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeElse(SqlElse node, TContext ctx) 
@@ -649,7 +649,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 378, VisitorRequest.Visit)
+        [DelegateRequest(0, 378, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitElseIf(SqlElseIf node, TContext ctx)
@@ -659,7 +659,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 378, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 378, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenElseIf(SqlElseIf node, TContext ctx) 
@@ -667,7 +667,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 378, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 378, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenElseIf(SqlElseIf node, TContext ctx) 
@@ -675,7 +675,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 378, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 378, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeElseIf(SqlElseIf node, TContext ctx) 
@@ -683,7 +683,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 378, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 378, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeElseIf(SqlElseIf node, TContext ctx) 
@@ -691,7 +691,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 379, VisitorRequest.Visit)
+        [DelegateRequest(0, 379, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitElseIfStartDefinition(SqlElseIfStartDefinition node, TContext ctx)
@@ -701,7 +701,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 379, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 379, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenElseIfStartDefinition(SqlElseIfStartDefinition node, TContext ctx) 
@@ -709,7 +709,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 379, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 379, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenElseIfStartDefinition(SqlElseIfStartDefinition node, TContext ctx) 
@@ -717,7 +717,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 379, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 379, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeElseIfStartDefinition(SqlElseIfStartDefinition node, TContext ctx) 
@@ -725,7 +725,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 379, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 379, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeElseIfStartDefinition(SqlElseIfStartDefinition node, TContext ctx) 
@@ -733,7 +733,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 380, VisitorRequest.Visit)
+        [DelegateRequest(0, 380, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitElsIfStartDefinition(SqlElsIfStartDefinition node, TContext ctx)
@@ -743,7 +743,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 380, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 380, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenElsIfStartDefinition(SqlElsIfStartDefinition node, TContext ctx) 
@@ -751,7 +751,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 380, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 380, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenElsIfStartDefinition(SqlElsIfStartDefinition node, TContext ctx) 
@@ -759,7 +759,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 380, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 380, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeElsIfStartDefinition(SqlElsIfStartDefinition node, TContext ctx) 
@@ -767,7 +767,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 380, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 380, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeElsIfStartDefinition(SqlElsIfStartDefinition node, TContext ctx) 
@@ -775,7 +775,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 381, VisitorRequest.Visit)
+        [DelegateRequest(0, 381, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitIfStatement(SqlIfStatement node, TContext ctx)
@@ -786,7 +786,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitBaseIf(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 381, VisitorRequest.BeforeChildren)
+        [DelegateRequest(0, 381, VisitorRequest.BeforeChildren)
 
         ]
         protected virtual void BeforeChildrenIfStatement(SqlIfStatement node, TContext ctx) 
@@ -796,7 +796,7 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenBaseIf(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 381, VisitorRequest.AfterChildren)
+        [DelegateRequest(0, 381, VisitorRequest.AfterChildren)
 
         ]
         protected virtual void AfterChildrenIfStatement(SqlIfStatement node, TContext ctx) 
@@ -804,7 +804,7 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenBaseIf(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 381, VisitorRequest.EnterNode)
+        [DelegateRequest(0, 381, VisitorRequest.EnterNode)
 
         ]
         protected virtual void EnterNodeIfStatement(SqlIfStatement node, TContext ctx) 
@@ -812,7 +812,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeBaseIf(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 381, VisitorRequest.ExitNode)
+        [DelegateRequest(0, 381, VisitorRequest.ExitNode)
 
         ]
         protected virtual void ExitNodeIfStatement(SqlIfStatement node, TContext ctx) 
@@ -822,7 +822,7 @@ namespace Miberia.AnsiSql.AST
             this.ExitNodeBaseIf(node, ctx);
         }
 
-        [DelegateRequest((byte)0, 382, VisitorRequest.Visit)
+        [DelegateRequest(0, 382, VisitorRequest.Visit)
 
         ]
         protected virtual void VisitInsertColumnList(SqlInsertColumnList node, TContext ctx)

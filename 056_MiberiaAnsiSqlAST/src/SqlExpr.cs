@@ -126,7 +126,7 @@ namespace Miberia.AnsiSql.AST
             Services.PrettyPrinter.Print(
                 this,
                 writer,
-                PrettyPrinterOptions.Spaced((byte)3, (byte)3));
+                PrettyPrinterOptions.Spaced(3, 3));
 
             writer.Flush();
             // Surrounding whitespace added by the spaced layout is trimmed, so output made only of

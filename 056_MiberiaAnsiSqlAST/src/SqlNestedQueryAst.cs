@@ -332,7 +332,7 @@ namespace Miberia.AnsiSql.AST
                     // Child builders, when set, take precedence over plain values. Wrapping each
                     // result in Option.New makes an unset clause clear the origin's clause instead
                     // of keeping it.
-                    return (SqlNestedQuery)this.Origin.Copy(this.select.GetValue(), Option.New<SqlOrderBy>(((Zenletia.Common.AST.IBuilder<SqlOrderBy>)this.orderBy.Builder)?.Build() ?? this.orderBy.Value), Option.New<SqlResultOffsetClause>(((Zenletia.Common.AST.IBuilder<SqlResultOffsetClause>)this.resultOffset.Builder)?.Build() ?? this.resultOffset.Value), Option.New<SqlFetchFirstClause>(((Zenletia.Common.AST.IBuilder<SqlFetchFirstClause>)this.fetchFirstClause.Builder)?.Build() ?? this.fetchFirstClause.Value), this.CopyTrackerToken);
+                    return this.Origin.Copy(this.select.GetValue(), Option.New<SqlOrderBy>(((Zenletia.Common.AST.IBuilder<SqlOrderBy>)this.orderBy.Builder)?.Build() ?? this.orderBy.Value), Option.New<SqlResultOffsetClause>(((Zenletia.Common.AST.IBuilder<SqlResultOffsetClause>)this.resultOffset.Builder)?.Build() ?? this.resultOffset.Value), Option.New<SqlFetchFirstClause>(((Zenletia.Common.AST.IBuilder<SqlFetchFirstClause>)this.fetchFirstClause.Builder)?.Build() ?? this.fetchFirstClause.Value), this.CopyTrackerToken);
                 }
                 try
                 {

@@ -47,7 +47,7 @@ public partial class SqlPeriodImSucceedsExpression : SqlPeriodExpression
              : immediately == null ? "Immediately"
              : @operator == null ? "Operator"
              : right == null ? "Right"
-        : (string)null;
+        : null;
 
         if(parameterName != null)
         {

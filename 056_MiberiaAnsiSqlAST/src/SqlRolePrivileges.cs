@@ -192,7 +192,7 @@ namespace Miberia.AnsiSql.AST
             }
             public SqlNameList.Builder GetNamesBuilder()
             {
-                return GetNamesBuilder<SqlNameList, SqlNameList.Builder>((IBuilderFactory<SqlNameList, SqlNameList.Builder>)SqlNameList.Factory);
+                return GetNamesBuilder<SqlNameList, SqlNameList.Builder>(SqlNameList.Factory);
             }
             public void SetNamesBuilder<TNode>(IAstBuilder<TNode> builder)
                 where TNode : SqlNameList

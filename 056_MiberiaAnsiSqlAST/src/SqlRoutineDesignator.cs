@@ -337,7 +337,7 @@ namespace Miberia.AnsiSql.AST
             }
             public SqlParameterList.Builder GetParameterListBuilder()
             {
-                return GetParameterListBuilder<SqlParameterList, SqlParameterList.Builder>((IBuilderFactory<SqlParameterList, SqlParameterList.Builder>)SqlParameterList.Factory);
+                return GetParameterListBuilder<SqlParameterList, SqlParameterList.Builder>(SqlParameterList.Factory);
             }
             public void SetParameterListBuilder<TNode>(IAstBuilder<TNode> builder)
                 where TNode : SqlParameterList

@@ -32,7 +32,7 @@ namespace Miberia.AnsiSql.AST {
                 (set == null) ? "Set" :
                 (not == null) ? "Not" :
                 (@null == null) ? "Null" :
-                (string)null;
+                null;
             if(missingMember != null) {
                 throw new ArgumentNullException(missingMember, "SqlSetColumnNotNullClause must not contain null members.");
             }

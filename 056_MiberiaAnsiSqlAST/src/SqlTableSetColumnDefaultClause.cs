@@ -27,7 +27,7 @@ namespace Miberia.AnsiSql.AST {
             // Only one member can be missing, so the exception always names "DefaultClause".
             string missingMember = 
                 (defaultClause == null) ? "DefaultClause" :
-                (string)null;
+                null;
             if(missingMember != null) {
                 throw new ArgumentNullException(missingMember, "SqlTableSetColumnDefaultClause must not contain null members.");
             }

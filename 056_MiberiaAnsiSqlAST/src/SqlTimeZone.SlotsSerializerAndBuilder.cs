@@ -150,7 +150,7 @@ namespace Miberia.AnsiSql.AST {
 		  
 		  public override SqlTimeZone.Builder CreateBuilder(SqlTimeZone node)
 		  {
-			  return new SqlTimeZone.Builder(((SqlTimeZone)(node)));
+			  return new SqlTimeZone.Builder(node);
 		  }
 		  
 		  protected override SqlTimeZone CreateErrorNode(ref Zenletia.Common.AST.LocationInfo location)

@@ -168,7 +168,7 @@ namespace Miberia.AnsiSql.AST {
 		  
 		  public override SqlTimestamptzType.Builder CreateBuilder(SqlTimestamptzType node)
 		  {
-			  return new SqlTimestamptzType.Builder(((SqlTimestamptzType)(node)));
+			  return new SqlTimestamptzType.Builder(node);
 		  }
 		  
 		  protected override SqlTimestamptzType CreateErrorNode(ref Zenletia.Common.AST.LocationInfo location)

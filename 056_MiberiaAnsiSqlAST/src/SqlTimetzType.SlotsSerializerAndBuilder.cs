@@ -168,7 +168,7 @@ namespace Miberia.AnsiSql.AST {
 		  
 		  public override SqlTimetzType.Builder CreateBuilder(SqlTimetzType node)
 		  {
-			  return new SqlTimetzType.Builder(((SqlTimetzType)(node)));
+			  return new SqlTimetzType.Builder(node);
 		  }
 		  
 		  protected override SqlTimetzType CreateErrorNode(ref Zenletia.Common.AST.LocationInfo location)

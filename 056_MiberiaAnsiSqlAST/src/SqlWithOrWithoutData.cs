@@ -32,7 +32,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlKeyword @with, SqlKeyword data)
         {
-            string fieldName = (object) @with == null ? nameof(With) : ((object) data == null ? nameof(Data) : (string)null);
+            string fieldName = @with == null ? nameof(With) : (data == null ? nameof(Data) : null);
             if (fieldName != null)
             {
                 throw new ArgumentNullException(fieldName, "SqlWithOrWithoutData must not contain null members.");

@@ -33,7 +33,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlKeyword @with, SqlKeyword ordinality)
         {
-            string fieldName = (object) @with == null ? nameof(With) : ((object) ordinality == null ? nameof(Ordinality) : (string)null);
+            string fieldName = @with == null ? nameof(With) : (ordinality == null ? nameof(Ordinality) : null);
             if (fieldName != null)
             {
                 throw new ArgumentNullException(fieldName, "SqlWithOrdinality must not contain null members.");

@@ -17,7 +17,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                         if ((c.On.HasValue && this.OnPropMatcher.Specified)) {
                             // Both sides are present, so the nested matcher decides, and it may
                             // yield several bindings for the one value.
-                            _l0 = this.OnPropMatcher.Matcher.MultiMatchAtom(((Atom)(c.On.Value)), bs, ctxt);
+                            _l0 = this.OnPropMatcher.Matcher.MultiMatchAtom(c.On.Value, bs, ctxt);
                         } else {
                             // Both sides are absent, so the current bindings pass through
                             // unchanged as exactly one result.
@@ -35,7 +35,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                             IEnumerable<IMatchResult> _l1;
                             if (((c.CommentedObjectType.HasValue && this.CommentedObjectTypePropMatcher.Specified) || (!c.CommentedObjectType.HasValue && !this.CommentedObjectTypePropMatcher.Specified))) {
                                 if ((c.CommentedObjectType.HasValue && this.CommentedObjectTypePropMatcher.Specified)) {
-                                    _l1 = this.CommentedObjectTypePropMatcher.Matcher.MultiMatchCompound(((ICompound)(c.CommentedObjectType.Value)), bs, ctxt);
+                                    _l1 = this.CommentedObjectTypePropMatcher.Matcher.MultiMatchCompound(c.CommentedObjectType.Value, bs, ctxt);
                                 } else {
                                     _l1 = MatchResult.SingleElementSequence(bs);
                                 }
@@ -44,7 +44,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                                     IEnumerable<IMatchResult> _l2;
                                     if (((c.AsIsComment.HasValue && this.AsIsCommentPropMatcher.Specified) || (!c.AsIsComment.HasValue && !this.AsIsCommentPropMatcher.Specified))) {
                                         if ((c.AsIsComment.HasValue && this.AsIsCommentPropMatcher.Specified)) {
-                                            _l2 = this.AsIsCommentPropMatcher.Matcher.MultiMatchCompound(((ICompound)(c.AsIsComment.Value)), bs, ctxt);
+                                            _l2 = this.AsIsCommentPropMatcher.Matcher.MultiMatchCompound(c.AsIsComment.Value, bs, ctxt);
                                         } else {
                                             _l2 = MatchResult.SingleElementSequence(bs);
                                         }
@@ -112,7 +112,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                     // Matching starts from an empty success, so Combine only ever folds in the
                     // results of properties that succeeded.
                     result = new MatchResult(true);
-                    tmp = this.ObjectNamePropMatcher.MatchCompound(((ICompound)(t.ObjectName)));
+                    tmp = this.ObjectNamePropMatcher.MatchCompound(t.ObjectName);
                     if (tmp.Success == false) {
                         return tmp;
                     }
@@ -130,7 +130,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                 IMatchResult bs = currBs;
                 if (compound is SqlCommentOnMaterializedView) {
                     SqlCommentOnMaterializedView t = ((SqlCommentOnMaterializedView)(compound));
-                    foreach (IMatchResult _1 in this.ObjectNamePropMatcher.MultiMatchCompound(((ICompound)(t.ObjectName)), bs, ctxt)) {
+                    foreach (IMatchResult _1 in this.ObjectNamePropMatcher.MultiMatchCompound(t.ObjectName, bs, ctxt)) {
                         bs = _1;
                         yield return bs;
                     }
@@ -169,12 +169,12 @@ namespace Miberia.AnsiSql.AST.AMG {
                     result = new MatchResult(true);
                     // Keyword is an atom, so it is checked with MatchAtom rather than
                     // MatchCompound.
-                    tmp = this.KeywordPropMatcher.MatchAtom(((Atom)(t.Keyword)));
+                    tmp = this.KeywordPropMatcher.MatchAtom(t.Keyword);
                     if (tmp.Success == false) {
                         return tmp;
                     }
                     result = result.Combine(tmp);
-                    tmp = this.ObjectNamePropMatcher.MatchCompound(((ICompound)(t.ObjectName)));
+                    tmp = this.ObjectNamePropMatcher.MatchCompound(t.ObjectName);
                     if (tmp.Success == false) {
                         return tmp;
                     }
@@ -184,7 +184,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                     // counts as a success, and when they disagree it fails.
                     if (((t.ParameterList.HasValue && this.ParameterListPropMatcher.Specified) || (!t.ParameterList.HasValue && !this.ParameterListPropMatcher.Specified))) {
                         if ((t.ParameterList.HasValue && this.ParameterListPropMatcher.Specified)) {
-                            tmp = this.ParameterListPropMatcher.Matcher.MatchCompound(((ICompound)(t.ParameterList.Value)));
+                            tmp = this.ParameterListPropMatcher.Matcher.MatchCompound(t.ParameterList.Value);
                         } else {
                             tmp = new MatchResult(true);
                         }
@@ -209,14 +209,14 @@ namespace Miberia.AnsiSql.AST.AMG {
                     // The nesting order Keyword, ObjectName, ParameterList fixes the order in
                     // which results come out. The inner properties vary fastest for each Keyword
                     // alternative.
-                    foreach (IMatchResult _1 in this.KeywordPropMatcher.MultiMatchAtom(((Atom)(t.Keyword)), bs, ctxt)) {
+                    foreach (IMatchResult _1 in this.KeywordPropMatcher.MultiMatchAtom(t.Keyword, bs, ctxt)) {
                         bs = _1;
-                        foreach (IMatchResult _2 in this.ObjectNamePropMatcher.MultiMatchCompound(((ICompound)(t.ObjectName)), bs, ctxt)) {
+                        foreach (IMatchResult _2 in this.ObjectNamePropMatcher.MultiMatchCompound(t.ObjectName, bs, ctxt)) {
                             bs = _2;
                             IEnumerable<IMatchResult> _l0;
                             if (((t.ParameterList.HasValue && this.ParameterListPropMatcher.Specified) || (!t.ParameterList.HasValue && !this.ParameterListPropMatcher.Specified))) {
                                 if ((t.ParameterList.HasValue && this.ParameterListPropMatcher.Specified)) {
-                                    _l0 = this.ParameterListPropMatcher.Matcher.MultiMatchCompound(((ICompound)(t.ParameterList.Value)), bs, ctxt);
+                                    _l0 = this.ParameterListPropMatcher.Matcher.MultiMatchCompound(t.ParameterList.Value, bs, ctxt);
                                 } else {
                                     _l0 = MatchResult.SingleElementSequence(bs);
                                 }
@@ -270,7 +270,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                     // without adding any bindings.
                     if (((t.No.HasValue && this.NoPropMatcher.Specified) || (!t.No.HasValue && !this.NoPropMatcher.Specified))) {
                         if ((t.No.HasValue && this.NoPropMatcher.Specified)) {
-                            tmp = this.NoPropMatcher.Matcher.MatchAtom(((Atom)(t.No.Value)));
+                            tmp = this.NoPropMatcher.Matcher.MatchAtom(t.No.Value);
                         } else {
                             tmp = new MatchResult(true);
                         }
@@ -296,7 +296,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                     IEnumerable<IMatchResult> _l0;
                     if (((t.No.HasValue && this.NoPropMatcher.Specified) || (!t.No.HasValue && !this.NoPropMatcher.Specified))) {
                         if ((t.No.HasValue && this.NoPropMatcher.Specified)) {
-                            _l0 = this.NoPropMatcher.Matcher.MultiMatchAtom(((Atom)(t.No.Value)), bs, ctxt);
+                            _l0 = this.NoPropMatcher.Matcher.MultiMatchAtom(t.No.Value, bs, ctxt);
                         } else {
                             _l0 = MatchResult.SingleElementSequence(bs);
                         }
@@ -339,7 +339,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                     // WorkTransaction is checked first. If it fails, AndChain is never evaluated.
                     if (((t.WorkTransaction.HasValue && this.WorkTransactionPropMatcher.Specified) || (!t.WorkTransaction.HasValue && !this.WorkTransactionPropMatcher.Specified))) {
                         if ((t.WorkTransaction.HasValue && this.WorkTransactionPropMatcher.Specified)) {
-                            tmp = this.WorkTransactionPropMatcher.Matcher.MatchAtom(((Atom)(t.WorkTransaction.Value)));
+                            tmp = this.WorkTransactionPropMatcher.Matcher.MatchAtom(t.WorkTransaction.Value);
                         } else {
                             tmp = new MatchResult(true);
                         }
@@ -354,7 +354,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                         if ((t.AndChain.HasValue && this.AndChainPropMatcher.Specified)) {
                             // AndChain is matched as a compound, which in this file can be a
                             // SqlAndNoChain checked by the matcher above.
-                            tmp = this.AndChainPropMatcher.Matcher.MatchCompound(((ICompound)(t.AndChain.Value)));
+                            tmp = this.AndChainPropMatcher.Matcher.MatchCompound(t.AndChain.Value);
                         } else {
                             tmp = new MatchResult(true);
                         }
@@ -377,7 +377,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                     IEnumerable<IMatchResult> _l0;
                     if (((t.WorkTransaction.HasValue && this.WorkTransactionPropMatcher.Specified) || (!t.WorkTransaction.HasValue && !this.WorkTransactionPropMatcher.Specified))) {
                         if ((t.WorkTransaction.HasValue && this.WorkTransactionPropMatcher.Specified)) {
-                            _l0 = this.WorkTransactionPropMatcher.Matcher.MultiMatchAtom(((Atom)(t.WorkTransaction.Value)), bs, ctxt);
+                            _l0 = this.WorkTransactionPropMatcher.Matcher.MultiMatchAtom(t.WorkTransaction.Value, bs, ctxt);
                         } else {
                             _l0 = MatchResult.SingleElementSequence(bs);
                         }
@@ -388,7 +388,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                             IEnumerable<IMatchResult> _l1;
                             if (((t.AndChain.HasValue && this.AndChainPropMatcher.Specified) || (!t.AndChain.HasValue && !this.AndChainPropMatcher.Specified))) {
                                 if ((t.AndChain.HasValue && this.AndChainPropMatcher.Specified)) {
-                                    _l1 = this.AndChainPropMatcher.Matcher.MultiMatchCompound(((ICompound)(t.AndChain.Value)), bs, ctxt);
+                                    _l1 = this.AndChainPropMatcher.Matcher.MultiMatchCompound(t.AndChain.Value, bs, ctxt);
                                 } else {
                                     _l1 = MatchResult.SingleElementSequence(bs);
                                 }
@@ -432,7 +432,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                     IMatchResult tmp;
                     SqlCall t = ((SqlCall)(compound));
                     result = new MatchResult(true);
-                    tmp = this.RoutineInvocationPropMatcher.MatchCompound(((ICompound)(t.RoutineInvocation)));
+                    tmp = this.RoutineInvocationPropMatcher.MatchCompound(t.RoutineInvocation);
                     if (tmp.Success == false) {
                         return tmp;
                     }
@@ -446,7 +446,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                 IMatchResult bs = currBs;
                 if (compound is SqlCall) {
                     SqlCall t = ((SqlCall)(compound));
-                    foreach (IMatchResult _1 in this.RoutineInvocationPropMatcher.MultiMatchCompound(((ICompound)(t.RoutineInvocation)), bs, ctxt)) {
+                    foreach (IMatchResult _1 in this.RoutineInvocationPropMatcher.MultiMatchCompound(t.RoutineInvocation, bs, ctxt)) {
                         bs = _1;
                         yield return bs;
                     }
@@ -483,7 +483,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                     // one rejects a RETURN that carries a value.
                     if (((t.ReturnValue.HasValue && this.ReturnValuePropMatcher.Specified) || (!t.ReturnValue.HasValue && !this.ReturnValuePropMatcher.Specified))) {
                         if ((t.ReturnValue.HasValue && this.ReturnValuePropMatcher.Specified)) {
-                            tmp = this.ReturnValuePropMatcher.Matcher.MatchCompound(((ICompound)(t.ReturnValue.Value)));
+                            tmp = this.ReturnValuePropMatcher.Matcher.MatchCompound(t.ReturnValue.Value);
                         } else {
                             tmp = new MatchResult(true);
                         }
@@ -506,7 +506,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                     IEnumerable<IMatchResult> _l0;
                     if (((t.ReturnValue.HasValue && this.ReturnValuePropMatcher.Specified) || (!t.ReturnValue.HasValue && !this.ReturnValuePropMatcher.Specified))) {
                         if ((t.ReturnValue.HasValue && this.ReturnValuePropMatcher.Specified)) {
-                            _l0 = this.ReturnValuePropMatcher.Matcher.MultiMatchCompound(((ICompound)(t.ReturnValue.Value)), bs, ctxt);
+                            _l0 = this.ReturnValuePropMatcher.Matcher.MultiMatchCompound(t.ReturnValue.Value, bs, ctxt);
                         } else {
                             _l0 = MatchResult.SingleElementSequence(bs);
                         }
@@ -546,7 +546,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                     IMatchResult tmp;
                     SqlAscOrDescIndexColumnItem t = ((SqlAscOrDescIndexColumnItem)(compound));
                     result = new MatchResult(true);
-                    tmp = this.ColumnNamePropMatcher.MatchCompound(((ICompound)(t.ColumnName)));
+                    tmp = this.ColumnNamePropMatcher.MatchCompound(t.ColumnName);
                     if (tmp.Success == false) {
                         return tmp;
                     }
@@ -555,7 +555,7 @@ namespace Miberia.AnsiSql.AST.AMG {
                     // value is compared.
                     if (((t.Direction.HasValue && this.DirectionPropMatcher.Specified) || (!t.Direction.HasValue && !this.DirectionPropMatcher.Specified))) {
                         if ((t.Direction.HasValue && this.DirectionPropMatcher.Specified)) {
-                            tmp = this.DirectionPropMatcher.Matcher.MatchAtom(((Atom)(t.Direction.Value)));
+                            tmp = this.DirectionPropMatcher.Matcher.MatchAtom(t.Direction.Value);
                         } else {
                             tmp = new MatchResult(true);
                         }
@@ -577,12 +577,12 @@ namespace Miberia.AnsiSql.AST.AMG {
                     SqlAscOrDescIndexColumnItem t = ((SqlAscOrDescIndexColumnItem)(compound));
                     // Direction is matched inside each ColumnName alternative, so the bindings
                     // from the column name are visible to the direction matcher.
-                    foreach (IMatchResult _1 in this.ColumnNamePropMatcher.MultiMatchCompound(((ICompound)(t.ColumnName)), bs, ctxt)) {
+                    foreach (IMatchResult _1 in this.ColumnNamePropMatcher.MultiMatchCompound(t.ColumnName, bs, ctxt)) {
                         bs = _1;
                         IEnumerable<IMatchResult> _l0;
                         if (((t.Direction.HasValue && this.DirectionPropMatcher.Specified) || (!t.Direction.HasValue && !this.DirectionPropMatcher.Specified))) {
                             if ((t.Direction.HasValue && this.DirectionPropMatcher.Specified)) {
-                                _l0 = this.DirectionPropMatcher.Matcher.MultiMatchAtom(((Atom)(t.Direction.Value)), bs, ctxt);
+                                _l0 = this.DirectionPropMatcher.Matcher.MultiMatchAtom(t.Direction.Value, bs, ctxt);
                             } else {
                                 _l0 = MatchResult.SingleElementSequence(bs);
                             }

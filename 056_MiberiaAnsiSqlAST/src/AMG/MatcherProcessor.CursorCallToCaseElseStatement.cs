@@ -112,7 +112,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 if (_.End_.HasValue && End_PropMatcher.Specified) {
                     // End_ is an atom, so it goes to MatchAtom. EndLabelName is a compound and
                     // goes to MatchCompound.
-                    r1 = End_PropMatcher.Matcher.MatchAtom((Atom) _.End_.Value);
+                    r1 = End_PropMatcher.Matcher.MatchAtom(_.End_.Value);
                 } else if (!_.End_.HasValue && !End_PropMatcher.Specified) {
                     r1 = new MatchResult(success: true);
                 } else {
@@ -123,7 +123,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 }
                 r = r.Combine(r1);
                 if (_.EndLabelName.HasValue && EndLabelNamePropMatcher.Specified) {
-                    r1 = EndLabelNamePropMatcher.Matcher.MatchCompound((ICompound) _.EndLabelName.Value);
+                    r1 = EndLabelNamePropMatcher.Matcher.MatchCompound(_.EndLabelName.Value);
                 } else if (!_.EndLabelName.HasValue && !EndLabelNamePropMatcher.Specified) {
                     r1 = new MatchResult(success: true);
                 } else {
@@ -153,7 +153,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                     // Once it fails it would fail for every later statement binding too, so
                     // leaving the loop here ends the whole enumeration with no results.
                     if (_.End_.HasValue && End_PropMatcher.Specified) {
-                        r2 = End_PropMatcher.Matcher.MultiMatchAtom((Atom) _.End_.Value, cbs, ctxt);
+                        r2 = End_PropMatcher.Matcher.MultiMatchAtom(_.End_.Value, cbs, ctxt);
                     } else if (!_.End_.HasValue && !End_PropMatcher.Specified) {
                         // An absent value with an unspecified pattern passes the current bindings
                         // through unchanged, as a single-element sequence, so the nesting below
@@ -166,7 +166,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                         IEnumerable<IMatchResult> r4;
                         cbs = r3;
                         if (_.EndLabelName.HasValue && EndLabelNamePropMatcher.Specified) {
-                            r4 = EndLabelNamePropMatcher.Matcher.MultiMatchCompound((ICompound) _.EndLabelName.Value, cbs, ctxt);
+                            r4 = EndLabelNamePropMatcher.Matcher.MultiMatchCompound(_.EndLabelName.Value, cbs, ctxt);
                         } else if (!_.EndLabelName.HasValue && !EndLabelNamePropMatcher.Specified) {
                             r4 = MatchResult.SingleElementSequence(cbs);
                         } else {
@@ -232,7 +232,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 IMatchResult r = new MatchResult(success: true);
                 IMatchResult r1;
                 if (_.Query.HasValue && QueryPropMatcher.Specified) {
-                    r1 = QueryPropMatcher.Matcher.MatchAtom((Atom) _.Query.Value);
+                    r1 = QueryPropMatcher.Matcher.MatchAtom(_.Query.Value);
                 } else if (!_.Query.HasValue && !QueryPropMatcher.Specified) {
                     r1 = new MatchResult(success: true);
                 } else {
@@ -243,7 +243,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 }
                 r = r.Combine(r1);
                 if (_.CursorCall.HasValue && CursorCallPropMatcher.Specified) {
-                    r1 = CursorCallPropMatcher.Matcher.MatchCompound((ICompound) _.CursorCall.Value);
+                    r1 = CursorCallPropMatcher.Matcher.MatchCompound(_.CursorCall.Value);
                 } else if (!_.CursorCall.HasValue && !CursorCallPropMatcher.Specified) {
                     r1 = new MatchResult(success: true);
                 } else {
@@ -254,7 +254,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 }
                 r = r.Combine(r1);
                 if (_.Lpar.HasValue && LparPropMatcher.Specified) {
-                    r1 = LparPropMatcher.Matcher.MatchAtom((Atom) _.Lpar.Value);
+                    r1 = LparPropMatcher.Matcher.MatchAtom(_.Lpar.Value);
                 } else if (!_.Lpar.HasValue && !LparPropMatcher.Specified) {
                     r1 = new MatchResult(success: true);
                 } else {
@@ -272,7 +272,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 }
                 r = r.Combine(r1);
                 if (_.Rpar.HasValue && RparPropMatcher.Specified) {
-                    r1 = RparPropMatcher.Matcher.MatchAtom((Atom) _.Rpar.Value);
+                    r1 = RparPropMatcher.Matcher.MatchAtom(_.Rpar.Value);
                 } else if (!_.Rpar.HasValue && !RparPropMatcher.Specified) {
                     r1 = new MatchResult(success: true);
                 } else {
@@ -298,7 +298,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 SqlForQueryBody? _ = (SqlForQueryBody?) compound;
                 IEnumerable<IMatchResult> r1;
                 if (_.Query.HasValue && QueryPropMatcher.Specified) {
-                    r1 = QueryPropMatcher.Matcher.MultiMatchAtom((Atom) _.Query.Value, cbs, ctxt);
+                    r1 = QueryPropMatcher.Matcher.MultiMatchAtom(_.Query.Value, cbs, ctxt);
                 } else if (!_.Query.HasValue && !QueryPropMatcher.Specified) {
                     r1 = MatchResult.SingleElementSequence(cbs);
                 } else {
@@ -308,7 +308,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                     IEnumerable<IMatchResult> r3;
                     cbs = r2;
                     if (_.CursorCall.HasValue && CursorCallPropMatcher.Specified) {
-                        r3 = CursorCallPropMatcher.Matcher.MultiMatchCompound((ICompound) _.CursorCall.Value, cbs, ctxt);
+                        r3 = CursorCallPropMatcher.Matcher.MultiMatchCompound(_.CursorCall.Value, cbs, ctxt);
                     } else if (!_.CursorCall.HasValue && !CursorCallPropMatcher.Specified) {
                         r3 = MatchResult.SingleElementSequence(cbs);
                     } else {
@@ -320,7 +320,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                         IEnumerable<IMatchResult> r5;
                         cbs = r4;
                         if (_.Lpar.HasValue && LparPropMatcher.Specified) {
-                            r5 = LparPropMatcher.Matcher.MultiMatchAtom((Atom) _.Lpar.Value, cbs, ctxt);
+                            r5 = LparPropMatcher.Matcher.MultiMatchAtom(_.Lpar.Value, cbs, ctxt);
                         } else if (!_.Lpar.HasValue && !LparPropMatcher.Specified) {
                             r5 = MatchResult.SingleElementSequence(cbs);
                         } else {
@@ -334,7 +334,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                             foreach (var r8 in CursorSpecificationPropMatcher.MultiMatchCompound(_.CursorSpecification, cbs, ctxt)) {
                                 cbs = r8;
                                 if (_.Rpar.HasValue && RparPropMatcher.Specified) {
-                                    r7 = RparPropMatcher.Matcher.MultiMatchAtom((Atom) _.Rpar.Value, cbs, ctxt);
+                                    r7 = RparPropMatcher.Matcher.MultiMatchAtom(_.Rpar.Value, cbs, ctxt);
                                 } else if (!_.Rpar.HasValue && !RparPropMatcher.Specified) {
                                     r7 = MatchResult.SingleElementSequence(cbs);
                                 } else {
@@ -408,7 +408,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 IMatchResult r = new MatchResult(success: true);
                 IMatchResult r1;
                 if (_.Reverse.HasValue && ReversePropMatcher.Specified) {
-                    r1 = ReversePropMatcher.Matcher.MatchAtom((Atom) _.Reverse.Value);
+                    r1 = ReversePropMatcher.Matcher.MatchAtom(_.Reverse.Value);
                 } else if (!_.Reverse.HasValue && !ReversePropMatcher.Specified) {
                     r1 = new MatchResult(success: true);
                 } else {
@@ -431,7 +431,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 }
                 r = r.Combine(r1);
                 if (_.ByExpr.HasValue && ByExprPropMatcher.Specified) {
-                    r1 = ByExprPropMatcher.Matcher.MatchCompound((ICompound) _.ByExpr.Value);
+                    r1 = ByExprPropMatcher.Matcher.MatchCompound(_.ByExpr.Value);
                 } else if (!_.ByExpr.HasValue && !ByExprPropMatcher.Specified) {
                     r1 = new MatchResult(success: true);
                 } else {
@@ -453,7 +453,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 SqlForRangeBody? _ = (SqlForRangeBody?) compound;
                 IEnumerable<IMatchResult> r1;
                 if (_.Reverse.HasValue && ReversePropMatcher.Specified) {
-                    r1 = ReversePropMatcher.Matcher.MultiMatchAtom((Atom) _.Reverse.Value, cbs, ctxt);
+                    r1 = ReversePropMatcher.Matcher.MultiMatchAtom(_.Reverse.Value, cbs, ctxt);
                 } else if (!_.Reverse.HasValue && !ReversePropMatcher.Specified) {
                     r1 = MatchResult.SingleElementSequence(cbs);
                 } else {
@@ -467,7 +467,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                         foreach (var r5 in RightExprPropMatcher.MultiMatchCompound(_.RightExpr, cbs, ctxt)) {
                             cbs = r5;
                             if (_.ByExpr.HasValue && ByExprPropMatcher.Specified) {
-                                r3 = ByExprPropMatcher.Matcher.MultiMatchCompound((ICompound) _.ByExpr.Value, cbs, ctxt);
+                                r3 = ByExprPropMatcher.Matcher.MultiMatchCompound(_.ByExpr.Value, cbs, ctxt);
                             } else if (!_.ByExpr.HasValue && !ByExprPropMatcher.Specified) {
                                 r3 = MatchResult.SingleElementSequence(cbs);
                             } else {
@@ -573,7 +573,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 SqlForStatement? _ = (SqlForStatement?) compound;
                 foreach (var r1 in NameListPropMatcher.MultiMatchCompound(_.NameList, cbs, ctxt)) {
                     cbs = r1;
-                    foreach (var r2 in AsInPropMatcher.MultiMatchAtom((Atom) _.AsIn, cbs, ctxt)) {
+                    foreach (var r2 in AsInPropMatcher.MultiMatchAtom(_.AsIn, cbs, ctxt)) {
                         cbs = r2;
                         foreach (var r3 in ForBodyPropMatcher.MultiMatchCompound(_.ForBody, cbs, ctxt)) {
                             cbs = r3;

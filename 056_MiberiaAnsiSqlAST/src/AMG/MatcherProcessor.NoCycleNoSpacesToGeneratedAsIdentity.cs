@@ -338,7 +338,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> propSequence;
                     if (((tcompound.No.HasValue) && (NoPropMatcher.Specified == true)))
                     {
-                        propSequence = NoPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(tcompound.No.Value)), cBs, ctxt);
+                        propSequence = NoPropMatcher.Matcher.MultiMatchAtom(tcompound.No.Value, cBs, ctxt);
                     }
                     else if (((!tcompound.No.HasValue) && (NoPropMatcher.Specified == false)))
                     {
@@ -476,7 +476,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // matching the increment.
                     if (((tcompound.By.HasValue) && (ByPropMatcher.Specified == true)))
                     {
-                        propMatchResult = ByPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(tcompound.By.Value)));
+                        propMatchResult = ByPropMatcher.Matcher.MatchAtom(tcompound.By.Value);
                     }
                     else if (((!tcompound.By.HasValue) && (ByPropMatcher.Specified == false)))
                     {
@@ -516,7 +516,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> propSequence;
                     if (((tcompound.By.HasValue) && (ByPropMatcher.Specified == true)))
                     {
-                        propSequence = ByPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(tcompound.By.Value)), cBs, ctxt);
+                        propSequence = ByPropMatcher.Matcher.MultiMatchAtom(tcompound.By.Value, cBs, ctxt);
                     }
                     else if (((!tcompound.By.HasValue) && (ByPropMatcher.Specified == false)))
                     {
@@ -726,11 +726,11 @@ namespace Miberia.AnsiSql.AST.AMG
                         // there is no branch for it.
                         if (((int)tcompound.Value.Kind == 1))
                         {
-                            propMatchResult = ValuePropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(tcompound.Value.Value1)));
+                            propMatchResult = ValuePropMatcher.Matcher.MatchAtom(tcompound.Value.Value1);
                         }
                         else if (((int)tcompound.Value.Kind == 2))
                         {
-                            propMatchResult = ValuePropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(tcompound.Value.Value2)));
+                            propMatchResult = ValuePropMatcher.Matcher.MatchCompound(tcompound.Value.Value2);
                         }
                         else
                         {
@@ -767,11 +767,11 @@ namespace Miberia.AnsiSql.AST.AMG
                         IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> propSequence;
                         if (((int)tcompound.Value.Kind == 1))
                         {
-                            propSequence = ValuePropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(tcompound.Value.Value1)), cBs, ctxt);
+                            propSequence = ValuePropMatcher.Matcher.MultiMatchAtom(tcompound.Value.Value1, cBs, ctxt);
                         }
                         else if (((int)tcompound.Value.Kind == 2))
                         {
-                            propSequence = ValuePropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(tcompound.Value.Value2)), cBs, ctxt);
+                            propSequence = ValuePropMatcher.Matcher.MultiMatchCompound(tcompound.Value.Value2, cBs, ctxt);
                         }
                         else
                         {

@@ -25,7 +25,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // matcher, both absent succeeds, and a mismatch in either direction fails.
                 if (sqlNotNullClause.Not.HasValue && NotPropMatcher.Specified)
                 {
-                    subResult = NotPropMatcher.Matcher.MatchAtom ((Atom)sqlNotNullClause.Not.Value);
+                    subResult = NotPropMatcher.Matcher.MatchAtom (sqlNotNullClause.Not.Value);
                 }
                 else if (!sqlNotNullClause.Not.HasValue && !NotPropMatcher.Specified)
                 {
@@ -62,7 +62,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // absent passes the current bindings through unchanged as a single result.
                 if (sqlNotNullClause.Not.HasValue && NotPropMatcher.Specified)
                 {
-                    subResults = NotPropMatcher.Matcher.MultiMatchAtom ((Atom)sqlNotNullClause.Not.Value, resultTmp, ctxt);
+                    subResults = NotPropMatcher.Matcher.MultiMatchAtom (sqlNotNullClause.Not.Value, resultTmp, ctxt);
                 }
                 else if (!sqlNotNullClause.Not.HasValue && !NotPropMatcher.Specified)
                 {
@@ -114,11 +114,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 {
                     if ((int)sqlNullCallClause.ReturnsNullOrCalled.Kind == 1)
                     {
-                        subResult = ReturnsNullOrCalledPropMatcher.Matcher.MatchCompound ((ICompound)sqlNullCallClause.ReturnsNullOrCalled.Value1);
+                        subResult = ReturnsNullOrCalledPropMatcher.Matcher.MatchCompound (sqlNullCallClause.ReturnsNullOrCalled.Value1);
                     }
                     else if ((int)sqlNullCallClause.ReturnsNullOrCalled.Kind == 2)
                     {
-                        subResult = ReturnsNullOrCalledPropMatcher.Matcher.MatchAtom ((Atom)sqlNullCallClause.ReturnsNullOrCalled.Value2);
+                        subResult = ReturnsNullOrCalledPropMatcher.Matcher.MatchAtom (sqlNullCallClause.ReturnsNullOrCalled.Value2);
                     }
                     else
                     {
@@ -154,11 +154,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     System.Collections.Generic.IEnumerable<IMatchResult> subResults;
                     if ((int)sqlNullCallClause.ReturnsNullOrCalled.Kind == 1)
                     {
-                        subResults = ReturnsNullOrCalledPropMatcher.Matcher.MultiMatchCompound ((ICompound)sqlNullCallClause.ReturnsNullOrCalled.Value1, resultTmp, ctxt);
+                        subResults = ReturnsNullOrCalledPropMatcher.Matcher.MultiMatchCompound (sqlNullCallClause.ReturnsNullOrCalled.Value1, resultTmp, ctxt);
                     }
                     else if ((int)sqlNullCallClause.ReturnsNullOrCalled.Kind == 2)
                     {
-                        subResults = ReturnsNullOrCalledPropMatcher.Matcher.MultiMatchAtom ((Atom)sqlNullCallClause.ReturnsNullOrCalled.Value2, resultTmp, ctxt);
+                        subResults = ReturnsNullOrCalledPropMatcher.Matcher.MultiMatchAtom (sqlNullCallClause.ReturnsNullOrCalled.Value2, resultTmp, ctxt);
                     }
                     else
                     {
@@ -199,7 +199,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 IMatchResult subResult;
                 matchResult = new MatchResult (true);
                 // NullDirec is always present, so its matcher runs unconditionally on the atom.
-                subResult = NullDirecPropMatcher.MatchAtom ((Atom)sqlNullsFirstLast.NullDirec);
+                subResult = NullDirecPropMatcher.MatchAtom (sqlNullsFirstLast.NullDirec);
                 if (!subResult.Success)
                 {
                     return subResult;
@@ -220,7 +220,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             {
                 // A failing NullDirec match yields no results, and a node of another type also
                 // yields nothing.
-                foreach (var subResult in NullDirecPropMatcher.MultiMatchAtom ((Atom)sqlNullsFirstLast.NullDirec, resultTmp, ctxt))
+                foreach (var subResult in NullDirecPropMatcher.MultiMatchAtom (sqlNullsFirstLast.NullDirec, resultTmp, ctxt))
                 {
                     resultTmp = subResult;
                     yield return resultTmp;
@@ -445,7 +445,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // without Lpar never matches a node that has one.
                 if (sqlOfColumns.Lpar.HasValue && LparPropMatcher.Specified)
                 {
-                    subResult = LparPropMatcher.Matcher.MatchAtom ((Atom)sqlOfColumns.Lpar.Value);
+                    subResult = LparPropMatcher.Matcher.MatchAtom (sqlOfColumns.Lpar.Value);
                 }
                 else if (!sqlOfColumns.Lpar.HasValue && !LparPropMatcher.Specified)
                 {
@@ -462,7 +462,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 matchResult = matchResult.Combine (subResult);
                 // The column list is matched from index 0. The matcher receives the whole sequence
                 // and decides how many elements it consumes.
-                subResult = ColumnNamesPropMatcher.Match (0, (ISequence<SqlName>)sqlOfColumns.ColumnNames);
+                subResult = ColumnNamesPropMatcher.Match (0, sqlOfColumns.ColumnNames);
                 if (!subResult.Success)
                 {
                     return subResult;
@@ -473,7 +473,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // one.
                 if (sqlOfColumns.Rpar.HasValue && RparPropMatcher.Specified)
                 {
-                    subResult = RparPropMatcher.Matcher.MatchAtom ((Atom)sqlOfColumns.Rpar.Value);
+                    subResult = RparPropMatcher.Matcher.MatchAtom (sqlOfColumns.Rpar.Value);
                 }
                 else if (!sqlOfColumns.Rpar.HasValue && !RparPropMatcher.Specified)
                 {
@@ -504,7 +504,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 IEnumerable<IMatchResult> subResults;
                 if (sqlOfColumns.Lpar.HasValue && LparPropMatcher.Specified)
                 {
-                    subResults = LparPropMatcher.Matcher.MultiMatchAtom ((Atom)sqlOfColumns.Lpar.Value, resultTmp, ctxt);
+                    subResults = LparPropMatcher.Matcher.MultiMatchAtom (sqlOfColumns.Lpar.Value, resultTmp, ctxt);
                 }
                 else if (!sqlOfColumns.Lpar.HasValue && !LparPropMatcher.Specified)
                 {
@@ -521,13 +521,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // and every binding from that is threaded into Rpar. The output is the cross
                     // product in that order. For example, 1 Lpar result, 2 column-list results and
                     // 1 Rpar result give 2 yielded results.
-                    foreach (var subResult2 in ColumnNamesPropMatcher.MultiMatch (0, (ISequence<SqlName>)sqlOfColumns.ColumnNames, resultTmp, ctxt))
+                    foreach (var subResult2 in ColumnNamesPropMatcher.MultiMatch (0, sqlOfColumns.ColumnNames, resultTmp, ctxt))
                     {
                         resultTmp = subResult2;
                         System.Collections.Generic.IEnumerable<IMatchResult> subResults3;
                         if (sqlOfColumns.Rpar.HasValue && RparPropMatcher.Specified)
                         {
-                            subResults3 = RparPropMatcher.Matcher.MultiMatchAtom ((Atom)sqlOfColumns.Rpar.Value, resultTmp, ctxt);
+                            subResults3 = RparPropMatcher.Matcher.MultiMatchAtom (sqlOfColumns.Rpar.Value, resultTmp, ctxt);
                         }
                         else if (!sqlOfColumns.Rpar.HasValue && !RparPropMatcher.Specified)
                         {
@@ -624,7 +624,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 matchResult = new MatchResult (true);
                 // UserSystemKeyword is always present and is matched as an atom, and its failure
                 // is returned unchanged.
-                subResult = UserSystemKeywordPropMatcher.MatchAtom ((Atom)sqlOverrideClause.UserSystemKeyword);
+                subResult = UserSystemKeywordPropMatcher.MatchAtom (sqlOverrideClause.UserSystemKeyword);
                 if (!subResult.Success)
                 {
                     return subResult;
@@ -645,7 +645,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             {
                 // Each keyword result is yielded as it arrives. An empty sequence from the inner
                 // matcher means this node yields nothing.
-                foreach (var subResult in UserSystemKeywordPropMatcher.MultiMatchAtom ((Atom)sqlOverrideClause.UserSystemKeyword, resultTmp, ctxt))
+                foreach (var subResult in UserSystemKeywordPropMatcher.MultiMatchAtom (sqlOverrideClause.UserSystemKeyword, resultTmp, ctxt))
                 {
                     resultTmp = subResult;
                     yield return resultTmp;
@@ -680,7 +680,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // follow the presence-must-agree rule.
                 if (sqlParameterDeclarationValue.ParameterMode.HasValue && ParameterModePropMatcher.Specified)
                 {
-                    subResult = ParameterModePropMatcher.Matcher.MatchCompound ((ICompound)sqlParameterDeclarationValue.ParameterMode.Value);
+                    subResult = ParameterModePropMatcher.Matcher.MatchCompound (sqlParameterDeclarationValue.ParameterMode.Value);
                 }
                 else if (!sqlParameterDeclarationValue.ParameterMode.HasValue && !ParameterModePropMatcher.Specified)
                 {
@@ -697,7 +697,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 matchResult = matchResult.Combine (subResult);
                 if (sqlParameterDeclarationValue.Name.HasValue && NamePropMatcher.Specified)
                 {
-                    subResult = NamePropMatcher.Matcher.MatchCompound ((ICompound)sqlParameterDeclarationValue.Name.Value);
+                    subResult = NamePropMatcher.Matcher.MatchCompound (sqlParameterDeclarationValue.Name.Value);
                 }
                 else if (!sqlParameterDeclarationValue.Name.HasValue && !NamePropMatcher.Specified)
                 {
@@ -714,7 +714,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 matchResult = matchResult.Combine (subResult);
                 // ColumnType is not optional, so its matcher always runs once the two optional
                 // parts have passed.
-                subResult = ColumnTypePropMatcher.MatchCompound ((ICompound)sqlParameterDeclarationValue.ColumnType);
+                subResult = ColumnTypePropMatcher.MatchCompound (sqlParameterDeclarationValue.ColumnType);
                 if (!subResult.Success)
                 {
                     return subResult;
@@ -739,7 +739,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // per-stage counts.
                 if (sqlParameterDeclarationValue.ParameterMode.HasValue && ParameterModePropMatcher.Specified)
                 {
-                    subResults = ParameterModePropMatcher.Matcher.MultiMatchCompound ((ICompound)sqlParameterDeclarationValue.ParameterMode.Value, resultTmp, ctxt);
+                    subResults = ParameterModePropMatcher.Matcher.MultiMatchCompound (sqlParameterDeclarationValue.ParameterMode.Value, resultTmp, ctxt);
                 }
                 else if (!sqlParameterDeclarationValue.ParameterMode.HasValue && !ParameterModePropMatcher.Specified)
                 {
@@ -755,7 +755,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     System.Collections.Generic.IEnumerable<IMatchResult> subResults2;
                     if (sqlParameterDeclarationValue.Name.HasValue && NamePropMatcher.Specified)
                     {
-                        subResults2 = NamePropMatcher.Matcher.MultiMatchCompound ((ICompound)sqlParameterDeclarationValue.Name.Value, resultTmp, ctxt);
+                        subResults2 = NamePropMatcher.Matcher.MultiMatchCompound (sqlParameterDeclarationValue.Name.Value, resultTmp, ctxt);
                     }
                     else if (!sqlParameterDeclarationValue.Name.HasValue && !NamePropMatcher.Specified)
                     {
@@ -768,7 +768,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     foreach (var subResult2 in subResults2)
                     {
                         resultTmp = subResult2;
-                        foreach (var subResult3 in ColumnTypePropMatcher.MultiMatchCompound ((ICompound)sqlParameterDeclarationValue.ColumnType, resultTmp, ctxt))
+                        foreach (var subResult3 in ColumnTypePropMatcher.MultiMatchCompound (sqlParameterDeclarationValue.ColumnType, resultTmp, ctxt))
                         {
                             resultTmp = subResult3;
                             yield return resultTmp;

@@ -278,7 +278,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             // node would be matched as Value2 without error.
             return Factory.CreateSqlCastOperandMatcher(
                 PrepareChoiceTypeMatcher((int)theExprTarget.Operand.Kind
-                    , ((int)theExprTarget.Operand.Kind == 1 ? PrepareTypeMatcher(theExprTarget.Operand.Value1, ctxt) : (IMatcher)PrepareTypeMatcher(theExprTarget.Operand.Value2, ctxt))
+                    , ((int)theExprTarget.Operand.Kind == 1 ? PrepareTypeMatcher(theExprTarget.Operand.Value1, ctxt) : PrepareTypeMatcher(theExprTarget.Operand.Value2, ctxt))
                     )
 
                 );

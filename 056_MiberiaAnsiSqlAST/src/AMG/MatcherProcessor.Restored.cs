@@ -4158,9 +4158,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 if ((int)typedCompound.DisconnectObject.Kind != (int)DisconnectObjectPropMatcher.Kind)
                     subres = MatchResult.Fail;
                 else if ((int)typedCompound.DisconnectObject.Kind == 1)
-                    subres = DisconnectObjectPropMatcher.Matcher.MatchCompound((ICompound)typedCompound.DisconnectObject.Value1);
+                    subres = DisconnectObjectPropMatcher.Matcher.MatchCompound(typedCompound.DisconnectObject.Value1);
                 else if ((int)typedCompound.DisconnectObject.Kind == 2)
-                    subres = DisconnectObjectPropMatcher.Matcher.MatchAtom((Atom)typedCompound.DisconnectObject.Value2);
+                    subres = DisconnectObjectPropMatcher.Matcher.MatchAtom(typedCompound.DisconnectObject.Value2);
                 else
                     subres = MatchResult.Fail;
                 if (!subres.Success) return subres;
@@ -4173,7 +4173,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is not global::Miberia.AnsiSql.AST.SqlDisconnectObject typedCompound)
                     yield break;
                 IEnumerable<IMatchResult> results0 = MatchResult.SingleElementSequence(currBs);
-                var results1 = results0.SelectMany(bs => (int)typedCompound.DisconnectObject.Kind != (int)DisconnectObjectPropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.DisconnectObject.Kind == 1 ? DisconnectObjectPropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.DisconnectObject.Value1, bs, ctxt) : (int)typedCompound.DisconnectObject.Kind == 2 ? DisconnectObjectPropMatcher.Matcher.MultiMatchAtom((Atom)typedCompound.DisconnectObject.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
+                var results1 = results0.SelectMany(bs => (int)typedCompound.DisconnectObject.Kind != (int)DisconnectObjectPropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.DisconnectObject.Kind == 1 ? DisconnectObjectPropMatcher.Matcher.MultiMatchCompound(typedCompound.DisconnectObject.Value1, bs, ctxt) : (int)typedCompound.DisconnectObject.Kind == 2 ? DisconnectObjectPropMatcher.Matcher.MultiMatchAtom(typedCompound.DisconnectObject.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
                 foreach (var result in results1)
                     yield return result;
             }
@@ -5180,9 +5180,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 if ((int)typedCompound.Specification.Kind != (int)SpecificationPropMatcher.Kind)
                     subres = MatchResult.Fail;
                 else if ((int)typedCompound.Specification.Kind == 1)
-                    subres = SpecificationPropMatcher.Matcher.MatchCompound((ICompound)typedCompound.Specification.Value1);
+                    subres = SpecificationPropMatcher.Matcher.MatchCompound(typedCompound.Specification.Value1);
                 else if ((int)typedCompound.Specification.Kind == 2)
-                    subres = SpecificationPropMatcher.Matcher.MatchCompound((ICompound)typedCompound.Specification.Value2);
+                    subres = SpecificationPropMatcher.Matcher.MatchCompound(typedCompound.Specification.Value2);
                 else
                     subres = MatchResult.Fail;
                 if (!subres.Success) return subres;
@@ -5195,7 +5195,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is not global::Miberia.AnsiSql.AST.SqlEmptySpecification typedCompound)
                     yield break;
                 IEnumerable<IMatchResult> results0 = MatchResult.SingleElementSequence(currBs);
-                var results1 = results0.SelectMany(bs => (int)typedCompound.Specification.Kind != (int)SpecificationPropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.Specification.Kind == 1 ? SpecificationPropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.Specification.Value1, bs, ctxt) : (int)typedCompound.Specification.Kind == 2 ? SpecificationPropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.Specification.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
+                var results1 = results0.SelectMany(bs => (int)typedCompound.Specification.Kind != (int)SpecificationPropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.Specification.Kind == 1 ? SpecificationPropMatcher.Matcher.MultiMatchCompound(typedCompound.Specification.Value1, bs, ctxt) : (int)typedCompound.Specification.Kind == 2 ? SpecificationPropMatcher.Matcher.MultiMatchCompound(typedCompound.Specification.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
                 foreach (var result in results1)
                     yield return result;
             }
@@ -5688,9 +5688,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 if ((int)typedCompound.Only.Kind != (int)OnlyPropMatcher.Kind)
                     subres = MatchResult.Fail;
                 else if ((int)typedCompound.Only.Kind == 1)
-                    subres = OnlyPropMatcher.Matcher.MatchAtom((Atom)typedCompound.Only.Value1);
+                    subres = OnlyPropMatcher.Matcher.MatchAtom(typedCompound.Only.Value1);
                 else if ((int)typedCompound.Only.Kind == 2)
-                    subres = OnlyPropMatcher.Matcher.MatchCompound((ICompound)typedCompound.Only.Value2);
+                    subres = OnlyPropMatcher.Matcher.MatchCompound(typedCompound.Only.Value2);
                 else
                     subres = MatchResult.Fail;
                 if (!subres.Success) return subres;
@@ -5706,7 +5706,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 var results1 = results0.SelectMany(bs => FirstNextKeywordPropMatcher.MultiMatchAtom(typedCompound.FirstNextKeyword, bs, ctxt));
                 var results2 = results1.SelectMany(bs => typedCompound.Quantity.HasValue && QuantityPropMatcher.Specified ? QuantityPropMatcher.Matcher.MultiMatchCompound(typedCompound.Quantity.Value, bs, ctxt) : !typedCompound.Quantity.HasValue && !QuantityPropMatcher.Specified ? MatchResult.SingleElementSequence(bs) : MatchResult.EmptyEnumerable);
                 var results3 = results2.SelectMany(bs => RowRowsKeywordPropMatcher.MultiMatchAtom(typedCompound.RowRowsKeyword, bs, ctxt));
-                var results4 = results3.SelectMany(bs => (int)typedCompound.Only.Kind != (int)OnlyPropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.Only.Kind == 1 ? OnlyPropMatcher.Matcher.MultiMatchAtom((Atom)typedCompound.Only.Value1, bs, ctxt) : (int)typedCompound.Only.Kind == 2 ? OnlyPropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.Only.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
+                var results4 = results3.SelectMany(bs => (int)typedCompound.Only.Kind != (int)OnlyPropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.Only.Kind == 1 ? OnlyPropMatcher.Matcher.MultiMatchAtom(typedCompound.Only.Value1, bs, ctxt) : (int)typedCompound.Only.Kind == 2 ? OnlyPropMatcher.Matcher.MultiMatchCompound(typedCompound.Only.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
                 foreach (var result in results4)
                     yield return result;
             }
@@ -7124,9 +7124,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 if ((int)typedCompound.Specification.Kind != (int)SpecificationPropMatcher.Kind)
                     subres = MatchResult.Fail;
                 else if ((int)typedCompound.Specification.Kind == 1)
-                    subres = SpecificationPropMatcher.Matcher.MatchAtom((Atom)typedCompound.Specification.Value1);
+                    subres = SpecificationPropMatcher.Matcher.MatchAtom(typedCompound.Specification.Value1);
                 else if ((int)typedCompound.Specification.Kind == 2)
-                    subres = SpecificationPropMatcher.Matcher.MatchCompound((ICompound)typedCompound.Specification.Value2);
+                    subres = SpecificationPropMatcher.Matcher.MatchCompound(typedCompound.Specification.Value2);
                 else
                     subres = MatchResult.Fail;
                 if (!subres.Success) return subres;
@@ -7139,7 +7139,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is not global::Miberia.AnsiSql.AST.SqlImplicitlyTypedValueSpecification typedCompound)
                     yield break;
                 IEnumerable<IMatchResult> results0 = MatchResult.SingleElementSequence(currBs);
-                var results1 = results0.SelectMany(bs => (int)typedCompound.Specification.Kind != (int)SpecificationPropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.Specification.Kind == 1 ? SpecificationPropMatcher.Matcher.MultiMatchAtom((Atom)typedCompound.Specification.Value1, bs, ctxt) : (int)typedCompound.Specification.Kind == 2 ? SpecificationPropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.Specification.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
+                var results1 = results0.SelectMany(bs => (int)typedCompound.Specification.Kind != (int)SpecificationPropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.Specification.Kind == 1 ? SpecificationPropMatcher.Matcher.MultiMatchAtom(typedCompound.Specification.Value1, bs, ctxt) : (int)typedCompound.Specification.Kind == 2 ? SpecificationPropMatcher.Matcher.MultiMatchCompound(typedCompound.Specification.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
                 foreach (var result in results1)
                     yield return result;
             }
@@ -8655,9 +8655,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 if ((int)typedCompound.OverflowClause.Kind != (int)OverflowClausePropMatcher.Kind)
                     subres = MatchResult.Fail;
                 else if ((int)typedCompound.OverflowClause.Kind == 1)
-                    subres = OverflowClausePropMatcher.Matcher.MatchAtom((Atom)typedCompound.OverflowClause.Value1);
+                    subres = OverflowClausePropMatcher.Matcher.MatchAtom(typedCompound.OverflowClause.Value1);
                 else if ((int)typedCompound.OverflowClause.Kind == 2)
-                    subres = OverflowClausePropMatcher.Matcher.MatchCompound((ICompound)typedCompound.OverflowClause.Value2);
+                    subres = OverflowClausePropMatcher.Matcher.MatchCompound(typedCompound.OverflowClause.Value2);
                 else
                     subres = MatchResult.Fail;
                 if (!subres.Success) return subres;
@@ -8670,7 +8670,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is not global::Miberia.AnsiSql.AST.SqlListaggOverflowClause typedCompound)
                     yield break;
                 IEnumerable<IMatchResult> results0 = MatchResult.SingleElementSequence(currBs);
-                var results1 = results0.SelectMany(bs => (int)typedCompound.OverflowClause.Kind != (int)OverflowClausePropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.OverflowClause.Kind == 1 ? OverflowClausePropMatcher.Matcher.MultiMatchAtom((Atom)typedCompound.OverflowClause.Value1, bs, ctxt) : (int)typedCompound.OverflowClause.Kind == 2 ? OverflowClausePropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.OverflowClause.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
+                var results1 = results0.SelectMany(bs => (int)typedCompound.OverflowClause.Kind != (int)OverflowClausePropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.OverflowClause.Kind == 1 ? OverflowClausePropMatcher.Matcher.MultiMatchAtom(typedCompound.OverflowClause.Value1, bs, ctxt) : (int)typedCompound.OverflowClause.Kind == 2 ? OverflowClausePropMatcher.Matcher.MultiMatchCompound(typedCompound.OverflowClause.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
                 foreach (var result in results1)
                     yield return result;
             }
@@ -13233,9 +13233,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 if ((int)typedCompound.ForValue.Kind != (int)ForValuePropMatcher.Kind)
                     subres = MatchResult.Fail;
                 else if ((int)typedCompound.ForValue.Kind == 1)
-                    subres = ForValuePropMatcher.Matcher.MatchCompound((ICompound)typedCompound.ForValue.Value1);
+                    subres = ForValuePropMatcher.Matcher.MatchCompound(typedCompound.ForValue.Value1);
                 else if ((int)typedCompound.ForValue.Kind == 2)
-                    subres = ForValuePropMatcher.Matcher.MatchCompound((ICompound)typedCompound.ForValue.Value2);
+                    subres = ForValuePropMatcher.Matcher.MatchCompound(typedCompound.ForValue.Value2);
                 else
                     subres = MatchResult.Fail;
                 if (!subres.Success) return subres;
@@ -13248,7 +13248,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is not global::Miberia.AnsiSql.AST.SqlUpdatabilityClause typedCompound)
                     yield break;
                 IEnumerable<IMatchResult> results0 = MatchResult.SingleElementSequence(currBs);
-                var results1 = results0.SelectMany(bs => (int)typedCompound.ForValue.Kind != (int)ForValuePropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.ForValue.Kind == 1 ? ForValuePropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.ForValue.Value1, bs, ctxt) : (int)typedCompound.ForValue.Kind == 2 ? ForValuePropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.ForValue.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
+                var results1 = results0.SelectMany(bs => (int)typedCompound.ForValue.Kind != (int)ForValuePropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.ForValue.Kind == 1 ? ForValuePropMatcher.Matcher.MultiMatchCompound(typedCompound.ForValue.Value1, bs, ctxt) : (int)typedCompound.ForValue.Kind == 2 ? ForValuePropMatcher.Matcher.MultiMatchCompound(typedCompound.ForValue.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
                 foreach (var result in results1)
                     yield return result;
             }
@@ -14817,9 +14817,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 if ((int)typedCompound.ExtentValue.Kind != (int)ExtentValuePropMatcher.Kind)
                     subres = MatchResult.Fail;
                 else if ((int)typedCompound.ExtentValue.Kind == 1)
-                    subres = ExtentValuePropMatcher.Matcher.MatchCompound((ICompound)typedCompound.ExtentValue.Value1);
+                    subres = ExtentValuePropMatcher.Matcher.MatchCompound(typedCompound.ExtentValue.Value1);
                 else if ((int)typedCompound.ExtentValue.Kind == 2)
-                    subres = ExtentValuePropMatcher.Matcher.MatchCompound((ICompound)typedCompound.ExtentValue.Value2);
+                    subres = ExtentValuePropMatcher.Matcher.MatchCompound(typedCompound.ExtentValue.Value2);
                 else
                     subres = MatchResult.Fail;
                 if (!subres.Success) return subres;
@@ -14832,7 +14832,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is not global::Miberia.AnsiSql.AST.SqlWindowFrameExtent typedCompound)
                     yield break;
                 IEnumerable<IMatchResult> results0 = MatchResult.SingleElementSequence(currBs);
-                var results1 = results0.SelectMany(bs => (int)typedCompound.ExtentValue.Kind != (int)ExtentValuePropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.ExtentValue.Kind == 1 ? ExtentValuePropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.ExtentValue.Value1, bs, ctxt) : (int)typedCompound.ExtentValue.Kind == 2 ? ExtentValuePropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.ExtentValue.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
+                var results1 = results0.SelectMany(bs => (int)typedCompound.ExtentValue.Kind != (int)ExtentValuePropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.ExtentValue.Kind == 1 ? ExtentValuePropMatcher.Matcher.MultiMatchCompound(typedCompound.ExtentValue.Value1, bs, ctxt) : (int)typedCompound.ExtentValue.Kind == 2 ? ExtentValuePropMatcher.Matcher.MultiMatchCompound(typedCompound.ExtentValue.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
                 foreach (var result in results1)
                     yield return result;
             }
@@ -15019,9 +15019,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 if ((int)typedCompound.NameOrSpec.Kind != (int)NameOrSpecPropMatcher.Kind)
                     subres = MatchResult.Fail;
                 else if ((int)typedCompound.NameOrSpec.Kind == 1)
-                    subres = NameOrSpecPropMatcher.Matcher.MatchCompound((ICompound)typedCompound.NameOrSpec.Value1);
+                    subres = NameOrSpecPropMatcher.Matcher.MatchCompound(typedCompound.NameOrSpec.Value1);
                 else if ((int)typedCompound.NameOrSpec.Kind == 2)
-                    subres = NameOrSpecPropMatcher.Matcher.MatchCompound((ICompound)typedCompound.NameOrSpec.Value2);
+                    subres = NameOrSpecPropMatcher.Matcher.MatchCompound(typedCompound.NameOrSpec.Value2);
                 else
                     subres = MatchResult.Fail;
                 if (!subres.Success) return subres;
@@ -15034,7 +15034,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is not global::Miberia.AnsiSql.AST.SqlWindowNameOrSpecification typedCompound)
                     yield break;
                 IEnumerable<IMatchResult> results0 = MatchResult.SingleElementSequence(currBs);
-                var results1 = results0.SelectMany(bs => (int)typedCompound.NameOrSpec.Kind != (int)NameOrSpecPropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.NameOrSpec.Kind == 1 ? NameOrSpecPropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.NameOrSpec.Value1, bs, ctxt) : (int)typedCompound.NameOrSpec.Kind == 2 ? NameOrSpecPropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.NameOrSpec.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
+                var results1 = results0.SelectMany(bs => (int)typedCompound.NameOrSpec.Kind != (int)NameOrSpecPropMatcher.Kind ? MatchResult.EmptyEnumerable : (int)typedCompound.NameOrSpec.Kind == 1 ? NameOrSpecPropMatcher.Matcher.MultiMatchCompound(typedCompound.NameOrSpec.Value1, bs, ctxt) : (int)typedCompound.NameOrSpec.Kind == 2 ? NameOrSpecPropMatcher.Matcher.MultiMatchCompound(typedCompound.NameOrSpec.Value2, bs, ctxt) : MatchResult.EmptyEnumerable);
                 foreach (var result in results1)
                     yield return result;
             }

@@ -179,9 +179,9 @@ namespace Miberia.AnsiSql.AST.AMG
                     // other Kind, or a Kind mismatch, fails without calling the inner matcher.
                     if (qcompound.Expr.Kind == ExprPropMatcher.Kind)
                         if ((int)qcompound.Expr.Kind == 1)
-                            r = ExprPropMatcher.Matcher.MatchCompound((ICompound)qcompound.Expr.Value1);
+                            r = ExprPropMatcher.Matcher.MatchCompound(qcompound.Expr.Value1);
                         else if ((int)qcompound.Expr.Kind == 2)
-                            r = ExprPropMatcher.Matcher.MatchCompound((ICompound)qcompound.Expr.Value2);
+                            r = ExprPropMatcher.Matcher.MatchCompound(qcompound.Expr.Value2);
                         else
                             r = MatchResult.Fail;
                     else
@@ -211,9 +211,9 @@ namespace Miberia.AnsiSql.AST.AMG
                         // Only Kinds 1 and 2 are handled here; any other Kind ends the enumeration
                         // with no results even when both Kinds agree.
                         if ((int)qcompound.Expr.Kind == 1)
-                            rs = (ExprPropMatcher.Matcher.MultiMatchCompound((ICompound)qcompound.Expr.Value1, r, ctxt));
+                            rs = (ExprPropMatcher.Matcher.MultiMatchCompound(qcompound.Expr.Value1, r, ctxt));
                         else if ((int)qcompound.Expr.Kind == 2)
-                            rs = (ExprPropMatcher.Matcher.MultiMatchCompound((ICompound)qcompound.Expr.Value2, r, ctxt));
+                            rs = (ExprPropMatcher.Matcher.MultiMatchCompound(qcompound.Expr.Value2, r, ctxt));
                         else
                             yield break;
                         // Each result from the inner matcher already carries the bindings of
@@ -267,7 +267,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // Properties are matched in declaration order and the first failure is
                     // returned directly, so the caller sees the failing sub-result rather than a
                     // combined one.
-                    IMatchResult r = CursorNamePropMatcher.MatchCompound((ICompound)qcompound.CursorName);
+                    IMatchResult r = CursorNamePropMatcher.MatchCompound(qcompound.CursorName);
                     if (!r.Success)
                         return r;
                     result = result.Combine(r);
@@ -276,7 +276,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // value with an unspecified sub-pattern succeeds, and a present value against
                     // an unspecified pattern (or the reverse) fails.
                     if (qcompound.Using.HasValue && UsingPropMatcher.Specified)
-                        r = UsingPropMatcher.Matcher.MatchCompound((ICompound)qcompound.Using.Value);
+                        r = UsingPropMatcher.Matcher.MatchCompound(qcompound.Using.Value);
                     else if (!qcompound.Using.HasValue && !UsingPropMatcher.Specified)
                         r = new MatchResult(true);
                     else
@@ -301,7 +301,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // extended by each way Using can match, so the number of results is the
                     // product of the two counts, e.g. 2 CursorName matches each with 3 Using
                     // matches give 6 results.
-                    foreach (IMatchResult newr in CursorNamePropMatcher.MultiMatchCompound((ICompound)qcompound.CursorName, r, ctxt))
+                    foreach (IMatchResult newr in CursorNamePropMatcher.MultiMatchCompound(qcompound.CursorName, r, ctxt))
                     {
                         r = newr;
                         IEnumerable<IMatchResult> rs;
@@ -309,7 +309,7 @@ namespace Miberia.AnsiSql.AST.AMG
                         // the bindings r from the current CursorName match; its outcome depends
                         // only on the node and pattern, so a mismatch is the same on every pass.
                         if (qcompound.Using.HasValue && UsingPropMatcher.Specified)
-                            rs = (UsingPropMatcher.Matcher.MultiMatchCompound((ICompound)qcompound.Using.Value, r, ctxt));
+                            rs = (UsingPropMatcher.Matcher.MultiMatchCompound(qcompound.Using.Value, r, ctxt));
                         else if (!qcompound.Using.HasValue && !UsingPropMatcher.Specified)
                             rs = (MatchResult.SingleElementSequence(r));
                         else
@@ -365,14 +365,14 @@ namespace Miberia.AnsiSql.AST.AMG
                     result = new MatchResult(true);
                     // Keyword is an atom, not a compound, so it goes through MatchAtom; NameList
                     // below is a compound and goes through MatchCompound.
-                    IMatchResult r = KeywordPropMatcher.MatchAtom((Zenletia.Common.AST.Atom)qcompound.Keyword);
+                    IMatchResult r = KeywordPropMatcher.MatchAtom(qcompound.Keyword);
                     if (!r.Success)
                         return r;
                     result = result.Combine(r);
                     // Same presence rule as other optional properties: both present and specified,
                     // or both absent and unspecified; any mixture fails.
                     if (qcompound.NameList.HasValue && NameListPropMatcher.Specified)
-                        r = NameListPropMatcher.Matcher.MatchCompound((ICompound)qcompound.NameList.Value);
+                        r = NameListPropMatcher.Matcher.MatchCompound(qcompound.NameList.Value);
                     else if (!qcompound.NameList.HasValue && !NameListPropMatcher.Specified)
                         r = new MatchResult(true);
                     else
@@ -396,12 +396,12 @@ namespace Miberia.AnsiSql.AST.AMG
                     // Every Keyword match is extended by every NameList match, so results
                     // multiply; a NameList presence mismatch stops the outer loop because it would
                     // fail on every pass.
-                    foreach (IMatchResult newr in KeywordPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)qcompound.Keyword, r, ctxt))
+                    foreach (IMatchResult newr in KeywordPropMatcher.MultiMatchAtom(qcompound.Keyword, r, ctxt))
                     {
                         r = newr;
                         IEnumerable<IMatchResult> rs;
                         if (qcompound.NameList.HasValue && NameListPropMatcher.Specified)
-                            rs = (NameListPropMatcher.Matcher.MultiMatchCompound((ICompound)qcompound.NameList.Value, r, ctxt));
+                            rs = (NameListPropMatcher.Matcher.MultiMatchCompound(qcompound.NameList.Value, r, ctxt));
                         else if (!qcompound.NameList.HasValue && !NameListPropMatcher.Specified)
                             rs = (MatchResult.SingleElementSequence(r));
                         else
@@ -452,7 +452,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     result = new MatchResult(true);
                     // The sequence matcher starts at index 0, so the pattern is applied from the
                     // first element of the Action sequence.
-                    IMatchResult r = ActionPropMatcher.Match(0, (ISequence<ISqlAction>)qcompound.Action);
+                    IMatchResult r = ActionPropMatcher.Match(0, qcompound.Action);
                     if (!r.Success)
                         return r;
                     result = result.Combine(r);
@@ -472,7 +472,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // Sequence matching may succeed in several ways, for example when the pattern
                     // holds variable-length parts, and each way is yielded in turn with its own
                     // bindings.
-                    foreach (IMatchResult newr in ActionPropMatcher.MultiMatch(0, (ISequence<ISqlAction>)qcompound.Action, r, ctxt))
+                    foreach (IMatchResult newr in ActionPropMatcher.MultiMatch(0, qcompound.Action, r, ctxt))
                     {
                         r = newr;
                         yield return r;
@@ -512,7 +512,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     result = new MatchResult(true);
                     // Matching starts at index 0 of MethodList; the sequence matcher decides
                     // whether the whole list or only a prefix must match.
-                    IMatchResult r = MethodListPropMatcher.Match(0, (ISequence<SqlRoutineDesignator>)qcompound.MethodList);
+                    IMatchResult r = MethodListPropMatcher.Match(0, qcompound.MethodList);
                     if (!r.Success)
                         return r;
                     result = result.Combine(r);
@@ -529,7 +529,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is SqlActionSelectMethodList)
                 {
                     SqlActionSelectMethodList qcompound = (SqlActionSelectMethodList)(object)compound;
-                    foreach (IMatchResult newr in MethodListPropMatcher.MultiMatch(0, (ISequence<SqlRoutineDesignator>)qcompound.MethodList, r, ctxt))
+                    foreach (IMatchResult newr in MethodListPropMatcher.MultiMatch(0, qcompound.MethodList, r, ctxt))
                     {
                         r = newr;
                         yield return r;
@@ -615,7 +615,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // Privileges is an optional atom: present with a specified sub-pattern is
                     // matched, absent with an unspecified one succeeds, anything else fails.
                     if (qcompound.Privileges.HasValue && PrivilegesPropMatcher.Specified)
-                        r = PrivilegesPropMatcher.Matcher.MatchAtom((Zenletia.Common.AST.Atom)qcompound.Privileges.Value);
+                        r = PrivilegesPropMatcher.Matcher.MatchAtom(qcompound.Privileges.Value);
                     else if (!qcompound.Privileges.HasValue && !PrivilegesPropMatcher.Specified)
                         r = new MatchResult(true);
                     else
@@ -640,7 +640,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // With no outer property loop here, a presence mismatch ends the enumeration
                     // at once with no results.
                     if (qcompound.Privileges.HasValue && PrivilegesPropMatcher.Specified)
-                        rs = (PrivilegesPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)qcompound.Privileges.Value, r, ctxt));
+                        rs = (PrivilegesPropMatcher.Matcher.MultiMatchAtom(qcompound.Privileges.Value, r, ctxt));
                     else if (!qcompound.Privileges.HasValue && !PrivilegesPropMatcher.Specified)
                         rs = (MatchResult.SingleElementSequence(r));
                     else
@@ -683,7 +683,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlAllSchemaPrivileges qcompound = (SqlAllSchemaPrivileges)(object)compound;
                     result = new MatchResult(true);
-                    IMatchResult r = ObjectPropMatcher.MatchCompound((ICompound)qcompound.Object);
+                    IMatchResult r = ObjectPropMatcher.MatchCompound(qcompound.Object);
                     if (!r.Success)
                         return r;
                     result = result.Combine(r);
@@ -700,7 +700,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is SqlAllSchemaPrivileges)
                 {
                     SqlAllSchemaPrivileges qcompound = (SqlAllSchemaPrivileges)(object)compound;
-                    foreach (IMatchResult newr in ObjectPropMatcher.MultiMatchCompound((ICompound)qcompound.Object, r, ctxt))
+                    foreach (IMatchResult newr in ObjectPropMatcher.MultiMatchCompound(qcompound.Object, r, ctxt))
                     {
                         r = newr;
                         yield return r;
@@ -738,7 +738,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlCharacterSetPrivileges qcompound = (SqlCharacterSetPrivileges)(object)compound;
                     result = new MatchResult(true);
-                    IMatchResult r = CharacterSetPropMatcher.MatchCompound((ICompound)qcompound.CharacterSet);
+                    IMatchResult r = CharacterSetPropMatcher.MatchCompound(qcompound.CharacterSet);
                     if (!r.Success)
                         return r;
                     result = result.Combine(r);
@@ -755,7 +755,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is SqlCharacterSetPrivileges)
                 {
                     SqlCharacterSetPrivileges qcompound = (SqlCharacterSetPrivileges)(object)compound;
-                    foreach (IMatchResult newr in CharacterSetPropMatcher.MultiMatchCompound((ICompound)qcompound.CharacterSet, r, ctxt))
+                    foreach (IMatchResult newr in CharacterSetPropMatcher.MultiMatchCompound(qcompound.CharacterSet, r, ctxt))
                     {
                         r = newr;
                         yield return r;

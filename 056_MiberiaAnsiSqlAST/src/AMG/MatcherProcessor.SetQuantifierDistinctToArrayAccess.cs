@@ -6,7 +6,7 @@ namespace Miberia.AnsiSql.AST.AMG
         {
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
-                var tmpB0 = currBs as Zenletia.Common.Tools.Matching.IMatchResult;
+                var tmpB0 = currBs;
                 // A non-matching node type yields nothing, and a matching one yields the incoming
                 // bindings once and unchanged. This node has no properties, so nothing is added to
                 // the bindings.
@@ -94,7 +94,7 @@ namespace Miberia.AnsiSql.AST.AMG
             }
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
-                var tmpB4 = currBs as Zenletia.Common.Tools.Matching.IMatchResult;
+                var tmpB4 = currBs;
                 if (compound is SqlSubQuery)
                 {
                     SqlSubQuery val = (SqlSubQuery)compound;
@@ -197,7 +197,7 @@ namespace Miberia.AnsiSql.AST.AMG
             }
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
-                var tmpB12 = currBs as Zenletia.Common.Tools.Matching.IMatchResult;
+                var tmpB12 = currBs;
                 if (compound is SqlWhereClause)
                 {
                     SqlWhereClause val = (SqlWhereClause)compound;
@@ -268,7 +268,7 @@ namespace Miberia.AnsiSql.AST.AMG
             }
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
-                var tmpB17 = currBs as Zenletia.Common.Tools.Matching.IMatchResult;
+                var tmpB17 = currBs;
                 if (compound is SqlAllFieldsReference)
                 {
                     SqlAllFieldsReference val = (SqlAllFieldsReference)compound;
@@ -352,7 +352,7 @@ namespace Miberia.AnsiSql.AST.AMG
             }
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
-                var tmpB23 = currBs as Zenletia.Common.Tools.Matching.IMatchResult;
+                var tmpB23 = currBs;
                 if (compound is SqlAlterRole)
                 {
                     SqlAlterRole val = (SqlAlterRole)compound;
@@ -439,7 +439,7 @@ namespace Miberia.AnsiSql.AST.AMG
             }
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
-                var tmpB29 = currBs as Zenletia.Common.Tools.Matching.IMatchResult;
+                var tmpB29 = currBs;
                 if (compound is SqlAlterSequenceGeneratorRestartOption)
                 {
                     SqlAlterSequenceGeneratorRestartOption val = (SqlAlterSequenceGeneratorRestartOption)compound;
@@ -534,7 +534,7 @@ namespace Miberia.AnsiSql.AST.AMG
             }
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
-                var tmpB37 = currBs as Zenletia.Common.Tools.Matching.IMatchResult;
+                var tmpB37 = currBs;
                 if (compound is SqlArgument)
                 {
                     SqlArgument val = (SqlArgument)compound;
@@ -610,7 +610,7 @@ namespace Miberia.AnsiSql.AST.AMG
             }
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
-                var tmpB43 = currBs as Zenletia.Common.Tools.Matching.IMatchResult;
+                var tmpB43 = currBs;
                 if (compound is SqlArgumentList)
                 {
                     SqlArgumentList val = (SqlArgumentList)compound;
@@ -675,7 +675,7 @@ namespace Miberia.AnsiSql.AST.AMG
             }
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
-                var tmpB47 = currBs as Zenletia.Common.Tools.Matching.IMatchResult;
+                var tmpB47 = currBs;
                 if (compound is SqlArrayAccess)
                 {
                     SqlArrayAccess val = (SqlArrayAccess)compound;

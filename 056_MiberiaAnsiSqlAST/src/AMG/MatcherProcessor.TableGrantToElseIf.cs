@@ -337,7 +337,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     var TTable = (SqlGroupingExpr)compound;
                     {
-                        foreach (var r_ExprP in ExprPropMatcher.MultiMatchCompound((ICompound)TTable.Expr, result, ctxt))
+                        foreach (var r_ExprP in ExprPropMatcher.MultiMatchCompound(TTable.Expr, result, ctxt))
                         {
                             result = r_ExprP;
                             yield return result;
@@ -446,7 +446,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     var TTable = (SqlConnectBy)compound;
                     result = new MatchResult(true);
-                    var matchA = ConditionPropMatcher.MatchCompound((ICompound)TTable.Condition);
+                    var matchA = ConditionPropMatcher.MatchCompound(TTable.Condition);
                     if (!matchA.Success)
                     {
                         return matchA;
@@ -468,7 +468,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     var TTable = (SqlConnectBy)compound;
                     {
-                        foreach (var r_ConditionP in ConditionPropMatcher.MultiMatchCompound((ICompound)TTable.Condition, result, ctxt))
+                        foreach (var r_ConditionP in ConditionPropMatcher.MultiMatchCompound(TTable.Condition, result, ctxt))
                         {
                             result = r_ConditionP;
                             yield return result;
@@ -575,7 +575,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     var TTable = (SqlStartWith)compound;
                     result = new MatchResult(true);
-                    var matchA = ConditionPropMatcher.MatchCompound((ICompound)TTable.Condition);
+                    var matchA = ConditionPropMatcher.MatchCompound(TTable.Condition);
                     if (!matchA.Success)
                     {
                         return matchA;
@@ -597,7 +597,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     var TTable = (SqlStartWith)compound;
                     {
-                        foreach (var r_ConditionP in ConditionPropMatcher.MultiMatchCompound((ICompound)TTable.Condition, result, ctxt))
+                        foreach (var r_ConditionP in ConditionPropMatcher.MultiMatchCompound(TTable.Condition, result, ctxt))
                         {
                             result = r_ConditionP;
                             yield return result;
@@ -656,7 +656,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // Each property is matched in the same fixed order as in MultiMatchCompound.
                     // The first failing property's result is returned as it is, so the caller sees
                     // that property's failure rather than a combined one.
-                    var matchA = ConditionalExpressionPropMatcher.MatchCompound((ICompound)TTable.ConditionalExpression);
+                    var matchA = ConditionalExpressionPropMatcher.MatchCompound(TTable.ConditionalExpression);
                     if (!matchA.Success)
                     {
                         return matchA;
@@ -681,7 +681,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // Else against a pattern without one fails, and so does the reverse.
                     if (TTable.Else.HasValue && ElsePropMatcher.Specified)
                     {
-                        matchA = ElsePropMatcher.Matcher.MatchCompound((ICompound)TTable.Else.Value);
+                        matchA = ElsePropMatcher.Matcher.MatchCompound(TTable.Else.Value);
                     }
                     else if (!TTable.Else.HasValue && !ElsePropMatcher.Specified)
                     {
@@ -725,7 +725,7 @@ namespace Miberia.AnsiSql.AST.AMG
                         // result produced by the outer alternative. One node can therefore yield
                         // several results, one for each consistent combination of child matches.
                         // Reordering the loops changes the order in which results are yielded.
-                        foreach (var r_ConditionalExpressionP in ConditionalExpressionPropMatcher.MultiMatchCompound((ICompound)TTable.ConditionalExpression, result, ctxt))
+                        foreach (var r_ConditionalExpressionP in ConditionalExpressionPropMatcher.MultiMatchCompound(TTable.ConditionalExpression, result, ctxt))
                         {
                             // result carries the bindings made so far into the next property.
                             // After an inner loop finishes it is overwritten by the next outer
@@ -743,7 +743,7 @@ namespace Miberia.AnsiSql.AST.AMG
                                     // partial result coming out of the ElseIf loop.
                                     if (TTable.Else.HasValue && ElsePropMatcher.Specified)
                                     {
-                                        enumA = ElsePropMatcher.Matcher.MultiMatchCompound((ICompound)TTable.Else.Value, result, ctxt);
+                                        enumA = ElsePropMatcher.Matcher.MultiMatchCompound(TTable.Else.Value, result, ctxt);
                                     }
                                     else if (!TTable.Else.HasValue && !ElsePropMatcher.Specified)
                                     {

@@ -103,7 +103,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // that failed result as it is. Bindings are combined only from properties that
                     // succeeded.
                     IMatchResult matcher = this.AliasPropMatcher.MatchCompound(
-                            (ICompound)c.Alias);
+                            c.Alias);
                     if (!matcher.Success)
                         return matcher;
                     currBs = currBs.Combine(matcher);
@@ -113,7 +113,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // further.
                     if (c.Precision.HasValue && this.PrecisionPropMatcher.Specified)
                         matcher = this.PrecisionPropMatcher.Matcher.MatchCompound(
-                            (ICompound)c.Precision.Value);
+                            c.Precision.Value);
                     else if (!c.Precision.HasValue && !this.PrecisionPropMatcher.Specified)
                         matcher = new MatchResult(true);
                     else
@@ -141,7 +141,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // starts from r1. Results therefore come out in nested order: every Precision
                     // result for the first Alias result, then those for the second, and so on.
                     foreach (IMatchResult r1 in this.AliasPropMatcher.MultiMatchCompound(
-                            (ICompound)c.Alias, lastBs, ctxt))
+                            c.Alias, lastBs, ctxt))
                     {
 
                         IEnumerable<IMatchResult> matcher;
@@ -153,7 +153,7 @@ namespace Miberia.AnsiSql.AST.AMG
                         // present value with an absent pattern, or the reverse, fails.
                         if (c.Precision.HasValue && this.PrecisionPropMatcher.Specified)
                             matcher = this.PrecisionPropMatcher.Matcher.MultiMatchCompound(
-                                (ICompound)c.Precision.Value, lastBs, ctxt);
+                                c.Precision.Value, lastBs, ctxt);
                         else if (!c.Precision.HasValue && !this.PrecisionPropMatcher.Specified)
                             matcher = MatchResult.SingleElementSequence(lastBs);
                         else
@@ -636,7 +636,7 @@ namespace Miberia.AnsiSql.AST.AMG
 
                     if (c.Value.HasValue && this.ValuePropMatcher.Specified)
                         matcher = this.ValuePropMatcher.Matcher.MatchCompound(
-                            (ICompound)c.Value.Value);
+                            c.Value.Value);
                     else if (!c.Value.HasValue && !this.ValuePropMatcher.Specified)
                         matcher = new MatchResult(true);
                     else
@@ -681,7 +681,7 @@ namespace Miberia.AnsiSql.AST.AMG
                         // one, and breaking out of the loop loses no results.
                         if (c.Value.HasValue && this.ValuePropMatcher.Specified)
                             matcher2 = this.ValuePropMatcher.Matcher.MultiMatchCompound(
-                                (ICompound)c.Value.Value, lastBs, ctxt);
+                                c.Value.Value, lastBs, ctxt);
                         else if (!c.Value.HasValue && !this.ValuePropMatcher.Specified)
                             matcher2 = MatchResult.SingleElementSequence(lastBs);
                         else
@@ -774,12 +774,12 @@ namespace Miberia.AnsiSql.AST.AMG
                     // A Cartesian-style search: every Assignment result is tried with every Value
                     // result. Value matching starts from the bindings that Assignment produced.
                     foreach (IMatchResult r1 in this.AssignmentPropMatcher.MultiMatchCompound(
-                            (ICompound)c.Assignment, lastBs, ctxt))
+                            c.Assignment, lastBs, ctxt))
                     {
 
                         lastBs = r1;
                         foreach (IMatchResult r2 in this.ValuePropMatcher.MultiMatchCompound(
-                                (ICompound)c.Value, lastBs, ctxt))
+                                c.Value, lastBs, ctxt))
                         {
 
                             lastBs = r2;
@@ -839,7 +839,7 @@ namespace Miberia.AnsiSql.AST.AMG
 
                     // VariablesNames is required, so it is always matched, with no presence check.
                     IMatchResult matcher = this.VariablesNamesPropMatcher.MatchCompound(
-                            (ICompound)c.VariablesNames);
+                            c.VariablesNames);
                     if (!matcher.Success)
                         return matcher;
                     currBs = currBs.Combine(matcher);
@@ -848,7 +848,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // and the pattern disagree on whether DataType is present, the match fails.
                     if (c.DataType.HasValue && this.DataTypePropMatcher.Specified)
                         matcher = this.DataTypePropMatcher.Matcher.MatchCompound(
-                            (ICompound)c.DataType.Value);
+                            c.DataType.Value);
                     else if (!c.DataType.HasValue && !this.DataTypePropMatcher.Specified)
                         matcher = new MatchResult(true);
                     else
@@ -862,7 +862,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // judged on their own, so a pattern may leave out either one independently.
                     if (c.AssignExpression.HasValue && this.AssignExpressionPropMatcher.Specified)
                         matcher = this.AssignExpressionPropMatcher.Matcher.MatchCompound(
-                            (ICompound)c.AssignExpression.Value);
+                            c.AssignExpression.Value);
                     else if (!c.AssignExpression.HasValue && !this.AssignExpressionPropMatcher.Specified)
                         matcher = new MatchResult(true);
                     else

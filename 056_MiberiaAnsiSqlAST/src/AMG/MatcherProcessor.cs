@@ -26,7 +26,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // The factory takes its sub-matchers by position. Their order must follow the order in
             // which the parts are given here: the routine designator first, then the options
             // sequence.
-            return this.Factory.CreateSqlAlterRoutineStatementMatcher(this.PrepareTypeMatcher(((SqlRoutineDesignator) x.RoutineDesignator), ctxt), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.Options), ctxt));
+            return this.Factory.CreateSqlAlterRoutineStatementMatcher(this.PrepareTypeMatcher(x.RoutineDesignator, ctxt), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.Options), ctxt));
         }
 
         public virtual IMatcher PrepareAlterSequenceStatementMatcher(ICompound xP, IPrepareContext ctxt)
@@ -36,7 +36,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // built. When it is absent, null is passed into PrepareOptionTypeMatcher instead. The
             // flag is true when the inner matcher comes from PrepareTypeMatcher and false when it
             // comes from PrepareAtomValueMatcher. Every method in this class keeps that pairing.
-            return this.Factory.CreateSqlAlterSequenceStatementMatcher(this.PrepareOptionTypeMatcher(true, x.IfExists.HasValue? this.PrepareTypeMatcher(((ICompound) x.IfExists.Value), ctxt): null), this.PrepareTypeMatcher(((SqlName) x.SequenceName), ctxt), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.Options), ctxt));
+            return this.Factory.CreateSqlAlterSequenceStatementMatcher(this.PrepareOptionTypeMatcher(true, x.IfExists.HasValue? this.PrepareTypeMatcher(((ICompound) x.IfExists.Value), ctxt): null), this.PrepareTypeMatcher(x.SequenceName, ctxt), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.Options), ctxt));
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Miberia.AnsiSql.AST.AMG
         public virtual IMatcher PrepareAlterIdentityColumnSpecification1Matcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlAlterIdentityColumnSpecification1 x = (SqlAlterIdentityColumnSpecification1) xP;
-            return this.Factory.CreateSqlAlterIdentityColumnSpecification1Matcher(this.PrepareTypeMatcher(((SqlSetIdentityColumnGenerationClause) x.SetIdentity), ctxt), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.ColumnOption), ctxt));
+            return this.Factory.CreateSqlAlterIdentityColumnSpecification1Matcher(this.PrepareTypeMatcher(x.SetIdentity, ctxt), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.ColumnOption), ctxt));
         }
 
         public virtual IMatcher PrepareAlterIdentityColumnSpecification2Matcher(ICompound xP, IPrepareContext ctxt)
@@ -96,7 +96,7 @@ namespace Miberia.AnsiSql.AST.AMG
         public virtual IMatcher PrepareAlterTableDropColumnDefaultClauseMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlAlterTableDropColumnDefaultClause x = (SqlAlterTableDropColumnDefaultClause) xP;
-            return this.Factory.CreateSqlAlterTableDropColumnDefaultClauseMatcher(this.PrepareTypeMatcher(((SqlAlterDropColumnDefaultClause) x.DropDefault), ctxt));
+            return this.Factory.CreateSqlAlterTableDropColumnDefaultClauseMatcher(this.PrepareTypeMatcher(x.DropDefault, ctxt));
         }
 
         public virtual IMatcher PrepareDropColumnNotNullClauseMatcher(ICompound xP, IPrepareContext ctxt)
@@ -108,7 +108,7 @@ namespace Miberia.AnsiSql.AST.AMG
         public virtual IMatcher PrepareDropColumnScopeClauseMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlDropColumnScopeClause x = (SqlDropColumnScopeClause) xP;
-            return this.Factory.CreateSqlDropColumnScopeClauseMatcher(this.PrepareTypeMatcher(((SqlDropBehavior) x.DropBehavior), ctxt));
+            return this.Factory.CreateSqlDropColumnScopeClauseMatcher(this.PrepareTypeMatcher(x.DropBehavior, ctxt));
         }
 
         public virtual IMatcher PrepareDropGenerationExpressionClauseMatcher(ICompound xP, IPrepareContext ctxt)
@@ -126,7 +126,7 @@ namespace Miberia.AnsiSql.AST.AMG
         public virtual IMatcher PrepareSetColumnDefaultClauseMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlSetColumnDefaultClause x = (SqlSetColumnDefaultClause) xP;
-            return this.Factory.CreateSqlSetColumnDefaultClauseMatcher(this.PrepareTypeMatcher(((SqlDefaultClause) x.DefaultClause), ctxt));
+            return this.Factory.CreateSqlSetColumnDefaultClauseMatcher(this.PrepareTypeMatcher(x.DefaultClause, ctxt));
         }
 
         public virtual IMatcher PrepareSetColumnNotNullClauseMatcher(ICompound xP, IPrepareContext ctxt)
@@ -138,7 +138,7 @@ namespace Miberia.AnsiSql.AST.AMG
         public virtual IMatcher PrepareTableSetColumnDefaultClauseMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlTableSetColumnDefaultClause x = (SqlTableSetColumnDefaultClause) xP;
-            return this.Factory.CreateSqlTableSetColumnDefaultClauseMatcher(this.PrepareTypeMatcher(((SqlSetColumnDefaultClause) x.DefaultClause), ctxt));
+            return this.Factory.CreateSqlTableSetColumnDefaultClauseMatcher(this.PrepareTypeMatcher(x.DefaultClause, ctxt));
         }
 
         public virtual IMatcher PrepareDropColumnDefinitionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -149,31 +149,31 @@ namespace Miberia.AnsiSql.AST.AMG
             // DropBehavior (flag true). Mixing up the flag with the helper used for the inner
             // matcher would break the pairing rule set out in
             // PrepareAlterSequenceStatementMatcher.
-            return this.Factory.CreateSqlDropColumnDefinitionMatcher(this.PrepareOptionTypeMatcher(false, x.Column.HasValue? this.PrepareAtomValueMatcher(((Atom) x.Column.Value), ctxt): null), this.PrepareOptionTypeMatcher(true, x.IfExists.HasValue? this.PrepareTypeMatcher(((SqlIfNotExists) x.IfExists.Value), ctxt): null), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.ColumnName), ctxt), this.PrepareOptionTypeMatcher(true, x.DropBehavior.HasValue? this.PrepareTypeMatcher(((SqlDropBehavior) x.DropBehavior.Value), ctxt): null));
+            return this.Factory.CreateSqlDropColumnDefinitionMatcher(this.PrepareOptionTypeMatcher(false, x.Column.HasValue? this.PrepareAtomValueMatcher(((Atom) x.Column.Value), ctxt): null), this.PrepareOptionTypeMatcher(true, x.IfExists.HasValue? this.PrepareTypeMatcher(x.IfExists.Value, ctxt): null), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.ColumnName), ctxt), this.PrepareOptionTypeMatcher(true, x.DropBehavior.HasValue? this.PrepareTypeMatcher(x.DropBehavior.Value, ctxt): null));
         }
 
         public virtual IMatcher PrepareDropSystemVersioningClauseMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlDropSystemVersioningClause x = (SqlDropSystemVersioningClause) xP;
-            return this.Factory.CreateSqlDropSystemVersioningClauseMatcher(this.PrepareTypeMatcher(((SqlDropBehavior) x.DropBehavior), ctxt));
+            return this.Factory.CreateSqlDropSystemVersioningClauseMatcher(this.PrepareTypeMatcher(x.DropBehavior, ctxt));
         }
 
         public virtual IMatcher PrepareDropTableConstraintDefinitionMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlDropTableConstraintDefinition x = (SqlDropTableConstraintDefinition) xP;
-            return this.Factory.CreateSqlDropTableConstraintDefinitionMatcher(this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.ConstraintName), ctxt), this.PrepareOptionTypeMatcher(true, x.DropBehavior.HasValue? this.PrepareTypeMatcher(((SqlDropBehavior) x.DropBehavior.Value), ctxt): null));
+            return this.Factory.CreateSqlDropTableConstraintDefinitionMatcher(this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.ConstraintName), ctxt), this.PrepareOptionTypeMatcher(true, x.DropBehavior.HasValue? this.PrepareTypeMatcher(x.DropBehavior.Value, ctxt): null));
         }
 
         public virtual IMatcher PrepareDropTablePeriodDefinitionMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlDropTablePeriodDefinition x = (SqlDropTablePeriodDefinition) xP;
-            return this.Factory.CreateSqlDropTablePeriodDefinitionMatcher(this.PrepareTypeMatcher(((SqlPeriodSpecification) x.PeriodSpecification), ctxt), this.PrepareOptionTypeMatcher(true, x.DropBehavior.HasValue? this.PrepareTypeMatcher(((SqlDropBehavior) x.DropBehavior.Value), ctxt): null));
+            return this.Factory.CreateSqlDropTablePeriodDefinitionMatcher(this.PrepareTypeMatcher(x.PeriodSpecification, ctxt), this.PrepareOptionTypeMatcher(true, x.DropBehavior.HasValue? this.PrepareTypeMatcher(x.DropBehavior.Value, ctxt): null));
         }
 
         public virtual IMatcher PrepareAddSystemTimePeriodColumnListMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlAddSystemTimePeriodColumnList x = (SqlAddSystemTimePeriodColumnList) xP;
-            return this.Factory.CreateSqlAddSystemTimePeriodColumnListMatcher(this.PrepareOptionTypeMatcher(false, x.Column.HasValue? this.PrepareAtomValueMatcher(((Atom) x.Column.Value), ctxt): null), this.PrepareTypeMatcher(((SqlColumnDefinition) x.ColumnDefinition), ctxt));
+            return this.Factory.CreateSqlAddSystemTimePeriodColumnListMatcher(this.PrepareOptionTypeMatcher(false, x.Column.HasValue? this.PrepareAtomValueMatcher(((Atom) x.Column.Value), ctxt): null), this.PrepareTypeMatcher(x.ColumnDefinition, ctxt));
         }
 
         public virtual IMatcher PrepareAddSystemVersioningClauseMatcher(ICompound xP, IPrepareContext ctxt)
@@ -196,7 +196,7 @@ namespace Miberia.AnsiSql.AST.AMG
             SqlAlterColumnDefinition x = (SqlAlterColumnDefinition) xP;
             // AlterModify is a required atom, so it goes straight to PrepareAtomValueMatcher with
             // no option wrapper. Column is the optional atom.
-            return this.Factory.CreateSqlAlterColumnDefinitionMatcher(this.PrepareAtomValueMatcher(((Atom) x.AlterModify), ctxt), this.PrepareOptionTypeMatcher(false, x.Column.HasValue? this.PrepareAtomValueMatcher(((Atom) x.Column.Value), ctxt): null), this.PrepareTypeMatcher(((SqlName) x.ColumnName), ctxt), this.PrepareTypeMatcher(((SqlAlterColumnAction) x.AlterColumnAction), ctxt));
+            return this.Factory.CreateSqlAlterColumnDefinitionMatcher(this.PrepareAtomValueMatcher(((Atom) x.AlterModify), ctxt), this.PrepareOptionTypeMatcher(false, x.Column.HasValue? this.PrepareAtomValueMatcher(((Atom) x.Column.Value), ctxt): null), this.PrepareTypeMatcher(x.ColumnName, ctxt), this.PrepareTypeMatcher(x.AlterColumnAction, ctxt));
         }
 
         public virtual IMatcher PrepareAlterRenameMatcher(ICompound xP, IPrepareContext ctxt)
@@ -204,7 +204,7 @@ namespace Miberia.AnsiSql.AST.AMG
             SqlAlterRename x = (SqlAlterRename) xP;
             // SourceColumnName is optional, but TargetColumnName is a sequence and is always
             // prepared. An empty target sequence is still passed on.
-            return this.Factory.CreateSqlAlterRenameMatcher(this.PrepareOptionTypeMatcher(false, x.Column.HasValue? this.PrepareAtomValueMatcher(((Atom) x.Column.Value), ctxt): null), this.PrepareOptionTypeMatcher(true, x.SourceColumnName.HasValue? this.PrepareTypeMatcher(((SqlName) x.SourceColumnName.Value), ctxt): null), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.TargetColumnName), ctxt));
+            return this.Factory.CreateSqlAlterRenameMatcher(this.PrepareOptionTypeMatcher(false, x.Column.HasValue? this.PrepareAtomValueMatcher(((Atom) x.Column.Value), ctxt): null), this.PrepareOptionTypeMatcher(true, x.SourceColumnName.HasValue? this.PrepareTypeMatcher(x.SourceColumnName.Value, ctxt): null), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.TargetColumnName), ctxt));
         }
 
         public virtual IMatcher PrepareAlterTableAttachPartitionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -212,25 +212,25 @@ namespace Miberia.AnsiSql.AST.AMG
             SqlAlterTableAttachPartition x = (SqlAlterTableAttachPartition) xP;
             // Here the partition name is optional. In DetachPartition the partition name is
             // required, so the two methods are not interchangeable.
-            return this.Factory.CreateSqlAlterTableAttachPartitionMatcher(this.PrepareOptionTypeMatcher(true, x.PartitionName.HasValue? this.PrepareTypeMatcher(((SqlName) x.PartitionName.Value), ctxt): null));
+            return this.Factory.CreateSqlAlterTableAttachPartitionMatcher(this.PrepareOptionTypeMatcher(true, x.PartitionName.HasValue? this.PrepareTypeMatcher(x.PartitionName.Value, ctxt): null));
         }
 
         public virtual IMatcher PrepareAlterTableConstraintDefinitionMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlAlterTableConstraintDefinition x = (SqlAlterTableConstraintDefinition) xP;
-            return this.Factory.CreateSqlAlterTableConstraintDefinitionMatcher(this.PrepareTypeMatcher(((SqlConstraintNameDefinition) x.ConstraintName), ctxt), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.Characteristics), ctxt));
+            return this.Factory.CreateSqlAlterTableConstraintDefinitionMatcher(this.PrepareTypeMatcher(x.ConstraintName, ctxt), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.Characteristics), ctxt));
         }
 
         public virtual IMatcher PrepareAlterTableDetachPartitionMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlAlterTableDetachPartition x = (SqlAlterTableDetachPartition) xP;
-            return this.Factory.CreateSqlAlterTableDetachPartitionMatcher(this.PrepareTypeMatcher(((SqlName) x.PartitionName), ctxt));
+            return this.Factory.CreateSqlAlterTableDetachPartitionMatcher(this.PrepareTypeMatcher(x.PartitionName, ctxt));
         }
 
         public virtual IMatcher PrepareAlterTableRenameMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlAlterTableRename x = (SqlAlterTableRename) xP;
-            return this.Factory.CreateSqlAlterTableRenameMatcher(this.PrepareTypeMatcher(((SqlAlterRename) x.AlterRename), ctxt));
+            return this.Factory.CreateSqlAlterTableRenameMatcher(this.PrepareTypeMatcher(x.AlterRename, ctxt));
         }
 
         public virtual IMatcher PrepareDropTableActionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -242,7 +242,7 @@ namespace Miberia.AnsiSql.AST.AMG
         public virtual IMatcher PrepareOwnerToMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlOwnerTo x = (SqlOwnerTo) xP;
-            return this.Factory.CreateSqlOwnerToMatcher(this.PrepareTypeMatcher(((SqlName) x.NewOwnerName), ctxt));
+            return this.Factory.CreateSqlOwnerToMatcher(this.PrepareTypeMatcher(x.NewOwnerName, ctxt));
         }
 
         public virtual IMatcher PrepareAddAttributeElementMatcher(ICompound xP, IPrepareContext ctxt)
@@ -251,7 +251,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // Default and Collate are optional typed parts, so their flag is true.
             // CascadeOrRestrict is an optional atom, so its flag is false. The argument order is
             // Name, Type, Default, Collate, CascadeOrRestrict.
-            return this.Factory.CreateSqlAddAttributeElementMatcher(this.PrepareTypeMatcher(((SqlName) x.Name), ctxt), this.PrepareTypeMatcher(((SqlDataType) x.Type), ctxt), this.PrepareOptionTypeMatcher(true, x.Default.HasValue? this.PrepareTypeMatcher(((SqlDefaultClause) x.Default.Value), ctxt): null), this.PrepareOptionTypeMatcher(true, x.Collate.HasValue? this.PrepareTypeMatcher(((SqlCollate) x.Collate.Value), ctxt): null), this.PrepareOptionTypeMatcher(false, x.CascadeOrRestrict.HasValue? this.PrepareAtomValueMatcher(((Atom) x.CascadeOrRestrict.Value), ctxt): null));
+            return this.Factory.CreateSqlAddAttributeElementMatcher(this.PrepareTypeMatcher(x.Name, ctxt), this.PrepareTypeMatcher(x.Type, ctxt), this.PrepareOptionTypeMatcher(true, x.Default.HasValue? this.PrepareTypeMatcher(x.Default.Value, ctxt): null), this.PrepareOptionTypeMatcher(true, x.Collate.HasValue? this.PrepareTypeMatcher(x.Collate.Value, ctxt): null), this.PrepareOptionTypeMatcher(false, x.CascadeOrRestrict.HasValue? this.PrepareAtomValueMatcher(((Atom) x.CascadeOrRestrict.Value), ctxt): null));
         }
 
         public virtual IMatcher PrepareDropAttributeElementMatcher(ICompound xP, IPrepareContext ctxt)
@@ -259,13 +259,13 @@ namespace Miberia.AnsiSql.AST.AMG
             SqlDropAttributeElement x = (SqlDropAttributeElement) xP;
             // IfNotExists comes before Name in the argument list. This differs from
             // AddAttributeElement, where Name comes first.
-            return this.Factory.CreateSqlDropAttributeElementMatcher(this.PrepareOptionTypeMatcher(true, x.IfNotExists.HasValue? this.PrepareTypeMatcher(((SqlIfNotExists) x.IfNotExists.Value), ctxt): null), this.PrepareTypeMatcher(((SqlName) x.Name), ctxt), this.PrepareOptionTypeMatcher(false, x.CascadeOrRestrict.HasValue? this.PrepareAtomValueMatcher(((Atom) x.CascadeOrRestrict.Value), ctxt): null));
+            return this.Factory.CreateSqlDropAttributeElementMatcher(this.PrepareOptionTypeMatcher(true, x.IfNotExists.HasValue? this.PrepareTypeMatcher(x.IfNotExists.Value, ctxt): null), this.PrepareTypeMatcher(x.Name, ctxt), this.PrepareOptionTypeMatcher(false, x.CascadeOrRestrict.HasValue? this.PrepareAtomValueMatcher(((Atom) x.CascadeOrRestrict.Value), ctxt): null));
         }
 
         public virtual IMatcher PrepareAlterTypeStatementMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlAlterTypeStatement x = (SqlAlterTypeStatement) xP;
-            return this.Factory.CreateSqlAlterTypeStatementMatcher(this.PrepareTypeMatcher(((SqlName) x.Name), ctxt), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.AlterTypeActions), ctxt));
+            return this.Factory.CreateSqlAlterTypeStatementMatcher(this.PrepareTypeMatcher(x.Name, ctxt), this.PrepareCompoundSequenceTypeMatcher(((ISequence<ICompound>) x.AlterTypeActions), ctxt));
         }
 
         public virtual IMatcher PrepareAlterIndexMatcher(ICompound xP, IPrepareContext ctxt)
@@ -273,13 +273,13 @@ namespace Miberia.AnsiSql.AST.AMG
             SqlAlterIndex x = (SqlAlterIndex) xP;
             // IndexName is optional and Action is required. A node with no index name still
             // produces a matcher with two arguments.
-            return this.Factory.CreateSqlAlterIndexMatcher(this.PrepareOptionTypeMatcher(true, x.IndexName.HasValue? this.PrepareTypeMatcher(((SqlName) x.IndexName.Value), ctxt): null), this.PrepareTypeMatcher(((SqlClause) x.Action), ctxt));
+            return this.Factory.CreateSqlAlterIndexMatcher(this.PrepareOptionTypeMatcher(true, x.IndexName.HasValue? this.PrepareTypeMatcher(x.IndexName.Value, ctxt): null), this.PrepareTypeMatcher(((SqlClause) x.Action), ctxt));
         }
 
         public virtual IMatcher PrepareAlterSynonymMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlAlterSynonym x = (SqlAlterSynonym) xP;
-            return this.Factory.CreateSqlAlterSynonymMatcher(this.PrepareTypeMatcher(((SqlName) x.SynonymName), ctxt), this.PrepareTypeMatcher(((SqlClause) x.Action), ctxt));
+            return this.Factory.CreateSqlAlterSynonymMatcher(this.PrepareTypeMatcher(x.SynonymName, ctxt), this.PrepareTypeMatcher(((SqlClause) x.Action), ctxt));
         }
 
         public virtual IMatcher PrepareAlterTableStatementMatcher(ICompound xP, IPrepareContext ctxt)
@@ -293,7 +293,7 @@ namespace Miberia.AnsiSql.AST.AMG
         public virtual IMatcher PrepareAlterViewStatementMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlAlterViewStatement x = (SqlAlterViewStatement) xP;
-            return this.Factory.CreateSqlAlterViewStatementMatcher(this.PrepareOptionTypeMatcher(true, x.IfExists.HasValue? this.PrepareTypeMatcher(((SqlIfNotExists) x.IfExists.Value), ctxt): null), this.PrepareTypeMatcher(((SqlName) x.ViewName), ctxt), this.PrepareTypeMatcher(((ISqlAlterViewOption) x.AlterViewOption), ctxt));
+            return this.Factory.CreateSqlAlterViewStatementMatcher(this.PrepareOptionTypeMatcher(true, x.IfExists.HasValue? this.PrepareTypeMatcher(x.IfExists.Value, ctxt): null), this.PrepareTypeMatcher(x.ViewName, ctxt), this.PrepareTypeMatcher(x.AlterViewOption, ctxt));
         }
 
         public virtual IMatcher PrepareDatetimeFieldKeywordMatcher(ICompound xP, IPrepareContext ctxt)
@@ -318,13 +318,13 @@ namespace Miberia.AnsiSql.AST.AMG
         {
             SqlAsIsComment x = (SqlAsIsComment) xP;
             // AsOrIs is an optional atom (flag false). Comment is a required token.
-            return this.Factory.CreateSqlAsIsCommentMatcher(this.PrepareOptionTypeMatcher(false, x.AsOrIs.HasValue? this.PrepareAtomValueMatcher(((Atom) x.AsOrIs.Value), ctxt): null), this.PrepareTypeMatcher(((SqlLiteralExpr) x.Comment), ctxt));
+            return this.Factory.CreateSqlAsIsCommentMatcher(this.PrepareOptionTypeMatcher(false, x.AsOrIs.HasValue? this.PrepareAtomValueMatcher(((Atom) x.AsOrIs.Value), ctxt): null), this.PrepareTypeMatcher(x.Comment, ctxt));
         }
 
         public virtual IMatcher PrepareCommentClauseMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlCommentClause x = (SqlCommentClause) xP;
-            return this.Factory.CreateSqlCommentClauseMatcher(this.PrepareTypeMatcher(((SqlLiteralExpr) x.Literal), ctxt));
+            return this.Factory.CreateSqlCommentClauseMatcher(this.PrepareTypeMatcher(x.Literal, ctxt));
         }
 
         public virtual IMatcher PrepareCommentOnMatcher(ICompound xP, IPrepareContext ctxt)
@@ -332,19 +332,19 @@ namespace Miberia.AnsiSql.AST.AMG
             SqlCommentOn x = (SqlCommentOn) xP;
             // On is an optional atom (flag false). CommentedObjectType and AsIsComment are
             // optional typed parts (flag true). Any combination of the three may be missing.
-            return this.Factory.CreateSqlCommentOnMatcher(this.PrepareOptionTypeMatcher(false, x.On.HasValue? this.PrepareAtomValueMatcher(((Atom) x.On.Value), ctxt): null), this.PrepareOptionTypeMatcher(true, x.CommentedObjectType.HasValue? this.PrepareTypeMatcher(((ISqlCommentType) x.CommentedObjectType.Value), ctxt): null), this.PrepareOptionTypeMatcher(true, x.AsIsComment.HasValue? this.PrepareTypeMatcher(((SqlAsIsComment) x.AsIsComment.Value), ctxt): null));
+            return this.Factory.CreateSqlCommentOnMatcher(this.PrepareOptionTypeMatcher(false, x.On.HasValue? this.PrepareAtomValueMatcher(((Atom) x.On.Value), ctxt): null), this.PrepareOptionTypeMatcher(true, x.CommentedObjectType.HasValue? this.PrepareTypeMatcher(x.CommentedObjectType.Value, ctxt): null), this.PrepareOptionTypeMatcher(true, x.AsIsComment.HasValue? this.PrepareTypeMatcher(x.AsIsComment.Value, ctxt): null));
         }
 
         public virtual IMatcher PrepareCommentOnMaterializedViewMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlCommentOnMaterializedView x = (SqlCommentOnMaterializedView) xP;
-            return this.Factory.CreateSqlCommentOnMaterializedViewMatcher(this.PrepareTypeMatcher(((SqlName) x.ObjectName), ctxt));
+            return this.Factory.CreateSqlCommentOnMaterializedViewMatcher(this.PrepareTypeMatcher(x.ObjectName, ctxt));
         }
 
         public virtual IMatcher PrepareCommentOnRoutineArgTypeMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlCommentOnRoutineArgType x = (SqlCommentOnRoutineArgType) xP;
-            return this.Factory.CreateSqlCommentOnRoutineArgTypeMatcher(this.PrepareAtomValueMatcher(((Atom) x.Keyword), ctxt), this.PrepareTypeMatcher(((SqlName) x.ObjectName), ctxt), this.PrepareOptionTypeMatcher(true, x.ParameterList.HasValue? this.PrepareTypeMatcher(((SqlParameterList) x.ParameterList.Value), ctxt): null));
+            return this.Factory.CreateSqlCommentOnRoutineArgTypeMatcher(this.PrepareAtomValueMatcher(((Atom) x.Keyword), ctxt), this.PrepareTypeMatcher(x.ObjectName, ctxt), this.PrepareOptionTypeMatcher(true, x.ParameterList.HasValue? this.PrepareTypeMatcher(x.ParameterList.Value, ctxt): null));
         }
 
         public virtual IMatcher PrepareAndNoChainMatcher(ICompound xP, IPrepareContext ctxt)
@@ -359,7 +359,7 @@ namespace Miberia.AnsiSql.AST.AMG
             SqlCommit x = (SqlCommit) xP;
             // WorkTransaction is an optional atom and AndChain is an optional SqlAndNoChain. The
             // inner AndChain matcher is built by PrepareTypeMatcher, which sets its flag to true.
-            return this.Factory.CreateSqlCommitMatcher(this.PrepareOptionTypeMatcher(false, x.WorkTransaction.HasValue? this.PrepareAtomValueMatcher(((Atom) x.WorkTransaction.Value), ctxt): null), this.PrepareOptionTypeMatcher(true, x.AndChain.HasValue? this.PrepareTypeMatcher(((SqlAndNoChain) x.AndChain.Value), ctxt): null));
+            return this.Factory.CreateSqlCommitMatcher(this.PrepareOptionTypeMatcher(false, x.WorkTransaction.HasValue? this.PrepareAtomValueMatcher(((Atom) x.WorkTransaction.Value), ctxt): null), this.PrepareOptionTypeMatcher(true, x.AndChain.HasValue? this.PrepareTypeMatcher(x.AndChain.Value, ctxt): null));
         }
 
         /// <summary>
@@ -369,7 +369,7 @@ namespace Miberia.AnsiSql.AST.AMG
         public virtual IMatcher PrepareCallMatcher(ICompound xP, IPrepareContext ctxt)
         {
             SqlCall x = (SqlCall) xP;
-            return this.Factory.CreateSqlCallMatcher(this.PrepareTypeMatcher(((SqlRoutineInvocation) x.RoutineInvocation), ctxt));
+            return this.Factory.CreateSqlCallMatcher(this.PrepareTypeMatcher(x.RoutineInvocation, ctxt));
         }
     }
 }

@@ -34,13 +34,13 @@ namespace Miberia.AnsiSql.AST.AMG
 
                     // A child failure is returned as is rather than MatchResult.Fail, so the
                     // caller sees the child's own failed result.
-                    __ChildMatchResult__ = ConditionPropMatcher.MatchCompound((ICompound)__Compound__.Condition);
+                    __ChildMatchResult__ = ConditionPropMatcher.MatchCompound(__Compound__.Condition);
                     if (!__ChildMatchResult__.Success)
                         return __ChildMatchResult__;
                     // Results are combined only after a child succeeds, so a failed child never
                     // adds anything to the overall result.
                     __MatchResult__ = __MatchResult__.Combine(__ChildMatchResult__);
-                    __ChildMatchResult__ = ExprPropMatcher.MatchCompound((ICompound)__Compound__.Expr);
+                    __ChildMatchResult__ = ExprPropMatcher.MatchCompound(__Compound__.Expr);
                     if (!__ChildMatchResult__.Success)
                         return __ChildMatchResult__;
                     __MatchResult__ = __MatchResult__.Combine(__ChildMatchResult__);
@@ -61,14 +61,14 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlCaseWhen __Compound__ = (SqlCaseWhen)compound;
 
-                        foreach (var ConditionPropMatchResult in ConditionPropMatcher.MultiMatchCompound((ICompound)__Compound__.Condition, __MatchResult__, ctxt))
+                        foreach (var ConditionPropMatchResult in ConditionPropMatcher.MultiMatchCompound(__Compound__.Condition, __MatchResult__, ctxt))
                         {
                             __MatchResult__ = ConditionPropMatchResult;
                             
                             // Each Expr search starts from the result of the current Condition
                             // match, so the Expr results build on it, and the order of results
                             // follows the Condition matches first.
-                            foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)__Compound__.Expr, __MatchResult__, ctxt))
+                            foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound(__Compound__.Expr, __MatchResult__, ctxt))
                             {
                                 __MatchResult__ = ExprPropMatchResult;
                                 yield return __MatchResult__;

@@ -37,18 +37,18 @@ namespace Miberia.AnsiSql.AST.AMG
 
                     IMatchResult __ChildMatchResult__;
 
-                    __ChildMatchResult__ = CharacterValueExprPropMatcher.MatchCompound((ICompound)__Compound__.CharacterValueExpr);
+                    __ChildMatchResult__ = CharacterValueExprPropMatcher.MatchCompound(__Compound__.CharacterValueExpr);
                     if (!__ChildMatchResult__.Success)
                         return __ChildMatchResult__;
                     __MatchResult__ = __MatchResult__.Combine(__ChildMatchResult__);
-                    __ChildMatchResult__ = StartPositionPropMatcher.MatchCompound((ICompound)__Compound__.StartPosition);
+                    __ChildMatchResult__ = StartPositionPropMatcher.MatchCompound(__Compound__.StartPosition);
                     if (!__ChildMatchResult__.Success)
                         return __ChildMatchResult__;
                     __MatchResult__ = __MatchResult__.Combine(__ChildMatchResult__);
                     // For is matched only when it is both present on the node and specified in the
                     // pattern; when both lack it, it succeeds trivially; any other combination
                     // fails.
-                    if(__Compound__.For.HasValue && ForPropMatcher.Specified) __ChildMatchResult__ = ForPropMatcher.Matcher.MatchAtom((Atom)__Compound__.For.Value);
+                    if(__Compound__.For.HasValue && ForPropMatcher.Specified) __ChildMatchResult__ = ForPropMatcher.Matcher.MatchAtom(__Compound__.For.Value);
                     else if(!__Compound__.For.HasValue && !ForPropMatcher.Specified) __ChildMatchResult__ = new MatchResult(true);
                     else __ChildMatchResult__ = MatchResult.Fail;
 
@@ -57,7 +57,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     __MatchResult__ = __MatchResult__.Combine(__ChildMatchResult__);
                     // StringLength follows the same presence rule as For, but it is matched as a
                     // compound where For is matched as an atom.
-                    if(__Compound__.StringLength.HasValue && StringLengthPropMatcher.Specified) __ChildMatchResult__ = StringLengthPropMatcher.Matcher.MatchCompound((ICompound)__Compound__.StringLength.Value);
+                    if(__Compound__.StringLength.HasValue && StringLengthPropMatcher.Specified) __ChildMatchResult__ = StringLengthPropMatcher.Matcher.MatchCompound(__Compound__.StringLength.Value);
                     else if(!__Compound__.StringLength.HasValue && !StringLengthPropMatcher.Specified) __ChildMatchResult__ = new MatchResult(true);
                     else __ChildMatchResult__ = MatchResult.Fail;
 
@@ -81,11 +81,11 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlCharacterSubstringFunctionExpr __Compound__ = (SqlCharacterSubstringFunctionExpr)compound;
 
-                        foreach (var CharacterValueExprPropMatchResult in CharacterValueExprPropMatcher.MultiMatchCompound((ICompound)__Compound__.CharacterValueExpr, __MatchResult__, ctxt))
+                        foreach (var CharacterValueExprPropMatchResult in CharacterValueExprPropMatcher.MultiMatchCompound(__Compound__.CharacterValueExpr, __MatchResult__, ctxt))
                         {
                             __MatchResult__ = CharacterValueExprPropMatchResult;
                             
-                            foreach (var StartPositionPropMatchResult in StartPositionPropMatcher.MultiMatchCompound((ICompound)__Compound__.StartPosition, __MatchResult__, ctxt))
+                            foreach (var StartPositionPropMatchResult in StartPositionPropMatcher.MultiMatchCompound(__Compound__.StartPosition, __MatchResult__, ctxt))
                             {
                                 __MatchResult__ = StartPositionPropMatchResult;
                                 
@@ -94,7 +94,7 @@ namespace Miberia.AnsiSql.AST.AMG
                                 // yield break ends the whole enumeration, including any results
                                 // still to come from outer loops, not just this branch.
                                 if(__Compound__.For.HasValue && ForPropMatcher.Specified)
-                                    ForPropMatchResults = ForPropMatcher.Matcher.MultiMatchAtom((Atom)__Compound__.For.Value, __MatchResult__, ctxt);
+                                    ForPropMatchResults = ForPropMatcher.Matcher.MultiMatchAtom(__Compound__.For.Value, __MatchResult__, ctxt);
                                 else if(!__Compound__.For.HasValue && !ForPropMatcher.Specified)
                                     ForPropMatchResults = MatchResult.SingleElementSequence(__MatchResult__);
                                 else yield break;
@@ -108,7 +108,7 @@ namespace Miberia.AnsiSql.AST.AMG
                                     // enumeration. Because presence does not depend on the outer
                                     // results, it would fail the same way on every pass anyway.
                                     if(__Compound__.StringLength.HasValue && StringLengthPropMatcher.Specified)
-                                        StringLengthPropMatchResults = StringLengthPropMatcher.Matcher.MultiMatchCompound((ICompound)__Compound__.StringLength.Value, __MatchResult__, ctxt);
+                                        StringLengthPropMatchResults = StringLengthPropMatcher.Matcher.MultiMatchCompound(__Compound__.StringLength.Value, __MatchResult__, ctxt);
                                     else if(!__Compound__.StringLength.HasValue && !StringLengthPropMatcher.Specified)
                                         StringLengthPropMatchResults = MatchResult.SingleElementSequence(__MatchResult__);
                                     else yield break;

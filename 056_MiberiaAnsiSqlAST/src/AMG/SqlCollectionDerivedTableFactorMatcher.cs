@@ -66,13 +66,13 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     IEnumerable<IMatchResult> partialMatchResult;
                     // Evaluation is lazy, so the function is only matched as results are pulled.
-                    partialMatchResult = UnnestFunctionPropMatcher.MultiMatchCompound((ICompound)node.UnnestFunction, currMatchResults, ctxt);
+                    partialMatchResult = UnnestFunctionPropMatcher.MultiMatchCompound(node.UnnestFunction, currMatchResults, ctxt);
                     foreach (var r1 in partialMatchResult)
                     {
                         currMatchResults = r1;
                         // A new Options enumeration starts for every UnnestFunction result,
                         // because its bindings may differ.
-                        foreach (var r2 in OptionsPropMatcher.MultiMatch(0, (ISequence<ISqlTableFactorOption>)node.Options, currMatchResults, ctxt))
+                        foreach (var r2 in OptionsPropMatcher.MultiMatch(0, node.Options, currMatchResults, ctxt))
                         {
                             currMatchResults = r2;
                             yield return currMatchResults;

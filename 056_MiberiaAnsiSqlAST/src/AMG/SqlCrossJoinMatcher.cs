@@ -33,7 +33,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // matcher with no value, fails.
                     if (node.TableReference2.HasValue && TableReference2PropMatcher.Specified)
                     {
-                        partialMatchResult = TableReference2PropMatcher.Matcher.MatchCompound((ICompound)node.TableReference2.Value);
+                        partialMatchResult = TableReference2PropMatcher.Matcher.MatchCompound(node.TableReference2.Value);
                     }
                     else if (!node.TableReference2.HasValue && !TableReference2PropMatcher.Specified)
                     {
@@ -68,7 +68,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     IEnumerable<IMatchResult> partialMatchResult;
                     if (node.TableReference2.HasValue && TableReference2PropMatcher.Specified)
                     {
-                        partialMatchResult = TableReference2PropMatcher.Matcher.MultiMatchCompound((ICompound)node.TableReference2.Value, currMatchResults, ctxt);
+                        partialMatchResult = TableReference2PropMatcher.Matcher.MultiMatchCompound(node.TableReference2.Value, currMatchResults, ctxt);
                     }
                     else if (!node.TableReference2.HasValue && !TableReference2PropMatcher.Specified)
                     {

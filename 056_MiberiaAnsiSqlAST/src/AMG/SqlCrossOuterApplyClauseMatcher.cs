@@ -48,7 +48,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // both absent.
                     if (node.TableReference2.HasValue && TableReference2PropMatcher.Specified)
                     {
-                        partialMatchResult = TableReference2PropMatcher.Matcher.MatchCompound((ICompound)node.TableReference2.Value);
+                        partialMatchResult = TableReference2PropMatcher.Matcher.MatchCompound(node.TableReference2.Value);
                     }
                     else if (!node.TableReference2.HasValue && !TableReference2PropMatcher.Specified)
                     {
@@ -67,7 +67,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     matchResult = matchResult.Combine(partialMatchResult);
                     if (node.RightNode.HasValue && RightNodePropMatcher.Specified)
                     {
-                        partialMatchResult = RightNodePropMatcher.Matcher.MatchCompound((ICompound)node.RightNode.Value);
+                        partialMatchResult = RightNodePropMatcher.Matcher.MatchCompound(node.RightNode.Value);
                     }
                     else if (!node.RightNode.HasValue && !RightNodePropMatcher.Specified)
                     {
@@ -100,7 +100,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is SqlCrossOuterApplyClause node)
                 {
                     IEnumerable<IMatchResult> partialMatchResult;
-                    partialMatchResult = CrossOuterPropMatcher.MultiMatchAtom((Atom)node.CrossOuter, currMatchResults, ctxt);
+                    partialMatchResult = CrossOuterPropMatcher.MultiMatchAtom(node.CrossOuter, currMatchResults, ctxt);
                     foreach (var r1 in partialMatchResult)
                     {
                         currMatchResults = r1;
@@ -109,7 +109,7 @@ namespace Miberia.AnsiSql.AST.AMG
                         IEnumerable<IMatchResult> tableReference2MatchResults;
                         if (node.TableReference2.HasValue && TableReference2PropMatcher.Specified)
                         {
-                            tableReference2MatchResults = TableReference2PropMatcher.Matcher.MultiMatchCompound((ICompound)node.TableReference2.Value, currMatchResults, ctxt);
+                            tableReference2MatchResults = TableReference2PropMatcher.Matcher.MultiMatchCompound(node.TableReference2.Value, currMatchResults, ctxt);
                         }
                         else if (!node.TableReference2.HasValue && !TableReference2PropMatcher.Specified)
                         {
@@ -127,7 +127,7 @@ namespace Miberia.AnsiSql.AST.AMG
                             IEnumerable<IMatchResult> rightNodeMatchResults;
                             if (node.RightNode.HasValue && RightNodePropMatcher.Specified)
                             {
-                                rightNodeMatchResults = RightNodePropMatcher.Matcher.MultiMatchCompound((ICompound)node.RightNode.Value, currMatchResults, ctxt);
+                                rightNodeMatchResults = RightNodePropMatcher.Matcher.MultiMatchCompound(node.RightNode.Value, currMatchResults, ctxt);
                             }
                             else if (!node.RightNode.HasValue && !RightNodePropMatcher.Specified)
                             {

@@ -65,12 +65,12 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is SqlDataChangeDeltaTable node)
                 {
                     IEnumerable<IMatchResult> partialMatchResult;
-                    partialMatchResult = ResultOptionPropMatcher.MultiMatchAtom((Atom)node.ResultOption, currMatchResults, ctxt);
+                    partialMatchResult = ResultOptionPropMatcher.MultiMatchAtom(node.ResultOption, currMatchResults, ctxt);
                     foreach (var r1 in partialMatchResult)
                     {
                         currMatchResults = r1;
                         // The Statement enumeration starts again for every ResultOption result.
-                        foreach (var r2 in StatementPropMatcher.MultiMatchCompound((ICompound)node.Statement, currMatchResults, ctxt))
+                        foreach (var r2 in StatementPropMatcher.MultiMatchCompound(node.Statement, currMatchResults, ctxt))
                         {
                             currMatchResults = r2;
                             yield return currMatchResults;

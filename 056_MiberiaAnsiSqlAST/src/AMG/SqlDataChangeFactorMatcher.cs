@@ -33,14 +33,14 @@ namespace Miberia.AnsiSql.AST.AMG
                     var matchResult = new MatchResult(true);
                     IMatchResult partialMatchResult;
                     // A failing DataChange returns before Options are looked at.
-                    partialMatchResult = DataChangePropMatcher.MatchCompound((ICompound)node.DataChange);
+                    partialMatchResult = DataChangePropMatcher.MatchCompound(node.DataChange);
                     if (!partialMatchResult.Success)
                     {
                         return partialMatchResult;
                     }
                     matchResult = matchResult.Combine(partialMatchResult);
                     // Options are matched from index 0, so the entire sequence is covered.
-                    partialMatchResult = OptionsPropMatcher.Match(0, (ISequence<ISqlTableFactorOption>)node.Options);
+                    partialMatchResult = OptionsPropMatcher.Match(0, node.Options);
                     if (!partialMatchResult.Success)
                     {
                         return partialMatchResult;
@@ -63,13 +63,13 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is SqlDataChangeFactor node)
                 {
                     IEnumerable<IMatchResult> partialMatchResult;
-                    partialMatchResult = DataChangePropMatcher.MultiMatchCompound((ICompound)node.DataChange, currMatchResults, ctxt);
+                    partialMatchResult = DataChangePropMatcher.MultiMatchCompound(node.DataChange, currMatchResults, ctxt);
                     foreach (var r1 in partialMatchResult)
                     {
                         currMatchResults = r1;
                         // Options matching restarts per DataChange result, so it sees that
                         // result's bindings.
-                        foreach (var r2 in OptionsPropMatcher.MultiMatch(0, (ISequence<ISqlTableFactorOption>)node.Options, currMatchResults, ctxt))
+                        foreach (var r2 in OptionsPropMatcher.MultiMatch(0, node.Options, currMatchResults, ctxt))
                         {
                             currMatchResults = r2;
                             yield return currMatchResults;

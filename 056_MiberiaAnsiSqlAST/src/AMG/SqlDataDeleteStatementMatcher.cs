@@ -55,7 +55,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is SqlDataDeleteStatement node)
                 {
                     IEnumerable<IMatchResult> partialMatchResult;
-                    partialMatchResult = DeletePropMatcher.MultiMatchCompound((ICompound)node.Delete, currMatchResults, ctxt);
+                    partialMatchResult = DeletePropMatcher.MultiMatchCompound(node.Delete, currMatchResults, ctxt);
                     foreach (var r1 in partialMatchResult)
                     {
                         currMatchResults = r1;

@@ -55,7 +55,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is SqlDataInsertStatement node)
                 {
                     IEnumerable<IMatchResult> partialMatchResult;
-                    partialMatchResult = InsertPropMatcher.MultiMatchCompound((ICompound)node.Insert, currMatchResults, ctxt);
+                    partialMatchResult = InsertPropMatcher.MultiMatchCompound(node.Insert, currMatchResults, ctxt);
                     foreach (var r1 in partialMatchResult)
                     {
                         currMatchResults = r1;

@@ -55,7 +55,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is SqlDataMergeStatement node)
                 {
                     IEnumerable<IMatchResult> partialMatchResult;
-                    partialMatchResult = MergePropMatcher.MultiMatchCompound((ICompound)node.Merge, currMatchResults, ctxt);
+                    partialMatchResult = MergePropMatcher.MultiMatchCompound(node.Merge, currMatchResults, ctxt);
                     foreach (var r1 in partialMatchResult)
                     {
                         currMatchResults = r1;

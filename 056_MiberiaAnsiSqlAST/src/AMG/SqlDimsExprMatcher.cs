@@ -31,7 +31,7 @@ namespace Miberia.AnsiSql.AST.AMG
 
                     // A failing child result is passed back directly; on success it is combined
                     // with an initial successful result.
-                    __ChildMatchResult__ = ExprPropMatcher.MatchCompound((ICompound)__Compound__.Expr);
+                    __ChildMatchResult__ = ExprPropMatcher.MatchCompound(__Compound__.Expr);
                     if (!__ChildMatchResult__.Success)
                         return __ChildMatchResult__;
                     __MatchResult__ = __MatchResult__.Combine(__ChildMatchResult__);
@@ -52,7 +52,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlDimsExpr __Compound__ = (SqlDimsExpr)compound;
 
-                        foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)__Compound__.Expr, __MatchResult__, ctxt))
+                        foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound(__Compound__.Expr, __MatchResult__, ctxt))
                         {
                             __MatchResult__ = ExprPropMatchResult;
                             yield return __MatchResult__;

@@ -52,7 +52,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlDollarExpression __Compound__ = (SqlDollarExpression)compound;
 
-                        foreach (var NumberPropMatchResult in NumberPropMatcher.MultiMatchAtom((Atom)__Compound__.Number, __MatchResult__, ctxt))
+                        foreach (var NumberPropMatchResult in NumberPropMatcher.MultiMatchAtom(__Compound__.Number, __MatchResult__, ctxt))
                         {
                             __MatchResult__ = NumberPropMatchResult;
                             yield return __MatchResult__;

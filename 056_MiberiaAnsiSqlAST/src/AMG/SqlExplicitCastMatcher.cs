@@ -33,11 +33,11 @@ namespace Miberia.AnsiSql.AST.AMG
 
                     // Checking stops at the first failing child and that child's result is
                     // returned.
-                    __ChildMatchResult__ = ExprPropMatcher.MatchCompound((ICompound)__Compound__.Expr);
+                    __ChildMatchResult__ = ExprPropMatcher.MatchCompound(__Compound__.Expr);
                     if (!__ChildMatchResult__.Success)
                         return __ChildMatchResult__;
                     __MatchResult__ = __MatchResult__.Combine(__ChildMatchResult__);
-                    __ChildMatchResult__ = DataTypePropMatcher.MatchCompound((ICompound)__Compound__.DataType);
+                    __ChildMatchResult__ = DataTypePropMatcher.MatchCompound(__Compound__.DataType);
                     if (!__ChildMatchResult__.Success)
                         return __ChildMatchResult__;
                     __MatchResult__ = __MatchResult__.Combine(__ChildMatchResult__);
@@ -58,11 +58,11 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlExplicitCast __Compound__ = (SqlExplicitCast)compound;
 
-                        foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)__Compound__.Expr, __MatchResult__, ctxt))
+                        foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound(__Compound__.Expr, __MatchResult__, ctxt))
                         {
                             __MatchResult__ = ExprPropMatchResult;
                             
-                            foreach (var DataTypePropMatchResult in DataTypePropMatcher.MultiMatchCompound((ICompound)__Compound__.DataType, __MatchResult__, ctxt))
+                            foreach (var DataTypePropMatchResult in DataTypePropMatcher.MultiMatchCompound(__Compound__.DataType, __MatchResult__, ctxt))
                             {
                                 __MatchResult__ = DataTypePropMatchResult;
                                 yield return __MatchResult__;

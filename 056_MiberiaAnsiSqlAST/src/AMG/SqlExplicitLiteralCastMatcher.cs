@@ -58,11 +58,11 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlExplicitLiteralCast __Compound__ = (SqlExplicitLiteralCast)compound;
 
-                        foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)__Compound__.Expr, __MatchResult__, ctxt))
+                        foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound(__Compound__.Expr, __MatchResult__, ctxt))
                         {
                             __MatchResult__ = ExprPropMatchResult;
                             
-                            foreach (var IdentPropMatchResult in IdentPropMatcher.MultiMatchAtom((Atom)__Compound__.Ident, __MatchResult__, ctxt))
+                            foreach (var IdentPropMatchResult in IdentPropMatcher.MultiMatchAtom(__Compound__.Ident, __MatchResult__, ctxt))
                             {
                                 __MatchResult__ = IdentPropMatchResult;
                                 yield return __MatchResult__;

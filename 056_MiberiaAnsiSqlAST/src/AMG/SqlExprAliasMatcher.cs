@@ -32,13 +32,13 @@ namespace Miberia.AnsiSql.AST.AMG
 
                     IMatchResult __ChildMatchResult__;
 
-                    __ChildMatchResult__ = ExprPropMatcher.MatchCompound((ICompound)__Compound__.Expr);
+                    __ChildMatchResult__ = ExprPropMatcher.MatchCompound(__Compound__.Expr);
                     if (!__ChildMatchResult__.Success)
                         return __ChildMatchResult__;
                     __MatchResult__ = __MatchResult__.Combine(__ChildMatchResult__);
                     // An alias on the node with none specified in the pattern, or the reverse,
                     // fails the match; when both lack it, it succeeds with nothing added.
-                    if(__Compound__.Alias.HasValue && AliasPropMatcher.Specified) __ChildMatchResult__ = AliasPropMatcher.Matcher.MatchCompound((ICompound)__Compound__.Alias.Value);
+                    if(__Compound__.Alias.HasValue && AliasPropMatcher.Specified) __ChildMatchResult__ = AliasPropMatcher.Matcher.MatchCompound(__Compound__.Alias.Value);
                     else if(!__Compound__.Alias.HasValue && !AliasPropMatcher.Specified) __ChildMatchResult__ = new MatchResult(true);
                     else __ChildMatchResult__ = MatchResult.Fail;
 
@@ -61,7 +61,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlExprAlias __Compound__ = (SqlExprAlias)compound;
 
-                        foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)__Compound__.Expr, __MatchResult__, ctxt))
+                        foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound(__Compound__.Expr, __MatchResult__, ctxt))
                         {
                             __MatchResult__ = ExprPropMatchResult;
                             
@@ -69,7 +69,7 @@ namespace Miberia.AnsiSql.AST.AMG
                             // A presence mismatch ends the whole enumeration with yield break, so
                             // no results are produced for any Expr match.
                             if(__Compound__.Alias.HasValue && AliasPropMatcher.Specified)
-                                AliasPropMatchResults = AliasPropMatcher.Matcher.MultiMatchCompound((ICompound)__Compound__.Alias.Value, __MatchResult__, ctxt);
+                                AliasPropMatchResults = AliasPropMatcher.Matcher.MultiMatchCompound(__Compound__.Alias.Value, __MatchResult__, ctxt);
                             else if(!__Compound__.Alias.HasValue && !AliasPropMatcher.Specified)
                                 AliasPropMatchResults = MatchResult.SingleElementSequence(__MatchResult__);
                             else yield break;

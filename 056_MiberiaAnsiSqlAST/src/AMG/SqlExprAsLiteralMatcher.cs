@@ -32,12 +32,12 @@ namespace Miberia.AnsiSql.AST.AMG
 
                     IMatchResult __ChildMatchResult__;
 
-                    __ChildMatchResult__ = ExprPropMatcher.MatchCompound((ICompound)__Compound__.Expr);
+                    __ChildMatchResult__ = ExprPropMatcher.MatchCompound(__Compound__.Expr);
                     if (!__ChildMatchResult__.Success)
                         return __ChildMatchResult__;
                     __MatchResult__ = __MatchResult__.Combine(__ChildMatchResult__);
                     // Alias has no presence check here, so it is always handed to its matcher.
-                    __ChildMatchResult__ = AliasPropMatcher.MatchCompound((ICompound)__Compound__.Alias);
+                    __ChildMatchResult__ = AliasPropMatcher.MatchCompound(__Compound__.Alias);
                     if (!__ChildMatchResult__.Success)
                         return __ChildMatchResult__;
                     __MatchResult__ = __MatchResult__.Combine(__ChildMatchResult__);
@@ -58,11 +58,11 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlExprAsLiteral __Compound__ = (SqlExprAsLiteral)compound;
 
-                        foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)__Compound__.Expr, __MatchResult__, ctxt))
+                        foreach (var ExprPropMatchResult in ExprPropMatcher.MultiMatchCompound(__Compound__.Expr, __MatchResult__, ctxt))
                         {
                             __MatchResult__ = ExprPropMatchResult;
                             
-                            foreach (var AliasPropMatchResult in AliasPropMatcher.MultiMatchCompound((ICompound)__Compound__.Alias, __MatchResult__, ctxt))
+                            foreach (var AliasPropMatchResult in AliasPropMatcher.MultiMatchCompound(__Compound__.Alias, __MatchResult__, ctxt))
                             {
                                 __MatchResult__ = AliasPropMatchResult;
                                 yield return __MatchResult__;

@@ -37,7 +37,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     // with no From value.
                     if (node.From.HasValue && FromPropMatcher.Specified)
                     {
-                        partialMatchResult = FromPropMatcher.Matcher.MatchAtom((Atom)node.From.Value);
+                        partialMatchResult = FromPropMatcher.Matcher.MatchAtom(node.From.Value);
                     }
                     else if (!node.From.HasValue && !FromPropMatcher.Specified)
                     {
@@ -57,7 +57,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     }
                     matchResult = matchResult.Combine(partialMatchResult);
                     // Tables is matched from index 0, so the sequence matcher sees the whole list.
-                    partialMatchResult = TablesPropMatcher.Match(0, (ISequence<SqlFromElement>)node.Tables);
+                    partialMatchResult = TablesPropMatcher.Match(0, node.Tables);
                     if (!partialMatchResult.Success)
                     {
                         return partialMatchResult;
@@ -83,7 +83,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     IEnumerable<IMatchResult> partialMatchResult;
                     if (node.From.HasValue && FromPropMatcher.Specified)
                     {
-                        partialMatchResult = FromPropMatcher.Matcher.MultiMatchAtom((Atom)node.From.Value, currMatchResults, ctxt);
+                        partialMatchResult = FromPropMatcher.Matcher.MultiMatchAtom(node.From.Value, currMatchResults, ctxt);
                     }
                     else if (!node.From.HasValue && !FromPropMatcher.Specified)
                     {
@@ -102,7 +102,7 @@ namespace Miberia.AnsiSql.AST.AMG
                         // Each From alternative becomes the starting state for Tables, so bindings
                         // from From can constrain Tables.
                         currMatchResults = r1;
-                        foreach (var r2 in TablesPropMatcher.MultiMatch(0, (ISequence<SqlFromElement>)node.Tables, currMatchResults, ctxt))
+                        foreach (var r2 in TablesPropMatcher.MultiMatch(0, node.Tables, currMatchResults, ctxt))
                         {
                             currMatchResults = r2;
                             yield return currMatchResults;

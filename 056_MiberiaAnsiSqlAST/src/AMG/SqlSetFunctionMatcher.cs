@@ -65,7 +65,7 @@ namespace Miberia.AnsiSql.AST.AMG
           // The AlwaysOrDefault choice must carry the same kind as the pattern's choice; kind 1
           // holds an atom in Value1, kind 2 a compound in Value2, and any other kind fails even
           // when both kinds agree.
-          if (((byte)xn.@AlwaysOrDefault.Kind == (byte)AlwaysOrDefaultPropMatcher.Kind)) { r_0 = (((byte)xn.@AlwaysOrDefault.Kind == (byte)1)?AlwaysOrDefaultPropMatcher.Matcher.MatchAtom((Atom)xn.@AlwaysOrDefault.Value1):(((byte)xn.@AlwaysOrDefault.Kind == (byte)2)?AlwaysOrDefaultPropMatcher.Matcher.MatchCompound((ICompound)xn.@AlwaysOrDefault.Value2):MatchResult.Fail)); } else r_0 = MatchResult.Fail;
+          if (((byte)xn.@AlwaysOrDefault.Kind == (byte)AlwaysOrDefaultPropMatcher.Kind)) { r_0 = (((byte)xn.@AlwaysOrDefault.Kind == 1) ?AlwaysOrDefaultPropMatcher.Matcher.MatchAtom(xn.@AlwaysOrDefault.Value1) :(((byte)xn.@AlwaysOrDefault.Kind == 2) ?AlwaysOrDefaultPropMatcher.Matcher.MatchCompound(xn.@AlwaysOrDefault.Value2) :MatchResult.Fail)); } else r_0 = MatchResult.Fail;
           if (!r_0.Success) return r_0;
           result = result.Combine(r_0);
           return result;
@@ -84,8 +84,8 @@ namespace Miberia.AnsiSql.AST.AMG
             IEnumerable<IMatchResult> seq1; 
             // Kind 1 is enumerated as an atom from Value1 and kind 2 as a compound from Value2;
             // any other kind yields nothing.
-            if (((byte)xn.@AlwaysOrDefault.Kind == (byte)1)) {seq1 = AlwaysOrDefaultPropMatcher.Matcher.MultiMatchAtom((Atom)xn.@AlwaysOrDefault.Value1, bs, ctxt); } else {
-              if (((byte)xn.@AlwaysOrDefault.Kind == (byte)2)) {seq1 = AlwaysOrDefaultPropMatcher.Matcher.MultiMatchCompound((ICompound)xn.@AlwaysOrDefault.Value2, bs, ctxt); } else yield break; }
+            if (((byte)xn.@AlwaysOrDefault.Kind == 1)) {seq1 = AlwaysOrDefaultPropMatcher.Matcher.MultiMatchAtom(xn.@AlwaysOrDefault.Value1, bs, ctxt); } else {
+              if (((byte)xn.@AlwaysOrDefault.Kind == 2)) {seq1 = AlwaysOrDefaultPropMatcher.Matcher.MultiMatchCompound(xn.@AlwaysOrDefault.Value2, bs, ctxt); } else yield break; }
             foreach (var b_0 in seq1) {
               bs = b_0;
               yield return bs; } } } }
