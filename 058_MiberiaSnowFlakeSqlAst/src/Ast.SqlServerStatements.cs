@@ -231,7 +231,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             public override Builder CreateBuilder(SfUseStatement node)
             {
-                return new Builder((SfUseStatement)node);
+                return new Builder(node);
             }
         }
 
@@ -612,7 +612,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             public override Builder CreateBuilder(SfUsing node)
             {
-                return new Builder((SfUsing)node);
+                return new Builder(node);
             }
         }
 

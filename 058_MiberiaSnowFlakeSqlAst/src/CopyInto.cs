@@ -41,9 +41,9 @@ namespace Miberia.SnowFlake.Sql.Ast {
 @"SfCopyIntoOnError must not contain null members.";
 			// The parameter name reported is the field's name, not the argument's, so callers see
 			// which member was missing.
-			if ((object) onError == null) throw new ArgumentNullException(nameof(OnError), errorMessage);
-			if ((object) assign == null) throw new ArgumentNullException(nameof(Assign), errorMessage);
-			if ((object) value == null) throw new ArgumentNullException(nameof(Value), errorMessage);
+			if (onError == null) throw new ArgumentNullException(nameof(OnError), errorMessage);
+			if (assign == null) throw new ArgumentNullException(nameof(Assign), errorMessage);
+			if (value == null) throw new ArgumentNullException(nameof(Value), errorMessage);
 			
 			return true;
 		}
@@ -194,7 +194,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 			
 			public Builder(SfCopyIntoOnError origin = null) 
 				: base(origin) {
-				if ((object) origin != null) {
+				if (origin != null) {
 					// The origin's other members are not copied here. BuildImpl reuses them
 					// through Origin.Copy.
 					this.value.Value = origin.Value;
@@ -286,9 +286,9 @@ namespace Miberia.SnowFlake.Sql.Ast {
 		private static bool MemberValidation(SqlKeyword partition, SqlKeyword by, SqlExpr value){
 			string errorMessage = 
 @"SfCopyIntoPartitionBy must not contain null members.";
-			if ((object) partition == null) throw new ArgumentNullException(nameof(Partition), errorMessage);
-			if ((object) by == null) throw new ArgumentNullException(nameof(By), errorMessage);
-			if ((object) value == null) throw new ArgumentNullException(nameof(Value), errorMessage);
+			if (partition == null) throw new ArgumentNullException(nameof(Partition), errorMessage);
+			if (by == null) throw new ArgumentNullException(nameof(By), errorMessage);
+			if (value == null) throw new ArgumentNullException(nameof(Value), errorMessage);
 			
 			return true;
 		}
@@ -433,7 +433,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 			
 			public Builder(SfCopyIntoPartitionBy origin = null) 
 				: base(origin) {
-				if ((object) origin != null) {
+				if (origin != null) {
 					this.value.Value = origin.Value;
 				}
 			}

@@ -233,13 +233,13 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// will initialize the values of its members to the ones stored in the node.
             /// Member modifications are tracked so that the new AST can be created by reusing
             /// the nodes of the old one.    /// </summary>
-            public Builder(SfAddOutOfLineConstraint origin = null) : base((SfAddOutOfLineConstraint)origin)
+            public Builder(SfAddOutOfLineConstraint origin = null) : base(origin)
             {
                 if (origin != null)
                 {
                     // Only the constraint is tracked. The builder has no field for the ADD
                     // keyword.
-                    this.constraint.Value = ((SfAddOutOfLineConstraint)origin).Constraint;
+                    this.constraint.Value = origin.Constraint;
                 }
             }
 

@@ -281,18 +281,18 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// will initialize the values of its members to the ones stored in the node.
             /// Member modifications are tracked so that the new AST can be created by reusing
             /// the nodes of the old one.    /// </summary>
-            public Builder(SfAlterColumnDefinition origin = null) : base((SfAlterColumnDefinition)origin)
+            public Builder(SfAlterColumnDefinition origin = null) : base(origin)
             {
                 // The builder stores only whether a parenthesis was present. A missing parenthesis
                 // leaves the field null, which means "keep" when copying.
                 if (origin != null)
                 {
-                    this.alterModify = ((SfAlterColumnDefinition)origin).AlterModify;
-                    if (((SfAlterColumnDefinition)origin).Lpar.HasValue)
-                        this.lpar = new System.Nullable<bool>(((SfAlterColumnDefinition)origin).Lpar.HasValue);
-                    this.columnDefinitionElements = ((SfAlterColumnDefinition)origin).ColumnDefinitionElements;
-                    if (((SfAlterColumnDefinition)origin).Rpar.HasValue)
-                        this.rpar = new System.Nullable<bool>(((SfAlterColumnDefinition)origin).Rpar.HasValue);
+                    this.alterModify = origin.AlterModify;
+                    if (origin.Lpar.HasValue)
+                        this.lpar = new System.Nullable<bool>(origin.Lpar.HasValue);
+                    this.columnDefinitionElements = origin.ColumnDefinitionElements;
+                    if (origin.Rpar.HasValue)
+                        this.rpar = new System.Nullable<bool>(origin.Rpar.HasValue);
                 }
             }
 

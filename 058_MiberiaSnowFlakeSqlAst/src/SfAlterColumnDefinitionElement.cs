@@ -134,7 +134,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // A true value always emits the standard COLUMN keyword, not the original token, so
             // its original spelling and location are not carried over.
-            var result = (SfAlterColumnDefinitionElement)SfEmit.Instance.CreateAlterColumnDefinitionElement(column.HasValue ? (column.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty) : this.Column, columnName ?? this.ColumnName, alterColumnAction ?? this.AlterColumnAction);
+            var result = SfEmit.Instance.CreateAlterColumnDefinitionElement(column.HasValue ? (column.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty) : this.Column, columnName ?? this.ColumnName, alterColumnAction ?? this.AlterColumnAction);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }
@@ -144,7 +144,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Goes through the same creation path as Copy, so a replaced child gets the same
             // handling as a newly emitted node.
-            return (SfAlterColumnDefinitionElement)SfEmit.Instance.CreateAlterColumnDefinitionElement(ctx.Apply(this.Column), ctx.Apply(this.ColumnName), ctx.Apply(this.AlterColumnAction));
+            return SfEmit.Instance.CreateAlterColumnDefinitionElement(ctx.Apply(this.Column), ctx.Apply(this.ColumnName), ctx.Apply(this.AlterColumnAction));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

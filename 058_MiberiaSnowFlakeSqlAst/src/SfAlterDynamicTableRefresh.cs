@@ -205,11 +205,11 @@ namespace Miberia.SnowFlake.Sql.Ast {
 			/// </summary>
 			protected override SfAlterDynamicTableRefresh CreateObject(SerializerContext ctx) {
 				return new SfAlterDynamicTableRefresh(
-					(SqlKeyword)(object)ctx.Read(),
-					(SqlKeyword)(object)ctx.Read(),
-					(SqlKeyword)(object)ctx.Read(),
+					(SqlKeyword)ctx.Read(),
+					(SqlKeyword)ctx.Read(),
+					(SqlKeyword)ctx.Read(),
 					Sequence<SqlName, SqlComma>.Read(ctx),
-					(SqlKeyword)(object)ctx.Read(),
+					(SqlKeyword)ctx.Read(),
 					0);
 			}
 		}

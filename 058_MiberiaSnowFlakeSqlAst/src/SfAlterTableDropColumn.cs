@@ -128,7 +128,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SfAlterTableDropColumn Copy(Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlComma> columns = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = (SfAlterTableDropColumn)SfEmit.Instance.CreateAlterTableDropColumn(this.Drop, columns ?? this.Columns);
+            var result = SfEmit.Instance.CreateAlterTableDropColumn(this.Drop, columns ?? this.Columns);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }
@@ -137,7 +137,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         protected override Zenletia.Common.AST.Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             // Unlike Copy, Replace can also rewrite the DROP keyword.
-            return (SfAlterTableDropColumn)SfEmit.Instance.CreateAlterTableDropColumn(ctx.Apply(this.Drop), ctx.Apply(this.Columns));
+            return SfEmit.Instance.CreateAlterTableDropColumn(ctx.Apply(this.Drop), ctx.Apply(this.Columns));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

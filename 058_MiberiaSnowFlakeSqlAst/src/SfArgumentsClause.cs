@@ -69,7 +69,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		{
 			// Reports the first null member in the order Args, Assign, Expression, so the
 			// exception names only one member even when several are missing.
-			string nullMemberName = null ?? ((object) args == null ? @"Args" : (object) assign == null ? @"Assign" : (object) expression == null ? @"Expression" : null);
+			string nullMemberName = null ?? (args == null ? @"Args" : assign == null ? @"Assign" : expression == null ? @"Expression" : null);
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, @"SfArgumentsClause must not contain null members.");
 			// Returning true lets validation run inside a constructor initializer: the surrounding

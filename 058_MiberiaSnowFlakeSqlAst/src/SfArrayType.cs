@@ -274,7 +274,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
                 SerializerContext ctx) {
                 // The write order here must match the read order in CreateObject: keyword, Lpar,
                 // InnerType, Rpar.
-                ctx.Write((SqlKeyword)node.Array);
+                ctx.Write(node.Array);
                 node.Lpar.Serialize(ctx);
                 node.InnerType.Serialize(ctx);
                 node.Rpar.Serialize(ctx);
@@ -282,7 +282,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 
             protected override SfArrayType CreateObject(SerializerContext ctx) {
                 return new SfArrayType(
-                    (SqlKeyword)(object) ctx.Read(),
+                    (SqlKeyword)ctx.Read(),
                     Option<SqlPunctuator>.Read(ctx),
                     Option<SqlDataType>.Read(ctx),
                     Option<SqlPunctuator>.Read(ctx),

@@ -243,9 +243,9 @@ namespace Miberia.SnowFlake.Sql.Ast
                 // sequences write their own presence markers.
                 ctx.Write(node.Cluster);
                 ctx.Write(node.By);
-                ((Option<SqlPunctuator>)node.Lpar).Serialize(ctx);
-                ((Sequence<SqlExpr, SqlComma>)node.ElementList).Serialize(ctx);
-                ((Option<SqlPunctuator>)node.Rpar).Serialize(ctx);
+                node.Lpar.Serialize(ctx);
+                node.ElementList.Serialize(ctx);
+                node.Rpar.Serialize(ctx);
             }
 
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -272,16 +272,16 @@ namespace Miberia.SnowFlake.Sql.Ast
 
                     // Records Lpar only when present; when absent it stays null, meaning "keep the
                     // origin's value" when copying instead of "remove".
-                    if (((Option<SqlPunctuator>)origin.Lpar).HasValue)
+                    if (origin.Lpar.HasValue)
                     {
-                        this.lpar = ((Option<SqlPunctuator>)origin.Lpar).HasValue;
+                        this.lpar = origin.Lpar.HasValue;
                     }
 
                     this.elementList = origin.ElementList;
 
-                    if (((Option<SqlPunctuator>)origin.Rpar).HasValue)
+                    if (origin.Rpar.HasValue)
                     {
-                        this.rpar = ((Option<SqlPunctuator>)origin.Rpar).HasValue;
+                        this.rpar = origin.Rpar.HasValue;
                     }
                 }
             }

@@ -348,13 +348,13 @@ namespace Miberia.SnowFlake.Sql.Ast
                 {
                     // With an origin, Copy is used so copy tracking links the new node to its
                     // origin; an unset comment becomes an empty Option, which removes it.
-                    return Origin.Copy(this.name.GetValue(), new Option<SfCommentClause>?(Option.New<SfCommentClause>((commentClause.Builder?.Build() as SfCommentClause) ?? this.commentClause.Value)), CopyTrackerToken);
+                    return Origin.Copy(this.name.GetValue(), new Option<SfCommentClause>?(Option.New<SfCommentClause>((commentClause.Builder?.Build()) ?? this.commentClause.Value)), CopyTrackerToken);
                 }
                 try
                 {
 			        return SfEmit.Instance.ColumnNameComment(
 				    this.name.GetValue(),
-				    (commentClause.Builder?.Build() as SfCommentClause) ?? this.commentClause.Value);
+				    (commentClause.Builder?.Build()) ?? this.commentClause.Value);
                 }
                 catch(ArgumentNullException x)
                 {

@@ -69,7 +69,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[ExcludeFromCodeCoverage] static bool MemberValidation(SfKeyword comment, SqlLiteralExpr literal)
 		{
 			// Only Comment and Literal are checked; Assign is an Option and may be empty.
-			string nullMemberName = null ?? ((object) comment == null ? @"Comment" : (object) literal == null ? @"Literal" : null);
+			string nullMemberName = null ?? (comment == null ? @"Comment" : literal == null ? @"Literal" : null);
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, @"SfCommentClause must not contain null members.");
 			// Returning true lets validation run inside the constructor initializer; the condition

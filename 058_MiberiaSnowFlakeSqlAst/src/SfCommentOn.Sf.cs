@@ -13,7 +13,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // false gives an empty option. The ifExists, object type and comment value each become
             // absent when null, so with every argument left out, only the COMMENT keyword is sure
             // to be there.
-            return this.CreateCommentOn(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Comment, comments), Zenletia.Common.AST.Option.New(ifExists), (on ?? this.commentOnOnDefaultValue) ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments) : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty, Zenletia.Common.AST.Option.New(commentedObjectType), Zenletia.Common.AST.Option.New(asIsComment)); 
+            return this.CreateCommentOn(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Comment, comments), Zenletia.Common.AST.Option.New(ifExists), (on ?? this.commentOnOnDefaultValue) ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments) : Zenletia.Common.AST.Option<AnsiSql.AST.SqlKeyword>.Empty, Zenletia.Common.AST.Option.New(commentedObjectType), Zenletia.Common.AST.Option.New(asIsComment)); 
         } 
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlKeyword comment)
         {
-            string name = (object)comment == null ? "Comment" : null;
+            string name = comment == null ? "Comment" : null;
             if (name != null)
             {
                 throw new ArgumentNullException(name, "SfCommentOn must not contain null members.");
@@ -200,7 +200,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             {
                 // Uses the protected constructor, so a stream with a null Comment is not rejected
                 // by MemberValidation.
-                return new SfCommentOn((SqlKeyword)(object)ctx.Read(), Option<SqlIfNotExists>.Read(ctx), Option<SqlKeyword>.Read(ctx), Option<ISqlCommentType>.Read(ctx), Option<SqlAsIsComment>.Read(ctx), 0);
+                return new SfCommentOn((SqlKeyword)ctx.Read(), Option<SqlIfNotExists>.Read(ctx), Option<SqlKeyword>.Read(ctx), Option<ISqlCommentType>.Read(ctx), Option<SqlAsIsComment>.Read(ctx), 0);
             }
         }
 
@@ -222,7 +222,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// </summary>
             public Builder(SfCommentOn origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     if (origin.IfExists.HasValue)
                     {
@@ -236,7 +236,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                             @on = origin.On;
                             // Records true only when the origin had ON; if it had none the field
                             // stays null, which Copy treats as keeping the origin's value.
-                            builder.on = (bool?)@on.HasValue;
+                            builder.on = @on.HasValue;
                         }
                         {
                             Option<ISqlCommentType> commentedObjectType = origin.CommentedObjectType;
@@ -277,7 +277,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             public void SetIfExistsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlIfNotExists
             {
-                ifExists.SetBuilder(builder, (BaseBuilder)this);
+                ifExists.SetBuilder(builder, this);
             }
 
             public MemberProxy<SqlIfNotExists> GetIfExistsSlot()
@@ -319,7 +319,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             public void SetCommentedObjectTypeBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : class, ISqlCommentType
             {
-                commentedObjectType.SetBuilder(builder, (BaseBuilder)this);
+                commentedObjectType.SetBuilder(builder, this);
             }
 
             public MemberProxy<ISqlCommentType> GetCommentedObjectTypeSlot()
@@ -346,7 +346,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             public void SetAsIsCommentBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlAsIsComment
             {
-                asIsComment.SetBuilder(builder, (BaseBuilder)this);
+                asIsComment.SetBuilder(builder, this);
             }
 
             public MemberProxy<SqlAsIsComment> GetAsIsCommentSlot()
@@ -356,7 +356,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override SfCommentOn BuildImpl()
             {
-                if ((object)base.Origin != null)
+                if (Origin != null)
                 {
                     // With an origin, the result is a copy of it, so Comment and source text come
                     // from the origin and only the other members are replaced. A pending child

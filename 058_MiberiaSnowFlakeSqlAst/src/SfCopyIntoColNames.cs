@@ -66,7 +66,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         protected SfCopyIntoColNames(PlainAtom node) : base(node) { }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)SfConstants.CopyIntoColNames; } }
+        protected override int AstType { get { return SfConstants.CopyIntoColNames; } }
 
         [ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)
@@ -170,7 +170,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                     columns = origin.Columns;
                 }
             }
-            public override int TypeId { get { return (int)SfConstants.CopyIntoColNames; } }
+            public override int TypeId { get { return SfConstants.CopyIntoColNames; } }
             public SequenceBuilder<SqlExpr, SqlComma> ColumnsBuilder
             {
                 // Built from the current columns on first access; setting Columns later discards

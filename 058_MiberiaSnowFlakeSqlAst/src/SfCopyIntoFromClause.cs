@@ -58,7 +58,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         protected SfCopyIntoFromClause(PlainAtom node) : base(node) { }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)SfConstants.CopyIntoFromClause; } }
+        protected override int AstType { get { return SfConstants.CopyIntoFromClause; } }
 
         [ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)
@@ -154,7 +154,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                     subQuery.Value = origin.SubQuery;
                 }
             }
-            public override int TypeId { get { return (int)SfConstants.CopyIntoFromClause; } }
+            public override int TypeId { get { return SfConstants.CopyIntoFromClause; } }
             public SqlSubQuery SubQuery
             {
                 get { return subQuery.Value; }

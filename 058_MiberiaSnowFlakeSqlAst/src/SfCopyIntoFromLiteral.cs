@@ -58,7 +58,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         protected SfCopyIntoFromLiteral(PlainAtom node) : base(node) { }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)SfConstants.CopyIntoFromLiteral; } }
+        protected override int AstType { get { return SfConstants.CopyIntoFromLiteral; } }
 
         [ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)
@@ -150,7 +150,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                     literal = origin.Literal;
                 }
             }
-            public override int TypeId { get { return (int)SfConstants.CopyIntoFromLiteral; } }
+            public override int TypeId { get { return SfConstants.CopyIntoFromLiteral; } }
             public SqlLiteral Literal
             {
                 get { return literal; }

@@ -34,16 +34,16 @@ public class SfCreateFileFormat : SqlDataDefinitionLanguage, ISfAst
     private static bool MemberValidation(SqlKeyword create, SfKeyword fileUpperCase, SqlKeyword format, SqlName name, Sequence<SqlNameExprValue> options)
     {
         string param;
-        if ((object)create == null)
+        if (create == null)
             param = "Create";
-        else if ((object)fileUpperCase == null)
+        else if (fileUpperCase == null)
             param = "FileUpperCase";
-        else if ((object)format == null)
+        else if (format == null)
             param = "Format";
-        else if ((object)name == null)
+        else if (name == null)
             param = "Name";
         else
-            param = (object)options == null ? "Options" : null;
+            param = options == null ? "Options" : null;
         if (param != null)
             throw new ArgumentNullException(param, "SfCreateFileFormat must not contain null members.");
         return true;

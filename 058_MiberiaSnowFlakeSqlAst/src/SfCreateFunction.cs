@@ -362,7 +362,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                     if(origin.ReturnsClause.HasValue)
                         this.returnsClause.Value = origin.ReturnsClause.Value;
                     // Specs is required by the node, so it is copied without a presence check.
-                    this.specs = (Sequence<ISqlRoutineCharacteristic>) origin.Specs;
+                    this.specs = origin.Specs;
                     if(origin.CommentClause.HasValue)
                         this.commentClause.Value = origin.CommentClause.Value;
                     if(origin.CallerOrOwner.HasValue)

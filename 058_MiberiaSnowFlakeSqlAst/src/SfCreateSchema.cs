@@ -255,12 +255,12 @@ namespace Miberia.SnowFlake.Sql.Ast
             protected override SfCreateSchema CreateObject(SerializerContext ctx)
             {
                 return new SfCreateSchema(
-                    (SqlKeyword)(object)ctx.Read(),
+                    (SqlKeyword)ctx.Read(),
                     Option<SqlOrReplace>.Read(ctx),
                     Option<SfKeyword>.Read(ctx),
-                    (SqlKeyword)(object)ctx.Read(),
+                    (SqlKeyword)ctx.Read(),
                     Option<SqlIfNotExists>.Read(ctx),
-                    (SqlSchemaNameClause)(object)ctx.Read(),
+                    (SqlSchemaNameClause)ctx.Read(),
                     Sequence<ISqlDdlOption>.Read(ctx),
                     0);
             }

@@ -225,15 +225,15 @@ namespace Miberia.SnowFlake.Sql.Ast
 
                 // Write order must match the read order in CreateObject exactly.
                 ctx.Write(node.Create);
-                ((Option<SqlOrReplace>)node.OrReplace).Serialize(ctx);
-                ((Option<SfKeyword>)node.Transient).Serialize(ctx);
+                node.OrReplace.Serialize(ctx);
+                node.Transient.Serialize(ctx);
                 ctx.Write(node.Database);
                 {
-                    var ifNotExistsOption =  (Option<SqlIfNotExists>)node.IfNotExists;
+                    var ifNotExistsOption = node.IfNotExists;
                     ifNotExistsOption.Serialize(ctx);
                 }
                 ctx.Write(node.Name);
-                ((Sequence<ISqlDdlOption>)node.Options).Serialize(ctx);
+                node.Options.Serialize(ctx);
             }
 
             protected override SfCreateStandardDatabase CreateObject(SerializerContext ctx)
@@ -276,9 +276,9 @@ namespace Miberia.SnowFlake.Sql.Ast
                         this.transient = origin.Transient.HasValue;
                     }
                     {
-                         var ifNotExistsOption =  (Option<SqlIfNotExists>)origin.IfNotExists;
+                         var ifNotExistsOption = origin.IfNotExists;
                         if (ifNotExistsOption.HasValue) {
-                            this.ifNotExists.Value = ((Option<SqlIfNotExists>)origin.IfNotExists).Value;
+                            this.ifNotExists.Value = origin.IfNotExists.Value;
                         }
                         // Name and Options are required, so they are copied without a presence
                         // check.

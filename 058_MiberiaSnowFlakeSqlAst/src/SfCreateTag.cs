@@ -49,19 +49,19 @@ public class SfCreateTag : SqlDataDefinitionLanguage
 		
 		// The checks go in slot order, so only the first null of Create, Tag and Name is reported.
 		// A node missing both Tag and Name throws naming "Tag".
-		if (((object)create == null))
+		if ((create == null))
 		{
 			member = "Create";
 		}
 		else 
 		{
-			if (((object)tag == null))
+			if ((tag == null))
 			{
 				member = "Tag";
 			}
 			else 
 			{
-				if (((object)name == null))
+				if ((name == null))
 				{
 					member = "Name";
 				}
@@ -319,7 +319,7 @@ public class SfCreateTag : SqlDataDefinitionLanguage
 			:base(origin)
 		{
 			// Create and Tag have no builder members. They are only kept through Origin.
-			if (((object)origin != default(SfCreateTag)))
+			if ((origin != default(SfCreateTag)))
 			{
 				
 				if ((origin.OrReplace.HasValue))

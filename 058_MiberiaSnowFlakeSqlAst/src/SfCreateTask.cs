@@ -28,12 +28,12 @@ namespace Miberia.SnowFlake.Sql.Ast
             string name1 = null;
             // Checks run in member order and only the first null member is reported. OrReplace and
             // IfNotExists are Option values and are not checked here.
-            if ((object)create == null) name1 = "Create"  ;
-            else if ((object)task == null) name1 = "Task"  ;
-            else if ((object)name == null) name1 = "Name"  ;
-            else if ((object)options == null) name1 = "Options"  ;
-            else if ((object)aas == null) name1 = "Aas"  ;
-            else if ((object)statement == null) name1 = "Statement"  ;
+            if (create == null) name1 = "Create"  ;
+            else if (task == null) name1 = "Task"  ;
+            else if (name == null) name1 = "Name"  ;
+            else if (options == null) name1 = "Options"  ;
+            else if (aas == null) name1 = "Aas"  ;
+            else if (statement == null) name1 = "Statement"  ;
             if (name1 != null) throw new ArgumentNullException(name1, "SfCreateTask must not contain null members.");
             return true;
         }
@@ -203,7 +203,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             public Builder(SfCreateTask origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     // Only present options are copied into the builder; an empty Option leaves the
                     // member unset. Create, Task and Aas are not held by the builder and come back
@@ -338,7 +338,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 // With an origin, the build goes through Copy so the original keywords are kept
                 // and the copy is tracked with CopyTrackerToken. A nested builder, when present,
                 // wins over a plain value.
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     return Origin.Copy
                         (Option.New<SqlOrReplace>(orReplace.Builder?.Build() ?? orReplace.Value),

@@ -40,7 +40,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             string paramName =
                         dataRetentionTimeInDays == null ? nameof(DataRetentionTimeInDays) :
                         assign == null ? nameof(Assign) :
-                        days == null ? nameof(Days) : (string)null;
+                        days == null ? nameof(Days) : null;
 
             if (paramName != null)
             {

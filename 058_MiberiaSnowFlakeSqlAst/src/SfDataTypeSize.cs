@@ -146,7 +146,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public SfDataTypeSize Copy(global::Miberia.AnsiSql.AST.SqlDataTypeSizeArgument precision = default, ICopyTrackerTokenSource trackerTokenSource = default)
 		{
-			var newNode = (SfDataTypeSize)SfEmit.Instance.CreateDataTypeSize(precision ?? Precision);
+			var newNode = SfEmit.Instance.CreateDataTypeSize(precision ?? Precision);
 			TrackCopy(newNode, trackerTokenSource);
 			return newNode;
 		}

@@ -323,7 +323,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             public Builder(SfDcmAsCopy origin = null)
                 : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     target.Value = origin.Target;
                     stage = origin.Stage;
@@ -378,7 +378,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 {
                     // When editing an existing node, null is allowed and means "keep the origin's
                     // Stage" during Copy. A new node must have a Stage.
-                    if ((object)Origin == null && (object)value == null)
+                    if (Origin == null && value == null)
                     {
                         throw new ArgumentNullException("value", "Stage value can't be null.");
                     }
@@ -428,7 +428,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// </summary>
             protected override SfDcmAsCopy BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     // A nested qualifier builder takes priority over a stored value. Wrapping the
                     // result in Option.New means Copy always replaces Qualifier, so clearing it

@@ -214,7 +214,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             public Builder(SfDcmAsQuery origin = null)
                 : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     query.Value = origin.Query;
                 }
@@ -264,7 +264,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// </summary>
             protected override SfDcmAsQuery BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     return Origin.Copy(((IBuilder<SfDcmSelect>)query.Builder)?.Build() ?? query.Value, CopyTrackerToken);
                 }

@@ -251,7 +251,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             public SqlName Name { get => this.name.Value; set => this.name.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Name value can't be null."), this); }
             public TBuilder GetNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlName where TBuilder : BaseBuilder, IAstBuilder<TNode> { return this.GetBuilder(factory, ref name); }
             public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName { name.SetBuilder(builder, this); }
-            public MemberProxy<SqlName> GetNameSlot() { return CreateMemberProxy(this, (builder) => ref (builder as Builder).name); }
+            public MemberProxy<SqlName> GetNameSlot() { return CreateMemberProxy(this, (builder) => ref builder.name); }
 
             private SqlIdent function;
             /// <summary>Metric function name.</summary>
@@ -262,7 +262,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             public SqlName Argument { get => this.argument.Value; set => this.argument.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Argument value can't be null."), this); }
             public TBuilder GetArgumentBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlName where TBuilder : BaseBuilder, IAstBuilder<TNode> { return this.GetBuilder(factory, ref argument); }
             public void SetArgumentBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName { argument.SetBuilder(builder, this); }
-            public MemberProxy<SqlName> GetArgumentSlot() { return CreateMemberProxy(this, (builder) => ref (builder as Builder).argument); }
+            public MemberProxy<SqlName> GetArgumentSlot() { return CreateMemberProxy(this, (builder) => ref builder.argument); }
 
             /// <summary>
             /// With an origin, members start from its current values, so a build without edits

@@ -9,7 +9,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// <summary>
     /// Generated specialized provider for SfDelegateProvider.
     /// </summary>
-    [DelegateProviderRootAttribute((byte)1, (short)335)]
+    [DelegateProviderRootAttribute(1, 335)]
     public abstract partial class SfDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<
             TContext>
     {
@@ -17,7 +17,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoFromClause'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)185, VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(1, 185, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCopyIntoFromClause(SfCopyIntoFromClause node, TContext ctx)
         {
             // Only the enter and exit steps are declared for this node type here. By default both
@@ -29,7 +29,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoFromClause'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)185, VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(1, 185, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCopyIntoFromClause(SfCopyIntoFromClause node, TContext ctx)
         {
             // This must stay paired with the enter step above. A subclass that overrides one of
@@ -52,7 +52,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoFromLiteral'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)186, VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(1, 186, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCopyIntoFromLiteral(SfCopyIntoFromLiteral node, TContext ctx)
         {
             BeforeChildrenCopyIntoSourceElement(node, ctx);
@@ -60,7 +60,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoFromLiteral'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)186, VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(1, 186, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCopyIntoFromLiteral(SfCopyIntoFromLiteral node, TContext ctx)
         {
             AfterChildrenCopyIntoSourceElement(node, ctx);
@@ -68,7 +68,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoFromLiteral'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)186, VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(1, 186, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCopyIntoFromLiteral(SfCopyIntoFromLiteral node, TContext ctx)
         {
             EnterNodeCopyIntoSourceElement(node, ctx);
@@ -76,7 +76,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoFromLiteral'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)186, VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(1, 186, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCopyIntoFromLiteral(SfCopyIntoFromLiteral node, TContext ctx)
         {
             ExitNodeCopyIntoSourceElement(node, ctx);
@@ -86,7 +86,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoOnError'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)187, VisitorRequest.Visit)]
+        [DelegateRequestAttribute(1, 187, VisitorRequest.Visit)]
         protected virtual void VisitCopyIntoOnError(SfCopyIntoOnError node, TContext ctx)
         {
             // The on-error clause has no dedicated general handler and falls back to the
@@ -96,7 +96,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoOnError'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)187, VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(1, 187, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCopyIntoOnError(SfCopyIntoOnError node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
@@ -104,7 +104,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoOnError'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)187, VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(1, 187, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCopyIntoOnError(SfCopyIntoOnError node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -112,7 +112,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoOnError'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)187, VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(1, 187, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCopyIntoOnError(SfCopyIntoOnError node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
@@ -120,7 +120,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoOnError'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)187, VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(1, 187, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCopyIntoOnError(SfCopyIntoOnError node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -130,7 +130,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoPartitionBy'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)188, VisitorRequest.Visit)]
+        [DelegateRequestAttribute(1, 188, VisitorRequest.Visit)]
         protected virtual void VisitCopyIntoPartitionBy(SfCopyIntoPartitionBy node, TContext ctx)
         {
             // The partition clause falls back to the compound-node handler, the same as the
@@ -140,7 +140,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoPartitionBy'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)188, VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(1, 188, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCopyIntoPartitionBy(SfCopyIntoPartitionBy node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
@@ -148,7 +148,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoPartitionBy'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)188, VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(1, 188, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCopyIntoPartitionBy(SfCopyIntoPartitionBy node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -156,7 +156,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoPartitionBy'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)188, VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(1, 188, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCopyIntoPartitionBy(SfCopyIntoPartitionBy node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
@@ -164,7 +164,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoPartitionBy'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)188, VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(1, 188, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCopyIntoPartitionBy(SfCopyIntoPartitionBy node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -228,7 +228,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoStagePath'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)190, VisitorRequest.Visit)]
+        [DelegateRequestAttribute(1, 190, VisitorRequest.Visit)]
         protected virtual void VisitCopyIntoStagePath(SfCopyIntoStagePath node, TContext ctx)
         {
             // A stage path is treated as one more copy-source element, alongside the from-clause
@@ -238,7 +238,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoStagePath'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)190, VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(1, 190, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCopyIntoStagePath(SfCopyIntoStagePath node, TContext ctx)
         {
             BeforeChildrenCopyIntoSourceElement(node, ctx);
@@ -246,7 +246,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoStagePath'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)190, VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(1, 190, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCopyIntoStagePath(SfCopyIntoStagePath node, TContext ctx)
         {
             AfterChildrenCopyIntoSourceElement(node, ctx);
@@ -254,7 +254,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoStagePath'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)190, VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(1, 190, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCopyIntoStagePath(SfCopyIntoStagePath node, TContext ctx)
         {
             EnterNodeCopyIntoSourceElement(node, ctx);
@@ -262,7 +262,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'CopyIntoStagePath'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)190, VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(1, 190, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCopyIntoStagePath(SfCopyIntoStagePath node, TContext ctx)
         {
             ExitNodeCopyIntoSourceElement(node, ctx);
@@ -272,7 +272,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'ConditionalMultiTableInsertValues'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)191, VisitorRequest.Visit)]
+        [DelegateRequestAttribute(1, 191, VisitorRequest.Visit)]
         protected virtual void VisitConditionalMultiTableInsertValues(SfConditionalMultiTableInsertValues node, TContext ctx)
         {
             // The conditional form is handled as a plain multi-table insert value list. Any
@@ -282,7 +282,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'ConditionalMultiTableInsertValues'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)191, VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(1, 191, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenConditionalMultiTableInsertValues(SfConditionalMultiTableInsertValues node, TContext ctx)
         {
             BeforeChildrenMultiTableInsertValues(node, ctx);
@@ -290,7 +290,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'ConditionalMultiTableInsertValues'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)191, VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(1, 191, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenConditionalMultiTableInsertValues(SfConditionalMultiTableInsertValues node, TContext ctx)
         {
             AfterChildrenMultiTableInsertValues(node, ctx);
@@ -298,7 +298,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'ConditionalMultiTableInsertValues'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)191, VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(1, 191, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeConditionalMultiTableInsertValues(SfConditionalMultiTableInsertValues node, TContext ctx)
         {
             EnterNodeMultiTableInsertValues(node, ctx);
@@ -306,7 +306,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'ConditionalMultiTableInsertValues'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)191, VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(1, 191, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeConditionalMultiTableInsertValues(SfConditionalMultiTableInsertValues node, TContext ctx)
         {
             ExitNodeMultiTableInsertValues(node, ctx);
@@ -417,7 +417,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'GetPathSegment'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)194, VisitorRequest.Visit)]
+        [DelegateRequestAttribute(1, 194, VisitorRequest.Visit)]
         protected virtual void VisitGetPathSegment(SfGetPathSegment node, TContext ctx)
         {
             // A path segment is handled as a generic compound node.
@@ -426,7 +426,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'GetPathSegment'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)194, VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(1, 194, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenGetPathSegment(SfGetPathSegment node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
@@ -434,7 +434,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'GetPathSegment'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)194, VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(1, 194, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenGetPathSegment(SfGetPathSegment node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -442,7 +442,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'GetPathSegment'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)194, VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(1, 194, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGetPathSegment(SfGetPathSegment node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
@@ -450,7 +450,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'GetPathSegment'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)194, VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(1, 194, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGetPathSegment(SfGetPathSegment node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -652,81 +652,81 @@ namespace Miberia.SnowFlake.Sql.Ast
         ///<summary>
         ///Ast-Node Handler 'MultiTableInsert'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)199, VisitorRequest.Visit)]
+        [DelegateRequestAttribute(1, 199, VisitorRequest.Visit)]
         protected virtual void VisitMultiTableInsert(SfMultiTableInsert node, TContext ctx)
         {
             // A multi-table insert is handled as an ordinary insert statement, so insert-statement
             // handlers run for it as well.
-            VisitInsertStatement((Miberia.AnsiSql.AST.SqlInsertStatement)node, ctx);
+            VisitInsertStatement(node, ctx);
         }
         ///<summary>
         ///Ast-Node Handler 'MultiTableInsert'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)199, VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(1, 199, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMultiTableInsert(SfMultiTableInsert node, TContext ctx)
         {
-            BeforeChildrenInsertStatement((Miberia.AnsiSql.AST.SqlInsertStatement)node, ctx);
+            BeforeChildrenInsertStatement(node, ctx);
         }
         ///<summary>
         ///Ast-Node Handler 'MultiTableInsert'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)199, VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(1, 199, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMultiTableInsert(SfMultiTableInsert node, TContext ctx)
         {
-            AfterChildrenInsertStatement((Miberia.AnsiSql.AST.SqlInsertStatement)node, ctx);
+            AfterChildrenInsertStatement(node, ctx);
         }
         ///<summary>
         ///Ast-Node Handler 'MultiTableInsert'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)199, VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(1, 199, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMultiTableInsert(SfMultiTableInsert node, TContext ctx)
         {
-            EnterNodeInsertStatement((Miberia.AnsiSql.AST.SqlInsertStatement)node, ctx);
+            EnterNodeInsertStatement(node, ctx);
         }
         ///<summary>
         ///Ast-Node Handler 'MultiTableInsert'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)199, VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(1, 199, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMultiTableInsert(SfMultiTableInsert node, TContext ctx)
         {
-            ExitNodeInsertStatement((Miberia.AnsiSql.AST.SqlInsertStatement)node, ctx);
+            ExitNodeInsertStatement(node, ctx);
         }
         #endregion
         #region RemoveStage
         ///<summary>
         ///Ast-Node Handler 'RemoveStage'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)200, VisitorRequest.Visit)]
+        [DelegateRequestAttribute(1, 200, VisitorRequest.Visit)]
         protected virtual void VisitRemoveStage(SfRemoveStage node, TContext ctx)
         {
             // Stage removal falls back to the generic statement handler.
-            VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            VisitStat(node, ctx);
         }
         ///<summary>
         ///Ast-Node Handler 'RemoveStage'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)200, VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(1, 200, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRemoveStage(SfRemoveStage node, TContext ctx)
         {
-            BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            BeforeChildrenStat(node, ctx);
         }
         ///<summary>
         ///Ast-Node Handler 'RemoveStage'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)200, VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(1, 200, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRemoveStage(SfRemoveStage node, TContext ctx)
         {
-            AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            AfterChildrenStat(node, ctx);
         }
         ///<summary>
         ///Ast-Node Handler 'RemoveStage'.
         ///</summary>
-        [DelegateRequestAttribute((byte)1, (short)200, VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(1, 200, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRemoveStage(SfRemoveStage node, TContext ctx)
         {
             // The enter step forwards to EnterNodeStat, the same handler that other statements
             // pass to.
-            EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            EnterNodeStat(node, ctx);
         }
         #endregion
     }

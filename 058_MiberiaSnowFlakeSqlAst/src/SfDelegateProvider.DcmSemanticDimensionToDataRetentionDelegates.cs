@@ -27,7 +27,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             protected override void ExitNode(SfDcmSemanticDimension node, TContext ctx)
             {
                 owner.ExitNodeDcmSemanticDimension(
-                    (SfDcmSemanticDimension)node, (TContext)ctx);
+                    node, ctx);
             }
         }
 
@@ -60,7 +60,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// </summary>
             protected override void Visit(SfDcmSemanticDimensions node, TContext ctx)
             {
-                owner.VisitDcmSemanticDimensions((SfDcmSemanticDimensions)node, (TContext)ctx);
+                owner.VisitDcmSemanticDimensions(node, ctx);
             }
 
             /// <summary>
@@ -70,7 +70,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             protected override void BeforeChildren(SfDcmSemanticDimensions node, TContext ctx)
             {
                 owner.BeforeChildrenDcmSemanticDimensions(
-                    (SfDcmSemanticDimensions)node, (TContext)ctx);
+                    node, ctx);
             }
 
             /// <summary>
@@ -79,19 +79,19 @@ namespace Miberia.SnowFlake.Sql.Ast
             protected override void AfterChildren(SfDcmSemanticDimensions node, TContext ctx)
             {
                 owner.AfterChildrenDcmSemanticDimensions(
-                    (SfDcmSemanticDimensions)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void EnterNode(SfDcmSemanticDimensions node, TContext ctx)
             {
                 owner.EnterNodeDcmSemanticDimensions(
-                    (SfDcmSemanticDimensions)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void ExitNode(SfDcmSemanticDimensions node, TContext ctx)
             {
                 owner.ExitNodeDcmSemanticDimensions(
-                    (SfDcmSemanticDimensions)node, (TContext)ctx);
+                    node, ctx);
             }
         }
 
@@ -111,27 +111,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmSemanticMetric node, TContext ctx)
             {
-                owner.VisitDcmSemanticMetric((SfDcmSemanticMetric)node, (TContext)ctx);
+                owner.VisitDcmSemanticMetric(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmSemanticMetric node, TContext ctx)
             {
-                owner.BeforeChildrenDcmSemanticMetric((SfDcmSemanticMetric)node, (TContext)ctx);
+                owner.BeforeChildrenDcmSemanticMetric(node, ctx);
             }
 
             protected override void AfterChildren(SfDcmSemanticMetric node, TContext ctx)
             {
-                owner.AfterChildrenDcmSemanticMetric((SfDcmSemanticMetric)node, (TContext)ctx);
+                owner.AfterChildrenDcmSemanticMetric(node, ctx);
             }
 
             protected override void EnterNode(SfDcmSemanticMetric node, TContext ctx)
             {
-                owner.EnterNodeDcmSemanticMetric((SfDcmSemanticMetric)node, (TContext)ctx);
+                owner.EnterNodeDcmSemanticMetric(node, ctx);
             }
 
             protected override void ExitNode(SfDcmSemanticMetric node, TContext ctx)
             {
-                owner.ExitNodeDcmSemanticMetric((SfDcmSemanticMetric)node, (TContext)ctx);
+                owner.ExitNodeDcmSemanticMetric(node, ctx);
             }
         }
 
@@ -151,27 +151,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmSemanticMetrics node, TContext ctx)
             {
-                owner.VisitDcmSemanticMetrics((SfDcmSemanticMetrics)node, (TContext)ctx);
+                owner.VisitDcmSemanticMetrics(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmSemanticMetrics node, TContext ctx)
             {
-                owner.BeforeChildrenDcmSemanticMetrics((SfDcmSemanticMetrics)node, (TContext)ctx);
+                owner.BeforeChildrenDcmSemanticMetrics(node, ctx);
             }
 
             protected override void AfterChildren(SfDcmSemanticMetrics node, TContext ctx)
             {
-                owner.AfterChildrenDcmSemanticMetrics((SfDcmSemanticMetrics)node, (TContext)ctx);
+                owner.AfterChildrenDcmSemanticMetrics(node, ctx);
             }
 
             protected override void EnterNode(SfDcmSemanticMetrics node, TContext ctx)
             {
-                owner.EnterNodeDcmSemanticMetrics((SfDcmSemanticMetrics)node, (TContext)ctx);
+                owner.EnterNodeDcmSemanticMetrics(node, ctx);
             }
 
             protected override void ExitNode(SfDcmSemanticMetrics node, TContext ctx)
             {
-                owner.ExitNodeDcmSemanticMetrics((SfDcmSemanticMetrics)node, (TContext)ctx);
+                owner.ExitNodeDcmSemanticMetrics(node, ctx);
             }
         }
 
@@ -190,31 +190,31 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmSemanticRelationship node, TContext ctx)
             {
-                owner.VisitDcmSemanticRelationship((SfDcmSemanticRelationship)node, (TContext)ctx);
+                owner.VisitDcmSemanticRelationship(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmSemanticRelationship node, TContext ctx)
             {
                 owner.BeforeChildrenDcmSemanticRelationship(
-                    (SfDcmSemanticRelationship)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void AfterChildren(SfDcmSemanticRelationship node, TContext ctx)
             {
                 owner.AfterChildrenDcmSemanticRelationship(
-                    (SfDcmSemanticRelationship)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void EnterNode(SfDcmSemanticRelationship node, TContext ctx)
             {
                 owner.EnterNodeDcmSemanticRelationship(
-                    (SfDcmSemanticRelationship)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void ExitNode(SfDcmSemanticRelationship node, TContext ctx)
             {
                 owner.ExitNodeDcmSemanticRelationship(
-                    (SfDcmSemanticRelationship)node, (TContext)ctx);
+                    node, ctx);
             }
         }
 
@@ -234,31 +234,31 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmSemanticRelationships node, TContext ctx)
             {
-                owner.VisitDcmSemanticRelationships((SfDcmSemanticRelationships)node, (TContext)ctx);
+                owner.VisitDcmSemanticRelationships(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmSemanticRelationships node, TContext ctx)
             {
                 owner.BeforeChildrenDcmSemanticRelationships(
-                    (SfDcmSemanticRelationships)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void AfterChildren(SfDcmSemanticRelationships node, TContext ctx)
             {
                 owner.AfterChildrenDcmSemanticRelationships(
-                    (SfDcmSemanticRelationships)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void EnterNode(SfDcmSemanticRelationships node, TContext ctx)
             {
                 owner.EnterNodeDcmSemanticRelationships(
-                    (SfDcmSemanticRelationships)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void ExitNode(SfDcmSemanticRelationships node, TContext ctx)
             {
                 owner.ExitNodeDcmSemanticRelationships(
-                    (SfDcmSemanticRelationships)node, (TContext)ctx);
+                    node, ctx);
             }
         }
 
@@ -277,27 +277,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmSemanticTable node, TContext ctx)
             {
-                owner.VisitDcmSemanticTable((SfDcmSemanticTable)node, (TContext)ctx);
+                owner.VisitDcmSemanticTable(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmSemanticTable node, TContext ctx)
             {
-                owner.BeforeChildrenDcmSemanticTable((SfDcmSemanticTable)node, (TContext)ctx);
+                owner.BeforeChildrenDcmSemanticTable(node, ctx);
             }
 
             protected override void AfterChildren(SfDcmSemanticTable node, TContext ctx)
             {
-                owner.AfterChildrenDcmSemanticTable((SfDcmSemanticTable)node, (TContext)ctx);
+                owner.AfterChildrenDcmSemanticTable(node, ctx);
             }
 
             protected override void EnterNode(SfDcmSemanticTable node, TContext ctx)
             {
-                owner.EnterNodeDcmSemanticTable((SfDcmSemanticTable)node, (TContext)ctx);
+                owner.EnterNodeDcmSemanticTable(node, ctx);
             }
 
             protected override void ExitNode(SfDcmSemanticTable node, TContext ctx)
             {
-                owner.ExitNodeDcmSemanticTable((SfDcmSemanticTable)node, (TContext)ctx);
+                owner.ExitNodeDcmSemanticTable(node, ctx);
             }
         }
 
@@ -316,27 +316,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmSemanticTables node, TContext ctx)
             {
-                owner.VisitDcmSemanticTables((SfDcmSemanticTables)node, (TContext)ctx);
+                owner.VisitDcmSemanticTables(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmSemanticTables node, TContext ctx)
             {
-                owner.BeforeChildrenDcmSemanticTables((SfDcmSemanticTables)node, (TContext)ctx);
+                owner.BeforeChildrenDcmSemanticTables(node, ctx);
             }
 
             protected override void AfterChildren(SfDcmSemanticTables node, TContext ctx)
             {
-                owner.AfterChildrenDcmSemanticTables((SfDcmSemanticTables)node, (TContext)ctx);
+                owner.AfterChildrenDcmSemanticTables(node, ctx);
             }
 
             protected override void EnterNode(SfDcmSemanticTables node, TContext ctx)
             {
-                owner.EnterNodeDcmSemanticTables((SfDcmSemanticTables)node, (TContext)ctx);
+                owner.EnterNodeDcmSemanticTables(node, ctx);
             }
 
             protected override void ExitNode(SfDcmSemanticTables node, TContext ctx)
             {
-                owner.ExitNodeDcmSemanticTables((SfDcmSemanticTables)node, (TContext)ctx);
+                owner.ExitNodeDcmSemanticTables(node, ctx);
             }
         }
 
@@ -355,27 +355,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmTableColumn node, TContext ctx)
             {
-                owner.VisitDcmTableColumn((SfDcmTableColumn)node, (TContext)ctx);
+                owner.VisitDcmTableColumn(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmTableColumn node, TContext ctx)
             {
-                owner.BeforeChildrenDcmTableColumn((SfDcmTableColumn)node, (TContext)ctx);
+                owner.BeforeChildrenDcmTableColumn(node, ctx);
             }
 
             protected override void AfterChildren(SfDcmTableColumn node, TContext ctx)
             {
-                owner.AfterChildrenDcmTableColumn((SfDcmTableColumn)node, (TContext)ctx);
+                owner.AfterChildrenDcmTableColumn(node, ctx);
             }
 
             protected override void EnterNode(SfDcmTableColumn node, TContext ctx)
             {
-                owner.EnterNodeDcmTableColumn((SfDcmTableColumn)node, (TContext)ctx);
+                owner.EnterNodeDcmTableColumn(node, ctx);
             }
 
             protected override void ExitNode(SfDcmTableColumn node, TContext ctx)
             {
-                owner.ExitNodeDcmTableColumn((SfDcmTableColumn)node, (TContext)ctx);
+                owner.ExitNodeDcmTableColumn(node, ctx);
             }
         }
 
@@ -394,27 +394,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmTableColumns node, TContext ctx)
             {
-                owner.VisitDcmTableColumns((SfDcmTableColumns)node, (TContext)ctx);
+                owner.VisitDcmTableColumns(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmTableColumns node, TContext ctx)
             {
-                owner.BeforeChildrenDcmTableColumns((SfDcmTableColumns)node, (TContext)ctx);
+                owner.BeforeChildrenDcmTableColumns(node, ctx);
             }
 
             protected override void AfterChildren(SfDcmTableColumns node, TContext ctx)
             {
-                owner.AfterChildrenDcmTableColumns((SfDcmTableColumns)node, (TContext)ctx);
+                owner.AfterChildrenDcmTableColumns(node, ctx);
             }
 
             protected override void EnterNode(SfDcmTableColumns node, TContext ctx)
             {
-                owner.EnterNodeDcmTableColumns((SfDcmTableColumns)node, (TContext)ctx);
+                owner.EnterNodeDcmTableColumns(node, ctx);
             }
 
             protected override void ExitNode(SfDcmTableColumns node, TContext ctx)
             {
-                owner.ExitNodeDcmTableColumns((SfDcmTableColumns)node, (TContext)ctx);
+                owner.ExitNodeDcmTableColumns(node, ctx);
             }
         }
 
@@ -433,27 +433,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmTaskDefaults node, TContext ctx)
             {
-                owner.VisitDcmTaskDefaults((SfDcmTaskDefaults)node, (TContext)ctx);
+                owner.VisitDcmTaskDefaults(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmTaskDefaults node, TContext ctx)
             {
-                owner.BeforeChildrenDcmTaskDefaults((SfDcmTaskDefaults)node, (TContext)ctx);
+                owner.BeforeChildrenDcmTaskDefaults(node, ctx);
             }
 
             protected override void AfterChildren(SfDcmTaskDefaults node, TContext ctx)
             {
-                owner.AfterChildrenDcmTaskDefaults((SfDcmTaskDefaults)node, (TContext)ctx);
+                owner.AfterChildrenDcmTaskDefaults(node, ctx);
             }
 
             protected override void EnterNode(SfDcmTaskDefaults node, TContext ctx)
             {
-                owner.EnterNodeDcmTaskDefaults((SfDcmTaskDefaults)node, (TContext)ctx);
+                owner.EnterNodeDcmTaskDefaults(node, ctx);
             }
 
             protected override void ExitNode(SfDcmTaskDefaults node, TContext ctx)
             {
-                owner.ExitNodeDcmTaskDefaults((SfDcmTaskDefaults)node, (TContext)ctx);
+                owner.ExitNodeDcmTaskDefaults(node, ctx);
             }
         }
 
@@ -473,27 +473,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmViewColumn node, TContext ctx)
             {
-                owner.VisitDcmViewColumn((SfDcmViewColumn)node, (TContext)ctx);
+                owner.VisitDcmViewColumn(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmViewColumn node, TContext ctx)
             {
-                owner.BeforeChildrenDcmViewColumn((SfDcmViewColumn)node, (TContext)ctx);
+                owner.BeforeChildrenDcmViewColumn(node, ctx);
             }
 
             protected override void AfterChildren(SfDcmViewColumn node, TContext ctx)
             {
-                owner.AfterChildrenDcmViewColumn((SfDcmViewColumn)node, (TContext)ctx);
+                owner.AfterChildrenDcmViewColumn(node, ctx);
             }
 
             protected override void EnterNode(SfDcmViewColumn node, TContext ctx)
             {
-                owner.EnterNodeDcmViewColumn((SfDcmViewColumn)node, (TContext)ctx);
+                owner.EnterNodeDcmViewColumn(node, ctx);
             }
 
             protected override void ExitNode(SfDcmViewColumn node, TContext ctx)
             {
-                owner.ExitNodeDcmViewColumn((SfDcmViewColumn)node, (TContext)ctx);
+                owner.ExitNodeDcmViewColumn(node, ctx);
             }
         }
 
@@ -512,27 +512,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmViewColumns node, TContext ctx)
             {
-                owner.VisitDcmViewColumns((SfDcmViewColumns)node, (TContext)ctx);
+                owner.VisitDcmViewColumns(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmViewColumns node, TContext ctx)
             {
-                owner.BeforeChildrenDcmViewColumns((SfDcmViewColumns)node, (TContext)ctx);
+                owner.BeforeChildrenDcmViewColumns(node, ctx);
             }
 
             protected override void AfterChildren(SfDcmViewColumns node, TContext ctx)
             {
-                owner.AfterChildrenDcmViewColumns((SfDcmViewColumns)node, (TContext)ctx);
+                owner.AfterChildrenDcmViewColumns(node, ctx);
             }
 
             protected override void EnterNode(SfDcmViewColumns node, TContext ctx)
             {
-                owner.EnterNodeDcmViewColumns((SfDcmViewColumns)node, (TContext)ctx);
+                owner.EnterNodeDcmViewColumns(node, ctx);
             }
 
             protected override void ExitNode(SfDcmViewColumns node, TContext ctx)
             {
-                owner.ExitNodeDcmViewColumns((SfDcmViewColumns)node, (TContext)ctx);
+                owner.ExitNodeDcmViewColumns(node, ctx);
             }
         }
 
@@ -552,27 +552,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmWhere node, TContext ctx)
             {
-                owner.VisitDcmWhere((SfDcmWhere)node, (TContext)ctx);
+                owner.VisitDcmWhere(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmWhere node, TContext ctx)
             {
-                owner.BeforeChildrenDcmWhere((SfDcmWhere)node, (TContext)ctx);
+                owner.BeforeChildrenDcmWhere(node, ctx);
             }
 
             protected override void AfterChildren(SfDcmWhere node, TContext ctx)
             {
-                owner.AfterChildrenDcmWhere((SfDcmWhere)node, (TContext)ctx);
+                owner.AfterChildrenDcmWhere(node, ctx);
             }
 
             protected override void EnterNode(SfDcmWhere node, TContext ctx)
             {
-                owner.EnterNodeDcmWhere((SfDcmWhere)node, (TContext)ctx);
+                owner.EnterNodeDcmWhere(node, ctx);
             }
 
             protected override void ExitNode(SfDcmWhere node, TContext ctx)
             {
-                owner.ExitNodeDcmWhere((SfDcmWhere)node, (TContext)ctx);
+                owner.ExitNodeDcmWhere(node, ctx);
             }
         }
 
@@ -591,27 +591,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDcmWord node, TContext ctx)
             {
-                owner.VisitDcmWord((SfDcmWord)node, (TContext)ctx);
+                owner.VisitDcmWord(node, ctx);
             }
 
             protected override void BeforeChildren(SfDcmWord node, TContext ctx)
             {
-                owner.BeforeChildrenDcmWord((SfDcmWord)node, (TContext)ctx);
+                owner.BeforeChildrenDcmWord(node, ctx);
             }
 
             protected override void AfterChildren(SfDcmWord node, TContext ctx)
             {
-                owner.AfterChildrenDcmWord((SfDcmWord)node, (TContext)ctx);
+                owner.AfterChildrenDcmWord(node, ctx);
             }
 
             protected override void EnterNode(SfDcmWord node, TContext ctx)
             {
-                owner.EnterNodeDcmWord((SfDcmWord)node, (TContext)ctx);
+                owner.EnterNodeDcmWord(node, ctx);
             }
 
             protected override void ExitNode(SfDcmWord node, TContext ctx)
             {
-                owner.ExitNodeDcmWord((SfDcmWord)node, (TContext)ctx);
+                owner.ExitNodeDcmWord(node, ctx);
             }
         }
 
@@ -631,27 +631,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfGrantOwnership node, TContext ctx)
             {
-                owner.VisitGrantOwnership((SfGrantOwnership)node, (TContext)ctx);
+                owner.VisitGrantOwnership(node, ctx);
             }
 
             protected override void BeforeChildren(SfGrantOwnership node, TContext ctx)
             {
-                owner.BeforeChildrenGrantOwnership((SfGrantOwnership)node, (TContext)ctx);
+                owner.BeforeChildrenGrantOwnership(node, ctx);
             }
 
             protected override void AfterChildren(SfGrantOwnership node, TContext ctx)
             {
-                owner.AfterChildrenGrantOwnership((SfGrantOwnership)node, (TContext)ctx);
+                owner.AfterChildrenGrantOwnership(node, ctx);
             }
 
             protected override void EnterNode(SfGrantOwnership node, TContext ctx)
             {
-                owner.EnterNodeGrantOwnership((SfGrantOwnership)node, (TContext)ctx);
+                owner.EnterNodeGrantOwnership(node, ctx);
             }
 
             protected override void ExitNode(SfGrantOwnership node, TContext ctx)
             {
-                owner.ExitNodeGrantOwnership((SfGrantOwnership)node, (TContext)ctx);
+                owner.ExitNodeGrantOwnership(node, ctx);
             }
         }
 
@@ -672,29 +672,29 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfSetMultipleVariables node, TContext ctx)
             {
-                owner.VisitSetMultipleVariables((SfSetMultipleVariables)node, (TContext)ctx);
+                owner.VisitSetMultipleVariables(node, ctx);
             }
 
             protected override void BeforeChildren(SfSetMultipleVariables node, TContext ctx)
             {
                 owner.BeforeChildrenSetMultipleVariables(
-                    (SfSetMultipleVariables)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void AfterChildren(SfSetMultipleVariables node, TContext ctx)
             {
                 owner.AfterChildrenSetMultipleVariables(
-                    (SfSetMultipleVariables)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void EnterNode(SfSetMultipleVariables node, TContext ctx)
             {
-                owner.EnterNodeSetMultipleVariables((SfSetMultipleVariables)node, (TContext)ctx);
+                owner.EnterNodeSetMultipleVariables(node, ctx);
             }
 
             protected override void ExitNode(SfSetMultipleVariables node, TContext ctx)
             {
-                owner.ExitNodeSetMultipleVariables((SfSetMultipleVariables)node, (TContext)ctx);
+                owner.ExitNodeSetMultipleVariables(node, ctx);
             }
         }
 
@@ -714,27 +714,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfSetSingleVariable node, TContext ctx)
             {
-                owner.VisitSetSingleVariable((SfSetSingleVariable)node, (TContext)ctx);
+                owner.VisitSetSingleVariable(node, ctx);
             }
 
             protected override void BeforeChildren(SfSetSingleVariable node, TContext ctx)
             {
-                owner.BeforeChildrenSetSingleVariable((SfSetSingleVariable)node, (TContext)ctx);
+                owner.BeforeChildrenSetSingleVariable(node, ctx);
             }
 
             protected override void AfterChildren(SfSetSingleVariable node, TContext ctx)
             {
-                owner.AfterChildrenSetSingleVariable((SfSetSingleVariable)node, (TContext)ctx);
+                owner.AfterChildrenSetSingleVariable(node, ctx);
             }
 
             protected override void EnterNode(SfSetSingleVariable node, TContext ctx)
             {
-                owner.EnterNodeSetSingleVariable((SfSetSingleVariable)node, (TContext)ctx);
+                owner.EnterNodeSetSingleVariable(node, ctx);
             }
 
             protected override void ExitNode(SfSetSingleVariable node, TContext ctx)
             {
-                owner.ExitNodeSetSingleVariable((SfSetSingleVariable)node, (TContext)ctx);
+                owner.ExitNodeSetSingleVariable(node, ctx);
             }
         }
 
@@ -753,27 +753,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfCopyGrants node, TContext ctx)
             {
-                owner.VisitCopyGrants((SfCopyGrants)node, (TContext)ctx);
+                owner.VisitCopyGrants(node, ctx);
             }
 
             protected override void BeforeChildren(SfCopyGrants node, TContext ctx)
             {
-                owner.BeforeChildrenCopyGrants((SfCopyGrants)node, (TContext)ctx);
+                owner.BeforeChildrenCopyGrants(node, ctx);
             }
 
             protected override void AfterChildren(SfCopyGrants node, TContext ctx)
             {
-                owner.AfterChildrenCopyGrants((SfCopyGrants)node, (TContext)ctx);
+                owner.AfterChildrenCopyGrants(node, ctx);
             }
 
             protected override void EnterNode(SfCopyGrants node, TContext ctx)
             {
-                owner.EnterNodeCopyGrants((SfCopyGrants)node, (TContext)ctx);
+                owner.EnterNodeCopyGrants(node, ctx);
             }
 
             protected override void ExitNode(SfCopyGrants node, TContext ctx)
             {
-                owner.ExitNodeCopyGrants((SfCopyGrants)node, (TContext)ctx);
+                owner.ExitNodeCopyGrants(node, ctx);
             }
         }
 
@@ -792,27 +792,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfCopyTags node, TContext ctx)
             {
-                owner.VisitCopyTags((SfCopyTags)node, (TContext)ctx);
+                owner.VisitCopyTags(node, ctx);
             }
 
             protected override void BeforeChildren(SfCopyTags node, TContext ctx)
             {
-                owner.BeforeChildrenCopyTags((SfCopyTags)node, (TContext)ctx);
+                owner.BeforeChildrenCopyTags(node, ctx);
             }
 
             protected override void AfterChildren(SfCopyTags node, TContext ctx)
             {
-                owner.AfterChildrenCopyTags((SfCopyTags)node, (TContext)ctx);
+                owner.AfterChildrenCopyTags(node, ctx);
             }
 
             protected override void EnterNode(SfCopyTags node, TContext ctx)
             {
-                owner.EnterNodeCopyTags((SfCopyTags)node, (TContext)ctx);
+                owner.EnterNodeCopyTags(node, ctx);
             }
 
             protected override void ExitNode(SfCopyTags node, TContext ctx)
             {
-                owner.ExitNodeCopyTags((SfCopyTags)node, (TContext)ctx);
+                owner.ExitNodeCopyTags(node, ctx);
             }
         }
 
@@ -832,31 +832,31 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfDdlIdentConfigurationValue node, TContext ctx)
             {
-                owner.VisitDdlIdentConfigurationValue((SfDdlIdentConfigurationValue)node, (TContext)ctx);
+                owner.VisitDdlIdentConfigurationValue(node, ctx);
             }
 
             protected override void BeforeChildren(SfDdlIdentConfigurationValue node, TContext ctx)
             {
                 owner.BeforeChildrenDdlIdentConfigurationValue(
-                    (SfDdlIdentConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void AfterChildren(SfDdlIdentConfigurationValue node, TContext ctx)
             {
                 owner.AfterChildrenDdlIdentConfigurationValue(
-                    (SfDdlIdentConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void EnterNode(SfDdlIdentConfigurationValue node, TContext ctx)
             {
                 owner.EnterNodeDdlIdentConfigurationValue(
-                    (SfDdlIdentConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void ExitNode(SfDdlIdentConfigurationValue node, TContext ctx)
             {
                 owner.ExitNodeDdlIdentConfigurationValue(
-                    (SfDdlIdentConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
         }
 
@@ -877,31 +877,31 @@ namespace Miberia.SnowFlake.Sql.Ast
             protected override void Visit(SfDdlIdentSequenceConfigurationValue node, TContext ctx)
             {
                 owner.VisitDdlIdentSequenceConfigurationValue(
-                    (SfDdlIdentSequenceConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void BeforeChildren(SfDdlIdentSequenceConfigurationValue node, TContext ctx)
             {
                 owner.BeforeChildrenDdlIdentSequenceConfigurationValue(
-                    (SfDdlIdentSequenceConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void AfterChildren(SfDdlIdentSequenceConfigurationValue node, TContext ctx)
             {
                 owner.AfterChildrenDdlIdentSequenceConfigurationValue(
-                    (SfDdlIdentSequenceConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void EnterNode(SfDdlIdentSequenceConfigurationValue node, TContext ctx)
             {
                 owner.EnterNodeDdlIdentSequenceConfigurationValue(
-                    (SfDdlIdentSequenceConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void ExitNode(SfDdlIdentSequenceConfigurationValue node, TContext ctx)
             {
                 owner.ExitNodeDdlIdentSequenceConfigurationValue(
-                    (SfDdlIdentSequenceConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
         }
 
@@ -922,31 +922,31 @@ namespace Miberia.SnowFlake.Sql.Ast
             protected override void Visit(SfDdlLiteralConfigurationValue node, TContext ctx)
             {
                 owner.VisitDdlLiteralConfigurationValue(
-                    (SfDdlLiteralConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void BeforeChildren(SfDdlLiteralConfigurationValue node, TContext ctx)
             {
                 owner.BeforeChildrenDdlLiteralConfigurationValue(
-                    (SfDdlLiteralConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void AfterChildren(SfDdlLiteralConfigurationValue node, TContext ctx)
             {
                 owner.AfterChildrenDdlLiteralConfigurationValue(
-                    (SfDdlLiteralConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void EnterNode(SfDdlLiteralConfigurationValue node, TContext ctx)
             {
                 owner.EnterNodeDdlLiteralConfigurationValue(
-                    (SfDdlLiteralConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void ExitNode(SfDdlLiteralConfigurationValue node, TContext ctx)
             {
                 owner.ExitNodeDdlLiteralConfigurationValue(
-                    (SfDdlLiteralConfigurationValue)node, (TContext)ctx);
+                    node, ctx);
             }
         }
 
@@ -967,31 +967,31 @@ namespace Miberia.SnowFlake.Sql.Ast
             protected override void Visit(SfSimpleDdlConfigurationElement node, TContext ctx)
             {
                 owner.VisitSimpleDdlConfigurationElement(
-                    (SfSimpleDdlConfigurationElement)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void BeforeChildren(SfSimpleDdlConfigurationElement node, TContext ctx)
             {
                 owner.BeforeChildrenSimpleDdlConfigurationElement(
-                    (SfSimpleDdlConfigurationElement)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void AfterChildren(SfSimpleDdlConfigurationElement node, TContext ctx)
             {
                 owner.AfterChildrenSimpleDdlConfigurationElement(
-                    (SfSimpleDdlConfigurationElement)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void EnterNode(SfSimpleDdlConfigurationElement node, TContext ctx)
             {
                 owner.EnterNodeSimpleDdlConfigurationElement(
-                    (SfSimpleDdlConfigurationElement)node, (TContext)ctx);
+                    node, ctx);
             }
 
             protected override void ExitNode(SfSimpleDdlConfigurationElement node, TContext ctx)
             {
                 owner.ExitNodeSimpleDdlConfigurationElement(
-                    (SfSimpleDdlConfigurationElement)node, (TContext)ctx);
+                    node, ctx);
             }
         }
 
@@ -1010,27 +1010,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfWithProvision node, TContext ctx)
             {
-                owner.VisitWithProvision((SfWithProvision)node, (TContext)ctx);
+                owner.VisitWithProvision(node, ctx);
             }
 
             protected override void BeforeChildren(SfWithProvision node, TContext ctx)
             {
-                owner.BeforeChildrenWithProvision((SfWithProvision)node, (TContext)ctx);
+                owner.BeforeChildrenWithProvision(node, ctx);
             }
 
             protected override void AfterChildren(SfWithProvision node, TContext ctx)
             {
-                owner.AfterChildrenWithProvision((SfWithProvision)node, (TContext)ctx);
+                owner.AfterChildrenWithProvision(node, ctx);
             }
 
             protected override void EnterNode(SfWithProvision node, TContext ctx)
             {
-                owner.EnterNodeWithProvision((SfWithProvision)node, (TContext)ctx);
+                owner.EnterNodeWithProvision(node, ctx);
             }
 
             protected override void ExitNode(SfWithProvision node, TContext ctx)
             {
-                owner.ExitNodeWithProvision((SfWithProvision)node, (TContext)ctx);
+                owner.ExitNodeWithProvision(node, ctx);
             }
         }
 
@@ -1050,27 +1050,27 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             protected override void Visit(SfCreateStandardDatabase node, TContext ctx)
             {
-                owner.VisitCreateStandardDatabase((SfCreateStandardDatabase)node, (TContext)ctx);
+                owner.VisitCreateStandardDatabase(node, ctx);
             }
 
             protected override void BeforeChildren(SfCreateStandardDatabase node, TContext ctx)
             {
-                owner.BeforeChildrenCreateStandardDatabase((SfCreateStandardDatabase)node, (TContext)ctx);
+                owner.BeforeChildrenCreateStandardDatabase(node, ctx);
             }
 
             protected override void AfterChildren(SfCreateStandardDatabase node, TContext ctx)
             {
-                owner.AfterChildrenCreateStandardDatabase((SfCreateStandardDatabase)node, (TContext)ctx);
+                owner.AfterChildrenCreateStandardDatabase(node, ctx);
             }
 
             protected override void EnterNode(SfCreateStandardDatabase node, TContext ctx)
             {
-                owner.EnterNodeCreateStandardDatabase((SfCreateStandardDatabase)node, (TContext)ctx);
+                owner.EnterNodeCreateStandardDatabase(node, ctx);
             }
 
             protected override void ExitNode(SfCreateStandardDatabase node, TContext ctx)
             {
-                owner.ExitNodeCreateStandardDatabase((SfCreateStandardDatabase)node, (TContext)ctx);
+                owner.ExitNodeCreateStandardDatabase(node, ctx);
             }
         }
 

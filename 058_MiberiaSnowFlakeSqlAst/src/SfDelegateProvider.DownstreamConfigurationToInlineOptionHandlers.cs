@@ -337,31 +337,31 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 98, VisitorRequest.Visit)]
     protected virtual void VisitExecuteAsClause(SfExecuteAsClause node, TContext ctx)
     {
-        VisitCompound((SqlCompound) node, ctx);
+        VisitCompound(node, ctx);
     }
 
     [DelegateRequest(1, 98, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenExecuteAsClause(SfExecuteAsClause node, TContext ctx)
     {
-        BeforeChildrenCompound((SqlCompound) node, ctx);
+        BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 98, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenExecuteAsClause(SfExecuteAsClause node, TContext ctx)
     {
-        AfterChildrenCompound((SqlCompound) node, ctx);
+        AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 98, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeExecuteAsClause(SfExecuteAsClause node, TContext ctx)
     {
-        EnterNodeCompound((SqlCompound) node, ctx);
+        EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 98, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeExecuteAsClause(SfExecuteAsClause node, TContext ctx)
     {
-        ExitNodeCompound((SqlCompound) node, ctx);
+        ExitNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 99, VisitorRequest.Visit)]
@@ -431,31 +431,31 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 101, VisitorRequest.Visit)]
     protected virtual void VisitMemoizable(SfMemoizable node, TContext ctx)
     {
-        VisitCompound((SqlCompound) node, ctx);
+        VisitCompound(node, ctx);
     }
 
     [DelegateRequest(1, 101, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMemoizable(SfMemoizable node, TContext ctx)
     {
-        BeforeChildrenCompound((SqlCompound) node, ctx);
+        BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 101, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMemoizable(SfMemoizable node, TContext ctx)
     {
-        AfterChildrenCompound((SqlCompound) node, ctx);
+        AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 101, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMemoizable(SfMemoizable node, TContext ctx)
     {
-        EnterNodeCompound((SqlCompound) node, ctx);
+        EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 101, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMemoizable(SfMemoizable node, TContext ctx)
     {
-        ExitNodeCompound((SqlCompound) node, ctx);
+        ExitNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 102, VisitorRequest.Visit)]
@@ -494,31 +494,31 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 103, VisitorRequest.Visit)]
     protected virtual void VisitNotNull(SfNotNull node, TContext ctx)
     {
-        VisitCompound((SqlCompound) node, ctx);
+        VisitCompound(node, ctx);
     }
 
     [DelegateRequest(1, 103, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenNotNull(SfNotNull node, TContext ctx)
     {
-        BeforeChildrenCompound((SqlCompound) node, ctx);
+        BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 103, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenNotNull(SfNotNull node, TContext ctx)
     {
-        AfterChildrenCompound((SqlCompound) node, ctx);
+        AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 103, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNotNull(SfNotNull node, TContext ctx)
     {
-        EnterNodeCompound((SqlCompound) node, ctx);
+        EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 103, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNotNull(SfNotNull node, TContext ctx)
     {
-        ExitNodeCompound((SqlCompound) node, ctx);
+        ExitNodeCompound(node, ctx);
     }
 
     /// <summary>

@@ -214,95 +214,95 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// This statement kind defaults to the generic SqlStat hooks, so a subclass that wants
 		/// behaviour specific to a declaration must override here.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 283, (Zenletia.Common.Visitor.VisitorRequest)2)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 283, (Zenletia.Common.Visitor.VisitorRequest)2)]
 		protected virtual void VisitForWithDeclarationStat(SfForWithDeclarationStat node, TContext ctx)
 		{
-			this.VisitStat(((Miberia.AnsiSql.AST.SqlStat)(node)), ctx);
+			this.VisitStat(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 283, (Zenletia.Common.Visitor.VisitorRequest)1)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 283, (Zenletia.Common.Visitor.VisitorRequest)1)]
 		protected virtual void BeforeChildrenForWithDeclarationStat(SfForWithDeclarationStat node, TContext ctx)
 		{
-			this.BeforeChildrenStat(((Miberia.AnsiSql.AST.SqlStat)(node)), ctx);
+			this.BeforeChildrenStat(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 283, (Zenletia.Common.Visitor.VisitorRequest)4)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 283, (Zenletia.Common.Visitor.VisitorRequest)4)]
 		protected virtual void AfterChildrenForWithDeclarationStat(SfForWithDeclarationStat node, TContext ctx)
 		{
-			this.AfterChildrenStat(((Miberia.AnsiSql.AST.SqlStat)(node)), ctx);
+			this.AfterChildrenStat(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 283, (Zenletia.Common.Visitor.VisitorRequest)8)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 283, (Zenletia.Common.Visitor.VisitorRequest)8)]
 		protected virtual void EnterNodeForWithDeclarationStat(SfForWithDeclarationStat node, TContext ctx)
 		{
-			this.EnterNodeStat(((Miberia.AnsiSql.AST.SqlStat)(node)), ctx);
+			this.EnterNodeStat(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 283, (Zenletia.Common.Visitor.VisitorRequest)16)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 283, (Zenletia.Common.Visitor.VisitorRequest)16)]
 		protected virtual void ExitNodeForWithDeclarationStat(SfForWithDeclarationStat node, TContext ctx)
 		{
-			this.ExitNodeStat(((Miberia.AnsiSql.AST.SqlStat)(node)), ctx);
+			this.ExitNodeStat(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 284, (Zenletia.Common.Visitor.VisitorRequest)2)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 284, (Zenletia.Common.Visitor.VisitorRequest)2)]
 		protected virtual void VisitGet(SfGet node, TContext ctx)
 		{
-			this.VisitStat(((Miberia.AnsiSql.AST.SqlStat)(node)), ctx);
+			this.VisitStat(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 284, (Zenletia.Common.Visitor.VisitorRequest)1)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 284, (Zenletia.Common.Visitor.VisitorRequest)1)]
 		protected virtual void BeforeChildrenGet(SfGet node, TContext ctx)
 		{
-			this.BeforeChildrenStat(((Miberia.AnsiSql.AST.SqlStat)(node)), ctx);
+			this.BeforeChildrenStat(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 284, (Zenletia.Common.Visitor.VisitorRequest)4)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 284, (Zenletia.Common.Visitor.VisitorRequest)4)]
 		protected virtual void AfterChildrenGet(SfGet node, TContext ctx)
 		{
-			this.AfterChildrenStat(((Miberia.AnsiSql.AST.SqlStat)(node)), ctx);
+			this.AfterChildrenStat(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 284, (Zenletia.Common.Visitor.VisitorRequest)8)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 284, (Zenletia.Common.Visitor.VisitorRequest)8)]
 		protected virtual void EnterNodeGet(SfGet node, TContext ctx)
 		{
-			this.EnterNodeStat(((Miberia.AnsiSql.AST.SqlStat)(node)), ctx);
+			this.EnterNodeStat(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 284, (Zenletia.Common.Visitor.VisitorRequest)16)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 284, (Zenletia.Common.Visitor.VisitorRequest)16)]
 		protected virtual void ExitNodeGet(SfGet node, TContext ctx)
 		{
-			this.ExitNodeStat(((Miberia.AnsiSql.AST.SqlStat)(node)), ctx);
+			this.ExitNodeStat(node, ctx);
 		}
 		
 		/// <summary>
 		/// SfGlobal and SfLocal, kinds 285 and 286, both forward to the GlobalOrLocal hooks. One
 		/// override of those hooks covers both kinds.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 285, (Zenletia.Common.Visitor.VisitorRequest)2)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 285, (Zenletia.Common.Visitor.VisitorRequest)2)]
 		protected virtual void VisitGlobal(SfGlobal node, TContext ctx)
 		{
 			this.VisitGlobalOrLocal(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 285, (Zenletia.Common.Visitor.VisitorRequest)1)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 285, (Zenletia.Common.Visitor.VisitorRequest)1)]
 		protected virtual void BeforeChildrenGlobal(SfGlobal node, TContext ctx)
 		{
 			this.BeforeChildrenGlobalOrLocal(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 285, (Zenletia.Common.Visitor.VisitorRequest)4)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 285, (Zenletia.Common.Visitor.VisitorRequest)4)]
 		protected virtual void AfterChildrenGlobal(SfGlobal node, TContext ctx)
 		{
 			this.AfterChildrenGlobalOrLocal(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 285, (Zenletia.Common.Visitor.VisitorRequest)8)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 285, (Zenletia.Common.Visitor.VisitorRequest)8)]
 		protected virtual void EnterNodeGlobal(SfGlobal node, TContext ctx)
 		{
 			this.EnterNodeGlobalOrLocal(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 285, (Zenletia.Common.Visitor.VisitorRequest)16)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 285, (Zenletia.Common.Visitor.VisitorRequest)16)]
 		protected virtual void ExitNodeGlobal(SfGlobal node, TContext ctx)
 		{
 			this.ExitNodeGlobalOrLocal(node, ctx);
@@ -312,31 +312,31 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// This mirrors SfGlobal. Its kind number is 286, and it is distinct from SfGlobal so that
 		/// each can be intercepted on its own.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 286, (Zenletia.Common.Visitor.VisitorRequest)2)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 286, (Zenletia.Common.Visitor.VisitorRequest)2)]
 		protected virtual void VisitLocal(SfLocal node, TContext ctx)
 		{
 			this.VisitGlobalOrLocal(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 286, (Zenletia.Common.Visitor.VisitorRequest)1)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 286, (Zenletia.Common.Visitor.VisitorRequest)1)]
 		protected virtual void BeforeChildrenLocal(SfLocal node, TContext ctx)
 		{
 			this.BeforeChildrenGlobalOrLocal(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 286, (Zenletia.Common.Visitor.VisitorRequest)4)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 286, (Zenletia.Common.Visitor.VisitorRequest)4)]
 		protected virtual void AfterChildrenLocal(SfLocal node, TContext ctx)
 		{
 			this.AfterChildrenGlobalOrLocal(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 286, (Zenletia.Common.Visitor.VisitorRequest)8)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 286, (Zenletia.Common.Visitor.VisitorRequest)8)]
 		protected virtual void EnterNodeLocal(SfLocal node, TContext ctx)
 		{
 			this.EnterNodeGlobalOrLocal(node, ctx);
 		}
 		
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 286, (Zenletia.Common.Visitor.VisitorRequest)16)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 286, (Zenletia.Common.Visitor.VisitorRequest)16)]
 		protected virtual void ExitNodeLocal(SfLocal node, TContext ctx)
 		{
 			this.ExitNodeGlobalOrLocal(node, ctx);

@@ -48,7 +48,7 @@ namespace Miberia.SnowFlake.Sql.Ast
    // An object construct is visited as an ordinary expression. The upcast only widens the
    // argument, because the handler name differs from this method's name. Each of the five hooks
    // for a node kind shares the same request number in its DelegateRequest attribute.
-   this.VisitExpr((SqlExpr)node, ctx);
+   this.VisitExpr(node, ctx);
   }
 
   /// <summary>
@@ -60,7 +60,7 @@ namespace Miberia.SnowFlake.Sql.Ast
    // Before-children for an object construct runs the expression handler. Every hook in this file
    // forwards the same node and context unchanged, so state in ctx is shared with the general
    // handler.
-   this.BeforeChildrenExpr((SqlExpr)node, ctx);
+   this.BeforeChildrenExpr(node, ctx);
   }
 
   /// <summary>
@@ -69,7 +69,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 294, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenObjectConstruct(SfObjectConstruct node, TContext ctx)
   {
-   this.AfterChildrenExpr((SqlExpr)node, ctx);
+   this.AfterChildrenExpr(node, ctx);
   }
 
   /// <summary>
@@ -78,7 +78,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 294, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
   protected virtual void EnterNodeObjectConstruct(SfObjectConstruct node, TContext ctx)
   {
-   this.EnterNodeExpr((SqlExpr)node, ctx);
+   this.EnterNodeExpr(node, ctx);
   }
 
   /// <summary>
@@ -87,7 +87,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 294, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
   protected virtual void ExitNodeObjectConstruct(SfObjectConstruct node, TContext ctx)
   {
-   this.ExitNodeExpr((SqlExpr)node, ctx);
+   this.ExitNodeExpr(node, ctx);
   }
 
   /// <summary>
@@ -202,7 +202,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   {
    // A pipe statement falls back to the generic statement handler. An override of VisitStat in a
    // subclass also applies here unless this hook is overridden too.
-   this.VisitStat((SqlStat)node, ctx);
+   this.VisitStat(node, ctx);
   }
 
   /// <summary>
@@ -211,7 +211,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 297, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenPipeStatement(SfPipeStatement node, TContext ctx)
   {
-   this.BeforeChildrenStat((SqlStat)node, ctx);
+   this.BeforeChildrenStat(node, ctx);
   }
 
   /// <summary>
@@ -220,7 +220,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 297, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenPipeStatement(SfPipeStatement node, TContext ctx)
   {
-   this.AfterChildrenStat((SqlStat)node, ctx);
+   this.AfterChildrenStat(node, ctx);
   }
 
   /// <summary>
@@ -229,7 +229,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 297, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
   protected virtual void EnterNodePipeStatement(SfPipeStatement node, TContext ctx)
   {
-   this.EnterNodeStat((SqlStat)node, ctx);
+   this.EnterNodeStat(node, ctx);
   }
 
   /// <summary>
@@ -238,7 +238,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 297, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
   protected virtual void ExitNodePipeStatement(SfPipeStatement node, TContext ctx)
   {
-   this.ExitNodeStat((SqlStat)node, ctx);
+   this.ExitNodeStat(node, ctx);
   }
 
   /// <summary>
@@ -249,7 +249,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   {
    // A procedure body is treated as a routine body. Code that inspects routine bodies in general
    // will also see these nodes through this fallback.
-   this.VisitRoutineBody((SqlRoutineBody)node, ctx);
+   this.VisitRoutineBody(node, ctx);
   }
 
   /// <summary>
@@ -258,7 +258,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 298, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenProcedureJsBody(SfProcedureJsBody node, TContext ctx)
   {
-   this.BeforeChildrenRoutineBody((SqlRoutineBody)node, ctx);
+   this.BeforeChildrenRoutineBody(node, ctx);
   }
 
   /// <summary>
@@ -267,7 +267,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 298, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenProcedureJsBody(SfProcedureJsBody node, TContext ctx)
   {
-   this.AfterChildrenRoutineBody((SqlRoutineBody)node, ctx);
+   this.AfterChildrenRoutineBody(node, ctx);
   }
 
   /// <summary>
@@ -276,7 +276,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 298, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
   protected virtual void EnterNodeProcedureJsBody(SfProcedureJsBody node, TContext ctx)
   {
-   this.EnterNodeRoutineBody((SqlRoutineBody)node, ctx);
+   this.EnterNodeRoutineBody(node, ctx);
   }
 
   /// <summary>
@@ -285,7 +285,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 298, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
   protected virtual void ExitNodeProcedureJsBody(SfProcedureJsBody node, TContext ctx)
   {
-   this.ExitNodeRoutineBody((SqlRoutineBody)node, ctx);
+   this.ExitNodeRoutineBody(node, ctx);
   }
 
   /// <summary>
@@ -296,7 +296,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   {
    // PUT is dispatched as a generic statement. The enter, exit and child hooks below follow the
    // same pattern.
-   this.VisitStat((SqlStat)node, ctx);
+   this.VisitStat(node, ctx);
   }
 
   /// <summary>
@@ -305,7 +305,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 299, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenPut(SfPut node, TContext ctx)
   {
-   this.BeforeChildrenStat((SqlStat)node, ctx);
+   this.BeforeChildrenStat(node, ctx);
   }
 
   /// <summary>
@@ -314,7 +314,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 299, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenPut(SfPut node, TContext ctx)
   {
-   this.AfterChildrenStat((SqlStat)node, ctx);
+   this.AfterChildrenStat(node, ctx);
   }
 
   /// <summary>
@@ -323,7 +323,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 299, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
   protected virtual void EnterNodePut(SfPut node, TContext ctx)
   {
-   this.EnterNodeStat((SqlStat)node, ctx);
+   this.EnterNodeStat(node, ctx);
   }
 
   /// <summary>
@@ -332,7 +332,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 299, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
   protected virtual void ExitNodePut(SfPut node, TContext ctx)
   {
-   this.ExitNodeStat((SqlStat)node, ctx);
+   this.ExitNodeStat(node, ctx);
   }
 
   /// <summary>
@@ -390,7 +390,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   protected virtual void VisitRaise(SfRaise node, TContext ctx)
   {
    // RAISE is dispatched as a generic statement.
-   this.VisitStat((SqlStat)node, ctx);
+   this.VisitStat(node, ctx);
   }
 
   /// <summary>
@@ -399,7 +399,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 301, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenRaise(SfRaise node, TContext ctx)
   {
-   this.BeforeChildrenStat((SqlStat)node, ctx);
+   this.BeforeChildrenStat(node, ctx);
   }
 
   /// <summary>
@@ -408,7 +408,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 301, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenRaise(SfRaise node, TContext ctx)
   {
-   this.AfterChildrenStat((SqlStat)node, ctx);
+   this.AfterChildrenStat(node, ctx);
   }
 
   /// <summary>
@@ -417,7 +417,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 301, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
   protected virtual void EnterNodeRaise(SfRaise node, TContext ctx)
   {
-   this.EnterNodeStat((SqlStat)node, ctx);
+   this.EnterNodeStat(node, ctx);
   }
 
   /// <summary>
@@ -426,7 +426,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 301, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
   protected virtual void ExitNodeRaise(SfRaise node, TContext ctx)
   {
-   this.ExitNodeStat((SqlStat)node, ctx);
+   this.ExitNodeStat(node, ctx);
   }
 
   /// <summary>
@@ -483,7 +483,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   protected virtual void VisitRowAccessPolicy(SfRowAccessPolicy node, TContext ctx)
   {
    // A row access policy is handled as a compound node.
-   this.VisitCompound((SqlCompound)node, ctx);
+   this.VisitCompound(node, ctx);
   }
 
   /// <summary>
@@ -492,7 +492,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 303, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenRowAccessPolicy(SfRowAccessPolicy node, TContext ctx)
   {
-   this.BeforeChildrenCompound((SqlCompound)node, ctx);
+   this.BeforeChildrenCompound(node, ctx);
   }
 
   /// <summary>
@@ -501,7 +501,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 303, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenRowAccessPolicy(SfRowAccessPolicy node, TContext ctx)
   {
-   this.AfterChildrenCompound((SqlCompound)node, ctx);
+   this.AfterChildrenCompound(node, ctx);
   }
 
   /// <summary>
@@ -510,7 +510,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 303, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
   protected virtual void EnterNodeRowAccessPolicy(SfRowAccessPolicy node, TContext ctx)
   {
-   this.EnterNodeCompound((SqlCompound)node, ctx);
+   this.EnterNodeCompound(node, ctx);
   }
 
   /// <summary>
@@ -519,7 +519,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 303, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
   protected virtual void ExitNodeRowAccessPolicy(SfRowAccessPolicy node, TContext ctx)
   {
-   this.ExitNodeCompound((SqlCompound)node, ctx);
+   this.ExitNodeCompound(node, ctx);
   }
 
   /// <summary>
@@ -576,7 +576,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   protected virtual void VisitShowPrimaryKeysStatement(SfShowPrimaryKeysStatement node, TContext ctx)
   {
    // The show-primary-keys statement is dispatched as a generic statement.
-   this.VisitStat((SqlStat)node, ctx);
+   this.VisitStat(node, ctx);
   }
 
   /// <summary>
@@ -585,7 +585,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 304, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenShowPrimaryKeysStatement(SfShowPrimaryKeysStatement node, TContext ctx)
   {
-   this.BeforeChildrenStat((SqlStat)node, ctx);
+   this.BeforeChildrenStat(node, ctx);
   }
 
   /// <summary>
@@ -594,7 +594,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 304, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenShowPrimaryKeysStatement(SfShowPrimaryKeysStatement node, TContext ctx)
   {
-   this.AfterChildrenStat((SqlStat)node, ctx);
+   this.AfterChildrenStat(node, ctx);
   }
 
   /// <summary>
@@ -603,7 +603,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 304, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
   protected virtual void EnterNodeShowPrimaryKeysStatement(SfShowPrimaryKeysStatement node, TContext ctx)
   {
-   this.EnterNodeStat((SqlStat)node, ctx);
+   this.EnterNodeStat(node, ctx);
   }
 
   /// <summary>
@@ -612,7 +612,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 304, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
   protected virtual void ExitNodeShowPrimaryKeysStatement(SfShowPrimaryKeysStatement node, TContext ctx)
   {
-   this.ExitNodeStat((SqlStat)node, ctx);
+   this.ExitNodeStat(node, ctx);
   }
 
   /// <summary>
@@ -622,7 +622,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   protected virtual void VisitShowStatement(SfShowStatement node, TContext ctx)
   {
    // The show statement is dispatched as a generic statement.
-   this.VisitStat((SqlStat)node, ctx);
+   this.VisitStat(node, ctx);
   }
 
   /// <summary>
@@ -631,7 +631,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 305, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenShowStatement(SfShowStatement node, TContext ctx)
   {
-   this.BeforeChildrenStat((SqlStat)node, ctx);
+   this.BeforeChildrenStat(node, ctx);
   }
 
   /// <summary>
@@ -640,7 +640,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 305, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenShowStatement(SfShowStatement node, TContext ctx)
   {
-   this.AfterChildrenStat((SqlStat)node, ctx);
+   this.AfterChildrenStat(node, ctx);
   }
 
   /// <summary>
@@ -649,7 +649,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 305, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
   protected virtual void EnterNodeShowStatement(SfShowStatement node, TContext ctx)
   {
-   this.EnterNodeStat((SqlStat)node, ctx);
+   this.EnterNodeStat(node, ctx);
   }
 
   /// <summary>
@@ -658,7 +658,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 305, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
   protected virtual void ExitNodeShowStatement(SfShowStatement node, TContext ctx)
   {
-   this.ExitNodeStat((SqlStat)node, ctx);
+   this.ExitNodeStat(node, ctx);
   }
 
   /// <summary>
@@ -669,7 +669,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   {
    // The language name node falls back to the general language name handler. The type name is used
    // exactly as declared.
-   this.VisitLanguageName((SqlLanguageName)node, ctx);
+   this.VisitLanguageName(node, ctx);
   }
 
   /// <summary>
@@ -678,7 +678,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 306, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenSpecificLanguague(SfSpecificLanguague node, TContext ctx)
   {
-   this.BeforeChildrenLanguageName((SqlLanguageName)node, ctx);
+   this.BeforeChildrenLanguageName(node, ctx);
   }
 
   /// <summary>
@@ -687,7 +687,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 306, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenSpecificLanguague(SfSpecificLanguague node, TContext ctx)
   {
-   this.AfterChildrenLanguageName((SqlLanguageName)node, ctx);
+   this.AfterChildrenLanguageName(node, ctx);
   }
 
   /// <summary>
@@ -696,7 +696,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 306, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
   protected virtual void EnterNodeSpecificLanguague(SfSpecificLanguague node, TContext ctx)
   {
-   this.EnterNodeLanguageName((SqlLanguageName)node, ctx);
+   this.EnterNodeLanguageName(node, ctx);
   }
 
   /// <summary>
@@ -705,7 +705,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   [DelegateRequest(1, 306, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
   protected virtual void ExitNodeSpecificLanguague(SfSpecificLanguague node, TContext ctx)
   {
-   this.ExitNodeLanguageName((SqlLanguageName)node, ctx);
+   this.ExitNodeLanguageName(node, ctx);
   }
 
   /// <summary>

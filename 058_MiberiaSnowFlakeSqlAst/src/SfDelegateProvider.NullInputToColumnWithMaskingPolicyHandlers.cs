@@ -101,19 +101,19 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// stages for this id follow the same pattern.
         /// </summary>
         [DelegateRequest(108, VisitorRequest.Visit)]
-        protected virtual void VisitScopedTemporary (SfScopedTemporary node, TContext ctx) => this.VisitStartOption((SqlStartOption)node, ctx);
+        protected virtual void VisitScopedTemporary (SfScopedTemporary node, TContext ctx) => this.VisitStartOption(node, ctx);
 
         [DelegateRequest(108, VisitorRequest.BeforeChildren)]
-        protected virtual void BeforeChildrenScopedTemporary (SfScopedTemporary node, TContext ctx) => this.BeforeChildrenStartOption((SqlStartOption)node, ctx);
+        protected virtual void BeforeChildrenScopedTemporary (SfScopedTemporary node, TContext ctx) => this.BeforeChildrenStartOption(node, ctx);
 
         [DelegateRequest(108, VisitorRequest.AfterChildren)]
-        protected virtual void AfterChildrenScopedTemporary (SfScopedTemporary node, TContext ctx) => this.AfterChildrenStartOption((SqlStartOption)node, ctx);
+        protected virtual void AfterChildrenScopedTemporary (SfScopedTemporary node, TContext ctx) => this.AfterChildrenStartOption(node, ctx);
 
         [DelegateRequest(108, VisitorRequest.EnterNode)]
-        protected virtual void EnterNodeScopedTemporary (SfScopedTemporary node, TContext ctx) => this.EnterNodeStartOption((SqlStartOption)node, ctx);
+        protected virtual void EnterNodeScopedTemporary (SfScopedTemporary node, TContext ctx) => this.EnterNodeStartOption(node, ctx);
 
         [DelegateRequest(108, VisitorRequest.ExitNode)]
-        protected virtual void ExitNodeScopedTemporary (SfScopedTemporary node, TContext ctx) => this.ExitNodeStartOption((SqlStartOption)node, ctx);
+        protected virtual void ExitNodeScopedTemporary (SfScopedTemporary node, TContext ctx) => this.ExitNodeStartOption(node, ctx);
 
         /// <summary>
         /// Procedure-scoped and session-scoped types, ids 109 and 110, both fall back to the

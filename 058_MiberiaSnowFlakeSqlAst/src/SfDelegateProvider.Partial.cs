@@ -123,27 +123,27 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 328, VisitorRequest.Visit)]
     protected virtual void VisitProcedureBodyString(SfProcedureBodyString node, TContext ctx)
     {
-        VisitAtom((SqlAtom)node, ctx);
+        VisitAtom(node, ctx);
     }
     [DelegateRequest(1, 328, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenProcedureBodyString(SfProcedureBodyString node, TContext ctx)
     {
-        BeforeChildrenAtom((SqlAtom)node, ctx);
+        BeforeChildrenAtom(node, ctx);
     }
     [DelegateRequest(1, 328, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenProcedureBodyString(SfProcedureBodyString node, TContext ctx)
     {
-        AfterChildrenAtom((SqlAtom)node, ctx);
+        AfterChildrenAtom(node, ctx);
     }
     [DelegateRequest(1, 328, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeProcedureBodyString(SfProcedureBodyString node, TContext ctx)
     {
-        EnterNodeAtom((SqlAtom)node, ctx);
+        EnterNodeAtom(node, ctx);
     }
     [DelegateRequest(1, 328, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeProcedureBodyString(SfProcedureBodyString node, TContext ctx)
     {
-        ExitNodeAtom((SqlAtom)node, ctx);
+        ExitNodeAtom(node, ctx);
     }
 
     /// <summary>
@@ -152,27 +152,27 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 329, VisitorRequest.Visit)]
     protected virtual void VisitPunctuator(SfPunctuator node, TContext ctx)
     {
-        VisitAtom((SqlAtom)node, ctx);
+        VisitAtom(node, ctx);
     }
     [DelegateRequest(1, 329, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPunctuator(SfPunctuator node, TContext ctx)
     {
-        BeforeChildrenAtom((SqlAtom)node, ctx);
+        BeforeChildrenAtom(node, ctx);
     }
     [DelegateRequest(1, 329, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPunctuator(SfPunctuator node, TContext ctx)
     {
-        AfterChildrenAtom((SqlAtom)node, ctx);
+        AfterChildrenAtom(node, ctx);
     }
     [DelegateRequest(1, 329, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePunctuator(SfPunctuator node, TContext ctx)
     {
-        EnterNodeAtom((SqlAtom)node, ctx);
+        EnterNodeAtom(node, ctx);
     }
     [DelegateRequest(1, 329, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePunctuator(SfPunctuator node, TContext ctx)
     {
-        ExitNodeAtom((SqlAtom)node, ctx);
+        ExitNodeAtom(node, ctx);
     }
 
     /// <summary>

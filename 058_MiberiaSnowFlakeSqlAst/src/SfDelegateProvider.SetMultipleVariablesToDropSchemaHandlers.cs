@@ -252,31 +252,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         [DelegateRequest(1, 63, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 63
         protected virtual void VisitSimpleDdlConfigurationElement(SfSimpleDdlConfigurationElement node, TContext ctx)
         {
-            this.VisitCompound((SqlCompound)node, ctx);
+            this.VisitCompound(node, ctx);
         }
 
         [DelegateRequest(1, 63, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 63
         protected virtual void BeforeChildrenSimpleDdlConfigurationElement(SfSimpleDdlConfigurationElement node, TContext ctx)
         {
-            this.BeforeChildrenCompound((SqlCompound)node, ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 63, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 63
         protected virtual void AfterChildrenSimpleDdlConfigurationElement(SfSimpleDdlConfigurationElement node, TContext ctx)
         {
-            this.AfterChildrenCompound((SqlCompound)node, ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 63, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 63
         protected virtual void EnterNodeSimpleDdlConfigurationElement(SfSimpleDdlConfigurationElement node, TContext ctx)
         {
-            this.EnterNodeCompound((SqlCompound)node, ctx);
+            this.EnterNodeCompound(node, ctx);
         }
 
         [DelegateRequest(1, 63, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 63
         protected virtual void ExitNodeSimpleDdlConfigurationElement(SfSimpleDdlConfigurationElement node, TContext ctx)
         {
-            this.ExitNodeCompound((SqlCompound)node, ctx);
+            this.ExitNodeCompound(node, ctx);
         }
         #endregion
         #region Visitor for WithProvision
@@ -322,31 +322,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         [DelegateRequest(1, 65, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 65
         protected virtual void VisitCreateStandardDatabase(SfCreateStandardDatabase node, TContext ctx)
         {
-            this.VisitCreateDatabase((SqlCreateDatabase)node, ctx);
+            this.VisitCreateDatabase(node, ctx);
         }
 
         [DelegateRequest(1, 65, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 65
         protected virtual void BeforeChildrenCreateStandardDatabase(SfCreateStandardDatabase node, TContext ctx)
         {
-            this.BeforeChildrenCreateDatabase((SqlCreateDatabase)node, ctx);
+            this.BeforeChildrenCreateDatabase(node, ctx);
         }
 
         [DelegateRequest(1, 65, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 65
         protected virtual void AfterChildrenCreateStandardDatabase(SfCreateStandardDatabase node, TContext ctx)
         {
-            this.AfterChildrenCreateDatabase((SqlCreateDatabase)node, ctx);
+            this.AfterChildrenCreateDatabase(node, ctx);
         }
 
         [DelegateRequest(1, 65, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 65
         protected virtual void EnterNodeCreateStandardDatabase(SfCreateStandardDatabase node, TContext ctx)
         {
-            this.EnterNodeCreateDatabase((SqlCreateDatabase)node, ctx);
+            this.EnterNodeCreateDatabase(node, ctx);
         }
 
         [DelegateRequest(1, 65, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 65
         protected virtual void ExitNodeCreateStandardDatabase(SfCreateStandardDatabase node, TContext ctx)
         {
-            this.ExitNodeCreateDatabase((SqlCreateDatabase)node, ctx);
+            this.ExitNodeCreateDatabase(node, ctx);
         }
         #endregion
         #region Visitor for CreateSchema
@@ -399,31 +399,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         [DelegateRequest(1, 67, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 67
         protected virtual void VisitDataRetentionTime(SfDataRetentionTime node, TContext ctx)
         {
-            this.VisitCompound((SqlCompound)node, ctx);
+            this.VisitCompound(node, ctx);
         }
 
         [DelegateRequest(1, 67, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 67
         protected virtual void BeforeChildrenDataRetentionTime(SfDataRetentionTime node, TContext ctx)
         {
-            this.BeforeChildrenCompound((SqlCompound)node, ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 67, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 67
         protected virtual void AfterChildrenDataRetentionTime(SfDataRetentionTime node, TContext ctx)
         {
-            this.AfterChildrenCompound((SqlCompound)node, ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 67, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 67
         protected virtual void EnterNodeDataRetentionTime(SfDataRetentionTime node, TContext ctx)
         {
-            this.EnterNodeCompound((SqlCompound)node, ctx);
+            this.EnterNodeCompound(node, ctx);
         }
 
         [DelegateRequest(1, 67, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 67
         protected virtual void ExitNodeDataRetentionTime(SfDataRetentionTime node, TContext ctx)
         {
-            this.ExitNodeCompound((SqlCompound)node, ctx);
+            this.ExitNodeCompound(node, ctx);
         }
         #endregion
         #region Visitor for DropSchema
@@ -434,31 +434,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         [DelegateRequest(1, 68, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 68
         protected virtual void VisitDropSchema(SfDropSchema node, TContext ctx)
         {
-            this.VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            this.VisitDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 68, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 68
         protected virtual void BeforeChildrenDropSchema(SfDropSchema node, TContext ctx)
         {
-            this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            this.BeforeChildrenDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 68, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 68
         protected virtual void AfterChildrenDropSchema(SfDropSchema node, TContext ctx)
         {
-            this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            this.AfterChildrenDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 68, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 68
         protected virtual void EnterNodeDropSchema(SfDropSchema node, TContext ctx)
         {
-            this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            this.EnterNodeDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 68, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 68
         protected virtual void ExitNodeDropSchema(SfDropSchema node, TContext ctx)
         {
-            this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            this.ExitNodeDataDefinitionLanguage(node, ctx);
         }
         #endregion
         #region Visitor for TimestampTZ
@@ -469,31 +469,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         [DelegateRequest(1, 69, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 69
         protected virtual void VisitTimestampTZ(SfTimestampTZ node, TContext ctx)
         {
-            this.VisitTimestampTime((SqlTimestampTime)node, ctx);
+            this.VisitTimestampTime(node, ctx);
         }
 
         [DelegateRequest(1, 69, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 69
         protected virtual void BeforeChildrenTimestampTZ(SfTimestampTZ node, TContext ctx)
         {
-            this.BeforeChildrenTimestampTime((SqlTimestampTime)node, ctx);
+            this.BeforeChildrenTimestampTime(node, ctx);
         }
 
         [DelegateRequest(1, 69, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 69
         protected virtual void AfterChildrenTimestampTZ(SfTimestampTZ node, TContext ctx)
         {
-            this.AfterChildrenTimestampTime((SqlTimestampTime)node, ctx);
+            this.AfterChildrenTimestampTime(node, ctx);
         }
 
         [DelegateRequest(1, 69, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 69
         protected virtual void EnterNodeTimestampTZ(SfTimestampTZ node, TContext ctx)
         {
-            this.EnterNodeTimestampTime((SqlTimestampTime)node, ctx);
+            this.EnterNodeTimestampTime(node, ctx);
         }
 
         [DelegateRequest(1, 69, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 69
         protected virtual void ExitNodeTimestampTZ(SfTimestampTZ node, TContext ctx)
         {
-            this.ExitNodeTimestampTime((SqlTimestampTime)node, ctx);
+            this.ExitNodeTimestampTime(node, ctx);
         }
         #endregion
         #region Visitor for DoubleType

@@ -18,26 +18,26 @@ namespace Miberia.SnowFlake.Sql.Ast
 		protected virtual void BeforeChildrenTransientTableScope(
 			SfTransientTableScope node, TContext ctx)
 		{
-			this.BeforeChildrenTableScope((SqlTableScope)node, ctx);
+			this.BeforeChildrenTableScope(node, ctx);
 		}
 
 		[DelegateRequest(1, 169, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTransientTableScope(
 			SfTransientTableScope node, TContext ctx)
 		{
-			this.AfterChildrenTableScope((SqlTableScope)node, ctx);
+			this.AfterChildrenTableScope(node, ctx);
 		}
 
 		[DelegateRequest(1, 169, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTransientTableScope(SfTransientTableScope node, TContext ctx)
 		{
-			this.EnterNodeTableScope((SqlTableScope)node, ctx);
+			this.EnterNodeTableScope(node, ctx);
 		}
 
 		[DelegateRequest(1, 169, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTransientTableScope(SfTransientTableScope node, TContext ctx)
 		{
-			this.ExitNodeTableScope((SqlTableScope)node, ctx);
+			this.ExitNodeTableScope(node, ctx);
 		}
 
 		#endregion DelegateProviderImplementation/SnowFlake.Sql.Ast.SfTransientTableScope
@@ -51,33 +51,33 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[DelegateRequest(1, 170, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitVolatileTableScope(SfVolatileTableScope node, TContext ctx)
 		{
-			this.VisitTableScope((SqlTableScope)node, ctx);
+			this.VisitTableScope(node, ctx);
 		}
 
 		[DelegateRequest(1, 170, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenVolatileTableScope(
 			SfVolatileTableScope node, TContext ctx)
 		{
-			this.BeforeChildrenTableScope((SqlTableScope)node, ctx);
+			this.BeforeChildrenTableScope(node, ctx);
 		}
 
 		[DelegateRequest(1, 170, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenVolatileTableScope(
 			SfVolatileTableScope node, TContext ctx)
 		{
-			this.AfterChildrenTableScope((SqlTableScope)node, ctx);
+			this.AfterChildrenTableScope(node, ctx);
 		}
 
 		[DelegateRequest(1, 170, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeVolatileTableScope(SfVolatileTableScope node, TContext ctx)
 		{
-			this.EnterNodeTableScope((SqlTableScope)node, ctx);
+			this.EnterNodeTableScope(node, ctx);
 		}
 
 		[DelegateRequest(1, 170, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeVolatileTableScope(SfVolatileTableScope node, TContext ctx)
 		{
-			this.ExitNodeTableScope((SqlTableScope)node, ctx);
+			this.ExitNodeTableScope(node, ctx);
 		}
 
 		#endregion DelegateProviderImplementation/SnowFlake.Sql.Ast.SfVolatileTableScope
@@ -431,31 +431,31 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[DelegateRequest(1, 180, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitViewCopyGrants(SfViewCopyGrants node, TContext ctx)
 		{
-			VisitViewSpecification((SqlViewSpecification)node, ctx);
+			VisitViewSpecification(node, ctx);
 		}
 
 		[DelegateRequest(1, 180, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenViewCopyGrants(SfViewCopyGrants node, TContext ctx)
 		{
-			BeforeChildrenViewSpecification((SqlViewSpecification)node, ctx);
+			BeforeChildrenViewSpecification(node, ctx);
 		}
 
 		[DelegateRequest(1, 180, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenViewCopyGrants(SfViewCopyGrants node, TContext ctx)
 		{
-			AfterChildrenViewSpecification((SqlViewSpecification)node, ctx);
+			AfterChildrenViewSpecification(node, ctx);
 		}
 
 		[DelegateRequest(1, 180, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeViewCopyGrants(SfViewCopyGrants node, TContext ctx)
 		{
-			EnterNodeViewSpecification((SqlViewSpecification)node, ctx);
+			EnterNodeViewSpecification(node, ctx);
 		}
 
 		[DelegateRequest(1, 180, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeViewCopyGrants(SfViewCopyGrants node, TContext ctx)
 		{
-			ExitNodeViewSpecification((SqlViewSpecification)node, ctx);
+			ExitNodeViewSpecification(node, ctx);
 		}
 
 		#endregion DelegateProviderImplementation/SnowFlake.Sql.Ast.SfViewCopyGrants
@@ -505,7 +505,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[DelegateRequest(1, 182, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitCreateTask(SfCreateTask node, TContext ctx)
 		{
-			this.VisitStat((SqlStat)node, ctx);
+			this.VisitStat(node, ctx);
 		}
 
 		/// <summary>
@@ -515,25 +515,25 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[DelegateRequest(1, 182, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCreateTask(SfCreateTask node, TContext ctx)
 		{
-			this.BeforeChildrenStat((SqlStat)node, ctx);
+			this.BeforeChildrenStat(node, ctx);
 		}
 
 		[DelegateRequest(1, 182, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCreateTask(SfCreateTask node, TContext ctx)
 		{
-			this.AfterChildrenStat((SqlStat)node, ctx);
+			this.AfterChildrenStat(node, ctx);
 		}
 
 		[DelegateRequest(1, 182, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCreateTask(SfCreateTask node, TContext ctx)
 		{
-			this.EnterNodeStat((SqlStat)node, ctx);
+			this.EnterNodeStat(node, ctx);
 		}
 
 		[DelegateRequest(1, 182, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCreateTask(SfCreateTask node, TContext ctx)
 		{
-			this.ExitNodeStat((SqlStat)node, ctx);
+			this.ExitNodeStat(node, ctx);
 		}
 
 		#endregion DelegateProviderImplementation/SnowFlake.Sql.Ast.SfCreateTask
@@ -545,31 +545,31 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[DelegateRequest(1, 183, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitCopyInto(SfCopyInto node, TContext ctx)
 		{
-			this.VisitStat((SqlStat)node, ctx);
+			this.VisitStat(node, ctx);
 		}
 
 		[DelegateRequest(1, 183, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCopyInto(SfCopyInto node, TContext ctx)
 		{
-			this.BeforeChildrenStat((SqlStat)node, ctx);
+			this.BeforeChildrenStat(node, ctx);
 		}
 
 		[DelegateRequest(1, 183, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCopyInto(SfCopyInto node, TContext ctx)
 		{
-			this.AfterChildrenStat((SqlStat)node, ctx);
+			this.AfterChildrenStat(node, ctx);
 		}
 
 		[DelegateRequest(1, 183, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCopyInto(SfCopyInto node, TContext ctx)
 		{
-			this.EnterNodeStat((SqlStat)node, ctx);
+			this.EnterNodeStat(node, ctx);
 		}
 
 		[DelegateRequest(1, 183, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCopyInto(SfCopyInto node, TContext ctx)
 		{
-			this.ExitNodeStat((SqlStat)node, ctx);
+			this.ExitNodeStat(node, ctx);
 		}
 
 		#endregion DelegateProviderImplementation/SnowFlake.Sql.Ast.SfCopyInto

@@ -98,23 +98,23 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest (1, 3, Zenletia.Common.Visitor.VisitorRequest.Visit )]
     protected virtual void VisitAlterDynamicTableRefresh(SfAlterDynamicTableRefresh node, TContext ctx)
-        => VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        => VisitDataDefinitionLanguage(node, ctx);
 
     [DelegateRequest (1, 3, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren )]
     protected virtual void BeforeChildrenAlterDynamicTableRefresh(SfAlterDynamicTableRefresh node, TContext ctx)
-        => BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        => BeforeChildrenDataDefinitionLanguage(node, ctx);
 
     [DelegateRequest (1, 3, Zenletia.Common.Visitor.VisitorRequest.AfterChildren )]
     protected virtual void AfterChildrenAlterDynamicTableRefresh(SfAlterDynamicTableRefresh node, TContext ctx)
-        => AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        => AfterChildrenDataDefinitionLanguage(node, ctx);
 
     [DelegateRequest (1, 3, Zenletia.Common.Visitor.VisitorRequest.EnterNode )]
     protected virtual void EnterNodeAlterDynamicTableRefresh(SfAlterDynamicTableRefresh node, TContext ctx)
-        => EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        => EnterNodeDataDefinitionLanguage(node, ctx);
 
     [DelegateRequest (1, 3, Zenletia.Common.Visitor.VisitorRequest.ExitNode )]
     protected virtual void ExitNodeAlterDynamicTableRefresh(SfAlterDynamicTableRefresh node, TContext ctx)
-        => ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        => ExitNodeDataDefinitionLanguage(node, ctx);
 
     [DelegateRequest (1, 4, Zenletia.Common.Visitor.VisitorRequest.Visit )]
     protected virtual void VisitAlterSchema(SfAlterSchema node, TContext ctx)
@@ -307,23 +307,23 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest (1, 320, Zenletia.Common.Visitor.VisitorRequest.Visit )]
     protected virtual void VisitDollarQuotedString(SfDollarQuotedString node, TContext ctx)
-        => VisitAtom((SqlAtom)node, ctx);
+        => VisitAtom(node, ctx);
 
     [DelegateRequest (1, 320, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren )]
     protected virtual void BeforeChildrenDollarQuotedString(SfDollarQuotedString node, TContext ctx)
-        => BeforeChildrenAtom((SqlAtom)node, ctx);
+        => BeforeChildrenAtom(node, ctx);
 
     [DelegateRequest (1, 320, Zenletia.Common.Visitor.VisitorRequest.AfterChildren )]
     protected virtual void AfterChildrenDollarQuotedString(SfDollarQuotedString node, TContext ctx)
-        => AfterChildrenAtom((SqlAtom)node, ctx);
+        => AfterChildrenAtom(node, ctx);
 
     [DelegateRequest (1, 320, Zenletia.Common.Visitor.VisitorRequest.EnterNode )]
     protected virtual void EnterNodeDollarQuotedString(SfDollarQuotedString node, TContext ctx)
-        => EnterNodeAtom((SqlAtom)node, ctx);
+        => EnterNodeAtom(node, ctx);
 
     [DelegateRequest (1, 320, Zenletia.Common.Visitor.VisitorRequest.ExitNode )]
     protected virtual void ExitNodeDollarQuotedString(SfDollarQuotedString node, TContext ctx)
-        => ExitNodeAtom((SqlAtom)node, ctx);
+        => ExitNodeAtom(node, ctx);
 
     [DelegateRequest (1, 321, Zenletia.Common.Visitor.VisitorRequest.Visit )]
     protected virtual void VisitFileTypeKeyword(SfFileTypeKeyword node, TContext ctx)
@@ -371,23 +371,23 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest (1, 323, Zenletia.Common.Visitor.VisitorRequest.Visit )]
     protected virtual void VisitKeyword(SfKeyword node, TContext ctx)
-        => VisitAtom((SqlAtom)node, ctx);
+        => VisitAtom(node, ctx);
 
     [DelegateRequest (1, 323, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren )]
     protected virtual void BeforeChildrenKeyword(SfKeyword node, TContext ctx)
-        => BeforeChildrenAtom((SqlAtom)node, ctx);
+        => BeforeChildrenAtom(node, ctx);
 
     [DelegateRequest (1, 323, Zenletia.Common.Visitor.VisitorRequest.AfterChildren )]
     protected virtual void AfterChildrenKeyword(SfKeyword node, TContext ctx)
-        => AfterChildrenAtom((SqlAtom)node, ctx);
+        => AfterChildrenAtom(node, ctx);
 
     [DelegateRequest (1, 323, Zenletia.Common.Visitor.VisitorRequest.EnterNode )]
     protected virtual void EnterNodeKeyword(SfKeyword node, TContext ctx)
-        => EnterNodeAtom((SqlAtom)node, ctx);
+        => EnterNodeAtom(node, ctx);
 
     [DelegateRequest (1, 323, Zenletia.Common.Visitor.VisitorRequest.ExitNode )]
     protected virtual void ExitNodeKeyword(SfKeyword node, TContext ctx)
-        => ExitNodeAtom((SqlAtom)node, ctx);
+        => ExitNodeAtom(node, ctx);
 
     /// <summary>
     /// The node name is spelled as the type declares it, and the hook names follow that spelling so

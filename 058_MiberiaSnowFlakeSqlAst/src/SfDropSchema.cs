@@ -47,7 +47,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             string paramName =
                         drop == null ? nameof(Drop) :
                         schema == null ? nameof(Schema) :
-                        schemaName == null ? nameof(SchemaName) : (string)null;
+                        schemaName == null ? nameof(SchemaName) : null;
 
             if (paramName != null)
             {

@@ -321,7 +321,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 		// option. A null flag uses dcmSelectListPointerDefaultValue, so callers that pass nothing
 		// get whatever that field holds.
 		Option<SqlPunctuator> pointer_ = (pointer ?? dcmSelectListPointerDefaultValue) ? global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Pointer, comments) : Option<SqlPunctuator>.Empty;
-		var dcmSelectList = CreateDcmSelectList(pointer: pointer_, items: items ?? (Sequence<SqlExpr, SqlComma>)Sequence<SqlExpr, SqlComma>.Empty);
+		var dcmSelectList = CreateDcmSelectList(pointer: pointer_, items: items ?? Sequence<SqlExpr, SqlComma>.Empty);
 		return dcmSelectList;
 	}
 
@@ -359,7 +359,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
 		// Null items become an empty comma-separated sequence. The parentheses are still emitted,
 		// so an empty list prints as "( )".
-		var dcmSemanticDimensions = CreateDcmSemanticDimensions(dimensions: dimensions, lpar: lpar, items: items ?? (Sequence<SfDcmSemanticDimension, SqlComma>)Sequence<SfDcmSemanticDimension, SqlComma>.Empty, rpar: rpar);
+		var dcmSemanticDimensions = CreateDcmSemanticDimensions(dimensions: dimensions, lpar: lpar, items: items ?? Sequence<SfDcmSemanticDimension, SqlComma>.Empty, rpar: rpar);
 		return dcmSemanticDimensions;
 	}
 
@@ -393,7 +393,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
 		// Null items become an empty sequence, and the parentheses are emitted even when there are
 		// no metrics.
-		var dcmSemanticMetrics = CreateDcmSemanticMetrics(metrics: metrics, lpar: lpar, items: items ?? (Sequence<SfDcmSemanticMetric, SqlComma>)Sequence<SfDcmSemanticMetric, SqlComma>.Empty, rpar: rpar);
+		var dcmSemanticMetrics = CreateDcmSemanticMetrics(metrics: metrics, lpar: lpar, items: items ?? Sequence<SfDcmSemanticMetric, SqlComma>.Empty, rpar: rpar);
 		return dcmSemanticMetrics;
 	}
 

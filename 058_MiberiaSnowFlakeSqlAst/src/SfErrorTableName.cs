@@ -99,7 +99,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                    : lpar == null ? "Lpar"
                    : name == null ? "Name"
                    : rpar == null ? "Rpar"
-                    : (string)null;
+                    : null;
 
             if (n != null)
                 throw new System.ArgumentNullException(n, null+"SfErrorTableName must not contain null members.");

@@ -98,7 +98,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                    : comma == null ? "Comma"
                    : message == null ? "Message"
                    : rpar == null ? "Rpar"
-                    : (string)null;
+                    : null;
 
             if (n != null)
                 throw new System.ArgumentNullException(n, null+"SfExceptionData must not contain null members.");

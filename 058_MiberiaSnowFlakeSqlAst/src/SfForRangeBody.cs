@@ -326,7 +326,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// Identifies this node type in serialized streams, so changing it leaves previously
         /// written data unreadable as this type.
         /// </summary>
-        private const long uniqueKey = unchecked((long)639276724023033070L);
+        private const long uniqueKey = unchecked(639276724023033070L);
 
         [ExcludeFromCodeCoverage]
         private class NodeFactory : Factory<SfForRangeBody, SfForRangeBody.Builder>

@@ -12,7 +12,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		public const string NodeName = "ForWithDeclarationStat";
 
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		internal SfForWithDeclarationStat(Miberia.AnsiSql.AST.ISqlStatement declaration, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlStat> openCursor, Miberia.AnsiSql.AST.SqlForStatement forStatement) : this(MemberValidation(declaration, forStatement) ? declaration : default, (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlStat>) openCursor, (Miberia.AnsiSql.AST.SqlForStatement) forStatement, 0)
+		internal SfForWithDeclarationStat(Miberia.AnsiSql.AST.ISqlStatement declaration, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlStat> openCursor, Miberia.AnsiSql.AST.SqlForStatement forStatement) : this(MemberValidation(declaration, forStatement) ? declaration : default, openCursor, forStatement, 0)
 		{
 		}
 
@@ -47,7 +47,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		public readonly Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlStat> OpenCursor;
 		public readonly Miberia.AnsiSql.AST.SqlForStatement ForStatement;
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		internal SfForWithDeclarationStat(Miberia.AnsiSql.AST.ISqlStatement declaration, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlStat> openCursor, Miberia.AnsiSql.AST.SqlForStatement forStatement, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(declaration, forStatement) ? declaration : default, (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlStat>) openCursor, (Miberia.AnsiSql.AST.SqlForStatement) forStatement)
+		internal SfForWithDeclarationStat(Miberia.AnsiSql.AST.ISqlStatement declaration, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlStat> openCursor, Miberia.AnsiSql.AST.SqlForStatement forStatement, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(declaration, forStatement) ? declaration : default, openCursor, forStatement)
 		{
 		}
 

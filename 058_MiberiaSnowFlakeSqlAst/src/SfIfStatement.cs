@@ -448,7 +448,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                     // Without an origin the node is built from scratch with the dialect's default
                     // tokens; a null required member surfaces as ArgumentNullException and is
                     // turned into a missing-member error.
-                    return (SfIfStatement)SfEmit.Instance.IfStatement(conditionalExpression.GetValue(), statementsBuilder?.Build() ?? statements, elseIfBuilder?.Build() ?? elseIf,
+                    return SfEmit.Instance.IfStatement(conditionalExpression.GetValue(), statementsBuilder?.Build() ?? statements, elseIfBuilder?.Build() ?? elseIf,
                         @else.Builder?.Build() ?? @else.Value, Comments);
                 }
                 catch (ArgumentNullException x)

@@ -30,9 +30,9 @@ namespace Miberia.SnowFlake.Sql.Ast
 			// checked for null. The first null one found names the exception, and References is
 			// checked before TableName.
 			var name =
-				(object) references == null ? nameof(References) :
-				(object) tableName == null ? nameof(TableName) :
-				(string) null;
+                 references == null ? nameof(References) :
+                 tableName == null ? nameof(TableName) :
+                 null;
 			if (name != null)
 				throw new global::System.ArgumentNullException(name, "SfInlineViewReferencesConstraint must not contain null members.");
 			return true;
@@ -602,7 +602,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 					// set (null bool? or unset value) falls back to the origin's own token or
 					// child. A member set to false is the only way to drop an existing parenthesis
 					// or CONSTRAINT keyword.
-					return this.Origin.Copy(this.constraint, (Miberia.AnsiSql.AST.SqlName)(this.constraintName.Builder)?.Build() ?? this.constraintName.Value, this.tableName.GetValue(), this.lpar, (Miberia.AnsiSql.AST.SqlName)(this.columnName.Builder)?.Build() ?? this.columnName.Value, this.rpar, (Miberia.SnowFlake.Sql.Ast.SfViewConstraintProperties)(this.properties.Builder)?.Build() ?? this.properties.Value, CopyTrackerToken);
+					return this.Origin.Copy(this.constraint, ((this.constraintName.Builder)?.Build()) ?? this.constraintName.Value, this.tableName.GetValue(), this.lpar, ((this.columnName.Builder)?.Build()) ?? this.columnName.Value, this.rpar, ((this.properties.Builder)?.Build()) ?? this.properties.Value, CopyTrackerToken);
 				}
 				else
 				{
@@ -612,7 +612,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 						// from the emitter. It is rethrown as a missing-member error so the caller
 						// learns which builder member was left unset. The argument order here
 						// differs from the node's slot order, with tableName first.
-						return SfEmit.Instance.InlineViewReferencesConstraint(this.tableName.GetValue(), this.constraint, (Miberia.AnsiSql.AST.SqlName)(this.constraintName.Builder)?.Build() ?? this.constraintName.Value, this.lpar, (Miberia.AnsiSql.AST.SqlName)(this.columnName.Builder)?.Build() ?? this.columnName.Value, this.rpar, (Miberia.SnowFlake.Sql.Ast.SfViewConstraintProperties)(this.properties.Builder)?.Build() ?? this.properties.Value, Comments);
+						return SfEmit.Instance.InlineViewReferencesConstraint(this.tableName.GetValue(), this.constraint, ((this.constraintName.Builder)?.Build()) ?? this.constraintName.Value, this.lpar, ((this.columnName.Builder)?.Build()) ?? this.columnName.Value, this.rpar, ((this.properties.Builder)?.Build()) ?? this.properties.Value, Comments);
 					}
 					catch ( global::System.ArgumentNullException innerException)
 					{

@@ -36,18 +36,18 @@ namespace Miberia.SnowFlake.Sql.Ast {
     /// checked.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    internal SfLtrim(SfKeyword ltrim, Miberia.AnsiSql.AST.SqlPunctuator lpar, Miberia.AnsiSql.AST.SqlExpr source, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlLiteralExpr> character, Miberia.AnsiSql.AST.SqlPunctuator rpar) : this(MemberValidation(ltrim, lpar, source, rpar) ? ltrim : (SfKeyword)null, lpar, source, comma, character, rpar, 0) {}
+    internal SfLtrim(SfKeyword ltrim, Miberia.AnsiSql.AST.SqlPunctuator lpar, Miberia.AnsiSql.AST.SqlExpr source, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlLiteralExpr> character, Miberia.AnsiSql.AST.SqlPunctuator rpar) : this(MemberValidation(ltrim, lpar, source, rpar) ? ltrim : null, lpar, source, comma, character, rpar, 0) {}
 
     [ExcludeFromCodeCoverage]
     private static bool MemberValidation(SfKeyword ltrim, Miberia.AnsiSql.AST.SqlPunctuator lpar, Miberia.AnsiSql.AST.SqlExpr source, Miberia.AnsiSql.AST.SqlPunctuator rpar) {
       // For the keyword, the reported parameter name is NodeName, "Ltrim", and not a field name.
-      if ((object)ltrim == null)
+      if (ltrim == null)
         throw new ArgumentNullException(NodeName, "SfLtrim must not contain null members.");
-      if ((object)lpar == null)
+      if (lpar == null)
         throw new ArgumentNullException("Lpar", "SfLtrim must not contain null members.");
-      if ((object)source == null)
+      if (source == null)
         throw new ArgumentNullException("Source", "SfLtrim must not contain null members.");
-      if ((object)rpar == null)
+      if (rpar == null)
         throw new ArgumentNullException("Rpar", "SfLtrim must not contain null members.");
       return true;
     }
@@ -64,7 +64,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
     }
 
     [ExcludeFromCodeCoverage]
-    internal SfLtrim(SfKeyword ltrim, Miberia.AnsiSql.AST.SqlPunctuator lpar, Miberia.AnsiSql.AST.SqlExpr source, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlLiteralExpr> character, Miberia.AnsiSql.AST.SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(ltrim, lpar, source, rpar) ? ltrim : (SfKeyword)null, lpar, source, comma, character, rpar) {}
+    internal SfLtrim(SfKeyword ltrim, Miberia.AnsiSql.AST.SqlPunctuator lpar, Miberia.AnsiSql.AST.SqlExpr source, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlLiteralExpr> character, Miberia.AnsiSql.AST.SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(ltrim, lpar, source, rpar) ? ltrim : null, lpar, source, comma, character, rpar) {}
 
     [ExcludeFromCodeCoverage]
     protected SfLtrim(ref LocationInfo locationInfo, SfKeyword ltrim, Miberia.AnsiSql.AST.SqlPunctuator lpar, Miberia.AnsiSql.AST.SqlExpr source, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlLiteralExpr> character, Miberia.AnsiSql.AST.SqlPunctuator rpar) : base(ref locationInfo, false) {
@@ -167,7 +167,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
       // parentheses are always reused from this node.
       var node = SfEmit.Instance.CreateLtrim(Ltrim, Lpar, source ?? Source, comma.HasValue ? (comma.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>)(Miberia.AnsiSql.AST.SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>)Zenletia.Common.AST.Option.Empty) : Comma, character ?? Character, Rpar);
       // The copy is registered with the tracker so that it can be linked back to this node.
-      TrackCopy((Compound)node, trackerTokenSource);
+      TrackCopy(node, trackerTokenSource);
       return node;
     }
 
@@ -227,7 +227,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
         // The comma flag is set only when the origin had a comma. Otherwise it stays null, which
         // Copy treats as keeping the existing comma.
         if (origin.Comma.HasValue) {
-          comma = (bool?)origin.Comma.HasValue;
+          comma = origin.Comma.HasValue;
         }
 
         if (origin.Character.HasValue) {

@@ -127,24 +127,24 @@ public class SfNullInput
 
     public override Builder CreateBuilder(SfNullInput node)
     {
-      return new Builder((SfNullInput)node);
+      return new Builder(node);
     }
   }
 
   [ExcludeFromCodeCoverage]
   public SfNullInput Copy(ICopyTrackerTokenSource? trackerTokenSource = null)
   {
-    var result = SfEmit.Instance.CreateNullInput((SqlKeyword)Null, (SqlKeyword)Input);
+    var result = SfEmit.Instance.CreateNullInput(Null, Input);
     // Copy tracking is recorded on the original so a tracker token can link the new node back to
     // it.
-    base.TrackCopy((Compound)result, trackerTokenSource);
+    base.TrackCopy(result, trackerTokenSource);
     return result;
   }
 
   [ExcludeFromCodeCoverage]
   protected override Compound Replace(ReplacerContext ctx)
   {
-    return SfEmit.Instance.CreateNullInput(ctx.Apply((SqlKeyword)Null), ctx.Apply((SqlKeyword)Input));
+    return SfEmit.Instance.CreateNullInput(ctx.Apply(Null), ctx.Apply(Input));
   }
 
   [ExcludeFromCodeCoverage]

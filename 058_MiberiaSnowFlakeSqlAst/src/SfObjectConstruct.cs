@@ -246,10 +246,10 @@ namespace Miberia.SnowFlake.Sql.Ast
             ISqlJsonObjectContent jsonObjectContent = null, 
             ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var __node = (SfObjectConstruct)SfEmit.Instance.CreateObjectConstruct(
-                name != null ? name: this.Name, 
-                this.Lpar, 
-                jsonObjectContent ?? this.JsonObjectContent, 
+            var __node = SfEmit.Instance.CreateObjectConstruct(
+                name != null ? name : this.Name,
+                this.Lpar,
+                jsonObjectContent ?? this.JsonObjectContent,
                 this.Rpar);
 
             // Links the copy to this node through the tracker source, if one is given.
@@ -265,10 +265,10 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return (Compound)SfEmit.Instance.CreateObjectConstruct(
-                ctx.Apply(this.Name), 
-                ctx.Apply(this.Lpar), 
-                ctx.Apply(this.JsonObjectContent), 
+            return SfEmit.Instance.CreateObjectConstruct(
+                ctx.Apply(this.Name),
+                ctx.Apply(this.Lpar),
+                ctx.Apply(this.JsonObjectContent),
                 ctx.Apply(this.Rpar));
         }
 
@@ -421,7 +421,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             public MemberProxy<ISqlJsonObjectContent> GetJsonObjectContentSlot()
             {
-                return BaseBuilder.CreateMemberProxy(this, (BaseBuilder.MemberAccessor<ISqlJsonObjectContent, Builder>)((Builder builder) => ref builder.jsonObjectContent));
+                return BaseBuilder.CreateMemberProxy(this, (Builder builder) => ref builder.jsonObjectContent);
             }
 
             /// <summary>

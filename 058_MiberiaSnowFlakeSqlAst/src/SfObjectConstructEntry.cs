@@ -202,9 +202,9 @@ namespace Miberia.SnowFlake.Sql.Ast
             SqlExpr value = null, 
             ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var __node = (SfObjectConstructEntry)SfEmit.Instance.CreateObjectConstructEntry(
-                key ?? this.Key, 
-                this.Comma, 
+            var __node = SfEmit.Instance.CreateObjectConstructEntry(
+                key ?? this.Key,
+                this.Comma,
                 value ?? this.Value);
 
             TrackCopy(__node, trackerTokenSource);
@@ -219,9 +219,9 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return (Compound)SfEmit.Instance.CreateObjectConstructEntry(
-                ctx.Apply(this.Key), 
-                ctx.Apply(this.Comma), 
+            return SfEmit.Instance.CreateObjectConstructEntry(
+                ctx.Apply(this.Key),
+                ctx.Apply(this.Comma),
                 ctx.Apply(this.Value));
         }
 
@@ -338,7 +338,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             public MemberProxy<SqlExpr> GetKeySlot()
             {
-                return BaseBuilder.CreateMemberProxy(this, (BaseBuilder.MemberAccessor<SqlExpr, Builder>)((Builder builder) => ref builder.key));
+                return BaseBuilder.CreateMemberProxy(this, (Builder builder) => ref builder.key);
             }
 
             public SqlExpr Value
@@ -367,7 +367,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             public MemberProxy<SqlExpr> GetValueSlot()
             {
-                return BaseBuilder.CreateMemberProxy(this, (BaseBuilder.MemberAccessor<SqlExpr, Builder>)((Builder builder) => ref builder.value));
+                return BaseBuilder.CreateMemberProxy(this, (Builder builder) => ref builder.value);
             }
 
             /// <summary>

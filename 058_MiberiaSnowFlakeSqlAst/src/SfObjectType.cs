@@ -230,13 +230,13 @@ namespace Miberia.SnowFlake.Sql.Ast {
                 SfObjectType node,
                 SerializerContext ctx) {
                 // The write order (keyword, then Fields) must mirror CreateObject.
-                ctx.Write((SqlKeyword)node.Object);
+                ctx.Write(node.Object);
                 node.Fields.Serialize(ctx);
             }
 
             protected override SfObjectType CreateObject(SerializerContext ctx) {
                 return new SfObjectType(
-                    (SqlKeyword)(object) ctx.Read(),
+                    (SqlKeyword)ctx.Read(),
                     Option<SqlParameterList>.Read(ctx),
                     0);
             }

@@ -54,7 +54,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         var n = other as SfOperator;
         // Two operators are structurally equal when their kinds match; text and position are not
         // compared.
-        return (object) n != null && n.kind == this.kind;
+        return n != null && n.kind == this.kind;
       }
       [Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))] private class Serializer : Atom.Serializer<SfOperator>
       {

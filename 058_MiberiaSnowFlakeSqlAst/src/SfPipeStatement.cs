@@ -34,9 +34,9 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Members are checked in declaration order, so with several nulls the exception names
             // only the first of Source, Pipe and Consumer.
-            string missingMember = ((object)source == null ? "Source" :
-                                    ((object)pipe == null ? "Pipe" :
-                                    ((object)consumer == null ? "Consumer" :
+            string missingMember = (source == null ? "Source" :
+                                    (pipe == null ? "Pipe" :
+                                    (consumer == null ? "Consumer" :
                                      null)));
             
             if ((missingMember != null)) {

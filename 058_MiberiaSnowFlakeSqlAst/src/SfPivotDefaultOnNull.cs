@@ -60,7 +60,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                         ? nameof(Value)
                         : rpar is null
                         ? nameof(Rpar)
-                        : (string)null;
+                        : null;
                     // A successful check returns true only so the validation can sit inside a
                     // constructor-chaining expression. A failure throws before any member is
                     // assigned.

@@ -43,7 +43,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                     string nullName =
                         columnNameLiteral is null
                         ? nameof(ColumnNameLiteral)
-                        : (string)null;
+                        : null;
                     if (nullName != null)
                     {
                         throw new ArgumentNullException(nullName, "SfPivotInItem must not contain null members.");

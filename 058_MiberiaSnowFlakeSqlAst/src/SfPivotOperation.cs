@@ -38,8 +38,8 @@ namespace Miberia.SnowFlake.Sql.Ast
 				(  lpar == null ? "Lpar" : 
 				(  aggregateFunctionList == null ? "AggregateFunctionList" : 
 				(  @for == null ? "For" : 
-				(  rpar == null ? "Rpar" : 
-				   (string)null))))); 
+				(  rpar == null ? "Rpar" :
+                   null))))); 
 			
 			if (name != null) 
 				throw new ArgumentNullException(name, "SfPivotOperation must not contain null members.");

@@ -45,7 +45,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         var n = other as SfProcedureBodyString;
         // Equality compares the full text with ordinal string comparison, including delimiters and
         // newlines.
-        return (object)n != null && n.Text == Text;
+        return n != null && n.Text == Text;
       }
 
       #region Ast members

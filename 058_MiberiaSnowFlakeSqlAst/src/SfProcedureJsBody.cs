@@ -37,10 +37,10 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Only the first null among Aas, OpeningDoubleDollarSign, ProcedureBody and
             // ClosingDoubleDollarSign is reported.
-            string missingMember = ((object)aas == null ? "Aas" :
-                                    ((object)openingDoubleDollarSign == null ? "OpeningDoubleDollarSign" :
-                                    ((object)procedureBody == null ? "ProcedureBody" :
-                                    ((object)closingDoubleDollarSign == null ? "ClosingDoubleDollarSign" :
+            string missingMember = (aas == null ? "Aas" :
+                                    (openingDoubleDollarSign == null ? "OpeningDoubleDollarSign" :
+                                    (procedureBody == null ? "ProcedureBody" :
+                                    (closingDoubleDollarSign == null ? "ClosingDoubleDollarSign" :
                                      null))));
             
             if ((missingMember != null)) {

@@ -226,7 +226,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             bool? @scoped = null,
             ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = (SfProcedureScopedType)SfEmit.Instance.CreateProcedureScopedType(
+            var result = SfEmit.Instance.CreateProcedureScopedType(
                 procedure.HasValue
                     ? (procedure.Value
                         ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Procedure

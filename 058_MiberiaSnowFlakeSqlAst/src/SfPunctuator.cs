@@ -47,7 +47,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         var n = other as SfPunctuator;
         // Punctuators compare by kind only, so BlockDelimiter and DollarDollar are unequal even
         // though both print "$$".
-        return (object) n != null && n.kind == this.kind;
+        return n != null && n.kind == this.kind;
       }
       [Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))] protected class Serializer : Atom.Serializer<SfPunctuator>
       {

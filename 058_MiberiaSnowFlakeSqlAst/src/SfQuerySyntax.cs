@@ -355,7 +355,7 @@ namespace Miberia.SnowFlake.Sql.Ast
       /// </summary>
       protected override void WriteChildren(SfQuerySyntax node, SerializerContext ctx)
       {
-        ctx.Write((ISqlQuery)node.Query);
+        ctx.Write(node.Query);
         node.Qualify.Serialize(ctx);
         node.OrderBy.Serialize(ctx);
         node.ResultOffset.Serialize(ctx);

@@ -33,7 +33,7 @@ public class SfRaise : AnsiSqlAst.SqlStat, ISfAst {
 		// The null check applies to the keyword alone, so an empty Name option never fails
 		// validation, and the exception carries NodeName as its parameter name.
 		var message = raise == null ? NodeName
-		: (string)null;
+		: null;
 		if ( message != null ) {
 			throw new System.ArgumentNullException( message, "SfRaise must not contain null members." );
 		}

@@ -127,7 +127,7 @@ public class SfRestrictedCaller
 
     public override Builder CreateBuilder(SfRestrictedCaller node)
     {
-      return new Builder((SfRestrictedCaller)node);
+      return new Builder(node);
     }
   }
 
@@ -141,16 +141,16 @@ public class SfRestrictedCaller
   [ExcludeFromCodeCoverage]
   public SfRestrictedCaller Copy(ICopyTrackerTokenSource? trackerTokenSource = null)
   {
-    var result = SfEmit.Instance.CreateRestrictedCaller((SfKeyword)Keyword, (SfKeyword)Restricted);
+    var result = SfEmit.Instance.CreateRestrictedCaller(Keyword, Restricted);
     // Records the copy against this node through the given tracker token source.
-    base.TrackCopy((Compound)result, trackerTokenSource);
+    base.TrackCopy(result, trackerTokenSource);
     return result;
   }
 
   [ExcludeFromCodeCoverage]
   protected override Compound Replace(ReplacerContext ctx)
   {
-    return SfEmit.Instance.CreateRestrictedCaller(ctx.Apply((SfKeyword)Keyword), ctx.Apply((SfKeyword)Restricted));
+    return SfEmit.Instance.CreateRestrictedCaller(ctx.Apply(Keyword), ctx.Apply(Restricted));
   }
 
   [ExcludeFromCodeCoverage]

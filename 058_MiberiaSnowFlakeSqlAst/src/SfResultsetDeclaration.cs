@@ -41,7 +41,7 @@ public class SfResultsetDeclaration : AnsiSqlAst.SqlCompound, AnsiSqlAst.ISqlDec
 		// parameter name of the exception.
 		var message = name == null ? "Name"
 		: resultset == null ? "Resultset"
-		: (string)null;
+		: null;
 		if ( message != null ) {
 			throw new System.ArgumentNullException( message, "SfResultsetDeclaration must not contain null members." );
 		}

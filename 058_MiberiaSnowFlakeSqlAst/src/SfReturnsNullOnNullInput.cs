@@ -141,7 +141,7 @@ public class SfReturnsNullOnNullInput
 
     public override Builder CreateBuilder(SfReturnsNullOnNullInput node)
     {
-      return new Builder((SfReturnsNullOnNullInput)node);
+      return new Builder(node);
     }
   }
 
@@ -150,15 +150,15 @@ public class SfReturnsNullOnNullInput
   {
     // A null nullInput argument keeps the current NullInput, so a copy can swap just that child
     // while the keywords are reused.
-    var result = SfEmit.Instance.CreateReturnsNullOnNullInput((SqlKeyword)Returns, (SqlKeyword)Null, (SqlKeyword)On, (SfNullInput)(nullInput ?? NullInput));
-    base.TrackCopy((Compound)result, trackerTokenSource);
+    var result = SfEmit.Instance.CreateReturnsNullOnNullInput(Returns, Null, On, nullInput ?? NullInput);
+    base.TrackCopy(result, trackerTokenSource);
     return result;
   }
 
   [ExcludeFromCodeCoverage]
   protected override Compound Replace(ReplacerContext ctx)
   {
-    return SfEmit.Instance.CreateReturnsNullOnNullInput(ctx.Apply((SqlKeyword)Returns), ctx.Apply((SqlKeyword)Null), ctx.Apply((SqlKeyword)On), ctx.Apply((SfNullInput)NullInput));
+    return SfEmit.Instance.CreateReturnsNullOnNullInput(ctx.Apply(Returns), ctx.Apply(Null), ctx.Apply(On), ctx.Apply(NullInput));
   }
 
   [ExcludeFromCodeCoverage]
@@ -236,14 +236,14 @@ public class SfReturnsNullOnNullInput
       {
         // A pending child builder wins over the stored value; if neither yields a node, Copy falls
         // back to the origin's NullInput.
-        return Origin.Copy((SfNullInput?)(this.nullInput.Builder?.Build()) ?? this.nullInput.Value, base.CopyTrackerToken);
+        return Origin.Copy((this.nullInput.Builder?.Build()) ?? this.nullInput.Value, base.CopyTrackerToken);
       }
 
       try
       {
         return SfEmit.Instance.ReturnsNullOnNullInput
         (
-          (SfNullInput?)(this.nullInput.Builder?.Build()) ?? this.nullInput.Value,
+          (this.nullInput.Builder?.Build()) ?? this.nullInput.Value,
           base.Comments
         );
       }

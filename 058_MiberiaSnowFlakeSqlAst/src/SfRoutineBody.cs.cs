@@ -193,7 +193,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// Serialization key for this node type; streams already written depend on it, so it must
 		/// stay the same and unique among serializers.
 		/// </summary>
-		const long uniqueKey = (long)639276724022735502L;
+		const long uniqueKey = 639276724022735502L;
 
 		[ExcludeFromCodeCoverage]
 		[Export(typeof(ISerializerDelegate))]
@@ -277,7 +277,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 			{
 				if (Origin != null)
 				{					
-					var result = ((SfRoutineBody)Origin);
+					var result = Origin;
 					// The built choice is written back to routineBody so that later reads of
 					// RoutineBody see it.
 					return result.Copy(routineBodyBuilder != null? 

@@ -379,8 +379,8 @@ public class SfRtrim : SqlStringValueFunctionExpr
         // A null source keeps the current one. For comma, true adds the standard comma punctuator,
         // false removes it, and null keeps the existing one; a character argument, even an empty
         // Option, replaces Character.
-        var result =  SfEmit.Instance.CreateRtrim(Rtrim, Lpar, source ?? (SqlExpr)Source, comma.HasValue ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Comma : (Option<SqlPunctuator>)Option.Empty) : Comma, character.HasValue ? character.Value : Character, Rpar);
-        ((Compound)this).TrackCopy(result, trackerTokenSource);
+        var result =  SfEmit.Instance.CreateRtrim(Rtrim, Lpar, source ?? Source, comma.HasValue ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Comma : (Option<SqlPunctuator>)Option.Empty) : Comma, character.HasValue ? character.Value : Character, Rpar);
+        this.TrackCopy(result, trackerTokenSource);
         return result;
     }
 
@@ -389,7 +389,7 @@ public class SfRtrim : SqlStringValueFunctionExpr
     {
         // Every child, including optional ones, passes through the replacer context, so
         // replacements apply uniformly before the node is rebuilt.
-        return SfEmit.Instance.CreateRtrim(ctx.Apply((SfKeyword)Rtrim), ctx.Apply((SqlPunctuator)Lpar), ctx.Apply((SqlExpr)Source), ctx.Apply((Option<SqlPunctuator>)Comma), ctx.Apply((Option<SqlLiteralExpr>)Character), ctx.Apply((SqlPunctuator)Rpar));
+        return SfEmit.Instance.CreateRtrim(ctx.Apply(Rtrim), ctx.Apply(Lpar), ctx.Apply(Source), ctx.Apply(Comma), ctx.Apply(Character), ctx.Apply(Rpar));
     }
     #endregion
 }

@@ -240,7 +240,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                     {
                         // Only the keyword kind is stored. Copy later rebuilds the keyword token
                         // from that kind.
-                        this.samplingMethod = (BernoulliSystemKeyword)((SqlKeyword)origin.SamplingMethod.Value).Kind;
+                        this.samplingMethod = (BernoulliSystemKeyword)origin.SamplingMethod.Value.Kind;
                     }
                     if (origin.With.HasValue)
                     {

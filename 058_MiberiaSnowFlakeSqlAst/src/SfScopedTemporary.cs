@@ -170,7 +170,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// <summary>
 		/// Serialization key for this node type; it must stay the same and unique.
 		/// </summary>
-		const long uniqueKey = (long)639276724022736615L;
+		const long uniqueKey = 639276724022736615L;
 
 		[ExcludeFromCodeCoverage]
 		[Export(typeof(ISerializerDelegate))]
@@ -252,7 +252,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 			{
 				if (Origin != null)
 				{					
-					var result = ((SfScopedTemporary)Origin);
+					var result = Origin;
 					// Always wraps the result in Option.New, so the Copy argument is never null
 					// and the result is built from the builder's value even when no scope was set.
 					return result.Copy(Option.New<SfScopeType>(scope.Builder?.Build() ?? scope.Value), CopyTrackerToken);

@@ -11,7 +11,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 		public SfScriptingBlock ScriptingBlock(Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlStatement> stats = default) { 
             // A null statement list becomes Empty, so the create method can safely read IsEmpty on
             // it. Calling this with no arguments gives an empty block.
-            return this.CreateScriptingBlock(stats == null ? (Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlStatement>)Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlStatement>.Empty : stats); 
+            return this.CreateScriptingBlock(stats == null ? Zenletia.Common.AST.Sequence<AnsiSql.AST.ISqlStatement>.Empty : stats); 
         } 
 		
 		/// <summary>

@@ -11,7 +11,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 		public SfSelectBody SelectBody(Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlSelectBodyStartOption> startOptions = default, Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma> columns = default, Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlSelectBodyClause> selectBodyClauses = default) { 
             // A null sequence becomes the matching Empty sequence, so the create method never gets
             // null. That step matters because the check below reads IsEmpty on each sequence.
-            return this.CreateSelectBody(startOptions == null ? (Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlSelectBodyStartOption>)Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlSelectBodyStartOption>.Empty : startOptions, columns == null ? (Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma>)Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma>.Empty : columns, selectBodyClauses == null ? (Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlSelectBodyClause>)Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlSelectBodyClause>.Empty : selectBodyClauses); 
+            return this.CreateSelectBody(startOptions == null ? Zenletia.Common.AST.Sequence<AnsiSql.AST.ISqlSelectBodyStartOption>.Empty : startOptions, columns == null ? Zenletia.Common.AST.Sequence<AnsiSql.AST.SqlExpr, AnsiSql.AST.SqlComma>.Empty : columns, selectBodyClauses == null ? Zenletia.Common.AST.Sequence<AnsiSql.AST.SqlSelectBodyClause>.Empty : selectBodyClauses); 
         } 
 		
 		/// <summary>

@@ -211,7 +211,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             bool? @scoped = null,
             ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = (SfSessionScopedType)SfEmit.Instance.CreateSessionScopedType(
+            var result = SfEmit.Instance.CreateSessionScopedType(
                 @session: Session,
                 @scoped.HasValue
                     ? (@scoped.Value

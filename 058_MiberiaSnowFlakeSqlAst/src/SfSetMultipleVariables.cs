@@ -200,7 +200,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 lpar2 == null ? "Lpar2" :
                 expressions == null ? "Expressions" :
                 rpar2 == null ? "Rpar2" :
-                (string)null;
+                null;
             if (nullparams != null)
             {
                 throw new System.ArgumentNullException(nullparams, "SfSetMultipleVariables must not contain null members.");

@@ -189,7 +189,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfStrictOption Copy(
             ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = (SfStrictOption)SfEmit.Instance.CreateStrictOption(
+            var result = SfEmit.Instance.CreateStrictOption(
                 @strict: Strict);
             TrackCopy(result, trackerTokenSource);
             return result;

@@ -53,7 +53,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // With one member the check reduces to a single null test; the member name becomes the
             // ArgumentNullException parameter name.
-            string missingMember = (asSubqueryClause is null ? nameof(AsSubqueryClause) : (string)null);
+            string missingMember = (asSubqueryClause is null ? nameof(AsSubqueryClause) : null);
             if (missingMember != null)
                 throw new ArgumentNullException(missingMember, $"{nameof(SfTableContentsSourceOption)} must not contain null members.");
             return true;

@@ -22,7 +22,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         )
         {
             string errorParam = null;
-            if ((object)temporary == null) errorParam = "Temporary";
+            if (temporary == null) errorParam = "Temporary";
             if (errorParam != null) throw new ArgumentNullException(errorParam, "SfTableScope must not contain null members.");
             return true;
         }

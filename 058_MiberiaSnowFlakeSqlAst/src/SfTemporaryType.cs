@@ -253,7 +253,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                if (origin != null)
                {
                   if (origin.LocalOrGlobal.HasValue)
-                      this.localOrGlobal = (LocalGlobalKeyword)((SqlKeyword)origin.LocalOrGlobal.Value).Kind;
+                      this.localOrGlobal = (LocalGlobalKeyword)origin.LocalOrGlobal.Value.Kind;
                   this.scopedTemporary.Value = origin.ScopedTemporary;
                }
            }

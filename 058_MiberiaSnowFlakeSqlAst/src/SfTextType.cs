@@ -28,7 +28,7 @@ namespace Miberia.SnowFlake.Sql.Ast
   override public string GetName(Miberia.AnsiSql.AST.NameFormat format) {
    // Uses the keyword's own spelling, upper-cased, so the format argument has no effect on the
    // result.
-   return ((Atom) Text).Text.ToUpper();
+   return Text.Text.ToUpper();
   }
   override public IEnumerable<string> Names {
    get {

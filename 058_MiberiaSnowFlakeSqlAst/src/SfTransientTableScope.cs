@@ -50,7 +50,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         static bool MemberValidation(SfKeyword transient)
         {
-            string missingMember = (transient is null ? nameof(Transient) : (string)null);
+            string missingMember = (transient is null ? nameof(Transient) : null);
             if (missingMember != null)
                 throw new ArgumentNullException(missingMember, $"{nameof(SfTransientTableScope)} must not contain null members.");
             return true;

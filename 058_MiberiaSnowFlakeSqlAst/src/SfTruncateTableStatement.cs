@@ -291,7 +291,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 			{
 				// Goes through the unvalidated constructor, so a stream holding a null Truncate
 				// gives a node with no exception.
-				return new SfTruncateTableStatement((SqlKeyword)(object)ctx.Read(), Option<SqlKeyword>.Read(ctx), Option<SqlIfNotExists>.Read(ctx), Sequence<SqlName, SqlComma>.Read(ctx), Sequence<ISqlTruncateTableOption>.Read(ctx), 0);
+				return new SfTruncateTableStatement((SqlKeyword)ctx.Read(), Option<SqlKeyword>.Read(ctx), Option<SqlIfNotExists>.Read(ctx), Sequence<SqlName, SqlComma>.Read(ctx), Sequence<ISqlTruncateTableOption>.Read(ctx), 0);
 			}
 		}
 

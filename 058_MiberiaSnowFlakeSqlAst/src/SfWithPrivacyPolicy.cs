@@ -345,9 +345,9 @@ namespace Miberia.SnowFlake.Sql.Ast
 			)
 			{
 				node.With.Serialize(ctx);
-				ctx.Write((SfKeyword)node.Privacy);
-				ctx.Write((SqlKeyword)node.Policy);
-				ctx.Write((SqlName)node.PolicyName);
+				ctx.Write(node.Privacy);
+				ctx.Write(node.Policy);
+				ctx.Write(node.PolicyName);
 				node.EntityKey.Serialize(ctx);
 			}
 

@@ -606,7 +606,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             {
                 // Exactly one child is written, and CreateObject reads exactly one back in the
                 // same position.
-                ctx.Write((SfCopyGrants)node.CopyGrants);
+                ctx.Write(node.CopyGrants);
             }
 
             protected override SfViewCopyGrants CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)

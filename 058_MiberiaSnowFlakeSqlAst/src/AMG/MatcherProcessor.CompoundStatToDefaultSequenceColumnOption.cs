@@ -31,7 +31,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                     // no results. For example, a block with a declare section against a pattern
                     // that leaves DeclareSection unspecified yields nothing.
                     if (c.DeclareSection.HasValue && this.DeclareSectionPropMatcher.Specified)
-                        enumerable = (IEnumerable<IMatchResult>)this.DeclareSectionPropMatcher.Matcher.MultiMatchCompound(c.DeclareSection.Value, currBs_, ctxt);
+                        enumerable = this.DeclareSectionPropMatcher.Matcher.MultiMatchCompound(c.DeclareSection.Value, currBs_, ctxt);
                     else if (c.DeclareSection.HasValue || this.DeclareSectionPropMatcher.Specified)
                     {
                         // The mismatch depends only on the node and the pattern, not on bindings,
@@ -50,7 +50,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                         // Atomic is matched as an atom, not a compound. The same presence rule as
                         // DeclareSection applies.
                         if (c.Atomic.HasValue && this.AtomicPropMatcher.Specified)
-                            enumerable1 = (IEnumerable<IMatchResult>)this.AtomicPropMatcher.Matcher.MultiMatchAtom(c.Atomic.Value, currBs_, ctxt);
+                            enumerable1 = this.AtomicPropMatcher.Matcher.MultiMatchAtom(c.Atomic.Value, currBs_, ctxt);
                         else if (!c.Atomic.HasValue && !this.AtomicPropMatcher.Specified)
                             enumerable1 = MatchResult.SingleElementSequence(currBs_);
                         else

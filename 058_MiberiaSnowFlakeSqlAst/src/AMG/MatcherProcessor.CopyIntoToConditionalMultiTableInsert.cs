@@ -496,7 +496,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					// with no results.
 					if (node.Equal.HasValue && this.EqualPropMatcher.Specified)
 					{
-						tmpRes = this.EqualPropMatcher.Matcher.MultiMatchAtom((Atom)node.Equal.Value, result , ctxt);
+						tmpRes = this.EqualPropMatcher.Matcher.MultiMatchAtom(node.Equal.Value, result , ctxt);
 					}
 					else
 					{
@@ -634,7 +634,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                 // matching Dot option fails here even when the Stage matched.
                 if (node.Divide.HasValue && this.DividePropMatcher.Specified)
                 {
-                    localRes = this.DividePropMatcher.Matcher.MatchAtom((Atom)node.Divide.Value);
+                    localRes = this.DividePropMatcher.Matcher.MatchAtom(node.Divide.Value);
                 }
                 else if (!node.Divide.HasValue && !this.DividePropMatcher.Specified)
                 {
@@ -653,7 +653,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 
                 if (node.File.HasValue && this.FilePropMatcher.Specified)
                 {
-                    localRes = this.FilePropMatcher.Matcher.MatchAtom((Atom)node.File.Value);
+                    localRes = this.FilePropMatcher.Matcher.MatchAtom(node.File.Value);
                 }
                 else if (!node.File.HasValue && !this.FilePropMatcher.Specified)
                 {
@@ -672,7 +672,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 
                 if (node.Dot.HasValue && this.DotPropMatcher.Specified)
                 {
-                    localRes = this.DotPropMatcher.Matcher.MatchAtom((Atom)node.Dot.Value);
+                    localRes = this.DotPropMatcher.Matcher.MatchAtom(node.Dot.Value);
                 }
                 else if (!node.Dot.HasValue && !this.DotPropMatcher.Specified)
                 {
@@ -691,7 +691,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 
                 if (node.Extension.HasValue && this.ExtensionPropMatcher.Specified)
                 {
-                    localRes = this.ExtensionPropMatcher.Matcher.MatchAtom((Atom)node.Extension.Value);
+                    localRes = this.ExtensionPropMatcher.Matcher.MatchAtom(node.Extension.Value);
                 }
                 else if (!node.Extension.HasValue && !this.ExtensionPropMatcher.Specified)
                 {
@@ -737,7 +737,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					// ends the sequence empty.
 					if (node.Divide.HasValue && this.DividePropMatcher.Specified)
 					{
-						tmpRes = this.DividePropMatcher.Matcher.MultiMatchAtom((Atom)node.Divide.Value, result, ctxt);
+						tmpRes = this.DividePropMatcher.Matcher.MultiMatchAtom(node.Divide.Value, result, ctxt);
 					}
 					else if (!node.Divide.HasValue && !this.DividePropMatcher.Specified)
 					{
@@ -757,7 +757,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                         System.Collections.Generic.IEnumerable<IMatchResult> tmpRes2;
 						if (node.File.HasValue && this.FilePropMatcher.Specified)
 						{
-							tmpRes2 = this.FilePropMatcher.Matcher.MultiMatchAtom((Atom)node.File.Value, result, ctxt);
+							tmpRes2 = this.FilePropMatcher.Matcher.MultiMatchAtom(node.File.Value, result, ctxt);
 						}
 						else if (!node.File.HasValue && !this.FilePropMatcher.Specified)
 						{
@@ -778,7 +778,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                             System.Collections.Generic.IEnumerable<IMatchResult> tmpRes3;
 							if (node.Dot.HasValue && this.DotPropMatcher.Specified)
 							{
-								tmpRes3 = this.DotPropMatcher.Matcher.MultiMatchAtom((Atom)node.Dot.Value, result, ctxt);
+								tmpRes3 = this.DotPropMatcher.Matcher.MultiMatchAtom(node.Dot.Value, result, ctxt);
 							}
 							else if (!node.Dot.HasValue && !this.DotPropMatcher.Specified)
 							{
@@ -798,7 +798,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                                 System.Collections.Generic.IEnumerable<IMatchResult> tmpRes4;
 								if (node.Extension.HasValue && this.ExtensionPropMatcher.Specified)
 								{
-									tmpRes4 = this.ExtensionPropMatcher.Matcher.MultiMatchAtom((Atom)node.Extension.Value, result, ctxt);
+									tmpRes4 = this.ExtensionPropMatcher.Matcher.MultiMatchAtom(node.Extension.Value, result, ctxt);
 								}
 								else if (!node.Extension.HasValue && !this.ExtensionPropMatcher.Specified)
 								{

@@ -33,11 +33,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					// specified, the check passes. A value with no sub-pattern fails, and so does
 					// a sub-pattern with no value.
 					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlOrReplace> option = _.OrReplace;
-					if (((bool)(option.HasValue)) && OrReplacePropMatcher.Specified) {
+					if (option.HasValue && OrReplacePropMatcher.Specified) {
 						local=OrReplacePropMatcher.Matcher.MatchCompound(option.Value);
 					} else {
 						option = _.OrReplace;
-						if (!((bool)(option.HasValue)) && !OrReplacePropMatcher.Specified) {
+						if (!option.HasValue && !OrReplacePropMatcher.Specified) {
 							local=new MatchResult(true);
 						} else {
 							local=MatchResult.Fail;
@@ -49,11 +49,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					}
 					result=result.Combine(local);
 					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlIfNotExists> option1 = _.IfNotExists;
-					if (((bool)(option1.HasValue)) && IfNotExistsPropMatcher.Specified) {
+					if (option1.HasValue && IfNotExistsPropMatcher.Specified) {
 						local=IfNotExistsPropMatcher.Matcher.MatchCompound(option1.Value);
 					} else {
 						option1 = _.IfNotExists;
-						if (!((bool)(option1.HasValue)) && !IfNotExistsPropMatcher.Specified) {
+						if (!option1.HasValue && !IfNotExistsPropMatcher.Specified) {
 							local=new MatchResult(true);
 						} else {
 							local=MatchResult.Fail;
@@ -73,11 +73,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					}
 					result=result.Combine(local);
 					var option2 = _.CopyGrants;
-					if (((bool)(option2.HasValue)) && CopyGrantsPropMatcher.Specified) {
+					if (option2.HasValue && CopyGrantsPropMatcher.Specified) {
 						local=CopyGrantsPropMatcher.Matcher.MatchCompound(option2.Value);
 					} else {
 						option2 = _.CopyGrants;
-						if (!((bool)(option2.HasValue)) && !CopyGrantsPropMatcher.Specified) {
+						if (!option2.HasValue && !CopyGrantsPropMatcher.Specified) {
 							local=new MatchResult(true);
 						} else {
 							local=MatchResult.Fail;
@@ -101,11 +101,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					}
 					result=result.Combine(local);
 					var option3 = _.AtBeforeTimeTravel;
-					if (((bool)(option3.HasValue)) && AtBeforeTimeTravelPropMatcher.Specified) {
+					if (option3.HasValue && AtBeforeTimeTravelPropMatcher.Specified) {
 						local=AtBeforeTimeTravelPropMatcher.Matcher.MatchCompound(option3.Value);
 					} else {
 						option3 = _.AtBeforeTimeTravel;
-						if (!((bool)(option3.HasValue)) && !AtBeforeTimeTravelPropMatcher.Specified) {
+						if (!option3.HasValue && !AtBeforeTimeTravelPropMatcher.Specified) {
 							local=new MatchResult(true);
 						} else {
 							local=MatchResult.Fail;
@@ -149,13 +149,13 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					global::Miberia.SnowFlake.Sql.Ast.SfCreateStream _=((global::Miberia.SnowFlake.Sql.Ast.SfCreateStream)(compound));
 					IEnumerable<IMatchResult> seq1;
 					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlOrReplace> option = _.OrReplace;
-					if (((bool)(option.HasValue)) && OrReplacePropMatcher.Specified) {
+					if (option.HasValue && OrReplacePropMatcher.Specified) {
 						seq1=OrReplacePropMatcher.Matcher.MultiMatchCompound(option.Value, interBs, ctxt);
 					} else {
 						option = _.OrReplace;
 						// This is the reverse of the Match rule: if only one of value and
 						// sub-pattern is there, there can be no results.
-						if (((bool)(option.HasValue)) || OrReplacePropMatcher.Specified) {
+						if (option.HasValue || OrReplacePropMatcher.Specified) {
 							yield break ;
 						}
 						seq1=MatchResult.SingleElementSequence(interBs);
@@ -165,11 +165,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						IEnumerable<IMatchResult> seq2;
 						interBs=t5;
 						Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlIfNotExists> option1 = _.IfNotExists;
-						if (((bool)(option1.HasValue)) && IfNotExistsPropMatcher.Specified) {
+						if (option1.HasValue && IfNotExistsPropMatcher.Specified) {
 							seq2=IfNotExistsPropMatcher.Matcher.MultiMatchCompound(option1.Value, interBs, ctxt);
 						} else {
 							option1 = _.IfNotExists;
-							if (!((bool)(option1.HasValue)) && !IfNotExistsPropMatcher.Specified) {
+							if (!option1.HasValue && !IfNotExistsPropMatcher.Specified) {
 								seq2=MatchResult.SingleElementSequence(interBs);
 							} else {
 								// Leaving this loop ends the whole sequence, because nothing runs
@@ -186,11 +186,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 								IEnumerable<IMatchResult> seq4;
 								interBs=t2;
 								var option2 = _.CopyGrants;
-								if (((bool)(option2.HasValue)) && CopyGrantsPropMatcher.Specified) {
+								if (option2.HasValue && CopyGrantsPropMatcher.Specified) {
 									seq4=CopyGrantsPropMatcher.Matcher.MultiMatchCompound(option2.Value, interBs, ctxt);
 								} else {
 									option2 = _.CopyGrants;
-									if (!((bool)(option2.HasValue)) && !CopyGrantsPropMatcher.Specified) {
+									if (!option2.HasValue && !CopyGrantsPropMatcher.Specified) {
 										seq4=MatchResult.SingleElementSequence(interBs);
 									} else {
 										// The test does not depend on any earlier candidate, so if
@@ -210,11 +210,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 											IEnumerable<IMatchResult> seq5;
 											interBs=t3;
 											var option3 = _.AtBeforeTimeTravel;
-											if (((bool)(option3.HasValue)) && AtBeforeTimeTravelPropMatcher.Specified) {
+											if (option3.HasValue && AtBeforeTimeTravelPropMatcher.Specified) {
 												seq5=AtBeforeTimeTravelPropMatcher.Matcher.MultiMatchCompound(option3.Value, interBs, ctxt);
 											} else {
 												option3 = _.AtBeforeTimeTravel;
-												if (!((bool)(option3.HasValue)) && !AtBeforeTimeTravelPropMatcher.Specified) {
+												if (!option3.HasValue && !AtBeforeTimeTravelPropMatcher.Specified) {
 													seq5=MatchResult.SingleElementSequence(interBs);
 												} else {
 													yield break ;
@@ -368,11 +368,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					result=new MatchResult(true);
 					IMatchResult local;
 					var option = _.External;
-					if (((bool)(option.HasValue)) && ExternalPropMatcher.Specified) {
+					if (option.HasValue && ExternalPropMatcher.Specified) {
 						local=ExternalPropMatcher.Matcher.MatchAtom(option.Value);
 					} else {
 						option = _.External;
-						if (!((bool)(option.HasValue)) && !ExternalPropMatcher.Specified) {
+						if (!option.HasValue && !ExternalPropMatcher.Specified) {
 							local=new MatchResult(true);
 						} else {
 							local=MatchResult.Fail;
@@ -399,13 +399,13 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					global::Miberia.SnowFlake.Sql.Ast.SfCreateStreamSourceTable _=((global::Miberia.SnowFlake.Sql.Ast.SfCreateStreamSourceTable)(compound));
 					IEnumerable<IMatchResult> seq1;
 					var option = _.External;
-					if (((bool)(option.HasValue)) && ExternalPropMatcher.Specified) {
+					if (option.HasValue && ExternalPropMatcher.Specified) {
 						seq1=ExternalPropMatcher.Matcher.MultiMatchAtom(option.Value, interBs, ctxt);
 					} else {
 						option = _.External;
 						// A value with no sub-pattern, or a sub-pattern with no value, gives an
 						// empty sequence.
-						if (((bool)(option.HasValue)) || ExternalPropMatcher.Specified) {
+						if (option.HasValue || ExternalPropMatcher.Specified) {
 							yield break ;
 						}
 						seq1=MatchResult.SingleElementSequence(interBs);
@@ -472,11 +472,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					result=new MatchResult(true);
 					IMatchResult local;
 					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlStartOption> option = _.StartOption;
-					if (((bool)(option.HasValue)) && StartOptionPropMatcher.Specified) {
+					if (option.HasValue && StartOptionPropMatcher.Specified) {
 						local=StartOptionPropMatcher.Matcher.MatchCompound(option.Value);
 					} else {
 						option = _.StartOption;
-						if (!((bool)(option.HasValue)) && !StartOptionPropMatcher.Specified) {
+						if (!option.HasValue && !StartOptionPropMatcher.Specified) {
 							local=new MatchResult(true);
 						} else {
 							local=MatchResult.Fail;
@@ -488,11 +488,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					}
 					result=result.Combine(local);
 					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlIfNotExists> option1 = _.IfNotExists;
-					if (((bool)(option1.HasValue)) && IfNotExistsPropMatcher.Specified) {
+					if (option1.HasValue && IfNotExistsPropMatcher.Specified) {
 						local=IfNotExistsPropMatcher.Matcher.MatchCompound(option1.Value);
 					} else {
 						option1 = _.IfNotExists;
-						if (!((bool)(option1.HasValue)) && !IfNotExistsPropMatcher.Specified) {
+						if (!option1.HasValue && !IfNotExistsPropMatcher.Specified) {
 							local=new MatchResult(true);
 						} else {
 							local=MatchResult.Fail;
@@ -510,13 +510,13 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					}
 					result=result.Combine(local);
 					var option2 = _.With;
-					if (((bool)(option2.HasValue)) && WithPropMatcher.Specified) {
+					if (option2.HasValue && WithPropMatcher.Specified) {
 						// With holds an atom, so it is matched with MatchAtom. The other optional
 						// properties here hold compounds.
 						local=WithPropMatcher.Matcher.MatchAtom(option2.Value);
 					} else {
 						option2 = _.With;
-						if (!((bool)(option2.HasValue)) && !WithPropMatcher.Specified) {
+						if (!option2.HasValue && !WithPropMatcher.Specified) {
 							local=new MatchResult(true);
 						} else {
 							local=MatchResult.Fail;
@@ -535,11 +535,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					}
 					result=result.Combine(local);
 					var option3 = _.CommentClause;
-					if (((bool)(option3.HasValue)) && CommentClausePropMatcher.Specified) {
+					if (option3.HasValue && CommentClausePropMatcher.Specified) {
 						local=CommentClausePropMatcher.Matcher.MatchCompound(option3.Value);
 					} else {
 						option3 = _.CommentClause;
-						if (!((bool)(option3.HasValue)) && !CommentClausePropMatcher.Specified) {
+						if (!option3.HasValue && !CommentClausePropMatcher.Specified) {
 							local=new MatchResult(true);
 						} else {
 							local=MatchResult.Fail;
@@ -566,11 +566,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					global::Miberia.SnowFlake.Sql.Ast.SfCreateSequence _=((global::Miberia.SnowFlake.Sql.Ast.SfCreateSequence)(compound));
 					IEnumerable<IMatchResult> seq1;
 					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlStartOption> option = _.StartOption;
-					if (((bool)(option.HasValue)) && StartOptionPropMatcher.Specified) {
+					if (option.HasValue && StartOptionPropMatcher.Specified) {
 						seq1=StartOptionPropMatcher.Matcher.MultiMatchCompound(option.Value, interBs, ctxt);
 					} else {
 						option = _.StartOption;
-						if (((bool)(option.HasValue)) || StartOptionPropMatcher.Specified) {
+						if (option.HasValue || StartOptionPropMatcher.Specified) {
 							yield break ;
 						}
 						seq1=MatchResult.SingleElementSequence(interBs);
@@ -580,11 +580,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						IEnumerable<IMatchResult> seq2;
 						interBs=t15;
 						Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlIfNotExists> option1 = _.IfNotExists;
-						if (((bool)(option1.HasValue)) && IfNotExistsPropMatcher.Specified) {
+						if (option1.HasValue && IfNotExistsPropMatcher.Specified) {
 							seq2=IfNotExistsPropMatcher.Matcher.MultiMatchCompound(option1.Value, interBs, ctxt);
 						} else {
 							option1 = _.IfNotExists;
-							if (!((bool)(option1.HasValue)) && !IfNotExistsPropMatcher.Specified) {
+							if (!option1.HasValue && !IfNotExistsPropMatcher.Specified) {
 								seq2=MatchResult.SingleElementSequence(interBs);
 							} else {
 								// Leaving the outer loop here ends the sequence, because nothing
@@ -601,11 +601,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 								IEnumerable<IMatchResult> seq4;
 								interBs=t10;
 								var option2 = _.With;
-								if (((bool)(option2.HasValue)) && WithPropMatcher.Specified) {
+								if (option2.HasValue && WithPropMatcher.Specified) {
 									seq4=WithPropMatcher.Matcher.MultiMatchAtom(option2.Value, interBs, ctxt);
 								} else {
 									option2 = _.With;
-									if (!((bool)(option2.HasValue)) && !WithPropMatcher.Specified) {
+									if (!option2.HasValue && !WithPropMatcher.Specified) {
 										seq4=MatchResult.SingleElementSequence(interBs);
 									} else {
 										yield break ;
@@ -622,11 +622,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 									{
 										interBs=t14;
 										var option3 = _.CommentClause;
-										if (((bool)(option3.HasValue)) && CommentClausePropMatcher.Specified) {
+										if (option3.HasValue && CommentClausePropMatcher.Specified) {
 											seq3=CommentClausePropMatcher.Matcher.MultiMatchCompound(option3.Value, interBs, ctxt);
 										} else {
 											option3 = _.CommentClause;
-											if (!((bool)(option3.HasValue)) && !CommentClausePropMatcher.Specified) {
+											if (!option3.HasValue && !CommentClausePropMatcher.Specified) {
 												seq3=MatchResult.SingleElementSequence(interBs);
 											} else {
 												yield break ;
@@ -719,14 +719,14 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					result=new MatchResult(true);
 					IMatchResult local;
 					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> option = _.By;
-					if (((bool)(option.HasValue)) && ByPropMatcher.Specified) {
+					if (option.HasValue && ByPropMatcher.Specified) {
 						local=ByPropMatcher.Matcher.MatchAtom(option.Value);
 					} else {
 						option = _.By;
 						// If the By value is missing and no By pattern was given, the check still
 						// passes. This lets a node with the keyword left out match a pattern that
 						// leaves it out too.
-						if (!((bool)(option.HasValue)) && !ByPropMatcher.Specified) {
+						if (!option.HasValue && !ByPropMatcher.Specified) {
 							local=new MatchResult(true);
 						} else {
 							local=MatchResult.Fail;
@@ -738,11 +738,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					}
 					result=result.Combine(local);
 					var option1 = _.Assign;
-					if (((bool)(option1.HasValue)) && AssignPropMatcher.Specified) {
+					if (option1.HasValue && AssignPropMatcher.Specified) {
 						local=AssignPropMatcher.Matcher.MatchAtom(option1.Value);
 					} else {
 						option1 = _.Assign;
-						if (!((bool)(option1.HasValue)) && !AssignPropMatcher.Specified) {
+						if (!option1.HasValue && !AssignPropMatcher.Specified) {
 							local=new MatchResult(true);
 						} else {
 							local=MatchResult.Fail;

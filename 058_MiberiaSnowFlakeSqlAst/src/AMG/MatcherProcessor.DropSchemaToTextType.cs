@@ -28,7 +28,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // matches with no bindings. If only one side has one, it fails, so a pattern
                     // that names IfExists never matches a statement without it, and the reverse.
                     if (cpAuxSfDropSchema.IfExists.HasValue && IfExistsPropMatcher.Specified)
-                        propRes = IfExistsPropMatcher.Matcher.MatchCompound((ICompound)cpAuxSfDropSchema.IfExists.Value);
+                        propRes = IfExistsPropMatcher.Matcher.MatchCompound(cpAuxSfDropSchema.IfExists.Value);
                     else if (!cpAuxSfDropSchema.IfExists.HasValue && !IfExistsPropMatcher.Specified)
                         propRes = new MatchResult(success: true);
                     else
@@ -39,7 +39,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     res = res.Combine(propRes);
                     // SchemaName has no HasValue/Specified check, so it is always handed to its
                     // matcher, even when the node has no optional parts.
-                    propRes = SchemaNamePropMatcher.MatchCompound((ICompound)cpAuxSfDropSchema.SchemaName);
+                    propRes = SchemaNamePropMatcher.MatchCompound(cpAuxSfDropSchema.SchemaName);
                     if (!propRes.Success) {
                         return propRes;
                     }
@@ -79,18 +79,18 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // A mismatch between a present value and a specified matcher ends the whole
                     // sequence before anything is yielded.
                     if (cpAuxSfDropSchema.IfExists.HasValue && IfExistsPropMatcher.Specified)
-                        result = IfExistsPropMatcher.Matcher.MultiMatchCompound((ICompound)cpAuxSfDropSchema.IfExists.Value, bs, ctxt);
+                        result = IfExistsPropMatcher.Matcher.MultiMatchCompound(cpAuxSfDropSchema.IfExists.Value, bs, ctxt);
                     else if (!cpAuxSfDropSchema.IfExists.HasValue && !IfExistsPropMatcher.Specified)
                         result = MatchResult.SingleElementSequence(bs);
                     else
                         yield break;
                     foreach (var itr_result in result) {
-                        bs = (IMatchResult)itr_result;
+                        bs = itr_result;
                         // Reassigning result here does not disturb the loop above. foreach has
                         // already taken its enumerator from the earlier sequence.
-                        result = SchemaNamePropMatcher.MultiMatchCompound((ICompound)cpAuxSfDropSchema.SchemaName, bs, ctxt);
+                        result = SchemaNamePropMatcher.MultiMatchCompound(cpAuxSfDropSchema.SchemaName, bs, ctxt);
                         foreach(var itr_result1 in result) {
-                            bs = (IMatchResult)itr_result1;
+                            bs = itr_result1;
                             // This check runs again for each SchemaName binding. It depends only
                             // on the node and the matcher, so on a mismatch it ends the sequence
                             // at the first pass. No bindings are yielded in that case.
@@ -158,7 +158,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // absent succeeds. Any mismatch fails. So a pattern without Precision matches
                     // only a timestamp written without one.
                     if (cpAuxSfTimestampTZ.Precision.HasValue && PrecisionPropMatcher.Specified)
-                        propRes = PrecisionPropMatcher.Matcher.MatchCompound((ICompound)cpAuxSfTimestampTZ.Precision.Value);
+                        propRes = PrecisionPropMatcher.Matcher.MatchCompound(cpAuxSfTimestampTZ.Precision.Value);
                     else if (!cpAuxSfTimestampTZ.Precision.HasValue && !PrecisionPropMatcher.Specified)
                         propRes = new MatchResult(success: true);
                     else
@@ -185,13 +185,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     SfTimestampTZ cpAuxSfTimestampTZ = (SfTimestampTZ)compound;
                     IEnumerable<IMatchResult> result;
                     if (cpAuxSfTimestampTZ.Precision.HasValue && PrecisionPropMatcher.Specified)
-                        result = PrecisionPropMatcher.Matcher.MultiMatchCompound((ICompound)cpAuxSfTimestampTZ.Precision.Value, bs, ctxt);
+                        result = PrecisionPropMatcher.Matcher.MultiMatchCompound(cpAuxSfTimestampTZ.Precision.Value, bs, ctxt);
                     else if (!cpAuxSfTimestampTZ.Precision.HasValue && !PrecisionPropMatcher.Specified)
                         result = MatchResult.SingleElementSequence(bs);
                     else
                         yield break;
                     foreach (var itr_result in result) {
-                        bs = (IMatchResult)itr_result;
+                        bs = itr_result;
                         yield return bs;
                     }
                 }
@@ -271,7 +271,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // The presence of Size must agree with whether the pattern specifies it. A
                     // bare NUMBER matches only a pattern that leaves Size unspecified.
                     if (cpAuxSfNumberType.Size.HasValue && SizePropMatcher.Specified)
-                        propRes = SizePropMatcher.Matcher.MatchCompound((ICompound)cpAuxSfNumberType.Size.Value);
+                        propRes = SizePropMatcher.Matcher.MatchCompound(cpAuxSfNumberType.Size.Value);
                     else if (!cpAuxSfNumberType.Size.HasValue && !SizePropMatcher.Specified)
                         propRes = new MatchResult(success: true);
                     else
@@ -297,13 +297,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     SfNumberType cpAuxSfNumberType = (SfNumberType)compound;
                     IEnumerable<IMatchResult> result;
                     if (cpAuxSfNumberType.Size.HasValue && SizePropMatcher.Specified)
-                        result = SizePropMatcher.Matcher.MultiMatchCompound((ICompound)cpAuxSfNumberType.Size.Value, bs, ctxt);
+                        result = SizePropMatcher.Matcher.MultiMatchCompound(cpAuxSfNumberType.Size.Value, bs, ctxt);
                     else if (!cpAuxSfNumberType.Size.HasValue && !SizePropMatcher.Specified)
                         result = MatchResult.SingleElementSequence(bs);
                     else
                         yield break;
                     foreach (var itr_result in result) {
-                        bs = (IMatchResult)itr_result;
+                        bs = itr_result;
                         yield return bs;
                     }
                 }
@@ -357,7 +357,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     }
                     res = res.Combine(propRes);
                     if (cpAuxSfArrayType.InnerType.HasValue && InnerTypePropMatcher.Specified)
-                        propRes = InnerTypePropMatcher.Matcher.MatchCompound((ICompound)cpAuxSfArrayType.InnerType.Value);
+                        propRes = InnerTypePropMatcher.Matcher.MatchCompound(cpAuxSfArrayType.InnerType.Value);
                     else if (!cpAuxSfArrayType.InnerType.HasValue && !InnerTypePropMatcher.Specified)
                         propRes = new MatchResult(success: true);
                     else
@@ -400,15 +400,15 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     else
                         yield break;
                     foreach (var itr_result in result) {
-                        bs = (IMatchResult)itr_result;
+                        bs = itr_result;
                         if (cpAuxSfArrayType.InnerType.HasValue && InnerTypePropMatcher.Specified)
-                            result = InnerTypePropMatcher.Matcher.MultiMatchCompound((ICompound)cpAuxSfArrayType.InnerType.Value, bs, ctxt);
+                            result = InnerTypePropMatcher.Matcher.MultiMatchCompound(cpAuxSfArrayType.InnerType.Value, bs, ctxt);
                         else if (!cpAuxSfArrayType.InnerType.HasValue && !InnerTypePropMatcher.Specified)
                             result = MatchResult.SingleElementSequence(bs);
                         else
                             break;
                         foreach(var itr_result1 in result) {
-                            bs = (IMatchResult)itr_result1;
+                            bs = itr_result1;
                             // Rpar is checked again for each InnerType binding. A mismatch ends
                             // the whole sequence with yield break.
                             if (cpAuxSfArrayType.Rpar.HasValue && RparPropMatcher.Specified)
@@ -470,7 +470,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // An object type without Fields matches only when FieldsPropMatcher is
                     // unspecified. With Fields, the sub-matcher decides.
                     if (cpAuxSfObjectType.Fields.HasValue && FieldsPropMatcher.Specified)
-                        propRes = FieldsPropMatcher.Matcher.MatchCompound((ICompound)cpAuxSfObjectType.Fields.Value);
+                        propRes = FieldsPropMatcher.Matcher.MatchCompound(cpAuxSfObjectType.Fields.Value);
                     else if (!cpAuxSfObjectType.Fields.HasValue && !FieldsPropMatcher.Specified)
                         propRes = new MatchResult(success: true);
                     else
@@ -497,13 +497,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     SfObjectType cpAuxSfObjectType = (SfObjectType)compound;
                     IEnumerable<IMatchResult> result;
                     if (cpAuxSfObjectType.Fields.HasValue && FieldsPropMatcher.Specified)
-                        result = FieldsPropMatcher.Matcher.MultiMatchCompound((ICompound)cpAuxSfObjectType.Fields.Value, bs, ctxt);
+                        result = FieldsPropMatcher.Matcher.MultiMatchCompound(cpAuxSfObjectType.Fields.Value, bs, ctxt);
                     else if (!cpAuxSfObjectType.Fields.HasValue && !FieldsPropMatcher.Specified)
                         result = MatchResult.SingleElementSequence(bs);
                     else
                         yield break;
                     foreach (var itr_result in result) {
-                        bs = (IMatchResult)itr_result;
+                        bs = itr_result;
                         yield return bs;
                     }
                 }
@@ -539,7 +539,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // Same agreement rule: a missing signature needs an unspecified matcher, and a
                     // present one needs a specified matcher that accepts it.
                     if (cpAuxSfTableDataType.TableSignature.HasValue && TableSignaturePropMatcher.Specified)
-                        propRes = TableSignaturePropMatcher.Matcher.MatchCompound((ICompound)cpAuxSfTableDataType.TableSignature.Value);
+                        propRes = TableSignaturePropMatcher.Matcher.MatchCompound(cpAuxSfTableDataType.TableSignature.Value);
                     else if (!cpAuxSfTableDataType.TableSignature.HasValue && !TableSignaturePropMatcher.Specified)
                         propRes = new MatchResult(success: true);
                     else
@@ -566,13 +566,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     SfTableDataType cpAuxSfTableDataType = (SfTableDataType)compound;
                     IEnumerable<IMatchResult> result;
                     if (cpAuxSfTableDataType.TableSignature.HasValue && TableSignaturePropMatcher.Specified)
-                        result = TableSignaturePropMatcher.Matcher.MultiMatchCompound((ICompound)cpAuxSfTableDataType.TableSignature.Value, bs, ctxt);
+                        result = TableSignaturePropMatcher.Matcher.MultiMatchCompound(cpAuxSfTableDataType.TableSignature.Value, bs, ctxt);
                     else if (!cpAuxSfTableDataType.TableSignature.HasValue && !TableSignaturePropMatcher.Specified)
                         result = MatchResult.SingleElementSequence(bs);
                     else
                         yield break;
                     foreach (var itr_result in result) {
-                        bs = (IMatchResult)itr_result;
+                        bs = itr_result;
                         yield return bs;
                     }
                 }
@@ -647,7 +647,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // A string type with a Size never matches a pattern that leaves Size
                     // unspecified. One without a Size never matches a pattern that specifies it.
                     if (cpAuxSfStringType.Size.HasValue && SizePropMatcher.Specified)
-                        propRes = SizePropMatcher.Matcher.MatchCompound((ICompound)cpAuxSfStringType.Size.Value);
+                        propRes = SizePropMatcher.Matcher.MatchCompound(cpAuxSfStringType.Size.Value);
                     else if (!cpAuxSfStringType.Size.HasValue && !SizePropMatcher.Specified)
                         propRes = new MatchResult(success: true);
                     else
@@ -674,13 +674,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     SfStringType cpAuxSfStringType = (SfStringType)compound;
                     IEnumerable<IMatchResult> result;
                     if (cpAuxSfStringType.Size.HasValue && SizePropMatcher.Specified)
-                        result = SizePropMatcher.Matcher.MultiMatchCompound((ICompound)cpAuxSfStringType.Size.Value, bs, ctxt);
+                        result = SizePropMatcher.Matcher.MultiMatchCompound(cpAuxSfStringType.Size.Value, bs, ctxt);
                     else if (!cpAuxSfStringType.Size.HasValue && !SizePropMatcher.Specified)
                         result = MatchResult.SingleElementSequence(bs);
                     else
                         yield break;
                     foreach (var itr_result in result) {
-                        bs = (IMatchResult)itr_result;
+                        bs = itr_result;
                         yield return bs;
                     }
                 }

@@ -115,7 +115,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
             {
                 // A single result with no bindings signals success. A node of any other type
                 // fails.
-                return (compound is SfRetryLastClause ? true : false) ? (PAstMatch.IMatchResult)new PAstMatch.MatchResult(true) : PAstMatch.MatchResult.Fail;
+                return (compound is SfRetryLastClause ? true : false) ? new PAstMatch.MatchResult(true) : PAstMatch.MatchResult.Fail;
             }
             
             public override IEnumerable<PAstMatch.IMatchResult>

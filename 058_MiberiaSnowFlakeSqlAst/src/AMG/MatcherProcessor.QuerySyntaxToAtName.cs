@@ -32,7 +32,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						
 						// PROPERTY: Query, checks if the matcher requires
 						// prop property
-						foreach (IMatchResult Query_ in QueryPropMatcher.MultiMatchCompound((ICompound)SfQuerySyntax_.Query, curr, ctxt))
+						foreach (IMatchResult Query_ in QueryPropMatcher.MultiMatchCompound(SfQuerySyntax_.Query, curr, ctxt))
 						{
 							curr = Query_;
 					
@@ -45,7 +45,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 							// value, ends the whole enumeration, not just this branch.
 							if (SfQuerySyntax_.Qualify.HasValue &&
 							    QualifyPropMatcher.Specified)
-								Qualify_ = QualifyPropMatcher.Matcher.MultiMatchCompound((ICompound)SfQuerySyntax_.Qualify.Value, curr, ctxt);
+								Qualify_ = QualifyPropMatcher.Matcher.MultiMatchCompound(SfQuerySyntax_.Qualify.Value, curr, ctxt);
 							else if (!SfQuerySyntax_.Qualify.HasValue &&
 							         !QualifyPropMatcher.Specified)
 								Qualify_ = MatchResult.SingleElementSequence(curr);
@@ -62,7 +62,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 								IEnumerable<IMatchResult> OrderBy_;
 								if (SfQuerySyntax_.OrderBy.HasValue &&
 								    OrderByPropMatcher.Specified)
-									OrderBy_ = OrderByPropMatcher.Matcher.MultiMatchCompound((ICompound)SfQuerySyntax_.OrderBy.Value, curr, ctxt);
+									OrderBy_ = OrderByPropMatcher.Matcher.MultiMatchCompound(SfQuerySyntax_.OrderBy.Value, curr, ctxt);
 								else if (!SfQuerySyntax_.OrderBy.HasValue &&
 								         !OrderByPropMatcher.Specified)
 									OrderBy_ = MatchResult.SingleElementSequence(curr);
@@ -76,7 +76,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 									IEnumerable<IMatchResult> ResultOffset_;
 									if (SfQuerySyntax_.ResultOffset.HasValue &&
 									    ResultOffsetPropMatcher.Specified)
-										ResultOffset_ = ResultOffsetPropMatcher.Matcher.MultiMatchCompound((ICompound)SfQuerySyntax_.ResultOffset.Value, curr, ctxt);
+										ResultOffset_ = ResultOffsetPropMatcher.Matcher.MultiMatchCompound(SfQuerySyntax_.ResultOffset.Value, curr, ctxt);
 									else if (!SfQuerySyntax_.ResultOffset.HasValue &&
 									         !ResultOffsetPropMatcher.Specified)
 										ResultOffset_ = MatchResult.SingleElementSequence(curr);
@@ -90,7 +90,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 										IEnumerable<IMatchResult> FetchFirstClause_;
 										if (SfQuerySyntax_.FetchFirstClause.HasValue &&
 										    FetchFirstClausePropMatcher.Specified)
-											FetchFirstClause_ = FetchFirstClausePropMatcher.Matcher.MultiMatchCompound((ICompound)SfQuerySyntax_.FetchFirstClause.Value, curr, ctxt);
+											FetchFirstClause_ = FetchFirstClausePropMatcher.Matcher.MultiMatchCompound(SfQuerySyntax_.FetchFirstClause.Value, curr, ctxt);
 										else if (!SfQuerySyntax_.FetchFirstClause.HasValue &&
 										         !FetchFirstClausePropMatcher.Specified)
 											FetchFirstClause_ = MatchResult.SingleElementSequence(curr);
@@ -285,7 +285,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						{
 							res = new MatchResult(true);
 							IMatchResult ires;
-							ires = NPropMatcher.MatchCompound((ICompound)SfTop_.N);
+							ires = NPropMatcher.MatchCompound(SfTop_.N);
 							if (!ires.Success)
 								return ires;
 							res = res.Combine(ires);
@@ -311,7 +311,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						
 						// PROPERTY: N, checks if the matcher requires prop
 						// property
-							foreach (IMatchResult N_ in NPropMatcher.MultiMatchCompound((ICompound)SfTop_.N, curr, ctxt))
+							foreach (IMatchResult N_ in NPropMatcher.MultiMatchCompound(SfTop_.N, curr, ctxt))
 							{
 								curr = N_;
 								yield return curr;
@@ -359,7 +359,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						{
 							res = new MatchResult(true);
 							IMatchResult ires;
-							ires = QuerySyntaxPropMatcher.MatchCompound((ICompound)SfViewQuerySyntax_.QuerySyntax);
+							ires = QuerySyntaxPropMatcher.MatchCompound(SfViewQuerySyntax_.QuerySyntax);
 							if (!ires.Success)
 								return ires;
 							res = res.Combine(ires);
@@ -385,7 +385,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						
 						// PROPERTY: QuerySyntax, checks if the matcher requires
 						// prop property
-							foreach (IMatchResult QuerySyntax_ in QuerySyntaxPropMatcher.MultiMatchCompound((ICompound)SfViewQuerySyntax_.QuerySyntax, curr, ctxt))
+							foreach (IMatchResult QuerySyntax_ in QuerySyntaxPropMatcher.MultiMatchCompound(SfViewQuerySyntax_.QuerySyntax, curr, ctxt))
 							{
 								curr = QuerySyntax_;
 								yield return curr;
@@ -555,7 +555,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						{
 							res = new MatchResult(true);
 							IMatchResult ires;
-							ires = NamePropMatcher.MatchCompound((ICompound)SfAssignStat_.Name);
+							ires = NamePropMatcher.MatchCompound(SfAssignStat_.Name);
 							if (!ires.Success)
 								return ires;
 							res = res.Combine(ires);
@@ -564,7 +564,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						// property
 						{
 							IMatchResult ires;
-							ires = ExprPropMatcher.MatchCompound((ICompound)SfAssignStat_.Expr);
+							ires = ExprPropMatcher.MatchCompound(SfAssignStat_.Expr);
 							if (!ires.Success)
 								return ires;
 							res = res.Combine(ires);
@@ -590,13 +590,13 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						
 						// PROPERTY: Name, checks if the matcher requires prop
 						// property
-							foreach (IMatchResult Name_ in NamePropMatcher.MultiMatchCompound((ICompound)SfAssignStat_.Name, curr, ctxt))
+							foreach (IMatchResult Name_ in NamePropMatcher.MultiMatchCompound(SfAssignStat_.Name, curr, ctxt))
 							{
 								curr = Name_;
 						
 								// PROPERTY: Expr, checks if the matcher requires
 								// prop property
-									foreach (IMatchResult Expr_ in ExprPropMatcher.MultiMatchCompound((ICompound)SfAssignStat_.Expr, curr, ctxt))
+									foreach (IMatchResult Expr_ in ExprPropMatcher.MultiMatchCompound(SfAssignStat_.Expr, curr, ctxt))
 									{
 										curr = Expr_;
 										yield return curr;

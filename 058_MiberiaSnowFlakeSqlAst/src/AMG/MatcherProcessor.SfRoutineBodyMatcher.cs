@@ -65,7 +65,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                     {
                         IEnumerable<IMatchResult> matchResults;
                         if (theSfRoutineBody.RoutineBody.Kind == 1)
-                            matchResults = this.RoutineBodyPropMatcher.Matcher.MultiMatchCompound((ICompound)theSfRoutineBody.RoutineBody.Value1, mr, ctxt);
+                            matchResults = this.RoutineBodyPropMatcher.Matcher.MultiMatchCompound(theSfRoutineBody.RoutineBody.Value1, mr, ctxt);
                         else if (theSfRoutineBody.RoutineBody.Kind == 2)
                             matchResults = this.RoutineBodyPropMatcher.Matcher.MultiMatchCompound(theSfRoutineBody.RoutineBody.Value2, mr, ctxt);
                         else
