@@ -41,7 +41,7 @@ namespace Miberia.Pg.Sql.Ast {
         private static bool MemberValidation(SqlPunctuator lbracket, SqlPunctuator rbracket) {
             // Reports only the first null member, checked in slot order; the Expression option is
             // never checked because an absent size is allowed.
-            var nullMember = (object)lbracket == null ? "Lbracket" : (object)rbracket == null ? "Rbracket" : null;
+            var nullMember = lbracket == null ? "Lbracket" : rbracket == null ? "Rbracket" : null;
             if (nullMember != null)
                 throw new System.ArgumentNullException(nullMember, $"{ nameof(PgArraySizeType) } must not contain null members.");
             return true;
@@ -277,7 +277,7 @@ namespace Miberia.Pg.Sql.Ast {
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlDataType dataType, Sequence<PgArraySizeType> items) {
             // Items must be a non-null sequence, though it may be empty.
-            var nullMember = (object)dataType == null ? "DataType" : (object)items == null ? "Items" : null;
+            var nullMember = dataType == null ? "DataType" : items == null ? "Items" : null;
             if (nullMember != null)
                 throw new System.ArgumentNullException(nullMember, $"{ nameof(PgArrayType) } must not contain null members.");
             return true;

@@ -75,7 +75,7 @@ namespace Miberia.Pg.Sql.Ast
         /// overload from the validating one, and its value is ignored.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected PgAggregateSignatureOrderBy(Sequence<SqlParameterDeclarationValue, SqlComma> argType, SqlKeyword order, SqlKeyword by, Sequence<SqlParameterDeclarationValue, SqlComma> orderByArgType, int __filler) : base((int)0)
+        protected PgAggregateSignatureOrderBy(Sequence<SqlParameterDeclarationValue, SqlComma> argType, SqlKeyword order, SqlKeyword by, Sequence<SqlParameterDeclarationValue, SqlComma> orderByArgType, int __filler) : base(0)
         {
             ArgType = argType;
             Order = order;

@@ -66,7 +66,7 @@ namespace Miberia.Pg.Sql.Ast
         /// overload, and its value is ignored.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected PgCommentOnAccess(SqlKeyword access, SqlKeyword method, SqlName objectName, int __filler) : base((int)0)
+        protected PgCommentOnAccess(SqlKeyword access, SqlKeyword method, SqlName objectName, int __filler) : base(0)
         {
             Access = access;
             Method = method;

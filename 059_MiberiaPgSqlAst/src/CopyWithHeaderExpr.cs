@@ -244,7 +244,7 @@ public new class Builder : Zenletia.Common.AST.CompoundBuilder<Ast.PgCopyWithHea
 	{
 		if (Origin != null)
 		{
-			var origin = (Ast.PgCopyWithHeaderExpr)Origin;
+			var origin = Origin;
 			// The built choice is also written back to the field, so later reads of ExprOrKeyword
 			// see what was built.
 			var exprOrKeywordKind = exprOrKeywordBuilder != null

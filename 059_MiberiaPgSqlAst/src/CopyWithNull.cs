@@ -273,7 +273,7 @@ public new class Builder : Zenletia.Common.AST.CompoundBuilder<Ast.PgCopyWithNul
 		{
 			// The origin path keeps Null from the origin; an aas that matches the origin's
 			// passes null, which keeps the origin's AS token.
-			return Origin.Copy(   this.aas == Origin.Aas.HasValue ? (bool?)null : this.aas
+			return Origin.Copy(   this.aas == Origin.Aas.HasValue ? null : this.aas
 			,   this.value.GetValue()
 			, this.CopyTrackerToken);
 		}

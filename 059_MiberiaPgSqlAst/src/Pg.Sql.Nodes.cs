@@ -34,7 +34,7 @@ namespace Miberia.Pg.Sql.Ast
         private static bool MemberValidation(SqlKeyword @using, SqlName method)
         {
             // Checks run in member order, and the exception names the first null member found.
-            string paramName = ((object)@using == null) ? NodeName : ((object)method == null) ? "Method" : null;
+            string paramName = (@using == null) ? NodeName : (method == null) ? "Method" : null;
             if (paramName != null)
                 throw new System.ArgumentNullException(paramName, "PgUsing must not contain null members.");
             return true;
@@ -181,7 +181,7 @@ namespace Miberia.Pg.Sql.Ast
             private Member<SqlName> method;
             public Builder(PgUsing origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     // The builder starts with the origin's values so that an unchanged builder
                     // rebuilds an equal node.
@@ -267,7 +267,7 @@ namespace Miberia.Pg.Sql.Ast
         private static bool MemberValidation(SqlKeyword @with, SqlPunctuator lpar, Sequence<SqlNameExprValue, SqlComma> storageParameters, SqlPunctuator rpar)
         {
             // Checks run in source order, and the exception names the first null member found.
-            string paramName = ((object)@with == null) ? "With" : ((object)lpar == null) ? "Lpar" : ((object)storageParameters == null) ? "StorageParameters" : ((object)rpar == null) ? "Rpar" : null;
+            string paramName = (@with == null) ? "With" : (lpar == null) ? "Lpar" : (storageParameters == null) ? "StorageParameters" : (rpar == null) ? "Rpar" : null;
             if (paramName != null)
                 throw new System.ArgumentNullException(paramName, "PgWithClause must not contain null members.");
             return true;
@@ -405,7 +405,7 @@ namespace Miberia.Pg.Sql.Ast
             private SequenceBuilder<SqlNameExprValue, SqlComma> storageParametersBuilder;
             public Builder(PgWithClause origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.storageParameters = origin.StorageParameters;
                 }
@@ -476,7 +476,7 @@ namespace Miberia.Pg.Sql.Ast
         private static bool MemberValidation(SqlKeyword without, PgKeyword oids)
         {
             // Checks run in member order, and the exception names the first null member found.
-            string paramName = ((object)without == null) ? "Without" : ((object)oids == null) ? "Oids" : null;
+            string paramName = (without == null) ? "Without" : (oids == null) ? "Oids" : null;
             if (paramName != null)
                 throw new System.ArgumentNullException(paramName, "PgWithOutClause must not contain null members.");
             return true;

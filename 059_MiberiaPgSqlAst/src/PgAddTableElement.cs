@@ -32,7 +32,7 @@ namespace Miberia.Pg.Sql.Ast
             var problemMemberName =
                 @add == null ? "Add" :
                 elements == null ? "Elements" :
-                (string)null;
+                null;
             if (problemMemberName != null)
                 throw new ArgumentNullException(problemMemberName, "PgAddTableElement must not contain null members.");
             return true;

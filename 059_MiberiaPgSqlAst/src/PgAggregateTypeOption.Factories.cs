@@ -60,7 +60,7 @@ namespace Miberia.Pg.Sql.Ast
             {
                 var p0 = (PgAggregateOptionKeyword)ctx.Read();
                 var p1 = Option<PgOperator>.Read(ctx);
-                var p2 = (object)ctx.Read();
+                var p2 = ctx.Read();
                 return new PgAggregateTypeOption(p0, p1, 
                     (Miberia.AnsiSql.AST.SqlDataType)p2, 0);
             }

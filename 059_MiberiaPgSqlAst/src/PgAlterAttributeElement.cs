@@ -359,7 +359,7 @@ namespace Miberia.Pg.Sql.Ast
                     // The stored keyword node is turned back into the enum through its Kind; this
                     // assumes the two share numeric values.
                     if (origin.CascadeOrRestrict.HasValue)
-                        this.cascadeOrRestrict = (CascadeRestrictKeyword)((SqlKeyword)origin.CascadeOrRestrict.Value).Kind;
+                        this.cascadeOrRestrict = (CascadeRestrictKeyword)origin.CascadeOrRestrict.Value.Kind;
                 }
             }
 

@@ -239,7 +239,7 @@ namespace Miberia.Pg.Sql.Ast
             public Zenletia.Common.AST.MemberProxy<SqlGeneratedClause> GetGeneratedSlot() => Zenletia.Common.AST.BaseBuilder
                 .CreateMemberProxy<PgAlterColumnAddGenerated.Builder, SqlGeneratedClause>(
                     this,
-                    (Zenletia.Common.AST.BaseBuilder.MemberAccessor<SqlGeneratedClause, PgAlterColumnAddGenerated.Builder>)((builder) => { return ref builder.generated; })
+                    (builder) => { return ref builder.generated; }
                 );
             protected override PgAlterColumnAddGenerated BuildImpl()
             {

@@ -175,7 +175,7 @@ namespace Miberia.Pg.Sql.Ast
                 // Reads must follow exactly the order in WriteChildren: Set, Data, Type, DataType,
                 // Collate, Using. The trailing 0 selects the constructor overload that forwards
                 // straight to the base.
-                return new PgAlterColumnDataTypeClause(Zenletia.Common.AST.Option<SqlKeyword>.Read((SerializerContext)ctx), Zenletia.Common.AST.Option<SqlKeyword>.Read((SerializerContext)ctx), (SqlKeyword)ctx.Read(), (SqlDataType)ctx.Read(), Zenletia.Common.AST.Option<SqlCollate>.Read((SerializerContext)ctx), Zenletia.Common.AST.Option<SqlUsing>.Read((SerializerContext)ctx), 0);
+                return new PgAlterColumnDataTypeClause(Zenletia.Common.AST.Option<SqlKeyword>.Read(ctx), Zenletia.Common.AST.Option<SqlKeyword>.Read(ctx), (SqlKeyword)ctx.Read(), (SqlDataType)ctx.Read(), Zenletia.Common.AST.Option<SqlCollate>.Read(ctx), Zenletia.Common.AST.Option<SqlUsing>.Read(ctx), 0);
             }
         }
         

@@ -52,7 +52,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             // Attach is checked before Partition, so when both are null the exception names
             // Attach. The partition name and keyword are Options and are never checked here.
-            string __ArgumentName = ((((object)attach) == null) ? "Attach" : ((object)partition == null) ? "Partition" : null);
+            string __ArgumentName = ((attach == null) ? "Attach" : (partition == null) ? "Partition" : null);
             if (__ArgumentName != null)
             {
                 throw new global::System.ArgumentNullException((__ArgumentName), "PgAlterTableDetachPartition must not contain null members.");
@@ -178,8 +178,8 @@ namespace Miberia.Pg.Sql.Ast
             {
                 // Write order is the read order in CreateObject; swapping any two lines corrupts
                 // round trips.
-                ctx.Write((SqlKeyword)node.Attach);
-                ctx.Write((SqlKeyword)node.Partition);
+                ctx.Write(node.Attach);
+                ctx.Write(node.Partition);
                 node.PartitionName.Serialize(ctx);
                 node.Keyword.Serialize(ctx);
             }

@@ -47,7 +47,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             // EnableDisable is checked before RowLevel, so when both are null the exception names
             // EnableDisable.
-            string __ArgumentName = ((((object)enableDisable) == null) ? "EnableDisable" : ((object)rowLevel == null) ? "RowLevel" : null);
+            string __ArgumentName = ((enableDisable == null) ? "EnableDisable" : (rowLevel == null) ? "RowLevel" : null);
             if (__ArgumentName != null)
             {
                 throw new global::System.ArgumentNullException((__ArgumentName), "PgAlterTableEnableDisableRowLevel must not contain null members.");
@@ -167,9 +167,9 @@ namespace Miberia.Pg.Sql.Ast
             public override long Key { get { return uniqueKey; } }
             protected override void WriteChildren(PgAlterTableEnableDisableRowLevel node, SerializerContext ctx)
             {
-                ctx.Write((SqlEnableDisableKeyword)node.EnableDisable);
+                ctx.Write(node.EnableDisable);
                 // Order here must match the two reads in CreateObject.
-                ctx.Write((PgRowLevelSecurity)node.RowLevel);
+                ctx.Write(node.RowLevel);
             }
 
             protected override PgAlterTableEnableDisableRowLevel CreateObject(SerializerContext ctx)
@@ -185,7 +185,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             // A null argument means keep the current member. Unlike the detach-partition Copy,
             // neither member can be cleared this way.
-            PgAlterTableEnableDisableRowLevel node = PgEmit.Instance.CreateAlterTableEnableDisableRowLevel(((((object)enableDisable) == null) ? EnableDisable : enableDisable), (rowLevel ?? RowLevel));
+            PgAlterTableEnableDisableRowLevel node = PgEmit.Instance.CreateAlterTableEnableDisableRowLevel(((enableDisable == null) ? EnableDisable : enableDisable), (rowLevel ?? RowLevel));
 
             TrackCopy(node, trackerTokenSource);
             return node;

@@ -195,10 +195,10 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void WriteChildren(PgAlterTableEnableDisableRule node, SerializerContext ctx)
             {
-                ctx.Write((SqlEnableDisableKeyword)node.EnableDisable);
+                ctx.Write(node.EnableDisable);
                 node.ReplicaAlways.Serialize(ctx);
-                ctx.Write((PgKeyword)node.Rule);
-                ctx.Write((SqlName)node.RuleName);
+                ctx.Write(node.Rule);
+                ctx.Write(node.RuleName);
             }
 
             protected override PgAlterTableEnableDisableRule CreateObject(SerializerContext ctx)

@@ -128,7 +128,7 @@ namespace Miberia.Pg.Sql.Ast {
 		/// DISABLE maps to EVENT, and every other EnableDisable kind maps to ENTITY.
 		/// </summary>
 		public ElementKind GetElementKind() {
-			return ((SqlKeyword)EnableDisable).Kind == AnsiSql.AST.Keyword.Disable ? 
+			return EnableDisable.Kind == AnsiSql.AST.Keyword.Disable ? 
 				ElementKind.Disable : ElementKind.Enable;
 		}
 
@@ -308,7 +308,7 @@ namespace Miberia.Pg.Sql.Ast {
 					if (origin.ReplicaAlways.HasValue)
 						this.replicaAlways = (ReplicaAlwaysKeyword)origin.ReplicaAlways.Value.Kind;
 					if ((origin.Value.HasValue))
-						this.value.Value = (PgAlterTableEnableDisableTriggerValue)origin.Value.Value;
+						this.value.Value = origin.Value.Value;
 				}
 			}
 

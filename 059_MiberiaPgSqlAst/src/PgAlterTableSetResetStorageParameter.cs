@@ -258,7 +258,7 @@ namespace Miberia.Pg.Sql.Ast
             }
             public PgSetResetExpression.Builder GetNodeValueBuilder()
             {
-                return GetNodeValueBuilder((IBuilderFactory<PgSetResetExpression, PgSetResetExpression.Builder>)PgSetResetExpression.Factory);
+                return GetNodeValueBuilder(PgSetResetExpression.Factory);
             }
 
             public void SetNodeValueBuilder<TNode>(IAstBuilder<TNode> builder)

@@ -393,7 +393,7 @@ namespace Miberia.Pg.Sql.Ast
             {
                 // A shortcut that uses PgOwnedByName's own factory, so callers do not need to
                 // supply one.
-                return this.GetOwnedBuilder<PgOwnedByName, PgOwnedByName.Builder>((IBuilderFactory<PgOwnedByName, PgOwnedByName.Builder>)PgOwnedByName.Factory);
+                return this.GetOwnedBuilder<PgOwnedByName, PgOwnedByName.Builder>(PgOwnedByName.Factory);
             }
 
             public void SetOwnedBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PgOwnedByName

@@ -45,7 +45,7 @@ namespace Miberia.Pg.Sql.Ast
 				name == null ? "Name" :
 				variableAssigment == null ? "VariableAssigment" :
 				rpar == null ? "Rpar" :
-				null as String;
+				null;
 			if (invalidMember != null)
 			{
 				throw new System.ArgumentNullException(invalidMember, "PgArgumentAssignment must not contain null members.");

@@ -49,8 +49,8 @@ namespace Miberia.Pg.Sql.Ast
         private static bool MemberValidation(Miberia.AnsiSql.AST.SqlAsCorrelationName asAndAliasName, Miberia.AnsiSql.AST.SqlTableElementList tableElementList)
         {
             string nullParam = null;
-            if ((object)asAndAliasName == null) nullParam = "AsAndAliasName";
-            else if ((object)tableElementList == null) nullParam = "TableElementList";
+            if (asAndAliasName == null) nullParam = "AsAndAliasName";
+            else if (tableElementList == null) nullParam = "TableElementList";
             if (nullParam != null) throw new System.ArgumentNullException(nullParam, "PgAsColumnDefinition must not contain null members.");
             return true;
         }

@@ -38,7 +38,7 @@ namespace Miberia.Pg.Sql.Ast
 			var invalidMember =
 				assignmentClause.Value == null ? "AssignmentClause" :
 				expression == null ? "Expression" :
-				null as String;
+				null;
 			if (invalidMember != null)
 			{
 				throw new System.ArgumentNullException(invalidMember, "PgAssignmentExpression must not contain null members.");

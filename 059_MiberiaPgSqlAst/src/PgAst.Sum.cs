@@ -419,14 +419,14 @@ partial class PgOwnerTo {
 				var newValue = valueBuilder!=null
 					? value = valueBuilder.Build()
 					: value;
-				return tmp.Copy(((Choice<SqlName,PgOwnerToKeyword>)newValue), CopyTrackerToken);
+				return tmp.Copy(newValue, CopyTrackerToken);
 			}
 			try {
 				var md = PgEmit.Instance;
 				var newValue = valueBuilder!=null
 					? value = valueBuilder.Build()
 					: value;
-				return md.OwnerTo(((Choice<SqlName,PgOwnerToKeyword>)newValue), Comments);
+				return md.OwnerTo(newValue, Comments);
 			} catch (ArgumentNullException e) {
 				throw GetMissingMemberException(e);
 			}

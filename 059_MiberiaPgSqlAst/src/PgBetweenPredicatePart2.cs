@@ -304,7 +304,7 @@ namespace Miberia.Pg.Sql.Ast
 			public MemberProxy<SqlNotKeywordBase> GetNotSlot()
 			{
 				return CreateMemberProxy<Builder, SqlNotKeywordBase>(this,
-						(MemberAccessor<SqlNotKeywordBase, Builder>) ((builder) => ref builder.@not));
+                         (builder) => ref builder.@not);
 			}
 			
 			/// <summary>
@@ -341,7 +341,7 @@ namespace Miberia.Pg.Sql.Ast
 			public MemberProxy<SqlExpr> GetExprSlot()
 			{
 				return CreateMemberProxy<Builder, SqlExpr>(this,
-						(MemberAccessor<SqlExpr, Builder>) ((builder) => ref builder.expr));
+                         (builder) => ref builder.expr);
 			}
 			
 			public SqlExpr Expr2
@@ -363,7 +363,7 @@ namespace Miberia.Pg.Sql.Ast
 			public MemberProxy<SqlExpr> GetExpr2Slot()
 			{
 				return CreateMemberProxy<Builder, SqlExpr>(this,
-						(MemberAccessor<SqlExpr, Builder>) ((builder) => ref builder.expr2));
+                         (builder) => ref builder.expr2);
 			}
 
 			protected override PgBetweenPredicatePart2 BuildImpl()

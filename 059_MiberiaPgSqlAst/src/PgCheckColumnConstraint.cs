@@ -24,7 +24,7 @@ public partial class PgCheckColumnConstraint : Miberia.AnsiSql.AST.SqlCheckColum
     private static bool MemberValidation(Miberia.AnsiSql.AST.SqlKeyword check)
     {
         string missingMember = null;
-        if (((object)(check) == null))
+        if ((check == null))
         {
             missingMember = "Check";
         }

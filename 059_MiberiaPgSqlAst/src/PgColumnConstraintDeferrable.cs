@@ -27,7 +27,7 @@ public class PgColumnConstraintDeferrable : PgCompound, Miberia.AnsiSql.AST.ISql
     private static bool MemberValidation(Miberia.AnsiSql.AST.SqlKeyword deferrable)
     {
         string missingMember = null;
-        if (((object)(deferrable) == null))
+        if ((deferrable == null))
         {
             missingMember = "Deferrable";
         }

@@ -303,7 +303,7 @@ namespace Miberia.Pg.Sql.Ast
                 // The origin path passes the builder's AS and expression as overrides; an
                 // expression left unset comes through as null, and Copy then keeps the origin's
                 // own.
-                return Origin.Copy(@aas == Origin.Aas.HasValue ? (bool?)null : @aas, delimiterExpr.GetValue(), CopyTrackerToken);
+                return Origin.Copy(@aas == Origin.Aas.HasValue ? null : @aas, delimiterExpr.GetValue(), CopyTrackerToken);
             }
             
             try

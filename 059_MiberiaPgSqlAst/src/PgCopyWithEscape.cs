@@ -53,9 +53,9 @@ namespace Miberia.Pg.Sql.Ast
         private static bool MemberValidation(SqlKeyword escape, SqlExpr escapeExpr)
         {
 			string nullMemberName = default(string);
-			if ((object)(escape) == null) nullMemberName = "Escape";
+			if (escape == null) nullMemberName = "Escape";
 			else
-			if ((object)(escapeExpr) == null) nullMemberName = "EscapeExpr";
+			if (escapeExpr == null) nullMemberName = "EscapeExpr";
 			// The parameter name passed here is the member name, not a constructor parameter name,
 			// so callers can tell which child was missing.
 			if (nullMemberName != null) throw new System.ArgumentNullException(nullMemberName, "PgCopyWithEscape must not contain null members.");
@@ -121,7 +121,7 @@ namespace Miberia.Pg.Sql.Ast
 		}
 
 		[global:: System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override int AstType => ((int)(PgConstants.CopyWithEscape));
+		protected override int AstType => PgConstants.CopyWithEscape;
 
 		/// <summary>
 		/// Slot indexes follow source order: 0 = Escape, 1 = the optional "as", 2 = EscapeExpr.
@@ -150,7 +150,7 @@ namespace Miberia.Pg.Sql.Ast
 		/// throws.
 		/// </summary>
 		[global:: System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override int SlotCount => ((int)(3));
+		protected override int SlotCount => 3;
 		private static NodeFactory factory;
 
 		/// <summary>
@@ -237,7 +237,7 @@ namespace Miberia.Pg.Sql.Ast
 				}
 			}
 
-			public override int TypeId => ((int)(PgConstants.CopyWithEscape));
+			public override int TypeId => PgConstants.CopyWithEscape;
 
 			/// <summary>
 			/// Sets or gets the Aas of the PgCopyWithEscape node that this Builder will create.
@@ -306,7 +306,7 @@ namespace Miberia.Pg.Sql.Ast
 			{
 				// With an origin, the node is rebuilt through Copy, so unchanged members keep
 				// their original tokens and the copy is tracked with CopyTrackerToken.
-				if ((this.Origin) != null)return Origin.Copy(aas == Origin.Aas.HasValue ? (bool?)null : aas, escapeExpr.GetValue(), CopyTrackerToken);
+				if ((this.Origin) != null)return Origin.Copy(aas == Origin.Aas.HasValue ? null : aas, escapeExpr.GetValue(), CopyTrackerToken);
 				try
 				{
 					return PgEmit.Instance.CopyWithEscape(escapeExpr.GetValue(), aas, Comments);

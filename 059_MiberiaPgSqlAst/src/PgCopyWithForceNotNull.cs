@@ -47,9 +47,9 @@ namespace Miberia.Pg.Sql.Ast
         private static bool MemberValidation(PgKeyword force_not_null, SqlColumnNameList columnList)
         {
 			string nullMemberName = default(string);
-			if ((object)(force_not_null) == null) nullMemberName = "Force_not_null";
+			if (force_not_null == null) nullMemberName = "Force_not_null";
 			else
-			if ((object)(columnList) == null) nullMemberName = "ColumnList";
+			if (columnList == null) nullMemberName = "ColumnList";
 			if (nullMemberName != null) throw new System.ArgumentNullException(nullMemberName, "PgCopyWithForceNotNull must not contain null members.");
 			return true;
 		}
@@ -108,7 +108,7 @@ namespace Miberia.Pg.Sql.Ast
 		}
 
 		[global:: System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override int AstType => ((int)(PgConstants.CopyWithForceNotNull));
+		protected override int AstType => PgConstants.CopyWithForceNotNull;
 
 		/// <summary>
 		/// Index 0 is the keyword and index 1 is the column list. Keep this in step with SlotCount
@@ -132,7 +132,7 @@ namespace Miberia.Pg.Sql.Ast
 		/// Must match the number of GetSlot cases. Larger indexes throw.
 		/// </summary>
 		[global:: System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override int SlotCount => ((int)(2));
+		protected override int SlotCount => 2;
 		private static NodeFactory factory;
 
 		/// <summary>
@@ -211,7 +211,7 @@ namespace Miberia.Pg.Sql.Ast
 				}
 			}
 
-			public override int TypeId => ((int)(PgConstants.CopyWithForceNotNull));
+			public override int TypeId => PgConstants.CopyWithForceNotNull;
 
 			/// <summary>
 			/// Sets or gets the ColumnList of the PgCopyWithForceNotNull node that this Builder will create.

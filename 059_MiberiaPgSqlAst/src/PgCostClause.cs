@@ -34,8 +34,8 @@ namespace Miberia.Pg.Sql.Ast
             // Only the first null member is reported. Cost is checked before ExecutionCost, so if
             // both are null the exception names Cost.
             string badMember =
-                (object)cost == null ? "Cost" :
-                (object)executionCost == null ? "ExecutionCost" :
+                cost == null ? "Cost" :
+                executionCost == null ? "ExecutionCost" :
                 null;
             if (badMember != null) {
                 throw new ArgumentNullException(badMember, "PgCostClause must not contain null members.");
@@ -192,7 +192,7 @@ namespace Miberia.Pg.Sql.Ast
                 // This uses the filler constructor, which skips the null check. The two reads must
                 // come in the same order WriteChildren writes them: Cost first, then
                 // ExecutionCost.
-                return new PgCostClause((Miberia.AnsiSql.AST.SqlKeyword)(object)ctx.Read(), (Miberia.AnsiSql.AST.SqlSignedNumericLiteral)(object)ctx.Read(), 0);
+                return new PgCostClause((Miberia.AnsiSql.AST.SqlKeyword)ctx.Read(), (Miberia.AnsiSql.AST.SqlSignedNumericLiteral)ctx.Read(), 0);
             }
         }
         
@@ -272,7 +272,7 @@ namespace Miberia.Pg.Sql.Ast
             
             public global::Zenletia.Common.AST.MemberProxy<Miberia.AnsiSql.AST.SqlSignedNumericLiteral> GetExecutionCostSlot()
             {
-                return CreateMemberProxy(this, ((Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlSignedNumericLiteral, Builder>)((builder) => ref builder.executionCost)));
+                return CreateMemberProxy(this, (builder) => ref builder.executionCost);
             }
             
             protected override PgCostClause BuildImpl()

@@ -51,7 +51,7 @@ namespace Miberia.Pg.Sql.Ast
                 create == null ? "Create"
                 : group == null ? "Group"
                 : name == null ? "Name"
-                : (string)null;
+                : null;
             if (missingMemberName != null)
             {
                 throw new ArgumentNullException(missingMemberName, "PgCreateGroup must not contain null members.");
@@ -113,7 +113,7 @@ namespace Miberia.Pg.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int AstType
         {
-            get { return (int)PgConstants.CreateGroup; }
+            get { return PgConstants.CreateGroup; }
         }
 
         #endregion
@@ -259,7 +259,7 @@ namespace Miberia.Pg.Sql.Ast
 
             public override int TypeId
             {
-                get { return (int)PgConstants.CreateGroup; }
+                get { return PgConstants.CreateGroup; }
             }
 
             #region Children

@@ -34,7 +34,7 @@ namespace Miberia.Pg.Sql.Ast
 		static PgCreateIndex() {
 			InitToken = PgLanguageServices.InitToken;
 		}
-        private const long uniqueKey = (long)639276723731704023L;
+        private const long uniqueKey = 639276723731704023L;
         
 		[ExcludeFromCodeCoverage]
         internal PgCreateIndex(
@@ -206,11 +206,11 @@ namespace Miberia.Pg.Sql.Ast
 			// constructor parameter order; SlotCount must stay equal to the number of cases.
 			switch (index) {
 				case 0:
-					return slot.Fill((Atom)(SqlKeyword)Create);
+					return slot.Fill((Atom)Create);
 				case 1:
 					return Properties.Fill(ref slot);
 				case 2:
-					return slot.Fill((Atom)(SqlKeyword)Index);
+					return slot.Fill((Atom)Index);
 				case 3:
 					return Concurrently.Fill(ref slot);
 				case 4:
@@ -218,11 +218,11 @@ namespace Miberia.Pg.Sql.Ast
 				case 5:
 					return IndexName.Fill(ref slot);
 				case 6:
-					return slot.Fill((Atom)(SqlKeyword)On);
+					return slot.Fill((Atom)On);
 				case 7:
 					return Only.Fill(ref slot);
 				case 8:
-					return slot.Fill((ICompound)(SqlIndexDefinition)IndexDefinition);
+					return slot.Fill((ICompound)IndexDefinition);
 				case 9:
 					return IndexOption.Fill(ref slot);
 				default:
@@ -273,15 +273,15 @@ namespace Miberia.Pg.Sql.Ast
 			/// </summary>
 			protected override void WriteChildren(PgCreateIndex node, SerializerContext ctx) {
 				
-				ctx.Write((SqlKeyword)node.Create);
-				((Option<SqlCreateIndexProperties>)node.Properties).Serialize(ctx);
-				ctx.Write((SqlKeyword)node.Index);
-				((Option<PgKeyword>)node.Concurrently).Serialize(ctx);
-				((Option<SqlIfNotExists>)node.IfNotExists).Serialize(ctx);
-				((Option<SqlName>)node.IndexName).Serialize(ctx);
-				ctx.Write((SqlKeyword)node.On);
-				((Option<SqlKeyword>)node.Only).Serialize(ctx);
-				ctx.Write((SqlIndexDefinition)node.IndexDefinition);
+				ctx.Write(node.Create);
+                node.Properties.Serialize(ctx);
+				ctx.Write(node.Index);
+                node.Concurrently.Serialize(ctx);
+                node.IfNotExists.Serialize(ctx);
+                node.IndexName.Serialize(ctx);
+				ctx.Write(node.On);
+                node.Only.Serialize(ctx);
+				ctx.Write(node.IndexDefinition);
 				node.IndexOption.Serialize(ctx);
 			}
 			
@@ -344,15 +344,15 @@ namespace Miberia.Pg.Sql.Ast
 			// Every child, including empty options, goes through the replacer context so
 			// replacements deep in the tree produce a rebuilt node.
 			return PgEmit.Instance.CreateCreateIndex(  
-				ctx.Apply((SqlKeyword)Create), 
+				ctx.Apply(Create), 
 				ctx.Apply<SqlCreateIndexProperties>(Properties), 
-				ctx.Apply((SqlKeyword)Index), 
+				ctx.Apply(Index), 
 				ctx.Apply<PgKeyword>(Concurrently), 
 				ctx.Apply<SqlIfNotExists>(IfNotExists), 
 				ctx.Apply<SqlName>(IndexName), 
-				ctx.Apply((SqlKeyword)On), 
+				ctx.Apply(On), 
 				ctx.Apply<SqlKeyword>(Only), 
-				ctx.Apply((SqlIndexDefinition)IndexDefinition), 
+				ctx.Apply(IndexDefinition), 
 				ctx.Apply<ISqlCreateIndexOption>(IndexOption)
 				);
 		}

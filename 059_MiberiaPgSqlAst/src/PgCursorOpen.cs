@@ -129,7 +129,7 @@ namespace Miberia.Pg.Sql.Ast
             System.Nullable<Option<SqlUsing>> @using = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // Open is always taken from this node; only the other four members can be overridden.
-            var node = (PgCursorOpen)PgEmit.Instance.CreateCursorOpen(Open, cursorName ?? CursorName,
+            var node = PgEmit.Instance.CreateCursorOpen(Open, cursorName ?? CursorName,
                 scrollability != null ? scrollability.Value : Scrollability,
                 forQueryOrExecute ?? ForQueryOrExecute,
                 @using != null ? @using.Value : Using);

@@ -131,9 +131,9 @@ namespace Miberia.Pg.Sql.Ast
             public override long Key { get { return uniqueKey; } }
             protected override void WriteChildren(PgEncodingAttribute node, SerializerContext ctx)
             {
-                ctx.Write((PgKeyword)node.Encoding);
+                ctx.Write(node.Encoding);
                 node.Equal.Serialize(ctx);
-                ctx.Write((SqlLiteral)node.Encode);
+                ctx.Write(node.Encode);
             }
             protected override PgEncodingAttribute CreateObject(SerializerContext ctx)
             {
@@ -324,9 +324,9 @@ namespace Miberia.Pg.Sql.Ast
             public override long Key { get { return uniqueKey; } }
             protected override void WriteChildren(PgOwnerAttribute node, SerializerContext ctx)
             {
-                ctx.Write((SqlKeyword)node.Owner);
+                ctx.Write(node.Owner);
                 node.Equal.Serialize(ctx);
-                ctx.Write((SqlName)node.Name);
+                ctx.Write(node.Name);
             }
             protected override PgOwnerAttribute CreateObject(SerializerContext ctx)
             {

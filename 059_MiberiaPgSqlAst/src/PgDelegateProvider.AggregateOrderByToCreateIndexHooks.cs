@@ -91,7 +91,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenCreateAggregateStatement(PgCreateAggregateStatement node, TContext ctx)
     {
         // Implement delegate action using the Data
-        BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        BeforeChildrenDataDefinitionLanguage(node, ctx);
     }
 
     /// <summary>
@@ -102,7 +102,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenCreateAggregateStatement(PgCreateAggregateStatement node, TContext ctx)
     {
         // Implement delegate action using the Data
-        AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        AfterChildrenDataDefinitionLanguage(node, ctx);
     }
 
     /// <summary>
@@ -113,7 +113,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeCreateAggregateStatement(PgCreateAggregateStatement node, TContext ctx)
     {
         // Implement delegate action using the Data
-        EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        EnterNodeDataDefinitionLanguage(node, ctx);
     }
 
     /// <summary>
@@ -124,7 +124,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeCreateAggregateStatement(PgCreateAggregateStatement node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        ExitNodeDataDefinitionLanguage(node, ctx);
     }
 
     // Node: encoding_attribute
@@ -242,7 +242,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenCostClause(PgCostClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -253,7 +253,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenCostClause(PgCostClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -264,7 +264,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeCostClause(PgCostClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound(node, ctx);
     }
 
     /// <summary>
@@ -274,7 +274,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeCostClause(PgCostClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound(node, ctx);
     }
 
     // Node: PgCreateFunction
@@ -348,7 +348,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenLeakproofClause(PgLeakproofClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -358,7 +358,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenLeakproofClause(PgLeakproofClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -368,7 +368,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeLeakproofClause(PgLeakproofClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound(node, ctx);
     }
 
     /// <summary>
@@ -379,7 +379,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeLeakproofClause(PgLeakproofClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound(node, ctx);
     }
 
     // Node: PgParallelClause
@@ -388,7 +388,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitParallelClause(PgParallelClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound(node, ctx);
     }
 
     /// <summary>
@@ -398,7 +398,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenParallelClause(PgParallelClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -408,7 +408,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenParallelClause(PgParallelClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -418,7 +418,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeParallelClause(PgParallelClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound(node, ctx);
     }
 
     /// <summary>
@@ -428,7 +428,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeParallelClause(PgParallelClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound(node, ctx);
     }
 
     // Node: PgReturnBehaviorClause
@@ -437,7 +437,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitReturnBehaviorClause(PgReturnBehaviorClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound(node, ctx);
     }
 
     /// <summary>
@@ -447,7 +447,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenReturnBehaviorClause(PgReturnBehaviorClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -457,7 +457,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenReturnBehaviorClause(PgReturnBehaviorClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -467,7 +467,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeReturnBehaviorClause(PgReturnBehaviorClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound(node, ctx);
     }
 
     /// <summary>
@@ -497,7 +497,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenRoutineBodyDollarTag(PgRoutineBodyDollarTag node, TContext ctx)
     {
         // Implement delegate action using the Data
-        BeforeChildrenRoutineBodyOptions((SqlRoutineBodyOptions)node, ctx);
+        BeforeChildrenRoutineBodyOptions(node, ctx);
     }
 
     /// <summary>
@@ -507,7 +507,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenRoutineBodyDollarTag(PgRoutineBodyDollarTag node, TContext ctx)
     {
         // Implement delegate action using the Data
-        AfterChildrenRoutineBodyOptions((SqlRoutineBodyOptions)node, ctx);
+        AfterChildrenRoutineBodyOptions(node, ctx);
     }
 
     /// <summary>
@@ -518,7 +518,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeRoutineBodyDollarTag(PgRoutineBodyDollarTag node, TContext ctx)
     {
         // Implement delegate action using the Data
-        EnterNodeRoutineBodyOptions((SqlRoutineBodyOptions)node, ctx);
+        EnterNodeRoutineBodyOptions(node, ctx);
     }
 
     /// <summary>
@@ -529,7 +529,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeRoutineBodyDollarTag(PgRoutineBodyDollarTag node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ExitNodeRoutineBodyOptions((SqlRoutineBodyOptions)node, ctx);
+        ExitNodeRoutineBodyOptions(node, ctx);
     }
 
     // Node: PgRowsClause
@@ -538,7 +538,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitRowsClause(PgRowsClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound(node, ctx);
     }
 
     /// <summary>
@@ -548,7 +548,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenRowsClause(PgRowsClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -558,7 +558,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenRowsClause(PgRowsClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -568,7 +568,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeRowsClause(PgRowsClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound(node, ctx);
     }
 
     /// <summary>
@@ -578,7 +578,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeRowsClause(PgRowsClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound(node, ctx);
     }
 
     // Node: PgSupportFunctionClause
@@ -587,7 +587,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitSupportFunctionClause(PgSupportFunctionClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound(node, ctx);
     }
 
     /// <summary>
@@ -597,7 +597,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenSupportFunctionClause(PgSupportFunctionClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -607,7 +607,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenSupportFunctionClause(PgSupportFunctionClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -617,7 +617,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeSupportFunctionClause(PgSupportFunctionClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound(node, ctx);
     }
 
     /// <summary>
@@ -627,7 +627,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeSupportFunctionClause(PgSupportFunctionClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound(node, ctx);
     }
 
     // Node: PgWindowRoutineClause
@@ -636,7 +636,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitWindowRoutineClause(PgWindowRoutineClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound(node, ctx);
     }
 
     /// <summary>
@@ -646,7 +646,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenWindowRoutineClause(PgWindowRoutineClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -656,7 +656,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenWindowRoutineClause(PgWindowRoutineClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound(node, ctx);
     }
 
     /// <summary>
@@ -666,7 +666,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeWindowRoutineClause(PgWindowRoutineClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound(node, ctx);
     }
 
     /// <summary>
@@ -676,7 +676,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeWindowRoutineClause(PgWindowRoutineClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        this.ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound(node, ctx);
     }
 
     // Node: create_group

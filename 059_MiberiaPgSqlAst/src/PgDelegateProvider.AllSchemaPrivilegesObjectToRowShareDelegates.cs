@@ -80,11 +80,11 @@ namespace Miberia.Pg.Sql.Ast
 			/// Foreign-data-wrapper privileges are PostgreSQL-specific. They are dispatched with
 			/// their own node type to the dedicated handlers.
 			/// </summary>
-			protected override void Visit(PgForeignDataWrapperPrivileges node, TContext ctx) { owner.VisitForeignDataWrapperPrivileges((PgForeignDataWrapperPrivileges)node, ctx); }
-			protected override void BeforeChildren(PgForeignDataWrapperPrivileges node, TContext ctx) { owner.BeforeChildrenForeignDataWrapperPrivileges((PgForeignDataWrapperPrivileges)node, ctx); }
-			protected override void AfterChildren(PgForeignDataWrapperPrivileges node, TContext ctx) { owner.AfterChildrenForeignDataWrapperPrivileges((PgForeignDataWrapperPrivileges)node, ctx); }
-			protected override void EnterNode(PgForeignDataWrapperPrivileges node, TContext ctx) { owner.EnterNodeForeignDataWrapperPrivileges((PgForeignDataWrapperPrivileges)node, ctx); }
-			protected override void ExitNode(PgForeignDataWrapperPrivileges node, TContext ctx) { owner.ExitNodeForeignDataWrapperPrivileges((PgForeignDataWrapperPrivileges)node, ctx); }
+			protected override void Visit(PgForeignDataWrapperPrivileges node, TContext ctx) { owner.VisitForeignDataWrapperPrivileges(node, ctx); }
+			protected override void BeforeChildren(PgForeignDataWrapperPrivileges node, TContext ctx) { owner.BeforeChildrenForeignDataWrapperPrivileges(node, ctx); }
+			protected override void AfterChildren(PgForeignDataWrapperPrivileges node, TContext ctx) { owner.AfterChildrenForeignDataWrapperPrivileges(node, ctx); }
+			protected override void EnterNode(PgForeignDataWrapperPrivileges node, TContext ctx) { owner.EnterNodeForeignDataWrapperPrivileges(node, ctx); }
+			protected override void ExitNode(PgForeignDataWrapperPrivileges node, TContext ctx) { owner.ExitNodeForeignDataWrapperPrivileges(node, ctx); }
 		}
 
 
@@ -95,11 +95,11 @@ namespace Miberia.Pg.Sql.Ast
 			{
 				this.owner = owner;
 			}
-			protected override void Visit(PgForeignServerPrivileges node, TContext ctx) { owner.VisitForeignServerPrivileges((PgForeignServerPrivileges)node, ctx); }
-			protected override void BeforeChildren(PgForeignServerPrivileges node, TContext ctx) { owner.BeforeChildrenForeignServerPrivileges((PgForeignServerPrivileges)node, ctx); }
-			protected override void AfterChildren(PgForeignServerPrivileges node, TContext ctx) { owner.AfterChildrenForeignServerPrivileges((PgForeignServerPrivileges)node, ctx); }
-			protected override void EnterNode(PgForeignServerPrivileges node, TContext ctx) { owner.EnterNodeForeignServerPrivileges((PgForeignServerPrivileges)node, ctx); }
-			protected override void ExitNode(PgForeignServerPrivileges node, TContext ctx) { owner.ExitNodeForeignServerPrivileges((PgForeignServerPrivileges)node, ctx); }
+			protected override void Visit(PgForeignServerPrivileges node, TContext ctx) { owner.VisitForeignServerPrivileges(node, ctx); }
+			protected override void BeforeChildren(PgForeignServerPrivileges node, TContext ctx) { owner.BeforeChildrenForeignServerPrivileges(node, ctx); }
+			protected override void AfterChildren(PgForeignServerPrivileges node, TContext ctx) { owner.AfterChildrenForeignServerPrivileges(node, ctx); }
+			protected override void EnterNode(PgForeignServerPrivileges node, TContext ctx) { owner.EnterNodeForeignServerPrivileges(node, ctx); }
+			protected override void ExitNode(PgForeignServerPrivileges node, TContext ctx) { owner.ExitNodeForeignServerPrivileges(node, ctx); }
 		}
 
 
@@ -134,11 +134,11 @@ namespace Miberia.Pg.Sql.Ast
 			/// GROUP role names are routed to PostgreSQL handlers, separately from the role
 			/// specification node.
 			/// </summary>
-			protected override void Visit(PgGroupRoleName node, TContext ctx) { owner.VisitGroupRoleName((PgGroupRoleName)node, ctx); }
-			protected override void BeforeChildren(PgGroupRoleName node, TContext ctx) { owner.BeforeChildrenGroupRoleName((PgGroupRoleName)node, ctx); }
-			protected override void AfterChildren(PgGroupRoleName node, TContext ctx) { owner.AfterChildrenGroupRoleName((PgGroupRoleName)node, ctx); }
-			protected override void EnterNode(PgGroupRoleName node, TContext ctx) { owner.EnterNodeGroupRoleName((PgGroupRoleName)node, ctx); }
-			protected override void ExitNode(PgGroupRoleName node, TContext ctx) { owner.ExitNodeGroupRoleName((PgGroupRoleName)node, ctx); }
+			protected override void Visit(PgGroupRoleName node, TContext ctx) { owner.VisitGroupRoleName(node, ctx); }
+			protected override void BeforeChildren(PgGroupRoleName node, TContext ctx) { owner.BeforeChildrenGroupRoleName(node, ctx); }
+			protected override void AfterChildren(PgGroupRoleName node, TContext ctx) { owner.AfterChildrenGroupRoleName(node, ctx); }
+			protected override void EnterNode(PgGroupRoleName node, TContext ctx) { owner.EnterNodeGroupRoleName(node, ctx); }
+			protected override void ExitNode(PgGroupRoleName node, TContext ctx) { owner.ExitNodeGroupRoleName(node, ctx); }
 		}
 
 
@@ -149,11 +149,11 @@ namespace Miberia.Pg.Sql.Ast
 			{
 				this.owner = owner;
 			}
-			protected override void Visit(PgLargeObjectPrivileges node, TContext ctx) { owner.VisitLargeObjectPrivileges((PgLargeObjectPrivileges)node, ctx); }
-			protected override void BeforeChildren(PgLargeObjectPrivileges node, TContext ctx) { owner.BeforeChildrenLargeObjectPrivileges((PgLargeObjectPrivileges)node, ctx); }
-			protected override void AfterChildren(PgLargeObjectPrivileges node, TContext ctx) { owner.AfterChildrenLargeObjectPrivileges((PgLargeObjectPrivileges)node, ctx); }
-			protected override void EnterNode(PgLargeObjectPrivileges node, TContext ctx) { owner.EnterNodeLargeObjectPrivileges((PgLargeObjectPrivileges)node, ctx); }
-			protected override void ExitNode(PgLargeObjectPrivileges node, TContext ctx) { owner.ExitNodeLargeObjectPrivileges((PgLargeObjectPrivileges)node, ctx); }
+			protected override void Visit(PgLargeObjectPrivileges node, TContext ctx) { owner.VisitLargeObjectPrivileges(node, ctx); }
+			protected override void BeforeChildren(PgLargeObjectPrivileges node, TContext ctx) { owner.BeforeChildrenLargeObjectPrivileges(node, ctx); }
+			protected override void AfterChildren(PgLargeObjectPrivileges node, TContext ctx) { owner.AfterChildrenLargeObjectPrivileges(node, ctx); }
+			protected override void EnterNode(PgLargeObjectPrivileges node, TContext ctx) { owner.EnterNodeLargeObjectPrivileges(node, ctx); }
+			protected override void ExitNode(PgLargeObjectPrivileges node, TContext ctx) { owner.ExitNodeLargeObjectPrivileges(node, ctx); }
 		}
 
 
@@ -168,11 +168,11 @@ namespace Miberia.Pg.Sql.Ast
 			/// A role specification keeps its PostgreSQL type. Handlers for role names must be
 			/// written against PgRoleSpecification.
 			/// </summary>
-			protected override void Visit(PgRoleSpecification node, TContext ctx) { owner.VisitRoleSpecification((PgRoleSpecification)node, ctx); }
-			protected override void BeforeChildren(PgRoleSpecification node, TContext ctx) { owner.BeforeChildrenRoleSpecification((PgRoleSpecification)node, ctx); }
-			protected override void AfterChildren(PgRoleSpecification node, TContext ctx) { owner.AfterChildrenRoleSpecification((PgRoleSpecification)node, ctx); }
-			protected override void EnterNode(PgRoleSpecification node, TContext ctx) { owner.EnterNodeRoleSpecification((PgRoleSpecification)node, ctx); }
-			protected override void ExitNode(PgRoleSpecification node, TContext ctx) { owner.ExitNodeRoleSpecification((PgRoleSpecification)node, ctx); }
+			protected override void Visit(PgRoleSpecification node, TContext ctx) { owner.VisitRoleSpecification(node, ctx); }
+			protected override void BeforeChildren(PgRoleSpecification node, TContext ctx) { owner.BeforeChildrenRoleSpecification(node, ctx); }
+			protected override void AfterChildren(PgRoleSpecification node, TContext ctx) { owner.AfterChildrenRoleSpecification(node, ctx); }
+			protected override void EnterNode(PgRoleSpecification node, TContext ctx) { owner.EnterNodeRoleSpecification(node, ctx); }
+			protected override void ExitNode(PgRoleSpecification node, TContext ctx) { owner.ExitNodeRoleSpecification(node, ctx); }
 		}
 
 
@@ -187,11 +187,11 @@ namespace Miberia.Pg.Sql.Ast
 			/// WITH ADMIN OPTION is a PostgreSQL node with its own handler set. It is not folded
 			/// into the generic grant handling.
 			/// </summary>
-			protected override void Visit(PgWithAdminOption node, TContext ctx) { owner.VisitWithAdminOption((PgWithAdminOption)node, ctx); }
-			protected override void BeforeChildren(PgWithAdminOption node, TContext ctx) { owner.BeforeChildrenWithAdminOption((PgWithAdminOption)node, ctx); }
-			protected override void AfterChildren(PgWithAdminOption node, TContext ctx) { owner.AfterChildrenWithAdminOption((PgWithAdminOption)node, ctx); }
-			protected override void EnterNode(PgWithAdminOption node, TContext ctx) { owner.EnterNodeWithAdminOption((PgWithAdminOption)node, ctx); }
-			protected override void ExitNode(PgWithAdminOption node, TContext ctx) { owner.ExitNodeWithAdminOption((PgWithAdminOption)node, ctx); }
+			protected override void Visit(PgWithAdminOption node, TContext ctx) { owner.VisitWithAdminOption(node, ctx); }
+			protected override void BeforeChildren(PgWithAdminOption node, TContext ctx) { owner.BeforeChildrenWithAdminOption(node, ctx); }
+			protected override void AfterChildren(PgWithAdminOption node, TContext ctx) { owner.AfterChildrenWithAdminOption(node, ctx); }
+			protected override void EnterNode(PgWithAdminOption node, TContext ctx) { owner.EnterNodeWithAdminOption(node, ctx); }
+			protected override void ExitNode(PgWithAdminOption node, TContext ctx) { owner.ExitNodeWithAdminOption(node, ctx); }
 		}
 
 
@@ -264,11 +264,11 @@ namespace Miberia.Pg.Sql.Ast
 			/// IS DISTINCT FROM is dispatched to handlers typed for the PostgreSQL node, not to any
 			/// generic comparison handler.
 			/// </summary>
-			protected override void Visit(PgIsDistinctFrom node, TContext ctx) { owner.VisitIsDistinctFrom((PgIsDistinctFrom)node, ctx); }
-			protected override void BeforeChildren(PgIsDistinctFrom node, TContext ctx) { owner.BeforeChildrenIsDistinctFrom((PgIsDistinctFrom)node, ctx); }
-			protected override void AfterChildren(PgIsDistinctFrom node, TContext ctx) { owner.AfterChildrenIsDistinctFrom((PgIsDistinctFrom)node, ctx); }
-			protected override void EnterNode(PgIsDistinctFrom node, TContext ctx) { owner.EnterNodeIsDistinctFrom((PgIsDistinctFrom)node, ctx); }
-			protected override void ExitNode(PgIsDistinctFrom node, TContext ctx) { owner.ExitNodeIsDistinctFrom((PgIsDistinctFrom)node, ctx); }
+			protected override void Visit(PgIsDistinctFrom node, TContext ctx) { owner.VisitIsDistinctFrom(node, ctx); }
+			protected override void BeforeChildren(PgIsDistinctFrom node, TContext ctx) { owner.BeforeChildrenIsDistinctFrom(node, ctx); }
+			protected override void AfterChildren(PgIsDistinctFrom node, TContext ctx) { owner.AfterChildrenIsDistinctFrom(node, ctx); }
+			protected override void EnterNode(PgIsDistinctFrom node, TContext ctx) { owner.EnterNodeIsDistinctFrom(node, ctx); }
+			protected override void ExitNode(PgIsDistinctFrom node, TContext ctx) { owner.ExitNodeIsDistinctFrom(node, ctx); }
 		}
 
 
@@ -283,11 +283,11 @@ namespace Miberia.Pg.Sql.Ast
 			/// The lower:upper array subscript is a PostgreSQL-only node. Its callbacks keep the
 			/// PgLowerUpperSubscript type.
 			/// </summary>
-			protected override void Visit(PgLowerUpperSubscript node, TContext ctx) { owner.VisitLowerUpperSubscript((PgLowerUpperSubscript)node, ctx); }
-			protected override void BeforeChildren(PgLowerUpperSubscript node, TContext ctx) { owner.BeforeChildrenLowerUpperSubscript((PgLowerUpperSubscript)node, ctx); }
-			protected override void AfterChildren(PgLowerUpperSubscript node, TContext ctx) { owner.AfterChildrenLowerUpperSubscript((PgLowerUpperSubscript)node, ctx); }
-			protected override void EnterNode(PgLowerUpperSubscript node, TContext ctx) { owner.EnterNodeLowerUpperSubscript((PgLowerUpperSubscript)node, ctx); }
-			protected override void ExitNode(PgLowerUpperSubscript node, TContext ctx) { owner.ExitNodeLowerUpperSubscript((PgLowerUpperSubscript)node, ctx); }
+			protected override void Visit(PgLowerUpperSubscript node, TContext ctx) { owner.VisitLowerUpperSubscript(node, ctx); }
+			protected override void BeforeChildren(PgLowerUpperSubscript node, TContext ctx) { owner.BeforeChildrenLowerUpperSubscript(node, ctx); }
+			protected override void AfterChildren(PgLowerUpperSubscript node, TContext ctx) { owner.AfterChildrenLowerUpperSubscript(node, ctx); }
+			protected override void EnterNode(PgLowerUpperSubscript node, TContext ctx) { owner.EnterNodeLowerUpperSubscript(node, ctx); }
+			protected override void ExitNode(PgLowerUpperSubscript node, TContext ctx) { owner.ExitNodeLowerUpperSubscript(node, ctx); }
 		}
 
 
@@ -302,11 +302,11 @@ namespace Miberia.Pg.Sql.Ast
 			/// Calls using VARIADIC arguments get their own handler set, separate from ordinary
 			/// function calls.
 			/// </summary>
-			protected override void Visit(PgVariadicFunctionExpr node, TContext ctx) { owner.VisitVariadicFunctionExpr((PgVariadicFunctionExpr)node, ctx); }
-			protected override void BeforeChildren(PgVariadicFunctionExpr node, TContext ctx) { owner.BeforeChildrenVariadicFunctionExpr((PgVariadicFunctionExpr)node, ctx); }
-			protected override void AfterChildren(PgVariadicFunctionExpr node, TContext ctx) { owner.AfterChildrenVariadicFunctionExpr((PgVariadicFunctionExpr)node, ctx); }
-			protected override void EnterNode(PgVariadicFunctionExpr node, TContext ctx) { owner.EnterNodeVariadicFunctionExpr((PgVariadicFunctionExpr)node, ctx); }
-			protected override void ExitNode(PgVariadicFunctionExpr node, TContext ctx) { owner.ExitNodeVariadicFunctionExpr((PgVariadicFunctionExpr)node, ctx); }
+			protected override void Visit(PgVariadicFunctionExpr node, TContext ctx) { owner.VisitVariadicFunctionExpr(node, ctx); }
+			protected override void BeforeChildren(PgVariadicFunctionExpr node, TContext ctx) { owner.BeforeChildrenVariadicFunctionExpr(node, ctx); }
+			protected override void AfterChildren(PgVariadicFunctionExpr node, TContext ctx) { owner.AfterChildrenVariadicFunctionExpr(node, ctx); }
+			protected override void EnterNode(PgVariadicFunctionExpr node, TContext ctx) { owner.EnterNodeVariadicFunctionExpr(node, ctx); }
+			protected override void ExitNode(PgVariadicFunctionExpr node, TContext ctx) { owner.ExitNodeVariadicFunctionExpr(node, ctx); }
 		}
 
 
@@ -321,11 +321,11 @@ namespace Miberia.Pg.Sql.Ast
 			/// FOREACH loop nodes are routed to PostgreSQL-only handlers. The SLICE clause of the
 			/// loop is a separate node with its own delegate.
 			/// </summary>
-			protected override void Visit(PgForeach node, TContext ctx) { owner.VisitForeach((PgForeach)node, ctx); }
-			protected override void BeforeChildren(PgForeach node, TContext ctx) { owner.BeforeChildrenForeach((PgForeach)node, ctx); }
-			protected override void AfterChildren(PgForeach node, TContext ctx) { owner.AfterChildrenForeach((PgForeach)node, ctx); }
-			protected override void EnterNode(PgForeach node, TContext ctx) { owner.EnterNodeForeach((PgForeach)node, ctx); }
-			protected override void ExitNode(PgForeach node, TContext ctx) { owner.ExitNodeForeach((PgForeach)node, ctx); }
+			protected override void Visit(PgForeach node, TContext ctx) { owner.VisitForeach(node, ctx); }
+			protected override void BeforeChildren(PgForeach node, TContext ctx) { owner.BeforeChildrenForeach(node, ctx); }
+			protected override void AfterChildren(PgForeach node, TContext ctx) { owner.AfterChildrenForeach(node, ctx); }
+			protected override void EnterNode(PgForeach node, TContext ctx) { owner.EnterNodeForeach(node, ctx); }
+			protected override void ExitNode(PgForeach node, TContext ctx) { owner.ExitNodeForeach(node, ctx); }
 		}
 
 
@@ -341,11 +341,11 @@ namespace Miberia.Pg.Sql.Ast
 			/// callbacks of the enclosing FOREACH, between that node's before-children and
 			/// after-children calls.
 			/// </summary>
-			protected override void Visit(PgSliceClause node, TContext ctx) { owner.VisitSliceClause((PgSliceClause)node, ctx); }
-			protected override void BeforeChildren(PgSliceClause node, TContext ctx) { owner.BeforeChildrenSliceClause((PgSliceClause)node, ctx); }
-			protected override void AfterChildren(PgSliceClause node, TContext ctx) { owner.AfterChildrenSliceClause((PgSliceClause)node, ctx); }
-			protected override void EnterNode(PgSliceClause node, TContext ctx) { owner.EnterNodeSliceClause((PgSliceClause)node, ctx); }
-			protected override void ExitNode(PgSliceClause node, TContext ctx) { owner.ExitNodeSliceClause((PgSliceClause)node, ctx); }
+			protected override void Visit(PgSliceClause node, TContext ctx) { owner.VisitSliceClause(node, ctx); }
+			protected override void BeforeChildren(PgSliceClause node, TContext ctx) { owner.BeforeChildrenSliceClause(node, ctx); }
+			protected override void AfterChildren(PgSliceClause node, TContext ctx) { owner.AfterChildrenSliceClause(node, ctx); }
+			protected override void EnterNode(PgSliceClause node, TContext ctx) { owner.EnterNodeSliceClause(node, ctx); }
+			protected override void ExitNode(PgSliceClause node, TContext ctx) { owner.ExitNodeSliceClause(node, ctx); }
 		}
 
 
@@ -399,11 +399,11 @@ namespace Miberia.Pg.Sql.Ast
 			{
 				this.owner = owner;
 			}
-			protected override void Visit(PgAccessExclusive node, TContext ctx) { owner.VisitAccessExclusive((PgAccessExclusive)node, ctx); }
-			protected override void BeforeChildren(PgAccessExclusive node, TContext ctx) { owner.BeforeChildrenAccessExclusive((PgAccessExclusive)node, ctx); }
-			protected override void AfterChildren(PgAccessExclusive node, TContext ctx) { owner.AfterChildrenAccessExclusive((PgAccessExclusive)node, ctx); }
-			protected override void EnterNode(PgAccessExclusive node, TContext ctx) { owner.EnterNodeAccessExclusive((PgAccessExclusive)node, ctx); }
-			protected override void ExitNode(PgAccessExclusive node, TContext ctx) { owner.ExitNodeAccessExclusive((PgAccessExclusive)node, ctx); }
+			protected override void Visit(PgAccessExclusive node, TContext ctx) { owner.VisitAccessExclusive(node, ctx); }
+			protected override void BeforeChildren(PgAccessExclusive node, TContext ctx) { owner.BeforeChildrenAccessExclusive(node, ctx); }
+			protected override void AfterChildren(PgAccessExclusive node, TContext ctx) { owner.AfterChildrenAccessExclusive(node, ctx); }
+			protected override void EnterNode(PgAccessExclusive node, TContext ctx) { owner.EnterNodeAccessExclusive(node, ctx); }
+			protected override void ExitNode(PgAccessExclusive node, TContext ctx) { owner.ExitNodeAccessExclusive(node, ctx); }
 		}
 
 
@@ -414,11 +414,11 @@ namespace Miberia.Pg.Sql.Ast
 			{
 				this.owner = owner;
 			}
-			protected override void Visit(PgAccessShare node, TContext ctx) { owner.VisitAccessShare((PgAccessShare)node, ctx); }
-			protected override void BeforeChildren(PgAccessShare node, TContext ctx) { owner.BeforeChildrenAccessShare((PgAccessShare)node, ctx); }
-			protected override void AfterChildren(PgAccessShare node, TContext ctx) { owner.AfterChildrenAccessShare((PgAccessShare)node, ctx); }
-			protected override void EnterNode(PgAccessShare node, TContext ctx) { owner.EnterNodeAccessShare((PgAccessShare)node, ctx); }
-			protected override void ExitNode(PgAccessShare node, TContext ctx) { owner.ExitNodeAccessShare((PgAccessShare)node, ctx); }
+			protected override void Visit(PgAccessShare node, TContext ctx) { owner.VisitAccessShare(node, ctx); }
+			protected override void BeforeChildren(PgAccessShare node, TContext ctx) { owner.BeforeChildrenAccessShare(node, ctx); }
+			protected override void AfterChildren(PgAccessShare node, TContext ctx) { owner.AfterChildrenAccessShare(node, ctx); }
+			protected override void EnterNode(PgAccessShare node, TContext ctx) { owner.EnterNodeAccessShare(node, ctx); }
+			protected override void ExitNode(PgAccessShare node, TContext ctx) { owner.ExitNodeAccessShare(node, ctx); }
 		}
 
 
@@ -429,11 +429,11 @@ namespace Miberia.Pg.Sql.Ast
 			{
 				this.owner = owner;
 			}
-			protected override void Visit(PgExclusive node, TContext ctx) { owner.VisitExclusive((PgExclusive)node, ctx); }
-			protected override void BeforeChildren(PgExclusive node, TContext ctx) { owner.BeforeChildrenExclusive((PgExclusive)node, ctx); }
-			protected override void AfterChildren(PgExclusive node, TContext ctx) { owner.AfterChildrenExclusive((PgExclusive)node, ctx); }
-			protected override void EnterNode(PgExclusive node, TContext ctx) { owner.EnterNodeExclusive((PgExclusive)node, ctx); }
-			protected override void ExitNode(PgExclusive node, TContext ctx) { owner.ExitNodeExclusive((PgExclusive)node, ctx); }
+			protected override void Visit(PgExclusive node, TContext ctx) { owner.VisitExclusive(node, ctx); }
+			protected override void BeforeChildren(PgExclusive node, TContext ctx) { owner.BeforeChildrenExclusive(node, ctx); }
+			protected override void AfterChildren(PgExclusive node, TContext ctx) { owner.AfterChildrenExclusive(node, ctx); }
+			protected override void EnterNode(PgExclusive node, TContext ctx) { owner.EnterNodeExclusive(node, ctx); }
+			protected override void ExitNode(PgExclusive node, TContext ctx) { owner.ExitNodeExclusive(node, ctx); }
 		}
 
 
@@ -444,11 +444,11 @@ namespace Miberia.Pg.Sql.Ast
 			{
 				this.owner = owner;
 			}
-			protected override void Visit(PgRowExclusive node, TContext ctx) { owner.VisitRowExclusive((PgRowExclusive)node, ctx); }
-			protected override void BeforeChildren(PgRowExclusive node, TContext ctx) { owner.BeforeChildrenRowExclusive((PgRowExclusive)node, ctx); }
-			protected override void AfterChildren(PgRowExclusive node, TContext ctx) { owner.AfterChildrenRowExclusive((PgRowExclusive)node, ctx); }
-			protected override void EnterNode(PgRowExclusive node, TContext ctx) { owner.EnterNodeRowExclusive((PgRowExclusive)node, ctx); }
-			protected override void ExitNode(PgRowExclusive node, TContext ctx) { owner.ExitNodeRowExclusive((PgRowExclusive)node, ctx); }
+			protected override void Visit(PgRowExclusive node, TContext ctx) { owner.VisitRowExclusive(node, ctx); }
+			protected override void BeforeChildren(PgRowExclusive node, TContext ctx) { owner.BeforeChildrenRowExclusive(node, ctx); }
+			protected override void AfterChildren(PgRowExclusive node, TContext ctx) { owner.AfterChildrenRowExclusive(node, ctx); }
+			protected override void EnterNode(PgRowExclusive node, TContext ctx) { owner.EnterNodeRowExclusive(node, ctx); }
+			protected override void ExitNode(PgRowExclusive node, TContext ctx) { owner.ExitNodeRowExclusive(node, ctx); }
 		}
 
 
@@ -464,8 +464,8 @@ namespace Miberia.Pg.Sql.Ast
 			/// partial class. Any other callback for PgRowShare runs whatever the base AstDelegate
 			/// or the rest of the class defines.
 			/// </summary>
-			protected override void Visit(PgRowShare node, TContext ctx) { owner.VisitRowShare((PgRowShare)node, ctx); }
-			protected override void BeforeChildren(PgRowShare node, TContext ctx) { owner.BeforeChildrenRowShare((PgRowShare)node, ctx); }
+			protected override void Visit(PgRowShare node, TContext ctx) { owner.VisitRowShare(node, ctx); }
+			protected override void BeforeChildren(PgRowShare node, TContext ctx) { owner.BeforeChildrenRowShare(node, ctx); }
 		}
 	}
 }

@@ -185,31 +185,31 @@ namespace Miberia.Pg.Sql.Ast
             // Detach nodes are passed to the general attach hooks. An override of those general
             // hooks therefore receives both attach and detach nodes, and has to tell them apart
             // itself if it treats them differently.
-            this.VisitAlterTableAttachPartition((SqlAlterTableAttachPartition)node, ctx);
+            this.VisitAlterTableAttachPartition(node, ctx);
         }
 
         [DelegateRequest(1, 18, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableDetachPartition(PgAlterTableDetachPartition node, TContext ctx)
         {
-            this.BeforeChildrenAlterTableAttachPartition((SqlAlterTableAttachPartition)node, ctx);
+            this.BeforeChildrenAlterTableAttachPartition(node, ctx);
         }
 
         [DelegateRequest(1, 18, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableDetachPartition(PgAlterTableDetachPartition node, TContext ctx)
         {
-            this.AfterChildrenAlterTableAttachPartition((SqlAlterTableAttachPartition)node, ctx);
+            this.AfterChildrenAlterTableAttachPartition(node, ctx);
         }
 
         [DelegateRequest(1, 18, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableDetachPartition(PgAlterTableDetachPartition node, TContext ctx)
         {
-            this.EnterNodeAlterTableAttachPartition((SqlAlterTableAttachPartition)node, ctx);
+            this.EnterNodeAlterTableAttachPartition(node, ctx);
         }
 
         [DelegateRequest(1, 18, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableDetachPartition(PgAlterTableDetachPartition node, TContext ctx)
         {
-            this.ExitNodeAlterTableAttachPartition((SqlAlterTableAttachPartition)node, ctx);
+            this.ExitNodeAlterTableAttachPartition(node, ctx);
         }
 
         #endregion

@@ -31,7 +31,7 @@ namespace Miberia.Pg.Sql.Ast
 		[DelegateRequestAttribute(1, 29, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterTableSetLogged(PgAlterTableSetLogged node, TContext ctx)
 		{
-			BeforeChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			BeforeChildrenAlterTableAction(node, ctx);
 		}
 		/// <summary>
 		/// This mirrors the BeforeChildren handler. Forwarding to a different phase here would
@@ -40,7 +40,7 @@ namespace Miberia.Pg.Sql.Ast
 		[DelegateRequestAttribute(1, 29, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterTableSetLogged(PgAlterTableSetLogged node, TContext ctx)
 		{
-			AfterChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			AfterChildrenAlterTableAction(node, ctx);
 		}
 		/// <summary>
 		/// EnterNode is forwarded just like the other phases. An override that handles Enter but
@@ -49,7 +49,7 @@ namespace Miberia.Pg.Sql.Ast
 		[DelegateRequestAttribute(1, 29, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterTableSetLogged(PgAlterTableSetLogged node, TContext ctx)
 		{
-			EnterNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			EnterNodeAlterTableAction(node, ctx);
 		}
 		/// <summary>
 		/// The ExitNode phase pairs with EnterNode above. Both go to the generic action handler
@@ -58,7 +58,7 @@ namespace Miberia.Pg.Sql.Ast
 		[DelegateRequestAttribute(1, 29, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterTableSetLogged(PgAlterTableSetLogged node, TContext ctx)
 		{
-			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			ExitNodeAlterTableAction(node, ctx);
 		}
 		//----------- PgAlterTableSetResetStorageParameter -----------
 		[DelegateRequestAttribute(1, 30, VisitorRequest.Visit)]
@@ -66,27 +66,27 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Setting and resetting storage parameters share a single node type, so both forms
 			// reach the generic action handlers through these five methods.
-			VisitAlterTableAction((SqlAlterTableAction)node, ctx);
+			VisitAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 30, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterTableSetResetStorageParameter(PgAlterTableSetResetStorageParameter node, TContext ctx)
 		{
-			BeforeChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			BeforeChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 30, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterTableSetResetStorageParameter(PgAlterTableSetResetStorageParameter node, TContext ctx)
 		{
-			AfterChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			AfterChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 30, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterTableSetResetStorageParameter(PgAlterTableSetResetStorageParameter node, TContext ctx)
 		{
-			EnterNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			EnterNodeAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 30, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterTableSetResetStorageParameter(PgAlterTableSetResetStorageParameter node, TContext ctx)
 		{
-			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			ExitNodeAlterTableAction(node, ctx);
 		}
 		//----------- PgAlterTableSetSchema -----------
 		[DelegateRequestAttribute(1, 31, VisitorRequest.Visit)]
@@ -95,27 +95,27 @@ namespace Miberia.Pg.Sql.Ast
 			// Schema moves are treated as ordinary alter-table actions. Code that needs to
 			// distinguish them must override these Pg-typed methods, because the generic handler
 			// receives only the base type.
-			VisitAlterTableAction((SqlAlterTableAction)node, ctx);
+			VisitAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 31, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterTableSetSchema(PgAlterTableSetSchema node, TContext ctx)
 		{
-			BeforeChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			BeforeChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 31, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterTableSetSchema(PgAlterTableSetSchema node, TContext ctx)
 		{
-			AfterChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			AfterChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 31, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterTableSetSchema(PgAlterTableSetSchema node, TContext ctx)
 		{
-			EnterNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			EnterNodeAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 31, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterTableSetSchema(PgAlterTableSetSchema node, TContext ctx)
 		{
-			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			ExitNodeAlterTableAction(node, ctx);
 		}
 		//----------- PgAlterTableSetTablespace -----------
 		[DelegateRequestAttribute(1, 32, VisitorRequest.Visit)]
@@ -124,27 +124,27 @@ namespace Miberia.Pg.Sql.Ast
 			// Compare the tablespace action here with PgAlterTableTablespaceStatement further
 			// down, which goes to the statement handlers instead. The two similar names lead to
 			// different generic handlers.
-			VisitAlterTableAction((SqlAlterTableAction)node, ctx);
+			VisitAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 32, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterTableSetTablespace(PgAlterTableSetTablespace node, TContext ctx)
 		{
-			BeforeChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			BeforeChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 32, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterTableSetTablespace(PgAlterTableSetTablespace node, TContext ctx)
 		{
-			AfterChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			AfterChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 32, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterTableSetTablespace(PgAlterTableSetTablespace node, TContext ctx)
 		{
-			EnterNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			EnterNodeAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 32, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterTableSetTablespace(PgAlterTableSetTablespace node, TContext ctx)
 		{
-			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			ExitNodeAlterTableAction(node, ctx);
 		}
 		//----------- PgAlterTableSetWithout -----------
 		[DelegateRequestAttribute(1, 33, VisitorRequest.Visit)]
@@ -152,27 +152,27 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Like the other set actions, this forwards each phase unchanged. It adds no behaviour
 			// of its own.
-			VisitAlterTableAction((SqlAlterTableAction)node, ctx);
+			VisitAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 33, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterTableSetWithout(PgAlterTableSetWithout node, TContext ctx)
 		{
-			BeforeChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			BeforeChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 33, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterTableSetWithout(PgAlterTableSetWithout node, TContext ctx)
 		{
-			AfterChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			AfterChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 33, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterTableSetWithout(PgAlterTableSetWithout node, TContext ctx)
 		{
-			EnterNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			EnterNodeAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 33, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterTableSetWithout(PgAlterTableSetWithout node, TContext ctx)
 		{
-			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			ExitNodeAlterTableAction(node, ctx);
 		}
 		//----------- PgAlterTableStatement -----------
 		[DelegateRequestAttribute(1, 34, VisitorRequest.Visit)]
@@ -211,27 +211,27 @@ namespace Miberia.Pg.Sql.Ast
 			// A tablespace statement is routed to the alter-table statement handlers, not to the
 			// alter-table action handlers. A visitor that overrides only the
 			// SqlAlterTableStatement phases therefore also sees these nodes.
-			VisitAlterTableStatement((SqlAlterTableStatement)node, ctx);
+			VisitAlterTableStatement(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 35, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterTableTablespaceStatement(PgAlterTableTablespaceStatement node, TContext ctx)
 		{
-			BeforeChildrenAlterTableStatement((SqlAlterTableStatement)node, ctx);
+			BeforeChildrenAlterTableStatement(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 35, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterTableTablespaceStatement(PgAlterTableTablespaceStatement node, TContext ctx)
 		{
-			AfterChildrenAlterTableStatement((SqlAlterTableStatement)node, ctx);
+			AfterChildrenAlterTableStatement(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 35, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterTableTablespaceStatement(PgAlterTableTablespaceStatement node, TContext ctx)
 		{
-			EnterNodeAlterTableStatement((SqlAlterTableStatement)node, ctx);
+			EnterNodeAlterTableStatement(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 35, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterTableTablespaceStatement(PgAlterTableTablespaceStatement node, TContext ctx)
 		{
-			ExitNodeAlterTableStatement((SqlAlterTableStatement)node, ctx);
+			ExitNodeAlterTableStatement(node, ctx);
 		}
 		//----------- PgAlterTableValidateConstraint -----------
 		[DelegateRequestAttribute(1, 36, VisitorRequest.Visit)]
@@ -239,27 +239,27 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Constraint validation is routed as an alter-table action, not through the
 			// drop-constraint handlers used for PgDropTableConstraintDefinition.
-			VisitAlterTableAction((SqlAlterTableAction)node, ctx);
+			VisitAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 36, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterTableValidateConstraint(PgAlterTableValidateConstraint node, TContext ctx)
 		{
-			BeforeChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			BeforeChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 36, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterTableValidateConstraint(PgAlterTableValidateConstraint node, TContext ctx)
 		{
-			AfterChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			AfterChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 36, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterTableValidateConstraint(PgAlterTableValidateConstraint node, TContext ctx)
 		{
-			EnterNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			EnterNodeAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 36, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterTableValidateConstraint(PgAlterTableValidateConstraint node, TContext ctx)
 		{
-			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			ExitNodeAlterTableAction(node, ctx);
 		}
 		//----------- PgDependsOnExtension -----------
 		[DelegateRequestAttribute(1, 37, VisitorRequest.Visit)]
@@ -267,27 +267,27 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// This extension dependency node is forwarded to the generic compound handlers, so it
 			// gets whatever a visitor does for any SqlCompound.
-			VisitCompound((SqlCompound)node, ctx);
+			VisitCompound(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 37, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDependsOnExtension(PgDependsOnExtension node, TContext ctx)
 		{
-			BeforeChildrenCompound((SqlCompound)node, ctx);
+			BeforeChildrenCompound(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 37, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDependsOnExtension(PgDependsOnExtension node, TContext ctx)
 		{
-			AfterChildrenCompound((SqlCompound)node, ctx);
+			AfterChildrenCompound(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 37, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDependsOnExtension(PgDependsOnExtension node, TContext ctx)
 		{
-			EnterNodeCompound((SqlCompound)node, ctx);
+			EnterNodeCompound(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 37, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDependsOnExtension(PgDependsOnExtension node, TContext ctx)
 		{
-			ExitNodeCompound((SqlCompound)node, ctx);
+			ExitNodeCompound(node, ctx);
 		}
 		//----------- PgDropGenerationExpressionClause -----------
 		[DelegateRequestAttribute(1, 38, VisitorRequest.Visit)]
@@ -381,27 +381,27 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Enabling and disabling replica or always behaviour is one node type, so every
 			// variant reaches the generic action handler identically.
-			VisitAlterTableAction((SqlAlterTableAction)node, ctx);
+			VisitAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 41, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenEnableDisableReplicaAlways(PgEnableDisableReplicaAlways node, TContext ctx)
 		{
-			BeforeChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			BeforeChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 41, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenEnableDisableReplicaAlways(PgEnableDisableReplicaAlways node, TContext ctx)
 		{
-			AfterChildrenAlterTableAction((SqlAlterTableAction)node, ctx);
+			AfterChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 41, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeEnableDisableReplicaAlways(PgEnableDisableReplicaAlways node, TContext ctx)
 		{
-			EnterNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			EnterNodeAlterTableAction(node, ctx);
 		}
 		[DelegateRequestAttribute(1, 41, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeEnableDisableReplicaAlways(PgEnableDisableReplicaAlways node, TContext ctx)
 		{
-			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
+			ExitNodeAlterTableAction(node, ctx);
 		}
 		//----------- PgOwnerTo -----------
 		[DelegateRequestAttribute(1, 42, VisitorRequest.Visit)]
@@ -409,7 +409,7 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Owner changes are also forwarded to the compound handler, not to the alter-table
 			// action handler. Overriding VisitAlterTableAction does not affect them.
-			VisitCompound((SqlCompound)node, ctx);
+			VisitCompound(node, ctx);
 		}
 	}
 }

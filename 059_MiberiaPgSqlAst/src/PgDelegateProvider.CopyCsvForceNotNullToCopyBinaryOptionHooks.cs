@@ -575,7 +575,7 @@ namespace Miberia.Pg.Sql.Ast
       // This forwards to the header hook, not to BeforeChildrenCompound. If a subclass overrides
       // BeforeChildrenCopyWithHeader, that code sees header-expression nodes as well. Override
       // this method as well to keep the two kinds apart.
-      this.BeforeChildrenCopyWithHeader(((global::Miberia.Pg.Sql.Ast.PgCopyWithHeader)(node)), ctx);
+      this.BeforeChildrenCopyWithHeader(node, ctx);
       return;
     }
 
@@ -585,7 +585,7 @@ namespace Miberia.Pg.Sql.Ast
       // This follows the same forwarding rule as the other header-expression hooks.
       // AfterChildrenCopyWithHeader decides what happens here, and by default it ends in
       // AfterChildrenCompound.
-      this.AfterChildrenCopyWithHeader(((global::Miberia.Pg.Sql.Ast.PgCopyWithHeader)(node)), ctx);
+      this.AfterChildrenCopyWithHeader(node, ctx);
       return;
     }
 
@@ -594,7 +594,7 @@ namespace Miberia.Pg.Sql.Ast
     {
       // Enter for a header expression is routed through EnterNodeCopyWithHeader. Any state pushed
       // there must be popped by the matching exit path, and that path is also forwarded.
-      this.EnterNodeCopyWithHeader(((global::Miberia.Pg.Sql.Ast.PgCopyWithHeader)(node)), ctx);
+      this.EnterNodeCopyWithHeader(node, ctx);
       return;
     }
 
@@ -604,7 +604,7 @@ namespace Miberia.Pg.Sql.Ast
       // Exit is routed through ExitNodeCopyWithHeader, so it pairs with the enter forwarding
       // above. If only one of the two header-expression hooks is overridden, enter and exit can
       // end up in different code paths.
-      this.ExitNodeCopyWithHeader(((global::Miberia.Pg.Sql.Ast.PgCopyWithHeader)(node)), ctx);
+      this.ExitNodeCopyWithHeader(node, ctx);
       return;
     }
 

@@ -45,61 +45,61 @@ public abstract partial class PgDelegateProvider<TContext>
 		// OF-type-name tables go through the generic table-contents-source path. Every phase of
 		// this kind must keep the same target, or a derived visitor would see mismatched enter and
 		// exit calls for one node.
-		VisitTableContentsSource((SqlTableContentsSource)node, ctx);
+		VisitTableContentsSource(node, ctx);
 	}
 
 	[DelegateRequest(1, 167, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenOfTypeName(PgOfTypeName node, TContext ctx)
 	{
-		BeforeChildrenTableContentsSource((SqlTableContentsSource)node, ctx);
+		BeforeChildrenTableContentsSource(node, ctx);
 	}
 
 	[DelegateRequest(1, 167, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenOfTypeName(PgOfTypeName node, TContext ctx)
 	{
-		AfterChildrenTableContentsSource((SqlTableContentsSource)node, ctx);
+		AfterChildrenTableContentsSource(node, ctx);
 	}
 
 	[DelegateRequest(1, 167, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeOfTypeName(PgOfTypeName node, TContext ctx)
 	{
-		EnterNodeTableContentsSource((SqlTableContentsSource)node, ctx);
+		EnterNodeTableContentsSource(node, ctx);
 	}
 
 	[DelegateRequest(1, 167, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeOfTypeName(PgOfTypeName node, TContext ctx)
 	{
-		ExitNodeTableContentsSource((SqlTableContentsSource)node, ctx);
+		ExitNodeTableContentsSource(node, ctx);
 	}
 
 	[DelegateRequest(1, 168, VisitorRequest.Visit)]
 	protected virtual void VisitPartitionOf(PgPartitionOf node, TContext ctx)
 	{
-		VisitTableContentsSource((SqlTableContentsSource)node, ctx);
+		VisitTableContentsSource(node, ctx);
 	}
 
 	[DelegateRequest(1, 168, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenPartitionOf(PgPartitionOf node, TContext ctx)
 	{
-		BeforeChildrenTableContentsSource((SqlTableContentsSource)node, ctx);
+		BeforeChildrenTableContentsSource(node, ctx);
 	}
 
 	[DelegateRequest(1, 168, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenPartitionOf(PgPartitionOf node, TContext ctx)
 	{
-		AfterChildrenTableContentsSource((SqlTableContentsSource)node, ctx);
+		AfterChildrenTableContentsSource(node, ctx);
 	}
 
 	[DelegateRequest(1, 168, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodePartitionOf(PgPartitionOf node, TContext ctx)
 	{
-		EnterNodeTableContentsSource((SqlTableContentsSource)node, ctx);
+		EnterNodeTableContentsSource(node, ctx);
 	}
 
 	[DelegateRequest(1, 168, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodePartitionOf(PgPartitionOf node, TContext ctx)
 	{
-		ExitNodeTableContentsSource((SqlTableContentsSource)node, ctx);
+		ExitNodeTableContentsSource(node, ctx);
 	}
 
 	[DelegateRequest(1, 169, VisitorRequest.Visit)]
@@ -108,31 +108,31 @@ public abstract partial class PgDelegateProvider<TContext>
 		// Unlogged tables are handled as an ordinary table scope, so logic that reads the generic
 		// scope sees them without knowing about the Postgres modifier. Override here to tell them
 		// apart.
-		VisitTableScope((SqlTableScope)node, ctx);
+		VisitTableScope(node, ctx);
 	}
 
 	[DelegateRequest(1, 169, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenUnloggedTableScope(PgUnloggedTableScope node, TContext ctx)
 	{
-		BeforeChildrenTableScope((SqlTableScope)node, ctx);
+		BeforeChildrenTableScope(node, ctx);
 	}
 
 	[DelegateRequest(1, 169, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenUnloggedTableScope(PgUnloggedTableScope node, TContext ctx)
 	{
-		AfterChildrenTableScope((SqlTableScope)node, ctx);
+		AfterChildrenTableScope(node, ctx);
 	}
 
 	[DelegateRequest(1, 169, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeUnloggedTableScope(PgUnloggedTableScope node, TContext ctx)
 	{
-		EnterNodeTableScope((SqlTableScope)node, ctx);
+		EnterNodeTableScope(node, ctx);
 	}
 
 	[DelegateRequest(1, 169, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeUnloggedTableScope(PgUnloggedTableScope node, TContext ctx)
 	{
-		ExitNodeTableScope((SqlTableScope)node, ctx);
+		ExitNodeTableScope(node, ctx);
 	}
 
 	[DelegateRequest(1, 170, VisitorRequest.Visit)]
@@ -173,31 +173,31 @@ public abstract partial class PgDelegateProvider<TContext>
 	{
 		// The Postgres check constraint reuses all five generic check-constraint phases, so a
 		// derived class can handle both dialects in one place.
-		VisitCheckConstraintDefinition((SqlCheckConstraintDefinition)node, ctx);
+		VisitCheckConstraintDefinition(node, ctx);
 	}
 
 	[DelegateRequest(1, 171, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCheckTableConstraint(PgCheckTableConstraint node, TContext ctx)
 	{
-		BeforeChildrenCheckConstraintDefinition((SqlCheckConstraintDefinition)node, ctx);
+		BeforeChildrenCheckConstraintDefinition(node, ctx);
 	}
 
 	[DelegateRequest(1, 171, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCheckTableConstraint(PgCheckTableConstraint node, TContext ctx)
 	{
-		AfterChildrenCheckConstraintDefinition((SqlCheckConstraintDefinition)node, ctx);
+		AfterChildrenCheckConstraintDefinition(node, ctx);
 	}
 
 	[DelegateRequest(1, 171, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCheckTableConstraint(PgCheckTableConstraint node, TContext ctx)
 	{
-		EnterNodeCheckConstraintDefinition((SqlCheckConstraintDefinition)node, ctx);
+		EnterNodeCheckConstraintDefinition(node, ctx);
 	}
 
 	[DelegateRequest(1, 171, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCheckTableConstraint(PgCheckTableConstraint node, TContext ctx)
 	{
-		ExitNodeCheckConstraintDefinition((SqlCheckConstraintDefinition)node, ctx);
+		ExitNodeCheckConstraintDefinition(node, ctx);
 	}
 
 	[DelegateRequest(1, 172, VisitorRequest.Visit)]
@@ -235,31 +235,31 @@ public abstract partial class PgDelegateProvider<TContext>
 	{
 		// EXCLUDE constraints have no generic equivalent, so they reach the broadest
 		// table-constraint handler, not a specific constraint kind.
-		VisitTableConstraint((SqlTableConstraint)node, ctx);
+		VisitTableConstraint(node, ctx);
 	}
 
 	[DelegateRequest(1, 173, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenExcludeConstraintDefinition(PgExcludeConstraintDefinition node, TContext ctx)
 	{
-		BeforeChildrenTableConstraint((SqlTableConstraint)node, ctx);
+		BeforeChildrenTableConstraint(node, ctx);
 	}
 
 	[DelegateRequest(1, 173, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenExcludeConstraintDefinition(PgExcludeConstraintDefinition node, TContext ctx)
 	{
-		AfterChildrenTableConstraint((SqlTableConstraint)node, ctx);
+		AfterChildrenTableConstraint(node, ctx);
 	}
 
 	[DelegateRequest(1, 173, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeExcludeConstraintDefinition(PgExcludeConstraintDefinition node, TContext ctx)
 	{
-		EnterNodeTableConstraint((SqlTableConstraint)node, ctx);
+		EnterNodeTableConstraint(node, ctx);
 	}
 
 	[DelegateRequest(1, 173, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeExcludeConstraintDefinition(PgExcludeConstraintDefinition node, TContext ctx)
 	{
-		ExitNodeTableConstraint((SqlTableConstraint)node, ctx);
+		ExitNodeTableConstraint(node, ctx);
 	}
 
 	[DelegateRequest(1, 174, VisitorRequest.Visit)]
@@ -362,31 +362,31 @@ public abstract partial class PgDelegateProvider<TContext>
 	{
 		// A view carrying WITH parameters is passed on as a plain view specification, and the
 		// parameters are reached only through generic child traversal.
-		VisitViewSpecification((SqlViewSpecification)node, ctx);
+		VisitViewSpecification(node, ctx);
 	}
 
 	[DelegateRequest(1, 177, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenWithViewParameters(PgWithViewParameters node, TContext ctx)
 	{
-		BeforeChildrenViewSpecification((SqlViewSpecification)node, ctx);
+		BeforeChildrenViewSpecification(node, ctx);
 	}
 
 	[DelegateRequest(1, 177, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenWithViewParameters(PgWithViewParameters node, TContext ctx)
 	{
-		AfterChildrenViewSpecification((SqlViewSpecification)node, ctx);
+		AfterChildrenViewSpecification(node, ctx);
 	}
 
 	[DelegateRequest(1, 177, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeWithViewParameters(PgWithViewParameters node, TContext ctx)
 	{
-		EnterNodeViewSpecification((SqlViewSpecification)node, ctx);
+		EnterNodeViewSpecification(node, ctx);
 	}
 
 	[DelegateRequest(1, 177, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeWithViewParameters(PgWithViewParameters node, TContext ctx)
 	{
-		ExitNodeViewSpecification((SqlViewSpecification)node, ctx);
+		ExitNodeViewSpecification(node, ctx);
 	}
 
 	[DelegateRequest(1, 178, VisitorRequest.Visit)]
@@ -427,31 +427,31 @@ public abstract partial class PgDelegateProvider<TContext>
 	{
 		// Plain and bound cursor opens both go to the generic OPEN statement handlers, so one
 		// override there covers both Postgres forms.
-		VisitOpenStatement((SqlOpenStatement)node, ctx);
+		VisitOpenStatement(node, ctx);
 	}
 
 	[DelegateRequest(1, 179, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCursorOpen(PgCursorOpen node, TContext ctx)
 	{
-		BeforeChildrenOpenStatement((SqlOpenStatement)node, ctx);
+		BeforeChildrenOpenStatement(node, ctx);
 	}
 
 	[DelegateRequest(1, 179, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCursorOpen(PgCursorOpen node, TContext ctx)
 	{
-		AfterChildrenOpenStatement((SqlOpenStatement)node, ctx);
+		AfterChildrenOpenStatement(node, ctx);
 	}
 
 	[DelegateRequest(1, 179, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCursorOpen(PgCursorOpen node, TContext ctx)
 	{
-		EnterNodeOpenStatement((SqlOpenStatement)node, ctx);
+		EnterNodeOpenStatement(node, ctx);
 	}
 
 	[DelegateRequest(1, 179, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCursorOpen(PgCursorOpen node, TContext ctx)
 	{
-		ExitNodeOpenStatement((SqlOpenStatement)node, ctx);
+		ExitNodeOpenStatement(node, ctx);
 	}
 
 	[DelegateRequest(1, 180, VisitorRequest.Visit)]
@@ -459,31 +459,31 @@ public abstract partial class PgDelegateProvider<TContext>
 	{
 		// This is the same target as the unbound open. A derived class that needs to tell the two
 		// forms apart must override these methods, not the generic ones.
-		VisitOpenStatement((SqlOpenStatement)node, ctx);
+		VisitOpenStatement(node, ctx);
 	}
 
 	[DelegateRequest(1, 180, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCursorOpenBound(PgCursorOpenBound node, TContext ctx)
 	{
-		BeforeChildrenOpenStatement((SqlOpenStatement)node, ctx);
+		BeforeChildrenOpenStatement(node, ctx);
 	}
 
 	[DelegateRequest(1, 180, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCursorOpenBound(PgCursorOpenBound node, TContext ctx)
 	{
-		AfterChildrenOpenStatement((SqlOpenStatement)node, ctx);
+		AfterChildrenOpenStatement(node, ctx);
 	}
 
 	[DelegateRequest(1, 180, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCursorOpenBound(PgCursorOpenBound node, TContext ctx)
 	{
-		EnterNodeOpenStatement((SqlOpenStatement)node, ctx);
+		EnterNodeOpenStatement(node, ctx);
 	}
 
 	[DelegateRequest(1, 180, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCursorOpenBound(PgCursorOpenBound node, TContext ctx)
 	{
-		ExitNodeOpenStatement((SqlOpenStatement)node, ctx);
+		ExitNodeOpenStatement(node, ctx);
 	}
 
 	[DelegateRequest(1, 181, VisitorRequest.Visit)]

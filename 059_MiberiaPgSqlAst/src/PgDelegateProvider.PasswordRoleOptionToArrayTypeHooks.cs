@@ -229,31 +229,31 @@ namespace Miberia.Pg.Sql.Ast
         {
             // An INTO clause is handed to the generic SqlInto handlers, so output for it matches
             // the standard INTO node unless these methods are overridden.
-            this.VisitInto(node as SqlInto, ctx);
+            this.VisitInto(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIntoClause(PgIntoClause node, TContext ctx)
         {
-            this.BeforeChildrenInto(node as SqlInto, ctx);
+            this.BeforeChildrenInto(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIntoClause(PgIntoClause node, TContext ctx)
         {
-            this.AfterChildrenInto(node as SqlInto, ctx);
+            this.AfterChildrenInto(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIntoClause(PgIntoClause node, TContext ctx)
         {
-            this.EnterNodeInto(node as SqlInto, ctx);
+            this.EnterNodeInto(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIntoClause(PgIntoClause node, TContext ctx)
         {
-            this.ExitNodeInto(node as SqlInto, ctx);
+            this.ExitNodeInto(node, ctx);
         }
         #endregion
         #region PgNestedQuery
@@ -303,31 +303,31 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void VisitOnExpression(PgOnExpression node, TContext ctx)
         {
             // The ON expression is treated as a plain compound for every event.
-            this.VisitCompound(node as SqlCompound, ctx);
+            this.VisitCompound(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnExpression(PgOnExpression node, TContext ctx)
         {
-            this.BeforeChildrenCompound(node as SqlCompound, ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnExpression(PgOnExpression node, TContext ctx)
         {
-            this.AfterChildrenCompound(node as SqlCompound, ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnExpression(PgOnExpression node, TContext ctx)
         {
-            this.EnterNodeCompound(node as SqlCompound, ctx);
+            this.EnterNodeCompound(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnExpression(PgOnExpression node, TContext ctx)
         {
-            this.ExitNodeCompound(node as SqlCompound, ctx);
+            this.ExitNodeCompound(node, ctx);
         }
         #endregion
         #region PgSelectExpr
@@ -413,31 +413,31 @@ namespace Miberia.Pg.Sql.Ast
         {
             // A name with an asterisk is treated as an ordinary SqlName, so handlers see no
             // separate marker for the asterisk from this routing.
-            this.VisitName(node as SqlName, ctx);
+            this.VisitName(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNameWithAsterisk(PgNameWithAsterisk node, TContext ctx)
         {
-            this.BeforeChildrenName(node as SqlName, ctx);
+            this.BeforeChildrenName(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNameWithAsterisk(PgNameWithAsterisk node, TContext ctx)
         {
-            this.AfterChildrenName(node as SqlName, ctx);
+            this.AfterChildrenName(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNameWithAsterisk(PgNameWithAsterisk node, TContext ctx)
         {
-            this.EnterNodeName(node as SqlName, ctx);
+            this.EnterNodeName(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNameWithAsterisk(PgNameWithAsterisk node, TContext ctx)
         {
-            this.ExitNodeName(node as SqlName, ctx);
+            this.ExitNodeName(node, ctx);
         }
         #endregion
         #region PgRevokeOperationOption
@@ -519,31 +519,31 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void VisitArraySizeType(PgArraySizeType node, TContext ctx)
         {
             // The array size type is routed to the generic expression handlers for every event.
-            this.VisitExpr(node as SqlExpr, ctx);
+            this.VisitExpr(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenArraySizeType(PgArraySizeType node, TContext ctx)
         {
-            this.BeforeChildrenExpr(node as SqlExpr, ctx);
+            this.BeforeChildrenExpr(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenArraySizeType(PgArraySizeType node, TContext ctx)
         {
-            this.AfterChildrenExpr(node as SqlExpr, ctx);
+            this.AfterChildrenExpr(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeArraySizeType(PgArraySizeType node, TContext ctx)
         {
-            this.EnterNodeExpr(node as SqlExpr, ctx);
+            this.EnterNodeExpr(node, ctx);
         }
 
         [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeArraySizeType(PgArraySizeType node, TContext ctx)
         {
-            this.ExitNodeExpr(node as SqlExpr, ctx);
+            this.ExitNodeExpr(node, ctx);
         }
         #endregion
         #region PgArrayType
@@ -552,7 +552,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             // Only the Visit event is mapped for array types, and it goes to the generic data type
             // handler; the other four events are not routed by this class.
-            this.VisitDataType(node as SqlDataType, ctx);
+            this.VisitDataType(node, ctx);
         }
 
         #endregion

@@ -19,7 +19,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             // VisitNodeSqlPredicate
             // or Base.ExitNodePredicate.
-            ExitNodePredicate((SqlPredicate)node, ctx);
+            ExitNodePredicate(node, ctx);
         }
 
 #endregion
@@ -329,7 +329,7 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void ExitNodeExternalSecurityClause(PgExternalSecurityClause node, TContext ctx)
         {
             // Base node: SqlCompound.
-            ExitNodeCompound((SqlCompound)node, ctx);
+            ExitNodeCompound(node, ctx);
         }
 
 #endregion
@@ -344,35 +344,35 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void VisitSetClauseRoutineCharacteristic(PgSetClauseRoutineCharacteristic node, TContext ctx)
         {
             // Base node: SqlCompound.
-            VisitCompound((SqlCompound)node, ctx);
+            VisitCompound(node, ctx);
         }
 
         [DelegateRequest(1, 333, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetClauseRoutineCharacteristic(PgSetClauseRoutineCharacteristic node, TContext ctx)
         {
             // Base node: SqlCompound.
-            BeforeChildrenCompound((SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 333, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetClauseRoutineCharacteristic(PgSetClauseRoutineCharacteristic node, TContext ctx)
         {
             // Base node: SqlCompound.
-            AfterChildrenCompound((SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 333, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetClauseRoutineCharacteristic(PgSetClauseRoutineCharacteristic node, TContext ctx)
         {
             // Base node: SqlCompound.
-            EnterNodeCompound((SqlCompound)node, ctx);
+            EnterNodeCompound(node, ctx);
         }
 
         [DelegateRequest(1, 333, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetClauseRoutineCharacteristic(PgSetClauseRoutineCharacteristic node, TContext ctx)
         {
             // Base node: SqlCompound.
-            ExitNodeCompound((SqlCompound)node, ctx);
+            ExitNodeCompound(node, ctx);
         }
 
 #endregion
@@ -394,28 +394,28 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void BeforeChildrenTransformClause(PgTransformClause node, TContext ctx)
         {
             // Base node: SqlCompound.
-            BeforeChildrenCompound((SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 334, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTransformClause(PgTransformClause node, TContext ctx)
         {
             // Base node: SqlCompound.
-            AfterChildrenCompound((SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 334, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTransformClause(PgTransformClause node, TContext ctx)
         {
             // Base node: SqlCompound.
-            EnterNodeCompound((SqlCompound)node, ctx);
+            EnterNodeCompound(node, ctx);
         }
 
         [DelegateRequest(1, 334, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTransformClause(PgTransformClause node, TContext ctx)
         {
             // Base node: SqlCompound.
-            ExitNodeCompound((SqlCompound)node, ctx);
+            ExitNodeCompound(node, ctx);
         }
 
 #endregion

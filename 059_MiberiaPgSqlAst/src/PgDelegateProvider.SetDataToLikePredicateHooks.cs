@@ -170,31 +170,31 @@ namespace Miberia.Pg.Sql.Ast
 			// PgTableClause has no general handler of its own here and is routed to the statement
 			// handlers. An override of VisitStat(SqlStat) therefore also runs for table clauses
 			// unless VisitTableClause is overridden as well.
-			VisitStat((SqlStat)(node), ctx);
+			VisitStat(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 317, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTableClause(PgTableClause node, TContext ctx)
 		{
-			BeforeChildrenStat((SqlStat)(node), ctx);
+			BeforeChildrenStat(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 317, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTableClause(PgTableClause node, TContext ctx)
 		{
-			AfterChildrenStat((SqlStat)(node), ctx);
+			AfterChildrenStat(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 317, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTableClause(PgTableClause node, TContext ctx)
 		{
-			EnterNodeStat((SqlStat)(node), ctx);
+			EnterNodeStat(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 317, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTableClause(PgTableClause node, TContext ctx)
 		{
-			ExitNodeStat((SqlStat)(node), ctx);
+			ExitNodeStat(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 318, VisitorRequest.Visit)]
@@ -234,31 +234,31 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Trigger EXECUTE FUNCTION nodes are treated as ordinary triggered statements by
 			// default, so a SqlTriggeredStatement override runs for them too.
-			VisitTriggeredStatement((SqlTriggeredStatement)(node), ctx);
+			VisitTriggeredStatement(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 319, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTriggerExecuteFunction(PgTriggerExecuteFunction node, TContext ctx)
 		{
-			BeforeChildrenTriggeredStatement((SqlTriggeredStatement)(node), ctx);
+			BeforeChildrenTriggeredStatement(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 319, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTriggerExecuteFunction(PgTriggerExecuteFunction node, TContext ctx)
 		{
-			AfterChildrenTriggeredStatement((SqlTriggeredStatement)(node), ctx);
+			AfterChildrenTriggeredStatement(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 319, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTriggerExecuteFunction(PgTriggerExecuteFunction node, TContext ctx)
 		{
-			EnterNodeTriggeredStatement((SqlTriggeredStatement)(node), ctx);
+			EnterNodeTriggeredStatement(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 319, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTriggerExecuteFunction(PgTriggerExecuteFunction node, TContext ctx)
 		{
-			ExitNodeTriggeredStatement((SqlTriggeredStatement)(node), ctx);
+			ExitNodeTriggeredStatement(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 320, VisitorRequest.Visit)]
@@ -523,19 +523,19 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Like predicates fall back to the generic predicate handlers, so predicate logic in
 			// the base provider applies to them unless this hook is overridden.
-			VisitPredicate((SqlPredicate)(node), ctx);
+			VisitPredicate(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 327, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLikePredicate(PgLikePredicate node, TContext ctx)
 		{
-			BeforeChildrenPredicate((SqlPredicate)(node), ctx);
+			BeforeChildrenPredicate(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 327, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLikePredicate(PgLikePredicate node, TContext ctx)
 		{
-			AfterChildrenPredicate((SqlPredicate)(node), ctx);
+			AfterChildrenPredicate(node, ctx);
 		}
 
 		[DelegateRequestAttribute(1, 327, VisitorRequest.EnterNode)]
@@ -543,7 +543,7 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Entering a LIKE predicate reuses the generic predicate entry logic. Any context it
 			// pushes is expected to be released by the matching leave handling.
-			EnterNodePredicate((SqlPredicate)(node), ctx);
+			EnterNodePredicate(node, ctx);
 		}
 
 	}

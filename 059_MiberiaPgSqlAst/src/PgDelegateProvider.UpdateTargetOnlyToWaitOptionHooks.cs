@@ -22,31 +22,31 @@ protected virtual void ExitNodeUpdateTargetName(global::Miberia.Pg.Sql.Ast.PgUpd
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.VisitUpdateTarget(SqlUpdateTarget, TContext)"/>
 [DelegateRequest(1, 372, Zenletia.Common.Visitor.VisitorRequest.Visit)]
-protected virtual void VisitUpdateTargetOnly(global::Miberia.Pg.Sql.Ast.PgUpdateTargetOnly node, TContext ctx) { VisitUpdateTarget((global::Miberia.AnsiSql.AST.SqlUpdateTarget)node, ctx); }
+protected virtual void VisitUpdateTargetOnly(global::Miberia.Pg.Sql.Ast.PgUpdateTargetOnly node, TContext ctx) { VisitUpdateTarget(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.BeforeChildrenUpdateTarget(SqlUpdateTarget, TContext)"/>
 [DelegateRequest(1, 372, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
-protected virtual void BeforeChildrenUpdateTargetOnly(global::Miberia.Pg.Sql.Ast.PgUpdateTargetOnly node, TContext ctx) { BeforeChildrenUpdateTarget((global::Miberia.AnsiSql.AST.SqlUpdateTarget)node, ctx); }
+protected virtual void BeforeChildrenUpdateTargetOnly(global::Miberia.Pg.Sql.Ast.PgUpdateTargetOnly node, TContext ctx) { BeforeChildrenUpdateTarget(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.AfterChildrenUpdateTarget(SqlUpdateTarget, TContext)"/>
 [DelegateRequest(1, 372, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
-protected virtual void AfterChildrenUpdateTargetOnly(global::Miberia.Pg.Sql.Ast.PgUpdateTargetOnly node, TContext ctx) { AfterChildrenUpdateTarget((global::Miberia.AnsiSql.AST.SqlUpdateTarget)node, ctx); }
+protected virtual void AfterChildrenUpdateTargetOnly(global::Miberia.Pg.Sql.Ast.PgUpdateTargetOnly node, TContext ctx) { AfterChildrenUpdateTarget(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.EnterNodeUpdateTarget(SqlUpdateTarget, TContext)"/>
 [DelegateRequest(1, 372, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
-protected virtual void EnterNodeUpdateTargetOnly(global::Miberia.Pg.Sql.Ast.PgUpdateTargetOnly node, TContext ctx) { EnterNodeUpdateTarget((global::Miberia.AnsiSql.AST.SqlUpdateTarget)node, ctx); }
+protected virtual void EnterNodeUpdateTargetOnly(global::Miberia.Pg.Sql.Ast.PgUpdateTargetOnly node, TContext ctx) { EnterNodeUpdateTarget(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.ExitNodeUpdateTarget(SqlUpdateTarget, TContext)"/>
 [DelegateRequest(1, 372, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
-protected virtual void ExitNodeUpdateTargetOnly(global::Miberia.Pg.Sql.Ast.PgUpdateTargetOnly node, TContext ctx) { ExitNodeUpdateTarget((global::Miberia.AnsiSql.AST.SqlUpdateTarget)node, ctx); }
+protected virtual void ExitNodeUpdateTargetOnly(global::Miberia.Pg.Sql.Ast.PgUpdateTargetOnly node, TContext ctx) { ExitNodeUpdateTarget(node, ctx); }
 
 
 
@@ -112,31 +112,31 @@ protected virtual void ExitNodeAggregateSignature(global::Miberia.Pg.Sql.Ast.PgA
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.VisitCompound(SqlCompound, TContext)"/>
 [DelegateRequest(1, 428, Zenletia.Common.Visitor.VisitorRequest.Visit)]
-protected virtual void VisitWithTableOption(global::Miberia.Pg.Sql.Ast.PgWithTableOption node, TContext ctx) { this.VisitCompound((global::Miberia.AnsiSql.AST.SqlCompound)node, ctx); }
+protected virtual void VisitWithTableOption(global::Miberia.Pg.Sql.Ast.PgWithTableOption node, TContext ctx) { this.VisitCompound(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.BeforeChildrenCompound(SqlCompound, TContext)"/>
 [DelegateRequest(1, 428, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
-protected virtual void BeforeChildrenWithTableOption(global::Miberia.Pg.Sql.Ast.PgWithTableOption node, TContext ctx) { this.BeforeChildrenCompound((global::Miberia.AnsiSql.AST.SqlCompound)node, ctx); }
+protected virtual void BeforeChildrenWithTableOption(global::Miberia.Pg.Sql.Ast.PgWithTableOption node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.AfterChildrenCompound(SqlCompound, TContext)"/>
 [DelegateRequest(1, 428, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
-protected virtual void AfterChildrenWithTableOption(global::Miberia.Pg.Sql.Ast.PgWithTableOption node, TContext ctx) { this.AfterChildrenCompound((global::Miberia.AnsiSql.AST.SqlCompound)node, ctx); }
+protected virtual void AfterChildrenWithTableOption(global::Miberia.Pg.Sql.Ast.PgWithTableOption node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.EnterNodeCompound(SqlCompound, TContext)"/>
 [DelegateRequest(1, 428, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
-protected virtual void EnterNodeWithTableOption(global::Miberia.Pg.Sql.Ast.PgWithTableOption node, TContext ctx) { this.EnterNodeCompound((global::Miberia.AnsiSql.AST.SqlCompound)node, ctx); }
+protected virtual void EnterNodeWithTableOption(global::Miberia.Pg.Sql.Ast.PgWithTableOption node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.ExitNodeCompound(SqlCompound, TContext)"/>
 [DelegateRequest(1, 428, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
-protected virtual void ExitNodeWithTableOption(global::Miberia.Pg.Sql.Ast.PgWithTableOption node, TContext ctx) { this.ExitNodeCompound((global::Miberia.AnsiSql.AST.SqlCompound)node, ctx); }
+protected virtual void ExitNodeWithTableOption(global::Miberia.Pg.Sql.Ast.PgWithTableOption node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
 
@@ -232,61 +232,61 @@ protected virtual void ExitNodePartitionBoundySpec(global::Miberia.Pg.Sql.Ast.Pg
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.VisitExpr(SqlExpr, TContext)"/>
 [DelegateRequest(1, 432, Zenletia.Common.Visitor.VisitorRequest.Visit)]
-protected virtual void VisitBinaryOperatorBase(global::Miberia.Pg.Sql.Ast.PgBinaryOperatorBase node, TContext ctx) { VisitExpr((global::Miberia.AnsiSql.AST.SqlExpr)node, ctx); }
+protected virtual void VisitBinaryOperatorBase(global::Miberia.Pg.Sql.Ast.PgBinaryOperatorBase node, TContext ctx) { VisitExpr(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.BeforeChildrenExpr(SqlExpr, TContext)"/>
 [DelegateRequest(1, 432, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
-protected virtual void BeforeChildrenBinaryOperatorBase(global::Miberia.Pg.Sql.Ast.PgBinaryOperatorBase node, TContext ctx) { BeforeChildrenExpr((global::Miberia.AnsiSql.AST.SqlExpr)node, ctx); }
+protected virtual void BeforeChildrenBinaryOperatorBase(global::Miberia.Pg.Sql.Ast.PgBinaryOperatorBase node, TContext ctx) { BeforeChildrenExpr(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.AfterChildrenExpr(SqlExpr, TContext)"/>
 [DelegateRequest(1, 432, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
-protected virtual void AfterChildrenBinaryOperatorBase(global::Miberia.Pg.Sql.Ast.PgBinaryOperatorBase node, TContext ctx) { AfterChildrenExpr((global::Miberia.AnsiSql.AST.SqlExpr)node, ctx); }
+protected virtual void AfterChildrenBinaryOperatorBase(global::Miberia.Pg.Sql.Ast.PgBinaryOperatorBase node, TContext ctx) { AfterChildrenExpr(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.EnterNodeExpr(SqlExpr, TContext)"/>
 [DelegateRequest(1, 432, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
-protected virtual void EnterNodeBinaryOperatorBase(global::Miberia.Pg.Sql.Ast.PgBinaryOperatorBase node, TContext ctx) { EnterNodeExpr((global::Miberia.AnsiSql.AST.SqlExpr)node, ctx); }
+protected virtual void EnterNodeBinaryOperatorBase(global::Miberia.Pg.Sql.Ast.PgBinaryOperatorBase node, TContext ctx) { EnterNodeExpr(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.ExitNodeExpr(SqlExpr, TContext)"/>
 [DelegateRequest(1, 432, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
-protected virtual void ExitNodeBinaryOperatorBase(global::Miberia.Pg.Sql.Ast.PgBinaryOperatorBase node, TContext ctx) { ExitNodeExpr((global::Miberia.AnsiSql.AST.SqlExpr)node, ctx); }
+protected virtual void ExitNodeBinaryOperatorBase(global::Miberia.Pg.Sql.Ast.PgBinaryOperatorBase node, TContext ctx) { ExitNodeExpr(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.VisitExpr(SqlExpr, TContext)"/>
 [DelegateRequest(1, 433, Zenletia.Common.Visitor.VisitorRequest.Visit)]
-protected virtual void VisitUnaryExpr(global::Miberia.Pg.Sql.Ast.PgUnaryExpr node, TContext ctx) { VisitExpr((global::Miberia.AnsiSql.AST.SqlExpr)node, ctx); }
+protected virtual void VisitUnaryExpr(global::Miberia.Pg.Sql.Ast.PgUnaryExpr node, TContext ctx) { VisitExpr(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.BeforeChildrenExpr(SqlExpr, TContext)"/>
 [DelegateRequest(1, 433, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
-protected virtual void BeforeChildrenUnaryExpr(global::Miberia.Pg.Sql.Ast.PgUnaryExpr node, TContext ctx) { BeforeChildrenExpr((global::Miberia.AnsiSql.AST.SqlExpr)node, ctx); }
+protected virtual void BeforeChildrenUnaryExpr(global::Miberia.Pg.Sql.Ast.PgUnaryExpr node, TContext ctx) { BeforeChildrenExpr(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.AfterChildrenExpr(SqlExpr, TContext)"/>
 [DelegateRequest(1, 433, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
-protected virtual void AfterChildrenUnaryExpr(global::Miberia.Pg.Sql.Ast.PgUnaryExpr node, TContext ctx) { AfterChildrenExpr((global::Miberia.AnsiSql.AST.SqlExpr)node, ctx); }
+protected virtual void AfterChildrenUnaryExpr(global::Miberia.Pg.Sql.Ast.PgUnaryExpr node, TContext ctx) { AfterChildrenExpr(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.EnterNodeExpr(SqlExpr, TContext)"/>
 [DelegateRequest(1, 433, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
-protected virtual void EnterNodeUnaryExpr(global::Miberia.Pg.Sql.Ast.PgUnaryExpr node, TContext ctx) { EnterNodeExpr((global::Miberia.AnsiSql.AST.SqlExpr)node, ctx); }
+protected virtual void EnterNodeUnaryExpr(global::Miberia.Pg.Sql.Ast.PgUnaryExpr node, TContext ctx) { EnterNodeExpr(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.ExitNodeExpr(SqlExpr, TContext)"/>
 [DelegateRequest(1, 433, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
-protected virtual void ExitNodeUnaryExpr(global::Miberia.Pg.Sql.Ast.PgUnaryExpr node, TContext ctx) { ExitNodeExpr((global::Miberia.AnsiSql.AST.SqlExpr)node, ctx); }
+protected virtual void ExitNodeUnaryExpr(global::Miberia.Pg.Sql.Ast.PgUnaryExpr node, TContext ctx) { ExitNodeExpr(node, ctx); }
 
 
 
@@ -352,35 +352,35 @@ protected virtual void ExitNodeLanguageName(global::Miberia.Pg.Sql.Ast.PgLanguag
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.VisitLockStrengthBase(SqlLockStrengthBase, TContext)"/>
 [DelegateRequest(1, 436, Zenletia.Common.Visitor.VisitorRequest.Visit)]
-protected virtual void VisitLockStrength(global::Miberia.Pg.Sql.Ast.PgLockStrength node, TContext ctx) { VisitLockStrengthBase((global::Miberia.AnsiSql.AST.SqlLockStrengthBase)node, ctx); }
+protected virtual void VisitLockStrength(global::Miberia.Pg.Sql.Ast.PgLockStrength node, TContext ctx) { VisitLockStrengthBase(node, ctx); }
 
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.BeforeChildrenLockStrengthBase(SqlLockStrengthBase, TContext)"/>
 [DelegateRequest(1, 436, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
-protected virtual void BeforeChildrenLockStrength(global::Miberia.Pg.Sql.Ast.PgLockStrength node, TContext ctx) { BeforeChildrenLockStrengthBase((global::Miberia.AnsiSql.AST.SqlLockStrengthBase)node, ctx); }
+protected virtual void BeforeChildrenLockStrength(global::Miberia.Pg.Sql.Ast.PgLockStrength node, TContext ctx) { BeforeChildrenLockStrengthBase(node, ctx); }
 
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.AfterChildrenLockStrengthBase(SqlLockStrengthBase, TContext)"/>
 [DelegateRequest(1, 436, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
-protected virtual void AfterChildrenLockStrength(global::Miberia.Pg.Sql.Ast.PgLockStrength node, TContext ctx) { AfterChildrenLockStrengthBase((global::Miberia.AnsiSql.AST.SqlLockStrengthBase)node, ctx); }
+protected virtual void AfterChildrenLockStrength(global::Miberia.Pg.Sql.Ast.PgLockStrength node, TContext ctx) { AfterChildrenLockStrengthBase(node, ctx); }
 
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.EnterNodeLockStrengthBase(SqlLockStrengthBase, TContext)"/>
 [DelegateRequest(1, 436, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
-protected virtual void EnterNodeLockStrength(global::Miberia.Pg.Sql.Ast.PgLockStrength node, TContext ctx) { EnterNodeLockStrengthBase((global::Miberia.AnsiSql.AST.SqlLockStrengthBase)node, ctx); }
+protected virtual void EnterNodeLockStrength(global::Miberia.Pg.Sql.Ast.PgLockStrength node, TContext ctx) { EnterNodeLockStrengthBase(node, ctx); }
 
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.ExitNodeLockStrengthBase(SqlLockStrengthBase, TContext)"/>
 [DelegateRequest(1, 436, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
-protected virtual void ExitNodeLockStrength(global::Miberia.Pg.Sql.Ast.PgLockStrength node, TContext ctx) { ExitNodeLockStrengthBase((global::Miberia.AnsiSql.AST.SqlLockStrengthBase)node, ctx); }
+protected virtual void ExitNodeLockStrength(global::Miberia.Pg.Sql.Ast.PgLockStrength node, TContext ctx) { ExitNodeLockStrengthBase(node, ctx); }
 
 
 
@@ -416,31 +416,31 @@ protected virtual void ExitNodeSetQuery(global::Miberia.Pg.Sql.Ast.PgSetQuery no
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.VisitCompound(SqlCompound, TContext)"/>
 [DelegateRequest(1, 438, Zenletia.Common.Visitor.VisitorRequest.Visit)]
-protected virtual void VisitWaitOption(global::Miberia.Pg.Sql.Ast.PgWaitOption node, TContext ctx) { this.VisitCompound((global::Miberia.AnsiSql.AST.SqlCompound)node, ctx); }
+protected virtual void VisitWaitOption(global::Miberia.Pg.Sql.Ast.PgWaitOption node, TContext ctx) { this.VisitCompound(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.BeforeChildrenCompound(SqlCompound, TContext)"/>
 [DelegateRequest(1, 438, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
-protected virtual void BeforeChildrenWaitOption(global::Miberia.Pg.Sql.Ast.PgWaitOption node, TContext ctx) { this.BeforeChildrenCompound((global::Miberia.AnsiSql.AST.SqlCompound)node, ctx); }
+protected virtual void BeforeChildrenWaitOption(global::Miberia.Pg.Sql.Ast.PgWaitOption node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.AfterChildrenCompound(SqlCompound, TContext)"/>
 [DelegateRequest(1, 438, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
-protected virtual void AfterChildrenWaitOption(global::Miberia.Pg.Sql.Ast.PgWaitOption node, TContext ctx) { this.AfterChildrenCompound((global::Miberia.AnsiSql.AST.SqlCompound)node, ctx); }
+protected virtual void AfterChildrenWaitOption(global::Miberia.Pg.Sql.Ast.PgWaitOption node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.EnterNodeCompound(SqlCompound, TContext)"/>
 [DelegateRequest(1, 438, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
-protected virtual void EnterNodeWaitOption(global::Miberia.Pg.Sql.Ast.PgWaitOption node, TContext ctx) { this.EnterNodeCompound((global::Miberia.AnsiSql.AST.SqlCompound)node, ctx); }
+protected virtual void EnterNodeWaitOption(global::Miberia.Pg.Sql.Ast.PgWaitOption node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
 
 
 
 ///<inheritdoc cref="SqlDelegateProvider{TContext}.ExitNodeCompound(SqlCompound, TContext)"/>
 [DelegateRequest(1, 438, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
-protected virtual void ExitNodeWaitOption(global::Miberia.Pg.Sql.Ast.PgWaitOption node, TContext ctx) { this.ExitNodeCompound((global::Miberia.AnsiSql.AST.SqlCompound)node, ctx); }
+protected virtual void ExitNodeWaitOption(global::Miberia.Pg.Sql.Ast.PgWaitOption node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
 }

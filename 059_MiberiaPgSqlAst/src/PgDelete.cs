@@ -31,7 +31,7 @@ namespace Miberia.Pg.Sql.Ast
                      Option<PgReturningClause> returning,
                      Option<SqlWhereClause> where,
                      Option<SqlUsing> @using
-) : this(MemberValidation(delete) ? delete : (SqlKeyword) null, fromClause, usingClause, whereClause, returning, where, @using, 0)
+) : this(MemberValidation(delete) ? delete : null, fromClause, usingClause, whereClause, returning, where, @using, 0)
         {
         }
 
@@ -44,7 +44,7 @@ namespace Miberia.Pg.Sql.Ast
         private static bool MemberValidation(SqlKeyword delete)
         {
             // Only the keyword is required; every other part is an Option and may be empty.
-            string parameter = ((object) delete == null ? "Delete" : (string) null);
+            string parameter = (delete == null ? "Delete" : null);
             if (parameter != null)
                 throw new System.ArgumentNullException(parameter, "PgDelete must not contain null members.");
             return true;
@@ -100,7 +100,7 @@ namespace Miberia.Pg.Sql.Ast
                      Option<SqlWhereClause> where,
                      Option<SqlUsing> @using,
 
-                     ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(delete) ? delete : (SqlKeyword) null, fromClause, usingClause, whereClause, returning, where, @using)
+                     ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(delete) ? delete : null, fromClause, usingClause, whereClause, returning, where, @using)
         {
         }
 
@@ -201,7 +201,7 @@ namespace Miberia.Pg.Sql.Ast
                 // UsingClause, WhereClause, Returning, Where, Using. If the two orders differ,
                 // stored trees load with their parts in the wrong fields. The trailing 0 picks the
                 // protected constructor, so a value read back is not checked again.
-                return new PgDelete((SqlKeyword)ctx.Read(), (Option<SqlFromClause>)Option<SqlFromClause>.Read(ctx), (Option<SqlUsing>)Option<SqlUsing>.Read(ctx), (Option<SqlWhereClause>)Option<SqlWhereClause>.Read(ctx), (Option<PgReturningClause>)Option<PgReturningClause>.Read(ctx), (Option<SqlWhereClause>)Option<SqlWhereClause>.Read(ctx), (Option<SqlUsing>)Option<SqlUsing>.Read(ctx), 0); }
+                return new PgDelete((SqlKeyword)ctx.Read(), Option<SqlFromClause>.Read(ctx), Option<SqlUsing>.Read(ctx), Option<SqlWhereClause>.Read(ctx), Option<PgReturningClause>.Read(ctx), Option<SqlWhereClause>.Read(ctx), Option<SqlUsing>.Read(ctx), 0); }
         }
 
 #endregion // SqlDelete serialization und unique key management

@@ -49,9 +49,9 @@ namespace Miberia.Pg.Sql.Ast {
             // Checks in the order Left, Operator, Right, so only the first null member is
             // reported. For example, if both left and right are null, the exception names "Left".
             var nullMember = 
-                ((object)left == null) ? "Left" : 
-                ((object)@operator == null) ? "Operator" : 
-                ((object)right == null) ? "Right" : 
+                (left == null) ? "Left" : 
+                (@operator == null) ? "Operator" : 
+                (right == null) ? "Right" : 
                 default(string);
             if ((nullMember != null)) {
                 throw new System.ArgumentNullException(nullMember, "PgDeleteFieldOperator must not contain null members.");

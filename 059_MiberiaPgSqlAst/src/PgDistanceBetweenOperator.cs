@@ -50,9 +50,9 @@ namespace Miberia.Pg.Sql.Ast {
             // For example, if the operator and right are both null, the exception names
             // "Operator".
             var nullMember = 
-                ((object)left == null) ? "Left" : 
-                ((object)@operator == null) ? "Operator" : 
-                ((object)right == null) ? "Right" : 
+                (left == null) ? "Left" : 
+                (@operator == null) ? "Operator" : 
+                (right == null) ? "Right" : 
                 default(string);
             if ((nullMember != null)) {
                 throw new System.ArgumentNullException(nullMember, "PgDistanceBetweenOperator must not contain null members.");

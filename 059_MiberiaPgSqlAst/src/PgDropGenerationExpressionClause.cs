@@ -24,8 +24,8 @@ namespace Miberia.Pg.Sql.Ast
 			// The first null member found is named in the exception, so Drop is reported even when
 			// both keywords are null.
 			string nullName =
-				(object)drop == null ? "Drop" :
-				(object)expression == null ? "Expression" :
+                drop == null ? "Drop" :
+                expression == null ? "Expression" :
 				null;
 			if(nullName != null)
 			{
@@ -182,7 +182,7 @@ namespace Miberia.Pg.Sql.Ast
 			{
 				// An empty origin option leaves the member unset, so IfExists reads its default
 				// until it is assigned.
-				if((object)origin != null)
+				if(origin != null)
 				{
 					if(origin.IfExists.HasValue)
 					{

@@ -23,8 +23,8 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Drop is checked before Identity, so when both are null the exception names Drop.
 			string nullName =
-				(object)drop == null ? "Drop" :
-				(object)identity == null ? "Identity" :
+                drop == null ? "Drop" :
+                identity == null ? "Identity" :
 				null;
 			if(nullName != null)
 			{
@@ -180,7 +180,7 @@ namespace Miberia.Pg.Sql.Ast
 				: base(origin)
 			{
 				// IfExists is copied from the origin only when it holds a value.
-				if((object)origin != null)
+				if(origin != null)
 				{
 					if(origin.IfExists.HasValue)
 					{

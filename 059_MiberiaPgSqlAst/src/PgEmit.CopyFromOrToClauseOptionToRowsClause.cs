@@ -42,7 +42,7 @@ namespace Miberia.Pg.Sql.Ast {
           // without any caller change. A null parameter list becomes an empty sequence, so the
           // minimal result is a bare "()" with or without WITH. The same comments value is handed
           // to every token built here.
-          return this.CreateCopyWithClauseOption( (with ?? this.copyWithClauseOptionWithDefaultValue) ? (SqlKeyword)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (parameters == null ? Sequence<IPgCopyWithOption, SqlComma>.Empty : parameters), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
+          return this.CreateCopyWithClauseOption( (with ?? this.copyWithClauseOptionWithDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (parameters == null ? Sequence<IPgCopyWithOption, SqlComma>.Empty : parameters), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -90,7 +90,7 @@ namespace Miberia.Pg.Sql.Ast {
           // copyStatementBinaryDefaultValue if binary is null, is true. The same comments value
           // goes to both keywords. A null copyOptions becomes an empty sequence, so the node never
           // holds a null list.
-          return this.CreateCopyStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Copy_, comments), (binary ?? this.copyStatementBinaryDefaultValue) ? (SqlKeyword)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Binary, comments) : Option<SqlKeyword>.Empty, targetOrSource, (copyOptions == null ? Sequence<IPgCopyOption>.Empty : copyOptions));
+          return this.CreateCopyStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Copy_, comments), (binary ?? this.copyStatementBinaryDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Binary, comments) : Option<SqlKeyword>.Empty, targetOrSource, (copyOptions == null ? Sequence<IPgCopyOption>.Empty : copyOptions));
         }
 
         [ExcludeFromCodeCoverage]
@@ -129,7 +129,7 @@ namespace Miberia.Pg.Sql.Ast {
           // aggregateExpressionOptionEqualDefaultValue if equal is null, is true. When it is left
           // out, keyword and expression sit side by side. The keyword arrives already built, so
           // comments reach only the "=" token.
-          return this.CreateAggregateExpressionOption(keyword, (equal ?? this.aggregateExpressionOptionEqualDefaultValue) ? (PgOperator)PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, expression);
+          return this.CreateAggregateExpressionOption(keyword, (equal ?? this.aggregateExpressionOptionEqualDefaultValue) ? PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, expression);
         }
 
         [ExcludeFromCodeCoverage]
@@ -142,7 +142,7 @@ namespace Miberia.Pg.Sql.Ast {
           // This follows the same "=" rule as the other aggregate options, but uses its own
           // default field, aggregateFinalFuncModifyOptionEqualDefaultValue. Changing one option's
           // default does not affect the others.
-          return this.CreateAggregateFinalFuncModifyOption(keyword, (equal ?? this.aggregateFinalFuncModifyOptionEqualDefaultValue) ? (PgOperator)PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, optionFinalFuncModify);
+          return this.CreateAggregateFinalFuncModifyOption(keyword, (equal ?? this.aggregateFinalFuncModifyOptionEqualDefaultValue) ? PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, optionFinalFuncModify);
         }
 
         [ExcludeFromCodeCoverage]
@@ -154,7 +154,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgAggregateNameOption AggregateNameOption(PgAggregateOptionKeyword keyword, SqlName name, bool? equal = default(bool?), Comments comments = default(Comments)) {
           // The "=" sign depends on equal, or aggregateNameOptionEqualDefaultValue when equal is
           // null. The name is stored exactly as given.
-          return this.CreateAggregateNameOption(keyword, (equal ?? this.aggregateNameOptionEqualDefaultValue) ? (PgOperator)PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, name);
+          return this.CreateAggregateNameOption(keyword, (equal ?? this.aggregateNameOptionEqualDefaultValue) ? PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, name);
         }
 
         [ExcludeFromCodeCoverage]
@@ -167,7 +167,7 @@ namespace Miberia.Pg.Sql.Ast {
           // This builds a keyword-only option. Its "=" still follows
           // aggregateOptionEqualDefaultValue when equal is null, so a lone "=" after the keyword
           // is possible if that default is true.
-          return this.CreateAggregateOption(keyword, (equal ?? this.aggregateOptionEqualDefaultValue) ? (PgOperator)PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty);
+          return this.CreateAggregateOption(keyword, (equal ?? this.aggregateOptionEqualDefaultValue) ? PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty);
         }
 
         [ExcludeFromCodeCoverage]
@@ -179,7 +179,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgAggregateParallelOption AggregateParallelOption(PgAggregateOptionKeyword keyword, PgParallelKeyword optionParallel, bool? equal = default(bool?), Comments comments = default(Comments)) {
           // The "=" sign depends on equal, or aggregateParallelOptionEqualDefaultValue. The
           // parallel mode keyword is required here, unlike in ParallelClause.
-          return this.CreateAggregateParallelOption(keyword, (equal ?? this.aggregateParallelOptionEqualDefaultValue) ? (PgOperator)PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, optionParallel);
+          return this.CreateAggregateParallelOption(keyword, (equal ?? this.aggregateParallelOptionEqualDefaultValue) ? PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, optionParallel);
         }
 
         [ExcludeFromCodeCoverage]
@@ -191,7 +191,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgAggregateTypeOption AggregateTypeOption(PgAggregateOptionKeyword keyword, SqlDataType type, bool? equal = default(bool?), Comments comments = default(Comments)) {
           // The "=" sign depends on equal, or aggregateTypeOptionEqualDefaultValue when equal is
           // null.
-          return this.CreateAggregateTypeOption(keyword, (equal ?? this.aggregateTypeOptionEqualDefaultValue) ? (PgOperator)PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, type);
+          return this.CreateAggregateTypeOption(keyword, (equal ?? this.aggregateTypeOptionEqualDefaultValue) ? PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, type);
         }
 
         [ExcludeFromCodeCoverage]
@@ -238,7 +238,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgEncodingAttribute EncodingAttribute(SqlLiteral encode, bool? equal = default(bool?), Comments comments = default(Comments)) {
           // ENCODING is always emitted. The "=" sign depends on equal, or
           // encodingAttributeEqualDefaultValue, and the literal is stored as given.
-          return this.CreateEncodingAttribute(PgEmit.Instance.Keyword(Ast.Keyword.Encoding, comments), (equal ?? this.encodingAttributeEqualDefaultValue) ? (PgOperator)PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, encode);
+          return this.CreateEncodingAttribute(PgEmit.Instance.Keyword(Ast.Keyword.Encoding, comments), (equal ?? this.encodingAttributeEqualDefaultValue) ? PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, encode);
         }
 
         [ExcludeFromCodeCoverage]
@@ -250,7 +250,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgOwnerAttribute OwnerAttribute(SqlName name, bool? equal = default(bool?), Comments comments = default(Comments)) {
           // OWNER is always emitted. The "=" sign depends on equal, or
           // ownerAttributeEqualDefaultValue when equal is null.
-          return this.CreateOwnerAttribute(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Owner, comments), (equal ?? this.ownerAttributeEqualDefaultValue) ? (PgOperator)PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, name);
+          return this.CreateOwnerAttribute(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Owner, comments), (equal ?? this.ownerAttributeEqualDefaultValue) ? PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, name);
         }
 
         [ExcludeFromCodeCoverage]
@@ -287,7 +287,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgLeakproofClause LeakproofClause(bool? not = default(bool?), Comments comments = default(Comments)) {
           // NOT comes before LEAKPROOF and is included only when not, or
           // leakproofClauseNotDefaultValue, is true. LEAKPROOF itself is always emitted.
-          return this.CreateLeakproofClause((not ?? this.leakproofClauseNotDefaultValue) ? (SqlKeyword)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Not, comments) : Option<SqlKeyword>.Empty, PgEmit.Instance.Keyword(Ast.Keyword.Leakproof, comments));
+          return this.CreateLeakproofClause((not ?? this.leakproofClauseNotDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Not, comments) : Option<SqlKeyword>.Empty, PgEmit.Instance.Keyword(Ast.Keyword.Leakproof, comments));
         }
 
         [ExcludeFromCodeCoverage]

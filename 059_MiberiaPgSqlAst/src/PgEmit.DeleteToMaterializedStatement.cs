@@ -276,7 +276,7 @@ namespace Miberia.Pg.Sql.Ast
             // CreateLocalVariableDeclare always receives a non-null list and can call GetStart on
             // it; that call returns null for this empty list, which is what the check below relies
             // on.
-            return CreateLocalVariableDeclare(variablesNames ?? Miberia.AnsiSql.AST.SqlEmit.Instance.NameList((Sequence<Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlComma>)null),
+            return CreateLocalVariableDeclare(variablesNames ?? Miberia.AnsiSql.AST.SqlEmit.Instance.NameList(null),
                 (constant ?? localVariableDeclareConstantDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Constant, comments) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
                 Option.New(dataType), Option.New(collate), Option.New(notNull), Option.New(assignExpression));
         }

@@ -28,7 +28,7 @@ namespace Miberia.Pg.Sql.Ast
 			// A null `with` falls back to withRoleOptionWithDefaultValue, so omitting the argument
 			// and passing false can give different trees. A null option list becomes an empty
 			// sequence, so the node never holds null.
-			return CreateWithRoleOption((!@with.HasValue ? this.withRoleOptionWithDefaultValue : @with.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.With, comments)) : ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Empty), roleOption == null ? Sequence<IPgRoleOption>.Empty : roleOption);
+			return CreateWithRoleOption((!@with.HasValue ? this.withRoleOptionWithDefaultValue : @with.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.With, comments)) : Option<SqlKeyword>.Empty, roleOption == null ? Sequence<IPgRoleOption>.Empty : roleOption);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -54,12 +54,12 @@ namespace Miberia.Pg.Sql.Ast
 			// A null alias or element list is replaced by nodes that the Sql emitter builds with
 			// its own defaults, so the column definition never holds null children.
 			global::Miberia.AnsiSql.AST.SqlAsCorrelationName asName = asAndAliasName;
-			if ((object)asAndAliasName == null)
+			if (asAndAliasName == null)
 			{
 				asName = global::Miberia.AnsiSql.AST.SqlEmit.Instance.AsCorrelationName(default(bool?), null, default(Comments));
 			}
 			global::Miberia.AnsiSql.AST.SqlTableElementList elementList = tableElementList;
-			if ((object)tableElementList == null)
+			if (tableElementList == null)
 			{
 				elementList = global::Miberia.AnsiSql.AST.SqlEmit.Instance.TableElementList(null, default(Comments));
 			}
@@ -78,7 +78,7 @@ namespace Miberia.Pg.Sql.Ast
 			// INTO is always emitted. TABLE follows the `table` flag, or
 			// intoClauseTableDefaultValue when the flag is null. A null tableOptions becomes an
 			// empty Option, and null arguments become an empty comma-separated sequence.
-			return CreateIntoClause(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Into, comments), (Option<PgSelectIntoKeyword>)Option.New(tableOptions), (!table.HasValue ? this.intoClauseTableDefaultValue : table.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Table, comments)) : ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Empty), arguments == null ? Sequence<global::Miberia.AnsiSql.AST.SqlArgumentBase, global::Miberia.AnsiSql.AST.SqlComma>.Empty : arguments);
+			return CreateIntoClause(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Into, comments), (Option<PgSelectIntoKeyword>)Option.New(tableOptions), (!table.HasValue ? this.intoClauseTableDefaultValue : table.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Table, comments)) : Option<SqlKeyword>.Empty, arguments == null ? Sequence<global::Miberia.AnsiSql.AST.SqlArgumentBase, global::Miberia.AnsiSql.AST.SqlComma>.Empty : arguments);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -125,7 +125,7 @@ namespace Miberia.Pg.Sql.Ast
 			ISqlSetQuery query = select;
 			SqlPunctuator rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments);
 			SqlOrderBy order = orderBy;
-			if ((object)orderBy == null)
+			if (orderBy == null)
 			{
 				order = global::Miberia.AnsiSql.AST.SqlEmit.Instance.OrderBy(null, default(Comments));
 			}
@@ -158,7 +158,7 @@ namespace Miberia.Pg.Sql.Ast
 			// Only the "*" operator is optional. It follows `multiply`, or
 			// nameWithAsteriskMultiplyDefaultValue when `multiply` is null, so a name can be
 			// emitted without an asterisk.
-			return CreateNameWithAsterisk(name, (!multiply.HasValue ? this.nameWithAsteriskMultiplyDefaultValue : multiply.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlOperator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Multiply, comments)) : ((Option<global::Miberia.AnsiSql.AST.SqlOperator>)Option<global::Miberia.AnsiSql.AST.SqlOperator>.Empty));
+			return CreateNameWithAsterisk(name, (!multiply.HasValue ? this.nameWithAsteriskMultiplyDefaultValue : multiply.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlOperator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Multiply, comments)) : Option<SqlOperator>.Empty);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -187,7 +187,7 @@ namespace Miberia.Pg.Sql.Ast
 			// matching truncateTableStatement*DefaultValue field. Nothing here ties lpar to rpar,
 			// so a caller asking for one parenthesis but not the other gets an unbalanced node.
 			// Null names or options become empty sequences.
-			return CreateTruncateTableStatement(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Truncate, comments), (!table.HasValue ? this.truncateTableStatementTableDefaultValue : table.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Table, comments)) : ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Empty), (!only.HasValue ? this.truncateTableStatementOnlyDefaultValue : only.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Only, comments)) : ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Empty), (!lpar.HasValue ? this.truncateTableStatementLparDefaultValue : lpar.Value) ? ((Option<SqlPunctuator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)) : ((Option<SqlPunctuator>)Option<SqlPunctuator>.Empty), names == null ? Sequence<global::Miberia.AnsiSql.AST.SqlName, SqlComma>.Empty : names, (!rpar.HasValue ? this.truncateTableStatementRparDefaultValue : rpar.Value) ? ((Option<SqlPunctuator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)) : ((Option<SqlPunctuator>)Option<SqlPunctuator>.Empty), options == null ? Sequence<ISqlTruncateTableOption>.Empty : options);
+			return CreateTruncateTableStatement(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Truncate, comments), (!table.HasValue ? this.truncateTableStatementTableDefaultValue : table.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Table, comments)) : Option<SqlKeyword>.Empty, (!only.HasValue ? this.truncateTableStatementOnlyDefaultValue : only.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Only, comments)) : Option<SqlKeyword>.Empty, (!lpar.HasValue ? this.truncateTableStatementLparDefaultValue : lpar.Value) ? ((Option<SqlPunctuator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)) : Option<SqlPunctuator>.Empty, names == null ? Sequence<global::Miberia.AnsiSql.AST.SqlName, SqlComma>.Empty : names, (!rpar.HasValue ? this.truncateTableStatementRparDefaultValue : rpar.Value) ? ((Option<SqlPunctuator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)) : Option<SqlPunctuator>.Empty, options == null ? Sequence<ISqlTruncateTableOption>.Empty : options);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -281,7 +281,7 @@ namespace Miberia.Pg.Sql.Ast
 			// geometryType*DefaultValue field. For the qualified form "public.geometry", both
 			// flags must be true. GEOMETRY itself is always emitted, and parameters stay empty
 			// when null.
-			return CreateGeometryType((!@public.HasValue ? geometryTypePublicDefaultValue : @public.Value) ? ((Option<SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Public, comments)) : ((Option<SqlKeyword>)Option<SqlKeyword>.Empty), (!dot.HasValue ? geometryTypeDotDefaultValue : dot.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlOperator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Dot, comments)) : ((Option<global::Miberia.AnsiSql.AST.SqlOperator>)Option<global::Miberia.AnsiSql.AST.SqlOperator>.Empty), global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Geometry, comments), (Option<PgGeometryTypeParameters>)Option.New(parameters));
+			return CreateGeometryType((!@public.HasValue ? geometryTypePublicDefaultValue : @public.Value) ? ((Option<SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Public, comments)) : Option<SqlKeyword>.Empty, (!dot.HasValue ? geometryTypeDotDefaultValue : dot.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlOperator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Dot, comments)) : Option<SqlOperator>.Empty, global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Geometry, comments), (Option<PgGeometryTypeParameters>)Option.New(parameters));
         }
 
 		[ExcludeFromCodeCoverage]

@@ -240,7 +240,7 @@ public partial class PgEmit : Emit
                 SqlCompoundStat? atomicProcedure = null)
         => CreateAtomicProcedureBody(
                 atomicProcedure
-                ?? SqlEmit.Instance.CompoundStat() as SqlCompoundStat);
+                ?? SqlEmit.Instance.CompoundStat());
 
     /// <summary>
     /// Wraps the given compound statement as an atomic procedure body.

@@ -653,7 +653,7 @@ public partial class PgEmit : Zenletia.Common.AST.Emit
         return CreateAlterTableAccessMethod(
             set: Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments),
             access: access,
-            @with: ((object)@with == null) ? Instance.WithClause() : @with
+            @with: (@with == null) ? Instance.WithClause() : @with
         );
     }
 

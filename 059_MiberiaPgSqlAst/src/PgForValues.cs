@@ -233,9 +233,9 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void WriteChildren(PgForValues node, SerializerContext ctx)
             {
-                ctx.Write((SqlKeyword)node.For);
-                ctx.Write((SqlKeyword)node.Values);
-                ctx.Write((PgPartitionBoundySpec)node.BoundSpec);
+                ctx.Write(node.For);
+                ctx.Write(node.Values);
+                ctx.Write(node.BoundSpec);
             }
 
             protected override PgForValues CreateObject(SerializerContext ctx)

@@ -181,7 +181,7 @@ namespace Miberia.Pg.Sql.Ast
           // The builder keeps only whether IN is present, not the keyword token itself; Copy later
           // recreates it from Keyword.In, so any comments attached to the original IN token are
           // not carried over.
-          this.@in = origin.In.HasValue ? true : (bool?)null;
+          this.@in = origin.In.HasValue ? true : null;
           this.nameList.Value = origin.NameList;
         }
       }

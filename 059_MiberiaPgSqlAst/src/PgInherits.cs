@@ -53,7 +53,7 @@ namespace Miberia.Pg.Sql.Ast
                 lpar is null ? "Lpar" :
                 tableNames is null ? "TableNames" :
                 rpar is null ? "Rpar" :
-                (string)null;
+                null;
             if (parameterName is not null) throw new ArgumentNullException(parameterName, "PgInherits must not contain null members.");
             return true;
         }
@@ -139,7 +139,7 @@ namespace Miberia.Pg.Sql.Ast
             _ = InitToken;
         }
 
-        protected override int AstType => (int)PgConstants.Inherits;
+        protected override int AstType => PgConstants.Inherits;
 
         /// <summary>
         /// Slot indices must stay in step with SlotCount, the serializer order and the constructor
@@ -289,7 +289,7 @@ namespace Miberia.Pg.Sql.Ast
                 }
             }
 
-            public override int TypeId => (int)PgConstants.Inherits;
+            public override int TypeId => PgConstants.Inherits;
 
             /// <summary>
             /// Gets a new or existing builder for the member <see cref="TableNamesBuilder"/>

@@ -163,7 +163,7 @@ public class PgInsertIntoBody : SqlInsertIntoBody
         // parameters are nullable, a caller can pass an empty Option to clear a child, which is
         // different from passing null.
         var copy = PgEmit.Instance.CreateInsertIntoBody(intoKeyword, insertionTarget ?? InsertionTarget, correlationName ?? CorrelationName, insertBody ?? InsertBody, onConflictClause ?? OnConflictClause, returning ?? Returning);
-        ((Compound)this).TrackCopy(copy, trackerTokenSource);
+        this.TrackCopy(copy, trackerTokenSource);
         return copy;
     }
 
@@ -218,7 +218,7 @@ public class PgInsertIntoBody : SqlInsertIntoBody
         protected override void WriteChildren(PgInsertIntoBody node, SerializerContext ctx)
         {
             node.Into.Serialize(ctx);
-            ctx.Write((SqlInsertionTarget)node.InsertionTarget);
+            ctx.Write(node.InsertionTarget);
             node.CorrelationName.Serialize(ctx);
             node.InsertBody.Serialize(ctx);
             node.OnConflictClause.Serialize(ctx);
@@ -413,7 +413,7 @@ public class PgInsertIntoBody : SqlInsertIntoBody
             try
             {
                 return PgEmit.Instance.InsertIntoBody(
-                    (SqlInsertionTarget)this.insertionTarget.GetValue(), 
+                    this.insertionTarget.GetValue(), 
                     into: into, 
                     correlationName: this.correlationName.Builder?.Build() ?? this.correlationName.Value, 
                     insertBody: this.insertBody.Builder?.Build() ?? this.insertBody.Value, 

@@ -274,10 +274,10 @@ namespace Miberia.Pg.Sql.Ast
 				// CopyTrackerToken. A pending ArgumentsBuilder takes priority over the stored
 				// arguments.
 				if (base.Origin != null)
-					return (PgIntoClause)base.Origin.Copy(
-						tableOptions,
-						table,
-						argumentsBuilder?.Build() ?? arguments, CopyTrackerToken);
+					return base.Origin.Copy(
+                        tableOptions,
+                        table,
+                        argumentsBuilder?.Build() ?? arguments, CopyTrackerToken);
 				
 				// Without an origin, a null required member surfaces as ArgumentNullException. It
 				// is rethrown as the builder's missing-member exception.

@@ -235,7 +235,7 @@ namespace Miberia.Pg.Sql.Ast
             {
                 // The read order must match WriteChildren, and this path skips null validation, so
                 // a stored null keyword is accepted.
-                return new PgLanguageKeyword((PgLanguageNameKeyword)(object) ctx.Read()
+                return new PgLanguageKeyword((PgLanguageNameKeyword)ctx.Read()
                         , 0);
             }
         }

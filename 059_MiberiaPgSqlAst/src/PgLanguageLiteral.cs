@@ -232,7 +232,7 @@ namespace Miberia.Pg.Sql.Ast
             {
                 // Must read children in the order WriteChildren wrote them; the unchecked
                 // constructor accepts a null literal.
-                return new PgLanguageLiteral((SqlLiteralExpr)(object) ctx.Read()
+                return new PgLanguageLiteral((SqlLiteralExpr)ctx.Read()
                         , 0);
             }
         }

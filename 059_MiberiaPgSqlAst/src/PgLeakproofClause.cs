@@ -86,7 +86,7 @@ namespace Miberia.Pg.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override int AstType => (int)PgConstants.LeakproofClause;
+		protected override int AstType => PgConstants.LeakproofClause;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected override int GetSlot(int index, ref Slot slot)
@@ -154,7 +154,7 @@ namespace Miberia.Pg.Sql.Ast
 			{
 				// Must stay in the same order as the reads in CreateObject.
 				node.Not.Serialize(ctx);
-				ctx.Write((PgKeyword)node.Leakproof);
+				ctx.Write(node.Leakproof);
 			}
 
 			protected override PgLeakproofClause CreateObject(SerializerContext ctx)
@@ -220,7 +220,7 @@ namespace Miberia.Pg.Sql.Ast
 				}
 			}
 
-			public override int TypeId => (int)PgConstants.LeakproofClause;
+			public override int TypeId => PgConstants.LeakproofClause;
 
 			public bool? Not
 			{

@@ -255,7 +255,7 @@ namespace Miberia.Pg.Sql.Ast
             {
                 // Reads the single child written by WriteChildren; no null check runs on this
                 // path.
-                return new PgLimitClauseAll((SqlKeyword)(object) ctx.Read()
+                return new PgLimitClauseAll((SqlKeyword)ctx.Read()
                         , 0);
             }
         }

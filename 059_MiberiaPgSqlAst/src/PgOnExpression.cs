@@ -174,7 +174,7 @@ namespace Miberia.Pg.Sql.Ast
 		    ICopyTrackerTokenSource trackerTokenSource = null
 		)
 		{
-			var instance = (PgOnExpression)PgEmit.Instance.CreateOnExpression(this.On, this.Lpar, expr ?? this.Expr, this.Rpar);
+			var instance = PgEmit.Instance.CreateOnExpression(this.On, this.Lpar, expr ?? this.Expr, this.Rpar);
 			TrackCopy(instance, trackerTokenSource);
 			return instance;
 		}

@@ -185,8 +185,8 @@ namespace Miberia.Pg.Sql.Ast
 			protected override PgOwnedByName CreateObject(SerializerContext ctx)
 			{
 				return new PgOwnedByName
-				  ((PgKeyword)(object)ctx.Read(),
-				   (SqlKeyword)(object)ctx.Read(),
+				  ((PgKeyword)ctx.Read(),
+				   (SqlKeyword)ctx.Read(),
 				   Choice<SqlNameList, SqlKeyword>.Read(ctx), 0);
 			}
 		}

@@ -86,7 +86,7 @@ namespace Miberia.Pg.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override int AstType => (int)PgConstants.ParallelClause;
+		protected override int AstType => PgConstants.ParallelClause;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected override int GetSlot(int index, ref Slot slot)
@@ -150,7 +150,7 @@ namespace Miberia.Pg.Sql.Ast
 			protected override void WriteChildren(PgParallelClause node, SerializerContext ctx)
 			{
 				// Write order must match the read order in CreateObject.
-				ctx.Write((SqlKeyword)node.Parallel);
+				ctx.Write(node.Parallel);
 				node.ParallelMode.Serialize(ctx);
 			}
 
@@ -216,7 +216,7 @@ namespace Miberia.Pg.Sql.Ast
 				}
 			}
 
-			public override int TypeId => (int)PgConstants.ParallelClause;
+			public override int TypeId => PgConstants.ParallelClause;
 
 			public PgParallelKeyword ParallelMode
 			{

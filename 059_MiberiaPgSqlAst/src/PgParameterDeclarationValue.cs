@@ -423,7 +423,7 @@ namespace Miberia.Pg.Sql.Ast
             {
                // The emitter takes the required type first, before the optional members, unlike
                // the slot order.
-               return (PgParameterDeclarationValue)PgEmit.Instance.ParameterDeclarationValue(
+               return PgEmit.Instance.ParameterDeclarationValue(
                   this.columnType.GetValue(),
                   this.parameterMode.Builder?.Build() ?? this.parameterMode.Value,
                   this.name.Builder?.Build() ?? this.name.Value,

@@ -87,7 +87,7 @@ namespace Miberia.Pg.Sql.Ast
                 lpar is null ? "Lpar" :
                 elements is null ? "Elements" :
                 rpar is null ? "Rpar" :
-                (string)null;
+                null;
             if (parameterName is not null) throw new ArgumentNullException(parameterName, "PgPartitionBy must not contain null members.");
             return true;
         }
@@ -169,7 +169,7 @@ namespace Miberia.Pg.Sql.Ast
             _ = InitToken;
         }
 
-        protected override int AstType => (int)PgConstants.PartitionBy;
+        protected override int AstType => PgConstants.PartitionBy;
 
         /// <summary>
         /// Slot 2 is ByOption, so the base class elements from Lpar onward shift by one. Keep this
@@ -333,7 +333,7 @@ namespace Miberia.Pg.Sql.Ast
                 }
             }
 
-            public override int TypeId => (int)PgConstants.PartitionBy;
+            public override int TypeId => PgConstants.PartitionBy;
 
             /// <summary>
             /// Gets or sets the value for the <see cref="ByOption"/> member.

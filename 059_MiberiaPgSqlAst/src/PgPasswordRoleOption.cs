@@ -22,7 +22,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             // Encrypted is not checked, because it is an Option that may be empty. The Choice is a
             // value, so its content is checked through Value.
-            string nullMember = (object)password == null ? "Password" : (object)nullOrLiteral.Value == null ? "NullOrLiteral" : null;
+            string nullMember = password == null ? "Password" : nullOrLiteral.Value == null ? "NullOrLiteral" : null;
             if (nullMember != null)
             {
                 throw new ArgumentNullException(nullMember, "PgPasswordRoleOption must not contain null members.");
@@ -172,7 +172,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             public Builder(PgPasswordRoleOption origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     // When the origin has no ENCRYPTED keyword, encrypted stays null, so Copy
                     // keeps the origin's empty Option. Otherwise it becomes true.

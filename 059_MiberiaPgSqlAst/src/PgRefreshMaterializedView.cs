@@ -253,7 +253,7 @@ public class PgRefreshMaterializedView : SqlDataDefinitionLanguage, ISqlCodeUnit
                 if (origin.WithData.HasValue)
                     withData.Value = origin.WithData.Value;
                 if (origin.CascadeOrRestrict.HasValue)
-                    cascadeOrRestrict = (Miberia.AnsiSql.AST.CascadeRestrictKeyword?)((SqlKeyword)origin.CascadeOrRestrict.Value).Kind;
+                    cascadeOrRestrict = (Miberia.AnsiSql.AST.CascadeRestrictKeyword?)origin.CascadeOrRestrict.Value.Kind;
             }
         }
 

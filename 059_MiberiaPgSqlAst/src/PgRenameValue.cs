@@ -34,7 +34,7 @@ namespace Miberia.Pg.Sql.Ast
                 oldExpression == null ? "OldExpression" :
                 to == null ? "To" :
                 newExpression == null ? "NewExpression" :
-                (string)null);
+                null);
             if (error != null)
                 throw new System.ArgumentNullException(error, $"{nameof(PgRenameValue)} must not contain null members.");
             return true;

@@ -131,9 +131,9 @@ namespace Miberia.Pg.Sql.Ast {
 		            ICopyTrackerTokenSource? trackerTokenSource = null) {
 			// Reset is always carried over because Copy offers no parameter for it. A default
 			// Choice (Kind None) means keep the current Value.
-			var res = (PgResetOption) PgEmit.Instance.CreateResetOption(
-			    Reset,
-			    value.Kind == ChoiceKind.None ? Value : value);
+			var res = PgEmit.Instance.CreateResetOption(
+                Reset,
+                value.Kind == ChoiceKind.None ? Value : value);
 			TrackCopy(res, trackerTokenSource);
 			return res;
 		}
@@ -204,7 +204,7 @@ namespace Miberia.Pg.Sql.Ast {
 				set {
 					// A null choice is only rejected when there is no origin. When editing an
 					// existing node, the null passes here and fails later in construction.
-					if (Origin == null && (object) value.Value == null)
+					if (Origin == null && value.Value == null)
 						throw new ArgumentNullException(nameof(value), "Value value can't be null.");
 					this.value = value;
 					SetModified();

@@ -83,7 +83,7 @@ namespace Miberia.Pg.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override int AstType => (int)PgConstants.ReturnBehaviorClause;
+		protected override int AstType => PgConstants.ReturnBehaviorClause;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected override int GetSlot(int index, ref Slot slot)
@@ -145,7 +145,7 @@ namespace Miberia.Pg.Sql.Ast
 
 			protected override void WriteChildren(PgReturnBehaviorClause node, SerializerContext ctx)
 			{
-				ctx.Write((PgKeyword)node.Stable);
+				ctx.Write(node.Stable);
 			}
 
 			protected override PgReturnBehaviorClause CreateObject(SerializerContext ctx)
@@ -200,7 +200,7 @@ namespace Miberia.Pg.Sql.Ast
 			{
 			}
 
-			public override int TypeId => (int)PgConstants.ReturnBehaviorClause;
+			public override int TypeId => PgConstants.ReturnBehaviorClause;
 
 			protected override PgReturnBehaviorClause BuildImpl()
 			{

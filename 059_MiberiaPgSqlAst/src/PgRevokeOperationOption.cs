@@ -219,7 +219,7 @@ namespace Miberia.Pg.Sql.Ast
 		        {
 		            // Only the keyword kind is kept, so a builder with no origin starts from the
 		            // enum's default kind.
-		            revokeOperation = (Miberia.AnsiSql.AST.CascadeRestrictKeyword)((SqlKeyword) origin.RevokeOperation).Kind;
+		            revokeOperation = (Miberia.AnsiSql.AST.CascadeRestrictKeyword)origin.RevokeOperation.Kind;
 		        }
 		    }
 

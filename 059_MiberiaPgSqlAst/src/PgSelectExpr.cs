@@ -167,7 +167,7 @@ namespace Miberia.Pg.Sql.Ast
 		    ICopyTrackerTokenSource trackerTokenSource = null
 		)
 		{
-			var instance = (PgSelectExpr)PgEmit.Instance.CreateSelectExpr(this.Lpar, select ?? this.Select, this.Rpar, orderBy ?? this.OrderBy);
+			var instance = PgEmit.Instance.CreateSelectExpr(this.Lpar, select ?? this.Select, this.Rpar, orderBy ?? this.OrderBy);
 			TrackCopy(instance, trackerTokenSource);
 			return instance;
 		}

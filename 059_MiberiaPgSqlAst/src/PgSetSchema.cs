@@ -124,10 +124,10 @@ namespace Miberia.Pg.Sql.Ast {
 		            ICopyTrackerTokenSource? trackerTokenSource = null) {
 			// Only NewName is replaceable. Both keywords are always copied from this node, and a
 			// null argument keeps the current name.
-			var res = (PgSetSchema) PgEmit.Instance.CreateSetSchema(
-			    Set,
-			    Schema,
-			    newName ?? NewName);
+			var res = PgEmit.Instance.CreateSetSchema(
+                Set,
+                Schema,
+                newName ?? NewName);
 			TrackCopy(res, trackerTokenSource);
 			return res;
 		}

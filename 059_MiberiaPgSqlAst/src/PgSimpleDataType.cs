@@ -360,14 +360,14 @@ namespace Miberia.Pg.Sql.Ast
                 if (this.Origin != null) {
                     // A pending size builder wins over a stored value, and its result is built at
                     // this point.
-                    var copy = this.Origin.Copy(typeAlias == null ? (SqlTypeAliasKeywordBase)null : (SqlTypeAliasKeywordBase)typeAlias,
-                                                (Option<SqlDataTypeSize>?)Option.New(dataTypeSize.Builder == null ? this.dataTypeSize.Value : (SqlDataTypeSize)dataTypeSize.Builder.Build()),
+                    var copy = this.Origin.Copy(typeAlias == null ? null : typeAlias,
+                                                (Option<SqlDataTypeSize>?)Option.New(dataTypeSize.Builder == null ? this.dataTypeSize.Value : dataTypeSize.Builder.Build()),
                                                 CopyTrackerToken);
                     return copy;
                 }
                 try {
                     return PgEmit.Instance.SimpleDataType(typeAlias,
-                                         dataTypeSize.Builder == null ? this.dataTypeSize.Value : (SqlDataTypeSize)dataTypeSize.Builder.Build(),
+                                         dataTypeSize.Builder == null ? this.dataTypeSize.Value : dataTypeSize.Builder.Build(),
                                          Comments);
                 }
                 catch (ArgumentNullException ex) {

@@ -188,7 +188,7 @@ namespace Miberia.Pg.Sql.Ast
             {
                 // Only Expr is tracked by the builder. Sysid comes either from the origin through
                 // Copy or from PgEmit.
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.expr.Value = origin.Expr;
                 }

@@ -51,7 +51,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             // Only TableName and ElementList are checked; the optional members are Option values
             // and so carry no null.
-            string text = (object)tableName == null ? "TableName" : (object)elementList == null ? "ElementList" : null;
+            string text = tableName == null ? "TableName" : elementList == null ? "ElementList" : null;
             if (text != null)
             {
                 throw new ArgumentNullException(text, "PgTableIndexDefinition must not contain null members.");
@@ -233,7 +233,7 @@ namespace Miberia.Pg.Sql.Ast
             public Builder(PgTableIndexDefinition origin = null)
                 : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     tableName.Value = origin.TableName;
                     if (origin.Using.HasValue)
@@ -366,7 +366,7 @@ namespace Miberia.Pg.Sql.Ast
                 // With an origin the result comes from Copy, so null parenthesis flags keep the
                 // origin's parentheses; without one they go straight to TableIndexDefinition
                 // together with the builder's comments.
-                if ((object)base.Origin != null)
+                if (Origin != null)
                 {
                     // A child builder, when present, takes precedence over the plain value for
                     // Using and ElementList.

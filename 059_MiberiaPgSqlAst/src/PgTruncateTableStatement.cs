@@ -358,13 +358,13 @@ namespace Miberia.Pg.Sql.Ast
 				{
                     // Edits made through a sequence builder win over the plain sequence. Null
                     // flags keep the origin's tokens, so only changed parts differ in the copy.
-                    return Origin.Copy(table, only, lpar, (Sequence<SqlName, SqlComma>) (namesBuilder?.Build()) ?? names, rpar, (Sequence<ISqlTruncateTableOption>) (optionsBuilder?.Build()) ?? options, CopyTrackerToken);
+                    return Origin.Copy(table, only, lpar, (namesBuilder?.Build()) ?? names, rpar, (optionsBuilder?.Build()) ?? options, CopyTrackerToken);
 				}
                 try
                 {
                     // Without an origin, a null Names or Options reaches the emitter and comes
                     // back as a missing-member error.
-                    return PgEmit.Instance.TruncateTableStatement(table, only, lpar, (Sequence<SqlName, SqlComma>) (namesBuilder?.Build()) ?? names, rpar, (Sequence<ISqlTruncateTableOption>) (optionsBuilder?.Build()) ?? options, Comments);
+                    return PgEmit.Instance.TruncateTableStatement(table, only, lpar, (namesBuilder?.Build()) ?? names, rpar, (optionsBuilder?.Build()) ?? options, Comments);
                 }
                 catch (ArgumentNullException ex)
                 {

@@ -42,7 +42,7 @@ namespace Miberia.Pg.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(PgLoggedUnloggedKeyword unlogged)
         {
-            string text = (object)unlogged == null ? "Unlogged" : null;
+            string text = unlogged == null ? "Unlogged" : null;
             if (text != null)
             {
                 throw new ArgumentNullException(text, "PgUnloggedStartOption must not contain null members.");
@@ -192,7 +192,7 @@ namespace Miberia.Pg.Sql.Ast
 
             protected override PgUnloggedStartOption BuildImpl()
             {
-                if ((object)base.Origin != null)
+                if (Origin != null)
                 {
                     return base.Origin.Copy(CopyTrackerToken);
                 }

@@ -167,10 +167,10 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void WriteChildren(PgUpdateRowClause node, SerializerContext ctx)
             {
-                ctx.Write((SqlKeyword)node.Row);
-                ctx.Write((SqlPunctuator)node.Lpar);
+                ctx.Write(node.Row);
+                ctx.Write(node.Lpar);
                 node.Expr.Serialize(ctx);
-                ctx.Write((SqlPunctuator)node.Rpar);
+                ctx.Write(node.Rpar);
             }
 
             protected override PgUpdateRowClause CreateObject(SerializerContext ctx)

@@ -62,10 +62,10 @@ namespace Miberia.Pg.Sql.Ast {
 			// TableValueConstructor. For example, if both are null, the exception names "Values".
 			var emptyMemberError =
 				values is null ? "Values" : (
-					tableValueConstructor is null ? "TableValueConstructor" : (
-						(string?)null
-					)
-				);
+					tableValueConstructor is null ? "TableValueConstructor" :
+                        null
+
+                );
 			// The check either throws or returns true. The constructors use it in a conditional
 			// only so that validation runs before chaining, which means the default(SqlKeyword)
 			// branch is never taken.
@@ -244,22 +244,22 @@ namespace Miberia.Pg.Sql.Ast {
 			// Values is always taken from this node and never from an argument, so a copy keeps
 			// the original keyword token and its trivia. A null argument means "keep the current
 			// value", while an Option that holds a value (even an empty one) replaces it.
-			var result = (PgValuesQuery)PgEmit.Instance.CreateValuesQuery(
-				values: this.Values,
-				tableValueConstructor: tableValueConstructor ?? this.TableValueConstructor,
-				orderBy: orderBy.HasValue
-					? orderBy.Value
-					: this.OrderBy,
-				limit: limit.HasValue
-					? limit.Value
-					: this.Limit,
-				resultOffset: resultOffset.HasValue
-					? resultOffset.Value
-					: this.ResultOffset,
-				fetchFirstClause: fetchFirstClause.HasValue
-					? fetchFirstClause.Value
-					: this.FetchFirstClause
-			);
+			var result = PgEmit.Instance.CreateValuesQuery(
+                values: this.Values,
+                tableValueConstructor: tableValueConstructor ?? this.TableValueConstructor,
+                orderBy: orderBy.HasValue
+                    ? orderBy.Value
+                    : this.OrderBy,
+                limit: limit.HasValue
+                    ? limit.Value
+                    : this.Limit,
+                resultOffset: resultOffset.HasValue
+                    ? resultOffset.Value
+                    : this.ResultOffset,
+                fetchFirstClause: fetchFirstClause.HasValue
+                    ? fetchFirstClause.Value
+                    : this.FetchFirstClause
+            );
 			// Copy tracking runs after the new node exists, so the tracker links the result back
 			// to this node. A null token source is passed through unchanged.
 			TrackCopy(result, trackerTokenSource);
@@ -271,14 +271,14 @@ namespace Miberia.Pg.Sql.Ast {
 		/// Copy, which keeps Values untouched.
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override Compound Replace(ReplacerContext ctx) => (PgValuesQuery)PgEmit.Instance.CreateValuesQuery(
-			values: ctx.Apply(this.Values),
-			tableValueConstructor: ctx.Apply(this.TableValueConstructor),
-			orderBy: ctx.Apply(this.OrderBy),
-			limit: ctx.Apply(this.Limit),
-			resultOffset: ctx.Apply(this.ResultOffset),
-			fetchFirstClause: ctx.Apply(this.FetchFirstClause)
-		);
+		protected override Compound Replace(ReplacerContext ctx) => PgEmit.Instance.CreateValuesQuery(
+            values: ctx.Apply(this.Values),
+            tableValueConstructor: ctx.Apply(this.TableValueConstructor),
+            orderBy: ctx.Apply(this.OrderBy),
+            limit: ctx.Apply(this.Limit),
+            resultOffset: ctx.Apply(this.ResultOffset),
+            fetchFirstClause: ctx.Apply(this.FetchFirstClause)
+        );
 		
 		/// <summary>
 		/// The serializer's Key comes from this value, so changing it makes previously serialized

@@ -292,14 +292,14 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override PgVarbitType BuildImpl() {
                 if (this.Origin != null) {
-                    var copy = this.Origin.Copy((Option<SqlDataTypeSize>?)Option.New(size.Builder == null ? this.size.Value : (SqlDataTypeSize)size.Builder.Build()),
+                    var copy = this.Origin.Copy((Option<SqlDataTypeSize>?)Option.New(size.Builder == null ? this.size.Value : size.Builder.Build()),
                                                 CopyTrackerToken);
                     return copy;
                 }
                 try {
                     // A size builder is built first; if it is absent or builds null, the stored
                     // value is used instead.
-                    return PgEmit.Instance.VarbitType((SqlDataTypeSize)size.Builder?.Build() ?? this.size.Value,
+                    return PgEmit.Instance.VarbitType((size.Builder?.Build()) ?? this.size.Value,
                                          Comments);
                 }
                 catch (ArgumentNullException ex) {

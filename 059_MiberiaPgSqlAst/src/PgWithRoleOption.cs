@@ -39,7 +39,7 @@ namespace Miberia.Pg.Sql.Ast
         private static bool MemberValidation(Zenletia.Common.AST.Sequence<IPgRoleOption> roleOption)
         {
             string nullParam = null;
-            if ((object)roleOption == null) nullParam = "RoleOption";
+            if (roleOption == null) nullParam = "RoleOption";
             if (nullParam != null) throw new System.ArgumentNullException(nullParam, "PgWithRoleOption must not contain null members.");
             return true;
         }

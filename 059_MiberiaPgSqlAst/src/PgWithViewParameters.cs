@@ -22,9 +22,9 @@ namespace Miberia.Pg.Sql.Ast
         private static bool MemberValidation(SqlKeyword with, SqlArgumentList argumentList)
         {
             string paramName = null;
-            if((object)with == null) paramName = "With";
+            if(with == null) paramName = "With";
             else
-            if((object)argumentList == null) paramName = "ArgumentList";
+            if(argumentList == null) paramName = "ArgumentList";
             if(paramName != null)            {
                 throw new System.ArgumentNullException(paramName, "PgWithViewParameters must not contain null members.");
             }

@@ -1,6 +1,6 @@
 namespace Miberia.Pg.Sql.Ast
 {
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute((byte)1, 426)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute(1, 426)]
 	public abstract partial class PgDelegateProvider<TContext>
 		: Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	{

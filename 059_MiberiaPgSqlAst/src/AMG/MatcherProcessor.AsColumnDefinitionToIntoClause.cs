@@ -119,7 +119,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     IMatchResult partialRes;
                     retBs = new MatchResult(true);
                     if (c.TableOptions.HasValue && this.TableOptionsPropMatcher.Specified)
-                        partialRes = this.TableOptionsPropMatcher.Matcher.MatchAtom((Atom)c.TableOptions.Value);
+                        partialRes = this.TableOptionsPropMatcher.Matcher.MatchAtom(c.TableOptions.Value);
                     else if (!c.TableOptions.HasValue && !this.TableOptionsPropMatcher.Specified)
                         partialRes = new MatchResult(true);
                     else
@@ -128,7 +128,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                         return partialRes;
                     retBs = retBs.Combine(partialRes);
                     if (c.Table.HasValue && this.TablePropMatcher.Specified)
-                        partialRes = this.TablePropMatcher.Matcher.MatchAtom((Atom)c.Table.Value);
+                        partialRes = this.TablePropMatcher.Matcher.MatchAtom(c.Table.Value);
                     else if (!c.Table.HasValue && !this.TablePropMatcher.Specified)
                         partialRes = new MatchResult(true);
                     else
@@ -160,7 +160,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     var c = compound as PgIntoClause;
                     IEnumerable<IMatchResult> lastMatches;
                     if (c.TableOptions.HasValue && this.TableOptionsPropMatcher.Specified)
-                        lastMatches = this.TableOptionsPropMatcher.Matcher.MultiMatchAtom((Atom)c.TableOptions.Value, retBs, ctxt);
+                        lastMatches = this.TableOptionsPropMatcher.Matcher.MultiMatchAtom(c.TableOptions.Value, retBs, ctxt);
                     else if (!c.TableOptions.HasValue && !this.TableOptionsPropMatcher.Specified)
                         lastMatches = MatchResult.SingleElementSequence(retBs);
                     else
@@ -171,7 +171,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                         // The Table presence check does not depend on the loop variable. A
                         // mismatch therefore breaks on the first candidate and nothing is yielded.
                         if (c.Table.HasValue && this.TablePropMatcher.Specified)
-                            lastMatches = this.TablePropMatcher.Matcher.MultiMatchAtom((Atom)c.Table.Value, retBs, ctxt);
+                            lastMatches = this.TablePropMatcher.Matcher.MultiMatchAtom(c.Table.Value, retBs, ctxt);
                         else if (!c.Table.HasValue && !this.TablePropMatcher.Specified)
                             lastMatches = MatchResult.SingleElementSequence(retBs);
                         else

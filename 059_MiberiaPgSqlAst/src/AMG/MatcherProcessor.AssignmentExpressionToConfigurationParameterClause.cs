@@ -44,10 +44,10 @@ namespace Miberia.Pg.Sql.Ast.AMG
                         switch (c.AssignmentClause.Kind)
                         {
                             case 1:
-                                is_ = AssignmentClausePropMatcher.Matcher.MatchAtom((Atom)c.AssignmentClause.Value1);
+                                is_ = AssignmentClausePropMatcher.Matcher.MatchAtom(c.AssignmentClause.Value1);
                                 break;
                             case 2:
-                                is_ = AssignmentClausePropMatcher.Matcher.MatchAtom((Atom)c.AssignmentClause.Value2);
+                                is_ = AssignmentClausePropMatcher.Matcher.MatchAtom(c.AssignmentClause.Value2);
                                 break;
                             // Any Kind other than 1 or 2 is treated as no match rather than an
                             // error.
@@ -88,10 +88,10 @@ namespace Miberia.Pg.Sql.Ast.AMG
                         switch (c.AssignmentClause.Kind)
                         {
                             case 1:
-                                it = AssignmentClausePropMatcher.Matcher.MultiMatchAtom((Atom)c.AssignmentClause.Value1, ms, ctxt);
+                                it = AssignmentClausePropMatcher.Matcher.MultiMatchAtom(c.AssignmentClause.Value1, ms, ctxt);
                                 break;
                             case 2:
-                                it = AssignmentClausePropMatcher.Matcher.MultiMatchAtom((Atom)c.AssignmentClause.Value2, ms, ctxt);
+                                it = AssignmentClausePropMatcher.Matcher.MultiMatchAtom(c.AssignmentClause.Value2, ms, ctxt);
                                 break;
                             // An unknown Kind yields no results at all, the lazy counterpart of
                             // Fail in Match.
@@ -164,7 +164,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     RESULT = RESULT.Combine(is_);
                     // Assign is compared as an atom while Variable and Value are compared as
                     // compounds.
-                    is_ = AssignPropMatcher.MatchAtom((Atom)c.Assign);
+                    is_ = AssignPropMatcher.MatchAtom(c.Assign);
                     if (!is_.Success)
                         return is_;
                     RESULT = RESULT.Combine(is_);
@@ -190,7 +190,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     foreach (IMatchResult im in VariablePropMatcher.MultiMatchCompound(c.Variable, ms, ctxt))
                     {
                         ms = im;
-                        foreach (IMatchResult c1 in AssignPropMatcher.MultiMatchAtom((Atom)c.Assign, ms, ctxt))
+                        foreach (IMatchResult c1 in AssignPropMatcher.MultiMatchAtom(c.Assign, ms, ctxt))
                         {
                             ms = c1;
                             foreach (IMatchResult c2 in ValuePropMatcher.MultiMatchCompound(c.Value, ms, ctxt))
@@ -300,7 +300,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     PgColumnStorage c = (PgColumnStorage)compound;
                     RESULT = new MatchResult(true);
                     IMatchResult is_;
-                    is_ = KeywordPropMatcher.MatchAtom((Atom)c.Keyword);
+                    is_ = KeywordPropMatcher.MatchAtom(c.Keyword);
                     if (!is_.Success)
                         return is_;
                     RESULT = RESULT.Combine(is_);
@@ -315,7 +315,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 if (compound is PgColumnStorage)
                 {
                     PgColumnStorage c = (PgColumnStorage)compound;
-                    foreach (IMatchResult im in KeywordPropMatcher.MultiMatchAtom((Atom)c.Keyword, ms, ctxt))
+                    foreach (IMatchResult im in KeywordPropMatcher.MultiMatchAtom(c.Keyword, ms, ctxt))
                     {
                         ms = im;
                         yield return ms;
@@ -372,7 +372,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     // Presence must agree on both sides: a value present on the node but
                     // unspecified in the pattern fails, and so does the reverse.
                     if (c.Recursive.HasValue && RecursivePropMatcher.Specified)
-                        is_ = RecursivePropMatcher.Matcher.MatchAtom((Atom)c.Recursive.Value);
+                        is_ = RecursivePropMatcher.Matcher.MatchAtom(c.Recursive.Value);
                     else if (!c.Recursive.HasValue && !RecursivePropMatcher.Specified)
                         is_ = new MatchResult(true);
                     else
@@ -394,7 +394,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                         return is_;
                     RESULT = RESULT.Combine(is_);
                     if (c.Aas.HasValue && AasPropMatcher.Specified)
-                        is_ = AasPropMatcher.Matcher.MatchAtom((Atom)c.Aas.Value);
+                        is_ = AasPropMatcher.Matcher.MatchAtom(c.Aas.Value);
                     else if (!c.Aas.HasValue && !AasPropMatcher.Specified)
                         is_ = new MatchResult(true);
                     else
@@ -452,7 +452,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     PgCommonTableExpression c = (PgCommonTableExpression)compound;
                     IEnumerable<IMatchResult> id;
                     if (c.Recursive.HasValue && RecursivePropMatcher.Specified)
-                        id = RecursivePropMatcher.Matcher.MultiMatchAtom((Atom)c.Recursive.Value, ms, ctxt);
+                        id = RecursivePropMatcher.Matcher.MultiMatchAtom(c.Recursive.Value, ms, ctxt);
                     else if (!c.Recursive.HasValue && !RecursivePropMatcher.Specified)
                         id = MatchResult.SingleElementSequence(ms);
                     else
@@ -475,7 +475,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                                 IEnumerable<IMatchResult> id2, id3;
                                 ms = im1;
                                 if (c.Aas.HasValue && AasPropMatcher.Specified)
-                                    id2 = AasPropMatcher.Matcher.MultiMatchAtom((Atom)c.Aas.Value, ms, ctxt);
+                                    id2 = AasPropMatcher.Matcher.MultiMatchAtom(c.Aas.Value, ms, ctxt);
                                 else if (!c.Aas.HasValue && !AasPropMatcher.Specified)
                                     id2 = MatchResult.SingleElementSequence(ms);
                                 else

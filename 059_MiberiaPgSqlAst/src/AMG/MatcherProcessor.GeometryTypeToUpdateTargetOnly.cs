@@ -688,11 +688,11 @@ using Miberia.AnsiSql.AST;
 
                     // AsCorrelationName is read through the SqlUpdateTarget view of the node. The
                     // other properties are read directly from PgUpdateTargetName.
-                    if (((SqlUpdateTarget)c).AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified)
+                    if (c.AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified)
                     {
-                        _r = AsCorrelationNamePropMatcher.Matcher.MatchCompound(((SqlUpdateTarget)c).AsCorrelationName.Value);
+                        _r = AsCorrelationNamePropMatcher.Matcher.MatchCompound(c.AsCorrelationName.Value);
                     }
-                    else if (!((SqlUpdateTarget)c).AsCorrelationName.HasValue && !AsCorrelationNamePropMatcher.Specified)
+                    else if (!c.AsCorrelationName.HasValue && !AsCorrelationNamePropMatcher.Specified)
                     {
                         _r = new MatchResult(true);
                     }
@@ -748,11 +748,11 @@ using Miberia.AnsiSql.AST;
                             bs = bsp2;
 
                             IEnumerable<IMatchResult> it2;
-                            if (((SqlUpdateTarget)c).AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified)
+                            if (c.AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified)
                             {
-                                it2 = AsCorrelationNamePropMatcher.Matcher.MultiMatchCompound(((SqlUpdateTarget)c).AsCorrelationName.Value, bs, ctxt);
+                                it2 = AsCorrelationNamePropMatcher.Matcher.MultiMatchCompound(c.AsCorrelationName.Value, bs, ctxt);
                             }
-                            else if (!((SqlUpdateTarget)c).AsCorrelationName.HasValue && !AsCorrelationNamePropMatcher.Specified)
+                            else if (!c.AsCorrelationName.HasValue && !AsCorrelationNamePropMatcher.Specified)
                             {
                                 it2 = MatchResult.SingleElementSequence(bs);
                             }

@@ -134,11 +134,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     // pattern are present and the inner matcher accepts the value, or both are
                     // absent. Any other pairing fails. NameDefinition is read through
                     // SqlColumnConstraint because it is declared on that base type.
-                    if (((SqlColumnConstraint)target).NameDefinition.HasValue && NameDefinitionPropMatcher.Specified)
+                    if (target.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified)
                     {
-                        NameDefinitionMatchResult = NameDefinitionPropMatcher.Matcher.MatchCompound((ICompound)((SqlColumnConstraint)target).NameDefinition.Value);
+                        NameDefinitionMatchResult = NameDefinitionPropMatcher.Matcher.MatchCompound(target.NameDefinition.Value);
                     }
-                    else if (!((SqlColumnConstraint)target).NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified)
+                    else if (!target.NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified)
                     {
                         // Both absent counts as a successful match that adds no bindings.
                         NameDefinitionMatchResult = new MatchResult(true);
@@ -155,7 +155,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     // Unique, then IndexParameter, matching the order written by
                     // GenerateMatchinePattern.
                     result = result.Combine(NameDefinitionMatchResult);
-                    IMatchResult UniqueMatchResult = UniquePropMatcher.MatchCompound((ICompound)target.Unique);
+                    IMatchResult UniqueMatchResult = UniquePropMatcher.MatchCompound(target.Unique);
                     if (!UniqueMatchResult.Success)
                     {
                         return UniqueMatchResult;
@@ -167,7 +167,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     // both absent succeeds trivially.
                     if (target.IndexParameter.HasValue && IndexParameterPropMatcher.Specified)
                     {
-                        IndexParameterMatchResult = IndexParameterPropMatcher.Matcher.MatchCompound((ICompound)target.IndexParameter.Value);
+                        IndexParameterMatchResult = IndexParameterPropMatcher.Matcher.MatchCompound(target.IndexParameter.Value);
                     }
                     else if (!target.IndexParameter.HasValue && !IndexParameterPropMatcher.Specified)
                     {
@@ -198,11 +198,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     // Each level of nesting threads the result from the previous property into the
                     // next matcher. Every yielded result therefore carries the bindings from all
                     // three properties for one combination of alternatives.
-                    if (((SqlColumnConstraint)target).NameDefinition.HasValue && NameDefinitionPropMatcher.Specified)
+                    if (target.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified)
                     {
-                        NameDefinitionIterator = NameDefinitionPropMatcher.Matcher.MultiMatchCompound((ICompound)((SqlColumnConstraint)target).NameDefinition.Value, result, ctxt);
+                        NameDefinitionIterator = NameDefinitionPropMatcher.Matcher.MultiMatchCompound(target.NameDefinition.Value, result, ctxt);
                     }
-                    else if (!((SqlColumnConstraint)target).NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified)
+                    else if (!target.NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified)
                     {
                         // An absent name with an unspecified pattern contributes no bindings, so
                         // the current result is passed through as the single alternative. This
@@ -226,13 +226,13 @@ namespace Miberia.Pg.Sql.Ast.AMG
                         // binding from the current outer alternative, not from the starting value
                         // currBs.
                         result = NameDefinitionBo;
-                        foreach (IMatchResult UniqueBo in UniquePropMatcher.MultiMatchCompound((ICompound)target.Unique, result, ctxt))
+                        foreach (IMatchResult UniqueBo in UniquePropMatcher.MultiMatchCompound(target.Unique, result, ctxt))
                         {
                             result = UniqueBo;
                             IEnumerable<IMatchResult> IndexParameterIterator;
                             if (target.IndexParameter.HasValue && IndexParameterPropMatcher.Specified)
                             {
-                                IndexParameterIterator = IndexParameterPropMatcher.Matcher.MultiMatchCompound((ICompound)target.IndexParameter.Value, result, ctxt);
+                                IndexParameterIterator = IndexParameterPropMatcher.Matcher.MultiMatchCompound(target.IndexParameter.Value, result, ctxt);
                             }
                             else if (!target.IndexParameter.HasValue && !IndexParameterPropMatcher.Specified)
                             {
@@ -421,7 +421,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // ByOption is an atom rather than a compound, so it is matched with MatchAtom
                     // instead of MatchCompound.
-                    IMatchResult ByOptionMatchResult = ByOptionPropMatcher.MatchAtom((Atom)target.ByOption);
+                    IMatchResult ByOptionMatchResult = ByOptionPropMatcher.MatchAtom(target.ByOption);
                     if (!ByOptionMatchResult.Success)
                     {
                         return ByOptionMatchResult;
@@ -453,7 +453,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     PgPartitionBy target = (PgPartitionBy)(compound);
                     // For each ByOption alternative, every Elements sequence alternative is tried,
                     // so the number of results is the product of the two counts.
-                    foreach (IMatchResult ByOptionBo in ByOptionPropMatcher.MultiMatchAtom((Atom)target.ByOption, result, ctxt))
+                    foreach (IMatchResult ByOptionBo in ByOptionPropMatcher.MultiMatchAtom(target.ByOption, result, ctxt))
                     {
                         result = ByOptionBo;
                         // The element sequence is matched from index 0 with the binding produced
@@ -514,7 +514,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // Expr is checked first and is required. Unlike Collate and OpClass it has no
                     // presence test before the matcher is called.
-                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound((ICompound)target.Expr);
+                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound(target.Expr);
                     if (!ExprMatchResult.Success)
                     {
                         return ExprMatchResult;
@@ -527,7 +527,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     // else fails.
                     if (target.Collate.HasValue && CollatePropMatcher.Specified)
                     {
-                        CollateMatchResult = CollatePropMatcher.Matcher.MatchCompound((ICompound)target.Collate.Value);
+                        CollateMatchResult = CollatePropMatcher.Matcher.MatchCompound(target.Collate.Value);
                     }
                     else if (!target.Collate.HasValue && !CollatePropMatcher.Specified)
                     {
@@ -543,7 +543,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     IMatchResult OpClassMatchResult;
                     if (target.OpClass.HasValue && OpClassPropMatcher.Specified)
                     {
-                        OpClassMatchResult = OpClassPropMatcher.Matcher.MatchCompound((ICompound)target.OpClass.Value);
+                        OpClassMatchResult = OpClassPropMatcher.Matcher.MatchCompound(target.OpClass.Value);
                     }
                     else if (!target.OpClass.HasValue && !OpClassPropMatcher.Specified)
                     {
@@ -573,13 +573,13 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     // Expr alternatives form the outermost loop. Collate and OpClass alternatives
                     // are tried for each Expr binding in turn, so results appear ordered by Expr
                     // first.
-                    foreach (IMatchResult ExprBo in ExprPropMatcher.MultiMatchCompound((ICompound)target.Expr, result, ctxt))
+                    foreach (IMatchResult ExprBo in ExprPropMatcher.MultiMatchCompound(target.Expr, result, ctxt))
                     {
                         result = ExprBo;
                         IEnumerable<IMatchResult> CollateIterator;
                         if (target.Collate.HasValue && CollatePropMatcher.Specified)
                         {
-                            CollateIterator = CollatePropMatcher.Matcher.MultiMatchCompound((ICompound)target.Collate.Value, result, ctxt);
+                            CollateIterator = CollatePropMatcher.Matcher.MultiMatchCompound(target.Collate.Value, result, ctxt);
                         }
                         else if (!target.Collate.HasValue && !CollatePropMatcher.Specified)
                         {
@@ -600,7 +600,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                             IEnumerable<IMatchResult> OpClassIterator;
                             if (target.OpClass.HasValue && OpClassPropMatcher.Specified)
                             {
-                                OpClassIterator = OpClassPropMatcher.Matcher.MultiMatchCompound((ICompound)target.OpClass.Value, result, ctxt);
+                                OpClassIterator = OpClassPropMatcher.Matcher.MultiMatchCompound(target.OpClass.Value, result, ctxt);
                             }
                             else if (!target.OpClass.HasValue && !OpClassPropMatcher.Specified)
                             {
@@ -675,7 +675,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // TablespaceName is the only property, so the overall result is just the name
                     // match combined onto an empty success.
-                    IMatchResult TablespaceNameMatchResult = TablespaceNamePropMatcher.MatchCompound((ICompound)target.TablespaceName);
+                    IMatchResult TablespaceNameMatchResult = TablespaceNamePropMatcher.MatchCompound(target.TablespaceName);
                     if (!TablespaceNameMatchResult.Success)
                     {
                         return TablespaceNameMatchResult;
@@ -697,7 +697,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 {
                     PgTableSpace target = (PgTableSpace)(compound);
                     // One result is produced per alternative match of the tablespace name.
-                    foreach (IMatchResult TablespaceNameBo in TablespaceNamePropMatcher.MultiMatchCompound((ICompound)target.TablespaceName, result, ctxt))
+                    foreach (IMatchResult TablespaceNameBo in TablespaceNamePropMatcher.MultiMatchCompound(target.TablespaceName, result, ctxt))
                     {
                         result = TablespaceNameBo;
                         yield return result;
@@ -737,7 +737,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // Method is the only constrained property. Its failure result is returned as
                     // is.
-                    IMatchResult MethodMatchResult = MethodPropMatcher.MatchCompound((ICompound)target.Method);
+                    IMatchResult MethodMatchResult = MethodPropMatcher.MatchCompound(target.Method);
                     if (!MethodMatchResult.Success)
                     {
                         return MethodMatchResult;
@@ -760,7 +760,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     PgUsing target = (PgUsing)(compound);
                     // One result is produced per alternative match of Method, each building on
                     // currBs.
-                    foreach (IMatchResult MethodBo in MethodPropMatcher.MultiMatchCompound((ICompound)target.Method, result, ctxt))
+                    foreach (IMatchResult MethodBo in MethodPropMatcher.MultiMatchCompound(target.Method, result, ctxt))
                     {
                         result = MethodBo;
                         yield return result;

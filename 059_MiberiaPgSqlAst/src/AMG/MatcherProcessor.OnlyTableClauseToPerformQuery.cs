@@ -360,10 +360,10 @@ namespace Miberia.Pg.Sql.Ast.AMG {
 					foreach(var ds in ys) {
 						es = ds;
 						IEnumerable<IMatchResult> gs;
-						if (((AnsiSql.AST.SqlParameterDeclaration) c).Name.HasValue && NamePropMatcher.Specified) {
-							gs = NamePropMatcher.Matcher.MultiMatchCompound(((AnsiSql.AST.SqlParameterDeclaration) c).Name.Value, es, ctxt);
+						if (c.Name.HasValue && NamePropMatcher.Specified) {
+							gs = NamePropMatcher.Matcher.MultiMatchCompound(c.Name.Value, es, ctxt);
 						} else 
-						if (!(((AnsiSql.AST.SqlParameterDeclaration) c).Name.HasValue)&& !(NamePropMatcher.Specified)) {
+						if (!(c.Name.HasValue)&& !(NamePropMatcher.Specified)) {
 							gs = MatchResult.SingleElementSequence(es);
 						} else {
 							// A presence mismatch on Name only leaves the current ParameterMode

@@ -44,11 +44,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     {
                         if (c.ColumnList.Kind == 1)
                         {
-                            partialResult = ColumnListPropMatcher.Matcher.MatchAtom((Zenletia.Common.AST.Atom) c.ColumnList.Value1);
+                            partialResult = ColumnListPropMatcher.Matcher.MatchAtom(c.ColumnList.Value1);
                         }
                         else if (c.ColumnList.Kind == 2)
                         {
-                            partialResult = ColumnListPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound) c.ColumnList.Value2);
+                            partialResult = ColumnListPropMatcher.Matcher.MatchCompound(c.ColumnList.Value2);
                         }
                         else
                         {
@@ -96,13 +96,13 @@ namespace Miberia.Pg.Sql.Ast.AMG
 
                         if (c.ColumnList.Kind == 1)
                         {
-                            BaseIterator = ColumnListPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom) c.ColumnList.Value1, bs, ctxt);
+                            BaseIterator = ColumnListPropMatcher.Matcher.MultiMatchAtom(c.ColumnList.Value1, bs, ctxt);
                         }
                         else
                         {
                             if (c.ColumnList.Kind == 2)
                             {
-                                BaseIterator = ColumnListPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound) c.ColumnList.Value2, bs, ctxt);
+                                BaseIterator = ColumnListPropMatcher.Matcher.MultiMatchCompound(c.ColumnList.Value2, bs, ctxt);
                             }
                             else
                             {

@@ -97,7 +97,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> BaseIterator;
                     if (c.Aas.HasValue && AasPropMatcher.Specified)
                     {
-                        BaseIterator = AasPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom) c.Aas.Value, bs, ctxt);
+                        BaseIterator = AasPropMatcher.Matcher.MultiMatchAtom(c.Aas.Value, bs, ctxt);
                     }
                     else
                     {

@@ -24,7 +24,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                // any mismatch ends the whole sequence with no results.
 	                if (this.FromClausePropMatcher.Specified && c.FromClause.HasValue)
 	                {
-	                    fromClauseResults = this.FromClausePropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.FromClause.Value, kw, ctxt);
+	                    fromClauseResults = this.FromClausePropMatcher.Matcher.MultiMatchCompound(c.FromClause.Value, kw, ctxt);
 	                }
 	                else if (c.FromClause.HasValue || this.FromClausePropMatcher.Specified)
 	                    yield break;
@@ -44,7 +44,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 
 	                    if (this.UsingClausePropMatcher.Specified && c.UsingClause.HasValue)
 	                    {
-	                        usingClauseResults = this.UsingClausePropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.UsingClause.Value, kw, ctxt);
+	                        usingClauseResults = this.UsingClausePropMatcher.Matcher.MultiMatchCompound(c.UsingClause.Value, kw, ctxt);
 	                    }
 	                    else if (!c.UsingClause.HasValue && !this.UsingClausePropMatcher.Specified)
 	                        usingClauseResults = MatchResult.SingleElementSequence(kw);
@@ -58,7 +58,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 
 	                        if (this.WhereClausePropMatcher.Specified && c.WhereClause.HasValue)
 	                        {
-	                            whereClauseResults = this.WhereClausePropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.WhereClause.Value, kw, ctxt);
+	                            whereClauseResults = this.WhereClausePropMatcher.Matcher.MultiMatchCompound(c.WhereClause.Value, kw, ctxt);
 	                        }
 	                        else if (!c.WhereClause.HasValue && !this.WhereClausePropMatcher.Specified)
 	                            whereClauseResults = MatchResult.SingleElementSequence(kw);
@@ -72,7 +72,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 
 	                            if (this.ReturningPropMatcher.Specified && c.Returning.HasValue)
 	                            {
-	                                returningResults = this.ReturningPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.Returning.Value, kw, ctxt);
+	                                returningResults = this.ReturningPropMatcher.Matcher.MultiMatchCompound(c.Returning.Value, kw, ctxt);
 	                            }
 	                            else if (!c.Returning.HasValue && !this.ReturningPropMatcher.Specified)
 	                                returningResults = MatchResult.SingleElementSequence(kw);
@@ -87,11 +87,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                                // Where and Using are read through the SqlDelete base type.
 	                                // They are checked separately from WhereClause and
 	                                // UsingClause, so a pattern must agree with both pairs.
-	                                if (this.WherePropMatcher.Specified && ((Miberia.AnsiSql.AST.SqlDelete)c).Where.HasValue)
+	                                if (this.WherePropMatcher.Specified && c.Where.HasValue)
 	                                {
-	                                    whereResults = this.WherePropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)((Miberia.AnsiSql.AST.SqlDelete)c).Where.Value, kw, ctxt);
+	                                    whereResults = this.WherePropMatcher.Matcher.MultiMatchCompound(c.Where.Value, kw, ctxt);
 	                                }
-	                                else if (!((Miberia.AnsiSql.AST.SqlDelete)c).Where.HasValue && !this.WherePropMatcher.Specified)
+	                                else if (!c.Where.HasValue && !this.WherePropMatcher.Specified)
 	                                    whereResults = MatchResult.SingleElementSequence(kw);
 	                                else
 	                                    yield break;
@@ -101,11 +101,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                                    kw = lb;
 	                                    IEnumerable<IMatchResult> usingResults;
 
-	                                    if (this.UsingPropMatcher.Specified && ((Miberia.AnsiSql.AST.SqlDelete)c).Using.HasValue)
+	                                    if (this.UsingPropMatcher.Specified && c.Using.HasValue)
 	                                    {
-	                                        usingResults = this.UsingPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)((Miberia.AnsiSql.AST.SqlDelete)c).Using.Value, kw, ctxt);
+	                                        usingResults = this.UsingPropMatcher.Matcher.MultiMatchCompound(c.Using.Value, kw, ctxt);
 	                                    }
-	                                    else if (!((Miberia.AnsiSql.AST.SqlDelete)c).Using.HasValue && !this.UsingPropMatcher.Specified)
+	                                    else if (!c.Using.HasValue && !this.UsingPropMatcher.Specified)
 	                                        usingResults = MatchResult.SingleElementSequence(kw);
 	                                    else
 	                                        yield break;

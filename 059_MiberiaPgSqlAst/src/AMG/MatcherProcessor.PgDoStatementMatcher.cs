@@ -37,7 +37,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                    // fails.
 	                    if (this.LanguageClause1PropMatcher.Specified && c.LanguageClause1.HasValue)
 	                    { 
-	                        subResult = this.LanguageClause1PropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)c.LanguageClause1.Value);
+	                        subResult = this.LanguageClause1PropMatcher.Matcher.MatchCompound(c.LanguageClause1.Value);
 	                    }
 	                    else if (!c.LanguageClause1.HasValue && !this.LanguageClause1PropMatcher.Specified)
 	                        subResult = new MatchResult(true);
@@ -50,7 +50,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                    
 	                    // RoutineBodyOptions is not optional, so its matcher is always applied,
 	                    // with no presence check.
-	                    subResult = this.RoutineBodyOptionsPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)c.RoutineBodyOptions);
+	                    subResult = this.RoutineBodyOptionsPropMatcher.MatchCompound(c.RoutineBodyOptions);
 
 	                    if (!subResult.Success)
 	                        return subResult;
@@ -61,7 +61,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                    
 	                    if (this.LanguageClause2PropMatcher.Specified && c.LanguageClause2.HasValue)
 	                    { 
-	                        subResult = this.LanguageClause2PropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)c.LanguageClause2.Value);
+	                        subResult = this.LanguageClause2PropMatcher.Matcher.MatchCompound(c.LanguageClause2.Value);
 	                    }
 	                    else if (!c.LanguageClause2.HasValue && !this.LanguageClause2PropMatcher.Specified)
 	                        subResult = new MatchResult(true);
@@ -94,7 +94,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     
 	                if (this.LanguageClause1PropMatcher.Specified && c.LanguageClause1.HasValue)
 	                {
-	                    languageClause1Results = this.LanguageClause1PropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.LanguageClause1.Value, kw, ctxt);
+	                    languageClause1Results = this.LanguageClause1PropMatcher.Matcher.MultiMatchCompound(c.LanguageClause1.Value, kw, ctxt);
 	                }
 	                else if (c.LanguageClause1.HasValue || this.LanguageClause1PropMatcher.Specified)
 	                    yield break;
@@ -105,7 +105,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                {
 	                    kw = kn;
 
-	                    foreach (IMatchResult ko in this.RoutineBodyOptionsPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.RoutineBodyOptions, kw, ctxt))
+	                    foreach (IMatchResult ko in this.RoutineBodyOptionsPropMatcher.MultiMatchCompound(c.RoutineBodyOptions, kw, ctxt))
 	                    {
 	                        kw = ko;
 
@@ -113,7 +113,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                        // the whole sequence, including outer alternatives not yet tried.
 	                        if (this.LanguageClause2PropMatcher.Specified && c.LanguageClause2.HasValue)
 	                        {
-	                            foreach (IMatchResult kp in this.LanguageClause2PropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.LanguageClause2.Value, kw, ctxt))
+	                            foreach (IMatchResult kp in this.LanguageClause2PropMatcher.Matcher.MultiMatchCompound(c.LanguageClause2.Value, kw, ctxt))
 	                            {
 	                                kw = kp;
 

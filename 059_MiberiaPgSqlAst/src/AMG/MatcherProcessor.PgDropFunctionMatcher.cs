@@ -33,7 +33,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                    
 	                    if (this.IfExistsPropMatcher.Specified && c.IfExists.HasValue)
 	                    { 
-	                        subResult = this.IfExistsPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)c.IfExists.Value);
+	                        subResult = this.IfExistsPropMatcher.Matcher.MatchCompound(c.IfExists.Value);
 	                    }
 	                    else if (!c.IfExists.HasValue && !this.IfExistsPropMatcher.Specified)
 	                        subResult = new MatchResult(true);
@@ -70,7 +70,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                    
 	                    if (this.DropBehaviorPropMatcher.Specified && c.DropBehavior.HasValue)
 	                    { 
-	                        subResult = this.DropBehaviorPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)c.DropBehavior.Value);
+	                        subResult = this.DropBehaviorPropMatcher.Matcher.MatchCompound(c.DropBehavior.Value);
 	                    }
 	                    else if (!c.DropBehavior.HasValue && !this.DropBehaviorPropMatcher.Specified)
 	                        subResult = new MatchResult(true);
@@ -104,7 +104,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     
 	                if (this.IfExistsPropMatcher.Specified && c.IfExists.HasValue)
 	                {
-	                    ifExistsResults = this.IfExistsPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.IfExists.Value, kw, ctxt);
+	                    ifExistsResults = this.IfExistsPropMatcher.Matcher.MultiMatchCompound(c.IfExists.Value, kw, ctxt);
 	                }
 	                else if (c.IfExists.HasValue || this.IfExistsPropMatcher.Specified)
 	                    yield break;
@@ -129,7 +129,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                            // completely, not just this branch.
 	                            if (this.DropBehaviorPropMatcher.Specified && c.DropBehavior.HasValue)
 	                            {
-	                                foreach (IMatchResult kv in this.DropBehaviorPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.DropBehavior.Value, kw, ctxt))
+	                                foreach (IMatchResult kv in this.DropBehaviorPropMatcher.Matcher.MultiMatchCompound(c.DropBehavior.Value, kw, ctxt))
 	                                {
 	                                    kw = kv;
 

@@ -50,7 +50,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                    
 	                    if (this.IfExistsPropMatcher.Specified && c.IfExists.HasValue)
 	                    { 
-	                        subResult = this.IfExistsPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)c.IfExists.Value);
+	                        subResult = this.IfExistsPropMatcher.Matcher.MatchCompound(c.IfExists.Value);
 	                    }
 	                    else if (!c.IfExists.HasValue && !this.IfExistsPropMatcher.Specified)
 	                        subResult = new MatchResult(true);
@@ -78,7 +78,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                    // otherwise the match fails.
 	                    if (this.CascadeOrRestrictPropMatcher.Specified && c.CascadeOrRestrict.HasValue)
 	                    { 
-	                        subResult = this.CascadeOrRestrictPropMatcher.Matcher.MatchAtom((Zenletia.Common.AST.Atom)c.CascadeOrRestrict.Value);
+	                        subResult = this.CascadeOrRestrictPropMatcher.Matcher.MatchAtom(c.CascadeOrRestrict.Value);
 	                    }
 	                    else if (!c.CascadeOrRestrict.HasValue && !this.CascadeOrRestrictPropMatcher.Specified)
 	                        subResult = new MatchResult(true);
@@ -114,7 +114,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                // all.
 	                if (this.ConcurrentlyPropMatcher.Specified && c.Concurrently.HasValue)
 	                {
-	                    concurrentlyResults = this.ConcurrentlyPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)c.Concurrently.Value, kw, ctxt);
+	                    concurrentlyResults = this.ConcurrentlyPropMatcher.Matcher.MultiMatchAtom(c.Concurrently.Value, kw, ctxt);
 	                }
 	                else if (c.Concurrently.HasValue || this.ConcurrentlyPropMatcher.Specified)
 	                    yield break;
@@ -128,7 +128,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 
 	                    if (this.IfExistsPropMatcher.Specified && c.IfExists.HasValue)
 	                    {
-	                        ifExistsResults = this.IfExistsPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.IfExists.Value, kw, ctxt);
+	                        ifExistsResults = this.IfExistsPropMatcher.Matcher.MultiMatchCompound(c.IfExists.Value, kw, ctxt);
 	                    }
 	                    else if (!c.IfExists.HasValue && !this.IfExistsPropMatcher.Specified)
 	                        ifExistsResults = MatchResult.SingleElementSequence(kw);
@@ -149,7 +149,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 	                            {
 	                                // The atom multi-match can add bindings. Each of its results
 	                                // is yielded as a full match of the statement.
-	                                foreach (IMatchResult la in this.CascadeOrRestrictPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)c.CascadeOrRestrict.Value, kw, ctxt))
+	                                foreach (IMatchResult la in this.CascadeOrRestrictPropMatcher.Matcher.MultiMatchAtom(c.CascadeOrRestrict.Value, kw, ctxt))
 	                                {
 	                                    kw = la;
 

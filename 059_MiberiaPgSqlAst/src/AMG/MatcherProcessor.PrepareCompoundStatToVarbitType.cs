@@ -221,9 +221,9 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			// the wrong position.
 			return Factory.CreatePgNestedQueryMatcher(
 				PrepareTypeMatcher((ICompound)ast.Select, ctxt),
-				PrepareOptionTypeMatcher(true, ((SqlSetQuery)ast).OrderBy.HasValue ? PrepareTypeMatcher((ICompound)((SqlSetQuery)ast).OrderBy.Value, ctxt) : null),
-				PrepareOptionTypeMatcher(true, ((SqlSetQuery)ast).ResultOffset.HasValue ? PrepareTypeMatcher((ICompound)((SqlSetQuery)ast).ResultOffset.Value, ctxt) : null),
-				PrepareOptionTypeMatcher(true, ((SqlSetQuery)ast).FetchFirstClause.HasValue ? PrepareTypeMatcher((ICompound)((SqlSetQuery)ast).FetchFirstClause.Value, ctxt) : null),
+				PrepareOptionTypeMatcher(true, ast.OrderBy.HasValue ? PrepareTypeMatcher((ICompound)ast.OrderBy.Value, ctxt) : null),
+				PrepareOptionTypeMatcher(true, ast.ResultOffset.HasValue ? PrepareTypeMatcher((ICompound)ast.ResultOffset.Value, ctxt) : null),
+				PrepareOptionTypeMatcher(true, ast.FetchFirstClause.HasValue ? PrepareTypeMatcher((ICompound)ast.FetchFirstClause.Value, ctxt) : null),
 				PrepareOptionTypeMatcher(true, ast.OrderBy2.HasValue ? PrepareTypeMatcher((ICompound)ast.OrderBy2.Value, ctxt) : null));
 		}
 

@@ -277,7 +277,7 @@ namespace Miberia.Pg.Sql.Ast.AMG {
 				this.PrepareOptionTypeMatcher(false, xA.Only.HasValue ? this.PrepareAtomValueMatcher(xA.Only.Value, ctxt) : null),
 				this.PrepareTypeMatcher(xA.TableOrQuery, ctxt),
 				this.PrepareOptionTypeMatcher(false, xA.Multiply.HasValue ? this.PrepareAtomValueMatcher(xA.Multiply.Value, ctxt) : null),
-				this.PrepareCompoundSequenceTypeMatcher(((Miberia.AnsiSql.AST.SqlTableFactor)xA).Options, ctxt)
+				this.PrepareCompoundSequenceTypeMatcher(xA.Options, ctxt)
 			);
 		}
 

@@ -27,7 +27,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     // on presence. Both present: the inner matcher decides. Both absent: success.
                     // Only one present: failure.
                     if (c.Encrypted.HasValue && this.EncryptedPropMatcher.Specified)
-                        partialRes = this.EncryptedPropMatcher.Matcher.MatchAtom((Atom)c.Encrypted.Value);
+                        partialRes = this.EncryptedPropMatcher.Matcher.MatchAtom(c.Encrypted.Value);
                     else if (!c.Encrypted.HasValue && !this.EncryptedPropMatcher.Specified)
                         partialRes = new MatchResult(true);
                     else
@@ -82,7 +82,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     // results. If both values are absent, currBs passes through unchanged as the
                     // only candidate.
                     if (c.Encrypted.HasValue && this.EncryptedPropMatcher.Specified)
-                        lastMatches = this.EncryptedPropMatcher.Matcher.MultiMatchAtom((Atom)c.Encrypted.Value, retBs, ctxt);
+                        lastMatches = this.EncryptedPropMatcher.Matcher.MultiMatchAtom(c.Encrypted.Value, retBs, ctxt);
                     else if (!c.Encrypted.HasValue && !this.EncryptedPropMatcher.Specified)
                         lastMatches = MatchResult.SingleElementSequence(retBs);
                     else
@@ -334,7 +334,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     IMatchResult partialRes;
                     retBs = new MatchResult(true);
                     if (c.With.HasValue && this.WithPropMatcher.Specified)
-                        partialRes = this.WithPropMatcher.Matcher.MatchAtom((Atom)c.With.Value);
+                        partialRes = this.WithPropMatcher.Matcher.MatchAtom(c.With.Value);
                     else if (!c.With.HasValue && !this.WithPropMatcher.Specified)
                         partialRes = new MatchResult(true);
                     else
@@ -366,7 +366,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     var c = compound as PgWithRoleOption;
                     IEnumerable<IMatchResult> lastMatches;
                     if (c.With.HasValue && this.WithPropMatcher.Specified)
-                        lastMatches = this.WithPropMatcher.Matcher.MultiMatchAtom((Atom)c.With.Value, retBs, ctxt);
+                        lastMatches = this.WithPropMatcher.Matcher.MultiMatchAtom(c.With.Value, retBs, ctxt);
                     else if (!c.With.HasValue && !this.WithPropMatcher.Specified)
                         lastMatches = MatchResult.SingleElementSequence(retBs);
                     else

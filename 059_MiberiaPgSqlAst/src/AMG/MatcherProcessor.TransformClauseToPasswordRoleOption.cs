@@ -12,7 +12,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 Zenletia.Common.Tools.Matching.IMatchResult ret = currBs;
                 // The type test goes through object so that it compiles whatever static type the
                 // node has. A node of any other type yields no results, never a failed result.
-                if ((object)compound is PgTransformClause)
+                if (compound is PgTransformClause)
                 {
                     PgTransformClause c = (PgTransformClause)(object)compound;
                     // Each result from the ForTypeClause matcher is a complete match of the
@@ -75,7 +75,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret;
-                if ((object)compound is PgRaiseStat)
+                if (compound is PgRaiseStat)
                 {
                     PgRaiseStat c = (PgRaiseStat)(object)compound;
                     ret = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -127,7 +127,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret = currBs;
-                if ((object)compound is PgRaiseStat)
+                if (compound is PgRaiseStat)
                 {
                     PgRaiseStat c = (PgRaiseStat)(object)compound;
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> fres;
@@ -215,7 +215,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret;
-                if ((object)compound is PgReturnExecuteCommand)
+                if (compound is PgReturnExecuteCommand)
                 {
                     PgReturnExecuteCommand c = (PgReturnExecuteCommand)(object)compound;
                     ret = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -262,7 +262,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret = currBs;
-                if ((object)compound is PgReturnExecuteCommand)
+                if (compound is PgReturnExecuteCommand)
                 {
                     PgReturnExecuteCommand c = (PgReturnExecuteCommand)(object)compound;
                     // Every Command match is tried in turn. Using and Parameters are then matched
@@ -355,7 +355,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret;
-                if ((object)compound is PgReturnNextExpression)
+                if (compound is PgReturnNextExpression)
                 {
                     PgReturnNextExpression c = (PgReturnNextExpression)(object)compound;
                     ret = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -381,7 +381,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret = currBs;
-                if ((object)compound is PgReturnNextExpression)
+                if (compound is PgReturnNextExpression)
                 {
                     PgReturnNextExpression c = (PgReturnNextExpression)(object)compound;
                     foreach (Zenletia.Common.Tools.Matching.IMatchResult fres in this.ExprPropMatcher.MultiMatchCompound(c.Expr, ret, ctxt))
@@ -425,7 +425,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret;
-                if ((object)compound is PgReturnQuery)
+                if (compound is PgReturnQuery)
                 {
                     PgReturnQuery c = (PgReturnQuery)(object)compound;
                     ret = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -447,7 +447,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret = currBs;
-                if ((object)compound is PgReturnQuery)
+                if (compound is PgReturnQuery)
                 {
                     PgReturnQuery c = (PgReturnQuery)(object)compound;
                     foreach (Zenletia.Common.Tools.Matching.IMatchResult fres in this.SubQueryPropMatcher.MultiMatchCompound(c.SubQuery, ret, ctxt))
@@ -494,7 +494,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret;
-                if ((object)compound is PgAdminRoleOption)
+                if (compound is PgAdminRoleOption)
                 {
                     PgAdminRoleOption c = (PgAdminRoleOption)(object)compound;
                     ret = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -516,7 +516,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret = currBs;
-                if ((object)compound is PgAdminRoleOption)
+                if (compound is PgAdminRoleOption)
                 {
                     PgAdminRoleOption c = (PgAdminRoleOption)(object)compound;
                     foreach (Zenletia.Common.Tools.Matching.IMatchResult fres in this.NameListPropMatcher.MultiMatchCompound(c.NameList, ret, ctxt))
@@ -560,7 +560,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret;
-                if ((object)compound is PgConnectionLimitOption)
+                if (compound is PgConnectionLimitOption)
                 {
                     PgConnectionLimitOption c = (PgConnectionLimitOption)(object)compound;
                     ret = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -605,7 +605,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret = currBs;
-                if ((object)compound is PgConnectionLimitOption)
+                if (compound is PgConnectionLimitOption)
                 {
                     PgConnectionLimitOption c = (PgConnectionLimitOption)(object)compound;
                     // When the kinds differ, nothing is yielded. This matches the failure returned
@@ -667,7 +667,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret;
-                if ((object)compound is PgInGroupRoleOption)
+                if (compound is PgInGroupRoleOption)
                 {
                     PgInGroupRoleOption c = (PgInGroupRoleOption)(object)compound;
                     ret = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -689,7 +689,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret = currBs;
-                if ((object)compound is PgInGroupRoleOption)
+                if (compound is PgInGroupRoleOption)
                 {
                     PgInGroupRoleOption c = (PgInGroupRoleOption)(object)compound;
                     foreach (Zenletia.Common.Tools.Matching.IMatchResult fres in this.NameListPropMatcher.MultiMatchCompound(c.NameList, ret, ctxt))
@@ -735,7 +735,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret;
-                if ((object)compound is PgInRoleRoleOption)
+                if (compound is PgInRoleRoleOption)
                 {
                     PgInRoleRoleOption c = (PgInRoleRoleOption)(object)compound;
                     ret = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -776,7 +776,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret = currBs;
-                if ((object)compound is PgInRoleRoleOption)
+                if (compound is PgInRoleRoleOption)
                 {
                     PgInRoleRoleOption c = (PgInRoleRoleOption)(object)compound;
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> fres;
@@ -845,7 +845,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret;
-                if ((object)compound is PgKeywordRoleOption)
+                if (compound is PgKeywordRoleOption)
                 {
                     PgKeywordRoleOption c = (PgKeywordRoleOption)(object)compound;
                     ret = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -867,7 +867,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult ret = currBs;
-                if ((object)compound is PgKeywordRoleOption)
+                if (compound is PgKeywordRoleOption)
                 {
                     PgKeywordRoleOption c = (PgKeywordRoleOption)(object)compound;
                     foreach (Zenletia.Common.Tools.Matching.IMatchResult fres in this.KeywordPropMatcher.MultiMatchAtom(c.Keyword, ret, ctxt))

@@ -230,7 +230,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					IMatchResult tmp;
 					// NameDefinition is read through the SqlColumnConstraint base type, so this
 					// matcher checks the value that type exposes.
-					Option<Miberia.AnsiSql.AST.SqlConstraintNameDefinition> nameDefinition = ((Miberia.AnsiSql.AST.SqlColumnConstraint)__).NameDefinition;
+					Option<Miberia.AnsiSql.AST.SqlConstraintNameDefinition> nameDefinition = __.NameDefinition;
 					if (nameDefinition.HasValue && NameDefinitionPropMatcher.Specified) tmp = NameDefinitionPropMatcher.Matcher.MatchCompound(nameDefinition.Value);
 					else if (nameDefinition.HasValue == false && NameDefinitionPropMatcher.Specified == false) tmp = new MatchResult(true);
 					else tmp = MatchResult.Fail;

@@ -20,7 +20,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					// Each result from ConfParameter is yielded as-is, so this matcher yields
 					// exactly as many results as the ConfParameter matcher does, and none if the
 					// node is of another type.
-					foreach(var ConfParameterResult in this.ConfParameterPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.ConfParameter, localResult, ctxt))
+					foreach(var ConfParameterResult in this.ConfParameterPropMatcher.MultiMatchCompound(c.ConfParameter, localResult, ctxt))
 					{
 						{
 							localResult = ConfParameterResult;
@@ -117,7 +117,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					IMatchResult PropResult;
 					// Keyword is an atom while Value is a compound, so each uses the matching
 					// MatchAtom or MatchCompound entry point.
-					PropResult = this.KeywordPropMatcher.MatchAtom((Zenletia.Common.AST.Atom)c.Keyword);
+					PropResult = this.KeywordPropMatcher.MatchAtom(c.Keyword);
 					// Returns the failing sub-result at once, so later properties are not examined
 					// after the first failure.
 					if (!(PropResult.Success))
@@ -127,7 +127,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					// Combine gathers the bindings of each property into the running result, which
 					// is returned only after every property has passed.
 					localResult = localResult.Combine(PropResult);
-					PropResult = this.ValuePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)c.Value);
+					PropResult = this.ValuePropMatcher.MatchCompound(c.Value);
 					if (!(PropResult.Success))
 					{
 						return PropResult;
@@ -149,7 +149,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					var c = (Miberia.Pg.Sql.Ast.PgSetResetExpression)compound;
 					// Matches properties in declaration order, Keyword then Value, nesting the
 					// loops so that every combination of sub-results is produced.
-					foreach(var KeywordResult in this.KeywordPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)c.Keyword, localResult, ctxt))
+					foreach(var KeywordResult in this.KeywordPropMatcher.MultiMatchAtom(c.Keyword, localResult, ctxt))
 					{
 						{
 							localResult = KeywordResult;
@@ -157,7 +157,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 							// while matching Keyword are visible to Value and every yielded result
 							// carries both. With 2 Keyword results and 3 Value results each, up to
 							// 6 results are yielded.
-							foreach(var ValueResult in this.ValuePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.Value, localResult, ctxt))
+							foreach(var ValueResult in this.ValuePropMatcher.MultiMatchCompound(c.Value, localResult, ctxt))
 							{
 								{
 									localResult = ValueResult;
@@ -253,7 +253,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					var c = (Miberia.Pg.Sql.Ast.PgStat)compound;
 					localResult = new MatchResult(true);
 					IMatchResult PropResult;
-					PropResult = this.StatPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)c.Stat);
+					PropResult = this.StatPropMatcher.MatchCompound(c.Stat);
 					if (!(PropResult.Success))
 					{
 						return PropResult;
@@ -263,7 +263,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					// but not specified in the pattern, or the reverse, fails the whole match.
 					if(c.Semicolon.HasValue && this.SemicolonPropMatcher.Specified)
 					{
-						PropResult = this.SemicolonPropMatcher.Matcher.MatchAtom((Zenletia.Common.AST.Atom)c.Semicolon.Value);
+						PropResult = this.SemicolonPropMatcher.Matcher.MatchAtom(c.Semicolon.Value);
 					}
 					else if(!c.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
 					{
@@ -292,7 +292,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 				if (compound is Miberia.Pg.Sql.Ast.PgStat)
 				{
 					var c = (Miberia.Pg.Sql.Ast.PgStat)compound;
-					foreach(var StatResult in this.StatPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.Stat, localResult, ctxt))
+					foreach(var StatResult in this.StatPropMatcher.MultiMatchCompound(c.Stat, localResult, ctxt))
 					{
 						localResult = StatResult;
 						System.Collections.Generic.IEnumerable<IMatchResult> SemicolonResult;
@@ -301,7 +301,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 						// result through unchanged).
 						if(c.Semicolon.HasValue && this.SemicolonPropMatcher.Specified)
 						{
-							SemicolonResult = this.SemicolonPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)c.Semicolon.Value, localResult, ctxt);
+							SemicolonResult = this.SemicolonPropMatcher.Matcher.MultiMatchAtom(c.Semicolon.Value, localResult, ctxt);
 						}
 						else if(!c.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
 						{
@@ -363,7 +363,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					var c = (Miberia.Pg.Sql.Ast.PgTableClause)compound;
 					localResult = new MatchResult(true);
 					IMatchResult PropResult;
-					PropResult = this.TableArgumentPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)c.TableArgument);
+					PropResult = this.TableArgumentPropMatcher.MatchCompound(c.TableArgument);
 					if (!(PropResult.Success))
 					{
 						return PropResult;
@@ -383,7 +383,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 				if (compound is Miberia.Pg.Sql.Ast.PgTableClause)
 				{
 					var c = (Miberia.Pg.Sql.Ast.PgTableClause)compound;
-					foreach(var TableArgumentResult in this.TableArgumentPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.TableArgument, localResult, ctxt))
+					foreach(var TableArgumentResult in this.TableArgumentPropMatcher.MultiMatchCompound(c.TableArgument, localResult, ctxt))
 					{
 						{
 							localResult = TableArgumentResult;
@@ -457,13 +457,13 @@ namespace Miberia.Pg.Sql.Ast.AMG
 				if (compound is Miberia.Pg.Sql.Ast.PgTimestampLiteral)
 				{
 					var c = (Miberia.Pg.Sql.Ast.PgTimestampLiteral)compound;
-					foreach(var WithWithoutTimeZoneResult in this.WithWithoutTimeZonePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.WithWithoutTimeZone, localResult, ctxt))
+					foreach(var WithWithoutTimeZoneResult in this.WithWithoutTimeZonePropMatcher.MultiMatchCompound(c.WithWithoutTimeZone, localResult, ctxt))
 					{
 						{
 							localResult = WithWithoutTimeZoneResult;
 							// Each Literal result extends one WithWithoutTimeZone result, so the
 							// yielded results hold bindings from both properties.
-							foreach(var LiteralResult in this.LiteralPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)((Miberia.AnsiSql.AST.SqlLiteralExpr)c).Literal, localResult, ctxt))
+							foreach(var LiteralResult in this.LiteralPropMatcher.MultiMatchAtom(c.Literal, localResult, ctxt))
 							{
 								{
 									localResult = LiteralResult;
@@ -513,7 +513,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					var c = (Miberia.Pg.Sql.Ast.PgTriggerExecuteFunction)compound;
 					localResult = new MatchResult(true);
 					IMatchResult PropResult;
-					PropResult = this.ExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)c.Expr);
+					PropResult = this.ExprPropMatcher.MatchCompound(c.Expr);
 					if (!(PropResult.Success))
 					{
 						return PropResult;
@@ -533,7 +533,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 				if (compound is Miberia.Pg.Sql.Ast.PgTriggerExecuteFunction)
 				{
 					var c = (Miberia.Pg.Sql.Ast.PgTriggerExecuteFunction)compound;
-					foreach(var ExprResult in this.ExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.Expr, localResult, ctxt))
+					foreach(var ExprResult in this.ExprPropMatcher.MultiMatchCompound(c.Expr, localResult, ctxt))
 					{
 						{
 							localResult = ExprResult;
@@ -576,7 +576,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					var c = (Miberia.Pg.Sql.Ast.PgUsingIndex)compound;
 					localResult = new MatchResult(true);
 					IMatchResult PropResult;
-					PropResult = this.IndexNamePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)c.IndexName);
+					PropResult = this.IndexNamePropMatcher.MatchCompound(c.IndexName);
 					if (!(PropResult.Success))
 					{
 						return PropResult;
@@ -596,7 +596,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 				if (compound is Miberia.Pg.Sql.Ast.PgUsingIndex)
 				{
 					var c = (Miberia.Pg.Sql.Ast.PgUsingIndex)compound;
-					foreach(var IndexNameResult in this.IndexNamePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.IndexName, localResult, ctxt))
+					foreach(var IndexNameResult in this.IndexNamePropMatcher.MultiMatchCompound(c.IndexName, localResult, ctxt))
 					{
 						{
 							localResult = IndexNameResult;
@@ -642,7 +642,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					var c = (Miberia.Pg.Sql.Ast.PgUsingItem)compound;
 					localResult = new MatchResult(true);
 					IMatchResult PropResult;
-					PropResult = this.ArgumentPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)c.Argument);
+					PropResult = this.ArgumentPropMatcher.MatchCompound(c.Argument);
 					if (!(PropResult.Success))
 					{
 						return PropResult;
@@ -652,7 +652,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					// either way fails the match.
 					if(c.CorrelationName.HasValue && this.CorrelationNamePropMatcher.Specified)
 					{
-						PropResult = this.CorrelationNamePropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)c.CorrelationName.Value);
+						PropResult = this.CorrelationNamePropMatcher.Matcher.MatchCompound(c.CorrelationName.Value);
 					}
 					else if(!c.CorrelationName.HasValue && !this.CorrelationNamePropMatcher.Specified)
 					{
@@ -681,7 +681,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 				if (compound is Miberia.Pg.Sql.Ast.PgUsingItem)
 				{
 					var c = (Miberia.Pg.Sql.Ast.PgUsingItem)compound;
-					foreach(var ArgumentResult in this.ArgumentPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.Argument, localResult, ctxt))
+					foreach(var ArgumentResult in this.ArgumentPropMatcher.MultiMatchCompound(c.Argument, localResult, ctxt))
 					{
 						localResult = ArgumentResult;
 						System.Collections.Generic.IEnumerable<IMatchResult> CorrelationNameResult;
@@ -690,7 +690,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 						// unchanged.
 						if(c.CorrelationName.HasValue && this.CorrelationNamePropMatcher.Specified)
 						{
-							CorrelationNameResult = this.CorrelationNamePropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)c.CorrelationName.Value, localResult, ctxt);
+							CorrelationNameResult = this.CorrelationNamePropMatcher.Matcher.MultiMatchCompound(c.CorrelationName.Value, localResult, ctxt);
 						}
 						else if(!c.CorrelationName.HasValue && !this.CorrelationNamePropMatcher.Specified)
 						{
@@ -750,7 +750,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					var c = (Miberia.Pg.Sql.Ast.PgUsingOperator)compound;
 					localResult = new MatchResult(true);
 					IMatchResult PropResult;
-					PropResult = this.OperatorPropMatcher.MatchAtom((Zenletia.Common.AST.Atom)c.Operator);
+					PropResult = this.OperatorPropMatcher.MatchAtom(c.Operator);
 					if (!(PropResult.Success))
 					{
 						return PropResult;
@@ -770,7 +770,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 				if (compound is Miberia.Pg.Sql.Ast.PgUsingOperator)
 				{
 					var c = (Miberia.Pg.Sql.Ast.PgUsingOperator)compound;
-					foreach(var OperatorResult in this.OperatorPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)c.Operator, localResult, ctxt))
+					foreach(var OperatorResult in this.OperatorPropMatcher.MultiMatchAtom(c.Operator, localResult, ctxt))
 					{
 						{
 							localResult = OperatorResult;

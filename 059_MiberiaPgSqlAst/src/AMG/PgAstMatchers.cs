@@ -23,7 +23,7 @@ public partial class PgDropProcedureMatcher : BaseTypeMatcher
 		{
 			PgDropProcedure ast = (PgDropProcedure)compound;
 			res = new MatchResult(true);
-			var PropMatch = ProcedureStartPropMatcher.MatchCompound((ICompound)ast.ProcedureStart);
+			var PropMatch = ProcedureStartPropMatcher.MatchCompound(ast.ProcedureStart);
 			if (!PropMatch.Success) return PropMatch;
 			res = res.Combine(PropMatch);
 			// An optional property matches only when the node and the pattern agree on presence.
@@ -31,7 +31,7 @@ public partial class PgDropProcedureMatcher : BaseTypeMatcher
 			// value on only one side fails.
 			if (ast.IfExists.HasValue && IfExistsPropMatcher.Specified)
 			{
-				PropMatch = IfExistsPropMatcher.Matcher.MatchCompound((ICompound)ast.IfExists.Value);
+				PropMatch = IfExistsPropMatcher.Matcher.MatchCompound(ast.IfExists.Value);
 			}
 			else if (!ast.IfExists.HasValue && !IfExistsPropMatcher.Specified)
 			{
@@ -53,7 +53,7 @@ public partial class PgDropProcedureMatcher : BaseTypeMatcher
 			res = res.Combine(PropMatch);
 			if (ast.DropBehavior.HasValue && DropBehaviorPropMatcher.Specified)
 			{
-				PropMatch = DropBehaviorPropMatcher.Matcher.MatchCompound((ICompound)ast.DropBehavior.Value);
+				PropMatch = DropBehaviorPropMatcher.Matcher.MatchCompound(ast.DropBehavior.Value);
 			}
 			else if (!ast.DropBehavior.HasValue && !DropBehaviorPropMatcher.Specified)
 			{
@@ -84,7 +84,7 @@ public partial class PgDropProcedureMatcher : BaseTypeMatcher
 		if (compound is PgDropProcedure)
 		{
 			PgDropProcedure ast = (PgDropProcedure)compound;
-			foreach (var newRes0 in ProcedureStartPropMatcher.MultiMatchCompound((ICompound)ast.ProcedureStart, partialResults, ctxt))
+			foreach (var newRes0 in ProcedureStartPropMatcher.MultiMatchCompound(ast.ProcedureStart, partialResults, ctxt))
 			{
 				// partialResults is reassigned on every iteration. Inner loops must read it only
 				// after this assignment, so each alternative starts from its own outer bindings
@@ -93,7 +93,7 @@ public partial class PgDropProcedureMatcher : BaseTypeMatcher
 				IEnumerable<IMatchResult> theNewResults1;
 				if (ast.IfExists.HasValue && IfExistsPropMatcher.Specified)
 				{
-					theNewResults1 = IfExistsPropMatcher.Matcher.MultiMatchCompound((ICompound)ast.IfExists.Value, partialResults, ctxt);
+					theNewResults1 = IfExistsPropMatcher.Matcher.MultiMatchCompound(ast.IfExists.Value, partialResults, ctxt);
 				}
 				else if (!ast.IfExists.HasValue && !IfExistsPropMatcher.Specified)
 				{
@@ -120,7 +120,7 @@ public partial class PgDropProcedureMatcher : BaseTypeMatcher
 							IEnumerable<IMatchResult> theNewResults4;
 							if (ast.DropBehavior.HasValue && DropBehaviorPropMatcher.Specified)
 							{
-								theNewResults4 = DropBehaviorPropMatcher.Matcher.MultiMatchCompound((ICompound)ast.DropBehavior.Value, partialResults, ctxt);
+								theNewResults4 = DropBehaviorPropMatcher.Matcher.MultiMatchCompound(ast.DropBehavior.Value, partialResults, ctxt);
 							}
 							else if (!ast.DropBehavior.HasValue && !DropBehaviorPropMatcher.Specified)
 							{
@@ -205,13 +205,13 @@ public class PgExprByQueryMatcher : BaseTypeMatcher
 			res = new MatchResult(true);
 			// Keyword is an atom, so it goes through MatchAtom. The other properties are
 			// compounds.
-			var PropMatch = KeywordPropMatcher.MatchAtom((Atom)ast.Keyword);
+			var PropMatch = KeywordPropMatcher.MatchAtom(ast.Keyword);
 			if (!PropMatch.Success) return PropMatch;
 			res = res.Combine(PropMatch);
-			PropMatch = SubqueryPropMatcher.MatchCompound((ICompound)ast.Subquery);
+			PropMatch = SubqueryPropMatcher.MatchCompound(ast.Subquery);
 			if (!PropMatch.Success) return PropMatch;
 			res = res.Combine(PropMatch);
-			PropMatch = AsClausePropMatcher.MatchCompound((ICompound)ast.AsClause);
+			PropMatch = AsClausePropMatcher.MatchCompound(ast.AsClause);
 			if (!PropMatch.Success) return PropMatch;
 			res = res.Combine(PropMatch);
 		}
@@ -231,13 +231,13 @@ public class PgExprByQueryMatcher : BaseTypeMatcher
 		if (compound is PgExprByQuery)
 		{
 			PgExprByQuery ast = (PgExprByQuery)compound;
-			foreach (var newRes0 in KeywordPropMatcher.MultiMatchAtom((Atom)ast.Keyword, partialResults, ctxt))
+			foreach (var newRes0 in KeywordPropMatcher.MultiMatchAtom(ast.Keyword, partialResults, ctxt))
 			{
 				partialResults = newRes0;
-				foreach (var newRes1 in SubqueryPropMatcher.MultiMatchCompound((ICompound)ast.Subquery, partialResults, ctxt))
+				foreach (var newRes1 in SubqueryPropMatcher.MultiMatchCompound(ast.Subquery, partialResults, ctxt))
 				{
 					partialResults = newRes1;
-					foreach (var newRes2 in AsClausePropMatcher.MultiMatchCompound((ICompound)ast.AsClause, partialResults, ctxt))
+					foreach (var newRes2 in AsClausePropMatcher.MultiMatchCompound(ast.AsClause, partialResults, ctxt))
 					{
 						partialResults = newRes2;
 						yield return partialResults;
@@ -297,14 +297,14 @@ public class PgForLockingClauseMatcher : BaseTypeMatcher
 		{
 			PgForLockingClause ast = (PgForLockingClause)compound;
 			res = new MatchResult(true);
-			var PropMatch = LockStrengthPropMatcher.MatchCompound((ICompound)ast.LockStrength);
+			var PropMatch = LockStrengthPropMatcher.MatchCompound(ast.LockStrength);
 			if (!PropMatch.Success) return PropMatch;
 			res = res.Combine(PropMatch);
 			// Of holds an atom, so its inner matcher is called with MatchAtom and MultiMatchAtom,
 			// unlike the other optionals.
 			if (ast.Of.HasValue && OfPropMatcher.Specified)
 			{
-				PropMatch = OfPropMatcher.Matcher.MatchAtom((Atom)ast.Of.Value);
+				PropMatch = OfPropMatcher.Matcher.MatchAtom(ast.Of.Value);
 			}
 			else if (!ast.Of.HasValue && !OfPropMatcher.Specified)
 			{
@@ -318,7 +318,7 @@ public class PgForLockingClauseMatcher : BaseTypeMatcher
 			res = res.Combine(PropMatch);
 			if (ast.Expr.HasValue && ExprPropMatcher.Specified)
 			{
-				PropMatch = ExprPropMatcher.Matcher.MatchCompound((ICompound)ast.Expr.Value);
+				PropMatch = ExprPropMatcher.Matcher.MatchCompound(ast.Expr.Value);
 			}
 			else if (!ast.Expr.HasValue && !ExprPropMatcher.Specified)
 			{
@@ -335,7 +335,7 @@ public class PgForLockingClauseMatcher : BaseTypeMatcher
 			res = res.Combine(PropMatch);
 			if (ast.WaitOption.HasValue && WaitOptionPropMatcher.Specified)
 			{
-				PropMatch = WaitOptionPropMatcher.Matcher.MatchCompound((ICompound)ast.WaitOption.Value);
+				PropMatch = WaitOptionPropMatcher.Matcher.MatchCompound(ast.WaitOption.Value);
 			}
 			else if (!ast.WaitOption.HasValue && !WaitOptionPropMatcher.Specified)
 			{
@@ -364,13 +364,13 @@ public class PgForLockingClauseMatcher : BaseTypeMatcher
 		if (compound is PgForLockingClause)
 		{
 			PgForLockingClause ast = (PgForLockingClause)compound;
-			foreach (var newRes0 in LockStrengthPropMatcher.MultiMatchCompound((ICompound)ast.LockStrength, partialResults, ctxt))
+			foreach (var newRes0 in LockStrengthPropMatcher.MultiMatchCompound(ast.LockStrength, partialResults, ctxt))
 			{
 				partialResults = newRes0;
 				IEnumerable<IMatchResult> theNewResults1;
 				if (ast.Of.HasValue && OfPropMatcher.Specified)
 				{
-					theNewResults1 = OfPropMatcher.Matcher.MultiMatchAtom((Atom)ast.Of.Value, partialResults, ctxt);
+					theNewResults1 = OfPropMatcher.Matcher.MultiMatchAtom(ast.Of.Value, partialResults, ctxt);
 				}
 				else if (!ast.Of.HasValue && !OfPropMatcher.Specified)
 				{
@@ -388,7 +388,7 @@ public class PgForLockingClauseMatcher : BaseTypeMatcher
 					IEnumerable<IMatchResult> theNewResults2;
 					if (ast.Expr.HasValue && ExprPropMatcher.Specified)
 					{
-						theNewResults2 = ExprPropMatcher.Matcher.MultiMatchCompound((ICompound)ast.Expr.Value, partialResults, ctxt);
+						theNewResults2 = ExprPropMatcher.Matcher.MultiMatchCompound(ast.Expr.Value, partialResults, ctxt);
 					}
 					else if (!ast.Expr.HasValue && !ExprPropMatcher.Specified)
 					{
@@ -407,7 +407,7 @@ public class PgForLockingClauseMatcher : BaseTypeMatcher
 							IEnumerable<IMatchResult> theNewResults4;
 							if (ast.WaitOption.HasValue && WaitOptionPropMatcher.Specified)
 							{
-								theNewResults4 = WaitOptionPropMatcher.Matcher.MultiMatchCompound((ICompound)ast.WaitOption.Value, partialResults, ctxt);
+								theNewResults4 = WaitOptionPropMatcher.Matcher.MultiMatchCompound(ast.WaitOption.Value, partialResults, ctxt);
 							}
 							else if (!ast.WaitOption.HasValue && !WaitOptionPropMatcher.Specified)
 							{
@@ -483,7 +483,7 @@ public class PgForQueryOrExecuteMatcher : BaseTypeMatcher
 		{
 			PgForQueryOrExecute ast = (PgForQueryOrExecute)compound;
 			res = new MatchResult(true);
-			var PropMatch = ForQueryOrExecutePropMatcher.MatchCompound((ICompound)ast.ForQueryOrExecute);
+			var PropMatch = ForQueryOrExecutePropMatcher.MatchCompound(ast.ForQueryOrExecute);
 			if (!PropMatch.Success) return PropMatch;
 			res = res.Combine(PropMatch);
 		}
@@ -499,7 +499,7 @@ public class PgForQueryOrExecuteMatcher : BaseTypeMatcher
 		if (compound is PgForQueryOrExecute)
 		{
 			PgForQueryOrExecute ast = (PgForQueryOrExecute)compound;
-			foreach (var newRes0 in ForQueryOrExecutePropMatcher.MultiMatchCompound((ICompound)ast.ForQueryOrExecute, partialResults, ctxt))
+			foreach (var newRes0 in ForQueryOrExecutePropMatcher.MultiMatchCompound(ast.ForQueryOrExecute, partialResults, ctxt))
 			{
 				partialResults = newRes0;
 				// Forwards each alternative unchanged. No bindings are added at this level.
@@ -551,7 +551,7 @@ public class PgForRangeBodyMatcher : BaseTypeMatcher
 			IMatchResult PropMatch;
 			if (ast.Reverse.HasValue && ReversePropMatcher.Specified)
 			{
-				PropMatch = ReversePropMatcher.Matcher.MatchAtom((Atom)ast.Reverse.Value);
+				PropMatch = ReversePropMatcher.Matcher.MatchAtom(ast.Reverse.Value);
 			}
 			else if (!ast.Reverse.HasValue && !ReversePropMatcher.Specified)
 			{
@@ -563,15 +563,15 @@ public class PgForRangeBodyMatcher : BaseTypeMatcher
 			}
 			if (!PropMatch.Success) return PropMatch;
 			res = res.Combine(PropMatch);
-			PropMatch = LeftExprPropMatcher.MatchCompound((ICompound)ast.LeftExpr);
+			PropMatch = LeftExprPropMatcher.MatchCompound(ast.LeftExpr);
 			if (!PropMatch.Success) return PropMatch;
 			res = res.Combine(PropMatch);
-			PropMatch = RightExprPropMatcher.MatchCompound((ICompound)ast.RightExpr);
+			PropMatch = RightExprPropMatcher.MatchCompound(ast.RightExpr);
 			if (!PropMatch.Success) return PropMatch;
 			res = res.Combine(PropMatch);
 			if (ast.ByExpr.HasValue && ByExprPropMatcher.Specified)
 			{
-				PropMatch = ByExprPropMatcher.Matcher.MatchCompound((ICompound)ast.ByExpr.Value);
+				PropMatch = ByExprPropMatcher.Matcher.MatchCompound(ast.ByExpr.Value);
 			}
 			else if (!ast.ByExpr.HasValue && !ByExprPropMatcher.Specified)
 			{
@@ -599,7 +599,7 @@ public class PgForRangeBodyMatcher : BaseTypeMatcher
 			IEnumerable<IMatchResult> theNewResults0;
 			if (ast.Reverse.HasValue && ReversePropMatcher.Specified)
 			{
-				theNewResults0 = ReversePropMatcher.Matcher.MultiMatchAtom((Atom)ast.Reverse.Value, partialResults, ctxt);
+				theNewResults0 = ReversePropMatcher.Matcher.MultiMatchAtom(ast.Reverse.Value, partialResults, ctxt);
 			}
 			else if (!ast.Reverse.HasValue && !ReversePropMatcher.Specified)
 			{
@@ -614,16 +614,16 @@ public class PgForRangeBodyMatcher : BaseTypeMatcher
 			foreach (var newRes0 in theNewResults0)
 			{
 				partialResults = newRes0;
-				foreach (var newRes1 in LeftExprPropMatcher.MultiMatchCompound((ICompound)ast.LeftExpr, partialResults, ctxt))
+				foreach (var newRes1 in LeftExprPropMatcher.MultiMatchCompound(ast.LeftExpr, partialResults, ctxt))
 				{
 					partialResults = newRes1;
-					foreach (var newRes2 in RightExprPropMatcher.MultiMatchCompound((ICompound)ast.RightExpr, partialResults, ctxt))
+					foreach (var newRes2 in RightExprPropMatcher.MultiMatchCompound(ast.RightExpr, partialResults, ctxt))
 					{
 						partialResults = newRes2;
 						IEnumerable<IMatchResult> theNewResults3;
 						if (ast.ByExpr.HasValue && ByExprPropMatcher.Specified)
 						{
-							theNewResults3 = ByExprPropMatcher.Matcher.MultiMatchCompound((ICompound)ast.ByExpr.Value, partialResults, ctxt);
+							theNewResults3 = ByExprPropMatcher.Matcher.MultiMatchCompound(ast.ByExpr.Value, partialResults, ctxt);
 						}
 						else if (!ast.ByExpr.HasValue && !ByExprPropMatcher.Specified)
 						{

@@ -34,7 +34,7 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          IMatchResult mr;
                   
          //Match Name
-         mr = this.NamePropMatcher.MatchCompound((ICompound) _compound.Name);
+         mr = this.NamePropMatcher.MatchCompound(_compound.Name);
          if (mr.Success) { mrs = mrs.Combine(mr); } else { return mr; }
 
          //Match Multiply
@@ -42,7 +42,7 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          {
             // Multiply is a token rather than a subtree, so it goes to the atom matcher instead of
             // the compound one.
-            mr = this.MultiplyPropMatcher.Matcher.MatchAtom((Atom) _compound.Multiply.Value);
+            mr = this.MultiplyPropMatcher.Matcher.MatchAtom(_compound.Multiply.Value);
          }
          else if (!_compound.Multiply.HasValue && !this.MultiplyPropMatcher.Specified)
          {
@@ -76,13 +76,13 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          var _compound = (PgNameWithAsterisk) compound;
                   
          //Match Name
-         foreach(var res1 in this.NamePropMatcher.MultiMatchCompound((ICompound) _compound.Name, cb, ctxt))
+         foreach(var res1 in this.NamePropMatcher.MultiMatchCompound(_compound.Name, cb, ctxt))
          {
             cb = res1;
             IEnumerable<IMatchResult> multiplyResults;
             if (_compound.Multiply.HasValue && this.MultiplyPropMatcher.Specified)
             {
-               multiplyResults = this.MultiplyPropMatcher.Matcher.MultiMatchAtom((Atom) _compound.Multiply.Value, cb, ctxt);
+               multiplyResults = this.MultiplyPropMatcher.Matcher.MultiMatchAtom(_compound.Multiply.Value, cb, ctxt);
             }
             else if (!_compound.Multiply.HasValue && !this.MultiplyPropMatcher.Specified)
             {

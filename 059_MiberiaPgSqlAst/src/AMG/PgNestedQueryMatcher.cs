@@ -27,17 +27,17 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          IMatchResult mr;
                   
          //Match Select
-         mr = this.SelectPropMatcher.MatchCompound((ICompound) _compound.Select);
+         mr = this.SelectPropMatcher.MatchCompound(_compound.Select);
          if (mr.Success) { mrs = mrs.Combine(mr); } else { return mr; }
 
          //Match OrderBy
-         var orderBy = ((SqlSetQuery) _compound).OrderBy;
+         var orderBy = _compound.OrderBy;
          // An optional part matches only when presence agrees with the pattern: both present runs
          // the sub-matcher, both absent succeeds, and a value without a pattern or a pattern
          // without a value fails.
          if (orderBy.HasValue && this.OrderByPropMatcher.Specified)
          {
-            mr = this.OrderByPropMatcher.Matcher.MatchCompound((ICompound) orderBy.Value);
+            mr = this.OrderByPropMatcher.Matcher.MatchCompound(orderBy.Value);
          }
          else if (!orderBy.HasValue && !this.OrderByPropMatcher.Specified)
          {
@@ -50,10 +50,10 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          if (mr.Success) { mrs = mrs.Combine(mr); } else { return mr; }
 
          //Match ResultOffset
-         var resultOffset = ((SqlSetQuery) _compound).ResultOffset;
+         var resultOffset = _compound.ResultOffset;
          if (resultOffset.HasValue && this.ResultOffsetPropMatcher.Specified)
          {
-            mr = this.ResultOffsetPropMatcher.Matcher.MatchCompound((ICompound) resultOffset.Value);
+            mr = this.ResultOffsetPropMatcher.Matcher.MatchCompound(resultOffset.Value);
          }
          else if (!resultOffset.HasValue && !this.ResultOffsetPropMatcher.Specified)
          {
@@ -66,10 +66,10 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          if (mr.Success) { mrs = mrs.Combine(mr); } else { return mr; }
 
          //Match FetchFirstClause
-         var fetchFirstClause = ((SqlSetQuery) _compound).FetchFirstClause;
+         var fetchFirstClause = _compound.FetchFirstClause;
          if (fetchFirstClause.HasValue && this.FetchFirstClausePropMatcher.Specified)
          {
-            mr = this.FetchFirstClausePropMatcher.Matcher.MatchCompound((ICompound) fetchFirstClause.Value);
+            mr = this.FetchFirstClausePropMatcher.Matcher.MatchCompound(fetchFirstClause.Value);
          }
          else if (!fetchFirstClause.HasValue && !this.FetchFirstClausePropMatcher.Specified)
          {
@@ -84,7 +84,7 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          //Match OrderBy2
          if (_compound.OrderBy2.HasValue && this.OrderBy2PropMatcher.Specified)
          {
-            mr = this.OrderBy2PropMatcher.Matcher.MatchCompound((ICompound) _compound.OrderBy2.Value);
+            mr = this.OrderBy2PropMatcher.Matcher.MatchCompound(_compound.OrderBy2.Value);
          }
          else if (!_compound.OrderBy2.HasValue && !this.OrderBy2PropMatcher.Specified)
          {
@@ -118,16 +118,16 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          var _compound = (PgNestedQuery) compound;
                   
          //Match Select
-         foreach(var res1 in this.SelectPropMatcher.MultiMatchCompound((ICompound) _compound.Select, cb, ctxt))
+         foreach(var res1 in this.SelectPropMatcher.MultiMatchCompound(_compound.Select, cb, ctxt))
          {
             // cb carries the bindings gathered so far, so each deeper part is matched under what
             // the outer choice already bound.
             cb = res1;
             IEnumerable<IMatchResult> orderByResults;
-            var orderBy = ((SqlSetQuery) _compound).OrderBy;
+            var orderBy = _compound.OrderBy;
             if (orderBy.HasValue && this.OrderByPropMatcher.Specified)
             {
-               orderByResults = this.OrderByPropMatcher.Matcher.MultiMatchCompound((ICompound) orderBy.Value, cb, ctxt);
+               orderByResults = this.OrderByPropMatcher.Matcher.MultiMatchCompound(orderBy.Value, cb, ctxt);
             }
             else if (!orderBy.HasValue && !this.OrderByPropMatcher.Specified)
             {
@@ -145,10 +145,10 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
             {
                cb = res2;
                IEnumerable<IMatchResult> resultOffsetResults;
-               var resultOffset = ((SqlSetQuery) _compound).ResultOffset;
+               var resultOffset = _compound.ResultOffset;
                if (resultOffset.HasValue && this.ResultOffsetPropMatcher.Specified)
                {
-                  resultOffsetResults = this.ResultOffsetPropMatcher.Matcher.MultiMatchCompound((ICompound) resultOffset.Value, cb, ctxt);
+                  resultOffsetResults = this.ResultOffsetPropMatcher.Matcher.MultiMatchCompound(resultOffset.Value, cb, ctxt);
                }
                else if (!resultOffset.HasValue && !this.ResultOffsetPropMatcher.Specified)
                {
@@ -162,10 +162,10 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
                {
                   cb = res3;
                   IEnumerable<IMatchResult> fetchFirstClauseResults;
-                  var fetchFirstClause = ((SqlSetQuery) _compound).FetchFirstClause;
+                  var fetchFirstClause = _compound.FetchFirstClause;
                   if (fetchFirstClause.HasValue && this.FetchFirstClausePropMatcher.Specified)
                   {
-                     fetchFirstClauseResults = this.FetchFirstClausePropMatcher.Matcher.MultiMatchCompound((ICompound) fetchFirstClause.Value, cb, ctxt);
+                     fetchFirstClauseResults = this.FetchFirstClausePropMatcher.Matcher.MultiMatchCompound(fetchFirstClause.Value, cb, ctxt);
                   }
                   else if (!fetchFirstClause.HasValue && !this.FetchFirstClausePropMatcher.Specified)
                   {
@@ -181,7 +181,7 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
                      IEnumerable<IMatchResult> orderBy2Results;
                      if (_compound.OrderBy2.HasValue && this.OrderBy2PropMatcher.Specified)
                      {
-                        orderBy2Results = this.OrderBy2PropMatcher.Matcher.MultiMatchCompound((ICompound) _compound.OrderBy2.Value, cb, ctxt);
+                        orderBy2Results = this.OrderBy2PropMatcher.Matcher.MultiMatchCompound(_compound.OrderBy2.Value, cb, ctxt);
                      }
                      else if (!_compound.OrderBy2.HasValue && !this.OrderBy2PropMatcher.Specified)
                      {

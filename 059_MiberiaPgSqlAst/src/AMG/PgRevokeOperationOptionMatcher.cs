@@ -32,7 +32,7 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          IMatchResult mr;
                   
          //Match RevokeOperation
-         mr = this.RevokeOperationPropMatcher.MatchAtom((Atom) _compound.RevokeOperation);
+         mr = this.RevokeOperationPropMatcher.MatchAtom(_compound.RevokeOperation);
          if (mr.Success) { mrs = mrs.Combine(mr); } else { return mr; }
 
       }
@@ -57,7 +57,7 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          var _compound = (PgRevokeOperationOption) compound;
                   
          //Match RevokeOperation
-         foreach(var res1 in this.RevokeOperationPropMatcher.MultiMatchAtom((Atom) _compound.RevokeOperation, cb, ctxt))
+         foreach(var res1 in this.RevokeOperationPropMatcher.MultiMatchAtom(_compound.RevokeOperation, cb, ctxt))
             {
                cb = res1;
                yield return cb;

@@ -34,11 +34,11 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          IMatchResult mr;
                   
          //Match Select
-         mr = this.SelectPropMatcher.MatchCompound((ICompound) _compound.Select);
+         mr = this.SelectPropMatcher.MatchCompound(_compound.Select);
          if (mr.Success) { mrs = mrs.Combine(mr); } else { return mr; }
 
          //Match OrderBy
-         mr = this.OrderByPropMatcher.MatchCompound((ICompound) _compound.OrderBy);
+         mr = this.OrderByPropMatcher.MatchCompound(_compound.OrderBy);
          if (mr.Success) { mrs = mrs.Combine(mr); } else { return mr; }
 
       }
@@ -63,10 +63,10 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          var _compound = (PgSelectExpr) compound;
                   
          //Match Select
-         foreach(var res1 in this.SelectPropMatcher.MultiMatchCompound((ICompound) _compound.Select, cb, ctxt))
+         foreach(var res1 in this.SelectPropMatcher.MultiMatchCompound(_compound.Select, cb, ctxt))
          {
             cb = res1;
-            foreach (var res2 in this.OrderByPropMatcher.MultiMatchCompound((ICompound) _compound.OrderBy, cb, ctxt))
+            foreach (var res2 in this.OrderByPropMatcher.MultiMatchCompound(_compound.OrderBy, cb, ctxt))
             {
                cb = res2;
                yield return cb;

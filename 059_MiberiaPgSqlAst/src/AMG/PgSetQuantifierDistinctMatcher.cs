@@ -35,7 +35,7 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
          //Match OnExpression
          if (_compound.OnExpression.HasValue && this.OnExpressionPropMatcher.Specified)
          {
-            mr = this.OnExpressionPropMatcher.Matcher.MatchCompound((ICompound) _compound.OnExpression.Value);
+            mr = this.OnExpressionPropMatcher.Matcher.MatchCompound(_compound.OnExpression.Value);
          }
          else if (!_compound.OnExpression.HasValue && !this.OnExpressionPropMatcher.Specified)
          {
@@ -72,7 +72,7 @@ abstract public partial class MatcherProcessor : BaseMatcherProcessor
             IEnumerable<IMatchResult> onExpressionResults;
             if (_compound.OnExpression.HasValue && this.OnExpressionPropMatcher.Specified)
             {
-               onExpressionResults = this.OnExpressionPropMatcher.Matcher.MultiMatchCompound((ICompound) _compound.OnExpression.Value, cb, ctxt);
+               onExpressionResults = this.OnExpressionPropMatcher.Matcher.MultiMatchCompound(_compound.OnExpression.Value, cb, ctxt);
             }
             else if (!_compound.OnExpression.HasValue && !this.OnExpressionPropMatcher.Specified)
             {
