@@ -93,7 +93,7 @@ public enum BinaryOperator
     /// <summary>
     /// Tied to the operator tag so the binary-operator and operator views of IS always agree.
     /// </summary>
-    Is = (int)Operator.IS,
+    Is = Operator.IS,
 }
 
 /// <summary>
@@ -104,8 +104,8 @@ public enum SparkAlterChangeKeywords
     /// <summary>
     /// These values come from Keyword, so renumbering Keyword changes these tags too.
     /// </summary>
-    Alter = (int)Keyword.Alter,
-    Change = (int)Keyword.Change,
+    Alter = Keyword.Alter,
+    Change = Keyword.Change,
 }
 
 /// <summary>
@@ -135,7 +135,7 @@ public enum SparkFileFormat
     /// <summary>
     /// BinaryFile is the only format with a dialect-own tag; the other formats use shared tags.
     /// </summary>
-    BinaryFile = (int)Keyword.BinaryFile,
+    BinaryFile = Keyword.BinaryFile,
     Csv = 121,
     Delta = 156,
     Json = 281,
@@ -160,7 +160,7 @@ public enum SparkFunctionKindKeywords
 /// </summary>
 public enum SparkSetDropKeywords
 {
-    Drop = (int)Keyword.Drop,
+    Drop = Keyword.Drop,
     Set = 509,
 }
 
@@ -172,8 +172,8 @@ public enum SparkShallowDeepKeywords
     /// <summary>
     /// Derived from Keyword, so these follow any change to the Keyword numbering.
     /// </summary>
-    Shallow = (int)Keyword.Shallow,
-    Deep = (int)Keyword.Deep,
+    Shallow = Keyword.Shallow,
+    Deep = Keyword.Deep,
 }
 
 /// <summary>
@@ -181,8 +181,8 @@ public enum SparkShallowDeepKeywords
 /// </summary>
 public enum SparkTablesViewsKeywords
 {
-    Tables = (int)Keyword.Tables,
-    Views = (int)Keyword.Views,
+    Tables = Keyword.Tables,
+    Views = Keyword.Views,
 }
 
 /// <summary>
@@ -193,11 +193,11 @@ public enum SparkType
     /// <summary>
     /// Byte and Short use dialect tags; Long, Double and String reuse shared tags through Keyword.
     /// </summary>
-    Byte = (int)Keyword.Byte,
-    Long = (int)Keyword.Long,
-    Double = (int)Keyword.Double,
-    Short = (int)Keyword.Short,
-    String = (int)Keyword.String,
+    Byte = Keyword.Byte,
+    Long = Keyword.Long,
+    Double = Keyword.Double,
+    Short = Keyword.Short,
+    String = Keyword.String,
 }
 
 /// <summary>
@@ -209,8 +209,8 @@ public enum SparkTypeAlias
     /// FIRST has a literal shared tag; the other members follow Keyword.
     /// </summary>
     FIRST = 232,
-    Byte = (int)Keyword.Byte,
-    Long = (int)Keyword.Long,
-    Short = (int)Keyword.Short,
-    String = (int)Keyword.String,
+    Byte = Keyword.Byte,
+    Long = Keyword.Long,
+    Short = Keyword.Short,
+    String = Keyword.String,
 }

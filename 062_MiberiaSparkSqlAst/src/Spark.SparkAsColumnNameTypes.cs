@@ -43,7 +43,7 @@ namespace Miberia.Spark.Sql.Ast
 			lpar is null ? "Lpar" :
 			columns is null ? "Columns" :
 			rpar is null ? "Rpar" :
-			(string)null;
+            null;
 			if (paramName != null)
 				throw new ArgumentNullException(paramName, "SparkAsColumnNameTypes must not contain null members.");
 	

@@ -47,7 +47,7 @@ namespace Miberia.Spark.Sql.Ast
 			// Show.
 			var paramName = show is null ? "Show" :
 			tablesView is null ? "TablesView" :
-			(string)null;
+            null;
 			if (paramName != null)
 				throw new ArgumentNullException(paramName, "SparkShowTablesViews must not contain null members.");
 	

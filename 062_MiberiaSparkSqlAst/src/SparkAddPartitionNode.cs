@@ -76,7 +76,7 @@ public readonly Sequence<SparkPartitionLocation> PartitionLocations;
 
         protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
-            var output = (SparkAddPartition)SparkEmit.Instance.CreateAddPartition(
+            var output = SparkEmit.Instance.CreateAddPartition(
                 ctx.Apply<SqlKeyword>(this.Add)
                 , ctx.Apply<SqlIfNotExists>(this.IfExists)
                 , ctx.Apply<SparkPartitionLocation>(this.PartitionLocations));

@@ -237,7 +237,7 @@ namespace Miberia.Spark.Sql.Ast {
 			SparkComment result = 
 			SparkEmit.Instance.CreateComment(
 				Comment,
-				(object)literal == null ? Literal : literal
+                literal == null ? Literal : literal
 			);
 			// Marks the copy so later passes can follow it back to this node.
 			TrackCopy(result, trackerTokenSource);

@@ -172,7 +172,7 @@ namespace Miberia.Spark.Sql.Ast
         {
             // DbProperties is always taken from this node; only the argument list can be swapped,
             // and a null argument keeps the current list.
-            var copy = (SparkDatabaseProperties)(SparkEmit.Instance.CreateDatabaseProperties(this.DbProperties, argumentList ?? this.ArgumentList));
+            var copy = SparkEmit.Instance.CreateDatabaseProperties(this.DbProperties, argumentList ?? this.ArgumentList);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }

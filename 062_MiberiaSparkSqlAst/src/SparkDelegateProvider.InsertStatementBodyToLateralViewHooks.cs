@@ -114,25 +114,25 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	[DelegateRequestAttribute(2, 47, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMergeInsertSpecification(SparkMergeInsertSpecification node, TContext ctx)
 	{
-		BeforeChildrenMergeQuerySpecification((SqlMergeQuerySpecification)node, ctx);
+		BeforeChildrenMergeQuerySpecification(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 47, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMergeInsertSpecification(SparkMergeInsertSpecification node, TContext ctx)
 	{
-		AfterChildrenMergeQuerySpecification((SqlMergeQuerySpecification)node, ctx);
+		AfterChildrenMergeQuerySpecification(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 47, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMergeInsertSpecification(SparkMergeInsertSpecification node, TContext ctx)
 	{
-		EnterNodeMergeQuerySpecification((SqlMergeQuerySpecification)node, ctx);
+		EnterNodeMergeQuerySpecification(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 47, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMergeInsertSpecification(SparkMergeInsertSpecification node, TContext ctx)
 	{
-		ExitNodeMergeQuerySpecification((SqlMergeQuerySpecification)node, ctx);
+		ExitNodeMergeQuerySpecification(node, ctx);
 	}
 
     /// <summary>
@@ -230,25 +230,25 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	[DelegateRequestAttribute(2, 50, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenFromInSchema(SparkFromInSchema node, TContext ctx)
 	{
-		BeforeChildrenStat((SqlStat)node, ctx);
+		BeforeChildrenStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 50, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenFromInSchema(SparkFromInSchema node, TContext ctx)
 	{
-		AfterChildrenStat((SqlStat)node, ctx);
+		AfterChildrenStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 50, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeFromInSchema(SparkFromInSchema node, TContext ctx)
 	{
-		EnterNodeStat((SqlStat)node, ctx);
+		EnterNodeStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 50, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeFromInSchema(SparkFromInSchema node, TContext ctx)
 	{
-		ExitNodeStat((SqlStat)node, ctx);
+		ExitNodeStat(node, ctx);
 	}
 
 	/// <summary>
@@ -259,7 +259,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	{
 		// Routed to the SqlStat hooks, like SparkFromInSchema, rather than to a dedicated general
 		// node type.
-		VisitStat((SqlStat)node, ctx);
+		VisitStat(node, ctx);
 	}
 
 	/// <summary>
@@ -268,25 +268,25 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	[DelegateRequestAttribute(2, 51, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLikeSqlNameOrRegex(SparkLikeSqlNameOrRegex node, TContext ctx)
 	{
-		BeforeChildrenStat((SqlStat)node, ctx);
+		BeforeChildrenStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 51, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLikeSqlNameOrRegex(SparkLikeSqlNameOrRegex node, TContext ctx)
 	{
-		AfterChildrenStat((SqlStat)node, ctx);
+		AfterChildrenStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 51, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLikeSqlNameOrRegex(SparkLikeSqlNameOrRegex node, TContext ctx)
 	{
-		EnterNodeStat((SqlStat)node, ctx);
+		EnterNodeStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 51, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLikeSqlNameOrRegex(SparkLikeSqlNameOrRegex node, TContext ctx)
 	{
-		ExitNodeStat((SqlStat)node, ctx);
+		ExitNodeStat(node, ctx);
 	}
 
     /// <summary>
@@ -297,7 +297,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	{
 		// Handled as a plain SqlStat by default. A subclass that needs SHOW FUNCTIONS specific
 		// behaviour overrides this hook.
-		VisitStat((SqlStat)node, ctx);
+		VisitStat(node, ctx);
 	}
 
 	/// <summary>
@@ -306,25 +306,25 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	[DelegateRequestAttribute(2, 52, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenShowFunctions(SparkShowFunctions node, TContext ctx)
 	{
-		BeforeChildrenStat((SqlStat)node, ctx);
+		BeforeChildrenStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 52, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenShowFunctions(SparkShowFunctions node, TContext ctx)
 	{
-		AfterChildrenStat((SqlStat)node, ctx);
+		AfterChildrenStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 52, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeShowFunctions(SparkShowFunctions node, TContext ctx)
 	{
-		EnterNodeStat((SqlStat)node, ctx);
+		EnterNodeStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 52, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeShowFunctions(SparkShowFunctions node, TContext ctx)
 	{
-		ExitNodeStat((SqlStat)node, ctx);
+		ExitNodeStat(node, ctx);
 	}
 
     /// <summary>
@@ -334,7 +334,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	protected virtual void VisitShowTablesViews(SparkShowTablesViews node, TContext ctx)
 	{
 		// Handled as a plain SqlStat by default, in the same way as SparkShowFunctions.
-		VisitStat((SqlStat)node, ctx);
+		VisitStat(node, ctx);
 	}
 
 	/// <summary>
@@ -343,25 +343,25 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	[DelegateRequestAttribute(2, 53, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenShowTablesViews(SparkShowTablesViews node, TContext ctx)
 	{
-		BeforeChildrenStat((SqlStat)node, ctx);
+		BeforeChildrenStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 53, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenShowTablesViews(SparkShowTablesViews node, TContext ctx)
 	{
-		AfterChildrenStat((SqlStat)node, ctx);
+		AfterChildrenStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 53, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeShowTablesViews(SparkShowTablesViews node, TContext ctx)
 	{
-		EnterNodeStat((SqlStat)node, ctx);
+		EnterNodeStat(node, ctx);
 	}
 
 	[DelegateRequestAttribute(2, 53, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeShowTablesViews(SparkShowTablesViews node, TContext ctx)
 	{
-		ExitNodeStat((SqlStat)node, ctx);
+		ExitNodeStat(node, ctx);
 	}
 
 	/// <summary>

@@ -52,7 +52,7 @@ namespace Miberia.Spark.Sql.Ast
             // override of the SparkStat hook therefore never sees a SparkSetStatement unless this
             // hook is overridden too. The same applies to BeforeChildren, AfterChildren, EnterNode
             // and ExitNode for this kind.
-            this.VisitStat((SqlStat)node, ctx);
+            this.VisitStat(node, ctx);
         }
 
 
@@ -63,28 +63,28 @@ namespace Miberia.Spark.Sql.Ast
         [DelegateRequest(2, 76, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetStatement(SparkSetStatement node, TContext ctx)
         {
-            this.BeforeChildrenStat((SqlStat)node, ctx);
+            this.BeforeChildrenStat(node, ctx);
         }
 
 
         [DelegateRequest(2, 76, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetStatement(SparkSetStatement node, TContext ctx)
         {
-            this.AfterChildrenStat((SqlStat)node, ctx);
+            this.AfterChildrenStat(node, ctx);
         }
 
 
         [DelegateRequest(2, 76, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetStatement(SparkSetStatement node, TContext ctx)
         {
-            this.EnterNodeStat((SqlStat)node, ctx);
+            this.EnterNodeStat(node, ctx);
         }
 
 
         [DelegateRequest(2, 76, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetStatement(SparkSetStatement node, TContext ctx)
         {
-            this.ExitNodeStat((SqlStat)node, ctx);
+            this.ExitNodeStat(node, ctx);
         }
 
 
@@ -339,35 +339,35 @@ namespace Miberia.Spark.Sql.Ast
         {
             // Like SparkSetStatement, this goes straight to the SqlStat hook and bypasses the
             // SparkStat level.
-            this.VisitStat((SqlStat)node, ctx);
+            this.VisitStat(node, ctx);
         }
 
 
         [DelegateRequest(2, 83, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateWidget(SparkCreateWidget node, TContext ctx)
         {
-            this.BeforeChildrenStat((SqlStat)node, ctx);
+            this.BeforeChildrenStat(node, ctx);
         }
 
 
         [DelegateRequest(2, 83, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateWidget(SparkCreateWidget node, TContext ctx)
         {
-            this.AfterChildrenStat((SqlStat)node, ctx);
+            this.AfterChildrenStat(node, ctx);
         }
 
 
         [DelegateRequest(2, 83, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateWidget(SparkCreateWidget node, TContext ctx)
         {
-            this.EnterNodeStat((SqlStat)node, ctx);
+            this.EnterNodeStat(node, ctx);
         }
 
 
         [DelegateRequest(2, 83, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateWidget(SparkCreateWidget node, TContext ctx)
         {
-            this.ExitNodeStat((SqlStat)node, ctx);
+            this.ExitNodeStat(node, ctx);
         }
 
 
@@ -377,35 +377,35 @@ namespace Miberia.Spark.Sql.Ast
         protected virtual void VisitRemoveWidget(SparkRemoveWidget node, TContext ctx)
         {
             // This also goes straight to the SqlStat hook and bypasses the SparkStat level.
-            this.VisitStat((SqlStat)node, ctx);
+            this.VisitStat(node, ctx);
         }
 
 
         [DelegateRequest(2, 84, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRemoveWidget(SparkRemoveWidget node, TContext ctx)
         {
-            this.BeforeChildrenStat((SqlStat)node, ctx);
+            this.BeforeChildrenStat(node, ctx);
         }
 
 
         [DelegateRequest(2, 84, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRemoveWidget(SparkRemoveWidget node, TContext ctx)
         {
-            this.AfterChildrenStat((SqlStat)node, ctx);
+            this.AfterChildrenStat(node, ctx);
         }
 
 
         [DelegateRequest(2, 84, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRemoveWidget(SparkRemoveWidget node, TContext ctx)
         {
-            this.EnterNodeStat((SqlStat)node, ctx);
+            this.EnterNodeStat(node, ctx);
         }
 
 
         [DelegateRequest(2, 84, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRemoveWidget(SparkRemoveWidget node, TContext ctx)
         {
-            this.ExitNodeStat((SqlStat)node, ctx);
+            this.ExitNodeStat(node, ctx);
         }
 
 
@@ -575,7 +575,7 @@ namespace Miberia.Spark.Sql.Ast
         {
             // Binary operations skip the SparkExpr hooks and go directly to SqlExpr. An override
             // of VisitExpr(SparkExpr) does not see them.
-            this.VisitExpr((SqlExpr)node, ctx);
+            this.VisitExpr(node, ctx);
         }
 
 
@@ -583,28 +583,28 @@ namespace Miberia.Spark.Sql.Ast
         protected virtual void BeforeChildrenBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
             // This skips SparkExpr in the same way as VisitBinaryOperationBase.
-            this.BeforeChildrenExpr((SqlExpr)node, ctx);
+            this.BeforeChildrenExpr(node, ctx);
         }
 
 
         [DelegateRequest(2, 105, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
-            this.AfterChildrenExpr((SqlExpr)node, ctx);
+            this.AfterChildrenExpr(node, ctx);
         }
 
 
         [DelegateRequest(2, 105, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
-            this.EnterNodeExpr((SqlExpr)node, ctx);
+            this.EnterNodeExpr(node, ctx);
         }
 
 
         [DelegateRequest(2, 105, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
-            this.ExitNodeExpr((SqlExpr)node, ctx);
+            this.ExitNodeExpr(node, ctx);
         }
 
 

@@ -225,7 +225,7 @@ namespace Miberia.Spark.Sql.Ast
                     
                     if(origin.CascadeOrRestrict.HasValue)
                     {
-                        this.cascadeOrRestrict = (Miberia.AnsiSql.AST.CascadeRestrictKeyword)((Miberia.AnsiSql.AST.SqlCascadeRestrictKeyword)origin.CascadeOrRestrict.Value).Kind;
+                        this.cascadeOrRestrict = (Miberia.AnsiSql.AST.CascadeRestrictKeyword)origin.CascadeOrRestrict.Value.Kind;
                     }
                 }
             }

@@ -70,7 +70,7 @@ public readonly SparkRowFilter RowFilter;
 
         protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
-            var output = (SparkDropRowFilter)SparkEmit.Instance.CreateDropRowFilter(
+            var output = SparkEmit.Instance.CreateDropRowFilter(
                 ctx.Apply<SparkRowFilter>(this.RowFilter)
                 , ctx.Apply<SqlIfNotExists>(this.IfExist));
 

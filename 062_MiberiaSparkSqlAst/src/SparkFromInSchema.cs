@@ -50,7 +50,7 @@ namespace Miberia.Spark.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		protected SparkFromInSchema (SparkFromOrInKeyword fromOrInKeyword, SqlName name, int __filler)
-			: base((byte)0)
+			: base(0)
 		{
 			var initT = InitToken;//initcheck
 			FromOrInKeyword = fromOrInKeyword;
@@ -201,7 +201,7 @@ namespace Miberia.Spark.Sql.Ast
 			{
 				// The byte argument binds to the unvalidated int overload, so deserialized nodes
 				// skip the null check.
-				return new SparkFromInSchema((SparkFromOrInKeyword)ctx.Read(), (SqlName)ctx.Read(), (byte)0);
+				return new SparkFromInSchema((SparkFromOrInKeyword)ctx.Read(), (SqlName)ctx.Read(), 0);
 			}
 
 		}

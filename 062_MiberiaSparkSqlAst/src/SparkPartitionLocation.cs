@@ -180,7 +180,7 @@ public class SparkPartitionLocation : SparkCompound, ISparkAst, IHvAst, IAst, IV
 		{
 			// Uses the non-validating constructor, so a null partition clause in the stream is not
 			// rejected here.
-			return new SparkPartitionLocation((HvPartitionClause)ctx.Read(), (Option<HvLocation>)Option<HvLocation>.Read(ctx), 0);
+			return new SparkPartitionLocation((HvPartitionClause)ctx.Read(), Option<HvLocation>.Read(ctx), 0);
 		}
 	}
 

@@ -306,7 +306,7 @@ namespace Miberia.Spark.Sql.Ast
 			{
 				// Uses the unvalidated constructor, so null children read from the stream are not
 				// rejected here.
-				return new SparkPartitionSetLocation((HvPartitionClause)(object)ctx.Read(), (SqlKeyword)(object)ctx.Read(), (HvLocation)(object)ctx.Read(), 0);
+				return new SparkPartitionSetLocation((HvPartitionClause)ctx.Read(), (SqlKeyword)ctx.Read(), (HvLocation)ctx.Read(), 0);
 			}
 		}
 

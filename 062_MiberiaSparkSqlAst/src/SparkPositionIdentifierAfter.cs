@@ -167,7 +167,7 @@ public class SparkPositionIdentifierAfter : SparkPositionIdentifier
 		protected override SparkPositionIdentifierAfter CreateObject(SerializerContext ctx)
 		{
 			// Reads in the same order WriteChildren writes and skips null validation.
-			return new SparkPositionIdentifierAfter((SqlKeyword)ctx.Read(), (Option<SqlName>)Option<SqlName>.Read(ctx), 0);
+			return new SparkPositionIdentifierAfter((SqlKeyword)ctx.Read(), Option<SqlName>.Read(ctx), 0);
 		}
 	}
 

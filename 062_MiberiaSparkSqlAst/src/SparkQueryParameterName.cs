@@ -277,7 +277,7 @@ namespace Miberia.Spark.Sql.Ast
 			{
 				// The proxy reaches the name field by reference, so edits made through it change
 				// this builder.
-				return CreateMemberProxy<Builder, SparkQueryParameter>(this,  sender => ref ((Builder)sender).name);
+				return CreateMemberProxy<Builder, SparkQueryParameter>(this,  sender => ref sender.name);
 			}
 			
 			protected override SparkQueryParameterName BuildImpl()

@@ -213,7 +213,7 @@ namespace Miberia.Spark.Sql.Ast
 			protected override SparkRecoverPartitions CreateObject(SerializerContext ctx)
 			{
 				// Children are read back positionally through the unvalidated constructor.
-				return new SparkRecoverPartitions((SparkKeyword)(object)ctx.Read(), (SqlKeyword)(object)ctx.Read(), 0);
+				return new SparkRecoverPartitions((SparkKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), 0);
 			}
 		}
 

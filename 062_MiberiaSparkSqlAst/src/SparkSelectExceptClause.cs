@@ -42,7 +42,7 @@ namespace Miberia.Spark.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		protected SparkSelectExceptClause (SqlKeyword except, SqlArgumentList expressionList, int __filler)
-			: base((byte)0)
+			: base(0)
 		{
 			Except = except;
 			ExpressionList = expressionList;
@@ -178,7 +178,7 @@ namespace Miberia.Spark.Sql.Ast
 			{
 				// Passes a byte as the third argument, which binds to the unvalidated int
 				// overload, so deserialized nodes skip the null check.
-				return new SparkSelectExceptClause((SqlKeyword)ctx.Read(), (SqlArgumentList)ctx.Read(), (byte)0);
+				return new SparkSelectExceptClause((SqlKeyword)ctx.Read(), (SqlArgumentList)ctx.Read(), 0);
 			}
 
 		}

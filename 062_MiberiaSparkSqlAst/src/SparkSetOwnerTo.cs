@@ -41,7 +41,7 @@ namespace Miberia.Spark.Sql.Ast
                 @owner == null ? "Owner" :
                 @to == null ? "To" :
                 @newOwnerName == null ? "NewOwnerName" :
-                (string)null;
+                null;
             if (nullProperty != null)
             {
                 // The parameter name passed is the member name, so the exception identifies which

@@ -37,7 +37,7 @@ namespace Miberia.Spark.Sql.Ast
             var nullProperty =
                 @set == null ? "Set" :
                 @rowFilterStatement == null ? "RowFilterStatement" :
-                (string)null;
+                null;
             if (nullProperty != null)
             {
                 // The parameter name passed is the member name, so the message identifies the

@@ -65,7 +65,7 @@ namespace Miberia.Spark.Sql.Ast
                 set is null ? "Set" :
                 serde is null ? "Serde" :
                 serdeClassName is null ? "SerdeClassName" :
-                (string) null
+                 null
             ;
 
             if (paramName != null)

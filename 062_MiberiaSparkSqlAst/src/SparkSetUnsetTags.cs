@@ -67,7 +67,7 @@ namespace Miberia.Spark.Sql.Ast
                 setUnset is null ? "SetUnset" :
                 tags is null ? "Tags" :
                 argumentList is null ? "ArgumentList" :
-                (string) null
+                 null
             ;
 
             if (paramName != null)

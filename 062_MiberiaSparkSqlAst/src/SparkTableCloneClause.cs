@@ -211,7 +211,7 @@ SourceTable = sourceTable;
 			{
 				// The trailing 0 selects the unvalidated constructor. Members come straight from
 				// the stream, in the order WriteChildren wrote them.
-				return new SparkTableCloneClause((Zenletia.Common.AST.Option<SparkShallowDeepKeyword>)Zenletia.Common.AST.Option<SparkShallowDeepKeyword>.Read(ctx), (SqlKeyword)ctx.Read(), (SqlName)ctx.Read(), 0);
+				return new SparkTableCloneClause(Zenletia.Common.AST.Option<SparkShallowDeepKeyword>.Read(ctx), (SqlKeyword)ctx.Read(), (SqlName)ctx.Read(), 0);
 			}
 		}
 

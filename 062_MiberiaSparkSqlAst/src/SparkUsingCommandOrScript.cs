@@ -33,8 +33,8 @@ namespace Miberia.Spark.Sql.Ast
         static bool MemberValidation(SqlKeyword @using, SqlLiteral commandOrScriptPath)
 		{
 			string member =
-				((object)@using == null) ? nameof(Using) :
-				((object)commandOrScriptPath == null) ? nameof(CommandOrScriptPath) :
+				(@using == null) ? nameof(Using) :
+				(commandOrScriptPath == null) ? nameof(CommandOrScriptPath) :
 				null;
 			if (member != null)
 				throw new ArgumentNullException(member, "SparkUsingCommandOrScript must not contain null members.");

@@ -29,7 +29,7 @@ public class SparkWithDatabaseProperties // DBPROPERTIES ( DBPROPERTY_NAME [ DBP
         // With is checked before DbProperties, so when both are null the exception names With.
         string? invalidMember = with == null ? nameof(With)
             : dbProperties == null ? nameof(DbProperties)
-            : (string?)null;
+            : null;
 
         if (invalidMember != null)
         {
@@ -162,8 +162,8 @@ public class SparkWithDatabaseProperties // DBPROPERTIES ( DBPROPERTY_NAME [ DBP
         {
             // The filler constructor skips null validation, so deserialized members are stored
             // exactly as read.
-            return new SparkWithDatabaseProperties((SqlKeyword)(object)ctx.Read(),
-                (SparkDatabaseProperties)(object)ctx.Read(), 0);
+            return new SparkWithDatabaseProperties((SqlKeyword)ctx.Read(),
+                (SparkDatabaseProperties)ctx.Read(), 0);
         }
     }
 

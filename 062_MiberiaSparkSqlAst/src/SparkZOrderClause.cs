@@ -37,11 +37,11 @@ namespace Miberia.Spark.Sql.Ast
         static bool MemberValidation(SparkKeyword zOrder, SqlKeyword by, SqlPunctuator lpar, Sequence<SqlName, SqlComma> columns, SqlPunctuator rpar)
 		{
 			string member =
-				((object)zOrder == null) ? nameof(ZOrder) :
-				((object)by == null) ? nameof(By) :
-				((object)lpar == null) ? nameof(Lpar) :
-				((object)columns == null) ? nameof(Columns) :
-				((object)rpar == null) ? nameof(Rpar) :
+				(zOrder == null) ? nameof(ZOrder) :
+				(by == null) ? nameof(By) :
+				(lpar == null) ? nameof(Lpar) :
+				(columns == null) ? nameof(Columns) :
+				(rpar == null) ? nameof(Rpar) :
 				null;
 			if (member != null)
 				throw new ArgumentNullException(member, "SparkZOrderClause must not contain null members.");

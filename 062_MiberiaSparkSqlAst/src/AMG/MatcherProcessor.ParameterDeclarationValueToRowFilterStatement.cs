@@ -24,7 +24,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 // only accepts an absent value, and does not act as a wildcard.
                 if ((@_.@ParameterMode.HasValue && this.@ParameterModePropMatcher.Specified))
                 {
-                    @result_ = this.@ParameterModePropMatcher.@Matcher.@MatchCompound(((Zenletia.Common.AST.ICompound)(@_.@ParameterMode.Value)));
+                    @result_ = this.@ParameterModePropMatcher.@Matcher.@MatchCompound(@_.@ParameterMode.Value);
                 }
                 else
                 {
@@ -72,7 +72,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 @result__ = @result__.@Combine(@result_);
                 // ColumnType is not optional, so it always goes to its matcher, without the
                 // HasValue/Specified check.
-                @result_ = this.@ColumnTypePropMatcher.@MatchCompound(((Zenletia.Common.AST.ICompound)(@_.@ColumnType)));
+                @result_ = this.@ColumnTypePropMatcher.@MatchCompound(@_.@ColumnType);
                 if ((!@result_.@Success))
                 {
                     return @result_;
@@ -80,7 +80,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 @result__ = @result__.@Combine(@result_);
                 if ((@_.@DefaultClause.HasValue && this.@DefaultClausePropMatcher.Specified))
                 {
-                    @result_ = this.@DefaultClausePropMatcher.@Matcher.@MatchCompound(((Zenletia.Common.AST.ICompound)(@_.@DefaultClause.Value)));
+                    @result_ = this.@DefaultClausePropMatcher.@Matcher.@MatchCompound(@_.@DefaultClause.Value);
                 }
                 else
                 {
@@ -126,7 +126,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> @result_;
                 if ((@c.@ParameterMode.HasValue && this.@ParameterModePropMatcher.Specified))
                 {
-                    @result_ = this.@ParameterModePropMatcher.@Matcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@ParameterMode.Value)), @_, @ctxt);
+                    @result_ = this.@ParameterModePropMatcher.@Matcher.@MultiMatchCompound(@c.@ParameterMode.Value, @_, @ctxt);
                 }
                 else
                 {
@@ -148,13 +148,13 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                     // from bindings left over by a deeper branch.
                     @_ = @_0;
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> @result_0;
-                    if ((((Miberia.AnsiSql.AST.SqlParameterDeclaration)@c).@Name.HasValue && this.@NamePropMatcher.Specified))
+                    if ((@c.@Name.HasValue && this.@NamePropMatcher.Specified))
                     {
-                        @result_0 = this.@NamePropMatcher.@Matcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(((Miberia.AnsiSql.AST.SqlParameterDeclaration)@c).@Name.Value)), @_, @ctxt);
+                        @result_0 = this.@NamePropMatcher.@Matcher.@MultiMatchCompound(@c.@Name.Value, @_, @ctxt);
                     }
                     else
                     {
-                        if (((!(((Miberia.AnsiSql.AST.SqlParameterDeclaration)@c).@Name.HasValue || this.@NamePropMatcher.Specified))))
+                        if (((!(@c.@Name.HasValue || this.@NamePropMatcher.Specified))))
                         {
                             @result_0 = Zenletia.Common.Tools.Matching.MatchResult.@SingleElementSequence(@_);
                         }
@@ -172,12 +172,12 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                         @_ = @_1;
                         // ColumnType is always matched, because it is not optional. Each of its
                         // alternatives then feeds the DefaultClause step.
-                        foreach (Zenletia.Common.Tools.Matching.IMatchResult @_2 in this.@ColumnTypePropMatcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@ColumnType)), @_, @ctxt))
+                        foreach (Zenletia.Common.Tools.Matching.IMatchResult @_2 in this.@ColumnTypePropMatcher.@MultiMatchCompound(@c.@ColumnType, @_, @ctxt))
                         {
                             @_ = @_2;
                             if ((@c.@DefaultClause.HasValue && this.@DefaultClausePropMatcher.Specified))
                             {
-                                @result_1 = this.@DefaultClausePropMatcher.@Matcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@DefaultClause.Value)), @_, @ctxt);
+                                @result_1 = this.@DefaultClausePropMatcher.@Matcher.@MultiMatchCompound(@c.@DefaultClause.Value, @_, @ctxt);
                             }
                             else
                             {
@@ -270,7 +270,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 // The required PartitionClause is checked before the optional Location. A failure
                 // on either returns that property's own result.
-                @result_ = this.@PartitionClausePropMatcher.@MatchCompound(((Zenletia.Common.AST.ICompound)(@_.@PartitionClause)));
+                @result_ = this.@PartitionClausePropMatcher.@MatchCompound(@_.@PartitionClause);
                 if ((!@result_.@Success))
                 {
                     return @result_;
@@ -280,7 +280,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 // present means failure.
                 if ((@_.@Location.HasValue && this.@LocationPropMatcher.Specified))
                 {
-                    @result_ = this.@LocationPropMatcher.@Matcher.@MatchCompound(((Zenletia.Common.AST.ICompound)(@_.@Location.Value)));
+                    @result_ = this.@LocationPropMatcher.@Matcher.@MatchCompound(@_.@Location.Value);
                 }
                 else
                 {
@@ -318,7 +318,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             if ((@compound is SparkPartitionLocation))
             {
                 SparkPartitionLocation @c = (Miberia.Spark.Sql.Ast.SparkPartitionLocation)@compound;
-                foreach (Zenletia.Common.Tools.Matching.IMatchResult @_0 in this.@PartitionClausePropMatcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@PartitionClause)), @_, @ctxt))
+                foreach (Zenletia.Common.Tools.Matching.IMatchResult @_0 in this.@PartitionClausePropMatcher.@MultiMatchCompound(@c.@PartitionClause, @_, @ctxt))
                 {
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> @result_;
                     // The state is reset per PartitionClause alternative, so the Location step
@@ -326,7 +326,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                     @_ = @_0;
                     if ((@c.@Location.HasValue && this.@LocationPropMatcher.Specified))
                     {
-                        @result_ = this.@LocationPropMatcher.@Matcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@Location.Value)), @_, @ctxt);
+                        @result_ = this.@LocationPropMatcher.@Matcher.@MultiMatchCompound(@c.@Location.Value, @_, @ctxt);
                     }
                     else
                     {
@@ -398,7 +398,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 // matches only nodes without an Identifier.
                 if ((@_.@Identifier.HasValue && this.@IdentifierPropMatcher.Specified))
                 {
-                    @result_ = this.@IdentifierPropMatcher.@Matcher.@MatchCompound(((Zenletia.Common.AST.ICompound)(@_.@Identifier.Value)));
+                    @result_ = this.@IdentifierPropMatcher.@Matcher.@MatchCompound(@_.@Identifier.Value);
                 }
                 else
                 {
@@ -439,7 +439,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> @result_;
                 if ((@c.@Identifier.HasValue && this.@IdentifierPropMatcher.Specified))
                 {
-                    @result_ = this.@IdentifierPropMatcher.@Matcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@Identifier.Value)), @_, @ctxt);
+                    @result_ = this.@IdentifierPropMatcher.@Matcher.@MultiMatchCompound(@c.@Identifier.Value, @_, @ctxt);
                 }
                 else
                 {
@@ -628,7 +628,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 // Name is not optional, so it always goes to the sub-matcher and its failing
                 // result is returned unchanged.
-                @result_ = this.@NamePropMatcher.@MatchCompound(((Zenletia.Common.AST.ICompound)(@_.@Name)));
+                @result_ = this.@NamePropMatcher.@MatchCompound(@_.@Name);
                 if ((!@result_.@Success))
                 {
                     return @result_;
@@ -653,7 +653,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             if ((@compound is SparkQueryParameterName))
             {
                 SparkQueryParameterName @c = (Miberia.Spark.Sql.Ast.SparkQueryParameterName)@compound;
-                foreach (Zenletia.Common.Tools.Matching.IMatchResult @_0 in this.@NamePropMatcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@Name)), @_, @ctxt))
+                foreach (Zenletia.Common.Tools.Matching.IMatchResult @_0 in this.@NamePropMatcher.@MultiMatchCompound(@c.@Name, @_, @ctxt))
                 {
                     @_ = @_0;
                     yield return @_;
@@ -698,7 +698,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 SparkQueryParameterNameExpr @_ = (Miberia.Spark.Sql.Ast.SparkQueryParameterNameExpr)@compound;
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 // Name is required here too. A failure returns the sub-matcher's own result.
-                @result_ = this.@NamePropMatcher.@MatchCompound(((Zenletia.Common.AST.ICompound)(@_.@Name)));
+                @result_ = this.@NamePropMatcher.@MatchCompound(@_.@Name);
                 if ((!@result_.@Success))
                 {
                     return @result_;
@@ -722,7 +722,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             if ((@compound is SparkQueryParameterNameExpr))
             {
                 SparkQueryParameterNameExpr @c = (Miberia.Spark.Sql.Ast.SparkQueryParameterNameExpr)@compound;
-                foreach (Zenletia.Common.Tools.Matching.IMatchResult @_0 in this.@NamePropMatcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@Name)), @_, @ctxt))
+                foreach (Zenletia.Common.Tools.Matching.IMatchResult @_0 in this.@NamePropMatcher.@MultiMatchCompound(@c.@Name, @_, @ctxt))
                 {
                     @_ = @_0;
                     yield return @_;
@@ -793,7 +793,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                 @result__ = @result__.@Combine(@result_);
                 // Name is reached only after Table has succeeded, so a Table failure is returned
                 // before Name is examined.
-                @result_ = this.@NamePropMatcher.@MatchCompound(((Zenletia.Common.AST.ICompound)(@_.@Name)));
+                @result_ = this.@NamePropMatcher.@MatchCompound(@_.@Name);
                 if ((!@result_.@Success))
                 {
                     return @result_;
@@ -841,7 +841,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
                     // The state is reset per Table alternative, so each Name search starts from
                     // that alternative's bindings.
                     @_ = @_0;
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult @_1 in this.@NamePropMatcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@Name)), @_, @ctxt))
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult @_1 in this.@NamePropMatcher.@MultiMatchCompound(@c.@Name, @_, @ctxt))
                     {
                         @_ = @_1;
                         yield return @_;
