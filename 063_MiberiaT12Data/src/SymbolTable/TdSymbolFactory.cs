@@ -66,7 +66,7 @@ public class TdSymbolFactory : SqlSymbolFactory
             {
                 PartitionBoundKind.Date => "date",
                 PartitionBoundKind.Numeric => "numeric",
-                _ => (string?)null,
+                _ => null,
             };
             var bounds = kindString is null
                 ? null
