@@ -281,7 +281,7 @@ namespace Miberia.Snow.HvToSnow
 
                 // Each partition column gets its own ALTER TABLE statement, and each statement
                 // carries its own warning.
-                addPartitionedColumnsStatement.Add((IScriptTopLevelElement)target);
+                addPartitionedColumnsStatement.Add(target);
             }
 
             context.ExtraNodes.AddRange(addPartitionedColumnsStatement);

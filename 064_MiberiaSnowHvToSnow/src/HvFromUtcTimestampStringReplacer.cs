@@ -25,7 +25,7 @@ namespace Miberia.Snow.HvToSnow
             var timestampExpr = FunctionArgumentUtils.GetArgumentAt(node, 0);
             // The argument node itself is passed to the type solver here, not its inner
             // expression.
-            var tsKnd = context.TypeSolver.GetType((SqlExpr)timestampExpr, key => context.SymbolResolver.GetSymbol(key), null, false);
+            var tsKnd = context.TypeSolver.GetType(timestampExpr, key => context.SymbolResolver.GetSymbol(key), null, false);
             return tsKnd is not null && context.TypeSolver.IsStringAlikeType(tsKnd.Value);
         }
 

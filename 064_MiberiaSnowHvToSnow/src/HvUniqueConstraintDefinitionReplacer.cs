@@ -75,7 +75,7 @@ namespace Miberia.Snow.HvToSnow
                 return false;
             }
 
-            return HybridTableCreateTableConverter.WillConvert(createTable, migrationDataService, (IReplacerEwiProcessorContext)ctx);
+            return HybridTableCreateTableConverter.WillConvert(createTable, migrationDataService, ctx);
         }
     }
 }

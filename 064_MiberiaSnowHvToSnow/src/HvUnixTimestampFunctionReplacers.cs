@@ -156,7 +156,7 @@ namespace Miberia.Snow.HvToSnow
             var toDateCall = Sql.FunctionExpr(
                 name: Sql.SingleNameExpr((SqlIdent)ToTimestampNtz),
                 argumentList: Sql.ArgumentList(new List<SqlArgumentBase> {
-                    Sql.Argument((SqlExpr)stringExpr),
+                    Sql.Argument(stringExpr),
                     Sql.Argument(formatExpr)
                 })
             );
