@@ -288,16 +288,16 @@ public class GenericAnalizer : IAnalyzer
     /// </summary>
     private void AddFileInBothCodeModelWriters(string filePath, string technology, FileKind fileKind, FileBinaryKind binaryKind, int bytes)
     {
-        CodeModelWriter?.AddFile(filePath, technology, fileKind, binaryKind, (int)bytes, SupportedStatus.NotSupported,
+        CodeModelWriter?.AddFile(filePath, technology, fileKind, binaryKind, bytes, SupportedStatus.NotSupported,
             ProcessedStatus.Success);
-        CodeModelWriterForOutput.AddFile(filePath, technology, fileKind, binaryKind, (int)bytes,  SupportedStatus.NotSupported,
+        CodeModelWriterForOutput.AddFile(filePath, technology, fileKind, binaryKind, bytes,  SupportedStatus.NotSupported,
             ProcessedStatus.Success);
     }
 
     private void AddLineCountInBothCodeModelWriters(string fileId, LineKind lineKind, int count)
     {
-        CodeModelWriter?.AddLineCounts(fileId, lineKind, (int)count);
-        CodeModelWriterForOutput.AddLineCounts(fileId, lineKind, (int)count);
+        CodeModelWriter?.AddLineCounts(fileId, lineKind, count);
+        CodeModelWriterForOutput.AddLineCounts(fileId, lineKind, count);
     }
 
     private void AddWordCountsInBothCodeModelWriters(string filename, string keyword, int count)
