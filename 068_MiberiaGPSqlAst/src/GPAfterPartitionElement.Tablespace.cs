@@ -27,14 +27,14 @@ public class GPAfterPartitionElementTableSpace : GPAfterPartitionElement
 
 	[ExcludeFromCodeCoverage]
 	internal GPAfterPartitionElementTableSpace(PgTableSpace tableSpace)
-		: this((!MemberValidation(tableSpace)) ? ((PgTableSpace)null) : tableSpace, 0)
+		: this((!MemberValidation(tableSpace)) ? null : tableSpace, 0)
 	{
 	}
 
 	[ExcludeFromCodeCoverage]
 	private static bool MemberValidation(PgTableSpace tableSpace)
 	{
-		string text = (((object)tableSpace == null) ? "TableSpace" : null);
+		string text = ((tableSpace == null) ? "TableSpace" : null);
 		if (text != null)
 		{
 			throw new ArgumentNullException(text, "GPAfterPartitionElementTableSpace must not contain null members.");
@@ -55,7 +55,7 @@ public class GPAfterPartitionElementTableSpace : GPAfterPartitionElement
 
 	[ExcludeFromCodeCoverage]
 	internal GPAfterPartitionElementTableSpace(PgTableSpace tableSpace, ref LocationInfo locationInfo)
-		: this(ref locationInfo, (!MemberValidation(tableSpace)) ? ((PgTableSpace)null) : tableSpace)
+		: this(ref locationInfo, (!MemberValidation(tableSpace)) ? null : tableSpace)
 	{
 	}
 

@@ -27,14 +27,14 @@ public class GPAfterPartitionElementWith : GPAfterPartitionElement
 
 	[ExcludeFromCodeCoverage]
 	internal GPAfterPartitionElementWith(PgWithClause withClause)
-		: this((!MemberValidation(withClause)) ? ((PgWithClause)null) : withClause, 0)
+		: this((!MemberValidation(withClause)) ? null : withClause, 0)
 	{
 	}
 
 	[ExcludeFromCodeCoverage]
 	private static bool MemberValidation(PgWithClause withClause)
 	{
-		string text = (((object)withClause == null) ? "WithClause" : null);
+		string text = ((withClause == null) ? "WithClause" : null);
 		if (text != null)
 		{
 			throw new ArgumentNullException(text, "GPAfterPartitionElementWith must not contain null members.");
@@ -55,7 +55,7 @@ public class GPAfterPartitionElementWith : GPAfterPartitionElement
 
 	[ExcludeFromCodeCoverage]
 	internal GPAfterPartitionElementWith(PgWithClause withClause, ref LocationInfo locationInfo)
-		: this(ref locationInfo, (!MemberValidation(withClause)) ? ((PgWithClause)null) : withClause)
+		: this(ref locationInfo, (!MemberValidation(withClause)) ? null : withClause)
 	{
 	}
 

@@ -261,7 +261,7 @@ namespace Miberia.GP.Sql.Ast
                 // With an origin the node is copied; aas null keeps the original AS token. A child
                 // builder takes precedence over a plain Value.
                 if(Origin != null)
-                    return Origin.Copy(aas: aas == Origin.Aas.HasValue ? (bool?)null : aas, value: Option.New(value.Builder?.Build() ?? value.Value), trackerTokenSource: CopyTrackerToken);
+                    return Origin.Copy(aas: aas == Origin.Aas.HasValue ? null : aas, value: Option.New(value.Builder?.Build() ?? value.Value), trackerTokenSource: CopyTrackerToken);
 
                 try
                 {

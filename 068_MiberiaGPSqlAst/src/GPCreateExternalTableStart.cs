@@ -36,7 +36,7 @@ namespace Miberia.GP.Sql.Ast
 			var missing = create == null? "Create" :
                           external == null? "External" :
                           table == null? "Table" :
-                          (string)null;
+                          null;
 			if (missing != null)
 			{
 				throw new ArgumentNullException(missing, "GPCreateExternalTableStart must not contain null members.");
@@ -394,14 +394,14 @@ namespace Miberia.GP.Sql.Ast
 			{
 				if (Origin != null)
 				{
-					return (GPCreateExternalTableStart)Origin.Copy(
-						orReplace: orReplace.Builder?.Build() ?? orReplace.Value,
-						readableWritable: readableWritable,
-						web: web,
-						tableScope: tableScope.Builder?.Build() ?? tableScope.Value,
-						ifNotExists: ifNotExists.Builder?.Build() ?? ifNotExists.Value,
+					return Origin.Copy(
+                        orReplace: orReplace.Builder?.Build() ?? orReplace.Value,
+                        readableWritable: readableWritable,
+                        web: web,
+                        tableScope: tableScope.Builder?.Build() ?? tableScope.Value,
+                        ifNotExists: ifNotExists.Builder?.Build() ?? ifNotExists.Value,
                         trackerTokenSource: CopyTrackerToken
-					);
+                    );
 				}
 				// Without an Origin a fresh node is emitted with the builder's comments attached.
 				try

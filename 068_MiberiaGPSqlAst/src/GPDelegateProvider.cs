@@ -19,7 +19,7 @@ namespace Miberia.GP.Sql.Ast
 		/// the stages it needs. The parameterless constructor binds the provider to
 		/// GPLanguageServices.Instance.
 		/// </summary>
-		protected GPDelegateProvider() : base((LanguageServices)GPLanguageServices.Instance)
+		protected GPDelegateProvider() : base(GPLanguageServices.Instance)
 		{
 		}
 		/// <summary>

@@ -633,7 +633,7 @@ namespace Miberia.GP.Sql.Ast
 			return this.CreateFormatForceNotNull(
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Force, comments),
 				notNull ?? SqlEmit.Instance.NotNullClause(null),
-				columnsNames ?? SqlEmit.Instance.NameList((Sequence<SqlName, SqlComma>)null));
+				columnsNames ?? SqlEmit.Instance.NameList(null));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -692,7 +692,7 @@ namespace Miberia.GP.Sql.Ast
 		{
 			// A null list becomes an empty name list built by SqlEmit. CreateFormatNames then
 			// gives that empty list a default location.
-			return this.CreateFormatNames(names ?? SqlEmit.Instance.NameList((Sequence<SqlName, SqlComma>)null));
+			return this.CreateFormatNames(names ?? SqlEmit.Instance.NameList(null));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -933,7 +933,7 @@ namespace Miberia.GP.Sql.Ast
 			// brackets.
 			return this.CreateAtValue(
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.At, comments),
-				atValue ?? SqlEmit.Instance.ParenthesizedExpr((Sequence<SqlExpr, SqlComma>)null));
+				atValue ?? SqlEmit.Instance.ParenthesizedExpr(null));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1070,7 +1070,7 @@ namespace Miberia.GP.Sql.Ast
 		{
 			// A null clause becomes a Postgres WITH clause with an empty option list.
 			return this.CreateAfterPartitionElementWith(
-				withClause ?? PgEmit.Instance.WithClause((Sequence<SqlNameExprValue, SqlComma>)null));
+				withClause ?? PgEmit.Instance.WithClause(null));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1543,7 +1543,7 @@ namespace Miberia.GP.Sql.Ast
 			// A null expression becomes empty brackets after FOR.
 			return this.CreateForExpr(
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments),
-				expression ?? SqlEmit.Instance.ParenthesizedExpr((Sequence<SqlExpr, SqlComma>)null));
+				expression ?? SqlEmit.Instance.ParenthesizedExpr(null));
 		}
 
 		[ExcludeFromCodeCoverage]

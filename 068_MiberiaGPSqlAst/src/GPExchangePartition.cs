@@ -52,8 +52,8 @@ namespace Miberia.GP.Sql.Ast
                 partition == null ? "Partition" : 
                 with == null ? "With" : 
                 table == null ? "Table" : 
-                tableName == null ? "TableName" : 
-                (string) null;
+                tableName == null ? "TableName" :
+                 null;
             if (parameter != null)
             {
                 throw new ArgumentNullException(parameter, "GPExchangePartition must not contain null members.");

@@ -42,7 +42,7 @@ namespace Miberia.GP.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(PgKeyword options, SqlPunctuator lpar, Sequence<SqlNameExprValue, SqlComma> optionsList, SqlPunctuator rpar)
         {
-            string nullMember = options == null ? "Options" : lpar == null ? "Lpar" : optionsList == null ? "OptionsList" : rpar == null ? "Rpar" : (string)null;
+            string nullMember = options == null ? "Options" : lpar == null ? "Lpar" : optionsList == null ? "OptionsList" : rpar == null ? "Rpar" : null;
             if (nullMember != null)
             {
                 throw new ArgumentNullException(nullMember, "GPExternalTableKeyValueOption must not contain null members.");

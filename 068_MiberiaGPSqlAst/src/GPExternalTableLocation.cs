@@ -37,7 +37,7 @@ namespace Miberia.GP.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlKeyword location, GPLiteralExprList exprList)
         {
-            string nullMember = location == null ? "Location" : exprList == null ? "ExprList" : (string)null;
+            string nullMember = location == null ? "Location" : exprList == null ? "ExprList" : null;
             if (nullMember != null)
             {
                 throw new ArgumentNullException(nullMember, "GPExternalTableLocation must not contain null members.");

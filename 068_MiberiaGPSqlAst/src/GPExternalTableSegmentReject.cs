@@ -210,7 +210,7 @@ namespace Miberia.GP.Sql.Ast
                 segment == null ? "Segment" :
                 reject == null ? "Reject" :
                 limit == null ? "Limit" :
-                count == null ? "Count" : (string)null;
+                count == null ? "Count" : null;
 
             if (nullName != null)
             {

@@ -23,7 +23,7 @@ public class GPFormatNames : GPFormatNamesOrAsterisk {
       // fw collects the name of the first null member, so the exception reports which member was
       // missing.
       string fw = null;
-      if ((object)names == null) fw = "Names";
+      if (names == null) fw = "Names";
       if (fw != null) throw new ArgumentNullException(fw, "GPFormatNames must not contain null members.");
       return true;
     }
@@ -134,7 +134,7 @@ public class GPFormatNames : GPFormatNamesOrAsterisk {
       Zenletia.Common.AST.BaseBuilder.Member<Miberia.AnsiSql.AST.SqlNameList> names;
 
       public Builder(GPFormatNames origin = null) : base(origin) {
-        if ((object)origin != null) {
+        if (origin != null) {
           names.Value = origin.Names;
         }
       }

@@ -20,7 +20,7 @@ public class GPFormatOptionsList : GPCompound {
     [ExcludeFromCodeCoverage]
     static bool MemberValidation(Zenletia.Common.AST.Sequence<GPExternalTableFormatOption> list) {
       string fw = null;
-      if ((object)list == null) fw = "List";
+      if (list == null) fw = "List";
       if (fw != null) throw new ArgumentNullException(fw, "GPFormatOptionsList must not contain null members.");
       return true;
     }
@@ -130,7 +130,7 @@ public class GPFormatOptionsList : GPCompound {
       Zenletia.Common.AST.SequenceBuilder<GPExternalTableFormatOption> listBuilder;
 
       public Builder(GPFormatOptionsList origin = null) : base(origin) {
-        if ((object)origin != null) {
+        if (origin != null) {
           list = origin.List;
         }
       }
@@ -159,7 +159,7 @@ public class GPFormatOptionsList : GPCompound {
         // With an origin, building goes through Copy so the copy is tracked with this builder's
         // token. Only an origin-free build goes through GPEmit and converts a missing list into a
         // missing-member error.
-        if ((object)Origin != null) {
+        if (Origin != null) {
           return Origin.Copy(listBuilder?.Build() ?? list, CopyTrackerToken);
         }
         try {

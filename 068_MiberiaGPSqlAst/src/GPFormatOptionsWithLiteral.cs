@@ -159,7 +159,7 @@ public class GPFormatOptionsWithLiteral : GPExternalTableFormatOption {
 (GPFormatOptionsKeyword)ctx.Read(),
 Option<SqlKeyword>.Read(ctx),
 (SqlExpr)ctx.Read(),
-            (int)0);
+            0);
         }
     }
 
@@ -253,7 +253,7 @@ Option<SqlKeyword>.Read(ctx),
                 // With an origin, Copy treats null keywordOptions, literal and aas as "keep the
                 // origin's value", so unset members fall back to the original node rather than
                 // failing.
-                return this.Origin.Copy(keywordOptions, aas == this.Origin.Aas.HasValue ? (bool?)null : aas, literal.GetValue(), this.CopyTrackerToken);
+                return this.Origin.Copy(keywordOptions, aas == this.Origin.Aas.HasValue ? null : aas, literal.GetValue(), this.CopyTrackerToken);
             }
             // Missing required members surface from the emitter as ArgumentNullException and are
             // rethrown as the builder's missing-member error.

@@ -152,7 +152,7 @@ namespace Miberia.GP.Sql.Ast
             string nullName =
                 lpar == null ? "Lpar" :
                 literalList == null ? "LiteralList" :
-                rpar == null ? "Rpar" : (string)null;
+                rpar == null ? "Rpar" : null;
 
             if (nullName != null)
             {

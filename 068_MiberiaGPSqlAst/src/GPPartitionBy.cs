@@ -81,7 +81,7 @@ namespace Miberia.GP.Sql.Ast
                                 elements == null ? @"Elements" :
                                     rpar == null ? @"Rpar" :
                                         options == null ? @"Options" :
-                                            (string)null;
+                                            null;
             if (@null != null)
             {
                 // Thrown before any base constructor runs, because the check sits inside the

@@ -56,7 +56,7 @@ namespace Miberia.GP.Sql.Ast
             var @null =
                 partitionElement == null ? NodeName :
                     afterPartitionElement == null ? @"AfterPartitionElement" :
-                        (string)null;
+                        null;
             if (@null != null)
             {
                 throw new ArgumentNullException(

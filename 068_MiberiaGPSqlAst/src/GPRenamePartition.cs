@@ -339,7 +339,7 @@ public class GPRenamePartition : GPPartitionAction
 		/// </summary>
 		public GPAlterPartitionChoiceValue.Builder GetValueBuilder()
 		{
-			return GetValueBuilder((IBuilderFactory<GPAlterPartitionChoiceValue, GPAlterPartitionChoiceValue.Builder>)GPAlterPartitionChoiceValue.Factory);
+			return GetValueBuilder(GPAlterPartitionChoiceValue.Factory);
 		}
 
 		/// <in group="Value">

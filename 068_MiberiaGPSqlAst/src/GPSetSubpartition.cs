@@ -275,7 +275,7 @@ public class GPSetSubpartition : GPPartitionAction
 		/// </summary>
 		public GPSubpartitionElements.Builder GetSubpartitionSpecBuilder()
 		{
-			return GetSubpartitionSpecBuilder((IBuilderFactory<GPSubpartitionElements, GPSubpartitionElements.Builder>)GPSubpartitionElements.Factory);
+			return GetSubpartitionSpecBuilder(GPSubpartitionElements.Factory);
 		}
 
 		/// <in group="SubpartitionSpec">

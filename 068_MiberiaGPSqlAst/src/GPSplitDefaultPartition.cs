@@ -53,7 +53,7 @@ namespace Miberia.GP.Sql.Ast
             , SqlKeyword partition)
         {
             string errorMember
-                = (object)split == null ? "Split" : (object)@default == null ? "Default" : (object)partition == null ? "Partition" : default;
+                = split == null ? "Split" : @default == null ? "Default" : partition == null ? "Partition" : default;
             if (errorMember != null) {
                 throw new ArgumentNullException(errorMember, "GPSplitDefaultPartition must not contain null members.");
             }
@@ -270,7 +270,7 @@ namespace Miberia.GP.Sql.Ast
             public Builder(GPSplitDefaultPartition origin = default)
                 : base(origin)
             {
-                if ((object)origin != null) {
+                if (origin != null) {
                     if (origin.At.HasValue) { this.at.Value = origin.At.Value; }
                     if (origin.Start.HasValue) { this.start.Value = origin.Start.Value; }
                     if (origin.End.HasValue) { this.end.Value = origin.End.Value; }

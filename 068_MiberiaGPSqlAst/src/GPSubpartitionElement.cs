@@ -248,7 +248,7 @@ namespace Miberia.GP.Sql.Ast
 		[DebuggerStepThrough]
 		public GPPartitionOrSubpartitionSpec.Builder GetSubpartitionElementBuilder()
 		{
-			return GetSubpartitionElementBuilder((IBuilderFactory<Miberia.GP.Sql.Ast.GPPartitionOrSubpartitionSpec,Miberia.GP.Sql.Ast.GPPartitionOrSubpartitionSpec.Builder>)GPPartitionOrSubpartitionSpec.Factory);
+			return GetSubpartitionElementBuilder(GPPartitionOrSubpartitionSpec.Factory);
 		}
 
 		[DebuggerStepThrough]
@@ -304,7 +304,7 @@ namespace Miberia.GP.Sql.Ast
 		[DebuggerStepThrough]
 		public GPSubpartitionElementBody.Builder GetSubElementBuilder()
 		{
-			return GetSubElementBuilder((IBuilderFactory<Miberia.GP.Sql.Ast.GPSubpartitionElementBody,Miberia.GP.Sql.Ast.GPSubpartitionElementBody.Builder>)GPSubpartitionElementBody.Factory);
+			return GetSubElementBuilder(GPSubpartitionElementBody.Factory);
 		}
 
 		[DebuggerStepThrough]

@@ -36,7 +36,7 @@ namespace Miberia.GP.Sql.Ast
 				lpar == null ? "Lpar" :
 				templateSpec == null ? "TemplateSpec" :
 				rpar == null ? "Rpar" :
-				(string)null;
+                null;
 			
 			if (noNullField != null) throw new ArgumentNullException(noNullField, "GPSubpartitionTemplate must not contain null members.");
 			return true;

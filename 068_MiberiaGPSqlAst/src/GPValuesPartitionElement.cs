@@ -29,7 +29,7 @@ namespace Miberia.GP.Sql.Ast
 				lpar == null ? "Lpar" :
 				listValues == null ? "ListValues" :
 				rpar == null ? "Rpar" :
-				(string)null;
+                null;
 			
 			if (noNullField != null) throw new ArgumentNullException(noNullField, "GPValuesPartitionElement must not contain null members.");
 			return true;

@@ -188,7 +188,7 @@ namespace Miberia.GP.Sql.Ast
                 get => keyword;
                 set
                 {
-                    var origin = (GPWithWithoutValidation)Origin;
+                    var origin = Origin;
                     keyword = value;
                     SetModified();
                 }

@@ -41,7 +41,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                     // the matcher was given a pattern for it.
                     if (typedNode.Default.HasValue && DefaultPropMatcher.Specified)
                     {
-                        MG_BS1 = DefaultPropMatcher.Matcher.MultiMatchAtom((Atom)typedNode.Default.Value, bs1, ctxt);
+                        MG_BS1 = DefaultPropMatcher.Matcher.MultiMatchAtom(typedNode.Default.Value, bs1, ctxt);
                     }
                     else 
                     if (typedNode.Default.HasValue == DefaultPropMatcher.Specified)
@@ -60,7 +60,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                         bs1 = rez1;
                          if (typedNode.Name.HasValue && NamePropMatcher.Specified)
                         {
-                            MG_BS2 = NamePropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.Name.Value, bs1, ctxt);
+                            MG_BS2 = NamePropMatcher.Matcher.MultiMatchCompound(typedNode.Name.Value, bs1, ctxt);
                         }
                         else 
                         if (typedNode.Name.HasValue == NamePropMatcher.Specified)
@@ -80,7 +80,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                             bs1 = rez2;
                              if (typedNode.PartitionElement.HasValue && PartitionElementPropMatcher.Specified)
                             {
-                                MG_BS3 = PartitionElementPropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.PartitionElement.Value, bs1, ctxt);
+                                MG_BS3 = PartitionElementPropMatcher.Matcher.MultiMatchCompound(typedNode.PartitionElement.Value, bs1, ctxt);
                             }
                             else 
                             if (typedNode.PartitionElement.HasValue == PartitionElementPropMatcher.Specified)
@@ -99,7 +99,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                                 bs1 = rez3;
                                  if (typedNode.SubpartitionSpec.HasValue && SubpartitionSpecPropMatcher.Specified)
                                 {
-                                    MG_BS4 = SubpartitionSpecPropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.SubpartitionSpec.Value, bs1, ctxt);
+                                    MG_BS4 = SubpartitionSpecPropMatcher.Matcher.MultiMatchCompound(typedNode.SubpartitionSpec.Value, bs1, ctxt);
                                 }
                                 else 
                                 if (typedNode.SubpartitionSpec.HasValue == SubpartitionSpecPropMatcher.Specified)
@@ -277,7 +277,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                     Zenletia.Common.Tools.Matching.IMatchResult rezultat0;
                     if (typedNode.Default.HasValue && DefaultPropMatcher.Specified)
                     {
-                        rezultat0 = this.DefaultPropMatcher.Matcher.MatchAtom((Atom)typedNode.Default.Value);
+                        rezultat0 = this.DefaultPropMatcher.Matcher.MatchAtom(typedNode.Default.Value);
                     }
                     else 
                     if (typedNode.Default.HasValue == DefaultPropMatcher.Specified)
@@ -301,7 +301,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                     }
                     if (typedNode.IfExists.HasValue && IfExistsPropMatcher.Specified)
                     {
-                        rezultat0 = this.IfExistsPropMatcher.Matcher.MatchCompound((ICompound)typedNode.IfExists.Value);
+                        rezultat0 = this.IfExistsPropMatcher.Matcher.MatchCompound(typedNode.IfExists.Value);
                     }
                     else 
                     if (typedNode.IfExists.HasValue == IfExistsPropMatcher.Specified)
@@ -322,7 +322,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                     }
                     if (typedNode.Value.HasValue && ValuePropMatcher.Specified)
                     {
-                        rezultat0 = this.ValuePropMatcher.Matcher.MatchCompound((ICompound)typedNode.Value.Value);
+                        rezultat0 = this.ValuePropMatcher.Matcher.MatchCompound(typedNode.Value.Value);
                     }
                     else 
                     if (typedNode.Value.HasValue == ValuePropMatcher.Specified)
@@ -343,7 +343,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                     }
                     if (typedNode.Cascade.HasValue && CascadePropMatcher.Specified)
                     {
-                        rezultat0 = this.CascadePropMatcher.Matcher.MatchAtom((Atom)typedNode.Cascade.Value);
+                        rezultat0 = this.CascadePropMatcher.Matcher.MatchAtom(typedNode.Cascade.Value);
                     }
                     else 
                     if (typedNode.Cascade.HasValue == CascadePropMatcher.Specified)
@@ -391,7 +391,7 @@ namespace Miberia.GP.Sql.Ast.AMG
 
                     if (typedNode.Default.HasValue && DefaultPropMatcher.Specified)
                     {
-                        MG_BS1 = DefaultPropMatcher.Matcher.MultiMatchAtom((Atom)typedNode.Default.Value, bs1, ctxt);
+                        MG_BS1 = DefaultPropMatcher.Matcher.MultiMatchAtom(typedNode.Default.Value, bs1, ctxt);
                     }
                     else 
                     if (typedNode.Default.HasValue == DefaultPropMatcher.Specified)
@@ -409,7 +409,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                         bs1 = rez1;
                          if (typedNode.IfExists.HasValue && IfExistsPropMatcher.Specified)
                         {
-                            MG_BS2 = IfExistsPropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.IfExists.Value, bs1, ctxt);
+                            MG_BS2 = IfExistsPropMatcher.Matcher.MultiMatchCompound(typedNode.IfExists.Value, bs1, ctxt);
                         }
                         else 
                         if (typedNode.IfExists.HasValue == IfExistsPropMatcher.Specified)
@@ -428,7 +428,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                             bs1 = rez2;
                              if (typedNode.Value.HasValue && ValuePropMatcher.Specified)
                             {
-                                MG_BS3 = ValuePropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.Value.Value, bs1, ctxt);
+                                MG_BS3 = ValuePropMatcher.Matcher.MultiMatchCompound(typedNode.Value.Value, bs1, ctxt);
                             }
                             else 
                             if (typedNode.Value.HasValue == ValuePropMatcher.Specified)
@@ -446,7 +446,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                                 bs1 = rez3;
                                  if (typedNode.Cascade.HasValue && CascadePropMatcher.Specified)
                                 {
-                                    MG_BS4 = CascadePropMatcher.Matcher.MultiMatchAtom((Atom)typedNode.Cascade.Value, bs1, ctxt);
+                                    MG_BS4 = CascadePropMatcher.Matcher.MultiMatchAtom(typedNode.Cascade.Value, bs1, ctxt);
                                 }
                                 else 
                                 if (typedNode.Cascade.HasValue == CascadePropMatcher.Specified)
@@ -547,7 +547,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                     Zenletia.Common.Tools.Matching.IMatchResult rezultat0;
                     if (typedNode.Default.HasValue && DefaultPropMatcher.Specified)
                     {
-                        rezultat0 = this.DefaultPropMatcher.Matcher.MatchAtom((Atom)typedNode.Default.Value);
+                        rezultat0 = this.DefaultPropMatcher.Matcher.MatchAtom(typedNode.Default.Value);
                     }
                     else 
                     if (typedNode.Default.HasValue == DefaultPropMatcher.Specified)
@@ -568,7 +568,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                     }
                     if (typedNode.Value.HasValue && ValuePropMatcher.Specified)
                     {
-                        rezultat0 = this.ValuePropMatcher.Matcher.MatchCompound((ICompound)typedNode.Value.Value);
+                        rezultat0 = this.ValuePropMatcher.Matcher.MatchCompound(typedNode.Value.Value);
                     }
                     else 
                     if (typedNode.Value.HasValue == ValuePropMatcher.Specified)
@@ -589,7 +589,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                     }
                     // TableName has no presence test, so the node's TableName is always passed to
                     // its matcher.
-                    rezultat0 = this.TableNamePropMatcher.MatchCompound((ICompound)typedNode.TableName);
+                    rezultat0 = this.TableNamePropMatcher.MatchCompound(typedNode.TableName);
                     if (!rezultat0.Success)
                     {
                         return rezultat0;
@@ -600,7 +600,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                     }
                     if (typedNode.WithWithout.HasValue && WithWithoutPropMatcher.Specified)
                     {
-                        rezultat0 = this.WithWithoutPropMatcher.Matcher.MatchCompound((ICompound)typedNode.WithWithout.Value);
+                        rezultat0 = this.WithWithoutPropMatcher.Matcher.MatchCompound(typedNode.WithWithout.Value);
                     }
                     else 
                     if (typedNode.WithWithout.HasValue == WithWithoutPropMatcher.Specified)
@@ -649,7 +649,7 @@ namespace Miberia.GP.Sql.Ast.AMG
 
                     if (typedNode.Default.HasValue && DefaultPropMatcher.Specified)
                     {
-                        MG_BS1 = DefaultPropMatcher.Matcher.MultiMatchAtom((Atom)typedNode.Default.Value, bs1, ctxt);
+                        MG_BS1 = DefaultPropMatcher.Matcher.MultiMatchAtom(typedNode.Default.Value, bs1, ctxt);
                     }
                     else 
                     if (typedNode.Default.HasValue == DefaultPropMatcher.Specified)
@@ -667,7 +667,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                         bs1 = rez1;
                          if (typedNode.Value.HasValue && ValuePropMatcher.Specified)
                         {
-                            MG_BS2 = ValuePropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.Value.Value, bs1, ctxt);
+                            MG_BS2 = ValuePropMatcher.Matcher.MultiMatchCompound(typedNode.Value.Value, bs1, ctxt);
                         }
                         else 
                         if (typedNode.Value.HasValue == ValuePropMatcher.Specified)
@@ -685,13 +685,13 @@ namespace Miberia.GP.Sql.Ast.AMG
                             bs1 = rez2;
                              // Every Value alternative is passed on to the TableName matcher, with
                              // no presence check.
-                             MG_BS3 = TableNamePropMatcher.MultiMatchCompound((ICompound)typedNode.TableName, bs1, ctxt);
+                             MG_BS3 = TableNamePropMatcher.MultiMatchCompound(typedNode.TableName, bs1, ctxt);
                             foreach (IMatchResult rez3 in MG_BS3)
                             {
                                 bs1 = rez3;
                                  if (typedNode.WithWithout.HasValue && WithWithoutPropMatcher.Specified)
                                 {
-                                    MG_BS4 = WithWithoutPropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.WithWithout.Value, bs1, ctxt);
+                                    MG_BS4 = WithWithoutPropMatcher.Matcher.MultiMatchCompound(typedNode.WithWithout.Value, bs1, ctxt);
                                 }
                                 else 
                                 if (typedNode.WithWithout.HasValue == WithWithoutPropMatcher.Specified)
@@ -793,7 +793,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                     Zenletia.Common.Tools.Matching.IMatchResult rezultat0;
                     if (typedNode.Default.HasValue && DefaultPropMatcher.Specified)
                     {
-                        rezultat0 = this.DefaultPropMatcher.Matcher.MatchAtom((Atom)typedNode.Default.Value);
+                        rezultat0 = this.DefaultPropMatcher.Matcher.MatchAtom(typedNode.Default.Value);
                     }
                     else 
                     if (typedNode.Default.HasValue == DefaultPropMatcher.Specified)
@@ -814,7 +814,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                     }
                     if (typedNode.Value.HasValue && ValuePropMatcher.Specified)
                     {
-                        rezultat0 = this.ValuePropMatcher.Matcher.MatchCompound((ICompound)typedNode.Value.Value);
+                        rezultat0 = this.ValuePropMatcher.Matcher.MatchCompound(typedNode.Value.Value);
                     }
                     else 
                     if (typedNode.Value.HasValue == ValuePropMatcher.Specified)
@@ -834,7 +834,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                         bs1 = bs1.Combine(rezultat0);
                     }
                     // NewName is matched with no presence test.
-                    rezultat0 = this.NewNamePropMatcher.MatchCompound((ICompound)typedNode.NewName);
+                    rezultat0 = this.NewNamePropMatcher.MatchCompound(typedNode.NewName);
                     if (!rezultat0.Success)
                     {
                         return rezultat0;
@@ -872,7 +872,7 @@ namespace Miberia.GP.Sql.Ast.AMG
 
                     if (typedNode.Default.HasValue && DefaultPropMatcher.Specified)
                     {
-                        MG_BS1 = DefaultPropMatcher.Matcher.MultiMatchAtom((Atom)typedNode.Default.Value, bs1, ctxt);
+                        MG_BS1 = DefaultPropMatcher.Matcher.MultiMatchAtom(typedNode.Default.Value, bs1, ctxt);
                     }
                     else 
                     if (typedNode.Default.HasValue == DefaultPropMatcher.Specified)
@@ -890,7 +890,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                         bs1 = rez1;
                          if (typedNode.Value.HasValue && ValuePropMatcher.Specified)
                         {
-                            MG_BS2 = ValuePropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.Value.Value, bs1, ctxt);
+                            MG_BS2 = ValuePropMatcher.Matcher.MultiMatchCompound(typedNode.Value.Value, bs1, ctxt);
                         }
                         else 
                         if (typedNode.Value.HasValue == ValuePropMatcher.Specified)
@@ -908,7 +908,7 @@ namespace Miberia.GP.Sql.Ast.AMG
                         {
                             bs1 = rez2;
                              // Each Value alternative is passed on to the NewName matcher.
-                             MG_BS3 = NewNamePropMatcher.MultiMatchCompound((ICompound)typedNode.NewName, bs1, ctxt);
+                             MG_BS3 = NewNamePropMatcher.MultiMatchCompound(typedNode.NewName, bs1, ctxt);
                             foreach (IMatchResult rez3 in MG_BS3)
                             {
                                 bs1 = rez3;
@@ -979,7 +979,7 @@ namespace Miberia.GP.Sql.Ast.AMG
    
 
                     Zenletia.Common.Tools.Matching.IMatchResult rezultat0;
-                    rezultat0 = this.SubpartitionSpecPropMatcher.MatchCompound((ICompound)typedNode.SubpartitionSpec);
+                    rezultat0 = this.SubpartitionSpecPropMatcher.MatchCompound(typedNode.SubpartitionSpec);
                     if (!rezultat0.Success)
                     {
                         return rezultat0;
@@ -1015,7 +1015,7 @@ namespace Miberia.GP.Sql.Ast.AMG
 
                     GPSetSubpartition typedNode = (GPSetSubpartition) compound;
 
-                    MG_BS1 = SubpartitionSpecPropMatcher.MultiMatchCompound((ICompound)typedNode.SubpartitionSpec, bs1, ctxt);
+                    MG_BS1 = SubpartitionSpecPropMatcher.MultiMatchCompound(typedNode.SubpartitionSpec, bs1, ctxt);
                     foreach (IMatchResult rez1 in MG_BS1)
                     {
                         bs1 = rez1;

@@ -546,7 +546,7 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
 
                         // Elements is read through the SqlPartitionBy view of the node; the
                         // pattern text still names it _.Elements.
-                        propResult = ElementsPropMatcher.Match(0, ((Miberia.AnsiSql.AST.SqlPartitionBy)cast).Elements);
+                        propResult = ElementsPropMatcher.Match(0, cast.Elements);
                         if (!propResult.Success) return propResult;
                         result = result.Combine(propResult);
 
@@ -572,7 +572,7 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                         {
                             prev = r1;
 
-                            foreach (var r2 in ElementsPropMatcher.MultiMatch(0, ((Miberia.AnsiSql.AST.SqlPartitionBy)cast).Elements, prev, ctxt))
+                            foreach (var r2 in ElementsPropMatcher.MultiMatch(0, cast.Elements, prev, ctxt))
                             {
                                 prev = r2;
 
