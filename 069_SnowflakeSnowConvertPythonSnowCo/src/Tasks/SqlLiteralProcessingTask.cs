@@ -124,7 +124,7 @@ public class SqlLiteralProcessingTask : ItemsTaskBase
     // is registered.
     var visitout = "LiteralSql";
     // The target is the same builder stored as ItemInstance when the context was created.
-    var targetSource = ((IContext)ctx).ItemInstance as AstSourceBuilder;
+    var targetSource = ctx.ItemInstance as AstSourceBuilder;
     ctx.TransformationVisitors.GetReplacer<IPySclReplacerContext>(visitout).Execute(targetSource, ctx);
     return item is not null;
   }

@@ -31,8 +31,8 @@ public class PythonToSnowOrchestrator : IToSnowOrchestrator
             : mainMigrationContract;
         // The replacer works on the context's item as an AstSourceBuilder; if the item is of
         // another type, null is passed.
-        var replacingSource = ((IContext)ctx).ItemInstance as AstSourceBuilder;
-        ((IReplacerContext)ctx).TransformationVisitors.GetReplacer<IPySclReplacerContext>(
+        var replacingSource = ctx.ItemInstance as AstSourceBuilder;
+        ctx.TransformationVisitors.GetReplacer<IPySclReplacerContext>(
                 mainMigrationContract)
             .Execute(replacingSource, ctx, true);
 
