@@ -667,7 +667,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
         private bool TryNullPredicate(ref CursorForFragment<Token> cursor, Token isTok, Token notTok, ref AST.DsBasicExprExpression left)
         {
             if (!cursor.c.MoveNext()
-                || !ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._NULLKW, (BaseParser)this, default(RObjectType))))
+                || !ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._NULLKW, this, default(RObjectType))))
             {
                 return false;
             }
@@ -740,9 +740,9 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                         // `!` is also a binary operator at this level, besides its unary use in
                         // NotExpression. CreateOrExpression turns it into a plain binary node,
                         // because only the `or` keyword kind becomes a keyword node.
-                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._ORKW, (BaseParser)this, default(RObjectType)))
+                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._ORKW, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, AndExpression, CreateOrExpression, ref left))
-                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._EXCL, (BaseParser)this, default(RObjectType)))
+                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._EXCL, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, AndExpression, CreateOrExpression, ref left)))
                         {
                             // Commit discards this iteration's save point once an operand is
@@ -787,9 +787,9 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                         }
                         // `&` goes through CreateAndExpression like `and`, but only the `and`
                         // keyword kind yields a keyword node. `&` yields a plain binary node.
-                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._ANDKW, (BaseParser)this, default(RObjectType)))
+                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._ANDKW, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, NotExpression, CreateAndExpression, ref left))
-                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._AMP, (BaseParser)this, default(RObjectType)))
+                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._AMP, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, NotExpression, CreateAndExpression, ref left)))
                         {
                             cursor.c.Commit();
@@ -818,7 +818,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._NOTKW, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._NOTKW, this, default(RObjectType))))
                 {
                     var notkw = cursor.c.Value;
                     if (TryParseRule(ref cursor, NotExpression, out var expr))
@@ -835,7 +835,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._EXCL, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._EXCL, this, default(RObjectType))))
                 {
                     var excltk = cursor.c.Value;
                     if (TryParseRule(ref cursor, NotExpression, out var operand))
@@ -868,9 +868,9 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                     // operand can be undone by the Restore below.
                     cursor.c.Save();
                     if (cursor.c.MoveNext()
-                        && ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._MATCHKW, (BaseParser)this, default(RObjectType)))
+                        && ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._MATCHKW, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, RelationalExpression, CreateMatchExpression, ref left))
-                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._MATCHESKW, (BaseParser)this, default(RObjectType)))
+                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._MATCHESKW, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, RelationalExpression, CreateMatchExpression, ref left))))
                     {
                         cursor.c.SyncParent();
@@ -923,7 +923,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                             // on to the next kind with the cursor as TryParseRule left it. When no
                             // kind extends, the loop breaks and the rollback below undoes the
                             // lookahead.
-                            if (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(kind, (BaseParser)this, default(RObjectType)))
+                            if (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(kind, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, ConcatenativeExpression, CreateRelationalExpression, ref left))
                             {
                                 extended = true;
@@ -944,7 +944,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                     // `left` when no complete null predicate follows.
                     cursor.c.Save();
                     if (cursor.c.MoveNext()
-                        && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._ISKW, (BaseParser)this, default(RObjectType))))
+                        && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._ISKW, this, default(RObjectType))))
                     {
                         var isTok = cursor.c.Value;
                         // A second save lets `is not null` be tried first and then undone, so that
@@ -954,7 +954,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                         {
                             // The current token is passed as notTok only when it matched `not`.
                             // TryNullPredicate then reads the following `null`.
-                            if (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._NOTKW, (BaseParser)this, default(RObjectType)))
+                            if (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._NOTKW, this, default(RObjectType)))
                                 && TryNullPredicate(ref cursor, isTok, cursor.c.Value, ref left))
                             {
                                 cursor.c.SyncParent();
@@ -1002,9 +1002,9 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                         {
                             break;
                         }
-                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._COLON, (BaseParser)this, default(RObjectType)))
+                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._COLON, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, AdditiveExpression, CreateConcatenativeExpression, ref left))
-                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._CATKW, (BaseParser)this, default(RObjectType)))
+                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._CATKW, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, AdditiveExpression, CreateConcatenativeExpression, ref left)))
                         {
                             cursor.c.Commit();
@@ -1041,9 +1041,9 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                         {
                             break;
                         }
-                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._PLUS, (BaseParser)this, default(RObjectType)))
+                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._PLUS, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, MultiplicativeExpression, CreateAdditiveExpression, ref left))
-                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._MINUS, (BaseParser)this, default(RObjectType)))
+                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._MINUS, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, MultiplicativeExpression, CreateAdditiveExpression, ref left)))
                         {
                             cursor.c.Commit();
@@ -1079,9 +1079,9 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                         {
                             break;
                         }
-                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._STAR, (BaseParser)this, default(RObjectType)))
+                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._STAR, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, ExponentiationExpression, CreateMultiplicativeExpression, ref left))
-                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._SLASH, (BaseParser)this, default(RObjectType)))
+                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._SLASH, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, ExponentiationExpression, CreateMultiplicativeExpression, ref left)))
                         {
                             cursor.c.Commit();
@@ -1118,9 +1118,9 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                         {
                             break;
                         }
-                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._CARET, (BaseParser)this, default(RObjectType)))
+                        if ((ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._CARET, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, UnaryExpression, CreateExponentiationExpression, ref left))
-                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._DOUBLESTAR, (BaseParser)this, default(RObjectType)))
+                            || (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._DOUBLESTAR, this, default(RObjectType)))
                                 && TryExtendBinary(ref cursor, UnaryExpression, CreateExponentiationExpression, ref left)))
                         {
                             cursor.c.Commit();
@@ -1154,7 +1154,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                     // back on that same token, and the `-` test below inspects it without another
                     // MoveNext.
                     cursor.c.Save();
-                    if (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._PLUS, (BaseParser)this, default(RObjectType))))
+                    if (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._PLUS, this, default(RObjectType))))
                     {
                         var op = cursor.c.Value;
                         if (TryParseRule(ref cursor, UnaryExpression, out var expr))
@@ -1164,7 +1164,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                         }
                         cursor.c.Restore();
                     }
-                    if (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._MINUS, (BaseParser)this, default(RObjectType))))
+                    if (ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._MINUS, this, default(RObjectType))))
                     {
                         var op = cursor.c.Value;
                         if (TryParseRule(ref cursor, UnaryExpression, out var expr))
@@ -1208,7 +1208,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                         // RelationalExpression can still treat it as less-than, as in `a < b`.
                         cursor.c.Save();
                         if (!cursor.c.MoveNext()
-                            || !ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._LT, (BaseParser)this, default(RObjectType))))
+                            || !ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._LT, this, default(RObjectType))))
                         {
                             break;
                         }
@@ -1217,7 +1217,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                         // is read as the access `a<b>` followed by `> c`, not as two comparisons.
                         if (!TryExpressionList(ref cursor, ref indices, ref commas)
                             || !cursor.c.MoveNext()
-                            || !ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._GT, (BaseParser)this, default(RObjectType))))
+                            || !ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._GT, this, default(RObjectType))))
                         {
                             break;
                         }
@@ -1244,14 +1244,14 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                         // substring access.
                         cursor.c.Save();
                         if (!cursor.c.MoveNext()
-                            || !ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._LBRACK, (BaseParser)this, default(RObjectType))))
+                            || !ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._LBRACK, this, default(RObjectType))))
                         {
                             break;
                         }
                         var lb = cursor.c.Value;
                         if (!TryExpressionList(ref cursor, ref subscripts, ref subscriptCommas)
                             || !cursor.c.MoveNext()
-                            || !ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._RBRACK, (BaseParser)this, default(RObjectType))))
+                            || !ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._RBRACK, this, default(RObjectType))))
                         {
                             break;
                         }
@@ -1286,14 +1286,14 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._LPAR, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._LPAR, this, default(RObjectType))))
                 {
                     var lp = cursor.c.Value;
                     // The inner rule is Expression, so a parenthesised part can hold any full
                     // expression, including `or` chains and if-then-else.
                     if (TryParseRule(ref cursor, Expression, out var expr)
                         && cursor.c.MoveNext()
-                        && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._RPAR, (BaseParser)this, default(RObjectType))))
+                        && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._RPAR, this, default(RObjectType))))
                     {
                         var rp = cursor.c.Value;
                         cursor.c.SyncParent();
@@ -1343,17 +1343,17 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._IFKW, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._IFKW, this, default(RObjectType))))
                 {
                     var ifkw = cursor.c.Value;
                     if (TryParseRule(ref cursor, Expression, out var condition)
                         && cursor.c.MoveNext()
-                        && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._THENKW, (BaseParser)this, default(RObjectType))))
+                        && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._THENKW, this, default(RObjectType))))
                     {
                         var thenkw = cursor.c.Value;
                         if (TryParseRule(ref cursor, Expression, out var thenExpr)
                             && cursor.c.MoveNext()
-                            && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._ELSEKW, (BaseParser)this, default(RObjectType))))
+                            && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._ELSEKW, this, default(RObjectType))))
                         {
                             var elsekw = cursor.c.Value;
                             if (TryParseRule(ref cursor, Expression, out var elseExpr))
@@ -1386,14 +1386,14 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                 restorePoint = cursor.c.RootIndex;
                 if (TryParseRule(ref cursor, FunctionName, out var name)
                     && cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._LPAR, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._LPAR, this, default(RObjectType))))
                 {
                     var lp = cursor.c.Value;
                     // Arguments are full expressions separated by commas. The call fails unless a
                     // `)` closes the list.
                     if (TryExpressionList(ref cursor, ref args, ref commas)
                         && cursor.c.MoveNext()
-                        && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._RPAR, (BaseParser)this, default(RObjectType))))
+                        && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._RPAR, this, default(RObjectType))))
                     {
                         var rp = cursor.c.Value;
                         cursor.c.SyncParent();
@@ -1420,7 +1420,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._ATVAR, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._ATVAR, this, default(RObjectType))))
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
@@ -1439,7 +1439,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._HASHPARAM, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._HASHPARAM, this, default(RObjectType))))
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
@@ -1462,7 +1462,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._INTCON, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._INTCON, this, default(RObjectType))))
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
@@ -1474,7 +1474,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._REALCON, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._REALCON, this, default(RObjectType))))
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
@@ -1486,7 +1486,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._SQSTRINGCON, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._SQSTRINGCON, this, default(RObjectType))))
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
@@ -1498,7 +1498,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._DQSTRINGCON, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._DQSTRINGCON, this, default(RObjectType))))
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
@@ -1510,7 +1510,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._BSSTRINGCON, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._BSSTRINGCON, this, default(RObjectType))))
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
@@ -1533,7 +1533,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             {
                 restorePoint = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()
-                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._IDENT, (BaseParser)this, default(RObjectType))))
+                    && ReportMatch(cursor.c.Value, cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._IDENT, this, default(RObjectType))))
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();

@@ -197,23 +197,23 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
 					// t.val keeps the original case.
 					ImmutableDictionary<string, int>.Builder tmpLitKinds = ImmutableDictionary.CreateBuilder<string, int>(StringComparer.InvariantCultureIgnoreCase);
 					
-					tmpLitKinds.Add("and", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.ANDKW);
-					tmpLitKinds.Add("or", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.ORKW);
-					tmpLitKinds.Add("not", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.NOTKW);
-					tmpLitKinds.Add("cat", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.CATKW);
-					tmpLitKinds.Add("matches", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.MATCHESKW);
-					tmpLitKinds.Add("match", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.MATCHKW);
-					tmpLitKinds.Add("eq", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.EQKW);
-					tmpLitKinds.Add("ne", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.NEKW);
-					tmpLitKinds.Add("lt", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.LTKW);
-					tmpLitKinds.Add("gt", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.GTKW);
-					tmpLitKinds.Add("le", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.LEKW);
-					tmpLitKinds.Add("ge", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.GEKW);
-					tmpLitKinds.Add("if", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.IFKW);
-					tmpLitKinds.Add("then", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.THENKW);
-					tmpLitKinds.Add("else", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.ELSEKW);
-					tmpLitKinds.Add("is", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.ISKW);
-					tmpLitKinds.Add("null", (int)Snowflake.Ds.DsBasicExpr.Parser.Tokens.NULLKW);
+					tmpLitKinds.Add("and", Tokens.ANDKW);
+					tmpLitKinds.Add("or", Tokens.ORKW);
+					tmpLitKinds.Add("not", Tokens.NOTKW);
+					tmpLitKinds.Add("cat", Tokens.CATKW);
+					tmpLitKinds.Add("matches", Tokens.MATCHESKW);
+					tmpLitKinds.Add("match", Tokens.MATCHKW);
+					tmpLitKinds.Add("eq", Tokens.EQKW);
+					tmpLitKinds.Add("ne", Tokens.NEKW);
+					tmpLitKinds.Add("lt", Tokens.LTKW);
+					tmpLitKinds.Add("gt", Tokens.GTKW);
+					tmpLitKinds.Add("le", Tokens.LEKW);
+					tmpLitKinds.Add("ge", Tokens.GEKW);
+					tmpLitKinds.Add("if", Tokens.IFKW);
+					tmpLitKinds.Add("then", Tokens.THENKW);
+					tmpLitKinds.Add("else", Tokens.ELSEKW);
+					tmpLitKinds.Add("is", Tokens.ISKW);
+					tmpLitKinds.Add("null", Tokens.NULLKW);
 				    
 					System.Threading.Interlocked.CompareExchange(ref literalKinds0, tmpLitKinds.ToImmutable(), null);
 				}
