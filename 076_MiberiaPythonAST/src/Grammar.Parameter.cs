@@ -243,7 +243,7 @@ namespace Miberia.Python.AST
 				{
 					// Null is refused only for a fresh builder; with an origin, null means keep
 					// the origin's name when Copy runs.
-					if (this.Origin == null && (object)value == null)
+					if (this.Origin == null && value == null)
 						throw new ArgumentNullException("value", "Name value can't be null.");
 					this.name = value;
 					this.SetModified();

@@ -36,7 +36,7 @@ namespace Miberia.Python.AST
         }
         [ExcludeFromCodeCoverage]
         public PyStarTargetsListSeq StarTargetsListSeq(global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyStarTarget,Miberia.Python.AST.PyComma> starTarget = null, bool? comma = default, global::Zenletia.Common.AST.Comments comments = default)
-            => CreateStarTargetsListSeq((object)starTarget == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyStarTarget,Miberia.Python.AST.PyComma>.Empty : starTarget, (!comma.HasValue ? starTargetsListSeqCommaDefaultValue : comma.Value) ? Instance.Comma(comments) : global::Zenletia.Common.AST.Option<Miberia.Python.AST.PyComma>.Empty);
+            => CreateStarTargetsListSeq(starTarget == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyStarTarget,Miberia.Python.AST.PyComma>.Empty : starTarget, (!comma.HasValue ? starTargetsListSeqCommaDefaultValue : comma.Value) ? Instance.Comma(comments) : global::Zenletia.Common.AST.Option<Miberia.Python.AST.PyComma>.Empty);
 
         [ExcludeFromCodeCoverage]
         internal PyStarTargetsListSeq CreateStarTargetsListSeq(global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyStarTarget,Miberia.Python.AST.PyComma> starTarget, global::Zenletia.Common.AST.Option<Miberia.Python.AST.PyComma> comma)
@@ -171,7 +171,7 @@ namespace Miberia.Python.AST
         }
         [ExcludeFromCodeCoverage]
         public PyStarTargetsSeq StarTargetsSeq(global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyStarTarget,Miberia.Python.AST.PyComma> starTarget = null, bool? comma = default, global::Zenletia.Common.AST.Comments comments = default)
-            => CreateStarTargetsSeq((object)starTarget == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyStarTarget,Miberia.Python.AST.PyComma>.Empty : starTarget, (!comma.HasValue ? starTargetsSeqCommaDefaultValue : comma.Value) ? Instance.Comma(comments) : global::Zenletia.Common.AST.Option<Miberia.Python.AST.PyComma>.Empty);
+            => CreateStarTargetsSeq(starTarget == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyStarTarget,Miberia.Python.AST.PyComma>.Empty : starTarget, (!comma.HasValue ? starTargetsSeqCommaDefaultValue : comma.Value) ? Instance.Comma(comments) : global::Zenletia.Common.AST.Option<Miberia.Python.AST.PyComma>.Empty);
 
         [ExcludeFromCodeCoverage]
         internal PyStarTargetsSeq CreateStarTargetsSeq(global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyStarTarget,Miberia.Python.AST.PyComma> starTarget, global::Zenletia.Common.AST.Option<Miberia.Python.AST.PyComma> comma)
@@ -197,7 +197,7 @@ namespace Miberia.Python.AST
         }
         [ExcludeFromCodeCoverage]
         public PyStarTargetsTupleSequence StarTargetsTupleSequence(global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyStarTarget,Miberia.Python.AST.PyComma> starTarget = null, bool? cOMMA = default, global::Zenletia.Common.AST.Comments comments = default)
-            => CreateStarTargetsTupleSequence(Instance.Comma(comments), (object)starTarget == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyStarTarget,Miberia.Python.AST.PyComma>.Empty : starTarget, (!cOMMA.HasValue ? starTargetsTupleSequenceCOMMADefaultValue : cOMMA.Value) ? Instance.Comma(comments) : global::Zenletia.Common.AST.Option<Miberia.Python.AST.PyComma>.Empty);
+            => CreateStarTargetsTupleSequence(Instance.Comma(comments), starTarget == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyStarTarget,Miberia.Python.AST.PyComma>.Empty : starTarget, (!cOMMA.HasValue ? starTargetsTupleSequenceCOMMADefaultValue : cOMMA.Value) ? Instance.Comma(comments) : global::Zenletia.Common.AST.Option<Miberia.Python.AST.PyComma>.Empty);
 
         /// <summary>
         /// Two distinct comma slots. comma is the required leading one and cOMMA is the optional
@@ -246,7 +246,7 @@ namespace Miberia.Python.AST
         }
         [ExcludeFromCodeCoverage]
         public global::Miberia.Python.AST.PyTPrimary TPrimary(global::Miberia.Python.AST.PyAtomElem atomElem, global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyTPrimarySuffix> tPrimarySuffix = null)
-            => CreateTPrimary(atomElem, (object)tPrimarySuffix == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyTPrimarySuffix>.Empty : tPrimarySuffix);
+            => CreateTPrimary(atomElem, tPrimarySuffix == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyTPrimarySuffix>.Empty : tPrimarySuffix);
 
         [ExcludeFromCodeCoverage]
         internal global::Miberia.Python.AST.PyTPrimary CreateTPrimary(global::Miberia.Python.AST.PyAtomElem atomElem, global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyTPrimarySuffix> tPrimarySuffix)
@@ -354,7 +354,7 @@ namespace Miberia.Python.AST
         }
         [ExcludeFromCodeCoverage]
         public global::Miberia.Python.AST.PyAtomStrings AtomStrings(global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyLiteralString> strings = null)
-            => CreateAtomStrings((object)strings == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyLiteralString>.Empty : strings);
+            => CreateAtomStrings(strings == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyLiteralString>.Empty : strings);
 
         [ExcludeFromCodeCoverage]
         internal global::Miberia.Python.AST.PyAtomStrings CreateAtomStrings(global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyLiteralString> strings)
@@ -398,7 +398,7 @@ namespace Miberia.Python.AST
         }
         [ExcludeFromCodeCoverage]
         public PyDoubleStarKvpairs DoubleStarKvpairs(global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyDoubleStarKvpair,Miberia.Python.AST.PyComma> doubleStarKvpairs = null, bool? comma = default, global::Zenletia.Common.AST.Comments comments = default)
-            => CreateDoubleStarKvpairs((object)doubleStarKvpairs == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyDoubleStarKvpair,Miberia.Python.AST.PyComma>.Empty : doubleStarKvpairs, (!comma.HasValue ? doubleStarKvpairsCommaDefaultValue : comma.Value) ? Instance.Comma(comments) : global::Zenletia.Common.AST.Option<Miberia.Python.AST.PyComma>.Empty);
+            => CreateDoubleStarKvpairs(doubleStarKvpairs == null ? global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyDoubleStarKvpair,Miberia.Python.AST.PyComma>.Empty : doubleStarKvpairs, (!comma.HasValue ? doubleStarKvpairsCommaDefaultValue : comma.Value) ? Instance.Comma(comments) : global::Zenletia.Common.AST.Option<Miberia.Python.AST.PyComma>.Empty);
 
         [ExcludeFromCodeCoverage]
         internal PyDoubleStarKvpairs CreateDoubleStarKvpairs(global::Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyDoubleStarKvpair,Miberia.Python.AST.PyComma> doubleStarKvpairs, global::Zenletia.Common.AST.Option<Miberia.Python.AST.PyComma> comma)

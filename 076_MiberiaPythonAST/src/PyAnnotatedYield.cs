@@ -237,7 +237,7 @@ namespace Miberia.Python.AST
             {
                 // This uses a reference comparison through object, so no user-defined equality
                 // operator is involved.
-                if ((object)origin != null)
+                if (origin != null)
                     yieldExpr.Value = origin.YieldExpr;
             }
 

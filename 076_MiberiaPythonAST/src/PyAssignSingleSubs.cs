@@ -143,7 +143,7 @@ public class PyAssignSingleSubs : PyAssignment
 		protected override PyAssignSingleSubs CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 		{
 			// Reads happen in the order written: target, colon, type hint, then the Option.
-			return new PyAssignSingleSubs((PySingleSubscriptAttributeTarget)(object)ctx.Read(), (PyPunctuator)(object)ctx.Read(), (PyExpr)(object)ctx.Read(), Zenletia.Common.AST.Option<PyAssignAnnotatedRhs>.Read(ctx), 0);
+			return new PyAssignSingleSubs((PySingleSubscriptAttributeTarget)ctx.Read(), (PyPunctuator)ctx.Read(), (PyExpr)ctx.Read(), Zenletia.Common.AST.Option<PyAssignAnnotatedRhs>.Read(ctx), 0);
 		}
 	}
 #endregion

@@ -133,7 +133,7 @@ public class PyAssignStar : PyAssignment
 
 		protected override PyAssignStar CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 		{
-			return new PyAssignStar(Zenletia.Common.AST.Sequence<PyStarTargetsAssign>.Read(ctx), (PyAnnotatedRhs)(object)ctx.Read(), 0);
+			return new PyAssignStar(Zenletia.Common.AST.Sequence<PyStarTargetsAssign>.Read(ctx), (PyAnnotatedRhs)ctx.Read(), 0);
 		}
 	}
 #endregion

@@ -162,7 +162,7 @@ namespace Miberia.Python.AST
             }
             public PySetComp.Builder GetSetCompBuilder()
             {
-                return this.GetSetCompBuilder((IBuilderFactory<PySetComp, PySetComp.Builder>)PySetComp.Factory);
+                return this.GetSetCompBuilder(PySetComp.Factory);
             }
             public void SetSetCompBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PySetComp
             {

@@ -138,7 +138,7 @@ namespace Miberia.Python.AST
 		[ExcludeFromCodeCoverage]
 		protected override Compound Replace(ReplacerContext ctx)
 			=> PyEmit.Instance.CreateConjunction(
-				(Sequence<PyInversion, PyAnd>)ctx.Apply<PyInversion, PyAnd>(Inversions));
+                ctx.Apply<PyInversion, PyAnd>(Inversions));
 
 	[ExcludeFromCodeCoverage]
 	private class NodeFactory : Factory<PyConjunction, PyConjunction.Builder>
@@ -177,7 +177,7 @@ namespace Miberia.Python.AST
 
 			protected override PyConjunction CreateObject(SerializerContext ctx)
 			{
-				var _inversions = (Sequence<PyInversion, PyAnd>)Sequence<PyInversion, PyAnd>.Read(ctx);
+				var _inversions = Sequence<PyInversion, PyAnd>.Read(ctx);
 				var instance = new PyConjunction(_inversions, 0);
 				return instance;
 			}

@@ -220,7 +220,7 @@ namespace Miberia.Python.AST
 
 			public void SetTPrimaryBSlicesBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : PyTPrimaryBracedSlices
 			{
-				tPrimaryBSlices.SetBuilder(builder, (Zenletia.Common.AST.BaseBuilder)this);
+				tPrimaryBSlices.SetBuilder(builder, this);
 			} 
 			
 			public Zenletia.Common.AST.MemberProxy<PyTPrimaryBracedSlices> GetTPrimaryBSlicesSlot()

@@ -215,7 +215,7 @@ namespace Miberia.Python.AST
 
 			public void SetTPrimaryDotNameBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : PyTPrimaryDotName
 			{
-				tPrimaryDotName.SetBuilder(builder, (Zenletia.Common.AST.BaseBuilder)this);
+				tPrimaryDotName.SetBuilder(builder, this);
 			} 
 			
 			public Zenletia.Common.AST.MemberProxy<PyTPrimaryDotName> GetTPrimaryDotNameSlot()

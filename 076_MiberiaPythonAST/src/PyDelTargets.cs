@@ -173,7 +173,7 @@ namespace Miberia.Python.AST
 					target = origin.Target;
 					// An existing comma maps to true; an absent one maps to null, so Copy keeps
 					// Comma as it is rather than forcing false.
-					comma = origin.Comma.HasValue ? (bool?)true : null;
+					comma = origin.Comma.HasValue ? true : null;
 				}
 			}
 

@@ -134,7 +134,7 @@ namespace Miberia.Python.AST
 		[ExcludeFromCodeCoverage]
 		protected override Compound Replace(ReplacerContext ctx)
 			=> PyEmit.Instance.CreateDisjunction(
-				(Sequence<PyConjunction, PyOr>)ctx.Apply<PyConjunction, PyOr>(Conjunctions));
+                ctx.Apply<PyConjunction, PyOr>(Conjunctions));
 
 	[ExcludeFromCodeCoverage]
 	private class NodeFactory : Factory<PyDisjunction, PyDisjunction.Builder>
@@ -173,7 +173,7 @@ namespace Miberia.Python.AST
 
 			protected override PyDisjunction CreateObject(SerializerContext ctx)
 			{
-				var _conjunctions = (Sequence<PyConjunction, PyOr>)Sequence<PyConjunction, PyOr>.Read(ctx);
+				var _conjunctions = Sequence<PyConjunction, PyOr>.Read(ctx);
 				var instance = new PyDisjunction(_conjunctions, 0);
 				return instance;
 			}

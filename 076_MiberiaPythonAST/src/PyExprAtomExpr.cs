@@ -18,7 +18,7 @@ namespace Miberia.Python.AST
         public readonly PyTrailerExprSeq Trailers;
         [ExcludeFromCodeCoverage]
         internal PyExprAtomExpr(PyExprAtom anAtom, PyTrailerExprSeq trailers)
-            : this(MemberValidation(anAtom, trailers) ? (PyExprAtom)anAtom : null, (PyTrailerExprSeq)trailers, 0)
+            : this(MemberValidation(anAtom, trailers) ? anAtom : null, trailers, 0)
         { }
 
         [ExcludeFromCodeCoverage]
@@ -42,7 +42,7 @@ namespace Miberia.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PyExprAtomExpr(PyExprAtom anAtom, PyTrailerExprSeq trailers, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(anAtom, trailers) ? (PyExprAtom)anAtom : null, (PyTrailerExprSeq)trailers)
+            : this(ref locationInfo, MemberValidation(anAtom, trailers) ? anAtom : null, trailers)
         { }
 
         [ExcludeFromCodeCoverage]

@@ -136,8 +136,8 @@ namespace Miberia.Python.AST
 		[ExcludeFromCodeCoverage]
 		protected override Compound Replace(ReplacerContext ctx)
 			=> PyEmit.Instance.CreateExprDisjunction(
-				(PyDisjunction)ctx.Apply<PyDisjunction>(Disjunction),
-				(Option<PyIfDisjunction>)ctx.Apply<PyIfDisjunction>(IfDisjunction));
+                ctx.Apply<PyDisjunction>(Disjunction),
+                ctx.Apply<PyIfDisjunction>(IfDisjunction));
 
 	[ExcludeFromCodeCoverage]
 	private class NodeFactory : Factory<PyExprDisjunction, PyExprDisjunction.Builder>
@@ -175,7 +175,7 @@ namespace Miberia.Python.AST
 			protected override PyExprDisjunction CreateObject(SerializerContext ctx)
 			{
 				var _disjunction = (PyDisjunction)ctx.Read();
-				var _ifDisjunction = (Option<PyIfDisjunction>)Option<PyIfDisjunction>.Read(ctx);
+				var _ifDisjunction = Option<PyIfDisjunction>.Read(ctx);
 				var instance = new PyExprDisjunction(_disjunction, _ifDisjunction, 0);
 				return instance;
 			}
@@ -195,7 +195,7 @@ namespace Miberia.Python.AST
 					this.disjunction.Value = origin.Disjunction;
 					// An empty option leaves the builder member unset, which BuildImpl later turns
 					// back into an empty option.
-					if (origin.IfDisjunction.HasValue) this.ifDisjunction.Value = (PyIfDisjunction)origin.IfDisjunction.Value;
+					if (origin.IfDisjunction.HasValue) this.ifDisjunction.Value = origin.IfDisjunction.Value;
 				}
 			}
 

@@ -27,7 +27,7 @@ namespace Miberia.Python.AST {
         static bool MemberValidation(PyKeyword @finally, PyPunctuator colon, PyBlock block) {
             // The first null member wins. A null keyword is reported under NodeName, "Finally",
             // instead of a parameter name.
-            var argName = ((object)@finally == null ? NodeName : null) ?? ((object)colon == null ? "Colon" : null) ?? ((object)block == null ? "Block" : null);
+            var argName = (@finally == null ? NodeName : null) ?? (colon == null ? "Colon" : null) ?? (block == null ? "Block" : null);
             if (argName != null) throw new ArgumentNullException(argName, "PyFinally must not contain null members.");
             return true;
         }

@@ -51,7 +51,7 @@ namespace Miberia.Python.AST
    Plain description: »right side of the division« and Ast Paths: »@/Right« */
 		[ExcludeFromCodeCoverage]
 		internal PyFloorDivision(PyExpr left, PyOperator @operator, PyExpr right)
-			: this(MemberValidation(left, @operator, right) ? left : null as PyExpr, @operator, right, 0)
+			: this(MemberValidation(left, @operator, right) ? left : null, @operator, right, 0)
         { /* Empty body */ }
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace Miberia.Python.AST
 			string nullParamName =
 				left == null ? "Left" :
 				@operator == null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 
 			// Throwing here stops construction before the base constructor runs, so no half-built
 			// node is ever created.
@@ -101,7 +101,7 @@ namespace Miberia.Python.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
         internal PyFloorDivision(PyExpr left, PyOperator @operator, PyExpr right, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(left, @operator, right) ? left : null as PyExpr, @operator, right)
+            : this(ref locationInfo, MemberValidation(left, @operator, right) ? left : null, @operator, right)
 		{ /* Empty body */ }
 
 		/*x_semanticPropertyComment: PyExpr:

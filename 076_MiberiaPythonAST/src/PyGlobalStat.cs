@@ -196,7 +196,7 @@ namespace Miberia.Python.AST
 			protected override Miberia.Python.AST.PyGlobalStat CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 			{
 				// The keyword is read before the names, matching the write order above.
-				var node = new Miberia.Python.AST.PyGlobalStat((Miberia.Python.AST.PyKeyword)ctx.Read(), (Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyName, Miberia.Python.AST.PyComma>)Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyName, Miberia.Python.AST.PyComma>.Read(ctx), 0);
+				var node = new Miberia.Python.AST.PyGlobalStat((Miberia.Python.AST.PyKeyword)ctx.Read(), Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyName, Miberia.Python.AST.PyComma>.Read(ctx), 0);
 				return node;
 			}
 		}

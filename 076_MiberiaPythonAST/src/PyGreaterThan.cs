@@ -51,7 +51,7 @@ namespace Miberia.Python.AST
    Plain description: »number in the right hand side of the comparison« and Ast Paths: »@/Right« */
 		[ExcludeFromCodeCoverage]
 		internal PyGreaterThan(PyExpr left, PyOperator @operator, PyExpr right)
-			: this(MemberValidation(left, @operator, right) ? left : null as PyExpr, @operator, right, 0)
+			: this(MemberValidation(left, @operator, right) ? left : null, @operator, right, 0)
         { /* Empty body */ }
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace Miberia.Python.AST
 			string nullParamName =
 				left == null ? "Left" :
 				@operator == null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 
 			// Throwing here happens in the constructor initializer, before the base constructor
 			// runs, so no incomplete node is created.
@@ -101,7 +101,7 @@ namespace Miberia.Python.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
         internal PyGreaterThan(PyExpr left, PyOperator @operator, PyExpr right, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(left, @operator, right) ? left : null as PyExpr, @operator, right)
+            : this(ref locationInfo, MemberValidation(left, @operator, right) ? left : null, @operator, right)
 		{ /* Empty body */ }
 
 		/*x_semanticPropertyComment: PyExpr:

@@ -42,13 +42,13 @@ namespace Miberia.Python.AST
 		private static bool MemberValidation(PyKeyword @if, PyDisjunction disjunction, PyKeyword @else, PyExpr expr)
 		{
 			var paramName =
-				(object)@if == null
+                @if == null
 					? "If"
-					: (object)disjunction == null
+					: disjunction == null
 						? "Disjunction"
-						: (object)@else == null
+						: @else == null
 							? "Else"
-							: (object)expr == null
+							: expr == null
 								? "Expr"
 								: null;
 			if (paramName != null)

@@ -301,7 +301,7 @@ namespace Miberia.Python.AST
             {
                 // The write order must match the read order in CreateObject: Name first, then the
                 // AsName option.
-                ctx.Write((PyName)node.Name);
+                ctx.Write(node.Name);
                 node.AsName.Serialize(ctx);
             }
 

@@ -275,7 +275,7 @@ namespace Miberia.Python.AST
             protected override void WriteChildren(PyImportFromAsNameSeq node, SerializerContext ctx)
             {
                 // One child is written, and CreateObject reads back exactly one node.
-                ctx.Write((PyImportFromAsNames)node.ImportFromAsNames);
+                ctx.Write(node.ImportFromAsNames);
             }
 
             protected override PyImportFromAsNameSeq CreateObject(SerializerContext ctx)

@@ -285,7 +285,7 @@ namespace Miberia.Python.AST
             {
                 // The filler constructor skips the null check while reading.
                 var node = new PyImportFromAsNames(
-                    (Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyImportFromAsName,Miberia.Python.AST.PyComma>)Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyImportFromAsName,Miberia.Python.AST.PyComma>.Read(ctx),
+                    Zenletia.Common.AST.Sequence<Miberia.Python.AST.PyImportFromAsName, Miberia.Python.AST.PyComma>.Read(ctx),
                     0);
                 return node;
             }

@@ -271,7 +271,7 @@ namespace Miberia.Python.AST
             protected override PyImportFromAsNamesPSeq BuildImpl()
             {
                 if (Origin != null)
-                    return Origin.Copy(importFromAsNames.Builder?.Build() ?? importFromAsNames.Value, comma == true && Origin.Comma.HasValue ? (bool?)null : comma, CopyTrackerToken);
+                    return Origin.Copy(importFromAsNames.Builder?.Build() ?? importFromAsNames.Value, comma == true && Origin.Comma.HasValue ? null : comma, CopyTrackerToken);
                 else try
                 {
                     return PyEmit.Instance.ImportFromAsNamesPSeq(

@@ -34,7 +34,7 @@ namespace Miberia.Python.AST
 		private static bool MemberValidation(PyComparison comparison)
 		{
 			var paramName =
-				(object)comparison == null
+                comparison == null
 					? "Comparison"
 					: null;
 			if (paramName != null)

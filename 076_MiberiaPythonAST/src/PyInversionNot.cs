@@ -32,9 +32,9 @@ namespace Miberia.Python.AST
 		private static bool MemberValidation(PyKeyword @not, PyInversion inversion)
 		{
 			var paramName =
-				(object)@not == null
+                @not == null
 					? "Not"
-					: (object)inversion == null
+					: inversion == null
 						? PyInversion.NodeName
 						: null;
 			if (paramName != null)

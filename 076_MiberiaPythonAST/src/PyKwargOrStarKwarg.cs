@@ -271,7 +271,7 @@ namespace Miberia.Python.AST
 
             protected override PyKwargOrStarKwarg CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                var Kwarg = (PyKwarg)(object)ctx.Read();
+                var Kwarg = (PyKwarg)ctx.Read();
                 // Deserialization calls the filling constructor directly, so MemberValidation is
                 // skipped and a null read from the stream is stored as is.
                 var obj = new PyKwargOrStarKwarg(Kwarg, 0);

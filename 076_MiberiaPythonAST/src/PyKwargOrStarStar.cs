@@ -268,7 +268,7 @@ namespace Miberia.Python.AST
 
             protected override PyKwargOrStarStar CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                var StarredExpr = (PyStarredExpr)(object)ctx.Read();
+                var StarredExpr = (PyStarredExpr)ctx.Read();
                 // The stream is read through the unvalidated filling constructor, so no null check
                 // is applied to StarredExpr here.
                 var obj = new PyKwargOrStarStar(StarredExpr, 0);

@@ -311,7 +311,7 @@ namespace Miberia.Python.AST
 
             protected override PyKwargsDoubleStar CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                var KwargsDoubleStarSeq = (PyKwargsDoubleStarSeq)(object)ctx.Read();
+                var KwargsDoubleStarSeq = (PyKwargsDoubleStarSeq)ctx.Read();
                 // Deserialization goes through the unvalidated filling constructor, so a null
                 // sequence read from the stream is not rejected here.
                 var obj = new PyKwargsDoubleStar(KwargsDoubleStarSeq, 0);

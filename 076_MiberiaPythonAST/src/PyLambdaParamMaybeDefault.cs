@@ -189,7 +189,7 @@ namespace Miberia.Python.AST
             {
                 // Write order must match the read order in CreateObject: Name, then Default, then
                 // Comma.
-                ctx.Write((PyLambdaParam)node.Name);
+                ctx.Write(node.Name);
                 node.Default.Serialize(ctx);
                 node.Comma.Serialize(ctx);
             }

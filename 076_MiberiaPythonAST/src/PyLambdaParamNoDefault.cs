@@ -168,7 +168,7 @@ namespace Miberia.Python.AST
                 SerializerContext ctx)
             {
                 // Order must match CreateObject: Name, then Comma.
-                ctx.Write((PyLambdaParam)node.Name);
+                ctx.Write(node.Name);
                 node.Comma.Serialize(ctx);
             }
 

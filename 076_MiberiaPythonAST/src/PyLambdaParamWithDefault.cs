@@ -13,7 +13,7 @@ namespace Miberia.Python.AST {
         public readonly Option<PyComma> Comma;
 
         [ExcludeFromCodeCoverage]
-        internal PyLambdaParamWithDefault(PyLambdaParam name, PyDefault @default, Option<PyComma> comma):this(PyLambdaParamWithDefault.MemberValidation(name, @default)?name:(PyLambdaParam) null, @default, comma, 0) {
+        internal PyLambdaParamWithDefault(PyLambdaParam name, PyDefault @default, Option<PyComma> comma):this(PyLambdaParamWithDefault.MemberValidation(name, @default)?name: null, @default, comma, 0) {
         }
 
         [ExcludeFromCodeCoverage]
@@ -33,7 +33,7 @@ namespace Miberia.Python.AST {
         }
 
         [ExcludeFromCodeCoverage]
-        internal PyLambdaParamWithDefault(PyLambdaParam name, PyDefault @default, Option<PyComma> comma, ref LocationInfo locationInfo):this(ref locationInfo, PyLambdaParamWithDefault.MemberValidation(name, @default)?name:(PyLambdaParam) null, @default, comma) {
+        internal PyLambdaParamWithDefault(PyLambdaParam name, PyDefault @default, Option<PyComma> comma, ref LocationInfo locationInfo):this(ref locationInfo, PyLambdaParamWithDefault.MemberValidation(name, @default)?name: null, @default, comma) {
         }
 
         [ExcludeFromCodeCoverage]

@@ -11,7 +11,7 @@ namespace Miberia.Python.AST {
         public readonly PyLambdaStarEtc LambdaStarEtc;
 
         [ExcludeFromCodeCoverage]
-        internal PyLambdaParamsStarEtc(PyLambdaStarEtc lambdaStarEtc):this(PyLambdaParamsStarEtc.MemberValidation(lambdaStarEtc)?lambdaStarEtc:(PyLambdaStarEtc) null, 0) {
+        internal PyLambdaParamsStarEtc(PyLambdaStarEtc lambdaStarEtc):this(PyLambdaParamsStarEtc.MemberValidation(lambdaStarEtc)?lambdaStarEtc: null, 0) {
         }
 
         [ExcludeFromCodeCoverage]
@@ -27,7 +27,7 @@ namespace Miberia.Python.AST {
         }
 
         [ExcludeFromCodeCoverage]
-        internal PyLambdaParamsStarEtc(PyLambdaStarEtc lambdaStarEtc, ref LocationInfo locationInfo):this(ref locationInfo, PyLambdaParamsStarEtc.MemberValidation(lambdaStarEtc)?lambdaStarEtc:(PyLambdaStarEtc) null) {
+        internal PyLambdaParamsStarEtc(PyLambdaStarEtc lambdaStarEtc, ref LocationInfo locationInfo):this(ref locationInfo, PyLambdaParamsStarEtc.MemberValidation(lambdaStarEtc)?lambdaStarEtc: null) {
         }
 
         [ExcludeFromCodeCoverage]

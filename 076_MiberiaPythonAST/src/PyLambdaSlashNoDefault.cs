@@ -37,7 +37,7 @@ namespace Miberia.Python.AST
             // LambdaParamNoDefaults is checked before SlashCommaOrSlash.
             var argument = (lambdaParamNoDefaults == null) ? "LambdaParamNoDefaults" :
                             (slashCommaOrSlash == null) ? "SlashCommaOrSlash" :
-                            (String)null;
+                            null;
             if (argument != null)
                 throw new ArgumentNullException(argument, "PyLambdaSlashNoDefault must not contain null members.");
             return true;

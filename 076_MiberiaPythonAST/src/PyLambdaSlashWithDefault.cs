@@ -34,7 +34,7 @@ namespace Miberia.Python.AST
             var argument = (lambdaParamNoDefaults == null) ? "LambdaParamNoDefaults" :
                             (lambdaParamWithDefaults == null) ? "LambdaParamWithDefaults" :
                             (slashCommaOrSlash == null) ? "SlashCommaOrSlash" :
-                            (String)null;
+                            null;
             if (argument != null)
                 throw new ArgumentNullException(argument, "PyLambdaSlashWithDefault must not contain null members.");
             return true;

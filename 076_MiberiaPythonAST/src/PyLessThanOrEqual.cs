@@ -35,9 +35,9 @@ namespace Miberia.Python.AST
         {
             // Members are checked in slot order, so when several are null the exception names the
             // first one: Left, then Operator, then Right.
-            string toThrow = (object)left == null ? "Left" :
-                             (object)@operator == null ? "Operator" :
-                             (object)right == null ? "Right" : null;
+            string toThrow = left == null ? "Left" :
+                             @operator == null ? "Operator" :
+                             right == null ? "Right" : null;
             
             if (toThrow != null) throw new ArgumentNullException(toThrow, "PyLessThanOrEqual must not contain null members.");
             return true;

@@ -19,7 +19,7 @@ namespace Miberia.Python.AST
         public readonly PyPunctuator Rbracket;
         [ExcludeFromCodeCoverage]
         internal PyListExpr(PyPunctuator lbracket, Option<PyExprSequence> elements, PyPunctuator rbracket)
-            : this(MemberValidation(lbracket, rbracket) ? (PyPunctuator)lbracket : null, (Option<PyExprSequence>)elements, (PyPunctuator)rbracket, 0)
+            : this(MemberValidation(lbracket, rbracket) ? lbracket : null, elements, rbracket, 0)
         { }
 
         [ExcludeFromCodeCoverage]
@@ -44,7 +44,7 @@ namespace Miberia.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PyListExpr(PyPunctuator lbracket, Option<PyExprSequence> elements, PyPunctuator rbracket, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(lbracket, rbracket) ? (PyPunctuator)lbracket : null, (Option<PyExprSequence>)elements, (PyPunctuator)rbracket)
+            : this(ref locationInfo, MemberValidation(lbracket, rbracket) ? lbracket : null, elements, rbracket)
         { }
 
         [ExcludeFromCodeCoverage]

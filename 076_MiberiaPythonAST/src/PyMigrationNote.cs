@@ -71,7 +71,7 @@ namespace Miberia.Python.AST {
         {
             // Names the field as "Migrationnote", so the ArgumentNullException parameter name
             // matches the public field a caller forgot to set.
-            string nullMember = ((object) migrationnote == null)? "Migrationnote" : null;
+            string nullMember = (migrationnote == null)? "Migrationnote" : null;
             // Throwing here, inside the argument of the chained constructor call, stops
             // construction before the base constructor runs, so no half-built node exists.
             if (nullMember != null) throw new ArgumentNullException(nullMember, "PyMigrationNote must not contain null members.");

@@ -33,9 +33,9 @@ namespace Miberia.Python.AST
         private static bool MemberValidation(PyExpr left, PyOperator @operator, PyExpr right)
         {
             // Only the first null member is reported, checked in the order Left, Operator, Right.
-            string toThrow = (object)left == null ? "Left" :
-                             (object)@operator == null ? "Operator" :
-                             (object)right == null ? "Right" : null;
+            string toThrow = left == null ? "Left" :
+                             @operator == null ? "Operator" :
+                             right == null ? "Right" : null;
             
             if (toThrow != null) throw new ArgumentNullException(toThrow, "PyModulo must not contain null members.");
             return true;

@@ -235,7 +235,7 @@ namespace Miberia.Python.AST
             protected override void WriteChildren( PyNegate node, SerializerContext ctx )
             {
                 ctx.Write( node.Operator );
-                ctx.Write( (PyExpr)node.Expr );
+                ctx.Write(node.Expr);
             }
 
             protected override PyNegate CreateObject( SerializerContext ctx )

@@ -76,7 +76,7 @@ namespace Miberia.Python.AST {
         {
             // Checks keyword before names, so when both are null the exception names only
             // "Nonlocal".
-            string nullMember = ((object) nonlocal == null)? "Nonlocal" : ((object) names == null)? "Names" : null;
+            string nullMember = (nonlocal == null)? "Nonlocal" : (names == null)? "Names" : null;
             // Thrown before the chained constructor runs, so a node with a null keyword or null
             // names list is never built on this path.
             if (nullMember != null) throw new ArgumentNullException(nullMember, "PyNonLocalStat must not contain null members.");

@@ -220,7 +220,7 @@ namespace Miberia.Python.AST
             protected override void WriteChildren( PyNot node, SerializerContext ctx )
             {
                 ctx.Write( node.Operator );
-                ctx.Write( (PyExpr)node.Expr );
+                ctx.Write(node.Expr);
             }
 
             protected override PyNot CreateObject( SerializerContext ctx )

@@ -169,7 +169,7 @@ namespace Miberia.Python.AST
 			{
 				// The unvalidated constructor is used here, so null children in the stream are not
 				// rejected.
-				var result = new PyParamWithDefault((PyParam)(object)ctx.Read(), (PyDefault)(object)ctx.Read(), Option<PyTypeComment>.Read(ctx), 0);
+				var result = new PyParamWithDefault((PyParam)ctx.Read(), (PyDefault)ctx.Read(), Option<PyTypeComment>.Read(ctx), 0);
 				return result;
 			}
 		}

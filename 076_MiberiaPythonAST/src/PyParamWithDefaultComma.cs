@@ -39,7 +39,7 @@ namespace Miberia.Python.AST
     {
       // Only the first null member is reported, checked in the order Param, Default, Comma; the
       // optional TypeComment is never checked.
-      string paramName = (object) param == null ? "Param" : ((object) @default == null ? "Default" : ((object) comma == null ? "Comma" : (string) null));
+      string paramName = param == null ? "Param" : (@default == null ? "Default" : (comma == null ? "Comma" : null));
       if (paramName != null)
         throw new ArgumentNullException(paramName, "PyParamWithDefaultComma must not contain null members.");
       // Returns true only so it can be used inside the constructor initializer; a null member
@@ -132,7 +132,7 @@ namespace Miberia.Python.AST
     [ExcludeFromCodeCoverage]
     public static Factory<PyParamWithDefaultComma, PyParamWithDefaultComma.Builder> Factory
     {
-      get => PyParamWithDefaultComma.factory ?? (PyParamWithDefaultComma.factory = (Factory<PyParamWithDefaultComma, PyParamWithDefaultComma.Builder>) new PyParamWithDefaultComma.NodeFactory());
+      get => PyParamWithDefaultComma.factory ?? (PyParamWithDefaultComma.factory = new PyParamWithDefaultComma.NodeFactory());
     }
 
     [ExcludeFromCodeCoverage]
@@ -143,7 +143,7 @@ namespace Miberia.Python.AST
       Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource)
     {
       // Lets base-class copy logic produce a copy of this subtype, so the Comma is not lost.
-      return (PyParamWithDefault) this.Copy(param, @default, typeComment, trackerTokenSource);
+      return this.Copy(param, @default, typeComment, trackerTokenSource);
     }
 
     [ExcludeFromCodeCoverage]
@@ -157,7 +157,7 @@ namespace Miberia.Python.AST
       // keeps this.TypeComment. Comma cannot be overridden and is always carried over.
       PyParamWithDefaultComma destinationNode = PyEmit.Instance.CreateParamWithDefaultComma(param ?? this.Param, @default ?? this.Default, this.Comma, typeComment.HasValue ? typeComment.Value : this.TypeComment);
       // Records the link from this node to the copy for the given tracker source.
-      this.TrackCopy((Compound) destinationNode, trackerTokenSource);
+      this.TrackCopy(destinationNode, trackerTokenSource);
       return destinationNode;
     }
 
@@ -166,7 +166,7 @@ namespace Miberia.Python.AST
     /// keeps the Comma.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) => (Compound) PyEmit.Instance.CreateParamWithDefaultComma(ctx.Apply<PyParam>(this.Param), ctx.Apply<PyDefault>(this.Default), ctx.Apply<PyPunctuator>(this.Comma), ctx.Apply<PyTypeComment>(this.TypeComment));
+    protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) => PyEmit.Instance.CreateParamWithDefaultComma(ctx.Apply<PyParam>(this.Param), ctx.Apply<PyDefault>(this.Default), ctx.Apply<PyPunctuator>(this.Comma), ctx.Apply<PyTypeComment>(this.TypeComment));
 
     [ExcludeFromCodeCoverage]
     private class NodeFactory : Factory<PyParamWithDefaultComma, PyParamWithDefaultComma.Builder>
@@ -231,7 +231,7 @@ namespace Miberia.Python.AST
       {
         get => this.param.Value;
         // Param is required; null is rejected at assignment time rather than at build.
-        set => this.param.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Param value can't be null."), (Zenletia.Common.AST.BaseBuilder) this);
+        set => this.param.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Param value can't be null."), this);
       }
 
       public TBuilder GetParamBuilder<TNode, TBuilder>(
@@ -242,7 +242,7 @@ namespace Miberia.Python.AST
         return ((BaseBuilder.IBaseBuilder) this).GetBuilder<PyParam, TNode, TBuilder>(factory, ref this.param);
       }
 
-      public void SetParamBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PyParam => this.param.SetBuilder((IAstBuilder<PyParam>) builder, (Zenletia.Common.AST.BaseBuilder) this);
+      public void SetParamBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PyParam => this.param.SetBuilder((IAstBuilder<PyParam>) builder, this);
 
       public MemberProxy<PyParam> GetParamSlot()
       {
@@ -252,7 +252,7 @@ namespace Miberia.Python.AST
       public PyDefault Default
       {
         get => this.@default.Value;
-        set => this.@default.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Default value can't be null."), (Zenletia.Common.AST.BaseBuilder) this);
+        set => this.@default.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Default value can't be null."), this);
       }
 
       public TBuilder GetDefaultBuilder<TNode, TBuilder>(
@@ -263,7 +263,7 @@ namespace Miberia.Python.AST
         return ((BaseBuilder.IBaseBuilder) this).GetBuilder<PyDefault, TNode, TBuilder>(factory, ref this.@default);
       }
 
-      public void SetDefaultBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PyDefault => this.@default.SetBuilder((IAstBuilder<PyDefault>) builder, (Zenletia.Common.AST.BaseBuilder) this);
+      public void SetDefaultBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PyDefault => this.@default.SetBuilder((IAstBuilder<PyDefault>) builder, this);
 
       public MemberProxy<PyDefault> GetDefaultSlot()
       {
@@ -274,7 +274,7 @@ namespace Miberia.Python.AST
       {
         get => this.typeComment.Value;
         // TypeComment is optional, so null is accepted here, unlike Param and Default.
-        set => this.typeComment.SetValue(value, (Zenletia.Common.AST.BaseBuilder) this);
+        set => this.typeComment.SetValue(value, this);
       }
 
       public TBuilder GetTypeCommentBuilder<TNode, TBuilder>(
@@ -285,7 +285,7 @@ namespace Miberia.Python.AST
         return ((BaseBuilder.IBaseBuilder) this).GetBuilder<PyTypeComment, TNode, TBuilder>(factory, ref this.typeComment);
       }
 
-      public void SetTypeCommentBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PyTypeComment => this.typeComment.SetBuilder((IAstBuilder<PyTypeComment>) builder, (Zenletia.Common.AST.BaseBuilder) this);
+      public void SetTypeCommentBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PyTypeComment => this.typeComment.SetBuilder((IAstBuilder<PyTypeComment>) builder, this);
 
       public MemberProxy<PyTypeComment> GetTypeCommentSlot()
       {
@@ -300,7 +300,7 @@ namespace Miberia.Python.AST
           return this.Origin.Copy(this.param.GetValue(), this.@default.GetValue(), new Option<PyTypeComment>?(Option.New<PyTypeComment>(((IBuilder<PyTypeComment>) this.typeComment.Builder)?.Build() ?? this.typeComment.Value)), this.CopyTrackerToken);
         try
         {
-          return PyEmit.Instance.ParamWithDefaultComma(this.param.GetValue(), this.@default.GetValue(), (PyTypeComment) ((IBuilder<PyTypeComment>) this.typeComment.Builder)?.Build() ?? this.typeComment.Value, this.Comments);
+          return PyEmit.Instance.ParamWithDefaultComma(this.param.GetValue(), this.@default.GetValue(), (((IBuilder<PyTypeComment>)this.typeComment.Builder)?.Build()) ?? this.typeComment.Value, this.Comments);
         }
         catch (ArgumentNullException ex)
         {

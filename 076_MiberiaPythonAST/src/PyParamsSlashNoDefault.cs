@@ -153,7 +153,7 @@ namespace Miberia.Python.AST
     		/// </summary>
     		protected override void WriteChildren(PyParamsSlashNoDefault node, SerializerContext ctx)
     		{
-    			ctx.Write((PySlashNoDefault) node.SlashNoDefault);
+    			ctx.Write(node.SlashNoDefault);
     			node.ParamsNoDefault.Serialize(ctx);
     			node.ParamsWithDefault.Serialize(ctx);
     			node.StarEtc.Serialize(ctx);

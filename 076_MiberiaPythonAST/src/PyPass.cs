@@ -71,7 +71,7 @@ namespace Miberia.Python.AST {
         {
             // The exception names the node type, "Pass", as the missing member rather than the
             // field.
-            string nullMember = ((object) pass == null)? NodeName : null;
+            string nullMember = (pass == null)? NodeName : null;
             // Thrown inside the constructor initializer argument, so the base constructor never
             // runs with a null keyword.
             if (nullMember != null) throw new ArgumentNullException(nullMember, "PyPass must not contain null members.");

@@ -76,7 +76,7 @@ namespace Miberia.Python.AST {
         {
             // Only the keyword is required; the value is an Option, so an empty return passes the
             // check. The exception names the node type, "Return".
-            string nullMember = ((object) @return == null)? NodeName : null;
+            string nullMember = (@return == null)? NodeName : null;
             // Thrown before the chained constructor runs, so no node with a null keyword is built
             // on this path.
             if (nullMember != null) throw new ArgumentNullException(nullMember, "PyReturn must not contain null members.");

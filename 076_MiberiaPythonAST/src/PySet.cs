@@ -211,9 +211,9 @@ namespace Miberia.Python.AST
             // Every child, braces included, goes through the replacer context, and the result is
             // rebuilt through PyEmit rather than by mutating this node.
             return PyEmit.Instance.CreateSet(
-                ctx.Apply<PyPunctuator>(((PySet)this).Lbrace),
-                ctx.Apply<PyStarNamedExprs>(((PySet)this).StarNamedExprs),
-                ctx.Apply<PyPunctuator>(((PySet)this).Rbrace));
+                ctx.Apply<PyPunctuator>(this.Lbrace),
+                ctx.Apply<PyStarNamedExprs>(this.StarNamedExprs),
+                ctx.Apply<PyPunctuator>(this.Rbrace));
         }
 
         /// <summary>

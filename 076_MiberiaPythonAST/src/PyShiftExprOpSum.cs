@@ -248,7 +248,7 @@ namespace Miberia.Python.AST
             protected override PyShiftExprOpSum BuildImpl()
             {
                 if(this.Origin != null)
-                    return this.Origin.Copy(sum: this.sum.GetValue(), @operator: this.Origin.Operator != null && this.@operator == (ShiftOperator)this.Origin.Operator.Kind ? (ShiftOperator?)null : this.@operator, shiftExpr: this.shiftExpr.GetValue(), trackerTokenSource: this.CopyTrackerToken);
+                    return this.Origin.Copy(sum: this.sum.GetValue(), @operator: this.Origin.Operator != null && this.@operator == (ShiftOperator)this.Origin.Operator.Kind ? null : this.@operator, shiftExpr: this.shiftExpr.GetValue(), trackerTokenSource: this.CopyTrackerToken);
                 // A fresh builder may still have unset members; the ArgumentNullException from
                 // PyEmit is turned into the builder's missing-member error.
                 try

@@ -16,7 +16,7 @@ namespace Miberia.Python.AST
         public readonly PyLiteral Literal;
         [ExcludeFromCodeCoverage]
         internal PySimpleLiteralExpr(PyLiteral literal)
-            : this(MemberValidation(literal) ? (PyLiteral)literal : null, 0)
+            : this(MemberValidation(literal) ? literal : null, 0)
         { }
 
         [ExcludeFromCodeCoverage]
@@ -37,7 +37,7 @@ namespace Miberia.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PySimpleLiteralExpr(PyLiteral literal, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(literal) ? (PyLiteral)literal : null)
+            : this(ref locationInfo, MemberValidation(literal) ? literal : null)
         { }
 
         [ExcludeFromCodeCoverage]

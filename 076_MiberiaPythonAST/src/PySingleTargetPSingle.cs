@@ -25,8 +25,8 @@ namespace Miberia.Python.AST
         /// Creates an instance of <see cref="PySingleTargetPSingle"/>.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        internal PySingleTargetPSingle(PyPunctuator lpar, PySingleTarget singleTarget, PyPunctuator rpar) : this((MemberValidation(((PyPunctuator)(lpar)), ((PySingleTarget)(singleTarget)), ((PyPunctuator)(rpar)))
-                    ? ((PyPunctuator)(lpar))
+        internal PySingleTargetPSingle(PyPunctuator lpar, PySingleTarget singleTarget, PyPunctuator rpar) : this((MemberValidation(lpar, singleTarget, rpar)
+                    ? lpar
                     : null), singleTarget, rpar, 0)
         {
         }
@@ -40,7 +40,7 @@ namespace Miberia.Python.AST
         {
             // Only the first null member in the order Lpar, SingleTarget, Rpar is reported. If
             // lpar and rpar are both null, the exception names "Lpar".
-            string nullMember = (((object)(lpar)) == null) ? "Lpar" : ((((object)(singleTarget)) == null) ? PySingleTarget.NodeName : ((((object)(rpar)) == null) ? "Rpar" : null));
+            string nullMember = (lpar == null) ? "Lpar" : ((singleTarget == null) ? PySingleTarget.NodeName : ((rpar == null) ? "Rpar" : null));
             if ((null != nullMember))
             {
                 throw new System.ArgumentNullException(nullMember, "PySingleTargetPSingle must not contain null members.");
@@ -68,8 +68,8 @@ namespace Miberia.Python.AST
         /// Creates an instance of <see cref="PySingleTargetPSingle"/>.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        internal PySingleTargetPSingle(PyPunctuator lpar, PySingleTarget singleTarget, PyPunctuator rpar, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, (MemberValidation(((PyPunctuator)(lpar)), ((PySingleTarget)(singleTarget)), ((PyPunctuator)(rpar)))
-                    ? ((PyPunctuator)(lpar))
+        internal PySingleTargetPSingle(PyPunctuator lpar, PySingleTarget singleTarget, PyPunctuator rpar, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, (MemberValidation(lpar, singleTarget, rpar)
+                    ? lpar
                     : null), singleTarget, rpar)
         {
         }
@@ -254,7 +254,7 @@ namespace Miberia.Python.AST
                 // The C# evaluation order is left to right, so the three reads follow the Lpar,
                 // SingleTarget, Rpar write order. The filler constructor skips MemberValidation,
                 // so a null child read back is accepted here.
-                var result = new PySingleTargetPSingle(((PyPunctuator)(object)(ctx.Read())), ((PySingleTarget)(object)(ctx.Read())), ((PyPunctuator)(object)(ctx.Read())), 0);
+                var result = new PySingleTargetPSingle(((PyPunctuator)ctx.Read()), ((PySingleTarget)ctx.Read()), ((PyPunctuator)ctx.Read()), 0);
                 return result;
             }
         }

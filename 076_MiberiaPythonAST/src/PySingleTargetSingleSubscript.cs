@@ -21,8 +21,8 @@ namespace Miberia.Python.AST
         /// Creates an instance of <see cref="PySingleTargetSingleSubscript"/>.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        internal PySingleTargetSingleSubscript(PySingleSubscriptAttributeTarget singleSubscriptAttributeTarget) : this((MemberValidation(((PySingleSubscriptAttributeTarget)(singleSubscriptAttributeTarget)))
-                    ? ((PySingleSubscriptAttributeTarget)(singleSubscriptAttributeTarget))
+        internal PySingleTargetSingleSubscript(PySingleSubscriptAttributeTarget singleSubscriptAttributeTarget) : this((MemberValidation(singleSubscriptAttributeTarget)
+                    ? singleSubscriptAttributeTarget
                     : null), 0)
         {
         }
@@ -31,7 +31,7 @@ namespace Miberia.Python.AST
         private static bool MemberValidation(PySingleSubscriptAttributeTarget singleSubscriptAttributeTarget)
         {
             // With one member, the null check names "SingleSubscriptAttributeTarget" or nothing.
-            string nullMember = (((object)(singleSubscriptAttributeTarget)) == null) ? "SingleSubscriptAttributeTarget" : null;
+            string nullMember = (singleSubscriptAttributeTarget == null) ? "SingleSubscriptAttributeTarget" : null;
             if ((null != nullMember))
             {
                 throw new System.ArgumentNullException(nullMember, "PySingleTargetSingleSubscript must not contain null members.");
@@ -58,8 +58,8 @@ namespace Miberia.Python.AST
         /// Creates an instance of <see cref="PySingleTargetSingleSubscript"/>.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        internal PySingleTargetSingleSubscript(PySingleSubscriptAttributeTarget singleSubscriptAttributeTarget, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, (MemberValidation(((PySingleSubscriptAttributeTarget)(singleSubscriptAttributeTarget)))
-                    ? ((PySingleSubscriptAttributeTarget)(singleSubscriptAttributeTarget))
+        internal PySingleTargetSingleSubscript(PySingleSubscriptAttributeTarget singleSubscriptAttributeTarget, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, (MemberValidation(singleSubscriptAttributeTarget)
+                    ? singleSubscriptAttributeTarget
                     : null))
         {
         }
@@ -232,14 +232,14 @@ namespace Miberia.Python.AST
             protected override void WriteChildren(PySingleTargetSingleSubscript node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 // Exactly one child is written, and CreateObject reads exactly one back.
-                ctx.Write(((PySingleSubscriptAttributeTarget)(node.SingleSubscriptAttributeTarget)));
+                ctx.Write(node.SingleSubscriptAttributeTarget);
             }
 
             protected override PySingleTargetSingleSubscript CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 // The filler constructor bypasses MemberValidation, so deserialization trusts the
                 // stream contents.
-                var result = new PySingleTargetSingleSubscript(((PySingleSubscriptAttributeTarget)(object)(ctx.Read())), 0);
+                var result = new PySingleTargetSingleSubscript(((PySingleSubscriptAttributeTarget)ctx.Read()), 0);
                 return result;
             }
         }

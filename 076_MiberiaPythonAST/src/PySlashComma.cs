@@ -34,7 +34,7 @@ namespace Miberia.Python.AST
     private static bool MemberValidation(PyOperator div, PyPunctuator comma)
     {
       // Div is checked before Comma, so when both are null only "Div" is reported.
-      string paramName = (object) div == null ? "Div" : ((object) comma == null ? "Comma" : (string) null);
+      string paramName = div == null ? "Div" : (comma == null ? "Comma" : null);
       if (paramName != null)
         throw new ArgumentNullException(paramName, "PySlashComma must not contain null members.");
       return true;
@@ -105,19 +105,19 @@ namespace Miberia.Python.AST
     protected override int SlotCount => 2;
 
     [ExcludeFromCodeCoverage]
-    public static Factory<PySlashComma, PySlashComma.Builder> Factory => PySlashComma.factory ?? (PySlashComma.factory = (Factory<PySlashComma, PySlashComma.Builder>) new PySlashComma.NodeFactory());
+    public static Factory<PySlashComma, PySlashComma.Builder> Factory => PySlashComma.factory ?? (PySlashComma.factory = new PySlashComma.NodeFactory());
 
     [ExcludeFromCodeCoverage]
     public PySlashComma Copy(Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
     {
       // Both tokens are always carried over unchanged; there is no override parameter.
       PySlashComma destinationNode = PyEmit.Instance.CreateSlashComma(this.Div, this.Comma);
-      this.TrackCopy((Compound) destinationNode, trackerTokenSource);
+      this.TrackCopy(destinationNode, trackerTokenSource);
       return destinationNode;
     }
 
     [ExcludeFromCodeCoverage]
-    protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) => (Compound) PyEmit.Instance.CreateSlashComma(ctx.Apply<PyOperator>(this.Div), ctx.Apply<PyPunctuator>(this.Comma));
+    protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) => PyEmit.Instance.CreateSlashComma(ctx.Apply<PyOperator>(this.Div), ctx.Apply<PyPunctuator>(this.Comma));
     
     [ExcludeFromCodeCoverage]
     private class NodeFactory : Factory<PySlashComma, PySlashComma.Builder>

@@ -33,7 +33,7 @@ namespace Miberia.Python.AST
     private static bool MemberValidation(PyOperator div)
     {
       // Div is the only required member.
-      string paramName = (object) div == null ? "Div" : (string) null;
+      string paramName = div == null ? "Div" : null;
       if (paramName != null)
         throw new ArgumentNullException(paramName, "PySlashLARPar must not contain null members.");
       return true;
@@ -101,19 +101,19 @@ namespace Miberia.Python.AST
     protected override int SlotCount => 1;
 
     [ExcludeFromCodeCoverage]
-    public static Factory<PySlashLARPar, PySlashLARPar.Builder> Factory => PySlashLARPar.factory ?? (PySlashLARPar.factory = (Factory<PySlashLARPar, PySlashLARPar.Builder>) new PySlashLARPar.NodeFactory());
+    public static Factory<PySlashLARPar, PySlashLARPar.Builder> Factory => PySlashLARPar.factory ?? (PySlashLARPar.factory = new PySlashLARPar.NodeFactory());
 
     [ExcludeFromCodeCoverage]
     public PySlashLARPar Copy(Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
     {
       // Div is carried over unchanged.
       PySlashLARPar destinationNode = PyEmit.Instance.CreateSlashLARPar(this.Div);
-      this.TrackCopy((Compound) destinationNode, trackerTokenSource);
+      this.TrackCopy(destinationNode, trackerTokenSource);
       return destinationNode;
     }
 
     [ExcludeFromCodeCoverage]
-    protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) => (Compound) PyEmit.Instance.CreateSlashLARPar(ctx.Apply<PyOperator>(this.Div));
+    protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) => PyEmit.Instance.CreateSlashLARPar(ctx.Apply<PyOperator>(this.Div));
 
     [ExcludeFromCodeCoverage]
     private class NodeFactory : Factory<PySlashLARPar, PySlashLARPar.Builder>

@@ -37,7 +37,7 @@ namespace Miberia.Python.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         internal PyStarAtomBStar(PyPunctuator lbracket, Option<PyStarTargetsListSeq> starTargetsListSeq, PyPunctuator rbracket)
-            : this((MemberValidation(lbracket, rbracket) ? (PyPunctuator)lbracket : null), starTargetsListSeq, rbracket, 0)
+            : this((MemberValidation(lbracket, rbracket) ? lbracket : null), starTargetsListSeq, rbracket, 0)
         { }
 
         [ExcludeFromCodeCoverage]
@@ -65,7 +65,7 @@ namespace Miberia.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PyStarAtomBStar(PyPunctuator lbracket, Option<PyStarTargetsListSeq> starTargetsListSeq, PyPunctuator rbracket, ref LocationInfo locationInfo)
-            : this(ref locationInfo, (MemberValidation(lbracket, rbracket) ? (PyPunctuator)lbracket : null), starTargetsListSeq, rbracket)
+            : this(ref locationInfo, (MemberValidation(lbracket, rbracket) ? lbracket : null), starTargetsListSeq, rbracket)
         { }
 
         [ExcludeFromCodeCoverage]
@@ -102,7 +102,7 @@ namespace Miberia.Python.AST
         { }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)PyConstants.StarAtomBStar; } }
+        protected override int AstType { get { return PyConstants.StarAtomBStar; } }
 
         /// <summary>
         /// Slots follow source order: 0 is '[', 1 the optional list, 2 is ']'; any other index

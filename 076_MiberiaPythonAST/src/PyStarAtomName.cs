@@ -28,7 +28,7 @@ namespace Miberia.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PyStarAtomName(PyName name)
-            : this((MemberValidation(name) ? (PyName)name : null), 0)
+            : this((MemberValidation(name) ? name : null), 0)
         { }
 
         [ExcludeFromCodeCoverage]
@@ -52,7 +52,7 @@ namespace Miberia.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PyStarAtomName(PyName name, ref LocationInfo locationInfo)
-            : this(ref locationInfo, (MemberValidation(name) ? (PyName)name : null))
+            : this(ref locationInfo, (MemberValidation(name) ? name : null))
         { }
 
         [ExcludeFromCodeCoverage]
@@ -86,7 +86,7 @@ namespace Miberia.Python.AST
         { }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)PyConstants.StarAtomName; } }
+        protected override int AstType { get { return PyConstants.StarAtomName; } }
 
         /// <summary>
         /// Only index 0 exists; any other index throws, matching SlotCount of 1.

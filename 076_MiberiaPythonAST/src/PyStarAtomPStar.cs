@@ -33,7 +33,7 @@ namespace Miberia.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PyStarAtomPStar(PyPunctuator lpar, Option<PyStarTargetsTupleSeq> starTargetsTupleSeq, PyPunctuator rpar)
-            : this((MemberValidation(lpar, rpar) ? (PyPunctuator)lpar : null), starTargetsTupleSeq, rpar, 0)
+            : this((MemberValidation(lpar, rpar) ? lpar : null), starTargetsTupleSeq, rpar, 0)
         { }
 
         [ExcludeFromCodeCoverage]
@@ -60,7 +60,7 @@ namespace Miberia.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PyStarAtomPStar(PyPunctuator lpar, Option<PyStarTargetsTupleSeq> starTargetsTupleSeq, PyPunctuator rpar, ref LocationInfo locationInfo)
-            : this(ref locationInfo, (MemberValidation(lpar, rpar) ? (PyPunctuator)lpar : null), starTargetsTupleSeq, rpar)
+            : this(ref locationInfo, (MemberValidation(lpar, rpar) ? lpar : null), starTargetsTupleSeq, rpar)
         { }
 
         [ExcludeFromCodeCoverage]
@@ -93,7 +93,7 @@ namespace Miberia.Python.AST
         { }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)PyConstants.StarAtomPStar; } }
+        protected override int AstType { get { return PyConstants.StarAtomPStar; } }
 
         /// <summary>
         /// Slots follow source order: 0 is '(', 1 the optional tuple, 2 is ')'; any other index

@@ -215,7 +215,7 @@ public class PyStarNamedExprs:PyCompound
 		{
 			if(Origin != null)
 				return Origin.Copy(starNamedExprBuilder?.Build() ?? starNamedExpr
-                    ,comma == true && Origin.Comma.HasValue ? (bool?)null : comma, CopyTrackerToken);
+                    ,comma == true && Origin.Comma.HasValue ? null : comma, CopyTrackerToken);
 			try
 			{	
 				var result = PyEmit.Instance.StarNamedExprs(starNamedExprBuilder?.Build() ?? starNamedExpr

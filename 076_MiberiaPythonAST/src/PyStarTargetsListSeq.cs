@@ -166,7 +166,7 @@ namespace Miberia.Python.AST
 					starTarget = origin.StarTarget;
 					// A present comma becomes true; an absent one becomes null, meaning leave it
 					// unchanged.
-					comma = origin.Comma.HasValue ? (bool?)true : null;
+					comma = origin.Comma.HasValue ? true : null;
 				}
 			}
 

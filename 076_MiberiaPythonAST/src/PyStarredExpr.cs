@@ -230,7 +230,7 @@ namespace Miberia.Python.AST
 
 			public void SetExprBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : PyExpr
 			{
-				expr.SetBuilder(builder, (Zenletia.Common.AST.BaseBuilder)this);
+				expr.SetBuilder(builder, this);
 			} 
 			
 			public Zenletia.Common.AST.MemberProxy<PyExpr> GetExprSlot()

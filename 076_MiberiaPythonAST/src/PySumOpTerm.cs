@@ -367,7 +367,7 @@ namespace Miberia.Python.AST
                 {
                     return this.Origin.Copy(
                         term: this.term.GetValue(),
-                        @operator: this.Origin.Operator != null && this.@operator == (SumOperator)this.Origin.Operator.Kind ? (SumOperator?)null : this.@operator,
+                        @operator: this.Origin.Operator != null && this.@operator == (SumOperator)this.Origin.Operator.Kind ? null : this.@operator,
                         sum: this.sum.GetValue(),
                         trackerTokenSource: this.CopyTrackerToken);
                 }

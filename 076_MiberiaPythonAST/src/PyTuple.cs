@@ -209,9 +209,9 @@ namespace Miberia.Python.AST
             // Each child, including the optional sequence, is passed through the replacer context,
             // and the node is rebuilt through PyEmit.
             return PyEmit.Instance.CreateTuple(
-                ctx.Apply<PyPunctuator>(((PyTuple)this).Lpar),
-                ctx.Apply<PyTupleExprSeq>(((PyTuple)this).TupleExprSeq),
-                ctx.Apply<PyPunctuator>(((PyTuple)this).Rpar));
+                ctx.Apply<PyPunctuator>(this.Lpar),
+                ctx.Apply<PyTupleExprSeq>(this.TupleExprSeq),
+                ctx.Apply<PyPunctuator>(this.Rpar));
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ namespace Miberia.Python.AST {
             // Reports the first null member in declaration order; a null keyword is reported under
             // the node name rather than a member name. Else is never checked because it is
             // optional.
-            var argName = ((object)@while == null ? NodeName : null) ?? ((object)condition == null ? "Condition" : null) ?? ((object)colon == null ? "Colon" : null) ?? ((object)body == null ? "Body" : null);
+            var argName = (@while == null ? NodeName : null) ?? (condition == null ? "Condition" : null) ?? (colon == null ? "Colon" : null) ?? (body == null ? "Body" : null);
             if (argName != null) throw new ArgumentNullException(argName, "PyWhile must not contain null members.");
             return true;
         }

@@ -49,7 +49,7 @@ namespace Miberia.Python.AST
             string missing;
             if ((missing = yield == null ? "Yield" :
                 from == null ? "From" :
-                expr == null ? "Expr" : (string) null) != null)
+                expr == null ? "Expr" : null) != null)
                 throw new ArgumentNullException(missing, "PyYieldExprFrom must not contain null members.");
             return true;
         }

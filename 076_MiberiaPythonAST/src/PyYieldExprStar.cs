@@ -39,7 +39,7 @@ namespace Miberia.Python.AST
         private static bool MemberValidation(PyKeyword yield)
         {
             string missing;
-            if ((missing = yield == null ? "Yield" : (string) null) != null)
+            if ((missing = yield == null ? "Yield" : null) != null)
                 throw new ArgumentNullException(missing, "PyYieldExprStar must not contain null members.");
             return true;
         }

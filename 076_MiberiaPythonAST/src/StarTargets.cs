@@ -127,7 +127,7 @@ namespace Miberia.Python.AST
 		{
 			get
 			{
-				return (int) PyConstants.StarTargetsSeq;
+				return PyConstants.StarTargetsSeq;
 			}
 		}
 
@@ -265,7 +265,7 @@ namespace Miberia.Python.AST
 			{ 
 				get
 				{
-					return (int) PyConstants.StarTargetsSeq;
+					return PyConstants.StarTargetsSeq;
 				}
 			}
 
@@ -398,7 +398,7 @@ namespace Miberia.Python.AST
 		{
 			get
 			{
-				return (int) PyConstants.StarTargetsSingle;
+				return PyConstants.StarTargetsSingle;
 			}
 		}
 
@@ -502,7 +502,7 @@ namespace Miberia.Python.AST
 			{ 
 				get
 				{
-					return (int) PyConstants.StarTargetsSingle;
+					return PyConstants.StarTargetsSingle;
 				}
 			}
 

@@ -129,7 +129,7 @@ namespace Miberia.Python.AST
 		{
 			get
 			{
-				return (int) PyConstants.StarTargetsTupleSequence;
+				return PyConstants.StarTargetsTupleSequence;
 			}
 		}
 
@@ -259,7 +259,7 @@ namespace Miberia.Python.AST
 			{ 
 				get
 				{
-					return (int) PyConstants.StarTargetsTupleSequence;
+					return PyConstants.StarTargetsTupleSequence;
 				}
 			}
 

@@ -60,7 +60,7 @@ namespace Miberia.Python.AST.AMG
                     {
                         // Value is read only after HasValue is checked, so an absent element list
                         // is never dereferenced.
-                        tempMatch = ElementsPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Elements.Value);
+                        tempMatch = ElementsPropMatcher.Matcher.MatchCompound(compatCompound.Elements.Value);
                     }
                     else if (!compatCompound.Elements.HasValue && !ElementsPropMatcher.Specified)
                     {
@@ -96,7 +96,7 @@ namespace Miberia.Python.AST.AMG
                     // The same presence rule as Match applies here. A one-sided mismatch yields
                     // nothing at all, not a failed result.
                     if (compatCompound.Elements.HasValue && ElementsPropMatcher.Specified)
-                        ElementspropMatchResult = ElementsPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Elements.Value, currentResult, ctxt);
+                        ElementspropMatchResult = ElementsPropMatcher.Matcher.MultiMatchCompound(compatCompound.Elements.Value, currentResult, ctxt);
                     else if (!compatCompound.Elements.HasValue && !ElementsPropMatcher.Specified)
                     {
                         // With nothing to match on either side, the incoming bindings are passed
@@ -154,7 +154,7 @@ namespace Miberia.Python.AST.AMG
                     PySimpleLiteralExpr compatCompound = ((PySimpleLiteralExpr)(compound));
                     localresult = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Literal is matched as an atom, not as a compound.
-                    tempMatch = LiteralPropMatcher.MatchAtom((Zenletia.Common.AST.Atom)compatCompound.Literal);
+                    tempMatch = LiteralPropMatcher.MatchAtom(compatCompound.Literal);
                     if (!tempMatch.Success)
                     {
                         return tempMatch;
@@ -176,7 +176,7 @@ namespace Miberia.Python.AST.AMG
                     PySimpleLiteralExpr compatCompound = ((PySimpleLiteralExpr)(compound));
                     // Yields one result for each way the literal can match, each one extending
                     // currBs. A node that is not a PySimpleLiteralExpr yields nothing.
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult LiteralMatchResult in LiteralPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)compatCompound.Literal, currentResult, ctxt))
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult LiteralMatchResult in LiteralPropMatcher.MultiMatchAtom(compatCompound.Literal, currentResult, ctxt))
                     {
                         currentResult = LiteralMatchResult;
                         yield return currentResult;
@@ -220,7 +220,7 @@ namespace Miberia.Python.AST.AMG
                     PySingleAccess compatCompound = ((PySingleAccess)(compound));
                     localresult = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Name is matched as an atom through MatchAtom.
-                    tempMatch = NamePropMatcher.MatchAtom((Zenletia.Common.AST.Atom)compatCompound.Name);
+                    tempMatch = NamePropMatcher.MatchAtom(compatCompound.Name);
                     if (!tempMatch.Success)
                     {
                         return tempMatch;
@@ -242,7 +242,7 @@ namespace Miberia.Python.AST.AMG
                     PySingleAccess compatCompound = ((PySingleAccess)(compound));
                     // Yields once for each way the name matches. A node of the wrong type yields
                     // an empty sequence, not a failure value.
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult NameMatchResult in NamePropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)compatCompound.Name, currentResult, ctxt))
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult NameMatchResult in NamePropMatcher.MultiMatchAtom(compatCompound.Name, currentResult, ctxt))
                     {
                         currentResult = NameMatchResult;
                         yield return currentResult;
@@ -290,7 +290,7 @@ namespace Miberia.Python.AST.AMG
                     // fails.
                     if (compatCompound.Elements.HasValue && ElementsPropMatcher.Specified)
                     {
-                        tempMatch = ElementsPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Elements.Value);
+                        tempMatch = ElementsPropMatcher.Matcher.MatchCompound(compatCompound.Elements.Value);
                     }
                     else if (!compatCompound.Elements.HasValue && !ElementsPropMatcher.Specified)
                     {
@@ -321,7 +321,7 @@ namespace Miberia.Python.AST.AMG
                     // A one-sided mismatch between the node's elements and the pattern ends this
                     // sequence with no results.
                     if (compatCompound.Elements.HasValue && ElementsPropMatcher.Specified)
-                        ElementspropMatchResult = ElementsPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Elements.Value, currentResult, ctxt);
+                        ElementspropMatchResult = ElementsPropMatcher.Matcher.MultiMatchCompound(compatCompound.Elements.Value, currentResult, ctxt);
                     else if (!compatCompound.Elements.HasValue && !ElementsPropMatcher.Specified)
                     {
                         // Passes currBs through as a single result when the tuple has no elements
@@ -374,7 +374,7 @@ namespace Miberia.Python.AST.AMG
                     Zenletia.Common.Tools.Matching.IMatchResult tempMatch;
                     PyDoubleStarFactor compatCompound = ((PyDoubleStarFactor)(compound));
                     localresult = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    tempMatch = FactorPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Factor);
+                    tempMatch = FactorPropMatcher.MatchCompound(compatCompound.Factor);
                     if (!tempMatch.Success)
                     {
                         return tempMatch;
@@ -395,7 +395,7 @@ namespace Miberia.Python.AST.AMG
                 {
                     PyDoubleStarFactor compatCompound = ((PyDoubleStarFactor)(compound));
                     // Each factor binding is passed on in turn, each one built on currBs.
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult FactorMatchResult in FactorPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Factor, currentResult, ctxt))
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult FactorMatchResult in FactorPropMatcher.MultiMatchCompound(compatCompound.Factor, currentResult, ctxt))
                     {
                         currentResult = FactorMatchResult;
                         yield return currentResult;
@@ -474,11 +474,11 @@ namespace Miberia.Python.AST.AMG
                     // The operator is matched first and the factor is matched under each operator
                     // binding, so bindings from the operator reach the factor match. The results
                     // are every operator × factor pair that succeeds.
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult OperatorMatchResult in OperatorPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)compatCompound.Operator, currentResult, ctxt))
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult OperatorMatchResult in OperatorPropMatcher.MultiMatchAtom(compatCompound.Operator, currentResult, ctxt))
                     {
                         currentResult = OperatorMatchResult;
                         // The factor match starts from the operator's bindings, not from currBs.
-                        foreach (Zenletia.Common.Tools.Matching.IMatchResult FactorMatchResult in FactorPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Factor, currentResult, ctxt))
+                        foreach (Zenletia.Common.Tools.Matching.IMatchResult FactorMatchResult in FactorPropMatcher.MultiMatchCompound(compatCompound.Factor, currentResult, ctxt))
                         {
                             currentResult = FactorMatchResult;
                             yield return currentResult;
@@ -528,7 +528,7 @@ namespace Miberia.Python.AST.AMG
                     Zenletia.Common.Tools.Matching.IMatchResult tempMatch;
                     PyFactorPower compatCompound = ((PyFactorPower)(compound));
                     localresult = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    tempMatch = PowerPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Power);
+                    tempMatch = PowerPropMatcher.MatchCompound(compatCompound.Power);
                     if (!tempMatch.Success)
                     {
                         return tempMatch;
@@ -550,7 +550,7 @@ namespace Miberia.Python.AST.AMG
                     PyFactorPower compatCompound = ((PyFactorPower)(compound));
                     // Yields one result for each way the power matches. A node of the wrong type
                     // yields nothing.
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult PowerMatchResult in PowerPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Power, currentResult, ctxt))
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult PowerMatchResult in PowerPropMatcher.MultiMatchCompound(compatCompound.Power, currentResult, ctxt))
                     {
                         currentResult = PowerMatchResult;
                         yield return currentResult;
@@ -596,7 +596,7 @@ namespace Miberia.Python.AST.AMG
                     Zenletia.Common.Tools.Matching.IMatchResult tempMatch;
                     PyPower compatCompound = ((PyPower)(compound));
                     localresult = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    tempMatch = PrimaryPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Primary);
+                    tempMatch = PrimaryPropMatcher.MatchCompound(compatCompound.Primary);
                     if (!tempMatch.Success)
                     {
                         return tempMatch;
@@ -609,7 +609,7 @@ namespace Miberia.Python.AST.AMG
                     {
                         // Called only when both sides have the exponent, so reading Value here
                         // never reaches an absent value.
-                        tempMatch = DoubleStarFactorPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)compatCompound.DoubleStarFactor.Value);
+                        tempMatch = DoubleStarFactorPropMatcher.Matcher.MatchCompound(compatCompound.DoubleStarFactor.Value);
                     }
                     else if (!compatCompound.DoubleStarFactor.HasValue && !DoubleStarFactorPropMatcher.Specified)
                     {
@@ -638,7 +638,7 @@ namespace Miberia.Python.AST.AMG
                     PyPower compatCompound = ((PyPower)(compound));
                     // Each primary result seeds its own exponent match, so the results are all
                     // primary × exponent combinations.
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult PrimaryMatchResult in PrimaryPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Primary, currentResult, ctxt))
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult PrimaryMatchResult in PrimaryPropMatcher.MultiMatchCompound(compatCompound.Primary, currentResult, ctxt))
                     {
                         currentResult = PrimaryMatchResult;
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> DoubleStarFactorpropMatchResult;
@@ -646,7 +646,7 @@ namespace Miberia.Python.AST.AMG
                         // yield break ends the whole sequence on the first pass. The node then
                         // yields nothing at all, not just nothing for this one primary binding.
                         if (compatCompound.DoubleStarFactor.HasValue && DoubleStarFactorPropMatcher.Specified)
-                            DoubleStarFactorpropMatchResult = DoubleStarFactorPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compatCompound.DoubleStarFactor.Value, currentResult, ctxt);
+                            DoubleStarFactorpropMatchResult = DoubleStarFactorPropMatcher.Matcher.MultiMatchCompound(compatCompound.DoubleStarFactor.Value, currentResult, ctxt);
                         else if (!compatCompound.DoubleStarFactor.HasValue && !DoubleStarFactorPropMatcher.Specified)
                         {
                             // The exponent is absent and the pattern leaves it unspecified, so the
@@ -717,13 +717,13 @@ namespace Miberia.Python.AST.AMG
                     localresult = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // The properties are checked in the order Term, Operator, Sum, and the first
                     // one that fails ends the match without checking the rest.
-                    tempMatch = TermPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Term);
+                    tempMatch = TermPropMatcher.MatchCompound(compatCompound.Term);
                     if (!tempMatch.Success)
                     {
                         return tempMatch;
                     }
                     localresult = localresult.Combine(tempMatch);
-                    tempMatch = OperatorPropMatcher.MatchAtom((Zenletia.Common.AST.Atom)compatCompound.Operator);
+                    tempMatch = OperatorPropMatcher.MatchAtom(compatCompound.Operator);
                     if (!tempMatch.Success)
                     {
                         return tempMatch;
@@ -731,7 +731,7 @@ namespace Miberia.Python.AST.AMG
                     localresult = localresult.Combine(tempMatch);
                     // Sum is reached only after Term and Operator have both succeeded and been
                     // combined into localresult.
-                    tempMatch = SumPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Sum);
+                    tempMatch = SumPropMatcher.MatchCompound(compatCompound.Sum);
                     if (!tempMatch.Success)
                     {
                         return tempMatch;
@@ -756,17 +756,17 @@ namespace Miberia.Python.AST.AMG
                     // are therefore visible when the operator and sum are matched. The result
                     // count is the product of the branches. For example, 2 term results × 1
                     // operator result × 3 sum results gives up to 6 yielded results.
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult TermMatchResult in TermPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Term, currentResult, ctxt))
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult TermMatchResult in TermPropMatcher.MultiMatchCompound(compatCompound.Term, currentResult, ctxt))
                     {
                         currentResult = TermMatchResult;
                         // This loop restarts once for each term result, so the operator is
                         // re-matched under every term binding.
-                        foreach (Zenletia.Common.Tools.Matching.IMatchResult OperatorMatchResult in OperatorPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)compatCompound.Operator, currentResult, ctxt))
+                        foreach (Zenletia.Common.Tools.Matching.IMatchResult OperatorMatchResult in OperatorPropMatcher.MultiMatchAtom(compatCompound.Operator, currentResult, ctxt))
                         {
                             currentResult = OperatorMatchResult;
                             // Only results that got through all three nested loops are yielded. If
                             // any level yields nothing, that branch contributes no results.
-                            foreach (Zenletia.Common.Tools.Matching.IMatchResult SumMatchResult in SumPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Sum, currentResult, ctxt))
+                            foreach (Zenletia.Common.Tools.Matching.IMatchResult SumMatchResult in SumPropMatcher.MultiMatchCompound(compatCompound.Sum, currentResult, ctxt))
                             {
                                 // currentResult is overwritten here, but the outer loops reassign
                                 // it at the top of each pass. So the next sum or operator
@@ -828,7 +828,7 @@ namespace Miberia.Python.AST.AMG
                     Zenletia.Common.Tools.Matching.IMatchResult tempMatch;
                     PySumTerm compatCompound = ((PySumTerm)(compound));
                     localresult = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    tempMatch = TermPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Term);
+                    tempMatch = TermPropMatcher.MatchCompound(compatCompound.Term);
                     if (!tempMatch.Success)
                     {
                         return tempMatch;
@@ -849,7 +849,7 @@ namespace Miberia.Python.AST.AMG
                 {
                     PySumTerm compatCompound = ((PySumTerm)(compound));
                     // Each term binding is yielded in turn, each one extending currBs.
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult TermMatchResult in TermPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compatCompound.Term, currentResult, ctxt))
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult TermMatchResult in TermPropMatcher.MultiMatchCompound(compatCompound.Term, currentResult, ctxt))
                     {
                         currentResult = TermMatchResult;
                         yield return currentResult;

@@ -24,7 +24,7 @@ namespace Miberia.Python.AST.AMG
                     // succeeds and Combine has a base to add child results to.
                     var finalResult = new MatchResult(true);
 
-                    var exprMatchResult = ExprPropMatcher.MatchCompound((ICompound) PyNamedExprexpr.Expr);
+                    var exprMatchResult = ExprPropMatcher.MatchCompound(PyNamedExprexpr.Expr);
                     
                     // Returning the child's own failing result rather than MatchResult.Fail keeps
                     // whatever the child reports about why it failed.
@@ -58,7 +58,7 @@ namespace Miberia.Python.AST.AMG
                     // The child's matches are threaded from currBs, so each result carries every
                     // earlier binding plus the ones this child adds; the order of results is the
                     // child matcher's order.
-                    foreach (var exprMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound) PyNamedExprexpr.Expr, currentResult, ctxt))
+                    foreach (var exprMatchResult in ExprPropMatcher.MultiMatchCompound(PyNamedExprexpr.Expr, currentResult, ctxt))
                     {
                         // Reassigning currentResult here is harmless with one child, but the same
                         // pattern in the two-child matchers means the next child starts from the
@@ -130,7 +130,7 @@ namespace Miberia.Python.AST.AMG
                     var finalResult = new MatchResult(true);
 
                     // Name is an atom, so it is matched through MatchAtom and not MatchCompound.
-                    var nameMatchResult = NamePropMatcher.MatchAtom((Atom) PyNamedExprname.Name);
+                    var nameMatchResult = NamePropMatcher.MatchAtom(PyNamedExprname.Name);
                     
                     if (!nameMatchResult.Success)
                     {
@@ -138,7 +138,7 @@ namespace Miberia.Python.AST.AMG
                     }
                     finalResult = finalResult.Combine(nameMatchResult);
                     
-                    var exprMatchResult = ExprPropMatcher.MatchCompound((ICompound) PyNamedExprname.Expr);
+                    var exprMatchResult = ExprPropMatcher.MatchCompound(PyNamedExprname.Expr);
                     
                     if (!exprMatchResult.Success)
                     {
@@ -164,14 +164,14 @@ namespace Miberia.Python.AST.AMG
                     // Nested loops give a depth-first product: for each way Name matches, every
                     // way Expr matches is tried with Name's bindings in place, so Expr can see or
                     // clash with them.
-                    foreach (var nameMatchResult in NamePropMatcher.MultiMatchAtom((Atom)PyNamedExprname.Name, currentResult, ctxt))
+                    foreach (var nameMatchResult in NamePropMatcher.MultiMatchAtom(PyNamedExprname.Name, currentResult, ctxt))
                     {
                         currentResult = nameMatchResult;
                         
                         // Starts from the current Name result, so each yielded result holds the
                         // bindings of both children; if Expr has no match for a given Name result,
                         // that Name result yields nothing.
-                        foreach (var exprMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound) PyNamedExprname.Expr, currentResult, ctxt))
+                        foreach (var exprMatchResult in ExprPropMatcher.MultiMatchCompound(PyNamedExprname.Expr, currentResult, ctxt))
                         {
                             // currentResult is overwritten inside the inner loop, but the inner
                             // loop's source was taken from the Name result before the loop began,
@@ -241,7 +241,7 @@ namespace Miberia.Python.AST.AMG
                     
                     var finalResult = new MatchResult(true);
 
-                    var dictMatchResult = DictPropMatcher.MatchCompound((ICompound) PyAtomdict.Dict);
+                    var dictMatchResult = DictPropMatcher.MatchCompound(PyAtomdict.Dict);
                     
                     if (!dictMatchResult.Success)
                     {
@@ -264,7 +264,7 @@ namespace Miberia.Python.AST.AMG
                 if (compound is PyAtomDict)
                 {
                     var PyAtomdict = (PyAtomDict)compound;
-                    foreach (var dictMatchResult in DictPropMatcher.MultiMatchCompound((ICompound) PyAtomdict.Dict, currentResult, ctxt))
+                    foreach (var dictMatchResult in DictPropMatcher.MultiMatchCompound(PyAtomdict.Dict, currentResult, ctxt))
                     {
                         currentResult = dictMatchResult;
                         
@@ -315,7 +315,7 @@ namespace Miberia.Python.AST.AMG
                     
                     var finalResult = new MatchResult(true);
 
-                    var dictcompMatchResult = DictCompPropMatcher.MatchCompound((ICompound) PyAtomdictcomp.DictComp);
+                    var dictcompMatchResult = DictCompPropMatcher.MatchCompound(PyAtomdictcomp.DictComp);
                     
                     if (!dictcompMatchResult.Success)
                     {
@@ -338,7 +338,7 @@ namespace Miberia.Python.AST.AMG
                 if (compound is PyAtomDictComp)
                 {
                     var PyAtomdictcomp = (PyAtomDictComp)compound;
-                    foreach (var dictcompMatchResult in DictCompPropMatcher.MultiMatchCompound((ICompound) PyAtomdictcomp.DictComp, currentResult, ctxt))
+                    foreach (var dictcompMatchResult in DictCompPropMatcher.MultiMatchCompound(PyAtomdictcomp.DictComp, currentResult, ctxt))
                     {
                         currentResult = dictcompMatchResult;
                         
@@ -389,7 +389,7 @@ namespace Miberia.Python.AST.AMG
                     
                     var finalResult = new MatchResult(true);
 
-                    var listMatchResult = ListPropMatcher.MatchCompound((ICompound) PyAtomlist.List);
+                    var listMatchResult = ListPropMatcher.MatchCompound(PyAtomlist.List);
                     
                     if (!listMatchResult.Success)
                     {
@@ -412,7 +412,7 @@ namespace Miberia.Python.AST.AMG
                 if (compound is PyAtomList)
                 {
                     var PyAtomlist = (PyAtomList)compound;
-                    foreach (var listMatchResult in ListPropMatcher.MultiMatchCompound((ICompound) PyAtomlist.List, currentResult, ctxt))
+                    foreach (var listMatchResult in ListPropMatcher.MultiMatchCompound(PyAtomlist.List, currentResult, ctxt))
                     {
                         currentResult = listMatchResult;
                         
@@ -463,7 +463,7 @@ namespace Miberia.Python.AST.AMG
                     
                     var finalResult = new MatchResult(true);
 
-                    var listcompMatchResult = ListCompPropMatcher.MatchCompound((ICompound) PyAtomlistcomp.ListComp);
+                    var listcompMatchResult = ListCompPropMatcher.MatchCompound(PyAtomlistcomp.ListComp);
                     
                     if (!listcompMatchResult.Success)
                     {
@@ -486,7 +486,7 @@ namespace Miberia.Python.AST.AMG
                 if (compound is PyAtomListComp)
                 {
                     var PyAtomlistcomp = (PyAtomListComp)compound;
-                    foreach (var listcompMatchResult in ListCompPropMatcher.MultiMatchCompound((ICompound) PyAtomlistcomp.ListComp, currentResult, ctxt))
+                    foreach (var listcompMatchResult in ListCompPropMatcher.MultiMatchCompound(PyAtomlistcomp.ListComp, currentResult, ctxt))
                     {
                         currentResult = listcompMatchResult;
                         
@@ -537,7 +537,7 @@ namespace Miberia.Python.AST.AMG
                     
                     var finalResult = new MatchResult(true);
 
-                    var setMatchResult = SetPropMatcher.MatchCompound((ICompound) PyAtomset.Set);
+                    var setMatchResult = SetPropMatcher.MatchCompound(PyAtomset.Set);
                     
                     if (!setMatchResult.Success)
                     {
@@ -560,7 +560,7 @@ namespace Miberia.Python.AST.AMG
                 if (compound is PyAtomSet)
                 {
                     var PyAtomset = (PyAtomSet)compound;
-                    foreach (var setMatchResult in SetPropMatcher.MultiMatchCompound((ICompound) PyAtomset.Set, currentResult, ctxt))
+                    foreach (var setMatchResult in SetPropMatcher.MultiMatchCompound(PyAtomset.Set, currentResult, ctxt))
                     {
                         currentResult = setMatchResult;
                         
@@ -611,7 +611,7 @@ namespace Miberia.Python.AST.AMG
                     
                     var finalResult = new MatchResult(true);
 
-                    var setcompMatchResult = SetCompPropMatcher.MatchCompound((ICompound) PyAtomsetcomp.SetComp);
+                    var setcompMatchResult = SetCompPropMatcher.MatchCompound(PyAtomsetcomp.SetComp);
                     
                     if (!setcompMatchResult.Success)
                     {
@@ -634,7 +634,7 @@ namespace Miberia.Python.AST.AMG
                 if (compound is PyAtomSetComp)
                 {
                     var PyAtomsetcomp = (PyAtomSetComp)compound;
-                    foreach (var setcompMatchResult in SetCompPropMatcher.MultiMatchCompound((ICompound) PyAtomsetcomp.SetComp, currentResult, ctxt))
+                    foreach (var setcompMatchResult in SetCompPropMatcher.MultiMatchCompound(PyAtomsetcomp.SetComp, currentResult, ctxt))
                     {
                         currentResult = setcompMatchResult;
                         
@@ -685,7 +685,7 @@ namespace Miberia.Python.AST.AMG
                     
                     var finalResult = new MatchResult(true);
 
-                    var TupleMatchResult = TuplePropMatcher.MatchCompound((ICompound) PyAtomtuple.Tuple);
+                    var TupleMatchResult = TuplePropMatcher.MatchCompound(PyAtomtuple.Tuple);
                     
                     if (!TupleMatchResult.Success)
                     {
@@ -708,7 +708,7 @@ namespace Miberia.Python.AST.AMG
                 if (compound is PyAtomTuple)
                 {
                     var PyAtomtuple = (PyAtomTuple)compound;
-                    foreach (var TupleMatchResult in TuplePropMatcher.MultiMatchCompound((ICompound) PyAtomtuple.Tuple, currentResult, ctxt))
+                    foreach (var TupleMatchResult in TuplePropMatcher.MultiMatchCompound(PyAtomtuple.Tuple, currentResult, ctxt))
                     {
                         currentResult = TupleMatchResult;
                         
@@ -759,7 +759,7 @@ namespace Miberia.Python.AST.AMG
                     
                     var finalResult = new MatchResult(true);
 
-                    var compMatchResult = CompPropMatcher.MatchCompound((ICompound) PyEmbededexpr.Comp);
+                    var compMatchResult = CompPropMatcher.MatchCompound(PyEmbededexpr.Comp);
                     
                     if (!compMatchResult.Success)
                     {
@@ -782,7 +782,7 @@ namespace Miberia.Python.AST.AMG
                 if (compound is PyEmbededExpr)
                 {
                     var PyEmbededexpr = (PyEmbededExpr)compound;
-                    foreach (var compMatchResult in CompPropMatcher.MultiMatchCompound((ICompound) PyEmbededexpr.Comp, currentResult, ctxt))
+                    foreach (var compMatchResult in CompPropMatcher.MultiMatchCompound(PyEmbededexpr.Comp, currentResult, ctxt))
                     {
                         currentResult = compMatchResult;
                         
@@ -835,7 +835,7 @@ namespace Miberia.Python.AST.AMG
 
                     // The sequence matcher starts at index 0, so the pattern is tried from the
                     // first element of Exprs.
-                    var ExprsMatchResult = ExprsPropMatcher.Match(0, (ISequence<PyExpr>) PyExprs.Exprs);
+                    var ExprsMatchResult = ExprsPropMatcher.Match(0, PyExprs.Exprs);
                     
                     if (!ExprsMatchResult.Success)
                     {
@@ -861,7 +861,7 @@ namespace Miberia.Python.AST.AMG
                     // Each yielded result is one way the sequence pattern can cover Exprs from
                     // index 0 onward; a sequence matcher may give several of these, for example
                     // when a part of the pattern can take different numbers of elements.
-                    foreach (var ExprsMatchResult in ExprsPropMatcher.MultiMatch(0, (ISequence<PyExpr>) PyExprs.Exprs, currentResult, ctxt))
+                    foreach (var ExprsMatchResult in ExprsPropMatcher.MultiMatch(0, PyExprs.Exprs, currentResult, ctxt))
                     {
                         currentResult = ExprsMatchResult;
                         
@@ -912,7 +912,7 @@ namespace Miberia.Python.AST.AMG
                     
                     var finalResult = new MatchResult(true);
 
-                    var bitwiseorMatchResult = BitwiseOrPropMatcher.MatchCompound((ICompound) PyStarbitwiseor.BitwiseOr);
+                    var bitwiseorMatchResult = BitwiseOrPropMatcher.MatchCompound(PyStarbitwiseor.BitwiseOr);
                     
                     if (!bitwiseorMatchResult.Success)
                     {
@@ -935,7 +935,7 @@ namespace Miberia.Python.AST.AMG
                 if (compound is PyStarBitwiseOr)
                 {
                     var PyStarbitwiseor = (PyStarBitwiseOr)compound;
-                    foreach (var bitwiseorMatchResult in BitwiseOrPropMatcher.MultiMatchCompound((ICompound) PyStarbitwiseor.BitwiseOr, currentResult, ctxt))
+                    foreach (var bitwiseorMatchResult in BitwiseOrPropMatcher.MultiMatchCompound(PyStarbitwiseor.BitwiseOr, currentResult, ctxt))
                     {
                         currentResult = bitwiseorMatchResult;
                         

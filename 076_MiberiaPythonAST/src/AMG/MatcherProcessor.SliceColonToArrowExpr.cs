@@ -33,7 +33,7 @@ namespace Miberia.Python.AST.AMG
 					// passes through unchanged. If only one side has it, there are no results at
 					// all, not even for the later parts.
 					if(c.Expr1.HasValue && Expr1PropMatcher.Specified)
-						Expr1propMatchResult = Expr1PropMatcher.Matcher.MultiMatchCompound(c.Expr1.Value as Zenletia.Common.AST.ICompound, currentResult,ctxt);
+						Expr1propMatchResult = Expr1PropMatcher.Matcher.MultiMatchCompound(c.Expr1.Value, currentResult,ctxt);
 					else if(!c.Expr1.HasValue && !Expr1PropMatcher.Specified)
 						Expr1propMatchResult = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currentResult);
 					else
@@ -52,7 +52,7 @@ namespace Miberia.Python.AST.AMG
 						// The same presence rule as for Expr1 applies. A mismatch here ends the
 						// whole enumeration, including any Expr1 alternatives not yet tried.
 						if(c.Expr2.HasValue && Expr2PropMatcher.Specified)
-							Expr2propMatchResult = Expr2PropMatcher.Matcher.MultiMatchCompound(c.Expr2.Value as Zenletia.Common.AST.ICompound, currentResult,ctxt);
+							Expr2propMatchResult = Expr2PropMatcher.Matcher.MultiMatchCompound(c.Expr2.Value, currentResult,ctxt);
 						else if(!c.Expr2.HasValue && !Expr2PropMatcher.Specified)
 							Expr2propMatchResult = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currentResult);
 						else
@@ -68,7 +68,7 @@ namespace Miberia.Python.AST.AMG
 							// remaining outer alternatives, because the presence of each part
 							// never changes between iterations.
 							if(c.ColonExpr.HasValue && ColonExprPropMatcher.Specified)
-								ColonExprpropMatchResult = ColonExprPropMatcher.Matcher.MultiMatchCompound(c.ColonExpr.Value as Zenletia.Common.AST.ICompound, currentResult,ctxt);
+								ColonExprpropMatchResult = ColonExprPropMatcher.Matcher.MultiMatchCompound(c.ColonExpr.Value, currentResult,ctxt);
 							else if(!c.ColonExpr.HasValue && !ColonExprPropMatcher.Specified)
 								ColonExprpropMatchResult = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currentResult);
 							else
@@ -261,7 +261,7 @@ namespace Miberia.Python.AST.AMG
 					// the node and the pattern agree on whether a comma is present. A comma on
 					// only one side gives Fail.
 					if(c.Comma.HasValue && CommaPropMatcher.Specified)
-						recResult = CommaPropMatcher.Matcher.MatchAtom(c.Comma.Value as Zenletia.Common.AST.Atom);
+						recResult = CommaPropMatcher.Matcher.MatchAtom(c.Comma.Value);
 					else if(!c.Comma.HasValue && !CommaPropMatcher.Specified)
 						recResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					else
@@ -303,7 +303,7 @@ namespace Miberia.Python.AST.AMG
 							// When the node and the pattern disagree on the comma, the enumeration
 							// ends for every remaining Slice and sequence alternative as well.
 							if(c.Comma.HasValue && CommaPropMatcher.Specified)
-								CommapropMatchResult = CommaPropMatcher.Matcher.MultiMatchAtom(c.Comma.Value as Zenletia.Common.AST.Atom, currentResult,ctxt);
+								CommapropMatchResult = CommaPropMatcher.Matcher.MultiMatchAtom(c.Comma.Value, currentResult,ctxt);
 							else if(!c.Comma.HasValue && !CommaPropMatcher.Specified)
 								CommapropMatchResult = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currentResult);
 							else
