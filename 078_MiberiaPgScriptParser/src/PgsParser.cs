@@ -330,7 +330,7 @@ public class PgsParser : BaseParser<PgsSource>, IScriptParser
                     cursor.c.Restore();
                 }
                 cursor.c.SyncParent();
-                return (IPgsScriptStatement)CreateStatWithTermination(stat, terminator);
+                return CreateStatWithTermination(stat, terminator);
             }
         }
 
@@ -346,7 +346,7 @@ public class PgsParser : BaseParser<PgsSource>, IScriptParser
                 {
                     MλMatched(terminator);
                     cursor.c.SyncParent();
-                    return (IPgsScriptStatement)CreateEmptyStat(terminator);
+                    return CreateEmptyStat(terminator);
                 }
                 MλFailed(terminator);
             }
