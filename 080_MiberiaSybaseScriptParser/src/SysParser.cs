@@ -79,7 +79,7 @@ namespace Miberia.Sybase.Script.Parser
 						nested = (SyParser)(host.nested ?? (host.nested = new SyParser(host.parsingErrorMessageCustomizer, host.isDynamicSqlContext)));
 						return InitializeNestedParser(tokens, nested, true);
 					},
-					(SyParser nested, in Fragment<Token> tokens, string _) => ((Miberia.AnsiSql.Parser.SqlParser)nested).Parse(in tokens, CancellationToken.None));
+					(SyParser nested, in Fragment<Token> tokens, string _) => nested.Parse(in tokens, CancellationToken.None));
 				return result as IScriptTopLevelElement;
 			}
 			catch (Exception)
@@ -219,7 +219,7 @@ namespace Miberia.Sybase.Script.Parser
 			if (matched)
 			{
 				cursor.c.SyncParent();
-				return (ISysScriptStatement)CreateStatement(statement, terminator);
+				return CreateStatement(statement, terminator);
 			}
 			// The cursor is reset so the empty-statement attempt starts at the fragment's first
 			// token.
