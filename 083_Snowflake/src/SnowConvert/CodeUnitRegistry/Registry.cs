@@ -375,7 +375,7 @@ public sealed class Registry : IDisposable
         }
     }
 
-    public static int CurrentSchemaVersion => (int)Interop.scai_current_schema_version();
+    public static int CurrentSchemaVersion => Interop.scai_current_schema_version();
 
     public static string GenerateId()
     {
