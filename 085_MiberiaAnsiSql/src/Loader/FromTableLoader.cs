@@ -101,9 +101,9 @@ public abstract class FromTableLoader<TTableFactor, TContext> : BaseScopeLoader<
         var namesCount = sqlName.Names.Count();
         // A reference is skipped when it is in error, marked to be ignored, circular, at root
         // level, or has more name parts than the language allows.
-        var shouldBeIgnored = ((ICompound)node).ShouldBeIgnored(ctx.ItemInstance);
+        var shouldBeIgnored = node.ShouldBeIgnored(ctx.ItemInstance);
         
-        return !((ICompound)node).IsError
+        return !node.IsError
                && !shouldBeIgnored
                && IsNotCircularReference(node, ctx)
                && !ctx.SymbolTableLoader.IsAtRoot

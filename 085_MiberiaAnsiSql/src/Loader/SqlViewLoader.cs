@@ -51,7 +51,7 @@ public class SqlViewLoader : TopLevelScopeLoader<SqlCreateView, SqlSymbolLoaderC
     {
         return node.QueryExpression
             .Value is SqlViewQueryExpression viewQuery
-            ? GetViewQuery(viewQuery.QueryExpression as ISqlStatement) as ISqlQuery
+            ? GetViewQuery(viewQuery.QueryExpression) as ISqlQuery
             : null;
     }
 

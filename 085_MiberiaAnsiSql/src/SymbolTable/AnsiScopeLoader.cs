@@ -568,7 +568,7 @@ public class AnsiScopeLoader : ScopeLoader, IAnsiScopeLoader
         // column copies type, constraints and target from the source.
         return column is not ILazySymbol symbol
             ? new ColumnSymbol(cs, name,
-                ((ISqlTypeSymbol)column).Type, column.ColumnConstraintTypes,
+                column.Type, column.ColumnConstraintTypes,
                 column.ColumnTargetName, parent)
             : new LazyColumnNameSymbol(cs, name,
                 symbol.Name, parent, keyFactory);

@@ -130,9 +130,9 @@ namespace Miberia.AnsiSql.SymbolTable
             get 
             {
                 return defaultSchemaScope ?? 
-                    (defaultSchemaScope = (IScope) 
-                    (!string.IsNullOrEmpty(DefaultSchema) ?
-                    this.RootScope?.GetSymbol(KeyFactory.CreateKey(DefaultSchema)) as IScopeSymbol : null));
+                    (defaultSchemaScope =
+                    !string.IsNullOrEmpty(DefaultSchema) ?
+                    this.RootScope?.GetSymbol(KeyFactory.CreateKey(DefaultSchema)) as IScopeSymbol : null);
             }
         }
 

@@ -91,7 +91,7 @@ namespace Miberia.AnsiSql.SymbolTable
                 }
 
                 // The scope tree sits under a top-level "symbolTable" property.
-                var payload = new { symbolTable = (object)rootScope.Serialize(true) };
+                var payload = new { symbolTable = rootScope.Serialize(true) };
                 var options = new JsonSerializerOptions { WriteIndented = true };
                 File.WriteAllText(path, JsonSerializer.Serialize(payload, options));
             }

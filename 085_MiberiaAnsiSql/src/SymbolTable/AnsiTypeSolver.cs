@@ -517,7 +517,7 @@ public class AnsiTypeSolver
         }
         // The first argument's type is passed through unchanged, so SUM over an integer column
         // stays integer-typed.
-        return GetTypeSafe((SqlExpr)expr.ArgumentList.Arguments.First, recursionContext, getSymbol, forceOriginalType);
+        return GetTypeSafe(expr.ArgumentList.Arguments.First, recursionContext, getSymbol, forceOriginalType);
     }
 
     protected virtual SqlSymbolType ProcessPowerFunction(SqlFunctionExpr expr, Func<ISymbolKey, ISymbol> getSymbol, LazySymbolSolverRecursionContext recursionContext, bool forceOriginalType)
@@ -526,7 +526,7 @@ public class AnsiTypeSolver
         {
             return null;
         }
-        var typeLeft = GetTypeSafe((SqlExpr)expr.ArgumentList.Arguments.First, recursionContext, getSymbol, forceOriginalType);
+        var typeLeft = GetTypeSafe(expr.ArgumentList.Arguments.First, recursionContext, getSymbol, forceOriginalType);
         var typeRight = GetTypeSafe(expr.ArgumentList.Arguments[1], recursionContext, getSymbol, forceOriginalType);
         // An approximate type (Real, an approximate mapping, or the folded approximate category) on
         // either side makes the result approximate. An unknown argument type on either side still

@@ -113,7 +113,7 @@ namespace Miberia.AnsiSql.SymbolTable
                     context: null,
                     exceptionHandler: null,
                     cancellationToken
-                ) as ISymbol;
+                );
                 // Retry with the top-level schema prefixed. For example, a scope name "orders" and
                 // a top-level schema "dbo" give the key "dbo.orders".
                 if (result == null && !string.IsNullOrEmpty(TopLevelSchema))
@@ -124,7 +124,7 @@ namespace Miberia.AnsiSql.SymbolTable
                         context: null,
                         exceptionHandler: null,
                         cancellationToken
-                    ) as ISymbol;
+                    );
                 }
             }
             // Resolving to another lazy scope counts as unresolved, so callers never receive a
@@ -145,7 +145,7 @@ namespace Miberia.AnsiSql.SymbolTable
             if (reference is ISqlLazyScope or null)
                 return null;
             // Child lookup on the target runs without a context and cannot be cancelled.
-            return reference.GetSymbol(symbolKey, context: null, exceptionHandler: null, CancellationToken.None) as ISymbol;
+            return reference.GetSymbol(symbolKey, context: null, exceptionHandler: null, CancellationToken.None);
         }
 
         /// <inheritdoc />
