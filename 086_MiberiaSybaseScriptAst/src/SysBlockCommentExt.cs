@@ -16,6 +16,6 @@ public static class SysBlockCommentExt
 		if (string.IsNullOrEmpty(text)) throw new ArgumentException("Text can't be null");
 		// Splits only on CRLF; lone LF or CR stays inside a line, and blank lines are dropped.
 		var parts = new List<string>(text.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries));
-		return Zenletia.Common.AST.BlockComment.Emit((LanguageServices)SysLanguageServices.Instance, parts);
+		return Zenletia.Common.AST.BlockComment.Emit(SysLanguageServices.Instance, parts);
 	}
 }

@@ -39,7 +39,7 @@ namespace Miberia.Sybase.Script.Ast
         /// Public-path constructor. MemberValidation throws ArgumentNullException when stat is
         /// null; otherwise the ternary passes stat through unchanged.
         /// </summary>
-        internal SysStatWithTermination ( IScriptTopLevelElement stat , Option<SysPunctuator> semicolon ) : this(MemberValidation(stat)? stat: (IScriptTopLevelElement)null, semicolon, 0)
+        internal SysStatWithTermination ( IScriptTopLevelElement stat , Option<SysPunctuator> semicolon ) : this(MemberValidation(stat)? stat: null, semicolon, 0)
         {
         }
 
@@ -47,7 +47,7 @@ namespace Miberia.Sybase.Script.Ast
         {
             // The exception's parameter name is the base NodeName "Stat". Builders map that name
             // to a missing-member error.
-            var @null = stat == null? SysStat.NodeName: (string) null;
+            var @null = stat == null? SysStat.NodeName: null;
             if (@null != null)
             {
                 throw new System.ArgumentNullException(@null, $"SysStatWithTermination must not contain null members.");
@@ -65,7 +65,7 @@ namespace Miberia.Sybase.Script.Ast
             this.Semicolon = semicolon;
         }
 
-        internal SysStatWithTermination ( IScriptTopLevelElement stat , Option<SysPunctuator> semicolon , ref LocationInfo locationInfo ) : this(ref locationInfo, MemberValidation(stat)? stat: (IScriptTopLevelElement)null, semicolon)
+        internal SysStatWithTermination ( IScriptTopLevelElement stat , Option<SysPunctuator> semicolon , ref LocationInfo locationInfo ) : this(ref locationInfo, MemberValidation(stat)? stat: null, semicolon)
         {
         }
 

@@ -277,7 +277,7 @@ namespace Miberia.Sybase.Script.Ast
                 if (Origin != null)
                 {
                     return Origin.Copy(
-                      (Sequence<Miberia.Transact.Script.Ast.TSqlsBatch>)(batchesBuilder?.Build() ?? batches),
+                      batchesBuilder?.Build() ?? batches,
                       CopyTrackerToken);
                 }
                 else
@@ -288,7 +288,7 @@ namespace Miberia.Sybase.Script.Ast
                         // Unit() turns a null sequence into an empty one. A null still reaching
                         // the constructor is reported as a missing member.
                         return emit.Unit(
-                            (Sequence<Miberia.Transact.Script.Ast.TSqlsBatch>)(batchesBuilder?.Build() ?? batches));
+                            batchesBuilder?.Build() ?? batches);
                     }
                     catch (ArgumentNullException e)
                     {

@@ -186,7 +186,7 @@ namespace Miberia.Sybase.Script.Ast.AMG
 					IMatchResult response = MatchResult.Fail;
 					// The statement is checked before the semicolon, so a failing statement
 					// returns its own failure and the semicolon is never examined.
-					response = StatPropMatcher.MatchCompound((ICompound)type.Stat);
+					response = StatPropMatcher.MatchCompound(type.Stat);
 					if(!response.Success)
 						return response;
 					result = result.Combine(response);
@@ -213,7 +213,7 @@ namespace Miberia.Sybase.Script.Ast.AMG
 					var type = (M2Miberia.SysStatWithTermination)compound;
 					// Every alternative binding from the statement match is tried in turn against
 					// the semicolon, giving all combinations in order.
-					var StatPropEnumerator = StatPropMatcher.MultiMatchCompound((ICompound)type.Stat, bs, ctxt);
+					var StatPropEnumerator = StatPropMatcher.MultiMatchCompound(type.Stat, bs, ctxt);
 					foreach(IMatchResult StatPropResult in StatPropEnumerator)
 					{
 						bs = StatPropResult;
