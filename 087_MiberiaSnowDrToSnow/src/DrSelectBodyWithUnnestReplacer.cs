@@ -82,7 +82,7 @@ namespace Miberia.Snow.DrToSnow
 				function.Name.GetName(NameFormat.SimpleQualified).Equals("TABLE", StringComparison.OrdinalIgnoreCase) &&
 				function.ArgumentList.Arguments.Count > 0)
 			{
-				var argument = ((SqlExpr)function.ArgumentList.Arguments.First).GetExpr() as SqlFunctionExpr;
+				var argument = function.ArgumentList.Arguments.First.GetExpr() as SqlFunctionExpr;
 				return argument != null && FunctionArgumentUtils.GetFunctionName(argument).Equals("FLATTEN", StringComparison.OrdinalIgnoreCase);
 			}
 

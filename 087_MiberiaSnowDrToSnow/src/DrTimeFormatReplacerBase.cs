@@ -55,14 +55,14 @@ namespace Miberia.Snow.DrToSnow
             {
                 // The flag and status go on the node that existed before replacement. If that node
                 // is not a function call, the result is returned with no flag.
-                var originalFunction = ((ReplaceState)ctx).OriginalNode as SqlFunctionExpr;
+                var originalFunction = ctx.OriginalNode as SqlFunctionExpr;
                 if (originalFunction is not null)
                 {
                     // The untranslated Joda pattern is passed along so the issue can show what
                     // needs checking.
                     EwiProcessor.AddEwiDecoration(
                         call,
-                        ((ReplaceState)ctx).OriginalNode,
+                        ctx.OriginalNode,
                         ctx,
                         IssueName.DrSnowTimeFormat,
                         default(CommentPos),
