@@ -66,7 +66,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			c.c.Save();
 			// Clearing bit 0 records that the optional Semi has not yet been retried as absent. L1
 			// sets the bit, so the `while` part is tried at most twice.
-			m &= (uint)(4294967294u);
+			m &= 4294967294u;
 			dq = by;
 			// The outer Save (line 71) is the restore point for the no-Semi retry. This inner Save
 			// is undone by Rollback if Semi fails.
@@ -139,9 +139,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// restores to just after the body, drops any Semi, and retries `while` without it. If
 			// that also fails, the whole rule fails.
 			L1:
-			if ((m & ((uint)(1u))) == 0u)
+			if ((m & 1u) == 0u)
 			{
-				m |= (uint)(1u);
+				m |= 1u;
 				c.c.Restore();
 				by = dq;
 				goto L0;
@@ -251,7 +251,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// Bit 1 guards the optional else clause and bit 0 guards the optional tail. Each bit
 			// lets its part be retried as absent exactly once. Order matters: if the tail fails
 			// even when it is skipped, L2 drops the else clause and tries the tail again.
-			m &= (uint)(4294967293u);
+			m &= 4294967293u;
 			ds = @do;
 			c.c.Save();
 			f = c.c.CreateFragment();
@@ -268,7 +268,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 
 			L0:
 			c.c.Save();
-			m &= (uint)(4294967294u);
+			m &= 4294967294u;
 			dr = dq;
 			c.c.Save();
 			f = c.c.CreateFragment();
@@ -290,9 +290,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// Reached only through fall-through from a failed tail. With bit 0 clear, the tail
 			// becomes empty and the node is built.
 			L1:
-			if ((m & ((uint)(1u))) == 0u)
+			if ((m & 1u) == 0u)
 			{
-				m |= (uint)(1u);
+				m |= 1u;
 				c.c.Restore();
 				dq = dr;
 				goto L3;
@@ -303,9 +303,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// The else clause failed, or the tail failed with its retry already used. The parse
 			// restores to the state before the else clause, drops it, and reruns the tail step.
 			L2:
-			if ((m & ((uint)(2u))) == 0u)
+			if ((m & 2u) == 0u)
 			{
-				m |= (uint)(2u);
+				m |= 2u;
 				c.c.Restore();
 				@do = ds;
 				goto L0;
@@ -342,7 +342,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 
 			p = c.c.RootIndex;
 			c.c.Save();
-			m &= (uint)(4294967294u);
+			m &= 4294967294u;
 			ch = x;
 			c.c.Save();
 			var f = c.c.CreateFragment();
@@ -390,9 +390,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// If Semi is missing, or if `else` does not follow it, one more attempt is made with
 			// no Semi. With bit 0 already set, the rule fails and resets to its start.
 			L1:
-			if ((m & ((uint)(1u))) == 0u)
+			if ((m & 1u) == 0u)
 			{
-				m |= (uint)(1u);
+				m |= 1u;
 				c.c.Restore();
 				x = ch;
 				goto L0;
@@ -456,12 +456,12 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// attempted straight away and fails.
 			if (!c.c.MoveNext())
 			{
-				m |= (uint)(1u);
+				m |= 1u;
 				goto L0;
 			}
 			else
 			{
-				m &= (uint)(4294967294u);
+				m &= 4294967294u;
 				cl = at;
 				if (c.c.Value == null ? Tokens._YIELD == null : (c.c.Value.MλMatch<RObjectType>(Tokens._YIELD, this)))
 				{
@@ -495,12 +495,12 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			}
 
 			L1:
-			if ((m & ((uint)(1u))) == 0u)
+			if ((m & 1u) == 0u)
 			{
 				// The yield token is restored to its earlier default. This keeps a failed body
 				// parse after `yield` from leaving the keyword in the node.
 				c.c.Restore();
-				m |= (uint)(1u);
+				m |= 1u;
 				at = cl;
 				goto L0;
 			}

@@ -378,7 +378,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
 		{
 			var allComments = CommentsFilter.GetAllComments();
 			var firstComments = allComments?.FirstOrDefault();
-			((Sequence.BuilderBase<IComment, Sequence<IComment>>)aboveComments).Insert(0, firstComments);
+            aboveComments.Insert(0, firstComments);
 		}
 	}
 

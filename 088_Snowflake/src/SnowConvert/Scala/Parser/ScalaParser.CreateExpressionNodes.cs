@@ -126,7 +126,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// cursor is not read.
         /// </summary>
         private bool? CheckSingle(ref Cursor<Token> cursor, SclSingleExpr single) {
-            return single is SclSingleExprNew || single is SclSingleExprBlockExpr ? (bool?)null : true;
+            return single is SclSingleExprNew || single is SclSingleExprBlockExpr ? null : true;
         }
 
         private SclSingleExprParExprs CreateSingleExprParExprs(Token lp, SclExprs exprs, Token rp)

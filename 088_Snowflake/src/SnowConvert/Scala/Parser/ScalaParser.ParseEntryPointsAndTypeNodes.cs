@@ -234,7 +234,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			}
 			catch (Exception exception){
 				LogParserException(exception);
-				return CreateSource((Snowflake.SnowConvert.Scala.AST.SclUnit)null);
+				return CreateSource(null);
 			}
 			finally {
 				ResetTimeout();

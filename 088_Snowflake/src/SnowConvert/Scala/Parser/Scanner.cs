@@ -12,11 +12,11 @@ public partial class Scanner : Zenletia.Common.Tools.Parser.Scanner
 	const int InInterpolatedBlock = 1 << 26;
 	const int InInterpolatedId = 1 << 25;
 	protected const int NextFlag = 1 << 24;
-	const int LineFeed = (int)'\n';
-	const int CarriageReturn = (int)'\r';
-	const int Dolar = (int)'$';
-	const int LBrace = (int)'{';
-	const int RBrace = (int)'}';
+	const int LineFeed = '\n';
+	const int CarriageReturn = '\r';
+	const int Dolar = '$';
+	const int LBrace = '{';
+	const int RBrace = '}';
 	bool IsMultilineInterpolated = false;
 	bool HasScapeQuotePending = false;
 	bool IsIdInterpolated = false;
