@@ -70,7 +70,7 @@ namespace Miberia.Snow.Db2ToSnow
 
         private string ObtainDateFunction(Db2DateTimeSpecialRegister dateTime)
         {
-            switch (((Db2Keyword)dateTime.DefaultDateTimeValue).Kind)
+            switch (dateTime.DefaultDateTimeValue.Kind)
             {
                 case Keyword.Date:
                     return "CURRENT_DATE";

@@ -42,7 +42,7 @@ namespace Miberia.Snow.Db2ToSnow {
 
             var functionName = string.Empty;
 
-            switch (((Db2Keyword)node.CurrentSpecialRegisterValue).Kind) {
+            switch (node.CurrentSpecialRegisterValue.Kind) {
                 case Keyword.Role:
                     functionName = "CURRENT_ROLE";
                     commentNeeded = true;

@@ -33,7 +33,7 @@ namespace Miberia.Snow.Db2ToSnow {
             if (localCtx.ItShouldSkipChildren) {
                 dr = node;
                 EwiProcessor.AddEwiDecoration(dr, ctx, IssueName.NotSupported, CommentPos.LineBefore, "THE FOLLOWING NODE IS");
-                PrettyPrinter.CommentOut(ctx.ItemInstance, (ICompound)node);
+                PrettyPrinter.CommentOut(ctx.ItemInstance, node);
             } else {
                 dr = Sql.DefaultClause((SqlDefaultOption)node.DefaultOption);
             }

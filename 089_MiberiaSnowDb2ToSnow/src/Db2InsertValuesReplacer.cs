@@ -18,7 +18,7 @@ public class Db2InsertValuesReplacer : SingleReplaceAstDelegate<Db2ValuesClause,
 	/// unchanged, which claims them at high priority.
 	/// </summary>
 	protected override bool IsApplicable(Db2ValuesClause node, Db2ToSnowContext context)
-		=> ((SearchState)context).Parent is Db2InsertIntoValues;
+		=> context.Parent is Db2InsertIntoValues;
 
 	protected override Db2ValuesClause NewNode(Db2ValuesClause node, Db2ToSnowContext ctx)
 	{
