@@ -11,7 +11,7 @@ internal class CodeUnitResolver : SymbolResolver
     private readonly CodeUnitScope root;
 
     protected internal CodeUnitResolver(CodeUnitScope root)
-        : base(root, (Repository?)null, (ILogger?)null) => this.root = root;
+        : base(root, null, null) => this.root = root;
 
     protected override ISymbol? GetSymbolWithCustomMethod(
         ISymbolKey symbolKey,
