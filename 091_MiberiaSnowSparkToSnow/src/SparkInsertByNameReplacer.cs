@@ -87,7 +87,7 @@ public class SparkInsertByNameReplacer
     {
         var columns = new List<string>();
         // Uses the top scope of the resolver's stack; the stack must not be empty here.
-        var topScope = ((ToSnowContext)ctx).SymbolResolver.ScopeStack.Peek().Item1;
+        var topScope = ctx.SymbolResolver.ScopeStack.Peek().Item1;
         // Only the first nested scope is read; with none, an empty list is returned.
         var symbols = topScope.GetScopes().FirstOrDefault()?.Symbols;
 

@@ -60,7 +60,7 @@ namespace Miberia.Snow.SparkToSnow
         }
 
         protected override PreConversionAssessmentContext CreateContext(Zenletia.Common.AST.AstSource source, ref Zenletia.Common.AST.AstSourceBuilder builder, int lineOffset = 0, int cellId = 0)
-            => new PreConversionAssessmentContext(builder, (IAnsiSymbolResolver)((ISymbolTable)SymbolTable).CreateSymbolResolver(), null)
+            => new PreConversionAssessmentContext(builder, (IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver(), null)
             {
                 // The locator from the source is stored so assessment results can be traced to
                 // their file.
