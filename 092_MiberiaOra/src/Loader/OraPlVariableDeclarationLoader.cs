@@ -53,7 +53,7 @@ namespace Miberia.Ora.Loader
                     var key = ctx.Factory.KeyFactory.CreateKey(identifier);
                     // Any keyword other than TYPE_ATTR is treated as a row-type access.
                     ISqlSymbolType aliasedType =
-                        ((OraKeyword)attributeAccess.Keyword).Kind != Miberia.Ora.Sql.Ast.Keyword.Type
+                        attributeAccess.Keyword.Kind != Miberia.Ora.Sql.Ast.Keyword.Type
                         ? new OraRowTypeAccessSymbol(key, identifier, name)
                         : new OraTypeAccessSymbol(key, identifier, name);
 

@@ -130,7 +130,7 @@ namespace Miberia.Ora.SymbolTable
 
                     case SqlSingleNameExpr singleNameExpr:
                         string firstName = System.Linq.Enumerable.FirstOrDefault(
-                            ((SqlExprName)singleNameExpr).Names);
+                            singleNameExpr.Names);
                         if (firstName != null)
                         {
                             // Pseudo-variables (sqlcode, sqlerrm) and boolean

@@ -205,7 +205,7 @@ public static class OraPackageSynonymResolution
         }
 
         var key = SqlSymbolKeyFactory.Instance.CreateKey(name);
-        if (((ISymbolResolver)symbolResolver).GetSymbol(key) as SqlSynonymSymbol is { } denormalized)
+        if (symbolResolver.GetSymbol(key) as SqlSynonymSymbol is { } denormalized)
         {
             return denormalized;
         }

@@ -32,7 +32,7 @@ namespace Miberia.Ora.SymbolTable
 
 		protected virtual SqlSymbolType CreateType(SqlSimpleDataType node)
 		{
-			switch (((SqlKeyword)node.TypeAlias).Kind) 
+			switch (node.TypeAlias.Kind) 
 			{
 				case Keyword.Json:
 					return CreateJsonType();

@@ -519,11 +519,11 @@ namespace Miberia.Ora.SymbolTable
                 int firstArgIndex = 0;
                 int otherArgIndex = 1;
 
-                var type = GetTypeSafe((SqlExpr)expr.ArgumentList.Arguments[firstArgIndex], recursionContext, getSymbol, forceOriginalType);
+                var type = GetTypeSafe(expr.ArgumentList.Arguments[firstArgIndex], recursionContext, getSymbol, forceOriginalType);
 
                 if (type == null)
                 {
-                    type = GetTypeSafe((SqlExpr)expr.ArgumentList.Arguments[otherArgIndex], recursionContext, getSymbol, forceOriginalType);
+                    type = GetTypeSafe(expr.ArgumentList.Arguments[otherArgIndex], recursionContext, getSymbol, forceOriginalType);
                 }
                 return type;
             }

@@ -37,7 +37,7 @@ namespace Miberia.Ora.SymbolTable.Loader
     {
       // The nearest DDL code unit ancestor decides parentElementKind. UNKNOWN is used when there
       // is none or it is not a referencing element.
-      var parentNodes = ((SearchState)ctx).GetParents();
+      var parentNodes = ctx.GetParents();
       var parentCtx = parentNodes.FirstOrDefault(ctx, (OraSymbolLoaderContext _, Compound parent) =>
       {
         if (parent is ISqlCodeUnit codeUnit && codeUnit is ISqlDdl)
@@ -48,7 +48,7 @@ namespace Miberia.Ora.SymbolTable.Loader
 
       // Parents are fetched again because the earlier sequence has already been consumed by
       // FirstOrDefault.
-      parentNodes = ((SearchState)ctx).GetParents();
+      parentNodes = ctx.GetParents();
       var isEmbedded = parentNodes.Any(ctx, (OraSymbolLoaderContext _, Compound parent) => parent is ISqlEmbeddedObjectDefinition);
       var isBuiltIn = !isEmbedded;
 
