@@ -187,7 +187,7 @@ namespace Snowflake.SnowConvert.Jupyter.AST
                 // The three reads run left to right in argument order, matching the write order;
                 // the filler overload skips the null check, so a stream holding null members gives
                 // a node with null fields.
-                return new JupyterArraySqlElement((JupyterPunctuator)((object)ctx.Read()), (JupyterStringSqlElement)((object)ctx.Read()), (JupyterPunctuator)((object)ctx.Read()), 0);
+                return new JupyterArraySqlElement((JupyterPunctuator)ctx.Read(), (JupyterStringSqlElement)ctx.Read(), (JupyterPunctuator)ctx.Read(), 0);
             }
         }
 

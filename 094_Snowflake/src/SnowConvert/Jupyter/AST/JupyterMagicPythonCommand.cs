@@ -38,9 +38,9 @@ namespace Snowflake.SnowConvert.Jupyter.AST
             // Checks members in declaration order, so with several nulls the exception names the
             // first one: Percentage, then Keyword, then Program.
             var argumentType = default(string);
-            if((object)percentage == null) argumentType = nameof(Percentage);
-            else if((object)keyword == null) argumentType = nameof(Keyword);
-            else if((object)program == null) argumentType = nameof(Program);
+            if(percentage == null) argumentType = nameof(Percentage);
+            else if(keyword == null) argumentType = nameof(Keyword);
+            else if(program == null) argumentType = nameof(Program);
             else return true;
             throw new ArgumentNullException(argumentType, string.Format("{0} must not contain null members.", nameof(JupyterMagicPythonCommand)));
         }
@@ -200,7 +200,7 @@ namespace Snowflake.SnowConvert.Jupyter.AST
 
             public Builder(JupyterMagicPythonCommand origin = default) : base(origin)
             {
-                if((object)origin != null)
+                if(origin != null)
                 {
                     this.keyword = origin.Keyword;
                     this.program.Value = origin.Program;

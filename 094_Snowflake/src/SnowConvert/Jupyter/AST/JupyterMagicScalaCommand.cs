@@ -38,9 +38,9 @@ namespace Snowflake.SnowConvert.Jupyter.AST
             // Checks in declaration order, so the exception names the first null of Percentage,
             // Keyword, Unit.
             var argumentType = default(string);
-            if((object)percentage == null) argumentType = nameof(Percentage);
-            else if((object)keyword == null) argumentType = nameof(Keyword);
-            else if((object)unit == null) argumentType = nameof(Unit);
+            if(percentage == null) argumentType = nameof(Percentage);
+            else if(keyword == null) argumentType = nameof(Keyword);
+            else if(unit == null) argumentType = nameof(Unit);
             else return true;
             throw new ArgumentNullException(argumentType, string.Format("{0} must not contain null members.", nameof(JupyterMagicScalaCommand)));
         }
@@ -194,7 +194,7 @@ namespace Snowflake.SnowConvert.Jupyter.AST
 
             public Builder(JupyterMagicScalaCommand origin = default) : base(origin)
             {
-                if((object)origin != null)
+                if(origin != null)
                 {
                     this.keyword = origin.Keyword;
                     this.unit.Value = origin.Unit;

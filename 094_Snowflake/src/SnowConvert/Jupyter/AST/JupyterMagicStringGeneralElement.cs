@@ -169,7 +169,7 @@ namespace Snowflake.SnowConvert.Jupyter.AST
             protected override JupyterMagicStringGeneralElement CreateObject(SerializerContext ctx)
             {
                 // The reads run in argument order Quote1, Command, Quote2, matching WriteChildren.
-                return new JupyterMagicStringGeneralElement((JupyterPunctuator)((object)ctx.Read()), (JupyterMagicCommand)((object)ctx.Read()), (JupyterPunctuator)((object)ctx.Read()), 0);
+                return new JupyterMagicStringGeneralElement((JupyterPunctuator)ctx.Read(), (JupyterMagicCommand)ctx.Read(), (JupyterPunctuator)ctx.Read(), 0);
             }
         }
 

@@ -41,7 +41,7 @@ namespace Snowflake.SnowConvert.Jupyter.AST
 		{
 			// Reports only the first null member in the fixed order Quote1, Command, Quote2; with
 			// quote1 and command both null the exception names "Quote1".
-			var firstAvoidableNullMember = quote1 == null ? "Quote1" : command == null ? "Command" : quote2 == null ? "Quote2" : null as string;
+			var firstAvoidableNullMember = quote1 == null ? "Quote1" : command == null ? "Command" : quote2 == null ? "Quote2" : null;
 			if (firstAvoidableNullMember != null)
 			{
 				throw new System.ArgumentNullException(firstAvoidableNullMember, "JupyterMagicStringPythonElement must not contain null members.");

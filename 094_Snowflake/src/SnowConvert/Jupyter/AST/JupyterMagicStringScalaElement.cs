@@ -39,7 +39,7 @@ namespace Snowflake.SnowConvert.Jupyter.AST
 		private static bool MemberValidation(Snowflake.SnowConvert.Jupyter.AST.JupyterPunctuator quote1, Snowflake.SnowConvert.Jupyter.AST.JupyterMagicScalaCommand command, Snowflake.SnowConvert.Jupyter.AST.JupyterPunctuator quote2)
 		{
 			// Only the first null in the order Quote1, Command, Quote2 is named in the exception.
-			var firstAvoidableNullMember = quote1 == null ? "Quote1" : command == null ? "Command" : quote2 == null ? "Quote2" : null as string;
+			var firstAvoidableNullMember = quote1 == null ? "Quote1" : command == null ? "Command" : quote2 == null ? "Quote2" : null;
 			if (firstAvoidableNullMember != null)
 			{
 				throw new System.ArgumentNullException(firstAvoidableNullMember, "JupyterMagicStringScalaElement must not contain null members.");
