@@ -133,79 +133,79 @@ this.ExitNodeCompound(node, ctx);
         /// This is the same routing as the node above, under its own number 54. Keep the numbers
         /// distinct for each node type so that each handler set stays separate.
         /// </summary>
-        [DelegateRequest((byte)1, 54, VisitorRequest.Visit)]
+        [DelegateRequest(1, 54, VisitorRequest.Visit)]
         protected virtual void VisitInvalidateMetadata(HvInvalidateMetadata node, TContext ctx)
 {
 this.VisitCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 54, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 54, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInvalidateMetadata(HvInvalidateMetadata node, TContext ctx)
 {
 this.BeforeChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 54, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 54, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInvalidateMetadata(HvInvalidateMetadata node, TContext ctx)
 {
 this.AfterChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 54, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 54, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInvalidateMetadata(HvInvalidateMetadata node, TContext ctx)
 {
 this.EnterNodeCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 54, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 54, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInvalidateMetadata(HvInvalidateMetadata node, TContext ctx)
 {
 this.ExitNodeCompound(node, ctx);
 }
 
-        [DelegateRequest((byte)1, 55, VisitorRequest.Visit)]
+        [DelegateRequest(1, 55, VisitorRequest.Visit)]
         protected virtual void VisitLoadData(HvLoadData node, TContext ctx)
 {
 this.VisitCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 55, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 55, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLoadData(HvLoadData node, TContext ctx)
 {
 this.BeforeChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 55, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 55, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLoadData(HvLoadData node, TContext ctx)
 {
 this.AfterChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 55, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 55, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLoadData(HvLoadData node, TContext ctx)
 {
 this.EnterNodeCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 55, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 55, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLoadData(HvLoadData node, TContext ctx)
 {
 this.ExitNodeCompound(node, ctx);
 }
 
-        [DelegateRequest((byte)1, 56, VisitorRequest.Visit)]
+        [DelegateRequest(1, 56, VisitorRequest.Visit)]
         protected virtual void VisitRefresh(HvRefresh node, TContext ctx)
 {
 this.VisitCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 56, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 56, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRefresh(HvRefresh node, TContext ctx)
 {
 this.BeforeChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 56, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 56, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRefresh(HvRefresh node, TContext ctx)
 {
 this.AfterChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 56, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 56, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRefresh(HvRefresh node, TContext ctx)
 {
 this.EnterNodeCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 56, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 56, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRefresh(HvRefresh node, TContext ctx)
 {
 this.ExitNodeCompound(node, ctx);
@@ -282,27 +282,27 @@ this.ExitNodeColumnDefinition((SqlColumnDefinition)node, ctx);
         /// Comment statements go to the Compound handlers, just as the statistics, metadata, load
         /// and refresh nodes do.
         /// </summary>
-        [DelegateRequest((byte)1, 59, VisitorRequest.Visit)]
+        [DelegateRequest(1, 59, VisitorRequest.Visit)]
         protected virtual void VisitComment(HvComment node, TContext ctx)
 {
 this.VisitCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 59, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 59, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenComment(HvComment node, TContext ctx)
 {
 this.BeforeChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 59, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 59, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComment(HvComment node, TContext ctx)
 {
 this.AfterChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 59, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 59, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComment(HvComment node, TContext ctx)
 {
 this.EnterNodeCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 59, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 59, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComment(HvComment node, TContext ctx)
 {
 this.ExitNodeCompound(node, ctx);

@@ -50,7 +50,7 @@ namespace Miberia.Hv.Sql.Ast {
             lpar == null?"Lpar":
             expr == null?"Expr":
             rpar == null?"Rpar":
-            (string?) null;
+             null;
             if(parameterName != null)
             {
                 throw new System.ArgumentNullException (parameterName, "HvPartitionClause must not contain null members.");
@@ -178,10 +178,10 @@ namespace Miberia.Hv.Sql.Ast {
                 // Lpar, Expr, Rpar, IfNotExists. The trailing 0 picks the constructor that skips
                 // MemberValidation, so a deserialized node is never checked for null members.
                 return new HvPartitionClause(
-                    (Miberia.AnsiSql.AST.SqlKeyword)(object)ctx.Read()
-                    , (Miberia.AnsiSql.AST.SqlPunctuator)(object)ctx.Read()
+                    (Miberia.AnsiSql.AST.SqlKeyword)ctx.Read()
+                    , (Miberia.AnsiSql.AST.SqlPunctuator)ctx.Read()
                     , Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma>.Read(ctx)
-                    , (Miberia.AnsiSql.AST.SqlPunctuator)(object)ctx.Read()
+                    , (Miberia.AnsiSql.AST.SqlPunctuator)ctx.Read()
                     , Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlIfNotExists>.Read(ctx)
                     , 0
                 );
@@ -205,7 +205,7 @@ namespace Miberia.Hv.Sql.Ast {
                 , this.Rpar,
                 ifNotExists.HasValue ? ifNotExists.Value : this.IfNotExists
             );
-            ((Zenletia.Common.AST.Compound) this).TrackCopy(result, trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
             return result;
         }
 
@@ -351,7 +351,7 @@ namespace Miberia.Hv.Sql.Ast {
         {
             var parameterName = readerWriter == null?"ReaderWriter":
             className == null?"ClassName":
-            (string?) null;
+             null;
             if(parameterName != null)
             {
                 throw new System.ArgumentNullException (parameterName, "HvRecordReaderWriterClass must not contain null members.");
@@ -454,8 +454,8 @@ namespace Miberia.Hv.Sql.Ast {
             {
                 // Read order must mirror WriteChildren: ReaderWriter first, then ClassName.
                 return new HvRecordReaderWriterClass(
-                    (HvRecordReaderOrWriterKeyword)(object)ctx.Read()
-                    , (Miberia.AnsiSql.AST.SqlLiteral)(object)ctx.Read()
+                    (HvRecordReaderOrWriterKeyword)ctx.Read()
+                    , (Miberia.AnsiSql.AST.SqlLiteral)ctx.Read()
                     , 0
                 );
             }
@@ -474,7 +474,7 @@ namespace Miberia.Hv.Sql.Ast {
                 readerWriter ?? this.ReaderWriter,
                 className ?? this.ClassName
             );
-            ((Zenletia.Common.AST.Compound) this).TrackCopy(result, trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
             return result;
         }
 

@@ -31,9 +31,9 @@ namespace Miberia.Hv.Sql.Ast
         private static bool MemberValidation(SqlKeyword alter, HvProcedureProcKeyword procedure)
         {
             // Alter is checked first, so when both are null the exception names Alter.
-            string paramName = alter == null ? "Alter" : procedure == null ? "Procedure" : (string) null;
+            string paramName = alter == null ? "Alter" : procedure == null ? "Procedure" : null;
             if (paramName != null)
-                throw new ArgumentNullException(paramName, string.Format("{0} must not contain null members.", (object) nameof (HvAlterProcedureStart)));
+                throw new ArgumentNullException(paramName, string.Format("{0} must not contain null members.", nameof(HvAlterProcedureStart)));
             return true;
         }
 
@@ -135,14 +135,14 @@ namespace Miberia.Hv.Sql.Ast
             // Alter always comes from this node; only Procedure can be swapped, and null keeps the
             // current one.
             HvAlterProcedureStart copy = HvEmit.Instance.CreateAlterProcedureStart(this.Alter, procedure == null ? this.Procedure : procedure);
-            this.TrackCopy((Zenletia.Common.AST.Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override Zenletia.Common.AST.Compound Replace(ReplacerContext ctx)
         {
-          return (Zenletia.Common.AST.Compound) HvEmit.Instance.CreateAlterProcedureStart(ctx.Apply(this.Alter), ctx.Apply(this.Procedure));
+          return HvEmit.Instance.CreateAlterProcedureStart(ctx.Apply(this.Alter), ctx.Apply(this.Procedure));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -150,7 +150,7 @@ namespace Miberia.Hv.Sql.Ast
         {
           get
           {
-            return (LanguageServices) HvLanguageServices.Instance;
+            return HvLanguageServices.Instance;
           }
         }
 
@@ -246,7 +246,7 @@ namespace Miberia.Hv.Sql.Ast
                     // Null is allowed only when editing an origin, where Copy then keeps the
                     // origin's Procedure.
                     if (this.Origin == null && value == null)
-                        throw new ArgumentNullException(nameof (value), string.Format("{0} value can't be null.", (object) "Procedure"));
+                        throw new ArgumentNullException(nameof (value), string.Format("{0} value can't be null.", "Procedure"));
                     this.procedure = value;
                     this.SetModified();
                 }
@@ -264,7 +264,7 @@ namespace Miberia.Hv.Sql.Ast
                 }
                 catch (ArgumentNullException ex)
                 {
-                    throw this.GetMissingMemberException((Exception) ex);
+                    throw this.GetMissingMemberException(ex);
                 }
             }
         }

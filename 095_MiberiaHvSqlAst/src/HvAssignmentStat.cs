@@ -70,7 +70,7 @@ namespace Miberia.Hv.Sql.Ast
             // Name is checked before AssignmentExpr, so when both are null only Name is reported.
             var memberName = name == null ? nameof(HvAssignmentStat.Name) :
                             assignmentExpr == null ? nameof(HvAssignmentStat.AssignmentExpr) :
-                            (string)null;
+                            null;
             if (memberName != null)
                 throw new System.ArgumentNullException(memberName, $"{nameof(HvAssignmentStat)} must not contain null members.");
             return true;

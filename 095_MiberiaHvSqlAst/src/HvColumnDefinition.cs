@@ -311,9 +311,9 @@ namespace Miberia.Hv.Sql.Ast
                 // The trailing 0 picks the constructor that skips validation, so null members read
                 // from data are not checked here.
                 return new HvColumnDefinition((SqlName)(ctx.Read()),
-                                                  (Option<SqlPunctuator>)(Option<SqlPunctuator>.Read(ctx)),
-                                                  (Option<SqlDataType>)(Option<SqlDataType>.Read(ctx)),
-                                                  (Sequence<ISqlColumnDefinitionOption>)(Sequence<ISqlColumnDefinitionOption>.Read(ctx)),
+                                                  Option<SqlPunctuator>.Read(ctx),
+                                                  Option<SqlDataType>.Read(ctx),
+                                                  Sequence<ISqlColumnDefinitionOption>.Read(ctx),
                                                   0);
             }
         }

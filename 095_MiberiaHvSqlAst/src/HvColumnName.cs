@@ -258,7 +258,7 @@ namespace Miberia.Hv.Sql.Ast {
 			protected override void WriteChildren(HvColumnName node, SerializerContext ctx)
 			{
 				// The write order, Name then Comment, must match the read order in CreateObject.
-				ctx.Write((SqlName) node.Name);
+				ctx.Write(node.Name);
 				node.Comment.Serialize(ctx);
 			}
 

@@ -443,22 +443,22 @@ namespace Miberia.Hv.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(HvLocalVariableDeclare node, TContext ctx)
             {
-                ((HvDelegateProvider<TContext>)owner).BeforeChildrenLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
+                owner.BeforeChildrenLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
             }
 
             protected override void AfterChildren(HvLocalVariableDeclare node, TContext ctx)
             {
-                ((HvDelegateProvider<TContext>)owner).AfterChildrenLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
+                owner.AfterChildrenLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
             }
 
             protected override void EnterNode(HvLocalVariableDeclare node, TContext ctx)
             {
-                ((HvDelegateProvider<TContext>)owner).EnterNodeLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
+                owner.EnterNodeLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
             }
 
             protected override void ExitNode(HvLocalVariableDeclare node, TContext ctx)
             {
-                ((HvDelegateProvider<TContext>)owner).ExitNodeLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
+                owner.ExitNodeLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
             }
 
         }
@@ -1017,27 +1017,27 @@ namespace Miberia.Hv.Sql.Ast
             /// </summary>
             protected override void Visit(HvStat node, TContext ctx)
             {
-                ((HvDelegateProvider<TContext>)owner).VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+                owner.VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
             }
 
             protected override void BeforeChildren(HvStat node, TContext ctx)
             {
-                ((HvDelegateProvider<TContext>)owner).BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+                owner.BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
             }
 
             protected override void AfterChildren(HvStat node, TContext ctx)
             {
-                ((HvDelegateProvider<TContext>)owner).AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+                owner.AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
             }
 
             protected override void EnterNode(HvStat node, TContext ctx)
             {
-                ((HvDelegateProvider<TContext>)owner).EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+                owner.EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
             }
 
             protected override void ExitNode(HvStat node, TContext ctx)
             {
-                ((HvDelegateProvider<TContext>)owner).ExitNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+                owner.ExitNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
             }
 
         }

@@ -27,7 +27,7 @@ public abstract partial class HvDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest(1, 82, VisitorRequest.Visit)]
     protected virtual void VisitUseDatabase(HvUseDatabase node, TContext ctx)
-    { VisitStat((SqlStat)node, ctx); }
+    { VisitStat(node, ctx); }
 
     /// <summary>
     /// The five methods of a region share the second DelegateRequest argument, and each region uses
@@ -36,19 +36,19 @@ public abstract partial class HvDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest(1, 82, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUseDatabase(HvUseDatabase node, TContext ctx)
-    { BeforeChildrenStat((SqlStat)node, ctx); }
+    { BeforeChildrenStat(node, ctx); }
 
     [DelegateRequest(1, 82, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUseDatabase(HvUseDatabase node, TContext ctx)
-    { AfterChildrenStat((SqlStat)node, ctx); }
+    { AfterChildrenStat(node, ctx); }
 
     [DelegateRequest(1, 82, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeUseDatabase(HvUseDatabase node, TContext ctx)
-    { EnterNodeStat((SqlStat)node, ctx); }
+    { EnterNodeStat(node, ctx); }
 
     [DelegateRequest(1, 82, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeUseDatabase(HvUseDatabase node, TContext ctx)
-    { ExitNodeStat((SqlStat)node, ctx); }
+    { ExitNodeStat(node, ctx); }
     #endregion
 
     #region HvInsertFromClause

@@ -21,7 +21,7 @@ namespace Miberia.Hv.Sql.Ast
 			// never mixed. A before-children call always goes on to the before-children hook of
 			// the general kind. Keep that pairing when adding a hook, or the general handler would
 			// see a node at the wrong point of the walk.
-			this.VisitViewSpecification((SqlViewSpecification)node, ctx);
+			this.VisitViewSpecification(node, ctx);
 		}
 	
 		/// <summary>
@@ -31,7 +31,7 @@ namespace Miberia.Hv.Sql.Ast
 		[DelegateRequest(1, 98, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenViewTableProperties(AST.HvViewTableProperties node, TContext ctx)
 		{
-			this.BeforeChildrenViewSpecification((SqlViewSpecification)node, ctx);
+			this.BeforeChildrenViewSpecification(node, ctx);
 		}
 	
 		/// <summary>
@@ -41,7 +41,7 @@ namespace Miberia.Hv.Sql.Ast
 		[DelegateRequest(1, 98, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenViewTableProperties(AST.HvViewTableProperties node, TContext ctx)
 		{
-			this.AfterChildrenViewSpecification((SqlViewSpecification)node, ctx);
+			this.AfterChildrenViewSpecification(node, ctx);
 		}
 	
 		/// <summary>
@@ -51,13 +51,13 @@ namespace Miberia.Hv.Sql.Ast
 		[DelegateRequest(1, 98, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeViewTableProperties(AST.HvViewTableProperties node, TContext ctx)
 		{
-			this.EnterNodeViewSpecification((SqlViewSpecification)node, ctx);
+			this.EnterNodeViewSpecification(node, ctx);
 		}
 		
 		[DelegateRequest(1, 98, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeViewTableProperties(AST.HvViewTableProperties node, TContext ctx)
 		{
-			this.ExitNodeViewSpecification((SqlViewSpecification)node, ctx);
+			this.ExitNodeViewSpecification(node, ctx);
 		}
 
 		/// <summary>
@@ -347,31 +347,31 @@ namespace Miberia.Hv.Sql.Ast
 			// Unary expressions are handed to the general expression hook, not to the compound
 			// hooks. An override of the compound hooks never sees them through this path, only
 			// overrides of the expression hooks do.
-			this.VisitExpr((SqlExpr)node, ctx);
+			this.VisitExpr(node, ctx);
 		}
 	
 		[DelegateRequest(1, 123, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenUnaryExpr(AST.HvUnaryExpr node, TContext ctx)
 		{
-			this.BeforeChildrenExpr((SqlExpr)node, ctx);
+			this.BeforeChildrenExpr(node, ctx);
 		}
 	
 		[DelegateRequest(1, 123, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenUnaryExpr(AST.HvUnaryExpr node, TContext ctx)
 		{
-			this.AfterChildrenExpr((SqlExpr)node, ctx);
+			this.AfterChildrenExpr(node, ctx);
 		}
 	
 		[DelegateRequest(1, 123, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeUnaryExpr(AST.HvUnaryExpr node, TContext ctx)
 		{
-			this.EnterNodeExpr((SqlExpr)node, ctx);
+			this.EnterNodeExpr(node, ctx);
 		}
 		
 		[DelegateRequest(1, 123, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUnaryExpr(AST.HvUnaryExpr node, TContext ctx)
 		{
-			this.ExitNodeExpr((SqlExpr)node, ctx);
+			this.ExitNodeExpr(node, ctx);
 		}
 
 		/// <summary>

@@ -144,7 +144,7 @@ namespace Miberia.Hv.Sql.Ast
 		private static bool MemberValidation(SqlKeyword @null, HvDelimitedOptionBody body)
 		{
 			// Null is checked before Body, so when both are missing the exception names Null.
-			string text = ((object)@null == null) ? "Null" : (((object)body == null) ? "Body" : null);
+			string text = (@null == null) ? "Null" : ((body == null) ? "Body" : null);
 			if (text != null)
 			{
 				throw new ArgumentNullException(text, "HvDelimitedNull must not contain null members.");
@@ -231,7 +231,7 @@ namespace Miberia.Hv.Sql.Ast
 			// A null argument means keep the current Body; Null always carries over from this
 			// node.
 			HvDelimitedNull hvDelimitedNull = HvEmit.Instance.CreateDelimitedNull(Null, body ?? Body);
-			((Compound)this).TrackCopy((Compound)hvDelimitedNull, trackerTokenSource);
+            this.TrackCopy(hvDelimitedNull, trackerTokenSource);
 			return hvDelimitedNull;
 		}
 

@@ -37,7 +37,7 @@ namespace Miberia.Hv.Sql.Ast
 				{
 					// Null is refused only for a fresh builder; with an origin a null is stored,
 					// and Copy then treats it as keep the origin's value.
-					if (base.Origin == null && (object)value == null)
+					if (base.Origin == null && value == null)
 					{
 						throw new ArgumentNullException("value", "DefinedTerminated value can't be null.");
 					}
@@ -56,7 +56,7 @@ namespace Miberia.Hv.Sql.Ast
 				{
 					// Same rule as DefinedTerminated: null is allowed only when an origin will
 					// supply the value on Copy.
-					if (base.Origin == null && (object)value == null)
+					if (base.Origin == null && value == null)
 					{
 						throw new ArgumentNullException("value", "AsOrBy value can't be null.");
 					}
@@ -189,7 +189,7 @@ namespace Miberia.Hv.Sql.Ast
 		{
 			// Checks run in declaration order, so only the first missing member is named; for
 			// example, with AsOrBy and Char both null, the exception names AsOrBy.
-			string text = ((object)definedTerminated == null) ? "DefinedTerminated" : (((object)asOrBy == null) ? "AsOrBy" : (((object)@char == null) ? "Char" : null));
+			string text = (definedTerminated == null) ? "DefinedTerminated" : ((asOrBy == null) ? "AsOrBy" : ((@char == null) ? "Char" : null));
 			if (text != null)
 			{
 				throw new ArgumentNullException(text, "HvDelimitedOptionBody must not contain null members.");
@@ -273,8 +273,8 @@ namespace Miberia.Hv.Sql.Ast
 			// The keyword members are compared as object to null, most likely so that any
 			// overloaded equality on the keyword types is bypassed. Each null argument keeps the
 			// current value.
-			HvDelimitedOptionBody hvDelimitedOptionBody = HvEmit.Instance.CreateDelimitedOptionBody(((object)definedTerminated == null) ? DefinedTerminated : definedTerminated, ((object)asOrBy == null) ? AsOrBy : asOrBy, @char ?? Char);
-			((Compound)this).TrackCopy((Compound)hvDelimitedOptionBody, trackerTokenSource);
+			HvDelimitedOptionBody hvDelimitedOptionBody = HvEmit.Instance.CreateDelimitedOptionBody((definedTerminated == null) ? DefinedTerminated : definedTerminated, (asOrBy == null) ? AsOrBy : asOrBy, @char ?? Char);
+            this.TrackCopy(hvDelimitedOptionBody, trackerTokenSource);
 			return hvDelimitedOptionBody;
 		}
 

@@ -222,7 +222,7 @@ namespace Miberia.Hv.Sql.Ast {
 
 			protected override void WriteChildren(HvGlobalStartOption node, SerializerContext ctx)
 			{
-				ctx.Write((SqlKeyword) node.Global);
+				ctx.Write(node.Global);
 			}
 
 			protected override HvGlobalStartOption CreateObject

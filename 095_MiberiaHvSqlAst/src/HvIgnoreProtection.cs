@@ -295,7 +295,7 @@ namespace Miberia.Hv.Sql.Ast
                 // the origin.
                 if (this.Origin != null)
                 {
-                    return ((HvIgnoreProtection)Origin).Copy(CopyTrackerToken);
+                    return Origin.Copy(CopyTrackerToken);
                 }
 
                 try

@@ -29,9 +29,9 @@ namespace Miberia.Hv.Sql.Ast
         private static bool MemberValidation(SqlSign minus, SqlName name)
         {
             // Minus is checked before Name, so when both are null the exception names Minus.
-            string paramName = minus == null ? "Minus" : name == null ? "Name" : (string) null;
+            string paramName = minus == null ? "Minus" : name == null ? "Name" : null;
             if (paramName != null)
-                throw new ArgumentNullException(paramName, string.Format("{0} must not contain null members.", (object) nameof (HvJvmCustomFlag)));
+                throw new ArgumentNullException(paramName, string.Format("{0} must not contain null members.", nameof(HvJvmCustomFlag)));
             return true;
         }
 
@@ -222,7 +222,7 @@ namespace Miberia.Hv.Sql.Ast
 
             public void SetMinusBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlSign
             {
-                this.minus.SetBuilder((IAstBuilder<SqlSign>) builder, (BaseBuilder) this);
+                this.minus.SetBuilder((IAstBuilder<SqlSign>) builder, this);
             }
 
             public MemberProxy<SqlSign> GetMinusSlot()
@@ -250,7 +250,7 @@ namespace Miberia.Hv.Sql.Ast
 
             public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
             {
-                this.name.SetBuilder((IAstBuilder<SqlName>) builder, (BaseBuilder) this);
+                this.name.SetBuilder((IAstBuilder<SqlName>) builder, this);
             }
 
             public MemberProxy<SqlName> GetNameSlot()
@@ -271,7 +271,7 @@ namespace Miberia.Hv.Sql.Ast
                 }
                 catch (ArgumentNullException ex)
                 {
-                    throw this.GetMissingMemberException((Exception)ex);
+                    throw this.GetMissingMemberException(ex);
                 }
             }
         }
@@ -282,7 +282,7 @@ namespace Miberia.Hv.Sql.Ast
         {
             // Null arguments keep this node's values, so Copy cannot be used to clear a member.
             HvJvmCustomFlag copy = HvEmit.Instance.CreateJvmCustomFlag(minus ?? this.Minus, name ?? this.Name);
-            this.TrackCopy((Zenletia.Common.AST.Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 
@@ -290,7 +290,7 @@ namespace Miberia.Hv.Sql.Ast
         protected override Zenletia.Common.AST.Compound Replace(ReplacerContext ctx)
         {
           // Rebuilds the node from the replaced children even when nothing changed.
-          return (Zenletia.Common.AST.Compound) HvEmit.Instance.CreateJvmCustomFlag(ctx.Apply(this.Minus), ctx.Apply(this.Name));
+          return HvEmit.Instance.CreateJvmCustomFlag(ctx.Apply(this.Minus), ctx.Apply(this.Name));
         }
     }
 }

@@ -45,9 +45,9 @@ namespace Miberia.Hv.Sql.Ast
         {
             // Only a null sequence is rejected; an empty sequence passes and gives a node with no
             // flags.
-            string paramName = flags == null ? "Flags" : (string) null;
+            string paramName = flags == null ? "Flags" : null;
             if (paramName != null)
-                throw new ArgumentNullException(paramName, string.Format("{0} must not contain null members.", (object) nameof (HvJvmFlagListExpr)));
+                throw new ArgumentNullException(paramName, string.Format("{0} must not contain null members.", nameof(HvJvmFlagListExpr)));
             return true;
         }
 
@@ -233,7 +233,7 @@ namespace Miberia.Hv.Sql.Ast
                     this.SetModified();
                     // Assigning Flags discards any pending sequence builder, so edits made through
                     // the old FlagsBuilder are lost.
-                    this.flagsBuilder = (SequenceBuilder<IHvJvmFlag>) null;
+                    this.flagsBuilder = null;
                 }
             }
 
@@ -247,7 +247,7 @@ namespace Miberia.Hv.Sql.Ast
                 }
                 catch (ArgumentNullException ex)
                 {
-                    throw this.GetMissingMemberException((Exception)ex);
+                    throw this.GetMissingMemberException(ex);
                 }
             }
         }
@@ -258,14 +258,14 @@ namespace Miberia.Hv.Sql.Ast
         {
             // Passing null keeps the current flags; an empty sequence replaces them.
             HvJvmFlagListExpr copy = HvEmit.Instance.CreateJvmFlagListExpr(flags ?? this.Flags);
-            this.TrackCopy((Zenletia.Common.AST.Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override Zenletia.Common.AST.Compound Replace(ReplacerContext ctx)
         {
-          return (Zenletia.Common.AST.Compound) HvEmit.Instance.CreateJvmFlagListExpr(ctx.Apply(this.Flags));
+          return HvEmit.Instance.CreateJvmFlagListExpr(ctx.Apply(this.Flags));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -273,7 +273,7 @@ namespace Miberia.Hv.Sql.Ast
         {
           get
           {
-            return (LanguageServices) HvLanguageServices.Instance;
+            return HvLanguageServices.Instance;
           }
         }
 

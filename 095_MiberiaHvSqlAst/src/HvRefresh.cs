@@ -35,7 +35,7 @@ namespace Miberia.Hv.Sql.Ast
             // Refresh is reported. PartitionClause is an Option and is never rejected here.
             var memberName = refresh == null ? nameof(Refresh) :
                             name == null ? nameof(Name) :
-                            (string)null;
+                            null;
             if (memberName != null)
                 throw new ArgumentNullException(memberName, $"{nameof(HvRefresh)} must not contain null members.");
             return true;
@@ -128,7 +128,7 @@ namespace Miberia.Hv.Sql.Ast
         [SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
         [SuppressMessage("Minor Code Smell", "S1210:\"Equals\" and the comparison operators should be overridden when implementing \"IComparable\"", Justification = "IEquatable<T> provide us with a better an simple implementation")]
         [ExcludeFromCodeCoverage]
-        public HvRefresh Copy(SqlName name = null, Option<HvPartitionClause>? partitionClause = (Option<HvPartitionClause>?)null, ICopyTrackerTokenSource trackerTokenSource = null)
+        public HvRefresh Copy(SqlName name = null, Option<HvPartitionClause>? partitionClause = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // A null argument means "keep the current member". Because of this, Copy cannot be
             // used to clear Name. For the partition clause, passing an Option with no value does

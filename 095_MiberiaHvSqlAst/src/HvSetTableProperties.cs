@@ -393,7 +393,7 @@ namespace Miberia.Hv.Sql.Ast
                 {
                     // Null members fall back to the origin's values through Copy; a nested builder
                     // takes precedence over a stored value.
-                    return ((HvSetTableProperties)Origin).Copy(
+                    return Origin.Copy(
                         setUnsetKeyword,
                         tableProperties.Builder?.Build() ?? tableProperties.Value,
                         CopyTrackerToken);

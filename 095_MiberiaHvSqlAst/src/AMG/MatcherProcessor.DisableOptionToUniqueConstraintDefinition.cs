@@ -33,7 +33,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // current bindings pass through unchanged. If only one has it, the node fails.
                 if (c.ColumnNameList.HasValue && ColumnNameListPropMatcher.Specified)
                 {
-                    preMatchErs5 = this.ColumnNameListPropMatcher.Matcher.MultiMatchCompound((ICompound)c.ColumnNameList.Value, mResult, ctxt);
+                    preMatchErs5 = this.ColumnNameListPropMatcher.Matcher.MultiMatchCompound(c.ColumnNameList.Value, mResult, ctxt);
                 }
                 else if (!c.ColumnNameList.HasValue && !ColumnNameListPropMatcher.Specified)
                 {
@@ -67,7 +67,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                         {
                             // Aas holds an atom, so it goes through the atom entry point rather
                             // than the compound one.
-                            preMatchErs3 = this.AasPropMatcher.Matcher.MultiMatchAtom((Atom)c.Aas.Value, mResult, ctxt);
+                            preMatchErs3 = this.AasPropMatcher.Matcher.MultiMatchAtom(c.Aas.Value, mResult, ctxt);
                         }
                         else if (!c.Aas.HasValue && !this.AasPropMatcher.Specified)
                         {
@@ -84,13 +84,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                             mResult = preMatchErs3Res;
                             // TableSubquery is not optional: it is always matched, with no
                             // presence check.
-                            foreach (var tableSubqueryResult in this.TableSubqueryPropMatcher.MultiMatchCompound((ICompound)c.TableSubquery,
+                            foreach (var tableSubqueryResult in this.TableSubqueryPropMatcher.MultiMatchCompound(c.TableSubquery,
                                 mResult, ctxt))
                             {
                                 mResult = tableSubqueryResult;
                                 if (c.WithOrWithoutData.HasValue && this.WithOrWithoutDataPropMatcher.Specified)
                                 {
-                                    aas = this.WithOrWithoutDataPropMatcher.Matcher.MultiMatchCompound((ICompound)c.WithOrWithoutData.Value, mResult, ctxt);
+                                    aas = this.WithOrWithoutDataPropMatcher.Matcher.MultiMatchCompound(c.WithOrWithoutData.Value, mResult, ctxt);
                                 }
                                 else if (!c.WithOrWithoutData.HasValue && !this.WithOrWithoutDataPropMatcher.Specified)
                                 {
@@ -186,7 +186,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // succeeds, and a mismatch fails.
                 if (c.Novalidate.HasValue && this.NovalidatePropMatcher.Specified)
                 {
-                    subPMatch = this.NovalidatePropMatcher.Matcher.MatchAtom((Atom)c.Novalidate.Value);
+                    subPMatch = this.NovalidatePropMatcher.Matcher.MatchAtom(c.Novalidate.Value);
                 }
                 else if (!c.Novalidate.HasValue && !this.NovalidatePropMatcher.Specified)
                 {
@@ -204,7 +204,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                 if (c.RelyOrNorely.HasValue && this.RelyOrNorelyPropMatcher.Specified)
                 {
-                    subPMatch = this.RelyOrNorelyPropMatcher.Matcher.MatchAtom((Atom)c.RelyOrNorely.Value);
+                    subPMatch = this.RelyOrNorelyPropMatcher.Matcher.MatchAtom(c.RelyOrNorely.Value);
                 }
                 else if (!c.RelyOrNorely.HasValue && !this.RelyOrNorelyPropMatcher.Specified)
                 {
@@ -238,7 +238,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 IEnumerable<IMatchResult> preMatchErs1c;
                 if (c.Novalidate.HasValue && this.NovalidatePropMatcher.Specified)
                 {
-                    preMatchErs1c = this.NovalidatePropMatcher.Matcher.MultiMatchAtom((Atom)c.Novalidate.Value,
+                    preMatchErs1c = this.NovalidatePropMatcher.Matcher.MultiMatchAtom(c.Novalidate.Value,
                                                 mResult, ctxt);
                 }
                 else if (!c.Novalidate.HasValue && !this.NovalidatePropMatcher.Specified)
@@ -257,7 +257,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                     if (c.RelyOrNorely.HasValue && this.RelyOrNorelyPropMatcher.Specified)
                     {
-                        rely_etc = this.RelyOrNorelyPropMatcher.Matcher.MultiMatchAtom((Atom)c.RelyOrNorely.Value,
+                        rely_etc = this.RelyOrNorelyPropMatcher.Matcher.MultiMatchAtom(c.RelyOrNorely.Value,
                                                     mResult, ctxt);
                     }
                     else if (!c.RelyOrNorely.HasValue && !this.RelyOrNorelyPropMatcher.Specified)
@@ -380,7 +380,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                 // Properties is required, so there is no presence check and the sub-matcher alone
                 // decides.
-                subPMatch = PropertiesPropMatcher.MatchCompound((ICompound)c.Properties);
+                subPMatch = PropertiesPropMatcher.MatchCompound(c.Properties);
 
                 if (!subPMatch.Success) return subPMatch;
                 mResult = mResult.Combine(subPMatch);
@@ -402,7 +402,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             {
                 HvWithSerdeProperties c = ((HvWithSerdeProperties)compound);
 
-                foreach (var properties_res in this.PropertiesPropMatcher.MultiMatchCompound((ICompound)c.Properties,
+                foreach (var properties_res in this.PropertiesPropMatcher.MultiMatchCompound(c.Properties,
                                                 mResult, ctxt))
                 {
                     mResult = properties_res;
@@ -456,7 +456,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                 if (c.SearchCondition.HasValue && this.SearchConditionPropMatcher.Specified)
                 {
-                    subPMatch = this.SearchConditionPropMatcher.Matcher.MatchCompound((ICompound)c.SearchCondition.Value);
+                    subPMatch = this.SearchConditionPropMatcher.Matcher.MatchCompound(c.SearchCondition.Value);
                 }
                 else if (!c.SearchCondition.HasValue && !this.SearchConditionPropMatcher.Specified)
                 {
@@ -472,7 +472,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                 if (c.EnableOrDisableOption.HasValue && this.EnableOrDisableOptionPropMatcher.Specified)
                 {
-                    subPMatch = this.EnableOrDisableOptionPropMatcher.Matcher.MatchCompound((ICompound)c.EnableOrDisableOption.Value);
+                    subPMatch = this.EnableOrDisableOptionPropMatcher.Matcher.MatchCompound(c.EnableOrDisableOption.Value);
                 }
                 else if (!c.EnableOrDisableOption.HasValue && !this.EnableOrDisableOptionPropMatcher.Specified)
                 {
@@ -506,7 +506,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 IEnumerable<IMatchResult> preMatchErs1c;
                 if (c.SearchCondition.HasValue && this.SearchConditionPropMatcher.Specified)
                 {
-                    preMatchErs1c = this.SearchConditionPropMatcher.Matcher.MultiMatchCompound((ICompound)c.SearchCondition.Value,
+                    preMatchErs1c = this.SearchConditionPropMatcher.Matcher.MultiMatchCompound(c.SearchCondition.Value,
                                                 mResult, ctxt);
                 }
                 else if (!c.SearchCondition.HasValue && !this.SearchConditionPropMatcher.Specified)
@@ -525,7 +525,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                     if (c.EnableOrDisableOption.HasValue && this.EnableOrDisableOptionPropMatcher.Specified)
                     {
-                        enforced_validated_rely_etc = this.EnableOrDisableOptionPropMatcher.Matcher.MultiMatchCompound((ICompound)c.EnableOrDisableOption.Value,
+                        enforced_validated_rely_etc = this.EnableOrDisableOptionPropMatcher.Matcher.MultiMatchCompound(c.EnableOrDisableOption.Value,
                                                     mResult, ctxt);
                     }
                     else if (!c.EnableOrDisableOption.HasValue && !this.EnableOrDisableOptionPropMatcher.Specified)
@@ -610,14 +610,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                 // The required properties are matched directly and never take part in the presence
                 // check.
-                subPMatch = ReferencingColumnListPropMatcher.MatchCompound((ICompound)c.ReferencingColumnList);
+                subPMatch = ReferencingColumnListPropMatcher.MatchCompound(c.ReferencingColumnList);
 
                 if (!subPMatch.Success) return subPMatch;
                 mResult = mResult.Combine(subPMatch);
 
                 if (c.Comma.HasValue && this.CommaPropMatcher.Specified)
                 {
-                    subPMatch = this.CommaPropMatcher.Matcher.MatchAtom((Atom)c.Comma.Value);
+                    subPMatch = this.CommaPropMatcher.Matcher.MatchAtom(c.Comma.Value);
                 }
                 else if (!c.Comma.HasValue && !this.CommaPropMatcher.Specified)
                 {
@@ -633,7 +633,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                 if (c.ReferencingPeriodSpecification.HasValue && this.ReferencingPeriodSpecificationPropMatcher.Specified)
                 {
-                    subPMatch = this.ReferencingPeriodSpecificationPropMatcher.Matcher.MatchCompound((ICompound)c.ReferencingPeriodSpecification.Value);
+                    subPMatch = this.ReferencingPeriodSpecificationPropMatcher.Matcher.MatchCompound(c.ReferencingPeriodSpecification.Value);
                 }
                 else if (!c.ReferencingPeriodSpecification.HasValue && !this.ReferencingPeriodSpecificationPropMatcher.Specified)
                 {
@@ -648,14 +648,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 mResult = mResult.Combine(subPMatch);
 
 
-                subPMatch = ReferencesSpecificationPropMatcher.MatchCompound((ICompound)c.ReferencesSpecification);
+                subPMatch = ReferencesSpecificationPropMatcher.MatchCompound(c.ReferencesSpecification);
 
                 if (!subPMatch.Success) return subPMatch;
                 mResult = mResult.Combine(subPMatch);
 
                 if (c.DisableOption.HasValue && this.DisableOptionPropMatcher.Specified)
                 {
-                    subPMatch = this.DisableOptionPropMatcher.Matcher.MatchCompound((ICompound)c.DisableOption.Value);
+                    subPMatch = this.DisableOptionPropMatcher.Matcher.MatchCompound(c.DisableOption.Value);
                 }
                 else if (!c.DisableOption.HasValue && !this.DisableOptionPropMatcher.Specified)
                 {
@@ -687,7 +687,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             if (compound is HvReferentialConstraintDefinition)
             {
                 HvReferentialConstraintDefinition c = ((HvReferentialConstraintDefinition)compound);
-                foreach (var referencingColumnList_res in this.ReferencingColumnListPropMatcher.MultiMatchCompound((ICompound)c.ReferencingColumnList,
+                foreach (var referencingColumnList_res in this.ReferencingColumnListPropMatcher.MultiMatchCompound(c.ReferencingColumnList,
                                                 mResult, ctxt))
                 {
                     IEnumerable<IMatchResult> comma;
@@ -695,7 +695,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                     if (c.Comma.HasValue && this.CommaPropMatcher.Specified)
                     {
-                        comma = this.CommaPropMatcher.Matcher.MultiMatchAtom((Atom)c.Comma.Value,
+                        comma = this.CommaPropMatcher.Matcher.MultiMatchAtom(c.Comma.Value,
                                                     mResult, ctxt);
                     }
                     else if (!c.Comma.HasValue && !this.CommaPropMatcher.Specified)
@@ -715,7 +715,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                         IEnumerable<IMatchResult> preMatchEr1;
                         if (c.ReferencingPeriodSpecification.HasValue && this.ReferencingPeriodSpecificationPropMatcher.Specified)
                         {
-                            preMatchEr1 = this.ReferencingPeriodSpecificationPropMatcher.Matcher.MultiMatchCompound((ICompound)c.ReferencingPeriodSpecification.Value,
+                            preMatchEr1 = this.ReferencingPeriodSpecificationPropMatcher.Matcher.MultiMatchCompound(c.ReferencingPeriodSpecification.Value,
                                                         mResult, ctxt);
                         }
                         else if (!c.ReferencingPeriodSpecification.HasValue && !this.ReferencingPeriodSpecificationPropMatcher.Specified)
@@ -733,13 +733,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                         {
                             IEnumerable<IMatchResult> enforced_rely_etc;
                             mResult = preMatchEr1_res;
-                            foreach (var referencesSpecification_res in this.ReferencesSpecificationPropMatcher.MultiMatchCompound((ICompound)c.ReferencesSpecification,
+                            foreach (var referencesSpecification_res in this.ReferencesSpecificationPropMatcher.MultiMatchCompound(c.ReferencesSpecification,
                                 mResult, ctxt))
                             {
                                 mResult = referencesSpecification_res;
                                 if (c.DisableOption.HasValue && this.DisableOptionPropMatcher.Specified)
                                 {
-                                    enforced_rely_etc = this.DisableOptionPropMatcher.Matcher.MultiMatchCompound((ICompound)c.DisableOption.Value, mResult, ctxt);
+                                    enforced_rely_etc = this.DisableOptionPropMatcher.Matcher.MultiMatchCompound(c.DisableOption.Value, mResult, ctxt);
                                 }
                                 else if (!c.DisableOption.HasValue && !this.DisableOptionPropMatcher.Specified)
                                 {
