@@ -347,7 +347,7 @@ protected override async Task<bool> FinalizeSnowflakeResolutionAsync(TSettings s
     if (creds is null)
     {
         DisplayAndLogError(
-            Result.CreateError("JOB0003", ("JobType", (object)Orchestrator.JobType)),
+            Result.CreateError("JOB0003", ("JobType", Orchestrator.JobType)),
             "Connection authentication failed");
         return false;
     }

@@ -327,7 +327,7 @@ public class CodeExtractionCommand : JobCommandBase<
                     return JobResult<CodeExtractionResult>.Failure(
                         outcome.Error.Kind,
                         outcome.Error.Message,
-                        (Dictionary<string, object>?)outcome.Error.Details);
+                        outcome.Error.Details);
                 }
 
                 Console.Warning($"{messagePrefix}{outcome.Error.Message}");

@@ -81,7 +81,7 @@ namespace Snowflake.SnowConvert.Cli.Commands.Connection
         /// an explicit false.
         /// </summary>
         protected static bool? ParseBool(string? value) =>
-            bool.TryParse(value, out var parsed) ? parsed : (bool?)null;
+            bool.TryParse(value, out var parsed) ? parsed : null;
 
         /// <summary>
         /// Interactive prompt method for CLI commands.

@@ -78,7 +78,7 @@ public abstract class SandboxInstanceCommandBase<TSettings> : SnowflakeSimpleCom
     /// All validation failures share the code SBX0001 and differ only in their message argument.
     /// </summary>
     protected static Result Invalid(string message)
-        => Result.Failure("SBX0001", ("message", (object)message));
+        => Result.Failure("SBX0001", ("message", message));
 
     /// <summary>
     /// Returns true with target holding the uppercased database, schema and name; otherwise returns

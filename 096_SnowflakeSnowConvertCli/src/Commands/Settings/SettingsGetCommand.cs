@@ -59,7 +59,7 @@ public sealed class SettingsGetCommand : SimpleCommandBase<SettingsGetSettings>
         {
             return Task.FromResult(Result.Failure(
                 "SET0001",
-                ("key", (object)settings.Key)));
+                ("key", settings.Key)));
         }
 
         // The settings file is read only after the key has been validated.

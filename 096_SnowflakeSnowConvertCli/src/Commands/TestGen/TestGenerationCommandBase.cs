@@ -142,7 +142,7 @@ public abstract class TestGenerationCommandBase<TOptions, TSettings>
                     earlyFailure = JobResult<TestGenerationResult>.Failure(
                         startResult.Error?.Kind ?? JobErrorKind.Unspecified,
                         startResult.Error?.Message ?? "Job failed to start",
-                        (Dictionary<string, object>?)startResult.Error?.Details
+                        startResult.Error?.Details
                     );
                 }
                 else

@@ -190,9 +190,9 @@ public sealed class TestbedLoadCommand : TestbedCommandBase<LoadSettings>
         {
             return Result.Failure(
                 "TBD0025",
-                ("ConnectionFlags", (object)CommandOptionTemplate.JoinedFlagNames("-c|--connection <CONNECTION>")),
-                ("ConnectionShortFlag", (object)CommandOptionTemplate.ShortFlagName("-c|--connection <CONNECTION>")),
-                ("ConnectionFlag", (object)CommandOptionTemplate.FlagName("-c|--connection <CONNECTION>")));
+                ("ConnectionFlags", CommandOptionTemplate.JoinedFlagNames("-c|--connection <CONNECTION>")),
+                ("ConnectionShortFlag", CommandOptionTemplate.ShortFlagName("-c|--connection <CONNECTION>")),
+                ("ConnectionFlag", CommandOptionTemplate.FlagName("-c|--connection <CONNECTION>")));
         }
 
         // Started after validation so the reported elapsed time covers the re-pin and the load,

@@ -70,7 +70,7 @@ public sealed class VersionsRemoveCommand : SimpleCommandBase<VersionsRemoveSett
         // inside the install directory.
         if (!VersionUtils.TryParseSemanticVersion(settings.Version, out _))
         {
-            return Task.FromResult(Results.Result.Failure("UPD0008", ("version", (object)settings.Version)));
+            return Task.FromResult(Results.Result.Failure("UPD0008", ("version", settings.Version)));
         }
 
         // Reaching here means the install is not a dotnet tool, so a null base directory breaks
@@ -83,7 +83,7 @@ public sealed class VersionsRemoveCommand : SimpleCommandBase<VersionsRemoveSett
         // rather than string equality.
         if (VersionUtils.AreSameVersion(settings.Version, currentVersion))
         {
-            return Task.FromResult(Results.Result.Failure("UPD0013", ("version", (object)settings.Version)));
+            return Task.FromResult(Results.Result.Failure("UPD0013", ("version", settings.Version)));
         }
 
         // Prepare returns the folder and its size before anything is deleted, so the prompt can

@@ -167,9 +167,9 @@ public abstract class JobWriterBase
         }
 
         // The Errors row needs both the caller's opt-in and a non-zero count.
-        if (includeErrorsRow && ((JobExecutionResultBase)result).Errors > 0)
+        if (includeErrorsRow && result.Errors > 0)
         {
-            statsTable.AddRow(ConsoleFormatters.Highlight("Errors"), ConsoleFormatters.BoldColored(((JobExecutionResultBase)result).Errors.ToString(), AnsiColor.Red));
+            statsTable.AddRow(ConsoleFormatters.Highlight("Errors"), ConsoleFormatters.BoldColored(result.Errors.ToString(), AnsiColor.Red));
         }
 
         if (result.NoBaseline > 0)

@@ -251,7 +251,7 @@ public sealed class SandboxImageService : ISandboxImageService
         try
         {
             var executor = await ExecutorAsync(credentials, cancellationToken);
-            rows = await (Task<List<Dictionary<string, object>>>)executor.ExecuteQueryAsync(SandboxImagePlanner.ShowImagesSql(repo));
+            rows = await executor.ExecuteQueryAsync(SandboxImagePlanner.ShowImagesSql(repo));
         }
         catch (Exception ex) when (ex is not OperationCanceledException)
         {

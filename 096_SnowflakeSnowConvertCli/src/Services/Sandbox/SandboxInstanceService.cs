@@ -932,7 +932,7 @@ public sealed class SandboxInstanceService : ISandboxInstanceService
         var ownsProxySecret = !oracle && await ProxySecretExistsAsync(executor, instance);
         var (holders, proxySecretNote) = ownsProxySecret
             ? await ProxySecretHoldersAsync(executor, instance)
-            : ((IReadOnlyList<string>)[], (string?)null);
+            : ([], null);
 
         var dropped = new List<string>();
         try

@@ -64,7 +64,7 @@ public static class SourceBindingsPreflight
             // the file must be.
             return global::Snowflake.SnowConvert.Results.Result.Failure(
                 "TST0012",
-                ("Path", (object)path));
+                ("Path", path));
         }
 
         return global::Snowflake.SnowConvert.Results.Result.Success();

@@ -35,7 +35,7 @@ public sealed class ArtifactNameResolver : IArtifactNameResolver
         var input = (userVersionInput ?? string.Empty).Trim();
         if (!VersionUtils.TryParseSemanticVersion(input, out var requested))
         {
-            return Result<string>.Failure("UPD0008", ("version", (object)input));
+            return Result<string>.Failure("UPD0008", ("version", input));
         }
 
         if (channel == Channel.Stable || requested.PrereleaseIdentifiers is { Length: > 0 })
@@ -62,8 +62,8 @@ public sealed class ArtifactNameResolver : IArtifactNameResolver
         }
 
         return catalog.Ok
-            ? Result<string>.Failure("UPD0009", ("version", (object)input), ("channel", channel.ToCanonicalString()))
-            : Result<string>.Failure("UPD0015", ("version", (object)input));
+            ? Result<string>.Failure("UPD0009", ("version", input), ("channel", channel.ToCanonicalString()))
+            : Result<string>.Failure("UPD0015", ("version", input));
     }
 
     private static string? HighestBuildOf(SemanticVersion requested, IEnumerable<string> versions) =>

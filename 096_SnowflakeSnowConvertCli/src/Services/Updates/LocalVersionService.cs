@@ -76,14 +76,14 @@ public sealed class LocalVersionService : ILocalVersionService
         // never reach the deletion.
         if (match is null || !IsPlainDirectoryName(name))
         {
-            return Result<(string, long)>.Failure("UPD0014", ("version", (object)version), ("installRoot", baseDir));
+            return Result<(string, long)>.Failure("UPD0014", ("version", version), ("installRoot", baseDir));
         }
 
         var fullBase = Path.TrimEndingDirectorySeparator(Path.GetFullPath(baseDir));
         var directoryPath = Path.GetFullPath(match.DirectoryPath);
         if (!string.Equals(Path.GetDirectoryName(directoryPath), fullBase, StringComparison.Ordinal))
         {
-            return Result<(string, long)>.Failure("UPD0014", ("version", (object)version), ("installRoot", baseDir));
+            return Result<(string, long)>.Failure("UPD0014", ("version", version), ("installRoot", baseDir));
         }
 
         return Result<(string, long)>.Success((directoryPath, MeasureBytes(new DirectoryInfo(directoryPath))));
@@ -100,7 +100,7 @@ public sealed class LocalVersionService : ILocalVersionService
         catch (Exception ex) when (ex is IOException or UnauthorizedAccessException)
         {
             _logger.LogWarning(ex, "Failed to remove version directory {Directory}", directoryPath);
-            return Result.Failure("UPD0011", ("version", (object)Path.GetFileName(directoryPath)), ("error", ex.Message));
+            return Result.Failure("UPD0011", ("version", Path.GetFileName(directoryPath)), ("error", ex.Message));
         }
     }
 

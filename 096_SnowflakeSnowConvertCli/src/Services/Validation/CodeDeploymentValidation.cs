@@ -127,9 +127,9 @@ namespace Snowflake.SnowConvert.Cli.Services.Validation
             private bool PrintMembers(StringBuilder builder)
             {
                 builder.Append("Result = ");
-                builder.Append(((object)Result));
+                builder.Append(Result);
                 builder.Append(", Warnings = ");
-                builder.Append(((object)Warnings));
+                builder.Append(Warnings);
                 return true;
             }
 
@@ -315,7 +315,7 @@ namespace Snowflake.SnowConvert.Cli.Services.Validation
                 {
                     return Result.Failure(
                         "DEP0026",
-                        ("ObjectName", ((object)deploymentObject.Name)),
+                        ("ObjectName", deploymentObject.Name),
                         ("Token", databaseName));
                 }
             }

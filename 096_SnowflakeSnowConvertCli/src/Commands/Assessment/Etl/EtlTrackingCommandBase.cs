@@ -46,7 +46,7 @@ namespace Snowflake.SnowConvert.Cli.Commands.Assessment.Etl
             // the option matters only when both assessments exist.
             var resolved = _platforms.Resolve(
                 projectRoot,
-                ((EtlTrackingSettings)settings).RequestedPlatform);
+                settings.RequestedPlatform);
             // Execute runs only after a platform is resolved; a resolution failure ends the
             // command without calling it.
             return Task.FromResult(

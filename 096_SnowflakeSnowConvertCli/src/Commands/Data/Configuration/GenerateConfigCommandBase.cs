@@ -195,7 +195,7 @@ public abstract class GenerateConfigCommandBase<TSettings, TOptions, TResult>(
         {
             return Result<IReadOnlyList<ObjectMetadataDto>>.Failure(
                 "CNX0019",
-                ("sourceLanguage", (object)sourceLanguage));
+                ("sourceLanguage", sourceLanguage));
         }
 
         // A subclass that narrows its supported set rejects a parseable-but-unsupported dialect here, before the
@@ -205,7 +205,7 @@ public abstract class GenerateConfigCommandBase<TSettings, TOptions, TResult>(
         {
             return Result<IReadOnlyList<ObjectMetadataDto>>.Failure(
                 UnsupportedLanguageError ?? "CNX0019",
-                ("SourceLanguage", (object)dialect.ToString()), ("SupportedLanguages", (object)SupportedLanguagesDisplayString));
+                ("SourceLanguage", dialect.ToString()), ("SupportedLanguages", SupportedLanguagesDisplayString));
         }
 
         var connectionResult = await _connectionResolver.ResolveSourceConnectionAsync(sourceConnection, dialect);

@@ -261,7 +261,7 @@ public class DataOrchestratorStartCommand : SnowflakeSimpleCommandBase<DataOrche
         Console.Spacing();
 
         var checks = settings.SkipDoctor
-            ? (IReadOnlyList<DoctorCheck>)Array.Empty<DoctorCheck>()
+            ? Array.Empty<DoctorCheck>()
             : await RunDoctorAsync(cancellationToken);
         // Only Failed checks stop the start. Warnings, including missing grants and the cloud
         // conflict, are shown but never block it.

@@ -347,7 +347,7 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
 
         // With --skip-doctor the list is empty, so no check can block the start.
         var doctorChecks = settings.SkipDoctor
-            ? (IReadOnlyList<DoctorCheck>)[]
+            ? []
             : await RunDoctorAsync(hydratedConfigPath, cancellationToken, dewConfig);
         // Only Error status blocks the start; source reachability errors are left out, as
         // described on IsSourceReachabilityCheck.

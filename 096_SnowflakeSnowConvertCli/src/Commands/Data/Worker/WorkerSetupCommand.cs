@@ -652,7 +652,7 @@ public class WorkerSetupCommand(
 
         var (credId, connectionDbType) = connection.Data;
 
-        var credentials = await ((ICredentialsManager)dependencies.CredentialsManager).LoadCredentialsAsync(
+        var credentials = await dependencies.CredentialsManager.LoadCredentialsAsync(
             new QualifiedCredentialsId { DbType = connectionDbType, Id = credId });
         if (credentials is null)
         {
@@ -685,7 +685,7 @@ public class WorkerSetupCommand(
             if (dbType is null) continue;
             try
             {
-                var creds = await ((ICredentialsManager)dependencies.CredentialsManager).LoadCredentialsAsync(
+                var creds = await dependencies.CredentialsManager.LoadCredentialsAsync(
                     new QualifiedCredentialsId { DbType = dbType.Value, Id = connectionName });
                 if (creds is not null) return dialect;
             }

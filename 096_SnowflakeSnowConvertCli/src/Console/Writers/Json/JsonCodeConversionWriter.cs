@@ -89,7 +89,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers.Json
             // consumers must handle either shape under code_conversion.
             if (result.Files == 0)
             {
-                return new { text = (string?)NoneFound };
+                return new { text = NoneFound };
             }
 
             // A missing summary is treated as empty lists and zero totals, so the counts below
@@ -165,7 +165,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers.Json
             // ETL has no requested flag here; it reports counts whenever any item was processed.
             if (!outcome.Etl.HasProcessedItems)
             {
-                return new { text = (string?)NoneFound };
+                return new { text = NoneFound };
             }
 
             return new
@@ -184,7 +184,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers.Json
             // otherwise the text marker is used.
             if (!outcome.PowerBiRequested || !outcome.PowerBi.HasProcessedItems)
             {
-                return new { text = (string?)NoneFound };
+                return new { text = NoneFound };
             }
 
             return new
@@ -202,7 +202,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers.Json
             // marker.
             if (!outcome.SeldavexRequested || !outcome.Seldavex.HasProcessedItems)
             {
-                return new { text = (string?)NoneFound };
+                return new { text = NoneFound };
             }
 
             return new

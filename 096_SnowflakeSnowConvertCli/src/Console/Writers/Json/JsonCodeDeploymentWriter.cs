@@ -124,8 +124,8 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers.Json
                 status = c.Status,
                 source = c.Source,
                 statement = c.Statement,
-                error = c.Status == "failed" ? c.Message : (string?)null,
-                not_checked_reason = c.Status == "notChecked" ? c.Message : (string?)null,
+                error = c.Status == "failed" ? c.Message : null,
+                not_checked_reason = c.Status == "notChecked" ? c.Message : null,
             });
 
             // Verification totals are read from the result's own summary, not counted from the

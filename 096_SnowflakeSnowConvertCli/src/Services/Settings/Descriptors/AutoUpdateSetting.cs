@@ -39,7 +39,7 @@ public sealed class AutoUpdateSetting : SettingDescriptor
             return Result<object>.Success(false);
         }
 
-        return Result<object>.Failure("SET0003", ("key", (object)Key), ("value", valueText));
+        return Result<object>.Failure("SET0003", ("key", Key), ("value", valueText));
     }
 
     public override void Apply(object? value, ScaiSettings settings) => settings.AutoUpdate = (bool?)value;

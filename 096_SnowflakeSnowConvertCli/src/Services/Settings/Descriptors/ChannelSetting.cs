@@ -38,7 +38,7 @@ public sealed class ChannelSetting : SettingDescriptor
             return Result<object>.Success(channel.ToCanonicalString());
         }
 
-        return Result<object>.Failure("SET0004", ("key", (object)Key), ("value", valueText), ("channels", ValueSyntax));
+        return Result<object>.Failure("SET0004", ("key", Key), ("value", valueText), ("channels", ValueSyntax));
     }
 
     public override void Apply(object? value, ScaiSettings settings) => settings.Channel = value as string;
