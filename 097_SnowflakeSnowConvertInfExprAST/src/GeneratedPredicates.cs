@@ -52,7 +52,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// in the value shape, unlike decomposition.
 		/// </summary>
 		public override ValueNode Accept(IValueExpressionVisitor visitor)
-				=> visitor.Grouping((IValueExpressionShape)Expr);
+				=> visitor.Grouping(Expr);
 		/// <summary>
 		/// Mining sees the inner expression directly, with the parentheses unwrapped.
 		/// </summary>
@@ -299,7 +299,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		#region Structure
 		const long uniqueKey = 639276723443569407L;
 		public override ValueNode Accept(IValueExpressionVisitor visitor)
-				=> visitor.Unary("not", (IValueExpressionShape)Expr);
+				=> visitor.Unary("not", Expr);
 		[ExcludeFromCodeCoverage]
 		
 		internal InfExprNot(InfExprKeyword not, InfExprExpression expr) : this(MemberValidation(not, expr) ? not : null, expr, 0) { }

@@ -75,11 +75,11 @@ namespace Snowflake.SnowConvert.InfExpr.AST
                 {
                     // Origin.Copy treats a null varRef or tableName as "unchanged", so a member
                     // cleared on this builder falls back to the origin's value.
-                    return (InfExprInstanceTableNameAccess)Origin.Copy(varRef, tableName, CopyTrackerToken);
+                    return Origin.Copy(varRef, tableName, CopyTrackerToken);
                 }
                 try
                 {
-                    return (InfExprInstanceTableNameAccess)InfExprEmit.Instance.InstanceTableNameAccess(varRef, tableName, Comments);
+                    return InfExprEmit.Instance.InstanceTableNameAccess(varRef, tableName, Comments);
                 }
                 catch (ArgumentNullException e)
                 {
@@ -301,11 +301,11 @@ namespace Snowflake.SnowConvert.InfExpr.AST
                 if (Origin != null)
                 {
                     // A null value here makes Copy keep the origin's Value.
-                    return (InfExprLiteralExpr)Origin.Copy(value, CopyTrackerToken);
+                    return Origin.Copy(value, CopyTrackerToken);
                 }
                 try
                 {
-                    return (InfExprLiteralExpr)InfExprEmit.Instance.LiteralExpr(value);
+                    return InfExprEmit.Instance.LiteralExpr(value);
                 }
                 catch (ArgumentNullException e)
                 {
@@ -556,11 +556,11 @@ namespace Snowflake.SnowConvert.InfExpr.AST
             {
                 if (Origin != null)
                 {
-                    return (InfExprLookupCall)Origin.Copy(name, argsBuilder?.Build() ?? args, CopyTrackerToken);
+                    return Origin.Copy(name, argsBuilder?.Build() ?? args, CopyTrackerToken);
                 }
                 try
                 {
-                    return (InfExprLookupCall)InfExprEmit.Instance.LookupCall(name, argsBuilder?.Build() ?? args, Comments);
+                    return InfExprEmit.Instance.LookupCall(name, argsBuilder?.Build() ?? args, Comments);
                 }
                 catch (ArgumentNullException e)
                 {

@@ -236,14 +236,14 @@ public class InfExprCall : InfExprExpression {
 			// Write order must match the read order in CreateObject.
 			ctx.Write(node.FunctionName);
 			ctx.Write(node.Lpar);
-			((Sequence<InfExprExpression, InfExprComma>)node.Args).Serialize(ctx);
+            node.Args.Serialize(ctx);
 			ctx.Write(node.Rpar);
 		}
 		protected override InfExprCall CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 		{
 			// Reads the members in write order and uses the filler constructor, so null members
 			// are not rejected here.
-			return new InfExprCall((InfExprIdent)ctx.Read(), (InfExprPunctuator)ctx.Read(), (Sequence<InfExprExpression, InfExprComma>)Sequence<InfExprExpression, InfExprComma>.Read(ctx), (InfExprPunctuator)ctx.Read(), 0);
+			return new InfExprCall((InfExprIdent)ctx.Read(), (InfExprPunctuator)ctx.Read(), Sequence<InfExprExpression, InfExprComma>.Read(ctx), (InfExprPunctuator)ctx.Read(), 0);
 		}
 	}
 

@@ -317,7 +317,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
         /// </summary>
         public override ValueNode Accept(IValueExpressionVisitor visitor)
         {
-            return visitor.Call(Name?.Text, (IEnumerable<IValueExpressionShape>)Args);
+            return visitor.Call(Name?.Text, Args);
         }
 
         [ExcludeFromCodeCoverage]

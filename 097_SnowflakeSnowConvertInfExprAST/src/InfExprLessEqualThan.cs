@@ -217,8 +217,8 @@ namespace Snowflake.SnowConvert.InfExpr.AST
             {
                 if (origin != null)
                 {		            
-    		        left.Value = (InfExprExpression)origin.Left;
-    		        right.Value = (InfExprExpression)origin.Right;
+    		        left.Value = origin.Left;
+    		        right.Value = origin.Right;
                 }
             }
 

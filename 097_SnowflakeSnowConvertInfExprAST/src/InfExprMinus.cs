@@ -268,7 +268,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
             protected override InfExprMinus BuildImpl()
             {
                 if (Origin != null)
-                    return (InfExprMinus) Origin.Copy(left.GetValue(), right.GetValue(), CopyTrackerToken);
+                    return Origin.Copy(left.GetValue(), right.GetValue(), CopyTrackerToken);
                 try
                 {
                     return InfExprEmit.Instance.Minus(left.GetValue(), right.GetValue(), Comments);

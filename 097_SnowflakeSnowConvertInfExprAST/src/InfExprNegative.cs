@@ -28,7 +28,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		   return Expr;
 		}
 		public override ValueNode Accept(IValueExpressionVisitor visitor)
-				=> visitor.Unary("-", (IValueExpressionShape)Expr);
+				=> visitor.Unary("-", Expr);
 		[ExcludeFromCodeCoverage]
 		
 		internal InfExprNegative(InfExprOperator minus, InfExprExpression expr) : this(MemberValidation(minus, expr) ? minus : null, expr, 0) { }

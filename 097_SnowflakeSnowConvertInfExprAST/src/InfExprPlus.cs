@@ -273,7 +273,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
             protected override InfExprPlus BuildImpl()
             {
                 if (Origin != null)
-                    return (InfExprPlus) Origin.Copy(left.GetValue(), right.GetValue(), CopyTrackerToken);
+                    return Origin.Copy(left.GetValue(), right.GetValue(), CopyTrackerToken);
                 try
                 {
                     return InfExprEmit.Instance.Plus(left.GetValue(), right.GetValue(), Comments);

@@ -26,7 +26,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 
     public override global::Snowflake.SnowConvert.Testbed.Contracts.ValueNode Accept(
       global::Snowflake.SnowConvert.Testbed.Contracts.IValueExpressionVisitor visitor) =>
-        visitor.Unary("+", (global::Snowflake.SnowConvert.Testbed.Contracts.IValueExpressionShape)Expr);
+        visitor.Unary("+", Expr);
 
     [ExcludeFromCodeCoverage]
     internal InfExprPositive(InfExprOperator plus, InfExprExpression expr)

@@ -274,7 +274,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
          /// <summary>
          /// Must equal the AstType of the node it builds.
          /// </summary>
-         public override int TypeId => (int)InfExprConstants.Prog;
+         public override int TypeId => InfExprConstants.Prog;
 
          /// <returns>A builder of <see cref="Sequence{InfExprExpression}" /> sequence elements
          ///</returns>

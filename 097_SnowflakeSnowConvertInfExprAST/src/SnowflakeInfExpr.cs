@@ -294,7 +294,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
             protected override Snowflake.SnowConvert.InfExpr.AST.InfExprGreaterThan CreateObject(
                 global::Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                return new InfExprGreaterThan((global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression)(object)ctx.Read(), (global::Snowflake.SnowConvert.InfExpr.AST.InfExprOperator)(object)ctx.Read(), (global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression)(object)ctx.Read(), 0);
+                return new InfExprGreaterThan((global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression)ctx.Read(), (global::Snowflake.SnowConvert.InfExpr.AST.InfExprOperator)ctx.Read(), (global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression)ctx.Read(), 0);
             }
         }
 
@@ -687,7 +687,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
             protected override Snowflake.SnowConvert.InfExpr.AST.InfExprLessThan CreateObject(
                 global::Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                return new InfExprLessThan((global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression)(object)ctx.Read(), (global::Snowflake.SnowConvert.InfExpr.AST.InfExprOperator)(object)ctx.Read(), (global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression)(object)ctx.Read(), 0);
+                return new InfExprLessThan((global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression)ctx.Read(), (global::Snowflake.SnowConvert.InfExpr.AST.InfExprOperator)ctx.Read(), (global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression)ctx.Read(), 0);
             }
         }
 

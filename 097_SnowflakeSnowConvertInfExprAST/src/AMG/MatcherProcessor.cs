@@ -300,13 +300,13 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
                 // Starts from an empty successful result so Combine can add each property's
                 // bindings in turn: Left's first, then Right's.
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 // The child's own failed result is returned as is, not MatchResult.Fail, so the
                 // caller gets whatever the child reported. Right is never matched once Left has
                 // failed.
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -330,7 +330,7 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
                 // the Right matcher, so Right sees, and must agree with, whatever Left bound. With
                 // 2 Left results and 3 Right results for each of them, up to 6 binding sets are
                 // yielded. If Left yields none, Right is never tried.
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     // Reassigning subst from the current Left result before the inner loop keeps
                     // bindings from the previous Right alternative out of the next Left
@@ -338,7 +338,7 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
                     // set. If this line were dropped, later combinations would carry stale Right
                     // bindings.
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -396,10 +396,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprMinus cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -411,10 +411,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprMinus cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -461,10 +461,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprMultiply cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -476,10 +476,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprMultiply cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -526,10 +526,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprDiv cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -541,10 +541,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprDiv cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -591,10 +591,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprModulus cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -606,10 +606,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprModulus cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -656,10 +656,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprConcatPipe cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -671,10 +671,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprConcatPipe cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -722,10 +722,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprOr cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -737,10 +737,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprOr cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -787,10 +787,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprAnd cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -802,10 +802,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprAnd cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -853,10 +853,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprGreaterThan cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -868,10 +868,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprGreaterThan cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -918,10 +918,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprLessThan cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -933,10 +933,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprLessThan cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -983,10 +983,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprGreaterEqualThan cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -998,10 +998,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprGreaterEqualThan cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -1048,10 +1048,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprLessEqualThan cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -1063,10 +1063,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprLessEqualThan cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -1113,10 +1113,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprEqualsThan cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -1128,10 +1128,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprEqualsThan cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -1179,10 +1179,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprNotEqualToThan cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -1194,10 +1194,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprNotEqualToThan cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -1245,10 +1245,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprCaretNotEqualToThan cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -1260,10 +1260,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprCaretNotEqualToThan cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -1311,10 +1311,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprDifferent cmp)
             {
                 result = new MatchResult(true);
-                var mres = LeftPropMatcher.MatchCompound(((ICompound)cmp.Left));
+                var mres = LeftPropMatcher.MatchCompound(cmp.Left);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
-                mres = RightPropMatcher.MatchCompound(((ICompound)cmp.Right));
+                mres = RightPropMatcher.MatchCompound(cmp.Right);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -1326,10 +1326,10 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprDifferent cmp)
             {
-                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(((ICompound)cmp.Left), subst, ctxt))
+                foreach (var subst1 in LeftPropMatcher.MultiMatchCompound(cmp.Left, subst, ctxt))
                 {
                     subst = subst1;
-                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(((ICompound)cmp.Right), subst, ctxt))
+                    foreach (var subst2 in RightPropMatcher.MultiMatchCompound(cmp.Right, subst, ctxt))
                     {
                         subst = subst2;
                         yield return subst;
@@ -1716,7 +1716,7 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprNegative cmp)
             {
-                foreach (var subst1 in ExprPropMatcher.MultiMatchCompound(((ICompound)cmp.Expr), subst, ctxt))
+                foreach (var subst1 in ExprPropMatcher.MultiMatchCompound(cmp.Expr, subst, ctxt))
                 {
                     subst = subst1;
                     yield return subst;
@@ -1757,7 +1757,7 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
                 result = new MatchResult(true);
                 // The inner expression is matched recursively; its bindings become this node's
                 // result.
-                var mres = ExprPropMatcher.MatchCompound(((ICompound)cmp.Expr));
+                var mres = ExprPropMatcher.MatchCompound(cmp.Expr);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -1769,7 +1769,7 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprNestedExpr cmp)
             {
-                foreach (var subst1 in ExprPropMatcher.MultiMatchCompound(((ICompound)cmp.Expr), subst, ctxt))
+                foreach (var subst1 in ExprPropMatcher.MultiMatchCompound(cmp.Expr, subst, ctxt))
                 {
                     subst = subst1;
                     yield return subst;
@@ -1808,7 +1808,7 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprNot cmp)
             {
                 result = new MatchResult(true);
-                var mres = ExprPropMatcher.MatchCompound(((ICompound)cmp.Expr));
+                var mres = ExprPropMatcher.MatchCompound(cmp.Expr);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -1820,7 +1820,7 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprNot cmp)
             {
-                foreach (var subst1 in ExprPropMatcher.MultiMatchCompound(((ICompound)cmp.Expr), subst, ctxt))
+                foreach (var subst1 in ExprPropMatcher.MultiMatchCompound(cmp.Expr, subst, ctxt))
                 {
                     subst = subst1;
                     yield return subst;
@@ -1859,7 +1859,7 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             if (compound is InfExprPositive cmp)
             {
                 result = new MatchResult(true);
-                var mres = ExprPropMatcher.MatchCompound(((ICompound)cmp.Expr));
+                var mres = ExprPropMatcher.MatchCompound(cmp.Expr);
                 if (!mres.Success) return mres;
                 result = result.Combine(mres);
             }
@@ -1871,7 +1871,7 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             var subst = currBs;
             if (compound is InfExprPositive cmp)
             {
-                foreach (var subst1 in ExprPropMatcher.MultiMatchCompound(((ICompound)cmp.Expr), subst, ctxt))
+                foreach (var subst1 in ExprPropMatcher.MultiMatchCompound(cmp.Expr, subst, ctxt))
                 {
                     subst = subst1;
                     yield return subst;
