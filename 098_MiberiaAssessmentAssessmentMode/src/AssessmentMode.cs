@@ -225,8 +225,8 @@ namespace Miberia.Assessment.AssessmentMode
                         AssessmentStatus.EmbeddedMigrated :
                         AssessmentStatus.Migrated;
 
-            ((IReplaceState)args.Context).ReplaceState.OriginalNode.MarkTransformation((IAssessmentContext)args.Context, status, false, false);
-            CheckAndCloseScope(((IReplaceState)args.Context).ReplaceState.OriginalNode, (IAssessmentContext)args.Context);
+            args.Context.ReplaceState.OriginalNode.MarkTransformation((IAssessmentContext)args.Context, status, false, false);
+            CheckAndCloseScope(args.Context.ReplaceState.OriginalNode, (IAssessmentContext)args.Context);
         }
 
         private void NodeReplaceFailedHandler(IExtensibleAstDelegate? sender, IAst node, IReplaceContext? context)

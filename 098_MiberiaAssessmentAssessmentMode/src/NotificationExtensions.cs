@@ -84,7 +84,7 @@ public static class NotificationExtensions
             Location location = new Location();
             var locator = context.CurrentItem.SourceBuilder.Origin.GetLocatorToken();
             // A compound the parser built without a location of its own stands where its first token does.
-            if (!((ILocatable)node).GetLocation(locator, ref location) && node is ICompound compound && compound.GetStart() is { } start)
+            if (!node.GetLocation(locator, ref location) && node is ICompound compound && compound.GetStart() is { } start)
                 start.GetLocation(locator, ref location);
             return location;
         }

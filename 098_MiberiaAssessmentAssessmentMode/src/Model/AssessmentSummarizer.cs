@@ -80,7 +80,7 @@ namespace Miberia.Assessment.AssessmentMode.Model
             totalCharacters = assessmentModeModel.GeneralSummary.TotalCharacters;
             // Commented characters count as converted, so the rate can exceed 1. For example, 800
             // converted plus 300 commented over 1000 total gives 1.1.
-            return ((double)(totalConvertedCharacters + assessmentModeModel.GeneralSummary.TotalCommentedCharSize) / (double)totalCharacters);
+            return ((totalConvertedCharacters + assessmentModeModel.GeneralSummary.TotalCommentedCharSize) / (double)totalCharacters);
         }
               
         private double GetLoCConversionRate(IAssessmentModeModel assessmentModeModel, out int totalConvertedLines, out int totalLines)
@@ -109,7 +109,7 @@ namespace Miberia.Assessment.AssessmentMode.Model
             totalLines = (setup.IgnoreCommentsAsConvertedLines) ? (totalNonBlank - totalCommentedLines) : totalNonBlank;
             // A zero denominator returns 0 instead of NaN; a negative total is still divided.
             if (totalLines == 0) return 0;
-            return ((double)totalConvertedLines / (double)totalLines);
+            return (totalConvertedLines / (double)totalLines);
         }
     }
 }

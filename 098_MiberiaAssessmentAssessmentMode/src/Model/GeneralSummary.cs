@@ -94,7 +94,7 @@ namespace Miberia.Assessment.AssessmentMode.Model
 
             // With a source, errors are counted within the root's scope instead of using the
             // summary's error category count.
-            var parsingErrorCount = source == null ? (int)errorCategory.Count : (int)SourceParsingErrorCounter.CountInScope(source.Root, source);
+            var parsingErrorCount = source == null ? (int)errorCategory.Count : SourceParsingErrorCounter.CountInScope(source.Root, source);
             // The error size is the average error size times the counted errors. For example, size
             // 200 over 4 errors with 2 in scope gives 100.
             var parsingErrorSize = (int)(errorCategory.Count == 0 ? 0 : (uint)((int)errorCategory.Size * parsingErrorCount) / errorCategory.Count);

@@ -83,7 +83,7 @@ public sealed class DetailedEntryWindowReader
             }
             else
             {
-                ((SqliteParameter)parent.Parameters["$before"]).Value = exclusiveUpperBound.Value;
+                parent.Parameters["$before"].Value = exclusiveUpperBound.Value;
                 parents = ReadParents(parent);
             }
 
@@ -231,8 +231,8 @@ public sealed class DetailedEntryWindowReader
 
     private static Dictionary<int, List<CategorizedSummaryRow>> ReadSummaries(SqliteCommand cmd, int minId, int maxId, bool readLineCount)
     {
-        ((SqliteParameter)cmd.Parameters["$min"]).Value = minId;
-        ((SqliteParameter)cmd.Parameters["$max"]).Value = maxId;
+        cmd.Parameters["$min"].Value = minId;
+        cmd.Parameters["$max"].Value = maxId;
 
         var result = new Dictionary<int, List<CategorizedSummaryRow>>();
         using SqliteDataReader reader = cmd.ExecuteReader();
@@ -267,8 +267,8 @@ public sealed class DetailedEntryWindowReader
 
     private static Dictionary<int, List<string>> ReadScopes(SqliteCommand cmd, int minId, int maxId)
     {
-        ((SqliteParameter)cmd.Parameters["$min"]).Value = minId;
-        ((SqliteParameter)cmd.Parameters["$max"]).Value = maxId;
+        cmd.Parameters["$min"].Value = minId;
+        cmd.Parameters["$max"].Value = maxId;
 
         var result = new Dictionary<int, List<string>>();
         using SqliteDataReader reader = cmd.ExecuteReader();
