@@ -321,7 +321,7 @@ namespace Miberia.Snow.TSqlToSnow
             // keyword text fail.
             return string.Equals(
                 CrossOrOuter.Outer.ToString(),
-                ((Atom)apply.CrossOuter).Text,
+                apply.CrossOuter.Text,
                 StringComparison.OrdinalIgnoreCase);
         }
 
@@ -422,7 +422,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             if (body.FromClause is { } from)
             {
-                foreach (var condition in ((Compound)from).DescendentCompounds(false).OfType<SqlOnCondition>())
+                foreach (var condition in from.DescendentCompounds(false).OfType<SqlOnCondition>())
                 {
                     yield return condition.Condition;
                 }
@@ -747,7 +747,7 @@ namespace Miberia.Snow.TSqlToSnow
                 {
                     return false;
                 }
-                foreach (var child in ((Compound)function).Children(false))
+                foreach (var child in function.Children(false))
                 {
                     // The function name is skipped so that a schema-qualified call is not taken as
                     // a column reference.

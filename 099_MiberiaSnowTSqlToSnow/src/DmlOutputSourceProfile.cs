@@ -59,15 +59,15 @@ public sealed class DmlOutputSourceProfile
         /// </summary>
         protected override void Deserialize(DmlOutputSourceProfile node, SerializerContext ctx)
         {
-            var count = (int)(object)ctx.Read();
+            var count = (int)ctx.Read();
             for (int i = 0; i < count; i++)
             {
                 // Appends to the list made by the property initializer on the new object from
                 // CreateObject.
-                node.FromTables.Add((string)(object)ctx.Read());
+                node.FromTables.Add((string)ctx.Read());
             }
-            node.UpdatedTable = (string)(object)ctx.Read();
-            node.HasCurrentOf = (bool)(object)ctx.Read();
+            node.UpdatedTable = (string)ctx.Read();
+            node.HasCurrentOf = (bool)ctx.Read();
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             // With no recorded missing objects an empty set is used, so no target gets the
             // removed-object issue.
-            var missingObjects = ((ICompound)node).GetMissingObjects(ctx.ItemInstance)
+            var missingObjects = node.GetMissingObjects(ctx.ItemInstance)
                 ?? new HashSet<string>();
 
             // T-SQL DROP TABLE accepts multiple tables in one statement;
@@ -74,7 +74,7 @@ namespace Miberia.Snow.TSqlToSnow
                     // the source statement rather than on the rewritten one.
                     ewiProcessor.AddEwiDecoration(
                         split,
-                        originalNode ?? (ICompound)node,
+                        originalNode ?? node,
                         ctx,
                         IssueName.RemovedObjectWontBeCreated,
                         CommentPos.Right,

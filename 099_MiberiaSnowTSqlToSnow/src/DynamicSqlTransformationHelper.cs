@@ -79,7 +79,7 @@ namespace Miberia.Snow.TSqlToSnow
             else
             {
                 // Non-subquery values are judged by their printed text.
-                var prettyPrintResult = CommonUtils.PrettyPrint(expr, ((ReplaceContext)ctx).CurrentItem.Source.GetLocatorToken());
+                var prettyPrintResult = CommonUtils.PrettyPrint(expr, ctx.CurrentItem.Source.GetLocatorToken());
                 ctx.VariablesWithSelect[variableName] = TSqlDynamicSqlEmittedRowsHelper.ReturnsRows(prettyPrintResult);
             }
         }

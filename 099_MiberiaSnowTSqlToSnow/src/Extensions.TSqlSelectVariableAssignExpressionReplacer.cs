@@ -43,7 +43,7 @@ public class TSqlSelectVariableAssignExpressionReplacer(
         // The node may already be rewritten by earlier delegates; the original select, when
         // present, still holds the source expressions and operators needed for XML and length
         // handling.
-        TryGetSelect(((ReplaceState)ctx).OriginalNode as TSqlStat ?? node, out var originalSelect);
+        TryGetSelect(ctx.OriginalNode as TSqlStat ?? node, out var originalSelect);
 
         // Columns that are not variable assignments are dropped, so the result holds one statement
         // per assigned local variable.
@@ -89,7 +89,7 @@ public class TSqlSelectVariableAssignExpressionReplacer(
                             // Truncation to the declared character length is applied only for
                             // plain "=" assignment; compound operators such as "+=" stop after the
                             // XML step.
-                            if (((TSqlOperator)originalAssign.Operator).Kind != Transact.Sql.Ast.Operator.Assignment)
+                            if (originalAssign.Operator.Kind != Transact.Sql.Ast.Operator.Assignment)
                             {
                                 break;
                             }

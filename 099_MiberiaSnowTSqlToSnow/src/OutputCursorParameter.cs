@@ -41,9 +41,9 @@ public sealed class OutputCursorParameter
         /// </summary>
         protected override void Deserialize(OutputCursorParameter node, SerializerContext ctx)
         {
-            node.CursorName = (string)(object)ctx.Read();
-            node.TempTableName = (string)(object)ctx.Read();
-            node.OrderColumnName = (string)(object)ctx.Read();
+            node.CursorName = (string)ctx.Read();
+            node.TempTableName = (string)ctx.Read();
+            node.OrderColumnName = (string)ctx.Read();
             node.OrderBy = ctx.Read() as SqlOrderBy;
         }
     }

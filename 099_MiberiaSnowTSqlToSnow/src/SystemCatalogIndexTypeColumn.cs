@@ -112,7 +112,7 @@ public static class SystemCatalogIndexTypeColumn
 
         // The nearest block by its name, which may be an enclosing one: the predicate
         // must be built against the block that binds it.
-        foreach (var block in ((SearchState)ctx).GetParents().OfType<SqlSelectBody>())
+        foreach (var block in ctx.GetParents().OfType<SqlSelectBody>())
         {
             if (SystemColumnSourceScope.DirectFromNamedFactors(block).Any(factor => ExposesName(factor, qualifier)))
             {
@@ -163,7 +163,7 @@ public static class SystemCatalogIndexTypeColumn
     // block further out: the predicate is attached to one block only.
     private static bool IsInCorrelatedSubquery(string qualifier, SqlSelectBody owningBlock, TSqlToSnowContext ctx)
     {
-        var blocks = ((SearchState)ctx).GetParents().OfType<SqlSelectBody>().ToList();
+        var blocks = ctx.GetParents().OfType<SqlSelectBody>().ToList();
         if (blocks.Count == 0)
         {
             return false;
@@ -254,7 +254,7 @@ public static class SystemCatalogIndexTypeColumn
     private static bool IsComparedWithValueSpellingsOnly(SqlExpr reference, TSqlToSnowContext ctx)
     {
         Compound parenthesized = reference;
-        foreach (var ancestor in ((SearchState)ctx).GetParents())
+        foreach (var ancestor in ctx.GetParents())
         {
             switch (ancestor)
             {

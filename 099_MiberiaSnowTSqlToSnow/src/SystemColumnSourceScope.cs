@@ -258,10 +258,10 @@ namespace Miberia.Snow.TSqlToSnow
             var normalizedColumnName = CommonUtils.StripIdentifierDelimiters(columnName).ToUpperInvariant();
             if (projectedNames.TryGetValue(normalizedColumnName, out var namedByNames))
             {
-                return namedByNames ? true : (bool?)null;
+                return namedByNames ? true : null;
             }
 
-            return readByQualifier ? null : (bool?)false;
+            return readByQualifier ? null : false;
         }
 
         /// <summary>

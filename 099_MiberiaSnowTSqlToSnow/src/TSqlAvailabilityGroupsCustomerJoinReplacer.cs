@@ -66,7 +66,7 @@ public class TSqlAvailabilityGroupsCustomerJoinReplacer : TSqlSingleReplaceAstDe
 
         // The select list becomes the single CurrentAvailabilityGroup column and the no-rows
         // filter is attached, so the query yields no rows whatever the joined tables hold.
-        return (SqlSelectBody)node.Copy(
+        return node.Copy(
             startOptions: null,
             columns: Sequence.Create<SqlExpr, SqlComma>(currentAvailabilityGroupProjection),
             Sql.SelectBodySequence(TSqlEmptyRelation.BuildNoRowsFilter()),

@@ -196,7 +196,7 @@ public static class TSqlAvailabilityReplicaStatesCatalog
         // returned, including both sides of a join.
         return fromClause == null
             ? []
-            : ((Compound)fromClause).DescendentCompounds().OfType<SqlTableOrQueryFactor>();
+            : fromClause.DescendentCompounds().OfType<SqlTableOrQueryFactor>();
     }
 
     private static IEnumerable<ISqlStatement> ThenStatements(SqlBaseIf node)

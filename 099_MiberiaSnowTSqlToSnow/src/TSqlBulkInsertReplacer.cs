@@ -33,14 +33,14 @@ public class TSqlBulkInsertReplacer
         {
             // Reads WITH from the original node rather than the rewritten one, so the options are
             // marked using the source text as written.
-            var originalNode = (TSqlBulkInsert)((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode;
+            var originalNode = (TSqlBulkInsert)ctx.OriginalNode;
             result = ctx.BulkInsertManager.MapBulkInsert(node, ctx, ctx.NameGenerator.GenerateName());
             var optWith = originalNode.With;
             var with = optWith.Value;
             if (with != null)
             {
                 with.MarkTransformation(
-                    (IAssessmentContext)ctx,
+                    ctx,
                     AssessmentStatus.Migrated, false,
                     true);
             }

@@ -61,7 +61,7 @@ namespace Miberia.Snow.TSqlToSnow
                 {
                     // Children that are not ICompound are pushed as null; those are popped and
                     // matched by no pattern, so they only cost an extra loop turn.
-                    pending.Push(child as ICompound);
+                    pending.Push(child);
                 }
             }
             // Marking happens only here, after every node was checked, so an abort found late

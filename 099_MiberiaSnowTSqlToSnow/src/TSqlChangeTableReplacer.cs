@@ -16,7 +16,7 @@ namespace Miberia.Snow.TSqlToSnow
             TSqlChangeTableFunctionCall node,
             TSqlToSnowContext ctx)
         {
-            ((SearchState)ctx).Visitor.SkipChildren(false);
+            ctx.Visitor.SkipChildren(false);
             return;
         }
 

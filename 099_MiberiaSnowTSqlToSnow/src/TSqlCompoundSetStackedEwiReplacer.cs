@@ -77,8 +77,7 @@ namespace Miberia.Snow.TSqlToSnow
             // All breaking messages are joined with new lines into one marker, for example two
             // warnings give two lines under one comment.
             var generic = EwiBreakingComment.New(string.Join(System.Environment.NewLine, breaking));
-            result = NodeCommentsNatives.Instance.AddCommentInPosition(result, CommentPos.Above, generic, ctx)
-                as TSqlCompoundSetStatement;
+            result = NodeCommentsNatives.Instance.AddCommentInPosition(result, CommentPos.Above, generic, ctx);
 
             // If adding the comment produced a new node, the preserved EWIs would otherwise stay
             // on the old node and be lost.

@@ -174,7 +174,7 @@ namespace Miberia.Snow.TSqlToSnow
                 var targetType = bufferSql.CastTargetType(
                     bufferSql.SimpleDataType(bufferSql.TypeAliasKeyword(typeAlias), null));
                 return bufferSql.CastSpecification(
-                    bufferSql.CastOperand((SqlExpr)nullLiteral),
+                    bufferSql.CastOperand(nullLiteral),
                     targetType);
             }
 

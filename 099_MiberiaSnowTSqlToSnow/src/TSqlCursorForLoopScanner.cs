@@ -293,7 +293,7 @@ public static class TSqlCursorForLoopScanner
     // of it. Nothing may run between opening and the first read.
     if (string.IsNullOrEmpty(cursorName)
         || Unwrap(statements[whileIndex - 1]) is not TSqlOpen open
-        || !IsSameCursor(GetCursorName(((SqlOpenStatement)open).CursorName), cursorName)
+        || !IsSameCursor(GetCursorName(open.CursorName), cursorName)
         || FetchesOfCursor(whileNode.Descendants(), cursorName).Count() != 1
         || !visibleCursors.TryGetValue(targetName, out CursorDeclarationScope? declaration))
     {
@@ -1054,7 +1054,7 @@ public static class TSqlCursorForLoopScanner
   }
 
   private static string GetCursorNameFromFetch(TSqlFetchStatement fetch) =>
-    ((SqlFetchStatement)fetch).FetchTarget is SqlFetchName target
+    fetch.FetchTarget is SqlFetchName target
       ? target.Name.GetName(NameFormat.Value).TrimStart('@')
       : string.Empty;
 
@@ -1129,7 +1129,7 @@ public static class TSqlCursorForLoopScanner
     candidate.Equals(cursorName, StringComparison.OrdinalIgnoreCase);
 
   private static string GetClosedCursorName(TSqlClose close) =>
-    ((SqlCloseStatement)close).Value is SqlCloseStatementName named
+    close.Value is SqlCloseStatementName named
       ? GetCursorName(named.Name)
       : string.Empty;
 
@@ -1322,7 +1322,7 @@ public static class TSqlCursorForLoopScanner
         // Only the nearest preceding OPEN counts. If it opens a different cursor, the search fails
         // instead of looking further back, so an OPEN separated from the loop by another cursor's
         // OPEN is never matched.
-        return IsSameCursor(GetCursorName(((SqlOpenStatement)open).CursorName), cursorName)
+        return IsSameCursor(GetCursorName(open.CursorName), cursorName)
           ? index
           : -1;
       }

@@ -244,7 +244,7 @@ namespace Miberia.Snow.TSqlToSnow
                 return;
             }
 
-            keys.Add(QualifiedName(((ISqlQualifiedSymbol)symbol).SchemaName, ((ISqlQualifiedSymbol)symbol).ObjectName));
+            keys.Add(QualifiedName(symbol.SchemaName, symbol.ObjectName));
         }
 
         private static bool IsLiteralOrElapsedOrExecutionSum(SqlExpr column)

@@ -78,7 +78,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
             body.ModuleName?.Name is not TSqlAtName ||
             body.ReturnStatusName.HasValue ||
             body.WithClause.HasValue ||
-            !IsScalarVariable(((SqlName)body.ModuleName.Name).GetName(NameFormat.CI), context))
+            !IsScalarVariable(body.ModuleName.Name.GetName(NameFormat.CI), context))
         {
             return false;
         }
@@ -188,7 +188,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
                 ctx);
         var variableName = GetEmittedVariableName(procedureVariable, ctx);
         var callVariableSymbol = ctx.SymbolResolver.GetSymbol(
-            TSqlSymbolKeyFactory.Instance.CreateKey(((SqlName)procedureVariable).GetName(NameFormat.CI)));
+            TSqlSymbolKeyFactory.Instance.CreateKey(procedureVariable.GetName(NameFormat.CI)));
         var initialValue = GetLiteralProcedureName(
             callVariableSymbol is ILocalVariableSymbol callVariable ? callVariable.DefaultValue : null);
         if (ctx.BatchToAnonymousBlock)
@@ -418,7 +418,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
         {
             return PrefixWithCurrentDatabase(
                 Sql.LiteralExpr(CommonUtils.ToSnowflakeIdentifier(
-                    callee.ScopeName, null, false, true, (ToSnowContext)ctx)),
+                    callee.ScopeName, null, false, true, ctx)),
                 schemaSeparator);
         }
 

@@ -245,7 +245,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             // Step 2: match the object name (case-insensitively) against the
             // known encryption-mgmt catalog views; the schema is not checked.
-            return ProjectionsByViewName.TryGetValue(((ISqlQualifiedSymbol)qualified).ObjectName, out projection);
+            return ProjectionsByViewName.TryGetValue(qualified.ObjectName, out projection);
         }
     }
 }

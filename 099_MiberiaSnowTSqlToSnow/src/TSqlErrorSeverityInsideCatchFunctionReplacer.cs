@@ -27,7 +27,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // The scope decoration sits on the node before earlier rewrites, so the original node
             // is used when one exists.
-            SqlFunctionExpr? orignalNode = ((ReplaceState)context).OriginalNode as SqlFunctionExpr ?? node;
+            SqlFunctionExpr? orignalNode = context.OriginalNode as SqlFunctionExpr ?? node;
             return base.IsApplicable(node, context)
                 && TSqlDecorations.GetErrorSeverityScope(orignalNode, context.ItemInstance) == TSqlErrorSeverityScope.CaughtError;
         }

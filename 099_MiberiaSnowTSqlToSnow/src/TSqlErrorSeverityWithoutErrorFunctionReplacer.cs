@@ -22,7 +22,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // The scope is read from the original node for the same reason as in the catch-scope
             // replacer.
-            SqlFunctionExpr? orignalNode = ((ReplaceState)context).OriginalNode as SqlFunctionExpr ?? node;
+            SqlFunctionExpr? orignalNode = context.OriginalNode as SqlFunctionExpr ?? node;
             return base.IsApplicable(node, context)
                 && TSqlDecorations.GetErrorSeverityScope(orignalNode, context.ItemInstance) == TSqlErrorSeverityScope.NoError;
         }

@@ -313,7 +313,7 @@ public class TSqlHadrDatabaseReplicaStatesSelectMatcher : ITSqlHadrDatabaseRepli
     {
         foreach (var column in selectBody.Columns)
         {
-            foreach (var descendant in ((Compound)column).DescendentCompounds())
+            foreach (var descendant in column.DescendentCompounds())
             {
                 if (descendant is SqlExpr expression && (IsAggregateExpression(expression) ||
                                                         OrdersValuesWithinAnUnclassifiedGroup(expression)))

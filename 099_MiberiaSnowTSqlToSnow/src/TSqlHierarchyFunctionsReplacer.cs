@@ -67,7 +67,7 @@ public class TSqlHierarchyFunctionsReplacer
     protected override SqlExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
     {
         var qualifiedName = (TSqlQualifiedNameExpr)node.GetName();
-        var methodName = ((SqlExprName)qualifiedName.Right).GetName().Trim('[', ']');
+        var methodName = qualifiedName.Right.GetName().Trim('[', ']');
         List<SqlArgumentBase> arguments = [];
 
         // The method name has its brackets removed above, because the dictionary keys

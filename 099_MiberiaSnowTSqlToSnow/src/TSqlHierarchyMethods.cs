@@ -94,7 +94,7 @@ public static class TSqlHierarchyMethods
     public static bool ReceiverIsHierarchyValue(SqlExpr receiver, TSqlToSnowContext context) =>
         IsHierarchyConstructor(receiver)
         || TryGetPathLiteral(receiver, out _)
-        || ((AnsiTypeSolver)TSqlTypeSolver.Instance).GetType(
+        || TSqlTypeSolver.Instance.GetType(
                 receiver,
                 key => context.SymbolResolver.GetSymbol(key)
             )

@@ -167,7 +167,7 @@ namespace Miberia.Snow.TSqlToSnow
                     return true;
                 case TSqlQualifiedNameExpr qualifiedName:
                     left = qualifiedName.Left;
-                    lastPart = ((SqlExprName)qualifiedName.Right).GetName(NameFormat.Definition);
+                    lastPart = qualifiedName.Right.GetName(NameFormat.Definition);
                     separator = qualifiedName.Dot?.Text;
                     return true;
                 default:

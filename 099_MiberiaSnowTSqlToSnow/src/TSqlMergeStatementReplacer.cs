@@ -56,7 +56,7 @@ public class TSqlMergeStatementReplacer
         // SqlServer: Merge INTO [Schema].[Table] as target 
         // Snowflake: Merge INTO "Table" as target 
         ISqlName? sourceTargetName = GetSourceTargetName(ctx.OriginalNode as TSqlMergeStatement);
-        SqlName targetName = (SqlName)node.GetTargetTable();
+        SqlName targetName = node.GetTargetTable();
         // A lowered table-type variable target keeps its name; only ordinary tables go through the
         // name provider.
         if (!TSqlTableTypeReferenceReporting

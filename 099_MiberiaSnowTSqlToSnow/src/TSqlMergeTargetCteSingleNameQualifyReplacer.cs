@@ -65,7 +65,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             return Sql.QualifiedNameExpr(
                 qualifierName,
-                (SqlExprName)nameTransformer.Transform(node));
+                nameTransformer.Transform(node));
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace Miberia.Snow.TSqlToSnow
             // temporary name instead of going through the ordinary name transformer.
             return qualifier.StartsWith("#", StringComparison.Ordinal)
                 ? Sql.SingleNameExpr((SqlIdent)ctx.SessionTableScope.ConvertedTemporaryName(qualifier))
-                : (SqlExprName)nameTransformer.Transform(
+                : nameTransformer.Transform(
                     TSqlEmit.Instance.SingleNameExpr(TSqlEmit.Instance.Ident(qualifier)));
         }
     }

@@ -500,7 +500,7 @@ namespace Miberia.Snow.TSqlToSnow
                     // `a..b` means database.[omitted schema].table. The parser stores that table Name in
                     // the right slot and the database SimpleName in the optional left slot; dbo is the
                     // schema placeholder required for the equivalent Snowflake qualified table name.
-                    splitName.Insert(0, ((SqlName)doubleDot.Right).GetName(NameFormat.Optimum));
+                    splitName.Insert(0, doubleDot.Right.GetName(NameFormat.Optimum));
                     originalParts.Insert(0, doubleDot.Right);
                     // dbo fills the omitted schema slot with a null original, so no source trivia
                     // is attached to it.

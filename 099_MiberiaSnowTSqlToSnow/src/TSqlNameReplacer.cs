@@ -75,7 +75,7 @@ public class TSqlNameReplacer : TSqlSingleReplaceAstDelegate<SqlName,SqlName,TSq
     // whether a session table is matched.
     if (ctx.SessionTableScope.IsReferenceMarked(node.Names.LastOrDefault()))
     {
-      EwiProcessor.AddEwiDecoration(result, ctx.OriginalNode as IAst, ctx, IssueName.SessionTableWithDifferentScope);
+      EwiProcessor.AddEwiDecoration(result, ctx.OriginalNode, ctx, IssueName.SessionTableWithDifferentScope);
     }
 
     return result;

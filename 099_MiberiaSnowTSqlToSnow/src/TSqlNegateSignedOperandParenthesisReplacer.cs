@@ -22,7 +22,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             return node.Copy(Sql.ParenthesizedExpr(
                     Sequence.Create<SqlExpr, SqlComma>(
-                        node.Expr)) as SqlExpr
+                        node.Expr))
                 , ctx);
         }
     }

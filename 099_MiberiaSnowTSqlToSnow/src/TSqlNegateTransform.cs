@@ -23,7 +23,7 @@ namespace Miberia.Snow.TSqlToSnow
             // The node is marked fully transformed only when the factory emitted the negation. If
             // it did not, the node keeps whatever status it had.
             if (LiteralEmitterUtils.AddNegateWithFactory(node, target, ctx))
-                ((IAst)node).MarkTransformation(ctx, AssessmentStatus.Migrated);
+                node.MarkTransformation(ctx, AssessmentStatus.Migrated);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace Miberia.Snow.TSqlToSnow
             var SFArguments = new System.Collections.Generic.List<SqlArgumentBase>
             {
                 Sql.Argument(
-                    (SqlExpr) ctx.UdfManager?.GetUdfInvocation(
+                     ctx.UdfManager?.GetUdfInvocation(
                                 OpenJsonUdf,
                                 node.ArgumentList,
                                 ctx

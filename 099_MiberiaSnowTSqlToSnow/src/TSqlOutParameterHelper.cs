@@ -92,7 +92,7 @@ namespace Miberia.Snow.TSqlToSnow
 
                 return base.BuildTempTableForCursor(
                     name,
-                    (SqlQuery)selectQuery.Copy(selectBody: cursorOutputBody));
+                    selectQuery.Copy(selectBody: cursorOutputBody));
             }
 
             var unorderedBody = selectBody.Copy(
@@ -102,7 +102,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             return base.BuildTempTableForCursor(
                 name,
-                (SqlQuery)selectQuery.Copy(selectBody: unorderedBody));
+                selectQuery.Copy(selectBody: unorderedBody));
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace Miberia.Snow.TSqlToSnow
                         ? alias.Expr
                         : columns[position - 1];
 
-                    resolvedValues.Add((SqlOrderByValue)orderDirection.Copy(resolvedExpression));
+                    resolvedValues.Add(orderDirection.Copy(resolvedExpression));
                     continue;
                 }
 

@@ -86,7 +86,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // Only the nearest ancestor other than the clause itself is checked; any other parent
             // means the clause is not owned by an INSERT body.
-            foreach (var parent in ((SearchState)ctx).GetParents())
+            foreach (var parent in ctx.GetParents())
             {
                 if (ReferenceEquals(parent, node))
                     continue;

@@ -418,6 +418,6 @@ public static class TSqlPlusSemantics
 
         // Only a simple data type decoration is considered; any other decoration leaves the
         // operand as character.
-        return !((SqlType)((SqlKeyword)simpleDataType.TypeAlias).Kind).IsString();
+        return !((SqlType)simpleDataType.TypeAlias.Kind).IsString();
     }
 }

@@ -122,13 +122,13 @@ public static class TSqlPositionedDmlKeyBinder
         // in dynamic SQL is never rewritten; Descendants is flat, so without this set those nodes
         // would still be visited.
         var skipped = new HashSet<Zenletia.Common.AST.IAst>(ReferenceEqualityComparer.Instance);
-        foreach (var node in ((Compound)whileNode.Body).Descendants(false))
+        foreach (var node in whileNode.Body.Descendants(false))
         {
             if (skipped.Contains(node))
                 continue;
             if (node is SqlDynamicSqlBlockExpr dynamicSql)
             {
-                skipped.UnionWith(((Compound)dynamicSql).Descendants(false));
+                skipped.UnionWith(dynamicSql.Descendants(false));
                 continue;
             }
 

@@ -31,7 +31,7 @@ public class TSqlPrimaryKeyMembershipJoinReplacer : TSqlSingleReplaceAstDelegate
     {
         // Decorations live on the node before replacement, so aliases and transformation marks are
         // read from the original when there is one.
-        var original = ((ReplaceState)ctx).OriginalNode as SqlJoinedTable ?? node;
+        var original = ctx.OriginalNode as SqlJoinedTable ?? node;
         original.TryGetPrimaryKeyRowsJoin(ctx.ItemInstance, out var columnsAlias, out var indexesAlias);
         // Repeats the applicability check after replacement, since children may have changed the
         // inner table reference.
@@ -140,7 +140,7 @@ public class TSqlPrimaryKeyMembershipReadReplacer : TSqlSingleReplaceAstDelegate
 
     protected override SqlExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
     {
-        var original = ((ReplaceState)ctx).OriginalNode as SqlFunctionExpr ?? node;
+        var original = ctx.OriginalNode as SqlFunctionExpr ?? node;
         // Marking the original call as migrated keeps it from being reported as an unmigrated
         // function.
         original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);

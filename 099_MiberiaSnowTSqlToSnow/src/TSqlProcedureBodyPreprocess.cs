@@ -205,7 +205,7 @@ public class TSqlProcedureBodyPreprocess : BaseSearchAstDelegate<TSqlRoutineBody
         {
             // A null keyword means the execution is admitted as non-query without anything to
             // disclose.
-            assumedNonQueryExecutions.Add(((ICompound)execution, keyword));
+            assumedNonQueryExecutions.Add((execution, keyword));
         }
 
         // Any admitted execution is treated as delivering no rows, whether or not a keyword was

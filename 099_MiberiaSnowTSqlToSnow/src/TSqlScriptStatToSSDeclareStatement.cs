@@ -79,7 +79,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // A statement that is not an SfStat, or whose inner node is not a script top-level
             // element, passes null to Stat.
-            return TSqls.Stat((statement as SfStat)?.Stat as global::SnowFlake.Common.Script.Ast.IScriptTopLevelElement);
+            return TSqls.Stat((statement as SfStat)?.Stat);
         }
     }
 }

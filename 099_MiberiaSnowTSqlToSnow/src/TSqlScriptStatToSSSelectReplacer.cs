@@ -38,7 +38,7 @@ namespace Miberia.Snow.TSqlToSnow
             if (replaceToResultSet)
             {
                 var assignToBlockResultSet = (SfStat)TSqlToSSReturnResultsetsEmitter.EmitSingleNameAsignment(node.Statement as SqlSelect, BlockResultSetConst);
-                returnStatements.Add(TSqls.Stat(assignToBlockResultSet.Stat as global::SnowFlake.Common.Script.Ast.IScriptTopLevelElement));
+                returnStatements.Add(TSqls.Stat(assignToBlockResultSet.Stat));
             }
             else
             {
@@ -50,13 +50,13 @@ namespace Miberia.Snow.TSqlToSnow
 
                 /// asignamos query a TemporalResultSet
                 var assignTemporalResultSet = (SfStat)SqlReturnResultsetsEmitter.EmitTemporalTableNameAsignment(temporalResultSet);
-                returnStatements.Add(TSqls.Stat(assignTemporalResultSet.Stat as global::SnowFlake.Common.Script.Ast.IScriptTopLevelElement));
+                returnStatements.Add(TSqls.Stat(assignTemporalResultSet.Stat));
 
                 var createTemporalResultSet = (SfStat)SqlReturnResultsetsEmitter.EmitTemporalTableDeclaration(node.Statement as ISqlQuery, temporalResultSet);
-                returnStatements.Add(TSqls.Stat(createTemporalResultSet.Stat as global::SnowFlake.Common.Script.Ast.IScriptTopLevelElement));
+                returnStatements.Add(TSqls.Stat(createTemporalResultSet.Stat));
 
                 var appendTableToResultset = (SfStat)SqlReturnResultsetsEmitter.EmitTemporalTableArrayAppend(temporalResultSet);
-                returnStatements.Add(TSqls.Stat(appendTableToResultset.Stat as global::SnowFlake.Common.Script.Ast.IScriptTopLevelElement));
+                returnStatements.Add(TSqls.Stat(appendTableToResultset.Stat));
             }
             result = returnStatements.ToArray();
             // The counter is advanced on both paths, so the temporary names stay in step with the

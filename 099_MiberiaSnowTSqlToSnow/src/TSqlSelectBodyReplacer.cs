@@ -146,7 +146,7 @@ namespace Miberia.Snow.TSqlToSnow
             return result.Copy(
                 startOptions: null,
                 columns: (Sequence<SqlExpr, SqlComma>)columns,
-                selectBodyClauses: (Sequence<SqlSelectBodyClause>)null,
+                selectBodyClauses: null,
                 trackerTokenSource: ctx);
         }
 
@@ -175,7 +175,7 @@ namespace Miberia.Snow.TSqlToSnow
             return result.Copy(
                 startOptions: null,
                 columns: (Sequence<SqlExpr, SqlComma>)columns,
-                selectBodyClauses: (Sequence<SqlSelectBodyClause>)null,
+                selectBodyClauses: null,
                 trackerTokenSource: ctx);
         }
 

@@ -31,7 +31,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             // Folded values are looked up on the original node, not the rewritten one, because the
             // decorations are keyed to it.
-            if (((ReplaceState)ctx).OriginalNode is SqlSequenceGeneratorDefinition original)
+            if (ctx.OriginalNode is SqlSequenceGeneratorDefinition original)
             {
                 // Runs after TryAddStartWithOption, so a folded start value overrides a START
                 // derived from MIN/MAX VALUE.

@@ -79,7 +79,7 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 // The bound is assumed to be a literal; text that does not parse as a long, such
                 // as a value beyond the long range, stores null.
-                context.SequenceTransformationInfo.MaxValue  = long.TryParse(((SqlLiteralExpr)options.GeneratorMaxValue.Value).Literal.Text, out var number)
+                context.SequenceTransformationInfo.MaxValue  = long.TryParse(options.GeneratorMaxValue.Value.Literal.Text, out var number)
                     ? number
                     : null;
                 return;
@@ -87,7 +87,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             if (node is SqlMinValueSequence minValueOptions)
             {
-                context.SequenceTransformationInfo.MinValue  = long.TryParse(((SqlLiteralExpr)minValueOptions.MinValue.Value).Literal.Text, out var number)
+                context.SequenceTransformationInfo.MinValue  = long.TryParse(minValueOptions.MinValue.Value.Literal.Text, out var number)
                     ? number
                     : null;
             }

@@ -192,7 +192,7 @@ public static class TSqlSessionOptionRewriteAdmission
             {
                 continue;
             }
-            foreach (var nested in ((Compound)setStatement).DescendentCompounds(false))
+            foreach (var nested in setStatement.DescendentCompounds(false))
             {
                 // The set statement itself is left out, so only its interior counts as shielded.
                 if (!ReferenceEquals(nested, setStatement))

@@ -122,7 +122,7 @@ namespace Miberia.Snow.TSqlToSnow
                     Sql.SignedNumericLiteral((SqlLiteral)128, null),
                     null));
 
-            var raise = Sf.Stat(Sf.Raise((SqlName)Sql.SimpleName(InvalidValueException)), true);
+            var raise = Sf.Stat(Sf.Raise(Sql.SimpleName(InvalidValueException)), true);
 
             var write = Sf.Stat(
                 TSqlContextRenmeVik.BuildWrite(TSqlContextRenmeVik.BuildHexText(argument)),

@@ -39,7 +39,7 @@ namespace Miberia.Snow.TSqlToSnow
             // The argument node is reused as is, with no check or conversion, so a variable or an
             // expression passes straight into WEEK_START.
             var parameter = Sf.AlterSessionSetParameter(
-                (SqlName)Sql.SimpleName("WEEK_START"),
+                Sql.SimpleName("WEEK_START"),
                 node.Argument);
 
             var inner = Sf.AlterSessionSet(Sequence.Create<SfAlterSessionSetParameter, SqlComma>(parameter));

@@ -90,7 +90,7 @@ namespace Miberia.Snow.TSqlToSnow
                 }
 
                 var parameter = Sf.AlterSessionSetParameter(
-                    (SqlName)Sql.SimpleName("LOCK_TIMEOUT"),
+                    Sql.SimpleName("LOCK_TIMEOUT"),
                     Sql.LiteralExpr((SqlLiteral)seconds));
 
                 emitted = Sf.AlterSession(Sf.AlterSessionSet(Sequence.Create<SfAlterSessionSetParameter, SqlComma>(parameter)));

@@ -105,7 +105,7 @@ namespace Miberia.Snow.TSqlToSnow
             }
 
             EwiProcessor.AddEwiDecoration(name, ctx, (IssueName)1233,
-                (Zenletia.Common.AST.CommentPos)0, builtin);
+                0, builtin);
         }
     }
 }

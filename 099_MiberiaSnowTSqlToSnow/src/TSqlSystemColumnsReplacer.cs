@@ -52,7 +52,7 @@ namespace Miberia.Snow.TSqlToSnow
             // A function's own name is a single-name node too; rewriting it as a catalog column
             // would replace the called function.
             if (ctx.Parent is AnsiSql.AST.SqlFunctionExpr function
-                && function.Name == (AnsiSql.AST.SqlExpr)node)
+                && function.Name == node)
             {
                 return false;
             }

@@ -35,7 +35,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // The plan is built from the original node, not the rewritten one. If there is no
             // original select body, the node is returned unchanged.
-            if (((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode is not TSqlSelectBody originalSelectBody)
+            if (ctx.OriginalNode is not TSqlSelectBody originalSelectBody)
             {
                 return node;
             }

@@ -71,7 +71,7 @@ namespace Miberia.Snow.TSqlToSnow
                 case SqlLiteralExpr literal:
                     // Literal text is parsed as a 32-bit int, so a number outside int range throws
                     // here rather than being emitted.
-                    return JSEmit.Instance.SimpleLiteralExpr((long)int.Parse(((Atom)literal.Literal).Text));
+                    return JSEmit.Instance.SimpleLiteralExpr(int.Parse(literal.Literal.Text));
                 case SqlExprName nameExp:
                     return JSEmit.Instance.SingleAccess((JSIdent)ProcedureVariableTransformationProvider.TransformName(nameExp, ctx));
                 default:
@@ -86,9 +86,9 @@ namespace Miberia.Snow.TSqlToSnow
                 case SqlNLiteralExpr literal:
                     // N'Text' becomes Text: the N prefix and surrounding quotes are removed. A
                     // plain literal keeps its text unchanged.
-                    return Js.SimpleLiteralExpr(((Atom)literal.LiteralValue).Text.TrimStart('N').Trim('\''));
+                    return Js.SimpleLiteralExpr(literal.LiteralValue.Text.TrimStart('N').Trim('\''));
                 case SqlLiteralExpr literal:
-                    return Js.SimpleLiteralExpr(((Atom)literal.Literal).Text);
+                    return Js.SimpleLiteralExpr(literal.Literal.Text);
                 case SqlExprName nameExp:
                     return Js.SingleAccess((JSIdent)ProcedureVariableTransformationProvider.TransformName(nameExp, ctx));
                 default:

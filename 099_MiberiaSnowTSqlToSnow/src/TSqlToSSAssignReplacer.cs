@@ -55,7 +55,7 @@ namespace Miberia.Snow.TSqlToSnow
             // Clear any static EXECUTE-text entry tracked for this variable, because a new
             // assignment makes the earlier recorded text stale. The name is stored without its
             // leading '@', so the key is stripped the same way here.
-            ctx.StaticSpExecuteSqlTexts.Remove(NameManipulationUtils.RemoveAtCharacterFromName((ISqlName)node.VariableName));
+            ctx.StaticSpExecuteSqlTexts.Remove(NameManipulationUtils.RemoveAtCharacterFromName(node.VariableName));
 
             // Implode Variables:
             // SET @variable.Field = 'Value'
@@ -100,7 +100,7 @@ namespace Miberia.Snow.TSqlToSnow
                 return true;
             }
 
-            string modifiedVariableName = NameManipulationUtils.RemoveAtCharacterFromName((ISqlName)node.VariableName);
+            string modifiedVariableName = NameManipulationUtils.RemoveAtCharacterFromName(node.VariableName);
             // Record the raw assignment before any lowering is attempted. TryBuildAssignedValue
             // and the later ObserveConvertedAssignment call depend on what has been recorded for
             // this variable.
@@ -127,7 +127,7 @@ namespace Miberia.Snow.TSqlToSnow
 
                 if (node.Expr is { HasValue: true }
                     && node.Operator is { HasValue: true }
-                    && ((TSqlOperator)node.Operator.Value).Kind == Transact.Sql.Ast.Operator.Assignment)
+                    && node.Operator.Value.Kind == Transact.Sql.Ast.Operator.Assignment)
                 {
                     var sourceExpression = node.Expr.Value;
                     var targetExpression = node.VariableName.ToNameExpr();
@@ -225,11 +225,11 @@ namespace Miberia.Snow.TSqlToSnow
             }
 
             SqlExpr sourceExpression;
-            if (((TSqlOperator)originalNode.Operator.Value).Kind == Transact.Sql.Ast.Operator.Assignment)
+            if (originalNode.Operator.Value.Kind == Transact.Sql.Ast.Operator.Assignment)
             {
                 sourceExpression = originalNode.Expr.Value;
             }
-            else if (((TSqlOperator)originalNode.Operator.Value).Kind == Transact.Sql.Ast.Operator.AddAssignment)
+            else if (originalNode.Operator.Value.Kind == Transact.Sql.Ast.Operator.AddAssignment)
             {
                 // For '+=' the stored value is var + expr. Its length is judged on the original
                 // operands, for example CHAR(5) 'abc' + 'def' gives 6 characters before
@@ -348,7 +348,7 @@ namespace Miberia.Snow.TSqlToSnow
                 && DynamicSqlAnalyzerCoverage.ShouldSkipLegacyEmbeddedTransform(node.Expr.Value, context);
 
             bool isPlainAssignment = node.Operator is not { HasValue: true }
-                || ((TSqlOperator)node.Operator.Value).Kind == Transact.Sql.Ast.Operator.Assignment;
+                || node.Operator.Value.Kind == Transact.Sql.Ast.Operator.Assignment;
 
             if (isAssignmentInsideExecutedString)
             {
@@ -437,7 +437,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             // A missing operator is treated as a plain assignment.
             SqlExpr assignedExpression = (node.Operator is { HasValue: true }
-                ? ((TSqlOperator)node.Operator.Value).Kind
+                ? node.Operator.Value.Kind
                 : Transact.Sql.Ast.Operator.Assignment) switch
             {
                 Transact.Sql.Ast.Operator.AddAssignment =>
@@ -494,9 +494,9 @@ namespace Miberia.Snow.TSqlToSnow
             // The type is resolved on var / expr as the original statement wrote it, so '/=' and
             // '= a / b' share the same typing path.
             var compoundExpression = Sql.Div(originalNode.VariableName.ToNameExpr(), originalNode.Expr.Value);
-            return ((AnsiTypeSolver)TSqlTypeSolver.Instance).GetType(
+            return TSqlTypeSolver.Instance.GetType(
                 compoundExpression,
-                key => ((ISymbolResolver)context.SymbolResolver).GetSymbol(key));
+                key => context.SymbolResolver.GetSymbol(key));
         }
 
         private static SqlSymbolType ResolveTargetType(TSqlSetLocalVariableStatement originalNode, TSqlToSnowContext context)

@@ -140,7 +140,7 @@ public static class TSqlToSSCursorBindingUtils
     if (encountered.Count != placeholders.Count)
       return false;
 
-    var argumentOf = bindArguments.Args.ToDictionary(argument => (object)argument.Placeholder, ReferenceEqualityComparer.Instance);
+    var argumentOf = bindArguments.Args.ToDictionary(argument => argument.Placeholder, ReferenceEqualityComparer.Instance);
     var ordered = new List<TSqlCursorBindArgument>();
     for (var i = 0; i < encountered.Count; i++)
     {

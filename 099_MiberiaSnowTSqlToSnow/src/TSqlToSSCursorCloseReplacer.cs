@@ -38,6 +38,6 @@ public class TSqlToSSCursorCloseReplacer : TSqlSingleReplaceAstDelegate<TSqlClos
     // A decorated lifetime name replaces the source name so CLOSE targets the same renamed cursor
     // as its declaration.
     var lifetime = TSqlDecorations.GetCursorLifetimeName(node, ctx.ItemInstance);
-    return lifetime != null ? Sql.CloseStatementName(Sql.SimpleName(lifetime)) : (SqlCloseStatementValue)node.Value;
+    return lifetime != null ? Sql.CloseStatementName(Sql.SimpleName(lifetime)) : node.Value;
   }
 }

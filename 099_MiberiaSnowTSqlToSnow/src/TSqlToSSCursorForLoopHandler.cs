@@ -74,7 +74,7 @@ public class TSqlToSSCursorForLoopHandler : TSqlStatHandler
             result =
             [
                 Sf.Stat(forStatement, true),
-                Sf.Stat((ISqlStatement)Sql.CloseStatement(Sql.CloseStatementName(cursorRef)), true)
+                Sf.Stat(Sql.CloseStatement(Sql.CloseStatementName(cursorRef)), true)
             ];
             return true;
         }
@@ -114,7 +114,7 @@ public class TSqlToSSCursorForLoopHandler : TSqlStatHandler
     private static void AddVariableAssignments(List<ISqlStatement> statements, CursorForLoopInfo info, TSqlToSnowContext ctx)
     {
         // The cursor symbol may not resolve, and then the column types fall back to default.
-        ISqlCursorDeclareSymbol? cursorSymbol = ctx.SymbolResolver.GetSymbol<ISqlCursorDeclareSymbol>(info.CursorName) as ISqlCursorDeclareSymbol;
+        ISqlCursorDeclareSymbol? cursorSymbol = ctx.SymbolResolver.GetSymbol<ISqlCursorDeclareSymbol>(info.CursorName);
         Miberia.Common.SymbolTable.Interfaces.IScope? queryScope = cursorSymbol?.Query;
 
         // Variables and columns are paired by position, and only the shorter list is used. For

@@ -27,7 +27,7 @@ public class TSqlToSSCursorForLoopStatementRemover : TSqlStatHandler
                 && !openNode.Global.HasValue && TSqlDecorations.GetDynamicCursorDeclaration(openNode, context.ItemInstance) == null
                 && !TSqlCursorRowsCapture.IsCaptured(openNode, context)
                 // OPEN with bind arguments is kept for TSqlToSSCursorOpenReplacer.
-                && !TSqlToSSCursorBindingUtils.HasBindArguments(context, openNode, TSqlToSSCursorBindingUtils.GetCursorKey(((SqlOpenStatement)openNode).CursorName));
+                && !TSqlToSSCursorBindingUtils.HasBindArguments(context, openNode, TSqlToSSCursorBindingUtils.GetCursorKey(openNode.CursorName));
         }
         if (statement is TSqlClose closeNode)
         {

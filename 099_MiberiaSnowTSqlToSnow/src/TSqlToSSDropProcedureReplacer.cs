@@ -60,7 +60,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             // Marking uses the original node so the report counts the source statement once, even
             // when several drops are produced.
-            var original = ((ReplaceState)ctx).OriginalNode as TSqlStat;
+            var original = ctx.OriginalNode as TSqlStat;
             original?.Stat.MarkTransformation(ctx, AssessmentStatus.Migrated);
 
             result = [.. res];

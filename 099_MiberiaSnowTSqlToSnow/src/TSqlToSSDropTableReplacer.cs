@@ -38,7 +38,7 @@ namespace Miberia.Snow.TSqlToSnow
                 stats.Add(TSql.Stat(stat, semicolon: true));
             }
 
-            ((TSqlStat)((ReplaceState)ctx).OriginalNode).Stat.MarkTransformation(ctx, AssessmentStatus.Migrated);
+            ((TSqlStat)ctx.OriginalNode).Stat.MarkTransformation(ctx, AssessmentStatus.Migrated);
 
             // An empty name list gives an empty result that still reports success.
             result = stats.ToArray();

@@ -38,7 +38,7 @@ namespace Miberia.Snow.TSqlToSnow
                 stats.Add(TSql.Stat(stat, semicolon: true));
             }
 
-            ((TSqlStat)((ReplaceState)ctx).OriginalNode).Stat.MarkTransformation(ctx, AssessmentStatus.Migrated);
+            ((TSqlStat)ctx.OriginalNode).Stat.MarkTransformation(ctx, AssessmentStatus.Migrated);
 
             // True is returned even when no names were listed, replacing the statement with
             // nothing.

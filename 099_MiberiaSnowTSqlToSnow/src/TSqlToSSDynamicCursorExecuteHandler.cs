@@ -33,7 +33,7 @@ public class TSqlToSSDynamicCursorExecuteHandler : TSqlStatHandler
     {
         // The decoration is looked up on the original node, since it may not be attached to the
         // node after replacement. A null result leaves the statement as it is.
-        if (((ReplaceState)ctx).OriginalNode is not TSqlStat originalStat ||
+        if (ctx.OriginalNode is not TSqlStat originalStat ||
             originalStat.Stat is not SqlExecute originalExecute)
         {
             return null;

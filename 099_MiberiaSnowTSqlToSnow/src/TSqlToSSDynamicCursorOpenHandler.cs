@@ -30,7 +30,7 @@ public class TSqlToSSDynamicCursorOpenHandler : TSqlStatHandler
     {
         // The declaration is read from the original OPEN; if none is found, null leaves the node
         // as it is.
-        if (((ReplaceState)ctx).OriginalNode is not TSqlStat originalStat ||
+        if (ctx.OriginalNode is not TSqlStat originalStat ||
             originalStat.Stat is not TSqlOpen originalOpen)
         {
             return null;

@@ -79,7 +79,7 @@ namespace Miberia.Snow.TSqlToSnow
             // is.
             if (!(node.Statement is SqlCursorDeclare declare) ||
                 TSqlDecorations.GetDynamicCursorDeclaration(
-                    TSqlOriginalNodeUtils.GetOriginal(((ReplaceState)ctx).OriginalNode, declare),
+                    TSqlOriginalNodeUtils.GetOriginal(ctx.OriginalNode, declare),
                     ctx.ItemInstance) is not { } cursorName ||
                 declare.SetQueryOrName is not
                 {

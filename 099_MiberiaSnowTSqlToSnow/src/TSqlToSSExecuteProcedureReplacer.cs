@@ -57,7 +57,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // Decorations are keyed on the node as first seen, so the original is preferred over
             // the partly rewritten one when available.
-            var transformingNode = ((ReplaceState)ctx).OriginalNode as SqlExecute ?? node;
+            var transformingNode = ctx.OriginalNode as SqlExecute ?? node;
             // A call is left unmarked only when callee order is known not to depend on input, no
             // DEFAULT keyword is passed and no named argument targets a numbered procedure.
             if (TSqlDecorations.IsCalleeOrderUnaffectedByInput(transformingNode, ctx.ItemInstance)

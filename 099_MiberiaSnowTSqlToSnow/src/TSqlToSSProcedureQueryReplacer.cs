@@ -116,7 +116,7 @@ public class TSqlToSSProcedureQueryReplacer
 
         var declareNode = Sql.LocalVariableDeclare(
             Sql.NameList(
-                new List<SqlName> { (SqlName)Sql.SimpleName(resultSetVariableName) }),
+                new List<SqlName> { Sql.SimpleName(resultSetVariableName) }),
             dataType);
 
         // Declarations accumulate in the context list, which is created on first use.

@@ -513,7 +513,7 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
         return originalColumns != null
                && index < originalColumns.Count
                && originalColumns[index] is TSqlLocalVariableAssignExpression assignExpression
-               && ((TSqlOperator)assignExpression.Operator).Kind == Miberia.Transact.Sql.Ast.Operator.AddAssignment;
+               && assignExpression.Operator.Kind == Miberia.Transact.Sql.Ast.Operator.AddAssignment;
     }
 
     /// <summary>

@@ -38,7 +38,7 @@ namespace Miberia.Snow.TSqlToSnow
                 var resultSetVariableName = BlockResultSetConst + ctx.CurrentResultSet;
                 AddDeclareResultsetVariable(ctx, resultSetVariableName);
                 replacements.Add(SqlReturnResultsetsEmitter.EmitTemporalTableNameAsignment(resultSetVariableName));
-                replacements.Add(SqlReturnResultsetsEmitter.EmitTemporalTableDeclaration((ISqlQuery)select, resultSetVariableName));
+                replacements.Add(SqlReturnResultsetsEmitter.EmitTemporalTableDeclaration(select, resultSetVariableName));
                 replacements.Add(SqlReturnResultsetsEmitter.EmitTemporalTableArrayAppend(resultSetVariableName));
             }
 

@@ -41,7 +41,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // The untouched original WITH, when available, is passed along so the swap can read
             // parts the current node may have lost.
-            var originalWith = ((ReplaceState)ctx).OriginalNode is TSqlStat originalStat
+            var originalWith = ctx.OriginalNode is TSqlStat originalStat
                 ? originalStat.Stat as SqlWithCte
                 : null;
             var swap = this.keepSetSwap.BuildSwapStatements(node.Stat as SqlWithCte, originalWith);
@@ -52,7 +52,7 @@ namespace Miberia.Snow.TSqlToSnow
                 this.keepSetSwap.DeclineUnreadableKeepSet(node.Stat, ctx);
                 return [node];
             }
-            ((ReplaceState)ctx).OriginalNode.MarkTransformation(ctx, AssessmentStatus.Migrated, false, true, null);
+            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Migrated, false, true, null);
 
             return swap.Select(statement => TSql.Stat((ISqlStatement)statement, semicolon: true)).ToArray();
         }

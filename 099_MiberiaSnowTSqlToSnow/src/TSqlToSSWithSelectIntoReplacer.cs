@@ -36,7 +36,7 @@ namespace Miberia.Snow.TSqlToSnow
             // When a decoration asks for an identity note, the warning is attached using the
             // original node for its source position.
             if (TSqlDecorations.GetShouldAddIdentityFmd(node, ctx.ItemInstance))
-                this.EwiProcessor.AddEwiDecoration(transformedStatement, ((ReplaceState)ctx).OriginalNode, ctx, IssueName.Fmd623);
+                this.EwiProcessor.AddEwiDecoration(transformedStatement, ctx.OriginalNode, ctx, IssueName.Fmd623);
             return transformedStatement;
         }
     }

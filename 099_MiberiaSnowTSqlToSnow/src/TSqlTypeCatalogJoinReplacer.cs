@@ -19,7 +19,7 @@ namespace Miberia.Snow.TSqlToSnow
             var tableReference = node.TableReference;
             // The transformation mark and the cardinality warning read from the original join,
             // because the decorations were set on that node.
-            if (((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode is SqlJoinedTable originalJoinedTable)
+            if (ctx.OriginalNode is SqlJoinedTable originalJoinedTable)
             {
                 originalJoinedTable.Join.MarkTransformation(ctx);
                 // The warning sits before the kept table reference, since the join node itself

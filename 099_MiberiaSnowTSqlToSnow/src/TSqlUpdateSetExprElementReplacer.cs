@@ -59,7 +59,7 @@ public class TSqlUpdateSetExprElementReplacer : TSqlSingleReplaceAstDelegate<TSq
 
         // Used both as the assigned column and as the left operand, e.g. `x *= 2` becomes `x = x *
         // 2`.
-        var leftHand = (SqlExprName) node.Name.ToNameExpr();
+        var leftHand = node.Name.ToNameExpr();
         // May be null; only the += branch consumes it, passing null-tolerant values so
         // string-versus-numeric plus semantics can be chosen.
         var target = ctx.OriginalNode as TSqlUpdateSetExprElement;

@@ -51,7 +51,7 @@ public class TSqlWithDeleteJoinSourceReplacer : TopLevelUnitReplaceAstDelegate<S
             {
                 // Every matching factor receives its own copy of the full CTE list, so CTEs
                 // referencing one another still resolve inside the subquery.
-                usingItems.Add((ISqlUsingItem)InlineCte(node, factor));
+                usingItems.Add(InlineCte(node, factor));
             }
             else if (item is ISqlSingleTableReference table &&
                      TSqlCteJoinSourceRecognizer.IsCteReference(table, cteNames))

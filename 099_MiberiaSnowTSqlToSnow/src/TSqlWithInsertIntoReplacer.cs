@@ -72,7 +72,7 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 SqlQuery newWith = withInsertIntoReplacer.GetNewSelectQuery(with, with);
                 resultAsList.Add(TSqlsEmit.Instance.Stat(newWith, termination));
-                resultAsList.Add(TSqlsEmit.Instance.Stat(with.Statement as ISqlTopLevelStatement, termination));
+                resultAsList.Add(TSqlsEmit.Instance.Stat(with.Statement, termination));
             }
             // Reset so the first-element state does not carry over into the next statement.
             ctx.IsFirstElementSelect = false;

@@ -97,7 +97,7 @@ public sealed class TSqlTableTypeDefinitionRegistry :
     }
 
     private static Definition Define(SqlTableType definition) => new(
-        new TSqlTableTypeDefinition(definition, ((Compound)definition).Descendants(false).OfType<SqlUniqueSpecification>().Any()),
+        new TSqlTableTypeDefinition(definition, definition.Descendants(false).OfType<SqlUniqueSpecification>().Any()),
         Spelling(definition));
 
     /// <summary>
@@ -106,7 +106,7 @@ public sealed class TSqlTableTypeDefinitionRegistry :
     /// </summary>
     private static string Spelling(SqlTableType definition) => string.Join(
         " ",
-        ((Compound)definition).Descendants(false).OfType<Atom>().Select(atom => atom.Text));
+        definition.Descendants(false).OfType<Atom>().Select(atom => atom.Text));
 
     private sealed record Definition(TSqlTableTypeDefinition TypeDefinition, string Spelling);
 }
@@ -219,7 +219,7 @@ public static class TSqlTableTypeVariableAdmission
         // recorded until the declare statement is seen. After that, parents are collected as
         // enclosing until the routine body appears. Once the body is found, only the owning
         // procedure matters and other parents match no case.
-        foreach (var parent in ((SearchState)context).GetParents())
+        foreach (var parent in context.GetParents())
         {
             switch ((parent, declareStatement, routineBody))
             {
@@ -342,10 +342,10 @@ public static class TSqlTableTypeVariableAdmission
             return false;
         }
 
-        var declarationDescendants = ((Compound)declaration).Descendants(false).OfType<Atom>().ToHashSet(ReferenceEqualityComparer.Instance);
+        var declarationDescendants = declaration.Descendants(false).OfType<Atom>().ToHashSet(ReferenceEqualityComparer.Instance);
         var tableReferences = new HashSet<Atom>(ReferenceEqualityComparer.Instance);
 
-        foreach (var compound in ((Compound)body).DescendentCompounds(false))
+        foreach (var compound in body.DescendentCompounds(false))
         {
             var identifier = compound switch
             {
@@ -366,7 +366,7 @@ public static class TSqlTableTypeVariableAdmission
 
         // A variable name also appears as a substring of other identifiers; only atoms that mention the
         // name as a whole identifier and are not admitted table references are rejected.
-        foreach (var atom in ((Compound)body).Descendants(false).OfType<Atom>())
+        foreach (var atom in body.Descendants(false).OfType<Atom>())
         {
             // Atoms of the declaration itself are skipped, so the declared name does not refuse
             // its own variable.

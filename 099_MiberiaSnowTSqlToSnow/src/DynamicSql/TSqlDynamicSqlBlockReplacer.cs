@@ -194,7 +194,7 @@ namespace Miberia.Snow.TSqlToSnow.DynamicSql
         {
             // The backprop table is snapshotted here so that only the keys added by this block's
             // reconstruction are encoded afterwards.
-            var anchor = ((ReplaceContext)ctx).CurrentItem.SourceBuilder?.Origin?.Root;
+            var anchor = ctx.CurrentItem.SourceBuilder?.Origin?.Root;
             var tableKeysBefore = anchor == null ? new HashSet<int>() : Decorations.GetBackPropTable(anchor, ctx.ItemInstance)?.Keys.ToHashSet() ?? new HashSet<int>();
             var replaced = ReconstructArgument(node, ctx, out result);
             // This runs on the raw result, before literal encoding can replace the node that
@@ -208,7 +208,7 @@ namespace Miberia.Snow.TSqlToSnow.DynamicSql
             var literalizedResult = TSqlDynamicSqlTextLiteralEncoder.Encode(result, escapeInNewScriptTypeToken, ctx);
             if (!ReferenceEquals(literalizedResult, result))
             {
-                ((ReplaceContext)ctx).CurrentItem.SourceBuilder?.CopyDecorations(literalizedResult, result, true);
+                ctx.CurrentItem.SourceBuilder?.CopyDecorations(literalizedResult, result, true);
                 result = literalizedResult;
             }
 
@@ -277,7 +277,7 @@ namespace Miberia.Snow.TSqlToSnow.DynamicSql
         {
             if (ctx is not TSqlToSnowContext tsqlContext ||
                 !IsRuntimeStatementBlock(node, tsqlContext) ||
-                ((ReplaceContext)ctx).CurrentItem.SourceBuilder?.Origin?.Root is not { } anchor)
+                ctx.CurrentItem.SourceBuilder?.Origin?.Root is not { } anchor)
             {
                 return base.Replace(node, ctx, out result);
             }

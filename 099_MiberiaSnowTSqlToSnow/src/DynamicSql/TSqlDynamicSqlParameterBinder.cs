@@ -61,7 +61,7 @@ public static class TSqlDynamicSqlParameterBinder
             {
                 bound.Add(segment); continue;
             }
-            bound.Add((SqlExpr)literalSegment.Copy(
+            bound.Add(literalSegment.Copy(
                 Sql.NlString(boundStatement.Replace("'", "''", StringComparison.Ordinal)),
                 trackerTokenSource));
             changed = true;

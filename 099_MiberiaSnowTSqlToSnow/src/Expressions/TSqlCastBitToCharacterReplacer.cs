@@ -42,7 +42,7 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
                 (Choice<SqlExpr, SqlImplicitlyTypedValueSpecification>)stringifiedOperand, ctx);
             // A null target is passed as it stands; the operand is the only part replaced, while
             // the node's own target is left as it was.
-            return node.Copy(newOperand, (SqlCastTarget)null, ctx);
+            return node.Copy(newOperand, null, ctx);
         }
     }
 }

@@ -48,9 +48,9 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
         {
             // The type is resolved through the context's symbol resolver. An unresolved type is
             // never treated as HIERARCHYID.
-            var operandType = ((AnsiTypeSolver)TSqlTypeSolver.Instance).GetType(
+            var operandType = TSqlTypeSolver.Instance.GetType(
                 operand,
-                key => ((ISymbolResolver)context.SymbolResolver).GetSymbol(key),
+                key => context.SymbolResolver.GetSymbol(key),
                 null);
 
             return operandType is not null && operandType.Value == SqlType.HierarchyId;

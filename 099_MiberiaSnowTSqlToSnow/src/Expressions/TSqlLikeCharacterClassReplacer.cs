@@ -100,7 +100,7 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
             SqlExpr regexPredicate = Sql.FunctionExpr(
                 Sql.SingleNameExpr("RLIKE"),
                 Sql.ArgumentList(
-                    Sql.Argument(((SqlBinaryOperation)node).Left),
+                    Sql.Argument(node.Left),
                     Sql.Argument(Sql.LiteralExpr(TSqlPatternRegex.ToSnowflakeStringLiteralBody(regex))),
                     Sql.Argument(Sql.LiteralExpr(regexParameters))));
 

@@ -423,7 +423,7 @@ public partial class TSqlAgentDatetimeFunctionReplacer
     private static SqlSymbolType? GetSourceType(SqlExpr value, TSqlToSnowContext context)
     {
         return TSqlTypeSolver.Instance.GetType(value,
-            key => ((ISymbolResolver)context.SymbolResolver).GetSymbol(key), null, true);
+            key => context.SymbolResolver.GetSymbol(key), null, true);
     }
 
     private static SqlExpr? AsIntegerLiteral(SqlArgumentBase argument)

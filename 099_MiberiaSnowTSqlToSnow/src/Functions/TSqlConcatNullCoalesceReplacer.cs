@@ -167,7 +167,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
 
             // Second argument must be an empty-string literal ('').
             if (arguments.Last.GetExpression() is not SqlLiteralExpr emptyStringLiteral
-                || !IsEmptyStringLiteralText(((Atom)emptyStringLiteral.Literal).Text))
+                || !IsEmptyStringLiteralText(emptyStringLiteral.Literal.Text))
             {
                 return false;
             }

@@ -291,9 +291,9 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 : dateTimeType.DateTime switch
                 {
                     SqlDate => (true, false),
-                    TSqlDateTimes t when ((TSqlKeyword)t.Alias).Kind == TransactKeyword.Date => (true, false),
+                    TSqlDateTimes t when t.Alias.Kind == TransactKeyword.Date => (true, false),
                     SqlTimestampNTZ => (false, true),
-                    TSqlDateTimes t when ((TSqlKeyword)t.Alias).Kind == TransactKeyword.Time || ((TSqlKeyword)t.Alias).Kind == TransactKeyword.Timestamp => (false, true),
+                    TSqlDateTimes t when t.Alias.Kind == TransactKeyword.Time || t.Alias.Kind == TransactKeyword.Timestamp => (false, true),
                     _ => (false, false),
                 };
 

@@ -52,7 +52,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // to decorate.
             if (result != null)
             {
-                EwiProcessor.AddEwiDecoration((ICompound)result, ctx, managedIssue.Value);
+                EwiProcessor.AddEwiDecoration(result, ctx, managedIssue.Value);
             }
 
             return result;

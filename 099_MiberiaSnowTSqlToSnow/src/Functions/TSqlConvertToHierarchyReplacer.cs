@@ -24,12 +24,12 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         {       
             localCtx = default;         
             // Get the 1st argument: Data type
-            var dataType0 = ((SqlExpr)node.ArgumentList.Arguments.First).GetExpr() as TSqlDataTypeArgument;
+            var dataType0 = node.ArgumentList.Arguments.First.GetExpr() as TSqlDataTypeArgument;
             // A missing first argument or one that is not a data type leaves dataType0 null, which
             // gives false here.
             var isHierarchyIdDataType = dataType0 != null && dataType0.DataType.Value == SqlType.HierarchyId;
             // Get the 2nd argument: SqlType
-            var operand = ((SqlExpr)node.ArgumentList.Arguments[1]).GetExpr();
+            var operand = node.ArgumentList.Arguments[1].GetExpr();
             localCtx.OperandType = TSqlTypeSolver.Instance.GetType(operand, key => context.SymbolResolver.GetSymbol(key));
             var isStringOrBinElement = localCtx.OperandType != null && (context.Mappings.BinaryTypes.Contains(localCtx.OperandType.Value) || context.Mappings.StringTypes.Contains(localCtx.OperandType.Value));
             //*1st element is 'hierarchyid' 2nd Element is binary or string type
@@ -38,7 +38,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
 
         protected override SqlExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx, ref CastToHierarchyIdLocalContext localCtx)
         {
-            var operand = ((SqlExpr)node.ArgumentList.Arguments[1]).GetExpr();
+            var operand = node.ArgumentList.Arguments[1].GetExpr();
             // IsApplicable only passes when OperandType has a value, so the null-forgiving access
             // holds here. String operands are returned unchanged.
             if (!ctx.Mappings.BinaryTypes.Contains(localCtx.OperandType!.Value))

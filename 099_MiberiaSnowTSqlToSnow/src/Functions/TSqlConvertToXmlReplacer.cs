@@ -20,12 +20,12 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // other replacers, because ParseXml needs an expression.
             return node.ArgumentList.Arguments.Count == 2 &&
                 TSqlXmlConvertTarget.NamesXmlType(node.ArgumentList) &&
-                ((SqlExpr)node.ArgumentList.Arguments[1]).GetExpr() != null;
+                node.ArgumentList.Arguments[1].GetExpr() != null;
         }
 
         protected override SqlExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
         {
-            return TSqlXmlValueEmit.ParseXml(((SqlExpr)node.ArgumentList.Arguments[1]).GetExpr());
+            return TSqlXmlValueEmit.ParseXml(node.ArgumentList.Arguments[1].GetExpr());
         }
     }
 }

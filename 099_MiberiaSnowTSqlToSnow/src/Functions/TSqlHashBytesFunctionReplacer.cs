@@ -278,9 +278,9 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                     return true;
                 // Both + and || are classified from their two operands. Binary joined with text
                 // has no single family, so it is rejected.
-                case SqlPlus plus when TryClassifyComposition(((SqlBinaryOperation)plus).Left, ((SqlBinaryOperation)plus).Right, ctx, out family):
+                case SqlPlus plus when TryClassifyComposition(plus.Left, plus.Right, ctx, out family):
                     return true;
-                case SqlConcatenation concatenation when TryClassifyComposition(((SqlBinaryOperation)concatenation).Left, ((SqlBinaryOperation)concatenation).Right, ctx, out family):
+                case SqlConcatenation concatenation when TryClassifyComposition(concatenation.Left, concatenation.Right, ctx, out family):
                     return true;
                 case SqlFunctionExpr function when IsSupportedHashBytes(function, ctx, out _, out _):
                     family = HashBytesInputFamily.Binary;
@@ -492,8 +492,8 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 // concatenation, so a literal inside a mixed sum still becomes binary.
                 case SqlPlus plus:
                     if (target is not SqlBinaryOperation binary
-                        || !TryRewriteByteInput(((SqlBinaryOperation)plus).Left, binary.Left, ctx, out var left)
-                        || !TryRewriteByteInput(((SqlBinaryOperation)plus).Right, binary.Right, ctx, out var right))
+                        || !TryRewriteByteInput(plus.Left, binary.Left, ctx, out var left)
+                        || !TryRewriteByteInput(plus.Right, binary.Right, ctx, out var right))
                         return false;
                     result = Sql.Concatenation(left, right);
                     return true;
@@ -608,7 +608,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
 
         private static bool HasDirectTargetName(SqlFunctionExpr function, string expectedName)
             => function.Name is SqlSingleNameExpr { Name: { } name }
-                && ((Atom)name).Text.Equals(expectedName, StringComparison.Ordinal);
+                && name.Text.Equals(expectedName, StringComparison.Ordinal);
 
         private static bool IsAsciiStringLiteral(SqlLiteralExpr literal)
             => TryGetQuotedLiteral(literal.Literal.Text, out var value)

@@ -890,7 +890,7 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
         // Any @-variable inside the rounded value makes the classification unproved, because its
         // declared type is not resolved here.
         if (!TryGetTwoDecimalRoundedValue(sourceCall, out var value) ||
-            ((Compound)value).DescendentCompounds(false)
+            value.DescendentCompounds(false)
             .OfType<SqlExprName>()
             .Any(IsVariableOrParameterName))
         {
@@ -1640,7 +1640,7 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
             return false;
         }
 
-        var variableNames = ((Compound)sourceValue).DescendentCompounds(false)
+        var variableNames = sourceValue.DescendentCompounds(false)
             .OfType<SqlExprName>()
             .Where(IsVariableOrParameterName)
             .ToList();
@@ -1967,7 +1967,7 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
     {
         return IsArgumentTypeUnresolved(node, context) &&
             GetSourceValueExpression(node, context) is { } sourceValue &&
-            ((Compound)sourceValue).DescendentCompounds(false)
+            sourceValue.DescendentCompounds(false)
             .OfType<SqlExprName>()
             .Any(IsVariableOrParameterName);
     }

@@ -96,7 +96,7 @@ public class TSqlObjectPropertyCatalogScanReplacer
             // The alias is kept so result column names stay the same after the rewrite.
             if (source is SqlExprAliasBase aliased)
             {
-                columns.Add((SqlExpr) aliased.Copy(metadata, ctx));
+                columns.Add(aliased.Copy(metadata, ctx));
             }
             else
             {

@@ -44,7 +44,7 @@ public class TSqlRoundFunctionReplacer : ExtendedAstDelegate
         {
             // The literal text is compared, so a literal 0 keeps ROUND and any other literal
             // becomes TRUNC; "0.0" or "00" would also give TRUNC.
-            if (((Atom)numericLiteral.Literal).Text.Equals("0"))
+            if (numericLiteral.Literal.Text.Equals("0"))
             {
                 return node.Copy(null, rebuiltArgumentList, ctx);
             }

@@ -61,7 +61,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         {
             // The status is set on the node before replacement so assessment reports this call as
             // migrated by a UDF.
-            if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalNode)
+            if (ctx.OriginalNode is SqlFunctionExpr originalNode)
             {
                 AssessmentDecorations.SetMigrationStatus(
                     originalNode,

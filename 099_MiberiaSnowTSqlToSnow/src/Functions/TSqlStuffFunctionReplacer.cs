@@ -76,7 +76,7 @@ public class TSqlStuffFunctionReplacer : TSqlSingleReplaceAstDelegate<SqlFunctio
         SqlFunctionExpr call = Call(name, arguments);
         // Copying from the original node keeps its decorations while the name and arguments are
         // swapped.
-        return (SqlFunctionExpr)node.Copy(
+        return node.Copy(
             Sql.SingleNameExpr(name), call.ArgumentList, ctx);
     }
 

@@ -50,7 +50,7 @@ public class TSqlSysDateTimeFunctionReplacer
     protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
     {
         // Set the migration status on the original node to Full
-        if(((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalFunction)
+        if(ctx.OriginalNode is SqlFunctionExpr originalFunction)
             AssessmentDecorations.SetMigrationStatus(originalFunction,
                     ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 

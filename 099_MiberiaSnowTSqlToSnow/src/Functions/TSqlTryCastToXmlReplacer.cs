@@ -30,7 +30,7 @@ public class TSqlTryCastToXmlReplacer: TSqlTryToXmlReplacerBase
         if (arguments.Arguments.First is SqlCompositeArgument compositeArgument &&
             compositeArgument.Argument.HasValue)
         {
-            return ((SqlExpr)compositeArgument.Argument.Value).GetExpr();
+            return compositeArgument.Argument.Value.GetExpr();
         }
 
         // Null means no operand was found in the composite argument.

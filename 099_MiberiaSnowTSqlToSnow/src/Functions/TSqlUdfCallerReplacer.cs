@@ -94,7 +94,7 @@ public class TSqlUdfCallerReplacer
             .Select(item =>
                 (
                     Parameter: item.Parameter,
-                    Argument: (SqlArgumentBase)callArguments[item.ArgumentIndex],
+                    Argument: callArguments[item.ArgumentIndex],
                     IsDefaultKeyword: TSqlExecuteProcedureUtilities.IsDefaultKeywordArgument(
                         originalArguments[item.ArgumentIndex]
                     )

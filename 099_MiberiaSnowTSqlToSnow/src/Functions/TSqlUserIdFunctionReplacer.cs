@@ -31,7 +31,7 @@ public sealed class TSqlUserIdFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
             IsAdmittedContext(ctx, RenderedLength(resolution, principalId)))
         {
             return resolution == Resolution.FixedPrincipal
-                ? Sql.SignedNumericLiteral((int)principalId)
+                ? Sql.SignedNumericLiteral(principalId)
                 : Sql.LiteralExpr(Sql.Literal(LiteralValue.Null));
         }
 

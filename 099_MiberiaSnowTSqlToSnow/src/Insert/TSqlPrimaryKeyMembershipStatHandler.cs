@@ -91,7 +91,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
             [
                 TSqls.Stat(
                     pipeStatement,
-                    (TSqlsStatementTermination)null),
+                    null),
             ];
         }
     }

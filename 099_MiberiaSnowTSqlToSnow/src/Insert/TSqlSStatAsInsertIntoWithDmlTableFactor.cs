@@ -58,7 +58,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
                     composable.All(statement => statement is IScriptTopLevelElement))
                 {
                     result = [.. composable.OfType<IScriptTopLevelElement>()
-                        .Select(statement => TSqls.Stat(statement, (TSqlsStatementTermination)null))];
+                        .Select(statement => TSqls.Stat(statement, null))];
                     return true;
                 }
 

@@ -75,7 +75,7 @@ public static class TSqlForJsonAutoQueryBuilder
             StringLiteral(EscapedSolidus));
         var source = TSqlForJsonPathQueryBuilder.BuildSource(innerQuery, keys.Count);
 
-        var fromClause = Sql.FromClause(true, new List<SqlFromElement> { (SqlFromElement)source });
+        var fromClause = Sql.FromClause(true, new List<SqlFromElement> { source });
         // The non-empty guard sits beside the FROM clause so the aggregate still returns NULL, not
         // an empty array, when no rows qualify.
         var select = Sql.SelectBody(

@@ -110,13 +110,13 @@ namespace Miberia.Snow.TSqlToSnow.Json
                 case LiteralKind.NlString:
                 case LiteralKind.NationalString:
                     // String literals may be empty. Keys, checked in TryBuild, may not.
-                    return TSqlForJsonRenderableText.IsRenderableOrEmpty(((Atom)literal.Literal).Text);
+                    return TSqlForJsonRenderableText.IsRenderableOrEmpty(literal.Literal.Text);
                 case LiteralKind.Null:
                     return true;
                 default:
                     // Every other literal kind is accepted only if its text is plain decimal
                     // digits. Decimals, exponents and hex are therefore rejected.
-                    return IsIntegerText(((Atom)literal.Literal).Text);
+                    return IsIntegerText(literal.Literal.Text);
             }
         }
     }

@@ -27,8 +27,8 @@ namespace Miberia.Snow.TSqlToSnow.Json
             options = default(TSqlForJsonPathOptions);
             if (!(node?.SelectBody is TSqlSelectBody selectBody) ||
                 !TSqlForJsonClauseReader.TryReadJsonPath(selectBody.ForClause, locator, out options) ||
-                ((SqlSetQuery)node).OrderBy.HasValue || ((SqlSetQuery)node).ResultOffset.HasValue ||
-                ((SqlSetQuery)node).FetchFirstClause.HasValue || node.TryGetIntoClause(out _) ||
+                node.OrderBy.HasValue || node.ResultOffset.HasValue ||
+                node.FetchFirstClause.HasValue || node.TryGetIntoClause(out _) ||
                 selectBody.OrderByClause != null || selectBody.OptionClause != null)
             {
                 return false;

@@ -26,8 +26,8 @@ namespace Miberia.Snow.TSqlToSnow.Json
         protected override bool IsApplicable(SqlSetOperation node, TSqlToSnowContext context)
         {
             if (context.Parent is SqlSetOperation or SqlSetOperationPart or TSqlParenthesizedSelect or SqlSubQuery ||
-                ((SqlSetQuery)node).OrderBy.HasValue || ((SqlSetQuery)node).ResultOffset.HasValue ||
-                ((SqlSetQuery)node).FetchFirstClause.HasValue || node.TryGetIntoClause(out _) ||
+                node.OrderBy.HasValue || node.ResultOffset.HasValue ||
+                node.FetchFirstClause.HasValue || node.TryGetIntoClause(out _) ||
                 !TSqlForJsonPathSelectReplacer.TryReadForJsonPath(GetLastArm(node), context.CurrentFileLocator, out _) ||
                 !TSqlForJsonPathSelectReplacer.TryGetKeyTree(GetFirstArm(node), context.CurrentFileLocator, out _))
             {

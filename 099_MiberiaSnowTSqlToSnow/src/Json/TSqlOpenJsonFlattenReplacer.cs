@@ -23,7 +23,7 @@ namespace Miberia.Snow.TSqlToSnow.Json
         /// the live node may already be a rewritten copy.
         /// </summary>
         protected override bool IsApplicable(SqlTableValuedFunctionCall node, TSqlToSnowContext context)
-            => TSqlOpenJsonShred.IsClaimedShred(node, ((ReplaceState)context).OriginalNode, context.ItemInstance)
+            => TSqlOpenJsonShred.IsClaimedShred(node, context.OriginalNode, context.ItemInstance)
             && node.ArgumentList?.Arguments.First is SqlArgument argument
             && argument.Expr != null;
 

@@ -48,7 +48,7 @@ namespace Miberia.Snow.TSqlToSnow.Json
         /// </summary>
         private static bool TryGetClaim(TSqlQualifiedNameExpr node, TSqlToSnowContext context, out string column, out bool projectsName)
             => TSqlOpenJsonShredDecorations.TryGetOpenJsonShredColumn(node, context.ItemInstance, out column, out projectsName)
-            || (((ReplaceState)context).OriginalNode is TSqlQualifiedNameExpr original
+            || (context.OriginalNode is TSqlQualifiedNameExpr original
                 && TSqlOpenJsonShredDecorations.TryGetOpenJsonShredColumn(original, context.ItemInstance, out column, out projectsName));
     }
 }

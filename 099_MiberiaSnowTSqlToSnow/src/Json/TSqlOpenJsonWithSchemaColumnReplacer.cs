@@ -52,7 +52,7 @@ namespace Miberia.Snow.TSqlToSnow.Json
         /// </summary>
         private static bool TryGetClaim(TSqlQualifiedNameExpr node, TSqlToSnowContext context, out string column, out string path, out SqlDataType declaredType, out bool projectsName)
             => TSqlOpenJsonWithSchemaShredDecorations.TryGetOpenJsonWithSchemaColumn(node, context.ItemInstance, out column, out path, out declaredType, out projectsName)
-            || (((ReplaceState)context).OriginalNode is TSqlQualifiedNameExpr original
+            || (context.OriginalNode is TSqlQualifiedNameExpr original
                 && TSqlOpenJsonWithSchemaShredDecorations.TryGetOpenJsonWithSchemaColumn(original, context.ItemInstance, out column, out path, out declaredType, out projectsName));
     }
 }

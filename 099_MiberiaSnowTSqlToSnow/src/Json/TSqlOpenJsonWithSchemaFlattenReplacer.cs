@@ -23,7 +23,7 @@ namespace Miberia.Snow.TSqlToSnow.Json
         /// delegate is still recognized.
         /// </summary>
         protected override bool IsApplicable(SqlTableValuedFunctionCall node, TSqlToSnowContext context)
-            => TSqlOpenJsonWithSchemaShred.IsClaimedShred(node, ((ReplaceState)context).OriginalNode, context.ItemInstance)
+            => TSqlOpenJsonWithSchemaShred.IsClaimedShred(node, context.OriginalNode, context.ItemInstance)
             && node.ArgumentList?.Arguments.First is SqlArgument argument
             && argument.Expr != null;
 

@@ -172,12 +172,12 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
             // The callback sees each symbol lookup the solver makes, so a column read anywhere
             // inside the expression can set the flag.
             System.Nullable<Miberia.AnsiSql.AST.SqlType> type = ctx.TypeSolver.GetType(expr, (Miberia.Common.SymbolTable.Interfaces.ISymbolKey key) => {
-                Miberia.Common.SymbolTable.Interfaces.ISymbol symbol = ((Miberia.Common.SymbolTable.Interfaces.ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, (Zenletia.Common.Tools.ExceptionHandler)null, default(System.Threading.CancellationToken));
+                Miberia.Common.SymbolTable.Interfaces.ISymbol symbol = ctx.SymbolResolver.GetSymbol(key, null, default(System.Threading.CancellationToken));
                 if (symbol is Miberia.AnsiSql.SymbolTable.Interfaces.IColumnSymbol column && !IsProvedColumn(column, key, ctx)) {
                     readsUnprovedColumn = true;
                 }
                 return symbol;
-            }, (Miberia.AnsiSql.SymbolTable.LazySymbolSolverRecursionContext)null, true)?.Value;
+            }, null, true)?.Value;
             if (readsUnprovedColumn || !type.HasValue || type.GetValueOrDefault() == Miberia.AnsiSql.AST.SqlType.AnyType) {
                 return null;
             }
@@ -324,8 +324,8 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
         /// no other set operation; lazy symbols are never proved.
         /// </summary>
         private static bool IsProvedColumn(Miberia.AnsiSql.SymbolTable.Interfaces.IColumnSymbol column, Miberia.Common.SymbolTable.Interfaces.ISymbolKey key, TSqlPreProcessContext ctx) {
-            Miberia.Common.SymbolTable.Interfaces.IScope parent = ((Miberia.AnsiSql.SymbolTable.Interfaces.ISymbolWithParent)column).Parent;
-            string columnName = column.OriginName ?? ((Miberia.AnsiSql.SymbolTable.Interfaces.ISqlSymbol)column).Name;
+            Miberia.Common.SymbolTable.Interfaces.IScope parent = column.Parent;
+            string columnName = column.OriginName ?? column.Name;
             if (parent is Miberia.AnsiSql.SymbolTable.Interfaces.ITableSymbol table) {
                 return !(column is Miberia.AnsiSql.SymbolTable.Interfaces.ILazySymbol) && HoldsColumn(table, column) && !table.HasAlteredColumns && !IsLocalVariableName(columnName);
             }
@@ -345,7 +345,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
             // Only two-part keys such as "t.col" are checked, where "t" is an alias for a plain
             // local-variable name.
             if (key is Miberia.Common.SymbolTable.Interfaces.IQualifiedSymbolKey qualifiedKey && qualifiedKey.KeyCount == 2) {
-                if (((Miberia.Common.SymbolTable.Interfaces.ISymbolResolver)ctx.SymbolResolver).GetSymbol(qualifiedKey.ParentKey, (Zenletia.Common.Tools.ExceptionHandler)null, default(System.Threading.CancellationToken)) is Miberia.AnsiSql.SymbolTable.Interfaces.IAliasSymbol alias
+                if (ctx.SymbolResolver.GetSymbol(qualifiedKey.ParentKey, null, default(System.Threading.CancellationToken)) is Miberia.AnsiSql.SymbolTable.Interfaces.IAliasSymbol alias
                     && !(alias.ReferenceKey is Miberia.Common.SymbolTable.Interfaces.IQualifiedSymbolKey)
                     && IsLocalVariableName(alias.ReferenceKey.Key)) {
                     return HoldsColumn(alias, column);

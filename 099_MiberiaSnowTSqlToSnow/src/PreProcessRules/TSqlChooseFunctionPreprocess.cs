@@ -24,7 +24,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             bool allArmsBoundedIntegers = TSqlChooseFunctionProof.AreAllArmsBoundedIntegers(node, ctx);
             // Records whether the call sits anywhere under a HAVING clause, not just directly
             // inside it.
-            bool hasAncestorHaving = ctx.GetParents().HasOfType<SqlHavingClause>((object)ctx);
+            bool hasAncestorHaving = ctx.GetParents().HasOfType<SqlHavingClause>(ctx);
             // Classification is stored before the source is registered, keeping registered sources
             // limited to classified calls.
             TSqlDecorations.SetChooseFunctionClassification(node, ctx.ItemInstance, kind, family, allArmsBoundedIntegers, hasAncestorHaving);

@@ -31,7 +31,7 @@ public class TSqlDeclaredTypeReader : TSqlTypeAnalyzer, ITSqlDeclaredTypeReader
         SqlDataType? dataType;
         using (parserLock.EnterScope())
         {
-            parser ??= new((ISqlParsingErrorMessageCustomizer?)null, false);
+            parser ??= new(null, false);
             dataType = parser.ParseDataType(typeName);
         }
 

@@ -190,8 +190,8 @@ public class TSqlDmlOutputCapturePreProcess : BaseSearchAstDelegate<SqlDataManip
         if (table.PrimaryKeyColumns?.Any(column => NameComparer.Equals(column, key)) == true)
             return true;
 
-        return ((IScope)table).Symbols.OfType<IColumnSymbol>().Any(column =>
-            NameComparer.Equals(((ISqlSymbol)column).Name, key) &&
+        return table.Symbols.OfType<IColumnSymbol>().Any(column =>
+            NameComparer.Equals(column.Name, key) &&
             ((int)column.ConstraintTypes & KeyOrNotNullConstraints) != 0);
     }
 

@@ -35,7 +35,7 @@ public class TSqlEnableDisableTriggerStatementPreprocess
             node,
             ctx.ItemInstance,
             IssueName.UnsupportedTriggerEnableDisable,
-            ((TSqlEnableDisableTrigger)node).Actions.Text);
+            node.Actions.Text);
     }
 
     // True when the trigger statement sits directly inside a batch statement

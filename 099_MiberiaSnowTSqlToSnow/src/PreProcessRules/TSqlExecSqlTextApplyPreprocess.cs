@@ -78,7 +78,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             TSqlSelectBody selectBody)
         {
             var applies = new List<TSqlCrossOuterApplyClause>();
-            var tables = ((SqlSelectBody)selectBody).FromClause?.Tables;
+            var tables = selectBody.FromClause?.Tables;
             if (tables is null)
             {
                 return applies;
@@ -223,7 +223,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
         private static List<SqlTableOrQueryFactor> DirectFactors(TSqlSelectBody selectBody)
         {
             var factors = new List<SqlTableOrQueryFactor>();
-            var tables = ((SqlSelectBody)selectBody).FromClause?.Tables;
+            var tables = selectBody.FromClause?.Tables;
             if (tables is null)
             {
                 return factors;

@@ -351,7 +351,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
                 return false;
             }
             qualifier = CommonUtils.StripIdentifierDelimiters(qualifiedName.Left.GetName(NameFormat.Qualified));
-            column = CommonUtils.StripIdentifierDelimiters(((SqlExprName)qualifiedName.Right).GetName(NameFormat.Qualified));
+            column = CommonUtils.StripIdentifierDelimiters(qualifiedName.Right.GetName(NameFormat.Qualified));
             // A qualifier or column that is empty after delimiters are stripped is not treated as
             // a qualified column.
             return !string.IsNullOrEmpty(qualifier) && !string.IsNullOrEmpty(column);

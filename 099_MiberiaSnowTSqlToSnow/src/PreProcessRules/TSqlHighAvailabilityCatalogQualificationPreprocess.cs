@@ -169,7 +169,7 @@ public class TSqlHighAvailabilityCatalogQualificationPreprocess : BaseSearchAstD
 
     private static List<string> ColumnQualifier(SqlQualifiedNameExprBase reference)
     {
-        var qualifiedName = ((SqlExprName)reference).GetName(NameFormat.AllWithoutQuotes);
+        var qualifiedName = reference.GetName(NameFormat.AllWithoutQuotes);
         if (string.IsNullOrEmpty(qualifiedName))
         {
             return [];

@@ -115,7 +115,7 @@ public class TSqlObjectNamePreprocess : BaseSearchAstDelegate<TSqlsUnit, TSqlPre
         string defaultSchema,
         TSqlPreProcessContext ctx)
     {
-        ICompound? root = topLevel as ICompound;
+        ICompound? root = topLevel;
         if (root is null)
             return false;
 

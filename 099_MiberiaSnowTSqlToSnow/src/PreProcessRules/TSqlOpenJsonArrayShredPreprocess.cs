@@ -26,7 +26,7 @@ public class TSqlOpenJsonArrayShredPreprocess
     /// </summary>
     protected override void Visit(TSqlSelectBody node, TSqlPreProcessContext ctx)
     {
-        SqlFromClause? from = ((SqlSelectBody)node).FromClause;
+        SqlFromClause? from = node.FromClause;
         if (from == null)
             return;
 
@@ -69,16 +69,16 @@ public class TSqlOpenJsonArrayShredPreprocess
             TSqlOpenJsonShredDecorations.SetOpenJsonShredColumn(
                 qualified,
                 ctx.ItemInstance,
-                TSqlOpenJsonShred.Normalize(((SqlExprName)qualified.Right).GetName(NameFormat.Default)),
+                TSqlOpenJsonShred.Normalize(qualified.Right.GetName(NameFormat.Default)),
                 projectsName: TSqlSelectOwnScope.ProjectsItsOwnName(node, qualified));
         }
     }
 
     private static bool IsRewritableRead(TSqlQualifiedNameExpr name, string alias)
         => name.Left is TSqlSingleNameExpr prefix
-           && TSqlOpenJsonShred.Normalize(((SqlExprName)prefix).GetName(NameFormat.Default))
+           && TSqlOpenJsonShred.Normalize(prefix.GetName(NameFormat.Default))
                .Equals(alias, StringComparison.OrdinalIgnoreCase)
-           && TSqlOpenJsonShred.IsRewritableColumn(((SqlExprName)name.Right).GetName(NameFormat.Default));
+           && TSqlOpenJsonShred.IsRewritableColumn(name.Right.GetName(NameFormat.Default));
 
     /// <summary>
     /// Finds a name in the select body, outside the claimed reads and the shred element,
@@ -121,14 +121,14 @@ public class TSqlOpenJsonArrayShredPreprocess
         if (name is TSqlQualifiedNameExpr qualified)
         {
             return qualified.Left is TSqlSingleNameExpr prefix
-                   && TSqlOpenJsonShred.Normalize(((SqlExprName)prefix).GetName(NameFormat.Default))
+                   && TSqlOpenJsonShred.Normalize(prefix.GetName(NameFormat.Default))
                        .Equals(alias, StringComparison.OrdinalIgnoreCase);
         }
 
         if (name is not TSqlSingleNameExpr single)
             return false;
 
-        string normalized = TSqlOpenJsonShred.Normalize(((SqlExprName)single).GetName(NameFormat.Default));
+        string normalized = TSqlOpenJsonShred.Normalize(single.GetName(NameFormat.Default));
         // Bare names are matched conservatively: any recognized shredded column name counts, even
         // without the alias.
         return normalized.Equals(alias, StringComparison.OrdinalIgnoreCase)

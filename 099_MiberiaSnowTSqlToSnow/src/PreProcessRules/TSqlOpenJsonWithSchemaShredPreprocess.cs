@@ -26,7 +26,7 @@ public class TSqlOpenJsonWithSchemaShredPreprocess
     /// </summary>
     protected override void Visit(TSqlSelectBody node, TSqlPreProcessContext ctx)
     {
-        SqlFromClause? from = ((SqlSelectBody)node).FromClause;
+        SqlFromClause? from = node.FromClause;
         if (from == null)
             return;
 
@@ -78,7 +78,7 @@ public class TSqlOpenJsonWithSchemaShredPreprocess
             // This lookup cannot miss: IsDeclaredRead admitted only names whose normalized right
             // side is a declared key.
             TSqlOpenJsonDeclaredColumn column = declared[
-                TSqlOpenJsonShred.Normalize(((SqlExprName)qualified.Right).GetName(NameFormat.Default))];
+                TSqlOpenJsonShred.Normalize(qualified.Right.GetName(NameFormat.Default))];
             TSqlOpenJsonWithSchemaShredDecorations.SetOpenJsonWithSchemaColumn(
                 qualified,
                 ctx.ItemInstance,
@@ -94,9 +94,9 @@ public class TSqlOpenJsonWithSchemaShredPreprocess
         string alias,
         Dictionary<string, TSqlOpenJsonDeclaredColumn> declared)
         => name.Left is TSqlSingleNameExpr prefix
-           && TSqlOpenJsonShred.Normalize(((SqlExprName)prefix).GetName(NameFormat.Default))
+           && TSqlOpenJsonShred.Normalize(prefix.GetName(NameFormat.Default))
                .Equals(alias, StringComparison.OrdinalIgnoreCase)
-           && declared.ContainsKey(TSqlOpenJsonShred.Normalize(((SqlExprName)name.Right).GetName(NameFormat.Default)));
+           && declared.ContainsKey(TSqlOpenJsonShred.Normalize(name.Right.GetName(NameFormat.Default)));
 
     /// <summary>
     /// Finds a name in the select body, outside the claimed reads and the shred element,
@@ -144,14 +144,14 @@ public class TSqlOpenJsonWithSchemaShredPreprocess
         if (name is TSqlQualifiedNameExpr qualified)
         {
             return qualified.Left is TSqlSingleNameExpr prefix
-                   && TSqlOpenJsonShred.Normalize(((SqlExprName)prefix).GetName(NameFormat.Default))
+                   && TSqlOpenJsonShred.Normalize(prefix.GetName(NameFormat.Default))
                        .Equals(alias, StringComparison.OrdinalIgnoreCase);
         }
 
         if (name is not TSqlSingleNameExpr single)
             return false;
 
-        string normalized = TSqlOpenJsonShred.Normalize(((SqlExprName)single).GetName(NameFormat.Default));
+        string normalized = TSqlOpenJsonShred.Normalize(single.GetName(NameFormat.Default));
         // A bare name that matches any declared column counts as a reference, even when another
         // source in FROM might own that name.
         return normalized.Equals(alias, StringComparison.OrdinalIgnoreCase)

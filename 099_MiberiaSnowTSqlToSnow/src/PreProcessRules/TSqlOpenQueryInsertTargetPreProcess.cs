@@ -97,7 +97,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules;
             // projection is used, so OPENQUERY(s, 'SELECT a, b FROM t') gives a and b.
             var targetColumns = explicitColumns.Count > 0
                 ? explicitColumns
-                : ((SqlInsertIntoBody)node).GetInsertColumnList() != null
+                : node.GetInsertColumnList() != null
                     ? new List<string>()
                     : projectedColumns;
 

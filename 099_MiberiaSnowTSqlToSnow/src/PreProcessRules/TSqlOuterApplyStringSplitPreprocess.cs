@@ -32,7 +32,7 @@ public class TSqlOuterApplyStringSplitPreprocess : BaseSearchAstDelegate<TSqlSel
     protected override void Visit(TSqlSelectBody node, TSqlPreProcessContext ctx)
     {
         // An apply can only hang off a FROM clause, so a select without one has nothing to claim.
-        SqlFromClause fromClause = ((SqlSelectBody)node).FromClause;
+        SqlFromClause fromClause = node.FromClause;
         if (fromClause == null)
         {
             return;
@@ -128,7 +128,7 @@ public class TSqlOuterApplyStringSplitPreprocess : BaseSearchAstDelegate<TSqlSel
 
     private static string ColumnName(TSqlQualifiedNameExpr reader)
     {
-        return TSqlIdentifierName.Undelimit(((SqlExprName)reader.Right).GetName(NameFormat.Unspecified));
+        return TSqlIdentifierName.Undelimit(reader.Right.GetName(NameFormat.Unspecified));
     }
 
     private static string GetCorrelationName(SqlTableFactor factor)

@@ -42,7 +42,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
         {
             int textualSources = 0;
             int references = 0;
-            foreach (var compound in ((Compound)procedure).DescendentCompounds(false))
+            foreach (var compound in procedure.DescendentCompounds(false))
             {
                 if (compound is TSqlLocalVariableDeclare declaration)
                 {

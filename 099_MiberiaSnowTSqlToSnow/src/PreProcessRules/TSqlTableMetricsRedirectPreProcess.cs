@@ -36,7 +36,7 @@ public class TSqlTableMetricsRedirectPreProcess : BaseSearchAstDelegate<TSqlSele
             name => ctx.SymbolResolver.GetSymbol<IDdlSymbol>(name));
         // The nearest enclosing routine body, batch or unit bounds the search for other writes to
         // the assigned variables.
-        var batchOrRoutine = ((SearchState)ctx).GetParents().FirstOrDefault(ctx,
+        var batchOrRoutine = ctx.GetParents().FirstOrDefault(ctx,
             static (_, parent) => parent is SqlRoutineBody or TSqlsBatch or TSqlsUnit);
         if (plan != null
             && TSqlTableMetricsRedirectPlanner.AssignedVariablesAreWrittenOnlyHere(node, batchOrRoutine, ctx.ItemInstance))
@@ -63,7 +63,7 @@ public class TSqlTableMetricsRedirectPreProcess : BaseSearchAstDelegate<TSqlSele
         TSqlSelectBody node, TSqlPreProcessContext ctx)
     {
         ICompound cte = null;
-        foreach (var parent in ((SearchState)ctx).GetParents())
+        foreach (var parent in ctx.GetParents())
         {
             if (ReferenceEquals(parent, node))
                 continue;

@@ -19,7 +19,7 @@ public class TSqlTableOptionClusteredIndexPreprocess :
     /// </summary>
     protected override void Visit(TSqlTableOptionClusteredIndex node, TSqlPreProcessContext ctx)
     {
-        var table = ((SearchState)ctx).GetParents().FirstOfType<SqlCreateTable>(ctx);
+        var table = ctx.GetParents().FirstOfType<SqlCreateTable>(ctx);
         var orderingColumns = GetElementList(node.TableIndexSequence.ToList());
         if (orderingColumns.Count > 0)
         {

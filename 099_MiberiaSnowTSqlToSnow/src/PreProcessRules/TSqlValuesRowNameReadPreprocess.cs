@@ -38,12 +38,12 @@ public class TSqlValuesRowNameReadPreprocess
         // Names that form part of a function's name are collected by reference so that calls such
         // as dbo.f(1) are not mistaken for name reads; two equal-looking names at different
         // positions stay distinct.
-        var functionNameParts = ((Compound)cell).DescendentCompounds().OfType<SqlFunctionExpr>()
-            .SelectMany(function => ((Compound)function.Name).DescendentCompounds())
+        var functionNameParts = cell.DescendentCompounds().OfType<SqlFunctionExpr>()
+            .SelectMany(function => function.Name.DescendentCompounds())
             .ToHashSet<object>(ReferenceEqualityComparer.Instance);
         // A cell reads a name only when some name expression lies outside every function name, for
         // example the column in f(col).
-        return ((Compound)cell).DescendentCompounds().OfType<SqlExprName>()
+        return cell.DescendentCompounds().OfType<SqlExprName>()
             .Any(name => !functionNameParts.Contains(name));
     }
 }

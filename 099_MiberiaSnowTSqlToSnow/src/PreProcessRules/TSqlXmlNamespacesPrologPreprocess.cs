@@ -175,7 +175,7 @@ public class TSqlXmlNamespacesPrologPreprocess : BaseSearchAstDelegate<Compound,
                     break;
 
                 case SqlFunctionExpr {Name: TSqlQualifiedNameExpr name} call
-                    when XmlMethodNames.Contains(((SqlExprName)name.Right).GetName()):
+                    when XmlMethodNames.Contains(name.Right.GetName()):
                     var filter = ParseFilterExist(call, name, bindings);
                     // An attribute-test exist is recorded even if it is also classified below. Its
                     // receiver is proven later, in Visit.
@@ -187,7 +187,7 @@ public class TSqlXmlNamespacesPrologPreprocess : BaseSearchAstDelegate<Compound,
                     // The call blocks only when all three checks fail. They run in order and stop
                     // at the first success, so TryClassifyFilterExist can call Ignore only when
                     // TryClassify has failed.
-                    blocked |= !TryClassify(call, ((SqlExprName)name.Right).GetName(), call.ArgumentList.Arguments, name.Left,
+                    blocked |= !TryClassify(call, name.Right.GetName(), call.ArgumentList.Arguments, name.Left,
                         bindings, shreddedColumns, resolvedCalls, boundVariables, ctx)
                         && !TryClassifyFilterExist(call, name, filter, shreddedColumns, ctx, resolvedCalls)
                         && !IsPlainDescendantAttributeExist(call, name, bindings);
@@ -376,7 +376,7 @@ public class TSqlXmlNamespacesPrologPreprocess : BaseSearchAstDelegate<Compound,
         TSqlXmlNamespaceBindings? bindings)
     {
         return bindings is {DefaultUri: null}
-            && ((SqlExprName)name.Right).GetName().Equals("exist", StringComparison.OrdinalIgnoreCase)
+            && name.Right.GetName().Equals("exist", StringComparison.OrdinalIgnoreCase)
             && TSqlXmlFunctionHandler.TryGetLiteralArgument(call.ArgumentList.Arguments, 0)
                  is {Literal.Text: var path}
             && TSqlXmlDescendantAttributePath.TryParse(path, out _);
@@ -392,7 +392,7 @@ public class TSqlXmlNamespacesPrologPreprocess : BaseSearchAstDelegate<Compound,
         // exist() must have exactly one argument, and that argument must be a literal path.
         // Anything else yields null, so no filter path is parsed.
         return bindings is not null
-               && ((SqlExprName)name.Right).GetName().Equals("exist", StringComparison.OrdinalIgnoreCase)
+               && name.Right.GetName().Equals("exist", StringComparison.OrdinalIgnoreCase)
                && call.ArgumentList.Arguments.Count == 1
                && TSqlXmlFunctionHandler.TryGetLiteralArgument(call.ArgumentList.Arguments, 0)
                  is {Literal.Text: var path}
@@ -598,7 +598,7 @@ public class TSqlXmlNamespacesPrologPreprocess : BaseSearchAstDelegate<Compound,
         // types make the path null.
         if(reader.Name is not TSqlQualifiedNameExpr name
             || !TSqlSystemTablesUtilities.IdentifierComparer.Equals(
-                ((SqlExprName)name.Right).GetName(), "value")
+                name.Right.GetName(), "value")
             || reader.ArgumentList.Arguments.Count != 2
             || TSqlXmlFunctionHandler.TryGetLiteralArgument(reader.ArgumentList.Arguments, 0)
                  is not {Literal.Text: var pathText}
@@ -724,7 +724,7 @@ public class TSqlXmlNamespacesPrologPreprocess : BaseSearchAstDelegate<Compound,
         // The receiver itself is included, so a direct XML call counts as well as a nested one.
         return receiver.DescendentCompounds().Prepend(receiver).Any(compound => compound switch
         {
-            SqlFunctionExpr {Name: TSqlQualifiedNameExpr { Right: var methodName } } => XmlMethodNames.Contains(((SqlExprName)methodName).GetName()),
+            SqlFunctionExpr {Name: TSqlQualifiedNameExpr { Right: var methodName } } => XmlMethodNames.Contains(methodName.GetName()),
             SqlDirectInvocation {MethodName: var methodName} => XmlMethodNames.Contains(methodName.GetName()),
             _ => false,
         });

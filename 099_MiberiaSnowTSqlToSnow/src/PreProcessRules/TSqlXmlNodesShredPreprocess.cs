@@ -25,7 +25,7 @@ public class TSqlXmlNodesShredPreprocess(TSqlXmlNodesShredEmitter emitter)
 
     protected override void Visit(TSqlSelectBody node, TSqlPreProcessContext ctx)
     {
-        var fromClause = ((SqlSelectBody)node).FromClause;
+        var fromClause = node.FromClause;
         if (fromClause == null) return;
         var nodesColumns = TSqlXmlNodesRowsetColumn.Collect(fromClause);
         if (nodesColumns.Count == 0) return;
@@ -91,7 +91,7 @@ public class TSqlXmlNodesShredPreprocess(TSqlXmlNodesShredEmitter emitter)
             TSqlXmlShredDecorations.SetXmlNodesLeafInstanceFilter(
                 fromClause, ctx.ItemInstance, leafInstanceFilter);
         // Tag filters move into the WHERE clause only when one exists to carry them.
-        if (((SqlSelectBody)node).WhereClause != null)
+        if (node.WhereClause != null)
             TSqlXmlShredDecorations.SetXmlNodesFiltersInWhere(
                 fromClause, ctx.ItemInstance, TSqlXmlNodesShredTagFilters.FromShred(shred));
 
@@ -271,7 +271,7 @@ public class TSqlXmlNodesShredPreprocess(TSqlXmlNodesShredEmitter emitter)
     {
         // True when there is no leaf filter, or there is no WHERE clause to conflict with it.
         return shred.LeafInstanceFilter is null
-            || ((SqlSelectBody)node).WhereClause == null;
+            || node.WhereClause == null;
     }
 
     // The native XPath receiver limits emission to a depth-1 function: the

@@ -59,8 +59,8 @@ public static class TSqlEmittedParameter
         if (def == null) return false;
         if (ExpressionUtils.IsNullExpression(def)) return true;
         if (def is ISqlLiteral &&
-            ((ISqlTypeSymbol)parameter).Type?.Value.IsString() == true &&
-            ((ISqlTypeSymbol)parameter).Type.Size is { HasPrecision: true } size)
+            parameter.Type?.Value.IsString() == true &&
+            parameter.Type.Size is { HasPrecision: true } size)
         {
             // Doubled quotes count as a single character of the value.
             var literal = ((ISqlLiteral)def)
@@ -73,7 +73,7 @@ public static class TSqlEmittedParameter
 
         // Only a plain literal on a resolved type can reach the numeric checks; any other
         // expression or unknown type is rejected.
-        if (((ISqlTypeSymbol)parameter).Type is not SqlSymbolType valueType ||
+        if (parameter.Type is not SqlSymbolType valueType ||
             def is not SqlLiteralExpr literalExpr) return false;
 
         var text = literalExpr.Literal.Text;
@@ -87,7 +87,7 @@ public static class TSqlEmittedParameter
 
         // Without both precision and scale declared, the digit limits cannot be derived, so the
         // default is rejected.
-        if (((ISqlTypeSymbol)parameter).Type.Size is not { HasPrecision: true, HasScale: true } sizeInfo) return false;
+        if (parameter.Type.Size is not { HasPrecision: true, HasScale: true } sizeInfo) return false;
         var precision = sizeInfo.Precision;
         var scale = sizeInfo.Scale;
 
@@ -118,7 +118,7 @@ public static class TSqlEmittedParameter
 
         // An output parameter with an unknown type returns null because cursor and non-cursor
         // outputs classify differently.
-        if (((ISqlTypeSymbol)parameter).Type is not SqlSymbolType type) return null;
+        if (parameter.Type is not SqlSymbolType type) return null;
 
         // A cursor output is classified as neither OUT nor defaulted, which matches EmitsOutMode
         // leaving cursors out.

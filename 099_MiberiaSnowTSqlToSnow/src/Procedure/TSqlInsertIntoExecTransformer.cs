@@ -84,7 +84,7 @@ public class TSqlInsertIntoExecTransformer : TSqlBaseTransformer<SqlInsertStatem
         // original; only the value source is replaced.
         var bodyStatements = TSql.InsertIntoBodyStatement(bodyStatement.InsertionTarget,
             bodyStatement.Into.HasValue,
-            ((TSqlInsertIntoBodyStatement) bodyStatement).WithTableHint.GetValueOrDefault(),
+            bodyStatement.WithTableHint.GetValueOrDefault(),
             bodyStatement.ColumnList.GetValueOrDefault(), bodyStatement.OutputClause.GetValueOrDefault(),
             null,
             insertValues);

@@ -58,7 +58,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 			{
 				// Records the declared type under the transformed name so later Snow Scripting
 				// code in the same procedure can look it up.
-				ctx.SnowScriptParameterDataTypes[name] = (SqlTypeAttribute)Sql.DataTypeAttribute(node.DataType);
+				ctx.SnowScriptParameterDataTypes[name] = Sql.DataTypeAttribute(node.DataType);
 			}
 			// Cursor outputs return early with no mode or default, so they never receive the
 			// default, binary, table-valued or unsupported-option warnings below.

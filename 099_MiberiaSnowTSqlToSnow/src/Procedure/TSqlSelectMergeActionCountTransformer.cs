@@ -60,7 +60,7 @@ public class TSqlSelectMergeActionCountTransformer : TSqlBaseTransformer<SqlSele
         var comments = node.CopyNodeComments();
         var assignedVariable = ProcedureVariableTransformationProvider.TransformName(localCtx.Pattern.AssignedVariable, ctx);
         var expression = Js.Call(Js.ExprMemberAccess(rows, "getColumnValue"),
-            Js.ArgList(new List<JSExpr> { Js.Literal((long)localCtx.Pattern.MergeActionIndex) }));
+            Js.ArgList(new List<JSExpr> { Js.Literal(localCtx.Pattern.MergeActionIndex) }));
         var builder = new JSExpressionStat.Builder()
             .AddOriginalComments<JSExpressionStat.Builder, JSExpressionStat>(comments, JSLanguageServices.Instance);
         builder.Semicolon = true;

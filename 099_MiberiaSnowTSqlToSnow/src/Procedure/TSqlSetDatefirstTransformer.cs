@@ -47,7 +47,7 @@ public class TSqlSetDatefirstTransformer : TSqlBaseTransformer <TSqlSimpleSetSta
         if(argument is SqlLiteralExpr literalExpr)
         {
             // Only integer literals are expected; int.Parse throws on any other literal text.
-            return Js.SimpleLiteralExpr((long)int.Parse(literalExpr.Literal.Text));
+            return Js.SimpleLiteralExpr(int.Parse(literalExpr.Literal.Text));
         }
         else if(argument is TSqlAtNameExpr atNameExpr)
         {

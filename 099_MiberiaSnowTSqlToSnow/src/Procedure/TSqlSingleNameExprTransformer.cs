@@ -27,7 +27,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
         {
             TargetUtils.Add<JSSingleAccess>(
                     target,
-                    JSEmit.Instance.SingleAccess((JSIdent)this.ProcedureVariableTransformationProvider.TransformName(node, (IAssessmentContext)ctx))
+                    JSEmit.Instance.SingleAccess((JSIdent)this.ProcedureVariableTransformationProvider.TransformName(node, ctx))
                 );
         }
     }

@@ -767,7 +767,7 @@ public static class TSqlSpExecuteSqlNativeLowering
         statements.Add(Sf.Stat(Sf.InlineDeclaration(resultSetDeclaration), true));
 
         var cursorDeclaration = Sf.CursorDeclaration(
-            cursor, Sql.CursorSetQueryOrName((SqlName)resultSet));
+            cursor, Sql.CursorSetQueryOrName(resultSet));
         statements.Add(Sf.Stat(Sf.InlineDeclaration(cursorDeclaration), true));
         if (isSingleRow)
         {

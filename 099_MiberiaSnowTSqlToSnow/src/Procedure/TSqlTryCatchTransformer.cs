@@ -20,7 +20,7 @@ public class TSqlTryCatchTransformer : TSqlBaseTransformer<TSqlTryCatchStatement
 {
     protected override void Transform(TSqlTryCatchStatement node, IBuilderSlot target, TSqlToJSContext ctx)
     {
-        var builder = new JSTry.Builder((JSTry)null);
+        var builder = new JSTry.Builder(null);
         node.TryStatement.SetTarget(builder.GetBodyBuilder().StatsBuilder, ctx);
 
         var catchBuilder = builder.GetCatchBuilder();

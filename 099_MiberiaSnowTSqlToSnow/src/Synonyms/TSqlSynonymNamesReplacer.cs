@@ -69,7 +69,7 @@ namespace Miberia.Snow.TSqlToSnow.Synonyms
         /// </summary>
         protected override void BeforeChildren(SqlMemberAccessExpr node, TSqlToSnowContext ctx)
         {
-            if (SynonymTransformer.IsApplicable(((SqlExprName)node).GetName(NameFormat.PartialFull), ctx))
+            if (SynonymTransformer.IsApplicable(node.GetName(NameFormat.PartialFull), ctx))
             {
                 ctx.Visitor.SkipChildren();
             }
@@ -79,12 +79,12 @@ namespace Miberia.Snow.TSqlToSnow.Synonyms
 
         protected override bool IsApplicable(SqlMemberAccessExpr node, TSqlToSnowContext context)
         {
-            return SynonymTransformer.IsApplicable(((SqlExprName)node).GetName(NameFormat.UpperFull), context);
+            return SynonymTransformer.IsApplicable(node.GetName(NameFormat.UpperFull), context);
         }
 
         protected override SqlExprName NewNode(SqlMemberAccessExpr node, TSqlToSnowContext ctx)
         {
-            string originalName = ((SqlExprName)node).GetName(NameFormat.UpperFull);
+            string originalName = node.GetName(NameFormat.UpperFull);
             string finalName = SynonymTransformer.GetOriginalObjectName(originalName, ctx);
             return CommonUtils.EmitSqlExprName(finalName);
         }
@@ -111,12 +111,12 @@ namespace Miberia.Snow.TSqlToSnow.Synonyms
 
         protected override bool IsApplicable(SqlSingleNameExpr node, TSqlToSnowContext context)
         {
-            return SynonymTransformer.IsApplicable(((SqlExprName)node).GetName(NameFormat.UpperFull), context);
+            return SynonymTransformer.IsApplicable(node.GetName(NameFormat.UpperFull), context);
         }
 
         protected override SqlExprName NewNode(SqlSingleNameExpr node, TSqlToSnowContext ctx)
         {
-            string originalName = ((SqlExprName)node).GetName(NameFormat.UpperFull);
+            string originalName = node.GetName(NameFormat.UpperFull);
             string finalName = SynonymTransformer.GetOriginalObjectName(originalName, ctx);
             return CommonUtils.EmitSqlExprName(finalName);
         }

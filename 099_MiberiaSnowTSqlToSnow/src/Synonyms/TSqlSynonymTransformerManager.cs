@@ -277,7 +277,7 @@ public class TSqlSynonymTransformerManager : ITSqlSynonymTransformerManager
         }
         if (current is ISqlLazyScope lazy)
         {
-            ((IRootAwareScope)lazy).SetRoot(root);
+            lazy.SetRoot(root);
             // A lazy scope resolves to the symbol it stands for; an alias that points to a lazy
             // scope is followed through both steps.
             return lazy.GetSymbolReference(context: null);

@@ -371,7 +371,7 @@ public sealed class DefaultConstraintKeyJoinShape
         => operand is TSqlQualifiedNameExpr qualified &&
            WholeIdentifierKey(qualified.Left.GetName(NameFormat.VisualSourceCode))
                .Equals(qualifier, StringComparison.Ordinal) &&
-           WholeIdentifierKey(((SqlExprName)qualified.Right).GetName(NameFormat.VisualSourceCode))
+           WholeIdentifierKey(qualified.Right.GetName(NameFormat.VisualSourceCode))
                .Equals(
                    TSqlSystemTablesUtilities.IdentifierComparer.Canonicalize(columnName),
                    StringComparison.Ordinal);

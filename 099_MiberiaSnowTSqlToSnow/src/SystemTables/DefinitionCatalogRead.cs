@@ -153,7 +153,7 @@ public sealed class DefinitionCatalogRead
         // The key is built from the symbol's own schema and object names; for example, sys and
         // sql_modules give "sys.sql_modules".
         if (!Catalogs.TryGetValue(
-                $"{((ISqlQualifiedSymbol)symbol).SchemaName}.{((ISqlQualifiedSymbol)symbol).ObjectName}",
+                $"{symbol.SchemaName}.{symbol.ObjectName}",
                 out var found))
         {
             return false;

@@ -161,7 +161,7 @@ namespace Miberia.Snow.TSqlToSnow.SystemTables
                 if (accounted.Contains(reference)) continue;
                 string qualifier = CatalogKeyForQualifier(reference.Left.GetName(NameFormat.SourceText));
                 if (string.IsNullOrEmpty(qualifier)) continue;
-                string columnName = ((SqlExprName)reference.Right).GetName(NameFormat.SourceText);
+                string columnName = reference.Right.GetName(NameFormat.SourceText);
                 // A leftover reference rejects the shape only when the mapper resolves it to
                 // exactly one candidate and the column is not derived. References with zero or
                 // several candidates, or derived ones, do not reject it here.
@@ -391,7 +391,7 @@ namespace Miberia.Snow.TSqlToSnow.SystemTables
         {
             if (operand is not TSqlQualifiedNameExpr reference) return false;
             string actualQualifier = CommonUtils.StripIdentifierDelimiters(reference.Left.GetName(NameFormat.SourceText));
-            string actualColumn = CommonUtils.StripIdentifierDelimiters(((SqlExprName)reference.Right).GetName(NameFormat.SourceText));
+            string actualColumn = CommonUtils.StripIdentifierDelimiters(reference.Right.GetName(NameFormat.SourceText));
             return actualQualifier.Equals(qualifier, System.StringComparison.OrdinalIgnoreCase)
                 && actualColumn.Equals(columnName, System.StringComparison.OrdinalIgnoreCase);
         }

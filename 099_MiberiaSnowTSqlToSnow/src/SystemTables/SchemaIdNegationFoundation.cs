@@ -85,7 +85,7 @@ public sealed class TSqlSchemaIdTablesTypeFilterReplacer : TSqlSingleReplaceAstD
         // The qualifier decoration is read from the node as it was before this pass, because the
         // current node may be a rewritten copy. It falls back to the current node when the
         // original is not a where clause.
-        var original = ((ReplaceState)ctx).OriginalNode as SqlWhereClause ?? node;
+        var original = ctx.OriginalNode as SqlWhereClause ?? node;
         if (!TSqlDecorations.TryGetSchemaIdTablesBaseTableFilterQualifier(original, ctx.ItemInstance, out var qualifier))
         {
             return node;

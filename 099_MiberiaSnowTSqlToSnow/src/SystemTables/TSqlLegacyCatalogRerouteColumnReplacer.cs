@@ -37,7 +37,7 @@ public class TSqlLegacyCatalogRerouteColumnReplacer
     protected override SqlExpr NewNode(TSqlQualifiedNameExpr node, TSqlToSnowContext ctx)
     {
         string? catalogName = node.GetLegacyCatalogRerouteKey(ctx.ItemInstance);
-        string columnName = ((SqlExprName) node.Right).GetName();
+        string columnName = node.Right.GetName();
 
         // A column is renamed only when it maps to exactly one target column and is not derived.
         // Anything else, including a failed lookup or zero or several targets, falls through to

@@ -22,7 +22,7 @@ public class TSqlObjectKindCatalogProbeExistsReplacer
     public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override bool IsApplicable(SqlExistsPredicate node, TSqlToSnowContext ctx)
-        => TryBuild(((ReplaceState) ctx).OriginalNode as SqlExistsPredicate ?? node, ctx, out _);
+        => TryBuild(ctx.OriginalNode as SqlExistsPredicate ?? node, ctx, out _);
 
     protected override void BeforeChildren(SqlExistsPredicate node, TSqlToSnowContext ctx)
     {
@@ -36,13 +36,13 @@ public class TSqlObjectKindCatalogProbeExistsReplacer
     protected override SqlExpr NewNode(SqlExistsPredicate node, TSqlToSnowContext ctx)
     {
         // A failed build leaves the predicate as it is, and nothing is marked.
-        if (!TryBuild(((ReplaceState) ctx).OriginalNode as SqlExistsPredicate ?? node, ctx, out var exists)
+        if (!TryBuild(ctx.OriginalNode as SqlExistsPredicate ?? node, ctx, out var exists)
             || exists is null)
         {
             return node;
         }
 
-        ((ReplaceState) ctx).OriginalNode.MarkTransformation(ctx,
+        ctx.OriginalNode.MarkTransformation(ctx,
             AssessmentStatus.Migrated, true, true, null);
         return exists;
     }

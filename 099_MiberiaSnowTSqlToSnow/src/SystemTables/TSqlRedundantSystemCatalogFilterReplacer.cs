@@ -35,7 +35,7 @@ public class TSqlRedundantSystemCatalogFilterReplacer
 
     protected override SqlExpr NewNode(SqlComparisonOperation node, TSqlToSnowContext ctx)
     {
-        ((ReplaceState) ctx).OriginalNode.MarkTransformation(ctx,
+        ctx.OriginalNode.MarkTransformation(ctx,
             AssessmentStatus.Migrated, false, true, null);
         return node;
     }

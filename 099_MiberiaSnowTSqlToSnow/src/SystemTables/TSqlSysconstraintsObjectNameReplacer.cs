@@ -122,7 +122,7 @@ public class TSqlSysconstraintsObjectNameReplacer : TSqlSingleReplaceAstDelegate
     {
         // Reads from the original node when the context has one, so earlier rewrites of the
         // children do not hide the pattern.
-        var original = ((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode as SqlEql ?? node;
+        var original = ctx.OriginalNode as SqlEql ?? node;
         return this.objectIdPredicate.TryRead(original, ctx, out schemaName, out tableName);
     }
 
@@ -153,7 +153,7 @@ public class TSqlSysconstraintsObjectNameReplacer : TSqlSingleReplaceAstDelegate
             return string.Empty;
         }
 
-        return ((Zenletia.Common.AST.Compound)((SqlExpr)arguments[0]).GetExpr()).GetEnd().Text;
+        return arguments[0].GetExpr().GetEnd().Text;
     }
 
     private static SqlExpr GetOtherSide(SqlEql node, bool functionOnLeft)
@@ -165,7 +165,7 @@ public class TSqlSysconstraintsObjectNameReplacer : TSqlSingleReplaceAstDelegate
     {
         // Checked against the original equality; without one, nothing counts as a runtime
         // comparison.
-        if (((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode is not SqlEql originalEquality)
+        if (ctx.OriginalNode is not SqlEql originalEquality)
         {
             return false;
         }

@@ -58,7 +58,7 @@ namespace Miberia.Snow.TSqlToSnow.SystemTables
         /// references to that name still resolve.
         /// </summary>
         private static SqlAsCorrelationName ResolveCorrelationName(SqlTableOrQueryFactor node)
-            => ((SqlTableFactor)node).GetOption<SqlAsCorrelationName>() ?? Sql.AsCorrelationName(true, Sql.SimpleName((SqlIdent)"SYSFOREIGNKEYS"));
+            => node.GetOption<SqlAsCorrelationName>() ?? Sql.AsCorrelationName(true, Sql.SimpleName((SqlIdent)"SYSFOREIGNKEYS"));
 
         private static SqlDerivedTableFactor BuildDerivedTable(string childTableName, SqlAsCorrelationName correlationName)
         {

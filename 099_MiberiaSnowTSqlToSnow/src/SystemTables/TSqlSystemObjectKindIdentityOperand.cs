@@ -20,7 +20,7 @@ public static class TSqlSystemObjectKindIdentityOperand
         // its delimiters stripped and without regard to case.
         return node.Left.Names.Count() == 1
             && "OBJECT_ID".Equals(
-                CommonUtils.StripIdentifierDelimiters(((SqlExprName)node.Right).GetName(NameFormat.Internal)),
+                CommonUtils.StripIdentifierDelimiters(node.Right.GetName(NameFormat.Internal)),
                 StringComparison.OrdinalIgnoreCase);
     }
 
@@ -158,7 +158,7 @@ public static class TSqlSystemObjectKindIdentityOperand
 
         if (converted is not TSqlQualifiedNameExpr { Left.Names: { } qualifiedNames } qualified
             || qualifiedNames.Count() != 1
-            || !TSqlSystemObjectKindColumns.TryGetIdentitySchemaColumn(((SqlExprName)qualified.Right).GetName(NameFormat.Internal), out var qualifiedSchemaColumn))
+            || !TSqlSystemObjectKindColumns.TryGetIdentitySchemaColumn(qualified.Right.GetName(NameFormat.Internal), out var qualifiedSchemaColumn))
         {
             return false;
         }

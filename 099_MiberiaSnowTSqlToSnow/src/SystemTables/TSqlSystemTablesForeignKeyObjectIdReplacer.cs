@@ -30,7 +30,7 @@ public class TSqlSystemTablesForeignKeyObjectIdReplacer()
         // The original column name is passed along so it can be kept when the replacement is
         // projected outward.
         return SystemColumnProjectedName.KeepWhenProjectedOutward(compositeReplacement,
-            ((SqlExprName)node.Right).GetName(NameFormat.IdentifierMarkName),
+            node.Right.GetName(NameFormat.IdentifierMarkName),
             ctx);
     }
 

@@ -579,7 +579,7 @@ namespace Miberia.Snow.TSqlToSnow.SystemTables
                 // The last statement in the loop body becomes the re-execution anchor, so the read
                 // is evaluated again before the next condition check. That only holds when every
                 // iteration reaches the tail.
-                var loopStatements = ((SqlBaseLoopBody)beginEndBody).Statements.ToList();
+                var loopStatements = beginEndBody.Statements.ToList();
                 if (loopStatements.Count == 0 || loopStatements[^1] is not TSqlStat tail)
                 {
                     return false;

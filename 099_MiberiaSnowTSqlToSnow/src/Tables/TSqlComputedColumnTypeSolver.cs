@@ -189,7 +189,7 @@ namespace Miberia.Snow.TSqlToSnow.Tables
                     var size = type.Size;
                     // A type with no precision gives no length, which makes the concatenation
                     // unsized.
-                    return size != null && size.HasPrecision ? (long?)size.Precision : null;
+                    return size != null && size.HasPrecision ? size.Precision : null;
 
                 default:
                     return null;

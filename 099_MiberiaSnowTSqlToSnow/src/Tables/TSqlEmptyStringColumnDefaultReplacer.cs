@@ -39,7 +39,7 @@ public class TSqlEmptyStringColumnDefaultReplacer
     {
         SqlDataType? convertedType = node.ColumnType.Value;
         if (convertedType is null ||
-            ((ReplaceState)ctx).OriginalNode is not SqlColumnDefinition originalColumn ||
+            ctx.OriginalNode is not SqlColumnDefinition originalColumn ||
             originalColumn.ColumnType.Value is not SqlDataType declaredType)
         {
             // Without a declared type on either side there is nothing to compare, so the node is

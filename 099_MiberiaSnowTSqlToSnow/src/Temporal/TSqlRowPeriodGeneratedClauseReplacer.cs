@@ -38,7 +38,7 @@ public class TSqlRowPeriodGeneratedClauseReplacer
         int precision = TSqlSystemVersioningUtils.ResolvePeriodPrecision(columnType);
 
         // Any keyword other than ROW_START, including ROW END, gets the end-of-time default.
-        var defaultExpr = ((SqlKeyword)((SqlGeneratedAsRow)node.Value).Keyword).Kind == (Miberia.AnsiSql.AST.Keyword)StartEndKeyword.Startt
+        var defaultExpr = ((SqlGeneratedAsRow)node.Value).Keyword.Kind == (Miberia.AnsiSql.AST.Keyword)StartEndKeyword.Startt
             ? TSqlSystemVersioningUtils.BuildRowStartDefault(precision)
             : TSqlSystemVersioningUtils.BuildRowEndDefault(precision);
 

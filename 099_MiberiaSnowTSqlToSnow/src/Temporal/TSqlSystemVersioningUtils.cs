@@ -31,7 +31,7 @@ public static class TSqlSystemVersioningUtils
     }
 
     public static bool IsRowPeriodAddClause(TSqlGeneratedAlwaysAddClause clause)
-        => ((TSqlKeyword)clause.ColumnData.GeneratedAlwaysAssKeyword).Kind == Miberia.Transact.Sql.Ast.Keyword.Row;
+        => clause.ColumnData.GeneratedAlwaysAssKeyword.Kind == Miberia.Transact.Sql.Ast.Keyword.Row;
 
     public static bool IsSystemVersioningSetAction(SqlAlterTableAction action)
         => action is TSqlSetAlterTableAction { AlterOption: TSqlTableOptionSystemVersioning };

@@ -48,7 +48,7 @@ public class TSqlAssignExpressionReplacer
 
         return Sql.ExprAlias(
             AssignedValue(node, ctx),
-            Sql.AsClause((SqlName)Sql.SimpleName((SqlIdent)name)));
+            Sql.AsClause(Sql.SimpleName((SqlIdent)name)));
     }
 
     private SqlExpr AssignedValue(TSqlLocalVariableAssignExpression node, TSqlEmbeddedInFunctionContext ctx)

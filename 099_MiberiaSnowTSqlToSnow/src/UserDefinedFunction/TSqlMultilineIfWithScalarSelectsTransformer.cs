@@ -122,7 +122,7 @@ public class TSqlMultilineIfWithScalarSelectsTransformer : TSqlBaseTransformer<S
 
         // The CTE is named after the name registered for this IF node, passed through the
         // procedure-variable name transform.
-        cteBuilder.QueryName = (SqlName)SqlEmit.Instance.SimpleName((SqlIdent)ProcedureVariableTransformationProvider.TransformName(
+        cteBuilder.QueryName = SqlEmit.Instance.SimpleName((SqlIdent)ProcedureVariableTransformationProvider.TransformName(
             SqlEmit.Instance.SimpleName((SqlIdent)ctx.CteNameManager.FunctionObjectNames[node].Name), ctx));
 
         target.AddCommonTableExpr<SqlCommonTableExpression, SqlCommonTableExpression.Builder>(cteBuilder);

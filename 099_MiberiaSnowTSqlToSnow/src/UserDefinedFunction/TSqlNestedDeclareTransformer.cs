@@ -42,7 +42,7 @@ public class TSqlNestedDeclareTransformer : NestedStatementTransformer<SqlDeclar
                 TSqlToSnowTransformationUtilities.ApplyTransformToSnowForFunctions(ref snowValue, context.FunctionToSqlContext);
                 expressions.Add(SqlEmit.Instance.ExprAlias(
                     (SqlExpr)snowValue,
-                    SqlEmit.Instance.AsClause((SqlName)SqlEmit.Instance.SimpleName((SqlIdent)name.GetName()))));
+                    SqlEmit.Instance.AsClause(SqlEmit.Instance.SimpleName((SqlIdent)name.GetName()))));
                 
                 // Records the variable against the current object so later lookups can resolve
                 // which CTE defines it.

@@ -40,7 +40,7 @@ public class TSqlNestedSetTransformer : NestedStatementTransformer<TSqlSetLocalV
         
         var expression = (IAst)expressionToTransform;
         TSqlToSnowTransformationUtilities.ApplyTransformToSnowForFunctions(ref expression, context.FunctionToSqlContext);
-        expressions.Add(SqlEmit.Instance.ExprAlias((SqlExpr)expression, SqlEmit.Instance.AsClause((SqlName)SqlEmit.Instance.SimpleName((SqlIdent)name.GetName()))));
+        expressions.Add(SqlEmit.Instance.ExprAlias((SqlExpr)expression, SqlEmit.Instance.AsClause(SqlEmit.Instance.SimpleName((SqlIdent)name.GetName()))));
         context?.FunctionToSqlContext?.CteNameManager.AddVariableToObjectList(
             context.FunctionToSqlContext.CteNameManager.CurrentObject,
             name.GetName());

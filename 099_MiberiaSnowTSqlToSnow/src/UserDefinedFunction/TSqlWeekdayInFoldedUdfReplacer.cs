@@ -46,7 +46,7 @@ public class TSqlWeekdayInFoldedUdfReplacer : TSqlWeekdayFunctionReplacer
 
     protected override SqlExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
     {
-        if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
+        if (ctx.OriginalNode is SqlFunctionExpr original)
         {
             AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance,
                 Miberia.Snow.Assessment.FunctionMigrationStatus.Transformation);

@@ -149,7 +149,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
         /// and either there are several ctes or the last one is a query alone.
         /// </summary>
         private static bool UsesLastCteUnderAlias(SqlWithCte withCte, TSqlMergeStatement merge) =>
-            ((SqlMergeStatement)merge).MergeUsing is SqlMergeUsingTableReference
+            merge.MergeUsing is SqlMergeUsingTableReference
             {
                 // The source must be a single table reference with an alias that reads the last
                 // cte, so a merge using a subquery or an unaliased cte fails.

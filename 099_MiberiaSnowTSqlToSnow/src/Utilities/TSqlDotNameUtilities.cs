@@ -40,7 +40,7 @@ public static class TSqlDotNameUtilities
         SqlName rightName,
         int position)
     {
-        var currentValue = (SqlSimpleName)SqlEmit.Instance.SimpleName((SqlIdent)names[position]);
+        var currentValue = SqlEmit.Instance.SimpleName((SqlIdent)names[position]);
         if (position == 0)
         {
             return SqlEmit.Instance.DotName(currentValue,

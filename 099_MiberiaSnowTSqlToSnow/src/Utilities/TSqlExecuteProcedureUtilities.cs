@@ -123,7 +123,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
 
                 // The local variable is resolved in the symbol table by its source name, including
                 // the '@', to tell cursors apart.
-                var variableSourceName = ((SqlExprName)variable).GetName(NameFormat.WithoutBracketsAndCasings);
+                var variableSourceName = variable.GetName(NameFormat.WithoutBracketsAndCasings);
                 var variableConvertedName = EmittedName(variableSourceName);
                 var emittedName = EmittedName(declaredParameterName);
 

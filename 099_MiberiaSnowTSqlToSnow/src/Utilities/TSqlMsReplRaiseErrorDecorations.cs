@@ -20,7 +20,7 @@ public static class TSqlMsReplRaiseErrorDecorations
     /// </summary>
     public static void SetMsReplRaiseErrorParameterIndexes(this SqlExecute node, IDecorable instance, List<int> parameterIndexes)
     {
-        ((ICompound)node).SetDecoration(instance, ParameterIndexesKey, parameterIndexes);
+        node.SetDecoration(instance, ParameterIndexesKey, parameterIndexes);
     }
 
     /// <summary>
@@ -30,7 +30,7 @@ public static class TSqlMsReplRaiseErrorDecorations
     {
         // When no marker is set, an empty list is returned instead of null, so callers can iterate
         // without checking.
-        parameterIndexes = ((ICompound)node).GetDecoration(instance, ParameterIndexesKey, (List<int>?)null) ?? [];
+        parameterIndexes = node.GetDecoration(instance, ParameterIndexesKey, (List<int>?)null) ?? [];
         // An empty recorded list counts the same as no marker at all.
         return parameterIndexes.Count > 0;
     }

@@ -99,6 +99,6 @@ public static class TSqlNestLevelRead
             return true;
         }
 
-        return ((ISymbolResolver)ctx.SymbolResolver!).GetSymbol(factory.CreateKey(SourceVariableName), default(ExceptionHandler)) is not null;
+        return ctx.SymbolResolver!.GetSymbol(factory.CreateKey(SourceVariableName), default(ExceptionHandler)) is not null;
     }
 }

@@ -57,13 +57,13 @@ public static class TSqlRoutineRowSourceCensus
             // An execution that deliversNoRows accepts is added to the shared set here, so later
             // passes treat it like a single-truncate execution. For batches this set starts empty
             // and the predicate always returns false, so nothing is added.
-            if (!nonRowExecutions.Contains((ICompound)execution) && deliversNoRows(execution))
-                nonRowExecutions.Add((ICompound)execution);
+            if (!nonRowExecutions.Contains(execution) && deliversNoRows(execution))
+                nonRowExecutions.Add(execution);
 
             // Only executions that carry SQL text and are not exempt are counted. For example,
             // three EXECs of strings, one of them a single truncate, give a count of 2.
             if (execution.GetDynamicSqlExpression() != null
-                && !nonRowExecutions.Contains((ICompound)execution))
+                && !nonRowExecutions.Contains(execution))
             {
                 dynamicSqlExecutionCount++;
             }
@@ -247,9 +247,9 @@ public sealed class TSqlRoutineRowSourceFacts
         {
             // Deserialize must read the fields in exactly this order. Adding a field means
             // changing both methods together.
-            ctx.Write((System.Int32)node.DynamicSqlExecutionCount); //int
-            ctx.Write((System.String)node.CompetingRowSourceWithoutDynamicSqlExemption); //string
-            ctx.Write((System.String)node.CompetingRowSourceWhenDynamicSqlIsCapture); //string
+            ctx.Write(node.DynamicSqlExecutionCount); //int
+            ctx.Write(node.CompetingRowSourceWithoutDynamicSqlExemption); //string
+            ctx.Write(node.CompetingRowSourceWhenDynamicSqlIsCapture); //string
         }
         protected override void Deserialize(TSqlRoutineRowSourceFacts node, Zenletia.Common.Serialization.SerializerContext ctx)
         {

@@ -123,7 +123,7 @@ public class TSqlToSSDeclareStatementHandler
                     // When the table type cannot be lowered to a table, the issue is
                     // recorded against the declared type.
                     ewiProcessor.AddEwiDecoration(
-                        declareVariable.DataType.Value as ICompound,
+                        declareVariable.DataType.Value,
                         context,
                         Snow.Issues.IssueName.TableTypeVariableNotLowerableToTable,
                         CommentPos.Above,

@@ -339,8 +339,8 @@ public class TSqlXmlFunctionHandler
             return null;
         }
         var variable = TSqlEmit.Instance.AtNameExpr(path.VariableName);
-        var declaredType = ((AnsiTypeSolver)TSqlTypeSolver.Instance).GetType(variable,
-            key => ((ISymbolResolver)symbolResolver).GetSymbol(key, null, default), null, false);
+        var declaredType = TSqlTypeSolver.Instance.GetType(variable,
+            key => symbolResolver.GetSymbol(key, null, default), null, false);
         // Only a variable whose resolved type is one of the varying character types qualifies.
         // Fixed-width, unresolved and non-character variables return null.
         if (declaredType == null || !VaryingCharacterTypes.Contains(declaredType.Value))
@@ -365,7 +365,7 @@ public class TSqlXmlFunctionHandler
         {
             return false;
         }
-        var parents = ((SearchState)ctx).GetParents();
+        var parents = ctx.GetParents();
         // Any cursor declaration or cursor SET among the ancestors blocks the variable reference,
         // whatever the nesting depth.
         return !parents.Any(ctx, (context, parent) =>
@@ -642,7 +642,7 @@ public class TSqlXmlFunctionHandler
     /// </summary>
     public SqlExpr CollateCaseInsensitiveGuidRead(SqlExpr read, TSqlToSnowContext ctx)
     {
-        if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalRead
+        if (ctx.OriginalNode is SqlFunctionExpr originalRead
             && TSqlXmlShredDecorations.IsXmlCaseInsensitiveGuidRead(originalRead, ctx.ItemInstance))
         {
             // The upper collation is applied only when the original node is a function call marked
@@ -1243,7 +1243,7 @@ public class TSqlXmlFunctionHandler
         queryPath = null;
         documentReceiver = null;
 
-        if (((ReplaceState)ctx).OriginalNode is not ICompound receiver || !IsValueChainRoot(receiver))
+        if (ctx.OriginalNode is not ICompound receiver || !IsValueChainRoot(receiver))
             return false;
 
         // This takes the first query() call found among the descendants of the value call, in

@@ -125,7 +125,7 @@ END;
         // the order the helper reads as STEPS[i][0], [1] and [2]; a negative index keeps every
         // match at that step.
         var steps = path.Steps
-            .Select(s => (SqlExpr)TSqlXmlNodeEmit.Function(
+            .Select(s => TSqlXmlNodeEmit.Function(
                 "ARRAY_CONSTRUCT",
                 Sql.LiteralExpr((SqlLiteral)s.Uri),
                 Sql.LiteralExpr((SqlLiteral)s.LocalName),

@@ -363,10 +363,10 @@ public static class
 		IsUnpartitionedRowNumber(SqlCompositeFunction function)
 	{
 		if (!"ROW_NUMBER".Equals(
-				((SqlFunctionExpr)function).GetName()?.GetName(
+                function.GetName()?.GetName(
 					NameFormat.Representation),
 				StringComparison.OrdinalIgnoreCase)
-			|| ((SqlFunctionExpr)function).ArgumentList.Arguments
+			|| function.ArgumentList.Arguments
 				.Count != 0
 			|| function.PostFunctions
 				is not { Count: 1 } post

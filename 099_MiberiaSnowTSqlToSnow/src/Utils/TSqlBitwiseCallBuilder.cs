@@ -30,7 +30,7 @@ public static class TSqlBitwiseCallBuilder
             {
                 SqlCalculationOperation originalOperation => (originalOperation.Left, originalOperation.Right),
                 Transact.Sql.Ast.TSqlBitwiseExclusiveOr originalXor => (originalXor.Left, originalXor.Right),
-                _ => ((SqlExpr?)null, (SqlExpr?)null)
+                _ => (null, null)
             };
         }
 

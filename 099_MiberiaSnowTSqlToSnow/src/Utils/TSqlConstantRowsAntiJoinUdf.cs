@@ -227,7 +227,7 @@ public static class TSqlConstantRowsAntiJoinUdf
         if (declaration.Value is not { HasValue: true, Value: SqlDeclarationItemCommaList declarations })
             return false;
         // Every item of the DECLARE must pass; one rejected item rejects the whole statement.
-        foreach (var declarationItem in ((SqlDeclareStatementBody)declarations).GetDeclarationItems())
+        foreach (var declarationItem in declarations.GetDeclarationItems())
         {
             ISqlTopLevelStatement item = declarationItem is SqlDeclarationItemWithSemiColon withSemiColon
                            ? withSemiColon.Item
@@ -470,7 +470,7 @@ public static class TSqlConstantRowsAntiJoinUdf
 
     private static bool IsLeftJoin(SqlNaturalQualifiedJoin join) =>
         join.Type is { HasValue: true, Value: SqlJoinTypeOuter outer }
-        && ((SqlKeyword)outer.Type).Kind == (Miberia.AnsiSql.AST.Keyword)OuterJoinType.Left;
+        && outer.Type.Kind == (Miberia.AnsiSql.AST.Keyword)OuterJoinType.Left;
 
     /// <summary>
     /// A single source that neither joins further nor reads a table variable.
@@ -661,7 +661,7 @@ public static class TSqlConstantRowsAntiJoinUdf
         // statements.
         if (guard is not { ElseIf.Count: 0, Else.HasValue: false }
             || guard.Statements.FlattenBlocks().ToList() is not { Count: 1 } statements
-            || ((ICompound)statements[0]).DescendentCompounds(false)
+            || statements[0].DescendentCompounds(false)
                    .OfType<TSqlInsertIntoValues>()
                    .FirstOrDefault() is not { } values)
             return null;

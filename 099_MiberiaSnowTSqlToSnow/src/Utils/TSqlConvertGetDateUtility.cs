@@ -154,7 +154,7 @@ public static class TSqlConvertGetDateUtility
         var size = precision != null ? Sql.DataTypeSize(Sql.LiteralPrecision(precision.Value)) : null;
         var (function, targetType) = type?.ToUpper() switch
         {
-            "DATE" => ("CURRENT_DATE", (SqlDateTime?)null),
+            "DATE" => ("CURRENT_DATE", null),
             "TIME" => ("CURRENT_TIME", (SqlDateTime?)Sql.Time(size)),
             "DATETIME" => ("CURRENT_TIMESTAMP", Sql.TimestampNTZ(size)),
             "DATETIME2" => ("CURRENT_TIMESTAMP", Sql.TimestampNTZ(size)),

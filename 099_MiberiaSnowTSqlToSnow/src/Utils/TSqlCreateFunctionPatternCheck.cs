@@ -104,7 +104,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // HasDml is set only when the INSERT really returns to Patterns.
             if (constantFillPatternIndex is int index)
             {
-                Patterns.Insert(index, (ISqlCompound)ConstantFill.Insert);
+                Patterns.Insert(index, ConstantFill.Insert);
                 HasDml = true;
             }
 
@@ -200,7 +200,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 return query;
             }
 
-            Patterns.Add((ISqlCompound)query);
+            Patterns.Add(query);
             HasDml = true;
             return query;
         }
@@ -221,7 +221,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             {
                 // ReturnIsWholeBody is passed as hostsExistenceTests, so hosted existence tests
                 // are tolerated only when the RETURN is the body's only statement.
-                var holdsSubQuery = HoldsHostableSubQuery((IAst)node.ReturnValue.Value, ReturnIsWholeBody);
+                var holdsSubQuery = HoldsHostableSubQuery(node.ReturnValue.Value, ReturnIsWholeBody);
                 HasQueries |= holdsSubQuery;
             }
 
@@ -391,7 +391,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 var queryValue = variableDelcare.AssignExpression.Value.Value;
                 var hostsAggregateRead = false;
                 var hostable = HoldsHostableSubQuery(
-                    (IAst)queryValue,
+                    queryValue,
                     hostsExistenceTests: false,
                     hostsAggregateReads: true,
                     hostsAggregateRead: out hostsAggregateRead);
@@ -488,7 +488,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 if (TSqlScalarUdfDecorrelation.IsPickLatestRead(query, out _)
                     || TSqlScalarUdfDecorrelation.IsTablelessExtremeRead(query, out _, out _))
                 {
-                    owned.AddRange(((Compound)query).DescendentCompounds(false)
+                    owned.AddRange(query.DescendentCompounds(false)
                         .OfType<SqlSubQuery>()
                         .Where(inner => !ReferenceEquals(inner, query)));
                 }

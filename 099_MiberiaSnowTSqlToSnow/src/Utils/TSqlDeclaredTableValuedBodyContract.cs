@@ -311,7 +311,7 @@ public static class TSqlDeclaredTableValuedBodyContract
     /// Whether the expression opens a query scope of its own.
     /// </summary>
     private static bool OpensQueryScope(SqlExpr expression)
-        => ((Compound)expression).DescendentCompounds(includeSelf: false)
+        => expression.DescendentCompounds(includeSelf: false)
             .OfType<ISqlQuery>()
             .Any();
 

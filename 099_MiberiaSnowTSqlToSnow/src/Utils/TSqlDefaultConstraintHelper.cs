@@ -155,7 +155,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 {
                     // A policy definition is registered under its name only when the handler finds
                     // one. The ALTER statement is emitted either way.
-                    this.maskingPoliciesManager.TryAdd(maskingPolicyName, (ICompound)maskingPolicy);
+                    this.maskingPoliciesManager.TryAdd(maskingPolicyName, maskingPolicy);
                 }
 
                 // Build the `SET MASKING POLICY` inside the `ALTER COLUMN`

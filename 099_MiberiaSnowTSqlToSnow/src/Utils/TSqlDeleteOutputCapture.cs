@@ -140,7 +140,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             if (intoTarget.Columns.Count > 0)
             {
                 var sfColumns = intoTarget.Columns
-                    .Select(column => ((SqlName)nameTransformer.Transform(column)).ToNameExpr());
+                    .Select(column => nameTransformer.Transform(column).ToNameExpr());
                 columnList = sql.InsertColumnList(
                     Sequence.Create<SqlExpr, SqlComma>(sfColumns.ToList<SqlExpr>()), default(Comments));
             }
@@ -150,12 +150,12 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             var outputTable = tableNameConverter.Convert(intoTarget.Table, ctx, false);
             var selectQuery = sql.Select(
                 sql.SelectBody(
-                    (Sequence<ISqlSelectBodyStartOption>)null,
+                    null,
                     Sequence.Create<SqlExpr, SqlComma>(outputExpressions),
                     Sequence.Create<SqlSelectBodyClause>(clauses)),
-                (SqlOrderBy)null,
-                (SqlResultOffsetClause)null,
-                (SqlFetchFirstClause)null,
+                null,
+                null,
+                null,
                 default(Comments));
 
             return sql.InsertStatement(
@@ -166,8 +166,8 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                     sql.InsertValuesSubQuery(
                         selectQuery,
                         columnList,
-                        (SqlOverrideClause)null,
-                        (SqlUsing)null),
+                        null,
+                        null),
                     default(Comments)));
         }
 

@@ -150,7 +150,7 @@ public static class TSqlErrorResetAnalysis
         {
             return (!assignment.Operator.HasValue || assignment.Operator.Value.Kind == Operator.Assignment)
                    && assignment.Expr.HasValue
-                   && ReferenceEquals(TSqlSessionOptionRewriteAdmission.Unparenthesize((assignment.Expr.Value as SqlExpr)!), node);
+                   && ReferenceEquals(TSqlSessionOptionRewriteAdmission.Unparenthesize(assignment.Expr.Value!), node);
         }
 
         return statement.Descendants().OfType<SqlSelectBody>().FirstOrDefault() is { FromClause: null } body

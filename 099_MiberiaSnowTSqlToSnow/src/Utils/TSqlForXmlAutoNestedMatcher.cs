@@ -45,14 +45,14 @@ public static class TSqlForXmlAutoNestedMatcher
             || !"AUTO".Equals(mode, StringComparison.OrdinalIgnoreCase)
             || !TSqlForXmlFlatVariantMatcher.TryReadNeutralOptions(node, out var resolvedRootName)
             || !TSqlForXmlFlatVariantMatcher.IsWholeRowSetProjection(body)
-            || ((SqlSelectBody)body).WhereClause is not null)
+            || body.WhereClause is not null)
             return false;
-        if (!TryReadJoinChain(((SqlSelectBody)body).FromClause, out var chain, appliedSchema))
+        if (!TryReadJoinChain(body.FromClause, out var chain, appliedSchema))
             return false;
         if (!TryAssignProjectedColumns(body, chain, typeOf, projectedColumnLevels))
             return false;
         if (!IsCorrelationWithinAncestors(chain)
-            || !TryRouteOrderBy(((SqlSelectBody)body).OrderByClause, chain)
+            || !TryRouteOrderBy(body.OrderByClause, chain)
             || !IsPaddedRowToldFromAPairedOne(chain))
             return false;
         levels = chain;

@@ -221,7 +221,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             {
                 // Copying the original direction node keeps ASC/DESC while swapping its expression
                 // for the positional column name.
-                values.Add(source.Copy(Sql.SingleNameExpr(ColumnName(index)), null, null, ctx) as SqlOrderByValue);
+                values.Add(source.Copy(Sql.SingleNameExpr(ColumnName(index)), null, null, ctx));
             }
 
             // Null ordering is adjusted so nulls sort the way T-SQL sorts them, which differs from
@@ -278,7 +278,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // happen in the outer query.
             var clauses = armBody.SelectBodyClauses.RemoveElementsFromSequence<SqlSelectBodyClause, SqlOrderBy>();
             clauses = clauses.RemoveElementsFromSequence<SqlSelectBodyClause, TSqlForClause>();
-            var body = armBody.Copy(null, Sequence.Create<SqlExpr, SqlComma>(columns), clauses, ctx) as TSqlSelectBody;
+            var body = armBody.Copy(null, Sequence.Create<SqlExpr, SqlComma>(columns), clauses, ctx);
             return arm.Copy(body, null, null, null, ctx);
         }
 

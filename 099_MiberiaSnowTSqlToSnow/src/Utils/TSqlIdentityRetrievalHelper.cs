@@ -57,9 +57,9 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             }
             // Only the first insert found across the batch statements is used; later inserts in
             // the same dynamic SQL are ignored.
-            var insert = ((Compound)batch).Children()
+            var insert = batch.Children()
                 .OfType<TSqlsStat>()
-                .Select(stat => ((Compound)stat).Children().OfType<SqlInsertStatement>().FirstOrDefault())
+                .Select(stat => stat.Children().OfType<SqlInsertStatement>().FirstOrDefault())
                 .FirstOrDefault(candidate => candidate is not null);
             return insert is not null
                 ? TSqlIdentityColumnHelper.TryExtractTableName(insert)

@@ -281,7 +281,7 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
                     Sql.NaturalQualifiedJoin(
                         type: Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left)),
                         tableReference2: GetTargetFactor(mergeStatement),
-                        specification: Sql.OnCondition(((SqlMergeStatement)mergeStatement).SearchCondition)))
+                        specification: Sql.OnCondition(mergeStatement.SearchCondition)))
             });
         return Sql.CreateTable(
             Sql.CreateTableStart(Sql.OrReplace(), Sf.TableScope()),

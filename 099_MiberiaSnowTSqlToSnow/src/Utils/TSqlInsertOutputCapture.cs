@@ -110,7 +110,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 if (item.Kind == TSqlOutputItemKind.InsertedColumn && item.Value is TSqlSingleNameExpr inserted)
                 {
                     var column = nameTransformer.Transform(sql.SimpleName(inserted.Name));
-                    copyValues.Add(((SqlName)sql.DotName(StagingName(), column)).ToNameExpr());
+                    copyValues.Add(sql.DotName(StagingName(), column).ToNameExpr());
                 }
                 else
                     copyValues.Add(item.Value);

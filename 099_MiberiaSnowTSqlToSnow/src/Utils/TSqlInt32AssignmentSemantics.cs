@@ -106,8 +106,8 @@ public static class TSqlInt32AssignmentSemantics
         var thenValue = BuildOverflowExpression();
 
         result = Sql.CaseExpr(
-            (SqlExpr)null,
-            Sequence.Create((SqlCaseOption)Sql.CaseWhen(condition, thenValue),
+            null,
+            Sequence.Create(Sql.CaseWhen(condition, thenValue),
                 (SqlCaseOption)Sql.CaseElse(convertedExpression)));
         return true;
     }

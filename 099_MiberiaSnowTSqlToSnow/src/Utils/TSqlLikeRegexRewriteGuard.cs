@@ -266,7 +266,7 @@ public static class TSqlLikeRegexRewriteGuard
 
         // The loop keeps the last parent GetParents yields, and that node is used to read the
         // column collations.
-        var parents = ((Zenletia.Common.Tools.SearchState)ctx).GetParents();
+        var parents = ctx.GetParents();
         Zenletia.Common.AST.Compound? parent = null;
         foreach (var p in parents)
         {
@@ -318,7 +318,7 @@ public static class TSqlLikeRegexRewriteGuard
     private static string? ResolveQualifier(TSqlToSnowContext ctx, string qualifier)
     {
         var canonical = TSqlWindowsCollationColumns.Canonical(qualifier);
-        foreach (var parent in ((Zenletia.Common.Tools.SearchState)ctx).GetParents())
+        foreach (var parent in ctx.GetParents())
         {
             if (parent is not SqlSelect select || select.SelectBody.FromClause is not { } fromClause)
             {
@@ -350,7 +350,7 @@ public static class TSqlLikeRegexRewriteGuard
     private static List<string> FromTables(TSqlToSnowContext ctx)
     {
         var tables = new List<string>();
-        foreach (var parent in ((Zenletia.Common.Tools.SearchState)ctx).GetParents())
+        foreach (var parent in ctx.GetParents())
         {
             if (parent is not SqlSelect select || select.SelectBody.FromClause is not { } fromClause)
             {

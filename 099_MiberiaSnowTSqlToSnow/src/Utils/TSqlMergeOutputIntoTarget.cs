@@ -110,7 +110,7 @@ public static class TSqlMergeOutputIntoTarget
 
         foreach (string columnName in names)
         {
-            if (table.GetSymbol(keyFactory.CreateKey(columnName), (SymbolResolutionContext)null) is not IColumnSymbol column
+            if (table.GetSymbol(keyFactory.CreateKey(columnName), null) is not IColumnSymbol column
                 || !IsPositional(column))
             {
                 return false;

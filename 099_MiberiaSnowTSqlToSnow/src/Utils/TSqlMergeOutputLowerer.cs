@@ -397,7 +397,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
 
             // The DML table factor in the outer INSERT's FROM is replaced by MERGE_OUT. Its
             // options (such as the alias) are kept so the outer column references still resolve.
-            var sourceFactor = Sql.TableOrQueryFactor(Sql.SimpleName(MergeOut), ((SqlTableFactor)dmlFactor).Options);
+            var sourceFactor = Sql.TableOrQueryFactor(Sql.SimpleName(MergeOut), dmlFactor.Options);
             var copiedFrom = from.Copy(null, Sequence.Create<SqlFromElement, SqlComma>(sourceFactor));
             var clauses = new List<SqlSelectBodyClause>();
             foreach (var clause in select.SelectBody.SelectBodyClauses)

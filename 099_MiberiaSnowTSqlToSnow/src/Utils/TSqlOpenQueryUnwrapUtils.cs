@@ -43,16 +43,16 @@ public static class TSqlOpenQueryUnwrapUtils
         }
 
         // The pass-through query is the second argument, a string literal.
-        var argumentExpression = ((SqlExpr)arguments.ElementAt(1)).GetExpr();
+        var argumentExpression = arguments.ElementAt(1).GetExpr();
         switch (argumentExpression)
         {
             case SqlNLiteralExpr national:
                 // The national literal atom keeps its leading N prefix, so one character is
                 // dropped to leave the quoted text starting at the quote.
-                query = ((Zenletia.Common.AST.Atom)national.LiteralValue).Text[1..];
+                query = national.LiteralValue.Text[1..];
                 break;
             case SqlLiteralExpr literal:
-                query = ((Zenletia.Common.AST.Atom)literal.Literal).Text;
+                query = literal.Literal.Text;
                 break;
             default:
                 return false;
@@ -177,7 +177,7 @@ public static class TSqlOpenQueryUnwrapUtils
     {
         // The root is listed first, so a root that is itself a statement is seen by the statement
         // checks.
-        List<Zenletia.Common.AST.IAst> nodes = [(Zenletia.Common.AST.IAst)compound];
+        List<Zenletia.Common.AST.IAst> nodes = [compound];
         nodes.AddRange(compound.Descendants());
         return nodes;
     }

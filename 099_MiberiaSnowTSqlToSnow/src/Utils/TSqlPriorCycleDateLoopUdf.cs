@@ -111,7 +111,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             foreach (SqlParameterDeclaration parameter in parameters.Value.ParametersDeclarionList)
             {
                 if (parameter is not TSqlProcedureParameter tsqlParameter
-                    || !parameterTypes.TryAdd(((SqlParameterDeclaration)tsqlParameter).GetParameterName(),
+                    || !parameterTypes.TryAdd(tsqlParameter.GetParameterName(),
                         tsqlParameter.DataType.Value))
                 {
                     return null;
@@ -296,7 +296,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // The source guard's condition is reused as emitted, so the result is NULL whenever
             // the guard would have returned NULL before the walk began.
             return SfEmit.Instance.RoutineBody(SfEmit.Instance.DoubleDollarSignBody(Sequence.Create<ISqlStatement>(
-                (ISqlStatement)Function("IFF", guardEmitted.ConditionalExpression,
+                Function("IFF", guardEmitted.ConditionalExpression,
                     Sql.LiteralExpr(Sql.Literal(NullKeyword, LiteralKind.Null)),
                     result))));
         }
@@ -822,10 +822,10 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             SqlLiteral? literal = Unwrap(expr) is SqlLiteralExpr
                 { Literal: SqlLiteral { Kind: LiteralKind.NationalString or LiteralKind.String } innerLiteral }
                 ? innerLiteral
-                : (SqlLiteral?)null;
+                : null;
             return literal is not null
                 ? literal.Text
-                : (string?)null;
+                : null;
         }
 
         /// <summary>
@@ -959,7 +959,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 return true;
             }
 
-            return TransactNames.Equals(canonical, secondAlias) ? false : (bool?)null;
+            return TransactNames.Equals(canonical, secondAlias) ? false : null;
         }
 
         private static bool IsBuiltIn(SqlFunctionExpr function, string name)

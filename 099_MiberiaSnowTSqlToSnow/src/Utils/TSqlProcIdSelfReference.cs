@@ -20,7 +20,7 @@ public static class TSqlProcIdSelfReference
 	/// </summary>
 	public static bool IsProcIdCall(SqlFunctionExpr node) =>
 		node.ArgumentList.Arguments.Count == 1 &&
-		((Compound)node.ArgumentList.Arguments[0]).GetEnd().Text.Equals("@@PROCID", StringComparison.OrdinalIgnoreCase);
+        node.ArgumentList.Arguments[0].GetEnd().Text.Equals("@@PROCID", StringComparison.OrdinalIgnoreCase);
 
 	/// <summary>
 	/// A call to OBJECT_NAME or OBJECT_SCHEMA_NAME whose single argument is <c>@@PROCID</c>.

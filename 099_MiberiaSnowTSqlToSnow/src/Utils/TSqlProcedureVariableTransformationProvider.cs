@@ -22,7 +22,7 @@ public class TSqlProcedureVariableTransformationProvider : ProcedureVariableTran
 			return "INPUT_VAL";
 		}
 
-		var transformedName = this.TransformName(name, (IAssessmentContext)ctx);
+		var transformedName = this.TransformName(name, ctx);
 		// Rename the parameter only where generated locals may collide with it.
 		if (!ShouldApplyCollisionRename(sourceOrName, ctx))
 		{

@@ -438,7 +438,7 @@ public static class TSqlRoutineEmitter
         var builder = target.Builder;
         if (builder != null)
         {
-            result = builder.Build() as TSqlRoutineBody;
+            result = builder.Build();
         }
 
         return result;
@@ -450,7 +450,7 @@ public static class TSqlRoutineEmitter
         var builder = target.Builder;
         if (builder != null)
         {
-            result = builder.Build() as JSProgram;
+            result = builder.Build();
         }
 
         return result;

@@ -214,12 +214,12 @@ public static class TSqlRowDependentSelectAssignAnalysis
         // The start options, the offset and the fetch-first clause must not
         // read a target, and the ordering only where it is allowed to.
         if (body.StartOptions.Any(option => ReadsAnyTarget(option, targets))
-            || (((SqlSetQuery)select).ResultOffset.HasValue
-                && ReadsAnyTarget(((SqlSetQuery)select).ResultOffset!.Value, targets))
-            || (((SqlSetQuery)select).FetchFirstClause.HasValue
-                && ReadsAnyTarget(((SqlSetQuery)select).FetchFirstClause!.Value, targets))
-            || (((SqlSetQuery)select).OrderBy.HasValue
-                && !ReadsTargetsOnlyOnce(((SqlSetQuery)select).OrderBy!.Value, targets)))
+            || (select.ResultOffset.HasValue
+                && ReadsAnyTarget(select.ResultOffset!.Value, targets))
+            || (select.FetchFirstClause.HasValue
+                && ReadsAnyTarget(select.FetchFirstClause!.Value, targets))
+            || (select.OrderBy.HasValue
+                && !ReadsTargetsOnlyOnce(select.OrderBy!.Value, targets)))
         {
             return false;
         }
@@ -248,8 +248,8 @@ public static class TSqlRowDependentSelectAssignAnalysis
             && body.SelectBodyClauses.All(clause =>
                 clause is SqlFromClause or SqlWhereClause or TSqlOptionClause
                     || (clause is SqlOrderBy order && OrdersBySourceColumns(order)))
-            && (!((SqlSetQuery)select).OrderBy.HasValue
-                || OrdersBySourceColumns(((SqlSetQuery)select).OrderBy!.Value));
+            && (!select.OrderBy.HasValue
+                || OrdersBySourceColumns(select.OrderBy!.Value));
         return shape;
     }
 
@@ -305,9 +305,9 @@ public static class TSqlRowDependentSelectAssignAnalysis
     private static bool AlwaysYieldsOneRow(SqlSelect select)
     {
         var body = select.SelectBody!;
-        if (((SqlSetQuery)select).OrderBy.HasValue
-            || ((SqlSetQuery)select).ResultOffset.HasValue
-            || ((SqlSetQuery)select).FetchFirstClause.HasValue)
+        if (select.OrderBy.HasValue
+            || select.ResultOffset.HasValue
+            || select.FetchFirstClause.HasValue)
         {
             return false;
         }

@@ -33,7 +33,7 @@ public static class TSqlSelectAssignmentIntoSupport
         foreach (var assignment in node.Columns.OfType<TSqlLocalVariableAssignExpression>())
         {
             // Any compound operator such as += rejects the whole SELECT, not only that column.
-            if (((TSqlOperator)assignment.Operator).Kind != Transact.Sql.Ast.Operator.Assignment)
+            if (assignment.Operator.Kind != Transact.Sql.Ast.Operator.Assignment)
                 return false;
             // The root expression is prepended because descendants do not include it, so a bare
             // SCOPE_IDENTITY() or @@IDENTITY is still classified.

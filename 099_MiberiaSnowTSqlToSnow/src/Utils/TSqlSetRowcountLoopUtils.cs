@@ -188,7 +188,7 @@ public static class TSqlSetRowcountLoopUtils
         TSqlPreProcessContext ctx)
     {
         SqlExpr? condition = null;
-        foreach (Compound parent in ((SearchState)ctx).GetParents())
+        foreach (Compound parent in ctx.GetParents())
         {
             if (parent is SqlWhile loop && ReferenceEquals(loop.Body, loopBody))
             {
@@ -531,7 +531,7 @@ public static class TSqlSetRowcountLoopUtils
         TSqlPreProcessContext ctx)
     {
         IAst chainChild = loopBody;
-        foreach (Compound parent in ((SearchState)ctx).GetParents())
+        foreach (Compound parent in ctx.GetParents())
         {
             // Parent lists may contain the current chain node itself; it is skipped so the search
             // continues from its real container.

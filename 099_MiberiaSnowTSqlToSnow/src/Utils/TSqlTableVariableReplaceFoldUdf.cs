@@ -408,7 +408,7 @@ public static class TSqlTableVariableReplaceFoldUdf
                       ArgumentList.Arguments: [var target, var search, var replacement]
                   } replaceCall
               } assignment
-              && ((TSqlOperator)assignment.AssignmentOperator).Kind == Transact.Sql.Ast.Operator.Assignment
+              && assignment.AssignmentOperator.Kind == Transact.Sql.Ast.Operator.Assignment
               && TransactNames.Equals(localName, assignedName.GetName(NameFormat.Simple))
               && TSqlFunctionIdentity.HasDirectAsciiName(replaceCall, "REPLACE")
               && FunctionArgumentUtils.ToRegularArgument(target)?.Expr is TSqlAtNameExpr returned

@@ -517,7 +517,7 @@ internal static class TSqlTopWithTiesQualify
             _ => true);
         rewritten = result.Copy(
             startOptions,
-            (Sequence<SqlExpr, SqlComma>)null,
+            null,
             clauses,
             ctx);
         return true;
@@ -787,7 +787,7 @@ internal static class TSqlTopWithTiesQualify
 
         var type = TSqlTypeSolver.Instance.GetType(
             literal,
-            resolved => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(resolved, null, default),
+            resolved => ctx.SymbolResolver.GetSymbol(resolved, null, default),
             null,
             false);
         return type != null && TryClassify(type.Value, out family);
@@ -824,7 +824,7 @@ internal static class TSqlTopWithTiesQualify
 
         var type = TSqlTypeSolver.Instance.GetType(
             name,
-            resolved => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(resolved, null, default),
+            resolved => ctx.SymbolResolver.GetSymbol(resolved, null, default),
             null,
             false);
         return type != null && TryClassify(type.Value, out family);
@@ -957,7 +957,7 @@ internal static class TSqlTopWithTiesQualify
 
             var type = TSqlTypeSolver.Instance.GetType(
                 item,
-                resolved => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(resolved, null, default),
+                resolved => ctx.SymbolResolver.GetSymbol(resolved, null, default),
                 null,
                 false);
             if (type == null)

@@ -170,7 +170,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 Sql.ArgumentList(new List<SqlArgumentBase>(2)
                 {
                     Sql.Argument(read),
-                    Sql.Argument((SqlExpr)Sql.LiteralExpr(specifier)),
+                    Sql.Argument(Sql.LiteralExpr(specifier)),
                 }));
             if (keptName is null)
             {

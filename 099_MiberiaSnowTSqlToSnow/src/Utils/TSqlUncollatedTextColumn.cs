@@ -275,7 +275,7 @@ public static class TSqlUncollatedTextColumn
 
                     // A declaration that is itself a plain non-variable name is looked up again in
                     // the parent scope, so an alias of an alias reaches the source column.
-                    if (((Symbols.ISymbolWithParent)expressionSymbol).Parent is { } parent
+                    if (expressionSymbol.Parent is { } parent
                         && declaration.GetExpr() is AnsiAST.ISqlName declarationName
                         && !IsVariableName(declarationName))
                     {

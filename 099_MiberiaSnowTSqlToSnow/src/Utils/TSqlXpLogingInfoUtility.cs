@@ -53,7 +53,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             var tableFunctionInvocation = sql.FunctionExpr(
                 tableFactorExpression,
                 sql.ArgumentList([
-                    sql.Argument((SqlExpr)xpLogininfoUdf)
+                    sql.Argument(xpLogininfoUdf)
                 ]));
 
             var selectBody = sql.SelectBody(

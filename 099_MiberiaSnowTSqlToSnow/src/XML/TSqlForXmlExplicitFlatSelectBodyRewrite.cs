@@ -85,7 +85,7 @@ namespace Miberia.Snow.TSqlToSnow.XML
 
         private static bool TryReadPlan(TSqlToSnowContext ctx, out TSqlForXmlExplicitFlatPlan plan)
         {
-            plan = ((ReplaceState)ctx).OriginalNode is TSqlSelectBody body
+            plan = ctx.OriginalNode is TSqlSelectBody body
                 ? TSqlDecorations.GetFlatForXmlExplicitPlan(body, ctx.ItemInstance)
                 : null;
             return plan is not null;

@@ -62,7 +62,7 @@ public class TSqlXmlFunctionsReplacer : TSqlSingleReplaceAstDelegate<SqlFunction
         SqlExprName receiver = qualifiedName.Left is TSqlQualifiedNameExpr leftQualified ? leftQualified.Right : qualifiedName.Left;
         var receiverType = TSqlTypeSolver.Instance.GetType(
             receiver,
-            key => ((ISymbolResolver)context.SymbolResolver).GetSymbol(key, null, default),
+            key => context.SymbolResolver.GetSymbol(key, null, default),
             null,
             false);
         if (receiverType == SqlType.Xml)

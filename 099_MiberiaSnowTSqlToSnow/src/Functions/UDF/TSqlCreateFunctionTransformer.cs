@@ -29,7 +29,7 @@ public class TSqlCreateFunctionTransformer : TSqlBaseTransformer<SqlCreateFuncti
         if (target is IBuilderSlot<TSqlRoutineBody> snowflakeFunctionBodyBuilder)
         {
             var builder = snowflakeFunctionBodyBuilder.GetBuilder<TSqlRoutineBody, TSqlRoutineBody.Builder>(TSqlRoutineBody.Factory)
-                .AddOriginalComments<TSqlRoutineBody.Builder, TSqlRoutineBody>(commentsDictionary, (LanguageServices)SfLanguageServices.Instance);
+                .AddOriginalComments<TSqlRoutineBody.Builder, TSqlRoutineBody>(commentsDictionary, SfLanguageServices.Instance);
             node.Body.Value.SetTarget(builder.StatementsBuilder, ctx);
         }
     }

@@ -165,7 +165,7 @@ public class TSqlFunctionBodyTransformer : TSqlBaseTransformer<TSqlRoutineBody, 
         // This is to transfer the comments from declaration variables to the CTEs
         var declareComments = AddDeclareVariableComments(node.Statements);
         var commentsBuilder = new SqlWithCte.Builder()
-            .AddOriginalComments<SqlWithCte.Builder, SqlWithCte>(declareComments, (LanguageServices)JSLanguageServices.Instance);
+            .AddOriginalComments<SqlWithCte.Builder, SqlWithCte>(declareComments, JSLanguageServices.Instance);
         var selectBodyBuilder =
             commentsBuilder.GetStatementBuilder<SqlSelect, SqlSelect.Builder>(SqlSelect.Factory)
                 .GetSelectBodyBuilder<TSqlSelectBody, TSqlSelectBody.Builder>(TSqlSelectBody.Factory);

@@ -88,7 +88,7 @@ public class TSqlReturnsClauseReplacer : TSqlSingleReplaceAstDelegate<SqlReturns
         if (!columnDefinitions.Any()
             || ((expandedColumnNames is null) && symbol is not null && HasUnexpandedStar(function, symbol)))
         {
-            EwiProcessor.AddEwiDecoration(newReturnsTypeValue, (ctx as IReplacerEwiProcessorContext)!, IssueName.DataDefinitionColumnListNotResolvable);
+            EwiProcessor.AddEwiDecoration(newReturnsTypeValue, ctx!, IssueName.DataDefinitionColumnListNotResolvable);
         }
         return Sql.ReturnsClause(newReturnsTypeValue);
     }

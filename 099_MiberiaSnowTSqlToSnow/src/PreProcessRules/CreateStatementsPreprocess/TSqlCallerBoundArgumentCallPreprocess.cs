@@ -60,7 +60,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules.CreateStatementsPreprocess
             // its arguments may carry a caller value judged from the enclosing nodes.
             if (ctx.TypeSolver.IsUserDefinedFunction(
                     node,
-                    key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default),
+                    key => ctx.SymbolResolver.GetSymbol(key, null, default),
                     out _)
                 && TSqlCallerBoundArgumentDetector.MayCarryCallerValue(
                     node.ArgumentList,

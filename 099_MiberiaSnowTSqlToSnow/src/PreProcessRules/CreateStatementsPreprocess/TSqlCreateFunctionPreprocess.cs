@@ -235,7 +235,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
         if (!node.Body.HasValue)
             return true;
         return node.Body.Value.Descendants(false).OfType<SqlFunctionExpr>().All(function =>
-            !ctx.TypeSolver.IsUserDefinedFunction(function, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key), out _)
+            !ctx.TypeSolver.IsUserDefinedFunction(function, key => ctx.SymbolResolver.GetSymbol(key), out _)
             && ctx.SymbolResolver.GetSymbol<ISymbol>(function.GetName()) is not null);
     }
 
@@ -893,7 +893,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
         HashSet<string> result = new(StringComparer.OrdinalIgnoreCase);
         // Starts from the last scope on the resolver's stack; when that scope is missing, no
         // arities are retained and removal is never blocked.
-        IScope? defaultSchema = ((ISymbolResolver)ctx.SymbolResolver).ScopeStack.LastOrDefault().Item1;
+        IScope? defaultSchema = ctx.SymbolResolver.ScopeStack.LastOrDefault().Item1;
         if (defaultSchema is not null)
         {
             AddFunctionAritiesWithRetainedNamespaces(defaultSchema, ctx.SymbolResolver.DefaultSchema, result);

@@ -30,8 +30,8 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules.DeclarationCensusPreprocess
         {
             // A unit is recorded once even when several of its statements failed to parse; the
             // check covers the unit itself and every descendant compound.
-            if (((ICompound)node).IsError
-                || ((ICompound)node).DescendentCompounds(false)
+            if (node.IsError
+                || node.DescendentCompounds(false)
                     .Any(statement => statement.IsError))
             {
                 census.RecordUnprovenDeclarationChange();

@@ -19,7 +19,7 @@ public class TSqlForeignKeyObjectIdIdentityPreprocess
     protected override void EnterNodeLogic(TSqlQualifiedNameExpr node, TSqlPreProcessContext ctx)
     {
         // The parent chain is copied into a list before it is passed to the admission check.
-        var parents = ((SearchState)ctx).GetParents();
+        var parents = ctx.GetParents();
         var parentList = new List<Compound>(parents.Count);
         foreach (var parent in parents)
             parentList.Add(parent);

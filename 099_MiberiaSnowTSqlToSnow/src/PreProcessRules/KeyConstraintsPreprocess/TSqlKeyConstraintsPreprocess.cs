@@ -98,7 +98,7 @@ public class TSqlKeyConstraintsPreprocess : TSqlSysTableSelectBodyPreprocessBase
         // The subquery counts as an anti-join when it is the value list of NOT IN, or the right
         // side of a comparison using ALL.
         if (!KeyConstraintNameCaseFold.TryGetSubqueryHolder(node,
-                ((SearchState)ctx).GetParents(), out var holder, out var subquery))
+                ctx.GetParents(), out var holder, out var subquery))
         {
             return false;
         }
@@ -120,7 +120,7 @@ public class TSqlKeyConstraintsPreprocess : TSqlSysTableSelectBodyPreprocessBase
         if (projection is SqlExprAliasBase alias) projection = alias.Expr;
         if (!KeyConstraintNameCaseFold.IsNameColumn(projection, ctx.SymbolResolver, systemCatalogMapper)) return;
         if (!KeyConstraintNameCaseFold.TryGetLiteralComparison(node,
-                ((SearchState)ctx).GetParents(), out var other)) return;
+                ctx.GetParents(), out var other)) return;
         TSqlDecorations.SetKeyConstraintNameProjectionComparison(other, ctx.ItemInstance);
         TSqlDecorations.SetKeyConstraintNameProjection(projection, ctx.ItemInstance);
     }

@@ -83,7 +83,7 @@ public class TSqlSysforeignkeysPreprocess : BaseSearchAstDelegate<SqlSelectBody,
         }
 
         // Returns on the first matching equality anywhere in the filter; later ones are ignored.
-        foreach (var equality in ((Compound)selectBody.WhereClause).Descendants()
+        foreach (var equality in selectBody.WhereClause.Descendants()
                      .OfType<SqlEql>())
         {
             if (TryReadChildTableEquality(equality, out tableName))

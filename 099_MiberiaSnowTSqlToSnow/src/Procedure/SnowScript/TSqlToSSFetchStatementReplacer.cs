@@ -34,7 +34,7 @@ public class TSqlToSSFetchStatementReplacer : TSqlStatHandler
 
         // The migrated fetch always ends with a semicolon, as Snowflake Scripting statements
         // require.
-        var migratedFetch = TSql.Stat((ISqlStatement)FetchHandler.BuildFetch(source, ctx), semicolon: true);
+        var migratedFetch = TSql.Stat(FetchHandler.BuildFetch(source, ctx), semicolon: true);
         // Runs after the fetch is built, since it may comment out the migrated node when the
         // source has no INTO target.
         FetchHandler.CommentOutIfIntoIsMissing(migratedFetch, source, ctx);

@@ -116,7 +116,7 @@ public sealed class TSqlTableVariableConstantFillScope
             columns: Sequence.Create<SqlExpr, SqlComma>(columns),
             selectBodyClauses: Sequence.Create((SqlSelectBodyClause)Sql.FromClause(
                 true,
-                Sequence.Create<SqlFromElement, SqlComma>((SqlFromElement)Sql.FromValues(
+                Sequence.Create<SqlFromElement, SqlComma>(Sql.FromValues(
                     Sequence.Create<SqlExpr, SqlComma>(rows)))))));
 
         var subQuery = Sql.SubQuery(select, lpar: true, rpar: true);

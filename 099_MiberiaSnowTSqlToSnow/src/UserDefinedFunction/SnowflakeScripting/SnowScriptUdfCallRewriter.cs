@@ -213,7 +213,7 @@ public static class SnowScriptUdfCallRewriter
             {
                 return null;
             }
-            caseOptions.Add((SqlCaseOption)Sql.CaseWhen(when.CaseExpr[0], value!));
+            caseOptions.Add(Sql.CaseWhen(when.CaseExpr[0], value!));
         }
 
         if (caseStat.ElseCase.GetValueOrDefault() is { } elseCase)
@@ -223,7 +223,7 @@ public static class SnowScriptUdfCallRewriter
             {
                 return null;
             }
-            caseOptions.Add((SqlCaseOption)Sql.CaseElse(elseValue!));
+            caseOptions.Add(Sql.CaseElse(elseValue!));
         }
 
         // A CASE with no WHEN branches never sets commonVarName and is declined.
@@ -235,7 +235,7 @@ public static class SnowScriptUdfCallRewriter
         // Without an ELSE, a CASE with no matching WHEN keeps the variable's current value.
         if (!caseStat.ElseCase.HasValue)
         {
-            caseOptions.Add((SqlCaseOption)Sql.CaseElse(VarRef(commonVarName)));
+            caseOptions.Add(Sql.CaseElse(VarRef(commonVarName)));
         }
 
         // A searched CASE has no value to match, so valueToMatch stays null and a searched CASE

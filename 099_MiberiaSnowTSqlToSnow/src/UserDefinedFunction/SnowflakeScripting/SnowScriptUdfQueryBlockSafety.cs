@@ -154,13 +154,13 @@ public static class SnowScriptUdfQueryBlockSafety
                     var condition = IsolateCalls(whenOption.Condition, isHelperCall, ctx);
                     var value = IsolateCalls(whenOption.Expr, isHelperCall, ctx);
                     if (condition is null || value is null) return null;
-                    options.Add((SqlCaseWhen)whenOption.Copy(condition, value, ctx));
+                    options.Add(whenOption.Copy(condition, value, ctx));
                     break;
                 }
                 case SqlCaseElse els: {
                     var elseValue = IsolateCalls(els.Expr, isHelperCall, ctx);
                     if (elseValue is null) return null;
-                    options.Add((SqlCaseElse)els.Copy(elseValue, ctx));
+                    options.Add(els.Copy(elseValue, ctx));
                     break;
                 }
                 default:

@@ -125,7 +125,7 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.SnowflakeScripting
 
             // Bracketed and quoted parts are unquoted; any other part is returned as is.
             var unquotedPart = Sql.CaseExpr(
-                (SqlExpr)null,
+                null,
                 Zenletia.Common.AST.Sequence.Create(new List<SqlCaseOption>
                 {
                     Sql.CaseWhen(
@@ -140,7 +140,7 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.SnowflakeScripting
             // An empty part becomes NULL through NULLIF. For example, part 2 of "a..b" is empty,
             // so the result is NULL.
             return Sql.CaseExpr(
-                (SqlExpr)null,
+                null,
                 Zenletia.Common.AST.Sequence.Create(new List<SqlCaseOption>
                 {
                     Sql.CaseWhen(

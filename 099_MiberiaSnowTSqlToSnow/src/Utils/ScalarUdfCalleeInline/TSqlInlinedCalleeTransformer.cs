@@ -135,7 +135,7 @@ public static class TSqlInlinedCalleeTransformer
 
         // Ordinals index literals in the order DescendentCompounds yields them, so this traversal
         // must match the one that recorded the ordinals.
-        var nodes = ((Compound)callee.Function).DescendentCompounds(includeSelf: false)
+        var nodes = callee.Function.DescendentCompounds(includeSelf: false)
             .OfType<SqlLiteralExpr>().ToList();
         foreach (TSqlInlinedCalleeLiteral entry in callee.Literals)
         {

@@ -238,7 +238,7 @@ public sealed class TSqlTableVariableConstantFill
                 {
                     var declared = item is SqlDeclarationItemWithSemiColon withSemiColon
                         ? withSemiColon.Item
-                        : item as ISqlTopLevelStatement;
+                        : item;
                     if (declared is SqlLocalVariableDeclare localVariableDeclare &&
                         localVariableDeclare.VariablesNames.Names.Any(name =>
                             TSqlParameterNameUtils.NormalizeDeclaration(name) == variableName))

@@ -669,7 +669,7 @@ public static partial class TSqlScalarUdfFoldAdmission
             return true;
 
         var solved = ctx.TypeSolver.GetType(
-            value, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), null, true);
+            value, key => ctx.SymbolResolver.GetSymbol(key, null, default), null, true);
         if (solved is null)
             return false;
         // An integer target is admitted only for an integer solved type; any other source could
@@ -728,10 +728,10 @@ public static partial class TSqlScalarUdfFoldAdmission
         foreach (var call in SelfAndDescendants(value).OfType<SqlFunctionExpr>())
         {
             if (!ctx.TypeSolver.IsUserDefinedFunction(
-                    call, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), out _))
+                    call, key => ctx.SymbolResolver.GetSymbol(key, null, default), out _))
                 continue;
             var solved = ctx.TypeSolver.GetType(
-                call, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), null, true);
+                call, key => ctx.SymbolResolver.GetSymbol(key, null, default), null, true);
             // A call whose solved type is not text adds no length. An unsolved call is still
             // treated as text.
             if (solved is not null && !IsStringValueType(solved.Value))
@@ -750,7 +750,7 @@ public static partial class TSqlScalarUdfFoldAdmission
     internal static bool IsUnresolvedQualifiedCall(SqlFunctionExpr call, TSqlPreProcessContext ctx)
         => call.Name is SqlQualifiedNameExprBase
            && !ctx.TypeSolver.IsUserDefinedFunction(
-               call, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), out _)
+               call, key => ctx.SymbolResolver.GetSymbol(key, null, default), out _)
            && ctx.SymbolResolver.GetSymbol<ISymbol>(call.GetName(), false) is null;
 
     // Every call in the body is either admitted as unresolved, user-defined, or known by name.
@@ -762,7 +762,7 @@ public static partial class TSqlScalarUdfFoldAdmission
             .OfType<SqlFunctionExpr>()
             .All(call => admittedUnresolvedCalls.Contains(call)
                          || ctx.TypeSolver.IsUserDefinedFunction(
-                             call, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), out _)
+                             call, key => ctx.SymbolResolver.GetSymbol(key, null, default), out _)
                          || ctx.SymbolResolver.GetSymbol<ISymbol>(call.GetName(), false) is not null);
 
     /// <summary>
@@ -808,7 +808,7 @@ public static partial class TSqlScalarUdfFoldAdmission
             || !TSqlGetDateFormat.Formats.TryGetValue(style.GetUnquotedLiteral(), out var format)
             || format.Any(c => char.IsLetter(c) && c is not ('d' or 'm' or 'y'))
             || ctx.TypeSolver.GetType(
-                    Unwrap(arguments[1]), key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), null, true)
+                    Unwrap(arguments[1]), key => ctx.SymbolResolver.GetSymbol(key, null, default), null, true)
                 ?.Value is not (SqlType.Date or SqlType.Datetime))
             return null;
         return format.Length;
@@ -862,7 +862,7 @@ public static partial class TSqlScalarUdfFoldAdmission
     private static NumericClass? SolvedExactNumericClass(SqlExpr value, TSqlPreProcessContext ctx)
     {
         var solved = ctx.TypeSolver.GetType(
-            value, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), null, true);
+            value, key => ctx.SymbolResolver.GetSymbol(key, null, default), null, true);
         return solved is null ? null : ExactNumericClassOf(solved.Value);
     }
 
@@ -918,10 +918,10 @@ public static partial class TSqlScalarUdfFoldAdmission
     private static NumericClass? ExactNumericCallClass(SqlFunctionExpr function, Dictionary<string, SqlDataType> declaredTypes, TSqlPreProcessContext ctx)
     {
         if (ctx.TypeSolver.IsUserDefinedFunction(
-                function, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), out _))
+                function, key => ctx.SymbolResolver.GetSymbol(key, null, default), out _))
         {
             var solved = ctx.TypeSolver.GetType(
-                function, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), null, true);
+                function, key => ctx.SymbolResolver.GetSymbol(key, null, default), null, true);
             return solved is null ? null : ExactNumericClassOf(solved.Value);
         }
         if (!TSqlFunctionIdentity.HasDirectAsciiName(function, "ROUND"))
@@ -979,7 +979,7 @@ public static partial class TSqlScalarUdfFoldAdmission
         var type = operand is TSqlAtNameExpr read
             ? declaredTypes.GetValueOrDefault(read.GetName(NameFormat.Unquoted))?.Value
             : ctx.TypeSolver.GetType(
-                operand, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), null, true)?.Value;
+                operand, key => ctx.SymbolResolver.GetSymbol(key, null, default), null, true)?.Value;
         if (type is SqlType.Float or SqlType.Real)
             return NumericClass.Approximate;
         if (type is { } known && IsIntegerType(known))
@@ -1060,7 +1060,7 @@ public static partial class TSqlScalarUdfFoldAdmission
             return new LengthBoundTerms(length, []);
         if (ctx is not null
             && ctx.TypeSolver.IsUserDefinedFunction(
-                function, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), out _))
+                function, key => ctx.SymbolResolver.GetSymbol(key, null, default), out _))
             return new LengthBoundTerms(0, [SqlSymbolKeyFactory.Instance.CreateKey(function, null, null)]);
         return null;
     }
@@ -1076,7 +1076,7 @@ public static partial class TSqlScalarUdfFoldAdmission
             foreach (var call in SelfAndDescendants(expr).OfType<SqlFunctionExpr>())
             {
                 if (ctx.TypeSolver.IsUserDefinedFunction(
-                        call, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), out _))
+                        call, key => ctx.SymbolResolver.GetSymbol(key, null, default), out _))
                     keys.Add(SqlSymbolKeyFactory.Instance.CreateKey(call, null, null));
             }
         }

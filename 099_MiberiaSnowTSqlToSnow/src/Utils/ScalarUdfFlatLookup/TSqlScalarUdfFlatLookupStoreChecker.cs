@@ -165,7 +165,7 @@ public static partial class TSqlScalarUdfFlatLookupStoreChecker
                     >= 0L and <= 255L => TinyintRank,
                     >= short.MinValue and <= short.MaxValue => SmallintRank,
                     >= int.MinValue and <= int.MaxValue => IntRank,
-                    _ => (int?)null
+                    _ => null
                 }
                 : null;
 
@@ -277,7 +277,7 @@ public static partial class TSqlScalarUdfFlatLookupStoreChecker
                     when value is SqlPlus or SqlMinus or SqlMult
                     => WidestRank([left, right]) is { } widestRank
                         ? Math.Max(widestRank, SmallintRank)
-                        : (int?)null,
+                        : null,
                 _ => LeafIntegerRank(value)
             };
         }

@@ -195,6 +195,6 @@ public static class TSqlRoutineBodyHelper
         var oValue = node.ReturnValue;
 
         // NULL appears as a plain name, matched case-insensitively.
-        return oValue.Value is SqlSingleNameExpr singleName && string.Equals(((Atom)singleName.Name).Text, "NULL", StringComparison.OrdinalIgnoreCase);
+        return oValue.Value is SqlSingleNameExpr singleName && string.Equals(singleName.Name.Text, "NULL", StringComparison.OrdinalIgnoreCase);
     }
 }

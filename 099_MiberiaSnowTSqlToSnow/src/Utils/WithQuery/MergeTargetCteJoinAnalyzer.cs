@@ -508,11 +508,11 @@ public static class MergeTargetCteJoinAnalyzer
         }
 
         if (element is SqlJoinedTable joined &&
-            !MayRedeclareCteQualifier((SqlFromElement)joined.TableReference, cteQualifiers))
+            !MayRedeclareCteQualifier(joined.TableReference, cteQualifiers))
         {
             // A join with no right-hand reference has no qualifier there that could be redeclared.
             return joined.Join.TableReference2.HasValue &&
-                MayRedeclareCteQualifier((SqlFromElement)joined.Join.TableReference2.Value, cteQualifiers);
+                MayRedeclareCteQualifier(joined.Join.TableReference2.Value, cteQualifiers);
         }
 
         // Any FROM element other than a table factor or a joined table counts as a possible

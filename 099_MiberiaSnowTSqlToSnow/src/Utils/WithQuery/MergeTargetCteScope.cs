@@ -209,7 +209,7 @@ public class MergeTargetCteScope
 
         // Names are keyed through the T-SQL factory so quoting and case follow T-SQL rules when
         // qualifiers are compared.
-        var key = ((AnsiSqlFactory)Transact.SymbolTable.TSqlSymbolKeyFactory.Instance).CreateKey(name);
+        var key = Transact.SymbolTable.TSqlSymbolKeyFactory.Instance.CreateKey(name);
         return string.IsNullOrEmpty(key?.Key) ? null : key;
     }
 

@@ -187,7 +187,7 @@ public class WithUpdateReplacer : WithUpdateTransformerHelper
 
     private SqlAsCorrelationName GetCorrelationName(SqlTableOrQueryFactor factor)
     {
-        return ((SqlTableFactor)factor).GetOption<SqlAsCorrelationName>()
+        return factor.GetOption<SqlAsCorrelationName>()
             ?? Sql.AsCorrelationName(true, factor.TableOrQuery);
     }
 

@@ -86,7 +86,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils
             var body = statements.Take(statements.Count - 1).Skip(range).ToList();
             // The exception takes the label's own spelling, so the raise and its handler condition
             // match the label name.
-            var exceptionName = ((SqlBaseLabel)section.Label).LabelName.GetName(NameFormat.Unescaped);
+            var exceptionName = section.Label.LabelName.GetName(NameFormat.Unescaped);
             var raised = RaiseAtEachJump(
                 TSqlForwardGotoSkipShape.TerminateAll(body, instance), labelName, exceptionName);
             if (CountJumps(raised, labelName) > 0)

@@ -165,7 +165,7 @@ public static class TSqlGotoFallThroughSectionShape
         }
 
         // The label's own spelling names the block, while labelName is only used to match jumps.
-        var labelSpelling = ((SqlBaseLabel)shapeSection!.Label).LabelName.GetName(NameFormat.Standard);
+        var labelSpelling = shapeSection!.Label.LabelName.GetName(NameFormat.Standard);
 
         var exited = TSqlGotoExitSectionShape.RaiseAtEachJump(
             TSqlForwardGotoSkipShape.TerminateAll(defining, instance), labelName, labelSpelling);

@@ -33,13 +33,13 @@ public static class TSqlStatementTermination
             // left behind.
             return !node.Semicolon.HasValue
                 ? node
-                : (TSqlStat)TSqlEmit.Instance.Stat(node.Stat, false);
+                : TSqlEmit.Instance.Stat(node.Stat, false);
         }
         // Only rebuilt when the semicolon is missing; an existing node is returned unchanged so
         // callers can compare by reference.
         return node.Semicolon.HasValue
             ? node
-            : (TSqlStat)TSqlEmit.Instance.Stat(node.Stat, true);
+            : TSqlEmit.Instance.Stat(node.Stat, true);
     }
 
     /// <summary>
