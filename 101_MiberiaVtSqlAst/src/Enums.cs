@@ -3,8 +3,8 @@ namespace Miberia.Vt.Sql.Ast
 {
 public enum SetDropKeyword // VT-CS
     {
-        Set = (int)Keyword.Set,
-        Drop = (int)Keyword.Drop,
+        Set = Keyword.Set,
+        Drop = Keyword.Drop,
     }
 
 public enum AllFirstKeyword // VT-CS

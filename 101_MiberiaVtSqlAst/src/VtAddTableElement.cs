@@ -31,7 +31,7 @@ public class VtAddTableElement : Miberia.AnsiSql.AST.SqlAddTableElement, IVtAst
    {
       // Reports the first null member by name, checking Add before Elements; a null Add and null
       // Elements together only mention Add.
-      if (((object)add == null ? "Add" : (object)elements == null ? "Elements" : null) is string s)
+      if ((add == null ? "Add" : elements == null ? "Elements" : null) is string s)
          throw new ArgumentNullException(s, "VtAddTableElement must not contain null members.");
       // Always true when it returns, so the calling constructor's conditional just sequences
       // validation before chaining.
@@ -246,7 +246,7 @@ public class VtAddTableElement : Miberia.AnsiSql.AST.SqlAddTableElement, IVtAst
          if (Origin!=null)
          {
             // A nested IfNotExists builder takes priority over a directly set value.
-            return Origin.Copy(column:column, ifNotExists:Option.New<Miberia.AnsiSql.AST.SqlIfNotExists>(ifNotExists.Builder != null ? (Miberia.AnsiSql.AST.SqlIfNotExists)ifNotExists.Builder.Build() : ifNotExists.Value), lpar:lpar, elements:elementsBuilder != null ? (Sequence<Miberia.AnsiSql.AST.SqlAddColumnElement, Miberia.AnsiSql.AST.SqlComma>)elementsBuilder.Build() : elements, rpar:rpar, trackerTokenSource:CopyTrackerToken);
+            return Origin.Copy(column:column, ifNotExists:Option.New<Miberia.AnsiSql.AST.SqlIfNotExists>(ifNotExists.Builder != null ? ifNotExists.Builder.Build() : ifNotExists.Value), lpar:lpar, elements:elementsBuilder != null ? elementsBuilder.Build() : elements, rpar:rpar, trackerTokenSource:CopyTrackerToken);
          }
          try
          {
@@ -254,9 +254,9 @@ public class VtAddTableElement : Miberia.AnsiSql.AST.SqlAddTableElement, IVtAst
             // surfaces as ArgumentNullException, which is rethrown as a missing-member error.
             return VtEmit.Instance.AddTableElement(
                column:column,
-               ifNotExists:ifNotExists.Builder != null ? (Miberia.AnsiSql.AST.SqlIfNotExists)ifNotExists.Builder.Build() : ifNotExists.Value,
+               ifNotExists:ifNotExists.Builder != null ? ifNotExists.Builder.Build() : ifNotExists.Value,
                lpar:lpar,
-               elements:elementsBuilder != null ? (Sequence<Miberia.AnsiSql.AST.SqlAddColumnElement, Miberia.AnsiSql.AST.SqlComma>)elementsBuilder.Build() : elements,
+               elements:elementsBuilder != null ? elementsBuilder.Build() : elements,
                rpar:rpar,
                comments:Comments);
          }

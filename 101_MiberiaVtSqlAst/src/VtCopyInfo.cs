@@ -42,10 +42,10 @@ namespace Miberia.Vt.Sql.Ast
 		private static bool MemberValidation(SqlKeyword aas, SqlKeyword copy_, SqlKeyword from, Sequence<VtAsCopyFromSource,SqlComma> fromSource)
 		{
 			string memberName;
-			if ((object)aas == null) memberName = "Aas";
-			else if ((object)copy_ == null) memberName = "Copy_";
-			else if ((object)from == null) memberName = "From";
-			else if ((object)fromSource == null) memberName = "FromSource";
+			if (aas == null) memberName = "Aas";
+			else if (copy_ == null) memberName = "Copy_";
+			else if (from == null) memberName = "From";
+			else if (fromSource == null) memberName = "FromSource";
 			else return true;
 
 			// The parameter name is the field name, not the constructor parameter name, so callers
@@ -341,7 +341,7 @@ namespace Miberia.Vt.Sql.Ast
 		private static bool MemberValidation(SqlExpr source)
 		{
 			string memberName;
-			if ((object)source == null) memberName = "Source";
+			if (source == null) memberName = "Source";
 			else return true;
 
 			throw new ArgumentNullException(memberName, $"VtAsCopyFromSource must not contain null members.");

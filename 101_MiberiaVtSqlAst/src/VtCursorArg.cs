@@ -297,7 +297,7 @@ namespace Miberia.Vt.Sql.Ast
 					// empty value.
 					if (origin.ColonAssign.HasValue)
 					{
-						this.colonAssign = (bool?)(origin.ColonAssign.HasValue);
+						this.colonAssign = origin.ColonAssign.HasValue;
 					}
 					value.Value = origin.Value;
 				}

@@ -205,7 +205,7 @@ namespace Miberia.Vt.Sql.Ast
                         // node itself. Copy rebuilds it from Keyword.Declare, which drops any
                         // details carried by the original token. A missing keyword leaves the
                         // field null, meaning "keep as is" when copying.
-                        this.declare = (bool?)origin.Declare.HasValue;
+                        this.declare = origin.Declare.HasValue;
                     }
                     this.cursorName.Value = origin.CursorName;
                     if (origin.CursorProperties.HasValue)
@@ -220,7 +220,7 @@ namespace Miberia.Vt.Sql.Ast
                     {
                         // As with Declare, only presence is kept. Copy rebuilds the keyword from
                         // Keyword.For.
-                        this.@for = (bool?)origin.For.HasValue;
+                        this.@for = origin.For.HasValue;
                     }
                     if (origin.SetQueryOrName.HasValue)
                     {
@@ -260,7 +260,7 @@ namespace Miberia.Vt.Sql.Ast
                 {
                     // Plain flags carry no Member tracking, so the modified state has to be set by
                     // hand. The Member-backed setters do this inside SetValue.
-                    this.declare = (bool?)value;
+                    this.declare = value;
                     
                     this.SetModified();
                 }
@@ -356,7 +356,7 @@ namespace Miberia.Vt.Sql.Ast
                 }
                 set
                 {
-                    this.@for = (bool?)value;
+                    this.@for = value;
                     
                     this.SetModified();
                 }
@@ -462,7 +462,7 @@ namespace Miberia.Vt.Sql.Ast
             // it. For example, declare = false with For left null gives a node with no DECLARE but
             // the same FOR as this node. A null Option argument keeps the current part; a given
             // empty Option removes it.
-            var __result = (VtCursorBoundDeclare)VtEmit.Instance.CreateCursorBoundDeclare(declare != null ? declare == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Declare : Option.Empty : this.Declare, cursorName ?? this.CursorName, cursorProperties ?? this.CursorProperties, arguments ?? this.Arguments, @for != null ? @for == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.For : Option.Empty : this.For, setQueryOrName ?? this.SetQueryOrName, updatabilityClause ?? this.UpdatabilityClause);
+            var __result = VtEmit.Instance.CreateCursorBoundDeclare(declare != null ? declare == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Declare : Option.Empty : this.Declare, cursorName ?? this.CursorName, cursorProperties ?? this.CursorProperties, arguments ?? this.Arguments, @for != null ? @for == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.For : Option.Empty : this.For, setQueryOrName ?? this.SetQueryOrName, updatabilityClause ?? this.UpdatabilityClause);
             // The copy is recorded against this node, so trackers can link the new node back to
             // its source.
             this.TrackCopy(__result, trackerTokenSource);

@@ -149,7 +149,7 @@ namespace Miberia.Vt.Sql.Ast
                 cursorName ?? this.CursorName,
                 arguments ?? Arguments,
                 @using.HasValue ? @using.Value : this.Using);
-            ((Compound)this).TrackCopy(result, trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
             return result;
         }
 

@@ -25,7 +25,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// Event Events nodes fall through to the keyword hook. An override of VisitKeyword
 			// therefore also runs for them, unless this method is overridden as well.
-			this.VisitKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.VisitKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -38,7 +38,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// This defers to the keyword-level before-children hook, so a subclass that overrides
 			// BeforeChildrenKeyword also governs this kind.
-			this.BeforeChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.BeforeChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -51,7 +51,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// This defers to AfterChildrenKeyword. Overriding that one method covers every keyword
 			// kind that keeps this default.
-			this.AfterChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.AfterChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -63,7 +63,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodeEventEvents(VtEventEvents node, TContext ctx)
 		{
 			// This defers to EnterNodeKeyword, which in turn reaches EnterNodeAtom.
-			this.EnterNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.EnterNodeKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -75,7 +75,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodeEventEvents(VtEventEvents node, TContext ctx)
 		{
 			// This defers to ExitNodeKeyword, which in turn reaches ExitNodeAtom.
-			this.ExitNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.ExitNodeKeyword(node, ctx);
 		}
 		#endregion
 
@@ -91,7 +91,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// Flexible keywords reach VisitKeyword and then VisitAtom. An override at either level
 			// applies here unless this hook is overridden.
-			this.VisitKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.VisitKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -103,7 +103,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void BeforeChildrenFlexibleKeyword(VtFlexibleKeyword node, TContext ctx)
 		{
 			// This forwards to BeforeChildrenKeyword.
-			this.BeforeChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.BeforeChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -115,7 +115,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenFlexibleKeyword(VtFlexibleKeyword node, TContext ctx)
 		{
 			// This forwards to AfterChildrenKeyword.
-			this.AfterChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.AfterChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -127,7 +127,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodeFlexibleKeyword(VtFlexibleKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
-			this.EnterNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.EnterNodeKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodeFlexibleKeyword(VtFlexibleKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
-			this.ExitNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.ExitNodeKeyword(node, ctx);
 		}
 		#endregion
 
@@ -154,7 +154,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void VisitIncludeExcludeMaterializeKeyword(VtIncludeExcludeMaterializeKeyword node, TContext ctx)
 		{
 			// This node kind is handled as a plain keyword unless this hook is overridden.
-			this.VisitKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.VisitKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -166,7 +166,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void BeforeChildrenIncludeExcludeMaterializeKeyword(VtIncludeExcludeMaterializeKeyword node, TContext ctx)
 		{
 			// This forwards to BeforeChildrenKeyword.
-			this.BeforeChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.BeforeChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -178,7 +178,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenIncludeExcludeMaterializeKeyword(VtIncludeExcludeMaterializeKeyword node, TContext ctx)
 		{
 			// This forwards to AfterChildrenKeyword.
-			this.AfterChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.AfterChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -190,7 +190,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodeIncludeExcludeMaterializeKeyword(VtIncludeExcludeMaterializeKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
-			this.EnterNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.EnterNodeKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -202,7 +202,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodeIncludeExcludeMaterializeKeyword(VtIncludeExcludeMaterializeKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
-			this.ExitNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.ExitNodeKeyword(node, ctx);
 		}
 		#endregion
 
@@ -217,7 +217,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void VisitInheritedViewPrivilegesKeyword(VtInheritedViewPrivilegesKeyword node, TContext ctx)
 		{
 			// This node kind is handled as a plain keyword unless this hook is overridden.
-			this.VisitKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.VisitKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -229,7 +229,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void BeforeChildrenInheritedViewPrivilegesKeyword(VtInheritedViewPrivilegesKeyword node, TContext ctx)
 		{
 			// This forwards to BeforeChildrenKeyword.
-			this.BeforeChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.BeforeChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -241,7 +241,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenInheritedViewPrivilegesKeyword(VtInheritedViewPrivilegesKeyword node, TContext ctx)
 		{
 			// This forwards to AfterChildrenKeyword.
-			this.AfterChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.AfterChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -253,7 +253,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodeInheritedViewPrivilegesKeyword(VtInheritedViewPrivilegesKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
-			this.EnterNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.EnterNodeKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -265,7 +265,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodeInheritedViewPrivilegesKeyword(VtInheritedViewPrivilegesKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
-			this.ExitNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.ExitNodeKeyword(node, ctx);
 		}
 		#endregion
 
@@ -281,7 +281,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// Every keyword kind that keeps its default ends here and continues into the AnsiSql
 			// atom hook. Overriding this method changes behaviour for all of them at once.
-			this.VisitAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.VisitAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -294,7 +294,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// This is the shared before-children point for keyword kinds. From here control passes
 			// on to BeforeChildrenAtom.
-			this.BeforeChildrenAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.BeforeChildrenAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -307,7 +307,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// This is the shared after-children point for keyword kinds. From here control passes
 			// on to AfterChildrenAtom.
-			this.AfterChildrenAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.AfterChildrenAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -320,7 +320,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// This is the shared enter point for keyword kinds. From here control passes on to
 			// EnterNodeAtom.
-			this.EnterNodeAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.EnterNodeAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -333,7 +333,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// This is the shared exit point for keyword kinds. From here control passes on to
 			// ExitNodeAtom.
-			this.ExitNodeAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.ExitNodeAtom(node, ctx);
 		}
 		#endregion
 
@@ -348,7 +348,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void VisitLanguageNameKeyword(VtLanguageNameKeyword node, TContext ctx)
 		{
 			// This node kind is handled as a plain keyword unless this hook is overridden.
-			this.VisitKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.VisitKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -360,7 +360,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void BeforeChildrenLanguageNameKeyword(VtLanguageNameKeyword node, TContext ctx)
 		{
 			// This forwards to BeforeChildrenKeyword.
-			this.BeforeChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.BeforeChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -372,7 +372,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenLanguageNameKeyword(VtLanguageNameKeyword node, TContext ctx)
 		{
 			// This forwards to AfterChildrenKeyword.
-			this.AfterChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.AfterChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -384,7 +384,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodeLanguageNameKeyword(VtLanguageNameKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
-			this.EnterNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.EnterNodeKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -396,7 +396,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodeLanguageNameKeyword(VtLanguageNameKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
-			this.ExitNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.ExitNodeKeyword(node, ctx);
 		}
 		#endregion
 
@@ -412,7 +412,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// Like operators go through VisitOperator before reaching VisitAtom. An override of
 			// VisitOperator therefore covers them too.
-			this.VisitOperator((global::Miberia.Vt.Sql.Ast.VtOperator)node, ctx);
+			this.VisitOperator(node, ctx);
 		}
 
 		/// <summary>
@@ -424,7 +424,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void BeforeChildrenLikeOperator(VtLikeOperator node, TContext ctx)
 		{
 			// This forwards to BeforeChildrenOperator.
-			this.BeforeChildrenOperator((global::Miberia.Vt.Sql.Ast.VtOperator)node, ctx);
+			this.BeforeChildrenOperator(node, ctx);
 		}
 
 		/// <summary>
@@ -436,7 +436,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenLikeOperator(VtLikeOperator node, TContext ctx)
 		{
 			// This forwards to AfterChildrenOperator.
-			this.AfterChildrenOperator((global::Miberia.Vt.Sql.Ast.VtOperator)node, ctx);
+			this.AfterChildrenOperator(node, ctx);
 		}
 
 		/// <summary>
@@ -448,7 +448,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodeLikeOperator(VtLikeOperator node, TContext ctx)
 		{
 			// This forwards to EnterNodeOperator.
-			this.EnterNodeOperator((global::Miberia.Vt.Sql.Ast.VtOperator)node, ctx);
+			this.EnterNodeOperator(node, ctx);
 		}
 
 		/// <summary>
@@ -460,7 +460,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodeLikeOperator(VtLikeOperator node, TContext ctx)
 		{
 			// This forwards to ExitNodeOperator.
-			this.ExitNodeOperator((global::Miberia.Vt.Sql.Ast.VtOperator)node, ctx);
+			this.ExitNodeOperator(node, ctx);
 		}
 		#endregion
 
@@ -475,7 +475,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void VisitLocalGlobalKeyword(VtLocalGlobalKeyword node, TContext ctx)
 		{
 			// This node kind is handled as a plain keyword unless this hook is overridden.
-			this.VisitKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.VisitKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -487,7 +487,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void BeforeChildrenLocalGlobalKeyword(VtLocalGlobalKeyword node, TContext ctx)
 		{
 			// This forwards to BeforeChildrenKeyword.
-			this.BeforeChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.BeforeChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -499,7 +499,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenLocalGlobalKeyword(VtLocalGlobalKeyword node, TContext ctx)
 		{
 			// This forwards to AfterChildrenKeyword.
-			this.AfterChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.AfterChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -511,7 +511,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodeLocalGlobalKeyword(VtLocalGlobalKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
-			this.EnterNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.EnterNodeKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -523,7 +523,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodeLocalGlobalKeyword(VtLocalGlobalKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
-			this.ExitNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.ExitNodeKeyword(node, ctx);
 		}
 		#endregion
 
@@ -539,7 +539,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// Both the Like and Regex operator kinds reach this point by default, and then go on
 			// to VisitAtom.
-			this.VisitAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.VisitAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -551,7 +551,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void BeforeChildrenOperator(VtOperator node, TContext ctx)
 		{
 			// This is the shared before-children point for operator kinds.
-			this.BeforeChildrenAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.BeforeChildrenAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -563,7 +563,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenOperator(VtOperator node, TContext ctx)
 		{
 			// This is the shared after-children point for operator kinds.
-			this.AfterChildrenAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.AfterChildrenAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -575,7 +575,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodeOperator(VtOperator node, TContext ctx)
 		{
 			// This is the shared enter point for operator kinds.
-			this.EnterNodeAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.EnterNodeAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -587,7 +587,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodeOperator(VtOperator node, TContext ctx)
 		{
 			// This is the shared exit point for operator kinds.
-			this.ExitNodeAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.ExitNodeAtom(node, ctx);
 		}
 		#endregion
 
@@ -603,7 +603,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// Punctuators skip both the keyword level and the operator level and go straight to
 			// the atom hook.
-			this.VisitAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.VisitAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -615,7 +615,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void BeforeChildrenPunctuator(VtPunctuator node, TContext ctx)
 		{
 			// This forwards directly to BeforeChildrenAtom.
-			this.BeforeChildrenAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.BeforeChildrenAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -627,7 +627,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenPunctuator(VtPunctuator node, TContext ctx)
 		{
 			// This forwards directly to AfterChildrenAtom.
-			this.AfterChildrenAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.AfterChildrenAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -639,7 +639,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodePunctuator(VtPunctuator node, TContext ctx)
 		{
 			// This forwards directly to EnterNodeAtom.
-			this.EnterNodeAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.EnterNodeAtom(node, ctx);
 		}
 
 		/// <summary>
@@ -651,7 +651,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodePunctuator(VtPunctuator node, TContext ctx)
 		{
 			// This forwards directly to ExitNodeAtom.
-			this.ExitNodeAtom((global::Miberia.AnsiSql.AST.SqlAtom)node, ctx);
+			this.ExitNodeAtom(node, ctx);
 		}
 		#endregion
 
@@ -666,7 +666,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void VisitRegexOperator(VtRegexOperator node, TContext ctx)
 		{
 			// Regex operators share the operator-level hooks with Like operators.
-			this.VisitOperator((global::Miberia.Vt.Sql.Ast.VtOperator)node, ctx);
+			this.VisitOperator(node, ctx);
 		}
 
 		/// <summary>
@@ -678,7 +678,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void BeforeChildrenRegexOperator(VtRegexOperator node, TContext ctx)
 		{
 			// This forwards to BeforeChildrenOperator.
-			this.BeforeChildrenOperator((global::Miberia.Vt.Sql.Ast.VtOperator)node, ctx);
+			this.BeforeChildrenOperator(node, ctx);
 		}
 
 		/// <summary>
@@ -690,7 +690,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenRegexOperator(VtRegexOperator node, TContext ctx)
 		{
 			// This forwards to AfterChildrenOperator.
-			this.AfterChildrenOperator((global::Miberia.Vt.Sql.Ast.VtOperator)node, ctx);
+			this.AfterChildrenOperator(node, ctx);
 		}
 
 		/// <summary>
@@ -702,7 +702,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodeRegexOperator(VtRegexOperator node, TContext ctx)
 		{
 			// This forwards to EnterNodeOperator.
-			this.EnterNodeOperator((global::Miberia.Vt.Sql.Ast.VtOperator)node, ctx);
+			this.EnterNodeOperator(node, ctx);
 		}
 
 		/// <summary>
@@ -714,7 +714,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodeRegexOperator(VtRegexOperator node, TContext ctx)
 		{
 			// This forwards to ExitNodeOperator.
-			this.ExitNodeOperator((global::Miberia.Vt.Sql.Ast.VtOperator)node, ctx);
+			this.ExitNodeOperator(node, ctx);
 		}
 		#endregion
 
@@ -729,7 +729,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void VisitSetDropKeyword(VtSetDropKeyword node, TContext ctx)
 		{
 			// This node kind is handled as a plain keyword unless this hook is overridden.
-			this.VisitKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.VisitKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -741,7 +741,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void BeforeChildrenSetDropKeyword(VtSetDropKeyword node, TContext ctx)
 		{
 			// This forwards to BeforeChildrenKeyword.
-			this.BeforeChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.BeforeChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -753,7 +753,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenSetDropKeyword(VtSetDropKeyword node, TContext ctx)
 		{
 			// This forwards to AfterChildrenKeyword.
-			this.AfterChildrenKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.AfterChildrenKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -765,7 +765,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodeSetDropKeyword(VtSetDropKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
-			this.EnterNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.EnterNodeKeyword(node, ctx);
 		}
 
 		/// <summary>
@@ -777,7 +777,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodeSetDropKeyword(VtSetDropKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
-			this.ExitNodeKeyword((global::Miberia.Vt.Sql.Ast.VtKeyword)node, ctx);
+			this.ExitNodeKeyword(node, ctx);
 		}
 		#endregion
 
@@ -794,7 +794,7 @@ namespace Miberia.Vt.Sql.Ast;
 			// Unlike the other keyword kinds here, a type alias keyword does not go through
 			// VisitKeyword. It forwards to the AnsiSql type-alias hook instead, so an override of
 			// VisitKeyword never sees these nodes.
-			this.VisitTypeAliasKeywordBase((global::Miberia.AnsiSql.AST.SqlTypeAliasKeywordBase)node, ctx);
+			this.VisitTypeAliasKeywordBase(node, ctx);
 		}
 
 		/// <summary>
@@ -807,7 +807,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// This goes to the type-alias base hook, not BeforeChildrenKeyword. Keyword-wide
 			// overrides therefore do not apply to type alias keywords.
-			this.BeforeChildrenTypeAliasKeywordBase((global::Miberia.AnsiSql.AST.SqlTypeAliasKeywordBase)node, ctx);
+			this.BeforeChildrenTypeAliasKeywordBase(node, ctx);
 		}
 
 		/// <summary>
@@ -819,7 +819,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenTypeAliasKeyword(VtTypeAliasKeyword node, TContext ctx)
 		{
 			// This forwards to the AnsiSql type-alias base hook rather than the Vt keyword chain.
-			this.AfterChildrenTypeAliasKeywordBase((global::Miberia.AnsiSql.AST.SqlTypeAliasKeywordBase)node, ctx);
+			this.AfterChildrenTypeAliasKeywordBase(node, ctx);
 		}
 
 		/// <summary>
@@ -832,7 +832,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// Enter handling for type alias keywords skips EnterNodeKeyword and goes straight to
 			// the AnsiSql type-alias hook.
-			this.EnterNodeTypeAliasKeywordBase((global::Miberia.AnsiSql.AST.SqlTypeAliasKeywordBase)node, ctx);
+			this.EnterNodeTypeAliasKeywordBase(node, ctx);
 		}
 
 		/// <summary>
@@ -845,7 +845,7 @@ namespace Miberia.Vt.Sql.Ast;
 		{
 			// Exit handling for type alias keywords skips ExitNodeKeyword and goes to the AnsiSql
 			// type-alias hook.
-			this.ExitNodeTypeAliasKeywordBase((global::Miberia.AnsiSql.AST.SqlTypeAliasKeywordBase)node, ctx);
+			this.ExitNodeTypeAliasKeywordBase(node, ctx);
 		}
 		#endregion
 
@@ -995,7 +995,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void VisitExternalRoutineBody(VtExternalRoutineBody node, TContext ctx)
 		{
 			// External routine bodies are handled as routine body options by default.
-			this.VisitRoutineBodyOptions((global::Miberia.AnsiSql.AST.SqlRoutineBodyOptions)node, ctx);
+			this.VisitRoutineBodyOptions(node, ctx);
 		}
 
 		/// <summary>
@@ -1007,7 +1007,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void BeforeChildrenExternalRoutineBody(VtExternalRoutineBody node, TContext ctx)
 		{
 			// This forwards to BeforeChildrenRoutineBodyOptions.
-			this.BeforeChildrenRoutineBodyOptions((global::Miberia.AnsiSql.AST.SqlRoutineBodyOptions)node, ctx);
+			this.BeforeChildrenRoutineBodyOptions(node, ctx);
 		}
 
 		/// <summary>
@@ -1019,7 +1019,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void AfterChildrenExternalRoutineBody(VtExternalRoutineBody node, TContext ctx)
 		{
 			// This forwards to AfterChildrenRoutineBodyOptions.
-			this.AfterChildrenRoutineBodyOptions((global::Miberia.AnsiSql.AST.SqlRoutineBodyOptions)node, ctx);
+			this.AfterChildrenRoutineBodyOptions(node, ctx);
 		}
 
 		/// <summary>
@@ -1031,7 +1031,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void EnterNodeExternalRoutineBody(VtExternalRoutineBody node, TContext ctx)
 		{
 			// This forwards to EnterNodeRoutineBodyOptions.
-			this.EnterNodeRoutineBodyOptions((global::Miberia.AnsiSql.AST.SqlRoutineBodyOptions)node, ctx);
+			this.EnterNodeRoutineBodyOptions(node, ctx);
 		}
 
 		/// <summary>
@@ -1043,7 +1043,7 @@ namespace Miberia.Vt.Sql.Ast;
 		protected virtual void ExitNodeExternalRoutineBody(VtExternalRoutineBody node, TContext ctx)
 		{
 			// This forwards to ExitNodeRoutineBodyOptions.
-			this.ExitNodeRoutineBodyOptions((global::Miberia.AnsiSql.AST.SqlRoutineBodyOptions)node, ctx);
+			this.ExitNodeRoutineBodyOptions(node, ctx);
 		}
 		#endregion
 

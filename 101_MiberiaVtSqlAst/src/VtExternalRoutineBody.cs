@@ -213,7 +213,7 @@ namespace Miberia.Vt.Sql.Ast
 				this.User, 
 				userName ?? this.UserName);
 			// The copy is recorded against this node so that trackers can relate the two.
-			this.TrackCopy((Compound)result, trackerTokenSource);
+			this.TrackCopy(result, trackerTokenSource);
 			return result;
 		}
 

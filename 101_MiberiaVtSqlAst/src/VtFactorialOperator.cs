@@ -222,7 +222,7 @@ namespace Miberia.Vt.Sql.Ast
                 // Arguments are evaluated left to right in C#, so the first Read yields Expr and
                 // the second the operator, mirroring WriteChildren. This path skips null
                 // validation.
-                return new VtFactorialOperator((SqlExpr)(object)ctx.Read(), (VtOperator)(object)ctx.Read(), 0);
+                return new VtFactorialOperator((SqlExpr)ctx.Read(), (VtOperator)ctx.Read(), 0);
             }
         }
 

@@ -190,7 +190,7 @@ namespace Miberia.Vt.Sql.Ast
             {
                 // Left-to-right evaluation reads the operator first and the operand second,
                 // matching WriteChildren. No null check is applied.
-                return new VtFactorialPrefixOperator((VtOperator)(object)ctx.Read(), (SqlExpr)(object)ctx.Read(), 0);
+                return new VtFactorialPrefixOperator((VtOperator)ctx.Read(), (SqlExpr)ctx.Read(), 0);
             }
         }
 

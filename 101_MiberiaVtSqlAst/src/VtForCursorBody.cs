@@ -28,7 +28,7 @@ namespace Miberia.Vt.Sql.Ast {
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static bool MemberValidation(SqlKeyword @cursor, SqlName @cursorName) {
-			var __whichParam__ = (((object)@cursor) == null) ? "Cursor" : ((((object)@cursorName) == null) ? "CursorName" : default(string));
+			var __whichParam__ = (@cursor == null) ? "Cursor" : ((@cursorName == null) ? "CursorName" : default(string));
 			if(__whichParam__ != null)
 				throw new System.ArgumentNullException(__whichParam__, "VtForCursorBody must not contain null members.");
 			return true;
@@ -157,7 +157,7 @@ namespace Miberia.Vt.Sql.Ast {
 
 			public Builder(VtForCursorBody origin = null)
 				: base(origin) {
-				if((object)origin == null)
+				if(origin == null)
 					return;
 				this.cursorName.Value = origin.CursorName;
 				// Arguments is copied only when present, leaving the member unset for an absent

@@ -106,7 +106,7 @@ namespace Miberia.Vt.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected VtForRangeBody
             (SqlKeyword range, Option<SqlKeyword> reverse, SqlExpr leftExpr, SqlPunctuator doubleDot, SqlExpr rightExpr, Option<SqlByExpr> byExpr, int __filler)
-        	: base (reverse, leftExpr, rightExpr, byExpr, (int)0)
+        	: base (reverse, leftExpr, rightExpr, byExpr, 0)
         {
             // Touching the static field forces the static constructor to have run before the node
             // is used.
@@ -300,8 +300,8 @@ namespace Miberia.Vt.Sql.Ast
         			, (SqlPunctuator)ctx.Read()
         			, (SqlExpr)ctx.Read()
         			, (Option<SqlByExpr>.Read(ctx))
-        			, (int)0
-        		);
+        			, 0
+                );
             }
         }
 
@@ -321,7 +321,7 @@ namespace Miberia.Vt.Sql.Ast
         	// removes it. Range and DoubleDot are always kept from this node. A null leftExpr or
         	// rightExpr means keep the existing one, so Copy cannot clear them.
         	VtForRangeBody node = VtEmit.Instance.CreateForRangeBody(this.Range, reverse.HasValue ? (reverse.Value ? Option.New<SqlKeyword>((SqlKeyword)Miberia.AnsiSql.AST.Keyword.Reverse) : Option.Empty) : this.Reverse, leftExpr ?? this.LeftExpr, this.DoubleDot, rightExpr ?? this.RightExpr, byExpr.HasValue ? byExpr.Value : this.ByExpr);
-        	((Compound)this).TrackCopy(node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
         	return node;
         }
 
@@ -357,7 +357,7 @@ namespace Miberia.Vt.Sql.Ast
         		if (origin != null)
         		{
         		    // Members from 'SqlForRangeBody'
-        		    this.reverse = origin.Reverse.HasValue ? true : (bool?)null;
+        		    this.reverse = origin.Reverse.HasValue ? true : null;
         			this.leftExpr.Value = origin.LeftExpr;
         			this.rightExpr.Value = origin.RightExpr;
         		    if (origin.ByExpr.HasValue) this.byExpr.Value = origin.ByExpr.Value;

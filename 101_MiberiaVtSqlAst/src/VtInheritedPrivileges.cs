@@ -228,7 +228,7 @@ namespace Miberia.Vt.Sql.Ast
         {
             VtInheritedPrivileges copy = VtEmit.Instance.CreateInheritedPrivileges
             (
-				(Object)includeExclude == null ? IncludeExclude : includeExclude,
+                includeExclude == null ? IncludeExclude : includeExclude,
 				schema.HasValue ? schema.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Schema : Option.Empty : Schema,
 				Privileges
             );

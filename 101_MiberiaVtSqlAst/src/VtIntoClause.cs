@@ -330,7 +330,7 @@ ctx.Apply(OnCommitScope)
 				    if(origin.LocalGlobal.HasValue)
 				        localGlobal = origin.LocalGlobal.Value;
 					if(origin.TempTemporary.HasValue)
-						tempTemporary = (TempOrTemporaryKeyword)((SqlKeyword)origin.TempTemporary.Value).Kind;
+						tempTemporary = (TempOrTemporaryKeyword)origin.TempTemporary.Value.Kind;
 					if(origin.Table.HasValue)
 						table = origin.Table.HasValue;
 				    arguments = origin.Arguments;

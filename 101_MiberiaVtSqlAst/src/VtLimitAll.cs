@@ -257,7 +257,7 @@ namespace Miberia.Vt.Sql.Ast
             {
             }
 
-            public override int TypeId { get { return (int)VtConstants.LimitAll; } }
+            public override int TypeId { get { return VtConstants.LimitAll; } }
 
 
             /// <summary>

@@ -56,7 +56,7 @@ namespace Miberia.Vt.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage()]
         internal VtMapType(SqlKeyword map, SqlPunctuator ltype, Sequence<SqlDataType, SqlComma> keyValue, SqlPunctuator rtype)
-            : this(((bool)(VtMapType.MemberValidation(map, ltype, keyValue, rtype) )) ? (map) : (null), ltype, keyValue, rtype, 0)
+            : this(VtMapType.MemberValidation(map, ltype, keyValue, rtype) ? (map) : (null), ltype, keyValue, rtype, 0)
         {
         }
         
@@ -348,7 +348,7 @@ namespace Miberia.Vt.Sql.Ast
             {
                 get
                 {
-                    return keyValueBuilder ?? (keyValueBuilder = (SequenceBuilder<SqlDataType, SqlComma>)this.CreateSequenceBuilder<SqlDataType, SqlComma>(keyValue));
+                    return keyValueBuilder ?? (keyValueBuilder = this.CreateSequenceBuilder<SqlDataType, SqlComma>(keyValue));
                 }
                 
             }

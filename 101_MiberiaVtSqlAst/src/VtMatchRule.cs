@@ -136,7 +136,7 @@ namespace Miberia.Vt.Sql.Ast
                 allFirst == null ? AllFirst : allFirst,
                 events == null ? Events : events);
             TrackCopy(cloned, trackerTokenSource);
-            return (VtMatchRule)cloned;
+            return cloned;
         }
 
         /// <summary>

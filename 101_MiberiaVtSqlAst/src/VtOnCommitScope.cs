@@ -280,7 +280,7 @@ namespace Miberia.Vt.Sql.Ast
                 }
             }
 
-            public override int TypeId { get { return (int)VtConstants.OnCommitScope; } }
+            public override int TypeId { get { return VtConstants.OnCommitScope; } }
 
             public VtDeletePreserveKeyword DeletePreserve
             {

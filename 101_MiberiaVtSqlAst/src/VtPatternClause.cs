@@ -134,7 +134,7 @@ namespace Miberia.Vt.Sql.Ast
                 Aas,
                 regex == null ? Regex : regex);
             TrackCopy(cloned, trackerTokenSource);
-            return (VtPatternClause)cloned;
+            return cloned;
         }
 
         /// <summary>

@@ -269,7 +269,7 @@ namespace Miberia.Vt.Sql.Ast
                 }
             }
 
-            public override int TypeId { get { return (int)VtConstants.ProjectionClause; } }
+            public override int TypeId { get { return VtConstants.ProjectionClause; } }
 
             /// <summary>
             /// Hides the base builder's Keyword. Null is refused only without an origin; with one,

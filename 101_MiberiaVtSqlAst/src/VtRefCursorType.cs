@@ -48,7 +48,7 @@ namespace Miberia.Vt.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage()]
         internal VtRefCursorType(VtKeyword refcursor)
-            : this(((bool)(VtRefCursorType.MemberValidation(refcursor) )) ? (refcursor) : (null), 0)
+            : this(VtRefCursorType.MemberValidation(refcursor) ? (refcursor) : (null), 0)
         {
         }
         

@@ -45,13 +45,13 @@ namespace Miberia.Vt.Sql.Ast
             // Only the first null member is reported, checked in declaration order: Row, then
             // Lpar, ColumnDefinition, Rpar.
             string name;
-            if ((object)row == null)
+            if (row == null)
                 name = "Row";
-            else if ((object)lpar == null)
+            else if (lpar == null)
                 name = "Lpar";
-            else if ((object)columnDefinition == null)
+            else if (columnDefinition == null)
                 name = "ColumnDefinition";
-            else if ((object)rpar == null)
+            else if (rpar == null)
                 name = "Rpar";
             else
                 name = null;
@@ -173,7 +173,7 @@ namespace Miberia.Vt.Sql.Ast
         public VtRowType Copy(Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlComma> columnDefinition = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             VtRowType node = VtEmit.Instance.CreateRowType(this.Row, this.Lpar, columnDefinition ?? this.ColumnDefinition, this.Rpar);
-            ((Compound)this).TrackCopy((Compound)node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
@@ -182,7 +182,7 @@ namespace Miberia.Vt.Sql.Ast
         {
             // Every child, punctuation included, goes through the replacer, so a replacer can swap
             // the keyword or parentheses as well as the columns.
-            return (Compound)VtEmit.Instance.CreateRowType((Miberia.AnsiSql.AST.SqlKeyword)ctx.Apply<Miberia.AnsiSql.AST.SqlKeyword>(this.Row), (Miberia.AnsiSql.AST.SqlPunctuator)ctx.Apply<Miberia.AnsiSql.AST.SqlPunctuator>(this.Lpar), (Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlComma>)ctx.Apply<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlComma>(this.ColumnDefinition), (Miberia.AnsiSql.AST.SqlPunctuator)ctx.Apply<Miberia.AnsiSql.AST.SqlPunctuator>(this.Rpar));
+            return VtEmit.Instance.CreateRowType(ctx.Apply<Miberia.AnsiSql.AST.SqlKeyword>(this.Row), ctx.Apply<Miberia.AnsiSql.AST.SqlPunctuator>(this.Lpar), ctx.Apply<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlComma>(this.ColumnDefinition), ctx.Apply<Miberia.AnsiSql.AST.SqlPunctuator>(this.Rpar));
         }
 
         [ExcludeFromCodeCoverage]
@@ -246,7 +246,7 @@ namespace Miberia.Vt.Sql.Ast
             /// </summary>
             public Builder(VtRowType origin = null) : base(origin)
             {
-                if ((object)origin == null)
+                if (origin == null)
                     return;
                 this.columnDefinition = origin.ColumnDefinition;
             }

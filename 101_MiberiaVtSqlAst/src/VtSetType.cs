@@ -42,9 +42,9 @@ namespace Miberia.Vt.Sql.Ast
         {
             // The first missing member is reported, with Set checked before SetDefinition.
             string name;
-            if ((object)@set == null)
+            if (@set == null)
                 name = "Set";
-            else if ((object)setDefinition == null)
+            else if (setDefinition == null)
                 name = "SetDefinition";
             else
                 name = null;
@@ -151,7 +151,7 @@ namespace Miberia.Vt.Sql.Ast
         public VtSetType Copy(VtComplexTypeDefinition setDefinition = null, Option<Miberia.AnsiSql.AST.SqlDataTypeSize>? size = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             VtSetType node = VtEmit.Instance.CreateSetType(this.Set, setDefinition ?? this.SetDefinition, size.HasValue ? size.Value : this.Size);
-            ((Compound)this).TrackCopy((Compound)node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
@@ -159,7 +159,7 @@ namespace Miberia.Vt.Sql.Ast
         protected override Compound Replace(ReplacerContext ctx)
         {
             // The replacer is applied to the Option as a whole, so it may add or drop the size.
-            return (Compound)VtEmit.Instance.CreateSetType((Miberia.AnsiSql.AST.SqlKeyword)ctx.Apply<Miberia.AnsiSql.AST.SqlKeyword>(this.Set), (VtComplexTypeDefinition)ctx.Apply<VtComplexTypeDefinition>(this.SetDefinition), (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlDataTypeSize>)ctx.Apply<Miberia.AnsiSql.AST.SqlDataTypeSize>(this.Size));
+            return VtEmit.Instance.CreateSetType(ctx.Apply<Miberia.AnsiSql.AST.SqlKeyword>(this.Set), ctx.Apply<VtComplexTypeDefinition>(this.SetDefinition), ctx.Apply<Miberia.AnsiSql.AST.SqlDataTypeSize>(this.Size));
         }
 
         [ExcludeFromCodeCoverage]
@@ -219,7 +219,7 @@ namespace Miberia.Vt.Sql.Ast
             /// </summary>
             public Builder(VtSetType origin = null) : base(origin)
             {
-                if ((object)origin == null)
+                if (origin == null)
                     return;
                 this.setDefinition.Value = origin.SetDefinition;
                 if (!origin.Size.HasValue)
@@ -248,12 +248,12 @@ namespace Miberia.Vt.Sql.Ast
 
             public void SetSetDefinitionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : VtComplexTypeDefinition
             {
-                this.setDefinition.SetBuilder((IAstBuilder<VtComplexTypeDefinition>)builder, (BaseBuilder)this);
+                this.setDefinition.SetBuilder((IAstBuilder<VtComplexTypeDefinition>)builder, this);
             }
 
             public MemberProxy<VtComplexTypeDefinition> GetSetDefinitionSlot()
             {
-                return BaseBuilder.CreateMemberProxy<VtSetType.Builder, VtComplexTypeDefinition>(this, (BaseBuilder.MemberAccessor<VtComplexTypeDefinition, VtSetType.Builder>)((VtSetType.Builder builder) => ref builder.setDefinition));
+                return BaseBuilder.CreateMemberProxy<VtSetType.Builder, VtComplexTypeDefinition>(this, (VtSetType.Builder builder) => ref builder.setDefinition);
             }
 
             public Miberia.AnsiSql.AST.SqlDataTypeSize Size
@@ -262,7 +262,7 @@ namespace Miberia.Vt.Sql.Ast
                 set
                 {
                     // Accepts null, which clears the optional size.
-                    this.size.SetValue(value, (BaseBuilder)this);
+                    this.size.SetValue(value, this);
                 }
             }
 

@@ -201,7 +201,7 @@ namespace Miberia.Vt.Sql.Ast
         /// output.
         /// </summary>
         private
-         const long uniqueKey = (long)639276723730805688L;
+         const long uniqueKey = 639276723730805688L;
         #endregion
 
         #region Builder

@@ -218,7 +218,7 @@ namespace Miberia.Vt.Sql.Ast
         /// Identifies this node type in serialized data; changing it breaks reading earlier output.
         /// </summary>
         private
-         const long uniqueKey = (long)639276723730807578L;
+         const long uniqueKey = 639276723730807578L;
         #endregion
 
         #region Builder

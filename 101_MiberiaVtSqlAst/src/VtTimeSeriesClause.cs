@@ -80,7 +80,7 @@ namespace Miberia.Vt.Sql.Ast
 							? nameof(TimeSpect)
 							: overClause == null
 								? nameof(OverClause)
-								: (string)null;
+								: null;
 			if (memberName != null)
 				throw new ArgumentNullException(memberName, "VtTimeSeriesClause must not contain null members.");
 

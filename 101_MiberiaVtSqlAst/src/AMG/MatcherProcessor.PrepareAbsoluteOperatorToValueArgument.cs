@@ -47,7 +47,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             // an atom value (Not) and true when it is a compound node (EscapeSpecifier). This
             // pairing holds throughout the file. An absent option is passed as null rather than
             // skipped, so the argument positions stay fixed.
-            return this.Factory.CreateVtLikePredicateMatcher(this.PrepareTypeMatcher(x.LeftExpr, ctxt), this.PrepareOptionTypeMatcher(false, (x.Not.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareAtomValueMatcher(x.Not.Value, ctxt) : null)), this.PrepareAtomValueMatcher(x.LikeOperator, ctxt), this.PrepareTypeMatcher(x.RightExpr, ctxt), this.PrepareOptionTypeMatcher(true, (x.EscapeSpecifier.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.EscapeSpecifier.Value, ctxt) : null)));
+            return this.Factory.CreateVtLikePredicateMatcher(this.PrepareTypeMatcher(x.LeftExpr, ctxt), this.PrepareOptionTypeMatcher(false, (x.Not.HasValue ? this.PrepareAtomValueMatcher(x.Not.Value, ctxt) : null)), this.PrepareAtomValueMatcher(x.LikeOperator, ctxt), this.PrepareTypeMatcher(x.RightExpr, ctxt), this.PrepareOptionTypeMatcher(true, (x.EscapeSpecifier.HasValue ? this.PrepareTypeMatcher(x.EscapeSpecifier.Value, ctxt) : null)));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareDefineBodyClausesMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -70,7 +70,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             // The optional offset comes first, before the required limit value and over
             // expression. This mirrors the factory signature, not the order in which the clause is
             // written in SQL.
-            return this.Factory.CreateVtLimitClauseMatcher(this.PrepareOptionTypeMatcher(true, (x.OffsetWithin.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.OffsetWithin.Value, ctxt) : null)), this.PrepareTypeMatcher(x.LimitValue, ctxt), this.PrepareTypeMatcher(x.OverExpression, ctxt));
+            return this.Factory.CreateVtLimitClauseMatcher(this.PrepareOptionTypeMatcher(true, (x.OffsetWithin.HasValue ? this.PrepareTypeMatcher(x.OffsetWithin.Value, ctxt) : null)), this.PrepareTypeMatcher(x.LimitValue, ctxt), this.PrepareTypeMatcher(x.OverExpression, ctxt));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareMatchClauseMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -84,7 +84,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             var x = (VtMatchClauseBody)xP;
             // Only Partition is optional. The other four parts are required compound children, and
             // the factory receives them in their declared order.
-            return this.Factory.CreateVtMatchClauseBodyMatcher(this.PrepareOptionTypeMatcher(true, (x.Partition.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.Partition.Value, ctxt) : null)), this.PrepareTypeMatcher(x.OrderBy, ctxt), this.PrepareTypeMatcher(x.DefineEvent, ctxt), this.PrepareTypeMatcher(x.Pattern, ctxt), this.PrepareTypeMatcher(x.MatchRule, ctxt));
+            return this.Factory.CreateVtMatchClauseBodyMatcher(this.PrepareOptionTypeMatcher(true, (x.Partition.HasValue ? this.PrepareTypeMatcher(x.Partition.Value, ctxt) : null)), this.PrepareTypeMatcher(x.OrderBy, ctxt), this.PrepareTypeMatcher(x.DefineEvent, ctxt), this.PrepareTypeMatcher(x.Pattern, ctxt), this.PrepareTypeMatcher(x.MatchRule, ctxt));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareMatchRuleMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -105,7 +105,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             var x = (VtTimeSeriesClause)xP;
             // TimeSpect is matched as an atom value between two compound children, and OrderBy is
             // optional and wrapped with true.
-            return this.Factory.CreateVtTimeSeriesClauseMatcher(this.PrepareTypeMatcher(x.ColumnName, ctxt), this.PrepareAtomValueMatcher(x.TimeSpect, ctxt), this.PrepareTypeMatcher(x.OverClause, ctxt), this.PrepareOptionTypeMatcher(true, (x.OrderBy.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.OrderBy.Value, ctxt) : null)));
+            return this.Factory.CreateVtTimeSeriesClauseMatcher(this.PrepareTypeMatcher(x.ColumnName, ctxt), this.PrepareAtomValueMatcher(x.TimeSpect, ctxt), this.PrepareTypeMatcher(x.OverClause, ctxt), this.PrepareOptionTypeMatcher(true, (x.OrderBy.HasValue ? this.PrepareTypeMatcher(x.OrderBy.Value, ctxt) : null)));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareViewInheritedPrivilegesMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -153,14 +153,14 @@ namespace Miberia.Vt.Sql.Ast.AMG
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareEpochMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
         {
             var x = (VtEpoch)xP;
-            return this.Factory.CreateVtEpochMatcher(this.PrepareChoiceTypeMatcher(((int?)(x.LatestOrNumericLiteral.Kind)).Value, (x.LatestOrNumericLiteral.Kind == Zenletia.Common.AST.ChoiceKind.Value1 ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareAtomValueMatcher(x.LatestOrNumericLiteral.Value1, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.LatestOrNumericLiteral.Value2, ctxt))), this.PrepareOptionTypeMatcher(true, (x.Query.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.Query.Value, ctxt) : null)));
+            return this.Factory.CreateVtEpochMatcher(this.PrepareChoiceTypeMatcher(((int?)(x.LatestOrNumericLiteral.Kind)).Value, (x.LatestOrNumericLiteral.Kind == Zenletia.Common.AST.ChoiceKind.Value1 ? this.PrepareAtomValueMatcher(x.LatestOrNumericLiteral.Value1, ctxt) : this.PrepareTypeMatcher(x.LatestOrNumericLiteral.Value2, ctxt))), this.PrepareOptionTypeMatcher(true, (x.Query.HasValue ? this.PrepareTypeMatcher(x.Query.Value, ctxt) : null)));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareEpochQueryMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
         {
             var x = (VtEpochQuery)xP;
             // The only child is optional. When Query is absent, the option matcher receives null.
-            return this.Factory.CreateVtEpochQueryMatcher(this.PrepareOptionTypeMatcher(true, (x.Query.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.Query.Value, ctxt) : null)));
+            return this.Factory.CreateVtEpochQueryMatcher(this.PrepareOptionTypeMatcher(true, (x.Query.HasValue ? this.PrepareTypeMatcher(x.Query.Value, ctxt) : null)));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareEpochTimeMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -168,7 +168,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             var x = (VtEpochTime)xP;
             // Expr is required, while Query is optional and wrapped with true because it is a
             // compound node.
-            return this.Factory.CreateVtEpochTimeMatcher(this.PrepareTypeMatcher(x.Expr, ctxt), this.PrepareOptionTypeMatcher(true, (x.Query.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.Query.Value, ctxt) : null)));
+            return this.Factory.CreateVtEpochTimeMatcher(this.PrepareTypeMatcher(x.Expr, ctxt), this.PrepareOptionTypeMatcher(true, (x.Query.HasValue ? this.PrepareTypeMatcher(x.Query.Value, ctxt) : null)));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareGroupByClauseMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -189,7 +189,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
         {
             var x = (VtHashSegmentationClause)xP;
             // Offset is optional and is wrapped with true. Expression is required.
-            return this.Factory.CreateVtHashSegmentationClauseMatcher(this.PrepareTypeMatcher(x.Expression, ctxt), this.PrepareOptionTypeMatcher(true, (x.Offset.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.Offset.Value, ctxt) : null)));
+            return this.Factory.CreateVtHashSegmentationClauseMatcher(this.PrepareTypeMatcher(x.Expression, ctxt), this.PrepareOptionTypeMatcher(true, (x.Offset.HasValue ? this.PrepareTypeMatcher(x.Offset.Value, ctxt) : null)));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareInheritedPrivilegesMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -197,7 +197,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             var x = (VtInheritedPrivileges)xP;
             // Schema is an optional atom value, so it is wrapped with false, while IncludeExclude
             // is required and is matched directly.
-            return this.Factory.CreateVtInheritedPrivilegesMatcher(this.PrepareAtomValueMatcher(x.IncludeExclude, ctxt), this.PrepareOptionTypeMatcher(false, (x.Schema.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareAtomValueMatcher(x.Schema.Value, ctxt) : null)));
+            return this.Factory.CreateVtInheritedPrivilegesMatcher(this.PrepareAtomValueMatcher(x.IncludeExclude, ctxt), this.PrepareOptionTypeMatcher(false, (x.Schema.HasValue ? this.PrepareAtomValueMatcher(x.Schema.Value, ctxt) : null)));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareIntoClauseMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -207,7 +207,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             // followed by the argument sequence and then an optional compound scope with the flag
             // true. A missing keyword becomes a null inner matcher, which keeps each of the five
             // positions in place.
-            return this.Factory.CreateVtIntoClauseMatcher(this.PrepareOptionTypeMatcher(false, (x.LocalGlobal.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareAtomValueMatcher(x.LocalGlobal.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(false, (x.TempTemporary.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareAtomValueMatcher(x.TempTemporary.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(false, (x.Table.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareAtomValueMatcher(x.Table.Value, ctxt) : null)), this.PrepareCompoundSequenceTypeMatcher(x.Arguments, ctxt), this.PrepareOptionTypeMatcher(true, (x.OnCommitScope.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.OnCommitScope.Value, ctxt) : null)));
+            return this.Factory.CreateVtIntoClauseMatcher(this.PrepareOptionTypeMatcher(false, (x.LocalGlobal.HasValue ? this.PrepareAtomValueMatcher(x.LocalGlobal.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(false, (x.TempTemporary.HasValue ? this.PrepareAtomValueMatcher(x.TempTemporary.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(false, (x.Table.HasValue ? this.PrepareAtomValueMatcher(x.Table.Value, ctxt) : null)), this.PrepareCompoundSequenceTypeMatcher(x.Arguments, ctxt), this.PrepareOptionTypeMatcher(true, (x.OnCommitScope.HasValue ? this.PrepareTypeMatcher(x.OnCommitScope.Value, ctxt) : null)));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareLimitAllMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)

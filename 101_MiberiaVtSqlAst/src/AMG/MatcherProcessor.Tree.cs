@@ -55,7 +55,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
               }
               else
               {
-                propResult = (IMatchResult)MatchResult.Fail;
+                propResult = MatchResult.Fail;
               }
               // The first failing property ends the match. Its failure result is returned as it
               // is, and nothing from earlier properties is combined into it.
@@ -82,7 +82,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
                 }
                 else
                 {
-                  propResult = (IMatchResult)MatchResult.Fail;
+                  propResult = MatchResult.Fail;
                 }
               }
               if (!propResult.Success)
@@ -94,7 +94,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             else
             {
               // A node of any other type fails outright. No property matchers are called.
-              result = (IMatchResult)MatchResult.Fail;
+              result = MatchResult.Fail;
             }
             return result;
           }
@@ -224,7 +224,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
                 }
                 else
                 {
-                  propResult = (IMatchResult)MatchResult.Fail;
+                  propResult = MatchResult.Fail;
                 }
               }
               if (!propResult.Success)
@@ -237,7 +237,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             {
               // A type mismatch is reported as the shared failure value, the same one returned for
               // property mismatches.
-              result = (IMatchResult)MatchResult.Fail;
+              result = MatchResult.Fail;
             }
             return result;
           }
@@ -336,7 +336,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
                 }
                 else
                 {
-                  propResult = (IMatchResult)MatchResult.Fail;
+                  propResult = MatchResult.Fail;
                 }
               }
               if (!propResult.Success)
@@ -347,7 +347,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             }
             else
             {
-              result = (IMatchResult)MatchResult.Fail;
+              result = MatchResult.Fail;
             }
             return result;
           }
@@ -440,7 +440,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             }
             else
             {
-              result = (IMatchResult)MatchResult.Fail;
+              result = MatchResult.Fail;
             }
             return result;
           }
@@ -506,7 +506,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             }
             else
             {
-              result = (IMatchResult)MatchResult.Fail;
+              result = MatchResult.Fail;
             }
             return result;
           }
@@ -587,7 +587,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
                 }
                 else
                 {
-                  propResult = (IMatchResult)MatchResult.Fail;
+                  propResult = MatchResult.Fail;
                 }
               }
               if (!propResult.Success)
@@ -598,7 +598,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             }
             else
             {
-              result = (IMatchResult)MatchResult.Fail;
+              result = MatchResult.Fail;
             }
             return result;
           }
@@ -702,7 +702,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
                 }
                 else
                 {
-                  propResult = (IMatchResult)MatchResult.Fail;
+                  propResult = MatchResult.Fail;
                 }
               }
               if (!propResult.Success)
@@ -713,7 +713,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             }
             else
             {
-              result = (IMatchResult)MatchResult.Fail;
+              result = MatchResult.Fail;
             }
             return result;
           }
@@ -818,7 +818,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
                 }
                 else
                 {
-                  propResult = (IMatchResult)MatchResult.Fail;
+                  propResult = MatchResult.Fail;
                 }
               }
               if (!propResult.Success)
@@ -838,7 +838,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
                 }
                 else
                 {
-                  propResult = (IMatchResult)MatchResult.Fail;
+                  propResult = MatchResult.Fail;
                 }
               }
               if (!propResult.Success)
@@ -858,7 +858,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
                 }
                 else
                 {
-                  propResult = (IMatchResult)MatchResult.Fail;
+                  propResult = MatchResult.Fail;
                 }
               }
               if (!propResult.Success)
@@ -888,7 +888,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
                 }
                 else
                 {
-                  propResult = (IMatchResult)MatchResult.Fail;
+                  propResult = MatchResult.Fail;
                 }
               }
               if (!propResult.Success)
@@ -901,7 +901,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
             }
             else
             {
-              result = (IMatchResult)MatchResult.Fail;
+              result = MatchResult.Fail;
             }
             return result;
           }

@@ -14,7 +14,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
       // Absent parts become an option matcher built from null rather than being left out, so the
       // factory always gets four arguments. Only FlexibleKeyword is an atom and passes false; the
       // other three are compounds and pass true.
-      return this.Factory.CreateVtCreateTableStartMatcher((OptionMatcher) this.PrepareOptionTypeMatcher(true, node.OrReplace.HasValue ? this.PrepareTypeMatcher((ICompound) node.OrReplace.Value, ctxt) : (IMatcher) null), (OptionMatcher) this.PrepareOptionTypeMatcher(true, node.TableScope.HasValue ? this.PrepareTypeMatcher((ICompound) node.TableScope.Value, ctxt) : (IMatcher) null), (OptionMatcher) this.PrepareOptionTypeMatcher(false, node.FlexibleKeyword.HasValue ? this.PrepareAtomValueMatcher((Atom) node.FlexibleKeyword.Value, ctxt) : (IMatcher) null), (OptionMatcher) this.PrepareOptionTypeMatcher(true, node.IfNotExists.HasValue ? this.PrepareTypeMatcher((ICompound) node.IfNotExists.Value, ctxt) : (IMatcher) null));
+      return this.Factory.CreateVtCreateTableStartMatcher(this.PrepareOptionTypeMatcher(true, node.OrReplace.HasValue ? this.PrepareTypeMatcher((ICompound)node.OrReplace.Value, ctxt) : null), this.PrepareOptionTypeMatcher(true, node.TableScope.HasValue ? this.PrepareTypeMatcher((ICompound)node.TableScope.Value, ctxt) : null), this.PrepareOptionTypeMatcher(false, node.FlexibleKeyword.HasValue ? this.PrepareAtomValueMatcher((Atom)node.FlexibleKeyword.Value, ctxt) : null), this.PrepareOptionTypeMatcher(true, node.IfNotExists.HasValue ? this.PrepareTypeMatcher((ICompound)node.IfNotExists.Value, ctxt) : null));
     }
 
     public virtual IMatcher PrepareCursorBoundDeclareMatcher(ICompound xP, IPrepareContext ctxt) {
@@ -22,14 +22,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
       // The flag passed to PrepareOptionTypeMatcher tracks the inner matcher's kind. It is false
       // for the atom keywords Declare and For, and true for compound parts. If a part switches
       // between atom and compound, both the flag and the Prepare call must change together.
-      return this.Factory.CreateVtCursorBoundDeclareMatcher((OptionMatcher) this.PrepareOptionTypeMatcher(false, node.Declare.HasValue ? this.PrepareAtomValueMatcher((Atom) node.Declare.Value, ctxt) : (IMatcher) null), this.PrepareTypeMatcher((ICompound) node.CursorName, ctxt), (OptionMatcher) this.PrepareOptionTypeMatcher(true, node.CursorProperties.HasValue ? this.PrepareTypeMatcher((ICompound) node.CursorProperties.Value, ctxt) : (IMatcher) null), (OptionMatcher) this.PrepareOptionTypeMatcher(true, node.Arguments.HasValue ? this.PrepareTypeMatcher((ICompound) node.Arguments.Value, ctxt) : (IMatcher) null), (OptionMatcher) this.PrepareOptionTypeMatcher(false, node.For.HasValue ? this.PrepareAtomValueMatcher((Atom) node.For.Value, ctxt) : (IMatcher) null), (OptionMatcher) this.PrepareOptionTypeMatcher(true, node.SetQueryOrName.HasValue ? this.PrepareTypeMatcher((ICompound) node.SetQueryOrName.Value, ctxt) : (IMatcher) null), (OptionMatcher) this.PrepareOptionTypeMatcher(true, node.UpdatabilityClause.HasValue ? this.PrepareTypeMatcher((ICompound) node.UpdatabilityClause.Value, ctxt) : (IMatcher) null));
+      return this.Factory.CreateVtCursorBoundDeclareMatcher(this.PrepareOptionTypeMatcher(false, node.Declare.HasValue ? this.PrepareAtomValueMatcher((Atom)node.Declare.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound) node.CursorName, ctxt), this.PrepareOptionTypeMatcher(true, node.CursorProperties.HasValue ? this.PrepareTypeMatcher((ICompound)node.CursorProperties.Value, ctxt) : null), this.PrepareOptionTypeMatcher(true, node.Arguments.HasValue ? this.PrepareTypeMatcher((ICompound)node.Arguments.Value, ctxt) : null), this.PrepareOptionTypeMatcher(false, node.For.HasValue ? this.PrepareAtomValueMatcher((Atom)node.For.Value, ctxt) : null), this.PrepareOptionTypeMatcher(true, node.SetQueryOrName.HasValue ? this.PrepareTypeMatcher((ICompound)node.SetQueryOrName.Value, ctxt) : null), this.PrepareOptionTypeMatcher(true, node.UpdatabilityClause.HasValue ? this.PrepareTypeMatcher((ICompound)node.UpdatabilityClause.Value, ctxt) : null));
     }
 
     public virtual IMatcher PrepareCursorBoundOpenStatementMatcher(ICompound xP, IPrepareContext ctxt) {
       var node = (VtCursorBoundOpenStatement) (object) xP;
       // Here Arguments is required and goes straight to PrepareTypeMatcher. In the bound declare
       // it is optional. A node with no arguments must therefore still carry an Arguments compound.
-      return this.Factory.CreateVtCursorBoundOpenStatementMatcher(this.PrepareTypeMatcher((ICompound) node.CursorName, ctxt), this.PrepareTypeMatcher((ICompound) node.Arguments, ctxt), (OptionMatcher) this.PrepareOptionTypeMatcher(true, node.Using.HasValue ? this.PrepareTypeMatcher((ICompound) node.Using.Value, ctxt) : (IMatcher) null));
+      return this.Factory.CreateVtCursorBoundOpenStatementMatcher(this.PrepareTypeMatcher((ICompound) node.CursorName, ctxt), this.PrepareTypeMatcher((ICompound) node.Arguments, ctxt), this.PrepareOptionTypeMatcher(true, node.Using.HasValue ? this.PrepareTypeMatcher((ICompound)node.Using.Value, ctxt) : null));
     }
 
     public virtual IMatcher PrepareCursorFetchStatementMatcher(ICompound xP, IPrepareContext ctxt) {
@@ -70,7 +70,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
       var node = (VtComplexTypeDefinition) (object) xP;
       // Comma is an atom that may appear only together with MaxElements. Each is wrapped
       // separately, so either can be absent on its own.
-      return this.Factory.CreateVtComplexTypeDefinitionMatcher(this.PrepareTypeMatcher((ICompound) node.DataType, ctxt), (OptionMatcher) this.PrepareOptionTypeMatcher(false, node.Comma.HasValue ? this.PrepareAtomValueMatcher((Atom) node.Comma.Value, ctxt) : (IMatcher) null), (OptionMatcher) this.PrepareOptionTypeMatcher(true, node.MaxElements.HasValue ? this.PrepareTypeMatcher((ICompound) node.MaxElements.Value, ctxt) : (IMatcher) null));
+      return this.Factory.CreateVtComplexTypeDefinitionMatcher(this.PrepareTypeMatcher((ICompound) node.DataType, ctxt), this.PrepareOptionTypeMatcher(false, node.Comma.HasValue ? this.PrepareAtomValueMatcher((Atom)node.Comma.Value, ctxt) : null), this.PrepareOptionTypeMatcher(true, node.MaxElements.HasValue ? this.PrepareTypeMatcher((ICompound)node.MaxElements.Value, ctxt) : null));
     }
 
     public virtual IMatcher PrepareDateMatcher(ICompound xP, IPrepareContext ctxt) {
@@ -81,12 +81,12 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
     public virtual IMatcher PrepareLongVarbinaryTypeMatcher(ICompound xP, IPrepareContext ctxt) {
       var node = (VtLongVarbinaryType) (object) xP;
-      return this.Factory.CreateVtLongVarbinaryTypeMatcher(this.PrepareOptionTypeMatcher(true, node.Size.HasValue ? this.PrepareTypeMatcher((ICompound) node.Size.Value, ctxt) : (IMatcher) null));
+      return this.Factory.CreateVtLongVarbinaryTypeMatcher(this.PrepareOptionTypeMatcher(true, node.Size.HasValue ? this.PrepareTypeMatcher((ICompound) node.Size.Value, ctxt) : null));
     }
 
     public virtual IMatcher PrepareLongVarcharTypeMatcher(ICompound xP, IPrepareContext ctxt) {
       var node = (VtLongVarcharType) (object) xP;
-      return this.Factory.CreateVtLongVarcharTypeMatcher(this.PrepareOptionTypeMatcher(true, node.Size.HasValue ? this.PrepareTypeMatcher((ICompound) node.Size.Value, ctxt) : (IMatcher) null));
+      return this.Factory.CreateVtLongVarcharTypeMatcher(this.PrepareOptionTypeMatcher(true, node.Size.HasValue ? this.PrepareTypeMatcher((ICompound) node.Size.Value, ctxt) : null));
     }
 
     public virtual IMatcher PrepareMapTypeMatcher(ICompound xP, IPrepareContext ctxt) {
@@ -144,19 +144,19 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
     public virtual IMatcher PrepareParenthesizedRegexMatcher(ICompound xP, IPrepareContext ctxt) {
       var node = (VtParenthesizedRegex) (object) xP;
       // Regex is a sequence, and the trailing operator is an optional atom.
-      return this.Factory.CreateVtParenthesizedRegexMatcher(this.PrepareCompoundSequenceTypeMatcher((ISequence<ICompound>) node.Regex, ctxt), (OptionMatcher) this.PrepareOptionTypeMatcher(false, node.Operator.HasValue ? this.PrepareAtomValueMatcher((Atom) node.Operator.Value, ctxt) : (IMatcher) null));
+      return this.Factory.CreateVtParenthesizedRegexMatcher(this.PrepareCompoundSequenceTypeMatcher((ISequence<ICompound>) node.Regex, ctxt), this.PrepareOptionTypeMatcher(false, node.Operator.HasValue ? this.PrepareAtomValueMatcher((Atom)node.Operator.Value, ctxt) : null));
     }
 
     public virtual IMatcher PrepareRegexMatcher(ICompound xP, IPrepareContext ctxt) {
       var node = (VtRegex) (object) xP;
       // Event is required, and the operator is an optional atom that passes false.
-      return this.Factory.CreateVtRegexMatcher(this.PrepareTypeMatcher((ICompound) node.Event, ctxt), (OptionMatcher) this.PrepareOptionTypeMatcher(false, node.Operator.HasValue ? this.PrepareAtomValueMatcher((Atom) node.Operator.Value, ctxt) : (IMatcher) null));
+      return this.Factory.CreateVtRegexMatcher(this.PrepareTypeMatcher((ICompound) node.Event, ctxt), this.PrepareOptionTypeMatcher(false, node.Operator.HasValue ? this.PrepareAtomValueMatcher((Atom)node.Operator.Value, ctxt) : null));
     }
 
     public virtual IMatcher PrepareRowExpressionMatcher(ICompound xP, IPrepareContext ctxt) {
       var node = (VtRowExpression) (object) xP;
       // The correlation clause is optional and is a compound, so it passes true.
-      return this.Factory.CreateVtRowExpressionMatcher(this.PrepareTypeMatcher((ICompound) node.ParenthesizedExpr, ctxt), (OptionMatcher) this.PrepareOptionTypeMatcher(true, node.CorrelationClause.HasValue ? this.PrepareTypeMatcher((ICompound) node.CorrelationClause.Value, ctxt) : (IMatcher) null));
+      return this.Factory.CreateVtRowExpressionMatcher(this.PrepareTypeMatcher((ICompound) node.ParenthesizedExpr, ctxt), this.PrepareOptionTypeMatcher(true, node.CorrelationClause.HasValue ? this.PrepareTypeMatcher((ICompound)node.CorrelationClause.Value, ctxt) : null));
     }
 
     public virtual IMatcher PrepareSetExpressionMatcher(ICompound xP, IPrepareContext ctxt) {
@@ -169,7 +169,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
       // Name and ColonAssign are both optional, while Value is required. This lets positional
       // arguments, with neither a name nor ":=", match. The matchers are passed in that source
       // order.
-      return this.Factory.CreateVtCursorArgMatcher(this.PrepareOptionTypeMatcher(true, node.Name.HasValue ? this.PrepareTypeMatcher((ICompound) node.Name.Value, ctxt) : (IMatcher) null), this.PrepareOptionTypeMatcher(false, node.ColonAssign.HasValue ? this.PrepareAtomValueMatcher((Atom) node.ColonAssign.Value, ctxt) : (IMatcher) null), this.PrepareTypeMatcher((ICompound) node.Value, ctxt));
+      return this.Factory.CreateVtCursorArgMatcher(this.PrepareOptionTypeMatcher(true, node.Name.HasValue ? this.PrepareTypeMatcher((ICompound) node.Name.Value, ctxt) : null), this.PrepareOptionTypeMatcher(false, node.ColonAssign.HasValue ? this.PrepareAtomValueMatcher((Atom) node.ColonAssign.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound) node.Value, ctxt));
     }
 
     public virtual IMatcher PrepareCursorArgListMatcher(ICompound xP, IPrepareContext ctxt) {
@@ -181,7 +181,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
     public virtual IMatcher PrepareForCursorBodyMatcher(ICompound xP, IPrepareContext ctxt) {
       var node = (VtForCursorBody) (object) xP;
       // Arguments are optional for a cursor loop, unlike a bound open statement.
-      return this.Factory.CreateVtForCursorBodyMatcher(this.PrepareTypeMatcher((ICompound) node.CursorName, ctxt), (OptionMatcher) this.PrepareOptionTypeMatcher(true, node.Arguments.HasValue ? this.PrepareTypeMatcher((ICompound) node.Arguments.Value, ctxt) : (IMatcher) null));
+      return this.Factory.CreateVtForCursorBodyMatcher(this.PrepareTypeMatcher((ICompound) node.CursorName, ctxt), this.PrepareOptionTypeMatcher(true, node.Arguments.HasValue ? this.PrepareTypeMatcher((ICompound)node.Arguments.Value, ctxt) : null));
     }
 
     public virtual IMatcher PrepareForRangeBodyMatcher(ICompound xP, IPrepareContext ctxt) {
@@ -189,7 +189,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
       // Reverse is an atom and ByExpr is a compound, so their flags differ. The two bound
       // expressions are required and passed left then right, and swapping them would match
       // reversed ranges.
-      return this.Factory.CreateVtForRangeBodyMatcher((OptionMatcher) this.PrepareOptionTypeMatcher(false, node.Reverse.HasValue ? this.PrepareAtomValueMatcher((Atom) node.Reverse.Value, ctxt) : (IMatcher) null), this.PrepareTypeMatcher((ICompound) node.LeftExpr, ctxt), this.PrepareTypeMatcher((ICompound) node.RightExpr, ctxt), (OptionMatcher) this.PrepareOptionTypeMatcher(true, node.ByExpr.HasValue ? this.PrepareTypeMatcher((ICompound) node.ByExpr.Value, ctxt) : (IMatcher) null));
+      return this.Factory.CreateVtForRangeBodyMatcher(this.PrepareOptionTypeMatcher(false, node.Reverse.HasValue ? this.PrepareAtomValueMatcher((Atom)node.Reverse.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound) node.LeftExpr, ctxt), this.PrepareTypeMatcher((ICompound) node.RightExpr, ctxt), this.PrepareOptionTypeMatcher(true, node.ByExpr.HasValue ? this.PrepareTypeMatcher((ICompound)node.ByExpr.Value, ctxt) : null));
     }
 
     public virtual IMatcher PrepareDivisionOperatorMatcher(ICompound xP, IPrepareContext ctxt) {
