@@ -108,8 +108,8 @@ public abstract class TaskManagerBase
       // adapter chosen next depends on EnableLogOnlyOnError.
       logger ??= Snowflake.SnowConvert.SparkCommon.Logging.LoggerFactory.CreateLogger("ConversionLog", executionParameters);
       Microsoft.Extensions.Logging.LogLevel logLevel = customExecutionParams.EnableDebugLogging ? Microsoft.Extensions.Logging.LogLevel.Debug : Microsoft.Extensions.Logging.LogLevel.Information;
-      this.customLogger = !customExecutionParams.EnableLogOnlyOnError ? (ISmaLogger) new DebugLogger(logger, logLevel) : new LoggerAdapter(logger, logLevel);
-      this.assemblyCodeProcessorVersion = AssembliesHelper.GetAssembly((string) null)?.GetName()?.Version;
+      this.customLogger = !customExecutionParams.EnableLogOnlyOnError ? new DebugLogger(logger, logLevel) : new LoggerAdapter(logger, logLevel);
+      this.assemblyCodeProcessorVersion = AssembliesHelper.GetAssembly(null)?.GetName()?.Version;
       this.customExecutionParams = customExecutionParams;
       this.executionParameters = executionParameters;
       this.sessionId = executionParameters?.ExecutionMetadata?.SessionId ?? Guid.Empty.ToString();
@@ -128,7 +128,7 @@ public abstract class TaskManagerBase
       this.conversionStatusDbxElementsData = conversionStatusDbxElementsData;
       this.codeModelWriter = codeModelWriter;
       this.codeModelReader = codeModelReader;
-      this.usagesCalculator = (IUsagesCalculator) (usagesCalculator ?? new ApiUsagesCalculator());
+      this.usagesCalculator = usagesCalculator ?? new ApiUsagesCalculator();
       this.importUsagesCalculator = importUsagesCalculator ?? new ImportUsagesCalculator(this.conversionStatusLibraryData);
       this.thirdPartyImportsCalculator = thirdPartyImportsCalculator ?? new ThirdPartyImportUsagesCalculator();
       this.issuesReader = new IssuesReader(this.codeModelReader, this.codeModelWriter);
@@ -141,7 +141,7 @@ public abstract class TaskManagerBase
       this.notebookCellsInventoryStorage = new InventoryStorage<NotebookCellsInventoryItem>(NotebookCellsInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
       this.notebookSizeInventoryStorage = new InventoryStorage<NotebookSizeInventoryItem>(NotebookSizeInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
       this.inputFilesInventoryStorage = new InventoryStorage<FileInventoryItem>(FileInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
-      this.filesToProcess = (ICollection<string>) new HashSet<string>();
+      this.filesToProcess = new HashSet<string>();
       this.assessmentManager = new AssessmentManager();
       this.loggerFactory = new Microsoft.Extensions.Logging.LoggerFactory();
       // A missing key means false. A present value that is not "true" or "false" makes bool.Parse
@@ -149,9 +149,9 @@ public abstract class TaskManagerBase
       this.shouldGenerateDump = this.executionParameters.AdditionalParameters.ContainsKey(ShouldGenerateDump) && bool.Parse(this.executionParameters.AdditionalParameters[ShouldGenerateDump]);
       this.inputFilesCalculator = new InputFilesCalculator();
       this.templatesDirectoryPath = Path.Combine("Reports", Templates);
-      this.mappingDictionaries = (IMappingDictionaries) new MappingDictionaries();
+      this.mappingDictionaries = new MappingDictionaries();
       this.assessmentReportSummaryInformation = new AssessmentReportSummaryInformation();
-      this.fileSystem = (IFileSystem) new System.IO.Abstractions.FileSystem();
+      this.fileSystem = new System.IO.Abstractions.FileSystem();
       // Never null. A missing key yields the text "SqlFlavor not provided".
       this.SqlFlavor = this.GetValueFromAdditionalParameters("SqlFlavor");
     }
@@ -202,7 +202,7 @@ public abstract class TaskManagerBase
       {
         ISmaLogger customLogger = this.customLogger;
         if (customLogger != null)
-          Microsoft.Extensions.Logging.LoggerExtensions.LogCritical((Microsoft.Extensions.Logging.ILogger) customLogger, "A critical error occurred while executing the CodeProcessor: {Exception}", (object) ex);
+          Microsoft.Extensions.Logging.LoggerExtensions.LogCritical(customLogger, "A critical error occurred while executing the CodeProcessor: {Exception}", ex);
         finalResult = FinalResult.Failed;
       }
       finally
@@ -227,8 +227,8 @@ public abstract class TaskManagerBase
       this.customLogger?.Dispose();
       if (this.customLogger?.EfCritical == true)
         finalResult = FinalResult.Failed;
-      var executionStatus = new ExecutionStatus(finalResult, (Exception) null);
-      return new CodeProcessorExecutionResult((ICodeProcessorWorker)this.executedCodeProcessorWorker, executionStatus, resultExecutionSummary);
+      var executionStatus = new ExecutionStatus(finalResult, null);
+      return new CodeProcessorExecutionResult(this.executedCodeProcessorWorker, executionStatus, resultExecutionSummary);
     }
 
     /// <summary>
@@ -247,7 +247,7 @@ public abstract class TaskManagerBase
         ISmaLogger customLogger = this.customLogger;
         if (customLogger == null)
           return FinalResult.Failed;
-        Microsoft.Extensions.Logging.LoggerExtensions.LogCritical((Microsoft.Extensions.Logging.ILogger) customLogger, "A critical error occurred during finally block operation '{Operation}': {Exception}", (object) operationName, (object) ex);
+        Microsoft.Extensions.Logging.LoggerExtensions.LogCritical(customLogger, "A critical error occurred during finally block operation '{Operation}': {Exception}", operationName, ex);
         return FinalResult.Failed;
       }
     }
@@ -390,7 +390,7 @@ public abstract class TaskManagerBase
       {
         ISmaLogger customLogger = this.customLogger;
         if (customLogger != null)
-          Microsoft.Extensions.Logging.LoggerExtensions.LogCritical((Microsoft.Extensions.Logging.ILogger) customLogger, ex, "A critical error occurred while deleting the CommonEF directory.");
+          Microsoft.Extensions.Logging.LoggerExtensions.LogCritical(customLogger, ex, "A critical error occurred while deleting the CommonEF directory.");
       }
     }
 
@@ -604,12 +604,12 @@ public abstract class TaskManagerBase
     {
       if (!DirectoryToIgnore.IsActive)
       {
-        this.filesToIgnore.UnionWith((IEnumerable<string>) DirectoryToIgnore.GetFilesToIgnore().ToHashSet<string>());
+        this.filesToIgnore.UnionWith(DirectoryToIgnore.GetFilesToIgnore().ToHashSet<string>());
       }
       else
       {
-        this.filesToIgnore.UnionWith((IEnumerable<string>) DirectoryToIgnore.GetFilesToIgnore(files).ToHashSet<string>());
-        this.directoriesToIgnore = (IImmutableSet<string>) DirectoryToIgnore.GetDirectoriesToIgnore(directories).ToImmutableHashSet<string>();
+        this.filesToIgnore.UnionWith(DirectoryToIgnore.GetFilesToIgnore(files).ToHashSet<string>());
+        this.directoriesToIgnore = DirectoryToIgnore.GetDirectoriesToIgnore(directories).ToImmutableHashSet<string>();
       }
     }
     
@@ -619,9 +619,9 @@ public abstract class TaskManagerBase
     /// </summary>
     private void LoadHiddenDirectories(IEnumerable<IFileInfo> files, IEnumerable<IDirectoryInfo> directories)
     {
-      this.hiddenFiles = (IImmutableSet<string>) DirectoryToIgnore.GetHiddenFiles(files).ToImmutableHashSet<string>();
-      this.hiddenDirectories = (IImmutableSet<string>) DirectoryToIgnore.GetHiddenDirectories(directories).ToImmutableHashSet<string>();
-      this.filesInHiddenDirectories = (IImmutableSet<string>) DirectoryToIgnore.GetFilesInHiddenDirectories(files, this.hiddenFiles, this.hiddenDirectories).ToImmutableHashSet<string>();
+      this.hiddenFiles = DirectoryToIgnore.GetHiddenFiles(files).ToImmutableHashSet<string>();
+      this.hiddenDirectories = DirectoryToIgnore.GetHiddenDirectories(directories).ToImmutableHashSet<string>();
+      this.filesInHiddenDirectories = DirectoryToIgnore.GetFilesInHiddenDirectories(files, this.hiddenFiles, this.hiddenDirectories).ToImmutableHashSet<string>();
     }
     
     /// <summary>
@@ -634,7 +634,7 @@ public abstract class TaskManagerBase
       {
         Level = SourceLevels.Critical
       };
-      this.loggerFactory.AddProvider((ILoggerProvider) new TraceSourceLoggerProvider(sourceSwitch, (TraceListener) new CriticalErrorsTraceListener(this.customLogger)));
+      this.loggerFactory.AddProvider(new TraceSourceLoggerProvider(sourceSwitch, new CriticalErrorsTraceListener(this.customLogger)));
     }
 
     protected abstract IReportManager GetReportManager();
@@ -664,7 +664,7 @@ public abstract class TaskManagerBase
       string root = this.executionParameters.AdditionalParameters["Root"];
       string executionFolderPath = TaskManagerBase.GetAssessmentModelPath(this.codeModelWriter);
       string assessmentFilesPath = this.fileSystem.Directory.GetParent(executionFolderPath)!.FullName;
-      AssessmentZipFileGenerator.GenerateAssessmentZipFile(root, assessmentFilesPath, this.executionId, (IZipFileWrapper) zipFileWrapper, this.fileSystem, this.customLogger);
+      AssessmentZipFileGenerator.GenerateAssessmentZipFile(root, assessmentFilesPath, this.executionId, zipFileWrapper, this.fileSystem, this.customLogger);
       this.customLogger?.LogInfoInLevel(1, "Done Generating Assessment Zip File");
     }
 
@@ -680,7 +680,7 @@ public abstract class TaskManagerBase
       {
         filePath = Path.Combine(this.executionParameters.InputPath, "input.wsp");
         if (!this.ResetWorkspaceFileList(filePath))
-          this.customLogger?.LogWarning("There was an error trying to reset the workspace file list '{0}'", (object) filePath);
+          this.customLogger?.LogWarning("There was an error trying to reset the workspace file list '{0}'", filePath);
       }
       else
       {
@@ -735,9 +735,9 @@ public abstract class TaskManagerBase
       List<string> sparkApiFullNames = new List<string>();
       foreach (string category in apiFullNameList)
       {
-        if (!sparkApiFullNames.Any<string>((Func<string, bool>) (fullName => category.StartsWith(fullName))))
+        if (!sparkApiFullNames.Any<string>(fullName => category.StartsWith(fullName)))
           sparkApiFullNames.Add(category);
       }
-      return (IEnumerable<string>) sparkApiFullNames;
+      return sparkApiFullNames;
     }
 }
