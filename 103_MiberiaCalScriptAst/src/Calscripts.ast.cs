@@ -246,7 +246,7 @@ namespace Miberia.Cal.Script.Ast.AMG
                     // must match. If both lack one, the match succeeds. Any disagreement fails.
                     if (x.Semicolon.HasValue && SemicolonPropMatcher.Specified)
                     {
-                        r = SemicolonPropMatcher.Matcher.MatchAtom((Atom)x.Semicolon.Value);
+                        r = SemicolonPropMatcher.Matcher.MatchAtom(x.Semicolon.Value);
                     }
                     else if (!x.Semicolon.HasValue && !SemicolonPropMatcher.Specified)
                     {
@@ -284,7 +284,7 @@ namespace Miberia.Cal.Script.Ast.AMG
                     IEnumerable<IMatchResult> iter;
                     if (x.Semicolon.HasValue && SemicolonPropMatcher.Specified)
                     {
-                        iter = SemicolonPropMatcher.Matcher.MultiMatchAtom((Atom)x.Semicolon.Value, currB, ctxt);
+                        iter = SemicolonPropMatcher.Matcher.MultiMatchAtom(x.Semicolon.Value, currB, ctxt);
                     }
                     else if (!x.Semicolon.HasValue && !SemicolonPropMatcher.Specified)
                     {
@@ -342,7 +342,7 @@ namespace Miberia.Cal.Script.Ast.AMG
                     
                     // Stat is matched first. Its result is combined before the semicolon is tried,
                     // so a failure here skips the semicolon check.
-                    r = StatPropMatcher.MatchCompound((ICompound)x.Stat);
+                    r = StatPropMatcher.MatchCompound(x.Stat);
                     
                     if (! r.Success) return r;
 
@@ -350,7 +350,7 @@ namespace Miberia.Cal.Script.Ast.AMG
                     
                     if (x.Semicolon.HasValue && SemicolonPropMatcher.Specified)
                     {
-                        r = SemicolonPropMatcher.Matcher.MatchAtom((Atom)x.Semicolon.Value);
+                        r = SemicolonPropMatcher.Matcher.MatchAtom(x.Semicolon.Value);
                     }
                     else if (!x.Semicolon.HasValue && !SemicolonPropMatcher.Specified)
                     {
@@ -382,14 +382,14 @@ namespace Miberia.Cal.Script.Ast.AMG
                     
                     // Each way Stat can match is tried, and the semicolon is matched against that
                     // branch's bindings.
-                    foreach (IMatchResult r in StatPropMatcher.MultiMatchCompound((ICompound)x.Stat, currB, ctxt))
+                    foreach (IMatchResult r in StatPropMatcher.MultiMatchCompound(x.Stat, currB, ctxt))
                     {
                         IEnumerable<IMatchResult> iter;
                         currB = r;
 
                         if (x.Semicolon.HasValue && SemicolonPropMatcher.Specified)
                         {
-                            iter = SemicolonPropMatcher.Matcher.MultiMatchAtom((Atom)x.Semicolon.Value, currB, ctxt);
+                            iter = SemicolonPropMatcher.Matcher.MultiMatchAtom(x.Semicolon.Value, currB, ctxt);
                         }
                         else if (!x.Semicolon.HasValue && !SemicolonPropMatcher.Specified)
                         {
