@@ -27,7 +27,7 @@ namespace Miberia.Cal.Sql.Parser {
 			public const int _LAST_ERROR_CODE = 67;
 		}
 
-		public CalParser(ISqlParsingErrorMessageCustomizer parsingErrorCustomizer = null, bool isDynamicSqlContext = false) : base(parsingErrorCustomizer, (EnumValuesUtils)null, isDynamicSqlContext) {}
+		public CalParser(ISqlParsingErrorMessageCustomizer parsingErrorCustomizer = null, bool isDynamicSqlContext = false) : base(parsingErrorCustomizer, null, isDynamicSqlContext) {}
 
 		protected CalParser(ISqlParsingErrorMessageCustomizer parsingErrorCustomizer, EnumValuesUtils enumValues, bool isDynamicSqlContext = false) :
 		 base(parsingErrorCustomizer, enumValues, isDynamicSqlContext) {}
@@ -176,7 +176,7 @@ namespace Miberia.Cal.Sql.Parser {
 		/// The dialect's extra recovery tokens are combined with the base set rather than replacing
 		/// it.
 		/// </summary>
-		protected override FollowSet OptionalsLastRecovery { get => (FollowSet)(PgInitializerTokens + base.OptionalsLastRecovery); }
+		protected override FollowSet OptionalsLastRecovery { get => PgInitializerTokens + base.OptionalsLastRecovery; }
 
 		/// <summary>
 		/// Advances one token and succeeds only if it is of the given kind. On failure the token
@@ -276,7 +276,7 @@ namespace Miberia.Cal.Sql.Parser {
 			var recovered = base.TryRecover<global::Miberia.AnsiSql.AST.SqlStatementWithTermination>(
 				in s,
 				new RecoverySetup(RecoveryErrorCodes._STATEMENT_RECOVERY, "STATEMENT", StatementStart, follow, SqlParser.StandardNesting, false),
-				(global::Zenletia.Common.AST.Factory<global::Miberia.AnsiSql.AST.SqlStatementWithTermination>)global::Miberia.AnsiSql.AST.SqlStatementWithTermination.Factory);
+                SqlStatementWithTermination.Factory);
 			if (!MatcherOps.MλIsFail(recovered)) {
 				return recovered;
 			}
