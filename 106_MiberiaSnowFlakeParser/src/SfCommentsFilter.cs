@@ -26,7 +26,7 @@ namespace Miberia.SnowFlake.Parser
 				{
 					// Dialect line comments are attached here and never reach
 					// ProcessCommentsTokens. This needs a current section to exist.
-					currentSection!.AddComment((IComment)CreateLineComment(tk.val, ref base.CreateLocationInfo(tk, ref location, false)));
+					currentSection!.AddComment(CreateLineComment(tk.val, ref base.CreateLocationInfo(tk, ref location, false)));
 				}
 				// Handle block comments
 				else

@@ -581,8 +581,8 @@ namespace Miberia.SnowFlake.Parser
                             return CreateExceptionHandlerSection
                              (
                            _EXCEPTION0
-                           , null as ISqlExceptionActionHandler
-                           , null as Token
+                           , null
+                           , null
                            , _ExceptionHandlerList2
                              );
                         }

@@ -469,7 +469,7 @@ public partial class SfParser: SqlParser {
 	 {
 	   // A recovered statement is returned only when TryRecover produced an
 	   // SfTruncateTableStatement that is not a failure. Otherwise the result is null.
-	   res  = TryRecover(s,TruncateTableStatementRecovery,SfTruncateTableStatement.Factory)as SfTruncateTableStatement ;
+	   res  = TryRecover(s,TruncateTableStatementRecovery,SfTruncateTableStatement.Factory) ;
 	   if(!res.MλIsFail())
 	   { recovered =  res ;
 	     return recovered ;

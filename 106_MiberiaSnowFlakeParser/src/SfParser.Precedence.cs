@@ -392,7 +392,7 @@ public partial class SfParser : SqlParser
 		// null the base receives null.
 		return base.CreateCreateTableStart(create,
 			orReplace,
-			(SqlTableScope)tableScope ?? (SqlTableScope)readOnly ?? hybrid,
+            tableScope ?? (SqlTableScope)readOnly ?? hybrid,
 			table, ifNotExists);
 	}
 	SfReadOnlyTableType CreateReadOnlyTableType(Token read, Token only)

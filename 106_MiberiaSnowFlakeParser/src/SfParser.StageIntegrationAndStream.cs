@@ -58,7 +58,7 @@ namespace Miberia.SnowFlake.Parser
                 goto L8;
             }
             bool eg;
-            if ((object)c.c.Value == null)
+            if (c.c.Value == null)
             {
                 // Reads the expected token kind only for its side effect. A null token never
                 // matches.
@@ -113,7 +113,7 @@ namespace Miberia.SnowFlake.Parser
             dz = @as;
             i &= 4294967293;
             bool el;
-            if ((object)c.c.Value == null)
+            if (c.c.Value == null)
             {
                 _ = Miberia.AnsiSql.Parser.Tokens._TEMP;
                 el = false;
@@ -140,7 +140,7 @@ namespace Miberia.SnowFlake.Parser
                 goto L5;
             }
             bool ep;
-            if ((object)c.c.Value == null)
+            if (c.c.Value == null)
             {
                 _ = Tokens._STAGE;
                 ep = false;
@@ -237,7 +237,7 @@ namespace Miberia.SnowFlake.Parser
             {
                 i |= 2;
                 bool ey;
-                if ((object)c.c.Value == null)
+                if (c.c.Value == null)
                 {
                     _ = Miberia.AnsiSql.Parser.Tokens._TEMPORARY;
                     ey = false;
@@ -315,7 +315,7 @@ namespace Miberia.SnowFlake.Parser
                 goto L2;
             }
             bool ec;
-            if ((object)c.c.Value == null)
+            if (c.c.Value == null)
             {
                 _ = Miberia.AnsiSql.Parser.Tokens._CREATE;
                 ec = false;
@@ -336,7 +336,7 @@ namespace Miberia.SnowFlake.Parser
                 goto L2;
             }
             bool eg;
-            if ((object)c.c.Value == null)
+            if (c.c.Value == null)
             {
                 _ = Tokens._STORAGE;
                 eg = false;
@@ -357,7 +357,7 @@ namespace Miberia.SnowFlake.Parser
                 goto L2;
             }
             bool ek;
-            if ((object)c.c.Value == null)
+            if (c.c.Value == null)
             {
                 _ = Tokens._INTEGRATION;
                 ek = false;
@@ -463,7 +463,7 @@ namespace Miberia.SnowFlake.Parser
                 if (c.c.MoveNext())
                 {
                     bool @do;
-                    if ((object)c.c.Value == null)
+                    if (c.c.Value == null)
                     {
                         _ = Miberia.AnsiSql.Parser.Tokens._IDENT;
                         @do = false;
@@ -483,7 +483,7 @@ namespace Miberia.SnowFlake.Parser
                         if (c.c.MoveNext())
                         {
                             bool dy;
-                            if ((object)c.c.Value == null)
+                            if (c.c.Value == null)
                             {
                                 _ = Miberia.AnsiSql.Parser.Tokens._EQ;
                                 dy = false;
@@ -580,7 +580,7 @@ namespace Miberia.SnowFlake.Parser
                 goto L8;
             }
             bool ep;
-            if ((object)c.c.Value == null)
+            if (c.c.Value == null)
             {
                 _ = Miberia.AnsiSql.Parser.Tokens._CREATE;
                 ep = false;
@@ -617,7 +617,7 @@ namespace Miberia.SnowFlake.Parser
                 goto L7;
             }
             bool eu;
-            if ((object)c.c.Value == null)
+            if (c.c.Value == null)
             {
                 _ = Tokens._STREAM;
                 eu = false;
@@ -686,7 +686,7 @@ namespace Miberia.SnowFlake.Parser
                 goto L5;
             }
             bool fb;
-            if ((object)c.c.Value == null)
+            if (c.c.Value == null)
             {
                 _ = Miberia.AnsiSql.Parser.Tokens._ON;
                 fb = false;
@@ -905,7 +905,7 @@ namespace Miberia.SnowFlake.Parser
                 i &= 4294967294;
                 t = p;
                 bool ct;
-                if ((object)c.c.Value == null)
+                if (c.c.Value == null)
                 {
                     _ = Miberia.AnsiSql.Parser.Tokens._EXTERNAL;
                     ct = false;
@@ -926,7 +926,7 @@ namespace Miberia.SnowFlake.Parser
             if (c.c.MoveNext())
             {
                 bool dx;
-                if ((object)c.c.Value == null)
+                if (c.c.Value == null)
                 {
                     _ = Miberia.AnsiSql.Parser.Tokens._TABLE;
                     dx = false;
