@@ -110,7 +110,7 @@ namespace Miberia.T12Data.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)TdsConstants.DecimalDigits; } }
+        protected override int AstType { get { return TdsConstants.DecimalDigits; } }
 
         /// <summary>
         /// Slot order is point, SET, DECIMALDIGITS keyword, parameter. It must stay consistent with
@@ -409,7 +409,7 @@ namespace Miberia.T12Data.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)TdsConstants.Defaults; } }
+        protected override int AstType { get { return TdsConstants.Defaults; } }
 
         /// <summary>
         /// Slot order is point, SET, DEFAULTS keyword, matching SlotCount 3 and the serializer

@@ -36,7 +36,7 @@ namespace Miberia.T12Data.Script.Ast
 						// matching fails, so an unspecified option never acts as a wildcard for a
 						// present value.
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
-							b = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value));
+							b = PointPropMatcher.Matcher.MatchAtom(_.Point.Value);
 						} else if (!_.Point.HasValue && !PointPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -51,9 +51,9 @@ namespace Miberia.T12Data.Script.Ast
 						// Kind fails even when both sides agree on it.
 						if (_.LoopArg.Kind == LoopArgPropMatcher.Kind) {
 							if (_.LoopArg.Kind == 1) {
-								b = LoopArgPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.LoopArg.Value1));
+								b = LoopArgPropMatcher.Matcher.MatchAtom(_.LoopArg.Value1);
 							} else if (_.LoopArg.Kind == 2) {
-								b = LoopArgPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.LoopArg.Value2));
+								b = LoopArgPropMatcher.Matcher.MatchAtom(_.LoopArg.Value2);
 							} else {
 								b = Zenletia.Common.Tools.Matching.MatchResult.Fail;
 							}
@@ -63,7 +63,7 @@ namespace Miberia.T12Data.Script.Ast
 						if (!b.Success) return b;
 						bs = bs.Combine(b);
 						if (_.PackConfiguration.HasValue && PackConfigurationPropMatcher.Specified) {
-							b = PackConfigurationPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)_.PackConfiguration.Value));
+							b = PackConfigurationPropMatcher.Matcher.MatchCompound(_.PackConfiguration.Value);
 						} else if (!_.PackConfiguration.HasValue && !PackConfigurationPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -72,7 +72,7 @@ namespace Miberia.T12Data.Script.Ast
 						if (!b.Success) return b;
 						bs = bs.Combine(b);
 						if (_.ReqBufLenConfiguration.HasValue && ReqBufLenConfigurationPropMatcher.Specified) {
-							b = ReqBufLenConfigurationPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)_.ReqBufLenConfiguration.Value));
+							b = ReqBufLenConfigurationPropMatcher.Matcher.MatchCompound(_.ReqBufLenConfiguration.Value);
 						} else if (!_.ReqBufLenConfiguration.HasValue && !ReqBufLenConfigurationPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -82,7 +82,7 @@ namespace Miberia.T12Data.Script.Ast
 						bs = bs.Combine(b);
 						// The statement sequence is always matched from its first element, index
 						// 0, so the sequence pattern has to cover it from the start.
-						b = StatementRequestPropMatcher.Match(0, ((Zenletia.Common.AST.ISequence<SnowFlake.Common.Script.Ast.IScriptTopLevelElement>)_.StatementRequest));
+						b = StatementRequestPropMatcher.Match(0, _.StatementRequest);
 						if (!b.Success) return b;
 						bs = bs.Combine(b);
 						return bs;
@@ -102,7 +102,7 @@ namespace Miberia.T12Data.Script.Ast
 						var _ = ((Miberia.T12Data.Script.Ast.TdsRepeat)compound);
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> pointResults;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
-							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value), bs, ctxt);
+							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(_.Point.Value, bs, ctxt);
 						} else if (!_.Point.HasValue && !PointPropMatcher.Specified) {
 							pointResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
 						} else {
@@ -128,9 +128,9 @@ namespace Miberia.T12Data.Script.Ast
 							// other than 1 or 2, ends the enumeration.
 							if (_.LoopArg.Kind == LoopArgPropMatcher.Kind) {
 								if (_.LoopArg.Kind == 1) {
-									loopArgResults = LoopArgPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.LoopArg.Value1), bs, ctxt);
+									loopArgResults = LoopArgPropMatcher.Matcher.MultiMatchAtom(_.LoopArg.Value1, bs, ctxt);
 								} else if (_.LoopArg.Kind == 2) {
-									loopArgResults = LoopArgPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.LoopArg.Value2), bs, ctxt);
+									loopArgResults = LoopArgPropMatcher.Matcher.MultiMatchAtom(_.LoopArg.Value2, bs, ctxt);
 								} else {
 									loopArgResults = null;
 								}
@@ -147,7 +147,7 @@ namespace Miberia.T12Data.Script.Ast
 								System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> packConfigurationResults;
 								bs = b1;
 								if (_.PackConfiguration.HasValue && PackConfigurationPropMatcher.Specified) {
-									packConfigurationResults = PackConfigurationPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)_.PackConfiguration.Value), bs, ctxt);
+									packConfigurationResults = PackConfigurationPropMatcher.Matcher.MultiMatchCompound(_.PackConfiguration.Value, bs, ctxt);
 								} else if (!_.PackConfiguration.HasValue && !PackConfigurationPropMatcher.Specified) {
 									packConfigurationResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
 								} else {
@@ -160,7 +160,7 @@ namespace Miberia.T12Data.Script.Ast
 									System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> reqBufLenConfigurationResults;
 									bs = b2;
 									if (_.ReqBufLenConfiguration.HasValue && ReqBufLenConfigurationPropMatcher.Specified) {
-										reqBufLenConfigurationResults = ReqBufLenConfigurationPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)_.ReqBufLenConfiguration.Value), bs, ctxt);
+										reqBufLenConfigurationResults = ReqBufLenConfigurationPropMatcher.Matcher.MultiMatchCompound(_.ReqBufLenConfiguration.Value, bs, ctxt);
 									} else if (!_.ReqBufLenConfiguration.HasValue && !ReqBufLenConfigurationPropMatcher.Specified) {
 										reqBufLenConfigurationResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
 									} else {
@@ -173,7 +173,7 @@ namespace Miberia.T12Data.Script.Ast
 										bs = b3;
 										// Every way the statement sequence can match, starting at
 										// index 0, is yielded as a separate complete result.
-										foreach (var b4 in StatementRequestPropMatcher.MultiMatch(0, ((Zenletia.Common.AST.ISequence<SnowFlake.Common.Script.Ast.IScriptTopLevelElement>)_.StatementRequest), bs, ctxt)) {
+										foreach (var b4 in StatementRequestPropMatcher.MultiMatch(0, _.StatementRequest, bs, ctxt)) {
 											bs = b4;
 											yield return bs;
 										}
@@ -248,7 +248,7 @@ namespace Miberia.T12Data.Script.Ast
 						Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						Zenletia.Common.Tools.Matching.IMatchResult b;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
-							b = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value));
+							b = PointPropMatcher.Matcher.MatchAtom(_.Point.Value);
 						} else if (!_.Point.HasValue && !PointPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -258,11 +258,11 @@ namespace Miberia.T12Data.Script.Ast
 						bs = bs.Combine(b);
 						// Equals goes straight to its matcher, with no presence check, because the
 						// node always carries it as an atom.
-						b = EqualsPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)_.Equals));
+						b = EqualsPropMatcher.MatchAtom(_.Equals);
 						if (!b.Success) return b;
 						bs = bs.Combine(b);
 						if (_.Times.HasValue && TimesPropMatcher.Specified) {
-							b = TimesPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.Times.Value));
+							b = TimesPropMatcher.Matcher.MatchAtom(_.Times.Value);
 						} else if (!_.Times.HasValue && !TimesPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -286,7 +286,7 @@ namespace Miberia.T12Data.Script.Ast
 						var _ = ((Miberia.T12Data.Script.Ast.TdsRepeatPrevious)compound);
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> pointResults;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
-							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value), bs, ctxt);
+							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(_.Point.Value, bs, ctxt);
 						} else if (!_.Point.HasValue && !PointPropMatcher.Specified) {
 							pointResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
 						} else {
@@ -300,10 +300,10 @@ namespace Miberia.T12Data.Script.Ast
 							bs = b;
 							// Equals is not optional, so its results are iterated directly. If it
 							// yields none, this branch ends and the next Point result is tried.
-							foreach (var b1 in EqualsPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Equals), bs, ctxt)) {
+							foreach (var b1 in EqualsPropMatcher.MultiMatchAtom(_.Equals, bs, ctxt)) {
 								bs = b1;
 								if (_.Times.HasValue && TimesPropMatcher.Specified) {
-									timesResults = TimesPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Times.Value), bs, ctxt);
+									timesResults = TimesPropMatcher.Matcher.MultiMatchAtom(_.Times.Value, bs, ctxt);
 								} else if (!_.Times.HasValue && !TimesPropMatcher.Specified) {
 									timesResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
 								} else {
@@ -373,7 +373,7 @@ namespace Miberia.T12Data.Script.Ast
 						Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						Zenletia.Common.Tools.Matching.IMatchResult b;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
-							b = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value));
+							b = PointPropMatcher.Matcher.MatchAtom(_.Point.Value);
 						} else if (!_.Point.HasValue && !PointPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -384,7 +384,7 @@ namespace Miberia.T12Data.Script.Ast
 						// Set uses the same presence rule as Point. Present on only one side means
 						// failure.
 						if (_.Set.HasValue && SetPropMatcher.Specified) {
-							b = SetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.Set.Value));
+							b = SetPropMatcher.Matcher.MatchAtom(_.Set.Value);
 						} else if (!_.Set.HasValue && !SetPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -393,7 +393,7 @@ namespace Miberia.T12Data.Script.Ast
 						if (!b.Success) return b;
 						bs = bs.Combine(b);
 						if (_.OnOrOff.HasValue && OnOrOffPropMatcher.Specified) {
-							b = OnOrOffPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.OnOrOff.Value));
+							b = OnOrOffPropMatcher.Matcher.MatchAtom(_.OnOrOff.Value);
 						} else if (!_.OnOrOff.HasValue && !OnOrOffPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -416,7 +416,7 @@ namespace Miberia.T12Data.Script.Ast
 						var _ = ((Miberia.T12Data.Script.Ast.TdsRepeatStop)compound);
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> pointResults;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
-							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value), bs, ctxt);
+							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(_.Point.Value, bs, ctxt);
 						} else if (!_.Point.HasValue && !PointPropMatcher.Specified) {
 							pointResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
 						} else {
@@ -429,7 +429,7 @@ namespace Miberia.T12Data.Script.Ast
 							System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> setResults;
 							bs = b;
 							if (_.Set.HasValue && SetPropMatcher.Specified) {
-								setResults = SetPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Set.Value), bs, ctxt);
+								setResults = SetPropMatcher.Matcher.MultiMatchAtom(_.Set.Value, bs, ctxt);
 							} else if (!_.Set.HasValue && !SetPropMatcher.Specified) {
 								setResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
 							} else {
@@ -444,7 +444,7 @@ namespace Miberia.T12Data.Script.Ast
 								System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> onOrOffResults;
 								bs = b1;
 								if (_.OnOrOff.HasValue && OnOrOffPropMatcher.Specified) {
-									onOrOffResults = OnOrOffPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.OnOrOff.Value), bs, ctxt);
+									onOrOffResults = OnOrOffPropMatcher.Matcher.MultiMatchAtom(_.OnOrOff.Value, bs, ctxt);
 								} else if (!_.OnOrOff.HasValue && !OnOrOffPropMatcher.Specified) {
 									onOrOffResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
 								} else {
@@ -512,7 +512,7 @@ namespace Miberia.T12Data.Script.Ast
 						Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						Zenletia.Common.Tools.Matching.IMatchResult b;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
-							b = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value));
+							b = PointPropMatcher.Matcher.MatchAtom(_.Point.Value);
 						} else if (!_.Point.HasValue && !PointPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -521,7 +521,7 @@ namespace Miberia.T12Data.Script.Ast
 						if (!b.Success) return b;
 						bs = bs.Combine(b);
 						if (_.Set.HasValue && SetPropMatcher.Specified) {
-							b = SetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.Set.Value));
+							b = SetPropMatcher.Matcher.MatchAtom(_.Set.Value);
 						} else if (!_.Set.HasValue && !SetPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -530,7 +530,7 @@ namespace Miberia.T12Data.Script.Ast
 						if (!b.Success) return b;
 						bs = bs.Combine(b);
 						if (_.ReportAlignParameter.HasValue && ReportAlignParameterPropMatcher.Specified) {
-							b = ReportAlignParameterPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.ReportAlignParameter.Value));
+							b = ReportAlignParameterPropMatcher.Matcher.MatchAtom(_.ReportAlignParameter.Value);
 						} else if (!_.ReportAlignParameter.HasValue && !ReportAlignParameterPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -553,7 +553,7 @@ namespace Miberia.T12Data.Script.Ast
 						var _ = ((Miberia.T12Data.Script.Ast.TdsReportAlign)compound);
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> pointResults;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
-							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value), bs, ctxt);
+							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(_.Point.Value, bs, ctxt);
 						} else if (!_.Point.HasValue && !PointPropMatcher.Specified) {
 							pointResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
 						} else {
@@ -566,7 +566,7 @@ namespace Miberia.T12Data.Script.Ast
 							System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> setResults;
 							bs = b;
 							if (_.Set.HasValue && SetPropMatcher.Specified) {
-								setResults = SetPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Set.Value), bs, ctxt);
+								setResults = SetPropMatcher.Matcher.MultiMatchAtom(_.Set.Value, bs, ctxt);
 							} else if (!_.Set.HasValue && !SetPropMatcher.Specified) {
 								setResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
 							} else {
@@ -579,7 +579,7 @@ namespace Miberia.T12Data.Script.Ast
 								System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> reportAlignParameterResults;
 								bs = b1;
 								if (_.ReportAlignParameter.HasValue && ReportAlignParameterPropMatcher.Specified) {
-									reportAlignParameterResults = ReportAlignParameterPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.ReportAlignParameter.Value), bs, ctxt);
+									reportAlignParameterResults = ReportAlignParameterPropMatcher.Matcher.MultiMatchAtom(_.ReportAlignParameter.Value, bs, ctxt);
 								} else if (!_.ReportAlignParameter.HasValue && !ReportAlignParameterPropMatcher.Specified) {
 									reportAlignParameterResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
 								} else {
@@ -646,7 +646,7 @@ namespace Miberia.T12Data.Script.Ast
 						Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						Zenletia.Common.Tools.Matching.IMatchResult b;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
-							b = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value));
+							b = PointPropMatcher.Matcher.MatchAtom(_.Point.Value);
 						} else if (!_.Point.HasValue && !PointPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -655,7 +655,7 @@ namespace Miberia.T12Data.Script.Ast
 						if (!b.Success) return b;
 						bs = bs.Combine(b);
 						if (_.Set.HasValue && SetPropMatcher.Specified) {
-							b = SetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.Set.Value));
+							b = SetPropMatcher.Matcher.MatchAtom(_.Set.Value);
 						} else if (!_.Set.HasValue && !SetPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {
@@ -664,7 +664,7 @@ namespace Miberia.T12Data.Script.Ast
 						if (!b.Success) return b;
 						bs = bs.Combine(b);
 						if (_.OnOrOff.HasValue && OnOrOffPropMatcher.Specified) {
-							b = OnOrOffPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)_.OnOrOff.Value));
+							b = OnOrOffPropMatcher.Matcher.MatchAtom(_.OnOrOff.Value);
 						} else if (!_.OnOrOff.HasValue && !OnOrOffPropMatcher.Specified) {
 							b = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						} else {

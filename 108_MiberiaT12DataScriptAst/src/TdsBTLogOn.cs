@@ -34,7 +34,7 @@ public class TdsBTLogOn : TdsStat, IBteqAst, IAst, IVisitable<IAst>, ILocatable,
   /// </summary>
   [ExcludeFromCodeCoverage]
   internal TdsBTLogOn(TdsCommonLogOn logOn)
-    : this(TdsBTLogOn.MemberValidation(logOn) ? logOn : (TdsCommonLogOn) null, 0)
+    : this(TdsBTLogOn.MemberValidation(logOn) ? logOn : null, 0)
   {
   }
 
@@ -42,7 +42,7 @@ public class TdsBTLogOn : TdsStat, IBteqAst, IAst, IVisitable<IAst>, ILocatable,
   private static bool MemberValidation(TdsCommonLogOn logOn)
   {
     // The reported parameter name is the field name, LogOn, not the constructor argument name.
-    string paramName = logOn == null ? nameof (LogOn) : (string) null;
+    string paramName = logOn == null ? nameof (LogOn) : null;
     if (paramName != null)
       throw new ArgumentNullException(paramName, "TdsBTLogOn must not contain null members.");
     return true;
@@ -61,7 +61,7 @@ public class TdsBTLogOn : TdsStat, IBteqAst, IAst, IVisitable<IAst>, ILocatable,
 
   [ExcludeFromCodeCoverage]
   internal TdsBTLogOn(TdsCommonLogOn logOn, ref LocationInfo locationInfo)
-    : this(ref locationInfo, TdsBTLogOn.MemberValidation(logOn) ? logOn : (TdsCommonLogOn) null)
+    : this(ref locationInfo, TdsBTLogOn.MemberValidation(logOn) ? logOn : null)
   {
   }
 
@@ -137,7 +137,7 @@ public class TdsBTLogOn : TdsStat, IBteqAst, IAst, IVisitable<IAst>, ILocatable,
     TdsBTLogOn node = TdsEmit.Instance.CreateBTLogOn(this.LogOn.Copy(point, tdpid, userId, comma1, password, acctId, trackerTokenSource));
     // The new node is recorded against the tracker before it is returned, so callers never see an
     // untracked copy.
-    this.TrackCopy((Compound) node, trackerTokenSource);
+    this.TrackCopy(node, trackerTokenSource);
     return node;
   }
 
@@ -207,7 +207,7 @@ public class TdsBTLogOn : TdsStat, IBteqAst, IAst, IVisitable<IAst>, ILocatable,
       get => this.logOn.Value;
       set
       {
-        this.logOn.SetValue(value ?? throw new ArgumentNullException(nameof (value), "LogOn value can't be null."), (BaseBuilder) this);
+        this.logOn.SetValue(value ?? throw new ArgumentNullException(nameof (value), "LogOn value can't be null."), this);
       }
     }
 
@@ -220,7 +220,7 @@ public class TdsBTLogOn : TdsStat, IBteqAst, IAst, IVisitable<IAst>, ILocatable,
 
     public void SetLogOnBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TdsCommonLogOn
     {
-      this.logOn.SetBuilder((IAstBuilder<TdsCommonLogOn>) builder, (BaseBuilder) this);
+      this.logOn.SetBuilder((IAstBuilder<TdsCommonLogOn>) builder, this);
     }
 
     public MemberProxy<TdsCommonLogOn> GetLogOnSlot()
@@ -240,7 +240,7 @@ public class TdsBTLogOn : TdsStat, IBteqAst, IAst, IVisitable<IAst>, ILocatable,
       {
         // A null member surfaces as a missing-member error rather than a raw
         // ArgumentNullException.
-        throw this.GetMissingMemberException((Exception) ex);
+        throw this.GetMissingMemberException(ex);
       }
     }
 

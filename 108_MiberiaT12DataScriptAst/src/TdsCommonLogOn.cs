@@ -279,7 +279,7 @@ namespace Miberia.T12Data.Script.Ast
 					// The flag is set only when the token is present, so for a node without a
 					// point it stays null, which tells Copy to keep the origin's (absent) point.
 					if (origin.Point.HasValue)
-						point = origin.Point.HasValue ? true : (bool?)null;
+						point = origin.Point.HasValue ? true : null;
 					if (origin.Tdpid.HasValue)
 						tdpid.Value = origin.Tdpid.Value;
 					if (origin.UserId.HasValue)
@@ -287,7 +287,7 @@ namespace Miberia.T12Data.Script.Ast
 					// The same rule as for point: an absent comma leaves the flag null rather than
 					// false.
 					if (origin.Comma1.HasValue)
-						comma1 = origin.Comma1.HasValue ? true : (bool?)null;
+						comma1 = origin.Comma1.HasValue ? true : null;
 					if (origin.Password.HasValue)
 						password.Value = origin.Password.Value;
 					if (origin.AcctId.HasValue)

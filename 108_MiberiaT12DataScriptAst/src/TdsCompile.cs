@@ -33,7 +33,7 @@ public partial class TdsCompile : TdsStatWithPoint, IBteqAst, IAst, IVisitable<I
   private static bool MemberValidation(TdsKeyword compile, TdsKeyword file, TdsPath fileName)
   {
     // Checked in declaration order, so when several members are null only the first is reported.
-    string paramName = compile == null ? nameof (Compile) : (file == null ? nameof (File) : (fileName == null ? nameof (FileName) : (string) null));
+    string paramName = compile == null ? nameof (Compile) : (file == null ? nameof (File) : (fileName == null ? nameof (FileName) : null));
     if (paramName != null)
       throw new ArgumentNullException(paramName, "TdsCompile must not contain null members.");
     return true;
@@ -149,7 +149,7 @@ public partial class TdsCompile : TdsStatWithPoint, IBteqAst, IAst, IVisitable<I
     bool? point,
     ICopyTrackerTokenSource trackerTokenSource)
   {
-    return (TdsStatWithPoint) this.Copy(point, trackerTokenSource: trackerTokenSource);
+    return this.Copy(point, trackerTokenSource: trackerTokenSource);
   }
 
   [ExcludeFromCodeCoverage]
@@ -162,8 +162,8 @@ public partial class TdsCompile : TdsStatWithPoint, IBteqAst, IAst, IVisitable<I
   {
     // For point and equals, null keeps the current token, true forces the operator and false drops
     // it; the keywords are always reused.
-    TdsCompile node = TdsEmit.Instance.CreateCompile(point.HasValue ? (point.Value ? (Option<TdsOperator>) (TdsOperator) Operator.Point : Option.Empty) : this.Point, this.Compile, this.File, equals.HasValue ? (equals.Value ? (Option<TdsOperator>) (TdsOperator) Operator.Equals : Option.Empty) : this.Equals, (TdsPath) (fileName ?? this.FileName), with.HasValue ? with.Value : this.With);
-    this.TrackCopy((Compound) node, trackerTokenSource);
+    TdsCompile node = TdsEmit.Instance.CreateCompile(point.HasValue ? (point.Value ? (Option<TdsOperator>) (TdsOperator) Operator.Point : Option.Empty) : this.Point, this.Compile, this.File, equals.HasValue ? (equals.Value ? (Option<TdsOperator>) (TdsOperator) Operator.Equals : Option.Empty) : this.Equals, fileName ?? this.FileName, with.HasValue ? with.Value : this.With);
+    this.TrackCopy(node, trackerTokenSource);
     return node;
   }
 

@@ -41,7 +41,7 @@ namespace Miberia.T12Data.Script.Ast
 				: (condition == null)
 					? "Condition"
 
-				: (string)null;
+				: null;
 			if (nullArgumentName != null) throw new ArgumentNullException(nullArgumentName, "TdsContinueIf must not contain null members.");
 			return true;
 		}

@@ -29,7 +29,7 @@ namespace Miberia.T12Data.Script.Ast
 		{
 			string nullArgumentName =
 				(continueOrIndicators.Value == null) ? "ContinueOrIndicators"
-				: (string)null;
+				: null;
 			if (nullArgumentName != null) throw new ArgumentNullException(nullArgumentName, "TdsContinueIfOrIndicators must not contain null members.");
 			return true;
 		}

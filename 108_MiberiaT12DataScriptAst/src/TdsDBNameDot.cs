@@ -232,8 +232,8 @@ namespace Miberia.T12Data.Script.Ast
             /// </summary>
             protected sealed override void WriteChildren(TdsDBNameDot node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                ctx.Write(((TdsIdent)(node.DBName)));
-                ctx.Write(((TdsOperator)(node.Point)));
+                ctx.Write(node.DBName);
+                ctx.Write(node.Point);
                 node.Point2.Serialize(ctx);
             }
             

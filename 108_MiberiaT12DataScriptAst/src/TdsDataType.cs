@@ -237,7 +237,7 @@ namespace Miberia.T12Data.Script.Ast
             /// </summary>
             protected sealed override void WriteChildren(TdsDataType node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                ctx.Write(((Miberia.AnsiSql.AST.SqlDataType)(node.DataType)));
+                ctx.Write(node.DataType);
             }
             
             protected sealed override TdsDataType CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)

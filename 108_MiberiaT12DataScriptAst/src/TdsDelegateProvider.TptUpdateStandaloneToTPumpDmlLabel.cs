@@ -8,14 +8,14 @@ namespace Miberia.T12Data.Script.Ast {
 		/// only in the request. If one attribute gets a different pair from its siblings, that
 		/// callback is filed under another node kind while the other four stay where they were.
 		/// </summary>
-		[DelegateRequest((byte)2, 399, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 399, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTptUpdateStandalone(TdsTptUpdateStandalone node, TContext ctx){
 			// An update standalone node is routed to the operator type option handlers, not to the
 			// compound ones. Overriding the operator type option callbacks therefore also changes
 			// what happens for this node.
 			EnterNodeTptOperatorTypeOption(node, ctx);
 		}
-		[DelegateRequest((byte)2, 399, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 399, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTptUpdateStandalone(TdsTptUpdateStandalone node, TContext ctx){
 			ExitNodeTptOperatorTypeOption(node, ctx);
 		}
@@ -35,11 +35,11 @@ namespace Miberia.T12Data.Script.Ast {
 		/// general kind as the visit callback, so a subclass sees one consistent chain for every
 		/// request of this node.
 		/// </summary>
-		[DelegateRequest((byte)2, 400, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 400, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTptUseColumnNames(TdsTptUseColumnNames node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 400, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 400, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTptUseColumnNames(TdsTptUseColumnNames node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
@@ -47,7 +47,7 @@ namespace Miberia.T12Data.Script.Ast {
 		/// Enter and exit forward one level up just like visit. A subclass that pairs work between
 		/// enter and exit must override both, or one half still runs the general default.
 		/// </summary>
-		[DelegateRequest((byte)2, 400, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 400, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTptUseColumnNames(TdsTptUseColumnNames node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
@@ -55,7 +55,7 @@ namespace Miberia.T12Data.Script.Ast {
 		/// The exit callback must route to the same general kind as the enter callback, so that
 		/// paired setup and teardown in a general handler stay balanced.
 		/// </summary>
-		[DelegateRequest((byte)2, 400, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 400, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTptUseColumnNames(TdsTptUseColumnNames node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -63,19 +63,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTptUsingCharacter(TdsTptUsingCharacter node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 401, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 401, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTptUsingCharacter(TdsTptUsingCharacter node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 401, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 401, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTptUsingCharacter(TdsTptUsingCharacter node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 401, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 401, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTptUsingCharacter(TdsTptUsingCharacter node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 401, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 401, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTptUsingCharacter(TdsTptUsingCharacter node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -83,19 +83,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTptUsingExtension(TdsTptUsingExtension node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 402, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 402, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTptUsingExtension(TdsTptUsingExtension node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 402, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 402, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTptUsingExtension(TdsTptUsingExtension node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 402, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 402, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTptUsingExtension(TdsTptUsingExtension node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 402, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 402, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTptUsingExtension(TdsTptUsingExtension node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -103,19 +103,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTptValueExpressionAs(TdsTptValueExpressionAs node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 403, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 403, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTptValueExpressionAs(TdsTptValueExpressionAs node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 403, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 403, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTptValueExpressionAs(TdsTptValueExpressionAs node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 403, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 403, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTptValueExpressionAs(TdsTptValueExpressionAs node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 403, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 403, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTptValueExpressionAs(TdsTptValueExpressionAs node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -130,19 +130,19 @@ namespace Miberia.T12Data.Script.Ast {
 			// passes on to its own general kind is decided by that handler.
 			VisitTptAttributeDeclarationType(node, ctx);
 		}
-		[DelegateRequest((byte)2, 404, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 404, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTptVarcharAttributeDeclaration(TdsTptVarcharAttributeDeclaration node, TContext ctx){
 			BeforeChildrenTptAttributeDeclarationType(node, ctx);
 		}
-		[DelegateRequest((byte)2, 404, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 404, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTptVarcharAttributeDeclaration(TdsTptVarcharAttributeDeclaration node, TContext ctx){
 			AfterChildrenTptAttributeDeclarationType(node, ctx);
 		}
-		[DelegateRequest((byte)2, 404, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 404, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTptVarcharAttributeDeclaration(TdsTptVarcharAttributeDeclaration node, TContext ctx){
 			EnterNodeTptAttributeDeclarationType(node, ctx);
 		}
-		[DelegateRequest((byte)2, 404, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 404, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTptVarcharAttributeDeclaration(TdsTptVarcharAttributeDeclaration node, TContext ctx){
 			ExitNodeTptAttributeDeclarationType(node, ctx);
 		}
@@ -150,19 +150,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTptViaOperator(TdsTptViaOperator node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 405, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 405, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTptViaOperator(TdsTptViaOperator node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 405, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 405, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTptViaOperator(TdsTptViaOperator node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 405, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 405, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTptViaOperator(TdsTptViaOperator node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 405, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 405, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTptViaOperator(TdsTptViaOperator node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -170,19 +170,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTPumpExit(TdsTPumpExit node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 406, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 406, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPumpExit(TdsTPumpExit node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 406, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 406, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPumpExit(TdsTPumpExit node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 406, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 406, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPumpExit(TdsTPumpExit node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 406, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 406, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPumpExit(TdsTPumpExit node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -190,19 +190,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTPumpMsg(TdsTPumpMsg node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 407, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 407, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPumpMsg(TdsTPumpMsg node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 407, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 407, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPumpMsg(TdsTPumpMsg node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 407, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 407, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPumpMsg(TdsTPumpMsg node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 407, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 407, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPumpMsg(TdsTPumpMsg node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -217,19 +217,19 @@ namespace Miberia.T12Data.Script.Ast {
 			// every existing subclass.
 			VisitStatWithPoint(node, ctx);
 		}
-		[DelegateRequest((byte)2, 408, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 408, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPumpName(TdsTPumpName node, TContext ctx){
 			BeforeChildrenStatWithPoint(node, ctx);
 		}
-		[DelegateRequest((byte)2, 408, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 408, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPumpName(TdsTPumpName node, TContext ctx){
 			AfterChildrenStatWithPoint(node, ctx);
 		}
-		[DelegateRequest((byte)2, 408, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 408, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPumpName(TdsTPumpName node, TContext ctx){
 			EnterNodeStatWithPoint(node, ctx);
 		}
-		[DelegateRequest((byte)2, 408, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 408, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPumpName(TdsTPumpName node, TContext ctx){
 			ExitNodeStatWithPoint(node, ctx);
 		}
@@ -237,19 +237,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTPumpNotify(TdsTPumpNotify node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 409, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 409, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPumpNotify(TdsTPumpNotify node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 409, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 409, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPumpNotify(TdsTPumpNotify node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 409, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 409, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPumpNotify(TdsTPumpNotify node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 409, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 409, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPumpNotify(TdsTPumpNotify node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -266,19 +266,19 @@ namespace Miberia.T12Data.Script.Ast {
 			// is overridden.
 			VisitKeyword(node, ctx);
 		}
-		[DelegateRequest((byte)2, 497, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 497, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPumpNotifyKeyword(TdsTPumpNotifyKeyword node, TContext ctx){
 			BeforeChildrenKeyword(node, ctx);
 		}
-		[DelegateRequest((byte)2, 497, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 497, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPumpNotifyKeyword(TdsTPumpNotifyKeyword node, TContext ctx){
 			AfterChildrenKeyword(node, ctx);
 		}
-		[DelegateRequest((byte)2, 497, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 497, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPumpNotifyKeyword(TdsTPumpNotifyKeyword node, TContext ctx){
 			EnterNodeKeyword(node, ctx);
 		}
-		[DelegateRequest((byte)2, 497, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 497, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPumpNotifyKeyword(TdsTPumpNotifyKeyword node, TContext ctx){
 			ExitNodeKeyword(node, ctx);
 		}
@@ -290,19 +290,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTPumpNotifyMode(TdsTPumpNotifyMode node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 410, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 410, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPumpNotifyMode(TdsTPumpNotifyMode node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 410, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 410, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPumpNotifyMode(TdsTPumpNotifyMode node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 410, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 410, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPumpNotifyMode(TdsTPumpNotifyMode node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 410, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 410, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPumpNotifyMode(TdsTPumpNotifyMode node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -310,19 +310,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTPumpText(TdsTPumpText node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 411, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 411, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPumpText(TdsTPumpText node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 411, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 411, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPumpText(TdsTPumpText node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 411, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 411, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPumpText(TdsTPumpText node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 411, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 411, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPumpText(TdsTPumpText node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -334,19 +334,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTPImport(TdsTPImport node, TContext ctx){
 			VisitStat(node, ctx);
 		}
-		[DelegateRequest((byte)2, 412, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 412, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPImport(TdsTPImport node, TContext ctx){
 			BeforeChildrenStat(node, ctx);
 		}
-		[DelegateRequest((byte)2, 412, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 412, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPImport(TdsTPImport node, TContext ctx){
 			AfterChildrenStat(node, ctx);
 		}
-		[DelegateRequest((byte)2, 412, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 412, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPImport(TdsTPImport node, TContext ctx){
 			EnterNodeStat(node, ctx);
 		}
-		[DelegateRequest((byte)2, 412, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 412, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPImport(TdsTPImport node, TContext ctx){
 			ExitNodeStat(node, ctx);
 		}
@@ -354,19 +354,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTPumpArraySupport(TdsTPumpArraySupport node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 413, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 413, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPumpArraySupport(TdsTPumpArraySupport node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 413, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 413, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPumpArraySupport(TdsTPumpArraySupport node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 413, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 413, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPumpArraySupport(TdsTPumpArraySupport node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 413, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 413, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPumpArraySupport(TdsTPumpArraySupport node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -374,19 +374,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTPumpBeginLoad(TdsTPumpBeginLoad node, TContext ctx){
 			VisitStatWithPoint(node, ctx);
 		}
-		[DelegateRequest((byte)2, 414, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 414, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPumpBeginLoad(TdsTPumpBeginLoad node, TContext ctx){
 			BeforeChildrenStatWithPoint(node, ctx);
 		}
-		[DelegateRequest((byte)2, 414, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 414, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPumpBeginLoad(TdsTPumpBeginLoad node, TContext ctx){
 			AfterChildrenStatWithPoint(node, ctx);
 		}
-		[DelegateRequest((byte)2, 414, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 414, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPumpBeginLoad(TdsTPumpBeginLoad node, TContext ctx){
 			EnterNodeStatWithPoint(node, ctx);
 		}
-		[DelegateRequest((byte)2, 414, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 414, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPumpBeginLoad(TdsTPumpBeginLoad node, TContext ctx){
 			ExitNodeStatWithPoint(node, ctx);
 		}
@@ -394,19 +394,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTPumpCheckpoint(TdsTPumpCheckpoint node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 415, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 415, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPumpCheckpoint(TdsTPumpCheckpoint node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 415, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 415, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPumpCheckpoint(TdsTPumpCheckpoint node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 415, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 415, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPumpCheckpoint(TdsTPumpCheckpoint node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 415, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 415, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPumpCheckpoint(TdsTPumpCheckpoint node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -414,19 +414,19 @@ namespace Miberia.T12Data.Script.Ast {
 		protected virtual void VisitTPumpDataEncryption(TdsTPumpDataEncryption node, TContext ctx){
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 416, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, 416, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTPumpDataEncryption(TdsTPumpDataEncryption node, TContext ctx){
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 416, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 416, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTPumpDataEncryption(TdsTPumpDataEncryption node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 416, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 416, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTPumpDataEncryption(TdsTPumpDataEncryption node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)2, 416, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 416, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTPumpDataEncryption(TdsTPumpDataEncryption node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}

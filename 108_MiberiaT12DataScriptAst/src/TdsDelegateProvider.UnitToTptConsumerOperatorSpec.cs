@@ -32,7 +32,7 @@ namespace Miberia.T12Data.Script.Ast {
         {
             // Forwarding keeps a subclass that handles only compounds working for this node type
             // without extra overrides.
-            this.VisitCompound(((TdsCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
         
         /// <summary>
@@ -42,7 +42,7 @@ namespace Miberia.T12Data.Script.Ast {
         [DelegateRequest(2, 309, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptAdjustUnicode(TdsTptAdjustUnicode node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
         
         /// <summary>
@@ -53,7 +53,7 @@ namespace Miberia.T12Data.Script.Ast {
         [DelegateRequest(2, 309, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptAdjustUnicode(TdsTptAdjustUnicode node, TContext ctx)
         {
-            this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
         
         /// <summary>
@@ -63,13 +63,13 @@ namespace Miberia.T12Data.Script.Ast {
         [DelegateRequest(2, 309, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptAdjustUnicode(TdsTptAdjustUnicode node, TContext ctx)
         {
-            this.EnterNodeCompound(((TdsCompound)(node)), ctx);
+            this.EnterNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 309, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptAdjustUnicode(TdsTptAdjustUnicode node, TContext ctx)
         {
-            this.ExitNodeCompound(((TdsCompound)(node)), ctx);
+            this.ExitNodeCompound(node, ctx);
         }
         
         /// <summary>
@@ -80,31 +80,31 @@ namespace Miberia.T12Data.Script.Ast {
         protected virtual void VisitTptApplyQuerySpec(TdsTptApplyQuerySpec node, TContext ctx)
         {
             // Any override of VisitExpr also fires for this node type.
-            this.VisitExpr(((TdsExpr)(node)), ctx);
+            this.VisitExpr(node, ctx);
         }
         
         [DelegateRequest(2, 310, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptApplyQuerySpec(TdsTptApplyQuerySpec node, TContext ctx)
         {
-            this.BeforeChildrenExpr(((TdsExpr)(node)), ctx);
+            this.BeforeChildrenExpr(node, ctx);
         }
         
         [DelegateRequest(2, 310, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptApplyQuerySpec(TdsTptApplyQuerySpec node, TContext ctx)
         {
-            this.AfterChildrenExpr(((TdsExpr)(node)), ctx);
+            this.AfterChildrenExpr(node, ctx);
         }
         
         [DelegateRequest(2, 310, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptApplyQuerySpec(TdsTptApplyQuerySpec node, TContext ctx)
         {
-            this.EnterNodeExpr(((TdsExpr)(node)), ctx);
+            this.EnterNodeExpr(node, ctx);
         }
         
         [DelegateRequest(2, 310, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptApplyQuerySpec(TdsTptApplyQuerySpec node, TContext ctx)
         {
-            this.ExitNodeExpr(((TdsExpr)(node)), ctx);
+            this.ExitNodeExpr(node, ctx);
         }
         
         /// <summary>
@@ -116,31 +116,31 @@ namespace Miberia.T12Data.Script.Ast {
         {
             // Overrides of VisitStat run here unless this method is overridden without a base
             // call.
-            this.VisitStat(((TdsStat)(node)), ctx);
+            this.VisitStat(node, ctx);
         }
         
         [DelegateRequest(2, 311, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptApplyStatement(TdsTptApplyStatement node, TContext ctx)
         {
-            this.BeforeChildrenStat(((TdsStat)(node)), ctx);
+            this.BeforeChildrenStat(node, ctx);
         }
         
         [DelegateRequest(2, 311, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptApplyStatement(TdsTptApplyStatement node, TContext ctx)
         {
-            this.AfterChildrenStat(((TdsStat)(node)), ctx);
+            this.AfterChildrenStat(node, ctx);
         }
         
         [DelegateRequest(2, 311, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptApplyStatement(TdsTptApplyStatement node, TContext ctx)
         {
-            this.EnterNodeStat(((TdsStat)(node)), ctx);
+            this.EnterNodeStat(node, ctx);
         }
         
         [DelegateRequest(2, 311, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptApplyStatement(TdsTptApplyStatement node, TContext ctx)
         {
-            this.ExitNodeStat(((TdsStat)(node)), ctx);
+            this.ExitNodeStat(node, ctx);
         }
         
         /// <summary>
@@ -153,91 +153,91 @@ namespace Miberia.T12Data.Script.Ast {
             // Apply-to-operator nodes forward to the value-expression hooks rather than straight
             // to a general one. An override of VisitTptValueExpression therefore also runs for
             // every apply-to-operator node, unless this hook is overridden without calling base.
-            this.VisitTptValueExpression(((TdsTptValueExpression)(node)), ctx);
+            this.VisitTptValueExpression(node, ctx);
         }
         
         [DelegateRequest(2, 312, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptApplyToOperator(TdsTptApplyToOperator node, TContext ctx)
         {
-            this.BeforeChildrenTptValueExpression(((TdsTptValueExpression)(node)), ctx);
+            this.BeforeChildrenTptValueExpression(node, ctx);
         }
         
         [DelegateRequest(2, 312, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptApplyToOperator(TdsTptApplyToOperator node, TContext ctx)
         {
-            this.AfterChildrenTptValueExpression(((TdsTptValueExpression)(node)), ctx);
+            this.AfterChildrenTptValueExpression(node, ctx);
         }
         
         [DelegateRequest(2, 312, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptApplyToOperator(TdsTptApplyToOperator node, TContext ctx)
         {
-            this.EnterNodeTptValueExpression(((TdsTptValueExpression)(node)), ctx);
+            this.EnterNodeTptValueExpression(node, ctx);
         }
         
         [DelegateRequest(2, 312, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptApplyToOperator(TdsTptApplyToOperator node, TContext ctx)
         {
-            this.ExitNodeTptValueExpression(((TdsTptValueExpression)(node)), ctx);
+            this.ExitNodeTptValueExpression(node, ctx);
         }
         
         [DelegateRequest(2, 313, VisitorRequest.Visit)]
         protected virtual void VisitTptArraySupport(TdsTptArraySupport node, TContext ctx)
         {
-            this.VisitCompound(((TdsCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
         
         [DelegateRequest(2, 313, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptArraySupport(TdsTptArraySupport node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 313, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptArraySupport(TdsTptArraySupport node, TContext ctx)
         {
-            this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 313, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptArraySupport(TdsTptArraySupport node, TContext ctx)
         {
-            this.EnterNodeCompound(((TdsCompound)(node)), ctx);
+            this.EnterNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 313, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptArraySupport(TdsTptArraySupport node, TContext ctx)
         {
-            this.ExitNodeCompound(((TdsCompound)(node)), ctx);
+            this.ExitNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 314, VisitorRequest.Visit)]
         protected virtual void VisitTptAsDeferred(TdsTptAsDeferred node, TContext ctx)
         {
-            this.VisitCompound(((TdsCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
         
         [DelegateRequest(2, 314, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptAsDeferred(TdsTptAsDeferred node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 314, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptAsDeferred(TdsTptAsDeferred node, TContext ctx)
         {
-            this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 314, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptAsDeferred(TdsTptAsDeferred node, TContext ctx)
         {
-            this.EnterNodeCompound(((TdsCompound)(node)), ctx);
+            this.EnterNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 314, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptAsDeferred(TdsTptAsDeferred node, TContext ctx)
         {
-            this.ExitNodeCompound(((TdsCompound)(node)), ctx);
+            this.ExitNodeCompound(node, ctx);
         }
         
         /// <summary>
@@ -250,121 +250,121 @@ namespace Miberia.T12Data.Script.Ast {
             // Attribute assignments are routed through the attribute-declaration-type hooks. A
             // subclass that overrides VisitTptAttributeDeclarationType sees assignment nodes too,
             // and must check the runtime type if it should act only on declarations.
-            this.VisitTptAttributeDeclarationType(((TdsTptAttributeDeclarationType)(node)), ctx);
+            this.VisitTptAttributeDeclarationType(node, ctx);
         }
         
         [DelegateRequest(2, 315, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptAttributeAssignment(TdsTptAttributeAssignment node, TContext ctx)
         {
-            this.BeforeChildrenTptAttributeDeclarationType(((TdsTptAttributeDeclarationType)(node)), ctx);
+            this.BeforeChildrenTptAttributeDeclarationType(node, ctx);
         }
         
         [DelegateRequest(2, 315, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptAttributeAssignment(TdsTptAttributeAssignment node, TContext ctx)
         {
-            this.AfterChildrenTptAttributeDeclarationType(((TdsTptAttributeDeclarationType)(node)), ctx);
+            this.AfterChildrenTptAttributeDeclarationType(node, ctx);
         }
         
         [DelegateRequest(2, 315, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptAttributeAssignment(TdsTptAttributeAssignment node, TContext ctx)
         {
-            this.EnterNodeTptAttributeDeclarationType(((TdsTptAttributeDeclarationType)(node)), ctx);
+            this.EnterNodeTptAttributeDeclarationType(node, ctx);
         }
         
         [DelegateRequest(2, 315, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptAttributeAssignment(TdsTptAttributeAssignment node, TContext ctx)
         {
-            this.ExitNodeTptAttributeDeclarationType(((TdsTptAttributeDeclarationType)(node)), ctx);
+            this.ExitNodeTptAttributeDeclarationType(node, ctx);
         }
         
         [DelegateRequest(2, 316, VisitorRequest.Visit)]
         protected virtual void VisitTptAttributeAssignmentList(TdsTptAttributeAssignmentList node, TContext ctx)
         {
-            this.VisitCompound(((TdsCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
         
         [DelegateRequest(2, 316, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptAttributeAssignmentList(TdsTptAttributeAssignmentList node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 316, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptAttributeAssignmentList(TdsTptAttributeAssignmentList node, TContext ctx)
         {
-            this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 316, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptAttributeAssignmentList(TdsTptAttributeAssignmentList node, TContext ctx)
         {
-            this.EnterNodeCompound(((TdsCompound)(node)), ctx);
+            this.EnterNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 316, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptAttributeAssignmentList(TdsTptAttributeAssignmentList node, TContext ctx)
         {
-            this.ExitNodeCompound(((TdsCompound)(node)), ctx);
+            this.ExitNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 317, VisitorRequest.Visit)]
         protected virtual void VisitTptAttributeDeclarationType(TdsTptAttributeDeclarationType node, TContext ctx)
         {
-            this.VisitCompound(((TdsCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
         
         [DelegateRequest(2, 317, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptAttributeDeclarationType(TdsTptAttributeDeclarationType node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 317, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptAttributeDeclarationType(TdsTptAttributeDeclarationType node, TContext ctx)
         {
-            this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 317, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptAttributeDeclarationType(TdsTptAttributeDeclarationType node, TContext ctx)
         {
-            this.EnterNodeCompound(((TdsCompound)(node)), ctx);
+            this.EnterNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 317, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptAttributeDeclarationType(TdsTptAttributeDeclarationType node, TContext ctx)
         {
-            this.ExitNodeCompound(((TdsCompound)(node)), ctx);
+            this.ExitNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 318, VisitorRequest.Visit)]
         protected virtual void VisitTptBracketCount(TdsTptBracketCount node, TContext ctx)
         {
-            this.VisitCompound(((TdsCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
         
         [DelegateRequest(2, 318, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptBracketCount(TdsTptBracketCount node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 318, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptBracketCount(TdsTptBracketCount node, TContext ctx)
         {
-            this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 318, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptBracketCount(TdsTptBracketCount node, TContext ctx)
         {
-            this.EnterNodeCompound(((TdsCompound)(node)), ctx);
+            this.EnterNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 318, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptBracketCount(TdsTptBracketCount node, TContext ctx)
         {
-            this.ExitNodeCompound(((TdsCompound)(node)), ctx);
+            this.ExitNodeCompound(node, ctx);
         }
         
         /// <summary>
@@ -375,61 +375,61 @@ namespace Miberia.T12Data.Script.Ast {
         [DelegateRequest(2, 319, VisitorRequest.Visit)]
         protected virtual void VisitTptCaseDmlExpr(TdsTptCaseDmlExpr node, TContext ctx)
         {
-            this.VisitExpr(((TdsExpr)(node)), ctx);
+            this.VisitExpr(node, ctx);
         }
         
         [DelegateRequest(2, 319, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptCaseDmlExpr(TdsTptCaseDmlExpr node, TContext ctx)
         {
-            this.BeforeChildrenExpr(((TdsExpr)(node)), ctx);
+            this.BeforeChildrenExpr(node, ctx);
         }
         
         [DelegateRequest(2, 319, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptCaseDmlExpr(TdsTptCaseDmlExpr node, TContext ctx)
         {
-            this.AfterChildrenExpr(((TdsExpr)(node)), ctx);
+            this.AfterChildrenExpr(node, ctx);
         }
         
         [DelegateRequest(2, 319, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptCaseDmlExpr(TdsTptCaseDmlExpr node, TContext ctx)
         {
-            this.EnterNodeExpr(((TdsExpr)(node)), ctx);
+            this.EnterNodeExpr(node, ctx);
         }
         
         [DelegateRequest(2, 319, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptCaseDmlExpr(TdsTptCaseDmlExpr node, TContext ctx)
         {
-            this.ExitNodeExpr(((TdsExpr)(node)), ctx);
+            this.ExitNodeExpr(node, ctx);
         }
         
         [DelegateRequest(2, 320, VisitorRequest.Visit)]
         protected virtual void VisitTptCaseValueExpr(TdsTptCaseValueExpr node, TContext ctx)
         {
-            this.VisitExpr(((TdsExpr)(node)), ctx);
+            this.VisitExpr(node, ctx);
         }
         
         [DelegateRequest(2, 320, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptCaseValueExpr(TdsTptCaseValueExpr node, TContext ctx)
         {
-            this.BeforeChildrenExpr(((TdsExpr)(node)), ctx);
+            this.BeforeChildrenExpr(node, ctx);
         }
         
         [DelegateRequest(2, 320, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptCaseValueExpr(TdsTptCaseValueExpr node, TContext ctx)
         {
-            this.AfterChildrenExpr(((TdsExpr)(node)), ctx);
+            this.AfterChildrenExpr(node, ctx);
         }
         
         [DelegateRequest(2, 320, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptCaseValueExpr(TdsTptCaseValueExpr node, TContext ctx)
         {
-            this.EnterNodeExpr(((TdsExpr)(node)), ctx);
+            this.EnterNodeExpr(node, ctx);
         }
         
         [DelegateRequest(2, 320, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptCaseValueExpr(TdsTptCaseValueExpr node, TContext ctx)
         {
-            this.ExitNodeExpr(((TdsExpr)(node)), ctx);
+            this.ExitNodeExpr(node, ctx);
         }
         
         /// <summary>
@@ -537,31 +537,31 @@ namespace Miberia.T12Data.Script.Ast {
         [DelegateRequest(2, 324, VisitorRequest.Visit)]
         protected virtual void VisitTptColumnSpecification(TdsTptColumnSpecification node, TContext ctx)
         {
-            this.VisitCompound(((TdsCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
         
         [DelegateRequest(2, 324, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptColumnSpecification(TdsTptColumnSpecification node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 324, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptColumnSpecification(TdsTptColumnSpecification node, TContext ctx)
         {
-            this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 324, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptColumnSpecification(TdsTptColumnSpecification node, TContext ctx)
         {
-            this.EnterNodeCompound(((TdsCompound)(node)), ctx);
+            this.EnterNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 324, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptColumnSpecification(TdsTptColumnSpecification node, TContext ctx)
         {
-            this.ExitNodeCompound(((TdsCompound)(node)), ctx);
+            this.ExitNodeCompound(node, ctx);
         }
         
         /// <summary>
@@ -571,31 +571,31 @@ namespace Miberia.T12Data.Script.Ast {
         [DelegateRequest(2, 325, VisitorRequest.Visit)]
         protected virtual void VisitTptColumnSpecificationSequence(TdsTptColumnSpecificationSequence node, TContext ctx)
         {
-            this.VisitCompound(((TdsCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
         
         [DelegateRequest(2, 325, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptColumnSpecificationSequence(TdsTptColumnSpecificationSequence node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 325, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptColumnSpecificationSequence(TdsTptColumnSpecificationSequence node, TContext ctx)
         {
-            this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 325, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptColumnSpecificationSequence(TdsTptColumnSpecificationSequence node, TContext ctx)
         {
-            this.EnterNodeCompound(((TdsCompound)(node)), ctx);
+            this.EnterNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 325, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptColumnSpecificationSequence(TdsTptColumnSpecificationSequence node, TContext ctx)
         {
-            this.ExitNodeCompound(((TdsCompound)(node)), ctx);
+            this.ExitNodeCompound(node, ctx);
         }
         
         /// <summary>
@@ -606,25 +606,25 @@ namespace Miberia.T12Data.Script.Ast {
         [DelegateRequest(2, 326, VisitorRequest.Visit)]
         protected virtual void VisitTptConsumerOperatorSpec(TdsTptConsumerOperatorSpec node, TContext ctx)
         {
-            this.VisitCompound(((TdsCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
         
         [DelegateRequest(2, 326, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptConsumerOperatorSpec(TdsTptConsumerOperatorSpec node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 326, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptConsumerOperatorSpec(TdsTptConsumerOperatorSpec node, TContext ctx)
         {
-            this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
         
         [DelegateRequest(2, 326, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptConsumerOperatorSpec(TdsTptConsumerOperatorSpec node, TContext ctx)
         {
-            this.EnterNodeCompound(((TdsCompound)(node)), ctx);
+            this.EnterNodeCompound(node, ctx);
         }
         
         [DelegateRequest(2, 326, VisitorRequest.ExitNode)]
@@ -632,7 +632,7 @@ namespace Miberia.T12Data.Script.Ast {
         {
             // The last hook of a node type still forwards. Leaving it out of an override set keeps
             // the default behaviour, which passes the node on to the general hook.
-            this.ExitNodeCompound(((TdsCompound)(node)), ctx);
+            this.ExitNodeCompound(node, ctx);
         }
     }
 }

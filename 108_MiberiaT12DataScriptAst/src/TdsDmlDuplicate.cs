@@ -37,7 +37,7 @@ namespace Miberia.T12Data.Script.Ast
 				(duplicate == null)
 					? "Duplicate"
 
-				: (string)null;
+				: null;
 			if (nullArgumentName != null) throw new ArgumentNullException(nullArgumentName, "TdsDmlDuplicate must not contain null members.");
 			return true;
 		}

@@ -33,7 +33,7 @@ namespace Miberia.T12Data.Script.Ast
 			var nullMember = 
 				errorLevel == null? NodeName :
 				parameters.Value == null? "Parameters" :
-				(string)null;
+                null;
 			if(nullMember != null)
 				throw new ArgumentNullException(nullMember, "TdsErrorLevel must not contain null members.");
 			return true;

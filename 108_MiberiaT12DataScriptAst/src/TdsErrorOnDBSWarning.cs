@@ -34,7 +34,7 @@ namespace Miberia.T12Data.Script.Ast
 			// Only the keyword is required; point, set and on-or-off are options and may be empty.
 			var nullMember = 
 				errorOnDBSWarning == null? NodeName :
-				(string)null;
+                null;
 			if(nullMember != null)
 				throw new ArgumentNullException(nullMember, "TdsErrorOnDBSWarning must not contain null members.");
 			return true;

@@ -38,7 +38,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Only ERROROUT is checked, because the other three members are Option values that may
             // legitimately be empty.
-            string name = (object)errorOut == null ? NodeName : null;
+            string name = errorOut == null ? NodeName : null;
 
             if (name != null)
                 throw new System.ArgumentNullException(name, "TdsErrorOut must not contain null members.");

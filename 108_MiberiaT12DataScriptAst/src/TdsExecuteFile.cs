@@ -43,11 +43,11 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Members are checked in source order and only the first null is reported. If both
             // Lpar and FileName are null, the exception names Lpar.
-            string name = (object)dollar == null ? "Dollar"
-                       : (object)lpar == null ? "Lpar"
-                       : (object)lessThan == null ? "LessThan"
-                       : (object)fileName == null ? "FileName"
-                       : (object)rpar == null ? "Rpar"
+            string name = dollar == null ? "Dollar"
+                       : lpar == null ? "Lpar"
+                       : lessThan == null ? "LessThan"
+                       : fileName == null ? "FileName"
+                       : rpar == null ? "Rpar"
                        : null;
 
             if (name != null)

@@ -233,14 +233,14 @@ namespace Miberia.T12Data.Script.Ast
                 if (this.Origin != null)
                 {
                     return this.Origin.Copy(
-                       argumentsBuilder != null ? this.arguments = ((BaseBuilder<Choice<TdsStatusCodeKeyWord, TdsLiteral>>)argumentsBuilder).Build() : this.arguments,
+                       argumentsBuilder != null ? this.arguments = argumentsBuilder.Build() : this.arguments,
                        CopyTrackerToken);
                 }
                 try
                 {
                     // Errors about missing members become the builder's missing-member exception.
                     return TdsEmit.Instance.ExitOrQuitArguments( 
-                        argumentsBuilder != null ? this.arguments = ((BaseBuilder<Choice<TdsStatusCodeKeyWord, TdsLiteral>>)argumentsBuilder).Build() : this.arguments);
+                        argumentsBuilder != null ? this.arguments = argumentsBuilder.Build() : this.arguments);
                 }
                 catch (System.ArgumentNullException __argex) { throw GetMissingMemberException(__argex); }
             }

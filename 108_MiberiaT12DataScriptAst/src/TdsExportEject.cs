@@ -35,7 +35,7 @@ public class TdsExportEject : TdsStatWithOnOrOFF, ITdsScriptTopLevelStatement
         {
             // Only the required keyword is checked, since the other three members are options and
             // may be empty.
-            var argumentNullException = ((object)exportEject == null) ? NodeName : null;
+            var argumentNullException = (exportEject == null) ? NodeName : null;
             if (argumentNullException != null)
             {
                 throw new ArgumentNullException(argumentNullException, "TdsExportEject must not contain null members.");

@@ -105,7 +105,7 @@ public class TdsExportFile : TdsExport, ITdsScriptTopLevelStatement, Miberia.T12
         {
             // Export is checked before File, so when both are null the error names the export
             // keyword.
-            var argumentNullException = ((object)export == null) ? TdsExport.NodeName : ((object)file == null) ? "File" : null;
+            var argumentNullException = (export == null) ? TdsExport.NodeName : (file == null) ? "File" : null;
             if (argumentNullException != null)
             {
                 throw new ArgumentNullException(argumentNullException, "TdsExportFile must not contain null members.");

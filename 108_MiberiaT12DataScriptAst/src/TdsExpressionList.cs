@@ -346,9 +346,9 @@ namespace Miberia.T12Data.Script.Ast
             /// </summary>
             protected sealed override void WriteChildren(TdsExpressionList node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                ctx.Write(((TdsPunctuator)(node.Lbrack)));
+                ctx.Write(node.Lbrack);
                 node.Literal.Serialize(ctx);
-                ctx.Write(((TdsPunctuator)(node.Rbrack)));
+                ctx.Write(node.Rbrack);
             }
             
             protected sealed override TdsExpressionList CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)

@@ -191,7 +191,7 @@ namespace Miberia.T12Data.Script.Ast
             {
                 // The checkpoint keyword is not exposed by the builder; only the integer is
                 // editable.
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     integer.Value = origin.Integer;
                 }
@@ -230,7 +230,7 @@ namespace Miberia.T12Data.Script.Ast
                 // With an origin the result is a copy that keeps its checkpoint keyword and
                 // comments; otherwise a fresh keyword is emitted and a missing integer surfaces as
                 // a missing-member error.
-                if ((object)Origin != null) return Origin.Copy(integer.GetValue(), CopyTrackerToken);
+                if (Origin != null) return Origin.Copy(integer.GetValue(), CopyTrackerToken);
                 try
                 {
                     return TdsEmit.Instance.FLCheckPoint(integer.GetValue(), Comments);

@@ -183,7 +183,7 @@ namespace Miberia.T12Data.Script.Ast
             public Builder(TdsFLCheckPointOrIndicators origin = null)
                 : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     // Struct copy of the origin's choice, so later edits through the setter do not
                     // touch the origin.
@@ -243,7 +243,7 @@ namespace Miberia.T12Data.Script.Ast
             {
                 // A pending choice builder wins over the stored value, and its result is written
                 // back so later builds see it.
-                if ((object)Origin != null) return Origin.Copy(checkpointOrIndicatorsBuilder != null ? ( checkpointOrIndicators = checkpointOrIndicatorsBuilder.Build()) :  checkpointOrIndicators, CopyTrackerToken);
+                if (Origin != null) return Origin.Copy(checkpointOrIndicatorsBuilder != null ? ( checkpointOrIndicators = checkpointOrIndicatorsBuilder.Build()) :  checkpointOrIndicators, CopyTrackerToken);
                 try
                 {
                     return TdsEmit.Instance.FLCheckPointOrIndicators(checkpointOrIndicatorsBuilder != null ? ( checkpointOrIndicators = checkpointOrIndicatorsBuilder.Build()) :  checkpointOrIndicators);

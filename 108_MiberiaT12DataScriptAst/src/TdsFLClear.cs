@@ -189,7 +189,7 @@ namespace Miberia.T12Data.Script.Ast
             {
                 // With an origin the keyword and location are kept by copying; otherwise a new
                 // node is emitted carrying only the builder's comments.
-                if ((object)Origin != null) return Origin.Copy(CopyTrackerToken);
+                if (Origin != null) return Origin.Copy(CopyTrackerToken);
                 try
                 {
                     return TdsEmit.Instance.FLClear(Comments);

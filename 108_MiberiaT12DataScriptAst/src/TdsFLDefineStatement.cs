@@ -26,7 +26,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// throws ArgumentNullException before any field is assigned.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		internal TdsFLDefineStatement(TdsFLDefineKeyword defineKeyword, Option<TdsFLFieldNameSequence> fieldNameSequence, Option<TdsFLDefineAssign> defineAssign) : this((MemberValidation(defineKeyword))? defineKeyword: (TdsFLDefineKeyword)null, fieldNameSequence, defineAssign, 0 /*filler*/){}
+		internal TdsFLDefineStatement(TdsFLDefineKeyword defineKeyword, Option<TdsFLFieldNameSequence> fieldNameSequence, Option<TdsFLDefineAssign> defineAssign) : this((MemberValidation(defineKeyword))? defineKeyword: null, fieldNameSequence, defineAssign, 0 /*filler*/){}
 
 		[ExcludeFromCodeCoverage]
 		static bool MemberValidation(TdsFLDefineKeyword defineKeyword)

@@ -282,7 +282,7 @@ namespace Miberia.T12Data.Script.Ast
 
 			public TdsPath.Builder GetFiledIDBuilder()
 			{
-				return GetFiledIDBuilder((TdsPath.Factory as IBuilderFactory<TdsPath, TdsPath.Builder>));
+				return GetFiledIDBuilder(TdsPath.Factory);
 			}
 
 			BaseBuilder.Member<TdsPath> filedID = new BaseBuilder.Member<TdsPath>(

@@ -195,7 +195,7 @@ protected override Compound Replace(ReplacerContext ctx) {
 			protected override TdsFLLogData CreateObject(SerializerContext ctx)
 			{
 			// The Option is read first, then Logdata, in the order WriteChildren wrote them.
-			return new TdsFLLogData((Option<TdsOperator>)Option<TdsOperator>.Read(ctx),(TdsKeyword)ctx.Read(), 0);
+			return new TdsFLLogData(Option<TdsOperator>.Read(ctx), (TdsKeyword)ctx.Read(), 0);
 			}
 		}
 

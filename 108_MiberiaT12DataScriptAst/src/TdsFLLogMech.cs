@@ -28,7 +28,7 @@ namespace Miberia.T12Data.Script.Ast
 		[ExcludeFromCodeCoverage]
 		static bool MemberValidation(TdsKeyword logmech)
 		{
-			var errorMembers = (object)logmech == null ? nameof(Logmech) : null;
+			var errorMembers = logmech == null ? nameof(Logmech) : null;
 			if(errorMembers != null)
 			{
 				var errorMessage = $"{nameof(TdsFLLogMech)} must not contain null members.";

@@ -47,7 +47,7 @@ namespace Miberia.T12Data.Script.Ast
 		[ExcludeFromCodeCoverage]
 		static bool MemberValidation(TdsFLLogOffOrQuitKeyword logOrQuitKeyword)
 		{
-			var errorMembers = (object)logOrQuitKeyword == null ? nameof(LogOrQuitKeyword) : null;
+			var errorMembers = logOrQuitKeyword == null ? nameof(LogOrQuitKeyword) : null;
 			if(errorMembers != null)
 			{
 				var errorMessage = $"{nameof(TdsFLLogOffOrQuit)} must not contain null members.";

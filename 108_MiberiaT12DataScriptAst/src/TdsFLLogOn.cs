@@ -37,7 +37,7 @@ namespace Miberia.T12Data.Script.Ast
 		[ExcludeFromCodeCoverage]
 		static bool MemberValidation(TdsCommonLogOn logOn)
 		{
-			var errorMembers = (object)logOn == null ? nameof(LogOn) : null;
+			var errorMembers = logOn == null ? nameof(LogOn) : null;
 			if(errorMembers != null)
 			{
 				var errorMessage = $"{nameof(TdsFLLogOn)} must not contain null members.";

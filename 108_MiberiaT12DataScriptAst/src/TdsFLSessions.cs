@@ -37,7 +37,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Sessions is checked before Max. Max counts as null when the Choice holds no value,
             // and the Choice itself is a struct.
-            string name = sessions is null ? "Sessions" : (object)max.Value == null ? "Max" : null;
+            string name = sessions is null ? "Sessions" : max.Value == null ? "Max" : null;
             if (name != null)
             {
                 throw new ArgumentNullException(name, "TdsFLSessions must not contain null members.");
@@ -215,7 +215,7 @@ namespace Miberia.T12Data.Script.Ast
                 {
                     // A null-valued Max is allowed only when copying from an origin, because Copy
                     // reads a default Choice as "keep the original".
-                    if (Origin is null && (object)value.Value == null)
+                    if (Origin is null && value.Value == null)
                     {
                         throw new ArgumentNullException(nameof(value), "Max value can't be null.");
                     }
@@ -261,7 +261,7 @@ namespace Miberia.T12Data.Script.Ast
                     // written back into max.
                     if (maxBuilder is object)
                     {
-                        maxValue = max = ((BaseBuilder<Choice<TdsLiteralExpr, TdsOperator>>)maxBuilder).Build();
+                        maxValue = max = maxBuilder.Build();
                     }
                     else
                     {
@@ -278,7 +278,7 @@ namespace Miberia.T12Data.Script.Ast
                     Choice<TdsLiteralExpr, TdsOperator> maxValue;
                     if (maxBuilder is object)
                     {
-                        maxValue = max = ((BaseBuilder<Choice<TdsLiteralExpr, TdsOperator>>)maxBuilder).Build();
+                        maxValue = max = maxBuilder.Build();
                     }
                     else
                     {

@@ -32,7 +32,7 @@ namespace Miberia.T12Data.Script.Ast
             // Min is a value-type choice, so the check looks at the wrapped Value rather than the
             // choice itself.
             var assertName =
-                (object)min.Value == null ? nameof(Min) :
+                min.Value == null ? nameof(Min) :
                 null;
             if (assertName != null) {
                 throw new ArgumentNullException(assertName, "TdsFLSessionsMin must not contain null members.");

@@ -47,10 +47,10 @@ namespace Miberia.T12Data.Script.Ast
             // Members are checked in declaration order, so the first null one is the name
             // reported.
             var assertName =
-                (object)set == null ? nameof(Set) :
-                (object)session == null ? nameof(Session) :
-                (object)charset == null ? nameof(Charset) :
-                (object)characterSet == null ? nameof(CharacterSet) :
+                set == null ? nameof(Set) :
+                session == null ? nameof(Session) :
+                charset == null ? nameof(Charset) :
+                characterSet == null ? nameof(CharacterSet) :
                 null;
             if (assertName != null) {
                 throw new ArgumentNullException(assertName, "TdsFLSetSessionCharset must not contain null members.");

@@ -40,7 +40,7 @@ namespace Miberia.T12Data.Script.Ast
         private static bool MemberValidation(TdsKeyword show)
         {
             var assertName =
-                (object)show == null ? nameof(Show) :
+                show == null ? nameof(Show) :
                 null;
             if (assertName != null) {
                 throw new ArgumentNullException(assertName, "TdsFLShowStatement must not contain null members.");

@@ -196,7 +196,7 @@ namespace Miberia.T12Data.Script.Ast
             {
                 // Uses the unvalidated constructor, so deserialized nodes are not checked for null
                 // members.
-                return new TdsFileOrDdName((TdsFLFileDDnameKeywords)(object)ctx.Read(), Option<TdsOperator>.Read(ctx), (TdsPath)(object)ctx.Read(), Option<TdsSkip>.Read(ctx), Option<TdsLimit>.Read(ctx), 0);
+                return new TdsFileOrDdName((TdsFLFileDDnameKeywords)ctx.Read(), Option<TdsOperator>.Read(ctx), (TdsPath)ctx.Read(), Option<TdsSkip>.Read(ctx), Option<TdsLimit>.Read(ctx), 0);
             }
         }
 

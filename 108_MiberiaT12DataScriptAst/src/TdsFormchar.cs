@@ -133,13 +133,13 @@ public class TdsFormchar : TdsStatWithSet, IBteqAst
     {
         // Passing null to Copy keeps the current child. For point and set, true puts in a fresh
         // token and false drops the child. Null for value keeps Value as it is.
-        return this.Copy(point, set, null as Option<TdsKeywordOrNumber>? , trackerTokenSource);
+        return this.Copy(point, set, null , trackerTokenSource);
     }
 
     protected override TdsStatWithPoint CopyStatWithPoint(bool? point, ICopyTrackerTokenSource trackerTokenSource)
     {
         // Only Point can change here, because null set and value keep those children.
-        return this.Copy(point, null as bool? , null as Option<TdsKeywordOrNumber>? , trackerTokenSource);
+        return this.Copy(point, null , null , trackerTokenSource);
     }
 
     /// <summary>

@@ -137,13 +137,13 @@ public class TdsFullyear : TdsStatWithOnOrOFF
     protected override TdsStatWithSet CopyStatWithSet(bool? point, bool? set, ICopyTrackerTokenSource trackerTokenSource)
     {
         // Null onOrOff keeps the current OnOrOff child.
-        return this.Copy(point, set, null as bool? , trackerTokenSource);
+        return this.Copy(point, set, null , trackerTokenSource);
     }
 
     protected override TdsStatWithPoint CopyStatWithPoint(bool? point, ICopyTrackerTokenSource trackerTokenSource)
     {
         // Only Point can change here.
-        return this.Copy(point, null as bool? , null as bool? , trackerTokenSource);
+        return this.Copy(point, null , null , trackerTokenSource);
     }
 
     /// <summary>

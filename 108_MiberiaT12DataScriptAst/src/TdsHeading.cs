@@ -260,8 +260,8 @@ namespace Miberia.T12Data.Script.Ast
                 {
                     // Only presence is recorded. An existing token is later kept because Copy
                     // receives true only when point is set explicitly, and otherwise null.
-                    point = origin.Point.HasValue ? true : (bool?)null;
-                    set = origin.Set.HasValue ? true : (bool?)null;
+                    point = origin.Point.HasValue ? true : null;
+                    set = origin.Set.HasValue ? true : null;
                     // Stores the keyword kind only. The original token survives in Origin and is
                     // reused by Copy unless this value is changed.
                     headingOrHead = (HeadingOrHeadKeywords)origin.HeadingOrHead.Kind;

@@ -232,7 +232,7 @@ namespace Miberia.T12Data.Script.Ast
                 {
                     // Only presence is recorded. A point that stays present makes Copy keep the
                     // original token and its comments.
-                    point = origin.Point.HasValue ? true : (bool?)null;
+                    point = origin.Point.HasValue ? true : null;
                 }
             }
 

@@ -198,7 +198,7 @@ namespace Miberia.T12Data.Script.Ast
 			{
 				if (Origin != null) 
 				{
-				    TdsIgnore node = (TdsIgnore)Origin;
+				    TdsIgnore node = Origin;
 					// A sub-builder, once created, takes precedence over the stored thru value.
 					if (thruBuilder != null)
 						thru = thruBuilder.Build();

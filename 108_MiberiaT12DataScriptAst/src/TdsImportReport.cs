@@ -35,7 +35,7 @@ namespace Miberia.T12Data.Script.Ast
                 import == null? TdsImport.NodeName :
                 report == null? "Report" :
                 file == null? "File" :
-                (string)null;
+                null;
             if (nullMember != null)
                 throw new ArgumentNullException(nullMember, "TdsImportReport must not contain null members.");
             return true;

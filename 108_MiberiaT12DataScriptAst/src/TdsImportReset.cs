@@ -30,7 +30,7 @@ namespace Miberia.T12Data.Script.Ast
             string nullMember =
                 import == null? TdsImport.NodeName :
                 reset == null? "Reset" :
-                (string)null;
+                null;
             if (nullMember != null)
                 throw new ArgumentNullException(nullMember, "TdsImportReset must not contain null members.");
             return true;

@@ -33,7 +33,7 @@ namespace Miberia.T12Data.Script.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TdsLimit(TdsPunctuator comma, TdsKeyword limit, TdsOperator equals, TdsLiteralExpr maxLimit, Option<TdsLiteralExpr> maxLimitOpc)
-			: this(MemberValidation(comma, limit, equals, maxLimit) ? comma : (TdsPunctuator)null, limit, equals, maxLimit, maxLimitOpc, 0)
+			: this(MemberValidation(comma, limit, equals, maxLimit) ? comma : null, limit, equals, maxLimit, maxLimitOpc, 0)
 		{
 		}
 
@@ -63,7 +63,7 @@ namespace Miberia.T12Data.Script.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TdsLimit(TdsPunctuator comma, TdsKeyword limit, TdsOperator equals, TdsLiteralExpr maxLimit, Option<TdsLiteralExpr> maxLimitOpc, ref LocationInfo locationInfo)
-			: this(ref locationInfo, MemberValidation(comma, limit, equals, maxLimit) ? comma : (TdsPunctuator)null, limit, equals, maxLimit, maxLimitOpc)
+			: this(ref locationInfo, MemberValidation(comma, limit, equals, maxLimit) ? comma : null, limit, equals, maxLimit, maxLimitOpc)
 		{
 		}
 
@@ -249,7 +249,7 @@ namespace Miberia.T12Data.Script.Ast
 
 			public void SetMaxLimitBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TdsLiteralExpr
 			{
-				maxLimit.SetBuilder(builder, (BaseBuilder)this);
+				maxLimit.SetBuilder(builder, this);
 			}
 
 			public MemberProxy<TdsLiteralExpr> GetMaxLimitSlot()
@@ -277,7 +277,7 @@ namespace Miberia.T12Data.Script.Ast
 
 			public void SetMaxLimitOpcBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TdsLiteralExpr
 			{
-				maxLimitOpc.SetBuilder(builder, (BaseBuilder)this);
+				maxLimitOpc.SetBuilder(builder, this);
 			}
 
 			public MemberProxy<TdsLiteralExpr> GetMaxLimitOpcSlot()

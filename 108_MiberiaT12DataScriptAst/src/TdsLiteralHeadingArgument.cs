@@ -188,7 +188,7 @@ namespace Miberia.T12Data.Script.Ast
 			{
 				if (Origin != null) 
 				{
-				    TdsLiteralHeadingArgument node = (TdsLiteralHeadingArgument)Origin;
+				    TdsLiteralHeadingArgument node = Origin;
 					return node.Copy(
 						literal,
 						CopyTrackerToken);

@@ -207,9 +207,9 @@ namespace Miberia.T12Data.Script.Ast
             
             protected override void WriteChildren(TdsMLAcceptEnvironment node, SerializerContext ctx)
             {
-                ((SerializerContext)(ctx)).Write<TdsMLEnvironmentKeyword>(node.Environment);
-                ((SerializerContext)(ctx)).Write<TdsMLVariableKeyword>(node.Variable);
-                ((SerializerContext)(ctx)).Write<TdsIdent>(node.VariableName);
+                ctx.Write<TdsMLEnvironmentKeyword>(node.Environment);
+                ctx.Write<TdsMLVariableKeyword>(node.Variable);
+                ctx.Write<TdsIdent>(node.VariableName);
             }
             
             protected override TdsMLAcceptEnvironment CreateObject(SerializerContext ctx)

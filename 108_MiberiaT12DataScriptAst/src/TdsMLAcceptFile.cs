@@ -199,8 +199,8 @@ namespace Miberia.T12Data.Script.Ast
             
             protected override void WriteChildren(TdsMLAcceptFile node, SerializerContext ctx)
             {
-                ((SerializerContext)(ctx)).Write<TdsKeyword>(node.File);
-                ((SerializerContext)(ctx)).Write<TdsPath>(node.FileId);
+                ctx.Write<TdsKeyword>(node.File);
+                ctx.Write<TdsPath>(node.FileId);
                 // The Option writes its own presence marker, and Option.Read in CreateObject must
                 // consume it in the same position.
                 node.Ignore.Serialize(ctx);
@@ -257,7 +257,7 @@ namespace Miberia.T12Data.Script.Ast
                 set
                 {
                     // FileId is required, so null is rejected even when editing an existing node.
-                    this.fileId.SetValue(((TdsPath)(value)) ?? throw new System.ArgumentNullException("value", "FileId value can\'t be null."), this);
+                    this.fileId.SetValue(value ?? throw new System.ArgumentNullException("value", "FileId value can\'t be null."), this);
                 }
             }
             
@@ -278,10 +278,10 @@ namespace Miberia.T12Data.Script.Ast
             
             public Zenletia.Common.AST.MemberProxy<TdsPath> GetFileIdSlot()
             {
-                return CreateMemberProxy(this, ((Zenletia.Common.AST.BaseBuilder.MemberAccessor<TdsPath, Builder>)(delegate (Builder builder)
+                return CreateMemberProxy(this, delegate (Builder builder)
                 {
                     return ref builder.fileId;
-                })));
+                });
             }
             
             public TdsIgnore Ignore
@@ -314,10 +314,10 @@ namespace Miberia.T12Data.Script.Ast
             
             public Zenletia.Common.AST.MemberProxy<TdsIgnore> GetIgnoreSlot()
             {
-                return CreateMemberProxy(this, ((Zenletia.Common.AST.BaseBuilder.MemberAccessor<TdsIgnore, Builder>)(delegate (Builder builder)
+                return CreateMemberProxy(this, delegate (Builder builder)
                 {
                     return ref builder.ignore;
-                })));
+                });
             }
             
             protected override TdsMLAcceptFile BuildImpl()

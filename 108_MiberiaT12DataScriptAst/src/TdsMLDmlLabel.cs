@@ -451,8 +451,8 @@ namespace Miberia.T12Data.Script.Ast
             var copy = TdsEmit.Instance.CreateMLDmlLabel(
 				point.HasValue ? point.Value ? (Option<TdsOperator>)(TdsOperator)Operator.Point : Option.Empty : this.Point, 
 				this.DML, 
-				this.Label, 
-				(object)labelName == null ? this.LabelName : labelName,
+				this.Label,
+                labelName == null ? this.LabelName : labelName,
 				doInsertClause.HasValue ? doInsertClause.Value : this.DoInsertClause,
 				markIgnoreClause.HasValue ? markIgnoreClause.Value : this.MarkIgnoreClause
             );

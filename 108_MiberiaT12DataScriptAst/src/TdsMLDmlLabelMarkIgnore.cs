@@ -281,12 +281,12 @@ namespace Miberia.T12Data.Script.Ast {
             /// </summary>
             override protected TdsMLDmlLabelMarkIgnore BuildImpl() {
                 if (Origin is not null) {
-                    return Origin.Copy(markIgnoreKeyword, ((duplicateMissingBuilder is null) ? duplicateMissing : (duplicateMissing = ((BaseBuilder<Choice<TdsDmlDuplicate,TdsMLDmlLabelMissing>>)duplicateMissingBuilder).Build())), CopyTrackerToken);
+                    return Origin.Copy(markIgnoreKeyword, ((duplicateMissingBuilder is null) ? duplicateMissing : (duplicateMissing = duplicateMissingBuilder.Build())), CopyTrackerToken);
                 } else {
                     try {
                         // Without an origin, a null member raises ArgumentNullException in
                         // TdsEmit. It is rethrown as the builder's missing-member error.
-                        return TdsEmit.Instance.MLDmlLabelMarkIgnore(markIgnoreKeyword, ((duplicateMissingBuilder is null) ? duplicateMissing : (duplicateMissing = ((BaseBuilder<Choice<TdsDmlDuplicate,TdsMLDmlLabelMissing>>)duplicateMissingBuilder).Build())), Comments);
+                        return TdsEmit.Instance.MLDmlLabelMarkIgnore(markIgnoreKeyword, ((duplicateMissingBuilder is null) ? duplicateMissing : (duplicateMissing = duplicateMissingBuilder.Build())), Comments);
                     } catch (ArgumentNullException exc) {
                         throw GetMissingMemberException(exc);
                     }

@@ -19,7 +19,7 @@ namespace Miberia.T12Data.Script.Ast
         /// ArgumentNullException naming TableName01 first, then TableName02.
         /// </summary>
         internal TdsMLErrorTablesNames(TdsTableName tableName01, TdsTableName tableName02)
-            : this(TdsMLErrorTablesNames.MemberValidation(tableName01, tableName02) ? (TdsTableName)tableName01 : null, tableName02, 0)
+            : this(TdsMLErrorTablesNames.MemberValidation(tableName01, tableName02) ? tableName01 : null, tableName02, 0)
         {
         }
         /// <summary>
@@ -48,7 +48,7 @@ namespace Miberia.T12Data.Script.Ast
         /// </summary>
         internal TdsMLErrorTablesNames(TdsTableName tableName01, TdsTableName tableName02, ref LocationInfo locationInfo)
             : this(
-            ref locationInfo, TdsMLErrorTablesNames.MemberValidation(tableName01, tableName02) ? (TdsTableName)tableName01 : null, tableName02)
+            ref locationInfo, TdsMLErrorTablesNames.MemberValidation(tableName01, tableName02) ? tableName01 : null, tableName02)
         {
         }
         protected TdsMLErrorTablesNames(ref LocationInfo locationInfo, TdsTableName tableName01, TdsTableName tableName02)

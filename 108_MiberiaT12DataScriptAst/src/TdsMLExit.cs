@@ -19,7 +19,7 @@ namespace Miberia.T12Data.Script.Ast
         /// ExitKeyword and Name are required; Text is optional and is not checked.
         /// </summary>
         internal TdsMLExit(TdsExitKeyword exitKeyword, TdsIdent name, Option<TdsMLText> text)
-            : this(TdsMLExit.MemberValidation(exitKeyword, name) ? (TdsExitKeyword)exitKeyword : null, name, text, 0)
+            : this(TdsMLExit.MemberValidation(exitKeyword, name) ? exitKeyword : null, name, text, 0)
         {
         }
         static bool MemberValidation(TdsExitKeyword exitKeyword, TdsIdent name)
@@ -42,7 +42,7 @@ namespace Miberia.T12Data.Script.Ast
         }
         internal TdsMLExit(TdsExitKeyword exitKeyword, TdsIdent name, Option<TdsMLText> text, ref LocationInfo locationInfo)
             : this(
-            ref locationInfo, TdsMLExit.MemberValidation(exitKeyword, name) ? (TdsExitKeyword)exitKeyword : null, name, text)
+            ref locationInfo, TdsMLExit.MemberValidation(exitKeyword, name) ? exitKeyword : null, name, text)
         {
         }
         protected TdsMLExit(ref LocationInfo locationInfo, TdsExitKeyword exitKeyword, TdsIdent name, Option<TdsMLText> text)

@@ -409,7 +409,7 @@ namespace Miberia.T12Data.Script.Ast
             /// </summary>
             public MemberProxy<TdsMLFieldStatement> GetFieldStatementSlot()
             {
-                return CreateMemberProxy(this, (MemberAccessor<TdsMLFieldStatement, Builder>)((builder) => ref builder.fieldStatement));
+                return CreateMemberProxy(this, (builder) => ref builder.fieldStatement);
             }
 
             private Member<TdsMLNullIfExpression> nullIfExpr;
@@ -451,7 +451,7 @@ namespace Miberia.T12Data.Script.Ast
             /// </summary>
             public MemberProxy<TdsMLNullIfExpression> GetNullIfExprSlot()
             {
-                return CreateMemberProxy(this, (MemberAccessor<TdsMLNullIfExpression, Builder>)((builder) => ref builder.nullIfExpr));
+                return CreateMemberProxy(this, (builder) => ref builder.nullIfExpr);
             }
 
             private Member<TdsFieldDrop> dropStatement;
@@ -492,7 +492,7 @@ namespace Miberia.T12Data.Script.Ast
             /// </summary>
             public MemberProxy<TdsFieldDrop> GetDropStatementSlot()
             {
-                return CreateMemberProxy(this, (MemberAccessor<TdsFieldDrop, Builder>)((builder) => ref builder.dropStatement));
+                return CreateMemberProxy(this, (builder) => ref builder.dropStatement);
             }
 
             #endregion

@@ -299,7 +299,7 @@ namespace Miberia.T12Data.Script.Ast
 			/// </summary>
 			public MemberProxy<TdsStartPosition> GetStartPositionSlot()
 			{
-				return CreateMemberProxy(this, (MemberAccessor<TdsStartPosition, Builder>)((builder) => ref builder.startPosition));
+				return CreateMemberProxy(this, (builder) => ref builder.startPosition);
 			}
 
 			private Member<TdsDataType> dataType;
@@ -340,7 +340,7 @@ namespace Miberia.T12Data.Script.Ast
 			/// </summary>
 			public MemberProxy<TdsDataType> GetDataTypeSlot()
 			{
-				return CreateMemberProxy(this, (MemberAccessor<TdsDataType, Builder>)((builder) => ref builder.dataType));
+				return CreateMemberProxy(this, (builder) => ref builder.dataType);
 			}
 
 			#endregion

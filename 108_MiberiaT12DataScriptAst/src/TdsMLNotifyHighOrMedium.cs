@@ -73,7 +73,7 @@ namespace Miberia.T12Data.Script.Ast
     [ExcludeFromCodeCoverage]
     protected TdsMLNotifyHighOrMedium(PlainAtom node) : base(node) { }
     [ExcludeFromCodeCoverage]
-    protected override int AstType { get { return (int)TdsConstants.MLNotifyHighOrMedium; } }
+    protected override int AstType { get { return TdsConstants.MLNotifyHighOrMedium; } }
     [ExcludeFromCodeCoverage]
     protected override int GetSlot(int index, ref Slot slot)
     {
@@ -160,7 +160,7 @@ namespace Miberia.T12Data.Script.Ast
         }
       }
 
-      public override int TypeId { get { return (int)TdsConstants.MLNotifyHighOrMedium; } }
+      public override int TypeId { get { return TdsConstants.MLNotifyHighOrMedium; } }
       public TdsMLHighOrMediumKeyword HighOrMediumKeyword
       {
         get { return highOrMediumKeyword; }
@@ -206,7 +206,7 @@ namespace Miberia.T12Data.Script.Ast
       {
         if (Origin is not null)
         {
-          var clone9 = (TdsMLNotifyHighOrMedium)Origin;
+          var clone9 = Origin;
           // If a choice builder was used, its result is written back to exitOrMsg, so a later
           // build without new edits returns the same choice.
           return clone9.Copy(highOrMediumKeyword, exitOrMsgBuilder is not null ? exitOrMsg = exitOrMsgBuilder.Build() : exitOrMsg, CopyTrackerToken);

@@ -71,7 +71,7 @@ namespace Miberia.T12Data.Script.Ast
     [ExcludeFromCodeCoverage]
     protected TdsMLNotifyLow(PlainAtom node) : base(node) { }
     [ExcludeFromCodeCoverage]
-    protected override int AstType { get { return (int)TdsConstants.MLNotifyLow; } }
+    protected override int AstType { get { return TdsConstants.MLNotifyLow; } }
     [ExcludeFromCodeCoverage]
     protected override int GetSlot(int index, ref Slot slot)
     {
@@ -154,7 +154,7 @@ namespace Miberia.T12Data.Script.Ast
         }
       }
 
-      public override int TypeId { get { return (int)TdsConstants.MLNotifyLow; } }
+      public override int TypeId { get { return TdsConstants.MLNotifyLow; } }
       public ChoiceBuilder<TdsMLExit, TdsMLMsg, TdsMLQueue> ExitOrMsgOrQuequeBuilder
       {
         get
@@ -188,7 +188,7 @@ namespace Miberia.T12Data.Script.Ast
       {
         if (Origin is not null)
         {
-          var clone9 = (TdsMLNotifyLow)Origin;
+          var clone9 = Origin;
           return clone9.Copy(exitOrMsgOrQuequeBuilder is not null ? exitOrMsgOrQueque = exitOrMsgOrQuequeBuilder.Build() : exitOrMsgOrQueque, CopyTrackerToken);
         }
         try

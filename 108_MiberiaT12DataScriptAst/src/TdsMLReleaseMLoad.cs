@@ -43,7 +43,7 @@ public class TdsMLReleaseMLoad
 		var invalidMember = release == null? "Release" :
 			mload == null? "Mload" :
 			tableNames == null? "TableNames" :
-			null as string;
+			null;
 		if(invalidMember != null)
 			throw new System.ArgumentNullException(invalidMember, "TdsMLReleaseMLoad must not contain null members.");
 		return true;
@@ -196,7 +196,7 @@ public TdsMLReleaseMLoad Copy
 	// keeps the current value; for example, Copy(@in: false) drops IN and keeps APPLY as it was.
 	var newNode = TdsEmit.Instance.CreateMLReleaseMLoad((point == true? Operator.Point :
 		point == false? Option.Empty : Point), Release, Mload,
-		tableNames ?? (Sequence<TdsTableName, TdsComma>)TableNames,
+		tableNames ?? TableNames,
 		(@in == true? Keyword.In : @in == false? Option.Empty : In),
 		(apply == true? Keyword.Apply : apply == false? Option.Empty : Apply));
 	TrackCopy(newNode, trackerTokenSource);

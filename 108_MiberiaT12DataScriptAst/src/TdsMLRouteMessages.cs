@@ -38,7 +38,7 @@ public class TdsMLRouteMessages
 		var invalidMember = route == null? "Route" :
 			messages == null? "Messages" :
 			toFileOrEchoOptions.Value == null? "ToFileOrEchoOptions" :
-			null as string;
+			null;
 		if(invalidMember != null)
 			throw new System.ArgumentNullException(invalidMember, "TdsMLRouteMessages must not contain null members.");
 		return true;

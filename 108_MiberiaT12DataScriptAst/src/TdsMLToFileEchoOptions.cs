@@ -207,7 +207,7 @@ namespace Miberia.T12Data.Script.Ast
 
 			public TdsMLToFile.Builder GetToFileBuilder()
 			{
-				return GetToFileBuilder((IBuilderFactory<TdsMLToFile, TdsMLToFile.Builder>)TdsMLToFile.Factory);
+				return GetToFileBuilder(TdsMLToFile.Factory);
 			}
 
 			public void SetToFileBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TdsMLToFile
@@ -240,7 +240,7 @@ namespace Miberia.T12Data.Script.Ast
 
 			public TdsMLEchoOptions.Builder GetEchoOptionsBuilder()
 			{
-				return GetEchoOptionsBuilder((IBuilderFactory<TdsMLEchoOptions, TdsMLEchoOptions.Builder>)TdsMLEchoOptions.Factory);
+				return GetEchoOptionsBuilder(TdsMLEchoOptions.Factory);
 			}
 
 			public void SetEchoOptionsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TdsMLEchoOptions

@@ -183,7 +183,7 @@ namespace Miberia.T12Data.Script.Ast
 			{
 				if (Origin != null) 
 				{
-				    TdsNameSequence node = (TdsNameSequence)Origin;
+				    TdsNameSequence node = Origin;
 					return node.Copy(
 						nameSequenceBuilder?.Build() ?? nameSequence,
 						CopyTrackerToken);

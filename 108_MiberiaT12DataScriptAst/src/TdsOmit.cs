@@ -414,8 +414,8 @@ namespace Miberia.T12Data.Script.Ast
 					// point. With an origin, the result is always passed as a new Option, so it
 					// replaces the origin's parameters and is not kept from the origin.
 					return (this.Origin.Copy(this.point, this.@set, this.onOrOff, Option
-							.New<TdsOmitParameters>((this.parameters.Builder == null) ? this.parameters.Value : (TdsOmitParameters)this.parameters
-								.Builder.Build()), this.CopyTrackerToken));
+							.New<TdsOmitParameters>((this.parameters.Builder == null) ? this.parameters.Value : this.parameters
+                                .Builder.Build()), this.CopyTrackerToken));
 				}
 				try
 				{
@@ -423,7 +423,7 @@ namespace Miberia.T12Data.Script.Ast
 						this.point,
 						this.@set,
 						this.onOrOff,
-						(this.parameters.Builder == null) ? this.parameters.Value : (TdsOmitParameters)this.parameters.Builder.Build(),
+						(this.parameters.Builder == null) ? this.parameters.Value : this.parameters.Builder.Build(),
 						this.Comments));
 				}
 				catch (ArgumentNullException ane)

@@ -360,7 +360,7 @@ namespace Miberia.T12Data.Script.Ast
 					// Otherwise Copy reuses the origin's keyword node.
 					return this.Origin.Copy
 					(
-						onOff: onOff == (OnOffKeywords) this.Origin.OnOff.Kind ? (OnOffKeywords?) null : onOff,
+						onOff: onOff == (OnOffKeywords) this.Origin.OnOff.Kind ? null : onOff,
 						trackerTokenSource: this.CopyTrackerToken
 					);
 				}

@@ -162,7 +162,7 @@ namespace Miberia.T12Data.Script.Ast {
             private ChoiceBuilder<TdsMaxReqTimeParameter, TdsRCParameter> parametersBuilder;
 
             public Builder(TdsOnParameters origin = null) : base(origin) {
-                if ((object)origin != null) {
+                if (origin != null) {
                     this.parameters = origin.Parameters;
                 }
             }

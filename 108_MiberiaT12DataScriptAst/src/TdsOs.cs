@@ -180,7 +180,7 @@ namespace Miberia.T12Data.Script.Ast {
             public Builder(TdsOs origin = null) : base(origin) {
                 // Sets point only when the origin has one, so otherwise it stays null, which makes
                 // Copy keep the origin's point.
-                if ((object)origin != null && origin.Point.HasValue) {
+                if (origin != null && origin.Point.HasValue) {
                     this.point = origin.Point.HasValue;
                 }
             }

@@ -53,8 +53,8 @@ namespace Miberia.T12Data.Script.Ast
             // Only the first null member is reported, checked in member order. Point is left out
             // because it is optional.
             string failedArg =
-                (object)remark == null ? NodeName :
-                (object)remarkParameters == null ? "RemarkParameters" :
+                remark == null ? NodeName :
+                remarkParameters == null ? "RemarkParameters" :
                 null;
 
             // Returns true so the check can sit inside an expression. Any null member throws
@@ -123,7 +123,7 @@ namespace Miberia.T12Data.Script.Ast
         #region Node properties
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)TdsConstants.Remark;} }
+        protected override int AstType { get { return TdsConstants.Remark; } }
 
 
         #region Documentation
@@ -242,7 +242,7 @@ namespace Miberia.T12Data.Script.Ast
             /// <summary>Gets a unique integer ID that identifies the type serialized by this delegate.</summary>
             /// <remarks>The key is queried at initialization time and repeating key values will cause an exception to be raised.</remarks>
             #endregion Documentation
-            public override long Key { get { return (long)uniqueKey;} }
+            public override long Key { get { return uniqueKey; } }
 
             #region Documentation
             /// <summary>Serializes the members of a <typeparamref name="TdsRemark"/> instance to a byte stream.</summary>
@@ -297,7 +297,7 @@ namespace Miberia.T12Data.Script.Ast
             #region Documentation
             /// <summary>Gets the type ID of this node type.</summary>
             #endregion
-            public override int TypeId { get { return (int)TdsConstants.Remark; } }
+            public override int TypeId { get { return TdsConstants.Remark; } }
 
             System.Nullable<bool> point;
 

@@ -72,9 +72,9 @@ namespace Miberia.T12Data.Script.Ast
             // nothing counts as missing. The first null member in member order is the one
             // reported.
             string failedArg =
-                (object)repeat == null ? NodeName :
-                (object)loopArg.Value == null ? "LoopArg" :
-                (object)statementRequest == null ? "StatementRequest" :
+                repeat == null ? NodeName :
+                loopArg.Value == null ? "LoopArg" :
+                statementRequest == null ? "StatementRequest" :
                 null;
 
             if (failedArg != null)
@@ -146,7 +146,7 @@ namespace Miberia.T12Data.Script.Ast
         #region Node properties
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)TdsConstants.Repeat;} }
+        protected override int AstType { get { return TdsConstants.Repeat; } }
 
 
         #region Documentation
@@ -278,7 +278,7 @@ namespace Miberia.T12Data.Script.Ast
             /// <summary>Gets a unique integer ID that identifies the type serialized by this delegate.</summary>
             /// <remarks>The key is queried at initialization time and repeating key values will cause an exception to be raised.</remarks>
             #endregion Documentation
-            public override long Key { get { return (long)uniqueKey;} }
+            public override long Key { get { return uniqueKey; } }
 
             #region Documentation
             /// <summary>Serializes the members of a <typeparamref name="TdsRepeat"/> instance to a byte stream.</summary>
@@ -345,7 +345,7 @@ namespace Miberia.T12Data.Script.Ast
             #region Documentation
             /// <summary>Gets the type ID of this node type.</summary>
             #endregion
-            public override int TypeId { get { return (int)TdsConstants.Repeat; } }
+            public override int TypeId { get { return TdsConstants.Repeat; } }
 
             System.Nullable<bool> point;
 

@@ -278,7 +278,7 @@ public class TdsRun
         }
         protected override TdsRun CreateObject(SerializerContext ctx) {
             // The __filler argument only selects the constructor without location info.
-            return new TdsRun((Option<TdsOperator>)Option<TdsOperator>.Read(ctx), (TdsKeyword)ctx.Read(), (Option<TdsKeyword>)Option<TdsKeyword>.Read(ctx), (Option<TdsOperator>)Option<TdsOperator>.Read(ctx), (Option<TdsPath>)Option<TdsPath>.Read(ctx), (Option<TdsSkip>)Option<TdsSkip>.Read(ctx), __filler: 0);
+            return new TdsRun(Option<TdsOperator>.Read(ctx), (TdsKeyword)ctx.Read(), Option<TdsKeyword>.Read(ctx), Option<TdsOperator>.Read(ctx), Option<TdsPath>.Read(ctx), Option<TdsSkip>.Read(ctx), __filler: 0);
         }
     }
     #endregion

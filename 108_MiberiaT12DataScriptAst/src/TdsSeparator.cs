@@ -242,7 +242,7 @@ public class TdsSeparator
             node.All.Serialize(ctx);
         }
         protected override TdsSeparator CreateObject(SerializerContext ctx) {
-            return new TdsSeparator((Option<TdsOperator>)Option<TdsOperator>.Read(ctx), (Option<TdsKeyword>)Option<TdsKeyword>.Read(ctx), (TdsKeyword)ctx.Read(), (Option<TdsLiteral>)Option<TdsLiteral>.Read(ctx), (Option<TdsKeyword>)Option<TdsKeyword>.Read(ctx), __filler: 0);
+            return new TdsSeparator(Option<TdsOperator>.Read(ctx), Option<TdsKeyword>.Read(ctx), (TdsKeyword)ctx.Read(), Option<TdsLiteral>.Read(ctx), Option<TdsKeyword>.Read(ctx), __filler: 0);
         }
     }
     #endregion

@@ -162,8 +162,8 @@ namespace Miberia.T12Data.Script.Ast
 			{
 				node.Point.Serialize(ctx);
 				node.Set.Serialize(ctx);
-				ctx.Write((TdsKeyword)node.Session);
-				ctx.Write((TdsKeyword)node.Charset);
+				ctx.Write(node.Session);
+				ctx.Write(node.Charset);
 				node.Value.Serialize(ctx);
 			}
 

@@ -164,8 +164,8 @@ namespace Miberia.T12Data.Script.Ast
 			{
 				node.Point.Serialize(ctx);
 				node.Set.Serialize(ctx);
-				ctx.Write((TdsKeyword)node.Session);
-				ctx.Write((TdsKeyword)node.RespBufLen);
+				ctx.Write(node.Session);
+				ctx.Write(node.RespBufLen);
 				node.BufferLength.Serialize(ctx);
 			}
 
@@ -254,13 +254,13 @@ namespace Miberia.T12Data.Script.Ast
 				if (Origin != null) {
 					// Building the child builder also writes the result back into bufferLength, so
 					// later reads of BufferLength see the built choice.
-					return Origin.Copy(point, set, bufferLengthBuilder != null ? bufferLength = ((BaseBuilder<Choice<TdsKeyword, TdsLiteral>>)bufferLengthBuilder).Build() : bufferLength, CopyTrackerToken);
+					return Origin.Copy(point, set, bufferLengthBuilder != null ? bufferLength = bufferLengthBuilder.Build() : bufferLength, CopyTrackerToken);
 				}
 				else {
 					try {
 						// The emitter takes the buffer length first, unlike the point, set, value
 						// order used by the charset builder.
-						return TdsEmit.Instance.SessionRespbuflen(bufferLengthBuilder != null ? bufferLength = ((BaseBuilder<Choice<TdsKeyword, TdsLiteral>>)bufferLengthBuilder).Build() : bufferLength, point, set, Comments);
+						return TdsEmit.Instance.SessionRespbuflen(bufferLengthBuilder != null ? bufferLength = bufferLengthBuilder.Build() : bufferLength, point, set, Comments);
 					} catch (System.ArgumentNullException ex) {
 						throw GetMissingMemberException(ex);
 					}

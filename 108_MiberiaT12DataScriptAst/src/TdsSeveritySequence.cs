@@ -231,11 +231,11 @@ namespace Miberia.T12Data.Script.Ast
 				{
 					// With an origin, a null result keeps the origin's sequence, because Copy
 					// treats null as "unchanged".
-					return base.Origin.Copy((Sequence<TdsSeverity, TdsComma>)severityPunctuatorBuilder?.Build() ?? severityPunctuator, base.CopyTrackerToken);
+					return base.Origin.Copy((severityPunctuatorBuilder?.Build()) ?? severityPunctuator, base.CopyTrackerToken);
 				}
 				try
 				{
-					return TdsEmit.Instance.SeveritySequence((Sequence<TdsSeverity, TdsComma>)severityPunctuatorBuilder?.Build() ?? severityPunctuator);
+					return TdsEmit.Instance.SeveritySequence((severityPunctuatorBuilder?.Build()) ?? severityPunctuator);
 				}
 				catch (ArgumentNullException innerException)
 				{

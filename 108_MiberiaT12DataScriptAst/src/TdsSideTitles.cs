@@ -32,7 +32,7 @@ namespace Miberia.T12Data.Script.Ast
 		{
 			string errorMemberName = null;
 			// A null keyword is reported under the node name rather than a member name.
-			errorMemberName = (object)sideTitles == null ? TdsSideTitles.NodeName : null;
+			errorMemberName = sideTitles == null ? TdsSideTitles.NodeName : null;
 			if (errorMemberName != null)
 			{
 				throw new ArgumentNullException (errorMemberName, "TdsSideTitles must not contain null members.");

@@ -25,7 +25,7 @@ namespace Miberia.T12Data.Script.Ast
 		{
 			string errorMemberName = null;
 			// The choice itself is a value; it is the held node that must not be null.
-			errorMemberName = (object)parameters.Value == null ? "Parameters" : null;
+			errorMemberName = parameters.Value == null ? "Parameters" : null;
 			if (errorMemberName != null)
 			{
 				throw new ArgumentNullException (errorMemberName, "TdsSideTitlesParameters must not contain null members.");
@@ -209,7 +209,7 @@ namespace Miberia.T12Data.Script.Ast
 				{
 					// Null is refused only when building from scratch; with an origin, Copy treats
 					// a default choice as keeping the origin's value.
-					if (Origin == null && (object)value.Value == null)
+					if (Origin == null && value.Value == null)
 					{
 						throw new ArgumentNullException ("value", "Parameters value can't be null.");
 					}

@@ -255,7 +255,7 @@ namespace Miberia.T12Data.Script.Ast
 				{
 					// A null choice is rejected only when building from scratch. With an origin
 					// the value is passed on to Copy unchecked.
-					if (Origin == null && (object)value.Value == null)
+					if (Origin == null && value.Value == null)
 						throw new ArgumentNullException(nameof(value), "Parameters value can't be null.");
 					// Dropping the cached choice builder stops a stale builder from overriding the
 					// value set here when BuildImpl runs.

@@ -325,8 +325,8 @@ namespace Miberia.T12Data.Script.Ast
                         this.markIgnoreKeyword,
                         (this.duplicateMissingExtraBuilder != null
                             ? this.duplicateMissingExtra = this.duplicateMissingExtraBuilder.Build()
-                            : (Choice<TdsTPumpDmlLabelDuplicate, TdsTPumpDmlLabelMissing, TdsTPumpDmlLabelExtra>)this
-                                .duplicateMissingExtra), this.CopyTrackerToken);
+                            :
+                                duplicateMissingExtra), this.CopyTrackerToken);
                 }
 
                 // Without an origin, Rows is not passed, so the emitter has to supply it. A
@@ -338,8 +338,8 @@ namespace Miberia.T12Data.Script.Ast
                         this.markIgnoreKeyword,
                         (this.duplicateMissingExtraBuilder != null
                             ? this.duplicateMissingExtra = this.duplicateMissingExtraBuilder.Build()
-                            : (Choice<TdsTPumpDmlLabelDuplicate, TdsTPumpDmlLabelMissing, TdsTPumpDmlLabelExtra>)this
-                                .duplicateMissingExtra), this.Comments);
+                            :
+                                duplicateMissingExtra), this.Comments);
                 }
                 catch (ArgumentNullException ex)
                 {

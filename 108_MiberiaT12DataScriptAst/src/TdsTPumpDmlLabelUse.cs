@@ -29,7 +29,7 @@ namespace Miberia.T12Data.Script.Ast {
 		
 		[ExcludeFromCodeCoverage()]
 		internal TdsTPumpDmlLabelUse(TdsKeyword use, TdsPunctuator lpar, Sequence<TdsIdent, TdsComma> useField, TdsPunctuator rpar)
-		: this(MemberValidation(use, lpar, useField, rpar) ? use : (TdsKeyword) null, lpar, useField, rpar, 0)
+		: this(MemberValidation(use, lpar, useField, rpar) ? use : null, lpar, useField, rpar, 0)
 		{}
 		[ExcludeFromCodeCoverage()]
 		private static bool MemberValidation(TdsKeyword use, TdsPunctuator lpar, Sequence<TdsIdent, TdsComma> useField, TdsPunctuator rpar)
@@ -40,7 +40,7 @@ namespace Miberia.T12Data.Script.Ast {
 				lpar == null ? "Lpar" :
 				useField == null ? "UseField" :
 				rpar == null ? "Rpar" :
-				(string) null;
+                 null;
 			if (null != nullMember)
 				throw new ArgumentNullException(nullMember, "TdsTPumpDmlLabelUse must not contain null members.");
 			return true;
@@ -56,7 +56,7 @@ namespace Miberia.T12Data.Script.Ast {
 		}
 		[ExcludeFromCodeCoverage()]
 		internal TdsTPumpDmlLabelUse(TdsKeyword use, TdsPunctuator lpar, Sequence<TdsIdent, TdsComma> useField, TdsPunctuator rpar, ref LocationInfo locationInfo)
-			: this(ref locationInfo, MemberValidation(use, lpar, useField, rpar) ? use : (TdsKeyword) null, lpar, useField, rpar)
+			: this(ref locationInfo, MemberValidation(use, lpar, useField, rpar) ? use : null, lpar, useField, rpar)
 		{}
 		[ExcludeFromCodeCoverage()]
 		protected TdsTPumpDmlLabelUse(ref LocationInfo locationInfo, TdsKeyword use, TdsPunctuator lpar, Sequence<TdsIdent, TdsComma> useField, TdsPunctuator rpar)

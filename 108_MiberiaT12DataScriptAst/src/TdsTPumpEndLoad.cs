@@ -29,7 +29,7 @@ namespace Miberia.T12Data.Script.Ast {
 			var nullMember = 
 				end_ == null ? "End_" :
 				load == null ? "Load" :
-				(string) null;
+                 null;
 			if (null != nullMember)
 				throw new ArgumentNullException(nullMember, "TdsTPumpEndLoad must not contain null members.");
 			return true;

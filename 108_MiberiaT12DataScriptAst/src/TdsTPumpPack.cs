@@ -85,7 +85,7 @@ namespace Miberia.T12Data.Script.Ast
             // Pack.
             var invalid = pack is null ? nameof(Pack) :
                           statements is null ? nameof(Statements) :
-                          (string)null;
+                          null;
 
             if (invalid != null)
                 throw new System.ArgumentNullException(invalid, "TdsTPumpPack must not contain null members.");

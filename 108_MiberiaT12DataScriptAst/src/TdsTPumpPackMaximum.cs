@@ -72,7 +72,7 @@ namespace Miberia.T12Data.Script.Ast
             TdsKeyword packMaximum)
         {
             var invalid = packMaximum is null ? nameof(PackMaximum) :
-                          (string)null;
+                          null;
 
             if (invalid != null)
                 throw new System.ArgumentNullException(invalid, "TdsTPumpPackMaximum must not contain null members.");

@@ -80,7 +80,7 @@ namespace Miberia.T12Data.Script.Ast
             // Rate is checked before StatementRate, so with both null the exception names Rate.
             var invalid = rate is null ? nameof(Rate) :
                           statementRate is null ? nameof(StatementRate) :
-                          (string)null;
+                          null;
 
             if (invalid != null)
                 throw new System.ArgumentNullException(invalid, "TdsTPumpRate must not contain null members.");

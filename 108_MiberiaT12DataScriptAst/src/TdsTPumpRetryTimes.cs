@@ -79,7 +79,7 @@ namespace Miberia.T12Data.Script.Ast
             // RetryTimes is checked first, so when both are null the exception names RetryTimes.
             var invalid = retryTimes is null ? nameof(RetryTimes) :
                           times is null ? nameof(Times) :
-                          (string)null;
+                          null;
 
             if (invalid != null)
                 throw new System.ArgumentNullException(invalid, "TdsTPumpRetryTimes must not contain null members.");

@@ -337,7 +337,7 @@ namespace Miberia.T12Data.Script.Ast
 			{
 				node.Point.Serialize(ctx);
 				node.Set.Serialize(ctx);
-				ctx.Write((TdsKeyword)node.TitleDashes);
+				ctx.Write(node.TitleDashes);
 				node.OnOrOff.Serialize(ctx);
 				node.Parameters.Serialize(ctx);
 			}

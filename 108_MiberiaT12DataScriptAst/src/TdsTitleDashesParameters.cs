@@ -154,11 +154,11 @@ namespace Miberia.T12Data.Script.Ast
 					// When a choice builder exists, its result is also stored back into the
 					// parameters field, so later reads of Parameters see the built value.
 					return this.Origin.Copy(
-						(parametersBuilder != null ? this.parameters = ((BaseBuilder<Choice<TdsKeyword, TdsLiteralPunctuatorSequence>>)parametersBuilder).Build() : this.parameters), CopyTrackerToken);
+						(parametersBuilder != null ? this.parameters = parametersBuilder.Build() : this.parameters), CopyTrackerToken);
 				}
 				try
 				{
-					return TdsEmit.Instance.TitleDashesParameters((parametersBuilder != null ? this.parameters = ((BaseBuilder<Choice<TdsKeyword, TdsLiteralPunctuatorSequence>>)parametersBuilder).Build() : this.parameters));
+					return TdsEmit.Instance.TitleDashesParameters((parametersBuilder != null ? this.parameters = parametersBuilder.Build() : this.parameters));
 				}
 				catch (ArgumentNullException ex)
 				{

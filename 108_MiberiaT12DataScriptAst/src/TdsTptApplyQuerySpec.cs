@@ -24,7 +24,7 @@ namespace Miberia.T12Data.Script.Ast {
 		private static bool MemberValidation(TdsTptQuerySpecification querySpec) {
 			// QuerySpec is the only required member. The four Option members may be empty, but
 			// QuerySpec may not be null.
-			if ((object)querySpec == null) {
+			if (querySpec == null) {
 				throw new ArgumentNullException("QuerySpec", "TdsTptApplyQuerySpec must not contain null members.");
 			}
 			return true;
@@ -38,7 +38,7 @@ namespace Miberia.T12Data.Script.Ast {
 		internal TdsTptApplyQuerySpec(Option<TdsTptViaOperator> viaOperator, TdsTptQuerySpecification querySpec, Option<TdsKeyword> @where, Option<TdsExpr> condition, Option<TdsTptUnionAll> unionAll, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(querySpec) ? viaOperator : default, querySpec, @where, condition, unionAll) { }
 
 		[ExcludeFromCodeCoverage]
-		protected TdsTptApplyQuerySpec(Option<TdsTptViaOperator> viaOperator, TdsTptQuerySpecification querySpec, Option<TdsKeyword> @where, Option<TdsExpr> condition, Option<TdsTptUnionAll> unionAll, int __filler) : base(((int)(0))) {
+		protected TdsTptApplyQuerySpec(Option<TdsTptViaOperator> viaOperator, TdsTptQuerySpecification querySpec, Option<TdsKeyword> @where, Option<TdsExpr> condition, Option<TdsTptUnionAll> unionAll, int __filler) : base(0) {
 			this.ViaOperator = viaOperator;
 			this.QuerySpec = querySpec;
 			this.Where = @where;
@@ -182,7 +182,7 @@ namespace Miberia.T12Data.Script.Ast {
 			/// value are copied in.
 			/// </summary>
 			public Builder(TdsTptApplyQuerySpec origin = null) : base(origin) {
-				if ((object)origin != null) {
+				if (origin != null) {
 					if (origin.ViaOperator.HasValue) {
 						this.viaOperator.Value = origin.ViaOperator.Value;
 					}
@@ -322,7 +322,7 @@ namespace Miberia.T12Data.Script.Ast {
 				// unset builder member clears that member on the copy rather than keeping the
 				// origin's value. Where stays null unless it was set, and null means Copy keeps
 				// the origin's Where.
-				if ((object) Origin != null) 
+				if (Origin != null) 
 					return Origin.Copy(Option.New<TdsTptViaOperator>(viaOperator.Builder?.Build() ?? viaOperator.Value), querySpec.GetValue() , this.where, Option.New<TdsExpr>(condition.Builder?.Build() ?? condition.Value), Option.New<TdsTptUnionAll>(unionAll.Builder?.Build() ?? unionAll.Value), CopyTrackerToken);
 				try {
 					// Without an origin, the node is built from the builder state alone; a builder

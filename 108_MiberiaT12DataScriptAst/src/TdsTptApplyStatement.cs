@@ -29,7 +29,7 @@ public class TdsTptApplyStatement : TdsStat, ITptAst
     {
         // Only the first null member is reported; Option is a struct and Semicolon's punctuator is
         // required, so ApplyQuerySpecification is never checked here.
-        string n = (object)applyToOperatorStatements == null ? nameof(ApplyToOperatorStatements) : (object)semicolon == null ? nameof(Semicolon) : null;
+        string n = applyToOperatorStatements == null ? nameof(ApplyToOperatorStatements) : semicolon == null ? nameof(Semicolon) : null;
         if (n != null)
         {
             throw new ArgumentNullException(n, "TdsTptApplyStatement must not contain null members.");
@@ -168,7 +168,7 @@ public class TdsTptApplyStatement : TdsStat, ITptAst
         {
             // Copying from origin keeps the builder's query spec unset when the origin has none,
             // so BuildImpl reads a null Value.
-            if ((object)origin != null)
+            if (origin != null)
             {
                 applyToOperatorStatements = origin.ApplyToOperatorStatements;
                 if (origin.ApplyQuerySpecification.HasValue)
@@ -225,7 +225,7 @@ public class TdsTptApplyStatement : TdsStat, ITptAst
         }
         protected override TdsTptApplyStatement BuildImpl()
         {
-            if ((object)base.Origin != null)
+            if (Origin != null)
             {
                 // Builder edits on a node with an origin go through Copy so the copy is tracked
                 // against the original; an unset query spec becomes Option.New of null here rather

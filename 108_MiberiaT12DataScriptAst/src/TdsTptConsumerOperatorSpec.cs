@@ -223,11 +223,11 @@ namespace Miberia.T12Data.Script.Ast {
 					// A pending child builder takes priority over a stored value. Each option is
 					// always passed with a value here, so a null result becomes an empty Option
 					// and clears the member instead of keeping the original.
-					return Origin.Copy(literal: this.literal.GetValue(), instantCount: Zenletia.Common.AST.Option.New((TdsTptBracketCount?)instantCount.Builder?.Build() ?? instantCount.Value), assignmentList: Zenletia.Common.AST.Option.New((TdsTptAttributeAssignmentList?)assignmentList.Builder?.Build() ?? assignmentList.Value), trackerTokenSource: CopyTrackerToken);
+					return Origin.Copy(literal: this.literal.GetValue(), instantCount: Zenletia.Common.AST.Option.New((instantCount.Builder?.Build()) ?? instantCount.Value), assignmentList: Zenletia.Common.AST.Option.New((assignmentList.Builder?.Build()) ?? assignmentList.Value), trackerTokenSource: CopyTrackerToken);
 				}
 				// Without an origin, a missing Literal reaches the emitter as null. The resulting
 				// ArgumentNullException is reported as a missing-member error.
-				try { return TdsEmit.Instance.TptConsumerOperatorSpec(this.literal.GetValue(), (TdsTptBracketCount?)instantCount.Builder?.Build() ?? instantCount.Value, (TdsTptAttributeAssignmentList?)assignmentList.Builder?.Build() ?? assignmentList.Value, comments: Comments); } catch (System.ArgumentNullException e) { throw GetMissingMemberException(e); }
+				try { return TdsEmit.Instance.TptConsumerOperatorSpec(this.literal.GetValue(), (instantCount.Builder?.Build()) ?? instantCount.Value, (assignmentList.Builder?.Build()) ?? assignmentList.Value, comments: Comments); } catch (System.ArgumentNullException e) { throw GetMissingMemberException(e); }
 			}
 		}
 	}

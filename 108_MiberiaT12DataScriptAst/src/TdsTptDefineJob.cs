@@ -102,7 +102,7 @@ namespace Miberia.T12Data.Script.Ast
             // the exception, so a node missing both Lpar and Rpar reports only Lpar. Optional
             // members are never checked, and for the choice only the chosen value is tested, not
             // the choice itself.
-            string missing = (object)define == null ? @"Define" : (object)job == null ? @"Job" : (object)lpar == null ? @"Lpar" : (object)schemaOperatorSeq == null ? @"SchemaOperatorSeq" : (object)applyOrStepSequence.Value == null ? @"ApplyOrStepSequence" : (object)rpar == null ? @"Rpar" : null;
+            string missing = define == null ? @"Define" : job == null ? @"Job" : lpar == null ? @"Lpar" : schemaOperatorSeq == null ? @"SchemaOperatorSeq" : applyOrStepSequence.Value == null ? @"ApplyOrStepSequence" : rpar == null ? @"Rpar" : null;
             if ((missing != null))
             {
                 // The parameter name carries the member name, which lets callers tell which child

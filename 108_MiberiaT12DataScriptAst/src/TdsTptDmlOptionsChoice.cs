@@ -183,13 +183,13 @@ namespace Miberia.T12Data.Script.Ast
 					TdsTptDmlOptionsChoice origin = base.Origin;
 					// A nested builder, when present, wins over the stored field, and its result
 					// is written back to the field.
-					Choice<TdsTptMarkIgnore, TdsTptInsertFor> markIgnoreOrInsertFor = ((markIgnoreOrInsertForBuilder == null) ? this.markIgnoreOrInsertFor : (this.markIgnoreOrInsertFor = ((BaseBuilder<Choice<TdsTptMarkIgnore, TdsTptInsertFor>>)markIgnoreOrInsertForBuilder).Build()));
+					Choice<TdsTptMarkIgnore, TdsTptInsertFor> markIgnoreOrInsertFor = ((markIgnoreOrInsertForBuilder == null) ? this.markIgnoreOrInsertFor : (this.markIgnoreOrInsertFor = markIgnoreOrInsertForBuilder.Build()));
 					return origin.Copy(markIgnoreOrInsertFor, base.CopyTrackerToken);
 				}
 				try
 				{
 					TdsEmit instance = TdsEmit.Instance;
-					Choice<TdsTptMarkIgnore, TdsTptInsertFor> markIgnoreOrInsertFor2 = ((markIgnoreOrInsertForBuilder == null) ? this.markIgnoreOrInsertFor : (this.markIgnoreOrInsertFor = ((BaseBuilder<Choice<TdsTptMarkIgnore, TdsTptInsertFor>>)markIgnoreOrInsertForBuilder).Build()));
+					Choice<TdsTptMarkIgnore, TdsTptInsertFor> markIgnoreOrInsertFor2 = ((markIgnoreOrInsertForBuilder == null) ? this.markIgnoreOrInsertFor : (this.markIgnoreOrInsertFor = markIgnoreOrInsertForBuilder.Build()));
 					// The builder's comments are passed only on this path. The copy path keeps
 					// what Copy produces.
 					return instance.TptDmlOptionsChoice(markIgnoreOrInsertFor2, base.Comments);

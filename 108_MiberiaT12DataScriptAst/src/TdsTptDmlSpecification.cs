@@ -171,13 +171,13 @@ namespace Miberia.T12Data.Script.Ast
 					TdsTptDmlSpecification origin = base.Origin;
 					// When a nested builder exists, its built value replaces the field before
 					// copying.
-					Choice<TdsTptExpressionOrQuotedQuery, TdsTptInsertTableName, TdsTptExecuteStatement> statement = ((statementBuilder == null) ? this.statement : (this.statement = ((BaseBuilder<Choice<TdsTptExpressionOrQuotedQuery, TdsTptInsertTableName, TdsTptExecuteStatement>>)statementBuilder).Build()));
+					Choice<TdsTptExpressionOrQuotedQuery, TdsTptInsertTableName, TdsTptExecuteStatement> statement = ((statementBuilder == null) ? this.statement : (this.statement = statementBuilder.Build()));
 					return origin.Copy(statement, base.CopyTrackerToken);
 				}
 				try
 				{
 					TdsEmit instance = TdsEmit.Instance;
-					Choice<TdsTptExpressionOrQuotedQuery, TdsTptInsertTableName, TdsTptExecuteStatement> statement2 = ((statementBuilder == null) ? this.statement : (this.statement = ((BaseBuilder<Choice<TdsTptExpressionOrQuotedQuery, TdsTptInsertTableName, TdsTptExecuteStatement>>)statementBuilder).Build()));
+					Choice<TdsTptExpressionOrQuotedQuery, TdsTptInsertTableName, TdsTptExecuteStatement> statement2 = ((statementBuilder == null) ? this.statement : (this.statement = statementBuilder.Build()));
 					return instance.TptDmlSpecification(statement2);
 				}
 				catch (ArgumentNullException innerException)

@@ -98,7 +98,7 @@ namespace Miberia.T12Data.Script.Ast
         }
 
 
-        protected override int AstType { get { return (int)TdsConstants.TptInsertFor; } }
+        protected override int AstType { get { return TdsConstants.TptInsertFor; } }
 
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace Miberia.T12Data.Script.Ast
             }
 
 
-            public override int TypeId { get { return (int)TdsConstants.TptInsertFor; } }
+            public override int TypeId { get { return TdsConstants.TptInsertFor; } }
 
 
             public System.Nullable<bool> Missing {

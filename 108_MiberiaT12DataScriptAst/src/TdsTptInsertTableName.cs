@@ -94,7 +94,7 @@ namespace Miberia.T12Data.Script.Ast
         }
 
 
-        protected override int AstType { get { return (int)TdsConstants.TptInsertTableName; } }
+        protected override int AstType { get { return TdsConstants.TptInsertTableName; } }
 
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace Miberia.T12Data.Script.Ast
             }
 
 
-            public override int TypeId { get { return (int)TdsConstants.TptInsertTableName; } }
+            public override int TypeId { get { return TdsConstants.TptInsertTableName; } }
 
 
             public TdsLiteralExpr TableName {

@@ -47,7 +47,7 @@ namespace Miberia.T12Data.Script.Ast {
       var __name = lpar == null ? "Lpar" :
         literal == null ? "Literal" :
         rpar == null ? "Rpar" :
-        (string)null;
+        null;
       if (__name != null)
         throw new ArgumentNullException(__name, "TdsTptOperatorSpecification must not contain null members.");
       return true;

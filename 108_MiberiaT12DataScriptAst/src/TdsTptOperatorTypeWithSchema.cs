@@ -39,7 +39,7 @@ namespace Miberia.T12Data.Script.Ast {
     private static bool MemberValidation(TdsTptOperatorTypeOption operatortype,TdsTptSchemaSpecification schemaReference) {
       var __name = operatortype == null ? "Operatortype" :
         schemaReference == null ? "SchemaReference" :
-        (string)null;
+        null;
       if (__name != null)
         throw new ArgumentNullException(__name, "TdsTptOperatorTypeWithSchema must not contain null members.");
       return true;

@@ -51,7 +51,7 @@ namespace Miberia.T12Data.Script.Ast
                 query == null ? "Query" :
                 semicolon == null ? "Semicolon" :
                 apostrophe2 == null ? "Apostrophe2" :
-                (string)null;
+                null;
 
             if (parameterName != null)
             {

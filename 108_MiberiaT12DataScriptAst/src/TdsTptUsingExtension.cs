@@ -43,7 +43,7 @@ namespace Miberia.T12Data.Script.Ast
         private static bool MemberValidation(TdsKeyword usingExtension, TdsPunctuator lpar, TdsLiteralExpr literal, TdsPunctuator rpar)
         {
             // The first null member in slot order is reported.
-            string member = usingExtension == null ? "UsingExtension" : lpar == null ? "Lpar" : literal == null ? "Literal" : rpar == null ? "Rpar" : (string)null;
+            string member = usingExtension == null ? "UsingExtension" : lpar == null ? "Lpar" : literal == null ? "Literal" : rpar == null ? "Rpar" : null;
             if (member != null)
                 throw new ArgumentNullException(member, "TdsTptUsingExtension must not contain null members.");
 

@@ -25,7 +25,7 @@ namespace Miberia.T12Data.Script.Ast
 		private static bool MemberValidation(
 			TdsKeyword trimTrailingSpaces)
 		{
-			string nullProperty = null == (object)trimTrailingSpaces ? NodeName : null;
+			string nullProperty = null == trimTrailingSpaces ? NodeName : null;
 			// null always when everything is all right
 			if (null != nullProperty)
 				throw new ArgumentNullException(nullProperty, "TdsTrimTrailingSpaces must not contain null members.");

@@ -25,7 +25,7 @@ namespace Miberia.T12Data.Script.Ast
 		private static bool MemberValidation(
 			TdsKeyword tso)
 		{
-			string nullProperty = null == (object)tso ? NodeName : null;
+			string nullProperty = null == tso ? NodeName : null;
 			// null always when everything is all right
 			if (null != nullProperty)
 				throw new ArgumentNullException(nullProperty, "TdsTso must not contain null members.");

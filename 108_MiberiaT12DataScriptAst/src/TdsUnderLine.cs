@@ -43,7 +43,7 @@ using SnowFlake.Common.Script.Ast;
     {
       // Only UnderLine is checked, because every other member is an Option and cannot hold null.
       var errorMemberName =
-        (object)underLine == null ? NodeName :
+        underLine == null ? NodeName :
         null;
       if (errorMemberName != null)
         throw new ArgumentNullException(errorMemberName, "TdsUnderLine must not contain null members.");

@@ -36,7 +36,7 @@ namespace Miberia.T12Data.Script.Ast {
     {
       // The Choice must actually hold a node, so an empty or default Choice is rejected.
       var errorMemberName =
-        (object)parameters.Value == null ? "Parameters" :
+        parameters.Value == null ? "Parameters" :
         null;
       if (errorMemberName != null)
         throw new ArgumentNullException(errorMemberName, "TdsUnderLineParameters must not contain null members.");
@@ -246,7 +246,7 @@ namespace Miberia.T12Data.Script.Ast {
         {
           // Null is allowed only when an origin exists; in that case it reaches Copy as Kind 0 and
           // keeps the origin's value.
-          if (this.Origin == null && (object)value.Value == null)
+          if (this.Origin == null && value.Value == null)
           {
             throw new ArgumentNullException("value", "Parameters value can't be null.");
           }

@@ -37,10 +37,10 @@ namespace Miberia.T12Data.Script.Ast
             // Only the first null member in declaration order is reported. With both lpar and rpar
             // null the exception names "Lpar".
             var name =
-             (Object)attribute == null ? "Attribute" :
-             (Object)lpar == null ? "Lpar" :
-             (Object)attributesList == null ? "AttributesList" :
-             (Object)rpar == null ? "Rpar" :
+             attribute == null ? "Attribute" :
+             lpar == null ? "Lpar" :
+             attributesList == null ? "AttributesList" :
+             rpar == null ? "Rpar" :
              default(String);
 
             if (name != null)
@@ -222,7 +222,7 @@ namespace Miberia.T12Data.Script.Ast
             /// </summary>
             public Builder(TdsTptAttributeAssignmentList origin  = null):base(origin)
             {
-                if((Object)origin != null)
+                if(origin != null)
                 {
                     this.attribute  = origin.Attribute;
                     this.attributesList  = origin.AttributesList;
@@ -242,7 +242,7 @@ namespace Miberia.T12Data.Script.Ast
                 {
                     // Null is accepted once an origin exists, because Copy then falls back to the
                     // origin's value.
-                    if ((Object)value == null && (Object)Origin == null)
+                    if (value == null && Origin == null)
                     {
                         throw new ArgumentNullException("value", "Attribute value can't be null.");
                     }
@@ -331,7 +331,7 @@ namespace Miberia.T12Data.Script.Ast
             {
                 // Reads in write order: Attribute, Lpar, the list, then Rpar. It uses the
                 // non-validating constructor, so nothing is null-checked while reading.
-                return new TdsTptAttributeAssignmentList((TdsAttrOrAttributesKeyword)ctx.Read(),(TdsPunctuator)ctx.Read(),Sequence<TdsTptAttributeDeclarationType, TdsComma>.Read((SerializerContext)ctx),(TdsPunctuator)ctx.Read(),0);
+                return new TdsTptAttributeAssignmentList((TdsAttrOrAttributesKeyword)ctx.Read(),(TdsPunctuator)ctx.Read(),Sequence<TdsTptAttributeDeclarationType, TdsComma>.Read(ctx),(TdsPunctuator)ctx.Read(),0);
             }
 
         }
@@ -387,7 +387,7 @@ namespace Miberia.T12Data.Script.Ast
         private static bool MemberValidation(TdsSingleAccess attributeName)
         {
             var name =
-             (Object)attributeName == null ? "AttributeName" :
+             attributeName == null ? "AttributeName" :
              default(String);
 
             if (name != null)
@@ -525,7 +525,7 @@ namespace Miberia.T12Data.Script.Ast
             /// </summary>
             public Builder(TdsTptAttributeDeclarationType origin  = null):base(origin)
             {
-                if((Object)origin != null)
+                if(origin != null)
                 {
                     this.attributeName.Value  = origin.AttributeName;
                 }

@@ -42,7 +42,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// value needs an unspecified one. Both absent is a plain success that binds
 					// nothing. A value with no pattern, or a pattern with no value, fails.
 					if (val.Point.HasValue && PointPropMatcher.Specified)
-						pointMatches = PointPropMatcher.Matcher.MatchAtom((Atom)(val.Point.Value));
+						pointMatches = PointPropMatcher.Matcher.MatchAtom(val.Point.Value);
 					else if (!val.Point.HasValue && !PointPropMatcher.Specified)
 						pointMatches = new MatchResult(true);
 					else
@@ -80,7 +80,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				{
 					IEnumerable<IMatchResult> pointMatches;
 					if (val.Point.HasValue && PointPropMatcher.Specified)
-						pointMatches = PointPropMatcher.Matcher.MultiMatchAtom((Atom)(val.Point.Value), currResult, ctxt);
+						pointMatches = PointPropMatcher.Matcher.MultiMatchAtom(val.Point.Value, currResult, ctxt);
 					else if (!val.Point.HasValue && !PointPropMatcher.Specified)
 						pointMatches = MatchResult.SingleElementSequence(currResult);
 					else
@@ -154,7 +154,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					IMatchResult lparMatches;
 
 					if (val.Lpar.HasValue && LparPropMatcher.Specified)
-						lparMatches = LparPropMatcher.Matcher.MatchAtom((Atom)(val.Lpar.Value));
+						lparMatches = LparPropMatcher.Matcher.MatchAtom(val.Lpar.Value);
 					else if (!val.Lpar.HasValue && !LparPropMatcher.Specified)
 						lparMatches = new MatchResult(true);
 					else
@@ -176,7 +176,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// Rpar is checked only after Lpar and ServerCharsetName have succeeded, which
 					// keeps the order of the pattern text.
 					if (val.Rpar.HasValue && RparPropMatcher.Specified)
-						rparMatches = RparPropMatcher.Matcher.MatchAtom((Atom)(val.Rpar.Value));
+						rparMatches = RparPropMatcher.Matcher.MatchAtom(val.Rpar.Value);
 					else if (!val.Rpar.HasValue && !RparPropMatcher.Specified)
 						rparMatches = new MatchResult(true);
 					else
@@ -200,7 +200,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				{
 					IEnumerable<IMatchResult> lparMatches;
 					if (val.Lpar.HasValue && LparPropMatcher.Specified)
-						lparMatches = LparPropMatcher.Matcher.MultiMatchAtom((Atom)(val.Lpar.Value), currResult, ctxt);
+						lparMatches = LparPropMatcher.Matcher.MultiMatchAtom(val.Lpar.Value, currResult, ctxt);
 					else if (!val.Lpar.HasValue && !LparPropMatcher.Specified)
 						lparMatches = MatchResult.SingleElementSequence(currResult);
 					else
@@ -218,7 +218,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							// here therefore ends the iterator at the first ServerCharsetName
 							// candidate, before anything is yielded.
 							if (val.Rpar.HasValue && RparPropMatcher.Specified)
-								rparMatches = RparPropMatcher.Matcher.MultiMatchAtom((Atom)(val.Rpar.Value), currResult, ctxt);
+								rparMatches = RparPropMatcher.Matcher.MultiMatchAtom(val.Rpar.Value, currResult, ctxt);
 							else if (!val.Rpar.HasValue && !RparPropMatcher.Specified)
 								rparMatches = MatchResult.SingleElementSequence(currResult);
 							else
@@ -337,7 +337,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					IMatchResult firstLiteralMatches;
 
 					if (val.FirstLiteral.HasValue && FirstLiteralPropMatcher.Specified)
-						firstLiteralMatches = FirstLiteralPropMatcher.Matcher.MatchCompound((ICompound)(val.FirstLiteral.Value));
+						firstLiteralMatches = FirstLiteralPropMatcher.Matcher.MatchCompound(val.FirstLiteral.Value);
 					else if (!val.FirstLiteral.HasValue && !FirstLiteralPropMatcher.Specified)
 						firstLiteralMatches = new MatchResult(true);
 					else
@@ -350,7 +350,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					IMatchResult secondLiteralMatches;
 
 					if (val.SecondLiteral.HasValue && SecondLiteralPropMatcher.Specified)
-						secondLiteralMatches = SecondLiteralPropMatcher.Matcher.MatchCompound((ICompound)(val.SecondLiteral.Value));
+						secondLiteralMatches = SecondLiteralPropMatcher.Matcher.MatchCompound(val.SecondLiteral.Value);
 					else if (!val.SecondLiteral.HasValue && !SecondLiteralPropMatcher.Specified)
 						secondLiteralMatches = new MatchResult(true);
 					else
@@ -380,7 +380,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						// Checked once per Keyword candidate. A presence mismatch leaves the
 						// Keyword loop, and the method ends without yielding.
 						if (val.FirstLiteral.HasValue && FirstLiteralPropMatcher.Specified)
-							firstLiteralMatches = FirstLiteralPropMatcher.Matcher.MultiMatchCompound((ICompound)(val.FirstLiteral.Value), currResult, ctxt);
+							firstLiteralMatches = FirstLiteralPropMatcher.Matcher.MultiMatchCompound(val.FirstLiteral.Value, currResult, ctxt);
 						else if (!val.FirstLiteral.HasValue && !FirstLiteralPropMatcher.Specified)
 							firstLiteralMatches = MatchResult.SingleElementSequence(currResult);
 						else
@@ -393,7 +393,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							// SecondLiteral is matched against the bindings from both Keyword and
 							// FirstLiteral, so a name bound in both must agree.
 							if (val.SecondLiteral.HasValue && SecondLiteralPropMatcher.Specified)
-								secondLiteralMatches = SecondLiteralPropMatcher.Matcher.MultiMatchCompound((ICompound)(val.SecondLiteral.Value), currResult, ctxt);
+								secondLiteralMatches = SecondLiteralPropMatcher.Matcher.MultiMatchCompound(val.SecondLiteral.Value, currResult, ctxt);
 							else if (!val.SecondLiteral.HasValue && !SecondLiteralPropMatcher.Specified)
 								secondLiteralMatches = MatchResult.SingleElementSequence(currResult);
 							else
@@ -590,7 +590,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					IMatchResult literalValueMatches;
 
 					if (val.LiteralValue.HasValue && LiteralValuePropMatcher.Specified)
-						literalValueMatches = LiteralValuePropMatcher.Matcher.MatchCompound((ICompound)(val.LiteralValue.Value));
+						literalValueMatches = LiteralValuePropMatcher.Matcher.MatchCompound(val.LiteralValue.Value);
 					else if (!val.LiteralValue.HasValue && !LiteralValuePropMatcher.Specified)
 						literalValueMatches = new MatchResult(true);
 					else
@@ -620,7 +620,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						// Evaluated per Keyword candidate. A mismatch leaves the loop, so no
 						// result is yielded.
 						if (val.LiteralValue.HasValue && LiteralValuePropMatcher.Specified)
-							literalValueMatches = LiteralValuePropMatcher.Matcher.MultiMatchCompound((ICompound)(val.LiteralValue.Value), currResult, ctxt);
+							literalValueMatches = LiteralValuePropMatcher.Matcher.MultiMatchCompound(val.LiteralValue.Value, currResult, ctxt);
 						else if (!val.LiteralValue.HasValue && !LiteralValuePropMatcher.Specified)
 							literalValueMatches = MatchResult.SingleElementSequence(currResult);
 						else

@@ -238,7 +238,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     if (((concreteCompound.Set.HasValue)
                                 && this.SetPropMatcher.Specified))
                     {
-                        propResult = this.SetPropMatcher.Matcher.MatchAtom(((Atom)(concreteCompound.Set.Value)));
+                        propResult = this.SetPropMatcher.Matcher.MatchAtom(concreteCompound.Set.Value);
                     }
                     else
                     {
@@ -312,7 +312,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     if (((concreteCompound.Point.HasValue)
                                 && this.PointPropMatcher.Specified))
                     {
-                        propResults = this.PointPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Point.Value)), aux, ctxt);
+                        propResults = this.PointPropMatcher.Matcher.MultiMatchAtom(concreteCompound.Point.Value, aux, ctxt);
                     }
                     else
                     {
@@ -341,7 +341,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         if (((concreteCompound.Set.HasValue)
                                     && this.SetPropMatcher.Specified))
                         {
-                            propResults2 = this.SetPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Set.Value)), aux, ctxt);
+                            propResults2 = this.SetPropMatcher.Matcher.MultiMatchAtom(concreteCompound.Set.Value, aux, ctxt);
                         }
                         else
                         {
@@ -478,7 +478,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     if (((concreteCompound.Set.HasValue)
                                 && this.SetPropMatcher.Specified))
                     {
-                        propResult = this.SetPropMatcher.Matcher.MatchAtom(((Atom)(concreteCompound.Set.Value)));
+                        propResult = this.SetPropMatcher.Matcher.MatchAtom(concreteCompound.Set.Value);
                     }
                     else
                     {
@@ -502,7 +502,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     if (((concreteCompound.OnOrOff.HasValue)
                                 && this.OnOrOffPropMatcher.Specified))
                     {
-                        propResult = this.OnOrOffPropMatcher.Matcher.MatchAtom(((Atom)(concreteCompound.OnOrOff.Value)));
+                        propResult = this.OnOrOffPropMatcher.Matcher.MatchAtom(concreteCompound.OnOrOff.Value);
                     }
                     else
                     {
@@ -541,7 +541,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     if (((concreteCompound.Point.HasValue)
                                 && this.PointPropMatcher.Specified))
                     {
-                        propResults = this.PointPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Point.Value)), aux, ctxt);
+                        propResults = this.PointPropMatcher.Matcher.MultiMatchAtom(concreteCompound.Point.Value, aux, ctxt);
                     }
                     else
                     {
@@ -564,7 +564,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         if (((concreteCompound.Set.HasValue)
                                     && this.SetPropMatcher.Specified))
                         {
-                            propResults2 = this.SetPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Set.Value)), aux, ctxt);
+                            propResults2 = this.SetPropMatcher.Matcher.MultiMatchAtom(concreteCompound.Set.Value, aux, ctxt);
                         }
                         else
                         {
@@ -585,7 +585,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             if (((concreteCompound.OnOrOff.HasValue)
                                         && this.OnOrOffPropMatcher.Specified))
                             {
-                                propResults3 = this.OnOrOffPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.OnOrOff.Value)), aux, ctxt);
+                                propResults3 = this.OnOrOffPropMatcher.Matcher.MultiMatchAtom(concreteCompound.OnOrOff.Value, aux, ctxt);
                             }
                             else
                             {
@@ -667,7 +667,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     if (((concreteCompound.Point.HasValue)
                                 && this.PointPropMatcher.Specified))
                     {
-                        propResult = this.PointPropMatcher.Matcher.MatchAtom(((Atom)(concreteCompound.Point.Value)));
+                        propResult = this.PointPropMatcher.Matcher.MatchAtom(concreteCompound.Point.Value);
                     }
                     else
                     {
@@ -689,7 +689,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     if (((concreteCompound.Set.HasValue)
                                 && this.SetPropMatcher.Specified))
                     {
-                        propResult = this.SetPropMatcher.Matcher.MatchAtom(((Atom)(concreteCompound.Set.Value)));
+                        propResult = this.SetPropMatcher.Matcher.MatchAtom(concreteCompound.Set.Value);
                     }
                     else
                     {
@@ -751,7 +751,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     if (((concreteCompound.Point.HasValue)
                                 && this.PointPropMatcher.Specified))
                     {
-                        propResults = this.PointPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Point.Value)), aux, ctxt);
+                        propResults = this.PointPropMatcher.Matcher.MultiMatchAtom(concreteCompound.Point.Value, aux, ctxt);
                     }
                     else
                     {
@@ -772,7 +772,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         if (((concreteCompound.Set.HasValue)
                                     && this.SetPropMatcher.Specified))
                         {
-                            propResults2 = this.SetPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Set.Value)), aux, ctxt);
+                            propResults2 = this.SetPropMatcher.Matcher.MultiMatchAtom(concreteCompound.Set.Value, aux, ctxt);
                         }
                         else
                         {
@@ -793,7 +793,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             if (((concreteCompound.ErrorOutParameter.HasValue)
                                         && this.ErrorOutParameterPropMatcher.Specified))
                             {
-                                propResults3 = this.ErrorOutParameterPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.ErrorOutParameter.Value)), aux, ctxt);
+                                propResults3 = this.ErrorOutParameterPropMatcher.Matcher.MultiMatchAtom(concreteCompound.ErrorOutParameter.Value, aux, ctxt);
                             }
                             else
                             {
@@ -896,10 +896,10 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsExecuteFile concreteCompound = ((TdsExecuteFile)(compound));
                     // For each way LessThan fits, every way FileName fits on top of it is yielded.
                     // With two alternatives each, up to four results come out.
-                    foreach (IMatchResult i0 in this.LessThanPropMatcher.MultiMatchAtom(((Atom)(concreteCompound.LessThan)), aux, ctxt))
+                    foreach (IMatchResult i0 in this.LessThanPropMatcher.MultiMatchAtom(concreteCompound.LessThan, aux, ctxt))
                     {
                         aux = i0;
-                        foreach (IMatchResult i1 in this.FileNamePropMatcher.MultiMatchAtom(((Atom)(concreteCompound.FileName)), aux, ctxt))
+                        foreach (IMatchResult i1 in this.FileNamePropMatcher.MultiMatchAtom(concreteCompound.FileName, aux, ctxt))
                         {
                             aux = i1;
                             yield return aux;

@@ -44,13 +44,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						// match call; any other kind yields no result.
 						if ((eCompound.DelimiterOrL.Kind == 1))
 						{
-							matches = this.DelimiterOrLPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(eCompound.DelimiterOrL.Value1)), currentBeliefs, ctxt);
+							matches = this.DelimiterOrLPropMatcher.Matcher.MultiMatchAtom(eCompound.DelimiterOrL.Value1, currentBeliefs, ctxt);
 						}
 						 else
 						{
 							if ((eCompound.DelimiterOrL.Kind == 2))
 							{
-								matches = this.DelimiterOrLPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.DelimiterOrL.Value2)), currentBeliefs, ctxt);
+								matches = this.DelimiterOrLPropMatcher.Matcher.MultiMatchCompound(eCompound.DelimiterOrL.Value2, currentBeliefs, ctxt);
 							}
 							 else
 							{
@@ -148,7 +148,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					result = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					// A successful part is folded into the result with Combine, so bindings from
 					// every part add up in the final result.
-					partial = this.MaximumPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.Maximum)));
+					partial = this.MaximumPropMatcher.MatchCompound(eCompound.Maximum);
 					if ((partial.Success == false))
 					{
 						return partial;
@@ -173,7 +173,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				if (compound is Miberia.T12Data.Script.Ast.TdsFLErrLimit)
 				{
 					Miberia.T12Data.Script.Ast.TdsFLErrLimit eCompound = ((Miberia.T12Data.Script.Ast.TdsFLErrLimit)(compound));
-					foreach (Zenletia.Common.Tools.Matching.IMatchResult bs1 in this.MaximumPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.Maximum)), currentBeliefs, ctxt))
+					foreach (Zenletia.Common.Tools.Matching.IMatchResult bs1 in this.MaximumPropMatcher.MultiMatchCompound(eCompound.Maximum, currentBeliefs, ctxt))
 					{
 						currentBeliefs = bs1;
 						yield return currentBeliefs;
@@ -239,7 +239,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// without the other, then it fails.
 					if ((eCompound.Text.HasValue && this.TextPropMatcher.Specified))
 					{
-						partial = this.TextPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.Text.Value)));
+						partial = this.TextPropMatcher.Matcher.MatchCompound(eCompound.Text.Value);
 					}
 					 else
 					{
@@ -288,7 +288,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> matches;
 							if ((eCompound.Text.HasValue && this.TextPropMatcher.Specified))
 							{
-								matches = this.TextPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.Text.Value)), currentBeliefs, ctxt);
+								matches = this.TextPropMatcher.Matcher.MultiMatchCompound(eCompound.Text.Value, currentBeliefs, ctxt);
 							}
 							 else
 							{
@@ -372,7 +372,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					{
 						result = result.Combine(partial);
 					}
-					partial = this.DataTypePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.DataType)));
+					partial = this.DataTypePropMatcher.MatchCompound(eCompound.DataType);
 					if ((partial.Success == false))
 					{
 						return partial;
@@ -385,7 +385,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// sides succeeds.
 					if ((eCompound.CommaNullIf.HasValue && this.CommaNullIfPropMatcher.Specified))
 					{
-						partial = this.CommaNullIfPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.CommaNullIf.Value)));
+						partial = this.CommaNullIfPropMatcher.Matcher.MatchCompound(eCompound.CommaNullIf.Value);
 					}
 					 else
 					{
@@ -422,13 +422,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					foreach (Zenletia.Common.Tools.Matching.IMatchResult bs1 in this.FieldNamePropMatcher.MultiMatchAtom(eCompound.FieldName, currentBeliefs, ctxt))
 					{
 						currentBeliefs = bs1;
-						foreach (Zenletia.Common.Tools.Matching.IMatchResult bs2 in this.DataTypePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.DataType)), currentBeliefs, ctxt))
+						foreach (Zenletia.Common.Tools.Matching.IMatchResult bs2 in this.DataTypePropMatcher.MultiMatchCompound(eCompound.DataType, currentBeliefs, ctxt))
 						{
 							currentBeliefs = bs2;
 							System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> matches;
 							if ((eCompound.CommaNullIf.HasValue && this.CommaNullIfPropMatcher.Specified))
 							{
-								matches = this.CommaNullIfPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.CommaNullIf.Value)), currentBeliefs, ctxt);
+								matches = this.CommaNullIfPropMatcher.Matcher.MultiMatchCompound(eCompound.CommaNullIf.Value, currentBeliefs, ctxt);
 							}
 							 else
 							{
@@ -577,7 +577,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					{
 						result = result.Combine(partial);
 					}
-					partial = this.FiledIDPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.FiledID)));
+					partial = this.FiledIDPropMatcher.MatchCompound(eCompound.FiledID);
 					if ((partial.Success == false))
 					{
 						return partial;
@@ -605,7 +605,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						foreach (Zenletia.Common.Tools.Matching.IMatchResult bs2 in this.EqualsPropMatcher.MultiMatchAtom(eCompound.Equals, currentBeliefs, ctxt))
 						{
 							currentBeliefs = bs2;
-							foreach (Zenletia.Common.Tools.Matching.IMatchResult bs3 in this.FiledIDPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.FiledID)), currentBeliefs, ctxt))
+							foreach (Zenletia.Common.Tools.Matching.IMatchResult bs3 in this.FiledIDPropMatcher.MultiMatchCompound(eCompound.FiledID, currentBeliefs, ctxt))
 							{
 								currentBeliefs = bs3;
 								yield return currentBeliefs;
@@ -694,7 +694,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					Miberia.T12Data.Script.Ast.TdsFLHelpTable eCompound = ((Miberia.T12Data.Script.Ast.TdsFLHelpTable)(compound));
 					Zenletia.Common.Tools.Matching.IMatchResult partial = default(Zenletia.Common.Tools.Matching.IMatchResult);
 					result = new Zenletia.Common.Tools.Matching.MatchResult(true);
-					partial = this.TableNamePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.TableName)));
+					partial = this.TableNamePropMatcher.MatchCompound(eCompound.TableName);
 					if ((partial.Success == false))
 					{
 						return partial;
@@ -716,7 +716,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				if (compound is Miberia.T12Data.Script.Ast.TdsFLHelpTable)
 				{
 					Miberia.T12Data.Script.Ast.TdsFLHelpTable eCompound = ((Miberia.T12Data.Script.Ast.TdsFLHelpTable)(compound));
-					foreach (Zenletia.Common.Tools.Matching.IMatchResult bs1 in this.TableNamePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(eCompound.TableName)), currentBeliefs, ctxt))
+					foreach (Zenletia.Common.Tools.Matching.IMatchResult bs1 in this.TableNamePropMatcher.MultiMatchCompound(eCompound.TableName, currentBeliefs, ctxt))
 					{
 						currentBeliefs = bs1;
 						yield return currentBeliefs;

@@ -24,7 +24,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// absent value needs an unspecified one and passes through the current context
 					// unchanged. Any other pairing yields nothing.
 					if(cp.Value.HasValue && ValuePropMatcher.Specified){
-						var partialResults = ValuePropMatcher.Matcher.MultiMatchCompound((ICompound)cp.Value.Value, currCtxt, matchContext);
+						var partialResults = ValuePropMatcher.Matcher.MultiMatchCompound(cp.Value.Value, currCtxt, matchContext);
 						foreach (var item in partialResults) {
 							currCtxt = item;
 							yield return currCtxt;
@@ -90,7 +90,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// sub-pattern must be both present or both absent. When both are absent the
 					// property succeeds without binding anything.
 					if(cp.StarRecordNumber.HasValue && StarRecordNumberPropMatcher.Specified){
-						partialRes = StarRecordNumberPropMatcher.Matcher.MatchCompound((ICompound)cp.StarRecordNumber.Value);
+						partialRes = StarRecordNumberPropMatcher.Matcher.MatchCompound(cp.StarRecordNumber.Value);
 					} else if(!cp.StarRecordNumber.HasValue && !StarRecordNumberPropMatcher.Specified){
 						partialRes = new MatchResult(true);
 					} else {
@@ -105,7 +105,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// EndRecord.
 					res = res.Combine(partialRes);
 					if(cp.EndRecord.HasValue && EndRecordPropMatcher.Specified){
-						partialRes = EndRecordPropMatcher.Matcher.MatchCompound((ICompound)cp.EndRecord.Value);
+						partialRes = EndRecordPropMatcher.Matcher.MatchCompound(cp.EndRecord.Value);
 					} else if(!cp.EndRecord.HasValue && !EndRecordPropMatcher.Specified){
 						partialRes = new MatchResult(true);
 					} else {
@@ -128,14 +128,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
     		if(compound is TdsFLRecordStatement){
 					var cp = ((TdsFLRecordStatement)compound);
 					if(cp.StarRecordNumber.HasValue && StarRecordNumberPropMatcher.Specified){
-						var partialResults = StarRecordNumberPropMatcher.Matcher.MultiMatchCompound((ICompound)cp.StarRecordNumber.Value, currCtxt, matchContext);
+						var partialResults = StarRecordNumberPropMatcher.Matcher.MultiMatchCompound(cp.StarRecordNumber.Value, currCtxt, matchContext);
 						foreach (var item in partialResults) {
 							currCtxt = item;
 							// This check does not depend on item. If the EndRecord presence does
 							// not agree with its pattern, the first item hits yield break and the
 							// whole sequence ends empty.
 							if(cp.EndRecord.HasValue && EndRecordPropMatcher.Specified){
-								var partialResults1 = EndRecordPropMatcher.Matcher.MultiMatchCompound((ICompound)cp.EndRecord.Value, currCtxt, matchContext);
+								var partialResults1 = EndRecordPropMatcher.Matcher.MultiMatchCompound(cp.EndRecord.Value, currCtxt, matchContext);
 								foreach (var item1 in partialResults1) {
 									currCtxt = item1;
 									yield return currCtxt;
@@ -153,7 +153,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						foreach (var item in MatchResult.SingleElementSequence(currCtxt)) {
 							currCtxt = item;
 							if(cp.EndRecord.HasValue && EndRecordPropMatcher.Specified){
-								var partialResults2 = EndRecordPropMatcher.Matcher.MultiMatchCompound((ICompound)cp.EndRecord.Value, currCtxt, matchContext);
+								var partialResults2 = EndRecordPropMatcher.Matcher.MultiMatchCompound(cp.EndRecord.Value, currCtxt, matchContext);
 								foreach (var item2 in partialResults2) {
 									currCtxt = item2;
 									yield return currCtxt;
@@ -210,7 +210,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					
 					// The single required property is delegated directly with no presence check.
 					// Any failure from it becomes the node's result.
-					partialRes = EndRecordNumberPropMatcher.MatchCompound((ICompound)cp.EndRecordNumber);
+					partialRes = EndRecordNumberPropMatcher.MatchCompound(cp.EndRecordNumber);
 					if(!partialRes.Success) return partialRes;
 					res = res.Combine(partialRes);
     			} else { res = MatchResult.Fail; }
@@ -223,7 +223,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					var cp = ((TdsFLRecordThruEndNumber)compound);
 					// Results from the EndRecordNumber matcher are passed through one for one. An
 					// empty sequence from it means the node does not match.
-					var partialResults = EndRecordNumberPropMatcher.MultiMatchCompound((ICompound)cp.EndRecordNumber, currCtxt, matchContext);
+					var partialResults = EndRecordNumberPropMatcher.MultiMatchCompound(cp.EndRecordNumber, currCtxt, matchContext);
 					foreach (var item in partialResults) {
 						currCtxt = item;
 						yield return currCtxt;
@@ -272,7 +272,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// Point and File are atoms, so they go through MatchAtom. FileId is a required
 					// compound and is always matched last.
 					if(cp.Point.HasValue && PointPropMatcher.Specified){
-						partialRes = PointPropMatcher.Matcher.MatchAtom((Atom)cp.Point.Value);
+						partialRes = PointPropMatcher.Matcher.MatchAtom(cp.Point.Value);
 					} else if(!cp.Point.HasValue && !PointPropMatcher.Specified){
 						partialRes = new MatchResult(true);
 					} else {
@@ -281,7 +281,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					if(!partialRes.Success) return partialRes;
 					res = res.Combine(partialRes);
 					if(cp.File.HasValue && FilePropMatcher.Specified){
-						partialRes = FilePropMatcher.Matcher.MatchAtom((Atom)cp.File.Value);
+						partialRes = FilePropMatcher.Matcher.MatchAtom(cp.File.Value);
 					} else if(!cp.File.HasValue && !FilePropMatcher.Specified){
 						partialRes = new MatchResult(true);
 					} else {
@@ -291,7 +291,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					res = res.Combine(partialRes);
 					// FileId is not optional. Its matcher runs unconditionally once both optional
 					// properties have passed.
-					partialRes = FileIdPropMatcher.MatchCompound((ICompound)cp.FileId);
+					partialRes = FileIdPropMatcher.MatchCompound(cp.FileId);
 					if(!partialRes.Success) return partialRes;
 					res = res.Combine(partialRes);
     			} else { res = MatchResult.Fail; }
@@ -306,16 +306,16 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// receives the context produced by the level above it, so every result holds
 					// the bindings of all three properties.
 					if(cp.Point.HasValue && PointPropMatcher.Specified){
-						var partialResults = PointPropMatcher.Matcher.MultiMatchAtom((Atom)cp.Point.Value, currCtxt, matchContext);
+						var partialResults = PointPropMatcher.Matcher.MultiMatchAtom(cp.Point.Value, currCtxt, matchContext);
 						foreach (var item in partialResults) {
 							currCtxt = item;
 							if(cp.File.HasValue && FilePropMatcher.Specified){
-								var partialResults1 = FilePropMatcher.Matcher.MultiMatchAtom((Atom)cp.File.Value, currCtxt, matchContext);
+								var partialResults1 = FilePropMatcher.Matcher.MultiMatchAtom(cp.File.Value, currCtxt, matchContext);
 								foreach (var item1 in partialResults1) {
 									currCtxt = item1;
 									// FileId is matched for every combination of Point and File
 									// results. Its results are the ones actually yielded.
-									var partialResults2 = FileIdPropMatcher.MultiMatchCompound((ICompound)cp.FileId, currCtxt, matchContext);
+									var partialResults2 = FileIdPropMatcher.MultiMatchCompound(cp.FileId, currCtxt, matchContext);
 									foreach (var item2 in partialResults2) {
 										currCtxt = item2;
 										yield return currCtxt;
@@ -324,7 +324,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							} else if (!cp.File.HasValue && !FilePropMatcher.Specified){
 								foreach (var item1 in MatchResult.SingleElementSequence(currCtxt)) {
 									currCtxt = item1;
-									var partialResults3 = FileIdPropMatcher.MultiMatchCompound((ICompound)cp.FileId, currCtxt, matchContext);
+									var partialResults3 = FileIdPropMatcher.MultiMatchCompound(cp.FileId, currCtxt, matchContext);
 									foreach (var item3 in partialResults3) {
 										currCtxt = item3;
 										yield return currCtxt;
@@ -340,10 +340,10 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						foreach (var item in MatchResult.SingleElementSequence(currCtxt)) {
 							currCtxt = item;
 							if(cp.File.HasValue && FilePropMatcher.Specified){
-								var partialResults4 = FilePropMatcher.Matcher.MultiMatchAtom((Atom)cp.File.Value, currCtxt, matchContext);
+								var partialResults4 = FilePropMatcher.Matcher.MultiMatchAtom(cp.File.Value, currCtxt, matchContext);
 								foreach (var item4 in partialResults4) {
 									currCtxt = item4;
-									var partialResults5 = FileIdPropMatcher.MultiMatchCompound((ICompound)cp.FileId, currCtxt, matchContext);
+									var partialResults5 = FileIdPropMatcher.MultiMatchCompound(cp.FileId, currCtxt, matchContext);
 									foreach (var item5 in partialResults5) {
 										currCtxt = item5;
 										yield return currCtxt;
@@ -352,7 +352,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							} else if (!cp.File.HasValue && !FilePropMatcher.Specified){
 								foreach (var item4 in MatchResult.SingleElementSequence(currCtxt)) {
 									currCtxt = item4;
-									var partialResults6 = FileIdPropMatcher.MultiMatchCompound((ICompound)cp.FileId, currCtxt, matchContext);
+									var partialResults6 = FileIdPropMatcher.MultiMatchCompound(cp.FileId, currCtxt, matchContext);
 									foreach (var item6 in partialResults6) {
 										currCtxt = item6;
 										yield return currCtxt;
@@ -420,11 +420,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					if(cp.Max.Kind == MaxPropMatcher.Kind){
 						switch(cp.Max.Kind){
 							case 1: {
-								partialRes = MaxPropMatcher.Matcher.MatchCompound((ICompound)cp.Max.Value1);
+								partialRes = MaxPropMatcher.Matcher.MatchCompound(cp.Max.Value1);
 								break;
 							}
 							case 2: {
-								partialRes = MaxPropMatcher.Matcher.MatchAtom((Atom)cp.Max.Value2);
+								partialRes = MaxPropMatcher.Matcher.MatchAtom(cp.Max.Value2);
 								break;
 							}
 							default: {
@@ -438,7 +438,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					if(!partialRes.Success) return partialRes;
 					res = res.Combine(partialRes);
 					if(cp.Min.HasValue && MinPropMatcher.Specified){
-						partialRes = MinPropMatcher.Matcher.MatchCompound((ICompound)cp.Min.Value);
+						partialRes = MinPropMatcher.Matcher.MatchCompound(cp.Min.Value);
 					} else if(!cp.Min.HasValue && !MinPropMatcher.Specified){
 						partialRes = new MatchResult(true);
 					} else {
@@ -459,13 +459,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					if(cp.Max.Kind == MaxPropMatcher.Kind){
 						switch(cp.Max.Kind){
 							case 1: {
-								var partialResults = MaxPropMatcher.Matcher.MultiMatchCompound((ICompound)cp.Max.Value1, currCtxt, matchContext);
+								var partialResults = MaxPropMatcher.Matcher.MultiMatchCompound(cp.Max.Value1, currCtxt, matchContext);
 								foreach (var item in partialResults) {
 									currCtxt = item;
 									// Min is matched once for every result of the Max alternative,
 									// and each Min match builds on that result's bindings.
 									if(cp.Min.HasValue && MinPropMatcher.Specified){
-										var partialResults1 = MinPropMatcher.Matcher.MultiMatchCompound((ICompound)cp.Min.Value, currCtxt, matchContext);
+										var partialResults1 = MinPropMatcher.Matcher.MultiMatchCompound(cp.Min.Value, currCtxt, matchContext);
 										foreach (var item1 in partialResults1) {
 											currCtxt = item1;
 											yield return currCtxt;
@@ -482,11 +482,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 								break;
 							}
 							case 2: {
-								var partialResults2 = MaxPropMatcher.Matcher.MultiMatchAtom((Atom)cp.Max.Value2, currCtxt, matchContext);
+								var partialResults2 = MaxPropMatcher.Matcher.MultiMatchAtom(cp.Max.Value2, currCtxt, matchContext);
 								foreach (var item2 in partialResults2) {
 									currCtxt = item2;
 									if(cp.Min.HasValue && MinPropMatcher.Specified){
-										var partialResults3 = MinPropMatcher.Matcher.MultiMatchCompound((ICompound)cp.Min.Value, currCtxt, matchContext);
+										var partialResults3 = MinPropMatcher.Matcher.MultiMatchCompound(cp.Min.Value, currCtxt, matchContext);
 										foreach (var item3 in partialResults3) {
 											currCtxt = item3;
 											yield return currCtxt;
@@ -553,11 +553,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							case 1: {
 								// Value1 is treated as a compound and Value2 as an atom, so each
 								// alternative uses the matching entry point of the inner matcher.
-								partialRes = MinPropMatcher.Matcher.MatchCompound((ICompound)cp.Min.Value1);
+								partialRes = MinPropMatcher.Matcher.MatchCompound(cp.Min.Value1);
 								break;
 							}
 							case 2: {
-								partialRes = MinPropMatcher.Matcher.MatchAtom((Atom)cp.Min.Value2);
+								partialRes = MinPropMatcher.Matcher.MatchAtom(cp.Min.Value2);
 								break;
 							}
 							default: {
@@ -582,7 +582,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					if(cp.Min.Kind == MinPropMatcher.Kind){
 						switch(cp.Min.Kind){
 							case 1: {
-								var partialResults = MinPropMatcher.Matcher.MultiMatchCompound((ICompound)cp.Min.Value1, currCtxt, matchContext);
+								var partialResults = MinPropMatcher.Matcher.MultiMatchCompound(cp.Min.Value1, currCtxt, matchContext);
 								foreach (var item in partialResults) {
 									currCtxt = item;
 									yield return currCtxt;
@@ -590,7 +590,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 								break;
 							}
 							case 2: {
-								var partialResults1 = MinPropMatcher.Matcher.MultiMatchAtom((Atom)cp.Min.Value2, currCtxt, matchContext);
+								var partialResults1 = MinPropMatcher.Matcher.MultiMatchAtom(cp.Min.Value2, currCtxt, matchContext);
 								foreach (var item1 in partialResults1) {
 									currCtxt = item1;
 									yield return currCtxt;
@@ -636,7 +636,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					IMatchResult partialRes = new MatchResult(true);
 					res = partialRes;
 					
-					partialRes = CharacterSetPropMatcher.MatchCompound((ICompound)cp.CharacterSet);
+					partialRes = CharacterSetPropMatcher.MatchCompound(cp.CharacterSet);
 					if(!partialRes.Success) return partialRes;
 					res = res.Combine(partialRes);
     			} else { res = MatchResult.Fail; }
@@ -647,7 +647,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
     		 var currCtxt = ctxt;
     		if(compound is TdsFLSetSessionCharset){
 					var cp = ((TdsFLSetSessionCharset)compound);
-					var partialResults = CharacterSetPropMatcher.MultiMatchCompound((ICompound)cp.CharacterSet, currCtxt, matchContext);
+					var partialResults = CharacterSetPropMatcher.MultiMatchCompound(cp.CharacterSet, currCtxt, matchContext);
 					foreach (var item in partialResults) {
 						currCtxt = item;
 						yield return currCtxt;
@@ -730,7 +730,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// VersionKeyword is an atom, so it is checked with MatchAtom. Presence must
 					// agree with whether the pattern specifies it.
 					if(cp.VersionKeyword.HasValue && VersionKeywordPropMatcher.Specified){
-						partialRes = VersionKeywordPropMatcher.Matcher.MatchAtom((Atom)cp.VersionKeyword.Value);
+						partialRes = VersionKeywordPropMatcher.Matcher.MatchAtom(cp.VersionKeyword.Value);
 					} else if(!cp.VersionKeyword.HasValue && !VersionKeywordPropMatcher.Specified){
 						partialRes = new MatchResult(true);
 					} else {
@@ -747,7 +747,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
     		if(compound is TdsFLShowVersionStatement){
 					var cp = ((TdsFLShowVersionStatement)compound);
 					if(cp.VersionKeyword.HasValue && VersionKeywordPropMatcher.Specified){
-						var partialResults = VersionKeywordPropMatcher.Matcher.MultiMatchAtom((Atom)cp.VersionKeyword.Value, currCtxt, matchContext);
+						var partialResults = VersionKeywordPropMatcher.Matcher.MultiMatchAtom(cp.VersionKeyword.Value, currCtxt, matchContext);
 						foreach (var item in partialResults) {
 							currCtxt = item;
 							yield return currCtxt;

@@ -32,7 +32,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 							&& PointPropMatcher.Specified)) {
 					// Point is matched as an atom through its Value. A present property with a
 					// specified matcher always reaches this call.
-					subResult = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Point.Value)));
+					subResult = PointPropMatcher.Matcher.MatchAtom(casted.Point.Value);
 				}
 				else {
 					if ((!(casted.Point.HasValue) 
@@ -53,7 +53,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				result = result.Combine(subResult);
 				if (((casted.Set.HasValue) 
 							&& SetPropMatcher.Specified)) {
-					subResult = SetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Set.Value)));
+					subResult = SetPropMatcher.Matcher.MatchAtom(casted.Set.Value);
 				}
 				else {
 					if ((!(casted.Set.HasValue) 
@@ -70,7 +70,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				result = result.Combine(subResult);
 				if (((casted.OnOrOff.HasValue) 
 							&& OnOrOffPropMatcher.Specified)) {
-					subResult = OnOrOffPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.OnOrOff.Value)));
+					subResult = OnOrOffPropMatcher.Matcher.MatchAtom(casted.OnOrOff.Value);
 				}
 				else {
 					if ((!(casted.OnOrOff.HasValue) 
@@ -104,7 +104,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						// Each candidate from the Point matcher becomes the starting state for the
 						// Set check below. One compound can therefore yield several results, one
 						// per combination of sub-matches.
-						subM = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Point.Value)), currM, ctxt);
+						subM = PointPropMatcher.Matcher.MultiMatchAtom(insance.Point.Value, currM, ctxt);
 					}
 					else {
 						// Reaching this line means the matcher and the property disagree: one is
@@ -126,7 +126,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						currM = subMr;
 						if (((insance.Set.HasValue) 
 									&& SetPropMatcher.Specified)) {
-							subM1 = SetPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Set.Value)), currM, ctxt);
+							subM1 = SetPropMatcher.Matcher.MultiMatchAtom(insance.Set.Value, currM, ctxt);
 						}
 						else {
 							if ((!(insance.Set.HasValue) 
@@ -142,7 +142,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 							currM = subMr1;
 							if (((insance.OnOrOff.HasValue) 
 										&& OnOrOffPropMatcher.Specified)) {
-								subM2 = OnOrOffPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.OnOrOff.Value)), currM, ctxt);
+								subM2 = OnOrOffPropMatcher.Matcher.MultiMatchAtom(insance.OnOrOff.Value, currM, ctxt);
 							}
 							else {
 								if ((!(insance.OnOrOff.HasValue) 
@@ -219,7 +219,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				Zenletia.Common.Tools.Matching.IMatchResult subResult;
 				if (((casted.Point.HasValue) 
 							&& PointPropMatcher.Specified)) {
-					subResult = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Point.Value)));
+					subResult = PointPropMatcher.Matcher.MatchAtom(casted.Point.Value);
 				}
 				else {
 					if ((!(casted.Point.HasValue) 
@@ -236,7 +236,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				result = result.Combine(subResult);
 				if (((casted.Set.HasValue) 
 							&& SetPropMatcher.Specified)) {
-					subResult = SetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Set.Value)));
+					subResult = SetPropMatcher.Matcher.MatchAtom(casted.Set.Value);
 				}
 				else {
 					if ((!(casted.Set.HasValue) 
@@ -255,7 +255,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 							&& ValuePropMatcher.Specified)) {
 					// Value holds a compound rather than an atom, so it goes through MatchCompound
 					// and can descend into a nested subtree.
-					subResult = ValuePropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(casted.Value.Value)));
+					subResult = ValuePropMatcher.Matcher.MatchCompound(casted.Value.Value);
 				}
 				else {
 					if ((!(casted.Value.HasValue) 
@@ -284,7 +284,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM;
 					if (((insance.Point.HasValue) 
 								&& PointPropMatcher.Specified)) {
-						subM = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Point.Value)), currM, ctxt);
+						subM = PointPropMatcher.Matcher.MultiMatchAtom(insance.Point.Value, currM, ctxt);
 					}
 					else {
 						// A present Point with no matcher, or a specified matcher with no Point,
@@ -300,7 +300,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						currM = subMr;
 						if (((insance.Set.HasValue) 
 									&& SetPropMatcher.Specified)) {
-							subM1 = SetPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Set.Value)), currM, ctxt);
+							subM1 = SetPropMatcher.Matcher.MultiMatchAtom(insance.Set.Value, currM, ctxt);
 						}
 						else {
 							if ((!(insance.Set.HasValue) 
@@ -319,7 +319,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 								// The current partial result is passed down so that the nested
 								// compound's matches extend the bindings already gathered from
 								// Point and Set.
-								subM2 = ValuePropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(insance.Value.Value)), currM, ctxt);
+								subM2 = ValuePropMatcher.Matcher.MultiMatchCompound(insance.Value.Value, currM, ctxt);
 							}
 							else {
 								if ((!(insance.Value.HasValue) 
@@ -393,7 +393,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				Zenletia.Common.Tools.Matching.IMatchResult subResult;
 				if (((casted.Point.HasValue) 
 							&& PointPropMatcher.Specified)) {
-					subResult = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Point.Value)));
+					subResult = PointPropMatcher.Matcher.MatchAtom(casted.Point.Value);
 				}
 				else {
 					if ((!(casted.Point.HasValue) 
@@ -410,7 +410,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				result = result.Combine(subResult);
 				if (((casted.Set.HasValue) 
 							&& SetPropMatcher.Specified)) {
-					subResult = SetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Set.Value)));
+					subResult = SetPropMatcher.Matcher.MatchAtom(casted.Set.Value);
 				}
 				else {
 					if ((!(casted.Set.HasValue) 
@@ -427,7 +427,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				result = result.Combine(subResult);
 				if (((casted.OnOrOff.HasValue) 
 							&& OnOrOffPropMatcher.Specified)) {
-					subResult = OnOrOffPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.OnOrOff.Value)));
+					subResult = OnOrOffPropMatcher.Matcher.MatchAtom(casted.OnOrOff.Value);
 				}
 				else {
 					if ((!(casted.OnOrOff.HasValue) 
@@ -456,7 +456,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM;
 					if (((insance.Point.HasValue) 
 								&& PointPropMatcher.Specified)) {
-						subM = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Point.Value)), currM, ctxt);
+						subM = PointPropMatcher.Matcher.MultiMatchAtom(insance.Point.Value, currM, ctxt);
 					}
 					else {
 						if (((insance.Point.HasValue) 
@@ -470,7 +470,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						currM = subMr;
 						if (((insance.Set.HasValue) 
 									&& SetPropMatcher.Specified)) {
-							subM1 = SetPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Set.Value)), currM, ctxt);
+							subM1 = SetPropMatcher.Matcher.MultiMatchAtom(insance.Set.Value, currM, ctxt);
 						}
 						else {
 							if ((!(insance.Set.HasValue) 
@@ -486,7 +486,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 							currM = subMr1;
 							if (((insance.OnOrOff.HasValue) 
 										&& OnOrOffPropMatcher.Specified)) {
-								subM2 = OnOrOffPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.OnOrOff.Value)), currM, ctxt);
+								subM2 = OnOrOffPropMatcher.Matcher.MultiMatchAtom(insance.OnOrOff.Value, currM, ctxt);
 							}
 							else {
 								if ((!(insance.OnOrOff.HasValue) 
@@ -558,7 +558,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				Zenletia.Common.Tools.Matching.IMatchResult subResult;
 				if (((casted.Point.HasValue) 
 							&& PointPropMatcher.Specified)) {
-					subResult = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Point.Value)));
+					subResult = PointPropMatcher.Matcher.MatchAtom(casted.Point.Value);
 				}
 				else {
 					if ((!(casted.Point.HasValue) 
@@ -575,7 +575,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				result = result.Combine(subResult);
 				if (((casted.LabelName.HasValue) 
 							&& LabelNamePropMatcher.Specified)) {
-					subResult = LabelNamePropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.LabelName.Value)));
+					subResult = LabelNamePropMatcher.Matcher.MatchAtom(casted.LabelName.Value);
 				}
 				else {
 					if ((!(casted.LabelName.HasValue) 
@@ -594,7 +594,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 							&& LabelPropMatcher.Specified)) {
 					// Label is treated as a compound, so its matcher may inspect the node's own
 					// properties rather than a single token.
-					subResult = LabelPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(casted.Label.Value)));
+					subResult = LabelPropMatcher.Matcher.MatchCompound(casted.Label.Value);
 				}
 				else {
 					if ((!(casted.Label.HasValue) 
@@ -623,7 +623,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM;
 					if (((insance.Point.HasValue) 
 								&& PointPropMatcher.Specified)) {
-						subM = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Point.Value)), currM, ctxt);
+						subM = PointPropMatcher.Matcher.MultiMatchAtom(insance.Point.Value, currM, ctxt);
 					}
 					else {
 						if (((insance.Point.HasValue) 
@@ -637,7 +637,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						currM = subMr;
 						if (((insance.LabelName.HasValue) 
 									&& LabelNamePropMatcher.Specified)) {
-							subM1 = LabelNamePropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.LabelName.Value)), currM, ctxt);
+							subM1 = LabelNamePropMatcher.Matcher.MultiMatchAtom(insance.LabelName.Value, currM, ctxt);
 						}
 						else {
 							if ((!(insance.LabelName.HasValue) 
@@ -653,7 +653,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 							currM = subMr1;
 							if (((insance.Label.HasValue) 
 										&& LabelPropMatcher.Specified)) {
-								subM2 = LabelPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(insance.Label.Value)), currM, ctxt);
+								subM2 = LabelPropMatcher.Matcher.MultiMatchCompound(insance.Label.Value, currM, ctxt);
 							}
 							else {
 								if ((!(insance.Label.HasValue) 
@@ -723,7 +723,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				Zenletia.Common.Tools.Matching.IMatchResult subResult;
 				if (((casted.Point.HasValue) 
 							&& PointPropMatcher.Specified)) {
-					subResult = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Point.Value)));
+					subResult = PointPropMatcher.Matcher.MatchAtom(casted.Point.Value);
 				}
 				else {
 					if ((!(casted.Point.HasValue) 
@@ -740,7 +740,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				result = result.Combine(subResult);
 				if (((casted.N.HasValue) 
 							&& NPropMatcher.Specified)) {
-					subResult = NPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.N.Value)));
+					subResult = NPropMatcher.Matcher.MatchAtom(casted.N.Value);
 				}
 				else {
 					if ((!(casted.N.HasValue) 
@@ -769,7 +769,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM;
 					if (((insance.Point.HasValue) 
 								&& PointPropMatcher.Specified)) {
-						subM = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Point.Value)), currM, ctxt);
+						subM = PointPropMatcher.Matcher.MultiMatchAtom(insance.Point.Value, currM, ctxt);
 					}
 					else {
 						if (((insance.Point.HasValue) 
@@ -783,7 +783,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						currM = subMr;
 						if (((insance.N.HasValue) 
 									&& NPropMatcher.Specified)) {
-							subM1 = NPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.N.Value)), currM, ctxt);
+							subM1 = NPropMatcher.Matcher.MultiMatchAtom(insance.N.Value, currM, ctxt);
 						}
 						else {
 							if ((!(insance.N.HasValue) 

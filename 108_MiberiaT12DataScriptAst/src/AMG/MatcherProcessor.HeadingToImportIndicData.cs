@@ -32,7 +32,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         {
                             // The part is present and a sub-pattern was given, so the outcome
                             // rests on the inner matcher applied to the unwrapped value.
-                            rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsHeadingCompound.Point.Value)));
+                            rest = this.PointPropMatcher.Matcher.MatchAtom(TdsHeadingCompound.Point.Value);
                         }
                         else if ((!(TdsHeadingCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
@@ -69,7 +69,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsHeadingCompound.Set.HasValue && this.SetPropMatcher.Specified))
                         {
-                            rest = this.SetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsHeadingCompound.Set.Value)));
+                            rest = this.SetPropMatcher.Matcher.MatchAtom(TdsHeadingCompound.Set.Value);
                         }
                         else if ((!(TdsHeadingCompound.Set.HasValue) 
                                     && (this.SetPropMatcher.Specified == false)))
@@ -92,7 +92,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = result.Combine(rest);
                     // HeadingOrHead is required, not wrapped in an option. It is always handed to
                     // its matcher, with no presence test first.
-                    rest = this.HeadingOrHeadPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsHeadingCompound.HeadingOrHead)));
+                    rest = this.HeadingOrHeadPropMatcher.MatchAtom(TdsHeadingCompound.HeadingOrHead);
                     if ((rest.Success == false))
                     {
                         return rest;
@@ -106,7 +106,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsHeadingCompound.Argument.HasValue && this.ArgumentPropMatcher.Specified))
                         {
-                            rest = this.ArgumentPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsHeadingCompound.Argument.Value)));
+                            rest = this.ArgumentPropMatcher.Matcher.MatchCompound(TdsHeadingCompound.Argument.Value);
                         }
                         else if ((!(TdsHeadingCompound.Argument.HasValue) 
                                     && (this.ArgumentPropMatcher.Specified == false)))
@@ -160,7 +160,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsHeadingCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
-                            rest = this.PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsHeadingCompound.Point.Value)), bs, ctxt);
+                            rest = this.PointPropMatcher.Matcher.MultiMatchAtom(TdsHeadingCompound.Point.Value, bs, ctxt);
                         }
                         else if ((!(TdsHeadingCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
@@ -191,7 +191,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         {
                             if ((TdsHeadingCompound.Set.HasValue && this.SetPropMatcher.Specified))
                             {
-                                rest2 = this.SetPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsHeadingCompound.Set.Value)), bs, ctxt);
+                                rest2 = this.SetPropMatcher.Matcher.MultiMatchAtom(TdsHeadingCompound.Set.Value, bs, ctxt);
                             }
                             else if ((!(TdsHeadingCompound.Set.HasValue) 
                                         && (this.SetPropMatcher.Specified == false)))
@@ -214,7 +214,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> rest4;
                             // HeadingOrHead is required and its alternatives are enumerated
                             // directly.
-                            foreach (Zenletia.Common.Tools.Matching.IMatchResult rest5 in this.HeadingOrHeadPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsHeadingCompound.HeadingOrHead)), bs, ctxt))
+                            foreach (Zenletia.Common.Tools.Matching.IMatchResult rest5 in this.HeadingOrHeadPropMatcher.MultiMatchAtom(TdsHeadingCompound.HeadingOrHead, bs, ctxt))
                             {
                                 bs = rest5;
                                 // This presence test runs again for every alternative, but the
@@ -225,7 +225,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                                 {
                                     if ((TdsHeadingCompound.Argument.HasValue && this.ArgumentPropMatcher.Specified))
                                     {
-                                        rest4 = this.ArgumentPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(TdsHeadingCompound.Argument.Value)), bs, ctxt);
+                                        rest4 = this.ArgumentPropMatcher.Matcher.MultiMatchCompound(TdsHeadingCompound.Argument.Value, bs, ctxt);
                                     }
                                     else if ((!(TdsHeadingCompound.Argument.HasValue) 
                                                 && (this.ArgumentPropMatcher.Specified == false)))
@@ -327,7 +327,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsHelpCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
-                            rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsHelpCompound.Point.Value)));
+                            rest = this.PointPropMatcher.Matcher.MatchAtom(TdsHelpCompound.Point.Value);
                         }
                         else if ((!(TdsHelpCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
@@ -375,7 +375,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsHelpCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
-                            rest = this.PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsHelpCompound.Point.Value)), bs, ctxt);
+                            rest = this.PointPropMatcher.Matcher.MultiMatchAtom(TdsHelpCompound.Point.Value, bs, ctxt);
                         }
                         else if ((!(TdsHelpCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
@@ -462,7 +462,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsIfCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
-                            rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsIfCompound.Point.Value)));
+                            rest = this.PointPropMatcher.Matcher.MatchAtom(TdsIfCompound.Point.Value);
                         }
                         else if ((!(TdsIfCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
@@ -485,14 +485,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = result.Combine(rest);
                     // Conditions is passed straight to its matcher. There is no null test, so the
                     // matcher receives whatever the node holds.
-                    rest = this.ConditionsPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsIfCompound.Conditions)));
+                    rest = this.ConditionsPropMatcher.MatchCompound(TdsIfCompound.Conditions);
                     if ((rest.Success == false))
                     {
                         return rest;
                     }
                     result = result.Combine(rest);
                     // Instruction is evaluated only after Conditions has matched.
-                    rest = this.InstructionPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsIfCompound.Instruction)));
+                    rest = this.InstructionPropMatcher.MatchCompound(TdsIfCompound.Instruction);
                     if ((rest.Success == false))
                     {
                         return rest;
@@ -523,7 +523,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsIfCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
-                            rest = this.PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsIfCompound.Point.Value)), bs, ctxt);
+                            rest = this.PointPropMatcher.Matcher.MultiMatchAtom(TdsIfCompound.Point.Value, bs, ctxt);
                         }
                         else if ((!(TdsIfCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
@@ -544,12 +544,12 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         bs = rest1;
                         // Each Point alternative seeds a separate search over Conditions, so
                         // bindings from one Point alternative never leak into another.
-                        foreach (Zenletia.Common.Tools.Matching.IMatchResult rest3 in this.ConditionsPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(TdsIfCompound.Conditions)), bs, ctxt))
+                        foreach (Zenletia.Common.Tools.Matching.IMatchResult rest3 in this.ConditionsPropMatcher.MultiMatchCompound(TdsIfCompound.Conditions, bs, ctxt))
                         {
                             bs = rest3;
                             // Instruction is matched against the bindings left by the current
                             // Conditions alternative.
-                            foreach (Zenletia.Common.Tools.Matching.IMatchResult rest4 in this.InstructionPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(TdsIfCompound.Instruction)), bs, ctxt))
+                            foreach (Zenletia.Common.Tools.Matching.IMatchResult rest4 in this.InstructionPropMatcher.MultiMatchCompound(TdsIfCompound.Instruction, bs, ctxt))
                             {
                                 bs = rest4;
                                 yield return bs;
@@ -632,7 +632,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsImportDataCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
-                            rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsImportDataCompound.Point.Value)));
+                            rest = this.PointPropMatcher.Matcher.MatchAtom(TdsImportDataCompound.Point.Value);
                         }
                         else if ((!(TdsImportDataCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
@@ -661,7 +661,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsImportDataCompound.DeferCols.HasValue && this.DeferColsPropMatcher.Specified))
                         {
-                            rest = this.DeferColsPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportDataCompound.DeferCols.Value)));
+                            rest = this.DeferColsPropMatcher.Matcher.MatchCompound(TdsImportDataCompound.DeferCols.Value);
                         }
                         else if ((!(TdsImportDataCompound.DeferCols.HasValue) 
                                     && (this.DeferColsPropMatcher.Specified == false)))
@@ -691,7 +691,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsImportDataCompound.DeferLimit.HasValue && this.DeferLimitPropMatcher.Specified))
                         {
-                            rest = this.DeferLimitPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportDataCompound.DeferLimit.Value)));
+                            rest = this.DeferLimitPropMatcher.Matcher.MatchCompound(TdsImportDataCompound.DeferLimit.Value);
                         }
                         else if ((!(TdsImportDataCompound.DeferLimit.HasValue) 
                                     && (this.DeferLimitPropMatcher.Specified == false)))
@@ -714,7 +714,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = result.Combine(rest);
                     // File is required and goes straight to its matcher, which runs only after
                     // every optional part has passed.
-                    rest = this.FilePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportDataCompound.File)));
+                    rest = this.FilePropMatcher.MatchCompound(TdsImportDataCompound.File);
                     if ((rest.Success == false))
                     {
                         return rest;
@@ -745,7 +745,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsImportDataCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
-                            rest = this.PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsImportDataCompound.Point.Value)), bs, ctxt);
+                            rest = this.PointPropMatcher.Matcher.MultiMatchAtom(TdsImportDataCompound.Point.Value, bs, ctxt);
                         }
                         else if ((!(TdsImportDataCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
@@ -773,7 +773,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         {
                             if ((TdsImportDataCompound.DeferCols.HasValue && this.DeferColsPropMatcher.Specified))
                             {
-                                rest2 = this.DeferColsPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportDataCompound.DeferCols.Value)), bs, ctxt);
+                                rest2 = this.DeferColsPropMatcher.Matcher.MultiMatchCompound(TdsImportDataCompound.DeferCols.Value, bs, ctxt);
                             }
                             else if ((!(TdsImportDataCompound.DeferCols.HasValue) 
                                         && (this.DeferColsPropMatcher.Specified == false)))
@@ -801,7 +801,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             {
                                 if ((TdsImportDataCompound.DeferLimit.HasValue && this.DeferLimitPropMatcher.Specified))
                                 {
-                                    rest4 = this.DeferLimitPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportDataCompound.DeferLimit.Value)), bs, ctxt);
+                                    rest4 = this.DeferLimitPropMatcher.Matcher.MultiMatchCompound(TdsImportDataCompound.DeferLimit.Value, bs, ctxt);
                                 }
                                 else if ((!(TdsImportDataCompound.DeferLimit.HasValue) 
                                             && (this.DeferLimitPropMatcher.Specified == false)))
@@ -822,7 +822,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                                 bs = rest5;
                                 // Each File alternative is a full match of all four parts and is
                                 // yielded directly.
-                                foreach (Zenletia.Common.Tools.Matching.IMatchResult rest6 in this.FilePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportDataCompound.File)), bs, ctxt))
+                                foreach (Zenletia.Common.Tools.Matching.IMatchResult rest6 in this.FilePropMatcher.MultiMatchCompound(TdsImportDataCompound.File, bs, ctxt))
                                 {
                                     bs = rest6;
                                     yield return bs;
@@ -900,7 +900,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsImportFileCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
-                            rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsImportFileCompound.Point.Value)));
+                            rest = this.PointPropMatcher.Matcher.MatchAtom(TdsImportFileCompound.Point.Value);
                         }
                         else if ((!(TdsImportFileCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
@@ -922,7 +922,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     result = result.Combine(rest);
                     // File is matched only after Point has passed.
-                    rest = this.FilePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportFileCompound.File)));
+                    rest = this.FilePropMatcher.MatchCompound(TdsImportFileCompound.File);
                     if ((rest.Success == false))
                     {
                         return rest;
@@ -953,7 +953,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsImportFileCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
-                            rest = this.PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsImportFileCompound.Point.Value)), bs, ctxt);
+                            rest = this.PointPropMatcher.Matcher.MultiMatchAtom(TdsImportFileCompound.Point.Value, bs, ctxt);
                         }
                         else if ((!(TdsImportFileCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
@@ -973,7 +973,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         bs = rest1;
                         // File is matched against the bindings from the current Point alternative.
-                        foreach (Zenletia.Common.Tools.Matching.IMatchResult rest2 in this.FilePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportFileCompound.File)), bs, ctxt))
+                        foreach (Zenletia.Common.Tools.Matching.IMatchResult rest2 in this.FilePropMatcher.MultiMatchCompound(TdsImportFileCompound.File, bs, ctxt))
                         {
                             bs = rest2;
                             yield return bs;
@@ -1049,7 +1049,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsImportIndicDataCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
-                            rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsImportIndicDataCompound.Point.Value)));
+                            rest = this.PointPropMatcher.Matcher.MatchAtom(TdsImportIndicDataCompound.Point.Value);
                         }
                         else if ((!(TdsImportIndicDataCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
@@ -1078,7 +1078,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsImportIndicDataCompound.DeferCols.HasValue && this.DeferColsPropMatcher.Specified))
                         {
-                            rest = this.DeferColsPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportIndicDataCompound.DeferCols.Value)));
+                            rest = this.DeferColsPropMatcher.Matcher.MatchCompound(TdsImportIndicDataCompound.DeferCols.Value);
                         }
                         else if ((!(TdsImportIndicDataCompound.DeferCols.HasValue) 
                                     && (this.DeferColsPropMatcher.Specified == false)))
@@ -1107,7 +1107,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsImportIndicDataCompound.TotCols.HasValue && this.TotColsPropMatcher.Specified))
                         {
-                            rest = this.TotColsPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportIndicDataCompound.TotCols.Value)));
+                            rest = this.TotColsPropMatcher.Matcher.MatchCompound(TdsImportIndicDataCompound.TotCols.Value);
                         }
                         else if ((!(TdsImportIndicDataCompound.TotCols.HasValue) 
                                     && (this.TotColsPropMatcher.Specified == false)))
@@ -1135,7 +1135,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((TdsImportIndicDataCompound.DeferLimit.HasValue && this.DeferLimitPropMatcher.Specified))
                         {
-                            rest = this.DeferLimitPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportIndicDataCompound.DeferLimit.Value)));
+                            rest = this.DeferLimitPropMatcher.Matcher.MatchCompound(TdsImportIndicDataCompound.DeferLimit.Value);
                         }
                         else if ((!(TdsImportIndicDataCompound.DeferLimit.HasValue) 
                                     && (this.DeferLimitPropMatcher.Specified == false)))
@@ -1157,7 +1157,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     result = result.Combine(rest);
                     // File is required and is matched last.
-                    rest = this.FilePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportIndicDataCompound.File)));
+                    rest = this.FilePropMatcher.MatchCompound(TdsImportIndicDataCompound.File);
                     if ((rest.Success == false))
                     {
                         return rest;

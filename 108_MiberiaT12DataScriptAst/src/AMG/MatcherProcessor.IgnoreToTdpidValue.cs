@@ -36,12 +36,12 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         // there is no slot to read it from.
                         if (expr.Thru.Kind == 1)
                         {
-                            tmpBs = ThruPropMatcher.Matcher.MatchCompound((ICompound)expr.Thru.Value1);
+                            tmpBs = ThruPropMatcher.Matcher.MatchCompound(expr.Thru.Value1);
                             if (!tmpBs.Success) return tmpBs;
                         }
                         else if (expr.Thru.Kind == 2)
                         {
-                            tmpBs = ThruPropMatcher.Matcher.MatchCompound((ICompound)expr.Thru.Value2);
+                            tmpBs = ThruPropMatcher.Matcher.MatchCompound(expr.Thru.Value2);
                             if (!tmpBs.Success) return tmpBs;
                         }
                         else
@@ -80,11 +80,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         IEnumerable<IMatchResult> matches;
                         if (val.Thru.Kind == 1)
                         {
-                            matches = ThruPropMatcher.Matcher.MultiMatchCompound((ICompound)val.Thru.Value1, tmpBs, ctxt);
+                            matches = ThruPropMatcher.Matcher.MultiMatchCompound(val.Thru.Value1, tmpBs, ctxt);
                         }
                         else if (val.Thru.Kind == 2)
                         {
-                            matches = ThruPropMatcher.Matcher.MultiMatchCompound((ICompound)val.Thru.Value2, tmpBs, ctxt);
+                            matches = ThruPropMatcher.Matcher.MultiMatchCompound(val.Thru.Value2, tmpBs, ctxt);
                         }
                         else
                         {
@@ -145,7 +145,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IMatchResult tmpBs;
                     var expr = (TdsLiteralHeadingArgument)compound;
                     currBs = new MatchResult(true);
-                    tmpBs = LiteralPropMatcher.MatchAtom((Atom)expr.Literal);
+                    tmpBs = LiteralPropMatcher.MatchAtom(expr.Literal);
                     if (!tmpBs.Success) return tmpBs;
                     currBs = currBs.Combine(tmpBs);
                 }
@@ -166,7 +166,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 if (compound is TdsLiteralHeadingArgument)
                 {
                     var val = (TdsLiteralHeadingArgument)compound;
-                    foreach (var m in LiteralPropMatcher.MultiMatchAtom((Atom)val.Literal, tmpBs, ctxt))
+                    foreach (var m in LiteralPropMatcher.MultiMatchAtom(val.Literal, tmpBs, ctxt))
                     {
                         tmpBs = m;
                         yield return tmpBs;
@@ -212,7 +212,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     currBs = new MatchResult(true);
                     // Matching starts at index 0, so the sequence pattern is applied from the
                     // first name onward.
-                    tmpBs = NameSequencePropMatcher.Match(0, (ISequence<TdsSingleAccess>)expr.NameSequence);
+                    tmpBs = NameSequencePropMatcher.Match(0, expr.NameSequence);
                     if (!tmpBs.Success) return tmpBs;
                     currBs = currBs.Combine(tmpBs);
                 }
@@ -231,7 +231,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     var val = (TdsNameSequence)compound;
                     // A sequence pattern can fit in several ways, so every alternative binding is
                     // yielded, each starting from currBs.
-                    foreach (var m in NameSequencePropMatcher.MultiMatch(0, (ISequence<TdsSingleAccess>)val.NameSequence, tmpBs, ctxt))
+                    foreach (var m in NameSequencePropMatcher.MultiMatch(0, val.NameSequence, tmpBs, ctxt))
                     {
                         tmpBs = m;
                         yield return tmpBs;
@@ -275,7 +275,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IMatchResult tmpBs;
                     var expr = (TdsOnOffArgument)compound;
                     currBs = new MatchResult(true);
-                    tmpBs = OnOffPropMatcher.MatchAtom((Atom)expr.OnOff);
+                    tmpBs = OnOffPropMatcher.MatchAtom(expr.OnOff);
                     if (!tmpBs.Success) return tmpBs;
                     currBs = currBs.Combine(tmpBs);
                 }
@@ -296,7 +296,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 if (compound is TdsOnOffArgument)
                 {
                     var val = (TdsOnOffArgument)compound;
-                    foreach (var m in OnOffPropMatcher.MultiMatchAtom((Atom)val.OnOff, tmpBs, ctxt))
+                    foreach (var m in OnOffPropMatcher.MultiMatchAtom(val.OnOff, tmpBs, ctxt))
                     {
                         tmpBs = m;
                         yield return tmpBs;
@@ -341,7 +341,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IMatchResult tmpBs;
                     var expr = (TdsParenthesizedNameSequence)compound;
                     currBs = new MatchResult(true);
-                    tmpBs = NamesPropMatcher.Match(0, (ISequence<TdsSingleAccess>)expr.Names);
+                    tmpBs = NamesPropMatcher.Match(0, expr.Names);
                     if (!tmpBs.Success) return tmpBs;
                     currBs = currBs.Combine(tmpBs);
                 }
@@ -361,7 +361,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 if (compound is TdsParenthesizedNameSequence)
                 {
                     var val = (TdsParenthesizedNameSequence)compound;
-                    foreach (var m in NamesPropMatcher.MultiMatch(0, (ISequence<TdsSingleAccess>)val.Names, tmpBs, ctxt))
+                    foreach (var m in NamesPropMatcher.MultiMatch(0, val.Names, tmpBs, ctxt))
                     {
                         tmpBs = m;
                         yield return tmpBs;
@@ -406,7 +406,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IMatchResult tmpBs;
                     var expr = (TdsPath)compound;
                     currBs = new MatchResult(true);
-                    tmpBs = PartsPropMatcher.Match(0, (ISequence<TdsLiteral>)expr.Parts);
+                    tmpBs = PartsPropMatcher.Match(0, expr.Parts);
                     if (!tmpBs.Success) return tmpBs;
                     currBs = currBs.Combine(tmpBs);
                 }
@@ -427,7 +427,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 if (compound is TdsPath)
                 {
                     var val = (TdsPath)compound;
-                    foreach (var m in PartsPropMatcher.MultiMatch(0, (ISequence<TdsLiteral>)val.Parts, tmpBs, ctxt))
+                    foreach (var m in PartsPropMatcher.MultiMatch(0, val.Parts, tmpBs, ctxt))
                     {
                         tmpBs = m;
                         yield return tmpBs;
@@ -483,7 +483,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     currBs = new MatchResult(true);
                     if (expr.Point.HasValue && PointPropMatcher.Specified)
                     {
-                        tmpBs = PointPropMatcher.Matcher.MatchAtom((Atom)expr.Point.Value);
+                        tmpBs = PointPropMatcher.Matcher.MatchAtom(expr.Point.Value);
                     }
                     else if (!expr.Point.HasValue && !PointPropMatcher.Specified)
                     {
@@ -498,12 +498,12 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     if (!tmpBs.Success) return tmpBs;
                     currBs = currBs.Combine(tmpBs);
                     // FileId is required, so it is always matched directly.
-                    tmpBs = FileIdPropMatcher.MatchCompound((ICompound)expr.FileId);
+                    tmpBs = FileIdPropMatcher.MatchCompound(expr.FileId);
                     if (!tmpBs.Success) return tmpBs;
                     currBs = currBs.Combine(tmpBs);
                     if (expr.Ignore.HasValue && IgnorePropMatcher.Specified)
                     {
-                        tmpBs = IgnorePropMatcher.Matcher.MatchCompound((ICompound)expr.Ignore.Value);
+                        tmpBs = IgnorePropMatcher.Matcher.MatchCompound(expr.Ignore.Value);
                     }
                     else if (!expr.Ignore.HasValue && !IgnorePropMatcher.Specified)
                     {
@@ -538,7 +538,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IEnumerable<IMatchResult> matches;
                     if (val.Point.HasValue && PointPropMatcher.Specified)
                     {
-                        matches = PointPropMatcher.Matcher.MultiMatchAtom((Atom)val.Point.Value, tmpBs, ctxt);
+                        matches = PointPropMatcher.Matcher.MultiMatchAtom(val.Point.Value, tmpBs, ctxt);
                     }
                     else if (!val.Point.HasValue && !PointPropMatcher.Specified)
                     {
@@ -554,12 +554,12 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         tmpBs = m0;
                         IEnumerable<IMatchResult> matches0;
-                        foreach (var m1 in FileIdPropMatcher.MultiMatchCompound((ICompound)val.FileId, tmpBs, ctxt))
+                        foreach (var m1 in FileIdPropMatcher.MultiMatchCompound(val.FileId, tmpBs, ctxt))
                         {
                             tmpBs = m1;
                             if (val.Ignore.HasValue && IgnorePropMatcher.Specified)
                             {
-                                matches0 = IgnorePropMatcher.Matcher.MultiMatchCompound((ICompound)val.Ignore.Value, tmpBs, ctxt);
+                                matches0 = IgnorePropMatcher.Matcher.MultiMatchCompound(val.Ignore.Value, tmpBs, ctxt);
                             }
                             else if (!val.Ignore.HasValue && !IgnorePropMatcher.Specified)
                             {
@@ -636,7 +636,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // A mismatch in either direction fails.
                     if (expr.DBName.HasValue && DBNamePropMatcher.Specified)
                     {
-                        tmpBs = DBNamePropMatcher.Matcher.MatchCompound((ICompound)expr.DBName.Value);
+                        tmpBs = DBNamePropMatcher.Matcher.MatchCompound(expr.DBName.Value);
                     }
                     else if (!expr.DBName.HasValue && !DBNamePropMatcher.Specified)
                     {
@@ -648,7 +648,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     if (!tmpBs.Success) return tmpBs;
                     currBs = currBs.Combine(tmpBs);
-                    tmpBs = TableNamePropMatcher.MatchAtom((Atom)expr.TableName);
+                    tmpBs = TableNamePropMatcher.MatchAtom(expr.TableName);
                     if (!tmpBs.Success) return tmpBs;
                     currBs = currBs.Combine(tmpBs);
                 }
@@ -672,7 +672,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IEnumerable<IMatchResult> matches;
                     if (val.DBName.HasValue && DBNamePropMatcher.Specified)
                     {
-                        matches = DBNamePropMatcher.Matcher.MultiMatchCompound((ICompound)val.DBName.Value, tmpBs, ctxt);
+                        matches = DBNamePropMatcher.Matcher.MultiMatchCompound(val.DBName.Value, tmpBs, ctxt);
                     }
                     else if (!val.DBName.HasValue && !DBNamePropMatcher.Specified)
                     {
@@ -687,7 +687,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     foreach (var m0 in matches)
                     {
                         tmpBs = m0;
-                        foreach (var m1 in TableNamePropMatcher.MultiMatchAtom((Atom)val.TableName, tmpBs, ctxt))
+                        foreach (var m1 in TableNamePropMatcher.MultiMatchAtom(val.TableName, tmpBs, ctxt))
                         {
                             tmpBs = m1;
                             yield return tmpBs;
@@ -739,7 +739,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IMatchResult tmpBs;
                     var expr = (TdsTdpid)compound;
                     currBs = new MatchResult(true);
-                    tmpBs = TdPidValuePropMatcher.Match(0, (ISequence<TdsTdpidValue>)expr.TdPidValue);
+                    tmpBs = TdPidValuePropMatcher.Match(0, expr.TdPidValue);
                     if (!tmpBs.Success) return tmpBs;
                     currBs = currBs.Combine(tmpBs);
                 }
@@ -759,7 +759,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 if (compound is TdsTdpid)
                 {
                     var val = (TdsTdpid)compound;
-                    foreach (var m in TdPidValuePropMatcher.MultiMatch(0, (ISequence<TdsTdpidValue>)val.TdPidValue, tmpBs, ctxt))
+                    foreach (var m in TdPidValuePropMatcher.MultiMatch(0, val.TdPidValue, tmpBs, ctxt))
                     {
                         tmpBs = m;
                         yield return tmpBs;
@@ -803,7 +803,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IMatchResult tmpBs;
                     var expr = (TdsTdpidPort)compound;
                     currBs = new MatchResult(true);
-                    tmpBs = PortPropMatcher.MatchAtom((Atom)expr.Port);
+                    tmpBs = PortPropMatcher.MatchAtom(expr.Port);
                     if (!tmpBs.Success) return tmpBs;
                     currBs = currBs.Combine(tmpBs);
                 }
@@ -824,7 +824,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 if (compound is TdsTdpidPort)
                 {
                     var val = (TdsTdpidPort)compound;
-                    foreach (var m in PortPropMatcher.MultiMatchAtom((Atom)val.Port, tmpBs, ctxt))
+                    foreach (var m in PortPropMatcher.MultiMatchAtom(val.Port, tmpBs, ctxt))
                     {
                         tmpBs = m;
                         yield return tmpBs;

@@ -51,7 +51,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // OptionMatcher property in this file follows the same rule.
                     if (((nodeCompound.Point.HasValue && this.PointPropMatcher.Specified)))
                     {
-                        submatch = this.PointPropMatcher.Matcher.MatchAtom(((Atom)(nodeCompound.Point.Value)));
+                        submatch = this.PointPropMatcher.Matcher.MatchAtom(nodeCompound.Point.Value);
                     }
                     else
                     {
@@ -86,7 +86,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = result.Combine(submatch);
                     if (((nodeCompound.From.HasValue && this.FromPropMatcher.Specified)))
                     {
-                        submatch = this.FromPropMatcher.Matcher.MatchAtom(((Atom)(nodeCompound.From.Value)));
+                        submatch = this.FromPropMatcher.Matcher.MatchAtom(nodeCompound.From.Value);
                     }
                     else
                     {
@@ -111,13 +111,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         if ((nodeCompound.FileOrEnvironment.Kind == 1))
                         {
-                            submatch = this.FileOrEnvironmentPropMatcher.Matcher.MatchCompound(((ICompound)(nodeCompound.FileOrEnvironment.Value1)));
+                            submatch = this.FileOrEnvironmentPropMatcher.Matcher.MatchCompound(nodeCompound.FileOrEnvironment.Value1);
                         }
                         else
                         {
                             if ((nodeCompound.FileOrEnvironment.Kind == 2))
                             {
-                                submatch = this.FileOrEnvironmentPropMatcher.Matcher.MatchCompound(((ICompound)(nodeCompound.FileOrEnvironment.Value2)));
+                                submatch = this.FileOrEnvironmentPropMatcher.Matcher.MatchCompound(nodeCompound.FileOrEnvironment.Value2);
                             }
                             else
                             {
@@ -161,7 +161,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IEnumerable<IMatchResult> submatchs;
                     if (((nodeCompound.Point.HasValue && this.PointPropMatcher.Specified)))
                     {
-                        submatchs = this.PointPropMatcher.Matcher.MultiMatchAtom(((Atom)(nodeCompound.Point.Value)), newSbs, ctxt);
+                        submatchs = this.PointPropMatcher.Matcher.MultiMatchAtom(nodeCompound.Point.Value, newSbs, ctxt);
                     }
                     else
                     {
@@ -186,7 +186,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             newSbs = pmatch_1;
                             if (((nodeCompound.From.HasValue && this.FromPropMatcher.Specified)))
                             {
-                                submatchs_1 = this.FromPropMatcher.Matcher.MultiMatchAtom(((Atom)(nodeCompound.From.Value)), newSbs, ctxt);
+                                submatchs_1 = this.FromPropMatcher.Matcher.MultiMatchAtom(nodeCompound.From.Value, newSbs, ctxt);
                             }
                             else
                             {
@@ -212,13 +212,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
                                 {
                                     if ((nodeCompound.FileOrEnvironment.Kind == 1))
                                     {
-                                        submatchs_2 = this.FileOrEnvironmentPropMatcher.Matcher.MultiMatchCompound(((ICompound)(nodeCompound.FileOrEnvironment.Value1)), newSbs, ctxt);
+                                        submatchs_2 = this.FileOrEnvironmentPropMatcher.Matcher.MultiMatchCompound(nodeCompound.FileOrEnvironment.Value1, newSbs, ctxt);
                                     }
                                     else
                                     {
                                         if ((nodeCompound.FileOrEnvironment.Kind == 2))
                                         {
-                                            submatchs_2 = this.FileOrEnvironmentPropMatcher.Matcher.MultiMatchCompound(((ICompound)(nodeCompound.FileOrEnvironment.Value2)), newSbs, ctxt);
+                                            submatchs_2 = this.FileOrEnvironmentPropMatcher.Matcher.MultiMatchCompound(nodeCompound.FileOrEnvironment.Value2, newSbs, ctxt);
                                         }
                                         else
                                         {
@@ -309,21 +309,21 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IMatchResult submatch;
                     TdsMLAcceptEnvironment nodeCompound = ((TdsMLAcceptEnvironment)(compound));
                     result = new MatchResult(true);
-                    submatch = this.EnvironmentPropMatcher.MatchAtom(((Atom)(nodeCompound.Environment)));
+                    submatch = this.EnvironmentPropMatcher.MatchAtom(nodeCompound.Environment);
                     if ((!submatch.Success))
                     {
                         return submatch;
                     }
 
                     result = result.Combine(submatch);
-                    submatch = this.VariablePropMatcher.MatchAtom(((Atom)(nodeCompound.Variable)));
+                    submatch = this.VariablePropMatcher.MatchAtom(nodeCompound.Variable);
                     if ((!submatch.Success))
                     {
                         return submatch;
                     }
 
                     result = result.Combine(submatch);
-                    submatch = this.VariableNamePropMatcher.MatchAtom(((Atom)(nodeCompound.VariableName)));
+                    submatch = this.VariableNamePropMatcher.MatchAtom(nodeCompound.VariableName);
                     if ((!submatch.Success))
                     {
                         return submatch;
@@ -350,13 +350,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 if (compound is TdsMLAcceptEnvironment _)
                 {
                     TdsMLAcceptEnvironment nodeCompound = ((TdsMLAcceptEnvironment)(compound));
-                    foreach (IMatchResult pmatch in this.EnvironmentPropMatcher.MultiMatchAtom(((Atom)(nodeCompound.Environment)), newSbs, ctxt))
+                    foreach (IMatchResult pmatch in this.EnvironmentPropMatcher.MultiMatchAtom(nodeCompound.Environment, newSbs, ctxt))
                     {
                         newSbs = pmatch;
-                        foreach (IMatchResult pmatch_1 in this.VariablePropMatcher.MultiMatchAtom(((Atom)(nodeCompound.Variable)), newSbs, ctxt))
+                        foreach (IMatchResult pmatch_1 in this.VariablePropMatcher.MultiMatchAtom(nodeCompound.Variable, newSbs, ctxt))
                         {
                             newSbs = pmatch_1;
-                            foreach (IMatchResult smatch in this.VariableNamePropMatcher.MultiMatchAtom(((Atom)(nodeCompound.VariableName)), newSbs, ctxt))
+                            foreach (IMatchResult smatch in this.VariableNamePropMatcher.MultiMatchAtom(nodeCompound.VariableName, newSbs, ctxt))
                             {
                                 newSbs = smatch;
                                 yield return newSbs;
@@ -419,7 +419,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IMatchResult submatch;
                     TdsMLAcceptFile nodeCompound = ((TdsMLAcceptFile)(compound));
                     result = new MatchResult(true);
-                    submatch = this.FileIdPropMatcher.MatchCompound(((ICompound)(nodeCompound.FileId)));
+                    submatch = this.FileIdPropMatcher.MatchCompound(nodeCompound.FileId);
                     if ((!submatch.Success))
                     {
                         return submatch;
@@ -428,7 +428,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = result.Combine(submatch);
                     if (((nodeCompound.Ignore.HasValue && this.IgnorePropMatcher.Specified)))
                     {
-                        submatch = this.IgnorePropMatcher.Matcher.MatchCompound(((ICompound)(nodeCompound.Ignore.Value)));
+                        submatch = this.IgnorePropMatcher.Matcher.MatchCompound(nodeCompound.Ignore.Value);
                     }
                     else
                     {
@@ -465,13 +465,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 if (compound is TdsMLAcceptFile _)
                 {
                     TdsMLAcceptFile nodeCompound = ((TdsMLAcceptFile)(compound));
-                    foreach (IMatchResult pmatch in this.FileIdPropMatcher.MultiMatchCompound(((ICompound)(nodeCompound.FileId)), newSbs, ctxt))
+                    foreach (IMatchResult pmatch in this.FileIdPropMatcher.MultiMatchCompound(nodeCompound.FileId, newSbs, ctxt))
                     {
                         IEnumerable<IMatchResult> submatchs;
                         newSbs = pmatch;
                         if (((nodeCompound.Ignore.HasValue && this.IgnorePropMatcher.Specified)))
                         {
-                            submatchs = this.IgnorePropMatcher.Matcher.MultiMatchCompound(((ICompound)(nodeCompound.Ignore.Value)), newSbs, ctxt);
+                            submatchs = this.IgnorePropMatcher.Matcher.MultiMatchCompound(nodeCompound.Ignore.Value, newSbs, ctxt);
                         }
                         else
                         {
@@ -536,7 +536,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IMatchResult submatch;
                     TdsMLAmpCheck nodeCompound = ((TdsMLAmpCheck)(compound));
                     result = new MatchResult(true);
-                    submatch = this.AmpcheckKeywordPropMatcher.MatchAtom(((Atom)(nodeCompound.AmpcheckKeyword)));
+                    submatch = this.AmpcheckKeywordPropMatcher.MatchAtom(nodeCompound.AmpcheckKeyword);
                     if ((!submatch.Success))
                     {
                         return submatch;
@@ -562,7 +562,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 if (compound is TdsMLAmpCheck _)
                 {
                     TdsMLAmpCheck nodeCompound = ((TdsMLAmpCheck)(compound));
-                    foreach (IMatchResult smatch in this.AmpcheckKeywordPropMatcher.MultiMatchAtom(((Atom)(nodeCompound.AmpcheckKeyword)), newSbs, ctxt))
+                    foreach (IMatchResult smatch in this.AmpcheckKeywordPropMatcher.MultiMatchAtom(nodeCompound.AmpcheckKeyword, newSbs, ctxt))
                     {
                         newSbs = smatch;
                         yield return newSbs;
@@ -613,7 +613,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IMatchResult submatch;
                     TdsMLAxsmod nodeCompound = ((TdsMLAxsmod)(compound));
                     result = new MatchResult(true);
-                    submatch = this.NamePropMatcher.MatchAtom(((Atom)(nodeCompound.Name)));
+                    submatch = this.NamePropMatcher.MatchAtom(nodeCompound.Name);
                     if ((!submatch.Success))
                     {
                         return submatch;
@@ -622,7 +622,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = result.Combine(submatch);
                     if (((nodeCompound.InitString.HasValue && this.InitStringPropMatcher.Specified)))
                     {
-                        submatch = this.InitStringPropMatcher.Matcher.MatchCompound(((ICompound)(nodeCompound.InitString.Value)));
+                        submatch = this.InitStringPropMatcher.Matcher.MatchCompound(nodeCompound.InitString.Value);
                     }
                     else
                     {
@@ -655,13 +655,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 if (compound is TdsMLAxsmod _)
                 {
                     TdsMLAxsmod nodeCompound = ((TdsMLAxsmod)(compound));
-                    foreach (IMatchResult pmatch in this.NamePropMatcher.MultiMatchAtom(((Atom)(nodeCompound.Name)), newSbs, ctxt))
+                    foreach (IMatchResult pmatch in this.NamePropMatcher.MultiMatchAtom(nodeCompound.Name, newSbs, ctxt))
                     {
                         IEnumerable<IMatchResult> submatchs;
                         newSbs = pmatch;
                         if (((nodeCompound.InitString.HasValue && this.InitStringPropMatcher.Specified)))
                         {
-                            submatchs = this.InitStringPropMatcher.Matcher.MultiMatchCompound(((ICompound)(nodeCompound.InitString.Value)), newSbs, ctxt);
+                            submatchs = this.InitStringPropMatcher.Matcher.MultiMatchCompound(nodeCompound.InitString.Value, newSbs, ctxt);
                         }
                         else
                         {
@@ -733,7 +733,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = new MatchResult(true);
                     if (((nodeCompound.Point.HasValue && this.PointPropMatcher.Specified)))
                     {
-                        submatch = this.PointPropMatcher.Matcher.MatchAtom(((Atom)(nodeCompound.Point.Value)));
+                        submatch = this.PointPropMatcher.Matcher.MatchAtom(nodeCompound.Point.Value);
                     }
                     else
                     {
@@ -753,7 +753,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = result.Combine(submatch);
                     // TableName is always matched as a compound. Unlike Point, it has no presence
                     // check.
-                    submatch = this.TableNamePropMatcher.MatchCompound(((ICompound)(nodeCompound.TableName)));
+                    submatch = this.TableNamePropMatcher.MatchCompound(nodeCompound.TableName);
                     if ((!submatch.Success))
                     {
                         return submatch;
@@ -762,7 +762,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = result.Combine(submatch);
                     if (((nodeCompound.BeginOption.HasValue && this.BeginOptionPropMatcher.Specified)))
                     {
-                        submatch = this.BeginOptionPropMatcher.Matcher.MatchCompound(((ICompound)(nodeCompound.BeginOption.Value)));
+                        submatch = this.BeginOptionPropMatcher.Matcher.MatchCompound(nodeCompound.BeginOption.Value);
                     }
                     else
                     {
@@ -802,7 +802,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IEnumerable<IMatchResult> submatchs;
                     if (((nodeCompound.Point.HasValue && this.PointPropMatcher.Specified)))
                     {
-                        submatchs = this.PointPropMatcher.Matcher.MultiMatchAtom(((Atom)(nodeCompound.Point.Value)), newSbs, ctxt);
+                        submatchs = this.PointPropMatcher.Matcher.MultiMatchAtom(nodeCompound.Point.Value, newSbs, ctxt);
                     }
                     else
                     {
@@ -818,12 +818,12 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         IEnumerable<IMatchResult> submatchs_1;
                         newSbs = pmatch;
-                        foreach (IMatchResult pmatch_1 in this.TableNamePropMatcher.MultiMatchCompound(((ICompound)(nodeCompound.TableName)), newSbs, ctxt))
+                        foreach (IMatchResult pmatch_1 in this.TableNamePropMatcher.MultiMatchCompound(nodeCompound.TableName, newSbs, ctxt))
                         {
                             newSbs = pmatch_1;
                             if (((nodeCompound.BeginOption.HasValue && this.BeginOptionPropMatcher.Specified)))
                             {
-                                submatchs_1 = this.BeginOptionPropMatcher.Matcher.MultiMatchCompound(((ICompound)(nodeCompound.BeginOption.Value)), newSbs, ctxt);
+                                submatchs_1 = this.BeginOptionPropMatcher.Matcher.MultiMatchCompound(nodeCompound.BeginOption.Value, newSbs, ctxt);
                             }
                             else
                             {

@@ -45,7 +45,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// matcher. An absent value succeeds only when the pattern leaves it
 					// unspecified, and then it adds no bindings. Any other pairing fails.
 					if ((typedCompound.EchoOptions.HasValue && EchoOptionsPropMatcher.Specified))			{
-						propResult = EchoOptionsPropMatcher.Matcher.MatchCompound(((TdsMLEchoOptions)(typedCompound.EchoOptions.Value)));			}			
+						propResult = EchoOptionsPropMatcher.Matcher.MatchCompound(typedCompound.EchoOptions.Value);			}			
 					else 			if (((!typedCompound.EchoOptions.HasValue && !EchoOptionsPropMatcher.Specified)))			{
 						propResult = new MatchResult(true);			}			
 					else			{
@@ -81,7 +81,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 											currentBindings = ToFilebindings;
 						System.Collections.Generic.IEnumerable<IMatchResult> enumerable;
 						if ((typedCompound.EchoOptions.HasValue && EchoOptionsPropMatcher.Specified))				{
-							enumerable = EchoOptionsPropMatcher.Matcher.MultiMatchCompound(((TdsMLEchoOptions)(typedCompound.EchoOptions.Value)), currentBindings, ctxt);			}			
+							enumerable = EchoOptionsPropMatcher.Matcher.MultiMatchCompound(typedCompound.EchoOptions.Value, currentBindings, ctxt);			}			
 						else 				if (((!typedCompound.EchoOptions.HasValue && !EchoOptionsPropMatcher.Specified)))				{
 							enumerable = MatchResult.SingleElementSequence(currentBindings);			}			
 						else 				{
@@ -161,7 +161,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// present and specified. When it is absent and unspecified it succeeds with no
 					// bindings, and otherwise it fails.
 					if ((typedCompound.Point2.HasValue && Point2PropMatcher.Specified))			{
-						propResult = Point2PropMatcher.Matcher.MatchAtom(((TdsOperator)(typedCompound.Point2.Value)));			}			
+						propResult = Point2PropMatcher.Matcher.MatchAtom(typedCompound.Point2.Value);			}			
 					else 			if (((!typedCompound.Point2.HasValue && !Point2PropMatcher.Specified)))			{
 						propResult = new MatchResult(true);			}			
 					else			{
@@ -196,7 +196,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 											currentBindings = Pointbindings;
 						System.Collections.Generic.IEnumerable<IMatchResult> enumerable;
 						if ((typedCompound.Point2.HasValue && Point2PropMatcher.Specified))				{
-							enumerable = Point2PropMatcher.Matcher.MultiMatchAtom(((TdsOperator)(typedCompound.Point2.Value)), currentBindings, ctxt);			}			
+							enumerable = Point2PropMatcher.Matcher.MultiMatchAtom(typedCompound.Point2.Value, currentBindings, ctxt);			}			
 						else 				if (((!typedCompound.Point2.HasValue && !Point2PropMatcher.Specified)))				{
 							enumerable = MatchResult.SingleElementSequence(currentBindings);			}			
 						else 				{
@@ -271,7 +271,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// A Point present with an unspecified matcher, or absent with a specified one,
 					// fails the whole node.
 					if ((typedCompound.Point.HasValue && PointPropMatcher.Specified))			{
-						propResult = PointPropMatcher.Matcher.MatchAtom(((Atom)(typedCompound.Point.Value)));			}			
+						propResult = PointPropMatcher.Matcher.MatchAtom(typedCompound.Point.Value);			}			
 					else 			if (((!typedCompound.Point.HasValue && !PointPropMatcher.Specified)))			{
 						propResult = new MatchResult(true);			}			
 					else			{
@@ -295,7 +295,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					TdsMLVersion typedCompound = ((TdsMLVersion)(compound));
 					System.Collections.Generic.IEnumerable<IMatchResult> enumerable;
 					if ((typedCompound.Point.HasValue && PointPropMatcher.Specified))			{
-						enumerable = PointPropMatcher.Matcher.MultiMatchAtom(((Atom)(typedCompound.Point.Value)), currentBindings, ctxt);			}			
+						enumerable = PointPropMatcher.Matcher.MultiMatchAtom(typedCompound.Point.Value, currentBindings, ctxt);			}			
 					else 			if (((!typedCompound.Point.HasValue && !PointPropMatcher.Specified)))			{
 						enumerable = MatchResult.SingleElementSequence(currentBindings);			}			
 					else 			{
@@ -669,7 +669,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// Point2 is checked last, after DBName and Point, so its failure is returned
 					// only once both required parts have matched.
 					if ((typedCompound.Point2.HasValue && Point2PropMatcher.Specified))			{
-						propResult = Point2PropMatcher.Matcher.MatchAtom(((TdsOperator)(typedCompound.Point2.Value)));			}			
+						propResult = Point2PropMatcher.Matcher.MatchAtom(typedCompound.Point2.Value);			}			
 					else 			if (((!typedCompound.Point2.HasValue && !Point2PropMatcher.Specified)))			{
 						propResult = new MatchResult(true);			}			
 					else			{
@@ -700,7 +700,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						{
 															currentBindings = Pointbindings;							System.Collections.Generic.IEnumerable<IMatchResult> enumerable;
 							if ((typedCompound.Point2.HasValue && Point2PropMatcher.Specified))					{
-								enumerable = Point2PropMatcher.Matcher.MultiMatchAtom(((TdsOperator)(typedCompound.Point2.Value)), currentBindings, ctxt);				}				
+								enumerable = Point2PropMatcher.Matcher.MultiMatchAtom(typedCompound.Point2.Value, currentBindings, ctxt);				}				
 							else 					if (((!typedCompound.Point2.HasValue && !Point2PropMatcher.Specified)))					{
 								enumerable = MatchResult.SingleElementSequence(currentBindings);				}				
 							else 					{

@@ -29,7 +29,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				// sub-matcher, absent and unspecified passes, and any other pairing fails.
 				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
-					pres = this.PointPropMatcher.Matcher.MatchAtom((Atom)csnd.Point.Value);
+					pres = this.PointPropMatcher.Matcher.MatchAtom(csnd.Point.Value);
 				}
 				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
@@ -50,7 +50,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				res = res.Combine(pres);
 				if (csnd.RunCommand.HasValue && this.RunCommandPropMatcher.Specified)
 				{
-					pres = this.RunCommandPropMatcher.Matcher.MatchAtom((Atom)csnd.RunCommand.Value);
+					pres = this.RunCommandPropMatcher.Matcher.MatchAtom(csnd.RunCommand.Value);
 				}
 				else if (!csnd.RunCommand.HasValue && !this.RunCommandPropMatcher.Specified)
 				{
@@ -67,7 +67,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				res = res.Combine(pres);
 				if (csnd.Equals.HasValue && this.EqualsPropMatcher.Specified)
 				{
-					pres = this.EqualsPropMatcher.Matcher.MatchAtom((Atom)csnd.Equals.Value);
+					pres = this.EqualsPropMatcher.Matcher.MatchAtom(csnd.Equals.Value);
 				}
 				else if (!csnd.Equals.HasValue && !this.EqualsPropMatcher.Specified)
 				{
@@ -86,7 +86,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				{
 					// Filename and Skip are compounds and use MatchCompound; the first three
 					// properties are atoms and use MatchAtom.
-					pres = this.FilenamePropMatcher.Matcher.MatchCompound((ICompound)csnd.Filename.Value);
+					pres = this.FilenamePropMatcher.Matcher.MatchCompound(csnd.Filename.Value);
 				}
 				else if (!csnd.Filename.HasValue && !this.FilenamePropMatcher.Specified)
 				{
@@ -103,7 +103,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				res = res.Combine(pres);
 				if (csnd.Skip.HasValue && this.SkipPropMatcher.Specified)
 				{
-					pres = this.SkipPropMatcher.Matcher.MatchCompound((ICompound)csnd.Skip.Value);
+					pres = this.SkipPropMatcher.Matcher.MatchCompound(csnd.Skip.Value);
 				}
 				else if (!csnd.Skip.HasValue && !this.SkipPropMatcher.Specified)
 				{
@@ -143,7 +143,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				IEnumerable<IMatchResult> seqRes;
 				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
-					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Point.Value, bs, ctxt);
+					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom(csnd.Point.Value, bs, ctxt);
 				}
 				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
@@ -161,7 +161,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					bs = item;
 					if (csnd.RunCommand.HasValue && this.RunCommandPropMatcher.Specified)
 					{
-						seqRes0 = this.RunCommandPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.RunCommand.Value, bs, ctxt);
+						seqRes0 = this.RunCommandPropMatcher.Matcher.MultiMatchAtom(csnd.RunCommand.Value, bs, ctxt);
 					}
 					else if (!csnd.RunCommand.HasValue && !this.RunCommandPropMatcher.Specified)
 					{
@@ -179,7 +179,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						bs = item0;
 						if (csnd.Equals.HasValue && this.EqualsPropMatcher.Specified)
 						{
-							seqRes1 = this.EqualsPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Equals.Value, bs, ctxt);
+							seqRes1 = this.EqualsPropMatcher.Matcher.MultiMatchAtom(csnd.Equals.Value, bs, ctxt);
 						}
 						else if (!csnd.Equals.HasValue && !this.EqualsPropMatcher.Specified)
 						{
@@ -196,7 +196,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							bs = item1;
 							if (csnd.Filename.HasValue && this.FilenamePropMatcher.Specified)
 							{
-								seqRes2 = this.FilenamePropMatcher.Matcher.MultiMatchCompound((ICompound)csnd.Filename.Value, bs, ctxt);
+								seqRes2 = this.FilenamePropMatcher.Matcher.MultiMatchCompound(csnd.Filename.Value, bs, ctxt);
 							}
 							else if (!csnd.Filename.HasValue && !this.FilenamePropMatcher.Specified)
 							{
@@ -211,7 +211,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 								bs = item2;
 								if (csnd.Skip.HasValue && this.SkipPropMatcher.Specified)
 								{
-									seqRes3 = this.SkipPropMatcher.Matcher.MultiMatchCompound((ICompound)csnd.Skip.Value, bs, ctxt);
+									seqRes3 = this.SkipPropMatcher.Matcher.MultiMatchCompound(csnd.Skip.Value, bs, ctxt);
 								}
 								else if (!csnd.Skip.HasValue && !this.SkipPropMatcher.Specified)
 								{
@@ -312,7 +312,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				IMatchResult pres;
 				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
-					pres = this.PointPropMatcher.Matcher.MatchAtom((Atom)csnd.Point.Value);
+					pres = this.PointPropMatcher.Matcher.MatchAtom(csnd.Point.Value);
 				}
 				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
@@ -329,7 +329,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				res = res.Combine(pres);
 				if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 				{
-					pres = this.SetPropMatcher.Matcher.MatchAtom((Atom)csnd.Set.Value);
+					pres = this.SetPropMatcher.Matcher.MatchAtom(csnd.Set.Value);
 				}
 				else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 				{
@@ -346,7 +346,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				res = res.Combine(pres);
 				if (csnd.ColumSeparator.HasValue && this.ColumSeparatorPropMatcher.Specified)
 				{
-					pres = this.ColumSeparatorPropMatcher.Matcher.MatchAtom((Atom)csnd.ColumSeparator.Value);
+					pres = this.ColumSeparatorPropMatcher.Matcher.MatchAtom(csnd.ColumSeparator.Value);
 				}
 				else if (!csnd.ColumSeparator.HasValue && !this.ColumSeparatorPropMatcher.Specified)
 				{
@@ -363,7 +363,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				res = res.Combine(pres);
 				if (csnd.All.HasValue && this.AllPropMatcher.Specified)
 				{
-					pres = this.AllPropMatcher.Matcher.MatchAtom((Atom)csnd.All.Value);
+					pres = this.AllPropMatcher.Matcher.MatchAtom(csnd.All.Value);
 				}
 				else if (!csnd.All.HasValue && !this.AllPropMatcher.Specified)
 				{
@@ -400,7 +400,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				IEnumerable<IMatchResult> seqRes;
 				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
-					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Point.Value, bs, ctxt);
+					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom(csnd.Point.Value, bs, ctxt);
 				}
 				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
@@ -416,7 +416,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					bs = item;
 					if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 					{
-						seqRes0 = this.SetPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Set.Value, bs, ctxt);
+						seqRes0 = this.SetPropMatcher.Matcher.MultiMatchAtom(csnd.Set.Value, bs, ctxt);
 					}
 					else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 					{
@@ -434,7 +434,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						bs = item0;
 						if (csnd.ColumSeparator.HasValue && this.ColumSeparatorPropMatcher.Specified)
 						{
-							seqRes1 = this.ColumSeparatorPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.ColumSeparator.Value, bs, ctxt);
+							seqRes1 = this.ColumSeparatorPropMatcher.Matcher.MultiMatchAtom(csnd.ColumSeparator.Value, bs, ctxt);
 						}
 						else if (!csnd.ColumSeparator.HasValue && !this.ColumSeparatorPropMatcher.Specified)
 						{
@@ -450,7 +450,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							bs = item1;
 							if (csnd.All.HasValue && this.AllPropMatcher.Specified)
 							{
-								seqRes2 = this.AllPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.All.Value, bs, ctxt);
+								seqRes2 = this.AllPropMatcher.Matcher.MultiMatchAtom(csnd.All.Value, bs, ctxt);
 							}
 							else if (!csnd.All.HasValue && !this.AllPropMatcher.Specified)
 							{
@@ -530,7 +530,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				IMatchResult pres;
 				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
-					pres = this.PointPropMatcher.Matcher.MatchAtom((Atom)csnd.Point.Value);
+					pres = this.PointPropMatcher.Matcher.MatchAtom(csnd.Point.Value);
 				}
 				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
@@ -547,7 +547,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				res = res.Combine(pres);
 				if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 				{
-					pres = this.SetPropMatcher.Matcher.MatchAtom((Atom)csnd.Set.Value);
+					pres = this.SetPropMatcher.Matcher.MatchAtom(csnd.Set.Value);
 				}
 				else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 				{
@@ -565,7 +565,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				if (csnd.Value.HasValue && this.ValuePropMatcher.Specified)
 				{
 					// Value is the node's property and Value.Value is the atom it holds.
-					pres = this.ValuePropMatcher.Matcher.MatchAtom((Atom)csnd.Value.Value);
+					pres = this.ValuePropMatcher.Matcher.MatchAtom(csnd.Value.Value);
 				}
 				else if (!csnd.Value.HasValue && !this.ValuePropMatcher.Specified)
 				{
@@ -602,7 +602,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				IEnumerable<IMatchResult> seqRes;
 				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
-					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Point.Value, bs, ctxt);
+					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom(csnd.Point.Value, bs, ctxt);
 				}
 				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
@@ -618,7 +618,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					bs = item;
 					if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 					{
-						seqRes0 = this.SetPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Set.Value, bs, ctxt);
+						seqRes0 = this.SetPropMatcher.Matcher.MultiMatchAtom(csnd.Set.Value, bs, ctxt);
 					}
 					else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 					{
@@ -634,7 +634,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						bs = item0;
 						if (csnd.Value.HasValue && this.ValuePropMatcher.Specified)
 						{
-							seqRes1 = this.ValuePropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Value.Value, bs, ctxt);
+							seqRes1 = this.ValuePropMatcher.Matcher.MultiMatchAtom(csnd.Value.Value, bs, ctxt);
 						}
 						else if (!csnd.Value.HasValue && !this.ValuePropMatcher.Specified)
 						{
@@ -708,7 +708,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				IMatchResult pres;
 				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
-					pres = this.PointPropMatcher.Matcher.MatchAtom((Atom)csnd.Point.Value);
+					pres = this.PointPropMatcher.Matcher.MatchAtom(csnd.Point.Value);
 				}
 				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
@@ -725,7 +725,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				res = res.Combine(pres);
 				if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 				{
-					pres = this.SetPropMatcher.Matcher.MatchAtom((Atom)csnd.Set.Value);
+					pres = this.SetPropMatcher.Matcher.MatchAtom(csnd.Set.Value);
 				}
 				else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 				{
@@ -748,11 +748,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// Any other Kind fails even when both Kinds are equal.
 					if (csnd.BufferLength.Kind == 1)
 					{
-						pres = this.BufferLengthPropMatcher.Matcher.MatchAtom((Atom)csnd.BufferLength.Value1);
+						pres = this.BufferLengthPropMatcher.Matcher.MatchAtom(csnd.BufferLength.Value1);
 					}
 					else if (csnd.BufferLength.Kind == 2)
 					{
-						pres = this.BufferLengthPropMatcher.Matcher.MatchAtom((Atom)csnd.BufferLength.Value2);
+						pres = this.BufferLengthPropMatcher.Matcher.MatchAtom(csnd.BufferLength.Value2);
 					}
 					else
 					{
@@ -786,7 +786,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				IEnumerable<IMatchResult> seqRes;
 				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
-					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Point.Value, bs, ctxt);
+					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom(csnd.Point.Value, bs, ctxt);
 				}
 				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
@@ -802,7 +802,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					bs = item;
 					if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 					{
-						seqRes0 = this.SetPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Set.Value, bs, ctxt);
+						seqRes0 = this.SetPropMatcher.Matcher.MultiMatchAtom(csnd.Set.Value, bs, ctxt);
 					}
 					else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 					{
@@ -822,11 +822,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						{
 							if (csnd.BufferLength.Kind == 1)
 							{
-								seqRes1 = this.BufferLengthPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.BufferLength.Value1, bs, ctxt);
+								seqRes1 = this.BufferLengthPropMatcher.Matcher.MultiMatchAtom(csnd.BufferLength.Value1, bs, ctxt);
 							}
 							else if (csnd.BufferLength.Kind == 2)
 							{
-								seqRes1 = this.BufferLengthPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.BufferLength.Value2, bs, ctxt);
+								seqRes1 = this.BufferLengthPropMatcher.Matcher.MultiMatchAtom(csnd.BufferLength.Value2, bs, ctxt);
 							}
 							else
 							{

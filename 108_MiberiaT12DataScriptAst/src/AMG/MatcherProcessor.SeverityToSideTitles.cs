@@ -54,7 +54,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					result = result.Combine(mr);
 					if (_.N.HasValue && NPropMatcher.Specified)
 					{
-						mr = NPropMatcher.Matcher.MatchAtom((Atom)_.N.Value);
+						mr = NPropMatcher.Matcher.MatchAtom(_.N.Value);
 					}
 					else if (!_.N.HasValue && !NPropMatcher.Specified)
 					{
@@ -92,7 +92,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					System.Collections.Generic.IEnumerable<IMatchResult> results1;
 					if (_.SeverityParameter.HasValue && SeverityParameterPropMatcher.Specified)
 					{
-						results1 = SeverityParameterPropMatcher.Matcher.MultiMatchCompound((ICompound)_.SeverityParameter.Value, mr, ctxt);
+						results1 = SeverityParameterPropMatcher.Matcher.MultiMatchCompound(_.SeverityParameter.Value, mr, ctxt);
 					}
 					else if (!_.SeverityParameter.HasValue && !SeverityParameterPropMatcher.Specified)
 					{
@@ -114,7 +114,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						System.Collections.Generic.IEnumerable<IMatchResult> results2;
 						if (_.N.HasValue && NPropMatcher.Specified)
 						{
-							results2 = NPropMatcher.Matcher.MultiMatchAtom((Atom)_.N.Value, mr, ctxt);
+							results2 = NPropMatcher.Matcher.MultiMatchAtom(_.N.Value, mr, ctxt);
 						}
 						else if (!_.N.HasValue && !NPropMatcher.Specified)
 						{
@@ -189,11 +189,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					{
 						if (_.ErrorCode.Kind == 1)
 						{
-							mr = ErrorCodePropMatcher.Matcher.MatchAtom((Atom)_.ErrorCode.Value1);
+							mr = ErrorCodePropMatcher.Matcher.MatchAtom(_.ErrorCode.Value1);
 						}
 						else if (_.ErrorCode.Kind == 2)
 						{
-							mr = ErrorCodePropMatcher.Matcher.MatchCompound((ICompound)_.ErrorCode.Value2);
+							mr = ErrorCodePropMatcher.Matcher.MatchCompound(_.ErrorCode.Value2);
 						}
 						else
 						{
@@ -231,11 +231,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						System.Collections.Generic.IEnumerable<IMatchResult> results;
 						if (_.ErrorCode.Kind == 1)
 						{
-							results = ErrorCodePropMatcher.Matcher.MultiMatchAtom((Atom)_.ErrorCode.Value1, mr, ctxt);
+							results = ErrorCodePropMatcher.Matcher.MultiMatchAtom(_.ErrorCode.Value1, mr, ctxt);
 						}
 						else if (_.ErrorCode.Kind == 2)
 						{
-							results = ErrorCodePropMatcher.Matcher.MultiMatchCompound((ICompound)_.ErrorCode.Value2, mr, ctxt);
+							results = ErrorCodePropMatcher.Matcher.MultiMatchCompound(_.ErrorCode.Value2, mr, ctxt);
 						}
 						else
 						{
@@ -288,7 +288,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// Sequence matching starts at element 0, so the sub-pattern is applied from
 					// the head of the list. Whether the tail must be fully consumed is up to the
 					// sequence matcher.
-					mr = SeverityPunctuatorPropMatcher.Match(0, (ISequence<Miberia.T12Data.Script.Ast.TdsSeverity>)_.SeverityPunctuator);
+					mr = SeverityPunctuatorPropMatcher.Match(0, _.SeverityPunctuator);
 					if (!mr.Success)
 					{
 						return mr;
@@ -310,7 +310,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					TdsSeveritySequence _ = (TdsSeveritySequence)compound;
 					// The sequence matcher may return several alternatives. Each one is passed
 					// through unchanged as a separate result.
-					foreach (IMatchResult r in SeverityPunctuatorPropMatcher.MultiMatch(0, (ISequence<Miberia.T12Data.Script.Ast.TdsSeverity>)_.SeverityPunctuator, mr, ctxt))
+					foreach (IMatchResult r in SeverityPunctuatorPropMatcher.MultiMatch(0, _.SeverityPunctuator, mr, ctxt))
 					{
 						mr = r;
 						yield return mr;
@@ -353,7 +353,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					IMatchResult mr;
 					if (_.Point.HasValue && PointPropMatcher.Specified)
 					{
-						mr = PointPropMatcher.Matcher.MatchAtom((Atom)_.Point.Value);
+						mr = PointPropMatcher.Matcher.MatchAtom(_.Point.Value);
 					}
 					else if (!_.Point.HasValue && !PointPropMatcher.Specified)
 					{
@@ -389,7 +389,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					System.Collections.Generic.IEnumerable<IMatchResult> results;
 					if (_.Point.HasValue && PointPropMatcher.Specified)
 					{
-						results = PointPropMatcher.Matcher.MultiMatchAtom((Atom)_.Point.Value, mr, ctxt);
+						results = PointPropMatcher.Matcher.MultiMatchAtom(_.Point.Value, mr, ctxt);
 					}
 					else if (!_.Point.HasValue && !PointPropMatcher.Specified)
 					{
@@ -447,7 +447,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					IMatchResult mr;
 					if (_.Point.HasValue && PointPropMatcher.Specified)
 					{
-						mr = PointPropMatcher.Matcher.MatchAtom((Atom)_.Point.Value);
+						mr = PointPropMatcher.Matcher.MatchAtom(_.Point.Value);
 					}
 					else if (!_.Point.HasValue && !PointPropMatcher.Specified)
 					{
@@ -464,7 +464,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					result = result.Combine(mr);
 					if (_.OptionalCMD.HasValue && OptionalCMDPropMatcher.Specified)
 					{
-						mr = OptionalCMDPropMatcher.Matcher.MatchAtom((Atom)_.OptionalCMD.Value);
+						mr = OptionalCMDPropMatcher.Matcher.MatchAtom(_.OptionalCMD.Value);
 					}
 					else if (!_.OptionalCMD.HasValue && !OptionalCMDPropMatcher.Specified)
 					{
@@ -481,7 +481,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					result = result.Combine(mr);
 					if (_.CMD.HasValue && CMDPropMatcher.Specified)
 					{
-						mr = CMDPropMatcher.Matcher.MatchAtom((Atom)_.CMD.Value);
+						mr = CMDPropMatcher.Matcher.MatchAtom(_.CMD.Value);
 					}
 					else if (!_.CMD.HasValue && !CMDPropMatcher.Specified)
 					{
@@ -517,7 +517,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					System.Collections.Generic.IEnumerable<IMatchResult> results1;
 					if (_.Point.HasValue && PointPropMatcher.Specified)
 					{
-						results1 = PointPropMatcher.Matcher.MultiMatchAtom((Atom)_.Point.Value, mr, ctxt);
+						results1 = PointPropMatcher.Matcher.MultiMatchAtom(_.Point.Value, mr, ctxt);
 					}
 					else if (!_.Point.HasValue && !PointPropMatcher.Specified)
 					{
@@ -533,7 +533,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						System.Collections.Generic.IEnumerable<IMatchResult> results2;
 						if (_.OptionalCMD.HasValue && OptionalCMDPropMatcher.Specified)
 						{
-							results2 = OptionalCMDPropMatcher.Matcher.MultiMatchAtom((Atom)_.OptionalCMD.Value, mr, ctxt);
+							results2 = OptionalCMDPropMatcher.Matcher.MultiMatchAtom(_.OptionalCMD.Value, mr, ctxt);
 						}
 						else if (!_.OptionalCMD.HasValue && !OptionalCMDPropMatcher.Specified)
 						{
@@ -551,7 +551,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							System.Collections.Generic.IEnumerable<IMatchResult> results3;
 							if (_.CMD.HasValue && CMDPropMatcher.Specified)
 							{
-								results3 = CMDPropMatcher.Matcher.MultiMatchAtom((Atom)_.CMD.Value, mr, ctxt);
+								results3 = CMDPropMatcher.Matcher.MultiMatchAtom(_.CMD.Value, mr, ctxt);
 							}
 							else if (!_.CMD.HasValue && !CMDPropMatcher.Specified)
 							{
@@ -622,7 +622,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					IMatchResult mr;
 					if (_.Point.HasValue && PointPropMatcher.Specified)
 					{
-						mr = PointPropMatcher.Matcher.MatchAtom((Atom)_.Point.Value);
+						mr = PointPropMatcher.Matcher.MatchAtom(_.Point.Value);
 					}
 					else if (!_.Point.HasValue && !PointPropMatcher.Specified)
 					{
@@ -654,7 +654,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					System.Collections.Generic.IEnumerable<IMatchResult> results;
 					if (_.Point.HasValue && PointPropMatcher.Specified)
 					{
-						results = PointPropMatcher.Matcher.MultiMatchAtom((Atom)_.Point.Value, mr, ctxt);
+						results = PointPropMatcher.Matcher.MultiMatchAtom(_.Point.Value, mr, ctxt);
 					}
 					else if (!_.Point.HasValue && !PointPropMatcher.Specified)
 					{
@@ -707,7 +707,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					IMatchResult mr;
 					if (_.Point.HasValue && PointPropMatcher.Specified)
 					{
-						mr = PointPropMatcher.Matcher.MatchAtom((Atom)_.Point.Value);
+						mr = PointPropMatcher.Matcher.MatchAtom(_.Point.Value);
 					}
 					else if (!_.Point.HasValue && !PointPropMatcher.Specified)
 					{
@@ -739,7 +739,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					System.Collections.Generic.IEnumerable<IMatchResult> results;
 					if (_.Point.HasValue && PointPropMatcher.Specified)
 					{
-						results = PointPropMatcher.Matcher.MultiMatchAtom((Atom)_.Point.Value, mr, ctxt);
+						results = PointPropMatcher.Matcher.MultiMatchAtom(_.Point.Value, mr, ctxt);
 					}
 					else if (!_.Point.HasValue && !PointPropMatcher.Specified)
 					{
@@ -799,7 +799,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					IMatchResult mr;
 					if (_.Point.HasValue && PointPropMatcher.Specified)
 					{
-						mr = PointPropMatcher.Matcher.MatchAtom((Atom)_.Point.Value);
+						mr = PointPropMatcher.Matcher.MatchAtom(_.Point.Value);
 					}
 					else if (!_.Point.HasValue && !PointPropMatcher.Specified)
 					{
@@ -816,7 +816,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					result = result.Combine(mr);
 					if (_.Set.HasValue && SetPropMatcher.Specified)
 					{
-						mr = SetPropMatcher.Matcher.MatchAtom((Atom)_.Set.Value);
+						mr = SetPropMatcher.Matcher.MatchAtom(_.Set.Value);
 					}
 					else if (!_.Set.HasValue && !SetPropMatcher.Specified)
 					{
@@ -833,7 +833,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					result = result.Combine(mr);
 					if (_.OnOrOff.HasValue && OnOrOffPropMatcher.Specified)
 					{
-						mr = OnOrOffPropMatcher.Matcher.MatchAtom((Atom)_.OnOrOff.Value);
+						mr = OnOrOffPropMatcher.Matcher.MatchAtom(_.OnOrOff.Value);
 					}
 					else if (!_.OnOrOff.HasValue && !OnOrOffPropMatcher.Specified)
 					{
@@ -852,7 +852,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// MatchCompound while the others use MatchAtom.
 					if (_.Parameters.HasValue && ParametersPropMatcher.Specified)
 					{
-						mr = ParametersPropMatcher.Matcher.MatchCompound((ICompound)_.Parameters.Value);
+						mr = ParametersPropMatcher.Matcher.MatchCompound(_.Parameters.Value);
 					}
 					else if (!_.Parameters.HasValue && !ParametersPropMatcher.Specified)
 					{

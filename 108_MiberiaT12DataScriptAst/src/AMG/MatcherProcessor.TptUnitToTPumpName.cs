@@ -120,11 +120,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                         // even when both kinds agree.
                         if (asCompound.ColumnNames.Kind == 1)
                         {
-                            partialResult = ColumnNamesPropMatcher.Matcher.MatchCompound((ICompound)asCompound.ColumnNames.Value1);
+                            partialResult = ColumnNamesPropMatcher.Matcher.MatchCompound(asCompound.ColumnNames.Value1);
                         }
                         else if (asCompound.ColumnNames.Kind == 2)
                         {
-                            partialResult = ColumnNamesPropMatcher.Matcher.MatchCompound((ICompound)asCompound.ColumnNames.Value2);
+                            partialResult = ColumnNamesPropMatcher.Matcher.MatchCompound(asCompound.ColumnNames.Value2);
                         }
                         else
                         {
@@ -165,11 +165,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     IEnumerable<IMatchResult> matchingEnumerator;
                     if (asCompound.ColumnNames.Kind == 1)
                     {
-                        matchingEnumerator = ColumnNamesPropMatcher.Matcher.MultiMatchCompound((ICompound)asCompound.ColumnNames.Value1, result, ctxt);
+                        matchingEnumerator = ColumnNamesPropMatcher.Matcher.MultiMatchCompound(asCompound.ColumnNames.Value1, result, ctxt);
                     }
                     else if (asCompound.ColumnNames.Kind == 2)
                     {
-                        matchingEnumerator = ColumnNamesPropMatcher.Matcher.MultiMatchCompound((ICompound)asCompound.ColumnNames.Value2, result, ctxt);
+                        matchingEnumerator = ColumnNamesPropMatcher.Matcher.MultiMatchCompound(asCompound.ColumnNames.Value2, result, ctxt);
                     }
                     else
                     {
@@ -231,7 +231,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     IMatchResult partialResult;
                     // Keyword is matched as an atom and CharsetId as a choice; both must succeed,
                     // Keyword first.
-                    partialResult = KeywordPropMatcher.MatchAtom((Zenletia.Common.AST.Atom)asCompound.Keyword);
+                    partialResult = KeywordPropMatcher.MatchAtom(asCompound.Keyword);
                     if (!partialResult.Success)
                         return partialResult;
                     result = result.Combine(partialResult);
@@ -244,11 +244,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     {
                         if (asCompound.CharsetId.Kind == 1)
                         {
-                            partialResult = CharsetIdPropMatcher.Matcher.MatchCompound((ICompound)asCompound.CharsetId.Value1);
+                            partialResult = CharsetIdPropMatcher.Matcher.MatchCompound(asCompound.CharsetId.Value1);
                         }
                         else if (asCompound.CharsetId.Kind == 2)
                         {
-                            partialResult = CharsetIdPropMatcher.Matcher.MatchCompound((ICompound)asCompound.CharsetId.Value2);
+                            partialResult = CharsetIdPropMatcher.Matcher.MatchCompound(asCompound.CharsetId.Value2);
                         }
                         else
                         {
@@ -285,7 +285,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 var asCompound = (TdsTptUsingCharacter)compound;
                 // Each Keyword result becomes the starting state for CharsetId, so bindings made
                 // on the keyword reach the charset match.
-                foreach (var result1 in KeywordPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)asCompound.Keyword, result, ctxt))
+                foreach (var result1 in KeywordPropMatcher.MultiMatchAtom(asCompound.Keyword, result, ctxt))
                 {
                     result = result1;
                     if (asCompound.CharsetId.Kind == CharsetIdPropMatcher.Kind)
@@ -293,11 +293,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                         IEnumerable<IMatchResult> matchingEnumerator;
                         if (asCompound.CharsetId.Kind == 1)
                         {
-                            matchingEnumerator = CharsetIdPropMatcher.Matcher.MultiMatchCompound((ICompound)asCompound.CharsetId.Value1, result, ctxt);
+                            matchingEnumerator = CharsetIdPropMatcher.Matcher.MultiMatchCompound(asCompound.CharsetId.Value1, result, ctxt);
                         }
                         else if (asCompound.CharsetId.Kind == 2)
                         {
-                            matchingEnumerator = CharsetIdPropMatcher.Matcher.MultiMatchCompound((ICompound)asCompound.CharsetId.Value2, result, ctxt);
+                            matchingEnumerator = CharsetIdPropMatcher.Matcher.MultiMatchCompound(asCompound.CharsetId.Value2, result, ctxt);
                         }
                         else
                         {
@@ -367,7 +367,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     IMatchResult partialResult;
                     // A failed Literal match is returned as it stands, so callers see the inner
                     // matcher's failure result.
-                    partialResult = LiteralPropMatcher.MatchCompound((ICompound)asCompound.Literal);
+                    partialResult = LiteralPropMatcher.MatchCompound(asCompound.Literal);
                     if (!partialResult.Success)
                         return partialResult;
                     result = result.Combine(partialResult);
@@ -391,7 +391,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             if (compound is TdsTptUsingExtension)
             {
                 var asCompound = (TdsTptUsingExtension)compound;
-                foreach (var result1 in LiteralPropMatcher.MultiMatchCompound((ICompound)asCompound.Literal, result, ctxt))
+                foreach (var result1 in LiteralPropMatcher.MultiMatchCompound(asCompound.Literal, result, ctxt))
                 {
                     result = result1;
                     yield return result;
@@ -432,7 +432,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 result = new MatchResult(true);
                 {
                     IMatchResult partialResult;
-                    partialResult = ExpressionPropMatcher.MatchCompound((ICompound)asCompound.Expression);
+                    partialResult = ExpressionPropMatcher.MatchCompound(asCompound.Expression);
                     if (!partialResult.Success)
                         return partialResult;
                     result = result.Combine(partialResult);
@@ -456,7 +456,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             if (compound is TdsTptValueExpressionAs)
             {
                 var asCompound = (TdsTptValueExpressionAs)compound;
-                foreach (var result1 in ExpressionPropMatcher.MultiMatchCompound((ICompound)asCompound.Expression, result, ctxt))
+                foreach (var result1 in ExpressionPropMatcher.MultiMatchCompound(asCompound.Expression, result, ctxt))
                 {
                     result = result1;
                     yield return result;
@@ -507,7 +507,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 result = new MatchResult(true);
                 {
                     IMatchResult partialResult;
-                    partialResult = AttributeNamePropMatcher.MatchCompound((ICompound)asCompound.AttributeName);
+                    partialResult = AttributeNamePropMatcher.MatchCompound(asCompound.AttributeName);
                     // Match stops at the first failing part and returns that part's own result,
                     // not MatchResult.Fail. Later parts are not examined.
                     if (!partialResult.Success)
@@ -524,7 +524,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // direction fails.
                     if (asCompound.Equals.HasValue && EqualsPropMatcher.Specified)
                     {
-                        partialResult = EqualsPropMatcher.Matcher.MatchAtom((Zenletia.Common.AST.Atom)asCompound.Equals.Value);
+                        partialResult = EqualsPropMatcher.Matcher.MatchAtom(asCompound.Equals.Value);
                     }
                     else if (!asCompound.Equals.HasValue && !EqualsPropMatcher.Specified)
                     {
@@ -543,7 +543,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // The same presence rule as Equals applies to Value.
                     if (asCompound.Value.HasValue && ValuePropMatcher.Specified)
                     {
-                        partialResult = ValuePropMatcher.Matcher.MatchCompound((ICompound)asCompound.Value.Value);
+                        partialResult = ValuePropMatcher.Matcher.MatchCompound(asCompound.Value.Value);
                     }
                     else if (!asCompound.Value.HasValue && !ValuePropMatcher.Specified)
                     {
@@ -577,7 +577,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             if (compound is TdsTptVarcharAttributeDeclaration)
             {
                 var asCompound = (TdsTptVarcharAttributeDeclaration)compound;
-                foreach (var result1 in AttributeNamePropMatcher.MultiMatchCompound((ICompound)asCompound.AttributeName, result, ctxt))
+                foreach (var result1 in AttributeNamePropMatcher.MultiMatchCompound(asCompound.AttributeName, result, ctxt))
                 {
                     result = result1;
                     {
@@ -587,7 +587,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                         // without binding anything; any other pairing ends the sequence.
                         if (asCompound.Equals.HasValue && EqualsPropMatcher.Specified)
                         {
-                            matchingEnumerator1 = EqualsPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)asCompound.Equals.Value, result, ctxt);
+                            matchingEnumerator1 = EqualsPropMatcher.Matcher.MultiMatchAtom(asCompound.Equals.Value, result, ctxt);
                         }
                         else if (!asCompound.Equals.HasValue && !EqualsPropMatcher.Specified)
                         {
@@ -608,7 +608,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                             IEnumerable<IMatchResult> matchingEnumerator;
                             if (asCompound.Value.HasValue && ValuePropMatcher.Specified)
                             {
-                                matchingEnumerator = ValuePropMatcher.Matcher.MultiMatchCompound((ICompound)asCompound.Value.Value, result, ctxt);
+                                matchingEnumerator = ValuePropMatcher.Matcher.MultiMatchCompound(asCompound.Value.Value, result, ctxt);
                             }
                             else if (!asCompound.Value.HasValue && !ValuePropMatcher.Specified)
                             {
@@ -680,7 +680,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     IMatchResult partialResult;
                     // The only part is OperatorSpec, so the result is the inner match combined
                     // onto an empty success.
-                    partialResult = OperatorSpecPropMatcher.MatchCompound((ICompound)asCompound.OperatorSpec);
+                    partialResult = OperatorSpecPropMatcher.MatchCompound(asCompound.OperatorSpec);
                     if (!partialResult.Success)
                         return partialResult;
                     result = result.Combine(partialResult);
@@ -704,7 +704,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             if (compound is TdsTptViaOperator)
             {
                 var asCompound = (TdsTptViaOperator)compound;
-                foreach (var result1 in OperatorSpecPropMatcher.MultiMatchCompound((ICompound)asCompound.OperatorSpec, result, ctxt))
+                foreach (var result1 in OperatorSpecPropMatcher.MultiMatchCompound(asCompound.OperatorSpec, result, ctxt))
                 {
                     result = result1;
                     yield return result;
@@ -754,14 +754,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 result = new MatchResult(true);
                 {
                     IMatchResult partialResult;
-                    partialResult = ExitPropMatcher.MatchAtom((Zenletia.Common.AST.Atom)asCompound.Exit);
+                    partialResult = ExitPropMatcher.MatchAtom(asCompound.Exit);
                     if (!partialResult.Success)
                         return partialResult;
                     result = result.Combine(partialResult);
                 }
                 {
                     IMatchResult partialResult;
-                    partialResult = NamePropMatcher.MatchAtom((Zenletia.Common.AST.Atom)asCompound.Name);
+                    partialResult = NamePropMatcher.MatchAtom(asCompound.Name);
                     if (!partialResult.Success)
                         return partialResult;
                     result = result.Combine(partialResult);
@@ -772,7 +772,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // presence rule used by the other optional parts.
                     if (asCompound.Text.HasValue && TextPropMatcher.Specified)
                     {
-                        partialResult = TextPropMatcher.Matcher.MatchCompound((ICompound)asCompound.Text.Value);
+                        partialResult = TextPropMatcher.Matcher.MatchCompound(asCompound.Text.Value);
                     }
                     else if (!asCompound.Text.HasValue && !TextPropMatcher.Specified)
                     {
@@ -805,10 +805,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             if (compound is TdsTPumpExit)
             {
                 var asCompound = (TdsTPumpExit)compound;
-                foreach (var result1 in ExitPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)asCompound.Exit, result, ctxt))
+                foreach (var result1 in ExitPropMatcher.MultiMatchAtom(asCompound.Exit, result, ctxt))
                 {
                     result = result1;
-                    foreach (var result2 in NamePropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)asCompound.Name, result, ctxt))
+                    foreach (var result2 in NamePropMatcher.MultiMatchAtom(asCompound.Name, result, ctxt))
                     {
                         result = result2;
                         IEnumerable<IMatchResult> matchingEnumerator;
@@ -816,7 +816,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                         // both absent passes the current result through.
                         if (asCompound.Text.HasValue && TextPropMatcher.Specified)
                         {
-                            matchingEnumerator = TextPropMatcher.Matcher.MultiMatchCompound((ICompound)asCompound.Text.Value, result, ctxt);
+                            matchingEnumerator = TextPropMatcher.Matcher.MultiMatchCompound(asCompound.Text.Value, result, ctxt);
                         }
                         else if (!asCompound.Text.HasValue && !TextPropMatcher.Specified)
                         {
@@ -885,7 +885,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 result = new MatchResult(true);
                 {
                     IMatchResult partialResult;
-                    partialResult = MessagePropMatcher.MatchCompound((ICompound)asCompound.Message);
+                    partialResult = MessagePropMatcher.MatchCompound(asCompound.Message);
                     if (!partialResult.Success)
                         return partialResult;
                     result = result.Combine(partialResult);
@@ -909,7 +909,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             if (compound is TdsTPumpMsg)
             {
                 var asCompound = (TdsTPumpMsg)compound;
-                foreach (var result1 in MessagePropMatcher.MultiMatchCompound((ICompound)asCompound.Message, result, ctxt))
+                foreach (var result1 in MessagePropMatcher.MultiMatchCompound(asCompound.Message, result, ctxt))
                 {
                     result = result1;
                     yield return result;

@@ -24,9 +24,9 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						// is held as a compound in Value2. Any other Kind fails even when both
 						// sides agree on it.
 						if(casted.ContinueOrIndicators.Kind == 1) {
-							temp = ContinueOrIndicatorsPropMatcher.Matcher.MatchAtom((Atom)casted.ContinueOrIndicators.Value1);
+							temp = ContinueOrIndicatorsPropMatcher.Matcher.MatchAtom(casted.ContinueOrIndicators.Value1);
 						} else if(casted.ContinueOrIndicators.Kind == 2) {
-							temp = ContinueOrIndicatorsPropMatcher.Matcher.MatchCompound((ICompound)casted.ContinueOrIndicators.Value2);
+							temp = ContinueOrIndicatorsPropMatcher.Matcher.MatchCompound(casted.ContinueOrIndicators.Value2);
 						} else {
 							temp = Zenletia.Common.Tools.Matching.MatchResult.Fail;
 						}
@@ -57,9 +57,9 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					if(casted.ContinueOrIndicators.Kind == ContinueOrIndicatorsPropMatcher.Kind) {
 						IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> iterator;
 						if(casted.ContinueOrIndicators.Kind == 1) {
-							iterator = ContinueOrIndicatorsPropMatcher.Matcher.MultiMatchAtom((Atom)casted.ContinueOrIndicators.Value1, innerBs, ctxt);
+							iterator = ContinueOrIndicatorsPropMatcher.Matcher.MultiMatchAtom(casted.ContinueOrIndicators.Value1, innerBs, ctxt);
 						} else if(casted.ContinueOrIndicators.Kind == 2) {
-							iterator = ContinueOrIndicatorsPropMatcher.Matcher.MultiMatchCompound((ICompound)casted.ContinueOrIndicators.Value2, innerBs, ctxt);
+							iterator = ContinueOrIndicatorsPropMatcher.Matcher.MultiMatchCompound(casted.ContinueOrIndicators.Value2, innerBs, ctxt);
 						} else {
 							yield break;
 						}
@@ -110,7 +110,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					// If neither has one, the property matches trivially. If only one side has it,
 					// the match fails.
 					if(casted.InsertUpdate.HasValue && InsertUpdatePropMatcher.Specified) {
-						temp = InsertUpdatePropMatcher.Matcher.MatchAtom((Atom)casted.InsertUpdate.Value);
+						temp = InsertUpdatePropMatcher.Matcher.MatchAtom(casted.InsertUpdate.Value);
 					} else if(!casted.InsertUpdate.HasValue && !InsertUpdatePropMatcher.Specified) {
 						temp = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					} else {
@@ -137,7 +137,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					var casted = (TdsDmlDuplicate)compound;
 					IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> iterator;
 					if(casted.InsertUpdate.HasValue && InsertUpdatePropMatcher.Specified) {
-						iterator = InsertUpdatePropMatcher.Matcher.MultiMatchAtom((Atom)casted.InsertUpdate.Value, innerBs, ctxt);
+						iterator = InsertUpdatePropMatcher.Matcher.MultiMatchAtom(casted.InsertUpdate.Value, innerBs, ctxt);
 					} else if(!casted.InsertUpdate.HasValue && !InsertUpdatePropMatcher.Specified) {
 						iterator = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(innerBs);
 					} else {
@@ -191,12 +191,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					var casted = (TdsFieldDrop)compound;
 					Zenletia.Common.Tools.Matching.IMatchResult result = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					Zenletia.Common.Tools.Matching.IMatchResult temp;
-					temp = LeadingOrTrailingPropMatcher.MatchAtom((Atom)casted.LeadingOrTrailing);
+					temp = LeadingOrTrailingPropMatcher.MatchAtom(casted.LeadingOrTrailing);
 					if(!temp.Success) {
 						return temp;
 					}
 					result = result.Combine(temp);
-					temp = NullsOrBlanksPropMatcher.MatchAtom((Atom)casted.NullsOrBlanks);
+					temp = NullsOrBlanksPropMatcher.MatchAtom(casted.NullsOrBlanks);
 					if(!temp.Success) {
 						return temp;
 					}
@@ -204,7 +204,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					// For example, a node with no And fails against a pattern that specifies And,
 					// even if every other part matches.
 					if(casted.And.HasValue && AndPropMatcher.Specified) {
-						temp = AndPropMatcher.Matcher.MatchAtom((Atom)casted.And.Value);
+						temp = AndPropMatcher.Matcher.MatchAtom(casted.And.Value);
 					} else if(!casted.And.HasValue && !AndPropMatcher.Specified) {
 						temp = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					} else {
@@ -215,7 +215,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					}
 					result = result.Combine(temp);
 					if(casted.LeadingOrTrailingOptional.HasValue && LeadingOrTrailingOptionalPropMatcher.Specified) {
-						temp = LeadingOrTrailingOptionalPropMatcher.Matcher.MatchAtom((Atom)casted.LeadingOrTrailingOptional.Value);
+						temp = LeadingOrTrailingOptionalPropMatcher.Matcher.MatchAtom(casted.LeadingOrTrailingOptional.Value);
 					} else if(!casted.LeadingOrTrailingOptional.HasValue && !LeadingOrTrailingOptionalPropMatcher.Specified) {
 						temp = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					} else {
@@ -226,7 +226,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					}
 					result = result.Combine(temp);
 					if(casted.NullsOrBlanksOptional.HasValue && NullsOrBlanksOptionalPropMatcher.Specified) {
-						temp = NullsOrBlanksOptionalPropMatcher.Matcher.MatchAtom((Atom)casted.NullsOrBlanksOptional.Value);
+						temp = NullsOrBlanksOptionalPropMatcher.Matcher.MatchAtom(casted.NullsOrBlanksOptional.Value);
 					} else if(!casted.NullsOrBlanksOptional.HasValue && !NullsOrBlanksOptionalPropMatcher.Specified) {
 						temp = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					} else {
@@ -253,13 +253,13 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				Zenletia.Common.Tools.Matching.IMatchResult innerBs = currBs;
 				if(compound is TdsFieldDrop) {
 					var casted = (TdsFieldDrop)compound;
-					foreach(var _1 in LeadingOrTrailingPropMatcher.MultiMatchAtom((Atom)casted.LeadingOrTrailing, innerBs, ctxt)) {
+					foreach(var _1 in LeadingOrTrailingPropMatcher.MultiMatchAtom(casted.LeadingOrTrailing, innerBs, ctxt)) {
 						innerBs = _1;
-						foreach(var _2 in NullsOrBlanksPropMatcher.MultiMatchAtom((Atom)casted.NullsOrBlanks, innerBs, ctxt)) {
+						foreach(var _2 in NullsOrBlanksPropMatcher.MultiMatchAtom(casted.NullsOrBlanks, innerBs, ctxt)) {
 							innerBs = _2;
 							IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> iterator;
 							if(casted.And.HasValue && AndPropMatcher.Specified) {
-								iterator = AndPropMatcher.Matcher.MultiMatchAtom((Atom)casted.And.Value, innerBs, ctxt);
+								iterator = AndPropMatcher.Matcher.MultiMatchAtom(casted.And.Value, innerBs, ctxt);
 							} else if(!casted.And.HasValue && !AndPropMatcher.Specified) {
 								iterator = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(innerBs);
 							} else {
@@ -272,7 +272,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 								innerBs = _3;
 								IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> iterator2;
 								if(casted.LeadingOrTrailingOptional.HasValue && LeadingOrTrailingOptionalPropMatcher.Specified) {
-									iterator2 = LeadingOrTrailingOptionalPropMatcher.Matcher.MultiMatchAtom((Atom)casted.LeadingOrTrailingOptional.Value, innerBs, ctxt);
+									iterator2 = LeadingOrTrailingOptionalPropMatcher.Matcher.MultiMatchAtom(casted.LeadingOrTrailingOptional.Value, innerBs, ctxt);
 								} else if(!casted.LeadingOrTrailingOptional.HasValue && !LeadingOrTrailingOptionalPropMatcher.Specified) {
 									iterator2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(innerBs);
 								} else {
@@ -282,7 +282,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 									innerBs = _4;
 									IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> iterator3;
 									if(casted.NullsOrBlanksOptional.HasValue && NullsOrBlanksOptionalPropMatcher.Specified) {
-										iterator3 = NullsOrBlanksOptionalPropMatcher.Matcher.MultiMatchAtom((Atom)casted.NullsOrBlanksOptional.Value, innerBs, ctxt);
+										iterator3 = NullsOrBlanksOptionalPropMatcher.Matcher.MultiMatchAtom(casted.NullsOrBlanksOptional.Value, innerBs, ctxt);
 									} else if(!casted.NullsOrBlanksOptional.HasValue && !NullsOrBlanksOptionalPropMatcher.Specified) {
 										iterator3 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(innerBs);
 									} else {
@@ -567,17 +567,17 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					var casted = (TdsBinaryOperation)compound;
 					Zenletia.Common.Tools.Matching.IMatchResult result = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					Zenletia.Common.Tools.Matching.IMatchResult temp;
-					temp = LeftPropMatcher.MatchCompound((ICompound)casted.Left);
+					temp = LeftPropMatcher.MatchCompound(casted.Left);
 					if(!temp.Success) {
 						return temp;
 					}
 					result = result.Combine(temp);
-					temp = OperatorPropMatcher.MatchAtom((Atom)casted.Operator);
+					temp = OperatorPropMatcher.MatchAtom(casted.Operator);
 					if(!temp.Success) {
 						return temp;
 					}
 					result = result.Combine(temp);
-					temp = RightPropMatcher.MatchCompound((ICompound)casted.Right);
+					temp = RightPropMatcher.MatchCompound(casted.Right);
 					if(!temp.Success) {
 						return temp;
 					}
@@ -597,11 +597,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				Zenletia.Common.Tools.Matching.IMatchResult innerBs = currBs;
 				if(compound is TdsBinaryOperation) {
 					var casted = (TdsBinaryOperation)compound;
-					foreach(var _1 in LeftPropMatcher.MultiMatchCompound((ICompound)casted.Left, innerBs, ctxt)) {
+					foreach(var _1 in LeftPropMatcher.MultiMatchCompound(casted.Left, innerBs, ctxt)) {
 						innerBs = _1;
-						foreach(var _2 in OperatorPropMatcher.MultiMatchAtom((Atom)casted.Operator, innerBs, ctxt)) {
+						foreach(var _2 in OperatorPropMatcher.MultiMatchAtom(casted.Operator, innerBs, ctxt)) {
 							innerBs = _2;
-							foreach(var _3 in RightPropMatcher.MultiMatchCompound((ICompound)casted.Right, innerBs, ctxt)) {
+							foreach(var _3 in RightPropMatcher.MultiMatchCompound(casted.Right, innerBs, ctxt)) {
 								innerBs = _3;
 								yield return innerBs;
 							}
@@ -649,7 +649,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					Zenletia.Common.Tools.Matching.IMatchResult temp;
 					// The sequence matcher is started at index 0, so it works on the Values list
 					// from its first element.
-					temp = ValuesPropMatcher.Match(0, (ISequence<TdsExpr>)casted.Values);
+					temp = ValuesPropMatcher.Match(0, casted.Values);
 					if(!temp.Success) {
 						return temp;
 					}
@@ -666,7 +666,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					var casted = (TdsExpressionValues)compound;
 					// Each way the sequence matcher can split or consume Values yields a separate
 					// result.
-					foreach(var _1 in ValuesPropMatcher.MultiMatch(0, (ISequence<TdsExpr>)casted.Values, innerBs, ctxt)) {
+					foreach(var _1 in ValuesPropMatcher.MultiMatch(0, casted.Values, innerBs, ctxt)) {
 						innerBs = _1;
 						yield return innerBs;
 					}
