@@ -20,7 +20,7 @@ namespace Zenletia.JavaScript.AST
 			string nullMemberName =
 				left == null ? "Left" :
 				@operator== null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, "JSMult must not contain null members.");
 			return true;
@@ -259,7 +259,7 @@ namespace Zenletia.JavaScript.AST
 			string nullMemberName =
 				left == null ? "Left" :
 				@operator== null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, "JSDiv must not contain null members.");
 			return true;
@@ -498,7 +498,7 @@ namespace Zenletia.JavaScript.AST
 			string nullMemberName =
 				left == null ? "Left" :
 				@operator== null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, "JSGt must not contain null members.");
 			return true;
@@ -737,7 +737,7 @@ namespace Zenletia.JavaScript.AST
 			string nullMemberName =
 				left == null ? "Left" :
 				@operator== null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, "JSGtEq must not contain null members.");
 			return true;
@@ -976,7 +976,7 @@ namespace Zenletia.JavaScript.AST
 			string nullMemberName =
 				left == null ? "Left" :
 				@operator== null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, "JSLt must not contain null members.");
 			return true;
@@ -1215,7 +1215,7 @@ namespace Zenletia.JavaScript.AST
 			string nullMemberName =
 				left == null ? "Left" :
 				@operator== null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, "JSLtEq must not contain null members.");
 			return true;
@@ -1454,7 +1454,7 @@ namespace Zenletia.JavaScript.AST
 			string nullMemberName =
 				left == null ? "Left" :
 				@operator== null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, "JSBitXor must not contain null members.");
 			return true;
@@ -1693,7 +1693,7 @@ namespace Zenletia.JavaScript.AST
 			string nullMemberName =
 				left == null ? "Left" :
 				@operator== null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, "JSAnd must not contain null members.");
 			return true;

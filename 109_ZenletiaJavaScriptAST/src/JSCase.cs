@@ -200,7 +200,7 @@ namespace Zenletia.JavaScript.AST
             {
                 // Reads must follow the order written in WriteChildren: keyword, expression,
                 // colon.
-                var obj = new JSCase((JSKeyword)(object)ctx.Read(), (JSExpr)(object)ctx.Read(), (JSPunctuator)(object)ctx.Read(), 0);
+                var obj = new JSCase((JSKeyword)ctx.Read(), (JSExpr)ctx.Read(), (JSPunctuator)ctx.Read(), 0);
                 return obj;
             }
         }

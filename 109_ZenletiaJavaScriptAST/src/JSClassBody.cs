@@ -235,7 +235,7 @@ namespace Zenletia.JavaScript.AST
             /// </summary>
             public Builder(JSClassBody origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     members = origin.Members;
                 }
@@ -267,7 +267,7 @@ namespace Zenletia.JavaScript.AST
             {
                 // Editing an existing node goes through Copy, which keeps its braces and records a
                 // copy through CopyTrackerToken.
-                if ((object)Origin != null)
+                if (Origin != null)
                     return Origin.Copy(membersBuilder?.Build() ?? members, CopyTrackerToken);
 
                 try

@@ -250,7 +250,7 @@ namespace Zenletia.JavaScript.AST
 
             public Builder(JSClassExpr origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     // Extends is filled only when present, leaving the member empty otherwise.
                     // Body is always present on a valid origin.
@@ -317,7 +317,7 @@ namespace Zenletia.JavaScript.AST
                 // null to an empty Option, which would make a cleared Name or Extends remove that
                 // child on the copy. A pending nested builder takes priority over the stored
                 // value.
-                if ((object)Origin != null)
+                if (Origin != null)
                     return Origin.Copy(
                         (Option<JSIdent>)name,
                         Option.New(extends.Builder?.Build() ?? extends.Value),

@@ -56,7 +56,7 @@ namespace Zenletia.JavaScript.AST
         {
             // Only Property is checked, because Static and Semicolon are options that may be
             // empty.
-            string c = (object)property.Value == null ? "Property" : null;
+            string c = property.Value == null ? "Property" : null;
             if ((object)c != null)
                 throw new System.ArgumentNullException(c, "JSClassGetterOrSetter must not contain null members.");
             return true;
@@ -146,7 +146,7 @@ namespace Zenletia.JavaScript.AST
             /// </summary>
             public Builder(JSClassGetterOrSetter origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     if ((origin.Static.HasValue))
                         @static = new bool?(origin.Static.HasValue);
@@ -178,7 +178,7 @@ namespace Zenletia.JavaScript.AST
                 {
                     // A null choice is only allowed when editing an existing node, because Copy
                     // then falls back to the origin's property.
-                    if ((Origin == null && (object)value.Value == null))
+                    if ((Origin == null && value.Value == null))
                         throw new System.ArgumentNullException("value", "Property value can't be null.");
                     property = value;
                     SetModified();

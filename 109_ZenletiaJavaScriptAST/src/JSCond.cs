@@ -60,14 +60,14 @@ namespace Zenletia.JavaScript.AST
             }
         }
         [ExcludeFromCodeCoverage]
-        internal JSCond(JSExpr condition, JSOperator conditional, JSExpr then, JSPunctuator colon, JSExpr @else) : this(MemberValidation(condition, conditional, then, colon, @else) ? ((JSExpr)condition) : null, conditional, then, colon, @else, 0)
+        internal JSCond(JSExpr condition, JSOperator conditional, JSExpr then, JSPunctuator colon, JSExpr @else) : this(MemberValidation(condition, conditional, then, colon, @else) ? condition : null, conditional, then, colon, @else, 0)
         {
         }
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(JSExpr condition, JSOperator conditional, JSExpr then, JSPunctuator colon, JSExpr @else)
         {
             // The first null member found, in source order, is the one named in the exception.
-            string c = (object)condition == null ? "Condition" : (object)conditional == null ? "Conditional" : (object)then == null ? "Then" : (object)colon == null ? "Colon" : (object)@else == null ? "Else" : null;
+            string c = condition == null ? "Condition" : conditional == null ? "Conditional" : then == null ? "Then" : colon == null ? "Colon" : @else == null ? "Else" : null;
             if ((object)c != null)
                 throw new ArgumentNullException(c, "JSCond must not contain null members.");
             return true;
@@ -82,7 +82,7 @@ namespace Zenletia.JavaScript.AST
             Else = @else;
         }
         [ExcludeFromCodeCoverage]
-        internal JSCond(JSExpr condition, JSOperator conditional, JSExpr then, JSPunctuator colon, JSExpr @else, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(condition, conditional, then, colon, @else) ? ((JSExpr)condition) : null, conditional, then, colon, @else)
+        internal JSCond(JSExpr condition, JSOperator conditional, JSExpr then, JSPunctuator colon, JSExpr @else, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(condition, conditional, then, colon, @else) ? condition : null, conditional, then, colon, @else)
         {
         }
         [ExcludeFromCodeCoverage]
@@ -152,7 +152,7 @@ namespace Zenletia.JavaScript.AST
             private BaseBuilder.Member<JSExpr> else_;
             public Builder(JSCond origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     condition.Value = origin.Condition;
                     then.Value = origin.Then;
@@ -162,8 +162,8 @@ namespace Zenletia.JavaScript.AST
             public override int TypeId => JSConstants.Cond;
             public JSExpr Condition
             {
-                get => (JSExpr)condition.Value;
-                set => condition.SetValue((JSExpr)value ?? throw new ArgumentNullException("value", "Condition value can't be null."), this);
+                get => condition.Value;
+                set => condition.SetValue(value ?? throw new ArgumentNullException("value", "Condition value can't be null."), this);
             }
             /// <summary>
             /// Gets or creates a nested builder for the condition slot. The same pattern is used
@@ -174,16 +174,16 @@ namespace Zenletia.JavaScript.AST
             public MemberProxy<JSExpr> GetConditionSlot() => BaseBuilder.CreateMemberProxy<Builder, JSExpr>(this, builder => ref builder.condition);
             public JSExpr Then
             {
-                get => (JSExpr)then.Value;
-                set => then.SetValue((JSExpr)value ?? throw new ArgumentNullException("value", "Then value can't be null."), this);
+                get => then.Value;
+                set => then.SetValue(value ?? throw new ArgumentNullException("value", "Then value can't be null."), this);
             }
             public TBuilder GetThenBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : JSExpr where TBuilder : BaseBuilder, IAstBuilder<TNode> => ((BaseBuilder.IBaseBuilder)this).GetBuilder<JSExpr, TNode, TBuilder>(factory, ref then);
             public void SetThenBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : JSExpr => then.SetBuilder((IAstBuilder<JSExpr>)builder, this);
             public MemberProxy<JSExpr> GetThenSlot() => BaseBuilder.CreateMemberProxy<Builder, JSExpr>(this, builder => ref builder.then);
             public JSExpr Else
             {
-                get => (JSExpr)else_.Value;
-                set => else_.SetValue((JSExpr)value ?? throw new ArgumentNullException("value", "Else value can't be null."), this);
+                get => else_.Value;
+                set => else_.SetValue(value ?? throw new ArgumentNullException("value", "Else value can't be null."), this);
             }
             public TBuilder GetElseBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : JSExpr where TBuilder : BaseBuilder, IAstBuilder<TNode> => ((BaseBuilder.IBaseBuilder)this).GetBuilder<JSExpr, TNode, TBuilder>(factory, ref else_);
             public void SetElseBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : JSExpr => else_.SetBuilder((IAstBuilder<JSExpr>)builder, this);

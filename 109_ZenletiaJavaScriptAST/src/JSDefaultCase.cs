@@ -178,7 +178,7 @@ namespace Zenletia.JavaScript.AST
             protected override JSDefaultCase CreateObject(SerializerContext ctx)
             {
                 // Reads the keyword before the colon, matching the write order.
-                var obj = new JSDefaultCase((JSKeyword)(object)ctx.Read(), (JSPunctuator)(object)ctx.Read(), 0);
+                var obj = new JSDefaultCase((JSKeyword)ctx.Read(), (JSPunctuator)ctx.Read(), 0);
                 return obj;
             }
         }

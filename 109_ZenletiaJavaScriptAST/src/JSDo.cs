@@ -270,7 +270,7 @@ public class JSDo : JSStat, IJSLoop
         /// Identifies this node type in serialized data. Changing it stops previously written data
         /// from being read back as JSDo.
         /// </summary>
-        public override long Key => (long)uniqueKey;
+        public override long Key => uniqueKey;
         /// <summary>
         /// The write order here must match the read order in CreateObject.
         /// </summary>

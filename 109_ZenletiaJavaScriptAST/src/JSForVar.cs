@@ -63,7 +63,7 @@ namespace Zenletia.JavaScript.AST
         {
             // The first null member found names the exception parameter. Condition and Increment
             // are not checked because they are options and may be empty.
-            string message = (object)@for == null ? "For" : (object)lpar == null ? "Lpar" : (object)varDeclarationKeyword == null ? "VarDeclarationKeyword" : (object)initDeclarators == null ? "InitDeclarators" : (object)semicolon1 == null ? "Semicolon1" : (object)semicolon2 == null ? "Semicolon2" : (object)rpar == null ? "Rpar" : (object)body == null ? "Body" : null;
+            string message = @for == null ? "For" : lpar == null ? "Lpar" : varDeclarationKeyword == null ? "VarDeclarationKeyword" : initDeclarators == null ? "InitDeclarators" : semicolon1 == null ? "Semicolon1" : semicolon2 == null ? "Semicolon2" : rpar == null ? "Rpar" : body == null ? "Body" : null;
             if ( (object)message != null ) throw new System.ArgumentNullException( message, "JSForVar must not contain null members." );
             return true;
         }
@@ -274,7 +274,7 @@ namespace Zenletia.JavaScript.AST
             {
                 // Without an origin all members start empty, and the keyword and body must be set
                 // before building.
-                if ( (object)origin != null )
+                if (origin != null )
                 {
                     // Only the keyword kind is kept, so building from this builder re-emits the
                     // keyword token with default comments.
@@ -365,12 +365,12 @@ namespace Zenletia.JavaScript.AST
                 // Copy receives a value and never falls back to the origin's own options; whether
                 // an empty option results when both builder and value are null depends on
                 // Option.New.
-                if ( (object)Origin != null ) return Origin.Copy( varDeclarationKeyword, ( ( SequenceBuilder<JSVarDecl, JSComma> )initDeclaratorsBuilder )?.Build() ?? this.initDeclarators, Option.New<JSExpr>( ( ( IBuilder<JSExpr> )condition.Builder )?.Build() ?? this.condition.Value ), Option.New<JSExpr>( ( ( IBuilder<JSExpr> )increment.Builder )?.Build() ?? this.increment.Value ), this.body.GetValue(), this.CopyTrackerToken );
+                if (Origin != null ) return Origin.Copy( varDeclarationKeyword, initDeclaratorsBuilder?.Build() ?? this.initDeclarators, Option.New<JSExpr>( ( ( IBuilder<JSExpr> )condition.Builder )?.Build() ?? this.condition.Value ), Option.New<JSExpr>( ( ( IBuilder<JSExpr> )increment.Builder )?.Build() ?? this.increment.Value ), this.body.GetValue(), this.CopyTrackerToken );
                 else
                 {
                     // A missing required member surfaces from the emitter as ArgumentNullException
                     // and is rethrown with this builder's missing-member message.
-                    try { return JSEmit.Instance.ForVar( varDeclarationKeyword ?? throw new System.ArgumentNullException("VarDeclarationKeyword"), body.GetValue(), ( ( SequenceBuilder<JSVarDecl, JSComma> )initDeclaratorsBuilder )?.Build() ?? this.initDeclarators, ( ( IBuilder<JSExpr> )condition.Builder )?.Build() ?? this.condition.Value, ( ( IBuilder<JSExpr> )increment.Builder )?.Build() ?? this.increment.Value, this.Comments ); }
+                    try { return JSEmit.Instance.ForVar( varDeclarationKeyword ?? throw new System.ArgumentNullException("VarDeclarationKeyword"), body.GetValue(), initDeclaratorsBuilder?.Build() ?? this.initDeclarators, ( ( IBuilder<JSExpr> )condition.Builder )?.Build() ?? this.condition.Value, ( ( IBuilder<JSExpr> )increment.Builder )?.Build() ?? this.increment.Value, this.Comments ); }
                     catch ( System.ArgumentNullException exc ) { throw this.GetMissingMemberException(exc); }
                 }
             }

@@ -34,7 +34,7 @@ namespace Zenletia.JavaScript.AST
 		{
 			// Only the first null member in slot order is named, so with both Lpar and Body null
 			// the exception reports "Lpar".
-			string paramName = (object)@for == null ? "For" : (object)lpar == null ? "Lpar" : (object)varDeclarationKeyword == null ? "VarDeclarationKeyword" : (object)iterationVar == null ? "IterationVar" : (object)of == null ? "Of" : (object)collectionExpr == null ? "CollectionExpr" : (object)rpar == null ? "Rpar" : (object)body == null ? "Body" : null;
+			string paramName = @for == null ? "For" : lpar == null ? "Lpar" : varDeclarationKeyword == null ? "VarDeclarationKeyword" : iterationVar == null ? "IterationVar" : of == null ? "Of" : collectionExpr == null ? "CollectionExpr" : rpar == null ? "Rpar" : body == null ? "Body" : null;
 			if (paramName != null) throw new ArgumentNullException(paramName, "JSForVarOf must not contain null members.");
 			return true;
 		}

@@ -188,7 +188,7 @@ namespace Zenletia.JavaScript.AST
       #pragma warning disable 414
     }
 
-    private static JSGetterPropertyAssignment.NodeFactory factory = (JSGetterPropertyAssignment.NodeFactory) null;
+    private static JSGetterPropertyAssignment.NodeFactory factory = null;
     #pragma warning restore
 
     public static new Factory<JSGetterPropertyAssignment, JSGetterPropertyAssignment.Builder> Factory

@@ -180,7 +180,7 @@ namespace Zenletia.JavaScript.AST
       #pragma warning disable 414
     }
 
-    private static JSIf.NodeFactory factory = (JSIf.NodeFactory) null;
+    private static JSIf.NodeFactory factory = null;
     #pragma warning restore
 
     public static new Factory<JSIf, JSIf.Builder> Factory

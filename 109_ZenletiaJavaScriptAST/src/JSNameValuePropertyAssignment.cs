@@ -35,10 +35,10 @@ namespace Zenletia.JavaScript.AST
 		private static bool MemberValidation(JSPropertyName propertyName, JSPunctuator colon, JSExpr value)
 		{
 			// Only the first null member in declaration order is reported.
-			var message = 
-				(object)propertyName == null? "PropertyName":
-				(object)colon == null? "Colon":
-				(object)value == null? "Value":
+			var message =
+                propertyName == null? "PropertyName":
+                colon == null? "Colon":
+                value == null? "Value":
 				null;
 				if (message != null)
 					throw new ArgumentNullException(message, "JSNameValuePropertyAssignment must not contain null members.");
@@ -181,7 +181,7 @@ namespace Zenletia.JavaScript.AST
 		{
 			// The colon cannot be replaced by Copy and is always taken from this node; a null
 			// argument keeps the current member.
-			var result = JSEmit.Instance.CreateNameValuePropertyAssignment((object)propertyName == null? this.PropertyName: propertyName, this.Colon, value ?? this.Value);
+			var result = JSEmit.Instance.CreateNameValuePropertyAssignment(propertyName == null? this.PropertyName: propertyName, this.Colon, value ?? this.Value);
 			TrackCopy(result, trackerTokenSource);
 		    return result;	
 		}
@@ -202,7 +202,7 @@ namespace Zenletia.JavaScript.AST
 			private BaseBuilder.Member<JSExpr> value ;
             public Builder(JSNameValuePropertyAssignment origin = null) : base(origin)
 			{
-				if ((object)origin != null)
+				if (origin != null)
 				{
 					propertyName = origin.PropertyName;
 					value.Value = origin.Value;
@@ -246,7 +246,7 @@ namespace Zenletia.JavaScript.AST
 		    
 			protected override JSNameValuePropertyAssignment BuildImpl()
 		    {
-				if ((object)Origin != null)
+				if (Origin != null)
 					return Origin.Copy(propertyName, value.GetValue(), CopyTrackerToken);
 				else
 				{

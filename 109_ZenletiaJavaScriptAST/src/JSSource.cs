@@ -30,7 +30,7 @@ public class JSSource : AstSource
     /// <param name="name">The JSSource name.</param>
     /// <param name="root">The compound that contains the <see cref="AstSource.Root"/></param>.
     internal JSSource(string name, Compound root)
-        : base(name, (Encoding)null, (string)null, root)
+        : base(name, null, null, root)
     { }
 
     internal JSSource(JSSourceBuilder builder) : base(builder) { }

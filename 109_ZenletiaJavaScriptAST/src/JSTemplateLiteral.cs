@@ -207,7 +207,7 @@ namespace Zenletia.JavaScript.AST
             {
                 // Arguments are read left to right, which matches the write order: first backtick,
                 // content, second backtick.
-                var obj = new JSTemplateLiteral((JSPunctuator)(object)ctx.Read(), Sequence<JSInterpolatedContent>.Read(ctx), (JSPunctuator)(object)ctx.Read(), 0);
+                var obj = new JSTemplateLiteral((JSPunctuator)ctx.Read(), Sequence<JSInterpolatedContent>.Read(ctx), (JSPunctuator)ctx.Read(), 0);
                 return obj;
             }
         }

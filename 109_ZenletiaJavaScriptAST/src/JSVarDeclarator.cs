@@ -88,7 +88,7 @@ namespace Zenletia.JavaScript.AST {
     [ExcludeFromCodeCoverage()]
     private static bool MemberValidation(JSIdent name) {
       // Name is the only required member; Init is an Option and may be empty.
-      string name0 = (object)name == null ? "Name" : null;
+      string name0 = name == null ? "Name" : null;
       if(name0 != null) throw new ArgumentNullException(name0, "JSVarDeclarator must not contain null members.");
       return true;
     }
@@ -156,7 +156,7 @@ namespace Zenletia.JavaScript.AST {
     public JSVarDeclarator Copy(JSIdent name = null, Option<JSVarInit>? init = null, ICopyTrackerTokenSource trackerTokenSource = null) {
       // A null name keeps the current Name, and a null init keeps the current Init, so passing
       // Option.Empty clears the initializer while null leaves it alone.
-      var node = JSEmit.Instance.CreateVarDeclarator((object)name == null ? Name : name, init != null ? init.Value : Init);
+      var node = JSEmit.Instance.CreateVarDeclarator(name == null ? Name : name, init != null ? init.Value : Init);
       TrackCopy(node, trackerTokenSource);
       return node;
     }
@@ -181,7 +181,7 @@ namespace Zenletia.JavaScript.AST {
       public Builder(JSVarDeclarator origin = null)
         : base(origin) {
         if(origin != null) {
-          this.name = (JSIdent) origin.Name;
+          this.name = origin.Name;
           if(origin.Init.HasValue)
             this.init.Value = origin.Init.Value;
         }

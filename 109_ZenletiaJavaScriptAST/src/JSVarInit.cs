@@ -82,7 +82,7 @@ namespace Zenletia.JavaScript.AST {
     [ExcludeFromCodeCoverage()]
     private static bool MemberValidation(JSOperator assign, JSExpr expr) {
       // Assign is checked first, so when both are null the exception names Assign.
-      string name0 = (object)assign == null ? "Assign" : (object)expr == null ? "Expr" : null;
+      string name0 = assign == null ? "Assign" : expr == null ? "Expr" : null;
       if(name0 != null) throw new ArgumentNullException(name0, "JSVarInit must not contain null members.");
       return true;
     }

@@ -88,7 +88,7 @@ namespace Zenletia.JavaScript.AST {
     [ExcludeFromCodeCoverage()]
     private static bool MemberValidation(JSVarDeclarationKeyword varDeclarationKeyword, Sequence<JSVarDecl, JSComma> declarators) {
       // The keyword and Declarators are required; Semicolon is an Option and may be empty.
-      string name0 = (object)varDeclarationKeyword == null ? "VarDeclarationKeyword" : (object)declarators == null ? "Declarators" : null;
+      string name0 = varDeclarationKeyword == null ? "VarDeclarationKeyword" : declarators == null ? "Declarators" : null;
       if(name0 != null) throw new ArgumentNullException(name0, "JSVarStat must not contain null members.");
       return true;
     }
@@ -186,7 +186,7 @@ namespace Zenletia.JavaScript.AST {
           // The keyword node is reduced to its Kind, so any comments on the original keyword node
           // are not kept in the builder.
           this.varDeclarationKeyword = (VarDeclarationKeyword) origin.VarDeclarationKeyword.Kind;
-          this.declarators = (Sequence<JSVarDecl, JSComma>) origin.Declarators;
+          this.declarators = origin.Declarators;
           // When the origin has a semicolon this sets true; otherwise the field stays null, which
           // Copy treats as keep the original.
           if(origin.Semicolon.HasValue)

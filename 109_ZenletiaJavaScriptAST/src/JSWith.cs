@@ -34,7 +34,7 @@ namespace Zenletia.JavaScript.AST
         {
             // The first null member in declaration order decides which name is reported. Only one
             // missing member is reported even when several are null.
-            string nullArg = @with == null ? NodeName : lpar == null ? "Lpar" : expr == null ? "Expr" : rpar == null ? "Rpar" : body == null ? "Body" : (string)null;
+            string nullArg = @with == null ? NodeName : lpar == null ? "Lpar" : expr == null ? "Expr" : rpar == null ? "Rpar" : body == null ? "Body" : null;
             if (nullArg != null) throw new ArgumentNullException(nullArg, "JSWith must not contain null members.");
             return true;
         }

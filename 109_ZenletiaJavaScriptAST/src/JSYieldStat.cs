@@ -33,7 +33,7 @@ namespace Zenletia.JavaScript.AST
         private static bool MemberValidation(JSKeyword @yield, JSExpr yieldValue)
         {
             // Reports the first missing required member: the keyword before the value.
-            string nullArg = @yield == null ? "Yield" : yieldValue == null ? "YieldValue" : (string)null;
+            string nullArg = @yield == null ? "Yield" : yieldValue == null ? "YieldValue" : null;
             if (nullArg != null) throw new ArgumentNullException(nullArg, "JSYieldStat must not contain null members.");
             return true;
         }

@@ -28,10 +28,10 @@ namespace Zenletia.JavaScript.AST
 		{
 			// Checks the required members in declaration order, so only the first null one is
 			// named in the exception; the optional keywords and semicolon are not checked.
-			var message = 
-				(object)name == null? "Name":
-				(object)@params == null? "Params":
-				(object)body == null? "Body":
+			var message =
+                name == null? "Name":
+                @params == null? "Params":
+                body == null? "Body":
 				null;
 				if (message != null)
 					throw new ArgumentNullException(message, "JSMethod must not contain null members.");
@@ -203,7 +203,7 @@ namespace Zenletia.JavaScript.AST
 			// For the nullable flags, null keeps the current member, true puts in the standard
 			// keyword or punctuator, and false clears it. A null name, params or body keeps the
 			// current one.
-			var result = JSEmit.Instance.CreateMethod(@static.HasValue? @static.Value? (Option<JSKeyword>)Keyword.Static: Option.Empty: this.Static, @async.HasValue? @async.Value? (Option<JSKeyword>)Keyword.Async: Option.Empty: this.Async, (object)name == null? this.Name: name, @params ?? this.Params, body ?? this.Body, semicolon.HasValue? semicolon.Value? (Option<JSPunctuator>)Punctuator.Semicolon: Option.Empty: this.Semicolon);
+			var result = JSEmit.Instance.CreateMethod(@static.HasValue? @static.Value? (Option<JSKeyword>)Keyword.Static: Option.Empty: this.Static, @async.HasValue? @async.Value? (Option<JSKeyword>)Keyword.Async: Option.Empty: this.Async, name == null? this.Name: name, @params ?? this.Params, body ?? this.Body, semicolon.HasValue? semicolon.Value? (Option<JSPunctuator>)Punctuator.Semicolon: Option.Empty: this.Semicolon);
 			// Records that the result came from this node, for the tracker source given.
 			TrackCopy(result, trackerTokenSource);
 		    return result;	
@@ -225,7 +225,7 @@ namespace Zenletia.JavaScript.AST
 			private bool? semicolon ;
             public Builder(JSMethod origin = null) : base(origin)
 			{
-				if ((object)origin != null)
+				if (origin != null)
 				{
 					// Only set when the keyword is present, so an absent keyword leaves the flag
 					// null, and copying then keeps the origin's value.
@@ -318,7 +318,7 @@ namespace Zenletia.JavaScript.AST
 			}
 			protected override JSMethod BuildImpl()
 		    {
-				if ((object)Origin != null)
+				if (Origin != null)
 					return Origin.Copy(@static, @async, name, @params.Builder?.Build() ?? @params.Value, body.Builder?.Build() ?? body.Value, semicolon, CopyTrackerToken);
 				else
 				{

@@ -17,7 +17,7 @@ namespace Zenletia.JavaScript.AST
 			string nullMemberName =
 				left == null ? "Left" :
 				@operator== null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, "JSMod must not contain null members.");
 			return true;
@@ -265,7 +265,7 @@ namespace Zenletia.JavaScript.AST
 			string nullMemberName =
 				left == null ? "Left" :
 				@operator == null ? "Operator" :
-				right == null ? "Right" : (string)null;
+				right == null ? "Right" : null;
 			if (nullMemberName != null)
 				throw new ArgumentNullException(nullMemberName, "JSPlus must not contain null members.");
 			return true;

@@ -46,7 +46,7 @@ namespace Zenletia.JavaScript.AST
 				ident == null ? nameof(Ident) :
 				rpar == null ? nameof(Rpar) :
 				body == null ? nameof(Body) :
-				(String)null;
+                null;
 			if (paramName != null)
 				throw new ArgumentNullException(paramName, $"{nameof(JSCatch)} must not contain null members.");
 			return true;
@@ -340,7 +340,7 @@ namespace Zenletia.JavaScript.AST
 			string paramName =
 				@finally == null ? NodeName :
 				body == null ? nameof(Body) :
-				(String)null;
+                null;
 			if (paramName != null)
 				throw new ArgumentNullException(paramName, $"{nameof(JSFinally)} must not contain null members.");
 			return true;
@@ -593,7 +593,7 @@ namespace Zenletia.JavaScript.AST
 			string paramName =
 				@typeof == null ? nameof(Typeof) :
 				expression == null ? nameof(Expression) :
-				(String)null;
+                null;
 			if (paramName != null)
 				throw new ArgumentNullException(paramName, $"{nameof(JSTypeOf)} must not contain null members.");
 			return true;

@@ -373,7 +373,7 @@ namespace Zenletia.JavaScript.AST.AMG
                     psResult = psResult.Combine(nestedResult);
                     if (n.Semicolon.HasValue && this.SemicolonPropMatcher.Specified)
                     {
-                            nestedResult = this.SemicolonPropMatcher.Matcher.MatchAtom((Atom)n.Semicolon.Value);
+                            nestedResult = this.SemicolonPropMatcher.Matcher.MatchAtom(n.Semicolon.Value);
                     }
                     else if (!n.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
                     {
@@ -404,7 +404,7 @@ namespace Zenletia.JavaScript.AST.AMG
                         currentResult = ExprMatchResult;
                         IEnumerable<IMatchResult> SemicolonpropMatchResult;
                         if (n.Semicolon.HasValue && this.SemicolonPropMatcher.Specified) {
-                            SemicolonpropMatchResult = this.SemicolonPropMatcher.Matcher.MultiMatchAtom((Atom)n.Semicolon.Value, currentResult, ctxt);
+                            SemicolonpropMatchResult = this.SemicolonPropMatcher.Matcher.MultiMatchAtom(n.Semicolon.Value, currentResult, ctxt);
                         }
                         else if (!n.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
                         {
@@ -485,7 +485,7 @@ namespace Zenletia.JavaScript.AST.AMG
                     psResult = psResult.Combine(nestedResult);
                     if (n.Catch.HasValue && this.CatchPropMatcher.Specified)
                     {
-                            nestedResult = this.CatchPropMatcher.Matcher.MatchCompound((JSCatch)n.Catch.Value);
+                            nestedResult = this.CatchPropMatcher.Matcher.MatchCompound(n.Catch.Value);
                     }
                     else if (!n.Catch.HasValue && !this.CatchPropMatcher.Specified)
                     {
@@ -502,7 +502,7 @@ namespace Zenletia.JavaScript.AST.AMG
                     psResult = psResult.Combine(nestedResult);
                     if (n.Finally.HasValue && this.FinallyPropMatcher.Specified)
                     {
-                            nestedResult = this.FinallyPropMatcher.Matcher.MatchCompound((JSFinally)n.Finally.Value);
+                            nestedResult = this.FinallyPropMatcher.Matcher.MatchCompound(n.Finally.Value);
                     }
                     else if (!n.Finally.HasValue && !this.FinallyPropMatcher.Specified)
                     {
@@ -533,7 +533,7 @@ namespace Zenletia.JavaScript.AST.AMG
                         currentResult = BodyMatchResult;
                         IEnumerable<IMatchResult> CatchpropMatchResult;
                         if (n.Catch.HasValue && this.CatchPropMatcher.Specified) {
-                            CatchpropMatchResult = this.CatchPropMatcher.Matcher.MultiMatchCompound((JSCatch)n.Catch.Value, currentResult, ctxt);
+                            CatchpropMatchResult = this.CatchPropMatcher.Matcher.MultiMatchCompound(n.Catch.Value, currentResult, ctxt);
                         }
                         else if (!n.Catch.HasValue && !this.CatchPropMatcher.Specified)
                         {
@@ -548,7 +548,7 @@ namespace Zenletia.JavaScript.AST.AMG
                             currentResult = CatchMatchResult;
                             IEnumerable<IMatchResult> FinallypropMatchResult;
                             if (n.Finally.HasValue && this.FinallyPropMatcher.Specified) {
-                                FinallypropMatchResult = this.FinallyPropMatcher.Matcher.MultiMatchCompound((JSFinally)n.Finally.Value, currentResult, ctxt);
+                                FinallypropMatchResult = this.FinallyPropMatcher.Matcher.MultiMatchCompound(n.Finally.Value, currentResult, ctxt);
                             }
                             else if (!n.Finally.HasValue && !this.FinallyPropMatcher.Specified)
                             {

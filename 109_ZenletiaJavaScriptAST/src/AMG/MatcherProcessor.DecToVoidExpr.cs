@@ -21,7 +21,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 if (compound is JSDec compoundCasted)
                 {
                     result = new MatchResult(true);
-                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound((ICompound)(compoundCasted.Expr));
+                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound(compoundCasted.Expr);
                     // This returns early with the child's failing result so that its details reach
                     // the caller. The combine step below runs only on success.
                     if (!ExprMatchResult.Success) { return ExprMatchResult; }
@@ -46,7 +46,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 {
                     // Every Expr binding is passed through unchanged. The number of results equals
                     // the number the Expr matcher produces, including zero.
-                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)(compoundCasted.Expr), currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
+                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound(compoundCasted.Expr, currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
                 }
                 else { yield break; }
             }
@@ -111,7 +111,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 IMatchResult currentResult = currBs;
                 if (compound is JSPreDec compoundCasted)
                 {
-                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)(compoundCasted.Expr), currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
+                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound(compoundCasted.Expr, currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
                 }
                 else { yield break; }
             }
@@ -152,7 +152,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 if (compound is JSPreInc compoundCasted)
                 {
                     result = new MatchResult(true);
-                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound((ICompound)(compoundCasted.Expr));
+                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound(compoundCasted.Expr);
                     if (!ExprMatchResult.Success) { return ExprMatchResult; }
                     result = result.Combine(ExprMatchResult);
                 }
@@ -171,7 +171,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 IMatchResult currentResult = currBs;
                 if (compound is JSPreInc compoundCasted)
                 {
-                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)(compoundCasted.Expr), currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
+                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound(compoundCasted.Expr, currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
                 }
                 else { yield break; }
             }
@@ -208,7 +208,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 if (compound is JSNegate compoundCasted)
                 {
                     result = new MatchResult(true);
-                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound((ICompound)(compoundCasted.Expr));
+                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound(compoundCasted.Expr);
                     if (!ExprMatchResult.Success) { return ExprMatchResult; }
                     result = result.Combine(ExprMatchResult);
                 }
@@ -227,7 +227,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 IMatchResult currentResult = currBs;
                 if (compound is JSNegate compoundCasted)
                 {
-                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)(compoundCasted.Expr), currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
+                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound(compoundCasted.Expr, currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
                 }
                 else { yield break; }
             }
@@ -264,7 +264,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 if (compound is JSPositive compoundCasted)
                 {
                     result = new MatchResult(true);
-                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound((ICompound)(compoundCasted.Expr));
+                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound(compoundCasted.Expr);
                     if (!ExprMatchResult.Success) { return ExprMatchResult; }
                     result = result.Combine(ExprMatchResult);
                 }
@@ -283,7 +283,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 IMatchResult currentResult = currBs;
                 if (compound is JSPositive compoundCasted)
                 {
-                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)(compoundCasted.Expr), currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
+                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound(compoundCasted.Expr, currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
                 }
                 else { yield break; }
             }
@@ -320,7 +320,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 if (compound is JSNot compoundCasted)
                 {
                     result = new MatchResult(true);
-                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound((ICompound)(compoundCasted.Expr));
+                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound(compoundCasted.Expr);
                     if (!ExprMatchResult.Success) { return ExprMatchResult; }
                     result = result.Combine(ExprMatchResult);
                 }
@@ -339,7 +339,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 IMatchResult currentResult = currBs;
                 if (compound is JSNot compoundCasted)
                 {
-                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)(compoundCasted.Expr), currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
+                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound(compoundCasted.Expr, currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
                 }
                 else { yield break; }
             }
@@ -376,7 +376,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 if (compound is JSBitNot compoundCasted)
                 {
                     result = new MatchResult(true);
-                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound((ICompound)(compoundCasted.Expr));
+                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound(compoundCasted.Expr);
                     if (!ExprMatchResult.Success) { return ExprMatchResult; }
                     result = result.Combine(ExprMatchResult);
                 }
@@ -395,7 +395,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 IMatchResult currentResult = currBs;
                 if (compound is JSBitNot compoundCasted)
                 {
-                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)(compoundCasted.Expr), currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
+                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound(compoundCasted.Expr, currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
                 }
                 else { yield break; }
             }
@@ -432,7 +432,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 if (compound is JSSpread compoundCasted)
                 {
                     result = new MatchResult(true);
-                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound((ICompound)(compoundCasted.Expr));
+                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound(compoundCasted.Expr);
                     if (!ExprMatchResult.Success) { return ExprMatchResult; }
                     result = result.Combine(ExprMatchResult);
                 }
@@ -451,7 +451,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 IMatchResult currentResult = currBs;
                 if (compound is JSSpread compoundCasted)
                 {
-                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)(compoundCasted.Expr), currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
+                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound(compoundCasted.Expr, currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
                 }
                 else { yield break; }
             }
@@ -496,14 +496,14 @@ namespace Zenletia.JavaScript.AST.AMG
                     result = new MatchResult(true);
                     // Name is an atom and is checked before Init. A failing Name result is
                     // returned unchanged and Init is never looked at.
-                    IMatchResult NameMatchResult = NamePropMatcher.MatchAtom((Atom)(compoundCasted.Name));
+                    IMatchResult NameMatchResult = NamePropMatcher.MatchAtom(compoundCasted.Name);
                     if (!NameMatchResult.Success) { return NameMatchResult; }
                     result = result.Combine(NameMatchResult);
                     IMatchResult InitMatchResult;
                     // The option rule: a present Init needs a specified matcher and an absent Init
                     // needs an unspecified one. Any mismatch, such as an Init with no matcher or a
                     // matcher with no Init, fails at once without checking further.
-                    if (compoundCasted.Init.HasValue && InitPropMatcher.Specified) InitMatchResult = InitPropMatcher.Matcher.MatchCompound((ICompound)(compoundCasted.Init.Value));
+                    if (compoundCasted.Init.HasValue && InitPropMatcher.Specified) InitMatchResult = InitPropMatcher.Matcher.MatchCompound(compoundCasted.Init.Value);
                     else if (!compoundCasted.Init.HasValue && !InitPropMatcher.Specified) InitMatchResult = new MatchResult(true);
                     else return MatchResult.Fail;
                     if (!InitMatchResult.Success) { return InitMatchResult; }
@@ -524,7 +524,7 @@ namespace Zenletia.JavaScript.AST.AMG
                     // Every binding from the Name matcher is a separate backtracking branch. The
                     // enumeration is lazy, so a caller that stops after the first result never
                     // evaluates Init for later branches.
-                    foreach (IMatchResult NameMatchResult in NamePropMatcher.MultiMatchAtom((Atom)(compoundCasted.Name), currentResult, ctxt))
+                    foreach (IMatchResult NameMatchResult in NamePropMatcher.MultiMatchAtom(compoundCasted.Name, currentResult, ctxt))
                     {
                         // currentResult is reset from each Name alternative. The Init matching for
                         // this branch therefore starts from the Name binding, not from whatever an
@@ -535,7 +535,7 @@ namespace Zenletia.JavaScript.AST.AMG
                         // of ways Init can extend the current binding. When both sides are absent,
                         // that set is the current binding alone, so the declarator still yields
                         // once.
-                        if (compoundCasted.Init.HasValue && InitPropMatcher.Specified) InitpropMatchResult = InitPropMatcher.Matcher.MultiMatchCompound((ICompound)(compoundCasted.Init.Value), currentResult, ctxt);
+                        if (compoundCasted.Init.HasValue && InitPropMatcher.Specified) InitpropMatchResult = InitPropMatcher.Matcher.MultiMatchCompound(compoundCasted.Init.Value, currentResult, ctxt);
                         else if (!compoundCasted.Init.HasValue && !InitPropMatcher.Specified)
                         {
                             InitpropMatchResult = MatchResult.SingleElementSequence(currentResult);
@@ -600,7 +600,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 if (compound is JSVarInit compoundCasted)
                 {
                     result = new MatchResult(true);
-                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound((ICompound)(compoundCasted.Expr));
+                    IMatchResult ExprMatchResult = ExprPropMatcher.MatchCompound(compoundCasted.Expr);
                     if (!ExprMatchResult.Success) { return ExprMatchResult; }
                     result = result.Combine(ExprMatchResult);
                 }
@@ -619,7 +619,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 IMatchResult currentResult = currBs;
                 if (compound is JSVarInit compoundCasted)
                 {
-                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound((ICompound)(compoundCasted.Expr), currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
+                    foreach (IMatchResult ExprMatchResult in ExprPropMatcher.MultiMatchCompound(compoundCasted.Expr, currentResult, ctxt)) { currentResult = ExprMatchResult; yield return currentResult; }
                 }
                 else { yield break; }
             }
@@ -663,7 +663,7 @@ namespace Zenletia.JavaScript.AST.AMG
                     result = new MatchResult(true);
                     // The keyword is an atom, so it is matched with MatchAtom. A failure here
                     // returns before the declarators are examined.
-                    IMatchResult VarDeclarationKeywordMatchResult = VarDeclarationKeywordPropMatcher.MatchAtom((Atom)(compoundCasted.VarDeclarationKeyword));
+                    IMatchResult VarDeclarationKeywordMatchResult = VarDeclarationKeywordPropMatcher.MatchAtom(compoundCasted.VarDeclarationKeyword);
                     // The property checks run in order: keyword, then declarators, then semicolon.
                     // The first failing result is returned as is, so the caller gets the
                     // sub-matcher's own failure rather than the generic Fail.
@@ -678,7 +678,7 @@ namespace Zenletia.JavaScript.AST.AMG
                     IMatchResult SemicolonMatchResult;
                     // For a present semicolon the single match goes through MatchAtom, not
                     // MatchCompound, because Semicolon is an atom in the tree.
-                    if (compoundCasted.Semicolon.HasValue && SemicolonPropMatcher.Specified) SemicolonMatchResult = SemicolonPropMatcher.Matcher.MatchAtom((Atom)(compoundCasted.Semicolon.Value));
+                    if (compoundCasted.Semicolon.HasValue && SemicolonPropMatcher.Specified) SemicolonMatchResult = SemicolonPropMatcher.Matcher.MatchAtom(compoundCasted.Semicolon.Value);
                     else if (!compoundCasted.Semicolon.HasValue && !SemicolonPropMatcher.Specified) SemicolonMatchResult = new MatchResult(true);
                     else return MatchResult.Fail;
                     if (!SemicolonMatchResult.Success) { return SemicolonMatchResult; }
@@ -696,7 +696,7 @@ namespace Zenletia.JavaScript.AST.AMG
                 IMatchResult currentResult = currBs;
                 if (compound is JSVarStat compoundCasted)
                 {
-                    foreach (IMatchResult VarDeclarationKeywordMatchResult in VarDeclarationKeywordPropMatcher.MultiMatchAtom((Atom)(compoundCasted.VarDeclarationKeyword), currentResult, ctxt))
+                    foreach (IMatchResult VarDeclarationKeywordMatchResult in VarDeclarationKeywordPropMatcher.MultiMatchAtom(compoundCasted.VarDeclarationKeyword, currentResult, ctxt))
                     {
                         currentResult = VarDeclarationKeywordMatchResult;
                         // The declarator sequence matcher may return several bindings for one
@@ -714,7 +714,7 @@ namespace Zenletia.JavaScript.AST.AMG
                             // matcher. A statement with a semicolon never matches an unspecified
                             // semicolon matcher, and a statement without one never matches a
                             // specified matcher.
-                            if (compoundCasted.Semicolon.HasValue && SemicolonPropMatcher.Specified) SemicolonpropMatchResult = SemicolonPropMatcher.Matcher.MultiMatchAtom((Atom)(compoundCasted.Semicolon.Value), currentResult, ctxt);
+                            if (compoundCasted.Semicolon.HasValue && SemicolonPropMatcher.Specified) SemicolonpropMatchResult = SemicolonPropMatcher.Matcher.MultiMatchAtom(compoundCasted.Semicolon.Value, currentResult, ctxt);
                             else if (!compoundCasted.Semicolon.HasValue && !SemicolonPropMatcher.Specified)
                             {
                                 SemicolonpropMatchResult = MatchResult.SingleElementSequence(currentResult);

@@ -35,7 +35,7 @@ namespace Zenletia.JavaScript.AST.AMG {
 						if (c.Else.HasValue && this.ElsePropMatcher.Specified)
 							ElsepropMatchResult = ElsePropMatcher.Matcher.MultiMatchCompound(c.Else.Value, currentResult, ctxt);
 						else if (!c.Else.HasValue && !this.ElsePropMatcher.Specified)
-							ElsepropMatchResult = (IEnumerable<IMatchResult>) new[]{currentResult, };
+							ElsepropMatchResult = (new[] { currentResult, });
 						else
 							yield break;
 					// The Else sequence is built from the Then result current at this point. It is
@@ -311,7 +311,7 @@ namespace Zenletia.JavaScript.AST.AMG {
 					if (c.Static.HasValue && this.StaticPropMatcher.Specified)
 						StaticpropMatchResult = StaticPropMatcher.Matcher.MultiMatchAtom(c.Static.Value, currentResult, ctxt);
 					else if (!c.Static.HasValue && !this.StaticPropMatcher.Specified)
-						StaticpropMatchResult = (IEnumerable<IMatchResult>) new[]{currentResult, };
+						StaticpropMatchResult = (new[] { currentResult, });
 					else
 						yield break;
 					foreach( var StaticMatchResult in StaticpropMatchResult){
@@ -320,7 +320,7 @@ namespace Zenletia.JavaScript.AST.AMG {
 						if (c.Async.HasValue && this.AsyncPropMatcher.Specified)
 							AsyncpropMatchResult = AsyncPropMatcher.Matcher.MultiMatchAtom(c.Async.Value, currentResult, ctxt);
 						else if (!c.Async.HasValue && !this.AsyncPropMatcher.Specified)
-							AsyncpropMatchResult = (IEnumerable<IMatchResult>) new[]{currentResult, };
+							AsyncpropMatchResult = (new[] { currentResult, });
 						else
 							yield break;
 					foreach( var AsyncMatchResult in AsyncpropMatchResult){
@@ -337,7 +337,7 @@ namespace Zenletia.JavaScript.AST.AMG {
 						if (c.Semicolon.HasValue && this.SemicolonPropMatcher.Specified)
 							SemicolonpropMatchResult = SemicolonPropMatcher.Matcher.MultiMatchAtom(c.Semicolon.Value, currentResult, ctxt);
 						else if (!c.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
-							SemicolonpropMatchResult = (IEnumerable<IMatchResult>) new[]{currentResult, };
+							SemicolonpropMatchResult = (new[] { currentResult, });
 						else
 							yield break;
 					foreach( var SemicolonMatchResult in SemicolonpropMatchResult){
@@ -574,7 +574,7 @@ namespace Zenletia.JavaScript.AST.AMG {
 						if (c.Args.HasValue && this.ArgsPropMatcher.Specified)
 							ArgspropMatchResult = ArgsPropMatcher.Matcher.MultiMatchCompound(c.Args.Value, currentResult, ctxt);
 						else if (!c.Args.HasValue && !this.ArgsPropMatcher.Specified)
-							ArgspropMatchResult = (IEnumerable<IMatchResult>) new[]{currentResult, };
+							ArgspropMatchResult = (new[] { currentResult, });
 						else
 							yield break;
 					foreach( var ArgsMatchResult in ArgspropMatchResult){

@@ -74,7 +74,7 @@ namespace Zenletia.JavaScript.AST.AMG
 
                     // Try to match all the Properties
 
-                    var LeftPropResult = LeftPropMatcher.MatchCompound((ICompound)realcompound.Left);
+                    var LeftPropResult = LeftPropMatcher.MatchCompound(realcompound.Left);
                     // The right operand is never visited when the left fails. The failing left
                     // result is returned as it is, not MatchResult.Fail, so the caller sees the
                     // operand's own failure.
@@ -83,7 +83,7 @@ namespace Zenletia.JavaScript.AST.AMG
                     // Left is always combined before right. Keep this order in step with the
                     // left-then-right order of MultiMatchCompound and of the pattern text.
                     result = result.Combine(LeftPropResult);
-                    var RightPropResult = RightPropMatcher.MatchCompound((ICompound)realcompound.Right);
+                    var RightPropResult = RightPropMatcher.MatchCompound(realcompound.Right);
                     if (!RightPropResult.Success) 
                         return RightPropResult;
                     result = result.Combine(RightPropResult);
@@ -111,7 +111,7 @@ namespace Zenletia.JavaScript.AST.AMG
                     JSRightShift  realcompound = (JSRightShift )compound;
 
                     // Try to match all the Properties
-                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound((ICompound)realcompound.Left, currentResult, ctxt))
+                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound(realcompound.Left, currentResult, ctxt))
                     {
                         // This reassignment must come before the inner loop, because it seeds the
                         // right match with the bindings of this left alternative. It also discards
@@ -121,7 +121,7 @@ namespace Zenletia.JavaScript.AST.AMG
                     // The right sub-matcher receives the left result as its starting state, not
                     // currBs. Any binding the right pattern shares with the left is therefore
                     // checked against what the left side already bound.
-                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound((ICompound)realcompound.Right, currentResult, ctxt))
+                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound(realcompound.Right, currentResult, ctxt))
                     {
                         currentResult = RightMatchResult;
 
@@ -187,12 +187,12 @@ namespace Zenletia.JavaScript.AST.AMG
 
                     // Try to match all the Properties
 
-                    var LeftPropResult = LeftPropMatcher.MatchCompound((ICompound)realcompound.Left);
+                    var LeftPropResult = LeftPropMatcher.MatchCompound(realcompound.Left);
                     // A left failure returns before the right operand is touched.
                     if (!LeftPropResult.Success) 
                         return LeftPropResult;
                     result = result.Combine(LeftPropResult);
-                    var RightPropResult = RightPropMatcher.MatchCompound((ICompound)realcompound.Right);
+                    var RightPropResult = RightPropMatcher.MatchCompound(realcompound.Right);
                     if (!RightPropResult.Success) 
                         return RightPropResult;
                     result = result.Combine(RightPropResult);
@@ -212,11 +212,11 @@ namespace Zenletia.JavaScript.AST.AMG
                     JSUnsignedRightShift  realcompound = (JSUnsignedRightShift )compound;
 
                     // Try to match all the Properties
-                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound((ICompound)realcompound.Left, currentResult, ctxt))
+                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound(realcompound.Left, currentResult, ctxt))
                     {
                         // This reseeds the right match with this left alternative's bindings.
                         currentResult = LeftMatchResult;
-                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound((ICompound)realcompound.Right, currentResult, ctxt))
+                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound(realcompound.Right, currentResult, ctxt))
                     {
                         currentResult = RightMatchResult;
 
@@ -274,12 +274,12 @@ namespace Zenletia.JavaScript.AST.AMG
 
                     // Try to match all the Properties
 
-                    var LeftPropResult = LeftPropMatcher.MatchCompound((ICompound)realcompound.Left);
+                    var LeftPropResult = LeftPropMatcher.MatchCompound(realcompound.Left);
                     // The left operand's own failed result is returned, and Right is not visited.
                     if (!LeftPropResult.Success) 
                         return LeftPropResult;
                     result = result.Combine(LeftPropResult);
-                    var RightPropResult = RightPropMatcher.MatchCompound((ICompound)realcompound.Right);
+                    var RightPropResult = RightPropMatcher.MatchCompound(realcompound.Right);
                     if (!RightPropResult.Success) 
                         return RightPropResult;
                     result = result.Combine(RightPropResult);
@@ -299,12 +299,12 @@ namespace Zenletia.JavaScript.AST.AMG
                     JSGt  realcompound = (JSGt )compound;
 
                     // Try to match all the Properties
-                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound((ICompound)realcompound.Left, currentResult, ctxt))
+                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound(realcompound.Left, currentResult, ctxt))
                     {
                         // Each left alternative starts the right match afresh from its own
                         // bindings.
                         currentResult = LeftMatchResult;
-                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound((ICompound)realcompound.Right, currentResult, ctxt))
+                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound(realcompound.Right, currentResult, ctxt))
                     {
                         currentResult = RightMatchResult;
 
@@ -361,12 +361,12 @@ namespace Zenletia.JavaScript.AST.AMG
 
                     // Try to match all the Properties
 
-                    var LeftPropResult = LeftPropMatcher.MatchCompound((ICompound)realcompound.Left);
+                    var LeftPropResult = LeftPropMatcher.MatchCompound(realcompound.Left);
                     // The right operand is skipped when the left fails.
                     if (!LeftPropResult.Success) 
                         return LeftPropResult;
                     result = result.Combine(LeftPropResult);
-                    var RightPropResult = RightPropMatcher.MatchCompound((ICompound)realcompound.Right);
+                    var RightPropResult = RightPropMatcher.MatchCompound(realcompound.Right);
                     if (!RightPropResult.Success) 
                         return RightPropResult;
                     result = result.Combine(RightPropResult);
@@ -386,11 +386,11 @@ namespace Zenletia.JavaScript.AST.AMG
                     JSGtEq  realcompound = (JSGtEq )compound;
 
                     // Try to match all the Properties
-                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound((ICompound)realcompound.Left, currentResult, ctxt))
+                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound(realcompound.Left, currentResult, ctxt))
                     {
                         // This seeds the right match with this left alternative's result.
                         currentResult = LeftMatchResult;
-                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound((ICompound)realcompound.Right, currentResult, ctxt))
+                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound(realcompound.Right, currentResult, ctxt))
                     {
                         currentResult = RightMatchResult;
 
@@ -447,12 +447,12 @@ namespace Zenletia.JavaScript.AST.AMG
 
                     // Try to match all the Properties
 
-                    var LeftPropResult = LeftPropMatcher.MatchCompound((ICompound)realcompound.Left);
+                    var LeftPropResult = LeftPropMatcher.MatchCompound(realcompound.Left);
                     // The left failure is returned unchanged.
                     if (!LeftPropResult.Success) 
                         return LeftPropResult;
                     result = result.Combine(LeftPropResult);
-                    var RightPropResult = RightPropMatcher.MatchCompound((ICompound)realcompound.Right);
+                    var RightPropResult = RightPropMatcher.MatchCompound(realcompound.Right);
                     if (!RightPropResult.Success) 
                         return RightPropResult;
                     result = result.Combine(RightPropResult);
@@ -472,11 +472,11 @@ namespace Zenletia.JavaScript.AST.AMG
                     JSLt  realcompound = (JSLt )compound;
 
                     // Try to match all the Properties
-                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound((ICompound)realcompound.Left, currentResult, ctxt))
+                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound(realcompound.Left, currentResult, ctxt))
                     {
                         // Reseeding here keeps each left alternative's bindings separate.
                         currentResult = LeftMatchResult;
-                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound((ICompound)realcompound.Right, currentResult, ctxt))
+                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound(realcompound.Right, currentResult, ctxt))
                     {
                         currentResult = RightMatchResult;
 
@@ -533,12 +533,12 @@ namespace Zenletia.JavaScript.AST.AMG
 
                     // Try to match all the Properties
 
-                    var LeftPropResult = LeftPropMatcher.MatchCompound((ICompound)realcompound.Left);
+                    var LeftPropResult = LeftPropMatcher.MatchCompound(realcompound.Left);
                     // The right operand is skipped when the left fails.
                     if (!LeftPropResult.Success) 
                         return LeftPropResult;
                     result = result.Combine(LeftPropResult);
-                    var RightPropResult = RightPropMatcher.MatchCompound((ICompound)realcompound.Right);
+                    var RightPropResult = RightPropMatcher.MatchCompound(realcompound.Right);
                     if (!RightPropResult.Success) 
                         return RightPropResult;
                     result = result.Combine(RightPropResult);
@@ -558,11 +558,11 @@ namespace Zenletia.JavaScript.AST.AMG
                     JSLtEq  realcompound = (JSLtEq )compound;
 
                     // Try to match all the Properties
-                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound((ICompound)realcompound.Left, currentResult, ctxt))
+                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound(realcompound.Left, currentResult, ctxt))
                     {
                         // This seeds the right match with this left alternative's result.
                         currentResult = LeftMatchResult;
-                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound((ICompound)realcompound.Right, currentResult, ctxt))
+                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound(realcompound.Right, currentResult, ctxt))
                     {
                         currentResult = RightMatchResult;
 
@@ -619,12 +619,12 @@ namespace Zenletia.JavaScript.AST.AMG
 
                     // Try to match all the Properties
 
-                    var LeftPropResult = LeftPropMatcher.MatchCompound((ICompound)realcompound.Left);
+                    var LeftPropResult = LeftPropMatcher.MatchCompound(realcompound.Left);
                     // The left operand's own failed result is returned.
                     if (!LeftPropResult.Success) 
                         return LeftPropResult;
                     result = result.Combine(LeftPropResult);
-                    var RightPropResult = RightPropMatcher.MatchCompound((ICompound)realcompound.Right);
+                    var RightPropResult = RightPropMatcher.MatchCompound(realcompound.Right);
                     if (!RightPropResult.Success) 
                         return RightPropResult;
                     result = result.Combine(RightPropResult);
@@ -644,11 +644,11 @@ namespace Zenletia.JavaScript.AST.AMG
                     JSEql  realcompound = (JSEql )compound;
 
                     // Try to match all the Properties
-                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound((ICompound)realcompound.Left, currentResult, ctxt))
+                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound(realcompound.Left, currentResult, ctxt))
                     {
                         // Each left alternative restarts the right match from its own bindings.
                         currentResult = LeftMatchResult;
-                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound((ICompound)realcompound.Right, currentResult, ctxt))
+                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound(realcompound.Right, currentResult, ctxt))
                     {
                         currentResult = RightMatchResult;
 
@@ -705,12 +705,12 @@ namespace Zenletia.JavaScript.AST.AMG
 
                     // Try to match all the Properties
 
-                    var LeftPropResult = LeftPropMatcher.MatchCompound((ICompound)realcompound.Left);
+                    var LeftPropResult = LeftPropMatcher.MatchCompound(realcompound.Left);
                     // The right operand is skipped when the left fails.
                     if (!LeftPropResult.Success) 
                         return LeftPropResult;
                     result = result.Combine(LeftPropResult);
-                    var RightPropResult = RightPropMatcher.MatchCompound((ICompound)realcompound.Right);
+                    var RightPropResult = RightPropMatcher.MatchCompound(realcompound.Right);
                     if (!RightPropResult.Success) 
                         return RightPropResult;
                     result = result.Combine(RightPropResult);
@@ -730,11 +730,11 @@ namespace Zenletia.JavaScript.AST.AMG
                     JSNotEql  realcompound = (JSNotEql )compound;
 
                     // Try to match all the Properties
-                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound((ICompound)realcompound.Left, currentResult, ctxt))
+                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound(realcompound.Left, currentResult, ctxt))
                     {
                         // This seeds the right match with this left alternative's result.
                         currentResult = LeftMatchResult;
-                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound((ICompound)realcompound.Right, currentResult, ctxt))
+                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound(realcompound.Right, currentResult, ctxt))
                     {
                         currentResult = RightMatchResult;
 
@@ -791,12 +791,12 @@ namespace Zenletia.JavaScript.AST.AMG
 
                     // Try to match all the Properties
 
-                    var LeftPropResult = LeftPropMatcher.MatchCompound((ICompound)realcompound.Left);
+                    var LeftPropResult = LeftPropMatcher.MatchCompound(realcompound.Left);
                     // The left failure is returned unchanged.
                     if (!LeftPropResult.Success) 
                         return LeftPropResult;
                     result = result.Combine(LeftPropResult);
-                    var RightPropResult = RightPropMatcher.MatchCompound((ICompound)realcompound.Right);
+                    var RightPropResult = RightPropMatcher.MatchCompound(realcompound.Right);
                     if (!RightPropResult.Success) 
                         return RightPropResult;
                     result = result.Combine(RightPropResult);
@@ -816,11 +816,11 @@ namespace Zenletia.JavaScript.AST.AMG
                     JSExactEql  realcompound = (JSExactEql )compound;
 
                     // Try to match all the Properties
-                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound((ICompound)realcompound.Left, currentResult, ctxt))
+                    foreach (var LeftMatchResult in LeftPropMatcher.MultiMatchCompound(realcompound.Left, currentResult, ctxt))
                     {
                         // Reseeding here keeps each left alternative's bindings separate.
                         currentResult = LeftMatchResult;
-                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound((ICompound)realcompound.Right, currentResult, ctxt))
+                    foreach (var RightMatchResult in RightPropMatcher.MultiMatchCompound(realcompound.Right, currentResult, ctxt))
                     {
                         currentResult = RightMatchResult;
 
@@ -880,12 +880,12 @@ namespace Zenletia.JavaScript.AST.AMG
 
                     // Try to match all the Properties
 
-                    var LeftPropResult = LeftPropMatcher.MatchCompound((ICompound)realcompound.Left);
+                    var LeftPropResult = LeftPropMatcher.MatchCompound(realcompound.Left);
                     // A left failure returns before Right is visited.
                     if (!LeftPropResult.Success) 
                         return LeftPropResult;
                     result = result.Combine(LeftPropResult);
-                    var RightPropResult = RightPropMatcher.MatchCompound((ICompound)realcompound.Right);
+                    var RightPropResult = RightPropMatcher.MatchCompound(realcompound.Right);
                     if (!RightPropResult.Success) 
                         return RightPropResult;
                     // Left is combined before right, the same order used by the other matchers
