@@ -16,7 +16,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Collectors.Imports
 
         public override void Collect(PyImport node, IPySclCollectorContext ctx)
         {
-            var elementNames = ((PyCompound)node).GetNames();
+            var elementNames = node.GetNames();
             var aliasNames = node.GetAliasNames();
 
             // Only the first name decides whether the whole statement is treated as a star import.

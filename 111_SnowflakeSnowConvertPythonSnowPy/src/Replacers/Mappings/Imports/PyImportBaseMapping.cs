@@ -99,7 +99,7 @@ public abstract class PyImportBaseMapping<T> : PyMappingBase<T, PyImport> where 
         }
         else
         {
-            symbols = ctx.PySymbolResolver.GetSymbols((IPyCompound)node);
+            symbols = ctx.PySymbolResolver.GetSymbols(node);
         }
 
         // A wildcard lookup can yield a null symbol, so nulls are removed here as well.

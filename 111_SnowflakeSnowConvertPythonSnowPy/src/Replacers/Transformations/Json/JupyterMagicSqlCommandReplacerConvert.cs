@@ -29,7 +29,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
             var jsonText = Jupyter.Text(contentSql);
             // The keyword is dropped by passing null, so the output holds only the converted SQL
             // text.
-            result = node.Copy((JupyterSqlKeyword)null, jsonText);
+            result = node.Copy(null, jsonText);
             return true;
         }
     }

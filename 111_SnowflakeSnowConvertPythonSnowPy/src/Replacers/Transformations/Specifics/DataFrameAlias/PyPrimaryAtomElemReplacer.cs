@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
 
             if (aliasCall is not null)
             {
-                var variableName = ctx.GetSymbol(node.AtomElem as IPyCompound)?.Name;
+                var variableName = ctx.GetSymbol(node.AtomElem)?.Name;
                 var aliasValue = PyArgsResolver.GetArgLiteralValue(aliasCall.FuncCall, 0);
                 // Nothing is recorded when the alias argument is not a literal or the receiver has
                 // no resolved symbol, yet the node is still transformed.
@@ -76,7 +76,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
             var tails = node.Tail.Where(t => t.GetName() != "alias")
                                  .ToArray();
 
-            result = node.Copy(tail: Sequence.Create(tails)) as PyPrimaryAtomElem;
+            result = node.Copy(tail: Sequence.Create(tails));
             return true;
         }
     }
