@@ -145,7 +145,7 @@ namespace Miberia.Snow.GPToSnow
             // The owner statement is kept in the output but commented out, as there is no matching
             // target statement.
             PrettyPrinter.CommentOut(ctx.ItemInstance, alterTable);
-            node.MarkTransformation((Common.ToSnowContext)ctx, AssessmentStatus.NotSupported);
+            node.MarkTransformation(ctx, AssessmentStatus.NotSupported);
             // Its lines are counted as out of scope for the assessment.
             outOfScopeCodeUnitCalculator.AddOutOfScopeLinesOfCode(alterTable, ctx.LocatorToken);
             return alterTable;
