@@ -89,7 +89,7 @@ namespace Miberia.Snow.NzToSnow
 		{
 			return new PreConversionAssessmentContext(
 				builder,
-				(IAnsiSymbolResolver)((ISymbolTable)SymbolTable).CreateSymbolResolver(),
+				(IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver(),
 				null)
 			{
 				// The file locator ties assessment findings to the source file.

@@ -52,7 +52,7 @@ namespace Miberia.Snow.NzToSnow.DataTypes
 
         protected override SqlDataType NewNode(SqlDataType node, NzToSnowContext ctx)
         {
-            var result = this.DataTypeMapper.Transform(node, (ToSnowContext)ctx);
+            var result = this.DataTypeMapper.Transform(node, ctx);
             // Only NVARCHAR gets an equivalence warning, naming the source and target types;
             // NVARCHAR2 is mapped without one.
             if (node.Value == NzsSqlType.Nvarchar)
