@@ -228,9 +228,9 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void WriteChildren(TdAccount node, SerializerContext ctx)
             {
-                ctx.Write((TdKeyword)node.Account);
+                ctx.Write(node.Account);
                 ctx.Write(node.Equal);
-                ctx.Write((SqlExpr)node.AccountName);
+                ctx.Write(node.AccountName);
             }
             protected override TdAccount CreateObject(SerializerContext ctx)
             {

@@ -218,7 +218,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 node.AfterJournalKeyword.Serialize(ctx);
                 ctx.Write(node.After);
-                ctx.Write((TdKeyword)node.Journal);
+                ctx.Write(node.Journal);
             }
             protected override TdAfterJournal CreateObject(SerializerContext ctx)
             {

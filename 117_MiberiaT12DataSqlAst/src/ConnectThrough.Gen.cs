@@ -39,10 +39,10 @@ public partial class TdConnectThrough : TdCompound, ISqlGrant
     private static bool MemberValidation(SqlKeyword connect, TdKeyword through)
     {
         // Reference tests through object, so overloaded equality on keywords plays no part.
-        if ((object)connect == null) {
+        if (connect == null) {
             throw new System.ArgumentNullException("Connect", "TdConnectThrough must not contain null members.");
         }
-        if ((object)through == null) {
+        if (through == null) {
             throw new System.ArgumentNullException("Through", "TdConnectThrough must not contain null members.");
         }
         return true;

@@ -39,10 +39,10 @@ public partial class TdConstraintAssignment : TdCompound, ISqlGrant
     private static bool MemberValidation(SqlKeyword constraint, TdKeyword assignment)
     {
         // Reference tests through object, so overloaded equality on keywords plays no part.
-        if ((object)constraint == null) {
+        if (constraint == null) {
             throw new System.ArgumentNullException("Constraint", "TdConstraintAssignment must not contain null members.");
         }
-        if ((object)assignment == null) {
+        if (assignment == null) {
             throw new System.ArgumentNullException("Assignment", "TdConstraintAssignment must not contain null members.");
         }
         return true;

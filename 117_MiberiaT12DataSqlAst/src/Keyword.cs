@@ -105,7 +105,7 @@ namespace Miberia.T12Data.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int IntKind
         {
-            get { return (int)kind; }
+            get { return kind; }
         }
 
         /// <summary>

@@ -68,7 +68,7 @@ namespace Miberia.T12Data.Sql.Ast
         private static bool MemberValidation(TdLockOrLocking keyword, TdLockingConfig config, TdLockingType lockingType)
         {
             // Only the first null member in the order Keyword, Config, LockingType is reported.
-            var nullParam = keyword == null ? "Keyword" : config == null ? "Config" : lockingType == null ? "LockingType" : (string)null;
+            var nullParam = keyword == null ? "Keyword" : config == null ? "Config" : lockingType == null ? "LockingType" : null;
             if (nullParam != null) throw new ArgumentNullException(nullParam, "TdLocking must not contain null members.");
     return true;
     }

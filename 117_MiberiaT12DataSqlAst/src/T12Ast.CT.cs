@@ -202,7 +202,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // The private-path constructor with the filler argument skips null validation, so
                 // a stream that yields null produces a node with a null Ct instead of throwing.
-                return new TdCT((TdKeyword)(object)ctx.Read(), 0);
+                return new TdCT((TdKeyword)ctx.Read(), 0);
             }
         }
 
@@ -425,7 +425,7 @@ namespace Miberia.T12Data.Sql.Ast
                 // Reads fields in the same order WriteChildren writes them: first the optional
                 // SYSTEM keyword, then the time column. Changing either side alone breaks
                 // round-tripping of stored trees.
-                return new TdGeneratedAsTimeColumn(Zenletia.Common.AST.Option<SqlKeyword>.Read(ctx), (TdKeyword)(object)ctx.Read(), 0);
+                return new TdGeneratedAsTimeColumn(Zenletia.Common.AST.Option<SqlKeyword>.Read(ctx), (TdKeyword)ctx.Read(), 0);
             }
         }
 
@@ -643,7 +643,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // The filler constructor skips MemberValidation, so deserialized nodes are not
                 // null-checked the way the internal constructor checks them.
-                return new TdMultiSet((SqlKeyword)(object)ctx.Read(), 0);
+                return new TdMultiSet((SqlKeyword)ctx.Read(), 0);
             }
         }
 
@@ -833,7 +833,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // The filler constructor skips MemberValidation, so deserialized nodes are not
                 // null-checked the way the internal constructor checks them.
-                return new TdSet((SqlKeyword)(object)ctx.Read(), 0);
+                return new TdSet((SqlKeyword)ctx.Read(), 0);
             }
         }
 

@@ -151,7 +151,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// Only the expression can be overridden. The four keywords are always carried over from
         /// this node, and a null argument keeps the current expression.
         /// </summary>
-        public TdAccordingToXmlSchemaValuePostArgument Copy(SqlExpr xmlValueExpr = (SqlExpr)null, ICopyTrackerTokenSource trackerTokenSource = null)
+        public TdAccordingToXmlSchemaValuePostArgument Copy(SqlExpr xmlValueExpr = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = TdEmit.Instance.CreateAccordingToXmlSchemaValuePostArgument(this.According, this.To, this.XmlSchema, this.Value, xmlValueExpr ?? this.XmlValueExpr);
             this.TrackCopy(copy, trackerTokenSource);

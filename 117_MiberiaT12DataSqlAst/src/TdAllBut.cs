@@ -167,7 +167,7 @@ namespace Miberia.T12Data.Sql.Ast
 			{
 				if (Origin != null)
 				{
-					var copyResult = (TdAllBut)Origin.Copy(CopyTrackerToken);
+					var copyResult = Origin.Copy(CopyTrackerToken);
 					return copyResult;
 				}
 				try {

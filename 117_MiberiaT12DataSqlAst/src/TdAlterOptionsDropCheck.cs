@@ -221,7 +221,7 @@ namespace Miberia.T12Data.Sql.Ast
 				{
 					// The builder records only whether CONSTRAINT was present, so the original
 					// keyword token is replaced by a fresh one when the flag is true on rebuild.
-					this.constraint = origin.Constraint.HasValue? (bool?)origin.Constraint.HasValue : null;
+					this.constraint = origin.Constraint.HasValue? origin.Constraint.HasValue : null;
 					if (origin.Name.HasValue)
 						name.Value = origin.Name.Value;
 				}

@@ -60,7 +60,7 @@ namespace Miberia.T12Data.Sql.Ast
                 drop == null ? "Drop" :
                 constraint == null ? "Constraint" :
                 name == null ? "Name" :
-                (string)null;
+                null;
             if (nullMemberName != null)
                 throw new ArgumentNullException(nullMemberName, "TdAlterOptionsDropConstraintName must not contain null members.");
             return true;

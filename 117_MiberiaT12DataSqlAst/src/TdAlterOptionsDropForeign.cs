@@ -47,7 +47,7 @@ namespace Miberia.T12Data.Sql.Ast
             string nullMemberName = 
                 drop == null ? "Drop" :
                 foreignNode == null ? "ForeignNode" :
-                (string)null;
+                null;
             if (nullMemberName != null)
                 throw new ArgumentNullException(nullMemberName, "TdAlterOptionsDropForeign must not contain null members.");
             return true;

@@ -104,7 +104,7 @@ namespace Miberia.T12Data.Sql.Ast
             // Links the copy to this node so copy tracking can relate the two, using the caller's
             // token source when one is given.
             this.TrackCopy(result, trackerTokenSource);
-            return (TdAlterTableAddNormalize)result;
+            return result;
         }
 
         [ExcludeFromCodeCoverage]
@@ -154,7 +154,7 @@ namespace Miberia.T12Data.Sql.Ast
                 // Reads members in the same order WriteChildren writes them, Add then Normalize;
                 // the two must change together. This path skips the null checks of the internal
                 // constructors.
-                return new TdAlterTableAddNormalize((SqlKeyword)(object)ctx.Read(), (TdNormalizeOption)(object)ctx.Read(), 0);
+                return new TdAlterTableAddNormalize((SqlKeyword)ctx.Read(), (TdNormalizeOption)ctx.Read(), 0);
             }
         }
         /// <summary>

@@ -35,7 +35,7 @@ public class TdAlterTableFromTimeZone : SqlAlterTableAction, IT12DataAst
    {
       // Reports only the first null among the required members, checked in declaration order:
       // From, Time, Zone, Equal, QuoteString. The Option members are not checked here.
-      var name = (object)from == null ? nameof (From) : (object)time == null ? nameof (Time) : (object)zone == null ? nameof (Zone) : (object)equal == null ? nameof (Equal) : (object)quoteString == null ? nameof (QuoteString) : (string)null;
+      var name = from == null ? nameof (From) : time == null ? nameof (Time) : zone == null ? nameof (Zone) : equal == null ? nameof (Equal) : quoteString == null ? nameof (QuoteString) : null;
       if (name != null)
          throw new ArgumentNullException(name, "TdAlterTableFromTimeZone must not contain null members.");
       return true;

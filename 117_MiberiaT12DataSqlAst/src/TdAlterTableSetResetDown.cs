@@ -275,7 +275,7 @@ namespace Miberia.T12Data.Sql.Ast
 				if (Origin != null)
 				{
 					var kept = Origin.Keyword != null && (SetOrResetKeyword)Origin.Keyword.Kind == keyword;
-					return Origin.Copy(kept ? (SetOrResetKeyword?)null : keyword, CopyTrackerToken);
+					return Origin.Copy(kept ? null : keyword, CopyTrackerToken);
 				}
 
 				try

@@ -38,7 +38,7 @@ namespace Miberia.T12Data.Sql.Ast
           SqlKeyword trigger,
           SqlName name,
           TdTriggerExecutionStatusKeyword alterTriggerKeyword)
-          : this(TdAlterTrigger.MemberValidation(alter, trigger, name, alterTriggerKeyword) ? alter : (SqlKeyword)null, trigger, name, alterTriggerKeyword, 0)
+          : this(TdAlterTrigger.MemberValidation(alter, trigger, name, alterTriggerKeyword) ? alter : null, trigger, name, alterTriggerKeyword, 0)
         {
         }
 
@@ -50,7 +50,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Members are checked in the order Alter, Trigger, Name, AlterTriggerKeyword. Only the
             // first null one is named in the exception.
-            string str = (object)alter == null ? "Alter" : ((object)trigger == null ? "Trigger" : ((object)name == null ? "Name" : ((object)alterTriggerKeyword == null ? "AlterTriggerKeyword" : (string)null)));
+            string str = alter == null ? "Alter" : (trigger == null ? "Trigger" : (name == null ? "Name" : (alterTriggerKeyword == null ? "AlterTriggerKeyword" : null)));
             if (str != null)
                 throw new ArgumentNullException(str, "TdAlterTrigger must not contain null members.");
             return true;
@@ -83,7 +83,7 @@ namespace Miberia.T12Data.Sql.Ast
           SqlName name,
           TdTriggerExecutionStatusKeyword alterTriggerKeyword,
           ref LocationInfo locationInfo)
-          : this(ref locationInfo, TdAlterTrigger.MemberValidation(alter, trigger, name, alterTriggerKeyword) ? alter : (SqlKeyword)null, trigger, name, alterTriggerKeyword)
+          : this(ref locationInfo, TdAlterTrigger.MemberValidation(alter, trigger, name, alterTriggerKeyword) ? alter : null, trigger, name, alterTriggerKeyword)
         {
         }
 
@@ -236,12 +236,12 @@ namespace Miberia.T12Data.Sql.Ast
             public SqlName Name
             {
                 get => this.name.Value;
-                set => this.name.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Name value can't be null."), (BaseBuilder)this);
+                set => this.name.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Name value can't be null."), this);
             }
 
             public TBuilder GetNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlName where TBuilder : BaseBuilder, IAstBuilder<TNode> => this.GetBuilder<SqlName, TNode, TBuilder>(factory, ref this.name);
 
-            public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName => this.name.SetBuilder((IAstBuilder<SqlName>)builder, (BaseBuilder)this);
+            public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName => this.name.SetBuilder((IAstBuilder<SqlName>)builder, this);
 
             public MemberProxy<SqlName> GetNameSlot() => BaseBuilder.CreateMemberProxy<Builder, SqlName>(this, builder => ref builder.name);
 

@@ -46,7 +46,7 @@ namespace Miberia.T12Data.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlKeyword and, TdStatisticsStat stat)
         {
-            string p = ((((object)and) == null) ? "And" : ((((object)stat) == null) ? "Stat" : null));
+            string p = ((and == null) ? "And" : ((stat == null) ? "Stat" : null));
             if ((p != null))
             {
                 throw new System.ArgumentNullException(p, "TdAndStatistics must not contain null members.");
@@ -320,7 +320,7 @@ namespace Miberia.T12Data.Sql.Ast
             
             public MemberProxy<TdStatisticsStat> GetStatSlot()
             {
-                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, ((Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.T12Data.Sql.Ast.TdStatisticsStat, TdAndStatistics.Builder>)((TdAndStatistics.Builder builder) => ref builder.stat)));
+                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, (TdAndStatistics.Builder builder) => ref builder.stat);
             }
             
             /// <summary>

@@ -147,8 +147,8 @@ namespace Miberia.T12Data.Sql.Ast
             protected override void WriteChildren(TdAsClause node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
 
-                        ((SqlAsClause)node).Aas.Serialize(ctx);
-                        ctx.Write((SqlName)node.Name);
+                node.Aas.Serialize(ctx);
+                        ctx.Write(node.Name);
                         node.ColumnNameList.Serialize(ctx);
 			            }
 
@@ -208,7 +208,7 @@ ctx.Apply(ColumnNameList));
 					                    // The keyword becomes true or null, never false, so a
 					                    // build from an origin with no AS keyword keeps it absent
 					                    // instead of clearing it.
-					                    aas = origin.Aas.HasValue ? true : (bool?)null;
+					                    aas = origin.Aas.HasValue ? true : null;
 					                    name.Value = origin.Name;
 					                    // Left unset when the origin has no list, so the build
 					                    // yields an empty option rather than a null member.

@@ -152,7 +152,7 @@ public class TdAsTableOrViewReference : SqlTableContentsSource, IT12DataAst
 		protected override TdAsTableOrViewReference CreateObject(SerializerContext ctx) {
 			// Reads the members in the order they were written. Uses the unvalidated constructor,
 			// so a null read back is not rejected here.
-			return new TdAsTableOrViewReference((SqlKeyword)ctx.Read(), (SqlName)ctx.Read(), (SqlDataFillingOption)ctx.Read(), (Option<TdAndStatistics>)Option<TdAndStatistics>.Read(ctx), 0);
+			return new TdAsTableOrViewReference((SqlKeyword)ctx.Read(), (SqlName)ctx.Read(), (SqlDataFillingOption)ctx.Read(), Option<TdAndStatistics>.Read(ctx), 0);
 		}
     }
 

@@ -140,7 +140,7 @@ namespace Miberia.T12Data.Sql.Ast
             // Named is always reused, so a copy can change only the name. A null argument means
             // the name is kept, not cleared.
             TdNamedAttribute copy = TdEmit.Instance.CreateNamedAttribute(Named, name ?? Name);
-            ((Compound)this).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 
@@ -389,7 +389,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Both keywords are reused as they are. This node has nothing that can be edited.
             TdNoCompressAttribute copy = TdEmit.Instance.CreateNoCompressAttribute(No, Compress);
-            ((Compound)this).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 
@@ -616,7 +616,7 @@ namespace Miberia.T12Data.Sql.Ast
                 ? (@not.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Not : (Option<SqlKeyword>)Option.Empty)
                 : Not;
             TdNotNullAttribute copy = TdEmit.Instance.CreateNotNullAttribute(notKeyword, Null);
-            ((Compound)this).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 

@@ -31,14 +31,14 @@ namespace Miberia.T12Data.Sql.Ast
     /// Throws ArgumentNullException when bt is null, before the unchecked constructor runs.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    internal TdBT(TdKeyword bt) : this(TdBT.MemberValidation(bt) ? bt : (TdKeyword) null, 0)
+    internal TdBT(TdKeyword bt) : this(TdBT.MemberValidation(bt) ? bt : null, 0)
     {
     }
 
     [ExcludeFromCodeCoverage]
     private static bool MemberValidation(TdKeyword bt)
     {
-      string message = bt == null ? "Bt" : (string) null;
+      string message = bt == null ? "Bt" : null;
       if (message != null)
         throw new ArgumentNullException(message, "TdBT must not contain null members.");
       return true;
@@ -55,7 +55,7 @@ namespace Miberia.T12Data.Sql.Ast
     }
 
     [ExcludeFromCodeCoverage]
-    internal TdBT(TdKeyword bt, ref LocationInfo locationInfo) : this(ref locationInfo, TdBT.MemberValidation(bt) ? bt : (TdKeyword) null)
+    internal TdBT(TdKeyword bt, ref LocationInfo locationInfo) : this(ref locationInfo, TdBT.MemberValidation(bt) ? bt : null)
     {
     }
 
@@ -111,14 +111,14 @@ namespace Miberia.T12Data.Sql.Ast
     protected override int SlotCount => 1;
 
     [ExcludeFromCodeCoverage]
-    public static Factory<TdBT, TdBT.Builder> Factory => (Factory<TdBT, TdBT.Builder>) (TdBT.factory ?? (TdBT.factory = (TdBT.NodeFactory) new TdBT.NodeFactory()));
+    public static Factory<TdBT, TdBT.Builder> Factory => TdBT.factory ?? (TdBT.factory = new TdBT.NodeFactory());
 
     [ExcludeFromCodeCoverage]
     public TdBT Copy(ICopyTrackerTokenSource trackerTokenSource = null)
     {
       // BT has no editable members, so a copy always reuses the same keyword.
       TdBT copy = TdEmit.Instance.CreateBT(this.Bt);
-      this.TrackCopy((Compound) copy, trackerTokenSource);
+      this.TrackCopy(copy, trackerTokenSource);
       return copy;
     }
 

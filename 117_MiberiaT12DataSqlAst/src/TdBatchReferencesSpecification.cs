@@ -87,7 +87,7 @@ namespace Miberia.T12Data.Sql.Ast
                 (references == null ? "References" :
                 (referencedTableAndColumns == null ? "ReferencedTableAndColumns" :
                 (options == null ? "Options" :
-                (string)null)));
+                null)));
 
             if (msg != null)
             {
@@ -277,7 +277,7 @@ namespace Miberia.T12Data.Sql.Ast
                 node.Check.Serialize(ctx);
                 node.Option_.Serialize(ctx);
                 ctx.Write(node.ReferencedTableAndColumns);
-                ((Sequence<ISqlColumnDefinitionOption>)node.Options).Serialize(ctx);
+                node.Options.Serialize(ctx);
             }
 
             protected override TdBatchReferencesSpecification CreateObject(SerializerContext ctx)

@@ -39,7 +39,7 @@ namespace Miberia.T12Data.Sql.Ast
     /// any field is assigned; it returns true only so it can sit in the conditional.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    internal TdBeginEndRequest(SqlKeyword begin, TdKeyword request, Sequence<ISqlStatement> statements, SqlKeyword end_, TdKeyword request2) : this(TdBeginEndRequest.MemberValidation(begin, request, statements, end_, request2) ? begin : (SqlKeyword) null, request, statements, end_, request2, 0)
+    internal TdBeginEndRequest(SqlKeyword begin, TdKeyword request, Sequence<ISqlStatement> statements, SqlKeyword end_, TdKeyword request2) : this(TdBeginEndRequest.MemberValidation(begin, request, statements, end_, request2) ? begin : null, request, statements, end_, request2, 0)
     {
     }
 
@@ -48,7 +48,7 @@ namespace Miberia.T12Data.Sql.Ast
     {
       // Names only the first null member in declaration order; with both Request and End_ null the
       // exception names "Request".
-      string message = begin == null ? "Begin" : (request == null ? "Request" : (statements == null ? "Statements" : (end_ == null ? "End_" : (request2 == null ? "Request2" : (string) null))));
+      string message = begin == null ? "Begin" : (request == null ? "Request" : (statements == null ? "Statements" : (end_ == null ? "End_" : (request2 == null ? "Request2" : null))));
       if (message != null)
         throw new ArgumentNullException(message, "TdBeginEndRequest must not contain null members.");
       return true;
@@ -73,7 +73,7 @@ namespace Miberia.T12Data.Sql.Ast
     }
 
     [ExcludeFromCodeCoverage]
-    internal TdBeginEndRequest(SqlKeyword begin, TdKeyword request, Sequence<ISqlStatement> statements, SqlKeyword end_, TdKeyword request2, ref LocationInfo locationInfo) : this(ref locationInfo, TdBeginEndRequest.MemberValidation(begin, request, statements, end_, request2) ? begin : (SqlKeyword) null, request, statements, end_, request2)
+    internal TdBeginEndRequest(SqlKeyword begin, TdKeyword request, Sequence<ISqlStatement> statements, SqlKeyword end_, TdKeyword request2, ref LocationInfo locationInfo) : this(ref locationInfo, TdBeginEndRequest.MemberValidation(begin, request, statements, end_, request2) ? begin : null, request, statements, end_, request2)
     {
     }
 
@@ -155,7 +155,7 @@ namespace Miberia.T12Data.Sql.Ast
     /// stored.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public static Factory<TdBeginEndRequest, TdBeginEndRequest.Builder> Factory => (Factory<TdBeginEndRequest, TdBeginEndRequest.Builder>) (TdBeginEndRequest.factory ?? (TdBeginEndRequest.factory = (TdBeginEndRequest.NodeFactory) new TdBeginEndRequest.NodeFactory()));
+    public static Factory<TdBeginEndRequest, TdBeginEndRequest.Builder> Factory => TdBeginEndRequest.factory ?? (TdBeginEndRequest.factory = new TdBeginEndRequest.NodeFactory());
 
     [ExcludeFromCodeCoverage]
     public TdBeginEndRequest Copy(
@@ -165,7 +165,7 @@ namespace Miberia.T12Data.Sql.Ast
       // A null statements argument keeps the current sequence, so Copy cannot be used to clear it;
       // the keywords are always reused.
       TdBeginEndRequest copy = TdEmit.Instance.CreateBeginEndRequest(this.Begin, this.Request, statements ?? this.Statements, this.End_, this.Request2);
-      this.TrackCopy((Compound) copy, trackerTokenSource);
+      this.TrackCopy(copy, trackerTokenSource);
       return copy;
     }
 
@@ -247,7 +247,7 @@ namespace Miberia.T12Data.Sql.Ast
           this.SetModified();
           // Dropping the cached builder stops older edits from overriding the sequence just
           // assigned.
-          this.statementsBuilder = (SequenceBuilder<ISqlStatement>) null;
+          this.statementsBuilder = null;
         }
       }
 
@@ -259,7 +259,7 @@ namespace Miberia.T12Data.Sql.Ast
           return this.Origin.Copy(this.statementsBuilder?.Build() ?? this.statements, this.CopyTrackerToken);
         try
         {
-          return TdEmit.Instance.BeginEndRequest((Sequence<ISqlStatement>) (this.statementsBuilder?.Build() ?? this.statements), this.Comments);
+          return TdEmit.Instance.BeginEndRequest(this.statementsBuilder?.Build() ?? this.statements, this.Comments);
         }
         catch (ArgumentNullException ex)
         {

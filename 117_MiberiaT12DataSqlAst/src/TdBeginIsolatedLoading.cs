@@ -354,7 +354,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // The trailing 0 selects the protected constructor, so deserialized members are
                 // not revalidated and the source location is not restored.
-                return new TdBeginIsolatedLoading((SqlKeyword)(object)ctx.Read(), Option<TdKeyword>.Read(ctx), (TdKeyword)(object)ctx.Read(), (TdKeyword)(object)ctx.Read(), (SqlKeyword)(object)ctx.Read(), Sequence<SqlName, SqlComma>.Read(ctx), (SqlKeyword)(object)ctx.Read(), (TdKeyword)(object)ctx.Read(), (SqlLiteralExpr)(object)ctx.Read(), Option<TdIsolatedLoadingInSession>.Read(ctx), 0);
+                return new TdBeginIsolatedLoading((SqlKeyword)ctx.Read(), Option<TdKeyword>.Read(ctx), (TdKeyword)ctx.Read(), (TdKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), Sequence<SqlName, SqlComma>.Read(ctx), (SqlKeyword)ctx.Read(), (TdKeyword)ctx.Read(), (SqlLiteralExpr)ctx.Read(), Option<TdIsolatedLoadingInSession>.Read(ctx), 0);
             }
         }
         #endregion

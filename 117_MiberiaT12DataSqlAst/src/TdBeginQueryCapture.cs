@@ -310,15 +310,15 @@ namespace Miberia.T12Data.Sql.Ast
                 // The write order must match the read order in CreateObject exactly. That order is
                 // the three keywords, the three optional clauses, then AsWorkload. Reordering
                 // either side silently misassigns the members.
-                ctx.Write((SqlKeyword)node.Begin);
-                ctx.Write((SqlKeyword)node.Query);
-                ctx.Write((TdKeyword)node.Capture);
+                ctx.Write(node.Begin);
+                ctx.Write(node.Query);
+                ctx.Write(node.Capture);
                 // Optional clauses serialize through their Option, which records presence as well
                 // as any value. Option.Read reads them back in CreateObject.
                 node.ForIndezalnoTiais.Serialize(ctx);
                 node.With.Serialize(ctx);
                 node.Into.Serialize(ctx);
-                ctx.Write((TdQueryCaptureAsWorkload)node.AsWorkload);
+                ctx.Write(node.AsWorkload);
             }
 
             protected override TdBeginQueryCapture CreateObject(SerializerContext ctx)

@@ -183,13 +183,13 @@ namespace Miberia.T12Data.Sql.Ast
                 {
                     // Pending edits in the sequence builder take priority over the plain options
                     // field.
-                    return Origin.Copy(options: (Sequence<TdBeginQueryLoggingOption, SqlComma>)this.optionsBuilder?.Build() ?? options, trackerTokenSource: this.CopyTrackerToken);
+                    return Origin.Copy(options: (this.optionsBuilder?.Build()) ?? options, trackerTokenSource: this.CopyTrackerToken);
                 }
                 else
                 {
                     try
                     {
-                        return TdEmit.Instance.BegingQueryLoggingWithOptions(options: (Sequence<TdBeginQueryLoggingOption, SqlComma>)this.optionsBuilder?.Build() ?? options, comments: Comments);
+                        return TdEmit.Instance.BegingQueryLoggingWithOptions(options: (this.optionsBuilder?.Build()) ?? options, comments: Comments);
                     }
                     catch (ArgumentNullException e)
                     {

@@ -25,7 +25,7 @@ namespace Miberia.T12Data.Sql.Ast
     private const long uniqueKey = 639276723623943423L;
 
     [ExcludeFromCodeCoverage]
-    internal TdByMultipleColumns(SqlKeyword by, TdMultipleColumns indexColumns) : this(TdByMultipleColumns.MemberValidation(by, indexColumns) ? by : (SqlKeyword) null, indexColumns, 0)
+    internal TdByMultipleColumns(SqlKeyword by, TdMultipleColumns indexColumns) : this(TdByMultipleColumns.MemberValidation(by, indexColumns) ? by : null, indexColumns, 0)
     {
     }
 
@@ -33,7 +33,7 @@ namespace Miberia.T12Data.Sql.Ast
     private static bool MemberValidation(SqlKeyword by, TdMultipleColumns indexColumns)
     {
       // Checks By first, so the exception names "By" when both members are null.
-      string message = by == null ? "By" : (indexColumns == null ? "IndexColumns" : (string) null);
+      string message = by == null ? "By" : (indexColumns == null ? "IndexColumns" : null);
       if (message != null)
         throw new ArgumentNullException(message, "TdByMultipleColumns must not contain null members.");
       return true;
@@ -48,7 +48,7 @@ namespace Miberia.T12Data.Sql.Ast
     }
 
     [ExcludeFromCodeCoverage]
-    internal TdByMultipleColumns(SqlKeyword by, TdMultipleColumns indexColumns, ref LocationInfo locationInfo) : this(ref locationInfo, TdByMultipleColumns.MemberValidation(by, indexColumns) ? by : (SqlKeyword) null, indexColumns)
+    internal TdByMultipleColumns(SqlKeyword by, TdMultipleColumns indexColumns, ref LocationInfo locationInfo) : this(ref locationInfo, TdByMultipleColumns.MemberValidation(by, indexColumns) ? by : null, indexColumns)
     {
     }
 
@@ -112,14 +112,14 @@ namespace Miberia.T12Data.Sql.Ast
     protected override int SlotCount => 2;
 
     [ExcludeFromCodeCoverage]
-    public static Factory<TdByMultipleColumns, TdByMultipleColumns.Builder> Factory => (Factory<TdByMultipleColumns, TdByMultipleColumns.Builder>) (TdByMultipleColumns.factory ?? (TdByMultipleColumns.factory = (TdByMultipleColumns.NodeFactory) new TdByMultipleColumns.NodeFactory()));
+    public static Factory<TdByMultipleColumns, TdByMultipleColumns.Builder> Factory => TdByMultipleColumns.factory ?? (TdByMultipleColumns.factory = new TdByMultipleColumns.NodeFactory());
 
     [ExcludeFromCodeCoverage]
     public TdByMultipleColumns Copy(TdMultipleColumns indexColumns = null, ICopyTrackerTokenSource trackerTokenSource = null)
     {
       // A null indexColumns keeps the current value; By is always carried over unchanged.
       TdByMultipleColumns copy = TdEmit.Instance.CreateByMultipleColumns(this.By, indexColumns ?? this.IndexColumns);
-      this.TrackCopy((Compound) copy, trackerTokenSource);
+      this.TrackCopy(copy, trackerTokenSource);
       return copy;
     }
 
@@ -177,14 +177,14 @@ namespace Miberia.T12Data.Sql.Ast
       {
         get => this.indexColumns.Value;
         // Setting null throws right away instead of failing later at build time.
-        set => this.indexColumns.SetValue(value ?? throw new ArgumentNullException(nameof (value), "IndexColumns value can't be null."), (BaseBuilder) this);
+        set => this.indexColumns.SetValue(value ?? throw new ArgumentNullException(nameof (value), "IndexColumns value can't be null."), this);
       }
 
       public TBuilder GetIndexColumnsBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : TdMultipleColumns where TBuilder : BaseBuilder, IAstBuilder<TNode> => ((BaseBuilder.IBaseBuilder) this).GetBuilder<TdMultipleColumns, TNode, TBuilder>(factory, ref this.indexColumns);
 
-      public TdMultipleColumns.Builder GetIndexColumnsBuilder() => this.GetIndexColumnsBuilder<TdMultipleColumns, TdMultipleColumns.Builder>((IBuilderFactory<TdMultipleColumns, TdMultipleColumns.Builder>) TdMultipleColumns.Factory);
+      public TdMultipleColumns.Builder GetIndexColumnsBuilder() => this.GetIndexColumnsBuilder<TdMultipleColumns, TdMultipleColumns.Builder>(TdMultipleColumns.Factory);
 
-      public void SetIndexColumnsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TdMultipleColumns => this.indexColumns.SetBuilder((IAstBuilder<TdMultipleColumns>) builder, (BaseBuilder) this);
+      public void SetIndexColumnsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TdMultipleColumns => this.indexColumns.SetBuilder((IAstBuilder<TdMultipleColumns>) builder, this);
 
       public MemberProxy<TdMultipleColumns> GetIndexColumnsSlot() => BaseBuilder.CreateMemberProxy<TdByMultipleColumns.Builder, TdMultipleColumns>(this, builder => ref builder.indexColumns);
 
@@ -192,10 +192,10 @@ namespace Miberia.T12Data.Sql.Ast
       {
         // A nested IndexColumns builder, when present, wins over the stored value.
         if (this.Origin != null)
-          return this.Origin.Copy((TdMultipleColumns) this.indexColumns.Builder?.Build() ?? this.indexColumns.Value, this.CopyTrackerToken);
+          return this.Origin.Copy((this.indexColumns.Builder?.Build()) ?? this.indexColumns.Value, this.CopyTrackerToken);
         try
         {
-          return TdEmit.Instance.ByMultipleColumns((TdMultipleColumns) this.indexColumns.Builder?.Build() ?? this.indexColumns.Value, this.Comments);
+          return TdEmit.Instance.ByMultipleColumns((this.indexColumns.Builder?.Build()) ?? this.indexColumns.Value, this.Comments);
         }
         catch (ArgumentNullException ex)
         {

@@ -53,7 +53,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Members are checked in declaration order. When both are null, the exception names
             // Expr, the first one found.
-            string memberName = ((object)(expr) == null) ? "Expr" : ((object)(castArgument) == null) ? "CastArgument" : null;
+            string memberName = (expr == null) ? "Expr" : (castArgument == null) ? "CastArgument" : null;
             if ((memberName != null))
             {
                 string exceptionMessage = "TdCast must not contain null members.";

@@ -240,7 +240,7 @@ namespace Miberia.T12Data.Sql.Ast
                     this.dataAttributes = Origin.DataAttributes;
                     // An origin without a comma maps to null rather than false, so building from
                     // it leaves the comma absent without forcing a removal.
-                    this.comma = Origin.Comma.HasValue ? (bool?)(true) : null;
+                    this.comma = Origin.Comma.HasValue ? true : null;
                     // An empty Option is left as the member's default, so an empty target type
                     // stays unset.
                     if (Origin.CastArgumentByType.HasValue)

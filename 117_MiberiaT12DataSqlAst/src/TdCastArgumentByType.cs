@@ -225,7 +225,7 @@ namespace Miberia.T12Data.Sql.Ast
                     this.dataType.Value = Origin.DataType;
                     // Only presence of the comma survives. An origin without a comma gives null,
                     // so the build keeps it absent.
-                    this.comma = Origin.Comma.HasValue ? (bool?)(true) : null;
+                    this.comma = Origin.Comma.HasValue ? true : null;
                     this.dataAttributes = Origin.DataAttributes;
                 }
             }

@@ -60,7 +60,7 @@ public class TdCharacterSubstrFunctionExpr : SqlStringValueFunctionExpr, IT12Dat
 	internal TdCharacterSubstrFunctionExpr(TdSubstrSubstringKeyword keyword, SqlPunctuator lpar, SqlExpr stringExpression, TdSubstrFunctionSeparator firstSeparator, SqlExpr n1, Option<TdSubstrFunctionSeparator> secondSeparator, Option<SqlExpr> n2, SqlPunctuator rpar)
 				: this((MemberValidation(keyword, lpar, stringExpression, firstSeparator, n1, rpar)) 
 			? keyword
-			: (TdSubstrSubstringKeyword)null, lpar, stringExpression, firstSeparator, n1, secondSeparator, n2, rpar, 0 )
+			: null, lpar, stringExpression, firstSeparator, n1, secondSeparator, n2, rpar, 0 )
 	{ }
 
 	[ExcludeFromCodeCoverage]
@@ -74,7 +74,7 @@ public class TdCharacterSubstrFunctionExpr : SqlStringValueFunctionExpr, IT12Dat
 			: firstSeparator == null ? "FirstSeparator" 
 			: n1 == null ? "N1" 
 			: rpar == null ? "Rpar" 
-			: (string)null;
+			: null;
 		// Validation throws instead of returning false. That means the null branch of the
 		// conditional in the calling constructor is never reached, and a constructed node always
 		// keeps its keyword.
@@ -110,7 +110,7 @@ public class TdCharacterSubstrFunctionExpr : SqlStringValueFunctionExpr, IT12Dat
 	internal TdCharacterSubstrFunctionExpr(TdSubstrSubstringKeyword keyword, SqlPunctuator lpar, SqlExpr stringExpression, TdSubstrFunctionSeparator firstSeparator, SqlExpr n1, Option<TdSubstrFunctionSeparator> secondSeparator, Option<SqlExpr> n2, SqlPunctuator rpar, ref LocationInfo locationInfo)
 				: this(ref locationInfo, (MemberValidation(keyword, lpar, stringExpression, firstSeparator, n1, rpar)) 
 			? keyword
-			: (TdSubstrSubstringKeyword)null, lpar, stringExpression, firstSeparator, n1, secondSeparator, n2, rpar )
+			: null, lpar, stringExpression, firstSeparator, n1, secondSeparator, n2, rpar )
 	{ }
 
 	/// <summary>
@@ -350,7 +350,7 @@ public class TdCharacterSubstrFunctionExpr : SqlStringValueFunctionExpr, IT12Dat
 			// Reads must follow exactly the order of WriteChildren above. This uses the
 			// constructor with the trailing 0 argument, which does not run MemberValidation, so
 			// deserialized required members are not checked for null here.
-			return new TdCharacterSubstrFunctionExpr((TdSubstrSubstringKeyword)(object)ctx.Read(), (SqlPunctuator)(object)ctx.Read(), (SqlExpr)(object)ctx.Read(), (TdSubstrFunctionSeparator)(object)ctx.Read(), (SqlExpr)(object)ctx.Read(), Option<TdSubstrFunctionSeparator>.Read(ctx), Option<SqlExpr>.Read(ctx), (SqlPunctuator)(object)ctx.Read(), 0);
+			return new TdCharacterSubstrFunctionExpr((TdSubstrSubstringKeyword)ctx.Read(), (SqlPunctuator)ctx.Read(), (SqlExpr)ctx.Read(), (TdSubstrFunctionSeparator)ctx.Read(), (SqlExpr)ctx.Read(), Option<TdSubstrFunctionSeparator>.Read(ctx), Option<SqlExpr>.Read(ctx), (SqlPunctuator)ctx.Read(), 0);
 		}
 	}
 	#endregion

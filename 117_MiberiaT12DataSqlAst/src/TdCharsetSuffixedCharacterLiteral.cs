@@ -55,7 +55,7 @@ namespace Miberia.T12Data.Sql.Ast
                     // so a rebuilt node gets a fresh keyword token built from the kind alone.
                     this.characterSet = origin.CharacterSet.HasValue
                         ? (CharacterSetKeyword)origin.CharacterSet.Value.Kind
-                        : (CharacterSetKeyword?)null;
+                        : null;
                     this.literal = origin.Literal;
                 }
             }

@@ -200,7 +200,7 @@ public class TdCollectColumnAsStatistics : TdCompound
         {
             // Aas is read into a local before the name because it was written first.
             Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> __Aas = Option<Miberia.AnsiSql.AST.SqlKeyword>.Read(ctx);
-            return new TdCollectColumnAsStatistics(__Aas, (Miberia.AnsiSql.AST.SqlName)(object)ctx.Read(), 0);
+            return new TdCollectColumnAsStatistics(__Aas, (Miberia.AnsiSql.AST.SqlName)ctx.Read(), 0);
         }
     }
     #endregion

@@ -152,7 +152,7 @@ public class TdColumnDefinition : SqlColumnDefinition, IT12DataAst
             ctx.Write(node.ColumnName);
             node.PosColumnOptions.Serialize<ISqlColumnDefinitionOption>(ctx);
 
-            ((Option<SqlDataType>)node.ColumnType).Serialize(ctx);
+            node.ColumnType.Serialize(ctx);
 
             node.ColumnOptions.Serialize<ISqlColumnDefinitionOption>(ctx);
         }

@@ -255,8 +255,8 @@ namespace Miberia.T12Data.Sql.Ast
 				{
 					// The name is copied only when the origin has one, so the builder's name slot
 					// stays unset for unnamed constraints.
-					if (origin.NameDefinition.HasValue) nameDefinition.Value = (SqlConstraintNameDefinition)origin.NameDefinition.Value;
-					this.compressPhrase.Value = (TdCompressPhrase)origin.CompressPhrase;
+					if (origin.NameDefinition.HasValue) nameDefinition.Value = origin.NameDefinition.Value;
+					this.compressPhrase.Value = origin.CompressPhrase;
 				}
 			}
 
@@ -337,14 +337,14 @@ namespace Miberia.T12Data.Sql.Ast
 				{
 					// When the builder started from an existing node, it builds by copying so the
 					// copy stays tracked; a slot with its own builder overrides the stored value.
-					return this.Origin.Copy(Option.New((SqlConstraintNameDefinition?)this.nameDefinition.Builder?.Build() ?? this.nameDefinition.Value), (TdCompressPhrase)this.compressPhrase.Builder?.Build() ?? this.compressPhrase.Value, CopyTrackerToken);
+					return this.Origin.Copy(Option.New((this.nameDefinition.Builder?.Build()) ?? this.nameDefinition.Value), (this.compressPhrase.Builder?.Build()) ?? this.compressPhrase.Value, CopyTrackerToken);
 				}
 				try
 				{
 					// Without an origin the node is built from scratch; a missing required member
 					// comes back as ArgumentNullException and is turned into the builder's
 					// missing-member error.
-					return TdEmit.Instance.CompressColumnConstraint((SqlConstraintNameDefinition?)this.nameDefinition.Builder?.Build() ?? this.nameDefinition.Value, (TdCompressPhrase)this.compressPhrase.Builder?.Build() ?? this.compressPhrase.Value);
+					return TdEmit.Instance.CompressColumnConstraint((this.nameDefinition.Builder?.Build()) ?? this.nameDefinition.Value, (this.compressPhrase.Builder?.Build()) ?? this.compressPhrase.Value);
 				}
 				catch(ArgumentNullException exception)
 				{

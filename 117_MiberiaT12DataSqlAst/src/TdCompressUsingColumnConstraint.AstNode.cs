@@ -217,8 +217,8 @@ namespace Miberia.T12Data.Sql.Ast
             // while the node type is kept.
             return TdEmit.Instance.CreateCompressUsingColumnConstraint(
             ctx.Apply(NameDefinition),
-            ctx.Apply((TdCompressUsing)CompressUsing),
-            ctx.Apply((TdDecompressUsing)DecompressUsing));
+            ctx.Apply(CompressUsing),
+            ctx.Apply(DecompressUsing));
         }
 
         /// <summary>

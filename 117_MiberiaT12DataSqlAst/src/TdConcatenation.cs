@@ -399,7 +399,7 @@ public partial class TdConcatenation : TdCalculationOperation
         {
             // A builder made without an origin starts with both members empty and depends on
             // BuildImpl to report any that are still missing.
-            if ((object)origin != null)
+            if (origin != null)
             {
                 // Only Left and Right are seeded; the operator token is not a builder member, so
                 // it always comes from Origin when copying, or from TdEmit when building from

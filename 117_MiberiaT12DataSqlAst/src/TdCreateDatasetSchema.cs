@@ -64,7 +64,7 @@ namespace Miberia.T12Data.Sql.Ast {
                 schema == null ? "Schema" :
                 schemaName == null ? "SchemaName" :
                 aas == null ? "Aas" :
-                schemaValue == null ? "SchemaValue" : (string)null;
+                schemaValue == null ? "SchemaValue" : null;
             if (emptyMember != null) {
                 throw new System.ArgumentNullException(emptyMember, "TdCreateDatasetSchema must not contain null members.");
             }
@@ -259,7 +259,7 @@ namespace Miberia.T12Data.Sql.Ast {
                 Schema,
                 schemaName ?? SchemaName,
                 Aas,
-                (object)schemaValue == null ? SchemaValue : schemaValue);
+                schemaValue == null ? SchemaValue : schemaValue);
             // TrackCopy links the copy to this node for the given tracker source, if one is
             // passed.
             TrackCopy(result, trackerTokenSource);

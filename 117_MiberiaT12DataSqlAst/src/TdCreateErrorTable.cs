@@ -51,7 +51,7 @@ namespace Miberia.T12Data.Sql.Ast {
 							? "For"
 							: dataTableName == null
 								? "DataTableName"
-								: (string)null;
+								: null;
 			if (memberName != null)
 				throw new ArgumentNullException(memberName, $"{nameof(TdCreateErrorTable)} must not contain null members.");
 			return true;

@@ -30,7 +30,7 @@ public class TdCreateRole : SqlCreateRole
     /// </summary>
     [ExcludeFromCodeCoverage]
     internal TdCreateRole(SqlKeyword create, SqlKeyword external, SqlKeyword role, SqlName roleName, Sequence<ISqlCreateRoleOption> options)
-        : this((MemberValidation(create, external, role, roleName, options) ? create : (SqlKeyword)null), external, role, roleName, options, 0) { }
+        : this((MemberValidation(create, external, role, roleName, options) ? create : null), external, role, roleName, options, 0) { }
     [ExcludeFromCodeCoverage]
     private static bool MemberValidation(SqlKeyword create, SqlKeyword external, SqlKeyword role, SqlName roleName, Sequence<ISqlCreateRoleOption> options)
     {
@@ -64,7 +64,7 @@ public class TdCreateRole : SqlCreateRole
 
     [ExcludeFromCodeCoverage]
     internal TdCreateRole(SqlKeyword create, SqlKeyword external, SqlKeyword role, SqlName roleName, Sequence<ISqlCreateRoleOption> options, ref LocationInfo locationInfo)
-        : this(ref locationInfo, (MemberValidation(create, external, role, roleName, options) ? create : (SqlKeyword)null), external, role, roleName, options) { }
+        : this(ref locationInfo, (MemberValidation(create, external, role, roleName, options) ? create : null), external, role, roleName, options) { }
     [ExcludeFromCodeCoverage]
     protected TdCreateRole(ref LocationInfo locationInfo, SqlKeyword create, SqlKeyword external, SqlKeyword role, SqlName roleName, Sequence<ISqlCreateRoleOption> options)
     : base(ref locationInfo, create, role, roleName, options)

@@ -186,7 +186,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdDataBaseName Copy(SqlName name = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             TdDataBaseName copy = TdEmit.Instance.CreateDataBaseName(Database, name ?? Name);
-            ((Compound)this).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 

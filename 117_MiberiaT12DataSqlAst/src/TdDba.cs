@@ -191,7 +191,7 @@ namespace Miberia.T12Data.Sql.Ast
 				
 				// Order must match CreateObject: the optional Not first, then the Dba keyword.
 				node.Not.Serialize(ctx);
-				ctx.Write ((TdKeyword)node.Dba);
+				ctx.Write (node.Dba);
 			}
 
 			/// <inheritdoc />

@@ -48,7 +48,7 @@ public class TdDeclareStamentBody : SqlDeclareStatementBody
     static bool MemberValidation(TdLocalConditionDeclaration body, SqlPunctuator semicolon)
     {
         // Body is checked first, so when both are null the exception names Body.
-        var anyIsNull = ((object)body) == null ? "Body" : ((object)semicolon) == null ? "Semicolon" : (string)null;
+        var anyIsNull = body == null ? "Body" : semicolon == null ? "Semicolon" : null;
         if (anyIsNull != null) { throw new ArgumentNullException(anyIsNull, "TdDeclareStamentBody must not contain null members."); }
         return true;
     }

@@ -205,8 +205,8 @@ namespace Miberia.T12Data.Sql.Ast
 			{
 				
 				// Write order must match the read order in CreateObject.
-				ctx.Write ((SqlKeyword)node.Default);
-				ctx.Write ((TdAbstractCharacterDataType)node.CharaterSetPhrase);
+				ctx.Write (node.Default);
+				ctx.Write (node.CharaterSetPhrase);
 			}
 
 			/// <inheritdoc />
@@ -288,7 +288,7 @@ namespace Miberia.T12Data.Sql.Ast
 			/// Gets MemberProxy representing CharaterSetPhrase
 			/// </summary>
 			public MemberProxy<TdAbstractCharacterDataType> GetCharaterSetPhraseSlot()
-			{return BaseBuilder.CreateMemberProxy<TdDefaultCharacterSet.Builder,TdAbstractCharacterDataType>(this, (_builder => ref ((TdDefaultCharacterSet.Builder)_builder).charaterSetPhrase));}
+			{return BaseBuilder.CreateMemberProxy<TdDefaultCharacterSet.Builder,TdAbstractCharacterDataType>(this, (_builder => ref _builder.charaterSetPhrase));}
 
 			/// <inheritdoc />
 			protected override TdDefaultCharacterSet BuildImpl()

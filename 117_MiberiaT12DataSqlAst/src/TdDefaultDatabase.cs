@@ -236,10 +236,10 @@ namespace Miberia.T12Data.Sql.Ast
 			{
 				
 				// These four writes must stay in the order that CreateObject reads them back.
-				ctx.Write ((SqlKeyword)node.Default);
-				ctx.Write ((SqlKeyword)node.Database);
-				ctx.Write ((SqlOperator)node.Equal);
-				ctx.Write ((SqlExpr)node.Expression);
+				ctx.Write (node.Default);
+				ctx.Write (node.Database);
+				ctx.Write (node.Equal);
+				ctx.Write (node.Expression);
 			}
 
 			/// <inheritdoc />
@@ -321,7 +321,7 @@ namespace Miberia.T12Data.Sql.Ast
 			/// Gets MemberProxy representing Expression
 			/// </summary>
 			public MemberProxy<SqlExpr> GetExpressionSlot()
-			{return BaseBuilder.CreateMemberProxy<TdDefaultDatabase.Builder,SqlExpr>(this, (_builder => ref ((TdDefaultDatabase.Builder)_builder).expression));}
+			{return BaseBuilder.CreateMemberProxy<TdDefaultDatabase.Builder,SqlExpr>(this, (_builder => ref _builder.expression));}
 
 			/// <inheritdoc />
 			protected override TdDefaultDatabase BuildImpl()

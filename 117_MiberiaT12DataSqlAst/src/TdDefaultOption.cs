@@ -180,7 +180,7 @@ public MemberProxy < AnsiSql.AST.SqlExpr > GetPeriodExprSlot ()
     private static readonly Nil InitToken = TdLanguageServices.InitToken; // used to build all AST classes in the right order
 
     public SqlExpr GetDefaultValueExpression()
-      { return AnsiSql.AST.SqlEmit.Instance . SingleNameExpr ( ( AnsiSql.AST.SqlIdent ) ( ( Atom ) Session ) . Text );
+      { return AnsiSql.AST.SqlEmit.Instance . SingleNameExpr ( ( AnsiSql.AST.SqlIdent )Session. Text );
         }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -326,7 +326,7 @@ public MemberProxy < AnsiSql.AST.SqlExpr > GetPeriodExprSlot ()
 
     public SqlExpr GetDefaultValueExpression()
       { if (Time.HasValue2)
-	          return AnsiSql.AST.SqlEmit.Instance . SingleNameExpr ( ( AnsiSql.AST.SqlIdent ) ( ( Atom ) Time . Value2 ) . Text );
+	          return AnsiSql.AST.SqlEmit.Instance . SingleNameExpr ( ( AnsiSql.AST.SqlIdent )Time.Value2. Text );
 	        return Time.Value1;
         }
 

@@ -55,7 +55,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     {
         // The call dispatches virtually, so an override of BeforeChildrenTransaction also applies
         // here.
-        BeforeChildrenTransaction((SqlTransaction)node, ctx);
+        BeforeChildrenTransaction(node, ctx);
     }
 
     #endregion
@@ -68,7 +68,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 416, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenBT(TdBT node, TContext ctx)
     {
-        AfterChildrenTransaction((SqlTransaction)node, ctx);
+        AfterChildrenTransaction(node, ctx);
     }
 
     #endregion
@@ -82,7 +82,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     {
         // This routes to the generic transaction handler, so EnterNode for TdBT behaves like
         // EnterNode for SqlTransaction unless a subclass overrides this method.
-        EnterNodeTransaction((SqlTransaction)node, ctx);
+        EnterNodeTransaction(node, ctx);
     }
 
     #endregion
@@ -99,7 +99,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     {
         // This is routed through virtual dispatch, so the subclass's ExitNodeTransaction runs for
         // both TdBT and SqlTransaction nodes.
-        ExitNodeTransaction((SqlTransaction)node, ctx);
+        ExitNodeTransaction(node, ctx);
     }
 
     #endregion
@@ -314,7 +314,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 420, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCharacterStringLiteral(TdCharacterStringLiteral node, TContext ctx)
     {
-        BeforeChildrenLiteralExpr((SqlLiteralExpr)node, ctx);
+        BeforeChildrenLiteralExpr(node, ctx);
     }
 
     #endregion
@@ -324,7 +324,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 420, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCharacterStringLiteral(TdCharacterStringLiteral node, TContext ctx)
     {
-        AfterChildrenLiteralExpr((SqlLiteralExpr)node, ctx);
+        AfterChildrenLiteralExpr(node, ctx);
     }
 
     #endregion
@@ -336,7 +336,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeCharacterStringLiteral(TdCharacterStringLiteral node, TContext ctx)
 #pragma warning restore CS0108 // Member hides inherited member; missing new keyword
     {
-        EnterNodeLiteralExpr((SqlLiteralExpr)node, ctx);
+        EnterNodeLiteralExpr(node, ctx);
     }
 
     #endregion
@@ -348,7 +348,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeCharacterStringLiteral(TdCharacterStringLiteral node, TContext ctx)
 #pragma warning restore CS0108 // Member hides inherited member; missing new keyword
     {
-        ExitNodeLiteralExpr((SqlLiteralExpr)node, ctx);
+        ExitNodeLiteralExpr(node, ctx);
     }
 
     #endregion
@@ -374,7 +374,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 421, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCircumflexOperator(TdCircumflexOperator node, TContext ctx)
     {
-        BeforeChildrenNotKeywordBase((SqlNotKeywordBase)node, ctx);
+        BeforeChildrenNotKeywordBase(node, ctx);
     }
 
     #endregion
@@ -384,7 +384,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 421, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCircumflexOperator(TdCircumflexOperator node, TContext ctx)
     {
-        AfterChildrenNotKeywordBase((SqlNotKeywordBase)node, ctx);
+        AfterChildrenNotKeywordBase(node, ctx);
     }
 
     #endregion
@@ -396,7 +396,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeCircumflexOperator(TdCircumflexOperator node, TContext ctx)
 #pragma warning restore CS0108 // Member hides inherited member; missing new keyword
     {
-        EnterNodeNotKeywordBase((SqlNotKeywordBase)node, ctx);
+        EnterNodeNotKeywordBase(node, ctx);
     }
 
     #endregion
@@ -408,7 +408,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeCircumflexOperator(TdCircumflexOperator node, TContext ctx)
 #pragma warning restore CS0108 // Member hides inherited member; missing new keyword
     {
-        ExitNodeNotKeywordBase((SqlNotKeywordBase)node, ctx);
+        ExitNodeNotKeywordBase(node, ctx);
     }
 
     #endregion

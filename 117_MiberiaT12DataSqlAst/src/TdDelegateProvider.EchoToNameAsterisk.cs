@@ -72,61 +72,61 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 481, (VisitorRequest)2)]
     protected virtual void VisitEncodingXml(TdEncodingXml node, TContext ctx)
     {
-        VisitCompound((SqlCompound)node, ctx);
+        VisitCompound(node, ctx);
     }
 
     [DelegateRequest(1, 481, (VisitorRequest)1)]
     protected virtual void BeforeChildrenEncodingXml(TdEncodingXml node, TContext ctx)
     {
-        BeforeChildrenCompound((SqlCompound)node, ctx);
+        BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 481, (VisitorRequest)4)]
     protected virtual void AfterChildrenEncodingXml(TdEncodingXml node, TContext ctx)
     {
-        AfterChildrenCompound((SqlCompound)node, ctx);
+        AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 481, (VisitorRequest)8)]
     protected virtual void EnterNodeEncodingXml(TdEncodingXml node, TContext ctx)
     {
-        EnterNodeCompound((SqlCompound)node, ctx);
+        EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 481, (VisitorRequest)16)]
     protected virtual void ExitNodeEncodingXml(TdEncodingXml node, TContext ctx)
     {
-        ExitNodeCompound((SqlCompound)node, ctx);
+        ExitNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 482, (VisitorRequest)2)]
     protected virtual void VisitEndFunction(TdEndFunction node, TContext ctx)
     {
-        VisitExpr((SqlExpr)node, ctx);
+        VisitExpr(node, ctx);
     }
 
     [DelegateRequest(1, 482, (VisitorRequest)1)]
     protected virtual void BeforeChildrenEndFunction(TdEndFunction node, TContext ctx)
     {
-        BeforeChildrenExpr((SqlExpr)node, ctx);
+        BeforeChildrenExpr(node, ctx);
     }
 
     [DelegateRequest(1, 482, (VisitorRequest)4)]
     protected virtual void AfterChildrenEndFunction(TdEndFunction node, TContext ctx)
     {
-        AfterChildrenExpr((SqlExpr)node, ctx);
+        AfterChildrenExpr(node, ctx);
     }
 
     [DelegateRequest(1, 482, (VisitorRequest)8)]
     protected virtual void EnterNodeEndFunction(TdEndFunction node, TContext ctx)
     {
-        EnterNodeExpr((SqlExpr)node, ctx);
+        EnterNodeExpr(node, ctx);
     }
 
     [DelegateRequest(1, 482, (VisitorRequest)16)]
     protected virtual void ExitNodeEndFunction(TdEndFunction node, TContext ctx)
     {
-        ExitNodeExpr((SqlExpr)node, ctx);
+        ExitNodeExpr(node, ctx);
     }
 
     /// <summary>
@@ -468,31 +468,31 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 493, (VisitorRequest)2)]
     protected virtual void VisitExprCaseSpecific(TdExprCaseSpecific node, TContext ctx)
     {
-        VisitExpr((SqlExpr)node, ctx);
+        VisitExpr(node, ctx);
     }
 
     [DelegateRequest(1, 493, (VisitorRequest)1)]
     protected virtual void BeforeChildrenExprCaseSpecific(TdExprCaseSpecific node, TContext ctx)
     {
-        BeforeChildrenExpr((SqlExpr)node, ctx);
+        BeforeChildrenExpr(node, ctx);
     }
 
     [DelegateRequest(1, 493, (VisitorRequest)4)]
     protected virtual void AfterChildrenExprCaseSpecific(TdExprCaseSpecific node, TContext ctx)
     {
-        AfterChildrenExpr((SqlExpr)node, ctx);
+        AfterChildrenExpr(node, ctx);
     }
 
     [DelegateRequest(1, 493, (VisitorRequest)8)]
     protected virtual void EnterNodeExprCaseSpecific(TdExprCaseSpecific node, TContext ctx)
     {
-        EnterNodeExpr((SqlExpr)node, ctx);
+        EnterNodeExpr(node, ctx);
     }
 
     [DelegateRequest(1, 493, (VisitorRequest)16)]
     protected virtual void ExitNodeExprCaseSpecific(TdExprCaseSpecific node, TContext ctx)
     {
-        ExitNodeExpr((SqlExpr)node, ctx);
+        ExitNodeExpr(node, ctx);
     }
 
     /// <summary>

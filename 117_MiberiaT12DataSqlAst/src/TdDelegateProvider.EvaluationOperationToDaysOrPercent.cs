@@ -47,7 +47,7 @@ public abstract partial class
     [DelegateRequest(1, 905, VisitorRequest.Visit)]
     protected virtual void VisitOptionOnNull(TdOptionOnNull node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => this.VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
+        => this.VisitCompound(node, ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -57,7 +57,7 @@ public abstract partial class
     [DelegateRequest(1, 905, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOptionOnNull(TdOptionOnNull node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => this.BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
+        => this.BeforeChildrenCompound(node, ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -67,7 +67,7 @@ public abstract partial class
     [DelegateRequest(1, 905, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOptionOnNull(TdOptionOnNull node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => this.AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
+        => this.AfterChildrenCompound(node, ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -77,7 +77,7 @@ public abstract partial class
     [DelegateRequest(1, 905, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOptionOnNull(TdOptionOnNull node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => this.EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
+        => this.EnterNodeCompound(node, ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -338,7 +338,7 @@ public abstract partial class
     [DelegateRequest(1, 913, VisitorRequest.Visit)]
     protected virtual void VisitSessionOrRequestKeyword(TdSessionOrRequestKeyword node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => this.VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
+        => this.VisitCompound(node, ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -347,7 +347,7 @@ public abstract partial class
     [DelegateRequest(1, 913, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSessionOrRequestKeyword(TdSessionOrRequestKeyword node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => this.BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
+        => this.BeforeChildrenCompound(node, ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -356,7 +356,7 @@ public abstract partial class
     [DelegateRequest(1, 913, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSessionOrRequestKeyword(TdSessionOrRequestKeyword node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => this.AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
+        => this.AfterChildrenCompound(node, ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -365,7 +365,7 @@ public abstract partial class
     [DelegateRequest(1, 913, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSessionOrRequestKeyword(TdSessionOrRequestKeyword node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => this.EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
+        => this.EnterNodeCompound(node, ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -374,7 +374,7 @@ public abstract partial class
     [DelegateRequest(1, 913, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSessionOrRequestKeyword(TdSessionOrRequestKeyword node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => this.ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
+        => this.ExitNodeCompound(node, ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -539,7 +539,7 @@ public abstract partial class
     [DelegateRequest(1, 917, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBaseHelpIndex(TdBaseHelpIndex node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        => ExitNodeDataDefinitionLanguage(node, ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>

@@ -42,31 +42,31 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
         // The call goes through this, so it dispatches virtually. A derived walker that overrides
         // the general insert statement handler also sees dialect inserts that use isolated
         // loading.
-        this.VisitInsertStatement((SqlInsertStatement)node, ctx);
+        this.VisitInsertStatement(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._InsertStatementWithIsolatedLoading, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenInsertStatementWithIsolatedLoading(global::Miberia.T12Data.Sql.Ast.TdInsertStatementWithIsolatedLoading node, TContext ctx)
     {
-        this.BeforeChildrenInsertStatement((SqlInsertStatement)node, ctx);
+        this.BeforeChildrenInsertStatement(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._InsertStatementWithIsolatedLoading, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenInsertStatementWithIsolatedLoading(global::Miberia.T12Data.Sql.Ast.TdInsertStatementWithIsolatedLoading node, TContext ctx)
     {
-        this.AfterChildrenInsertStatement((SqlInsertStatement)node, ctx);
+        this.AfterChildrenInsertStatement(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._InsertStatementWithIsolatedLoading, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInsertStatementWithIsolatedLoading(global::Miberia.T12Data.Sql.Ast.TdInsertStatementWithIsolatedLoading node, TContext ctx)
     {
-        this.EnterNodeInsertStatement((SqlInsertStatement)node, ctx);
+        this.EnterNodeInsertStatement(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._InsertStatementWithIsolatedLoading, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInsertStatementWithIsolatedLoading(global::Miberia.T12Data.Sql.Ast.TdInsertStatementWithIsolatedLoading node, TContext ctx)
     {
-        this.ExitNodeInsertStatement((SqlInsertStatement)node, ctx);
+        this.ExitNodeInsertStatement(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._InsertValuesSequence, Zenletia.Common.Visitor.VisitorRequest.Visit)]
@@ -143,31 +143,31 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._UpdateElseInsertOption, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitUpdateElseInsertOption(global::Miberia.T12Data.Sql.Ast.TdUpdateElseInsertOption node, TContext ctx)
     {
-        this.VisitUpdateOption((SqlUpdateOption)node, ctx);
+        this.VisitUpdateOption(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._UpdateElseInsertOption, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUpdateElseInsertOption(global::Miberia.T12Data.Sql.Ast.TdUpdateElseInsertOption node, TContext ctx)
     {
-        this.BeforeChildrenUpdateOption((SqlUpdateOption)node, ctx);
+        this.BeforeChildrenUpdateOption(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._UpdateElseInsertOption, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUpdateElseInsertOption(global::Miberia.T12Data.Sql.Ast.TdUpdateElseInsertOption node, TContext ctx)
     {
-        this.AfterChildrenUpdateOption((SqlUpdateOption)node, ctx);
+        this.AfterChildrenUpdateOption(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._UpdateElseInsertOption, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeUpdateElseInsertOption(global::Miberia.T12Data.Sql.Ast.TdUpdateElseInsertOption node, TContext ctx)
     {
-        this.EnterNodeUpdateOption((SqlUpdateOption)node, ctx);
+        this.EnterNodeUpdateOption(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._UpdateElseInsertOption, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeUpdateElseInsertOption(global::Miberia.T12Data.Sql.Ast.TdUpdateElseInsertOption node, TContext ctx)
     {
-        this.ExitNodeUpdateOption((SqlUpdateOption)node, ctx);
+        this.ExitNodeUpdateOption(node, ctx);
     }
 
     /// <summary>
@@ -310,31 +310,31 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._JsonKeysTableOperator, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitJsonKeysTableOperator(global::Miberia.T12Data.Sql.Ast.TdJsonKeysTableOperator node, TContext ctx)
     {
-        this.VisitTableReference((SqlTableReference)node, ctx);
+        this.VisitTableReference(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._JsonKeysTableOperator, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenJsonKeysTableOperator(global::Miberia.T12Data.Sql.Ast.TdJsonKeysTableOperator node, TContext ctx)
     {
-        this.BeforeChildrenTableReference((SqlTableReference)node, ctx);
+        this.BeforeChildrenTableReference(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._JsonKeysTableOperator, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenJsonKeysTableOperator(global::Miberia.T12Data.Sql.Ast.TdJsonKeysTableOperator node, TContext ctx)
     {
-        this.AfterChildrenTableReference((SqlTableReference)node, ctx);
+        this.AfterChildrenTableReference(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._JsonKeysTableOperator, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeJsonKeysTableOperator(global::Miberia.T12Data.Sql.Ast.TdJsonKeysTableOperator node, TContext ctx)
     {
-        this.EnterNodeTableReference((SqlTableReference)node, ctx);
+        this.EnterNodeTableReference(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._JsonKeysTableOperator, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeJsonKeysTableOperator(global::Miberia.T12Data.Sql.Ast.TdJsonKeysTableOperator node, TContext ctx)
     {
-        this.ExitNodeTableReference((SqlTableReference)node, ctx);
+        this.ExitNodeTableReference(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._JsonKeysUsingClause, Zenletia.Common.Visitor.VisitorRequest.Visit)]
@@ -405,31 +405,31 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     {
         // Both JSON table operators share the general table reference handlers. An override of
         // those handlers affects both.
-        this.VisitTableReference((SqlTableReference)node, ctx);
+        this.VisitTableReference(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._JsonPublishTableOperator, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenJsonPublishTableOperator(global::Miberia.T12Data.Sql.Ast.TdJsonPublishTableOperator node, TContext ctx)
     {
-        this.BeforeChildrenTableReference((SqlTableReference)node, ctx);
+        this.BeforeChildrenTableReference(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._JsonPublishTableOperator, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenJsonPublishTableOperator(global::Miberia.T12Data.Sql.Ast.TdJsonPublishTableOperator node, TContext ctx)
     {
-        this.AfterChildrenTableReference((SqlTableReference)node, ctx);
+        this.AfterChildrenTableReference(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._JsonPublishTableOperator, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeJsonPublishTableOperator(global::Miberia.T12Data.Sql.Ast.TdJsonPublishTableOperator node, TContext ctx)
     {
-        this.EnterNodeTableReference((SqlTableReference)node, ctx);
+        this.EnterNodeTableReference(node, ctx);
     }
 
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, TdConstants._JsonPublishTableOperator, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeJsonPublishTableOperator(global::Miberia.T12Data.Sql.Ast.TdJsonPublishTableOperator node, TContext ctx)
     {
-        this.ExitNodeTableReference((SqlTableReference)node, ctx);
+        this.ExitNodeTableReference(node, ctx);
     }
 
     /// <summary>

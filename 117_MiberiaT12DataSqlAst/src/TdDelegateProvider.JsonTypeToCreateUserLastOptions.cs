@@ -14,7 +14,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Only the exit event for JsonType is routed in this file. It forwards to the generic
             // data-type exit handler with the same node and context.
-            ExitNodeDataType((SqlDataType)node, ctx);
+            ExitNodeDataType(node, ctx);
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // LongDataType is treated as a plain data type on every event, so the generic
             // data-type handlers see it as a SqlDataType.
-            VisitDataType((SqlDataType)node, ctx);
+            VisitDataType(node, ctx);
         }
 
         /// <summary>
@@ -39,25 +39,25 @@ namespace Miberia.T12Data.Sql.Ast
             // Each handler only forwards. The order in which before-children, after-children,
             // enter and exit fire is set by the visitor that calls these delegates, not by this
             // class.
-            BeforeChildrenDataType((SqlDataType)node, ctx);
+            BeforeChildrenDataType(node, ctx);
         }
 
         [DelegateRequest(1, 769, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLongDataType(TdLongDataType node, TContext ctx)
         {
-            AfterChildrenDataType((SqlDataType)node, ctx);
+            AfterChildrenDataType(node, ctx);
         }
 
         [DelegateRequest(1, 769, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLongDataType(TdLongDataType node, TContext ctx)
         {
-            EnterNodeDataType((SqlDataType)node, ctx);
+            EnterNodeDataType(node, ctx);
         }
 
         [DelegateRequest(1, 769, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLongDataType(TdLongDataType node, TContext ctx)
         {
-            ExitNodeDataType((SqlDataType)node, ctx);
+            ExitNodeDataType(node, ctx);
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // PeriodType follows the generic data-type path on all five events, with no
             // dialect-specific step in between.
-            VisitDataType((SqlDataType)node, ctx);
+            VisitDataType(node, ctx);
         }
 
         [DelegateRequest(1, 770, VisitorRequest.BeforeChildren)]
@@ -76,25 +76,25 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The context object is passed through untouched, so any state the generic handler
             // keeps in it is shared with dialect overrides of the same event.
-            BeforeChildrenDataType((SqlDataType)node, ctx);
+            BeforeChildrenDataType(node, ctx);
         }
 
         [DelegateRequest(1, 770, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPeriodType(TdPeriodType node, TContext ctx)
         {
-            AfterChildrenDataType((SqlDataType)node, ctx);
+            AfterChildrenDataType(node, ctx);
         }
 
         [DelegateRequest(1, 770, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePeriodType(TdPeriodType node, TContext ctx)
         {
-            EnterNodeDataType((SqlDataType)node, ctx);
+            EnterNodeDataType(node, ctx);
         }
 
         [DelegateRequest(1, 770, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePeriodType(TdPeriodType node, TContext ctx)
         {
-            ExitNodeDataType((SqlDataType)node, ctx);
+            ExitNodeDataType(node, ctx);
         }
 
         /// <summary>
@@ -143,31 +143,31 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // A non-numeric precision literal is handled exactly like any other size argument on
             // all five events.
-            VisitDataTypeSizeArgument((SqlDataTypeSizeArgument)node, ctx);
+            VisitDataTypeSizeArgument(node, ctx);
         }
 
         [DelegateRequest(1, 772, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrecisionNonNumericLiteral(TdPrecisionNonNumericLiteral node, TContext ctx)
         {
-            BeforeChildrenDataTypeSizeArgument((SqlDataTypeSizeArgument)node, ctx);
+            BeforeChildrenDataTypeSizeArgument(node, ctx);
         }
 
         [DelegateRequest(1, 772, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrecisionNonNumericLiteral(TdPrecisionNonNumericLiteral node, TContext ctx)
         {
-            AfterChildrenDataTypeSizeArgument((SqlDataTypeSizeArgument)node, ctx);
+            AfterChildrenDataTypeSizeArgument(node, ctx);
         }
 
         [DelegateRequest(1, 772, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrecisionNonNumericLiteral(TdPrecisionNonNumericLiteral node, TContext ctx)
         {
-            EnterNodeDataTypeSizeArgument((SqlDataTypeSizeArgument)node, ctx);
+            EnterNodeDataTypeSizeArgument(node, ctx);
         }
 
         [DelegateRequest(1, 772, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrecisionNonNumericLiteral(TdPrecisionNonNumericLiteral node, TContext ctx)
         {
-            ExitNodeDataTypeSizeArgument((SqlDataTypeSizeArgument)node, ctx);
+            ExitNodeDataTypeSizeArgument(node, ctx);
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace Miberia.T12Data.Sql.Ast
             // Sysubtlib is routed to the compound handlers, not the data-type ones, so it gets
             // whatever the generic compound logic does on every event. Overriding one event here
             // does not change the other four.
-            VisitCompound((SqlCompound)node, ctx);
+            VisitCompound(node, ctx);
         }
 
         [DelegateRequest(1, 774, VisitorRequest.BeforeChildren)]
@@ -224,25 +224,25 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Each event of Sysubtlib maps to the compound event of the same kind, so
             // before-children never runs the compound after-children logic and the reverse.
-            BeforeChildrenCompound((SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 774, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSysubtlib(TdSysubtlib node, TContext ctx)
         {
-            AfterChildrenCompound((SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 774, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSysubtlib(TdSysubtlib node, TContext ctx)
         {
-            EnterNodeCompound((SqlCompound)node, ctx);
+            EnterNodeCompound(node, ctx);
         }
 
         [DelegateRequest(1, 774, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSysubtlib(TdSysubtlib node, TContext ctx)
         {
-            ExitNodeCompound((SqlCompound)node, ctx);
+            ExitNodeCompound(node, ctx);
         }
 
         /// <summary>
@@ -252,31 +252,31 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void VisitVarDateType(TdVarDateType node, TContext ctx)
         {
             // VarDateType forwards every event to the generic data-type handlers unchanged.
-            VisitDataType((SqlDataType)node, ctx);
+            VisitDataType(node, ctx);
         }
 
         [DelegateRequest(1, 775, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenVarDateType(TdVarDateType node, TContext ctx)
         {
-            BeforeChildrenDataType((SqlDataType)node, ctx);
+            BeforeChildrenDataType(node, ctx);
         }
 
         [DelegateRequest(1, 775, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenVarDateType(TdVarDateType node, TContext ctx)
         {
-            AfterChildrenDataType((SqlDataType)node, ctx);
+            AfterChildrenDataType(node, ctx);
         }
 
         [DelegateRequest(1, 775, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeVarDateType(TdVarDateType node, TContext ctx)
         {
-            EnterNodeDataType((SqlDataType)node, ctx);
+            EnterNodeDataType(node, ctx);
         }
 
         [DelegateRequest(1, 775, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeVarDateType(TdVarDateType node, TContext ctx)
         {
-            ExitNodeDataType((SqlDataType)node, ctx);
+            ExitNodeDataType(node, ctx);
         }
 
         /// <summary>
@@ -286,31 +286,31 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void VisitXmlType(TdXmlType node, TContext ctx)
         {
             // XmlType is handled as a generic data type on all five events.
-            VisitDataType((SqlDataType)node, ctx);
+            VisitDataType(node, ctx);
         }
 
         [DelegateRequest(1, 776, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlType(TdXmlType node, TContext ctx)
         {
-            BeforeChildrenDataType((SqlDataType)node, ctx);
+            BeforeChildrenDataType(node, ctx);
         }
 
         [DelegateRequest(1, 776, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXmlType(TdXmlType node, TContext ctx)
         {
-            AfterChildrenDataType((SqlDataType)node, ctx);
+            AfterChildrenDataType(node, ctx);
         }
 
         [DelegateRequest(1, 776, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXmlType(TdXmlType node, TContext ctx)
         {
-            EnterNodeDataType((SqlDataType)node, ctx);
+            EnterNodeDataType(node, ctx);
         }
 
         [DelegateRequest(1, 776, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXmlType(TdXmlType node, TContext ctx)
         {
-            ExitNodeDataType((SqlDataType)node, ctx);
+            ExitNodeDataType(node, ctx);
         }
 
         /// <summary>
@@ -464,31 +464,31 @@ namespace Miberia.T12Data.Sql.Ast
             // A profile creation statement goes to the generic data-definition handlers, not to a
             // dedicated create handler. Any profile-specific handling has to be added by
             // overriding these methods in a subclass.
-            VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            VisitDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 781, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateProfile(TdCreateProfile node, TContext ctx)
         {
-            BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            BeforeChildrenDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 781, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateProfile(TdCreateProfile node, TContext ctx)
         {
-            AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            AfterChildrenDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 781, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateProfile(TdCreateProfile node, TContext ctx)
         {
-            EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            EnterNodeDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 781, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateProfile(TdCreateProfile node, TContext ctx)
         {
-            ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ExitNodeDataDefinitionLanguage(node, ctx);
         }
 
         /// <summary>
@@ -545,31 +545,31 @@ namespace Miberia.T12Data.Sql.Ast
             // User creation is routed to the generic data-definition handlers in the same way as
             // profile creation. Role creation, by contrast, has its own generic create-role
             // handler.
-            VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            VisitDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 783, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateUser(TdCreateUser node, TContext ctx)
         {
-            BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            BeforeChildrenDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 783, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateUser(TdCreateUser node, TContext ctx)
         {
-            AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            AfterChildrenDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 783, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateUser(TdCreateUser node, TContext ctx)
         {
-            EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            EnterNodeDataDefinitionLanguage(node, ctx);
         }
 
         [DelegateRequest(1, 783, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateUser(TdCreateUser node, TContext ctx)
         {
-            ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ExitNodeDataDefinitionLanguage(node, ctx);
         }
 
         /// <summary>

@@ -40,34 +40,34 @@ namespace Miberia.T12Data.Sql.Ast
         {            ExitNodePartitioningLevel(node, ctx);
 }        [DelegateRequest(1, 648, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPeriodDiffFunctionExpr(TdPeriodDiffFunctionExpr node, TContext ctx)
-        {            this.VisitExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+        {            this.VisitExpr(node, ctx);
 }        [DelegateRequest(1, 648, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPeriodDiffFunctionExpr(TdPeriodDiffFunctionExpr node, TContext ctx)
-        {            this.BeforeChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+        {            this.BeforeChildrenExpr(node, ctx);
 }        [DelegateRequest(1, 648, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPeriodDiffFunctionExpr(TdPeriodDiffFunctionExpr node, TContext ctx)
-        {            this.AfterChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+        {            this.AfterChildrenExpr(node, ctx);
 }        [DelegateRequest(1, 648, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePeriodDiffFunctionExpr(TdPeriodDiffFunctionExpr node, TContext ctx)
-        {            this.EnterNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+        {            this.EnterNodeExpr(node, ctx);
 }        [DelegateRequest(1, 648, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePeriodDiffFunctionExpr(TdPeriodDiffFunctionExpr node, TContext ctx)
-        {            this.ExitNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+        {            this.ExitNodeExpr(node, ctx);
 }        [DelegateRequest(1, 649, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPeriodLiteral(TdPeriodLiteral node, TContext ctx)
-        {            this.VisitExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+        {            this.VisitExpr(node, ctx);
 }        [DelegateRequest(1, 649, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPeriodLiteral(TdPeriodLiteral node, TContext ctx)
-        {            this.BeforeChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+        {            this.BeforeChildrenExpr(node, ctx);
 }        [DelegateRequest(1, 649, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPeriodLiteral(TdPeriodLiteral node, TContext ctx)
-        {            this.AfterChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+        {            this.AfterChildrenExpr(node, ctx);
 }        [DelegateRequest(1, 649, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePeriodLiteral(TdPeriodLiteral node, TContext ctx)
-        {            this.EnterNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+        {            this.EnterNodeExpr(node, ctx);
 }        [DelegateRequest(1, 649, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePeriodLiteral(TdPeriodLiteral node, TContext ctx)
-        {            this.ExitNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+        {            this.ExitNodeExpr(node, ctx);
 }        [DelegateRequest(1, 650, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPivotInItem(TdPivotInItem node, TContext ctx)
         {            VisitCompound(node, ctx);
@@ -85,79 +85,79 @@ namespace Miberia.T12Data.Sql.Ast
         {            ExitNodeCompound(node, ctx);
 }        [DelegateRequest(1, 651, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPrintStatement(TdPrintStatement node, TContext ctx)
-        {            this.VisitStat(((global::Miberia.AnsiSql.AST.SqlStat)node), ctx);
+        {            this.VisitStat(node, ctx);
 }        [DelegateRequest(1, 651, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrintStatement(TdPrintStatement node, TContext ctx)
-        {            this.BeforeChildrenStat(((global::Miberia.AnsiSql.AST.SqlStat)node), ctx);
+        {            this.BeforeChildrenStat(node, ctx);
 }        [DelegateRequest(1, 651, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrintStatement(TdPrintStatement node, TContext ctx)
-        {            this.AfterChildrenStat(((global::Miberia.AnsiSql.AST.SqlStat)node), ctx);
+        {            this.AfterChildrenStat(node, ctx);
 }        [DelegateRequest(1, 651, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrintStatement(TdPrintStatement node, TContext ctx)
-        {            this.EnterNodeStat(((global::Miberia.AnsiSql.AST.SqlStat)node), ctx);
+        {            this.EnterNodeStat(node, ctx);
 }        [DelegateRequest(1, 651, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrintStatement(TdPrintStatement node, TContext ctx)
-        {            this.ExitNodeStat(((global::Miberia.AnsiSql.AST.SqlStat)node), ctx);
+        {            this.ExitNodeStat(node, ctx);
 }        [DelegateRequest(1, 652, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPrivilegeCreator(TdPrivilegeCreator node, TContext ctx)
-        {            VisitSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
+        {            VisitSecurityPrivilege(node, ctx);
 }        [DelegateRequest(1, 652, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrivilegeCreator(TdPrivilegeCreator node, TContext ctx)
-        {            BeforeChildrenSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
+        {            BeforeChildrenSecurityPrivilege(node, ctx);
 }        [DelegateRequest(1, 652, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrivilegeCreator(TdPrivilegeCreator node, TContext ctx)
-        {            AfterChildrenSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
+        {            AfterChildrenSecurityPrivilege(node, ctx);
 }        [DelegateRequest(1, 652, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrivilegeCreator(TdPrivilegeCreator node, TContext ctx)
-        {            EnterNodeSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
+        {            EnterNodeSecurityPrivilege(node, ctx);
 }        [DelegateRequest(1, 652, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrivilegeCreator(TdPrivilegeCreator node, TContext ctx)
-        {            ExitNodeSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
+        {            ExitNodeSecurityPrivilege(node, ctx);
 }        [DelegateRequest(1, 653, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPrivilegeOwner(TdPrivilegeOwner node, TContext ctx)
-        {            VisitSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
+        {            VisitSecurityPrivilege(node, ctx);
 }        [DelegateRequest(1, 653, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrivilegeOwner(TdPrivilegeOwner node, TContext ctx)
-        {            BeforeChildrenSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
+        {            BeforeChildrenSecurityPrivilege(node, ctx);
 }        [DelegateRequest(1, 653, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrivilegeOwner(TdPrivilegeOwner node, TContext ctx)
-        {            AfterChildrenSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
+        {            AfterChildrenSecurityPrivilege(node, ctx);
 }        [DelegateRequest(1, 653, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrivilegeOwner(TdPrivilegeOwner node, TContext ctx)
-        {            EnterNodeSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
+        {            EnterNodeSecurityPrivilege(node, ctx);
 }        [DelegateRequest(1, 653, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrivilegeOwner(TdPrivilegeOwner node, TContext ctx)
-        {            ExitNodeSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
+        {            ExitNodeSecurityPrivilege(node, ctx);
 }        [DelegateRequest(1, 654, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitProcedureBody(TdProcedureBody node, TContext ctx)
-        {            VisitRoutineBody((SqlRoutineBody)node, ctx);
+        {            VisitRoutineBody(node, ctx);
 }        [DelegateRequest(1, 654, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenProcedureBody(TdProcedureBody node, TContext ctx)
-        {            BeforeChildrenRoutineBody((SqlRoutineBody)node, ctx);
+        {            BeforeChildrenRoutineBody(node, ctx);
 }        [DelegateRequest(1, 654, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenProcedureBody(TdProcedureBody node, TContext ctx)
-        {            AfterChildrenRoutineBody((SqlRoutineBody)node, ctx);
+        {            AfterChildrenRoutineBody(node, ctx);
 }        [DelegateRequest(1, 654, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeProcedureBody(TdProcedureBody node, TContext ctx)
-        {            EnterNodeRoutineBody((SqlRoutineBody)node, ctx);
+        {            EnterNodeRoutineBody(node, ctx);
 }        [DelegateRequest(1, 654, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeProcedureBody(TdProcedureBody node, TContext ctx)
-        {            ExitNodeRoutineBody((SqlRoutineBody)node, ctx);
+        {            ExitNodeRoutineBody(node, ctx);
 }        [DelegateRequest(1, 655, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitQualifiedAsteriskAll(TdQualifiedAsteriskAll node, TContext ctx)
-        {            VisitQualifiedAsterisk((SqlQualifiedAsterisk)node, ctx);
+        {            VisitQualifiedAsterisk(node, ctx);
 }        [DelegateRequest(1, 655, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenQualifiedAsteriskAll(TdQualifiedAsteriskAll node, TContext ctx)
-        {            BeforeChildrenQualifiedAsterisk((SqlQualifiedAsterisk)node, ctx);
+        {            BeforeChildrenQualifiedAsterisk(node, ctx);
 }        [DelegateRequest(1, 655, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenQualifiedAsteriskAll(TdQualifiedAsteriskAll node, TContext ctx)
-        {            AfterChildrenQualifiedAsterisk((SqlQualifiedAsterisk)node, ctx);
+        {            AfterChildrenQualifiedAsterisk(node, ctx);
 }        [DelegateRequest(1, 655, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeQualifiedAsteriskAll(TdQualifiedAsteriskAll node, TContext ctx)
-        {            EnterNodeQualifiedAsterisk((SqlQualifiedAsterisk)node, ctx);
+        {            EnterNodeQualifiedAsterisk(node, ctx);
 }        [DelegateRequest(1, 655, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeQualifiedAsteriskAll(TdQualifiedAsteriskAll node, TContext ctx)
-        {            ExitNodeQualifiedAsterisk((SqlQualifiedAsterisk)node, ctx);
+        {            ExitNodeQualifiedAsterisk(node, ctx);
 }        [DelegateRequest(1, 656, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitRdiffKeyword(TdRdiffKeyword node, TContext ctx)
         {            VisitRdiffLdiffKeyword(node, ctx);
@@ -220,23 +220,23 @@ namespace Miberia.T12Data.Sql.Ast
         {            ExitNodeRenameAsTo(node, ctx);
 }        [DelegateRequest(1, 660, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitRenameMacro(TdRenameMacro node, TContext ctx)
-        {            VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        {            VisitDataDefinitionLanguage(node, ctx);
 }        [DelegateRequest(1, 660, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRenameMacro(TdRenameMacro node, TContext ctx)
-        {            BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        {            BeforeChildrenDataDefinitionLanguage(node, ctx);
 }        [DelegateRequest(1, 660, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRenameMacro(TdRenameMacro node, TContext ctx)
-        {            AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        {            AfterChildrenDataDefinitionLanguage(node, ctx);
 }        [DelegateRequest(1, 660, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRenameMacro(TdRenameMacro node, TContext ctx)
-        {            EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        {            EnterNodeDataDefinitionLanguage(node, ctx);
 }        [DelegateRequest(1, 660, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRenameMacro(TdRenameMacro node, TContext ctx)
-        {            ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        {            ExitNodeDataDefinitionLanguage(node, ctx);
 }        [DelegateRequest(1, 661, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitRenameTable(TdRenameTable node, TContext ctx)
-        {            VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        {            VisitDataDefinitionLanguage(node, ctx);
 }        [DelegateRequest(1, 661, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRenameTable(TdRenameTable node, TContext ctx)
-        {            BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+        {            BeforeChildrenDataDefinitionLanguage(node, ctx);
 }    }}

@@ -482,24 +482,24 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     {
         // Begin/end request nodes are treated as statements. Overrides of the general statement
         // hooks also run for them.
-        this.VisitStat((SqlStat)node, ctx);
+        this.VisitStat(node, ctx);
     }
 
     [DelegateRequest(1, 415, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBeginEndRequest(TdBeginEndRequest node, TContext ctx)
     {
-        this.BeforeChildrenStat((SqlStat)node, ctx);
+        this.BeforeChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 415, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenBeginEndRequest(TdBeginEndRequest node, TContext ctx)
     {
-        this.AfterChildrenStat((SqlStat)node, ctx);
+        this.AfterChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 415, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBeginEndRequest(TdBeginEndRequest node, TContext ctx)
     {
-        this.EnterNodeStat((SqlStat)node, ctx);
+        this.EnterNodeStat(node, ctx);
     }
 }

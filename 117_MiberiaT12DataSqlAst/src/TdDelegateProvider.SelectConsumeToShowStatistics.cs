@@ -33,31 +33,31 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// The character-set node is handled as a generic compound; overriding only this method
 			// changes Visit while the other four steps still follow the compound path.
-			this.VisitCompound((SqlCompound)node, ctx);
+			this.VisitCompound(node, ctx);
 		}
 
 		[DelegateRequest(1, 677, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenServerCharacterSet(TdServerCharacterSet node, TContext ctx)
 		{
-			this.BeforeChildrenCompound((SqlCompound)node, ctx);
+			this.BeforeChildrenCompound(node, ctx);
 		}
 
 		[DelegateRequest(1, 677, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenServerCharacterSet(TdServerCharacterSet node, TContext ctx)
 		{
-			this.AfterChildrenCompound((SqlCompound)node, ctx);
+			this.AfterChildrenCompound(node, ctx);
 		}
 
 		[DelegateRequest(1, 677, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeServerCharacterSet(TdServerCharacterSet node, TContext ctx)
 		{
-			this.EnterNodeCompound((SqlCompound)node, ctx);
+			this.EnterNodeCompound(node, ctx);
 		}
 
 		[DelegateRequest(1, 677, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeServerCharacterSet(TdServerCharacterSet node, TContext ctx)
 		{
-			this.ExitNodeCompound((SqlCompound)node, ctx);
+			this.ExitNodeCompound(node, ctx);
 		}
 		#endregion
 		#region TdServerCharacterSetKeyword
@@ -105,31 +105,31 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(1, 678, VisitorRequest.Visit)]
 		protected virtual void VisitSetQuantifierUnique(TdSetQuantifierUnique node, TContext ctx)
 		{
-			this.VisitSetQuantifier((SqlSetQuantifier)node, ctx);
+			this.VisitSetQuantifier(node, ctx);
 		}
 
 		[DelegateRequest(1, 678, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSetQuantifierUnique(TdSetQuantifierUnique node, TContext ctx)
 		{
-			this.BeforeChildrenSetQuantifier((SqlSetQuantifier)node, ctx);
+			this.BeforeChildrenSetQuantifier(node, ctx);
 		}
 
 		[DelegateRequest(1, 678, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSetQuantifierUnique(TdSetQuantifierUnique node, TContext ctx)
 		{
-			this.AfterChildrenSetQuantifier((SqlSetQuantifier)node, ctx);
+			this.AfterChildrenSetQuantifier(node, ctx);
 		}
 
 		[DelegateRequest(1, 678, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSetQuantifierUnique(TdSetQuantifierUnique node, TContext ctx)
 		{
-			this.EnterNodeSetQuantifier((SqlSetQuantifier)node, ctx);
+			this.EnterNodeSetQuantifier(node, ctx);
 		}
 
 		[DelegateRequest(1, 678, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSetQuantifierUnique(TdSetQuantifierUnique node, TContext ctx)
 		{
-			this.ExitNodeSetQuantifier((SqlSetQuantifier)node, ctx);
+			this.ExitNodeSetQuantifier(node, ctx);
 		}
 		#endregion
 		#region TdSetVariablesDotName
@@ -140,31 +140,31 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(1, 679, VisitorRequest.Visit)]
 		protected virtual void VisitSetVariablesDotName(TdSetVariablesDotName node, TContext ctx)
 		{
-			this.VisitName((SqlName)node, ctx);
+			this.VisitName(node, ctx);
 		}
 
 		[DelegateRequest(1, 679, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSetVariablesDotName(TdSetVariablesDotName node, TContext ctx)
 		{
-			this.BeforeChildrenName((SqlName)node, ctx);
+			this.BeforeChildrenName(node, ctx);
 		}
 
 		[DelegateRequest(1, 679, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSetVariablesDotName(TdSetVariablesDotName node, TContext ctx)
 		{
-			this.AfterChildrenName((SqlName)node, ctx);
+			this.AfterChildrenName(node, ctx);
 		}
 
 		[DelegateRequest(1, 679, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSetVariablesDotName(TdSetVariablesDotName node, TContext ctx)
 		{
-			this.EnterNodeName((SqlName)node, ctx);
+			this.EnterNodeName(node, ctx);
 		}
 
 		[DelegateRequest(1, 679, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSetVariablesDotName(TdSetVariablesDotName node, TContext ctx)
 		{
-			this.ExitNodeName((SqlName)node, ctx);
+			this.ExitNodeName(node, ctx);
 		}
 		#endregion
 		#region TdShowMap
@@ -175,31 +175,31 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(1, 680, VisitorRequest.Visit)]
 		protected virtual void VisitShowMap(TdShowMap node, TContext ctx)
 		{
-			this.VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.VisitDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 680, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenShowMap(TdShowMap node, TContext ctx)
 		{
-			this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.BeforeChildrenDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 680, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenShowMap(TdShowMap node, TContext ctx)
 		{
-			this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.AfterChildrenDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 680, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeShowMap(TdShowMap node, TContext ctx)
 		{
-			this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.EnterNodeDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 680, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeShowMap(TdShowMap node, TContext ctx)
 		{
-			this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.ExitNodeDataDefinitionLanguage(node, ctx);
 		}
 		#endregion
 		#region TdShowStatement
@@ -210,31 +210,31 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(1, 681, VisitorRequest.Visit)]
 		protected virtual void VisitShowStatement(TdShowStatement node, TContext ctx)
 		{
-			this.VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.VisitDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 681, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenShowStatement(TdShowStatement node, TContext ctx)
 		{
-			this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.BeforeChildrenDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 681, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenShowStatement(TdShowStatement node, TContext ctx)
 		{
-			this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.AfterChildrenDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 681, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeShowStatement(TdShowStatement node, TContext ctx)
 		{
-			this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.EnterNodeDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 681, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeShowStatement(TdShowStatement node, TContext ctx)
 		{
-			this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.ExitNodeDataDefinitionLanguage(node, ctx);
 		}
 		#endregion
 		#region TdShowTable
@@ -244,31 +244,31 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(1, 682, VisitorRequest.Visit)]
 		protected virtual void VisitShowTable(TdShowTable node, TContext ctx)
 		{
-			this.VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.VisitDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 682, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenShowTable(TdShowTable node, TContext ctx)
 		{
-			this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.BeforeChildrenDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 682, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenShowTable(TdShowTable node, TContext ctx)
 		{
-			this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.AfterChildrenDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 682, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeShowTable(TdShowTable node, TContext ctx)
 		{
-			this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.EnterNodeDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 682, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeShowTable(TdShowTable node, TContext ctx)
 		{
-			this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.ExitNodeDataDefinitionLanguage(node, ctx);
 		}
 		#endregion
 		#region TdSingleColumnPartitioning
@@ -316,31 +316,31 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(1, 684, VisitorRequest.Visit)]
 		protected virtual void VisitSizeAssign(TdSizeAssign node, TContext ctx)
 		{
-			this.VisitCompound((SqlCompound)node, ctx);
+			this.VisitCompound(node, ctx);
 		}
 
 		[DelegateRequest(1, 684, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSizeAssign(TdSizeAssign node, TContext ctx)
 		{
-			this.BeforeChildrenCompound((SqlCompound)node, ctx);
+			this.BeforeChildrenCompound(node, ctx);
 		}
 
 		[DelegateRequest(1, 684, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSizeAssign(TdSizeAssign node, TContext ctx)
 		{
-			this.AfterChildrenCompound((SqlCompound)node, ctx);
+			this.AfterChildrenCompound(node, ctx);
 		}
 
 		[DelegateRequest(1, 684, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSizeAssign(TdSizeAssign node, TContext ctx)
 		{
-			this.EnterNodeCompound((SqlCompound)node, ctx);
+			this.EnterNodeCompound(node, ctx);
 		}
 
 		[DelegateRequest(1, 684, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSizeAssign(TdSizeAssign node, TContext ctx)
 		{
-			this.ExitNodeCompound((SqlCompound)node, ctx);
+			this.ExitNodeCompound(node, ctx);
 		}
 		#endregion
 		#region TdDropStatistics
@@ -351,31 +351,31 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(1, 685, VisitorRequest.Visit)]
 		protected virtual void VisitDropStatistics(TdDropStatistics node, TContext ctx)
 		{
-			this.VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.VisitDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 685, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDropStatistics(TdDropStatistics node, TContext ctx)
 		{
-			this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.BeforeChildrenDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 685, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDropStatistics(TdDropStatistics node, TContext ctx)
 		{
-			this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.AfterChildrenDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 685, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDropStatistics(TdDropStatistics node, TContext ctx)
 		{
-			this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.EnterNodeDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 685, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDropStatistics(TdDropStatistics node, TContext ctx)
 		{
-			this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.ExitNodeDataDefinitionLanguage(node, ctx);
 		}
 		#endregion
 		#region TdDropStatisticsIndexAtEnd
@@ -385,31 +385,31 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(1, 686, VisitorRequest.Visit)]
 		protected virtual void VisitDropStatisticsIndexAtEnd(TdDropStatisticsIndexAtEnd node, TContext ctx)
 		{
-			this.VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.VisitDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 686, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDropStatisticsIndexAtEnd(TdDropStatisticsIndexAtEnd node, TContext ctx)
 		{
-			this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.BeforeChildrenDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 686, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDropStatisticsIndexAtEnd(TdDropStatisticsIndexAtEnd node, TContext ctx)
 		{
-			this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.AfterChildrenDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 686, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDropStatisticsIndexAtEnd(TdDropStatisticsIndexAtEnd node, TContext ctx)
 		{
-			this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.EnterNodeDataDefinitionLanguage(node, ctx);
 		}
 
 		[DelegateRequest(1, 686, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDropStatisticsIndexAtEnd(TdDropStatisticsIndexAtEnd node, TContext ctx)
 		{
-			this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+			this.ExitNodeDataDefinitionLanguage(node, ctx);
 		}
 		#endregion
 		#region TdForQuery

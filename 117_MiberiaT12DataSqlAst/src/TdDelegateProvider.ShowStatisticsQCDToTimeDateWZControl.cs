@@ -263,31 +263,31 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 699, VisitorRequest.Visit)]
     protected virtual void VisitTemporalColumn(TdTemporalColumn node, TContext ctx)
     {
-        this.VisitTableElement((SqlTableElement)node, ctx);
+        this.VisitTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 699, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalColumn(TdTemporalColumn node, TContext ctx)
     {
-        this.BeforeChildrenTableElement((SqlTableElement)node, ctx);
+        this.BeforeChildrenTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 699, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalColumn(TdTemporalColumn node, TContext ctx)
     {
-        this.AfterChildrenTableElement((SqlTableElement)node, ctx);
+        this.AfterChildrenTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 699, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalColumn(TdTemporalColumn node, TContext ctx)
     {
-        this.EnterNodeTableElement((SqlTableElement)node, ctx);
+        this.EnterNodeTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 699, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalColumn(TdTemporalColumn node, TContext ctx)
     {
-        this.ExitNodeTableElement((SqlTableElement)node, ctx);
+        this.ExitNodeTableElement(node, ctx);
     }
 
     /// <summary>
@@ -298,31 +298,31 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 700, VisitorRequest.Visit)]
     protected virtual void VisitTemporalDelete(TdTemporalDelete node, TContext ctx)
     {
-        this.VisitStat((SqlStat)node, ctx);
+        this.VisitStat(node, ctx);
     }
 
     [DelegateRequest(1, 700, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalDelete(TdTemporalDelete node, TContext ctx)
     {
-        this.BeforeChildrenStat((SqlStat)node, ctx);
+        this.BeforeChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 700, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalDelete(TdTemporalDelete node, TContext ctx)
     {
-        this.AfterChildrenStat((SqlStat)node, ctx);
+        this.AfterChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 700, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalDelete(TdTemporalDelete node, TContext ctx)
     {
-        this.EnterNodeStat((SqlStat)node, ctx);
+        this.EnterNodeStat(node, ctx);
     }
 
     [DelegateRequest(1, 700, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalDelete(TdTemporalDelete node, TContext ctx)
     {
-        this.ExitNodeStat((SqlStat)node, ctx);
+        this.ExitNodeStat(node, ctx);
     }
 
     /// <summary>
@@ -332,31 +332,31 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 701, VisitorRequest.Visit)]
     protected virtual void VisitTemporalInsert(TdTemporalInsert node, TContext ctx)
     {
-        this.VisitStat((SqlStat)node, ctx);
+        this.VisitStat(node, ctx);
     }
 
     [DelegateRequest(1, 701, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalInsert(TdTemporalInsert node, TContext ctx)
     {
-        this.BeforeChildrenStat((SqlStat)node, ctx);
+        this.BeforeChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 701, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalInsert(TdTemporalInsert node, TContext ctx)
     {
-        this.AfterChildrenStat((SqlStat)node, ctx);
+        this.AfterChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 701, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalInsert(TdTemporalInsert node, TContext ctx)
     {
-        this.EnterNodeStat((SqlStat)node, ctx);
+        this.EnterNodeStat(node, ctx);
     }
 
     [DelegateRequest(1, 701, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalInsert(TdTemporalInsert node, TContext ctx)
     {
-        this.ExitNodeStat((SqlStat)node, ctx);
+        this.ExitNodeStat(node, ctx);
     }
 
     /// <summary>
@@ -366,31 +366,31 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 702, VisitorRequest.Visit)]
     protected virtual void VisitTemporalMerge(TdTemporalMerge node, TContext ctx)
     {
-        this.VisitStat((SqlStat)node, ctx);
+        this.VisitStat(node, ctx);
     }
 
     [DelegateRequest(1, 702, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalMerge(TdTemporalMerge node, TContext ctx)
     {
-        this.BeforeChildrenStat((SqlStat)node, ctx);
+        this.BeforeChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 702, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalMerge(TdTemporalMerge node, TContext ctx)
     {
-        this.AfterChildrenStat((SqlStat)node, ctx);
+        this.AfterChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 702, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalMerge(TdTemporalMerge node, TContext ctx)
     {
-        this.EnterNodeStat((SqlStat)node, ctx);
+        this.EnterNodeStat(node, ctx);
     }
 
     [DelegateRequest(1, 702, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalMerge(TdTemporalMerge node, TContext ctx)
     {
-        this.ExitNodeStat((SqlStat)node, ctx);
+        this.ExitNodeStat(node, ctx);
     }
 
     /// <summary>
@@ -435,31 +435,31 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 704, VisitorRequest.Visit)]
     protected virtual void VisitTemporalTableConstraintDefinition(TdTemporalTableConstraintDefinition node, TContext ctx)
     {
-        this.VisitTableConstraintDefinition((SqlTableConstraintDefinition)node, ctx);
+        this.VisitTableConstraintDefinition(node, ctx);
     }
 
     [DelegateRequest(1, 704, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalTableConstraintDefinition(TdTemporalTableConstraintDefinition node, TContext ctx)
     {
-        this.BeforeChildrenTableConstraintDefinition((SqlTableConstraintDefinition)node, ctx);
+        this.BeforeChildrenTableConstraintDefinition(node, ctx);
     }
 
     [DelegateRequest(1, 704, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalTableConstraintDefinition(TdTemporalTableConstraintDefinition node, TContext ctx)
     {
-        this.AfterChildrenTableConstraintDefinition((SqlTableConstraintDefinition)node, ctx);
+        this.AfterChildrenTableConstraintDefinition(node, ctx);
     }
 
     [DelegateRequest(1, 704, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalTableConstraintDefinition(TdTemporalTableConstraintDefinition node, TContext ctx)
     {
-        this.EnterNodeTableConstraintDefinition((SqlTableConstraintDefinition)node, ctx);
+        this.EnterNodeTableConstraintDefinition(node, ctx);
     }
 
     [DelegateRequest(1, 704, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalTableConstraintDefinition(TdTemporalTableConstraintDefinition node, TContext ctx)
     {
-        this.ExitNodeTableConstraintDefinition((SqlTableConstraintDefinition)node, ctx);
+        this.ExitNodeTableConstraintDefinition(node, ctx);
     }
 
     /// <summary>
@@ -469,31 +469,31 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 705, VisitorRequest.Visit)]
     protected virtual void VisitTemporalUpdate(TdTemporalUpdate node, TContext ctx)
     {
-        this.VisitStat((SqlStat)node, ctx);
+        this.VisitStat(node, ctx);
     }
 
     [DelegateRequest(1, 705, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalUpdate(TdTemporalUpdate node, TContext ctx)
     {
-        this.BeforeChildrenStat((SqlStat)node, ctx);
+        this.BeforeChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 705, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalUpdate(TdTemporalUpdate node, TContext ctx)
     {
-        this.AfterChildrenStat((SqlStat)node, ctx);
+        this.AfterChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 705, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalUpdate(TdTemporalUpdate node, TContext ctx)
     {
-        this.EnterNodeStat((SqlStat)node, ctx);
+        this.EnterNodeStat(node, ctx);
     }
 
     [DelegateRequest(1, 705, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalUpdate(TdTemporalUpdate node, TContext ctx)
     {
-        this.ExitNodeStat((SqlStat)node, ctx);
+        this.ExitNodeStat(node, ctx);
     }
 
     /// <summary>
@@ -546,18 +546,18 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 707, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTimeDateWZControl(TdTimeDateWZControl node, TContext ctx)
     {
-        this.BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 707, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTimeDateWZControl(TdTimeDateWZControl node, TContext ctx)
     {
-        this.AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 707, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTimeDateWZControl(TdTimeDateWZControl node, TContext ctx)
     {
-        this.EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound(node, ctx);
     }
 }

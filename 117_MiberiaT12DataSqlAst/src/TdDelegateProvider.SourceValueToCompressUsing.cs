@@ -119,28 +119,28 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(45, VisitorRequest.Visit)]
 		protected virtual void VisitBetweenColumnConstraint(TdBetweenColumnConstraint node, TContext ctx){
 			
-			VisitColumnConstraint((SqlColumnConstraint)node, ctx);
+			VisitColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(45, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenBetweenColumnConstraint(TdBetweenColumnConstraint node, TContext ctx){
 			
-			BeforeChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
+			BeforeChildrenColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(45, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenBetweenColumnConstraint(TdBetweenColumnConstraint node, TContext ctx){
-			AfterChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
+			AfterChildrenColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(45, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeBetweenColumnConstraint(TdBetweenColumnConstraint node, TContext ctx){
-			EnterNodeColumnConstraint((SqlColumnConstraint)node, ctx);
+			EnterNodeColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(45, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeBetweenColumnConstraint(TdBetweenColumnConstraint node, TContext ctx){
-			ExitNodeColumnConstraint((SqlColumnConstraint)node, ctx);
+			ExitNodeColumnConstraint(node, ctx);
 		}
 		#endregion  BetweenColumnConstraint
 		
@@ -187,28 +187,28 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(47, VisitorRequest.Visit)]
 		protected virtual void VisitCompressColumnConstraint(TdCompressColumnConstraint node, TContext ctx){
 			
-			VisitColumnConstraint((SqlColumnConstraint)node, ctx);
+			VisitColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(47, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCompressColumnConstraint(TdCompressColumnConstraint node, TContext ctx){
 			
-			BeforeChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
+			BeforeChildrenColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(47, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCompressColumnConstraint(TdCompressColumnConstraint node, TContext ctx){
-			AfterChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
+			AfterChildrenColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(47, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompressColumnConstraint(TdCompressColumnConstraint node, TContext ctx){
-			EnterNodeColumnConstraint((SqlColumnConstraint)node, ctx);
+			EnterNodeColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(47, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompressColumnConstraint(TdCompressColumnConstraint node, TContext ctx){
-			ExitNodeColumnConstraint((SqlColumnConstraint)node, ctx);
+			ExitNodeColumnConstraint(node, ctx);
 		}
 		#endregion  CompressColumnConstraint
 		
@@ -216,28 +216,28 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(48, VisitorRequest.Visit)]
 		protected virtual void VisitCompressUsingColumnConstraint(TdCompressUsingColumnConstraint node, TContext ctx){
 			
-			VisitColumnConstraint((SqlColumnConstraint)node, ctx);
+			VisitColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(48, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCompressUsingColumnConstraint(TdCompressUsingColumnConstraint node, TContext ctx){
 			
-			BeforeChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
+			BeforeChildrenColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(48, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCompressUsingColumnConstraint(TdCompressUsingColumnConstraint node, TContext ctx){
-			AfterChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
+			AfterChildrenColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(48, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompressUsingColumnConstraint(TdCompressUsingColumnConstraint node, TContext ctx){
-			EnterNodeColumnConstraint((SqlColumnConstraint)node, ctx);
+			EnterNodeColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(48, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompressUsingColumnConstraint(TdCompressUsingColumnConstraint node, TContext ctx){
-			ExitNodeColumnConstraint((SqlColumnConstraint)node, ctx);
+			ExitNodeColumnConstraint(node, ctx);
 		}
 		#endregion  CompressUsingColumnConstraint
 		
@@ -245,28 +245,28 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(49, VisitorRequest.Visit)]
 		protected virtual void VisitDecompressUsingColumnConstraint(TdDecompressUsingColumnConstraint node, TContext ctx){
 			
-			VisitColumnConstraint((SqlColumnConstraint)node, ctx);
+			VisitColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(49, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDecompressUsingColumnConstraint(TdDecompressUsingColumnConstraint node, TContext ctx){
 			
-			BeforeChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
+			BeforeChildrenColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(49, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDecompressUsingColumnConstraint(TdDecompressUsingColumnConstraint node, TContext ctx){
-			AfterChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
+			AfterChildrenColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(49, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDecompressUsingColumnConstraint(TdDecompressUsingColumnConstraint node, TContext ctx){
-			EnterNodeColumnConstraint((SqlColumnConstraint)node, ctx);
+			EnterNodeColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(49, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDecompressUsingColumnConstraint(TdDecompressUsingColumnConstraint node, TContext ctx){
-			ExitNodeColumnConstraint((SqlColumnConstraint)node, ctx);
+			ExitNodeColumnConstraint(node, ctx);
 		}
 		#endregion  DecompressUsingColumnConstraint
 		
@@ -303,28 +303,28 @@ namespace Miberia.T12Data.Sql.Ast
 		[DelegateRequest(51, VisitorRequest.Visit)]
 		protected virtual void VisitTemporalColumnConstraint(TdTemporalColumnConstraint node, TContext ctx){
 			
-			VisitColumnConstraint((SqlColumnConstraint)node, ctx);
+			VisitColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(51, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTemporalColumnConstraint(TdTemporalColumnConstraint node, TContext ctx){
 			
-			BeforeChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
+			BeforeChildrenColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(51, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTemporalColumnConstraint(TdTemporalColumnConstraint node, TContext ctx){
-			AfterChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
+			AfterChildrenColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(51, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTemporalColumnConstraint(TdTemporalColumnConstraint node, TContext ctx){
-			EnterNodeColumnConstraint((SqlColumnConstraint)node, ctx);
+			EnterNodeColumnConstraint(node, ctx);
 		}
 		
 		[DelegateRequest(51, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTemporalColumnConstraint(TdTemporalColumnConstraint node, TContext ctx){
-			ExitNodeColumnConstraint((SqlColumnConstraint)node, ctx);
+			ExitNodeColumnConstraint(node, ctx);
 		}
 		#endregion  TemporalColumnConstraint
 		

@@ -487,31 +487,31 @@ namespace Miberia.T12Data.Sql.Ast
     [DelegateRequestAttribute(1, 642, VisitorRequest.Visit)]
     protected virtual void VisitParamFormatAsName(TdParamFormatAsName node, TContext ctx)
     {
-      this.VisitCompound((SqlCompound)node, ctx);
+      this.VisitCompound(node, ctx);
     }
 
     [DelegateRequestAttribute(1, 642, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenParamFormatAsName(TdParamFormatAsName node, TContext ctx)
     {
-      this.BeforeChildrenCompound((SqlCompound)node, ctx);
+      this.BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequestAttribute(1, 642, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenParamFormatAsName(TdParamFormatAsName node, TContext ctx)
     {
-      this.AfterChildrenCompound((SqlCompound)node, ctx);
+      this.AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequestAttribute(1, 642, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeParamFormatAsName(TdParamFormatAsName node, TContext ctx)
     {
-      this.EnterNodeCompound((SqlCompound)node, ctx);
+      this.EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequestAttribute(1, 642, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeParamFormatAsName(TdParamFormatAsName node, TContext ctx)
     {
-      this.ExitNodeCompound((SqlCompound)node, ctx);
+      this.ExitNodeCompound(node, ctx);
     }
 
     [DelegateRequestAttribute(1, 643, VisitorRequest.Visit)]

@@ -5,7 +5,7 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-    [DelegateProviderBase.DelegateProviderRoot((byte)1, 871)]
+    [DelegateProviderBase.DelegateProviderRoot(1, 871)]
     public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
         /// <summary>

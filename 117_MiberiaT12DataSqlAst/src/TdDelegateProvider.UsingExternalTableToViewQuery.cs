@@ -289,23 +289,23 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		[DelegateRequest(1, 86, VisitorRequest.Visit)]
 		protected virtual void VisitGeneratedAsTimeColumn(TdGeneratedAsTimeColumn node, TContext ctx)
-		{ VisitGeneratedClauseValue((SqlGeneratedClauseValue)node, ctx); } 
+		{ VisitGeneratedClauseValue(node, ctx); } 
 		
 		[DelegateRequest(1, 86, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenGeneratedAsTimeColumn(TdGeneratedAsTimeColumn node, TContext ctx)
-		{ BeforeChildrenGeneratedClauseValue((SqlGeneratedClauseValue)node, ctx); } 
+		{ BeforeChildrenGeneratedClauseValue(node, ctx); } 
 		
 		[DelegateRequest(1, 86, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenGeneratedAsTimeColumn(TdGeneratedAsTimeColumn node, TContext ctx)
-		{ AfterChildrenGeneratedClauseValue((SqlGeneratedClauseValue)node, ctx); } 
+		{ AfterChildrenGeneratedClauseValue(node, ctx); } 
 		
 		[DelegateRequest(1, 86, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeGeneratedAsTimeColumn(TdGeneratedAsTimeColumn node, TContext ctx)
-		{ EnterNodeGeneratedClauseValue((SqlGeneratedClauseValue)node, ctx); } 
+		{ EnterNodeGeneratedClauseValue(node, ctx); } 
 		
 		[DelegateRequest(1, 86, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeGeneratedAsTimeColumn(TdGeneratedAsTimeColumn node, TContext ctx)
-		{ ExitNodeGeneratedClauseValue((SqlGeneratedClauseValue)node, ctx); } 
+		{ ExitNodeGeneratedClauseValue(node, ctx); } 
 		
 		/// <summary>
 		/// MULTISET and SET (88) both route to the CreateSetOption handlers. Tell them apart there
@@ -357,43 +357,43 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		[DelegateRequest(1, 89, VisitorRequest.Visit)]
 		protected virtual void VisitCVStart(TdCVStart node, TContext ctx)
-		{ VisitViewStart((SqlViewStart)node, ctx); } 
+		{ VisitViewStart(node, ctx); } 
 		
 		[DelegateRequest(1, 89, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCVStart(TdCVStart node, TContext ctx)
-		{ BeforeChildrenViewStart((SqlViewStart)node, ctx); } 
+		{ BeforeChildrenViewStart(node, ctx); } 
 		
 		[DelegateRequest(1, 89, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCVStart(TdCVStart node, TContext ctx)
-		{ AfterChildrenViewStart((SqlViewStart)node, ctx); } 
+		{ AfterChildrenViewStart(node, ctx); } 
 		
 		[DelegateRequest(1, 89, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCVStart(TdCVStart node, TContext ctx)
-		{ EnterNodeViewStart((SqlViewStart)node, ctx); } 
+		{ EnterNodeViewStart(node, ctx); } 
 		
 		[DelegateRequest(1, 89, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCVStart(TdCVStart node, TContext ctx)
-		{ ExitNodeViewStart((SqlViewStart)node, ctx); } 
+		{ ExitNodeViewStart(node, ctx); } 
 		
 		[DelegateRequest(1, 90, VisitorRequest.Visit)]
 		protected virtual void VisitReplaceViewStart(TdReplaceViewStart node, TContext ctx)
-		{ VisitViewStart((SqlViewStart)node, ctx); } 
+		{ VisitViewStart(node, ctx); } 
 		
 		[DelegateRequest(1, 90, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenReplaceViewStart(TdReplaceViewStart node, TContext ctx)
-		{ BeforeChildrenViewStart((SqlViewStart)node, ctx); } 
+		{ BeforeChildrenViewStart(node, ctx); } 
 		
 		[DelegateRequest(1, 90, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenReplaceViewStart(TdReplaceViewStart node, TContext ctx)
-		{ AfterChildrenViewStart((SqlViewStart)node, ctx); } 
+		{ AfterChildrenViewStart(node, ctx); } 
 		
 		[DelegateRequest(1, 90, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeReplaceViewStart(TdReplaceViewStart node, TContext ctx)
-		{ EnterNodeViewStart((SqlViewStart)node, ctx); } 
+		{ EnterNodeViewStart(node, ctx); } 
 		
 		[DelegateRequest(1, 90, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeReplaceViewStart(TdReplaceViewStart node, TContext ctx)
-		{ ExitNodeViewStart((SqlViewStart)node, ctx); } 
+		{ ExitNodeViewStart(node, ctx); } 
 		
 		/// <summary>
 		/// Only the visit step is registered for this node. Other steps for TdViewQuery are not
@@ -401,6 +401,6 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		[DelegateRequest(1, 91, VisitorRequest.Visit)]
 		protected virtual void VisitViewQuery(TdViewQuery node, TContext ctx)
-		{ VisitViewQueryExpression((SqlViewQueryExpression)node, ctx); } 
+		{ VisitViewQueryExpression(node, ctx); } 
 	}
 }

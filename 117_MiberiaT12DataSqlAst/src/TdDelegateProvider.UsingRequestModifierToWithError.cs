@@ -145,22 +145,22 @@ namespace Miberia.T12Data.Sql.Ast
     /// The WITH clause and the with-deleted-rows clause both fall back to the select body clause
     /// hooks, not to the compound ones.
     /// </summary>
-    [DelegateRequest(1, 737, VisitorRequest.Visit)]protected virtual void VisitWithClause(TdWithClause node, TContext ctx) => VisitSelectBodyClause((SqlSelectBodyClause)node, ctx);
-    [DelegateRequest(1, 737, VisitorRequest.BeforeChildren)]protected virtual void BeforeChildrenWithClause(TdWithClause node, TContext ctx) => BeforeChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
-    [DelegateRequest(1, 737, VisitorRequest.AfterChildren)]protected virtual void AfterChildrenWithClause(TdWithClause node, TContext ctx) => AfterChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
-    [DelegateRequest(1, 737, VisitorRequest.EnterNode)]protected virtual void EnterNodeWithClause(TdWithClause node, TContext ctx) => EnterNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
-    [DelegateRequest(1, 737, VisitorRequest.ExitNode)]protected virtual void ExitNodeWithClause(TdWithClause node, TContext ctx) => ExitNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
+    [DelegateRequest(1, 737, VisitorRequest.Visit)]protected virtual void VisitWithClause(TdWithClause node, TContext ctx) => VisitSelectBodyClause(node, ctx);
+    [DelegateRequest(1, 737, VisitorRequest.BeforeChildren)]protected virtual void BeforeChildrenWithClause(TdWithClause node, TContext ctx) => BeforeChildrenSelectBodyClause(node, ctx);
+    [DelegateRequest(1, 737, VisitorRequest.AfterChildren)]protected virtual void AfterChildrenWithClause(TdWithClause node, TContext ctx) => AfterChildrenSelectBodyClause(node, ctx);
+    [DelegateRequest(1, 737, VisitorRequest.EnterNode)]protected virtual void EnterNodeWithClause(TdWithClause node, TContext ctx) => EnterNodeSelectBodyClause(node, ctx);
+    [DelegateRequest(1, 737, VisitorRequest.ExitNode)]protected virtual void ExitNodeWithClause(TdWithClause node, TContext ctx) => ExitNodeSelectBodyClause(node, ctx);
     /// <summary>
     /// This kind shares the select body clause fallback with the WITH clause above.
     /// </summary>
-    [DelegateRequest(1, 738, VisitorRequest.Visit)]protected virtual void VisitWithDeletedRows(TdWithDeletedRows node, TContext ctx) => VisitSelectBodyClause((SqlSelectBodyClause)node, ctx);
-    [DelegateRequest(1, 738, VisitorRequest.BeforeChildren)]protected virtual void BeforeChildrenWithDeletedRows(TdWithDeletedRows node, TContext ctx) => BeforeChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
-    [DelegateRequest(1, 738, VisitorRequest.AfterChildren)]protected virtual void AfterChildrenWithDeletedRows(TdWithDeletedRows node, TContext ctx) => AfterChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
-    [DelegateRequest(1, 738, VisitorRequest.EnterNode)]protected virtual void EnterNodeWithDeletedRows(TdWithDeletedRows node, TContext ctx) => EnterNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
-    [DelegateRequest(1, 738, VisitorRequest.ExitNode)]protected virtual void ExitNodeWithDeletedRows(TdWithDeletedRows node, TContext ctx) => ExitNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
+    [DelegateRequest(1, 738, VisitorRequest.Visit)]protected virtual void VisitWithDeletedRows(TdWithDeletedRows node, TContext ctx) => VisitSelectBodyClause(node, ctx);
+    [DelegateRequest(1, 738, VisitorRequest.BeforeChildren)]protected virtual void BeforeChildrenWithDeletedRows(TdWithDeletedRows node, TContext ctx) => BeforeChildrenSelectBodyClause(node, ctx);
+    [DelegateRequest(1, 738, VisitorRequest.AfterChildren)]protected virtual void AfterChildrenWithDeletedRows(TdWithDeletedRows node, TContext ctx) => AfterChildrenSelectBodyClause(node, ctx);
+    [DelegateRequest(1, 738, VisitorRequest.EnterNode)]protected virtual void EnterNodeWithDeletedRows(TdWithDeletedRows node, TContext ctx) => EnterNodeSelectBodyClause(node, ctx);
+    [DelegateRequest(1, 738, VisitorRequest.ExitNode)]protected virtual void ExitNodeWithDeletedRows(TdWithDeletedRows node, TContext ctx) => ExitNodeSelectBodyClause(node, ctx);
     /// <summary>
     /// This kind falls back to the compound hooks.
     /// </summary>
-    [DelegateRequest(1, 739, VisitorRequest.Visit)]protected virtual void VisitWithError(TdWithError node, TContext ctx) => VisitCompound((SqlCompound)node, ctx);
-    [DelegateRequest(1, 739, VisitorRequest.BeforeChildren)]protected virtual void BeforeChildrenWithError(TdWithError node, TContext ctx) => BeforeChildrenCompound((SqlCompound)node, ctx);
-    [DelegateRequest(1, 739, VisitorRequest.AfterChildren)]protected virtual void AfterChildrenWithError(TdWithError node, TContext ctx) => AfterChildrenCompound((SqlCompound)node, ctx); } }
+    [DelegateRequest(1, 739, VisitorRequest.Visit)]protected virtual void VisitWithError(TdWithError node, TContext ctx) => VisitCompound(node, ctx);
+    [DelegateRequest(1, 739, VisitorRequest.BeforeChildren)]protected virtual void BeforeChildrenWithError(TdWithError node, TContext ctx) => BeforeChildrenCompound(node, ctx);
+    [DelegateRequest(1, 739, VisitorRequest.AfterChildren)]protected virtual void AfterChildrenWithError(TdWithError node, TContext ctx) => AfterChildrenCompound(node, ctx); } }

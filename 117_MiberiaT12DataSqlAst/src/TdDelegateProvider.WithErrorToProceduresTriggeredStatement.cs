@@ -17,13 +17,13 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
         // Each hook forwards to the hook of the node's general type, so behaviour written for
         // SqlCompound also runs for this node. An override that does not call base skips that
         // general handling for this node type only.
-        EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 739, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeWithError(TdWithError node, TContext ctx)
     {
-        ExitNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        ExitNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 740, VisitorRequest.Visit)]
@@ -193,61 +193,61 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     [DelegateRequest(1, 745, VisitorRequest.Visit)]
     protected virtual void VisitXmlAttributes(TdXmlAttributes node, TContext ctx)
     {
-        VisitCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        VisitCompound(node, ctx);
     }
 
     [DelegateRequest(1, 745, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenXmlAttributes(TdXmlAttributes node, TContext ctx)
     {
-        BeforeChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 745, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenXmlAttributes(TdXmlAttributes node, TContext ctx)
     {
-        AfterChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 745, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeXmlAttributes(TdXmlAttributes node, TContext ctx)
     {
-        EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 745, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeXmlAttributes(TdXmlAttributes node, TContext ctx)
     {
-        ExitNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        ExitNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 746, VisitorRequest.Visit)]
     protected virtual void VisitXmlDeclaration(TdXmlDeclaration node, TContext ctx)
     {
-        VisitCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        VisitCompound(node, ctx);
     }
 
     [DelegateRequest(1, 746, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenXmlDeclaration(TdXmlDeclaration node, TContext ctx)
     {
-        BeforeChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 746, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenXmlDeclaration(TdXmlDeclaration node, TContext ctx)
     {
-        AfterChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 746, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeXmlDeclaration(TdXmlDeclaration node, TContext ctx)
     {
-        EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 746, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeXmlDeclaration(TdXmlDeclaration node, TContext ctx)
     {
-        ExitNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        ExitNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 747, VisitorRequest.Visit)]
@@ -321,31 +321,31 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
         // Trigger alteration is handled as a general ALTER statement, so overrides of the
         // AlterStatement hooks also see this node unless this hook is overridden without calling
         // base.
-        VisitAlterStatement((Miberia.AnsiSql.AST.SqlAlterStatement)node, ctx);
+        VisitAlterStatement(node, ctx);
     }
 
     [DelegateRequest(1, 749, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTrigger(TdAlterTrigger node, TContext ctx)
     {
-        BeforeChildrenAlterStatement((Miberia.AnsiSql.AST.SqlAlterStatement)node, ctx);
+        BeforeChildrenAlterStatement(node, ctx);
     }
 
     [DelegateRequest(1, 749, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTrigger(TdAlterTrigger node, TContext ctx)
     {
-        AfterChildrenAlterStatement((Miberia.AnsiSql.AST.SqlAlterStatement)node, ctx);
+        AfterChildrenAlterStatement(node, ctx);
     }
 
     [DelegateRequest(1, 749, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTrigger(TdAlterTrigger node, TContext ctx)
     {
-        EnterNodeAlterStatement((Miberia.AnsiSql.AST.SqlAlterStatement)node, ctx);
+        EnterNodeAlterStatement(node, ctx);
     }
 
     [DelegateRequest(1, 749, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTrigger(TdAlterTrigger node, TContext ctx)
     {
-        ExitNodeAlterStatement((Miberia.AnsiSql.AST.SqlAlterStatement)node, ctx);
+        ExitNodeAlterStatement(node, ctx);
     }
 
     /// <summary>
@@ -423,31 +423,31 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     {
         // Dropping a trigger falls back to the generic data-definition hooks. Any override of
         // those hooks also runs for this node.
-        VisitDataDefinitionLanguage((Miberia.AnsiSql.AST.SqlDataDefinitionLanguage)node, ctx);
+        VisitDataDefinitionLanguage(node, ctx);
     }
 
     [DelegateRequest(1, 751, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDropTrigger(TdDropTrigger node, TContext ctx)
     {
-        BeforeChildrenDataDefinitionLanguage((Miberia.AnsiSql.AST.SqlDataDefinitionLanguage)node, ctx);
+        BeforeChildrenDataDefinitionLanguage(node, ctx);
     }
 
     [DelegateRequest(1, 751, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDropTrigger(TdDropTrigger node, TContext ctx)
     {
-        AfterChildrenDataDefinitionLanguage((Miberia.AnsiSql.AST.SqlDataDefinitionLanguage)node, ctx);
+        AfterChildrenDataDefinitionLanguage(node, ctx);
     }
 
     [DelegateRequest(1, 751, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDropTrigger(TdDropTrigger node, TContext ctx)
     {
-        EnterNodeDataDefinitionLanguage((Miberia.AnsiSql.AST.SqlDataDefinitionLanguage)node, ctx);
+        EnterNodeDataDefinitionLanguage(node, ctx);
     }
 
     [DelegateRequest(1, 751, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDropTrigger(TdDropTrigger node, TContext ctx)
     {
-        ExitNodeDataDefinitionLanguage((Miberia.AnsiSql.AST.SqlDataDefinitionLanguage)node, ctx);
+        ExitNodeDataDefinitionLanguage(node, ctx);
     }
 
     [DelegateRequest(1, 752, VisitorRequest.Visit)]
@@ -455,31 +455,31 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     {
         // This node also falls back to the generic data-definition hooks, the same path that
         // TdDropTrigger takes.
-        VisitDataDefinitionLanguage((Miberia.AnsiSql.AST.SqlDataDefinitionLanguage)node, ctx);
+        VisitDataDefinitionLanguage(node, ctx);
     }
 
     [DelegateRequest(1, 752, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenHelpTrigger(TdHelpTrigger node, TContext ctx)
     {
-        BeforeChildrenDataDefinitionLanguage((Miberia.AnsiSql.AST.SqlDataDefinitionLanguage)node, ctx);
+        BeforeChildrenDataDefinitionLanguage(node, ctx);
     }
 
     [DelegateRequest(1, 752, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenHelpTrigger(TdHelpTrigger node, TContext ctx)
     {
-        AfterChildrenDataDefinitionLanguage((Miberia.AnsiSql.AST.SqlDataDefinitionLanguage)node, ctx);
+        AfterChildrenDataDefinitionLanguage(node, ctx);
     }
 
     [DelegateRequest(1, 752, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeHelpTrigger(TdHelpTrigger node, TContext ctx)
     {
-        EnterNodeDataDefinitionLanguage((Miberia.AnsiSql.AST.SqlDataDefinitionLanguage)node, ctx);
+        EnterNodeDataDefinitionLanguage(node, ctx);
     }
 
     [DelegateRequest(1, 752, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeHelpTrigger(TdHelpTrigger node, TContext ctx)
     {
-        ExitNodeDataDefinitionLanguage((Miberia.AnsiSql.AST.SqlDataDefinitionLanguage)node, ctx);
+        ExitNodeDataDefinitionLanguage(node, ctx);
     }
 
     [DelegateRequest(1, 753, VisitorRequest.Visit)]
@@ -487,18 +487,18 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     {
         // This statement forwards to the general triggered-statement hooks. An override here that
         // does not call base stops that general handling for this node type.
-        VisitTriggeredStatement((Miberia.AnsiSql.AST.SqlTriggeredStatement)node, ctx);
+        VisitTriggeredStatement(node, ctx);
     }
 
     [DelegateRequest(1, 753, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenProceduresTriggeredStatement(TdProceduresTriggeredStatement node, TContext ctx)
     {
-        BeforeChildrenTriggeredStatement((Miberia.AnsiSql.AST.SqlTriggeredStatement)node, ctx);
+        BeforeChildrenTriggeredStatement(node, ctx);
     }
 
     [DelegateRequest(1, 753, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenProceduresTriggeredStatement(TdProceduresTriggeredStatement node, TContext ctx)
     {
-        AfterChildrenTriggeredStatement((Miberia.AnsiSql.AST.SqlTriggeredStatement)node, ctx);
+        AfterChildrenTriggeredStatement(node, ctx);
     }
 }

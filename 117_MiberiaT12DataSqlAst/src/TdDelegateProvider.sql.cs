@@ -14,15 +14,15 @@ protected virtual void AfterChildrenDefaultOptionDatabase(global::Miberia.T12Dat
 // The upcast always succeeds, because TdDefaultOptionDatabase is accepted where SqlDefaultOption
 // is expected. It sends the node to the standard option hook, so shared handling for default
 // options lives in one place.
-AfterChildrenDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
+AfterChildrenDefaultOption(node, ctx);
     }
 [ DelegateRequest(1, 126, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeDefaultOptionDatabase(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionDatabase node, TContext ctx) {
-EnterNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
+EnterNodeDefaultOption(node, ctx);
     }
 [ DelegateRequest(1, 126, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeDefaultOptionDatabase(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionDatabase node, TContext ctx) {
-ExitNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
+ExitNodeDefaultOption(node, ctx);
     }
 /// <summary>
 /// The five TdDefaultOption* node types all fall back to the same SqlDefaultOption hooks. An
@@ -125,23 +125,23 @@ ExitNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ct
 /// </summary>
 [ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitAsLiteral(global::Miberia.T12Data.Sql.Ast.TdAsLiteral node, TContext ctx) {
-this.VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.VisitCompound(node, ctx);
     }
 [ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenAsLiteral(global::Miberia.T12Data.Sql.Ast.TdAsLiteral node, TContext ctx) {
-this.BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.BeforeChildrenCompound(node, ctx);
     }
 [ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenAsLiteral(global::Miberia.T12Data.Sql.Ast.TdAsLiteral node, TContext ctx) {
-this.AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.AfterChildrenCompound(node, ctx);
     }
 [ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeAsLiteral(global::Miberia.T12Data.Sql.Ast.TdAsLiteral node, TContext ctx) {
-this.EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.EnterNodeCompound(node, ctx);
     }
 [ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeAsLiteral(global::Miberia.T12Data.Sql.Ast.TdAsLiteral node, TContext ctx) {
-this.ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.ExitNodeCompound(node, ctx);
     }
 /// <summary>
 /// TdExprAsLiteral is handled as an alias expression, so it reaches the SqlExprAliasBase hooks
@@ -177,23 +177,23 @@ ExitNodeExprAliasBase(((global::Miberia.AnsiSql.AST.SqlExprAliasBase)(node)), ct
 protected virtual void VisitLiteralN(global::Miberia.T12Data.Sql.Ast.TdLiteralN node, TContext ctx) {
 // TdLiteralN is treated as an atom, so a visitor that overrides the Atom hooks sees these literals
 // with no extra code.
-VisitAtom(((global::Miberia.AnsiSql.AST.SqlAtom)(node)), ctx);
+VisitAtom(node, ctx);
     }
 [ DelegateRequest(1, 861, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenLiteralN(global::Miberia.T12Data.Sql.Ast.TdLiteralN node, TContext ctx) {
-BeforeChildrenAtom(((global::Miberia.AnsiSql.AST.SqlAtom)(node)), ctx);
+BeforeChildrenAtom(node, ctx);
     }
 [ DelegateRequest(1, 861, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenLiteralN(global::Miberia.T12Data.Sql.Ast.TdLiteralN node, TContext ctx) {
-AfterChildrenAtom(((global::Miberia.AnsiSql.AST.SqlAtom)(node)), ctx);
+AfterChildrenAtom(node, ctx);
     }
 [ DelegateRequest(1, 861, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeLiteralN(global::Miberia.T12Data.Sql.Ast.TdLiteralN node, TContext ctx) {
-EnterNodeAtom(((global::Miberia.AnsiSql.AST.SqlAtom)(node)), ctx);
+EnterNodeAtom(node, ctx);
     }
 [ DelegateRequest(1, 861, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeLiteralN(global::Miberia.T12Data.Sql.Ast.TdLiteralN node, TContext ctx) {
-ExitNodeAtom(((global::Miberia.AnsiSql.AST.SqlAtom)(node)), ctx);
+ExitNodeAtom(node, ctx);
     }
 /// <summary>
 /// TdLiteralNameNExpr forwards to the name-expression hooks, while TdLiteralNExpr further down

@@ -42,7 +42,7 @@ public class TdDerivedPeriodColumn : Miberia.AnsiSql.AST.SqlTableElement
     {
         // The first null member in declaration order is reported, so with both Period and For null
         // the exception names only "Period".
-        string text = ((period == null) ? "Period" : ((@for == null) ? "For" : ((periodName == null) ? "PeriodName" : ((beginEndColumns != null) ? ((string)null) : "BeginEndColumns"))));
+        string text = ((period == null) ? "Period" : ((@for == null) ? "For" : ((periodName == null) ? "PeriodName" : ((beginEndColumns != null) ? null : "BeginEndColumns"))));
         if (text != null)
         {
             throw new ArgumentNullException(text, "TdDerivedPeriodColumn must not contain null members.");

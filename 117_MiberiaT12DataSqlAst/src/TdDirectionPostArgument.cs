@@ -122,7 +122,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// Nullable wrapping separates "not given" from an explicitly empty Option. Passing a
         /// present-but-empty Option clears NullsFirstLast, while null keeps the current value.
         /// </summary>
-        public TdDirectionPostArgument Copy(SqlDirectionKeyword direction = (SqlDirectionKeyword)null, System.Nullable<Option<SqlNullsFirstLast>> nullsFirstLast = null, ICopyTrackerTokenSource trackerTokenSource = null)
+        public TdDirectionPostArgument Copy(SqlDirectionKeyword direction = null, System.Nullable<Option<SqlNullsFirstLast>> nullsFirstLast = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = TdEmit.Instance.CreateDirectionPostArgument(direction == null ? this.Direction : direction, nullsFirstLast.HasValue ? nullsFirstLast.Value : this.NullsFirstLast);
             this.TrackCopy(copy, trackerTokenSource);

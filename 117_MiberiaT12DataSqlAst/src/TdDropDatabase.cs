@@ -153,7 +153,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdDropDatabase Copy(SqlName name = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             TdDropDatabase copy = TdEmit.Instance.CreateDropDatabase(Drop, Database, name ?? Name);
-            ((Compound)this).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 

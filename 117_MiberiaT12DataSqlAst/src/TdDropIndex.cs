@@ -262,11 +262,11 @@ namespace Miberia.T12Data.Sql.Ast
                 // Uses the filler constructor, so deserialized members are not null-checked. The
                 // values must be read in the same order WriteChildren wrote them.
                 return new TdDropIndex(
-                    (SqlKeyword)(object)ctx.Read(),
+                    (SqlKeyword)ctx.Read(),
                     Sequence<TdDropIndexDefinition, SqlComma>.Read(ctx),
                     Option<TdOrdering>.Read(ctx),
-                    (SqlKeyword)(object)ctx.Read(),
-                    (TdTemporary)(object)ctx.Read(),
+                    (SqlKeyword)ctx.Read(),
+                    (TdTemporary)ctx.Read(),
                     0);
             }
         }
@@ -321,7 +321,7 @@ namespace Miberia.T12Data.Sql.Ast
             public TdOrdering Ordering
             {
                 get => ordering.Value;
-                set => ordering.SetValue(value, (BaseBuilder)this);
+                set => ordering.SetValue(value, this);
             }
 
             public TBuilder GetOrderingBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -334,7 +334,7 @@ namespace Miberia.T12Data.Sql.Ast
             public void SetOrderingBuilder<TNode>(IAstBuilder<TNode> builder)
                 where TNode : TdOrdering
             {
-                ordering.SetBuilder((IAstBuilder<TdOrdering>)builder, (BaseBuilder)this);
+                ordering.SetBuilder((IAstBuilder<TdOrdering>)builder, this);
             }
 
             public MemberProxy<TdOrdering> GetOrderingSlot()
@@ -347,7 +347,7 @@ namespace Miberia.T12Data.Sql.Ast
                 get => onTemporary.Value;
                 // OnTemporary is a required member, so null is refused here instead of failing
                 // later at build time.
-                set => onTemporary.SetValue(value ?? throw new ArgumentNullException(nameof(value), "OnTemporary value can't be null."), (BaseBuilder)this);
+                set => onTemporary.SetValue(value ?? throw new ArgumentNullException(nameof(value), "OnTemporary value can't be null."), this);
             }
 
             public TBuilder GetOnTemporaryBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -360,7 +360,7 @@ namespace Miberia.T12Data.Sql.Ast
             public void SetOnTemporaryBuilder<TNode>(IAstBuilder<TNode> builder)
                 where TNode : TdTemporary
             {
-                onTemporary.SetBuilder((IAstBuilder<TdTemporary>)builder, (BaseBuilder)this);
+                onTemporary.SetBuilder((IAstBuilder<TdTemporary>)builder, this);
             }
 
             public MemberProxy<TdTemporary> GetOnTemporarySlot()

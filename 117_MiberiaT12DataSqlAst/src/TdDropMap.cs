@@ -58,9 +58,9 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// Reports only the first null member, in child order: Drop, then Map, then Name.
 			string argumentName =
-				(object) drop == null ? "Drop" :
-				(object) map == null ? "Map" :
-				(object) name == null ? "Name" :
+                 drop == null ? "Drop" :
+                 map == null ? "Map" :
+                 name == null ? "Name" :
 				 null;
 
 			if (argumentName != null)
@@ -220,7 +220,7 @@ namespace Miberia.T12Data.Sql.Ast
 			TdDropMap copy = TdEmit.Instance.CreateDropMap(
 				this.Drop,
 				this.Map,
-				(object) name != null ? name : this.Name);
+                 name != null ? name : this.Name);
 			this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
@@ -231,9 +231,9 @@ namespace Miberia.T12Data.Sql.Ast
 			// Each child goes through the replacer in slot order, and a new node is emitted
 			// instead of this one being modified.
 			return TdEmit.Instance.CreateDropMap(
-				((ReplacerContext) ctx).Apply<SqlKeyword>(this.Drop),
-				((ReplacerContext) ctx).Apply<SqlKeyword>(this.Map),
-				((ReplacerContext) ctx).Apply<SqlName>(this.Name));
+                ctx.Apply<SqlKeyword>(this.Drop),
+                ctx.Apply<SqlKeyword>(this.Map),
+                ctx.Apply<SqlName>(this.Name));
 		}
 
 		[ExcludeFromCodeCoverage]

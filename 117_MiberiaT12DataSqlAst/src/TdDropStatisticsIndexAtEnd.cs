@@ -331,12 +331,12 @@ namespace Miberia.T12Data.Sql.Ast
 			{
 				// With an origin, the builder copies that node so copy tracking and Drop are kept.
 				// Without one, a fresh node is emitted.
-				if ((TdDropStatisticsIndexAtEnd)base.Origin != null)
+				if (Origin != null)
 				{
 					// A nested IndexAll builder takes priority over a stored value. A null result
 					// becomes an Option holding nothing, so an origin's list is dropped when
 					// neither is set.
-					return ((TdDropStatisticsIndexAtEnd)base.Origin).Copy(this.statistics.GetValue(), this.on, this.collectOnTemporary.GetValue(), new Option<TdCollectExpr>?(Option.New<TdCollectExpr>(this.indexAll.Builder?.Build() ?? this.indexAll.Value)), base.CopyTrackerToken);
+					return Origin.Copy(this.statistics.GetValue(), this.on, this.collectOnTemporary.GetValue(), new Option<TdCollectExpr>?(Option.New<TdCollectExpr>(this.indexAll.Builder?.Build() ?? this.indexAll.Value)), base.CopyTrackerToken);
 				}
 				TdDropStatisticsIndexAtEnd result;
 				try

@@ -84,9 +84,9 @@ namespace Miberia.T12Data.Sql.Ast
 			SqlName name)
 		{
 			string argumentName =
-				(object) drop == null ? "Drop" :
-				(object) table == null ? "Table" :
-				(object) name == null ? "Name" :
+                 drop == null ? "Drop" :
+                 table == null ? "Table" :
+                 name == null ? "Name" :
 				 null;
 
 			if (argumentName != null)
@@ -259,7 +259,7 @@ namespace Miberia.T12Data.Sql.Ast
 				this.Drop,
 				temporary != null ? (temporary.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Temporary : Option.Empty) : this.Temporary,
 				this.Table,
-				(object) name != null ? name : this.Name,
+                 name != null ? name : this.Name,
 				all != null ? (all.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.All : Option.Empty) : this.All);
 			this.TrackCopy(copy, trackerTokenSource);
 			return copy;
@@ -271,11 +271,11 @@ namespace Miberia.T12Data.Sql.Ast
 			// Optional children are passed to the replacer too, so a replacement can add, change
 			// or clear them.
 			return TdEmit.Instance.CreateDropTable(
-				((ReplacerContext) ctx).Apply<SqlKeyword>(this.Drop),
-				((ReplacerContext) ctx).Apply<SqlKeyword>(this.Temporary),
-				((ReplacerContext) ctx).Apply<SqlKeyword>(this.Table),
-				((ReplacerContext) ctx).Apply<SqlName>(this.Name),
-				((ReplacerContext) ctx).Apply<SqlKeyword>(this.All));
+                ctx.Apply<SqlKeyword>(this.Drop),
+                ctx.Apply<SqlKeyword>(this.Temporary),
+                ctx.Apply<SqlKeyword>(this.Table),
+                ctx.Apply<SqlName>(this.Name),
+                ctx.Apply<SqlKeyword>(this.All));
 		}
 
 		[ExcludeFromCodeCoverage]

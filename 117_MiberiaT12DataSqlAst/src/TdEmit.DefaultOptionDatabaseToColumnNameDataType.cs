@@ -284,7 +284,7 @@ namespace Miberia.T12Data.Sql.Ast
         ) =>
             CreateByExpressionSequence(
                 SqlEmit.Instance.Keyword(AnsiKeyword.By, comments),
-                (object)exprSeq == null ? Sequence<SqlExpr, SqlComma>.Empty : exprSeq
+                exprSeq == null ? Sequence<SqlExpr, SqlComma>.Empty : exprSeq
             );
 
         [ExcludeFromCodeCoverage]
@@ -358,7 +358,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdOutTableSequence OutTableSequence(Sequence<TdOutTable> tableSequence = null) =>
             CreateOutTableSequence(
-                (object)tableSequence == null ? Sequence<TdOutTable>.Empty : tableSequence
+                tableSequence == null ? Sequence<TdOutTable>.Empty : tableSequence
             );
 
         /// <summary>
@@ -399,7 +399,7 @@ namespace Miberia.T12Data.Sql.Ast
             CreateTableOperator(
                 name,
                 SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
-                (object)tableOperatorOnClauseSequence == null ? Sequence<TdTableOperatorOnClause>.Empty : tableOperatorOnClauseSequence,
+                tableOperatorOnClauseSequence == null ? Sequence<TdTableOperatorOnClause>.Empty : tableOperatorOnClauseSequence,
                 Option.New(executeMap),
                 Option.New(outTableSequence),
                 Option.New(usingNameValues),
@@ -568,7 +568,7 @@ namespace Miberia.T12Data.Sql.Ast
             CreateCharacterFunction(
                 SqlEmit.Instance.Keyword(AnsiKeyword.Character, comments),
                 SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
-                (object)arguments == null ? Sequence<SqlExpr, SqlComma>.Empty : arguments,
+                arguments == null ? Sequence<SqlExpr, SqlComma>.Empty : arguments,
                 SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments)
             );
 

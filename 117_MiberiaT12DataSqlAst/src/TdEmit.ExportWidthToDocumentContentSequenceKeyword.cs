@@ -214,7 +214,7 @@ namespace Miberia.T12Data.Sql.Ast {
 		[ExcludeFromCodeCoverage]
 		public TdModifyUserFirstOptions ModifyUserFirstOptions(
 			Sequence<TdOption, SqlComma> modifyUserFirstOptions = null)
-			=> CreateModifyUserFirstOptions((object)modifyUserFirstOptions == null
+			=> CreateModifyUserFirstOptions(modifyUserFirstOptions == null
 				? Sequence<TdOption, SqlComma>.Empty 
 				: modifyUserFirstOptions);
 
@@ -241,7 +241,7 @@ namespace Miberia.T12Data.Sql.Ast {
 		[ExcludeFromCodeCoverage]
 		public TdModifyUserLastOptions ModifyUserLastOptions(
 			Sequence<TdOption, SqlComma> modifyUserLastOptions = null)
-			=> CreateModifyUserLastOptions((object)modifyUserLastOptions == null
+			=> CreateModifyUserLastOptions(modifyUserLastOptions == null
 				? Sequence<TdOption, SqlComma>.Empty
 				: modifyUserLastOptions);
 
@@ -534,7 +534,7 @@ namespace Miberia.T12Data.Sql.Ast {
 			=> CreateTransform(
 				SqlEmit.Instance.Keyword(SqlKeywordKind.Transform, comments),
 				SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lpar, comments),
-				(object)expression == null 
+                expression == null 
 					? Sequence<SqlExpr, SqlComma>.Empty 
 					: expression,
 				SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rpar, comments));

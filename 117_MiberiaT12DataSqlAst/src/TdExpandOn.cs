@@ -291,7 +291,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 if (origin is object)
                 {
-                    expression.Value = (SqlExpr)origin.Expression;
+                    expression.Value = origin.Expression;
                     if (origin.Aas.HasValue)
                     {
                         // Aas holds only true here; an origin without AS leaves it null, which
@@ -299,7 +299,7 @@ namespace Miberia.T12Data.Sql.Ast
                         aas = origin.Aas.HasValue;
                     }
 
-                    columnAlias.Value = (SqlExpr)origin.ColumnAlias;
+                    columnAlias.Value = origin.ColumnAlias;
                     if (origin.Interval.HasValue)
                     {
                         interval.Value = origin.Interval.Value;

@@ -239,7 +239,7 @@ namespace Miberia.T12Data.Sql.Ast
                 {
                     // Only the statement is editable on the builder. The keyword comes back from
                     // the origin through Copy, or from ExplainClause when there is no origin.
-                    statement.Value = (ISqlStatement)origin.Statement;
+                    statement.Value = origin.Statement;
                 }
             }
 

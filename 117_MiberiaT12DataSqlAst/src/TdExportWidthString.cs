@@ -204,7 +204,7 @@ public class TdExportWidthString : TdExportWidthValue
 		public Builder(TdExportWidthString origin = null) : base(origin)
 		{
 			// Only an origin pre-fills the member; a fresh builder leaves it empty until set.
-			if ((object)origin != null)
+			if (origin != null)
 			{
 				@string.Value = origin.String;
 			}
@@ -244,7 +244,7 @@ public class TdExportWidthString : TdExportWidthValue
 		protected override TdExportWidthString BuildImpl()
 		{
 			// With an origin, the build routes through Copy so copy tracking is preserved.
-			if ((object)Origin != null)
+			if (Origin != null)
 			{
 				return Origin.Copy(@string.GetValue(), CopyTrackerToken);
 			}

@@ -40,7 +40,7 @@ public class TdExternalSecurity: TdOption
 			external == null ? "External" :
 			security == null ? "Security" :
 			name == null ? "Name" :
-			(string)null;
+            null;
 		if (memberName != null)
 			throw new ArgumentNullException(memberName, "TdExternalSecurity must not contain null members.");
 		return true;

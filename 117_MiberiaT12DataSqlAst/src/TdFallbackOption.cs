@@ -31,7 +31,7 @@ public class TdFallbackOption: TdOption
 	{
 		var memberName = 
 			fallback == null ? "Fallback" :
-			(string)null;
+            null;
 		if (memberName != null)
 			throw new ArgumentNullException(memberName, "TdFallbackOption must not contain null members.");
 		return true;

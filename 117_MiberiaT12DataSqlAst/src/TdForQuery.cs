@@ -215,9 +215,9 @@ namespace Miberia.T12Data.Sql.Ast
 			protected override TdForQuery BuildImpl()
 			{
 				// With an origin, Copy keeps its keywords and links the copy for tracking.
-				if ((TdForQuery)base.Origin != null)
+				if (Origin != null)
 				{
-					return ((TdForQuery)base.Origin).Copy(this.queryId.GetValue(), base.CopyTrackerToken);
+					return Origin.Copy(this.queryId.GetValue(), base.CopyTrackerToken);
 				}
 				TdForQuery result;
 				try

@@ -210,7 +210,7 @@ public class TdFromDatabase : TdCompound
 		/// </summary>
 		public Builder(TdFromDatabase origin = null) : base(origin)
 		{
-			if ((object)origin != null)
+			if (origin != null)
 			{
 				this.databaseName.Value = origin.DatabaseName;
 			}
@@ -247,7 +247,7 @@ public class TdFromDatabase : TdCompound
 
 		protected override TdFromDatabase BuildImpl()
 		{
-			if ((object)Origin != null)
+			if (Origin != null)
 			{
 				// Origin path keeps the original From keyword and tracks the copy.
 				return Origin.Copy(this.databaseName.GetValue(), CopyTrackerToken);

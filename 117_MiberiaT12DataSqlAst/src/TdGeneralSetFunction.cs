@@ -221,11 +221,11 @@ public class TdGeneralSetFunction : SqlExpr, IT12DataAst
             // protected constructor that skips MemberValidation, so deserialized nodes are not
             // null-checked here.
             return new TdGeneralSetFunction(
-                (TdComputationalOperationAlias)(object)ctx.Read(),
-                (SqlPunctuator)(object)ctx.Read(),
+                (TdComputationalOperationAlias)ctx.Read(),
+                (SqlPunctuator)ctx.Read(),
                 Option<SqlSetQuantifier>.Read(ctx),
-                (SqlExpr)(object)ctx.Read(),
-                (SqlPunctuator)(object)ctx.Read(), 0);
+                (SqlExpr)ctx.Read(),
+                (SqlPunctuator)ctx.Read(), 0);
         }
     }
 

@@ -114,10 +114,10 @@ public class TdGt : TdComparisonOperation, IDynamicGrammarElement
     /// existing alias.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    protected override TdEvaluationOperation CopyEvaluationOperation(SqlExpr left, SqlExpr right, ICopyTrackerTokenSource trackerTokenSource) { return Copy(left, (Option<SqlQuantifierAlias>?)null, right, trackerTokenSource); }
+    protected override TdEvaluationOperation CopyEvaluationOperation(SqlExpr left, SqlExpr right, ICopyTrackerTokenSource trackerTokenSource) { return Copy(left, null, right, trackerTokenSource); }
 
     [ExcludeFromCodeCoverage]
-    protected override TdBinaryOperation CopyBinaryOperation(SqlExpr left, SqlExpr right, ICopyTrackerTokenSource trackerTokenSource) { return Copy(left, (Option<SqlQuantifierAlias>?)null, right, trackerTokenSource); }
+    protected override TdBinaryOperation CopyBinaryOperation(SqlExpr left, SqlExpr right, ICopyTrackerTokenSource trackerTokenSource) { return Copy(left, null, right, trackerTokenSource); }
 
     [ExcludeFromCodeCoverage]
     public new TdGt Copy(SqlExpr left = default, Option<SqlQuantifierAlias>? alias = default, SqlExpr right = default, ICopyTrackerTokenSource trackerTokenSource = default)

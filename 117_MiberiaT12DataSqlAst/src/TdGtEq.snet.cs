@@ -217,10 +217,10 @@ namespace Miberia.T12Data.Sql.Ast
             // Unlike Copy, Replace also passes the operator through the replacer context, so it
             // may be replaced too.
             return TdEmit.Instance.CreateGtEq(
-                (SqlExpr)ctx.Apply(Left),
-                (TdOperator)ctx.Apply(Operator),
+                ctx.Apply(Left),
+                ctx.Apply(Operator),
                 ctx.Apply(Alias),
-                (SqlExpr)ctx.Apply(Right)
+                ctx.Apply(Right)
             );
         }
         #endregion

@@ -60,7 +60,7 @@ namespace Miberia.T12Data.Sql.Ast
     {
       // Checks Keyword, then Lpar, then Rpar, and names only the first null one. Value and
       // MapOption are Option wrappers, so they are not checked here.
-      string paramName = (object)keyword == null ? "Keyword" : ((object)lpar == null ? "Lpar" : ((object)rpar == null ? "Rpar" : (string)null));
+      string paramName = keyword == null ? "Keyword" : (lpar == null ? "Lpar" : (rpar == null ? "Rpar" : null));
       if (paramName != null)
         throw new ArgumentNullException(paramName, "TdHashampFunction must not contain null members.");
       return true;
@@ -196,7 +196,7 @@ namespace Miberia.T12Data.Sql.Ast
     {
       // Lets base-class code copy through the shared Value and MapOption members and get a node of
       // this concrete type back.
-      return (TdBaseHashFunction) this.Copy(value, mapOption, trackerTokenSource);
+      return this.Copy(value, mapOption, trackerTokenSource);
     }
 
     /// <summary>
@@ -209,7 +209,7 @@ namespace Miberia.T12Data.Sql.Ast
       // replaces it. Keyword, Lpar and Rpar are always taken from this node.
       TdHashampFunction copy = TdEmit.Instance.CreateHashampFunction(this.Keyword, this.Lpar, value.HasValue ? value.Value : this.Value, mapOption.HasValue ? mapOption.Value : this.MapOption, this.Rpar);
       // Records the new node as a copy of this one, using the token source passed in.
-      this.TrackCopy((Compound) copy, trackerTokenSource);
+      this.TrackCopy(copy, trackerTokenSource);
       return copy;
     }
 
@@ -218,7 +218,7 @@ namespace Miberia.T12Data.Sql.Ast
     {
       // Every child, including the tokens, goes through the replacer, so a replacement can change
       // any of the five.
-      return (Compound) TdEmit.Instance.CreateHashampFunction(ctx.Apply<TdKeyword>(this.Keyword), ctx.Apply<Ansi_sql::SqlPunctuator>(this.Lpar), ctx.Apply<Miberia.AnsiSql.AST.SqlExpr>(this.Value), ctx.Apply<TdMapOption>(this.MapOption), ctx.Apply<Ansi_sql::SqlPunctuator>(this.Rpar));
+      return TdEmit.Instance.CreateHashampFunction(ctx.Apply<TdKeyword>(this.Keyword), ctx.Apply<Ansi_sql::SqlPunctuator>(this.Lpar), ctx.Apply<Miberia.AnsiSql.AST.SqlExpr>(this.Value), ctx.Apply<TdMapOption>(this.MapOption), ctx.Apply<Ansi_sql::SqlPunctuator>(this.Rpar));
     }
 
     [ExcludeFromCodeCoverage]
@@ -314,7 +314,7 @@ namespace Miberia.T12Data.Sql.Ast
         }
         set
         {
-          this.value.SetValue(value, (BaseBuilder) this);
+          this.value.SetValue(value, this);
         }
       }
 
@@ -328,18 +328,18 @@ namespace Miberia.T12Data.Sql.Ast
 
       public void SetValueBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : Miberia.AnsiSql.AST.SqlExpr
       {
-        this.value.SetBuilder((IAstBuilder<Miberia.AnsiSql.AST.SqlExpr>) builder, (BaseBuilder) this);
+        this.value.SetBuilder((IAstBuilder<Miberia.AnsiSql.AST.SqlExpr>) builder, this);
       }
 
       public MemberProxy<Miberia.AnsiSql.AST.SqlExpr> GetValueSlot()
       {
-        return BaseBuilder.CreateMemberProxy<TdHashampFunction.Builder, Miberia.AnsiSql.AST.SqlExpr>(this, (BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlExpr, TdHashampFunction.Builder>) ((builder =>
+        return BaseBuilder.CreateMemberProxy<TdHashampFunction.Builder, Miberia.AnsiSql.AST.SqlExpr>(this, (builder =>
         {
-          // Returns the field by reference, so the proxy reads and writes the builder's own member
-          // storage.
-          ref BaseBuilder.Member<Miberia.AnsiSql.AST.SqlExpr> valuePtr = ref builder.value;
-          return ref valuePtr;
-        })));
+            // Returns the field by reference, so the proxy reads and writes the builder's own member
+            // storage.
+            ref BaseBuilder.Member<Miberia.AnsiSql.AST.SqlExpr> valuePtr = ref builder.value;
+            return ref valuePtr;
+        }));
       }
 
       public TdMapOption MapOption
@@ -350,7 +350,7 @@ namespace Miberia.T12Data.Sql.Ast
         }
         set
         {
-          this.mapOption.SetValue(value, (BaseBuilder) this);
+          this.mapOption.SetValue(value, this);
         }
       }
 
@@ -364,16 +364,16 @@ namespace Miberia.T12Data.Sql.Ast
 
       public void SetMapOptionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TdMapOption
       {
-        this.mapOption.SetBuilder((IAstBuilder<TdMapOption>) builder, (BaseBuilder) this);
+        this.mapOption.SetBuilder((IAstBuilder<TdMapOption>) builder, this);
       }
 
       public MemberProxy<TdMapOption> GetMapOptionSlot()
       {
-        return BaseBuilder.CreateMemberProxy<TdHashampFunction.Builder, TdMapOption>(this, (BaseBuilder.MemberAccessor<TdMapOption, TdHashampFunction.Builder>) ((builder =>
+        return BaseBuilder.CreateMemberProxy<TdHashampFunction.Builder, TdMapOption>(this, (builder =>
         {
-          ref BaseBuilder.Member<TdMapOption> mapOptionPtr = ref builder.mapOption;
-          return ref mapOptionPtr;
-        })));
+            ref BaseBuilder.Member<TdMapOption> mapOptionPtr = ref builder.mapOption;
+            return ref mapOptionPtr;
+        }));
       }
 
       protected override TdHashampFunction BuildImpl()
@@ -390,7 +390,7 @@ namespace Miberia.T12Data.Sql.Ast
         }
         catch (ArgumentNullException ex)
         {
-          throw this.GetMissingMemberException((Exception) ex);
+          throw this.GetMissingMemberException(ex);
         }
       }
     }

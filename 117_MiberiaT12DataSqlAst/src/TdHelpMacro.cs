@@ -54,7 +54,7 @@ namespace Miberia.T12Data.Sql.Ast
                 null == help ? "Help" :
                 null == macro ? "Macro" :
                 null == macroName ? "MacroName" :
-                (string) null;
+                 null;
             if (null != memberName)
             {
                 throw new ArgumentNullException(memberName, "TdHelpMacro must not contain null members.");

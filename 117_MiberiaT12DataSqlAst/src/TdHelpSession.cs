@@ -53,7 +53,7 @@ namespace Miberia.T12Data.Sql.Ast
             var memberName =
                 null == help ? "Help" :
                 null == session ? "Session" :
-                (string) null;
+                 null;
             if (null != memberName)
             {
                 throw new ArgumentNullException(memberName, "TdHelpSession must not contain null members.");

@@ -52,7 +52,7 @@ namespace Miberia.T12Data.Sql.Ast
                 null == help ? "Help" :
                 null == table ? "Table" :
                 null == name ? "Name" :
-                (string) null;
+                 null;
             if (null != memberName)
             {
                 throw new ArgumentNullException(memberName, "TdHelpTable must not contain null members.");

@@ -237,7 +237,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// checked for null. The four Read calls are evaluated left to right, matching the
             /// write order.
             /// </summary>
-            protected override global::Miberia.T12Data.Sql.Ast.TdHelpVolatileTable CreateObject(Zenletia.Common.Serialization.SerializerContext ctx) => new global::Miberia.T12Data.Sql.Ast.TdHelpVolatileTable((global::Miberia.T12Data.Sql.Ast.TdKeyword)(object)ctx.Read(), (global::Miberia.AnsiSql.AST.SqlKeyword)(object)ctx.Read(), (global::Miberia.AnsiSql.AST.SqlKeyword)(object)ctx.Read(), (global::Miberia.AnsiSql.AST.SqlName)(object)ctx.Read(), 0);
+            protected override global::Miberia.T12Data.Sql.Ast.TdHelpVolatileTable CreateObject(Zenletia.Common.Serialization.SerializerContext ctx) => new global::Miberia.T12Data.Sql.Ast.TdHelpVolatileTable((global::Miberia.T12Data.Sql.Ast.TdKeyword)ctx.Read(), (global::Miberia.AnsiSql.AST.SqlKeyword)ctx.Read(), (global::Miberia.AnsiSql.AST.SqlKeyword)ctx.Read(), (global::Miberia.AnsiSql.AST.SqlName)ctx.Read(), 0);
         }
 
         [ExcludeFromCodeCoverage]

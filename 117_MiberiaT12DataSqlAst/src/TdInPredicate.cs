@@ -45,9 +45,9 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // Parameter names are given in their member spelling so that the error names the
                 // node's field.
-                case var _ when (object)rowValuePredicand == null: throw new ArgumentNullException("RowValuePredicand", nameof(TdInPredicate) + " must not contain null members.");
-                case var _ when (object)@in == null: throw new ArgumentNullException("In", nameof(TdInPredicate) + " must not contain null members.");
-                case var _ when (object)inPredicateValue == null: throw new ArgumentNullException("InPredicateValue", nameof(TdInPredicate) + " must not contain null members.");
+                case var _ when rowValuePredicand == null: throw new ArgumentNullException("RowValuePredicand", nameof(TdInPredicate) + " must not contain null members.");
+                case var _ when @in == null: throw new ArgumentNullException("In", nameof(TdInPredicate) + " must not contain null members.");
+                case var _ when inPredicateValue == null: throw new ArgumentNullException("InPredicateValue", nameof(TdInPredicate) + " must not contain null members.");
             }
             return true;
         }
@@ -304,12 +304,12 @@ namespace Miberia.T12Data.Sql.Ast
                 // The trailing 0 selects the constructor that skips the null checks, so stored
                 // data is rebuilt exactly as it was written.
                 return new TdInPredicate(
-                    (Miberia.AnsiSql.AST.SqlExpr)(object)ctx.Read(),
+                    (Miberia.AnsiSql.AST.SqlExpr)ctx.Read(),
                     Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Read(ctx),
                     Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlNotKeywordBase>.Read(ctx),
-                    (Miberia.AnsiSql.AST.SqlKeyword)(object)ctx.Read(),
+                    (Miberia.AnsiSql.AST.SqlKeyword)ctx.Read(),
                     Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlQuantifierAlias>.Read(ctx),
-                    (Miberia.AnsiSql.AST.SqlExpr)(object)ctx.Read(),
+                    (Miberia.AnsiSql.AST.SqlExpr)ctx.Read(),
                     0);
             }
         }
@@ -325,7 +325,7 @@ namespace Miberia.T12Data.Sql.Ast
 
             public Builder(TdInPredicate origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     rowValuePredicand.Value = origin.RowValuePredicand;
                     // Only presence is kept: when IS is present the builder holds true, and when
@@ -441,7 +441,7 @@ namespace Miberia.T12Data.Sql.Ast
                 var notValue = ((IBuilder<Miberia.AnsiSql.AST.SqlNotKeywordBase>)@not.Builder)?.Build() ?? @not.Value;
                 // With an origin, the build goes through Copy, so members that were never set fall
                 // back to the origin's values.
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     return Origin.Copy(
                         rowValuePredicand.GetValue(),

@@ -205,7 +205,7 @@ namespace Miberia.T12Data.Sql.Ast
 			public override int TypeId { get { return TdConstants.InsertColumnsSelect; } }
 			public TdColumnNamesSequence ColumnNamesSequence { get { return this.columnNamesSequence.Value; } set { this.columnNamesSequence.SetValue(value, this); } }
 			public TBuilder GetColumnNamesSequenceBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : TdColumnNamesSequence where TBuilder : BaseBuilder, IAstBuilder<TNode> { return ((IBaseBuilder)this).GetBuilder<TdColumnNamesSequence, TNode, TBuilder>(factory, ref this.columnNamesSequence); }
-			public TdColumnNamesSequence.Builder GetColumnNamesSequenceBuilder() { return this.GetColumnNamesSequenceBuilder((IBuilderFactory<TdColumnNamesSequence, TdColumnNamesSequence.Builder>)TdColumnNamesSequence.Factory); }
+			public TdColumnNamesSequence.Builder GetColumnNamesSequenceBuilder() { return this.GetColumnNamesSequenceBuilder(TdColumnNamesSequence.Factory); }
 			public void SetColumnNamesSequenceBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TdColumnNamesSequence { this.columnNamesSequence.SetBuilder(builder, this); }
 			public MemberProxy<TdColumnNamesSequence> GetColumnNamesSequenceSlot() { return CreateMemberProxy(this, _=>ref _.columnNamesSequence); }
 			/// <summary>

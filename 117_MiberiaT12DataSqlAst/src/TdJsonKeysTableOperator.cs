@@ -314,7 +314,7 @@ namespace Miberia.T12Data.Sql.Ast
             }
             public TdJsonKeysUsingClause.Builder GetUsingNameValuesBuilder()
             {
-                return this.GetUsingNameValuesBuilder<TdJsonKeysUsingClause, TdJsonKeysUsingClause.Builder>((IBuilderFactory<TdJsonKeysUsingClause, TdJsonKeysUsingClause.Builder>)TdJsonKeysUsingClause.Factory);
+                return this.GetUsingNameValuesBuilder<TdJsonKeysUsingClause, TdJsonKeysUsingClause.Builder>(TdJsonKeysUsingClause.Factory);
             }
             public void SetUsingNameValuesBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TdJsonKeysUsingClause
             {

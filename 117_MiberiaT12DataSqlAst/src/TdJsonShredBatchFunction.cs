@@ -214,7 +214,7 @@ namespace Miberia.T12Data.Sql.Ast
     {
       // A null argument means keep the current member. tdSyslibDot is nullable so that an explicit
       // empty Option can still drop the prefix. Punctuation is always reused from this node.
-      var result = TdEmit.Instance.CreateJsonShredBatchFunction((tdSyslibDot.HasValue ? tdSyslibDot.Value: TdSyslibDot), ((object)jsonShredBatchAlias == null) ? JsonShredBatchAlias : jsonShredBatchAlias, Lpar, inputQuery ?? InputQuery, Comma1, shredStatement ?? ShredStatement, Comma2, resultCode ?? ResultCode, Rpar);
+      var result = TdEmit.Instance.CreateJsonShredBatchFunction((tdSyslibDot.HasValue ? tdSyslibDot.Value: TdSyslibDot), (jsonShredBatchAlias == null) ? JsonShredBatchAlias : jsonShredBatchAlias, Lpar, inputQuery ?? InputQuery, Comma1, shredStatement ?? ShredStatement, Comma2, resultCode ?? ResultCode, Rpar);
       TrackCopy(result, trackerTokenSource);
       return result;
     }

@@ -44,7 +44,7 @@ namespace Miberia.T12Data.Sql.Ast
         (ISqlExceptionActionHandler conditionName
         ) {
             // Only ConditionName is required. For and ForValue are Option values and may be empty.
-            string nullMember = ((object)conditionName) == null?"ConditionName":null;
+            string nullMember = conditionName == null?"ConditionName":null;
             if (nullMember != null)
                 throw new System.ArgumentNullException(nullMember, "TdLocalConditionDeclaration must not contain null members.");
             return true;

@@ -36,7 +36,7 @@ public readonly Sequence<SqlOrderDirection, SqlComma> Columns;
 				order == null ? "Order"
 				 : by == null ? "By"
 				 : (columns == null) ? "Columns"
-				 : (string)null;
+				 : null;
 			if (paramName != null)
 				throw new ArgumentNullException(paramName, "TdLocalOrderBy must not contain null members.");
 

@@ -32,7 +32,7 @@ namespace Miberia.T12Data.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(SqlKeyword access)
 		{
-			string name = (object)access == null ? "Access" : null;
+			string name = access == null ? "Access" : null;
 			if (name != null)
 			{
 				throw new ArgumentNullException(name, "TdLockingAccessType must not contain null members.");
@@ -191,7 +191,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 			protected override TdLockingAccessType BuildImpl()
 			{
-				if ((object)Origin != null)
+				if (Origin != null)
 				{
 					return Origin.Copy(CopyTrackerToken);
 				}

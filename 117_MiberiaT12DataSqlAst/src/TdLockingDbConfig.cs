@@ -230,7 +230,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // Reads Database first, then DbName, relying on left-to-right argument evaluation;
                 // no null validation is done.
-                return new TdLockingDbConfig(((SqlKeyword)(object)ctx.Read()), ((SqlName)(object)ctx.Read()), 0);
+                return new TdLockingDbConfig(((SqlKeyword)ctx.Read()), ((SqlName)ctx.Read()), 0);
             }
         }
 

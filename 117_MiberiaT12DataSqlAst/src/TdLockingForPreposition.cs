@@ -208,7 +208,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override TdLockingForPreposition CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                return new TdLockingForPreposition(((SqlKeyword)(object)ctx.Read()), 0);
+                return new TdLockingForPreposition(((SqlKeyword)ctx.Read()), 0);
             }
         }
 

@@ -168,7 +168,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // Reads the single child written by WriteChildren and uses the non-validating
                 // constructor.
-                return new TdLockingInPreposition((SqlKeyword)(object)ctx.Read(), 0);
+                return new TdLockingInPreposition((SqlKeyword)ctx.Read(), 0);
             }
         }
 

@@ -34,7 +34,7 @@ namespace Miberia.T12Data.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(TdKeyword read)
 		{
-			string name = (object)read == null ? "Read" : null;
+			string name = read == null ? "Read" : null;
 			if (name != null)
 			{
 				throw new ArgumentNullException(name, "TdLockingReadType must not contain null members.");
@@ -198,7 +198,7 @@ namespace Miberia.T12Data.Sql.Ast
 			{
 				// When the origin has no Override, the field stays null rather than false, so Copy
 				// keeps the origin's empty Override.
-				if ((object)origin != null)
+				if (origin != null)
 				{
 					if (origin.Override.HasValue)
 					{
@@ -224,7 +224,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 			protected override TdLockingReadType BuildImpl()
 			{
-				if ((object)Origin != null)
+				if (Origin != null)
 				{
 					// With an origin, only the Override flag can differ; Read is always taken from
 					// the origin.

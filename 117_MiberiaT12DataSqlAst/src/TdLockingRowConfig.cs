@@ -109,7 +109,7 @@ public class TdLockingRowConfig : TdLockingConfig
 	{
 		// No parameters apart from tracking, since the keyword is the only content.
 		TdLockingRowConfig tdLockingRowConfig = (TdEmit.Instance.CreateLockingRowConfig(Row));
-		((Compound)this).TrackCopy((Compound)(object)tdLockingRowConfig, trackerTokenSource);
+        this.TrackCopy((Compound)(object)tdLockingRowConfig, trackerTokenSource);
 		return tdLockingRowConfig;
 	}
 

@@ -111,7 +111,7 @@ public class TdLockingSimpleConfig : TdLockingConfig
 		// A null argument keeps the current identifier, so Copy() with no arguments clones the
 		// node.
 		TdLockingSimpleConfig tdLockingSimpleConfig = (TdEmit.Instance.CreateLockingSimpleConfig(objectIdentifier ?? ObjectIdentifier));
-		((Compound)this).TrackCopy((Compound)(object)tdLockingSimpleConfig, trackerTokenSource);
+        this.TrackCopy((Compound)(object)tdLockingSimpleConfig, trackerTokenSource);
 		return tdLockingSimpleConfig;
 	}
 

@@ -117,7 +117,7 @@ public class TdLockingTableConfig : TdLockingConfig
 		// The keyword always carries over from this node; only the identifier can be replaced, and
 		// a null argument keeps the existing one.
 		TdLockingTableConfig tdLockingTableConfig = (TdEmit.Instance.CreateLockingTableConfig(Table, tableIdentifier ?? TableIdentifier));
-		((Compound)this).TrackCopy((Compound)(object)tdLockingTableConfig, trackerTokenSource);
+        this.TrackCopy((Compound)(object)tdLockingTableConfig, trackerTokenSource);
 		return tdLockingTableConfig;
 	}
 

@@ -35,7 +35,7 @@ namespace Miberia.T12Data.Sql.Ast
 		private static bool MemberValidation(Sequence<TdLocking> locking, ISqlStatement stat)
 		{
 			// Locking is checked first, so when both are null the exception names "Locking".
-			string name = (object)locking == null ? "Locking" : (object)stat == null ? "Stat" : null;
+			string name = locking == null ? "Locking" : stat == null ? "Stat" : null;
 			if (name != null)
 			{
 				throw new ArgumentNullException(name, "TdLockingTransaction must not contain null members.");
@@ -229,7 +229,7 @@ namespace Miberia.T12Data.Sql.Ast
 			public Builder(TdLockingTransaction origin = null)
 				: base(origin)
 			{
-				if ((object)origin != null)
+				if (origin != null)
 				{
 					locking = origin.Locking;
 					stat.Value = origin.Stat;
@@ -285,7 +285,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 			protected override TdLockingTransaction BuildImpl()
 			{
-				if ((object)Origin != null)
+				if (Origin != null)
 				{
 					// A pending sequence builder takes precedence over the plain Locking value.
 					return Origin.Copy(((BaseBuilder<Sequence<TdLocking>>)lockingBuilder)?.Build() ?? locking, stat.GetValue(), CopyTrackerToken);

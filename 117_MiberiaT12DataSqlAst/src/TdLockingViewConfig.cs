@@ -235,7 +235,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // Arguments are evaluated left to right, so the first Read yields View and the
                 // second ViewIdentifier; the unchecked constructor skips null validation.
-                return new TdLockingViewConfig(((SqlKeyword)(object)ctx.Read()), ((SqlName)(object)ctx.Read()), 0);
+                return new TdLockingViewConfig(((SqlKeyword)ctx.Read()), ((SqlName)ctx.Read()), 0);
             }
         }
 

@@ -187,8 +187,8 @@ namespace Miberia.T12Data.Sql.Ast
             protected override TdLogAccessDatabase CreateObject(SerializerContext ctx)
             {
                 return new TdLogAccessDatabase(
-                (SqlKeyword)(object)ctx.Read(),
-                (SqlName)(object)ctx.Read(), 0
+                (SqlKeyword)ctx.Read(),
+                (SqlName)ctx.Read(), 0
                 );
             }
         }

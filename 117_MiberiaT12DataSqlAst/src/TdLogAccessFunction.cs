@@ -187,8 +187,8 @@ namespace Miberia.T12Data.Sql.Ast
             protected override TdLogAccessFunction CreateObject(SerializerContext ctx)
             {
                 return new TdLogAccessFunction(
-                (SqlKeyword)(object)ctx.Read(),
-                (SqlName)(object)ctx.Read(), 0
+                (SqlKeyword)ctx.Read(),
+                (SqlName)ctx.Read(), 0
                 );
             }
         }

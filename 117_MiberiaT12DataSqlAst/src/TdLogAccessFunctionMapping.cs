@@ -21,7 +21,7 @@ namespace Miberia.T12Data.Sql.Ast
                 Mapping,
                 name ?? Name
             );
-            ((Zenletia.Common.AST.Compound)this).TrackCopy((Zenletia.Common.AST.Compound)result, trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
 
             return result;
         }
@@ -321,7 +321,7 @@ namespace Miberia.T12Data.Sql.Ast
             ) : base(origin)
             {
                 // Starts from the origin's Name so a rebuild with no edits keeps it.
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     name.Value = origin.Name;
                 }
@@ -378,7 +378,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override Miberia.T12Data.Sql.Ast.TdLogAccessFunctionMapping BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     return Origin.Copy(
                         name: name.GetValue(),

@@ -18,7 +18,7 @@ namespace Miberia.T12Data.Sql.Ast
                 Macro,
                 name ?? Name
             );
-            ((Zenletia.Common.AST.Compound)this).TrackCopy((Zenletia.Common.AST.Compound)result, trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
 
             return result;
         }
@@ -67,8 +67,8 @@ namespace Miberia.T12Data.Sql.Ast
             Miberia.AnsiSql.AST.SqlName @name
         )
         {
-            var paramName = (object)@macro == null ? "Macro" :
-                                (object)@name == null ? "Name" :
+            var paramName = @macro == null ? "Macro" :
+                                @name == null ? "Name" :
                                     null;
 
             if (paramName != null)
@@ -279,7 +279,7 @@ namespace Miberia.T12Data.Sql.Ast
             ) : base(origin)
             {
                 // Starts from the origin's Name so an unedited rebuild keeps it.
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     name.Value = origin.Name;
                 }
@@ -336,7 +336,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override Miberia.T12Data.Sql.Ast.TdLogAccessMacro BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     return Origin.Copy(
                         name: name.GetValue(),

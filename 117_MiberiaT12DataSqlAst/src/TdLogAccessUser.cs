@@ -194,8 +194,8 @@ namespace Miberia.T12Data.Sql.Ast
 			protected override TdLogAccessUser CreateObject(SerializerContext ctx)
 			{
 				return new TdLogAccessUser(
-					(SqlKeyword) (object) ctx.Read(),
-					(SqlName) (object) ctx.Read(),
+					(SqlKeyword)ctx.Read(),
+					(SqlName)ctx.Read(),
 					0);
 			}
 

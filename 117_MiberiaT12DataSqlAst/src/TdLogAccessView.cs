@@ -194,8 +194,8 @@ namespace Miberia.T12Data.Sql.Ast
 			protected override TdLogAccessView CreateObject(SerializerContext ctx)
 			{
 				return new TdLogAccessView(
-					(SqlKeyword) (object) ctx.Read(),
-					(SqlName) (object) ctx.Read(),
+					(SqlKeyword)ctx.Read(),
+					(SqlName)ctx.Read(),
 					0);
 			}
 

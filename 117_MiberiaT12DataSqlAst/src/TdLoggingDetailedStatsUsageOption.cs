@@ -123,7 +123,7 @@ public class TdLoggingDetailedStatsUsageOption : TdBeginQueryLoggingOption
         TdLoggingDetailedStatsUsageOption node = TdEmit.Instance.CreateLoggingDetailedStatsUsageOption(detailed.HasValue ? (detailed.Value ? (Option<TdKeyword>)(TdKeyword)Keyword.Detailed : (Option<TdKeyword>)Option.Empty) : this.Detailed, this.StatsUsage);
         // Records the link from this node to the copy, under the caller's token source if one is
         // given.
-        this.TrackCopy((Compound)node, trackerTokenSource);
+        this.TrackCopy(node, trackerTokenSource);
         return node;
     }
 
@@ -131,7 +131,7 @@ public class TdLoggingDetailedStatsUsageOption : TdBeginQueryLoggingOption
     /// Rebuilds the node through the replacer so that each child can be substituted. Children are
     /// applied in slot order.
     /// </summary>
-    protected override Compound Replace(ReplacerContext ctx) => (Compound)TdEmit.Instance.CreateLoggingDetailedStatsUsageOption(ctx.Apply<TdKeyword>(this.Detailed), ctx.Apply<TdKeyword>(this.StatsUsage));
+    protected override Compound Replace(ReplacerContext ctx) => TdEmit.Instance.CreateLoggingDetailedStatsUsageOption(ctx.Apply<TdKeyword>(this.Detailed), ctx.Apply<TdKeyword>(this.StatsUsage));
 
     /// <summary>
     /// Identifies this node type in serialized trees. Changing it breaks reading of trees that were

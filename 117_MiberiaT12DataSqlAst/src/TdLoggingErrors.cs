@@ -32,7 +32,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TdLoggingErrors(TdKeyword logging, Option<SqlKeyword> all, TdKeyword errors, Option<TdLoggingWith> withNode)
-			: this((MemberValidation(logging, errors)) ? logging : (TdKeyword)null, all, errors, withNode, 0)
+			: this((MemberValidation(logging, errors)) ? logging : null, all, errors, withNode, 0)
 		{
 		}
 

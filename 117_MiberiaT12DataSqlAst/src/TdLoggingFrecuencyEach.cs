@@ -183,7 +183,7 @@ namespace Miberia.T12Data.Sql.Ast
 			protected override TdLoggingFrecuencyEach CreateObject(SerializerContext ctx)
 			{
 				return new TdLoggingFrecuencyEach(
-					(SqlKeyword) (object) ctx.Read(),
+					(SqlKeyword)ctx.Read(),
 					0);
 			}
 

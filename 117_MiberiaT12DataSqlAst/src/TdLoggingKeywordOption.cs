@@ -19,7 +19,7 @@ public class TdLoggingKeywordOption : TdBeginQueryLoggingOption
     /// of building a node with an empty slot.
     /// </summary>
     internal TdLoggingKeywordOption(TdLoggingOptionKeyword value)
-        : this(TdLoggingKeywordOption.MemberValidation(value) ? value : (TdLoggingOptionKeyword) null, 0)
+        : this(TdLoggingKeywordOption.MemberValidation(value) ? value : null, 0)
     {
     }
 
@@ -46,7 +46,7 @@ public class TdLoggingKeywordOption : TdBeginQueryLoggingOption
     /// Validating constructor that also records a source location.
     /// </summary>
     internal TdLoggingKeywordOption(TdLoggingOptionKeyword value, ref LocationInfo locationInfo)
-        : this(ref locationInfo, TdLoggingKeywordOption.MemberValidation(value) ? value : (TdLoggingOptionKeyword) null)
+        : this(ref locationInfo, TdLoggingKeywordOption.MemberValidation(value) ? value : null)
     {
     }
 
@@ -113,11 +113,11 @@ public class TdLoggingKeywordOption : TdBeginQueryLoggingOption
         ICopyTrackerTokenSource trackerTokenSource = null)
     {
         TdLoggingKeywordOption node = TdEmit.Instance.CreateLoggingKeywordOption(value.HasValue ? TdEmit.Instance.LoggingOptionKeyword(value.Value, default(Comments)) : this.Value);
-        this.TrackCopy((Compound)node, trackerTokenSource);
+        this.TrackCopy(node, trackerTokenSource);
         return node;
     }
 
-    protected override Compound Replace(ReplacerContext ctx) => (Compound)TdEmit.Instance.CreateLoggingKeywordOption(ctx.Apply<TdLoggingOptionKeyword>(this.Value));
+    protected override Compound Replace(ReplacerContext ctx) => TdEmit.Instance.CreateLoggingKeywordOption(ctx.Apply<TdLoggingOptionKeyword>(this.Value));
 
     private static TdLoggingKeywordOption.NodeFactory factory;
 

@@ -26,7 +26,7 @@ public class TdLoggingLockOption : TdBeginQueryLoggingOption
       TdKeyword @lock,
       SqlOperator assign,
       SqlLiteral number)
-        : this(TdLoggingLockOption.MemberValidation(@lock, assign, number) ? @lock : (TdKeyword) null, assign, number, 0)
+        : this(TdLoggingLockOption.MemberValidation(@lock, assign, number) ? @lock : null, assign, number, 0)
     {
     }
 
@@ -64,7 +64,7 @@ public class TdLoggingLockOption : TdBeginQueryLoggingOption
       SqlOperator assign,
       SqlLiteral number,
       ref LocationInfo locationInfo)
-        : this(ref locationInfo, TdLoggingLockOption.MemberValidation(@lock, assign, number) ? @lock : (TdKeyword) null, assign, number)
+        : this(ref locationInfo, TdLoggingLockOption.MemberValidation(@lock, assign, number) ? @lock : null, assign, number)
     {
     }
 
@@ -142,14 +142,14 @@ public class TdLoggingLockOption : TdBeginQueryLoggingOption
       ICopyTrackerTokenSource trackerTokenSource = null)
     {
         TdLoggingLockOption node = TdEmit.Instance.CreateLoggingLockOption(this.Lock, this.Assign, number != null ? number : this.Number);
-        this.TrackCopy((Compound)node, trackerTokenSource);
+        this.TrackCopy(node, trackerTokenSource);
         return node;
     }
 
     /// <summary>
     /// Each child goes through the replacer. A null result for any member throws in validation.
     /// </summary>
-    protected override Compound Replace(ReplacerContext ctx) => (Compound)TdEmit.Instance.CreateLoggingLockOption(ctx.Apply<TdKeyword>(this.Lock), ctx.Apply<SqlOperator>(this.Assign), ctx.Apply<SqlLiteral>(this.Number));
+    protected override Compound Replace(ReplacerContext ctx) => TdEmit.Instance.CreateLoggingLockOption(ctx.Apply<TdKeyword>(this.Lock), ctx.Apply<SqlOperator>(this.Assign), ctx.Apply<SqlLiteral>(this.Number));
 
     private static TdLoggingLockOption.NodeFactory factory;
 

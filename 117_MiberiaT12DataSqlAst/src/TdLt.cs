@@ -210,13 +210,13 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Evaluation and binary copies have no alias parameter. Passing null keeps this node's
             // existing Alias rather than dropping it.
-            return Copy(left, (Option<SqlQuantifierAlias>?)null, right, trackerTokenSource);
+            return Copy(left, null, right, trackerTokenSource);
         }
 
         [ExcludeFromCodeCoverage]
         protected override TdBinaryOperation CopyBinaryOperation(SqlExpr left, SqlExpr right, ICopyTrackerTokenSource trackerTokenSource)
         {
-            return Copy(left, (Option<SqlQuantifierAlias>?)null, right, trackerTokenSource);
+            return Copy(left, null, right, trackerTokenSource);
         }
 
         [ExcludeFromCodeCoverage]

@@ -91,7 +91,7 @@ namespace Miberia.T12Data.Sql.Ast
             }
 
             [ExcludeFromCodeCoverage]
-            protected override int AstType => (int)TdConstants.LtEq;
+            protected override int AstType => TdConstants.LtEq;
 
             [ExcludeFromCodeCoverage]
             protected override int GetSlot(int index, ref Slot slot)
@@ -224,7 +224,7 @@ namespace Miberia.T12Data.Sql.Ast
                     }
                 }
 
-                public override int TypeId => (int)TdConstants.LtEq;
+                public override int TypeId => TdConstants.LtEq;
                 #region Left
                     private Member<SqlExpr> left = new Member<SqlExpr>();
                     public SqlExpr Left

@@ -45,7 +45,7 @@ namespace Miberia.T12Data.Sql.Ast
 			    !(upd is object)?"Upd":
 			    !(@set is object)?"Set":
 			    !(setClauseList is object)?"SetClauseList":
-			    (string)null;
+                null;
 
 			if(missingField != null) throw new System.ArgumentNullException(missingField, "TdMergeUpdStatement must not contain null members.");
 			

@@ -200,7 +200,7 @@ namespace Miberia.T12Data.Sql.Ast {
             /// </summary>
             public Builder(TdMovingFunction origin = null)
                 : base(origin) {
-                if (((object)origin != null)) {
+                if ((origin != null)) {
                     this.name.Value = origin.Name;
                     this.value.Value = origin.Value;
                     this.width.Value = origin.Width;
@@ -332,7 +332,7 @@ namespace Miberia.T12Data.Sql.Ast {
         protected override Compound Replace(ReplacerContext ctx) {
             // Every child, punctuators included, goes through the replacer in slot order. A
             // replacement of any child therefore shows up in the rebuilt node.
-            return TdEmit.Instance.CreateMovingFunction(ctx.Apply(((P.SqlSimpleName)(this.Name))), ctx.Apply(((P.SqlPunctuator)(this.Lpar))), ctx.Apply(((P.SqlExpr)(this.Value))), ctx.Apply(((P.SqlPunctuator)(this.Comma1))), ctx.Apply(((P.SqlExpr)(this.Width))), ctx.Apply(((P.SqlPunctuator)(this.Comma2))), ctx.Apply(((Sequence<P.SqlOrderDirection, P.SqlComma>)(this.Sort))), ctx.Apply(((P.SqlPunctuator)(this.Rpar))));
+            return TdEmit.Instance.CreateMovingFunction(ctx.Apply(this.Name), ctx.Apply(this.Lpar), ctx.Apply(this.Value), ctx.Apply(this.Comma1), ctx.Apply(this.Width), ctx.Apply(this.Comma2), ctx.Apply(this.Sort), ctx.Apply(this.Rpar));
         }
         [ExcludeFromCodeCoverage]
         public override LanguageServices Services {

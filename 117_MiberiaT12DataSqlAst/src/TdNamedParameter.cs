@@ -44,7 +44,7 @@ namespace Miberia.T12Data.Sql.Ast
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()] private static bool MemberValidation(SqlPunctuator questionMark, SqlExpr name)
     {
       // QuestionMark is checked first, so when both are null the exception names QuestionMark.
-      string arg = questionMark == null ? "QuestionMark" : name == null ? "Name" : (string)null;
+      string arg = questionMark == null ? "QuestionMark" : name == null ? "Name" : null;
       if (arg != null)
       {
         throw new ArgumentNullException(arg, "TdNamedParameter must not contain null members.");

@@ -33,7 +33,7 @@ namespace Miberia.T12Data.Sql.Ast
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()] private static bool MemberValidation(TdKeyword @namespace, SqlExpr xmlUrl)
     {
-      string arg = @namespace == null ? "Namespace" : xmlUrl == null ? "XmlUrl" : (string)null;
+      string arg = @namespace == null ? "Namespace" : xmlUrl == null ? "XmlUrl" : null;
       if (arg != null)
       {
         throw new ArgumentNullException(arg, "TdNamespaceXML must not contain null members.");

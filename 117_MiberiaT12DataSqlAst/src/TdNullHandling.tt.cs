@@ -36,7 +36,7 @@ public readonly SqlPunctuator Rpar;
 				 : lpar == null ? "Lpar"
 				 : quotedString == null ? "QuotedString"
 				 : rpar == null ? "Rpar"
-				 : (string)null;
+				 : null;
 			if (paramName != null)
 				throw new ArgumentNullException(paramName, "TdNullHandling must not contain null members.");
 

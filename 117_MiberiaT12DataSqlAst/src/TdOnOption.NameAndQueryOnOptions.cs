@@ -28,7 +28,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// name throws ArgumentNullException naming "Name" and no half-built node exists.
         /// </summary>
         internal TdNameOnOption(SqlName name)
-            : this(MemberValidation(name) ? name : (SqlName)null, 0)
+            : this(MemberValidation(name) ? name : null, 0)
         {
         }
 
@@ -54,7 +54,7 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         internal TdNameOnOption(SqlName name, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(name) ? name : (SqlName)null)
+            : this(ref locationInfo, MemberValidation(name) ? name : null)
         {
         }
 
@@ -255,7 +255,7 @@ namespace Miberia.T12Data.Sql.Ast
         public const string NodeName = "QueryOnOption";
 
         internal TdQueryOnOption(SqlNestedQuery query)
-            : this(MemberValidation(query) ? query : (SqlNestedQuery)null, 0)
+            : this(MemberValidation(query) ? query : null, 0)
         {
         }
 
@@ -273,7 +273,7 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         internal TdQueryOnOption(SqlNestedQuery query, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(query) ? query : (SqlNestedQuery)null)
+            : this(ref locationInfo, MemberValidation(query) ? query : null)
         {
         }
 

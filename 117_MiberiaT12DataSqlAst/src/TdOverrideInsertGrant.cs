@@ -21,7 +21,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TdOverrideInsertGrant(TdKeyword @override, global::Miberia.AnsiSql.AST.SqlKeyword insert)
-		 : this(TdOverrideInsertGrant.MemberValidation(@override, insert) ? @override : (TdKeyword)null, insert, 0)
+		 : this(TdOverrideInsertGrant.MemberValidation(@override, insert) ? @override : null, insert, 0)
 		{
 		}
 
@@ -30,7 +30,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// Override is checked first, so when both members are null the exception names
 			// Override.
-			var name = @override == null ? "Override" : insert == null ? "Insert" : (string)null;
+			var name = @override == null ? "Override" : insert == null ? "Insert" : null;
 			if (name != null)
 			{
 				throw new global::System.ArgumentNullException(name, "TdOverrideInsertGrant must not contain null members.");
@@ -48,7 +48,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TdOverrideInsertGrant(TdKeyword @override, global::Miberia.AnsiSql.AST.SqlKeyword insert, ref global::Zenletia.Common.AST.LocationInfo locationInfo)
-		 : this(ref locationInfo, TdOverrideInsertGrant.MemberValidation(@override, insert) ? @override : (TdKeyword)null, insert)
+		 : this(ref locationInfo, TdOverrideInsertGrant.MemberValidation(@override, insert) ? @override : null, insert)
 		{
 		}
 

@@ -21,7 +21,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TdOverrideRestoreGrant(TdKeyword @override, TdKeyword restore)
-		 : this(TdOverrideRestoreGrant.MemberValidation(@override,restore) ? @override : (TdKeyword)null, restore, 0)
+		 : this(TdOverrideRestoreGrant.MemberValidation(@override,restore) ? @override : null, restore, 0)
 		{
 		}
 
@@ -29,7 +29,7 @@ namespace Miberia.T12Data.Sql.Ast
 		private static bool MemberValidation(TdKeyword @override, TdKeyword restore)
 		{
 			// Override is checked first, so when both are null the exception names Override.
-			var name = @override == null ? "Override" : restore == null ? "Restore" : (string)null;
+			var name = @override == null ? "Override" : restore == null ? "Restore" : null;
 			if (name != null)
 			{
 				throw new global::System.ArgumentNullException(name, "TdOverrideRestoreGrant must not contain null members.");
@@ -47,7 +47,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TdOverrideRestoreGrant(TdKeyword @override, TdKeyword restore, ref global::Zenletia.Common.AST.LocationInfo locationInfo)
-		 : this(ref locationInfo, TdOverrideRestoreGrant.MemberValidation(@override,restore) ? @override : (TdKeyword)null,restore)
+		 : this(ref locationInfo, TdOverrideRestoreGrant.MemberValidation(@override,restore) ? @override : null, restore)
 		{
 		}
 

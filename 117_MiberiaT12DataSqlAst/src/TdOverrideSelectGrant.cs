@@ -21,7 +21,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TdOverrideSelectGrant(TdKeyword @override, global::Miberia.AnsiSql.AST.SqlKeyword select)
-		 : this(TdOverrideSelectGrant.MemberValidation(@override, select) ? @override : (TdKeyword)null, select, 0)
+		 : this(TdOverrideSelectGrant.MemberValidation(@override, select) ? @override : null, select, 0)
 		{
 		}
 
@@ -30,7 +30,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// Override is checked first, so when both members are null the exception names
 			// Override.
-			var name = @override == null ? "Override" : select == null ? "Select" : (string)null;
+			var name = @override == null ? "Override" : select == null ? "Select" : null;
 			if (name != null)
 			{
 				throw new global::System.ArgumentNullException(name, "TdOverrideSelectGrant must not contain null members.");
@@ -48,7 +48,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TdOverrideSelectGrant(TdKeyword @override, global::Miberia.AnsiSql.AST.SqlKeyword select, ref global::Zenletia.Common.AST.LocationInfo locationInfo)
-		 : this(ref locationInfo, TdOverrideSelectGrant.MemberValidation(@override, select) ? @override : (TdKeyword)null, select)
+		 : this(ref locationInfo, TdOverrideSelectGrant.MemberValidation(@override, select) ? @override : null, select)
 		{
 		}
 

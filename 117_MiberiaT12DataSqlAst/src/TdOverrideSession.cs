@@ -33,7 +33,7 @@ public class TdOverrideSession : TdCompound
     static bool MemberValidation(TdKeyword @override, SqlKeyword session)
     {
         // Reports the first null member by name, checking Override before Session.
-        var anyIsNull = ((object)@override) == null ? "Override" : ((object)session) == null ? "Session" : (string)null;
+        var anyIsNull = @override == null ? "Override" : session == null ? "Session" : null;
         if (anyIsNull != null) { throw new ArgumentNullException(anyIsNull, "TdOverrideSession must not contain null members."); }
         return true;
     }

@@ -88,7 +88,7 @@ public partial class TdPIntersectExpr : TdCalculationOperation
     {
         // Checks Left, then Operator, then Right and reports only the first null, using reference
         // comparisons that skip any overloaded equality operator.
-        string nullMember = (object)left == null ? "Left" : (object)@operator == null ? "Operator" : (object)right == null ? "Right" : null;
+        string nullMember = left == null ? "Left" : @operator == null ? "Operator" : right == null ? "Right" : null;
 
         if(nullMember != null)
         {
@@ -387,7 +387,7 @@ public partial class TdPIntersectExpr : TdCalculationOperation
         public Builder(TdPIntersectExpr origin = null) : base(origin)
         {
             // Without an origin both members start empty.
-            if ((object)origin != null)
+            if (origin != null)
             {
                 // Only the operands are seeded; the operator token always comes from Origin or
                 // from TdEmit.

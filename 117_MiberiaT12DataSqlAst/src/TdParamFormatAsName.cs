@@ -447,14 +447,14 @@ namespace Miberia.T12Data.Sql.Ast
 					var origin = Origin;
 					// A built Param is written back into the param field. A later BuildImpl then
 					// reuses it instead of an out-of-date value.
-					return origin.Copy(paramBuilder != null ? param = ((BaseBuilder<Choice<SqlDataType, SqlExpr>>)paramBuilder).Build() : param, lpar, format.Builder?.Build() ?? format.Value, rpar, asClause.Builder?.Build() ?? asClause.Value, CopyTrackerToken);
+					return origin.Copy(paramBuilder != null ? param = paramBuilder.Build() : param, lpar, format.Builder?.Build() ?? format.Value, rpar, asClause.Builder?.Build() ?? asClause.Value, CopyTrackerToken);
 				}
 
 				// Without an origin, every member goes to the emitter, which validates it. A null
 				// required member shows up here as ArgumentNullException.
 				try
 				{
-					return TdEmit.Instance.ParamFormatAsName(paramBuilder != null ? param = ((BaseBuilder<Choice<SqlDataType, SqlExpr>>)paramBuilder).Build() : param, lpar, format.Builder?.Build() ?? format.Value, rpar, asClause.Builder?.Build() ?? asClause.Value, Comments);
+					return TdEmit.Instance.ParamFormatAsName(paramBuilder != null ? param = paramBuilder.Build() : param, lpar, format.Builder?.Build() ?? format.Value, rpar, asClause.Builder?.Build() ?? asClause.Value, Comments);
 				}
 				catch(ArgumentNullException ex)
 				{

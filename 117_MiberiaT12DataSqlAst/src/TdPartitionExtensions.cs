@@ -42,8 +42,8 @@ namespace Miberia.T12Data.Sql.Ast
                     (PartitionBoundKind kind, string lower, string upper, string interval) = range.GetStructuredBounds();
                     // The column is the rendered test expression, so an expression rather than a
                     // plain name comes back as its text.
-                    string column = SqlPredicateRenderExtensions.RenderInline((ICompound)range.TestExpr);
-                    return (column, SqlPredicateRenderExtensions.RenderInline((ICompound)range), kind, lower, upper, interval);
+                    string column = SqlPredicateRenderExtensions.RenderInline(range.TestExpr);
+                    return (column, SqlPredicateRenderExtensions.RenderInline(range), kind, lower, upper, interval);
                 }
             }
 

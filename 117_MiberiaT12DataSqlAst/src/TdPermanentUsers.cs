@@ -309,13 +309,13 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 if ((this.Origin != null))
                 {
-                    return this.Origin.Copy(((Miberia.AnsiSql.AST.SqlNameList)(this.users.Builder?.Build() ?? this.users.Value)), CopyTrackerToken);
+                    return this.Origin.Copy(this.users.Builder?.Build() ?? this.users.Value, CopyTrackerToken);
                 }
                 else
                 {
                     try
                     {
-                        return TdEmit.Instance.PermanentUsers(((Miberia.AnsiSql.AST.SqlNameList)(this.users.Builder?.Build() ?? this.users.Value)), Comments);
+                        return TdEmit.Instance.PermanentUsers(this.users.Builder?.Build() ?? this.users.Value, Comments);
                     }
                     catch (ArgumentNullException e)
                     {

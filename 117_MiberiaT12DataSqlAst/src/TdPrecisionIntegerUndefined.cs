@@ -41,7 +41,7 @@ namespace Miberia.T12Data.Sql.Ast
             SqlOperator multiply)
             : this(
                 MemberValidation(multiply) ? multiply : null
-                , (int)(0))
+                , 0)
         {
         }
 
@@ -224,7 +224,7 @@ namespace Miberia.T12Data.Sql.Ast
                 // instead of throwing.
                 return new TdPrecisionIntegerUndefined(
                     (SqlOperator)ctx.Read()
-                    , (int)(0));
+                    , 0);
             }
         }
 
@@ -242,7 +242,7 @@ namespace Miberia.T12Data.Sql.Ast
             );
 
 
-            this.TrackCopy((Compound)result, trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
 
             return result;
         }

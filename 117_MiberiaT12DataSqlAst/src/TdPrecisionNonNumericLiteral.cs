@@ -41,7 +41,7 @@ namespace Miberia.T12Data.Sql.Ast
             SqlExpr value)
             : this(
                 MemberValidation(value) ? value : null
-                , (int)(0))
+                , 0)
         {
         }
 
@@ -216,7 +216,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 return new TdPrecisionNonNumericLiteral(
                     (SqlExpr)ctx.Read()
-                    , (int)(0));
+                    , 0);
             }
         }
 
@@ -236,7 +236,7 @@ namespace Miberia.T12Data.Sql.Ast
             );
 
 
-            this.TrackCopy((Compound)result, trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
 
             return result;
         }

@@ -20,14 +20,14 @@ namespace Miberia.T12Data.Sql.Ast
         private const long uniqueKey = 639276723623655368L;
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdPreserveKeyword(SqlKeyword preserve)
-          : this(MemberValidation(preserve) ? preserve : (SqlKeyword) null, 0)
+          : this(MemberValidation(preserve) ? preserve : null, 0)
         {
         }
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlKeyword preserve)
         {
-            var name1 = preserve is null ? "Preserve" : (string) null;
+            var name1 = preserve is null ? "Preserve" : null;
             if (name1 is not null)
                 throw new ArgumentNullException(name1, "TdPreserveKeyword must not contain null members.");
             return true;
@@ -42,7 +42,7 @@ namespace Miberia.T12Data.Sql.Ast
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdPreserveKeyword(SqlKeyword preserve, ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(preserve) ? preserve : (SqlKeyword) null)
+          : this(ref locationInfo, MemberValidation(preserve) ? preserve : null)
         {
         }
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -118,7 +118,7 @@ namespace Miberia.T12Data.Sql.Ast
             // A copy is rebuilt through the emitter from the same child, so the copy shares the
             // keyword instance instead of cloning it.
             TdPreserveKeyword instance = TdEmit.Instance.CreatePreserveKeyword(Preserve);
-            TrackCopy((Compound) instance, trackerTokenSource);
+            TrackCopy(instance, trackerTokenSource);
             return instance;
         }
 

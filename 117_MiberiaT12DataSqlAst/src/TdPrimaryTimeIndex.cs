@@ -37,8 +37,8 @@ public class TdPrimaryTimeIndex : TdIndexDefinition
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal TdPrimaryTimeIndex(SqlKeyword primary, SqlKeyword time, SqlKeyword index, Option<SqlName> name, SqlPunctuator lpar, Sequence<ITdOptionPrimaryTimeIndex, SqlComma> options, SqlPunctuator rpar) : this(
-       (object)primary == null || (object)time == null || (object)index == null || (object)lpar == null || (object)options == null || (object)rpar == null ? throw new ArgumentNullException(
-                     (object)primary == null ? "Primary" : (object)time == null ? "Time" : (object)index == null ? "Index" : (object)lpar == null ? "Lpar" : (object)options == null ? "Options" : (object)rpar == null ? "Rpar" : null, "TdPrimaryTimeIndex must not contain null members.") : primary,
+       primary == null || time == null || index == null || lpar == null || options == null || rpar == null ? throw new ArgumentNullException(
+                     primary == null ? "Primary" : time == null ? "Time" : index == null ? "Index" : lpar == null ? "Lpar" : options == null ? "Options" : rpar == null ? "Rpar" : null, "TdPrimaryTimeIndex must not contain null members.") : primary,
                      time,
                      index,
                      name,
@@ -75,7 +75,7 @@ public class TdPrimaryTimeIndex : TdIndexDefinition
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal TdPrimaryTimeIndex(SqlKeyword primary, SqlKeyword time, SqlKeyword index, Option<SqlName> name, SqlPunctuator lpar, Sequence<ITdOptionPrimaryTimeIndex, SqlComma> options, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(
             ref locationInfo,
-        (object) primary == null || (object) time == null || (object) index == null || (object) lpar == null || (object) options == null || (object) rpar == null ? throw new System.ArgumentNullException((object) primary == null ? "Primary" : (object) time == null ? "Time" : (object) index == null ? "Index" : (object) lpar == null ? "Lpar" : (object) options == null ? "Options" : (object) rpar == null ? "Rpar" : null, "TdPrimaryTimeIndex must not contain null members.") : primary, time, index, name, lpar, options, rpar)
+         primary == null || time == null || index == null || lpar == null || options == null || rpar == null ? throw new System.ArgumentNullException(primary == null ? "Primary" : time == null ? "Time" : index == null ? "Index" : lpar == null ? "Lpar" : options == null ? "Options" : rpar == null ? "Rpar" : null, "TdPrimaryTimeIndex must not contain null members.") : primary, time, index, name, lpar, options, rpar)
     {
     }
 
@@ -241,7 +241,7 @@ public class TdPrimaryTimeIndex : TdIndexDefinition
             // Reads back in the same order as WriteChildren and uses the non-validating
             // constructor, so a stream holding nulls yields a node with null members instead of
             // throwing.
-            return new TdPrimaryTimeIndex((SqlKeyword)(object)ctx.Read(), (SqlKeyword)(object)ctx.Read(), (SqlKeyword)(object)ctx.Read(), Option<SqlName>.Read(ctx), (SqlPunctuator)(object)ctx.Read(), Sequence<ITdOptionPrimaryTimeIndex, SqlComma>.Read(ctx), (SqlPunctuator)(object)ctx.Read(), 0);
+            return new TdPrimaryTimeIndex((SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), Option<SqlName>.Read(ctx), (SqlPunctuator)ctx.Read(), Sequence<ITdOptionPrimaryTimeIndex, SqlComma>.Read(ctx), (SqlPunctuator)ctx.Read(), 0);
         }
     }
 

@@ -322,13 +322,13 @@ namespace Miberia.T12Data.Sql.Ast
                 if ((this.Origin != null))
                 {
                     return this.Origin.Copy(privilege,
-                        ((Option<Miberia.AnsiSql.AST.SqlNameList>)(Option.New(((Miberia.AnsiSql.AST.SqlNameList)(this.nameList.Builder?.Build() ?? this.nameList.Value))))), CopyTrackerToken);
+                        ((Option<Miberia.AnsiSql.AST.SqlNameList>)(Option.New(this.nameList.Builder?.Build() ?? this.nameList.Value))), CopyTrackerToken);
                 }
                 else
                 {
                     try
                     {
-                        return TdEmit.Instance.PrivilegeAction(this.privilege, ((Miberia.AnsiSql.AST.SqlNameList)(this.nameList.Builder?.Build() ?? this.nameList.Value)));
+                        return TdEmit.Instance.PrivilegeAction(this.privilege, this.nameList.Builder?.Build() ?? this.nameList.Value);
                     }
                     catch (ArgumentNullException e)
                     {

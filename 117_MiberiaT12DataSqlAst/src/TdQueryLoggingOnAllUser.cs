@@ -170,8 +170,8 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdQueryLoggingOnAllUser Copy(Choice<SqlKeyword, SqlName> allOrUserName = default(Choice<SqlKeyword, SqlName>), Option<TdQueryLoggingOnAllUserAccount>? account = default(Option<TdQueryLoggingOnAllUserAccount>?), ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = TdEmit.Instance.CreateQueryLoggingOnAllUser((SqlKeyword)On, allOrUserName.Kind == ChoiceKind.None ? AllOrUserName : allOrUserName, account != null ? account.Value : Account);
-            ((Compound)this).TrackCopy(result, trackerTokenSource);
+            var result = TdEmit.Instance.CreateQueryLoggingOnAllUser(On, allOrUserName.Kind == ChoiceKind.None ? AllOrUserName : allOrUserName, account != null ? account.Value : Account);
+            this.TrackCopy(result, trackerTokenSource);
             return result;
         }
 

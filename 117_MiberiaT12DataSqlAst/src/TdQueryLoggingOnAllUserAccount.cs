@@ -153,8 +153,8 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdQueryLoggingOnAllUserAccount Copy(Choice<TdExpressionSequence, SqlLiteralExpr> userAccounts = default(Choice<TdExpressionSequence, SqlLiteralExpr>), ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = TdEmit.Instance.CreateQueryLoggingOnAllUserAccount((TdKeyword)Account, (SqlOperator)Assign, userAccounts.Kind == ChoiceKind.None ? UserAccounts : userAccounts);
-            ((Compound)this).TrackCopy(result, trackerTokenSource);
+            var result = TdEmit.Instance.CreateQueryLoggingOnAllUserAccount(Account, Assign, userAccounts.Kind == ChoiceKind.None ? UserAccounts : userAccounts);
+            this.TrackCopy(result, trackerTokenSource);
             return result;
         }
 

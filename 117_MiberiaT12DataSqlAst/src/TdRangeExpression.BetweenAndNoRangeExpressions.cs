@@ -36,7 +36,7 @@ namespace Miberia.T12Data.Sql.Ast
             var fieldNotInitialized =
                 between is null ? nameof(Between) :
                 expressionSequence is null ? nameof(ExpressionSequence) :
-                (string)default;
+                default;
             if (fieldNotInitialized != null)
             {
                 throw new System.ArgumentNullException(fieldNotInitialized, $"{nameof(TdRangeExpressionBetween)} must not contain null members.");
@@ -346,7 +346,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             var fieldNotInitialized =
                 noRange is null ? nameof(NoRange) :
-                (string)default;
+                default;
             if (fieldNotInitialized != null)
             {
                 throw new System.ArgumentNullException(fieldNotInitialized, $"{nameof(TdRangeExpressionNoRange)} must not contain null members.");

@@ -38,7 +38,7 @@ namespace Miberia.T12Data.Sql.Ast
 			string param = (
 				@return == null ? "Return" :
 				expr == null ? "Expr" :
-				(string) null);
+                 null);
 			if (param != null) {
 				throw new System.ArgumentNullException(param, "TdReturnExpr must not contain null members.");
 			}

@@ -325,7 +325,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 return CreateMemberProxy(
                     this,
-                     (MemberAccessor<SqlDataType, Builder>)(builder => ref builder.dataType)
+                     builder => ref builder.dataType
                 );
             }
             private Member<SqlLocatorIndication> locatorIndication;
@@ -379,7 +379,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 return CreateMemberProxy(
                     this,
-                     (MemberAccessor<SqlLocatorIndication, Builder>)(builder => ref builder.locatorIndication)
+                     builder => ref builder.locatorIndication
                 );
             }
             private Member<TdAbstractCharacterDataType> characterSetPhrase;
@@ -433,7 +433,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 return CreateMemberProxy(
                     this,
-                     (MemberAccessor<TdAbstractCharacterDataType, Builder>)(builder => ref builder.characterSetPhrase)
+                     builder => ref builder.characterSetPhrase
                 );
             }
             /// <summary>

@@ -331,7 +331,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 return CreateMemberProxy(
                     this,
-                     (MemberAccessor<SqlName, Builder>)(builder => ref builder.name)
+                     builder => ref builder.name
                 );
             }
             /// <summary>

@@ -27,7 +27,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Id is the only member checked, so the exception names "Id".
             string nullMemberName =
-                (object)id == null? "Id": null;
+                id == null? "Id": null;
             if (nullMemberName != null)
             {
                 throw new ArgumentNullException(nullMemberName, $"{nameof(TdRoleIdentValue)} must not contain null members.");

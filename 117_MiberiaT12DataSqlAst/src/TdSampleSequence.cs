@@ -45,7 +45,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Reports the parameter name "Expr" so the builder can turn the ArgumentNullException
             // into a missing-member error.
-            string missing = (object)expr == null ? "Expr" : null;
+            string missing = expr == null ? "Expr" : null;
             if (missing != null)
             {
                 throw new ArgumentNullException(missing, "TdSampleSequence must not contain null members.");
@@ -203,7 +203,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             public Builder(TdSampleSequence origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.expr = origin.Expr;
                 }

@@ -57,10 +57,10 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Checks the members in slot order and reports the first null one by its member name
             // for the builder's error.
-            string missing = (object)when == null ? "When"
-                : (object)condition == null ? "Condition"
-                : (object)then == null ? "Then"
-                : (object)thenList == null ? "ThenList"
+            string missing = when == null ? "When"
+                : condition == null ? "Condition"
+                : then == null ? "Then"
+                : thenList == null ? "ThenList"
                 : null;
             if (missing != null)
             {
@@ -239,7 +239,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             public Builder(TdSampleWhen origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.condition.Value = origin.Condition;
                     this.thenList = origin.ThenList;

@@ -210,7 +210,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // Deserialization goes through the filler constructor, which skips
                 // MemberValidation, so a null Alias read from the stream is stored as is.
-                return new TdServerCharacterSet ((TdServerCharacterSetKeyword)(object)ctx.Read(),0);
+                return new TdServerCharacterSet ((TdServerCharacterSetKeyword)ctx.Read(), 0);
             }
         }
 

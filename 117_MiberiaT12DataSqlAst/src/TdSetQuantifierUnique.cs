@@ -197,7 +197,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // This path bypasses MemberValidation, so a null Unique from the stream is not
                 // rejected here.
-                return new TdSetQuantifierUnique ((SqlKeyword)(object)ctx.Read(),0);
+                return new TdSetQuantifierUnique ((SqlKeyword)ctx.Read(), 0);
             }
         }
 

@@ -34,9 +34,9 @@ namespace Miberia.T12Data.Sql.Ast
                         global::Miberia.T12Data.Sql.Ast.TdSetRoleOption roleOption)
         {
             string nullMemberName =
-                (object)@set == null? "Set":
-                (object)role == null? "Role":
-                (object)roleOption == null? "RoleOption": null;
+                @set == null? "Set":
+                role == null? "Role":
+                roleOption == null? "RoleOption": null;
             if (nullMemberName != null)
             {
                 throw new ArgumentNullException(nullMemberName, $"{nameof(TdSetRole)} must not contain null members.");

@@ -34,11 +34,11 @@ namespace Miberia.T12Data.Sql.Ast {
     [ExcludeFromCodeCoverage]
     private static bool MemberValidation(SqlSetSessionAbstract setSession, SqlKeyword debug, TdSessionDebugTypeKeyword debugType, SqlName name, SqlOnOffKeyword onOrOff) {
       // Members are checked in slot order, so the exception names the first missing one.
-      string missing = (object)setSession == null ? "SetSession"
-        : (object)debug == null ? "Debug"
-        : (object)debugType == null ? "DebugType"
-        : (object)name == null ? "Name"
-        : (object)onOrOff == null ? "OnOrOff"
+      string missing = setSession == null ? "SetSession"
+        : debug == null ? "Debug"
+        : debugType == null ? "DebugType"
+        : name == null ? "Name"
+        : onOrOff == null ? "OnOrOff"
         : null;
       if (missing != null) {
         throw new ArgumentNullException(missing, "TdSetSessionDebugFunction must not contain null members.");
@@ -134,10 +134,10 @@ namespace Miberia.T12Data.Sql.Ast {
       TdSetSessionDebugFunction copy = TdEmit.Instance.CreateSetSessionDebugFunction(
         setSession ?? SetSession,
         Debug,
-        (object)debugType == null ? DebugType : debugType,
+        debugType == null ? DebugType : debugType,
         name ?? Name,
         !onOrOff.HasValue ? OnOrOff : SqlEmit.Instance.OnOffKeyword(onOrOff.Value, default(Comments)));
-      ((Compound)this).TrackCopy((Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
       return copy;
     }
 
@@ -196,11 +196,11 @@ namespace Miberia.T12Data.Sql.Ast {
         // a node with null members instead of throwing. The reads must stay in the same order as
         // WriteChildren.
         return new TdSetSessionDebugFunction(
-          (SqlSetSessionAbstract)(object)ctx.Read(),
-          (SqlKeyword)(object)ctx.Read(),
-          (TdSessionDebugTypeKeyword)(object)ctx.Read(),
-          (SqlName)(object)ctx.Read(),
-          (SqlOnOffKeyword)(object)ctx.Read(),
+          (SqlSetSessionAbstract)ctx.Read(),
+          (SqlKeyword)ctx.Read(),
+          (TdSessionDebugTypeKeyword)ctx.Read(),
+          (SqlName)ctx.Read(),
+          (SqlOnOffKeyword)ctx.Read(),
           0);
       }
     }
@@ -213,13 +213,13 @@ namespace Miberia.T12Data.Sql.Ast {
       private OnOffKeyword onOrOff;
 
       public Builder(TdSetSessionDebugFunction origin = null) : base(origin) {
-        if ((object)origin != null) {
+        if (origin != null) {
           setSession.Value = origin.SetSession;
           debugType = origin.DebugType;
           name.Value = origin.Name;
           // The builder keeps only the keyword kind, so the original token's comments are dropped
           // unless Copy keeps OnOrOff.
-          onOrOff = (OnOffKeyword)((SqlKeyword)origin.OnOrOff).Kind;
+          onOrOff = (OnOffKeyword)origin.OnOrOff.Kind;
         }
       }
 
@@ -230,7 +230,7 @@ namespace Miberia.T12Data.Sql.Ast {
       public SqlSetSessionAbstract SetSession {
         get { return setSession.Value; }
         // Null is rejected here, so the member can only be cleared by leaving it unset.
-        set { setSession.SetValue(value ?? throw new ArgumentNullException("value", "SetSession value can't be null."), (BaseBuilder)this); }
+        set { setSession.SetValue(value ?? throw new ArgumentNullException("value", "SetSession value can't be null."), this); }
       }
 
       public TBuilder GetSetSessionBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -240,7 +240,7 @@ namespace Miberia.T12Data.Sql.Ast {
       }
 
       public void SetSetSessionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlSetSessionAbstract {
-        setSession.SetBuilder((IAstBuilder<SqlSetSessionAbstract>)builder, (BaseBuilder)this);
+        setSession.SetBuilder((IAstBuilder<SqlSetSessionAbstract>)builder, this);
       }
 
       public MemberProxy<SqlSetSessionAbstract> GetSetSessionSlot() {
@@ -253,7 +253,7 @@ namespace Miberia.T12Data.Sql.Ast {
         set {
           // A null debug type is accepted only when editing an existing node, because Copy then
           // keeps the origin's DebugType; a fresh builder has nothing to fall back on.
-          if ((object)base.Origin == null && (object)value == null) {
+          if (Origin == null && value == null) {
             throw new ArgumentNullException("value", "DebugType value can't be null.");
           }
           debugType = value;
@@ -263,7 +263,7 @@ namespace Miberia.T12Data.Sql.Ast {
 
       public SqlName Name {
         get { return name.Value; }
-        set { name.SetValue(value ?? throw new ArgumentNullException("value", "Name value can't be null."), (BaseBuilder)this); }
+        set { name.SetValue(value ?? throw new ArgumentNullException("value", "Name value can't be null."), this); }
       }
 
       public TBuilder GetNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -273,7 +273,7 @@ namespace Miberia.T12Data.Sql.Ast {
       }
 
       public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName {
-        name.SetBuilder((IAstBuilder<SqlName>)builder, (BaseBuilder)this);
+        name.SetBuilder((IAstBuilder<SqlName>)builder, this);
       }
 
       public MemberProxy<SqlName> GetNameSlot() {
@@ -290,7 +290,7 @@ namespace Miberia.T12Data.Sql.Ast {
       }
 
       protected override TdSetSessionDebugFunction BuildImpl() {
-        if ((object)base.Origin != null) {
+        if (Origin != null) {
           // With an origin the node is rebuilt through Copy, so a null debugType or a null member
           // value keeps the origin's child, and the tracker token links the result to the origin.
           return base.Origin.Copy(setSession.GetValue(), debugType, name.GetValue(), new OnOffKeyword?(onOrOff), base.CopyTrackerToken);

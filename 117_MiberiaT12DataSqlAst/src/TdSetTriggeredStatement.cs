@@ -258,7 +258,7 @@ namespace Miberia.T12Data.Sql.Ast
                 {
                     // Null is rejected here, so a built node's clause comes either from this value
                     // or from a nested builder.
-                    this.setClause.SetValue(value ?? throw new ArgumentNullException("value", "SetClause value can't be null."), (BaseBuilder)this);
+                    this.setClause.SetValue(value ?? throw new ArgumentNullException("value", "SetClause value can't be null."), this);
                 }
             }
 

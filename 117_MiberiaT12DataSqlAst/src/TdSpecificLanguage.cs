@@ -39,7 +39,7 @@ namespace Miberia.T12Data.Sql.Ast
 		private static bool MemberValidation(TdLanguageNameKeyword languague) {
 			string param = (
 				languague == null ? "Languague" :
-				(string) null);
+                 null);
 			if (param != null) {
 				throw new System.ArgumentNullException(param, "TdSpecificLanguage must not contain null members.");
 			}

@@ -60,7 +60,7 @@ internal TdStorageFormat(
     Option<TdBinaryJsonKeyword> binaryOption,
     Option<TdDatasetStorageFormatKeyword> datasetStorageFormat)
     : this(
-        MemberValidation(storage, format) ? storage : (TdKeyword)null,
+        MemberValidation(storage, format) ? storage : null,
         format,
         binaryOption,
         datasetStorageFormat,
@@ -121,7 +121,7 @@ internal TdStorageFormat(
     ref LocationInfo locationInfo)
     : this(
         ref locationInfo,
-        MemberValidation(storage, format) ? storage : (TdKeyword)null,
+        MemberValidation(storage, format) ? storage : null,
         format,
         binaryOption,
         datasetStorageFormat) { }

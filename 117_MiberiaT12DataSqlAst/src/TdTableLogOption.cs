@@ -210,7 +210,7 @@ namespace Miberia.T12Data.Sql.Ast
                 {
                     // An origin without NO leaves this null rather than false, so Copy keeps the
                     // empty No unchanged.
-                    no = origin.No.HasValue ? (bool?)origin.No.HasValue : null;
+                    no = origin.No.HasValue ? origin.No.HasValue : null;
                 }
             }
 

@@ -228,10 +228,10 @@ namespace Miberia.T12Data.Sql.Ast
                         this.modifier.Value = origin.Modifier.Value;
                     // Null or true only, so a missing equals sign in the origin stays missing in
                     // the copy.
-                    assign = origin.Assign.HasValue ? (bool?)origin.Assign.HasValue : null;
+                    assign = origin.Assign.HasValue ? origin.Assign.HasValue : null;
                     if (origin.PercentValue.HasValue)
                         this.percentValue.Value = origin.PercentValue.Value;
-                    percent = origin.Percent.HasValue ? (bool?)origin.Percent.HasValue : null;
+                    percent = origin.Percent.HasValue ? origin.Percent.HasValue : null;
                 }
             }
 

@@ -30,7 +30,7 @@ namespace Miberia.T12Data.Sql.Ast
     /// Key that identifies this node type in serialized data. It must stay unique among node
     /// serializers and must not change, or data written earlier can no longer be read back.
     /// </summary>
-    const long uniqueKey = (long)639276723624306876;
+    const long uniqueKey = 639276723624306876;
 
     public readonly Option<TdTimeOptionValidTime>
       ValidTime;

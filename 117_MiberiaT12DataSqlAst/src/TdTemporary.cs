@@ -26,7 +26,7 @@ namespace Miberia.T12Data.Sql.Ast
     /// Key that identifies this node type in serialized data. It must be unique among serializers
     /// and stable across runs that share data.
     /// </summary>
-    const long uniqueKey = (long)639276723624307969;
+    const long uniqueKey = 639276723624307969;
 
     public readonly Option<SqlKeyword>
       Temporary;

@@ -31,8 +31,8 @@ public class TdTimeBucketPrimaryTimeIndex : TdCompound, ITdOptionPrimaryTimeInde
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal TdTimeBucketPrimaryTimeIndex(TdKeyword hours, SqlDataTypeSize precision) : this(
-       (object)hours == null || (object)precision == null ? throw new ArgumentNullException(
-                     (object)hours == null ? "Hours" : (object)precision == null ? "Precision" : null, "TdTimeBucketPrimaryTimeIndex must not contain null members.") : hours,
+       hours == null || precision == null ? throw new ArgumentNullException(
+                     hours == null ? "Hours" : precision == null ? "Precision" : null, "TdTimeBucketPrimaryTimeIndex must not contain null members.") : hours,
                      precision,
                      0)
     {
@@ -54,7 +54,7 @@ public class TdTimeBucketPrimaryTimeIndex : TdCompound, ITdOptionPrimaryTimeInde
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal TdTimeBucketPrimaryTimeIndex(TdKeyword hours, SqlDataTypeSize precision, ref LocationInfo locationInfo) : this(
         ref locationInfo,
-        (object) hours == null || (object) precision == null ? throw new System.ArgumentNullException((object) hours == null ? "Hours" : (object) precision == null ? "Precision" : null, "TdTimeBucketPrimaryTimeIndex must not contain null members.") : hours, precision)
+         hours == null || precision == null ? throw new System.ArgumentNullException(hours == null ? "Hours" : precision == null ? "Precision" : null, "TdTimeBucketPrimaryTimeIndex must not contain null members.") : hours, precision)
     {
     }
 
@@ -190,7 +190,7 @@ public class TdTimeBucketPrimaryTimeIndex : TdCompound, ITdOptionPrimaryTimeInde
         /// </summary>
         protected override TdTimeBucketPrimaryTimeIndex CreateObject(SerializerContext ctx)
         {
-            return new TdTimeBucketPrimaryTimeIndex((TdKeyword)(object)ctx.Read(), (SqlDataTypeSize)(object)ctx.Read(), 0);
+            return new TdTimeBucketPrimaryTimeIndex((TdKeyword)ctx.Read(), (SqlDataTypeSize)ctx.Read(), 0);
         }
     }
 

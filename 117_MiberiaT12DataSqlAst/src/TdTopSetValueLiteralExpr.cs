@@ -32,7 +32,7 @@ public class TdTopSetValueLiteralExpr : TdTopSetValue
   {
     var memberWithError =
       value == null ? "Value" :
-      ((string)null);
+      null;
     if(memberWithError != null)
       throw new ArgumentNullException(memberWithError, "TdTopSetValueLiteralExpr must not contain null members.");
     return true;
@@ -41,7 +41,7 @@ public class TdTopSetValueLiteralExpr : TdTopSetValue
   [ExcludeFromCodeCoverage]
   protected TdTopSetValueLiteralExpr(Miberia.AnsiSql.AST.SqlLiteralExpr value, 
       int __filler)
-    : base((int)0)
+    : base(0)
   {
     this.Value = value;
   }

@@ -33,7 +33,7 @@ public class TdTrimOperands : Miberia.AnsiSql.AST.SqlTrimOperands, IT12DataAst
   {
     var memberWithError =
       source == null ? "Source" :
-      ((string)null);
+      null;
     if(memberWithError != null)
       throw new ArgumentNullException(memberWithError, "TdTrimOperands must not contain null members.");
     return true;
@@ -52,8 +52,8 @@ public class TdTrimOperands : Miberia.AnsiSql.AST.SqlTrimOperands, IT12DataAst
       int __filler)
     : base(
           specification,
-          source, 
-          (int)0)
+          source,
+          0)
   {
     // Reading InitToken forces the static constructor to run, so TdLanguageServices.InitToken is
     // initialized before any node exists. Every constructor does this.

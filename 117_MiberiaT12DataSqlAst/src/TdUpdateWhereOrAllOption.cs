@@ -223,7 +223,7 @@ public class TdUpdateWhereOrAllOption : SqlUpdateOption, IT12DataAst, IAst, Zenl
                 // A pending choice builder wins over the stored field, and its result is saved
                 // back into whereOrAll.
                 var builtWhereOrAll = whereOrAllBuilder is not null
-                    ? whereOrAll = ((BaseBuilder<UpdateWhereOrAll>)whereOrAllBuilder).Build()
+                    ? whereOrAll = whereOrAllBuilder.Build()
                     : whereOrAll;
                 // With an origin, the result is a tracked copy, not a fresh node.
                 return origin.Copy(builtWhereOrAll, CopyTrackerToken);
@@ -233,7 +233,7 @@ public class TdUpdateWhereOrAllOption : SqlUpdateOption, IT12DataAst, IAst, Zenl
             {
                 var emit = TdEmit.Instance;
                 var builtWhereOrAll = whereOrAllBuilder is not null
-                    ? whereOrAll = ((BaseBuilder<UpdateWhereOrAll>)whereOrAllBuilder).Build()
+                    ? whereOrAll = whereOrAllBuilder.Build()
                     : whereOrAll;
                 return emit.UpdateWhereOrAllOption(builtWhereOrAll);
             }

@@ -45,7 +45,7 @@ namespace Miberia.T12Data.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlSingleNameExpr key, SqlExpr value)
         {
-            string p = ((((object)key) == null) ? "Key" : ((((object)value) == null) ? "Value" : null));
+            string p = ((key == null) ? "Key" : ((value == null) ? "Value" : null));
             if ((p != null))
             {
                 throw new System.ArgumentNullException(p, "TdUsingExternalTableOption must not contain null members.");
@@ -308,7 +308,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // The proxy reaches the field by reference, so writes through it go into this
                 // builder's key member.
-                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, ((Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlSingleNameExpr, TdUsingExternalTableOption.Builder>)((TdUsingExternalTableOption.Builder builder) => ref builder.key)));
+                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, (TdUsingExternalTableOption.Builder builder) => ref builder.key);
             }
             
             public bool? Equal
@@ -353,7 +353,7 @@ namespace Miberia.T12Data.Sql.Ast
             
             public MemberProxy<SqlExpr> GetValueSlot()
             {
-                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, ((Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlExpr, TdUsingExternalTableOption.Builder>)((TdUsingExternalTableOption.Builder builder) => ref builder.value)));
+                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, (TdUsingExternalTableOption.Builder builder) => ref builder.value);
             }
             
             /// <summary>

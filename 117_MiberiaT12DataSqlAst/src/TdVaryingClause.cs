@@ -39,7 +39,7 @@ namespace Miberia.T12Data.Sql.Ast
 			string param = (
 				varying == null ? "Varying" :
 				varyingOption == null ? "VaryingOption" :
-				(string) null);
+                 null);
 			if (param != null) {
 				throw new System.ArgumentNullException(param, "TdVaryingClause must not contain null members.");
 			}

@@ -48,7 +48,7 @@ namespace Miberia.T12Data.Sql.Ast
             var memberError =
                 (version == null) ? nameof(Version) :
                 (versionChar == null) ? NodeName :
-                (string)null;
+                null;
 
             if (memberError != null)
             {
@@ -200,7 +200,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // A null argument keeps the current VersionChar, so Copy() with no arguments
             // duplicates the node; Version is always carried over unchanged.
-            TdVersionChar retVal = TdEmit.Instance.CreateVersionChar(Version, versionChar ?? (SqlExpr)VersionChar);
+            TdVersionChar retVal = TdEmit.Instance.CreateVersionChar(Version, versionChar ?? VersionChar);
             // Records the copy against the tracker source so later passes can relate the copy to
             // this node.
             TrackCopy(retVal, trackerTokenSource);

@@ -50,7 +50,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             var memberError =
                 (@volatile == null) ? nameof(Volatile) :
-                (string)null;
+                null;
 
             if (memberError != null)
             {

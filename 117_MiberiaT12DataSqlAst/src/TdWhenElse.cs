@@ -258,7 +258,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// A null @else keeps the existing Else; true makes a fresh ELSE keyword and false
 			// empties it. When, Then and End_ are always taken from this node, so a copy cannot
 			// change those keywords.
-			TdWhenElse newNode = TdEmit.Instance.CreateWhenElse(When, condition ?? Condition, Then, thenList ?? ThenList, additionalWhen ?? AdditionalWhen, @else.HasValue ? (@else.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Else : Option.Empty) : (Option<SqlKeyword>)Else, elseList ?? ElseList, End_);
+			TdWhenElse newNode = TdEmit.Instance.CreateWhenElse(When, condition ?? Condition, Then, thenList ?? ThenList, additionalWhen ?? AdditionalWhen, @else.HasValue ? (@else.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Else : Option.Empty) : Else, elseList ?? ElseList, End_);
 			// Records the copy so the tracker token can relate the new node to this one.
 			TrackCopy(newNode, trackerTokenSource);
 			return newNode;

@@ -262,8 +262,8 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void WriteChildren(TdWindowOrderBy node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                ctx.Write((global::Miberia.AnsiSql.AST.SqlKeyword)node.Order);
-                ctx.Write((global::Miberia.AnsiSql.AST.SqlKeyword)node.By);
+                ctx.Write(node.Order);
+                ctx.Write(node.By);
                 node.Columns.Serialize(ctx);
                 node.Reset.Serialize(ctx);
                 node.When.Serialize(ctx);
@@ -274,7 +274,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // This reads back in the order WriteChildren used. It calls the constructor with
                 // the filler 0, so no null check is applied to deserialized members.
-                return new TdWindowOrderBy((global::Miberia.AnsiSql.AST.SqlKeyword)(object)ctx.Read(), (global::Miberia.AnsiSql.AST.SqlKeyword)(object)ctx.Read(), global::Zenletia.Common.AST.Sequence<global::Miberia.AnsiSql.AST.SqlOrderByValue, global::Miberia.AnsiSql.AST.SqlComma>.Read(ctx), global::Zenletia.Common.AST.Option<TdKeyword>.Read(ctx), global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Read(ctx), global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlExpr>.Read(ctx), 0);
+                return new TdWindowOrderBy((global::Miberia.AnsiSql.AST.SqlKeyword)ctx.Read(), (global::Miberia.AnsiSql.AST.SqlKeyword)ctx.Read(), global::Zenletia.Common.AST.Sequence<global::Miberia.AnsiSql.AST.SqlOrderByValue, global::Miberia.AnsiSql.AST.SqlComma>.Read(ctx), global::Zenletia.Common.AST.Option<TdKeyword>.Read(ctx), global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Read(ctx), global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlExpr>.Read(ctx), 0);
             }
         }
 

@@ -31,7 +31,7 @@ namespace Miberia.T12Data.Sql.Ast
         private const long uniqueKey = 639276723623656826L;
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdXmlAgg(TdKeyword xmlAgg, SqlPunctuator lpar, SqlExpr xmlValueExpr, Option<SqlOrderBy> orderBy, Option<SqlReturning> returning, SqlPunctuator rpar)
-          : this(MemberValidation(xmlAgg, lpar, xmlValueExpr, rpar) ? xmlAgg : (TdKeyword) null, lpar, xmlValueExpr, orderBy, returning, rpar, 0)
+          : this(MemberValidation(xmlAgg, lpar, xmlValueExpr, rpar) ? xmlAgg : null, lpar, xmlValueExpr, orderBy, returning, rpar, 0)
         {
         }
 
@@ -41,7 +41,7 @@ namespace Miberia.T12Data.Sql.Ast
             // A missing keyword is reported under NodeName, not a member name. Only the first null
             // member is named, checked in order keyword, Lpar, XmlValueExpr, Rpar. OrderBy and
             // Returning are Options and are never checked.
-            var name1 = xmlAgg is null ? NodeName : lpar is null ? "Lpar" : xmlValueExpr is null ? "XmlValueExpr" : rpar is null ? "Rpar" : (string) null;
+            var name1 = xmlAgg is null ? NodeName : lpar is null ? "Lpar" : xmlValueExpr is null ? "XmlValueExpr" : rpar is null ? "Rpar" : null;
             if (name1 is not null)
                 throw new ArgumentNullException(name1, "TdXmlAgg must not contain null members.");
             return true;
@@ -61,7 +61,7 @@ namespace Miberia.T12Data.Sql.Ast
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdXmlAgg(TdKeyword xmlAgg, SqlPunctuator lpar, SqlExpr xmlValueExpr, Option<SqlOrderBy> orderBy, Option<SqlReturning> returning, SqlPunctuator rpar, ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(xmlAgg, lpar, xmlValueExpr, rpar) ? xmlAgg : (TdKeyword) null, lpar, xmlValueExpr, orderBy, returning, rpar)
+          : this(ref locationInfo, MemberValidation(xmlAgg, lpar, xmlValueExpr, rpar) ? xmlAgg : null, lpar, xmlValueExpr, orderBy, returning, rpar)
         {
         }
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -155,7 +155,7 @@ namespace Miberia.T12Data.Sql.Ast
             // Option tells "not given", which keeps the current one, apart from an explicit empty
             // Option, which removes the clause.
             TdXmlAgg instance = TdEmit.Instance.CreateXmlAgg(XmlAgg, Lpar, xmlValueExpr ?? XmlValueExpr, orderBy.HasValue ? orderBy.Value : OrderBy, returning.HasValue ? returning.Value : Returning, Rpar);
-            TrackCopy((Compound) instance, trackerTokenSource);
+            TrackCopy(instance, trackerTokenSource);
             return instance;
         }
 
@@ -269,7 +269,7 @@ namespace Miberia.T12Data.Sql.Ast
 
             public MemberProxy<SqlExpr> GetXmlValueExprSlot()
             {
-                return CreateMemberProxy(this, (MemberAccessor<SqlExpr, Builder>) (builder => ref builder.xmlValueExpr));
+                return CreateMemberProxy(this, builder => ref builder.xmlValueExpr);
             }
 
             public SqlOrderBy OrderBy
@@ -300,7 +300,7 @@ namespace Miberia.T12Data.Sql.Ast
 
             public MemberProxy<SqlOrderBy> GetOrderBySlot()
             {
-                return CreateMemberProxy(this, (MemberAccessor<SqlOrderBy, Builder>) (builder => ref builder.orderBy));
+                return CreateMemberProxy(this, builder => ref builder.orderBy);
             }
 
             public SqlReturning Returning
@@ -326,7 +326,7 @@ namespace Miberia.T12Data.Sql.Ast
 
             public MemberProxy<SqlReturning> GetReturningSlot()
             {
-                return CreateMemberProxy(this, (MemberAccessor<SqlReturning, Builder>) (builder => ref builder.returning));
+                return CreateMemberProxy(this, builder => ref builder.returning);
             }
 
             protected override TdXmlAgg BuildImpl()

@@ -107,8 +107,8 @@ public class TdXmlDeclaration : SqlCompound, IT12DataAst, ISqlPostArgument {
         /// </summary>
         protected override void WriteChildren(TdXmlDeclaration node, SerializerContext ctx)
         {
-            ctx.Write(((TdInExCludingKeyword)node.InEx));
-            ctx.Write(((TdKeyword)node.XmlDeclaration));
+            ctx.Write(node.InEx);
+            ctx.Write(node.XmlDeclaration);
         }
 
         /// <summary>
@@ -305,8 +305,8 @@ public class TdXmlDeclaration : SqlCompound, IT12DataAst, ISqlPostArgument {
     {
         // A null inEx means keep the current token. A supplied value builds a new keyword token
         // with empty comments, so any comments on the old InEx token are dropped.
-        var created = TdEmit.Instance.CreateXmlDeclaration(((Miberia.T12Data.Sql.Ast.TdInExCludingKeyword)(inEx == null ? this.InEx : TdEmit.Instance.InExCludingKeyword(
-                ((Miberia.T12Data.Sql.Ast.InExCludingKeyword)inEx), default(Comments)))), this.XmlDeclaration);
+        var created = TdEmit.Instance.CreateXmlDeclaration(inEx == null ? this.InEx : TdEmit.Instance.InExCludingKeyword(
+                ((Miberia.T12Data.Sql.Ast.InExCludingKeyword)inEx), default(Comments)), this.XmlDeclaration);
         // The copy is registered with the tracker token source so later lookups can map it back to
         // this node. A null source is passed through unchanged.
         this.TrackCopy(created, trackerTokenSource);

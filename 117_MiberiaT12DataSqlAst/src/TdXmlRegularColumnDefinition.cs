@@ -169,7 +169,7 @@ public class TdXmlRegularColumnDefinition : TdXmlColumnsElement {
         /// </summary>
         protected override void WriteChildren(TdXmlRegularColumnDefinition node, SerializerContext ctx)
         {
-            ctx.Write(((SqlColumnDefinition)node.ColumnDefinition));
+            ctx.Write(node.ColumnDefinition);
             node.Element.Serialize(ctx);
         }
 

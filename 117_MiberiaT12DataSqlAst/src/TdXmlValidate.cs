@@ -110,7 +110,7 @@ namespace Miberia.T12Data.Sql.Ast {
           value == null ? "Value" :
           xmlValueExpr2 == null ? "XmlValueExpr2" :
           rpar == null ? "Rpar" :
-                     (string)null;
+                     null;
 
       // Reaching this point means every required member is non-null. The method returns true only
       // so it can be used inside a constructor-chaining expression; any failure has already

@@ -24,14 +24,14 @@ namespace Miberia.T12Data.Sql.Ast
         /// any field is set.
         /// </summary>
         internal TdZoneRoot(TdKeyword root, SqlName name)
-          : this(TdZoneRoot.MemberValidation(root, name) ? root : (TdKeyword)null, name, 0)
+          : this(TdZoneRoot.MemberValidation(root, name) ? root : null, name, 0)
         {
         }
 
         private static bool MemberValidation(TdKeyword root, SqlName name)
         {
             // Only the first null member is reported. Root is checked before Name.
-            string str = (object)root == null ? "Root" : ((object)name == null ? "Name" : (string)null);
+            string str = root == null ? "Root" : (name == null ? "Name" : null);
             if (str != null)
                 throw new ArgumentNullException(str, "TdZoneRoot must not contain null members.");
             return true;
@@ -49,7 +49,7 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         internal TdZoneRoot(TdKeyword root, SqlName name, ref LocationInfo locationInfo)
-          : this(ref locationInfo, TdZoneRoot.MemberValidation(root, name) ? root : (TdKeyword)null, name)
+          : this(ref locationInfo, TdZoneRoot.MemberValidation(root, name) ? root : null, name)
         {
         }
 
@@ -171,12 +171,12 @@ namespace Miberia.T12Data.Sql.Ast
             public SqlName Name
             {
                 get => this.name.Value;
-                set => this.name.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Name value can't be null."), (BaseBuilder)this);
+                set => this.name.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Name value can't be null."), this);
             }
 
             public TBuilder GetNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlName where TBuilder : BaseBuilder, IAstBuilder<TNode> => this.GetBuilder<SqlName, TNode, TBuilder>(factory, ref this.name);
 
-            public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName => this.name.SetBuilder((IAstBuilder<SqlName>)builder, (BaseBuilder)this);
+            public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName => this.name.SetBuilder((IAstBuilder<SqlName>)builder, this);
 
             public MemberProxy<SqlName> GetNameSlot() => BaseBuilder.CreateMemberProxy<Builder, SqlName>(this, builder => ref builder.name);
 

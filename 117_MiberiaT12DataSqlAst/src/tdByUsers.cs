@@ -142,7 +142,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// This key identifies the node type in serialized data; changing it makes previously
         /// serialized trees unreadable by this serializer.
         /// </summary>
-        private const long uniqueKey = (long) 639276723623786423L;
+        private const long uniqueKey = 639276723623786423L;
 
         [ExcludeFromCodeCoverage]
         [Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]

@@ -33,7 +33,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     // through MatchCompound. Changing how a part is modelled means changing which
                     // call is used here.
                     if (TdTableIsolatedLoadingOption.No.HasValue && NoPropMatcher.Specified) {
-                        currentResult = NoPropMatcher.Matcher.MatchAtom(((Atom)(TdTableIsolatedLoadingOption.No.Value)));
+                        currentResult = NoPropMatcher.Matcher.MatchAtom(TdTableIsolatedLoadingOption.No.Value);
                     }
                     else if ((!TdTableIsolatedLoadingOption.No.HasValue && !NoPropMatcher.Specified)) {
                         currentResult = new MatchResult(true);
@@ -50,7 +50,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     // Concurrent, Purpose.
                     result = result.Combine(currentResult);
                     if (TdTableIsolatedLoadingOption.Concurrent.HasValue && ConcurrentPropMatcher.Specified) {
-                        currentResult = ConcurrentPropMatcher.Matcher.MatchAtom(((Atom)(TdTableIsolatedLoadingOption.Concurrent.Value)));
+                        currentResult = ConcurrentPropMatcher.Matcher.MatchAtom(TdTableIsolatedLoadingOption.Concurrent.Value);
                     }
                     else if ((!TdTableIsolatedLoadingOption.Concurrent.HasValue && !ConcurrentPropMatcher.Specified)) {
                         currentResult = new MatchResult(true);
@@ -63,7 +63,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     }
                     result = result.Combine(currentResult);
                     if (TdTableIsolatedLoadingOption.Purpose.HasValue && PurposePropMatcher.Specified) {
-                        currentResult = PurposePropMatcher.Matcher.MatchCompound(((ICompound)(TdTableIsolatedLoadingOption.Purpose.Value)));
+                        currentResult = PurposePropMatcher.Matcher.MatchCompound(TdTableIsolatedLoadingOption.Purpose.Value);
                     }
                     else if ((!TdTableIsolatedLoadingOption.Purpose.HasValue && !PurposePropMatcher.Specified)) {
                         currentResult = new MatchResult(true);
@@ -91,7 +91,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     TdTableIsolatedLoadingOption TdTableIsolatedLoadingOption = ((TdTableIsolatedLoadingOption)(compound));
                     IEnumerable<IMatchResult> currentResult;
                     if (TdTableIsolatedLoadingOption.No.HasValue && NoPropMatcher.Specified) {
-                        currentResult = NoPropMatcher.Matcher.MultiMatchAtom(((Atom)(TdTableIsolatedLoadingOption.No.Value)), currentBindingSpace, ctxt);
+                        currentResult = NoPropMatcher.Matcher.MultiMatchAtom(TdTableIsolatedLoadingOption.No.Value, currentBindingSpace, ctxt);
                     }
                     else if ((!TdTableIsolatedLoadingOption.No.HasValue && !NoPropMatcher.Specified)) {
                         // An absent part with an unspecified matcher passes the incoming bindings
@@ -109,7 +109,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     foreach (IMatchResult cpropBs in currentResult) {
                         currentBindingSpace = cpropBs;
                         if (TdTableIsolatedLoadingOption.Concurrent.HasValue && ConcurrentPropMatcher.Specified) {
-                            currentResult = ConcurrentPropMatcher.Matcher.MultiMatchAtom(((Atom)(TdTableIsolatedLoadingOption.Concurrent.Value)), currentBindingSpace, ctxt);
+                            currentResult = ConcurrentPropMatcher.Matcher.MultiMatchAtom(TdTableIsolatedLoadingOption.Concurrent.Value, currentBindingSpace, ctxt);
                         }
                         else if ((!TdTableIsolatedLoadingOption.Concurrent.HasValue && !ConcurrentPropMatcher.Specified)) {
                             currentResult = MatchResult.SingleElementSequence(currentBindingSpace);
@@ -124,7 +124,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                         foreach (IMatchResult cpropBs1 in currentResult) {
                             currentBindingSpace = cpropBs1;
                             if (TdTableIsolatedLoadingOption.Purpose.HasValue && PurposePropMatcher.Specified) {
-                                currentResult = PurposePropMatcher.Matcher.MultiMatchCompound(((ICompound)(TdTableIsolatedLoadingOption.Purpose.Value)), currentBindingSpace, ctxt);
+                                currentResult = PurposePropMatcher.Matcher.MultiMatchCompound(TdTableIsolatedLoadingOption.Purpose.Value, currentBindingSpace, ctxt);
                             }
                             else if ((!TdTableIsolatedLoadingOption.Purpose.HasValue && !PurposePropMatcher.Specified)) {
                                 currentResult = MatchResult.SingleElementSequence(currentBindingSpace);
@@ -264,7 +264,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     IMatchResult currentResult;
                     // Not is matched as an atom.
                     if (TdTableJournalLocalOrNotLocalModifierOption.Not.HasValue && NotPropMatcher.Specified) {
-                        currentResult = NotPropMatcher.Matcher.MatchAtom(((Atom)(TdTableJournalLocalOrNotLocalModifierOption.Not.Value)));
+                        currentResult = NotPropMatcher.Matcher.MatchAtom(TdTableJournalLocalOrNotLocalModifierOption.Not.Value);
                     }
                     else if ((!TdTableJournalLocalOrNotLocalModifierOption.Not.HasValue && !NotPropMatcher.Specified)) {
                         currentResult = new MatchResult(true);
@@ -290,7 +290,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     TdTableJournalLocalOrNotLocalModifierOption TdTableJournalLocalOrNotLocalModifierOption = ((TdTableJournalLocalOrNotLocalModifierOption)(compound));
                     IEnumerable<IMatchResult> currentResult;
                     if (TdTableJournalLocalOrNotLocalModifierOption.Not.HasValue && NotPropMatcher.Specified) {
-                        currentResult = NotPropMatcher.Matcher.MultiMatchAtom(((Atom)(TdTableJournalLocalOrNotLocalModifierOption.Not.Value)), currentBindingSpace, ctxt);
+                        currentResult = NotPropMatcher.Matcher.MultiMatchAtom(TdTableJournalLocalOrNotLocalModifierOption.Not.Value, currentBindingSpace, ctxt);
                     }
                     else if ((!TdTableJournalLocalOrNotLocalModifierOption.Not.HasValue && !NotPropMatcher.Specified)) {
                         currentResult = MatchResult.SingleElementSequence(currentBindingSpace);
@@ -339,7 +339,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     // NoOrDual is matched as a compound, so its sub-matcher decides which modifier
                     // node types are accepted. Before is matched as an atom.
                     if (TdTableJournalOption.NoOrDual.HasValue && NoOrDualPropMatcher.Specified) {
-                        currentResult = NoOrDualPropMatcher.Matcher.MatchCompound(((ICompound)(TdTableJournalOption.NoOrDual.Value)));
+                        currentResult = NoOrDualPropMatcher.Matcher.MatchCompound(TdTableJournalOption.NoOrDual.Value);
                     }
                     else if ((!TdTableJournalOption.NoOrDual.HasValue && !NoOrDualPropMatcher.Specified)) {
                         currentResult = new MatchResult(true);
@@ -353,7 +353,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     }
                     result = result.Combine(currentResult);
                     if (TdTableJournalOption.Before.HasValue && BeforePropMatcher.Specified) {
-                        currentResult = BeforePropMatcher.Matcher.MatchAtom(((Atom)(TdTableJournalOption.Before.Value)));
+                        currentResult = BeforePropMatcher.Matcher.MatchAtom(TdTableJournalOption.Before.Value);
                     }
                     else if ((!TdTableJournalOption.Before.HasValue && !BeforePropMatcher.Specified)) {
                         currentResult = new MatchResult(true);
@@ -379,7 +379,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     TdTableJournalOption TdTableJournalOption = ((TdTableJournalOption)(compound));
                     IEnumerable<IMatchResult> currentResult;
                     if (TdTableJournalOption.NoOrDual.HasValue && NoOrDualPropMatcher.Specified) {
-                        currentResult = NoOrDualPropMatcher.Matcher.MultiMatchCompound(((ICompound)(TdTableJournalOption.NoOrDual.Value)), currentBindingSpace, ctxt);
+                        currentResult = NoOrDualPropMatcher.Matcher.MultiMatchCompound(TdTableJournalOption.NoOrDual.Value, currentBindingSpace, ctxt);
                     }
                     else if ((!TdTableJournalOption.NoOrDual.HasValue && !NoOrDualPropMatcher.Specified)) {
                         currentResult = MatchResult.SingleElementSequence(currentBindingSpace);
@@ -390,7 +390,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     foreach (IMatchResult cpropBs in currentResult) {
                         currentBindingSpace = cpropBs;
                         if (TdTableJournalOption.Before.HasValue && BeforePropMatcher.Specified) {
-                            currentResult = BeforePropMatcher.Matcher.MultiMatchAtom(((Atom)(TdTableJournalOption.Before.Value)), currentBindingSpace, ctxt);
+                            currentResult = BeforePropMatcher.Matcher.MultiMatchAtom(TdTableJournalOption.Before.Value, currentBindingSpace, ctxt);
                         }
                         else if ((!TdTableJournalOption.Before.HasValue && !BeforePropMatcher.Specified)) {
                             currentResult = MatchResult.SingleElementSequence(currentBindingSpace);
@@ -444,7 +444,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     IMatchResult currentResult;
                     // Name is always passed to the sub-matcher, so that matcher must handle
                     // whatever value the node holds.
-                    currentResult = NamePropMatcher.MatchCompound(((ICompound)(TdTableJournalTableOption.Name)));
+                    currentResult = NamePropMatcher.MatchCompound(TdTableJournalTableOption.Name);
                     if (!currentResult.Success) {
                         return currentResult;
                     }
@@ -459,7 +459,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     TdTableJournalTableOption TdTableJournalTableOption = ((TdTableJournalTableOption)(compound));
                     // Each binding produced for Name is yielded directly. No Name match means no
                     // results.
-                    foreach (IMatchResult cpropBs in NamePropMatcher.MultiMatchCompound(((ICompound)(TdTableJournalTableOption.Name)), currentBindingSpace, ctxt)) {
+                    foreach (IMatchResult cpropBs in NamePropMatcher.MultiMatchCompound(TdTableJournalTableOption.Name, currentBindingSpace, ctxt)) {
                         currentBindingSpace = cpropBs;
                         yield return currentBindingSpace;
                     }
@@ -497,7 +497,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     IMatchResult currentResult;
                     // No is matched as an atom.
                     if (TdTableLogOption.No.HasValue && NoPropMatcher.Specified) {
-                        currentResult = NoPropMatcher.Matcher.MatchAtom(((Atom)(TdTableLogOption.No.Value)));
+                        currentResult = NoPropMatcher.Matcher.MatchAtom(TdTableLogOption.No.Value);
                     }
                     else if ((!TdTableLogOption.No.HasValue && !NoPropMatcher.Specified)) {
                         currentResult = new MatchResult(true);
@@ -523,7 +523,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     TdTableLogOption TdTableLogOption = ((TdTableLogOption)(compound));
                     IEnumerable<IMatchResult> currentResult;
                     if (TdTableLogOption.No.HasValue && NoPropMatcher.Specified) {
-                        currentResult = NoPropMatcher.Matcher.MultiMatchAtom(((Atom)(TdTableLogOption.No.Value)), currentBindingSpace, ctxt);
+                        currentResult = NoPropMatcher.Matcher.MultiMatchAtom(TdTableLogOption.No.Value, currentBindingSpace, ctxt);
                     }
                     else if ((!TdTableLogOption.No.HasValue && !NoPropMatcher.Specified)) {
                         currentResult = MatchResult.SingleElementSequence(currentBindingSpace);
@@ -578,7 +578,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     IMatchResult result = new MatchResult(true);
                     IMatchResult currentResult;
                     if (TdTableMergeBlockRatioOption.Modifier.HasValue && ModifierPropMatcher.Specified) {
-                        currentResult = ModifierPropMatcher.Matcher.MatchCompound(((ICompound)(TdTableMergeBlockRatioOption.Modifier.Value)));
+                        currentResult = ModifierPropMatcher.Matcher.MatchCompound(TdTableMergeBlockRatioOption.Modifier.Value);
                     }
                     else if ((!TdTableMergeBlockRatioOption.Modifier.HasValue && !ModifierPropMatcher.Specified)) {
                         currentResult = new MatchResult(true);
@@ -591,7 +591,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     }
                     result = result.Combine(currentResult);
                     if (TdTableMergeBlockRatioOption.Assign.HasValue && AssignPropMatcher.Specified) {
-                        currentResult = AssignPropMatcher.Matcher.MatchAtom(((Atom)(TdTableMergeBlockRatioOption.Assign.Value)));
+                        currentResult = AssignPropMatcher.Matcher.MatchAtom(TdTableMergeBlockRatioOption.Assign.Value);
                     }
                     else if ((!TdTableMergeBlockRatioOption.Assign.HasValue && !AssignPropMatcher.Specified)) {
                         currentResult = new MatchResult(true);
@@ -604,7 +604,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     }
                     result = result.Combine(currentResult);
                     if (TdTableMergeBlockRatioOption.PercentValue.HasValue && PercentValuePropMatcher.Specified) {
-                        currentResult = PercentValuePropMatcher.Matcher.MatchCompound(((ICompound)(TdTableMergeBlockRatioOption.PercentValue.Value)));
+                        currentResult = PercentValuePropMatcher.Matcher.MatchCompound(TdTableMergeBlockRatioOption.PercentValue.Value);
                     }
                     else if ((!TdTableMergeBlockRatioOption.PercentValue.HasValue && !PercentValuePropMatcher.Specified)) {
                         currentResult = new MatchResult(true);
@@ -617,7 +617,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     }
                     result = result.Combine(currentResult);
                     if (TdTableMergeBlockRatioOption.Percent.HasValue && PercentPropMatcher.Specified) {
-                        currentResult = PercentPropMatcher.Matcher.MatchAtom(((Atom)(TdTableMergeBlockRatioOption.Percent.Value)));
+                        currentResult = PercentPropMatcher.Matcher.MatchAtom(TdTableMergeBlockRatioOption.Percent.Value);
                     }
                     else if ((!TdTableMergeBlockRatioOption.Percent.HasValue && !PercentPropMatcher.Specified)) {
                         currentResult = new MatchResult(true);
@@ -644,7 +644,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     TdTableMergeBlockRatioOption TdTableMergeBlockRatioOption = ((TdTableMergeBlockRatioOption)(compound));
                     IEnumerable<IMatchResult> currentResult;
                     if (TdTableMergeBlockRatioOption.Modifier.HasValue && ModifierPropMatcher.Specified) {
-                        currentResult = ModifierPropMatcher.Matcher.MultiMatchCompound(((ICompound)(TdTableMergeBlockRatioOption.Modifier.Value)), currentBindingSpace, ctxt);
+                        currentResult = ModifierPropMatcher.Matcher.MultiMatchCompound(TdTableMergeBlockRatioOption.Modifier.Value, currentBindingSpace, ctxt);
                     }
                     else if ((!TdTableMergeBlockRatioOption.Modifier.HasValue && !ModifierPropMatcher.Specified)) {
                         currentResult = MatchResult.SingleElementSequence(currentBindingSpace);
@@ -655,7 +655,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     foreach (IMatchResult cpropBs in currentResult) {
                         currentBindingSpace = cpropBs;
                         if (TdTableMergeBlockRatioOption.Assign.HasValue && AssignPropMatcher.Specified) {
-                            currentResult = AssignPropMatcher.Matcher.MultiMatchAtom(((Atom)(TdTableMergeBlockRatioOption.Assign.Value)), currentBindingSpace, ctxt);
+                            currentResult = AssignPropMatcher.Matcher.MultiMatchAtom(TdTableMergeBlockRatioOption.Assign.Value, currentBindingSpace, ctxt);
                         }
                         else if ((!TdTableMergeBlockRatioOption.Assign.HasValue && !AssignPropMatcher.Specified)) {
                             currentResult = MatchResult.SingleElementSequence(currentBindingSpace);
@@ -668,7 +668,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                         foreach (IMatchResult cpropBs1 in currentResult) {
                             currentBindingSpace = cpropBs1;
                             if (TdTableMergeBlockRatioOption.PercentValue.HasValue && PercentValuePropMatcher.Specified) {
-                                currentResult = PercentValuePropMatcher.Matcher.MultiMatchCompound(((ICompound)(TdTableMergeBlockRatioOption.PercentValue.Value)), currentBindingSpace, ctxt);
+                                currentResult = PercentValuePropMatcher.Matcher.MultiMatchCompound(TdTableMergeBlockRatioOption.PercentValue.Value, currentBindingSpace, ctxt);
                             }
                             else if ((!TdTableMergeBlockRatioOption.PercentValue.HasValue && !PercentValuePropMatcher.Specified)) {
                                 currentResult = MatchResult.SingleElementSequence(currentBindingSpace);
@@ -679,7 +679,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                             foreach (IMatchResult cpropBs2 in currentResult) {
                                 currentBindingSpace = cpropBs2;
                                 if (TdTableMergeBlockRatioOption.Percent.HasValue && PercentPropMatcher.Specified) {
-                                    currentResult = PercentPropMatcher.Matcher.MultiMatchAtom(((Atom)(TdTableMergeBlockRatioOption.Percent.Value)), currentBindingSpace, ctxt);
+                                    currentResult = PercentPropMatcher.Matcher.MultiMatchAtom(TdTableMergeBlockRatioOption.Percent.Value, currentBindingSpace, ctxt);
                                 }
                                 else if ((!TdTableMergeBlockRatioOption.Percent.HasValue && !PercentPropMatcher.Specified)) {
                                     currentResult = MatchResult.SingleElementSequence(currentBindingSpace);

@@ -70,7 +70,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					// yields nothing.
 					if (castedcompound.AfterJournalKeyword.HasValue && AfterJournalKeywordPropMatcher.Specified)
 					{	
-						partialResult = AfterJournalKeywordPropMatcher.Matcher.MultiMatchCompound((ICompound)castedcompound.AfterJournalKeyword.Value, bs, ctxt);
+						partialResult = AfterJournalKeywordPropMatcher.Matcher.MultiMatchCompound(castedcompound.AfterJournalKeyword.Value, bs, ctxt);
 					}
 					else if (!castedcompound.AfterJournalKeyword.HasValue && !AfterJournalKeywordPropMatcher.Specified)
 					{
@@ -136,7 +136,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					IMatchResult partialMatchResult;
 					// Expression is treated as required here, with no presence check before the
 					// nested matcher is called.
-					partialMatchResult = ExpressionPropMatcher.MatchCompound((ICompound)castedcompound.Expression);
+					partialMatchResult = ExpressionPropMatcher.MatchCompound(castedcompound.Expression);
 					if(!partialMatchResult.Success)
 					{
 						return partialMatchResult;
@@ -162,7 +162,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 				{
 					var castedcompound = (TdBlockCompressionAlgorithmOption)compound;
 					IEnumerable<IMatchResult> partialResult;
-					partialResult = ExpressionPropMatcher.MultiMatchCompound((ICompound)castedcompound.Expression, bs, ctxt);
+					partialResult = ExpressionPropMatcher.MultiMatchCompound(castedcompound.Expression, bs, ctxt);
 					foreach (var bsres in partialResult)
 					{
 						bs = bsres;
@@ -207,7 +207,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					var castedcompound = (TdBlockCompressionLevelOption)compound;
 					IMatchResult matchResult = new MatchResult(true);
 					IMatchResult partialMatchResult;
-					partialMatchResult = ExpressionPropMatcher.MatchCompound((ICompound)castedcompound.Expression);
+					partialMatchResult = ExpressionPropMatcher.MatchCompound(castedcompound.Expression);
 					if(!partialMatchResult.Success)
 					{
 						return partialMatchResult;
@@ -229,7 +229,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 				{
 					var castedcompound = (TdBlockCompressionLevelOption)compound;
 					IEnumerable<IMatchResult> partialResult;
-					partialResult = ExpressionPropMatcher.MultiMatchCompound((ICompound)castedcompound.Expression, bs, ctxt);
+					partialResult = ExpressionPropMatcher.MultiMatchCompound(castedcompound.Expression, bs, ctxt);
 					foreach (var bsres in partialResult)
 					{
 						bs = bsres;
@@ -272,7 +272,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					IMatchResult partialMatchResult;
 					// The property is a leaf value, so it goes through MatchAtom instead of
 					// MatchCompound.
-					partialMatchResult = BlockCompressionOptionPropMatcher.MatchAtom((Atom)castedcompound.BlockCompressionOption);
+					partialMatchResult = BlockCompressionOptionPropMatcher.MatchAtom(castedcompound.BlockCompressionOption);
 					if(!partialMatchResult.Success)
 					{
 						return partialMatchResult;
@@ -296,7 +296,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					IEnumerable<IMatchResult> partialResult;
 					// The atom form of the multi-match is used here for the same reason as in
 					// Match.
-					partialResult = BlockCompressionOptionPropMatcher.MultiMatchAtom((Atom)castedcompound.BlockCompressionOption, bs, ctxt);
+					partialResult = BlockCompressionOptionPropMatcher.MultiMatchAtom(castedcompound.BlockCompressionOption, bs, ctxt);
 					foreach (var bsres in partialResult)
 					{
 						bs = bsres;
@@ -533,7 +533,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					IMatchResult partialMatchResult;
 					// IntegrityChecking is required; its matcher alone decides which variant is
 					// accepted.
-					partialMatchResult = IntegrityCheckingPropMatcher.MatchCompound((ICompound)castedcompound.IntegrityChecking);
+					partialMatchResult = IntegrityCheckingPropMatcher.MatchCompound(castedcompound.IntegrityChecking);
 					if(!partialMatchResult.Success)
 					{
 						return partialMatchResult;
@@ -555,7 +555,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 				{
 					var castedcompound = (TdChecksumOption)compound;
 					IEnumerable<IMatchResult> partialResult;
-					partialResult = IntegrityCheckingPropMatcher.MultiMatchCompound((ICompound)castedcompound.IntegrityChecking, bs, ctxt);
+					partialResult = IntegrityCheckingPropMatcher.MultiMatchCompound(castedcompound.IntegrityChecking, bs, ctxt);
 					foreach (var bsres in partialResult)
 					{
 						bs = bsres;
@@ -595,7 +595,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					var castedcompound = (TdDatabaseTemporary)compound;
 					IMatchResult matchResult = new MatchResult(true);
 					IMatchResult partialMatchResult;
-					partialMatchResult = StorageOptionPropMatcher.MatchCompound((ICompound)castedcompound.StorageOption);
+					partialMatchResult = StorageOptionPropMatcher.MatchCompound(castedcompound.StorageOption);
 					if(!partialMatchResult.Success)
 					{
 						return partialMatchResult;
@@ -617,7 +617,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 				{
 					var castedcompound = (TdDatabaseTemporary)compound;
 					IEnumerable<IMatchResult> partialResult;
-					partialResult = StorageOptionPropMatcher.MultiMatchCompound((ICompound)castedcompound.StorageOption, bs, ctxt);
+					partialResult = StorageOptionPropMatcher.MultiMatchCompound(castedcompound.StorageOption, bs, ctxt);
 					foreach (var bsres in partialResult)
 					{
 						bs = bsres;

@@ -161,7 +161,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     baseResult = baseResult.Combine(PropMatchResult);
                     if ((typedCompound.And.HasValue && this.AndPropMatcher.Specified))
                     {
-                        PropMatchResult = this.AndPropMatcher.Matcher.MatchAtom(((global::Zenletia.Common.AST.Atom)(typedCompound.And.Value)));
+                        PropMatchResult = this.AndPropMatcher.Matcher.MatchAtom(typedCompound.And.Value);
                     }
                     else if (((typedCompound.And.HasValue == false) 
                                 && (this.AndPropMatcher.Specified == false)))
@@ -179,7 +179,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     baseResult = baseResult.Combine(PropMatchResult);
                     if ((typedCompound.Reset.HasValue && this.ResetPropMatcher.Specified))
                     {
-                        PropMatchResult = this.ResetPropMatcher.Matcher.MatchAtom(((global::Zenletia.Common.AST.Atom)(typedCompound.Reset.Value)));
+                        PropMatchResult = this.ResetPropMatcher.Matcher.MatchAtom(typedCompound.Reset.Value);
                     }
                     else if (((typedCompound.Reset.HasValue == false) 
                                 && (this.ResetPropMatcher.Specified == false)))
@@ -197,7 +197,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     baseResult = baseResult.Combine(PropMatchResult);
                     if ((typedCompound.Load.HasValue && this.LoadPropMatcher.Specified))
                     {
-                        PropMatchResult = this.LoadPropMatcher.Matcher.MatchAtom(((global::Zenletia.Common.AST.Atom)(typedCompound.Load.Value)));
+                        PropMatchResult = this.LoadPropMatcher.Matcher.MatchAtom(typedCompound.Load.Value);
                     }
                     else if (((typedCompound.Load.HasValue == false) 
                                 && (this.LoadPropMatcher.Specified == false)))
@@ -215,7 +215,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     baseResult = baseResult.Combine(PropMatchResult);
                     if ((typedCompound.Identity.HasValue && this.IdentityPropMatcher.Specified))
                     {
-                        PropMatchResult = this.IdentityPropMatcher.Matcher.MatchAtom(((global::Zenletia.Common.AST.Atom)(typedCompound.Identity.Value)));
+                        PropMatchResult = this.IdentityPropMatcher.Matcher.MatchAtom(typedCompound.Identity.Value);
                     }
                     else if (((typedCompound.Identity.HasValue == false) 
                                 && (this.IdentityPropMatcher.Specified == false)))
@@ -259,7 +259,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // returning Fail.
                     if ((typedCompound.Deleted.HasValue && this.DeletedPropMatcher.Specified))
                     {
-                        PropMatchResults = this.DeletedPropMatcher.Matcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(typedCompound.Deleted.Value)), bs, ctxt);
+                        PropMatchResults = this.DeletedPropMatcher.Matcher.MultiMatchAtom(typedCompound.Deleted.Value, bs, ctxt);
                     }
                     else if (((typedCompound.Deleted.HasValue == false) 
                                 && (this.DeletedPropMatcher.Specified == false)))
@@ -284,7 +284,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         bs = deletedResult;
                         if ((typedCompound.And.HasValue && this.AndPropMatcher.Specified))
                         {
-                            andResults = this.AndPropMatcher.Matcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(typedCompound.And.Value)), bs, ctxt);
+                            andResults = this.AndPropMatcher.Matcher.MultiMatchAtom(typedCompound.And.Value, bs, ctxt);
                         }
                         else if (((typedCompound.And.HasValue == false) 
                                     && (this.AndPropMatcher.Specified == false)))
@@ -303,7 +303,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                             bs = andResult;
                             if ((typedCompound.Reset.HasValue && this.ResetPropMatcher.Specified))
                             {
-                                resetResults = this.ResetPropMatcher.Matcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(typedCompound.Reset.Value)), bs, ctxt);
+                                resetResults = this.ResetPropMatcher.Matcher.MultiMatchAtom(typedCompound.Reset.Value, bs, ctxt);
                             }
                             else if (((typedCompound.Reset.HasValue == false) 
                                         && (this.ResetPropMatcher.Specified == false)))
@@ -327,7 +327,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 bs = resetResult;
                                 if ((typedCompound.Load.HasValue && this.LoadPropMatcher.Specified))
                                 {
-                                    loadResults = this.LoadPropMatcher.Matcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(typedCompound.Load.Value)), bs, ctxt);
+                                    loadResults = this.LoadPropMatcher.Matcher.MultiMatchAtom(typedCompound.Load.Value, bs, ctxt);
                                 }
                                 else if (((typedCompound.Load.HasValue == false) 
                                             && (this.LoadPropMatcher.Specified == false)))
@@ -343,7 +343,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                     bs = loadResult;
                                     if ((typedCompound.Identity.HasValue && this.IdentityPropMatcher.Specified))
                                     {
-                                        identityResults = this.IdentityPropMatcher.Matcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(typedCompound.Identity.Value)), bs, ctxt);
+                                        identityResults = this.IdentityPropMatcher.Matcher.MultiMatchAtom(typedCompound.Identity.Value, bs, ctxt);
                                     }
                                     else if (((typedCompound.Identity.HasValue == false) 
                                                 && (this.IdentityPropMatcher.Specified == false)))
@@ -495,7 +495,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     global::Zenletia.Common.Tools.Matching.IMatchResult PropMatchResult;
                     // Keyword is not optional here. It is always passed to the matcher, with no
                     // presence check.
-                    PropMatchResult = this.KeywordPropMatcher.MatchAtom(((global::Zenletia.Common.AST.Atom)(typedCompound.Keyword)));
+                    PropMatchResult = this.KeywordPropMatcher.MatchAtom(typedCompound.Keyword);
                     if (PropMatchResult.Success == false)
                     {
                         return PropMatchResult;
@@ -517,7 +517,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> PropMatchResults;
                     // With a single property, the results of the keyword matcher are the results
                     // of the whole node.
-                    PropMatchResults = this.KeywordPropMatcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(typedCompound.Keyword)), bs, ctxt);
+                    PropMatchResults = this.KeywordPropMatcher.MultiMatchAtom(typedCompound.Keyword, bs, ctxt);
                     foreach (IMatchResult keywordResult in PropMatchResults)
                     {
                         bs = keywordResult;
@@ -561,7 +561,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     baseResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     global::Zenletia.Common.Tools.Matching.IMatchResult PropMatchResult;
                     // TableOptions is tested first. If it fails, AlterOptions is never evaluated.
-                    PropMatchResult = this.TableOptionsPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(typedCompound.TableOptions)));
+                    PropMatchResult = this.TableOptionsPropMatcher.MatchCompound(typedCompound.TableOptions);
                     if (PropMatchResult.Success == false)
                     {
                         return PropMatchResult;
@@ -603,7 +603,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> PropMatchResults;
                     // Each TableOptions alternative opens its own pass over AlterOptions. bs0
                     // keeps that pass's bindings apart from the outer bs.
-                    PropMatchResults = this.TableOptionsPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(typedCompound.TableOptions)), bs, ctxt);
+                    PropMatchResults = this.TableOptionsPropMatcher.MultiMatchCompound(typedCompound.TableOptions, bs, ctxt);
                     foreach (IMatchResult tableOptionsResult in PropMatchResults)
                     {
                         global::Zenletia.Common.Tools.Matching.IMatchResult bs0;
@@ -678,7 +678,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     global::Zenletia.Common.Tools.Matching.IMatchResult PropMatchResult;
                     // Name is matched before ArgumentList. In the multi-match below, bindings made
                     // by Name are visible when ArgumentList is matched.
-                    PropMatchResult = this.NamePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(typedCompound.Name)));
+                    PropMatchResult = this.NamePropMatcher.MatchCompound(typedCompound.Name);
                     if (PropMatchResult.Success == false)
                     {
                         return PropMatchResult;
@@ -686,7 +686,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     baseResult = baseResult.Combine(PropMatchResult);
                     // Reached only when Name matched. The result joins Name's bindings through
                     // Combine.
-                    PropMatchResult = this.ArgumentListPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(typedCompound.ArgumentList)));
+                    PropMatchResult = this.ArgumentListPropMatcher.MatchCompound(typedCompound.ArgumentList);
                     if (PropMatchResult.Success == false)
                     {
                         return PropMatchResult;
@@ -708,7 +708,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> PropMatchResults;
                     // All Name alternatives are tried. For each one, every ArgumentList
                     // alternative built on its bindings is yielded, so n × m results at most.
-                    PropMatchResults = this.NamePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(typedCompound.Name)), bs, ctxt);
+                    PropMatchResults = this.NamePropMatcher.MultiMatchCompound(typedCompound.Name, bs, ctxt);
                     foreach (IMatchResult nameResult in PropMatchResults)
                     {
                         global::Zenletia.Common.Tools.Matching.IMatchResult bs0;
@@ -716,7 +716,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         bs0 = nameResult;
                         // Starts from bs0, the bindings of this Name alternative, not from currBs.
                         // A binding made by Name therefore constrains the argument list.
-                        PropMatchResults0 = this.ArgumentListPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(typedCompound.ArgumentList)), bs0, ctxt);
+                        PropMatchResults0 = this.ArgumentListPropMatcher.MultiMatchCompound(typedCompound.ArgumentList, bs0, ctxt);
                         foreach (IMatchResult argumentListResult in PropMatchResults0)
                         {
                             bs0 = argumentListResult;

@@ -156,7 +156,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     {
                         // No holds an atom, so the atom overload of the inner matcher is used.
                         // SizeAssign below is a compound and uses MatchCompound.
-                        subresult = this.NoPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)matchElement.No.Value));
+                        subresult = this.NoPropMatcher.Matcher.MatchAtom(matchElement.No.Value);
                     }
                     else if (!matchElement.No.HasValue && !this.NoPropMatcher.Specified)
                     {
@@ -174,7 +174,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     result = result.Combine(subresult);
                     if (matchElement.SizeAssign.HasValue && this.SizeAssignPropMatcher.Specified)
                     {
-                        subresult = this.SizeAssignPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)matchElement.SizeAssign.Value));
+                        subresult = this.SizeAssignPropMatcher.Matcher.MatchCompound(matchElement.SizeAssign.Value);
                     }
                     else if (!matchElement.SizeAssign.HasValue && !this.SizeAssignPropMatcher.Specified)
                     {
@@ -213,7 +213,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subresults;
                     if (matchElement.No.HasValue && this.NoPropMatcher.Specified)
                     {
-                        subresults = this.NoPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)matchElement.No.Value), result, ctxt);
+                        subresults = this.NoPropMatcher.Matcher.MultiMatchAtom(matchElement.No.Value, result, ctxt);
                     }
                     else if (!matchElement.No.HasValue && !this.NoPropMatcher.Specified)
                     {
@@ -236,7 +236,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         result = element;
                         if (matchElement.SizeAssign.HasValue && this.SizeAssignPropMatcher.Specified)
                         {
-                            subsubresults = this.SizeAssignPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)matchElement.SizeAssign.Value), result, ctxt);
+                            subsubresults = this.SizeAssignPropMatcher.Matcher.MultiMatchCompound(matchElement.SizeAssign.Value, result, ctxt);
                         }
                         else if (!matchElement.SizeAssign.HasValue && !this.SizeAssignPropMatcher.Specified)
                         {
@@ -313,7 +313,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     var matchElement = ((Miberia.T12Data.Sql.Ast.TdColumnsPrimaryTimeIndex)(object)compound);
                     Zenletia.Common.Tools.Matching.IMatchResult subresult;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    subresult = this.ColumnsListPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)matchElement.ColumnsList));
+                    subresult = this.ColumnsListPropMatcher.MatchCompound(matchElement.ColumnsList);
                     if (!subresult.Success)
                     {
                         return subresult;
@@ -339,7 +339,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 if (compound is Miberia.T12Data.Sql.Ast.TdColumnsPrimaryTimeIndex)
                 {
                     var matchElement = ((Miberia.T12Data.Sql.Ast.TdColumnsPrimaryTimeIndex)(object)compound);
-                    foreach (var element in this.ColumnsListPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)matchElement.ColumnsList), result, ctxt))
+                    foreach (var element in this.ColumnsListPropMatcher.MultiMatchCompound(matchElement.ColumnsList, result, ctxt))
                     {
                         result = element;
                         yield return result;
@@ -408,11 +408,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         // sides agree on it.
                         if (matchElement.IndexDefintion.Kind == 1)
                         {
-                            subresult = this.IndexDefintionPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)matchElement.IndexDefintion.Value1));
+                            subresult = this.IndexDefintionPropMatcher.Matcher.MatchCompound(matchElement.IndexDefintion.Value1);
                         }
                         else if (matchElement.IndexDefintion.Kind == 2)
                         {
-                            subresult = this.IndexDefintionPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)matchElement.IndexDefintion.Value2));
+                            subresult = this.IndexDefintionPropMatcher.Matcher.MatchCompound(matchElement.IndexDefintion.Value2);
                         }
                         else
                         {
@@ -453,11 +453,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subsubresults;
                         if (matchElement.IndexDefintion.Kind == 1)
                         {
-                            subsubresults = this.IndexDefintionPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)matchElement.IndexDefintion.Value1), result, ctxt);
+                            subsubresults = this.IndexDefintionPropMatcher.Matcher.MultiMatchCompound(matchElement.IndexDefintion.Value1, result, ctxt);
                         }
                         else if (matchElement.IndexDefintion.Kind == 2)
                         {
-                            subsubresults = this.IndexDefintionPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)matchElement.IndexDefintion.Value2), result, ctxt);
+                            subsubresults = this.IndexDefintionPropMatcher.Matcher.MultiMatchCompound(matchElement.IndexDefintion.Value2, result, ctxt);
                         }
                         else
                         {
@@ -566,7 +566,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     result = result.Combine(subresult);
                     if (matchElement.IndexName.HasValue && this.IndexNamePropMatcher.Specified)
                     {
-                        subresult = this.IndexNamePropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)matchElement.IndexName.Value));
+                        subresult = this.IndexNamePropMatcher.Matcher.MatchCompound(matchElement.IndexName.Value);
                     }
                     else if (!matchElement.IndexName.HasValue && !this.IndexNamePropMatcher.Specified)
                     {
@@ -583,7 +583,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     result = result.Combine(subresult);
                     if (matchElement.All.HasValue && this.AllPropMatcher.Specified)
                     {
-                        subresult = this.AllPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)matchElement.All.Value));
+                        subresult = this.AllPropMatcher.Matcher.MatchAtom(matchElement.All.Value);
                     }
                     else if (!matchElement.All.HasValue && !this.AllPropMatcher.Specified)
                     {
@@ -600,7 +600,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     result = result.Combine(subresult);
                     // IndexColumns has no presence check because it is required. Its matcher is
                     // always applied.
-                    subresult = this.IndexColumnsPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)matchElement.IndexColumns));
+                    subresult = this.IndexColumnsPropMatcher.MatchCompound(matchElement.IndexColumns);
                     if (!subresult.Success)
                     {
                         return subresult;
@@ -608,7 +608,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     result = result.Combine(subresult);
                     if (matchElement.Ordering.HasValue && this.OrderingPropMatcher.Specified)
                     {
-                        subresult = this.OrderingPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)matchElement.Ordering.Value));
+                        subresult = this.OrderingPropMatcher.Matcher.MatchCompound(matchElement.Ordering.Value);
                     }
                     else if (!matchElement.Ordering.HasValue && !this.OrderingPropMatcher.Specified)
                     {
@@ -625,7 +625,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     result = result.Combine(subresult);
                     if (matchElement.Loading.HasValue && this.LoadingPropMatcher.Specified)
                     {
-                        subresult = this.LoadingPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)matchElement.Loading.Value));
+                        subresult = this.LoadingPropMatcher.Matcher.MatchCompound(matchElement.Loading.Value);
                     }
                     else if (!matchElement.Loading.HasValue && !this.LoadingPropMatcher.Specified)
                     {
@@ -642,7 +642,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     result = result.Combine(subresult);
                     if (matchElement.Comma.HasValue && this.CommaPropMatcher.Specified)
                     {
-                        subresult = this.CommaPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)matchElement.Comma.Value));
+                        subresult = this.CommaPropMatcher.Matcher.MatchAtom(matchElement.Comma.Value);
                     }
                     else if (!matchElement.Comma.HasValue && !this.CommaPropMatcher.Specified)
                     {
@@ -682,7 +682,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subresults;
                     if (matchElement.Unique.HasValue && this.UniquePropMatcher.Specified)
                     {
-                        subresults = this.UniquePropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)matchElement.Unique.Value), result, ctxt);
+                        subresults = this.UniquePropMatcher.Matcher.MultiMatchAtom(matchElement.Unique.Value, result, ctxt);
                     }
                     else if (!matchElement.Unique.HasValue && !this.UniquePropMatcher.Specified)
                     {
@@ -700,7 +700,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         result = element;
                         if (matchElement.IndexName.HasValue && this.IndexNamePropMatcher.Specified)
                         {
-                            subsubresults = this.IndexNamePropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)matchElement.IndexName.Value), result, ctxt);
+                            subsubresults = this.IndexNamePropMatcher.Matcher.MultiMatchCompound(matchElement.IndexName.Value, result, ctxt);
                         }
                         else if (!matchElement.IndexName.HasValue && !this.IndexNamePropMatcher.Specified)
                         {
@@ -719,7 +719,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                             result = subelement;
                             if (matchElement.All.HasValue && this.AllPropMatcher.Specified)
                             {
-                                subsubsubresults = this.AllPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)matchElement.All.Value), result, ctxt);
+                                subsubsubresults = this.AllPropMatcher.Matcher.MultiMatchAtom(matchElement.All.Value, result, ctxt);
                             }
                             else if (!matchElement.All.HasValue && !this.AllPropMatcher.Specified)
                             {
@@ -738,12 +738,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 // The required IndexColumns matcher runs separately for each
                                 // combination of Unique, IndexName and All bindings, because it
                                 // receives the current result.
-                                foreach (var element1 in this.IndexColumnsPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)matchElement.IndexColumns), result, ctxt))
+                                foreach (var element1 in this.IndexColumnsPropMatcher.MultiMatchCompound(matchElement.IndexColumns, result, ctxt))
                                 {
                                     result = element1;
                                     if (matchElement.Ordering.HasValue && this.OrderingPropMatcher.Specified)
                                     {
-                                        subsubsubsubresults = this.OrderingPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)matchElement.Ordering.Value), result, ctxt);
+                                        subsubsubsubresults = this.OrderingPropMatcher.Matcher.MultiMatchCompound(matchElement.Ordering.Value, result, ctxt);
                                     }
                                     else if (!matchElement.Ordering.HasValue && !this.OrderingPropMatcher.Specified)
                                     {
@@ -762,7 +762,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                         result = subelement1;
                                         if (matchElement.Loading.HasValue && this.LoadingPropMatcher.Specified)
                                         {
-                                            subsubsubsubsubresults = this.LoadingPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)matchElement.Loading.Value), result, ctxt);
+                                            subsubsubsubsubresults = this.LoadingPropMatcher.Matcher.MultiMatchCompound(matchElement.Loading.Value, result, ctxt);
                                         }
                                         else if (!matchElement.Loading.HasValue && !this.LoadingPropMatcher.Specified)
                                         {
@@ -778,7 +778,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                             result = element2;
                                             if (matchElement.Comma.HasValue && this.CommaPropMatcher.Specified)
                                             {
-                                                subsubsubsubsubsubresults = this.CommaPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)matchElement.Comma.Value), result, ctxt);
+                                                subsubsubsubsubsubresults = this.CommaPropMatcher.Matcher.MultiMatchAtom(matchElement.Comma.Value, result, ctxt);
                                             }
                                             else if (!matchElement.Comma.HasValue && !this.CommaPropMatcher.Specified)
                                             {
@@ -883,7 +883,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     if (matchElement.Comma.HasValue && this.CommaPropMatcher.Specified)
                     {
-                        subresult = this.CommaPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)matchElement.Comma.Value));
+                        subresult = this.CommaPropMatcher.Matcher.MatchAtom(matchElement.Comma.Value);
                     }
                     else if (!matchElement.Comma.HasValue && !this.CommaPropMatcher.Specified)
                     {
@@ -921,7 +921,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subresults;
                     if (matchElement.Comma.HasValue && this.CommaPropMatcher.Specified)
                     {
-                        subresults = this.CommaPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)matchElement.Comma.Value), result, ctxt);
+                        subresults = this.CommaPropMatcher.Matcher.MultiMatchAtom(matchElement.Comma.Value, result, ctxt);
                     }
                     else if (!matchElement.Comma.HasValue && !this.CommaPropMatcher.Specified)
                     {

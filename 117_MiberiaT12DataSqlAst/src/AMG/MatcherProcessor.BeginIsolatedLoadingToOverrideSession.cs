@@ -79,7 +79,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     currResult = currResult.Combine(partialResult);
                     // QueryBandValue is required, not optional, so it is always passed to its
                     // matcher, with no presence check.
-                    partialResult = QueryBandValuePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(castedCompound.QueryBandValue)));
+                    partialResult = QueryBandValuePropMatcher.MatchCompound(castedCompound.QueryBandValue);
                     #pragma warning disable
                     if (!partialResult.Success)
                     {
@@ -91,7 +91,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // but its value is matched as a compound.
                     if ((castedCompound.InSession.HasValue && InSessionPropMatcher.Specified))
                     {
-                        partialResult = InSessionPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(castedCompound.InSession.Value)));
+                        partialResult = InSessionPropMatcher.Matcher.MatchCompound(castedCompound.InSession.Value);
                     }
                     else if ((!castedCompound.InSession.HasValue && !InSessionPropMatcher.Specified))
                     {
@@ -133,7 +133,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // rather than a failing result.
                     if ((castedCompound.Concurrent.HasValue && ConcurrentPropMatcher.Specified))
                     {
-                        ConcurrentIter = ConcurrentPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.Concurrent.Value)), currResult, ctxt);
+                        ConcurrentIter = ConcurrentPropMatcher.Matcher.MultiMatchAtom(castedCompound.Concurrent.Value, currResult, ctxt);
                     }
                     else if ((!castedCompound.Concurrent.HasValue && !ConcurrentPropMatcher.Specified))
                     {
@@ -160,7 +160,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         {
                             currResult = iTablesRes;
                             #pragma warning restore
-                            var QueryBandValueIter = QueryBandValuePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(castedCompound.QueryBandValue)), currResult, ctxt);
+                            var QueryBandValueIter = QueryBandValuePropMatcher.MultiMatchCompound(castedCompound.QueryBandValue, currResult, ctxt);
                             #pragma warning disable
                             foreach (var iQueryBandValueRes in QueryBandValueIter)
                             {
@@ -173,7 +173,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 // the sequence is empty.
                                 if ((castedCompound.InSession.HasValue && InSessionPropMatcher.Specified))
                                 {
-                                    InSessionIter = InSessionPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(castedCompound.InSession.Value)), currResult, ctxt);
+                                    InSessionIter = InSessionPropMatcher.Matcher.MultiMatchCompound(castedCompound.InSession.Value, currResult, ctxt);
                                 }
                                 else if ((!castedCompound.InSession.HasValue && !InSessionPropMatcher.Specified))
                                 {
@@ -261,7 +261,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // absent, or fail.
                     if ((castedCompound.Concurrent.HasValue && ConcurrentPropMatcher.Specified))
                     {
-                        partialResult = ConcurrentPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.Concurrent.Value)));
+                        partialResult = ConcurrentPropMatcher.Matcher.MatchAtom(castedCompound.Concurrent.Value);
                     }
                     else if ((!castedCompound.Concurrent.HasValue && !ConcurrentPropMatcher.Specified))
                     {
@@ -279,7 +279,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     }
                     #pragma warning restore
                     currResult = currResult.Combine(partialResult);
-                    partialResult = QueryBandValuePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(castedCompound.QueryBandValue)));
+                    partialResult = QueryBandValuePropMatcher.MatchCompound(castedCompound.QueryBandValue);
                     #pragma warning disable
                     if (!partialResult.Success)
                     {
@@ -309,7 +309,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // A presence mismatch ends the sequence empty instead of yielding a failure.
                     if ((castedCompound.Concurrent.HasValue && ConcurrentPropMatcher.Specified))
                     {
-                        ConcurrentIter = ConcurrentPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.Concurrent.Value)), currResult, ctxt);
+                        ConcurrentIter = ConcurrentPropMatcher.Matcher.MultiMatchAtom(castedCompound.Concurrent.Value, currResult, ctxt);
                     }
                     else if ((!castedCompound.Concurrent.HasValue && !ConcurrentPropMatcher.Specified))
                     {
@@ -324,7 +324,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     {
                         currResult = iConcurrentRes;
                         #pragma warning restore
-                        var QueryBandValueIter = QueryBandValuePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(castedCompound.QueryBandValue)), currResult, ctxt);
+                        var QueryBandValueIter = QueryBandValuePropMatcher.MultiMatchCompound(castedCompound.QueryBandValue, currResult, ctxt);
                         #pragma warning disable
                         foreach (var iQueryBandValueRes in QueryBandValueIter)
                         {
@@ -390,7 +390,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // Concurrent must be present on both sides or absent on both.
                     if ((castedCompound.Concurrent.HasValue && ConcurrentPropMatcher.Specified))
                     {
-                        partialResult = ConcurrentPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.Concurrent.Value)));
+                        partialResult = ConcurrentPropMatcher.Matcher.MatchAtom(castedCompound.Concurrent.Value);
                     }
                     else if ((!castedCompound.Concurrent.HasValue && !ConcurrentPropMatcher.Specified))
                     {
@@ -407,7 +407,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     }
                     #pragma warning restore
                     currResult = currResult.Combine(partialResult);
-                    partialResult = QueryBandValuePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(castedCompound.QueryBandValue)));
+                    partialResult = QueryBandValuePropMatcher.MatchCompound(castedCompound.QueryBandValue);
                     #pragma warning disable
                     if (!partialResult.Success)
                     {
@@ -419,7 +419,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // same both-or-neither rule.
                     if ((castedCompound.OverrideSession.HasValue && OverrideSessionPropMatcher.Specified))
                     {
-                        partialResult = OverrideSessionPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(castedCompound.OverrideSession.Value)));
+                        partialResult = OverrideSessionPropMatcher.Matcher.MatchCompound(castedCompound.OverrideSession.Value);
                     }
                     else if ((!castedCompound.OverrideSession.HasValue && !OverrideSessionPropMatcher.Specified))
                     {
@@ -457,7 +457,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> ConcurrentIter;
                     if ((castedCompound.Concurrent.HasValue && ConcurrentPropMatcher.Specified))
                     {
-                        ConcurrentIter = ConcurrentPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.Concurrent.Value)), currResult, ctxt);
+                        ConcurrentIter = ConcurrentPropMatcher.Matcher.MultiMatchAtom(castedCompound.Concurrent.Value, currResult, ctxt);
                     }
                     else if ((!castedCompound.Concurrent.HasValue && !ConcurrentPropMatcher.Specified))
                     {
@@ -472,7 +472,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     {
                         currResult = iConcurrentRes;
                         #pragma warning restore
-                        var QueryBandValueIter = QueryBandValuePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(castedCompound.QueryBandValue)), currResult, ctxt);
+                        var QueryBandValueIter = QueryBandValuePropMatcher.MultiMatchCompound(castedCompound.QueryBandValue, currResult, ctxt);
                         #pragma warning disable
                         foreach (var iQueryBandValueRes in QueryBandValueIter)
                         {
@@ -483,7 +483,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                             // the sequence on the first pass, with nothing yielded.
                             if ((castedCompound.OverrideSession.HasValue && OverrideSessionPropMatcher.Specified))
                             {
-                                OverrideSessionIter = OverrideSessionPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(castedCompound.OverrideSession.Value)), currResult, ctxt);
+                                OverrideSessionIter = OverrideSessionPropMatcher.Matcher.MultiMatchCompound(castedCompound.OverrideSession.Value, currResult, ctxt);
                             }
                             else if ((!castedCompound.OverrideSession.HasValue && !OverrideSessionPropMatcher.Specified))
                             {
@@ -564,7 +564,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // present.
                     if ((castedCompound.CharacterSet.HasValue && CharacterSetPropMatcher.Specified))
                     {
-                        partialResult = CharacterSetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.CharacterSet.Value)));
+                        partialResult = CharacterSetPropMatcher.Matcher.MatchAtom(castedCompound.CharacterSet.Value);
                     }
                     else if ((!castedCompound.CharacterSet.HasValue && !CharacterSetPropMatcher.Specified))
                     {
@@ -583,7 +583,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     currResult = currResult.Combine(partialResult);
                     // Literal is always present on the node, so it goes straight to its atom
                     // matcher.
-                    partialResult = LiteralPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.Literal)));
+                    partialResult = LiteralPropMatcher.MatchAtom(castedCompound.Literal);
                     #pragma warning disable
                     if (!partialResult.Success)
                     {
@@ -593,7 +593,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     currResult = currResult.Combine(partialResult);
                     // LiteralType is checked last; a failure here discards the successes already
                     // combined.
-                    partialResult = LiteralTypePropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.LiteralType)));
+                    partialResult = LiteralTypePropMatcher.MatchAtom(castedCompound.LiteralType);
                     #pragma warning disable
                     if (!partialResult.Success)
                     {
@@ -623,7 +623,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // LiteralType are never tried.
                     if ((castedCompound.CharacterSet.HasValue && CharacterSetPropMatcher.Specified))
                     {
-                        CharacterSetIter = CharacterSetPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.CharacterSet.Value)), currResult, ctxt);
+                        CharacterSetIter = CharacterSetPropMatcher.Matcher.MultiMatchAtom(castedCompound.CharacterSet.Value, currResult, ctxt);
                     }
                     else if ((!castedCompound.CharacterSet.HasValue && !CharacterSetPropMatcher.Specified))
                     {
@@ -638,13 +638,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     {
                         currResult = iCharacterSetRes;
                         #pragma warning restore
-                        var LiteralIter = LiteralPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.Literal)), currResult, ctxt);
+                        var LiteralIter = LiteralPropMatcher.MultiMatchAtom(castedCompound.Literal, currResult, ctxt);
                         #pragma warning disable
                         foreach (var iLiteralRes in LiteralIter)
                         {
                             currResult = iLiteralRes;
                             #pragma warning restore
-                            var LiteralTypeIter = LiteralTypePropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.LiteralType)), currResult, ctxt);
+                            var LiteralTypeIter = LiteralTypePropMatcher.MultiMatchAtom(castedCompound.LiteralType, currResult, ctxt);
                             #pragma warning disable
                             foreach (var iLiteralTypeRes in LiteralTypeIter)
                             {
@@ -710,7 +710,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     castedCompound = ((Miberia.T12Data.Sql.Ast.TdHexadecimalIntegerLiteral)(compound));
                     currResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Literal is checked before LiteralType, and a failure returns at once.
-                    partialResult = LiteralPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.Literal)));
+                    partialResult = LiteralPropMatcher.MatchAtom(castedCompound.Literal);
                     #pragma warning disable
                     if (!partialResult.Success)
                     {
@@ -718,7 +718,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     }
                     #pragma warning restore
                     currResult = currResult.Combine(partialResult);
-                    partialResult = LiteralTypePropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.LiteralType)));
+                    partialResult = LiteralTypePropMatcher.MatchAtom(castedCompound.LiteralType);
                     #pragma warning disable
                     if (!partialResult.Success)
                     {
@@ -743,13 +743,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 if ((compound is Miberia.T12Data.Sql.Ast.TdHexadecimalIntegerLiteral))
                 {
                     var castedCompound = ((Miberia.T12Data.Sql.Ast.TdHexadecimalIntegerLiteral)(compound));
-                    var LiteralIter = LiteralPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.Literal)), currResult, ctxt);
+                    var LiteralIter = LiteralPropMatcher.MultiMatchAtom(castedCompound.Literal, currResult, ctxt);
                     #pragma warning disable
                     foreach (var iLiteralRes in LiteralIter)
                     {
                         currResult = iLiteralRes;
                         #pragma warning restore
-                        var LiteralTypeIter = LiteralTypePropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.LiteralType)), currResult, ctxt);
+                        var LiteralTypeIter = LiteralTypePropMatcher.MultiMatchAtom(castedCompound.LiteralType, currResult, ctxt);
                         #pragma warning disable
                         foreach (var iLiteralTypeRes in LiteralTypeIter)
                         {
@@ -812,7 +812,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // without the other fails.
                     if ((castedCompound.In.HasValue && InPropMatcher.Specified))
                     {
-                        partialResult = InPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.In.Value)));
+                        partialResult = InPropMatcher.Matcher.MatchAtom(castedCompound.In.Value);
                     }
                     else if ((!castedCompound.In.HasValue && !InPropMatcher.Specified))
                     {
@@ -830,7 +830,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     #pragma warning restore
                     currResult = currResult.Combine(partialResult);
                     // SingleOrMultiple is required and is always matched as an atom.
-                    partialResult = SingleOrMultiplePropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.SingleOrMultiple)));
+                    partialResult = SingleOrMultiplePropMatcher.MatchAtom(castedCompound.SingleOrMultiple);
                     #pragma warning disable
                     if (!partialResult.Success)
                     {
@@ -858,7 +858,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> InIter;
                     if ((castedCompound.In.HasValue && InPropMatcher.Specified))
                     {
-                        InIter = InPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.In.Value)), currResult, ctxt);
+                        InIter = InPropMatcher.Matcher.MultiMatchAtom(castedCompound.In.Value, currResult, ctxt);
                     }
                     else if ((!castedCompound.In.HasValue && !InPropMatcher.Specified))
                     {
@@ -873,7 +873,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     {
                         currResult = iInRes;
                         #pragma warning restore
-                        var SingleOrMultipleIter = SingleOrMultiplePropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(castedCompound.SingleOrMultiple)), currResult, ctxt);
+                        var SingleOrMultipleIter = SingleOrMultiplePropMatcher.MultiMatchAtom(castedCompound.SingleOrMultiple, currResult, ctxt);
                         #pragma warning disable
                         foreach (var iSingleOrMultipleRes in SingleOrMultipleIter)
                         {

@@ -38,7 +38,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 if ((matchingValue.CharacterSet.HasValue) && (CharacterSetPropMatcher.Specified))
                                 {
                                     matchResult = CharacterSetPropMatcher.Matcher.MatchAtom(
-                                       ((TdCharacterSetKeyword)(matchingValue.CharacterSet.Value)));
+                                       matchingValue.CharacterSet.Value);
                                 }
                                 else if (!(matchingValue.CharacterSet.HasValue) && (!CharacterSetPropMatcher.Specified))
                                 {
@@ -63,7 +63,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
 
                                 matchResult = LiteralPropMatcher.MatchAtom(
-                                   ((Zenletia.Common.AST.Atom)(matchingValue.Literal)));
+                                   matchingValue.Literal);
                                 if (!matchResult.Success)
                                 {
                                     return matchResult;
@@ -99,7 +99,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 if ((matchingValue.CharacterSet.HasValue) && (CharacterSetPropMatcher.Specified))
                                 {
                                     mrs = CharacterSetPropMatcher.Matcher.MultiMatchAtom(
-                                        ((TdCharacterSetKeyword)(matchingValue.CharacterSet.Value)),
+                                        matchingValue.CharacterSet.Value,
                                          result, ctxt);
                                 }
                                 else if (!(matchingValue.CharacterSet.HasValue) && (!CharacterSetPropMatcher.Specified))
@@ -121,7 +121,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                     // gets the binding set of the current outer iteration.
                                     result = mr1;
                                     foreach (IMatchResult mr2 in LiteralPropMatcher.MultiMatchAtom(
-                                       ((Zenletia.Common.AST.Atom)(matchingValue.Literal)),
+                                       matchingValue.Literal,
                                         result, ctxt))
                                     {
                                         result = mr2;
@@ -324,7 +324,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 if ((matchingValue.Summary.HasValue) && (SummaryPropMatcher.Specified))
                                 {
                                     matchResult = SummaryPropMatcher.Matcher.MatchAtom(
-                                       ((TdKeyword)(matchingValue.Summary.Value)));
+                                       matchingValue.Summary.Value);
                                 }
                                 else if (!(matchingValue.Summary.HasValue) && (!SummaryPropMatcher.Specified))
                                 {
@@ -344,7 +344,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
 
                                 matchResult = StatisticsPropMatcher.MatchCompound(
-                                   ((Zenletia.Common.AST.ICompound)(matchingValue.Statistics)));
+                                   matchingValue.Statistics);
                                 if (!matchResult.Success)
                                 {
                                     return matchResult;
@@ -355,7 +355,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 if ((matchingValue.CollectUsing.HasValue) && (CollectUsingPropMatcher.Specified))
                                 {
                                     matchResult = CollectUsingPropMatcher.Matcher.MatchCompound(
-                                       ((Zenletia.Common.AST.ICompound)(matchingValue.CollectUsing.Value)));
+                                       matchingValue.CollectUsing.Value);
                                 }
                                 else if (!(matchingValue.CollectUsing.HasValue) && (!CollectUsingPropMatcher.Specified))
                                 {
@@ -377,7 +377,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 // Sequence matching starts at index 0, so the sub-pattern has to
                                 // account for the whole CollectStat list from its start.
                                 matchResult = CollectStatPropMatcher.Match(0,
-                                   ((Zenletia.Common.AST.ISequence<TdCollectExpr>)(matchingValue.CollectStat)));
+                                   matchingValue.CollectStat);
                                 if (!matchResult.Success)
                                 {
                                     return matchResult;
@@ -387,7 +387,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
 
                                 matchResult = CollectOnTemporaryPropMatcher.MatchCompound(
-                                   ((Zenletia.Common.AST.ICompound)(matchingValue.CollectOnTemporary)));
+                                   matchingValue.CollectOnTemporary);
                                 if (!matchResult.Success)
                                 {
                                     return matchResult;
@@ -399,7 +399,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 // CollectStat2 is matched from index 0 in the same way, separately
                                 // from CollectStat.
                                 matchResult = CollectStat2PropMatcher.Match(0,
-                                   ((Zenletia.Common.AST.ISequence<TdCollectExpr>)(matchingValue.CollectStat2)));
+                                   matchingValue.CollectStat2);
                                 if (!matchResult.Success)
                                 {
                                     return matchResult;
@@ -410,7 +410,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 if ((matchingValue.FromOption.HasValue) && (FromOptionPropMatcher.Specified))
                                 {
                                     matchResult = FromOptionPropMatcher.Matcher.MatchCompound(
-                                       ((Zenletia.Common.AST.ICompound)(matchingValue.FromOption.Value)));
+                                       matchingValue.FromOption.Value);
                                 }
                                 else if (!(matchingValue.FromOption.HasValue) && (!FromOptionPropMatcher.Specified))
                                 {
@@ -455,7 +455,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 if ((matchingValue.Summary.HasValue) && (SummaryPropMatcher.Specified))
                                 {
                                     mrs = SummaryPropMatcher.Matcher.MultiMatchAtom(
-                                        ((TdKeyword)(matchingValue.Summary.Value)),
+                                        matchingValue.Summary.Value,
                                          result, ctxt);
                                 }
                                 else if (!(matchingValue.Summary.HasValue) && (!SummaryPropMatcher.Specified))
@@ -472,7 +472,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 {
                                     result = mr0;
                                     foreach (IMatchResult mr1 in StatisticsPropMatcher.MultiMatchCompound(
-                                       ((Zenletia.Common.AST.ICompound)(matchingValue.Statistics)),
+                                       matchingValue.Statistics,
                                         result, ctxt))
                                     {
                                         result = mr1;
@@ -480,7 +480,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                         if ((matchingValue.CollectUsing.HasValue) && (CollectUsingPropMatcher.Specified))
                                         {
                                             mrs2 = CollectUsingPropMatcher.Matcher.MultiMatchCompound(
-                                               ((Zenletia.Common.AST.ICompound)(matchingValue.CollectUsing.Value)),
+                                               matchingValue.CollectUsing.Value,
                                                 result, ctxt);
                                         }
                                         else if (!(matchingValue.CollectUsing.HasValue) && (!CollectUsingPropMatcher.Specified))
@@ -501,17 +501,17 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                             // earlier properties and may yield several splits of
                                             // the list.
                                             foreach (IMatchResult mr4 in CollectStatPropMatcher.MultiMatch(0,
-                                               ((Zenletia.Common.AST.ISequence<TdCollectExpr>)(matchingValue.CollectStat)),
+                                               matchingValue.CollectStat,
                                                 result, ctxt))
                                             {
                                                 result = mr4;
                                                 foreach (IMatchResult mr5 in CollectOnTemporaryPropMatcher.MultiMatchCompound(
-                                                   ((Zenletia.Common.AST.ICompound)(matchingValue.CollectOnTemporary)),
+                                                   matchingValue.CollectOnTemporary,
                                                     result, ctxt))
                                                 {
                                                     result = mr5;
                                                     foreach (IMatchResult mr6 in CollectStat2PropMatcher.MultiMatch(0,
-                                                       ((Zenletia.Common.AST.ISequence<TdCollectExpr>)(matchingValue.CollectStat2)),
+                                                       matchingValue.CollectStat2,
                                                         result, ctxt))
                                                     {
                                                         result = mr6;
@@ -519,7 +519,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                                         if ((matchingValue.FromOption.HasValue) && (FromOptionPropMatcher.Specified))
                                                         {
                                                             mrs7 = FromOptionPropMatcher.Matcher.MultiMatchCompound(
-                                                               ((Zenletia.Common.AST.ICompound)(matchingValue.FromOption.Value)),
+                                                               matchingValue.FromOption.Value,
                                                                 result, ctxt);
                                                         }
                                                         else if (!(matchingValue.FromOption.HasValue) && (!FromOptionPropMatcher.Specified))
@@ -623,7 +623,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 IMatchResult matchResult;
 
                                 matchResult = ColumnOptionsPropMatcher.MatchCompound(
-                                   ((Zenletia.Common.AST.ICompound)(matchingValue.ColumnOptions)));
+                                   matchingValue.ColumnOptions);
                                 if (!matchResult.Success)
                                 {
                                     return matchResult;
@@ -655,7 +655,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
 
                                 foreach (IMatchResult mr in ColumnOptionsPropMatcher.MultiMatchCompound(
-                                   ((Zenletia.Common.AST.ICompound)(matchingValue.ColumnOptions)),
+                                   matchingValue.ColumnOptions,
                                     result, ctxt))
                                 {
                                     result = mr;
@@ -710,7 +710,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 if ((matchingValue.Aas.HasValue) && (AasPropMatcher.Specified))
                                 {
                                     matchResult = AasPropMatcher.Matcher.MatchAtom(
-                                       ((SqlKeyword)(matchingValue.Aas.Value)));
+                                       matchingValue.Aas.Value);
                                 }
                                 else if (!(matchingValue.Aas.HasValue) && (!AasPropMatcher.Specified))
                                 {
@@ -730,7 +730,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
 
                                 matchResult = StatiticsNamePropMatcher.MatchCompound(
-                                   ((Zenletia.Common.AST.ICompound)(matchingValue.StatiticsName)));
+                                   matchingValue.StatiticsName);
                                 if (!matchResult.Success)
                                 {
                                     return matchResult;
@@ -764,7 +764,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 if ((matchingValue.Aas.HasValue) && (AasPropMatcher.Specified))
                                 {
                                     mrs = AasPropMatcher.Matcher.MultiMatchAtom(
-                                        ((SqlKeyword)(matchingValue.Aas.Value)),
+                                        matchingValue.Aas.Value,
                                          result, ctxt);
                                 }
                                 else if (!(matchingValue.Aas.HasValue) && (!AasPropMatcher.Specified))
@@ -779,7 +779,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 {
                                     result = mr1;
                                     foreach (IMatchResult mr2 in StatiticsNamePropMatcher.MultiMatchCompound(
-                                       ((Zenletia.Common.AST.ICompound)(matchingValue.StatiticsName)),
+                                       matchingValue.StatiticsName,
                                         result, ctxt))
                                     {
                                         result = mr2;
@@ -838,7 +838,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 IMatchResult matchResult;
 
                                 matchResult = SequenceDataPropMatcher.Match(0,
-                                   ((Zenletia.Common.AST.ISequence<TdCollectColumnSequenceData>)(matchingValue.SequenceData)));
+                                   matchingValue.SequenceData);
                                 if (!matchResult.Success)
                                 {
                                     return matchResult;
@@ -851,7 +851,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 if ((matchingValue.AsStatistic.HasValue) && (AsStatisticPropMatcher.Specified))
                                 {
                                     matchResult = AsStatisticPropMatcher.Matcher.MatchCompound(
-                                       ((Zenletia.Common.AST.ICompound)(matchingValue.AsStatistic.Value)));
+                                       matchingValue.AsStatistic.Value);
                                 }
                                 else if (!(matchingValue.AsStatistic.HasValue) && (!AsStatisticPropMatcher.Specified))
                                 {
@@ -891,7 +891,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 // one is carried into the AsStatistic check, so one input can
                                 // yield several results.
                                 foreach (IMatchResult mr0 in SequenceDataPropMatcher.MultiMatch(0,
-                                   ((Zenletia.Common.AST.ISequence<TdCollectColumnSequenceData>)(matchingValue.SequenceData)),
+                                   matchingValue.SequenceData,
                                     result, ctxt))
                                 {
                                     result = mr0;
@@ -899,7 +899,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                     if ((matchingValue.AsStatistic.HasValue) && (AsStatisticPropMatcher.Specified))
                                     {
                                         mrs1 = AsStatisticPropMatcher.Matcher.MultiMatchCompound(
-                                           ((Zenletia.Common.AST.ICompound)(matchingValue.AsStatistic.Value)),
+                                           matchingValue.AsStatistic.Value,
                                             result, ctxt);
                                     }
                                     else if (!(matchingValue.AsStatistic.HasValue) && (!AsStatisticPropMatcher.Specified))
@@ -1034,12 +1034,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                     if (matchingValue.SequenceData.Kind == 1)
                                     {
                                         matchResult = SequenceDataPropMatcher.Matcher.MatchCompound(
-                                           ((Zenletia.Common.AST.ICompound)(matchingValue.SequenceData.Value1)));
+                                           matchingValue.SequenceData.Value1);
                                     }
                                     else if (matchingValue.SequenceData.Kind == 2)
                                     {
                                         matchResult = SequenceDataPropMatcher.Matcher.MatchAtom(
-                                           ((Zenletia.Common.AST.Atom)(matchingValue.SequenceData.Value2)));
+                                           matchingValue.SequenceData.Value2);
                                     }
                                     else
                                     {

@@ -37,11 +37,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         {
                             case 1:
                                 //AST Node
-                                res = SequenceDataPropMatcher.Matcher.MultiMatchCompound((ICompound)_.SequenceData.Value1, currBindings, ctxt);
+                                res = SequenceDataPropMatcher.Matcher.MultiMatchCompound(_.SequenceData.Value1, currBindings, ctxt);
                                 break;
                             case 2:
                                 //Atom
-                                res = SequenceDataPropMatcher.Matcher.MultiMatchAtom((Atom)_.SequenceData.Value2, currBindings, ctxt);
+                                res = SequenceDataPropMatcher.Matcher.MultiMatchAtom(_.SequenceData.Value2, currBindings, ctxt);
                                 break;
                             default:
                                 // An unknown kind stops the sequence empty even though the kinds
@@ -121,11 +121,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         {
                             // Both known kinds are matched as compounds, unlike the sequence
                             // matcher, where kind 2 is an atom.
-                            bndsPropMatch = SingleDataPropMatcher.Matcher.MatchCompound((ICompound)_.SingleData.Value1);
+                            bndsPropMatch = SingleDataPropMatcher.Matcher.MatchCompound(_.SingleData.Value1);
                         }
                         else if (_.SingleData.Kind == 2)
                         {
-                            bndsPropMatch = SingleDataPropMatcher.Matcher.MatchCompound((ICompound)_.SingleData.Value2);
+                            bndsPropMatch = SingleDataPropMatcher.Matcher.MatchCompound(_.SingleData.Value2);
                         }
                         else
                         {
@@ -150,7 +150,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                     if (_.AsStatistic.HasValue && AsStatisticPropMatcher.Specified)
                     {
-                        bndsPropMatch = AsStatisticPropMatcher.Matcher.MatchCompound((ICompound)_.AsStatistic.Value);
+                        bndsPropMatch = AsStatisticPropMatcher.Matcher.MatchCompound(_.AsStatistic.Value);
                     }
                     else if (!_.AsStatistic.HasValue && !AsStatisticPropMatcher.Specified)
                     {
@@ -198,11 +198,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         {
                             case 1:
                                 // AST Node
-                                nextBindingsSeq = SingleDataPropMatcher.Matcher.MultiMatchCompound((ICompound)_.SingleData.Value1, currBindings, ctxt);
+                                nextBindingsSeq = SingleDataPropMatcher.Matcher.MultiMatchCompound(_.SingleData.Value1, currBindings, ctxt);
                                 break;
                             case 2:
                                 // AST Node
-                                nextBindingsSeq = SingleDataPropMatcher.Matcher.MultiMatchCompound((ICompound)_.SingleData.Value2, currBindings, ctxt);
+                                nextBindingsSeq = SingleDataPropMatcher.Matcher.MultiMatchCompound(_.SingleData.Value2, currBindings, ctxt);
                                 break;
                             default:
                                 // Unknown kind: the sequence ends empty.
@@ -221,7 +221,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                             if (_.AsStatistic.HasValue && AsStatisticPropMatcher.Specified)
                             {
-                                nextBindingsSeqAux = AsStatisticPropMatcher.Matcher.MultiMatchCompound((ICompound)_.AsStatistic.Value, currBindings, ctxt);
+                                nextBindingsSeqAux = AsStatisticPropMatcher.Matcher.MultiMatchCompound(_.AsStatistic.Value, currBindings, ctxt);
                             }
                             else if (!_.AsStatistic.HasValue && !AsStatisticPropMatcher.Specified)
                             {
@@ -296,7 +296,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                     result = new MatchResult(true);
                     // Required property: it is matched directly, with no presence check.
-                    bndsPropMatch = SatisticsNamePropMatcher.MatchCompound((ICompound)_.SatisticsName);
+                    bndsPropMatch = SatisticsNamePropMatcher.MatchCompound(_.SatisticsName);
                     if (!bndsPropMatch.Success)
                     {
                         return bndsPropMatch;
@@ -324,7 +324,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 {
                     TdCollectColumnStatistics _ = (TdCollectColumnStatistics)compound;
 
-                    foreach (IMatchResult bindingsResult in SatisticsNamePropMatcher.MultiMatchCompound((ICompound)_.SatisticsName, currBindings, ctxt))
+                    foreach (IMatchResult bindingsResult in SatisticsNamePropMatcher.MultiMatchCompound(_.SatisticsName, currBindings, ctxt))
                     {
                         currBindings = bindingsResult;
                         yield return currBindings;
@@ -375,7 +375,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // TableOrIndex is checked before Column, so a failure here returns without
                     // looking at Column.
-                    bndsPropMatch = TableOrIndexPropMatcher.MatchCompound((ICompound)_.TableOrIndex);
+                    bndsPropMatch = TableOrIndexPropMatcher.MatchCompound(_.TableOrIndex);
                     if (!bndsPropMatch.Success)
                     {
                         return bndsPropMatch;
@@ -387,7 +387,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                     if (_.Column.HasValue && ColumnPropMatcher.Specified)
                     {
-                        bndsPropMatch = ColumnPropMatcher.Matcher.MatchCompound((ICompound)_.Column.Value);
+                        bndsPropMatch = ColumnPropMatcher.Matcher.MatchCompound(_.Column.Value);
                     }
                     else if (!_.Column.HasValue && !ColumnPropMatcher.Specified)
                     {
@@ -426,7 +426,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 {
                     TdCollectFromOption _ = (TdCollectFromOption)compound;
 
-                    foreach (IMatchResult currBindings0 in TableOrIndexPropMatcher.MultiMatchCompound((ICompound)_.TableOrIndex, currBindings, ctxt))
+                    foreach (IMatchResult currBindings0 in TableOrIndexPropMatcher.MultiMatchCompound(_.TableOrIndex, currBindings, ctxt))
                     {
                         currBindings = currBindings0;
 
@@ -436,7 +436,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                         if (_.Column.HasValue && ColumnPropMatcher.Specified)
                         {
-                            nextBindingsSeqAux = ColumnPropMatcher.Matcher.MultiMatchCompound((ICompound)_.Column.Value, currBindings, ctxt);
+                            nextBindingsSeqAux = ColumnPropMatcher.Matcher.MultiMatchCompound(_.Column.Value, currBindings, ctxt);
                         }
                         else if (!_.Column.HasValue && !ColumnPropMatcher.Specified)
                         {
@@ -507,7 +507,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     {
                         // Unique holds an atom, so it uses the atom entry point, not the compound
                         // one.
-                        bndsPropMatch = UniquePropMatcher.Matcher.MatchAtom((Atom)_.Unique.Value);
+                        bndsPropMatch = UniquePropMatcher.Matcher.MatchAtom(_.Unique.Value);
                     }
                     else if (!_.Unique.HasValue && !UniquePropMatcher.Specified)
                     {
@@ -527,7 +527,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                     // Match the IndexName property
 
-                    bndsPropMatch = IndexNamePropMatcher.MatchCompound((ICompound)_.IndexName);
+                    bndsPropMatch = IndexNamePropMatcher.MatchCompound(_.IndexName);
                     if (!bndsPropMatch.Success)
                     {
                         return bndsPropMatch;
@@ -558,7 +558,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // bindings.
                     if (_.Unique.HasValue && UniquePropMatcher.Specified)
                     {
-                        nextBindingsSeq = UniquePropMatcher.Matcher.MultiMatchAtom((Atom)_.Unique.Value, currBindings, ctxt);
+                        nextBindingsSeq = UniquePropMatcher.Matcher.MultiMatchAtom(_.Unique.Value, currBindings, ctxt);
                     }
                     else if (!_.Unique.HasValue && !UniquePropMatcher.Specified)
                     {
@@ -574,7 +574,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         currBindings = currBindings0;
                         // Every IndexName alternative is tried for each Unique alternative,
                         // starting from that alternative's bindings.
-                        foreach (IMatchResult bindingsResult in IndexNamePropMatcher.MultiMatchCompound((ICompound)_.IndexName, currBindings, ctxt))
+                        foreach (IMatchResult bindingsResult in IndexNamePropMatcher.MultiMatchCompound(_.IndexName, currBindings, ctxt))
                         {
                             currBindings = bindingsResult;
                             yield return currBindings;
@@ -625,7 +625,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // Match the IndexDefinition property
 
                     result = new MatchResult(true);
-                    bndsPropMatch = IndexDefinitionPropMatcher.MatchCompound((ICompound)_.IndexDefinition);
+                    bndsPropMatch = IndexDefinitionPropMatcher.MatchCompound(_.IndexDefinition);
                     if (!bndsPropMatch.Success)
                     {
                         return bndsPropMatch;
@@ -651,7 +651,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     TdCollectIndexDefinition _ = (TdCollectIndexDefinition)compound;
 
                     // Results from the inner matcher pass through one for one.
-                    foreach (IMatchResult bindingsResult in IndexDefinitionPropMatcher.MultiMatchCompound((ICompound)_.IndexDefinition, currBindings, ctxt))
+                    foreach (IMatchResult bindingsResult in IndexDefinitionPropMatcher.MultiMatchCompound(_.IndexDefinition, currBindings, ctxt))
                     {
                         currBindings = bindingsResult;
                         yield return currBindings;
@@ -724,7 +724,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     {
                         // Summary, On and TemporaryOrVolatile hold atoms and go through MatchAtom;
                         // the other optional parts hold compounds.
-                        bndsPropMatch = SummaryPropMatcher.Matcher.MatchAtom((Atom)_.Summary.Value);
+                        bndsPropMatch = SummaryPropMatcher.Matcher.MatchAtom(_.Summary.Value);
                     }
                     else if (!_.Summary.HasValue && !SummaryPropMatcher.Specified)
                     {
@@ -744,7 +744,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                     // Match the Statistics property
 
-                    bndsPropMatch = StatisticsPropMatcher.MatchCompound((ICompound)_.Statistics);
+                    bndsPropMatch = StatisticsPropMatcher.MatchCompound(_.Statistics);
                     if (!bndsPropMatch.Success)
                     {
                         return bndsPropMatch;
@@ -757,7 +757,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     if (_.CollectUsing.HasValue && CollectUsingPropMatcher.Specified)
                     {
                         // CollectUsing holds a compound, so it uses MatchCompound.
-                        bndsPropMatch = CollectUsingPropMatcher.Matcher.MatchCompound((ICompound)_.CollectUsing.Value);
+                        bndsPropMatch = CollectUsingPropMatcher.Matcher.MatchCompound(_.CollectUsing.Value);
                     }
                     else if (!_.CollectUsing.HasValue && !CollectUsingPropMatcher.Specified)
                     {
@@ -779,7 +779,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                     if (_.On.HasValue && OnPropMatcher.Specified)
                     {
-                        bndsPropMatch = OnPropMatcher.Matcher.MatchAtom((Atom)_.On.Value);
+                        bndsPropMatch = OnPropMatcher.Matcher.MatchAtom(_.On.Value);
                     }
                     else if (!_.On.HasValue && !OnPropMatcher.Specified)
                     {
@@ -801,7 +801,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                     if (_.TemporaryOrVolatile.HasValue && TemporaryOrVolatilePropMatcher.Specified)
                     {
-                        bndsPropMatch = TemporaryOrVolatilePropMatcher.Matcher.MatchAtom((Atom)_.TemporaryOrVolatile.Value);
+                        bndsPropMatch = TemporaryOrVolatilePropMatcher.Matcher.MatchAtom(_.TemporaryOrVolatile.Value);
                     }
                     else if (!_.TemporaryOrVolatile.HasValue && !TemporaryOrVolatilePropMatcher.Specified)
                     {
@@ -821,7 +821,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                     // Match the TableOrIndexName property
 
-                    bndsPropMatch = TableOrIndexNamePropMatcher.MatchCompound((ICompound)_.TableOrIndexName);
+                    bndsPropMatch = TableOrIndexNamePropMatcher.MatchCompound(_.TableOrIndexName);
                     if (!bndsPropMatch.Success)
                     {
                         return bndsPropMatch;
@@ -833,7 +833,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                     if (_.ColumnOrIndex.HasValue && ColumnOrIndexPropMatcher.Specified)
                     {
-                        bndsPropMatch = ColumnOrIndexPropMatcher.Matcher.MatchCompound((ICompound)_.ColumnOrIndex.Value);
+                        bndsPropMatch = ColumnOrIndexPropMatcher.Matcher.MatchCompound(_.ColumnOrIndex.Value);
                     }
                     else if (!_.ColumnOrIndex.HasValue && !ColumnOrIndexPropMatcher.Specified)
                     {
@@ -857,7 +857,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     {
                         // FromOption is the last check; only after it succeeds does the merged
                         // result carry bindings from all eight properties.
-                        bndsPropMatch = FromOptionPropMatcher.Matcher.MatchCompound((ICompound)_.FromOption.Value);
+                        bndsPropMatch = FromOptionPropMatcher.Matcher.MatchCompound(_.FromOption.Value);
                     }
                     else if (!_.FromOption.HasValue && !FromOptionPropMatcher.Specified)
                     {

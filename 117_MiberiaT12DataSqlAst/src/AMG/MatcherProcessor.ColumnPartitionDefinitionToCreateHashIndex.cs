@@ -21,7 +21,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                         // An optional property matches only when the node has a value and the
                         // pattern gives a matcher for it. When both are absent, the current
                         // bindings pass through unchanged.
-                        if ((typedCompound.ColumnOrRow.HasValue && ColumnOrRowPropMatcher.Specified)) rs = ColumnOrRowPropMatcher.Matcher.MultiMatchCompound(((ICompound)typedCompound.ColumnOrRow.Value), parentBs, ctxt);
+                        if ((typedCompound.ColumnOrRow.HasValue && ColumnOrRowPropMatcher.Specified)) rs = ColumnOrRowPropMatcher.Matcher.MultiMatchCompound(typedCompound.ColumnOrRow.Value, parentBs, ctxt);
                         else {
                             // If exactly one side is present, either the node has the value and
                             // the pattern omits it or the reverse. The node then cannot match, so
@@ -38,10 +38,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                         parentBs = r0;
                         // MultipleColumns is required, so it is matched directly with no presence
                         // check.
-                        foreach (var r1 in MultipleColumnsPropMatcher.MultiMatchCompound(((ICompound)typedCompound.MultipleColumns), parentBs, ctxt)) {
+                        foreach (var r1 in MultipleColumnsPropMatcher.MultiMatchCompound(typedCompound.MultipleColumns, parentBs, ctxt)) {
                             parentBs = r1;
                             {
-                                if ((typedCompound.AutoCompress.HasValue && AutoCompressPropMatcher.Specified)) rs1 = AutoCompressPropMatcher.Matcher.MultiMatchCompound(((ICompound)typedCompound.AutoCompress.Value), parentBs, ctxt);
+                                if ((typedCompound.AutoCompress.HasValue && AutoCompressPropMatcher.Specified)) rs1 = AutoCompressPropMatcher.Matcher.MultiMatchCompound(typedCompound.AutoCompress.Value, parentBs, ctxt);
                                 else {
                                     // This uses the same rule as ColumnOrRow, written the other
                                     // way round. The current bindings pass through only when both
@@ -139,7 +139,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                 if ((compound is TdColumnsDefinitionPath)) {
                     var typedCompound = (TdColumnsDefinitionPath)compound;
                     IMatchResult rs = new MatchResult(true);
-                    var rExpr = ExprPropMatcher.MatchCompound(((ICompound)typedCompound.Expr));
+                    var rExpr = ExprPropMatcher.MatchCompound(typedCompound.Expr);
                     if (!rExpr.Success) return rExpr;
                     rs = rs.Combine(rExpr);
                     return rs;
@@ -151,7 +151,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     var typedCompound = (TdColumnsDefinitionPath)compound;
                     // Every alternative binding from Expr is passed upward, so backtracking over
                     // Expr is kept.
-                    foreach (var r0 in ExprPropMatcher.MultiMatchCompound(((ICompound)typedCompound.Expr), parentBs, ctxt)) {
+                    foreach (var r0 in ExprPropMatcher.MultiMatchCompound(typedCompound.Expr, parentBs, ctxt)) {
                         parentBs = r0;
                         yield return parentBs;
                     }
@@ -182,7 +182,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                 if ((compound is TdColumnsForOrdinality)) {
                     var typedCompound = (TdColumnsForOrdinality)compound;
                     IMatchResult rs = new MatchResult(true);
-                    var rColumnName = ColumnNamePropMatcher.MatchCompound(((ICompound)typedCompound.ColumnName));
+                    var rColumnName = ColumnNamePropMatcher.MatchCompound(typedCompound.ColumnName);
                     if (!rColumnName.Success) return rColumnName;
                     rs = rs.Combine(rColumnName);
                     return rs;
@@ -192,7 +192,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                 IMatchResult parentBs = currBs;
                 if ((compound is TdColumnsForOrdinality)) {
                     var typedCompound = (TdColumnsForOrdinality)compound;
-                    foreach (var r0 in ColumnNamePropMatcher.MultiMatchCompound(((ICompound)typedCompound.ColumnName), parentBs, ctxt)) {
+                    foreach (var r0 in ColumnNamePropMatcher.MultiMatchCompound(typedCompound.ColumnName, parentBs, ctxt)) {
                         parentBs = r0;
                         yield return parentBs;
                     }
@@ -225,7 +225,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     IMatchResult rs = new MatchResult(true);
                     // Sequence matching starts at index 0, so the sub-pattern has to account for
                     // the NameSequence from its first element.
-                    var rNameSequence = NameSequencePropMatcher.Match(0, ((ISequence<SqlName>)typedCompound.NameSequence));
+                    var rNameSequence = NameSequencePropMatcher.Match(0, typedCompound.NameSequence);
                     if (!rNameSequence.Success) return rNameSequence;
                     rs = rs.Combine(rNameSequence);
                     return rs;
@@ -237,7 +237,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     var typedCompound = (TdCompoundName)compound;
                     // The sequence matcher can yield several bindings, for example when it allows
                     // a variable number of parts. Each one is yielded separately.
-                    foreach (var r0 in NameSequencePropMatcher.MultiMatch(0, ((ISequence<SqlName>)typedCompound.NameSequence), parentBs, ctxt)) {
+                    foreach (var r0 in NameSequencePropMatcher.MultiMatch(0, typedCompound.NameSequence, parentBs, ctxt)) {
                         parentBs = r0;
                         yield return parentBs;
                     }
@@ -276,10 +276,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                 if ((compound is TdConnector)) {
                     var typedCompound = (TdConnector)compound;
                     IMatchResult rs = new MatchResult(true);
-                    var rForeignTableName = ForeignTableNamePropMatcher.MatchCompound(((ICompound)typedCompound.ForeignTableName));
+                    var rForeignTableName = ForeignTableNamePropMatcher.MatchCompound(typedCompound.ForeignTableName);
                     if (!rForeignTableName.Success) return rForeignTableName;
                     rs = rs.Combine(rForeignTableName);
-                    var rName = NamePropMatcher.MatchCompound(((ICompound)typedCompound.Name));
+                    var rName = NamePropMatcher.MatchCompound(typedCompound.Name);
                     if (!rName.Success) return rName;
                     rs = rs.Combine(rName);
                     IMatchResult rAsClause;
@@ -287,7 +287,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                         // The AsClause must have the same presence in node and pattern. It is
                         // matched only when both have it, succeeds empty when neither has it, and
                         // fails otherwise.
-                        if ((typedCompound.AsClause.HasValue && AsClausePropMatcher.Specified)) rAsClause = AsClausePropMatcher.Matcher.MatchCompound(((ICompound)typedCompound.AsClause.Value));
+                        if ((typedCompound.AsClause.HasValue && AsClausePropMatcher.Specified)) rAsClause = AsClausePropMatcher.Matcher.MatchCompound(typedCompound.AsClause.Value);
                         else {
                             if ((!typedCompound.AsClause.HasValue && !AsClausePropMatcher.Specified)) rAsClause = new MatchResult(true);
                             else rAsClause = MatchResult.Fail;
@@ -307,9 +307,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                 IMatchResult parentBs = currBs;
                 if ((compound is TdConnector)) {
                     var typedCompound = (TdConnector)compound;
-                    foreach (var r0 in ForeignTableNamePropMatcher.MultiMatchCompound(((ICompound)typedCompound.ForeignTableName), parentBs, ctxt)) {
+                    foreach (var r0 in ForeignTableNamePropMatcher.MultiMatchCompound(typedCompound.ForeignTableName, parentBs, ctxt)) {
                         parentBs = r0;
-                        foreach (var r1 in NamePropMatcher.MultiMatchCompound(((ICompound)typedCompound.Name), parentBs, ctxt)) {
+                        foreach (var r1 in NamePropMatcher.MultiMatchCompound(typedCompound.Name, parentBs, ctxt)) {
                             parentBs = r1;
                             IEnumerable<IMatchResult> rs;
                             {
@@ -317,7 +317,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                                 // enumeration with yield break and does not skip just this
                                 // alternative, because presence does not depend on which Name
                                 // binding was taken.
-                                if ((typedCompound.AsClause.HasValue && AsClausePropMatcher.Specified)) rs = AsClausePropMatcher.Matcher.MultiMatchCompound(((ICompound)typedCompound.AsClause.Value), parentBs, ctxt);
+                                if ((typedCompound.AsClause.HasValue && AsClausePropMatcher.Specified)) rs = AsClausePropMatcher.Matcher.MultiMatchCompound(typedCompound.AsClause.Value, parentBs, ctxt);
                                 else {
                                     if ((!typedCompound.AsClause.HasValue && !AsClausePropMatcher.Specified)) rs = MatchResult.SingleElementSequence(parentBs);
                                     else yield break;
@@ -392,11 +392,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     // The three nested loops enumerate the cross product of alternatives. For
                     // example, two StorageFormat bindings with one each for the other properties
                     // yield two results.
-                    foreach (var r0 in StorageFormatPropMatcher.MultiMatchAtom(((Atom)typedCompound.StorageFormat), parentBs, ctxt)) {
+                    foreach (var r0 in StorageFormatPropMatcher.MultiMatchAtom(typedCompound.StorageFormat, parentBs, ctxt)) {
                         parentBs = r0;
-                        foreach (var r1 in SchemaNamePropMatcher.MultiMatchCompound(((ICompound)typedCompound.SchemaName), parentBs, ctxt)) {
+                        foreach (var r1 in SchemaNamePropMatcher.MultiMatchCompound(typedCompound.SchemaName, parentBs, ctxt)) {
                             parentBs = r1;
-                            foreach (var r2 in SchemaValuePropMatcher.MultiMatchAtom(((Atom)typedCompound.SchemaValue), parentBs, ctxt)) {
+                            foreach (var r2 in SchemaValuePropMatcher.MultiMatchAtom(typedCompound.SchemaValue, parentBs, ctxt)) {
                                 parentBs = r2;
                                 yield return parentBs;
                             }
@@ -452,7 +452,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     IMatchResult rs = new MatchResult(true);
                     IMatchResult rErrorTableName;
                     {
-                        if ((typedCompound.ErrorTableName.HasValue && ErrorTableNamePropMatcher.Specified)) rErrorTableName = ErrorTableNamePropMatcher.Matcher.MatchCompound(((ICompound)typedCompound.ErrorTableName.Value));
+                        if ((typedCompound.ErrorTableName.HasValue && ErrorTableNamePropMatcher.Specified)) rErrorTableName = ErrorTableNamePropMatcher.Matcher.MatchCompound(typedCompound.ErrorTableName.Value);
                         else {
                             if ((!typedCompound.ErrorTableName.HasValue && !ErrorTableNamePropMatcher.Specified)) rErrorTableName = new MatchResult(true);
                             else rErrorTableName = MatchResult.Fail;
@@ -460,14 +460,14 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     };
                     if (!rErrorTableName.Success) return rErrorTableName;
                     rs = rs.Combine(rErrorTableName);
-                    var rDataTableName = DataTableNamePropMatcher.MatchCompound(((ICompound)typedCompound.DataTableName));
+                    var rDataTableName = DataTableNamePropMatcher.MatchCompound(typedCompound.DataTableName);
                     if (!rDataTableName.Success) return rDataTableName;
                     rs = rs.Combine(rDataTableName);
                     IMatchResult rNo;
                     {
                         // No and Rls are atoms, so they are matched with MatchAtom on the stored
                         // value.
-                        if ((typedCompound.No.HasValue && NoPropMatcher.Specified)) rNo = NoPropMatcher.Matcher.MatchAtom(((Atom)typedCompound.No.Value));
+                        if ((typedCompound.No.HasValue && NoPropMatcher.Specified)) rNo = NoPropMatcher.Matcher.MatchAtom(typedCompound.No.Value);
                         else {
                             if ((!typedCompound.No.HasValue && !NoPropMatcher.Specified)) rNo = new MatchResult(true);
                             else rNo = MatchResult.Fail;
@@ -477,7 +477,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     rs = rs.Combine(rNo);
                     IMatchResult rRls;
                     {
-                        if ((typedCompound.Rls.HasValue && RlsPropMatcher.Specified)) rRls = RlsPropMatcher.Matcher.MatchAtom(((Atom)typedCompound.Rls.Value));
+                        if ((typedCompound.Rls.HasValue && RlsPropMatcher.Specified)) rRls = RlsPropMatcher.Matcher.MatchAtom(typedCompound.Rls.Value);
                         else {
                             if ((!typedCompound.Rls.HasValue && !RlsPropMatcher.Specified)) rRls = new MatchResult(true);
                             else rRls = MatchResult.Fail;
@@ -496,7 +496,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     {
                         // A present ErrorTableName can yield several bindings. Each one goes on to
                         // DataTableName.
-                        if ((typedCompound.ErrorTableName.HasValue && ErrorTableNamePropMatcher.Specified)) rs = ErrorTableNamePropMatcher.Matcher.MultiMatchCompound(((ICompound)typedCompound.ErrorTableName.Value), parentBs, ctxt);
+                        if ((typedCompound.ErrorTableName.HasValue && ErrorTableNamePropMatcher.Specified)) rs = ErrorTableNamePropMatcher.Matcher.MultiMatchCompound(typedCompound.ErrorTableName.Value, parentBs, ctxt);
                         else {
                             // A presence mismatch ends all enumeration here, before any other
                             // property is tried.
@@ -507,14 +507,14 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     foreach (var r0 in rs) {
                         IEnumerable<IMatchResult> rs1;
                         parentBs = r0;
-                        foreach (var r1 in DataTableNamePropMatcher.MultiMatchCompound(((ICompound)typedCompound.DataTableName), parentBs, ctxt)) {
+                        foreach (var r1 in DataTableNamePropMatcher.MultiMatchCompound(typedCompound.DataTableName, parentBs, ctxt)) {
                             parentBs = r1;
                             {
                                 // The check on No runs once per DataTableName binding. Because
                                 // presence is fixed for the node, a mismatch found on the first
                                 // pass would be found on every pass, so ending with yield break
                                 // loses no results.
-                                if ((typedCompound.No.HasValue && NoPropMatcher.Specified)) rs1 = NoPropMatcher.Matcher.MultiMatchAtom(((Atom)typedCompound.No.Value), parentBs, ctxt);
+                                if ((typedCompound.No.HasValue && NoPropMatcher.Specified)) rs1 = NoPropMatcher.Matcher.MultiMatchAtom(typedCompound.No.Value, parentBs, ctxt);
                                 else {
                                     if ((!typedCompound.No.HasValue && !NoPropMatcher.Specified)) rs1 = MatchResult.SingleElementSequence(parentBs);
                                     else yield break;
@@ -524,7 +524,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                                 parentBs = r2;
                                 IEnumerable<IMatchResult> rs2;
                                 {
-                                    if ((typedCompound.Rls.HasValue && RlsPropMatcher.Specified)) rs2 = RlsPropMatcher.Matcher.MultiMatchAtom(((Atom)typedCompound.Rls.Value), parentBs, ctxt);
+                                    if ((typedCompound.Rls.HasValue && RlsPropMatcher.Specified)) rs2 = RlsPropMatcher.Matcher.MultiMatchAtom(typedCompound.Rls.Value, parentBs, ctxt);
                                     else {
                                         if ((!typedCompound.Rls.HasValue && !RlsPropMatcher.Specified)) rs2 = MatchResult.SingleElementSequence(parentBs);
                                         else yield break;

@@ -25,7 +25,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
  var result = new MatchResult(true);
 IMatchResult localResult;
 if ( _cmp.Multiset.HasValue && MultisetPropMatcher.Specified )
-		localResult = MultisetPropMatcher.Matcher.MatchAtom((Atom)_cmp.Multiset.Value);
+		localResult = MultisetPropMatcher.Matcher.MatchAtom(_cmp.Multiset.Value);
 else if ( !_cmp.Multiset.HasValue && !MultisetPropMatcher.Specified )
 		localResult = new MatchResult(true);
 else
@@ -45,7 +45,7 @@ var inputBs = currBs;
 if( compound is TdCreateForeignTableStart ) {TdCreateForeignTableStart _cmp= (TdCreateForeignTableStart )compound;
       	IEnumerable<IMatchResult> localResults;
 if ( _cmp.Multiset.HasValue && MultisetPropMatcher.Specified )
-		localResults = MultisetPropMatcher.Matcher.MultiMatchAtom((Atom)_cmp.Multiset.Value, inputBs, ctxt);
+		localResults = MultisetPropMatcher.Matcher.MultiMatchAtom(_cmp.Multiset.Value, inputBs, ctxt);
 else if ( !_cmp.Multiset.HasValue && !MultisetPropMatcher.Specified )
 		localResults = MatchResult.SingleElementSequence(inputBs);
 else
@@ -129,7 +129,7 @@ localResult=KeyPropMatcher.MatchCompound(_cmp.Key);
 // Successful results are folded together with Combine, so bindings accumulate left to right.
 if(!localResult.Success) { return localResult;} result = result.Combine(localResult);
 if ( _cmp.Equal.HasValue && EqualPropMatcher.Specified )
-		localResult = EqualPropMatcher.Matcher.MatchAtom((Atom)_cmp.Equal.Value);
+		localResult = EqualPropMatcher.Matcher.MatchAtom(_cmp.Equal.Value);
 else if ( !_cmp.Equal.HasValue && !EqualPropMatcher.Specified )
 		localResult = new MatchResult(true);
 else
@@ -153,7 +153,7 @@ if( compound is TdUsingExternalTableOption ) {TdUsingExternalTableOption _cmp= (
 inputBs = bs0;
  IEnumerable<IMatchResult> localResults;
 if ( _cmp.Equal.HasValue && EqualPropMatcher.Specified )
-		localResults = EqualPropMatcher.Matcher.MultiMatchAtom((Atom)_cmp.Equal.Value, inputBs, ctxt);
+		localResults = EqualPropMatcher.Matcher.MultiMatchAtom(_cmp.Equal.Value, inputBs, ctxt);
 else if ( !_cmp.Equal.HasValue && !EqualPropMatcher.Specified )
 		localResults = MatchResult.SingleElementSequence(inputBs);
 else
@@ -218,7 +218,7 @@ var inputBs = currBs;
 if( compound is TdAndStatistics ) {TdAndStatistics _cmp= (TdAndStatistics )compound;
       	IEnumerable<IMatchResult> localResults;
 if ( _cmp.No.HasValue && NoPropMatcher.Specified )
-		localResults = NoPropMatcher.Matcher.MultiMatchAtom((Atom)_cmp.No.Value, inputBs, ctxt);
+		localResults = NoPropMatcher.Matcher.MultiMatchAtom(_cmp.No.Value, inputBs, ctxt);
 else if ( !_cmp.No.HasValue && !NoPropMatcher.Specified )
 		localResults = MatchResult.SingleElementSequence(inputBs);
 else
@@ -330,7 +330,7 @@ if(!localResult.Success) { return localResult;} result = result.Combine(localRes
 localResult=WithOrWithoutDataPropMatcher.MatchCompound(_cmp.WithOrWithoutData);
 if(!localResult.Success) { return localResult;} result = result.Combine(localResult);
 if ( _cmp.AndStatistics.HasValue && AndStatisticsPropMatcher.Specified )
-		localResult = AndStatisticsPropMatcher.Matcher.MatchCompound((ICompound)_cmp.AndStatistics.Value);
+		localResult = AndStatisticsPropMatcher.Matcher.MatchCompound(_cmp.AndStatistics.Value);
 else if ( !_cmp.AndStatistics.HasValue && !AndStatisticsPropMatcher.Specified )
 		localResult = new MatchResult(true);
 else
@@ -353,7 +353,7 @@ inputBs = bs0;
 inputBs = bs1;
  IEnumerable<IMatchResult> localResults;
 if ( _cmp.AndStatistics.HasValue && AndStatisticsPropMatcher.Specified )
-		localResults = AndStatisticsPropMatcher.Matcher.MultiMatchCompound((ICompound)_cmp.AndStatistics.Value, inputBs, ctxt);
+		localResults = AndStatisticsPropMatcher.Matcher.MultiMatchCompound(_cmp.AndStatistics.Value, inputBs, ctxt);
 else if ( !_cmp.AndStatistics.HasValue && !AndStatisticsPropMatcher.Specified )
 		localResults = MatchResult.SingleElementSequence(inputBs);
 else
@@ -394,14 +394,14 @@ IMatchResult localResult;
 // Both properties are optional compounds, and each must independently pass the
 // presence/specification rule for the node to match.
 if ( _cmp.MultisetOrSet.HasValue && MultisetOrSetPropMatcher.Specified )
-		localResult = MultisetOrSetPropMatcher.Matcher.MatchCompound((ICompound)_cmp.MultisetOrSet.Value);
+		localResult = MultisetOrSetPropMatcher.Matcher.MatchCompound(_cmp.MultisetOrSet.Value);
 else if ( !_cmp.MultisetOrSet.HasValue && !MultisetOrSetPropMatcher.Specified )
 		localResult = new MatchResult(true);
 else
 		localResult = MatchResult.Fail;
 if(!localResult.Success) { return localResult;} result = result.Combine(localResult);
 if ( _cmp.TableScope.HasValue && TableScopePropMatcher.Specified )
-		localResult = TableScopePropMatcher.Matcher.MatchCompound((ICompound)_cmp.TableScope.Value);
+		localResult = TableScopePropMatcher.Matcher.MatchCompound(_cmp.TableScope.Value);
 else if ( !_cmp.TableScope.HasValue && !TableScopePropMatcher.Specified )
 		localResult = new MatchResult(true);
 else
@@ -418,7 +418,7 @@ var inputBs = currBs;
 if( compound is TdCreateTableOptionScope ) {TdCreateTableOptionScope _cmp= (TdCreateTableOptionScope )compound;
       	IEnumerable<IMatchResult> localResults;
 if ( _cmp.MultisetOrSet.HasValue && MultisetOrSetPropMatcher.Specified )
-		localResults = MultisetOrSetPropMatcher.Matcher.MultiMatchCompound((ICompound)_cmp.MultisetOrSet.Value, inputBs, ctxt);
+		localResults = MultisetOrSetPropMatcher.Matcher.MultiMatchCompound(_cmp.MultisetOrSet.Value, inputBs, ctxt);
 else if ( !_cmp.MultisetOrSet.HasValue && !MultisetOrSetPropMatcher.Specified )
 		localResults = MatchResult.SingleElementSequence(inputBs);
 else
@@ -428,7 +428,7 @@ foreach(var bs0 in localResults)
 inputBs = bs0;
  IEnumerable<IMatchResult> localResults1;
 if ( _cmp.TableScope.HasValue && TableScopePropMatcher.Specified )
-		localResults1 = TableScopePropMatcher.Matcher.MultiMatchCompound((ICompound)_cmp.TableScope.Value, inputBs, ctxt);
+		localResults1 = TableScopePropMatcher.Matcher.MultiMatchCompound(_cmp.TableScope.Value, inputBs, ctxt);
 else if ( !_cmp.TableScope.HasValue && !TableScopePropMatcher.Specified )
 		localResults1 = MatchResult.SingleElementSequence(inputBs);
 else
@@ -464,7 +464,7 @@ IMatchResult localResult;
 // Comma is an optional atom. A pattern that specifies it accepts only properties that carry a
 // comma, and a pattern without it accepts only properties that do not.
 if ( _cmp.Comma.HasValue && CommaPropMatcher.Specified )
-		localResult = CommaPropMatcher.Matcher.MatchAtom((Atom)_cmp.Comma.Value);
+		localResult = CommaPropMatcher.Matcher.MatchAtom(_cmp.Comma.Value);
 else if ( !_cmp.Comma.HasValue && !CommaPropMatcher.Specified )
 		localResult = new MatchResult(true);
 else

@@ -171,20 +171,20 @@ curr = curr.Combine(temp2);
 IMatchResult temp3;
 // OrReplace, TableScope and IfNotExists are read through the SqlCreateTableStartBase view of the
 // node, while Attributes and Trace come from the node's own type.
-if((csCompound as SqlCreateTableStartBase).OrReplace.HasValue && this.OrReplacePropMatcher.Specified) temp3 = this.OrReplacePropMatcher.Matcher.MatchCompound((csCompound as SqlCreateTableStartBase).OrReplace.Value);
-else if (!(csCompound as SqlCreateTableStartBase).OrReplace.HasValue && !this.OrReplacePropMatcher.Specified) temp3 = new MatchResult(true);
+if(csCompound.OrReplace.HasValue && this.OrReplacePropMatcher.Specified) temp3 = this.OrReplacePropMatcher.Matcher.MatchCompound(csCompound.OrReplace.Value);
+else if (!csCompound.OrReplace.HasValue && !this.OrReplacePropMatcher.Specified) temp3 = new MatchResult(true);
 else temp3 = MatchResult.Fail;
 if(!temp3.Success) return temp3; 
 curr = curr.Combine(temp3);
 IMatchResult temp4;
-if((csCompound as SqlCreateTableStartBase).TableScope.HasValue && this.TableScopePropMatcher.Specified) temp4 = this.TableScopePropMatcher.Matcher.MatchCompound((csCompound as SqlCreateTableStartBase).TableScope.Value);
-else if (!(csCompound as SqlCreateTableStartBase).TableScope.HasValue && !this.TableScopePropMatcher.Specified) temp4 = new MatchResult(true);
+if(csCompound.TableScope.HasValue && this.TableScopePropMatcher.Specified) temp4 = this.TableScopePropMatcher.Matcher.MatchCompound(csCompound.TableScope.Value);
+else if (!csCompound.TableScope.HasValue && !this.TableScopePropMatcher.Specified) temp4 = new MatchResult(true);
 else temp4 = MatchResult.Fail;
 if(!temp4.Success) return temp4; 
 curr = curr.Combine(temp4);
 IMatchResult temp5;
-if((csCompound as SqlCreateTableStartBase).IfNotExists.HasValue && this.IfNotExistsPropMatcher.Specified) temp5 = this.IfNotExistsPropMatcher.Matcher.MatchCompound((csCompound as SqlCreateTableStartBase).IfNotExists.Value);
-else if (!(csCompound as SqlCreateTableStartBase).IfNotExists.HasValue && !this.IfNotExistsPropMatcher.Specified) temp5 = new MatchResult(true);
+if(csCompound.IfNotExists.HasValue && this.IfNotExistsPropMatcher.Specified) temp5 = this.IfNotExistsPropMatcher.Matcher.MatchCompound(csCompound.IfNotExists.Value);
+else if (!csCompound.IfNotExists.HasValue && !this.IfNotExistsPropMatcher.Specified) temp5 = new MatchResult(true);
 else temp5 = MatchResult.Fail;
 if(!temp5.Success) return temp5; 
 curr = curr.Combine(temp5);
@@ -211,20 +211,20 @@ else break;
 foreach(var res2 in temp_res2) {
 curr = res2;
 IEnumerable<IMatchResult> temp_res3;
-if((csCompound as SqlCreateTableStartBase).OrReplace.HasValue && this.OrReplacePropMatcher.Specified) temp_res3 = this.OrReplacePropMatcher.Matcher.MultiMatchCompound((csCompound as SqlCreateTableStartBase).OrReplace.Value, curr, ctxt);
-else if (!(csCompound as SqlCreateTableStartBase).OrReplace.HasValue && !this.OrReplacePropMatcher.Specified) temp_res3 = MatchResult.SingleElementSequence(curr);
+if(csCompound.OrReplace.HasValue && this.OrReplacePropMatcher.Specified) temp_res3 = this.OrReplacePropMatcher.Matcher.MultiMatchCompound(csCompound.OrReplace.Value, curr, ctxt);
+else if (!csCompound.OrReplace.HasValue && !this.OrReplacePropMatcher.Specified) temp_res3 = MatchResult.SingleElementSequence(curr);
 else yield break;
 foreach(var res3 in temp_res3) {
 curr = res3;
 IEnumerable<IMatchResult> temp_res4;
-if((csCompound as SqlCreateTableStartBase).TableScope.HasValue && this.TableScopePropMatcher.Specified) temp_res4 = this.TableScopePropMatcher.Matcher.MultiMatchCompound((csCompound as SqlCreateTableStartBase).TableScope.Value, curr, ctxt);
-else if (!(csCompound as SqlCreateTableStartBase).TableScope.HasValue && !this.TableScopePropMatcher.Specified) temp_res4 = MatchResult.SingleElementSequence(curr);
+if(csCompound.TableScope.HasValue && this.TableScopePropMatcher.Specified) temp_res4 = this.TableScopePropMatcher.Matcher.MultiMatchCompound(csCompound.TableScope.Value, curr, ctxt);
+else if (!csCompound.TableScope.HasValue && !this.TableScopePropMatcher.Specified) temp_res4 = MatchResult.SingleElementSequence(curr);
 else yield break;
 foreach(var res4 in temp_res4) {
 curr = res4;
 IEnumerable<IMatchResult> temp_res5;
-if((csCompound as SqlCreateTableStartBase).IfNotExists.HasValue && this.IfNotExistsPropMatcher.Specified) temp_res5 = this.IfNotExistsPropMatcher.Matcher.MultiMatchCompound((csCompound as SqlCreateTableStartBase).IfNotExists.Value, curr, ctxt);
-else if (!(csCompound as SqlCreateTableStartBase).IfNotExists.HasValue && !this.IfNotExistsPropMatcher.Specified) temp_res5 = MatchResult.SingleElementSequence(curr);
+if(csCompound.IfNotExists.HasValue && this.IfNotExistsPropMatcher.Specified) temp_res5 = this.IfNotExistsPropMatcher.Matcher.MultiMatchCompound(csCompound.IfNotExists.Value, curr, ctxt);
+else if (!csCompound.IfNotExists.HasValue && !this.IfNotExistsPropMatcher.Specified) temp_res5 = MatchResult.SingleElementSequence(curr);
 else yield break;
 foreach(var res5 in temp_res5) {
 curr = res5; yield return curr; }

@@ -28,7 +28,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // anything. If only one side has it, fail. Both operands of & are evaluated,
                     // but they only read values, so the outcome is the same as with &&.
                     if ((auxCompObj.External.HasValue & ExternalPropMatcher.Specified))
-                        tempRes1 = ExternalPropMatcher.Matcher.MatchAtom((Atom)(auxCompObj.External.Value));
+                        tempRes1 = ExternalPropMatcher.Matcher.MatchAtom(auxCompObj.External.Value);
                     else if (!auxCompObj.External.HasValue && !ExternalPropMatcher.Specified)
                         tempRes1 = new MatchResult(true);
                     else
@@ -60,7 +60,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     TdDropRole auxCompObj = (TdDropRole)(compound);
                     System.Collections.Generic.IEnumerable<IMatchResult> __temp_it1;
                     if ((auxCompObj.External.HasValue & ExternalPropMatcher.Specified))
-                        __temp_it1 = ExternalPropMatcher.Matcher.MultiMatchAtom((Atom)(auxCompObj.External.Value), cbs, ctxt);
+                        __temp_it1 = ExternalPropMatcher.Matcher.MultiMatchAtom(auxCompObj.External.Value, cbs, ctxt);
                     else if (!auxCompObj.External.HasValue && !ExternalPropMatcher.Specified)
                         __temp_it1 = MatchResult.SingleElementSequence(cbs);
                     else
@@ -714,7 +714,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					// Comma is matched as an atom, unlike the two option lists, which are
 					// compounds.
 					if ((auxCompObj.Comma.HasValue & CommaPropMatcher.Specified))
-						tempRes1 = CommaPropMatcher.Matcher.MatchAtom((Atom)(auxCompObj.Comma.Value));
+						tempRes1 = CommaPropMatcher.Matcher.MatchAtom(auxCompObj.Comma.Value);
 					else if (!auxCompObj.Comma.HasValue && !CommaPropMatcher.Specified)
 						tempRes1 = new MatchResult(true);
 					else
@@ -762,7 +762,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 							cbs = itres2;
 					System.Collections.Generic.IEnumerable<IMatchResult> __temp_it3;
 							if ((auxCompObj.Comma.HasValue & CommaPropMatcher.Specified))
-							__temp_it3 = CommaPropMatcher.Matcher.MultiMatchAtom((Atom)(auxCompObj.Comma.Value), cbs, ctxt);
+							__temp_it3 = CommaPropMatcher.Matcher.MultiMatchAtom(auxCompObj.Comma.Value, cbs, ctxt);
 							else if (!auxCompObj.Comma.HasValue && !CommaPropMatcher.Specified)
 							__temp_it3 = MatchResult.SingleElementSequence(cbs);
 							else

@@ -44,7 +44,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     ret = new MatchResult(true);
                     // Match OnExpression
                     if (compound_.OnExpression.HasValue && OnExpressionPropMatcher.Specified)
-                        aux = OnExpressionPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)compound_.OnExpression.Value);
+                        aux = OnExpressionPropMatcher.Matcher.MatchCompound(compound_.OnExpression.Value);
                     else if (!compound_.OnExpression.HasValue && !OnExpressionPropMatcher.Specified)
                         aux = new MatchResult(true);
                     else
@@ -56,7 +56,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     ret = ret.Combine(aux);
                     // Match UsingNameValues
                     if (compound_.UsingNameValues.HasValue && UsingNameValuesPropMatcher.Specified)
-                        aux = UsingNameValuesPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)compound_.UsingNameValues.Value);
+                        aux = UsingNameValuesPropMatcher.Matcher.MatchCompound(compound_.UsingNameValues.Value);
                     else if (!compound_.UsingNameValues.HasValue && !UsingNameValuesPropMatcher.Specified)
                         aux = new MatchResult(true);
                     else
@@ -67,7 +67,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // Combine matches
                     ret = ret.Combine(aux);
                     // Match AsClause
-                    aux = AsClausePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)compound_.AsClause);
+                    aux = AsClausePropMatcher.MatchCompound(compound_.AsClause);
                     // If the match Fails don't continue
                     if (!aux.Success)
                         return aux;
@@ -75,7 +75,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     ret = ret.Combine(aux);
                     // Match ColumnNameList
                     if (compound_.ColumnNameList.HasValue && ColumnNameListPropMatcher.Specified)
-                        aux = ColumnNameListPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)compound_.ColumnNameList.Value);
+                        aux = ColumnNameListPropMatcher.Matcher.MatchCompound(compound_.ColumnNameList.Value);
                     else if (!compound_.ColumnNameList.HasValue && !ColumnNameListPropMatcher.Specified)
                         aux = new MatchResult(true);
                     else
@@ -115,7 +115,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // specified matcher, or value absent with no matcher; any mismatch ends the
                     // sequence with no results, before any alternative is produced.
                     if (compound_.OnExpression.HasValue && OnExpressionPropMatcher.Specified)
-                        OnExpressionMatches = OnExpressionPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compound_.OnExpression.Value, ret, ctxt);
+                        OnExpressionMatches = OnExpressionPropMatcher.Matcher.MultiMatchCompound(compound_.OnExpression.Value, ret, ctxt);
                     else if (!compound_.OnExpression.HasValue && !OnExpressionPropMatcher.Specified)
                         OnExpressionMatches = MatchResult.SingleElementSequence(ret);
                     else
@@ -131,7 +131,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         // the remaining OnExpression alternatives are skipped and the method ends
                         // with whatever was already yielded, which is nothing at this depth.
                         if (compound_.UsingNameValues.HasValue && UsingNameValuesPropMatcher.Specified)
-                            UsingNameValuesMatches = UsingNameValuesPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compound_.UsingNameValues.Value, ret, ctxt);
+                            UsingNameValuesMatches = UsingNameValuesPropMatcher.Matcher.MultiMatchCompound(compound_.UsingNameValues.Value, ret, ctxt);
                         else if (!compound_.UsingNameValues.HasValue && !UsingNameValuesPropMatcher.Specified)
                             UsingNameValuesMatches = MatchResult.SingleElementSequence(ret);
                         else
@@ -145,7 +145,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                             ret = UsingNameValuesMatch;
                             // AsClause is not optional, so its matcher is always asked, and each
                             // UsingNameValues alternative is threaded in as the starting bindings.
-                            AsClauseMatches = AsClausePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compound_.AsClause, ret, ctxt);
+                            AsClauseMatches = AsClausePropMatcher.MultiMatchCompound(compound_.AsClause, ret, ctxt);
                             // Iterate over AsClause alternatives
                             foreach (var AsClauseMatch in AsClauseMatches)
                             {
@@ -157,7 +157,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 // enumeration, including alternatives not yet tried for earlier
                                 // properties and ones already yielded stay yielded.
                                 if (compound_.ColumnNameList.HasValue && ColumnNameListPropMatcher.Specified)
-                                    ColumnNameListMatches = ColumnNameListPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compound_.ColumnNameList.Value, ret, ctxt);
+                                    ColumnNameListMatches = ColumnNameListPropMatcher.Matcher.MultiMatchCompound(compound_.ColumnNameList.Value, ret, ctxt);
                                 else if (!compound_.ColumnNameList.HasValue && !ColumnNameListPropMatcher.Specified)
                                     ColumnNameListMatches = MatchResult.SingleElementSequence(ret);
                                 else
@@ -281,7 +281,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     ret = new MatchResult(true);
                     // Match TdSyslibDot
                     if (compound_.TdSyslibDot.HasValue && TdSyslibDotPropMatcher.Specified)
-                        aux = TdSyslibDotPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)compound_.TdSyslibDot.Value);
+                        aux = TdSyslibDotPropMatcher.Matcher.MatchCompound(compound_.TdSyslibDot.Value);
                     else if (!compound_.TdSyslibDot.HasValue && !TdSyslibDotPropMatcher.Specified)
                         aux = new MatchResult(true);
                     else
@@ -292,28 +292,28 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // Combine matches
                     ret = ret.Combine(aux);
                     // Match JsonShredBatchAlias
-                    aux = JsonShredBatchAliasPropMatcher.MatchAtom((Zenletia.Common.AST.Atom)compound_.JsonShredBatchAlias);
+                    aux = JsonShredBatchAliasPropMatcher.MatchAtom(compound_.JsonShredBatchAlias);
                     // If the match Fails don't continue
                     if (!aux.Success)
                         return aux;
                     // Combine matches
                     ret = ret.Combine(aux);
                     // Match InputQuery
-                    aux = InputQueryPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)compound_.InputQuery);
+                    aux = InputQueryPropMatcher.MatchCompound(compound_.InputQuery);
                     // If the match Fails don't continue
                     if (!aux.Success)
                         return aux;
                     // Combine matches
                     ret = ret.Combine(aux);
                     // Match ShredStatement
-                    aux = ShredStatementPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)compound_.ShredStatement);
+                    aux = ShredStatementPropMatcher.MatchCompound(compound_.ShredStatement);
                     // If the match Fails don't continue
                     if (!aux.Success)
                         return aux;
                     // Combine matches
                     ret = ret.Combine(aux);
                     // Match ResultCode
-                    aux = ResultCodePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)compound_.ResultCode);
+                    aux = ResultCodePropMatcher.MatchCompound(compound_.ResultCode);
                     // If the match Fails don't continue
                     if (!aux.Success)
                         return aux;
@@ -346,7 +346,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // TdSyslibDot is optional: a present value with no specified matcher, or a
                     // specified matcher with no value, yields no results at all.
                     if (compound_.TdSyslibDot.HasValue && TdSyslibDotPropMatcher.Specified)
-                        TdSyslibDotMatches = TdSyslibDotPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compound_.TdSyslibDot.Value, ret, ctxt);
+                        TdSyslibDotMatches = TdSyslibDotPropMatcher.Matcher.MultiMatchCompound(compound_.TdSyslibDot.Value, ret, ctxt);
                     else if (!compound_.TdSyslibDot.HasValue && !TdSyslibDotPropMatcher.Specified)
                         TdSyslibDotMatches = MatchResult.SingleElementSequence(ret);
                     else
@@ -360,7 +360,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         ret = TdSyslibDotMatch;
                         // JsonShredBatchAlias is matched as an atom, not a compound, so it goes
                         // through MultiMatchAtom.
-                        JsonShredBatchAliasMatches = JsonShredBatchAliasPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)compound_.JsonShredBatchAlias, ret, ctxt);
+                        JsonShredBatchAliasMatches = JsonShredBatchAliasPropMatcher.MultiMatchAtom(compound_.JsonShredBatchAlias, ret, ctxt);
                         // Iterate over JsonShredBatchAlias alternatives
                         foreach (var JsonShredBatchAliasMatch in JsonShredBatchAliasMatches)
                         {
@@ -368,7 +368,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                             System.Collections.Generic.IEnumerable<IMatchResult> InputQueryMatches;
                             // Replace the bindings for the new result
                             ret = JsonShredBatchAliasMatch;
-                            InputQueryMatches = InputQueryPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compound_.InputQuery, ret, ctxt);
+                            InputQueryMatches = InputQueryPropMatcher.MultiMatchCompound(compound_.InputQuery, ret, ctxt);
                             // Iterate over InputQuery alternatives
                             foreach (var InputQueryMatch in InputQueryMatches)
                             {
@@ -376,7 +376,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 System.Collections.Generic.IEnumerable<IMatchResult> ShredStatementMatches;
                                 // Replace the bindings for the new result
                                 ret = InputQueryMatch;
-                                ShredStatementMatches = ShredStatementPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compound_.ShredStatement, ret, ctxt);
+                                ShredStatementMatches = ShredStatementPropMatcher.MultiMatchCompound(compound_.ShredStatement, ret, ctxt);
                                 // Iterate over ShredStatement alternatives
                                 foreach (var ShredStatementMatch in ShredStatementMatches)
                                 {
@@ -386,7 +386,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                     ret = ShredStatementMatch;
                                     // Only the innermost loop yields, so every result carries
                                     // bindings from all five properties.
-                                    ResultCodeMatches = ResultCodePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compound_.ResultCode, ret, ctxt);
+                                    ResultCodeMatches = ResultCodePropMatcher.MultiMatchCompound(compound_.ResultCode, ret, ctxt);
                                     // Iterate over ResultCode alternatives
                                     foreach (var ResultCodeMatch in ResultCodeMatches)
                                     {
@@ -490,7 +490,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     ret = new MatchResult(true);
                     // Match Local
                     if (compound_.Local.HasValue && LocalPropMatcher.Specified)
-                        aux = LocalPropMatcher.Matcher.MatchAtom((Zenletia.Common.AST.Atom)compound_.Local.Value);
+                        aux = LocalPropMatcher.Matcher.MatchAtom(compound_.Local.Value);
                     else if (!compound_.Local.HasValue && !LocalPropMatcher.Specified)
                         aux = new MatchResult(true);
                     else
@@ -501,7 +501,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // Combine matches
                     ret = ret.Combine(aux);
                     // Match Columns
-                    aux = ColumnsPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<SqlOrderDirection>)compound_.Columns);
+                    aux = ColumnsPropMatcher.Match(0, compound_.Columns);
                     // If the match Fails don't continue
                     if (!aux.Success)
                         return aux;
@@ -531,7 +531,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // A presence mismatch on Local ends the sequence before the Columns matcher is
                     // consulted.
                     if (compound_.Local.HasValue && LocalPropMatcher.Specified)
-                        LocalMatches = LocalPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)compound_.Local.Value, ret, ctxt);
+                        LocalMatches = LocalPropMatcher.Matcher.MultiMatchAtom(compound_.Local.Value, ret, ctxt);
                     else if (!compound_.Local.HasValue && !LocalPropMatcher.Specified)
                         LocalMatches = MatchResult.SingleElementSequence(ret);
                     else
@@ -545,7 +545,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         ret = LocalMatch;
                         // The sequence matcher starts at index 0 so the pattern must account for
                         // the Columns sequence from its first element.
-                        ColumnsMatches = ColumnsPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<SqlOrderDirection>)compound_.Columns, ret, ctxt);
+                        ColumnsMatches = ColumnsPropMatcher.MultiMatch(0, compound_.Columns, ret, ctxt);
                         // Iterate over Columns alternatives
                         foreach (var ColumnsMatch in ColumnsMatches)
                         {
@@ -619,7 +619,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // Initialize Builder
                     ret = new MatchResult(true);
                     // Match QuotedString
-                    aux = QuotedStringPropMatcher.MatchAtom((Zenletia.Common.AST.Atom)compound_.QuotedString);
+                    aux = QuotedStringPropMatcher.MatchAtom(compound_.QuotedString);
                     // If the match Fails don't continue
                     if (!aux.Success)
                         return aux;
@@ -648,7 +648,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<IMatchResult> QuotedStringMatches;
                     // Each QuotedString alternative becomes one result, so the count of results
                     // equals what the atom matcher yields.
-                    QuotedStringMatches = QuotedStringPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)compound_.QuotedString, ret, ctxt);
+                    QuotedStringMatches = QuotedStringPropMatcher.MultiMatchAtom(compound_.QuotedString, ret, ctxt);
                     // Iterate over QuotedString alternatives
                     foreach (var QuotedStringMatch in QuotedStringMatches)
                     {
@@ -715,7 +715,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // Initialize Builder
                     ret = new MatchResult(true);
                     // Match QuotedString
-                    aux = QuotedStringPropMatcher.MatchAtom((Zenletia.Common.AST.Atom)compound_.QuotedString);
+                    aux = QuotedStringPropMatcher.MatchAtom(compound_.QuotedString);
                     // If the match Fails don't continue
                     if (!aux.Success)
                         return aux;
@@ -744,7 +744,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<IMatchResult> QuotedStringMatches;
                     // Each QuotedString alternative becomes one result, so the count of results
                     // equals what the atom matcher yields.
-                    QuotedStringMatches = QuotedStringPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)compound_.QuotedString, ret, ctxt);
+                    QuotedStringMatches = QuotedStringPropMatcher.MultiMatchAtom(compound_.QuotedString, ret, ctxt);
                     // Iterate over QuotedString alternatives
                     foreach (var QuotedStringMatch in QuotedStringMatches)
                     {
@@ -818,14 +818,14 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // Initialize Builder
                     ret = new MatchResult(true);
                     // Match QuantileLiteral
-                    aux = QuantileLiteralPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)compound_.QuantileLiteral);
+                    aux = QuantileLiteralPropMatcher.MatchCompound(compound_.QuantileLiteral);
                     // If the match Fails don't continue
                     if (!aux.Success)
                         return aux;
                     // Combine matches
                     ret = ret.Combine(aux);
                     // Match SortExpression
-                    aux = SortExpressionPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<SqlOrderDirection>)compound_.SortExpression);
+                    aux = SortExpressionPropMatcher.Match(0, compound_.SortExpression);
                     // If the match Fails don't continue
                     if (!aux.Success)
                         return aux;
@@ -853,7 +853,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // Generate the alternatives for QuantileLiteral
                     System.Collections.Generic.IEnumerable<IMatchResult> QuantileLiteralMatches;
                     // Each QuantileLiteral alternative seeds a separate SortExpression search.
-                    QuantileLiteralMatches = QuantileLiteralPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)compound_.QuantileLiteral, ret, ctxt);
+                    QuantileLiteralMatches = QuantileLiteralPropMatcher.MultiMatchCompound(compound_.QuantileLiteral, ret, ctxt);
                     // Iterate over QuantileLiteral alternatives
                     foreach (var QuantileLiteralMatch in QuantileLiteralMatches)
                     {
@@ -863,7 +863,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         ret = QuantileLiteralMatch;
                         // The sequence match starts at index 0 with the bindings from the chosen
                         // QuantileLiteral alternative.
-                        SortExpressionMatches = SortExpressionPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<SqlOrderDirection>)compound_.SortExpression, ret, ctxt);
+                        SortExpressionMatches = SortExpressionPropMatcher.MultiMatch(0, compound_.SortExpression, ret, ctxt);
                         // Iterate over SortExpression alternatives
                         foreach (var SortExpressionMatch in SortExpressionMatches)
                         {
@@ -936,7 +936,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // Initialize Builder
                     ret = new MatchResult(true);
                     // Match SortExpression
-                    aux = SortExpressionPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<SqlOrderDirection>)compound_.SortExpression);
+                    aux = SortExpressionPropMatcher.Match(0, compound_.SortExpression);
                     // If the match Fails don't continue
                     if (!aux.Success)
                         return aux;
@@ -965,7 +965,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<IMatchResult> SortExpressionMatches;
                     // Results are exactly the sequence matcher's alternatives, each starting from
                     // the caller's bindings.
-                    SortExpressionMatches = SortExpressionPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<SqlOrderDirection>)compound_.SortExpression, ret, ctxt);
+                    SortExpressionMatches = SortExpressionPropMatcher.MultiMatch(0, compound_.SortExpression, ret, ctxt);
                     // Iterate over SortExpression alternatives
                     foreach (var SortExpressionMatch in SortExpressionMatches)
                     {

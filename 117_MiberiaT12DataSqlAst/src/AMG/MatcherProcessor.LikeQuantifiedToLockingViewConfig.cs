@@ -20,7 +20,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         if (compound is TdLikeQuantified)
         {
           TdLikeQuantified c = (TdLikeQuantified)compound;
-          foreach (IMatchResult bs in this.LeftPropMatcher.MultiMatchCompound((ICompound)c.Left, bt, ctxt))
+          foreach (IMatchResult bs in this.LeftPropMatcher.MultiMatchCompound(c.Left, bt, ctxt))
           {
             bt = bs;
             System.Collections.Generic.IEnumerable<IMatchResult> btResults;
@@ -29,7 +29,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             // through unchanged.
             if (c.Not.HasValue && this.NotPropMatcher.Specified)
             {
-              btResults = this.NotPropMatcher.Matcher.MultiMatchCompound((ICompound)c.Not.Value, bt, ctxt);
+              btResults = this.NotPropMatcher.Matcher.MultiMatchCompound(c.Not.Value, bt, ctxt);
             }
             else if (!c.Not.HasValue && !this.NotPropMatcher.Specified)
             {
@@ -154,7 +154,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           // lack it. A mismatch in presence fails.
           if (c.OffsetWithin.HasValue && this.OffsetWithinPropMatcher.Specified)
           {
-            bs = this.OffsetWithinPropMatcher.Matcher.MatchCompound((ICompound)c.OffsetWithin.Value);
+            bs = this.OffsetWithinPropMatcher.Matcher.MatchCompound(c.OffsetWithin.Value);
           }
           else if (!c.OffsetWithin.HasValue && !this.OffsetWithinPropMatcher.Specified)
           {
@@ -170,7 +170,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           }
           bt = bt.Combine(bs);
           // LimitValue is required and is always matched, once OffsetWithin has passed.
-          bs = this.LimitValuePropMatcher.MatchCompound((ICompound)c.LimitValue);
+          bs = this.LimitValuePropMatcher.MatchCompound(c.LimitValue);
           if (!bs.Success)
           {
             return bs;
@@ -198,7 +198,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           System.Collections.Generic.IEnumerable<IMatchResult> btResults;
           if (c.OffsetWithin.HasValue && this.OffsetWithinPropMatcher.Specified)
           {
-            btResults = this.OffsetWithinPropMatcher.Matcher.MultiMatchCompound((ICompound)c.OffsetWithin.Value, bs, ctxt);
+            btResults = this.OffsetWithinPropMatcher.Matcher.MultiMatchCompound(c.OffsetWithin.Value, bs, ctxt);
           }
           else if (!c.OffsetWithin.HasValue && !this.OffsetWithinPropMatcher.Specified)
           {
@@ -213,7 +213,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             bs = bs1;
             // Each OffsetWithin result seeds a separate LimitValue enumeration, so results are the
             // cross product of the two.
-            foreach (IMatchResult bs2 in this.LimitValuePropMatcher.MultiMatchCompound((ICompound)c.LimitValue, bs, ctxt))
+            foreach (IMatchResult bs2 in this.LimitValuePropMatcher.MultiMatchCompound(c.LimitValue, bs, ctxt))
             {
               bs = bs2;
               yield return bs;
@@ -384,13 +384,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           IMatchResult bs;
           TdLocking c = (TdLocking)compound;
           bt = new MatchResult(true);
-          bs = this.KeywordPropMatcher.MatchCompound((ICompound)c.Keyword);
+          bs = this.KeywordPropMatcher.MatchCompound(c.Keyword);
           if (!bs.Success)
           {
             return bs;
           }
           bt = bt.Combine(bs);
-          bs = this.ConfigPropMatcher.MatchCompound((ICompound)c.Config);
+          bs = this.ConfigPropMatcher.MatchCompound(c.Config);
           if (!bs.Success)
           {
             return bs;
@@ -398,7 +398,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           bt = bt.Combine(bs);
           if (c.LockingPlace.HasValue && this.LockingPlacePropMatcher.Specified)
           {
-            bs = this.LockingPlacePropMatcher.Matcher.MatchCompound((ICompound)c.LockingPlace.Value);
+            bs = this.LockingPlacePropMatcher.Matcher.MatchCompound(c.LockingPlace.Value);
           }
           else if (!c.LockingPlace.HasValue && !this.LockingPlacePropMatcher.Specified)
           {
@@ -413,7 +413,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             return bs;
           }
           bt = bt.Combine(bs);
-          bs = this.LockingTypePropMatcher.MatchCompound((ICompound)c.LockingType);
+          bs = this.LockingTypePropMatcher.MatchCompound(c.LockingType);
           if (!bs.Success)
           {
             return bs;
@@ -490,16 +490,16 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         if (compound is TdLocking)
         {
           TdLocking c = (TdLocking)compound;
-          foreach (IMatchResult bs in this.KeywordPropMatcher.MultiMatchCompound((ICompound)c.Keyword, bt, ctxt))
+          foreach (IMatchResult bs in this.KeywordPropMatcher.MultiMatchCompound(c.Keyword, bt, ctxt))
           {
             bt = bs;
-            foreach (IMatchResult bs1 in this.ConfigPropMatcher.MultiMatchCompound((ICompound)c.Config, bt, ctxt))
+            foreach (IMatchResult bs1 in this.ConfigPropMatcher.MultiMatchCompound(c.Config, bt, ctxt))
             {
               bt = bs1;
               System.Collections.Generic.IEnumerable<IMatchResult> btResults;
               if (c.LockingPlace.HasValue && this.LockingPlacePropMatcher.Specified)
               {
-                btResults = this.LockingPlacePropMatcher.Matcher.MultiMatchCompound((ICompound)c.LockingPlace.Value, bt, ctxt);
+                btResults = this.LockingPlacePropMatcher.Matcher.MultiMatchCompound(c.LockingPlace.Value, bt, ctxt);
               }
               else if (!c.LockingPlace.HasValue && !this.LockingPlacePropMatcher.Specified)
               {
@@ -512,7 +512,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
               foreach (IMatchResult bs2 in btResults)
               {
                 bt = bs2;
-                foreach (IMatchResult bs3 in this.LockingTypePropMatcher.MultiMatchCompound((ICompound)c.LockingType, bt, ctxt))
+                foreach (IMatchResult bs3 in this.LockingTypePropMatcher.MultiMatchCompound(c.LockingType, bt, ctxt))
                 {
                   bt = bs3;
                   System.Collections.Generic.IEnumerable<IMatchResult> btResults1;
@@ -648,7 +648,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           IMatchResult bs;
           TdLockingSimpleConfig c = (TdLockingSimpleConfig)compound;
           bt = new MatchResult(true);
-          bs = this.ObjectIdentifierPropMatcher.MatchCompound((ICompound)c.ObjectIdentifier);
+          bs = this.ObjectIdentifierPropMatcher.MatchCompound(c.ObjectIdentifier);
           if (!bs.Success)
           {
             return bs;
@@ -671,7 +671,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         if (compound is TdLockingSimpleConfig)
         {
           TdLockingSimpleConfig c = (TdLockingSimpleConfig)compound;
-          foreach (IMatchResult bs1 in this.ObjectIdentifierPropMatcher.MultiMatchCompound((ICompound)c.ObjectIdentifier, bs, ctxt))
+          foreach (IMatchResult bs1 in this.ObjectIdentifierPropMatcher.MultiMatchCompound(c.ObjectIdentifier, bs, ctxt))
           {
             bs = bs1;
             yield return bs;
@@ -767,7 +767,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           IMatchResult bs;
           TdLockingTableConfig c = (TdLockingTableConfig)compound;
           bt = new MatchResult(true);
-          bs = this.TableIdentifierPropMatcher.MatchCompound((ICompound)c.TableIdentifier);
+          bs = this.TableIdentifierPropMatcher.MatchCompound(c.TableIdentifier);
           if (!bs.Success)
           {
             return bs;
@@ -790,7 +790,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         if (compound is TdLockingTableConfig)
         {
           TdLockingTableConfig c = (TdLockingTableConfig)compound;
-          foreach (IMatchResult bs1 in this.TableIdentifierPropMatcher.MultiMatchCompound((ICompound)c.TableIdentifier, bs, ctxt))
+          foreach (IMatchResult bs1 in this.TableIdentifierPropMatcher.MultiMatchCompound(c.TableIdentifier, bs, ctxt))
           {
             bs = bs1;
             yield return bs;
@@ -836,7 +836,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           IMatchResult bs;
           TdLockingViewConfig c = (TdLockingViewConfig)compound;
           bt = new MatchResult(true);
-          bs = this.ViewIdentifierPropMatcher.MatchCompound((ICompound)c.ViewIdentifier);
+          bs = this.ViewIdentifierPropMatcher.MatchCompound(c.ViewIdentifier);
           if (!bs.Success)
           {
             return bs;

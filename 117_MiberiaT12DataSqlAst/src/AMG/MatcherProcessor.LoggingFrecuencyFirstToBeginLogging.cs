@@ -46,7 +46,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 	// A node with no properties adds no bindings, so the incoming result is passed
 			 	// through once as the only alternative.
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirst)
+				if(compound is Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirst)
 				{
 				Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirst c = (Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirst)compound;
 				 yield return acc;
@@ -79,7 +79,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 public override IMatchResult Match(ICompound compound)
 			 {
 				  IMatchResult resultado;
-				  if( (object)compound is Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirstAndLast)
+				  if(compound is Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirstAndLast)
 				  {
 					   Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirstAndLast c = (Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirstAndLast)compound;
 					   resultado = new MatchResult(true);
@@ -98,7 +98,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 )
 			 {
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirstAndLast)
+				if(compound is Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirstAndLast)
 				{
 				Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirstAndLast c = (Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyFirstAndLast)compound;
 				 yield return acc;
@@ -127,7 +127,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 public override IMatchResult Match(ICompound compound)
 			 {
 				  IMatchResult resultado;
-				  if( (object)compound is Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyLast)
+				  if(compound is Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyLast)
 				  {
 					   Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyLast c = (Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyLast)compound;
 					   resultado = new MatchResult(true);
@@ -146,7 +146,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 )
 			 {
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyLast)
+				if(compound is Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyLast)
 				{
 				Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyLast c = (Miberia.T12Data.Sql.Ast.TdLoggingFrecuencyLast)compound;
 				 yield return acc;
@@ -181,7 +181,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 public override IMatchResult Match(ICompound compound)
 			 {
 				  IMatchResult resultado;
-				  if( (object)compound is Miberia.T12Data.Sql.Ast.TdLoggingDetailedStatsUsageOption)
+				  if(compound is Miberia.T12Data.Sql.Ast.TdLoggingDetailedStatsUsageOption)
 				  {
 					   Miberia.T12Data.Sql.Ast.TdLoggingDetailedStatsUsageOption c = (Miberia.T12Data.Sql.Ast.TdLoggingDetailedStatsUsageOption)compound;
 					   resultado = new MatchResult(true);
@@ -191,7 +191,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					 // means success with no bindings; present in only one means failure.
 					 if(c.Detailed.HasValue && DetailedPropMatcher.Specified)
 					 {
-					 	 Detailedresultado = DetailedPropMatcher.Matcher.MatchAtom((Atom)c.Detailed.Value);
+					 	 Detailedresultado = DetailedPropMatcher.Matcher.MatchAtom(c.Detailed.Value);
 					 }
 					 else if(!c.Detailed.HasValue && !DetailedPropMatcher.Specified)
 					 {
@@ -226,7 +226,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 )
 			 {
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdLoggingDetailedStatsUsageOption)
+				if(compound is Miberia.T12Data.Sql.Ast.TdLoggingDetailedStatsUsageOption)
 				{
 				Miberia.T12Data.Sql.Ast.TdLoggingDetailedStatsUsageOption c = (Miberia.T12Data.Sql.Ast.TdLoggingDetailedStatsUsageOption)compound;
 				IEnumerable<IMatchResult> @as;
@@ -236,7 +236,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 				 {
 				 	// The incoming bindings in acc are passed to the inner matcher, so every
 				 	// alternative it yields builds on them rather than starting empty.
-				 	@as = DetailedPropMatcher.Matcher.MultiMatchAtom((Atom)c.Detailed.Value, acc, ctxt);
+				 	@as = DetailedPropMatcher.Matcher.MultiMatchAtom(c.Detailed.Value, acc, ctxt);
 				 }
 				 else if(!c.Detailed.HasValue && !DetailedPropMatcher.Specified)
 				 {
@@ -291,13 +291,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 public override IMatchResult Match(ICompound compound)
 			 {
 				  IMatchResult resultado;
-				  if( (object)compound is Miberia.T12Data.Sql.Ast.TdLoggingKeywordOption)
+				  if(compound is Miberia.T12Data.Sql.Ast.TdLoggingKeywordOption)
 				  {
 					   Miberia.T12Data.Sql.Ast.TdLoggingKeywordOption c = (Miberia.T12Data.Sql.Ast.TdLoggingKeywordOption)compound;
 					   resultado = new MatchResult(true);
 					  // Value is required, so it is always matched and no presence check is
 					  // needed. A failure here fails the whole match.
-					  var valueresultado = ValuePropMatcher.MatchAtom((Atom)c.Value);
+					  var valueresultado = ValuePropMatcher.MatchAtom(c.Value);
 					  if(!valueresultado.Success)
 					  {
 					   return valueresultado;
@@ -322,12 +322,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 )
 			 {
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdLoggingKeywordOption)
+				if(compound is Miberia.T12Data.Sql.Ast.TdLoggingKeywordOption)
 				{
 				Miberia.T12Data.Sql.Ast.TdLoggingKeywordOption c = (Miberia.T12Data.Sql.Ast.TdLoggingKeywordOption)compound;
 				 // Alternatives come only from the Value matcher. If it yields none, this matcher
 				 // yields none.
-				 foreach(var bt in ValuePropMatcher.MultiMatchAtom((Atom)c.Value, acc, ctxt))
+				 foreach(var bt in ValuePropMatcher.MultiMatchAtom(c.Value, acc, ctxt))
 				{ 
 				   acc = bt;
 				   yield return acc;
@@ -363,13 +363,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 public override IMatchResult Match(ICompound compound)
 			 {
 				  IMatchResult resultado;
-				  if( (object)compound is Miberia.T12Data.Sql.Ast.TdLoggingLockOption)
+				  if(compound is Miberia.T12Data.Sql.Ast.TdLoggingLockOption)
 				  {
 					   Miberia.T12Data.Sql.Ast.TdLoggingLockOption c = (Miberia.T12Data.Sql.Ast.TdLoggingLockOption)compound;
 					   resultado = new MatchResult(true);
 					  // Number is required and is matched as an atom. Its failure is returned
 					  // directly.
-					  var numberresultado = NumberPropMatcher.MatchAtom((Atom)c.Number);
+					  var numberresultado = NumberPropMatcher.MatchAtom(c.Number);
 					  if(!numberresultado.Success)
 					  {
 					   return numberresultado;
@@ -394,11 +394,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 )
 			 {
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdLoggingLockOption)
+				if(compound is Miberia.T12Data.Sql.Ast.TdLoggingLockOption)
 				{
 				Miberia.T12Data.Sql.Ast.TdLoggingLockOption c = (Miberia.T12Data.Sql.Ast.TdLoggingLockOption)compound;
 				 // Each alternative from the Number matcher replaces acc and is yielded in order.
-				 foreach(var bt in NumberPropMatcher.MultiMatchAtom((Atom)c.Number, acc, ctxt))
+				 foreach(var bt in NumberPropMatcher.MultiMatchAtom(c.Number, acc, ctxt))
 				{ 
 				   acc = bt;
 				   yield return acc;
@@ -435,7 +435,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 public override IMatchResult Match(ICompound compound)
 			 {
 				  IMatchResult resultado;
-				  if( (object)compound is Miberia.T12Data.Sql.Ast.TdLoggingObjectsOption)
+				  if(compound is Miberia.T12Data.Sql.Ast.TdLoggingObjectsOption)
 				  {
 					   Miberia.T12Data.Sql.Ast.TdLoggingObjectsOption c = (Miberia.T12Data.Sql.Ast.TdLoggingObjectsOption)compound;
 					   resultado = new MatchResult(true);
@@ -445,7 +445,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					 // other optional properties.
 					 if(c.NoColumns.HasValue && NoColumnsPropMatcher.Specified)
 					 {
-					 	 NoColumnsresultado = NoColumnsPropMatcher.Matcher.MatchCompound((ICompound)c.NoColumns.Value);
+					 	 NoColumnsresultado = NoColumnsPropMatcher.Matcher.MatchCompound(c.NoColumns.Value);
 					 }
 					 else if(!c.NoColumns.HasValue && !NoColumnsPropMatcher.Specified)
 					 {
@@ -476,14 +476,14 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 )
 			 {
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdLoggingObjectsOption)
+				if(compound is Miberia.T12Data.Sql.Ast.TdLoggingObjectsOption)
 				{
 				Miberia.T12Data.Sql.Ast.TdLoggingObjectsOption c = (Miberia.T12Data.Sql.Ast.TdLoggingObjectsOption)compound;
 				IEnumerable<IMatchResult> @as;
 				 if(c.NoColumns.HasValue && NoColumnsPropMatcher.Specified)
 				 {
 				 	// Sub-alternatives for NoColumns are threaded from the incoming bindings.
-				 	@as = NoColumnsPropMatcher.Matcher.MultiMatchCompound((ICompound)c.NoColumns.Value, acc, ctxt);
+				 	@as = NoColumnsPropMatcher.Matcher.MultiMatchCompound(c.NoColumns.Value, acc, ctxt);
 				 }
 				 else if(!c.NoColumns.HasValue && !NoColumnsPropMatcher.Specified)
 				 {
@@ -531,7 +531,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 public override IMatchResult Match(ICompound compound)
 			 {
 				  IMatchResult resultado;
-				  if( (object)compound is Miberia.T12Data.Sql.Ast.TdLoggingXmlPlanOption)
+				  if(compound is Miberia.T12Data.Sql.Ast.TdLoggingXmlPlanOption)
 				  {
 					   Miberia.T12Data.Sql.Ast.TdLoggingXmlPlanOption c = (Miberia.T12Data.Sql.Ast.TdLoggingXmlPlanOption)compound;
 					   resultado = new MatchResult(true);
@@ -540,7 +540,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					 // both absent means success, otherwise fail.
 					 if(c.Verbose.HasValue && VerbosePropMatcher.Specified)
 					 {
-					 	 Verboseresultado = VerbosePropMatcher.Matcher.MatchAtom((Atom)c.Verbose.Value);
+					 	 Verboseresultado = VerbosePropMatcher.Matcher.MatchAtom(c.Verbose.Value);
 					 }
 					 else if(!c.Verbose.HasValue && !VerbosePropMatcher.Specified)
 					 {
@@ -571,14 +571,14 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 )
 			 {
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdLoggingXmlPlanOption)
+				if(compound is Miberia.T12Data.Sql.Ast.TdLoggingXmlPlanOption)
 				{
 				Miberia.T12Data.Sql.Ast.TdLoggingXmlPlanOption c = (Miberia.T12Data.Sql.Ast.TdLoggingXmlPlanOption)compound;
 				IEnumerable<IMatchResult> @as;
 				 // The same presence rule as Match. A mismatch yields no alternatives.
 				 if(c.Verbose.HasValue && VerbosePropMatcher.Specified)
 				 {
-				 	@as = VerbosePropMatcher.Matcher.MultiMatchAtom((Atom)c.Verbose.Value, acc, ctxt);
+				 	@as = VerbosePropMatcher.Matcher.MultiMatchAtom(c.Verbose.Value, acc, ctxt);
 				 }
 				 else if(!c.Verbose.HasValue && !VerbosePropMatcher.Specified)
 				 {
@@ -622,7 +622,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 public override IMatchResult Match(ICompound compound)
 			 {
 				  IMatchResult resultado;
-				  if( (object)compound is Miberia.T12Data.Sql.Ast.TdNoColumns)
+				  if(compound is Miberia.T12Data.Sql.Ast.TdNoColumns)
 				  {
 					   Miberia.T12Data.Sql.Ast.TdNoColumns c = (Miberia.T12Data.Sql.Ast.TdNoColumns)compound;
 					   resultado = new MatchResult(true);
@@ -641,7 +641,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 )
 			 {
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdNoColumns)
+				if(compound is Miberia.T12Data.Sql.Ast.TdNoColumns)
 				{
 				Miberia.T12Data.Sql.Ast.TdNoColumns c = (Miberia.T12Data.Sql.Ast.TdNoColumns)compound;
 				 yield return acc;
@@ -676,13 +676,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 public override IMatchResult Match(ICompound compound)
 			 {
 				  IMatchResult resultado;
-				  if( (object)compound is Miberia.T12Data.Sql.Ast.TdQueryCaptureDetailedStatUsageOption)
+				  if(compound is Miberia.T12Data.Sql.Ast.TdQueryCaptureDetailedStatUsageOption)
 				  {
 					   Miberia.T12Data.Sql.Ast.TdQueryCaptureDetailedStatUsageOption c = (Miberia.T12Data.Sql.Ast.TdQueryCaptureDetailedStatUsageOption)compound;
 					   resultado = new MatchResult(true);
 					  // DetailedStatUsage is required and is matched as a compound node. Its
 					  // failure is returned unchanged.
-					  var DetailedStatUsageresultado = DetailedStatUsagePropMatcher.MatchCompound((ICompound)c.DetailedStatUsage);
+					  var DetailedStatUsageresultado = DetailedStatUsagePropMatcher.MatchCompound(c.DetailedStatUsage);
 					  if(!DetailedStatUsageresultado.Success)
 					  {
 					   return DetailedStatUsageresultado;
@@ -707,12 +707,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 )
 			 {
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdQueryCaptureDetailedStatUsageOption)
+				if(compound is Miberia.T12Data.Sql.Ast.TdQueryCaptureDetailedStatUsageOption)
 				{
 				Miberia.T12Data.Sql.Ast.TdQueryCaptureDetailedStatUsageOption c = (Miberia.T12Data.Sql.Ast.TdQueryCaptureDetailedStatUsageOption)compound;
 				 // Alternatives come straight from the compound matcher, each starting from the
 				 // incoming bindings.
-				 foreach(var bt in DetailedStatUsagePropMatcher.MultiMatchCompound((ICompound)c.DetailedStatUsage, acc, ctxt))
+				 foreach(var bt in DetailedStatUsagePropMatcher.MultiMatchCompound(c.DetailedStatUsage, acc, ctxt))
 				{ 
 				   acc = bt;
 				   yield return acc;
@@ -743,7 +743,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 public override IMatchResult Match(ICompound compound)
 			 {
 				  IMatchResult resultado;
-				  if( (object)compound is Miberia.T12Data.Sql.Ast.TdQueryCaptureVerboseOption)
+				  if(compound is Miberia.T12Data.Sql.Ast.TdQueryCaptureVerboseOption)
 				  {
 					   Miberia.T12Data.Sql.Ast.TdQueryCaptureVerboseOption c = (Miberia.T12Data.Sql.Ast.TdQueryCaptureVerboseOption)compound;
 					   resultado = new MatchResult(true);
@@ -762,7 +762,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 )
 			 {
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdQueryCaptureVerboseOption)
+				if(compound is Miberia.T12Data.Sql.Ast.TdQueryCaptureVerboseOption)
 				{
 				Miberia.T12Data.Sql.Ast.TdQueryCaptureVerboseOption c = (Miberia.T12Data.Sql.Ast.TdQueryCaptureVerboseOption)compound;
 				 yield return acc;
@@ -801,7 +801,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 public override IMatchResult Match(ICompound compound)
 			 {
 				  IMatchResult resultado;
-				  if( (object)compound is Miberia.T12Data.Sql.Ast.TdBegingQueryLoggingWithOptions)
+				  if(compound is Miberia.T12Data.Sql.Ast.TdBegingQueryLoggingWithOptions)
 				  {
 					   Miberia.T12Data.Sql.Ast.TdBegingQueryLoggingWithOptions c = (Miberia.T12Data.Sql.Ast.TdBegingQueryLoggingWithOptions)compound;
 					   resultado = new MatchResult(true);
@@ -831,7 +831,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 			 )
 			 {
 			 	IMatchResult acc = currBs;
-				if((object)compound is Miberia.T12Data.Sql.Ast.TdBegingQueryLoggingWithOptions)
+				if(compound is Miberia.T12Data.Sql.Ast.TdBegingQueryLoggingWithOptions)
 				{
 				Miberia.T12Data.Sql.Ast.TdBegingQueryLoggingWithOptions c = (Miberia.T12Data.Sql.Ast.TdBegingQueryLoggingWithOptions)compound;
 				 // Multi-matching the sequence from index 0 can yield several alternatives, for

@@ -179,7 +179,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // wildcard.
                     if (compound_.Not.HasValue && NotPropMatcher.Specified)
                     {
-                        resultProp = NotPropMatcher.Matcher.MatchAtom((Atom)compound_.Not.Value);
+                        resultProp = NotPropMatcher.Matcher.MatchAtom(compound_.Not.Value);
                     }
                     else if (!compound_.Not.HasValue && !NotPropMatcher.Specified)
                     {
@@ -222,7 +222,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         // The same presence rule as in Match applies here. When the sub-matcher
                         // accepts the value, its bindings are streamed on, each one built on top
                         // of the incoming binding.
-                        matches = NotPropMatcher.Matcher.MultiMatchAtom((Atom)compound_.Not.Value, result, ctxt);
+                        matches = NotPropMatcher.Matcher.MultiMatchAtom(compound_.Not.Value, result, ctxt);
                     }
                     else
                     {
@@ -345,7 +345,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     IEnumerable<IMatchResult> matches;
                     if (compound_.Attributes.HasValue && AttributesPropMatcher.Specified)
                     {
-                        matches = AttributesPropMatcher.Matcher.MultiMatchAtom((Atom)compound_.Attributes.Value, result, ctxt);
+                        matches = AttributesPropMatcher.Matcher.MultiMatchAtom(compound_.Attributes.Value, result, ctxt);
                     }
                     else
                     {
@@ -605,7 +605,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     IMatchResult resultTemp = new MatchResult(true);
                     // NameValuePairs is matched as an atom and not as a compound, so the
                     // sub-matcher here is compared against a leaf value.
-                    var resultProp = NameValuePairsPropMatcher.MatchAtom((Atom)compound_.NameValuePairs);
+                    var resultProp = NameValuePairsPropMatcher.MatchAtom(compound_.NameValuePairs);
                     if (!resultProp.Success)
                     {
                         return resultProp;
@@ -661,7 +661,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // Each binding produced by NameValuePairs is the starting point for matching
                     // NotDefault. For example, two NameValuePairs bindings that each give one
                     // NotDefault binding yield two results, in that order.
-                    foreach (var bs0 in NameValuePairsPropMatcher.MultiMatchAtom((Atom)compound_.NameValuePairs, result, ctxt))
+                    foreach (var bs0 in NameValuePairsPropMatcher.MultiMatchAtom(compound_.NameValuePairs, result, ctxt))
                     {
                         result = bs0;
 
@@ -867,7 +867,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     IMatchResult resultTemp = new MatchResult(true);
                     // Keyword is a leaf value, so it goes through MatchAtom. A sub-matcher that
                     // only handles compounds would not match it.
-                    var resultProp = KeywordPropMatcher.MatchAtom((Atom)compound_.Keyword);
+                    var resultProp = KeywordPropMatcher.MatchAtom(compound_.Keyword);
                     if (!resultProp.Success)
                     {
                         return resultProp;
@@ -893,7 +893,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     var compound_ = ((TdSetRoleKeyword)@compound);
                     // Keyword bindings are streamed one by one, starting from the incoming
                     // binding.
-                    foreach (var bs in KeywordPropMatcher.MultiMatchAtom((Atom)compound_.Keyword, result, ctxt))
+                    foreach (var bs in KeywordPropMatcher.MultiMatchAtom(compound_.Keyword, result, ctxt))
                     {
                         result = bs;
                         yield return result;

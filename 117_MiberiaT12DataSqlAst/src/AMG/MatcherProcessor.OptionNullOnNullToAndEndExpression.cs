@@ -110,7 +110,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 if (comp.Not.HasValue && NotPropMatcher.Specified)
 {
 	Zenletia.Common.Tools.Matching.IMatchResult matchResult;
-	matchResult = NotPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)comp.Not.Value);
+	matchResult = NotPropMatcher.Matcher.MatchCompound(comp.Not.Value);
 	if(!matchResult.Success) return matchResult; 
 	result = result.Combine(matchResult);
 }
@@ -133,7 +133,7 @@ else
 					// Keyword is required and is always checked after Not. The first failing part
 					// decides the returned result.
 					Zenletia.Common.Tools.Matching.IMatchResult __matchResult__;
-					__matchResult__ = KeywordPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)comp.Keyword);
+					__matchResult__ = KeywordPropMatcher.MatchCompound(comp.Keyword);
 					if(!__matchResult__.Success) return __matchResult__; 
 					result = result.Combine(__matchResult__);
                 }
@@ -157,7 +157,7 @@ IEnumerable<IMatchResult> notOptions;
 // sequence with no results.
 if (comp.Not.HasValue && NotPropMatcher.Specified)
 {
-	notOptions = NotPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)comp.Not.Value, result, ctxt);
+	notOptions = NotPropMatcher.Matcher.MultiMatchCompound(comp.Not.Value, result, ctxt);
 }
 else
 if ((comp.Not.HasValue || NotPropMatcher.Specified) == false)
@@ -174,7 +174,7 @@ foreach (var resultOption in notOptions)
 {
 	result = resultOption;
 					// Match property
-					foreach (var keywordOption in KeywordPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)comp.Keyword, result, ctxt))
+					foreach (var keywordOption in KeywordPropMatcher.MultiMatchCompound(comp.Keyword, result, ctxt))
 					{
 						result = keywordOption;
 						yield return result;
@@ -271,7 +271,7 @@ builder.Append(")");
                     result = new MatchResult(true);
 					// Match property
 Zenletia.Common.Tools.Matching.IMatchResult matchResult;
-matchResult = ServerCharacterSetPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)comp.ServerCharacterSet);
+matchResult = ServerCharacterSetPropMatcher.MatchCompound(comp.ServerCharacterSet);
 if(!matchResult.Success) return matchResult; 
 result = result.Combine(matchResult);
                 }
@@ -289,7 +289,7 @@ result = result.Combine(matchResult);
                 {
                     var comp = (TdCharacterSetPhrase)compound;
 					// Match property
-foreach (var resultOption in ServerCharacterSetPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)comp.ServerCharacterSet, result, ctxt))
+foreach (var resultOption in ServerCharacterSetPropMatcher.MultiMatchCompound(comp.ServerCharacterSet, result, ctxt))
 {
 	result = resultOption;
 	yield return result;
@@ -340,7 +340,7 @@ builder.Append(")");
                     result = new MatchResult(true);
 					// Match property
 Zenletia.Common.Tools.Matching.IMatchResult matchResult;
-matchResult = ServerCharacterSetPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)comp.ServerCharacterSet);
+matchResult = ServerCharacterSetPropMatcher.MatchCompound(comp.ServerCharacterSet);
 if(!matchResult.Success) return matchResult; 
 result = result.Combine(matchResult);
                 }
@@ -354,7 +354,7 @@ result = result.Combine(matchResult);
                 {
                     var comp = (TdCharactersSetPhrase)compound;
 					// Match property
-foreach (var resultOption in ServerCharacterSetPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)comp.ServerCharacterSet, result, ctxt))
+foreach (var resultOption in ServerCharacterSetPropMatcher.MultiMatchCompound(comp.ServerCharacterSet, result, ctxt))
 {
 	result = resultOption;
 	yield return result;
@@ -400,7 +400,7 @@ builder.Append(")");
                     result = new MatchResult(true);
 					// Match property
 Zenletia.Common.Tools.Matching.IMatchResult matchResult;
-matchResult = ServerCharacterSetPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)comp.ServerCharacterSet);
+matchResult = ServerCharacterSetPropMatcher.MatchCompound(comp.ServerCharacterSet);
 if(!matchResult.Success) return matchResult; 
 result = result.Combine(matchResult);
                 }
@@ -414,7 +414,7 @@ result = result.Combine(matchResult);
                 {
                     var comp = (TdCharSetPhrase)compound;
 					// Match property
-foreach (var resultOption in ServerCharacterSetPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)comp.ServerCharacterSet, result, ctxt))
+foreach (var resultOption in ServerCharacterSetPropMatcher.MultiMatchCompound(comp.ServerCharacterSet, result, ctxt))
 {
 	result = resultOption;
 	yield return result;
@@ -538,7 +538,7 @@ builder.Append(")");
                     result = new MatchResult(true);
 					// Match property
 Zenletia.Common.Tools.Matching.IMatchResult matchResult;
-matchResult = KeywordPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)comp.Keyword);
+matchResult = KeywordPropMatcher.MatchCompound(comp.Keyword);
 if(!matchResult.Success) return matchResult; 
 result = result.Combine(matchResult);
                 }
@@ -556,7 +556,7 @@ result = result.Combine(matchResult);
                 {
                     var comp = (TdUppercasePhrase)compound;
 					// Match property
-foreach (var resultOption in KeywordPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)comp.Keyword, result, ctxt))
+foreach (var resultOption in KeywordPropMatcher.MultiMatchCompound(comp.Keyword, result, ctxt))
 {
 	result = resultOption;
 	yield return result;
@@ -602,7 +602,7 @@ builder.Append(")");
                     result = new MatchResult(true);
 					// Match property
 Zenletia.Common.Tools.Matching.IMatchResult matchResult;
-matchResult = CaseSpecificPhrasePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)comp.CaseSpecificPhrase);
+matchResult = CaseSpecificPhrasePropMatcher.MatchCompound(comp.CaseSpecificPhrase);
 if(!matchResult.Success) return matchResult; 
 result = result.Combine(matchResult);
                 }
@@ -619,7 +619,7 @@ result = result.Combine(matchResult);
                 {
                     var comp = (TdProcedureParameterCaseSpecificAttribute)compound;
 					// Match property
-foreach (var resultOption in CaseSpecificPhrasePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)comp.CaseSpecificPhrase, result, ctxt))
+foreach (var resultOption in CaseSpecificPhrasePropMatcher.MultiMatchCompound(comp.CaseSpecificPhrase, result, ctxt))
 {
 	result = resultOption;
 	yield return result;
@@ -668,7 +668,7 @@ builder.Append(")");
                     result = new MatchResult(true);
 					// Match property
 Zenletia.Common.Tools.Matching.IMatchResult matchResult;
-matchResult = CharacterSetPhrasePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)comp.CharacterSetPhrase);
+matchResult = CharacterSetPhrasePropMatcher.MatchCompound(comp.CharacterSetPhrase);
 if(!matchResult.Success) return matchResult; 
 result = result.Combine(matchResult);
                 }
@@ -682,7 +682,7 @@ result = result.Combine(matchResult);
                 {
                     var comp = (TdProcedureParameterCharacterSetAttribute)compound;
 					// Match property
-foreach (var resultOption in CharacterSetPhrasePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)comp.CharacterSetPhrase, result, ctxt))
+foreach (var resultOption in CharacterSetPhrasePropMatcher.MultiMatchCompound(comp.CharacterSetPhrase, result, ctxt))
 {
 	result = resultOption;
 	yield return result;
@@ -727,7 +727,7 @@ builder.Append(")");
                     result = new MatchResult(true);
 					// Match property
 Zenletia.Common.Tools.Matching.IMatchResult matchResult;
-matchResult = LocatorIndicationPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)comp.LocatorIndication);
+matchResult = LocatorIndicationPropMatcher.MatchCompound(comp.LocatorIndication);
 if(!matchResult.Success) return matchResult; 
 result = result.Combine(matchResult);
                 }
@@ -744,7 +744,7 @@ result = result.Combine(matchResult);
                 {
                     var comp = (TdProcedureParameterLocatorAttribute)compound;
 					// Match property
-foreach (var resultOption in LocatorIndicationPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)comp.LocatorIndication, result, ctxt))
+foreach (var resultOption in LocatorIndicationPropMatcher.MultiMatchCompound(comp.LocatorIndication, result, ctxt))
 {
 	result = resultOption;
 	yield return result;
@@ -793,11 +793,11 @@ if (comp.EndExpr.Kind == EndExprPropMatcher.Kind)
 	// equals the matcher's kind.
 	if (comp.EndExpr.Kind == 1)
 	{
-		matchResult = EndExprPropMatcher.Matcher.MatchAtom((Zenletia.Common.AST.Atom)comp.EndExpr.Value1);
+		matchResult = EndExprPropMatcher.Matcher.MatchAtom(comp.EndExpr.Value1);
 	}
 	else if (comp.EndExpr.Kind == 2)
 	{
-		matchResult = EndExprPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)comp.EndExpr.Value2);
+		matchResult = EndExprPropMatcher.Matcher.MatchCompound(comp.EndExpr.Value2);
 	}
 	else
 	{

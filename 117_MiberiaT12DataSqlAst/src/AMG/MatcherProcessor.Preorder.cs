@@ -452,11 +452,11 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
         // matchers are passed after Attributes and Trace, so the factory receives dialect fields
         // first and base fields last.
         var f3 = PrepareOptionTypeMatcher(true,
-          ((Miberia.AnsiSql.AST.SqlCreateTableStartBase)t).OrReplace.HasValue ? PrepareTypeMatcher(((Miberia.AnsiSql.AST.SqlCreateTableStartBase)t).OrReplace.Value, ctxt) : null);
+          t.OrReplace.HasValue ? PrepareTypeMatcher(t.OrReplace.Value, ctxt) : null);
         var f4 = PrepareOptionTypeMatcher(true,
-          ((Miberia.AnsiSql.AST.SqlCreateTableStartBase)t).TableScope.HasValue ? PrepareTypeMatcher(((Miberia.AnsiSql.AST.SqlCreateTableStartBase)t).TableScope.Value, ctxt) : null);
+          t.TableScope.HasValue ? PrepareTypeMatcher(t.TableScope.Value, ctxt) : null);
         var f5 = PrepareOptionTypeMatcher(true,
-          ((Miberia.AnsiSql.AST.SqlCreateTableStartBase)t).IfNotExists.HasValue ? PrepareTypeMatcher(((Miberia.AnsiSql.AST.SqlCreateTableStartBase)t).IfNotExists.Value, ctxt) : null);
+          t.IfNotExists.HasValue ? PrepareTypeMatcher(t.IfNotExists.Value, ctxt) : null);
         var m = /**/Factory!/**/.CreateTdCreateTableStartMatcher(
           /**/f1/**/, /**/f2/**/, /**/f3/**/, /**/f4/**/, /**/f5/**/);
         return m;

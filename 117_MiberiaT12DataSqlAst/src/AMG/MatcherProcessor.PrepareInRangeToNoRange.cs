@@ -50,7 +50,7 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
 		// matched as a binary operation with the NOT, the quantifier atom and the ESCAPE part
 		// placed between and after its operands. The factory argument order is left, not, alias,
 		// right, escape, and must match the order the factory expects.
-		return Factory.CreateTdLikeQuantifiedMatcher(PrepareTypeMatcher((ICompound)((Miberia.AnsiSql.AST.SqlBinaryOperation)self).Left,ctxt),PrepareOptionTypeMatcher(true,self.Not.HasValue?PrepareTypeMatcher((ICompound)self.Not.Value,ctxt):default(IMatcher)),PrepareAtomValueMatcher((Atom)self.Alias,ctxt),PrepareTypeMatcher((ICompound)((Miberia.AnsiSql.AST.SqlBinaryOperation)self).Right,ctxt),PrepareOptionTypeMatcher(true,self.EscapeSpecifier.HasValue?PrepareTypeMatcher((ICompound)self.EscapeSpecifier.Value,ctxt):default(IMatcher)));
+		return Factory.CreateTdLikeQuantifiedMatcher(PrepareTypeMatcher((ICompound)self.Left,ctxt),PrepareOptionTypeMatcher(true,self.Not.HasValue?PrepareTypeMatcher((ICompound)self.Not.Value,ctxt):default(IMatcher)),PrepareAtomValueMatcher((Atom)self.Alias,ctxt),PrepareTypeMatcher((ICompound)self.Right,ctxt),PrepareOptionTypeMatcher(true,self.EscapeSpecifier.HasValue?PrepareTypeMatcher((ICompound)self.EscapeSpecifier.Value,ctxt):default(IMatcher)));
 	}
 
 	public virtual IMatcher PrepareLimitOfErrorMatcher(ICompound xP, IPrepareContext ctxt)

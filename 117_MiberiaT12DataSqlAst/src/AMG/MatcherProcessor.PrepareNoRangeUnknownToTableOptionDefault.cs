@@ -35,7 +35,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             // argument true marks the part as a compound, and false is used for atom parts
             // elsewhere. The three arguments follow the clause's own order: AllBut, then
             // NormalizeColumn, which is always required, then OnOverlaps.
-            return Factory.CreateTdNormalizeOptionMatcher(PrepareOptionTypeMatcher(true, xPc.AllBut.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPc.AllBut.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareTypeMatcher(xPc.NormalizeColumn, ctxt), PrepareOptionTypeMatcher(true, xPc.OnOverlaps.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPc.OnOverlaps.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdNormalizeOptionMatcher(PrepareOptionTypeMatcher(true, xPc.AllBut.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPc.AllBut.Value, ctxt) : null), PrepareTypeMatcher(xPc.NormalizeColumn, ctxt), PrepareOptionTypeMatcher(true, xPc.OnOverlaps.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPc.OnOverlaps.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareNormalizeSetQuantifierMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -43,7 +43,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdNormalizeSetQuantifier xPd = (TdNormalizeSetQuantifier)xP;
             // OnOverlaps is optional. Absent yields null inside the option matcher, so the factory
             // always gets exactly one argument.
-            return Factory.CreateTdNormalizeSetQuantifierMatcher(PrepareOptionTypeMatcher(true, xPd.OnOverlaps.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPd.OnOverlaps.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdNormalizeSetQuantifierMatcher(PrepareOptionTypeMatcher(true, xPd.OnOverlaps.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPd.OnOverlaps.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareNotNamedMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -117,7 +117,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdAfterJournal xPo = (TdAfterJournal)xP;
             // The only child is an optional compound. An absent keyword gives an option matcher
             // over null.
-            return Factory.CreateTdAfterJournalMatcher(PrepareOptionTypeMatcher(true, xPo.AfterJournalKeyword.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPo.AfterJournalKeyword.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdAfterJournalMatcher(PrepareOptionTypeMatcher(true, xPo.AfterJournalKeyword.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPo.AfterJournalKeyword.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareBlockCompressionAlgorithmOptionMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -234,7 +234,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdDefaultMap xPag = (TdDefaultMap)xP;
             // Name is required. OverrideOnError is an optional compound, so the matcher is still
             // built when the node lacks it.
-            return Factory.CreateTdDefaultMapMatcher(PrepareTypeMatcher(xPag.Name, ctxt), PrepareOptionTypeMatcher(true, xPag.OverrideOnError.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPag.OverrideOnError.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdDefaultMapMatcher(PrepareTypeMatcher(xPag.Name, ctxt), PrepareOptionTypeMatcher(true, xPag.OverrideOnError.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPag.OverrideOnError.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareDropDefaultJournalTableMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -250,7 +250,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             // it takes false and an atom value matcher. Name is required and always prepared.
             // Swapping the true/false flag or the Prepare call breaks the pairing between flag and
             // child kind.
-            return Factory.CreateTdExternalSecurityMatcher(PrepareOptionTypeMatcher(true, xPai.Privilege.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPai.Privilege.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareOptionTypeMatcher(false, xPai.Trusted.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPai.Trusted.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareTypeMatcher(xPai.Name, ctxt));
+            return Factory.CreateTdExternalSecurityMatcher(PrepareOptionTypeMatcher(true, xPai.Privilege.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPai.Privilege.Value, ctxt) : null), PrepareOptionTypeMatcher(false, xPai.Trusted.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPai.Trusted.Value, ctxt) : null), PrepareTypeMatcher(xPai.Name, ctxt));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareFallbackOptionMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -258,7 +258,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdFallbackOption xPaj = (TdFallbackOption)xP;
             // Both parts are optional atoms, so each uses false and an atom value matcher. Null
             // stands for an absent part.
-            return Factory.CreateTdFallbackOptionMatcher(PrepareOptionTypeMatcher(false, xPaj.No.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPaj.No.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareOptionTypeMatcher(false, xPaj.Protection.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPaj.Protection.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdFallbackOptionMatcher(PrepareOptionTypeMatcher(false, xPaj.No.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPaj.No.Value, ctxt) : null), PrepareOptionTypeMatcher(false, xPaj.Protection.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPaj.Protection.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareIdentNameOptionMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -297,7 +297,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdJournal xPap = (TdJournal)xP;
             // JournalKeyword is an optional compound and Before is an optional atom. Each sits in
             // its own option matcher with null when absent.
-            return Factory.CreateTdJournalMatcher(PrepareOptionTypeMatcher(true, xPap.JournalKeyword.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPap.JournalKeyword.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareOptionTypeMatcher(false, xPap.Before.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPap.Before.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdJournalMatcher(PrepareOptionTypeMatcher(true, xPap.JournalKeyword.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPap.JournalKeyword.Value, ctxt) : null), PrepareOptionTypeMatcher(false, xPap.Before.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPap.Before.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareMapColocationMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -305,7 +305,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdMapColocation xPaq = (TdMapColocation)xP;
             // Equal is an optional atom and ColocationName is required. The option matcher comes
             // first to match field order.
-            return Factory.CreateTdMapColocationMatcher(PrepareOptionTypeMatcher(false, xPaq.Equal.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPaq.Equal.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareTypeMatcher(xPaq.ColocationName, ctxt));
+            return Factory.CreateTdMapColocationMatcher(PrepareOptionTypeMatcher(false, xPaq.Equal.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPaq.Equal.Value, ctxt) : null), PrepareTypeMatcher(xPaq.ColocationName, ctxt));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareMapOptionMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -313,7 +313,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdMapOption xPar = (TdMapOption)xP;
             // MapName is required. Colocation is an optional compound, so it takes true and null
             // when missing.
-            return Factory.CreateTdMapOptionMatcher(PrepareTypeMatcher(xPar.MapName, ctxt), PrepareOptionTypeMatcher(true, xPar.Colocation.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPar.Colocation.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdMapOptionMatcher(PrepareTypeMatcher(xPar.MapName, ctxt), PrepareOptionTypeMatcher(true, xPar.Colocation.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPar.Colocation.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PreparePermanentMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -333,7 +333,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdTableAfterJournalOption xPau = (TdTableAfterJournalOption)xP;
             // The only child is an optional compound. An absent modifier yields an option matcher
             // over null, not a missing argument.
-            return Factory.CreateTdTableAfterJournalOptionMatcher(PrepareOptionTypeMatcher(true, xPau.NoDualLocalNotLocal.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPau.NoDualLocalNotLocal.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdTableAfterJournalOptionMatcher(PrepareOptionTypeMatcher(true, xPau.NoDualLocalNotLocal.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPau.NoDualLocalNotLocal.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareTableDataBlockSizeLimitOptionMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -348,14 +348,14 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdTableDataBlockSizeOption xPaw = (TdTableDataBlockSizeOption)xP;
             // BlockSize is required. SizeMeasure is an optional compound, one of the
             // bytes/kbytes/kilobytes nodes prepared below.
-            return Factory.CreateTdTableDataBlockSizeOptionMatcher(PrepareTypeMatcher(xPaw.BlockSize, ctxt), PrepareOptionTypeMatcher(true, xPaw.SizeMeasure.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPaw.SizeMeasure.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdTableDataBlockSizeOptionMatcher(PrepareTypeMatcher(xPaw.BlockSize, ctxt), PrepareOptionTypeMatcher(true, xPaw.SizeMeasure.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPaw.SizeMeasure.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareTableFreeSpaceOptionMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
         {
             TdTableFreeSpaceOption xPax = (TdTableFreeSpaceOption)xP;
             // Integer is required. Percent is an optional atom and takes false.
-            return Factory.CreateTdTableFreeSpaceOptionMatcher(PrepareTypeMatcher(xPax.Integer, ctxt), PrepareOptionTypeMatcher(false, xPax.Percent.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPax.Percent.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdTableFreeSpaceOptionMatcher(PrepareTypeMatcher(xPax.Integer, ctxt), PrepareOptionTypeMatcher(false, xPax.Percent.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPax.Percent.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareTableIsolatedLoadingOptionMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -364,7 +364,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             // The three optional parts keep their positions even when absent. No and Concurrent
             // are atoms. Purpose is a compound, which is why only it uses true and
             // PrepareTypeMatcher.
-            return Factory.CreateTdTableIsolatedLoadingOptionMatcher(PrepareOptionTypeMatcher(false, xPay.No.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPay.No.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareOptionTypeMatcher(false, xPay.Concurrent.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPay.Concurrent.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareOptionTypeMatcher(true, xPay.Purpose.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPay.Purpose.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdTableIsolatedLoadingOptionMatcher(PrepareOptionTypeMatcher(false, xPay.No.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPay.No.Value, ctxt) : null), PrepareOptionTypeMatcher(false, xPay.Concurrent.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPay.Concurrent.Value, ctxt) : null), PrepareOptionTypeMatcher(true, xPay.Purpose.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPay.Purpose.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareTableJournalNoModifierOptionMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -384,7 +384,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         {
             TdTableJournalLocalOrNotLocalModifierOption xPbb = (TdTableJournalLocalOrNotLocalModifierOption)xP;
             // Not is an optional atom, so the option matcher takes false.
-            return Factory.CreateTdTableJournalLocalOrNotLocalModifierOptionMatcher(PrepareOptionTypeMatcher(false, xPbb.Not.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPbb.Not.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdTableJournalLocalOrNotLocalModifierOptionMatcher(PrepareOptionTypeMatcher(false, xPbb.Not.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPbb.Not.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareTableJournalOptionMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -392,7 +392,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdTableJournalOption xPbc = (TdTableJournalOption)xP;
             // NoOrDual is an optional compound and Before is an optional atom. The flag passed to
             // PrepareOptionTypeMatcher follows that split.
-            return Factory.CreateTdTableJournalOptionMatcher(PrepareOptionTypeMatcher(true, xPbc.NoOrDual.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPbc.NoOrDual.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareOptionTypeMatcher(false, xPbc.Before.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPbc.Before.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdTableJournalOptionMatcher(PrepareOptionTypeMatcher(true, xPbc.NoOrDual.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPbc.NoOrDual.Value, ctxt) : null), PrepareOptionTypeMatcher(false, xPbc.Before.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPbc.Before.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareTableJournalTableOptionMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -405,7 +405,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         {
             TdTableLogOption xPbe = (TdTableLogOption)xP;
             // No is an optional atom, so the option matcher takes false.
-            return Factory.CreateTdTableLogOptionMatcher(PrepareOptionTypeMatcher(false, xPbe.No.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPbe.No.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdTableLogOptionMatcher(PrepareOptionTypeMatcher(false, xPbe.No.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPbe.No.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareTableMergeBlockRatioOptionMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
@@ -415,7 +415,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             // PercentValue are compounds (true, type matcher). Assign and Percent are atoms
             // (false, atom value matcher). If a field is absent, null sits in its slot, so later
             // parts keep their positions in the factory call.
-            return Factory.CreateTdTableMergeBlockRatioOptionMatcher(PrepareOptionTypeMatcher(true, xPbf.Modifier.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPbf.Modifier.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareOptionTypeMatcher(false, xPbf.Assign.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPbf.Assign.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareOptionTypeMatcher(true, xPbf.PercentValue.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPbf.PercentValue.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null), PrepareOptionTypeMatcher(false, xPbf.Percent.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPbf.Percent.Value, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)null));
+            return Factory.CreateTdTableMergeBlockRatioOptionMatcher(PrepareOptionTypeMatcher(true, xPbf.Modifier.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPbf.Modifier.Value, ctxt) : null), PrepareOptionTypeMatcher(false, xPbf.Assign.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPbf.Assign.Value, ctxt) : null), PrepareOptionTypeMatcher(true, xPbf.PercentValue.HasValue ? PrepareTypeMatcher((Zenletia.Common.AST.ICompound)xPbf.PercentValue.Value, ctxt) : null), PrepareOptionTypeMatcher(false, xPbf.Percent.HasValue ? PrepareAtomValueMatcher((Zenletia.Common.AST.Atom)xPbf.Percent.Value, ctxt) : null));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareTableOptionNoModifierMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)

@@ -77,7 +77,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                IMatchResult r;
                _ret = new MatchResult(true);
                // Condition1 is required, so it is always matched and never checked for presence.
-               r = Condition1PropMatcher.MatchCompound((ICompound)__.Condition1);
+               r = Condition1PropMatcher.MatchCompound(__.Condition1);
                if (!r.Success)
                {
                   return r;
@@ -87,7 +87,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                // unspecified pattern fails, and so does the reverse.
                if (__.Condition2.HasValue && Condition2PropMatcher.Specified)
                {
-                  r = Condition2PropMatcher.Matcher.MatchCompound((ICompound)__.Condition2.Value);
+                  r = Condition2PropMatcher.Matcher.MatchCompound(__.Condition2.Value);
                }
                else if (!__.Condition2.HasValue && !Condition2PropMatcher.Specified)
                {
@@ -121,7 +121,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             IMatchResult r = currBs;
             if (compound is TdQueryLoggingLimit __)
             {
-               foreach (IMatchResult r2 in Condition1PropMatcher.MultiMatchCompound((ICompound)__.Condition1, r, ctxt))
+               foreach (IMatchResult r2 in Condition1PropMatcher.MultiMatchCompound(__.Condition1, r, ctxt))
                {
                   IEnumerable<IMatchResult> _match;
                   r = r2;
@@ -130,7 +130,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                   // other pairing fails.
                   if (__.Condition2.HasValue && Condition2PropMatcher.Specified)
                   {
-                     _match = Condition2PropMatcher.Matcher.MultiMatchCompound((ICompound)__.Condition2.Value, r, ctxt);
+                     _match = Condition2PropMatcher.Matcher.MultiMatchCompound(__.Condition2.Value, r, ctxt);
                   }
                   else if (!__.Condition2.HasValue && !Condition2PropMatcher.Specified)
                   {
@@ -197,7 +197,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             {
                IMatchResult r;
                _ret = new MatchResult(true);
-               r = AssignNumberPropMatcher.MatchCompound((ICompound)__.AssignNumber);
+               r = AssignNumberPropMatcher.MatchCompound(__.AssignNumber);
                if (!r.Success)
                {
                   return r;
@@ -220,7 +220,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             IMatchResult r = currBs;
             if (compound is TdQueryLoggingMode __)
             {
-               foreach (IMatchResult r2 in AssignNumberPropMatcher.MultiMatchCompound((ICompound)__.AssignNumber, r, ctxt))
+               foreach (IMatchResult r2 in AssignNumberPropMatcher.MultiMatchCompound(__.AssignNumber, r, ctxt))
                {
                   r = r2;
                   yield return r;
@@ -273,7 +273,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                   }
                   else if (__.AllOrUserName.Kind == 2)
                   {
-                     r = AllOrUserNamePropMatcher.Matcher.MatchCompound((ICompound)__.AllOrUserName.Value2);
+                     r = AllOrUserNamePropMatcher.Matcher.MatchCompound(__.AllOrUserName.Value2);
                   }
                   else
                   {
@@ -292,7 +292,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                // Account follows the optional rule: both present, or both absent, or fail.
                if (__.Account.HasValue && AccountPropMatcher.Specified)
                {
-                  r = AccountPropMatcher.Matcher.MatchCompound((ICompound)__.Account.Value);
+                  r = AccountPropMatcher.Matcher.MatchCompound(__.Account.Value);
                }
                else if (!__.Account.HasValue && !AccountPropMatcher.Specified)
                {
@@ -336,7 +336,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         yield break;
                      }
 
-                     _match = AllOrUserNamePropMatcher.Matcher.MultiMatchCompound((ICompound)__.AllOrUserName.Value2, r, ctxt);
+                     _match = AllOrUserNamePropMatcher.Matcher.MultiMatchCompound(__.AllOrUserName.Value2, r, ctxt);
                   }
 
                   foreach (IMatchResult r2 in _match)
@@ -345,7 +345,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                      IEnumerable<IMatchResult> _match_1;
                      if (__.Account.HasValue && AccountPropMatcher.Specified)
                      {
-                        _match_1 = AccountPropMatcher.Matcher.MultiMatchCompound((ICompound)__.Account.Value, r, ctxt);
+                        _match_1 = AccountPropMatcher.Matcher.MultiMatchCompound(__.Account.Value, r, ctxt);
                      }
                      else if (!__.Account.HasValue && !AccountPropMatcher.Specified)
                      {
@@ -415,11 +415,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                   // the value slot read differs by kind.
                   if (__.UserAccounts.Kind == 1)
                   {
-                     r = UserAccountsPropMatcher.Matcher.MatchCompound((ICompound)__.UserAccounts.Value1);
+                     r = UserAccountsPropMatcher.Matcher.MatchCompound(__.UserAccounts.Value1);
                   }
                   else if (__.UserAccounts.Kind == 2)
                   {
-                     r = UserAccountsPropMatcher.Matcher.MatchCompound((ICompound)__.UserAccounts.Value2);
+                     r = UserAccountsPropMatcher.Matcher.MatchCompound(__.UserAccounts.Value2);
                   }
                   else
                   {
@@ -453,7 +453,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                   IEnumerable<IMatchResult> _match;
                   if (__.UserAccounts.Kind == 1)
                   {
-                     _match = UserAccountsPropMatcher.Matcher.MultiMatchCompound((ICompound)__.UserAccounts.Value1, r, ctxt);
+                     _match = UserAccountsPropMatcher.Matcher.MultiMatchCompound(__.UserAccounts.Value1, r, ctxt);
                   }
                   else
                   {
@@ -463,7 +463,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         yield break;
                      }
 
-                     _match = UserAccountsPropMatcher.Matcher.MultiMatchCompound((ICompound)__.UserAccounts.Value2, r, ctxt);
+                     _match = UserAccountsPropMatcher.Matcher.MultiMatchCompound(__.UserAccounts.Value2, r, ctxt);
                   }
 
                   foreach (IMatchResult r2 in _match)
@@ -513,11 +513,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                   // populated.
                   if (__.ApplicationNames.Kind == 1)
                   {
-                     r = ApplicationNamesPropMatcher.Matcher.MatchCompound((ICompound)__.ApplicationNames.Value1);
+                     r = ApplicationNamesPropMatcher.Matcher.MatchCompound(__.ApplicationNames.Value1);
                   }
                   else if (__.ApplicationNames.Kind == 2)
                   {
-                     r = ApplicationNamesPropMatcher.Matcher.MatchCompound((ICompound)__.ApplicationNames.Value2);
+                     r = ApplicationNamesPropMatcher.Matcher.MatchCompound(__.ApplicationNames.Value2);
                   }
                   else
                   {
@@ -551,7 +551,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                   IEnumerable<IMatchResult> _match;
                   if (__.ApplicationNames.Kind == 1)
                   {
-                     _match = ApplicationNamesPropMatcher.Matcher.MultiMatchCompound((ICompound)__.ApplicationNames.Value1, r, ctxt);
+                     _match = ApplicationNamesPropMatcher.Matcher.MultiMatchCompound(__.ApplicationNames.Value1, r, ctxt);
                   }
                   else
                   {
@@ -560,7 +560,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         yield break;
                      }
 
-                     _match = ApplicationNamesPropMatcher.Matcher.MultiMatchCompound((ICompound)__.ApplicationNames.Value2, r, ctxt);
+                     _match = ApplicationNamesPropMatcher.Matcher.MultiMatchCompound(__.ApplicationNames.Value2, r, ctxt);
                   }
 
                   foreach (IMatchResult r2 in _match)
@@ -677,7 +677,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                _ret = new MatchResult(true);
                if (__.WithOptions.HasValue && WithOptionsPropMatcher.Specified)
                {
-                  r = WithOptionsPropMatcher.Matcher.MatchCompound((ICompound)__.WithOptions.Value);
+                  r = WithOptionsPropMatcher.Matcher.MatchCompound(__.WithOptions.Value);
                }
                else if (!__.WithOptions.HasValue && !WithOptionsPropMatcher.Specified)
                {
@@ -694,7 +694,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                _ret = _ret.Combine(r);
                if (__.Mode.HasValue && ModePropMatcher.Specified)
                {
-                  r = ModePropMatcher.Matcher.MatchCompound((ICompound)__.Mode.Value);
+                  r = ModePropMatcher.Matcher.MatchCompound(__.Mode.Value);
                }
                else if (!__.Mode.HasValue && !ModePropMatcher.Specified)
                {
@@ -711,7 +711,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                _ret = _ret.Combine(r);
                if (__.Limit.HasValue && LimitPropMatcher.Specified)
                {
-                  r = LimitPropMatcher.Matcher.MatchCompound((ICompound)__.Limit.Value);
+                  r = LimitPropMatcher.Matcher.MatchCompound(__.Limit.Value);
                }
                else if (!__.Limit.HasValue && !LimitPropMatcher.Specified)
                {
@@ -727,7 +727,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                }
                _ret = _ret.Combine(r);
                // On is not optional, so no presence check applies.
-               r = OnPropMatcher.MatchCompound((ICompound)__.On);
+               r = OnPropMatcher.MatchCompound(__.On);
                if (!r.Success)
                {
                   return r;
@@ -754,7 +754,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                IEnumerable<IMatchResult> _match;
                if (__.WithOptions.HasValue && WithOptionsPropMatcher.Specified)
                {
-                  _match = WithOptionsPropMatcher.Matcher.MultiMatchCompound((ICompound)__.WithOptions.Value, r2, ctxt);
+                  _match = WithOptionsPropMatcher.Matcher.MultiMatchCompound(__.WithOptions.Value, r2, ctxt);
                }
                else
                {
@@ -774,7 +774,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                   IEnumerable<IMatchResult> _match_1;
                   if (__.Mode.HasValue && ModePropMatcher.Specified)
                   {
-                     _match_1 = ModePropMatcher.Matcher.MultiMatchCompound((ICompound)__.Mode.Value, r2, ctxt);
+                     _match_1 = ModePropMatcher.Matcher.MultiMatchCompound(__.Mode.Value, r2, ctxt);
                   }
                   else if (!__.Mode.HasValue && !ModePropMatcher.Specified)
                   {
@@ -793,7 +793,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                      IEnumerable<IMatchResult> _match_2;
                      if (__.Limit.HasValue && LimitPropMatcher.Specified)
                      {
-                        _match_2 = LimitPropMatcher.Matcher.MultiMatchCompound((ICompound)__.Limit.Value, r2, ctxt);
+                        _match_2 = LimitPropMatcher.Matcher.MultiMatchCompound(__.Limit.Value, r2, ctxt);
                      }
                      else if (!__.Limit.HasValue && !LimitPropMatcher.Specified)
                      {
@@ -812,7 +812,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         r2 = r5;
                         // On is required and is always matched last. Any bindings it adds sit on
                         // top of those from the optional properties.
-                        foreach (IMatchResult r3_2 in OnPropMatcher.MultiMatchCompound((ICompound)__.On, r2, ctxt))
+                        foreach (IMatchResult r3_2 in OnPropMatcher.MultiMatchCompound(__.On, r2, ctxt))
                         {
                            r2 = r3_2;
                            yield return r2;

@@ -579,11 +579,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 foreach(var _1 in _0) {
                   bs=_1;
                   System.Collections.Generic.IEnumerable<IMatchResult> _3;
-                  if(((SqlParameterDeclaration)l).Name.HasValue && NamePropMatcher.Specified)
+                  if(l.Name.HasValue && NamePropMatcher.Specified)
                   {
-                    _3=NamePropMatcher.Matcher.MultiMatchCompound(((SqlParameterDeclaration)l).Name.Value,bs,ctxt);
+                    _3=NamePropMatcher.Matcher.MultiMatchCompound(l.Name.Value,bs,ctxt);
                   }
-                  else if(!((SqlParameterDeclaration)l).Name.HasValue && !NamePropMatcher.Specified)
+                  else if(!l.Name.HasValue && !NamePropMatcher.Specified)
                   {
                     _3=MatchResult.SingleElementSequence(bs);
                   }

@@ -41,13 +41,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 				{
 					var c = (TdTemporalColumn)compound;
 					var ret = new MatchResult(true);
-					var inner = ColumnIdentPropMatcher.MatchCompound((AST.ICompound)c.ColumnIdent);
+					var inner = ColumnIdentPropMatcher.MatchCompound(c.ColumnIdent);
 					if (!inner.Success)
 					{
 						return inner;
 					}
 					ret = ret.Combine(inner);
-					inner = PeriodTypePropMatcher.MatchCompound((AST.ICompound)c.PeriodType);
+					inner = PeriodTypePropMatcher.MatchCompound(c.PeriodType);
 					if (!inner.Success)
 					{
 						return inner;
@@ -59,7 +59,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					// one side has it, the whole match fails before the later parts are tried.
 					if (c.NotNull.HasValue && this.NotNullPropMatcher.Specified)
 					{
-						inner = NotNullPropMatcher.Matcher.MatchCompound((AST.ICompound)c.NotNull.Value);
+						inner = NotNullPropMatcher.Matcher.MatchCompound(c.NotNull.Value);
 					}
 					else if (!c.NotNull.HasValue && !this.NotNullPropMatcher.Specified)
 					{
@@ -78,7 +78,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					{
 						// Aas is matched as an atom rather than a compound, so its option matcher
 						// must wrap an atom matcher.
-						inner = AasPropMatcher.Matcher.MatchAtom((AST.Atom)c.Aas.Value);
+						inner = AasPropMatcher.Matcher.MatchAtom(c.Aas.Value);
 					}
 					else if (!c.Aas.HasValue && !this.AasPropMatcher.Specified)
 					{
@@ -93,7 +93,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 						return inner;
 					}
 					ret = ret.Combine(inner);
-					inner = TimePropMatcher.MatchCompound((AST.ICompound)c.Time);
+					inner = TimePropMatcher.MatchCompound(c.Time);
 					if (!inner.Success)
 					{
 						return inner;
@@ -121,10 +121,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					// produced so far as its current result, so a later part sees and extends the
 					// captures of earlier ones. Reordering these loops would change the order in
 					// which alternatives are produced.
-					foreach (var bs in (IEnumerable<IMatchResult>)ColumnIdentPropMatcher.MultiMatchCompound((AST.ICompound)c.ColumnIdent, currBs, ctxt))
+					foreach (var bs in ColumnIdentPropMatcher.MultiMatchCompound(c.ColumnIdent, currBs, ctxt))
 					{
 						cs = bs;
-						foreach (var bt in (IEnumerable<IMatchResult>)PeriodTypePropMatcher.MultiMatchCompound((AST.ICompound)c.PeriodType, cs, ctxt))
+						foreach (var bt in PeriodTypePropMatcher.MultiMatchCompound(c.PeriodType, cs, ctxt))
 						{
 							cs = bt;
 							// This applies the same presence rule as Match, but per partial
@@ -133,7 +133,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 							// further ones are produced.
 							if (c.NotNull.HasValue && NotNullPropMatcher.Specified)
 							{
-								ret = NotNullPropMatcher.Matcher.MultiMatchCompound((AST.ICompound)c.NotNull.Value, cs, ctxt);
+								ret = NotNullPropMatcher.Matcher.MultiMatchCompound(c.NotNull.Value, cs, ctxt);
 							}
 							else if (!c.NotNull.HasValue && !this.NotNullPropMatcher.Specified)
 							{
@@ -153,7 +153,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 								cs = ca;
 								if (c.Aas.HasValue && AasPropMatcher.Specified)
 								{
-									ret = AasPropMatcher.Matcher.MultiMatchAtom((AST.Atom)c.Aas.Value, cs, ctxt);
+									ret = AasPropMatcher.Matcher.MultiMatchAtom(c.Aas.Value, cs, ctxt);
 								}
 								else if (!c.Aas.HasValue && !this.AasPropMatcher.Specified)
 								{
@@ -171,7 +171,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 								foreach (var cb in ret)
 								{
 									cs = cb;
-									foreach (var cc in (IEnumerable<IMatchResult>)TimePropMatcher.MultiMatchCompound((AST.ICompound)c.Time, cs, ctxt))
+									foreach (var cc in TimePropMatcher.MultiMatchCompound(c.Time, cs, ctxt))
 									{
 										cs = cc;
 										yield return cs;
@@ -241,7 +241,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 				{
 					var c = (TdSysExecSqlCall)compound;
 					var ret = new MatchResult(true);
-					var inner = RoutineInvocationPropMatcher.MatchCompound((AST.ICompound)c.RoutineInvocation);
+					var inner = RoutineInvocationPropMatcher.MatchCompound(c.RoutineInvocation);
 					if (!inner.Success)
 					{
 						return inner;
@@ -262,7 +262,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					cs = currBs;
 					// The caller's bindings are passed straight to the RoutineInvocation matcher,
 					// and every alternative it finds is yielded as is.
-					foreach (var bs in (IEnumerable<IMatchResult>)RoutineInvocationPropMatcher.MultiMatchCompound((AST.ICompound)c.RoutineInvocation, cs, ctxt))
+					foreach (var bs in RoutineInvocationPropMatcher.MultiMatchCompound(c.RoutineInvocation, cs, ctxt))
 					{
 						cs = bs;
 						yield return cs;
@@ -312,7 +312,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					IMatchResult inner;
 					if (c.BinaryOption.HasValue && BinaryOptionPropMatcher.Specified)
 					{
-						inner = BinaryOptionPropMatcher.Matcher.MatchAtom((AST.Atom)c.BinaryOption.Value);
+						inner = BinaryOptionPropMatcher.Matcher.MatchAtom(c.BinaryOption.Value);
 					}
 					else if (!c.BinaryOption.HasValue && !this.BinaryOptionPropMatcher.Specified)
 					{
@@ -329,7 +329,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					ret = ret.Combine(inner);
 					if (c.DatasetStorageFormat.HasValue && DatasetStorageFormatPropMatcher.Specified)
 					{
-						inner = DatasetStorageFormatPropMatcher.Matcher.MatchAtom((AST.Atom)c.DatasetStorageFormat.Value);
+						inner = DatasetStorageFormatPropMatcher.Matcher.MatchAtom(c.DatasetStorageFormat.Value);
 					}
 					else if (!c.DatasetStorageFormat.HasValue && !this.DatasetStorageFormatPropMatcher.Specified)
 					{
@@ -360,7 +360,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					IEnumerable<IMatchResult> ret;
 					if (c.BinaryOption.HasValue && BinaryOptionPropMatcher.Specified)
 					{
-						ret = BinaryOptionPropMatcher.Matcher.MultiMatchAtom((AST.Atom)c.BinaryOption.Value, cs, ctxt);
+						ret = BinaryOptionPropMatcher.Matcher.MultiMatchAtom(c.BinaryOption.Value, cs, ctxt);
 					}
 					else if (!c.BinaryOption.HasValue && !this.BinaryOptionPropMatcher.Specified)
 					{
@@ -379,7 +379,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 						cs = bs;
 						if (c.DatasetStorageFormat.HasValue && DatasetStorageFormatPropMatcher.Specified)
 						{
-							ret = DatasetStorageFormatPropMatcher.Matcher.MultiMatchAtom((AST.Atom)c.DatasetStorageFormat.Value, cs, ctxt);
+							ret = DatasetStorageFormatPropMatcher.Matcher.MultiMatchAtom(c.DatasetStorageFormat.Value, cs, ctxt);
 						}
 						else if (!c.DatasetStorageFormat.HasValue && !this.DatasetStorageFormatPropMatcher.Specified)
 						{
@@ -525,7 +525,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					IEnumerable<IMatchResult> ret;
 					if (c.InXmlOption.HasValue && InXmlOptionPropMatcher.Specified)
 					{
-						ret = this.InXmlOptionPropMatcher.Matcher.MultiMatchCompound((AST.ICompound)c.InXmlOption.Value, currBs, ctxt);
+						ret = this.InXmlOptionPropMatcher.Matcher.MultiMatchCompound(c.InXmlOption.Value, currBs, ctxt);
 					}
 					else if (!c.InXmlOption.HasValue && !this.InXmlOptionPropMatcher.Specified)
 					{
@@ -541,13 +541,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					foreach (var cd in ret)
 					{
 						cs = cd;
-						foreach (var ce in this.StatisticsPropMatcher.MultiMatchCompound((AST.ICompound)c.Statistics, cs, ctxt))
+						foreach (var ce in this.StatisticsPropMatcher.MultiMatchCompound(c.Statistics, cs, ctxt))
 						{
 							cs = ce;
 							IEnumerable<IMatchResult> @do;
 							if (c.ValuesSequence.HasValue && ValuesSequencePropMatcher.Specified)
 							{
-								@do = ValuesSequencePropMatcher.Matcher.MultiMatchCompound((AST.ICompound)c.ValuesSequence.Value, cs, ctxt);
+								@do = ValuesSequencePropMatcher.Matcher.MultiMatchCompound(c.ValuesSequence.Value, cs, ctxt);
 							}
 							else if (!c.ValuesSequence.HasValue && !this.ValuesSequencePropMatcher.Specified)
 							{
@@ -566,7 +566,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 									// The variable ret is reassigned here while the outer foreach
 									// over the InXmlOption results still holds its own enumerator,
 									// so that outer iteration is unaffected.
-									ret = IndexAllPropMatcher.Matcher.MultiMatchCompound((AST.ICompound)c.IndexAll.Value, cs, ctxt);
+									ret = IndexAllPropMatcher.Matcher.MultiMatchCompound(c.IndexAll.Value, cs, ctxt);
 								}
 								else if (!c.IndexAll.HasValue && !this.IndexAllPropMatcher.Specified)
 								{
@@ -580,7 +580,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 								foreach (var to in ret)
 								{
 									cs = to;
-									foreach (var ss in this.CollectOnTemporaryPropMatcher.MultiMatchCompound((AST.ICompound)c.CollectOnTemporary, cs, ctxt))
+									foreach (var ss in this.CollectOnTemporaryPropMatcher.MultiMatchCompound(c.CollectOnTemporary, cs, ctxt))
 									{
 										cs = ss;
 										IEnumerable<IMatchResult> @in;
@@ -588,12 +588,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 										// always assigned before it is read in each pass. The
 										// reason is that every branch that does not assign it
 										// exits with yield break.
-										foreach (var sr in this.IdPropMatcher.MultiMatchCompound((AST.ICompound)c.Id, cs, ctxt))
+										foreach (var sr in this.IdPropMatcher.MultiMatchCompound(c.Id, cs, ctxt))
 										{
 											cs = sr;
 											if (c.ForQuery.HasValue && ForQueryPropMatcher.Specified)
 											{
-												@in = ForQueryPropMatcher.Matcher.MultiMatchCompound((AST.ICompound)c.ForQuery.Value, cs, ctxt);
+												@in = ForQueryPropMatcher.Matcher.MultiMatchCompound(c.ForQuery.Value, cs, ctxt);
 											}
 											else if (!c.ForQuery.HasValue && !this.ForQueryPropMatcher.Specified)
 											{
@@ -609,7 +609,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 												cs = ru;
 												if (c.SampleId.HasValue && SampleIdPropMatcher.Specified)
 												{
-													ret = SampleIdPropMatcher.Matcher.MultiMatchCompound((AST.ICompound)c.SampleId.Value, cs, ctxt);
+													ret = SampleIdPropMatcher.Matcher.MultiMatchCompound(c.SampleId.Value, cs, ctxt);
 												}
 												else if (!c.SampleId.HasValue && !this.SampleIdPropMatcher.Specified)
 												{
@@ -626,7 +626,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 													IEnumerable<IMatchResult> no;
 													if (c.UsingModified.HasValue && UsingModifiedPropMatcher.Specified)
 													{
-														no = UsingModifiedPropMatcher.Matcher.MultiMatchCompound((AST.ICompound)c.UsingModified.Value, cs, ctxt);
+														no = UsingModifiedPropMatcher.Matcher.MultiMatchCompound(c.UsingModified.Value, cs, ctxt);
 													}
 													else if (!c.UsingModified.HasValue && !this.UsingModifiedPropMatcher.Specified)
 													{
@@ -776,7 +776,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					IMatchResult inner;
 					if (c.TimeOptionExpression.HasValue && TimeOptionExpressionPropMatcher.Specified)
 					{
-						inner = TimeOptionExpressionPropMatcher.Matcher.MatchCompound((AST.ICompound)c.TimeOptionExpression.Value);
+						inner = TimeOptionExpressionPropMatcher.Matcher.MatchCompound(c.TimeOptionExpression.Value);
 					}
 					else if (!c.TimeOptionExpression.HasValue && !this.TimeOptionExpressionPropMatcher.Specified)
 					{
@@ -791,7 +791,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 						return inner;
 					}
 					ret = ret.Combine(inner);
-					inner = AbortPropMatcher.MatchCompound((AST.ICompound)c.Abort);
+					inner = AbortPropMatcher.MatchCompound(c.Abort);
 					if (!inner.Success)
 					{
 						return inner;
@@ -813,7 +813,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					IEnumerable<IMatchResult> ret;
 					if (c.TimeOptionExpression.HasValue && TimeOptionExpressionPropMatcher.Specified)
 					{
-						ret = TimeOptionExpressionPropMatcher.Matcher.MultiMatchCompound((AST.ICompound)c.TimeOptionExpression.Value, cs, ctxt);
+						ret = TimeOptionExpressionPropMatcher.Matcher.MultiMatchCompound(c.TimeOptionExpression.Value, cs, ctxt);
 					}
 					else if (!c.TimeOptionExpression.HasValue && !this.TimeOptionExpressionPropMatcher.Specified)
 					{
@@ -830,7 +830,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 						// Each TimeOptionExpression result seeds the Abort matcher. The number of
 						// results equals the option alternatives times the Abort alternatives. For
 						// example, 1 × 2 gives 2 yields.
-						foreach (var bt in AbortPropMatcher.MultiMatchCompound((AST.ICompound)c.Abort, cs, ctxt))
+						foreach (var bt in AbortPropMatcher.MultiMatchCompound(c.Abort, cs, ctxt))
 						{
 							cs = bt;
 							yield return cs;

@@ -778,7 +778,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     TdLikeQuantified concreteObj = ((TdLikeQuantified)(compound));
                     res = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Left is read through the SqlBinaryOperation view of the node.
-                    var subMatch = this.LeftPropMatcher.MatchCompound(((SqlBinaryOperation)concreteObj).Left);
+                    var subMatch = this.LeftPropMatcher.MatchCompound(concreteObj.Left);
                     if (!subMatch.Success)
                     {
                         return subMatch;
@@ -820,7 +820,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         res = res.Combine(subMatch);
                     }
                     // Right is read through the SqlBinaryOperation view, as Left is.
-                    subMatch = this.RightPropMatcher.MatchCompound(((SqlBinaryOperation)concreteObj).Right);
+                    subMatch = this.RightPropMatcher.MatchCompound(concreteObj.Right);
                     if (!subMatch.Success)
                     {
                         return subMatch;

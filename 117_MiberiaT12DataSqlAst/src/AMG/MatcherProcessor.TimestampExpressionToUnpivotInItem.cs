@@ -270,7 +270,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					// atom.
 					if(c.Percent.HasValue && PercentPropMatcher.Specified)
 					{
-						mr = PercentPropMatcher.Matcher.MatchAtom((Atom)c.Percent.Value);
+						mr = PercentPropMatcher.Matcher.MatchAtom(c.Percent.Value);
 					}
 					else if(!c.Percent.HasValue && !PercentPropMatcher.Specified)
 					{
@@ -307,7 +307,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 				{
 					TdTopSetQuantifier c = (TdTopSetQuantifier)compound;
 					{IEnumerable<IMatchResult> rs;
-					rs = ValuePropMatcher.MultiMatchCompound((ICompound)c.Value, l, ctxt);
+					rs = ValuePropMatcher.MultiMatchCompound(c.Value, l, ctxt);
 					foreach(var r in rs)
 					{
 						l = r;
@@ -317,7 +317,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 						// again for every Value combination.
 						if(c.Percent.HasValue && PercentPropMatcher.Specified)
 						{
-							rs1 = PercentPropMatcher.Matcher.MultiMatchAtom((Atom)c.Percent.Value, l, ctxt);
+							rs1 = PercentPropMatcher.Matcher.MultiMatchAtom(c.Percent.Value, l, ctxt);
 						}
 						else if(!c.Percent.HasValue && !PercentPropMatcher.Specified)
 						{
@@ -555,7 +555,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					// mismatch fails before Charset or Source are checked.
 					if(c.Specification.HasValue && SpecificationPropMatcher.Specified)
 					{
-						mr = SpecificationPropMatcher.Matcher.MatchCompound((ICompound)c.Specification.Value);
+						mr = SpecificationPropMatcher.Matcher.MatchCompound(c.Specification.Value);
 					}
 					else if(!c.Specification.HasValue && !SpecificationPropMatcher.Specified)
 					{
@@ -574,7 +574,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					// rule.
 					if(c.Charset.HasValue && CharsetPropMatcher.Specified)
 					{
-						mr = CharsetPropMatcher.Matcher.MatchAtom((Atom)c.Charset.Value);
+						mr = CharsetPropMatcher.Matcher.MatchAtom(c.Charset.Value);
 					}
 					else if(!c.Charset.HasValue && !CharsetPropMatcher.Specified)
 					{
@@ -591,7 +591,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					r = r.Combine(mr);
 					// Source is required and is checked last, only after both optional properties
 					// have succeeded.
-					mr = SourcePropMatcher.MatchCompound((ICompound)c.Source);
+					mr = SourcePropMatcher.MatchCompound(c.Source);
 					if(!mr.Success)
 					{
 						return mr;
@@ -621,7 +621,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					{IEnumerable<IMatchResult> rs;
 					if(c.Specification.HasValue && SpecificationPropMatcher.Specified)
 					{
-						rs = SpecificationPropMatcher.Matcher.MultiMatchCompound((ICompound)c.Specification.Value, l, ctxt);
+						rs = SpecificationPropMatcher.Matcher.MultiMatchCompound(c.Specification.Value, l, ctxt);
 					}
 					else if(!c.Specification.HasValue && !SpecificationPropMatcher.Specified)
 					{
@@ -639,7 +639,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 						{IEnumerable<IMatchResult> rs1;
 						if(c.Charset.HasValue && CharsetPropMatcher.Specified)
 						{
-							rs1 = CharsetPropMatcher.Matcher.MultiMatchAtom((Atom)c.Charset.Value, l, ctxt);
+							rs1 = CharsetPropMatcher.Matcher.MultiMatchAtom(c.Charset.Value, l, ctxt);
 						}
 						else if(!c.Charset.HasValue && !CharsetPropMatcher.Specified)
 						{
@@ -655,7 +655,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 						{
 							l = r1;
 							{IEnumerable<IMatchResult> rs2;
-							rs2 = SourcePropMatcher.MultiMatchCompound((ICompound)c.Source, l, ctxt);
+							rs2 = SourcePropMatcher.MultiMatchCompound(c.Source, l, ctxt);
 							foreach(var r2 in rs2)
 							{
 								l = r2;
@@ -728,13 +728,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					IMatchResult mr;
 					// Name is matched as an atom, so atom-level matching applies instead of
 					// structural node matching.
-					mr = NamePropMatcher.MatchAtom((Atom)c.Name);
+					mr = NamePropMatcher.MatchAtom(c.Name);
 					if(!mr.Success)
 					{
 						return mr;
 					}
 					r = r.Combine(mr);
-					mr = EscapeSpecifierPropMatcher.MatchCompound((ICompound)c.EscapeSpecifier);
+					mr = EscapeSpecifierPropMatcher.MatchCompound(c.EscapeSpecifier);
 					if(!mr.Success)
 					{
 						return mr;
@@ -761,12 +761,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					TdUnicodeCharacterName c = (TdUnicodeCharacterName)compound;
 					{IEnumerable<IMatchResult> rs;
 					// Each Name combination is extended by every EscapeSpecifier combination.
-					rs = NamePropMatcher.MultiMatchAtom((Atom)c.Name, l, ctxt);
+					rs = NamePropMatcher.MultiMatchAtom(c.Name, l, ctxt);
 					foreach(var r in rs)
 					{
 						l = r;
 						{IEnumerable<IMatchResult> rs1;
-						rs1 = EscapeSpecifierPropMatcher.MultiMatchCompound((ICompound)c.EscapeSpecifier, l, ctxt);
+						rs1 = EscapeSpecifierPropMatcher.MultiMatchCompound(c.EscapeSpecifier, l, ctxt);
 						foreach(var r1 in rs1)
 						{
 							l = r1;
@@ -835,7 +835,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 						return mr;
 					}
 					r = r.Combine(mr);
-					mr = EscapeSpecifierPropMatcher.MatchCompound((ICompound)c.EscapeSpecifier);
+					mr = EscapeSpecifierPropMatcher.MatchCompound(c.EscapeSpecifier);
 					if(!mr.Success)
 					{
 						return mr;
@@ -868,7 +868,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					{
 						l = r;
 						{IEnumerable<IMatchResult> rs1;
-						rs1 = EscapeSpecifierPropMatcher.MultiMatchCompound((ICompound)c.EscapeSpecifier, l, ctxt);
+						rs1 = EscapeSpecifierPropMatcher.MultiMatchCompound(c.EscapeSpecifier, l, ctxt);
 						foreach(var r1 in rs1)
 						{
 							l = r1;
@@ -931,7 +931,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					r = new MatchResult(true);
 					IMatchResult mr;
 					// Only the Literal atom decides the match; no other property is checked.
-					mr = LiteralPropMatcher.MatchAtom((Atom)c.Literal);
+					mr = LiteralPropMatcher.MatchAtom(c.Literal);
 					if(!mr.Success)
 					{
 						return mr;
@@ -959,7 +959,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					{IEnumerable<IMatchResult> rs;
 					// Each Literal combination is yielded unchanged, extending the caller's
 					// bindings.
-					rs = LiteralPropMatcher.MultiMatchAtom((Atom)c.Literal, l, ctxt);
+					rs = LiteralPropMatcher.MultiMatchAtom(c.Literal, l, ctxt);
 					foreach(var r in rs)
 					{
 						l = r;

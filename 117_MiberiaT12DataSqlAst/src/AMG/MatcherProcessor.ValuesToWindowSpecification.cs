@@ -165,7 +165,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
             	IEnumerable<IMatchResult> SequencedPropMatches;
     			if(TdValuesSequenceInstance.Sequenced.HasValue && SequencedPropMatcher.Specified)
     			{
-    			   	SequencedPropMatches = SequencedPropMatcher.Matcher.MultiMatchAtom((Atom)TdValuesSequenceInstance.Sequenced.Value, currRes, ctxt);
+    			   	SequencedPropMatches = SequencedPropMatcher.Matcher.MultiMatchAtom(TdValuesSequenceInstance.Sequenced.Value, currRes, ctxt);
     			}
     			else if(!TdValuesSequenceInstance.Sequenced.HasValue && !SequencedPropMatcher.Specified) {
     				// With both the value and the pattern absent, the incoming result passes
@@ -422,7 +422,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                                     	IEnumerable<IMatchResult> ElsePropMatches;
                     			if(TdWhenElseInstance.Else.HasValue && ElsePropMatcher.Specified)
                     			{
-                    			   	ElsePropMatches = ElsePropMatcher.Matcher.MultiMatchAtom((Atom)TdWhenElseInstance.Else.Value, currRes, ctxt);
+                    			   	ElsePropMatches = ElsePropMatcher.Matcher.MultiMatchAtom(TdWhenElseInstance.Else.Value, currRes, ctxt);
                     			}
                     			else if(!TdWhenElseInstance.Else.HasValue && !ElsePropMatcher.Specified) {
                     				ElsePropMatches = MatchResult.SingleElementSequence(currRes);
@@ -543,7 +543,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
     			result = result.Combine(tempResult);
     			if(TdWindowOrderByInstance.When.HasValue && WhenPropMatcher.Specified)
     			{
-    				tempResult = WhenPropMatcher.Matcher.MatchAtom((Atom)TdWindowOrderByInstance.When.Value);
+    				tempResult = WhenPropMatcher.Matcher.MatchAtom(TdWindowOrderByInstance.When.Value);
     			}
     			else if(!TdWindowOrderByInstance.When.HasValue && !WhenPropMatcher.Specified) {
     				tempResult = new MatchResult(true);
@@ -557,7 +557,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
     			result = result.Combine(tempResult);
     			if(TdWindowOrderByInstance.Expression.HasValue && ExpressionPropMatcher.Specified)
     			{
-    				tempResult = ExpressionPropMatcher.Matcher.MatchCompound((ICompound)TdWindowOrderByInstance.Expression.Value);
+    				tempResult = ExpressionPropMatcher.Matcher.MatchCompound(TdWindowOrderByInstance.Expression.Value);
     			}
     			else if(!TdWindowOrderByInstance.Expression.HasValue && !ExpressionPropMatcher.Specified) {
     				tempResult = new MatchResult(true);
@@ -596,7 +596,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                     	IEnumerable<IMatchResult> ResetPropMatches;
     			if(TdWindowOrderByInstance.Reset.HasValue && ResetPropMatcher.Specified)
     			{
-    			   	ResetPropMatches = ResetPropMatcher.Matcher.MultiMatchAtom((Atom)TdWindowOrderByInstance.Reset.Value, currRes, ctxt);
+    			   	ResetPropMatches = ResetPropMatcher.Matcher.MultiMatchAtom(TdWindowOrderByInstance.Reset.Value, currRes, ctxt);
     			}
     			else if(!TdWindowOrderByInstance.Reset.HasValue && !ResetPropMatcher.Specified) {
     				ResetPropMatches = MatchResult.SingleElementSequence(currRes);
@@ -613,7 +613,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                             IEnumerable<IMatchResult> WhenPropMatches;
     			if(TdWindowOrderByInstance.When.HasValue && WhenPropMatcher.Specified)
     			{
-    			   	WhenPropMatches = WhenPropMatcher.Matcher.MultiMatchAtom((Atom)TdWindowOrderByInstance.When.Value, currRes, ctxt);
+    			   	WhenPropMatches = WhenPropMatcher.Matcher.MultiMatchAtom(TdWindowOrderByInstance.When.Value, currRes, ctxt);
     			}
     			else if(!TdWindowOrderByInstance.When.HasValue && !WhenPropMatcher.Specified) {
     				WhenPropMatches = MatchResult.SingleElementSequence(currRes);
@@ -627,7 +627,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
                                 IEnumerable<IMatchResult> ExpressionPropMatches;
     			if(TdWindowOrderByInstance.Expression.HasValue && ExpressionPropMatcher.Specified)
     			{
-    			   	ExpressionPropMatches = ExpressionPropMatcher.Matcher.MultiMatchCompound((ICompound)TdWindowOrderByInstance.Expression.Value, currRes, ctxt);
+    			   	ExpressionPropMatches = ExpressionPropMatcher.Matcher.MultiMatchCompound(TdWindowOrderByInstance.Expression.Value, currRes, ctxt);
     			}
     			else if(!TdWindowOrderByInstance.Expression.HasValue && !ExpressionPropMatcher.Specified) {
     				ExpressionPropMatches = MatchResult.SingleElementSequence(currRes);
@@ -705,7 +705,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
     			// trying the later parts.
     			if(TdWindowSpecificationInstance.ExistingWindowName.HasValue && ExistingWindowNamePropMatcher.Specified)
     			{
-    				tempResult = ExistingWindowNamePropMatcher.Matcher.MatchCompound((ICompound)TdWindowSpecificationInstance.ExistingWindowName.Value);
+    				tempResult = ExistingWindowNamePropMatcher.Matcher.MatchCompound(TdWindowSpecificationInstance.ExistingWindowName.Value);
     			}
     			else if(!TdWindowSpecificationInstance.ExistingWindowName.HasValue && !ExistingWindowNamePropMatcher.Specified) {
     				tempResult = new MatchResult(true);
@@ -719,7 +719,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
     			result = result.Combine(tempResult);
     			if(TdWindowSpecificationInstance.PartitionClause.HasValue && PartitionClausePropMatcher.Specified)
     			{
-    				tempResult = PartitionClausePropMatcher.Matcher.MatchCompound((ICompound)TdWindowSpecificationInstance.PartitionClause.Value);
+    				tempResult = PartitionClausePropMatcher.Matcher.MatchCompound(TdWindowSpecificationInstance.PartitionClause.Value);
     			}
     			else if(!TdWindowSpecificationInstance.PartitionClause.HasValue && !PartitionClausePropMatcher.Specified) {
     				tempResult = new MatchResult(true);
@@ -733,7 +733,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
     			result = result.Combine(tempResult);
     			if(TdWindowSpecificationInstance.OrderByClause.HasValue && OrderByClausePropMatcher.Specified)
     			{
-    				tempResult = OrderByClausePropMatcher.Matcher.MatchCompound((ICompound)TdWindowSpecificationInstance.OrderByClause.Value);
+    				tempResult = OrderByClausePropMatcher.Matcher.MatchCompound(TdWindowSpecificationInstance.OrderByClause.Value);
     			}
     			else if(!TdWindowSpecificationInstance.OrderByClause.HasValue && !OrderByClausePropMatcher.Specified) {
     				tempResult = new MatchResult(true);
@@ -747,7 +747,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
     			result = result.Combine(tempResult);
     			if(TdWindowSpecificationInstance.WithTies.HasValue && WithTiesPropMatcher.Specified)
     			{
-    				tempResult = WithTiesPropMatcher.Matcher.MatchCompound((ICompound)TdWindowSpecificationInstance.WithTies.Value);
+    				tempResult = WithTiesPropMatcher.Matcher.MatchCompound(TdWindowSpecificationInstance.WithTies.Value);
     			}
     			else if(!TdWindowSpecificationInstance.WithTies.HasValue && !WithTiesPropMatcher.Specified) {
     				tempResult = new MatchResult(true);
@@ -763,7 +763,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
     			{
     				// FrameClause is checked last, so it is reached only after the four earlier
     				// parts have matched.
-    				tempResult = FrameClausePropMatcher.Matcher.MatchCompound((ICompound)TdWindowSpecificationInstance.FrameClause.Value);
+    				tempResult = FrameClausePropMatcher.Matcher.MatchCompound(TdWindowSpecificationInstance.FrameClause.Value);
     			}
     			else if(!TdWindowSpecificationInstance.FrameClause.HasValue && !FrameClausePropMatcher.Specified) {
     				tempResult = new MatchResult(true);

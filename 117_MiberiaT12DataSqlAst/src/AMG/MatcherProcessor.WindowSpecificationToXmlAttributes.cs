@@ -27,7 +27,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           // unchanged. If only one side has it, the sequence ends with no results.
           if (c.ExistingWindowName.HasValue && ExistingWindowNamePropMatcher.Specified)
           {
-            by = ExistingWindowNamePropMatcher.Matcher.MultiMatchCompound(((ICompound)c.ExistingWindowName.Value), bt, ctxt);
+            by = ExistingWindowNamePropMatcher.Matcher.MultiMatchCompound(c.ExistingWindowName.Value, bt, ctxt);
           }
           else if (!c.ExistingWindowName.HasValue && !ExistingWindowNamePropMatcher.Specified)
           {
@@ -50,7 +50,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> cm;
             if (c.PartitionClause.HasValue && PartitionClausePropMatcher.Specified)
             {
-              cm = PartitionClausePropMatcher.Matcher.MultiMatchCompound(((ICompound)c.PartitionClause.Value), bt, ctxt);
+              cm = PartitionClausePropMatcher.Matcher.MultiMatchCompound(c.PartitionClause.Value, bt, ctxt);
             }
             else if (!c.PartitionClause.HasValue && !PartitionClausePropMatcher.Specified)
             {
@@ -68,7 +68,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
               System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> ct;
               if (c.OrderByClause.HasValue && OrderByClausePropMatcher.Specified)
               {
-                ct = OrderByClausePropMatcher.Matcher.MultiMatchCompound(((ICompound)c.OrderByClause.Value), bt, ctxt);
+                ct = OrderByClausePropMatcher.Matcher.MultiMatchCompound(c.OrderByClause.Value, bt, ctxt);
               }
               else if (!c.OrderByClause.HasValue && !OrderByClausePropMatcher.Specified)
               {
@@ -84,7 +84,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> @do;
                 if (c.WithTies.HasValue && WithTiesPropMatcher.Specified)
                 {
-                  @do = WithTiesPropMatcher.Matcher.MultiMatchCompound(((ICompound)c.WithTies.Value), bt, ctxt);
+                  @do = WithTiesPropMatcher.Matcher.MultiMatchCompound(c.WithTies.Value, bt, ctxt);
                 }
                 else if (!c.WithTies.HasValue && !WithTiesPropMatcher.Specified)
                 {
@@ -100,7 +100,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                   System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> id;
                   if (c.FrameClause.HasValue && FrameClausePropMatcher.Specified)
                   {
-                    id = FrameClausePropMatcher.Matcher.MultiMatchCompound(((ICompound)c.FrameClause.Value), bt, ctxt);
+                    id = FrameClausePropMatcher.Matcher.MultiMatchCompound(c.FrameClause.Value, bt, ctxt);
                   }
                   else if (!c.FrameClause.HasValue && !FrameClausePropMatcher.Specified)
                   {
@@ -211,7 +211,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           // even if the rest would match.
           if (l.By.HasValue && ByPropMatcher.Specified)
           {
-            e = ByPropMatcher.Matcher.MatchAtom(((Atom)l.By.Value));
+            e = ByPropMatcher.Matcher.MatchAtom(l.By.Value);
           }
           else if (!l.By.HasValue && !ByPropMatcher.Specified)
           {
@@ -259,7 +259,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> at;
             if (c.By.HasValue && ByPropMatcher.Specified)
             {
-              at = ByPropMatcher.Matcher.MultiMatchAtom(((Atom)c.By.Value), @as, ctxt);
+              at = ByPropMatcher.Matcher.MultiMatchAtom(c.By.Value, @as, ctxt);
             }
             else if (!c.By.HasValue && !ByPropMatcher.Specified)
             {
@@ -447,7 +447,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           // Into matches only when node and pattern agree on whether it is present.
           if (l.Into.HasValue && IntoPropMatcher.Specified)
           {
-            e = IntoPropMatcher.Matcher.MatchAtom(((Atom)l.Into.Value));
+            e = IntoPropMatcher.Matcher.MatchAtom(l.Into.Value);
           }
           else if (!l.Into.HasValue && !IntoPropMatcher.Specified)
           {
@@ -463,7 +463,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           }
           d = d.Combine(e);
           // SaveTable has no presence check and is always passed to its matcher.
-          e = SaveTablePropMatcher.MatchCompound(((ICompound)l.SaveTable));
+          e = SaveTablePropMatcher.MatchCompound(l.SaveTable);
           if (!e.Success)
           {
             return e;
@@ -491,7 +491,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bu;
           if (c.Into.HasValue && IntoPropMatcher.Specified)
           {
-            bu = IntoPropMatcher.Matcher.MultiMatchAtom(((Atom)c.Into.Value), l, ctxt);
+            bu = IntoPropMatcher.Matcher.MultiMatchAtom(c.Into.Value, l, ctxt);
           }
           else if (!c.Into.HasValue && !IntoPropMatcher.Specified)
           {
@@ -505,7 +505,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           foreach (Zenletia.Common.Tools.Matching.IMatchResult by in bu)
           {
             l = by;
-            foreach (Zenletia.Common.Tools.Matching.IMatchResult bt in SaveTablePropMatcher.MultiMatchCompound(((ICompound)c.SaveTable), l, ctxt))
+            foreach (Zenletia.Common.Tools.Matching.IMatchResult bt in SaveTablePropMatcher.MultiMatchCompound(c.SaveTable, l, ctxt))
             {
               l = bt;
               yield return l;
@@ -615,7 +615,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           // The No test runs first, and a failure there returns before Concurrent is looked at.
           if (l.No.HasValue && NoPropMatcher.Specified)
           {
-            e = NoPropMatcher.Matcher.MatchAtom(((Atom)l.No.Value));
+            e = NoPropMatcher.Matcher.MatchAtom(l.No.Value);
           }
           else if (!l.No.HasValue && !NoPropMatcher.Specified)
           {
@@ -633,7 +633,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           // Concurrent is tested only when No matched.
           if (l.Concurrent.HasValue && ConcurrentPropMatcher.Specified)
           {
-            e = ConcurrentPropMatcher.Matcher.MatchAtom(((Atom)l.Concurrent.Value));
+            e = ConcurrentPropMatcher.Matcher.MatchAtom(l.Concurrent.Value);
           }
           else if (!l.Concurrent.HasValue && !ConcurrentPropMatcher.Specified)
           {
@@ -670,7 +670,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bu;
           if (c.No.HasValue && NoPropMatcher.Specified)
           {
-            bu = NoPropMatcher.Matcher.MultiMatchAtom(((Atom)c.No.Value), l, ctxt);
+            bu = NoPropMatcher.Matcher.MultiMatchAtom(c.No.Value, l, ctxt);
           }
           else if (!c.No.HasValue && !NoPropMatcher.Specified)
           {
@@ -686,7 +686,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bt;
             if (c.Concurrent.HasValue && ConcurrentPropMatcher.Specified)
             {
-              bt = ConcurrentPropMatcher.Matcher.MultiMatchAtom(((Atom)c.Concurrent.Value), l, ctxt);
+              bt = ConcurrentPropMatcher.Matcher.MultiMatchAtom(c.Concurrent.Value, l, ctxt);
             }
             else if (!c.Concurrent.HasValue && !ConcurrentPropMatcher.Specified)
             {
@@ -754,7 +754,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           // A presence mismatch on No fails the match outright.
           if (l.No.HasValue && NoPropMatcher.Specified)
           {
-            e = NoPropMatcher.Matcher.MatchAtom(((Atom)l.No.Value));
+            e = NoPropMatcher.Matcher.MatchAtom(l.No.Value);
           }
           else if (!l.No.HasValue && !NoPropMatcher.Specified)
           {
@@ -791,7 +791,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
           System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bu;
           if (l.No.HasValue && NoPropMatcher.Specified)
           {
-            bu = NoPropMatcher.Matcher.MultiMatchAtom(((Atom)l.No.Value), e, ctxt);
+            bu = NoPropMatcher.Matcher.MultiMatchAtom(l.No.Value, e, ctxt);
           }
           else if (!l.No.HasValue && !NoPropMatcher.Specified)
           {

@@ -588,7 +588,7 @@ using Miberia.AnsiSql.AST;
 										switch (ex.ForeignTableSubqueryOrName.Kind)
 											{
 												case 1:
-													ForeignTableSubqueryOrNameResult = this.ForeignTableSubqueryOrNamePropMatcher.Matcher.MatchCompound((ICompound)ex.ForeignTableSubqueryOrName.Value1);
+													ForeignTableSubqueryOrNameResult = this.ForeignTableSubqueryOrNamePropMatcher.Matcher.MatchCompound(ex.ForeignTableSubqueryOrName.Value1);
 													// Kind 1 reads Value1 and kind 2 reads Value2. The
 													// kind test above ensures only the branch the choice
 													// matcher was built for can run, so a node holding
@@ -596,7 +596,7 @@ using Miberia.AnsiSql.AST;
 													// being touched.
 													break;
 												case 2:
-													ForeignTableSubqueryOrNameResult = this.ForeignTableSubqueryOrNamePropMatcher.Matcher.MatchCompound((ICompound)ex.ForeignTableSubqueryOrName.Value2);
+													ForeignTableSubqueryOrNameResult = this.ForeignTableSubqueryOrNamePropMatcher.Matcher.MatchCompound(ex.ForeignTableSubqueryOrName.Value2);
 													break;
 												// Reached only when both sides agree on a kind other
 												// than 1 or 2; such a node never matches, and
@@ -628,14 +628,14 @@ using Miberia.AnsiSql.AST;
 										switch (ex.ForeignTableSubqueryOrName.Kind)
 											{
 												case 1:
-													foreach (var newBs in this.ForeignTableSubqueryOrNamePropMatcher.Matcher.MultiMatchCompound((ICompound)ex.ForeignTableSubqueryOrName.Value1, res, ctxt))
+													foreach (var newBs in this.ForeignTableSubqueryOrNamePropMatcher.Matcher.MultiMatchCompound(ex.ForeignTableSubqueryOrName.Value1, res, ctxt))
 														{
 															res = newBs;
 															yield return res;
 														}
 													break;
 												case 2:
-													foreach (var newBs in this.ForeignTableSubqueryOrNamePropMatcher.Matcher.MultiMatchCompound((ICompound)ex.ForeignTableSubqueryOrName.Value2, res, ctxt))
+													foreach (var newBs in this.ForeignTableSubqueryOrNamePropMatcher.Matcher.MultiMatchCompound(ex.ForeignTableSubqueryOrName.Value2, res, ctxt))
 														{
 															res = newBs;
 															yield return res;

@@ -169,7 +169,7 @@ namespace Miberia.T12Data.Sql
         // The base-class copy path has no way to pass the dialect members, so it passes null for
         // attributes and trace. That keeps this node's current values and stops an upcast copy
         // from dropping them.
-        return (Miberia.AnsiSql.AST.SqlCreateTableStart) this.Copy(new Option<TdCreateTableAttributes>?(), new bool?(), orReplace1, tableScope1, ifNotExists1, trackerTokenSource1);
+        return this.Copy(new Option<TdCreateTableAttributes>?(), new bool?(), orReplace1, tableScope1, ifNotExists1, trackerTokenSource1);
       }
 [ExcludeFromCodeCoverage]
       protected override Miberia.AnsiSql.AST.SqlCreateTableStartBase CopyCreateTableStartBase(Option<Miberia.AnsiSql.AST.SqlOrReplace>? orReplace, Option<Miberia.AnsiSql.AST.SqlTableScope>? tableScope, Option<Miberia.AnsiSql.AST.SqlIfNotExists>? ifNotExists, ICopyTrackerTokenSource trackerTokenSource)
@@ -178,7 +178,7 @@ namespace Miberia.T12Data.Sql
         Option<Miberia.AnsiSql.AST.SqlTableScope>? tableScope1 = tableScope;
         Option<Miberia.AnsiSql.AST.SqlIfNotExists>? ifNotExists1 = ifNotExists;
         ICopyTrackerTokenSource trackerTokenSource1 = trackerTokenSource;
-        return (Miberia.AnsiSql.AST.SqlCreateTableStartBase) this.Copy(new Option<TdCreateTableAttributes>?(), new bool?(), orReplace1, tableScope1, ifNotExists1, trackerTokenSource1);
+        return this.Copy(new Option<TdCreateTableAttributes>?(), new bool?(), orReplace1, tableScope1, ifNotExists1, trackerTokenSource1);
       }
 [ExcludeFromCodeCoverage]
       public TdCreateTableStart Copy(Option<TdCreateTableAttributes>? attributes = null, bool? trace = null, Option<Miberia.AnsiSql.AST.SqlOrReplace>? orReplace = null, Option<Miberia.AnsiSql.AST.SqlTableScope>? tableScope = null, Option<Miberia.AnsiSql.AST.SqlIfNotExists>? ifNotExists = null, ICopyTrackerTokenSource trackerTokenSource = null)
@@ -189,7 +189,7 @@ namespace Miberia.T12Data.Sql
         TdCreateTableStart node = TdEmit.Instance.CreateCreateTableStart(this.Create, attributes.HasValue ? attributes.Value : this.Attributes, trace.HasValue ? (trace.Value ? (Option<TdKeyword>) (TdKeyword) Keyword.Trace : (Option<TdKeyword>) Option.Empty) : this.Trace, orReplace.HasValue ? orReplace.Value : this.OrReplace, tableScope.HasValue ? tableScope.Value : this.TableScope, this.Table, ifNotExists.HasValue ? ifNotExists.Value : this.IfNotExists);
         // This records the new node as a copy of this one, using the supplied token source when
         // one is given.
-        this.TrackCopy((Zenletia.Common.AST.Compound) node, trackerTokenSource);
+        this.TrackCopy(node, trackerTokenSource);
         return node;
       }
 [ExcludeFromCodeCoverage]
@@ -197,7 +197,7 @@ namespace Miberia.T12Data.Sql
       {
         // Every member, including the required Create and Table, goes through the replacer
         // context, so any of them may be substituted.
-        return (Zenletia.Common.AST.Compound) TdEmit.Instance.CreateCreateTableStart(ctx.Apply<Miberia.AnsiSql.AST.SqlKeyword>(this.Create), ctx.Apply<TdCreateTableAttributes>(this.Attributes), ctx.Apply<TdKeyword>(this.Trace), ctx.Apply<Miberia.AnsiSql.AST.SqlOrReplace>(this.OrReplace), ctx.Apply<Miberia.AnsiSql.AST.SqlTableScope>(this.TableScope), ctx.Apply<Miberia.AnsiSql.AST.SqlKeyword>(this.Table), ctx.Apply<Miberia.AnsiSql.AST.SqlIfNotExists>(this.IfNotExists));
+        return TdEmit.Instance.CreateCreateTableStart(ctx.Apply<Miberia.AnsiSql.AST.SqlKeyword>(this.Create), ctx.Apply<TdCreateTableAttributes>(this.Attributes), ctx.Apply<TdKeyword>(this.Trace), ctx.Apply<Miberia.AnsiSql.AST.SqlOrReplace>(this.OrReplace), ctx.Apply<Miberia.AnsiSql.AST.SqlTableScope>(this.TableScope), ctx.Apply<Miberia.AnsiSql.AST.SqlKeyword>(this.Table), ctx.Apply<Miberia.AnsiSql.AST.SqlIfNotExists>(this.IfNotExists));
       }
 [ExcludeFromCodeCoverage]
       public override Zenletia.Common.AST.LanguageServices Services
@@ -304,7 +304,7 @@ namespace Miberia.T12Data.Sql
           }
           set
           {
-            this.attributes.SetValue(value, (BaseBuilder) this);
+            this.attributes.SetValue(value, this);
           }
         }
         /// <summary>
@@ -317,7 +317,7 @@ namespace Miberia.T12Data.Sql
         }
         public void SetAttributesBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : TdCreateTableAttributes
         {
-          this.attributes.SetBuilder((Zenletia.Common.AST.IAstBuilder<TdCreateTableAttributes>) builder, (BaseBuilder) this);
+          this.attributes.SetBuilder((Zenletia.Common.AST.IAstBuilder<TdCreateTableAttributes>) builder, this);
         }
         /// <summary>
         /// This exposes the attributes member by reference, so changes through the proxy reach this
@@ -325,7 +325,7 @@ namespace Miberia.T12Data.Sql
         /// </summary>
         public Zenletia.Common.AST.MemberProxy<TdCreateTableAttributes> GetAttributesSlot()
         {
-          return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<TdCreateTableStart.Builder, TdCreateTableAttributes>(this, (Zenletia.Common.AST.BaseBuilder.MemberAccessor<TdCreateTableAttributes, TdCreateTableStart.Builder>) ((TdCreateTableStart.Builder builder) => ref builder.attributes));
+          return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<TdCreateTableStart.Builder, TdCreateTableAttributes>(this, (TdCreateTableStart.Builder builder) => ref builder.attributes);
         }
         public bool? Trace
         {
@@ -349,7 +349,7 @@ namespace Miberia.T12Data.Sql
           }
           set
           {
-            this.orReplace.SetValue(value, (BaseBuilder) this);
+            this.orReplace.SetValue(value, this);
           }
         }
         public TBuilder GetOrReplaceBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory) where TBuilder : Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode> where TNode : Miberia.AnsiSql.AST.SqlOrReplace
@@ -358,11 +358,11 @@ namespace Miberia.T12Data.Sql
         }
         public void SetOrReplaceBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : Miberia.AnsiSql.AST.SqlOrReplace
         {
-          this.orReplace.SetBuilder((Zenletia.Common.AST.IAstBuilder<Miberia.AnsiSql.AST.SqlOrReplace>) builder, (BaseBuilder) this);
+          this.orReplace.SetBuilder((Zenletia.Common.AST.IAstBuilder<Miberia.AnsiSql.AST.SqlOrReplace>) builder, this);
         }
         public Zenletia.Common.AST.MemberProxy<Miberia.AnsiSql.AST.SqlOrReplace> GetOrReplaceSlot()
         {
-          return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<TdCreateTableStart.Builder, Miberia.AnsiSql.AST.SqlOrReplace>(this, (Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlOrReplace, TdCreateTableStart.Builder>) ((TdCreateTableStart.Builder builder) => ref builder.orReplace));
+          return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<TdCreateTableStart.Builder, Miberia.AnsiSql.AST.SqlOrReplace>(this, (TdCreateTableStart.Builder builder) => ref builder.orReplace);
         }
         public Miberia.AnsiSql.AST.SqlTableScope TableScope
         {
@@ -372,7 +372,7 @@ namespace Miberia.T12Data.Sql
           }
           set
           {
-            this.tableScope.SetValue(value, (BaseBuilder) this);
+            this.tableScope.SetValue(value, this);
           }
         }
         public TBuilder GetTableScopeBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory) where TBuilder : Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode> where TNode : Miberia.AnsiSql.AST.SqlTableScope
@@ -381,11 +381,11 @@ namespace Miberia.T12Data.Sql
         }
         public void SetTableScopeBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : Miberia.AnsiSql.AST.SqlTableScope
         {
-          this.tableScope.SetBuilder((Zenletia.Common.AST.IAstBuilder<Miberia.AnsiSql.AST.SqlTableScope>) builder, (BaseBuilder) this);
+          this.tableScope.SetBuilder((Zenletia.Common.AST.IAstBuilder<Miberia.AnsiSql.AST.SqlTableScope>) builder, this);
         }
         public Zenletia.Common.AST.MemberProxy<Miberia.AnsiSql.AST.SqlTableScope> GetTableScopeSlot()
         {
-          return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<TdCreateTableStart.Builder, Miberia.AnsiSql.AST.SqlTableScope>(this, (Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlTableScope, TdCreateTableStart.Builder>) ((TdCreateTableStart.Builder builder) => ref builder.tableScope));
+          return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<TdCreateTableStart.Builder, Miberia.AnsiSql.AST.SqlTableScope>(this, (TdCreateTableStart.Builder builder) => ref builder.tableScope);
         }
         public Miberia.AnsiSql.AST.SqlIfNotExists IfNotExists
         {
