@@ -21,7 +21,7 @@ public class VtLongVarbinaryTypeReplacer : SingleReplaceAstDelegate<VtLongVarbin
             ? Sql.DataTypeSize(Sql.LiteralPrecision(DefaultMaxSize))
             : node.Size.Value;
 
-        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Binary), (SqlDataTypeSize?)size);
+        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Binary), size);
     }
 
     private static bool IsUnsupportedSize(ITypeSize size)

@@ -21,7 +21,7 @@ public class VtLongVarcharTypeReplacer : SingleReplaceAstDelegate<VtLongVarcharT
             ? Sql.DataTypeSize(Sql.LiteralPrecision(DefaultMaxSize))
             : node.Size.Value;
 
-        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), (SqlDataTypeSize?)size);
+        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), size);
     }
 
     private static bool IsUnsupportedSize(ITypeSize size)

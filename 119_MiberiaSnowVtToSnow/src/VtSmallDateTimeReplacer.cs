@@ -12,7 +12,7 @@ public class VtSmallDateTimeReplacer : SingleReplaceAstDelegate<VtSmallDateTime,
     {
         // The source time precision is carried over as is; with none, the timestamp is emitted
         // without one.
-        var timePrecision = (SqlDataTypeSize?)node.TimePrecision.Value;
+        var timePrecision = node.TimePrecision.Value;
 
         return Sql.TimestampNTZ(timePrecision);
     }
