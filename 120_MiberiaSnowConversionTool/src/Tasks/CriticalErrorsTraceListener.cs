@@ -20,7 +20,7 @@ public class CriticalErrorsTraceListener : TraceListener
     public override void TraceEvent(TraceEventCache? eventCache, string source,
         TraceEventType eventType, int id, string message)
     {
-        TraceEvent(eventCache, source, eventType, id, message, (object?[]?) null);
+        TraceEvent(eventCache, source, eventType, id, message, null);
         Flush();
     }
 

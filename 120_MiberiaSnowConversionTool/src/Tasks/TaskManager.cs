@@ -312,7 +312,7 @@ namespace Miberia.Snow.ConversionTool.Tasks
                 RunProcess(preprocessingProgressDescriptor, parsingProgressDescriptor, processingProgressDescriptor, writeResultsProgressDescriptor, postProcessProgressDescriptor, executionParameters.ExecutionMetadata);
                 PopulateCalculatedSummary(snowExecutionResult.Summary);
 
-                ((IDisposable)logger).Dispose();
+                logger.Dispose();
             }
             catch (Exception exception)
             {
