@@ -104,12 +104,12 @@ public abstract class PyLoaderDelegate<TDelegator> : SearchAstDelegate<TDelegato
         // a scope that may not have opened.
         if (IsScope)
         {
-            ((SearchState)ctx.SearchContext).Visitor.SkipChildren(true);
+            ctx.SearchContext.Visitor.SkipChildren(true);
             errorListStringBuilder.Append(" The node and its children will be skipped.");
         }
         else
         {
-            ((SearchState)ctx.SearchContext).Visitor.SkipCurrent();
+            ctx.SearchContext.Visitor.SkipCurrent();
             errorListStringBuilder.Append(" The node will be skipped.");
         }
 

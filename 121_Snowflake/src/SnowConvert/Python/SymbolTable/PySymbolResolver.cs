@@ -619,7 +619,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             }
             else
             {
-                importedSymbols = (scopeSymbol as IScope).NamedSymbols()
+                importedSymbols = scopeSymbol.NamedSymbols()
                     .Where(symbol => (symbol as IPySymbol).Name.EndsWith(starSuffix))
                     .OfType<PyImportedSymbol>();
             }
@@ -2998,7 +2998,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             // pair or the wildcard pair wins. If nothing matches, the result stays "any".
             foreach (var (operatorKind, operandTypes) in operatorOperandTypeResult)
             {
-                if(((Operator)operatorKind).HasFlag(@operator))
+                if(operatorKind.HasFlag(@operator))
                 {
                     foreach (var (binaryOperands, resultType) in operandTypes)
                     {

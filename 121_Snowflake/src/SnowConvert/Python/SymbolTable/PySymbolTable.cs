@@ -235,7 +235,7 @@ public sealed class PySymbolTable : Snowflake.Common.SymbolTable.SymbolTable
             {
                 // Sources that are not PySource may hold several programs, so every PyProgram
                 // below their root is collected.
-                var programs = item.Root.DescendentCompounds().OfType<PyProgram>() as IEnumerable<PyProgram>;
+                var programs = item.Root.DescendentCompounds().OfType<PyProgram>();
                 resultPrograms.AddRange(programs);
             }
         }
