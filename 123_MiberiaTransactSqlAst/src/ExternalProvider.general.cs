@@ -151,7 +151,7 @@ namespace Miberia.Transact.Sql.Ast
             forOrFrom == null ? nameof(ForOrFrom) :
             external == null ? nameof(External) :
             provider == null ? nameof(Provider) :
-            (string)null;
+            null;
             // Returning true rather than void lets the validating constructors call this inside
             // their this(...) initializer before the fields are set.
             if (memberName != null)

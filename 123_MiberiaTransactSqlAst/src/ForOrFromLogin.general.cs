@@ -150,7 +150,7 @@ namespace Miberia.Transact.Sql.Ast
             forOrFrom == null ? nameof(ForOrFrom) :
             login == null ? nameof(Login) :
             loginName == null ? nameof(LoginName) :
-            (string)null;
+            null;
             // The true result lets this run inside the constructor initializer, ahead of field
             // assignment.
             if (memberName != null)

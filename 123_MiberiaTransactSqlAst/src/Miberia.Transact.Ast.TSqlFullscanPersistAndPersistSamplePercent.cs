@@ -19,7 +19,7 @@ namespace Miberia.Transact.Sql.Ast {
 		internal TSqlFullscanPersist(Miberia.Transact.Sql.Ast.TSqlKeyword fullscan, Zenletia.Common.AST.Option<Miberia.Transact.Sql.Ast.TSqlPersistSamplePercent> persistSample) : this(Miberia.Transact.Sql.Ast.TSqlFullscanPersist.MemberValidation(fullscan) ? fullscan : null, persistSample, 0) {
 		}
 		private static bool MemberValidation(Miberia.Transact.Sql.Ast.TSqlKeyword fullscan) {
-			string missing = (((object) fullscan) == null ? "Fullscan" : null);
+			string missing = (fullscan == null ? "Fullscan" : null);
 			if (missing != null) {
 				throw new System.ArgumentNullException(missing, "TSqlFullscanPersist must not contain null members.");
 			}
@@ -214,7 +214,7 @@ namespace Miberia.Transact.Sql.Ast {
 			// Checked in declaration order, so only the first missing member is named: with both
 			// equal and keyword null, the message names "Equal". Comma is optional and not
 			// checked.
-			string missing = (((object) persist_sample_percent) == null ? "Persist_sample_percent" : (((object) equal) == null ? "Equal" : (((object) keyword) == null ? "Keyword" : null)));
+			string missing = (persist_sample_percent == null ? "Persist_sample_percent" : (equal == null ? "Equal" : (keyword == null ? "Keyword" : null)));
 			if (missing != null) {
 				throw new System.ArgumentNullException(missing, "TSqlPersistSamplePercent must not contain null members.");
 			}

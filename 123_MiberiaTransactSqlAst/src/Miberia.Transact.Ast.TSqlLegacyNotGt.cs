@@ -315,7 +315,7 @@ namespace Miberia.Transact.Sql.Ast
                 this.Operator,
                 this.GreaterThan,
                 right ?? this.Right);
-            (this as Compound).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 

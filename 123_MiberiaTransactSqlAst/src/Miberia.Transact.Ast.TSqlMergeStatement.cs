@@ -287,13 +287,13 @@ namespace Miberia.Transact.Sql.Ast
 			// is named in the exception. Option members are not checked here, since an empty
 			// Option already means "absent".
 			string fieldName =
-			 (object)merge==null? "Merge":
-			 (object)target==null? "Target":
-			 (object)@using==null? "Using":
-			 (object)mergeUsing==null? "MergeUsing":
-			 (object)on==null? "On":
-			 (object)searchCondition==null? "SearchCondition":
-			 (object)mergeOperation==null? "MergeOperation": null;
+             merge == null? "Merge":
+             target == null? "Target":
+             @using == null? "Using":
+             mergeUsing == null? "MergeUsing":
+             on == null? "On":
+             searchCondition == null? "SearchCondition":
+             mergeOperation == null? "MergeOperation": null;
 			
 			if (fieldName != null)
 			{
@@ -325,20 +325,20 @@ namespace Miberia.Transact.Sql.Ast
 			// holding no value clears that clause. Merge, Using and On are always reused from this
 			// node, because only their presence matters, not their spelling.
 			var node = TSqlEmit.Instance.CreateMergeStatement(
-				  withCommonTableExpressions.HasValue? (Option<TSqlWithExprSequence>)withCommonTableExpressions.Value : this.WithCommonTableExpressions
+				  withCommonTableExpressions.HasValue? withCommonTableExpressions.Value : this.WithCommonTableExpressions
 				, Merge
-				, topClause.HasValue? (Option<TSqlTopClause>)topClause.Value : this.TopClause
+				, topClause.HasValue? topClause.Value : this.TopClause
 				, into.HasValue? (into.Value == true? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Into : (Option<SqlKeyword>)Option.Empty) : this.Into
 				, target ?? this.Target
-				, withMergeHint.HasValue? (Option<TSqlWithMergeHint>)withMergeHint.Value : this.WithMergeHint
-				, asCorrelationName.HasValue? (Option<SqlAsCorrelationName>)asCorrelationName.Value : this.AsCorrelationName
+				, withMergeHint.HasValue? withMergeHint.Value : this.WithMergeHint
+				, asCorrelationName.HasValue? asCorrelationName.Value : this.AsCorrelationName
 				, Using
 				, mergeUsing ?? this.MergeUsing
 				, On
 				, searchCondition ?? this.SearchCondition
 				, mergeOperation ?? this.MergeOperation
-				, outputClause.HasValue? (Option<SqlOutputClause>)outputClause.Value : this.OutputClause
-				, optionClause.HasValue? (Option<TSqlOptionClause>)optionClause.Value : this.OptionClause
+				, outputClause.HasValue? outputClause.Value : this.OutputClause
+				, optionClause.HasValue? optionClause.Value : this.OptionClause
 			);
 			// The copy is registered with the tracker source, if one is given, so later passes can
 			// relate the new node to this one.
@@ -453,7 +453,7 @@ namespace Miberia.Transact.Sql.Ast
 			{
 				// Only parts the origin actually has are loaded. A part the origin lacks stays
 				// unset, so BuildImpl passes it on as empty.
-				if ((object)origin!=null)
+				if (origin != null)
 				{
 					if (origin.WithCommonTableExpressions.HasValue)
 					{
@@ -743,7 +743,7 @@ namespace Miberia.Transact.Sql.Ast
 				// With an origin, the node is built through Copy so the copy is tracked against
 				// it. Every optional part is wrapped with Option.New, so a part left unset becomes
 				// an explicit empty Option and is never read as "keep the origin's value".
-				if ((object)Origin != null)
+				if (Origin != null)
 				{
 					return Origin.Copy(
 						  Option.New<TSqlWithExprSequence>(((IBuilder<TSqlWithExprSequence>)withCommonTableExpressions.Builder)?.Build() ?? withCommonTableExpressions.Value)

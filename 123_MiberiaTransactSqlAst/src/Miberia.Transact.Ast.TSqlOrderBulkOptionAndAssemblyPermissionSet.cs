@@ -255,7 +255,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // A built sequence builder wins over the stored list; with an origin, the
                     // other tokens come from the origin through Copy.
-                    return this.Origin.Copy(((Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnNameElement, Miberia.AnsiSql.AST.SqlComma>)(this.optionsBuilder?.Build())) ?? this.options, this.CopyTrackerToken);
+                    return this.Origin.Copy((this.optionsBuilder?.Build()) ?? this.options, this.CopyTrackerToken);
                 }
                 else
                 {
@@ -264,7 +264,7 @@ namespace Miberia.Transact.Sql.Ast
                         // Without an origin the emitter supplies the fixed tokens; a missing
                         // column list surfaces as ArgumentNullException and is rethrown as a
                         // missing-member error.
-                        return TSqlEmit.Instance.OrderBulkOption(((Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnNameElement, Miberia.AnsiSql.AST.SqlComma>)(this.optionsBuilder?.Build())) ?? this.options, this.Comments);
+                        return TSqlEmit.Instance.OrderBulkOption((this.optionsBuilder?.Build()) ?? this.options, this.Comments);
                     }
                     catch (System.ArgumentNullException e)
                     {

@@ -22,8 +22,8 @@ namespace Miberia.Transact.Sql.Ast {
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static bool MemberValidation(TSqlKeyword clear, TSqlKeyword procedure_Cache) {
-      var nullMember = (object) clear == null ? "Clear" 
-                     : (object) procedure_Cache == null ? "Procedure_Cache" 
+      var nullMember = clear == null ? "Clear" 
+                     : procedure_Cache == null ? "Procedure_Cache" 
                      : null ;
       if (nullMember != null)
         throw new System.ArgumentNullException(nullMember, "TSqlClearProcedureCache must not contain null members.");
@@ -202,7 +202,7 @@ namespace Miberia.Transact.Sql.Ast {
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static bool MemberValidation(TSqlDbUserAccessKeyword dbUserAccessKeyword) {
       // A single member, so this either names DbUserAccessKeyword or passes.
-      var nullMember = (object) dbUserAccessKeyword == null ? "DbUserAccessKeyword" 
+      var nullMember = dbUserAccessKeyword == null ? "DbUserAccessKeyword" 
                      : null ;
       if (nullMember != null)
         throw new System.ArgumentNullException(nullMember, "TSqlDbUserAccessOption must not contain null members.");
@@ -267,7 +267,7 @@ namespace Miberia.Transact.Sql.Ast {
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public TSqlDbUserAccessOption Copy(TSqlDbUserAccessKeyword dbUserAccessKeyword = null, ICopyTrackerTokenSource trackerTokenSource = null) {
-      var copy = TSqlEmit.Instance.CreateDbUserAccessOption((object)dbUserAccessKeyword == null ? this.DbUserAccessKeyword : dbUserAccessKeyword);
+      var copy = TSqlEmit.Instance.CreateDbUserAccessOption(dbUserAccessKeyword == null ? this.DbUserAccessKeyword : dbUserAccessKeyword);
       this.TrackCopy(copy, trackerTokenSource);
       return copy;
     }
@@ -321,7 +321,7 @@ namespace Miberia.Transact.Sql.Ast {
         set {
           // Null is accepted only when an origin exists. In that case Copy treats null as "keep
           // the origin's keyword".
-          if (this.Origin == null && (object) value == null)
+          if (this.Origin == null && value == null)
             throw new System.ArgumentNullException("value", "DbUserAccessKeyword value can't be null.");
           this.dbUserAccessKeyword = value;
           SetModified();
@@ -354,8 +354,8 @@ namespace Miberia.Transact.Sql.Ast {
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static bool MemberValidation(Miberia.AnsiSql.AST.SqlKeyword @for, TSqlKeyword secondary) {
-      var nullMember = (object) @for == null ? "For" 
-                     : (object) secondary == null ? "Secondary" 
+      var nullMember = @for == null ? "For" 
+                     : secondary == null ? "Secondary" 
                      : null ;
       if (nullMember != null)
         throw new System.ArgumentNullException(nullMember, "TSqlForSecondary must not contain null members.");

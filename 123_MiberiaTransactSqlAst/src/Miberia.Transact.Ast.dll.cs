@@ -29,7 +29,7 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
   private static bool MemberValidation(SqlKeyword check)
   {
     // Only Check is required; the other members are Options and may be empty.
-    string paramName = check == null ? "Check" : (string) null;
+    string paramName = check == null ? "Check" : null;
     if (paramName != null)
       throw new ArgumentNullException(paramName, "TSqlCheckColumnConstraint must not contain null members.");
     return true;
@@ -132,7 +132,7 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
     {
       // The factory is created on first access and then reused. The assignment is not
       // synchronized, so concurrent first calls may each create one.
-      return (global::Zenletia.Common.AST.Factory<TSqlCheckColumnConstraint, TSqlCheckColumnConstraint.Builder>) (TSqlCheckColumnConstraint.factory ?? (TSqlCheckColumnConstraint.factory = (TSqlCheckColumnConstraint.NodeFactory) new TSqlCheckColumnConstraint.NodeFactory()));
+      return TSqlCheckColumnConstraint.factory ?? (TSqlCheckColumnConstraint.factory = new TSqlCheckColumnConstraint.NodeFactory());
     }
   }
 
@@ -145,7 +145,7 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
     ICopyTrackerTokenSource trackerTokenSource1 = trackerTokenSource;
     // Only the name is replaced here. NotForReplication and Body are passed as null Option?
     // values, so Copy keeps this node's own values for them.
-    return (SqlColumnConstraint) this.Copy(nameDefinition1, new Option<TSqlNotForReplicationOption>?(), new Option<SqlCheckBody>?(), trackerTokenSource1);
+    return this.Copy(nameDefinition1, new Option<TSqlNotForReplicationOption>?(), new Option<SqlCheckBody>?(), trackerTokenSource1);
   }
 
   [ExcludeFromCodeCoverage]
@@ -159,18 +159,18 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
     // member, pass a non-null Option holding nothing. Check cannot be changed through Copy and is
     // always reused.
     TSqlCheckColumnConstraint copy = TSqlEmit.Instance.CreateCheckColumnConstraint(nameDefinition.HasValue ? nameDefinition.Value : this.NameDefinition, this.Check, notForReplication.HasValue ? notForReplication.Value : this.NotForReplication, body.HasValue ? body.Value : this.Body);
-    this.TrackCopy((Compound) copy, trackerTokenSource);
+    this.TrackCopy(copy, trackerTokenSource);
     return copy;
   }
 
   [ExcludeFromCodeCoverage]
   protected override Compound Replace(ReplacerContext ctx)
   {
-    return (Compound) TSqlEmit.Instance.CreateCheckColumnConstraint(ctx.Apply<SqlConstraintNameDefinition>(this.NameDefinition), ctx.Apply<SqlKeyword>(this.Check), ctx.Apply<TSqlNotForReplicationOption>(this.NotForReplication), ctx.Apply<SqlCheckBody>(this.Body));
+    return TSqlEmit.Instance.CreateCheckColumnConstraint(ctx.Apply<SqlConstraintNameDefinition>(this.NameDefinition), ctx.Apply<SqlKeyword>(this.Check), ctx.Apply<TSqlNotForReplicationOption>(this.NotForReplication), ctx.Apply<SqlCheckBody>(this.Body));
   }
 
   [ExcludeFromCodeCoverage]
-  public override LanguageServices Services => (LanguageServices) TSqlLanguageServices.Instance;
+  public override LanguageServices Services => TSqlLanguageServices.Instance;
 
   /// <summary>
   /// Ties this type's initialization to TSqlLanguageServices, so the first use of this node also
@@ -270,7 +270,7 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
     public SqlConstraintNameDefinition NameDefinition
     {
       get => this.nameDefinition.Value;
-      set => this.nameDefinition.SetValue(value, (BaseBuilder) this);
+      set => this.nameDefinition.SetValue(value, this);
     }
 
     public TBuilder GetNameDefinitionBuilder<TNode, TBuilder>(
@@ -282,7 +282,7 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
       return this.GetBuilder<SqlConstraintNameDefinition, TNode, TBuilder>(factory, ref nameDefinition);
     }
 
-    public void SetNameDefinitionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlConstraintNameDefinition => this.nameDefinition.SetBuilder((IAstBuilder<SqlConstraintNameDefinition>) builder, (BaseBuilder) this);
+    public void SetNameDefinitionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlConstraintNameDefinition => this.nameDefinition.SetBuilder((IAstBuilder<SqlConstraintNameDefinition>) builder, this);
 
     public MemberProxy<SqlConstraintNameDefinition> GetNameDefinitionSlot()
     {
@@ -295,7 +295,7 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
     public TSqlNotForReplicationOption NotForReplication
     {
       get => this.notForReplication.Value;
-      set => this.notForReplication.SetValue(value, (BaseBuilder) this);
+      set => this.notForReplication.SetValue(value, this);
     }
 
     public TBuilder GetNotForReplicationBuilder<TNode, TBuilder>(
@@ -306,7 +306,7 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
       return this.GetBuilder<TSqlNotForReplicationOption, TNode, TBuilder>(factory, ref notForReplication);
     }
 
-    public void SetNotForReplicationBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TSqlNotForReplicationOption => this.notForReplication.SetBuilder((IAstBuilder<TSqlNotForReplicationOption>) builder, (BaseBuilder) this);
+    public void SetNotForReplicationBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TSqlNotForReplicationOption => this.notForReplication.SetBuilder((IAstBuilder<TSqlNotForReplicationOption>) builder, this);
 
     public MemberProxy<TSqlNotForReplicationOption> GetNotForReplicationSlot()
     {
@@ -318,7 +318,7 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
     public SqlCheckBody Body
     {
       get => this.body.Value;
-      set => this.body.SetValue(value, (BaseBuilder) this);
+      set => this.body.SetValue(value, this);
     }
 
     public TBuilder GetBodyBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -328,7 +328,7 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
       return this.GetBuilder<SqlCheckBody, TNode, TBuilder>(factory, ref body);
     }
 
-    public void SetBodyBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlCheckBody => this.body.SetBuilder((IAstBuilder<SqlCheckBody>) builder, (BaseBuilder) this);
+    public void SetBodyBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlCheckBody => this.body.SetBuilder((IAstBuilder<SqlCheckBody>) builder, this);
 
     public MemberProxy<SqlCheckBody> GetBodySlot()
     {
@@ -354,7 +354,7 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
       }
       catch (ArgumentNullException ex)
       {
-        throw (Exception) this.GetMissingMemberException((Exception) ex);
+        throw this.GetMissingMemberException(ex);
       }
     }
   }

@@ -25,7 +25,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             {
                 string argument;
-                if ((object)keywordEqualNumber == null)
+                if (keywordEqualNumber == null)
                 {
                     argument = "KeywordEqualNumber";
                 }

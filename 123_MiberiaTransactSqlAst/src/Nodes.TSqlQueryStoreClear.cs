@@ -25,7 +25,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             {
                 string argument;
-                if ((object)clear == null)
+                if (clear == null)
                 {
                     argument = "Clear";
                 }

@@ -37,9 +37,9 @@ namespace Miberia.Transact.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlKeyword @for, TSqlKeyword replication)
         {
-            var validationError=  
-            (object)@for == null? "For": 
-            (object)replication == null? "Replication": 
+            var validationError=
+            @for == null? "For":
+            replication == null? "Replication": 
             null;
             if (validationError != null)
             {

@@ -35,8 +35,8 @@ namespace Miberia.Transact.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(TSqlKeyword native_Compilation)
         {
-            var validationError=  
-            (object)native_Compilation == null? "Native_Compilation": 
+            var validationError=
+            native_Compilation == null? "Native_Compilation": 
             null;
             if (validationError != null)
             {

@@ -39,7 +39,7 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal TSqlAbortAlterAction(TSqlKeyword abort)
-        : this(MemberValidation(abort) ? abort : (TSqlKeyword)null, 0)
+        : this(MemberValidation(abort) ? abort : null, 0)
         {
         }
 
@@ -67,7 +67,7 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal TSqlAbortAlterAction(TSqlKeyword abort, ref  LocationInfo locationInfo)
-        : this(ref  locationInfo, MemberValidation(abort) ? abort : (TSqlKeyword)null)
+        : this(ref  locationInfo, MemberValidation(abort) ? abort : null)
         {
         }
 

@@ -194,7 +194,7 @@ public class TSqlAcceleratedRecovery : TSqlCompound, ITSqlOptionSpec {
       if(origin is not null) {
         // The builder stores only the keyword kind, not the token, so building creates a new
         // ON/OFF keyword through Copy.
-        this.onOff = (OnOffKeyword)((SqlKeyword)origin.OnOff).Kind;
+        this.onOff = (OnOffKeyword)origin.OnOff.Kind;
         if(origin.PersistentVersion.HasValue) {
           PersistentVersion_.Value = origin.PersistentVersion.Value;
         }

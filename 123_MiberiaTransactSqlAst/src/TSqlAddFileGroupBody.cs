@@ -38,7 +38,7 @@ namespace Miberia.Transact.Sql.Ast
                     lpar == null ? "Lpar" :
                     columns == null ? "Columns" :
                     rpar == null ? "Rpar" :
-                    (string)null;
+                    null;
             if (invalidMember != null)
             {
                 throw new ArgumentNullException(invalidMember, "TSqlAddFileGroupBody must not contain null members.");

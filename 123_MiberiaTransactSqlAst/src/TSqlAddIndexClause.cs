@@ -173,7 +173,7 @@ namespace Miberia.Transact.Sql.Ast {
 		{
 			// A null indexBody argument means "keep the current body", while a supplied empty
 			// Option clears it; the nullable wrapper is what tells the two apart.
-			var copy = TSqlEmit.Instance.CreateAddIndexClause((SqlKeyword)Add, (SqlKeyword)Index, indexName ?? (SqlName)IndexName, indexBody == null ? (Option<TSqlAddIndexBody>)IndexBody : indexBody.Value);
+			var copy = TSqlEmit.Instance.CreateAddIndexClause(Add, Index, indexName ?? IndexName, indexBody == null ? IndexBody : indexBody.Value);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

@@ -137,7 +137,7 @@ namespace Miberia.Transact.Sql.Ast {
 		public TSqlAddNonClusteredBody Copy(TSqlNonClusteredClause nonClusteredClause = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			// Passing null keeps the existing clause, so Copy cannot be used to clear it.
-			var copy = TSqlEmit.Instance.CreateAddNonClusteredBody((TSqlNonClusteredClause)(nonClusteredClause ?? NonClusteredClause));
+			var copy = TSqlEmit.Instance.CreateAddNonClusteredBody(nonClusteredClause ?? NonClusteredClause);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
@@ -222,7 +222,7 @@ namespace Miberia.Transact.Sql.Ast {
 				{
 					// With no origin and nothing set, the factory's ArgumentNullException is
 					// rethrown as the builder's missing-member exception.
-					return TSqlEmit.Instance.AddNonClusteredBody((TSqlNonClusteredClause)(nonClusteredClause.Builder?.Build() ?? nonClusteredClause.Value));
+					return TSqlEmit.Instance.AddNonClusteredBody(nonClusteredClause.Builder?.Build() ?? nonClusteredClause.Value);
 				}
 				catch (ArgumentNullException ex)
 				{

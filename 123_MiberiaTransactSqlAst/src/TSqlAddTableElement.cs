@@ -40,7 +40,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			// Add and Elements are required; the optional members are Option values, so only these
 			// two are checked here.
-			string missing = (object)@add == null ? "Add" : (object)elements == null ? "Elements" : null;
+			string missing = @add == null ? "Add" : elements == null ? "Elements" : null;
 			if (missing != null)
 			{
 				throw new ArgumentNullException(missing, "TSqlAddTableElement must not contain null members.");
@@ -281,7 +281,7 @@ namespace Miberia.Transact.Sql.Ast
 			public Builder(TSqlAddTableElement origin = null)
 				: base(origin)
 			{
-				if ((object)origin != null)
+				if (origin != null)
 				{
 					if (origin.WithCheckNoCheck.HasValue)
 					{
@@ -392,7 +392,7 @@ namespace Miberia.Transact.Sql.Ast
 				TSqlWithCheckNoCheck builtWithCheckNoCheck = ((IBuilder<TSqlWithCheckNoCheck>)withCheckNoCheck.Builder)?.Build() ?? withCheckNoCheck.Value;
 				Sequence<SqlAddColumnElement, SqlComma> builtElements = ((BaseBuilder<Sequence<SqlAddColumnElement, SqlComma>>)elementsBuilder)?.Build() ?? elements;
 
-				if ((object)Origin != null)
+				if (Origin != null)
 				{
 					// With an origin the result is a copy, so Add is always taken from the origin
 					// and any child the builder never set keeps the origin's value; a null bool?

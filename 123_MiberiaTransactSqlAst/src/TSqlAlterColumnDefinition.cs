@@ -322,7 +322,7 @@ namespace Miberia.Transact.Sql.Ast
                 // the copy is tracked.
                 if (Origin != null)
                 {
-                    return (TSqlAlterColumnDefinition)Origin.Copy(
+                    return Origin.Copy(
                         alterModify: alterModify,
                         column: this.column,
                         columnName: columnName.GetValue(),
@@ -337,12 +337,12 @@ namespace Miberia.Transact.Sql.Ast
                     // Without an origin, a missing required member makes the emitter throw
                     // ArgumentNullException, which is turned into the builder's missing-member
                     // error below.
-                    return (TSqlAlterColumnDefinition)TSqlEmit.Instance.AlterColumnDefinition(
+                    return TSqlEmit.Instance.AlterColumnDefinition(
                         alterModify: alterModify,
-                        columnName: (SqlName)columnName.GetValue(),
-                        alterColumnAction: (SqlAlterColumnAction)alterColumnAction.GetValue(),
+                        columnName: columnName.GetValue(),
+                        alterColumnAction: alterColumnAction.GetValue(),
                         column: this.column,
-                        online: (TSqlWithOnlineClause)(((IBuilder<TSqlWithOnlineClause>)online.Builder)?.Build() ?? this.online.Value),
+                        online: ((IBuilder<TSqlWithOnlineClause>)online.Builder)?.Build() ?? this.online.Value,
                         comments: Comments
                     );
                 }

@@ -137,7 +137,7 @@ namespace Miberia.Transact.Sql.Ast
             // Checks members in declaration order and reports only the first null one, so a call
             // with both Alter and Database null names just "Alter". For the choice, the wrapped
             // Value is tested rather than the struct itself, which can never be null.
-            string memberName = (alter == null ? "Alter" : ((database == null) ? "Database" : ((databaseNameOrCurrent.Value == null) ? "DatabaseNameOrCurrent" : ((databaseOptions == null) ? "DatabaseOptions" : ((string)null)))));
+            string memberName = (alter == null ? "Alter" : ((database == null) ? "Database" : ((databaseNameOrCurrent.Value == null) ? "DatabaseNameOrCurrent" : ((databaseOptions == null) ? "DatabaseOptions" : null))));
             if (memberName != null)
             {
                 throw new ArgumentNullException(memberName, "TSqlAlterDatabase must not contain null members.");
@@ -165,7 +165,7 @@ namespace Miberia.Transact.Sql.Ast
             TSqlAlterDatabase result = TSqlEmit.Instance.CreateAlterDatabase(this.Alter, this.Database, (databaseNameOrCurrent.Kind == default(Choice<SqlName, SqlKeyword>).Kind) ? this.DatabaseNameOrCurrent : databaseNameOrCurrent, databaseOptions ?? DatabaseOptions);
             // Records the new node as a copy of this one, using the caller's tracker token source
             // when one is given.
-            TrackCopy((Compound)result, trackerTokenSource);
+            TrackCopy(result, trackerTokenSource);
             return result;
         }
 

@@ -129,7 +129,7 @@ namespace Miberia.Transact.Sql.Ast
             // on so the inner copy is tracked too.
             TSqlAlterDatabaseCollateName result = TSqlEmit.Instance.CreateAlterDatabaseCollateName(this.CollateDatabaseName.Copy(collationName, trackerTokenSource));
             // Records the outer node as a copy of this one, using the same tracker source.
-            TrackCopy((Compound)result, trackerTokenSource);
+            TrackCopy(result, trackerTokenSource);
             return result;
         }
 

@@ -210,7 +210,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Null is rejected only for a fresh builder. With an Origin, null is allowed,
                     // and Copy then keeps the original AddOrDrop.
-                    if ((object)Origin == null && (object)value == null)
+                    if (Origin == null && value == null)
                         throw new ArgumentNullException("value", "AddOrDrop value can't be null.");
                     this.addOrDrop = value;
                     SetModified();
@@ -250,7 +250,7 @@ namespace Miberia.Transact.Sql.Ast
             public Builder(TSqlAlterRoleMember origin = null)
               : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.addOrDrop = origin.AddOrDrop;
                     this.databasePrincipal.Value = origin.DatabasePrincipal;
@@ -279,7 +279,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlAlterRoleMember Copy(TSqlAddDropKeyword addOrDrop = default, ISqlName databasePrincipal = default, ICopyTrackerTokenSource trackerTokenSource = default)
         {
             // A null argument means keep the current child; the Member keyword is always reused.
-            var newNode = TSqlEmit.Instance.CreateAlterRoleMember((object)addOrDrop == null ? AddOrDrop : addOrDrop, Member, databasePrincipal ?? DatabasePrincipal);
+            var newNode = TSqlEmit.Instance.CreateAlterRoleMember(addOrDrop == null ? AddOrDrop : addOrDrop, Member, databasePrincipal ?? DatabasePrincipal);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }

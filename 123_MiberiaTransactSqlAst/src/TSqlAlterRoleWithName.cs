@@ -38,7 +38,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Checks run in order With, Name, Equal, NewName, so only the first missing child is
             // reported.
-            string error = (object)with == null ? "With" : (object)name == null ? "Name" : (object)equal == null ? "Equal" : newName == null ? "NewName" : null;
+            string error = with == null ? "With" : name == null ? "Name" : equal == null ? "Equal" : newName == null ? "NewName" : null;
             if (error != null)
                 throw new ArgumentNullException(error, "TSqlAlterRoleWithName must not contain null members.");
             return true;
@@ -215,7 +215,7 @@ namespace Miberia.Transact.Sql.Ast
             public Builder(TSqlAlterRoleWithName origin = null)
               : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.newName.Value = origin.NewName;
                 }

@@ -256,7 +256,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// The ref-returning accessor lets the proxy read and write the builder's own member
 			/// field instead of a copy.
 			/// </summary>
-			public MemberProxy<SqlDataType> GetTypeSlot() => CreateMemberProxy(this, (MemberAccessor)((Builder builder) => ref builder.type));
+			public MemberProxy<SqlDataType> GetTypeSlot() => CreateMemberProxy(this, (Builder builder) => ref builder.type);
 
 			protected override TSqlAsDataTypePostArgument BuildImpl()
 			{

@@ -229,7 +229,7 @@ public class TSqlAssemblyVisibilityOption : TSqlCompound, ITSqlAssemblyOption
             // changed.
             if ((origin != null)) {
                 // Type: OnOffKeyword 
-                this.onOff = (OnOffKeyword)(((SqlKeyword)(origin.OnOff)).Kind);
+                this.onOff = (OnOffKeyword)(origin.OnOff.Kind);
             }
         }
         

@@ -46,7 +46,7 @@ namespace Miberia.Transact.Sql.Ast
         private static bool MemberValidation(TSqlCompoundAssignmentOperator assign)
         {
             var arg_nullText_assign
-                = (object)assign == null ? "Assign" : null;
+                = assign == null ? "Assign" : null;
             if (arg_nullText_assign != null) {
                 throw new ArgumentNullException(arg_nullText_assign, "TSqlAssignment must not contain null members.");
             }

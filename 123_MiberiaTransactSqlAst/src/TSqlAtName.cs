@@ -78,7 +78,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// </summary>
 		[ ExcludeFromCodeCoverage ]
 		internal TSqlAtName(SqlIdent name, Option< SqlOperator > dot, Option< SqlName > rightName)
-			: this((MemberValidation(name)) ? name : (SqlIdent) null, dot, rightName, 0)
+			: this((MemberValidation(name)) ? name : null, dot, rightName, 0)
 		{
 		}
 		/// <summary>
@@ -91,7 +91,7 @@ namespace Miberia.Transact.Sql.Ast
 			// Names the first null member so the ArgumentNullException reports it as the parameter
 			// name.
 			string nullMember =
-				(name == (object) null) ? "Name" :
+				(name == null) ? "Name" :
 				null;
 			if (nullMember != null)
 				throw new ArgumentNullException(nullMember, "TSqlAtName must not contain null members.");
@@ -126,7 +126,7 @@ namespace Miberia.Transact.Sql.Ast
 			Option< SqlName > rightName,
 			ref LocationInfo locationInfo
 			)
-			: this(ref locationInfo, (MemberValidation(name)) ? name : (SqlIdent) null, dot, rightName)
+			: this(ref locationInfo, (MemberValidation(name)) ? name : null, dot, rightName)
 		{
 		}
 		/// <summary>
@@ -217,7 +217,7 @@ namespace Miberia.Transact.Sql.Ast
 		public TSqlAtName Copy(SqlIdent name = null, bool? dot = default(bool?), Option< SqlName > ? rightName = default(Option< SqlName > ?), ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			TSqlAtName replacement = TSqlEmit.Instance.CreateAtName(
-				((object) name != null) ? name : this.Name,
+				(name != null) ? name : this.Name,
 				dot.HasValue ? dot.Value ? (Option< SqlOperator >)(SqlOperator)Miberia.AnsiSql.AST.Operator.Dot : Option.Empty : this.Dot,
 				rightName.HasValue ? rightName.Value : this.RightName
 				);
@@ -241,7 +241,7 @@ namespace Miberia.Transact.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage ]
-		public override LanguageServices Services { get { return (LanguageServices) TSqlLanguageServices.Instance; } }
+		public override LanguageServices Services { get { return TSqlLanguageServices.Instance; } }
 
 		/// <summary>
 		/// Exported through MEF so the serialization framework can discover it. Key must stay
@@ -313,7 +313,7 @@ namespace Miberia.Transact.Sql.Ast
 				{
 					// Null is rejected only for a builder created without an origin. With an
 					// origin, null means Copy keeps the origin's Name.
-					if (this.Origin == (object) null && value == (object) null)
+					if (this.Origin == null && value == null)
 						 throw new ArgumentNullException("value", "Name value can't be null.");
 					this.name = value;
 					SetModified();

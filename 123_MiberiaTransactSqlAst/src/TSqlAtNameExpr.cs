@@ -209,7 +209,7 @@ public class TSqlAtNameExpr : SqlExprName, ITSqlAst, IDynamicGrammarElement
     {
         // A null argument keeps the current Name, so Copy cannot be used to clear the name.
         var clone = TSqlEmit.Instance.CreateAtNameExpr((name == null ? Name : name));
-        ((Compound)this).TrackCopy(clone, trackerTokenSource);
+        this.TrackCopy(clone, trackerTokenSource);
         return clone;
     }
 

@@ -179,7 +179,7 @@ public class TSqlAutoCleanup : TSqlCompound, ITSqlChangeTrackingOption, ITSqlCha
     public Builder(TSqlAutoCleanup? origin = default) : base(origin) {
       if(origin is not null) {
         // Keeps only the ON/OFF kind; the token is rebuilt on Build.
-        this.keyword = (OnOffKeyword)((SqlKeyword)origin.Keyword).Kind;
+        this.keyword = (OnOffKeyword)origin.Keyword.Kind;
       }
     }
     #endregion

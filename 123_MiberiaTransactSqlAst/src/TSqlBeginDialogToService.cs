@@ -228,7 +228,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// Identifies this node type in serialized data; changing it makes previously written data
 		/// unreadable for this type.
 		/// </summary>
-		const long uniqueKey = (long)639276723842443891;
+		const long uniqueKey = 639276723842443891;
 
         #endregion
 
@@ -262,7 +262,7 @@ namespace Miberia.Transact.Sql.Ast
 					
 					if (origin.SecondLiteral.HasValue)
 					{
-						secondLiteral.Value = (SqlExpr)origin.SecondLiteral.Value;
+						secondLiteral.Value = origin.SecondLiteral.Value;
 					}
 				}
             }

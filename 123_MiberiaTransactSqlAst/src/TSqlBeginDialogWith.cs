@@ -193,7 +193,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// Identifies this node type in serialized data; changing it makes previously written data
 		/// unreadable for this type.
 		/// </summary>
-		const long uniqueKey = (long)639276723842444976;
+		const long uniqueKey = 639276723842444976;
 
         #endregion
 

@@ -271,7 +271,7 @@ namespace Miberia.Transact.Sql.Ast
             {
                 // Children are written in slot order, and CreateObject reads them back in that
                 // same order. Reordering one side without the other breaks every stored tree.
-                ctx.Write((SqlKeyword)node.Begin);
+                ctx.Write(node.Begin);
                 node.Distributed.Serialize(ctx);
                 node.Transaction.Serialize(ctx);
                 node.TransactionName.Serialize(ctx);
@@ -512,7 +512,7 @@ namespace Miberia.Transact.Sql.Ast
                     // distributed, with, mark or transaction reaches Copy as null and keeps the
                     // origin's value. Name and description are always passed, because the builder
                     // already loaded them from the origin.
-                    return Origin.Copy(this.distributed, this.transaction==null?(Option<SqlWorkTransactionKeyword>?)null:(Option<SqlWorkTransactionKeyword>)this.transaction, (Option<SqlName>?)Option.New((SqlName)this.transactionName.Builder?.Build() ?? this.transactionName.Value), this.with, this.mark, (Option<SqlExpr>?)Option.New((SqlExpr)this.description.Builder?.Build() ?? this.description.Value), this.CopyTrackerToken);
+                    return Origin.Copy(this.distributed, this.transaction==null?(Option<SqlWorkTransactionKeyword>?)null:(Option<SqlWorkTransactionKeyword>)this.transaction, (Option<SqlName>?)Option.New((this.transactionName.Builder?.Build()) ?? this.transactionName.Value), this.with, this.mark, (Option<SqlExpr>?)Option.New((this.description.Builder?.Build()) ?? this.description.Value), this.CopyTrackerToken);
                 }
                 else
                 {
@@ -520,7 +520,7 @@ namespace Miberia.Transact.Sql.Ast
                     // comes back from emit as ArgumentNullException.
                     try
                     {
-                        return TSqlEmit.Instance.BeginTransaction(this.distributed, this.transaction, (SqlName)this.transactionName.Builder?.Build() ?? this.transactionName.Value, this.with, this.mark, (SqlExpr)this.description.Builder?.Build() ?? this.description.Value, Comments);
+                        return TSqlEmit.Instance.BeginTransaction(this.distributed, this.transaction, (this.transactionName.Builder?.Build()) ?? this.transactionName.Value, this.with, this.mark, (this.description.Builder?.Build()) ?? this.description.Value, Comments);
                     }
                     catch (ArgumentNullException ex)
                     {

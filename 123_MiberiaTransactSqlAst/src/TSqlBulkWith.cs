@@ -33,7 +33,7 @@ namespace Miberia.Transact.Sql.Ast
         /// before any field is assigned; the ternary never actually yields null because
         /// MemberValidation either returns true or throws.
         /// </summary>
-        internal TSqlBulkWith(SqlKeyword with,SqlPunctuator lpar,Sequence<TSqlBulkOption,SqlComma> options,SqlPunctuator rpar) : this(MemberValidation(with, lpar, options, rpar) ? with : (SqlKeyword)null, lpar, options, rpar, 0) {}
+        internal TSqlBulkWith(SqlKeyword with,SqlPunctuator lpar,Sequence<TSqlBulkOption,SqlComma> options,SqlPunctuator rpar) : this(MemberValidation(with, lpar, options, rpar) ? with : null, lpar, options, rpar, 0) {}
         
         /// <summary>
         /// Reports only the first null member in declaration order, so With is named even when
@@ -74,7 +74,7 @@ namespace Miberia.Transact.Sql.Ast
         internal TSqlBulkWith(SqlKeyword with,SqlPunctuator lpar,Sequence<TSqlBulkOption,SqlComma> options,SqlPunctuator rpar, ref LocationInfo locationInfo)
         : this (
             ref locationInfo,
-            MemberValidation(with, lpar, options, rpar) ? with : (SqlKeyword)null,
+            MemberValidation(with, lpar, options, rpar) ? with : null,
             lpar,
             options,
             rpar

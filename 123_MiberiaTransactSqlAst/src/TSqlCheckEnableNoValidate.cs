@@ -42,7 +42,7 @@ namespace Miberia.Transact.Sql.Ast
 			string __memberName =
 				enable == null ? "Enable":
 				       (noValidate == null ? "NoValidate":
-				        (string)null);
+                        null);
 			if (__memberName != null)
 			{
 				throw new System.ArgumentNullException(__memberName, "TSqlCheckEnableNoValidate must not contain null members.");

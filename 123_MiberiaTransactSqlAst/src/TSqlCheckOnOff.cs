@@ -210,7 +210,7 @@ public class TSqlCheckOnOff : TSqlCompound , ISqlSetOption {
                 if (origin != null)
                 {
                     keyword = origin.Keyword;
-                    onOffKeyword = (OnOffKeyword)((SqlKeyword)origin.OnOffKeyword).Kind;
+                    onOffKeyword = (OnOffKeyword)origin.OnOffKeyword.Kind;
                 }
             }
 

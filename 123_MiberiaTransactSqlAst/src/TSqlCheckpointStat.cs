@@ -70,7 +70,7 @@ namespace Miberia.Transact.Sql.Ast
 			// state.
 			string __memberName =
 				checkpoint == null ? "Checkpoint":
-				       (string)null;
+                       null;
 			if (__memberName != null)
 			{
 				throw new System.ArgumentNullException(__memberName, "TSqlCheckpointStat must not contain null members.");

@@ -281,9 +281,9 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void WriteChildren(TSqlClose node, SerializerContext ctx)
             {
-                ctx.Write((global::Miberia.AnsiSql.AST.SqlKeyword)node.Close);
+                ctx.Write(node.Close);
                 node.Global.Serialize(ctx);
-                ctx.Write((global::Miberia.AnsiSql.AST.SqlCloseStatementValue)node.Value);
+                ctx.Write(node.Value);
             }
 
             /// <summary>

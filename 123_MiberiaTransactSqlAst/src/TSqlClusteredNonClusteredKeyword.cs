@@ -53,7 +53,7 @@ namespace Miberia.Transact.Sql.Ast
 			// naming Keyword.
 			string __memberName =
 				keyword == null ? "Keyword":
-				       (string)null;
+                       null;
 			if (__memberName != null)
 			{
 				throw new System.ArgumentNullException(__memberName, "TSqlClusteredNonClusteredKeyword must not contain null members.");

@@ -338,7 +338,7 @@ namespace Miberia.Transact.Sql.Ast
       /// </summary>
       public TSqlWithIndexOption.Builder GetWithIndexBuilder()
       {
-        return GetWithIndexBuilder<TSqlWithIndexOption, TSqlWithIndexOption.Builder>((IBuilderFactory<TSqlWithIndexOption, TSqlWithIndexOption.Builder>)TSqlWithIndexOption.Factory);
+        return GetWithIndexBuilder<TSqlWithIndexOption, TSqlWithIndexOption.Builder>(TSqlWithIndexOption.Factory);
       }
 
       public void SetWithIndexBuilder<TNode>(IAstBuilder<TNode> builder)

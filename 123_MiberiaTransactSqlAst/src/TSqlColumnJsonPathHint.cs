@@ -521,8 +521,8 @@ public class TSqlColumnJsonPathHint
         // An argument left null keeps this node's member. For aas and json, true puts in the
         // keyword and false clears it. A path wrapped as an empty Option clears Path, so null and
         // "none" can be told apart.
-        var result = Instance.CreateColumnJsonPathHint(columnName ?? this.ColumnName, columnType ?? this.ColumnType, ((Zenletia.Common.AST.Option<SqlExpr>)(path.HasValue ? path.Value : this.Path)), ((Zenletia.Common.AST.Option<SqlKeyword>)(aas.HasValue ? (aas.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Option.Empty) : this.Aas)), ((Zenletia.Common.AST.Option<SqlKeyword>)(json.HasValue ? (json.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Json : Option.Empty) : this.Json)));
-        ((Zenletia.Common.AST.Compound)this).TrackCopy(result, trackerTokenSource);
+        var result = Instance.CreateColumnJsonPathHint(columnName ?? this.ColumnName, columnType ?? this.ColumnType, path.HasValue ? path.Value : this.Path, aas.HasValue ? (aas.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Option.Empty) : this.Aas, json.HasValue ? (json.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Json : Option.Empty) : this.Json);
+        this.TrackCopy(result, trackerTokenSource);
         return result;
     }
 

@@ -18,7 +18,7 @@ namespace Miberia.Transact.Sql.Ast
 		
 		[ExcludeFromCodeCoverage]
 		internal TSqlColumnPointer(SqlName columnName, SqlName pointer) :
-			this(MemberValidation(columnName, pointer)? (SqlName)columnName: null, pointer, 0)
+			this(MemberValidation(columnName, pointer)? columnName : null, pointer, 0)
 		{}
 
 #region Constructors
@@ -43,7 +43,7 @@ namespace Miberia.Transact.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TSqlColumnPointer(SqlName columnName, SqlName pointer, ref LocationInfo locationInfo) :
-			this(ref locationInfo, MemberValidation(columnName, pointer)? (SqlName)columnName: null, pointer)
+			this(ref locationInfo, MemberValidation(columnName, pointer)? columnName : null, pointer)
 		{}
 
 		[ExcludeFromCodeCoverage]

@@ -53,10 +53,10 @@ namespace Miberia.Transact.Sql.Ast
             protected override void WriteChildren (TSqlConnectionConstraint node, SerializerContext ctx) {
                 // Children are written in field order, and CreateObject reads them back in that
                 // same order, so the two lists must change together.
-                ctx.Write((SqlKeyword) node.Connection);
-                ctx.Write((SqlPunctuator) node.Lpar);
+                ctx.Write(node.Connection);
+                ctx.Write(node.Lpar);
                 Zenletia.Common.AST.SequenceExt.Serialize<TSqlConnectionClause, SqlComma>(node.Connections, ctx);
-                ctx.Write((SqlPunctuator) node.Rpar);
+                ctx.Write(node.Rpar);
                 // OnDelete is serialized even when it has no value, and
                 // Option<SqlUpdateDeleteRule>.Read consumes that entry on the way back in.
                 node.OnDelete.Serialize(ctx);

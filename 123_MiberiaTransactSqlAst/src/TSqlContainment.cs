@@ -192,7 +192,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A null keyword argument means keep the current one; the CONTAINMENT keyword and the
             // operator are always reused unchanged.
-            TSqlContainment result = TSqlEmit.Instance.CreateContainment(Containment, Equal, (object)keyword == null ? this.Keyword : keyword);
+            TSqlContainment result = TSqlEmit.Instance.CreateContainment(Containment, Equal, keyword == null ? this.Keyword : keyword);
             // Links the copy to this node through the tracker source, if one is given.
             TrackCopy(result, trackerTokenSource);
             return result;
@@ -253,7 +253,7 @@ namespace Miberia.Transact.Sql.Ast
             public Builder(TSqlContainment origin = null) : base(origin)
             {
                 // Without an origin the keyword starts null and must be set before Build.
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.keyword = origin.Keyword;
                 }
@@ -280,7 +280,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Null is allowed only when editing an existing node, because Copy then treats
                     // null as keep the original.
-                    if (this.Origin == null && (object)value == null) throw new ArgumentNullException("value", "Keyword value can't be null.");
+                    if (this.Origin == null && value == null) throw new ArgumentNullException("value", "Keyword value can't be null.");
                     this.keyword = value;
                     this.SetModified();
                 }

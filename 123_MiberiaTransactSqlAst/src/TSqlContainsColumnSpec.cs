@@ -132,7 +132,7 @@ public class TSqlContainsAllColumns : TSqlCompound, ITSqlContainsColumnSpec
     {
         // No arguments can be overridden here, so the clone always reuses the current Pointer.
         var clone = TSqlEmit.Instance.CreateContainsAllColumns(Pointer);
-        ((Compound)this).TrackCopy(clone, trackerTokenSource);
+        this.TrackCopy(clone, trackerTokenSource);
         return clone;
     }
 
@@ -309,7 +309,7 @@ public class TSqlContainsColumn : TSqlCompound, ITSqlContainsColumnSpec
         // A null argument keeps the existing Column, so a copy always has a column when the source
         // has one.
         var clone = TSqlEmit.Instance.CreateContainsColumn((column ?? Column));
-        ((Compound)this).TrackCopy(clone, trackerTokenSource);
+        this.TrackCopy(clone, trackerTokenSource);
         return clone;
     }
 

@@ -356,7 +356,7 @@ public class TSqlCreateExternalDataSource : SqlDataDefinitionLanguage, ITSqlAst
             {
                 return Origin.Copy(
                     name.GetValue(),
-                    (optionsBuilder?.Build() as Sequence<ITSqlExternalDataSourceOption, SqlComma>) ?? options,
+                    (optionsBuilder?.Build()) ?? options,
                     CopyTrackerToken);
             }
             try
@@ -365,7 +365,7 @@ public class TSqlCreateExternalDataSource : SqlDataDefinitionLanguage, ITSqlAst
                 // the builder's comments.
                 return TSqlEmit.Instance.CreateExternalDataSource(
                     name.GetValue(),
-                    (optionsBuilder?.Build() as Sequence<ITSqlExternalDataSourceOption, SqlComma>) ?? options,
+                    (optionsBuilder?.Build()) ?? options,
                     Comments);
             }
             catch (System.ArgumentNullException ex)

@@ -62,7 +62,7 @@ namespace Miberia.Transact.Sql.Ast
                          fulltext is null ? "Fulltext" :
                          catalog is null ? "Catalog" :
                          name is null ? "Name" :
-                         (string)null;
+                         null;
             if (member is not null)
             {
                 // The member name becomes the exception's ParamName, so callers can see which

@@ -58,7 +58,7 @@ namespace Miberia.Transact.Sql.Ast
                 on == null ? "On" :
                 indexDefinition == null ? "IndexDefinition" :
                 indexOption == null ? "IndexOption" :
-                (string)null;
+                null;
             if (memberName != null)
             {
                 throw new ArgumentNullException(memberName, "TSqlCreateIndex must not contain null members.");

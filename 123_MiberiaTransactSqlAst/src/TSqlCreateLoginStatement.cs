@@ -188,7 +188,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
-            => (Compound)TSqlEmit.Instance.CreateCreateLoginStatement(ctx.Apply(Create), ctx.Apply(Login), ctx.Apply(LoginName), ctx.Apply(WithOption), ctx.Apply(ExternalProvider));
+            => TSqlEmit.Instance.CreateCreateLoginStatement(ctx.Apply(Create), ctx.Apply(Login), ctx.Apply(LoginName), ctx.Apply(WithOption), ctx.Apply(ExternalProvider));
 
        [ExcludeFromCodeCoverage]
         public override LanguageServices Services

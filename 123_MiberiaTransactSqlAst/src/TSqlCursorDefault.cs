@@ -177,7 +177,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A null scope keyword means keep the current one; the CURSOR_DEFAULT keyword is
             // always reused.
-            TSqlCursorDefault result = TSqlEmit.Instance.CreateCursorDefault(Cursor_Default, (object)keyword == null ? this.Keyword : keyword);
+            TSqlCursorDefault result = TSqlEmit.Instance.CreateCursorDefault(Cursor_Default, keyword == null ? this.Keyword : keyword);
             TrackCopy(result, trackerTokenSource);
             return result;
         }
@@ -233,7 +233,7 @@ namespace Miberia.Transact.Sql.Ast
             [DebuggerStepThrough()]
             public Builder(TSqlCursorDefault origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.keyword = origin.Keyword;
                 }
@@ -259,7 +259,7 @@ namespace Miberia.Transact.Sql.Ast
                 set
                 {
                     // Null is allowed only with an origin, where Copy reads it as no change.
-                    if (this.Origin == null && (object)value == null) throw new ArgumentNullException("value", "Keyword value can't be null.");
+                    if (this.Origin == null && value == null) throw new ArgumentNullException("value", "Keyword value can't be null.");
                     this.keyword = value;
                     this.SetModified();
                 }

@@ -148,7 +148,7 @@ namespace Miberia.Transact.Sql.Ast
             }
             protected override void WriteChildren(TSqlCursorOptimistic node, SerializerContext ctx)
             {
-                ctx.Write((TSqlKeyword)node.Keyword);
+                ctx.Write(node.Keyword);
             }
 
             protected override TSqlCursorOptimistic CreateObject(SerializerContext ctx)

@@ -148,7 +148,7 @@ namespace Miberia.Transact.Sql.Ast
             }
             protected override void WriteChildren(TSqlCursorReadOnly node, SerializerContext ctx)
             {
-                ctx.Write((TSqlKeyword)node.Keyword);
+                ctx.Write(node.Keyword);
             }
 
             protected override TSqlCursorReadOnly CreateObject(SerializerContext ctx)

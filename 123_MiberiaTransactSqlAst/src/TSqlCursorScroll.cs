@@ -148,7 +148,7 @@ namespace Miberia.Transact.Sql.Ast
             }
             protected override void WriteChildren(TSqlCursorScroll node, SerializerContext ctx)
             {
-                ctx.Write((TSqlKeyword)node.Keyword);
+                ctx.Write(node.Keyword);
             }
 
             protected override TSqlCursorScroll CreateObject(SerializerContext ctx)

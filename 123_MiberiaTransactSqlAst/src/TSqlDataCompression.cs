@@ -63,9 +63,9 @@ namespace Miberia.Transact.Sql.Ast
         private static Boolean MemberValidation(TSqlKeyword data_Compression, SqlOperator equals, TSqlDataCompressionKeyword keyword)
         {
             string nullMember = null;
-            if(((object)data_Compression == null)) nullMember = "Data_Compression";
-            else if(((object)equals == null)) nullMember = "Equals";
-            else if(((object)keyword == null)) nullMember = "Keyword";
+            if((data_Compression == null)) nullMember = "Data_Compression";
+            else if((equals == null)) nullMember = "Equals";
+            else if((keyword == null)) nullMember = "Keyword";
             // The parameter name passed here is the member name, which the builder turns into a
             // missing-member error through GetMissingMemberException.
             if(nullMember != null) throw new ArgumentNullException(nullMember, "TSqlDataCompression must not contain null members.");
@@ -239,7 +239,7 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             public Builder(TSqlDataCompression origin = default) : base(origin)
             {
-                if(((object)origin != null))
+                if((origin != null))
                 {
                     this.keyword = origin.Keyword;
                     if(origin.OnPartitions.HasValue)

@@ -180,7 +180,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Keyword null or a choice of Kind None means keep the current part; Equal is always
             // reused.
-            TSqlDefaultLanguageOption result = TSqlEmit.Instance.CreateDefaultLanguageOption((object)keyword == null ? this.Keyword : keyword, Equal, value.Kind == ChoiceKind.None ? Value : value);
+            TSqlDefaultLanguageOption result = TSqlEmit.Instance.CreateDefaultLanguageOption(keyword == null ? this.Keyword : keyword, Equal, value.Kind == ChoiceKind.None ? Value : value);
             TrackCopy(result, trackerTokenSource);
             return result;
         }
@@ -238,7 +238,7 @@ namespace Miberia.Transact.Sql.Ast
             [DebuggerStepThrough()]
             public Builder(TSqlDefaultLanguageOption origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.keyword = origin.Keyword;
                     this.value = origin.Value;
@@ -264,7 +264,7 @@ namespace Miberia.Transact.Sql.Ast
                 }
                 set
                 {
-                    if (this.Origin == null && (object)value == null) throw new ArgumentNullException("value", "Keyword value can't be null.");
+                    if (this.Origin == null && value == null) throw new ArgumentNullException("value", "Keyword value can't be null.");
                     this.keyword = value;
                     this.SetModified();
                 }
@@ -293,7 +293,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // The contained value is what gets checked; with an origin a default choice
                     // means keep the original.
-                    if (this.Origin == null && (object)value.Value == null) throw new ArgumentNullException("value", "Value value can't be null.");
+                    if (this.Origin == null && value.Value == null) throw new ArgumentNullException("value", "Value value can't be null.");
                     this.value = value;
                     this.SetModified();
                     // Discards the child builder so the value just set wins at Build.

@@ -254,27 +254,27 @@ namespace Miberia.Transact.Sql.Ast
 		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1,269,VisitorRequest.Visit)]
 		protected virtual void VisitDbccStatement(TSqlDbccStatement node,TContext ctx)
 		{
-			this.VisitStat((SqlStat)node,ctx);
+			this.VisitStat(node, ctx);
 		}
 		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1,269,VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDbccStatement(TSqlDbccStatement node,TContext ctx)
 		{
-			this.BeforeChildrenStat((SqlStat)node,ctx);
+			this.BeforeChildrenStat(node, ctx);
 		}
 		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1,269,VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDbccStatement(TSqlDbccStatement node,TContext ctx)
 		{
-			this.AfterChildrenStat((SqlStat)node,ctx);
+			this.AfterChildrenStat(node, ctx);
 		}
 		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 269, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDbccStatement(TSqlDbccStatement node,TContext ctx)
 		{
-			this.EnterNodeStat((SqlStat)node,ctx);
+			this.EnterNodeStat(node, ctx);
 		}
 		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 269, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDbccStatement(TSqlDbccStatement node,TContext ctx)
 		{
-			this.ExitNodeStat((SqlStat)node,ctx);
+			this.ExitNodeStat(node, ctx);
 		}
 		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1,270,VisitorRequest.Visit)]
 		protected virtual void VisitDbccWithClause(TSqlDbccWithClause node,TContext ctx)

@@ -163,39 +163,39 @@ public abstract partial class TSqlDelegateProvider<TContext> : Miberia.AnsiSql.A
     /// overridden.
     /// </summary>
     [DelegateRequest(1, 114, VisitorRequest.Visit)]
-    protected virtual void VisitEnableDisableFileTableNamespaceAction(TSqlEnableDisableFileTableNamespaceAction node, TContext ctx) { VisitAlterTableAction((Miberia.AnsiSql.AST.SqlAlterTableAction)node, ctx); }
+    protected virtual void VisitEnableDisableFileTableNamespaceAction(TSqlEnableDisableFileTableNamespaceAction node, TContext ctx) { VisitAlterTableAction(node, ctx); }
     [DelegateRequest(1, 114, VisitorRequest.BeforeChildren)]
-    protected virtual void BeforeChildrenEnableDisableFileTableNamespaceAction(TSqlEnableDisableFileTableNamespaceAction node, TContext ctx) { BeforeChildrenAlterTableAction((Miberia.AnsiSql.AST.SqlAlterTableAction)node, ctx); }
+    protected virtual void BeforeChildrenEnableDisableFileTableNamespaceAction(TSqlEnableDisableFileTableNamespaceAction node, TContext ctx) { BeforeChildrenAlterTableAction(node, ctx); }
     [DelegateRequest(1, 114, VisitorRequest.AfterChildren)]
-    protected virtual void AfterChildrenEnableDisableFileTableNamespaceAction(TSqlEnableDisableFileTableNamespaceAction node, TContext ctx) { AfterChildrenAlterTableAction((Miberia.AnsiSql.AST.SqlAlterTableAction)node, ctx); }
+    protected virtual void AfterChildrenEnableDisableFileTableNamespaceAction(TSqlEnableDisableFileTableNamespaceAction node, TContext ctx) { AfterChildrenAlterTableAction(node, ctx); }
     [DelegateRequest(1, 114, VisitorRequest.EnterNode)]
-    protected virtual void EnterNodeEnableDisableFileTableNamespaceAction(TSqlEnableDisableFileTableNamespaceAction node, TContext ctx) { EnterNodeAlterTableAction((Miberia.AnsiSql.AST.SqlAlterTableAction)node, ctx); }
+    protected virtual void EnterNodeEnableDisableFileTableNamespaceAction(TSqlEnableDisableFileTableNamespaceAction node, TContext ctx) { EnterNodeAlterTableAction(node, ctx); }
     [DelegateRequest(1, 114, VisitorRequest.ExitNode)]
-    protected virtual void ExitNodeEnableDisableFileTableNamespaceAction(TSqlEnableDisableFileTableNamespaceAction node, TContext ctx) { ExitNodeAlterTableAction((Miberia.AnsiSql.AST.SqlAlterTableAction)node, ctx); }
+    protected virtual void ExitNodeEnableDisableFileTableNamespaceAction(TSqlEnableDisableFileTableNamespaceAction node, TContext ctx) { ExitNodeAlterTableAction(node, ctx); }
     [DelegateRequest(1, 115, VisitorRequest.Visit)]
-    protected virtual void VisitEnableDisableTrigger(TSqlEnableDisableTrigger node, TContext ctx) { VisitAlterTableAction((Miberia.AnsiSql.AST.SqlAlterTableAction)node, ctx); }
+    protected virtual void VisitEnableDisableTrigger(TSqlEnableDisableTrigger node, TContext ctx) { VisitAlterTableAction(node, ctx); }
     [DelegateRequest(1, 115, VisitorRequest.BeforeChildren)]
-    protected virtual void BeforeChildrenEnableDisableTrigger(TSqlEnableDisableTrigger node, TContext ctx) { BeforeChildrenAlterTableAction((Miberia.AnsiSql.AST.SqlAlterTableAction)node, ctx); }
+    protected virtual void BeforeChildrenEnableDisableTrigger(TSqlEnableDisableTrigger node, TContext ctx) { BeforeChildrenAlterTableAction(node, ctx); }
     [DelegateRequest(1, 115, VisitorRequest.AfterChildren)]
-    protected virtual void AfterChildrenEnableDisableTrigger(TSqlEnableDisableTrigger node, TContext ctx) { AfterChildrenAlterTableAction((Miberia.AnsiSql.AST.SqlAlterTableAction)node, ctx); }
+    protected virtual void AfterChildrenEnableDisableTrigger(TSqlEnableDisableTrigger node, TContext ctx) { AfterChildrenAlterTableAction(node, ctx); }
     [DelegateRequest(1, 115, VisitorRequest.EnterNode)]
-    protected virtual void EnterNodeEnableDisableTrigger(TSqlEnableDisableTrigger node, TContext ctx) { EnterNodeAlterTableAction((Miberia.AnsiSql.AST.SqlAlterTableAction)node, ctx); }
+    protected virtual void EnterNodeEnableDisableTrigger(TSqlEnableDisableTrigger node, TContext ctx) { EnterNodeAlterTableAction(node, ctx); }
     [DelegateRequest(1, 115, VisitorRequest.ExitNode)]
-    protected virtual void ExitNodeEnableDisableTrigger(TSqlEnableDisableTrigger node, TContext ctx) { ExitNodeAlterTableAction((Miberia.AnsiSql.AST.SqlAlterTableAction)node, ctx); }
+    protected virtual void ExitNodeEnableDisableTrigger(TSqlEnableDisableTrigger node, TContext ctx) { ExitNodeAlterTableAction(node, ctx); }
     /// <summary>
     /// This falls back to the general table element hook, not to the add-table-element hook. Logic
     /// overridden only for added table elements will not see this clause.
     /// </summary>
     [DelegateRequest(1, 116, VisitorRequest.Visit)]
-    protected virtual void VisitGeneratedAlwaysAddClause(TSqlGeneratedAlwaysAddClause node, TContext ctx) { VisitTableElement((Miberia.AnsiSql.AST.SqlTableElement)node, ctx); }
+    protected virtual void VisitGeneratedAlwaysAddClause(TSqlGeneratedAlwaysAddClause node, TContext ctx) { VisitTableElement(node, ctx); }
     [DelegateRequest(1, 116, VisitorRequest.BeforeChildren)]
-    protected virtual void BeforeChildrenGeneratedAlwaysAddClause(TSqlGeneratedAlwaysAddClause node, TContext ctx) { BeforeChildrenTableElement((Miberia.AnsiSql.AST.SqlTableElement)node, ctx); }
+    protected virtual void BeforeChildrenGeneratedAlwaysAddClause(TSqlGeneratedAlwaysAddClause node, TContext ctx) { BeforeChildrenTableElement(node, ctx); }
     [DelegateRequest(1, 116, VisitorRequest.AfterChildren)]
-    protected virtual void AfterChildrenGeneratedAlwaysAddClause(TSqlGeneratedAlwaysAddClause node, TContext ctx) { AfterChildrenTableElement((Miberia.AnsiSql.AST.SqlTableElement)node, ctx); }
+    protected virtual void AfterChildrenGeneratedAlwaysAddClause(TSqlGeneratedAlwaysAddClause node, TContext ctx) { AfterChildrenTableElement(node, ctx); }
     [DelegateRequest(1, 116, VisitorRequest.EnterNode)]
-    protected virtual void EnterNodeGeneratedAlwaysAddClause(TSqlGeneratedAlwaysAddClause node, TContext ctx) { EnterNodeTableElement((Miberia.AnsiSql.AST.SqlTableElement)node, ctx); }
+    protected virtual void EnterNodeGeneratedAlwaysAddClause(TSqlGeneratedAlwaysAddClause node, TContext ctx) { EnterNodeTableElement(node, ctx); }
     [DelegateRequest(1, 116, VisitorRequest.ExitNode)]
-    protected virtual void ExitNodeGeneratedAlwaysAddClause(TSqlGeneratedAlwaysAddClause node, TContext ctx) { ExitNodeTableElement((Miberia.AnsiSql.AST.SqlTableElement)node, ctx); }
+    protected virtual void ExitNodeGeneratedAlwaysAddClause(TSqlGeneratedAlwaysAddClause node, TContext ctx) { ExitNodeTableElement(node, ctx); }
     /// <summary>
     /// These column constraints fall back to the compound hooks, not to any constraint hook.
     /// Constraint-specific overrides will not see them.

@@ -24,29 +24,29 @@ namespace Miberia.Transact.Sql.Ast
         /// or merge the dispatch of unrelated nodes.
         /// </summary>
         [DelegateRequest(1, 147, VisitorRequest.Visit)]
-        protected virtual void VisitCreateExternalDataSource ( TSqlCreateExternalDataSource node, TContext ctx ) { VisitDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void VisitCreateExternalDataSource ( TSqlCreateExternalDataSource node, TContext ctx ) { VisitDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 147, VisitorRequest.BeforeChildren)]
-        protected virtual void BeforeChildrenCreateExternalDataSource ( TSqlCreateExternalDataSource node, TContext ctx ) { BeforeChildrenDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void BeforeChildrenCreateExternalDataSource ( TSqlCreateExternalDataSource node, TContext ctx ) { BeforeChildrenDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 147, VisitorRequest.AfterChildren)]
-        protected virtual void AfterChildrenCreateExternalDataSource ( TSqlCreateExternalDataSource node, TContext ctx ) { AfterChildrenDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void AfterChildrenCreateExternalDataSource ( TSqlCreateExternalDataSource node, TContext ctx ) { AfterChildrenDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 147, VisitorRequest.EnterNode)]
-        protected virtual void EnterNodeCreateExternalDataSource ( TSqlCreateExternalDataSource node, TContext ctx ) { EnterNodeDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void EnterNodeCreateExternalDataSource ( TSqlCreateExternalDataSource node, TContext ctx ) { EnterNodeDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 147, VisitorRequest.ExitNode)]
-        protected virtual void ExitNodeCreateExternalDataSource ( TSqlCreateExternalDataSource node, TContext ctx ) { ExitNodeDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void ExitNodeCreateExternalDataSource ( TSqlCreateExternalDataSource node, TContext ctx ) { ExitNodeDataDefinitionLanguage(node, ctx ); }
         /// <summary>
         /// The file format creation statement follows the same routing as the data source creation
         /// above, going to the definition statement handlers for all five phases.
         /// </summary>
         [DelegateRequest(1, 148, VisitorRequest.Visit)]
-        protected virtual void VisitCreateExternalFileFormat ( TSqlCreateExternalFileFormat node, TContext ctx ) { VisitDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void VisitCreateExternalFileFormat ( TSqlCreateExternalFileFormat node, TContext ctx ) { VisitDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 148, VisitorRequest.BeforeChildren)]
-        protected virtual void BeforeChildrenCreateExternalFileFormat ( TSqlCreateExternalFileFormat node, TContext ctx ) { BeforeChildrenDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void BeforeChildrenCreateExternalFileFormat ( TSqlCreateExternalFileFormat node, TContext ctx ) { BeforeChildrenDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 148, VisitorRequest.AfterChildren)]
-        protected virtual void AfterChildrenCreateExternalFileFormat ( TSqlCreateExternalFileFormat node, TContext ctx ) { AfterChildrenDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void AfterChildrenCreateExternalFileFormat ( TSqlCreateExternalFileFormat node, TContext ctx ) { AfterChildrenDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 148, VisitorRequest.EnterNode)]
-        protected virtual void EnterNodeCreateExternalFileFormat ( TSqlCreateExternalFileFormat node, TContext ctx ) { EnterNodeDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void EnterNodeCreateExternalFileFormat ( TSqlCreateExternalFileFormat node, TContext ctx ) { EnterNodeDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 148, VisitorRequest.ExitNode)]
-        protected virtual void ExitNodeCreateExternalFileFormat ( TSqlCreateExternalFileFormat node, TContext ctx ) { ExitNodeDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void ExitNodeCreateExternalFileFormat ( TSqlCreateExternalFileFormat node, TContext ctx ) { ExitNodeDataDefinitionLanguage(node, ctx ); }
         /// <summary>
         /// The clauses that make up an external data source, namely credential, location, pushdown
         /// and type, are routed to the compound statement handlers rather than to the definition
@@ -197,15 +197,15 @@ namespace Miberia.Transact.Sql.Ast
         /// external data source and file format creation statements.
         /// </summary>
         [DelegateRequest(1, 161, VisitorRequest.Visit)]
-        protected virtual void VisitCreateFulltextCatalog ( TSqlCreateFulltextCatalog node, TContext ctx ) { VisitDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void VisitCreateFulltextCatalog ( TSqlCreateFulltextCatalog node, TContext ctx ) { VisitDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 161, VisitorRequest.BeforeChildren)]
-        protected virtual void BeforeChildrenCreateFulltextCatalog ( TSqlCreateFulltextCatalog node, TContext ctx ) { BeforeChildrenDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void BeforeChildrenCreateFulltextCatalog ( TSqlCreateFulltextCatalog node, TContext ctx ) { BeforeChildrenDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 161, VisitorRequest.AfterChildren)]
-        protected virtual void AfterChildrenCreateFulltextCatalog ( TSqlCreateFulltextCatalog node, TContext ctx ) { AfterChildrenDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void AfterChildrenCreateFulltextCatalog ( TSqlCreateFulltextCatalog node, TContext ctx ) { AfterChildrenDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 161, VisitorRequest.EnterNode)]
-        protected virtual void EnterNodeCreateFulltextCatalog ( TSqlCreateFulltextCatalog node, TContext ctx ) { EnterNodeDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void EnterNodeCreateFulltextCatalog ( TSqlCreateFulltextCatalog node, TContext ctx ) { EnterNodeDataDefinitionLanguage(node, ctx ); }
         [DelegateRequest(1, 161, VisitorRequest.ExitNode)]
-        protected virtual void ExitNodeCreateFulltextCatalog ( TSqlCreateFulltextCatalog node, TContext ctx ) { ExitNodeDataDefinitionLanguage(( SqlDataDefinitionLanguage )node, ctx ); }
+        protected virtual void ExitNodeCreateFulltextCatalog ( TSqlCreateFulltextCatalog node, TContext ctx ) { ExitNodeDataDefinitionLanguage(node, ctx ); }
         /// <summary>
         /// The catalog settings for accent sensitivity and default catalog are compound clauses,
         /// just like the clauses of an external data source.

@@ -250,35 +250,35 @@ namespace Miberia.Transact.Sql.Ast
             // Execute-as bodies skip the TSqlExecuteBody hooks and go straight to the general
             // SqlExecuteBody handler. An override of the T-SQL generic execute-body hook will not
             // see these nodes.
-            this.VisitExecuteBody((SqlExecuteBody)node, ctx);
+            this.VisitExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 282, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExecuteAsBody(TSqlExecuteAsBody node, TContext ctx)
         {
-            this.BeforeChildrenExecuteBody((SqlExecuteBody)node, ctx);
+            this.BeforeChildrenExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 282, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExecuteAsBody(TSqlExecuteAsBody node, TContext ctx)
         {
-            this.AfterChildrenExecuteBody((SqlExecuteBody)node, ctx);
+            this.AfterChildrenExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 282, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteAsBody(TSqlExecuteAsBody node, TContext ctx)
         {
-            this.EnterNodeExecuteBody((SqlExecuteBody)node, ctx);
+            this.EnterNodeExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 282, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteAsBody(TSqlExecuteAsBody node, TContext ctx)
         {
-            this.ExitNodeExecuteBody((SqlExecuteBody)node, ctx);
+            this.ExitNodeExecuteBody(node, ctx);
         }
         #endregion
 
@@ -289,35 +289,35 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Like execute-as bodies, execute-at bodies bypass the TSqlExecuteBody hooks and fall
             // through to the SqlExecuteBody handler.
-            this.VisitExecuteBody((SqlExecuteBody)node, ctx);
+            this.VisitExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 283, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExecuteAtBody(TSqlExecuteAtBody node, TContext ctx)
         {
-            this.BeforeChildrenExecuteBody((SqlExecuteBody)node, ctx);
+            this.BeforeChildrenExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 283, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExecuteAtBody(TSqlExecuteAtBody node, TContext ctx)
         {
-            this.AfterChildrenExecuteBody((SqlExecuteBody)node, ctx);
+            this.AfterChildrenExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 283, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteAtBody(TSqlExecuteAtBody node, TContext ctx)
         {
-            this.EnterNodeExecuteBody((SqlExecuteBody)node, ctx);
+            this.EnterNodeExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 283, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteAtBody(TSqlExecuteAtBody node, TContext ctx)
         {
-            this.ExitNodeExecuteBody((SqlExecuteBody)node, ctx);
+            this.ExitNodeExecuteBody(node, ctx);
         }
         #endregion
 
@@ -369,35 +369,35 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Open-data-source bodies also bypass the TSqlExecuteBody hooks; only the general
             // SqlExecuteBody handler is reached by default.
-            this.VisitExecuteBody((SqlExecuteBody)node, ctx);
+            this.VisitExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 285, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExecuteOpenDataSourceBody(TSqlExecuteOpenDataSourceBody node, TContext ctx)
         {
-            this.BeforeChildrenExecuteBody((SqlExecuteBody)node, ctx);
+            this.BeforeChildrenExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 285, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExecuteOpenDataSourceBody(TSqlExecuteOpenDataSourceBody node, TContext ctx)
         {
-            this.AfterChildrenExecuteBody((SqlExecuteBody)node, ctx);
+            this.AfterChildrenExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 285, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteOpenDataSourceBody(TSqlExecuteOpenDataSourceBody node, TContext ctx)
         {
-            this.EnterNodeExecuteBody((SqlExecuteBody)node, ctx);
+            this.EnterNodeExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 285, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteOpenDataSourceBody(TSqlExecuteOpenDataSourceBody node, TContext ctx)
         {
-            this.ExitNodeExecuteBody((SqlExecuteBody)node, ctx);
+            this.ExitNodeExecuteBody(node, ctx);
         }
         #endregion
 
@@ -571,35 +571,35 @@ namespace Miberia.Transact.Sql.Ast
         {
             // String bodies bypass the TSqlExecuteBody hooks as well; handle them here or in the
             // general SqlExecuteBody handler.
-            this.VisitExecuteBody((SqlExecuteBody)node, ctx);
+            this.VisitExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 290, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExecuteStringBody(TSqlExecuteStringBody node, TContext ctx)
         {
-            this.BeforeChildrenExecuteBody((SqlExecuteBody)node, ctx);
+            this.BeforeChildrenExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 290, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExecuteStringBody(TSqlExecuteStringBody node, TContext ctx)
         {
-            this.AfterChildrenExecuteBody((SqlExecuteBody)node, ctx);
+            this.AfterChildrenExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 290, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteStringBody(TSqlExecuteStringBody node, TContext ctx)
         {
-            this.EnterNodeExecuteBody((SqlExecuteBody)node, ctx);
+            this.EnterNodeExecuteBody(node, ctx);
         }
 
 
         [DelegateRequest(1, 290, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteStringBody(TSqlExecuteStringBody node, TContext ctx)
         {
-            this.ExitNodeExecuteBody((SqlExecuteBody)node, ctx);
+            this.ExitNodeExecuteBody(node, ctx);
         }
         #endregion
 

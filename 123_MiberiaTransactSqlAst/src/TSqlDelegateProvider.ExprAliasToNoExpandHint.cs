@@ -31,7 +31,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
             // Exit of an alias reaches the same general alias handler as the other alias phases,
             // so a subclass that overrides ExitNodeExprAliasBase also affects dialect aliases
             // unless it overrides this method as well.
-            this.ExitNodeExprAliasBase((Miberia.AnsiSql.AST.SqlExprAliasBase)node, ctx);
+            this.ExitNodeExprAliasBase(node, ctx);
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
             // The five handlers for one node type carry the same second DelegateRequest number and
             // differ only in the request kind, so that number goes with the node type. A new
             // handler for this type has to reuse it.
-            this.VisitQualifiedNameExprBase((Miberia.AnsiSql.AST.SqlQualifiedNameExprBase)node, ctx);
+            this.VisitQualifiedNameExprBase(node, ctx);
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         {
             // Children are already visited at this point. Work that needs the converted parts
             // belongs here rather than in BeforeChildren.
-            this.AfterChildrenQualifiedNameExprBase((Miberia.AnsiSql.AST.SqlQualifiedNameExprBase)node, ctx);
+            this.AfterChildrenQualifiedNameExprBase(node, ctx);
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         {
             // Enter for a qualified name goes to the general base handler, the same as every other
             // phase of this node type.
-            this.EnterNodeQualifiedNameExprBase((Miberia.AnsiSql.AST.SqlQualifiedNameExprBase)node, ctx);
+            this.EnterNodeQualifiedNameExprBase(node, ctx);
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         {
             // Exit for a qualified name goes to the general base handler, so an override of that
             // handler also covers dialect qualified names.
-            this.ExitNodeQualifiedNameExprBase((Miberia.AnsiSql.AST.SqlQualifiedNameExprBase)node, ctx);
+            this.ExitNodeQualifiedNameExprBase(node, ctx);
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         {
             // A single dialect name goes to the general name handler for SqlExprName, not to the
             // qualified-name handlers. Code that must see every name has to handle both paths.
-            this.VisitExprName((Miberia.AnsiSql.AST.SqlExprName)node, ctx);
+            this.VisitExprName(node, ctx);
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         {
             // Same routing as the Visit handler for this node type: the general SqlExprName
             // handler.
-            this.BeforeChildrenExprName((Miberia.AnsiSql.AST.SqlExprName)node, ctx);
+            this.BeforeChildrenExprName(node, ctx);
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         protected virtual void AfterChildrenSingleNameExpr(TSqlSingleNameExpr node, TContext ctx)
         {
             // Forwards to the general SqlExprName handler after the children of the single name.
-            this.AfterChildrenExprName((Miberia.AnsiSql.AST.SqlExprName)node, ctx);
+            this.AfterChildrenExprName(node, ctx);
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         protected virtual void EnterNodeSingleNameExpr(TSqlSingleNameExpr node, TContext ctx)
         {
             // Enter for a single name reaches the general SqlExprName handler.
-            this.EnterNodeExprName((Miberia.AnsiSql.AST.SqlExprName)node, ctx);
+            this.EnterNodeExprName(node, ctx);
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         protected virtual void ExitNodeSingleNameExpr(TSqlSingleNameExpr node, TContext ctx)
         {
             // Exit for a single name reaches the general SqlExprName handler.
-            this.ExitNodeExprName((Miberia.AnsiSql.AST.SqlExprName)node, ctx);
+            this.ExitNodeExprName(node, ctx);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         {
             // A DML table factor is treated as a general SqlTableFactor, so overrides of the
             // table-factor handlers also apply to the targets of dialect DML statements.
-            this.VisitTableFactor((Miberia.AnsiSql.AST.SqlTableFactor)node, ctx);
+            this.VisitTableFactor(node, ctx);
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         protected virtual void BeforeChildrenDmlTableFactor(TSqlDmlTableFactor node, TContext ctx)
         {
             // Forwards to the general table-factor handler before the children are visited.
-            this.BeforeChildrenTableFactor((Miberia.AnsiSql.AST.SqlTableFactor)node, ctx);
+            this.BeforeChildrenTableFactor(node, ctx);
         }
 
         /// <summary>
@@ -196,7 +196,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         protected virtual void AfterChildrenDmlTableFactor(TSqlDmlTableFactor node, TContext ctx)
         {
             // Forwards to the general table-factor handler after the children are visited.
-            this.AfterChildrenTableFactor((Miberia.AnsiSql.AST.SqlTableFactor)node, ctx);
+            this.AfterChildrenTableFactor(node, ctx);
         }
 
         /// <summary>
@@ -208,7 +208,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         protected virtual void EnterNodeDmlTableFactor(TSqlDmlTableFactor node, TContext ctx)
         {
             // Enter for a DML table factor goes to the general table-factor handler.
-            this.EnterNodeTableFactor((Miberia.AnsiSql.AST.SqlTableFactor)node, ctx);
+            this.EnterNodeTableFactor(node, ctx);
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         protected virtual void ExitNodeDmlTableFactor(TSqlDmlTableFactor node, TContext ctx)
         {
             // Exit for a DML table factor goes to the general table-factor handler.
-            this.ExitNodeTableFactor((Miberia.AnsiSql.AST.SqlTableFactor)node, ctx);
+            this.ExitNodeTableFactor(node, ctx);
         }
 
         /// <summary>
@@ -420,7 +420,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
             // A DENY statement reaches the same SqlDataControlPrivileges handler as the general
             // privilege statements. An override there that assumes a general statement also
             // receives DENY nodes unless this method is overridden.
-            this.VisitDataControlPrivileges((Miberia.AnsiSql.AST.SqlDataControlPrivileges)node, ctx);
+            this.VisitDataControlPrivileges(node, ctx);
         }
 
         /// <summary>
@@ -445,7 +445,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         protected virtual void AfterChildrenDenyStatement(TSqlDenyStatement node, TContext ctx)
         {
             // DENY reaches the data-control-privileges handler after the children are visited.
-            this.AfterChildrenDataControlPrivileges((Miberia.AnsiSql.AST.SqlDataControlPrivileges)node, ctx);
+            this.AfterChildrenDataControlPrivileges(node, ctx);
         }
 
         /// <summary>
@@ -457,7 +457,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         protected virtual void EnterNodeDenyStatement(TSqlDenyStatement node, TContext ctx)
         {
             // Enter for DENY goes to the data-control-privileges handler.
-            this.EnterNodeDataControlPrivileges((Miberia.AnsiSql.AST.SqlDataControlPrivileges)node, ctx);
+            this.EnterNodeDataControlPrivileges(node, ctx);
         }
 
         /// <summary>
@@ -469,7 +469,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
         protected virtual void ExitNodeDenyStatement(TSqlDenyStatement node, TContext ctx)
         {
             // Exit for DENY goes to the data-control-privileges handler.
-            this.ExitNodeDataControlPrivileges((Miberia.AnsiSql.AST.SqlDataControlPrivileges)node, ctx);
+            this.ExitNodeDataControlPrivileges(node, ctx);
         }
 
         /// <summary>

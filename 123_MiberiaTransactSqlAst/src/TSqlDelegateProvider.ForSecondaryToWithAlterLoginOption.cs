@@ -623,19 +623,19 @@ namespace Miberia.Transact.Sql.Ast
         {
             // This default passes the node on to VisitCompound unchanged. The context object is
             // handed through as it is, so any state kept in it is shared with the general hook.
-            VisitCompound((SqlCompound)node, ctx);
+            VisitCompound(node, ctx);
         }
 
         [DelegateRequest(1, 87, (VisitorRequest)1)]
         protected virtual void BeforeChildrenWithAlterLoginOption(TSqlWithAlterLoginOption node, TContext ctx)
         {
-            BeforeChildrenCompound((SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 87, (VisitorRequest)4)]
         protected virtual void AfterChildrenWithAlterLoginOption(TSqlWithAlterLoginOption node, TContext ctx)
         {
-            AfterChildrenCompound((SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
     }
 }

@@ -411,31 +411,31 @@ namespace Miberia.Transact.Sql.Ast
             // A verify-only restore falls straight back to the generic statement hook. It does not
             // go through VisitRestoreDatabaseBase, so overriding that method does not affect this
             // node.
-            VisitStat((SqlStat)node, ctx);
+            VisitStat(node, ctx);
         }
 
         [DelegateRequest(1, 368, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRestoreVerifyOnly(TSqlRestoreVerifyOnly node, TContext ctx)
         {
-            BeforeChildrenStat((SqlStat)node, ctx);
+            BeforeChildrenStat(node, ctx);
         }
 
         [DelegateRequest(1, 368, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRestoreVerifyOnly(TSqlRestoreVerifyOnly node, TContext ctx)
         {
-            AfterChildrenStat((SqlStat)node, ctx);
+            AfterChildrenStat(node, ctx);
         }
 
         [DelegateRequest(1, 368, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRestoreVerifyOnly(TSqlRestoreVerifyOnly node, TContext ctx)
         {
-            EnterNodeStat((SqlStat)node, ctx);
+            EnterNodeStat(node, ctx);
         }
 
         [DelegateRequest(1, 368, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRestoreVerifyOnly(TSqlRestoreVerifyOnly node, TContext ctx)
         {
-            ExitNodeStat((SqlStat)node, ctx);
+            ExitNodeStat(node, ctx);
         }
 
         [DelegateRequest(1, 369, VisitorRequest.Visit)]

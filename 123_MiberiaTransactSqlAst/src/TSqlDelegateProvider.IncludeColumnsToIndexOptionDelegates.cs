@@ -1,6 +1,6 @@
 namespace Miberia.Transact.Sql.Ast
 {
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute((byte)1, 609)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute(1, 609)]
     public abstract partial class TSqlDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
     {
         /// <summary>

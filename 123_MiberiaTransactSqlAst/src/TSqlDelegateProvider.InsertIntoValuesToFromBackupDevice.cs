@@ -158,35 +158,35 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 345, VisitorRequest.Visit)]
         protected virtual void VisitDotSimpleName(TSqlDotSimpleName node, TContext ctx)
         {
-            VisitName((SqlName)node, ctx);
+            VisitName(node, ctx);
         }
 
 
         [DelegateRequest(1, 345, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDotSimpleName(TSqlDotSimpleName node, TContext ctx)
         {
-            BeforeChildrenName((SqlName)node, ctx);
+            BeforeChildrenName(node, ctx);
         }
 
 
         [DelegateRequest(1, 345, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDotSimpleName(TSqlDotSimpleName node, TContext ctx)
         {
-            AfterChildrenName((SqlName)node, ctx);
+            AfterChildrenName(node, ctx);
         }
 
 
         [DelegateRequest(1, 345, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDotSimpleName(TSqlDotSimpleName node, TContext ctx)
         {
-            EnterNodeName((SqlName)node, ctx);
+            EnterNodeName(node, ctx);
         }
 
 
         [DelegateRequest(1, 345, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDotSimpleName(TSqlDotSimpleName node, TContext ctx)
         {
-            ExitNodeName((SqlName)node, ctx);
+            ExitNodeName(node, ctx);
         }
 
 
@@ -197,35 +197,35 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 602, VisitorRequest.Visit)]
         protected virtual void VisitStringLiteralAliasIdent(TSqlStringLiteralAliasIdent node, TContext ctx)
         {
-            VisitIdent((SqlIdent)node, ctx);
+            VisitIdent(node, ctx);
         }
 
 
         [DelegateRequest(1, 602, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStringLiteralAliasIdent(TSqlStringLiteralAliasIdent node, TContext ctx)
         {
-            BeforeChildrenIdent((SqlIdent)node, ctx);
+            BeforeChildrenIdent(node, ctx);
         }
 
 
         [DelegateRequest(1, 602, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStringLiteralAliasIdent(TSqlStringLiteralAliasIdent node, TContext ctx)
         {
-            AfterChildrenIdent((SqlIdent)node, ctx);
+            AfterChildrenIdent(node, ctx);
         }
 
 
         [DelegateRequest(1, 602, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStringLiteralAliasIdent(TSqlStringLiteralAliasIdent node, TContext ctx)
         {
-            EnterNodeIdent((SqlIdent)node, ctx);
+            EnterNodeIdent(node, ctx);
         }
 
 
         [DelegateRequest(1, 602, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStringLiteralAliasIdent(TSqlStringLiteralAliasIdent node, TContext ctx)
         {
-            ExitNodeIdent((SqlIdent)node, ctx);
+            ExitNodeIdent(node, ctx);
         }
 
 
@@ -236,35 +236,35 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 346, VisitorRequest.Visit)]
         protected virtual void VisitSysName(TSqlSysName node, TContext ctx)
         {
-            VisitName((SqlName)node, ctx);
+            VisitName(node, ctx);
         }
 
 
         [DelegateRequest(1, 346, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSysName(TSqlSysName node, TContext ctx)
         {
-            BeforeChildrenName((SqlName)node, ctx);
+            BeforeChildrenName(node, ctx);
         }
 
 
         [DelegateRequest(1, 346, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSysName(TSqlSysName node, TContext ctx)
         {
-            AfterChildrenName((SqlName)node, ctx);
+            AfterChildrenName(node, ctx);
         }
 
 
         [DelegateRequest(1, 346, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSysName(TSqlSysName node, TContext ctx)
         {
-            EnterNodeName((SqlName)node, ctx);
+            EnterNodeName(node, ctx);
         }
 
 
         [DelegateRequest(1, 346, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSysName(TSqlSysName node, TContext ctx)
         {
-            ExitNodeName((SqlName)node, ctx);
+            ExitNodeName(node, ctx);
         }
 
 

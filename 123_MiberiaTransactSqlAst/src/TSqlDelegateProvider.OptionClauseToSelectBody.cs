@@ -13,7 +13,7 @@ namespace Miberia.Transact.Sql.Ast
 			// Option clauses share the select-body-clause handling. A subclass that overrides
 			// ExitNodeSelectBodyClause therefore also sees option clauses here, unless it
 			// overrides this method too.
-			ExitNodeSelectBodyClause((SqlSelectBodyClause) node, ctx);
+			ExitNodeSelectBodyClause(node, ctx);
         }
         [DelegateRequestAttribute(1, 465, VisitorRequest.Visit)]
         protected virtual void VisitOrderBy(TSqlOrderBy node, TContext ctx)
@@ -165,55 +165,55 @@ namespace Miberia.Transact.Sql.Ast
         {
 			// Print is dispatched as an ordinary statement. Every step of this node goes to the
 			// matching Stat handler.
-			VisitStat((SqlStat)node, ctx);
+			VisitStat(node, ctx);
         }
         [DelegateRequestAttribute(1, 469, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrint(TSqlPrint node, TContext ctx)
         {
-			BeforeChildrenStat((SqlStat)node, ctx);
+			BeforeChildrenStat(node, ctx);
         }
         [DelegateRequestAttribute(1, 469, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrint(TSqlPrint node, TContext ctx)
         {
-			AfterChildrenStat((SqlStat)node, ctx);
+			AfterChildrenStat(node, ctx);
         }
         [DelegateRequestAttribute(1, 469, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrint(TSqlPrint node, TContext ctx)
         {
-			EnterNodeStat((SqlStat)node, ctx);
+			EnterNodeStat(node, ctx);
         }
         [DelegateRequestAttribute(1, 469, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrint(TSqlPrint node, TContext ctx)
         {
 			// The five methods for one node carry the same number in their attributes and differ
 			// only by request. A new step for this node must keep that number.
-			ExitNodeStat((SqlStat)node, ctx);
+			ExitNodeStat(node, ctx);
         }
         [DelegateRequestAttribute(1, 470, VisitorRequest.Visit)]
         protected virtual void VisitProcedureCall(TSqlProcedureCall node, TContext ctx)
         {
 			// Procedure calls are dispatched as ordinary statements, just as Print is.
-			VisitStat((SqlStat)node, ctx);
+			VisitStat(node, ctx);
         }
         [DelegateRequestAttribute(1, 470, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenProcedureCall(TSqlProcedureCall node, TContext ctx)
         {
-			BeforeChildrenStat((SqlStat)node, ctx);
+			BeforeChildrenStat(node, ctx);
         }
         [DelegateRequestAttribute(1, 470, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenProcedureCall(TSqlProcedureCall node, TContext ctx)
         {
-			AfterChildrenStat((SqlStat)node, ctx);
+			AfterChildrenStat(node, ctx);
         }
         [DelegateRequestAttribute(1, 470, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeProcedureCall(TSqlProcedureCall node, TContext ctx)
         {
-			EnterNodeStat((SqlStat)node, ctx);
+			EnterNodeStat(node, ctx);
         }
         [DelegateRequestAttribute(1, 470, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeProcedureCall(TSqlProcedureCall node, TContext ctx)
         {
-			ExitNodeStat((SqlStat)node, ctx);
+			ExitNodeStat(node, ctx);
         }
         [DelegateRequestAttribute(1, 471, VisitorRequest.Visit)]
         protected virtual void VisitRangeOptionStatement(TSqlRangeOptionStatement node, TContext ctx)

@@ -236,7 +236,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     [DelegateRequest(1, 630, VisitorRequest.Visit)]
     protected virtual void VisitBinaryOperation(TSqlBinaryOperation node, TContext ctx) 
-        => this.VisitExpr((SqlExpr)node, ctx);
+        => this.VisitExpr(node, ctx);
 
     #endregion Visit
 
@@ -248,7 +248,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     [DelegateRequest(1, 630, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBinaryOperation(TSqlBinaryOperation node, TContext ctx) 
-        => this.BeforeChildrenExpr((SqlExpr)node, ctx);
+        => this.BeforeChildrenExpr(node, ctx);
 
     #endregion Before_Children
 
@@ -260,7 +260,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     [DelegateRequest(1, 630, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenBinaryOperation(TSqlBinaryOperation node, TContext ctx) 
-        => this.AfterChildrenExpr((SqlExpr)node, ctx);
+        => this.AfterChildrenExpr(node, ctx);
 
     #endregion After_Children
 
@@ -272,7 +272,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     [DelegateRequest(1, 630, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBinaryOperation(TSqlBinaryOperation node, TContext ctx) 
-        => this.EnterNodeExpr((SqlExpr)node, ctx);
+        => this.EnterNodeExpr(node, ctx);
 
     #endregion Enter_Node
 
@@ -284,7 +284,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     [DelegateRequest(1, 630, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBinaryOperation(TSqlBinaryOperation node, TContext ctx) 
-        => this.ExitNodeExpr((SqlExpr)node, ctx);
+        => this.ExitNodeExpr(node, ctx);
 
     #endregion Exit_Node
 
@@ -397,7 +397,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     [DelegateRequest(1, 633, VisitorRequest.Visit)]
     protected virtual void VisitUnaryExpr(TSqlUnaryExpr node, TContext ctx) 
-        => this.VisitExpr((SqlExpr)node, ctx);
+        => this.VisitExpr(node, ctx);
 
     #endregion Visit
 

@@ -328,7 +328,7 @@ namespace Miberia.Transact.Sql.Ast
             // The set-user statement forwards to the general statement handlers, not to the
             // set-statement group used by the other SET kinds. A handler added to the SetStatement
             // overloads does not see this node unless it is overridden here too.
-            this.VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            this.VisitStat(node, ctx);
         }
         
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -336,25 +336,25 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The child pass goes to the statement handlers, matching the dispatch above. Keep all
             // five set-user forwards on the same target so a visit sees one consistent path.
-            this.BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            this.BeforeChildrenStat(node, ctx);
         }
         
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetUserStatement(Miberia.Transact.Sql.Ast.TSqlSetUserStatement node, TContext ctx)
         {
-            this.AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            this.AfterChildrenStat(node, ctx);
         }
         
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetUserStatement(Miberia.Transact.Sql.Ast.TSqlSetUserStatement node, TContext ctx)
         {
-            this.EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            this.EnterNodeStat(node, ctx);
         }
         
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetUserStatement(Miberia.Transact.Sql.Ast.TSqlSetUserStatement node, TContext ctx)
         {
-            this.ExitNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            this.ExitNodeStat(node, ctx);
         }
         
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 490, Zenletia.Common.Visitor.VisitorRequest.Visit)]

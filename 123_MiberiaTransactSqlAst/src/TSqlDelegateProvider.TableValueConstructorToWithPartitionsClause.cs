@@ -71,27 +71,27 @@ namespace Miberia.Transact.Sql.Ast
       [DelegateRequestAttribute(1, 497, VisitorRequest.Visit)]
       protected virtual void VisitThrowStatement(TSqlThrowStatement node, TContext ctx)
       {
-         this.VisitStat((SqlStat)node, ctx);
+         this.VisitStat(node, ctx);
       }
       [DelegateRequestAttribute(1, 497, VisitorRequest.BeforeChildren)]
       protected virtual void BeforeChildrenThrowStatement(TSqlThrowStatement node, TContext ctx)
       {
-         this.BeforeChildrenStat((SqlStat)node, ctx);
+         this.BeforeChildrenStat(node, ctx);
       }
       [DelegateRequestAttribute(1, 497, VisitorRequest.AfterChildren)]
       protected virtual void AfterChildrenThrowStatement(TSqlThrowStatement node, TContext ctx)
       {
-         this.AfterChildrenStat((SqlStat)node, ctx);
+         this.AfterChildrenStat(node, ctx);
       }
       [DelegateRequestAttribute(1, 497, VisitorRequest.EnterNode)]
       protected virtual void EnterNodeThrowStatement(TSqlThrowStatement node, TContext ctx)
       {
-         this.EnterNodeStat((SqlStat)node, ctx);
+         this.EnterNodeStat(node, ctx);
       }
       [DelegateRequestAttribute(1, 497, VisitorRequest.ExitNode)]
       protected virtual void ExitNodeThrowStatement(TSqlThrowStatement node, TContext ctx)
       {
-         this.ExitNodeStat((SqlStat)node, ctx);
+         this.ExitNodeStat(node, ctx);
       }
       /// <summary>
       /// A TOP clause has no handler of its own kind above it, so it falls back to the generic
@@ -443,22 +443,22 @@ namespace Miberia.Transact.Sql.Ast
       [DelegateRequestAttribute(1, 510, VisitorRequest.Visit)]
       protected virtual void VisitWithPartitionsClause(TSqlWithPartitionsClause node, TContext ctx)
       {
-         this.VisitCompound((SqlCompound)node, ctx);
+         this.VisitCompound(node, ctx);
       }
       [DelegateRequestAttribute(1, 510, VisitorRequest.BeforeChildren)]
       protected virtual void BeforeChildrenWithPartitionsClause(TSqlWithPartitionsClause node, TContext ctx)
       {
-         this.BeforeChildrenCompound((SqlCompound)node, ctx);
+         this.BeforeChildrenCompound(node, ctx);
       }
       [DelegateRequestAttribute(1, 510, VisitorRequest.AfterChildren)]
       protected virtual void AfterChildrenWithPartitionsClause(TSqlWithPartitionsClause node, TContext ctx)
       {
-         this.AfterChildrenCompound((SqlCompound)node, ctx);
+         this.AfterChildrenCompound(node, ctx);
       }
       [DelegateRequestAttribute(1, 510, VisitorRequest.EnterNode)]
       protected virtual void EnterNodeWithPartitionsClause(TSqlWithPartitionsClause node, TContext ctx)
       {
-         this.EnterNodeCompound((SqlCompound)node, ctx);
+         this.EnterNodeCompound(node, ctx);
       }
    }
 }

@@ -166,61 +166,61 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     [DelegateRequest(1, 408, VisitorRequest.Visit)]
     protected virtual void VisitAtomicBlock(TSqlAtomicBlock node, TContext ctx)
     {
-        this.VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound(node, ctx);
     }
 
     [DelegateRequest(1, 408, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAtomicBlock(TSqlAtomicBlock node, TContext ctx)
     {
-        this.BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 408, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAtomicBlock(TSqlAtomicBlock node, TContext ctx)
     {
-        this.AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 408, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAtomicBlock(TSqlAtomicBlock node, TContext ctx)
     {
-        this.EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 408, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAtomicBlock(TSqlAtomicBlock node, TContext ctx)
     {
-        this.ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 409, VisitorRequest.Visit)]
     protected virtual void VisitAtomicBlockWith(TSqlAtomicBlockWith node, TContext ctx)
     {
-        this.VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound(node, ctx);
     }
 
     [DelegateRequest(1, 409, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAtomicBlockWith(TSqlAtomicBlockWith node, TContext ctx)
     {
-        this.BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 409, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAtomicBlockWith(TSqlAtomicBlockWith node, TContext ctx)
     {
-        this.AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 409, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAtomicBlockWith(TSqlAtomicBlockWith node, TContext ctx)
     {
-        this.EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 409, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAtomicBlockWith(TSqlAtomicBlockWith node, TContext ctx)
     {
-        this.ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound(node, ctx);
     }
 
     /// <summary>
@@ -260,31 +260,31 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     [DelegateRequest(1, 411, VisitorRequest.Visit)]
     protected virtual void VisitAuthorizationName(TSqlAuthorizationName node, TContext ctx)
     {
-        this.VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound(node, ctx);
     }
 
     [DelegateRequest(1, 411, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAuthorizationName(TSqlAuthorizationName node, TContext ctx)
     {
-        this.BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 411, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAuthorizationName(TSqlAuthorizationName node, TContext ctx)
     {
-        this.AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 411, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAuthorizationName(TSqlAuthorizationName node, TContext ctx)
     {
-        this.EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 411, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAuthorizationName(TSqlAuthorizationName node, TContext ctx)
     {
-        this.ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound(node, ctx);
     }
 
     /// <summary>
@@ -295,31 +295,31 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     [DelegateRequest(1, 412, VisitorRequest.Visit)]
     protected virtual void VisitBeginDialogStatement(TSqlBeginDialogStatement node, TContext ctx)
     {
-        this.VisitStat((SqlStat)node, ctx);
+        this.VisitStat(node, ctx);
     }
 
     [DelegateRequest(1, 412, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBeginDialogStatement(TSqlBeginDialogStatement node, TContext ctx)
     {
-        this.BeforeChildrenStat((SqlStat)node, ctx);
+        this.BeforeChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 412, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenBeginDialogStatement(TSqlBeginDialogStatement node, TContext ctx)
     {
-        this.AfterChildrenStat((SqlStat)node, ctx);
+        this.AfterChildrenStat(node, ctx);
     }
 
     [DelegateRequest(1, 412, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBeginDialogStatement(TSqlBeginDialogStatement node, TContext ctx)
     {
-        this.EnterNodeStat((SqlStat)node, ctx);
+        this.EnterNodeStat(node, ctx);
     }
 
     [DelegateRequest(1, 412, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBeginDialogStatement(TSqlBeginDialogStatement node, TContext ctx)
     {
-        this.ExitNodeStat((SqlStat)node, ctx);
+        this.ExitNodeStat(node, ctx);
     }
 
     /// <summary>

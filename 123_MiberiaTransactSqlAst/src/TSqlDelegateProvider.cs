@@ -45,7 +45,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void VisitAbortAlterAction(
             TSqlAbortAlterAction node,
             TContext ctx
-            ) => this.VisitAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.VisitAlterIndexAction(node, ctx);
 
         /// <summary>
         /// Each phase forwards to the generic method of the same phase: BeforeChildren to
@@ -61,7 +61,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void BeforeChildrenAbortAlterAction(
             TSqlAbortAlterAction node,
             TContext ctx
-            ) => this.BeforeChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.BeforeChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -70,7 +70,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void AfterChildrenAbortAlterAction(
             TSqlAbortAlterAction node,
             TContext ctx
-            ) => this.AfterChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.AfterChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -79,7 +79,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void EnterNodeAbortAlterAction(
             TSqlAbortAlterAction node,
             TContext ctx
-            ) => this.EnterNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.EnterNodeAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -88,7 +88,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void ExitNodeAbortAlterAction(
             TSqlAbortAlterAction node,
             TContext ctx
-            ) => this.ExitNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.ExitNodeAlterIndexAction(node, ctx);
 
         #endregion Rule AbortAlterAction Methods
 
@@ -101,7 +101,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void VisitDisableAlterAction(
             TSqlDisableAlterAction node,
             TContext ctx
-            ) => this.VisitAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.VisitAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -110,7 +110,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void BeforeChildrenDisableAlterAction(
             TSqlDisableAlterAction node,
             TContext ctx
-            ) => this.BeforeChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.BeforeChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -119,7 +119,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void AfterChildrenDisableAlterAction(
             TSqlDisableAlterAction node,
             TContext ctx
-            ) => this.AfterChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.AfterChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -128,7 +128,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void EnterNodeDisableAlterAction(
             TSqlDisableAlterAction node,
             TContext ctx
-            ) => this.EnterNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.EnterNodeAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -137,7 +137,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void ExitNodeDisableAlterAction(
             TSqlDisableAlterAction node,
             TContext ctx
-            ) => this.ExitNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.ExitNodeAlterIndexAction(node, ctx);
 
         #endregion Rule DisableAlterAction Methods
 
@@ -155,7 +155,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void VisitPauseAlterAction(
             TSqlPauseAlterAction node,
             TContext ctx
-            ) => this.VisitAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.VisitAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -164,7 +164,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void BeforeChildrenPauseAlterAction(
             TSqlPauseAlterAction node,
             TContext ctx
-            ) => this.BeforeChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.BeforeChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -173,7 +173,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void AfterChildrenPauseAlterAction(
             TSqlPauseAlterAction node,
             TContext ctx
-            ) => this.AfterChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.AfterChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -182,7 +182,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void EnterNodePauseAlterAction(
             TSqlPauseAlterAction node,
             TContext ctx
-            ) => this.EnterNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.EnterNodeAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -191,7 +191,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void ExitNodePauseAlterAction(
             TSqlPauseAlterAction node,
             TContext ctx
-            ) => this.ExitNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.ExitNodeAlterIndexAction(node, ctx);
 
         #endregion Rule PauseAlterAction Methods
 
@@ -209,7 +209,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void VisitRebuildAlterIndexAction(
             TSqlRebuildAlterIndexAction node,
             TContext ctx
-            ) => this.VisitAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.VisitAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -218,7 +218,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void BeforeChildrenRebuildAlterIndexAction(
             TSqlRebuildAlterIndexAction node,
             TContext ctx
-            ) => this.BeforeChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.BeforeChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -227,7 +227,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void AfterChildrenRebuildAlterIndexAction(
             TSqlRebuildAlterIndexAction node,
             TContext ctx
-            ) => this.AfterChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.AfterChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -236,7 +236,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void EnterNodeRebuildAlterIndexAction(
             TSqlRebuildAlterIndexAction node,
             TContext ctx
-            ) => this.EnterNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.EnterNodeAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -245,7 +245,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void ExitNodeRebuildAlterIndexAction(
             TSqlRebuildAlterIndexAction node,
             TContext ctx
-            ) => this.ExitNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.ExitNodeAlterIndexAction(node, ctx);
 
         #endregion Rule RebuildAlterIndexAction Methods
 
@@ -258,7 +258,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void VisitReorganizeAlterAction(
             TSqlReorganizeAlterAction node,
             TContext ctx
-            ) => this.VisitAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.VisitAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -267,7 +267,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void BeforeChildrenReorganizeAlterAction(
             TSqlReorganizeAlterAction node,
             TContext ctx
-            ) => this.BeforeChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.BeforeChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -276,7 +276,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void AfterChildrenReorganizeAlterAction(
             TSqlReorganizeAlterAction node,
             TContext ctx
-            ) => this.AfterChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.AfterChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -285,7 +285,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void EnterNodeReorganizeAlterAction(
             TSqlReorganizeAlterAction node,
             TContext ctx
-            ) => this.EnterNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.EnterNodeAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -294,7 +294,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void ExitNodeReorganizeAlterAction(
             TSqlReorganizeAlterAction node,
             TContext ctx
-            ) => this.ExitNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.ExitNodeAlterIndexAction(node, ctx);
 
         #endregion Rule ReorganizeAlterAction Methods
 
@@ -307,7 +307,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void VisitResumeAlterAction(
             TSqlResumeAlterAction node,
             TContext ctx
-            ) => this.VisitAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.VisitAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -316,7 +316,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void BeforeChildrenResumeAlterAction(
             TSqlResumeAlterAction node,
             TContext ctx
-            ) => this.BeforeChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.BeforeChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -325,7 +325,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void AfterChildrenResumeAlterAction(
             TSqlResumeAlterAction node,
             TContext ctx
-            ) => this.AfterChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.AfterChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -334,7 +334,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void EnterNodeResumeAlterAction(
             TSqlResumeAlterAction node,
             TContext ctx
-            ) => this.EnterNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.EnterNodeAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -343,7 +343,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void ExitNodeResumeAlterAction(
             TSqlResumeAlterAction node,
             TContext ctx
-            ) => this.ExitNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.ExitNodeAlterIndexAction(node, ctx);
 
         #endregion Rule ResumeAlterAction Methods
 
@@ -361,7 +361,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void VisitSetAlterAction(
             TSqlSetAlterAction node,
             TContext ctx
-            ) => this.VisitAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.VisitAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -370,7 +370,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void BeforeChildrenSetAlterAction(
             TSqlSetAlterAction node,
             TContext ctx
-            ) => this.BeforeChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.BeforeChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -379,7 +379,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void AfterChildrenSetAlterAction(
             TSqlSetAlterAction node,
             TContext ctx
-            ) => this.AfterChildrenAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.AfterChildrenAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -388,7 +388,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void EnterNodeSetAlterAction(
             TSqlSetAlterAction node,
             TContext ctx
-            ) => this.EnterNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.EnterNodeAlterIndexAction(node, ctx);
 
         [DelegateRequest(
             1,
@@ -397,7 +397,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void ExitNodeSetAlterAction(
             TSqlSetAlterAction node,
             TContext ctx
-            ) => this.ExitNodeAlterIndexAction((SqlAlterIndexAction)node, ctx);
+            ) => this.ExitNodeAlterIndexAction(node, ctx);
 
         #endregion Rule SetAlterAction Methods
 
@@ -481,7 +481,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void VisitAlterPartitionFunction(
             TSqlAlterPartitionFunction node,
             TContext ctx
-            ) => this.VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.VisitDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -490,7 +490,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void BeforeChildrenAlterPartitionFunction(
             TSqlAlterPartitionFunction node,
             TContext ctx
-            ) => this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.BeforeChildrenDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -499,7 +499,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void AfterChildrenAlterPartitionFunction(
             TSqlAlterPartitionFunction node,
             TContext ctx
-            ) => this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.AfterChildrenDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -508,7 +508,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void EnterNodeAlterPartitionFunction(
             TSqlAlterPartitionFunction node,
             TContext ctx
-            ) => this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.EnterNodeDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -517,7 +517,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void ExitNodeAlterPartitionFunction(
             TSqlAlterPartitionFunction node,
             TContext ctx
-            ) => this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.ExitNodeDataDefinitionLanguage(node, ctx);
 
         #endregion Rule AlterPartitionFunction Methods
 
@@ -530,7 +530,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void VisitAlterPartitionScheme(
             TSqlAlterPartitionScheme node,
             TContext ctx
-            ) => this.VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.VisitDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -539,7 +539,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void BeforeChildrenAlterPartitionScheme(
             TSqlAlterPartitionScheme node,
             TContext ctx
-            ) => this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.BeforeChildrenDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -548,7 +548,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void AfterChildrenAlterPartitionScheme(
             TSqlAlterPartitionScheme node,
             TContext ctx
-            ) => this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.AfterChildrenDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -557,7 +557,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void EnterNodeAlterPartitionScheme(
             TSqlAlterPartitionScheme node,
             TContext ctx
-            ) => this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.EnterNodeDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -566,7 +566,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void ExitNodeAlterPartitionScheme(
             TSqlAlterPartitionScheme node,
             TContext ctx
-            ) => this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.ExitNodeDataDefinitionLanguage(node, ctx);
 
         #endregion Rule AlterPartitionScheme Methods
 
@@ -584,7 +584,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void VisitAlterSchemaTransfer(
             TSqlAlterSchemaTransfer node,
             TContext ctx
-            ) => this.VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.VisitDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -593,7 +593,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void BeforeChildrenAlterSchemaTransfer(
             TSqlAlterSchemaTransfer node,
             TContext ctx
-            ) => this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.BeforeChildrenDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -602,7 +602,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void AfterChildrenAlterSchemaTransfer(
             TSqlAlterSchemaTransfer node,
             TContext ctx
-            ) => this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.AfterChildrenDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -611,7 +611,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void EnterNodeAlterSchemaTransfer(
             TSqlAlterSchemaTransfer node,
             TContext ctx
-            ) => this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.EnterNodeDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -620,7 +620,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void ExitNodeAlterSchemaTransfer(
             TSqlAlterSchemaTransfer node,
             TContext ctx
-            ) => this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.ExitNodeDataDefinitionLanguage(node, ctx);
 
         #endregion Rule AlterSchemaTransfer Methods
 
@@ -693,7 +693,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void VisitAlterAssembly(
             TSqlAlterAssembly node,
             TContext ctx
-            ) => this.VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.VisitDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -702,7 +702,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void BeforeChildrenAlterAssembly(
             TSqlAlterAssembly node,
             TContext ctx
-            ) => this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.BeforeChildrenDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -711,7 +711,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void AfterChildrenAlterAssembly(
             TSqlAlterAssembly node,
             TContext ctx
-            ) => this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.AfterChildrenDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -720,7 +720,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void EnterNodeAlterAssembly(
             TSqlAlterAssembly node,
             TContext ctx
-            ) => this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.EnterNodeDataDefinitionLanguage(node, ctx);
 
         [DelegateRequest(
             1,
@@ -729,7 +729,7 @@ namespace Miberia.Transact.Sql.Ast
         protected virtual void ExitNodeAlterAssembly(
             TSqlAlterAssembly node,
             TContext ctx
-            ) => this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            ) => this.ExitNodeDataDefinitionLanguage(node, ctx);
 
         #endregion Rule AlterAssembly Methods
 

@@ -573,7 +573,7 @@ namespace Miberia.Transact.Sql.Ast
                 // tracker token. For each member, a child builder, if present, takes precedence
                 // over a plain value.
                 if (this.Origin != null)
-                    return (TSqlDelete)this.Origin.Copy(Option.New(this.topClause.Builder?.Build() ?? this.topClause.Value), this.from, Option.New(this.tableName.Builder?.Build() ?? this.tableName.Value), Option.New(this.withHint.Builder?.Build() ?? this.withHint.Value), Option.New(this.outputClause.Builder?.Build() ?? this.outputClause.Value), Option.New(this.fromClause.Builder?.Build() ?? this.fromClause.Value), Option.New(this.@where.Builder?.Build() ?? this.@where.Value), Option.New(this.optionClause.Builder?.Build() ?? this.optionClause.Value), Option.New(this.@using.Builder?.Build() ?? this.@using.Value), this.CopyTrackerToken);
+                    return this.Origin.Copy(Option.New(this.topClause.Builder?.Build() ?? this.topClause.Value), this.from, Option.New(this.tableName.Builder?.Build() ?? this.tableName.Value), Option.New(this.withHint.Builder?.Build() ?? this.withHint.Value), Option.New(this.outputClause.Builder?.Build() ?? this.outputClause.Value), Option.New(this.fromClause.Builder?.Build() ?? this.fromClause.Value), Option.New(this.@where.Builder?.Build() ?? this.@where.Value), Option.New(this.optionClause.Builder?.Build() ?? this.optionClause.Value), Option.New(this.@using.Builder?.Build() ?? this.@using.Value), this.CopyTrackerToken);
                 try {
                     // With no origin, a fresh node is emitted. A missing required member surfaces
                     // as ArgumentNullException and is turned into the builder's missing-member

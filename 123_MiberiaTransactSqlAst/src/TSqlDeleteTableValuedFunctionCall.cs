@@ -59,9 +59,9 @@ public class TSqlDeleteTableValuedFunctionCall : global::Miberia.AnsiSql.AST.Sql
     {
         // Delete is checked before TableValued, so when both are null the exception names Delete.
         var undefinedMemberName =
-            ((object)delete == null) ? nameof(Delete) :
-            ((object)tableValued == null) ? nameof(TableValued) :
-            (string)null;
+            (delete == null) ? nameof(Delete) :
+            (tableValued == null) ? nameof(TableValued) :
+            null;
         if (undefinedMemberName != null)
             throw new ArgumentNullException(undefinedMemberName, $"{nameof(TSqlDeleteTableValuedFunctionCall)} must not contain null members.");
         // It only ever returns true or throws; the ternary at the call site always passes Delete

@@ -39,7 +39,7 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal TSqlDisableAlterAction(TSqlKeyword disable)
-        : this(MemberValidation(disable) ? disable : (TSqlKeyword)null, 0)
+        : this(MemberValidation(disable) ? disable : null, 0)
         {
         }
 
@@ -67,7 +67,7 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal TSqlDisableAlterAction(TSqlKeyword disable, ref  LocationInfo locationInfo)
-        : this(ref  locationInfo, MemberValidation(disable) ? disable : (TSqlKeyword)null)
+        : this(ref  locationInfo, MemberValidation(disable) ? disable : null)
         {
         }
 

@@ -39,11 +39,11 @@ namespace Miberia.Transact.Sql.Ast
 			// Throwing here, before the chained constructor assigns anything, means a parse node
 			// can never be built with a null keyword or name list; the optional members need no
 			// check because Option can represent absence.
-			if((object)drop == null)
+			if(drop == null)
 				throw new System.ArgumentNullException("Drop", "TSqlDropAssembly must not contain null members.");
-			if((object)assembly == null)
+			if(assembly == null)
 				throw new System.ArgumentNullException("Assembly", "TSqlDropAssembly must not contain null members.");
-			if((object)assemblyNames == null)
+			if(assemblyNames == null)
 				throw new System.ArgumentNullException("AssemblyNames", "TSqlDropAssembly must not contain null members.");
 			return true;
 		}
@@ -259,7 +259,7 @@ namespace Miberia.Transact.Sql.Ast
 			public Builder(TSqlDropAssembly origin = null)
 				: base(origin)
 			{
-				if((object)origin != null)
+				if(origin != null)
 				{
 					// Optional members are copied only when present, so an absent clause stays
 					// unset instead of holding an empty value.

@@ -299,10 +299,10 @@ namespace Miberia.Transact.Sql.Ast {
                 // and tracks the copy with CopyTrackerToken. IfExists is always passed, so an
                 // unset member clears it.
                 if (Origin != null) {
-                    return Origin.Copy((Option<SqlIfNotExists>?)Option.New(((IBuilder<SqlIfNotExists>)ifExists.Builder) != null ? ((IBuilder<SqlIfNotExists>)ifExists.Builder).Build() : ifExists.Value), (((BaseBuilder<Sequence<SqlName, SqlComma>>)databaseNamesBuilder) != null ? ((BaseBuilder<Sequence<SqlName, SqlComma>>)databaseNamesBuilder).Build() : databaseNames), CopyTrackerToken);
+                    return Origin.Copy((Option<SqlIfNotExists>?)Option.New(ifExists.Builder != null ? ifExists.Builder.Build() : ifExists.Value), (databaseNamesBuilder != null ? databaseNamesBuilder.Build() : databaseNames), CopyTrackerToken);
                 } else {
                     try {
-                        return TSqlEmit.Instance.DropDatabase(((IBuilder<SqlIfNotExists>)ifExists.Builder) != null ? ((IBuilder<SqlIfNotExists>)ifExists.Builder).Build() : ifExists.Value, (((BaseBuilder<Sequence<SqlName, SqlComma>>)databaseNamesBuilder) != null ? ((BaseBuilder<Sequence<SqlName, SqlComma>>)databaseNamesBuilder).Build() : databaseNames), Comments);
+                        return TSqlEmit.Instance.DropDatabase(ifExists.Builder != null ? ifExists.Builder.Build() : ifExists.Value, (databaseNamesBuilder != null ? databaseNamesBuilder.Build() : databaseNames), Comments);
                     } catch (ArgumentNullException exc) {
                         // Without an origin, a missing required member shows up as an
                         // ArgumentNullException. It is rethrown as the builder's missing member

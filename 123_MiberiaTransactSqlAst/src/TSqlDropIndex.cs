@@ -49,9 +49,9 @@ namespace Miberia.Transact.Sql.Ast
             // The null-coalescing chain keeps the first null member's name and skips the rest, so
             // only one member is reported per failure.
             string memberName = null
-            ?? ((object)drop == null ? "Drop" : null)
-            ?? ((object)index == null ? "Index" : null)
-            ?? ((object)indexNames == null ? "IndexNames" : null)
+            ?? (drop == null ? "Drop" : null)
+            ?? (index == null ? "Index" : null)
+            ?? (indexNames == null ? "IndexNames" : null)
             ;
             if (memberName != null)
             {
@@ -239,7 +239,7 @@ namespace Miberia.Transact.Sql.Ast
             public Builder(TSqlDropIndex origin = null)
                 : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     // Only a present IfExists is copied in, so an origin without the check leaves
                     // the member unset.
@@ -300,7 +300,7 @@ namespace Miberia.Transact.Sql.Ast
 
             protected override TSqlDropIndex BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     // An Option is passed only when IfExists was modified. Otherwise null keeps
                     // the origin's value. A pending sequence builder takes priority over the

@@ -37,8 +37,8 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The first null member found is the only one named in the exception.
             string memberName = null
-            ?? ((object)drop == null ? "Drop" : null)
-            ?? ((object)procedureOrProc == null ? "ProcedureOrProc" : null)
+            ?? (drop == null ? "Drop" : null)
+            ?? (procedureOrProc == null ? "ProcedureOrProc" : null)
             ;
             if (memberName != null)
             {
@@ -165,7 +165,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlDropProcedureStart Copy(TSqlProcedureOrProcKeyword procedureOrProc = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // A null argument keeps the current keyword. Drop is never replaced through Copy.
-            TSqlDropProcedureStart result = TSqlEmit.Instance.CreateDropProcedureStart(Drop, (object)procedureOrProc == null ? ProcedureOrProc : procedureOrProc);
+            TSqlDropProcedureStart result = TSqlEmit.Instance.CreateDropProcedureStart(Drop, procedureOrProc == null ? ProcedureOrProc : procedureOrProc);
             TrackCopy(result, trackerTokenSource);
             return result;
         }
@@ -212,7 +212,7 @@ namespace Miberia.Transact.Sql.Ast
             public Builder(TSqlDropProcedureStart origin = null)
                 : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.procedureOrProc = origin.ProcedureOrProc;
                 }
@@ -231,7 +231,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Null is refused only when there is no origin. With an origin, null means
                     // keep the origin's keyword when building.
-                    if (((object)Origin == null) && ((object)value == null)) throw new ArgumentNullException("value", "ProcedureOrProc value can't be null.");
+                    if ((Origin == null) && (value == null)) throw new ArgumentNullException("value", "ProcedureOrProc value can't be null.");
                     this.procedureOrProc = value;
                     this.SetModified();
                 }
@@ -239,7 +239,7 @@ namespace Miberia.Transact.Sql.Ast
 
             protected override TSqlDropProcedureStart BuildImpl()
             {
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     // Copy treats a null keyword as unchanged, so an unset builder yields an equal
                     // copy.

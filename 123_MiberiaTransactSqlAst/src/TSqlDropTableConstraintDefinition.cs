@@ -66,7 +66,7 @@ namespace Miberia.Transact.Sql.Ast
         internal TSqlDropTableConstraintDefinition(SqlKeyword constraint, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> constraintName, Option<TSqlWithIndexOption> withIndexOption, Option<SqlDropBehavior> dropBehavior, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(constraint, constraintName) ? constraint : null, ifExists, constraintName, withIndexOption, dropBehavior) { }
         
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected TSqlDropTableConstraintDefinition(ref LocationInfo locationInfo, SqlKeyword constraint, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> constraintName, Option<TSqlWithIndexOption> withIndexOption, Option<SqlDropBehavior> dropBehavior) : base(ref locationInfo, (SqlKeyword)constraint, (Sequence<SqlName, SqlComma>)constraintName, (Option<SqlDropBehavior>)dropBehavior) {
+        protected TSqlDropTableConstraintDefinition(ref LocationInfo locationInfo, SqlKeyword constraint, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> constraintName, Option<TSqlWithIndexOption> withIndexOption, Option<SqlDropBehavior> dropBehavior) : base(ref locationInfo, constraint, constraintName, dropBehavior) {
             _ = InitToken;
             IfExists = ifExists;
             WithIndexOption = withIndexOption;

@@ -99,7 +99,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlChangeTrackingOptionList ChangeTrackingOptionList(Sequence<ITSqlChangeTrackingOptionList, SqlComma> optionList = default(Sequence<ITSqlChangeTrackingOptionList, SqlComma>))
         {
-            return this.CreateChangeTrackingOptionList((object)optionList == null ? Sequence<ITSqlChangeTrackingOptionList, SqlComma>.Empty : optionList);
+            return this.CreateChangeTrackingOptionList(optionList == null ? Sequence<ITSqlChangeTrackingOptionList, SqlComma>.Empty : optionList);
         }
         [ExcludeFromCodeCoverage]
         internal TSqlChangeTrackingOptionList CreateChangeTrackingOptionList(Sequence<ITSqlChangeTrackingOptionList, SqlComma> optionList)

@@ -52,7 +52,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlIncludeColumns IncludeColumns(SqlColumnNameList columnNameList = null, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) {
             // A null column list is replaced by a list built from a null sequence, so the INCLUDE
             // node always holds a column list object.
-            return CreateIncludeColumns(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Include, comments), (columnNameList != null ? columnNameList : Miberia.AnsiSql.AST.SqlEmit.Instance.ColumnNameList((Sequence<SqlName, SqlComma>)null)));
+            return CreateIncludeColumns(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Include, comments), (columnNameList != null ? columnNameList : Miberia.AnsiSql.AST.SqlEmit.Instance.ColumnNameList(null)));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlIncludeColumns CreateIncludeColumns(TSqlKeyword include, SqlColumnNameList columnNameList) {

@@ -533,7 +533,7 @@ public partial class TSqlEmit : Zenletia.Common.AST.Emit
         return CreateUseHintName(
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Use, comments),
             Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Hint, comments),
-            expr ?? SqlEmit.Instance.ParenthesizedExpr((Sequence<SqlExpr, SqlComma>)null, default(Comments))
+            expr ?? SqlEmit.Instance.ParenthesizedExpr(null, default(Comments))
         );
     }
 

@@ -43,7 +43,7 @@ public class TSqlEnableDisableTrigger : SqlAlterTableAction, ISqlCodeUnit, IScri
   public ElementKind GetElementKind() {
     // Anything other than the Enable keyword counts as Disable. Actions must therefore be non-null
     // here, which error nodes do not guarantee.
-    if (((SqlKeyword)Actions).Kind != Miberia.AnsiSql.AST.Keyword.Enable) {
+    if (Actions.Kind != Miberia.AnsiSql.AST.Keyword.Enable) {
       return ElementKind.Disable;
     }
 

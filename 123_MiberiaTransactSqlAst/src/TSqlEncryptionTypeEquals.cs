@@ -57,9 +57,9 @@ namespace Miberia.Transact.Sql.Ast
         private static Boolean MemberValidation(TSqlKeyword encryption_Type, SqlOperator equal, TSqlRandomizedDeterministicKeyword keyword)
         {
             string nullMember = null;
-            if(((object)encryption_Type == null)) nullMember = "Encryption_Type";
-            else if(((object)equal == null)) nullMember = "Equal";
-            else if(((object)keyword == null)) nullMember = "Keyword";
+            if((encryption_Type == null)) nullMember = "Encryption_Type";
+            else if((equal == null)) nullMember = "Equal";
+            else if((keyword == null)) nullMember = "Keyword";
             if(nullMember != null) throw new ArgumentNullException(nullMember, "TSqlEncryptionTypeEquals must not contain null members.");
             return true;
         }
@@ -149,7 +149,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A null keyword keeps the current one. Encryption_Type and Equal are always taken
             // from this node.
-            var copy = TSqlEmit.Instance.CreateEncryptionTypeEquals(this.Encryption_Type, this.Equal, (object)keyword == null ? this.Keyword : keyword);
+            var copy = TSqlEmit.Instance.CreateEncryptionTypeEquals(this.Encryption_Type, this.Equal, keyword == null ? this.Keyword : keyword);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -218,7 +218,7 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             public Builder(TSqlEncryptionTypeEquals origin = default) : base(origin)
             {
-                if(((object)origin != null))
+                if((origin != null))
                 {
                     this.keyword = origin.Keyword;
                 }

@@ -75,11 +75,11 @@ namespace Miberia.Transact.Sql.Ast {
     [ExcludeFromCodeCoverage]
     private static bool MemberValidation(Sql.AST.SqlKeyword end_, TSqlKeyword conversation, Sql.AST.SqlName conversationHandle) {
       String paramName = null;
-      if ((Object) end_ == (Object) null) paramName = "End_";
+      if (end_ == null) paramName = "End_";
       else {
-        if ((Object) conversation == (Object) null) paramName = "Conversation";
+        if (conversation == null) paramName = "Conversation";
         else {
-          if ((Object) conversationHandle == (Object) null) paramName = "ConversationHandle";
+          if (conversationHandle == null) paramName = "ConversationHandle";
         }
       }
       if (paramName != null) throw new ArgumentNullException(paramName, "TSqlEndConversationStatement must not contain null members.");
@@ -223,7 +223,7 @@ namespace Miberia.Transact.Sql.Ast {
       /// an absent part stays unset rather than being given a value.
       /// </summary>
       public Builder(TSqlEndConversationStatement origin = null) : base(origin) {
-        if ((Object) origin != (Object) null) {
+        if (origin != null) {
           conversationHandle.Value = origin.ConversationHandle;
           if (origin.EndConversationWith.HasValue) {
             endConversationWith.Value = origin.EndConversationWith.Value; /*reg simple*/
@@ -309,7 +309,7 @@ namespace Miberia.Transact.Sql.Ast {
       #region Build
 
       protected override TSqlEndConversationStatement BuildImpl() {
-        if ((Object) Origin == (Object) null ) {
+        if (Origin == null) {
           try {
             // With no origin, the builder emits a new statement from the handle and the optional
             // parts only; the keywords are supplied by EndConversationStatement. A nested builder,
@@ -334,7 +334,7 @@ namespace Miberia.Transact.Sql.Ast {
         // Each optional value is wrapped with Option.New, so the copy's HasValue test takes the
         // builder's value even when that value is null. Clearing the member therefore removes the
         // part instead of keeping the origin's.
-        return (Origin as TSqlEndConversationStatement).Copy(
+        return Origin.Copy(
                 conversationHandle.GetValue(),
                 Option.New(endConversationWith.Builder is IBuilder<TSqlEndConversationWith> bNodeBSymb_EndConversationWithSelect8
                                ? bNodeBSymb_EndConversationWithSelect8.Build()

@@ -45,7 +45,7 @@ namespace Miberia.Transact.Sql.Ast
        = (aas == null) ? "Aas" :
       (contextSpecification.Value == null) ? "ContextSpecification" :
       (executeOptions == null) ? "ExecuteOptions" :
-      (string)null;
+      null;
       
       if((err != null ))
         throw new System.ArgumentNullException(err, "TSqlExecuteAsBody must not contain null members.");

@@ -53,7 +53,7 @@ namespace Miberia.Transact.Sql.Ast {
 		private static bool MemberValidation(SqlPunctuator lpar, Sequence<TSqlExecuteArg> argument, SqlPunctuator rpar, SqlKeyword at, SqlName serverName, Sequence<SqlExecuteBodyOption> executeOptions) {
 			// Members are checked in declaration order and only the first null one is named in the
 			// exception.
-			string memberName = (object)lpar == null? "Lpar": (object)argument == null? "Argument": (object)rpar == null? "Rpar": (object)at == null? "At": (object)serverName == null? "ServerName": (object)executeOptions == null? "ExecuteOptions": (string)null;
+			string memberName = lpar == null? "Lpar": argument == null? "Argument": rpar == null? "Rpar": at == null? "At": serverName == null? "ServerName": executeOptions == null? "ExecuteOptions": null;
 			if (memberName != null) {
 				throw new ArgumentNullException(memberName, "TSqlExecuteAtBody must not contain null members.");
 			}
@@ -219,7 +219,7 @@ namespace Miberia.Transact.Sql.Ast {
 			/// are reused from the origin when building.
 			/// </summary>
 			public Builder(TSqlExecuteAtBody origin = null) : base(origin) {
-				if((object)origin != null) {
+				if(origin != null) {
 					this.argument = origin.Argument;
 					this.serverName.Value = origin.ServerName;
 					this.executeOptions = origin.ExecuteOptions;

@@ -35,7 +35,7 @@ namespace Miberia.Transact.Sql.Ast
     {
       // The first null member in declaration order is reported by name. ReturnStatusName and
       // Assign are Option values and are not checked.
-      string str = (object) opendatasource == null ? "Opendatasource" : ((object) lpar == null ? "Lpar" : ((object) providerName == null ? "ProviderName" : ((object) comma == null ? "Comma" : ((object) initString == null ? "InitString" : ((object) rpar == null ? "Rpar" : ((object) dot == null ? "Dot" : ((object) procedureName == null ? "ProcedureName" : ((object) parameters == null ? "Parameters" : ((object) executeOptions == null ? "ExecuteOptions" : (string) null)))))))));
+      string str = opendatasource == null ? "Opendatasource" : (lpar == null ? "Lpar" : (providerName == null ? "ProviderName" : (comma == null ? "Comma" : (initString == null ? "InitString" : (rpar == null ? "Rpar" : (dot == null ? "Dot" : (procedureName == null ? "ProcedureName" : (parameters == null ? "Parameters" : (executeOptions == null ? "ExecuteOptions" : null)))))))));
       if (str != null)
         throw new ArgumentNullException(str, "TSqlExecuteOpenDataSourceBody must not contain null members.");
       return true;
@@ -194,7 +194,7 @@ namespace Miberia.Transact.Sql.Ast
     {
       // Only the execute options change. Every other member keeps this node's value, because null
       // and empty Nullable mean "keep".
-      return (SqlExecuteBody) this.Copy(new Option<SqlName>?(), new bool?(), (SqlLiteralExpr) null, (SqlLiteralExpr) null, (SqlName) null, (Sequence<TSqlExecuteArg>) null, executeOptions, trackerTokenSource);
+      return this.Copy(new Option<SqlName>?(), new bool?(), null, null, null, null, executeOptions, trackerTokenSource);
     }
 
     [ExcludeFromCodeCoverage]
@@ -204,7 +204,7 @@ namespace Miberia.Transact.Sql.Ast
       // drops it, and null keeps the current one. The OPENDATASOURCE keyword, the parentheses, the
       // comma and the dot always carry over unchanged.
       TSqlExecuteOpenDataSourceBody executeBody = TSqlEmit.Instance.CreateExecuteOpenDataSourceBody(returnStatusName.HasValue ? returnStatusName.Value : this.ReturnStatusName, assign.HasValue ? (assign.Value ? (Option<SqlOperator>) (SqlOperator) Miberia.AnsiSql.AST.Operator.Assign : Option.Empty) : this.Assign, this.Opendatasource, this.Lpar, providerName ?? this.ProviderName, this.Comma, initString ?? this.InitString, this.Rpar, this.Dot, procedureName ?? this.ProcedureName, parameters ?? this.Parameters, executeOptions ?? this.ExecuteOptions);
-      this.TrackCopy((Compound) executeBody, trackerTokenSource);
+      this.TrackCopy(executeBody, trackerTokenSource);
       return executeBody;
     }
 
@@ -212,7 +212,7 @@ namespace Miberia.Transact.Sql.Ast
     protected override Compound Replace(ReplacerContext ctx)
     {
       // Every child goes through the replacer, punctuation and keywords included, in slot order.
-      return (Compound) TSqlEmit.Instance.CreateExecuteOpenDataSourceBody(ctx.Apply<SqlName>(this.ReturnStatusName), ctx.Apply<SqlOperator>(this.Assign), ctx.Apply<TSqlKeyword>(this.Opendatasource), ctx.Apply<SqlPunctuator>(this.Lpar), ctx.Apply<SqlLiteralExpr>(this.ProviderName), ctx.Apply<SqlPunctuator>(this.Comma), ctx.Apply<SqlLiteralExpr>(this.InitString), ctx.Apply<SqlPunctuator>(this.Rpar), ctx.Apply<SqlOperator>(this.Dot), ctx.Apply<SqlName>(this.ProcedureName), ctx.Apply<TSqlExecuteArg>(this.Parameters), ctx.Apply<SqlExecuteBodyOption>(this.ExecuteOptions));
+      return TSqlEmit.Instance.CreateExecuteOpenDataSourceBody(ctx.Apply<SqlName>(this.ReturnStatusName), ctx.Apply<SqlOperator>(this.Assign), ctx.Apply<TSqlKeyword>(this.Opendatasource), ctx.Apply<SqlPunctuator>(this.Lpar), ctx.Apply<SqlLiteralExpr>(this.ProviderName), ctx.Apply<SqlPunctuator>(this.Comma), ctx.Apply<SqlLiteralExpr>(this.InitString), ctx.Apply<SqlPunctuator>(this.Rpar), ctx.Apply<SqlOperator>(this.Dot), ctx.Apply<SqlName>(this.ProcedureName), ctx.Apply<TSqlExecuteArg>(this.Parameters), ctx.Apply<SqlExecuteBodyOption>(this.ExecuteOptions));
     }
 
     [ExcludeFromCodeCoverage]
@@ -220,7 +220,7 @@ namespace Miberia.Transact.Sql.Ast
     {
       get
       {
-        return (LanguageServices) TSqlLanguageServices.Instance;
+        return TSqlLanguageServices.Instance;
       }
     }
 
@@ -315,7 +315,7 @@ namespace Miberia.Transact.Sql.Ast
         : base(origin)
       {
         // Without an origin every member starts empty, and BuildImpl creates a fresh node.
-        if ((object) origin == null)
+        if (origin == null)
           return;
         if (origin.ReturnStatusName.HasValue)
           this.returnStatusName.Value = origin.ReturnStatusName.Value;
@@ -347,7 +347,7 @@ namespace Miberia.Transact.Sql.Ast
         // Null is accepted here, since the return status variable is optional.
         set
         {
-          this.returnStatusName.SetValue(value, (BaseBuilder) this);
+          this.returnStatusName.SetValue(value, this);
         }
       }
 
@@ -358,7 +358,7 @@ namespace Miberia.Transact.Sql.Ast
 
       public void SetReturnStatusNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
       {
-        this.returnStatusName.SetBuilder((IAstBuilder<SqlName>) builder, (BaseBuilder) this);
+        this.returnStatusName.SetBuilder((IAstBuilder<SqlName>) builder, this);
       }
 
       public MemberProxy<SqlName> GetReturnStatusNameSlot()
@@ -389,7 +389,7 @@ namespace Miberia.Transact.Sql.Ast
         set
         {
           // Required member. Null is rejected at once, not at build time.
-          this.providerName.SetValue(value ?? throw new ArgumentNullException(nameof (value), "ProviderName value can't be null."), (BaseBuilder) this);
+          this.providerName.SetValue(value ?? throw new ArgumentNullException(nameof (value), "ProviderName value can't be null."), this);
         }
       }
 
@@ -400,7 +400,7 @@ namespace Miberia.Transact.Sql.Ast
 
       public void SetProviderNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlLiteralExpr
       {
-        this.providerName.SetBuilder((IAstBuilder<SqlLiteralExpr>) builder, (BaseBuilder) this);
+        this.providerName.SetBuilder((IAstBuilder<SqlLiteralExpr>) builder, this);
       }
 
       public MemberProxy<SqlLiteralExpr> GetProviderNameSlot()
@@ -416,7 +416,7 @@ namespace Miberia.Transact.Sql.Ast
         }
         set
         {
-          this.initString.SetValue(value ?? throw new ArgumentNullException(nameof (value), "InitString value can't be null."), (BaseBuilder) this);
+          this.initString.SetValue(value ?? throw new ArgumentNullException(nameof (value), "InitString value can't be null."), this);
         }
       }
 
@@ -427,7 +427,7 @@ namespace Miberia.Transact.Sql.Ast
 
       public void SetInitStringBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlLiteralExpr
       {
-        this.initString.SetBuilder((IAstBuilder<SqlLiteralExpr>) builder, (BaseBuilder) this);
+        this.initString.SetBuilder((IAstBuilder<SqlLiteralExpr>) builder, this);
       }
 
       public MemberProxy<SqlLiteralExpr> GetInitStringSlot()
@@ -443,7 +443,7 @@ namespace Miberia.Transact.Sql.Ast
         }
         set
         {
-          this.procedureName.SetValue(value ?? throw new ArgumentNullException(nameof (value), "ProcedureName value can't be null."), (BaseBuilder) this);
+          this.procedureName.SetValue(value ?? throw new ArgumentNullException(nameof (value), "ProcedureName value can't be null."), this);
         }
       }
 
@@ -454,7 +454,7 @@ namespace Miberia.Transact.Sql.Ast
 
       public void SetProcedureNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
       {
-        this.procedureName.SetBuilder((IAstBuilder<SqlName>) builder, (BaseBuilder) this);
+        this.procedureName.SetBuilder((IAstBuilder<SqlName>) builder, this);
       }
 
       public MemberProxy<SqlName> GetProcedureNameSlot()
@@ -484,7 +484,7 @@ namespace Miberia.Transact.Sql.Ast
           this.SetModified();
           // The cached sequence builder is dropped so that BuildImpl uses the newly set sequence
           // and not a builder made from the old one.
-          this.parametersBuilder = (SequenceBuilder<TSqlExecuteArg>) null;
+          this.parametersBuilder = null;
         }
       }
 

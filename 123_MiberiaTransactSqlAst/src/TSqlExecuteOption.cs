@@ -46,9 +46,9 @@ namespace Miberia.Transact.Sql.Ast
 			// constructor runs and before any field is assigned. The ternary always yields
 			// execute, because this returns true or throws.
 			string invalid =
-				((object)execute) == null ? "Execute" :
-				((object)aas) == null ? "Aas" :
-				((object)clause) == null ? "Clause" :
+                execute == null ? "Execute" :
+                aas == null ? "Aas" :
+                clause == null ? "Clause" :
 				null;
 
 			if (invalid != null)

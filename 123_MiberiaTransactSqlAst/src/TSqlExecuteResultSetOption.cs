@@ -198,9 +198,9 @@ namespace Miberia.Transact.Sql.Ast
                 // Builder keeps lpar and rpar as null when the origin has no parenthesis, so Copy
                 // leaves those fields unchanged rather than forcing them to empty.
                 if (origin is not null) {
-                    if (origin.Lpar.HasValue) this.lpar = (bool?)origin.Lpar.HasValue;
+                    if (origin.Lpar.HasValue) this.lpar = origin.Lpar.HasValue;
                     this.resultSetsItems = origin.ResultSetsItems;
-                    if (origin.Rpar.HasValue) this.rpar = (bool?)origin.Rpar.HasValue;
+                    if (origin.Rpar.HasValue) this.rpar = origin.Rpar.HasValue;
                 }
             }
 

@@ -231,7 +231,7 @@ namespace Miberia.Transact.Sql.Ast
             {
                 // Uses the non-validating constructor, so stored nodes are rebuilt without null
                 // checks.
-                return new TSqlExecuteStringBody((SqlPunctuator)(object)ctx.Read(), Sequence<TSqlExecuteArg>.Read(ctx), (SqlPunctuator)(object)ctx.Read(), Option<SqlKeyword>.Read(ctx), Option<TSqlKeywordEqualsExpr>.Read(ctx), Sequence<SqlExecuteBodyOption>.Read(ctx), 0);
+                return new TSqlExecuteStringBody((SqlPunctuator)ctx.Read(), Sequence<TSqlExecuteArg>.Read(ctx), (SqlPunctuator)ctx.Read(), Option<SqlKeyword>.Read(ctx), Option<TSqlKeywordEqualsExpr>.Read(ctx), Sequence<SqlExecuteBodyOption>.Read(ctx), 0);
             }
         }
 

@@ -35,9 +35,9 @@ namespace Miberia.Transact.Sql.Ast
 			// assigned. Only the first null is reported, checked in order External, Name,
 			// FullyQualifiedName.
 			string invalid =
-				((object)external) == null ? "External" :
-				((object)name) == null ? "Name" :
-				((object)fullyQualifiedName) == null ? "FullyQualifiedName" :
+                external == null ? "External" :
+                name == null ? "Name" :
+                fullyQualifiedName == null ? "FullyQualifiedName" :
 				null;
 
 			if (invalid != null)

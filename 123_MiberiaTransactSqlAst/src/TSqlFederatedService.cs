@@ -119,7 +119,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Stores only the keyword kind, so the builder holds a plain enum rather than
                     // the origin's keyword node.
-                    this.onOff = (Miberia.AnsiSql.AST.OnOffKeyword)((Miberia.AnsiSql.AST.SqlKeyword)origin.OnOff).Kind;
+                    this.onOff = (Miberia.AnsiSql.AST.OnOffKeyword)origin.OnOff.Kind;
                 }
             }
             public override int TypeId { get { return TSqlConstants.FederatedService; } }

@@ -70,7 +70,7 @@ namespace Miberia.Transact.Sql.Ast
         /// under the old key from mapping back to this type, and it must not clash with another
         /// node's key.
         /// </summary>
-        private const long uniqueKey = unchecked((long)639276723842267152);
+        private const long uniqueKey = unchecked(639276723842267152);
         
 
         [ExcludeFromCodeCoverage]

@@ -27,9 +27,9 @@ namespace Miberia.Transact.Sql.Ast {
                 systemTime == null ? "SystemTime" : 
                 contained == null ? "Contained" : 
                 @in == null ? "In" : 
-                dates == null ? "Dates" : 
-#endregion
-                (string)null;
+                dates == null ? "Dates" :
+            #endregion
+                null;
 #endregion
 #region Throw
             if(wrongMember != null) {
@@ -151,7 +151,7 @@ namespace Miberia.Transact.Sql.Ast {
             public SqlParenthesizedExpr Dates {
                 get { return this.dates.Value; } 
                 // Null is rejected here, so a missing Dates can only come from never setting it.
-                set { this.dates.SetValue(value ?? throw new ArgumentNullException(nameof(value), $"{nameof(Dates)} value can't be null."), (BaseBuilder)this); }
+                set { this.dates.SetValue(value ?? throw new ArgumentNullException(nameof(value), $"{nameof(Dates)} value can't be null."), this); }
             }
             public TBuilder GetDatesBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlParenthesizedExpr where TBuilder: BaseBuilder, IAstBuilder<TNode> { return this.GetBuilder(factory, ref dates); }
             public SqlParenthesizedExpr.Builder GetDatesBuilder() { return GetDatesBuilder<SqlParenthesizedExpr, SqlParenthesizedExpr.Builder>(SqlParenthesizedExpr.Factory); }

@@ -27,10 +27,10 @@ namespace Miberia.Transact.Sql.Ast{
 			// Only the first null member is reported. If with and onOff are both null, the
 			// exception names "With".
 			string paramName =
-				((object)with == null) ? "With" :
-				((object)accent_Sensitivity == null) ? "Accent_Sensitivity" :
-				((object)equal == null) ? "Equal" :
-				((object)onOff == null) ? "OnOff" :
+				(with == null) ? "With" :
+				(accent_Sensitivity == null) ? "Accent_Sensitivity" :
+				(equal == null) ? "Equal" :
+				(onOff == null) ? "OnOff" :
 				null;
 			if (paramName != null) {
 				throw new System.ArgumentNullException(paramName, $"{nameof(TSqlFulltextCatalogAccentSensitivity)} must not contain null members.");
@@ -158,7 +158,7 @@ namespace Miberia.Transact.Sql.Ast{
 
 			public Builder(TSqlFulltextCatalogAccentSensitivity origin = null)
 				: base(origin) {
-				if ((object)origin != null) {
+				if (origin != null) {
 					// Seeding from the origin means an unchanged builder copies back the same
 					// on/off kind.
 					onOff = (OnOffKeyword)origin.OnOff.Kind;
@@ -178,7 +178,7 @@ namespace Miberia.Transact.Sql.Ast{
 			}
 
 			protected override TSqlFulltextCatalogAccentSensitivity BuildImpl() {
-				if ((object)Origin != null) {
+				if (Origin != null) {
 					// With an origin, only onOff is applied. Builder Comments are used only on the
 					// path with no origin.
 					return Origin.Copy(onOff, CopyTrackerToken);
@@ -222,10 +222,10 @@ namespace Miberia.Transact.Sql.Ast{
 			
 			protected override TSqlFulltextCatalogAccentSensitivity CreateObject(Zenletia.Common.Serialization.SerializerContext ctx) {
 				return new TSqlFulltextCatalogAccentSensitivity(
-					(SqlKeyword)(object)ctx.Read(),
-					(TSqlKeyword)(object)ctx.Read(),
-					(SqlOperator)(object)ctx.Read(),
-					(SqlOnOffKeyword)(object)ctx.Read(),
+					(SqlKeyword)ctx.Read(),
+					(TSqlKeyword)ctx.Read(),
+					(SqlOperator)ctx.Read(),
+					(SqlOnOffKeyword)ctx.Read(),
 					0
 				);
 			}

@@ -23,8 +23,8 @@ namespace Miberia.Transact.Sql.Ast{
 		private static bool MemberValidation(SqlKeyword aas, SqlKeyword @default) { 
 			// When both are null, only "Aas" is reported.
 			string paramName =
-				((object)aas == null) ? "Aas" :
-				((object)@default == null) ? "Default" :
+				(aas == null) ? "Aas" :
+				(@default == null) ? "Default" :
 				null;
 			if (paramName != null) {
 				throw new System.ArgumentNullException(paramName, $"{nameof(TSqlFulltextCatalogAsDefault)} must not contain null members.");
@@ -143,7 +143,7 @@ namespace Miberia.Transact.Sql.Ast{
 			public override int TypeId { get { return TSqlConstants.FulltextCatalogAsDefault; } }
 
 			protected override TSqlFulltextCatalogAsDefault BuildImpl() {
-				if ((object)Origin != null) {
+				if (Origin != null) {
 					// With an origin, builder Comments are ignored. They apply only when building
 					// from scratch.
 					return Origin.Copy(CopyTrackerToken);
@@ -183,8 +183,8 @@ namespace Miberia.Transact.Sql.Ast{
 			
 			protected override TSqlFulltextCatalogAsDefault CreateObject(Zenletia.Common.Serialization.SerializerContext ctx) {
 				return new TSqlFulltextCatalogAsDefault(
-					(SqlKeyword)(object)ctx.Read(),
-					(SqlKeyword)(object)ctx.Read(),
+					(SqlKeyword)ctx.Read(),
+					(SqlKeyword)ctx.Read(),
 					0
 				);
 			}

@@ -22,9 +22,9 @@ namespace Miberia.Transact.Sql.Ast {
 #region DefaultMemberValidation
 #region Members
                 @if == null ? "If" : 
-                exists == null ? "Exists" : 
-#endregion
-                (string)null;
+                exists == null ? "Exists" :
+            #endregion
+                null;
 #endregion
 #region Throw
             if(wrongMember != null) {

@@ -161,7 +161,7 @@ namespace Miberia.Transact.Sql.Ast
                 equal.HasValue ? equal.Value ? (ValueType)(SqlOperator)Miberia.AnsiSql.AST.Operator.Equal : (ValueType)Option.Empty : Equal,
                 expr ?? Expr
             );
-            ((Compound)this).TrackCopy((Compound)result, trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
             return result;
         }
 

@@ -240,7 +240,7 @@ namespace Miberia.Transact.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		protected override Compound Replace(ReplacerContext ctx)
 		{
-			return (Compound)(TSqlEmit.Instance.CreateIndexOnObject(ctx.Apply(this.IndexName), ctx.Apply(this.On), ctx.Apply(this.ObjectName), ctx.Apply(this.WithIndexOption)));
+			return TSqlEmit.Instance.CreateIndexOnObject(ctx.Apply(this.IndexName), ctx.Apply(this.On), ctx.Apply(this.ObjectName), ctx.Apply(this.WithIndexOption));
 		}
 		
 		[ExcludeFromCodeCoverage]

@@ -284,7 +284,7 @@ namespace Miberia.Transact.Sql.Ast
             {
                 // The proxy gets a ref accessor to the member, so edits made through it change
                 // this builder's field and not a copy of the struct.
-                return CreateMemberProxy(this, ((MemberAccessor<SqlTableValuedFunctionCall, TSqlInsertionTargetTableValuedFunctionCall.Builder>)(member)));
+                return CreateMemberProxy(this, member);
             }
             
             private ref Member<SqlTableValuedFunctionCall> member(TSqlInsertionTargetTableValuedFunctionCall.Builder builder)

@@ -41,7 +41,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// </summary>
 		[ ExcludeFromCodeCoverage ]
 		internal TSqlInsertionTargetVariable(SqlExpr atNameExpr)
-			: this((MemberValidation(atNameExpr)) ? atNameExpr : (SqlExpr) null, 0)
+			: this((MemberValidation(atNameExpr)) ? atNameExpr : null, 0)
 		{
 		}
 		/// <summary>
@@ -51,7 +51,7 @@ namespace Miberia.Transact.Sql.Ast
 		private static bool MemberValidation(SqlExpr atNameExpr)
 		{
 			string nullMember =
-				(atNameExpr == (object) null) ? "AtNameExpr" :
+				(atNameExpr == null) ? "AtNameExpr" :
 				null;
 			if (nullMember != null)
 				throw new ArgumentNullException(nullMember, "TSqlInsertionTargetVariable must not contain null members.");
@@ -80,7 +80,7 @@ namespace Miberia.Transact.Sql.Ast
 			SqlExpr atNameExpr,
 			ref LocationInfo locationInfo
 			)
-			: this(ref locationInfo, (MemberValidation(atNameExpr)) ? atNameExpr : (SqlExpr) null)
+			: this(ref locationInfo, (MemberValidation(atNameExpr)) ? atNameExpr : null)
 		{
 		}
 		/// <summary>
@@ -160,7 +160,7 @@ namespace Miberia.Transact.Sql.Ast
 		[ ExcludeFromCodeCoverage ]
 		public TSqlInsertionTargetVariable Copy(SqlExpr atNameExpr = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			TSqlInsertionTargetVariable replacement = TSqlEmit.Instance.CreateInsertionTargetVariable(((object) atNameExpr != null) ? atNameExpr : this.AtNameExpr);
+			TSqlInsertionTargetVariable replacement = TSqlEmit.Instance.CreateInsertionTargetVariable((atNameExpr != null) ? atNameExpr : this.AtNameExpr);
 			// Links the copy to this node for copy tracking.
 			this.TrackCopy(replacement, trackerTokenSource);
 			return replacement;
@@ -176,7 +176,7 @@ namespace Miberia.Transact.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage ]
-		public override LanguageServices Services { get { return (LanguageServices) TSqlLanguageServices.Instance; } }
+		public override LanguageServices Services { get { return TSqlLanguageServices.Instance; } }
 
 		/// <summary>
 		/// Discovered through MEF. Key must stay unique and stable across stored data.

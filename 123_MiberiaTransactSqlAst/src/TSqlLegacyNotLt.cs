@@ -366,7 +366,7 @@ namespace Miberia.Transact.Sql.Ast
 			{
 				if (this.Origin != null)
 				{
-					return (TSqlLegacyNotLt) this.Origin.Copy(left.GetValue(), right.GetValue(), CopyTrackerToken);
+					return this.Origin.Copy(left.GetValue(), right.GetValue(), CopyTrackerToken);
 				}
 
 				try

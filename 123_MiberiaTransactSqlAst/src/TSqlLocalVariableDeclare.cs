@@ -129,7 +129,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             get
             {
-                return (int)TSqlConstants.LocalVariableDeclare;
+                return TSqlConstants.LocalVariableDeclare;
             }
         }
 
@@ -289,7 +289,7 @@ namespace Miberia.Transact.Sql.Ast
             {
                 get
                 {
-                    return (int)TSqlConstants.LocalVariableDeclare;
+                    return TSqlConstants.LocalVariableDeclare;
                 }
             }
 

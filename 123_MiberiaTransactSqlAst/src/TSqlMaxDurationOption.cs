@@ -167,7 +167,7 @@ namespace Miberia.Transact.Sql.Ast
                 node.Minutes.Serialize(ctx);
             }
             protected override TSqlMaxDurationOption CreateObject(Zenletia.Common.Serialization.SerializerContext ctx) =>
-                new TSqlMaxDurationOption((TSqlKeyword)(object)ctx.Read(), (SqlOperator)(object)ctx.Read(), (SqlLiteralExpr)(object)ctx.Read(), Option<TSqlKeyword>.Read(ctx), 0);
+                new TSqlMaxDurationOption((TSqlKeyword)ctx.Read(), (SqlOperator)ctx.Read(), (SqlLiteralExpr)ctx.Read(), Option<TSqlKeyword>.Read(ctx), 0);
         }
 
         /// <summary>

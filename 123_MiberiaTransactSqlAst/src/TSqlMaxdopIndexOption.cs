@@ -174,7 +174,7 @@ namespace Miberia.Transact.Sql.Ast
                 ctx.Write(node.ParallelismDegree);
             }
             protected override TSqlMaxdopIndexOption CreateObject(Zenletia.Common.Serialization.SerializerContext ctx) =>
-                new TSqlMaxdopIndexOption((TSqlKeyword)(object)ctx.Read(), (SqlOperator)(object)ctx.Read(), (SqlLiteralExpr)(object)ctx.Read(), 0);
+                new TSqlMaxdopIndexOption((TSqlKeyword)ctx.Read(), (SqlOperator)ctx.Read(), (SqlLiteralExpr)ctx.Read(), 0);
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Miberia.Transact.Sql.Ast
         /// Validation runs inside the chaining expression so a null value throws before assignment;
         /// the ternary's null branch is never reached.
         /// </summary>
-        internal TSqlNameExprBulkOption(SqlNameExprValue value) : this(MemberValidation(value) ? value : (SqlNameExprValue)null, 0) {}
+        internal TSqlNameExprBulkOption(SqlNameExprValue value) : this(MemberValidation(value) ? value : null, 0) {}
         
         private static bool MemberValidation(SqlNameExprValue value)
         {
@@ -55,7 +55,7 @@ namespace Miberia.Transact.Sql.Ast
         internal TSqlNameExprBulkOption(SqlNameExprValue value, ref LocationInfo locationInfo)
         : this (
             ref locationInfo,
-            MemberValidation(value) ? value : (SqlNameExprValue)null
+            MemberValidation(value) ? value : null
         )
         {}
         

@@ -155,7 +155,7 @@ namespace Miberia.Transact.Sql.Ast
                 value,
                 trackerTokenSource
             ));
-            ((Compound)this).TrackCopy((Compound)result, trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
             return result;
         }
 

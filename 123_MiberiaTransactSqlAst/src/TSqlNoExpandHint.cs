@@ -64,7 +64,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(TSqlKeyword noexpand)
         {
-            string error = (object)noexpand == null ? "Noexpand" : null;
+            string error = noexpand == null ? "Noexpand" : null;
             if(error != null) throw new System.ArgumentNullException(error, "TSqlNoExpandHint must not contain null members."
                       );
             return true;

@@ -35,7 +35,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(TSqlIndexHint indexHint)
         {
-            string error = (object)indexHint == null ? "IndexHint" : null;
+            string error = indexHint == null ? "IndexHint" : null;
             if(error != null) throw new System.ArgumentNullException(error, "TSqlNoExpandValue must not contain null members."
                       );
             return true;

@@ -335,7 +335,7 @@ namespace Miberia.Transact.Sql.Ast
 			{
 				if (this.Origin != null)
 				{
-					return (TSqlNotGreaterThan) this.Origin.Copy(left.GetValue(), right.GetValue(), CopyTrackerToken);
+					return this.Origin.Copy(left.GetValue(), right.GetValue(), CopyTrackerToken);
 				}
 
 				try

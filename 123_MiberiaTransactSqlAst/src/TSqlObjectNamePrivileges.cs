@@ -206,7 +206,7 @@ namespace Miberia.Transact.Sql.Ast
 
             public Builder(TSqlObjectNamePrivileges origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     // Only presence is carried over, not the token instance, so a rebuilt node
                     // gets the standard keyword or operator even if the origin held a different

@@ -158,7 +158,7 @@ public class TSqlOpenRowsetBulkFunctionCall : SqlTableFactor, ITSqlAst {
     [ExcludeFromCodeCoverage]
     protected override int AstType {
         [ExcludeFromCodeCoverage]
-        get { return (int)TSqlConstants.OpenRowsetBulkFunctionCall; }
+        get { return TSqlConstants.OpenRowsetBulkFunctionCall; }
     }
 
     /// <summary>

@@ -135,7 +135,7 @@ namespace Miberia.Transact.Sql.Ast
         /// create a factory.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public static new Factory<TSqlPartitionAlterTableClause, Builder> Factory => factory ?? (factory = (NodeFactory) (new NodeFactory()));
+        public static new Factory<TSqlPartitionAlterTableClause, Builder> Factory => factory ?? (factory = new NodeFactory());
 
         /// <summary>
         /// Partition is always carried over from this node; only the number can be replaced, and
@@ -243,7 +243,7 @@ namespace Miberia.Transact.Sql.Ast
             // Get/Set Builders & Slots
             public TBuilder GetPartitionNumberBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlExpr where TBuilder : BaseBuilder, IAstBuilder<TNode> { return GetBuilder(factory, ref partitionNumber); }
             public void SetPartitionNumberBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr { partitionNumber.SetBuilder(builder, this); }
-            public MemberProxy<SqlExpr> GetPartitionNumberSlot() { return CreateMemberProxy(this, ((BaseBuilder.MemberAccessor<SqlExpr, Builder>)((builder) => ref builder.partitionNumber) )); }
+            public MemberProxy<SqlExpr> GetPartitionNumberSlot() { return CreateMemberProxy(this, (builder) => ref builder.partitionNumber); }
 
             protected override TSqlPartitionAlterTableClause BuildImpl()
             {

@@ -36,7 +36,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Only PartitionExpr is checked; To and PartitionExpr2 are Option values, and an empty
             // Option stands for an absent part.
-            string message = (null == (object)partitionExpr) ? "PartitionExpr" : null;
+            string message = (null == partitionExpr) ? "PartitionExpr" : null;
             if (null != message)
             {
                 throw new System.ArgumentNullException(message, "TSqlPartitionsItem must not contain null members.");
@@ -218,7 +218,7 @@ Miberia.AnsiSql.AST.SqlExpr partitionExpr = null, bool? to = default, Zenletia.C
             {
                 // This uses the unvalidated constructor, so a stream holding a null expression
                 // yields a node with a null PartitionExpr instead of an exception.
-                return (TSqlPartitionsItem)new TSqlPartitionsItem((SqlExpr)ctx.Read(), Zenletia.Common.AST.Option<SqlKeyword>.Read(ctx), Zenletia.Common.AST.Option<SqlExpr>.Read(ctx), 0);
+                return new TSqlPartitionsItem((SqlExpr)ctx.Read(), Zenletia.Common.AST.Option<SqlKeyword>.Read(ctx), Zenletia.Common.AST.Option<SqlExpr>.Read(ctx), 0);
             }
         }
 

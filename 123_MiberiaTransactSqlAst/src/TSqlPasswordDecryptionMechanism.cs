@@ -23,7 +23,7 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal TSqlPasswordDecryptionMechanism(TSqlKeyword password, SqlOperator equal, SqlLiteralExpr passwordValue)
-          : this(MemberValidation(password, equal, passwordValue) ? password : (TSqlKeyword)null, equal, passwordValue, 0)
+          : this(MemberValidation(password, equal, passwordValue) ? password : null, equal, passwordValue, 0)
         {
         }
 
@@ -32,7 +32,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Only the first null member is reported, checked in the order Password, Equal,
             // PasswordValue.
-            string str = password == null ? "Password" : (equal == null ? "Equal" : (passwordValue == null ? "PasswordValue" : (string)null));
+            string str = password == null ? "Password" : (equal == null ? "Equal" : (passwordValue == null ? "PasswordValue" : null));
             if (str != null)
             {
                 throw new ArgumentNullException(str, "TSqlPasswordDecryptionMechanism must not contain null members.");
@@ -59,7 +59,7 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal TSqlPasswordDecryptionMechanism(TSqlKeyword password, SqlOperator equal, SqlLiteralExpr passwordValue, ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(password, equal, passwordValue) ? password : (TSqlKeyword)null, equal, passwordValue)
+          : this(ref locationInfo, MemberValidation(password, equal, passwordValue) ? password : null, equal, passwordValue)
         {
         }
 
@@ -147,8 +147,8 @@ namespace Miberia.Transact.Sql.Ast
             get
             {
                 // The factory is created on first access and then reused from the static field.
-                return (Factory<TSqlPasswordDecryptionMechanism, TSqlPasswordDecryptionMechanism.Builder>)
-                  (TSqlPasswordDecryptionMechanism.factory ?? (TSqlPasswordDecryptionMechanism.factory = new TSqlPasswordDecryptionMechanism.NodeFactory()));
+                return
+                  TSqlPasswordDecryptionMechanism.factory ?? (TSqlPasswordDecryptionMechanism.factory = new TSqlPasswordDecryptionMechanism.NodeFactory());
             }
         }
 
@@ -269,7 +269,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // The setter rejects null. An unset value is different, and BuildImpl reports
                     // it as a missing member.
-                    this.passwordValue.SetValue(value ?? throw new ArgumentNullException("value", "PasswordValue value can't be null."), (BaseBuilder)this);
+                    this.passwordValue.SetValue(value ?? throw new ArgumentNullException("value", "PasswordValue value can't be null."), this);
                 }
             }
 
@@ -280,13 +280,13 @@ namespace Miberia.Transact.Sql.Ast
 
             public void SetPasswordValueBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlLiteralExpr
             {
-                this.passwordValue.SetBuilder((IAstBuilder<SqlLiteralExpr>)builder, (BaseBuilder)this);
+                this.passwordValue.SetBuilder((IAstBuilder<SqlLiteralExpr>)builder, this);
             }
 
             public MemberProxy<SqlLiteralExpr> GetPasswordValueSlot()
             {
                 return BaseBuilder.CreateMemberProxy<TSqlPasswordDecryptionMechanism.Builder, 
-                    SqlLiteralExpr>(this, (BaseBuilder.MemberAccessor<SqlLiteralExpr, TSqlPasswordDecryptionMechanism.Builder>)((builder) => ref builder.passwordValue));
+                    SqlLiteralExpr>(this, (builder) => ref builder.passwordValue);
             }
 
             protected override TSqlPasswordDecryptionMechanism BuildImpl()

@@ -39,7 +39,7 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal TSqlPauseAlterAction(TSqlKeyword pause)
-        : this(MemberValidation(pause) ? pause : (TSqlKeyword)null, 0)
+        : this(MemberValidation(pause) ? pause : null, 0)
         {
         }
 
@@ -67,7 +67,7 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal TSqlPauseAlterAction(TSqlKeyword pause, ref  LocationInfo locationInfo)
-        : this(ref  locationInfo, MemberValidation(pause) ? pause : (TSqlKeyword)null)
+        : this(ref  locationInfo, MemberValidation(pause) ? pause : null)
         {
         }
 

@@ -192,7 +192,7 @@ namespace Miberia.Transact.Sql.Ast
 
             public Builder(TSqlPermissionValue origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.keyword.Value = origin.Keyword;
                     // Only a present list is copied in; otherwise the member stays unset, and the

@@ -34,7 +34,7 @@ namespace Miberia.Transact.Sql.Ast
         private static bool MemberValidation(TSqlKeyword persisted)
         {
             // Only Persisted is checked. An empty NotNullClause Option means the clause is absent.
-            string message = (null == (object)persisted) ? "Persisted" : null;
+            string message = (null == persisted) ? "Persisted" : null;
             if (null != message)
             {
                 throw new System.ArgumentNullException(message, "TSqlPersistedColumnOption must not contain null members.");
@@ -193,7 +193,7 @@ namespace Miberia.Transact.Sql.Ast
 
             protected override TSqlPersistedColumnOption CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                return (TSqlPersistedColumnOption)new TSqlPersistedColumnOption((TSqlKeyword)ctx.Read(), Zenletia.Common.AST.Option<SqlNotNullClause>.Read(ctx), 0);
+                return new TSqlPersistedColumnOption((TSqlKeyword)ctx.Read(), Zenletia.Common.AST.Option<SqlNotNullClause>.Read(ctx), 0);
             }
         }
 

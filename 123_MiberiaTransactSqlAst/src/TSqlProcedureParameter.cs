@@ -265,7 +265,7 @@ namespace Miberia.Transact.Sql.Ast
 				nullClause.HasValue? nullClause.Value : NullClause,
 				outOrOutput.HasValue? outOrOutput.Value : OutOrOutput,
 				@readonly.HasValue? @readonly.Value? (Option<TSqlKeyword>)(TSqlKeyword)(Keyword.Readonly) : Option.Empty : Readonly);
-			((Compound)this).TrackCopy((Compound)result, trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
 			return result;
 		}
 

@@ -50,7 +50,7 @@ namespace Miberia.Transact.Sql.Ast
             // null the exception names FirstKeyword.
             var flag = firstKeyword == null ? "FirstKeyword" : equal == null ? "Equal" : secondKeyword == null ? "SecondKeyword" : default;
             if (flag != null)
-                throw new System.ArgumentNullException(flag as string, "TSqlQueryStoreKeywordEqual must not contain null members.");
+                throw new System.ArgumentNullException(flag, "TSqlQueryStoreKeywordEqual must not contain null members.");
             return true;
         }
 

@@ -49,7 +49,7 @@ namespace Miberia.Transact.Sql.Ast
             // Only the first null, in Lpar, OptionList, Rpar order, is reported.
             var flag = lpar == null ? "Lpar" : optionList == null ? "OptionList" : rpar == null ? "Rpar" : default;
             if (flag != null)
-                throw new System.ArgumentNullException(flag as string, "TSqlQueryStoreList must not contain null members.");
+                throw new System.ArgumentNullException(flag, "TSqlQueryStoreList must not contain null members.");
             return true;
         }
 

@@ -198,7 +198,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Each child goes through the replacer context, so replacements anywhere below this
             // node produce a rebuilt statement.
-            return TSqlEmit.Instance.CreateRaiserrorStatement((TSqlKeyword)ctx.Apply(this.Raiserror), (SqlArgumentList)ctx.Apply(this.Arguments), ctx.Apply(this.WithRaiserrorOption));
+            return TSqlEmit.Instance.CreateRaiserrorStatement(ctx.Apply(this.Raiserror), ctx.Apply(this.Arguments), ctx.Apply(this.WithRaiserrorOption));
         }
 
         [ExcludeFromCodeCoverage]
@@ -269,7 +269,7 @@ namespace Miberia.Transact.Sql.Ast
             #region constructors
             public Builder(TSqlRaiserrorStatement origin = null) : base(origin)
             {
-                if (((object) origin) != null)
+                if (origin != null)
                 {
                     // Only Arguments and the WITH option are editable; the RAISERROR keyword
                     // always comes from Origin when building.
@@ -350,7 +350,7 @@ namespace Miberia.Transact.Sql.Ast
             {
                 // With an origin the node is copied, which keeps its keyword and tracking. A child
                 // builder, if one was requested, takes precedence over the plain value.
-                if (((object) Origin) != null)
+                if (Origin != null)
                     return Origin.Copy(((IBuilder<SqlArgumentList>) this.arguments.Builder)?.Build() ?? this.arguments.Value, Option.New<TSqlWithRaiserrorOption>(((IBuilder<TSqlWithRaiserrorOption>) this.withRaiserrorOption.Builder)?.Build() ?? this.withRaiserrorOption.Value), CopyTrackerToken);
 
                 try

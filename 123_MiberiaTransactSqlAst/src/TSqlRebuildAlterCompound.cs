@@ -152,7 +152,7 @@ namespace Miberia.Transact.Sql.Ast
 
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
-        public static new Factory<TSqlRebuildAlterCompound, Builder> Factory => factory ?? (factory = (NodeFactory) (new NodeFactory()));
+        public static new Factory<TSqlRebuildAlterCompound, Builder> Factory => factory ?? (factory = new NodeFactory());
 
         /// <summary>
         /// A nullable Option tells "not given" apart from "given as empty": default keeps the
@@ -285,14 +285,14 @@ namespace Miberia.Transact.Sql.Ast
                 return GetPartitionBuilder(TSqlIndexPartition.Factory);
             }
             public void SetPartitionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TSqlIndexPartition { partition.SetBuilder(builder, this); }
-            public MemberProxy<TSqlIndexPartition> GetPartitionSlot() { return CreateMemberProxy(this, ((BaseBuilder.MemberAccessor<TSqlIndexPartition, Builder>)((builder) => ref builder.partition) )); }
+            public MemberProxy<TSqlIndexPartition> GetPartitionSlot() { return CreateMemberProxy(this, (builder) => ref builder.partition); }
             public TBuilder GetWithBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : TSqlWithIndexOption where TBuilder : BaseBuilder, IAstBuilder<TNode> { return GetBuilder(factory, ref with); }
             public TSqlWithIndexOption.Builder GetWithBuilder()
             {
                 return GetWithBuilder(TSqlWithIndexOption.Factory);
             }
             public void SetWithBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TSqlWithIndexOption { with.SetBuilder(builder, this); }
-            public MemberProxy<TSqlWithIndexOption> GetWithSlot() { return CreateMemberProxy(this, ((BaseBuilder.MemberAccessor<TSqlWithIndexOption, Builder>)((builder) => ref builder.with) )); }
+            public MemberProxy<TSqlWithIndexOption> GetWithSlot() { return CreateMemberProxy(this, (builder) => ref builder.with); }
 
             /// <summary>
             /// A nested builder takes precedence over a directly set value; the result is rebuilt

@@ -32,7 +32,7 @@ namespace Miberia.Transact.Sql.Ast
         
         [ExcludeFromCodeCoverage()]
         internal TSqlRestoreOptionKeywordEquals(TSqlKeywordEqualsExpr keywordEquals, Zenletia.Common.AST.Option<TSqlRestoreRecoveryOption> recoveryOption) : 
-                this(MemberValidation(keywordEquals) ? keywordEquals : ((TSqlKeywordEqualsExpr)(null)), recoveryOption, 0)
+                this(MemberValidation(keywordEquals) ? keywordEquals : null, recoveryOption, 0)
         {
         }
         
@@ -41,7 +41,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A non-null name means a member is missing. It becomes the ArgumentNullException
             // parameter name.
-            string parameter = keywordEquals == null ? "KeywordEquals" : ((string)(null));
+            string parameter = keywordEquals == null ? "KeywordEquals" : null;
             if ((parameter != null))
             {
                 throw new ArgumentNullException(parameter, "TSqlRestoreOptionKeywordEquals must not contain null members.");
@@ -63,7 +63,7 @@ namespace Miberia.Transact.Sql.Ast
         
         [ExcludeFromCodeCoverage()]
         internal TSqlRestoreOptionKeywordEquals(TSqlKeywordEqualsExpr keywordEquals, Zenletia.Common.AST.Option<TSqlRestoreRecoveryOption> recoveryOption, ref LocationInfo locationInfo) : 
-                this(ref locationInfo, MemberValidation(keywordEquals) ? keywordEquals : ((TSqlKeywordEqualsExpr)(null)), recoveryOption)
+                this(ref locationInfo, MemberValidation(keywordEquals) ? keywordEquals : null, recoveryOption)
         {
         }
         
@@ -276,7 +276,7 @@ namespace Miberia.Transact.Sql.Ast
                 set
                 {
                     // Null is rejected when set, not deferred to Build.
-                    this.keywordEquals.SetValue(value ?? throw new System.ArgumentNullException((string)"value", "KeywordEquals value can't be null."), this);
+                    this.keywordEquals.SetValue(value ?? throw new System.ArgumentNullException("value", "KeywordEquals value can't be null."), this);
                 }
             }
             

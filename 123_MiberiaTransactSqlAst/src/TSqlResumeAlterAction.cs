@@ -33,7 +33,7 @@ namespace Miberia.Transact.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(TSqlKeyword resume)
 		{
-			string nullMember = null as string;
+			string nullMember = null;
 			if (resume == null) nullMember = "Resume";
 			if (nullMember != null)
 			{

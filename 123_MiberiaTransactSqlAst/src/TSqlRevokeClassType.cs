@@ -56,7 +56,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Securable is the only member checked, because Class and ScopeResolution are Options
             // whose emptiness is a valid state.
-            string nullValue = (object)securable == null ? "Securable" : null;
+            string nullValue = securable == null ? "Securable" : null;
             if (nullValue != null)
             {
                 throw new ArgumentNullException(nullValue, "TSqlRevokeClassType must not contain null members.");

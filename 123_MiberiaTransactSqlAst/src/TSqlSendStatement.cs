@@ -44,7 +44,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			// The first null member found in this order names the exception; later nulls are not
 			// reported.
-			string text = ((object)send == null) ? "Send" : (((object)on == null) ? "On" : (((object)conversation == null) ? "Conversation" : (((object)arguments == null) ? "Arguments" : null)));
+			string text = (send == null) ? "Send" : ((on == null) ? "On" : ((conversation == null) ? "Conversation" : ((arguments == null) ? "Arguments" : null)));
 			if (text != null)
 			{
 				throw new ArgumentNullException(text, "TSqlSendStatement must not contain null members.");

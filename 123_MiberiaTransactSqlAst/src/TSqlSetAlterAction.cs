@@ -35,7 +35,7 @@ namespace Miberia.Transact.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(SqlKeyword set, SqlPunctuator lpar, Sequence<TSqlIndexOption, SqlComma> indexOption, SqlPunctuator rpar)
 		{
-			string nullMember = null as string;
+			string nullMember = null;
 			// Members are checked in source order and only the first null one is reported. For
 			// example, if both Lpar and Rpar are null, the exception names "Lpar".
 			if (set == null) nullMember = "Set";

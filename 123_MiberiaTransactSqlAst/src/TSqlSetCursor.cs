@@ -40,7 +40,7 @@ namespace Miberia.Transact.Sql.Ast
                 cursorProperties == null ? "CursorProperties" :
                 @for == null ? "For" :
                 expr.Value == null ? "Expr" :
-                (string) null;
+                 null;
             if (memberWithNull != null)
                 throw new ArgumentNullException(memberWithNull, "TSqlSetCursor must not contain null members.");
             return true;

@@ -62,8 +62,8 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         protected TSqlSetEncryptionOption(TSqlKeyword encryption, TSqlEncryptionOptionKeyword keyword, int __filler) : base(0)
         {
-            this.Encryption = (TSqlKeyword)(encryption);
-            this.Keyword = (TSqlEncryptionOptionKeyword)(keyword);
+            this.Encryption = encryption;
+            this.Keyword = keyword;
 
         }
 
@@ -74,8 +74,8 @@ namespace Miberia.Transact.Sql.Ast
 
         protected TSqlSetEncryptionOption(ref LocationInfo locationInfo, TSqlKeyword encryption, TSqlEncryptionOptionKeyword keyword) : base(ref locationInfo, false)
         {
-            this.Encryption = (TSqlKeyword)(encryption);
-            this.Keyword = (TSqlEncryptionOptionKeyword)(keyword);
+            this.Encryption = encryption;
+            this.Keyword = keyword;
 
         }
 

@@ -59,8 +59,8 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         protected TSqlSetKeywordOnOff(SqlName keywordValue, SqlOnOffKeyword onOff, int __filler) : base(0)
         {
-            this.KeywordValue = (SqlName)(keywordValue);
-            this.OnOff = (SqlOnOffKeyword)(onOff);
+            this.KeywordValue = keywordValue;
+            this.OnOff = onOff;
 
         }
 
@@ -71,8 +71,8 @@ namespace Miberia.Transact.Sql.Ast
 
         protected TSqlSetKeywordOnOff(ref LocationInfo locationInfo, SqlName keywordValue, SqlOnOffKeyword onOff) : base(ref locationInfo, false)
         {
-            this.KeywordValue = (SqlName)(keywordValue);
-            this.OnOff = (SqlOnOffKeyword)(onOff);
+            this.KeywordValue = keywordValue;
+            this.OnOff = onOff;
 
         }
 

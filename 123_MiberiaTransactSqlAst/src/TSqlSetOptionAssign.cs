@@ -65,7 +65,7 @@ namespace Miberia.Transact.Sql.Ast
                 keyword == null ? "Keyword" :
                 equal == null ? "Equal" :
                 value == null ? "Value" :
-                (string)null;
+                null;
 
             if (memberName != null) throw new ArgumentNullException(memberName, "TSqlSetOptionAssign must not contain null members.");
 

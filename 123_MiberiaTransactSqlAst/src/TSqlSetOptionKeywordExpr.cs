@@ -41,7 +41,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         internal TSqlSetOptionKeywordExpr(SqlName keyword, SqlOperator @equal, Choice<SqlKeyword, SqlLiteralExpr> setValue)
-            : this(MemberValidation(keyword, @equal, setValue) ? keyword : (SqlName) null, @equal, setValue, 0) { }
+            : this(MemberValidation(keyword, @equal, setValue) ? keyword : null, @equal, setValue, 0) { }
 
         /// <summary>
         /// Reports only the first null member, checked in the order Keyword, Equal, SetValue.
@@ -50,16 +50,16 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlName keyword, SqlOperator @equal, Choice<SqlKeyword, SqlLiteralExpr> setValue)
         {
-            string nullMember = (object) keyword == null
+            string nullMember = keyword == null
                 ? nameof (Keyword)
-                : (object) @equal == null
+                : @equal == null
                     ? nameof (Equal)
-                    : (object) setValue.Value == null
+                    : setValue.Value == null
                         ? nameof (SetValue)
                         : null;
 
             if ((object) nullMember != null)
-                throw new System.ArgumentNullException((string) nullMember, $"TSqlSetOptionKeywordExpr must not contain null members.");
+                throw new System.ArgumentNullException(nullMember, $"TSqlSetOptionKeywordExpr must not contain null members.");
 
             return true;
         }
@@ -87,7 +87,7 @@ namespace Miberia.Transact.Sql.Ast
             Choice<SqlKeyword, SqlLiteralExpr> setValue,
             ref LocationInfo locationInfo
             ) : this(ref locationInfo,
-                MemberValidation(keyword, @equal, setValue) ? keyword : (SqlName) null,
+                MemberValidation(keyword, @equal, setValue) ? keyword : null,
                 @equal,
                 setValue) { }
 
@@ -257,7 +257,7 @@ namespace Miberia.Transact.Sql.Ast
             public Builder(TSqlSetOptionKeywordExpr origin = null)
                 : base(origin)
             {
-                if ((object) origin != null)
+                if (origin != null)
                 {
                     this.keyword.Value = origin.Keyword;
                     this.setValue = origin.SetValue;

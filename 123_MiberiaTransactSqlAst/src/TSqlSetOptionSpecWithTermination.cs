@@ -42,7 +42,7 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal TSqlSetOptionSpecWithTermination(SqlKeyword @set, Sequence<ITSqlOptionSpec, SqlComma> optionSpecs, Option<TSqlWithTermination> withTermination)
-            : this(MemberValidation(@set, optionSpecs) ? @set : (SqlKeyword) null, optionSpecs, withTermination, 0) { }
+            : this(MemberValidation(@set, optionSpecs) ? @set : null, optionSpecs, withTermination, 0) { }
 
         /// <summary>
         /// Only Set and OptionSpecs are checked. WithTermination is an Option and may be empty.
@@ -50,14 +50,14 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlKeyword @set, Sequence<ITSqlOptionSpec, SqlComma> optionSpecs)
         {
-            string nullMember = (object) @set == null
+            string nullMember = @set == null
                 ? nameof (Set)
-                : (object) optionSpecs == null
+                : optionSpecs == null
                     ? nameof (OptionSpecs)
                     : null;
 
             if ((object) nullMember != null)
-                throw new System.ArgumentNullException((string) nullMember, $"TSqlSetOptionSpecWithTermination must not contain null members.");
+                throw new System.ArgumentNullException(nullMember, $"TSqlSetOptionSpecWithTermination must not contain null members.");
 
             return true;
         }
@@ -85,7 +85,7 @@ namespace Miberia.Transact.Sql.Ast
             Option<TSqlWithTermination> withTermination,
             ref LocationInfo locationInfo
             ) : this(ref locationInfo,
-                MemberValidation(@set, optionSpecs) ? @set : (SqlKeyword) null,
+                MemberValidation(@set, optionSpecs) ? @set : null,
                 optionSpecs,
                 withTermination) { }
 
@@ -236,7 +236,7 @@ namespace Miberia.Transact.Sql.Ast
             public Builder(TSqlSetOptionSpecWithTermination origin = null)
                 : base(origin)
             {
-                if ((object) origin != null)
+                if (origin != null)
                 {
                     this.optionSpecs = origin.OptionSpecs;
                     if (origin.WithTermination.HasValue)

@@ -75,7 +75,7 @@ namespace Miberia.Transact.Sql.Ast
                 password == null ? "Password" :
                 equal == null ? "Equal" :
                 value == null ? "Value" :
-                (string)null;
+                null;
 
             if (memberName != null) throw new ArgumentNullException(memberName, "TSqlSetPassword must not contain null members.");
 

@@ -406,7 +406,7 @@ namespace Miberia.Transact.Sql.Ast
                     // The user name is always wrapped in Option.New, even when it is null; Copy
                     // then receives a non-null Option, so the origin's user name is not kept
                     // through the null-means-keep rule.
-                    return Origin.Copy(Option.New<SqlExpr>(((SqlExpr)userName.Builder?.Build() ?? userName.Value)),
+                    return Origin.Copy(Option.New<SqlExpr>(((userName.Builder?.Build()) ?? userName.Value)),
                         with,
                         noreset,
                         CopyTrackerToken);
@@ -414,7 +414,7 @@ namespace Miberia.Transact.Sql.Ast
                 try
                 {
                     // Without an origin, a null flag is passed to the emitter as it is.
-                    return TSqlEmit.Instance.SetUserStatement((SqlExpr)userName.Builder?.Build() ?? userName.Value,
+                    return TSqlEmit.Instance.SetUserStatement((userName.Builder?.Build()) ?? userName.Value,
                         with,
                         noreset,
                         Comments);

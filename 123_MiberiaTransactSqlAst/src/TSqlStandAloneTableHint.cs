@@ -45,7 +45,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(TSqlStandaloneHintKeyword hint)
         {
-            string error = (object)hint == null ? "Hint" : null;
+            string error = hint == null ? "Hint" : null;
             if(error != null) throw new System.ArgumentNullException(error, "TSqlStandAloneTableHint must not contain null members."
                       );
             return true;

@@ -235,7 +235,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return (Compound)TSqlEmit.Instance.CreateUniqueIndexColumnConstraint(
+            return TSqlEmit.Instance.CreateUniqueIndexColumnConstraint(
                 ctx.Apply(this.NameDefinition),
                 ctx.Apply(this.Unique),
                 ctx.Apply(this.Nonclustered),

@@ -26,7 +26,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         private static bool MemberValidation(SqlAsymmetricSymmetricKeyword asymmetricSymmetricKeyword, SqlKeyword key, SqlName asymKeyName)
         {
-            var nullParameter = asymmetricSymmetricKeyword == null ? nameof(AsymmetricSymmetricKeyword) : key == null ? nameof(Key) : asymKeyName == null ? nameof(AsymKeyName) : (string)null;
+            var nullParameter = asymmetricSymmetricKeyword == null ? nameof(AsymmetricSymmetricKeyword) : key == null ? nameof(Key) : asymKeyName == null ? nameof(AsymKeyName) : null;
             if (nullParameter != null)
             {
                 throw new System.ArgumentNullException(nullParameter, $"{nameof(TSqlSymmetricKeyDecryptionMechanism)} must not contain null members.");
@@ -231,7 +231,7 @@ namespace Miberia.Transact.Sql.Ast
             {
                 // Uses the non-validating constructor, so a deserialized node may hold null
                 // members.
-                return new TSqlSymmetricKeyDecryptionMechanism((SqlAsymmetricSymmetricKeyword)(object)ctx.Read(), (SqlKeyword)(object)ctx.Read(), (SqlName)(object)ctx.Read(), Option<TSqlWithPassword>.Read(ctx), 0);
+                return new TSqlSymmetricKeyDecryptionMechanism((SqlAsymmetricSymmetricKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), (SqlName)ctx.Read(), Option<TSqlWithPassword>.Read(ctx), 0);
             }
         }
 
@@ -252,7 +252,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Keeps only the keyword kind, so Build makes a new keyword node from that
                     // kind, not the original token.
-                    this.asymmetricSymmetricKeyword = (AsymmetricSymmetricKeyword)((SqlKeyword)origin.AsymmetricSymmetricKeyword).Kind;
+                    this.asymmetricSymmetricKeyword = (AsymmetricSymmetricKeyword)origin.AsymmetricSymmetricKeyword.Kind;
                     this.asymKeyName.Value = origin.AsymKeyName;
                     // Leaves the member unset when there is no password, so Build turns it back
                     // into an empty Option.

@@ -47,7 +47,7 @@ namespace Miberia.Transact.Sql.Ast
       {
         // Only presence is recorded for optional tokens; a builder from an existing node turns
         // each present token into true and leaves absent ones null, meaning keep as is.
-        if ((object)origin != null)
+        if (origin != null)
         {
           if (origin.Columnstore.HasValue)
           {
@@ -186,7 +186,7 @@ namespace Miberia.Transact.Sql.Ast
       {
         // With an origin the node is rebuilt through Copy, so null flags keep the origin's tokens
         // and the copy is tracked.
-        if ((object)Origin != null)
+        if (Origin != null)
         {
           // A sequence builder that was created takes precedence over the stored sequence.
           return Origin.Copy(this.columnstore, this.order, this.lpar, this.tableIndexSequenceBuilder?.Build() ?? this.tableIndexSequence, this.rpar, this.CopyTrackerToken);

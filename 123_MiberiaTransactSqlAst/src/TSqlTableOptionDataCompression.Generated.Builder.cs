@@ -24,7 +24,7 @@ namespace Miberia.Transact.Sql.Ast
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       public Builder(TSqlTableOptionDataCompression origin = null) : base(origin)
       {
-        if ((object)origin != null)
+        if (origin != null)
         {
           // Keeps the origin's compression clause as the starting value, to be edited or replaced.
           this.dataCompression.Value = origin.DataCompression;

@@ -202,7 +202,7 @@ namespace Miberia.Transact.Sql.Ast {
 			protected override TSqlTableOptionRejectType CreateObject(SerializerContext ctx) {
 				// Arguments are evaluated left to right, so the three reads line up with the three
 				// writes above.
-				return new TSqlTableOptionRejectType((TSqlKeyword)(object)ctx.Read(), (AnsiSql.SqlOperator)(object)ctx.Read(), (AnsiSql.SqlName)(object)ctx.Read(), 0);
+				return new TSqlTableOptionRejectType((TSqlKeyword)ctx.Read(), (AnsiSql.SqlOperator)ctx.Read(), (AnsiSql.SqlName)ctx.Read(), 0);
 			}
 		}
 		

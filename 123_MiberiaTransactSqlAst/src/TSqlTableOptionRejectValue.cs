@@ -197,7 +197,7 @@ namespace Miberia.Transact.Sql.Ast {
 			
 			protected override TSqlTableOptionRejectValue CreateObject(SerializerContext ctx) {
 				// The three reads happen left to right, matching the order of the writes.
-				return new TSqlTableOptionRejectValue((TSqlKeyword)(object)ctx.Read(), (AnsiSql.SqlOperator)(object)ctx.Read(), (AnsiSql.SqlExpr)(object)ctx.Read(), 0);
+				return new TSqlTableOptionRejectValue((TSqlKeyword)ctx.Read(), (AnsiSql.SqlOperator)ctx.Read(), (AnsiSql.SqlExpr)ctx.Read(), 0);
 			}
 		}
 		

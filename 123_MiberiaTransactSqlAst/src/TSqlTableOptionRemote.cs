@@ -54,7 +54,7 @@ public class TSqlTableOptionRemote : TSqlTableOption {
       remote_Data_Archive is null? nameof(Remote_Data_Archive):
       equals is null? nameof(Equals):
       value.Value is null ? nameof(Value):
-      (string) null;
+       null;
     if(nullParameter!=null) {
         throw new ArgumentNullException(nullParameter, $"{nameof(TSqlTableOptionRemote)} must not contain null members.");
     }

@@ -48,7 +48,7 @@ public class TSqlTableOptionSystemVersioning : TSqlTableOption {
       system_Versioning is null? nameof(System_Versioning):
       equal is null? nameof(Equal):
       onOff is null? nameof(OnOff):
-      (string) null;
+       null;
     if(nullParameter!=null) {
         throw new ArgumentNullException(nullParameter, $"{nameof(TSqlTableOptionSystemVersioning)} must not contain null members.");
     }

@@ -40,7 +40,7 @@ namespace Miberia.Transact.Sql.Ast
     private static bool MemberValidation(TSqlKeyword top, SqlExpr expression)
     {
       // Top is checked before Expression, so when both are null the exception names Top.
-      string missing = (object)top == null ? "Top" : (object)expression == null ? "Expression" : null;
+      string missing = top == null ? "Top" : expression == null ? "Expression" : null;
       if (missing != null)
       {
         // Throwing here runs before the chained constructor, so a node with a null required member
@@ -248,7 +248,7 @@ namespace Miberia.Transact.Sql.Ast
       public Builder(TSqlTopClause origin = null)
         : base(origin)
       {
-        if ((object)origin != null)
+        if (origin != null)
         {
           expression.Value = origin.Expression;
           if (origin.Percent.HasValue)
@@ -331,7 +331,7 @@ namespace Miberia.Transact.Sql.Ast
       {
         // With an origin, build by copying it, so Top and the source location are kept and the
         // copy is tracked.
-        if ((object)Origin != null)
+        if (Origin != null)
         {
           return Origin.Copy(
             expression.GetValue(),

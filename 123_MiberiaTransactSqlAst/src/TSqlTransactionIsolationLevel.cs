@@ -37,9 +37,9 @@ namespace Miberia.Transact.Sql.Ast
     {
       // Members are checked in declaration order, so the first null one is the one named in the
       // exception.
-      string missing = (object)transaction == null ? "Transaction"
-        : (object)isolation == null ? "Isolation"
-        : (object)level == null ? "Level"
+      string missing = transaction == null ? "Transaction"
+        : isolation == null ? "Isolation"
+        : level == null ? "Level"
         : null;
       if (missing != null)
       {
@@ -214,7 +214,7 @@ namespace Miberia.Transact.Sql.Ast
       public Builder(TSqlTransactionIsolationLevel origin = null)
         : base(origin)
       {
-        if ((object)origin != null)
+        if (origin != null)
         {
           transaction = origin.Transaction;
         }
@@ -231,7 +231,7 @@ namespace Miberia.Transact.Sql.Ast
         set
         {
           // With an origin, null is allowed and means keep the origin's value when Copy runs.
-          if ((object)Origin == null && (object)value == null)
+          if (Origin == null && value == null)
           {
             throw new ArgumentNullException("value", "Transaction value can't be null.");
           }
@@ -242,7 +242,7 @@ namespace Miberia.Transact.Sql.Ast
 
       protected override TSqlTransactionIsolationLevel BuildImpl()
       {
-        if ((object)Origin != null)
+        if (Origin != null)
         {
           // A null transaction here falls back to the origin's value inside Copy.
           return Origin.Copy(transaction, CopyTrackerToken);

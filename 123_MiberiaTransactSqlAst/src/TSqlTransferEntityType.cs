@@ -44,7 +44,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(TSqlOperator scopeResolution)
         {
-            if ((object)scopeResolution == null) throw new System.ArgumentNullException("ScopeResolution", "TSqlTransferEntityType must not contain null members.");
+            if (scopeResolution == null) throw new System.ArgumentNullException("ScopeResolution", "TSqlTransferEntityType must not contain null members.");
             return true;
         }
 

@@ -237,7 +237,7 @@ public class TSqlAutoCreateStatistics : TSqlCompound, ITSqlOptionSpec
             {
                 // The builder stores only the kind of the on/off keyword, so its comments and
                 // trivia are lost; BuildImpl makes a new keyword from that kind.
-                onOff = (OnOffKeyword)((SqlKeyword)origin.OnOff).Kind;
+                onOff = (OnOffKeyword)origin.OnOff.Kind;
                 // An absent Incremental leaves the member unset, so a build without changes gives
                 // an absent option again.
                 if (origin.Incremental.HasValue)

@@ -33,7 +33,7 @@ public class TSqlUniqueIndexConstraintDefinition : SqlUniqueConstraintDefinition
     {
         // Checks run in declaration order and only the first null is reported. Lpar, Rpar and
         // OverlapsSpecification are Option values and are never checked here.
-        var param = unique is null ? "Unique" : (object)hash == null ? "Hash" : nonclustered == null ? "Nonclustered" : columnList == null ? "ColumnList" : with == null ? "With" : bucketClause == null ? "BucketClause" : null;
+        var param = unique is null ? "Unique" : hash == null ? "Hash" : nonclustered == null ? "Nonclustered" : columnList == null ? "ColumnList" : with == null ? "With" : bucketClause == null ? "BucketClause" : null;
         if (param is not null) throw new ArgumentNullException(param, $"TSqlUniqueIndexConstraintDefinition must not contain null members.");
         return true;
     }

@@ -53,7 +53,7 @@ namespace Miberia.Transact.Sql.Ast
         internal TSqlUpdateSetArgumentElement(
             Miberia.AnsiSql.AST.SqlName name,
             Miberia.AnsiSql.AST.SqlArgumentList argument)
-            : this((MemberValidation(name, argument) ? name : (Miberia.AnsiSql.AST.SqlName)null), argument, 0)
+            : this((MemberValidation(name, argument) ? name : null), argument, 0)
         {
         }
         
@@ -103,7 +103,7 @@ namespace Miberia.Transact.Sql.Ast
             Miberia.AnsiSql.AST.SqlName name,
             Miberia.AnsiSql.AST.SqlArgumentList argument, 
             ref LocationInfo locationInfo)
-            : this(ref locationInfo, (MemberValidation(name, argument) ? name : (Miberia.AnsiSql.AST.SqlName)null), argument)
+            : this(ref locationInfo, (MemberValidation(name, argument) ? name : null), argument)
         {
         }
         

@@ -98,7 +98,7 @@ namespace Miberia.Transact.Sql.Ast
             Option<TSqlUpdateStatisticsAfterName> afterName,
             Option<TSqlUpdateStatisticsWith> with
             )
-            : this(MemberValidation(update,statistics,name)?update:null,statistics,name,afterName,with,(int) 0)
+            : this(MemberValidation(update,statistics,name)?update:null,statistics,name,afterName,with, 0)
         {
         }
 		[ExcludeFromCodeCoverage]
@@ -318,7 +318,7 @@ namespace Miberia.Transact.Sql.Ast
                 // C# evaluates arguments left to right, so the reads consume the stream in the
                 // order WriteChildren wrote it; the trailing 0 selects the constructor that skips
                 // null validation.
-                return new TSqlUpdateStatisticsStatement((SqlKeyword)ctx.Read(),(SqlKeyword)ctx.Read(),(SqlName)ctx.Read(),(Option<TSqlUpdateStatisticsAfterName>)Option<TSqlUpdateStatisticsAfterName>.Read(ctx),(Option<TSqlUpdateStatisticsWith>)Option<TSqlUpdateStatisticsWith>.Read(ctx), 0);
+                return new TSqlUpdateStatisticsStatement((SqlKeyword)ctx.Read(),(SqlKeyword)ctx.Read(),(SqlName)ctx.Read(), Option<TSqlUpdateStatisticsAfterName>.Read(ctx), Option<TSqlUpdateStatisticsWith>.Read(ctx), 0);
             }
 
         }

@@ -59,7 +59,7 @@ namespace Miberia.Transact.Sql.Ast {
 				try {
 					// Both branches of this test yield the same field, so a missing keyword
 					// reaches the emitter as null and comes back as a missing-member error.
-					return TSqlEmit.Instance.ViewAttributeItem((object)itemKeyword == null ? ItemKeyword : itemKeyword);
+					return TSqlEmit.Instance.ViewAttributeItem(itemKeyword == null ? ItemKeyword : itemKeyword);
 				} catch(ArgumentNullException ex) {
 					throw base.GetMissingMemberException(ex);
 				}
@@ -75,7 +75,7 @@ namespace Miberia.Transact.Sql.Ast {
 
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(TSqlViewAttributeKeyword itemKeyword) {
-			var nullArg = (object)itemKeyword == null ? nameof(ItemKeyword) : null;
+			var nullArg = itemKeyword == null ? nameof(ItemKeyword) : null;
 			if(nullArg != null) {
 				throw new ArgumentNullException(nullArg, "TSqlViewAttributeItem must not contain null members.");
 			}
@@ -137,7 +137,7 @@ namespace Miberia.Transact.Sql.Ast {
 
 		[ExcludeFromCodeCoverage]
 		public TSqlViewAttributeItem Copy(TSqlViewAttributeKeyword itemKeyword = null, ICopyTrackerTokenSource trackerTokenSource = null) {
-			var result = TSqlEmit.Instance.CreateViewAttributeItem((object)itemKeyword == null ? ItemKeyword : itemKeyword);
+			var result = TSqlEmit.Instance.CreateViewAttributeItem(itemKeyword == null ? ItemKeyword : itemKeyword);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}
@@ -175,7 +175,7 @@ namespace Miberia.Transact.Sql.Ast {
 			protected override TSqlViewAttributeItem CreateObject(SerializerContext ctx) {
 				// Deserialization uses the unchecked constructor, so a null keyword in the stream
 				// is not rejected here.
-				return new TSqlViewAttributeItem((TSqlViewAttributeKeyword)(object)ctx.Read(), 0);
+				return new TSqlViewAttributeItem((TSqlViewAttributeKeyword)ctx.Read(), 0);
 			}
 		}
 	} // TSqlViewAttributeItem

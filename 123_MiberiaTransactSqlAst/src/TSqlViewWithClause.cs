@@ -128,7 +128,7 @@ namespace Miberia.Transact.Sql.Ast {
 		private static bool MemberValidation(SqlKeyword with, Sequence<ITSqlViewAttribute, SqlComma > withItem) {
 			// Only With and WithItem are checked; both parentheses are Option values and may be
 			// empty.
-			var nullArg = (object)with == null ? nameof(With) : (object)withItem == null ? nameof(WithItem) : null;
+			var nullArg = with == null ? nameof(With) : withItem == null ? nameof(WithItem) : null;
 			if(nullArg != null) {
 				throw new ArgumentNullException(nullArg, "TSqlViewWithClause must not contain null members.");
 			}
@@ -206,7 +206,7 @@ namespace Miberia.Transact.Sql.Ast {
 			// For each parenthesis, null keeps the current value, true inserts a new punctuator
 			// and false empties it, so Copy(lpar: false, rpar: false) drops both while keeping the
 			// keyword and attributes.
-			var result = TSqlEmit.Instance.CreateViewWithClause(With, (Option<SqlPunctuator>)(lpar != null ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty) : Lpar), withItem ?? WithItem, (Option<SqlPunctuator>)(rpar != null ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty) : Rpar));
+			var result = TSqlEmit.Instance.CreateViewWithClause(With, lpar != null ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty) : Lpar, withItem ?? WithItem, rpar != null ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty) : Rpar);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}
@@ -256,7 +256,7 @@ namespace Miberia.Transact.Sql.Ast {
 				node.Rpar.Serialize(ctx);
 			}
 			protected override TSqlViewWithClause CreateObject(SerializerContext ctx) {
-				return new TSqlViewWithClause((SqlKeyword)(object)ctx.Read(), Option<SqlPunctuator>.Read(ctx), Sequence<ITSqlViewAttribute, SqlComma >.Read(ctx), Option<SqlPunctuator>.Read(ctx), 0);
+				return new TSqlViewWithClause((SqlKeyword)ctx.Read(), Option<SqlPunctuator>.Read(ctx), Sequence<ITSqlViewAttribute, SqlComma >.Read(ctx), Option<SqlPunctuator>.Read(ctx), 0);
 			}
 		}
 	} // TSqlViewWithClause

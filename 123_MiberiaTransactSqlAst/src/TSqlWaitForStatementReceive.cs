@@ -215,10 +215,10 @@ namespace Miberia.Transact.Sql.Ast
             protected override void WriteChildren(TSqlWaitForStatementReceive node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 node.Lpar.Serialize(ctx);
-                ctx.Write((TSqlKeyword)node.Receive);
+                ctx.Write(node.Receive);
                 node.TopClause.Serialize(ctx);
                 SequenceExt.Serialize(node.Columns, ctx);
-                ctx.Write((SqlFromClause)node.FromClause);
+                ctx.Write(node.FromClause);
                 node.IntoClause.Serialize(ctx);
                 node.WhereClause.Serialize(ctx);
                 node.Rpar.Serialize(ctx);

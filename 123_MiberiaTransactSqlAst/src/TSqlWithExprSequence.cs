@@ -282,7 +282,7 @@ namespace Miberia.Transact.Sql.Ast
 				ctx.Apply(this.ExprSequence));
 		}
 
-		const long uniqueKey = (long)639276723842624263;
+		const long uniqueKey = 639276723842624263;
 		#endregion
 	}
 }

@@ -252,11 +252,11 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // With an origin, a pending sequence builder takes priority over the stored
                     // list, and the result is tracked as a copy of the origin.
-                    return this.Origin.Copy((Sequence<TSqlLimitedOptionsList, AnsiSql.AST.SqlComma>)limitedOptionsListBuilder?.Build() ?? limitedOptionsList, this.CopyTrackerToken);
+                    return this.Origin.Copy((limitedOptionsListBuilder?.Build()) ?? limitedOptionsList, this.CopyTrackerToken);
                 }
                 try
                 {
-                    return TSqlEmit.Instance.WithLimitedOptions((Sequence<TSqlLimitedOptionsList, AnsiSql.AST.SqlComma>)limitedOptionsListBuilder?.Build() ?? limitedOptionsList, this.Comments);
+                    return TSqlEmit.Instance.WithLimitedOptions((limitedOptionsListBuilder?.Build()) ?? limitedOptionsList, this.Comments);
                 }
                 catch (ArgumentNullException exception)
                 {

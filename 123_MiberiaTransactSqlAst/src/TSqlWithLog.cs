@@ -246,7 +246,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Serializer Key for this node type; distinct from the other node types here.
 		/// </summary>
-		const long uniqueKey = (long)639276723842625924;
+		const long uniqueKey = 639276723842625924;
 		#endregion
 	}
 }

@@ -309,7 +309,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Serializer Key for this node type; distinct from the other node types here.
 		/// </summary>
-		const long uniqueKey = (long)639276723842627965;
+		const long uniqueKey = 639276723842627965;
 		#endregion
 	}
 }

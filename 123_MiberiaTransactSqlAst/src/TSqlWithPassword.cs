@@ -24,7 +24,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         private static bool MemberValidation(SqlKeyword with, TSqlKeyword password, SqlOperator equal, SqlLiteralExpr passwordValue)
         {
-            var nullParameter = with == null ? nameof(With) : password == null ? nameof(Password) : equal == null ? nameof(Equal) : passwordValue == null ? nameof(PasswordValue) : (string)null;
+            var nullParameter = with == null ? nameof(With) : password == null ? nameof(Password) : equal == null ? nameof(Equal) : passwordValue == null ? nameof(PasswordValue) : null;
             if (nullParameter != null)
             {
                 throw new System.ArgumentNullException(nullParameter, $"{nameof(TSqlWithPassword)} must not contain null members.");
@@ -189,7 +189,7 @@ namespace Miberia.Transact.Sql.Ast
             protected override TSqlWithPassword CreateObject(SerializerContext ctx)
             {
                 // Reads in exactly the order WriteChildren writes.
-                return new TSqlWithPassword((SqlKeyword)(object)ctx.Read(), (TSqlKeyword)(object)ctx.Read(), (SqlOperator)(object)ctx.Read(), (SqlLiteralExpr)(object)ctx.Read(), 0);
+                return new TSqlWithPassword((SqlKeyword)ctx.Read(), (TSqlKeyword)ctx.Read(), (SqlOperator)ctx.Read(), (SqlLiteralExpr)ctx.Read(), 0);
             }
         }
 

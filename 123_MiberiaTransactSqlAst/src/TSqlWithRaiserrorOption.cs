@@ -25,9 +25,9 @@ namespace Miberia.Transact.Sql.Ast
         static bool MemberValidation(SqlKeyword with, Sequence<TSqlRaiserrorOptionKeyword, SqlComma> raiseErrorOptions)
         {
             string paramName;
-            if (((object) with) == null)
+            if (with == null)
                 paramName = "With";
-            else if (((object) raiseErrorOptions) == null)
+            else if (raiseErrorOptions == null)
                 paramName = "RaiseErrorOptions";
             else
                 paramName = null;
@@ -140,7 +140,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Both children go through the replacer, so a rewrite of any option keyword yields a
             // new node.
-            return TSqlEmit.Instance.CreateWithRaiserrorOption((SqlKeyword)ctx.Apply(this.With), (Sequence<TSqlRaiserrorOptionKeyword, SqlComma>)ctx.Apply(this.RaiseErrorOptions));
+            return TSqlEmit.Instance.CreateWithRaiserrorOption(ctx.Apply(this.With), (Sequence<TSqlRaiserrorOptionKeyword, SqlComma>)ctx.Apply(this.RaiseErrorOptions));
         }
 
         /// <summary> A factory for creating nodes of type <see cref="TSqlWithRaiserrorOption"/> </summary>
@@ -196,7 +196,7 @@ namespace Miberia.Transact.Sql.Ast
             #region constructors
             public Builder(TSqlWithRaiserrorOption origin = null) : base(origin)
             {
-                if (((object) origin) != null)
+                if (origin != null)
                 {
                     // The builder keeps the origin's sequence as its starting value; a sequence
                     // builder is created from it only on first access.
@@ -241,7 +241,7 @@ namespace Miberia.Transact.Sql.Ast
             protected override TSqlWithRaiserrorOption BuildImpl()
             {
                 // With an origin the node is copied, keeping its WITH keyword and copy tracking.
-                if (((object) Origin) != null)
+                if (Origin != null)
                     return Origin.Copy(((IBuilder<Sequence<TSqlRaiserrorOptionKeyword, SqlComma>>) this.raiseErrorOptionsBuilder)?.Build() ?? this.raiseErrorOptions, CopyTrackerToken);
 
                 try

@@ -21,7 +21,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 				Zenletia.Common.Tools.Matching.IMatchResult B_S=currBs;
 				if(compound is TSqlTableHints) {
 					Miberia.Transact.Sql.Ast.TSqlTableHints at=((Miberia.Transact.Sql.Ast.TSqlTableHints)compound);
-					foreach(Zenletia.Common.Tools.Matching.IMatchResult bs in TableHintsPropMatcher.MultiMatch(0, ((Zenletia.Common.AST.ISequence<Miberia.Transact.Sql.Ast.TSqlTableHint>) at.TableHints), B_S, ctxt)) {
+					foreach(Zenletia.Common.Tools.Matching.IMatchResult bs in TableHintsPropMatcher.MultiMatch(0, at.TableHints, B_S, ctxt)) {
 
 						B_S=bs;
 						yield return B_S;

@@ -16,7 +16,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) {
                 var cm = currBs;
                 if (compound is TSqlAddNonClusteredBody TSqlAddNonClusteredBodyInstance) {
-                    foreach (var nextBs in NonClusteredClausePropMatcher.MultiMatchCompound((ICompound) TSqlAddNonClusteredBodyInstance.NonClusteredClause, cm, ctxt)) {
+                    foreach (var nextBs in NonClusteredClausePropMatcher.MultiMatchCompound(TSqlAddNonClusteredBodyInstance.NonClusteredClause, cm, ctxt)) {
                         cm = nextBs;
                         yield return cm;
                     }
@@ -55,7 +55,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                 var r = default(IMatchResult);
                 if (compound is TSqlBucketClause TSqlBucketClauseInstance) {
                     r = new MatchResult(true);
-                    var nr = this.CountPropMatcher.MatchCompound((ICompound) TSqlBucketClauseInstance.Count);
+                    var nr = this.CountPropMatcher.MatchCompound(TSqlBucketClauseInstance.Count);
                     // A failed Count result is returned directly, so the caller sees the
                     // property's failure rather than a generic Fail.
                     if (!nr.Success) {
@@ -74,7 +74,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) {
                 var cm = currBs;
                 if (compound is TSqlBucketClause TSqlBucketClauseInstance) {
-                    foreach (var nextBs in CountPropMatcher.MultiMatchCompound((ICompound) TSqlBucketClauseInstance.Count, cm, ctxt)) {
+                    foreach (var nextBs in CountPropMatcher.MultiMatchCompound(TSqlBucketClauseInstance.Count, cm, ctxt)) {
                         cm = nextBs;
                         yield return cm;
                     }
@@ -112,7 +112,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // passes trivially. A specified matcher never matches an absent Columns value,
                     // and an unspecified one never matches a present value.
                     if (TSqlHashBucketClauseInstance.Columns.HasValue && this.ColumnsPropMatcher.Specified) {
-                        cm = ColumnsPropMatcher.Matcher.MatchCompound((ICompound) TSqlHashBucketClauseInstance.Columns.Value);
+                        cm = ColumnsPropMatcher.Matcher.MatchCompound(TSqlHashBucketClauseInstance.Columns.Value);
                     } else if (!TSqlHashBucketClauseInstance.Columns.HasValue && !this.ColumnsPropMatcher.Specified) {
                         cm = new MatchResult(true);
                     } else {
@@ -125,7 +125,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                         return cm;
                     }
                     r = r.Combine(cm);
-                    var nr = this.BucketCountPropMatcher.MatchCompound((ICompound) TSqlHashBucketClauseInstance.BucketCount);
+                    var nr = this.BucketCountPropMatcher.MatchCompound(TSqlHashBucketClauseInstance.BucketCount);
                     if (!nr.Success) {
                         return nr;
                     }
@@ -144,7 +144,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // incoming state through as one result. Any mismatch ends the sequence with no
                     // results.
                     if (TSqlHashBucketClauseInstance.Columns.HasValue && this.ColumnsPropMatcher.Specified) {
-                        nextBseq = this.ColumnsPropMatcher.Matcher.MultiMatchCompound((ICompound) TSqlHashBucketClauseInstance.Columns.Value, cm, ctxt);
+                        nextBseq = this.ColumnsPropMatcher.Matcher.MultiMatchCompound(TSqlHashBucketClauseInstance.Columns.Value, cm, ctxt);
                     } else if (!TSqlHashBucketClauseInstance.Columns.HasValue && !this.ColumnsPropMatcher.Specified) {
                         nextBseq = MatchResult.SingleElementSequence(cm);
                     } else {
@@ -156,7 +156,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // lazy, so a caller that stops early skips the remaining combinations.
                     foreach (var nextBs in nextBseq) {
                         cm = nextBs;
-                        foreach (var nextBs2 in BucketCountPropMatcher.MultiMatchCompound((ICompound) TSqlHashBucketClauseInstance.BucketCount, cm, ctxt)) {
+                        foreach (var nextBs2 in BucketCountPropMatcher.MultiMatchCompound(TSqlHashBucketClauseInstance.BucketCount, cm, ctxt)) {
                             cm = nextBs2;
                             yield return cm;
                         }
@@ -201,7 +201,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // rather than MatchCompound. Presence must agree with Specified, as for the
                     // other optional properties.
                     if (TSqlNonClusteredClauseInstance.Nonclustered.HasValue && this.NonclusteredPropMatcher.Specified) {
-                        cm = NonclusteredPropMatcher.Matcher.MatchAtom((Atom) TSqlNonClusteredClauseInstance.Nonclustered.Value);
+                        cm = NonclusteredPropMatcher.Matcher.MatchAtom(TSqlNonClusteredClauseInstance.Nonclustered.Value);
                     } else if (!TSqlNonClusteredClauseInstance.Nonclustered.HasValue && !this.NonclusteredPropMatcher.Specified) {
                         cm = new MatchResult(true);
                     } else {
@@ -221,7 +221,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                 if (compound is TSqlNonClusteredClause TSqlNonClusteredClauseInstance) {
                     IEnumerable<IMatchResult> nextBseq;
                     if (TSqlNonClusteredClauseInstance.Nonclustered.HasValue && this.NonclusteredPropMatcher.Specified) {
-                        nextBseq = this.NonclusteredPropMatcher.Matcher.MultiMatchAtom((Atom) TSqlNonClusteredClauseInstance.Nonclustered.Value, cm, ctxt);
+                        nextBseq = this.NonclusteredPropMatcher.Matcher.MultiMatchAtom(TSqlNonClusteredClauseInstance.Nonclustered.Value, cm, ctxt);
                     } else if (!TSqlNonClusteredClauseInstance.Nonclustered.HasValue && !this.NonclusteredPropMatcher.Specified) {
                         nextBseq = MatchResult.SingleElementSequence(cm);
                     } else {
@@ -266,7 +266,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     r = new MatchResult(true);
                     IMatchResult cm;
                     if (TSqlNonClusteredHashBucketClauseInstance.Nonclustered.HasValue && this.NonclusteredPropMatcher.Specified) {
-                        cm = NonclusteredPropMatcher.Matcher.MatchAtom((Atom) TSqlNonClusteredHashBucketClauseInstance.Nonclustered.Value);
+                        cm = NonclusteredPropMatcher.Matcher.MatchAtom(TSqlNonClusteredHashBucketClauseInstance.Nonclustered.Value);
                     } else if (!TSqlNonClusteredHashBucketClauseInstance.Nonclustered.HasValue && !this.NonclusteredPropMatcher.Specified) {
                         cm = new MatchResult(true);
                     } else {
@@ -279,7 +279,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // The HashBucketClause value is a compound, unlike the Nonclustered atom, so
                     // it goes through MatchCompound.
                     if (TSqlNonClusteredHashBucketClauseInstance.HashBucketClause.HasValue && this.HashBucketClausePropMatcher.Specified) {
-                        cm = HashBucketClausePropMatcher.Matcher.MatchCompound((ICompound) TSqlNonClusteredHashBucketClauseInstance.HashBucketClause.Value);
+                        cm = HashBucketClausePropMatcher.Matcher.MatchCompound(TSqlNonClusteredHashBucketClauseInstance.HashBucketClause.Value);
                     } else if (!TSqlNonClusteredHashBucketClauseInstance.HashBucketClause.HasValue && !this.HashBucketClausePropMatcher.Specified) {
                         cm = new MatchResult(true);
                     } else {
@@ -299,7 +299,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                 if (compound is TSqlNonClusteredHashBucketClause TSqlNonClusteredHashBucketClauseInstance) {
                     IEnumerable<IMatchResult> nextBseq;
                     if (TSqlNonClusteredHashBucketClauseInstance.Nonclustered.HasValue && this.NonclusteredPropMatcher.Specified) {
-                        nextBseq = this.NonclusteredPropMatcher.Matcher.MultiMatchAtom((Atom) TSqlNonClusteredHashBucketClauseInstance.Nonclustered.Value, cm, ctxt);
+                        nextBseq = this.NonclusteredPropMatcher.Matcher.MultiMatchAtom(TSqlNonClusteredHashBucketClauseInstance.Nonclustered.Value, cm, ctxt);
                     } else if (!TSqlNonClusteredHashBucketClauseInstance.Nonclustered.HasValue && !this.NonclusteredPropMatcher.Specified) {
                         nextBseq = MatchResult.SingleElementSequence(cm);
                     } else {
@@ -312,7 +312,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                         // nextBs. When it fails, it fails on the first pass, and break then leaves
                         // the outer loop with nothing yielded.
                         if (TSqlNonClusteredHashBucketClauseInstance.HashBucketClause.HasValue && this.HashBucketClausePropMatcher.Specified) {
-                            nextBseq2 = this.HashBucketClausePropMatcher.Matcher.MultiMatchCompound((ICompound) TSqlNonClusteredHashBucketClauseInstance.HashBucketClause.Value, cm, ctxt);
+                            nextBseq2 = this.HashBucketClausePropMatcher.Matcher.MultiMatchCompound(TSqlNonClusteredHashBucketClauseInstance.HashBucketClause.Value, cm, ctxt);
                         } else if (!TSqlNonClusteredHashBucketClauseInstance.HashBucketClause.HasValue && !this.HashBucketClausePropMatcher.Specified) {
                             nextBseq2 = MatchResult.SingleElementSequence(cm);
                         } else {
@@ -363,12 +363,12 @@ namespace Miberia.Transact.Sql.Ast.AMG
                 var r = default(IMatchResult);
                 if (compound is TSqlAlterColumnAddDropColumnMaskedOption TSqlAlterColumnAddDropColumnMaskedOptionInstance) {
                     r = new MatchResult(true);
-                    var nr = this.AddOrDropPropMatcher.MatchAtom((Atom) TSqlAlterColumnAddDropColumnMaskedOptionInstance.AddOrDrop);
+                    var nr = this.AddOrDropPropMatcher.MatchAtom(TSqlAlterColumnAddDropColumnMaskedOptionInstance.AddOrDrop);
                     if (!nr.Success) {
                         return nr;
                     }
                     r = r.Combine(nr);
-                    nr = this.MaskedPropMatcher.MatchCompound((ICompound) TSqlAlterColumnAddDropColumnMaskedOptionInstance.Masked);
+                    nr = this.MaskedPropMatcher.MatchCompound(TSqlAlterColumnAddDropColumnMaskedOptionInstance.Masked);
                     if (!nr.Success) {
                         return nr;
                     }
@@ -381,11 +381,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) {
                 var cm = currBs;
                 if (compound is TSqlAlterColumnAddDropColumnMaskedOption TSqlAlterColumnAddDropColumnMaskedOptionInstance) {
-                    foreach (var nextBs in AddOrDropPropMatcher.MultiMatchAtom((Atom) TSqlAlterColumnAddDropColumnMaskedOptionInstance.AddOrDrop, cm, ctxt)) {
+                    foreach (var nextBs in AddOrDropPropMatcher.MultiMatchAtom(TSqlAlterColumnAddDropColumnMaskedOptionInstance.AddOrDrop, cm, ctxt)) {
                         cm = nextBs;
                         // Results form the cross product of the AddOrDrop and Masked results. Each
                         // Masked match starts from the state left by one AddOrDrop match.
-                        foreach (var nextBs2 in MaskedPropMatcher.MultiMatchCompound((ICompound) TSqlAlterColumnAddDropColumnMaskedOptionInstance.Masked, cm, ctxt)) {
+                        foreach (var nextBs2 in MaskedPropMatcher.MultiMatchCompound(TSqlAlterColumnAddDropColumnMaskedOptionInstance.Masked, cm, ctxt)) {
                             cm = nextBs2;
                             yield return cm;
                         }
@@ -426,7 +426,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                 var r = default(IMatchResult);
                 if (compound is TSqlAlterColumnAddDropColumnProperty TSqlAlterColumnAddDropColumnPropertyInstance) {
                     r = new MatchResult(true);
-                    var nr = this.AddOrDropPropMatcher.MatchAtom((Atom) TSqlAlterColumnAddDropColumnPropertyInstance.AddOrDrop);
+                    var nr = this.AddOrDropPropMatcher.MatchAtom(TSqlAlterColumnAddDropColumnPropertyInstance.AddOrDrop);
                     if (!nr.Success) {
                         return nr;
                     }
@@ -436,9 +436,9 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // Value2. Any other Kind fails even when the two Kinds agree.
                     if (TSqlAlterColumnAddDropColumnPropertyInstance.Property.Kind == PropertyPropMatcher.Kind) {
                         if (TSqlAlterColumnAddDropColumnPropertyInstance.Property.Kind == 1) {
-                            nr = PropertyPropMatcher.Matcher.MatchAtom((Atom) TSqlAlterColumnAddDropColumnPropertyInstance.Property.Value1);
+                            nr = PropertyPropMatcher.Matcher.MatchAtom(TSqlAlterColumnAddDropColumnPropertyInstance.Property.Value1);
                         } else if (TSqlAlterColumnAddDropColumnPropertyInstance.Property.Kind == 2) {
-                            nr = PropertyPropMatcher.Matcher.MatchCompound((ICompound) TSqlAlterColumnAddDropColumnPropertyInstance.Property.Value2);
+                            nr = PropertyPropMatcher.Matcher.MatchCompound(TSqlAlterColumnAddDropColumnPropertyInstance.Property.Value2);
                         } else {
                             nr = MatchResult.Fail;
                         }
@@ -460,7 +460,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // Bindings from each AddOrDrop result are passed into the Property matcher. A
                     // later property can therefore be constrained by what an earlier one bound.
                     // Property order matters for the state each matcher sees.
-                    foreach (var nextBs in AddOrDropPropMatcher.MultiMatchAtom((Atom) TSqlAlterColumnAddDropColumnPropertyInstance.AddOrDrop, cm, ctxt)) {
+                    foreach (var nextBs in AddOrDropPropMatcher.MultiMatchAtom(TSqlAlterColumnAddDropColumnPropertyInstance.AddOrDrop, cm, ctxt)) {
                         IEnumerable<IMatchResult> nextBseq;
                         cm = nextBs;
                         // The Kind check does not vary between iterations. A mismatch or an
@@ -468,9 +468,9 @@ namespace Miberia.Transact.Sql.Ast.AMG
                         // matcher yields nothing.
                         if (TSqlAlterColumnAddDropColumnPropertyInstance.Property.Kind == PropertyPropMatcher.Kind) {
                             if (TSqlAlterColumnAddDropColumnPropertyInstance.Property.Kind == 1) {
-                                nextBseq = PropertyPropMatcher.Matcher.MultiMatchAtom((Atom) TSqlAlterColumnAddDropColumnPropertyInstance.Property.Value1, cm, ctxt);
+                                nextBseq = PropertyPropMatcher.Matcher.MultiMatchAtom(TSqlAlterColumnAddDropColumnPropertyInstance.Property.Value1, cm, ctxt);
                             } else if (TSqlAlterColumnAddDropColumnPropertyInstance.Property.Kind == 2) {
-                                nextBseq = PropertyPropMatcher.Matcher.MultiMatchCompound((ICompound) TSqlAlterColumnAddDropColumnPropertyInstance.Property.Value2, cm, ctxt);
+                                nextBseq = PropertyPropMatcher.Matcher.MultiMatchCompound(TSqlAlterColumnAddDropColumnPropertyInstance.Property.Value2, cm, ctxt);
                             } else {
                                 break;
                             }
@@ -529,7 +529,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                 var r = default(IMatchResult);
                 if (compound is TSqlAlterColumnDataType TSqlAlterColumnDataTypeInstance) {
                     r = new MatchResult(true);
-                    var nr = this.TypePropMatcher.MatchCompound((ICompound) TSqlAlterColumnDataTypeInstance.Type);
+                    var nr = this.TypePropMatcher.MatchCompound(TSqlAlterColumnDataTypeInstance.Type);
                     if (!nr.Success) {
                         return nr;
                     }
@@ -537,7 +537,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // Collation is a compound, while Not, Null and Sparse are atoms. Each uses the
                     // matching call accordingly.
                     if (TSqlAlterColumnDataTypeInstance.Collation.HasValue && this.CollationPropMatcher.Specified) {
-                        nr = CollationPropMatcher.Matcher.MatchCompound((ICompound) TSqlAlterColumnDataTypeInstance.Collation.Value);
+                        nr = CollationPropMatcher.Matcher.MatchCompound(TSqlAlterColumnDataTypeInstance.Collation.Value);
                     } else if (!TSqlAlterColumnDataTypeInstance.Collation.HasValue && !this.CollationPropMatcher.Specified) {
                         nr = new MatchResult(true);
                     } else {
@@ -551,7 +551,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // them fails against a node that has the other, because the unspecified
                     // matcher requires absence.
                     if (TSqlAlterColumnDataTypeInstance.Not.HasValue && this.NotPropMatcher.Specified) {
-                        nr = NotPropMatcher.Matcher.MatchAtom((Atom) TSqlAlterColumnDataTypeInstance.Not.Value);
+                        nr = NotPropMatcher.Matcher.MatchAtom(TSqlAlterColumnDataTypeInstance.Not.Value);
                     } else if (!TSqlAlterColumnDataTypeInstance.Not.HasValue && !this.NotPropMatcher.Specified) {
                         nr = new MatchResult(true);
                     } else {
@@ -562,7 +562,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     }
                     r = r.Combine(nr);
                     if (TSqlAlterColumnDataTypeInstance.Null.HasValue && this.NullPropMatcher.Specified) {
-                        nr = NullPropMatcher.Matcher.MatchAtom((Atom) TSqlAlterColumnDataTypeInstance.Null.Value);
+                        nr = NullPropMatcher.Matcher.MatchAtom(TSqlAlterColumnDataTypeInstance.Null.Value);
                     } else if (!TSqlAlterColumnDataTypeInstance.Null.HasValue && !this.NullPropMatcher.Specified) {
                         nr = new MatchResult(true);
                     } else {
@@ -573,7 +573,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     }
                     r = r.Combine(nr);
                     if (TSqlAlterColumnDataTypeInstance.Sparse.HasValue && this.SparsePropMatcher.Specified) {
-                        nr = SparsePropMatcher.Matcher.MatchAtom((Atom) TSqlAlterColumnDataTypeInstance.Sparse.Value);
+                        nr = SparsePropMatcher.Matcher.MatchAtom(TSqlAlterColumnDataTypeInstance.Sparse.Value);
                     } else if (!TSqlAlterColumnDataTypeInstance.Sparse.HasValue && !this.SparsePropMatcher.Specified) {
                         nr = new MatchResult(true);
                     } else {

@@ -17,7 +17,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var current = currBs;
-                if (((object)compound) is TSqlAlterColumnDataType)
+                if (compound is TSqlAlterColumnDataType)
                 {
                     TSqlAlterColumnDataType c = (TSqlAlterColumnDataType) compound;
                     // Type has no optional branch: it is always matched, seeded with the caller's
@@ -195,7 +195,7 @@ this.OnlinePropMatcher = OnlinePropMatcher;
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (((object)compound) is TSqlAlterColumnDefinition)
+                if (compound is TSqlAlterColumnDefinition)
                 {
                     Zenletia.Common.Tools.Matching.IMatchResult propResult;
                     
@@ -276,7 +276,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var current = currBs;
-                if (((object)compound) is TSqlAlterColumnDefinition)
+                if (compound is TSqlAlterColumnDefinition)
                 {
                     TSqlAlterColumnDefinition c = (TSqlAlterColumnDefinition) compound;
                     // AlterModify is always matched, seeded with the caller's result.
@@ -401,7 +401,7 @@ this.OnlinePropMatcher = OnlinePropMatcher;
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (((object)compound) is TSqlWithOnlineClause)
+                if (compound is TSqlWithOnlineClause)
                 {
                     Zenletia.Common.Tools.Matching.IMatchResult propResult;
                     
@@ -430,7 +430,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var current = currBs;
-                if (((object)compound) is TSqlWithOnlineClause)
+                if (compound is TSqlWithOnlineClause)
                 {
                     TSqlWithOnlineClause c = (TSqlWithOnlineClause) compound;
                     var onlineResults = OnlinePropMatcher.MultiMatchCompound(c.Online, current, ctxt);
@@ -474,7 +474,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (((object)compound) is TSqlDataDeletionBody)
+                if (compound is TSqlDataDeletionBody)
                 {
                     Zenletia.Common.Tools.Matching.IMatchResult propResult;
                     
@@ -499,7 +499,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var current = currBs;
-                if (((object)compound) is TSqlDataDeletionBody)
+                if (compound is TSqlDataDeletionBody)
                 {
                     TSqlDataDeletionBody c = (TSqlDataDeletionBody) compound;
                     // Every way the sequence pattern can cover the option list from index 0 is
@@ -545,7 +545,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (((object)compound) is TSqlDeletionRetentionPeriod)
+                if (compound is TSqlDeletionRetentionPeriod)
                 {
                     Zenletia.Common.Tools.Matching.IMatchResult propResult;
                     
@@ -589,7 +589,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var current = currBs;
-                if (((object)compound) is TSqlDeletionRetentionPeriod)
+                if (compound is TSqlDeletionRetentionPeriod)
                 {
                     TSqlDeletionRetentionPeriod c = (TSqlDeletionRetentionPeriod) compound;
                     // When the kinds differ, nothing is yielded.
@@ -650,7 +650,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (((object)compound) is TSqlFilterColumn)
+                if (compound is TSqlFilterColumn)
                 {
                     Zenletia.Common.Tools.Matching.IMatchResult propResult;
                     
@@ -674,7 +674,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var current = currBs;
-                if (((object)compound) is TSqlFilterColumn)
+                if (compound is TSqlFilterColumn)
                 {
                     TSqlFilterColumn c = (TSqlFilterColumn) compound;
                     // Yields one result per way ColumnName can bind, each seeded with the caller's
@@ -717,7 +717,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (((object)compound) is TSqlHistoryRetentionPeriod)
+                if (compound is TSqlHistoryRetentionPeriod)
                 {
                     Zenletia.Common.Tools.Matching.IMatchResult propResult;
                     
@@ -760,7 +760,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var current = currBs;
-                if (((object)compound) is TSqlHistoryRetentionPeriod)
+                if (compound is TSqlHistoryRetentionPeriod)
                 {
                     TSqlHistoryRetentionPeriod c = (TSqlHistoryRetentionPeriod) compound;
                     // When the kinds differ, nothing is yielded.
@@ -818,7 +818,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (((object)compound) is TSqlSystemVersioningBody)
+                if (compound is TSqlSystemVersioningBody)
                 {
                     Zenletia.Common.Tools.Matching.IMatchResult propResult;
                     
@@ -843,7 +843,7 @@ result = Zenletia.Common.Tools.Matching.MatchResult.Fail;
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var current = currBs;
-                if (((object)compound) is TSqlSystemVersioningBody)
+                if (compound is TSqlSystemVersioningBody)
                 {
                     TSqlSystemVersioningBody c = (TSqlSystemVersioningBody) compound;
                     // Every way the sequence pattern fits the options from index 0 is yielded,

@@ -31,9 +31,9 @@ namespace Miberia.Transact.Sql.Ast.AMG
 					subResult = 
 						(unit.KeywordValue.Kind == KeywordValuePropMatcher.Kind) ? 
 							((unit.KeywordValue.Kind == 1) ? //Atom
-								KeywordValuePropMatcher.Matcher.MatchAtom((Atom)unit.KeywordValue.Value1) :
+								KeywordValuePropMatcher.Matcher.MatchAtom(unit.KeywordValue.Value1) :
 								((unit.KeywordValue.Kind == 2) ?
-									KeywordValuePropMatcher.Matcher.MatchAtom((Atom)unit.KeywordValue.Value2) :
+									KeywordValuePropMatcher.Matcher.MatchAtom(unit.KeywordValue.Value2) :
 										MatchResult.Fail)) : 
 							MatchResult.Fail;
 									
@@ -69,9 +69,9 @@ namespace Miberia.Transact.Sql.Ast.AMG
 						res = 
 						(unit.KeywordValue.Kind == KeywordValuePropMatcher.Kind) ? 
 							((unit.KeywordValue.Kind == 1) ? //Atom
-								KeywordValuePropMatcher.Matcher.MultiMatchAtom((Atom)unit.KeywordValue.Value1, prevBindings, ctxt) :
+								KeywordValuePropMatcher.Matcher.MultiMatchAtom(unit.KeywordValue.Value1, prevBindings, ctxt) :
 								((unit.KeywordValue.Kind == 2) ?
-									KeywordValuePropMatcher.Matcher.MultiMatchAtom((Atom)unit.KeywordValue.Value2, prevBindings, ctxt) :
+									KeywordValuePropMatcher.Matcher.MultiMatchAtom(unit.KeywordValue.Value2, prevBindings, ctxt) :
 											Enumerable.Empty<IMatchResult>())) :
 										Enumerable.Empty<IMatchResult>();						
 					// Each binding from the property matcher is passed on as is; this matcher adds

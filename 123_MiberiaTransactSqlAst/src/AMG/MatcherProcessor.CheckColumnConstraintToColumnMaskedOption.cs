@@ -19,9 +19,9 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                     // NameDefinition is read through the SqlColumnConstraint type, so the member
                     // declared there is the one tested, not any member of the same name on a
                     // derived type.
-                    if ( ((SqlColumnConstraint)transformedAst).NameDefinition.HasValue && NameDefinitionPropMatcher.Specified ) {
-                        propMatchResult = NameDefinitionPropMatcher.Matcher.MatchCompound(((SqlColumnConstraint)transformedAst).NameDefinition.Value);
-                    } else if ( !((SqlColumnConstraint)transformedAst).NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified ) {
+                    if (transformedAst.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified ) {
+                        propMatchResult = NameDefinitionPropMatcher.Matcher.MatchCompound(transformedAst.NameDefinition.Value);
+                    } else if ( !transformedAst.NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified ) {
                         propMatchResult = new MatchResult(true);
                     } else {
                         propMatchResult = MatchResult.Fail;
@@ -79,9 +79,9 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                     // An optional property succeeds in two cases: the node has a value and the
                     // pattern specified a matcher, which then decides; or the node has no value
                     // and the pattern specified none. Any other combination fails.
-                    if ( ((SqlColumnConstraint)transformedAst).NameDefinition.HasValue && NameDefinitionPropMatcher.Specified ) {
-                        propMatchEnumerable = NameDefinitionPropMatcher.Matcher.MultiMatchCompound(((SqlColumnConstraint)transformedAst).NameDefinition.Value, currentBindings, ctxt);
-                    } else if ( !((SqlColumnConstraint)transformedAst).NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified ) {
+                    if (transformedAst.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified ) {
+                        propMatchEnumerable = NameDefinitionPropMatcher.Matcher.MultiMatchCompound(transformedAst.NameDefinition.Value, currentBindings, ctxt);
+                    } else if ( !transformedAst.NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified ) {
                         propMatchEnumerable = MatchResult.SingleElementSequence(currentBindings);
                     }
                     else{

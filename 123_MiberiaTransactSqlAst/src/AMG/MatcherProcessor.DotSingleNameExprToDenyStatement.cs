@@ -51,12 +51,12 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                     res = new MatchResult(true);
                     // Alias comes before Expr. This order decides which failure is reported and
                     // the order in which results are combined.
-                    partialRes = this.AliasPropMatcher.MatchCompound(((ICompound)(concrete.Alias)));
+                    partialRes = this.AliasPropMatcher.MatchCompound(concrete.Alias);
                     if ((partialRes.Success == false)) {
                         return partialRes;
                     }
                     res = res.Combine(partialRes);
-                    partialRes = this.ExprPropMatcher.MatchCompound(((ICompound)(concrete.Expr)));
+                    partialRes = this.ExprPropMatcher.MatchCompound(concrete.Expr);
                     if ((partialRes.Success == false)) {
                         return partialRes;
                     }
@@ -77,11 +77,11 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                 IMatchResult bs = currBs;
                 if ((compound is TSqlExprAlias)) {
                     TSqlExprAlias concrete = ((TSqlExprAlias)(compound));
-                    foreach (IMatchResult tmpBs1 in this.AliasPropMatcher.MultiMatchCompound(((ICompound)(concrete.Alias)), bs, ctxt)) {
+                    foreach (IMatchResult tmpBs1 in this.AliasPropMatcher.MultiMatchCompound(concrete.Alias, bs, ctxt)) {
                         // bs is reassigned on each pass so that the inner matcher starts from the
                         // outer alternative just taken, not from currBs.
                         bs = tmpBs1;
-                        foreach (IMatchResult tmpBs2 in this.ExprPropMatcher.MultiMatchCompound(((ICompound)(concrete.Expr)), bs, ctxt)) {
+                        foreach (IMatchResult tmpBs2 in this.ExprPropMatcher.MultiMatchCompound(concrete.Expr, bs, ctxt)) {
                             bs = tmpBs2;
                             yield return bs;
                         }
@@ -130,7 +130,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                     IMatchResult partialRes;
                     TSqlQualifiedNameExpr concrete = ((TSqlQualifiedNameExpr)(compound));
                     res = new MatchResult(true);
-                    partialRes = this.LeftPropMatcher.MatchCompound(((ICompound)(concrete.Left)));
+                    partialRes = this.LeftPropMatcher.MatchCompound(concrete.Left);
                     if ((partialRes.Success == false)) {
                         return partialRes;
                     }
@@ -142,7 +142,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                         return partialRes;
                     }
                     res = res.Combine(partialRes);
-                    partialRes = this.RightPropMatcher.MatchCompound(((ICompound)(concrete.Right)));
+                    partialRes = this.RightPropMatcher.MatchCompound(concrete.Right);
                     if ((partialRes.Success == false)) {
                         return partialRes;
                     }
@@ -162,11 +162,11 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                 IMatchResult bs = currBs;
                 if ((compound is TSqlQualifiedNameExpr)) {
                     TSqlQualifiedNameExpr concrete = ((TSqlQualifiedNameExpr)(compound));
-                    foreach (IMatchResult tmpBs1 in this.LeftPropMatcher.MultiMatchCompound(((ICompound)(concrete.Left)), bs, ctxt)) {
+                    foreach (IMatchResult tmpBs1 in this.LeftPropMatcher.MultiMatchCompound(concrete.Left, bs, ctxt)) {
                         bs = tmpBs1;
                         foreach (IMatchResult tmpBs2 in this.DotPropMatcher.MultiMatchAtom(concrete.Dot, bs, ctxt)) {
                             bs = tmpBs2;
-                            foreach (IMatchResult tmpBs3 in this.RightPropMatcher.MultiMatchCompound(((ICompound)(concrete.Right)), bs, ctxt)) {
+                            foreach (IMatchResult tmpBs3 in this.RightPropMatcher.MultiMatchCompound(concrete.Right, bs, ctxt)) {
                                 bs = tmpBs3;
                                 yield return bs;
                             }
@@ -269,7 +269,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                     IMatchResult partialRes;
                     TSqlDmlTableFactor concrete = ((TSqlDmlTableFactor)(compound));
                     res = new MatchResult(true);
-                    partialRes = this.DmlTableFactorSourcePropMatcher.MatchCompound(((ICompound)(concrete.DmlTableFactorSource)));
+                    partialRes = this.DmlTableFactorSourcePropMatcher.MatchCompound(concrete.DmlTableFactorSource);
                     if ((partialRes.Success == false)) {
                         return partialRes;
                     }
@@ -291,7 +291,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                 IMatchResult bs = currBs;
                 if ((compound is TSqlDmlTableFactor)) {
                     TSqlDmlTableFactor concrete = ((TSqlDmlTableFactor)(compound));
-                    foreach (IMatchResult tmpBs1 in this.DmlTableFactorSourcePropMatcher.MultiMatchCompound(((ICompound)(concrete.DmlTableFactorSource)), bs, ctxt)) {
+                    foreach (IMatchResult tmpBs1 in this.DmlTableFactorSourcePropMatcher.MultiMatchCompound(concrete.DmlTableFactorSource, bs, ctxt)) {
                         bs = tmpBs1;
                         // The sequence matcher may give several results for the same Options list.
                         // Each of them is yielded, combined with the current source alternative.
@@ -334,7 +334,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                     IMatchResult partialRes;
                     TSqlDmlTableFactorSource concrete = ((TSqlDmlTableFactorSource)(compound));
                     res = new MatchResult(true);
-                    partialRes = this.DmlPropMatcher.MatchCompound(((ICompound)(concrete.Dml)));
+                    partialRes = this.DmlPropMatcher.MatchCompound(concrete.Dml);
                     if ((partialRes.Success == false)) {
                         return partialRes;
                     }
@@ -349,7 +349,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                 IMatchResult bs = currBs;
                 if ((compound is TSqlDmlTableFactorSource)) {
                     TSqlDmlTableFactorSource concrete = ((TSqlDmlTableFactorSource)(compound));
-                    foreach (IMatchResult tmpBs1 in this.DmlPropMatcher.MultiMatchCompound(((ICompound)(concrete.Dml)), bs, ctxt)) {
+                    foreach (IMatchResult tmpBs1 in this.DmlPropMatcher.MultiMatchCompound(concrete.Dml, bs, ctxt)) {
                         bs = tmpBs1;
                         yield return bs;
                     }
@@ -411,7 +411,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                         return partialRes;
                     }
                     res = res.Combine(partialRes);
-                    partialRes = this.SampleNumberPropMatcher.MatchCompound(((ICompound)(concrete.SampleNumber)));
+                    partialRes = this.SampleNumberPropMatcher.MatchCompound(concrete.SampleNumber);
                     if ((partialRes.Success == false)) {
                         return partialRes;
                     }
@@ -436,7 +436,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                     // matched as atoms. Keep the MatchCompound and MatchAtom calls aligned with
                     // the node's property kinds.
                     if ((concrete.RepeatableClause.HasValue && this.RepeatableClausePropMatcher.Specified)) {
-                        partialRes = this.RepeatableClausePropMatcher.Matcher.MatchCompound(((ICompound)(concrete.RepeatableClause.Value)));
+                        partialRes = this.RepeatableClausePropMatcher.Matcher.MatchCompound(concrete.RepeatableClause.Value);
                     }
                     else {
                         if (((concrete.RepeatableClause.HasValue == false) 
@@ -487,7 +487,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                     foreach (IMatchResult tmpBs2 in tmpBs1) {
                         IEnumerable<IMatchResult> tmpBs4;
                         bs = tmpBs2;
-                        foreach (IMatchResult tmpBs3 in this.SampleNumberPropMatcher.MultiMatchCompound(((ICompound)(concrete.SampleNumber)), bs, ctxt)) {
+                        foreach (IMatchResult tmpBs3 in this.SampleNumberPropMatcher.MultiMatchCompound(concrete.SampleNumber, bs, ctxt)) {
                             bs = tmpBs3;
                             // This test depends only on the node and the pattern, not on bs. It
                             // gives the same answer on every pass, so a yield break here always
@@ -508,7 +508,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                                 IEnumerable<IMatchResult> tmpBs7;
                                 bs = tmpBs5;
                                 if ((concrete.RepeatableClause.HasValue && this.RepeatableClausePropMatcher.Specified)) {
-                                    tmpBs7 = this.RepeatableClausePropMatcher.Matcher.MultiMatchCompound(((ICompound)(concrete.RepeatableClause.Value)), bs, ctxt);
+                                    tmpBs7 = this.RepeatableClausePropMatcher.Matcher.MultiMatchCompound(concrete.RepeatableClause.Value, bs, ctxt);
                                 }
                                 else {
                                     if (((concrete.RepeatableClause.HasValue == false) 
@@ -622,7 +622,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                     IMatchResult partialRes;
                     TSqlDenyStatement concrete = ((TSqlDenyStatement)(compound));
                     res = new MatchResult(true);
-                    partialRes = this.PrivilegesPropMatcher.MatchCompound(((ICompound)(concrete.Privileges)));
+                    partialRes = this.PrivilegesPropMatcher.MatchCompound(concrete.Privileges);
                     if ((partialRes.Success == false)) {
                         return partialRes;
                     }
@@ -659,7 +659,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                 IMatchResult bs = currBs;
                 if ((compound is TSqlDenyStatement)) {
                     TSqlDenyStatement concrete = ((TSqlDenyStatement)(compound));
-                    foreach (IMatchResult tmpBs1 in this.PrivilegesPropMatcher.MultiMatchCompound(((ICompound)(concrete.Privileges)), bs, ctxt)) {
+                    foreach (IMatchResult tmpBs1 in this.PrivilegesPropMatcher.MultiMatchCompound(concrete.Privileges, bs, ctxt)) {
                         bs = tmpBs1;
                         foreach (IMatchResult tmpBs2 in this.FromToPropMatcher.MultiMatchAtom(concrete.FromTo, bs, ctxt)) {
                             bs = tmpBs2;

@@ -319,7 +319,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           IMatchResult partial;
           // Browse is an atom and is passed as Atom for atom matching, while the other properties
           // are matched as compounds.
-          partial = BrowsePropMatcher.MatchAtom((Atom)actual.Browse);
+          partial = BrowsePropMatcher.MatchAtom(actual.Browse);
           if (!partial.Success)
             return partial;
           result = result.Combine(partial);
@@ -345,7 +345,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
         if(compound is TSqlForArguments)
         {
           TSqlForArguments actual = (TSqlForArguments)compound;
-          var BrowseML = BrowsePropMatcher.MultiMatchAtom((Atom)actual.Browse, response, ctxt);
+          var BrowseML = BrowsePropMatcher.MultiMatchAtom(actual.Browse, response, ctxt);
           foreach(var rBrowse in BrowseML)
           {
             response = rBrowse;
@@ -408,7 +408,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           var result = new MatchResult(true);
           IMatchResult partial;
           if(actual.Auto.HasValue && AutoPropMatcher.Specified)
-            partial = AutoPropMatcher.Matcher.MatchAtom((Atom)actual.Auto.Value);
+            partial = AutoPropMatcher.Matcher.MatchAtom(actual.Auto.Value);
           else if(!actual.Auto.HasValue && !AutoPropMatcher.Specified)
             partial = new MatchResult(true);
           else
@@ -417,7 +417,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             return partial;
           result = result.Combine(partial);
           if(actual.Lpar.HasValue && LparPropMatcher.Specified)
-            partial = LparPropMatcher.Matcher.MatchAtom((Atom)actual.Lpar.Value);
+            partial = LparPropMatcher.Matcher.MatchAtom(actual.Lpar.Value);
           else if(!actual.Lpar.HasValue && !LparPropMatcher.Specified)
             partial = new MatchResult(true);
           else
@@ -435,7 +435,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             return partial;
           result = result.Combine(partial);
           if(actual.Rpar.HasValue && RparPropMatcher.Specified)
-            partial = RparPropMatcher.Matcher.MatchAtom((Atom)actual.Rpar.Value);
+            partial = RparPropMatcher.Matcher.MatchAtom(actual.Rpar.Value);
           else if(!actual.Rpar.HasValue && !RparPropMatcher.Specified)
             partial = new MatchResult(true);
           else
@@ -461,7 +461,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           TSqlForArgumentsCallsOptions actual = (TSqlForArgumentsCallsOptions)compound;
           IEnumerable<IMatchResult> pResponseIterator;
           if(actual.Auto.HasValue && AutoPropMatcher.Specified)
-            pResponseIterator = AutoPropMatcher.Matcher.MultiMatchAtom((Atom)actual.Auto.Value, response, ctxt);
+            pResponseIterator = AutoPropMatcher.Matcher.MultiMatchAtom(actual.Auto.Value, response, ctxt);
           else if(!actual.Auto.HasValue && !AutoPropMatcher.Specified)
             pResponseIterator = MatchResult.SingleElementSequence(response);
           else
@@ -471,7 +471,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             response = iAutoResult;
             IEnumerable<IMatchResult> pResponseIterator1;
             if(actual.Lpar.HasValue && LparPropMatcher.Specified)
-              pResponseIterator1 = LparPropMatcher.Matcher.MultiMatchAtom((Atom)actual.Lpar.Value, response, ctxt);
+              pResponseIterator1 = LparPropMatcher.Matcher.MultiMatchAtom(actual.Lpar.Value, response, ctxt);
             else if(!actual.Lpar.HasValue && !LparPropMatcher.Specified)
               pResponseIterator1 = MatchResult.SingleElementSequence(response);
             else
@@ -491,7 +491,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                 response = iNameResult;
                 IEnumerable<IMatchResult> pResponseIterator3;
                 if(actual.Rpar.HasValue && RparPropMatcher.Specified)
-                  pResponseIterator3 = RparPropMatcher.Matcher.MultiMatchAtom((Atom)actual.Rpar.Value, response, ctxt);
+                  pResponseIterator3 = RparPropMatcher.Matcher.MultiMatchAtom(actual.Rpar.Value, response, ctxt);
                 else if(!actual.Rpar.HasValue && !RparPropMatcher.Specified)
                   pResponseIterator3 = MatchResult.SingleElementSequence(response);
                 else
@@ -560,7 +560,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           var result = new MatchResult(true);
           IMatchResult partial;
           if(actual.Binary.HasValue && BinaryPropMatcher.Specified)
-            partial = BinaryPropMatcher.Matcher.MatchAtom((Atom)actual.Binary.Value);
+            partial = BinaryPropMatcher.Matcher.MatchAtom(actual.Binary.Value);
           else if(!actual.Binary.HasValue && !BinaryPropMatcher.Specified)
             partial = new MatchResult(true);
           else
@@ -591,7 +591,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           TSqlForArgumentsOption actual = (TSqlForArgumentsOption)compound;
           IEnumerable<IMatchResult> pResponseIterator;
           if(actual.Binary.HasValue && BinaryPropMatcher.Specified)
-            pResponseIterator = BinaryPropMatcher.Matcher.MultiMatchAtom((Atom)actual.Binary.Value, response, ctxt);
+            pResponseIterator = BinaryPropMatcher.Matcher.MultiMatchAtom(actual.Binary.Value, response, ctxt);
           else if(!actual.Binary.HasValue && !BinaryPropMatcher.Specified)
             pResponseIterator = MatchResult.SingleElementSequence(response);
           else
@@ -657,7 +657,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           TSqlForClause actual = (TSqlForClause)compound;
           var result = new MatchResult(true);
           IMatchResult partial;
-          partial = ForPropMatcher.MatchAtom((Atom)actual.For);
+          partial = ForPropMatcher.MatchAtom(actual.For);
           if (!partial.Success)
             return partial;
           result = result.Combine(partial);
@@ -681,7 +681,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
         if(compound is TSqlForClause)
         {
           TSqlForClause actual = (TSqlForClause)compound;
-          var ForML = ForPropMatcher.MultiMatchAtom((Atom)actual.For, response, ctxt);
+          var ForML = ForPropMatcher.MultiMatchAtom(actual.For, response, ctxt);
           foreach(var rFor in ForML)
           {
             response = rFor;

@@ -185,7 +185,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 
 					if (node.Aas.HasValue && this.AasPropMatcher.Specified)
 					{
-						cmIt = this.AasPropMatcher.Matcher.MultiMatchAtom((Atom) node.Aas.Value, newCtxt, ctxt);
+						cmIt = this.AasPropMatcher.Matcher.MultiMatchAtom(node.Aas.Value, newCtxt, ctxt);
 					}
 					else if (!node.Aas.HasValue && !this.AasPropMatcher.Specified)
 					{
@@ -362,7 +362,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 				TSqlModuleName node = (TSqlModuleName)compound;
 				{
 					IEnumerable<IMatchResult> cmIt;
-					newCtxt = newCtxt as IMatchResult;
+					newCtxt = newCtxt;
 					foreach (IMatchResult cmRet in this.NamePropMatcher.MultiMatchCompound(node.Name, newCtxt, ctxt))
 					{
 						newCtxt = cmRet;
@@ -370,7 +370,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 
 						if (node.Semicolon.HasValue && this.SemicolonPropMatcher.Specified)
 						{
-							cmIt = this.SemicolonPropMatcher.Matcher.MultiMatchAtom((Atom) node.Semicolon.Value, newCtxt, ctxt);
+							cmIt = this.SemicolonPropMatcher.Matcher.MultiMatchAtom(node.Semicolon.Value, newCtxt, ctxt);
 						}
 						else if (!node.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
 						{
@@ -510,7 +510,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 				// absent succeeds, anything else fails.
 				if (node.Aas.HasValue && this.AasPropMatcher.Specified)
 				{
-					cmret = this.AasPropMatcher.Matcher.MatchAtom((Atom) node.Aas.Value);
+					cmret = this.AasPropMatcher.Matcher.MatchAtom(node.Aas.Value);
 				}
 				else if (!node.Aas.HasValue && !this.AasPropMatcher.Specified)
 				{
@@ -552,10 +552,10 @@ namespace Miberia.Transact.Sql.Ast.AMG
 				TSqlResultSetsDefinitionColumn node = (TSqlResultSetsDefinitionColumn)compound;
 				{
 					IEnumerable<IMatchResult> cmIt;
-					newCtxt = newCtxt as IMatchResult;
+					newCtxt = newCtxt;
 					if (node.Aas.HasValue && this.AasPropMatcher.Specified)
 					{
-						cmIt = this.AasPropMatcher.Matcher.MultiMatchAtom((Atom) node.Aas.Value, newCtxt, ctxt);
+						cmIt = this.AasPropMatcher.Matcher.MultiMatchAtom(node.Aas.Value, newCtxt, ctxt);
 					}
 					else if (!node.Aas.HasValue && !this.AasPropMatcher.Specified)
 					{
@@ -623,7 +623,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 
 				if (node.Aas.HasValue && this.AasPropMatcher.Specified)
 				{
-					cmret = this.AasPropMatcher.Matcher.MatchAtom((Atom) node.Aas.Value);
+					cmret = this.AasPropMatcher.Matcher.MatchAtom(node.Aas.Value);
 				}
 				else if (!node.Aas.HasValue && !this.AasPropMatcher.Specified)
 				{
@@ -654,10 +654,10 @@ namespace Miberia.Transact.Sql.Ast.AMG
 				TSqlResultSetsDefinitionForXml node = (TSqlResultSetsDefinitionForXml)compound;
 				{
 					IEnumerable<IMatchResult> cmIt;
-					newCtxt = newCtxt as IMatchResult;
+					newCtxt = newCtxt;
 					if (node.Aas.HasValue && this.AasPropMatcher.Specified)
 					{
-						cmIt = this.AasPropMatcher.Matcher.MultiMatchAtom((Atom) node.Aas.Value, newCtxt, ctxt);
+						cmIt = this.AasPropMatcher.Matcher.MultiMatchAtom(node.Aas.Value, newCtxt, ctxt);
 					}
 					else if (!node.Aas.HasValue && !this.AasPropMatcher.Specified)
 					{
@@ -720,7 +720,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 
 				if (node.Aas.HasValue && this.AasPropMatcher.Specified)
 				{
-					cmret = this.AasPropMatcher.Matcher.MatchAtom((Atom) node.Aas.Value);
+					cmret = this.AasPropMatcher.Matcher.MatchAtom(node.Aas.Value);
 				}
 				else if (!node.Aas.HasValue && !this.AasPropMatcher.Specified)
 				{
@@ -762,10 +762,10 @@ namespace Miberia.Transact.Sql.Ast.AMG
 				TSqlResultSetsDefinitionObject node = (TSqlResultSetsDefinitionObject)compound;
 				{
 					IEnumerable<IMatchResult> cmIt;
-					newCtxt = newCtxt as IMatchResult;
+					newCtxt = newCtxt;
 					if (node.Aas.HasValue && this.AasPropMatcher.Specified)
 					{
-						cmIt = this.AasPropMatcher.Matcher.MultiMatchAtom((Atom) node.Aas.Value, newCtxt, ctxt);
+						cmIt = this.AasPropMatcher.Matcher.MultiMatchAtom(node.Aas.Value, newCtxt, ctxt);
 					}
 					else if (!node.Aas.HasValue && !this.AasPropMatcher.Specified)
 					{
@@ -835,7 +835,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 
 				if (node.Aas.HasValue && this.AasPropMatcher.Specified)
 				{
-					cmret = this.AasPropMatcher.Matcher.MatchAtom((Atom) node.Aas.Value);
+					cmret = this.AasPropMatcher.Matcher.MatchAtom(node.Aas.Value);
 				}
 				else if (!node.Aas.HasValue && !this.AasPropMatcher.Specified)
 				{
@@ -877,10 +877,10 @@ namespace Miberia.Transact.Sql.Ast.AMG
 				TSqlResultSetsDefinitionType node = (TSqlResultSetsDefinitionType)compound;
 				{
 					IEnumerable<IMatchResult> cmIt;
-					newCtxt = newCtxt as IMatchResult;
+					newCtxt = newCtxt;
 					if (node.Aas.HasValue && this.AasPropMatcher.Specified)
 					{
-						cmIt = this.AasPropMatcher.Matcher.MultiMatchAtom((Atom) node.Aas.Value, newCtxt, ctxt);
+						cmIt = this.AasPropMatcher.Matcher.MultiMatchAtom(node.Aas.Value, newCtxt, ctxt);
 					}
 					else if (!node.Aas.HasValue && !this.AasPropMatcher.Specified)
 					{

@@ -35,7 +35,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 return Rs;
             }
 
@@ -114,14 +114,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                 // Each successful property result is combined into the running result, so the
                 // bindings from every property end up in the one result that is returned.
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 tRs = DatesPropMatcher.MatchCompound(ast.Dates);
                 if (!tRs.Success)
                 {
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 return Rs;
             }
 
@@ -280,7 +280,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 return Rs;
             }
 
@@ -369,7 +369,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 return Rs;
             }
 
@@ -435,14 +435,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 tRs = ExprPropMatcher.MatchCompound(ast.Expr);
                 if (!tRs.Success)
                 {
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 return Rs;
             }
 
@@ -521,7 +521,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 // The sequence matcher starts at index 0, so the statement pattern is applied from
                 // the first statement onward. Whether it must cover the whole list is up to the
                 // sequence matcher.
@@ -531,7 +531,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 return Rs;
             }
 
@@ -607,7 +607,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 return Rs;
             }
 
@@ -670,7 +670,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 return Rs;
             }
 
@@ -741,21 +741,21 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 tRs = OperatorPropMatcher.MatchAtom(ast.Operator);
                 if (!tRs.Success)
                 {
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 tRs = ExpressionPropMatcher.MatchCompound(ast.Expression);
                 if (!tRs.Success)
                 {
                     return tRs;
                 }
 
-                Rs = (MatchResult)Rs.Combine(tRs);
+                Rs = Rs.Combine(tRs);
                 return Rs;
             }
 

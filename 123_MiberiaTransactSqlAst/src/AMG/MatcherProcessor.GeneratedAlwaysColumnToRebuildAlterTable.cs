@@ -1024,7 +1024,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 
                     if (c.Partition.HasValue && PartitionPropMatcher.Specified)
                     {
-                        __tmp = PartitionPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)c.Partition.Value);
+                        __tmp = PartitionPropMatcher.Matcher.MatchCompound(c.Partition.Value);
                     }
                     else if
                      (!c.Partition.HasValue && !PartitionPropMatcher.Specified)
@@ -1046,7 +1046,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 
                     if (c.With.HasValue && WithPropMatcher.Specified)
                     {
-                        __tmp = WithPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)c.With.Value);
+                        __tmp = WithPropMatcher.Matcher.MatchCompound(c.With.Value);
                     }
                     else if
                      (!c.With.HasValue && !WithPropMatcher.Specified)

@@ -26,7 +26,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 				if (compound is TSqlInsertIntoExecute)
 				{
 					TSqlInsertIntoExecute at = (TSqlInsertIntoExecute)compound;
-					foreach (IMatchResult matchResult in ExecutePropMatcher.MultiMatchCompound((ICompound)at.Execute, prevBs, ctxt))
+					foreach (IMatchResult matchResult in ExecutePropMatcher.MultiMatchCompound(at.Execute, prevBs, ctxt))
 					{
 						prevBs = matchResult;
 						yield return prevBs;
@@ -75,7 +75,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 					matchResult = new MatchResult(true);
 					// The sequence matcher starts at index 0, so the pattern has to account for
 					// the row list from its first element.
-					IMatchResult matchResult2 = this.RowListPropMatcher.Match(0, (ISequence<SqlExpr>)at.RowList);
+					IMatchResult matchResult2 = this.RowListPropMatcher.Match(0, at.RowList);
 					if (!matchResult2.Success)
 					{
 						return matchResult2;
@@ -100,7 +100,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 					TSqlInsertIntoValues at = (TSqlInsertIntoValues)compound;
 					// Each result the sequence matcher yields already carries the bindings from
 					// currBs, so it is passed on without being combined again.
-					foreach (IMatchResult matchResult in this.RowListPropMatcher.MultiMatch(0, (ISequence<SqlExpr>)at.RowList, prevBs, ctxt))
+					foreach (IMatchResult matchResult in this.RowListPropMatcher.MultiMatch(0, at.RowList, prevBs, ctxt))
 					{
 						prevBs = matchResult;
 						yield return prevBs;
@@ -146,7 +146,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 				{
 					TSqlInsertionTargetVariable at = (TSqlInsertionTargetVariable)compound;
 					matchResult = new MatchResult(true);
-					IMatchResult matchResult2 = this.AtNameExprPropMatcher.MatchCompound((ICompound)at.AtNameExpr);
+					IMatchResult matchResult2 = this.AtNameExprPropMatcher.MatchCompound(at.AtNameExpr);
 					if (!matchResult2.Success)
 					{
 						return matchResult2;
@@ -169,7 +169,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 				if (compound is TSqlInsertionTargetVariable)
 				{
 					TSqlInsertionTargetVariable at = (TSqlInsertionTargetVariable)compound;
-					foreach (IMatchResult matchResult in AtNameExprPropMatcher.MultiMatchCompound((ICompound)at.AtNameExpr, prevBs, ctxt))
+					foreach (IMatchResult matchResult in AtNameExprPropMatcher.MultiMatchCompound(at.AtNameExpr, prevBs, ctxt))
 					{
 						prevBs = matchResult;
 						yield return prevBs;

@@ -47,7 +47,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
     var p = (TSqlSignedNumericELiteral)xP;
     // The literal is reached through the SqlLiteralExpr base, so the matcher reads the inherited
     // Literal property rather than a member of the signed literal itself.
-    return Factory.CreateTSqlSignedNumericELiteralMatcher( PrepareOptionTypeMatcher(true, p.Sign.HasValue ? PrepareTypeMatcher(p.Sign.Value, ctxt) : null), PrepareAtomValueMatcher(((SqlLiteralExpr)p).Literal, ctxt));
+    return Factory.CreateTSqlSignedNumericELiteralMatcher( PrepareOptionTypeMatcher(true, p.Sign.HasValue ? PrepareTypeMatcher(p.Sign.Value, ctxt) : null), PrepareAtomValueMatcher(p.Literal, ctxt));
   }
 
   public virtual IMatcher PrepareSimpleSetStatementMatcher(ICompound xP, IPrepareContext ctxt)

@@ -123,7 +123,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             // member declared on the base trigger-start node, even if
             // TSqlCreateOrAlterTriggerStart declares a member with the same name.
             return Factory.CreateTSqlCreateOrAlterTriggerStartMatcher(
-                PrepareTypeMatcher(((SqlTriggerStart)y).Name, ctxt)
+                PrepareTypeMatcher(y.Name, ctxt)
             );
         }
 

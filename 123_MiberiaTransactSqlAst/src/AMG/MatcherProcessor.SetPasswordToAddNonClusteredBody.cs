@@ -36,7 +36,7 @@ namespace Miberia.Transact.Sql.Ast.AMG {
                         // presence: both present runs the inner matcher, both absent passes the
                         // current bindings through unchanged as one result, and a mismatch yields
                         // nothing so this branch of the search ends.
-                        foreach (IMatchResult bs3 in HashedPropMatcher.Specified && _.Hashed.HasValue ? HashedPropMatcher.Matcher.MultiMatchAtom((Atom)_.Hashed.Value, bs1, ctxt) :
+                        foreach (IMatchResult bs3 in HashedPropMatcher.Specified && _.Hashed.HasValue ? HashedPropMatcher.Matcher.MultiMatchAtom(_.Hashed.Value, bs1, ctxt) :
                           !HashedPropMatcher.Specified && !_.Hashed.HasValue ? MatchResult.SingleElementSequence(bs1) :
                           Enumerable.Empty<IMatchResult>()) {
                             bs1 = bs3;

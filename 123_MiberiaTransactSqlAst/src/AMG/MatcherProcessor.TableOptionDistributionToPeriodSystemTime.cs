@@ -22,12 +22,12 @@ namespace Miberia.Transact.Sql.Ast.AMG
                 IMatchResult __bs__ = currBs;
                 // A node of any other type yields nothing, so the caller sees an empty sequence
                 // rather than a failed result.
-                if (((object)compound) is TSqlTableOptionDistribution)
+                if (compound is TSqlTableOptionDistribution)
                 {
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionDistribution __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionDistribution)((object)compound);
                     // Value is matched first, and every binding it yields is tried against the
                     // later properties before the next one is taken.
-                    foreach (IMatchResult __bi__ in ValuePropMatcher.MultiMatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.Value)), __bs__, ctxt))
+                    foreach (IMatchResult __bi__ in ValuePropMatcher.MultiMatchCompound(__tmp__.Value, __bs__, ctxt))
                     {
                         IEnumerable<IMatchResult> __tmp__1;
                         // __bs__ is reset from the outer binding on each pass. The deeper loops
@@ -39,7 +39,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                         // unspecified one.
                         if (__tmp__.Lpar.HasValue && LparPropMatcher.Specified)
                         {
-                            __tmp__1 = (LparPropMatcher.Matcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(__tmp__.Lpar.Value)), __bs__, ctxt));
+                            __tmp__1 = (LparPropMatcher.Matcher.MultiMatchAtom(__tmp__.Lpar.Value, __bs__, ctxt));
                         }
                         else if (!__tmp__.Lpar.HasValue && !LparPropMatcher.Specified)
                         {
@@ -65,7 +65,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                                 __bs__ = __bi__2;
                                 if (__tmp__.Rpar.HasValue && RparPropMatcher.Specified)
                                 {
-                                    __tmp__2 = (RparPropMatcher.Matcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(__tmp__.Rpar.Value)), __bs__, ctxt));
+                                    __tmp__2 = (RparPropMatcher.Matcher.MultiMatchAtom(__tmp__.Rpar.Value, __bs__, ctxt));
                                 }
                                 else if (!__tmp__.Rpar.HasValue && !RparPropMatcher.Specified)
                                 {
@@ -146,14 +146,14 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
                 IMatchResult __result;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionFileTable)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionFileTable)
                 {
                     IMatchResult __iresult;
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionFileTable __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionFileTable)((object)compound);
                     // Starts from an empty success. Each part's result is combined into it, so its
                     // bindings add up in property order.
                     __result = (new MatchResult(true));
-                    __iresult = (FileTablePropMatcher.MatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.FileTable))));
+                    __iresult = (FileTablePropMatcher.MatchCompound(__tmp__.FileTable));
                     if (!__iresult.Success)
                     {
                         return __iresult;
@@ -172,10 +172,10 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(global::Zenletia.Common.AST.ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult __bs__ = currBs;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionFileTable)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionFileTable)
                 {
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionFileTable __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionFileTable)((object)compound);
-                    foreach (IMatchResult __bi__ in FileTablePropMatcher.MultiMatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.FileTable)), __bs__, ctxt))
+                    foreach (IMatchResult __bi__ in FileTablePropMatcher.MultiMatchCompound(__tmp__.FileTable, __bs__, ctxt))
                     {
                         __bs__ = __bi__;
                         yield return __bs__;
@@ -208,7 +208,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
                 IMatchResult __result;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionHeap)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionHeap)
                 {
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionHeap __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionHeap)((object)compound);
                     __result = (new MatchResult(true));
@@ -222,7 +222,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(global::Zenletia.Common.AST.ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult __bs__ = currBs;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionHeap)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionHeap)
                 {
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionHeap __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionHeap)((object)compound);
                     // Yields the incoming state unchanged, exactly once, because there is nothing
@@ -257,12 +257,12 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
                 IMatchResult __result;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionMemoryOptimized)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionMemoryOptimized)
                 {
                     IMatchResult __iresult;
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionMemoryOptimized __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionMemoryOptimized)((object)compound);
                     __result = (new MatchResult(true));
-                    __iresult = (OnOffPropMatcher.MatchAtom(((global::Zenletia.Common.AST.Atom)(__tmp__.OnOff))));
+                    __iresult = (OnOffPropMatcher.MatchAtom(__tmp__.OnOff));
                     if (!__iresult.Success)
                     {
                         return __iresult;
@@ -278,10 +278,10 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(global::Zenletia.Common.AST.ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult __bs__ = currBs;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionMemoryOptimized)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionMemoryOptimized)
                 {
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionMemoryOptimized __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionMemoryOptimized)((object)compound);
-                    foreach (IMatchResult __bi__ in OnOffPropMatcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(__tmp__.OnOff)), __bs__, ctxt))
+                    foreach (IMatchResult __bi__ in OnOffPropMatcher.MultiMatchAtom(__tmp__.OnOff, __bs__, ctxt))
                     {
                         __bs__ = __bi__;
                         yield return __bs__;
@@ -321,12 +321,12 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
                 IMatchResult __result;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionPartition)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionPartition)
                 {
                     IMatchResult __iresult;
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionPartition __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionPartition)((object)compound);
                     __result = (new MatchResult(true));
-                    __iresult = (PartitionColumnNamePropMatcher.MatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.PartitionColumnName))));
+                    __iresult = (PartitionColumnNamePropMatcher.MatchCompound(__tmp__.PartitionColumnName));
                     if (!__iresult.Success)
                     {
                         return __iresult;
@@ -336,7 +336,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // absent with an unspecified one. Any other pairing is a failure.
                     if (__tmp__.LeftRight.HasValue && LeftRightPropMatcher.Specified)
                     {
-                        __iresult = (LeftRightPropMatcher.Matcher.MatchAtom(((global::Zenletia.Common.AST.Atom)(__tmp__.LeftRight.Value))));
+                        __iresult = (LeftRightPropMatcher.Matcher.MatchAtom(__tmp__.LeftRight.Value));
                     }
                     else if (!__tmp__.LeftRight.HasValue && !LeftRightPropMatcher.Specified)
                     {
@@ -353,7 +353,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     }
                     __result = (__result.Combine(__iresult));
                     // BoundaryValue is matched as a sequence starting at index 0.
-                    __iresult = (BoundaryValuePropMatcher.Match(0, ((global::Zenletia.Common.AST.ISequence<global::Miberia.AnsiSql.AST.SqlExpr>)(__tmp__.BoundaryValue))));
+                    __iresult = (BoundaryValuePropMatcher.Match(0, __tmp__.BoundaryValue));
                     if (!__iresult.Success)
                     {
                         return __iresult;
@@ -373,16 +373,16 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(global::Zenletia.Common.AST.ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult __bs__ = currBs;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionPartition)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionPartition)
                 {
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionPartition __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionPartition)((object)compound);
-                    foreach (IMatchResult __bi__ in PartitionColumnNamePropMatcher.MultiMatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.PartitionColumnName)), __bs__, ctxt))
+                    foreach (IMatchResult __bi__ in PartitionColumnNamePropMatcher.MultiMatchCompound(__tmp__.PartitionColumnName, __bs__, ctxt))
                     {
                         IEnumerable<IMatchResult> __tmp__1;
                         __bs__ = __bi__;
                         if (__tmp__.LeftRight.HasValue && LeftRightPropMatcher.Specified)
                         {
-                            __tmp__1 = (LeftRightPropMatcher.Matcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(__tmp__.LeftRight.Value)), __bs__, ctxt));
+                            __tmp__1 = (LeftRightPropMatcher.Matcher.MultiMatchAtom(__tmp__.LeftRight.Value, __bs__, ctxt));
                         }
                         else if (!__tmp__.LeftRight.HasValue && !LeftRightPropMatcher.Specified)
                         {
@@ -398,7 +398,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                         foreach (IMatchResult __bi__1 in __tmp__1)
                         {
                             __bs__ = __bi__1;
-                            foreach (IMatchResult __bi__2 in BoundaryValuePropMatcher.MultiMatch(0, ((global::Zenletia.Common.AST.ISequence<global::Miberia.AnsiSql.AST.SqlExpr>)(__tmp__.BoundaryValue)), __bs__, ctxt))
+                            foreach (IMatchResult __bi__2 in BoundaryValuePropMatcher.MultiMatch(0, __tmp__.BoundaryValue, __bs__, ctxt))
                             {
                                 __bs__ = __bi__2;
                                 yield return __bs__;
@@ -446,7 +446,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
                 IMatchResult __result;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionRemote)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionRemote)
                 {
                     IMatchResult __iresult;
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionRemote __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionRemote)((object)compound);
@@ -459,11 +459,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                         // even when both sides agree on it.
                         if (__tmp__.Value.Kind == 1)
                         {
-                            __iresult = (ValuePropMatcher.Matcher.MatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.Value.Value1))));
+                            __iresult = (ValuePropMatcher.Matcher.MatchCompound(__tmp__.Value.Value1));
                         }
                         else if (__tmp__.Value.Kind == 2)
                         {
-                            __iresult = (ValuePropMatcher.Matcher.MatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.Value.Value2))));
+                            __iresult = (ValuePropMatcher.Matcher.MatchCompound(__tmp__.Value.Value2));
                         }
                         else
                         {
@@ -493,7 +493,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(global::Zenletia.Common.AST.ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult __bs__ = currBs;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionRemote)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionRemote)
                 {
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionRemote __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionRemote)((object)compound);
                     if (__tmp__.Value.Kind == ValuePropMatcher.Kind)
@@ -501,11 +501,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                         IEnumerable<IMatchResult> __tmp__1;
                         if (__tmp__.Value.Kind == 1)
                         {
-                            __tmp__1 = (ValuePropMatcher.Matcher.MultiMatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.Value.Value1)), __bs__, ctxt));
+                            __tmp__1 = (ValuePropMatcher.Matcher.MultiMatchCompound(__tmp__.Value.Value1, __bs__, ctxt));
                         }
                         else if (__tmp__.Value.Kind == 2)
                         {
-                            __tmp__1 = (ValuePropMatcher.Matcher.MultiMatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.Value.Value2)), __bs__, ctxt));
+                            __tmp__1 = (ValuePropMatcher.Matcher.MultiMatchCompound(__tmp__.Value.Value2, __bs__, ctxt));
                         }
                         else
                         {
@@ -550,12 +550,12 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
                 IMatchResult __result;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionSystemVersioning)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionSystemVersioning)
                 {
                     IMatchResult __iresult;
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionSystemVersioning __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionSystemVersioning)((object)compound);
                     __result = (new MatchResult(true));
-                    __iresult = (OnOffPropMatcher.MatchAtom(((global::Zenletia.Common.AST.Atom)(__tmp__.OnOff))));
+                    __iresult = (OnOffPropMatcher.MatchAtom(__tmp__.OnOff));
                     if (!__iresult.Success)
                     {
                         return __iresult;
@@ -565,7 +565,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // with an unspecified one. Any other pairing fails.
                     if (__tmp__.Body.HasValue && BodyPropMatcher.Specified)
                     {
-                        __iresult = (BodyPropMatcher.Matcher.MatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.Body.Value))));
+                        __iresult = (BodyPropMatcher.Matcher.MatchCompound(__tmp__.Body.Value));
                     }
                     else if (!__tmp__.Body.HasValue && !BodyPropMatcher.Specified)
                     {
@@ -590,16 +590,16 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(global::Zenletia.Common.AST.ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult __bs__ = currBs;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableOptionSystemVersioning)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableOptionSystemVersioning)
                 {
                     global::Miberia.Transact.Sql.Ast.TSqlTableOptionSystemVersioning __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableOptionSystemVersioning)((object)compound);
-                    foreach (IMatchResult __bi__ in OnOffPropMatcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(__tmp__.OnOff)), __bs__, ctxt))
+                    foreach (IMatchResult __bi__ in OnOffPropMatcher.MultiMatchAtom(__tmp__.OnOff, __bs__, ctxt))
                     {
                         IEnumerable<IMatchResult> __tmp__1;
                         __bs__ = __bi__;
                         if (__tmp__.Body.HasValue && BodyPropMatcher.Specified)
                         {
-                            __tmp__1 = (BodyPropMatcher.Matcher.MultiMatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.Body.Value)), __bs__, ctxt));
+                            __tmp__1 = (BodyPropMatcher.Matcher.MultiMatchCompound(__tmp__.Body.Value, __bs__, ctxt));
                         }
                         else if (!__tmp__.Body.HasValue && !BodyPropMatcher.Specified)
                         {
@@ -657,7 +657,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
                 IMatchResult __result;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableStretchOptions)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableStretchOptions)
                 {
                     IMatchResult __iresult;
                     global::Miberia.Transact.Sql.Ast.TSqlTableStretchOptions __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableStretchOptions)((object)compound);
@@ -666,7 +666,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // failure. Later parts are never examined after a failure.
                     if (__tmp__.FilterPredicate.HasValue && FilterPredicatePropMatcher.Specified)
                     {
-                        __iresult = (FilterPredicatePropMatcher.Matcher.MatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.FilterPredicate.Value))));
+                        __iresult = (FilterPredicatePropMatcher.Matcher.MatchCompound(__tmp__.FilterPredicate.Value));
                     }
                     else if (!__tmp__.FilterPredicate.HasValue && !FilterPredicatePropMatcher.Specified)
                     {
@@ -683,7 +683,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     __result = (__result.Combine(__iresult));
                     if (__tmp__.Comma.HasValue && CommaPropMatcher.Specified)
                     {
-                        __iresult = (CommaPropMatcher.Matcher.MatchAtom(((global::Zenletia.Common.AST.Atom)(__tmp__.Comma.Value))));
+                        __iresult = (CommaPropMatcher.Matcher.MatchAtom(__tmp__.Comma.Value));
                     }
                     else if (!__tmp__.Comma.HasValue && !CommaPropMatcher.Specified)
                     {
@@ -698,7 +698,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                         return __iresult;
                     }
                     __result = (__result.Combine(__iresult));
-                    __iresult = (MigrationStatePropMatcher.MatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.MigrationState))));
+                    __iresult = (MigrationStatePropMatcher.MatchCompound(__tmp__.MigrationState));
                     if (!__iresult.Success)
                     {
                         return __iresult;
@@ -714,7 +714,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(global::Zenletia.Common.AST.ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult __bs__ = currBs;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlTableStretchOptions)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlTableStretchOptions)
                 {
                     global::Miberia.Transact.Sql.Ast.TSqlTableStretchOptions __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlTableStretchOptions)((object)compound);
                     // FilterPredicate comes first and sits outside any loop, so its presence check
@@ -722,7 +722,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     IEnumerable<IMatchResult> __tmp__1;
                     if (__tmp__.FilterPredicate.HasValue && FilterPredicatePropMatcher.Specified)
                     {
-                        __tmp__1 = (FilterPredicatePropMatcher.Matcher.MultiMatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.FilterPredicate.Value)), __bs__, ctxt));
+                        __tmp__1 = (FilterPredicatePropMatcher.Matcher.MultiMatchCompound(__tmp__.FilterPredicate.Value, __bs__, ctxt));
                     }
                     else if (!__tmp__.FilterPredicate.HasValue && !FilterPredicatePropMatcher.Specified)
                     {
@@ -740,7 +740,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                         __bs__ = __bi__;
                         if (__tmp__.Comma.HasValue && CommaPropMatcher.Specified)
                         {
-                            __tmp__2 = (CommaPropMatcher.Matcher.MultiMatchAtom(((global::Zenletia.Common.AST.Atom)(__tmp__.Comma.Value)), __bs__, ctxt));
+                            __tmp__2 = (CommaPropMatcher.Matcher.MultiMatchAtom(__tmp__.Comma.Value, __bs__, ctxt));
                         }
                         else if (!__tmp__.Comma.HasValue && !CommaPropMatcher.Specified)
                         {
@@ -757,7 +757,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                             __bs__ = __bi__1;
                             // MigrationState is required, so each surviving state must also match
                             // it before it is yielded.
-                            foreach (IMatchResult __bi__2 in MigrationStatePropMatcher.MultiMatchCompound(((global::Zenletia.Common.AST.ICompound)(__tmp__.MigrationState)), __bs__, ctxt))
+                            foreach (IMatchResult __bi__2 in MigrationStatePropMatcher.MultiMatchCompound(__tmp__.MigrationState, __bs__, ctxt))
                             {
                                 __bs__ = __bi__2;
                                 yield return __bs__;
@@ -802,7 +802,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
                 IMatchResult __result;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlAsFileTable)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlAsFileTable)
                 {
                     global::Miberia.Transact.Sql.Ast.TSqlAsFileTable __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlAsFileTable)((object)compound);
                     __result = (new MatchResult(true));
@@ -816,7 +816,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(global::Zenletia.Common.AST.ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult __bs__ = currBs;
-                if (((object)compound) is global::Miberia.Transact.Sql.Ast.TSqlAsFileTable)
+                if (compound is global::Miberia.Transact.Sql.Ast.TSqlAsFileTable)
                 {
                     global::Miberia.Transact.Sql.Ast.TSqlAsFileTable __tmp__ = (global::Miberia.Transact.Sql.Ast.TSqlAsFileTable)((object)compound);
                     yield return __bs__;

@@ -335,9 +335,9 @@ namespace Miberia.Transact.Sql.Ast.AMG
 				if(!oa.Success) return oa;
 				res = res.Combine(oa);
 				// Uses the same three-way optional rule as the hint clause above.
-				if(((AnsiSql.AST.SqlUpdateTarget)typedCompound).AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified)
-					oa = this.AsCorrelationNamePropMatcher.Matcher.MatchCompound(((AnsiSql.AST.SqlUpdateTarget)typedCompound).AsCorrelationName.Value);
-				else if(!((AnsiSql.AST.SqlUpdateTarget)typedCompound).AsCorrelationName.HasValue && !this.AsCorrelationNamePropMatcher.Specified)
+				if(typedCompound.AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified)
+					oa = this.AsCorrelationNamePropMatcher.Matcher.MatchCompound(typedCompound.AsCorrelationName.Value);
+				else if(!typedCompound.AsCorrelationName.HasValue && !this.AsCorrelationNamePropMatcher.Specified)
 					oa = new MatchResult(true);
 				else
 					oa = MatchResult.Fail;
@@ -378,9 +378,9 @@ namespace Miberia.Transact.Sql.Ast.AMG
 						// A mismatch here depends only on the node and the pattern, never on
 						// earlier alternatives. So yield break ends the enumeration as a whole.
 						// The results already yielded stay valid, and none can follow.
-						if(((AnsiSql.AST.SqlUpdateTarget)typedCompound).AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified)
-							Prodoa_Enu = AsCorrelationNamePropMatcher.Matcher.MultiMatchCompound(((AnsiSql.AST.SqlUpdateTarget)typedCompound).AsCorrelationName.Value, res, ctxt);
-						else if(!((AnsiSql.AST.SqlUpdateTarget)typedCompound).AsCorrelationName.HasValue && !AsCorrelationNamePropMatcher.Specified)
+						if(typedCompound.AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified)
+							Prodoa_Enu = AsCorrelationNamePropMatcher.Matcher.MultiMatchCompound(typedCompound.AsCorrelationName.Value, res, ctxt);
+						else if(!typedCompound.AsCorrelationName.HasValue && !AsCorrelationNamePropMatcher.Specified)
 							Prodoa_Enu = MatchResult.SingleElementSequence(res);
 						else
 							yield break;

@@ -107,7 +107,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           // it, and the reverse.
           if(c.Unique.HasValue && this.UniquePropMatcher.Specified)
           {
-            res = this.UniquePropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Unique.Value));
+            res = this.UniquePropMatcher.Matcher.MatchAtom(c.Unique.Value);
             if(!res.Success)
             {
               return res;
@@ -145,7 +145,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           r = r.Combine(res);
           if(c.Columnstore.HasValue && this.ColumnstorePropMatcher.Specified)
           {
-            res = this.ColumnstorePropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Columnstore.Value));
+            res = this.ColumnstorePropMatcher.Matcher.MatchAtom(c.Columnstore.Value);
             if(!res.Success)
             {
               return res;
@@ -162,7 +162,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           r = r.Combine(res);
           if(c.Lpar.HasValue && this.LparPropMatcher.Specified)
           {
-            res = this.LparPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Lpar.Value));
+            res = this.LparPropMatcher.Matcher.MatchAtom(c.Lpar.Value);
             if(!res.Success)
             {
               return res;
@@ -189,7 +189,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           // MultiMatchCompound and GenerateMatchinePattern.
           if(c.Rpar.HasValue && this.RparPropMatcher.Specified)
           {
-            res = this.RparPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Rpar.Value));
+            res = this.RparPropMatcher.Matcher.MatchAtom(c.Rpar.Value);
             if(!res.Success)
             {
               return res;
@@ -285,7 +285,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             res = b6;
             if(c.Unique.HasValue && this.UniquePropMatcher.Specified)
             {
-              b7 = this.UniquePropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Unique.Value), res, ctxt);
+              b7 = this.UniquePropMatcher.Matcher.MultiMatchAtom(c.Unique.Value, res, ctxt);
             }
             else if(!c.Unique.HasValue && !this.UniquePropMatcher.Specified)
             {
@@ -321,7 +321,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                 res = b10;
                 if(c.Columnstore.HasValue && this.ColumnstorePropMatcher.Specified)
                 {
-                  b11 = this.ColumnstorePropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Columnstore.Value), res, ctxt);
+                  b11 = this.ColumnstorePropMatcher.Matcher.MultiMatchAtom(c.Columnstore.Value, res, ctxt);
                 }
                 else if(!c.Columnstore.HasValue && !this.ColumnstorePropMatcher.Specified)
                 {
@@ -337,7 +337,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                   res = b12;
                   if(c.Lpar.HasValue && this.LparPropMatcher.Specified)
                   {
-                    b13 = this.LparPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Lpar.Value), res, ctxt);
+                    b13 = this.LparPropMatcher.Matcher.MultiMatchAtom(c.Lpar.Value, res, ctxt);
                   }
                   else if(!c.Lpar.HasValue && !this.LparPropMatcher.Specified)
                   {
@@ -358,7 +358,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                       res = b15;
                       if(c.Rpar.HasValue && this.RparPropMatcher.Specified)
                       {
-                        b16 = this.RparPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Rpar.Value), res, ctxt);
+                        b16 = this.RparPropMatcher.Matcher.MultiMatchAtom(c.Rpar.Value, res, ctxt);
                       }
                       else if(!c.Rpar.HasValue && !this.RparPropMatcher.Specified)
                       {
@@ -529,7 +529,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           // pattern that leaves the keyword unspecified.
           if(c.AscDescKeyword.HasValue && this.AscDescKeywordPropMatcher.Specified)
           {
-            res = this.AscDescKeywordPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.AscDescKeyword.Value));
+            res = this.AscDescKeywordPropMatcher.Matcher.MatchAtom(c.AscDescKeyword.Value);
             if(!res.Success)
             {
               return res;
@@ -567,7 +567,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             res = b6;
             if(c.AscDescKeyword.HasValue && this.AscDescKeywordPropMatcher.Specified)
             {
-              b7 = this.AscDescKeywordPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.AscDescKeyword.Value), res, ctxt);
+              b7 = this.AscDescKeywordPropMatcher.Matcher.MultiMatchAtom(c.AscDescKeyword.Value, res, ctxt);
             }
             else if(!c.AscDescKeyword.HasValue && !this.AscDescKeywordPropMatcher.Specified)
             {
@@ -628,7 +628,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           var c = (TSqlDataConsistencyCheck)compound;
           r = new Zenletia.Common.Tools.Matching.MatchResult(true);
           // OnOff is not wrapped in an option, so it is matched directly with no presence check.
-          res = this.OnOffPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)c.OnOff));
+          res = this.OnOffPropMatcher.MatchAtom(c.OnOff);
           if(!res.Success)
           {
             return res;
@@ -650,7 +650,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
         if(compound is TSqlDataConsistencyCheck)
         {
           var c = (TSqlDataConsistencyCheck)compound;
-          foreach (var b6 in this.OnOffPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.OnOff), res, ctxt))
+          foreach (var b6 in this.OnOffPropMatcher.MultiMatchAtom(c.OnOff, res, ctxt))
           {
             res = b6;
             yield return res;
@@ -749,7 +749,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           var c = (TSqlOffMigrationState)compound;
           r = new Zenletia.Common.Tools.Matching.MatchResult(true);
           // Off is matched first. When it fails, MigrationState is never examined.
-          res = this.OffPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Off));
+          res = this.OffPropMatcher.MatchAtom(c.Off);
           if(!res.Success)
           {
             return res;
@@ -777,7 +777,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           // The nested loops pair every Off alternative with every MigrationState alternative.
           // MigrationState is matched against the bindings of the Off alternative in hand, so 2
           // Off ways and 2 MigrationState ways give up to 4 results.
-          foreach (var b6 in this.OffPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Off), res, ctxt))
+          foreach (var b6 in this.OffPropMatcher.MultiMatchAtom(c.Off, res, ctxt))
           {
             res = b6;
             foreach (var b7 in this.MigrationStatePropMatcher.MultiMatchCompound(c.MigrationState, res, ctxt))
