@@ -48,7 +48,7 @@ public abstract class BaseExecHelperGenerator<T> : JsHelperGenerator, IExecHelpe
         comments = [];
         HandleBindingsWithMissingDependencies(node, ctx, comments, hasBindings);
         var prettyQuery = CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, true, false,
-            (IDecorated) ctx.ItemInstance);
+             ctx.ItemInstance);
         var codeWithBindings = Js.Literal(prettyQuery, QuoteType.BackTick);
         
         var argumentList = InitializeArgumentListForExecCall(ctx, hasBindings, codeWithBindings);
@@ -222,7 +222,7 @@ public abstract class BaseExecHelperGenerator<T> : JsHelperGenerator, IExecHelpe
         var catchFunctionAccess = Js.SingleAccess("catchFunction");
         // The custom catch function runs before the handler-or-throw step, so it sees the error
         // even when the throw follows and ends the catch block.
-        var customCatchFunction = Js.If(catchFunctionAccess, Js.ExpressionStat(Js.Call(Js.Id("catchFunction"),Js.ArgList(Sequence.Create<JSExpr, JSComma>((JSExpr)Js.SingleAccess("error"))))));
+        var customCatchFunction = Js.If(catchFunctionAccess, Js.ExpressionStat(Js.Call(Js.Id("catchFunction"),Js.ArgList(Sequence.Create<JSExpr, JSComma>(Js.SingleAccess("error"))))));
         // The catch body order matters: MESSAGE_TEXT, SQLCODE and SQLSTATE must be assigned before
         // msg interpolates them, or the template would read stale or undefined values.
         return Js.Try(tryBlock, Js.Catch("error", Js.Block(Sequence.Create<JSStat>(messageTextStatement,

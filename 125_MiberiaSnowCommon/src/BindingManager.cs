@@ -109,7 +109,7 @@ public abstract class BindingManager
     protected internal virtual bool IsSingleAccessAColumnInTable(ISqlName name, IAnsiSymbolResolver resolver)
     {
         var key = KeyFactory.CreateKey(name.GetName(NameFormat.SimpleQualified));
-        return ((ISymbolResolver)resolver).GetSymbol(key) is IColumnSymbol;
+        return resolver.GetSymbol(key) is IColumnSymbol;
     }
 
     protected internal virtual bool ShouldBeMarkedAsBinding(ISqlName node, PreProcessContext ctx)

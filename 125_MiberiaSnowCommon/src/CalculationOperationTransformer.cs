@@ -39,7 +39,7 @@ namespace Miberia.Snow.Common
         {
             // The original SQL text goes into the issue comment, and a JavaScript null stands in
             // for the unsupported expression.
-            var expressionText = CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, true, false, (IDecorated)ctx.ItemInstance);
+            var expressionText = CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, true, false, ctx.ItemInstance);
             ToJsCommentUtils.AddJsErrorExpression(node, target, JSEmit.Instance.Null(), IssueName.ExpressionNotSupported, ctx, expressionText);
         }
 

@@ -118,7 +118,7 @@ namespace Miberia.Snow.Common
             if(ctx.OriginalNode is not ISqlTopLevelObject block)
                 return;
             
-            var id = AssessmentDecorations.GetCodeUnitId((ICompound)block, ctx.ItemInstance);
+            var id = AssessmentDecorations.GetCodeUnitId(block, ctx.ItemInstance);
             AssessmentDecorations.SetCodeUnitId(result, ctx.ItemInstance, id);
         }
         

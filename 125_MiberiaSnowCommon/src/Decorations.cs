@@ -437,7 +437,7 @@ public static class Decorations
     /// </summary>
     public static List<SequenceCurrvalCapture> GetSequenceCurrvalSetStatements(this ICompound node, IDecorable instance)
     {
-        return GetDecoration<List<SequenceCurrvalCapture>>(node, instance, SequenceCurrvalSetStatements, (List<SequenceCurrvalCapture>)null);
+        return GetDecoration<List<SequenceCurrvalCapture>>(node, instance, SequenceCurrvalSetStatements, null);
     }
 
     /// <summary>
@@ -457,7 +457,7 @@ public static class Decorations
     /// </summary>
     public static List<string> GetSequenceCurrvalDeclareVariables(this ICompound node, IDecorable instance)
     {
-        return GetDecoration<List<string>>(node, instance, SequenceCurrvalDeclareVariables, (List<string>)null);
+        return GetDecoration<List<string>>(node, instance, SequenceCurrvalDeclareVariables, null);
     }
 
     public static void MarkOptionAsTransformed(this ISqlDdlOption node, IDecorable instance)

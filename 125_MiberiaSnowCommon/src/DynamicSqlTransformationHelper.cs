@@ -117,7 +117,7 @@ public abstract class DynamicSqlTransformationHelper<TContext> where TContext : 
         // Only literals typed as string hold SQL text; numbers and others are left unchanged.
         if (AnsiTypeSolver.Instance.GetType(literalExpr) == SqlType.String)
         {
-            string sqlText = ((Atom)literalExpr.Literal).Text;
+            string sqlText = literalExpr.Literal.Text;
             if (embeddedTransformer.TryTransformEmbeddedSql(sqlText, out string sqlText2, out var ast)
                 && ast != null)
             {

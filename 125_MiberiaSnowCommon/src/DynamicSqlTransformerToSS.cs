@@ -40,7 +40,7 @@ public class DynamicSqlTransformerToSS<TInContext, TOutContext>
         // Placeholders are numbered starting after any enclosing ones, so nested conversions use
         // distinct keys.
         context.NumberAfterEnclosingPlaceholders(node);
-        collector.Execute((IAst) node, context, null);
+        collector.Execute(node, context, null);
         string concatenatedText = context.ConcatenatedSqlBuilder.ToString();
         if (!string.IsNullOrEmpty(concatenatedText))
         {

@@ -69,7 +69,7 @@ public static class EmbeddedSqlEwiHarvester {
             }
             // Args enter the key only as a hash. Two EWIs whose argument lists hash alike but
             // differ in content are therefore merged as duplicates.
-            var key = (ewi.IssueName, ewi.Position, ewi.Line, ewi.Column, ArgsHash((ImmutableList<object>)ewi.EwiDescriptionArguments));
+            var key = (ewi.IssueName, ewi.Position, ewi.Line, ewi.Column, ArgsHash(ewi.EwiDescriptionArguments));
             if (seenKeys.Add(key)) {
                 yield return ewi;
             }

@@ -77,9 +77,9 @@ public static class NameManipulationUtils
     {
         return name switch
         {
-            SqlDotName dotName => dotName.Right as ISqlName,
-            SqlQualifiedNameExpr qualifiedNameExpr => qualifiedNameExpr.Right as ISqlName,
-            SqlMemberAccessExpr memberAccessExpr => memberAccessExpr.Member as ISqlName,
+            SqlDotName dotName => dotName.Right,
+            SqlQualifiedNameExpr qualifiedNameExpr => qualifiedNameExpr.Right,
+            SqlMemberAccessExpr memberAccessExpr => memberAccessExpr.Member,
             _ => null
         };
     }

@@ -557,7 +557,7 @@ namespace Miberia.Snow.Common
                 ctx.CurrentFileLocator,
                 true,
                 false,
-                (IDecorated)ctx.ItemInstance);
+                ctx.ItemInstance);
 
             node = node.AddCommentInPosition(commentPos, statementText, SqlEmit.Instance, ctx.ItemInstance, ctx);
             // The statement-commented warning always goes above the receiving node, whatever

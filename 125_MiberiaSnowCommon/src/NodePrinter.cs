@@ -19,7 +19,7 @@ public static class NodePrinter
     using (var writer = new StringWriter())
     {
       PrettyPrinterOptions options = PrettyPrinterOptions.Spaced();
-      root.Services.PrettyPrinter.Print(root, writer, options, itemInstance as IDecorated, locator);
+      root.Services.PrettyPrinter.Print(root, writer, options, itemInstance, locator);
       return writer.ToString();
     }
   }

@@ -29,7 +29,7 @@ namespace Miberia.Snow.Common
             // This mirrors the call side: two or more outputs are bundled into one object keyed by
             // name, a single output is returned bare, and no output returns NULL.
             var valueExpr = count > 1
-                ? (SqlExpr)GenerateObjectConstruct(procedureParameters)
+                ? GenerateObjectConstruct(procedureParameters)
                 : count == 1
                     ? sql.SingleNameExpr((SqlIdent)GetTransformedVariableName(outputParams.First().Name))
                     : sql.LiteralExpr(sql.Literal(LiteralValue.Null, comments: default));

@@ -37,7 +37,7 @@ namespace Miberia.Snow.Common
             node.SetSsUdfUnsupportedElementsList([.. ctx.UnsupportedSsUdfElements], ctx.ItemInstance);
             ctx.UnsupportedSsUdfElements = [];
 
-            var symbol = ctx.SymbolResolver.GetSymbol<Miberia.AnsiSql.SymbolTable.Interfaces.IFunctionSymbol>((ISqlNamedElement)node);
+            var symbol = ctx.SymbolResolver.GetSymbol<Miberia.AnsiSql.SymbolTable.Interfaces.IFunctionSymbol>(node);
             // Under custom function resolution the target is not recorded in the shared map;
             // TryAdd keeps the first target stored for a key.
             if (symbol is not null && !ctx.IsCustomFunctionResolution())

@@ -14,7 +14,7 @@ namespace Miberia.Snow.Common
         protected override bool IsApplicable(SqlIdentityColumnRestartOption node, ToSnowContext context)
         {
             // Only the RESTART keyword form of the option is removed; other keywords are kept.
-            return ((SqlKeyword)node.Keyw).Kind == Keyword.Restart;
+            return node.Keyw.Kind == Keyword.Restart;
         }
     }
 }

@@ -37,7 +37,7 @@ public static class ToJsCommentUtils
         var jsNode = JSEmit.Instance.EmptyStat();
         List<string> lines =
         [
-            " " + MarkerCommentFilter.StripMarkerSubstrings(CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, decorated: (IDecorated)ctx.ItemInstance)) + " "
+            " " + MarkerCommentFilter.StripMarkerSubstrings(CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, decorated: ctx.ItemInstance)) + " "
         ];
         jsNode = NodeCommentsUtils.ApplyBlockCommentToSqlNodeAbove(lines, jsNode)
             .AddOriginalComments(comments);
@@ -59,7 +59,7 @@ public static class ToJsCommentUtils
     {
         var comments = node.CopyNodeComments(EmbeddedCommentsBehavior.All);
         // Trimmed before padding so exactly one space surrounds the inline SQL.
-        var sqlNodeString = " " + MarkerCommentFilter.StripMarkerSubstrings(CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, decorated: (IDecorated)ctx.ItemInstance)).Trim() + " ";
+        var sqlNodeString = " " + MarkerCommentFilter.StripMarkerSubstrings(CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, decorated: ctx.ItemInstance)).Trim() + " ";
         defaultExpression = defaultExpression
             .ApplyBlockCommentToSqlNodeRight(sqlNodeString)
             .AddOriginalComments(comments);

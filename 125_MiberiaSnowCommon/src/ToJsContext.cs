@@ -351,7 +351,7 @@ namespace Miberia.Snow.Common
             {
                 // Assumes the search context is also an IContextItem with a current source
                 // builder.
-                var currentfilename = ((IContextItem)context).CurrentItem.SourceBuilder.Name;
+                var currentfilename = context.CurrentItem.SourceBuilder.Name;
                 FullLocation nodeLocation = locationService.GetLocation(node, this);
                 string errorMessageProcessed = EwiManager.ProcessEWI(node, this, IssueName.TransformationGeneralError, nodeFriendlyName, nodeLocation.Line, currentfilename);
 

@@ -131,7 +131,7 @@ public class XmlAstSerializer : AstSerializer
     public override void SetParentAsCurrent()
     {
         if (CurrentNode.Parent == null) return;
-        CurrentNode = (CurrentNode.Parent as XElement)!;
+        CurrentNode = CurrentNode.Parent!;
     }
 
     private void TryAddLocationInfo(IAst ast, AstSerializationContext ctx, XElement xmlNode)

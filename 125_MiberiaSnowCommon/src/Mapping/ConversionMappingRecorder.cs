@@ -180,7 +180,7 @@ internal sealed class ConversionMappingRecorder : IConversionMappingRecorder
             return;
         }
 
-        IAst original = ((IReplaceState)args.Context).ReplaceState.OriginalNode;
+        IAst original = args.Context.ReplaceState.OriginalNode;
         // Top-level containers and non-statement nodes are excluded here; wrappers are not, so
         // they still reach the bucket.
         if (original.IsRecordableStatement() is false || original.IsTopLevelContainer())

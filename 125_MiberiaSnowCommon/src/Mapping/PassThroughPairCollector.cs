@@ -109,7 +109,7 @@ internal sealed class PassThroughPairCollector : BaseSearchAstDelegate<ICompound
             return ctx.Factory.Build(claimant.Node, pairKind, [], claimant.Start, claimant.End);
         }
 
-        var source = CommonUtils.PrettyPrint(claimant.Node, ctx.Locator, true, false, ctx.ItemInstance as IDecorated);
+        var source = CommonUtils.PrettyPrint(claimant.Node, ctx.Locator, true, false, ctx.ItemInstance);
         return ctx.Factory.Build(claimant.Node, pairKind, [ source ], claimant.Start, claimant.End);
     }
 }

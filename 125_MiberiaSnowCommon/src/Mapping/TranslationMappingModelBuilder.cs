@@ -46,7 +46,7 @@ internal sealed class TranslationMappingModelBuilder : ITranslationMappingModelB
         var factory = new MappingPairFactory(locator, decorated, targetFile);
 
         // Walk in reverse so the last pair recorded for a source range wins.
-        foreach (var (source, rawTargets, pairKind) in ((IEnumerable<RawPair>)bucket.Pairs).Reverse())
+        foreach (var (source, rawTargets, pairKind) in bucket.Pairs.Reverse())
         {
             var (start, end) = NodeExtent.Lines(source, locator);
             // Invalid lines, wrappers, top-level containers and already-seen ranges are skipped.

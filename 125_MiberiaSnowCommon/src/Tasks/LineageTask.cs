@@ -55,7 +55,7 @@ public abstract class LineageTask: SnowConvertCollector<LineageContext>
             builder,
             CreateSymbolResolverForSource(source), source.GetLocatorToken(),
             exceptionsInventory.GetDataLineageExceptions(),
-            (ExceptionHandler)null,
+            null,
             lineOffset,
             builder.GetItemName(),
             cellId

@@ -60,7 +60,7 @@ namespace Miberia.Snow.Common.Delegates.DynamicSqlAnalysis
             // Register the execution as a code unit, using its origin node when one exists.
             if (node is ISqlCodeUnit && codeUnitStateHandler != null)
             {
-                var origin = OriginNodeLocator.FindOriginCounterpart((ICompound)node, ctx) ?? node;
+                var origin = OriginNodeLocator.FindOriginCounterpart(node, ctx) ?? node;
                 codeUnitStateHandler.AddCodeUnit(origin, ctx);
             }
 
@@ -389,7 +389,7 @@ namespace Miberia.Snow.Common.Delegates.DynamicSqlAnalysis
             }
 
             // Mark the origin node of the execution, not the replacement.
-            var origin = OriginNodeLocator.FindOriginCounterpart((ICompound)node, ctx);
+            var origin = OriginNodeLocator.FindOriginCounterpart(node, ctx);
             if (origin != null)
             {
                 // When the origin counterpart is not found, no penalty is recorded.

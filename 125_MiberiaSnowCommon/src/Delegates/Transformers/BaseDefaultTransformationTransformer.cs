@@ -54,7 +54,7 @@ public abstract class BaseDefaultTransformationTransformer<TContext> : BaseTrans
 
             EwiProcessor.AddEwiDecoration(
                 result,
-                (IAst)originalNode,
+                originalNode,
                 ctx,
                 issueName,
                 CommentPos.Above,

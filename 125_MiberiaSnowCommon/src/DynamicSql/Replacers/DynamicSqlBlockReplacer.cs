@@ -81,7 +81,7 @@ public class DynamicSqlBlockReplacer : BaseReplaceAstDelegate<SqlDynamicSqlBlock
     protected override bool Replace(SqlDynamicSqlBlockExpr node, ToSnowContext ctx, out SqlExpr result)
     {
         // Marks the pre-rewrite node so its dynamic SQL markers count as handled by this block.
-        if (((ReplaceState)ctx).OriginalNode is Zenletia.Common.AST.ICompound originalCompound)
+        if (ctx.OriginalNode is Zenletia.Common.AST.ICompound originalCompound)
         {
             Decorations.SetDynamicSqlMarkersConsumed(originalCompound, ctx.ItemInstance);
         }
@@ -98,7 +98,7 @@ public class DynamicSqlBlockReplacer : BaseReplaceAstDelegate<SqlDynamicSqlBlock
         bool anyMarkersSalvaged = false;
         bool anyBranchFailed = false;
         var ewisByWrapId = new Dictionary<int, List<Miberia.Snow.Assessment.Models.Ewi>>();
-        var originalBlock = ((ReplaceState)ctx).OriginalNode as SqlDynamicSqlBlockExpr;
+        var originalBlock = ctx.OriginalNode as SqlDynamicSqlBlockExpr;
         // Current and original branches are paired by index. Branches beyond the original count
         // have no original and can never count as commented.
         int originalBranchCount = originalBlock != null ? originalBlock.Branches.Count : 0;
@@ -500,7 +500,7 @@ public class DynamicSqlBlockReplacer : BaseReplaceAstDelegate<SqlDynamicSqlBlock
             return origin;
         }
 
-        var originalNode = ((ReplaceState)ctx).OriginalNode;
+        var originalNode = ctx.OriginalNode;
         return originalNode as Zenletia.Common.AST.ICompound;
     }
 
@@ -533,7 +533,7 @@ public class DynamicSqlBlockReplacer : BaseReplaceAstDelegate<SqlDynamicSqlBlock
 
     protected virtual string PrettyPrintBranchForReconstruction(Zenletia.Common.AST.ICompound branch, ToSnowContext ctx)
     {
-        return CommonUtils.PrettyPrint(branch, ctx.CurrentFileLocator, true, false, (IDecorated)ctx.ItemInstance);
+        return CommonUtils.PrettyPrint(branch, ctx.CurrentFileLocator, true, false, ctx.ItemInstance);
     }
 
     private static void AttachEwisToSetsByBackPropId(

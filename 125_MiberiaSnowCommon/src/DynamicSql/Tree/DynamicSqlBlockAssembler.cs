@@ -338,7 +338,7 @@ public sealed class DynamicSqlBlockAssembler
         // Single quotes are doubled so the text stays inside the N'' literal.
         return Sql.Concatenation(
             expr,
-            (SqlExpr)Sql.LiteralExpr(Sql.NlString(text.Replace("'", "''"))),
+            Sql.LiteralExpr(Sql.NlString(text.Replace("'", "''"))),
             default);
     }
 
@@ -952,11 +952,11 @@ public sealed class DynamicSqlBlockAssembler
         List<SqlArgumentBase> arguments =
         [
             Sql.Argument(operand),
-            Sql.Argument((SqlExpr)Sql.LiteralExpr(Sql.NlString(searchText))),
-            Sql.Argument((SqlExpr)Sql.LiteralExpr(Sql.NlString(replacementText))),
+            Sql.Argument(Sql.LiteralExpr(Sql.NlString(searchText))),
+            Sql.Argument(Sql.LiteralExpr(Sql.NlString(replacementText))),
         ];
         return Sql.FunctionExpr(
-            (SqlExpr)Sql.SingleNameExpr((SqlIdent)"REPLACE"),
+            Sql.SingleNameExpr((SqlIdent)"REPLACE"),
             Sql.ArgumentList(arguments));
     }
 
@@ -978,7 +978,7 @@ public sealed class DynamicSqlBlockAssembler
             name = markerName;
         }
 
-        return Sql.HostParameterName((SqlExpr)Sql.SingleNameExpr((SqlIdent)name));
+        return Sql.HostParameterName(Sql.SingleNameExpr((SqlIdent)name));
     }
 
     private sealed class OperandVisitor : IDynamicSqlNodeVisitor<SqlExpr?>

@@ -68,7 +68,7 @@ public sealed class TestbedCallArgumentCollector : TestbedMiningCollectorBase<IS
         {
             string? parameterName = param.GetParameterName();
             bool named = !string.IsNullOrEmpty(parameterName);
-            int? index = named ? (int?)null : positionalIndex;
+            int? index = named ? null : positionalIndex;
             if (!named) positionalIndex++;
 
             // An argument with no expression still consumed its positional slot above, keeping

@@ -196,7 +196,7 @@ public class QualifiedNameExprRenamingReplacer : SingleReplaceAstDelegate<SqlQua
     {
         // Under a function the whole qualified name is looked up. Otherwise only the left
         // qualifier is looked up, and the right part is appended back when the node is emitted.
-        return context.Parent is SqlFunctionExpr ? ((SqlExprName)node).GetName(NameFormat.SimpleQualified)
+        return context.Parent is SqlFunctionExpr ? node.GetName(NameFormat.SimpleQualified)
                                                  : node.Left.GetName(NameFormat.SimpleQualified);
     }
 
