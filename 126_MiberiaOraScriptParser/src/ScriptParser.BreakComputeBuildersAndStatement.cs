@@ -503,7 +503,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, SnowFlake.Common.Scr
         // token, checked before the second slash alternative.
         if (head?.VSpacing == 2)
         {
-            return CreateStatementWithTermination(stat, (Token)null);
+            return CreateStatementWithTermination(stat, null);
         }
 
         if (!(head?.MλMatch(_SLASH, this, default(RObjectType)) ?? false))
@@ -537,6 +537,6 @@ public partial class ScriptParser : BaseParser<OrasSource>, SnowFlake.Common.Scr
 
         // Every path that matches nothing still wraps the statement with a null terminator, so
         // this method never fails for a parsed statement.
-        return CreateStatementWithTermination(stat, (Token)null);
+        return CreateStatementWithTermination(stat, null);
     }
 }

@@ -419,7 +419,7 @@ namespace Miberia.Ora.Script.Parser
                     MλMatched(cursor.c.Value);
                     Token keyword = cursor.c.Value;
                     cursor.c.SyncParent();
-                    return CreateReportClause(keyword, (OrasLiteralExpr)null);
+                    return CreateReportClause(keyword, null);
                 }
                 cursor.c.Rollback();
             }
@@ -440,7 +440,7 @@ namespace Miberia.Ora.Script.Parser
                     cursor.c.Sync();
                     cursor.c.Commit();
                     cursor.c.SyncParent();
-                    return this.CreateReportClause((Token)null, value);
+                    return this.CreateReportClause(null, value);
                 }
                 cursor.c.Rollback();
             }

@@ -227,7 +227,7 @@ namespace Miberia.Ora.Script.Parser
 		{
 			// Both the file name and the spool option are optional. A null for either reaches the
 			// node as null, so SPOOL with no arguments still builds an OrasSpool.
-			return new OrasSpool(ToAtom(spoolTk, Keyword.Spool), (fileName != null) ? fileName : ((OrasLiteralExpr)null), (spoolOption != null) ? spoolOption : ((OrasSpoolKeyword)null));
+			return new OrasSpool(ToAtom(spoolTk, Keyword.Spool), (fileName != null) ? fileName : null, (spoolOption != null) ? spoolOption : null);
 		}
 
 		protected virtual IOrasScriptTopLevelCommand CreateShow(Token showToken, IList<OrasShowOption> options)
@@ -251,7 +251,7 @@ namespace Miberia.Ora.Script.Parser
 		{
 			// Both the argument and the object name may be null when SHOW ERRORS has no
 			// qualifiers. Only the ERRORS keyword is required.
-			return new OrasShowErrorOption(ToAtom(errorsToken, Keyword.Errors), (argument != null) ? argument : ((OrasShowErrorOptionArgument)null), (objectName != null) ? objectName : ((OrasLiteralExpr)null));
+			return new OrasShowErrorOption(ToAtom(errorsToken, Keyword.Errors), (argument != null) ? argument : null, (objectName != null) ? objectName : null);
 		}
 
 		protected virtual OrasErrorObject CreateErrorObject(Token tk)
@@ -327,12 +327,12 @@ namespace Miberia.Ora.Script.Parser
 		{
 			// When parameterToken is null, CreateParameterKind returns null, so the option can
 			// exist with no kind. A null parameterName is passed through unchanged as well.
-			return new OrasShowParameterOption(CreateParameterKind(parameterToken), (parameterName != null) ? parameterName : ((OrasLiteralExpr)null));
+			return new OrasShowParameterOption(CreateParameterKind(parameterToken), (parameterName != null) ? parameterName : null);
 		}
 
 		protected virtual OrasShowRecyclebinOption CreateShowRecyclebinOption(Token recyclebinToken, OrasLiteralExpr literal)
 		{
-			return new OrasShowRecyclebinOption(ToAtom(recyclebinToken, Keyword.Recyclebin), (literal != null) ? literal : ((OrasLiteralExpr)null));
+			return new OrasShowRecyclebinOption(ToAtom(recyclebinToken, Keyword.Recyclebin), (literal != null) ? literal : null);
 		}
 
 		protected virtual OrasDataTypeOption CreateAcceptDataTypeOption(Token tk)

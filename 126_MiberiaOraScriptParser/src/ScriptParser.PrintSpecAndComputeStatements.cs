@@ -165,7 +165,7 @@ namespace Miberia.Ora.Script.Parser
             m &= ~(1u << 2);
             m &= ~(1u << 3);
             m &= ~(1u << 5);
-            if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._BOLD, this) : false))
+            if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._BOLD, this) : false))
             {
                 this.MλMatched(c.c.Value);
                 goto OK;
@@ -177,7 +177,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 0)) == 0)
             {
                 m |= (1 << 0);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._CE, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._CE, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -188,7 +188,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 1)) == 0)
             {
                 m |= (1 << 1);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._CENTER, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._CENTER, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -199,7 +199,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 2)) == 0)
             {
                 m |= (1 << 2);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._LE, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._LE, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -210,7 +210,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 3)) == 0)
             {
                 m |= (1 << 3);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._LEFT, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._LEFT, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -221,7 +221,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 4)) == 0)
             {
                 m |= (1 << 4);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._R, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._R, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -232,7 +232,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 5)) == 0)
             {
                 m |= (1 << 5);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._RIGHT, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._RIGHT, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -289,7 +289,7 @@ namespace Miberia.Ora.Script.Parser
             m &= ~(1u << 0);
             m &= ~(1u << 7);
             m &= ~(1u << 6);
-            if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._COL, this) : false))
+            if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._COL, this) : false))
             {
                 this.MλMatched(c.c.Value);
                 goto OK;
@@ -299,7 +299,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 0)) == 0)
             {
                 m |= (1 << 0);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._FORMAT, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._FORMAT, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -310,7 +310,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 6)) == 0)
             {
                 m |= (1 << 6);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._S, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._S, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -321,7 +321,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 7)) == 0)
             {
                 m |= (1 << 7);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._SKIP, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._SKIP, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -332,7 +332,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 8)) == 0)
             {
                 m |= (1 << 8);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._TAB, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._TAB, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -390,7 +390,7 @@ namespace Miberia.Ora.Script.Parser
                 goto FAIL;
             }
             
-            if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._WHENEVER, this) : false))
+            if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._WHENEVER, this) : false))
             {
                 this.MλMatched(c.c.Value);
                 f_2557 = c.c.Value;
@@ -407,7 +407,7 @@ namespace Miberia.Ora.Script.Parser
             
             c.c.Save();
             m &= ~(1u << 2);
-            if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._SQLERROR, this) : false))
+            if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._SQLERROR, this) : false))
             {
                 this.MλMatched(c.c.Value);
                 goto OK;
@@ -491,7 +491,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 2)) == 0)
             {
                 m |= (1 << 2);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._OSERROR, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._OSERROR, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -531,7 +531,7 @@ namespace Miberia.Ora.Script.Parser
             
             c.c.Save();
             m &= ~(1u << 0);
-            if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._CHANGE, this) : false))
+            if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._CHANGE, this) : false))
             {
                 this.MλMatched(c.c.Value);
                 goto OK;
@@ -545,7 +545,7 @@ namespace Miberia.Ora.Script.Parser
             // into RESTART and then FAIL. There the C alternative is tried once, guarded by bit 0.
             if(c.c.MoveNext())
             {
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._TEXTARGUMENT, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._TEXTARGUMENT, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     f_2570 = c.c.Value;
@@ -562,7 +562,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 0)) == 0)
             {
                 m |= (1 << 0);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._C, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._C, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;
@@ -607,7 +607,7 @@ namespace Miberia.Ora.Script.Parser
             
             c.c.Save();
             m &= ~(1u << 0);
-            if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._COMPUTE, this) : false))
+            if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._COMPUTE, this) : false))
             {
                 this.MλMatched(c.c.Value);
                 goto OK;
@@ -642,7 +642,7 @@ namespace Miberia.Ora.Script.Parser
             if((m & (1 << 0)) == 0)
             {
                 m |= (1 << 0);
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._COMP, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch(Tokens._COMP, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     goto OK;

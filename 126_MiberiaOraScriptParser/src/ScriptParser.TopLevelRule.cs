@@ -97,7 +97,7 @@ public partial class ScriptParser:BaseParser<global::Miberia.Ora.Script.Ast.Oras
 
         // A missing terminator is valid: the statement is still built, with a null terminator
         // token.
-        return this.CreateStatementWithTermination(stat, (Coco.Token)null);
+        return this.CreateStatementWithTermination(stat, null);
     }
     
 

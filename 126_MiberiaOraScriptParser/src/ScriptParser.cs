@@ -48,7 +48,7 @@ namespace Miberia.Ora.Script.Parser
             // The nested SQL parser is created lazily, once per script parser, and reused for
             // later names.
             nested ??= new OraParser(parsingErrorMessageCustomizer, isDynamicSqlContext);
-            return ((SqlParser)nested).ParseName(new StringBuffer(code), cancellationToken);
+            return nested.ParseName(new StringBuffer(code), cancellationToken);
         }
 
         /// <summary>
