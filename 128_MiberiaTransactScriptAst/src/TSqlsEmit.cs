@@ -26,8 +26,8 @@ namespace Miberia.Transact.Script.Ast
         {
             // Nulls become Empty here, so the internal Create methods can assume non-null
             // sequences.
-            return CreateBatch((object)statements == null ? Sequence<IScriptStat>.Empty : statements,
-                               (object)go == null ? Sequence<TSqlsGo>.Empty : go
+            return CreateBatch(statements == null ? Sequence<IScriptStat>.Empty : statements,
+                               go == null ? Sequence<TSqlsGo>.Empty : go
                                );
         }
 
@@ -113,7 +113,7 @@ namespace Miberia.Transact.Script.Ast
             )
         {
             // Null means an empty unit, unlike Copy, where null keeps the existing batches.
-            return CreateUnit((object)batches == null ? Sequence<TSqlsBatch>.Empty : batches);
+            return CreateUnit(batches == null ? Sequence<TSqlsBatch>.Empty : batches);
         }
 
         [ExcludeFromCodeCoverage]

@@ -220,7 +220,7 @@ namespace Miberia.Transact.Script.Ast
 
             public Builder(TSqlsUnit origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     this.batches = origin.Batches;
                 }
@@ -255,7 +255,7 @@ namespace Miberia.Transact.Script.Ast
             {
                 // An existing node is copied so the copy tracking stays linked to the origin
                 // through CopyTrackerToken.
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     // Pending builder edits take precedence over the plain Batches value.
                     return Origin.Copy(

@@ -34,7 +34,7 @@ namespace Miberia.Transact.Script.Ast
         public override bool SEquals(IAst other)
         {
             TSqlsWhiteSpace othr = other as TSqlsWhiteSpace;
-            return (object)othr != null && othr.Text == Text;
+            return othr != null && othr.Text == Text;
         }
 
         #region Some class members necessary for some services and main subsystems:
