@@ -38,7 +38,7 @@ namespace Miberia.GP.Sql.Parser
 				// nested ifs to throw_485000_, just as for a mismatched token.
 				if (c.c.MoveNext()) {
 					bool unused___cond_565000_;
-					if ((object)c.c.Value == null) {
+					if (c.c.Value == null) {
 						var unused___common_0 = Miberia.AnsiSql.Parser.Tokens._PARTITION;
 					    unused___cond_565000_ = false;
 					}
@@ -59,7 +59,7 @@ namespace Miberia.GP.Sql.Parser
 					v = c.c.Value;
 					if (c.c.MoveNext()) {
 						bool unused___cond_585000_;
-						if ((object)c.c.Value == null) {
+						if (c.c.Value == null) {
 							var unused___common_1 = Miberia.AnsiSql.Parser.Tokens._BY;
 						    unused___cond_585000_ = false;
 						}
@@ -96,7 +96,7 @@ namespace Miberia.GP.Sql.Parser
 							ap = ao;
 							if (c.c.MoveNext()) {
 								bool unused___cond_625000_;
-								if ((object)c.c.Value == null) {
+								if (c.c.Value == null) {
 									var unused___common_2 = Miberia.AnsiSql.Parser.Tokens._LPAR;
 								    unused___cond_625000_ = false;
 								}
@@ -131,7 +131,7 @@ namespace Miberia.GP.Sql.Parser
 								c.c.Commit();
 								if (c.c.MoveNext()) {
 									bool unused___cond_655000_;
-									if ((object)c.c.Value == null) {
+									if (c.c.Value == null) {
 										var unused___common_3 = Miberia.AnsiSql.Parser.Tokens._RPAR;
 									    unused___cond_655000_ = false;
 									}
@@ -353,7 +353,7 @@ namespace Miberia.GP.Sql.Parser
 				t_830000_ = c.c.RootIndex;
 				if (c.c.MoveNext()) {
 					bool unused___cond_846000_;
-					if ((object)c.c.Value == null) {
+					if (c.c.Value == null) {
 						var unused___common_4 = Tokens._SUBPARTITION;
 					    unused___cond_846000_ = false;
 					}
@@ -374,7 +374,7 @@ namespace Miberia.GP.Sql.Parser
 					v = c.c.Value;
 					if (c.c.MoveNext()) {
 						bool unused___cond_866000_;
-						if ((object)c.c.Value == null) {
+						if (c.c.Value == null) {
 							var unused___common_5 = Miberia.AnsiSql.Parser.Tokens._TEMPLATE;
 						    unused___cond_866000_ = false;
 						}
@@ -395,7 +395,7 @@ namespace Miberia.GP.Sql.Parser
 						an = c.c.Value;
 						if (c.c.MoveNext()) {
 							bool unused___cond_886000_;
-							if ((object)c.c.Value == null) {
+							if (c.c.Value == null) {
 								var unused___common_6 = Miberia.AnsiSql.Parser.Tokens._LPAR;
 							    unused___cond_886000_ = false;
 							}
@@ -429,7 +429,7 @@ namespace Miberia.GP.Sql.Parser
 								aq = ap;
 								if (c.c.MoveNext()) {
 									bool unused___cond_936000_;
-									if ((object)c.c.Value == null) {
+									if (c.c.Value == null) {
 										var unused___common_7 = Miberia.AnsiSql.Parser.Tokens._RPAR;
 									    unused___cond_936000_ = false;
 									}
@@ -488,7 +488,7 @@ namespace Miberia.GP.Sql.Parser
 				t_957000_ = c.c.RootIndex;
 				if (c.c.MoveNext()) {
 					bool unused___cond_973000_;
-					if ((object)c.c.Value == null) {
+					if (c.c.Value == null) {
 						var unused___common_8 = Tokens._SUBPARTITION;
 					    unused___cond_973000_ = false;
 					}
@@ -509,7 +509,7 @@ namespace Miberia.GP.Sql.Parser
 					v = c.c.Value;
 					if (c.c.MoveNext()) {
 						bool unused___cond_993000_;
-						if ((object)c.c.Value == null) {
+						if (c.c.Value == null) {
 							var unused___common_9 = Miberia.AnsiSql.Parser.Tokens._BY;
 						    unused___cond_993000_ = false;
 						}
@@ -543,7 +543,7 @@ namespace Miberia.GP.Sql.Parser
 							ap = ao;
 							if (c.c.MoveNext()) {
 								bool unused___cond_1031000_;
-								if ((object)c.c.Value == null) {
+								if (c.c.Value == null) {
 									var unused___common_10 = Miberia.AnsiSql.Parser.Tokens._LPAR;
 								    unused___cond_1031000_ = false;
 								}
@@ -575,7 +575,7 @@ namespace Miberia.GP.Sql.Parser
 									@as = ar;
 									if (c.c.MoveNext()) {
 										bool unused___cond_1056000_;
-										if ((object)c.c.Value == null) {
+										if (c.c.Value == null) {
 											var unused___common_11 = Miberia.AnsiSql.Parser.Tokens._RPAR;
 										    unused___cond_1056000_ = false;
 										}
@@ -629,7 +629,7 @@ namespace Miberia.GP.Sql.Parser
 				t_1102000_ = c.c.RootIndex;
 				if (c.c.MoveNext()) {
 					bool unused___cond_1118000_;
-					if ((object)c.c.Value == null) {
+					if (c.c.Value == null) {
 						var unused___common_12 = Miberia.AnsiSql.Parser.Tokens._LPAR;
 					    unused___cond_1118000_ = false;
 					}
@@ -663,7 +663,7 @@ namespace Miberia.GP.Sql.Parser
 						ao = an;
 						if (c.c.MoveNext()) {
 							bool unused___cond_1135000_;
-							if ((object)c.c.Value == null) {
+							if (c.c.Value == null) {
 								var unused___common_13 = Miberia.AnsiSql.Parser.Tokens._RPAR;
 							    unused___cond_1135000_ = false;
 							}
@@ -715,7 +715,7 @@ namespace Miberia.GP.Sql.Parser
 				t_1165000_ = c.c.RootIndex;
 				if (c.c.MoveNext()) {
 					bool unused___cond_1181000_;
-					if ((object)c.c.Value == null) {
+					if (c.c.Value == null) {
 						var unused___common_14 = Miberia.AnsiSql.Parser.Tokens._LPAR;
 					    unused___cond_1181000_ = false;
 					}
@@ -751,7 +751,7 @@ namespace Miberia.GP.Sql.Parser
 					c.c.Commit();
 					if (c.c.MoveNext()) {
 						bool unused___cond_1228000_;
-						if ((object)c.c.Value == null) {
+						if (c.c.Value == null) {
 							var unused___common_15 = Miberia.AnsiSql.Parser.Tokens._RPAR;
 						    unused___cond_1228000_ = false;
 						}

@@ -49,7 +49,7 @@ public partial class GPParser : PgParser
             bool isDelimiter;
             // A null token never matches. The keyword constant is read and discarded, and the
             // alternative counts as failed.
-            if ((object)cursor.c.Value == null)
+            if (cursor.c.Value == null)
             {
                 _ = Miberia.Pg.Sql.Parser.Tokens._DELIMITER;
                 isDelimiter = false;
@@ -80,7 +80,7 @@ public partial class GPParser : PgParser
         {
             tried |= 1u;
             bool isNull;
-            if ((object)cursor.c.Value == null)
+            if (cursor.c.Value == null)
             {
                 _ = Miberia.AnsiSql.Parser.Tokens._NULL;
                 isNull = false;
@@ -102,7 +102,7 @@ public partial class GPParser : PgParser
         {
             tried |= 2u;
             bool isEscape;
-            if ((object)cursor.c.Value == null)
+            if (cursor.c.Value == null)
             {
                 _ = Miberia.AnsiSql.Parser.Tokens._ESCAPE;
                 isEscape = false;
@@ -124,7 +124,7 @@ public partial class GPParser : PgParser
         {
             tried |= 4u;
             bool isNewline;
-            if ((object)cursor.c.Value == null)
+            if (cursor.c.Value == null)
             {
                 _ = Tokens._NEWLINE;
                 isNewline = false;
@@ -146,7 +146,7 @@ public partial class GPParser : PgParser
         {
             tried |= 8u;
             bool isQuote;
-            if ((object)cursor.c.Value == null)
+            if (cursor.c.Value == null)
             {
                 _ = Miberia.Pg.Sql.Parser.Tokens._QUOTE;
                 isQuote = false;
@@ -192,7 +192,7 @@ public partial class GPParser : PgParser
             if (cursor.c.MoveNext())
             {
                 bool isOpen;
-                if ((object)cursor.c.Value == null)
+                if (cursor.c.Value == null)
                 {
                     _ = Miberia.AnsiSql.Parser.Tokens._LPAR;
                     isOpen = false;
@@ -229,7 +229,7 @@ public partial class GPParser : PgParser
                         if (cursor.c.MoveNext())
                         {
                             bool isClose;
-                            if ((object)cursor.c.Value == null)
+                            if (cursor.c.Value == null)
                             {
                                 _ = Miberia.AnsiSql.Parser.Tokens._RPAR;
                                 isClose = false;
@@ -275,7 +275,7 @@ public partial class GPParser : PgParser
             if (cursor.c.MoveNext())
             {
                 bool isDistributed;
-                if ((object)cursor.c.Value == null)
+                if (cursor.c.Value == null)
                 {
                     _ = Tokens._DISTRIBUTED;
                     isDistributed = false;
@@ -337,7 +337,7 @@ public partial class GPParser : PgParser
             if (cursor.c.MoveNext())
             {
                 bool isBy;
-                if ((object)cursor.c.Value == null)
+                if (cursor.c.Value == null)
                 {
                     _ = Miberia.AnsiSql.Parser.Tokens._BY;
                     isBy = false;
@@ -357,7 +357,7 @@ public partial class GPParser : PgParser
                     if (cursor.c.MoveNext())
                     {
                         bool isOpen;
-                        if ((object)cursor.c.Value == null)
+                        if (cursor.c.Value == null)
                         {
                             _ = Miberia.AnsiSql.Parser.Tokens._LPAR;
                             isOpen = false;
@@ -390,7 +390,7 @@ public partial class GPParser : PgParser
                                 if (cursor.c.MoveNext())
                                 {
                                     bool isClose;
-                                    if ((object)cursor.c.Value == null)
+                                    if (cursor.c.Value == null)
                                     {
                                         _ = Miberia.AnsiSql.Parser.Tokens._RPAR;
                                         isClose = false;
@@ -437,7 +437,7 @@ public partial class GPParser : PgParser
             // the mask.
             tried &= 4294967294u;
             bool isRandomly;
-            if ((object)cursor.c.Value == null)
+            if (cursor.c.Value == null)
             {
                 _ = Tokens._RANDOMLY;
                 isRandomly = false;
@@ -465,7 +465,7 @@ public partial class GPParser : PgParser
         {
             tried |= 1u;
             bool isReplicated;
-            if ((object)cursor.c.Value == null)
+            if (cursor.c.Value == null)
             {
                 _ = Tokens._REPLICATED;
                 isReplicated = false;
@@ -539,7 +539,7 @@ public partial class GPParser : PgParser
             if (cursor.c.MoveNext())
             {
                 bool isProtocol;
-                if ((object)cursor.c.Value == null)
+                if (cursor.c.Value == null)
                 {
                     _ = Tokens._PROTOCOL;
                     isProtocol = false;

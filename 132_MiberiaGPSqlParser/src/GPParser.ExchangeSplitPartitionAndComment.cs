@@ -42,7 +42,7 @@ public partial class GPParser : PgParser
         if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.Pg.Sql.Parser.Tokens._EXCHANGE, this))
         {
             MλMatched(c.c.Value);
-            __TEMP_117 = (Token)(c.c.Value);
+            __TEMP_117 = c.c.Value;
         }
         else
         {
@@ -64,7 +64,7 @@ public partial class GPParser : PgParser
             if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._DEFAULT, this))
             {
                 MλMatched(c.c.Value);
-                __TEMP_118 = (Token)(c.c.Value);
+                __TEMP_118 = c.c.Value;
             }
             else
             {
@@ -80,7 +80,7 @@ public partial class GPParser : PgParser
         if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._PARTITION, this))
         {
             MλMatched(c.c.Value);
-            __TEMP_119 = (Token)(c.c.Value);
+            __TEMP_119 = c.c.Value;
         }
         else
         {
@@ -108,7 +108,7 @@ public partial class GPParser : PgParser
             {
                 c.c.Sync();
                 c.c.Commit();
-                __TEMP_120 = (GPAlterPartitionChoiceValue)(__TEMP_120);
+                __TEMP_120 = __TEMP_120;
             }
         }
 
@@ -119,7 +119,7 @@ public partial class GPParser : PgParser
         if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._WITH, this))
         {
             MλMatched(c.c.Value);
-            __TEMP_121 = (Token)(c.c.Value);
+            __TEMP_121 = c.c.Value;
         }
         else
         {
@@ -133,7 +133,7 @@ public partial class GPParser : PgParser
         if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._TABLE, this))
         {
             MλMatched(c.c.Value);
-            __TEMP_122 = (Token)(c.c.Value);
+            __TEMP_122 = c.c.Value;
         }
         else
         {
@@ -155,7 +155,7 @@ public partial class GPParser : PgParser
             {
                 c.c.Sync();
                 c.c.Commit();
-                __TEMP_123 = (SqlName)(__TEMP_123);
+                __TEMP_123 = __TEMP_123;
             }
         }
         c.c.Save();
@@ -173,7 +173,7 @@ public partial class GPParser : PgParser
             {
                 c.c.Sync();
                 c.c.Commit();
-                __TEMP_124 = (GPWithWithoutValidation)__TEMP_124_b;
+                __TEMP_124 = __TEMP_124_b;
                 goto INFORMULAsuc_RHobjectpart_M4;
             }
         }
@@ -250,7 +250,7 @@ public partial class GPParser : PgParser
                 if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._SET, this))
                 {
                     MλMatched(c.c.Value);
-                    __TEMP_129 = (Token)(c.c.Value);
+                    __TEMP_129 = c.c.Value;
                 }
                 else
                 {
@@ -265,7 +265,7 @@ public partial class GPParser : PgParser
                     if (c.c.Value == null ? false : c.c.Value.MλMatch(Tokens._SUBPARTITION, this))
                     {
                         MλMatched(c.c.Value);
-                        __TEMP_130 = (Token)(c.c.Value);
+                        __TEMP_130 = c.c.Value;
 
                         // TEMPLATE
                         Token __TEMP_131 = null;
@@ -274,7 +274,7 @@ public partial class GPParser : PgParser
                             if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._TEMPLATE, this))
                             {
                                 MλMatched(c.c.Value);
-                                __TEMP_131 = (Token)(c.c.Value);
+                                __TEMP_131 = c.c.Value;
                                 // SubpartitionElements
                                 GPSubpartitionElements __TEMP_132 = null;
                                 c.c.Save();
@@ -290,7 +290,7 @@ public partial class GPParser : PgParser
                                     {
                                         c.c.Sync();
                                         c.c.Commit();
-                                        __TEMP_132 = (GPSubpartitionElements)__TEMP_132;
+                                        __TEMP_132 = __TEMP_132;
                                     }
                                 }
 
@@ -344,7 +344,7 @@ public partial class GPParser : PgParser
             if (c.c.Value == null ? false : c.c.Value.MλMatch(Tokens._SPLIT, this))
             {
                 MλMatched(c.c.Value);
-                __TEMP_133 = (Token)(c.c.Value);
+                __TEMP_133 = c.c.Value;
             }
             else
             {
@@ -358,7 +358,7 @@ public partial class GPParser : PgParser
             if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._PARTITION, this))
             {
                 MλMatched(c.c.Value);
-                __TEMP_134 = (Token)(c.c.Value);
+                __TEMP_134 = c.c.Value;
             }
             else
             {
@@ -382,7 +382,7 @@ public partial class GPParser : PgParser
                 {
                     c.c.Sync();
                     c.c.Commit();
-                    __TEMP_135 = (GPAlterPartitionChoiceValue)(__TEMP_135);
+                    __TEMP_135 = __TEMP_135;
                 }
             }
 
@@ -400,7 +400,7 @@ public partial class GPParser : PgParser
                 {
                     c.c.Sync();
                     c.c.Commit();
-                    __TEMP_136 = (GPAtValue)(__TEMP_136);
+                    __TEMP_136 = __TEMP_136;
                 }
             }
 
@@ -418,7 +418,7 @@ public partial class GPParser : PgParser
                 {
                     c.c.Sync();
                     c.c.Commit();
-                    __TEMP_137 = (GPIntoPartition)__TEMP_137_b;
+                    __TEMP_137 = __TEMP_137_b;
                     goto INFORMULAsuc_RHobjectpart2;
                 }
             }
@@ -464,7 +464,7 @@ public partial class GPParser : PgParser
                 if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._AT, this))
                 {
                     MλMatched(c.c.Value);
-                    __TEMP_138 = (Token)(c.c.Value);
+                    __TEMP_138 = c.c.Value;
                 }
                 else
                 {
@@ -490,7 +490,7 @@ public partial class GPParser : PgParser
                         // that fragment was already committed.
                         if (__TEMP_139_b is SqlParenthesizedExpr __TARGETEXPR_139)
                         {
-                            __TEMP_139 = (SqlParenthesizedExpr)__TARGETEXPR_139;
+                            __TEMP_139 = __TARGETEXPR_139;
                             {
                                 c.c.SyncParent();
                                 return CreateAtValue(__TEMP_138, __TEMP_139);
@@ -535,7 +535,7 @@ public partial class GPParser : PgParser
         if (c.c.Value == null ? false : c.c.Value.MλMatch(Tokens._SPLIT, this))
         {
             MλMatched(c.c.Value);
-            __TEMP_140 = (Token)(c.c.Value);
+            __TEMP_140 = c.c.Value;
         }
         else
         {
@@ -549,7 +549,7 @@ public partial class GPParser : PgParser
         if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._DEFAULT, this))
         {
             MλMatched(c.c.Value);
-            __TEMP_141 = (Token)(c.c.Value);
+            __TEMP_141 = c.c.Value;
         }
         else
         {
@@ -563,7 +563,7 @@ public partial class GPParser : PgParser
         if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._PARTITION, this))
         {
             MλMatched(c.c.Value);
-            __TEMP_142 = (Token)(c.c.Value);
+            __TEMP_142 = c.c.Value;
         }
         else
         {
@@ -588,7 +588,7 @@ public partial class GPParser : PgParser
             {
                 c.c.Sync();
                 c.c.Commit();
-                __TEMP_143 = (GPAtValue)(__TEMP_143);
+                __TEMP_143 = __TEMP_143;
             }
         }
 
@@ -612,7 +612,7 @@ public partial class GPParser : PgParser
             {
                 c.c.Sync();
                 c.c.Commit();
-                __TEMP_144 = (GPStartOrEndPartitionElement)(__TEMP_144);
+                __TEMP_144 = __TEMP_144;
             }
         }
 
@@ -634,7 +634,7 @@ public partial class GPParser : PgParser
             {
                 c.c.Sync();
                 c.c.Commit();
-                __TEMP_145 = (GPStartOrEndPartitionElement)__TEMP_145_b;
+                __TEMP_145 = __TEMP_145_b;
             }
         }
 
@@ -653,7 +653,7 @@ public partial class GPParser : PgParser
             {
                 c.c.Sync();
                 c.c.Commit();
-                __TEMP_146 = (GPIntoPartition)__TEMP_146_b;
+                __TEMP_146 = __TEMP_146_b;
                 goto INFORMULAsuc_RHobjectpart4;
             }
         }
@@ -733,7 +733,7 @@ public partial class GPParser : PgParser
                 {
                     c.c.Sync();
                     c.c.Commit();
-                    __TEMP_148 = (GPCommentOnResource)__TEMP_148_b;
+                    __TEMP_148 = __TEMP_148_b;
                     {
                         c.c.SyncParent();
                         return __TEMP_148;
@@ -774,7 +774,7 @@ public partial class GPParser : PgParser
         if (c.c.Value == null ? false : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RESOURCE, this))
         {
             MλMatched(c.c.Value);
-            __TEMP_149 = (Token)(c.c.Value);
+            __TEMP_149 = c.c.Value;
         }
         else
         {
@@ -802,7 +802,7 @@ public partial class GPParser : PgParser
 
     // __TEMP_150 keeps whichever of GROUP_P or QUEUE matched, so the node can tell the two apart.
     regression_RHobjecttype1:
-        __TEMP_150 = (Token)(c.c.Value);
+        __TEMP_150 = c.c.Value;
         c.c.Save();
         // <expName>
         {
@@ -816,7 +816,7 @@ public partial class GPParser : PgParser
             {
                 c.c.Sync();
                 c.c.Commit();
-                __TEMP_151 = (SqlName)(__TEMP_151);
+                __TEMP_151 = __TEMP_151;
                 goto INFORMULAsuc_RHobjecttype1;
             }
         }

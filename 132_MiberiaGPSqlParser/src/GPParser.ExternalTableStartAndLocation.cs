@@ -219,7 +219,7 @@ return default;
         {
            {
  CursorForFragment<Token> c=default(CursorForFragment<Token>);
-uint q75=(uint)0;
+uint q75= 0;
  int p112=0;
  Token t202=null;
  Token t203=null;
@@ -252,12 +252,12 @@ if(!c.MoveNext()){
 c.Restore();
 // If no token follows CREATE, the optional keyword is treated as absent, and matching goes on to
 // expect EXTERNAL at the restored position.
-q75|=(uint)8;
+q75|= 8;
 goto MλL1;
 }
-q75&=unchecked((uint)(~(uint)8));
+q75&=unchecked(~(uint)8);
 t203_v= t203;
-q75&=unchecked((uint)(~(uint)4));
+q75&=unchecked(~(uint)4);
 if(c.Value==null || !c.Value.MλMatch(Tokens._READABLE,this)){
 MλFailed(c.Value);
 goto MλL7;
@@ -279,10 +279,10 @@ t204=c.Value;
 // only once.
 c.Save();
 if(!c.MoveNext()){
-q75|=(uint)2;
+q75|= 2;
 }
 else{
-q75&=unchecked((uint)(~(uint)2));
+q75&=unchecked(~(uint)2);
 t205_v= t205;
 if(c.Value==null || !c.Value.MλMatch(Tokens._WEB,this)){
 MλFailed(c.Value);
@@ -295,7 +295,7 @@ MλL2:;
 c.Save();
 // Flag bit 1 marks that the TableScope branch is being tried. When it fails, the code restores and
 // retries with plain TABLE right after EXTERNAL [WEB].
-q75&=unchecked((uint)(~(uint)1));
+q75&=unchecked(~(uint)1);
 r76_v= r75_v;
 c.Save();
 var MλTempF9=this.TableScope(c.CreateFragment());r75=MλTempF9;
@@ -321,7 +321,7 @@ MλL4:;
 // instead of READABLE, then omit the access keyword entirely. Each retry restores the saved cursor
 // and the token captured before it.
 if((q75&1)==0){
-q75|=(uint)1;
+q75|= 1;
 c.Restore();
 r75_v= r76_v;
 goto MλL3;
@@ -330,7 +330,7 @@ c.Rollback();
 MλL5:;
 if((q75&2)==0){
 c.Restore();
-q75|=(uint)2;
+q75|= 2;
 // On a retry this restores the WEB token seen before the attempt, so a stale WEB is not passed to
 // CreateExternalTableStart.
 t205= t205_v;
@@ -347,7 +347,7 @@ goto MλL8;
 c.Restore();
 MλL7:;
 if((q75&4)==0){
-q75|=(uint)4;
+q75|= 4;
 if(c.Value!=null && c.Value.MλMatch(Tokens._WRITABLE,this)){
 MλMatched(c.Value);
 goto MλL0;
@@ -355,7 +355,7 @@ goto MλL0;
 MλFailed(c.Value);
 }
 if((q75&8)==0){
-q75|=(uint)8;
+q75|= 8;
 c.Restore();
 // Clears the READABLE/WRITABLE token captured by the failed branch, so the node records the
 // keyword as absent.
@@ -382,7 +382,7 @@ return default;
         {
            {
  CursorForFragment<Token> c=default;
-uint q76=(uint)0;
+uint q76= 0;
 int p113=0;
 Token q78=default;
 // When the fragment cannot be allocated, control jumps to a label that calls Restore on a default
@@ -395,7 +395,7 @@ goto MλL2;
 // Saved so the TEMPORARY alternative is matched against the same token after TEMP fails. Bit 1 of
 // q76 marks that the second alternative was tried.
 c.Save();
-q76&=unchecked((uint)(~(uint)1));
+q76&=unchecked(~(uint)1);
 if(c.Value==null || !c.Value.MλMatch(Tokens._TEMP,this)){
 MλFailed(c.Value);
 goto MλL1;
@@ -406,7 +406,7 @@ q78=c.Value;
 goto MλL4;
 MλL1:;
 if((q76&1)==0){
-q76|=(uint)1;
+q76|= 1;
 if(c.Value!=null && c.Value.MλMatch(Tokens._TEMPORARY,this)){
 MλMatched(c.Value);
 goto MλL0;

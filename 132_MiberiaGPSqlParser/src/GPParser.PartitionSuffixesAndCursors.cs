@@ -179,7 +179,7 @@ namespace Miberia.GP.Sql.Parser
                     savedComma = comma;
                     // A token that is not a comma leaves tryColumn false. The loop then goes
                     // straight to the retry without a comma.
-                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._COMMA, (BaseParser)this, default(RObjectType)))
+                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._COMMA, this, default(RObjectType)))
                         this.MλFailed(cursor.c.Value);
                     else
                     {
@@ -290,7 +290,7 @@ namespace Miberia.GP.Sql.Parser
                 {
                     flags &= 4294967287u;
                     savedBinary = binary;
-                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._BINARY, (BaseParser)this, default(RObjectType)))
+                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._BINARY, this, default(RObjectType)))
                     {
                         this.MλFailed(cursor.c.Value);
                         // Without BINARY, step 7 reaches the default case, which restores the
@@ -377,7 +377,7 @@ namespace Miberia.GP.Sql.Parser
                         // one.
                         if (cursor.c.MoveNext())
                         {
-                            if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._CURSOR, (BaseParser)this, default(RObjectType)))
+                            if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._CURSOR, this, default(RObjectType)))
                                 this.MλFailed(cursor.c.Value);
                             else
                             {
@@ -482,7 +482,7 @@ namespace Miberia.GP.Sql.Parser
                 rootIndex = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._PARALLEL, (BaseParser)this, default(RObjectType)))
+                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._PARALLEL, this, default(RObjectType)))
                         this.MλFailed(cursor.c.Value);
                     else
                     {
@@ -490,7 +490,7 @@ namespace Miberia.GP.Sql.Parser
                         parallel = cursor.c.Value;
                         if (cursor.c.MoveNext())
                         {
-                            if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._RETRIEVE, (BaseParser)this, default(RObjectType)))
+                            if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._RETRIEVE, this, default(RObjectType)))
                                 this.MλFailed(cursor.c.Value);
                             else
                             {
@@ -530,7 +530,7 @@ namespace Miberia.GP.Sql.Parser
                 rootIndex = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._EXECUTE, (BaseParser)this, default(RObjectType)))
+                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._EXECUTE, this, default(RObjectType)))
                         this.MλFailed(cursor.c.Value);
                     else
                     {
@@ -538,7 +538,7 @@ namespace Miberia.GP.Sql.Parser
                         execute = cursor.c.Value;
                         if (cursor.c.MoveNext())
                         {
-                            if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ON, (BaseParser)this, default(RObjectType)))
+                            if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ON, this, default(RObjectType)))
                                 this.MλFailed(cursor.c.Value);
                             else
                             {
@@ -552,7 +552,7 @@ namespace Miberia.GP.Sql.Parser
                                     flags &= 4294967291u;
                                     flags &= 4294967293u;
                                     flags &= 4294967294u;
-                                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ANY_, (BaseParser)this, default(RObjectType)))
+                                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ANY_, this, default(RObjectType)))
                                     {
                                         this.MλFailed(cursor.c.Value);
                                         tryAlternatives = true;
@@ -575,7 +575,7 @@ namespace Miberia.GP.Sql.Parser
                 if ((flags & 1u) == 0u)
                 {
                     flags |= 1u;
-                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._MASTER, (BaseParser)this, default(RObjectType)))
+                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._MASTER, this, default(RObjectType)))
                         this.MλFailed(cursor.c.Value);
                     else
                     {
@@ -586,7 +586,7 @@ namespace Miberia.GP.Sql.Parser
                 if (!matched && (flags & 2u) == 0u)
                 {
                     flags |= 2u;
-                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(Tokens._INITPLAN, (BaseParser)this, default(RObjectType)))
+                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(Tokens._INITPLAN, this, default(RObjectType)))
                         this.MλFailed(cursor.c.Value);
                     else
                     {
@@ -597,7 +597,7 @@ namespace Miberia.GP.Sql.Parser
                 if (!matched && (flags & 4u) == 0u)
                 {
                     flags |= 4u;
-                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(Tokens._COORDINATOR, (BaseParser)this, default(RObjectType)))
+                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(Tokens._COORDINATOR, this, default(RObjectType)))
                         this.MλFailed(cursor.c.Value);
                     else
                     {
@@ -636,7 +636,7 @@ namespace Miberia.GP.Sql.Parser
                 rootIndex = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._EXECUTE, (BaseParser)this, default(RObjectType)))
+                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._EXECUTE, this, default(RObjectType)))
                         this.MλFailed(cursor.c.Value);
                     else
                     {
@@ -644,7 +644,7 @@ namespace Miberia.GP.Sql.Parser
                         execute = cursor.c.Value;
                         if (cursor.c.MoveNext())
                         {
-                            if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ON, (BaseParser)this, default(RObjectType)))
+                            if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ON, this, default(RObjectType)))
                                 this.MλFailed(cursor.c.Value);
                             else
                             {
@@ -652,7 +652,7 @@ namespace Miberia.GP.Sql.Parser
                                 on = cursor.c.Value;
                                 if (cursor.c.MoveNext())
                                 {
-                                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ALL, (BaseParser)this, default(RObjectType)))
+                                    if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ALL, this, default(RObjectType)))
                                         this.MλFailed(cursor.c.Value);
                                     else
                                     {
@@ -660,7 +660,7 @@ namespace Miberia.GP.Sql.Parser
                                         all = cursor.c.Value;
                                         if (cursor.c.MoveNext())
                                         {
-                                            if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(Tokens._SEGMENTS, (BaseParser)this, default(RObjectType)))
+                                            if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(Tokens._SEGMENTS, this, default(RObjectType)))
                                                 this.MλFailed(cursor.c.Value);
                                             else
                                             {

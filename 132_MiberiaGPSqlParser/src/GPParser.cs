@@ -313,7 +313,7 @@ namespace Miberia.GP.Sql.Parser
             => GPViewOptionsStart + base.ViewOptionsStart;
 
         protected override FollowSet ViewOptionsFollows
-            => (FollowSet)(GPViewOptionsFollows + base.ViewOptionsFollows);
+            => GPViewOptionsFollows + base.ViewOptionsFollows;
 
         /// <summary>
         /// EXECUTE and WITH are added so they are accepted as routine characteristics on top of the
@@ -336,7 +336,7 @@ namespace Miberia.GP.Sql.Parser
             => GPRoutineCharacteristicsStart + base.RoutineCharacteristicsStart;
 
         protected override FollowSet RoutineCharacteristicsFollows
-            => (FollowSet)(GPRoutineCharacteristicsFollows + base.RoutineCharacteristicsFollows);
+            => GPRoutineCharacteristicsFollows + base.RoutineCharacteristicsFollows;
 
 
         /// <summary>
@@ -383,7 +383,7 @@ namespace Miberia.GP.Sql.Parser
         /// </summary>
         protected override StartSet TableOptionsStart => GPTableOptionsStart + base.TableOptionsStart;
 
-        protected override FollowSet TableOptionsFollows => (FollowSet)(GPTableOptionsFollows + base.TableOptionsFollows);
+        protected override FollowSet TableOptionsFollows => GPTableOptionsFollows + base.TableOptionsFollows;
 
 
 
