@@ -274,10 +274,10 @@ namespace Miberia.AnsiSql.Parser {
 
             AST.ByQueryKeywordEnum value;
 			switch (tk?.kind) {
-                case (int)Tokens.ARRAY: value = AST.ByQueryKeywordEnum.Array; break;
-                case (int)Tokens.LATERAL: value = AST.ByQueryKeywordEnum.Lateral; break;
-				case (int)Tokens.MULTISET: value = AST.ByQueryKeywordEnum.Multiset; break;
-				case (int)Tokens.TABLE: value = AST.ByQueryKeywordEnum.Table; break;
+                case Tokens.ARRAY: value = AST.ByQueryKeywordEnum.Array; break;
+                case Tokens.LATERAL: value = AST.ByQueryKeywordEnum.Lateral; break;
+				case Tokens.MULTISET: value = AST.ByQueryKeywordEnum.Multiset; break;
+				case Tokens.TABLE: value = AST.ByQueryKeywordEnum.Table; break;
 				default:
 					throw new InvalidOperationException("Unknown normal form: " + tk.val);
 			}

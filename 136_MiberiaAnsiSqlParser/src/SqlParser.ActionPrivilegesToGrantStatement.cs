@@ -138,7 +138,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
                     var tokenOn = seq0.c.Value;
                     // A missing token and a wrong token are treated the same way: both are
                     // reported as a failed match.
-                    if (tokenOn is null || !tokenOn.MλMatch<RObjectType>(Tokens._ON, (BaseParser)this, default))
+                    if (tokenOn is null || !tokenOn.MλMatch<RObjectType>(Tokens._ON, this, default))
                     {
                         this.MλFailed(tokenOn);
                     }
@@ -308,7 +308,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
             if (seq0.c.MoveNext())
             {
                 var tokenAll = seq0.c.Value;
-                if (tokenAll is null || !tokenAll.MλMatch<RObjectType>(Tokens._ALL, (BaseParser)this, default))
+                if (tokenAll is null || !tokenAll.MλMatch<RObjectType>(Tokens._ALL, this, default))
                 {
                     this.MλFailed(tokenAll);
                 }
@@ -331,7 +331,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
                         if (seq0.c.MoveNext())
                         {
                             var tokenIn = seq0.c.Value;
-                            if (tokenIn is null || !tokenIn.MλMatch<RObjectType>(Tokens._IN, (BaseParser)this, default))
+                            if (tokenIn is null || !tokenIn.MλMatch<RObjectType>(Tokens._IN, this, default))
                             {
                                 this.MλFailed(tokenIn);
                             }
@@ -342,7 +342,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
                                 if (seq0.c.MoveNext())
                                 {
                                     var tokenSchema = seq0.c.Value;
-                                    if (tokenSchema is null || !tokenSchema.MλMatch<RObjectType>(Tokens._SCHEMA, (BaseParser)this, default))
+                                    if (tokenSchema is null || !tokenSchema.MλMatch<RObjectType>(Tokens._SCHEMA, this, default))
                                     {
                                         this.MλFailed(tokenSchema);
                                     }
@@ -377,7 +377,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
             {
                 var tokenZero0 = seq0.c.Value;
                 // TABLES is the only object kind this rule accepts.
-                if (tokenZero0 is null || !tokenZero0.MλMatch<RObjectType>(Tokens._TABLES, (BaseParser)this, default))
+                if (tokenZero0 is null || !tokenZero0.MλMatch<RObjectType>(Tokens._TABLES, this, default))
                 {
                     this.MλFailed(tokenZero0);
                 }
@@ -466,7 +466,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
             if (seq0.c.MoveNext())
             {
                 var tokenGrant = seq0.c.Value;
-                if (tokenGrant is null || !tokenGrant.MλMatch<RObjectType>(Tokens._GRANT, (BaseParser)this, default))
+                if (tokenGrant is null || !tokenGrant.MλMatch<RObjectType>(Tokens._GRANT, this, default))
                 {
                     this.MλFailed(tokenGrant);
                 }
@@ -492,7 +492,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
                             var tokenTo = seq0.c.Value;
                             // The role list is only reached after TO. Without TO, the statement
                             // falls through to recovery.
-                            if (tokenTo is null || !tokenTo.MλMatch<RObjectType>(Tokens._TO_, (BaseParser)this, default))
+                            if (tokenTo is null || !tokenTo.MλMatch<RObjectType>(Tokens._TO_, this, default))
                             {
                                 this.MλFailed(tokenTo);
                             }
@@ -536,7 +536,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
                                         // fails, and SetLength trims commas back to 1.
                                         marks = (rFive0 == null ? 0 : rFive0.Count, rSix0 == null ? 0 : rSix0.Count);
                                         var tokenComma = seq0.c.Value;
-                                        if (tokenComma is null || !tokenComma.MλMatch<RObjectType>(Tokens._COMMA, (BaseParser)this, default))
+                                        if (tokenComma is null || !tokenComma.MλMatch<RObjectType>(Tokens._COMMA, this, default))
                                         {
                                             this.MλFailed(tokenComma);
                                             break;
@@ -613,7 +613,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
         {
             // Recovery starts again from the original fragment, not from where parsing stopped,
             // because the cursor was reset to the start just above.
-            var recovered = this.TryRecover(s, GrantStatementRecovery, (Factory<SqlGrantStatement>)SqlGrantStatement.Factory);
+            var recovered = this.TryRecover(s, GrantStatementRecovery, SqlGrantStatement.Factory);
             if (!ReferenceFail.MλIsFail(recovered))
             {
                 return recovered;

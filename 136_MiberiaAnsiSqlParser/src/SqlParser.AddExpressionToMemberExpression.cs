@@ -164,7 +164,7 @@ namespace Miberia.AnsiSql.Parser {
 					// It is cleared on every outer pass, so each step may be either operator.
 					__flags &= ~(uint)1;
 
-					bool matched = !object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._TIMES, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType));
+					bool matched = !object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._TIMES, this, default(RObjectType));
 					if (matched)
 						this.MλMatched(c.c.Value);
 					else
@@ -210,7 +210,7 @@ namespace Miberia.AnsiSql.Parser {
 						{
 							__flags |= 1;
 
-							if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SLASH, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+							if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SLASH, this, default(RObjectType)))
 							{
 								this.MλMatched(c.c.Value);
 								matched = true;
@@ -273,7 +273,7 @@ namespace Miberia.AnsiSql.Parser {
 				__bak8 = c.c.RootIndex;
 				if (c.c.MoveNext())
 				{
-					if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._OVERLAPS, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+					if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._OVERLAPS, this, default(RObjectType)))
 					{
 						this.MλMatched(c.c.Value);
 						o = c.c.Value;
@@ -337,7 +337,7 @@ namespace Miberia.AnsiSql.Parser {
 				__bak9 = c.c.RootIndex;
 				if (c.c.MoveNext())
 				{
-					if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._IS, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+					if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._IS, this, default(RObjectType)))
 					{
 						this.MλMatched(c.c.Value);
 						i = c.c.Value;
@@ -357,7 +357,7 @@ namespace Miberia.AnsiSql.Parser {
 							__flags &= ~(uint)16;
 							n2 = n;
 
-							if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NOT, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+							if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NOT, this, default(RObjectType)))
 							{
 								this.MλMatched(c.c.Value);
 								n = c.c.Value;
@@ -390,7 +390,7 @@ namespace Miberia.AnsiSql.Parser {
 									// choice retries every form.
 									__flags &= ~(uint)(4 + 2 + 1);
 
-									if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NFC, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+									if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NFC, this, default(RObjectType)))
 									{
 										this.MλMatched(c.c.Value);
 										f = c.c.Value;
@@ -408,7 +408,7 @@ namespace Miberia.AnsiSql.Parser {
 									{
 										if (c.c.MoveNext())
 										{
-											if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NORMALIZED, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+											if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NORMALIZED, this, default(RObjectType)))
 											{
 												this.MλMatched(c.c.Value);
 												t = c.c.Value;
@@ -435,7 +435,7 @@ namespace Miberia.AnsiSql.Parser {
 									{
 										__flags |= 1;
 
-										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NFD, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NFD, this, default(RObjectType)))
 										{
 											this.MλMatched(c.c.Value);
 											f = c.c.Value;
@@ -447,7 +447,7 @@ namespace Miberia.AnsiSql.Parser {
 									{
 										__flags |= 2;
 
-										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NFKC, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NFKC, this, default(RObjectType)))
 										{
 											this.MλMatched(c.c.Value);
 											f = c.c.Value;
@@ -459,7 +459,7 @@ namespace Miberia.AnsiSql.Parser {
 									{
 										__flags |= 4;
 
-										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NFKD, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NFKD, this, default(RObjectType)))
 										{
 											this.MλMatched(c.c.Value);
 											f = c.c.Value;
@@ -540,7 +540,7 @@ namespace Miberia.AnsiSql.Parser {
 				__bak10 = c.c.RootIndex;
 				if (c.c.MoveNext())
 				{
-					if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._IS, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+					if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._IS, this, default(RObjectType)))
 					{
 						this.MλMatched(c.c.Value);
 						i = c.c.Value;
@@ -559,7 +559,7 @@ namespace Miberia.AnsiSql.Parser {
 							__flags &= ~(uint)1;
 							n2 = f;
 
-							if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NOT, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+							if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NOT, this, default(RObjectType)))
 							{
 								this.MλMatched(c.c.Value);
 								f = c.c.Value;
@@ -575,13 +575,13 @@ namespace Miberia.AnsiSql.Parser {
 						{
 							if (tryDistinct && c.c.MoveNext())
 							{
-								if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._DISTINCT, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+								if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._DISTINCT, this, default(RObjectType)))
 								{
 									this.MλMatched(c.c.Value);
 									n = c.c.Value;
 									if (c.c.MoveNext())
 									{
-										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._FROM_, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._FROM_, this, default(RObjectType)))
 										{
 											this.MλMatched(c.c.Value);
 											t = c.c.Value;
@@ -672,7 +672,7 @@ namespace Miberia.AnsiSql.Parser {
 				__bak11 = c.c.RootIndex;
 				if (c.c.MoveNext())
 				{
-					if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._MATCH, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+					if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._MATCH, this, default(RObjectType)))
 					{
 						this.MλMatched(c.c.Value);
 						m = c.c.Value;
@@ -689,7 +689,7 @@ namespace Miberia.AnsiSql.Parser {
 							__flags &= ~(uint)8;
 							mi3 = u;
 
-							if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._UNIQUE, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+							if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._UNIQUE, this, default(RObjectType)))
 							{
 								this.MλMatched(c.c.Value);
 								u = c.c.Value;
@@ -721,7 +721,7 @@ namespace Miberia.AnsiSql.Parser {
 									// for every UNIQUE choice.
 									__flags &= ~(uint)(2 + 1);
 
-									if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SIMPLE, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+									if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SIMPLE, this, default(RObjectType)))
 									{
 										this.MλMatched(c.c.Value);
 										o = c.c.Value;
@@ -770,7 +770,7 @@ namespace Miberia.AnsiSql.Parser {
 									{
 										__flags |= 1;
 
-										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._PARTIAL, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._PARTIAL, this, default(RObjectType)))
 										{
 											this.MλMatched(c.c.Value);
 											o = c.c.Value;
@@ -782,7 +782,7 @@ namespace Miberia.AnsiSql.Parser {
 									{
 										__flags |= 2;
 
-										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._FULL, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+										if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._FULL, this, default(RObjectType)))
 										{
 											this.MλMatched(c.c.Value);
 											o = c.c.Value;
@@ -871,7 +871,7 @@ namespace Miberia.AnsiSql.Parser {
 					__flags &= ~(uint)2;
 					n2 = n;
 
-					if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NOT, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+					if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._NOT, this, default(RObjectType)))
 					{
 						this.MλMatched(c.c.Value);
 						n = c.c.Value;
@@ -887,7 +887,7 @@ namespace Miberia.AnsiSql.Parser {
 				{
 					if (tryMember && c.c.MoveNext())
 					{
-						if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._MEMBER, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+						if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._MEMBER, this, default(RObjectType)))
 						{
 							this.MλMatched(c.c.Value);
 							m = c.c.Value;
@@ -905,7 +905,7 @@ namespace Miberia.AnsiSql.Parser {
 								__flags &= ~(uint)1;
 								o2 = o;
 
-								if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._OF, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default(RObjectType)))
+								if (!object.ReferenceEquals(null, c.c.Value) && c.c.Value.MλMatch<RObjectType>(AnsiTokens._OF, this, default(RObjectType)))
 								{
 									this.MλMatched(c.c.Value);
 									o = c.c.Value;

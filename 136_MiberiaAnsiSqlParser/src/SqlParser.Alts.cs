@@ -96,7 +96,7 @@ namespace Miberia.AnsiSql.Parser
                 }
                 cursor.c.Save();
                 matchBits0 &= ~1u;
-                keywordMatched = cursor.c.Value?.MλMatch(Tokens._CONTINUE, (BaseParser)this, default(Matcher.RObjectType)) == true;
+                keywordMatched = cursor.c.Value?.MλMatch(Tokens._CONTINUE, this, default(Matcher.RObjectType)) == true;
                 if (keywordMatched)
                 {
                     MλMatched(cursor.c.Value);
@@ -122,7 +122,7 @@ namespace Miberia.AnsiSql.Parser
                     p0 = cursor.c.Value;
                     if (cursor.c.MoveNext())
                     {
-                        if (cursor.c.Value?.MλMatch(Tokens._IDENTITY, (BaseParser)this, default(Matcher.RObjectType)) == true)
+                        if (cursor.c.Value?.MλMatch(Tokens._IDENTITY, this, default(Matcher.RObjectType)) == true)
                         {
                             MλMatched(cursor.c.Value);
                             p1 = cursor.c.Value;
@@ -143,7 +143,7 @@ namespace Miberia.AnsiSql.Parser
                     break;
                 }
                 matchBits0 |= 1;
-                keywordMatched = cursor.c.Value?.MλMatch(Tokens._RESTART, (BaseParser)this, default(Matcher.RObjectType)) == true;
+                keywordMatched = cursor.c.Value?.MλMatch(Tokens._RESTART, this, default(Matcher.RObjectType)) == true;
                 if (!keywordMatched)
                 {
                     MλFailed(cursor.c.Value);
@@ -186,7 +186,7 @@ namespace Miberia.AnsiSql.Parser
                     cursor.c.Reset(startIdx);
                     return null;
                 }
-                if (cursor.c.Value?.MλMatch(Tokens._IF_, (BaseParser)this, default(Matcher.RObjectType)) != true)
+                if (cursor.c.Value?.MλMatch(Tokens._IF_, this, default(Matcher.RObjectType)) != true)
                 {
                     MλFailed(cursor.c.Value);
                     cursor.c.Reset(startIdx);
@@ -213,7 +213,7 @@ namespace Miberia.AnsiSql.Parser
                     cursor.c.Reset(startIdx);
                     return null;
                 }
-                if (cursor.c.Value?.MλMatch(Tokens._THEN, (BaseParser)this, default(Matcher.RObjectType)) != true)
+                if (cursor.c.Value?.MλMatch(Tokens._THEN, this, default(Matcher.RObjectType)) != true)
                 {
                     MλFailed(cursor.c.Value);
                     cursor.c.Reset(startIdx);
@@ -295,7 +295,7 @@ namespace Miberia.AnsiSql.Parser
             {
                 if (matchEnd && cursor.c.MoveNext())
                 {
-                    if (cursor.c.Value?.MλMatch(Tokens._END_, (BaseParser)this, default(Matcher.RObjectType)) != true)
+                    if (cursor.c.Value?.MλMatch(Tokens._END_, this, default(Matcher.RObjectType)) != true)
                     {
                         MλFailed(cursor.c.Value);
                     }
@@ -307,7 +307,7 @@ namespace Miberia.AnsiSql.Parser
                         // falls through to the retry or to failure.
                         if (cursor.c.MoveNext())
                         {
-                            if (cursor.c.Value?.MλMatch(Tokens._IF_, (BaseParser)this, default(Matcher.RObjectType)) == true)
+                            if (cursor.c.Value?.MλMatch(Tokens._IF_, this, default(Matcher.RObjectType)) == true)
                             {
                                 MλMatched(cursor.c.Value);
                                 endIfToken = cursor.c.Value;
@@ -376,7 +376,7 @@ namespace Miberia.AnsiSql.Parser
                         cursor.c.Commit();
                         if (cursor.c.MoveNext())
                         {
-                            if (cursor.c.Value?.MλMatch(Tokens._THEN, (BaseParser)this, default(Matcher.RObjectType)) != true)
+                            if (cursor.c.Value?.MλMatch(Tokens._THEN, this, default(Matcher.RObjectType)) != true)
                             {
                                 MλFailed(cursor.c.Value);
                             }
@@ -427,7 +427,7 @@ namespace Miberia.AnsiSql.Parser
                 startIdx = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    if (cursor.c.Value?.MλMatch(Tokens._ELSEIF, (BaseParser)this, default(Matcher.RObjectType)) != true)
+                    if (cursor.c.Value?.MλMatch(Tokens._ELSEIF, this, default(Matcher.RObjectType)) != true)
                     {
                         MλFailed(cursor.c.Value);
                     }
@@ -448,7 +448,7 @@ namespace Miberia.AnsiSql.Parser
                 startIdx = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    if (cursor.c.Value?.MλMatch(Tokens._ELSIF, (BaseParser)this, default(Matcher.RObjectType)) != true)
+                    if (cursor.c.Value?.MλMatch(Tokens._ELSIF, this, default(Matcher.RObjectType)) != true)
                     {
                         MλFailed(cursor.c.Value);
                     }
@@ -480,7 +480,7 @@ namespace Miberia.AnsiSql.Parser
                 startIdx = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    if (cursor.c.Value?.MλMatch(Tokens._ELSE, (BaseParser)this, default(Matcher.RObjectType)) != true)
+                    if (cursor.c.Value?.MλMatch(Tokens._ELSE, this, default(Matcher.RObjectType)) != true)
                     {
                         MλFailed(cursor.c.Value);
                     }
@@ -530,7 +530,7 @@ namespace Miberia.AnsiSql.Parser
                 startIdx = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    if (cursor.c.Value?.MλMatch(Tokens._TO_, (BaseParser)this, default(Matcher.RObjectType)) != true)
+                    if (cursor.c.Value?.MλMatch(Tokens._TO_, this, default(Matcher.RObjectType)) != true)
                     {
                         MλFailed(cursor.c.Value);
                     }
@@ -540,7 +540,7 @@ namespace Miberia.AnsiSql.Parser
                         p0 = cursor.c.Value;
                         if (cursor.c.MoveNext())
                         {
-                            if (cursor.c.Value?.MλMatch(Tokens._SAVEPOINT, (BaseParser)this, default(Matcher.RObjectType)) != true)
+                            if (cursor.c.Value?.MλMatch(Tokens._SAVEPOINT, this, default(Matcher.RObjectType)) != true)
                             {
                                 MλFailed(cursor.c.Value);
                             }
@@ -602,7 +602,7 @@ namespace Miberia.AnsiSql.Parser
                 cursor.c.Reset(startIdx);
                 return null;
             }
-            if (cursor.c.Value?.MλMatch(Tokens._CASE, (BaseParser)this, default(Matcher.RObjectType)) != true)
+            if (cursor.c.Value?.MλMatch(Tokens._CASE, this, default(Matcher.RObjectType)) != true)
             {
                 MλFailed(cursor.c.Value);
                 cursor.c.Reset(startIdx);
@@ -690,7 +690,7 @@ namespace Miberia.AnsiSql.Parser
                         {
                             if (matchEnd && cursor.c.MoveNext())
                             {
-                                if (cursor.c.Value?.MλMatch(Tokens._END_, (BaseParser)this, default(Matcher.RObjectType)) != true)
+                                if (cursor.c.Value?.MλMatch(Tokens._END_, this, default(Matcher.RObjectType)) != true)
                                 {
                                     MλFailed(cursor.c.Value);
                                 }
@@ -708,7 +708,7 @@ namespace Miberia.AnsiSql.Parser
                                     if (cursor.c.MoveNext())
                                     {
                                         savedEndCase = endCaseToken;
-                                        if (cursor.c.Value?.MλMatch(Tokens._CASE, (BaseParser)this, default(Matcher.RObjectType)) == true)
+                                        if (cursor.c.Value?.MλMatch(Tokens._CASE, this, default(Matcher.RObjectType)) == true)
                                         {
                                             MλMatched(cursor.c.Value);
                                             endCaseToken = cursor.c.Value;

@@ -108,7 +108,7 @@ namespace Miberia.AnsiSql.Parser
                     // With a null current token, the match succeeds only if the expected token
                     // object is itself an RObjectType. Otherwise the token does its own match
                     // against CASE.
-                    if( ((cursor_01.c.Value == (Token) null) ? (Tokens._CASE is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._CASE, this, default(RObjectType))) )
+                    if( ((cursor_01.c.Value == null) ? (Tokens._CASE is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._CASE, this, default(RObjectType))) )
                     {
                         this.MλMatched( cursor_01.c.Value );
                         d_Token_01 = cursor_01.c.Value;
@@ -117,7 +117,7 @@ namespace Miberia.AnsiSql.Parser
                         cursor_01.c.Save();
                         // Clear bit 2 (4294967293 is ~2U), which marks that the retry without a
                         // CASE operand has not been used yet.
-                        OText_01 = (UInt32)(OText_01 & 4294967293U);
+                        OText_01 = OText_01 & 4294967293U;
                         lhs_initial_expr_01 = lhs_01;
                         {
                             cursor_01.c.Save();
@@ -138,10 +138,10 @@ namespace Miberia.AnsiSql.Parser
                             }
                         }
                     _l2_inner:
-                        OText_01 = (UInt32)(OText_01 & 4294967294U);
+                        OText_01 = OText_01 & 4294967294U;
                         // Remember the list length before the loop. The loop refreshes this count
                         // after each committed option, and SetLength below trims the list to it.
-                        aux_cast_to_int32_01 = ((n_Single_SqlCaseOption_01 == (IList<SqlCaseOption>) null) ? 0 : n_Single_SqlCaseOption_01.Count);
+                        aux_cast_to_int32_01 = ((n_Single_SqlCaseOption_01 == null) ? 0 : n_Single_SqlCaseOption_01.Count);
                         for( ; ; )
                         {
                             cursor_01.c.Save();
@@ -159,20 +159,20 @@ namespace Miberia.AnsiSql.Parser
                                 cursor_01.c.Sync();
                                 cursor_01.c.Commit();
                                 MatcherOps.AddBinding( ref n_Single_SqlCaseOption_01, m_Single_SqlCaseOption_01 );
-                                OText_01 = (UInt32)(OText_01 | 1U);
-                                aux_cast_to_int32_01 = ((n_Single_SqlCaseOption_01 == (IList<SqlCaseOption>) null) ? 0 : n_Single_SqlCaseOption_01.Count);
+                                OText_01 = OText_01 | 1U;
+                                aux_cast_to_int32_01 = ((n_Single_SqlCaseOption_01 == null) ? 0 : n_Single_SqlCaseOption_01.Count);
                             }
                         }
                         // At least one WHEN option is required. With none, control goes to the
                         // retry or fail path without looking for END.
-                        if( (((UInt32)(OText_01) & (UInt32)1U) != 0) ? true : false )
+                        if( ((OText_01 & 1U) != 0) ? true : false )
                         {
                             // Trim the option list to the count recorded after the last committed
                             // option.
                             MatcherOps.SetLength( n_Single_SqlCaseOption_01, aux_cast_to_int32_01 );
                             if( (cursor_01.c.MoveNext()) ? true : false )
                             {
-                                if( ((cursor_01.c.Value == (Token) null) ? (Tokens._END_ is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._END_, this, default(RObjectType))) )
+                                if( ((cursor_01.c.Value == null) ? (Tokens._END_ is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._END_, this, default(RObjectType))) )
                                 {
                                     this.MλMatched( cursor_01.c.Value );
                                     o_Token_01 = cursor_01.c.Value;
@@ -190,9 +190,9 @@ namespace Miberia.AnsiSql.Parser
                     // and "CASE WHEN ..." are accepted. A second failure rolls back and the rule
                     // fails.
                     _l1_fail:
-                        if( (((UInt32)(OText_01) & (UInt32)2U) == 0) ? true : false )
+                        if( ((OText_01 & 2U) == 0) ? true : false )
                         {
-                            OText_01 = (UInt32)(OText_01 | 2U);
+                            OText_01 = OText_01 | 2U;
                             cursor_01.c.Restore();
                             // Drop the operand from the failed attempt so the retry builds the
                             // node with no operand.
@@ -238,13 +238,13 @@ namespace Miberia.AnsiSql.Parser
                 old_position_01 = cursor_01.c.RootIndex;
                 if( (cursor_01.c.MoveNext()) ? true : false )
                 {
-                    if( ((cursor_01.c.Value == (Token) null) ? (Tokens._TREAT is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._TREAT, this, default(RObjectType))) )
+                    if( ((cursor_01.c.Value == null) ? (Tokens._TREAT is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._TREAT, this, default(RObjectType))) )
                     {
                         this.MλMatched( cursor_01.c.Value );
                         d_Token_01 = cursor_01.c.Value;
                         if( (cursor_01.c.MoveNext()) ? true : false )
                         {
-                            if( ((cursor_01.c.Value == (Token) null) ? (Tokens._LPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))) )
+                            if( ((cursor_01.c.Value == null) ? (Tokens._LPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))) )
                             {
                                 this.MλMatched( cursor_01.c.Value );
                                 o_Token_01 = cursor_01.c.Value;
@@ -264,7 +264,7 @@ namespace Miberia.AnsiSql.Parser
                                     o_SqlExpr_01 = m_SqlExpr_01;
                                     if( (cursor_01.c.MoveNext()) ? true : false )
                                     {
-                                        if( ((cursor_01.c.Value == (Token) null) ? (Tokens._AS is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._AS, this, default(RObjectType))) )
+                                        if( ((cursor_01.c.Value == null) ? (Tokens._AS is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._AS, this, default(RObjectType))) )
                                         {
                                             this.MλMatched( cursor_01.c.Value );
                                             m_Token_01 = cursor_01.c.Value;
@@ -284,7 +284,7 @@ namespace Miberia.AnsiSql.Parser
                                                 o_SqlName_01 = m_SqlName_01;
                                                 if( (cursor_01.c.MoveNext()) ? true : false )
                                                 {
-                                                    if( ((cursor_01.c.Value == (Token) null) ? (Tokens._RPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))) )
+                                                    if( ((cursor_01.c.Value == null) ? (Tokens._RPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))) )
                                                     {
                                                         this.MλMatched( cursor_01.c.Value );
                                                         p_Token_01 = cursor_01.c.Value;
@@ -344,7 +344,7 @@ namespace Miberia.AnsiSql.Parser
                 old_position_01 = cursor_01.c.RootIndex;
                 if( (cursor_01.c.MoveNext()) ? true : false )
                 {
-                    if( ((cursor_01.c.Value == (Token) null) ? (Tokens._NEW is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._NEW, this, default(RObjectType))) )
+                    if( ((cursor_01.c.Value == null) ? (Tokens._NEW is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._NEW, this, default(RObjectType))) )
                     {
                         this.MλMatched( cursor_01.c.Value );
                         d_Token_01 = cursor_01.c.Value;
@@ -410,7 +410,7 @@ namespace Miberia.AnsiSql.Parser
                 old_position_01 = cursor_01.c.RootIndex;
                 if( (cursor_01.c.MoveNext()) ? true : false )
                 {
-                    if( ((cursor_01.c.Value == (Token) null) ? (Tokens._DEFAULT is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._DEFAULT, this, default(RObjectType))) )
+                    if( ((cursor_01.c.Value == null) ? (Tokens._DEFAULT is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._DEFAULT, this, default(RObjectType))) )
                     {
                         this.MλMatched( cursor_01.c.Value );
                         d_Token_01 = cursor_01.c.Value;
@@ -458,7 +458,7 @@ namespace Miberia.AnsiSql.Parser
                 old_position_01 = cursor_01.c.RootIndex;
                 if( (cursor_01.c.MoveNext()) ? true : false )
                 {
-                    if( ((cursor_01.c.Value == (Token) null) ? (Tokens._LPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))) )
+                    if( ((cursor_01.c.Value == null) ? (Tokens._LPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))) )
                     {
                         this.MλMatched( cursor_01.c.Value );
                         start_01 = cursor_01.c.Value;
@@ -479,7 +479,7 @@ namespace Miberia.AnsiSql.Parser
                                 cursor_01.c.Commit();
                                 if( (cursor_01.c.MoveNext()) ? true : false )
                                 {
-                                    if( ((cursor_01.c.Value == (Token) null) ? (Tokens._RPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))) )
+                                    if( ((cursor_01.c.Value == null) ? (Tokens._RPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))) )
                                     {
                                         this.MλMatched( cursor_01.c.Value );
                                         end_01 = cursor_01.c.Value;
@@ -537,13 +537,13 @@ namespace Miberia.AnsiSql.Parser
                 old_position_01 = cursor_01.c.RootIndex;
                 if( (cursor_01.c.MoveNext()) ? true : false )
                 {
-                    if( ((cursor_01.c.Value == (Token) null) ? (Tokens._POSITION is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._POSITION, this, default(RObjectType))) )
+                    if( ((cursor_01.c.Value == null) ? (Tokens._POSITION is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._POSITION, this, default(RObjectType))) )
                     {
                         this.MλMatched( cursor_01.c.Value );
                         d_Token_01 = cursor_01.c.Value;
                         if( (cursor_01.c.MoveNext()) ? true : false )
                         {
-                            if( ((cursor_01.c.Value == (Token) null) ? (Tokens._LPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))) )
+                            if( ((cursor_01.c.Value == null) ? (Tokens._LPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))) )
                             {
                                 this.MλMatched( cursor_01.c.Value );
                                 m_Token_01 = cursor_01.c.Value;
@@ -571,20 +571,20 @@ namespace Miberia.AnsiSql.Parser
                                         // USING part is marked as skipped. Control then goes to
                                         // the closing parenthesis check, which fails for the same
                                         // reason and ends in Rollback.
-                                        OText_01 = (UInt32)(OText_01 | 1U);
+                                        OText_01 = OText_01 | 1U;
                                     }
                                     else
                                     {
                                         // Clear bit 1 (4294967294 is ~1U). It is set once the
                                         // optional USING part has been abandoned, so that part is
                                         // retried at most once.
-                                        OText_01 = (UInt32)(OText_01 & 4294967294U);
+                                        OText_01 = OText_01 & 4294967294U;
                                         // Snapshot the USING expression and token before the
                                         // attempt, which are still default here. Restoring from it
                                         // on failure keeps a partial USING match out of the result
                                         // node.
                                         auxForNullableList_100_bc_01 = new bc<SqlExpr, Token>( n_SqlExpr_01 , m_Token_01_01 );
-                                        if( ((cursor_01.c.Value == (Token) null) ? (Tokens._USING is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._USING, this, default(RObjectType))) )
+                                        if( ((cursor_01.c.Value == null) ? (Tokens._USING is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._USING, this, default(RObjectType))) )
                                         {
                                             this.MλMatched( cursor_01.c.Value );
                                             m_Token_01_01 = cursor_01.c.Value;
@@ -614,7 +614,7 @@ namespace Miberia.AnsiSql.Parser
                                 _l0_opt0:
                                     if( (cursor_01.c.MoveNext()) ? true : false )
                                     {
-                                        if( ((cursor_01.c.Value == (Token) null) ? (Tokens._RPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))) )
+                                        if( ((cursor_01.c.Value == null) ? (Tokens._RPAR is RObjectType) : cursor_01.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))) )
                                         {
                                             this.MλMatched( cursor_01.c.Value );
                                             e_Token_01 = cursor_01.c.Value;
@@ -629,10 +629,10 @@ namespace Miberia.AnsiSql.Parser
                                 // it, leads to one retry that skips USING. If the part was already
                                 // skipped, the rule fails.
                                 _l1_fail:
-                                    if( (((UInt32)(OText_01) & (UInt32)1U) == 0) ? true : false )
+                                    if( ((OText_01 & 1U) == 0) ? true : false )
                                     {
                                         cursor_01.c.Restore();
-                                        OText_01 = (UInt32)(OText_01 | 1U);
+                                        OText_01 = OText_01 | 1U;
                                         // Put back the pre-attempt values, so a failed USING
                                         // leaves both the expression and the token unset in the
                                         // created node.

@@ -150,11 +150,11 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
         // throws instead of building a wrong keyword.
         switch(wt.kind)
         {
-            case (int)Tokens.WITH:
+            case Tokens.WITH:
                     keyword = new SqlWithOrWithoutKeyword(wt.val, WithOrWithout.With, 
 						ref this.CreateAtomMetadata(wt));
                     break;
-            case (int)Tokens.WITHOUT:
+            case Tokens.WITHOUT:
                     keyword = new SqlWithOrWithoutKeyword(wt.val, WithOrWithout.Without, 
 						ref this.CreateAtomMetadata(wt));
                     break;
@@ -200,15 +200,15 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
         // kinds throw.
         switch (wt.kind)
         {
-            case (int)Tokens.INSTANCE:
+            case Tokens.INSTANCE:
                 keyword = new SqlInstanceStaticConstructorKeyword(wt.val, InstanceStaticConstructor.Instance, 
 					ref this.CreateAtomMetadata(wt));
                 break;
-            case (int)Tokens.STATIC:
+            case Tokens.STATIC:
                 keyword = new SqlInstanceStaticConstructorKeyword(wt.val, InstanceStaticConstructor.Static, 
 					ref this.CreateAtomMetadata(wt));
                 break;
-            case (int)Tokens.CONSTRUCTOR:
+            case Tokens.CONSTRUCTOR:
                 keyword = new SqlInstanceStaticConstructorKeyword(wt.val, InstanceStaticConstructor.Constructor, 
 					ref this.CreateAtomMetadata(wt));
                 break;
@@ -233,13 +233,13 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
         {
             // The NULLS token kind maps to ErrorStateOptions.NULL, so the enum value differs from
             // the token kind's name.
-            case (int)Tokens.NULLS:
+            case Tokens.NULLS:
                 keyword = new SqlErrorStateOptionsKeyword(wt.val, ErrorStateOptions.Null, 
 					ref this.CreateAtomMetadata(wt));
                 break;
             // This token kind maps to ErrorStateOptions.ERROR; only these two kinds are accepted
             // and any other throws.
-            case (int)Tokens.ERROR:
+            case Tokens.ERROR:
                 keyword = new SqlErrorStateOptionsKeyword(wt.val, ErrorStateOptions.Error, 
 					ref this.CreateAtomMetadata(wt));
                 break;
@@ -270,10 +270,10 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
         // token fails here on the kind access.
         switch (returns.kind)
         {
-            case (int)Tokens.RETURN:
+            case Tokens.RETURN:
                 keyword = ToAtom(returns, Keyword.Return);
                 break;
-            case (int)Tokens.RETURNS:
+            case Tokens.RETURNS:
                 keyword = ToAtom(returns, Keyword.Returns);
                 break;
             default:

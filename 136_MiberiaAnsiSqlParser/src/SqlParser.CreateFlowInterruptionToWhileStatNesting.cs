@@ -234,7 +234,7 @@ namespace Miberia.AnsiSql.Parser {
         {
             // A single name becomes a one-column pivot, a parenthesised list a multi-column pivot;
             // exactly one Choice alternative is expected to hold a value.
-            return columns.HasValue1 ? (ISqlPivotColumn) new SqlPivotSingleColumn(columns.Value1) : new SqlPivotNameColumnList(columns.Value2);
+            return columns.HasValue1 ? new SqlPivotSingleColumn(columns.Value1) : new SqlPivotNameColumnList(columns.Value2);
         }
 
         protected virtual SqlPivotInClause CreatePivotInClause(

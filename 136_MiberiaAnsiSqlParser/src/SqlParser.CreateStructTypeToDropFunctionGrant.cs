@@ -31,7 +31,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlCreateSchema CreateSchema(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token schema, global::Miberia.AnsiSql.AST.SqlIfNotExists ifNotExists, global::Miberia.AnsiSql.AST.SqlSchemaNameClause schemaNameClause, IList<global::Miberia.AnsiSql.AST.ISqlDdlOption> options)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateSchema(ToAtom(create, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Create), ToAtom(schema, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Schema), ifNotExists, schemaNameClause, options.ToSeq<Miberia.AnsiSql.AST.ISqlDdlOption>());
+            return new Miberia.AnsiSql.AST.SqlCreateSchema(ToAtom(create, Keyword.Create), ToAtom(schema, Keyword.Schema), ifNotExists, schemaNameClause, options.ToSeq<Miberia.AnsiSql.AST.ISqlDdlOption>());
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlSchemaNameAuthorizationClause CreateSchemaNameAuthorizationClause(global::Miberia.AnsiSql.AST.SqlName schemaName, global::Zenletia.Parsers.Coco.Token authorization, global::Miberia.AnsiSql.AST.SqlName name)
         {
-            return new Miberia.AnsiSql.AST.SqlSchemaNameAuthorizationClause(schemaName, ToAtom(authorization, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Authorization), name);
+            return new Miberia.AnsiSql.AST.SqlSchemaNameAuthorizationClause(schemaName, ToAtom(authorization, Keyword.Authorization), name);
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlSchemaNameClause CreateSchemaNameClause(global::Miberia.AnsiSql.AST.SqlName name)
@@ -101,7 +101,7 @@ namespace Miberia.AnsiSql.Parser
             // ToCommaSeq pairs each separator with its neighbouring name. This keeps the
             // punctuation in the tree, so the list can be reproduced as written.
             var comma = ToCommaSeq(names, commas);
-            return new Miberia.AnsiSql.AST.SqlSchemaPathSpecification(ToAtom(path, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Path), comma);
+            return new Miberia.AnsiSql.AST.SqlSchemaPathSpecification(ToAtom(path, Keyword.Path), comma);
         }
 
 
@@ -130,12 +130,12 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlAddColumnScopeClause CreateAddColumnScopeClause(global::Zenletia.Parsers.Coco.Token tka, global::Zenletia.Parsers.Coco.Token tks, global::Miberia.AnsiSql.AST.SqlName tn)
         {
-            return new Miberia.AnsiSql.AST.SqlAddColumnScopeClause(ToAtom(tka, global::Miberia.AnsiSql.AST.Keyword.Add), ToAtom(tks, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Scope), tn);
+            return new Miberia.AnsiSql.AST.SqlAddColumnScopeClause(ToAtom(tka, global::Miberia.AnsiSql.AST.Keyword.Add), ToAtom(tks, Keyword.Scope), tn);
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlDropColumnScopeClause CreateDropColumnScopeClause(global::Zenletia.Parsers.Coco.Token tkd, global::Zenletia.Parsers.Coco.Token tks, global::Miberia.AnsiSql.AST.SqlDropBehavior db)
         {
-            return new Miberia.AnsiSql.AST.SqlDropColumnScopeClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.Drop), ToAtom(tks, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Scope), db);
+            return new Miberia.AnsiSql.AST.SqlDropColumnScopeClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.Drop), ToAtom(tks, Keyword.Scope), db);
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlSequenceGeneratorSetSchemaOption CreateSequenceGeneratorSetSchemaOption(global::Zenletia.Parsers.Coco.Token tkset, global::Zenletia.Parsers.Coco.Token tkschema, global::Miberia.AnsiSql.AST.SqlName name)
         {
-            return new Miberia.AnsiSql.AST.SqlSequenceGeneratorSetSchemaOption(ToAtom(tkset, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Set), ToAtom(tkschema, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Schema), name);
+            return new Miberia.AnsiSql.AST.SqlSequenceGeneratorSetSchemaOption(ToAtom(tkset, Keyword.Set), ToAtom(tkschema, Keyword.Schema), name);
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected SqlGetDiagnosticsException CreateDiagnosticsException(Token tk, global::Miberia.AnsiSql.AST.SqlSimpleValueSpecification nm, global::Miberia.AnsiSql.AST.SqlInformationItem item)
         {
-            return new Miberia.AnsiSql.AST.SqlGetDiagnosticsException(ToAtom(tk, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Exception), nm, item);
+            return new Miberia.AnsiSql.AST.SqlGetDiagnosticsException(ToAtom(tk, Keyword.Exception), nm, item);
         }
         
         
@@ -288,7 +288,7 @@ namespace Miberia.AnsiSql.Parser
                                                                                      global::Zenletia.Parsers.Coco.Token end,
                                                                                      global::Miberia.AnsiSql.AST.SqlName endLabelName)
         {
-            return new Miberia.AnsiSql.AST.SqlCompoundStat(ToAtom(begin, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Begin), stats.ToSeq<Miberia.AnsiSql.AST.ISqlStatement>(), exception, ToAtom(end, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.End_), endLabelName);
+            return new Miberia.AnsiSql.AST.SqlCompoundStat(ToAtom(begin, Keyword.Begin), stats.ToSeq<Miberia.AnsiSql.AST.ISqlStatement>(), exception, ToAtom(end, Keyword.End_), endLabelName);
         }
 
         /// <summary>

@@ -423,9 +423,9 @@ Zenletia.Common.AST.AtomMetadata m3 = default;
 		/// SqlNegate silently changes the result. Both operands must be non-null.
 		/// </summary>
 		protected virtual bool ValidateUnaryBinaryPrecedence(SqlExpr left, SqlExpr right) {
-			if (left.Precedence == Precedence.Additive || left.Precedence == Precedence.Multiplicative || ((SqlExpr) left).GetType().Name.Equals("SqlPositive") || ((SqlExpr) left).GetType().Name.Equals("SqlNegate")) {
+			if (left.Precedence == Precedence.Additive || left.Precedence == Precedence.Multiplicative || left.GetType().Name.Equals("SqlPositive") || left.GetType().Name.Equals("SqlNegate")) {
 				return false;
-			} else if (right.Precedence == Precedence.Additive || right.Precedence == Precedence.Multiplicative || ((SqlExpr) right).GetType().Name.Equals("SqlPositive") || ((SqlExpr) right).GetType().Name.Equals("SqlNegate")) {
+			} else if (right.Precedence == Precedence.Additive || right.Precedence == Precedence.Multiplicative || right.GetType().Name.Equals("SqlPositive") || right.GetType().Name.Equals("SqlNegate")) {
 				return false;
 			}
 			return true;

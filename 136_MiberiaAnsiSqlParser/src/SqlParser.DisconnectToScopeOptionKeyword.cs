@@ -125,13 +125,13 @@ namespace Miberia.AnsiSql.Parser{
 			// A null token value counts as a non-match rather than throwing.
 			if (!(((object) cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value) is null ? false : cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._ALL, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 			{
-			this.MλFailed(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλFailed(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			goto _altλ8_;
 			}
-			this.MλMatched(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλMatched(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			// Both keyword branches join here, so token holds whichever of ALL or CURRENT matched.
 			_mtc_label_L8_:
-			token = ((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value));
+			token = cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value;
 			goto _altλ9_;
 			_altλ8_:
 			if ((cursor_domain_1c3eedcb788f43fcbdd3d3d10db7d670_ & 1u) == 0u)
@@ -139,10 +139,10 @@ namespace Miberia.AnsiSql.Parser{
 			cursor_domain_1c3eedcb788f43fcbdd3d3d10db7d670_ |= 1u;
 			if ((((object) cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value) is null ? false : cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._CURRENT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 			{
-			this.MλMatched(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλMatched(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			goto _mtc_label_L8_;
 			}
-			this.MλFailed(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλFailed(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			}
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Rollback();
 			// A keyword miss resets to the start mark, so the name alternative sees the same first
@@ -171,7 +171,7 @@ namespace Miberia.AnsiSql.Parser{
 			{ cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Rollback(); goto _catλ2_; }
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Sync(); cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Commit();
 
-			p_sqlDisconnectObject_value = (Miberia.AnsiSql.AST.SqlExpr)(sqlQualifiedName);
+			p_sqlDisconnectObject_value = sqlQualifiedName;
 
 			// Both the name path and the keyword path use the same factory. The null argument
 			// tells the factory which form it got.
@@ -208,7 +208,7 @@ namespace Miberia.AnsiSql.Parser{
 			// after EXECUTE, EXEC or EXECUTE IMMEDIATE.
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Sync(); cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Commit();
 
-			p_sqlExecuteStart_value = (Miberia.AnsiSql.AST.SqlExecuteStart)(sqlExecuteStart);
+			p_sqlExecuteStart_value = sqlExecuteStart;
 			// SqlExecuteBody
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Save();
 			var out_sqlExecuteBody = this.ExecuteBody(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.CreateFragment());
@@ -216,7 +216,7 @@ namespace Miberia.AnsiSql.Parser{
 			{ cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Rollback(); goto _catλ1_; }
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Sync(); cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Commit();
 
-			p_sqlExecuteBody_value = (Miberia.AnsiSql.AST.SqlExecuteBody)(sqlExecuteBody);
+			p_sqlExecuteBody_value = sqlExecuteBody;
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.SyncParent(); return CreateExecute(p_sqlExecuteStart_value, p_sqlExecuteBody_value); _catλ1_: cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Reset(cursor_mark_1c3eedcb788f43fcbdd3d3d10db7d670_);
 
 			return null;
@@ -260,13 +260,13 @@ namespace Miberia.AnsiSql.Parser{
 			cursor_domain_1c3eedcb788f43fcbdd3d3d10db7d670_ &= ~1u;
 			if (!(((object) cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value) is null ? false : cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._EXECUTE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 			{
-			this.MλFailed(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλFailed(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			goto _altλ15_;
 			}
-			this.MλMatched(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλMatched(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			// Both keyword branches meet here with the matched EXECUTE or EXEC token.
 			_mtc_label_L15_:
-			token = ((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value));
+			token = cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value;
 			goto _altλ16_;
 			_altλ15_:
 			if ((cursor_domain_1c3eedcb788f43fcbdd3d3d10db7d670_ & 1u) == 0u)
@@ -274,10 +274,10 @@ namespace Miberia.AnsiSql.Parser{
 			cursor_domain_1c3eedcb788f43fcbdd3d3d10db7d670_ |= 1u;
 			if ((((object) cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value) is null ? false : cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._EXEC, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 			{
-			this.MλMatched(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλMatched(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			goto _mtc_label_L15_;
 			}
-			this.MλFailed(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλFailed(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			}
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Rollback();
 			_catλ12_: cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Reset(cursor_mark_1c3eedcb788f43fcbdd3d3d10db7d670_);
@@ -335,7 +335,7 @@ namespace Miberia.AnsiSql.Parser{
 			{ cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Rollback(); goto _catλ20_; }
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Sync(); cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Commit();
 
-			p_sqlName_value = (Miberia.AnsiSql.AST.SqlName)(sqlName);
+			p_sqlName_value = sqlName;
 			count372 = p_sqlExecuteProcedure_arguments_value == null ? 0 : p_sqlExecuteProcedure_arguments_value.Count;
 			// Options repeat until one fails. Zero options is valid, and in that case the list
 			// stays null.
@@ -434,7 +434,7 @@ namespace Miberia.AnsiSql.Parser{
 			{ cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Rollback(); goto _catλ22_; }
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Sync(); cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Commit();
 
-			p_sqlDescriptor_value = (Miberia.AnsiSql.AST.SqlDescriptor)(sqlDescriptor);
+			p_sqlDescriptor_value = sqlDescriptor;
 
 			// Every failed alternative resets to the start mark before the next one is tried, so
 			// each form starts from the same token.
@@ -454,7 +454,7 @@ namespace Miberia.AnsiSql.Parser{
 			{ cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Rollback(); goto _catλ23_; }
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Sync(); cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Commit();
 
-			p_sqlInto_value = (Miberia.AnsiSql.AST.SqlInto)(sqlInto);
+			p_sqlInto_value = sqlInto;
 
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.SyncParent(); return CreateExecuteBodyInto(p_sqlInto_value); _catλ23_: cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Reset(cursor_mark_1c3eedcb788f43fcbdd3d3d10db7d670_);
 
@@ -471,7 +471,7 @@ namespace Miberia.AnsiSql.Parser{
 			{ cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Rollback(); goto _catλ24_; }
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Sync(); cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Commit();
 
-			p_sqlUsing_value = (Miberia.AnsiSql.AST.SqlUsing)(sqlUsing);
+			p_sqlUsing_value = sqlUsing;
 
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.SyncParent(); return CreateExecuteBodyUsing(p_sqlUsing_value); _catλ24_: cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Reset(cursor_mark_1c3eedcb788f43fcbdd3d3d10db7d670_);
 
@@ -488,7 +488,7 @@ namespace Miberia.AnsiSql.Parser{
 			{ cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Rollback(); goto _catλ25_; }
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Sync(); cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Commit();
 
-			p_sqlArgumentList_value = (Miberia.AnsiSql.AST.SqlArgumentList)(sqlArgumentList);
+			p_sqlArgumentList_value = sqlArgumentList;
 
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.SyncParent(); return CreateExecuteBodyArgumentList(p_sqlArgumentList_value); _catλ25_: cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Reset(cursor_mark_1c3eedcb788f43fcbdd3d3d10db7d670_);
 
@@ -520,23 +520,23 @@ namespace Miberia.AnsiSql.Parser{
 			cursor_domain_1c3eedcb788f43fcbdd3d3d10db7d670_ &= ~1u;
 			if (!(((object) cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value) is null ? false : cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._EXECUTE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 			{
-			this.MλFailed(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλFailed(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			goto _altλ29_;
 			}
-			this.MλMatched(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλMatched(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			_mtc_label_L29_:
-			constant = ((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value));
+			constant = cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value;
 			// Token.Type(_immediate)
 			if (cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.MoveNext())
 			{
 			if (!(((object) cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value) is null ? false : cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._IMMEDIATE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 			{
-			this.MλFailed(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλFailed(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			}
 			else
 			{
-			this.MλMatched(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
-			token = ((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value));
+			this.MλMatched(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
+			token = cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value;
 			goto _doneλ27_;
 			}
 			}
@@ -549,10 +549,10 @@ namespace Miberia.AnsiSql.Parser{
 			cursor_domain_1c3eedcb788f43fcbdd3d3d10db7d670_ |= 1u;
 			if ((((object) cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value) is null ? false : cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._EXEC, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 			{
-			this.MλMatched(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλMatched(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			goto _mtc_label_L29_;
 			}
-			this.MλFailed(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλFailed(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			}
 			// Neither spelling was followed by IMMEDIATE, so the rule fails and the caller tries
 			// the plain EXECUTE or EXEC form.
@@ -589,7 +589,7 @@ namespace Miberia.AnsiSql.Parser{
 
 			// The factory receives the name as an expression. A failure resets to the mark, so the
 			// extended form starts on the same token.
-			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.SyncParent(); return CreateStatementName((Miberia.AnsiSql.AST.SqlExpr )(p_sqlExecuteBodyExpr_value)); _catλ34_: cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Reset(cursor_mark_1c3eedcb788f43fcbdd3d3d10db7d670_);
+			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.SyncParent(); return CreateStatementName(p_sqlExecuteBodyExpr_value); _catλ34_: cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Reset(cursor_mark_1c3eedcb788f43fcbdd3d3d10db7d670_);
 
 			// If xxx2d9f4b3b4b4878bc1b1b288b7ee2: SqlStatementName -> SqlExtendedStatementName
 			Miberia.AnsiSql.AST.SqlExtendedStatementName sqlExtendedStatementName = null;
@@ -650,7 +650,7 @@ namespace Miberia.AnsiSql.Parser{
 			{ cursor_481afc4dc0324832bde315b881cd0d32_.c.Rollback(); goto _optλ37_; }
 			cursor_481afc4dc0324832bde315b881cd0d32_.c.Sync(); cursor_481afc4dc0324832bde315b881cd0d32_.c.Commit();
 
-			p_simpleValue_value = (Miberia.AnsiSql.AST.SqlSimpleValueSpecification)(simpleValue);
+			p_simpleValue_value = simpleValue;
 
 			cursor_481afc4dc0324832bde315b881cd0d32_.c.SyncParent(); return CreateExtendedStatementName(p_scopeOption_value, p_simpleValue_value);
 
@@ -692,12 +692,12 @@ namespace Miberia.AnsiSql.Parser{
 			cursor_domain_1c3eedcb788f43fcbdd3d3d10db7d670_ &= ~1u;
 			if (!(((object) cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value) is null ? false : cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._GLOBAL, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 			{
-			this.MλFailed(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλFailed(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			goto _altλ42_;
 			}
-			this.MλMatched(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλMatched(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			_mtc_label_L42_:
-			constant = ((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value));
+			constant = cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value;
 			goto _altλ43_;
 			_altλ42_:
 			if ((cursor_domain_1c3eedcb788f43fcbdd3d3d10db7d670_ & 1u) == 0u)
@@ -705,10 +705,10 @@ namespace Miberia.AnsiSql.Parser{
 			cursor_domain_1c3eedcb788f43fcbdd3d3d10db7d670_ |= 1u;
 			if ((((object) cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value) is null ? false : cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LOCAL, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 			{
-			this.MλMatched(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλMatched(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			goto _mtc_label_L42_;
 			}
-			this.MλFailed(((Zenletia.Parsers.Coco.Token )(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value)));
+			this.MλFailed(cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Value);
 			}
 			cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Rollback();
 			_catλ40_: cursor_1c3eedcb788f43fcbdd3d3d10db7d670_.c.Reset(cursor_mark_1c3eedcb788f43fcbdd3d3d10db7d670_);

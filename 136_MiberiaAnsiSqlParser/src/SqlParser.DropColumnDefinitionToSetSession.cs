@@ -49,7 +49,7 @@ namespace Miberia.AnsiSql.Parser
             // comes back to retry it.
             if (!p.c.MoveNext())
             { __q |= 0x2u; goto __l_0; }
-            __q &= unchecked((uint)~0x2u);
+            __q &= unchecked(~0x2u);
             __g = t;
 
             if (!(p.c.Value?.MλMatch<RObjectType>(Tokens._COLUMN, this, default(RObjectType)) ?? false))
@@ -68,7 +68,7 @@ namespace Miberia.AnsiSql.Parser
             p.c.Save();
             // The bit is cleared on every entry to this point, so once COLUMN has been dropped,
             // IfNotExists gets a fresh try with and then without itself.
-            __q &= unchecked((uint)~0x1u);
+            __q &= unchecked(~0x1u);
             __f = v;
 
             p.c.Save();
@@ -219,7 +219,7 @@ namespace Miberia.AnsiSql.Parser
             t = p.c.Value;
 
             p.c.Save();
-            __q &= unchecked((uint)~0x4u);
+            __q &= unchecked(~0x4u);
 
             __c = v;
 
@@ -249,7 +249,7 @@ namespace Miberia.AnsiSql.Parser
 
             if (!p.c.MoveNext())
             { __q |= 0x2u; goto __l_1; }
-            __q &= unchecked((uint)~0x2u);
+            __q &= unchecked(~0x2u);
             __b = h;
 
             if (!(p.c.Value?.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType)) ?? false))
@@ -289,7 +289,7 @@ namespace Miberia.AnsiSql.Parser
 
             if (!p.c.MoveNext())
             { __q |= 0x1u; goto __l_2; }
-            __q &= unchecked((uint)~0x1u);
+            __q &= unchecked(~0x1u);
             __a = z;
 
             if (!(p.c.Value?.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType)) ?? false))

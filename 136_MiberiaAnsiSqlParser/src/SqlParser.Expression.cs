@@ -53,7 +53,7 @@ namespace Miberia.AnsiSql.Parser
 
                     if (c.c.MoveNext())
                     {
-                        if (!(((object) c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))))
+                        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))))
                             this.MλFailed(c.c.Value);
                         else
                         {
@@ -71,7 +71,7 @@ namespace Miberia.AnsiSql.Parser
                             c.c.Commit();
                             if (c.c.MoveNext())
                             {
-                                if (!(((object) c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))))
+                                if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))))
                                     this.MλFailed(c.c.Value);
                                 else
                                 {
@@ -375,7 +375,7 @@ namespace Miberia.AnsiSql.Parser
             // at all.
             a0 = (a0 & ~0x2U);
             a0 = (a0 & ~0x1U);
-            if (((object) s0) != null && s0.val != ":")
+            if (s0 != null && s0.val != ":")
                 goto L9;
         L5: ;
             if ((a0 & 0x1U) == 0U)
@@ -383,13 +383,13 @@ namespace Miberia.AnsiSql.Parser
                 a0 = (a0 | 0x1U);
                 // A ":" prefix is accepted only when no literal (s2) and no alias (s3) binding was
                 // made for the primary.
-                if (((object) s0) != null && s0.val == ":" && s2 == null && s3 == null)
+                if (s0 != null && s0.val == ":" && s2 == null && s3 == null)
                     goto L9;
             }
             if ((a0 & 0x2U) == 0U)
             {
                 a0 = (a0 | 0x2U);
-                if (((object) s0) == null)
+                if (s0 == null)
                     goto L9;
             }
         L6: ;
@@ -453,7 +453,7 @@ namespace Miberia.AnsiSql.Parser
             // for the same token.
             a0 = (a0 & ~0x2U);
             a0 = (a0 & ~0x1U);
-            if (!(((object) c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(Tokens._PLUS, this, default(RObjectType))))
+            if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._PLUS, this, default(RObjectType))))
             {
                 this.MλFailed(c.c.Value);
                 goto L1;
@@ -466,7 +466,7 @@ namespace Miberia.AnsiSql.Parser
             if ((a0 & 0x1U) == 0U)
             {
                 a0 = (a0 | 0x1U);
-                if (((object) c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(Tokens._MINUS, this, default(RObjectType)))
+                if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._MINUS, this, default(RObjectType)))
                 {
                     this.MλMatched(c.c.Value);
                     goto L0;
@@ -476,7 +476,7 @@ namespace Miberia.AnsiSql.Parser
             if ((a0 & 0x2U) == 0U)
             {
                 a0 = (a0 | 0x2U);
-                if (((object) c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(Tokens._BITWISENOT, this, default(RObjectType)))
+                if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._BITWISENOT, this, default(RObjectType)))
                 {
                     this.MλMatched(c.c.Value);
                     goto L0;
@@ -577,7 +577,7 @@ namespace Miberia.AnsiSql.Parser
                 a0 = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (!(((object) c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(Tokens._LBRACK, this, default(RObjectType))))
+                    if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._LBRACK, this, default(RObjectType))))
                         this.MλFailed(c.c.Value);
                     else
                     {
@@ -595,7 +595,7 @@ namespace Miberia.AnsiSql.Parser
                             x2 = x1;
                             if (c.c.MoveNext())
                             {
-                                if (!(((object) c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(Tokens._RBRACK, this, default(RObjectType))))
+                                if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._RBRACK, this, default(RObjectType))))
                                     this.MλFailed(c.c.Value);
                                 else
                                 {

@@ -44,12 +44,12 @@ goto I_1;
 q = cursor.c.RootIndex;
 if (!cursor.c.MoveNext())
 goto I_3;
-if ((cursor.c.Value as Token)?.MλMatch(Tokens._FOR, this, default(RObjectType)) != true) {
+if (cursor.c.Value?.MλMatch(Tokens._FOR, this, default(RObjectType)) != true) {
 this.MλFailed(cursor.c.Value);
 goto I_3;
 }
 this.MλMatched(cursor.c.Value);
-f = (Token)cursor.c.Value;
+f = cursor.c.Value;
 // The loop-ident flag is cleared while the name list is parsed and set again only after both
 // bodies match.
 if (!SetLoopIsIdentFlag(false))
@@ -67,7 +67,7 @@ goto I_3;
 cursor.c.Save();
 // Clears the one-shot marker for the AS/IN choice before the first attempt.
 flags &= ~1u;
-if ((cursor.c.Value as Token)?.MλMatch(Tokens._AS, this, default(RObjectType)) != true) {
+if (cursor.c.Value?.MλMatch(Tokens._AS, this, default(RObjectType)) != true) {
 this.MλFailed(cursor.c.Value);
 goto I_2;
 }
@@ -75,7 +75,7 @@ this.MλMatched(cursor.c.Value);
 
 // Reached after either AS or IN; eq holds whichever keyword matched.
 I_0:
-eq = (Token)cursor.c.Value;
+eq = cursor.c.Value;
 cursor.c.Save();
 bod = ForStatBody(cursor.c.CreateFragment());
 if (bod.MλIsFail())
@@ -101,7 +101,7 @@ cursor.c.Restore();
 I_2:
 if ((flags & 1u) == 0u) {
 flags |= 1u;
-if ((cursor.c.Value as Token)?.MλMatch(Tokens._IN, this, default(RObjectType)) == true) {
+if (cursor.c.Value?.MλMatch(Tokens._IN, this, default(RObjectType)) == true) {
 this.MλMatched(cursor.c.Value);
 goto I_0;
 }
@@ -193,12 +193,12 @@ if (!cursor.c.MoveNext()) flags |= 2u;
 else {
  flags &= ~2u;
 savedLpar = tLpar;
-if ((cursor.c.Value as Token)?.MλMatch(Tokens._LPAR, this, default(RObjectType)) != true) {
+if (cursor.c.Value?.MλMatch(Tokens._LPAR, this, default(RObjectType)) != true) {
 this.MλFailed(cursor.c.Value);
 goto I_4;
 }
 this.MλMatched(cursor.c.Value);
-tLpar = (Token)cursor.c.Value;
+tLpar = cursor.c.Value;
 }
 
 I_1:
@@ -217,12 +217,12 @@ if (!cursor.c.MoveNext()) flags |= 1u;
 else {
  flags &= ~1u;
 savedRpar = tRpar;
-if ((cursor.c.Value as Token)?.MλMatch(Tokens._RPAR, this, default(RObjectType)) != true) {
+if (cursor.c.Value?.MλMatch(Tokens._RPAR, this, default(RObjectType)) != true) {
 this.MλFailed(cursor.c.Value);
 goto I_3;
 }
 this.MλMatched(cursor.c.Value);
-tRpar = (Token)cursor.c.Value;
+tRpar = cursor.c.Value;
 }
 
 I_2:
@@ -300,12 +300,12 @@ tCursorProperties = cCursorProperties;
 
 if (cursor.c.MoveNext())
 {
- if ((cursor.c.Value as Token)?.MλMatch(Tokens._FOR, this, default(RObjectType)) != true) {
+ if (cursor.c.Value?.MλMatch(Tokens._FOR, this, default(RObjectType)) != true) {
 this.MλFailed(cursor.c.Value);
 }
 else {
 this.MλMatched(cursor.c.Value);
-tFor = (Token)cursor.c.Value;
+tFor = cursor.c.Value;
 goto I_0;
 }
 }
@@ -338,12 +338,12 @@ if (s.MλAlloc(ref cursor)) {
 q = cursor.c.RootIndex;
 if (cursor.c.MoveNext())
 {
- if ((cursor.c.Value as Token)?.MλMatch(Tokens._BY, this, default(RObjectType)) != true) {
+ if (cursor.c.Value?.MλMatch(Tokens._BY, this, default(RObjectType)) != true) {
 this.MλFailed(cursor.c.Value);
 }
 else {
 this.MλMatched(cursor.c.Value);
-by = (Token)cursor.c.Value;
+by = cursor.c.Value;
 cursor.c.Save();
 SqlExpr e = Expression(cursor.c.CreateFragment());
 if (e.MλIsFail())
@@ -444,12 +444,12 @@ if (s.MλAlloc(ref cursor)) {
 q = cursor.c.RootIndex;
 if (!cursor.c.MoveNext())
 goto I_0;
-if ((cursor.c.Value as Token)?.MλMatch(Tokens._DO, this, default(RObjectType)) != true) {
+if (cursor.c.Value?.MλMatch(Tokens._DO, this, default(RObjectType)) != true) {
 this.MλFailed(cursor.c.Value);
 goto I_0;
 }
 this.MλMatched(cursor.c.Value);
-DO = (Token)cursor.c.Value;
+DO = cursor.c.Value;
 flags &= ~4u;
 tStatements_Count = tStatements == null ? 0 : tStatements.Count;
 while (true) {
@@ -473,20 +473,20 @@ goto I_0;
 Zenletia.Matchine.Runtime.MatcherOps.SetLength<ISqlStatement>(tStatements, tStatements_Count);
 if (!cursor.c.MoveNext())
 goto I_0;
-if ((cursor.c.Value as Token)?.MλMatch(Tokens._END_, this, default(RObjectType)) != true) {
+if (cursor.c.Value?.MλMatch(Tokens._END_, this, default(RObjectType)) != true) {
 this.MλFailed(cursor.c.Value);
 goto I_0;
 }
 this.MλMatched(cursor.c.Value);
-tEND = (Token)cursor.c.Value;
+tEND = cursor.c.Value;
 if (!cursor.c.MoveNext())
 goto I_0;
-if ((cursor.c.Value as Token)?.MλMatch(Tokens._FOR, this, default(RObjectType)) != true) {
+if (cursor.c.Value?.MλMatch(Tokens._FOR, this, default(RObjectType)) != true) {
 this.MλFailed(cursor.c.Value);
 goto I_0;
 }
 this.MλMatched(cursor.c.Value);
-tFOR = (Token)cursor.c.Value;
+tFOR = cursor.c.Value;
 cursor.c.Save();
 flags &= ~2u;
 savedName = tName;
@@ -547,12 +547,12 @@ if (s.MλAlloc(ref cursor)) {
 q = cursor.c.RootIndex;
 if (cursor.c.MoveNext())
 {
- if ((cursor.c.Value as Token)?.MλMatch(Tokens._REPEAT, this, default(RObjectType)) != true) {
+ if (cursor.c.Value?.MλMatch(Tokens._REPEAT, this, default(RObjectType)) != true) {
 this.MλFailed(cursor.c.Value);
 }
 else {
 this.MλMatched(cursor.c.Value);
-rpt = (Token)cursor.c.Value;
+rpt = cursor.c.Value;
 cursor.c.Save();
 SqlRepeatBody rb = RepeatBody(cursor.c.CreateFragment());
 if (rb.MλIsFail())

@@ -39,7 +39,7 @@ namespace Miberia.AnsiSql.Parser
                 if (sCursor.c.MoveNext())
                 {
                     //MIP LL-SQL column adquisition
-                    if ((object)sCursor.c.Value == null ? Tokens._VALUES == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._VALUES, (this), default(RObjectType)))
+                    if (sCursor.c.Value == null ? Tokens._VALUES == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._VALUES, (this), default(RObjectType)))
                     {
                         MλMatched(sCursor.c.Value);
                         T_0 = sCursor.c.Value;
@@ -48,7 +48,7 @@ namespace Miberia.AnsiSql.Parser
                         // The element count runs from 1 to int.MaxValue, so a bare VALUES with no
                         // expression fails. ColumnsValuesRecovery lets the list recover from a bad
                         // element, and SqlParenthesizedExpr.Factory builds the recovered elements.
-                        if (!(FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<SqlExpr, SqlParser, SqlParenthesizedExpr>(this, in f0, (SqlParser p, Fragment<Token> s) => p.Expression(s), Tokens._COMMA, ColumnsValuesRecovery, (Factory<SqlParenthesizedExpr>)SqlParenthesizedExpr.Factory/*MipFactory1*/, ref list_1, ref list_1_sep, false, 1, (int)int.MaxValue/*AssigmentCatch*/))))
+                        if (!(FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<SqlExpr, SqlParser, SqlParenthesizedExpr>(this, in f0, (SqlParser p, Fragment<Token> s) => p.Expression(s), Tokens._COMMA, ColumnsValuesRecovery, SqlParenthesizedExpr.Factory/*MipFactory1*/, ref list_1, ref list_1_sep, false, 1, int.MaxValue/*AssigmentCatch*/))))
                         {
                             sCursor.c.Sync();
                             sCursor.c.Commit();
@@ -139,7 +139,7 @@ namespace Miberia.AnsiSql.Parser
                 if (sCursor.c.MoveNext())
                 {
                     //MIP LL(k) initial set
-                    if ((object)sCursor.c.Value == null ? Tokens._LPAR == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, (this), default(RObjectType)))
+                    if (sCursor.c.Value == null ? Tokens._LPAR == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, (this), default(RObjectType)))
                     {
                         MλMatched(sCursor.c.Value);
                         T_0 = sCursor.c.Value;
@@ -147,7 +147,7 @@ namespace Miberia.AnsiSql.Parser
                         var f0 = sCursor.c.CreateFragment();
                         // Unlike the VALUES list, this one has no recovery setup, so one bad name
                         // fails the whole column list.
-                        if (!(FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq(this, in f0, (SqlParser p, Fragment<Token> s) => p.QualifiedNameExpr(s), Tokens._COMMA, ref list_1, ref list_1_sep, false, 1, (int)int.MaxValue))))
+                        if (!(FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq(this, in f0, (SqlParser p, Fragment<Token> s) => p.QualifiedNameExpr(s), Tokens._COMMA, ref list_1, ref list_1_sep, false, 1, int.MaxValue))))
                         {
                             sCursor.c.Sync();
                             sCursor.c.Commit();
@@ -156,7 +156,7 @@ namespace Miberia.AnsiSql.Parser
                             if (sCursor.c.MoveNext())
                             {
                                 //MIP LL(k) initial set
-                                if ((object)sCursor.c.Value == null ? Tokens._RPAR == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, (this), default(RObjectType)))
+                                if (sCursor.c.Value == null ? Tokens._RPAR == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, (this), default(RObjectType)))
                                 {
                                     MλMatched(sCursor.c.Value);
                                     T_2 = sCursor.c.Value;
@@ -201,14 +201,14 @@ namespace Miberia.AnsiSql.Parser
                 if (sCursor.c.MoveNext())
                 {
                     //MIP LL-SQL column adquisition
-                    if ((object)sCursor.c.Value == null ? Tokens._DEFAULT == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._DEFAULT, (this), default(RObjectType)))
+                    if (sCursor.c.Value == null ? Tokens._DEFAULT == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._DEFAULT, (this), default(RObjectType)))
                     {
                         MλMatched(sCursor.c.Value);
                         T_0 = sCursor.c.Value;
                         if (sCursor.c.MoveNext())
                         {
                             //MIP LL(k) initial set
-                            if ((object)sCursor.c.Value == null ? Tokens._VALUES == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._VALUES, (this), default(RObjectType)))
+                            if (sCursor.c.Value == null ? Tokens._VALUES == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._VALUES, (this), default(RObjectType)))
                             {
                                 MλMatched(sCursor.c.Value);
                                 T_1 = sCursor.c.Value;
@@ -379,7 +379,7 @@ namespace Miberia.AnsiSql.Parser
         MipFail0:
             SqlDeleteStatement e0_ = null;
             SqlDeleteStatement e1_ = null;
-            e0_ = TryRecover<SqlDeleteStatement>(init, in s, DeleteRecovery, (Factory<SqlDeleteStatement>)SqlDeleteStatement.Factory);
+            e0_ = TryRecover<SqlDeleteStatement>(init, in s, DeleteRecovery, SqlDeleteStatement.Factory);
             if (!FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SqlDeleteStatement>(e0_))
             {
                 e1_ = e0_;
@@ -407,7 +407,7 @@ namespace Miberia.AnsiSql.Parser
                 if (sCursor.c.MoveNext())
                 {
                     //MIP LL(k) initial set
-                    if ((object)sCursor.c.Value == null ? Tokens._OPEN == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._OPEN, (this), default(RObjectType)))
+                    if (sCursor.c.Value == null ? Tokens._OPEN == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._OPEN, (this), default(RObjectType)))
                     {
                         MλMatched(sCursor.c.Value);
                         T_0 = sCursor.c.Value;
@@ -504,7 +504,7 @@ namespace Miberia.AnsiSql.Parser
                 if (sCursor.c.MoveNext())
                 {
                     //MIP LL(k) initial set
-                    if ((object)sCursor.c.Value == null ? Tokens._DECLARE == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._DECLARE, (this), default(RObjectType)))
+                    if (sCursor.c.Value == null ? Tokens._DECLARE == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._DECLARE, (this), default(RObjectType)))
                     {
                         MλMatched(sCursor.c.Value);
                         T_0 = sCursor.c.Value;
@@ -544,7 +544,7 @@ namespace Miberia.AnsiSql.Parser
                         if (sCursor.c.MoveNext())
                         {
                             //MIP LL(k) initial set
-                            if ((object)sCursor.c.Value == null ? Tokens._FOR == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._FOR, (this), default(RObjectType)))
+                            if (sCursor.c.Value == null ? Tokens._FOR == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._FOR, (this), default(RObjectType)))
                             {
                                 MλMatched(sCursor.c.Value);
                                 T_3 = sCursor.c.Value;
@@ -750,7 +750,7 @@ namespace Miberia.AnsiSql.Parser
                 goto MipAlt2;
             }
             //MIP LL(k) initial set
-            if (!((object)sCursor.c.Value == null ? Tokens._FOR == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._FOR, (this), default(RObjectType))))
+            if (!(sCursor.c.Value == null ? Tokens._FOR == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._FOR, (this), default(RObjectType))))
             {
                 MλFailed(sCursor.c.Value);
                 goto MipAlt2;
@@ -860,14 +860,14 @@ namespace Miberia.AnsiSql.Parser
                 if (sCursor.c.MoveNext())
                 {
                     //MIP LL(k) initial set
-                    if ((object)sCursor.c.Value == null ? Tokens._READ == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._READ, (this), default(RObjectType)))
+                    if (sCursor.c.Value == null ? Tokens._READ == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._READ, (this), default(RObjectType)))
                     {
                         MλMatched(sCursor.c.Value);
                         T_0 = sCursor.c.Value;
                         if (sCursor.c.MoveNext())
                         {
                             //MIP LL(k) initial set
-                            if ((object)sCursor.c.Value == null ? Tokens._ONLY == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._ONLY, (this), default(RObjectType)))
+                            if (sCursor.c.Value == null ? Tokens._ONLY == null : sCursor.c.Value.MλMatch<RObjectType>(Tokens._ONLY, (this), default(RObjectType)))
                             {
                                 MλMatched(sCursor.c.Value);
                                 T_1 = sCursor.c.Value;

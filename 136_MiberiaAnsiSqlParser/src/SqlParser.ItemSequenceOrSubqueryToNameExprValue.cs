@@ -296,19 +296,19 @@ namespace Miberia.AnsiSql.Parser
 						if ( s1.c.Value != null && s1.c.Value.MλMatch<Matcher.RObjectType>(Tokens._LPAR, this, default(Matcher.RObjectType)) )
 						{
 							this.MλMatched(s1.c.Value);
-							lPARToken = (Token)s1.c.Value;
+							lPARToken = s1.c.Value;
 							if ( s1.c.MoveNext() )
 							{
 								if ( s1.c.Value != null && s1.c.Value.MλMatch<Matcher.RObjectType>(Tokens._TIMES, this, default(Matcher.RObjectType)) )
 								{
 									this.MλMatched(s1.c.Value);
-									tIMESToken = (Token)s1.c.Value;
+									tIMESToken = s1.c.Value;
 									if ( s1.c.MoveNext() )
 									{
 										if ( s1.c.Value != null && s1.c.Value.MλMatch<Matcher.RObjectType>(Tokens._RPAR, this, default(Matcher.RObjectType)) )
 										{
 											this.MλMatched(s1.c.Value);
-											rPARToken = (Token)s1.c.Value;
+											rPARToken = s1.c.Value;
 											Fragment<Token> asClause_s;
 											s1.c.Save();
 											asClause_s = s1.c.CreateFragment();
@@ -373,7 +373,7 @@ namespace Miberia.AnsiSql.Parser
 						if ( s1.c.Value != null && s1.c.Value.MλMatch<Matcher.RObjectType>(Tokens._LPAR, this, default(Matcher.RObjectType)) )
 						{
 							this.MλMatched(s1.c.Value);
-							lPARToken = (Token)s1.c.Value;
+							lPARToken = s1.c.Value;
 							Fragment<Token> nameList_s;
 							s1.c.Save();
 							nameList_s = s1.c.CreateFragment();
@@ -392,7 +392,7 @@ namespace Miberia.AnsiSql.Parser
 									if ( s1.c.Value != null && s1.c.Value.MλMatch<Matcher.RObjectType>(Tokens._RPAR, this, default(Matcher.RObjectType)) )
 									{
 										this.MλMatched(s1.c.Value);
-										rPARToken = (Token)s1.c.Value;
+										rPARToken = s1.c.Value;
 										Fragment<Token> asClause_s_1;
 										s1.c.Save();
 										asClause_s_1 = s1.c.CreateFragment();
@@ -539,7 +539,7 @@ namespace Miberia.AnsiSql.Parser
 				if ( s1.c.Value != null && s1.c.Value.MλMatch<Matcher.RObjectType>(Tokens._AND, this, default(Matcher.RObjectType)) )
 				{
 					this.MλMatched(s1.c.Value);
-					tok = (Token)s1.c.Value;
+					tok = s1.c.Value;
 					s1.c.SyncParent();
 					return CreateAndOrKeyword(tok);
 				}
@@ -557,7 +557,7 @@ namespace Miberia.AnsiSql.Parser
 				if ( s1.c.Value != null && s1.c.Value.MλMatch<Matcher.RObjectType>(Tokens._OR, this, default(Matcher.RObjectType)) )
 				{
 					this.MλMatched(s1.c.Value);
-					tok = (Token)s1.c.Value;
+					tok = s1.c.Value;
 					s1.c.SyncParent();
 					return CreateAndOrKeyword(tok);
 				}
@@ -654,7 +654,7 @@ namespace Miberia.AnsiSql.Parser
 					if ( s1.c.Value != null && s1.c.Value.MλMatch<Matcher.RObjectType>(Tokens._AS, this, default(Matcher.RObjectType)) )
 					{
 						this.MλMatched(s1.c.Value);
-						tokenASToken = (Token)s1.c.Value;
+						tokenASToken = s1.c.Value;
 						Fragment<Token> expression_s;
 						s1.c.Save();
 						expression_s = s1.c.CreateFragment();
@@ -713,7 +713,7 @@ namespace Miberia.AnsiSql.Parser
 					s1.c.Reset(rootCursor);
 					return null;
 				}
-				tokenNAMEToken = (Token)s1.c.Value;
+				tokenNAMEToken = s1.c.Value;
 				s1.c.Save();
 				// No token after the name: bit 1 (value 2) is set and '=' is skipped. Parsing then
 				// goes on to try an expression.
@@ -728,7 +728,7 @@ namespace Miberia.AnsiSql.Parser
 					if ( s1.c.Value != null && s1.c.Value.MλMatch<Matcher.RObjectType>(Tokens._EQ, this, default(Matcher.RObjectType)) )
 					{
 						this.MλMatched(s1.c.Value);
-						tokenEQToken = (Token)s1.c.Value;
+						tokenEQToken = s1.c.Value;
 					}
 					else
 					{
@@ -744,7 +744,7 @@ namespace Miberia.AnsiSql.Parser
 						}
 						s1.c.Restore();
 						choiceBits |= 1 << 1;
-						tokenEQToken = (Token)tokenEQToken_prev;
+						tokenEQToken = tokenEQToken_prev;
 					}
 				}
 				// Save point for the optional expression. If Expression fails, the fallback below

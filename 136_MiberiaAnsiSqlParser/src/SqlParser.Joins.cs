@@ -75,7 +75,7 @@ namespace Miberia.AnsiSql.Parser
         return CreateParenthesizedJoinedTable(jParen, joinedTable, jRParen, option);
               
       FailPoint_:
-        return null as global::Miberia.AnsiSql.AST.SqlParenthesizedJoinedTable;
+        return null;
       }
       
       /// <summary>
@@ -110,7 +110,7 @@ namespace Miberia.AnsiSql.Parser
         goto FailPoint_;
       SuccessPoint_:
         cFragment.c.SyncParent();
-        return result as global::Miberia.AnsiSql.AST.SqlJoinElement;
+        return result;
       FailPoint_:
         SqlNaturalQualifiedJoin r0Lr1 = null;
         SqlNaturalQualifiedJoin result1 = null;
@@ -135,7 +135,7 @@ namespace Miberia.AnsiSql.Parser
         cFragment.c.SyncParent();
         return result1;
       FailPoint1_:
-        return null as global::Miberia.AnsiSql.AST.SqlJoinElement;
+        return null;
         
       }
       
@@ -193,7 +193,7 @@ namespace Miberia.AnsiSql.Parser
         return CreateCrossJoin(jCross, jJoin, tableReference);
               
       FailPoint_:
-        return null as global::Miberia.AnsiSql.AST.SqlCrossJoin;
+        return null;
       }
       
       /// <summary>
@@ -322,7 +322,7 @@ namespace Miberia.AnsiSql.Parser
         return CreateOuterApplyClause(jCross, jApply, tableReference, r1A);
               
       FailPoint_:
-        return null as global::Miberia.AnsiSql.AST.SqlCrossOuterApplyClause;
+        return null;
       }
       
       /// <summary>
@@ -511,7 +511,7 @@ namespace Miberia.AnsiSql.Parser
         return CreateNaturalQualifiedJoin(partitionedJoinTable, jNatural, joinType, jJoin, tableReference, 
         partitionedJoinTable1, joinSpecification);
       FailPoint_:
-        return null as global::Miberia.AnsiSql.AST.SqlNaturalQualifiedJoin;
+        return null;
       }
       
       /// <summary>
@@ -544,7 +544,7 @@ namespace Miberia.AnsiSql.Parser
         goto FailPoint_;
       SuccessPoint_:
         cFragment.c.SyncParent();
-        return onCondition as global::Miberia.AnsiSql.AST.SqlJoinSpecification;
+        return onCondition;
       FailPoint_:
         SqlNamedColumnsJoin r0Lr1 = null;
         SqlNamedColumnsJoin namedColumnsJoin = null;
@@ -568,7 +568,7 @@ namespace Miberia.AnsiSql.Parser
         cFragment.c.SyncParent();
         return namedColumnsJoin;
       FailPoint1_:
-        return null as global::Miberia.AnsiSql.AST.SqlJoinSpecification;
+        return null;
         
       }
       
@@ -615,7 +615,7 @@ namespace Miberia.AnsiSql.Parser
         return CreateOnCondition(jOn, expression);
               
       FailPoint_:
-        return null as global::Miberia.AnsiSql.AST.SqlOnCondition;
+        return null;
       }
       
       /// <summary>
@@ -711,7 +711,7 @@ namespace Miberia.AnsiSql.Parser
         return CreateNamedColumnsJoin(jUsing, jLPar, nameList, jRPar, r1O
         );
       FailPoint_:
-        return null as global::Miberia.AnsiSql.AST.SqlNamedColumnsJoin;
+        return null;
       }
   }
 }

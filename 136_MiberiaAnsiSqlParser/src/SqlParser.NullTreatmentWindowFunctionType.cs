@@ -51,7 +51,7 @@ namespace Miberia.AnsiSql.Parser
             // Reached from RESPECT and from IGNORE_; the keyword kept is whichever token just
             // matched.
             Nulls:
-                _keyword = _ms.Value as Token;
+                _keyword = _ms.Value;
                 // NULLS
                 if (!_ms.MoveNext())
                     goto Exit0;
@@ -61,7 +61,7 @@ namespace Miberia.AnsiSql.Parser
                     goto Exit0;
                 }
                 this.λMatched(_ms.Value);
-                _nulls = _ms.Value as Token;
+                _nulls = _ms.Value;
 
                 _ms.SyncParent();
                 

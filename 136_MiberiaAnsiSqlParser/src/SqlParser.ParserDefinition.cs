@@ -105,7 +105,7 @@ namespace Miberia.AnsiSql.Parser
                     r0 = m0_0;
                     if (c.MoveNext())
                     {
-                        if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._NULLS,(BaseParser)this,new RObjectType())))))//[126:7): NULLS
+                        if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._NULLS, this, new RObjectType())))))//[126:7): NULLS
                         {
                             MλFailed(c.Value);
                             goto __block_1;
@@ -138,7 +138,7 @@ namespace Miberia.AnsiSql.Parser
                 i0 = c.RootIndex;
                 if (c.MoveNext())
                 {
-                    if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._MATERIALIZED,(BaseParser)this,new RObjectType())))))//[178:7): MATERIALIZED
+                    if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._MATERIALIZED, this, new RObjectType())))))//[178:7): MATERIALIZED
                     {
                         MλFailed(c.Value);
                         goto __block_2;
@@ -186,7 +186,7 @@ namespace Miberia.AnsiSql.Parser
                     r0 = m0_0;
                     if (c.MoveNext())
                     {
-                        if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._VIEW,(BaseParser)this,new RObjectType())))))//[176:7): VIEW
+                        if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._VIEW, this, new RObjectType())))))//[176:7): VIEW
                         {
                             MλFailed(c.Value);
                             goto __block_1;
@@ -232,7 +232,7 @@ namespace Miberia.AnsiSql.Parser
             c.Save();
             // Clears bit 1 (0xFFFFFFFE), so OFF is still pending for the dotted branch.
             ou0 &= 4294967294u;
-            if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._ON,(BaseParser)this,new RObjectType())))))//[186:5): ON
+            if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._ON, this, new RObjectType())))))//[186:5): ON
             {
                 MλFailed(c.Value);
                 goto __block_5;
@@ -245,7 +245,7 @@ namespace Miberia.AnsiSql.Parser
                 // branch and is never part of a node.
                 if (MatcherOps.GetRelativeItem(ref c,1,ref q0))
                 {
-                    if (!(((null != q0) && (q0.MλMatch(Tokens._DOT,(BaseParser)this,new RObjectType())))))//[186:11): '.'
+                    if (!(((null != q0) && (q0.MλMatch(Tokens._DOT, this, new RObjectType())))))//[186:11): '.'
                     {
                         MλFailed(q0);
                         goto __block_9;
@@ -263,7 +263,7 @@ namespace Miberia.AnsiSql.Parser
             if (ou0 == 0u)
             {
                 ou0 = 1u;
-                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._OFF,(BaseParser)this,new RObjectType())))))//[186:21): OFF
+                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._OFF, this, new RObjectType())))))//[186:21): OFF
                 {
                     MλFailed(c.Value);
                     goto __block_12;
@@ -296,7 +296,7 @@ namespace Miberia.AnsiSql.Parser
             c.Save();
             // Clears bit 2 (0xFFFFFFFD), so OFF is still pending for the bare branch.
             ou0 &= 4294967293u;
-            if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._ON,(BaseParser)this,new RObjectType())))))//[186:31): ON
+            if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._ON, this, new RObjectType())))))//[186:31): ON
             {
                 MλFailed(c.Value);
                 goto __block_17;
@@ -309,7 +309,7 @@ namespace Miberia.AnsiSql.Parser
             if ((ou0 & 2u) == 0u)
             {
                 ou0 |= 2u;
-                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._OFF,(BaseParser)this,new RObjectType())))))//[186:41): OFF
+                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._OFF, this, new RObjectType())))))//[186:41): OFF
                 {
                     MλFailed(c.Value);
                     goto __block_20;
@@ -366,7 +366,7 @@ namespace Miberia.AnsiSql.Parser
             ou0 &= 4294967291u;
             n0 = r2;
             ou0 &= 4294967293u;
-            if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._LOCAL,(BaseParser)this,new RObjectType())))))//[196:13): LOCAL?
+            if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._LOCAL, this, new RObjectType())))))//[196:13): LOCAL?
             {
                 MλFailed(c.Value);
                 goto __block_5;
@@ -384,7 +384,7 @@ namespace Miberia.AnsiSql.Parser
             c.Save();
             // Clears bit 1 (0xFFFFFFFE), so TEMP is still available as the fallback.
             ou0 &= 4294967294u;
-            if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._TEMPORARY,(BaseParser)this,new RObjectType())))))//[196:31): TEMPORARY
+            if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._TEMPORARY, this, new RObjectType())))))//[196:31): TEMPORARY
             {
                 MλFailed(c.Value);
                 goto __block_14;
@@ -397,7 +397,7 @@ namespace Miberia.AnsiSql.Parser
             if ((ou0 & 1u) == 0u)
             {
                 ou0 |= 1u;
-                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._TEMP,(BaseParser)this,new RObjectType())))))//[196:43): TEMP
+                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._TEMP, this, new RObjectType())))))//[196:43): TEMP
                 {
                     MλFailed(c.Value);
                     goto __block_18;
@@ -421,7 +421,7 @@ namespace Miberia.AnsiSql.Parser
             if ((ou0 & 2u) == 0u)
             {
                 ou0 |= 2u;
-                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._GLOBAL,(BaseParser)this,new RObjectType())))))//[196:58): GLOBAL
+                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._GLOBAL, this, new RObjectType())))))//[196:58): GLOBAL
                 {
                     MλFailed(c.Value);
                     goto __block_21;
@@ -482,7 +482,7 @@ namespace Miberia.AnsiSql.Parser
                     r0 = m0_0;
                     if (c.MoveNext())
                     {
-                        if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._COLON,(BaseParser)this,new RObjectType())))))//[317:8): ':'
+                        if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._COLON, this, new RObjectType())))))//[317:8): ':'
                         {
                             MλFailed(c.Value);
                             goto __block_1;
@@ -521,7 +521,7 @@ namespace Miberia.AnsiSql.Parser
                 i0 = c.RootIndex;
                 if (c.MoveNext())
                 {
-                    if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._LT,(BaseParser)this,new RObjectType())))))//[322:16): '<'
+                    if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._LT, this, new RObjectType())))))//[322:16): '<'
                     {
                         MλFailed(c.Value);
                         goto __block_1;
@@ -530,7 +530,7 @@ namespace Miberia.AnsiSql.Parser
                     r0 = c.Value;
                     if (c.MoveNext())
                     {
-                        if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._LT,(BaseParser)this,new RObjectType())))))//[322:16): '<'
+                        if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._LT, this, new RObjectType())))))//[322:16): '<'
                         {
                             MλFailed(c.Value);
                             goto __block_1;
@@ -552,7 +552,7 @@ namespace Miberia.AnsiSql.Parser
                             r2 = m1_0;
                             if (c.MoveNext())
                             {
-                                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._GT,(BaseParser)this,new RObjectType())))))//[322:23): '>'
+                                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._GT, this, new RObjectType())))))//[322:23): '>'
                                 {
                                     MλFailed(c.Value);
                                     goto __block_1;
@@ -561,7 +561,7 @@ namespace Miberia.AnsiSql.Parser
                                 r3 = c.Value;
                                 if (c.MoveNext())
                                 {
-                                    if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._GT,(BaseParser)this,new RObjectType())))))//[322:23): '>'
+                                    if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._GT, this, new RObjectType())))))//[322:23): '>'
                                     {
                                         MλFailed(c.Value);
                                         goto __block_1;
@@ -608,7 +608,7 @@ namespace Miberia.AnsiSql.Parser
                 i0 = c.RootIndex;
                 if (c.MoveNext())
                 {
-                    if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._LT,(BaseParser)this,new RObjectType())))))//[338:16): '<'
+                    if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._LT, this, new RObjectType())))))//[338:16): '<'
                     {
                         MλFailed(c.Value);
                         goto __block_1;
@@ -617,7 +617,7 @@ namespace Miberia.AnsiSql.Parser
                     r0 = c.Value;
                     if (c.MoveNext())
                     {
-                        if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._LT,(BaseParser)this,new RObjectType())))))//[338:16): '<'
+                        if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._LT, this, new RObjectType())))))//[338:16): '<'
                         {
                             MλFailed(c.Value);
                             goto __block_1;
@@ -639,7 +639,7 @@ namespace Miberia.AnsiSql.Parser
                             r2 = m1_0;
                             if (c.MoveNext())
                             {
-                                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._GT,(BaseParser)this,new RObjectType())))))//[338:23): '>'
+                                if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._GT, this, new RObjectType())))))//[338:23): '>'
                                 {
                                     MλFailed(c.Value);
                                     goto __block_1;
@@ -648,7 +648,7 @@ namespace Miberia.AnsiSql.Parser
                                 r3 = c.Value;
                                 if (c.MoveNext())
                                 {
-                                    if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._GT,(BaseParser)this,new RObjectType())))))//[338:23): '>'
+                                    if (!(((null != c.Value) && (c.Value.MλMatch(Tokens._GT, this, new RObjectType())))))//[338:23): '>'
                                     {
                                         MλFailed(c.Value);
                                         goto __block_1;

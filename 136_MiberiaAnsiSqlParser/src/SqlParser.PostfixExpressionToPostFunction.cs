@@ -174,7 +174,7 @@ namespace Miberia.AnsiSql.Parser
                 if (cursor.c.MoveNext())
                 {
                     bool isDot = cursor.c.Value != null &&
-                                 cursor.c.Value.MλMatch(Tokens._DOT, (BaseParser)this, default(RObjectType));
+                                 cursor.c.Value.MλMatch(Tokens._DOT, this, default(RObjectType));
                     if (!isDot)
                     {
                         this.MλFailed(cursor.c.Value);
@@ -339,7 +339,7 @@ namespace Miberia.AnsiSql.Parser
                     // followed by a non-name cuts both lists back to two.
                     lengths = new ax<int, int>(names0 == null ? 0 : names0.Count, dots0 == null ? 0 : dots0.Count);
                     bool isDot = cursor.c.Value != null &&
-                                 cursor.c.Value.MλMatch(Tokens._DOT, (BaseParser)this, default(RObjectType));
+                                 cursor.c.Value.MλMatch(Tokens._DOT, this, default(RObjectType));
                     if (!isDot)
                     {
                         this.MλFailed(cursor.c.Value);
@@ -407,7 +407,7 @@ namespace Miberia.AnsiSql.Parser
                 if (cursor.c.MoveNext())
                 {
                     bool isLeftParen = cursor.c.Value != null &&
-                                       cursor.c.Value.MλMatch(Tokens._LPAR, (BaseParser)this, default(RObjectType));
+                                       cursor.c.Value.MλMatch(Tokens._LPAR, this, default(RObjectType));
                     if (!isLeftParen)
                     {
                         this.MλFailed(cursor.c.Value);
@@ -419,7 +419,7 @@ namespace Miberia.AnsiSql.Parser
                         if (cursor.c.MoveNext())
                         {
                             bool isPlus = cursor.c.Value != null &&
-                                          cursor.c.Value.MλMatch(Tokens._PLUS, (BaseParser)this, default(RObjectType));
+                                          cursor.c.Value.MλMatch(Tokens._PLUS, this, default(RObjectType));
                             if (!isPlus)
                             {
                                 this.MλFailed(cursor.c.Value);
@@ -431,7 +431,7 @@ namespace Miberia.AnsiSql.Parser
                                 if (cursor.c.MoveNext())
                                 {
                                     bool isRightParen = cursor.c.Value != null &&
-                                                        cursor.c.Value.MλMatch(Tokens._RPAR, (BaseParser)this, default(RObjectType));
+                                                        cursor.c.Value.MλMatch(Tokens._RPAR, this, default(RObjectType));
                                     if (!isRightParen)
                                     {
                                         this.MλFailed(cursor.c.Value);
@@ -501,7 +501,7 @@ namespace Miberia.AnsiSql.Parser
                 flags &= ~2u;
                 flags &= ~1u;
                 matched = cursor.c.Value != null &&
-                          cursor.c.Value.MλMatch(Tokens._IDENT, (BaseParser)this, default(RObjectType));
+                          cursor.c.Value.MλMatch(Tokens._IDENT, this, default(RObjectType));
                 if (matched)
                 {
                     this.MλMatched(cursor.c.Value);
@@ -525,7 +525,7 @@ namespace Miberia.AnsiSql.Parser
             {
                 flags |= 1u;
                 matched = cursor.c.Value != null &&
-                          cursor.c.Value.MλMatch(Tokens._QUOTEDIDENTIFIER, (BaseParser)this, default(RObjectType));
+                          cursor.c.Value.MλMatch(Tokens._QUOTEDIDENTIFIER, this, default(RObjectType));
                 if (matched)
                 {
                     this.MλMatched(cursor.c.Value);
@@ -540,7 +540,7 @@ namespace Miberia.AnsiSql.Parser
             {
                 flags |= 2u;
                 matched = cursor.c.Value != null &&
-                          cursor.c.Value.MλMatch(Tokens._QUOTEDMULTILINEIDENTIFIER, (BaseParser)this, default(RObjectType));
+                          cursor.c.Value.MλMatch(Tokens._QUOTEDMULTILINEIDENTIFIER, this, default(RObjectType));
                 if (matched)
                 {
                     this.MλMatched(cursor.c.Value);
@@ -580,7 +580,7 @@ namespace Miberia.AnsiSql.Parser
                 if (cursor.c.MoveNext())
                 {
                     bool isDoubleColon = cursor.c.Value != null &&
-                                         cursor.c.Value.MλMatch(Tokens._DOUBLECOLON, (BaseParser)this, default(RObjectType));
+                                         cursor.c.Value.MλMatch(Tokens._DOUBLECOLON, this, default(RObjectType));
                     if (!isDoubleColon)
                     {
                         this.MλFailed(cursor.c.Value);

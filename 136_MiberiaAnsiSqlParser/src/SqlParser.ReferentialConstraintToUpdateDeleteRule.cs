@@ -62,7 +62,7 @@ namespace Miberia.AnsiSql.Parser
                         n1 = c.Value;
                         if (c.MoveNext())
                         {
-                            if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._KEY,this,RObjectType.Empty)))
+                            if (!(c.Value != null&&c.Value.MλMatch(Tokens._KEY,this,RObjectType.Empty)))
                             {
                                 MλFailed(c.Value);
                             }
@@ -73,7 +73,7 @@ namespace Miberia.AnsiSql.Parser
                                 n0 = c.Value;
                                 if (c.MoveNext())
                                 {
-                                    if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._LPAR,this,RObjectType.Empty)))
+                                    if (!(c.Value != null&&c.Value.MλMatch(Tokens._LPAR,this,RObjectType.Empty)))
                                     {
                                         MλFailed(c.Value);
                                     }
@@ -114,7 +114,7 @@ namespace Miberia.AnsiSql.Parser
                                                     // been tried or cannot apply. Setting it here, when
                                                     // no token follows, stops ContChoice0 from retrying
                                                     // the branch.
-                                                    i|= ((uint)1);
+                                                    i|= 1;
                                                 }
                                                 else
                                                 {
@@ -124,7 +124,7 @@ namespace Miberia.AnsiSql.Parser
                                                     // ContChoice0 puts them back so that no partial
                                                     // result reaches the node.
                                                     n20 = (n19, n15);
-                                                    if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._COMMA,this,RObjectType.Empty)))
+                                                    if (!(c.Value != null&&c.Value.MλMatch(Tokens._COMMA,this,RObjectType.Empty)))
                                                     {
                                                         MλFailed(c.Value);
                                                         // A token that is not a comma is not an error.
@@ -161,7 +161,7 @@ namespace Miberia.AnsiSql.Parser
                                                 ContMainLoop0:
                                                 if(c.MoveNext())
                                                 {
-                                                    if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._RPAR,this,RObjectType.Empty)))
+                                                    if (!(c.Value != null&&c.Value.MλMatch(Tokens._RPAR,this,RObjectType.Empty)))
                                                     {
                                                         MλFailed(c.Value);
                                                     }
@@ -200,9 +200,9 @@ namespace Miberia.AnsiSql.Parser
                                                 // optional part. The second failure falls through to
                                                 // Rollback and the method fails.
                                                 ContChoice0:
-                                                if ((i & ((uint)1))==0)
+                                                if ((i & 1) ==0)
                                                 {
-                                                    i|= ((uint)1);
+                                                    i|= 1;
                                                     // Restore returns to the mark taken after the name
                                                     // list but keeps it. A later retry could therefore
                                                     // restore again, but the set bit prevents that.
@@ -280,7 +280,7 @@ namespace Miberia.AnsiSql.Parser
                 r = c.RootIndex;
                 if (c.MoveNext())
                 {
-                    if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._FOREIGN,this,RObjectType.Empty)))
+                    if (!(c.Value != null&&c.Value.MλMatch(Tokens._FOREIGN,this,RObjectType.Empty)))
                     {
                         MλFailed(c.Value);
                     }
@@ -291,7 +291,7 @@ namespace Miberia.AnsiSql.Parser
                         n0 = c.Value;
                         if (c.MoveNext())
                         {
-                            if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._KEY,this,RObjectType.Empty)))
+                            if (!(c.Value != null&&c.Value.MλMatch(Tokens._KEY,this,RObjectType.Empty)))
                             {
                                 MλFailed(c.Value);
                             }
@@ -302,7 +302,7 @@ namespace Miberia.AnsiSql.Parser
                                 n1 = c.Value;
                                 if (c.MoveNext())
                                 {
-                                    if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._REFERENCES,this,RObjectType.Empty)))
+                                    if (!(c.Value != null&&c.Value.MλMatch(Tokens._REFERENCES,this,RObjectType.Empty)))
                                     {
                                         MλFailed(c.Value);
                                     }
@@ -388,7 +388,7 @@ namespace Miberia.AnsiSql.Parser
                 r = c.RootIndex;
                 if (c.MoveNext())
                 {
-                    if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._REFERENCES,this,RObjectType.Empty)))
+                    if (!(c.Value != null&&c.Value.MλMatch(Tokens._REFERENCES,this,RObjectType.Empty)))
                     {
                         MλFailed(c.Value);
                     }
@@ -556,7 +556,7 @@ namespace Miberia.AnsiSql.Parser
                 r = c.RootIndex;
                 if (c.MoveNext())
                 {
-                    if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._MATCH,this,RObjectType.Empty)))
+                    if (!(c.Value != null&&c.Value.MλMatch(Tokens._MATCH,this,RObjectType.Empty)))
                     {
                         MλFailed(c.Value);
                     }
@@ -572,7 +572,7 @@ namespace Miberia.AnsiSql.Parser
                             // the chain SIMPLE, then PARTIAL, then FULL runs in full.
                             i &= ~((uint)1);
                             i &= ~((uint)2);
-                            if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._SIMPLE,this,RObjectType.Empty)))
+                            if (!(c.Value != null&&c.Value.MλMatch(Tokens._SIMPLE,this,RObjectType.Empty)))
                             {
                                 MλFailed(c.Value);
                                 goto ContChoice1;
@@ -584,10 +584,10 @@ namespace Miberia.AnsiSql.Parser
                             n2 = c.Value;
                             goto lb__18;
                             ContChoice1:
-                            if ((i & ((uint)1))==0)
+                            if ((i & 1) ==0)
                             {
-                                i|= ((uint)1);
-                                if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._PARTIAL,this,RObjectType.Empty)))
+                                i|= 1;
+                                if (!(c.Value != null&&c.Value.MλMatch(Tokens._PARTIAL,this,RObjectType.Empty)))
                                 {
                                     MλFailed(c.Value);
                                     goto ContChoice2;
@@ -601,10 +601,10 @@ namespace Miberia.AnsiSql.Parser
                             }
                             
                             ContChoice2:
-                            if ((i & ((uint)2))==0)
+                            if ((i & 2) ==0)
                             {
-                                i|= ((uint)2);
-                                if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._FULL,this,RObjectType.Empty)))
+                                i|= 2;
+                                if (!(c.Value != null&&c.Value.MλMatch(Tokens._FULL,this,RObjectType.Empty)))
                                 {
                                     MλFailed(c.Value);
                                 }
@@ -703,9 +703,9 @@ namespace Miberia.AnsiSql.Parser
                     // No second rule was found. The first time here, the parse takes the empty
                     // alternative: it restores the mark taken before the attempt and succeeds with
                     // only the first rule. Because the bit is set, this happens at most once.
-                    if ((i & ((uint)1))==0)
+                    if ((i & 1) ==0)
                     {
-                        i|= ((uint)1);
+                        i|= 1;
                         c.Restore();
                         n3 = n4;
                         goto lb__24;
@@ -750,7 +750,7 @@ namespace Miberia.AnsiSql.Parser
                 r = c.RootIndex;
                 if (c.MoveNext())
                 {
-                    if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._ON,this,RObjectType.Empty)))
+                    if (!(c.Value != null&&c.Value.MλMatch(Tokens._ON,this,RObjectType.Empty)))
                     {
                         MλFailed(c.Value);
                     }
@@ -765,7 +765,7 @@ namespace Miberia.AnsiSql.Parser
                             // UPDATE fails, and also after UPDATE matched but its action did not.
                             c.Save();
                             i &= ~((uint)1);
-                            if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._UPDATE,this,RObjectType.Empty)))
+                            if (!(c.Value != null&&c.Value.MλMatch(Tokens._UPDATE,this,RObjectType.Empty)))
                             {
                                 MλFailed(c.Value);
                                 goto ContChoice4;
@@ -799,10 +799,10 @@ namespace Miberia.AnsiSql.Parser
                             // DELETE.
                             c.Restore();
                             ContChoice4:
-                            if ((i & ((uint)1))==0)
+                            if ((i & 1) ==0)
                             {
-                                i|= ((uint)1);
-                                if (!(((object)(c.Value))!=null&&c.Value.MλMatch(Tokens._DELETE,this,RObjectType.Empty)))
+                                i|= 1;
+                                if (!(c.Value != null&&c.Value.MλMatch(Tokens._DELETE,this,RObjectType.Empty)))
                                 {
                                     MλFailed(c.Value);
                                 }

@@ -77,7 +77,7 @@ LBL1:
       c.c.SyncParent ();
       return CreateRepeatableClause(t1, t2, s2, t3);
 LBL2:;
-      return (SqlRepeatableClause) null;
+      return null;
     }
     
     /// <summary>
@@ -146,7 +146,7 @@ LBL5:;
       c.c.SyncParent ();
       return CreateDollarExpression(t1, t2);
 LBL6:;
-      return (SqlExpr) null;
+      return null;
     }
     
     /// <summary>
@@ -341,7 +341,7 @@ LBL13:;
       c.c.SyncParent ();
       return s14;
 LBL14:;
-      return (SqlExpr) null;
+      return null;
     }
     
     protected virtual SqlUnicodeCharacterStringLiteral UnicodeCharacterStringLiteral(in Fragment<Token> s) {
@@ -423,7 +423,7 @@ LBL2:;
       c.c.SyncParent ();
       return CreateUnicodeCharacterStringLiteral(s2, s4);
 LBL3:;
-      return (SqlUnicodeCharacterStringLiteral) null;
+      return null;
     }
     
     protected virtual SqlUnicodeEscapeSpecifier UnicodeEscapeSpecifier(in Fragment<Token> s) {
@@ -471,7 +471,7 @@ LBL1:;
       c.c.SyncParent ();
       return CreateUnicodeEscapeSpecifier(t1, s2);
 LBL2:;
-      return (SqlUnicodeEscapeSpecifier) null;
+      return null;
     }
     
     /// <summary>
@@ -567,7 +567,7 @@ LBL5:;
       c.c.SyncParent ();
       return s6;
 LBL6:;
-      return (SqlLiteralExpr) null;
+      return null;
     }
     
     /// <summary>
@@ -610,7 +610,7 @@ LBL1:;
       c.c.SyncParent ();
       return CreateDateLiteral(t1, s2);
 LBL2:;
-      return (SqlDateLiteral) null;
+      return null;
     }
     
     /// <summary>
@@ -653,7 +653,7 @@ LBL1:;
       c.c.SyncParent ();
       return CreateTimeLiteral(t1, s2);
 LBL2:;
-      return (SqlTimeLiteral) null;
+      return null;
     }
     
     /// <summary>
@@ -697,7 +697,7 @@ LBL1:;
       c.c.SyncParent ();
       return CreateTimestampLiteral(t1, s2);
 LBL2:;
-      return (SqlTimestampLiteral) null;
+      return null;
     }
   }
 }

@@ -135,7 +135,7 @@ LBL_1695:;
 
 			s1.c.Save();
 			if (!s1.c.MoveNext())
-				f1 |= (uint)(1 << 0);
+				f1 |= 1 << 0;
 			else
 			{
 				f1 &= (~((uint)(1 << 0)));
@@ -196,10 +196,10 @@ LBL_1753:;
 			}
 
 LBL_1754:
-			if ((f1 & (uint)(1 << 0)) == 0)
+			if ((f1 & 1 << 0) == 0)
 			{
 				s1.c.Restore();
-				f1 |= (uint)(1 << 0);
+				f1 |= 1 << 0;
 				p2 = p4;
 				goto LBL_1753;
 			}
@@ -524,9 +524,9 @@ LBL_1070:
 			}
 
 LBL_1067:
-			if ((f1 & (uint)(1 << 0)) == 0)
+			if ((f1 & 1 << 0) == 0)
 			{
-				f1 |= (uint)(1 << 0);
+				f1 |= 1 << 0;
 				s1.c.Restore();
 				p4 = p8;
 				goto LBL_1070;
@@ -537,9 +537,9 @@ LBL_1067:
 // Reached after the name retry is exhausted. The mode is dropped once, then the name and type are
 // tried again. If that also fails, the cursor is reset and null is returned.
 LBL_1069:
-			if ((f1 & (uint)(1 << 1)) == 0)
+			if ((f1 & 1 << 1) == 0)
 			{
-				f1 |= (uint)(1 << 1);
+				f1 |= 1 << 1;
 				s1.c.Restore();
 				p2 = p7;
 				goto LBL_1066;
@@ -724,9 +724,9 @@ LBL_540:
 				}
 
 LBL_541:
-				if ((f1 & (uint)(1 << 0)) == 0)
+				if ((f1 & 1 << 0) == 0)
 				{
-					f1 |= (uint)(1 << 0);
+					f1 |= 1 << 0;
 					s1.c.Restore();
 					p2 = p5;
 					goto LBL_540;
@@ -788,9 +788,9 @@ LBL_547:
 				}
 
 LBL_548:
-				if ((f1 & (uint)(1 << 1)) == 0)
+				if ((f1 & 1 << 1) == 0)
 				{
-					f1 |= (uint)(1 << 1);
+					f1 |= 1 << 1;
 					s1.c.Restore();
 					p2 = p5;
 					goto LBL_547;
@@ -852,9 +852,9 @@ LBL_554:
 				}
 
 LBL_555:
-				if ((f1 & (uint)(1 << 2)) == 0)
+				if ((f1 & 1 << 2) == 0)
 				{
-					f1 |= (uint)(1 << 2);
+					f1 |= 1 << 2;
 					s1.c.Restore();
 					p2 = p5;
 					goto LBL_554;
@@ -916,9 +916,9 @@ LBL_561:
 				}
 
 LBL_562:
-				if ((f1 & (uint)(1 << 3)) == 0)
+				if ((f1 & 1 << 3) == 0)
 				{
-					f1 |= (uint)(1 << 3);
+					f1 |= 1 << 3;
 					s1.c.Restore();
 					p2 = p5;
 					goto LBL_561;
@@ -980,9 +980,9 @@ LBL_568:
 				}
 
 LBL_569:
-				if ((f1 & (uint)(1 << 4)) == 0)
+				if ((f1 & 1 << 4) == 0)
 				{
-					f1 |= (uint)(1 << 4);
+					f1 |= 1 << 4;
 					s1.c.Restore();
 					p2 = p5;
 					goto LBL_568;

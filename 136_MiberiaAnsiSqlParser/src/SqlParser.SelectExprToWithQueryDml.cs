@@ -29,7 +29,7 @@ namespace Miberia.AnsiSql.Parser {
                 b_Alt = b.c.RootIndex;
                 
                 if (b.c.MoveNext()) {
-                    if (!(((object)b.c.Value != null) && b.c.Value.MλMatch(Tokens._LPAR, this))) {
+                    if (!((b.c.Value != null) && b.c.Value.MλMatch(Tokens._LPAR, this))) {
                         this.MλFailed(b.c.Value);
                     }
                     else {
@@ -37,7 +37,7 @@ namespace Miberia.AnsiSql.Parser {
                         _LPAR = b.c.Value;
                         
                         if (b.c.MoveNext()) {
-                            if (!(((object)b.c.Value != null) && b.c.Value.MλMatch(Tokens._SELECT, this))) {
+                            if (!((b.c.Value != null) && b.c.Value.MλMatch(Tokens._SELECT, this))) {
                                 this.MλFailed(b.c.Value);
                             }
                             else {
@@ -65,7 +65,7 @@ namespace Miberia.AnsiSql.Parser {
                                     if (((select = (selectResult as global::Miberia.AnsiSql.AST.ISqlSetQuery)) != null)) {
                                         
                                         if (b.c.MoveNext()) {
-                                            if (!(((object)b.c.Value != null) && b.c.Value.MλMatch(Tokens._RPAR, this))) {
+                                            if (!((b.c.Value != null) && b.c.Value.MλMatch(Tokens._RPAR, this))) {
                                                 this.MλFailed(b.c.Value);
                                             }
                                             else {
@@ -218,7 +218,7 @@ namespace Miberia.AnsiSql.Parser {
                 if (b.c.MoveNext()) {
                     // The null check comes first because MoveNext can succeed with no token value,
                     // and calling MλMatch on null would throw instead of recording a failed match.
-                    if (!(((object)b.c.Value != null) && b.c.Value.MλMatch(Tokens._CONNECT, this))) {
+                    if (!((b.c.Value != null) && b.c.Value.MλMatch(Tokens._CONNECT, this))) {
                         this.MλFailed(b.c.Value);
                     }
                     else {
@@ -256,7 +256,7 @@ namespace Miberia.AnsiSql.Parser {
                 b_Alt = b.c.RootIndex;
                 
                 if (b.c.MoveNext()) {
-                    if (!(((object)b.c.Value != null) && b.c.Value.MλMatch(Tokens._DISCONNECT, this))) {
+                    if (!((b.c.Value != null) && b.c.Value.MλMatch(Tokens._DISCONNECT, this))) {
                         this.MλFailed(b.c.Value);
                     }
                     else {
@@ -291,7 +291,7 @@ namespace Miberia.AnsiSql.Parser {
                 b_Alt = b.c.RootIndex;
                 
                 if (b.c.MoveNext()) {
-                    if (!(((object)b.c.Value != null) && b.c.Value.MλMatch(Tokens._FETCH, this))) {
+                    if (!((b.c.Value != null) && b.c.Value.MλMatch(Tokens._FETCH, this))) {
                         this.MλFailed(b.c.Value);
                     }
                     else {
@@ -422,7 +422,7 @@ namespace Miberia.AnsiSql.Parser {
                 b_Alt = b.c.RootIndex;
                 
                 if (b.c.MoveNext()) {
-                    if (!(((object)b.c.Value != null) && b.c.Value.MλMatch(Tokens._DESCRIBE, this))) {
+                    if (!((b.c.Value != null) && b.c.Value.MλMatch(Tokens._DESCRIBE, this))) {
                         this.MλFailed(b.c.Value);
                     }
                     else {
@@ -697,7 +697,7 @@ namespace Miberia.AnsiSql.Parser {
                 b_Alt = b.c.RootIndex;
                 
                 if (b.c.MoveNext()) {
-                    if (!(((object)b.c.Value != null) && b.c.Value.MλMatch(Tokens._DELETE, this))) {
+                    if (!((b.c.Value != null) && b.c.Value.MλMatch(Tokens._DELETE, this))) {
                         this.MλFailed(b.c.Value);
                     }
                     else {

@@ -118,7 +118,7 @@ partial class SqlParser
                     goto Exit0;
                 }
                 this.λMatched(_ms.Value);
-                _h = _ms.Value as Token;
+                _h = _ms.Value;
                 _ms.SyncParent();
                 return CreateTimeZoneHour(_h);
             Exit0:
@@ -142,7 +142,7 @@ partial class SqlParser
                     goto Exit0;
                 }
                 this.λMatched(_ms.Value);
-                _m = _ms.Value as Token;
+                _m = _ms.Value;
                 _ms.SyncParent();
                 return CreateTimeZoneMinute(_m);
             Exit0:

@@ -157,7 +157,7 @@ partial class SqlParser
                     goto Exit0;
                 }
                 this.λMatched(_ms.Value);
-                _lpar = _ms.Value as Token;
+                _lpar = _ms.Value;
                 _ms.Save();
                 // RowValueConstructorElement
                 var _mx = this.RowValueConstructorElement(
@@ -252,7 +252,7 @@ partial class SqlParser
                     goto Exit0;
                 }
                 this.λMatched(_ms.Value);
-                _rpar = _ms.Value as Token;
+                _rpar = _ms.Value;
                 
                 _ms.SyncParent();
                 return CreateExplicitRowValueConstructorList(_lpar, _rowvalues, _commas, _rpar);

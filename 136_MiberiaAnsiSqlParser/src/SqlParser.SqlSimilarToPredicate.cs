@@ -55,7 +55,7 @@ namespace Miberia.AnsiSql.Parser
                         goto Exit1;
                     }
                     this.λMatched(_ms.Value);
-                    _not = _ms.Value as Token;
+                    _not = _ms.Value;
                 }
             Step0:
                 // SIMILAR
@@ -67,7 +67,7 @@ namespace Miberia.AnsiSql.Parser
                     goto Exit1;
                 }
                 this.λMatched(_ms.Value);
-                _similar = _ms.Value as Token;
+                _similar = _ms.Value;
                 // TO
                 if (!_ms.MoveNext())
                     goto Exit1;
@@ -77,7 +77,7 @@ namespace Miberia.AnsiSql.Parser
                     goto Exit1;
                 }
                 this.λMatched(_ms.Value);
-                _to = _ms.Value as Token;
+                _to = _ms.Value;
                 // Saved before the operand so a failed UnaryExpression can be rolled back to just
                 // after TO.
                 _ms.Save();

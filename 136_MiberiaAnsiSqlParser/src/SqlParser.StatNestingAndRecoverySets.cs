@@ -607,7 +607,7 @@ namespace Miberia.AnsiSql.Parser
 				rewind = cursor.c.RootIndex;
 				cursor.c.Save();
 				fragment = cursor.c.CreateFragment();
-				SqlSelect query = base.TryRecover<SqlSelect>(ref fragment, QueryRecovery, (Factory<SqlSelect>)SqlSelect.Factory);
+				SqlSelect query = base.TryRecover<SqlSelect>(ref fragment, QueryRecovery, SqlSelect.Factory);
 				if (FailOps.MλIsFail<SqlSelect>(query))
 				{
 					cursor.c.Rollback();
@@ -797,7 +797,7 @@ namespace Miberia.AnsiSql.Parser
 			// consumed.
 			cursor.c.Reset(rewind);
 
-			SqlSelect recovered = base.TryRecover<SqlSelect>(ref Unsafe.AsRef(in s), QueryRecovery2, (Factory<SqlSelect>)SqlSelect.Factory);
+			SqlSelect recovered = base.TryRecover<SqlSelect>(ref Unsafe.AsRef(in s), QueryRecovery2, SqlSelect.Factory);
 			if (!FailOps.MλIsFail<SqlSelect>(recovered))
 			{
 				return recovered;

@@ -46,7 +46,7 @@ namespace Miberia.AnsiSql.Parser
 			// that may come after it: IF, and a semicolon id with bit 1073741824 OR'd in. Keep
 			// that bit on the semicolon entry.
 			follow = new FollowSet.Builder(Tokens._COMMA);
-			follow.Add(Tokens._END_, (FollowKind)0, new int[]
+			follow.Add(Tokens._END_, 0, new int[]
 			{
 				Tokens._IF_,
 				Tokens._SCOLON | 1073741824
@@ -55,7 +55,7 @@ namespace Miberia.AnsiSql.Parser
 
 			// Same shape as EndIfFollow, with WHILE after END.
 			follow = new FollowSet.Builder(Tokens._COMMA);
-			follow.Add(Tokens._END_, (FollowKind)0, new int[]
+			follow.Add(Tokens._END_, 0, new int[]
 			{
 				Tokens._WHILE,
 				Tokens._SCOLON | 1073741824
@@ -64,7 +64,7 @@ namespace Miberia.AnsiSql.Parser
 
 			// Same shape as EndIfFollow, with LOOP after END.
 			follow = new FollowSet.Builder(Tokens._COMMA);
-			follow.Add(Tokens._END_, (FollowKind)0, new int[]
+			follow.Add(Tokens._END_, 0, new int[]
 			{
 				Tokens._LOOP,
 				Tokens._SCOLON | 1073741824

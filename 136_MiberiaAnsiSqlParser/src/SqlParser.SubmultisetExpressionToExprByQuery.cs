@@ -58,7 +58,7 @@ namespace Miberia.AnsiSql.Parser
 				 _state_ &= ~2u;
 			
 				 _default_e_ = _forced_e_;
-				if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._NOT, this ) ) )
+				if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._NOT, this ) ) )
 				{
 					MλFailed( _cursor_.Value );
 					goto __6_exit__;
@@ -68,7 +68,7 @@ namespace Miberia.AnsiSql.Parser
 				{
 					MλMatched( _cursor_.Value );
 			
-					_forced_e_/* [bind(e)] */ = (Token)_cursor_.Value;		
+					_forced_e_/* [bind(e)] */ = _cursor_.Value;		
 				}
 			}
 			// Retry target for the NOT-absent branch; the cursor was restored to before the
@@ -78,7 +78,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				goto __6_exit__;
 			}
-			if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._SUBMULTISET, this ) ) )
+			if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._SUBMULTISET, this ) ) )
 			{
 				MλFailed( _cursor_.Value );
 				goto __6_exit__;
@@ -88,7 +88,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				MλMatched( _cursor_.Value );
 			
-				_forced_f_/* [bind(f)] */ = (Token)_cursor_.Value;		
+				_forced_f_/* [bind(f)] */ = _cursor_.Value;		
 			}
 			// Save point for the OF retry, taken after SUBMULTISET so only the OF choice is
 			// undone.
@@ -102,7 +102,7 @@ namespace Miberia.AnsiSql.Parser
 				 _state_ &= ~1u;
 			
 				 _default_i_ = _forced_i_;
-				if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._OF, this ) ) )
+				if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._OF, this ) ) )
 				{
 					MλFailed( _cursor_.Value );
 					// A failed OF goes to the retry block, which re-enters below with OF treated
@@ -114,7 +114,7 @@ namespace Miberia.AnsiSql.Parser
 				{
 					MλMatched( _cursor_.Value );
 			
-					_forced_i_/* [bind(i)] */ = (Token)_cursor_.Value;		
+					_forced_i_/* [bind(i)] */ = _cursor_.Value;		
 				}
 			}
 			__4_exit__:;
@@ -192,7 +192,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				goto __5_exit__;
 			}
-			if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._IS, this ) ) )
+			if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._IS, this ) ) )
 			{
 				MλFailed( _cursor_.Value );
 				goto __5_exit__;
@@ -202,7 +202,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				MλMatched( _cursor_.Value );
 			
-				_forced_e_/* [bind(e)] */ = (Token)_cursor_.Value;		
+				_forced_e_/* [bind(e)] */ = _cursor_.Value;		
 			}
 			// Save point sits after IS, so dropping NOT re-reads only the token after IS.
 			_cursor_.Save();
@@ -215,7 +215,7 @@ namespace Miberia.AnsiSql.Parser
 				 _state_ &= ~1u;
 			
 				 _default_f_ = _forced_f_;
-				if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._NOT, this ) ) )
+				if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._NOT, this ) ) )
 				{
 					MλFailed( _cursor_.Value );
 					goto __4_exit__;
@@ -225,7 +225,7 @@ namespace Miberia.AnsiSql.Parser
 				{
 					MλMatched( _cursor_.Value );
 			
-					_forced_f_/* [bind(f)] */ = (Token)_cursor_.Value;		
+					_forced_f_/* [bind(f)] */ = _cursor_.Value;		
 				}
 			}
 			__2_exit__:;
@@ -233,7 +233,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				goto __4_exit__;
 			}
-			if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._A, this ) ) )
+			if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._A, this ) ) )
 			{
 				MλFailed( _cursor_.Value );
 				goto __4_exit__;
@@ -243,13 +243,13 @@ namespace Miberia.AnsiSql.Parser
 			{
 				MλMatched( _cursor_.Value );
 			
-				_forced_i_/* [bind(i)] */ = (Token)_cursor_.Value;		
+				_forced_i_/* [bind(i)] */ = _cursor_.Value;		
 			}
 			if( ! _cursor_.MoveNext() )
 			{
 				goto __4_exit__;
 			}
-			if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._SET, this ) ) )
+			if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._SET, this ) ) )
 			{
 				MλFailed( _cursor_.Value );
 				goto __4_exit__;
@@ -259,7 +259,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				MλMatched( _cursor_.Value );
 			
-				_forced_j_/* [bind(j)] */ = (Token)_cursor_.Value;		
+				_forced_j_/* [bind(j)] */ = _cursor_.Value;		
 			}
 			goto __13_exit__;
 		// First failure retries from A with NOT absent and the binding reset. A second failure
@@ -311,7 +311,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				goto __5_exit__;
 			}
-			if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._IS, this ) ) )
+			if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._IS, this ) ) )
 			{
 				MλFailed( _cursor_.Value );
 				goto __5_exit__;
@@ -321,7 +321,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				MλMatched( _cursor_.Value );
 			
-				_forced_e_/* [bind(e)] */ = (Token)_cursor_.Value;		
+				_forced_e_/* [bind(e)] */ = _cursor_.Value;		
 			}
 			_cursor_.Save();
 			if( ! _cursor_.MoveNext() )
@@ -333,7 +333,7 @@ namespace Miberia.AnsiSql.Parser
 				 _state_ &= ~1u;
 			
 				 _default_f_ = _forced_f_;
-				if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._NOT, this ) ) )
+				if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._NOT, this ) ) )
 				{
 					MλFailed( _cursor_.Value );
 					goto __4_exit__;
@@ -343,7 +343,7 @@ namespace Miberia.AnsiSql.Parser
 				{
 					MλMatched( _cursor_.Value );
 			
-					_forced_f_/* [bind(f)] */ = (Token)_cursor_.Value;		
+					_forced_f_/* [bind(f)] */ = _cursor_.Value;		
 				}
 			}
 			__2_exit__:;
@@ -351,7 +351,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				goto __4_exit__;
 			}
-			if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._OF, this ) ) )
+			if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._OF, this ) ) )
 			{
 				MλFailed( _cursor_.Value );
 				goto __4_exit__;
@@ -361,7 +361,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				MλMatched( _cursor_.Value );
 			
-				_forced_i_/* [bind(i)] */ = (Token)_cursor_.Value;		
+				_forced_i_/* [bind(i)] */ = _cursor_.Value;		
 			}
 			_cursor_.Save();
 			_out_typelist_ = /* [bind(j)] */ this.TypeList( _cursor_.CreateFragment() /* type-child */ );
@@ -421,7 +421,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				goto __0_exit__;
 			}
-			if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._AT, this ) ) )
+			if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._AT, this ) ) )
 			{
 				MλFailed( _cursor_.Value );
 				goto __0_exit__;
@@ -431,7 +431,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				MλMatched( _cursor_.Value );
 			
-				_forced_d_/* [bind(d)] */ = (Token)_cursor_.Value;		
+				_forced_d_/* [bind(d)] */ = _cursor_.Value;		
 			}
 			_cursor_.Save();
 			_out_timezone_ = /* [bind(timezone)] */ this.TimezoneSpecifier( _cursor_.CreateFragment() /* type-child */ );
@@ -527,7 +527,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				goto __0_exit__;
 			}
-			if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._LOCAL, this ) ) )
+			if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._LOCAL, this ) ) )
 			{
 				MλFailed( _cursor_.Value );
 				goto __0_exit__;
@@ -537,7 +537,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				MλMatched( _cursor_.Value );
 			
-				_forced_d_/* [bind(d)] */ = (Token)_cursor_.Value;		
+				_forced_d_/* [bind(d)] */ = _cursor_.Value;		
 			}
 			goto __3_exit__;
 		__0_exit__:;
@@ -625,7 +625,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				goto __0_exit__;
 			}
-			if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._LPAR, this ) ) )
+			if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._LPAR, this ) ) )
 			{
 				MλFailed( _cursor_.Value );
 				goto __0_exit__;
@@ -635,7 +635,7 @@ namespace Miberia.AnsiSql.Parser
 			{
 				MλMatched( _cursor_.Value );
 			
-				_forced_a_/* [bind(a)] */ = (Token)_cursor_.Value;		
+				_forced_a_/* [bind(a)] */ = _cursor_.Value;		
 			}
 			_cursor_.Save();
 			_forced_item_/* [bind(item)] */ = /* [bind(item)] */ this.TypeListItem( _cursor_.CreateFragment() /* type-child */ );
@@ -662,7 +662,7 @@ namespace Miberia.AnsiSql.Parser
 				// fails, both lists are cut back to them. For example, after 2 items and 1 comma,
 				// a failed pass truncates back to 2 and 1.
 				_checkpoint_/* [bind(clp_items_commas)] */ = new __comma__<int,int,Token>(  ( _forced_commas_ /* [bind(commas)] */ == null ? 0 : _forced_commas_ /* bound(commas) */ .Count) ,  ( _forced_items_ /* [bind(items)] */ == null ? 0 : _forced_items_ /* bound(items) */ .Count) , /* [bind(comma)] */ _forced_comma_ );
-				if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._COMMA, this ) ) )
+				if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._COMMA, this ) ) )
 				{
 					MλFailed( _cursor_.Value );
 					goto __exit_loop_items__;
@@ -672,7 +672,7 @@ namespace Miberia.AnsiSql.Parser
 				{
 					MλMatched( _cursor_.Value );
 			
-					_forced_comma_/* [bind(comma)] */ = (Token)_cursor_.Value;		
+					_forced_comma_/* [bind(comma)] */ = _cursor_.Value;		
 				}
 				_cursor_.Save();
 				_forced_nitem_/* [bind(nitem)] */ = /* [bind(nitem)] */ this.TypeListItem( _cursor_.CreateFragment() /* type-child */ );
@@ -712,7 +712,7 @@ namespace Miberia.AnsiSql.Parser
 				{
 					goto __0_exit__;
 				}
-				if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._RPAR, this ) ) )
+				if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._RPAR, this ) ) )
 				{
 					MλFailed( _cursor_.Value );
 					goto __0_exit__;
@@ -722,7 +722,7 @@ namespace Miberia.AnsiSql.Parser
 				{
 					MλMatched( _cursor_.Value );
 			
-					_forced_b_/* [bind(b)] */ = (Token)_cursor_.Value;		
+					_forced_b_/* [bind(b)] */ = _cursor_.Value;		
 				}
 				goto __20_exit__;
 			}
@@ -770,7 +770,7 @@ namespace Miberia.AnsiSql.Parser
 				 _state_ &= ~1u;
 			
 				 _default_d_ = _forced_d_;
-				if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._ONLY, this ) ) )
+				if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._ONLY, this ) ) )
 				{
 					MλFailed( _cursor_.Value );
 					goto __0_exit__;
@@ -780,7 +780,7 @@ namespace Miberia.AnsiSql.Parser
 				{
 					MλMatched( _cursor_.Value );
 			
-					_forced_d_/* [bind(d)] */ = (Token)_cursor_.Value;		
+					_forced_d_/* [bind(d)] */ = _cursor_.Value;		
 				}
 			}
 			__1_exit__:;
@@ -848,7 +848,7 @@ namespace Miberia.AnsiSql.Parser
 			_state_ &= ~4u;
 			_state_ &= ~2u;
 			_state_ &= ~1u;
-			if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._TABLE, this ) ) )
+			if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._TABLE, this ) ) )
 			{
 				MλFailed( _cursor_.Value );
 				goto __2_exit__;
@@ -861,7 +861,7 @@ namespace Miberia.AnsiSql.Parser
 		// Shared tail for all four keywords. The keyword that matched is bound from the current
 		// token, so the node keeps which one it was.
 		__merge_1__:
-			_forced_forkeyword_/* [bind(forkeyword)] */ = (Token)_cursor_.Value;		
+			_forced_forkeyword_/* [bind(forkeyword)] */ = _cursor_.Value;		
 			_cursor_.Save();
 			_out_query_/* [bind(query)] */ = /* [bind(query)] */ this.SubQuery( _cursor_.CreateFragment() /* type-child */ );
 			if( FailTest.MatcherOps.MλIsFail( _out_query_ /* [bind(query)] */ ) )
@@ -885,7 +885,7 @@ namespace Miberia.AnsiSql.Parser
 			if( ( _state_ & ( 1u ) ) == 0u )
 			{
 				_state_ |= 1u;
-				if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._MULTISET, this ) ) )
+				if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._MULTISET, this ) ) )
 				{
 					MλFailed( _cursor_.Value );
 				}
@@ -900,7 +900,7 @@ namespace Miberia.AnsiSql.Parser
 			if( ( _state_ & ( 2u ) ) == 0u )
 			{
 				_state_ |= 2u;
-				if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._LATERAL, this ) ) )
+				if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._LATERAL, this ) ) )
 				{
 					MλFailed( _cursor_.Value );
 				}
@@ -915,7 +915,7 @@ namespace Miberia.AnsiSql.Parser
 			if( ( _state_ & ( 4u ) ) == 0u )
 			{
 				_state_ |= 4u;
-				if( !( ( _cursor_.Value as Token ) != null && _cursor_.Value.MλMatch( Tokens._ARRAY, this ) ) )
+				if( !(  _cursor_.Value  != null && _cursor_.Value.MλMatch( Tokens._ARRAY, this ) ) )
 				{
 					MλFailed( _cursor_.Value );
 				}

@@ -323,7 +323,7 @@ namespace Miberia.AnsiSql.Parser
 						var l = s1.c.CreateFragment();
 						// ColumnsValuesRecovery is passed as the recovery hook for malformed list
 						// items. The factory wraps items as parenthesized expressions.
-						if(Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<SqlExpr, SqlParser, SqlParenthesizedExpr>(this, ref l, (p, s2) => p.Expression(in s2), Tokens._COMMA, ColumnsValuesRecovery, (Factory<SqlParenthesizedExpr>)SqlParenthesizedExpr.Factory, ref values, ref separators, false, 1, int.MaxValue))){
+						if(Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<SqlExpr, SqlParser, SqlParenthesizedExpr>(this, ref l, (p, s2) => p.Expression(in s2), Tokens._COMMA, ColumnsValuesRecovery, SqlParenthesizedExpr.Factory, ref values, ref separators, false, 1, int.MaxValue))){
 							s1.c.Rollback();
 						}else{
 							s1.c.Sync();

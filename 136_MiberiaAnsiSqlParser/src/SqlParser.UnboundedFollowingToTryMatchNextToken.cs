@@ -324,7 +324,7 @@ namespace Miberia.AnsiSql.Parser {
                     forSkipped = true;
                 } else {
                     var value = cur.c.Value;
-                    if ((object)value != null && value.MλMatch<RObjectType>(Tokens._FOR, (BaseParser)this, default(RObjectType))) {
+                    if (value != null && value.MλMatch<RObjectType>(Tokens._FOR, this, default(RObjectType))) {
                         MλMatched(value);
                         forToken = value;
                     } else {
@@ -404,7 +404,7 @@ namespace Miberia.AnsiSql.Parser {
             }
             var value = cur.c.Value;
             // A null token is treated as a mismatch and still reported through MλFailed.
-            if ((object)value == null || !value.MλMatch<RObjectType>(token, (BaseParser)this, default(RObjectType))) {
+            if (value == null || !value.MλMatch<RObjectType>(token, this, default(RObjectType))) {
                 MλFailed(value);
                 return false;
             }
