@@ -140,7 +140,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						// with Combine; the first failing child's result is returned as is, and
 						// later children are not checked.
 						var result = new MatchResult(true);
-						matches = this.TerminationPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Termination));
+						matches = this.TerminationPropMatcher.MatchAtom(c.Termination);
 						if (!matches.Success)
 						return matches;
 						result = result.Combine(matches);
@@ -156,7 +156,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 					if (compound is SfsEmptyStat)
 					{
 						var c = (SfsEmptyStat)compound;
-						foreach (var m in this.TerminationPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Termination), res, ctxt))
+						foreach (var m in this.TerminationPropMatcher.MultiMatchAtom(c.Termination, res, ctxt))
 						{
 							res = m;
 							yield return res;
@@ -209,7 +209,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						IMatchResult matches;
 						var c = (SfsStatWithTermination)compound;
 						var result = new MatchResult(true);
-						matches = this.StatPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)c.Stat));
+						matches = this.StatPropMatcher.MatchCompound(c.Stat);
 						if (!matches.Success)
 						return matches;
 						result = result.Combine(matches);
@@ -217,7 +217,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						// inner matcher succeeds, or both absent. A present semicolon against an
 						// unspecified pattern, or the reverse, fails.
 						if (c.Semicolon.HasValue && this.SemicolonPropMatcher.Specified)
-						matches = this.SemicolonPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Semicolon.Value));
+						matches = this.SemicolonPropMatcher.Matcher.MatchAtom(c.Semicolon.Value);
 						else if (!c.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
 						matches = new MatchResult(true);
 						else
@@ -238,7 +238,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						// Multi-matching nests one loop per child in declaration order, threading
 						// the bindings from each child into the next, so every combination of
 						// child matches is yielded depth first.
-						foreach (var m0 in this.StatPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)c.Stat), res, ctxt))
+						foreach (var m0 in this.StatPropMatcher.MultiMatchCompound(c.Stat, res, ctxt))
 						{
 							res = m0;
 							IEnumerable<IMatchResult> matches;
@@ -247,7 +247,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 							// semicolon's presence does not change between Stat alternatives, so
 							// none of them could succeed anyway.
 							if (c.Semicolon.HasValue && this.SemicolonPropMatcher.Specified)
-							matches = this.SemicolonPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Semicolon.Value), res, ctxt);
+							matches = this.SemicolonPropMatcher.Matcher.MultiMatchAtom(c.Semicolon.Value, res, ctxt);
 							else if (!c.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
 							matches = MatchResult.SingleElementSequence(res);
 							else
@@ -309,7 +309,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						var result = new MatchResult(true);
 						// Sequence matching starts at index 0 and covers the whole Stats list;
 						// whether trailing items are allowed is up to the sequence matcher.
-						matches = this.StatsPropMatcher.Match(0, ((Zenletia.Common.AST.ISequence<global::SnowFlake.Common.Script.Ast.IScriptStat>)c.Stats));
+						matches = this.StatsPropMatcher.Match(0, c.Stats);
 						if (!matches.Success)
 						return matches;
 						result = result.Combine(matches);
@@ -323,7 +323,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 					if (compound is SfsUnit)
 					{
 						var c = (SfsUnit)compound;
-						foreach (var m in this.StatsPropMatcher.MultiMatch(0, ((Zenletia.Common.AST.ISequence<global::SnowFlake.Common.Script.Ast.IScriptStat>)c.Stats), res, ctxt))
+						foreach (var m in this.StatsPropMatcher.MultiMatch(0, c.Stats, res, ctxt))
 						{
 							res = m;
 							yield return res;
@@ -373,12 +373,12 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						IMatchResult matches;
 						var c = (SfsAssignmentStatement)compound;
 						var result = new MatchResult(true);
-						matches = this.AssigmentTargetPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)c.AssigmentTarget));
+						matches = this.AssigmentTargetPropMatcher.MatchAtom(c.AssigmentTarget);
 						if (!matches.Success)
 						return matches;
 						result = result.Combine(matches);
 						if (c.Assign.HasValue && this.AssignPropMatcher.Specified)
-						matches = this.AssignPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Assign.Value));
+						matches = this.AssignPropMatcher.Matcher.MatchAtom(c.Assign.Value);
 						else if (!c.Assign.HasValue && !this.AssignPropMatcher.Specified)
 						matches = new MatchResult(true);
 						else
@@ -388,7 +388,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						result = result.Combine(matches);
 						// Expression is matched last, so its bindings are combined after those of
 						// the target and the assignment sign.
-						matches = this.ExpressionPropMatcher.Match(0, ((Zenletia.Common.AST.ISequence<SfsIdent>)c.Expression));
+						matches = this.ExpressionPropMatcher.Match(0, c.Expression);
 						if (!matches.Success)
 						return matches;
 						result = result.Combine(matches);
@@ -402,12 +402,12 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 					if (compound is SfsAssignmentStatement)
 					{
 						var c = (SfsAssignmentStatement)compound;
-						foreach (var m0 in this.AssigmentTargetPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.AssigmentTarget), res, ctxt))
+						foreach (var m0 in this.AssigmentTargetPropMatcher.MultiMatchAtom(c.AssigmentTarget, res, ctxt))
 						{
 							res = m0;
 							IEnumerable<IMatchResult> matches;
 							if (c.Assign.HasValue && this.AssignPropMatcher.Specified)
-							matches = this.AssignPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Assign.Value), res, ctxt);
+							matches = this.AssignPropMatcher.Matcher.MultiMatchAtom(c.Assign.Value, res, ctxt);
 							else if (!c.Assign.HasValue && !this.AssignPropMatcher.Specified)
 							matches = MatchResult.SingleElementSequence(res);
 							else
@@ -419,7 +419,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 								// every Expression match, so the yield count is the product of the
 								// counts at each level, for example 2 target matches times 1
 								// assign times 3 expression matches gives 6.
-								foreach (var m2 in this.ExpressionPropMatcher.MultiMatch(0, ((Zenletia.Common.AST.ISequence<SfsIdent>)c.Expression), res, ctxt))
+								foreach (var m2 in this.ExpressionPropMatcher.MultiMatch(0, c.Expression, res, ctxt))
 								{
 									res = m2;
 									yield return res;
@@ -483,7 +483,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						IMatchResult matches;
 						var c = (SfsDefine)compound;
 						var result = new MatchResult(true);
-						matches = this.SatementPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)c.Satement));
+						matches = this.SatementPropMatcher.MatchCompound(c.Satement);
 						if (!matches.Success)
 						return matches;
 						result = result.Combine(matches);
@@ -497,7 +497,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 					if (compound is SfsDefine)
 					{
 						var c = (SfsDefine)compound;
-						foreach (var m in this.SatementPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)c.Satement), res, ctxt))
+						foreach (var m in this.SatementPropMatcher.MultiMatchCompound(c.Satement, res, ctxt))
 						{
 							res = m;
 							yield return res;
@@ -539,7 +539,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						IMatchResult matches;
 						var c = (SfsLoad)compound;
 						var result = new MatchResult(true);
-						matches = this.ArgumentsPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Arguments));
+						matches = this.ArgumentsPropMatcher.MatchAtom(c.Arguments);
 						if (!matches.Success)
 						return matches;
 						result = result.Combine(matches);
@@ -553,7 +553,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 					if (compound is SfsLoad)
 					{
 						var c = (SfsLoad)compound;
-						foreach (var m in this.ArgumentsPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Arguments), res, ctxt))
+						foreach (var m in this.ArgumentsPropMatcher.MultiMatchAtom(c.Arguments, res, ctxt))
 						{
 							res = m;
 							yield return res;
@@ -636,7 +636,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						var c = (SfsPrint)compound;
 						var result = new MatchResult(true);
 						if (c.Arguments.HasValue && this.ArgumentsPropMatcher.Specified)
-						matches = this.ArgumentsPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Arguments.Value));
+						matches = this.ArgumentsPropMatcher.Matcher.MatchAtom(c.Arguments.Value);
 						else if (!c.Arguments.HasValue && !this.ArgumentsPropMatcher.Specified)
 						matches = new MatchResult(true);
 						else
@@ -656,7 +656,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						var c = (SfsPrint)compound;
 						IEnumerable<IMatchResult> matches;
 						if (c.Arguments.HasValue && this.ArgumentsPropMatcher.Specified)
-						matches = this.ArgumentsPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Arguments.Value), res, ctxt);
+						matches = this.ArgumentsPropMatcher.Matcher.MultiMatchAtom(c.Arguments.Value, res, ctxt);
 						else if (!c.Arguments.HasValue && !this.ArgumentsPropMatcher.Specified)
 						matches = MatchResult.SingleElementSequence(res);
 						else
@@ -739,11 +739,11 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						IMatchResult matches;
 						var c = (SfsSet)compound;
 						var result = new MatchResult(true);
-						matches = this.VariablePropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Variable));
+						matches = this.VariablePropMatcher.MatchAtom(c.Variable);
 						if (!matches.Success)
 						return matches;
 						result = result.Combine(matches);
-						matches = this.ExpressionPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Expression));
+						matches = this.ExpressionPropMatcher.MatchAtom(c.Expression);
 						if (!matches.Success)
 						return matches;
 						result = result.Combine(matches);
@@ -757,10 +757,10 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 					if (compound is SfsSet)
 					{
 						var c = (SfsSet)compound;
-						foreach (var m0 in this.VariablePropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Variable), res, ctxt))
+						foreach (var m0 in this.VariablePropMatcher.MultiMatchAtom(c.Variable, res, ctxt))
 						{
 							res = m0;
-							foreach (var m1 in this.ExpressionPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Expression), res, ctxt))
+							foreach (var m1 in this.ExpressionPropMatcher.MultiMatchAtom(c.Expression, res, ctxt))
 							{
 								res = m1;
 								yield return res;
@@ -823,9 +823,9 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 							// Only kinds 1 and 2 are handled; any other kind fails even when it
 							// equals the pattern's kind.
 							if (c.Argument.Kind == 1)
-							matches = this.ArgumentPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Argument.Value1));
+							matches = this.ArgumentPropMatcher.Matcher.MatchAtom(c.Argument.Value1);
 							else if (c.Argument.Kind == 2)
-							matches = this.ArgumentPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Argument.Value2));
+							matches = this.ArgumentPropMatcher.Matcher.MatchAtom(c.Argument.Value2);
 							else
 							matches = MatchResult.Fail;
 						}
@@ -850,9 +850,9 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						{
 							IEnumerable<IMatchResult> matches;
 							if (c.Argument.Kind == 1)
-							matches = this.ArgumentPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Argument.Value1), res, ctxt);
+							matches = this.ArgumentPropMatcher.Matcher.MultiMatchAtom(c.Argument.Value1, res, ctxt);
 							else if (c.Argument.Kind == 2)
-							matches = this.ArgumentPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Argument.Value2), res, ctxt);
+							matches = this.ArgumentPropMatcher.Matcher.MultiMatchAtom(c.Argument.Value2, res, ctxt);
 							else
 							yield break;
 							foreach (var m in matches)
@@ -901,7 +901,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 						IMatchResult matches;
 						var c = (SfsSystem)compound;
 						var result = new MatchResult(true);
-						matches = this.ArgumentsPropMatcher.Match(0, ((Zenletia.Common.AST.ISequence<SfsTextArgument>)c.Arguments));
+						matches = this.ArgumentsPropMatcher.Match(0, c.Arguments);
 						if (!matches.Success)
 						return matches;
 						result = result.Combine(matches);
@@ -915,7 +915,7 @@ namespace Miberia.SnowFlake.Script.Ast.AMG
 					if (compound is SfsSystem)
 					{
 						var c = (SfsSystem)compound;
-						foreach (var m in this.ArgumentsPropMatcher.MultiMatch(0, ((Zenletia.Common.AST.ISequence<SfsTextArgument>)c.Arguments), res, ctxt))
+						foreach (var m in this.ArgumentsPropMatcher.MultiMatch(0, c.Arguments, res, ctxt))
 						{
 							res = m;
 							yield return res;
