@@ -47,7 +47,7 @@ namespace Miberia.Hv.Sql.Parser {
 				if (s.MλAlloc(ref c)) {
 					p = c.c.RootIndex;
 					if (c.c.MoveNext( )) {
-						if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._IF_, this, default)) {
+						if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._IF_, this, default)) {
 							MλMatched(c.c.Value);
 							ifToken = c.c.Value;
 							/* save */ c.c.Save( );
@@ -59,7 +59,7 @@ namespace Miberia.Hv.Sql.Parser {
 								c.c.Commit( );
 								condition = conditionResult;
 								if (c.c.MoveNext( )) {
-									if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._THEN, this, default)) {
+									if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._THEN, this, default)) {
 										MλMatched(c.c.Value);
 										thenToken = c.c.Value;
 										// Records the list length before the loop so that
@@ -129,11 +129,11 @@ namespace Miberia.Hv.Sql.Parser {
 						// tryEnd is false when THEN matched but Else failed, so the first pass
 						// skips END IF and goes straight to the retry without an else.
 						if (tryEnd && c.c.MoveNext( )) {
-							if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._END_, this, default)) {
+							if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._END_, this, default)) {
 								MλMatched(c.c.Value);
 								endToken = c.c.Value;
 								if (c.c.MoveNext( )) {
-									if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._IF_, this, default)) {
+									if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._IF_, this, default)) {
 										MλMatched(c.c.Value);
 										endIfToken = c.c.Value;
 										/* sync to parent */ c.c.SyncParent();
@@ -180,7 +180,7 @@ namespace Miberia.Hv.Sql.Parser {
 				if (s.MλAlloc(ref c)) {
 					p = c.c.RootIndex;
 					if (c.c.MoveNext( )) {
-						if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._IF_, this, default)) {
+						if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._IF_, this, default)) {
 							MλMatched(c.c.Value);
 							ifToken = c.c.Value;
 							/* save */ c.c.Save( );
@@ -304,7 +304,7 @@ namespace Miberia.Hv.Sql.Parser {
 							// after it fails, both lists go back to these counts. For "a.b." the
 							// result is names [a, b] and dots [.].
 							r = (names?.Count ?? 0, dots?.Count ?? 0);
-							if (!((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._DOT, this, default))) {
+							if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._DOT, this, default))) {
 								MλFailed(c.c.Value);
 								break;
 							}
@@ -358,7 +358,7 @@ namespace Miberia.Hv.Sql.Parser {
 					return default;
 				}
 				/* save */ c.c.Save( );
-				if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._HVNAMEREPLACEMENT, this, default)) {
+				if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._HVNAMEREPLACEMENT, this, default)) {
 					/* match (terminal) */ MλMatched(c.c.Value);
 					matched = true;
 				} else {
@@ -370,7 +370,7 @@ namespace Miberia.Hv.Sql.Parser {
 				return default;
 			}
 			if (!matched) {
-				if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._IDENT, this, default)) {
+				if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._IDENT, this, default)) {
 					/* match (terminal) */ MλMatched(c.c.Value);
 					matched = true;
 				} else {
@@ -378,7 +378,7 @@ namespace Miberia.Hv.Sql.Parser {
 				}
 			}
 			if (!matched) {
-				if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._NUMBERIDENT, this, default)) {
+				if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._NUMBERIDENT, this, default)) {
 					/* match (terminal) */ MλMatched(c.c.Value);
 					matched = true;
 				} else {
@@ -386,7 +386,7 @@ namespace Miberia.Hv.Sql.Parser {
 				}
 			}
 			if (!matched) {
-				if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._QUOTEDIDENTIFIER, this, default)) {
+				if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._QUOTEDIDENTIFIER, this, default)) {
 					/* match (terminal) */ MλMatched(c.c.Value);
 					matched = true;
 				} else {
@@ -394,7 +394,7 @@ namespace Miberia.Hv.Sql.Parser {
 				}
 			}
 			if (!matched) {
-				if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._BTICKIDENT, this, default)) {
+				if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._BTICKIDENT, this, default)) {
 					/* match (terminal) */ MλMatched(c.c.Value);
 					matched = true;
 				} else {
@@ -402,7 +402,7 @@ namespace Miberia.Hv.Sql.Parser {
 				}
 			}
 			if (!matched) {
-				if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._ATIDENT, this, default)) {
+				if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(Tokens._ATIDENT, this, default)) {
 					/* match (terminal) */ MλMatched(c.c.Value);
 					matched = true;
 				} else {
@@ -410,7 +410,7 @@ namespace Miberia.Hv.Sql.Parser {
 				}
 			}
 			if (!matched) {
-				if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._NAMEREPLACEMENT, this, default)) {
+				if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._NAMEREPLACEMENT, this, default)) {
 					/* match (terminal) */ MλMatched(c.c.Value);
 					matched = true;
 				} else {
@@ -418,7 +418,7 @@ namespace Miberia.Hv.Sql.Parser {
 				}
 			}
 			if (!matched) {
-				if ((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._DOLLARIDENT, this, default)) {
+				if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._DOLLARIDENT, this, default)) {
 					/* match (terminal) */ MλMatched(c.c.Value);
 					matched = true;
 				} else {
@@ -502,7 +502,7 @@ namespace Miberia.Hv.Sql.Parser {
 									break;
 								}
 								r = (names?.Count ?? 0, dots?.Count ?? 0);
-								if (!((object)c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._DOT, this, default))) {
+								if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(AnsiSqlTokens._DOT, this, default))) {
 									MλFailed(c.c.Value);
 									break;
 								}
