@@ -114,7 +114,7 @@ namespace Miberia.Databricks.Sql.Ast.AMG
                     
                     // Each property is matched in turn and the first failure is returned as is, so
                     // later properties are never tried and no partial bindings are combined.
-                    var tmpRes0 = StatPropMatcher.MatchCompound(((HvStat)typedNode).Stat);
+                    var tmpRes0 = StatPropMatcher.MatchCompound(typedNode.Stat);
                     if (!tmpRes0.Success)
                         return tmpRes0;
                     res = res.Combine(tmpRes0);
@@ -122,7 +122,7 @@ namespace Miberia.Databricks.Sql.Ast.AMG
                     // Four cases: both present matches the atom; both absent succeeds; present on
                     // one side only fails. A pattern without a semicolon thus never matches a
                     // statement that has one.
-                    tmpRes0 = ((HvStat)typedNode).Semicolon.HasValue && SemicolonPropMatcher.Specified ? SemicolonPropMatcher.Matcher.MatchAtom(((HvStat)typedNode).Semicolon.Value) : (!((HvStat)typedNode).Semicolon.HasValue && !SemicolonPropMatcher.Specified ? new MatchResult(true) : MatchResult.Fail);
+                    tmpRes0 = typedNode.Semicolon.HasValue && SemicolonPropMatcher.Specified ? SemicolonPropMatcher.Matcher.MatchAtom(typedNode.Semicolon.Value) : (!typedNode.Semicolon.HasValue && !SemicolonPropMatcher.Specified ? new MatchResult(true) : MatchResult.Fail);
                     if (!tmpRes0.Success)
                         return tmpRes0;
                     res = res.Combine(tmpRes0);
@@ -149,14 +149,14 @@ namespace Miberia.Databricks.Sql.Ast.AMG
                 {
                     var typedNode = (DbxStat)compound;
                     
-                    foreach (var tmpRes0 in StatPropMatcher.MultiMatchCompound(((HvStat)typedNode).Stat, currBsRes, ctxt))
+                    foreach (var tmpRes0 in StatPropMatcher.MultiMatchCompound(typedNode.Stat, currBsRes, ctxt))
                     {
                         currBsRes = tmpRes0;
                         
                         // The semicolon yields the same three-way outcome as Match, but as
                         // sequences: absent on both sides yields the current bindings once, and a
                         // mismatch yields nothing, which drops that Stat alternative.
-                        foreach(var enm in ((HvStat)typedNode).Semicolon.HasValue && SemicolonPropMatcher.Specified ? SemicolonPropMatcher.Matcher.MultiMatchAtom(((HvStat)typedNode).Semicolon.Value, currBsRes, ctxt) : (!((HvStat)typedNode).Semicolon.HasValue && !SemicolonPropMatcher.Specified ? MatchResult.SingleElementSequence(currBsRes) : MatchResult.EmptyEnumerable))
+                        foreach(var enm in typedNode.Semicolon.HasValue && SemicolonPropMatcher.Specified ? SemicolonPropMatcher.Matcher.MultiMatchAtom(typedNode.Semicolon.Value, currBsRes, ctxt) : (!typedNode.Semicolon.HasValue && !SemicolonPropMatcher.Specified ? MatchResult.SingleElementSequence(currBsRes) : MatchResult.EmptyEnumerable))
                         {
                             yield return enm;
                         }
@@ -251,7 +251,7 @@ namespace Miberia.Databricks.Sql.Ast.AMG
 
                     // Matching starts at index 0, so the option sequence is matched from its first
                     // element.
-                    tmpRes0 = OptionsPropMatcher.Match(0, ((SqlTableFactor)typedNode).Options);
+                    tmpRes0 = OptionsPropMatcher.Match(0, typedNode.Options);
                     if (!tmpRes0.Success)
                         return tmpRes0;
                     res = res.Combine(tmpRes0);
@@ -291,7 +291,7 @@ namespace Miberia.Databricks.Sql.Ast.AMG
                             {
                                 currBsRes = tmpRes2;
                                 
-                                foreach (var tmpRes3 in OptionsPropMatcher.MultiMatch(0, ((SqlTableFactor)typedNode).Options, currBsRes, ctxt))
+                                foreach (var tmpRes3 in OptionsPropMatcher.MultiMatch(0, typedNode.Options, currBsRes, ctxt))
                                 {
                                     currBsRes = tmpRes3;
                                     // Only combinations where all four properties matched are
