@@ -41,7 +41,7 @@ namespace Snowflake.DataMigrator.Core.DbExecutors
                 return "RESET statement_timeout;";
             const long maxMs = int.MaxValue;
             // Widening to long before multiplying keeps the product from overflowing int.
-            long ms = Math.Min((long)commandTimeoutSeconds * 1000L, maxMs);
+            long ms = Math.Min(commandTimeoutSeconds * 1000L, maxMs);
             return $"SET statement_timeout TO {ms};";
         }
 
