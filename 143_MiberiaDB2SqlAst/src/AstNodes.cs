@@ -35,9 +35,9 @@ namespace Miberia.DB2.Sql.Ast
 			string message;
 			// Members are checked in declaration order and only the first null is reported, so a
 			// call with both Query and OPTIMIZATION null names only Query.
-			if ((object)current == null) message = "Current";
-			else if ((object)query == null) message = "Query";
-			else if ((object)oPTIMIZATION == null) message = "OPTIMIZATION";
+			if (current == null) message = "Current";
+			else if (query == null) message = "Query";
+			else if (oPTIMIZATION == null) message = "OPTIMIZATION";
 			else message = null;
 
 			if (message != null) throw new ArgumentNullException(message, "Db2CurrentQueryOptimization must not contain null members.");
@@ -258,7 +258,7 @@ namespace Miberia.DB2.Sql.Ast
 			{
 				// A builder made from an existing node builds a tracked copy of it and ignores
 				// anything else set on the builder.
-				if ((object)Origin != null)
+				if (Origin != null)
 				{
 					return Origin.Copy(CopyTrackerToken);
 				}
@@ -297,9 +297,9 @@ namespace Miberia.DB2.Sql.Ast
 		private static bool MemberValidation(SqlKeyword current, SqlKeyword refresh, Db2Keyword aGE)
 		{
 			string message;
-			if ((object)current == null) message = "Current";
-			else if ((object)refresh == null) message = "Refresh";
-			else if ((object)aGE == null) message = "AGE";
+			if (current == null) message = "Current";
+			else if (refresh == null) message = "Refresh";
+			else if (aGE == null) message = "AGE";
 			else message = null;
 
 			if (message != null) throw new ArgumentNullException(message, "Db2CurrentRefreshAge must not contain null members.");
@@ -503,7 +503,7 @@ namespace Miberia.DB2.Sql.Ast
 
 			protected override Db2CurrentRefreshAge BuildImpl()
 			{
-				if ((object)Origin != null)
+				if (Origin != null)
 				{
 					return Origin.Copy(CopyTrackerToken);
 				}
@@ -538,8 +538,8 @@ namespace Miberia.DB2.Sql.Ast
 		private static bool MemberValidation(SqlKeyword current, Db2Keyword sQL_CCFLAGS)
 		{
 			string message;
-			if ((object)current == null) message = "Current";
-			else if ((object)sQL_CCFLAGS == null) message = "SQL_CCFLAGS";
+			if (current == null) message = "Current";
+			else if (sQL_CCFLAGS == null) message = "SQL_CCFLAGS";
 			else message = null;
 
 			if (message != null) throw new ArgumentNullException(message, "Db2CurrentSqlCcflags must not contain null members.");
@@ -736,7 +736,7 @@ namespace Miberia.DB2.Sql.Ast
 			{
 				// When the builder has an origin node it returns a tracked copy of that node;
 				// otherwise the node comes from Db2Emit with the builder's comments.
-				if ((object)Origin != null)
+				if (Origin != null)
 				{
 					return Origin.Copy(CopyTrackerToken);
 				}

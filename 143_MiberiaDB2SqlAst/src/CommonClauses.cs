@@ -311,14 +311,14 @@ namespace Miberia.DB2.Sql.Ast
                     var node = this.Origin;
                     // The builder's result is also stored back into the field, so later reads of
                     // MillsecondsOrInherit see what was built.
-                    var millsecondsOrInheritValue = null != (object)millsecondsOrInheritBuilder ? millsecondsOrInherit = (Choice<Db2Keyword, SqlExpr>)millsecondsOrInheritBuilder.Build() : this.millsecondsOrInherit;
+                    var millsecondsOrInheritValue = null != millsecondsOrInheritBuilder ? millsecondsOrInherit = millsecondsOrInheritBuilder.Build() : this.millsecondsOrInherit;
                     return node.Copy(millsecondsOrInheritValue, CopyTrackerToken);
                 }
 
                 try
                 {
                     var emit = Db2Emit.Instance;
-                    var millsecondsOrInheritValue = null != (object)millsecondsOrInheritBuilder ? millsecondsOrInherit = (Choice<Db2Keyword, SqlExpr>)millsecondsOrInheritBuilder.Build() : this.millsecondsOrInherit;
+                    var millsecondsOrInheritValue = null != millsecondsOrInheritBuilder ? millsecondsOrInherit = millsecondsOrInheritBuilder.Build() : this.millsecondsOrInherit;
                     // The keyword is not passed in, so only the choice and comments come from the
                     // builder. A null member surfaces as ArgumentNullException and is rethrown as
                     // a missing-member error.

@@ -353,7 +353,7 @@ namespace Miberia.DB2.Sql.Ast {
             /// they start empty.
             /// </summary>
             public Builder(Db2AlterTableDetachPartition origin = null) : base(origin) {
-                if ((object)origin != null) {
+                if (origin != null) {
                     partitionName.Value = origin.PartitionName;
                     tableName.Value = origin.TableName;
                 }
@@ -724,7 +724,7 @@ namespace Miberia.DB2.Sql.Ast {
             Db2DropElementKeywordValue keyword;
             Member<SqlName> constraintName;
             public Builder(Db2AlterTableDropConstraintName origin = null) : base(origin) {
-                if ((object)origin != null) {
+                if (origin != null) {
                     this.keyword = origin.Keyword;
                     this.constraintName.Value = origin.ConstraintName;
                 }

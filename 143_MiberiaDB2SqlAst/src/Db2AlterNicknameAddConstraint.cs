@@ -207,7 +207,7 @@ namespace Miberia.DB2.Sql.Ast
       }
 
       public SqlTableConstraintDefinition.Builder GetConstraintStatementsBuilder() {
-        return this.GetConstraintStatementsBuilder((IBuilderFactory<SqlTableConstraintDefinition, SqlTableConstraintDefinition.Builder>)SqlTableConstraintDefinition.Factory);
+        return this.GetConstraintStatementsBuilder(SqlTableConstraintDefinition.Factory);
       }
 
       public void SetConstraintStatementsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlTableConstraintDefinition {

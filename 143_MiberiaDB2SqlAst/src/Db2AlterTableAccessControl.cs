@@ -61,7 +61,7 @@ namespace Miberia.DB2.Sql.Ast
                 rowColumn == null ? "RowColumn" :
                 access == null ? "Access" :
                 cONTROL == null ? "CONTROL" :
-                (string)null;
+                null;
             if (name != null) throw new ArgumentNullException(name, "Db2AlterTableAccessControl must not contain null members.");
             return true;
         }

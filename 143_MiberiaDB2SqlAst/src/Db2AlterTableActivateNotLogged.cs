@@ -39,7 +39,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Only the first null member is reported, ACTIVATE before NotLogged; WithEmpty is an
 			// Option and is never checked here.
-			var memberName = (object)aCTIVATE == null ? "ACTIVATE" : (object)notLogged == null ? "NotLogged" : null;
+			var memberName = aCTIVATE == null ? "ACTIVATE" : notLogged == null ? "NotLogged" : null;
 			if (memberName != null)
 			{
 				throw new System.ArgumentNullException(memberName, "Db2AlterTableActivateNotLogged must not contain null members.");
@@ -190,7 +190,7 @@ namespace Miberia.DB2.Sql.Ast
 			}
 			protected override Db2AlterTableActivateNotLogged CreateObject(SerializerContext ctx)
 			{
-				return new Db2AlterTableActivateNotLogged((Db2Keyword)(object)ctx.Read(),(Db2NotLoggedInitially)(object)ctx.Read(),Option<Db2WithEmptyTable>.Read(ctx),0);
+				return new Db2AlterTableActivateNotLogged((Db2Keyword)ctx.Read(), (Db2NotLoggedInitially)ctx.Read(), Option<Db2WithEmptyTable>.Read(ctx),0);
 			}
 		}
 		/// <summary>
@@ -213,7 +213,7 @@ namespace Miberia.DB2.Sql.Ast
 			public Builder(Db2AlterTableActivateNotLogged origin = null)
 				:base(origin)
 			{
-				if ((object)origin != null)
+				if (origin != null)
 				{
 					this.notLogged.Value = origin.NotLogged;
 					// An absent WithEmpty leaves the member unset, so its Value stays as the

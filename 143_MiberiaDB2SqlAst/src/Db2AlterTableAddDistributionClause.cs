@@ -34,7 +34,7 @@ namespace Miberia.DB2.Sql.Ast
 		private static bool MemberValidation(SqlKeyword add,Db2DistributionClauseOption distributionClause)
 		{
 			// Add is checked first, so when both are null only "Add" is reported.
-			var memberName = (object)add == null ? "Add" : (object)distributionClause == null ? "DistributionClause" : null;
+			var memberName = add == null ? "Add" : distributionClause == null ? "DistributionClause" : null;
 			if (memberName != null)
 			{
 				throw new System.ArgumentNullException(memberName, "Db2AlterTableAddDistributionClause must not contain null members.");
@@ -172,7 +172,7 @@ namespace Miberia.DB2.Sql.Ast
 			}
 			protected override Db2AlterTableAddDistributionClause CreateObject(SerializerContext ctx)
 			{
-				return new Db2AlterTableAddDistributionClause((SqlKeyword)(object)ctx.Read(),(Db2DistributionClauseOption)(object)ctx.Read(),0);
+				return new Db2AlterTableAddDistributionClause((SqlKeyword)ctx.Read(), (Db2DistributionClauseOption)ctx.Read(), 0);
 			}
 		}
 		/// <summary>
@@ -192,7 +192,7 @@ namespace Miberia.DB2.Sql.Ast
 			public Builder(Db2AlterTableAddDistributionClause origin = null)
 				:base(origin)
 			{
-				if ((object)origin != null)
+				if (origin != null)
 				{
 					this.distributionClause.Value = origin.DistributionClause;
 				}

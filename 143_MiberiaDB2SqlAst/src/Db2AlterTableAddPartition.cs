@@ -85,7 +85,7 @@ namespace Miberia.DB2.Sql.Ast
             ,Option<SqlName> partitionName
             ,Db2BoundarySpec boundarySpec
             ,Option<Db2PartitionProperty> partitionProperties)
-            : this(MemberValidation(add, partition, boundarySpec) ? add : (SqlKeyword)null, partition, partitionName, boundarySpec, partitionProperties, 0)
+            : this(MemberValidation(add, partition, boundarySpec) ? add : null, partition, partitionName, boundarySpec, partitionProperties, 0)
         { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -145,8 +145,8 @@ namespace Miberia.DB2.Sql.Ast
             ,Option<Db2PartitionProperty> partitionProperties
             ,ref LocationInfo locationInfo) :
             this(ref locationInfo
-            ,MemberValidation(add, partition, boundarySpec) ? add : (SqlKeyword)null
-            ,partition
+            ,MemberValidation(add, partition, boundarySpec) ? add : null
+            , partition
             ,partitionName
             ,boundarySpec
             ,partitionProperties)

@@ -149,7 +149,7 @@ namespace Miberia.DB2.Sql.Ast
             Db2AlterTableCompress newNode = Db2Emit.Instance.CreateAlterTableCompress(this.Value.Copy(yesNo, staticAdaptive, trackerTokenSource));
             // Records the copy against this node so trackers can map the new node back to its
             // source.
-            this.TrackCopy((Compound)newNode, trackerTokenSource);
+            this.TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }
         #endregion

@@ -140,7 +140,7 @@ namespace Miberia.DB2.Sql.Ast
         public Db2AlterTableDataCapture Copy(Db2DataCapture data = null, System.Nullable<Option<Db2IncludeLongVarColumns>> include = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             Db2AlterTableDataCapture newNode = Db2Emit.Instance.CreateAlterTableDataCapture(data ?? this.Data, include == null ? this.Include : (Option<Db2IncludeLongVarColumns>)include);
-            this.TrackCopy((Compound)newNode, trackerTokenSource);
+            this.TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }
         #endregion

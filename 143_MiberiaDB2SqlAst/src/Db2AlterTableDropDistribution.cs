@@ -29,8 +29,8 @@ namespace Miberia.DB2.Sql.Ast
       // The check yields the name of the first null member, which becomes the parameter name of
       // the thrown ArgumentNullException.
       var nullMember =
-        dISTRIBUTION is null ? "DISTRIBUTION" : 
-        (string) null;
+        dISTRIBUTION is null ? "DISTRIBUTION" :
+         null;
       if (nullMember != null)
         throw new System.ArgumentNullException(nullMember, "Db2AlterTableDropDistribution must not contain null members.");
       return true;

@@ -32,8 +32,8 @@ namespace Miberia.DB2.Sql.Ast
       var nullMember =
         foreign is null ? "Foreign" : 
         key is null ? "Key" : 
-        constraintName is null ? "ConstraintName" : 
-        (string) null;
+        constraintName is null ? "ConstraintName" :
+         null;
       if (nullMember != null)
         throw new System.ArgumentNullException(nullMember, "Db2AlterTableDropForeignKey must not contain null members.");
       return true;

@@ -34,12 +34,12 @@ namespace Miberia.DB2.Sql.Ast
 			/// </summary>
 			protected override void WriteChildren(Db2ArrayDataType node, SerializerContext ctx)
 			{
-				ctx.Write((SqlDataType)node.DataType);
-				ctx.Write((SqlKeyword)node.Array);
-				ctx.Write((SqlPunctuator)node.Lbracket);
+				ctx.Write(node.DataType);
+				ctx.Write(node.Array);
+				ctx.Write(node.Lbracket);
 				node.Expr.Serialize(ctx);
 				node.DataType2.Serialize(ctx);
-				ctx.Write((SqlPunctuator)node.Rbracket);
+				ctx.Write(node.Rbracket);
 			}
 
 			protected override Db2ArrayDataType CreateObject(SerializerContext ctx)

@@ -44,7 +44,7 @@ class Db2FunctionalDependency :Db2Compound
 			:dETERMINED == null ? "DETERMINED"
 			:by == null ? "By"
 			:secondValue.Value == null ? "SecondValue"
-			:(string)null;
+			: null;
 		if (name != null) {
 			throw new System.ArgumentNullException(name, "Db2FunctionalDependency must not contain null members.");
 		}
@@ -450,7 +450,7 @@ class Db2IgnoreZeroTrimNullsOption :Db2ImportingOption
 		var name =
 			 keyword == null ? "Keyword"
 			:mode == null ? "Mode"
-			:(string)null;
+			: null;
 		if (name != null) {
 			throw new System.ArgumentNullException(name, "Db2IgnoreZeroTrimNullsOption must not contain null members.");
 		}

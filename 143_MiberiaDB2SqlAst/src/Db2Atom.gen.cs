@@ -160,7 +160,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		public static implicit operator Db2InclusiveExclusiveKeyword(InclusiveExclusive kind)
 		{
-			return (Db2InclusiveExclusiveKeyword) Db2Emit.Instance.InclusiveExclusiveKeyword(kind);
+			return Db2Emit.Instance.InclusiveExclusiveKeyword(kind);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -209,7 +209,7 @@ namespace Miberia.DB2.Sql.Ast
 
 		public static implicit operator Db2IndexLongKeyword(IndexLong kind)
 		{
-			return (Db2IndexLongKeyword) Db2Emit.Instance.IndexLongKeyword(kind);
+			return Db2Emit.Instance.IndexLongKeyword(kind);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -257,7 +257,7 @@ namespace Miberia.DB2.Sql.Ast
 
 		public static implicit operator Db2InheritNoneKeyword(InheritNone kind)
 		{
-			return (Db2InheritNoneKeyword) Db2Emit.Instance.InheritNoneKeyword(kind);
+			return Db2Emit.Instance.InheritNoneKeyword(kind);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -308,7 +308,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		public static implicit operator Db2IsolationLevelKeyword(IsolationLevelKeyword kind)
 		{
-			return (Db2IsolationLevelKeyword) Db2Emit.Instance.IsolationLevelKeyword(kind);
+			return Db2Emit.Instance.IsolationLevelKeyword(kind);
 		}
 
 		[ExcludeFromCodeCoverage]

@@ -112,7 +112,7 @@ namespace Miberia.DB2.Sql.Ast
 
 		public static implicit operator Db2EncodingValueKeyword(EncodingValue kind)
 		{
-			return (Db2EncodingValueKeyword) Db2Emit.Instance.EncodingValueKeyword(kind);
+			return Db2Emit.Instance.EncodingValueKeyword(kind);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -160,7 +160,7 @@ namespace Miberia.DB2.Sql.Ast
 
 		public static implicit operator Db2FileDeviceKeyword(FileDevice kind)
 		{
-			return (Db2FileDeviceKeyword) Db2Emit.Instance.FileDeviceKeyword(kind);
+			return Db2Emit.Instance.FileDeviceKeyword(kind);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -208,7 +208,7 @@ namespace Miberia.DB2.Sql.Ast
 
 		public static implicit operator Db2FormatFileFormatKeyword(FormatFileFormat kind)
 		{
-			return (Db2FormatFileFormatKeyword) Db2Emit.Instance.FormatFileFormatKeyword(kind);
+			return Db2Emit.Instance.FormatFileFormatKeyword(kind);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -256,7 +256,7 @@ namespace Miberia.DB2.Sql.Ast
 
 		public static implicit operator Db2FoundOpenKeyword(FoundOpen kind)
 		{
-			return (Db2FoundOpenKeyword) Db2Emit.Instance.FoundOpenKeyword(kind);
+			return Db2Emit.Instance.FoundOpenKeyword(kind);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -304,7 +304,7 @@ namespace Miberia.DB2.Sql.Ast
 
 		public static implicit operator Db2IgnoreZeroTrimNullsKeyword(IgnoreZeroTrimNulls kind)
 		{
-			return (Db2IgnoreZeroTrimNullsKeyword) Db2Emit.Instance.IgnoreZeroTrimNullsKeyword(kind);
+			return Db2Emit.Instance.IgnoreZeroTrimNullsKeyword(kind);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -352,7 +352,7 @@ namespace Miberia.DB2.Sql.Ast
 
 		public static implicit operator Db2ImplicitlyNotKeyword(ImplicitlyNot kind)
 		{
-			return (Db2ImplicitlyNotKeyword) Db2Emit.Instance.ImplicitlyNotKeyword(kind);
+			return Db2Emit.Instance.ImplicitlyNotKeyword(kind);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -404,7 +404,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		public static implicit operator Db2IncludeHeaderColumnNamesKeyword(IncludeHeaderColumnNames kind)
 		{
-			return (Db2IncludeHeaderColumnNamesKeyword) Db2Emit.Instance.IncludeHeaderColumnNamesKeyword(kind);
+			return Db2Emit.Instance.IncludeHeaderColumnNamesKeyword(kind);
 		}
 
 		[ExcludeFromCodeCoverage]

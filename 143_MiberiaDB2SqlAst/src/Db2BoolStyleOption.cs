@@ -34,7 +34,7 @@ namespace Miberia.DB2.Sql.Ast
         /// exists to run the check inside the constructor initializer.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        internal Db2BoolStyleOption(Db2BoolStyleKeyword keyword, SqlName name) : this(MemberValidation(keyword, name) ? keyword : (Db2BoolStyleKeyword)null, name, 0)
+        internal Db2BoolStyleOption(Db2BoolStyleKeyword keyword, SqlName name) : this(MemberValidation(keyword, name) ? keyword : null, name, 0)
         {
         }
 
@@ -60,7 +60,7 @@ namespace Miberia.DB2.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        internal Db2BoolStyleOption(Db2BoolStyleKeyword keyword, SqlName name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(keyword, name) ? keyword : (Db2BoolStyleKeyword)null, name)
+        internal Db2BoolStyleOption(Db2BoolStyleKeyword keyword, SqlName name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(keyword, name) ? keyword : null, name)
         {
         }
 

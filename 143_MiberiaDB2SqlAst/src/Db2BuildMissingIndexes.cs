@@ -38,7 +38,7 @@ namespace Miberia.DB2.Sql.Ast
         /// ArgumentNullException naming it.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        internal Db2BuildMissingIndexes(SqlKeyword build, Db2Keyword mISSING, Db2Keyword iNDEXES) : this(MemberValidation(build, mISSING, iNDEXES) ? build : (SqlKeyword)null, mISSING, iNDEXES, 0)
+        internal Db2BuildMissingIndexes(SqlKeyword build, Db2Keyword mISSING, Db2Keyword iNDEXES) : this(MemberValidation(build, mISSING, iNDEXES) ? build : null, mISSING, iNDEXES, 0)
         {
         }
 
@@ -64,7 +64,7 @@ namespace Miberia.DB2.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        internal Db2BuildMissingIndexes(SqlKeyword build, Db2Keyword mISSING, Db2Keyword iNDEXES, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(build, mISSING, iNDEXES) ? build : (SqlKeyword)null, mISSING, iNDEXES)
+        internal Db2BuildMissingIndexes(SqlKeyword build, Db2Keyword mISSING, Db2Keyword iNDEXES, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(build, mISSING, iNDEXES) ? build : null, mISSING, iNDEXES)
         {
         }
 

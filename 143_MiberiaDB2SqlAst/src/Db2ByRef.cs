@@ -32,7 +32,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Rejects a null By or Ref before delegating to the unchecked constructor.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        internal Db2ByRef(SqlKeyword by, SqlKeyword @ref) : this(MemberValidation(by, @ref) ? by : (SqlKeyword)null, @ref, 0)
+        internal Db2ByRef(SqlKeyword by, SqlKeyword @ref) : this(MemberValidation(by, @ref) ? by : null, @ref, 0)
         {
         }
 
@@ -57,7 +57,7 @@ namespace Miberia.DB2.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        internal Db2ByRef(SqlKeyword by, SqlKeyword @ref, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(by, @ref) ? by : (SqlKeyword)null, @ref)
+        internal Db2ByRef(SqlKeyword by, SqlKeyword @ref, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(by, @ref) ? by : null, @ref)
         {
         }
 

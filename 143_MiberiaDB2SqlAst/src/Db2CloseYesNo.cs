@@ -89,7 +89,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		protected override int AstType
 		{
-			get { return (int) Db2Constants.CloseYesNo; }
+			get { return Db2Constants.CloseYesNo; }
 		}
 
 		[ExcludeFromCodeCoverage]

@@ -80,7 +80,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		protected override int AstType
 		{
-			get { return (int) Db2Constants.Cluster; }
+			get { return Db2Constants.Cluster; }
 		}
 
 		[ExcludeFromCodeCoverage]

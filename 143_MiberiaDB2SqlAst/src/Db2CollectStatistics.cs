@@ -84,7 +84,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		protected override int AstType
 		{
-			get { return (int) Db2Constants.CollectStatistics; }
+			get { return Db2Constants.CollectStatistics; }
 		}
 
 		[ExcludeFromCodeCoverage]

@@ -49,7 +49,7 @@ namespace Miberia.DB2.Sql.Ast
             string name =
                 set == null ? "Set" :
                 inlineLength == null ? "InlineLength" :
-                (string)null;
+                null;
             if (name != null) throw new ArgumentNullException(name, "Db2ColumnAlterationSetInline must not contain null members.");
             // Always true when it returns, so the ternary in the calling constructor always passes
             // set through; it exists only to run validation inside the constructor initializer.

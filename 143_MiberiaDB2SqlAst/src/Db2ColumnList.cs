@@ -33,7 +33,7 @@ internal Db2ColumnList( SqlPunctuator lpar, Sequence<Db2Column, SqlComma> column
 private static bool MemberValidation( SqlPunctuator lpar, Sequence<Db2Column, SqlComma> columnNames, SqlPunctuator rpar ) {
 		// Checks members in order Lpar, ColumnNames, Rpar, so the exception names only the first
 		// null one.
-		string missingMemberName = (object) lpar == null ? "Lpar" : (object) columnNames == null ? "ColumnNames" : (object) rpar == null ? "Rpar" : (string) null;
+		string missingMemberName = lpar == null ? "Lpar" : columnNames == null ? "ColumnNames" : rpar == null ? "Rpar" : null;
 		if ( missingMemberName != null )
 			throw new ArgumentNullException( missingMemberName, "Db2ColumnList must not contain null members." );
 		return true;
@@ -132,7 +132,7 @@ protected internal Db2ColumnList( ref LocationInfo locationInfo ) : base(ref loc
 		 ICopyTrackerTokenSource trackerTokenSource = null )
 	{
 		Db2ColumnList node = Db2Emit.Instance.CreateColumnList( this.Lpar, columnNames != null ? columnNames : this.ColumnNames, this.Rpar );
-		this.TrackCopy( (Compound) node, trackerTokenSource );
+		this.TrackCopy(node, trackerTokenSource );
 		return node;
 	}
 
@@ -142,7 +142,7 @@ protected internal Db2ColumnList( ref LocationInfo locationInfo ) : base(ref loc
 	/// </summary>
 	protected override Compound Replace( ReplacerContext ctx )
 	{
-		return (Compound) Db2Emit.Instance.CreateColumnList( ctx.Apply<SqlPunctuator>( this.Lpar ), ctx.Apply<Db2Column, SqlComma>( this.ColumnNames ), ctx.Apply<SqlPunctuator>( this.Rpar ) );
+		return Db2Emit.Instance.CreateColumnList(ctx.Apply<SqlPunctuator>(this.Lpar), ctx.Apply<Db2Column, SqlComma>(this.ColumnNames), ctx.Apply<SqlPunctuator>(this.Rpar));
 	}
 
 	private class NodeFactory : Factory<Db2ColumnList, Db2ColumnList.Builder>
@@ -202,7 +202,7 @@ protected internal Db2ColumnList( ref LocationInfo locationInfo ) : base(ref loc
 		public Builder( Db2ColumnList origin = null )
 			: base( origin )
 		{
-			if ( (object) origin == null )
+			if (origin == null )
 				return;
 			this.columnNames = origin.ColumnNames;
 		}
@@ -251,7 +251,7 @@ protected internal Db2ColumnList( ref LocationInfo locationInfo ) : base(ref loc
 			{
 				// Converts a null-member failure from the emitter into the builder's own
 				// missing-member error.
-				throw this.GetMissingMemberException( (ArgumentNullException) ex );
+				throw this.GetMissingMemberException(ex);
 			}
 		}
 	}

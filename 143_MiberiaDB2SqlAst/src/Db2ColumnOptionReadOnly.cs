@@ -167,7 +167,7 @@ namespace Miberia.DB2.Sql.Ast
 			var copy = Db2Emit.Instance.CreateColumnOptionReadOnly(
 				Read,
 				Only);
-			((Compound)this).TrackCopy((Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
 		

@@ -231,7 +231,7 @@ namespace Miberia.DB2.Sql.Ast
 				{
 					// An origin with an empty Column yields null rather than false, so building a
 					// copy keeps the origin's Column as it is.
-					column = origin.Column.HasValue? (bool?)(origin.Column.HasValue): null;
+					column = origin.Column.HasValue? origin.Column.HasValue : null;
 					secured.Value = origin.Secured;
 				}
 			}

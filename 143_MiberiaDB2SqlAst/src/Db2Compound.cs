@@ -46,7 +46,7 @@ protected Db2Compound( Sequence<PlainAtom> text ) : base(text)
 	public override LanguageServices Services
 	{
 		get {
-			return (LanguageServices) Db2LanguageServices.Instance;
+			return Db2LanguageServices.Instance;
 		}
 	}
 

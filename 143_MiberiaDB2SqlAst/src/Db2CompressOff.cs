@@ -48,7 +48,7 @@ namespace Miberia.DB2.Sql.Ast
             string name =
                 cOMPRESS == null ? "COMPRESS" :
                 off == null ? "Off" :
-                (string)null;
+                null;
             if (name != null) throw new ArgumentNullException(name, "Db2CompressOff must not contain null members.");
             return true;
         }

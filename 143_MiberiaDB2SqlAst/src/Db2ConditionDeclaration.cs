@@ -45,7 +45,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // Reports only the first null member, checked in declaration order, so a node missing
             // both Declare and Condition names only Declare in the exception.
-            string paramName = (object) declare == null ? "Declare" : ((object) conditionName == null ? "ConditionName" : ((object) condition == null ? "Condition" : null));
+            string paramName = declare == null ? "Declare" : (conditionName == null ? "ConditionName" : (condition == null ? "Condition" : null));
             if (paramName != null)
                 throw new System.ArgumentNullException(paramName, "Db2ConditionDeclaration must not contain null members.");
             return true;
@@ -253,7 +253,7 @@ namespace Miberia.DB2.Sql.Ast
 
             public Builder (Db2ConditionDeclaration origin = null) : base(origin)
             {
-                if ((object) origin != null)
+                if (origin != null)
                 {
                     conditionName.Value = origin.ConditionName;
                     if (origin.For.HasValue)

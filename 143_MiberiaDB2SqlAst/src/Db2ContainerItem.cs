@@ -145,7 +145,7 @@ namespace Miberia.DB2.Sql.Ast {
       // Null means "keep the current member", so Copy cannot be used to clear a member. Keyword is
       // compared through object, which bypasses any overloaded equality operator on the keyword
       // type.
-      var copy = Db2Emit.Instance.CreateContainerItem((object)keyword == null ? this.Keyword : keyword, containerString ?? this.ContainerString, numberOfPages ?? this.NumberOfPages);
+      var copy = Db2Emit.Instance.CreateContainerItem(keyword == null ? this.Keyword : keyword, containerString ?? this.ContainerString, numberOfPages ?? this.NumberOfPages);
       TrackCopy(copy, trackerTokenSource);
       return copy;
     }
@@ -237,7 +237,7 @@ namespace Miberia.DB2.Sql.Ast {
         set {
           // When the builder edits an existing node, null is accepted and means "keep the origin's
           // keyword" when Copy runs; a fresh builder must have a real keyword.
-          if (this.Origin == null && (object)value == null) {
+          if (this.Origin == null && value == null) {
             throw new ArgumentNullException("value", "Keyword value can't be null.");
           }
           this.keyword = value;

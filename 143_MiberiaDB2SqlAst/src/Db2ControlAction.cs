@@ -33,7 +33,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		static bool MemberValidation(Db2Keyword cONTROL)
 		{
-			string paramName = (object)cONTROL == null ? "CONTROL" : null;
+			string paramName = cONTROL == null ? "CONTROL" : null;
 			
 			if (paramName!=null) throw new ArgumentNullException(paramName, "Db2ControlAction must not contain null members.");
 			
@@ -235,7 +235,7 @@ namespace Miberia.DB2.Sql.Ast
 			protected override Db2ControlAction BuildImpl()
 			{
 				// A builder seeded with a node returns a tracked copy of it.
-				if ( (object)Origin != null )
+				if (Origin != null )
 				{
 					return Origin.Copy(this.CopyTrackerToken);
 				}

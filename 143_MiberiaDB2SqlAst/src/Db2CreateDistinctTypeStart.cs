@@ -214,7 +214,7 @@ namespace Miberia.DB2.Sql.Ast
 				startOptions ?? StartOptions,
 				Distinct,
 				Type);
-			((Compound)this).TrackCopy((Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
 		

@@ -47,7 +47,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// The parameter name reported is the field name, so a missing-member error names
 			// CURRENT_SERVER rather than the constructor argument.
-			string paramName = (object)cURRENT_SERVER == null ? "CURRENT_SERVER" : null;
+			string paramName = cURRENT_SERVER == null ? "CURRENT_SERVER" : null;
 			
 			if (paramName!=null) throw new ArgumentNullException(paramName, "Db2CurrentUnderscoreServer must not contain null members.");
 			
@@ -266,7 +266,7 @@ namespace Miberia.DB2.Sql.Ast
 			{
 				// A builder made from an existing node returns a tracked copy of it and ignores
 				// anything set on the builder.
-				if ( (object)Origin != null )
+				if (Origin != null )
 				{
 					return Origin.Copy(this.CopyTrackerToken);
 				}

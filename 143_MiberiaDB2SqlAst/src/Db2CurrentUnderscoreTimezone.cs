@@ -45,7 +45,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		static bool MemberValidation(Db2Keyword cURRENT_TIMEZONE)
 		{
-			string paramName = (object)cURRENT_TIMEZONE == null ? "CURRENT_TIMEZONE" : null;
+			string paramName = cURRENT_TIMEZONE == null ? "CURRENT_TIMEZONE" : null;
 			
 			if (paramName!=null) throw new ArgumentNullException(paramName, "Db2CurrentUnderscoreTimezone must not contain null members.");
 			
@@ -262,7 +262,7 @@ namespace Miberia.DB2.Sql.Ast
 			{
 				// A builder seeded with a node returns a tracked copy of that node instead of
 				// building a new one.
-				if ( (object)Origin != null )
+				if (Origin != null )
 				{
 					return Origin.Copy(this.CopyTrackerToken);
 				}

@@ -32,7 +32,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // The first null member in Lpar, Parameters, Rpar order decides the reported parameter
             // name.
-            string paramName = (object) lpar == null ? "Lpar" : ((object) parameters == null ? "Parameters" : ((object) rpar == null ? "Rpar" : null));
+            string paramName = lpar == null ? "Lpar" : (parameters == null ? "Parameters" : (rpar == null ? "Rpar" : null));
             if (paramName != null)
                 throw new System.ArgumentNullException(paramName, "Db2CursorParameterContainer must not contain null members.");
             return true;
@@ -191,7 +191,7 @@ namespace Miberia.DB2.Sql.Ast
 
             public Builder (Db2CursorParameterContainer origin = null) : base(origin)
             {
-                if ((object) origin != null)
+                if (origin != null)
                 {
                     parameters = origin.Parameters;
                 }

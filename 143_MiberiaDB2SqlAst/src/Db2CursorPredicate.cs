@@ -238,7 +238,7 @@ namespace Miberia.DB2.Sql.Ast {public class Db2CursorPredicate : Miberia.AnsiSql
                         return;
 
                     this.expr.Value = origin.Expr;
-                    this.not = origin.Not.HasValue ? true : (bool?)null;
+                    this.not = origin.Not.HasValue ? true : null;
                     this.keyword = origin.Keyword;
                 }
 

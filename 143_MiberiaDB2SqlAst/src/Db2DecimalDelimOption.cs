@@ -321,7 +321,7 @@ namespace Miberia.DB2.Sql.Ast
             /// </summary>
             public MemberProxy<Miberia.AnsiSql.AST.SqlExpr> GetNameSlot()
             {
-                return CreateMemberProxy(this, (Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlExpr, Db2DecimalDelimOption.Builder>)((builder) => ref builder.name));
+                return CreateMemberProxy(this, (builder) => ref builder.name);
             }
             #endregion
 

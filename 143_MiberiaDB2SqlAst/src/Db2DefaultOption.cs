@@ -302,7 +302,7 @@ namespace Miberia.DB2.Sql.Ast
                     // Rebuilding from an origin goes through Copy, so Default is always taken from
                     // the origin. A nested builder for DefaultOption takes precedence over a
                     // directly assigned value.
-                    return ((Db2DefaultOption)Origin).Copy(with, Option.New<SqlDefaultOption>(this.defaultOption.Builder?.Build() ?? this.defaultOption.Value),
+                    return Origin.Copy(with, Option.New<SqlDefaultOption>(this.defaultOption.Builder?.Build() ?? this.defaultOption.Value),
                 CopyTrackerToken);
                 }
                 try

@@ -27,7 +27,7 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
     [DelegateRequest(1, 14, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAddPartition(Db2AlterTableAddPartition node, TContext ctx)
     {
-        this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.ExitNodeAlterTableAction(node, ctx);
     }
 
     /// <summary>
@@ -38,7 +38,7 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
     [DelegateRequest(1, 15, VisitorRequest.Visit)]
     protected virtual void VisitAlterTableAddPeriod(Db2AlterTableAddPeriod node, TContext ctx)
     {
-        this.VisitAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.VisitAlterTableAction(node, ctx);
     }
 
     /// <summary>
@@ -48,7 +48,7 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
     [DelegateRequest(1, 15, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableAddPeriod(Db2AlterTableAddPeriod node, TContext ctx)
     {
-        this.BeforeChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.BeforeChildrenAlterTableAction(node, ctx);
     }
 
     /// <summary>
@@ -58,109 +58,109 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
     [DelegateRequest(1, 15, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableAddPeriod(Db2AlterTableAddPeriod node, TContext ctx)
     {
-        this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.AfterChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 15, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAddPeriod(Db2AlterTableAddPeriod node, TContext ctx)
     {
-        this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.EnterNodeAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 15, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAddPeriod(Db2AlterTableAddPeriod node, TContext ctx)
     {
-        this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.ExitNodeAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 16, VisitorRequest.Visit)]
     protected virtual void VisitAlterTableAddRestrict(Db2AlterTableAddRestrict node, TContext ctx)
     {
-        this.VisitAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.VisitAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 16, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableAddRestrict(Db2AlterTableAddRestrict node, TContext ctx)
     {
-        this.BeforeChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.BeforeChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 16, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableAddRestrict(Db2AlterTableAddRestrict node, TContext ctx)
     {
-        this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.AfterChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 16, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAddRestrict(Db2AlterTableAddRestrict node, TContext ctx)
     {
-        this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.EnterNodeAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 16, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAddRestrict(Db2AlterTableAddRestrict node, TContext ctx)
     {
-        this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.ExitNodeAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 17, VisitorRequest.Visit)]
     protected virtual void VisitAlterTableAddSecurityPolicy(Db2AlterTableAddSecurityPolicy node, TContext ctx)
     {
-        this.VisitAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.VisitAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 17, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableAddSecurityPolicy(Db2AlterTableAddSecurityPolicy node, TContext ctx)
     {
-        this.BeforeChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.BeforeChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 17, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableAddSecurityPolicy(Db2AlterTableAddSecurityPolicy node, TContext ctx)
     {
-        this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.AfterChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 17, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAddSecurityPolicy(Db2AlterTableAddSecurityPolicy node, TContext ctx)
     {
-        this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.EnterNodeAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 17, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAddSecurityPolicy(Db2AlterTableAddSecurityPolicy node, TContext ctx)
     {
-        this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.ExitNodeAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 18, VisitorRequest.Visit)]
     protected virtual void VisitAlterTableAddVersioning(Db2AlterTableAddVersioning node, TContext ctx)
     {
-        this.VisitAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.VisitAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 18, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableAddVersioning(Db2AlterTableAddVersioning node, TContext ctx)
     {
-        this.BeforeChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.BeforeChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 18, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableAddVersioning(Db2AlterTableAddVersioning node, TContext ctx)
     {
-        this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.AfterChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 18, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAddVersioning(Db2AlterTableAddVersioning node, TContext ctx)
     {
-        this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.EnterNodeAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 18, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAddVersioning(Db2AlterTableAddVersioning node, TContext ctx)
     {
-        this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.ExitNodeAlterTableAction(node, ctx);
     }
 
     /// <summary>
@@ -206,31 +206,31 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
     [DelegateRequest(1, 20, VisitorRequest.Visit)]
     protected virtual void VisitAlterTableAlterConstraint(Db2AlterTableAlterConstraint node, TContext ctx)
     {
-        this.VisitAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.VisitAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 20, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableAlterConstraint(Db2AlterTableAlterConstraint node, TContext ctx)
     {
-        this.BeforeChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.BeforeChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 20, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableAlterConstraint(Db2AlterTableAlterConstraint node, TContext ctx)
     {
-        this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.AfterChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 20, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAlterConstraint(Db2AlterTableAlterConstraint node, TContext ctx)
     {
-        this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.EnterNodeAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 20, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAlterConstraint(Db2AlterTableAlterConstraint node, TContext ctx)
     {
-        this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.ExitNodeAlterTableAction(node, ctx);
     }
 
     /// <summary>
@@ -345,61 +345,61 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
     [DelegateRequest(1, 24, VisitorRequest.Visit)]
     protected virtual void VisitAlterTableCompress(Db2AlterTableCompress node, TContext ctx)
     {
-        this.VisitAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.VisitAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 24, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableCompress(Db2AlterTableCompress node, TContext ctx)
     {
-        this.BeforeChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.BeforeChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 24, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableCompress(Db2AlterTableCompress node, TContext ctx)
     {
-        this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.AfterChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 24, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableCompress(Db2AlterTableCompress node, TContext ctx)
     {
-        this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.EnterNodeAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 24, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableCompress(Db2AlterTableCompress node, TContext ctx)
     {
-        this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.ExitNodeAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 25, VisitorRequest.Visit)]
     protected virtual void VisitAlterTableDataCapture(Db2AlterTableDataCapture node, TContext ctx)
     {
-        this.VisitAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.VisitAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 25, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableDataCapture(Db2AlterTableDataCapture node, TContext ctx)
     {
-        this.BeforeChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.BeforeChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 25, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableDataCapture(Db2AlterTableDataCapture node, TContext ctx)
     {
-        this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.AfterChildrenAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 25, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableDataCapture(Db2AlterTableDataCapture node, TContext ctx)
     {
-        this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.EnterNodeAlterTableAction(node, ctx);
     }
 
     [DelegateRequest(1, 25, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableDataCapture(Db2AlterTableDataCapture node, TContext ctx)
     {
-        this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
+        this.ExitNodeAlterTableAction(node, ctx);
     }
 
     /// <summary>
@@ -445,31 +445,31 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
     [DelegateRequest(1, 27, VisitorRequest.Visit)]
     protected virtual void VisitAlterTableDropConstraintName(Db2AlterTableDropConstraintName node, TContext ctx)
     {
-        this.VisitDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
+        this.VisitDropTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 27, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableDropConstraintName(Db2AlterTableDropConstraintName node, TContext ctx)
     {
-        this.BeforeChildrenDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
+        this.BeforeChildrenDropTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 27, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableDropConstraintName(Db2AlterTableDropConstraintName node, TContext ctx)
     {
-        this.AfterChildrenDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
+        this.AfterChildrenDropTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 27, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableDropConstraintName(Db2AlterTableDropConstraintName node, TContext ctx)
     {
-        this.EnterNodeDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
+        this.EnterNodeDropTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 27, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableDropConstraintName(Db2AlterTableDropConstraintName node, TContext ctx)
     {
-        this.ExitNodeDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
+        this.ExitNodeDropTableElement(node, ctx);
     }
 
     /// <summary>
@@ -479,31 +479,31 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
     [DelegateRequest(1, 28, VisitorRequest.Visit)]
     protected virtual void VisitAlterTableDropDistribution(Db2AlterTableDropDistribution node, TContext ctx)
     {
-        this.VisitDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
+        this.VisitDropTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 28, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableDropDistribution(Db2AlterTableDropDistribution node, TContext ctx)
     {
-        this.BeforeChildrenDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
+        this.BeforeChildrenDropTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 28, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableDropDistribution(Db2AlterTableDropDistribution node, TContext ctx)
     {
-        this.AfterChildrenDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
+        this.AfterChildrenDropTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 28, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableDropDistribution(Db2AlterTableDropDistribution node, TContext ctx)
     {
-        this.EnterNodeDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
+        this.EnterNodeDropTableElement(node, ctx);
     }
 
     [DelegateRequest(1, 28, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableDropDistribution(Db2AlterTableDropDistribution node, TContext ctx)
     {
-        this.ExitNodeDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
+        this.ExitNodeDropTableElement(node, ctx);
     }
 
     /// <summary>
@@ -514,6 +514,6 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
     [DelegateRequest(1, 29, VisitorRequest.Visit)]
     protected virtual void VisitAlterTableDropForeignKey(Db2AlterTableDropForeignKey node, TContext ctx)
     {
-        this.VisitDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
+        this.VisitDropTableElement(node, ctx);
     }
 }

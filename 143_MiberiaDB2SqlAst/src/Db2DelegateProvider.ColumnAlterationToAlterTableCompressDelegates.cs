@@ -924,7 +924,7 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 			// as the shared statement type. Passing the DB2 node directly could bind to a
 			// different overload and bypass transformations written against the common node.
 			SqlAlterTableAttachPartition sqlNode = node;
-			owner.VisitAlterTableAttachPartition((Miberia.AnsiSql.AST.SqlAlterTableAttachPartition)sqlNode, ctx);
+			owner.VisitAlterTableAttachPartition(sqlNode, ctx);
 		}
 
 		protected override void BeforeChildren(Db2AlterTableAttachPartition node, TContext ctx)
@@ -932,7 +932,7 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 			// The same narrowing as in Visit applies, so the before-children hook sees the common
 			// statement type.
 			SqlAlterTableAttachPartition sqlNode = node;
-			owner.BeforeChildrenAlterTableAttachPartition((Miberia.AnsiSql.AST.SqlAlterTableAttachPartition)sqlNode, ctx);
+			owner.BeforeChildrenAlterTableAttachPartition(sqlNode, ctx);
 		}
 
 		protected override void AfterChildren(Db2AlterTableAttachPartition node, TContext ctx)
@@ -941,7 +941,7 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 			// before-children hook on the same base overload. Mixing overloads here would split
 			// state kept in ctx between two handlers.
 			SqlAlterTableAttachPartition sqlNode = node;
-			owner.AfterChildrenAlterTableAttachPartition((Miberia.AnsiSql.AST.SqlAlterTableAttachPartition)sqlNode, ctx);
+			owner.AfterChildrenAlterTableAttachPartition(sqlNode, ctx);
 		}
 
 		protected override void EnterNode(Db2AlterTableAttachPartition node, TContext ctx)
@@ -949,7 +949,7 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 			// The node is narrowed so the enter hook binds to the same base overload as the other
 			// four hooks of this adapter.
 			SqlAlterTableAttachPartition sqlNode = node;
-			owner.EnterNodeAlterTableAttachPartition((Miberia.AnsiSql.AST.SqlAlterTableAttachPartition)sqlNode, ctx);
+			owner.EnterNodeAlterTableAttachPartition(sqlNode, ctx);
 		}
 
 		protected override void ExitNode(Db2AlterTableAttachPartition node, TContext ctx)
@@ -957,7 +957,7 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 			// The node is narrowed so the exit hook matches the enter hook. Every enter call on
 			// the base handler is then closed by an exit call on that same handler.
 			SqlAlterTableAttachPartition sqlNode = node;
-			owner.ExitNodeAlterTableAttachPartition((Miberia.AnsiSql.AST.SqlAlterTableAttachPartition)sqlNode, ctx);
+			owner.ExitNodeAlterTableAttachPartition(sqlNode, ctx);
 		}
 	}
 

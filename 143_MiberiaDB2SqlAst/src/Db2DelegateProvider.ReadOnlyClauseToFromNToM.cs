@@ -38,7 +38,7 @@ namespace Miberia.DB2.Sql.Ast {
             // Db2ReadOnlyClause only has an exit hook here, unlike the other nodes, and it
             // forwards to the generic select-body exit handler. Any other phase for this node gets
             // no Db2-specific entry in this class.
-            this.ExitNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
+            this.ExitNodeSelectBodyClause(node, ctx);
         }
 
 
@@ -118,7 +118,7 @@ namespace Miberia.DB2.Sql.Ast {
         protected virtual void BeforeChildrenUpdateClause(Db2UpdateClause node, TContext ctx)
         {
             // This forwards to the generic before-children phase without adding Db2-specific work.
-            this.BeforeChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
+            this.BeforeChildrenSelectBodyClause(node, ctx);
         }
 
 
@@ -130,7 +130,7 @@ namespace Miberia.DB2.Sql.Ast {
         protected virtual void AfterChildrenUpdateClause(Db2UpdateClause node, TContext ctx)
         {
             // This must stay the after-children counterpart of the before-children call above.
-            this.AfterChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
+            this.AfterChildrenSelectBodyClause(node, ctx);
         }
 
 
@@ -142,7 +142,7 @@ namespace Miberia.DB2.Sql.Ast {
         protected virtual void EnterNodeUpdateClause(Db2UpdateClause node, TContext ctx)
         {
             // This forwards unchanged. Override this method to add Db2-only behaviour on entry.
-            this.EnterNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
+            this.EnterNodeSelectBodyClause(node, ctx);
         }
 
 
@@ -154,7 +154,7 @@ namespace Miberia.DB2.Sql.Ast {
         protected virtual void ExitNodeUpdateClause(Db2UpdateClause node, TContext ctx)
         {
             // This forwards to the generic select-body exit phase.
-            this.ExitNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
+            this.ExitNodeSelectBodyClause(node, ctx);
         }
 
 
@@ -219,7 +219,7 @@ namespace Miberia.DB2.Sql.Ast {
         [DelegateRequest(1, 382, VisitorRequest.Visit)]
         protected virtual void VisitValuesRow(Db2ValuesRow node, TContext ctx)
         {
-            this.VisitCompound((SqlCompound)node, ctx);
+            this.VisitCompound(node, ctx);
         }
 
 
@@ -230,7 +230,7 @@ namespace Miberia.DB2.Sql.Ast {
         [DelegateRequest(1, 382, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenValuesRow(Db2ValuesRow node, TContext ctx)
         {
-            this.BeforeChildrenCompound((SqlCompound)node, ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
 
 
@@ -240,7 +240,7 @@ namespace Miberia.DB2.Sql.Ast {
         [DelegateRequest(1, 382, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenValuesRow(Db2ValuesRow node, TContext ctx)
         {
-            this.AfterChildrenCompound((SqlCompound)node, ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
 
 
@@ -250,7 +250,7 @@ namespace Miberia.DB2.Sql.Ast {
         [DelegateRequest(1, 382, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeValuesRow(Db2ValuesRow node, TContext ctx)
         {
-            this.EnterNodeCompound((SqlCompound)node, ctx);
+            this.EnterNodeCompound(node, ctx);
         }
 
 
@@ -260,7 +260,7 @@ namespace Miberia.DB2.Sql.Ast {
         [DelegateRequest(1, 382, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeValuesRow(Db2ValuesRow node, TContext ctx)
         {
-            this.ExitNodeCompound((SqlCompound)node, ctx);
+            this.ExitNodeCompound(node, ctx);
         }
 
 
@@ -269,7 +269,7 @@ namespace Miberia.DB2.Sql.Ast {
         [DelegateRequest(1, 383, VisitorRequest.Visit)]
         protected virtual void VisitSetVariable(Db2SetVariable node, TContext ctx)
         {
-            this.VisitStat((SqlStat)node, ctx);
+            this.VisitStat(node, ctx);
         }
 
 
@@ -280,7 +280,7 @@ namespace Miberia.DB2.Sql.Ast {
         [DelegateRequest(1, 383, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetVariable(Db2SetVariable node, TContext ctx)
         {
-            this.BeforeChildrenStat((SqlStat)node, ctx);
+            this.BeforeChildrenStat(node, ctx);
         }
 
 
@@ -291,7 +291,7 @@ namespace Miberia.DB2.Sql.Ast {
         [DelegateRequest(1, 383, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetVariable(Db2SetVariable node, TContext ctx)
         {
-            this.AfterChildrenStat((SqlStat)node, ctx);
+            this.AfterChildrenStat(node, ctx);
         }
 
 
@@ -301,7 +301,7 @@ namespace Miberia.DB2.Sql.Ast {
         [DelegateRequest(1, 383, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetVariable(Db2SetVariable node, TContext ctx)
         {
-            this.EnterNodeStat((SqlStat)node, ctx);
+            this.EnterNodeStat(node, ctx);
         }
 
 
@@ -311,7 +311,7 @@ namespace Miberia.DB2.Sql.Ast {
         [DelegateRequest(1, 383, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetVariable(Db2SetVariable node, TContext ctx)
         {
-            this.ExitNodeStat((SqlStat)node, ctx);
+            this.ExitNodeStat(node, ctx);
         }
 
 
@@ -605,7 +605,7 @@ namespace Miberia.DB2.Sql.Ast {
         protected virtual void BeforeChildrenCreateTablespace(Db2CreateTablespace node, TContext ctx)
         {
             // This is forwarded to the generic DDL phase.
-            this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            this.BeforeChildrenDataDefinitionLanguage(node, ctx);
         }
 
 
@@ -616,7 +616,7 @@ namespace Miberia.DB2.Sql.Ast {
         protected virtual void AfterChildrenCreateTablespace(Db2CreateTablespace node, TContext ctx)
         {
             // This is forwarded to the generic DDL phase.
-            this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            this.AfterChildrenDataDefinitionLanguage(node, ctx);
         }
 
 
@@ -627,7 +627,7 @@ namespace Miberia.DB2.Sql.Ast {
         protected virtual void EnterNodeCreateTablespace(Db2CreateTablespace node, TContext ctx)
         {
             // This is paired with the exit hook below.
-            this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            this.EnterNodeDataDefinitionLanguage(node, ctx);
         }
 
 
@@ -638,7 +638,7 @@ namespace Miberia.DB2.Sql.Ast {
         protected virtual void ExitNodeCreateTablespace(Db2CreateTablespace node, TContext ctx)
         {
             // This closes the enter call above.
-            this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
+            this.ExitNodeDataDefinitionLanguage(node, ctx);
         }
 
 

@@ -27,7 +27,7 @@ namespace Miberia.DB2.Sql.Ast
 			// The node goes on as a general data type, so visitors that handle only SqlDataType
 			// still see it. Overriding the data type hooks in the parent also covers this node
 			// unless the hook here is overridden.
-			VisitDataType( ( SqlDataType )node, ctx );
+			VisitDataType(node, ctx );
 		}
 
 		/// <summary>
@@ -37,7 +37,7 @@ namespace Miberia.DB2.Sql.Ast
 		[DelegateRequest( 1, 184, VisitorRequest.BeforeChildren )]
 		protected virtual void BeforeChildrenRefType( Db2RefType node, TContext ctx )
 		{
-			BeforeChildrenDataType( ( SqlDataType )node, ctx );
+			BeforeChildrenDataType(node, ctx );
 		}
 
 		/// <summary>
@@ -47,7 +47,7 @@ namespace Miberia.DB2.Sql.Ast
 		[DelegateRequest( 1, 184, VisitorRequest.AfterChildren )]
 		protected virtual void AfterChildrenRefType( Db2RefType node, TContext ctx )
 		{
-			AfterChildrenDataType( ( SqlDataType )node, ctx );
+			AfterChildrenDataType(node, ctx );
 		}
 
 		/// <summary>
@@ -57,7 +57,7 @@ namespace Miberia.DB2.Sql.Ast
 		[DelegateRequest( 1, 184, VisitorRequest.EnterNode )]
 		protected virtual void EnterNodeRefType( Db2RefType node, TContext ctx )
 		{
-			EnterNodeDataType( ( SqlDataType )node, ctx );
+			EnterNodeDataType(node, ctx );
 		}
 
 		/// <summary>
@@ -67,7 +67,7 @@ namespace Miberia.DB2.Sql.Ast
 		[DelegateRequest( 1, 184, VisitorRequest.ExitNode )]
 		protected virtual void ExitNodeRefType( Db2RefType node, TContext ctx )
 		{
-			ExitNodeDataType( ( SqlDataType )node, ctx );
+			ExitNodeDataType(node, ctx );
 		}
 	
 		[DelegateRequest( 1, 185, VisitorRequest.Visit )]
@@ -75,31 +75,31 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// The row data type is treated like any other data type unless a subclass overrides
 			// this hook.
-			VisitDataType( ( SqlDataType )node, ctx );
+			VisitDataType(node, ctx );
 		}
 
 		[DelegateRequest( 1, 185, VisitorRequest.BeforeChildren )]
 		protected virtual void BeforeChildrenRowDataType( Db2RowDataType node, TContext ctx )
 		{
-			BeforeChildrenDataType( ( SqlDataType )node, ctx );
+			BeforeChildrenDataType(node, ctx );
 		}
 
 		[DelegateRequest( 1, 185, VisitorRequest.AfterChildren )]
 		protected virtual void AfterChildrenRowDataType( Db2RowDataType node, TContext ctx )
 		{
-			AfterChildrenDataType( ( SqlDataType )node, ctx );
+			AfterChildrenDataType(node, ctx );
 		}
 
 		[DelegateRequest( 1, 185, VisitorRequest.EnterNode )]
 		protected virtual void EnterNodeRowDataType( Db2RowDataType node, TContext ctx )
 		{
-			EnterNodeDataType( ( SqlDataType )node, ctx );
+			EnterNodeDataType(node, ctx );
 		}
 
 		[DelegateRequest( 1, 185, VisitorRequest.ExitNode )]
 		protected virtual void ExitNodeRowDataType( Db2RowDataType node, TContext ctx )
 		{
-			ExitNodeDataType( ( SqlDataType )node, ctx );
+			ExitNodeDataType(node, ctx );
 		}
 	
 		[DelegateRequest( 1, 186, VisitorRequest.Visit )]
@@ -107,31 +107,31 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// The security label type falls back to the data type hooks, just as the other type
 			// nodes do.
-			VisitDataType( ( SqlDataType )node, ctx );
+			VisitDataType(node, ctx );
 		}
 
 		[DelegateRequest( 1, 186, VisitorRequest.BeforeChildren )]
 		protected virtual void BeforeChildrenSecurityLabelType( Db2SecurityLabelType node, TContext ctx )
 		{
-			BeforeChildrenDataType( ( SqlDataType )node, ctx );
+			BeforeChildrenDataType(node, ctx );
 		}
 
 		[DelegateRequest( 1, 186, VisitorRequest.AfterChildren )]
 		protected virtual void AfterChildrenSecurityLabelType( Db2SecurityLabelType node, TContext ctx )
 		{
-			AfterChildrenDataType( ( SqlDataType )node, ctx );
+			AfterChildrenDataType(node, ctx );
 		}
 
 		[DelegateRequest( 1, 186, VisitorRequest.EnterNode )]
 		protected virtual void EnterNodeSecurityLabelType( Db2SecurityLabelType node, TContext ctx )
 		{
-			EnterNodeDataType( ( SqlDataType )node, ctx );
+			EnterNodeDataType(node, ctx );
 		}
 
 		[DelegateRequest( 1, 186, VisitorRequest.ExitNode )]
 		protected virtual void ExitNodeSecurityLabelType( Db2SecurityLabelType node, TContext ctx )
 		{
-			ExitNodeDataType( ( SqlDataType )node, ctx );
+			ExitNodeDataType(node, ctx );
 		}
 	
 		[DelegateRequest( 1, 187, VisitorRequest.Visit )]
@@ -140,7 +140,7 @@ namespace Miberia.DB2.Sql.Ast
 			// The anchored, element-of and named table type forms all funnel into the same
 			// TableTypeOptions hooks. A visitor that overrides only the general hook therefore
 			// sees all three forms.
-			VisitTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			VisitTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 187, VisitorRequest.BeforeChildren )]
@@ -148,85 +148,85 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Uses the same pairing rule as the other BeforeChildren hooks: keep it balanced with
 			// AfterChildrenTableTypeAnchored.
-			BeforeChildrenTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			BeforeChildrenTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 187, VisitorRequest.AfterChildren )]
 		protected virtual void AfterChildrenTableTypeAnchored( Db2TableTypeAnchored node, TContext ctx )
 		{
-			AfterChildrenTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			AfterChildrenTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 187, VisitorRequest.EnterNode )]
 		protected virtual void EnterNodeTableTypeAnchored( Db2TableTypeAnchored node, TContext ctx )
 		{
-			EnterNodeTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			EnterNodeTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 187, VisitorRequest.ExitNode )]
 		protected virtual void ExitNodeTableTypeAnchored( Db2TableTypeAnchored node, TContext ctx )
 		{
-			ExitNodeTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			ExitNodeTableTypeOptions(node, ctx );
 		}
 	
 		[DelegateRequest( 1, 188, VisitorRequest.Visit )]
 		protected virtual void VisitTableTypeElementOf( Db2TableTypeElementOf node, TContext ctx )
 		{
-			VisitTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			VisitTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 188, VisitorRequest.BeforeChildren )]
 		protected virtual void BeforeChildrenTableTypeElementOf( Db2TableTypeElementOf node, TContext ctx )
 		{
-			BeforeChildrenTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			BeforeChildrenTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 188, VisitorRequest.AfterChildren )]
 		protected virtual void AfterChildrenTableTypeElementOf( Db2TableTypeElementOf node, TContext ctx )
 		{
-			AfterChildrenTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			AfterChildrenTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 188, VisitorRequest.EnterNode )]
 		protected virtual void EnterNodeTableTypeElementOf( Db2TableTypeElementOf node, TContext ctx )
 		{
-			EnterNodeTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			EnterNodeTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 188, VisitorRequest.ExitNode )]
 		protected virtual void ExitNodeTableTypeElementOf( Db2TableTypeElementOf node, TContext ctx )
 		{
-			ExitNodeTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			ExitNodeTableTypeOptions(node, ctx );
 		}
 	
 		[DelegateRequest( 1, 189, VisitorRequest.Visit )]
 		protected virtual void VisitTableTypeName( Db2TableTypeName node, TContext ctx )
 		{
-			VisitTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			VisitTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 189, VisitorRequest.BeforeChildren )]
 		protected virtual void BeforeChildrenTableTypeName( Db2TableTypeName node, TContext ctx )
 		{
-			BeforeChildrenTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			BeforeChildrenTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 189, VisitorRequest.AfterChildren )]
 		protected virtual void AfterChildrenTableTypeName( Db2TableTypeName node, TContext ctx )
 		{
-			AfterChildrenTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			AfterChildrenTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 189, VisitorRequest.EnterNode )]
 		protected virtual void EnterNodeTableTypeName( Db2TableTypeName node, TContext ctx )
 		{
-			EnterNodeTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			EnterNodeTableTypeOptions(node, ctx );
 		}
 
 		[DelegateRequest( 1, 189, VisitorRequest.ExitNode )]
 		protected virtual void ExitNodeTableTypeName( Db2TableTypeName node, TContext ctx )
 		{
-			ExitNodeTableTypeOptions( ( SqlTableTypeOptions )node, ctx );
+			ExitNodeTableTypeOptions(node, ctx );
 		}
 	
 		[DelegateRequest( 1, 190, VisitorRequest.Visit )]
@@ -234,7 +234,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// A type declaration is handled as an ordinary statement by default. Statement-level
 			// logic in the parent, such as enter and exit bookkeeping, applies to it as well.
-			VisitStat( ( SqlStat )node, ctx );
+			VisitStat(node, ctx );
 		}
 
 		[DelegateRequest( 1, 190, VisitorRequest.BeforeChildren )]
@@ -242,25 +242,25 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Before-children work for a type declaration reuses the statement hook, so any scope
 			// that it opens must be closed by the matching AfterChildren call.
-			BeforeChildrenStat( ( SqlStat )node, ctx );
+			BeforeChildrenStat(node, ctx );
 		}
 
 		[DelegateRequest( 1, 190, VisitorRequest.AfterChildren )]
 		protected virtual void AfterChildrenTypeDeclaration( Db2TypeDeclaration node, TContext ctx )
 		{
-			AfterChildrenStat( ( SqlStat )node, ctx );
+			AfterChildrenStat(node, ctx );
 		}
 
 		[DelegateRequest( 1, 190, VisitorRequest.EnterNode )]
 		protected virtual void EnterNodeTypeDeclaration( Db2TypeDeclaration node, TContext ctx )
 		{
-			EnterNodeStat( ( SqlStat )node, ctx );
+			EnterNodeStat(node, ctx );
 		}
 
 		[DelegateRequest( 1, 190, VisitorRequest.ExitNode )]
 		protected virtual void ExitNodeTypeDeclaration( Db2TypeDeclaration node, TContext ctx )
 		{
-			ExitNodeStat( ( SqlStat )node, ctx );
+			ExitNodeStat(node, ctx );
 		}
 
 		//Start patch of basic class Db2AllArgument.
@@ -308,31 +308,31 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// The analyze table factor is visited as a plain table factor. Source-specific
 			// handling belongs in an override of this hook.
-			VisitTableFactor( ( SqlTableFactor )node, ctx );
+			VisitTableFactor(node, ctx );
 		}
 
 		[DelegateRequest( 1, 192, VisitorRequest.BeforeChildren )]
 		protected virtual void BeforeChildrenAnalyzeTableFactor( Db2AnalyzeTableFactor node, TContext ctx )
 		{
-			BeforeChildrenTableFactor( ( SqlTableFactor )node, ctx );
+			BeforeChildrenTableFactor(node, ctx );
 		}
 
 		[DelegateRequest( 1, 192, VisitorRequest.AfterChildren )]
 		protected virtual void AfterChildrenAnalyzeTableFactor( Db2AnalyzeTableFactor node, TContext ctx )
 		{
-			AfterChildrenTableFactor( ( SqlTableFactor )node, ctx );
+			AfterChildrenTableFactor(node, ctx );
 		}
 
 		[DelegateRequest( 1, 192, VisitorRequest.EnterNode )]
 		protected virtual void EnterNodeAnalyzeTableFactor( Db2AnalyzeTableFactor node, TContext ctx )
 		{
-			EnterNodeTableFactor( ( SqlTableFactor )node, ctx );
+			EnterNodeTableFactor(node, ctx );
 		}
 
 		[DelegateRequest( 1, 192, VisitorRequest.ExitNode )]
 		protected virtual void ExitNodeAnalyzeTableFactor( Db2AnalyzeTableFactor node, TContext ctx )
 		{
-			ExitNodeTableFactor( ( SqlTableFactor )node, ctx );
+			ExitNodeTableFactor(node, ctx );
 		}
 	
 		[DelegateRequest( 1, 193, VisitorRequest.Visit )]

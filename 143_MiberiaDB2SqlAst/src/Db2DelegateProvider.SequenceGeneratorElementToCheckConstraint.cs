@@ -393,35 +393,35 @@ namespace Miberia.DB2.Sql.Ast
         [DelegateRequest(1, 143, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitValueCompression(Db2ValueCompression node, TContext ctx)
         {
-            VisitCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            VisitCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 143, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenValueCompression(Db2ValueCompression node, TContext ctx)
         {
-            BeforeChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 143, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenValueCompression(Db2ValueCompression node, TContext ctx)
         {
-            AfterChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 143, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeValueCompression(Db2ValueCompression node, TContext ctx)
         {
-            EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            EnterNodeCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 143, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeValueCompression(Db2ValueCompression node, TContext ctx)
         {
-            ExitNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            ExitNodeCompound(node, ctx);
         }
 
 
@@ -482,35 +482,35 @@ namespace Miberia.DB2.Sql.Ast
         [DelegateRequest(1, 145, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitVolatileOption(Db2VolatileOption node, TContext ctx)
         {
-            VisitCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            VisitCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 145, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenVolatileOption(Db2VolatileOption node, TContext ctx)
         {
-            BeforeChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 145, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenVolatileOption(Db2VolatileOption node, TContext ctx)
         {
-            AfterChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 145, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeVolatileOption(Db2VolatileOption node, TContext ctx)
         {
-            EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            EnterNodeCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 145, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeVolatileOption(Db2VolatileOption node, TContext ctx)
         {
-            ExitNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            ExitNodeCompound(node, ctx);
         }
 
 
@@ -524,35 +524,35 @@ namespace Miberia.DB2.Sql.Ast
         [DelegateRequest(1, 146, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitWithRestrictOnDrop(Db2WithRestrictOnDrop node, TContext ctx)
         {
-            VisitCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            VisitCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 146, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWithRestrictOnDrop(Db2WithRestrictOnDrop node, TContext ctx)
         {
-            BeforeChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 146, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWithRestrictOnDrop(Db2WithRestrictOnDrop node, TContext ctx)
         {
-            AfterChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 146, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithRestrictOnDrop(Db2WithRestrictOnDrop node, TContext ctx)
         {
-            EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            EnterNodeCompound(node, ctx);
         }
 
 
         [DelegateRequest(1, 146, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithRestrictOnDrop(Db2WithRestrictOnDrop node, TContext ctx)
         {
-            ExitNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            ExitNodeCompound(node, ctx);
         }
 
 

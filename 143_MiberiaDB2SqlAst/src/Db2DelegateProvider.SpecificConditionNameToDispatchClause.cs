@@ -19,7 +19,7 @@ namespace Miberia.DB2.Sql.Ast
         /// </summary>
         protected virtual void ExitNodeSpecificConditionName(Db2SpecificConditionName node, TContext ctx)
         {
-            ExitNodeExceptionCondition((SqlExceptionCondition)node, ctx);
+            ExitNodeExceptionCondition(node, ctx);
         }
 
         /// <summary>
@@ -28,27 +28,27 @@ namespace Miberia.DB2.Sql.Ast
         /// </summary>
         protected virtual void VisitSpecificConditionSqlState(Db2SpecificConditionSqlState node, TContext ctx)
         {
-            VisitExceptionCondition((SqlExceptionCondition)node, ctx);
+            VisitExceptionCondition(node, ctx);
         }
 
         protected virtual void BeforeChildrenSpecificConditionSqlState(Db2SpecificConditionSqlState node, TContext ctx)
         {
-            BeforeChildrenExceptionCondition((SqlExceptionCondition)node, ctx);
+            BeforeChildrenExceptionCondition(node, ctx);
         }
 
         protected virtual void AfterChildrenSpecificConditionSqlState(Db2SpecificConditionSqlState node, TContext ctx)
         {
-            AfterChildrenExceptionCondition((SqlExceptionCondition)node, ctx);
+            AfterChildrenExceptionCondition(node, ctx);
         }
 
         protected virtual void EnterNodeSpecificConditionSqlState(Db2SpecificConditionSqlState node, TContext ctx)
         {
-            EnterNodeExceptionCondition((SqlExceptionCondition)node, ctx);
+            EnterNodeExceptionCondition(node, ctx);
         }
 
         protected virtual void ExitNodeSpecificConditionSqlState(Db2SpecificConditionSqlState node, TContext ctx)
         {
-            ExitNodeExceptionCondition((SqlExceptionCondition)node, ctx);
+            ExitNodeExceptionCondition(node, ctx);
         }
 
         protected virtual void VisitInsertIntoValues(Db2InsertIntoValues node, TContext ctx)
@@ -88,27 +88,27 @@ namespace Miberia.DB2.Sql.Ast
         {
             // The query form of an insertion target falls back to the plain insertion-target
             // handlers. An override here separates it from ordinary targets.
-            VisitInsertionTarget((SqlInsertionTarget)node, ctx);
+            VisitInsertionTarget(node, ctx);
         }
 
         protected virtual void BeforeChildrenInsertionQueryTarget(Db2InsertionQueryTarget node, TContext ctx)
         {
-            BeforeChildrenInsertionTarget((SqlInsertionTarget)node, ctx);
+            BeforeChildrenInsertionTarget(node, ctx);
         }
 
         protected virtual void AfterChildrenInsertionQueryTarget(Db2InsertionQueryTarget node, TContext ctx)
         {
-            AfterChildrenInsertionTarget((SqlInsertionTarget)node, ctx);
+            AfterChildrenInsertionTarget(node, ctx);
         }
 
         protected virtual void EnterNodeInsertionQueryTarget(Db2InsertionQueryTarget node, TContext ctx)
         {
-            EnterNodeInsertionTarget((SqlInsertionTarget)node, ctx);
+            EnterNodeInsertionTarget(node, ctx);
         }
 
         protected virtual void ExitNodeInsertionQueryTarget(Db2InsertionQueryTarget node, TContext ctx)
         {
-            ExitNodeInsertionTarget((SqlInsertionTarget)node, ctx);
+            ExitNodeInsertionTarget(node, ctx);
         }
 
         protected virtual void VisitInsertStatement(Db2InsertStatement node, TContext ctx)
@@ -368,52 +368,52 @@ namespace Miberia.DB2.Sql.Ast
         /// </summary>
         protected virtual void VisitAutonomus(Db2Autonomus node, TContext ctx)
         {
-            VisitCompound((SqlCompound)node, ctx);
+            VisitCompound(node, ctx);
         }
 
         protected virtual void BeforeChildrenAutonomus(Db2Autonomus node, TContext ctx)
         {
-            BeforeChildrenCompound((SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
         protected virtual void AfterChildrenAutonomus(Db2Autonomus node, TContext ctx)
         {
-            AfterChildrenCompound((SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
 
         protected virtual void EnterNodeAutonomus(Db2Autonomus node, TContext ctx)
         {
-            EnterNodeCompound((SqlCompound)node, ctx);
+            EnterNodeCompound(node, ctx);
         }
 
         protected virtual void ExitNodeAutonomus(Db2Autonomus node, TContext ctx)
         {
-            ExitNodeCompound((SqlCompound)node, ctx);
+            ExitNodeCompound(node, ctx);
         }
 
         protected virtual void VisitCommitOnReturn(Db2CommitOnReturn node, TContext ctx)
         {
-            VisitCompound((SqlCompound)node, ctx);
+            VisitCompound(node, ctx);
         }
 
         protected virtual void BeforeChildrenCommitOnReturn(Db2CommitOnReturn node, TContext ctx)
         {
-            BeforeChildrenCompound((SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
         protected virtual void AfterChildrenCommitOnReturn(Db2CommitOnReturn node, TContext ctx)
         {
-            AfterChildrenCompound((SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
 
         protected virtual void EnterNodeCommitOnReturn(Db2CommitOnReturn node, TContext ctx)
         {
-            EnterNodeCompound((SqlCompound)node, ctx);
+            EnterNodeCompound(node, ctx);
         }
 
         protected virtual void ExitNodeCommitOnReturn(Db2CommitOnReturn node, TContext ctx)
         {
-            ExitNodeCompound((SqlCompound)node, ctx);
+            ExitNodeCompound(node, ctx);
         }
 
         /// <summary>
@@ -450,17 +450,17 @@ namespace Miberia.DB2.Sql.Ast
         /// </summary>
         protected virtual void VisitDispatchClause(Db2DispatchClause node, TContext ctx)
         {
-            VisitCompound((SqlCompound)node, ctx);
+            VisitCompound(node, ctx);
         }
 
         protected virtual void BeforeChildrenDispatchClause(Db2DispatchClause node, TContext ctx)
         {
-            BeforeChildrenCompound((SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
         protected virtual void AfterChildrenDispatchClause(Db2DispatchClause node, TContext ctx)
         {
-            AfterChildrenCompound((SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
     }
 }

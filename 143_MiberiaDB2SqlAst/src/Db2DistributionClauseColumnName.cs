@@ -60,7 +60,7 @@ namespace Miberia.DB2.Sql.Ast {
 		private static bool MemberValidation(SqlColumnNameList columnNameList) {
 			// The column list is the only required member; the three optional keywords may be
 			// empty.
-			if ((object)columnNameList == null) {
+			if (columnNameList == null) {
 				throw new ArgumentNullException("ColumnNameList", "Db2DistributionClauseColumnName must not contain null members.");
 			}
 			return true;
@@ -184,7 +184,7 @@ namespace Miberia.DB2.Sql.Ast {
 			// false clears it; a null column list keeps the current one. For example, Copy(hash:
 			// false) drops HASH and keeps USING HASHING as is.
 			Db2DistributionClauseColumnName node = Db2Emit.Instance.CreateDistributionClauseColumnName(hash.HasValue ? (hash.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Hash : (Option<SqlKeyword>)Option.Empty) : Hash, columnNameList ?? ColumnNameList, @using.HasValue ? (@using.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Using : (Option<SqlKeyword>)Option.Empty) : Using, hASHING.HasValue ? (hASHING.Value ? (Option<Db2Keyword>)(Db2Keyword)Keyword.HASHING : (Option<Db2Keyword>)Option.Empty) : HASHING);
-			((Compound)this).TrackCopy((Compound)node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
 			return node;
 		}
 
@@ -300,7 +300,7 @@ namespace Miberia.DB2.Sql.Ast {
 					// Null means "leave as the origin has it" when building from an origin, and
 					// "absent" otherwise.
 					hash = value;
-					((BaseBuilder)this).SetModified();
+                    this.SetModified();
 				}
 			}
 
@@ -365,7 +365,7 @@ namespace Miberia.DB2.Sql.Ast {
 				}
 				set {
 					@using = value;
-					((BaseBuilder)this).SetModified();
+                    this.SetModified();
 				}
 			}
 
@@ -379,7 +379,7 @@ namespace Miberia.DB2.Sql.Ast {
 				}
 				set {
 					hASHING = value;
-					((BaseBuilder)this).SetModified();
+                    this.SetModified();
 				}
 			}
 

@@ -47,7 +47,7 @@ namespace Miberia.DB2.Sql.Ast {
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(Db2ReplicationRandomKeyword keyword) {
 			// The keyword is the only member and is required.
-			if ((object)keyword == null) {
+			if (keyword == null) {
 				throw new ArgumentNullException("Keyword", "Db2DistributionClauseKeyword must not contain null members.");
 			}
 			return true;
@@ -153,7 +153,7 @@ namespace Miberia.DB2.Sql.Ast {
 		public Db2DistributionClauseKeyword Copy(Db2ReplicationRandomKeyword keyword = null, ICopyTrackerTokenSource trackerTokenSource = null) {
 			// A null keyword keeps the current one, so Copy cannot clear the keyword.
 			Db2DistributionClauseKeyword node = Db2Emit.Instance.CreateDistributionClauseKeyword(keyword ?? Keyword);
-			((Compound)this).TrackCopy((Compound)node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
 			return node;
 		}
 
@@ -254,7 +254,7 @@ namespace Miberia.DB2.Sql.Ast {
 						}
 					}
 					keyword = value;
-					((BaseBuilder)this).SetModified();
+                    this.SetModified();
 				}
 			}
 

@@ -115,7 +115,7 @@ namespace Miberia.DB2.Sql.Ast {
 			// Unset optional clauses are wrapped with Option.New; a null updateOptions becomes
 			// Sequence.Empty, so the node never holds a null sequence. The same comments object is
 			// given to the DELETE keyword and to nothing else here.
-			return this.CreateDeleteStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Delete, comments), Option.New<SqlFromClause>(fromClause), Option.New<SqlAsCorrelationName>(correlationClause), Option.New<Db2IncludeColumns>(includeColumns), Option.New<SqlUpdateSetClause>(assignmentClause), Option.New<SqlWhereClause>(where), (((object)updateOptions == null) 
+			return this.CreateDeleteStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Delete, comments), Option.New<SqlFromClause>(fromClause), Option.New<SqlAsCorrelationName>(correlationClause), Option.New<Db2IncludeColumns>(includeColumns), Option.New<SqlUpdateSetClause>(assignmentClause), Option.New<SqlWhereClause>(where), ((updateOptions == null) 
 						? Sequence<SqlUpdateOption>.Empty
 						: updateOptions), 
 						Option.New<SqlUsing>(@using));
@@ -190,10 +190,10 @@ namespace Miberia.DB2.Sql.Ast {
 			// correlation, column source, USING, then the importing options inside the
 			// parentheses. The same comments object is attached to every token, so a caller's
 			// comments repeat on each of them.
-			return this.CreateExternalTableReference(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.External, comments), fileName, Option.New<SqlAsCorrelationName>(correlationName), columndDefinitionOrLikeClause, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (((object)importingOptions == null) 
+			return this.CreateExternalTableReference(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.External, comments), fileName, Option.New<SqlAsCorrelationName>(correlationName), columndDefinitionOrLikeClause, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), ((importingOptions == null) 
 						? Sequence<Db2ImportingOption>.Empty
 						: importingOptions), 
-						SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), (((object)options == null) 
+						SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), ((options == null) 
 						? Sequence<ISqlTableFactorOption>.Empty
 						: options));
 		}
@@ -290,7 +290,7 @@ namespace Miberia.DB2.Sql.Ast {
 		public Db2IncludeColumns IncludeColumns(Sequence<Db2Column, SqlComma> items = default(Sequence<Db2Column, SqlComma>), Comments comments = default(Comments)) {
 			// A null items sequence becomes an empty one, so INCLUDE () with no columns can be
 			// built; both parentheses are always emitted.
-			return this.CreateIncludeColumns(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.Include, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (((object)items == null) 
+			return this.CreateIncludeColumns(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.Include, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), ((items == null) 
 						? Sequence<Db2Column, SqlComma>.Empty
 						: items), 
 						SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
@@ -355,7 +355,7 @@ namespace Miberia.DB2.Sql.Ast {
 			return this.CreateLateralTableFactor(((lateral ?? this.lateralTableFactorLateralDefaultValue)
 						? ((Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Lateral, comments))
 						: Option<SqlKeyword>.Empty), 
-						Option.New<Db2ContinueHandler>(continueHandler), derivedTable, (((object)options == null) 
+						Option.New<Db2ContinueHandler>(continueHandler), derivedTable, ((options == null) 
 						? Sequence<ISqlTableFactorOption>.Empty
 						: options));
 		}

@@ -115,7 +115,7 @@ namespace Miberia.DB2.Sql.Ast
             // A null container list becomes Sequence.Empty, so the two punctuators are still
             // emitted around an empty list. The partitions clause stays optional and is wrapped in
             // an Option.
-            return CreateSystemContainer(SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)610, comments), SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)6, comments), (object)containers == null ? Sequence<SqlExpr, SqlComma>.Empty : containers, SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)7, comments), Option.New<Db2OnDBPartitionsClause>(onDBPartitions));
+            return CreateSystemContainer(SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)610, comments), SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)6, comments), containers == null ? Sequence<SqlExpr, SqlComma>.Empty : containers, SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)7, comments), Option.New<Db2OnDBPartitionsClause>(onDBPartitions));
         }
 
         [ExcludeFromCodeCoverage]
@@ -271,7 +271,7 @@ namespace Miberia.DB2.Sql.Ast
             // A missing ORDER BY is replaced by one built from a null value list and no comments.
             if (orderByClause is null)
             {
-                value = SqlEmit.Instance.OrderBy((Sequence<SqlOrderByValue, SqlComma>)null, default(Comments));
+                value = SqlEmit.Instance.OrderBy(null, default(Comments));
             }
             return CreateUpdateOrderByOption(value);
         }
@@ -375,7 +375,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // A null parameter list becomes Sequence.Empty, so the container still emits both
             // punctuators around no parameters.
-            return CreateCursorParameterContainer(SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)6, comments), (object)parameters == null ? Sequence<Db2CursorParameterDeclaration, SqlComma>.Empty : parameters, SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)7, comments));
+            return CreateCursorParameterContainer(SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)6, comments), parameters == null ? Sequence<Db2CursorParameterDeclaration, SqlComma>.Empty : parameters, SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)7, comments));
         }
 
         [ExcludeFromCodeCoverage]

@@ -49,7 +49,7 @@ namespace Miberia.DB2.Sql.Ast
             // null elements sequence becomes the empty sequence, and a null hash space or
             // inclusive/exclusive keyword becomes an empty Option, so CreateStartingEndingOptions
             // never sees null for these.
-            return CreateStartingEndingOptions((lpar ?? this.startingEndingOptionsLparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments):Option<SqlPunctuator>.Empty, ((object)(elements) == null)?Sequence<Db2StartingEndingClauseElement, SqlComma>.Empty:elements, (rpar ?? this.startingEndingOptionsRparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments):Option<SqlPunctuator>.Empty, Option.New(hashSpace), Option.New(inclusiveExclusiveKeyword));
+            return CreateStartingEndingOptions((lpar ?? this.startingEndingOptionsLparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments):Option<SqlPunctuator>.Empty, (elements == null)?Sequence<Db2StartingEndingClauseElement, SqlComma>.Empty:elements, (rpar ?? this.startingEndingOptionsRparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments):Option<SqlPunctuator>.Empty, Option.New(hashSpace), Option.New(inclusiveExclusiveKeyword));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -75,7 +75,7 @@ namespace Miberia.DB2.Sql.Ast
             // IN is always emitted between the optional index keyword and the tablespace list; NO
             // and CYCLE are independent flags, so either can appear without the other. A null
             // tablespace list is replaced by the empty sequence.
-            return CreateTablespaceClause(Option.New(keyword), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments), ((object)(tablespaceDefinition) == null)?Sequence<Db2TablespaceDefinition, SqlComma>.Empty:tablespaceDefinition, (no ?? this.tablespaceClauseNoDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments):Option<SqlKeyword>.Empty, (cycle ?? this.tablespaceClauseCycleDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cycle, comments):Option<SqlKeyword>.Empty);
+            return CreateTablespaceClause(Option.New(keyword), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments), (tablespaceDefinition == null)?Sequence<Db2TablespaceDefinition, SqlComma>.Empty:tablespaceDefinition, (no ?? this.tablespaceClauseNoDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments):Option<SqlKeyword>.Empty, (cycle ?? this.tablespaceClauseCycleDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cycle, comments):Option<SqlKeyword>.Empty);
         }
         
         [ExcludeFromCodeCoverage()]
@@ -168,7 +168,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // A null copy-options sequence becomes the empty sequence; the subquery clause is
             // passed through unchanged.
-            return CreateAsResultTable(asSubqueryClause, ((object)(copyOptions) == null)?Sequence<SqlTableLikeClauseOption>.Empty:copyOptions);
+            return CreateAsResultTable(asSubqueryClause, (copyOptions == null)?Sequence<SqlTableLikeClauseOption>.Empty:copyOptions);
         }
         
         [ExcludeFromCodeCoverage()]
@@ -347,7 +347,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // A null options sequence becomes the empty sequence, which is what lets
             // MaterializedQueryDefinition pass a default sequence safely.
-            return CreateRefreshableTable(((object)(options) == null)?Sequence<Db2RefreshableTableOption>.Empty:options);
+            return CreateRefreshableTable((options == null)?Sequence<Db2RefreshableTableOption>.Empty:options);
         }
     }
 }

@@ -265,7 +265,7 @@ namespace Miberia.DB2.Sql.Ast
             {
                 if (Origin != null)
                 {
-                    return ((Db2EnableDisableQueryOptimization)Origin).Copy(keyword,
+                    return Origin.Copy(keyword,
                 CopyTrackerToken);
                 }
                 try

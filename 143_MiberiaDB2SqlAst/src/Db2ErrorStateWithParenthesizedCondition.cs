@@ -34,11 +34,11 @@ namespace Miberia.DB2.Sql.Ast
         public virtual string GetConditionValue()
         {
             string prefix = "";
-            if (SqlState.HasValue) prefix += ((Zenletia.Common.AST.Atom)SqlState.Value).Text + " ";
-            if (Value.HasValue) prefix += ((Zenletia.Common.AST.Atom)Value.Value).Text + " ";
+            if (SqlState.HasValue) prefix += SqlState.Value.Text + " ";
+            if (Value.HasValue) prefix += Value.Value.Text + " ";
             return prefix +
                 StateCode.GetValue() + " " +
-                ((Miberia.AnsiSql.AST.SqlExpr)Expr).GetValue();
+                Expr.GetValue();
         }
 
         /// <summary>

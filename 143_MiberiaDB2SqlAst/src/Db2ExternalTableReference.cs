@@ -435,7 +435,7 @@ namespace Miberia.DB2.Sql.Ast
                 {
                     // A pending child builder wins over the stored value for each member;
                     // Option.New wraps a possibly null alias, so null yields no correlation name.
-                    return this.Origin.Copy(this.fileName.GetValue(),correlationName: (Option<SqlAsCorrelationName>)Option.New(((IBuilder<SqlAsCorrelationName>)this.correlationName.Builder)?.Build() ?? this.correlationName.Value), columndDefinitionOrLikeClause: this.columndDefinitionOrLikeClause.GetValue(), importingOptions: ((BaseBuilder<Sequence<Db2ImportingOption>>)this.importingOptionsBuilder)?.Build() ?? this.importingOptions, options: ((BaseBuilder<Sequence<ISqlTableFactorOption>>)this.optionsBuilder)?.Build() ?? this.options, trackerTokenSource: this.CopyTrackerToken);
+                    return this.Origin.Copy(this.fileName.GetValue(),correlationName: Option.New(((IBuilder<SqlAsCorrelationName>)this.correlationName.Builder)?.Build() ?? this.correlationName.Value), columndDefinitionOrLikeClause: this.columndDefinitionOrLikeClause.GetValue(), importingOptions: ((BaseBuilder<Sequence<Db2ImportingOption>>)this.importingOptionsBuilder)?.Build() ?? this.importingOptions, options: ((BaseBuilder<Sequence<ISqlTableFactorOption>>)this.optionsBuilder)?.Build() ?? this.options, trackerTokenSource: this.CopyTrackerToken);
                 }
                 try
                 {

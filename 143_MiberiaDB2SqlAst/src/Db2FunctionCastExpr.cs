@@ -187,7 +187,7 @@ namespace Miberia.DB2.Sql.Ast
         public Db2FunctionCastExpr Copy(Db2TreatXmlcastKeyword functionName = null, SqlExpr expr = null, SqlDataType datatype = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             Db2FunctionCastExpr copy = Db2Emit.Instance.CreateFunctionCastExpr(functionName is null ? FunctionName : functionName, Lpar, expr ?? Expr, Aas, datatype ?? Datatype, Rpar);
-            ((Compound)this).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 
@@ -262,12 +262,12 @@ namespace Miberia.DB2.Sql.Ast
                 // This uses the non-validating constructor, so a stream holding a null child
                 // produces a node with that member null instead of throwing.
                 return new Db2FunctionCastExpr(
-                    (Db2TreatXmlcastKeyword)(object)ctx.Read(),
-                    (SqlPunctuator)(object)ctx.Read(),
-                    (SqlExpr)(object)ctx.Read(),
-                    (SqlKeyword)(object)ctx.Read(),
-                    (SqlDataType)(object)ctx.Read(),
-                    (SqlPunctuator)(object)ctx.Read(),
+                    (Db2TreatXmlcastKeyword)ctx.Read(),
+                    (SqlPunctuator)ctx.Read(),
+                    (SqlExpr)ctx.Read(),
+                    (SqlKeyword)ctx.Read(),
+                    (SqlDataType)ctx.Read(),
+                    (SqlPunctuator)ctx.Read(),
                     0);
             }
         }

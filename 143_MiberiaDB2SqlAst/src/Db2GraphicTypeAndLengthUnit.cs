@@ -82,7 +82,7 @@ namespace Miberia.DB2.Sql.Ast {
 		private static bool MemberValidation(Db2Keyword gRAPHIC) {
 			// arg0 becomes the parameter name in the exception, and is null when the member is
 			// present.
-			String arg0 = (Object)gRAPHIC == null ? "GRAPHIC" : null;
+			String arg0 = gRAPHIC == null ? "GRAPHIC" : null;
 			if(arg0 != null) {
 				throw new System.ArgumentNullException(arg0, "Db2GraphicType must not contain null members.");
 			}
@@ -221,7 +221,7 @@ namespace Miberia.DB2.Sql.Ast {
 			private BaseBuilder.Member<Db2CcsiClause> ccsiClause;
 
 			public Builder(Db2GraphicType origin = null) : base(origin) {
-				if ((Object)origin != null) {
+				if (origin != null) {
 					// Only present options are copied into the builder. An absent size or clause
 					// leaves the member unset rather than set to an empty value.
 					if (origin.Size.HasValue) {
@@ -281,7 +281,7 @@ namespace Miberia.DB2.Sql.Ast {
 
 			#region Build
 			protected override Db2GraphicType BuildImpl() {
-				if ((Object)base.Origin != null) {
+				if (Origin != null) {
 					// For each member a pending child builder takes precedence over a plain value.
 					// The result always goes through Copy, so any member not set here follows
 					// Copy's rules for that value.
@@ -356,7 +356,7 @@ namespace Miberia.DB2.Sql.Ast {
 
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(Db2CodeunitsKeyword keyword) {
-			String arg0 = (Object)keyword == null ? "Keyword" : null;
+			String arg0 = keyword == null ? "Keyword" : null;
 			if(arg0 != null) {
 				throw new System.ArgumentNullException(arg0, "Db2LengthUnit must not contain null members.");
 			}
@@ -479,7 +479,7 @@ namespace Miberia.DB2.Sql.Ast {
 			private Db2CodeunitsKeyword keyword;
 
 			public Builder(Db2LengthUnit origin = null) : base(origin) {
-				if ((Object)origin != null) {
+				if (origin != null) {
 					// The builder starts from the origin's keyword, so Build returns a copy with
 					// that keyword unless Keyword is set again.
 					this.keyword = origin.Keyword;
@@ -494,12 +494,12 @@ namespace Miberia.DB2.Sql.Ast {
 				get { return this.keyword; }
 				// Null is rejected only when there is no origin. With an origin, a null keyword
 				// means "keep the origin's keyword", because Copy falls back with ??.
-				set { if ((Object)base.Origin == null && (Object)value == null) throw new ArgumentNullException("value", "Keyword value can't be null."); this.keyword = value; this.SetModified(); }
+				set { if (Origin == null && value == null) throw new ArgumentNullException("value", "Keyword value can't be null."); this.keyword = value; this.SetModified(); }
 			}
 
 			#region Build
 			protected override Db2LengthUnit BuildImpl() {
-				if ((Object)base.Origin != null) {
+				if (Origin != null) {
 					// A keyword still null here makes Copy reuse the origin's keyword.
 					return base.Origin.Copy(this.keyword, base.CopyTrackerToken);
 				}

@@ -147,7 +147,7 @@ namespace Miberia.DB2.Sql.Ast
             var result = (  Db2Emit.Instance.CreateHierarchy(
                         Hierarchy,
                         hierarchyName??this.HierarchyName));
-            ((Compound)this).TrackCopy((Compound)result,trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
             return result;
         }
 

@@ -26,7 +26,7 @@ namespace Miberia.DB2.Sql.Ast
 		// <propertyblock name="constructors">
 		[ExcludeFromCodeCoverage]
 		internal Db2ImportingOptionWithSeparator(Db2ImportingOption value, SqlPunctuator comma)
-			: this(MemberValidation(value, comma) ? (Db2ImportingOption)value : null, comma, 0)
+			: this(MemberValidation(value, comma) ? value : null, comma, 0)
 		{
 		}
 		/// <summary>
@@ -42,7 +42,7 @@ namespace Miberia.DB2.Sql.Ast
 			string missingMemberName =
 					value == null ? "Value" :
 					comma == null ? "Comma" :
-					(string)null;
+                    null;
 			if (missingMemberName != null)
 			{
 				throw new ArgumentNullException(missingMemberName, "Db2ImportingOptionWithSeparator must not contain null members.");
@@ -65,7 +65,7 @@ namespace Miberia.DB2.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal Db2ImportingOptionWithSeparator(Db2ImportingOption value, SqlPunctuator comma, ref LocationInfo locationInfo)
-			: this(ref locationInfo, MemberValidation(value, comma) ? (Db2ImportingOption)value : null, comma)
+			: this(ref locationInfo, MemberValidation(value, comma) ? value : null, comma)
 		{
 		}
 		[ExcludeFromCodeCoverage]

@@ -55,7 +55,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Only In and GroupName are required. DATABASE, PARTITION and GROUP are optional
 			// keywords.
-			var argumentName = @in == null ? "In" : groupName == null ? "GroupName" : (string)null;
+			var argumentName = @in == null ? "In" : groupName == null ? "GroupName" : null;
 			if (argumentName != null) throw new ArgumentNullException(argumentName, "Db2InDatabasePartitionGroup must not contain null members.");
 
 			return true;

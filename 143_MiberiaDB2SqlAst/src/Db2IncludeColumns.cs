@@ -28,7 +28,7 @@ namespace Miberia.DB2.Sql.Ast
 		// <propertyblock name="constructors">
 		[ExcludeFromCodeCoverage]
 		internal Db2IncludeColumns(Db2Keyword include, SqlPunctuator lpar, Sequence<Db2Column,SqlComma> items, SqlPunctuator rpar)
-			: this(MemberValidation(include, lpar, items, rpar) ? (Db2Keyword)include : null, lpar, items, rpar, 0)
+			: this(MemberValidation(include, lpar, items, rpar) ? include : null, lpar, items, rpar, 0)
 		{
 		}
 		/// <summary>
@@ -43,7 +43,7 @@ namespace Miberia.DB2.Sql.Ast
 					lpar == null ? "Lpar" :
 					items == null ? "Items" :
 					rpar == null ? "Rpar" :
-					(string)null;
+                    null;
 			if (missingMemberName != null)
 			{
 				throw new ArgumentNullException(missingMemberName, "Db2IncludeColumns must not contain null members.");
@@ -67,7 +67,7 @@ namespace Miberia.DB2.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal Db2IncludeColumns(Db2Keyword include, SqlPunctuator lpar, Sequence<Db2Column,SqlComma> items, SqlPunctuator rpar, ref LocationInfo locationInfo)
-			: this(ref locationInfo, MemberValidation(include, lpar, items, rpar) ? (Db2Keyword)include : null, lpar, items, rpar)
+			: this(ref locationInfo, MemberValidation(include, lpar, items, rpar) ? include : null, lpar, items, rpar)
 		{
 		}
 		[ExcludeFromCodeCoverage]

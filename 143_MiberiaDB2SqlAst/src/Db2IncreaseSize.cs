@@ -53,7 +53,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Checks run in member order, so when several members are null the exception names the
 			// first one. SizeKindOrPercent counts as null when the choice holds no value.
-			var argumentName = iNCREASESIZE == null ? "INCREASESIZE" : size == null ? "Size" : sizeKindOrPercent.Value == null ? "SizeKindOrPercent" : (string)null;
+			var argumentName = iNCREASESIZE == null ? "INCREASESIZE" : size == null ? "Size" : sizeKindOrPercent.Value == null ? "SizeKindOrPercent" : null;
 			if (argumentName != null) throw new ArgumentNullException(argumentName, "Db2IncreaseSize must not contain null members.");
 
 			return true;

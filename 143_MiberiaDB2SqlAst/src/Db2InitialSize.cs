@@ -234,7 +234,7 @@ namespace Miberia.DB2.Sql.Ast
             }
             public Zenletia.Common.AST.MemberProxy<Miberia.AnsiSql.AST.SqlExpr> GetSizeSlot()
             {
-                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<Miberia.DB2.Sql.Ast.Db2InitialSize.Builder, Miberia.AnsiSql.AST.SqlExpr>(this, (Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlExpr, Miberia.DB2.Sql.Ast.Db2InitialSize.Builder> )((Miberia.DB2.Sql.Ast.Db2InitialSize.Builder builder) => ref builder.size));
+                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<Miberia.DB2.Sql.Ast.Db2InitialSize.Builder, Miberia.AnsiSql.AST.SqlExpr>(this, (Miberia.DB2.Sql.Ast.Db2InitialSize.Builder builder) => ref builder.size);
             }
             public Miberia.DB2.Sql.Ast.Db2SizeKindKeyword SizeKind
             {

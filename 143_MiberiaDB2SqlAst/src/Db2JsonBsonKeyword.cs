@@ -86,7 +86,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Identifies this node type in saved trees; changing it leaves earlier saved trees
         /// unreadable for this type.
         /// </summary>
-        const long uniqueKey = unchecked((long)639276723740918840L);
+        const long uniqueKey = unchecked(639276723740918840L);
 		
 		
         /// <summary>

@@ -146,7 +146,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Identifies this node type in saved trees; must stay unique among serializer keys and
         /// unchanged across builds.
         /// </summary>
-        const long uniqueKey = unchecked((long)639276723740918987L);
+        const long uniqueKey = unchecked(639276723740918987L);
         
         [Export(typeof(ISerializerDelegate))]
         class Serializer : Atom.Serializer<Db2Keyword>, ISerializerDelegate

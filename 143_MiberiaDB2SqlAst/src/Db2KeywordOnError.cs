@@ -79,7 +79,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Identifies this node type in saved trees; changing it breaks loading of trees saved
         /// earlier.
         /// </summary>
-        const long uniqueKey = unchecked((long)639276723740919146L);
+        const long uniqueKey = unchecked(639276723740919146L);
 		
 		
         /// <summary>

@@ -78,7 +78,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Identifies this node type in saved trees; must stay unique and unchanged so earlier
         /// saved trees still load.
         /// </summary>
-        const long uniqueKey = unchecked((long)639276723740919310L);
+        const long uniqueKey = unchecked(639276723740919310L);
 		
 		
         /// <summary>

@@ -76,7 +76,7 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Identifies this node type in saved trees; changing it breaks loading earlier saves.
         /// </summary>
-        const long uniqueKey = unchecked((long)639276723740919472L);
+        const long uniqueKey = unchecked(639276723740919472L);
 		
 		
         /// <summary>

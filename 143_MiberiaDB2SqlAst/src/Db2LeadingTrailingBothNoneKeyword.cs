@@ -79,7 +79,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Identifies this node type in saved trees; must stay unique and unchanged or earlier
         /// saves cannot load.
         /// </summary>
-        const long uniqueKey = unchecked((long)639276723740919628L);
+        const long uniqueKey = unchecked(639276723740919628L);
 		
 		
         /// <summary>

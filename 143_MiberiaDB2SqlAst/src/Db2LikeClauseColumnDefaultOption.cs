@@ -254,7 +254,7 @@ namespace Miberia.DB2.Sql.Ast
 			{
 				// There is no WriteChildren override here, so the base serializer must write in
 				// the order read here: Keyword, Column, Defaults.
-				return new Db2LikeClauseColumnDefaultOption((SqlIncludingOrExcludingKeyword)ctx.Read(), (Option<SqlKeyword>)Option<SqlKeyword>.Read(ctx), (SqlKeyword)ctx.Read(), 0);
+				return new Db2LikeClauseColumnDefaultOption((SqlIncludingOrExcludingKeyword)ctx.Read(), Option<SqlKeyword>.Read(ctx), (SqlKeyword)ctx.Read(), 0);
 			}// method
 		}// class Serializer
 

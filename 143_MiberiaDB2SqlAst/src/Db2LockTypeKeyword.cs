@@ -77,7 +77,7 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Identifies this node type in saved trees; changing it breaks loading of earlier saves.
         /// </summary>
-        const long uniqueKey = unchecked((long)639276723740919936L);
+        const long uniqueKey = unchecked(639276723740919936L);
 		
 		
         /// <summary>

@@ -78,7 +78,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Identifies this node type in saved trees; must stay unique and unchanged so earlier
         /// saves still load.
         /// </summary>
-        const long uniqueKey = unchecked((long)639276723740920100L);
+        const long uniqueKey = unchecked(639276723740920100L);
 		
 		
         /// <summary>

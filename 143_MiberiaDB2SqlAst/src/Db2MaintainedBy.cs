@@ -147,7 +147,7 @@ namespace Miberia.DB2.Sql.Ast
                         MAINTAINED,
                         By,
                         !keyword.HasValue ? this.Keyword : Db2Emit.Instance.MaintainedByKeyword(keyword.Value,new Comments())));
-            ((Compound)this).TrackCopy((Compound)result,trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
             return result;
         }
 

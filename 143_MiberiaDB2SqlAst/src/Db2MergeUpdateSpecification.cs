@@ -239,8 +239,8 @@ namespace Miberia.DB2.Sql.Ast
                 periodClause ?? this.PeriodClause, 
                 this.Set, 
                 setClauseList != default(Sequence<Sql::SqlExpr, Sql::SqlComma>) ? setClauseList : this.SetClauseList);
-            
-            ((Compound)this).TrackCopy(newAst, trackerTokenSource);
+
+            this.TrackCopy(newAst, trackerTokenSource);
             return newAst;
         }
 

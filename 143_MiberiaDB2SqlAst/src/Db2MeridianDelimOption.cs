@@ -180,8 +180,8 @@ namespace Miberia.DB2.Sql.Ast
             var newAst = Db2Emit.Instance.CreateMeridianDelimOption(
                 this.MERIDIANDELIM, 
                 value != default(Sql::SqlExpr) ? value : this.Value);
-            
-            ((Compound)this).TrackCopy(newAst, trackerTokenSource);
+
+            this.TrackCopy(newAst, trackerTokenSource);
             return newAst;
         }
 

@@ -544,7 +544,7 @@ public class Db2PredicateSpecification : SqlCompound, IDb2Ast, ISqlRoutineCharac
 				Db2PredicateSpecification origin = Origin;
 				// The operator is passed only when it changed, so Copy keeps the original operator
 				// node otherwise.
-				ComparisonOperator? operatorValue = comparisonOperator == (ComparisonOperator)origin.ComparisonOperator.Kind ? (ComparisonOperator?)null : comparisonOperator;
+				ComparisonOperator? operatorValue = comparisonOperator == (ComparisonOperator)origin.ComparisonOperator.Kind ? null : comparisonOperator;
 				Choice<SqlLiteralExpr, Db2ExpressionAs> expressions = comparisonExpressionsBuilder != null
 					? (comparisonExpressions = comparisonExpressionsBuilder.Build())
 					: comparisonExpressions;

@@ -50,7 +50,7 @@ namespace Miberia.DB2.Sql.Ast
 				rollback == null ? "Rollback" :
 				deletePreserve == null ? "DeletePreserve" :
 				rows == null ? "Rows" :
-				(string)null;
+                null;
 			if (badParam != null)
 			{
 				throw new ArgumentNullException(badParam, "Db2OnRollback must not contain null members.");

@@ -46,7 +46,7 @@ namespace Miberia.DB2.Sql.Ast
 				oRGANIZE == null ? "ORGANIZE" :
 				by == null ? "By" :
 				value == null ? "Value" :
-				(string)null;
+                null;
 			if (badParam != null)
 			{
 				throw new ArgumentNullException(badParam, "Db2OrganizeBy must not contain null members.");

@@ -162,7 +162,7 @@ namespace Miberia.DB2.Sql.Ast {
                 // The reads must follow the order used in WriteChildren: Partition, IntegerValue,
                 // Value, then Options. The filler overload skips MemberValidation, so a
                 // deserialized node is never null-checked.
-                return new Db2PartitionByIndexElement((SqlKeyword)(object)ctx.Read(), (SqlExpr)(object)ctx.Read(), Option<Db2BoundarySpec>.Read(ctx), Sequence<IDb2PartitionByIndexElementOption>.Read(ctx), 0);
+                return new Db2PartitionByIndexElement((SqlKeyword)ctx.Read(), (SqlExpr)ctx.Read(), Option<Db2BoundarySpec>.Read(ctx), Sequence<IDb2PartitionByIndexElementOption>.Read(ctx), 0);
             }
         }
         //  B u i l d e r 
@@ -213,7 +213,7 @@ namespace Miberia.DB2.Sql.Ast {
             public Db2BoundarySpec.Builder GetValueBuilder() {
                 // This is a shorthand for the generic overload, using the boundary spec's own
                 // factory.
-                return this.GetValueBuilder((IBuilderFactory<Db2BoundarySpec, Db2BoundarySpec.Builder>)Db2BoundarySpec.Factory);
+                return this.GetValueBuilder(Db2BoundarySpec.Factory);
             }
             public void SetValueBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : Db2BoundarySpec {
                 this.value.SetBuilder((IAstBuilder<Db2BoundarySpec>)builder, this);

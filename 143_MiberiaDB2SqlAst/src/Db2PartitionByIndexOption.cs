@@ -291,7 +291,7 @@ namespace Miberia.DB2.Sql.Ast
                 {
                     // Without an origin, the tokens are generated from the flag and the elements,
                     // and any comments are attached.
-                    return Db2Emit.Instance.PartitionByIndexOption(_range, (Sequence<Db2PartitionByIndexElement, SqlComma>) ((BaseBuilder<Sequence<Db2PartitionByIndexElement, SqlComma>>) _elementsBuilder)?.Build() ?? _elements, Comments);
+                    return Db2Emit.Instance.PartitionByIndexOption(_range, (((BaseBuilder<Sequence<Db2PartitionByIndexElement, SqlComma>>)_elementsBuilder)?.Build()) ?? _elements, Comments);
                 }
                 catch (ArgumentNullException e)
                 {

@@ -36,7 +36,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma> items)
 		{
-			string memberName = ((object)items == null) ? "Items" : null;
+			string memberName = (items == null) ? "Items" : null;
 			if (memberName != null)
 			{
 				throw new ArgumentNullException(memberName, "Db2PartitionList must not contain null members.");

@@ -43,7 +43,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Members are checked in source order, so the exception names the first null one:
 			// Partition, then Lpar, Argument, Rpar.
-			string memberName = ((object)partition == null) ? "Partition" : (((object)lpar == null) ? "Lpar" : (((object)argument == null) ? "Argument" : (((object)rpar == null) ? "Rpar" : null)));
+			string memberName = (partition == null) ? "Partition" : ((lpar == null) ? "Lpar" : ((argument == null) ? "Argument" : ((rpar == null) ? "Rpar" : null)));
 			if (memberName != null)
 			{
 				throw new ArgumentNullException(memberName, "Db2PartitionOption must not contain null members.");
@@ -209,7 +209,7 @@ namespace Miberia.DB2.Sql.Ast
 
 			protected override Db2PartitionOption CreateObject(SerializerContext ctx)
 			{
-				return new Db2PartitionOption((Miberia.AnsiSql.AST.SqlKeyword)(object)ctx.Read(), (SqlPunctuator)(object)ctx.Read(), (Db2PartitionArgument)(object)ctx.Read(), (SqlPunctuator)(object)ctx.Read(), 0);
+				return new Db2PartitionOption((Miberia.AnsiSql.AST.SqlKeyword)ctx.Read(), (SqlPunctuator)ctx.Read(), (Db2PartitionArgument)ctx.Read(), (SqlPunctuator)ctx.Read(), 0);
 			}
 		}
 

@@ -231,9 +231,9 @@ public class Db2PartitionRangeWidth : Db2PartitionProperty
         protected override Db2PartitionRangeWidth CreateObject(SerializerContext ctx)
         {
             return new Db2PartitionRangeWidth(
-                (SqlKeyword)(object)ctx.Read(),
+                (SqlKeyword)ctx.Read(),
                 Option<SqlPunctuator>.Read(ctx),
-                (SqlLiteralExpr)(object)ctx.Read(),
+                (SqlLiteralExpr)ctx.Read(),
                 Option<Db2DurationLabel>.Read(ctx),
                 Option<SqlPunctuator>.Read(ctx),
                 0);

@@ -46,7 +46,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(ISqlStatement stat)
 		{
-			string memberName = ((object)stat == null) ? "Stat" : null;
+			string memberName = (stat == null) ? "Stat" : null;
 			if (memberName != null)
 			{
 				throw new ArgumentNullException(memberName, "Db2ProcedureBody must not contain null members.");
@@ -200,7 +200,7 @@ namespace Miberia.DB2.Sql.Ast
 
 			protected override Db2ProcedureBody CreateObject(SerializerContext ctx)
 			{
-				return new Db2ProcedureBody((ISqlStatement)(object)ctx.Read(), 0);
+				return new Db2ProcedureBody((ISqlStatement)ctx.Read(), 0);
 			}
 		}
 

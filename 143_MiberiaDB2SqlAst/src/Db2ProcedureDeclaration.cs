@@ -322,7 +322,7 @@ namespace Miberia.DB2.Sql.Ast
             /// Shortcut that uses the standard SqlParameterList factory instead of a
             /// caller-supplied one.
             /// </summary>
-            public SqlParameterList.Builder GetParameterListBuilder() => GetParameterListBuilder((IBuilderFactory<SqlParameterList, SqlParameterList.Builder>)SqlParameterList.Factory);
+            public SqlParameterList.Builder GetParameterListBuilder() => GetParameterListBuilder(SqlParameterList.Factory);
 
             public void SetParameterListBuilder<TNode>(IAstBuilder<TNode> builder)
                 where TNode : SqlParameterList

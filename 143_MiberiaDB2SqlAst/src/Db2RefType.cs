@@ -62,15 +62,15 @@ namespace Miberia.DB2.Sql.Ast
             // the ArgumentNullException, so a node with several null parts reports only the
             // earliest.
             switch (
-                (object)@ref == null
+                @ref == null
                     ? "Ref"
-                    : (object)lpar == null
+                    : lpar == null
                         ? "Lpar"
-                        : (object)typeName == null
+                        : typeName == null
                             ? "TypeName"
-                            : (object)rpar == null
+                            : rpar == null
                                 ? "Rpar"
-                                : (string)null
+                                : null
             )
             {
                 case null:

@@ -51,11 +51,11 @@ namespace Miberia.DB2.Sql.Ast
             // RowType is a struct Choice, so the check looks at its Value rather than at the
             // Choice itself; Row is checked first and wins when both are missing.
             switch (
-                (object)row == null
+                row == null
                     ? "Row"
                     : rowType.Value == null
                             ? "RowType"
-                            : (string)null
+                            : null
             )
             {
                 case null:

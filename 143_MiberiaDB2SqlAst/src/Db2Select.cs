@@ -230,7 +230,7 @@ namespace Miberia.DB2.Sql.Ast
 			// A null argument keeps the current value; for lpar and rpar, true makes a fresh LPAR
 			// or RPAR punctuator and false removes it. The select keyword is always carried over,
 			// since Copy takes no parameter for it.
-			var node = Db2Emit.Instance.CreateSelect(lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)((Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar) : Option.Empty) : Lpar, Select, selectBody ?? SelectBody, orderBy.HasValue ? orderBy.Value : OrderBy, resultOffset.HasValue ? resultOffset.Value : ResultOffset, fetchFirstClause.HasValue ? fetchFirstClause.Value : FetchFirstClause, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)((Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar) : Option.Empty) : Rpar);
+			var node = Db2Emit.Instance.CreateSelect(lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty) : Lpar, Select, selectBody ?? SelectBody, orderBy.HasValue ? orderBy.Value : OrderBy, resultOffset.HasValue ? resultOffset.Value : ResultOffset, fetchFirstClause.HasValue ? fetchFirstClause.Value : FetchFirstClause, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty) : Rpar);
 			
 			
 			TrackCopy(node, trackerTokenSource);

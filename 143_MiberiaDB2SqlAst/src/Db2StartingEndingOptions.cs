@@ -239,9 +239,9 @@ namespace Miberia.DB2.Sql.Ast
 					// back to it.
 					return Origin.Copy(
 							this.lpar,
-							this.elementsBuilder == null ? this.elements : (Sequence<Db2StartingEndingClauseElement, SqlComma>)this.elementsBuilder.Build(),
+							this.elementsBuilder == null ? this.elements : this.elementsBuilder.Build(),
 							this.rpar,
-							Option.New(this.hashSpace.Builder == null ? this.hashSpace.Value : (Db2PartitionHashSpace)this.hashSpace.Builder.Build()),
+							Option.New(this.hashSpace.Builder == null ? this.hashSpace.Value : this.hashSpace.Builder.Build()),
 							this.inclusiveExclusiveKeyword,
 							CopyTrackerToken
 					);

@@ -186,7 +186,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			get
 			{
-				return (int)Db2Constants.TableFunctionReference;
+				return Db2Constants.TableFunctionReference;
 			}
 		}
 
@@ -368,7 +368,7 @@ namespace Miberia.DB2.Sql.Ast
 			{
 				get
 				{
-					return (int)Db2Constants.TableFunctionReference;
+					return Db2Constants.TableFunctionReference;
 				}
 			}
 
@@ -382,7 +382,7 @@ namespace Miberia.DB2.Sql.Ast
 				}
 				set
 				{
-					this.functionExpression.SetValue(value ?? throw new ArgumentNullException(nameof (value), "FunctionExpression value can't be null."), (Zenletia.Common.AST.BaseBuilder) this);
+					this.functionExpression.SetValue(value ?? throw new ArgumentNullException(nameof (value), "FunctionExpression value can't be null."), this);
 				}
 			}
 
@@ -398,7 +398,7 @@ namespace Miberia.DB2.Sql.Ast
 
 			public void SetFunctionExpressionBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode: Db2TableFunctionExpr
 			{
-				this.functionExpression.SetBuilder((Zenletia.Common.AST.IAstBuilder<Db2TableFunctionExpr>) builder, (Zenletia.Common.AST.BaseBuilder) this);
+				this.functionExpression.SetBuilder((Zenletia.Common.AST.IAstBuilder<Db2TableFunctionExpr>) builder, this);
 			}
 
 			public Zenletia.Common.AST.MemberProxy<Db2TableFunctionExpr> GetFunctionExpressionSlot()
@@ -418,7 +418,7 @@ namespace Miberia.DB2.Sql.Ast
 				}
 				set
 				{
-					this.cardinalityClause.SetValue(value, (Zenletia.Common.AST.BaseBuilder) this);
+					this.cardinalityClause.SetValue(value, this);
 				}
 			}
 
@@ -429,7 +429,7 @@ namespace Miberia.DB2.Sql.Ast
 
 			public void SetCardinalityClauseBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode: Db2CardinalityClause
 			{
-				this.cardinalityClause.SetBuilder((Zenletia.Common.AST.IAstBuilder<Db2CardinalityClause>) builder, (Zenletia.Common.AST.BaseBuilder) this);
+				this.cardinalityClause.SetBuilder((Zenletia.Common.AST.IAstBuilder<Db2CardinalityClause>) builder, this);
 			}
 
 			public Zenletia.Common.AST.MemberProxy<Db2CardinalityClause> GetCardinalityClauseSlot()

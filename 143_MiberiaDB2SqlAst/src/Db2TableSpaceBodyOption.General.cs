@@ -38,7 +38,7 @@ namespace Miberia.DB2.Sql.Ast
             // TRANSFERRATE is checked first, so when both members are null the exception names
             // TRANSFERRATE. For the choice, only its Value is tested, so an empty choice counts as
             // missing.
-            var missedArg = ((object)tRANSFERRATE) != null ? ((object)millsecondsOrInherit.Value) != null ? null : nameof(MillsecondsOrInherit) : nameof(TRANSFERRATE);
+            var missedArg = tRANSFERRATE != null ? millsecondsOrInherit.Value != null ? null : nameof(MillsecondsOrInherit) : nameof(TRANSFERRATE);
             if (missedArg != null)
                 throw new System.ArgumentNullException(missedArg, $"{nameof(Db2Transferrate)} must not contain null members.");
             return true;
@@ -266,14 +266,14 @@ namespace Miberia.DB2.Sql.Ast
                     Db2Transferrate origin = Origin;
                     // If a sub-builder exists, its result is also stored back into the field, so
                     // building again without changes gives the same choice.
-                    var nodeChildLocalVariable = (millsecondsOrInheritBuilder != null ? (millsecondsOrInherit = ((BaseBuilder<Choice<Db2Keyword, SqlExpr>>)millsecondsOrInheritBuilder).Build()) : millsecondsOrInherit);
+                    var nodeChildLocalVariable = (millsecondsOrInheritBuilder != null ? (millsecondsOrInherit = millsecondsOrInheritBuilder.Build()) : millsecondsOrInherit);
                     return origin.Copy(nodeChildLocalVariable, CopyTrackerToken);
                 }
 
                 try
                 {
                     Db2Emit kw = Db2Emit.Instance;
-                    var nodeChildLocalVariable = (millsecondsOrInheritBuilder != null ? (millsecondsOrInherit = ((BaseBuilder<Choice<Db2Keyword, SqlExpr>>)millsecondsOrInheritBuilder).Build()) : millsecondsOrInherit);
+                    var nodeChildLocalVariable = (millsecondsOrInheritBuilder != null ? (millsecondsOrInherit = millsecondsOrInheritBuilder.Build()) : millsecondsOrInherit);
                     return kw.Transferrate(nodeChildLocalVariable, this.Comments);
                 }
                 catch (System.ArgumentNullException e)

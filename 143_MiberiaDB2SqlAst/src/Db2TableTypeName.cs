@@ -201,7 +201,7 @@ namespace Miberia.DB2.Sql.Ast
 				return new Db2TableTypeName((Miberia.AnsiSql.AST.SqlName) ctx.Read(), 0);
 			}
 		}
-		private const long uniqueKey = (long)639276723740297223;
+		private const long uniqueKey = 639276723740297223;
 
 		[ExcludeFromCodeCoverage]
 		public new class Builder: CompoundBuilder<Db2TableTypeName> 

@@ -107,7 +107,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			get
 			{
-				return (int)Db2Constants.TimeDelimOption;
+				return Db2Constants.TimeDelimOption;
 			}
 		}
 
@@ -233,7 +233,7 @@ namespace Miberia.DB2.Sql.Ast
 			{
 				get
 				{
-					return (int)Db2Constants.TimeDelimOption;
+					return Db2Constants.TimeDelimOption;
 				}
 			}
 
@@ -247,7 +247,7 @@ namespace Miberia.DB2.Sql.Ast
 				}
 				set
 				{
-					this.value.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Value value can't be null."), (Zenletia.Common.AST.BaseBuilder) this);
+					this.value.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Value value can't be null."), this);
 				}
 			}
 
@@ -259,7 +259,7 @@ namespace Miberia.DB2.Sql.Ast
 
 			public void SetValueBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode: SqlExpr
 			{
-				this.value.SetBuilder((Zenletia.Common.AST.IAstBuilder<SqlExpr>) builder, (Zenletia.Common.AST.BaseBuilder) this);
+				this.value.SetBuilder((Zenletia.Common.AST.IAstBuilder<SqlExpr>) builder, this);
 			}
 
 			public Zenletia.Common.AST.MemberProxy<SqlExpr> GetValueSlot()

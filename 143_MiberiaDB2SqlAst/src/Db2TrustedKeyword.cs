@@ -232,7 +232,7 @@ namespace Miberia.DB2.Sql.Ast
 
 			protected override Db2TrustedKeyword CreateObject(SerializerContext ctx)
 			{
-				return new Db2TrustedKeyword((Option<SqlKeyword>)Option<SqlKeyword>.Read(ctx), (SqlKeyword)ctx.Read(), 0);
+				return new Db2TrustedKeyword(Option<SqlKeyword>.Read(ctx), (SqlKeyword)ctx.Read(), 0);
 			}// method
 		}// class Serializer
 

@@ -230,7 +230,7 @@ namespace Miberia.DB2.Sql.Ast
 				return new Db2TypeDeclaration((Miberia.AnsiSql.AST.SqlKeyword) ctx.Read(), (Miberia.AnsiSql.AST.SqlKeyword) ctx.Read(), (Miberia.AnsiSql.AST.SqlName) ctx.Read(), (Miberia.AnsiSql.AST.SqlKeyword) ctx.Read(), (Miberia.AnsiSql.AST.SqlDataType) ctx.Read(), 0);
 			}
 		}
-		private const long uniqueKey = (long)639276723740299688;
+		private const long uniqueKey = 639276723740299688;
 
 		[ExcludeFromCodeCoverage]
 		public new class Builder: CompoundBuilder<Db2TypeDeclaration> 

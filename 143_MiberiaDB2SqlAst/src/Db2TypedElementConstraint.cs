@@ -158,7 +158,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2TypedElementConstraint Copy(bool? lpar = default(bool?), SqlTableConstraintDefinition constraint = null, bool? rpar = default(bool?), ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			Db2TypedElementConstraint clone = ((Db2Emit)Db2Emit.Instance).CreateTypedElementConstraint((lpar.HasValue ? (lpar.Value ? ((SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar) : Option.Empty)  : Lpar), (constraint != null ? constraint : this.Constraint), (rpar.HasValue ? (rpar.Value ? ((SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar) : Option.Empty)  : Rpar));
+			Db2TypedElementConstraint clone = Db2Emit.Instance.CreateTypedElementConstraint((lpar.HasValue ? (lpar.Value ? ((SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar) : Option.Empty)  : Lpar), (constraint != null ? constraint : this.Constraint), (rpar.HasValue ? (rpar.Value ? ((SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar) : Option.Empty)  : Rpar));
 			base.TrackCopy(clone, trackerTokenSource);
 			return clone;
 		}
@@ -168,7 +168,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Every child passes through the replacer context, so a replacement can reach the
 			// parentheses as well as the constraint.
-			return ((Db2Emit)Db2Emit.Instance).CreateTypedElementConstraint(ctx.Apply<SqlPunctuator>(this.Lpar), ctx.Apply<SqlTableConstraintDefinition>(this.Constraint), ctx.Apply<SqlPunctuator>(this.Rpar));
+			return Db2Emit.Instance.CreateTypedElementConstraint(ctx.Apply<SqlPunctuator>(this.Lpar), ctx.Apply<SqlTableConstraintDefinition>(this.Constraint), ctx.Apply<SqlPunctuator>(this.Rpar));
 		}
 
 		/// <summary>

@@ -53,7 +53,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// either throws or returns true.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		internal Db2UnderClause(SqlKeyword under, SqlName supertableName, Db2Keyword iNHERIT, SqlKeyword select, SqlKeyword privileges) : this((MemberValidation(under, supertableName, iNHERIT, select, privileges) ? under : (SqlKeyword)null), supertableName, iNHERIT, select, privileges, 0)
+		internal Db2UnderClause(SqlKeyword under, SqlName supertableName, Db2Keyword iNHERIT, SqlKeyword select, SqlKeyword privileges) : this((MemberValidation(under, supertableName, iNHERIT, select, privileges) ? under : null), supertableName, iNHERIT, select, privileges, 0)
 		{		}
 
 		[ExcludeFromCodeCoverage]
@@ -70,7 +70,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// Same inline validation as the plain constructor, but it keeps the source location.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		internal Db2UnderClause(SqlKeyword under, SqlName supertableName, Db2Keyword iNHERIT, SqlKeyword select, SqlKeyword privileges, ref LocationInfo locationInfo) : this(ref locationInfo, (MemberValidation(under, supertableName, iNHERIT, select, privileges) ? under : (SqlKeyword)null), supertableName, iNHERIT, select, privileges)
+		internal Db2UnderClause(SqlKeyword under, SqlName supertableName, Db2Keyword iNHERIT, SqlKeyword select, SqlKeyword privileges, ref LocationInfo locationInfo) : this(ref locationInfo, (MemberValidation(under, supertableName, iNHERIT, select, privileges) ? under : null), supertableName, iNHERIT, select, privileges)
 		{		}
 
 		[ExcludeFromCodeCoverage]
@@ -161,7 +161,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2UnderClause Copy(SqlName supertableName = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			Db2UnderClause clone = ((Db2Emit)Db2Emit.Instance).CreateUnderClause(this.Under, (supertableName != null ? supertableName : this.SupertableName), this.INHERIT, this.Select, this.Privileges);
+			Db2UnderClause clone = Db2Emit.Instance.CreateUnderClause(this.Under, (supertableName != null ? supertableName : this.SupertableName), this.INHERIT, this.Select, this.Privileges);
 			base.TrackCopy(clone, trackerTokenSource);
 			return clone;
 		}
@@ -172,7 +172,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		protected override Compound Replace(ReplacerContext ctx)
 		{
-			return ((Db2Emit)Db2Emit.Instance).CreateUnderClause(ctx.Apply<SqlKeyword>(this.Under), ctx.Apply<SqlName>(this.SupertableName), ctx.Apply<Db2Keyword>(this.INHERIT), ctx.Apply<SqlKeyword>(this.Select), ctx.Apply<SqlKeyword>(this.Privileges));
+			return Db2Emit.Instance.CreateUnderClause(ctx.Apply<SqlKeyword>(this.Under), ctx.Apply<SqlName>(this.SupertableName), ctx.Apply<Db2Keyword>(this.INHERIT), ctx.Apply<SqlKeyword>(this.Select), ctx.Apply<SqlKeyword>(this.Privileges));
 		}
 
 		/// <summary>

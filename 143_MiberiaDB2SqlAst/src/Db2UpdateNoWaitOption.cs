@@ -167,7 +167,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // Makes a deep copy of the child and then records the pair in the tracker. If NoWait
             // is null, as on an error node, this throws NullReferenceException.
-            Db2UpdateNoWaitOption __result = Db2Emit.Instance.CreateUpdateNoWaitOption((Db2NoWait)this.NoWait.Copy(trackerTokenSource));
+            Db2UpdateNoWaitOption __result = Db2Emit.Instance.CreateUpdateNoWaitOption(this.NoWait.Copy(trackerTokenSource));
             base.TrackCopy(__result, trackerTokenSource);
             return __result;
         }

@@ -166,7 +166,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // OffsetClause must be non-null. Copying an error node that has no clause throws
             // NullReferenceException.
-            Db2UpdateOffsetOption __result = Db2Emit.Instance.CreateUpdateOffsetOption((Miberia.AnsiSql.AST.SqlResultOffsetClause)this.OffsetClause.Copy(offsetRowCount, keyword, trackerTokenSource));
+            Db2UpdateOffsetOption __result = Db2Emit.Instance.CreateUpdateOffsetOption(this.OffsetClause.Copy(offsetRowCount, keyword, trackerTokenSource));
             base.TrackCopy(__result, trackerTokenSource);
             return __result;
         }

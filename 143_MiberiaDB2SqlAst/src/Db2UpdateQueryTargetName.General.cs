@@ -41,7 +41,7 @@ namespace Miberia.DB2.Sql.Ast
         static bool MemberValidation(SqlSubQuery queryTargetName)
         {
             // Only the subquery is required. The correlation name is an Option and may be empty.
-            var missedArg = ((object)queryTargetName) != null ? null : nameof(QueryTargetName);
+            var missedArg = queryTargetName != null ? null : nameof(QueryTargetName);
             if (missedArg != null)
                 throw new System.ArgumentNullException(missedArg, $"{nameof(Db2UpdateQueryTargetName)} must not contain null members.");
             return true;

@@ -37,7 +37,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Members are checked in declaration order, and only the first null is named. With
 			// both arguments null, the exception names "VariableName".
-			string nullOrEmptyName = ((object) variableName == null) ? "VariableName" : (((object) attributes == null) ? "Attributes" : null);
+			string nullOrEmptyName = (variableName == null) ? "VariableName" : ((attributes == null) ? "Attributes" : null);
 			if ((nullOrEmptyName != null))
 			{
 				throw new System.ArgumentNullException(nullOrEmptyName, String.Format("{0} must not contain null members.", "Db2VariableAttribute"));
@@ -132,8 +132,8 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// A null argument means "keep this node's value", so Copy cannot be used to clear a
 			// member.
-			var copy = Db2Emit.Instance.CreateVariableAttribute(((object) variableName == null) ? VariableName : variableName, ((object) attributes == null) ? Attributes : attributes);
-			((Compound) (this)).TrackCopy(copy, trackerTokenSource);
+			var copy = Db2Emit.Instance.CreateVariableAttribute((variableName == null) ? VariableName : variableName, (attributes == null) ? Attributes : attributes);
+            this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
 		
@@ -317,7 +317,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Members are checked in order XMLEXISTS, Lpar, JsonExpr, Rpar, and only the first
 			// null is named. PassingNode is optional and is not checked.
-			string nullOrEmptyName = ((object) xMLEXISTS == null) ? "XMLEXISTS" : (((object) lpar == null) ? "Lpar" : (((object) jsonExpr == null) ? "JsonExpr" : (((object) rpar == null) ? "Rpar" : null)));
+			string nullOrEmptyName = (xMLEXISTS == null) ? "XMLEXISTS" : ((lpar == null) ? "Lpar" : ((jsonExpr == null) ? "JsonExpr" : ((rpar == null) ? "Rpar" : null)));
 			if ((nullOrEmptyName != null))
 			{
 				throw new System.ArgumentNullException(nullOrEmptyName, String.Format("{0} must not contain null members.", "Db2XmlExistsFunction"));
@@ -419,8 +419,8 @@ namespace Miberia.DB2.Sql.Ast
 			// The keyword and both parentheses are always taken from this node. PassingNode is a
 			// nullable Option, so a null argument means "keep the current option", while an
 			// explicitly empty option replaces it.
-			var copy = Db2Emit.Instance.CreateXmlExistsFunction(XMLEXISTS, Lpar, ((object) jsonExpr == null) ? JsonExpr : jsonExpr, passingNode.HasValue ? passingNode.Value : PassingNode, Rpar);
-			((Compound) (this)).TrackCopy(copy, trackerTokenSource);
+			var copy = Db2Emit.Instance.CreateXmlExistsFunction(XMLEXISTS, Lpar, (jsonExpr == null) ? JsonExpr : jsonExpr, passingNode.HasValue ? passingNode.Value : PassingNode, Rpar);
+            this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
 		

@@ -180,7 +180,7 @@ namespace Miberia.DB2.Sql.Ast
 			var copy = Db2Emit.Instance.CreateWithComparisonsOption(
 				With,
 				COMPARISONS);
-			((Compound)this).TrackCopy((Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
 		

@@ -263,7 +263,7 @@ namespace Miberia.DB2.Sql.Ast
             /// <returns>The builder.</returns>
             public Miberia.AnsiSql.AST.SqlColumnDefinition.Builder GetColumnDefinitionBuilder()
             {
-                return this.GetColumnDefinitionBuilder<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlColumnDefinition.Builder>(((Zenletia.Common.AST.IBuilderFactory<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlColumnDefinition.Builder>) Miberia.AnsiSql.AST.SqlColumnDefinition.Factory));
+                return this.GetColumnDefinitionBuilder<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlColumnDefinition.Builder>(SqlColumnDefinition.Factory);
             }
 
             /// <summary>

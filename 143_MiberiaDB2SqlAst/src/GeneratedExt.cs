@@ -359,7 +359,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			var node = Db2Emit.Instance.CreateSkipRowsOption
 			(
-				(object)keyword == null ? Keyword : keyword
+                keyword == null ? Keyword : keyword
 			);
 			TrackCopy(node, trackerTokenSource);
 			return node;
@@ -564,7 +564,7 @@ namespace Miberia.DB2.Sql.Ast
 			var node = Db2Emit.Instance.CreateSocketBufSizeOption
 			(
 				SOCKETBUFSIZE,
-				(object)literal == null ? Literal : literal
+                literal == null ? Literal : literal
 			);
 			TrackCopy(node, trackerTokenSource);
 			return node;

@@ -69,7 +69,7 @@ namespace Miberia.DB2.Sql.Ast
                     {
                         global::Miberia.DB2.Sql.Ast.Db2ReadOnlyClause ose1 = (global::Miberia.DB2.Sql.Ast.Db2ReadOnlyClause)compound;
 
-                        foreach (global::Zenletia.Common.Tools.Matching.IMatchResult bs_1 in ReadFecthPropMatcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)ose1.ReadFecth, bs_0, ctxt))
+                        foreach (global::Zenletia.Common.Tools.Matching.IMatchResult bs_1 in ReadFecthPropMatcher.MultiMatchAtom(ose1.ReadFecth, bs_0, ctxt))
                         {
                             bs_0 = bs_1;
                             yield return bs_0;
@@ -144,7 +144,7 @@ namespace Miberia.DB2.Sql.Ast
                         // property be absent; it does not match anything.
                         if (ose1.Lpar.HasValue && LparPropMatcher.Specified)
                         {
-                            bs_1 = LparPropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)ose1.Lpar.Value);
+                            bs_1 = LparPropMatcher.Matcher.MatchAtom(ose1.Lpar.Value);
                         }
                         else if (!ose1.Lpar.HasValue && !LparPropMatcher.Specified)
                         {
@@ -165,7 +165,7 @@ namespace Miberia.DB2.Sql.Ast
                         {
                             bs_0 = bs_0.Combine(bs_1);
                         }
-                        bs_1 = SelectBodyPropMatcher.MatchCompound((global::Zenletia.Common.AST.ICompound)ose1.SelectBody);
+                        bs_1 = SelectBodyPropMatcher.MatchCompound(ose1.SelectBody);
                         if (!bs_1.Success)
                         {
                             return bs_1;
@@ -200,11 +200,11 @@ namespace Miberia.DB2.Sql.Ast
                             bs_0 = bs_0.Combine(bs_1);
                         }
 
-                        if (((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).ResultOffset.HasValue && ResultOffsetPropMatcher.Specified)
+                        if (ose1.ResultOffset.HasValue && ResultOffsetPropMatcher.Specified)
                         {
-                            bs_1 = ResultOffsetPropMatcher.Matcher.MatchCompound((global::Zenletia.Common.AST.ICompound)((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).ResultOffset.Value);
+                            bs_1 = ResultOffsetPropMatcher.Matcher.MatchCompound(ose1.ResultOffset.Value);
                         }
-                        else if (!((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).ResultOffset.HasValue && !ResultOffsetPropMatcher.Specified)
+                        else if (!ose1.ResultOffset.HasValue && !ResultOffsetPropMatcher.Specified)
                         {
                             bs_1 = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                         }
@@ -221,11 +221,11 @@ namespace Miberia.DB2.Sql.Ast
                             bs_0 = bs_0.Combine(bs_1);
                         }
 
-                        if (((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).FetchFirstClause.HasValue && FetchFirstClausePropMatcher.Specified)
+                        if (ose1.FetchFirstClause.HasValue && FetchFirstClausePropMatcher.Specified)
                         {
-                            bs_1 = FetchFirstClausePropMatcher.Matcher.MatchCompound((global::Zenletia.Common.AST.ICompound)((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).FetchFirstClause.Value);
+                            bs_1 = FetchFirstClausePropMatcher.Matcher.MatchCompound(ose1.FetchFirstClause.Value);
                         }
-                        else if (!((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).FetchFirstClause.HasValue && !FetchFirstClausePropMatcher.Specified)
+                        else if (!ose1.FetchFirstClause.HasValue && !FetchFirstClausePropMatcher.Specified)
                         {
                             bs_1 = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                         }
@@ -243,7 +243,7 @@ namespace Miberia.DB2.Sql.Ast
                         }
                         if (ose1.Rpar.HasValue && RparPropMatcher.Specified)
                         {
-                            bs_1 = RparPropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)ose1.Rpar.Value);
+                            bs_1 = RparPropMatcher.Matcher.MatchAtom(ose1.Rpar.Value);
                         }
                         else if (!ose1.Rpar.HasValue && !RparPropMatcher.Specified)
                         {
@@ -290,7 +290,7 @@ namespace Miberia.DB2.Sql.Ast
                         IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> bs_hseq_0;
                         if (ose1.Lpar.HasValue && LparPropMatcher.Specified)
                         {
-                            bs_hseq_0 = LparPropMatcher.Matcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)ose1.Lpar.Value, bs_0, ctxt);
+                            bs_hseq_0 = LparPropMatcher.Matcher.MultiMatchAtom(ose1.Lpar.Value, bs_0, ctxt);
                         }
                         else if (!ose1.Lpar.HasValue && !LparPropMatcher.Specified)
                         {
@@ -313,16 +313,16 @@ namespace Miberia.DB2.Sql.Ast
                             // matchers run. Each inner matcher therefore extends exactly that
                             // alternative, not a result left over from an earlier iteration.
                             bs_0 = bs_1;
-                            foreach (global::Zenletia.Common.Tools.Matching.IMatchResult bs_2 in SelectBodyPropMatcher.MultiMatchCompound((global::Zenletia.Common.AST.ICompound)ose1.SelectBody, bs_0, ctxt))
+                            foreach (global::Zenletia.Common.Tools.Matching.IMatchResult bs_2 in SelectBodyPropMatcher.MultiMatchCompound(ose1.SelectBody, bs_0, ctxt))
                             {
                                 bs_0 = bs_2;
 
                                 IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> bs_hseq_1;
-                                if (((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).OrderBy.HasValue && OrderByPropMatcher.Specified)
+                                if (ose1.OrderBy.HasValue && OrderByPropMatcher.Specified)
                                 {
-                                    bs_hseq_1 = OrderByPropMatcher.Matcher.MultiMatchCompound((global::Zenletia.Common.AST.ICompound)((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).OrderBy.Value, bs_0, ctxt);
+                                    bs_hseq_1 = OrderByPropMatcher.Matcher.MultiMatchCompound(ose1.OrderBy.Value, bs_0, ctxt);
                                 }
-                                else if (!((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).OrderBy.HasValue && !OrderByPropMatcher.Specified)
+                                else if (!ose1.OrderBy.HasValue && !OrderByPropMatcher.Specified)
                                 {
                                     bs_hseq_1 = global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs_0);
                                 }
@@ -339,11 +339,11 @@ namespace Miberia.DB2.Sql.Ast
                                     bs_0 = bs_3;
 
                                     IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> bs_hseq_2;
-                                    if (((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).ResultOffset.HasValue && ResultOffsetPropMatcher.Specified)
+                                    if (ose1.ResultOffset.HasValue && ResultOffsetPropMatcher.Specified)
                                     {
-                                        bs_hseq_2 = ResultOffsetPropMatcher.Matcher.MultiMatchCompound((global::Zenletia.Common.AST.ICompound)((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).ResultOffset.Value, bs_0, ctxt);
+                                        bs_hseq_2 = ResultOffsetPropMatcher.Matcher.MultiMatchCompound(ose1.ResultOffset.Value, bs_0, ctxt);
                                     }
-                                    else if (!((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).ResultOffset.HasValue && !ResultOffsetPropMatcher.Specified)
+                                    else if (!ose1.ResultOffset.HasValue && !ResultOffsetPropMatcher.Specified)
                                     {
                                         bs_hseq_2 = global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs_0);
                                     }
@@ -359,11 +359,11 @@ namespace Miberia.DB2.Sql.Ast
                                         bs_0 = bs_4;
 
                                         IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> bs_hseq_3;
-                                        if (((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).FetchFirstClause.HasValue && FetchFirstClausePropMatcher.Specified)
+                                        if (ose1.FetchFirstClause.HasValue && FetchFirstClausePropMatcher.Specified)
                                         {
-                                            bs_hseq_3 = FetchFirstClausePropMatcher.Matcher.MultiMatchCompound((global::Zenletia.Common.AST.ICompound)((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).FetchFirstClause.Value, bs_0, ctxt);
+                                            bs_hseq_3 = FetchFirstClausePropMatcher.Matcher.MultiMatchCompound(ose1.FetchFirstClause.Value, bs_0, ctxt);
                                         }
-                                        else if (!((global::Miberia.AnsiSql.AST.SqlSetQuery)ose1).FetchFirstClause.HasValue && !FetchFirstClausePropMatcher.Specified)
+                                        else if (!ose1.FetchFirstClause.HasValue && !FetchFirstClausePropMatcher.Specified)
                                         {
                                             bs_hseq_3 = global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs_0);
                                         }
@@ -379,7 +379,7 @@ namespace Miberia.DB2.Sql.Ast
                                             IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> bs_hseq_4;
                                             if (ose1.Rpar.HasValue && RparPropMatcher.Specified)
                                             {
-                                                bs_hseq_4 = RparPropMatcher.Matcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)ose1.Rpar.Value, bs_0, ctxt);
+                                                bs_hseq_4 = RparPropMatcher.Matcher.MultiMatchAtom(ose1.Rpar.Value, bs_0, ctxt);
                                             }
                                             else if (!ose1.Rpar.HasValue && !RparPropMatcher.Specified)
                                             {
@@ -488,7 +488,7 @@ namespace Miberia.DB2.Sql.Ast
                         bs_0 = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                         if (ose1.Of.HasValue && OfPropMatcher.Specified)
                         {
-                            bs_1 = OfPropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)ose1.Of.Value);
+                            bs_1 = OfPropMatcher.Matcher.MatchAtom(ose1.Of.Value);
                         }
                         else if (!ose1.Of.HasValue && !OfPropMatcher.Specified)
                         {
@@ -509,7 +509,7 @@ namespace Miberia.DB2.Sql.Ast
                         // The sequence matcher is started at position 0 of Columns. It runs only
                         // after the Of step has succeeded, so the returned failure is always the
                         // first one in property order.
-                        bs_1 = ColumnsPropMatcher.Match(0, (global::Zenletia.Common.AST.ISequence<global::Miberia.AnsiSql.AST.SqlExpr>)ose1.Columns);
+                        bs_1 = ColumnsPropMatcher.Match(0, ose1.Columns);
                         if (!bs_1.Success)
                         {
                             return bs_1;
@@ -536,7 +536,7 @@ namespace Miberia.DB2.Sql.Ast
                         IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> bs_hseq_0;
                         if (ose1.Of.HasValue && OfPropMatcher.Specified)
                         {
-                            bs_hseq_0 = OfPropMatcher.Matcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)ose1.Of.Value, bs_0, ctxt);
+                            bs_hseq_0 = OfPropMatcher.Matcher.MultiMatchAtom(ose1.Of.Value, bs_0, ctxt);
                         }
                         else if (!ose1.Of.HasValue && !OfPropMatcher.Specified)
                         {
@@ -551,7 +551,7 @@ namespace Miberia.DB2.Sql.Ast
                             bs_0 = bs_1;
                             // For each Of alternative the Columns matcher is run again from
                             // position 0, seeded with that alternative's bindings.
-                            foreach (global::Zenletia.Common.Tools.Matching.IMatchResult bs_2 in ColumnsPropMatcher.MultiMatch(0, (global::Zenletia.Common.AST.ISequence<global::Miberia.AnsiSql.AST.SqlExpr>)ose1.Columns, bs_0, ctxt))
+                            foreach (global::Zenletia.Common.Tools.Matching.IMatchResult bs_2 in ColumnsPropMatcher.MultiMatch(0, ose1.Columns, bs_0, ctxt))
                             {
                                 bs_0 = bs_2;
                                 yield return bs_0;
@@ -614,7 +614,7 @@ namespace Miberia.DB2.Sql.Ast
                         bs_0 = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                         // The rows are matched before IntoClause, so a row mismatch is reported
                         // even when IntoClause would also fail.
-                        bs_1 = ValuesRowPropMatcher.Match(0, (global::Zenletia.Common.AST.ISequence<global::Miberia.DB2.Sql.Ast.Db2ValuesRow>)ose1.ValuesRow);
+                        bs_1 = ValuesRowPropMatcher.Match(0, ose1.ValuesRow);
                         if (!bs_1.Success)
                         {
                             return bs_1;
@@ -625,7 +625,7 @@ namespace Miberia.DB2.Sql.Ast
                         }
                         if (ose1.IntoClause.HasValue && IntoClausePropMatcher.Specified)
                         {
-                            bs_1 = IntoClausePropMatcher.Matcher.MatchCompound((global::Zenletia.Common.AST.ICompound)ose1.IntoClause.Value);
+                            bs_1 = IntoClausePropMatcher.Matcher.MatchCompound(ose1.IntoClause.Value);
                         }
                         else if (!ose1.IntoClause.HasValue && !IntoClausePropMatcher.Specified)
                         {
@@ -661,14 +661,14 @@ namespace Miberia.DB2.Sql.Ast
                         // The IntoClause presence check is repeated for every row alternative. Its
                         // yield break still ends the whole sequence, because the check reads only
                         // the node and the matcher.
-                        foreach (global::Zenletia.Common.Tools.Matching.IMatchResult bs_1 in ValuesRowPropMatcher.MultiMatch(0, (global::Zenletia.Common.AST.ISequence<global::Miberia.DB2.Sql.Ast.Db2ValuesRow>)ose1.ValuesRow, bs_0, ctxt))
+                        foreach (global::Zenletia.Common.Tools.Matching.IMatchResult bs_1 in ValuesRowPropMatcher.MultiMatch(0, ose1.ValuesRow, bs_0, ctxt))
                         {
                             bs_0 = bs_1;
 
                             IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> bs_hseq_0;
                             if (ose1.IntoClause.HasValue && IntoClausePropMatcher.Specified)
                             {
-                                bs_hseq_0 = IntoClausePropMatcher.Matcher.MultiMatchCompound((global::Zenletia.Common.AST.ICompound)ose1.IntoClause.Value, bs_0, ctxt);
+                                bs_hseq_0 = IntoClausePropMatcher.Matcher.MultiMatchCompound(ose1.IntoClause.Value, bs_0, ctxt);
                             }
                             else if (!ose1.IntoClause.HasValue && !IntoClausePropMatcher.Specified)
                             {
@@ -740,7 +740,7 @@ namespace Miberia.DB2.Sql.Ast
                         bs_0 = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                         if (ose1.Lpar.HasValue && LparPropMatcher.Specified)
                         {
-                            bs_1 = LparPropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)ose1.Lpar.Value);
+                            bs_1 = LparPropMatcher.Matcher.MatchAtom(ose1.Lpar.Value);
                         }
                         else if (!ose1.Lpar.HasValue && !LparPropMatcher.Specified)
                         {
@@ -760,7 +760,7 @@ namespace Miberia.DB2.Sql.Ast
                         }
                         // Exprs is matched from position 0 only after Lpar has passed, and Rpar is
                         // checked only after Exprs has succeeded.
-                        bs_1 = ExprsPropMatcher.Match(0, (global::Zenletia.Common.AST.ISequence<global::Miberia.AnsiSql.AST.SqlExpr>)ose1.Exprs);
+                        bs_1 = ExprsPropMatcher.Match(0, ose1.Exprs);
                         if (!bs_1.Success)
                         {
                             return bs_1;
@@ -771,7 +771,7 @@ namespace Miberia.DB2.Sql.Ast
                         }
                         if (ose1.Rpar.HasValue && RparPropMatcher.Specified)
                         {
-                            bs_1 = RparPropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)ose1.Rpar.Value);
+                            bs_1 = RparPropMatcher.Matcher.MatchAtom(ose1.Rpar.Value);
                         }
                         else if (!ose1.Rpar.HasValue && !RparPropMatcher.Specified)
                         {
@@ -807,7 +807,7 @@ namespace Miberia.DB2.Sql.Ast
                         IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> bs_hseq_0;
                         if (ose1.Lpar.HasValue && LparPropMatcher.Specified)
                         {
-                            bs_hseq_0 = LparPropMatcher.Matcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)ose1.Lpar.Value, bs_0, ctxt);
+                            bs_hseq_0 = LparPropMatcher.Matcher.MultiMatchAtom(ose1.Lpar.Value, bs_0, ctxt);
                         }
                         else if (!ose1.Lpar.HasValue && !LparPropMatcher.Specified)
                         {
@@ -823,13 +823,13 @@ namespace Miberia.DB2.Sql.Ast
                             // Every Exprs alternative is checked against Rpar. An Rpar mismatch
                             // ends the enumeration even if it happens after several Exprs
                             // alternatives, with nothing yielded.
-                            foreach (global::Zenletia.Common.Tools.Matching.IMatchResult bs_2 in ExprsPropMatcher.MultiMatch(0, (global::Zenletia.Common.AST.ISequence<global::Miberia.AnsiSql.AST.SqlExpr>)ose1.Exprs, bs_0, ctxt))
+                            foreach (global::Zenletia.Common.Tools.Matching.IMatchResult bs_2 in ExprsPropMatcher.MultiMatch(0, ose1.Exprs, bs_0, ctxt))
                             {
                                 bs_0 = bs_2;
                                 IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> bs_hseq_1;
                                 if (ose1.Rpar.HasValue && RparPropMatcher.Specified)
                                 {
-                                    bs_hseq_1 = RparPropMatcher.Matcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)ose1.Rpar.Value, bs_0, ctxt);
+                                    bs_hseq_1 = RparPropMatcher.Matcher.MultiMatchAtom(ose1.Rpar.Value, bs_0, ctxt);
                                 }
                                 else if (!ose1.Rpar.HasValue && !RparPropMatcher.Specified)
                                 {

@@ -28,7 +28,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// Any other combination ends the enumeration with no results.
 					if (db2Detailed.SampledUnsampled != default && SampledUnsampledPropMatcher.Specified)
 					{
-						matches2 = SampledUnsampledPropMatcher.Matcher.MultiMatchAtom((Atom)db2Detailed.SampledUnsampled.Value, result, ctxt);
+						matches2 = SampledUnsampledPropMatcher.Matcher.MultiMatchAtom(db2Detailed.SampledUnsampled.Value, result, ctxt);
 					}
 					else if (db2Detailed.SampledUnsampled == default && !SampledUnsampledPropMatcher.Specified)
 					{
@@ -123,7 +123,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				if (compound is Db2EraseYesNo)
 				{
 					Db2EraseYesNo db2EraseYesNo = (Db2EraseYesNo)compound;
-					foreach (IMatchResult tempMatch2 in KeywordPropMatcher.MultiMatchAtom((Atom)db2EraseYesNo.Keyword, result, ctxt))
+					foreach (IMatchResult tempMatch2 in KeywordPropMatcher.MultiMatchAtom(db2EraseYesNo.Keyword, result, ctxt))
 					{
 						result = tempMatch2;
 						yield return result;
@@ -184,7 +184,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// the node holds the token, otherwise the whole match fails.
 					if (db2ExtendUsing.Lpar != default && LparPropMatcher.Specified)
 					{
-						matchResult = LparPropMatcher.Matcher.MatchAtom((Atom)db2ExtendUsing.Lpar.Value);
+						matchResult = LparPropMatcher.Matcher.MatchAtom(db2ExtendUsing.Lpar.Value);
 					}
 					else if (db2ExtendUsing.Lpar == default && !LparPropMatcher.Specified)
 					{
@@ -209,7 +209,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					result = result.Combine(matchResult);
 					if (db2ExtendUsing.Rpar != default && RparPropMatcher.Specified)
 					{
-						matchResult = RparPropMatcher.Matcher.MatchAtom((Atom)db2ExtendUsing.Rpar.Value);
+						matchResult = RparPropMatcher.Matcher.MatchAtom(db2ExtendUsing.Rpar.Value);
 					}
 					else if (db2ExtendUsing.Rpar == default && !RparPropMatcher.Specified)
 					{
@@ -252,7 +252,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						IEnumerable<IMatchResult> tempMatches;
 						if (db2ExtendUsing.Lpar != default && LparPropMatcher.Specified)
 						{
-							tempMatches = LparPropMatcher.Matcher.MultiMatchAtom((Atom)db2ExtendUsing.Lpar.Value, result2, ctxt);
+							tempMatches = LparPropMatcher.Matcher.MultiMatchAtom(db2ExtendUsing.Lpar.Value, result2, ctxt);
 						}
 						else if (db2ExtendUsing.Lpar == default && !LparPropMatcher.Specified)
 						{
@@ -277,7 +277,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 								result2 = tempMatch5;
 								if (db2ExtendUsing.Rpar != default && RparPropMatcher.Specified)
 								{
-									tempMatches2 = RparPropMatcher.Matcher.MultiMatchAtom((Atom)db2ExtendUsing.Rpar.Value, result2, ctxt);
+									tempMatches2 = RparPropMatcher.Matcher.MultiMatchAtom(db2ExtendUsing.Rpar.Value, result2, ctxt);
 								}
 								else if (db2ExtendUsing.Rpar == default && !RparPropMatcher.Specified)
 								{
@@ -409,7 +409,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				{
 					Db2Gbpcache db2Gbpcache = (Db2Gbpcache)compound;
 					result = new MatchResult(true);
-					IMatchResult matchResult = KeywordPropMatcher.MatchAtom((Atom)db2Gbpcache.Keyword);
+					IMatchResult matchResult = KeywordPropMatcher.MatchAtom(db2Gbpcache.Keyword);
 					if (!matchResult.Success)
 					{
 						return matchResult;
@@ -429,7 +429,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				if (compound is Db2Gbpcache)
 				{
 					Db2Gbpcache db2Gbpcache = (Db2Gbpcache)compound;
-					foreach (IMatchResult tempMatch2 in KeywordPropMatcher.MultiMatchAtom((Atom)db2Gbpcache.Keyword, result, ctxt))
+					foreach (IMatchResult tempMatch2 in KeywordPropMatcher.MultiMatchAtom(db2Gbpcache.Keyword, result, ctxt))
 					{
 						result = tempMatch2;
 						yield return result;
@@ -474,7 +474,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					IMatchResult matchResult;
 					if (db2IndexOptionPctfree.LEVELTWO != default && LEVELTWOPropMatcher.Specified)
 					{
-						matchResult = LEVELTWOPropMatcher.Matcher.MatchAtom((Atom)db2IndexOptionPctfree.LEVELTWO.Value);
+						matchResult = LEVELTWOPropMatcher.Matcher.MatchAtom(db2IndexOptionPctfree.LEVELTWO.Value);
 					}
 					else if (db2IndexOptionPctfree.LEVELTWO == default && !LEVELTWOPropMatcher.Specified)
 					{
@@ -516,7 +516,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					IEnumerable<IMatchResult> tempMatches;
 					if (db2IndexOptionPctfree.LEVELTWO != default && LEVELTWOPropMatcher.Specified)
 					{
-						tempMatches = LEVELTWOPropMatcher.Matcher.MultiMatchAtom((Atom)db2IndexOptionPctfree.LEVELTWO.Value, result, ctxt);
+						tempMatches = LEVELTWOPropMatcher.Matcher.MultiMatchAtom(db2IndexOptionPctfree.LEVELTWO.Value, result, ctxt);
 					}
 					else if (db2IndexOptionPctfree.LEVELTWO == default && !LEVELTWOPropMatcher.Specified)
 					{
@@ -741,7 +741,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				{
 					Db2NullKeys db2NullKeys = (Db2NullKeys)compound;
 					result = new MatchResult(true);
-					IMatchResult matchResult = IncludeExcludeKeywordPropMatcher.MatchAtom((Atom)db2NullKeys.IncludeExcludeKeyword);
+					IMatchResult matchResult = IncludeExcludeKeywordPropMatcher.MatchAtom(db2NullKeys.IncludeExcludeKeyword);
 					if (!matchResult.Success)
 					{
 						return matchResult;
@@ -761,7 +761,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				if (compound is Db2NullKeys)
 				{
 					Db2NullKeys db2NullKeys = (Db2NullKeys)compound;
-					foreach (IMatchResult tempMatch2 in IncludeExcludeKeywordPropMatcher.MultiMatchAtom((Atom)db2NullKeys.IncludeExcludeKeyword, result, ctxt))
+					foreach (IMatchResult tempMatch2 in IncludeExcludeKeywordPropMatcher.MultiMatchAtom(db2NullKeys.IncludeExcludeKeyword, result, ctxt))
 					{
 						result = tempMatch2;
 						yield return result;
@@ -806,7 +806,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// nodes that have no Not token.
 					if (db2Padded.Not != default && NotPropMatcher.Specified)
 					{
-						matchResult = NotPropMatcher.Matcher.MatchAtom((Atom)db2Padded.Not.Value);
+						matchResult = NotPropMatcher.Matcher.MatchAtom(db2Padded.Not.Value);
 					}
 					else if (db2Padded.Not == default && !NotPropMatcher.Specified)
 					{

@@ -477,7 +477,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// Keyword is read through the base type ast.SqlTableLikeClauseOption, so the
 					// matcher sees the base type's Keyword member even where the node type
 					// declares its own.
-					var KeywordResult = KeywordPropMatcher.MatchAtom(((ast.SqlTableLikeClauseOption)c).Keyword);
+					var KeywordResult = KeywordPropMatcher.MatchAtom(c.Keyword);
 					if (!KeywordResult.Success) return KeywordResult;
 					result = result.Combine(KeywordResult);
 					
@@ -578,7 +578,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				{
 					var result = new MatchResult(true);
 					
-					var KeywordResult = KeywordPropMatcher.MatchAtom(((ast.SqlTableLikeClauseOption)c).Keyword);
+					var KeywordResult = KeywordPropMatcher.MatchAtom(c.Keyword);
 					if (!KeywordResult.Success) return KeywordResult;
 					result = result.Combine(KeywordResult);
 					
@@ -613,7 +613,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				var bs = currBs;
 				if (compound is Db2LikeClauseIdentityOption c)
 				{
-					foreach (var KeywordBs in KeywordPropMatcher.MultiMatchAtom(((ast.SqlTableLikeClauseOption)c).Keyword, bs, ctxt))
+					foreach (var KeywordBs in KeywordPropMatcher.MultiMatchAtom(c.Keyword, bs, ctxt))
 					{
 						bs = KeywordBs;
 					IEnumerable<IMatchResult> ColumnAttributeSequence;

@@ -12,7 +12,7 @@ namespace Miberia.DB2.Sql.Ast.AMG{
             /// is the product of the two, and zero if either has no match.
             /// </summary>
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt){
-                var acc=(IMatchResult)currBs;
+                var acc= currBs;
                 // A node of any other type yields nothing, which callers read as no match.
                 if(compound is Db2AsResultTable c){
                     foreach(var kw in AsSubqueryClausePropMatcher.MultiMatchCompound(c.AsSubqueryClause,acc,ctxt)){
@@ -94,7 +94,7 @@ namespace Miberia.DB2.Sql.Ast.AMG{
             /// can bind is yielded in turn, starting from the caller's bindings in currBs.
             /// </summary>
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt){
-                var acc=(IMatchResult)currBs;
+                var acc= currBs;
                 if(compound is Db2BusinessTimeWithoutOverlaps c){
                     System.Collections.Generic.IEnumerable<IMatchResult> mmr;
                     if(c.Comma.HasValue && CommaPropMatcher.Specified){
@@ -169,7 +169,7 @@ namespace Miberia.DB2.Sql.Ast.AMG{
                 return rslt;
             }
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt){
-                var acc=(IMatchResult)currBs;
+                var acc= currBs;
                 if(compound is Db2CcsiClause c){
                     // When the kinds differ, nothing is yielded, so the method fails without an
                     // explicit yield break.
@@ -254,7 +254,7 @@ namespace Miberia.DB2.Sql.Ast.AMG{
             /// binding, so results are the cross product of both parts, filtered by agreement.
             /// </summary>
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt){
-                var acc=(IMatchResult)currBs;
+                var acc= currBs;
                 if(compound is Db2CheckConstraintDefinition c){
                     System.Collections.Generic.IEnumerable<IMatchResult> mmr;
                     if(c.SearchCondition.HasValue && SearchConditionPropMatcher.Specified){
@@ -331,7 +331,7 @@ namespace Miberia.DB2.Sql.Ast.AMG{
             /// adds no bindings.
             /// </summary>
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt){
-                var acc=(IMatchResult)currBs;
+                var acc= currBs;
                 if(compound is Db2DataInitiallyDeferred){
                     yield return acc;
                 }
@@ -366,7 +366,7 @@ namespace Miberia.DB2.Sql.Ast.AMG{
                 return rslt;
             }
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt){
-                var acc=(IMatchResult)currBs;
+                var acc= currBs;
                 if(compound is Db2DefinitionOnly){
                     yield return acc;
                 }
@@ -408,7 +408,7 @@ namespace Miberia.DB2.Sql.Ast.AMG{
             /// this node.
             /// </summary>
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt){
-                var acc=(IMatchResult)currBs;
+                var acc= currBs;
                 if(compound is Db2ForStringSubtypeData c){
                     foreach(var kw in StringSubtypePropMatcher.MultiMatchAtom(c.StringSubtype,acc,ctxt)){
                         acc = kw;
@@ -451,7 +451,7 @@ namespace Miberia.DB2.Sql.Ast.AMG{
                 return rslt;
             }
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt){
-                var acc=(IMatchResult)currBs;
+                var acc= currBs;
                 if(compound is Db2Hierarchy c){
                     foreach(var kw in HierarchyNamePropMatcher.MultiMatchCompound(c.HierarchyName,acc,ctxt)){
                         acc = kw;
@@ -495,7 +495,7 @@ namespace Miberia.DB2.Sql.Ast.AMG{
                 return rslt;
             }
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt){
-                var acc=(IMatchResult)currBs;
+                var acc= currBs;
                 if(compound is Db2MaintainedBy c){
                     foreach(var kw in KeywordPropMatcher.MultiMatchAtom(c.Keyword,acc,ctxt)){
                         acc = kw;
@@ -548,7 +548,7 @@ namespace Miberia.DB2.Sql.Ast.AMG{
             /// combined binding, or none if either part has no match.
             /// </summary>
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt){
-                var acc=(IMatchResult)currBs;
+                var acc= currBs;
                 if(compound is Db2MaterializedQueryDefinition c){
                     foreach(var kw in AsSubqueryPropMatcher.MultiMatchCompound(c.AsSubquery,acc,ctxt)){
                         acc = kw;

@@ -937,7 +937,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
                     {
                         // Both sides leave the option out, which counts as a match that adds no
                         // bindings.
-                        curr = (IMatchResult)new MatchResult(true);
+                        curr = new MatchResult(true);
                     }
                     else
                     {

@@ -705,7 +705,7 @@ public class Db2DeleteStatementMatcher: BaseTypeMatcher
             {
               insideBs = AssignmentClauseItem;
               IEnumerable<IMatchResult> Where;
-              var whereClause = ((Miberia.AnsiSql.AST.SqlDelete)comp).Where;
+              var whereClause = comp.Where;
               if(whereClause.HasValue && this.WherePropMatcher.Specified)
               {
                 Where = this.WherePropMatcher.Matcher.MultiMatchCompound(whereClause.Value, insideBs, ctxt);

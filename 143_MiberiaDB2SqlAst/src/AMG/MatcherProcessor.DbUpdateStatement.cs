@@ -332,13 +332,13 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						foreach (IMatchResult r2 in PeriodClausePropMatcher.Matcher.MultiMatchCompound(temp_Db2UpdateTargetName.PeriodClause.Value, temp_0001, ctxt)) 
 						{
 							temp_0001 = r2;
-							if(((SqlUpdateTarget)temp_Db2UpdateTargetName).AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified) {					
-								foreach (IMatchResult r3 in AsCorrelationNamePropMatcher.Matcher.MultiMatchCompound(((SqlUpdateTarget)temp_Db2UpdateTargetName).AsCorrelationName.Value, temp_0001, ctxt)) 
+							if(temp_Db2UpdateTargetName.AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified) {					
+								foreach (IMatchResult r3 in AsCorrelationNamePropMatcher.Matcher.MultiMatchCompound(temp_Db2UpdateTargetName.AsCorrelationName.Value, temp_0001, ctxt)) 
 								{
 									temp_0001 = r3;
 									yield return temp_0001;
 								}
-							} else if (!((SqlUpdateTarget)temp_Db2UpdateTargetName).AsCorrelationName.HasValue && !AsCorrelationNamePropMatcher.Specified) {
+							} else if (!temp_Db2UpdateTargetName.AsCorrelationName.HasValue && !AsCorrelationNamePropMatcher.Specified) {
 								foreach (IMatchResult r3 in  MatchResult.SingleElementSequence(temp_0001)) 
 								{
 									temp_0001 = r3;
@@ -352,13 +352,13 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						foreach (IMatchResult r2 in  MatchResult.SingleElementSequence(temp_0001)) 
 						{
 							temp_0001 = r2;
-							if(((SqlUpdateTarget)temp_Db2UpdateTargetName).AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified) {					
-								foreach (IMatchResult r3 in AsCorrelationNamePropMatcher.Matcher.MultiMatchCompound(((SqlUpdateTarget)temp_Db2UpdateTargetName).AsCorrelationName.Value, temp_0001, ctxt)) 
+							if(temp_Db2UpdateTargetName.AsCorrelationName.HasValue && AsCorrelationNamePropMatcher.Specified) {					
+								foreach (IMatchResult r3 in AsCorrelationNamePropMatcher.Matcher.MultiMatchCompound(temp_Db2UpdateTargetName.AsCorrelationName.Value, temp_0001, ctxt)) 
 								{
 									temp_0001 = r3;
 									yield return temp_0001;
 								}
-							} else if (!((SqlUpdateTarget)temp_Db2UpdateTargetName).AsCorrelationName.HasValue && !AsCorrelationNamePropMatcher.Specified) {
+							} else if (!temp_Db2UpdateTargetName.AsCorrelationName.HasValue && !AsCorrelationNamePropMatcher.Specified) {
 								foreach (IMatchResult r3 in  MatchResult.SingleElementSequence(temp_0001)) 
 								{
 									temp_0001 = r3;

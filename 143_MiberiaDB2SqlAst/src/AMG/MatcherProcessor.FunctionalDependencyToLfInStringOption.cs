@@ -641,11 +641,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// DerivedTable is read through SqlDerivedTableFactor and Options through
 					// SqlTableFactor, so this matcher relies on Db2LateralTableFactor deriving
 					// from both.
-					propResult = DerivedTablePropMatcher.MatchCompound(((SqlDerivedTableFactor)node).DerivedTable);
+					propResult = DerivedTablePropMatcher.MatchCompound(node.DerivedTable);
 					if (!propResult.Success)
 						return propResult;
 					result = result.Combine(propResult);
-					propResult = OptionsPropMatcher.Match(0, ((SqlTableFactor)node).Options);
+					propResult = OptionsPropMatcher.Match(0, node.Options);
 					if (!propResult.Success)
 						return propResult;
 					result = result.Combine(propResult);
@@ -689,10 +689,10 @@ namespace Miberia.DB2.Sql.Ast.AMG
 							// DerivedTable and Options are always present, so they are matched
 							// without the optional check. Each level builds on the result produced
 							// by the level above it.
-							foreach (var derivedTableResult in DerivedTablePropMatcher.MultiMatchCompound(((SqlDerivedTableFactor)node).DerivedTable, current, ctxt))
+							foreach (var derivedTableResult in DerivedTablePropMatcher.MultiMatchCompound(node.DerivedTable, current, ctxt))
 							{
 								current = derivedTableResult;
-								foreach (var optionsResult in OptionsPropMatcher.MultiMatch(0, ((SqlTableFactor)node).Options, current, ctxt))
+								foreach (var optionsResult in OptionsPropMatcher.MultiMatch(0, node.Options, current, ctxt))
 								{
 									current = optionsResult;
 									yield return current;

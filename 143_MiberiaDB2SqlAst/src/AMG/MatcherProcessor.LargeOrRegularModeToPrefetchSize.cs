@@ -58,8 +58,8 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override void GenerateMatchinePattern(StringBuilder builder)
             {
                 builder.Append("(");
-                builder.Append(((System.String)(@"Db2LargeOrRegularMode _")));
-                builder.Append(((System.String)(": (")));
+                builder.Append(@"Db2LargeOrRegularMode _");
+                builder.Append(": (");
                 builder.Append("(");
                 builder.Append("@`_.Keyword` :");
                 this.KeywordPropMatcher.GenerateMatchinePattern(builder);
@@ -201,8 +201,8 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override void GenerateMatchinePattern(StringBuilder builder)
             {
                 builder.Append("(");
-                builder.Append(((System.String)(@"Db2ManagedByAutomaticStorage _")));
-                builder.Append(((System.String)(": (")));
+                builder.Append(@"Db2ManagedByAutomaticStorage _");
+                builder.Append(": (");
                 builder.Append("(");
                 builder.Append("@`_.StorageGroup` :");
                 this.StorageGroupPropMatcher.GenerateMatchinePattern(builder);
@@ -309,8 +309,8 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override void GenerateMatchinePattern(StringBuilder builder)
             {
                 builder.Append("(");
-                builder.Append(((System.String)(@"Db2ManagedByDatabase _")));
-                builder.Append(((System.String)(": (")));
+                builder.Append(@"Db2ManagedByDatabase _");
+                builder.Append(": (");
                 builder.Append("(");
                 builder.Append("@`_.UsingContainers` :");
                 this.UsingContainersPropMatcher.GenerateMatchinePattern(builder);
@@ -373,8 +373,8 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override void GenerateMatchinePattern(StringBuilder builder)
             {
                 builder.Append("(");
-                builder.Append(((System.String)(@"Db2ManagedBySystem _")));
-                builder.Append(((System.String)(": (")));
+                builder.Append(@"Db2ManagedBySystem _");
+                builder.Append(": (");
                 builder.Append("(");
                 builder.Append("@`_.Containers` :");
                 this.ContainersPropMatcher.GenerateMatchinePattern(builder);
@@ -516,8 +516,8 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override void GenerateMatchinePattern(StringBuilder builder)
             {
                 builder.Append("(");
-                builder.Append(((System.String)(@"Db2Maxsize _")));
-                builder.Append(((System.String)(": (")));
+                builder.Append(@"Db2Maxsize _");
+                builder.Append(": (");
                 builder.Append("(");
                 builder.Append("@`_.Size` :");
                 this.SizePropMatcher.GenerateMatchinePattern(builder);
@@ -594,8 +594,8 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override void GenerateMatchinePattern(StringBuilder builder)
             {
                 builder.Append("(");
-                builder.Append(((System.String)(@"Db2OnDBPartitionsClause _")));
-                builder.Append(((System.String)(": (")));
+                builder.Append(@"Db2OnDBPartitionsClause _");
+                builder.Append(": (");
                 builder.Append("(");
                 builder.Append("@`_.Keyword` :");
                 this.KeywordPropMatcher.GenerateMatchinePattern(builder);
@@ -700,8 +700,8 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override void GenerateMatchinePattern(StringBuilder builder)
             {
                 builder.Append("(");
-                builder.Append(((System.String)(@"Db2Overhead _")));
-                builder.Append(((System.String)(": (")));
+                builder.Append(@"Db2Overhead _");
+                builder.Append(": (");
                 builder.Append("(");
                 builder.Append("@`_.MillsecondsOrInherit` :");
                 this.MillsecondsOrInheritPropMatcher.GenerateMatchinePattern(builder);
@@ -799,8 +799,8 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override void GenerateMatchinePattern(StringBuilder builder)
             {
                 builder.Append("(");
-                builder.Append(((System.String)(@"Db2PageSizeClause _")));
-                builder.Append(((System.String)(": (")));
+                builder.Append(@"Db2PageSizeClause _");
+                builder.Append(": (");
                 builder.Append("(");
                 builder.Append("@`_.Size` :");
                 this.SizePropMatcher.GenerateMatchinePattern(builder);

@@ -121,7 +121,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// The result variable is reused for the set clause list. Properties are
 					// checked in declaration order, and the first failure is returned as it
 					// stands, without combining it with earlier successes.
-					PeriodClausePropResult = this.SetClauseListPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<SqlExpr>)node.SetClauseList);
+					PeriodClausePropResult = this.SetClauseListPropMatcher.Match(0, node.SetClauseList);
 					if (!PeriodClausePropResult.Success)
 					{
 						return PeriodClausePropResult;
@@ -182,7 +182,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 							// The list matcher always starts at index 0 and receives the bindings
 							// from the current outer result, not from currBs. This keeps the
 							// bindings of one branch out of the others.
-							System.Collections.Generic.IEnumerator<IMatchResult> SetClauseListPropResultEnum = this.SetClauseListPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<SqlExpr>)node.SetClauseList, nexts, ctxt).GetEnumerator();
+							System.Collections.Generic.IEnumerator<IMatchResult> SetClauseListPropResultEnum = this.SetClauseListPropMatcher.MultiMatch(0, node.SetClauseList, nexts, ctxt).GetEnumerator();
 							try
 							{
 								while (SetClauseListPropResultEnum.MoveNext())
@@ -343,7 +343,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					result = result.Combine(QueryPropResult);
 					// The query result variable is reused for the options. A failure in either
 					// property is returned directly.
-					QueryPropResult = this.OptionsPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<ISqlTableFactorOption>)node.Options);
+					QueryPropResult = this.OptionsPropMatcher.Match(0, node.Options);
 					if (!QueryPropResult.Success)
 					{
 						return QueryPropResult;
@@ -372,7 +372,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						while (QueryPropResultEnum.MoveNext())
 						{
 							nexts = QueryPropResultEnum.Current;
-							System.Collections.Generic.IEnumerator<IMatchResult> OptionsPropResultEnum = this.OptionsPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<ISqlTableFactorOption>)node.Options, nexts, ctxt).GetEnumerator();
+							System.Collections.Generic.IEnumerator<IMatchResult> OptionsPropResultEnum = this.OptionsPropMatcher.MultiMatch(0, node.Options, nexts, ctxt).GetEnumerator();
 							try
 							{
 								while (OptionsPropResultEnum.MoveNext())

@@ -34,7 +34,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				// through unchanged. If only one has it, the node fails.
 				if(casted.TypedTableOption != default && this.TypedTableOptionPropMatcher.Specified)
 				{
-					possibilities_TypedTableOption = this.TypedTableOptionPropMatcher.Matcher.MultiMatchCompound((ICompound) casted.TypedTableOption.Value, currMatch, ctxt);
+					possibilities_TypedTableOption = this.TypedTableOptionPropMatcher.Matcher.MultiMatchCompound(casted.TypedTableOption.Value, currMatch, ctxt);
 				}
 				else if(casted.TypedTableOption == default && !this.TypedTableOptionPropMatcher.Specified)
 				{
@@ -116,7 +116,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				// absent is a success with no bindings. Any disagreement is a failure.
 				if(casted.Lpar != default && this.LparPropMatcher.Specified)
 				{
-					subMatch = LparPropMatcher.Matcher.MatchAtom((Atom) casted.Lpar.Value);
+					subMatch = LparPropMatcher.Matcher.MatchAtom(casted.Lpar.Value);
 				}
 				else if(casted.Lpar == default && !this.LparPropMatcher.Specified)
 				{
@@ -138,7 +138,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						retVal = retVal.Combine(subMatch);
 						if(casted.UNCHECKED != default && this.UNCHECKEDPropMatcher.Specified)
 						{
-							subMatch = UNCHECKEDPropMatcher.Matcher.MatchAtom((Atom) casted.UNCHECKED.Value);
+							subMatch = UNCHECKEDPropMatcher.Matcher.MatchAtom(casted.UNCHECKED.Value);
 						}
 						else if(casted.UNCHECKED == default && !this.UNCHECKEDPropMatcher.Specified)
 						{
@@ -154,7 +154,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						retVal = retVal.Combine(subMatch);
 						if(casted.Rpar != default && this.RparPropMatcher.Specified)
 						{
-							subMatch = RparPropMatcher.Matcher.MatchAtom((Atom) casted.Rpar.Value);
+							subMatch = RparPropMatcher.Matcher.MatchAtom(casted.Rpar.Value);
 						}
 						else if(casted.Rpar == default && !this.RparPropMatcher.Specified)
 						{
@@ -189,7 +189,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					IEnumerable<IMatchResult> possibilities;
 					if(casted.Lpar != default && this.LparPropMatcher.Specified)
 					{
-						possibilities = this.LparPropMatcher.Matcher.MultiMatchAtom((Atom) casted.Lpar.Value, currMatch, ctxt);
+						possibilities = this.LparPropMatcher.Matcher.MultiMatchAtom(casted.Lpar.Value, currMatch, ctxt);
 					}
 					else if(casted.Lpar == default && !this.LparPropMatcher.Specified)
 					{
@@ -214,7 +214,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 							IEnumerable<IMatchResult> possibilities_UNCHECKED;
 				if(casted.UNCHECKED != default && this.UNCHECKEDPropMatcher.Specified)
 				{
-					possibilities_UNCHECKED = this.UNCHECKEDPropMatcher.Matcher.MultiMatchAtom((Atom) casted.UNCHECKED.Value, currMatch, ctxt);
+					possibilities_UNCHECKED = this.UNCHECKEDPropMatcher.Matcher.MultiMatchAtom(casted.UNCHECKED.Value, currMatch, ctxt);
 				}
 				else if(casted.UNCHECKED == default && !this.UNCHECKEDPropMatcher.Specified)
 				{
@@ -234,7 +234,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 								IEnumerable<IMatchResult> possibilities_Rpar;
 				if(casted.Rpar != default && this.RparPropMatcher.Specified)
 				{
-					possibilities_Rpar = this.RparPropMatcher.Matcher.MultiMatchAtom((Atom) casted.Rpar.Value, currMatch, ctxt);
+					possibilities_Rpar = this.RparPropMatcher.Matcher.MultiMatchAtom(casted.Rpar.Value, currMatch, ctxt);
 				}
 				else if(casted.Rpar == default && !this.RparPropMatcher.Specified)
 				{
@@ -310,7 +310,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					retVal = new MatchResult(true);
 					// TimeDefinition is matched as an atom and BeginEndColumnNames as a compound.
 					// Both are required, and the first failure is returned.
-					IMatchResult subMatch = TimeDefinitionPropMatcher.MatchAtom((Atom) casted.TimeDefinition);
+					IMatchResult subMatch = TimeDefinitionPropMatcher.MatchAtom(casted.TimeDefinition);
 					if(!subMatch.Success)
 						return subMatch;
 					retVal = retVal.Combine(subMatch);
@@ -335,7 +335,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				if (compound is Db2PeriodDefinition)
 				{
 					var casted = ((Db2PeriodDefinition)compound);
-					var possibilities_TimeDefinition = TimeDefinitionPropMatcher.MultiMatchAtom((Atom) casted.TimeDefinition, currMatch, ctxt);
+					var possibilities_TimeDefinition = TimeDefinitionPropMatcher.MultiMatchAtom(casted.TimeDefinition, currMatch, ctxt);
 					foreach(var TimeDefinitionMatch in possibilities_TimeDefinition)
 					{
 						currMatch = TimeDefinitionMatch;
@@ -553,7 +553,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					var casted = ((Db2RefreshDeferredImmediate)compound);
 					retVal = new MatchResult(true);
 					// Keyword is matched as an atom. Its result decides the whole node.
-					IMatchResult subMatch = KeywordPropMatcher.MatchAtom((Atom) casted.Keyword);
+					IMatchResult subMatch = KeywordPropMatcher.MatchAtom(casted.Keyword);
 					if(!subMatch.Success)
 						return subMatch;
 					retVal = retVal.Combine(subMatch);
@@ -571,7 +571,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				{
 					var casted = ((Db2RefreshDeferredImmediate)compound);
 					// One result per way Keyword matches as an atom.
-					var possibilities_Keyword = KeywordPropMatcher.MultiMatchAtom((Atom) casted.Keyword, currMatch, ctxt);
+					var possibilities_Keyword = KeywordPropMatcher.MultiMatchAtom(casted.Keyword, currMatch, ctxt);
 					foreach(var KeywordMatch in possibilities_Keyword)
 					{
 						currMatch = KeywordMatch;
@@ -615,7 +615,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				// and is matched only after the list check passes.
 				if(casted.ColumnNameList != default && this.ColumnNameListPropMatcher.Specified)
 				{
-					subMatch = ColumnNameListPropMatcher.Matcher.MatchCompound((ICompound) casted.ColumnNameList.Value);
+					subMatch = ColumnNameListPropMatcher.Matcher.MatchCompound(casted.ColumnNameList.Value);
 				}
 				else if(casted.ColumnNameList == default && !this.ColumnNameListPropMatcher.Specified)
 				{
@@ -650,7 +650,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// A presence mismatch on ColumnNameList ends the sequence with no results.
 					if(casted.ColumnNameList != default && this.ColumnNameListPropMatcher.Specified)
 					{
-						possibilities = this.ColumnNameListPropMatcher.Matcher.MultiMatchCompound((ICompound) casted.ColumnNameList.Value, currMatch, ctxt);
+						possibilities = this.ColumnNameListPropMatcher.Matcher.MultiMatchCompound(casted.ColumnNameList.Value, currMatch, ctxt);
 					}
 					else if(casted.ColumnNameList == default && !this.ColumnNameListPropMatcher.Specified)
 					{

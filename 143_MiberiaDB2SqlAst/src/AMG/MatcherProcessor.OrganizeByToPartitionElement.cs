@@ -64,7 +64,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var bsResult = currBs;
-                if (((Object)compound) is Db2OrganizeBy)
+                if (compound is Db2OrganizeBy)
                 {
                     var Node = (Db2OrganizeBy)(Object)compound;
 
@@ -120,7 +120,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 
             public override IMatchResult Match(ICompound compound)
             {
-                if (((Object)compound) is Db2OrganizeByDimensionsClause)
+                if (compound is Db2OrganizeByDimensionsClause)
                 {
                     var Node = (Db2OrganizeByDimensionsClause)(Object)compound;
                     IMatchResult result = new MatchResult(true);
@@ -200,7 +200,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var bsResult = currBs;
-                if (((Object)compound) is Db2OrganizeByDimensionsClause)
+                if (compound is Db2OrganizeByDimensionsClause)
                 {
                     var Node = (Db2OrganizeByDimensionsClause)(Object)compound;
 
@@ -310,7 +310,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 
             public override IMatchResult Match(ICompound compound)
             {
-                if (((Object)compound) is Db2OrganizeByInsertTime)
+                if (compound is Db2OrganizeByInsertTime)
                 {
                     var Node = (Db2OrganizeByInsertTime)(Object)compound;
                     IMatchResult result = new MatchResult(true);
@@ -373,7 +373,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var bsResult = currBs;
-                if (((Object)compound) is Db2OrganizeByInsertTime)
+                if (compound is Db2OrganizeByInsertTime)
                 {
                     var Node = (Db2OrganizeByInsertTime)(Object)compound;
 
@@ -465,7 +465,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 
             public override IMatchResult Match(ICompound compound)
             {
-                if (((Object)compound) is Db2OrganizeByKeySequence)
+                if (compound is Db2OrganizeByKeySequence)
                 {
                     var Node = (Db2OrganizeByKeySequence)(Object)compound;
                     IMatchResult result = new MatchResult(true);
@@ -538,7 +538,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var bsResult = currBs;
-                if (((Object)compound) is Db2OrganizeByKeySequence)
+                if (compound is Db2OrganizeByKeySequence)
                 {
                     var Node = (Db2OrganizeByKeySequence)(Object)compound;
 
@@ -636,7 +636,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 
             public override IMatchResult Match(ICompound compound)
             {
-                if (((Object)compound) is Db2OrganizeByRowColumn)
+                if (compound is Db2OrganizeByRowColumn)
                 {
                     var Node = (Db2OrganizeByRowColumn)(Object)compound;
                     IMatchResult result = new MatchResult(true);
@@ -665,7 +665,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var bsResult = currBs;
-                if (((Object)compound) is Db2OrganizeByRowColumn)
+                if (compound is Db2OrganizeByRowColumn)
                 {
                     var Node = (Db2OrganizeByRowColumn)(Object)compound;
 
@@ -717,7 +717,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 
             public override IMatchResult Match(ICompound compound)
             {
-                if (((Object)compound) is Db2PartitionBySize)
+                if (compound is Db2PartitionBySize)
                 {
                     var Node = (Db2PartitionBySize)(Object)compound;
                     IMatchResult result = new MatchResult(true);
@@ -792,7 +792,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var bsResult = currBs;
-                if (((Object)compound) is Db2PartitionBySize)
+                if (compound is Db2PartitionBySize)
                 {
                     var Node = (Db2PartitionBySize)(Object)compound;
 
@@ -904,7 +904,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
             /// </summary>
             public override IMatchResult Match(ICompound compound)
             {
-                if (((Object)compound) is Db2PartitionElement)
+                if (compound is Db2PartitionElement)
                 {
                     var Node = (Db2PartitionElement)(Object)compound;
                     IMatchResult result = new MatchResult(true);

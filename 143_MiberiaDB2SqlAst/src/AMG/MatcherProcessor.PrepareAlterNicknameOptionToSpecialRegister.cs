@@ -356,7 +356,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
         {
             var actual = (Db2LikeClauseColumnDefaultOption) xP;
             return Factory.CreateDb2LikeClauseColumnDefaultOptionMatcher(
-                PrepareAtomValueMatcher(((SqlTableLikeClauseOption)actual).Keyword, ctxt),
+                PrepareAtomValueMatcher(actual.Keyword, ctxt),
                 PrepareOptionTypeMatcher(false , 
                     actual.Column.HasValue ? PrepareAtomValueMatcher(actual.Column.Value, ctxt) : null));
         }
@@ -364,7 +364,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
         {
             var actual = (Db2LikeClauseIdentityOption) xP;
             return Factory.CreateDb2LikeClauseIdentityOptionMatcher(
-                PrepareAtomValueMatcher(((SqlTableLikeClauseOption)actual).Keyword, ctxt),
+                PrepareAtomValueMatcher(actual.Keyword, ctxt),
                 PrepareOptionTypeMatcher(true , 
                     actual.ColumnAttribute.HasValue ? PrepareTypeMatcher(actual.ColumnAttribute.Value, ctxt) : null));
         }

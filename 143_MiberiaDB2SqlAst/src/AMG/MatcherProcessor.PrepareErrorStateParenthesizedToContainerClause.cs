@@ -18,12 +18,12 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareErrorStateWithParenthesizedConditionMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2ErrorStateWithParenthesizedConditionMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ErrorStateWithParenthesizedCondition)xP).SqlState.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ErrorStateWithParenthesizedCondition)xP).SqlState.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ErrorStateWithParenthesizedCondition)xP).Value.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ErrorStateWithParenthesizedCondition)xP).Value.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2ErrorStateWithParenthesizedCondition)xP).StateCode, ctxt), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2ErrorStateWithParenthesizedCondition)xP).Expr, ctxt));
+			return this.Factory.CreateDb2ErrorStateWithParenthesizedConditionMatcher(this.PrepareOptionTypeMatcher(false, ((Db2ErrorStateWithParenthesizedCondition)xP).SqlState.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ErrorStateWithParenthesizedCondition)xP).SqlState.Value, ctxt) : null), this.PrepareOptionTypeMatcher(false, ((Db2ErrorStateWithParenthesizedCondition)xP).Value.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ErrorStateWithParenthesizedCondition)xP).Value.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound)((Db2ErrorStateWithParenthesizedCondition)xP).StateCode, ctxt), this.PrepareTypeMatcher((ICompound)((Db2ErrorStateWithParenthesizedCondition)xP).Expr, ctxt));
 		}
 
 		public virtual IMatcher PrepareSpecificConditionNameMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2SpecificConditionNameMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2SpecificConditionName)xP).ConditionName, ctxt));
+			return this.Factory.CreateDb2SpecificConditionNameMatcher(this.PrepareTypeMatcher((ICompound)((Db2SpecificConditionName)xP).ConditionName, ctxt));
 		}
 
 		/// <summary>
@@ -31,7 +31,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareSpecificConditionSqlStateMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2SpecificConditionSqlStateMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2SpecificConditionSqlState)xP).SqlStateBody, ctxt));
+			return this.Factory.CreateDb2SpecificConditionSqlStateMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2SpecificConditionSqlState)xP).SqlStateBody, ctxt));
 		}
 
 		/// <summary>
@@ -43,12 +43,12 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareInsertIntoValuesMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2InsertIntoValuesMatcher(this.PrepareOptionTypeMatcher(true, (IMatcher)(((Db2InsertIntoValues)xP).ColumnList.HasValue ? this.PrepareTypeMatcher((ICompound)((Db2InsertIntoValues)xP).ColumnList.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(true, (IMatcher)(((Db2InsertIntoValues)xP).IncludeColumns.HasValue ? this.PrepareTypeMatcher((ICompound)((Db2InsertIntoValues)xP).IncludeColumns.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2InsertIntoValues)xP).Values, ctxt));
+			return this.Factory.CreateDb2InsertIntoValuesMatcher(this.PrepareOptionTypeMatcher(true, ((Db2InsertIntoValues)xP).ColumnList.HasValue ? this.PrepareTypeMatcher((ICompound)((Db2InsertIntoValues)xP).ColumnList.Value, ctxt) : null), this.PrepareOptionTypeMatcher(true, ((Db2InsertIntoValues)xP).IncludeColumns.HasValue ? this.PrepareTypeMatcher((ICompound)((Db2InsertIntoValues)xP).IncludeColumns.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound)((Db2InsertIntoValues)xP).Values, ctxt));
 		}
 
 		public virtual IMatcher PrepareInsertionQueryTargetMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2InsertionQueryTargetMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2InsertionQueryTarget)xP).Query, ctxt));
+			return this.Factory.CreateDb2InsertionQueryTargetMatcher(this.PrepareTypeMatcher((ICompound)((Db2InsertionQueryTarget)xP).Query, ctxt));
 		}
 
 		/// <summary>
@@ -58,7 +58,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		public virtual IMatcher PrepareInsertStatementMatcher(ICompound xP, IPrepareContext ctxt)
 		{
 			// A null node in InsertStart or Body is not checked for here.
-			return (IMatcher)this.Factory.CreateDb2InsertStatementMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2InsertStatement)xP).InsertStart, ctxt), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2InsertStatement)xP).Body, ctxt), this.PrepareOptionTypeMatcher(true, (IMatcher)(((Db2InsertStatement)xP).IsolationClause.HasValue ? this.PrepareTypeMatcher((ICompound)((Db2InsertStatement)xP).IsolationClause.Value, ctxt) : null)));
+			return this.Factory.CreateDb2InsertStatementMatcher(this.PrepareTypeMatcher((ICompound)((Db2InsertStatement)xP).InsertStart, ctxt), this.PrepareTypeMatcher((ICompound)((Db2InsertStatement)xP).Body, ctxt), this.PrepareOptionTypeMatcher(true, ((Db2InsertStatement)xP).IsolationClause.HasValue ? this.PrepareTypeMatcher((ICompound)((Db2InsertStatement)xP).IsolationClause.Value, ctxt) : null));
 		}
 
 		/// <summary>
@@ -68,32 +68,32 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareDiffBMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2DiffBMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2DiffB)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2DiffB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2DiffB)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2DiffB)xP).Right, ctxt));
+			return this.Factory.CreateDb2DiffBMatcher(this.PrepareTypeMatcher((ICompound)((Db2DiffB)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, ((Db2DiffB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2DiffB)xP).Alias.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound)((Db2DiffB)xP).Right, ctxt));
 		}
 
 		public virtual IMatcher PrepareGtEqBMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2GtEqBMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqB)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2GtEqB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2GtEqB)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqB)xP).Right, ctxt));
+			return this.Factory.CreateDb2GtEqBMatcher(this.PrepareTypeMatcher((ICompound)((Db2GtEqB)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, ((Db2GtEqB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2GtEqB)xP).Alias.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound)((Db2GtEqB)xP).Right, ctxt));
 		}
 
 		public virtual IMatcher PrepareGtEqCMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2GtEqCMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqC)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2GtEqC)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2GtEqC)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqC)xP).Right, ctxt));
+			return this.Factory.CreateDb2GtEqCMatcher(this.PrepareTypeMatcher((ICompound)((Db2GtEqC)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, ((Db2GtEqC)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2GtEqC)xP).Alias.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound)((Db2GtEqC)xP).Right, ctxt));
 		}
 
 		public virtual IMatcher PrepareLtEqBMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2LtEqBMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqB)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2LtEqB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2LtEqB)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqB)xP).Right, ctxt));
+			return this.Factory.CreateDb2LtEqBMatcher(this.PrepareTypeMatcher((ICompound)((Db2LtEqB)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, ((Db2LtEqB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2LtEqB)xP).Alias.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound)((Db2LtEqB)xP).Right, ctxt));
 		}
 
 		public virtual IMatcher PrepareLtEqCMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2LtEqCMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqC)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2LtEqC)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2LtEqC)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqC)xP).Right, ctxt));
+			return this.Factory.CreateDb2LtEqCMatcher(this.PrepareTypeMatcher((ICompound)((Db2LtEqC)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, ((Db2LtEqC)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2LtEqC)xP).Alias.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound)((Db2LtEqC)xP).Right, ctxt));
 		}
 
 		public virtual IMatcher PreparePrepareInputClauseMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2PrepareInputClauseMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2PrepareInputClause)xP).Into, ctxt));
+			return this.Factory.CreateDb2PrepareInputClauseMatcher(this.PrepareTypeMatcher((ICompound)((Db2PrepareInputClause)xP).Into, ctxt));
 		}
 
 		/// <summary>
@@ -101,7 +101,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PreparePrepareOutputClauseMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2PrepareOutputClauseMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2PrepareOutputClause)xP).Output.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2PrepareOutputClause)xP).Output.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2PrepareOutputClause)xP).Into, ctxt));
+			return this.Factory.CreateDb2PrepareOutputClauseMatcher(this.PrepareOptionTypeMatcher(false, ((Db2PrepareOutputClause)xP).Output.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2PrepareOutputClause)xP).Output.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound)((Db2PrepareOutputClause)xP).Into, ctxt));
 		}
 
 		/// <summary>
@@ -184,7 +184,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		public virtual IMatcher PrepareInheritSpecialMatcher(ICompound xP, IPrepareContext ctxt)
 		{
 			var parameterInfo = (Db2InheritSpecial)xP;
-			return (IMatcher)this.Factory.CreateDb2InheritSpecialMatcher();
+			return this.Factory.CreateDb2InheritSpecialMatcher();
 		}
 
 		/// <summary>
@@ -192,17 +192,17 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareNullCallMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2NullCallMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2NullCall)xP).Not.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2NullCall)xP).Not.Value, ctxt) : null)));
+			return this.Factory.CreateDb2NullCallMatcher(this.PrepareOptionTypeMatcher(false, ((Db2NullCall)xP).Not.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2NullCall)xP).Not.Value, ctxt) : null));
 		}
 
 		public virtual IMatcher PrepareParallelClauseMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2ParallelClauseMatcher((IMatcher)this.PrepareAtomValueMatcher((Atom)((Db2ParallelClause)xP).AllowDisallow, ctxt));
+			return this.Factory.CreateDb2ParallelClauseMatcher(this.PrepareAtomValueMatcher((Atom)((Db2ParallelClause)xP).AllowDisallow, ctxt));
 		}
 
 		public virtual IMatcher PrepareParameterCcsidMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2ParameterCcsidMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2ParameterCcsid)xP).Ccsid, ctxt));
+			return this.Factory.CreateDb2ParameterCcsidMatcher(this.PrepareTypeMatcher((ICompound)((Db2ParameterCcsid)xP).Ccsid, ctxt));
 		}
 
 		/// <summary>
@@ -255,7 +255,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareSelectMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2SelectMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2Select)xP).Lpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2Select)xP).Lpar.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2Select)xP).SelectBody, ctxt), this.PrepareOptionTypeMatcher(true, (IMatcher)(((SqlSetQuery)xP).OrderBy.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).OrderBy.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(true, (IMatcher)(((SqlSetQuery)xP).ResultOffset.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).ResultOffset.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(true, (IMatcher)(((SqlSetQuery)xP).FetchFirstClause.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).FetchFirstClause.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2Select)xP).Rpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2Select)xP).Rpar.Value, ctxt) : null)));
+			return this.Factory.CreateDb2SelectMatcher(this.PrepareOptionTypeMatcher(false, ((Db2Select)xP).Lpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2Select)xP).Lpar.Value, ctxt) : null), this.PrepareTypeMatcher((ICompound)((Db2Select)xP).SelectBody, ctxt), this.PrepareOptionTypeMatcher(true, ((SqlSetQuery)xP).OrderBy.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).OrderBy.Value, ctxt) : null), this.PrepareOptionTypeMatcher(true, ((SqlSetQuery)xP).ResultOffset.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).ResultOffset.Value, ctxt) : null), this.PrepareOptionTypeMatcher(true, ((SqlSetQuery)xP).FetchFirstClause.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).FetchFirstClause.Value, ctxt) : null), this.PrepareOptionTypeMatcher(false, ((Db2Select)xP).Rpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2Select)xP).Rpar.Value, ctxt) : null));
 		}
 
 		/// <summary>
@@ -263,7 +263,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareUpdateClauseMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2UpdateClauseMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2UpdateClause)xP).Of.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2UpdateClause)xP).Of.Value, ctxt) : null)), this.PrepareCompoundSequenceTypeMatcher(((Db2UpdateClause)xP).Columns, ctxt));
+			return this.Factory.CreateDb2UpdateClauseMatcher(this.PrepareOptionTypeMatcher(false, ((Db2UpdateClause)xP).Of.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2UpdateClause)xP).Of.Value, ctxt) : null), this.PrepareCompoundSequenceTypeMatcher(((Db2UpdateClause)xP).Columns, ctxt));
 		}
 
 		/// <summary>
@@ -272,7 +272,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareValuesClauseMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2ValuesClauseMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2ValuesClause)xP).ValuesRow, ctxt), this.PrepareOptionTypeMatcher(true, (IMatcher)(((Db2ValuesClause)xP).IntoClause.HasValue ? this.PrepareTypeMatcher((ICompound)((Db2ValuesClause)xP).IntoClause.Value, ctxt) : null)));
+			return this.Factory.CreateDb2ValuesClauseMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2ValuesClause)xP).ValuesRow, ctxt), this.PrepareOptionTypeMatcher(true, ((Db2ValuesClause)xP).IntoClause.HasValue ? this.PrepareTypeMatcher((ICompound)((Db2ValuesClause)xP).IntoClause.Value, ctxt) : null));
 		}
 
 		/// <summary>
@@ -281,7 +281,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareValuesRowMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2ValuesRowMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ValuesRow)xP).Lpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ValuesRow)xP).Lpar.Value, ctxt) : null)), this.PrepareCompoundSequenceTypeMatcher(((Db2ValuesRow)xP).Exprs, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ValuesRow)xP).Rpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ValuesRow)xP).Rpar.Value, ctxt) : null)));
+			return this.Factory.CreateDb2ValuesRowMatcher(this.PrepareOptionTypeMatcher(false, ((Db2ValuesRow)xP).Lpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ValuesRow)xP).Lpar.Value, ctxt) : null), this.PrepareCompoundSequenceTypeMatcher(((Db2ValuesRow)xP).Exprs, ctxt), this.PrepareOptionTypeMatcher(false, ((Db2ValuesRow)xP).Rpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ValuesRow)xP).Rpar.Value, ctxt) : null));
 		}
 
 		/// <summary>
@@ -289,7 +289,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareSetVariableMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2SetVariableMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2SetVariable)xP).Elements, ctxt));
+			return this.Factory.CreateDb2SetVariableMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2SetVariable)xP).Elements, ctxt));
 		}
 
 		/// <summary>
@@ -297,17 +297,17 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareSetVariableElementMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2SetVariableElementMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2SetVariableElement)xP).LeftValue, ctxt), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2SetVariableElement)xP).RightValue, ctxt));
+			return this.Factory.CreateDb2SetVariableElementMatcher(this.PrepareTypeMatcher((ICompound)((Db2SetVariableElement)xP).LeftValue, ctxt), this.PrepareTypeMatcher((ICompound)((Db2SetVariableElement)xP).RightValue, ctxt));
 		}
 
 		public virtual IMatcher PrepareAutoresizeMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2AutoresizeMatcher((IMatcher)this.PrepareAtomValueMatcher((Atom)((Db2Autoresize)xP).Keyword, ctxt));
+			return this.Factory.CreateDb2AutoresizeMatcher(this.PrepareAtomValueMatcher((Atom)((Db2Autoresize)xP).Keyword, ctxt));
 		}
 
 		public virtual IMatcher PrepareBufferPoolMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2BufferPoolMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2BufferPool)xP).BufferPoolName, ctxt));
+			return this.Factory.CreateDb2BufferPoolMatcher(this.PrepareTypeMatcher((ICompound)((Db2BufferPool)xP).BufferPoolName, ctxt));
 		}
 
 		/// <summary>
@@ -315,7 +315,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareContainerClauseMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2ContainerClauseMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2ContainerClause)xP).Containers, ctxt));
+			return this.Factory.CreateDb2ContainerClauseMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2ContainerClause)xP).Containers, ctxt));
 		}
 	}
 }

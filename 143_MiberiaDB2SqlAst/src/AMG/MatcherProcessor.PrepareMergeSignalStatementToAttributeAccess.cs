@@ -142,7 +142,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         return Factory.CreateDb2ParameterDeclarationValueMatcher
         (
             PrepareOptionTypeMatcher(true, x.ParameterMode.HasValue?PrepareTypeMatcher(x.ParameterMode.Value, ctxt):null), 
-            PrepareOptionTypeMatcher(true, ((SqlParameterDeclaration)x).Name.HasValue?PrepareTypeMatcher(((SqlParameterDeclaration)x).Name.Value, ctxt):null), 
+            PrepareOptionTypeMatcher(true, x.Name.HasValue?PrepareTypeMatcher(x.Name.Value, ctxt):null), 
             PrepareTypeMatcher(x.ColumnType, ctxt), 
             PrepareOptionTypeMatcher(true, x.DefaultClause.HasValue?PrepareTypeMatcher(x.DefaultClause.Value, ctxt):null)
         );

@@ -28,7 +28,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// bs through unchanged, and any mismatch ends the whole sequence with no
 					// results.
 					if (ctxt_Db2RootViewDefinitionVar.Lpar.HasValue && LparPropMatcher.Specified)
-						res4LparProp = LparPropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2RootViewDefinitionVar.Lpar.Value, bs, ctxt);
+						res4LparProp = LparPropMatcher.Matcher.MultiMatchAtom(ctxt_Db2RootViewDefinitionVar.Lpar.Value, bs, ctxt);
 					else if (!ctxt_Db2RootViewDefinitionVar.Lpar.HasValue && !LparPropMatcher.Specified)
 						res4LparProp = MatchResult.SingleElementSequence(bs);
 					else
@@ -42,11 +42,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						bs = bs1;
 						// The OID column definition is required, so it is always handed to its
 						// matcher with no presence check.
-						foreach (var bs2 in OIDColumnDefinitionPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)ctxt_Db2RootViewDefinitionVar.OIDColumnDefinition, bs, ctxt)) {
+						foreach (var bs2 in OIDColumnDefinitionPropMatcher.MultiMatchCompound(ctxt_Db2RootViewDefinitionVar.OIDColumnDefinition, bs, ctxt)) {
 							System.Collections.Generic.IEnumerable<IMatchResult> res4CommaProp;
 							bs = bs2;
 							if (ctxt_Db2RootViewDefinitionVar.Comma.HasValue && CommaPropMatcher.Specified)
-								res4CommaProp = CommaPropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2RootViewDefinitionVar.Comma.Value, bs, ctxt);
+								res4CommaProp = CommaPropMatcher.Matcher.MultiMatchAtom(ctxt_Db2RootViewDefinitionVar.Comma.Value, bs, ctxt);
 							else if (!ctxt_Db2RootViewDefinitionVar.Comma.HasValue && !CommaPropMatcher.Specified)
 								res4CommaProp = MatchResult.SingleElementSequence(bs);
 							else
@@ -55,7 +55,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 								System.Collections.Generic.IEnumerable<IMatchResult> resDb2WithOptions;
 								bs = bs3;
 								if (ctxt_Db2RootViewDefinitionVar.Db2WithOptions.HasValue && Db2WithOptionsPropMatcher.Specified)
-									resDb2WithOptions = Db2WithOptionsPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)ctxt_Db2RootViewDefinitionVar.Db2WithOptions.Value, bs, ctxt);
+									resDb2WithOptions = Db2WithOptionsPropMatcher.Matcher.MultiMatchCompound(ctxt_Db2RootViewDefinitionVar.Db2WithOptions.Value, bs, ctxt);
 								else if (!ctxt_Db2RootViewDefinitionVar.Db2WithOptions.HasValue && !Db2WithOptionsPropMatcher.Specified)
 									resDb2WithOptions = MatchResult.SingleElementSequence(bs);
 								else
@@ -63,7 +63,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 								foreach (var bs4 in resDb2WithOptions) {
 									bs = bs4;
 									if (ctxt_Db2RootViewDefinitionVar.Rpar.HasValue && RparPropMatcher.Specified)
-										resRPar = RparPropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2RootViewDefinitionVar.Rpar.Value, bs, ctxt);
+										resRPar = RparPropMatcher.Matcher.MultiMatchAtom(ctxt_Db2RootViewDefinitionVar.Rpar.Value, bs, ctxt);
 									else if (!ctxt_Db2RootViewDefinitionVar.Rpar.HasValue && !RparPropMatcher.Specified)
 										resRPar = MatchResult.SingleElementSequence(bs);
 									else
@@ -154,14 +154,14 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					result = new MatchResult(true);
 					// The under clause is required and is matched before any optional part. If it
 					// fails, the optional parts are never examined.
-					matchResult = UnderClausePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)node.UnderClause);
+					matchResult = UnderClausePropMatcher.MatchCompound(node.UnderClause);
 					if (!matchResult.Success)
 						return matchResult;
 					result = result.Combine(matchResult);
 					// Presence must agree between node and pattern: present on both delegates to
 					// the sub-matcher, absent on both succeeds, and anything else is a failure.
 					if (node.Lpar.HasValue && LparPropMatcher.Specified)
-						matchResult = LparPropMatcher.Matcher.MatchAtom((Atom)node.Lpar.Value);
+						matchResult = LparPropMatcher.Matcher.MatchAtom(node.Lpar.Value);
 					else if (!node.Lpar.HasValue && !LparPropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else
@@ -171,7 +171,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						return matchResult;
 					result = result.Combine(matchResult);
 					if (node.Db2WithOptions.HasValue && Db2WithOptionsPropMatcher.Specified)
-						matchResult = Db2WithOptionsPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)node.Db2WithOptions.Value);
+						matchResult = Db2WithOptionsPropMatcher.Matcher.MatchCompound(node.Db2WithOptions.Value);
 					else if (!node.Db2WithOptions.HasValue && !Db2WithOptionsPropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else
@@ -181,7 +181,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						return matchResult;
 					result = result.Combine(matchResult);
 					if (node.Rpar.HasValue && RparPropMatcher.Specified)
-						matchResult = RparPropMatcher.Matcher.MatchAtom((Atom)node.Rpar.Value);
+						matchResult = RparPropMatcher.Matcher.MatchAtom(node.Rpar.Value);
 					else if (!node.Rpar.HasValue && !RparPropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else
@@ -191,7 +191,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						return matchResult;
 					result = result.Combine(matchResult);
 					if (node.EXTEND.HasValue && EXTENDPropMatcher.Specified)
-						matchResult = EXTENDPropMatcher.Matcher.MatchAtom((Atom)node.EXTEND.Value);
+						matchResult = EXTENDPropMatcher.Matcher.MatchAtom(node.EXTEND.Value);
 					else if (!node.EXTEND.HasValue && !EXTENDPropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else
@@ -214,7 +214,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					Db2SubViewDefinition ctxt_Db2SubViewDefinitionVar = (Db2SubViewDefinition)compound;
 					// Every binding produced by the under clause is extended through the optional
 					// parts in turn.
-					foreach (var bs1 in UnderClausePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)ctxt_Db2SubViewDefinitionVar.UnderClause, bs, ctxt)) {
+					foreach (var bs1 in UnderClausePropMatcher.MultiMatchCompound(ctxt_Db2SubViewDefinitionVar.UnderClause, bs, ctxt)) {
 						System.Collections.Generic.IEnumerable<IMatchResult> resDo;
 						System.Collections.Generic.IEnumerable<IMatchResult> res4LparProp;
 						bs = bs1;
@@ -222,7 +222,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						// iterator then ends with no further results, the same outcome as the
 						// yield break used for the later parts.
 						if (ctxt_Db2SubViewDefinitionVar.Lpar.HasValue && LparPropMatcher.Specified)
-							res4LparProp = LparPropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2SubViewDefinitionVar.Lpar.Value, bs, ctxt);
+							res4LparProp = LparPropMatcher.Matcher.MultiMatchAtom(ctxt_Db2SubViewDefinitionVar.Lpar.Value, bs, ctxt);
 						else if (!ctxt_Db2SubViewDefinitionVar.Lpar.HasValue && !LparPropMatcher.Specified)
 							res4LparProp = MatchResult.SingleElementSequence(bs);
 						else
@@ -230,7 +230,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						foreach (var bs2 in res4LparProp) {
 							bs = bs2;
 							if (ctxt_Db2SubViewDefinitionVar.Db2WithOptions.HasValue && Db2WithOptionsPropMatcher.Specified)
-								resDo = Db2WithOptionsPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)ctxt_Db2SubViewDefinitionVar.Db2WithOptions.Value, bs, ctxt);
+								resDo = Db2WithOptionsPropMatcher.Matcher.MultiMatchCompound(ctxt_Db2SubViewDefinitionVar.Db2WithOptions.Value, bs, ctxt);
 							else if (!ctxt_Db2SubViewDefinitionVar.Db2WithOptions.HasValue && !Db2WithOptionsPropMatcher.Specified)
 								resDo = MatchResult.SingleElementSequence(bs);
 							else
@@ -239,7 +239,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 								System.Collections.Generic.IEnumerable<IMatchResult> resRPar;
 								bs = bs3;
 								if (ctxt_Db2SubViewDefinitionVar.Rpar.HasValue && RparPropMatcher.Specified)
-									resRPar = RparPropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2SubViewDefinitionVar.Rpar.Value, bs, ctxt);
+									resRPar = RparPropMatcher.Matcher.MultiMatchAtom(ctxt_Db2SubViewDefinitionVar.Rpar.Value, bs, ctxt);
 								else if (!ctxt_Db2SubViewDefinitionVar.Rpar.HasValue && !RparPropMatcher.Specified)
 									resRPar = MatchResult.SingleElementSequence(bs);
 								else
@@ -248,7 +248,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 									bs = bs4;
 									System.Collections.Generic.IEnumerable<IMatchResult> res4EXTENDProp1;
 									if (ctxt_Db2SubViewDefinitionVar.EXTEND.HasValue && EXTENDPropMatcher.Specified)
-										res4EXTENDProp1 = EXTENDPropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2SubViewDefinitionVar.EXTEND.Value, bs, ctxt);
+										res4EXTENDProp1 = EXTENDPropMatcher.Matcher.MultiMatchAtom(ctxt_Db2SubViewDefinitionVar.EXTEND.Value, bs, ctxt);
 									else if (!ctxt_Db2SubViewDefinitionVar.EXTEND.HasValue && !EXTENDPropMatcher.Specified)
 										res4EXTENDProp1 = MatchResult.SingleElementSequence(bs);
 									else
@@ -324,7 +324,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// unspecified one matches only nodes without it. The two forms never match
 					// each other.
 					if (node.No.HasValue && NoPropMatcher.Specified)
-						matchResult = NoPropMatcher.Matcher.MatchAtom((Atom)node.No.Value);
+						matchResult = NoPropMatcher.Matcher.MatchAtom(node.No.Value);
 					else if (!node.No.HasValue && !NoPropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else
@@ -345,7 +345,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					Db2WithRowMovement ctxt_Db2WithRowMovementVar = (Db2WithRowMovement)compound;
 					System.Collections.Generic.IEnumerable<IMatchResult> resDo;
 					if (ctxt_Db2WithRowMovementVar.No.HasValue && NoPropMatcher.Specified)
-						resDo = NoPropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2WithRowMovementVar.No.Value, bs, ctxt);
+						resDo = NoPropMatcher.Matcher.MultiMatchAtom(ctxt_Db2WithRowMovementVar.No.Value, bs, ctxt);
 					else if (!ctxt_Db2WithRowMovementVar.No.HasValue && !NoPropMatcher.Specified)
 						resDo = MatchResult.SingleElementSequence(bs);
 					else
@@ -404,7 +404,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					Db2AnchoredDataType node = (Db2AnchoredDataType)compound;
 					result = new MatchResult(true);
 					if (node.Data.HasValue && DataPropMatcher.Specified)
-						matchResult = DataPropMatcher.Matcher.MatchAtom((Atom)node.Data.Value);
+						matchResult = DataPropMatcher.Matcher.MatchAtom(node.Data.Value);
 					else if (!node.Data.HasValue && !DataPropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else
@@ -414,7 +414,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						return matchResult;
 					result = result.Combine(matchResult);
 					if (node.Type.HasValue && TypePropMatcher.Specified)
-						matchResult = TypePropMatcher.Matcher.MatchAtom((Atom)node.Type.Value);
+						matchResult = TypePropMatcher.Matcher.MatchAtom(node.Type.Value);
 					else if (!node.Type.HasValue && !TypePropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else
@@ -424,7 +424,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						return matchResult;
 					result = result.Combine(matchResult);
 					if (node.To.HasValue && ToPropMatcher.Specified)
-						matchResult = ToPropMatcher.Matcher.MatchAtom((Atom)node.To.Value);
+						matchResult = ToPropMatcher.Matcher.MatchAtom(node.To.Value);
 					else if (!node.To.HasValue && !ToPropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else
@@ -434,7 +434,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						return matchResult;
 					result = result.Combine(matchResult);
 					if (node.Row.HasValue && RowPropMatcher.Specified)
-						matchResult = RowPropMatcher.Matcher.MatchAtom((Atom)node.Row.Value);
+						matchResult = RowPropMatcher.Matcher.MatchAtom(node.Row.Value);
 					else if (!node.Row.HasValue && !RowPropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else
@@ -444,7 +444,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						return matchResult;
 					result = result.Combine(matchResult);
 					if (node.Of.HasValue && OfPropMatcher.Specified)
-						matchResult = OfPropMatcher.Matcher.MatchAtom((Atom)node.Of.Value);
+						matchResult = OfPropMatcher.Matcher.MatchAtom(node.Of.Value);
 					else if (!node.Of.HasValue && !OfPropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else
@@ -455,7 +455,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					result = result.Combine(matchResult);
 					// Name is required and is checked last. Any keyword mismatch before it returns
 					// early, so the name matcher is not run.
-					matchResult = NamePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)node.Name);
+					matchResult = NamePropMatcher.MatchCompound(node.Name);
 					if (!matchResult.Success)
 						return matchResult;
 					result = result.Combine(matchResult);
@@ -474,7 +474,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// is not affected.
 					System.Collections.Generic.IEnumerable<IMatchResult> resDo, resDo1, resDo2;
 					if (ctxt_Db2AnchoredDataTypeVar.Data.HasValue && DataPropMatcher.Specified)
-						resDo = DataPropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2AnchoredDataTypeVar.Data.Value, bs, ctxt);
+						resDo = DataPropMatcher.Matcher.MultiMatchAtom(ctxt_Db2AnchoredDataTypeVar.Data.Value, bs, ctxt);
 					else if (!ctxt_Db2AnchoredDataTypeVar.Data.HasValue && !DataPropMatcher.Specified)
 						resDo = MatchResult.SingleElementSequence(bs);
 					else
@@ -483,7 +483,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						System.Collections.Generic.IEnumerable<IMatchResult> res4TypeProp;
 						bs = bs1;
 						if (ctxt_Db2AnchoredDataTypeVar.Type.HasValue && TypePropMatcher.Specified)
-							res4TypeProp = TypePropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2AnchoredDataTypeVar.Type.Value, bs, ctxt);
+							res4TypeProp = TypePropMatcher.Matcher.MultiMatchAtom(ctxt_Db2AnchoredDataTypeVar.Type.Value, bs, ctxt);
 						else if (!ctxt_Db2AnchoredDataTypeVar.Type.HasValue && !TypePropMatcher.Specified)
 							res4TypeProp = MatchResult.SingleElementSequence(bs);
 						else
@@ -491,7 +491,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						foreach (var bs2 in res4TypeProp) {
 							bs = bs2;
 							if (ctxt_Db2AnchoredDataTypeVar.To.HasValue && ToPropMatcher.Specified)
-								resDo = ToPropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2AnchoredDataTypeVar.To.Value, bs, ctxt);
+								resDo = ToPropMatcher.Matcher.MultiMatchAtom(ctxt_Db2AnchoredDataTypeVar.To.Value, bs, ctxt);
 							else if (!ctxt_Db2AnchoredDataTypeVar.To.HasValue && !ToPropMatcher.Specified)
 								resDo = MatchResult.SingleElementSequence(bs);
 							else
@@ -499,7 +499,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 							foreach (var bs3 in resDo) {
 								bs = bs3;
 								if (ctxt_Db2AnchoredDataTypeVar.Row.HasValue && RowPropMatcher.Specified)
-									resDo1 = RowPropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2AnchoredDataTypeVar.Row.Value, bs, ctxt);
+									resDo1 = RowPropMatcher.Matcher.MultiMatchAtom(ctxt_Db2AnchoredDataTypeVar.Row.Value, bs, ctxt);
 								else if (!ctxt_Db2AnchoredDataTypeVar.Row.HasValue && !RowPropMatcher.Specified)
 									resDo1 = MatchResult.SingleElementSequence(bs);
 								else
@@ -507,7 +507,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 								foreach (var bs4 in resDo1) {
 									bs = bs4;
 									if (ctxt_Db2AnchoredDataTypeVar.Of.HasValue && OfPropMatcher.Specified)
-										resDo2 = OfPropMatcher.Matcher.MultiMatchAtom((Atom)ctxt_Db2AnchoredDataTypeVar.Of.Value, bs, ctxt);
+										resDo2 = OfPropMatcher.Matcher.MultiMatchAtom(ctxt_Db2AnchoredDataTypeVar.Of.Value, bs, ctxt);
 									else if (!ctxt_Db2AnchoredDataTypeVar.Of.HasValue && !OfPropMatcher.Specified)
 										resDo2 = MatchResult.SingleElementSequence(bs);
 									else
@@ -516,7 +516,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 										bs = bs5;
 										// Name is matched for every binding that survives the
 										// keyword parts, and every name result is yielded.
-										foreach (var bs6 in NamePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)ctxt_Db2AnchoredDataTypeVar.Name, bs, ctxt)) {
+										foreach (var bs6 in NamePropMatcher.MultiMatchCompound(ctxt_Db2AnchoredDataTypeVar.Name, bs, ctxt)) {
 											bs = bs6;
 											yield return bs;
 										}
@@ -590,14 +590,14 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					result = new MatchResult(true);
 					// The element type is required and checked first, so a failure here returns
 					// before the optional parts are looked at.
-					matchResult = DataTypePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)node.DataType);
+					matchResult = DataTypePropMatcher.MatchCompound(node.DataType);
 					if (!matchResult.Success)
 						return matchResult;
 					result = result.Combine(matchResult);
 					// Expr is a compound, not an atom, so it goes through MatchCompound. The
 					// presence rule is the same as for keyword parts.
 					if (node.Expr.HasValue && ExprPropMatcher.Specified)
-						matchResult = ExprPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)node.Expr.Value);
+						matchResult = ExprPropMatcher.Matcher.MatchCompound(node.Expr.Value);
 					else if (!node.Expr.HasValue && !ExprPropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else
@@ -607,7 +607,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						return matchResult;
 					result = result.Combine(matchResult);
 					if (node.DataType2.HasValue && DataType2PropMatcher.Specified)
-						matchResult = DataType2PropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)node.DataType2.Value);
+						matchResult = DataType2PropMatcher.Matcher.MatchCompound(node.DataType2.Value);
 					else if (!node.DataType2.HasValue && !DataType2PropMatcher.Specified)
 						matchResult = new MatchResult(true);
 					else

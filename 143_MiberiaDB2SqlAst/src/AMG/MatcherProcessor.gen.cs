@@ -498,7 +498,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
                         // and unspecified, or fail.
                         if (node.AsCorrelationName.HasValue && this.AsCorrelationNamePropMatcher.Specified)
                         {
-                            evaluationResult = this.AsCorrelationNamePropMatcher.Matcher.MatchCompound((Miberia.AnsiSql.AST.SqlAsCorrelationName)node.AsCorrelationName.Value);
+                            evaluationResult = this.AsCorrelationNamePropMatcher.Matcher.MatchCompound(node.AsCorrelationName.Value);
                         }
                         else if ((!node.AsCorrelationName.HasValue && !this.AsCorrelationNamePropMatcher.Specified))
                         {
@@ -585,7 +585,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
                     // bindings.
                     if (nd.Into.HasValue && this.IntoPropMatcher.Specified)
                     {
-                        enumerable = (this.IntoPropMatcher.Matcher.MultiMatchAtom((Miberia.AnsiSql.AST.SqlKeyword)nd.Into.Value, access, ctxt));
+                        enumerable = (this.IntoPropMatcher.Matcher.MultiMatchAtom(nd.Into.Value, access, ctxt));
                     }
                     else if ((!nd.Into.HasValue && !this.IntoPropMatcher.Specified))
                     {
@@ -611,7 +611,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
                             // branch.
                             if (nd.AsCorrelationName.HasValue && this.AsCorrelationNamePropMatcher.Specified)
                             {
-                                enumerable1 = (this.AsCorrelationNamePropMatcher.Matcher.MultiMatchCompound((Miberia.AnsiSql.AST.SqlAsCorrelationName)nd.AsCorrelationName.Value, access, ctxt));
+                                enumerable1 = (this.AsCorrelationNamePropMatcher.Matcher.MultiMatchCompound(nd.AsCorrelationName.Value, access, ctxt));
                             }
                             else if ((!nd.AsCorrelationName.HasValue && !this.AsCorrelationNamePropMatcher.Specified))
                             {
