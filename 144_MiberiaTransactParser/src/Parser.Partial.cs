@@ -372,7 +372,7 @@ namespace Miberia.Transact.Parser
                 if (dots != null && names.Count == dots.Count)
                 {
                     // valid name
-                    SqlName name = new TSqlDotSimpleName((SqlOperator)ToDot(dots[0]), ToAtom(names[0]));
+                    SqlName name = new TSqlDotSimpleName(ToDot(dots[0]), ToAtom(names[0]));
                     // Because dots[0] is already used, lenFix is 0, so names[i] pairs with
                     // dots[i].
                     return CreateSqlNameNode(names, dots, len, 0, name);
@@ -413,7 +413,7 @@ namespace Miberia.Transact.Parser
         /// </summary>
         private SqlName CreateSqlNameNode(System.Collections.Generic.IList<Token> names, System.Collections.Generic.IList<Token> dots, int len, int lenFix, SqlName name) {
             for (int i = 1; i < len; i++) {
-                name = CreateDotName(name, ToDot(dots[i - lenFix]), (SqlName)CreateSimpleName(names[i]));
+                name = CreateDotName(name, ToDot(dots[i - lenFix]), CreateSimpleName(names[i]));
             }
             return name;
         }
@@ -432,7 +432,7 @@ namespace Miberia.Transact.Parser
                 // Several names
                 if (dots != null && names.Count == dots.Count)
                 {
-                    var name = new TSqlDotSingleNameExpr((SqlOperator)ToDot(dots[0]), ToAtom(names[0]));
+                    var name = new TSqlDotSingleNameExpr(ToDot(dots[0]), ToAtom(names[0]));
                     return CreateSqlExprNameNode(names, dots, len, 0, name);
                 }
                 // Only a name

@@ -33,7 +33,7 @@ namespace Miberia.Transact.Parser
 				return null;
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._ALTER, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._ALTER, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -50,7 +50,7 @@ namespace Miberia.Transact.Parser
 				return null;
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._PARTITION, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._PARTITION, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -67,7 +67,7 @@ namespace Miberia.Transact.Parser
 				return null;
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._FUNCTION, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._FUNCTION, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -145,7 +145,7 @@ namespace Miberia.Transact.Parser
 				return null;
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._ALTER, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._ALTER, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -162,7 +162,7 @@ namespace Miberia.Transact.Parser
 				return null;
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._PARTITION, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._PARTITION, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -179,7 +179,7 @@ namespace Miberia.Transact.Parser
 				return null;
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(Tokens._SCHEME, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(Tokens._SCHEME, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -211,7 +211,7 @@ namespace Miberia.Transact.Parser
 				return null;
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._NEXT, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._NEXT, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -228,7 +228,7 @@ namespace Miberia.Transact.Parser
 				return null;
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(Tokens._USED, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(Tokens._USED, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -293,7 +293,7 @@ namespace Miberia.Transact.Parser
 			bool mergeTried = false;
 			bool keywordMatched;
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(Tokens._SPLIT, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(Tokens._SPLIT, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				keywordMatched = false;
@@ -317,7 +317,7 @@ namespace Miberia.Transact.Parser
 					// not fail at once; it falls through to the MERGE try.
 					if(c.c.MoveNext())
 					{
-						if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._RANGE, this, default(RObjectType)))
+						if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._RANGE, this, default(RObjectType)))
 						{
 							MλFailed(c.c.Value);
 						}
@@ -360,7 +360,7 @@ namespace Miberia.Transact.Parser
 				
 				mergeTried = true;
 				
-				if(((object)(c.c.Value)) != ((object)(null)) && c.c.Value.MλMatch(AnsiTokens._MERGE, this, default(RObjectType)))
+				if(c.c.Value != null && c.c.Value.MλMatch(AnsiTokens._MERGE, this, default(RObjectType)))
 				{
 					MλMatched(c.c.Value);
 					keywordMatched = true;
@@ -403,7 +403,7 @@ namespace Miberia.Transact.Parser
 				return base.TriggerStart(in s);
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._CREATE, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._CREATE, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -420,7 +420,7 @@ namespace Miberia.Transact.Parser
 				return base.TriggerStart(in s);
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._OR, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._OR, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -437,7 +437,7 @@ namespace Miberia.Transact.Parser
 				return base.TriggerStart(in s);
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._ALTER, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._ALTER, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -454,7 +454,7 @@ namespace Miberia.Transact.Parser
 				return base.TriggerStart(in s);
 			}
 			
-			if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._TRIGGER, this, default(RObjectType)))
+			if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._TRIGGER, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(RootIndex);
@@ -502,7 +502,7 @@ namespace Miberia.Transact.Parser
 			
 			if(c.c.MoveNext())
 			{
-				if(((object)(c.c.Value)) == ((object)(null)) || !c.c.Value.MλMatch(AnsiTokens._FOR, this, default(RObjectType)))
+				if(c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._FOR, this, default(RObjectType)))
 				{
 					MλFailed(c.c.Value);
 				}

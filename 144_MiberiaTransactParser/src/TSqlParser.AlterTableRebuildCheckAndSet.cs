@@ -25,14 +25,14 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
         if (s.MλAlloc(ref c)) {
             checkpoint = c.c.RootIndex;
             if (c.c.MoveNext()) {
-                bool withMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._WITH, (BaseParser)this, default(RObjectType));
+                bool withMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._WITH, this, default(RObjectType));
                 if (!withMatched) {
                     MλFailed(c.c.Value);
                 } else {
                     MλMatched(c.c.Value);
                     Token withKeyword = c.c.Value;
                     if (c.c.MoveNext()) {
-                        bool lparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LPAR, (BaseParser)this, default(RObjectType));
+                        bool lparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LPAR, this, default(RObjectType));
                         if (!lparMatched) {
                             MλFailed(c.c.Value);
                         } else {
@@ -50,7 +50,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
                                 c.c.Sync();
                                 c.c.Commit();
                                 if (c.c.MoveNext()) {
-                                    bool rparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._RPAR, (BaseParser)this, default(RObjectType));
+                                    bool rparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._RPAR, this, default(RObjectType));
                                     if (!rparMatched) {
                                         MλFailed(c.c.Value);
                                     } else {
@@ -83,14 +83,14 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
         if (s.MλAlloc(ref c)) {
             checkpoint = c.c.RootIndex;
             if (c.c.MoveNext()) {
-                bool waitMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._WAIT_AT_LOW_PRIORITY, (BaseParser)this, default(RObjectType));
+                bool waitMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._WAIT_AT_LOW_PRIORITY, this, default(RObjectType));
                 if (!waitMatched) {
                     MλFailed(c.c.Value);
                 } else {
                     MλMatched(c.c.Value);
                     Token waitKeyword = c.c.Value;
                     if (c.c.MoveNext()) {
-                        bool lparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LPAR, (BaseParser)this, default(RObjectType));
+                        bool lparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LPAR, this, default(RObjectType));
                         if (!lparMatched) {
                             MλFailed(c.c.Value);
                         } else {
@@ -105,7 +105,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
                                 c.c.Sync();
                                 c.c.Commit();
                                 if (c.c.MoveNext()) {
-                                    bool commaMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._COMMA, (BaseParser)this, default(RObjectType));
+                                    bool commaMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._COMMA, this, default(RObjectType));
                                     if (!commaMatched) {
                                         MλFailed(c.c.Value);
                                     } else {
@@ -123,7 +123,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
                                             c.c.Sync();
                                             c.c.Commit();
                                             if (c.c.MoveNext()) {
-                                                bool rparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._RPAR, (BaseParser)this, default(RObjectType));
+                                                bool rparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._RPAR, this, default(RObjectType));
                                                 if (!rparMatched) {
                                                     MλFailed(c.c.Value);
                                                 } else {
@@ -156,7 +156,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
         if (s.MλAlloc(ref c)) {
             checkpoint = c.c.RootIndex;
             if (c.c.MoveNext()) {
-                bool partitionMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._PARTITION, (BaseParser)this, default(RObjectType));
+                bool partitionMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._PARTITION, this, default(RObjectType));
                 if (!partitionMatched) {
                     MλFailed(c.c.Value);
                 } else {
@@ -257,7 +257,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
                     // Clearing bit 0 lets NOCHECK be tried again at this new keyword position,
                     // even if an earlier pass already tried it.
                     options &= ~1u;
-                    bool checkMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._CHECK, (BaseParser)this, default(RObjectType));
+                    bool checkMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._CHECK, this, default(RObjectType));
                     if (checkMatched) {
                         MλMatched(c.c.Value);
                         keywordMatched = true;
@@ -270,7 +270,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
                     if (keywordMatched) {
                         checkKeyword = c.c.Value;
                         if (c.c.MoveNext()) {
-                            bool constraintMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._CONSTRAINT, (BaseParser)this, default(RObjectType));
+                            bool constraintMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._CONSTRAINT, this, default(RObjectType));
                             if (!constraintMatched) {
                                 MλFailed(c.c.Value);
                             } else {
@@ -303,7 +303,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
                     // match followed by a failing CONSTRAINT would loop forever.
                     if ((options & 1u) == 0u) {
                         options |= 1u;
-                        bool noCheckMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._NOCHECK, (BaseParser)this, default(RObjectType));
+                        bool noCheckMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._NOCHECK, this, default(RObjectType));
                         if (noCheckMatched) {
                             MλMatched(c.c.Value);
                             keywordMatched = true;
@@ -348,7 +348,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
         if (s.MλAlloc(ref c)) {
             checkpoint = c.c.RootIndex;
             if (c.c.MoveNext()) {
-                bool allMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._ALL, (BaseParser)this, default(RObjectType));
+                bool allMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._ALL, this, default(RObjectType));
                 if (!allMatched) {
                     MλFailed(c.c.Value);
                 } else {
@@ -396,7 +396,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
         if (allocated) {
             checkpoint = c.c.RootIndex;
             if (c.c.MoveNext()) {
-                bool withMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._WITH, (BaseParser)this, default(RObjectType));
+                bool withMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._WITH, this, default(RObjectType));
                 if (!withMatched) {
                     MλFailed(c.c.Value);
                 } else {
@@ -406,7 +406,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
                         // The save taken before testing CHECK is discarded by the rollback if
                         // NOCHECK also fails.
                         c.c.Save();
-                        bool checkMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._CHECK, (BaseParser)this, default(RObjectType));
+                        bool checkMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._CHECK, this, default(RObjectType));
                         if (checkMatched) {
                             MλMatched(c.c.Value);
                             Token checkKeyword = c.c.Value;
@@ -426,7 +426,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
         if (tryNoCheck) {
             // Checks the same token that failed CHECK, so the cursor does not move on between the
             // two tests.
-            bool noCheckMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._NOCHECK, (BaseParser)this, default(RObjectType));
+            bool noCheckMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._NOCHECK, this, default(RObjectType));
             if (noCheckMatched) {
                 MλMatched(c.c.Value);
                 Token noCheckKeyword = c.c.Value;
@@ -449,14 +449,14 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
         if (s.MλAlloc(ref c)) {
             checkpoint = c.c.RootIndex;
             if (c.c.MoveNext()) {
-                bool setMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SET, (BaseParser)this, default(RObjectType));
+                bool setMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SET, this, default(RObjectType));
                 if (!setMatched) {
                     MλFailed(c.c.Value);
                 } else {
                     MλMatched(c.c.Value);
                     Token setKeyword = c.c.Value;
                     if (c.c.MoveNext()) {
-                        bool lparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LPAR, (BaseParser)this, default(RObjectType));
+                        bool lparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LPAR, this, default(RObjectType));
                         if (!lparMatched) {
                             MλFailed(c.c.Value);
                         } else {
@@ -471,7 +471,7 @@ public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser {
                                 c.c.Sync();
                                 c.c.Commit();
                                 if (c.c.MoveNext()) {
-                                    bool rparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._RPAR, (BaseParser)this, default(RObjectType));
+                                    bool rparMatched = c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._RPAR, this, default(RObjectType));
                                     if (!rparMatched) {
                                         MλFailed(c.c.Value);
                                     } else {

@@ -41,7 +41,7 @@ goto L8;
 }
 c.c.Save();
 
-e&=4294967287;if((object)c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._CROSS,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));goto L7;}
+e&=4294967287;if(c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._CROSS,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));goto L7;}
 this.MλMatched((c.c.Value));
 L0: 
 
@@ -50,7 +50,7 @@ if(!(c.c.MoveNext())) {
 goto L6;
 }
 
-if((object)c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._APPLY,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));goto L6;}
+if(c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._APPLY,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));goto L6;}
 this.MλMatched((c.c.Value));
 r = (c.c.Value);
 c.c.Save();
@@ -69,7 +69,7 @@ L2:
 c.c.CreateSlice(l,ref ag);
 // At least one of the table factor and the expression must be present. When both are absent,
 // backtracking goes through L4 and the clause can fail rather than build an empty APPLY.
-if((object)v == null && (object)@as == null) {
+if(v == null && @as == null) {
 goto L4;}
 
 c.c.Save();
@@ -113,7 +113,7 @@ L7:
 if((e&8)==0) {
 e|=8;
 
-if(!((object)c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._OUTER,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))) {
+if(!(c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._OUTER,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))) {
 this.MλMatched((c.c.Value));
 goto L0;}
 this.MλFailed((c.c.Value));}
@@ -156,7 +156,7 @@ if (!(c.c.MoveNext())) {
 goto L3;
 }
 
-if((object)c.c.Value == null || !(c.c.Value.MλMatch(Tokens._REVERT,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));goto L3;}
+if(c.c.Value == null || !(c.c.Value.MλMatch(Tokens._REVERT,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));goto L3;}
 this.MλMatched((c.c.Value));
 n = (c.c.Value);
 c.c.Save();
@@ -166,7 +166,7 @@ e|=2;}
 else {
 e&=4294967293;ag = p;
 
-if(!((object)c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._WITH,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))) {
+if(!(c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._WITH,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))) {
 this.MλMatched((c.c.Value));
 p = (c.c.Value);
 goto L0;}
@@ -308,21 +308,21 @@ e = c.c.RootIndex;
 
 if(c.c.MoveNext()){
 
-if((object)c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._WITH,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
+if(c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._WITH,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
 else {
 this.MλMatched((c.c.Value));
 l = (c.c.Value);
 
 if(c.c.MoveNext()){
 
-if((object)c.c.Value == null || !(c.c.Value.MλMatch(Tokens._COOKIE,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
+if(c.c.Value == null || !(c.c.Value.MλMatch(Tokens._COOKIE,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
 else {
 this.MλMatched((c.c.Value));
 n = (c.c.Value);
 
 if(c.c.MoveNext()){
 
-if((object)c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._INTO,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
+if(c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._INTO,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
 else {
 this.MλMatched((c.c.Value));
 p = (c.c.Value);
@@ -344,21 +344,21 @@ e = c.c.RootIndex;
 
 if(c.c.MoveNext()){
 
-if((object)c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._WITH,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
+if(c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._WITH,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
 else {
 this.MλMatched((c.c.Value));
 al = (c.c.Value);
 
 if(c.c.MoveNext()){
 
-if((object)c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._NO,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
+if(c.c.Value == null || !(c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._NO,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
 else {
 this.MλMatched((c.c.Value));
 @as = (c.c.Value);
 
 if(c.c.MoveNext()){
 
-if((object)c.c.Value == null || !(c.c.Value.MλMatch(Tokens._REVERT,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
+if(c.c.Value == null || !(c.c.Value.MλMatch(Tokens._REVERT,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed((c.c.Value));}
 else {
 this.MλMatched((c.c.Value));
 bc = (c.c.Value);
@@ -388,7 +388,7 @@ e = c.c.RootIndex;
 c.c.Save();
 {f=c.c.CreateFragment();l=Name(ref f);if(Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(l)) {c.c.Rollback();}else {c.c.Sync();c.c.Commit();if(Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref c.c,1,ref n)){
 
-if((object)n == null || !(n.MλMatch(Miberia.AnsiSql.Parser.Tokens._SCOLON,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed(n);}
+if(n == null || !(n.MλMatch(Miberia.AnsiSql.Parser.Tokens._SCOLON,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {this.MλFailed(n);}
 else {
 this.MλMatched(n);
 p = l;

@@ -28,7 +28,7 @@ protected virtual TSqlAuthorizationName AuthorizationName (
   if (s.MλAlloc(ref cursor)) {
     rootIndex = cursor.c.RootIndex;
     if (cursor.c.MoveNext ()) {
-      bool matched = (object)cursor.c.Value != null
+      bool matched = cursor.c.Value != null
         && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._AUTHORIZATION, this, default(RObjectType));
       if (!matched) {
         MλFailed(cursor.c.Value);
@@ -91,7 +91,7 @@ protected override SqlTableIndexDefinition TableIndexDefinition (
       cursor.c.Commit ();
       name = parsedName;
       if (cursor.c.MoveNext()) {
-        bool lparMatched = (object)cursor.c.Value != null
+        bool lparMatched = cursor.c.Value != null
           && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType));
         if (!lparMatched) {
           MλFailed(cursor.c.Value);
@@ -113,7 +113,7 @@ protected override SqlTableIndexDefinition TableIndexDefinition (
             // A missing or mismatched closing parenthesis makes the whole parenthesized
             // alternative fail and falls through to the bare-name alternative.
             if (cursor.c.MoveNext()) {
-              bool rparMatched = (object)cursor.c.Value != null
+              bool rparMatched = cursor.c.Value != null
                 && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType));
               if (!rparMatched) {
                 MλFailed(cursor.c.Value);
@@ -171,7 +171,7 @@ protected virtual TSqlIncludeColumns IncludeColumns (
   if (s.MλAlloc(ref cursor)) {
     rootIndex = cursor.c.RootIndex;
     if (cursor.c.MoveNext ()) {
-      bool matched = (object)cursor.c.Value != null
+      bool matched = cursor.c.Value != null
         && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._INCLUDE, this, default(RObjectType));
       if (!matched) {
         MλFailed(cursor.c.Value);
@@ -222,7 +222,7 @@ protected virtual TSqlSetUserStatement SetUserStatement (
   }
   rootIndex = cursor.c.RootIndex;
   if (cursor.c.MoveNext ()) {
-    bool setUserMatched = (object)cursor.c.Value != null
+    bool setUserMatched = cursor.c.Value != null
       && cursor.c.Value.MλMatch<RObjectType>(Tokens._SETUSER, this, default(RObjectType));
     if (!setUserMatched) {
       MλFailed(cursor.c.Value);
@@ -252,7 +252,7 @@ protected virtual TSqlSetUserStatement SetUserStatement (
         // optional pair can be undone below.
         savedOptional = (withToken, noresetToken);
         bool optionalMatched = false;
-        bool withMatched = (object)cursor.c.Value != null
+        bool withMatched = cursor.c.Value != null
           && cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._WITH, this, default(RObjectType));
         if (!withMatched) {
           MλFailed(cursor.c.Value);
@@ -260,7 +260,7 @@ protected virtual TSqlSetUserStatement SetUserStatement (
           MλMatched(cursor.c.Value);
           withToken = cursor.c.Value;
           if (cursor.c.MoveNext ()) {
-            bool noresetMatched = (object)cursor.c.Value != null
+            bool noresetMatched = cursor.c.Value != null
               && cursor.c.Value.MλMatch<RObjectType>(Tokens._NORESET, this, default(RObjectType));
             if (!noresetMatched) {
               MλFailed(cursor.c.Value);

@@ -128,7 +128,7 @@ namespace Miberia.Transact.Parser
                                 // ')', CONSTRAINT, PRIMARY, INDEX, UNIQUE. Each miss is reported
                                 // through MλFailed before the next one is tried. The order only
                                 // affects which failures get recorded.
-                                if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._COMMA, (BaseParser)this, default(RObjectType)))
+                                if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._COMMA, this, default(RObjectType)))
                                 {
                                     this.MλMatched(optionalRefnNextToken);
                                     followMatched = true;
@@ -140,7 +140,7 @@ namespace Miberia.Transact.Parser
 
                                 if (!followMatched)
                                 {
-                                    if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._RPAR, (BaseParser)this, default(RObjectType)))
+                                    if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._RPAR, this, default(RObjectType)))
                                     {
                                         this.MλMatched(optionalRefnNextToken);
                                         followMatched = true;
@@ -153,7 +153,7 @@ namespace Miberia.Transact.Parser
 
                                 if (!followMatched)
                                 {
-                                    if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._CONSTRAINT, (BaseParser)this, default(RObjectType)))
+                                    if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._CONSTRAINT, this, default(RObjectType)))
                                     {
                                         this.MλMatched(optionalRefnNextToken);
                                         followMatched = true;
@@ -166,7 +166,7 @@ namespace Miberia.Transact.Parser
 
                                 if (!followMatched)
                                 {
-                                    if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._PRIMARY, (BaseParser)this, default(RObjectType)))
+                                    if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._PRIMARY, this, default(RObjectType)))
                                     {
                                         this.MλMatched(optionalRefnNextToken);
                                         followMatched = true;
@@ -179,7 +179,7 @@ namespace Miberia.Transact.Parser
 
                                 if (!followMatched)
                                 {
-                                    if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._INDEX, (BaseParser)this, default(RObjectType)))
+                                    if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._INDEX, this, default(RObjectType)))
                                     {
                                         this.MλMatched(optionalRefnNextToken);
                                         followMatched = true;
@@ -192,7 +192,7 @@ namespace Miberia.Transact.Parser
 
                                 if (!followMatched)
                                 {
-                                    if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._UNIQUE, (BaseParser)this, default(RObjectType)))
+                                    if (optionalRefnNextToken != null && optionalRefnNextToken.MλMatch(Tokens._UNIQUE, this, default(RObjectType)))
                                     {
                                         this.MλMatched(optionalRefnNextToken);
                                         followMatched = true;
@@ -279,7 +279,7 @@ namespace Miberia.Transact.Parser
                     c.c.Commit();
                     TSqlGeneratedAlwaysAddClause clause = trueTokenOrNull;
                     c.c.SyncParent();
-                    return CreateAddColumnTableElement((SqlTableElement)clause);
+                    return CreateAddColumnTableElement(clause);
                 }
 
                 // The cursor rewinds so the next alternative starts from the same position.
@@ -301,7 +301,7 @@ namespace Miberia.Transact.Parser
                     c.c.Commit();
                     TSqlColumnSetDefinition clause = columnSetOrNull;
                     c.c.SyncParent();
-                    return CreateAddColumnTableElement((SqlTableElement)clause);
+                    return CreateAddColumnTableElement(clause);
                 }
 
                 c.c.Reset(p);
@@ -326,7 +326,7 @@ namespace Miberia.Transact.Parser
                 p = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._LPAR, (BaseParser)this, default(RObjectType))) == false)
+                    if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._LPAR, this, default(RObjectType))) == false)
                     {
                         this.MλFailed(c.c.Value);
                     }
@@ -380,7 +380,7 @@ namespace Miberia.Transact.Parser
                                     c.c.Commit();
                                     if (c.c.MoveNext())
                                     {
-                                        if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._RPAR, (BaseParser)this, default(RObjectType))) == false)
+                                        if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._RPAR, this, default(RObjectType))) == false)
                                         {
                                             this.MλFailed(c.c.Value);
                                         }
@@ -421,7 +421,7 @@ namespace Miberia.Transact.Parser
                 p = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._TEXTIMAGE_ON, (BaseParser)this, default(RObjectType))) == false)
+                    if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._TEXTIMAGE_ON, this, default(RObjectType))) == false)
                     {
                         this.MλFailed(c.c.Value);
                     }
@@ -474,7 +474,7 @@ namespace Miberia.Transact.Parser
                 p = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._WITH, (BaseParser)this, default(RObjectType))) == false)
+                    if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._WITH, this, default(RObjectType))) == false)
                     {
                         this.MλFailed(c.c.Value);
                     }
@@ -484,7 +484,7 @@ namespace Miberia.Transact.Parser
                         Token withOrNull = c.c.Value;
                         if (c.c.MoveNext())
                         {
-                            if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._LPAR, (BaseParser)this, default(RObjectType))) == false)
+                            if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._LPAR, this, default(RObjectType))) == false)
                             {
                                 this.MλFailed(c.c.Value);
                             }
@@ -512,7 +512,7 @@ namespace Miberia.Transact.Parser
                                     c.c.Commit();
                                     if (c.c.MoveNext())
                                     {
-                                        if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._RPAR, (BaseParser)this, default(RObjectType))) == false)
+                                        if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._RPAR, this, default(RObjectType))) == false)
                                         {
                                             this.MλFailed(c.c.Value);
                                         }
@@ -556,7 +556,7 @@ namespace Miberia.Transact.Parser
                 p = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._AS, (BaseParser)this, default(RObjectType))) == false)
+                    if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._AS, this, default(RObjectType))) == false)
                     {
                         this.MλFailed(c.c.Value);
                     }
@@ -566,7 +566,7 @@ namespace Miberia.Transact.Parser
                         Token asOrNull = c.c.Value;
                         if (c.c.MoveNext())
                         {
-                            if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._ROW, (BaseParser)this, default(RObjectType))) == false)
+                            if ((c.c.Value != null && c.c.Value.MλMatch(Tokens._ROW, this, default(RObjectType))) == false)
                             {
                                 this.MλFailed(c.c.Value);
                             }
@@ -582,7 +582,7 @@ namespace Miberia.Transact.Parser
                                     c.c.Save();
                                     Token startOrNull = null;
                                     bool startMatched = false;
-                                    if (c.c.Value != null && c.c.Value.MλMatch(Tokens._START, (BaseParser)this, default(RObjectType)))
+                                    if (c.c.Value != null && c.c.Value.MλMatch(Tokens._START, this, default(RObjectType)))
                                     {
                                         this.MλMatched(c.c.Value);
                                         startOrNull = c.c.Value;
@@ -591,7 +591,7 @@ namespace Miberia.Transact.Parser
                                     else
                                     {
                                         this.MλFailed(c.c.Value);
-                                        if (c.c.Value != null && c.c.Value.MλMatch(Tokens._END_, (BaseParser)this, default(RObjectType)))
+                                        if (c.c.Value != null && c.c.Value.MλMatch(Tokens._END_, this, default(RObjectType)))
                                         {
                                             this.MλMatched(c.c.Value);
                                             startOrNull = c.c.Value;
@@ -617,7 +617,7 @@ namespace Miberia.Transact.Parser
                                         if (c.c.MoveNext())
                                         {
                                             /** Optional: HIDDEN **/
-                                            if (c.c.Value != null && c.c.Value.MλMatch(Tokens._HIDDEN, (BaseParser)this, default(RObjectType)))
+                                            if (c.c.Value != null && c.c.Value.MλMatch(Tokens._HIDDEN, this, default(RObjectType)))
                                             {
                                                 this.MλMatched(c.c.Value);
                                                 hiddenOrNull = c.c.Value;

@@ -72,13 +72,13 @@ namespace Miberia.Transact.Parser
         if (cursor.c.MoveNext())
         {
           bool matchedWith;
-          if ((object)cursor.c.Value == null)
+          if (cursor.c.Value == null)
           {
             matchedWith = false;
           }
           else
           {
-            matchedWith = cursor.c.Value.MλMatch<RObjectType>(Tokens._WITH, (BaseParser)this, default(RObjectType));
+            matchedWith = cursor.c.Value.MλMatch<RObjectType>(Tokens._WITH, this, default(RObjectType));
           }
           if (!matchedWith)
           {
@@ -91,13 +91,13 @@ namespace Miberia.Transact.Parser
             if (cursor.c.MoveNext())
             {
               bool matchedOpen;
-              if ((object)cursor.c.Value == null)
+              if (cursor.c.Value == null)
               {
                 matchedOpen = false;
               }
               else
               {
-                matchedOpen = cursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, (BaseParser)this, default(RObjectType));
+                matchedOpen = cursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType));
               }
               if (!matchedOpen)
               {
@@ -124,13 +124,13 @@ namespace Miberia.Transact.Parser
                   if (cursor.c.MoveNext())
                   {
                     bool matchedClose;
-                    if ((object)cursor.c.Value == null)
+                    if (cursor.c.Value == null)
                     {
                       matchedClose = false;
                     }
                     else
                     {
-                      matchedClose = cursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, (BaseParser)this, default(RObjectType));
+                      matchedClose = cursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType));
                     }
                     if (!matchedClose)
                     {
@@ -284,13 +284,13 @@ namespace Miberia.Transact.Parser
         if (cursor.c.MoveNext())
         {
           bool matchedOpen;
-          if ((object)cursor.c.Value == null)
+          if (cursor.c.Value == null)
           {
             matchedOpen = false;
           }
           else
           {
-            matchedOpen = cursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, (BaseParser)this, default(RObjectType));
+            matchedOpen = cursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType));
           }
           if (!matchedOpen)
           {
@@ -330,13 +330,13 @@ namespace Miberia.Transact.Parser
                 if (cursor.c.MoveNext())
                 {
                   bool matchedClose;
-                  if ((object)cursor.c.Value == null)
+                  if (cursor.c.Value == null)
                   {
                     matchedClose = false;
                   }
                   else
                   {
-                    matchedClose = cursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, (BaseParser)this, default(RObjectType));
+                    matchedClose = cursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType));
                   }
                   if (!matchedClose)
                   {
@@ -400,13 +400,13 @@ namespace Miberia.Transact.Parser
         goto l7;
       }
       bool matchedTableSample;
-      if ((object)cursor.c.Value == null)
+      if (cursor.c.Value == null)
       {
         matchedTableSample = false;
       }
       else
       {
-        matchedTableSample = cursor.c.Value.MλMatch<RObjectType>(Tokens._TABLESAMPLE, (BaseParser)this, default(RObjectType));
+        matchedTableSample = cursor.c.Value.MλMatch<RObjectType>(Tokens._TABLESAMPLE, this, default(RObjectType));
       }
       if (!matchedTableSample)
       {
@@ -430,13 +430,13 @@ namespace Miberia.Transact.Parser
         flags &= 4294967287U;
         savedSystem = systemToken;
         bool matchedSystem;
-        if ((object)cursor.c.Value == null)
+        if (cursor.c.Value == null)
         {
           matchedSystem = false;
         }
         else
         {
-          matchedSystem = cursor.c.Value.MλMatch<RObjectType>(Tokens._SYSTEM, (BaseParser)this, default(RObjectType));
+          matchedSystem = cursor.c.Value.MλMatch<RObjectType>(Tokens._SYSTEM, this, default(RObjectType));
         }
         if (!matchedSystem)
         {
@@ -452,13 +452,13 @@ namespace Miberia.Transact.Parser
         goto l6;
       }
       bool matchedOpen;
-      if ((object)cursor.c.Value == null)
+      if (cursor.c.Value == null)
       {
         matchedOpen = false;
       }
       else
       {
-        matchedOpen = cursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, (BaseParser)this, default(RObjectType));
+        matchedOpen = cursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType));
       }
       if (!matchedOpen)
       {
@@ -493,14 +493,14 @@ namespace Miberia.Transact.Parser
       savedUnit = unitToken;
       flags &= 4294967293U;
       bool matchedPercent;
-      if ((object)cursor.c.Value == null)
+      if (cursor.c.Value == null)
       {
         matchedPercent = false;
       }
       else
       {
         // PERCENT is tried before ROWS. When both fail, l5 falls back to having no unit.
-        matchedPercent = cursor.c.Value.MλMatch<RObjectType>(Tokens._PERCENT, (BaseParser)this, default(RObjectType));
+        matchedPercent = cursor.c.Value.MλMatch<RObjectType>(Tokens._PERCENT, this, default(RObjectType));
       }
       if (!matchedPercent)
       {
@@ -517,13 +517,13 @@ namespace Miberia.Transact.Parser
         goto l4;
       }
       bool matchedClose;
-      if ((object)cursor.c.Value == null)
+      if (cursor.c.Value == null)
       {
         matchedClose = false;
       }
       else
       {
-        matchedClose = cursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, (BaseParser)this, default(RObjectType));
+        matchedClose = cursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType));
       }
       if (!matchedClose)
       {
@@ -578,13 +578,13 @@ namespace Miberia.Transact.Parser
       {
         flags |= 2U;
         bool matchedRows;
-        if ((object)cursor.c.Value == null)
+        if (cursor.c.Value == null)
         {
           matchedRows = false;
         }
         else
         {
-          matchedRows = cursor.c.Value.MλMatch<RObjectType>(Tokens._ROWS, (BaseParser)this, default(RObjectType));
+          matchedRows = cursor.c.Value.MλMatch<RObjectType>(Tokens._ROWS, this, default(RObjectType));
         }
         if (matchedRows)
         {

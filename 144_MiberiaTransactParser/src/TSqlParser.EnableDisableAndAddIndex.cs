@@ -43,7 +43,7 @@ namespace Miberia.Transact.Parser
       // first failure falls through to DISABLE exactly once and the second failure gives up.
       MALTϽMP_PRϽ &= ~((uint)1 << (0));
 
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._ENABLE, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._ENABLE, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_fail_last_alternative;
@@ -56,7 +56,7 @@ namespace Miberia.Transact.Parser
       leftEnablePart = c.c.Value;
       if ((c.c.MoveNext()))
       {
-        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.Transact.Parser.Tokens._FILETABLE_NAMESPACE, (_parserAbstractions)this, default(RObjectType))))
+        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.Transact.Parser.Tokens._FILETABLE_NAMESPACE, this, default(RObjectType))))
         { /* fail */
           this.MλFailed(c.c.Value);
         }
@@ -80,7 +80,7 @@ namespace Miberia.Transact.Parser
         // skipped and the loop through the shared tail cannot repeat.
         MALTϽMP_PRϽ |= (uint)1 << (0);
 
-        if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._DISABLE, (_parserAbstractions)this, default(RObjectType)))
+        if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._DISABLE, this, default(RObjectType)))
         {
           this.MλMatched(c.c.Value);
           goto L_0;
@@ -132,7 +132,7 @@ namespace Miberia.Transact.Parser
       // retry decisions do not overwrite each other.
       MALTϽMP_PRϽ &= ~((uint)1 << (1));
 
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._ENABLE, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._ENABLE, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_fail_last_alternative;
@@ -143,7 +143,7 @@ namespace Miberia.Transact.Parser
       leftEnablePart = c.c.Value;
       if (!(c.c.MoveNext()))
         goto L_1;
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._CHANGE_TRACKING, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._CHANGE_TRACKING, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_1;
@@ -199,7 +199,7 @@ namespace Miberia.Transact.Parser
         // instead of repeating.
         MALTϽMP_PRϽ |= (uint)1 << (1);
 
-        if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._DISABLE, (_parserAbstractions)this, default(RObjectType)))
+        if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._DISABLE, this, default(RObjectType)))
         {
           this.MλMatched(c.c.Value);
           goto L_0;
@@ -243,7 +243,7 @@ namespace Miberia.Transact.Parser
       /* try "WITH (TRACK_COLUMNS_UPDATED = OnOff)" */
       if (!c.c.MoveNext()) /* getCheckpoint() */
         goto L_fail;
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._WITH, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._WITH, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_fail;
@@ -253,7 +253,7 @@ namespace Miberia.Transact.Parser
       /* try "(TRACK_COLUMNS_UPDATED = OnOff)" */
       if (!c.c.MoveNext())
         goto L_fail;
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._LPAR, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_fail;
@@ -264,7 +264,7 @@ namespace Miberia.Transact.Parser
       /* try "TRACK_COLUMNS_UPDATED" */
       if (!c.c.MoveNext())
         goto L_fail;
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.Transact.Parser.Tokens._TRACK_COLUMNS_UPDATED, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.Transact.Parser.Tokens._TRACK_COLUMNS_UPDATED, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_fail;
@@ -275,7 +275,7 @@ namespace Miberia.Transact.Parser
       /* try "=" */
       if (!c.c.MoveNext())
         goto L_fail;
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._EQ, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._EQ, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_fail;
@@ -300,7 +300,7 @@ namespace Miberia.Transact.Parser
       // the reset to the start still undoes everything.
       if (!c.c.MoveNext())
         goto L_fail;
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._RPAR, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_fail;
@@ -346,7 +346,7 @@ namespace Miberia.Transact.Parser
       // Bit 0 makes DISABLE a one-time second attempt after the ENABLE path fails anywhere.
       MALTϽMP_PRϽ &= ~((uint)1 << (0));
 
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._ENABLE, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._ENABLE, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_fail_last_alternative;
@@ -357,7 +357,7 @@ namespace Miberia.Transact.Parser
       leftEnablePart = c.c.Value;
       if (!(c.c.MoveNext()))
         goto L_1;
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._TRIGGER, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._TRIGGER, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_1;
@@ -389,7 +389,7 @@ namespace Miberia.Transact.Parser
       {
         MALTϽMP_PRϽ |= (uint)1 << (0);
 
-        if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._DISABLE, (_parserAbstractions)this, default(RObjectType)))
+        if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._DISABLE, this, default(RObjectType)))
         {
           this.MλMatched(c.c.Value);
           goto L_0;
@@ -436,7 +436,7 @@ namespace Miberia.Transact.Parser
       c.c.Save();
       MALTϽMP_PRϽ &= ~((uint)1 << (0));
 
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._ENABLE, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._ENABLE, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_fail_last_alternative;
@@ -447,7 +447,7 @@ namespace Miberia.Transact.Parser
       leftEnablePart = c.c.Value;
       if (!(c.c.MoveNext()))
         goto L_1;
-      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._TRIGGER, (_parserAbstractions)this, default(RObjectType))))
+      if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._TRIGGER, this, default(RObjectType))))
       { /* fail */
         this.MλFailed(c.c.Value);
         goto L_1;
@@ -491,7 +491,7 @@ namespace Miberia.Transact.Parser
       {
         MALTϽMP_PRϽ |= (uint)1 << (0);
 
-        if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._DISABLE, (_parserAbstractions)this, default(RObjectType)))
+        if (c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._DISABLE, this, default(RObjectType)))
         {
           this.MλMatched(c.c.Value);
           goto L_0;
@@ -538,7 +538,7 @@ namespace Miberia.Transact.Parser
         /* try "ADD INDEX Name [AddIndexBody]" */
         if (!c.c.MoveNext()) /* getCheckpoint() */
           goto L_fail;
-        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._ADD, (_parserAbstractions)this, default(RObjectType))))
+        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._ADD, this, default(RObjectType))))
         { /* fail */
           this.MλFailed(c.c.Value);
           goto L_fail;
@@ -547,7 +547,7 @@ namespace Miberia.Transact.Parser
         addPart = c.c.Value;
         if (!(c.c.MoveNext()))
           goto L_fail;
-        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._INDEX, (_parserAbstractions)this, default(RObjectType))))
+        if (!(c.c.Value != null && c.c.Value.MλMatch<RObjectType>(global::Miberia.AnsiSql.Parser.Tokens._INDEX, this, default(RObjectType))))
         { /* fail */
           this.MλFailed(c.c.Value);
           goto L_fail;

@@ -355,7 +355,7 @@ namespace Miberia.Transact.Parser
           c.c.Sync();
           c.c.Commit();
           select = selectResult;
-          if (((SqlSetQuery)select).OrderBy.HasValue) { goto C0; }
+          if (select.OrderBy.HasValue) { goto C0; }
         }
       }
       c.c.Reset(rootIndex);
@@ -363,7 +363,7 @@ namespace Miberia.Transact.Parser
       C0: ;
       c.c.SyncParent();
       // This form has no USING clause, so null is passed.
-      return CreateInsertValuesSubQuery(cl, oc, (ISqlQuery)select, (SqlUsing)null);
+      return CreateInsertValuesSubQuery(cl, oc, select, null);
       C1: ;
       return base.InsertValuesSubQuery(cl, oc, in s);
     }

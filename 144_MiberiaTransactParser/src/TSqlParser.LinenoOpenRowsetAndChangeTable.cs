@@ -308,7 +308,7 @@ namespace Miberia.Transact.Parser
                                                 // MoveNext will fail there as well, so the rule
                                                 // fails.
                                                 if (!c.c.MoveNext())
-                                                { uDtRuleHack |= (uint)0x1; }
+                                                { uDtRuleHack |= 0x1; }
                                                 else
                                                 {
                                                     // Clearing bit 0 means the group is being attempted,
@@ -375,7 +375,7 @@ namespace Miberia.Transact.Parser
                                                     // literal. Setting bit 0 next is what keeps this
                                                     // retry from happening more than once.
                                                     c.c.Restore();
-                                                    uDtRuleHack |= (uint)0x1;
+                                                    uDtRuleHack |= 0x1;
                                                     // Restores the values from before the attempt, so a
                                                     // partly matched group leaves no stray commas,
                                                     // options or first comma in the node.

@@ -79,7 +79,7 @@ namespace Miberia.Transact.Parser
                     flags |= 8;
                 else
                 {
-                    flags &= ~((uint)8u);
+                    flags &= ~8u;
                 {
                     savedAsToken = asToken;
                     if (!(c.Value != null
@@ -108,7 +108,7 @@ namespace Miberia.Transact.Parser
                     flags |= 4;
                 else
                 {
-                    flags &= ~((uint)4u);
+                    flags &= ~4u;
                 {
                     savedVaryingToken = varyingToken;
                     if (!(c.Value != null
@@ -140,7 +140,7 @@ namespace Miberia.Transact.Parser
                 c.Save();
                 // OUT/OUTPUT is tried first as present. Bit 2 is cleared so a later failure can
                 // retry it as absent.
-                flags &= ~((uint)2u);
+                flags &= ~2u;
                 {
                     savedOutOrOutput = outOrOutput;
                     c.Save();
@@ -158,7 +158,7 @@ namespace Miberia.Transact.Parser
                     flags |= 1;
                 else
                 {
-                    flags &= ~((uint)1u);
+                    flags &= ~1u;
                 {
                     savedReadOnlyToken = readOnlyToken;
                     if (!(c.Value != null
@@ -268,7 +268,7 @@ namespace Miberia.Transact.Parser
                     flags |= 512;
                 else
                 {
-                    flags &= ~((uint)512u);
+                    flags &= ~512u;
                 {
                     savedAsToken = asToken;
                     if (!(c.Value != null
@@ -293,7 +293,7 @@ namespace Miberia.Transact.Parser
                     flags |= 256;
                 else
                 {
-                    flags &= ~((uint)256u);
+                    flags &= ~256u;
                 {
                     savedVaryingToken = varyingToken;
                     if (!(c.Value != null
@@ -310,7 +310,7 @@ namespace Miberia.Transact.Parser
             // continues with NOT NULL, leaving defaultValue null.
             expandC1: ; // SubP_Expand_OR
                 c.Save();
-                flags &= ~((uint)128u);
+                flags &= ~128u;
                 {
                     savedDefaultValue = defaultValue;
                     c.Save();
@@ -324,7 +324,7 @@ namespace Miberia.Transact.Parser
             // still match through this ordering.
             expandC2: ; // SubP_Expand_OR
                 c.Save();
-                flags &= ~((uint)64u);
+                flags &= ~64u;
                 {
                     savedNotNull = notNull;
                     c.Save();
@@ -336,7 +336,7 @@ namespace Miberia.Transact.Parser
                 }
             expandC3: ; // SubP_Expand_OR
                 c.Save();
-                flags &= ~((uint)32u);
+                flags &= ~32u;
                 {
                     savedOutOrOutput = outOrOutput;
                     c.Save();
@@ -352,7 +352,7 @@ namespace Miberia.Transact.Parser
                     flags |= 16;
                 else
                 {
-                    flags &= ~((uint)16u);
+                    flags &= ~16u;
                 {
                     savedReadOnlyToken = readOnlyToken;
                     if (!(c.Value != null
@@ -585,7 +585,7 @@ namespace Miberia.Transact.Parser
                 c.Commit();
                 unique = uniqueResult;
                 c.Save();
-                flags &= ~((uint)4u);
+                flags &= ~4u;
                 {
                     savedClustered = clustered;
                     c.Save();
@@ -670,7 +670,7 @@ namespace Miberia.Transact.Parser
                 MλMatched(c.Value);
                 rightParen = c.Value;
                 c.Save();
-                flags &= ~((uint)2u);
+                flags &= ~2u;
                 {
                     savedWithClause = withClause;
                     c.Save();
@@ -682,7 +682,7 @@ namespace Miberia.Transact.Parser
                 }
             expandA2: ; // SubP_Expand_OR
                 c.Save();
-                flags &= ~((uint)1u);
+                flags &= ~1u;
                 {
                     savedOnPartition = onPartition;
                     c.Save();

@@ -34,7 +34,7 @@ namespace Miberia.Transact.Parser
                 if (c.c.MoveNext())
                 {
                     // A null token means the fragment ran out. It is treated like a mismatch.
-                    if ((object)c.c.Value == null || !c.c.Value.MλMatch(Tokens._SYSTEM_VERSIONING, this))
+                    if (c.c.Value == null || !c.c.Value.MλMatch(Tokens._SYSTEM_VERSIONING, this))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -44,7 +44,7 @@ namespace Miberia.Transact.Parser
                         b = c.c.Value;
                         if (c.c.MoveNext())
                         {
-                            if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))
+                            if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))
                             {
                                 MλFailed(c.c.Value);
                             }
@@ -100,7 +100,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 if (!c.c.MoveNext())
                     goto failMatchable;
-                if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ON, this))
+                if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ON, this))
                 {
                     MλFailed(c.c.Value);
                     goto failMatchable;
@@ -148,7 +148,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 if (!c.c.MoveNext())
                     goto failMatchable2;
-                if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._OFF, this))
+                if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._OFF, this))
                 {
                     MλFailed(c.c.Value);
                     goto failMatchable2;
@@ -192,7 +192,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this))
+                    if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -223,7 +223,7 @@ namespace Miberia.Transact.Parser
                             // entries. For example, after HISTORY_TABLE and one option, the
                             // snapshot is (1 comma, 2 options).
                             a = new Tuple<int, int, Token>(((i == null) ? (0) : (i.Count)), ((f == null) ? (0) : (f.Count)), g);
-                            if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._COMMA, this))
+                            if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._COMMA, this))
                             {
                                 MλFailed(c.c.Value);
                                 goto doneMany;
@@ -263,7 +263,7 @@ namespace Miberia.Transact.Parser
                             c.c.Rollback();
                             if (c.c.MoveNext())
                             {
-                                if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this))
+                                if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this))
                                 {
                                     MλFailed(c.c.Value);
                                 }
@@ -308,7 +308,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if ((object)c.c.Value == null || !c.c.Value.MλMatch(Tokens._HISTORY_TABLE, this))
+                    if (c.c.Value == null || !c.c.Value.MλMatch(Tokens._HISTORY_TABLE, this))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -318,7 +318,7 @@ namespace Miberia.Transact.Parser
                         b = c.c.Value;
                         if (c.c.MoveNext())
                         {
-                            if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))
+                            if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))
                             {
                                 MλFailed(c.c.Value);
                             }
@@ -429,7 +429,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if ((object)c.c.Value == null || !c.c.Value.MλMatch(Tokens._DATA_CONSISTENCY_CHECK, this))
+                    if (c.c.Value == null || !c.c.Value.MλMatch(Tokens._DATA_CONSISTENCY_CHECK, this))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -439,7 +439,7 @@ namespace Miberia.Transact.Parser
                         b = c.c.Value;
                         if (c.c.MoveNext())
                         {
-                            if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))
+                            if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))
                             {
                                 MλFailed(c.c.Value);
                             }
@@ -490,7 +490,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if ((object)c.c.Value == null || !c.c.Value.MλMatch(Tokens._HISTORY_RETENTION_PERIOD, this))
+                    if (c.c.Value == null || !c.c.Value.MλMatch(Tokens._HISTORY_RETENTION_PERIOD, this))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -500,7 +500,7 @@ namespace Miberia.Transact.Parser
                         b = c.c.Value;
                         if (c.c.MoveNext())
                         {
-                            if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))
+                            if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))
                             {
                                 MλFailed(c.c.Value);
                             }
@@ -553,7 +553,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if ((object)c.c.Value == null || !c.c.Value.MλMatch(Tokens._REMOTE_DATA_ARCHIVE, this))
+                    if (c.c.Value == null || !c.c.Value.MλMatch(Tokens._REMOTE_DATA_ARCHIVE, this))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -563,7 +563,7 @@ namespace Miberia.Transact.Parser
                         b = c.c.Value;
                         if (c.c.MoveNext())
                         {
-                            if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))
+                            if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))
                             {
                                 MλFailed(c.c.Value);
                             }

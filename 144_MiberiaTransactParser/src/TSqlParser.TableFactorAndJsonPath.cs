@@ -198,7 +198,7 @@ namespace Miberia.Transact.Parser
 				if ( !loaner.c.MoveNext() )
 					goto parse_Failed;
 				//Terminal
-				if ( ( object ) loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._WITH, this ) )
+				if (loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._WITH, this ) )
 				{
 					this.MλFailed( loaner.c.Value );
 					goto parse_Failed;
@@ -208,7 +208,7 @@ namespace Miberia.Transact.Parser
 				if ( !loaner.c.MoveNext() )
 					goto parse_Failed;
 				//Terminal
-				if ( ( object ) loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._LPAR, this ) )
+				if (loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._LPAR, this ) )
 				{
 					this.MλFailed( loaner.c.Value );
 					goto parse_Failed;
@@ -218,7 +218,7 @@ namespace Miberia.Transact.Parser
 				if ( !loaner.c.MoveNext() )
 					goto parse_Failed;
 				//Terminal
-				if ( ( object ) loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._PARTITIONS, this ) )
+				if (loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._PARTITIONS, this ) )
 				{
 					this.MλFailed( loaner.c.Value );
 					goto parse_Failed;
@@ -228,7 +228,7 @@ namespace Miberia.Transact.Parser
 				if ( !loaner.c.MoveNext() )
 					goto parse_Failed;
 				//Terminal
-				if ( ( object ) loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._LPAR, this ) )
+				if (loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._LPAR, this ) )
 				{
 					this.MλFailed( loaner.c.Value );
 					goto parse_Failed;
@@ -249,7 +249,7 @@ namespace Miberia.Transact.Parser
 				if ( !loaner.c.MoveNext() )
 					goto parse_Failed;
 				//Terminal
-				if ( ( object ) loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._RPAR, this ) )
+				if (loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._RPAR, this ) )
 				{
 					this.MλFailed( loaner.c.Value );
 					goto parse_Failed;
@@ -259,7 +259,7 @@ namespace Miberia.Transact.Parser
 				if ( !loaner.c.MoveNext() )
 					goto parse_Failed;
 				//Terminal
-				if ( ( object ) loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._RPAR, this ) )
+				if (loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._RPAR, this ) )
 				{
 					this.MλFailed( loaner.c.Value );
 					goto parse_Failed;
@@ -351,7 +351,7 @@ namespace Miberia.Transact.Parser
 				pmask &= ~( 1u << 1 );//Reset mask option
 				oldAsToken = asToken;
 				//Terminal
-				if ( ( object ) loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._AS, this ) )
+				if (loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._AS, this ) )
 				{
 					this.MλFailed( loaner.c.Value );
 					goto as_Failed;
@@ -363,7 +363,7 @@ namespace Miberia.Transact.Parser
 			loaner.c.CreateSlice( count, ref _tailSlice );
 			// A hint needs at least a path or AS after the type; with neither, the AS option is
 			// given up and parsing backtracks.
-			if ( ( object ) _xpathSep == null && ( object ) asToken == null )
+			if (_xpathSep == null && asToken == null )
 				goto as_Failed;
 			loaner.c.Save();
 			if ( !loaner.c.MoveNext() )
@@ -375,10 +375,10 @@ namespace Miberia.Transact.Parser
 			oldJsonToken = jsonToken;
 			// JSON is matched only after AS. Without AS the code falls to json_Failed, which
 			// treats JSON as absent.
-			if ( ( object ) asToken != null )
+			if (asToken != null )
 			{
 				//Terminal
-				if ( ( object ) loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._JSON, this ) )
+				if (loaner.c.Value == null || !loaner.c.Value.MλMatch( SqlTokens._JSON, this ) )
 				{
 					this.MλFailed( loaner.c.Value );
 				}
@@ -456,7 +456,7 @@ namespace Miberia.Transact.Parser
 					loaner.c.Commit();
 					// A literal parse that succeeds but yields null does not return; it falls
 					// through to the N-literal attempt.
-					if ( ( object ) LiteralExpression_x != null )
+					if (LiteralExpression_x != null )
 					{
 						loaner.c.SyncParent();
 						return LiteralExpression_x;
@@ -504,7 +504,7 @@ namespace Miberia.Transact.Parser
 				if ( !loaner.c.MoveNext() )
 					goto openXml_Failed;
 				//Terminal
-				if ( ( object ) loaner.c.Value == null || !loaner.c.Value.MλMatch( Tokens._OPENXML, this ) )
+				if (loaner.c.Value == null || !loaner.c.Value.MλMatch( Tokens._OPENXML, this ) )
 				{
 					this.MλFailed( loaner.c.Value );
 					goto openXml_Failed;

@@ -37,7 +37,7 @@ namespace Miberia.Transact.Parser
                         this.MλMatched(c.c.Value);
                         c.c.Save();
                         var r = c.c.CreateFragment();
-                        l = ((TSqlParser)this).Name(in r);
+                        l = this.Name(in r);
                         if(l.MλIsFail())
                             c.c.Rollback();
                         else
@@ -81,7 +81,7 @@ namespace Miberia.Transact.Parser
                         this.MλMatched(c.c.Value);
                         c.c.Save();
                         var r = c.c.CreateFragment();
-                        t = ((TSqlParser)this).Name(in r);
+                        t = this.Name(in r);
                         if(t.MλIsFail())
                             c.c.Rollback();
                         else
@@ -134,7 +134,7 @@ namespace Miberia.Transact.Parser
                         al = c.c.Value;
                         c.c.Save();
                         var r = c.c.CreateFragment();
-                        @as = ((TSqlParser)this).Name(in r);
+                        @as = this.Name(in r);
                         if(@as.MλIsFail())
                             c.c.Rollback();
                         else
@@ -179,7 +179,7 @@ namespace Miberia.Transact.Parser
                     {
                         c.c.Save();
                         var p = c.c.CreateFragment();
-                        l = ((TSqlParser)this).TableValuedFunctionCallFactorOption(in p, options);
+                        l = this.TableValuedFunctionCallFactorOption(in p, options);
                         if(l.MλIsFail())
                         {
                             // The failed attempt is rolled back, so the tokens it consumed are
@@ -221,7 +221,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 c.c.Save();
                 var p = c.c.CreateFragment();
-                l = ((TSqlParser)this).TableValuedFunctionCallWithClause(in p);
+                l = this.TableValuedFunctionCallWithClause(in p);
                 if(l.MλIsFail())
                     c.c.Rollback();
                 else
@@ -247,7 +247,7 @@ namespace Miberia.Transact.Parser
                 var p = c.c.CreateFragment();
                 // The list gathered so far is passed on so the general option parser can take
                 // earlier options into account.
-                r = ((TSqlParser)this).TableFactorOption(in p, options);
+                r = this.TableFactorOption(in p, options);
                 if(r.MλIsFail())
                     c.c.Rollback();
                 else
@@ -293,7 +293,7 @@ namespace Miberia.Transact.Parser
                         l = c.c.Value;
                         c.c.Save();
                         var v = c.c.CreateFragment();
-                        n = ((TSqlParser)this).ArgumentList(in v);
+                        n = this.ArgumentList(in v);
                         if(n.MλIsFail())
                             c.c.Rollback();
                         else
@@ -303,7 +303,7 @@ namespace Miberia.Transact.Parser
                             p = n;
                             c.c.Save();
                             v = c.c.CreateFragment();
-                            if (!((TSqlParser)this).SeqTableFactorOption(in v, out r).MλIsFail())
+                            if (!this.SeqTableFactorOption(in v, out r).MλIsFail())
                             {
                                 c.c.Sync();
                                 c.c.Commit();
@@ -346,7 +346,7 @@ namespace Miberia.Transact.Parser
             var as1 = c.c.CreateFragment();
             // Without an @name there is nothing to retry, so this skips straight to the final
             // reset.
-            n = ((TSqlParser)this).AtName(in as1);
+            n = this.AtName(in as1);
             if(n.MλIsFail())
             {
                 c.c.Rollback();
@@ -364,7 +364,7 @@ namespace Miberia.Transact.Parser
             ag = t;
             c.c.Save();
             as1 = c.c.CreateFragment();
-            r = ((TSqlParser)this).ArgumentList(in as1);
+            r = this.ArgumentList(in as1);
             if(r.MλIsFail())
             {
                 c.c.Rollback();
@@ -379,7 +379,7 @@ namespace Miberia.Transact.Parser
             L0: ;
             c.c.Save();
             as1 = c.c.CreateFragment();
-            if (!((TSqlParser)this).SeqTableFactorOption(in as1, out v).MλIsFail())
+            if (!this.SeqTableFactorOption(in as1, out v).MλIsFail())
             {
                 c.c.Sync();
                 c.c.Commit();
@@ -422,7 +422,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 c.c.Save();
                 var p = c.c.CreateFragment();
-                l = ((TSqlParser)this).SetLocalVariableAssignExpression(in p);
+                l = this.SetLocalVariableAssignExpression(in p);
                 if (l.MλIsFail())
                     c.c.Rollback();
                 else
@@ -456,7 +456,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 c.c.Save();
                 var p = c.c.CreateFragment();
-                l = ((TSqlParser)this).TableElementList(in p);
+                l = this.TableElementList(in p);
                 if(l.MλIsFail())
                     c.c.Rollback();
                 else
@@ -481,7 +481,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 c.c.Save();
                 var p = c.c.CreateFragment();
-                r = ((TSqlParser)this).AsSubqueryClause(in p);
+                r = this.AsSubqueryClause(in p);
                 if(r.MλIsFail())
                     c.c.Rollback();
                 else
@@ -517,7 +517,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 c.c.Save();
                 var ag = c.c.CreateFragment();
-                l = ((TSqlParser)this).AtNameExpr(in ag);
+                l = this.AtNameExpr(in ag);
                 if(l.MλIsFail())
                     c.c.Rollback();
                 else
@@ -539,7 +539,7 @@ namespace Miberia.Transact.Parser
                         r = p;
                         c.c.Save();
                         ag = c.c.CreateFragment();
-                        t = ((TSqlParser)this).Expression(in ag);
+                        t = this.Expression(in ag);
                         if(t.MλIsFail())
                             c.c.Rollback();
                         else
@@ -575,7 +575,7 @@ namespace Miberia.Transact.Parser
                 e = c.c.RootIndex;
                 c.c.Save();
                 var r = c.c.CreateFragment();
-                l = ((TSqlParser)this).CrossOuterApplyClause(in r);
+                l = this.CrossOuterApplyClause(in r);
                 if(l.MλIsFail())
                     c.c.Rollback();
                 else

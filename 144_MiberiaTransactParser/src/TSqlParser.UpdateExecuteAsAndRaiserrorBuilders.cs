@@ -30,106 +30,106 @@ namespace Miberia.Transact.Parser
 		/// an ELSE.
 		/// </summary>
 		protected TSqlElseIfStartDefinition CreateElseIfStartDefinition(Token tkelse, Token tkif) {
-return ((TSqlElseIfStartDefinition)(new TSqlElseIfStartDefinition(
-	ToAtom(tkelse, Miberia.AnsiSql.AST.Keyword.Else)
-	,
-	ToAtom(tkif, Miberia.AnsiSql.AST.Keyword.If)
-)));
+return new TSqlElseIfStartDefinition(
+    ToAtom(tkelse, Miberia.AnsiSql.AST.Keyword.Else)
+    ,
+    ToAtom(tkif, Miberia.AnsiSql.AST.Keyword.If)
+);
 		}		protected virtual TSqlWithTableHintLimitedClause CreateWithTableHintLimitedClause(Token tkwith, Token lpar, IList<TSqlTableHintLimited> th, Token rpar) {
 // The hint list sits between the parenthesis atoms, and the sequence keeps the hints in source
 // order.
-return ((TSqlWithTableHintLimitedClause)(new TSqlWithTableHintLimitedClause(
-	ToAtom(tkwith, Miberia.AnsiSql.AST.Keyword.With)
-	,
-	ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar)
-	,
-	th.ToSeq()
-	,
-	ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar)
-)));
+return new TSqlWithTableHintLimitedClause(
+    ToAtom(tkwith, Miberia.AnsiSql.AST.Keyword.With)
+    ,
+    ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar)
+    ,
+    th.ToSeq()
+    ,
+    ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar)
+);
 		}		protected virtual TSqlUpdateTargetName CreateUpdateTargetName(AnsiSql.AST.SqlName t, TSqlWithTableHintLimitedClause th, AnsiSql.AST.SqlAsCorrelationName alias) {
-return ((TSqlUpdateTargetName)(new TSqlUpdateTargetName(
-	t
-	,
-	th
-	,
-	alias
-)));
+return new TSqlUpdateTargetName(
+    t
+    ,
+    th
+    ,
+    alias
+);
 		}		protected virtual TSqlUpdateStatement CreateUpdateStatement(AnsiSql.AST.SqlUpdateStart updateStart, TSqlTopClause tc, AnsiSql.AST.ISqlUpdateTarget updateTarget, AnsiSql.AST.SqlUpdateSetClause usc, IList<AnsiSql.AST.SqlUpdateOption> updateOptions) {
 // A missing target gives an empty sequence, not a one-element sequence holding null. The statement
 // node therefore always holds zero or one update target.
-return ((TSqlUpdateStatement)(new TSqlUpdateStatement(
-	updateStart
-	,
-	tc
-	,
-updateTarget == null ? Sequence<AnsiSql.AST.ISqlUpdateTarget>.Empty : Sequence.Create( updateTarget )
-	,
-	usc
-	,
-	updateOptions.ToSeq()
-)));
+return new TSqlUpdateStatement(
+    updateStart
+    ,
+    tc
+    ,
+updateTarget == null ? Sequence<AnsiSql.AST.ISqlUpdateTarget>.Empty : Sequence.Create(updateTarget)
+    ,
+    usc
+    ,
+    updateOptions.ToSeq()
+);
 		}		protected virtual TSqlVariableFactor CreateVariableFactor(AnsiSql.AST.SqlName v, AnsiSql.AST.SqlArgumentList ag, IList<AnsiSql.AST.ISqlTableFactorOption> options) {
-return ((TSqlVariableFactor)(new TSqlVariableFactor(
-	v
-	,
-	ag
-	,
-	options.ToSeq()
-)));
+return new TSqlVariableFactor(
+    v
+    ,
+    ag
+    ,
+    options.ToSeq()
+);
 		}		protected virtual AnsiSql.AST.SqlTableValuedFunctionCall CreateTableValuedFunctionCall(Token openqueryToken, AnsiSql.AST.SqlArgumentList argumentList, IList<AnsiSql.AST.ISqlTableFactorOption> options) {
 // The OPENQUERY token itself becomes the function name, and the call is then built by the general
 // overload. Both forms therefore share one node shape.
 var name = CreateSimpleName( openqueryToken);
 return CreateTableValuedFunctionCall(name, argumentList, options);
 		}		protected virtual TSqlUpdateTableValuedFunctionCall CreateUpdateTableValuedFunctionCall(AnsiSql.AST.SqlTableValuedFunctionCall tableValued, AnsiSql.AST.SqlAsCorrelationName alias) {
-return ((TSqlUpdateTableValuedFunctionCall)(new TSqlUpdateTableValuedFunctionCall(
-	tableValued
-	,
-	alias
-)));
+return new TSqlUpdateTableValuedFunctionCall(
+    tableValued
+    ,
+    alias
+);
 		}		protected virtual TSqlDeleteTableValuedFunctionCall CreateDeleteTableValuedFunctionCall(Token delete, AnsiSql.AST.SqlTableValuedFunctionCall tableValued) {
 // This short form fills only the DELETE keyword and the function call. TOP, FROM, WHERE and the
 // last slot are left empty.
-return ((TSqlDeleteTableValuedFunctionCall)(new TSqlDeleteTableValuedFunctionCall(
-	ToAtom(delete, Miberia.AnsiSql.AST.Keyword.Delete)
-	,
-	Option.Empty
-	,
-	Option.Empty
-	,
-	tableValued
-	,
-	Option.Empty
-	,
-	Option.Empty
-)));
+return new TSqlDeleteTableValuedFunctionCall(
+    ToAtom(delete, Miberia.AnsiSql.AST.Keyword.Delete)
+    ,
+    Option.Empty
+    ,
+    Option.Empty
+    ,
+    tableValued
+    ,
+    Option.Empty
+    ,
+    Option.Empty
+);
 		}		protected virtual TSqlDeleteTableValuedFunctionCall CreateDeleteTableValuedFunctionCall(Token delete, TSqlTopClause top, Token from, AnsiSql.AST.SqlTableValuedFunctionCall tableValued, AnsiSql.AST.SqlWhereClause where) {
 // This full form carries TOP, FROM and WHERE. The last slot is still left empty, the same as in
 // the short form.
-return ((TSqlDeleteTableValuedFunctionCall)(new TSqlDeleteTableValuedFunctionCall(
-	ToAtom(delete, Miberia.AnsiSql.AST.Keyword.Delete)
-	,
-	top
-	,
-	ToAtom(from, Miberia.AnsiSql.AST.Keyword.From)
-	,
-	tableValued
-	,
-	where
-	,
-	Option.Empty
-)));
+return new TSqlDeleteTableValuedFunctionCall(
+    ToAtom(delete, Miberia.AnsiSql.AST.Keyword.Delete)
+    ,
+    top
+    ,
+    ToAtom(from, Miberia.AnsiSql.AST.Keyword.From)
+    ,
+    tableValued
+    ,
+    where
+    ,
+    Option.Empty
+);
 		}		protected virtual TSqlInsertionTargetTableValuedFunctionCall CreateInsertionTableValuedFunctionCall(AnsiSql.AST.SqlTableValuedFunctionCall tableValued) {
-return ((TSqlInsertionTargetTableValuedFunctionCall)(new TSqlInsertionTargetTableValuedFunctionCall(
-	tableValued
-)));
+return new TSqlInsertionTargetTableValuedFunctionCall(
+    tableValued
+);
 		}		protected virtual TSqlUpdateSetArgumentElement CreateUpdateSetArgumentElement(AnsiSql.AST.SqlName n, AnsiSql.AST.SqlArgumentList ag) {
-return ((TSqlUpdateSetArgumentElement)(new TSqlUpdateSetArgumentElement(
-	n
-	,
-	ag
-)));
+return new TSqlUpdateSetArgumentElement(
+    n
+    ,
+    ag
+);
 		}		protected virtual TSqlCrossOuterApplyClause CreateCrossOuterApplyClause(Token crossOrOuterKeyword, Token apply, AnsiSql.AST.SqlTableReference tableFactor, AnsiSql.AST.SqlExpr expr, AnsiSql.AST.SqlAsCorrelationName asCorrelationName) {
 return new TSqlCrossOuterApplyClause(
 	ToCrossOrOuterKeyword( crossOrOuterKeyword)
@@ -152,43 +152,43 @@ return new TSqlRevertStatement(
 	keywordEqualsExpr
 );
 		}		protected virtual TSqlContextSpecification CreateContextSpecification(TSqlKeywordEqualsExpr keywordEqualsExpr, TSqlContextSpecificationWithClause contextSpecificationWithClause) {
-return ((TSqlContextSpecification)(new TSqlContextSpecification(
-	keywordEqualsExpr
-	,
-	contextSpecificationWithClause
-)));
+return new TSqlContextSpecification(
+    keywordEqualsExpr
+    ,
+    contextSpecificationWithClause
+);
 		}		protected virtual TSqlCookieInto CreateCookieIntoClause(Token with, Token cookie, Token into, AnsiSql.AST.SqlExpr variable) {
 // The variable that receives the cookie is kept as an expression, after the WITH, COOKIE and INTO
 // atoms.
-return ((TSqlCookieInto)(new TSqlCookieInto(
-	ToAtom(with, Miberia.AnsiSql.AST.Keyword.With)
-	,
-	ToAtom(cookie, Miberia.Transact.Sql.Ast.Keyword.Cookie)
-	,
-	ToAtom(into, Miberia.AnsiSql.AST.Keyword.Into)
-	,
-	variable
-)));
+return new TSqlCookieInto(
+    ToAtom(with, Miberia.AnsiSql.AST.Keyword.With)
+    ,
+    ToAtom(cookie, Miberia.Transact.Sql.Ast.Keyword.Cookie)
+    ,
+    ToAtom(into, Miberia.AnsiSql.AST.Keyword.Into)
+    ,
+    variable
+);
 		}		protected virtual TSqlNoRevert CreateNoRevertClause(Token with, Token no, Token revert) {
-return ((TSqlNoRevert)(new TSqlNoRevert(
-	ToAtom(with, Miberia.AnsiSql.AST.Keyword.With)
-	,
-	ToAtom(no, Miberia.AnsiSql.AST.Keyword.No)
-	,
-	ToAtom(revert, Miberia.Transact.Sql.Ast.Keyword.Revert)
-)));
+return new TSqlNoRevert(
+    ToAtom(with, Miberia.AnsiSql.AST.Keyword.With)
+    ,
+    ToAtom(no, Miberia.AnsiSql.AST.Keyword.No)
+    ,
+    ToAtom(revert, Miberia.Transact.Sql.Ast.Keyword.Revert)
+);
 		}		protected virtual AnsiSql.AST.SqlExecuteBody CreateExecuteAsBody(Token aas, Choice<TSqlContextSpecification, AnsiSql.AST.SqlExpr> executeAsBody
 ){
 // The execute bodies built here start with an empty options array. The four creators follow the
 // same pattern.
-return ((TSqlExecuteAsBody)(new TSqlExecuteAsBody(
-	ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas)
-	,
-	executeAsBody
-	,
+return new TSqlExecuteAsBody(
+    ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas)
+    ,
+    executeAsBody
+    ,
 
 (Zenletia.Common.AST.Sequence<AnsiSql.AST.SqlExecuteBodyOption>)System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
-)));
+);
 		}		AnsiSql.AST.SqlExecuteBody CreateExecuteStringBody(Token leftParentheses,
 		   IList<TSqlExecuteArg> executeArgument, Token rightParentheses,
 		   Token asKeyword, TSqlKeywordEqualsExpr loginOrUser)
@@ -209,32 +209,32 @@ return ((TSqlExecuteAsBody)(new TSqlExecuteAsBody(
 (Zenletia.Common.AST.Sequence<AnsiSql.AST.SqlExecuteBodyOption>)System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
 )) ;
 		}		protected virtual TSqlExecuteOpenDataSourceBody CreateExecuteOpenDataSourceBody(AnsiSql.AST.SqlName returnStatus, Token assign, Token openDataSourceToken, Token lparToken, AnsiSql.AST.SqlLiteralExpr providerName, Token commaToken, AnsiSql.AST.SqlLiteralExpr initString, Token rparToken, Token dotToken, AnsiSql.AST.SqlName procedureName, IList<TSqlExecuteArg> executeArgs) {
-return ((TSqlExecuteOpenDataSourceBody)(new TSqlExecuteOpenDataSourceBody(
-	returnStatus
-	,
-	ToAtom(assign, Miberia.AnsiSql.AST.Operator.Assign)
-	,
-	ToAtom(openDataSourceToken, Miberia.Transact.Sql.Ast.Keyword.Opendatasource)
-	,
-	ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar)
-	,
-	providerName
-	,
-	ToAtom(commaToken, Miberia.AnsiSql.AST.Punctuator.Comma)
-	,
-	initString
-	,
-	ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar)
-	,
-	ToAtom(dotToken, Miberia.AnsiSql.AST.Operator.Dot)
-	,
-	procedureName
-	,
-	executeArgs.ToSeq()
-	,
+return new TSqlExecuteOpenDataSourceBody(
+    returnStatus
+    ,
+    ToAtom(assign, Miberia.AnsiSql.AST.Operator.Assign)
+    ,
+    ToAtom(openDataSourceToken, Miberia.Transact.Sql.Ast.Keyword.Opendatasource)
+    ,
+    ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar)
+    ,
+    providerName
+    ,
+    ToAtom(commaToken, Miberia.AnsiSql.AST.Punctuator.Comma)
+    ,
+    initString
+    ,
+    ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar)
+    ,
+    ToAtom(dotToken, Miberia.AnsiSql.AST.Operator.Dot)
+    ,
+    procedureName
+    ,
+    executeArgs.ToSeq()
+    ,
 
 (Zenletia.Common.AST.Sequence<AnsiSql.AST.SqlExecuteBodyOption>)System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
-)));
+);
 		}		AnsiSql.AST.SqlExecuteBody CreateExecuteWithAt(Token leftParentheses,
 				IList<TSqlExecuteArg> executeArgument,  Token rightParentheses, Token atKeyword, AnsiSql.AST.SqlName serverName ) {
 			// The AT keyword and the server name follow the parenthesised argument list, in source
@@ -275,43 +275,43 @@ return ((TSqlExecuteOpenDataSourceBody)(new TSqlExecuteOpenDataSourceBody(
 		            IList<Token> commas) {
 // The option keywords are combined with the comma tokens that separated them. Both lists must come
 // from the same parse of the option list.
-return ((TSqlWithRaiserrorOption)(new TSqlWithRaiserrorOption(
-	ToAtom(with, Miberia.AnsiSql.AST.Keyword.With)
-	,
-	this.ToCommaSeq( keywordList, commas)
-)));
+return new TSqlWithRaiserrorOption(
+    ToAtom(with, Miberia.AnsiSql.AST.Keyword.With)
+    ,
+    this.ToCommaSeq(keywordList, commas)
+);
 		}		protected virtual TSqlRaiserrorStatement CreateRaiserrorStatement(Token raiserror, AnsiSql.AST.SqlArgumentList arguments, TSqlWithRaiserrorOption withRaiserrorOption) {
-return ((TSqlRaiserrorStatement)(new TSqlRaiserrorStatement(
-	ToAtom(raiserror, Miberia.Transact.Sql.Ast.Keyword.Raiserror)
-	,
-	arguments
-	,
-	withRaiserrorOption
-)));
+return new TSqlRaiserrorStatement(
+    ToAtom(raiserror, Miberia.Transact.Sql.Ast.Keyword.Raiserror)
+    ,
+    arguments
+    ,
+    withRaiserrorOption
+);
 		}		protected virtual TSqlSaveTransaction CreateSaveTransaction(Token save, Token transaction, AnsiSql.AST.SqlName name) {
 // The TRANSACTION keyword goes through a shared helper instead of a fixed keyword. SAVE, BEGIN and
 // COMMIT build that part the same way.
-return ((TSqlSaveTransaction)(new TSqlSaveTransaction(
-	ToAtom(save, Miberia.Transact.Sql.Ast.Keyword.Save)
-	,
-	ToWorkTransactionKeyword(transaction)
-	,
-	name
-)));
+return new TSqlSaveTransaction(
+    ToAtom(save, Miberia.Transact.Sql.Ast.Keyword.Save)
+    ,
+    ToWorkTransactionKeyword(transaction)
+    ,
+    name
+);
 		}		protected virtual TSqlProcedureCall CreateProcedureCall(AnsiSql.AST.SqlName pn, AnsiSql.AST.SqlArgumentList al) {
-return ((TSqlProcedureCall)(new TSqlProcedureCall(
-	pn
-	,
-	al
-)));
+return new TSqlProcedureCall(
+    pn
+    ,
+    al
+);
 		}		protected virtual AnsiSql.AST.SqlName CreateAtName(Token tkident, Token dot, AnsiSql.AST.SqlName rightName) {
 // The leading identifier is atomised without a fixed keyword, because its text is a name.
 return new TSqlAtName(ToAtom(tkident),
 		ToAtom(dot, Miberia.AnsiSql.AST.Operator.Dot), rightName);
 		}		protected virtual AnsiSql.AST.SqlExpr CreateAtNameExpr(Token tkatident) {
-			return ((AnsiSql.AST.SqlExpr)(new TSqlAtNameExpr(
-				ToAtom(tkatident )
-			)));
+			return new TSqlAtNameExpr(
+                ToAtom(tkatident)
+            );
 		}		protected TSqlPrint CreatePrint(Token printToken, AnsiSql.AST.SqlExpr stringExpression) {
 return new TSqlPrint(
 	ToAtom(printToken, Miberia.Transact.Sql.Ast.Keyword.Print) 
@@ -360,23 +360,23 @@ return new TSqlCommitTransaction(
 		}		protected virtual TSqlThrowStatement CreateThrowStatement(Token throwToken, IList<AnsiSql.AST.SqlExpr> expressions,  IList<Token> commas) {
 // The THROW arguments are combined with their separating commas in the same way as the RAISERROR
 // options.
-return ((TSqlThrowStatement)(new TSqlThrowStatement(
-	ToAtom(throwToken, Miberia.Transact.Sql.Ast.Keyword.Throw)
-	,
-	this.ToCommaSeq( expressions, commas)
-)));
+return new TSqlThrowStatement(
+    ToAtom(throwToken, Miberia.Transact.Sql.Ast.Keyword.Throw)
+    ,
+    this.ToCommaSeq(expressions, commas)
+);
 		}		protected virtual TSqlUpdateStatisticsWithMaxop CreateUpdateStatisticsWithMaxop(Token tkc, Token tkmaxdop, Token tkeq, AnsiSql.AST.SqlExpr expr) {
 // The comma that comes before the MAXDOP option is stored inside the option node, so each option
 // carries its own leading separator.
-return ((TSqlUpdateStatisticsWithMaxop)(new TSqlUpdateStatisticsWithMaxop(
-	ToAtom( tkc, Miberia.AnsiSql.AST.Punctuator.Comma )
-	,
-	ToAtom(tkmaxdop, Miberia.Transact.Sql.Ast.Keyword.Maxdop)
-	,
-	ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equals)
-	,
-	expr
-)));
+return new TSqlUpdateStatisticsWithMaxop(
+    ToAtom(tkc, Miberia.AnsiSql.AST.Punctuator.Comma)
+    ,
+    ToAtom(tkmaxdop, Miberia.Transact.Sql.Ast.Keyword.Maxdop)
+    ,
+    ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equals)
+    ,
+    expr
+);
 		}		protected virtual TSqlAllColumnsIndexKeyword ToAllColumnsIndexKeyword(Token tk) {
 			// A missing token yields no keyword node, so an absent keyword stays null instead of
 			// throwing.
@@ -405,11 +405,11 @@ return ((TSqlUpdateStatisticsWithMaxop)(new TSqlUpdateStatisticsWithMaxop(
 		}		protected virtual TSqlUpdateStatisticsWithKeyword CreateUpdateStatisticsWithKeyword(Token tkc, Token tk) {
 // As with MAXDOP, the leading comma is stored with the option. The keyword atom is built by
 // ToAllColumnsIndexKeyword.
-return ((TSqlUpdateStatisticsWithKeyword)(new TSqlUpdateStatisticsWithKeyword(
-	ToAtom( tkc, Miberia.AnsiSql.AST.Punctuator.Comma )
-	,
-	ToAllColumnsIndexKeyword(tk)
-)));
+return new TSqlUpdateStatisticsWithKeyword(
+    ToAtom(tkc, Miberia.AnsiSql.AST.Punctuator.Comma)
+    ,
+    ToAllColumnsIndexKeyword(tk)
+);
 		}
 		#endregion
 	}

@@ -312,7 +312,7 @@ namespace Miberia.Transact.Parser
                     {
                         c.c.Sync();
                         c.c.Commit();
-                        r0 = (tsa::TSqlDefaultSchemaName)defaultSchemaName_id_213;
+                        r0 = defaultSchemaName_id_213;
                         c.c.SyncParent();
                         return r0;
                     }
@@ -339,7 +339,7 @@ namespace Miberia.Transact.Parser
                     {
                         c.c.Sync();
                         c.c.Commit();
-                        r2 = (tsa::TSqlDefaultLanguage)defaultLanguage_id_214;
+                        r2 = defaultLanguage_id_214;
                         c.c.SyncParent();
                         return r2;
                     }
@@ -364,7 +364,7 @@ namespace Miberia.Transact.Parser
                     {
                         c.c.Sync();
                         c.c.Commit();
-                        r4 = (tsa::TSqlAllowEncryptedValue)allowEncryptedValue_id_215;
+                        r4 = allowEncryptedValue_id_215;
                         c.c.SyncParent();
                         return r4;
                     }
@@ -447,7 +447,7 @@ namespace Miberia.Transact.Parser
 
                     c.c.Sync();
                     c.c.Commit();
-                    r1 = (tsa::TSqlMustChangeUnlockKeyword)mustChangeUnlockKeyword_id_217;
+                    r1 = mustChangeUnlockKeyword_id_217;
                         
                     // Try-Strict
                     c.c.Save();

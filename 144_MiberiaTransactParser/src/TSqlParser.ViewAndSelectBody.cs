@@ -231,8 +231,8 @@ namespace Miberia.Transact.Parser
             f = c.c.Value;
             goto L4;
         L1:
-            if ((d & (((uint)(1)))) == ((0))) {
-                d |= (((uint)(1)));
+            if ((d & 1) == ((0))) {
+                d |= 1;
                 if (c.c.Value?.MλMatch(Tokens._SCHEMABINDING, this) ?? false)
                 {
                     MλMatched(c.c.Value);
@@ -240,8 +240,8 @@ namespace Miberia.Transact.Parser
                 }
                 MλFailed(c.c.Value);
             }
-            if ((d & (((uint)(1 << 1)))) == ((0))) {
-                d |= (((uint)(1 << 1)));
+            if ((d & 1 << 1) == ((0))) {
+                d |= 1 << 1;
                 if (c.c.Value?.MλMatch(Tokens._VIEW_METADATA, this) ?? false)
                 {
                     MλMatched(c.c.Value);
