@@ -297,7 +297,7 @@ public class RSsParser : BaseParser<RSsSource>, IScriptParser
                     cursor.c.Restore();
                 }
                 cursor.c.SyncParent();
-                return (IRSsScriptStatement)CreateStatWithTermination(stat, terminator);
+                return CreateStatWithTermination(stat, terminator);
             }
         }
 
@@ -313,7 +313,7 @@ public class RSsParser : BaseParser<RSsSource>, IScriptParser
                 {
                     MλMatched(terminator);
                     cursor.c.SyncParent();
-                    return (IRSsScriptStatement)CreateEmptyStat(terminator);
+                    return CreateEmptyStat(terminator);
                 }
                 MλFailed(terminator);
             }
