@@ -86,8 +86,8 @@ public class SizingCalculator
 
             // Percentage of all filtered files, rounded to two places; e.g. 3 of 8 gives 37.5.
             percentage = CalculatorUtils.CalculatePercentage(
-                    (double)count,
-                    (double)FileInventoryItems.Count(),
+                    count,
+                    FileInventoryItems.Count(),
                     2
                 ).ToString(CultureInfo.InvariantCulture);
         }
@@ -106,8 +106,8 @@ public class SizingCalculator
         }
         // Computed even with no files; the divisor is then zero.
         var calculatedPercentage = CalculatorUtils.CalculatePercentage(
-                (double)count,
-                (double)FileInventoryItems.Count(),
+                count,
+                FileInventoryItems.Count(),
                 2
             );
         var percentage = DefaultSummaryInformation.AddPercentage(DefaultSummaryInformation.GetValue(calculatedPercentage.ToString(CultureInfo.InvariantCulture)));

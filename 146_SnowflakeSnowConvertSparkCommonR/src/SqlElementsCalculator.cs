@@ -107,7 +107,7 @@ public class SqlElementsCalculator : ISqlElementsCalculator
                 conversionEntry.ConversionRateEntry.Occurrences);
         }
 
-        ((IDisposable)setup.CodeModelWriter).Dispose();
+        setup.CodeModelWriter.Dispose();
         SnowConvertSummary = summarizer.GetConversionSummary(assessmentModeModel);
         LoadSnowConvertResults(assessmentModeModel);
     }
