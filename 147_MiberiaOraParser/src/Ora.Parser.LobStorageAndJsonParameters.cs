@@ -346,7 +346,7 @@ namespace Miberia.Ora.Parser {
             // The presence test below runs after both optional parts. It accepts when at least one
             // of them produced a node, because an empty match must not count as success.
             branch_010004: c.c.CreateSlice(s_r1, ref s_r2);/* AlternativeActionEnd 1 */
-            if ((object )lobSegnameWithLobParameter != null || (object )lobStorageParameter != null) {
+            if (lobSegnameWithLobParameter != null || lobStorageParameter != null) {
                 goto RuleAction201;
             }
             // Retry as if the parameters part were absent. The cursor is restored to before it and
@@ -495,7 +495,7 @@ namespace Miberia.Ora.Parser {
             // segment or parameters part is tried. If both are absent, control goes back into the
             // retry ladder.
             err_branch_010002: c.c.CreateSlice(s_r1, ref s_r2);
-            if ((object )Token_r1 == null && (object )binaryXml_r1 == null) {
+            if (Token_r1 == null && binaryXml_r1 == null) {
                 goto err_branch_010008;
             }
             /* SlotFilling */
@@ -648,7 +648,7 @@ namespace Miberia.Ora.Parser {
             c.c.Commit();
             fileWithClobOrBinaryAndLobParameter_r1 = fileWithClobOrBinaryAndLobParameter_r;
             branch_010003: c.c.CreateSlice(s_r1, ref s_r2);
-            if ((object )objectRelational_r1 != null || (object )fileWithClobOrBinaryAndLobParameter_r1 != null) {
+            if (objectRelational_r1 != null || fileWithClobOrBinaryAndLobParameter_r1 != null) {
                 goto RuleAction242;
             }
             // Retry with the file/LOB part treated as absent. This is only accepted if OBJECT

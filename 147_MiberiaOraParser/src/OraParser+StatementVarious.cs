@@ -841,7 +841,7 @@ namespace Miberia.Ora.Parser
 				// token counts as a mismatch, and the failure is reported through MλFailed.
 				if(cur.c.MoveNext())
 				{
-					if(((object)(cur.c.Value) == (object)(null) ? false : cur.c.Value.MλMatch(Tokens._EXPLAIN, this, default(RObjectType)))== false)
+					if((cur.c.Value == null ? false : cur.c.Value.MλMatch(Tokens._EXPLAIN, this, default(RObjectType)))== false)
 					{
 						this.MλFailed(cur.c.Value);
 					}
@@ -851,7 +851,7 @@ namespace Miberia.Ora.Parser
 						explainToken= cur.c.Value;
 						if(cur.c.MoveNext())
 						{
-							if(((object)(cur.c.Value) == (object)(null) ? false : cur.c.Value.MλMatch(Tokens._PLAN, this, default(RObjectType)))== false)
+							if((cur.c.Value == null ? false : cur.c.Value.MλMatch(Tokens._PLAN, this, default(RObjectType)))== false)
 							{
 								this.MλFailed(cur.c.Value);
 							}
@@ -904,7 +904,7 @@ namespace Miberia.Ora.Parser
 								{
 									// The FOR token comes from the ANSI SQL token set, not from
 									// the Oracle-specific token set used for EXPLAIN and PLAN.
-									if(((object)(cur.c.Value) == (object)(null) ? false : cur.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._FOR, this, default(RObjectType)))== false)
+									if((cur.c.Value == null ? false : cur.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._FOR, this, default(RObjectType)))== false)
 									{
 										this.MλFailed(cur.c.Value);
 									}
@@ -1052,7 +1052,7 @@ namespace Miberia.Ora.Parser
 				IntoTableNameRootIndex = cur.c.RootIndex;
 				if(cur.c.MoveNext())
 				{
-					if(((object)(cur.c.Value) == (object)(null) ? false : cur.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._INTO, this, default(RObjectType)))== false)
+					if((cur.c.Value == null ? false : cur.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._INTO, this, default(RObjectType)))== false)
 					{
 						this.MλFailed(cur.c.Value);
 					}

@@ -26,16 +26,16 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual ISqlAlterStatementAction AlterCompileOption(in FragmentBase s) {FragmentCursor c=default;uint u=0u;int r=default(int);Token _1=null;Token _2=null;Token _3=null;OraReuseSettings _4=null;OraReuseSettings _5=null;OraReuseSettings t_5=_5;Token t__3=_3;Token t__2=_2;if(!s.MλAlloc(ref c)){goto L3;}
 r=c.c.RootIndex;if(!c.c.MoveNext()){goto L6;}
-if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._COMPILE,(BaseParser)this,default))){this.MλFailed(c.c.Value);goto L6;}
+if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._COMPILE, this, default))){this.MλFailed(c.c.Value);goto L6;}
 this.MλMatched(c.c.Value);_1=c.c.Value;
 // A missing token after COMPILE sets bit 16 at once, so DEBUG is never retried when input has
 // ended.
-c.c.Save();if(!c.c.MoveNext()){u|=16u;}else{u&=~16u;t__2=_2;if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._DEBUG,(BaseParser)this,default))){this.MλFailed(c.c.Value);goto L5;}
+c.c.Save();if(!c.c.MoveNext()){u|=16u;}else{u&=~16u;t__2=_2;if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._DEBUG, this, default))){this.MλFailed(c.c.Value);goto L5;}
 this.MλMatched(c.c.Value);_2=c.c.Value;}L0:;c.c.Save();
 // Restore before skipping the unit keyword, so the token just read is not consumed by the absent
 // branch.
 if(!c.c.MoveNext()){c.c.Restore();u|=8u;goto L2;}u&=~8u;t__3=_3;u&=~4u;u&=~2u;
-if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._PACKAGE,(BaseParser)this,default))){this.MλFailed(c.c.Value);goto L4;}
+if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._PACKAGE, this, default))){this.MλFailed(c.c.Value);goto L4;}
 this.MλMatched(c.c.Value);L1:;_3=c.c.Value;L2:;
 // REUSE SETTINGS is parsed on its own fragment. It is committed into this cursor only on success.
 c.c.Save();u&=~1u;t_5=_5;c.c.Save();OraParser o_this__8=this;FragmentBase afh_1=c.c.CreateFragment();
@@ -43,8 +43,8 @@ _4=o_this__8.ReuseSettingsCompound(in afh_1);if(FailOps.MλIsFail<OraReuseSettin
 // A failed REUSE SETTINGS still leaves the whole option valid: it is dropped and _5 is reset to
 // its saved value. Only a second failure falls back to the earlier choices.
 if((u&1u)==0u){u|=1u;c.c.Restore();_5=t_5;goto L7;}c.c.Rollback();if((u&8u)!=0u){c.c.Rollback();goto L5;}c.c.Restore();L4:;
-if((u&2u)==0u){u|=2u;if((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._SPECIFICATION,(BaseParser)this,default)){this.MλMatched(c.c.Value);goto L1;}this.MλFailed(c.c.Value);}
-if((u&4u)==0u){u|=4u;if((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._BODY,(BaseParser)this,default)){this.MλMatched(c.c.Value);goto L1;}this.MλFailed(c.c.Value);}
+if((u&2u)==0u){u|=2u;if(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._SPECIFICATION, this, default)){this.MλMatched(c.c.Value);goto L1;}this.MλFailed(c.c.Value);}
+if((u&4u)==0u){u|=4u;if(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._BODY, this, default)){this.MλMatched(c.c.Value);goto L1;}this.MλFailed(c.c.Value);}
 // When every unit keyword fails, the option is retried without one and _3 is restored to null.
 if((u&8u)==0u){u|=8u;c.c.Restore();_3=t__3;goto L2;}c.c.Rollback();L5:;
 // Last fallback drops DEBUG. If COMPILE itself cannot be matched, the cursor is reset to its root
@@ -56,8 +56,8 @@ return null;}
  /// Both REUSE and SETTINGS are required, in that order. On a partial match the cursor resets and
  /// null is returned.
  /// </summary>
- protected virtual OraReuseSettings ReuseSettingsCompound(in FragmentBase s) {FragmentCursor c=default;int r=default(int);Token _1=null;Token _2=null;if(s.MλAlloc(ref c)){r=c.c.RootIndex;if(c.c.MoveNext()){if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._REUSE,(BaseParser)this,default))){this.MλFailed(c.c.Value);}else{
-this.MλMatched(c.c.Value);_1=c.c.Value;if(c.c.MoveNext()){if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._SETTINGS,(BaseParser)this,default))){this.MλFailed(c.c.Value);}else{
+ protected virtual OraReuseSettings ReuseSettingsCompound(in FragmentBase s) {FragmentCursor c=default;int r=default(int);Token _1=null;Token _2=null;if(s.MλAlloc(ref c)){r=c.c.RootIndex;if(c.c.MoveNext()){if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._REUSE, this, default))){this.MλFailed(c.c.Value);}else{
+this.MλMatched(c.c.Value);_1=c.c.Value;if(c.c.MoveNext()){if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._SETTINGS, this, default))){this.MλFailed(c.c.Value);}else{
 this.MλMatched(c.c.Value);_2=c.c.Value;goto L2;}}}}}c.c.Reset(r);goto L3;L2:;c.c.SyncParent();return CreateReuseSettings(_1,_2);L3:;
 return null;}
 
@@ -67,9 +67,9 @@ return null;}
  /// </summary>
  protected virtual ISqlAlterStatementAction AlterEditionableOption(in FragmentBase s) {FragmentCursor c=default;uint u=0u;int r=default(int);Token _1=null;if(!s.MλAlloc(ref c)){goto L0;}
 r=c.c.RootIndex;if(!c.c.MoveNext()){goto L1;}c.c.Save();u&=~1u;
-if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._EDITIONABLE,(BaseParser)this,default))){this.MλFailed(c.c.Value);goto L2;}
+if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._EDITIONABLE, this, default))){this.MλFailed(c.c.Value);goto L2;}
 this.MλMatched(c.c.Value);L4:;_1=c.c.Value;goto L3;L2:;
-if((u&1u)==0u){u|=1u;if((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._NONEDITIONABLE,(BaseParser)this,default)){this.MλMatched(c.c.Value);goto L4;}this.MλFailed(c.c.Value);}
+if((u&1u)==0u){u|=1u;if(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._NONEDITIONABLE, this, default)){this.MλMatched(c.c.Value);goto L4;}this.MλFailed(c.c.Value);}
 c.c.Rollback();L1:;c.c.Reset(r);goto L5;L0:;c.c.Restore();goto L2;L3:;c.c.SyncParent();
 return CreateAlterEditionableOption(_1);L5:;return null;}
 
@@ -79,9 +79,9 @@ return CreateAlterEditionableOption(_1);L5:;return null;}
  /// </summary>
  protected virtual ISqlAlterStatementAction AlterEnableDisableOption(in FragmentBase s) {FragmentCursor c=default;uint u=0u;int r=default(int);Token _1=null;if(!s.MλAlloc(ref c)){goto L0;}
 r=c.c.RootIndex;if(!c.c.MoveNext()){goto L1;}c.c.Save();u&=~1u;
-if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._ENABLE,(BaseParser)this,default))){this.MλFailed(c.c.Value);goto L2;}
+if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._ENABLE, this, default))){this.MλFailed(c.c.Value);goto L2;}
 this.MλMatched(c.c.Value);L4:;_1=c.c.Value;goto L3;L2:;
-if((u&1u)==0u){u|=1u;if((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._DISABLE,(BaseParser)this,default)){this.MλMatched(c.c.Value);goto L4;}this.MλFailed(c.c.Value);}
+if((u&1u)==0u){u|=1u;if(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._DISABLE, this, default)){this.MλMatched(c.c.Value);goto L4;}this.MλFailed(c.c.Value);}
 c.c.Rollback();L1:;c.c.Reset(r);goto L5;L0:;c.c.Restore();goto L2;L3:;c.c.SyncParent();
 return CreateAlterEnableDisableOption(_1);L5:;return null;}
 
@@ -107,11 +107,11 @@ return null;}
  /// follows, it is retried as absent (bit 2), so a lone FINAL still matches.
  /// </summary>
  protected virtual OraAlterTypeInstantiableFlag AlterTypeInstantiableFlag(in FragmentBase s) {FragmentCursor c=default;uint u=0u;int r=default(int);Token _1=null;Token _2=null;Token t__1=_1;if(!s.MλAlloc(ref c)){goto L1;}
-r=c.c.RootIndex;c.c.Save();if(!c.c.MoveNext()){u|=2u;}else{u&=~2u;t__1=_1;if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._NOT,(BaseParser)this,default))){this.MλFailed(c.c.Value);goto L0;}
+r=c.c.RootIndex;c.c.Save();if(!c.c.MoveNext()){u|=2u;}else{u&=~2u;t__1=_1;if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._NOT, this, default))){this.MλFailed(c.c.Value);goto L0;}
 this.MλMatched(c.c.Value);_1=c.c.Value;}L3:;if(!c.c.MoveNext()){goto L0;}c.c.Save();u&=~1u;
-if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._FINAL,(BaseParser)this,default))){this.MλFailed(c.c.Value);goto L2;}
+if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._FINAL, this, default))){this.MλFailed(c.c.Value);goto L2;}
 this.MλMatched(c.c.Value);L4:;_2=c.c.Value;goto L6;L2:;
-if((u&1u)==0u){u|=1u;if((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._INSTANTIABLE,(BaseParser)this,default)){this.MλMatched(c.c.Value);goto L4;}this.MλFailed(c.c.Value);}
+if((u&1u)==0u){u|=1u;if(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._INSTANTIABLE, this, default)){this.MλMatched(c.c.Value);goto L4;}this.MλFailed(c.c.Value);}
 // After both NOT variants fail, the cursor is reset to the root and null is returned.
 c.c.Rollback();L0:;if((u&2u)==0u){c.c.Restore();u|=2u;_1=t__1;goto L3;}c.c.Rollback();c.c.Reset(r);goto L5;L1:;c.c.Restore();goto L2;
 L6:;c.c.SyncParent();return CreateAlterTypeInstantiableFlag(_1,_2);L5:;return null;}
@@ -120,8 +120,8 @@ L6:;c.c.SyncParent();return CreateAlterTypeInstantiableFlag(_1,_2);L5:;return nu
  /// RENAME, TO and a name are all required. A failure at any of them resets the cursor and yields
  /// null.
  /// </summary>
- protected virtual ISqlAlterStatementAction AlterRenameWithoutColumnOption(in FragmentBase s) {FragmentCursor c=default;int r=default(int);Token _1=null;Token _2=null;SqlName _3=null;SqlName _4=null;if(s.MλAlloc(ref c)){r=c.c.RootIndex;if(c.c.MoveNext()){if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RENAME,(BaseParser)this,default))){this.MλFailed(c.c.Value);}else{
-this.MλMatched(c.c.Value);_1=c.c.Value;if(c.c.MoveNext()){if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._TO_,(BaseParser)this,default))){this.MλFailed(c.c.Value);}else{
+ protected virtual ISqlAlterStatementAction AlterRenameWithoutColumnOption(in FragmentBase s) {FragmentCursor c=default;int r=default(int);Token _1=null;Token _2=null;SqlName _3=null;SqlName _4=null;if(s.MλAlloc(ref c)){r=c.c.RootIndex;if(c.c.MoveNext()){if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RENAME, this, default))){this.MλFailed(c.c.Value);}else{
+this.MλMatched(c.c.Value);_1=c.c.Value;if(c.c.MoveNext()){if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._TO_, this, default))){this.MλFailed(c.c.Value);}else{
 this.MλMatched(c.c.Value);_2=c.c.Value;c.c.Save();OraParser o_this__13=this;FragmentBase afh_1=c.c.CreateFragment();
 _3=o_this__13.Name(ref afh_1);if(FailOps.MλIsFail<SqlName>(_3)){c.c.Rollback();}else{c.c.Sync();c.c.Commit();_4=_3;goto L1;}}}}}}c.c.Reset(r);goto L2;L1:;c.c.SyncParent();
 return CreateAlterRenameWithoutColumnOption(_1,_2,_4);L2:;return null;}
@@ -150,9 +150,9 @@ L9:;return base.DropStatement(drop,in s);}
 /// </summary>
 protected OraDropPackage DropPackage(Token drop,in FragmentBase s) {FragmentCursor c=default;uint u=0u;int r=default(int);Token _1=null;Token _2=null;SqlName _3=null;SqlName _4=null;Token t__2=_2;if(!s.MλAlloc(ref c)){goto L1;}
 r=c.c.RootIndex;if(!c.c.MoveNext()){goto L2;}
-if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._PACKAGE,(BaseParser)this,default))){this.MλFailed(c.c.Value);goto L2;}
+if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._PACKAGE, this, default))){this.MλFailed(c.c.Value);goto L2;}
 this.MλMatched(c.c.Value);_1=c.c.Value;c.c.Save();if(!c.c.MoveNext()){u|=1u;}else{u&=~1u;t__2=_2;
-if(!((object)c.c.Value!=null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._BODY,(BaseParser)this,default))){this.MλFailed(c.c.Value);goto L1;}
+if(!(c.c.Value != null&&c.c.Value.MλMatch<Matcher.RObjectType>(Tokens._BODY, this, default))){this.MλFailed(c.c.Value);goto L1;}
 this.MλMatched(c.c.Value);_2=c.c.Value;}L0:;c.c.Save();OraParser o_this__24=this;FragmentBase afh_1=c.c.CreateFragment();
 // The name is required. If it fails in both the BODY and no-BODY forms, the cursor resets and null
 // is returned.

@@ -75,7 +75,7 @@ namespace Miberia.Ora.Parser {
                 _rootIndex_ = c.RootIndex;
 
                 if (c.MoveNext()) {
-                    if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(Tokens._REKEY, this, default(RObjectType))) {
+                    if (c.Value == null || !c.Value.MλMatch<RObjectType>(Tokens._REKEY, this, default(RObjectType))) {
                         MλFailed(c.Value);
                     }
                     else {
@@ -130,7 +130,7 @@ namespace Miberia.Ora.Parser {
                     // set, a failure ends the loop instead of retrying.
                     _flags &= ~1U;
                     _Marker_0 = noKw;
-                    if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._NO, this, default(RObjectType))) {
+                    if (c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._NO, this, default(RObjectType))) {
                         this.MλFailed(c.Value);
                     }
                     else {
@@ -148,7 +148,7 @@ namespace Miberia.Ora.Parser {
             for (;;)
             {
                 if (matchRest && c.MoveNext()) {
-                    if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._ROW, this, default(RObjectType))) {
+                    if (c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._ROW, this, default(RObjectType))) {
                         this.MλFailed(c.Value);
                     }
                     else {
@@ -156,7 +156,7 @@ namespace Miberia.Ora.Parser {
                         rowKw = c.Value;
 
                         if (c.MoveNext()) {
-                            if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(Tokens._ARCHIVAL, this, default(RObjectType))) {
+                            if (c.Value == null || !c.Value.MλMatch<RObjectType>(Tokens._ARCHIVAL, this, default(RObjectType))) {
                                 this.MλFailed(c.Value);
                             }
                             else {
@@ -208,7 +208,7 @@ namespace Miberia.Ora.Parser {
                 _rootIndex_ = c.RootIndex;
 
                 if (c.MoveNext()) {
-                    if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._ADD, this, default(RObjectType))) {
+                    if (c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._ADD, this, default(RObjectType))) {
                         MλFailed(c.Value);
                     }
                     else {
@@ -250,7 +250,7 @@ namespace Miberia.Ora.Parser {
                 _rootIndex_ = c.RootIndex;
 
                 if (c.MoveNext()) {
-                    if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._MODIFY, this, default(RObjectType))) {
+                    if (c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._MODIFY, this, default(RObjectType))) {
                         MλFailed(c.Value);
                     }
                     else {
@@ -258,7 +258,7 @@ namespace Miberia.Ora.Parser {
                         mod = c.Value;
 
                         if (c.MoveNext()) {
-                            if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(Tokens._CLUSTERING, this, default(RObjectType))) {
+                            if (c.Value == null || !c.Value.MλMatch<RObjectType>(Tokens._CLUSTERING, this, default(RObjectType))) {
                                 MλFailed(c.Value);
                             }
                             else {
@@ -294,7 +294,7 @@ namespace Miberia.Ora.Parser {
                 _rootIndex_ = c.RootIndex;
 
                 if (c.MoveNext()) {
-                    if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._DROP, this, default(RObjectType))) {
+                    if (c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._DROP, this, default(RObjectType))) {
                         MλFailed(c.Value);
                     }
                     else {
@@ -302,7 +302,7 @@ namespace Miberia.Ora.Parser {
                         drop = c.Value;
 
                         if (c.MoveNext()) {
-                            if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(Tokens._CLUSTERING, this, default(RObjectType))) {
+                            if (c.Value == null || !c.Value.MλMatch<RObjectType>(Tokens._CLUSTERING, this, default(RObjectType))) {
                                 MλFailed(c.Value);
                             }
                             else {
@@ -359,7 +359,7 @@ namespace Miberia.Ora.Parser {
                 else {
                     _flags &= ~1U;
                     _Marker_1 = pub;
-                    if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._PUBLIC, this, default(RObjectType))) {
+                    if (c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._PUBLIC, this, default(RObjectType))) {
                         this.MλFailed(c.Value);
                     }
                     else {
@@ -373,7 +373,7 @@ namespace Miberia.Ora.Parser {
             for (;;)
             {
                 if (matchRest && c.MoveNext()) {
-                    if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._SYNONYM, this, default(RObjectType))) {
+                    if (c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._SYNONYM, this, default(RObjectType))) {
                         this.MλFailed(c.Value);
                     }
                     else {
@@ -462,7 +462,7 @@ namespace Miberia.Ora.Parser {
                 _rootIndex_ = c.RootIndex;
 
                 if (c.MoveNext()) {
-                    if ((object)c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._FORCE, this, default(RObjectType))) {
+                    if (c.Value == null || !c.Value.MλMatch<RObjectType>(SqlTokens._FORCE, this, default(RObjectType))) {
                         MλFailed(c.Value);
                     }
                     else {

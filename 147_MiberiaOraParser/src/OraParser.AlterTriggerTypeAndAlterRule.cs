@@ -41,7 +41,7 @@ namespace Miberia.Ora.Parser
 			if (s.MλAlloc(ref c))
 			{
 				rootIndex = c.c.RootIndex;
-				if (NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._TRIGGER, (S)this, default(RObjectType)), out Token trigger) &&
+				if (NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._TRIGGER, this, default(RObjectType)), out Token trigger) &&
 				    TryAlterRule<SqlName>(ref c, (p, f) => p.Name(ref f), out SqlName name) &&
 				    TryAlterRule<ISqlAlterStatementAction>(ref c, (p, f) => p.AlterTriggerAction(in f), out ISqlAlterStatementAction action))
 				{
@@ -124,9 +124,9 @@ namespace Miberia.Ora.Parser
 				// From here the bare form is tried unless the closing parenthesis is matched,
 				// because that is the only place this flag turns true again.
 				restoreWithoutHandling = false;
-				if (NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._ADD, (S)this, default(RObjectType)), out add) &&
-				    NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._ATTRIBUTE, (S)this, default(RObjectType)), out attribute) &&
-				    NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._LPAR, (S)this, default(RObjectType)), out lpar))
+				if (NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._ADD, this, default(RObjectType)), out add) &&
+				    NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._ATTRIBUTE, this, default(RObjectType)), out attribute) &&
+				    NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._LPAR, this, default(RObjectType)), out lpar))
 				{
 					c.c.Save();
 					Fragment<Token> fragment = c.c.CreateFragment();
@@ -142,7 +142,7 @@ namespace Miberia.Ora.Parser
 					else
 					{
 						c.c.Sync();	c.c.Commit();
-						if (NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._RPAR, (S)this, default(RObjectType)), out rpar))
+						if (NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._RPAR, this, default(RObjectType)), out rpar))
 						{
 							// This save point marks the position just after the closing
 							// parenthesis, which the restore below returns to when the dependent
@@ -177,8 +177,8 @@ namespace Miberia.Ora.Parser
 			if (s.MλAlloc(ref c))
 			{
 				rootIndex = c.c.RootIndex;
-				if (NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._ADD, (S)this, default(RObjectType)), out Token bareAdd) &&
-				    NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._ATTRIBUTE, (S)this, default(RObjectType)), out Token bareAttribute) &&
+				if (NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._ADD, this, default(RObjectType)), out Token bareAdd) &&
+				    NextAlterTokenMatches(ref c, t => t.MλMatch<RObjectType>(AnsiTokens._ATTRIBUTE, this, default(RObjectType)), out Token bareAttribute) &&
 				    TryAlterRule<SqlColumnDefinition>(ref c, (p, f) => p.ColumnDefinition(ref f, false), out SqlColumnDefinition column) &&
 				    TryAlterRule<OraAlterTypeDependentHandling>(ref c, (p, f) => p.AlterTypeBareAttributeTail(in f), out OraAlterTypeDependentHandling tail))
 				{

@@ -52,7 +52,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._DROP, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._DROP, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -65,7 +65,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._ATTRIBUTE, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._ATTRIBUTE, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -78,7 +78,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._LPAR, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._LPAR, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -117,7 +117,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._RPAR, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._RPAR, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -200,7 +200,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._DROP, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._DROP, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -213,7 +213,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._ATTRIBUTE, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._ATTRIBUTE, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -282,7 +282,7 @@ public partial class OraParser : SqlParser
       // [1] MoveNext INVALIDATE
       if (c.c.MoveNext())
       {
-        if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._INVALIDATE, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._INVALIDATE, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
         }
@@ -366,7 +366,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._CASCADE, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._CASCADE, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -452,7 +452,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._CASCADE, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._CASCADE, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -522,7 +522,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._MODIFY, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._MODIFY, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -535,7 +535,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._ATTRIBUTE, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._ATTRIBUTE, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -548,7 +548,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._LPAR, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._LPAR, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -585,7 +585,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._RPAR, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._RPAR, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -663,7 +663,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._MODIFY, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._MODIFY, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -676,7 +676,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._ATTRIBUTE, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._ATTRIBUTE, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -786,7 +786,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._MODIFY, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._MODIFY, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -799,7 +799,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._ELEMENT, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._ELEMENT, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;
@@ -812,7 +812,7 @@ public partial class OraParser : SqlParser
         if (!c.c.MoveNext())
           break;
 
-        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._TYPE, (BaseParser)this, default(RObjectType)))
+        if (c.c.Value is null || !c.c.Value.MλMatch(AnsiTokens._TYPE, this, default(RObjectType)))
         {
           MλFailed(c.c.Value);
           break;

@@ -294,7 +294,7 @@ namespace Miberia.Ora.Parser
             #region Match alternative number always_match
                 // Clears bit 1, which marks that the empty option for the optional partition
                 // storage has already been used in this alternative.
-                flags = (uint)(((long)flags & (~(long)1)));
+                flags = (uint)((flags & (~1)));
                 restore3 = LobPartitionStorage1;
             #endregion Match alternative number always_match
 
@@ -361,7 +361,7 @@ namespace Miberia.Ora.Parser
                 VarrayColProperties1 = VarrayColProperties0;
                 c.c.Save();
             #region Match alternative number always_match
-                flags = (uint)(((long)flags & (~(long)2)));
+                flags = (uint)((flags & (~2)));
                 restore1 = LobPartitionStorage3;
             #endregion Match alternative number always_match
 
@@ -459,7 +459,7 @@ namespace Miberia.Ora.Parser
                     Name1 = Name0;
                     // Bit 2 records whether at least one item matched. It is cleared first so that
                     // an empty repetition is treated as a failure.
-                    flags = (uint)(((long)flags & (~(long)2)));
+                    flags = (uint)((flags & (~2)));
                     count0 = OraLobStorageClauseOrVarrayColPropertiess0 == null ? 0 : OraLobStorageClauseOrVarrayColPropertiess0.Count;
                     {
                         // Greedy loop. It takes items until one fails, and the failed attempt is
@@ -496,7 +496,7 @@ namespace Miberia.Ora.Parser
                         c.c.Save();
                         // Bit 1 plays the same role as in VarrayOrLobStorage. It lets the optional
                         // subpartition fall back once to "absent".
-                        flags = (uint)(((long)flags & (~(long)1)));
+                        flags = (uint)((flags & (~1)));
                         restore3 = LobSubpartition1;
                         c.c.Save();
                         var MλDispatchFragment3 = c.c.CreateFragment();
@@ -667,7 +667,7 @@ namespace Miberia.Ora.Parser
                     Name1 = Name0;
                     // Bit 1 records that at least one item matched. Without one, the rule falls
                     // through to failure and the closing parenthesis is never checked.
-                    flags = (uint)(((long)flags & (~(long)1)));
+                    flags = (uint)((flags & (~1)));
                     count0 = OraLobPartitioningStorageOrVarrayColPropertiess0 == null ? 0 : OraLobPartitioningStorageOrVarrayColPropertiess0.Count;
                     {
                         // Greedy repetition. Each failed attempt is rolled back so that the

@@ -75,7 +75,7 @@ namespace Miberia.Ora.Parser
 				{
 					{ // Match
 						var temp__1 = c.c.Value;
-						if( (object)(temp__1) == null ? true : !((temp__1).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(Matcher.RObjectType))))
+						if(temp__1 == null ? true : !((temp__1).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(Matcher.RObjectType))))
 						{
 							MλFailed(c.c.Value);
 							goto Label0;
@@ -103,7 +103,7 @@ namespace Miberia.Ora.Parser
 					if ((c.c.MoveNext()))
 					{ // Match
 						var temp__2 = c.c.Value;
-						if( (object)(temp__2) == null ? true : !((temp__2).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(Matcher.RObjectType))))
+						if(temp__2 == null ? true : !((temp__2).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(Matcher.RObjectType))))
 						{
 							MλFailed(c.c.Value);
 							goto Label0;
@@ -153,7 +153,7 @@ namespace Miberia.Ora.Parser
 			}
 			{ // Match
 				var temp__3 = c.c.Value;
-				if( (object)(temp__3) == null ? true : !((temp__3).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._BY, this, default(Matcher.RObjectType))))
+				if(temp__3 == null ? true : !((temp__3).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._BY, this, default(Matcher.RObjectType))))
 				{
 					MλFailed(c.c.Value);
 					goto Label3;
@@ -173,7 +173,7 @@ namespace Miberia.Ora.Parser
 			Λοp_st &= 4294967294u;
 			{ // Match
 				var temp__4 = c.c.Value;
-				if( (object)(temp__4) == null ? true : !((temp__4).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._HASH, this, default(Matcher.RObjectType))))
+				if(temp__4 == null ? true : !((temp__4).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._HASH, this, default(Matcher.RObjectType))))
 				{
 					MλFailed(c.c.Value);
 					goto Label2;
@@ -188,7 +188,7 @@ namespace Miberia.Ora.Parser
 			{
 				{ // Match
 					var temp__5 = c.c.Value;
-					if( (object)(temp__5) == null ? true : !((temp__5).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(Matcher.RObjectType))))
+					if(temp__5 == null ? true : !((temp__5).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(Matcher.RObjectType))))
 					{
 						MλFailed(c.c.Value);
 						goto Label1;
@@ -214,7 +214,7 @@ namespace Miberia.Ora.Parser
 				if((c.c.MoveNext()))
 				{ // Match
 					var temp__6 = c.c.Value;
-					if( (object)(temp__6) == null ? true : !((temp__6).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(Matcher.RObjectType))))
+					if(temp__6 == null ? true : !((temp__6).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(Matcher.RObjectType))))
 					{
 						MλFailed(c.c.Value);
 						goto Label1;
@@ -238,7 +238,7 @@ namespace Miberia.Ora.Parser
 					// The alternative is matched against the current token without a MoveNext,
 					// because Restore has put the cursor back on the keyword position.
 					var temp__7 = c.c.Value;
-					if( (object)(temp__7) == null ? true : !((temp__7).MλMatch<Matcher.RObjectType>(Tokens._LIST, this, default(Matcher.RObjectType))))
+					if(temp__7 == null ? true : !((temp__7).MλMatch<Matcher.RObjectType>(Tokens._LIST, this, default(Matcher.RObjectType))))
 					{
 						MλFailed(c.c.Value);
 						goto Label6;
@@ -253,7 +253,7 @@ namespace Miberia.Ora.Parser
 				Λοp_st |= 2u;
 				{ // Match
 					var temp__8 = c.c.Value;
-					if( (object)(temp__8) == null ? true : !((temp__8).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RANGE, this, default(Matcher.RObjectType))))
+					if(temp__8 == null ? true : !((temp__8).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RANGE, this, default(Matcher.RObjectType))))
 					{
 						MλFailed(c.c.Value);
 						goto Label7;
@@ -526,7 +526,7 @@ namespace Miberia.Ora.Parser
 			}
 			{ // Match
 				var temp__11 = c.c.Value;
-				if( (object)(temp__11) == null ? true : !((temp__11).MλMatch<Matcher.RObjectType>(Miberia.Ora.Parser.Tokens._SUBPARTITION, this, default(Matcher.RObjectType))))
+				if(temp__11 == null ? true : !((temp__11).MλMatch<Matcher.RObjectType>(Miberia.Ora.Parser.Tokens._SUBPARTITION, this, default(Matcher.RObjectType))))
 				{
 					MλFailed(c.c.Value);
 					goto Label4;
@@ -541,7 +541,7 @@ namespace Miberia.Ora.Parser
 			}
 			{ // Match
 				var temp__12 = c.c.Value;
-				if( (object)(temp__12) == null ? true : !((temp__12).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._TEMPLATE, this, default(Matcher.RObjectType))))
+				if(temp__12 == null ? true : !((temp__12).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._TEMPLATE, this, default(Matcher.RObjectType))))
 				{
 					MλFailed(c.c.Value);
 					goto Label4;
@@ -585,7 +585,7 @@ namespace Miberia.Ora.Parser
 				seq_increment_opt_copy2 = intconN;
 				{ // Match
 					var temp__13 = c.c.Value;
-					if( (object)(temp__13) == null ? true : !((temp__13).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._INTCON, this, default(Matcher.RObjectType))))
+					if(temp__13 == null ? true : !((temp__13).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._INTCON, this, default(Matcher.RObjectType))))
 					{
 						MλFailed(c.c.Value);
 						// A non-integer token jumps to Label2, which restores the cursor and
@@ -757,7 +757,7 @@ namespace Miberia.Ora.Parser
 				}
 				{ // Match
 					var temp__17 = c.c.Value;
-					if( (object)(temp__17) == null ? true : !((temp__17).MλMatch<Matcher.RObjectType>(Tokens._SUBPARTITIONS, this, default(Matcher.RObjectType))))
+					if(temp__17 == null ? true : !((temp__17).MλMatch<Matcher.RObjectType>(Tokens._SUBPARTITIONS, this, default(Matcher.RObjectType))))
 					{
 						MλFailed(c.c.Value);
 						goto Label0;
@@ -774,7 +774,7 @@ namespace Miberia.Ora.Parser
 					var temp__18 = c.c.Value;
 					// The count must be an INTCON token. Any other token resets the cursor and
 					// returns null.
-					if( (object)(temp__18) == null ? true : !((temp__18).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._INTCON, this, default(Matcher.RObjectType))))
+					if(temp__18 == null ? true : !((temp__18).MλMatch<Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._INTCON, this, default(Matcher.RObjectType))))
 					{
 						MλFailed(c.c.Value);
 						goto Label0;

@@ -35,7 +35,7 @@ namespace Miberia.Ora.Parser {
                 goto Reset;
             }
             bool b0;
-            if ((object)(c.c.Value) == null) {
+            if (c.c.Value == null) {
                 var _ = (Object)(Miberia.AnsiSql.Parser.Tokens._LPAR);
                 b0 = false;
             } else {
@@ -59,7 +59,7 @@ namespace Miberia.Ora.Parser {
                 // partial "self in out" match can be undone on retry.
                 savedOptional = new cz<Token, SqlDataType, Token, Token, Token>(comma, dataType, outToken, inToken, self);
                 bool b1;
-                if ((object)(c.c.Value) == null) {
+                if (c.c.Value == null) {
                     var _ = (Object)(Tokens._SELF);
                     b1 = false;
                 } else {
@@ -77,7 +77,7 @@ namespace Miberia.Ora.Parser {
                     goto Retry;
                 }
                 bool b2;
-                if ((object)(c.c.Value) == null) {
+                if (c.c.Value == null) {
                     var _ = (Object)(Miberia.AnsiSql.Parser.Tokens._IN);
                     b2 = false;
                 } else {
@@ -93,7 +93,7 @@ namespace Miberia.Ora.Parser {
                     goto Retry;
                 }
                 bool b3;
-                if ((object)(c.c.Value) == null) {
+                if (c.c.Value == null) {
                     var _ = (Object)(Miberia.AnsiSql.Parser.Tokens._OUT);
                     b3 = false;
                 } else {
@@ -121,7 +121,7 @@ namespace Miberia.Ora.Parser {
                     goto Retry;
                 }
                 bool b4;
-                if ((object)(c.c.Value) == null) {
+                if (c.c.Value == null) {
                     var _ = (Object)(Miberia.AnsiSql.Parser.Tokens._COMMA);
                     b4 = false;
                 } else {
@@ -151,7 +151,7 @@ ParameterList:
             // the prefix is retried without the prefix.
             if (c.c.MoveNext()) {
                 bool b5;
-                if ((object)(c.c.Value) == null) {
+                if (c.c.Value == null) {
                     var _ = (Object)(Miberia.AnsiSql.Parser.Tokens._RPAR);
                     b5 = false;
                 } else {
@@ -218,7 +218,7 @@ Matched:
                 goto Reset;
             }
             bool b0;
-            if ((object)(c.c.Value) == null) {
+            if (c.c.Value == null) {
                 var _ = (Object)(Tokens._DOLLAR_IF);
                 b0 = false;
             } else {
@@ -244,7 +244,7 @@ Matched:
                 goto Reset;
             }
             bool b1;
-            if ((object)(c.c.Value) == null) {
+            if (c.c.Value == null) {
                 var _ = (Object)(Tokens._DOLLAR_THEN);
                 b1 = false;
             } else {
@@ -315,7 +315,7 @@ Matched:
 EndToken:
             if (c.c.MoveNext()) {
                 bool b2;
-                if ((object)(c.c.Value) == null) {
+                if (c.c.Value == null) {
                     var _ = (Object)(Tokens._DOLLAR_END);
                     b2 = false;
                 } else {
@@ -362,7 +362,7 @@ Matched:
                 rootIndex = c.c.RootIndex;
                 if (c.c.MoveNext()) {
                     bool b0;
-                    if ((object)(c.c.Value) == null) {
+                    if (c.c.Value == null) {
                         var _ = (Object)(Tokens._DOLLAR_ELSIF);
                         b0 = false;
                     } else {
@@ -384,7 +384,7 @@ Matched:
                             condition = expression;
                             if (c.c.MoveNext()) {
                                 bool b1;
-                                if ((object)(c.c.Value) == null) {
+                                if (c.c.Value == null) {
                                     var _ = (Object)(Tokens._DOLLAR_THEN);
                                     b1 = false;
                                 } else {
@@ -444,7 +444,7 @@ Matched:
                 rootIndex = c.c.RootIndex;
                 if (c.c.MoveNext()) {
                     bool b0;
-                    if ((object)(c.c.Value) == null) {
+                    if (c.c.Value == null) {
                         var _ = (Object)(Tokens._DOLLAR_ELSE);
                         b0 = false;
                     } else {

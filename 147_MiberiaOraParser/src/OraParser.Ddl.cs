@@ -44,7 +44,7 @@ namespace Miberia.Ora.Parser
             if(!c.c.MoveNext()){
                 goto __chain_spinoff;
             }
-            if(!(c.c.Value?.MλMatch(Tokens._START,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+            if(!(c.c.Value?.MλMatch(Tokens._START, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                 goto __chain_spinoff;
             }
             MλMatched(c.c.Value);
@@ -52,7 +52,7 @@ namespace Miberia.Ora.Parser
             if(!c.c.MoveNext()){
                 goto __chain_spinoff;
             }
-            if(!(c.c.Value?.MλMatch(Tokens._WITH,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+            if(!(c.c.Value?.MλMatch(Tokens._WITH, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                 goto __chain_spinoff;
             }
             MλMatched(c.c.Value);
@@ -147,12 +147,12 @@ namespace Miberia.Ora.Parser
             if(s.MλAlloc(out c)){
                 rootIndex=c.c.RootIndex;
                 if(c.c.MoveNext()){
-                    if(!(c.c.Value?.MλMatch(Tokens._LIMIT,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+                    if(!(c.c.Value?.MλMatch(Tokens._LIMIT, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                     } else {
                         MλMatched(c.c.Value);
                         _LIMIT=c.c.Value;
                         if(c.c.MoveNext()){
-                            if(!(c.c.Value?.MλMatch(Tokens._VALUE,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+                            if(!(c.c.Value?.MλMatch(Tokens._VALUE, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                             } else {
                                 MλMatched(c.c.Value);
                                 _VALUE=c.c.Value;
@@ -185,7 +185,7 @@ namespace Miberia.Ora.Parser
             if(s.MλAlloc(out c)){
                 rootIndex=c.c.RootIndex;
                 if(c.c.MoveNext()){
-                    if(!(c.c.Value?.MλMatch(Tokens._UNIQUE,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+                    if(!(c.c.Value?.MλMatch(Tokens._UNIQUE, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                     } else {
                         MλMatched(c.c.Value);
                         _UNIQUE=c.c.Value;
@@ -218,7 +218,7 @@ namespace Miberia.Ora.Parser
             if(s.MλAlloc(out c)){
                 rootIndex=c.c.RootIndex;
                 if(c.c.MoveNext()){
-                    if(!(c.c.Value?.MλMatch(Tokens._ENCRYPT,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+                    if(!(c.c.Value?.MλMatch(Tokens._ENCRYPT, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                     } else {
                         MλMatched(c.c.Value);
                         _ENCRYPT=c.c.Value;
@@ -286,7 +286,7 @@ namespace Miberia.Ora.Parser
             bail&= ~8u;
             _tmp_9=encryptAlgorithm;
             _tmpUsing_My=_USING;
-            if(!(c.c.Value?.MλMatch(Tokens._USING,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+            if(!(c.c.Value?.MλMatch(Tokens._USING, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                 // USING that is missing, or not followed by a string literal, sends control to
                 // __chain_spinoff. There both USING and the algorithm are cleared and parsing
                 // restarts at __chain_1 without them.
@@ -297,7 +297,7 @@ namespace Miberia.Ora.Parser
             if(!c.c.MoveNext()){
                 goto __chain_spinoff;
             }
-            if(!(c.c.Value?.MλMatch(Tokens._STRINGCON,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+            if(!(c.c.Value?.MλMatch(Tokens._STRINGCON, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                 goto __chain_spinoff;
             }
             MλMatched(c.c.Value);
@@ -326,7 +326,7 @@ namespace Miberia.Ora.Parser
             }
             bail&= ~2u;
             tmp_2=_stringcon;
-            if(!(c.c.Value?.MλMatch(Tokens._STRINGCON,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+            if(!(c.c.Value?.MλMatch(Tokens._STRINGCON, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                 // A token that is not a string literal does not fail the rule. It jumps to the bit
                 // 2 retry, which treats the literal as absent and continues with the salt clause.
                 goto inner_chain_special;
@@ -428,7 +428,7 @@ namespace Miberia.Ora.Parser
             }
             bail&= ~1u;
             tmp_7=_NO;
-            if(!(c.c.Value?.MλMatch(Tokens._NO,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+            if(!(c.c.Value?.MλMatch(Tokens._NO, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                 // On a non-NO token, the cursor is restored and SALT is matched against that same
                 // token.
                 goto inner_chain_special;
@@ -437,7 +437,7 @@ namespace Miberia.Ora.Parser
             _NO=c.c.Value;
             __chain_1:
             if(c.c.MoveNext()){
-                if(!(c.c.Value?.MλMatch(Tokens._SALT,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+                if(!(c.c.Value?.MλMatch(Tokens._SALT, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                 } else {
                     MλMatched(c.c.Value);
                     _SALT=c.c.Value;
@@ -554,12 +554,12 @@ namespace Miberia.Ora.Parser
             if(s.MλAlloc(out c)){
                 rootIndex=c.c.RootIndex;
                 if(c.c.MoveNext()){
-                    if(!(c.c.Value?.MλMatch(Tokens._SCOPE,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+                    if(!(c.c.Value?.MλMatch(Tokens._SCOPE, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                     } else {
                         MλMatched(c.c.Value);
                         _SCOPE=c.c.Value;
                         if(c.c.MoveNext()){
-                            if(!(c.c.Value?.MλMatch(Tokens._IS,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+                            if(!(c.c.Value?.MλMatch(Tokens._IS, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                             } else {
                                 MλMatched(c.c.Value);
                                 _IS=c.c.Value;
@@ -594,12 +594,12 @@ namespace Miberia.Ora.Parser
             if(s.MλAlloc(out c)){
                 rootIndex=c.c.RootIndex;
                 if(c.c.MoveNext()){
-                    if(!(c.c.Value?.MλMatch(Tokens._WITH,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+                    if(!(c.c.Value?.MλMatch(Tokens._WITH, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                     } else {
                         MλMatched(c.c.Value);
                         _WITH=c.c.Value;
                         if(c.c.MoveNext()){
-                            if(!(c.c.Value?.MλMatch(Tokens._ROWID,(BaseParser)this, default(RObjectType))??false)){MλFailed(c.c.Value);
+                            if(!(c.c.Value?.MλMatch(Tokens._ROWID, this, default(RObjectType))??false)){MλFailed(c.c.Value);
                             } else {
                                 MλMatched(c.c.Value);
                                 _ROWID=c.c.Value;

@@ -526,7 +526,7 @@ namespace Miberia.Ora.Parser
         Acep0:
             {
                 c.c.SyncParent();
-                return (OraColumnClauses)h2;
+                return h2;
             }
             L0:
             if (s.MλAlloc(ref c))
@@ -552,7 +552,7 @@ namespace Miberia.Ora.Parser
         Acep1:
             {
                 c.c.SyncParent();
-                return (OraColumnClauses)h4;
+                return h4;
             }
             L1:
             if (s.MλAlloc(ref c))
@@ -578,7 +578,7 @@ namespace Miberia.Ora.Parser
         Acep2:
             {
                 c.c.SyncParent();
-                return (OraColumnClauses)h6;
+                return h6;
             }
             L2:
             if (s.MλAlloc(ref c))
@@ -604,7 +604,7 @@ namespace Miberia.Ora.Parser
         Acep3:
             {
                 c.c.SyncParent();
-                return (OraColumnClauses)h8;
+                return h8;
             }
             L3:
             if (s.MλAlloc(ref c))
@@ -630,7 +630,7 @@ namespace Miberia.Ora.Parser
         Acep4:
             {
                 c.c.SyncParent();
-                return (OraColumnClauses)h10;
+                return h10;
             }
             L4:
             return default(OraColumnClauses);

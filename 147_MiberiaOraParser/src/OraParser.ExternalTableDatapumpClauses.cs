@@ -28,19 +28,19 @@ namespace Miberia.Ora.Parser {
                 if(s.MλAlloc(ref c)) {
                     sλi0 = c.RootIndex;
                     if(c.MoveNext()) {
-                        if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Tokens._DATAPUMP, this))))))) {
+                        if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Tokens._DATAPUMP, this))))))) {
                             MλFailed(c.Value);
                         } else {
                             MλMatched(c.Value);
                             λt0 = c.Value;
                             if(c.MoveNext()) {
-                                if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Tokens._INTERNAL, this))))))) {
+                                if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Tokens._INTERNAL, this))))))) {
                                     MλFailed(c.Value);
                                 } else {
                                     MλMatched(c.Value);
                                     λt1 = c.Value;
                                     if(c.MoveNext()) {
-                                        if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Miberia.AnsiSql.Parser.Tokens._TABLE, this))))))) {
+                                        if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._TABLE, this))))))) {
                                             MλFailed(c.Value);
                                         } else {
                                             MλMatched(c.Value);
@@ -90,13 +90,13 @@ namespace Miberia.Ora.Parser {
                 if(s.MλAlloc(ref c)) {
                     sλi0 = c.RootIndex;
                     if(c.MoveNext()) {
-                        if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Miberia.AnsiSql.Parser.Tokens._DEBUG, this))))))) {
+                        if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._DEBUG, this))))))) {
                             MλFailed(c.Value);
                         } else {
                             MλMatched(c.Value);
                             λt0 = c.Value;
                             if(c.MoveNext()) {
-                                if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))))))) {
+                                if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this))))))) {
                                     MλFailed(c.Value);
                                 } else {
                                     MλMatched(c.Value);
@@ -146,7 +146,7 @@ namespace Miberia.Ora.Parser {
                 if(!(c.MoveNext())) {
                     goto L2;
                 }
-                if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Tokens._ENCRYPTION, this))))))) {
+                if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Tokens._ENCRYPTION, this))))))) {
                     MλFailed(c.Value);
                     goto L2;
                 }
@@ -165,7 +165,7 @@ namespace Miberia.Ora.Parser {
                 // Bit 1 guards the DISABLED alternative so that it is tried only once after
                 // ENABLED fails.
                 sλf0 &= ~(1u << ((0 + 1)));
-                if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Miberia.AnsiSql.Parser.Tokens._ENABLED, this))))))) {
+                if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ENABLED, this))))))) {
                     MλFailed(c.Value);
                     goto L1;
                 }
@@ -176,7 +176,7 @@ namespace Miberia.Ora.Parser {
                 L1:
                 if(((sλf0 & (1u << ((0 + 1))))==0)) {
                     sλf0 |= (1u << ((0 + 1)));
-                    if(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Miberia.AnsiSql.Parser.Tokens._DISABLED, this)))))) {
+                    if(((((c.Value == null ? default(bool) : c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._DISABLED, this)))))) {
                         MλMatched(c.Value);
                         goto sλagain0;
                     }
@@ -228,7 +228,7 @@ namespace Miberia.Ora.Parser {
                 if(!(c.MoveNext())) {
                     goto L2;
                 }
-                if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Tokens._HADOOP_TRAILERS, this))))))) {
+                if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Tokens._HADOOP_TRAILERS, this))))))) {
                     MλFailed(c.Value);
                     goto L2;
                 }
@@ -243,7 +243,7 @@ namespace Miberia.Ora.Parser {
                 sλf0 &= ~(1u << ((1 + 1)));
                 sλt0 = λt1;
                 sλf0 &= ~(1u << ((0 + 1)));
-                if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Miberia.AnsiSql.Parser.Tokens._ENABLED, this))))))) {
+                if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ENABLED, this))))))) {
                     MλFailed(c.Value);
                     goto L1;
                 }
@@ -254,7 +254,7 @@ namespace Miberia.Ora.Parser {
                 L1:
                 if(((sλf0 & (1u << ((0 + 1))))==0)) {
                     sλf0 |= (1u << ((0 + 1)));
-                    if(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Miberia.AnsiSql.Parser.Tokens._DISABLED, this)))))) {
+                    if(((((c.Value == null ? default(bool) : c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._DISABLED, this)))))) {
                         MλMatched(c.Value);
                         goto sλagain0;
                     }
@@ -299,7 +299,7 @@ namespace Miberia.Ora.Parser {
                 if(s.MλAlloc(ref c)) {
                     sλi0 = c.RootIndex;
                     if(c.MoveNext()) {
-                        if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Tokens._JOB, this))))))) {
+                        if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Tokens._JOB, this))))))) {
                             MλFailed(c.Value);
                         } else {
                             MλMatched(c.Value);
@@ -355,7 +355,7 @@ namespace Miberia.Ora.Parser {
                 // Bit 1 guards the NOLOGFILE alternative so that it is tried only once, after
                 // LOGFILE fails.
                 sλf0 &= ~(1u << ((0 + 1)));
-                if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Tokens._LOGFILE, this))))))) {
+                if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Tokens._LOGFILE, this))))))) {
                     MλFailed(c.Value);
                     goto L4;
                 }
@@ -420,7 +420,7 @@ namespace Miberia.Ora.Parser {
                 L4:
                 if(((sλf0 & (1u << ((0 + 1))))==0)) {
                     sλf0 |= (1u << ((0 + 1)));
-                    if(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Tokens._NOLOGFILE, this)))))) {
+                    if(((((c.Value == null ? default(bool) : c.Value.MλMatch(Tokens._NOLOGFILE, this)))))) {
                         MλMatched(c.Value);
                         goto sλagain0;
                     }
@@ -449,7 +449,7 @@ namespace Miberia.Ora.Parser {
                 if(s.MλAlloc(ref c)) {
                     sλi0 = c.RootIndex;
                     if(c.MoveNext()) {
-                        if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Tokens._WORKERID, this))))))) {
+                        if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Tokens._WORKERID, this))))))) {
                             MλFailed(c.Value);
                         } else {
                             MλMatched(c.Value);
@@ -496,7 +496,7 @@ namespace Miberia.Ora.Parser {
                 // Bit 1 ensures TABLEEXISTS is tried only once, on the same token, after the first
                 // keyword fails.
                 sλf0 &= ~(1u << ((0 + 1)));
-                if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Tokens._ENCRYPTPASSWORDISNULL, this))))))) {
+                if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Tokens._ENCRYPTPASSWORDISNULL, this))))))) {
                     MλFailed(c.Value);
                     goto L1;
                 }
@@ -507,7 +507,7 @@ namespace Miberia.Ora.Parser {
                 L1:
                 if(((sλf0 & (1u << ((0 + 1))))==0)) {
                     sλf0 |= (1u << ((0 + 1)));
-                    if(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Tokens._TABLEEXISTS, this)))))) {
+                    if(((((c.Value == null ? default(bool) : c.Value.MλMatch(Tokens._TABLEEXISTS, this)))))) {
                         MλMatched(c.Value);
                         goto sλagain0;
                     }
@@ -554,7 +554,7 @@ namespace Miberia.Ora.Parser {
                 if(!(c.MoveNext())) {
                     goto L2;
                 }
-                if(!(((((c.Value == null ? default(bool) : ((global::Zenletia.Parsers.Coco.Token)c.Value).MλMatch(Tokens._FIELDS, this))))))) {
+                if(!(((((c.Value == null ? default(bool) : c.Value.MλMatch(Tokens._FIELDS, this))))))) {
                     MλFailed(c.Value);
                     goto L2;
                 }

@@ -40,7 +40,7 @@ protected virtual OraPosSpecIncrement PosSpecIncrement(in Zenletia.Matchine.Runt
             λ1 = c.c.Value;
         }
         else {
-            MλFailed(c.c.Value as Token);
+            MλFailed(c.c.Value);
             goto λ7;
         }
     }
@@ -57,7 +57,7 @@ protected virtual OraPosSpecIncrement PosSpecIncrement(in Zenletia.Matchine.Runt
             λ2 = c.c.Value;
         }
         else {
-            MλFailed(c.c.Value as Token);
+            MλFailed(c.c.Value);
             goto λ9;
         }
     }
@@ -74,7 +74,7 @@ protected virtual OraPosSpecIncrement PosSpecIncrement(in Zenletia.Matchine.Runt
             λ3 = c.c.Value;
         }
         else {
-            MλFailed(c.c.Value as Token);
+            MλFailed(c.c.Value);
             goto λ11;
         }
     }
@@ -91,7 +91,7 @@ protected virtual OraPosSpecIncrement PosSpecIncrement(in Zenletia.Matchine.Runt
             λ4 = c.c.Value;
         }
         else {
-            MλFailed(c.c.Value as Token);
+            MλFailed(c.c.Value);
             goto λ13;
         }
     }
@@ -108,7 +108,7 @@ protected virtual OraPosSpecIncrement PosSpecIncrement(in Zenletia.Matchine.Runt
             λ5 = c.c.Value;
         }
         else {
-            MλFailed(c.c.Value as Token);
+            MλFailed(c.c.Value);
             goto λ6;
         }
     }
@@ -222,7 +222,7 @@ protected virtual OraDataTypeSpec DataTypeSpec(in Zenletia.Matchine.Runtime.Coll
             λ1 = c.c.Value;
         }
         else {
-            MλFailed(c.c.Value as Token);
+            MλFailed(c.c.Value);
             goto λ18;
         }
     }
@@ -281,12 +281,12 @@ protected virtual OraDataTypeSpec DataTypeSpec(in Zenletia.Matchine.Runtime.Coll
             MλMatched(c.c.Value);
         }
         else {
-            MλFailed(c.c.Value as Token);
+            MλFailed(c.c.Value);
             goto λ23;
         }
     }
 λ24:
-    λ6 = c.c.Value as Token;
+    λ6 = c.c.Value;
 λ22:
     c.c.Save();
     if (!c.c.MoveNext()) {
@@ -300,7 +300,7 @@ protected virtual OraDataTypeSpec DataTypeSpec(in Zenletia.Matchine.Runtime.Coll
             λ7 = c.c.Value;
         }
         else {
-            MλFailed(c.c.Value as Token);
+            MλFailed(c.c.Value);
             goto λ25;
         }
     }
@@ -320,7 +320,7 @@ protected virtual OraDataTypeSpec DataTypeSpec(in Zenletia.Matchine.Runtime.Coll
             λ8 = c.c.Value;
         }
         else {
-            MλFailed(c.c.Value as Token);
+            MλFailed(c.c.Value);
             goto λ27;
         }
         c.c.Save();
@@ -479,7 +479,7 @@ protected virtual OraDataTypeSpec DataTypeSpec(in Zenletia.Matchine.Runtime.Coll
             goto λ24;
         }
         else
-        MλFailed(c.c.Value as Token);
+        MλFailed(c.c.Value);
     }
 
     // With both name forms rejected, treat the name as absent and continue with counted.
@@ -539,11 +539,11 @@ protected virtual OraInitSpec InitSpec(in Zenletia.Matchine.Runtime.Collections.
         MλMatched(c.c.Value);
     }
     else {
-        MλFailed(c.c.Value as Token);
+        MλFailed(c.c.Value);
         goto λ6;
     }
 λ7:
-    λ1 = c.c.Value as Token;
+    λ1 = c.c.Value;
     c.c.Save();
     fragment = c.c.CreateFragment();
     λ2 = Expression(ref fragment );
@@ -569,7 +569,7 @@ protected virtual OraInitSpec InitSpec(in Zenletia.Matchine.Runtime.Collections.
             goto λ7;
         }
         else
-        MλFailed(c.c.Value as Token);
+        MλFailed(c.c.Value);
     }
 
     c.c.Rollback();
@@ -594,7 +594,7 @@ protected virtual OraLLSClause LLSClause(in Zenletia.Matchine.Runtime.Collection
         if (c.c.MoveNext()) {
             if (c.c.Value?.MλMatch(Tokens._LLS, this, default(RObjectType)) == true) {
                 MλMatched(c.c.Value);
-                λ0 = c.c.Value as Token;
+                λ0 = c.c.Value;
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 λ1 = Name(ref fragment );
@@ -610,7 +610,7 @@ protected virtual OraLLSClause LLSClause(in Zenletia.Matchine.Runtime.Collection
                 }
             }
             else
-            MλFailed(c.c.Value as Token);
+            MλFailed(c.c.Value);
         }
     }
 

@@ -54,7 +54,7 @@ namespace Miberia.Ora.Parser
                             (new Zenletia.Common.Tools.Parser.BaseParser.SequenceElementParser<Miberia.AnsiSql.AST.SqlName, OraParser>(vGenRule)),
                             vGenDelimitor,
                             vGenRecovery,
-                            (Zenletia.Common.AST.Factory<Miberia.AnsiSql.AST.SqlSimpleName>)Miberia.AnsiSql.AST.SqlSimpleName.Factory, ref vCtasColumnName, ref vCOMMA, false, 1, int.MaxValue)))
+                            AnsiSql.AST.SqlSimpleName.Factory, ref vCtasColumnName, ref vCOMMA, false, 1, int.MaxValue)))
                         {
                             c.c.Rollback();
                         }
@@ -284,7 +284,7 @@ namespace Miberia.Ora.Parser
                         c.c.CreateSlice(__end_0, ref vSlice);
                         // Success needs any one of the three parts. For example, a lone exchange
                         // clause with no starting property and no elements still succeeds.
-                        if ((object)vStartingPhysicalProperty != null || vList != null || (object)vForExchangeOrSubquery != null)
+                        if (vStartingPhysicalProperty != null || vList != null || vForExchangeOrSubquery != null)
                         {
                             break;
                         }
@@ -299,7 +299,7 @@ namespace Miberia.Ora.Parser
                         c.c.Restore();
                         vForExchangeOrSubquery = __callerExchange;
                         c.c.CreateSlice(__end_0, ref vSlice);
-                        if ((object)vStartingPhysicalProperty != null || vList != null || (object)vForExchangeOrSubquery != null)
+                        if (vStartingPhysicalProperty != null || vList != null || vForExchangeOrSubquery != null)
                         {
                             break;
                         }

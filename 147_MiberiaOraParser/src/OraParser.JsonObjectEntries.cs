@@ -36,7 +36,7 @@ public partial class OraParser: SqlParser
 			if (!c.c.MoveNext()) {
 				return false;
 			}
-			if (c.c.Value is null || !c.c.Value.MλMatch<RObjectType>(SqlTokens._ON, (BaseParser)this, default(RObjectType))) {
+			if (c.c.Value is null || !c.c.Value.MλMatch<RObjectType>(SqlTokens._ON, this, default(RObjectType))) {
 				this.MλFailed(c.c.Value);
 				return false;
 			}
@@ -45,7 +45,7 @@ public partial class OraParser: SqlParser
 			if (!c.c.MoveNext()) {
 				return false;
 			}
-			if (c.c.Value is null || !c.c.Value.MλMatch<RObjectType>(SqlTokens._NULL, (BaseParser)this, default(RObjectType))) {
+			if (c.c.Value is null || !c.c.Value.MλMatch<RObjectType>(SqlTokens._NULL, this, default(RObjectType))) {
 				this.MλFailed(c.c.Value);
 				return false;
 			}
@@ -68,7 +68,7 @@ public partial class OraParser: SqlParser
 			// Save marks the first token so the NULL alternative can rewind to it after a failed
 			// ABSENT attempt.
 			c.c.Save();
-			if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._ABSENT, (BaseParser)this, default(RObjectType))) {
+			if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._ABSENT, this, default(RObjectType))) {
 				this.MλMatched(c.c.Value);
 				matched = MatchOnNull();
 				// Restore is only needed if ABSENT matched and the tail then failed; a plain
@@ -82,7 +82,7 @@ public partial class OraParser: SqlParser
 			if (restore) {
 				c.c.Restore();
 			}
-			if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._NULL, (BaseParser)this, default(RObjectType))) {
+			if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._NULL, this, default(RObjectType))) {
 				this.MλMatched(c.c.Value);
 				matched = MatchOnNull();
 				if (!matched) {
@@ -129,13 +129,13 @@ public partial class OraParser: SqlParser
 				c.c.Commit();
 				varchar2 = dataType;
 				if (c.c.MoveNext()) {
-					if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._WITH, (BaseParser)this, default(RObjectType))) {
+					if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._WITH, this, default(RObjectType))) {
 						this.MλMatched(c.c.Value);
 						with = c.c.Value;
 						if (c.c.MoveNext()) {
 							// TYPENAME comes from this parser's own Tokens, unlike WITH from
 							// SqlTokens.
-							if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._TYPENAME, (BaseParser)this, default(RObjectType))) {
+							if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._TYPENAME, this, default(RObjectType))) {
 								this.MλMatched(c.c.Value);
 								o = c.c.Value;
 								c.c.SyncParent();
@@ -217,7 +217,7 @@ public partial class OraParser: SqlParser
 			} else {
 				i &= ~2U;
 				keyBackup = key;
-				if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._KEY, (BaseParser)this, default(RObjectType))) {
+				if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._KEY, this, default(RObjectType))) {
 					this.MλMatched(c.c.Value);
 					key = c.c.Value;
 					parseExpression = true;
@@ -245,7 +245,7 @@ public partial class OraParser: SqlParser
 						c.c.Save();
 						// Clearing bit 1 allows exactly one IS attempt for this first expression.
 						i &= ~1U;
-						if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._VALUE, (BaseParser)this, default(RObjectType))) {
+						if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._VALUE, this, default(RObjectType))) {
 							this.MλMatched(c.c.Value);
 							parseValue = true;
 						} else {
@@ -282,7 +282,7 @@ public partial class OraParser: SqlParser
 				// to the KEY retry.
 				if ((i & 1U) == 0U) {
 					i |= 1U;
-					if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._IS, (BaseParser)this, default(RObjectType))) {
+					if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._IS, this, default(RObjectType))) {
 						this.MλMatched(c.c.Value);
 						parseValue = true;
 						continue;
@@ -323,7 +323,7 @@ public partial class OraParser: SqlParser
 			} else {
 				i &= ~4U;
 				keywordBackup = keyword;
-				if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._KEY, (BaseParser)this, default(RObjectType))) {
+				if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._KEY, this, default(RObjectType))) {
 					this.MλMatched(c.c.Value);
 					keyword = c.c.Value;
 					parsePrimary = true;
@@ -344,7 +344,7 @@ public partial class OraParser: SqlParser
 					c.c.Commit();
 					primary = candidate;
 					if (c.c.MoveNext()) {
-						if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._IS, (BaseParser)this, default(RObjectType))) {
+						if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._IS, this, default(RObjectType))) {
 							this.MλMatched(c.c.Value);
 							isToken = c.c.Value;
 							c.c.Save();
@@ -411,7 +411,7 @@ public partial class OraParser: SqlParser
 				matched = true;
 			} else {
 				expr3 = new dc<SqlExpr, Token>(expr2, cl);
-				if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._COLON, (BaseParser)this, default(RObjectType))) {
+				if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._COLON, this, default(RObjectType))) {
 					this.MλMatched(c.c.Value);
 					cl = c.c.Value;
 					c.c.Save();
@@ -464,7 +464,7 @@ public partial class OraParser: SqlParser
 			if (!c.c.MoveNext()) {
 				return false;
 			}
-			if (c.c.Value is null || !c.c.Value.MλMatch<RObjectType>(SqlTokens._UNIQUE, (BaseParser)this, default(RObjectType))) {
+			if (c.c.Value is null || !c.c.Value.MλMatch<RObjectType>(SqlTokens._UNIQUE, this, default(RObjectType))) {
 				this.MλFailed(c.c.Value);
 				return false;
 			}
@@ -473,7 +473,7 @@ public partial class OraParser: SqlParser
 			if (!c.c.MoveNext()) {
 				return false;
 			}
-			if (c.c.Value is null || !c.c.Value.MλMatch<RObjectType>(SqlTokens._KEYS, (BaseParser)this, default(RObjectType))) {
+			if (c.c.Value is null || !c.c.Value.MλMatch<RObjectType>(SqlTokens._KEYS, this, default(RObjectType))) {
 				this.MλFailed(c.c.Value);
 				return false;
 			}
@@ -492,7 +492,7 @@ public partial class OraParser: SqlParser
 				return null;
 			}
 			c.c.Save();
-			if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._WITH, (BaseParser)this, default(RObjectType))) {
+			if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._WITH, this, default(RObjectType))) {
 				this.MλMatched(c.c.Value);
 				matched = MatchUniqueKeys();
 				restore = !matched;
@@ -504,7 +504,7 @@ public partial class OraParser: SqlParser
 			if (restore) {
 				c.c.Restore();
 			}
-			if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._WITHOUT, (BaseParser)this, default(RObjectType))) {
+			if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._WITHOUT, this, default(RObjectType))) {
 				this.MλMatched(c.c.Value);
 				matched = MatchUniqueKeys();
 				if (!matched) {
@@ -603,11 +603,11 @@ public partial class OraParser: SqlParser
 				// Snapshot of empty FORMAT/JSON tokens; restored if FORMAT appears without JSON,
 				// so the entry is still returned and the FORMAT token is left for the caller.
 				sp = new de<Token, Token>(json, format);
-				if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._FORMAT, (BaseParser)this, default(RObjectType))) {
+				if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._FORMAT, this, default(RObjectType))) {
 					this.MλMatched(c.c.Value);
 					format = c.c.Value;
 					if (c.c.MoveNext()) {
-						if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._JSON, (BaseParser)this, default(RObjectType))) {
+						if (c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(SqlTokens._JSON, this, default(RObjectType))) {
 							this.MλMatched(c.c.Value);
 							json = c.c.Value;
 							matched = true;

@@ -44,7 +44,7 @@ namespace Miberia.Ora.Parser
 				} else {
 					c.c.Sync();
 					c.c.Commit();
-					p_3 = (OraWildCardEntry)(g0_4);
+					p_3 = g0_4;
 					goto L_5;
 				}
 			}
@@ -71,7 +71,7 @@ namespace Miberia.Ora.Parser
 				} else {
 					c.c.Sync();
 					c.c.Commit();
-					p_10 = (OraRegularEntryWithFormatClause)(g0_11);
+					p_10 = g0_11;
 					goto L_12;
 				}
 			}
@@ -114,7 +114,7 @@ namespace Miberia.Ora.Parser
 				} else {
 					c.c.Sync();
 					c.c.Commit();
-					e_3=(ISqlJsonObjectEntry)(g0_6);
+					e_3= g0_6;
 
 					MatcherOps.AddBinding(ref list_2, e_3);
 
@@ -132,7 +132,7 @@ namespace Miberia.Ora.Parser
 										comma = lastComma_5};
 				
 						if (!(c.c.Value != null &&
-								c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._COMMA, (BaseParser)this, default(RObjectType)))) 
+								c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._COMMA, this, default(RObjectType)))) 
 						{
 							MλFailed(c.c.Value);
 							break;
@@ -152,7 +152,7 @@ namespace Miberia.Ora.Parser
 
 						c.c.Sync();
 						c.c.Commit();
-						e_3=(ISqlJsonObjectEntry)(g1_8);
+						e_3= g1_8;
 						MatcherOps.AddBinding(ref list_2, e_3);
 
 						// The comma is added only after the entry following it has parsed. As a
@@ -211,7 +211,7 @@ namespace Miberia.Ora.Parser
 				
 				if (c.c.MoveNext()) {
 					if (!(c.c.Value != null &&
-							c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._TIMES, (BaseParser)this, default(RObjectType)))) 
+							c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._TIMES, this, default(RObjectType)))) 
 					{
 						MλFailed(c.c.Value);
 					}
@@ -259,7 +259,7 @@ namespace Miberia.Ora.Parser
 				} else {
 					c.c.Sync();
 					c.c.Commit();
-					p_3 = (OraJsonObjectEntrySequence)(g0_4);
+					p_3 = g0_4;
 					goto L_5;
 				}
 			}
@@ -269,7 +269,7 @@ namespace Miberia.Ora.Parser
 
 			L_5: /*Production choice commit alt-1 : OraJsonObjectEntrySequence,JsonObjectEntrySequence*/
 			c.c.SyncParent();
-			return (IOraJsonObjectExpr)p_3;
+			return p_3;
 
 			L_7: /*Production choice other alt-1 : OraJsonObjectEntrySequence,JsonObjectEntrySequence*/
 
@@ -286,7 +286,7 @@ namespace Miberia.Ora.Parser
 				} else {
 					c.c.Sync();
 					c.c.Commit();
-					p_10 = (OraJsonObjectAsteriskExpr)(g0_11);
+					p_10 = g0_11;
 					goto L_12;
 				}
 			}
@@ -296,7 +296,7 @@ namespace Miberia.Ora.Parser
 
 			L_12: /*Production choice commit alt-2 : OraJsonObjectAsteriskExpr,JsonObjectAsteriskExpr*/
 			c.c.SyncParent();
-			return (IOraJsonObjectExpr)p_10;
+			return p_10;
 
 			L_14: /*Production choice other alt-2 : OraJsonObjectAsteriskExpr,JsonObjectAsteriskExpr*/
 
@@ -345,7 +345,7 @@ namespace Miberia.Ora.Parser
 			if (!c.c.MoveNext())
 				goto L_18;
 			if (!(c.c.Value != null &&
-					c.c.Value.MλMatch(Tokens._JSON_ARRAYAGG, (BaseParser)this, default(RObjectType)))) 
+					c.c.Value.MλMatch(Tokens._JSON_ARRAYAGG, this, default(RObjectType)))) 
 			{
 				MλFailed(c.c.Value);
 				goto L_18;
@@ -356,7 +356,7 @@ namespace Miberia.Ora.Parser
 			if (!c.c.MoveNext())
 				goto L_18;
 			if (!(c.c.Value != null &&
-					c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, (BaseParser)this, default(RObjectType)))) 
+					c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType)))) 
 			{
 				MλFailed(c.c.Value);
 				goto L_18;
@@ -375,7 +375,7 @@ namespace Miberia.Ora.Parser
 
 			c.c.Sync();
 			c.c.Commit();
-			nt0_5=(Miberia.AnsiSql.AST.SqlExpr)(g19_17);
+			nt0_5= g19_17;
 
 			// Optional FORMAT JSON.
 			c.c.Save();
@@ -394,7 +394,7 @@ namespace Miberia.Ora.Parser
 					format = t3_7};	
 
 				if (!(c.c.Value != null &&
-						c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._FORMAT, (BaseParser)this, default(RObjectType)))) 
+						c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._FORMAT, this, default(RObjectType)))) 
 				{
 					MλFailed(c.c.Value);
 					goto L_21;
@@ -405,7 +405,7 @@ namespace Miberia.Ora.Parser
 				if (!c.c.MoveNext())
 					goto L_21;
 				if (!(c.c.Value != null &&
-						c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._JSON, (BaseParser)this, default(RObjectType)))) 
+						c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._JSON, this, default(RObjectType)))) 
 				{
 					MλFailed(c.c.Value);
 					goto L_21;
@@ -431,7 +431,7 @@ namespace Miberia.Ora.Parser
 
 			c.c.Sync();
 			c.c.Commit();
-			nt1_8=(Miberia.AnsiSql.AST.SqlOrderBy)(g20_20);
+			nt1_8= g20_20;
 
 		L_23:
 			c.c.Save();
@@ -448,7 +448,7 @@ namespace Miberia.Ora.Parser
 
 			c.c.Sync();
 			c.c.Commit();
-			nt2_10=(Miberia.Ora.Sql.Ast.OraJsonOnNullClause)(g21_21);
+			nt2_10= g21_21;
 
 		L_25:
 			c.c.Save();
@@ -465,7 +465,7 @@ namespace Miberia.Ora.Parser
 
 			c.c.Sync();
 			c.c.Commit();
-			nt3_12=(Miberia.Ora.Sql.Ast.OraJsonValueReturningClause)(g22_22);
+			nt3_12= g22_22;
 
 		L_27:
 			// Optional STRICT.
@@ -480,7 +480,7 @@ namespace Miberia.Ora.Parser
 				// STRICT at L_30 restores it.
 				ot4_14 = t4_15;
 				if (!(c.c.Value != null &&
-						c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._STRICT, (BaseParser)this, default(RObjectType)))) 
+						c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._STRICT, this, default(RObjectType)))) 
 				{
 					MλFailed(c.c.Value);
 					// A token other than STRICT jumps straight to backtracking rather than testing
@@ -495,7 +495,7 @@ namespace Miberia.Ora.Parser
 		L_29:
 			if (c.c.MoveNext()) {
 				if (!(c.c.Value != null &&
-						c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, (BaseParser)this, default(RObjectType)))) 
+						c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType)))) 
 				{
 					MλFailed(c.c.Value);
 				}
@@ -604,7 +604,7 @@ namespace Miberia.Ora.Parser
 			Fragment<Token> Dummy_31 = c.c.CreateFragment();
 			// CreatePackageStart sets both flags through out parameters even when it fails, and
 			// the recovery code below reads them.
-			var g0_15 = (Miberia.Ora.Sql.Ast.IOraCreatePackageStart)CreatePackageStart(t0_5, in Dummy_31, out bIsCompleteOption_1, out bIsIs_2);
+			var g0_15 = CreatePackageStart(t0_5, in Dummy_31, out bIsCompleteOption_1, out bIsIs_2);
 			if (FailOps.MλIsFail(g0_15)) {
 				c.c.Rollback();
 				goto L_36;
@@ -619,7 +619,7 @@ namespace Miberia.Ora.Parser
 			while (true) {
 				c.c.Save();
 				Fragment<Token> Dummy_32 = c.c.CreateFragment();
-				nt1_7 = (Miberia.Ora.Sql.Ast.IOraPropertyClause)PackagePropertyClause(in Dummy_32);
+				nt1_7 = PackagePropertyClause(in Dummy_32);
 				if (FailOps.MλIsFail(nt1_7)) {
 					c.c.Rollback();
 					break;
@@ -641,7 +641,7 @@ namespace Miberia.Ora.Parser
 			Checks_3 &= 0xfffffffe;
 			// Check boundaries: IS, otherwise AS.
 			if (!(c.c.Value != null &&
-					c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._IS, (BaseParser)this, default(RObjectType)))) 
+					c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._IS, this, default(RObjectType)))) 
 			{
 				MλFailed(c.c.Value);
 				goto L_33;
@@ -661,7 +661,7 @@ namespace Miberia.Ora.Parser
 				// Declaration items and the block end both receive bIsIs_2 from
 				// CreatePackageStart, so the same tokens may parse differently depending on that
 				// flag.
-				nt2_10 = (ISqlDeclarationItem)DeclarationPackageItem(in Dummy_33, bIsIs_2);
+				nt2_10 = DeclarationPackageItem(in Dummy_33, bIsIs_2);
 				if (FailOps.MλIsFail(nt2_10)) {
 					c.c.Rollback();
 					break;
@@ -676,7 +676,7 @@ namespace Miberia.Ora.Parser
 
 			c.c.Save();
 			Fragment<Token> Dummy_34 = c.c.CreateFragment();
-			var g1_16 = (Miberia.Ora.Sql.Ast.OraCreatePackageBlockEnd)PackageBlockEnd(in Dummy_34, bIsIs_2);
+			var g1_16 = PackageBlockEnd(in Dummy_34, bIsIs_2);
 			if (FailOps.MλIsFail(g1_16)) {
 				c.c.Rollback();
 			} else {
@@ -695,7 +695,7 @@ namespace Miberia.Ora.Parser
 			if ((Checks_3 & (1u<<0)) == 0) {
 				Checks_3 |= 1u<<0;
 				if (c.c.Value != null &&
-						c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._AS, (BaseParser)this, default(RObjectType))) 
+						c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._AS, this, default(RObjectType))) 
 				{
 					MλMatched(c.c.Value);
 					goto L_34;

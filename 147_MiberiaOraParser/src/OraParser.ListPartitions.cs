@@ -125,7 +125,7 @@ namespace Miberia.Ora.Parser
                       c.Save();
                       // 4294967294 clears bit 0, the "optional AUTOMATIC already skipped" flag, so
                       // the fallback at the end of the method can run exactly once.
-                      fail = (uint)((uint)fail & 4294967294);
+                      fail = fail & 4294967294;
                       // Keeps the value the store option had before the attempt, so the skip path
                       // can put it back after a failed parse.
                       storeOption_1 = storeOption;
@@ -158,7 +158,7 @@ namespace Miberia.Ora.Parser
       // left for the caller.
       if ((fail & 1) == 0)
       {
-        fail = (uint)(fail | 1);
+        fail = fail | 1;
         c.Restore();
         storeOption_2 = storeOption_1;
         goto rule_output;
@@ -435,7 +435,7 @@ namespace Miberia.Ora.Parser
         partition = c.Value;
         c.Save();
         // 4294967287 clears bit 3, the flag for the optional name.
-        fail = (uint)((uint)fail & 4294967287);
+        fail = fail & 4294967287;
         n_2 = n_1;
         c.Save();
         {
@@ -465,7 +465,7 @@ namespace Miberia.Ora.Parser
         lst_1 = lst;
         c.Save();
         // 4294967291 clears bit 2, the flag for the optional table partition description.
-        fail = (uint)((uint)fail & 4294967291);
+        fail = fail & 4294967291;
         tblp_2 = tblp_1;
         c.Save();
         {
@@ -484,7 +484,7 @@ namespace Miberia.Ora.Parser
       i = c.RootIndex + 1;
       c.Save();
       // 4294967293 clears bit 1, the flag for the optional external data properties.
-      fail = (uint)((uint)fail & 4294967293);
+      fail = fail & 4294967293;
       extp_2 = extp_1;
       c.Save();
       {
@@ -507,7 +507,7 @@ namespace Miberia.Ora.Parser
         goto rule_9_1_retry;
       }
       // Bit 0 lets the ")" check below run once as the alternative to the comma.
-      fail = (uint)((uint)fail & 4294967294);
+      fail = fail & 4294967294;
       if (!(rpeek != default(Token) && (rpeek).MλMatch((Miberia.AnsiSql.Parser.Tokens._COMMA), this, default(RObjectType))))
       {
         {
@@ -522,7 +522,7 @@ namespace Miberia.Ora.Parser
     rule_2_loop_exit_2:
       if ((fail & 1) == 0)
       {
-        fail = (uint)(fail | 1);
+        fail = fail | 1;
         if (!(rpeek != default(Token) && (rpeek).MλMatch((Miberia.AnsiSql.Parser.Tokens._RPAR), this, default(RObjectType))))
         {
           {
@@ -541,7 +541,7 @@ namespace Miberia.Ora.Parser
     rule_9_1_retry:
       if ((fail & 2) == 0)
       {
-        fail = (uint)(fail | 2);
+        fail = fail | 2;
         c.Restore();
         extp_1 = extp_2;
         goto rule_9_1_loopexit;
@@ -553,7 +553,7 @@ namespace Miberia.Ora.Parser
     rule_9_2_loopexit:
       if ((fail & 4) == 0)
       {
-        fail = (uint)(fail | 4);
+        fail = fail | 4;
         c.Restore();
         tblp_1 = tblp_2;
         goto rule_2_loop_exit_1;
@@ -565,7 +565,7 @@ namespace Miberia.Ora.Parser
     rule_6_loopexit:
       if ((fail & 8) == 0)
       {
-        fail = (uint)(fail | 8);
+        fail = fail | 8;
         c.Restore();
         n_1 = n_2;
         goto rule_2_loop_exit;
@@ -622,7 +622,7 @@ namespace Miberia.Ora.Parser
             c.Save();
             // 4294967294 clears bit 0, so the fallback at the end of the method can skip STORE IN
             // only once.
-            fail = (uint)((uint)fail & 4294967294);
+            fail = fail & 4294967294;
             next_3 = next_2;
             c.Save();
             {
@@ -646,7 +646,7 @@ namespace Miberia.Ora.Parser
       // the node without a store clause.
       if ((fail & 1) == 0)
       {
-        fail = (uint)(fail | 1);
+        fail = fail | 1;
         c.Restore();
         next_2 = next_3;
         goto rule_output;

@@ -41,7 +41,7 @@ namespace Miberia.Ora.Parser
 			__initialPos = __λcursor.c.RootIndex;
 			if (!__λcursor.c.MoveNext())
 			goto __current_choice_error;
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._PARTITION, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._PARTITION, this, default(RObjectType))))
 			{
 			MλFailed(__λcursor.c.Value);
 			goto __current_choice_error;
@@ -176,7 +176,7 @@ namespace Miberia.Ora.Parser
 			__initialPos0 = __λcursor.c.RootIndex;
 			if (!__λcursor.c.MoveNext())
 			goto __current_choice_reset;
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._VALUES, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._VALUES, this, default(RObjectType))))
 			{
 			MλFailed(__λcursor.c.Value);
 			goto __current_choice_reset;
@@ -185,7 +185,7 @@ namespace Miberia.Ora.Parser
 			_VALUES1 = __λcursor.c.Value;
 			if (!__λcursor.c.MoveNext())
 			goto __current_choice_reset;
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))))
 			{
 			MλFailed(__λcursor.c.Value);
 			goto __current_choice_reset;
@@ -213,7 +213,7 @@ namespace Miberia.Ora.Parser
 			{
 			__globalState &= ~((uint)1);
 			_defaultTok0 = _defaultTok1;
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._DEFAULT, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._DEFAULT, this, default(RObjectType))))
 			{
 			MλFailed(__λcursor.c.Value);
 			goto __defaultTok_retry;
@@ -225,11 +225,11 @@ namespace Miberia.Ora.Parser
 			__λcursor.c.CreateSlice(__initialPos, ref __slice0);
 			// The closing parenthesis is required and must follow at least one of the list or
 			// DEFAULT. "VALUES ()" falls through to the retries and finally fails.
-			if ((object)_listValues1 != null || (object)_defaultTok1 != null)
+			if (_listValues1 != null || _defaultTok1 != null)
 			{
 			if (__λcursor.c.MoveNext())
 			{
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))))
 			MλFailed(__λcursor.c.Value); else
 			{
 			MλMatched(__λcursor.c.Value);
@@ -330,7 +330,7 @@ namespace Miberia.Ora.Parser
 			{
 			__globalState &= ~((uint)2);
 			__lPar0 = _LPAR1;
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))))
 			{
 			MλFailed(__λcursor.c.Value);
 			goto __lPar_retry;
@@ -357,8 +357,8 @@ namespace Miberia.Ora.Parser
 			__rPar0 = _RPAR1;
 			// A closing parenthesis is looked for only when an opening one was consumed. For the
 			// bare form, _RPAR1 stays null and the method succeeds after the values.
-			if ((object)_LPAR1 != null) {
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))))
+			if (_LPAR1 != null) {
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))))
 			MλFailed(__λcursor.c.Value); else
 			{
 			MλMatched(__λcursor.c.Value);
@@ -424,7 +424,7 @@ namespace Miberia.Ora.Parser
 			{
 			__globalState &= ~((uint)2);
 			_NULL0 = _NULL1;
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._NULL, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._NULL, this, default(RObjectType))))
 			{
 			MλFailed(__λcursor.c.Value);
 			goto __null_retry;
@@ -452,7 +452,7 @@ namespace Miberia.Ora.Parser
 			__λcursor.c.CreateSlice(__initialPos, ref __slice0);
 			// With neither NULL nor an expression matched, nothing has been consumed. Control
 			// falls into the retries, which eventually report failure.
-			if ((object)_NULL1 != null || (object)expression1 != null)
+			if (_NULL1 != null || expression1 != null)
 			goto __current_option_end;
 			__expression_retry:
 			if ((__globalState & (1u<<0)) == 0)
@@ -511,7 +511,7 @@ namespace Miberia.Ora.Parser
 			__initialPos = __λcursor.c.RootIndex;
 			if (!__λcursor.c.MoveNext())
 			goto __current_choice_error;
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._PARTITION, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._PARTITION, this, default(RObjectType))))
 			{
 			MλFailed(__λcursor.c.Value);
 			goto __current_choice_error;
@@ -520,7 +520,7 @@ namespace Miberia.Ora.Parser
 			_PARTITION1 = __λcursor.c.Value;
 			if (!__λcursor.c.MoveNext())
 			goto __current_choice_error;
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._BY, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._BY, this, default(RObjectType))))
 			{
 			MλFailed(__λcursor.c.Value);
 			goto __current_choice_error;
@@ -529,7 +529,7 @@ namespace Miberia.Ora.Parser
 			_BY1 = __λcursor.c.Value;
 			if (!__λcursor.c.MoveNext())
 			goto __current_choice_error;
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._REFERENCE, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._REFERENCE, this, default(RObjectType))))
 			{
 			MλFailed(__λcursor.c.Value);
 			goto __current_choice_error;
@@ -538,7 +538,7 @@ namespace Miberia.Ora.Parser
 			_REFERENCE1 = __λcursor.c.Value;
 			if (!__λcursor.c.MoveNext())
 			goto __current_choice_error;
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))))
 			{
 			MλFailed(__λcursor.c.Value);
 			goto __current_choice_error;
@@ -558,7 +558,7 @@ namespace Miberia.Ora.Parser
 			_referencePartitioningName1 = _referencePartitioningName0;
 			if (!__λcursor.c.MoveNext())
 			goto __current_choice_error;
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))))
 			{
 			MλFailed(__λcursor.c.Value);
 			goto __current_choice_error;
@@ -618,7 +618,7 @@ namespace Miberia.Ora.Parser
 			__initialPos = __λcursor.c.RootIndex;
 			if (__λcursor.c.MoveNext())
 			{
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))))
 			MλFailed(__λcursor.c.Value); else
 			{
 			MλMatched(__λcursor.c.Value);
@@ -636,7 +636,7 @@ namespace Miberia.Ora.Parser
 			__λcursor.c.Commit();
 			if (__λcursor.c.MoveNext())
 			{
-			if (!((object)__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))))
+			if (!(__λcursor.c.Value != null && __λcursor.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))))
 			MλFailed(__λcursor.c.Value); else
 			{
 			MλMatched(__λcursor.c.Value);

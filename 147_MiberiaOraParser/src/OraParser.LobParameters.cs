@@ -51,7 +51,7 @@ namespace Miberia.Ora.Parser
             if (!_g_c.c.MoveNext()) goto _g_g;
             // This block only names the token constant so the compiler sees it in use. It never
             // changes the match result.
-            if ((object)(_g_c.c.Value) == null) {
+            if (_g_c.c.Value == null) {
                  // Avoid warning CS0184
                 {
                     var _g_p = Miberia.AnsiSql.Parser.Tokens._PERC;
@@ -70,7 +70,7 @@ namespace Miberia.Ora.Parser
             // Bit 0 of _g_d records that the TYPE alternative has been tried. Clearing it here
             // allows exactly one fallback attempt.
             _g_d &= ~0b__1u;
-            if ((object)(_g_c.c.Value) == null) {
+            if (_g_c.c.Value == null) {
                  // Avoid warning CS0184
                 {
                     var _g_k = Tokens._ROWTYPE;
@@ -88,7 +88,7 @@ namespace Miberia.Ora.Parser
             _g_4: 
             if (((_g_d >> 0) & 0b__1) == 0u) {
                 _g_d |= 0b__1u;
-                if ((object)(_g_c.c.Value) == null) {
+                if (_g_c.c.Value == null) {
                      // Avoid warning CS0184
                     {
                         var _g_q = Miberia.AnsiSql.Parser.Tokens._TYPE;
@@ -191,7 +191,7 @@ namespace Miberia.Ora.Parser
             _g_c.c.Save();
             // Bit 0 guards the single DISABLE retry after ENABLE fails to match.
             _g_d &= ~0b__1u;
-            if ((object)(_g_c.c.Value) == null) {
+            if (_g_c.c.Value == null) {
                  // Avoid warning CS0184
                 {
                     var _g_a = Miberia.AnsiSql.Parser.Tokens._ENABLE;
@@ -208,7 +208,7 @@ namespace Miberia.Ora.Parser
             _g_p = _g_c.c.Value;
             if (_g_c.c.MoveNext()) 
             {
-                if ((object)(_g_c.c.Value) == null) {
+                if (_g_c.c.Value == null) {
                      // Avoid warning CS0184
                     {
                         var _g_t = Tokens._STORAGE;
@@ -226,7 +226,7 @@ namespace Miberia.Ora.Parser
                 _g_q = _g_c.c.Value;
                 if (_g_c.c.MoveNext()) 
                 {
-                    if ((object)(_g_c.c.Value) == null) {
+                    if (_g_c.c.Value == null) {
                          // Avoid warning CS0184
                         {
                             var _g_u = Miberia.AnsiSql.Parser.Tokens._IN;
@@ -241,7 +241,7 @@ namespace Miberia.Ora.Parser
                     _g_r = _g_c.c.Value;
                     if (_g_c.c.MoveNext()) 
                     {
-                        if ((object)(_g_c.c.Value) == null) {
+                        if (_g_c.c.Value == null) {
                              // Avoid warning CS0184
                             {
                                 var _g_v = Miberia.AnsiSql.Parser.Tokens._ROW;
@@ -263,7 +263,7 @@ namespace Miberia.Ora.Parser
             _g_7: 
             if (((_g_d >> 0) & 0b__1) == 0u) {
                 _g_d |= 0b__1u;
-                if ((object)(_g_c.c.Value) == null) {
+                if (_g_c.c.Value == null) {
                      // Avoid warning CS0184
                     {
                         var _g_h = Miberia.AnsiSql.Parser.Tokens._DISABLE;
@@ -429,7 +429,7 @@ namespace Miberia.Ora.Parser
                 _g_j = _g_c.c.RootIndex;
                 if (_g_c.c.MoveNext()) 
                 {
-                    if ((object)(_g_c.c.Value) == null) {
+                    if (_g_c.c.Value == null) {
                          // Avoid warning CS0184
                         {
                             var _g_t_0 = Tokens._DECRYPT;
@@ -468,7 +468,7 @@ namespace Miberia.Ora.Parser
             // Bits used in this alternative: bit 3 guards the NOCACHE retry, bit 2 the optional
             // READS, and bit 1 the optional logging clause.
             _g_d &= ~0b__1000u;
-            if ((object)(_g_c.c.Value) == null) {
+            if (_g_c.c.Value == null) {
                  // Avoid warning CS0184
                 {
                     var _g_za = Miberia.AnsiSql.Parser.Tokens._CACHE;
@@ -492,7 +492,7 @@ namespace Miberia.Ora.Parser
                 // READS may follow only CACHE. After NOCACHE this jumps to the backtrack path,
                 // which skips READS.
                 if (_g_t_1.kind != Miberia.AnsiSql.Parser.Tokens._CACHE) goto _g_ab;
-                if ((object)(_g_c.c.Value) == null) {
+                if (_g_c.c.Value == null) {
                      // Avoid warning CS0184
                     {
                         var _g_ok = Miberia.AnsiSql.Parser.Tokens._READS;
@@ -547,7 +547,7 @@ namespace Miberia.Ora.Parser
             _g_aa: 
             if (((_g_d >> 3) & 0b__1) == 0u) {
                 _g_d |= 0b__1000u;
-                if ((object)(_g_c.c.Value) == null) {
+                if (_g_c.c.Value == null) {
                      // Avoid warning CS0184
                     {
                         var _g_la = Miberia.AnsiSql.Parser.Tokens._NOCACHE;
@@ -575,7 +575,7 @@ namespace Miberia.Ora.Parser
                 _g_j = _g_c.c.RootIndex;
                 if (_g_c.c.MoveNext()) 
                 {
-                    if ((object)(_g_c.c.Value) == null) {
+                    if (_g_c.c.Value == null) {
                          // Avoid warning CS0184
                         {
                             var _g_aa_0 = Tokens._LOB;
@@ -621,7 +621,7 @@ namespace Miberia.Ora.Parser
             // Bits 0 and 1 each allow one retry, for PCTVERSION and FREEPOOLS respectively, tried
             // in that order after CHUNK.
             _g_d &= ~0b__11u;
-            if ((object)(_g_c.c.Value) == null) {
+            if (_g_c.c.Value == null) {
                  // Avoid warning CS0184
                 {
                     var _g_a = Tokens._CHUNK;
@@ -637,7 +637,7 @@ namespace Miberia.Ora.Parser
             _g_o = _g_c.c.Value;
             if (_g_c.c.MoveNext()) 
             {
-                if ((object)(_g_c.c.Value) == null) {
+                if (_g_c.c.Value == null) {
                      // Avoid warning CS0184
                     {
                         var _g_h = Miberia.AnsiSql.Parser.Tokens._INTCON;
@@ -659,7 +659,7 @@ namespace Miberia.Ora.Parser
             _g_f: 
             if (((_g_d >> 0) & 0b__1) == 0u) {
                 _g_d |= 0b__1u;
-                if ((object)(_g_c.c.Value) == null) {
+                if (_g_c.c.Value == null) {
                      // Avoid warning CS0184
                     {
                         var _g_l_0 = Tokens._PCTVERSION;
@@ -673,7 +673,7 @@ namespace Miberia.Ora.Parser
             }
             if (((_g_d >> 1) & 0b__1) == 0u) {
                 _g_d |= 0b__10u;
-                if ((object)(_g_c.c.Value) == null) {
+                if (_g_c.c.Value == null) {
                      // Avoid warning CS0184
                     {
                         var _g_ng = Tokens._FREEPOOLS;
@@ -712,7 +712,7 @@ namespace Miberia.Ora.Parser
             if (!s.MλAlloc(ref _g_c)) goto _g_f;
             _g_j = _g_c.c.RootIndex;
             if (!_g_c.c.MoveNext()) goto _g_12;
-            if ((object)(_g_c.c.Value) == null) {
+            if (_g_c.c.Value == null) {
                  // Avoid warning CS0184
                 {
                     var _g_a = Tokens._RETENTION;

@@ -60,7 +60,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt0);
 
-                r___RULES = (Token) tokAlt0;
+                r___RULES = tokAlt0;
 
                 // opt 2 - updateUpsertAll
                 cursorForFragment.Save();
@@ -229,7 +229,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt0);
 
-                r___ITERATE = (Token) tokAlt0;
+                r___ITERATE = tokAlt0;
 
                 // MoveNext returns false at the end of the fragment. Input that stops early is
                 // treated as a mismatch, not an error.
@@ -243,7 +243,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt1);
 
-                r___LPAR = (Token) tokAlt1;
+                r___LPAR = tokAlt1;
 
                 cursorForFragment.Save();
 
@@ -267,7 +267,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt3);
 
-                r___RPAR = (Token) tokAlt3;
+                r___RPAR = tokAlt3;
 
                 // opt 0 - untilcondition
                 cursorForFragment.Save();
@@ -345,7 +345,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt0);
 
-                r___UNTIL = (Token) tokAlt0;
+                r___UNTIL = tokAlt0;
 
                 if (!cursorForFragment.MoveNext()) goto failedAlt0;
 
@@ -357,7 +357,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt1);
 
-                r___LPAR = (Token) tokAlt1;
+                r___LPAR = tokAlt1;
 
                 cursorForFragment.Save();
 
@@ -381,7 +381,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt3);
 
-                r___RPAR = (Token) tokAlt3;
+                r___RPAR = tokAlt3;
 
                 goto alt0;
 
@@ -459,7 +459,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt1);
 
-                r___DIMENSION = (Token) tokAlt1;
+                r___DIMENSION = tokAlt1;
 
                 if (!cursorForFragment.MoveNext()) goto failedOpt0;
 
@@ -471,7 +471,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt2);
 
-                r___BY = (Token) tokAlt2;
+                r___BY = tokAlt2;
 
                 cursorForFragment.Save();
 
@@ -497,7 +497,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt4);
 
-                r___MEASURES = (Token) tokAlt4;
+                r___MEASURES = tokAlt4;
 
                 cursorForFragment.Save();
 
@@ -563,7 +563,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt0);
 
-                r___PARTITION = (Token) tokAlt0;
+                r___PARTITION = tokAlt0;
 
                 if (!cursorForFragment.MoveNext()) goto failedAlt0;
 
@@ -575,7 +575,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt1);
 
-                r___BY = (Token) tokAlt1;
+                r___BY = tokAlt1;
 
                 cursorForFragment.Save();
 
@@ -632,7 +632,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt0);
 
-                r___LPAR = (Token) tokAlt0;
+                r___LPAR = tokAlt0;
 
                 cursorForFragment.Save();
 
@@ -659,7 +659,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt2);
 
-                r___RPAR = (Token) tokAlt2;
+                r___RPAR = tokAlt2;
 
                 goto alt0;
 
@@ -711,7 +711,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt0);
 
-                r___RETURN = (Token) tokAlt0;
+                r___RETURN = tokAlt0;
 
                 if (!cursorForFragment.MoveNext()) goto failedAlt0;
 
@@ -733,7 +733,7 @@ namespace Miberia.Ora.Parser
                 // Shared continuation for both keywords. The stored token is read from the cursor,
                 // so it is UPDATED on the first pass and ALL on the second.
                 matchedAlt1:;
-                r___UPDATED = (Token) cursorForFragment.Value;
+                r___UPDATED = cursorForFragment.Value;
 
                 // If ROWS is missing after UPDATED, the cursor goes back to the keyword so that
                 // ALL can be tried there. After ALL, the bit is already set, so the same path ends
@@ -748,7 +748,7 @@ namespace Miberia.Ora.Parser
                 }
                 MλMatched(tokAlt3);
 
-                r___ROWS = (Token) tokAlt3;
+                r___ROWS = tokAlt3;
 
                 goto alt0;
 

@@ -69,7 +69,7 @@ namespace Miberia.Ora.Parser
            protected virtual  Miberia.Ora.Sql.Ast.OraNameColon NameColon(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
             { 
                 { /* NameOrLiteralExpr COLON  */
-                    var c=((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)s).MλAlloc();
+                    var c= s.MλAlloc();
                     int marker= c.RootIndex;
                     {
                         c.Save();
@@ -161,7 +161,7 @@ namespace Miberia.Ora.Parser
                protected virtual  Miberia.Ora.Sql.Ast.OraColumnTransformsClause ColumnTransformsClause(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
            { 
                {
-                   var c=((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)s).MλAlloc();
+                   var c= s.MλAlloc();
                    int marker= c.RootIndex;
                    { 
                        {
@@ -236,7 +236,7 @@ namespace Miberia.Ora.Parser
          {
 
                          { /* Name FROM LoaderTransformOption COMMA */
-                             var c=((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)s).MλAlloc();
+                             var c= s.MλAlloc();
                              int marker= c.RootIndex;
                              // Declared outside the parse block because the lookahead helper fills
                              // it by reference.
@@ -317,7 +317,7 @@ namespace Miberia.Ora.Parser
          protected virtual  Miberia.Ora.Sql.Ast.OraLoaderTransformOption LoaderTransformOption(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         { 
             { /* TransformNull */
-                var c=((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)s).MλAlloc();
+                var c= s.MλAlloc();
                 int marker= c.RootIndex;
                 { /* TransformNull */
                     c.Save();
@@ -334,7 +334,7 @@ namespace Miberia.Ora.Parser
                 l2:;
             }
             { /* ConstantDefinition */
-                var c=((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)s).MλAlloc();
+                var c= s.MλAlloc();
                 int marker= c.RootIndex;
                 { /* ConstantDefinition */
                     c.Save();
@@ -351,7 +351,7 @@ namespace Miberia.Ora.Parser
                 l2:;
             }
             { /* ConcatDefinition */
-                var c=((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)s).MλAlloc();
+                var c= s.MλAlloc();
                 int marker= c.RootIndex;
                 { /* ConcatDefinition */
                     c.Save();
@@ -368,7 +368,7 @@ namespace Miberia.Ora.Parser
                 l2:;
             }
             { /* LobfileDefinition */
-                var c=((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)s).MλAlloc();
+                var c= s.MλAlloc();
                 int marker= c.RootIndex;
                 { /* LobfileDefinition */
                     c.Save();
@@ -385,7 +385,7 @@ namespace Miberia.Ora.Parser
                 l2:;
             }
             { /* StartofDefinition */
-                var c=((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)s).MλAlloc();
+                var c= s.MλAlloc();
                 int marker= c.RootIndex;
                 { /* StartofDefinition */
                     c.Save();
@@ -407,7 +407,7 @@ namespace Miberia.Ora.Parser
           protected virtual  Miberia.Ora.Sql.Ast.OraLoaderTransformNull TransformNull(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
          { 
              {/* NULL */
-                 var c=((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)s).MλAlloc();
+                 var c= s.MλAlloc();
                  int marker= c.RootIndex;
                  { 
                      {
@@ -435,7 +435,7 @@ namespace Miberia.Ora.Parser
          protected virtual  Miberia.Ora.Sql.Ast.OraConstantDefinition ConstantDefinition(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         { 
             {
-                var c=((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)s).MλAlloc();
+                var c= s.MλAlloc();
                 int marker= c.RootIndex;
                 {
                     {

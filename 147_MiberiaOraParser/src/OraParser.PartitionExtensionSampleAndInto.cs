@@ -30,7 +30,7 @@ namespace Miberia.Ora.Parser
             // Bit 1 means the optional FOR has already been settled (taken or skipped), so a later
             // failure gives up instead of retrying. Bit 2 means the SUBPARTITION alternative has
             // already been tried.
-            uint x = (uint)0;
+            uint x = 0;
             int index_0 = 0;
             Zenletia.Parsers.Coco.Token o_5 = default,
                 o_9 = default,
@@ -74,7 +74,7 @@ namespace Miberia.Ora.Parser
             {
                 // There is no token after the keyword, so FOR is marked settled and the parse goes
                 // straight on, where the missing "(" then fails.
-                x |= (uint)1;
+                x |= 1;
                 goto block_7;
             }
             // Clears bit 1 (4294967294 is every bit but 1), so if anything from FOR onward fails,
@@ -133,10 +133,10 @@ namespace Miberia.Ora.Parser
         block_1:;
             // First failure with FOR taken: rewind to the token after the keyword and parse "(" on
             // again without FOR.
-            if ((x & (uint)1) == 0)
+            if ((x & 1) == 0)
             {
                 c.c.Restore();
-                x |= (uint)1;
+                x |= 1;
                 FOR = tmp_27;
                 goto block_7;
             }
@@ -145,9 +145,9 @@ namespace Miberia.Ora.Parser
         label_3:;
             // The SUBPARTITION attempt runs at most once. It is checked against the token the
             // cursor is on after the restore.
-            if ((x & (uint)2) == 0)
+            if ((x & 2) == 0)
             {
-                x |= (uint)2;
+                x |= 2;
                 if ((null == (c.c.Value) || !(c.c.Value).MλMatch(Tokens._SUBPARTITION, this, default(RObjectType))))
                 {
                     this.MλFailed(c.c.Value);
@@ -179,7 +179,7 @@ namespace Miberia.Ora.Parser
         )
         {
             CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
-            uint x = (uint)0;
+            uint x = 0;
             int index_0 = 0;
             Zenletia.Parsers.Coco.Token o_5 = default,
                 o_8 = default,
@@ -233,7 +233,7 @@ namespace Miberia.Ora.Parser
             {
                 // With nothing after SAMPLE, BLOCK is skipped. The "(" check that follows then
                 // fails.
-                x |= (uint)2;
+                x |= 2;
                 goto block_13;
             }
             x &= (uint)4294967293UL;
@@ -282,7 +282,7 @@ namespace Miberia.Ora.Parser
             if (!c.c.MoveNext())
             {
                 // The input ends right after ")", so the clause is complete without a seed.
-                x |= (uint)1;
+                x |= 1;
                 goto label_4;
             }
             x &= (uint)4294967294UL;
@@ -346,10 +346,10 @@ namespace Miberia.Ora.Parser
         block_19:;
             // The first seed failure rewinds to just after ")" and finishes the clause with Seed
             // at its pre-attempt value.
-            if ((x & (uint)1) == 0)
+            if ((x & 1) == 0)
             {
                 c.c.Restore();
-                x |= (uint)1;
+                x |= 1;
                 Seed = tmp_41.Item1;
                 RPAR2 = tmp_41.Item2;
                 sdvalue = tmp_41.Item3;
@@ -361,10 +361,10 @@ namespace Miberia.Ora.Parser
         block_1:;
             // Failure in the main body while BLOCK was taken: retry once from the token after
             // SAMPLE, without BLOCK.
-            if ((x & (uint)2) == 0)
+            if ((x & 2) == 0)
             {
                 c.c.Restore();
-                x |= (uint)2;
+                x |= 2;
                 BLOCK = tmp_32;
                 goto block_13;
             }

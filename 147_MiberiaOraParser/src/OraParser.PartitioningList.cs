@@ -27,7 +27,7 @@ namespace Miberia.Ora.Parser
         {
             // A composite list partition is preferred whenever one was parsed. Otherwise the plain
             // list partition is returned, and that may itself be null if neither was produced.
-            return comp == null ? lstp : (OraTablePartitioningClause)comp;
+            return comp == null ? lstp : comp;
         }
 
         /// <param name="clp">§list_partition_clause:%OraCommonListPartition%|658§</param>

@@ -29,7 +29,7 @@ namespace Miberia.Ora.Parser
       // back after a failed follow-up token, and the bits stop the same keyword from being tested
       // twice and keep each loop finite.
       var y = (uint)0;
-      var y1 = (int)0;
+      var y1 = 0;
       if (s.MλAlloc(ref c))
       {
         y1 = c.c.RootIndex;
@@ -416,7 +416,7 @@ namespace Miberia.Ora.Parser
       // Tries a single name first and a parenthesised column list second. If neither matches, the
       // result is the default Choice with neither value set.
       var c = default(CursorForFragment<Token>);
-      var y = (int)0;
+      var y = 0;
       SqlName f = null;
       SqlName f1 = null;
       if (s.MλAlloc(ref c))
@@ -484,7 +484,7 @@ namespace Miberia.Ora.Parser
     {
       var c = default(CursorForFragment<Token>);
       var y = (uint)0;
-      var y1 = (int)0;
+      var y1 = 0;
       IList<OraAnyKeywordAst> f = null;
       IList<Token> f1 = null;
       if (MatchOps.MλMatch(isUnpivot, false, this, default(RStructType)))

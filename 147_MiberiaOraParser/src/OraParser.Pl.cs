@@ -28,10 +28,10 @@ namespace Miberia.Ora.Parser
             {
                 // Bit 1 records that the first form has already been retried from its saved
                 // position. It makes sure the retry runs at most once.
-                uint _Memo680_ = (uint)0U;
+                uint _Memo680_ = 0U;
                 // Holds the root index of the current cursor. Each failed form resets to it, so
                 // the next form starts from the same token.
-                int _Back681_ = (int)0;
+                int _Back681_ = 0;
                 SqlName collectionVariable = null;
                 SqlName collectionName = null;
                 OraPlCollectionMethodIndex index = null;
@@ -47,11 +47,11 @@ namespace Miberia.Ora.Parser
                         _Cursor679_.c.Save();
                         // Clears bit 1 (4294967294 is every bit except 1), so the first failure
                         // below takes the retry branch.
-                        _Memo680_ = (uint)(_Memo680_ & 4294967294U);
+                        _Memo680_ = _Memo680_ & 4294967294U;
                         (OraPlCollectionMethodIndex outerIndex, SqlName collectionVariable) _LetBind1164_ = (outerIndex, collectionName);
                         _Cursor679_.c.Save();
                         {
-                            OraParser _Self682_ = (OraParser)this;
+                            OraParser _Self682_ = this;
                             A.Collections.Fragment<Zenletia.Parsers.Coco.Token> _Seq683_684_ = _Cursor679_.c.CreateFragment();
                             collectionVariable = _Self682_.Name(ref _Seq683_684_);
                         }
@@ -69,7 +69,7 @@ namespace Miberia.Ora.Parser
                         collectionName = collectionVariable;
                         _Cursor679_.c.Save();
                         {
-                            OraParser _Self686_ = (OraParser)this;
+                            OraParser _Self686_ = this;
                             A.Collections.Fragment<Zenletia.Parsers.Coco.Token> _Seq687_688_ = _Cursor679_.c.CreateFragment();
                             index = _Self686_.PlCollectionMethodIndex(in _Seq687_688_);
                         }
@@ -109,7 +109,7 @@ namespace Miberia.Ora.Parser
                                             tkdot = _Cursor679_.c.Value;
                                             _Cursor679_.c.Save();
                                             {
-                                                OraParser _Self689_ = (OraParser)this;
+                                                OraParser _Self689_ = this;
                                                 SqlName _Arg690_ = collectionName;
                                                 OraPlCollectionMethodIndex _Arg691_ = outerIndex;
                                                 // In this form, the identifier after the index
@@ -148,7 +148,7 @@ namespace Miberia.Ora.Parser
                         {
                             if (0U == (_Memo680_ & 1U))
                             {
-                                _Memo680_ = (uint)(_Memo680_ | 1U);
+                                _Memo680_ = _Memo680_ | 1U;
                                 _Cursor679_.c.Restore();
                                 (OraPlCollectionMethodIndex _LetBind1167_, SqlName _LetBind1168_) = _LetBind1164_;
                                 outerIndex = _LetBind1167_;
@@ -176,7 +176,7 @@ namespace Miberia.Ora.Parser
                             _Back681_ = _Cursor698_.c.RootIndex;
                             _Cursor698_.c.Save();
                             {
-                                OraParser _Self699_ = (OraParser)this;
+                                OraParser _Self699_ = this;
                                 A.Collections.Fragment<Zenletia.Parsers.Coco.Token> _Seq700_701_ = _Cursor698_.c.CreateFragment();
                                 collectionVariable = _Self699_.Name(ref _Seq700_701_);
                             }
@@ -190,7 +190,7 @@ namespace Miberia.Ora.Parser
                             collectionName = collectionVariable;
                             _Cursor698_.c.Save();
                             {
-                                OraParser _Self703_ = (OraParser)this;
+                                OraParser _Self703_ = this;
                                 A.Collections.Fragment<Zenletia.Parsers.Coco.Token> _Seq704_705_ = _Cursor698_.c.CreateFragment();
                                 // The first of two element indexes. Both must match, or the whole
                                 // form fails.
@@ -204,7 +204,7 @@ namespace Miberia.Ora.Parser
                                 _Cursor698_.c.Commit();
                                 _Cursor698_.c.Save();
                                 {
-                                    OraParser _Self706_ = (OraParser)this;
+                                    OraParser _Self706_ = this;
                                     A.Collections.Fragment<Zenletia.Parsers.Coco.Token> _Seq707_708_ = _Cursor698_.c.CreateFragment();
                                     SqlParenthesizedExpr elementIndex = _Self706_.PlCollectionElementIndex(in _Seq707_708_);
                                     if (A.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(elementIndex))
@@ -227,7 +227,7 @@ namespace Miberia.Ora.Parser
                                                 tkdot = _Cursor698_.c.Value;
                                                 _Cursor698_.c.Save();
                                                 {
-                                                    OraParser _Self709_ = (OraParser)this;
+                                                    OraParser _Self709_ = this;
                                                     SqlParenthesizedExpr _Arg710_ = outerElementIndex;
                                                     SqlParenthesizedExpr _Arg711_ = elementIndex;
                                                     SqlName _Arg712_ = collectionName;
@@ -273,7 +273,7 @@ namespace Miberia.Ora.Parser
                             _Back681_ = _Cursor717_.c.RootIndex;
                             _Cursor717_.c.Save();
                             {
-                                OraParser _Self718_ = (OraParser)this;
+                                OraParser _Self718_ = this;
                                 A.Collections.Fragment<Zenletia.Parsers.Coco.Token> _Seq719_720_ = _Cursor717_.c.CreateFragment();
                                 collectionVariable = _Self718_.Name(ref _Seq719_720_);
                             }
@@ -287,7 +287,7 @@ namespace Miberia.Ora.Parser
                             collectionName = collectionVariable;
                             _Cursor717_.c.Save();
                             {
-                                OraParser _Self722_ = (OraParser)this;
+                                OraParser _Self722_ = this;
                                 A.Collections.Fragment<Zenletia.Parsers.Coco.Token> _Seq723_724_ = _Cursor717_.c.CreateFragment();
                                 SqlParenthesizedExpr elementIndex = _Self722_.PlCollectionElementIndex(in _Seq723_724_);
                                 if (A.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(elementIndex))
@@ -310,7 +310,7 @@ namespace Miberia.Ora.Parser
                                             tkdot = _Cursor717_.c.Value;
                                             _Cursor717_.c.Save();
                                             {
-                                                OraParser _Self725_ = (OraParser)this;
+                                                OraParser _Self725_ = this;
                                                 SqlParenthesizedExpr _Arg726_ = elementIndex;
                                                 SqlName _Arg727_ = collectionName;
                                                 Zenletia.Parsers.Coco.Token _Arg728_ = tkdot;
@@ -360,7 +360,7 @@ namespace Miberia.Ora.Parser
             A.CursorForFragment<Zenletia.Parsers.Coco.Token> _Cursor731_;
             _Cursor731_ = new A.CursorForFragment<Zenletia.Parsers.Coco.Token>();
             {
-                int _Back732_ = (int)0;
+                int _Back732_ = 0;
                 Zenletia.Parsers.Coco.Token tklp = null;
                 SqlName name = null;
                 Zenletia.Parsers.Coco.Token tkas = null;
@@ -382,7 +382,7 @@ namespace Miberia.Ora.Parser
                                     tklp = _Cursor731_.c.Value;
                                     _Cursor731_.c.Save();
                                     {
-                                        OraParser _Self733_ = (OraParser)this;
+                                        OraParser _Self733_ = this;
                                         A.Collections.Fragment<Zenletia.Parsers.Coco.Token> _Seq734_735_ = _Cursor731_.c.CreateFragment();
                                         name = _Self733_.Name(ref _Seq734_735_);
                                     }
@@ -453,7 +453,7 @@ namespace Miberia.Ora.Parser
             A.CursorForFragment<Zenletia.Parsers.Coco.Token> _Cursor738_;
             _Cursor738_ = new A.CursorForFragment<Zenletia.Parsers.Coco.Token>();
             {
-                int _Back739_ = (int)0;
+                int _Back739_ = 0;
                 Zenletia.Parsers.Coco.Token tklp = null;
                 SqlExpr expression = null;
                 Zenletia.Parsers.Coco.Token tkrp = null;
@@ -474,7 +474,7 @@ namespace Miberia.Ora.Parser
                                     tklp = _Cursor738_.c.Value;
                                     _Cursor738_.c.Save();
                                     {
-                                        OraParser _Self740_ = (OraParser)this;
+                                        OraParser _Self740_ = this;
                                         A.Collections.Fragment<Zenletia.Parsers.Coco.Token> _Seq741_742_ = _Cursor738_.c.CreateFragment();
                                         expression = _Self740_.Expression(ref _Seq741_742_);
                                     }
@@ -528,7 +528,7 @@ namespace Miberia.Ora.Parser
         {
             A.CursorForFragment<Zenletia.Parsers.Coco.Token> _Cursor746_;
             _Cursor746_ = new A.CursorForFragment<Zenletia.Parsers.Coco.Token>();
-            int _Back747_ = (int)0;
+            int _Back747_ = 0;
             {
                 OraPlCollectionMethodNoParam n1176_ = null;
                 OraPlCollectionMethodNoParam x125_ = null;
@@ -540,7 +540,7 @@ namespace Miberia.Ora.Parser
                         _Back747_ = _Cursor746_.c.RootIndex;
                         _Cursor746_.c.Save();
                         {
-                            OraParser _Self748_ = (OraParser)this;
+                            OraParser _Self748_ = this;
                             SqlName _Arg749_ = collectionVariable;
                             OraPlCollectionMethodIndex _Arg750_ = index;
                             SqlParenthesizedExpr _Arg751_ = outerElementIndex;
@@ -582,7 +582,7 @@ namespace Miberia.Ora.Parser
                         _Back747_ = _Cursor746_.c.RootIndex;
                         _Cursor746_.c.Save();
                         {
-                            OraParser _Self761_ = (OraParser)this;
+                            OraParser _Self761_ = this;
                             SqlName _Arg762_ = collectionVariable;
                             OraPlCollectionMethodIndex _Arg763_ = index;
                             SqlParenthesizedExpr _Arg764_ = outerElementIndex;
@@ -624,7 +624,7 @@ namespace Miberia.Ora.Parser
                         _Back747_ = _Cursor746_.c.RootIndex;
                         _Cursor746_.c.Save();
                         {
-                            OraParser _Self773_ = (OraParser)this;
+                            OraParser _Self773_ = this;
                             SqlName _Arg774_ = collectionVariable;
                             OraPlCollectionMethodIndex _Arg775_ = index;
                             SqlParenthesizedExpr _Arg776_ = outerElementIndex;
@@ -670,8 +670,8 @@ namespace Miberia.Ora.Parser
                 // Bit 1 records that the optional "()" has been settled. Bits 2, 4 and 8 record
                 // that FIRST, LAST and LIMIT have been tried against the current token, so each
                 // keyword is tested at most once.
-                uint _Memo785_ = (uint)0U;
-                int _Back786_ = (int)0;
+                uint _Memo785_ = 0U;
+                int _Back786_ = 0;
                 Zenletia.Parsers.Coco.Token tkMethodName = null;
                 Zenletia.Parsers.Coco.Token tklp = null;
                 Zenletia.Parsers.Coco.Token tkrp = null;
@@ -685,9 +685,9 @@ namespace Miberia.Ora.Parser
                             _Cursor784_.c.Save();
                             // These masks clear bits 8, 4 and 2 (each constant is all bits but
                             // one), so FIRST, LAST and LIMIT are all available for this token.
-                            _Memo785_ = (uint)(_Memo785_ & 4294967287U);
-                            _Memo785_ = (uint)(_Memo785_ & 4294967291U);
-                            _Memo785_ = (uint)(_Memo785_ & 4294967293U);
+                            _Memo785_ = _Memo785_ & 4294967287U;
+                            _Memo785_ = _Memo785_ & 4294967291U;
+                            _Memo785_ = _Memo785_ & 4294967293U;
                             // COUNT is tested first. A mismatch jumps to _Cont787_, which tests
                             // the other keywords against the same token.
                             if ((null == _Cursor784_.c.Value ? (0 == Tokens._COUNT || true ? true : false) : (!_Cursor784_.c.Value.MλMatch<A.Matcher.RObjectType>(Tokens._COUNT, this, default(A.Matcher.RObjectType)))))
@@ -709,10 +709,10 @@ namespace Miberia.Ora.Parser
                                 // parentheses.
                                 if (!_Cursor784_.c.MoveNext())
                                 {
-                                    _Memo785_ = (uint)(_Memo785_ | 1U);
+                                    _Memo785_ = _Memo785_ | 1U;
                                     goto _Success790_;
                                 }
-                                _Memo785_ = (uint)(_Memo785_ & 4294967294U);
+                                _Memo785_ = _Memo785_ & 4294967294U;
                                 _LetBind1169_ = (tkrp, tklp);
                                 // A matching '(' must be followed straight away by ')'. No
                                 // argument is accepted in this form.
@@ -748,7 +748,7 @@ namespace Miberia.Ora.Parser
                                 if (0U == (_Memo785_ & 1U))
                                 {
                                     _Cursor784_.c.Restore();
-                                    _Memo785_ = (uint)(_Memo785_ | 1U);
+                                    _Memo785_ = _Memo785_ | 1U;
                                     (Zenletia.Parsers.Coco.Token _LetBind1171_, Zenletia.Parsers.Coco.Token _LetBind1172_) = _LetBind1169_;
                                     tkrp = _LetBind1171_;
                                     tklp = _LetBind1172_;
@@ -768,7 +768,7 @@ namespace Miberia.Ora.Parser
                                 // _Cont788_ to take the name and the optional parentheses.
                                 if (0U == (_Memo785_ & 2U))
                                 {
-                                    _Memo785_ = (uint)(_Memo785_ | 2U);
+                                    _Memo785_ = _Memo785_ | 2U;
                                     if ((null == _Cursor784_.c.Value ? (0 == Tokens._FIRST || true ? true : false) : (!_Cursor784_.c.Value.MλMatch<A.Matcher.RObjectType>(Tokens._FIRST, this, default(A.Matcher.RObjectType)))))
                                     {
                                         this.MλFailed(_Cursor784_.c.Value);
@@ -781,7 +781,7 @@ namespace Miberia.Ora.Parser
                                 }
                                 if (0U == (_Memo785_ & 4U))
                                 {
-                                    _Memo785_ = (uint)(_Memo785_ | 4U);
+                                    _Memo785_ = _Memo785_ | 4U;
                                     if ((null == _Cursor784_.c.Value ? (0 == Tokens._LAST || true ? true : false) : (!_Cursor784_.c.Value.MλMatch<A.Matcher.RObjectType>(Tokens._LAST, this, default(A.Matcher.RObjectType)))))
                                     {
                                         this.MλFailed(_Cursor784_.c.Value);
@@ -794,7 +794,7 @@ namespace Miberia.Ora.Parser
                                 }
                                 if (0U == (_Memo785_ & 8U))
                                 {
-                                    _Memo785_ = (uint)(_Memo785_ | 8U);
+                                    _Memo785_ = _Memo785_ | 8U;
                                     if ((null == _Cursor784_.c.Value ? (0 == Tokens._LIMIT || true ? true : false) : (!_Cursor784_.c.Value.MλMatch<A.Matcher.RObjectType>(Tokens._LIMIT, this, default(A.Matcher.RObjectType)))))
                                     {
                                         this.MλFailed(_Cursor784_.c.Value);

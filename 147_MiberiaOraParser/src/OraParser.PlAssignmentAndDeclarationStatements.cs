@@ -83,7 +83,7 @@ namespace Miberia.Ora.Parser
                     cursor.c.Sync();
                     cursor.c.Commit();
                     cursor.c.SyncParent();
-                    return CreateSubQuery((Terminal)null, query, (Terminal)null);
+                    return CreateSubQuery(null, query, null);
                 }
             }
             cursor.c.Reset(root);
@@ -103,7 +103,7 @@ namespace Miberia.Ora.Parser
                 root = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    bool matched = (object)cursor.c.Value != null
+                    bool matched = cursor.c.Value != null
                         && cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType));
                     if (!matched)
                     {
@@ -188,7 +188,7 @@ namespace Miberia.Ora.Parser
             // Ora nested query.
             if (cursor.c.MoveNext())
             {
-                matched = (object)cursor.c.Value != null
+                matched = cursor.c.Value != null
                     && cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType));
                 if (!matched)
                 {
@@ -347,7 +347,7 @@ namespace Miberia.Ora.Parser
                     {
                         if (cursor.c.MoveNext())
                         {
-                            matched = (object)cursor.c.Value != null
+                            matched = cursor.c.Value != null
                                 && cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType));
                             if (!matched)
                             {
@@ -433,7 +433,7 @@ namespace Miberia.Ora.Parser
                     cursor.c.Reset(root);
                     return null;
                 }
-                bool matched = (object)cursor.c.Value != null
+                bool matched = cursor.c.Value != null
                     && cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._DOT, this, default(RObjectType));
                 if (!matched)
                 {
@@ -504,7 +504,7 @@ namespace Miberia.Ora.Parser
                     cursor.c.Commit();
                     if (cursor.c.MoveNext())
                     {
-                        bool matched = (object)cursor.c.Value != null
+                        bool matched = cursor.c.Value != null
                             && cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._COLONASSIGN, this, default(RObjectType));
                         if (!matched)
                         {
@@ -602,7 +602,7 @@ namespace Miberia.Ora.Parser
                     cursor.c.Commit();
                     if (cursor.c.MoveNext())
                     {
-                        bool matched = (object)cursor.c.Value != null
+                        bool matched = cursor.c.Value != null
                             && cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._SCOLON, this, default(RObjectType));
                         if (!matched)
                         {

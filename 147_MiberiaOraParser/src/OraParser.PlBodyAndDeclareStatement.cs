@@ -354,7 +354,7 @@ namespace Miberia.Ora.Parser
                             // The follow set is the block-end follow plus the semicolon follow.
                             // The statement parser is handed the tokens that may end a statement
                             // inside a BEGIN block.
-                            ISqlStatement statement = LanguageStatement(ref fragment, (FollowSet)(EndBlockFollow + SqlParser.SemicolonFollow));
+                            ISqlStatement statement = LanguageStatement(ref fragment, EndBlockFollow + SqlParser.SemicolonFollow);
                             if (FailOps.MλIsFail<ISqlStatement>(statement))
                             {
                                 cursor.c.Rollback();

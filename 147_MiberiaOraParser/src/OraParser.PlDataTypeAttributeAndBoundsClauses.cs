@@ -128,7 +128,7 @@ protected virtual global::Miberia.Ora.Sql.Ast.OraPlDataTypeAttributeRef PlDataTy
           return this
             .CreatePlDataTypeAttributeRef(
               @tkr,
-              (global::Miberia.AnsiSql.AST.SqlDataType)@_17_UserDefinedType);
+              @_17_UserDefinedType);
         }
       } else {
         this.MλFailed(

@@ -547,7 +547,7 @@ namespace Miberia.Ora.Parser
 							cursor.c.Sync();
 							cursor.c.Commit();
 							cursor.c.SyncParent();
-							return base.CreateHostParameterName(colonToken, (SqlExpr)literal);
+							return base.CreateHostParameterName(colonToken, literal);
 						}
 					}
 				}

@@ -655,7 +655,7 @@ namespace Miberia.Ora.Parser
             fragment = c.c.CreateFragment();
             // Recovery only starts after a CASE keyword has been seen, so input that does not
             // begin with CASE still returns null.
-            recoveredCandidate = base.TryRecover<SqlCaseStatement>(recoveryCase, ref fragment, CaseStatRecovery, (Factory<SqlCaseStatement>)SqlCaseStatement.Factory);
+            recoveredCandidate = base.TryRecover<SqlCaseStatement>(recoveryCase, ref fragment, CaseStatRecovery, SqlCaseStatement.Factory);
             if (FailOps.MλIsFail<SqlCaseStatement>(recoveredCandidate))
             {
               c.c.Rollback();

@@ -122,7 +122,7 @@ namespace Miberia.Ora.Parser
         save = c.c.RootIndex;
         if (c.c.MoveNext())
         {
-          if ((object)c.c.Value == null || !c.c.Value.MλMatch(Tokens._RECORD, this, default(RObjectType))) this.MλFailed(c.c.Value);
+          if (c.c.Value == null || !c.c.Value.MλMatch(Tokens._RECORD, this, default(RObjectType))) this.MλFailed(c.c.Value);
           else
           {
             this.MλMatched(c.c.Value);
@@ -132,7 +132,7 @@ namespace Miberia.Ora.Parser
             }
             if (c.c.MoveNext())
             {
-              if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType))) this.MλFailed(c.c.Value);
+              if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType))) this.MλFailed(c.c.Value);
               else
               {
                 this.MλMatched(c.c.Value);
@@ -155,7 +155,7 @@ namespace Miberia.Ora.Parser
                     c.c.Commit();
                     if (c.c.MoveNext())
                     {
-                      if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType))) this.MλFailed(c.c.Value);
+                      if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType))) this.MλFailed(c.c.Value);
                       else
                       {
                         this.MλMatched(c.c.Value);
@@ -199,7 +199,7 @@ namespace Miberia.Ora.Parser
       {
         save = c.c.RootIndex;
         if (!c.c.MoveNext()) goto notMatched;
-        if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._REF, this, default(RObjectType)))
+        if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._REF, this, default(RObjectType)))
         {
           this.MλFailed(c.c.Value);
           goto notMatched;
@@ -207,7 +207,7 @@ namespace Miberia.Ora.Parser
         this.MλMatched(c.c.Value);
         l_ = c.c.Value;
         if (!c.c.MoveNext()) goto notMatched;
-        if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._CURSOR, this, default(RObjectType)))
+        if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._CURSOR, this, default(RObjectType)))
         {
           this.MλFailed(c.c.Value);
           goto notMatched;
@@ -226,7 +226,7 @@ namespace Miberia.Ora.Parser
         // Snapshot of the return type and RETURN token taken before the optional clause. Both are
         // still null here, so a failed RETURN clause leaves no half-filled state.
         hoisted = new bp<SqlTypeAttribute, Token>(typeattr_, retn_);
-        if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RETURN, this, default(RObjectType))) this.MλFailed(c.c.Value);
+        if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RETURN, this, default(RObjectType))) this.MλFailed(c.c.Value);
         else
         {
           this.MλMatched(c.c.Value);
@@ -297,7 +297,7 @@ namespace Miberia.Ora.Parser
       if (!s.MλAlloc(ref c)) goto notNullOmitted;
       save = c.c.RootIndex;
       if (!c.c.MoveNext()) goto notMatched;
-      if ((object)c.c.Value == null || !c.c.Value.MλMatch(Tokens._SUBTYPE, this, default(RObjectType)))
+      if (c.c.Value == null || !c.c.Value.MλMatch(Tokens._SUBTYPE, this, default(RObjectType)))
       {
         this.MλFailed(c.c.Value);
         goto notMatched;
@@ -319,7 +319,7 @@ namespace Miberia.Ora.Parser
       c.c.Commit();
       name_ = parsedName;
       if (!c.c.MoveNext()) goto notMatched;
-      if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._IS, this, default(RObjectType)))
+      if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._IS, this, default(RObjectType)))
       {
         this.MλFailed(c.c.Value);
         goto notMatched;
@@ -371,14 +371,14 @@ namespace Miberia.Ora.Parser
       }
       fails &= 4294967294u;
       hoisted = new br<Token, Token>(null_, not_);
-      if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._NOT, this, default(RObjectType))) this.MλFailed(c.c.Value);
+      if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._NOT, this, default(RObjectType))) this.MλFailed(c.c.Value);
       else
       {
         this.MλMatched(c.c.Value);
         not_ = c.c.Value;
         if (c.c.MoveNext())
         {
-          if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._NULL, this, default(RObjectType))) this.MλFailed(c.c.Value);
+          if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._NULL, this, default(RObjectType))) this.MλFailed(c.c.Value);
           else
           {
             this.MλMatched(c.c.Value);
@@ -438,7 +438,7 @@ namespace Miberia.Ora.Parser
         save = c.c.RootIndex;
         if (c.c.MoveNext())
         {
-          if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._INDEX, this, default(RObjectType))) this.MλFailed(c.c.Value);
+          if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._INDEX, this, default(RObjectType))) this.MλFailed(c.c.Value);
           else
           {
             this.MλMatched(c.c.Value);
@@ -447,7 +447,7 @@ namespace Miberia.Ora.Parser
               idx_ = c.c.Value;
               if (c.c.MoveNext())
               {
-                if ((object)c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._BY, this, default(RObjectType))) this.MλFailed(c.c.Value);
+                if (c.c.Value == null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._BY, this, default(RObjectType))) this.MλFailed(c.c.Value);
                 else
                 {
                   this.MλMatched(c.c.Value);

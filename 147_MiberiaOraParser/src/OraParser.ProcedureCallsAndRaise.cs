@@ -34,7 +34,7 @@ namespace Miberia.Ora.Parser
                 if (c.c.MoveNext())
                 {
                     var setToken = c.c.Value;
-                    if (setToken == null || !setToken.MλMatch<RObjectType>(SqlTokens._SET, (BaseParser)this, default(RObjectType)))
+                    if (setToken == null || !setToken.MλMatch<RObjectType>(SqlTokens._SET, this, default(RObjectType)))
                     {
                         this.MλFailed(setToken);
                     }
@@ -44,7 +44,7 @@ namespace Miberia.Ora.Parser
                         if (c.c.MoveNext())
                         {
                             var statementIdToken = c.c.Value;
-                            if (statementIdToken == null || !statementIdToken.MλMatch<RObjectType>(Tokens._STATEMENT_ID, (BaseParser)this, default(RObjectType)))
+                            if (statementIdToken == null || !statementIdToken.MλMatch<RObjectType>(Tokens._STATEMENT_ID, this, default(RObjectType)))
                             {
                                 this.MλFailed(statementIdToken);
                             }
@@ -54,7 +54,7 @@ namespace Miberia.Ora.Parser
                                 if (c.c.MoveNext())
                                 {
                                     var eqToken = c.c.Value;
-                                    if (eqToken == null || !eqToken.MλMatch<RObjectType>(SqlTokens._EQ, (BaseParser)this, default(RObjectType)))
+                                    if (eqToken == null || !eqToken.MλMatch<RObjectType>(SqlTokens._EQ, this, default(RObjectType)))
                                     {
                                         this.MλFailed(eqToken);
                                     }
@@ -184,7 +184,7 @@ namespace Miberia.Ora.Parser
                     // through MoveNext. If no such item exists the rule fails.
                     if (RuntimeOps.GetRelativeItem<Token>(ref c.c, 1, ref next))
                     {
-                        if (next == null || !next.MλMatch<RObjectType>(SqlTokens._SCOLON, (BaseParser)this, default(RObjectType)))
+                        if (next == null || !next.MλMatch<RObjectType>(SqlTokens._SCOLON, this, default(RObjectType)))
                         {
                             this.MλFailed(next);
                         }
@@ -336,7 +336,7 @@ namespace Miberia.Ora.Parser
                 if (c.c.MoveNext())
                 {
                     var dotToken = c.c.Value;
-                    if (dotToken == null || !dotToken.MλMatch<RObjectType>(SqlTokens._DOT, (BaseParser)this, default(RObjectType)))
+                    if (dotToken == null || !dotToken.MλMatch<RObjectType>(SqlTokens._DOT, this, default(RObjectType)))
                     {
                         this.MλFailed(dotToken);
                     }
@@ -450,7 +450,7 @@ namespace Miberia.Ora.Parser
                 if (c.c.MoveNext())
                 {
                     var pipeToken = c.c.Value;
-                    if (pipeToken == null || !pipeToken.MλMatch<RObjectType>(Tokens._PIPE, (BaseParser)this, default(RObjectType)))
+                    if (pipeToken == null || !pipeToken.MλMatch<RObjectType>(Tokens._PIPE, this, default(RObjectType)))
                     {
                         this.MλFailed(pipeToken);
                     }
@@ -460,7 +460,7 @@ namespace Miberia.Ora.Parser
                         if (c.c.MoveNext())
                         {
                             var rowToken = c.c.Value;
-                            if (rowToken == null || !rowToken.MλMatch<RObjectType>(SqlTokens._ROW, (BaseParser)this, default(RObjectType)))
+                            if (rowToken == null || !rowToken.MλMatch<RObjectType>(SqlTokens._ROW, this, default(RObjectType)))
                             {
                                 this.MλFailed(rowToken);
                             }
@@ -470,7 +470,7 @@ namespace Miberia.Ora.Parser
                                 if (c.c.MoveNext())
                                 {
                                     var leftParenthesis = c.c.Value;
-                                    if (leftParenthesis == null || !leftParenthesis.MλMatch<RObjectType>(SqlTokens._LPAR, (BaseParser)this, default(RObjectType)))
+                                    if (leftParenthesis == null || !leftParenthesis.MλMatch<RObjectType>(SqlTokens._LPAR, this, default(RObjectType)))
                                     {
                                         this.MλFailed(leftParenthesis);
                                     }
@@ -491,7 +491,7 @@ namespace Miberia.Ora.Parser
                                             if (c.c.MoveNext())
                                             {
                                                 var rightParenthesis = c.c.Value;
-                                                if (rightParenthesis == null || !rightParenthesis.MλMatch<RObjectType>(SqlTokens._RPAR, (BaseParser)this, default(RObjectType)))
+                                                if (rightParenthesis == null || !rightParenthesis.MλMatch<RObjectType>(SqlTokens._RPAR, this, default(RObjectType)))
                                                 {
                                                     this.MλFailed(rightParenthesis);
                                                 }
@@ -535,7 +535,7 @@ namespace Miberia.Ora.Parser
                     return null;
                 }
                 var value = c.c.Value;
-                if (value == null || !value.MλMatch<RObjectType>(SqlTokens._RAISE, (BaseParser)this, default(RObjectType)))
+                if (value == null || !value.MλMatch<RObjectType>(SqlTokens._RAISE, this, default(RObjectType)))
                 {
                     this.MλFailed(value);
                     c.c.Reset(rootIndex);

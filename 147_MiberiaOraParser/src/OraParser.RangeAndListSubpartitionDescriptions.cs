@@ -580,7 +580,7 @@ namespace Miberia.Ora.Parser{
 			// At least one of the composite or plain list forms must be present. If both are
 			// missing, control falls into the retry chain and ends in failure once bits 1 and 2
 			// are both set.
-			if ((object)comppart45!=null || (object)commondescs47!=null) {
+			if (comppart45 != null || commondescs47 != null) {
 				goto use_758; }
 			nextListPartition:
 			if ((check & 1U)==0U) {

@@ -220,7 +220,7 @@ public partial class OraParser : SqlParser
 							cursor.c.Commit();
 							OraCreateTypeArrayOrTableDefinition oraCreateTypeArrayOrTableDefinition = tableOrArray;
 							cursor.c.SyncParent();
-							return CreateTypeDefinition(asKeyword, (SqlCreateTypeDefinitionBody)oraCreateTypeArrayOrTableDefinition);
+							return CreateTypeDefinition(asKeyword, oraCreateTypeArrayOrTableDefinition);
 						}
 						cursor.c.Rollback();
 						// Undoes the failed table/array attempt and also returns to the keyword

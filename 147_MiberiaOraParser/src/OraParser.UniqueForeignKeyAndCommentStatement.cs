@@ -38,7 +38,7 @@ namespace Miberia.Ora.Parser
                 _CursorRoot = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (((object)(c.c.Value)) != null &&
+                    if (c.c.Value != null &&
  c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ALL, this))
                     {
                         // The matched ALL token is reported before it is stored. The bare ALL form
@@ -148,14 +148,14 @@ namespace Miberia.Ora.Parser
                 _CursorRoot = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (((object)(c.c.Value)) != null &&
+                    if (c.c.Value != null &&
  c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._UNIQUE, this))
                     {
                         MλMatched(c.c.Value);
                         _TOKEN_UNIQUE1 = c.c.Value;
                         if (c.c.MoveNext())
                         {
-                            if (((object)(c.c.Value)) != null &&
+                            if (c.c.Value != null &&
  c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._INDEX, this))
                             {
                                 MλMatched(c.c.Value);
@@ -194,14 +194,14 @@ namespace Miberia.Ora.Parser
                 _CursorRoot = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (((object)(c.c.Value)) != null &&
+                    if (c.c.Value != null &&
  c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._SYSTEM, this))
                     {
                         MλMatched(c.c.Value);
                         _TOKEN_SYSTEM3 = c.c.Value;
                         if (c.c.MoveNext())
                         {
-                            if (((object)(c.c.Value)) != null &&
+                            if (c.c.Value != null &&
  c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._GENERATED, this))
                             {
                                 MλMatched(c.c.Value);
@@ -254,14 +254,14 @@ namespace Miberia.Ora.Parser
                 _CursorRoot = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (((object)(c.c.Value)) != null &&
+                    if (c.c.Value != null &&
  c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._FOREIGN, this))
                     {
                         MλMatched(c.c.Value);
                         _TOKEN_FOREIGN1 = c.c.Value;
                         if (c.c.MoveNext())
                         {
-                            if (((object)(c.c.Value)) != null &&
+                            if (c.c.Value != null &&
  c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._KEY, this))
                             {
                                 MλMatched(c.c.Value);
@@ -314,7 +314,7 @@ namespace Miberia.Ora.Parser
                 _CursorRoot = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (((object)(c.c.Value)) != null &&
+                    if (c.c.Value != null &&
  c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._CREATE, this))
                     {
                         MλMatched(c.c.Value);
@@ -741,7 +741,7 @@ namespace Miberia.Ora.Parser
             // are tried once again.
             _FlagSet &= ~2u;
             _FlagSet &= ~1u;
-            if (((object) (c.c.Value)) != null && c.c.Value.MλMatch(Tokens._EDITION, this))
+            if (c.c.Value != null && c.c.Value.MλMatch(Tokens._EDITION, this))
             {
                 MλMatched(c.c.Value);
             }
@@ -778,7 +778,7 @@ namespace Miberia.Ora.Parser
             {
                 // PRODUCTION:   (%TOKEN._INDEXTYPE %1=.)
                 _FlagSet |= 1;
-                if (((object) (c.c.Value)) != null && c.c.Value.MλMatch(Tokens._INDEXTYPE, this))
+                if (c.c.Value != null && c.c.Value.MλMatch(Tokens._INDEXTYPE, this))
                 {
                     MλMatched(c.c.Value);
                     // On a match, the name is parsed again through the shared MATCHED12 path.
@@ -793,7 +793,7 @@ namespace Miberia.Ora.Parser
             {
                 // PRODUCTION:   (%TOKEN._OPERATOR %1=.)
                 _FlagSet |= 2;
-                if (((object) (c.c.Value)) != null && c.c.Value.MλMatch(Tokens._OPERATOR, this))
+                if (c.c.Value != null && c.c.Value.MλMatch(Tokens._OPERATOR, this))
                 {
                     MλMatched(c.c.Value);
                     goto MATCHED12;
@@ -825,7 +825,7 @@ namespace Miberia.Ora.Parser
                 if (c.c.MoveNext() )
                 {
                     /* PRODUCTION:   (%TOKEN._COLUMN %1=.) */
-                    if (((object) (c.c.Value)) != null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._COLUMN, this))
+                    if (c.c.Value != null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._COLUMN, this))
                     {
                         MλMatched(c.c.Value);
                         _TOKEN_COLUMN1 = c.c.Value;
@@ -889,7 +889,7 @@ namespace Miberia.Ora.Parser
                     /* PRODUCTION:   (%TOKEN._AUDIT %1=.) */
                     /* PRODUCTION:   (%TOKEN._POLICY %2=.)
                      */
-                    if (((object) (c.c.Value)) != null && c.c.Value.MλMatch(Tokens._AUDIT, this))
+                    if (c.c.Value != null && c.c.Value.MλMatch(Tokens._AUDIT, this))
                     {
                         MλMatched(c.c.Value);
                         _TOKEN_AUDIT1 = c.c.Value;
@@ -898,7 +898,7 @@ namespace Miberia.Ora.Parser
                          */
                         if (c.c.MoveNext() )
                         {
-                            if (((object) (c.c.Value)) != null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._POLICY, this))
+                            if (c.c.Value != null && c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._POLICY, this))
                             {
                                 MλMatched(c.c.Value);
                                 _TOKEN_POLICY2 = c.c.Value;

@@ -105,13 +105,13 @@ namespace Miberia.Ora.Parser
 				// that ')' is skipped as well.
 				if (lPar == null)
 					goto _COR_RRA_0;
-				if ((System.Object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType)))
+				if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType)))
 				{
 					this.MλFailed(cursor.c.Value);
 					goto _COR_RRA_0;
 				}
 				this.MλMatched(cursor.c.Value);
-				rPar = cursor.c.Value as Tstrn;
+				rPar = cursor.c.Value;
 				#endregion
 			}
 
@@ -193,14 +193,14 @@ namespace Miberia.Ora.Parser
 				if (cursor.c.MoveNext())
 				{
 					#region MATCH 'VARRAY'
-					if ((System.Object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._VARRAY, this, default(RObjectType)))
+					if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._VARRAY, this, default(RObjectType)))
 					{
 						this.MλFailed(cursor.c.Value);
 					}
 					else
 					{
 						this.MλMatched(cursor.c.Value);
-						varray = cursor.c.Value as Tstrn;
+						varray = cursor.c.Value;
 						goto _COR_FIN;
 					}
 					#endregion
@@ -267,25 +267,25 @@ namespace Miberia.Ora.Parser
 				if (cursor.c.MoveNext())
 				{
 					#region MATCH 'OPAQUE'
-					if ((System.Object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._OPAQUE, this, default(RObjectType)))
+					if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._OPAQUE, this, default(RObjectType)))
 					{
 						this.MλFailed(cursor.c.Value);
 					}
 					else
 					{
 						this.MλMatched(cursor.c.Value);
-						opaque = cursor.c.Value as Tstrn;
+						opaque = cursor.c.Value;
 						if (cursor.c.MoveNext())
 						{
 							#region MATCH 'TYPE'
-							if ((System.Object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._TYPE, this, default(RObjectType)))
+							if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._TYPE, this, default(RObjectType)))
 							{
 								this.MλFailed(cursor.c.Value);
 							}
 							else
 							{
 								this.MλMatched(cursor.c.Value);
-								type = cursor.c.Value as Tstrn;
+								type = cursor.c.Value;
 								goto _COR_FIN;
 							}
 							#endregion
@@ -485,25 +485,25 @@ namespace Miberia.Ora.Parser
 			if (!cursor.c.MoveNext())
 				goto _COR_1;
 			#region MATCH 'STORE'
-			if ((System.Object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._STORE, this, default(RObjectType)))
+			if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._STORE, this, default(RObjectType)))
 			{
 				this.MλFailed(cursor.c.Value);
 				goto _COR_1;
 			}
 			this.MλMatched(cursor.c.Value);
-			store = cursor.c.Value as Tstrn;
+			store = cursor.c.Value;
 			#endregion
 
 			if (!cursor.c.MoveNext())
 				goto _COR_1;
 			#region MATCH 'AS'
-			if ((System.Object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._AS, this, default(RObjectType)))
+			if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._AS, this, default(RObjectType)))
 			{
 				this.MλFailed(cursor.c.Value);
 				goto _COR_1;
 			}
 			this.MλMatched(cursor.c.Value);
-			aS = cursor.c.Value as Tstrn;
+			aS = cursor.c.Value;
 			#endregion
 
 			cursor.c.Save();
@@ -519,7 +519,7 @@ namespace Miberia.Ora.Parser
 			secureFileTmp = secureFile;
 			flags = flags & ~(0x01u << 1);
 			#region MATCH 'SECUREFILE'
-			if ((System.Object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._SECUREFILE, this, default(RObjectType)))
+			if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._SECUREFILE, this, default(RObjectType)))
 			{
 				this.MλFailed(cursor.c.Value);
 				goto _COR_RRA_2;
@@ -529,19 +529,19 @@ namespace Miberia.Ora.Parser
 
 			// BASICFILE rejoins here, so secureFile holds whichever file-kind token matched.
 			_COR_RRB_0:
-			secureFile = cursor.c.Value as Tstrn;
+			secureFile = cursor.c.Value;
 
 			_COR_RRB_1:
 			if (!cursor.c.MoveNext())
 				goto _COR_RRA_1;
 			#region MATCH 'LOB'
-			if ((System.Object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._LOB, this, default(RObjectType)))
+			if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Tokens._LOB, this, default(RObjectType)))
 			{
 				this.MλFailed(cursor.c.Value);
 				goto _COR_RRA_1;
 			}
 			this.MλMatched(cursor.c.Value);
-			lob = cursor.c.Value as Tstrn;
+			lob = cursor.c.Value;
 			#endregion
 
 			cursor.c.Save();
@@ -593,7 +593,7 @@ namespace Miberia.Ora.Parser
 			{
 				flags = flags | (1 << 1);
 				#region MATCH 'BASICFILE'
-				if ((System.Object)cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._BASICFILE, this, default(RObjectType)))
+				if (cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._BASICFILE, this, default(RObjectType)))
 				{
 					this.MλMatched(cursor.c.Value);
 					goto _COR_RRB_0;
@@ -770,13 +770,13 @@ namespace Miberia.Ora.Parser
 			if (!cursor.c.MoveNext())
 				goto _COR_1;
 			#region MATCH 'RETURN'
-			if ((System.Object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RETURN, this, default(RObjectType)))
+			if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RETURN, this, default(RObjectType)))
 			{
 				this.MλFailed(cursor.c.Value);
 				goto _COR_1;
 			}
 			this.MλMatched(cursor.c.Value);
-			returnToken = cursor.c.Value as Tstrn;
+			returnToken = cursor.c.Value;
 			#endregion
 
 			cursor.c.Save();
@@ -788,13 +788,13 @@ namespace Miberia.Ora.Parser
 				flags = flags & ~(0x01u << 1);
 				aSTmp = aS;
 				#region MATCH 'AS'
-				if ((System.Object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._AS, this, default(RObjectType)))
+				if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._AS, this, default(RObjectType)))
 				{
 					this.MλFailed(cursor.c.Value);
 					goto _COR_RRA_1;
 				}
 				this.MλMatched(cursor.c.Value);
-				aS = cursor.c.Value as Tstrn;
+				aS = cursor.c.Value;
 				#endregion
 			}
 
@@ -806,7 +806,7 @@ namespace Miberia.Ora.Parser
 			cursor.c.Save();
 			flags = flags & ~(0x01u << 0);
 			#region MATCH 'LOCATOR'
-			if ((System.Object)cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LOCATOR, this, default(RObjectType)))
+			if (cursor.c.Value == null || !cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LOCATOR, this, default(RObjectType)))
 			{
 				this.MλFailed(cursor.c.Value);
 				goto _COR_RRA_0;
@@ -816,7 +816,7 @@ namespace Miberia.Ora.Parser
 
 			_COR_RRB_1:
 
-			locator = cursor.c.Value as Tstrn;
+			locator = cursor.c.Value;
 			goto _COR_FIN;
 
 			// After LOCATOR fails, the same token is tested against VALUE, which is tried only
@@ -827,7 +827,7 @@ namespace Miberia.Ora.Parser
 			{
 				flags = flags | (1 << 0);
 				#region MATCH 'VALUE'
-				if ((System.Object)cursor.c.Value != null && cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._VALUE, this, default(RObjectType)))
+				if (cursor.c.Value != null && cursor.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._VALUE, this, default(RObjectType)))
 				{
 					this.MλMatched(cursor.c.Value);
 					goto _COR_RRB_1;

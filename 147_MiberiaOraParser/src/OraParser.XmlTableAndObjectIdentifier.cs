@@ -528,7 +528,7 @@ namespace Miberia.Ora.Parser
                                 rid = c.RootIndex + 1;
                                 // lid counts the items that have been committed. It stays 0 if
                                 // nothing matched.
-                                int lid = IndexAttributeTablespaceItem__3 == null ? (int)0 : IndexAttributeTablespaceItem__3.Count;
+                                int lid = IndexAttributeTablespaceItem__3 == null ? 0 : IndexAttributeTablespaceItem__3.Count;
                                 while (true)
                                 {
                                     c.Save();
@@ -551,7 +551,7 @@ namespace Miberia.Ora.Parser
                                         // spans from after LPAR to the end of the last committed
                                         // item.
                                         c.CreateSlice(rid, ref IndexAttributeTablespaceItem__3_s);
-                                        lid = IndexAttributeTablespaceItem__3 == null ? (int)0 : IndexAttributeTablespaceItem__3.Count;
+                                        lid = IndexAttributeTablespaceItem__3 == null ? 0 : IndexAttributeTablespaceItem__3.Count;
                                         continue;
                                     };
                                 } // while

@@ -62,7 +62,7 @@ namespace Miberia.Ora.Parser
 			// retried as absent. Bit 2 does the same for the end boundary and bit 1 for the
 			// restriction. Clearing the bit here lets each optional part get exactly one "skip it"
 			// retry.
-			try_matched2 = (uint)(try_matched2 & ~((uint)4));
+			try_matched2 = try_matched2 & ~((uint)4);
 			// Remember the previous start value so it can be put back if the boundary is skipped.
 			try_matched0 = local_start_of_window;
 			c.Save();
@@ -73,7 +73,7 @@ namespace Miberia.Ora.Parser
 			local_start_of_window = start_of_window;
 		_match_succeed_3: ai1 = c.RootIndex + 1;
 			c.Save();
-			try_matched2 = (uint)(try_matched2 & ~((uint)2));
+			try_matched2 = try_matched2 & ~((uint)2);
 			try_matched1 = local_end_of_window;
 			c.Save();
 			end_of_window = FollowingBoundary(c.CreateFragment());
@@ -89,7 +89,7 @@ namespace Miberia.Ora.Parser
 			// and returns null.
 			if (local_start_of_window == null && local_end_of_window == null) { goto _match_fail_3; }
 			c.Save();
-			try_matched2 = (uint)(try_matched2 & ~((uint)1));
+			try_matched2 = try_matched2 & ~((uint)1);
 			local_restriction_ = local_restriction;
 			c.Save();
 			restriction = WithInLevelParentAncestor(c.CreateFragment());
@@ -100,7 +100,7 @@ namespace Miberia.Ora.Parser
 			goto _match_succeed_6;
 		// Only the trailing level restriction is optional here. The first failure restores the
 		// position and accepts the clause without it, instead of failing the whole rule.
-		_match_fail_39: if ((try_matched2 & 1) == 0) { try_matched2 = (uint)(try_matched2 | 1);
+		_match_fail_39: if ((try_matched2 & 1) == 0) { try_matched2 = try_matched2 | 1;
 				c.Restore();
 				local_restriction = local_restriction_;
 				goto _match_succeed_6;
@@ -108,7 +108,7 @@ namespace Miberia.Ora.Parser
 			c.Rollback();
 		// Same one-time retry for the end boundary. Resuming at the label before the null check
 		// means skipping the end still requires a start boundary.
-		_match_fail_3: if ((try_matched2 & 2) == 0) { try_matched2 = (uint)(try_matched2 | 2);
+		_match_fail_3: if ((try_matched2 & 2) == 0) { try_matched2 = try_matched2 | 2;
 				c.Restore();
 				local_end_of_window = try_matched1;
 				goto _match_fail_1;
@@ -117,7 +117,7 @@ namespace Miberia.Ora.Parser
 		// First failure of the start boundary restores the save point from before it, clears the
 		// partial result and continues as if the boundary were omitted. A second failure rolls
 		// back and fails the whole clause.
-		_match_fail_2: if ((try_matched2 & 4) == 0) { try_matched2 = (uint)(try_matched2 | 4);
+		_match_fail_2: if ((try_matched2 & 4) == 0) { try_matched2 = try_matched2 | 4;
 				c.Restore();
 				local_start_of_window = try_matched0;
 				goto _match_succeed_3;
@@ -288,7 +288,7 @@ namespace Miberia.Ora.Parser
 			involving_comma = backup.comma;
 		_match_succeed_2: c.Rollback();
 			c.Save();
-			try_matched0 = (uint)(try_matched0 & ~((uint)1));
+			try_matched0 = try_matched0 & ~((uint)1);
 			local_restriction_ = local_restriction;
 			c.Save();
 			restriction = WithInLevelParentAncestor(c.CreateFragment());
@@ -299,7 +299,7 @@ namespace Miberia.Ora.Parser
 			goto _match_succeed_4;
 		// The restriction is optional. Its first failure restores the position and succeeds
 		// without it, with the flag bit preventing a second retry.
-		_match_fail_63: if ((try_matched0 & 1) == 0) { try_matched0 = (uint)(try_matched0 | 1);
+		_match_fail_63: if ((try_matched0 & 1) == 0) { try_matched0 = try_matched0 | 1;
 				c.Restore();
 				local_restriction = local_restriction_;
 				goto _match_succeed_4;
