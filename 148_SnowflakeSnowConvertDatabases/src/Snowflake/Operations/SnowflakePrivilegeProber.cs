@@ -685,7 +685,7 @@ public class SnowflakePrivilegeProber : ISnowflakePrivilegeProber
             ComputePoolState.Suspended => "SUSPEND",
             ComputePoolState.Running => "RESUME",
             // Any other state gives no verb to probe with.
-            _ => (string?)null,
+            _ => null,
         };
         if (verb is null)
         {
@@ -732,7 +732,7 @@ public class SnowflakePrivilegeProber : ISnowflakePrivilegeProber
         {
             ServiceState.Suspended => "SUSPEND",
             ServiceState.Running => "RESUME",
-            _ => (string?)null,
+            _ => null,
         };
 
         if (verb is null)

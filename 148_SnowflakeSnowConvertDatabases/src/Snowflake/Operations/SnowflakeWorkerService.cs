@@ -76,7 +76,7 @@ namespace Snowflake.SnowConvert.Databases.Snowflake.Operations
             // The orchestrator receives the same connection string and token, so readiness checks
             // run against the same connection as this worker.
             base.InitializeContext(connectionString, cancellationToken);
-            ((IOperationsContext)_orchestratorService).InitializeContext(connectionString, cancellationToken);
+            _orchestratorService.InitializeContext(connectionString, cancellationToken);
         }
 
         /// <summary>

@@ -190,7 +190,7 @@ namespace Snowflake.SnowConvert.Databases.Teradata.Operations
         private async Task ExecuteStatementAsync(string sql)
         {
             // The statement takes no parameters, so a null parameter dictionary is passed.
-            await GetDeployExecutor().ExecuteQuery(sql, (Dictionary<string, object>)null!);
+            await GetDeployExecutor().ExecuteQuery(sql, null!);
         }
 
         /// <summary>

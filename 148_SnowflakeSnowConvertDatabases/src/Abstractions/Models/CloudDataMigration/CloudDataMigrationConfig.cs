@@ -68,7 +68,7 @@ public class CloudDataMigrationConfigDto : WorkflowConfigDto
         {
             ResetPartitionsTrueAlias => ResetPartitionsEnabled,
             ResetPartitionsFalseAlias => ResetPartitionsDisabled,
-            _ => (string?)null
+            _ => null
         };
         if (normalized is not null)
         {
