@@ -41,7 +41,7 @@ namespace Snowflake.SnowConvert.InfExpr.Parser
             EnsureNestingDepthWithinLimit(code);
             // Init must run before CommentsFilter.ScanAll, because the scanner reads from the
             // buffer given here. Reusing the parser re-initialises it for each call.
-            Init((string)null, new Zenletia.Parsers.Coco.Buffers.StringBuffer(code), cancellationToken);
+            Init(null, new Zenletia.Parsers.Coco.Buffers.StringBuffer(code), cancellationToken);
             Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens = CommentsFilter.ScanAll().ToFragment();
             // SingleExpression is used here instead of Expression, so trailing tokens such as "a
             // b" make the whole parse fail instead of being ignored.
