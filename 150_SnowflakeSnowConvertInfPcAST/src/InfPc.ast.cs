@@ -42,7 +42,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [ExcludeFromCodeCoverage()]
         private static bool MemberValidation(InfPcLiteral name)
         {
-            if (((object)(name) == null))
+            if ((name == null))
             {
                 throw new System.ArgumentNullException("Name", "InfPcKeyRange must not contain null members.");
             }
@@ -269,7 +269,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             public Builder(InfPcKeyRange origin = default(InfPcKeyRange)) : 
                     base(origin)
             {
-                if (((object)(origin) != null))
+                if ((origin != null))
                 {
                     this.name.Value = origin.Name;
                     if (origin.StartRange.HasValue)
@@ -458,7 +458,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             /// </summary>
             protected override InfPcKeyRange BuildImpl()
             {
-                if (((object)(this.Origin) != null))
+                if ((this.Origin != null))
                 {
                     return this.Origin.Copy(this.name.GetValue(), Option.New(((IBuilder<InfPcLiteral>)this.startRange.Builder)?.Build() ?? startRange.Value), Option.New(((IBuilder<InfPcLiteral>)this.endRange.Builder)?.Build() ?? endRange.Value), Option.New(((IBuilder<InfPcLiteral>)this.srcInstanceName.Builder)?.Build() ?? srcInstanceName.Value), Option.New(((IBuilder<InfPcLiteral>)this.group.Builder)?.Build() ?? group.Value), this.CopyTrackerToken);
                 }

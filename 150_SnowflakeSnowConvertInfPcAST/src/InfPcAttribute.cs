@@ -85,7 +85,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal InfPcAttribute(InfPcLiteral name, InfPcLiteral value, Option<InfPcLiteral> partitionName)
           : this(
-        MemberValidation(name, value) ? name : ((InfPcLiteral) null), value, partitionName,
+        MemberValidation(name, value) ? name : null, value, partitionName,
               0)
         {
         }
@@ -120,7 +120,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         internal InfPcAttribute(InfPcLiteral name, InfPcLiteral value, Option<InfPcLiteral> partitionName, ref LocationInfo locationInfo)
           : this(
         ref locationInfo,
-        MemberValidation(name, value) ? name : ((InfPcLiteral) null), value, partitionName)
+        MemberValidation(name, value) ? name : null, value, partitionName)
         {
         }
 
@@ -200,7 +200,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
           // A null argument means "keep the current member". For partitionName, null means keep
           // the current option, while an explicitly empty option clears it.
           InfPcAttribute node = InfPcEmit.Instance.CreateAttribute(name ?? this.Name, value ?? this.Value, partitionName ?? this.PartitionName);
-          this.TrackCopy((Compound) node, trackerTokenSource);
+          this.TrackCopy(node, trackerTokenSource);
           return node;
         }
 
@@ -209,7 +209,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         {
           // Each member goes through the replacer, and the result is always a new node, even when
           // no child changes.
-          return (Compound) InfPcEmit.Instance.CreateAttribute(ctx.Apply<InfPcLiteral>(this.Name), ctx.Apply<InfPcLiteral>(this.Value), ctx.Apply<InfPcLiteral>(this.PartitionName));
+          return InfPcEmit.Instance.CreateAttribute(ctx.Apply<InfPcLiteral>(this.Name), ctx.Apply<InfPcLiteral>(this.Value), ctx.Apply<InfPcLiteral>(this.PartitionName));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -289,46 +289,46 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 get => this.name.Value;
                 // Name and Value reject null at assignment. PartitionName accepts null, which
                 // means absent.
-                set => this.name.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Name value can't be null."), (BaseBuilder) this);
+                set => this.name.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Name value can't be null."), this);
             }
 
             public TBuilder GetNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : InfPcLiteral where TBuilder : BaseBuilder, IAstBuilder<TNode> => ((BaseBuilder.IBaseBuilder) this).GetBuilder<InfPcLiteral, TNode, TBuilder>(factory, ref this.name);
 
-            public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral => this.name.SetBuilder((IAstBuilder<InfPcLiteral>) builder, (BaseBuilder) this);
+            public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral => this.name.SetBuilder((IAstBuilder<InfPcLiteral>) builder, this);
             
             /// <summary>
             /// The accessor delegate is cached in a static field on first use. A race only creates
             /// an equivalent delegate twice.
             /// </summary>
-            public MemberProxy<InfPcLiteral> GetNameSlot() => BaseBuilder.CreateMemberProxy<InfPcAttribute.Builder, InfPcLiteral>(this, InfPcAttribute.Builder.MemberAccessors.NameAccessor ?? (InfPcAttribute.Builder.MemberAccessors.NameAccessor = (BaseBuilder.MemberAccessor<InfPcLiteral, InfPcAttribute.Builder>) (builder => ref builder.name)));
+            public MemberProxy<InfPcLiteral> GetNameSlot() => BaseBuilder.CreateMemberProxy<InfPcAttribute.Builder, InfPcLiteral>(this, InfPcAttribute.Builder.MemberAccessors.NameAccessor ?? (InfPcAttribute.Builder.MemberAccessors.NameAccessor = builder => ref builder.name));
             
             Member<InfPcLiteral> value;
 
             public InfPcLiteral Value
             {
                 get => this.value.Value;
-                set => this.value.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Value value can't be null."), (BaseBuilder) this);
+                set => this.value.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Value value can't be null."), this);
             }
 
             public TBuilder GetValueBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : InfPcLiteral where TBuilder : BaseBuilder, IAstBuilder<TNode> => ((BaseBuilder.IBaseBuilder) this).GetBuilder<InfPcLiteral, TNode, TBuilder>(factory, ref this.value);
 
-            public void SetValueBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral => this.value.SetBuilder((IAstBuilder<InfPcLiteral>) builder, (BaseBuilder) this);
+            public void SetValueBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral => this.value.SetBuilder((IAstBuilder<InfPcLiteral>) builder, this);
             
-            public MemberProxy<InfPcLiteral> GetValueSlot() => BaseBuilder.CreateMemberProxy<InfPcAttribute.Builder, InfPcLiteral>(this, InfPcAttribute.Builder.MemberAccessors.ValueAccessor ?? (InfPcAttribute.Builder.MemberAccessors.ValueAccessor = (BaseBuilder.MemberAccessor<InfPcLiteral, InfPcAttribute.Builder>) (builder => ref builder.value)));
+            public MemberProxy<InfPcLiteral> GetValueSlot() => BaseBuilder.CreateMemberProxy<InfPcAttribute.Builder, InfPcLiteral>(this, InfPcAttribute.Builder.MemberAccessors.ValueAccessor ?? (InfPcAttribute.Builder.MemberAccessors.ValueAccessor = builder => ref builder.value));
             
             Member<InfPcLiteral> partitionName;
 
             public InfPcLiteral PartitionName
             {
                 get => this.partitionName.Value;
-                set => this.partitionName.SetValue(value, (BaseBuilder) this);
+                set => this.partitionName.SetValue(value, this);
             }
 
             public TBuilder GetPartitionNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : InfPcLiteral where TBuilder : BaseBuilder, IAstBuilder<TNode> => ((BaseBuilder.IBaseBuilder) this).GetBuilder<InfPcLiteral, TNode, TBuilder>(factory, ref this.partitionName);
 
-            public void SetPartitionNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral => this.partitionName.SetBuilder((IAstBuilder<InfPcLiteral>) builder, (BaseBuilder) this);
+            public void SetPartitionNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral => this.partitionName.SetBuilder((IAstBuilder<InfPcLiteral>) builder, this);
             
-            public MemberProxy<InfPcLiteral> GetPartitionNameSlot() => BaseBuilder.CreateMemberProxy<InfPcAttribute.Builder, InfPcLiteral>(this, InfPcAttribute.Builder.MemberAccessors.PartitionNameAccessor ?? (InfPcAttribute.Builder.MemberAccessors.PartitionNameAccessor = (BaseBuilder.MemberAccessor<InfPcLiteral, InfPcAttribute.Builder>) (builder => ref builder.partitionName)));
+            public MemberProxy<InfPcLiteral> GetPartitionNameSlot() => BaseBuilder.CreateMemberProxy<InfPcAttribute.Builder, InfPcLiteral>(this, InfPcAttribute.Builder.MemberAccessors.PartitionNameAccessor ?? (InfPcAttribute.Builder.MemberAccessors.PartitionNameAccessor = builder => ref builder.partitionName));
 
             protected override InfPcAttribute BuildImpl()
             {
@@ -345,7 +345,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
               }
               catch (ArgumentNullException ex)
               {
-                throw this.GetMissingMemberException((Exception) ex);
+                throw this.GetMissingMemberException(ex);
               }
             }
 

@@ -87,7 +87,7 @@ public class InfPcConWfRunInfo : InfPcCompound
   private static bool MemberValidation()
   {
     // Both members are optional, so no member can be null and the check never throws.
-    string memberName2 = (string) null;
+    string memberName2 = null;
     if (memberName2 != null)
       throw new System.ArgumentNullException(memberName2, "InfPcConWfRunInfo must not contain null members.");
     return true;
@@ -171,7 +171,7 @@ public class InfPcConWfRunInfo : InfPcCompound
   #region Factory
 
   [ExcludeFromCodeCoverage]
-  public static Factory<InfPcConWfRunInfo, InfPcConWfRunInfo.Builder> Factory => (Factory<InfPcConWfRunInfo, InfPcConWfRunInfo.Builder>) InfPcConWfRunInfo.factory ?? (Factory<InfPcConWfRunInfo, InfPcConWfRunInfo.Builder>) (InfPcConWfRunInfo.factory = new InfPcConWfRunInfo.NodeFactory());
+  public static Factory<InfPcConWfRunInfo, InfPcConWfRunInfo.Builder> Factory => (Factory<InfPcConWfRunInfo, InfPcConWfRunInfo.Builder>) InfPcConWfRunInfo.factory ?? (InfPcConWfRunInfo.factory = new InfPcConWfRunInfo.NodeFactory());
 
   [ExcludeFromCodeCoverage]
   private class NodeFactory : Factory<InfPcConWfRunInfo, InfPcConWfRunInfo.Builder>
@@ -200,7 +200,7 @@ public class InfPcConWfRunInfo : InfPcCompound
   {
     // A null argument keeps the current value; pass an explicit empty Option to clear a member.
     InfPcConWfRunInfo node = InfPcEmit.Instance.CreateConWfRunInfo(conWfRunInstName.HasValue ? conWfRunInstName.Value : this.ConWfRunInstName, conWfParamFile.HasValue ? conWfParamFile.Value : this.ConWfParamFile);
-    this.TrackCopy((Compound) node, trackerTokenSource);
+    this.TrackCopy(node, trackerTokenSource);
     return node;
   }
   #endregion Copy
@@ -210,7 +210,7 @@ public class InfPcConWfRunInfo : InfPcCompound
   [ExcludeFromCodeCoverage]
   protected override Compound Replace(ReplacerContext ctx)
   {
-    return (Compound) InfPcEmit.Instance.CreateConWfRunInfo(ctx.Apply<InfPcLiteral>(this.ConWfRunInstName), ctx.Apply<InfPcLiteral>(this.ConWfParamFile));
+    return InfPcEmit.Instance.CreateConWfRunInfo(ctx.Apply<InfPcLiteral>(this.ConWfRunInstName), ctx.Apply<InfPcLiteral>(this.ConWfParamFile));
   }
   #endregion Replace
 
@@ -269,7 +269,7 @@ public class InfPcConWfRunInfo : InfPcCompound
     public InfPcLiteral ConWfRunInstName
     {
       get => this.conWfRunInstName.Value;
-      set => this.conWfRunInstName.SetValue(value, (BaseBuilder) this);
+      set => this.conWfRunInstName.SetValue(value, this);
     }
 
     public TBuilder GetConWfRunInstNameBuilder<TNode, TBuilder>(
@@ -282,7 +282,7 @@ public class InfPcConWfRunInfo : InfPcCompound
 
     public void SetConWfRunInstNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral
     {
-      this.conWfRunInstName.SetBuilder((IAstBuilder<InfPcLiteral>) builder, (BaseBuilder) this);
+      this.conWfRunInstName.SetBuilder((IAstBuilder<InfPcLiteral>) builder, this);
     }
 
     public MemberProxy<InfPcLiteral> GetConWfRunInstNameSlot()
@@ -293,7 +293,7 @@ public class InfPcConWfRunInfo : InfPcCompound
     public InfPcLiteral ConWfParamFile
     {
       get => this.conWfParamFile.Value;
-      set => this.conWfParamFile.SetValue(value, (BaseBuilder) this);
+      set => this.conWfParamFile.SetValue(value, this);
     }
 
     public TBuilder GetConWfParamFileBuilder<TNode, TBuilder>(
@@ -306,7 +306,7 @@ public class InfPcConWfRunInfo : InfPcCompound
 
     public void SetConWfParamFileBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral
     {
-      this.conWfParamFile.SetBuilder((IAstBuilder<InfPcLiteral>) builder, (BaseBuilder) this);
+      this.conWfParamFile.SetBuilder((IAstBuilder<InfPcLiteral>) builder, this);
     }
 
     public MemberProxy<InfPcLiteral> GetConWfParamFileSlot()

@@ -210,7 +210,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				 : (ConnectionNumber == null) ? nameof(ConnectionNumber)
 				 : (ConnectionName == null) ? nameof(ConnectionName)
 				 : (Attributes == null) ? nameof(Attributes)
-				 : (string)null;
+				 : null;
 			if (nullMemberName != null)
 			{
 				throw new System.ArgumentNullException(nullMemberName, $"{nameof(InfPcConnectionReference)} must not contain null members.");

@@ -31,7 +31,7 @@ public class InfPcCustom : InfPcCompound
   /// </summary>
   public static InfPcCustom ReadFrom(XmlReader reader)
   {
-    InfPcDailyFrequency node1 = (InfPcDailyFrequency) null;
+    InfPcDailyFrequency node1 = null;
     Option<InfPcRepeat> option = Option<InfPcRepeat>.Empty;
     // Moves back from any attribute to the element so IsEmptyElement reflects the element itself.
     reader.MoveToElement();
@@ -66,7 +66,7 @@ public class InfPcCustom : InfPcCompound
     else
       reader.Read();
     // DAILYFREQUENCY is required: its absence is reported as an error and no node is built.
-    return (object) node1 == null ? throw new System.InvalidOperationException("Required element DAILYFREQUENCY not found") : InfPcEmit.Instance.Custom((InfPcDailyFrequency) node1, (InfPcRepeat) option);
+    return node1 == null ? throw new System.InvalidOperationException("Required element DAILYFREQUENCY not found") : InfPcEmit.Instance.Custom(node1, (InfPcRepeat) option);
   }
   #endregion Deserialization
 
@@ -94,14 +94,14 @@ public class InfPcCustom : InfPcCompound
   /// </summary>
   [ExcludeFromCodeCoverage]
   internal InfPcCustom(InfPcDailyFrequency dailyFrequency, Option<InfPcRepeat> repeat)
-    : this(InfPcCustom.MemberValidation(dailyFrequency) ? dailyFrequency : (InfPcDailyFrequency) null, repeat, 0)
+    : this(InfPcCustom.MemberValidation(dailyFrequency) ? dailyFrequency : null, repeat, 0)
   {
   }
 
   [ExcludeFromCodeCoverage]
   private static bool MemberValidation(InfPcDailyFrequency dailyFrequency)
   {
-    string memberName2 = dailyFrequency == null ? "DailyFrequency" : (string) null;
+    string memberName2 = dailyFrequency == null ? "DailyFrequency" : null;
     if (memberName2 != null)
       throw new System.ArgumentNullException(memberName2, "InfPcCustom must not contain null members.");
     return true;
@@ -123,7 +123,7 @@ public class InfPcCustom : InfPcCompound
   internal InfPcCustom(InfPcDailyFrequency dailyFrequency, Option<InfPcRepeat> repeat, LocationInfo locationInfo) : this(dailyFrequency, repeat, ref locationInfo) { }
 
   internal InfPcCustom(InfPcDailyFrequency dailyFrequency, Option<InfPcRepeat> repeat, ref LocationInfo locationInfo)
-    : this(ref locationInfo, InfPcCustom.MemberValidation(dailyFrequency) ? dailyFrequency : (InfPcDailyFrequency) null, repeat)
+    : this(ref locationInfo, InfPcCustom.MemberValidation(dailyFrequency) ? dailyFrequency : null, repeat)
   {
   }
 
@@ -187,7 +187,7 @@ public class InfPcCustom : InfPcCompound
   #region Factory
 
   [ExcludeFromCodeCoverage]
-  public static Factory<InfPcCustom, InfPcCustom.Builder> Factory => (Factory<InfPcCustom, InfPcCustom.Builder>) InfPcCustom.factory ?? (Factory<InfPcCustom, InfPcCustom.Builder>) (InfPcCustom.factory = new InfPcCustom.NodeFactory());
+  public static Factory<InfPcCustom, InfPcCustom.Builder> Factory => (Factory<InfPcCustom, InfPcCustom.Builder>) InfPcCustom.factory ?? (InfPcCustom.factory = new InfPcCustom.NodeFactory());
 
   [ExcludeFromCodeCoverage]
   private class NodeFactory : Factory<InfPcCustom, InfPcCustom.Builder>
@@ -217,7 +217,7 @@ public class InfPcCustom : InfPcCompound
     // A null DailyFrequency keeps the current one, so Copy cannot clear it; a null repeat keeps
     // the current Repeat.
     InfPcCustom node = InfPcEmit.Instance.CreateCustom(dailyFrequency ?? this.DailyFrequency, repeat.HasValue ? repeat.Value : this.Repeat);
-    this.TrackCopy((Compound) node, trackerTokenSource);
+    this.TrackCopy(node, trackerTokenSource);
     return node;
   }
   #endregion Copy
@@ -227,7 +227,7 @@ public class InfPcCustom : InfPcCompound
   [ExcludeFromCodeCoverage]
   protected override Compound Replace(ReplacerContext ctx)
   {
-    return (Compound) InfPcEmit.Instance.CreateCustom(ctx.Apply<InfPcDailyFrequency>(this.DailyFrequency), ctx.Apply<InfPcRepeat>(this.Repeat));
+    return InfPcEmit.Instance.CreateCustom(ctx.Apply<InfPcDailyFrequency>(this.DailyFrequency), ctx.Apply<InfPcRepeat>(this.Repeat));
   }
   #endregion Replace
 
@@ -282,7 +282,7 @@ public class InfPcCustom : InfPcCompound
     {
       get => this.dailyFrequency.Value;
       // Null is refused here, since a node cannot exist without DailyFrequency.
-      set => this.dailyFrequency.SetValue(value ?? throw new System.ArgumentNullException(nameof (value), "DailyFrequency value can't be null."), (BaseBuilder) this);
+      set => this.dailyFrequency.SetValue(value ?? throw new System.ArgumentNullException(nameof (value), "DailyFrequency value can't be null."), this);
     }
 
     public TBuilder GetDailyFrequencyBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : InfPcDailyFrequency where TBuilder : BaseBuilder, IAstBuilder<TNode>
@@ -292,7 +292,7 @@ public class InfPcCustom : InfPcCompound
 
     public void SetDailyFrequencyBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcDailyFrequency
     {
-      this.dailyFrequency.SetBuilder((IAstBuilder<InfPcDailyFrequency>) builder, (BaseBuilder) this);
+      this.dailyFrequency.SetBuilder((IAstBuilder<InfPcDailyFrequency>) builder, this);
     }
 
     public MemberProxy<InfPcDailyFrequency> GetDailyFrequencySlot()
@@ -303,7 +303,7 @@ public class InfPcCustom : InfPcCompound
     public InfPcRepeat Repeat
     {
       get => this.repeat.Value;
-      set => this.repeat.SetValue(value, (BaseBuilder) this);
+      set => this.repeat.SetValue(value, this);
     }
 
     public TBuilder GetRepeatBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : InfPcRepeat where TBuilder : BaseBuilder, IAstBuilder<TNode>
@@ -311,11 +311,11 @@ public class InfPcCustom : InfPcCompound
       return this.GetBuilder<InfPcRepeat, TNode, TBuilder>(factory, ref this.repeat);
     }
 
-    public InfPcRepeat.Builder GetRepeatBuilder() => this.GetRepeatBuilder<InfPcRepeat, InfPcRepeat.Builder>((IBuilderFactory<InfPcRepeat, InfPcRepeat.Builder>) InfPcRepeat.Factory);
+    public InfPcRepeat.Builder GetRepeatBuilder() => this.GetRepeatBuilder<InfPcRepeat, InfPcRepeat.Builder>(InfPcRepeat.Factory);
 
     public void SetRepeatBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcRepeat
     {
-      this.repeat.SetBuilder((IAstBuilder<InfPcRepeat>) builder, (BaseBuilder) this);
+      this.repeat.SetBuilder((IAstBuilder<InfPcRepeat>) builder, this);
     }
 
     public MemberProxy<InfPcRepeat> GetRepeatSlot()

@@ -17,7 +17,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// request kind is registered once per node kind; copying a block for a new kind without
 		/// changing the number would register a second handler under an existing kind.
 		/// </summary>
-		[DelegateRequest((byte)0, 36, VisitorRequest.Visit)]
+		[DelegateRequest(0, 36, VisitorRequest.Visit)]
 		protected virtual void VisitScheduleOptions(InfPcScheduleOptions node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
@@ -28,7 +28,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// The request kind in the attribute selects the traversal phase, so the method name alone
 		/// does not decide when the hook runs.
 		/// </summary>
-		[DelegateRequest((byte)0, 36, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 36, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenScheduleOptions(InfPcScheduleOptions node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
@@ -39,7 +39,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// After-children hooks run once the children are done, so state pushed in a
 		/// before-children override can be popped here.
 		/// </summary>
-		[DelegateRequest((byte)0, 36, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 36, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenScheduleOptions(InfPcScheduleOptions node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
@@ -50,7 +50,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// Enter and exit hooks have no default child dispatch of their own; they only hand the
 		/// node on to the compound handler.
 		/// </summary>
-		[DelegateRequest((byte)0, 36, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 36, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeScheduleOptions(InfPcScheduleOptions node, TContext ctx)
 		{
 		  // Overrides that still want the shared compound behaviour must call this base method.
@@ -61,7 +61,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// Exit hooks pair with the enter hook of the same node kind; an override of one usually
 		/// needs a matching override of the other.
 		/// </summary>
-		[DelegateRequest((byte)0, 36, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 36, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeScheduleOptions(InfPcScheduleOptions node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -73,34 +73,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// <summary>
 		/// The number differs from the block above and must stay unique to this node kind.
 		/// </summary>
-		[DelegateRequest((byte)0, 37, VisitorRequest.Visit)]
+		[DelegateRequest(0, 37, VisitorRequest.Visit)]
 		protected virtual void VisitScheduler(InfPcScheduler node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 37, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 37, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenScheduler(InfPcScheduler node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 37, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 37, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenScheduler(InfPcScheduler node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 37, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 37, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeScheduler(InfPcScheduler node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 37, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 37, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeScheduler(InfPcScheduler node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -109,34 +109,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		#endregion
 		
 		#region Node:InfPcSeblJoin
-		[DelegateRequest((byte)0, 38, VisitorRequest.Visit)]
+		[DelegateRequest(0, 38, VisitorRequest.Visit)]
 		protected virtual void VisitSeblJoin(InfPcSeblJoin node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 38, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 38, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSeblJoin(InfPcSeblJoin node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 38, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 38, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSeblJoin(InfPcSeblJoin node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 38, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 38, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSeblJoin(InfPcSeblJoin node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 38, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 38, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSeblJoin(InfPcSeblJoin node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -145,34 +145,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		#endregion
 		
 		#region Node:InfPcSeblLink
-		[DelegateRequest((byte)0, 39, VisitorRequest.Visit)]
+		[DelegateRequest(0, 39, VisitorRequest.Visit)]
 		protected virtual void VisitSeblLink(InfPcSeblLink node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 39, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 39, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSeblLink(InfPcSeblLink node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 39, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 39, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSeblLink(InfPcSeblLink node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 39, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 39, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSeblLink(InfPcSeblLink node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 39, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 39, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSeblLink(InfPcSeblLink node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -181,34 +181,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		#endregion
 		
 		#region Node:InfPcSeblMvLink
-		[DelegateRequest((byte)0, 40, VisitorRequest.Visit)]
+		[DelegateRequest(0, 40, VisitorRequest.Visit)]
 		protected virtual void VisitSeblMvLink(InfPcSeblMvLink node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 40, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 40, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSeblMvLink(InfPcSeblMvLink node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 40, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 40, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSeblMvLink(InfPcSeblMvLink node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 40, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 40, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSeblMvLink(InfPcSeblMvLink node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 40, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 40, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSeblMvLink(InfPcSeblMvLink node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -217,34 +217,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		#endregion
 		
 		#region Node:InfPcSeblMvLinkRel
-		[DelegateRequest((byte)0, 41, VisitorRequest.Visit)]
+		[DelegateRequest(0, 41, VisitorRequest.Visit)]
 		protected virtual void VisitSeblMvLinkRel(InfPcSeblMvLinkRel node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 41, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 41, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSeblMvLinkRel(InfPcSeblMvLinkRel node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 41, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 41, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSeblMvLinkRel(InfPcSeblMvLinkRel node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 41, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 41, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSeblMvLinkRel(InfPcSeblMvLinkRel node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 41, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 41, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSeblMvLinkRel(InfPcSeblMvLinkRel node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -253,34 +253,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		#endregion
 		
 		#region Node:InfPcSeblSrcInfo
-		[DelegateRequest((byte)0, 42, VisitorRequest.Visit)]
+		[DelegateRequest(0, 42, VisitorRequest.Visit)]
 		protected virtual void VisitSeblSrcInfo(InfPcSeblSrcInfo node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 42, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 42, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSeblSrcInfo(InfPcSeblSrcInfo node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 42, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 42, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSeblSrcInfo(InfPcSeblSrcInfo node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 42, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 42, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSeblSrcInfo(InfPcSeblSrcInfo node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 42, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 42, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSeblSrcInfo(InfPcSeblSrcInfo node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -293,34 +293,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// An override that skips the base call also skips VisitCompound, which the existing
 		/// comment names as the step that dispatches children.
 		/// </summary>
-		[DelegateRequest((byte)0, 43, VisitorRequest.Visit)]
+		[DelegateRequest(0, 43, VisitorRequest.Visit)]
 		protected virtual void VisitSession(InfPcSession node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 43, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 43, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSession(InfPcSession node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 43, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 43, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSession(InfPcSession node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 43, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 43, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSession(InfPcSession node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 43, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 43, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSession(InfPcSession node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -333,34 +333,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// Sessions and their components are separate kinds, so a session override does not run for
 		/// its components.
 		/// </summary>
-		[DelegateRequest((byte)0, 44, VisitorRequest.Visit)]
+		[DelegateRequest(0, 44, VisitorRequest.Visit)]
 		protected virtual void VisitSessionComponent(InfPcSessionComponent node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 44, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 44, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSessionComponent(InfPcSessionComponent node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 44, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 44, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSessionComponent(InfPcSessionComponent node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 44, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 44, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSessionComponent(InfPcSessionComponent node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 44, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 44, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSessionComponent(InfPcSessionComponent node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -369,34 +369,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		#endregion
 		
 		#region Node:InfPcSessionExtension
-		[DelegateRequest((byte)0, 45, VisitorRequest.Visit)]
+		[DelegateRequest(0, 45, VisitorRequest.Visit)]
 		protected virtual void VisitSessionExtension(InfPcSessionExtension node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 45, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 45, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSessionExtension(InfPcSessionExtension node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 45, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 45, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSessionExtension(InfPcSessionExtension node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 45, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 45, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSessionExtension(InfPcSessionExtension node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 45, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 45, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSessionExtension(InfPcSessionExtension node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -405,34 +405,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		#endregion
 		
 		#region Node:InfPcSessTransformationGroup
-		[DelegateRequest((byte)0, 46, VisitorRequest.Visit)]
+		[DelegateRequest(0, 46, VisitorRequest.Visit)]
 		protected virtual void VisitSessTransformationGroup(InfPcSessTransformationGroup node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 46, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 46, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSessTransformationGroup(InfPcSessTransformationGroup node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 46, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 46, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSessTransformationGroup(InfPcSessTransformationGroup node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 46, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 46, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSessTransformationGroup(InfPcSessTransformationGroup node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 46, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 46, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSessTransformationGroup(InfPcSessTransformationGroup node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -445,34 +445,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// Transformation instances are a separate kind from transformation groups and need their
 		/// own override.
 		/// </summary>
-		[DelegateRequest((byte)0, 47, VisitorRequest.Visit)]
+		[DelegateRequest(0, 47, VisitorRequest.Visit)]
 		protected virtual void VisitSessTransformationInst(InfPcSessTransformationInst node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 47, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 47, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSessTransformationInst(InfPcSessTransformationInst node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 47, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 47, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSessTransformationInst(InfPcSessTransformationInst node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 47, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 47, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSessTransformationInst(InfPcSessTransformationInst node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 47, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 47, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSessTransformationInst(InfPcSessTransformationInst node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -484,34 +484,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// <summary>
 		/// Shortcut nodes get only the compound fallback and no special resolution in this class.
 		/// </summary>
-		[DelegateRequest((byte)0, 48, VisitorRequest.Visit)]
+		[DelegateRequest(0, 48, VisitorRequest.Visit)]
 		protected virtual void VisitShortcut(InfPcShortcut node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 48, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 48, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenShortcut(InfPcShortcut node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 48, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 48, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenShortcut(InfPcShortcut node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 48, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 48, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeShortcut(InfPcShortcut node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 48, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 48, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeShortcut(InfPcShortcut node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -524,7 +524,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// The attribute number must match the node kind this method takes, since the dispatcher
 		/// selects the method from the attribute rather than from the parameter type.
 		/// </summary>
-		[DelegateRequest((byte)0, 49, VisitorRequest.Visit)]
+		[DelegateRequest(0, 49, VisitorRequest.Visit)]
 		protected virtual void VisitSourceElement(InfPcSourceElement node, TContext ctx)
 		{
 		  // Source elements fall back to the base pipeline element handler, not to the compound
@@ -533,7 +533,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		  VisitBasePipelineElement(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 49, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 49, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSourceElement(InfPcSourceElement node, TContext ctx)
 		{
 		  // Skipping this call in an override drops whatever the pipeline element handler does
@@ -541,19 +541,19 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		  BeforeChildrenBasePipelineElement(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 49, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 49, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSourceElement(InfPcSourceElement node, TContext ctx)
 		{
 		  AfterChildrenBasePipelineElement(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 49, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 49, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSourceElement(InfPcSourceElement node, TContext ctx)
 		{
 		  EnterNodeBasePipelineElement(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 49, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 49, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSourceElement(InfPcSourceElement node, TContext ctx)
 		{
 		  ExitNodeBasePipelineElement(node, ctx);
@@ -566,34 +566,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// Source fields use the compound fallback even though their owning source element uses the
 		/// pipeline element fallback, so a pipeline element override never reaches the fields.
 		/// </summary>
-		[DelegateRequest((byte)0, 50, VisitorRequest.Visit)]
+		[DelegateRequest(0, 50, VisitorRequest.Visit)]
 		protected virtual void VisitSourceField(InfPcSourceField node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 50, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 50, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSourceField(InfPcSourceField node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 50, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 50, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSourceField(InfPcSourceField node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 50, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 50, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSourceField(InfPcSourceField node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 50, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 50, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSourceField(InfPcSourceField node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -602,34 +602,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		#endregion
 		
 		#region Node:InfPcStartOptions
-		[DelegateRequest((byte)0, 51, VisitorRequest.Visit)]
+		[DelegateRequest(0, 51, VisitorRequest.Visit)]
 		protected virtual void VisitStartOptions(InfPcStartOptions node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 51, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 51, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenStartOptions(InfPcStartOptions node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 51, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 51, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenStartOptions(InfPcStartOptions node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 51, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 51, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeStartOptions(InfPcStartOptions node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 51, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 51, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeStartOptions(InfPcStartOptions node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -641,7 +641,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// <summary>
 		/// Targets, like source elements, have no compound fallback in any of their five hooks.
 		/// </summary>
-		[DelegateRequest((byte)0, 52, VisitorRequest.Visit)]
+		[DelegateRequest(0, 52, VisitorRequest.Visit)]
 		protected virtual void VisitTarget(InfPcTarget node, TContext ctx)
 		{
 		  // Targets share the base pipeline element fallback with source elements, so logic meant
@@ -649,7 +649,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		  VisitBasePipelineElement(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 52, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 52, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTarget(InfPcTarget node, TContext ctx)
 		{
 		  // Skipping this call in an override drops whatever the pipeline element handler does
@@ -657,19 +657,19 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		  BeforeChildrenBasePipelineElement(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 52, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 52, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTarget(InfPcTarget node, TContext ctx)
 		{
 		  AfterChildrenBasePipelineElement(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 52, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 52, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTarget(InfPcTarget node, TContext ctx)
 		{
 		  EnterNodeBasePipelineElement(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 52, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 52, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTarget(InfPcTarget node, TContext ctx)
 		{
 		  ExitNodeBasePipelineElement(node, ctx);
@@ -682,34 +682,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// Target fields use the compound fallback rather than the pipeline element one used by
 		/// targets.
 		/// </summary>
-		[DelegateRequest((byte)0, 53, VisitorRequest.Visit)]
+		[DelegateRequest(0, 53, VisitorRequest.Visit)]
 		protected virtual void VisitTargetField(InfPcTargetField node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 53, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 53, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTargetField(InfPcTargetField node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 53, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 53, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTargetField(InfPcTargetField node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 53, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 53, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTargetField(InfPcTargetField node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 53, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 53, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTargetField(InfPcTargetField node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -722,34 +722,34 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// Target indexes are dispatched as compound nodes independently of the target that holds
 		/// them.
 		/// </summary>
-		[DelegateRequest((byte)0, 54, VisitorRequest.Visit)]
+		[DelegateRequest(0, 54, VisitorRequest.Visit)]
 		protected virtual void VisitTargetIndex(InfPcTargetIndex node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 54, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 54, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTargetIndex(InfPcTargetIndex node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 54, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 54, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTargetIndex(InfPcTargetIndex node, TContext ctx)
 		{
 		  //compound node, will dispatch childs
 		  AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 54, VisitorRequest.EnterNode)]
+		[DelegateRequest(0, 54, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTargetIndex(InfPcTargetIndex node, TContext ctx)
 		{
 		  EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest((byte)0, 54, VisitorRequest.ExitNode)]
+		[DelegateRequest(0, 54, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTargetIndex(InfPcTargetIndex node, TContext ctx)
 		{
 		  ExitNodeCompound(node, ctx);
@@ -762,7 +762,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		/// This kind registers only the Visit request, so no before-children, after-children, enter
 		/// or exit hook is dispatched for it here.
 		/// </summary>
-		[DelegateRequest((byte)0, 55, VisitorRequest.Visit)]
+		[DelegateRequest(0, 55, VisitorRequest.Visit)]
 		protected virtual void VisitTargetLoadOrder(InfPcTargetLoadOrder node, TContext ctx)
 		{
 		  //compound node, will dispatch childs

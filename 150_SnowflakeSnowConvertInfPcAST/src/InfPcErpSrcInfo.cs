@@ -285,7 +285,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 
             public InfPcSeblSrcInfo.Builder GetSeblSrcInfoBuilder()
             {
-                return this.GetSeblSrcInfoBuilder<InfPcSeblSrcInfo, InfPcSeblSrcInfo.Builder>((Zenletia.Common.AST.IBuilderFactory<InfPcSeblSrcInfo, InfPcSeblSrcInfo.Builder>)InfPcSeblSrcInfo.Factory);
+                return this.GetSeblSrcInfoBuilder<InfPcSeblSrcInfo, InfPcSeblSrcInfo.Builder>(InfPcSeblSrcInfo.Factory);
             } 
 
             public void SetSeblSrcInfoBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder)

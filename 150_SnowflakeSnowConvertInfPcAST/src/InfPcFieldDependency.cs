@@ -298,16 +298,16 @@ public class InfPcFieldDependency : InfPcCompound
         {
             // The write order must match the read order in CreateObject: InputField first, then
             // OutputField.
-            ctx.Write((InfPcLiteral)node.InputField);
-            ctx.Write((InfPcLiteral)node.OutputField);
+            ctx.Write(node.InputField);
+            ctx.Write(node.OutputField);
         }
 
         protected override InfPcFieldDependency CreateObject(SerializerContext ctx)
         {
             // Uses the unchecked constructor, so deserialized members are not validated for null.
             return new InfPcFieldDependency(
-                (InfPcLiteral)(InfPcLiteral)ctx.Read(),
-                (InfPcLiteral)(InfPcLiteral)ctx.Read(),
+                (InfPcLiteral)ctx.Read(),
+                (InfPcLiteral)ctx.Read(),
                 default);
         }
     }

@@ -330,7 +330,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		[ExcludeFromCodeCoverage]
 		protected override Compound Replace(ReplacerContext ctx)
 		{
-			return InfPcEmit.Instance.CreateMetadataExtension(ctx.Apply((InfPcLiteral)Name), ctx.Apply((InfPcLiteral)VendorName), ctx.Apply((InfPcLiteral)DomainName), ctx.Apply((InfPcLiteral)DataType), ctx.Apply((InfPcLiteral)Value), ctx.Apply((Option<InfPcLiteral>)MaxLength), ctx.Apply((Option<InfPcLiteral>)Description), ctx.Apply((Option<InfPcLiteral>)IsShareRead), ctx.Apply((Option<InfPcLiteral>)IsShareWrite), ctx.Apply((Option<InfPcLiteral>)IsClientVisible), ctx.Apply((Option<InfPcLiteral>)IsClientEditable), ctx.Apply((Option<InfPcLiteral>)IsReusable), ctx.Apply((Option<InfPcLiteral>)ComponentVersion));
+			return InfPcEmit.Instance.CreateMetadataExtension(ctx.Apply(Name), ctx.Apply(VendorName), ctx.Apply(DomainName), ctx.Apply(DataType), ctx.Apply(Value), ctx.Apply(MaxLength), ctx.Apply(Description), ctx.Apply(IsShareRead), ctx.Apply(IsShareWrite), ctx.Apply(IsClientVisible), ctx.Apply(IsClientEditable), ctx.Apply(IsReusable), ctx.Apply(ComponentVersion));
 		}
 
 		/// <summary>

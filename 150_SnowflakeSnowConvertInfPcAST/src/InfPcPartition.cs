@@ -79,7 +79,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             // The null check on description goes through object so that any overloaded equality on
             // InfPcLiteral is bypassed; a partition with no DESCRIPTION attribute becomes an empty
             // option rather than a wrapped null.
-            description_option = ((object)description == null) ? Option<InfPcLiteral>.Empty : (Option<InfPcLiteral>)description;
+            description_option = (description == null) ? Option<InfPcLiteral>.Empty : (Option<InfPcLiteral>)description;
             return InfPcEmit.Instance.Partition(name, (InfPcLiteral)description_option, (Sequence<InfPcKeyRange>)keyRanges.ToArray());
         }
 
@@ -106,8 +106,8 @@ namespace Snowflake.SnowConvert.InfPc.AST
             // Only Name and KeyRanges are checked because Description is an option and may be
             // empty; the first null member found is the one reported.
             var argumentName =
-                (object)name == null ? "Name" :
-                (object)keyRanges == null ? "KeyRanges" :
+                name == null ? "Name" :
+                keyRanges == null ? "KeyRanges" :
                 null;
             if (argumentName != null)
             {
@@ -250,7 +250,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             /// </summary>
             protected override void WriteChildren(InfPcPartition node, SerializerContext ctx)
             {
-                ctx.Write((InfPcLiteral)node.Name);
+                ctx.Write(node.Name);
                 node.Description.Serialize(ctx);
                 node.KeyRanges.Serialize(ctx);
             }

@@ -397,17 +397,17 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				// stored value, and Copy keeps copy tracking through CopyTrackerToken.
 				if (Origin != null)
 					return Origin.Copy(
-						Option.New(type.Builder != null ? (InfPcLiteral) type.Builder.Build() : type.Value), 
-						Option.New(interval.Builder != null ? (InfPcLiteral) interval.Builder.Build() : interval.Value), 
-						filtersBuilder != null ? (Sequence<InfPcFilter>) filtersBuilder.Build() : filters, 
+						Option.New(type.Builder != null ? type.Builder.Build() : type.Value), 
+						Option.New(interval.Builder != null ? interval.Builder.Build() : interval.Value), 
+						filtersBuilder != null ? filtersBuilder.Build() : filters, 
 						this.CopyTrackerToken
 					);
 				try
 				{
 					return InfPcEmit.Instance.Repeat(
-						type.Builder != null ? (InfPcLiteral) type.Builder.Build() : type.Value, 
-						interval.Builder != null ? (InfPcLiteral) interval.Builder.Build() : interval.Value, 
-						filtersBuilder != null ? (Sequence<InfPcFilter>) filtersBuilder.Build() : filters
+						type.Builder != null ? type.Builder.Build() : type.Value, 
+						interval.Builder != null ? interval.Builder.Build() : interval.Value, 
+						filtersBuilder != null ? filtersBuilder.Build() : filters
 					);
 				}
 				catch (ArgumentNullException exn)

@@ -59,7 +59,7 @@ namespace Snowflake.SnowConvert.InfPc.AST {
     }
     [ExcludeFromCodeCoverage]
     internal InfPcSapFuncInstanceParamFld(InfPcLiteral name, Option<InfPcLiteral> value, InfPcLiteral valueType) 
-      : this((MemberValidation(name, valueType) ? name : null), value, valueType, (int)0) {
+      : this((MemberValidation(name, valueType) ? name : null), value, valueType, 0) {
     }
     [ExcludeFromCodeCoverage]
     private static bool MemberValidation(InfPcLiteral name, InfPcLiteral valueType) {

@@ -35,7 +35,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		{
 			// Only the first null member is reported; if both FunctionName and DsqInstName are
 			// null, the exception names FunctionName.
-			string __member = ((object)functionName == null ? "FunctionName" : ((object)dsqInstName == null ? "DsqInstName" : ((object)sapFuncInstanceParams == null ? "SapFuncInstanceParams" : ((object)sapTableInstanceParams == null ? "SapTableInstanceParams" : null))));
+			string __member = (functionName == null ? "FunctionName" : (dsqInstName == null ? "DsqInstName" : (sapFuncInstanceParams == null ? "SapFuncInstanceParams" : (sapTableInstanceParams == null ? "SapTableInstanceParams" : null))));
 			if (__member != null)
 				throw new ArgumentNullException(__member, "InfPcSapFunctionInstance must not contain null members.");
 			return true;

@@ -138,7 +138,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         {
             // Name is checked before SapStructureFields, so when both are null the exception names
             // only "Name".
-            var _p = (((object)(name) == (object)(null)) ? "Name" : (((object)(sapStructureFields) == (object)(null)) ? "SapStructureFields" : null));
+            var _p = ((name == null) ? "Name" : ((sapStructureFields == null) ? "SapStructureFields" : null));
             if ((_p != null))
             {
                 throw new ArgumentNullException(_p, "InfPcSapStructure must not contain null members.");

@@ -194,7 +194,7 @@ public class InfPcSapTableParam : InfPcCompound
     /// </summary>
 
     [ExcludeFromCodeCoverage]
-    protected override int AstType { get { return (int) InfPcConstants.SapTableParam;
+    protected override int AstType { get { return InfPcConstants.SapTableParam;
     } }
 
     /// <summary>

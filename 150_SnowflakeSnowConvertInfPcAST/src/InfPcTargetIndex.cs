@@ -151,7 +151,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         private static bool MemberValidation(InfPcLiteral name, Zenletia.Common.AST.Sequence<InfPcNamedElement> targetIndexFields)
         {
             // Name is checked first, so when both are null the exception reports only "Name".
-            var missingMember = ((object)name == null) ? "Name" : (((object)targetIndexFields == null) ? "TargetIndexFields" : null);
+            var missingMember = (name == null) ? "Name" : ((targetIndexFields == null) ? "TargetIndexFields" : null);
             if (missingMember != null)
             {
                 throw new ArgumentNullException(missingMember, "InfPcTargetIndex must not contain null members.");

@@ -85,7 +85,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 // A child that is absent becomes an empty Option rather than null, so later code
                 // can test HasValue instead of checking for null. If a child element appears
                 // twice, the later one replaces the earlier.
-                return InfPcEmit.Instance.CreateTimer(timerType, (Option<InfPcStartOptions>)(startOptions != null ? startOptions : Option<InfPcStartOptions>.Empty), (Option<InfPcRecurring>)(recurring != null ? recurring : Option<InfPcRecurring>.Empty));
+                return InfPcEmit.Instance.CreateTimer(timerType, startOptions != null ? startOptions : Option<InfPcStartOptions>.Empty, recurring != null ? recurring : Option<InfPcRecurring>.Empty);
         }
 
         public override void WriteTo(XmlWriter writer)
@@ -250,7 +250,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
           Option<InfPcRecurring>? recurring = null,
           ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var copy = (InfPcTimer)InfPcEmit.Instance.CreateTimer(timerType ?? TimerType, startOptions ?? StartOptions, recurring ?? Recurring);
+            var copy = InfPcEmit.Instance.CreateTimer(timerType ?? TimerType, startOptions ?? StartOptions, recurring ?? Recurring);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }

@@ -86,7 +86,7 @@ namespace Snowflake.SnowConvert.InfPc.AST {
 		[ExcludeFromCodeCoverage] static bool MemberValidation(InfPcLiteral name, InfPcLiteral type, InfPcLiteral dataType, InfPcLiteral order) {
 			// Reports only the first null member in the order Name, Type, DataType, Order; with
 			// both Type and Order null the exception names "Type".
-			var errorMember = ((object)name == null ? "Name" : ((object)type == null ? "Type" : ((object)dataType == null ? "DataType" : ((object)order == null ? "Order" : null))));
+			var errorMember = (name == null ? "Name" : (type == null ? "Type" : (dataType == null ? "DataType" : (order == null ? "Order" : null))));
 			if (errorMember != null) {
 				throw new System.ArgumentNullException(errorMember, "InfPcTransformFieldAttrDef must not contain null members.");
 			}
@@ -170,7 +170,7 @@ namespace Snowflake.SnowConvert.InfPc.AST {
 			// Option so that passing an empty Option clears the child, while passing null keeps
 			// it.
 			InfPcTransformFieldAttrDef res = InfPcEmit.Instance.CreateTransformFieldAttrDef((name ?? Name), (type ?? Type), (dataType ?? DataType), (order ?? Order), (description == null ? Description : description.Value), (defaultValue == null ? DefaultValue : defaultValue.Value));
-			TrackCopy((Compound)res, trackerTokenSource);
+			TrackCopy(res, trackerTokenSource);
 			return res;
 		}
 
@@ -213,7 +213,7 @@ namespace Snowflake.SnowConvert.InfPc.AST {
 			/// empty Option leaves the builder member unset.
 			/// </summary>
 			public Builder(InfPcTransformFieldAttrDef origin = null) : base(origin) {
-				if ((object)origin != null) {
+				if (origin != null) {
 					name.Value = origin.Name;
 					type.Value = origin.Type;
 					dataType.Value = origin.DataType;

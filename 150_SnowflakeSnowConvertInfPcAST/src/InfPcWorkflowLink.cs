@@ -137,7 +137,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         {
             // Reports only the first null member in the order FromTask, ToTask,
             // ExprMacroDependencies; Condition is an option and is never checked.
-            var paramName = ((object) fromTask) == null ? "FromTask" : ((object) toTask) == null ? "ToTask" : ((object) exprMacroDependencies) == null ? "ExprMacroDependencies" : null;
+            var paramName = fromTask == null ? "FromTask" : toTask == null ? "ToTask" : exprMacroDependencies == null ? "ExprMacroDependencies" : null;
             if (paramName != null) throw new ArgumentNullException(paramName, "InfPcWorkflowLink must not contain null members.");
             return true;
         }
@@ -307,7 +307,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         {
             public Builder(InfPcWorkflowLink origin = null) : base(origin)
             {
-                if (((object) origin) != null)
+                if (origin != null)
                 {
                     fromTask.Value = origin.FromTask;
                     toTask.Value = origin.ToTask;

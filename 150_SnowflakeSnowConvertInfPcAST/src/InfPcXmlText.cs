@@ -279,7 +279,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         {
             public Builder(InfPcXmlText origin = null) : base(origin)
             {
-                if((object)origin != null)
+                if(origin != null)
                 {
                     this.type.Value = origin.Type;
                     // An absent namespace leaves the member unset, so the builder's Namespace
@@ -388,7 +388,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 // With an origin, Copy keeps the origin's values wherever the builder yields null.
                 // A namespace cleared to null becomes an empty Option and removes the origin's
                 // namespace.
-                if((object)Origin!= null)
+                if(Origin != null)
                     return Origin.Copy(type.GetValue(), Option.New(@namespace.Builder?.Build() ?? @namespace.Value), text.GetValue(), CopyTrackerToken);
                 try
                 {

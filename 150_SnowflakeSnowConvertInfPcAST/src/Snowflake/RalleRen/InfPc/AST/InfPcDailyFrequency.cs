@@ -24,16 +24,16 @@ namespace Snowflake.SnowConvert.InfPc.AST {
 
     [ExcludeFromCodeCoverage]
     protected InfPcDailyFrequency(Option<InfPcLiteral> hours, Option<InfPcLiteral> minutes, Option<InfPcLiteral> runOnce, int __filler) : base(0) {
-      Hours = (Option<InfPcLiteral>)hours;
-      Minutes = (Option<InfPcLiteral>)minutes;
-      RunOnce = (Option<InfPcLiteral>)runOnce;
+      Hours = hours;
+      Minutes = minutes;
+      RunOnce = runOnce;
     }
 
     [ExcludeFromCodeCoverage]
     protected InfPcDailyFrequency(ref LocationInfo locationInfo, Option<InfPcLiteral> hours, Option<InfPcLiteral> minutes, Option<InfPcLiteral> runOnce) : base(ref locationInfo, false) {
-      Hours = (Option<InfPcLiteral>)hours;
-      Minutes = (Option<InfPcLiteral>)minutes;
-      RunOnce = (Option<InfPcLiteral>)runOnce;
+      Hours = hours;
+      Minutes = minutes;
+      RunOnce = runOnce;
     }
 
     [ExcludeFromCodeCoverage]
