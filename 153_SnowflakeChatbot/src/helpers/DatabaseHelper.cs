@@ -82,7 +82,7 @@ public class DatabaseHelper
         // The begin-transaction result carries the DbTransaction under the "transaction" key of
         // its first data row. If Data is null the null-conditional yields null and the check below
         // returns false.
-        var transaction = (((Dictionary<string, object>[])((DataSourceOperationResult)snowflakeDataSource.BeginTransaction(connectionId).Result).Data)?[0]["transaction"] as DbTransaction)!;
+        var transaction = (snowflakeDataSource.BeginTransaction(connectionId).Result.Data?[0]["transaction"] as DbTransaction)!;
 
         if (transaction == null)
             return false;
@@ -91,7 +91,7 @@ public class DatabaseHelper
         foreach(var statement in StoredProcedureStatements.CommandSequenceStatements)
         {
             // Execute query
-            if (!((DataSourceOperationResult)snowflakeDataSource.ExecuteQuery(statement, connectionId).Result).Status.Equals(DataSourceConnectionStatus.Connected.ToString()))
+            if (!snowflakeDataSource.ExecuteQuery(statement, connectionId).Result.Status.Equals(DataSourceConnectionStatus.Connected.ToString()))
             {
                 // RollbackTransaction is async void, so this call does not wait for the rollback
                 // before returning false.
@@ -125,7 +125,7 @@ public class DatabaseHelper
         if (!SetDatabaseAndSchema(database, dottedSchema, connectionId))
             return false;
         
-        var transaction = (((Dictionary<string, object>[])((DataSourceOperationResult)snowflakeDataSource.BeginTransaction(connectionId).Result).Data)?[0]["transaction"] as DbTransaction)!;
+        var transaction = (snowflakeDataSource.BeginTransaction(connectionId).Result.Data?[0]["transaction"] as DbTransaction)!;
 
         if (transaction == null)
             return false;
@@ -134,7 +134,7 @@ public class DatabaseHelper
         foreach(var statement in FileFormatStatements.FileFormats)
         {
             // Execute query
-            if (!((DataSourceOperationResult)snowflakeDataSource.ExecuteQuery(statement.Value, connectionId).Result).Status.Equals(DataSourceConnectionStatus.Connected.ToString()))
+            if (!snowflakeDataSource.ExecuteQuery(statement.Value, connectionId).Result.Status.Equals(DataSourceConnectionStatus.Connected.ToString()))
             {
                 RollbackTransaction(transaction, connectionId);
                 
@@ -166,7 +166,7 @@ public class DatabaseHelper
         if (!SetDatabaseAndSchema(database, schema, connectionId))
             return false;
         
-        var transaction = (((Dictionary<string, object>[])((DataSourceOperationResult)snowflakeDataSource.BeginTransaction(connectionId).Result).Data)?[0]["transaction"] as DbTransaction)!;
+        var transaction = (snowflakeDataSource.BeginTransaction(connectionId).Result.Data?[0]["transaction"] as DbTransaction)!;
 
         if (transaction == null)
             return false;
@@ -175,7 +175,7 @@ public class DatabaseHelper
         foreach(var statement in TableDocumentationMetadataInsertStatements.Inserts)
         {
             // Execute query
-            if (!((DataSourceOperationResult)snowflakeDataSource.ExecuteQuery(statement.Value, connectionId).Result).Status.Equals(DataSourceConnectionStatus.Connected.ToString()))
+            if (!snowflakeDataSource.ExecuteQuery(statement.Value, connectionId).Result.Status.Equals(DataSourceConnectionStatus.Connected.ToString()))
             {
                 RollbackTransaction(transaction, connectionId);
                 
@@ -204,7 +204,7 @@ public class DatabaseHelper
     {
         // This method opens the transaction before setting the database and schema, and ignores
         // the result of SetDatabaseAndSchema.
-        var transaction = (((Dictionary<string, object>[])((DataSourceOperationResult)snowflakeDataSource.BeginTransaction(connectionId).Result).Data)?[0]["transaction"] as DbTransaction)!;
+        var transaction = (snowflakeDataSource.BeginTransaction(connectionId).Result.Data?[0]["transaction"] as DbTransaction)!;
 
         if (transaction == null)
             return false;
@@ -262,7 +262,7 @@ public class DatabaseHelper
             IpcResponse ipcResponse = await snowflakeDataSource.BeginTransaction(connectionId);
 
             // Get transaction
-            DbTransaction? transaction = (((Dictionary<string, object>[])((DataSourceOperationResult)ipcResponse).Data)?[0]["transaction"] as DbTransaction)!;
+            DbTransaction? transaction = (ipcResponse.Data?[0]["transaction"] as DbTransaction)!;
 
             // On a null transaction nothing has been created yet, so returning false here leaves
             // no partial database behind.
@@ -333,7 +333,7 @@ WHERE embedding IS NULL;", connectionId);
     {
         // The trailing ! only silences the nullable warning; the result can still be null when
         // Data is null.
-        return (((Dictionary<string, object>[])((DataSourceOperationResult)snowflakeDataSource.BeginTransaction(connectionId).Result).Data)?[0]["transaction"] as DbTransaction)!;
+        return (snowflakeDataSource.BeginTransaction(connectionId).Result.Data?[0]["transaction"] as DbTransaction)!;
     }
     
     
