@@ -23,7 +23,7 @@ public class XmParser : IRepoLoader
         // Whitespace-only text between elements never reaches the tree.
         settings.IgnoreWhitespace = true;
         using var reader = XmlReader.Create(input, settings);
-        result = new LoaderResult(new XmSource(itemName, (Compound)ParseFromXmlReader(reader)));
+        result = new LoaderResult(new XmSource(itemName, ParseFromXmlReader(reader)));
         return true;
     }
 
