@@ -136,7 +136,7 @@ public class OraPlSteppedControl : OraPlIterationControl
 		// false removes it, and null keeps the existing one. DoubleDot is always reused from this
 		// node.
 		OraPlSteppedControl result = OraEmit.Instance.CreatePlSteppedControl(lowerBound ?? LowerBound, DoubleDot, upperBound ?? UpperBound, by.HasValue ? (by.Value ? ((Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.By) : Option.Empty) : By, step.HasValue ? step.Value : Step);
-		((Compound)this).TrackCopy((Compound)result, trackerTokenSource);
+        this.TrackCopy(result, trackerTokenSource);
 		return result;
 	}
 
@@ -453,7 +453,7 @@ public class OraPlDeterministicClause : OraPlPropertyClause
 		// The keyword is the only member and has no alternative value, so Copy takes no member
 		// arguments.
 		OraPlDeterministicClause result = OraEmit.Instance.CreatePlDeterministicClause(Deterministic);
-		((Compound)this).TrackCopy((Compound)result, trackerTokenSource);
+        this.TrackCopy(result, trackerTokenSource);
 		return result;
 	}
 

@@ -30,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast{
         {
             // Keyword is checked before Value, so when both are null the exception names Keyword.
             // Equal is an Option and is never checked, because an absent equals sign is valid.
-            string __missing = ((object)keyword == null) ? "Keyword" : ((object)value == null) ? "Value" : null;
+            string __missing = (keyword == null) ? "Keyword" : (value == null) ? "Value" : null;
             if(__missing != null) throw new ArgumentNullException(__missing, "OraDnfsSkipDateCacheReadsize must not contain null members.");
             return true;
         }
@@ -127,8 +127,8 @@ namespace Miberia.Ora.Sql.Ast{
             // A null argument keeps the current member; for equal, true installs a fresh Equal
             // operator, false drops it, and null keeps the existing one, so passing false is the
             // only way to remove the sign through Copy.
-            var __emit__ = OraEmit.Instance.CreateDnfsSkipDateCacheReadsize((object)keyword == null ? this.Keyword : keyword, equal == null ? Equal : (equal.Value ? (Option<SqlOperator>)(SqlOperator) AnsiSql.AST.Operator.Equal : Option.Empty), (object)value == null ? Value : value);
-            ((Compound)this).TrackCopy(__emit__, trackerTokenSource);
+            var __emit__ = OraEmit.Instance.CreateDnfsSkipDateCacheReadsize(keyword == null ? this.Keyword : keyword, equal == null ? Equal : (equal.Value ? (Option<SqlOperator>)(SqlOperator) AnsiSql.AST.Operator.Equal : Option.Empty), value == null ? Value : value);
+            this.TrackCopy(__emit__, trackerTokenSource);
             return __emit__;
         }
         [ExcludeFromCodeCoverage]
@@ -192,7 +192,7 @@ namespace Miberia.Ora.Sql.Ast{
                     // Only the presence of the equals sign is carried over, as true or null; the
                     // original operator node itself is not kept, so a rebuilt node gets a new
                     // Equal operator.
-                    equal = origin.Equal.HasValue ? true : (bool?) null;
+                    equal = origin.Equal.HasValue ? true : null;
                     value = origin.Value;
                 }
             }
@@ -252,7 +252,7 @@ namespace Miberia.Ora.Sql.Ast{
         {
             // Only the chosen alternative is checked; a default Choice with no alternative
             // selected has a null Value and is rejected.
-            string __missing = ((object)fileOption.Value == null) ? "FileOption" : null;
+            string __missing = (fileOption.Value == null) ? "FileOption" : null;
             if(__missing != null) throw new ArgumentNullException(__missing, "OraEtOutputFiles must not contain null members.");
             return true;
         }
@@ -332,7 +332,7 @@ namespace Miberia.Ora.Sql.Ast{
             // A Kind of 0 marks the default Choice, meaning no replacement was given, so the
             // current FileOption is kept.
             var __emit__ = OraEmit.Instance.CreateEtOutputFiles(fileOption.Kind==0?FileOption:fileOption);
-            ((Compound)this).TrackCopy(__emit__, trackerTokenSource);
+            this.TrackCopy(__emit__, trackerTokenSource);
             return __emit__;
         }
         [ExcludeFromCodeCoverage]

@@ -63,7 +63,7 @@ namespace Miberia.Ora.Sql.Ast
 			// Reports only the first null member, checked in slot order: FunctionName, Lpar, Rpar,
 			// Over, Lpar2, RankClause, Rpar2. If several are null, the exception names only the
 			// earliest one.
-			string nullArgName = functionName == null ? nameof(FunctionName) : lpar == null ? nameof(Lpar) : rpar == null ? nameof(Rpar) : over == null ? nameof(Over) : lpar2 == null ? nameof(Lpar2) : rankClause == null ? nameof(RankClause) : rpar2 == null ? nameof(Rpar2) : (string)null;
+			string nullArgName = functionName == null ? nameof(FunctionName) : lpar == null ? nameof(Lpar) : rpar == null ? nameof(Rpar) : over == null ? nameof(Over) : lpar2 == null ? nameof(Lpar2) : rankClause == null ? nameof(RankClause) : rpar2 == null ? nameof(Rpar2) : null;
 			if(nullArgName != null)
 				throw new System.ArgumentNullException(nullArgName, "OraRankExpression must not contain null members.");
 			return true;
@@ -377,7 +377,7 @@ namespace Miberia.Ora.Sql.Ast
 		static bool MemberValidation(OraKeyword rownum)
 		{
 			// Single member, so a non-null result is always nameof(Rownum).
-			string nullArgName = rownum == null ? nameof(Rownum) : (string)null;
+			string nullArgName = rownum == null ? nameof(Rownum) : null;
 			if(nullArgName != null)
 				throw new System.ArgumentNullException(nullArgName, "OraRowNumExpr must not contain null members.");
 			return true;

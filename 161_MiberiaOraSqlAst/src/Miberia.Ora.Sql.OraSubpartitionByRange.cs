@@ -184,7 +184,7 @@ namespace Miberia.Ora.Sql.Ast
 
             protected override OraSubpartitionByRange CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
-                var subpartitioningClause = (OraTableSubpartitioningClause)(object)ctx.Read();
+                var subpartitioningClause = (OraTableSubpartitioningClause)ctx.Read();
                 var subpartitionTemplate = Option<OraSubpartitionTemplate>.Read(ctx);
                 
                 return new OraSubpartitionByRange(

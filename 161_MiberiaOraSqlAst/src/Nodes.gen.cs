@@ -366,9 +366,9 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Reference comparisons via object, so overloaded equality operators on the keyword
             // types are bypassed.
-            string paramName = 
-                (object)restricted == null? "Restricted" : 
-                (object)session == null? "Session" : 
+            string paramName =
+                restricted == null? "Restricted" :
+                session == null? "Session" : 
                 null;
 
             if (paramName != null)
@@ -634,10 +634,10 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Reference tests through object, independent of any operator overloads on the keyword
             // types.
-            string paramName = 
-                (object)select == null? "Select" : 
-                (object)any == null? "Any" : 
-                (object)dictionary == null? "Dictionary" : 
+            string paramName =
+                select == null? "Select" :
+                any == null? "Any" :
+                dictionary == null? "Dictionary" : 
                 null;
 
             if (paramName != null)

@@ -51,11 +51,11 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// The first null member wins, checked in declaration order; a null keyword reports
 			// NodeName rather than a member name.
-			var name = 
-                (object)dollarElsif == null? NodeName : 
-                (object)conditionalExpression == null? @"ConditionalExpression" : 
-                (object)dollarThen == null? @"DollarThen" : 
-                (object)statements == null? @"Statements" : 
+			var name =
+                dollarElsif == null? NodeName :
+                conditionalExpression == null? @"ConditionalExpression" :
+                dollarThen == null? @"DollarThen" :
+                statements == null? @"Statements" : 
                 null;
 
 			if (name!=null)

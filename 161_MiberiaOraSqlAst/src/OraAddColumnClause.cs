@@ -267,7 +267,7 @@ namespace Miberia.Ora.Sql.Ast
                     // Only a present storage part is copied into the builder member; an absent one
                     // leaves the member empty.
                     if (origin.OutOfLinePartStorage.HasValue)
-                        this.outOfLinePartStorage.Value = (OraParenthesizeOutOfLinePartStorageSeq)origin.OutOfLinePartStorage.Value;
+                        this.outOfLinePartStorage.Value = origin.OutOfLinePartStorage.Value;
 
                 }
             }
@@ -381,9 +381,9 @@ namespace Miberia.Ora.Sql.Ast
                 // A pending member builder takes precedence over a directly assigned value, for
                 // each member.
                 if (this.Origin != null)
-                    return this.Origin.Copy(lpar, columnsBuilder?.Build() ?? columns, rpar, propertiesBuilder?.Build() ?? properties, Option.New((OraParenthesizeOutOfLinePartStorageSeq)outOfLinePartStorage.Builder?.Build() ?? outOfLinePartStorage.Value), CopyTrackerToken);
+                    return this.Origin.Copy(lpar, columnsBuilder?.Build() ?? columns, rpar, propertiesBuilder?.Build() ?? properties, Option.New((outOfLinePartStorage.Builder?.Build()) ?? outOfLinePartStorage.Value), CopyTrackerToken);
                 try{
-                    return OraEmit.Instance.AddColumnClause(lpar, columnsBuilder?.Build() ?? columns, rpar, propertiesBuilder?.Build() ?? properties, (OraParenthesizeOutOfLinePartStorageSeq)outOfLinePartStorage.Builder?.Build() ?? outOfLinePartStorage.Value , Comments);
+                    return OraEmit.Instance.AddColumnClause(lpar, columnsBuilder?.Build() ?? columns, rpar, propertiesBuilder?.Build() ?? properties, (outOfLinePartStorage.Builder?.Build()) ?? outOfLinePartStorage.Value , Comments);
                 }
                 catch(ArgumentNullException e)
                 {

@@ -191,7 +191,7 @@ namespace Miberia.Ora.Sql.Ast
                 if (origin != null)
                 {
                     if (origin.Any.HasValue)
-                        any = (bool?) origin.Any.HasValue;
+                        any = origin.Any.HasValue;
                 }
             }
 

@@ -25,7 +25,7 @@ namespace Miberia.Ora.Sql.Ast
 		#region OraAlterAnalyticViewGrant () ** Errors
 		[ExcludeFromCodeCoverage]
 		internal OraAlterAnalyticViewGrant(SqlKeyword alter, SqlKeyword any, OraKeyword analytic, SqlKeyword view) // Validation for parameters
-            : this((MemberValidation(alter, any, analytic, view) ? alter : (SqlKeyword)null), any, analytic, view, 0)
+            : this((MemberValidation(alter, any, analytic, view) ? alter : null), any, analytic, view, 0)
 		{
 		}
 
@@ -38,7 +38,7 @@ namespace Miberia.Ora.Sql.Ast
 			               : any == null ? "Any" 
 			               : analytic == null ? "Analytic" 
 			               : view == null ? "View" 
-			               : (string)null;
+			               : null;
 			if(paramName != null)
 				throw new ArgumentNullException(paramName, "OraAlterAnalyticViewGrant must not contain null members.");
 			return true;
@@ -61,7 +61,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal OraAlterAnalyticViewGrant(SqlKeyword alter, SqlKeyword any, OraKeyword analytic, SqlKeyword view, ref LocationInfo locationInfo)
-			: this(ref locationInfo, MemberValidation(alter, any, analytic, view) ? alter : (SqlKeyword)null, any, analytic, view)
+			: this(ref locationInfo, MemberValidation(alter, any, analytic, view) ? alter : null, any, analytic, view)
 		{
 		}
 

@@ -24,7 +24,7 @@ namespace Miberia.Ora.Sql.Ast
 		#region OraAlterAnyIndexGrant () ** Errors
 		[ExcludeFromCodeCoverage]
 		internal OraAlterAnyIndexGrant(SqlKeyword alter, SqlKeyword any, SqlKeyword index) // Validation for parameters
-            : this((MemberValidation(alter, any, index) ? alter : (SqlKeyword)null), any, index, 0)
+            : this((MemberValidation(alter, any, index) ? alter : null), any, index, 0)
 		{
 		}
 
@@ -36,7 +36,7 @@ namespace Miberia.Ora.Sql.Ast
 			var paramName = alter == null ? "Alter" 
 			               : any == null ? "Any" 
 			               : index == null ? "Index" 
-			               : (string)null;
+			               : null;
 			if(paramName != null)
 				throw new ArgumentNullException(paramName, "OraAlterAnyIndexGrant must not contain null members.");
 			return true;
@@ -58,7 +58,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal OraAlterAnyIndexGrant(SqlKeyword alter, SqlKeyword any, SqlKeyword index, ref LocationInfo locationInfo)
-			: this(ref locationInfo, MemberValidation(alter, any, index) ? alter : (SqlKeyword)null, any, index)
+			: this(ref locationInfo, MemberValidation(alter, any, index) ? alter : null, any, index)
 		{
 		}
 

@@ -26,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
 		#region OraAlterAnyProcedureGrant () ** Errors
 		[ExcludeFromCodeCoverage]
 		internal OraAlterAnyProcedureGrant(SqlKeyword alter, SqlKeyword any, SqlKeyword procedure) // Validation for parameters
-            : this((MemberValidation(alter, any, procedure) ? alter : (SqlKeyword)null), any, procedure, 0)
+            : this((MemberValidation(alter, any, procedure) ? alter : null), any, procedure, 0)
 		{
 		}
 
@@ -38,7 +38,7 @@ namespace Miberia.Ora.Sql.Ast
 			var paramName = alter == null ? "Alter" 
 			               : any == null ? "Any" 
 			               : procedure == null ? "Procedure" 
-			               : (string)null;
+			               : null;
 			if(paramName != null)
 				throw new ArgumentNullException(paramName, "OraAlterAnyProcedureGrant must not contain null members.");
 			return true;
@@ -54,7 +54,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal OraAlterAnyProcedureGrant(SqlKeyword alter, SqlKeyword any, SqlKeyword procedure, ref LocationInfo locationInfo)
-			: this(ref locationInfo, MemberValidation(alter, any, procedure) ? alter : (SqlKeyword)null, any, procedure)
+			: this(ref locationInfo, MemberValidation(alter, any, procedure) ? alter : null, any, procedure)
 		{
 		}
 

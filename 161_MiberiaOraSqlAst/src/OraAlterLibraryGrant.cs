@@ -431,7 +431,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         ///  Unique key used in serialization.
         /// </summary>
-        private const long uniqueKey = (long)639276723779150015L;
+        private const long uniqueKey = 639276723779150015L;
 
         #endregion
     }

@@ -428,7 +428,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         ///  Unique key used in serialization.
         /// </summary>
-        private const long uniqueKey = (long)639276723779151709L;
+        private const long uniqueKey = 639276723779151709L;
 
         #endregion
     }

@@ -36,10 +36,10 @@ namespace Miberia.Ora.Sql.Ast
             // Reports only the first null member in declaration order, so a node missing several
             // members names just the earliest one in the exception.
             var missing =
-                (object)alter == null ? nameof(Alter) :
-                (object)package == null ? nameof(Package) :
-                (object)packageName == null ? nameof(PackageName) :
-                (object)action == null ? nameof(Action) :
+                alter == null ? nameof(Alter) :
+                package == null ? nameof(Package) :
+                packageName == null ? nameof(PackageName) :
+                action == null ? nameof(Action) :
                 null;
             if (missing != null) throw new ArgumentNullException(missing, $"{nameof(OraAlterPackage)} must not contain null members.");
             return true;
@@ -201,7 +201,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             public Builder(OraAlterPackage origin = null) : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     packageName.Value = origin.PackageName;
                     action.Value = origin.Action;
@@ -248,7 +248,7 @@ namespace Miberia.Ora.Sql.Ast
             {
                 // Editing an existing node copies it and keeps its keyword tokens and copy
                 // tracking instead of creating new keywords.
-                if ((object)Origin != null)
+                if (Origin != null)
                     return Origin.Copy(packageName.GetValue(), action.GetValue(), CopyTrackerToken);
 
                 try

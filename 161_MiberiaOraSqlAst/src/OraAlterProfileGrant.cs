@@ -28,7 +28,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Identifies this node type in serialized data, so changing it leaves earlier saved trees
     /// unreadable as this type.
     /// </summary>
-    private const long uniqueKey = (long) 639276723779159445;
+    private const long uniqueKey = 639276723779159445;
     
     [ExcludeFromCodeCoverage]
     internal OraAlterProfileGrant(SqlKeyword alter, SqlKeyword profile) : this((OraAlterProfileGrant.MemberValidation(alter, profile) ? alter : null), profile, 0)

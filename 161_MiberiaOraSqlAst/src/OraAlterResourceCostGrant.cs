@@ -24,7 +24,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Identifies this node type in serialized data, so changing it leaves earlier saved trees
     /// unreadable as this type.
     /// </summary>
-    private const long uniqueKey = (long) 639276723779160919;
+    private const long uniqueKey = 639276723779160919;
     
     [ExcludeFromCodeCoverage]
     internal OraAlterResourceCostGrant(SqlKeyword alter, SqlKeyword resource, SqlKeyword cost) : this((OraAlterResourceCostGrant.MemberValidation(alter, resource, cost) ? alter : null), resource, cost, 0)

@@ -25,7 +25,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Identifies this node type in serialized data, so changing it leaves earlier saved trees
     /// unreadable as this type.
     /// </summary>
-    private const long uniqueKey = (long) 639276723779162407;
+    private const long uniqueKey = 639276723779162407;
     
     [ExcludeFromCodeCoverage]
     internal OraAlterRollbackSegmentGrant(SqlKeyword alter, SqlKeyword rollback, OraKeyword segment) : this((OraAlterRollbackSegmentGrant.MemberValidation(alter, rollback, segment) ? alter : null), rollback, segment, 0)

@@ -64,7 +64,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Reports only the first null member, in slot order, so a call with several nulls
             // names only the earliest one.
-            string argName = (((object)enableDisableForceKeyword == null) ? ("EnableDisableForceKeyword") : (((object)parallel == null) ? ("Parallel") : (((object)dmlDdlQueryKeyword == null) ? ("DmlDdlQueryKeyword") : (null))));
+            string argName = ((enableDisableForceKeyword == null) ? ("EnableDisableForceKeyword") : ((parallel == null) ? ("Parallel") : ((dmlDdlQueryKeyword == null) ? ("DmlDdlQueryKeyword") : (null))));
             if (argName != null)
             {
                 throw new System.ArgumentNullException(argName, ("OraAlterSessionParallel must not contain null members."));
@@ -204,7 +204,7 @@ namespace Miberia.Ora.Sql.Ast
             /// Uses the protected constructor that skips MemberValidation, so a stream holding
             /// nulls is read without an exception.
             /// </summary>
-            override protected OraAlterSessionParallel CreateObject(SerializerContext ctx) => new OraAlterSessionParallel((OraEnableDisableForceKeyword)(object)ctx.Read(), (SqlKeyword)(object)ctx.Read(), (OraDmlDdlQueryKeyword)(object)ctx.Read(), Zenletia.Common.AST.Option<SqlKeyword>.Read(ctx), Zenletia.Common.AST.Option<SqlLiteral>.Read(ctx), 0);
+            override protected OraAlterSessionParallel CreateObject(SerializerContext ctx) => new OraAlterSessionParallel((OraEnableDisableForceKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), (OraDmlDdlQueryKeyword)ctx.Read(), Zenletia.Common.AST.Option<SqlKeyword>.Read(ctx), Zenletia.Common.AST.Option<SqlLiteral>.Read(ctx), 0);
         }
 
         [ExcludeFromCodeCoverage]

@@ -35,7 +35,7 @@ namespace Miberia.Ora.Sql.Ast
             var parameter = 
                 (set == null) ? "Set" :
                 (setOption == null) ? "SetOption" :
-                (string)null;
+                null;
             if (parameter != null)
             {
                 throw new ArgumentNullException(parameter, "OraAlterSessionSetClause must not contain null members.");

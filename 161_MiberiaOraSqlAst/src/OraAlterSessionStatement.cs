@@ -45,7 +45,7 @@ namespace Miberia.Ora.Sql.Ast
                 (alter == null) ? "Alter" :
                 (session == null) ? "Session" :
                 (sessionOption == null) ? "SessionOption" :
-                (string)null;
+                null;
             if (parameter != null)
             {
                 throw new ArgumentNullException(parameter, "OraAlterSessionStatement must not contain null members.");

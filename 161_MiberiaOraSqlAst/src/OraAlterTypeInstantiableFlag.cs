@@ -155,7 +155,7 @@ namespace Miberia.Ora.Sql.Ast
 				not == null ? this.Not : not.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Not : Option.Empty,
 				!finalInstantiableKeyword.HasValue ? this.FinalInstantiableKeyword : SqlEmit.Instance.FinalInstantiableKeyword(finalInstantiableKeyword.Value)
 			);
-			((Compound)this).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
 
@@ -234,7 +234,7 @@ namespace Miberia.Ora.Sql.Ast
                     if (origin.Not.HasValue)this.not = origin.Not.HasValue;
                     // The keyword node is stored only as its kind, so BuildImpl and Copy rebuild a
                     // fresh keyword node from that kind and the original token is not reused.
-                    this.finalInstantiableKeyword = (FinalInstantiableKeyword)((SqlKeyword)origin.FinalInstantiableKeyword).Kind;
+                    this.finalInstantiableKeyword = (FinalInstantiableKeyword)origin.FinalInstantiableKeyword.Kind;
                 }
             }
 

@@ -144,11 +144,11 @@ namespace Miberia.Ora.Sql.Ast
 			// A null keyword or option argument keeps the current child; online true adds a fresh
 			// ONLINE keyword and false removes it.
 			var copy = OraEmit.Instance.CreateAlterUsableUnusableOption(
-				(object)keyword == null ? (OraUsableUnusableKeyword)this.Keyword : keyword,
+                keyword == null ? Keyword : keyword,
 				online == null ? this.Online : online.Value ? (Option<OraKeyword>)(OraKeyword)Miberia.Ora.Sql.Ast.Keyword.Online : Option.Empty,
 				invalidation == null ? this.Invalidation : invalidation.Value
 			);
-			((Compound)this).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
 

@@ -298,7 +298,7 @@ namespace Miberia.Ora.Sql.Ast
             /// Uses the default OraModifyLOBParameters factory for the common case.
             /// </summary>
             public OraModifyLOBParameters.Builder GetParametersBuilder()
-            { return this.GetParametersBuilder((IBuilderFactory<OraModifyLOBParameters, OraModifyLOBParameters.Builder>)OraModifyLOBParameters.Factory); }
+            { return this.GetParametersBuilder(OraModifyLOBParameters.Factory); }
             public void SetParametersBuilder<TNode>(IAstBuilder<TNode> builder)
               where TNode : OraModifyLOBParameters
             { this.parameters.SetBuilder(builder, this); }

@@ -224,7 +224,7 @@ namespace Miberia.Ora.Sql.Ast
 					{
 						// The built value is stored back so that later reads of
 						// ArrobaDblinkOrPartition see what was actually used.
-						arrobaDblinkOrPartition = (this.arrobaDblinkOrPartition = ((BaseBuilder<Choice<OraArrobaDblink, OraPartitionExtensionClause>>)arrobaDblinkOrPartitionBuilder).Build());
+						arrobaDblinkOrPartition = (this.arrobaDblinkOrPartition = arrobaDblinkOrPartitionBuilder.Build());
 					}
 					else
 					{
@@ -237,7 +237,7 @@ namespace Miberia.Ora.Sql.Ast
 					Choice<OraArrobaDblink, OraPartitionExtensionClause> arrobaDblinkOrPartition;
 					if (arrobaDblinkOrPartitionBuilder != null)
 					{
-						arrobaDblinkOrPartition = (this.arrobaDblinkOrPartition = ((BaseBuilder<Choice<OraArrobaDblink, OraPartitionExtensionClause>>)arrobaDblinkOrPartitionBuilder).Build());
+						arrobaDblinkOrPartition = (this.arrobaDblinkOrPartition = arrobaDblinkOrPartitionBuilder.Build());
 					}
 					else
 					{

@@ -40,7 +40,7 @@ namespace Miberia.Ora.Sql.Ast
         private static bool MemberValidation(SqlSubQuery tableSubquery)
         {
             // TableSubquery is the only required member; all others are Options and may be empty.
-            string name = (object) tableSubquery != null ? (string) null : "TableSubquery";
+            string name = tableSubquery != null ? null : "TableSubquery";
             if (name != null)
                 throw new ArgumentNullException(name, "OraAsSubqueryClause must not contain null members.");
             return true;
@@ -194,7 +194,7 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        public override LanguageServices Services => (LanguageServices) OraLanguageServices.Instance;
+        public override LanguageServices Services => OraLanguageServices.Instance;
 
         /// <summary>
         /// Copying the language-services token ties this type's initialization to
@@ -311,7 +311,7 @@ namespace Miberia.Ora.Sql.Ast
             public SqlColumnNameList ColumnNameList
             {
                 get => this.columnNameList.Value;
-                set => this.columnNameList.SetValue(value, (BaseBuilder) this);
+                set => this.columnNameList.SetValue(value, this);
             }
 
             public TBuilder GetColumnNameListBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -326,9 +326,9 @@ namespace Miberia.Ora.Sql.Ast
             /// <summary>
             /// This shorthand uses the default SqlColumnNameList factory.
             /// </summary>
-            public SqlColumnNameList.Builder GetColumnNameListBuilder() => this.GetColumnNameListBuilder<SqlColumnNameList, SqlColumnNameList.Builder>((IBuilderFactory<SqlColumnNameList, SqlColumnNameList.Builder>) SqlColumnNameList.Factory);
+            public SqlColumnNameList.Builder GetColumnNameListBuilder() => this.GetColumnNameListBuilder<SqlColumnNameList, SqlColumnNameList.Builder>(SqlColumnNameList.Factory);
 
-            public void SetColumnNameListBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlColumnNameList => this.columnNameList.SetBuilder((IAstBuilder<SqlColumnNameList>) builder, (BaseBuilder) this);
+            public void SetColumnNameListBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlColumnNameList => this.columnNameList.SetBuilder((IAstBuilder<SqlColumnNameList>) builder, this);
 
             public MemberProxy<SqlColumnNameList> GetColumnNameListSlot()
             {
@@ -342,7 +342,7 @@ namespace Miberia.Ora.Sql.Ast
             public OraBlockchainTableClause BlockchainClause
             {
                 get => this.blockchainClause.Value;
-                set => this.blockchainClause.SetValue(value, (BaseBuilder) this);
+                set => this.blockchainClause.SetValue(value, this);
             }
 
             public TBuilder GetBlockchainClauseBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -352,7 +352,7 @@ namespace Miberia.Ora.Sql.Ast
                 return ((BaseBuilder.IBaseBuilder) this).GetBuilder<OraBlockchainTableClause, TNode, TBuilder>(factory, ref this.blockchainClause);
             }
 
-            public void SetBlockchainClauseBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraBlockchainTableClause => this.blockchainClause.SetBuilder((IAstBuilder<OraBlockchainTableClause>) builder, (BaseBuilder) this);
+            public void SetBlockchainClauseBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraBlockchainTableClause => this.blockchainClause.SetBuilder((IAstBuilder<OraBlockchainTableClause>) builder, this);
 
             public MemberProxy<OraBlockchainTableClause> GetBlockchainClauseSlot()
             {
@@ -364,7 +364,7 @@ namespace Miberia.Ora.Sql.Ast
             public OraRelationalTableDefaultCollation DefaultCollation
             {
                 get => this.defaultCollation.Value;
-                set => this.defaultCollation.SetValue(value, (BaseBuilder) this);
+                set => this.defaultCollation.SetValue(value, this);
             }
 
             public TBuilder GetDefaultCollationBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -374,7 +374,7 @@ namespace Miberia.Ora.Sql.Ast
                 return ((BaseBuilder.IBaseBuilder) this).GetBuilder<OraRelationalTableDefaultCollation, TNode, TBuilder>(factory, ref this.defaultCollation);
             }
 
-            public void SetDefaultCollationBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraRelationalTableDefaultCollation => this.defaultCollation.SetBuilder((IAstBuilder<OraRelationalTableDefaultCollation>) builder, (BaseBuilder) this);
+            public void SetDefaultCollationBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraRelationalTableDefaultCollation => this.defaultCollation.SetBuilder((IAstBuilder<OraRelationalTableDefaultCollation>) builder, this);
 
             public MemberProxy<OraRelationalTableDefaultCollation> GetDefaultCollationSlot()
             {
@@ -386,7 +386,7 @@ namespace Miberia.Ora.Sql.Ast
             public OraTableOnCommitDefinition OnCommitDefinition
             {
                 get => this.onCommitDefinition.Value;
-                set => this.onCommitDefinition.SetValue(value, (BaseBuilder) this);
+                set => this.onCommitDefinition.SetValue(value, this);
             }
 
             public TBuilder GetOnCommitDefinitionBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -396,7 +396,7 @@ namespace Miberia.Ora.Sql.Ast
                 return ((BaseBuilder.IBaseBuilder) this).GetBuilder<OraTableOnCommitDefinition, TNode, TBuilder>(factory, ref this.onCommitDefinition);
             }
 
-            public void SetOnCommitDefinitionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraTableOnCommitDefinition => this.onCommitDefinition.SetBuilder((IAstBuilder<OraTableOnCommitDefinition>) builder, (BaseBuilder) this);
+            public void SetOnCommitDefinitionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraTableOnCommitDefinition => this.onCommitDefinition.SetBuilder((IAstBuilder<OraTableOnCommitDefinition>) builder, this);
 
             public MemberProxy<OraTableOnCommitDefinition> GetOnCommitDefinitionSlot()
             {
@@ -408,7 +408,7 @@ namespace Miberia.Ora.Sql.Ast
             public OraTableOnCommitRows OnCommitRows
             {
                 get => this.onCommitRows.Value;
-                set => this.onCommitRows.SetValue(value, (BaseBuilder) this);
+                set => this.onCommitRows.SetValue(value, this);
             }
 
             public TBuilder GetOnCommitRowsBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -418,7 +418,7 @@ namespace Miberia.Ora.Sql.Ast
                 return ((BaseBuilder.IBaseBuilder) this).GetBuilder<OraTableOnCommitRows, TNode, TBuilder>(factory, ref this.onCommitRows);
             }
 
-            public void SetOnCommitRowsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraTableOnCommitRows => this.onCommitRows.SetBuilder((IAstBuilder<OraTableOnCommitRows>) builder, (BaseBuilder) this);
+            public void SetOnCommitRowsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraTableOnCommitRows => this.onCommitRows.SetBuilder((IAstBuilder<OraTableOnCommitRows>) builder, this);
 
             public MemberProxy<OraTableOnCommitRows> GetOnCommitRowsSlot()
             {
@@ -430,7 +430,7 @@ namespace Miberia.Ora.Sql.Ast
             public OraUsageQueue UsageQueue
             {
                 get => this.usageQueue.Value;
-                set => this.usageQueue.SetValue(value, (BaseBuilder) this);
+                set => this.usageQueue.SetValue(value, this);
             }
 
             public TBuilder GetUsageQueueBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -440,7 +440,7 @@ namespace Miberia.Ora.Sql.Ast
                 return ((BaseBuilder.IBaseBuilder) this).GetBuilder<OraUsageQueue, TNode, TBuilder>(factory, ref this.usageQueue);
             }
 
-            public void SetUsageQueueBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraUsageQueue => this.usageQueue.SetBuilder((IAstBuilder<OraUsageQueue>) builder, (BaseBuilder) this);
+            public void SetUsageQueueBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraUsageQueue => this.usageQueue.SetBuilder((IAstBuilder<OraUsageQueue>) builder, this);
 
             public MemberProxy<OraUsageQueue> GetUsageQueueSlot()
             {
@@ -452,7 +452,7 @@ namespace Miberia.Ora.Sql.Ast
             public OraPhysicalAndTableProperties Properties
             {
                 get => this.properties.Value;
-                set => this.properties.SetValue(value, (BaseBuilder) this);
+                set => this.properties.SetValue(value, this);
             }
 
             public TBuilder GetPropertiesBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -465,9 +465,9 @@ namespace Miberia.Ora.Sql.Ast
             /// <summary>
             /// This shorthand uses the default OraPhysicalAndTableProperties factory.
             /// </summary>
-            public OraPhysicalAndTableProperties.Builder GetPropertiesBuilder() => this.GetPropertiesBuilder<OraPhysicalAndTableProperties, OraPhysicalAndTableProperties.Builder>((IBuilderFactory<OraPhysicalAndTableProperties, OraPhysicalAndTableProperties.Builder>) OraPhysicalAndTableProperties.Factory);
+            public OraPhysicalAndTableProperties.Builder GetPropertiesBuilder() => this.GetPropertiesBuilder<OraPhysicalAndTableProperties, OraPhysicalAndTableProperties.Builder>(OraPhysicalAndTableProperties.Factory);
 
-            public void SetPropertiesBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraPhysicalAndTableProperties => this.properties.SetBuilder((IAstBuilder<OraPhysicalAndTableProperties>) builder, (BaseBuilder) this);
+            public void SetPropertiesBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraPhysicalAndTableProperties => this.properties.SetBuilder((IAstBuilder<OraPhysicalAndTableProperties>) builder, this);
 
             public MemberProxy<OraPhysicalAndTableProperties> GetPropertiesSlot()
             {
@@ -501,7 +501,7 @@ namespace Miberia.Ora.Sql.Ast
                     // waiting for Build.
                     if (sqlSubQuery == null)
                         throw new ArgumentNullException(nameof (value), "TableSubquery value can't be null.");
-                    this.tableSubquery.SetValue(sqlSubQuery, (BaseBuilder) this);
+                    this.tableSubquery.SetValue(sqlSubQuery, this);
                 }
             }
 
@@ -512,7 +512,7 @@ namespace Miberia.Ora.Sql.Ast
                 return ((BaseBuilder.IBaseBuilder) this).GetBuilder<SqlSubQuery, TNode, TBuilder>(factory, ref this.tableSubquery);
             }
 
-            public void SetTableSubqueryBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlSubQuery => this.tableSubquery.SetBuilder((IAstBuilder<SqlSubQuery>) builder, (BaseBuilder) this);
+            public void SetTableSubqueryBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlSubQuery => this.tableSubquery.SetBuilder((IAstBuilder<SqlSubQuery>) builder, this);
 
             public MemberProxy<SqlSubQuery> GetTableSubquerySlot()
             {
@@ -524,7 +524,7 @@ namespace Miberia.Ora.Sql.Ast
             public SqlDataFillingOption WithOrWithoutData
             {
                 get => this.withOrWithoutData.Value;
-                set => this.withOrWithoutData.SetValue(value, (BaseBuilder) this);
+                set => this.withOrWithoutData.SetValue(value, this);
             }
 
             public TBuilder GetWithOrWithoutDataBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
@@ -534,7 +534,7 @@ namespace Miberia.Ora.Sql.Ast
                 return ((BaseBuilder.IBaseBuilder) this).GetBuilder<SqlDataFillingOption, TNode, TBuilder>(factory, ref this.withOrWithoutData);
             }
 
-            public void SetWithOrWithoutDataBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlDataFillingOption => this.withOrWithoutData.SetBuilder((IAstBuilder<SqlDataFillingOption>) builder, (BaseBuilder) this);
+            public void SetWithOrWithoutDataBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlDataFillingOption => this.withOrWithoutData.SetBuilder((IAstBuilder<SqlDataFillingOption>) builder, this);
 
             public MemberProxy<SqlDataFillingOption> GetWithOrWithoutDataSlot()
             {

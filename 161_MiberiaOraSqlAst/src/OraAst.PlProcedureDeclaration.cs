@@ -26,8 +26,8 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(OraPlRoutineHeading heading, Sequence<IOraPropertyClause> properties)
         {
-            if ((object)heading == null) { throw new ArgumentNullException("Heading", "OraPlProcedureDeclaration must not contain null members."); }
-            if ((object)properties == null) { throw new ArgumentNullException("Properties", "OraPlProcedureDeclaration must not contain null members."); }
+            if (heading == null) { throw new ArgumentNullException("Heading", "OraPlProcedureDeclaration must not contain null members."); }
+            if (properties == null) { throw new ArgumentNullException("Properties", "OraPlProcedureDeclaration must not contain null members."); }
             return true;
         }
 

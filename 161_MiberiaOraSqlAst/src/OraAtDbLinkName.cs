@@ -72,9 +72,9 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Checks Left, At, then Right, so the exception names the first null member in that
             // order.
-            var part = (object) left == null ? "Left" 
- : (object) at == null ? "At"
- : (object) right == null ? "Right"
+            var part = left == null ? "Left" 
+ : at == null ? "At"
+ : right == null ? "Right"
  : null;
             // Any null member throws here, so the validating constructors never build a partially
             // filled node.

@@ -22,7 +22,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
         internal OraAvWindowClause(SqlKeyword hierarchy, SqlName hierarchyRef, SqlKeyword between, Choice<OraPrecedingBoundary, OraFollowingBoundary> boundary, Option<OraWithInLevelParentAncestor> withInNode)
-            : this(MemberValidation(hierarchy, hierarchyRef, between,boundary) ? hierarchy : (SqlKeyword)null, hierarchyRef, between, boundary, withInNode, 0) {
+            : this(MemberValidation(hierarchy, hierarchyRef, between,boundary) ? hierarchy : null, hierarchyRef, between, boundary, withInNode, 0) {
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
@@ -31,7 +31,7 @@ namespace Miberia.Ora.Sql.Ast
             // Finds the first missing required member, checked in declaration order; Boundary
             // counts as missing when the choice holds no value. WithInNode is optional and never
             // checked.
-            string name = (hierarchy == (object) null) ? "Hierarchy" : ((hierarchyRef == (object) null) ? "HierarchyRef" : ((between == (object) null) ? "Between" : ((boundary.Value == (object) null) ? "Boundary" : null)));
+            string name = (hierarchy == null) ? "Hierarchy" : ((hierarchyRef == null) ? "HierarchyRef" : ((between == null) ? "Between" : ((boundary.Value == null) ? "Boundary" : null)));
             if (name != null) {
 				throw new ArgumentNullException(name, "OraAvWindowClause must not contain null members.");
 			}
@@ -50,7 +50,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
         internal OraAvWindowClause(SqlKeyword hierarchy, SqlName hierarchyRef, SqlKeyword between, Choice<OraPrecedingBoundary, OraFollowingBoundary> boundary, Option<OraWithInLevelParentAncestor> withInNode, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(hierarchy, hierarchyRef, between,boundary) ? hierarchy : (SqlKeyword)null, hierarchyRef, between, boundary, withInNode) {
+            : this(ref locationInfo, MemberValidation(hierarchy, hierarchyRef, between,boundary) ? hierarchy : null, hierarchyRef, between, boundary, withInNode) {
             }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]

@@ -297,8 +297,8 @@ namespace Miberia.Ora.Sql.Ast
       public MemberProxy<OraLoggingClause> GetLoggingClauseSlot()
       {
         return CreateMemberProxy(this,
-          (MemberAccessor<OraLoggingClause, OraCacheNoCacheCacheReads.Builder>)
-          (b => ref b.loggingClause)
+
+          b => ref b.loggingClause
         );
       }
 

@@ -67,7 +67,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Same check as the plain constructor, but it also keeps the source location.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    internal OraCacheReads(SqlKeyword cache, SqlKeyword reads, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cache, reads) ? (SqlKeyword)cache : null, reads)
+    internal OraCacheReads(SqlKeyword cache, SqlKeyword reads, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cache, reads) ? cache : null, reads)
     {
 
     }

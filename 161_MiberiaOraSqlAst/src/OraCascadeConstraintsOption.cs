@@ -37,7 +37,7 @@ public class OraCascadeConstraintsOption : OraCompound, ISqlDataControlStatement
   private static Boolean MemberValidation(SqlKeyword cascade, SqlKeyword constraints)
   {
     // Cascade is checked before Constraints, so when both are null only "Cascade" is reported.
-    var member = (object) cascade == null ? "Cascade" : (object) constraints == null ? "Constraints" : null;
+    var member = cascade == null ? "Cascade" : constraints == null ? "Constraints" : null;
     if (member != null)
     {
       throw new ArgumentNullException(member, "OraCascadeConstraintsOption must not contain null members.");

@@ -214,11 +214,11 @@ public class OraCommitBody : OraCompound
 			if(Origin != null) {
 				// Writes the built choice back into the clause field, so later reads of Clause
 				// show what was used.
-				return Origin.Copy(clause = clauseBuilder is null ? clause : ((Zenletia.Common.AST.BaseBuilder<Zenletia.Common.AST.Choice<OraCommitCommentWriteClause, OraCommitForceClause>>)clauseBuilder).Build(), CopyTrackerToken);
+				return Origin.Copy(clause = clauseBuilder is null ? clause : clauseBuilder.Build(), CopyTrackerToken);
 			} else {
 				try {
                 OraEmit emitter = OraEmit.Instance;
-				    return emitter.CommitBody(clause = clauseBuilder is null ? clause : ((Zenletia.Common.AST.BaseBuilder<Zenletia.Common.AST.Choice<OraCommitCommentWriteClause, OraCommitForceClause>>)clauseBuilder).Build());
+				    return emitter.CommitBody(clause = clauseBuilder is null ? clause : clauseBuilder.Build());
 				} catch(System.ArgumentNullException x) {
 					// Reports a missing clause as a missing builder member rather than as a raw
 					// ArgumentNullException from the emitter.

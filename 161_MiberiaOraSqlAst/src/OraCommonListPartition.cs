@@ -106,7 +106,7 @@ namespace Miberia.Ora.Sql.Ast
 					// and copy tracking carry over; only Columns and Automatic can differ. A
 					// pending child builder wins over a stored value. Option.New wraps the built
 					// value, so a null Automatic here still reaches Copy as a present Option.
-					return ((OraCommonListPartition) Origin).Copy(((IBuilder<SqlNameList>) columns.Builder)?.Build() ?? columns.Value, Option.New(((IBuilder<OraAutomaticStoreIn>) automatic.Builder)?.Build() ?? automatic.Value), CopyTrackerToken);
+					return Origin.Copy(((IBuilder<SqlNameList>) columns.Builder)?.Build() ?? columns.Value, Option.New(((IBuilder<OraAutomaticStoreIn>) automatic.Builder)?.Build() ?? automatic.Value), CopyTrackerToken);
 				}
 				// Without an origin, a missing Columns surfaces as ArgumentNullException from the
 				// emitter and is turned into the builder's missing-member error.

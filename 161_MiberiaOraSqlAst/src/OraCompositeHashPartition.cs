@@ -36,7 +36,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal OraCompositeHashPartition(OraKeyword partition, SqlKeyword by, SqlKeyword hash, SqlPunctuator lpar, SqlNameList columns, SqlPunctuator rpar, Option<OraSubPartitionOption> subPartitionByRangeOrListOrHash, Choice<OraIndividualHashPartitions, OraHashPartitionByQuantity> individualHashPartitionsOrHashPartitionsByQuantity)
-        : this(MemberValidation(partition, by, hash, lpar, columns, rpar, individualHashPartitionsOrHashPartitionsByQuantity) ? (OraKeyword)partition : (OraKeyword)null, by, hash, lpar, columns, rpar, (Option<OraSubPartitionOption>)subPartitionByRangeOrListOrHash, (Choice<OraIndividualHashPartitions, OraHashPartitionByQuantity>)individualHashPartitionsOrHashPartitionsByQuantity, 0) { }
+        : this(MemberValidation(partition, by, hash, lpar, columns, rpar, individualHashPartitionsOrHashPartitionsByQuantity) ? partition : null, by, hash, lpar, columns, rpar, subPartitionByRangeOrListOrHash, individualHashPartitionsOrHashPartitionsByQuantity, 0) { }
 
         /// <summary>Once validated, the node children members will be assigned to its belonging fields.</summary>
         [ExcludeFromCodeCoverage]
@@ -45,7 +45,7 @@ namespace Miberia.Ora.Sql.Ast
             // Members are checked in declaration order, and only the first null one is named in
             // the exception. SubPartitionByRangeOrListOrHash is not checked because an empty
             // Option is a legal value. For the choice, only its held Value is tested.
-            string paramName = !(partition != null) ? "Partition" : !(by != null) ? "By" : !(hash != null) ? "Hash" : !(lpar != null) ? "Lpar" : !(columns != null) ? "Columns" : !(rpar != null) ? "Rpar" : !(individualHashPartitionsOrHashPartitionsByQuantity.Value != null) ? "IndividualHashPartitionsOrHashPartitionsByQuantity" : (string)null;
+            string paramName = !(partition != null) ? "Partition" : !(by != null) ? "By" : !(hash != null) ? "Hash" : !(lpar != null) ? "Lpar" : !(columns != null) ? "Columns" : !(rpar != null) ? "Rpar" : !(individualHashPartitionsOrHashPartitionsByQuantity.Value != null) ? "IndividualHashPartitionsOrHashPartitionsByQuantity" : null;
             if (paramName != null)
                 throw new ArgumentNullException(paramName, "OraCompositeHashPartition must not contain null members.");
             return true;
@@ -67,7 +67,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal OraCompositeHashPartition(OraKeyword partition, SqlKeyword by, SqlKeyword hash, SqlPunctuator lpar, SqlNameList columns, SqlPunctuator rpar, Option<OraSubPartitionOption> subPartitionByRangeOrListOrHash, Choice<OraIndividualHashPartitions, OraHashPartitionByQuantity> individualHashPartitionsOrHashPartitionsByQuantity, ref LocationInfo locationInfo)
-        : this(ref locationInfo, MemberValidation(partition, by, hash, lpar, columns, rpar, individualHashPartitionsOrHashPartitionsByQuantity) ? (OraKeyword)partition : (OraKeyword)null, by, hash, lpar, columns, rpar, (Option<OraSubPartitionOption>)subPartitionByRangeOrListOrHash, (Choice<OraIndividualHashPartitions, OraHashPartitionByQuantity>)individualHashPartitionsOrHashPartitionsByQuantity) { }
+        : this(ref locationInfo, MemberValidation(partition, by, hash, lpar, columns, rpar, individualHashPartitionsOrHashPartitionsByQuantity) ? partition : null, by, hash, lpar, columns, rpar, subPartitionByRangeOrListOrHash, individualHashPartitionsOrHashPartitionsByQuantity) { }
 
         [ExcludeFromCodeCoverage]
         protected OraCompositeHashPartition(ref LocationInfo locationInfo, OraKeyword partition, SqlKeyword by, SqlKeyword hash, SqlPunctuator lpar, SqlNameList columns, SqlPunctuator rpar, Option<OraSubPartitionOption> subPartitionByRangeOrListOrHash, Choice<OraIndividualHashPartitions, OraHashPartitionByQuantity> individualHashPartitionsOrHashPartitionsByQuantity)
@@ -136,7 +136,7 @@ namespace Miberia.Ora.Sql.Ast
         protected override int SlotCount => 8;
 
         [ExcludeFromCodeCoverage]
-        public static Factory<OraCompositeHashPartition, OraCompositeHashPartition.Builder> Factory => (Factory<OraCompositeHashPartition, OraCompositeHashPartition.Builder>)(OraCompositeHashPartition.factory ?? (OraCompositeHashPartition.factory = (OraCompositeHashPartition.NodeFactory)new OraCompositeHashPartition.NodeFactory()));
+        public static Factory<OraCompositeHashPartition, OraCompositeHashPartition.Builder> Factory => OraCompositeHashPartition.factory ?? (OraCompositeHashPartition.factory = new OraCompositeHashPartition.NodeFactory());
 
         [ExcludeFromCodeCoverage]
         public OraCompositeHashPartition Copy(SqlNameList columns = null, Option<OraSubPartitionOption>? subPartitionByRangeOrListOrHash = null, Choice<OraIndividualHashPartitions, OraHashPartitionByQuantity> individualHashPartitionsOrHashPartitionsByQuantity = default, ICopyTrackerTokenSource trackerTokenSource = null)
@@ -145,10 +145,10 @@ namespace Miberia.Ora.Sql.Ast
             // three members can be replaced. A null columns argument, a null Option? or a Choice
             // whose Kind is 0 (the default) each keep the current value. Passing an empty Option,
             // not null, is how the subpartition is cleared.
-            OraCompositeHashPartition node1 = (OraCompositeHashPartition)OraEmit.Instance.CreateCompositeHashPartition(this.Partition, this.By, this.Hash, this.Lpar, columns ?? this.Columns, this.Rpar, subPartitionByRangeOrListOrHash.HasValue ? subPartitionByRangeOrListOrHash.Value : this.SubPartitionByRangeOrListOrHash, individualHashPartitionsOrHashPartitionsByQuantity.Kind == 0 ? this.IndividualHashPartitionsOrHashPartitionsByQuantity : individualHashPartitionsOrHashPartitionsByQuantity);
+            OraCompositeHashPartition node1 = OraEmit.Instance.CreateCompositeHashPartition(this.Partition, this.By, this.Hash, this.Lpar, columns ?? this.Columns, this.Rpar, subPartitionByRangeOrListOrHash.HasValue ? subPartitionByRangeOrListOrHash.Value : this.SubPartitionByRangeOrListOrHash, individualHashPartitionsOrHashPartitionsByQuantity.Kind == 0 ? this.IndividualHashPartitionsOrHashPartitionsByQuantity : individualHashPartitionsOrHashPartitionsByQuantity);
             // The copy is tracked against this node, so trackers can relate the new node to its
             // source.
-            this.TrackCopy((Compound)node1, trackerTokenSource);
+            this.TrackCopy(node1, trackerTokenSource);
             return node1;
         }
 
@@ -248,7 +248,7 @@ namespace Miberia.Ora.Sql.Ast
                 get => this.columns.Value;
                 // Columns is required, so null is refused here instead of failing later during
                 // build.
-                set => this.columns.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Columns value can't be null."), (BaseBuilder)this);
+                set => this.columns.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Columns value can't be null."), this);
             }
 
             public TBuilder GetColumnsBuilder<TNode, TBuilder>(
@@ -263,23 +263,23 @@ namespace Miberia.Ora.Sql.Ast
 
             public SqlNameList.Builder GetColumnsBuilder()
             {
-                return this.GetColumnsBuilder<SqlNameList, SqlNameList.Builder>((IBuilderFactory<SqlNameList, SqlNameList.Builder>)SqlNameList.Factory);
+                return this.GetColumnsBuilder<SqlNameList, SqlNameList.Builder>(SqlNameList.Factory);
             }
 
             public void SetColumnsBuilder<TNode>(IAstBuilder<TNode> builder)
             where TNode : SqlNameList
             {
-                this.columns.SetBuilder((IAstBuilder<SqlNameList>)builder, (BaseBuilder)this);
+                this.columns.SetBuilder((IAstBuilder<SqlNameList>)builder, this);
             }
 
-            public MemberProxy<SqlNameList> GetColumnsSlot() => BaseBuilder.CreateMemberProxy<OraCompositeHashPartition.Builder, SqlNameList>(this, (BaseBuilder.MemberAccessor<SqlNameList, OraCompositeHashPartition.Builder>)((OraCompositeHashPartition.Builder b) => ref b.columns));
+            public MemberProxy<SqlNameList> GetColumnsSlot() => BaseBuilder.CreateMemberProxy<OraCompositeHashPartition.Builder, SqlNameList>(this, (OraCompositeHashPartition.Builder b) => ref b.columns);
 
             public OraSubPartitionOption SubPartitionByRangeOrListOrHash
             {
                 get => this.subPartitionByRangeOrListOrHash.Value;
                 // Unlike Columns, null is accepted here because the subpartition clause is
                 // optional.
-                set => this.subPartitionByRangeOrListOrHash.SetValue(value, (BaseBuilder)this);
+                set => this.subPartitionByRangeOrListOrHash.SetValue(value, this);
             }
 
             public TBuilder GetSubPartitionByRangeOrListOrHashBuilder<TNode, TBuilder>(
@@ -292,17 +292,17 @@ namespace Miberia.Ora.Sql.Ast
 
             public OraSubPartitionOption.Builder GetSubPartitionByRangeOrListOrHashBuilder()
             {
-                return this.GetSubPartitionByRangeOrListOrHashBuilder<OraSubPartitionOption, OraSubPartitionOption.Builder>((IBuilderFactory<OraSubPartitionOption, OraSubPartitionOption.Builder>)OraSubPartitionOption.Factory);
+                return this.GetSubPartitionByRangeOrListOrHashBuilder<OraSubPartitionOption, OraSubPartitionOption.Builder>(OraSubPartitionOption.Factory);
             }
 
             public void SetSubPartitionByRangeOrListOrHashBuilder<TNode>(
               IAstBuilder<TNode> builder)
             where TNode : OraSubPartitionOption
             {
-                this.subPartitionByRangeOrListOrHash.SetBuilder((IAstBuilder<OraSubPartitionOption>)builder, (BaseBuilder)this);
+                this.subPartitionByRangeOrListOrHash.SetBuilder((IAstBuilder<OraSubPartitionOption>)builder, this);
             }
 
-            public MemberProxy<OraSubPartitionOption> GetSubPartitionByRangeOrListOrHashSlot() => BaseBuilder.CreateMemberProxy<OraCompositeHashPartition.Builder, OraSubPartitionOption>(this, (BaseBuilder.MemberAccessor<OraSubPartitionOption, OraCompositeHashPartition.Builder>)((OraCompositeHashPartition.Builder b) => ref b.subPartitionByRangeOrListOrHash));
+            public MemberProxy<OraSubPartitionOption> GetSubPartitionByRangeOrListOrHashSlot() => BaseBuilder.CreateMemberProxy<OraCompositeHashPartition.Builder, OraSubPartitionOption>(this, (OraCompositeHashPartition.Builder b) => ref b.subPartitionByRangeOrListOrHash);
 
             /// <summary>
             /// The choice builder is created lazily from the current choice value and cached. Once
@@ -323,7 +323,7 @@ namespace Miberia.Ora.Sql.Ast
                     this.SetModified();
                     // The cached choice builder is dropped so that BuildImpl does not rebuild from
                     // it and overwrite the value just assigned.
-                    this.individualHashPartitionsOrHashPartitionsByQuantityBuilder = (ChoiceBuilder<OraIndividualHashPartitions, OraHashPartitionByQuantity>)null;
+                    this.individualHashPartitionsOrHashPartitionsByQuantityBuilder = null;
                 }
             }
 
@@ -336,7 +336,7 @@ namespace Miberia.Ora.Sql.Ast
                     // a plain value. Building the choice builder also stores its result back into
                     // the field.
                     if (this.Origin != null)
-                        return this.Origin.Copy(this.columns.Builder?.Build() ?? this.columns.Value, (Option<OraSubPartitionOption>)(Option.New<OraSubPartitionOption>(this.subPartitionByRangeOrListOrHash.Builder?.Build() ?? this.subPartitionByRangeOrListOrHash.Value)), this.individualHashPartitionsOrHashPartitionsByQuantityBuilder == null ? this.individualHashPartitionsOrHashPartitionsByQuantity : (this.individualHashPartitionsOrHashPartitionsByQuantity = this.individualHashPartitionsOrHashPartitionsByQuantityBuilder.Build()), this.CopyTrackerToken);
+                        return this.Origin.Copy(this.columns.Builder?.Build() ?? this.columns.Value, Option.New<OraSubPartitionOption>(this.subPartitionByRangeOrListOrHash.Builder?.Build() ?? this.subPartitionByRangeOrListOrHash.Value), this.individualHashPartitionsOrHashPartitionsByQuantityBuilder == null ? this.individualHashPartitionsOrHashPartitionsByQuantity : (this.individualHashPartitionsOrHashPartitionsByQuantity = this.individualHashPartitionsOrHashPartitionsByQuantityBuilder.Build()), this.CopyTrackerToken);
                     // The emitter takes the choice first and the builder's comments last, an
                     // argument order different from Copy's.
                     return OraEmit.Instance.CompositeHashPartition(this.individualHashPartitionsOrHashPartitionsByQuantityBuilder == null ? this.individualHashPartitionsOrHashPartitionsByQuantity : (this.individualHashPartitionsOrHashPartitionsByQuantity = this.individualHashPartitionsOrHashPartitionsByQuantityBuilder.Build()), this.columns.Builder?.Build() ?? this.columns.Value, this.subPartitionByRangeOrListOrHash.Builder?.Build() ?? this.subPartitionByRangeOrListOrHash.Value, this.Comments);

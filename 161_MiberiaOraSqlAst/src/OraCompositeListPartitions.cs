@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
     static Boolean MemberValidation(OraCommonListPartition body, OraSubPartitionOption subPartitionByRangeOrListOrHash, SqlPunctuator lpar, Sequence<OraListPartitionDescription, SqlComma> listPartitionDesc, SqlPunctuator rpar) {
       // Each member is tested in declaration order, so when several are null the exception names
       // only the first of Body, SubPartitionByRangeOrListOrHash, Lpar, ListPartitionDesc and Rpar.
-      String nullMember = (Object)body == null ? "Body" : (Object)subPartitionByRangeOrListOrHash == null ? "SubPartitionByRangeOrListOrHash" : (Object)lpar == null ? "Lpar" : (Object)listPartitionDesc == null ? "ListPartitionDesc" : (Object)rpar == null ? "Rpar" : null;
+      String nullMember = body == null ? "Body" : subPartitionByRangeOrListOrHash == null ? "SubPartitionByRangeOrListOrHash" : lpar == null ? "Lpar" : listPartitionDesc == null ? "ListPartitionDesc" : rpar == null ? "Rpar" : null;
       if (nullMember != null) {
         throw new ArgumentNullException(nullMember, "OraCompositeListPartitions must not contain null members.");
       }
@@ -214,7 +214,7 @@ namespace Miberia.Ora.Sql.Ast
       /// </summary>
       public Builder(OraCompositeListPartitions origin = null)
         : base(origin) {
-        if ((Object)origin != null) {
+        if (origin != null) {
           this.body.Value = origin.Body;
           this.subPartitionByRangeOrListOrHash.Value = origin.SubPartitionByRangeOrListOrHash;
           this.listPartitionDesc = origin.ListPartitionDesc;
@@ -293,7 +293,7 @@ namespace Miberia.Ora.Sql.Ast
       /// Pending child builders take priority over stored values.
       /// </summary>
       protected override OraCompositeListPartitions BuildImpl() {
-        if ((Object)Origin != null) {
+        if (Origin != null) {
           // With an origin, Copy keeps the original Lpar and Rpar and treats nulls as unchanged.
           return Origin.Copy(this.body.Builder?.Build() ?? this.body.Value, this.subPartitionByRangeOrListOrHash.GetValue(), listPartitionDescBuilder?.Build() ?? this.listPartitionDesc, CopyTrackerToken);
         } else {

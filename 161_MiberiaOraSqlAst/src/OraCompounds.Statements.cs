@@ -204,10 +204,10 @@ namespace Miberia.Ora.Sql.Ast
 				// Reads must follow the order WriteChildren uses: Until, Lpar, Condition, Rpar.
 				// Deserialized members skip null validation.
 				return new OraUntilCondition(
-					(SqlKeyword)(object)ctx.Read(),
-					(SqlPunctuator)(object)ctx.Read(),
-					(SqlExpr)(object)ctx.Read(),
-					(SqlPunctuator)(object)ctx.Read(),
+					(SqlKeyword)ctx.Read(),
+					(SqlPunctuator)ctx.Read(),
+					(SqlExpr)ctx.Read(),
+					(SqlPunctuator)ctx.Read(),
 					0);
 			}
 		}

@@ -30,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast
 
             // The choice itself is a struct, so the check is on the value it carries; an empty
             // choice counts as missing.
-            if ((memberName = (object)conditionClauseChoice.Value == null ? "ConditionClauseChoice" : null) != null)
+            if ((memberName = conditionClauseChoice.Value == null ? "ConditionClauseChoice" : null) != null)
             {
                 throw new ArgumentNullException(memberName, "OraConditionClause must not contain null members.");
             }

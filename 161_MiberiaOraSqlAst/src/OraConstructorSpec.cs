@@ -263,7 +263,7 @@ namespace Miberia.Ora.Sql.Ast {
 
 			public MemberProxy<SqlDataType> GetDataTypeSlot()
 			{
-				return CreateMemberProxy<Builder, SqlDataType>(this, (BB.MemberAccessor<SqlDataType, Builder>)(builder => ref builder.dataType));
+				return CreateMemberProxy<Builder, SqlDataType>(this, builder => ref builder.dataType);
 			}
 
 			// [0.1] OraConstructorSpecOutDefinition OutDefinition
@@ -294,7 +294,7 @@ namespace Miberia.Ora.Sql.Ast {
 
 			public MemberProxy<OraConstructorSpecOutDefinition> GetOutDefinitionSlot()
 			{
-				return CreateMemberProxy<Builder, OraConstructorSpecOutDefinition>(this, (BB.MemberAccessor<OraConstructorSpecOutDefinition, Builder>)(builder => ref builder.outDefinition));
+				return CreateMemberProxy<Builder, OraConstructorSpecOutDefinition>(this, builder => ref builder.outDefinition);
 			}
 
 			// [0.1] OraIsAsKeyword IsAs
@@ -325,7 +325,7 @@ namespace Miberia.Ora.Sql.Ast {
 
 			public MemberProxy<OraPlProceduralSourceBody> GetBodySlot()
 			{
-				return CreateMemberProxy<Builder, OraPlProceduralSourceBody>(this, (BB.MemberAccessor<OraPlProceduralSourceBody, Builder>)(builder => ref builder.body));
+				return CreateMemberProxy<Builder, OraPlProceduralSourceBody>(this, builder => ref builder.body);
 			}
 
 			protected override OraConstructorSpec BuildImpl()

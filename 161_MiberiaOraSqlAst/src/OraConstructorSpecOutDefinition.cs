@@ -369,7 +369,7 @@ namespace Miberia.Ora.Sql.Ast
 
 			public SqlParameterList.Builder GetParameterListBuilder()
 			{
-				return GetParameterListBuilder((IBuilderFactory<SqlParameterList, SqlParameterList.Builder>)SqlParameterList.Factory);
+				return GetParameterListBuilder(SqlParameterList.Factory);
 			}
 
 			public void SetParameterListBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlParameterList

@@ -39,7 +39,7 @@ public class OraContainerOption : OraCompound, ISqlDataControlStatementOption
   private static Boolean MemberValidation(OraKeyword container, SqlOperator equal, OraAllCurrentKeyword allCurrent)
   {
     // The check order is Container, Equal, AllCurrent. Only the first null is named.
-    var member = (object) container == null ? "Container" : (object) equal == null ? "Equal" : (object) allCurrent == null ? "AllCurrent" : null;
+    var member = container == null ? "Container" : equal == null ? "Equal" : allCurrent == null ? "AllCurrent" : null;
     if (member != null)
     {
       throw new ArgumentNullException(member, "OraContainerOption must not contain null members.");

@@ -89,7 +89,7 @@ namespace Miberia.Ora.Sql.Ast
     {
     }
 
-    protected override int AstType => (int)OraConstants.CreateAnyDirectoryGrant;
+    protected override int AstType => OraConstants.CreateAnyDirectoryGrant;
 
     /// <summary>
     /// Slots 0, 1 and 2 follow source order and must agree with SlotCount. Any other index throws
@@ -175,7 +175,7 @@ namespace Miberia.Ora.Sql.Ast
       /// <summary>
       /// This constant is the Key that identifies this node type to the serializer.
       /// </summary>
-      public override long Key => (long)OraCreateAnyDirectoryGrant.uniqueKey;
+      public override long Key => uniqueKey;
 
       /// <summary>
       /// Write order must match the Read order in CreateObject.
@@ -202,7 +202,7 @@ namespace Miberia.Ora.Sql.Ast
       {
       }
 
-      public override int TypeId => (int)OraConstants.CreateAnyDirectoryGrant;
+      public override int TypeId => OraConstants.CreateAnyDirectoryGrant;
 
       /// <summary>
       /// When there is an origin, the builder returns a tracked copy of it. Otherwise it emits a

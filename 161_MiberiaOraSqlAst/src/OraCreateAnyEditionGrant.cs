@@ -88,7 +88,7 @@ namespace Miberia.Ora.Sql.Ast
     {
     }
 
-    protected override int AstType => (int)OraConstants.CreateAnyEditionGrant;
+    protected override int AstType => OraConstants.CreateAnyEditionGrant;
 
     /// <summary>
     /// Slots 0, 1 and 2 follow source order and must agree with SlotCount. Any other index throws
@@ -174,7 +174,7 @@ namespace Miberia.Ora.Sql.Ast
       /// <summary>
       /// This constant is the Key that identifies this node type to the serializer.
       /// </summary>
-      public override long Key => (long)OraCreateAnyEditionGrant.uniqueKey;
+      public override long Key => uniqueKey;
 
       /// <summary>
       /// Write order must match the Read order in CreateObject.
@@ -201,7 +201,7 @@ namespace Miberia.Ora.Sql.Ast
       {
       }
 
-      public override int TypeId => (int)OraConstants.CreateAnyEditionGrant;
+      public override int TypeId => OraConstants.CreateAnyEditionGrant;
 
       /// <summary>
       /// When there is an origin, the builder returns a tracked copy of it. Otherwise it emits a

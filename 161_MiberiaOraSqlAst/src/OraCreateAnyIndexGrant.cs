@@ -88,7 +88,7 @@ namespace Miberia.Ora.Sql.Ast
     {
     }
 
-    protected override int AstType => (int)OraConstants.CreateAnyIndexGrant;
+    protected override int AstType => OraConstants.CreateAnyIndexGrant;
 
     /// <summary>
     /// Slots 0, 1 and 2 follow source order and must agree with SlotCount. Any other index throws
@@ -174,7 +174,7 @@ namespace Miberia.Ora.Sql.Ast
       /// <summary>
       /// This constant is the Key that identifies this node type to the serializer.
       /// </summary>
-      public override long Key => (long)OraCreateAnyIndexGrant.uniqueKey;
+      public override long Key => uniqueKey;
 
       /// <summary>
       /// All three children are SqlKeyword here. Write order must match the Read order in
@@ -202,7 +202,7 @@ namespace Miberia.Ora.Sql.Ast
       {
       }
 
-      public override int TypeId => (int)OraConstants.CreateAnyIndexGrant;
+      public override int TypeId => OraConstants.CreateAnyIndexGrant;
 
       /// <summary>
       /// When there is an origin, the builder returns a tracked copy of it. Otherwise it emits a

@@ -208,7 +208,7 @@ namespace Miberia.Ora.Sql.Ast
                 // Reads in exactly the order WriteChildren wrote: Create, Any, Cube, Build,
                 // Process.
                 return new OraCreateCubeBuildProcessGrant(
-            (SqlKeyword) ctx.Read(), Option<SqlKeyword>.Read(ctx), (SqlKeyword) ctx.Read(), (SqlKeyword) ctx.Read(), (OraKeyword) ctx.Read(), (int)0);
+            (SqlKeyword) ctx.Read(), Option<SqlKeyword>.Read(ctx), (SqlKeyword) ctx.Read(), (SqlKeyword) ctx.Read(), (OraKeyword) ctx.Read(), 0);
             }
         }
 

@@ -198,8 +198,8 @@ namespace Miberia.Ora.Sql.Ast
 		        CreateObject(SerializerContext ctx)
 	        {
 				return new OraCreateHierarchyGrant(
-					(SqlKeyword)ctx.Read(), 
-					((Option<SqlKeyword>) Option<SqlKeyword>.Read(ctx)), 
+					(SqlKeyword)ctx.Read(),
+                    Option<SqlKeyword>.Read(ctx), 
 					(SqlKeyword)ctx.Read(), 0);
 	        }
 	    }

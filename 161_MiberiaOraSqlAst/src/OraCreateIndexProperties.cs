@@ -39,7 +39,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             string memberName;
 
-            if ((memberName = (object)keyw == null ? "Keyw" : null) != null)
+            if ((memberName = keyw == null ? "Keyw" : null) != null)
             {
                 throw new ArgumentNullException(memberName, "OraCreateIndexProperties must not contain null members.");
             }

@@ -199,8 +199,8 @@ namespace Miberia.Ora.Sql.Ast
 		        CreateObject(SerializerContext ctx)
 	        {
 				return new OraCreateIndexTypeGrant(
-					(SqlKeyword)ctx.Read(), 
-					((Option<SqlKeyword>) Option<SqlKeyword>.Read(ctx)), 
+					(SqlKeyword)ctx.Read(),
+                    Option<SqlKeyword>.Read(ctx), 
 					(OraKeyword)ctx.Read(), 0);
 	        }
 	    }

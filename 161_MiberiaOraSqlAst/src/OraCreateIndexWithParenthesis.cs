@@ -30,9 +30,9 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlPunctuator lpar, SqlCreateIndex createIndex, SqlPunctuator rpar)
         {
-             if ((object)lpar == null) throw new ArgumentNullException("Lpar", "OraCreateIndexWithParenthesis must not contain null members.");
-             if ((object)createIndex == null) throw new ArgumentNullException("CreateIndex", "OraCreateIndexWithParenthesis must not contain null members.");
-             if ((object)rpar == null) throw new ArgumentNullException("Rpar", "OraCreateIndexWithParenthesis must not contain null members.");
+             if (lpar == null) throw new ArgumentNullException("Lpar", "OraCreateIndexWithParenthesis must not contain null members.");
+             if (createIndex == null) throw new ArgumentNullException("CreateIndex", "OraCreateIndexWithParenthesis must not contain null members.");
+             if (rpar == null) throw new ArgumentNullException("Rpar", "OraCreateIndexWithParenthesis must not contain null members.");
             return true;
         }
 
@@ -143,7 +143,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         public OraCreateIndexWithParenthesis Copy(SqlCreateIndex createIndex = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var resultNode = OraEmit.Instance.CreateCreateIndexWithParenthesis((SqlPunctuator)Lpar, createIndex == null ? CreateIndex : createIndex, (SqlPunctuator)Rpar);
+            var resultNode = OraEmit.Instance.CreateCreateIndexWithParenthesis(Lpar, createIndex == null ? CreateIndex : createIndex, Rpar);
             TrackCopy(resultNode, trackerTokenSource);
 
             return resultNode;
@@ -154,7 +154,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Rebuilds through the emitter, so the null checks run again on whatever the replacer
             // returns.
-            return OraEmit.Instance.CreateCreateIndexWithParenthesis(ctx.Apply((SqlPunctuator)Lpar), ctx.Apply((SqlCreateIndex)CreateIndex), ctx.Apply((SqlPunctuator)Rpar));
+            return OraEmit.Instance.CreateCreateIndexWithParenthesis(ctx.Apply(Lpar), ctx.Apply(CreateIndex), ctx.Apply(Rpar));
         }
 
         [ExcludeFromCodeCoverage]

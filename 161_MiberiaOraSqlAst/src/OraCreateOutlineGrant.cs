@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
                   create == null ? "Create"
                 : any == null ? "Any"
                 : outline == null ? "Outline"
-                : (string)null;
+                : null;
             if (paramName != null)
             {
                 throw new ArgumentNullException(paramName, "OraCreateOutlineGrant must not contain null members.");

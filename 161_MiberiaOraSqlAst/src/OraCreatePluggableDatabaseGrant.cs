@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
                   create == null ? "Create"
                 : pluggable == null ? "Pluggable"
                 : database == null ? "Database"
-                : (string)null;
+                : null;
             if (paramName != null)
             {
                 throw new ArgumentNullException(paramName, "OraCreatePluggableDatabaseGrant must not contain null members.");

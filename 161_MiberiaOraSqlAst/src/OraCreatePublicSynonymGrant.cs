@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
                   create == null ? "Create"
                 : @public == null ? "Public"
                 : synonym == null ? "Synonym"
-                : (string)null;
+                : null;
             if (paramName != null)
             {
                 throw new ArgumentNullException(paramName, "OraCreatePublicSynonymGrant must not contain null members.");

@@ -69,19 +69,19 @@ public class OraCreateSqlProfileGrant : OraCompound, ISqlGrant, ISqlCompound, IC
 	{
 		// These checks run inside the constructor initializer, so a null member throws before any
 		// field is assigned and before the base constructor runs.
-		if ((object)create == null)
+		if (create == null)
 		{
 			throw new ArgumentNullException("Create", "OraCreateSqlProfileGrant must not contain null members.");
 		}
-		if ((object)any == null)
+		if (any == null)
 		{
 			throw new ArgumentNullException("Any", "OraCreateSqlProfileGrant must not contain null members.");
 		}
-		if ((object)sql == null)
+		if (sql == null)
 		{
 			throw new ArgumentNullException("Sql", "OraCreateSqlProfileGrant must not contain null members.");
 		}
-		if ((object)profile == null)
+		if (profile == null)
 		{
 			throw new ArgumentNullException("Profile", "OraCreateSqlProfileGrant must not contain null members.");
 		}

@@ -60,11 +60,11 @@ public class OraCreateSqlTranslationProfileGrant : OraCompound, ISqlGrant, ISqlC
 	private static bool MemberValidation(SqlKeyword create, OraSqlTranslationProfileObject translationProfile)
 	{
 		// Only Create and TranslationProfile are checked; Any is an Option and may be empty.
-		if ((object)create == null)
+		if (create == null)
 		{
 			throw new ArgumentNullException("Create", "OraCreateSqlTranslationProfileGrant must not contain null members.");
 		}
-		if ((object)translationProfile == null)
+		if (translationProfile == null)
 		{
 			throw new ArgumentNullException("TranslationProfile", "OraCreateSqlTranslationProfileGrant must not contain null members.");
 		}

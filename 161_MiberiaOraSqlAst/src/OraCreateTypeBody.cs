@@ -279,7 +279,7 @@ namespace Miberia.Ora.Sql.Ast
                 :
                 base(origin)
             {
-                if ((Object)origin != null)
+                if (origin != null)
                 {
                     // Force is copied only when the origin has the keyword, and then it becomes
                     // true. When the origin has none it stays null, so BuildImpl's Copy keeps the
@@ -502,7 +502,7 @@ namespace Miberia.Ora.Sql.Ast
             public SqlCreateTypeOptionList.Builder GetOptionListBuilder()
             {
                 // Shortcut that uses the option list's default factory.
-                return GetOptionListBuilder((IBuilderFactory<SqlCreateTypeOptionList, SqlCreateTypeOptionList.Builder>)SqlCreateTypeOptionList.Factory);
+                return GetOptionListBuilder(SqlCreateTypeOptionList.Factory);
             }
 
             public void SetOptionListBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlCreateTypeOptionList

@@ -170,7 +170,7 @@ namespace Miberia.Ora.Sql.Ast
 			// Only StartOptions can be replaced; Create, Type and Body are always taken from this
 			// node. A null argument keeps the current options.
 			OraCreateTypeStart result = OraEmit.Instance.CreateCreateTypeStart(this.Create, startOptions ?? this.StartOptions, this.Type, this.Body);
-			this.TrackCopy((Compound)result, trackerTokenSource);
+			this.TrackCopy(result, trackerTokenSource);
 			return result;
 		}
 

@@ -199,7 +199,7 @@ namespace Miberia.Ora.Sql.Ast
             // The UNDER keyword is always reused from this node; a null argument keeps the
             // existing SubTypeName or DefinitionBody.
             OraCreateTypeSubtypeDefinition result = OraEmit.Instance.CreateCreateTypeSubtypeDefinition(this.Aas, subTypeName ?? this.SubTypeName, definitionBody ?? this.DefinitionBody);
-            this.TrackCopy((Compound)result, trackerTokenSource);
+            this.TrackCopy(result, trackerTokenSource);
             return result;
         }
 

@@ -176,9 +176,9 @@ namespace Miberia.Ora.Sql.Ast
                 return new OraCreateTypeVarrayStart(
                     Choice<OraKeyword,
                         OraCreateTypeVaryingArrayStart>.Read(ctx),
-                    (SqlPunctuator)(object)ctx.Read(),
-                    (SqlLiteral)(object)ctx.Read(),
-                    (SqlPunctuator)(object)ctx.Read(),
+                    (SqlPunctuator)ctx.Read(),
+                    (SqlLiteral)ctx.Read(),
+                    (SqlPunctuator)ctx.Read(),
                 0);
             }
         }
@@ -391,7 +391,7 @@ namespace Miberia.Ora.Sql.Ast
             protected override OraCreateTypeVaryingArrayStart CreateObject(SerializerContext ctx) {
                 return new OraCreateTypeVaryingArrayStart(
                     Zenletia.Common.AST.Option<SqlKeyword>.Read(ctx),
-                    (SqlKeyword)(object)ctx.Read(),
+                    (SqlKeyword)ctx.Read(),
                 0);
             }
         }

@@ -43,7 +43,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         internal OraDeferredImmediateInvalidation(OraImmediateOrDeferredKeyword immediateOrDeferred, OraKeyword invalidation)
-          : this((OraDeferredImmediateInvalidation.MemberValidation(immediateOrDeferred, invalidation) ? immediateOrDeferred : (OraImmediateOrDeferredKeyword)null), invalidation, 0)
+          : this((OraDeferredImmediateInvalidation.MemberValidation(immediateOrDeferred, invalidation) ? immediateOrDeferred : null), invalidation, 0)
         {
         }
 
@@ -52,7 +52,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Reports only the first null member in declaration order: if both are null, the
             // exception names ImmediateOrDeferred.
-            string paramName = (object)immediateOrDeferred == null ? "ImmediateOrDeferred" : ((object)invalidation == null ? "Invalidation" : (string)null);
+            string paramName = immediateOrDeferred == null ? "ImmediateOrDeferred" : (invalidation == null ? "Invalidation" : null);
             if (paramName != null)
             {
                 throw new ArgumentNullException(paramName, "OraDeferredImmediateInvalidation must not contain null members.");
@@ -80,7 +80,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <param name="invalidation">OraKeyword value</param>
         [ExcludeFromCodeCoverage]
         internal OraDeferredImmediateInvalidation(OraImmediateOrDeferredKeyword immediateOrDeferred, OraKeyword invalidation, ref LocationInfo locationInfo)
-          : this(ref locationInfo, OraDeferredImmediateInvalidation.MemberValidation(immediateOrDeferred, invalidation) ? immediateOrDeferred : (OraImmediateOrDeferredKeyword)null, invalidation)
+          : this(ref locationInfo, OraDeferredImmediateInvalidation.MemberValidation(immediateOrDeferred, invalidation) ? immediateOrDeferred : null, invalidation)
         {
         }
 
@@ -180,7 +180,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Created lazily by the Factory getter; two threads racing may each create a NodeFactory,
         /// and the last assignment wins.
         /// </summary>
-        private static NodeFactory factory = (NodeFactory)null;
+        private static NodeFactory factory = null;
 
         [ExcludeFromCodeCoverage]
         [Export(typeof(ISerializerDelegate))]
@@ -245,7 +245,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     // Null is rejected only for a fresh builder; with an Origin, null makes Copy
                     // keep the original member.
-                    if (Origin == null && (object)value == null)
+                    if (Origin == null && value == null)
                         throw new ArgumentNullException("value", "ImmediateOrDeferred value can't be null.");
                     immediateOrDeferred = value;
                     SetModified();

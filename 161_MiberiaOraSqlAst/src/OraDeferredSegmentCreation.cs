@@ -30,9 +30,9 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(OraKeyword segment, OraKeyword creation, OraImmediateOrDeferredKeyword immediateOrDeffered)
         {
-             if ((object)segment == null) throw new ArgumentNullException("Segment", "OraDeferredSegmentCreation must not contain null members.");
-             if ((object)creation == null) throw new ArgumentNullException("Creation", "OraDeferredSegmentCreation must not contain null members.");
-             if ((object)immediateOrDeffered == null) throw new ArgumentNullException("ImmediateOrDeffered", "OraDeferredSegmentCreation must not contain null members.");
+             if (segment == null) throw new ArgumentNullException("Segment", "OraDeferredSegmentCreation must not contain null members.");
+             if (creation == null) throw new ArgumentNullException("Creation", "OraDeferredSegmentCreation must not contain null members.");
+             if (immediateOrDeffered == null) throw new ArgumentNullException("ImmediateOrDeffered", "OraDeferredSegmentCreation must not contain null members.");
             return true;
         }
 
@@ -145,7 +145,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return OraEmit.Instance.CreateDeferredSegmentCreation(ctx.Apply((OraKeyword)Segment), ctx.Apply((OraKeyword)Creation), ctx.Apply((OraImmediateOrDeferredKeyword)ImmediateOrDeffered));
+            return OraEmit.Instance.CreateDeferredSegmentCreation(ctx.Apply(Segment), ctx.Apply(Creation), ctx.Apply(ImmediateOrDeffered));
         }
 
         [ExcludeFromCodeCoverage]

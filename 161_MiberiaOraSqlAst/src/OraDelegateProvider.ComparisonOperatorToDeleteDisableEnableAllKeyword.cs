@@ -14,7 +14,7 @@ namespace Miberia.Ora.Sql.Ast
         /// number. Reusing a number or editing only one of the five would tie the hooks to a
         /// different type.
         /// </summary>
-        [DelegateRequest((byte)1, 1198, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1198, VisitorRequest.Visit)]
         protected virtual void VisitComparisonOperator(OraComparisonOperator node, TContext ctx)
         {
             // By default a comparison operator is handled exactly like any other operator.
@@ -28,7 +28,7 @@ namespace Miberia.Ora.Sql.Ast
         /// class overriding BeforeChildrenOperator also affects comparisons unless it overrides
         /// this hook too.
         /// </summary>
-        [DelegateRequest((byte)1, 1198, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1198, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenComparisonOperator(OraComparisonOperator node, TContext ctx)
         {
             // Calling the base method from an override keeps the generic operator handling for
@@ -36,7 +36,7 @@ namespace Miberia.Ora.Sql.Ast
             this.BeforeChildrenOperator(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1198, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1198, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComparisonOperator(OraComparisonOperator node, TContext ctx)
         {
             this.AfterChildrenOperator(node, ctx);
@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
         /// forwards only to the generic hook for its own stage, so overriding one stage changes no
         /// other.
         /// </summary>
-        [DelegateRequest((byte)1, 1198, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1198, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComparisonOperator(OraComparisonOperator node, TContext ctx)
         {
             // This forwards to the operator handling, not the keyword handling. Comparisons are
@@ -56,7 +56,7 @@ namespace Miberia.Ora.Sql.Ast
             this.EnterNodeOperator(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1198, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1198, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComparisonOperator(OraComparisonOperator node, TContext ctx)
         {
             this.ExitNodeOperator(node, ctx);
@@ -67,7 +67,7 @@ namespace Miberia.Ora.Sql.Ast
         /// generic keyword hook: VisitKeyword, BeforeChildrenKeyword, AfterChildrenKeyword,
         /// EnterNodeKeyword or ExitNodeKeyword.
         /// </summary>
-        [DelegateRequest((byte)1, 1199, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1199, VisitorRequest.Visit)]
         protected virtual void VisitCompatibleLatestKeyword(OraCompatibleLatestKeyword node, TContext ctx)
         {
             // Hooks for a single keyword type let a derived class special-case it and leave the
@@ -80,25 +80,25 @@ namespace Miberia.Ora.Sql.Ast
         /// override starts state in BeforeChildrenKeyword and this type's AfterChildren hook no
         /// longer calls AfterChildrenKeyword, that state is never closed for this type.
         /// </summary>
-        [DelegateRequest((byte)1, 1199, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1199, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompatibleLatestKeyword(OraCompatibleLatestKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1199, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1199, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompatibleLatestKeyword(OraCompatibleLatestKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1199, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1199, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompatibleLatestKeyword(OraCompatibleLatestKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1199, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1199, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompatibleLatestKeyword(OraCompatibleLatestKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
@@ -109,31 +109,31 @@ namespace Miberia.Ora.Sql.Ast
         /// BeforeChildren, AfterChildren, EnterNode, ExitNode. A new type should copy the whole
         /// group with a fresh number so each stage still reaches a hook.
         /// </summary>
-        [DelegateRequest((byte)1, 1200, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1200, VisitorRequest.Visit)]
         protected virtual void VisitCompileSpecificationKeyword(OraCompileSpecificationKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1200, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1200, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompileSpecificationKeyword(OraCompileSpecificationKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1200, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1200, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompileSpecificationKeyword(OraCompileSpecificationKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1200, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1200, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompileSpecificationKeyword(OraCompileSpecificationKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1200, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1200, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompileSpecificationKeyword(OraCompileSpecificationKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
@@ -144,91 +144,91 @@ namespace Miberia.Ora.Sql.Ast
         /// group of hooks for all of them. Telling the alternatives apart is left to the node
         /// itself or to an override.
         /// </summary>
-        [DelegateRequest((byte)1, 1201, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1201, VisitorRequest.Visit)]
         protected virtual void VisitCompressNoCompressKeyword(OraCompressNoCompressKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1201, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1201, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompressNoCompressKeyword(OraCompressNoCompressKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1201, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1201, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompressNoCompressKeyword(OraCompressNoCompressKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1201, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1201, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompressNoCompressKeyword(OraCompressNoCompressKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1201, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1201, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompressNoCompressKeyword(OraCompressNoCompressKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1202, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1202, VisitorRequest.Visit)]
         protected virtual void VisitContainerMapDefaultKeyword(OraContainerMapDefaultKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1202, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1202, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenContainerMapDefaultKeyword(OraContainerMapDefaultKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1202, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1202, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenContainerMapDefaultKeyword(OraContainerMapDefaultKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1202, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1202, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeContainerMapDefaultKeyword(OraContainerMapDefaultKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1202, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1202, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeContainerMapDefaultKeyword(OraContainerMapDefaultKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1203, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1203, VisitorRequest.Visit)]
         protected virtual void VisitCreateTypeOptionKeywords(OraCreateTypeOptionKeywords node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1203, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1203, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTypeOptionKeywords(OraCreateTypeOptionKeywords node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1203, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1203, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeOptionKeywords(OraCreateTypeOptionKeywords node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1203, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1203, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeOptionKeywords(OraCreateTypeOptionKeywords node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1203, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1203, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeOptionKeywords(OraCreateTypeOptionKeywords node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
@@ -238,61 +238,61 @@ namespace Miberia.Ora.Sql.Ast
         /// One keyword type covers all five alternatives in its name, and they share the number
         /// 1204.
         /// </summary>
-        [DelegateRequest((byte)1, 1204, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1204, VisitorRequest.Visit)]
         protected virtual void VisitCriticalHighLowMediumNoneKeyword(OraCriticalHighLowMediumNoneKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1204, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1204, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCriticalHighLowMediumNoneKeyword(OraCriticalHighLowMediumNoneKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1204, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1204, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCriticalHighLowMediumNoneKeyword(OraCriticalHighLowMediumNoneKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1204, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1204, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCriticalHighLowMediumNoneKeyword(OraCriticalHighLowMediumNoneKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1204, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1204, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCriticalHighLowMediumNoneKeyword(OraCriticalHighLowMediumNoneKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1205, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1205, VisitorRequest.Visit)]
         protected virtual void VisitCurrentUserDefinerKeyword(OraCurrentUserDefinerKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1205, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1205, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentUserDefinerKeyword(OraCurrentUserDefinerKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1205, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1205, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentUserDefinerKeyword(OraCurrentUserDefinerKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1205, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1205, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentUserDefinerKeyword(OraCurrentUserDefinerKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1205, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1205, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentUserDefinerKeyword(OraCurrentUserDefinerKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
@@ -301,271 +301,271 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Both CURRVAL and NEXTVAL reach these hooks as a single keyword type.
         /// </summary>
-        [DelegateRequest((byte)1, 1206, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1206, VisitorRequest.Visit)]
         protected virtual void VisitCurrvalNextValKeyword(OraCurrvalNextValKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1206, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1206, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrvalNextValKeyword(OraCurrvalNextValKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1206, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1206, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrvalNextValKeyword(OraCurrvalNextValKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1206, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1206, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrvalNextValKeyword(OraCurrvalNextValKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1206, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1206, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrvalNextValKeyword(OraCurrvalNextValKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1207, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1207, VisitorRequest.Visit)]
         protected virtual void VisitDatabaseEventKeyword(OraDatabaseEventKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1207, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1207, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDatabaseEventKeyword(OraDatabaseEventKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1207, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1207, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDatabaseEventKeyword(OraDatabaseEventKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1207, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1207, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDatabaseEventKeyword(OraDatabaseEventKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1207, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1207, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDatabaseEventKeyword(OraDatabaseEventKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1208, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1208, VisitorRequest.Visit)]
         protected virtual void VisitDataNoneMetadataKeyword(OraDataNoneMetadataKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1208, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1208, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDataNoneMetadataKeyword(OraDataNoneMetadataKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1208, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1208, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDataNoneMetadataKeyword(OraDataNoneMetadataKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1208, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1208, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDataNoneMetadataKeyword(OraDataNoneMetadataKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1208, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1208, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDataNoneMetadataKeyword(OraDataNoneMetadataKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1209, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1209, VisitorRequest.Visit)]
         protected virtual void VisitDatapumpAccessParameterKeyword(OraDatapumpAccessParameterKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1209, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1209, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDatapumpAccessParameterKeyword(OraDatapumpAccessParameterKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1209, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1209, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDatapumpAccessParameterKeyword(OraDatapumpAccessParameterKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1209, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1209, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDatapumpAccessParameterKeyword(OraDatapumpAccessParameterKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1209, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1209, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDatapumpAccessParameterKeyword(OraDatapumpAccessParameterKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1210, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1210, VisitorRequest.Visit)]
         protected virtual void VisitDateTimestampKeyword(OraDateTimestampKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1210, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1210, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDateTimestampKeyword(OraDateTimestampKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1210, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1210, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDateTimestampKeyword(OraDateTimestampKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1210, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1210, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDateTimestampKeyword(OraDateTimestampKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1210, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1210, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDateTimestampKeyword(OraDateTimestampKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1211, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1211, VisitorRequest.Visit)]
         protected virtual void VisitDaysMonthsYearsKeyword(OraDaysMonthsYearsKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1211, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1211, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDaysMonthsYearsKeyword(OraDaysMonthsYearsKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1211, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1211, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDaysMonthsYearsKeyword(OraDaysMonthsYearsKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1211, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1211, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDaysMonthsYearsKeyword(OraDaysMonthsYearsKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1211, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1211, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDaysMonthsYearsKeyword(OraDaysMonthsYearsKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1212, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1212, VisitorRequest.Visit)]
         protected virtual void VisitDdlEventKeyword(OraDdlEventKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1212, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1212, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDdlEventKeyword(OraDdlEventKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1212, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1212, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDdlEventKeyword(OraDdlEventKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1212, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1212, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDdlEventKeyword(OraDdlEventKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1212, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1212, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDdlEventKeyword(OraDdlEventKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1213, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1213, VisitorRequest.Visit)]
         protected virtual void VisitDeduplicateOrKeepDuplicatesKeyword(OraDeduplicateOrKeepDuplicatesKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1213, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1213, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDeduplicateOrKeepDuplicatesKeyword(OraDeduplicateOrKeepDuplicatesKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1213, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1213, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDeduplicateOrKeepDuplicatesKeyword(OraDeduplicateOrKeepDuplicatesKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1213, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1213, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDeduplicateOrKeepDuplicatesKeyword(OraDeduplicateOrKeepDuplicatesKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1213, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1213, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDeduplicateOrKeepDuplicatesKeyword(OraDeduplicateOrKeepDuplicatesKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1214, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1214, VisitorRequest.Visit)]
         protected virtual void VisitDegreeOrInstancesKeyword(OraDegreeOrInstancesKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1214, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1214, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDegreeOrInstancesKeyword(OraDegreeOrInstancesKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1214, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1214, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDegreeOrInstancesKeyword(OraDegreeOrInstancesKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1214, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1214, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDegreeOrInstancesKeyword(OraDegreeOrInstancesKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1214, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1214, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDegreeOrInstancesKeyword(OraDegreeOrInstancesKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
@@ -575,7 +575,7 @@ namespace Miberia.Ora.Sql.Ast
         /// This type's group so far holds only the Visit and BeforeChildren hooks under 1215. No
         /// AfterChildren, EnterNode or ExitNode hook is declared for it in this file.
         /// </summary>
-        [DelegateRequest((byte)1, 1215, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1215, VisitorRequest.Visit)]
         protected virtual void VisitDeleteDisableEnableAllKeyword(OraDeleteDisableEnableAllKeyword node, TContext ctx)
         {
             // Overriding this Visit hook without calling the base method drops the generic keyword
@@ -583,7 +583,7 @@ namespace Miberia.Ora.Sql.Ast
             this.VisitKeyword(node, ctx);
         }
         
-        [DelegateRequest((byte)1, 1215, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1215, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDeleteDisableEnableAllKeyword(OraDeleteDisableEnableAllKeyword node, TContext ctx)
         {
             // Forwarding here keeps this type's before-children stage the same as every other

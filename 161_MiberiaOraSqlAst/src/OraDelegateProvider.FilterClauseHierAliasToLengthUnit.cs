@@ -405,31 +405,31 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		// The ids for the Q and U string literal atoms (1326, 1327) lie outside the 1141–1155 run
 		// used by the rest of this file. Each one is still shared by all five callbacks of its
 		// node type.
-		VisitAtom((SqlAtom)node, ctx);
+		VisitAtom(node, ctx);
 	}
 
 	[DelegateRequest(1, 1326, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenQStringLiteral(OraQStringLiteral node, TContext ctx)
 	{
-		BeforeChildrenAtom((SqlAtom)node, ctx);
+		BeforeChildrenAtom(node, ctx);
 	}
 
 	[DelegateRequest(1, 1326, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenQStringLiteral(OraQStringLiteral node, TContext ctx)
 	{
-		AfterChildrenAtom((SqlAtom)node, ctx);
+		AfterChildrenAtom(node, ctx);
 	}
 
 	[DelegateRequest(1, 1326, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeQStringLiteral(OraQStringLiteral node, TContext ctx)
 	{
-		EnterNodeAtom((SqlAtom)node, ctx);
+		EnterNodeAtom(node, ctx);
 	}
 
 	[DelegateRequest(1, 1326, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeQStringLiteral(OraQStringLiteral node, TContext ctx)
 	{
-		ExitNodeAtom((SqlAtom)node, ctx);
+		ExitNodeAtom(node, ctx);
 	}
 
 	// AUTO GENERATED FROM OraQStringLiteralExpr
@@ -440,31 +440,31 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		// The expression form of a Q-string literal gets its own id and goes to the expression
 		// handlers, while the literal itself goes to the atom handlers. Code that must see every
 		// Q-string has to handle both.
-		VisitExpr((SqlExpr)node, ctx);
+		VisitExpr(node, ctx);
 	}
 
 	[DelegateRequest(1, 1153, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenQStringLiteralExpr(OraQStringLiteralExpr node, TContext ctx)
 	{
-		BeforeChildrenExpr((SqlExpr)node, ctx);
+		BeforeChildrenExpr(node, ctx);
 	}
 
 	[DelegateRequest(1, 1153, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenQStringLiteralExpr(OraQStringLiteralExpr node, TContext ctx)
 	{
-		AfterChildrenExpr((SqlExpr)node, ctx);
+		AfterChildrenExpr(node, ctx);
 	}
 
 	[DelegateRequest(1, 1153, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeQStringLiteralExpr(OraQStringLiteralExpr node, TContext ctx)
 	{
-		EnterNodeExpr((SqlExpr)node, ctx);
+		EnterNodeExpr(node, ctx);
 	}
 
 	[DelegateRequest(1, 1153, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeQStringLiteralExpr(OraQStringLiteralExpr node, TContext ctx)
 	{
-		ExitNodeExpr((SqlExpr)node, ctx);
+		ExitNodeExpr(node, ctx);
 	}
 
 	// AUTO GENERATED FROM OraUStringLiteral
@@ -473,31 +473,31 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	protected virtual void VisitUStringLiteral(OraUStringLiteral node, TContext ctx)
 	{
 		// A U-string literal is routed to the atom handlers just as a Q-string literal is.
-		VisitAtom((SqlAtom)node, ctx);
+		VisitAtom(node, ctx);
 	}
 
 	[DelegateRequest(1, 1327, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenUStringLiteral(OraUStringLiteral node, TContext ctx)
 	{
-		BeforeChildrenAtom((SqlAtom)node, ctx);
+		BeforeChildrenAtom(node, ctx);
 	}
 
 	[DelegateRequest(1, 1327, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenUStringLiteral(OraUStringLiteral node, TContext ctx)
 	{
-		AfterChildrenAtom((SqlAtom)node, ctx);
+		AfterChildrenAtom(node, ctx);
 	}
 
 	[DelegateRequest(1, 1327, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeUStringLiteral(OraUStringLiteral node, TContext ctx)
 	{
-		EnterNodeAtom((SqlAtom)node, ctx);
+		EnterNodeAtom(node, ctx);
 	}
 
 	[DelegateRequest(1, 1327, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeUStringLiteral(OraUStringLiteral node, TContext ctx)
 	{
-		ExitNodeAtom((SqlAtom)node, ctx);
+		ExitNodeAtom(node, ctx);
 	}
 
 	// AUTO GENERATED FROM OraUStringLiteralExpr
@@ -507,31 +507,31 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	{
 		// The U-string expression form goes to the expression handlers, in parallel with the
 		// Q-string expression.
-		VisitExpr((SqlExpr)node, ctx);
+		VisitExpr(node, ctx);
 	}
 
 	[DelegateRequest(1, 1154, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenUStringLiteralExpr(OraUStringLiteralExpr node, TContext ctx)
 	{
-		BeforeChildrenExpr((SqlExpr)node, ctx);
+		BeforeChildrenExpr(node, ctx);
 	}
 
 	[DelegateRequest(1, 1154, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenUStringLiteralExpr(OraUStringLiteralExpr node, TContext ctx)
 	{
-		AfterChildrenExpr((SqlExpr)node, ctx);
+		AfterChildrenExpr(node, ctx);
 	}
 
 	[DelegateRequest(1, 1154, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeUStringLiteralExpr(OraUStringLiteralExpr node, TContext ctx)
 	{
-		EnterNodeExpr((SqlExpr)node, ctx);
+		EnterNodeExpr(node, ctx);
 	}
 
 	[DelegateRequest(1, 1154, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeUStringLiteralExpr(OraUStringLiteralExpr node, TContext ctx)
 	{
-		ExitNodeExpr((SqlExpr)node, ctx);
+		ExitNodeExpr(node, ctx);
 	}
 
 	// AUTO GENERATED FROM OraLengthUnit

@@ -242,31 +242,31 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(463, VisitorRequest.Visit)]
         protected virtual void VisitTriggerAction(OraTriggerAction node, TContext ctx)
         {
-            VisitTriggeredAction((SqlTriggeredAction)node, ctx);
+            VisitTriggeredAction(node, ctx);
         }
 
         [DelegateRequest(463, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTriggerAction(OraTriggerAction node, TContext ctx)
         {
-            BeforeChildrenTriggeredAction((SqlTriggeredAction)node, ctx);
+            BeforeChildrenTriggeredAction(node, ctx);
         }
 
         [DelegateRequest(463, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTriggerAction(OraTriggerAction node, TContext ctx)
         {
-            AfterChildrenTriggeredAction((SqlTriggeredAction)node, ctx);
+            AfterChildrenTriggeredAction(node, ctx);
         }
 
         [DelegateRequest(463, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggerAction(OraTriggerAction node, TContext ctx)
         {
-            EnterNodeTriggeredAction((SqlTriggeredAction)node, ctx);
+            EnterNodeTriggeredAction(node, ctx);
         }
 
         [DelegateRequest(463, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggerAction(OraTriggerAction node, TContext ctx)
         {
-            ExitNodeTriggeredAction((SqlTriggeredAction)node, ctx);
+            ExitNodeTriggeredAction(node, ctx);
         }
 
 
@@ -279,31 +279,31 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(464, VisitorRequest.Visit)]
         protected virtual void VisitTriggeredBlockStatement(OraTriggeredBlockStatement node, TContext ctx)
         {
-            VisitTriggeredStatement((SqlTriggeredStatement)node, ctx);
+            VisitTriggeredStatement(node, ctx);
         }
 
         [DelegateRequest(464, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTriggeredBlockStatement(OraTriggeredBlockStatement node, TContext ctx)
         {
-            BeforeChildrenTriggeredStatement((SqlTriggeredStatement)node, ctx);
+            BeforeChildrenTriggeredStatement(node, ctx);
         }
 
         [DelegateRequest(464, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTriggeredBlockStatement(OraTriggeredBlockStatement node, TContext ctx)
         {
-            AfterChildrenTriggeredStatement((SqlTriggeredStatement)node, ctx);
+            AfterChildrenTriggeredStatement(node, ctx);
         }
 
         [DelegateRequest(464, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggeredBlockStatement(OraTriggeredBlockStatement node, TContext ctx)
         {
-            EnterNodeTriggeredStatement((SqlTriggeredStatement)node, ctx);
+            EnterNodeTriggeredStatement(node, ctx);
         }
 
         [DelegateRequest(464, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggeredBlockStatement(OraTriggeredBlockStatement node, TContext ctx)
         {
-            ExitNodeTriggeredStatement((SqlTriggeredStatement)node, ctx);
+            ExitNodeTriggeredStatement(node, ctx);
         }
 
 
@@ -354,31 +354,31 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(466, VisitorRequest.Visit)]
         protected virtual void VisitTriggerOnNestedTable(OraTriggerOnNestedTable node, TContext ctx)
         {
-            VisitTriggerOnNameClause((SqlTriggerOnNameClause)node, ctx);
+            VisitTriggerOnNameClause(node, ctx);
         }
 
         [DelegateRequest(466, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTriggerOnNestedTable(OraTriggerOnNestedTable node, TContext ctx)
         {
-            BeforeChildrenTriggerOnNameClause((SqlTriggerOnNameClause)node, ctx);
+            BeforeChildrenTriggerOnNameClause(node, ctx);
         }
 
         [DelegateRequest(466, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTriggerOnNestedTable(OraTriggerOnNestedTable node, TContext ctx)
         {
-            AfterChildrenTriggerOnNameClause((SqlTriggerOnNameClause)node, ctx);
+            AfterChildrenTriggerOnNameClause(node, ctx);
         }
 
         [DelegateRequest(466, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggerOnNestedTable(OraTriggerOnNestedTable node, TContext ctx)
         {
-            EnterNodeTriggerOnNameClause((SqlTriggerOnNameClause)node, ctx);
+            EnterNodeTriggerOnNameClause(node, ctx);
         }
 
         [DelegateRequest(466, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggerOnNestedTable(OraTriggerOnNestedTable node, TContext ctx)
         {
-            ExitNodeTriggerOnNameClause((SqlTriggerOnNameClause)node, ctx);
+            ExitNodeTriggerOnNameClause(node, ctx);
         }
 
 
@@ -391,31 +391,31 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(467, VisitorRequest.Visit)]
         protected virtual void VisitTriggerOnPluggableDatabase(OraTriggerOnPluggableDatabase node, TContext ctx)
         {
-            VisitBaseTriggerOnClause((SqlBaseTriggerOnClause)node, ctx);
+            VisitBaseTriggerOnClause(node, ctx);
         }
 
         [DelegateRequest(467, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTriggerOnPluggableDatabase(OraTriggerOnPluggableDatabase node, TContext ctx)
         {
-            BeforeChildrenBaseTriggerOnClause((SqlBaseTriggerOnClause)node, ctx);
+            BeforeChildrenBaseTriggerOnClause(node, ctx);
         }
 
         [DelegateRequest(467, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTriggerOnPluggableDatabase(OraTriggerOnPluggableDatabase node, TContext ctx)
         {
-            AfterChildrenBaseTriggerOnClause((SqlBaseTriggerOnClause)node, ctx);
+            AfterChildrenBaseTriggerOnClause(node, ctx);
         }
 
         [DelegateRequest(467, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggerOnPluggableDatabase(OraTriggerOnPluggableDatabase node, TContext ctx)
         {
-            EnterNodeBaseTriggerOnClause((SqlBaseTriggerOnClause)node, ctx);
+            EnterNodeBaseTriggerOnClause(node, ctx);
         }
 
         [DelegateRequest(467, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggerOnPluggableDatabase(OraTriggerOnPluggableDatabase node, TContext ctx)
         {
-            ExitNodeBaseTriggerOnClause((SqlBaseTriggerOnClause)node, ctx);
+            ExitNodeBaseTriggerOnClause(node, ctx);
         }
 
 
@@ -499,31 +499,31 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(470, VisitorRequest.Visit)]
         protected virtual void VisitConstructorSpecOutDefinition(OraConstructorSpecOutDefinition node, TContext ctx)
         {
-            VisitCompound((SqlCompound)node, ctx);
+            VisitCompound(node, ctx);
         }
 
         [DelegateRequest(470, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenConstructorSpecOutDefinition(OraConstructorSpecOutDefinition node, TContext ctx)
         {
-            BeforeChildrenCompound((SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(470, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenConstructorSpecOutDefinition(OraConstructorSpecOutDefinition node, TContext ctx)
         {
-            AfterChildrenCompound((SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(470, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeConstructorSpecOutDefinition(OraConstructorSpecOutDefinition node, TContext ctx)
         {
-            EnterNodeCompound((SqlCompound)node, ctx);
+            EnterNodeCompound(node, ctx);
         }
 
         [DelegateRequest(470, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeConstructorSpecOutDefinition(OraConstructorSpecOutDefinition node, TContext ctx)
         {
-            ExitNodeCompound((SqlCompound)node, ctx);
+            ExitNodeCompound(node, ctx);
         }
 
 
@@ -536,31 +536,31 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(471, VisitorRequest.Visit)]
         protected virtual void VisitCreateTypeElementSpec(OraCreateTypeElementSpec node, TContext ctx)
         {
-            VisitCreateTypeCustomElement((SqlCreateTypeCustomElement)node, ctx);
+            VisitCreateTypeCustomElement(node, ctx);
         }
 
         [DelegateRequest(471, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTypeElementSpec(OraCreateTypeElementSpec node, TContext ctx)
         {
-            BeforeChildrenCreateTypeCustomElement((SqlCreateTypeCustomElement)node, ctx);
+            BeforeChildrenCreateTypeCustomElement(node, ctx);
         }
 
         [DelegateRequest(471, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeElementSpec(OraCreateTypeElementSpec node, TContext ctx)
         {
-            AfterChildrenCreateTypeCustomElement((SqlCreateTypeCustomElement)node, ctx);
+            AfterChildrenCreateTypeCustomElement(node, ctx);
         }
 
         [DelegateRequest(471, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeElementSpec(OraCreateTypeElementSpec node, TContext ctx)
         {
-            EnterNodeCreateTypeCustomElement((SqlCreateTypeCustomElement)node, ctx);
+            EnterNodeCreateTypeCustomElement(node, ctx);
         }
 
         [DelegateRequest(471, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeElementSpec(OraCreateTypeElementSpec node, TContext ctx)
         {
-            ExitNodeCreateTypeCustomElement((SqlCreateTypeCustomElement)node, ctx);
+            ExitNodeCreateTypeCustomElement(node, ctx);
         }
 
 

@@ -140,7 +140,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 302, VisitorRequest.Visit)]
 	protected virtual void VisitIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
-		=> this.VisitBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
+		=> this.VisitBasicSequenceGeneratorOption(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraIdentityStartWithOption nodes.
@@ -149,7 +149,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 302, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
-		=> this.BeforeChildrenBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
+		=> this.BeforeChildrenBasicSequenceGeneratorOption(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraIdentityStartWithOption nodes.
@@ -158,7 +158,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 302, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
-		=> this.AfterChildrenBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
+		=> this.AfterChildrenBasicSequenceGeneratorOption(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraIdentityStartWithOption nodes.
@@ -167,7 +167,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 302, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
-		=> this.EnterNodeBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
+		=> this.EnterNodeBasicSequenceGeneratorOption(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraIdentityStartWithOption nodes.
@@ -176,7 +176,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 302, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
-		=> this.ExitNodeBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
+		=> this.ExitNodeBasicSequenceGeneratorOption(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraLogicalReplication nodes.
@@ -410,7 +410,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 308, VisitorRequest.Visit)]
 	protected virtual void VisitOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
-		=> this.VisitTableElement((SqlTableElement)node, ctx);
+		=> this.VisitTableElement(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraOutOfLineConstraintProperty nodes.
@@ -419,7 +419,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 308, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
-		=> this.BeforeChildrenTableElement((SqlTableElement)node, ctx);
+		=> this.BeforeChildrenTableElement(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraOutOfLineConstraintProperty nodes.
@@ -428,7 +428,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 308, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
-		=> this.AfterChildrenTableElement((SqlTableElement)node, ctx);
+		=> this.AfterChildrenTableElement(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraOutOfLineConstraintProperty nodes.
@@ -437,7 +437,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 308, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
-		=> this.EnterNodeTableElement((SqlTableElement)node, ctx);
+		=> this.EnterNodeTableElement(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraOutOfLineConstraintProperty nodes.
@@ -446,7 +446,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 308, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
-		=> this.ExitNodeTableElement((SqlTableElement)node, ctx);
+		=> this.ExitNodeTableElement(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraPrivateTableScope nodes.
@@ -455,7 +455,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 309, VisitorRequest.Visit)]
 	protected virtual void VisitPrivateTableScope(OraPrivateTableScope node, TContext ctx)
-		=> this.VisitTableScope((SqlTableScope)node, ctx);
+		=> this.VisitTableScope(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraPrivateTableScope nodes.
@@ -464,7 +464,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 309, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenPrivateTableScope(OraPrivateTableScope node, TContext ctx)
-		=> this.BeforeChildrenTableScope((SqlTableScope)node, ctx);
+		=> this.BeforeChildrenTableScope(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraPrivateTableScope nodes.
@@ -473,7 +473,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 309, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenPrivateTableScope(OraPrivateTableScope node, TContext ctx)
-		=> this.AfterChildrenTableScope((SqlTableScope)node, ctx);
+		=> this.AfterChildrenTableScope(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraPrivateTableScope nodes.
@@ -482,7 +482,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 309, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodePrivateTableScope(OraPrivateTableScope node, TContext ctx)
-		=> this.EnterNodeTableScope((SqlTableScope)node, ctx);
+		=> this.EnterNodeTableScope(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraPrivateTableScope nodes.
@@ -491,7 +491,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 309, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodePrivateTableScope(OraPrivateTableScope node, TContext ctx)
-		=> this.ExitNodeTableScope((SqlTableScope)node, ctx);
+		=> this.ExitNodeTableScope(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraRejectLimit nodes.
@@ -590,7 +590,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 312, VisitorRequest.Visit)]
 	protected virtual void VisitRelationalTable(OraRelationalTable node, TContext ctx)
-		=> this.VisitTableElementList((SqlTableElementList)node, ctx);
+		=> this.VisitTableElementList(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraRelationalTable nodes.
@@ -599,7 +599,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 312, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenRelationalTable(OraRelationalTable node, TContext ctx)
-		=> this.BeforeChildrenTableElementList((SqlTableElementList)node, ctx);
+		=> this.BeforeChildrenTableElementList(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraRelationalTable nodes.
@@ -608,7 +608,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 312, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenRelationalTable(OraRelationalTable node, TContext ctx)
-		=> this.AfterChildrenTableElementList((SqlTableElementList)node, ctx);
+		=> this.AfterChildrenTableElementList(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraRelationalTable nodes.
@@ -617,7 +617,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 312, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeRelationalTable(OraRelationalTable node, TContext ctx)
-		=> this.EnterNodeTableElementList((SqlTableElementList)node, ctx);
+		=> this.EnterNodeTableElementList(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraRelationalTable nodes.
@@ -626,7 +626,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// <param name="ctx">The context. </param>
 	[DelegateRequestAttribute(1, 312, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeRelationalTable(OraRelationalTable node, TContext ctx)
-		=> this.ExitNodeTableElementList((SqlTableElementList)node, ctx);
+		=> this.ExitNodeTableElementList(node, ctx);
 
 	/// <summary>
 	/// Base delegate for OraRelationalTableDefaultCollation nodes.

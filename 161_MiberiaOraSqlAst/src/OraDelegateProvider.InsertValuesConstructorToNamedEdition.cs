@@ -12,7 +12,7 @@ namespace Miberia.Ora.Sql.Ast
         /// identical across the group when editing one hook, or the hooks for one node kind end up
         /// registered under different ids.
         /// </summary>
-        [DelegateRequest((byte)1, (int)874, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 874, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenInsertionTargetTableExpression(OraInsertionTargetTableExpression node, TContext ctx)
         {
 			// The handler names differ, so this is an ordinary virtual call. A subclass override
@@ -21,19 +21,19 @@ namespace Miberia.Ora.Sql.Ast
 			AfterChildrenInsertionTarget(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)874, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 874, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeInsertionTargetTableExpression(OraInsertionTargetTableExpression node, TContext ctx)
         {
 			EnterNodeInsertionTarget(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)874, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 874, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeInsertionTargetTableExpression(OraInsertionTargetTableExpression node, TContext ctx)
         {
 			ExitNodeInsertionTarget(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)875, VisitorRequest.Visit)]
+        [DelegateRequest(1, 875, VisitorRequest.Visit)]
 		protected virtual void VisitInsertValuesConstructor(OraInsertValuesConstructor node, TContext ctx)
         {
 			// The base qualifier is required here. This method has the same name and a more
@@ -44,7 +44,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.VisitInsertValuesConstructor(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)875, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 875, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenInsertValuesConstructor(OraInsertValuesConstructor node, TContext ctx)
         {
 			// Same as the visit hook: base keeps the call from resolving back to this overload,
@@ -52,7 +52,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.BeforeChildrenInsertValuesConstructor(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)875, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 875, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenInsertValuesConstructor(OraInsertValuesConstructor node, TContext ctx)
         {
 			// base is needed to avoid self-recursion through overload resolution. The generic
@@ -60,7 +60,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.AfterChildrenInsertValuesConstructor(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)875, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 875, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeInsertValuesConstructor(OraInsertValuesConstructor node, TContext ctx)
         {
 			// base prevents this overload from calling itself. The generic handler runs in its
@@ -68,7 +68,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.EnterNodeInsertValuesConstructor(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)875, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 875, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeInsertValuesConstructor(OraInsertValuesConstructor node, TContext ctx)
         {
 			// base prevents this overload from calling itself. It also skips subclass overrides of
@@ -76,7 +76,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.ExitNodeInsertValuesConstructor(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)876, VisitorRequest.Visit)]
+        [DelegateRequest(1, 876, VisitorRequest.Visit)]
 		protected virtual void VisitMultiTableInsertAll(OraMultiTableInsertAll node, TContext ctx)
         {
 			// Routed through the generic multi-table insert value handlers, which are virtual, so
@@ -84,31 +84,31 @@ namespace Miberia.Ora.Sql.Ast
 			VisitMutiTableInsertValue(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)876, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 876, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMultiTableInsertAll(OraMultiTableInsertAll node, TContext ctx)
         {
 			BeforeChildrenMutiTableInsertValue(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)876, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 876, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMultiTableInsertAll(OraMultiTableInsertAll node, TContext ctx)
         {
 			AfterChildrenMutiTableInsertValue(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)876, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 876, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMultiTableInsertAll(OraMultiTableInsertAll node, TContext ctx)
         {
 			EnterNodeMutiTableInsertValue(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)876, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 876, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMultiTableInsertAll(OraMultiTableInsertAll node, TContext ctx)
         {
 			ExitNodeMutiTableInsertValue(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)877, VisitorRequest.Visit)]
+        [DelegateRequest(1, 877, VisitorRequest.Visit)]
 		protected virtual void VisitIsEmptyPredicate(OraIsEmptyPredicate node, TContext ctx)
         {
 			// Treated as a plain predicate. Any predicate-level override in a subclass also
@@ -116,31 +116,31 @@ namespace Miberia.Ora.Sql.Ast
 			VisitPredicate(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)877, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 877, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenIsEmptyPredicate(OraIsEmptyPredicate node, TContext ctx)
         {
 			BeforeChildrenPredicate(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)877, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 877, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIsEmptyPredicate(OraIsEmptyPredicate node, TContext ctx)
         {
 			AfterChildrenPredicate(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)877, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 877, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeIsEmptyPredicate(OraIsEmptyPredicate node, TContext ctx)
         {
 			EnterNodePredicate(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)877, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 877, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeIsEmptyPredicate(OraIsEmptyPredicate node, TContext ctx)
         {
 			ExitNodePredicate(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)878, VisitorRequest.Visit)]
+        [DelegateRequest(1, 878, VisitorRequest.Visit)]
 		protected virtual void VisitIsOfType(OraIsOfType node, TContext ctx)
         {
 			// Routed to the compound handler. A subclass override of the compound hooks affects
@@ -148,62 +148,62 @@ namespace Miberia.Ora.Sql.Ast
 			VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)878, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 878, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenIsOfType(OraIsOfType node, TContext ctx)
         {
 			BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)878, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 878, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIsOfType(OraIsOfType node, TContext ctx)
         {
 			AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)878, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 878, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeIsOfType(OraIsOfType node, TContext ctx)
         {
 			EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)878, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 878, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeIsOfType(OraIsOfType node, TContext ctx)
         {
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)879, VisitorRequest.Visit)]
+        [DelegateRequest(1, 879, VisitorRequest.Visit)]
 		protected virtual void VisitLabeledStat(OraLabeledStat node, TContext ctx)
         {
 			// Delegates to the generic labeled statement handler via virtual dispatch.
 			VisitBaseLabeledStat(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)879, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 879, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLabeledStat(OraLabeledStat node, TContext ctx)
         {
 			BeforeChildrenBaseLabeledStat(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)879, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 879, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLabeledStat(OraLabeledStat node, TContext ctx)
         {
 			AfterChildrenBaseLabeledStat(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)879, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 879, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLabeledStat(OraLabeledStat node, TContext ctx)
         {
 			EnterNodeBaseLabeledStat(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)879, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 879, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLabeledStat(OraLabeledStat node, TContext ctx)
         {
 			ExitNodeBaseLabeledStat(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)880, VisitorRequest.Visit)]
+        [DelegateRequest(1, 880, VisitorRequest.Visit)]
 		protected virtual void VisitLibraryClause(OraLibraryClause node, TContext ctx)
         {
 			// Falls back to the generic compound handling, like the other clause kinds in this
@@ -211,122 +211,122 @@ namespace Miberia.Ora.Sql.Ast
 			VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)880, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 880, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLibraryClause(OraLibraryClause node, TContext ctx)
         {
 			BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)880, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 880, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLibraryClause(OraLibraryClause node, TContext ctx)
         {
 			AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)880, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 880, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLibraryClause(OraLibraryClause node, TContext ctx)
         {
 			EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)880, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 880, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLibraryClause(OraLibraryClause node, TContext ctx)
         {
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)881, VisitorRequest.Visit)]
+        [DelegateRequest(1, 881, VisitorRequest.Visit)]
 		protected virtual void VisitLockExclusiveClause(OraLockExclusiveClause node, TContext ctx)
         {
 			// The lock clauses have no dedicated generic handler and use the compound hooks.
 			VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)881, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 881, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLockExclusiveClause(OraLockExclusiveClause node, TContext ctx)
         {
 			BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)881, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 881, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLockExclusiveClause(OraLockExclusiveClause node, TContext ctx)
         {
 			AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)881, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 881, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLockExclusiveClause(OraLockExclusiveClause node, TContext ctx)
         {
 			EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)881, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 881, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLockExclusiveClause(OraLockExclusiveClause node, TContext ctx)
         {
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)882, VisitorRequest.Visit)]
+        [DelegateRequest(1, 882, VisitorRequest.Visit)]
 		protected virtual void VisitLockRowClause(OraLockRowClause node, TContext ctx)
         {
 			VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)882, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 882, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLockRowClause(OraLockRowClause node, TContext ctx)
         {
 			BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)882, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 882, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLockRowClause(OraLockRowClause node, TContext ctx)
         {
 			AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)882, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 882, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLockRowClause(OraLockRowClause node, TContext ctx)
         {
 			EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)882, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 882, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLockRowClause(OraLockRowClause node, TContext ctx)
         {
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)883, VisitorRequest.Visit)]
+        [DelegateRequest(1, 883, VisitorRequest.Visit)]
 		protected virtual void VisitLockShareClause(OraLockShareClause node, TContext ctx)
         {
 			VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)883, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 883, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLockShareClause(OraLockShareClause node, TContext ctx)
         {
 			BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)883, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 883, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLockShareClause(OraLockShareClause node, TContext ctx)
         {
 			AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)883, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 883, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLockShareClause(OraLockShareClause node, TContext ctx)
         {
 			EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)883, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 883, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLockShareClause(OraLockShareClause node, TContext ctx)
         {
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)884, VisitorRequest.Visit)]
+        [DelegateRequest(1, 884, VisitorRequest.Visit)]
 		protected virtual void VisitLockTable(OraLockTable node, TContext ctx)
         {
 			// A lock table statement is handled as a data manipulation statement, so DML-level
@@ -334,93 +334,93 @@ namespace Miberia.Ora.Sql.Ast
 			VisitDataManipulationLanguage(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)884, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 884, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLockTable(OraLockTable node, TContext ctx)
         {
 			BeforeChildrenDataManipulationLanguage(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)884, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 884, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLockTable(OraLockTable node, TContext ctx)
         {
 			AfterChildrenDataManipulationLanguage(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)884, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 884, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLockTable(OraLockTable node, TContext ctx)
         {
 			EnterNodeDataManipulationLanguage(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)884, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 884, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLockTable(OraLockTable node, TContext ctx)
         {
 			ExitNodeDataManipulationLanguage(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)885, VisitorRequest.Visit)]
+        [DelegateRequest(1, 885, VisitorRequest.Visit)]
 		protected virtual void VisitLockTableInMode(OraLockTableInMode node, TContext ctx)
         {
 			// Handled as a compound node, like the other lock parts.
 			VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)885, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 885, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLockTableInMode(OraLockTableInMode node, TContext ctx)
         {
 			BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)885, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 885, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLockTableInMode(OraLockTableInMode node, TContext ctx)
         {
 			AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)885, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 885, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLockTableInMode(OraLockTableInMode node, TContext ctx)
         {
 			EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)885, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 885, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLockTableInMode(OraLockTableInMode node, TContext ctx)
         {
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)886, VisitorRequest.Visit)]
+        [DelegateRequest(1, 886, VisitorRequest.Visit)]
 		protected virtual void VisitLockTableName(OraLockTableName node, TContext ctx)
         {
 			// Handled as a compound node.
 			VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)886, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 886, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLockTableName(OraLockTableName node, TContext ctx)
         {
 			BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)886, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 886, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLockTableName(OraLockTableName node, TContext ctx)
         {
 			AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)886, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 886, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLockTableName(OraLockTableName node, TContext ctx)
         {
 			EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)886, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 886, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLockTableName(OraLockTableName node, TContext ctx)
         {
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)887, VisitorRequest.Visit)]
+        [DelegateRequest(1, 887, VisitorRequest.Visit)]
 		protected virtual void VisitMergeStatement(OraMergeStatement node, TContext ctx)
         {
 			// The Oracle merge shares its name with the generic merge handler, so base is what
@@ -429,7 +429,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.VisitMergeStatement(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)887, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 887, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMergeStatement(OraMergeStatement node, TContext ctx)
         {
 			// base stops self-recursion here, and it bypasses subclass overrides of the generic
@@ -437,7 +437,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.BeforeChildrenMergeStatement(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)887, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 887, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMergeStatement(OraMergeStatement node, TContext ctx)
         {
 			// base stops self-recursion here, and it bypasses subclass overrides of the generic
@@ -445,7 +445,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.AfterChildrenMergeStatement(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)887, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 887, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMergeStatement(OraMergeStatement node, TContext ctx)
         {
 			// base stops self-recursion here, and it bypasses subclass overrides of the generic
@@ -453,7 +453,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.EnterNodeMergeStatement(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)887, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 887, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMergeStatement(OraMergeStatement node, TContext ctx)
         {
 			// base stops self-recursion here, and it bypasses subclass overrides of the generic
@@ -461,7 +461,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.ExitNodeMergeStatement(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)888, VisitorRequest.Visit)]
+        [DelegateRequest(1, 888, VisitorRequest.Visit)]
 		protected virtual void VisitMergeUpdateSpecification(OraMergeUpdateSpecification node, TContext ctx)
         {
 			// Same name as the generic update specification handler, so base is needed to avoid
@@ -469,91 +469,91 @@ namespace Miberia.Ora.Sql.Ast
 			base.VisitMergeUpdateSpecification(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)888, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 888, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMergeUpdateSpecification(OraMergeUpdateSpecification node, TContext ctx)
         {
 			// base avoids recursion. The generic handler is reached without virtual dispatch.
 			base.BeforeChildrenMergeUpdateSpecification(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)888, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 888, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMergeUpdateSpecification(OraMergeUpdateSpecification node, TContext ctx)
         {
 			// base avoids recursion. The generic handler is reached without virtual dispatch.
 			base.AfterChildrenMergeUpdateSpecification(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)888, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 888, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMergeUpdateSpecification(OraMergeUpdateSpecification node, TContext ctx)
         {
 			// base avoids recursion. The generic handler is reached without virtual dispatch.
 			base.EnterNodeMergeUpdateSpecification(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)888, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 888, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMergeUpdateSpecification(OraMergeUpdateSpecification node, TContext ctx)
         {
 			// base avoids recursion. The generic handler is reached without virtual dispatch.
 			base.ExitNodeMergeUpdateSpecification(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)889, VisitorRequest.Visit)]
+        [DelegateRequest(1, 889, VisitorRequest.Visit)]
 		protected virtual void VisitNameClause(OraNameClause node, TContext ctx)
         {
 			// Handled as a compound node.
 			VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)889, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 889, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNameClause(OraNameClause node, TContext ctx)
         {
 			BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)889, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 889, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNameClause(OraNameClause node, TContext ctx)
         {
 			AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)889, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 889, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNameClause(OraNameClause node, TContext ctx)
         {
 			EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)889, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 889, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNameClause(OraNameClause node, TContext ctx)
         {
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)890, VisitorRequest.Visit)]
+        [DelegateRequest(1, 890, VisitorRequest.Visit)]
 		protected virtual void VisitNamedEdition(OraNamedEdition node, TContext ctx)
         {
 			// Routed to the generic evaluation edition option handler through virtual dispatch.
 			VisitEvaluationEditionOption(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)890, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 890, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNamedEdition(OraNamedEdition node, TContext ctx)
         {
 			BeforeChildrenEvaluationEditionOption(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)890, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 890, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNamedEdition(OraNamedEdition node, TContext ctx)
         {
 			AfterChildrenEvaluationEditionOption(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)890, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 890, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNamedEdition(OraNamedEdition node, TContext ctx)
         {
 			EnterNodeEvaluationEditionOption(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)890, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 890, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNamedEdition(OraNamedEdition node, TContext ctx)
         {
 			ExitNodeEvaluationEditionOption(node, ctx);

@@ -13,7 +13,7 @@ namespace Miberia.Ora.Sql.Ast
     /// AfterChildren, 8 EnterNode, 16 ExitNode. A new or renamed hook must keep that pairing, or it
     /// gets registered under the wrong phase.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRoot((Int32)1, (Int32)1328)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRoot(1, 1328)]
     public abstract partial class OraDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
     {
         /// <summary>
@@ -102,31 +102,31 @@ namespace Miberia.Ora.Sql.Ast
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1384, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
         {
-            VisitInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
+            VisitInsertStatementBody(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1384, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
         {
-            BeforeChildrenInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
+            BeforeChildrenInsertStatementBody(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1384, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
         {
-            AfterChildrenInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
+            AfterChildrenInsertStatementBody(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1384, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
         {
-            EnterNodeInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
+            EnterNodeInsertStatementBody(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1384, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
         {
-            ExitNodeInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
+            ExitNodeInsertStatementBody(node, ctx);
         }
 
         /// <summary>
@@ -276,31 +276,31 @@ namespace Miberia.Ora.Sql.Ast
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1389, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
         {
-            VisitExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
+            VisitExpr(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1389, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
         {
-            BeforeChildrenExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
+            BeforeChildrenExpr(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1389, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
         {
-            AfterChildrenExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
+            AfterChildrenExpr(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1389, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
         {
-            EnterNodeExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
+            EnterNodeExpr(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1389, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
         {
-            ExitNodeExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
+            ExitNodeExpr(node, ctx);
         }
 
         /// <summary>
@@ -311,31 +311,31 @@ namespace Miberia.Ora.Sql.Ast
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1390, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
         {
-            VisitRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
+            VisitRoutineBody(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1390, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
         {
-            BeforeChildrenRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
+            BeforeChildrenRoutineBody(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1390, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
         {
-            AfterChildrenRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
+            AfterChildrenRoutineBody(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1390, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
         {
-            EnterNodeRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
+            EnterNodeRoutineBody(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1390, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
         {
-            ExitNodeRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
+            ExitNodeRoutineBody(node, ctx);
         }
 
         /// <summary>
@@ -574,25 +574,25 @@ namespace Miberia.Ora.Sql.Ast
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1398, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
         {
-            this.VisitCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            this.VisitCompound(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1398, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
         {
-            this.BeforeChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1398, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
         {
-            this.AfterChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
 
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1398, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
         {
-            this.EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            this.EnterNodeCompound(node, ctx);
         }
     }
 }

@@ -386,27 +386,27 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(1, 114, VisitorRequest.Visit)]
 		protected virtual void VisitPhysicalAttributeWithType( OraPhysicalAttributeWithType node,TContext ctx)
 		{
-			VisitPhysicalAttributesItem((OraPhysicalAttributesItem)node, ctx);
+			VisitPhysicalAttributesItem(node, ctx);
 		}
 		[DelegateRequest(1, 114, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPhysicalAttributeWithType( OraPhysicalAttributeWithType node,TContext ctx)
 		{
-			BeforeChildrenPhysicalAttributesItem((OraPhysicalAttributesItem)node, ctx);
+			BeforeChildrenPhysicalAttributesItem(node, ctx);
 		}
 		[DelegateRequest(1, 114, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPhysicalAttributeWithType( OraPhysicalAttributeWithType node,TContext ctx)
 		{
-			AfterChildrenPhysicalAttributesItem((OraPhysicalAttributesItem)node, ctx);
+			AfterChildrenPhysicalAttributesItem(node, ctx);
 		}
 		[DelegateRequest(1, 114, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePhysicalAttributeWithType( OraPhysicalAttributeWithType node,TContext ctx)
 		{
-			EnterNodePhysicalAttributesItem((OraPhysicalAttributesItem)node, ctx);
+			EnterNodePhysicalAttributesItem(node, ctx);
 		}
 		[DelegateRequest(1, 114, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePhysicalAttributeWithType( OraPhysicalAttributeWithType node,TContext ctx)
 		{
-			ExitNodePhysicalAttributesItem((OraPhysicalAttributesItem)node, ctx);
+			ExitNodePhysicalAttributesItem(node, ctx);
 		}
 		/// <summary>
 		/// The segment-attributes clause as a whole is an OraClause, while single items such as
@@ -416,27 +416,27 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(1, 115, VisitorRequest.Visit)]
 		protected virtual void VisitSegmentAttributesClause( OraSegmentAttributesClause node,TContext ctx)
 		{
-			VisitClause((OraClause)node, ctx);
+			VisitClause(node, ctx);
 		}
 		[DelegateRequest(1, 115, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSegmentAttributesClause( OraSegmentAttributesClause node,TContext ctx)
 		{
-			BeforeChildrenClause((OraClause)node, ctx);
+			BeforeChildrenClause(node, ctx);
 		}
 		[DelegateRequest(1, 115, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSegmentAttributesClause( OraSegmentAttributesClause node,TContext ctx)
 		{
-			AfterChildrenClause((OraClause)node, ctx);
+			AfterChildrenClause(node, ctx);
 		}
 		[DelegateRequest(1, 115, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSegmentAttributesClause( OraSegmentAttributesClause node,TContext ctx)
 		{
-			EnterNodeClause((OraClause)node, ctx);
+			EnterNodeClause(node, ctx);
 		}
 		[DelegateRequest(1, 115, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSegmentAttributesClause( OraSegmentAttributesClause node,TContext ctx)
 		{
-			ExitNodeClause((OraClause)node, ctx);
+			ExitNodeClause(node, ctx);
 		}
 		/// <summary>
 		/// TABLESPACE is routed as a segment attribute item. Overriding the item handler affects
@@ -445,27 +445,27 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(1, 116, VisitorRequest.Visit)]
 		protected virtual void VisitTablespaceClause( OraTablespaceClause node,TContext ctx)
 		{
-			VisitSegmentAttributeItem((OraSegmentAttributeItem)node, ctx);
+			VisitSegmentAttributeItem(node, ctx);
 		}
 		[DelegateRequest(1, 116, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTablespaceClause( OraTablespaceClause node,TContext ctx)
 		{
-			BeforeChildrenSegmentAttributeItem((OraSegmentAttributeItem)node, ctx);
+			BeforeChildrenSegmentAttributeItem(node, ctx);
 		}
 		[DelegateRequest(1, 116, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTablespaceClause( OraTablespaceClause node,TContext ctx)
 		{
-			AfterChildrenSegmentAttributeItem((OraSegmentAttributeItem)node, ctx);
+			AfterChildrenSegmentAttributeItem(node, ctx);
 		}
 		[DelegateRequest(1, 116, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTablespaceClause( OraTablespaceClause node,TContext ctx)
 		{
-			EnterNodeSegmentAttributeItem((OraSegmentAttributeItem)node, ctx);
+			EnterNodeSegmentAttributeItem(node, ctx);
 		}
 		[DelegateRequest(1, 116, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTablespaceClause( OraTablespaceClause node,TContext ctx)
 		{
-			ExitNodeSegmentAttributeItem((OraSegmentAttributeItem)node, ctx);
+			ExitNodeSegmentAttributeItem(node, ctx);
 		}
 		/// <summary>
 		/// BUFFER_POOL, CELL_FLASH_CACHE, ENCRYPT and FLASH_CACHE all fall back to

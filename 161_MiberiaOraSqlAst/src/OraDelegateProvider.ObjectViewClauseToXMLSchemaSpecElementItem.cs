@@ -12,17 +12,17 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(489, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenEditionOption(OraEditionOption node, TContext ctx)
         {
-            AfterChildrenStartOption((SqlStartOption)node, ctx);
+            AfterChildrenStartOption(node, ctx);
         }
         [DelegateRequest(489, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEditionOption(OraEditionOption node, TContext ctx)
         {
-            EnterNodeStartOption((SqlStartOption)node, ctx);
+            EnterNodeStartOption(node, ctx);
         }
         [DelegateRequest(489, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEditionOption(OraEditionOption node, TContext ctx)
         {
-            ExitNodeStartOption((SqlStartOption)node, ctx);
+            ExitNodeStartOption(node, ctx);
         }
         [DelegateRequest(490, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitObjectViewClause(OraObjectViewClause node, TContext ctx)
@@ -252,27 +252,27 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(499, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitViewOptions(OraViewOptions node, TContext ctx)
         {
-            VisitViewOption((SqlViewOption)node, ctx);
+            VisitViewOption(node, ctx);
         }
         [DelegateRequest(499, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenViewOptions(OraViewOptions node, TContext ctx)
         {
-            BeforeChildrenViewOption((SqlViewOption)node, ctx);
+            BeforeChildrenViewOption(node, ctx);
         }
         [DelegateRequest(499, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenViewOptions(OraViewOptions node, TContext ctx)
         {
-            AfterChildrenViewOption((SqlViewOption)node, ctx);
+            AfterChildrenViewOption(node, ctx);
         }
         [DelegateRequest(499, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeViewOptions(OraViewOptions node, TContext ctx)
         {
-            EnterNodeViewOption((SqlViewOption)node, ctx);
+            EnterNodeViewOption(node, ctx);
         }
         [DelegateRequest(499, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeViewOptions(OraViewOptions node, TContext ctx)
         {
-            ExitNodeViewOption((SqlViewOption)node, ctx);
+            ExitNodeViewOption(node, ctx);
         }
         [DelegateRequest(500, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitViewOutOfLineOrAliasInline(OraViewOutOfLineOrAliasInline node, TContext ctx)

@@ -507,7 +507,7 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(1, 49, VisitorRequest.Visit)]
         protected virtual void VisitAlterCompileOption(OraAlterCompileOption node, TContext ctx)
         {
-            this.VisitCompound(((SqlCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
 
         /// <summary>
@@ -517,13 +517,13 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(1, 49, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterCompileOption(OraAlterCompileOption node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((SqlCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 49, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterCompileOption(OraAlterCompileOption node, TContext ctx)
         {
-            this.AfterChildrenCompound(((SqlCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
 
         /// <summary>
@@ -549,31 +549,31 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(1, 50, VisitorRequest.Visit)]
         protected virtual void VisitAlterEditionableOption(OraAlterEditionableOption node, TContext ctx)
         {
-            this.VisitCompound(((SqlCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
 
         [DelegateRequest(1, 50, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterEditionableOption(OraAlterEditionableOption node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((SqlCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 50, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterEditionableOption(OraAlterEditionableOption node, TContext ctx)
         {
-            this.AfterChildrenCompound(((SqlCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 50, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterEditionableOption(OraAlterEditionableOption node, TContext ctx)
         {
-            this.EnterNodeCompound(((SqlCompound)(node)), ctx);
+            this.EnterNodeCompound(node, ctx);
         }
 
         [DelegateRequest(1, 50, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterEditionableOption(OraAlterEditionableOption node, TContext ctx)
         {
-            this.ExitNodeCompound(((SqlCompound)(node)), ctx);
+            this.ExitNodeCompound(node, ctx);
         }
 
         /// <summary>
@@ -583,7 +583,7 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(1, 51, VisitorRequest.Visit)]
         protected virtual void VisitAlterEnableDisableOption(OraAlterEnableDisableOption node, TContext ctx)
         {
-            this.VisitCompound(((SqlCompound)(node)), ctx);
+            this.VisitCompound(node, ctx);
         }
 
         /// <summary>
@@ -593,13 +593,13 @@ namespace Miberia.Ora.Sql.Ast
         [DelegateRequest(1, 51, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterEnableDisableOption(OraAlterEnableDisableOption node, TContext ctx)
         {
-            this.BeforeChildrenCompound(((SqlCompound)(node)), ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 51, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterEnableDisableOption(OraAlterEnableDisableOption node, TContext ctx)
         {
-            this.AfterChildrenCompound(((SqlCompound)(node)), ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
     }
 }

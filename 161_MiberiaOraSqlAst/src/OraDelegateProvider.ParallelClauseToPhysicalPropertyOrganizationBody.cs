@@ -387,7 +387,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	[DelegateRequest(1, 1356, VisitorRequest.Visit)]
 	protected virtual void VisitPlRoutineElement(DMV.OraPlRoutineElement node, TContext ctx) 
 	{ 
-		this.VisitCompound((SqlCompound)node, ctx); 
+		this.VisitCompound(node, ctx); 
 
 	}
 
@@ -399,7 +399,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	[DelegateRequest(1, 1356, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenPlRoutineElement(DMV.OraPlRoutineElement node, TContext ctx) 
 	{ 
-		this.BeforeChildrenCompound((SqlCompound)node, ctx); 
+		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
@@ -410,7 +410,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	[DelegateRequest(1, 1356, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenPlRoutineElement(DMV.OraPlRoutineElement node, TContext ctx) 
 	{ 
-		this.AfterChildrenCompound((SqlCompound)node, ctx); 
+		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
@@ -421,7 +421,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	[DelegateRequest(1, 1356, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodePlRoutineElement(DMV.OraPlRoutineElement node, TContext ctx) 
 	{ 
-		this.EnterNodeCompound((SqlCompound)node, ctx); 
+		this.EnterNodeCompound(node, ctx); 
 
 	}
 
@@ -432,7 +432,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	[DelegateRequest(1, 1356, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodePlRoutineElement(DMV.OraPlRoutineElement node, TContext ctx) 
 	{ 
-		this.ExitNodeCompound((SqlCompound)node, ctx); 
+		this.ExitNodeCompound(node, ctx); 
 
 	}
 

@@ -187,31 +187,31 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest(1, 1080, VisitorRequest.Visit)]
     protected virtual void VisitArrayInteger(OraArrayInteger node, TContext ctx)
     {
-        VisitCompound((SqlCompound)node, ctx);
+        VisitCompound(node, ctx);
     }
 
     [DelegateRequest(1, 1080, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenArrayInteger(OraArrayInteger node, TContext ctx)
     {
-        BeforeChildrenCompound((SqlCompound)node, ctx);
+        BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 1080, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenArrayInteger(OraArrayInteger node, TContext ctx)
     {
-        AfterChildrenCompound((SqlCompound)node, ctx);
+        AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 1080, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeArrayInteger(OraArrayInteger node, TContext ctx)
     {
-        EnterNodeCompound((SqlCompound)node, ctx);
+        EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 1080, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeArrayInteger(OraArrayInteger node, TContext ctx)
     {
-        ExitNodeCompound((SqlCompound)node, ctx);
+        ExitNodeCompound(node, ctx);
     }
 
     /// <summary>
@@ -254,31 +254,31 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest(1, 1082, VisitorRequest.Visit)]
     protected virtual void VisitArrayStep(OraArrayStep node, TContext ctx)
     {
-        VisitCompound((SqlCompound)node, ctx);
+        VisitCompound(node, ctx);
     }
 
     [DelegateRequest(1, 1082, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenArrayStep(OraArrayStep node, TContext ctx)
     {
-        BeforeChildrenCompound((SqlCompound)node, ctx);
+        BeforeChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 1082, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenArrayStep(OraArrayStep node, TContext ctx)
     {
-        AfterChildrenCompound((SqlCompound)node, ctx);
+        AfterChildrenCompound(node, ctx);
     }
 
     [DelegateRequest(1, 1082, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeArrayStep(OraArrayStep node, TContext ctx)
     {
-        EnterNodeCompound((SqlCompound)node, ctx);
+        EnterNodeCompound(node, ctx);
     }
 
     [DelegateRequest(1, 1082, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeArrayStep(OraArrayStep node, TContext ctx)
     {
-        ExitNodeCompound((SqlCompound)node, ctx);
+        ExitNodeCompound(node, ctx);
     }
 
     /// <summary>

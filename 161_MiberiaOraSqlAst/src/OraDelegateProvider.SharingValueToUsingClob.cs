@@ -393,25 +393,25 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(326, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTableMemoptimize(OraTableMemoptimize node, TContext ctx)
 		{
-			this.BeforeChildrenCompound((SqlCompound)node, ctx);
+			this.BeforeChildrenCompound(node, ctx);
 		}
 		
 		[DelegateRequest(326, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTableMemoptimize(OraTableMemoptimize node, TContext ctx)
 		{
-			this.AfterChildrenCompound((SqlCompound)node, ctx);
+			this.AfterChildrenCompound(node, ctx);
 		}
 		
 		[DelegateRequest(326, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTableMemoptimize(OraTableMemoptimize node, TContext ctx)
 		{
-			this.EnterNodeCompound((SqlCompound)node, ctx);
+			this.EnterNodeCompound(node, ctx);
 		}
 		
 		[DelegateRequest(326, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTableMemoptimize(OraTableMemoptimize node, TContext ctx)
 		{
-			this.ExitNodeCompound((SqlCompound)node, ctx);
+			this.ExitNodeCompound(node, ctx);
 		}
 		
 		//
@@ -491,7 +491,7 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(329, VisitorRequest.Visit)]
 		protected virtual void VisitTableParent(OraTableParent node, TContext ctx)
 		{
-			this.VisitCompound((SqlCompound)node, ctx);
+			this.VisitCompound(node, ctx);
 		}
 		
 		/// <summary>
@@ -501,25 +501,25 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(329, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTableParent(OraTableParent node, TContext ctx)
 		{
-			this.BeforeChildrenCompound((SqlCompound)node, ctx);
+			this.BeforeChildrenCompound(node, ctx);
 		}
 		
 		[DelegateRequest(329, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTableParent(OraTableParent node, TContext ctx)
 		{
-			this.AfterChildrenCompound((SqlCompound)node, ctx);
+			this.AfterChildrenCompound(node, ctx);
 		}
 		
 		[DelegateRequest(329, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTableParent(OraTableParent node, TContext ctx)
 		{
-			this.EnterNodeCompound((SqlCompound)node, ctx);
+			this.EnterNodeCompound(node, ctx);
 		}
 		
 		[DelegateRequest(329, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTableParent(OraTableParent node, TContext ctx)
 		{
-			this.ExitNodeCompound((SqlCompound)node, ctx);
+			this.ExitNodeCompound(node, ctx);
 		}
 		
 		//

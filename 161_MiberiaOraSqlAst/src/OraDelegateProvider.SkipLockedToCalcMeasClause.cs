@@ -14,9 +14,9 @@ namespace Miberia.Ora.Sql.Ast
     /// overrides there also cover this Oracle statement.
     /// </summary>
     [DelegateRequest(1, 1124, VisitorRequest.EnterNode)]
-        protected virtual void EnterNodeSetTransactionStatement(OraSetTransactionStatement node, TContext ctx) => EnterNodeTransactionControlLanguage((SqlTransactionControlLanguage)node, ctx);
+        protected virtual void EnterNodeSetTransactionStatement(OraSetTransactionStatement node, TContext ctx) => EnterNodeTransactionControlLanguage(node, ctx);
         [DelegateRequest(1, 1124, VisitorRequest.ExitNode)]
-        protected virtual void ExitNodeSetTransactionStatement(OraSetTransactionStatement node, TContext ctx) => ExitNodeTransactionControlLanguage((SqlTransactionControlLanguage)node, ctx);
+        protected virtual void ExitNodeSetTransactionStatement(OraSetTransactionStatement node, TContext ctx) => ExitNodeTransactionControlLanguage(node, ctx);
         /// <summary>
         /// Kinds with no closer ANSI counterpart fall back to the compound handlers. Each phase
         /// maps to the matching compound phase: Visit to Visit, BeforeChildren to BeforeChildren,

@@ -187,26 +187,26 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// general hook only receives the node as SqlTriggerEvent.
 	/// </summary>
 	[DelegateRequest(1, 453, VisitorRequest.Visit)]
-	protected virtual void VisitDatabaseTriggerEvent(OraDatabaseTriggerEvent node, TContext ctx) { VisitTriggerEvent((SqlTriggerEvent)node, ctx); }
+	protected virtual void VisitDatabaseTriggerEvent(OraDatabaseTriggerEvent node, TContext ctx) { VisitTriggerEvent(node, ctx); }
 	[DelegateRequest(1, 453, VisitorRequest.BeforeChildren)]
-	protected virtual void BeforeChildrenDatabaseTriggerEvent(OraDatabaseTriggerEvent node, TContext ctx) { BeforeChildrenTriggerEvent((SqlTriggerEvent)node, ctx); }
+	protected virtual void BeforeChildrenDatabaseTriggerEvent(OraDatabaseTriggerEvent node, TContext ctx) { BeforeChildrenTriggerEvent(node, ctx); }
 	[DelegateRequest(1, 453, VisitorRequest.AfterChildren)]
-	protected virtual void AfterChildrenDatabaseTriggerEvent(OraDatabaseTriggerEvent node, TContext ctx) { AfterChildrenTriggerEvent((SqlTriggerEvent)node, ctx); }
+	protected virtual void AfterChildrenDatabaseTriggerEvent(OraDatabaseTriggerEvent node, TContext ctx) { AfterChildrenTriggerEvent(node, ctx); }
 	[DelegateRequest(1, 453, VisitorRequest.EnterNode)]
-	protected virtual void EnterNodeDatabaseTriggerEvent(OraDatabaseTriggerEvent node, TContext ctx) { EnterNodeTriggerEvent((SqlTriggerEvent)node, ctx); }
+	protected virtual void EnterNodeDatabaseTriggerEvent(OraDatabaseTriggerEvent node, TContext ctx) { EnterNodeTriggerEvent(node, ctx); }
 	[DelegateRequest(1, 453, VisitorRequest.ExitNode)]
-	protected virtual void ExitNodeDatabaseTriggerEvent(OraDatabaseTriggerEvent node, TContext ctx) { ExitNodeTriggerEvent((SqlTriggerEvent)node, ctx); }
+	protected virtual void ExitNodeDatabaseTriggerEvent(OraDatabaseTriggerEvent node, TContext ctx) { ExitNodeTriggerEvent(node, ctx); }
 
 	[DelegateRequest(1, 454, VisitorRequest.Visit)]
-	protected virtual void VisitDdlTriggerEvent(OraDdlTriggerEvent node, TContext ctx) { VisitTriggerEvent((SqlTriggerEvent)node, ctx); }
+	protected virtual void VisitDdlTriggerEvent(OraDdlTriggerEvent node, TContext ctx) { VisitTriggerEvent(node, ctx); }
 	[DelegateRequest(1, 454, VisitorRequest.BeforeChildren)]
-	protected virtual void BeforeChildrenDdlTriggerEvent(OraDdlTriggerEvent node, TContext ctx) { BeforeChildrenTriggerEvent((SqlTriggerEvent)node, ctx); }
+	protected virtual void BeforeChildrenDdlTriggerEvent(OraDdlTriggerEvent node, TContext ctx) { BeforeChildrenTriggerEvent(node, ctx); }
 	[DelegateRequest(1, 454, VisitorRequest.AfterChildren)]
-	protected virtual void AfterChildrenDdlTriggerEvent(OraDdlTriggerEvent node, TContext ctx) { AfterChildrenTriggerEvent((SqlTriggerEvent)node, ctx); }
+	protected virtual void AfterChildrenDdlTriggerEvent(OraDdlTriggerEvent node, TContext ctx) { AfterChildrenTriggerEvent(node, ctx); }
 	[DelegateRequest(1, 454, VisitorRequest.EnterNode)]
-	protected virtual void EnterNodeDdlTriggerEvent(OraDdlTriggerEvent node, TContext ctx) { EnterNodeTriggerEvent((SqlTriggerEvent)node, ctx); }
+	protected virtual void EnterNodeDdlTriggerEvent(OraDdlTriggerEvent node, TContext ctx) { EnterNodeTriggerEvent(node, ctx); }
 	[DelegateRequest(1, 454, VisitorRequest.ExitNode)]
-	protected virtual void ExitNodeDdlTriggerEvent(OraDdlTriggerEvent node, TContext ctx) { ExitNodeTriggerEvent((SqlTriggerEvent)node, ctx); }
+	protected virtual void ExitNodeDdlTriggerEvent(OraDdlTriggerEvent node, TContext ctx) { ExitNodeTriggerEvent(node, ctx); }
 
 	/// <summary>
 	/// The per-row timing option is treated as a plain compound node, not as an action time.

@@ -505,7 +505,7 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void VisitAlterAnyProcedureGrant(
             OraAlterAnyProcedureGrant node,
             TContext ctx)
-            => this.VisitAlterProcedureGrant((SqlAlterProcedureGrant)node, ctx);
+            => this.VisitAlterProcedureGrant(node, ctx);
 
         /// <summary>
         /// Pre execution of code for <c>OraAlterAnyProcedureGrant</c> nodes.
@@ -516,7 +516,7 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void BeforeChildrenAlterAnyProcedureGrant(
             OraAlterAnyProcedureGrant node,
             TContext ctx)
-            => this.BeforeChildrenAlterProcedureGrant((SqlAlterProcedureGrant)node, ctx);
+            => this.BeforeChildrenAlterProcedureGrant(node, ctx);
 
         /// <summary>
         /// Post execution of code for <c>OraAlterAnyProcedureGrant</c> nodes.
@@ -527,7 +527,7 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenAlterAnyProcedureGrant(
             OraAlterAnyProcedureGrant node,
             TContext ctx)
-            => this.AfterChildrenAlterProcedureGrant((SqlAlterProcedureGrant)node, ctx);
+            => this.AfterChildrenAlterProcedureGrant(node, ctx);
 
         /// <summary>
         /// Enter execution of code for <c>OraAlterAnyProcedureGrant</c> nodes.
@@ -538,7 +538,7 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void EnterNodeAlterAnyProcedureGrant(
             OraAlterAnyProcedureGrant node,
             TContext ctx)
-            => this.EnterNodeAlterProcedureGrant((SqlAlterProcedureGrant)node, ctx);
+            => this.EnterNodeAlterProcedureGrant(node, ctx);
 
         /// <summary>
         /// Exit execution of code for <c>OraAlterAnyProcedureGrant</c> nodes.
@@ -549,7 +549,7 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void ExitNodeAlterAnyProcedureGrant(
             OraAlterAnyProcedureGrant node,
             TContext ctx)
-            => this.ExitNodeAlterProcedureGrant((SqlAlterProcedureGrant)node, ctx);
+            => this.ExitNodeAlterProcedureGrant(node, ctx);
 
         /// <summary>
         /// Visit execution of code for <c>OraAlterAnyRoleGrant</c> nodes.

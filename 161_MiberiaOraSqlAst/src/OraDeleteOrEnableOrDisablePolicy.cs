@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         internal OraDeleteOrEnableOrDisablePolicy(OraDeleteDisableEnableKeyword keyw, SqlKeyword policy, SqlName policyName)
-          : this((OraDeleteOrEnableOrDisablePolicy.MemberValidation(keyw, policy, policyName) ? keyw : (OraDeleteDisableEnableKeyword)null), policy, policyName, 0)
+          : this((OraDeleteOrEnableOrDisablePolicy.MemberValidation(keyw, policy, policyName) ? keyw : null), policy, policyName, 0)
         {
         }
 
@@ -56,7 +56,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Checks members in declaration order (Keyw, Policy, PolicyName) and names only the
             // first null one found.
-            string paramName = (object)keyw == null ? "Keyw" : ((object)policy == null ? "Policy" : ((object)policyName == null ? "PolicyName" : (string)null));
+            string paramName = keyw == null ? "Keyw" : (policy == null ? "Policy" : (policyName == null ? "PolicyName" : null));
             if (paramName != null)
             {
                 throw new ArgumentNullException(paramName, "OraDeleteOrEnableOrDisablePolicy must not contain null members.");
@@ -87,7 +87,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <param name="policyName">SqlName value</param>
         [ExcludeFromCodeCoverage]
         internal OraDeleteOrEnableOrDisablePolicy(OraDeleteDisableEnableKeyword keyw, SqlKeyword policy, SqlName policyName, ref LocationInfo locationInfo)
-          : this(ref locationInfo, OraDeleteOrEnableOrDisablePolicy.MemberValidation(keyw, policy, policyName) ? keyw : (OraDeleteDisableEnableKeyword)null, policy, policyName)
+          : this(ref locationInfo, OraDeleteOrEnableOrDisablePolicy.MemberValidation(keyw, policy, policyName) ? keyw : null, policy, policyName)
         {
         }
 
@@ -194,7 +194,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Lazily filled by the Factory property; concurrent first access may build more than one
         /// instance, which is harmless because the factory holds no state.
         /// </summary>
-        private static NodeFactory factory = (NodeFactory)null;
+        private static NodeFactory factory = null;
 
         [ExcludeFromCodeCoverage]
         [Export(typeof(ISerializerDelegate))]
@@ -270,7 +270,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     // With an Origin, a null Keyw is allowed and means "keep the original" when
                     // Copy runs.
-                    if (Origin == null && (object)value == null)
+                    if (Origin == null && value == null)
                         throw new ArgumentNullException("value", "Keyw value can't be null.");
                     keyw = value;
                     SetModified();

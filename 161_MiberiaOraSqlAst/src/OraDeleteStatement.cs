@@ -29,7 +29,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         internal OraDeleteStatement(SqlKeyword delete, Option<SqlFromClause> fromClause, Option<SqlWhereClause> where, Option<SqlUsing> @using, Option<OraReturningClause> returningClause, Option<OraErrorLoggingClause> errorLogging) :
-			this ( MemberValidation ( delete ) ? delete : (SqlKeyword) null, fromClause, where, @using, returningClause, errorLogging, 0 )
+			this ( MemberValidation ( delete ) ? delete : null, fromClause, where, @using, returningClause, errorLogging, 0 )
 		{
         }
 
@@ -68,7 +68,7 @@ namespace Miberia.Ora.Sql.Ast
 		
 		[ExcludeFromCodeCoverage]
 		internal OraDeleteStatement(SqlKeyword delete, Option<SqlFromClause> fromClause, Option<SqlWhereClause> where, Option<SqlUsing> @using, Option<OraReturningClause> returningClause, Option<OraErrorLoggingClause> errorLogging, ref LocationInfo locationInfo) :
-			this ( ref locationInfo, MemberValidation ( delete ) ? delete : (SqlKeyword) null, fromClause, where, @using, returningClause, errorLogging )
+			this ( ref locationInfo, MemberValidation ( delete ) ? delete : null, fromClause, where, @using, returningClause, errorLogging )
 		{
         }
 

@@ -96,7 +96,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType => (int)OraConstants.DirectoryLocationSpecifier;        
+        protected override int AstType => OraConstants.DirectoryLocationSpecifier;        
 
         [ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot) {
@@ -219,7 +219,7 @@ namespace Miberia.Ora.Sql.Ast {
                 }
             }            
 
-            public override int TypeId => (int)OraConstants.DirectoryLocationSpecifier;            
+            public override int TypeId => OraConstants.DirectoryLocationSpecifier;            
 
             public SqlExpr DirectoryName {
                 get {

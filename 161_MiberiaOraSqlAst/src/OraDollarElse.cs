@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
 			private static bool MemberValidation(OraKeyword dollarElse, Sequence<ISqlStatement> statements)
 			{
 				// DollarElse is checked before Statements, so it is named when both are null.
-				string message = (object)dollarElse == null ? "DollarElse" : ((object)statements == null ? "Statements" : (string)null);
+				string message = dollarElse == null ? "DollarElse" : (statements == null ? "Statements" : null);
 				if (message != null)
 					throw new ArgumentNullException(message, "OraDollarElse must not contain null members.");
 				return true;
@@ -100,7 +100,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				get
 				{
-					return (int)OraConstants.DollarElse;
+					return OraConstants.DollarElse;
 				}
 			}
 
@@ -129,7 +129,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				get
 				{
-					return (Factory<OraDollarElse, OraDollarElse.Builder>)OraDollarElse.factory ?? (Factory<OraDollarElse, OraDollarElse.Builder>)(OraDollarElse.factory = new OraDollarElse.NodeFactory());
+					return (Factory<OraDollarElse, OraDollarElse.Builder>)OraDollarElse.factory ?? (OraDollarElse.factory = new OraDollarElse.NodeFactory());
 				}
 			}
 
@@ -138,14 +138,14 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				// A null argument keeps the current statements, so Copy cannot set them to null.
 				OraDollarElse oraDollarElse = OraEmit.Instance.CreateDollarElse(this.DollarElse, statements ?? this.Statements);
-				((Compound)this).TrackCopy((Compound)oraDollarElse, trackerTokenSource);
+            this.TrackCopy(oraDollarElse, trackerTokenSource);
 				return oraDollarElse;
 			}
 
 			[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 			protected override Compound Replace(ReplacerContext ctx)
 			{
-				return (Compound)OraEmit.Instance.CreateDollarElse(ctx.Apply<OraKeyword>(this.DollarElse), ctx.Apply<ISqlStatement>(this.Statements));
+				return OraEmit.Instance.CreateDollarElse(ctx.Apply<OraKeyword>(this.DollarElse), ctx.Apply<ISqlStatement>(this.Statements));
 			}
 
 			[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -153,7 +153,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				get
 				{
-					return (LanguageServices)OraLanguageServices.Instance;
+					return OraLanguageServices.Instance;
 				}
 			}
 
@@ -206,7 +206,7 @@ namespace Miberia.Ora.Sql.Ast
 
 				protected override OraDollarElse CreateObject(SerializerContext ctx)
 				{
-					return new OraDollarElse((OraKeyword)(object)ctx.Read(), Sequence<ISqlStatement>.Read(ctx), 0);
+					return new OraDollarElse((OraKeyword)ctx.Read(), Sequence<ISqlStatement>.Read(ctx), 0);
 				}
 			}
 
@@ -223,7 +223,7 @@ namespace Miberia.Ora.Sql.Ast
 				public Builder(OraDollarElse origin = null)
 				: base(origin)
 				{
-					if ((object)origin == null)
+					if (origin == null)
 						return;
 					this.statements = origin.Statements;
 				}
@@ -232,7 +232,7 @@ namespace Miberia.Ora.Sql.Ast
 				{
 					get
 					{
-						return (int)OraConstants.DollarElse;
+						return OraConstants.DollarElse;
 					}
 				}
 

@@ -27,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast
 			public Builder(OraDollarElsif origin = null)
 				: base(origin)
 			{
-				if ((object)origin != null)
+				if (origin != null)
 				{
                     // Assigning Value directly bypasses the setter's null check and does not mark
                     // the builder modified.
@@ -82,7 +82,7 @@ namespace Miberia.Ora.Sql.Ast
 
 			protected override OraDollarElsif BuildImpl()
 			{
-                if ((object)Origin != null)
+                if (Origin != null)
                 {
                     // With an origin, the copy keeps the origin's keywords and passes the copy
                     // tracker token so the new node is linked to its source.

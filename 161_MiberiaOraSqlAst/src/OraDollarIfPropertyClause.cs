@@ -25,7 +25,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal OraDollarIfPropertyClause(OraKeyword dollarIf, SqlExpr conditionalExpression, OraKeyword dollarThen, Zenletia.Common.AST.Sequence<IOraPropertyClause> thenProperties, Zenletia.Common.AST.Option<OraDollarIfPropertyElse> @else, OraKeyword dollarEnd)
-          : this(OraDollarIfPropertyClause.MemberValidation(dollarIf, conditionalExpression, dollarThen, thenProperties, dollarEnd) ? dollarIf : (OraKeyword) null, conditionalExpression, dollarThen, thenProperties, @else, dollarEnd, 0)
+          : this(OraDollarIfPropertyClause.MemberValidation(dollarIf, conditionalExpression, dollarThen, thenProperties, dollarEnd) ? dollarIf : null, conditionalExpression, dollarThen, thenProperties, @else, dollarEnd, 0)
         {
         }
 
@@ -34,7 +34,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Checks members in declaration order and reports only the first null one; Else is not
             // checked because an absent else branch is carried by the Option, not by null.
-            string paramName = dollarIf == null ? "DollarIf" : (conditionalExpression == null ? "ConditionalExpression" : (dollarThen == null ? "DollarThen" : (thenProperties == null ? "ThenProperties" : (dollarEnd == null ? "DollarEnd" : (string) null))));
+            string paramName = dollarIf == null ? "DollarIf" : (conditionalExpression == null ? "ConditionalExpression" : (dollarThen == null ? "DollarThen" : (thenProperties == null ? "ThenProperties" : (dollarEnd == null ? "DollarEnd" : null))));
             if (paramName != null)
                 throw new ArgumentNullException(paramName, "OraDollarIfPropertyClause must not contain null members.");
             return true;
@@ -54,7 +54,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal OraDollarIfPropertyClause(OraKeyword dollarIf, SqlExpr conditionalExpression, OraKeyword dollarThen, Zenletia.Common.AST.Sequence<IOraPropertyClause> thenProperties, Zenletia.Common.AST.Option<OraDollarIfPropertyElse> @else, OraKeyword dollarEnd, ref LocationInfo locationInfo)
-          : this(ref locationInfo, OraDollarIfPropertyClause.MemberValidation(dollarIf, conditionalExpression, dollarThen, thenProperties, dollarEnd) ? dollarIf : (OraKeyword) null, conditionalExpression, dollarThen, thenProperties, @else, dollarEnd)
+          : this(ref locationInfo, OraDollarIfPropertyClause.MemberValidation(dollarIf, conditionalExpression, dollarThen, thenProperties, dollarEnd) ? dollarIf : null, conditionalExpression, dollarThen, thenProperties, @else, dollarEnd)
         {
         }
 
@@ -155,7 +155,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraDollarIfPropertyClause Copy(SqlExpr conditionalExpression = null, Zenletia.Common.AST.Sequence<IOraPropertyClause> thenProperties = null, Option<OraDollarIfPropertyElse>? @else = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             OraDollarIfPropertyClause node = OraEmit.Instance.CreateDollarIfPropertyClause(this.DollarIf, conditionalExpression ?? this.ConditionalExpression, this.DollarThen, thenProperties ?? this.ThenProperties, @else.HasValue ? @else.Value : this.Else, this.DollarEnd);
-            this.TrackCopy((Zenletia.Common.AST.Compound) node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
@@ -164,7 +164,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Every member, keywords included, goes through the replacer, unlike Copy, which keeps
             // the keywords.
-            return (Compound) OraEmit.Instance.CreateDollarIfPropertyClause(ctx.Apply<OraKeyword>(this.DollarIf), ctx.Apply<SqlExpr>(this.ConditionalExpression), ctx.Apply<OraKeyword>(this.DollarThen), ctx.Apply<IOraPropertyClause>(this.ThenProperties), ctx.Apply<OraDollarIfPropertyElse>(this.Else), ctx.Apply<OraKeyword>(this.DollarEnd));
+            return OraEmit.Instance.CreateDollarIfPropertyClause(ctx.Apply<OraKeyword>(this.DollarIf), ctx.Apply<SqlExpr>(this.ConditionalExpression), ctx.Apply<OraKeyword>(this.DollarThen), ctx.Apply<IOraPropertyClause>(this.ThenProperties), ctx.Apply<OraDollarIfPropertyElse>(this.Else), ctx.Apply<OraKeyword>(this.DollarEnd));
         }
 
         [ExcludeFromCodeCoverage]
@@ -268,7 +268,7 @@ namespace Miberia.Ora.Sql.Ast
                     // later when the node is built.
                     if (sqlExpr == null)
                         throw new ArgumentNullException("value", "ConditionalExpression value can't be null.");
-                    this.conditionalExpression.SetValue(sqlExpr, (BaseBuilder) this);
+                    this.conditionalExpression.SetValue(sqlExpr, this);
                 }
             }
 
@@ -279,12 +279,12 @@ namespace Miberia.Ora.Sql.Ast
 
             public void SetConditionalExpressionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr
             {
-                this.conditionalExpression.SetBuilder((IAstBuilder<SqlExpr>) builder, (BaseBuilder) this);
+                this.conditionalExpression.SetBuilder((IAstBuilder<SqlExpr>) builder, this);
             }
 
             public MemberProxy<SqlExpr> GetConditionalExpressionSlot()
             {
-                return BaseBuilder.CreateMemberProxy<OraDollarIfPropertyClause.Builder, SqlExpr>(this, (BaseBuilder.MemberAccessor<SqlExpr, OraDollarIfPropertyClause.Builder>) ((OraDollarIfPropertyClause.Builder builder) => ref builder.conditionalExpression));
+                return BaseBuilder.CreateMemberProxy<OraDollarIfPropertyClause.Builder, SqlExpr>(this, (OraDollarIfPropertyClause.Builder builder) => ref builder.conditionalExpression);
             }
 
             public SequenceBuilder<IOraPropertyClause> ThenPropertiesBuilder

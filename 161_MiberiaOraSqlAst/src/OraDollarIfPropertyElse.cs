@@ -19,7 +19,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal OraDollarIfPropertyElse(OraKeyword dollarElse, Zenletia.Common.AST.Sequence<IOraPropertyClause> properties)
-          : this(OraDollarIfPropertyElse.MemberValidation(dollarElse, properties) ? dollarElse : (OraKeyword) null, properties, 0)
+          : this(OraDollarIfPropertyElse.MemberValidation(dollarElse, properties) ? dollarElse : null, properties, 0)
         {
         }
 
@@ -27,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast
         private static bool MemberValidation(OraKeyword dollarElse, Zenletia.Common.AST.Sequence<IOraPropertyClause> properties)
         {
             // Reports the first null member only; an empty Properties sequence is allowed.
-            string paramName = dollarElse == null ? "DollarElse" : (properties == null ? "Properties" : (string) null);
+            string paramName = dollarElse == null ? "DollarElse" : (properties == null ? "Properties" : null);
             if (paramName != null)
                 throw new ArgumentNullException(paramName, "OraDollarIfPropertyElse must not contain null members.");
             return true;
@@ -43,7 +43,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal OraDollarIfPropertyElse(OraKeyword dollarElse, Zenletia.Common.AST.Sequence<IOraPropertyClause> properties, ref LocationInfo locationInfo)
-          : this(ref locationInfo, OraDollarIfPropertyElse.MemberValidation(dollarElse, properties) ? dollarElse : (OraKeyword) null, properties)
+          : this(ref locationInfo, OraDollarIfPropertyElse.MemberValidation(dollarElse, properties) ? dollarElse : null, properties)
         {
         }
 
@@ -129,14 +129,14 @@ namespace Miberia.Ora.Sql.Ast
         public OraDollarIfPropertyElse Copy(Zenletia.Common.AST.Sequence<IOraPropertyClause> properties = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             OraDollarIfPropertyElse node = OraEmit.Instance.CreateDollarIfPropertyElse(this.DollarElse, properties ?? this.Properties);
-            this.TrackCopy((Zenletia.Common.AST.Compound) node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
-            return (Compound) OraEmit.Instance.CreateDollarIfPropertyElse(ctx.Apply<OraKeyword>(this.DollarElse), ctx.Apply<IOraPropertyClause>(this.Properties));
+            return OraEmit.Instance.CreateDollarIfPropertyElse(ctx.Apply<OraKeyword>(this.DollarElse), ctx.Apply<IOraPropertyClause>(this.Properties));
         }
 
         [ExcludeFromCodeCoverage]
@@ -232,7 +232,7 @@ namespace Miberia.Ora.Sql.Ast
                     this.SetModified();
                     // Clearing the cached builder makes the assigned sequence the one BuildImpl
                     // uses.
-                    this.propertiesBuilder = (SequenceBuilder<IOraPropertyClause>) null;
+                    this.propertiesBuilder = null;
                 }
             }
 
@@ -248,7 +248,7 @@ namespace Miberia.Ora.Sql.Ast
                 }
                 catch (ArgumentNullException ex)
                 {
-                    throw this.GetMissingMemberException((Exception) ex);
+                    throw this.GetMissingMemberException(ex);
                 }
             }
         }

@@ -35,7 +35,7 @@ namespace Miberia.Ora.Sql.Ast
         private static Boolean MemberValidation( SqlName indexTypeName ) {
             // Only the index type name is checked; the three Option members need no null check, so
             // this is the one required child.
-            if ( (Object)indexTypeName == null ) throw new ArgumentNullException( nameof( IndexTypeName ), "OraDomainIndexClause must not contain null members." );
+            if (indexTypeName == null ) throw new ArgumentNullException( nameof( IndexTypeName ), "OraDomainIndexClause must not contain null members." );
             return true;
         }
 

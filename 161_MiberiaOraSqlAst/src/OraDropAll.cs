@@ -27,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         private static Boolean MemberValidation( SqlKeyword drop ) {
-            if ( (Object)drop == null ) throw new ArgumentNullException( nameof( Drop ), "OraDropAll must not contain null members." );
+            if (drop == null ) throw new ArgumentNullException( nameof( Drop ), "OraDropAll must not contain null members." );
             return true;
         }
 

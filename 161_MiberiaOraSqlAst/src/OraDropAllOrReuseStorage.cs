@@ -136,7 +136,7 @@ public class OraDropAllOrReuseStorage : OraCompound, Miberia.AnsiSql.AST.ISqlTru
 			// The choice writes its own variant tag before its value, and Choice.Read on the read
 			// side expects that exact layout.
 			node.DropAllOrReuse.Serialize(ctx);
-			ctx.Write(((OraKeyword)(node.Storage)));
+			ctx.Write(node.Storage);
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -113,7 +113,7 @@ internal class Serializer : Compound.CompoundSerializer<OraDropAnyContextGrant>
 		drop == null ? "Drop" :
 		any == null ? "Any" :
 		context == null ? "Context" :
-		(string)null;
+        null;
 	if (arg != null) throw new System.ArgumentNullException(arg, "OraDropAnyContextGrant must not contain null members.");
 	return true;
 }

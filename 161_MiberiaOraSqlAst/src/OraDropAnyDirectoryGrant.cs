@@ -113,7 +113,7 @@ internal class Serializer : Compound.CompoundSerializer<OraDropAnyDirectoryGrant
 		drop == null ? "Drop" :
 		any == null ? "Any" :
 		directory == null ? "Directory" :
-		(string)null;
+        null;
 	if (arg != null) throw new System.ArgumentNullException(arg, "OraDropAnyDirectoryGrant must not contain null members.");
 	return true;
 }

@@ -113,7 +113,7 @@ internal class Serializer : Compound.CompoundSerializer<OraDropAnyEditionGrant>
 		drop == null ? "Drop" :
 		any == null ? "Any" :
 		edition == null ? "Edition" :
-		(string)null;
+        null;
 	if (arg != null) throw new System.ArgumentNullException(arg, "OraDropAnyEditionGrant must not contain null members.");
 	return true;
 }

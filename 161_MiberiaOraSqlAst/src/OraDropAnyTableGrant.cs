@@ -39,7 +39,7 @@ namespace Miberia.Ora.Sql.Ast
           SqlKeyword drop,
           SqlKeyword any,
           SqlKeyword table)
-          : this(OraDropAnyTableGrant.MemberValidation(drop, any, table) ? drop : (SqlKeyword) null, any, table, 0)
+          : this(OraDropAnyTableGrant.MemberValidation(drop, any, table) ? drop : null, any, table, 0)
         {
         }
 
@@ -55,7 +55,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Only the first null member is reported, checked in the order Drop, Any, Table. With
             // both Drop and Table null, the exception names "Drop".
-            string str = drop == null ? "Drop" : (any == null ? "Any" : (table == null ? "Table" : (string) null));
+            string str = drop == null ? "Drop" : (any == null ? "Any" : (table == null ? "Table" : null));
             if (str != null)
                 throw new ArgumentNullException(str, "OraDropAnyTableGrant must not contain null members.");
             return true;
@@ -86,7 +86,7 @@ namespace Miberia.Ora.Sql.Ast
           SqlKeyword any,
           SqlKeyword table,
           ref LocationInfo locationInfo)
-          : this(ref locationInfo, OraDropAnyTableGrant.MemberValidation(drop, any, table) ? drop : (SqlKeyword) null, any, table)
+          : this(ref locationInfo, OraDropAnyTableGrant.MemberValidation(drop, any, table) ? drop : null, any, table)
         {
         }
 
@@ -173,7 +173,7 @@ namespace Miberia.Ora.Sql.Ast
             // The copy shares the same keyword children and goes through the emitter. TrackCopy
             // then links the new node to this one for the given token source.
             OraDropAnyTableGrant node = OraEmit.Instance.CreateDropAnyTableGrant(this.Drop, this.Any, this.Table);
-            this.TrackCopy((Compound)node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
@@ -182,11 +182,11 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Each child passes through the replacer context before the node is rebuilt, so a
             // replaced keyword shows up in the new node.
-            return (Compound)OraEmit.Instance.CreateDropAnyTableGrant(ctx.Apply<SqlKeyword>(this.Drop), ctx.Apply<SqlKeyword>(this.Any), ctx.Apply<SqlKeyword>(this.Table));
+            return OraEmit.Instance.CreateDropAnyTableGrant(ctx.Apply<SqlKeyword>(this.Drop), ctx.Apply<SqlKeyword>(this.Any), ctx.Apply<SqlKeyword>(this.Table));
         }
 
         [ExcludeFromCodeCoverage]
-        public override LanguageServices Services => (LanguageServices)OraLanguageServices.Instance;
+        public override LanguageServices Services => OraLanguageServices.Instance;
 
         static OraDropAnyTableGrant() => InitToken = OraLanguageServices.InitToken;
 

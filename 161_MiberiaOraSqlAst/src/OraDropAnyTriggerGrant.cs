@@ -39,7 +39,7 @@ namespace Miberia.Ora.Sql.Ast
           SqlKeyword drop,
           SqlKeyword any,
           SqlKeyword trigger)
-          : this(OraDropAnyTriggerGrant.MemberValidation(drop, any, trigger) ? drop : (SqlKeyword) null, any, trigger, 0)
+          : this(OraDropAnyTriggerGrant.MemberValidation(drop, any, trigger) ? drop : null, any, trigger, 0)
         {
         }
 
@@ -55,7 +55,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Nulls are checked in the order Drop, Any, Trigger, and only the first one found is
             // named. For example, Any and Trigger both null reports "Any".
-            string str = drop == null ? "Drop" : (any == null ? "Any" : (trigger == null ? "Trigger" : (string) null));
+            string str = drop == null ? "Drop" : (any == null ? "Any" : (trigger == null ? "Trigger" : null));
             if (str != null)
                 throw new ArgumentNullException(str, "OraDropAnyTriggerGrant must not contain null members.");
             return true;
@@ -85,7 +85,7 @@ namespace Miberia.Ora.Sql.Ast
           SqlKeyword any,
           SqlKeyword trigger,
           ref LocationInfo locationInfo)
-          : this(ref locationInfo, OraDropAnyTriggerGrant.MemberValidation(drop, any, trigger) ? drop : (SqlKeyword) null, any, trigger)
+          : this(ref locationInfo, OraDropAnyTriggerGrant.MemberValidation(drop, any, trigger) ? drop : null, any, trigger)
         {
         }
 
@@ -172,7 +172,7 @@ namespace Miberia.Ora.Sql.Ast
             // The new node reuses the same child keywords. TrackCopy records the origin against
             // the optional token source.
             OraDropAnyTriggerGrant node = OraEmit.Instance.CreateDropAnyTriggerGrant(this.Drop, this.Any, this.Trigger);
-            this.TrackCopy((Compound)node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
@@ -181,11 +181,11 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Children go through ctx.Apply first, so substitutions made by the replacer appear in
             // the rebuilt node.
-            return (Compound)OraEmit.Instance.CreateDropAnyTriggerGrant(ctx.Apply<SqlKeyword>(this.Drop), ctx.Apply<SqlKeyword>(this.Any), ctx.Apply<SqlKeyword>(this.Trigger));
+            return OraEmit.Instance.CreateDropAnyTriggerGrant(ctx.Apply<SqlKeyword>(this.Drop), ctx.Apply<SqlKeyword>(this.Any), ctx.Apply<SqlKeyword>(this.Trigger));
         }
 
         [ExcludeFromCodeCoverage]
-        public override LanguageServices Services => (LanguageServices)OraLanguageServices.Instance;
+        public override LanguageServices Services => OraLanguageServices.Instance;
 
         static OraDropAnyTriggerGrant() => InitToken = OraLanguageServices.InitToken;
 

@@ -38,7 +38,7 @@ namespace Miberia.Ora.Sql.Ast
           SqlKeyword drop,
           SqlKeyword any,
           SqlKeyword view)
-          : this(OraDropAnyViewGrant.MemberValidation(drop, any, view) ? drop : (SqlKeyword) null, any, view, 0)
+          : this(OraDropAnyViewGrant.MemberValidation(drop, any, view) ? drop : null, any, view, 0)
         {
         }
 
@@ -54,7 +54,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The null check order is Drop, Any, View, and only the first null is named. With Drop
             // and View both null, the exception says "Drop".
-            string str = drop == null ? "Drop" : (any == null ? "Any" : (view == null ? "View" : (string) null));
+            string str = drop == null ? "Drop" : (any == null ? "Any" : (view == null ? "View" : null));
             if (str != null)
                 throw new ArgumentNullException(str, "OraDropAnyViewGrant must not contain null members.");
             return true;
@@ -84,7 +84,7 @@ namespace Miberia.Ora.Sql.Ast
           SqlKeyword any,
           SqlKeyword view,
           ref LocationInfo locationInfo)
-          : this(ref locationInfo, OraDropAnyViewGrant.MemberValidation(drop, any, view) ? drop : (SqlKeyword) null, any, view)
+          : this(ref locationInfo, OraDropAnyViewGrant.MemberValidation(drop, any, view) ? drop : null, any, view)
         {
         }
 
@@ -170,7 +170,7 @@ namespace Miberia.Ora.Sql.Ast
             // The copy shares the child keywords. TrackCopy ties it to this node through the
             // optional token source.
             OraDropAnyViewGrant node = OraEmit.Instance.CreateDropAnyViewGrant(this.Drop, this.Any, this.View);
-            this.TrackCopy((Compound)node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
@@ -178,11 +178,11 @@ namespace Miberia.Ora.Sql.Ast
         protected override Compound Replace(ReplacerContext ctx)
         {
             // Each child is mapped through the replacer context before the node is rebuilt.
-            return (Compound)OraEmit.Instance.CreateDropAnyViewGrant(ctx.Apply<SqlKeyword>(this.Drop), ctx.Apply<SqlKeyword>(this.Any), ctx.Apply<SqlKeyword>(this.View));
+            return OraEmit.Instance.CreateDropAnyViewGrant(ctx.Apply<SqlKeyword>(this.Drop), ctx.Apply<SqlKeyword>(this.Any), ctx.Apply<SqlKeyword>(this.View));
         }
 
         [ExcludeFromCodeCoverage]
-        public override LanguageServices Services => (LanguageServices)OraLanguageServices.Instance;
+        public override LanguageServices Services => OraLanguageServices.Instance;
 
         static OraDropAnyViewGrant() => InitToken = OraLanguageServices.InitToken;
 

@@ -38,7 +38,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Only the first null member is reported, checked in declaration order: with both any
             // and dimension null, the exception names "Any".
-            string missingMember = (object)drop == null ? "Drop" : (object)any == null ? "Any" : (object)attribute == null ? "Attribute" : (object)dimension == null ? "Dimension" : null;
+            string missingMember = drop == null ? "Drop" : any == null ? "Any" : attribute == null ? "Attribute" : dimension == null ? "Dimension" : null;
             if ((object)missingMember != null)
                 throw new ArgumentNullException(missingMember, "OraDropAttributeDimensionGrant must not contain null members.");
             return true;
@@ -180,7 +180,7 @@ namespace Miberia.Ora.Sql.Ast
         	{
         		// A builder opened from an existing node returns a copy of that node and ignores
         		// whatever the builder has collected.
-        		if ((object)Origin != null) 
+        		if (Origin != null) 
         			return Origin.Copy(CopyTrackerToken);
         			
         	    try

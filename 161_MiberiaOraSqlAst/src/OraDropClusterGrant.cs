@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The first null member found, in the order drop, any, cluster, becomes the parameter
             // name of the exception.
-            string missingMember = (object)drop == null ? "Drop" : (object)any == null ? "Any" : (object)cluster == null ? "Cluster" : null;
+            string missingMember = drop == null ? "Drop" : any == null ? "Any" : cluster == null ? "Cluster" : null;
             if ((object)missingMember != null)
                 throw new ArgumentNullException(missingMember, "OraDropClusterGrant must not contain null members.");
             return true;
@@ -168,7 +168,7 @@ namespace Miberia.Ora.Sql.Ast
         	{
         		// With an origin node set, the build result is a copy of that origin, and the
         		// builder's own state is not used.
-        		if ((object)Origin != null) 
+        		if (Origin != null) 
         			return Origin.Copy(CopyTrackerToken);
         			
         	    try

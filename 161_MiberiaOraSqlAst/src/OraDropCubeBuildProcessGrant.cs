@@ -39,7 +39,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Members are checked in declaration order and only the first null is named: with cube
             // and process both null, the message names "Cube".
-            string missingMember = (object)drop == null ? "Drop" : (object)any == null ? "Any" : (object)cube == null ? "Cube" : (object)build == null ? "Build" : (object)process == null ? "Process" : null;
+            string missingMember = drop == null ? "Drop" : any == null ? "Any" : cube == null ? "Cube" : build == null ? "Build" : process == null ? "Process" : null;
             if ((object)missingMember != null)
                 throw new ArgumentNullException(missingMember, "OraDropCubeBuildProcessGrant must not contain null members.");
             return true;
@@ -178,7 +178,7 @@ namespace Miberia.Ora.Sql.Ast
         	{
         		// A builder with an origin returns a copy of that origin and ignores its own
         		// collected comments.
-        		if ((object)Origin != null) 
+        		if (Origin != null) 
         			return Origin.Copy(CopyTrackerToken);
         			
         	    try

@@ -26,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Checks in slot order and reports only the first null member, so with Drop and
             // Profile both null the exception names Drop.
-            var offendingMemberName = drop is null ? nameof( Drop ) : any is null ? nameof( Any ) : sql is null ? nameof( Sql ) : profile is null ? nameof( Profile ) : (string?)null;
+            var offendingMemberName = drop is null ? nameof( Drop ) : any is null ? nameof( Any ) : sql is null ? nameof( Sql ) : profile is null ? nameof( Profile ) : null;
             if (offendingMemberName != null)
                 throw new System.ArgumentNullException(offendingMemberName, "OraDropSqlProfileGrant must not contain null members.");
             else

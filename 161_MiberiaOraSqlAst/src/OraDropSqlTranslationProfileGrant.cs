@@ -25,7 +25,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Checks in slot order and reports only the first null member, so with Any and
             // TranslationProfile both null the exception names Any.
-            var offendingMemberName = drop is null ? nameof( Drop ) : any is null ? nameof( Any ) : translationProfile is null ? nameof( TranslationProfile ) : (string?)null;
+            var offendingMemberName = drop is null ? nameof( Drop ) : any is null ? nameof( Any ) : translationProfile is null ? nameof( TranslationProfile ) : null;
             if (offendingMemberName != null)
                 throw new System.ArgumentNullException(offendingMemberName, "OraDropSqlTranslationProfileGrant must not contain null members.");
             else

@@ -289,7 +289,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateAlterSessionParallel(enableDisableForceKeyword,
                 SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Parallel, comments),
                 dmlDdlQueryKeyword,
-            ((parallel2 ?? alterSessionParallelParallel2DefaultValue) ? (SqlKeyword)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Parallel, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty),
+            ((parallel2 ?? alterSessionParallelParallel2DefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Parallel, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty),
             Zenletia.Common.AST.Option.New(number));
         }
 
@@ -471,9 +471,9 @@ namespace Miberia.Ora.Sql.Ast
             // paired; passing true for only one gives an unbalanced clause, and leaving both null
             // gives neither.
             return CreateAddColumnClause(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Add, comments),
-                ((lpar ?? addColumnClauseLparDefaultValue) ? (SqlPunctuator)SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
+                ((lpar ?? addColumnClauseLparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
                 columns ?? Zenletia.Common.AST.Sequence<ISqlTableElement, SqlComma>.Empty,
-                ((rpar ?? addColumnClauseRparDefaultValue) ? (SqlPunctuator)SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
+                ((rpar ?? addColumnClauseRparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
                 properties ?? Zenletia.Common.AST.Sequence<OraColumnProperty>.Empty,
                 Zenletia.Common.AST.Option.New(outOfLinePartStorage));
         }

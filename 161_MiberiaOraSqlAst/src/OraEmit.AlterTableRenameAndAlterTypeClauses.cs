@@ -211,7 +211,7 @@ namespace Miberia.Ora.Sql.Ast
             SqlPunctuator lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             // A null name list is replaced by a list built from a null sequence, so the node
             // always holds a list object while the parentheses around it are always emitted.
-            SqlNameList names = nameList ?? SqlEmit.Instance.NameList((Sequence<SqlName, SqlComma>)null);
+            SqlNameList names = nameList ?? SqlEmit.Instance.NameList(null);
             SqlPunctuator rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             return CreateUniqueWithNameList(unique, lpar, names, rpar);
         }

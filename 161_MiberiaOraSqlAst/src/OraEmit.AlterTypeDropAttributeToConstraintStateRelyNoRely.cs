@@ -26,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
             // must be balanced. A null attribute list becomes Empty rather than null. The same
             // comments value is attached to every keyword and punctuator created here, so it
             // appears on each emitted token.
-            return CreateAlterTypeDropAttribute(SqlAst.SqlEmit.Instance.Keyword(SqlAst.Keyword.Drop, comments), SqlAst.SqlEmit.Instance.Keyword(SqlAst.Keyword.Attribute, comments), (lpar ?? this.alterTypeDropAttributeLparDefaultValue) ? SqlAst.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Lpar, comments) : Ar.Option<SqlAst.SqlPunctuator>.Empty, ((object)attributes != null) ? attributes : Ar.Sequence<SqlAst.SqlName, SqlAst.SqlComma>.Empty, (rpar ?? this.alterTypeDropAttributeRparDefaultValue) ? SqlAst.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Rpar, comments) : Ar.Option<SqlAst.SqlPunctuator>.Empty, Ar.Option.New(dependentHandling));
+            return CreateAlterTypeDropAttribute(SqlAst.SqlEmit.Instance.Keyword(SqlAst.Keyword.Drop, comments), SqlAst.SqlEmit.Instance.Keyword(SqlAst.Keyword.Attribute, comments), (lpar ?? this.alterTypeDropAttributeLparDefaultValue) ? SqlAst.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Lpar, comments) : Ar.Option<SqlAst.SqlPunctuator>.Empty, (attributes != null) ? attributes : Ar.Sequence<SqlAst.SqlName, SqlAst.SqlComma>.Empty, (rpar ?? this.alterTypeDropAttributeRparDefaultValue) ? SqlAst.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Rpar, comments) : Ar.Option<SqlAst.SqlPunctuator>.Empty, Ar.Option.New(dependentHandling));
         }
 
         [ExcludeFromCodeCoverage()]
@@ -85,7 +85,7 @@ namespace Miberia.Ora.Sql.Ast
             // This follows the same rules as AlterTypeDropAttribute. Lpar and rpar are resolved
             // separately against their own default fields, and a null attribute list becomes the
             // Empty sequence of column definitions.
-            return CreateAlterTypeModifyAttribute(SqlAst.SqlEmit.Instance.Keyword(SqlAst.Keyword.Modify, comments), SqlAst.SqlEmit.Instance.Keyword(SqlAst.Keyword.Attribute, comments), (lpar ?? this.alterTypeModifyAttributeLparDefaultValue) ? SqlAst.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Lpar, comments) : Ar.Option<SqlAst.SqlPunctuator>.Empty, ((object)attributes != null) ? attributes : Ar.Sequence<SqlAst.SqlColumnDefinition, SqlAst.SqlComma>.Empty, (rpar ?? this.alterTypeModifyAttributeRparDefaultValue) ? SqlAst.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Rpar, comments) : Ar.Option<SqlAst.SqlPunctuator>.Empty, Ar.Option.New(dependentHandling));
+            return CreateAlterTypeModifyAttribute(SqlAst.SqlEmit.Instance.Keyword(SqlAst.Keyword.Modify, comments), SqlAst.SqlEmit.Instance.Keyword(SqlAst.Keyword.Attribute, comments), (lpar ?? this.alterTypeModifyAttributeLparDefaultValue) ? SqlAst.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Lpar, comments) : Ar.Option<SqlAst.SqlPunctuator>.Empty, (attributes != null) ? attributes : Ar.Sequence<SqlAst.SqlColumnDefinition, SqlAst.SqlComma>.Empty, (rpar ?? this.alterTypeModifyAttributeRparDefaultValue) ? SqlAst.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Rpar, comments) : Ar.Option<SqlAst.SqlPunctuator>.Empty, Ar.Option.New(dependentHandling));
         }
 
         [ExcludeFromCodeCoverage()]

@@ -156,7 +156,7 @@ public partial class OraEmit : Emit
 	public OraCtasColumnName CtasColumnName(SqlName name, Sequence<OraColumnConstraintSequence> inlineConstraints = default(Sequence<OraColumnConstraintSequence>))
 	{
 		// A null constraint list becomes Sequence.Empty so the node never holds a null sequence.
-		return CreateCtasColumnName(name, ((object)inlineConstraints == null) ? Sequence<OraColumnConstraintSequence>.Empty : inlineConstraints);
+		return CreateCtasColumnName(name, (inlineConstraints == null) ? Sequence<OraColumnConstraintSequence>.Empty : inlineConstraints);
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -333,7 +333,7 @@ public partial class OraEmit : Emit
 	{
 		// Each parenthesis is emitted or left out on its own flag, so one may appear without the
 		// other; the option list falls back to Sequence.Empty when null.
-		return CreateIdentitySequenceOptions(((!lpar.HasValue ? identitySequenceOptionsLparDefaultValue : lpar.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty), ((object)commonSequenceOption == null) ? Sequence<ISqlCommonSequenceGeneratorOption>.Empty : commonSequenceOption, ((!rpar.HasValue ? identitySequenceOptionsRparDefaultValue : rpar.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty));
+		return CreateIdentitySequenceOptions(((!lpar.HasValue ? identitySequenceOptionsLparDefaultValue : lpar.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty), (commonSequenceOption == null) ? Sequence<ISqlCommonSequenceGeneratorOption>.Empty : commonSequenceOption, ((!rpar.HasValue ? identitySequenceOptionsRparDefaultValue : rpar.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty));
 	}
 
 	[ExcludeFromCodeCoverage]

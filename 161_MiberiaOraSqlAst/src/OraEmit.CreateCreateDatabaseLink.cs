@@ -14,7 +14,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraCreateDatabaseLink CreateDatabaseLink(SqlName dbLink, bool? shared = default, bool? @public = default, Sequence<OraDbLinkProperty> properties = default, SqlUsing usingClause = default, Comments comments = default)
-            => CreateCreateDatabaseLink(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Create, comments), (shared ?? createDatabaseLinkSharedDefaultValue) ? Instance.Keyword(Ast.Keyword.Shared, comments) : Option<OraKeyword>.Empty, (@public ?? createDatabaseLinkPublicDefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Public, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Database, comments), Instance.Keyword(Ast.Keyword.Link, comments), dbLink, (object)properties != null ? properties : Sequence<OraDbLinkProperty>.Empty, Option.New(usingClause));
+            => CreateCreateDatabaseLink(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Create, comments), (shared ?? createDatabaseLinkSharedDefaultValue) ? Instance.Keyword(Ast.Keyword.Shared, comments) : Option<OraKeyword>.Empty, (@public ?? createDatabaseLinkPublicDefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Public, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Database, comments), Instance.Keyword(Ast.Keyword.Link, comments), dbLink, properties != null ? properties : Sequence<OraDbLinkProperty>.Empty, Option.New(usingClause));
         /// <summary>
         /// The parameters are in the same order the keywords appear in the statement.
         /// </summary>

@@ -206,7 +206,7 @@ namespace Miberia.Ora.Sql.Ast
 			// always holds a SqlNameList object. The PARTITION keyword comes from OraEmit while
 			// BY, RANGE and the parentheses come from SqlEmit; all of them share the one comments
 			// value.
-			return this.CreatePartitionByRange(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Partition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Range, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), columns ?? SqlEmit.Instance.NameList((Zenletia.Common.AST.Sequence<SqlName, SqlComma>)null), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Option.New<OraPartitionByInterval>(interval));
+			return this.CreatePartitionByRange(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Partition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Range, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), columns ?? SqlEmit.Instance.NameList(null), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Option.New<OraPartitionByInterval>(interval));
 		}
 		[ExcludeFromCodeCoverage()]
 		internal OraPartitionByRange CreatePartitionByRange(OraKeyword partition, SqlKeyword by, SqlKeyword range, SqlPunctuator lpar, SqlNameList columns, SqlPunctuator rpar, Option<OraPartitionByInterval> interval)
@@ -300,7 +300,7 @@ namespace Miberia.Ora.Sql.Ast
 			// A null tablespaces argument becomes a name list built from a null sequence, in the
 			// same way as the range columns. STORE is an Oracle keyword from OraEmit and IN is a
 			// shared keyword from SqlEmit.
-			return this.CreateStoreIn(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Store, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), tablespaces ?? SqlEmit.Instance.NameList((Zenletia.Common.AST.Sequence<SqlName, SqlComma>)null), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
+			return this.CreateStoreIn(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Store, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), tablespaces ?? SqlEmit.Instance.NameList(null), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[ExcludeFromCodeCoverage()]
 		internal OraStoreIn CreateStoreIn(OraKeyword store, SqlKeyword @in, SqlPunctuator lpar, SqlNameList tablespaces, SqlPunctuator rpar)

@@ -94,10 +94,10 @@ namespace Miberia.Ora.Sql.Ast
             // the default is true. For example, plus true and minus null with a false minus
             // default gives "+" with no "-".
             return CreatePosSpecIncrement(
-                    (pointer ?? posSpecIncrementPointerDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Pointer, comments) : (Option<SqlPunctuator>)Option<SqlPunctuator>.Empty,
-                    (plus ?? posSpecIncrementPlusDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Plus, comments) : (Option<SqlOperator>)Option<SqlOperator>.Empty,
-                    (minus ?? posSpecIncrementMinusDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Minus, comments) : (Option<SqlOperator>)Option<SqlOperator>.Empty,
-                    (increment ?? posSpecIncrementIncrementDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Increment, comments) : (Option<SqlKeyword>)Option<SqlKeyword>.Empty,
+                    (pointer ?? posSpecIncrementPointerDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Pointer, comments) : Option<SqlPunctuator>.Empty,
+                    (plus ?? posSpecIncrementPlusDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Plus, comments) : Option<SqlOperator>.Empty,
+                    (minus ?? posSpecIncrementMinusDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Minus, comments) : Option<SqlOperator>.Empty,
+                    (increment ?? posSpecIncrementIncrementDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Increment, comments) : Option<SqlKeyword>.Empty,
                     Option.New<SqlLiteral>(incrementValue)
                     );
         }
@@ -262,7 +262,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraDetectedNewline DetectedNewline(bool? detected = null, Comments comments = default)
         {
             return CreateDetectedNewline(
-                    (detected ?? detectedNewlineDetectedDefaultValue) ? (Option<OraKeyword>)Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Detected, comments) : (Option<OraKeyword>)Option<OraKeyword>.Empty,
+                    (detected ?? detectedNewlineDetectedDefaultValue) ? (Option<OraKeyword>)Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Detected, comments) : Option<OraKeyword>.Empty,
                     Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Newline, comments)
                     );
         }
@@ -284,7 +284,7 @@ namespace Miberia.Ora.Sql.Ast
                     Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Enclosed, comments),
                     SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
                     @string,
-                    (and ?? enclosedByAndDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.And, comments) : (Option<SqlKeyword>)Option<SqlKeyword>.Empty,
+                    (and ?? enclosedByAndDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.And, comments) : Option<SqlKeyword>.Empty,
                     Option.New<SqlLiteral>(string2)
                     );
         }

@@ -54,7 +54,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraNullifNoNullifDefaultifKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -69,7 +69,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraObjectNameKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -84,7 +84,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraOnlyOrWriteKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -99,7 +99,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraOperator(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -114,7 +114,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraOrderClusterKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -129,7 +129,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraOverridingOrFinalOrInstantiableKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -144,7 +144,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraPartitionSubpartitionKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -159,7 +159,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraPartialOrFullKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -174,7 +174,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraPhysicalAttributeTypeKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -189,7 +189,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraPlFunctionDescriptionKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -204,7 +204,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraPrecheckOrNoPrecheckKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -219,7 +219,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraPreservePurgeKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -234,7 +234,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraPrivilegeKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -249,7 +249,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraProcedureOrFunctionKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -264,7 +264,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraPunctuator(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -277,7 +277,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraReadWriteKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -292,7 +292,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraReferencingOptionKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -307,7 +307,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraRefreshMethodKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -322,7 +322,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraRefreshOnOptionKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -337,7 +337,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraRestrictReferencePragmaKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -352,7 +352,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraReturnReturningKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -365,7 +365,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraRowColumnKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -380,7 +380,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraRowCountBulkRowCountKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -393,7 +393,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraRowIdTypeKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -408,7 +408,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraRowNoRowDependenciesKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -421,7 +421,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraRowTableKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -434,7 +434,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraRowTypeTypeKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -449,7 +449,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraScalarTableKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -462,7 +462,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraScaleShardKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -477,7 +477,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraScnOrTimestampKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -492,7 +492,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraSecureBasicFileKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -507,7 +507,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraSizeClauseKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -520,7 +520,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraSortOrNoSortKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -535,7 +535,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraSpatialTypesKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -550,7 +550,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraSqlPercentKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -563,7 +563,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraStrictLaxKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -578,7 +578,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraTableScopeKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -591,7 +591,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraTdoStructKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -606,7 +606,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraTimezoneAbbrRegionKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -619,7 +619,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraToTimestampKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -632,7 +632,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraTrimSpecKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -645,7 +645,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraTypeAliasKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -660,7 +660,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraUniqueBitmapMultivalueKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -673,7 +673,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraUnitKindKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -686,7 +686,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraUpdatedAllKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -701,7 +701,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraUsableUnusableKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -716,7 +716,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraValidateNoValidateKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -729,7 +729,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraValueOrIsKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -744,7 +744,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraValuesIndicesPairsKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -759,7 +759,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraVariableFixedKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -774,7 +774,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraVisibleOrInvisibleKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -789,7 +789,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraXmlElementNameFormKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -804,7 +804,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraXmlSerializeDocumentContentKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -817,7 +817,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraXmlTypesKeyword(
                     kind
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -832,7 +832,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraQStringLiteral(
                     value
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;
@@ -848,7 +848,7 @@ namespace Miberia.Ora.Sql.Ast
             var result =
                 new OraUStringLiteral(
                     value
-                  , ref CreateEmitMetadata((LanguageServices)OraLanguageServices.Instance, comments, ref metadata)
+                  , ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata)
                 );
 
             return result;

@@ -249,7 +249,7 @@ namespace Miberia.Ora.Sql.Ast
             return this.CreateReturningClause(
                       keyword
                     , exprSequence ?? Sequence<SqlExpr, SqlComma>.Empty
-                    , retuningIntoClause ?? SqlEmit.Instance.Into((Sequence<SqlArgumentBase, SqlComma>)null)
+                    , retuningIntoClause ?? SqlEmit.Instance.Into(null)
                     );
         }
 

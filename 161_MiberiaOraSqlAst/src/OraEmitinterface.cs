@@ -306,7 +306,7 @@ public partial class OraEmit
         // Both the name and the description are empty here, so the node has no first token to take
         // a source location from. An empty location is therefore passed explicitly. Any other case
         // lets the constructor derive the location from its children.
-        if (!ident.HasValue && ((Zenletia.Common.AST.Compound)partitionDescription).GetStart() is null)
+        if (!ident.HasValue && partitionDescription.GetStart() is null)
         {
             // The default LocationInfo serves as the empty location. It is a local only because
             // the constructor takes it by ref.

@@ -122,7 +122,7 @@ namespace Miberia.Ora.Sql.Ast
             // A null argument keeps the existing Keyword node. A value builds a fresh keyword node
             // with default comments. Builder passes a non-nullable enum here, which converts to a
             // nullable with a value, so a builder with an origin always gets a new keyword node.
-            var node = OraEmit.Instance.CreateCommonSequence((((System.Nullable<CommonSequenceKeyword>) keyword).HasValue)? OraEmit.Instance.CommonSequenceKeyword(keyword.Value, default(Comments)): this.Keyword);
+            var node = OraEmit.Instance.CreateCommonSequence((keyword.HasValue)? OraEmit.Instance.CommonSequenceKeyword(keyword.Value, default(Comments)): this.Keyword);
             this.TrackCopy(node, trackerTokenSource);
             return node;
         }
@@ -210,7 +210,7 @@ namespace Miberia.Ora.Sql.Ast
             protected override OraCommonSequence BuildImpl()
             {
                 if (this.Origin != null)
-                    return (OraCommonSequence)this.Origin.Copy(keyword, this.CopyTrackerToken);
+                    return this.Origin.Copy(keyword, this.CopyTrackerToken);
                 try
                 {
                     // Without an origin, the node is built from the enum and the builder's
@@ -426,7 +426,7 @@ this.extendKeyword = origin.ExtendKeyword;
             protected override OraCommonSequenceScaleShardOption BuildImpl()
             {
                 if (this.Origin != null)
-                    return (OraCommonSequenceScaleShardOption)this.Origin.Copy(keyword, extendKeyword, this.CopyTrackerToken);
+                    return this.Origin.Copy(keyword, extendKeyword, this.CopyTrackerToken);
                 try
                 {
                     // Reaching this point with a null member makes the emitter's validation throw.

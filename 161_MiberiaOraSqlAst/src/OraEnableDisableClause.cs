@@ -82,7 +82,7 @@ namespace Miberia.Ora.Sql.Ast
             // Null checks run in member order, so a missing keyword is reported before a missing
             // constraint. A Choice whose Value is null counts as missing, as does a default Choice
             // with nothing selected.
-            var paramName = enableDisableKeyword == null ? "EnableDisableKeyword" : constraint.Value == null ? "Constraint" : (string)null;
+            var paramName = enableDisableKeyword == null ? "EnableDisableKeyword" : constraint.Value == null ? "Constraint" : null;
             if (paramName != null)
                 throw new ArgumentNullException(paramName, "OraEnableDisableClause must not contain null members.");
             return true;
@@ -260,7 +260,7 @@ namespace Miberia.Ora.Sql.Ast
                 exceptionsClause.HasValue ? exceptionsClause.Value : ExceptionsClause,
                 cascade.HasValue ? cascade.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Cascade : Option.Empty : Cascade
             );
-            ((Compound) this).TrackCopy((Compound) n, trackerTokenSource);
+            this.TrackCopy(n, trackerTokenSource);
             return n;
         }
         

@@ -23,7 +23,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(OraBadDiscardLogfileKeyword @keyword)
         {
-            var nullName = ((System.Object)@keyword == null) ? "Keyword" : null;
+            var nullName = (@keyword == null) ? "Keyword" : null;
             if (nullName != null) throw new System.ArgumentNullException(nullName, "OraEtOutputFilesOption must not contain null members.");
             return true;
         }
@@ -83,7 +83,7 @@ namespace Miberia.Ora.Sql.Ast
             // A null argument, or an Option? with no value, keeps the current member. The Option?
             // wrapper is what lets a caller pass an explicitly empty Option to clear a directory
             // or file name, which a plain null could not express.
-            var result = OraEmit.Instance.CreateEtOutputFilesOption((((System.Object)keyword == null ? this.Keyword : keyword)), (directory.HasValue ? directory.Value : this.Directory), (fileName.HasValue ? fileName.Value : this.FileName));
+            var result = OraEmit.Instance.CreateEtOutputFilesOption(((keyword == null ? this.Keyword : keyword)), (directory.HasValue ? directory.Value : this.Directory), (fileName.HasValue ? fileName.Value : this.FileName));
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -19,7 +19,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(Sequence<OraEtOutputFiles> outputFilesOptions)
         {
-            var nullName = ((System.Object)outputFilesOptions == null) ? "OutputFilesOptions" : null;
+            var nullName = (outputFilesOptions == null) ? "OutputFilesOptions" : null;
             if (nullName != null) throw new System.ArgumentNullException(nullName, "OraEtOutputFilesSequence must not contain null members.");
             return true;
         }

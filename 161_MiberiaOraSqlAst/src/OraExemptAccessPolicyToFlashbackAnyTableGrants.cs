@@ -191,7 +191,7 @@ namespace Miberia.Ora.Sql.Ast
             var copy = OraEmit.Instance.CreateExemptAccessPolicyGrant
             (Exempt, Access, Policy);
             TrackCopy(copy, trackerTokenSource);
-            return (OraExemptAccessPolicyGrant)copy;
+            return copy;
         }
 
         [ExcludeFromCodeCoverage]
@@ -250,9 +250,9 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void WriteChildren(OraExemptAccessPolicyGrant node, SerializerContext ctx)
             {
-                ctx.Write((OraKeyword)node.Exempt);
-                ctx.Write((SqlKeyword)node.Access);
-                ctx.Write((SqlKeyword)node.Policy);
+                ctx.Write(node.Exempt);
+                ctx.Write(node.Access);
+                ctx.Write(node.Policy);
             }
 
             protected override OraExemptAccessPolicyGrant CreateObject(SerializerContext ctx)
@@ -456,7 +456,7 @@ namespace Miberia.Ora.Sql.Ast
             var copy = OraEmit.Instance.CreateExemptRedactionPolicyGrant
             (Exempt, Redaction, Policy);
             TrackCopy(copy, trackerTokenSource);
-            return (OraExemptRedactionPolicyGrant)copy;
+            return copy;
         }
 
         [ExcludeFromCodeCoverage]
@@ -502,9 +502,9 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void WriteChildren(OraExemptRedactionPolicyGrant node, SerializerContext ctx)
             {
-                ctx.Write((OraKeyword)node.Exempt);
-                ctx.Write((OraKeyword)node.Redaction);
-                ctx.Write((SqlKeyword)node.Policy);
+                ctx.Write(node.Exempt);
+                ctx.Write(node.Redaction);
+                ctx.Write(node.Policy);
             }
 
             protected override OraExemptRedactionPolicyGrant CreateObject(SerializerContext ctx)
@@ -706,7 +706,7 @@ namespace Miberia.Ora.Sql.Ast
             var copy = OraEmit.Instance.CreateFlashbackAnyTableGrant
             (Flashback, Any, Table);
             TrackCopy(copy, trackerTokenSource);
-            return (OraFlashbackAnyTableGrant)copy;
+            return copy;
         }
 
         [ExcludeFromCodeCoverage]
@@ -752,9 +752,9 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void WriteChildren(OraFlashbackAnyTableGrant node, SerializerContext ctx)
             {
-                ctx.Write((OraKeyword)node.Flashback);
-                ctx.Write((SqlKeyword)node.Any);
-                ctx.Write((SqlKeyword)node.Table);
+                ctx.Write(node.Flashback);
+                ctx.Write(node.Any);
+                ctx.Write(node.Table);
             }
 
             protected override OraFlashbackAnyTableGrant CreateObject(SerializerContext ctx)

@@ -266,7 +266,7 @@ namespace Miberia.Ora.Sql.Ast {
                 return GetBuilder(factory, ref nowaitWaitSkipLocked);
 			}
 			public OraNowaitOrWaitOrSkipLocked.Builder GetNowaitWaitSkipLockedBuilder() {
-				return GetNowaitWaitSkipLockedBuilder((IBuilderFactory<OraNowaitOrWaitOrSkipLocked, OraNowaitOrWaitOrSkipLocked.Builder>) OraNowaitOrWaitOrSkipLocked.Factory);
+				return GetNowaitWaitSkipLockedBuilder(OraNowaitOrWaitOrSkipLocked.Factory);
 			}
 			public void SetNowaitWaitSkipLockedBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraNowaitOrWaitOrSkipLocked {
 				nowaitWaitSkipLocked.SetBuilder(builder, this);

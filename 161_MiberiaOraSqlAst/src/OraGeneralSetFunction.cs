@@ -231,7 +231,7 @@ namespace Miberia.Ora.Sql.Ast
     [ExcludeFromCodeCoverage]
     public new OraGeneralSetFunction Copy(OraAggregateFuncKeyword keyword = default, System.Nullable<Option<SqlSetQuantifier>> setQuantifier = default, SqlExpr valueExpression = default, System.Nullable<Option<OraOverAnalyticClause>> overAnalyticClause = default, Tools::ICopyTrackerTokenSource trackerTokenSource = default) {
       // Lpar and Rpar are always reused from this node and cannot be replaced through Copy.
-      var node = OraEmit.Instance.CreateGeneralSetFunction((object) keyword != null ? keyword : this.Keyword, Lpar, setQuantifier.HasValue ? (Option<SqlSetQuantifier>) setQuantifier : SetQuantifier, valueExpression != null ? valueExpression : ValueExpression, Rpar, overAnalyticClause.HasValue ? (Option<OraOverAnalyticClause>) overAnalyticClause : OverAnalyticClause);
+      var node = OraEmit.Instance.CreateGeneralSetFunction(keyword != null ? keyword : this.Keyword, Lpar, setQuantifier.HasValue ? (Option<SqlSetQuantifier>) setQuantifier : SetQuantifier, valueExpression != null ? valueExpression : ValueExpression, Rpar, overAnalyticClause.HasValue ? (Option<OraOverAnalyticClause>) overAnalyticClause : OverAnalyticClause);
       TrackCopy(node, trackerTokenSource);
       return node;
     }

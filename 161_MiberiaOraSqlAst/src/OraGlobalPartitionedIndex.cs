@@ -96,7 +96,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType => (int)OraConstants.GlobalPartitionedIndex;        
+        protected override int AstType => OraConstants.GlobalPartitionedIndex;        
 
         [ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot) {
@@ -186,7 +186,7 @@ namespace Miberia.Ora.Sql.Ast {
                 }
             }            
 
-            public override int TypeId => (int)OraConstants.GlobalPartitionedIndex;            
+            public override int TypeId => OraConstants.GlobalPartitionedIndex;            
 
             /// <summary>
             /// The choice builder is created lazily from the current choice. Setting RangeOrHash

@@ -232,7 +232,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override OraHierLeadLagClause CreateObject(SerializerContext ctx)
             {
-                return new OraHierLeadLagClause((OraMemberExpression)(object)ctx.Read(), (SqlKeyword)(object)ctx.Read(), (SqlExpr)(object)ctx.Read(), Option<OraWithInLevelParentAcross>.Read(ctx), 0);
+                return new OraHierLeadLagClause((OraMemberExpression)ctx.Read(), (SqlKeyword)ctx.Read(), (SqlExpr)ctx.Read(), Option<OraWithInLevelParentAcross>.Read(ctx), 0);
             }
         }
 

@@ -212,7 +212,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override OraHierLeadLagExpression CreateObject(SerializerContext ctx)
             {
-                return new OraHierLeadLagExpression((OraHierLeadLagKeyword)(object)ctx.Read(), (SqlPunctuator)(object)ctx.Read(), (OraHierLeadLagClause)(object)ctx.Read(), (SqlPunctuator)(object)ctx.Read(), 0);
+                return new OraHierLeadLagExpression((OraHierLeadLagKeyword)ctx.Read(), (SqlPunctuator)ctx.Read(), (OraHierLeadLagClause)ctx.Read(), (SqlPunctuator)ctx.Read(), 0);
             }
         }
 

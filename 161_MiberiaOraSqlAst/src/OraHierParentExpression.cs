@@ -386,7 +386,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     // Rejects null so that an unset member can only come from never assigning it,
                     // not from assigning null.
-                    this.memberExpression.SetValue(((OraMemberExpression)(value ?? throw new System.ArgumentNullException("value", "MemberExpression value can't be null."))), this);
+                    this.memberExpression.SetValue(value ?? throw new System.ArgumentNullException("value", "MemberExpression value can't be null."), this);
                 }
             }
             
@@ -420,7 +420,7 @@ namespace Miberia.Ora.Sql.Ast
             {
                 // The accessor returns a reference to the field, so the proxy reads and writes the
                 // builder's own member rather than a copy of it.
-                return ArtAST.BaseBuilder.CreateMemberProxy<OraHierParentExpression.Builder, OraMemberExpression>(this, ((ArtAST.BaseBuilder.MemberAccessor<OraMemberExpression, OraHierParentExpression.Builder>)((Builder nv) => ref nv.memberExpression)));
+                return ArtAST.BaseBuilder.CreateMemberProxy<OraHierParentExpression.Builder, OraMemberExpression>(this, (Builder nv) => ref nv.memberExpression);
             }
             
             protected override OraHierParentExpression BuildImpl()

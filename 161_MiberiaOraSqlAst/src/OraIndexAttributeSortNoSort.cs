@@ -155,7 +155,7 @@ namespace Miberia.Ora.Sql.Ast
             // Goes through OraEmit, so a replacement keyword is validated like a new node.
             var result = OraEmit.Instance
                 .CreateIndexAttributeSortNoSort(
-                    (object?)sortNoSort == null ? this.SortNoSort : sortNoSort);
+                    sortNoSort == null ? this.SortNoSort : sortNoSort);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -34,7 +34,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Validation checks the value held inside the Choice; a default Choice with no value
             // counts as null.
-            string paramName = (object)compression.Value == null ? "Compression" : (string)null;
+            string paramName = compression.Value == null ? "Compression" : null;
             if (paramName != null)
             {
                 throw new ArgumentNullException(paramName, "OraIndexCompression must not contain null members.");
@@ -146,7 +146,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Lazy singleton, set on first access to Factory.
         /// </summary>
-        private static NodeFactory factory = (NodeFactory)null;
+        private static NodeFactory factory = null;
 
         [ExcludeFromCodeCoverage]
         [Export(typeof(ISerializerDelegate))]
@@ -220,7 +220,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     // A Choice is never null itself, so emptiness is tested through Value; with an
                     // Origin, an empty Choice is allowed and Copy keeps the original.
-                    if (Origin == null && (object)value.Value == null)
+                    if (Origin == null && value.Value == null)
                         throw new ArgumentNullException("value", "Compression value can't be null.");
                     compression = value;
                     SetModified();

@@ -269,7 +269,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     if (origin.Dimension.HasValue)
                     {
-                        this.dimension = (Boolean?)origin.Dimension.HasValue;
+                        this.dimension = origin.Dimension.HasValue;
                     }
                 }
             }

@@ -141,7 +141,7 @@ namespace Miberia.Ora.Sql.Ast
             // Null arguments fall back to the current table, so Copy() with no arguments
             // reproduces this node; Copy cannot be used to clear the table.
             OraInsertionTargetTableExpression copy = OraEmit.Instance.CreateInsertionTargetTableExpression(tableExpression ?? TableExpression);
-            ((Zenletia.Common.AST.Compound)this).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 

@@ -291,12 +291,12 @@ namespace Miberia.Ora.Sql.Ast {
                 if (Origin != null) {
                     // The nested builder's result wins when present; otherwise the stored list is
                     // used, and if both are null Copy keeps the origin's list.
-                    return Origin.Copy((Sequence<OraJsonObjectArray>)objectArrayBuilder?.Build() ?? objectArray, CopyTrackerToken);
+                    return Origin.Copy((objectArrayBuilder?.Build()) ?? objectArray, CopyTrackerToken);
                 }
                 try {
                     // Without an origin, a null list makes the emitter throw
                     // ArgumentNullException, which is turned into a missing-member error.
-                    return OraEmit.Instance.JsonObjectKeySequence((Sequence<OraJsonObjectArray>)objectArrayBuilder?.Build() ?? objectArray);
+                    return OraEmit.Instance.JsonObjectKeySequence((objectArrayBuilder?.Build()) ?? objectArray);
                 } catch (System.ArgumentNullException ex) {
                     throw GetMissingMemberException(ex);
                 }

@@ -93,7 +93,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int AstType
         {
-            get { return (int)OraConstants.JsonTableColumnsValue; }
+            get { return OraConstants.JsonTableColumnsValue; }
         }
 
         [ExcludeFromCodeCoverage]
@@ -229,7 +229,7 @@ namespace Miberia.Ora.Sql.Ast
 
             public override int TypeId
             {
-                get { return (int)OraConstants.JsonTableColumnsValue; }
+                get { return OraConstants.JsonTableColumnsValue; }
             }
 
             public SequenceBuilder<SqlJsonTableBehavior> ErrorBehaviourBuilder

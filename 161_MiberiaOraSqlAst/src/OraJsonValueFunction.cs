@@ -210,7 +210,7 @@ namespace Miberia.Ora.Sql.Ast
 				onEmptyClause: onEmptyClause != null ? onEmptyClause.Value : this.OnEmptyClause,
 				onMismatchClause: onMismatchClause ?? this.OnMismatchClause,
 				rpar: this.Rpar);
-			((Compound)this).TrackCopy(res, trackerTokenSource);
+            this.TrackCopy(res, trackerTokenSource);
 			return res;
 		}
 

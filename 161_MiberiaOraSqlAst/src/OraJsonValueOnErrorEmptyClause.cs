@@ -221,7 +221,7 @@ namespace Miberia.Ora.Sql.Ast
                     errorNullDefault = origin.ErrorNullDefault;
                     if (origin.Literal.HasValue)
                         this.literal = origin.Literal.Value;
-                    emptyErrorKeyword = (EmptyErrorKeyword)((Miberia.AnsiSql.AST.SqlKeyword)origin.EmptyErrorKeyword).Kind;
+                    emptyErrorKeyword = (EmptyErrorKeyword)origin.EmptyErrorKeyword.Kind;
                 }
             }
 

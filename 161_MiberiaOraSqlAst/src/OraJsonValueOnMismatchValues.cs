@@ -29,7 +29,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// The first null member found names the exception, checked in order Lpar, Values,
 			// Rpar, so a call with several nulls reports only the earliest.
-			string argumentName = (object)lpar == null ? "Lpar" : (object)values == null ? "Values" : (object)rpar == null ? "Rpar" : null;
+			string argumentName = lpar == null ? "Lpar" : values == null ? "Values" : rpar == null ? "Rpar" : null;
 			if (argumentName != null)
 				throw new ArgumentNullException(argumentName, "OraJsonValueOnMismatchValues must not contain null members.");
 			return true;

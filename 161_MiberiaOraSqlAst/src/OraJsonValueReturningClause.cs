@@ -30,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// Ascii is left out of the check because it is an Option and may be empty; only
 			// Returning and ReturnType are required.
-			string argumentName = (object)returning == null ? "Returning" : (object)returnType == null ? "ReturnType" : null;
+			string argumentName = returning == null ? "Returning" : returnType == null ? "ReturnType" : null;
 			if (argumentName != null)
 				throw new ArgumentNullException(argumentName, "OraJsonValueReturningClause must not contain null members.");
 			return true;

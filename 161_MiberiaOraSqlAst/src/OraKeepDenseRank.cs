@@ -43,7 +43,7 @@ namespace Miberia.Ora.Sql.Ast
 				keyword == null ? "Keyword" :
 				orderBy == null ? "OrderBy" :
 				rpar == null ? "Rpar" :
-				(string)null;
+                null;
 			if(error != null)
 				throw new System.ArgumentNullException(error, "OraKeepDenseRank must not contain null members.");
 			return true;

@@ -173,7 +173,7 @@ namespace Miberia.Ora.Sql.Ast
             var result = OraEmit.Instance.CreateLoaderTransform((columnName ?? this.ColumnName), this.From, (transformOption ?? this.TransformOption));
             // Records the copy against the token source so edits can be traced back to the node it
             // came from.
-            TrackCopy(result, (Zenletia.Common.Tools.ICopyTrackerTokenSource)trackerTokenSource);
+            TrackCopy(result, trackerTokenSource);
             return result;
         }
         

@@ -146,7 +146,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraLoaderTransformNull Copy(Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var result = OraEmit.Instance.CreateLoaderTransformNull(this.Null);
-            TrackCopy(result, (Zenletia.Common.Tools.ICopyTrackerTokenSource)trackerTokenSource);
+            TrackCopy(result, trackerTokenSource);
             return result;
         }
         

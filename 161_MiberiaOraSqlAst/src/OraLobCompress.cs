@@ -259,7 +259,7 @@ namespace Miberia.Ora.Sql.Ast
             {
                 if (origin != default(OraLobCompress))
                 {
-                    highMediumLowKeyword = ((OraLobCompress)origin).HighMediumLowKeyword;
+                    highMediumLowKeyword = origin.HighMediumLowKeyword;
                 }
             }
 
@@ -300,7 +300,7 @@ namespace Miberia.Ora.Sql.Ast
 
                     // With an origin the result is a tracked copy, so the Compress keyword of the
                     // original is preserved.
-                    return ((OraLobCompress)(this.Origin)).Copy(highMediumLowKeyword, CopyTrackerToken);
+                    return this.Origin.Copy(highMediumLowKeyword, CopyTrackerToken);
                 }
                 try
                 {

@@ -208,7 +208,7 @@ namespace Miberia.Ora.Sql.Ast
             {
                 if (origin != default(OraLobCompressionClause))
                 {
-                    keywordOrLobCompress = ((OraLobCompressionClause)origin).KeywordOrLobCompress;
+                    keywordOrLobCompress = origin.KeywordOrLobCompress;
                 }
             }
 
@@ -262,14 +262,14 @@ namespace Miberia.Ora.Sql.Ast
                     Zenletia.Common.AST.Choice<OraKeyword, OraLobCompress> arg0;
                     // Builds the nested builder first and stores the result back, so the builder's
                     // field reflects what was actually used.
-                    arg0 = (keywordOrLobCompressBuilder != default(Zenletia.Common.AST.ChoiceBuilder<OraKeyword, OraLobCompress>))? (keywordOrLobCompress = ((Zenletia.Common.AST.BaseBuilder<Zenletia.Common.AST.Choice<OraKeyword, OraLobCompress>>)(keywordOrLobCompressBuilder)).Build()) : keywordOrLobCompress;
-                    return ((OraLobCompressionClause)(this.Origin)).Copy(keywordOrLobCompress: (Zenletia.Common.AST.Choice<OraKeyword, OraLobCompress>)(arg0), trackerTokenSource: CopyTrackerToken);
+                    arg0 = (keywordOrLobCompressBuilder != default(Zenletia.Common.AST.ChoiceBuilder<OraKeyword, OraLobCompress>))? (keywordOrLobCompress = keywordOrLobCompressBuilder.Build()) : keywordOrLobCompress;
+                    return this.Origin.Copy(keywordOrLobCompress: arg0, trackerTokenSource: CopyTrackerToken);
                 }
                 try
                 {
                     // Same precedence as the origin path: a nested builder's result wins over the
                     // stored choice.
-                    return OraEmit.Instance.LobCompressionClause((keywordOrLobCompressBuilder != default(Zenletia.Common.AST.ChoiceBuilder<OraKeyword, OraLobCompress>))? ((Zenletia.Common.AST.Choice<OraKeyword, OraLobCompress>)(keywordOrLobCompress = ((Zenletia.Common.AST.BaseBuilder<Zenletia.Common.AST.Choice<OraKeyword, OraLobCompress>>)(keywordOrLobCompressBuilder)).Build())) : keywordOrLobCompress);
+                    return OraEmit.Instance.LobCompressionClause((keywordOrLobCompressBuilder != default(Zenletia.Common.AST.ChoiceBuilder<OraKeyword, OraLobCompress>))? (keywordOrLobCompress = keywordOrLobCompressBuilder.Build()) : keywordOrLobCompress);
                 }
                 catch (System.ArgumentNullException ex)
                 {

@@ -224,7 +224,7 @@ namespace Miberia.Ora.Sql.Ast
             {
                 if (origin != default(OraLobDeduplicatedClause))
                 {
-                    deduplicatedOrKeepDuplicates = ((OraLobDeduplicatedClause)origin).DeduplicatedOrKeepDuplicates;
+                    deduplicatedOrKeepDuplicates = origin.DeduplicatedOrKeepDuplicates;
                 }
             }
 
@@ -265,7 +265,7 @@ namespace Miberia.Ora.Sql.Ast
 
                     // Copies the origin with the builder's keyword, which is null when unchanged
                     // and so keeps the original.
-                    return ((OraLobDeduplicatedClause)(this.Origin)).Copy(deduplicatedOrKeepDuplicates, CopyTrackerToken);
+                    return this.Origin.Copy(deduplicatedOrKeepDuplicates, CopyTrackerToken);
                 }
                 try
                 {

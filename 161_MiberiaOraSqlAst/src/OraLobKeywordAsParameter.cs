@@ -28,7 +28,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// Checks lob for null first, then goes to the constructor that takes no location.
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		internal OraLobKeywordAsParameter (OraKeyword lob) : this(MemberValidation(lob) ? lob : null, (int) 0) {
+		internal OraLobKeywordAsParameter (OraKeyword lob) : this(MemberValidation(lob) ? lob : null, 0) {
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -36,7 +36,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// Names the null member, so a builder can turn the ArgumentNullException into its own
 			// missing-member error.
-			var ___memberName = ((System.Object)lob) == null ? "Lob" : null;
+			var ___memberName = lob == null ? "Lob" : null;
 			if (___memberName != null) throw new ArgumentNullException(___memberName, "OraLobKeywordAsParameter must not contain null members.");
 			return true;
 		}
@@ -46,7 +46,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// the serializer and the validating constructors pass through it.
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected OraLobKeywordAsParameter (OraKeyword lob, int __filler) : base((int) 0)
+		protected OraLobKeywordAsParameter (OraKeyword lob, int __filler) : base(0)
 		{
 			Lob = lob;
 		}
@@ -112,7 +112,7 @@ namespace Miberia.Ora.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected override int SlotCount
 		{
-			get { return (int) 1;}
+			get { return 1; }
 		}
 		/// <summary>
 		/// An object that allows the creation of <see cref="OraLobKeywordAsParameter"/>
@@ -187,7 +187,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				return new OraLobKeywordAsParameter(
 					(OraKeyword)ctx.Read(),
-					(int) 0);
+                     0);
 			}
 		}
 

@@ -25,14 +25,14 @@ namespace Miberia.Ora.Sql.Ast
 		private const long uniqueKey = 639276723778596501L;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		internal OraLobParameters (Sequence<OraLobParametersItem> items) : this(MemberValidation(items) ? items : null, (int) 0) {
+		internal OraLobParameters (Sequence<OraLobParametersItem> items) : this(MemberValidation(items) ? items : null, 0) {
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static bool MemberValidation (Sequence<OraLobParametersItem> items)
 		{
 			// Checks only that the sequence is null. The items inside it are not checked here.
-			var ___memberName = ((System.Object)items) == null ? "Items" : null;
+			var ___memberName = items == null ? "Items" : null;
 			if (___memberName != null) throw new ArgumentNullException(___memberName, "OraLobParameters must not contain null members.");
 			return true;
 		}
@@ -42,7 +42,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// constructors. The int only sets it apart from the other overloads.
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected OraLobParameters (Sequence<OraLobParametersItem> items, int __filler) : base((int) 0)
+		protected OraLobParameters (Sequence<OraLobParametersItem> items, int __filler) : base(0)
 		{
 			Items = items;
 		}
@@ -104,7 +104,7 @@ namespace Miberia.Ora.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected override int SlotCount
 		{
-			get { return (int) 1;}
+			get { return 1; }
 		}
 		/// <summary>
 		/// An object that allows the creation of <see cref="OraLobParameters"/>
@@ -176,7 +176,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				return new OraLobParameters(
 					Sequence<OraLobParametersItem>.Read(ctx),
-					(int) 0);
+                     0);
 			}
 		}
 

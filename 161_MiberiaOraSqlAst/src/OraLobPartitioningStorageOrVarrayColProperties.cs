@@ -206,7 +206,7 @@ namespace Miberia.Ora.Sql.Ast
                     if (itemBuilder is not null)
                     {
                         // A pending choice builder takes precedence over a value stored in item.
-                        item = ((BaseBuilder<Choice<OraVarrayColProperties, OraLobPartitioningStorage>>)itemBuilder).Build();
+                        item = itemBuilder.Build();
                     }
                     return Origin.Copy(item, CopyTrackerToken);
                 }
@@ -214,7 +214,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     if (itemBuilder is not null)
                     {
-                        item = ((BaseBuilder<Choice<OraVarrayColProperties, OraLobPartitioningStorage>>)itemBuilder).Build();
+                        item = itemBuilder.Build();
                     }
                     return OraEmit.Instance.LobPartitioningStorageOrVarrayColProperties(item);
                 }

@@ -25,14 +25,14 @@ namespace Miberia.Ora.Sql.Ast
 		private const long uniqueKey = 639276723778597915L;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		internal OraLobRetentionClause (OraKeyword retention, Option<OraLobRetentionOption> retentionOpt) : this(MemberValidation(retention) ? retention : null, retentionOpt, (int) 0) {
+		internal OraLobRetentionClause (OraKeyword retention, Option<OraLobRetentionOption> retentionOpt) : this(MemberValidation(retention) ? retention : null, retentionOpt, 0) {
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static bool MemberValidation (OraKeyword retention)
 		{
 			// Only Retention is checked. RetentionOpt is an Option and may be empty.
-			var ___memberName = ((System.Object)retention) == null ? "Retention" : null;
+			var ___memberName = retention == null ? "Retention" : null;
 			if (___memberName != null) throw new ArgumentNullException(___memberName, "OraLobRetentionClause must not contain null members.");
 			return true;
 		}
@@ -42,7 +42,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// apart from the other overloads.
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected OraLobRetentionClause (OraKeyword retention, Option<OraLobRetentionOption> retentionOpt, int __filler) : base((int) 0)
+		protected OraLobRetentionClause (OraKeyword retention, Option<OraLobRetentionOption> retentionOpt, int __filler) : base(0)
 		{
 			Retention = retention;
 			RetentionOpt = retentionOpt;
@@ -108,7 +108,7 @@ namespace Miberia.Ora.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected override int SlotCount
 		{
-			get { return (int) 2;}
+			get { return 2; }
 		}
 		/// <summary>
 		/// An object that allows the creation of <see cref="OraLobRetentionClause"/>
@@ -183,7 +183,7 @@ namespace Miberia.Ora.Sql.Ast
 				return new OraLobRetentionClause(
 					(OraKeyword)ctx.Read(),
 					Option<OraLobRetentionOption>.Read(ctx),
-					(int) 0);
+                     0);
 			}
 		}
 

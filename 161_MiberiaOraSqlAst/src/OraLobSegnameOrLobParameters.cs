@@ -220,7 +220,7 @@ namespace Miberia.Ora.Sql.Ast
                     var origin = Origin;
                     // Stores the built result back into the field so later reads of LobClause see
                     // what was built.
-                    var lobClause = this.lobClause = lobClauseBuilder != null ? ((BaseBuilder<Choice<OraLobSegnameWithLobParameters, OraLobStorageParameters>>)lobClauseBuilder).Build() : this.lobClause;
+                    var lobClause = this.lobClause = lobClauseBuilder != null ? lobClauseBuilder.Build() : this.lobClause;
                     return origin.Copy(lobClause, CopyTrackerToken);
                 }
 
@@ -229,7 +229,7 @@ namespace Miberia.Ora.Sql.Ast
                     // The assignment inside the argument also caches the built Choice before the
                     // emitter validates it.
                     return OraEmit.Instance.LobSegnameOrLobParameters(
-                        lobClause = lobClauseBuilder != null ? ((BaseBuilder<Choice<OraLobSegnameWithLobParameters, OraLobStorageParameters>>)lobClauseBuilder).Build() : this.lobClause);
+                        lobClause = lobClauseBuilder != null ? lobClauseBuilder.Build() : this.lobClause);
                 }
                 catch (ArgumentNullException ex)
                 {

@@ -30,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// The member name is picked only when the keyword is null; it becomes the parameter
 			// name on the exception.
-			string nameOf_local_ = (string)(local == null ? "Local" : null);
+			string nameOf_local_ = local == null ? "Local" : null;
 			if (nameOf_local_ != null)
 			{
 				throw new ArgumentNullException(nameOf_local_, "OraLocalPartitionedIndex must not contain null members.");

@@ -30,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		static bool MemberValidation(SqlKeyword local)
 		{
-			string nameOf_local_ = (string)(local == null ? "Local" : null);
+			string nameOf_local_ = local == null ? "Local" : null;
 			if (nameOf_local_ != null)
 			{
 				throw new ArgumentNullException(nameOf_local_, "OraLocalXMLIndexClause must not contain null members.");

@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
 			// Only Share is checked, because the other two members are Option values and may be
 			// empty.
 			System.String name =
-				((System.Object)share == (System.Object)null) ? "Share" :
+				(share == null) ? "Share" :
 				null;
 			if (name != null)
 			{

@@ -48,10 +48,10 @@ namespace Miberia.Ora.Sql.Ast
 		private static bool MemberValidation(OraKeyword @lock, SqlKeyword table, Sequence<OraLockTableName, SqlComma> lockTableName, OraLockTableInMode inMode)
 		{
 			System.String name =
-				((System.Object)@lock == (System.Object)null) ? "Lock" :
-				((System.Object)table == (System.Object)null) ? "Table" :
-				((System.Object)lockTableName == (System.Object)null) ? "LockTableName" :
-				((System.Object)inMode == (System.Object)null) ? "InMode" :
+				(@lock == null) ? "Lock" :
+				(table == null) ? "Table" :
+				(lockTableName == null) ? "LockTableName" :
+				(inMode == null) ? "InMode" :
 				null;
 			if (name != null)
 			{

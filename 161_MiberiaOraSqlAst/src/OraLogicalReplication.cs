@@ -164,7 +164,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// Null or an absent bool means "keep current". True inserts a fresh keyword, so the
 			// copy does not reuse the original token, and false clears the option.
-			var copy = OraEmit.Instance.CreateLogicalReplication((object)enableDisable == null ? EnableDisable : enableDisable, Logical, Replication, all.HasValue ? (all.Value ? (Option< SqlKeyword >)(SqlKeyword)AnsiSql.AST.Keyword.All : Option.Empty) : All, keys.HasValue ? (keys.Value ? (Option< SqlKeyword >)(SqlKeyword)AnsiSql.AST.Keyword.Keys : Option.Empty) : Keys);
+			var copy = OraEmit.Instance.CreateLogicalReplication(enableDisable == null ? EnableDisable : enableDisable, Logical, Replication, all.HasValue ? (all.Value ? (Option< SqlKeyword >)(SqlKeyword)AnsiSql.AST.Keyword.All : Option.Empty) : All, keys.HasValue ? (keys.Value ? (Option< SqlKeyword >)(SqlKeyword)AnsiSql.AST.Keyword.Keys : Option.Empty) : Keys);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

@@ -42,7 +42,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             string name;
             // Only Long is required. Raw is an Option, and an empty Option means plain LONG.
-            if ((object)@long == null) name = "Long";
+            if (@long == null) name = "Long";
             else return true;
             throw new ArgumentNullException(name, "OraLongRawType must not contain null members.");
         }
@@ -359,7 +359,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             string name;
             // Only Precision is required. Scale is an Option and may be empty.
-            if ((object)precision == null) name = "Precision";
+            if (precision == null) name = "Precision";
             else return true;
             throw new ArgumentNullException(name, "OraNumberPrecisionWithoutParenthesis must not contain null members.");
         }

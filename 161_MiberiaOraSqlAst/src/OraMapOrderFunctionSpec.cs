@@ -31,7 +31,7 @@ namespace Miberia.Ora.Sql.Ast
 		private static bool MemberValidation(OraMapOrOrderKeyword mapOrOrder, OraMemberOrStaticKeyword memberOrStatic, IOraSubProgramSpecDefinition definition) {
 			// Checks in slot order and reports only the first null member, so a call with
 			// MapOrOrder and Definition both null names only MapOrOrder.
-			var argNullEx = (object)mapOrOrder == null ? nameof(MapOrOrder): (object)memberOrStatic == null ? nameof(MemberOrStatic): definition == null ? nameof(Definition) : null;
+			var argNullEx = mapOrOrder == null ? nameof(MapOrOrder): memberOrStatic == null ? nameof(MemberOrStatic): definition == null ? nameof(Definition) : null;
 			if(argNullEx != null)
 				throw new ArgumentNullException(argNullEx, "OraMapOrderFunctionSpec must not contain null members.");
 			return true;
@@ -194,7 +194,7 @@ namespace Miberia.Ora.Sql.Ast
 				set {
 					// Null is refused only for a fresh builder; with an origin, null falls through
 					// to Copy, which then keeps the origin's value.
-					if(Origin == default && ((object)value == null)) {
+					if(Origin == default && (value == null)) {
 						throw new ArgumentNullException(nameof(value), "MapOrOrder value can't be null.");
 					}
 					mapOrOrder = value;
@@ -204,7 +204,7 @@ namespace Miberia.Ora.Sql.Ast
 			public OraMemberOrStaticKeyword MemberOrStatic {
 				get { return memberOrStatic; }
 				set {
-					if(Origin == default && ((object)value == null)) {
+					if(Origin == default && (value == null)) {
 						throw new ArgumentNullException(nameof(value), "MemberOrStatic value can't be null.");
 					}
 					memberOrStatic = value;

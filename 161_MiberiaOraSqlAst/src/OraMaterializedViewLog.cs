@@ -152,10 +152,10 @@ public class OraMaterializedViewLog : OraCompound, Miberia.AnsiSql.AST.ISqlTrunc
 
 		protected override void WriteChildren(OraMaterializedViewLog node, Zenletia.Common.Serialization.SerializerContext ctx)
 		{
-			ctx.Write(((OraPreservePurgeKeyword)(node.Keyw)));
-			ctx.Write(((Miberia.AnsiSql.AST.SqlKeyword)(node.Materialized)));
-			ctx.Write(((Miberia.AnsiSql.AST.SqlKeyword)(node.View)));
-			ctx.Write(((Miberia.AnsiSql.AST.SqlKeyword)(node.Log)));
+			ctx.Write(node.Keyw);
+			ctx.Write(node.Materialized);
+			ctx.Write(node.View);
+			ctx.Write(node.Log);
 		}
 
 		protected override OraMaterializedViewLog CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)

@@ -39,8 +39,8 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Checks members in declaration order, so when several are null the exception names
             // the first one, Values before Expr.
-            var part = (object) values == null ? "Values" 
- : (object) expr == null ? "Expr"
+            var part = values == null ? "Values" 
+ : expr == null ? "Expr"
  : null;
             // Any null member throws here, so the validating constructors never build a partially
             // filled node.

@@ -65,7 +65,7 @@ namespace Miberia.Ora.Sql.Ast
 				null;
 			if (memberName != null)
 			{
-				throw new ArgumentNullException(memberName, (string)"OraMergeUpdateSpecification must not contain null members.");
+				throw new ArgumentNullException(memberName, "OraMergeUpdateSpecification must not contain null members.");
 			}
 			return true;
 		}
@@ -284,8 +284,8 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void WriteChildren(OraMergeUpdateSpecification node, SerializerContext ctx)
 			{
-				ctx.Write((SqlKeyword)node.Update);
-				ctx.Write((SqlKeyword)node.Set);
+				ctx.Write(node.Update);
+				ctx.Write(node.Set);
 				node.SetClauseList.Serialize(ctx);
 				node.WhereClause.Serialize(ctx);
 				node.Delete.Serialize(ctx);

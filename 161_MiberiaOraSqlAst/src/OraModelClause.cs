@@ -50,7 +50,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// Model is checked before MainModel, so when both are null only "Model" is reported in
 			// the exception.
-			var error = ((object)model == null ? "Model" : (object) mainModel == null ? "MainModel" : null);
+			var error = (model == null ? "Model" : mainModel == null ? "MainModel" : null);
 			if (error != null)
 			{
 				throw new ArgumentNullException(error, "OraModelClause must not contain null members.");

@@ -42,7 +42,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(OraKeyword rules) {
-            string @__paramName = ((object)rules == null ? "Rules" : null);
+            string @__paramName = (rules == null ? "Rules" : null);
             if ((@__paramName != null)) {
                 throw new System.ArgumentNullException(@__paramName, "OraModelRulesClauseRules must not contain null members.");
             }

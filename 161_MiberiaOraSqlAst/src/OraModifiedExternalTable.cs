@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // External is checked first, so when both keywords are null the exception names
             // External.
-            string missingMember = (object)external == null ? "External" : (object)modify == null ? "Modify" : null;
+            string missingMember = external == null ? "External" : modify == null ? "Modify" : null;
             if (missingMember != null)
                 throw new ArgumentNullException(missingMember, "OraModifiedExternalTable must not contain null members.");
             return true;
@@ -303,7 +303,7 @@ namespace Miberia.Ora.Sql.Ast
             {
                 // Without an origin every member starts unset and the node is built fresh in
                 // BuildImpl.
-                if ((((object)origin) != null))
+                if ((origin != null))
                 {
                     if (origin.Lpar.HasValue)
                     {

@@ -32,10 +32,10 @@ namespace Miberia.Ora.Sql.Ast
             // Reports the first null member in declaration order; Cascade is not checked because
             // an empty option is a valid absence of CASCADE.
             var __ERROR =
-                (Object)modify == null ? "Modify" :
-                (Object)nameOrPrimaryOrUnique.Value == null ? "NameOrPrimaryOrUnique" :
-                (Object)state == null ? "State" :
-                (string)null;
+                modify == null ? "Modify" :
+                nameOrPrimaryOrUnique.Value == null ? "NameOrPrimaryOrUnique" :
+                state == null ? "State" :
+                null;
             if (__ERROR != null)
                 throw new ArgumentNullException(__ERROR, $"{nameof(OraModifyConstraintClause)} must not contain null members.");
             return true;
@@ -199,7 +199,7 @@ namespace Miberia.Ora.Sql.Ast
             {
                 // When editing an existing node, the builder starts from its values; the MODIFY
                 // keyword is never stored because it is always reused from the origin.
-                if ((Object)origin != null)
+                if (origin != null)
                 {
                     this.nameOrPrimaryOrUnique = origin.NameOrPrimaryOrUnique;
                     this.state.Value = origin.State;
@@ -228,7 +228,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     // A null choice is rejected only for fresh builds; with an origin, an unset
                     // choice makes Copy keep the origin's target.
-                    if ((Object)base.Origin == null && (Object)value.Value == null)
+                    if (Origin == null && value.Value == null)
                         throw new System.ArgumentNullException(nameof(value), "NameOrPrimaryOrUnique value can't be null.");
                     this.nameOrPrimaryOrUnique = value;
                     this.SetModified();
@@ -276,7 +276,7 @@ namespace Miberia.Ora.Sql.Ast
 
             protected override OraModifyConstraintClause BuildImpl()
             {
-                if ((Object)base.Origin != null)
+                if (Origin != null)
                 {
                     var origin = base.Origin;
                     // A pending sub-builder overrides the stored choice, and its result is written

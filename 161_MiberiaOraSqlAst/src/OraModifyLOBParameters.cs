@@ -28,10 +28,10 @@ namespace Miberia.Ora.Sql.Ast
         private static bool MemberValidation(SqlPunctuator lpar, Sequence<OraModifyLOBParameterItem> parameters, SqlPunctuator rpar)
         {
             var __ERROR =
-                (Object)lpar == null ? "Lpar" :
-                (Object)parameters == null ? "Parameters" :
-                (Object)rpar == null ? "Rpar" :
-                (string)null;
+                lpar == null ? "Lpar" :
+                parameters == null ? "Parameters" :
+                rpar == null ? "Rpar" :
+                null;
             if (__ERROR != null)
                 throw new ArgumentNullException(__ERROR, $"{nameof(OraModifyLOBParameters)} must not contain null members.");
             return true;
@@ -177,7 +177,7 @@ namespace Miberia.Ora.Sql.Ast
             public Builder(OraModifyLOBParameters origin = null)
               : base(origin)
             {
-                if ((Object)origin != null)
+                if (origin != null)
                 {
                     this.parameters = origin.Parameters;
                 }
@@ -210,7 +210,7 @@ namespace Miberia.Ora.Sql.Ast
 
             protected override OraModifyLOBParameters BuildImpl()
             {
-                if ((Object)base.Origin != null)
+                if (Origin != null)
                 {
                     // With an origin, a null parameter sequence makes Copy keep the origin's
                     // items.

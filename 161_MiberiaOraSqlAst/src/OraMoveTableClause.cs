@@ -155,7 +155,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			OraMoveTableClause result = OraEmit.Instance.CreateMoveTableClause(
 				this.@Move,
-				online == null ? this.@Online : (Zenletia.Common.AST.Option<OraKeyword>)(online == true ? (OraKeyword)Keyword.Online : Zenletia.Common.AST.Option.Empty),
+				online == null ? this.@Online : online == true ? (OraKeyword)Keyword.Online : Zenletia.Common.AST.Option.Empty,
 
 				segmentAttributes == null ? this.@SegmentAttributes : (Zenletia.Common.AST.Option<OraSegmentAttributesClause>)segmentAttributes,
 

@@ -192,8 +192,8 @@ namespace Miberia.Ora.Sql.Ast
 		protected override Zenletia.Common.AST.Compound Replace(ReplacerContext ctx) {
 			return OraEmit.Instance.CreateNoForce(
 					ctx.Apply(No),
-					(SqlKeyword) ctx.Apply(Force)
-					);
+                     ctx.Apply(Force)
+                    );
 		}
 		#endregion Replacer Methods
 

@@ -129,7 +129,7 @@ public class OraNoParallel : OraParallelClause
     public OraNoParallel Copy(ICopyTrackerTokenSource trackerTokenSource = null)
     {
         var copy = OraEmit.Instance.CreateNoParallel(Noparallel);
-        ((Compound)this).TrackCopy(copy, trackerTokenSource);
+        this.TrackCopy(copy, trackerTokenSource);
         return copy;
     }
 

@@ -172,9 +172,9 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		protected override Zenletia.Common.AST.Compound Replace(ReplacerContext ctx) {
 			return OraEmit.Instance.CreateNullEdition(
-					(SqlKeyword) ctx.Apply(Null),
-					(OraKeyword) ctx.Apply(Edition)
-					);
+                     ctx.Apply(Null),
+                     ctx.Apply(Edition)
+                    );
 		}
 		#endregion Replacer Methods
 

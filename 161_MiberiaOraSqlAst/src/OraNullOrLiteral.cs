@@ -94,7 +94,7 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override int AstType => (int)OraConstants.NullOrLiteral;
+        protected override int AstType => OraConstants.NullOrLiteral;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)
@@ -187,7 +187,7 @@ namespace Miberia.Ora.Sql.Ast
             /// <summary>
             /// Gets the node's type identifier.
             /// </summary>
-            public override int TypeId => (int)OraConstants.NullOrLiteral;
+            public override int TypeId => OraConstants.NullOrLiteral;
 
             /// <summary>
             /// Returns a child builder for NullOrLiteral

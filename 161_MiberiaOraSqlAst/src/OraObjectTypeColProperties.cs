@@ -59,7 +59,7 @@ namespace Miberia.Ora.Sql.Ast
         // The members are checked in grammar order, so when several are null only the first,
         // Column, then ColumnName, then SubstitutableColumnClause, is named as the parameter in
         // the ArgumentNullException.
-        string str = (object) column == null ? "Column" : ((object) columnName == null ? "ColumnName" : ((object) substitutableColumnClause == null ? "SubstitutableColumnClause" : null));
+        string str = column == null ? "Column" : (columnName == null ? "ColumnName" : (substitutableColumnClause == null ? "SubstitutableColumnClause" : null));
         if (str != null)
           throw new ArgumentNullException(str, "OraObjectTypeColProperties must not contain null members.");
         // This never returns false; a failed check throws instead. The return value lets the call

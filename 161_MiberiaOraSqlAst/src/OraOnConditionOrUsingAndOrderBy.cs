@@ -258,7 +258,7 @@ namespace Miberia.Ora.Sql.Ast
                     var currentOrigin = this.Origin;
                     // Building the choice builder also writes its result back into this.item. A
                     // later Build without further changes therefore reuses that result.
-                    var itemCopy = this.itemBuilder != null ? this.item = (Choice<SqlOnCondition, SqlUsing>)this.itemBuilder.Build() : this.item;
+                    var itemCopy = this.itemBuilder != null ? this.item = this.itemBuilder.Build() : this.item;
                     return currentOrigin.Copy(itemCopy, this.CopyTrackerToken);
                 }
                 var emitter = OraEmit.Instance;
@@ -266,7 +266,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     // Same write-back as the origin branch: the built choice replaces the stored
                     // item.
-                    var itemCopy = this.itemBuilder != null ? this.item = (Choice<SqlOnCondition, SqlUsing>)this.itemBuilder.Build() : this.item;
+                    var itemCopy = this.itemBuilder != null ? this.item = this.itemBuilder.Build() : this.item;
                     return emitter.OnConditionOrUsing(itemCopy
                         );
                 }

@@ -38,7 +38,7 @@ namespace Miberia.Ora.Sql.Ast
             // CascadeOrSetNull is a value-type Choice, so it is checked through its Value rather
             // than against null. A default Choice therefore fails validation with
             // "CascadeOrSetNull".
-            var paramName = on==null?"On":delete == null ? "Delete":cascadeOrSetNull.Value == null ? "CascadeOrSetNull":(string)null;
+            var paramName = on==null?"On":delete == null ? "Delete":cascadeOrSetNull.Value == null ? "CascadeOrSetNull": null;
             if(paramName != null)
             {
                 throw new System.ArgumentNullException(paramName, "OraOnDelete must not contain null members.");

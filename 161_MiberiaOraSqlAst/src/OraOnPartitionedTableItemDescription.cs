@@ -26,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The leading sequence is tested first, so when both are null the exception names
             // SegmentAttrOrIndexCompressionSequence.
-            string paramName = ((segmentAttrOrIndexCompressionSequence == null) ? "SegmentAttrOrIndexCompressionSequence" : ((trailingSegmentAttrOrIndexCompressionSequence == null) ? "TrailingSegmentAttrOrIndexCompressionSequence" : ((string)null)));
+            string paramName = ((segmentAttrOrIndexCompressionSequence == null) ? "SegmentAttrOrIndexCompressionSequence" : ((trailingSegmentAttrOrIndexCompressionSequence == null) ? "TrailingSegmentAttrOrIndexCompressionSequence" : null));
             if (paramName != null)
             {
                 throw new ArgumentNullException(paramName, "OraOnPartitionedTableItemDescription must not contain null members.");
@@ -318,7 +318,7 @@ namespace Miberia.Ora.Sql.Ast
 
             public OraIndexSubpartitionClause.Builder GetIndexSubpartitionClauseBuilder()
             {
-                return GetIndexSubpartitionClauseBuilder((IBuilderFactory<OraIndexSubpartitionClause, OraIndexSubpartitionClause.Builder>)OraIndexSubpartitionClause.Factory);
+                return GetIndexSubpartitionClauseBuilder(OraIndexSubpartitionClause.Factory);
             }
 
             public void SetIndexSubpartitionClauseBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraIndexSubpartitionClause

@@ -105,7 +105,7 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
-		protected override Compound Replace(ReplacerContext ctx) => (Compound)OraEmit.Instance.CreateOnPrebuiltTableOrMaterializedViewProps(ctx.Apply<OraOnPrebuiltTableClause, OraPhysicalAndMaterializedViewProperties>(this.OnPrebuiltTableOrViewProps));
+		protected override Compound Replace(ReplacerContext ctx) => OraEmit.Instance.CreateOnPrebuiltTableOrMaterializedViewProps(ctx.Apply<OraOnPrebuiltTableClause, OraPhysicalAndMaterializedViewProperties>(this.OnPrebuiltTableOrViewProps));
 
 		[ExcludeFromCodeCoverage]
 		private class NodeFactory : Factory<OraOnPrebuiltTableOrMaterializedViewProps, Builder>

@@ -27,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast
 		private const long uniqueKey = 639276723778467111L;
 		[ExcludeFromCodeCoverage]
 		internal OraOnQueryComputationClause(SqlEnableDisableKeyword enableDisableKeyword, SqlKeyword on, SqlKeyword query, OraKeyword computation)
-		  : this(MemberValidation(enableDisableKeyword, on, query, computation) ? enableDisableKeyword : (SqlEnableDisableKeyword)null, on, query, computation, 0)
+		  : this(MemberValidation(enableDisableKeyword, on, query, computation) ? enableDisableKeyword : null, on, query, computation, 0)
 		{
 		}
 		[ExcludeFromCodeCoverage]
@@ -58,7 +58,7 @@ namespace Miberia.Ora.Sql.Ast
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraOnQueryComputationClause(SqlEnableDisableKeyword enableDisableKeyword, SqlKeyword on, SqlKeyword query, OraKeyword computation, ref LocationInfo locationInfo)
-		  : this(ref locationInfo, MemberValidation(enableDisableKeyword, on, query, computation) ? enableDisableKeyword : (SqlEnableDisableKeyword)null, on, query, computation)
+		  : this(ref locationInfo, MemberValidation(enableDisableKeyword, on, query, computation) ? enableDisableKeyword : null, on, query, computation)
 		{
 		}
 		[ExcludeFromCodeCoverage]
@@ -133,7 +133,7 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
-		protected override Compound Replace(ReplacerContext ctx) => (Compound)OraEmit.Instance.CreateOnQueryComputationClause(ctx.Apply<SqlEnableDisableKeyword>(this.EnableDisableKeyword), ctx.Apply<SqlKeyword>(this.On), ctx.Apply<SqlKeyword>(this.Query), ctx.Apply<OraKeyword>(this.Computation));
+		protected override Compound Replace(ReplacerContext ctx) => OraEmit.Instance.CreateOnQueryComputationClause(ctx.Apply<SqlEnableDisableKeyword>(this.EnableDisableKeyword), ctx.Apply<SqlKeyword>(this.On), ctx.Apply<SqlKeyword>(this.Query), ctx.Apply<OraKeyword>(this.Computation));
 
 		[ExcludeFromCodeCoverage]
 		private class NodeFactory : Factory<OraOnQueryComputationClause, Builder>
@@ -205,7 +205,7 @@ namespace Miberia.Ora.Sql.Ast
 				}
 				catch (ArgumentNullException ex)
 				{
-					throw this.GetMissingMemberException((Exception)ex);
+					throw this.GetMissingMemberException(ex);
 				}
 			}
 		}

@@ -89,7 +89,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int IntKind
         {
-            get { return (int)kind; }
+            get { return kind; }
         }
 
         [ExcludeFromCodeCoverage]

@@ -171,8 +171,8 @@ namespace Miberia.Ora.Sql.Ast
                 // The inherited option is written first. Reading must take the same order: option,
                 // then keyword, then body.
                 node.DeferredSegment.Serialize(ctx);
-                ctx.Write((OraKeyword)node.Organization);
-                ctx.Write((OraPhysicalPropertyOrganizationBody)node.OrganizationBody);
+                ctx.Write(node.Organization);
+                ctx.Write(node.OrganizationBody);
             }
 
             protected override OraOrganizationPhysicalPropertyStart CreateObject(SerializerContext ctx)
@@ -207,13 +207,13 @@ namespace Miberia.Ora.Sql.Ast
             public override int TypeId { get { return OraConstants.OrganizationPhysicalPropertyStart; } }
 
             public OraDeferredSegmentCreation DeferredSegment { get { return deferredSegment.Value; } set { deferredSegment.SetValue(value, this); } }
-            public TBuilder GetDeferredSegmentBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : OraDeferredSegmentCreation where TBuilder : BaseBuilder, IAstBuilder<TNode> { return GetBuilder(factory, ref deferredSegment); } public void SetDeferredSegmentBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraDeferredSegmentCreation { deferredSegment.SetBuilder(builder, this); } public MemberProxy<OraDeferredSegmentCreation> GetDeferredSegmentSlot() { return CreateMemberProxy(this, ((MemberAccessor<OraDeferredSegmentCreation, Builder>)((b) => ref b.deferredSegment))); }
+            public TBuilder GetDeferredSegmentBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : OraDeferredSegmentCreation where TBuilder : BaseBuilder, IAstBuilder<TNode> { return GetBuilder(factory, ref deferredSegment); } public void SetDeferredSegmentBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraDeferredSegmentCreation { deferredSegment.SetBuilder(builder, this); } public MemberProxy<OraDeferredSegmentCreation> GetDeferredSegmentSlot() { return CreateMemberProxy(this, (b) => ref b.deferredSegment); }
             /// <summary>
             /// A null body is refused at once, with its own message. This differs from
             /// DeferredSegment, which takes null.
             /// </summary>
             public OraPhysicalPropertyOrganizationBody OrganizationBody { get { return organizationBody.Value; } set { organizationBody.SetValue(value ?? throw new ArgumentNullException("value", "OrganizationBody value can't be null."), this); } }
-            public TBuilder GetOrganizationBodyBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : OraPhysicalPropertyOrganizationBody where TBuilder : BaseBuilder, IAstBuilder<TNode> { return GetBuilder(factory, ref organizationBody); } public void SetOrganizationBodyBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraPhysicalPropertyOrganizationBody { organizationBody.SetBuilder(builder, this); } public MemberProxy<OraPhysicalPropertyOrganizationBody> GetOrganizationBodySlot() { return CreateMemberProxy(this, ((MemberAccessor<OraPhysicalPropertyOrganizationBody, Builder>)((b) => ref b.organizationBody))); }
+            public TBuilder GetOrganizationBodyBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : OraPhysicalPropertyOrganizationBody where TBuilder : BaseBuilder, IAstBuilder<TNode> { return GetBuilder(factory, ref organizationBody); } public void SetOrganizationBodyBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraPhysicalPropertyOrganizationBody { organizationBody.SetBuilder(builder, this); } public MemberProxy<OraPhysicalPropertyOrganizationBody> GetOrganizationBodySlot() { return CreateMemberProxy(this, (b) => ref b.organizationBody); }
             protected override OraOrganizationPhysicalPropertyStart BuildImpl()
             {
                 if (Origin != null)

@@ -98,7 +98,7 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override int AstType => (int)OraConstants.OverFlow;
+        protected override int AstType => OraConstants.OverFlow;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)
@@ -203,7 +203,7 @@ namespace Miberia.Ora.Sql.Ast
             /// <summary>
             /// Gets the node's type identifier.
             /// </summary>
-            public override int TypeId => (int)OraConstants.OverFlow;
+            public override int TypeId => OraConstants.OverFlow;
 
             /// <summary>
             /// Returns a child builder for SegmentAttributeClause

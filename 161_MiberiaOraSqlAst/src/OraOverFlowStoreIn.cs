@@ -99,7 +99,7 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override int AstType => (int)OraConstants.OverFlowStoreIn;
+        protected override int AstType => OraConstants.OverFlowStoreIn;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)
@@ -195,7 +195,7 @@ namespace Miberia.Ora.Sql.Ast
             /// <summary>
             /// Gets the node's type identifier.
             /// </summary>
-            public override int TypeId => (int)OraConstants.OverFlowStoreIn;
+            public override int TypeId => OraConstants.OverFlowStoreIn;
 
             /// <summary>
             /// The OraOverFlowStoreIn.StoreIn member

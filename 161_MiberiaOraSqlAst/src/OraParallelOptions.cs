@@ -41,7 +41,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The first null member found, in declaration order, names the exception. If both Lpar
             // and Rpar are null, only "Lpar" is reported.
-            var paramName = lpar==null?"Lpar":parallelOptionsSequence == null ? "ParallelOptionsSequence":rpar == null ? "Rpar":(string)null;
+            var paramName = lpar==null?"Lpar":parallelOptionsSequence == null ? "ParallelOptionsSequence":rpar == null ? "Rpar": null;
             if(paramName != null)
             {
                 throw new System.ArgumentNullException(paramName, "OraParallelOptions must not contain null members.");

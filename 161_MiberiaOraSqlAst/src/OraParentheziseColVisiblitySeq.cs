@@ -46,7 +46,7 @@ namespace Miberia.Ora.Sql.Ast
                 lpar == null ? "Lpar" :
                 items == null ? "Items" :
                 rpar == null ? "Rpar" :
-                (string) null;
+                 null;
             if (member != null)
             {
                 throw new ArgumentNullException(

@@ -33,11 +33,11 @@ namespace Miberia.Ora.Sql.Ast
 		private static bool MemberValidation(SqlKeyword references, SqlReferencedTableAndColumns referencedTableAndColumns, Sequence<ISqlColumnDefinitionOption> options)
 		{
 			string name= null;
-			if ((object)references== null)
+			if (references == null)
 				name= "References";
-			else if ((object)referencedTableAndColumns== null)
+			else if (referencedTableAndColumns == null)
 				name= "ReferencedTableAndColumns";
-			else if ((object)options== null)
+			else if (options == null)
 				name= "Options";
 
 			if (name!= null)
@@ -426,9 +426,9 @@ namespace Miberia.Ora.Sql.Ast
 		private static bool MemberValidation(SqlKeyword @set, SqlKeyword @null)
 		{
 			string name= null;
-			if ((object)@set== null)
+			if (@set == null)
 				name= "Set";
-			else if ((object)@null== null)
+			else if (@null == null)
 				name= "Null";
 
 			if (name!= null)

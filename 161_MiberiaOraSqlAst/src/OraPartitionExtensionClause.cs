@@ -150,7 +150,7 @@ namespace Miberia.Ora.Sql.Ast
 			// drops it. Lpar and Rpar are always taken from this node, so Copy cannot change the
 			// parentheses.
 			var replacement = OraEmit.Instance.CreatePartitionExtensionClause(partition ?? this.Partition, @for.HasValue ? @for.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.For : Option<SqlKeyword>.Empty : this.For, this.Lpar, partitions ?? this.Partitions, this.Rpar);
-			((Compound)this).TrackCopy(replacement, trackerTokenSource);
+            this.TrackCopy(replacement, trackerTokenSource);
 			return replacement;
 		}
 		[ExcludeFromCodeCoverage]

@@ -41,7 +41,7 @@ namespace Miberia.Ora.Sql.Ast
                 including == null ? "Including" :
                 rows == null ? "Rows" :
                 where == null ? "Where" :
-                (string) null;
+                 null;
             if (member != null)
             {
                 throw new ArgumentNullException(

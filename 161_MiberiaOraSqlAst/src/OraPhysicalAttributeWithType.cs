@@ -50,7 +50,7 @@ namespace Miberia.Ora.Sql.Ast
 		 private static bool MemberValidation(OraPhysicalAttributeTypeKeyword type, SqlLiteral number)
 		 {
 			// Type is checked first, so when both are null the exception names "Type".
-			var paramName = (object) type == null ? "Type" : (object) number == null ? "Number" : null;
+			var paramName = type == null ? "Type" : number == null ? "Number" : null;
 			if (paramName != null)
 				throw new ArgumentNullException(paramName, "OraPhysicalAttributeWithType must not contain null members.");
 			return true;

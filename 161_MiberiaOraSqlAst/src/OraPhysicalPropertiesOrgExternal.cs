@@ -51,8 +51,8 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// Both children are required, so a null for either fails here before any field is
 			// assigned.
-			if ((object)external == null) throw new ArgumentNullException("External", "OraPhysicalPropertiesOrgExternal must not contain null members.");
-			if ((object)orgExternalTableClause == null) throw new ArgumentNullException("OrgExternalTableClause", "OraPhysicalPropertiesOrgExternal must not contain null members.");
+			if (external == null) throw new ArgumentNullException("External", "OraPhysicalPropertiesOrgExternal must not contain null members.");
+			if (orgExternalTableClause == null) throw new ArgumentNullException("OrgExternalTableClause", "OraPhysicalPropertiesOrgExternal must not contain null members.");
             // Returning true lets the check run inside the constructor chain, ahead of the
             // protected constructor that stores the fields.
             return true;
@@ -234,7 +234,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			public Builder (OraPhysicalPropertiesOrgExternal origin = default) : base(origin) 
 			{
-				if((object)origin != null)
+				if(origin != null)
 				{
 					// Only the table clause is editable; the External keyword is never exposed by
 					// the builder and comes from the origin on rebuild.

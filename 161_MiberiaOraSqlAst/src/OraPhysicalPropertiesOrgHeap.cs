@@ -50,7 +50,7 @@ namespace Miberia.Ora.Sql.Ast
 		private static bool MemberValidation(OraKeyword heap)
 		{
 			// Only Heap is checked; the table clause is an Option and may legitimately be empty.
-			if ((object)heap == null) throw new ArgumentNullException("Heap", "OraPhysicalPropertiesOrgHeap must not contain null members.");
+			if (heap == null) throw new ArgumentNullException("Heap", "OraPhysicalPropertiesOrgHeap must not contain null members.");
             return true;
 		}
 		
@@ -226,7 +226,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			public Builder (OraPhysicalPropertiesOrgHeap origin = default) : base(origin) 
 			{
-				if((object)origin != null)
+				if(origin != null)
 				{
 					// An empty clause on the origin leaves the builder member unset, so the getter
 					// returns its default.

@@ -38,7 +38,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Reports the first null member in declaration order, so when several are missing only
             // the earliest name appears in the exception.
-            var message = pivotUnpivot is null ? "PivotUnpivot" : lpar is null ? "Lpar" : aggregateFunctionList is null ? "AggregateFunctionList" : @for is null ? "For" : rpar is null ? "Rpar" : (string)null;
+            var message = pivotUnpivot is null ? "PivotUnpivot" : lpar is null ? "Lpar" : aggregateFunctionList is null ? "AggregateFunctionList" : @for is null ? "For" : rpar is null ? "Rpar" : null;
             if (message != null)
             {
                 throw new ArgumentNullException(message, nameof(OraPivotOperation) + " must not contain null members.");

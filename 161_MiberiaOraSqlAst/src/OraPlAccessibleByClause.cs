@@ -28,11 +28,11 @@ public class OraPlAccessibleByClause : OraPlPropertyClause{
     [ExcludeFromCodeCoverage]
    static bool MemberValidation(OraKeyword accessible, SqlKeyword by, SqlPunctuator lpar, Sequence<OraPlAccessor, SqlComma> accessor, SqlPunctuator rpar)
    {
-        string missingName = (object)accessible == null? "Accessible": 
-            (object)by == null? "By": 
-            (object)lpar == null? "Lpar": 
-            (object)accessor == null? "Accessor": 
-            (object)rpar == null? "Rpar": null;
+        string missingName = accessible == null? "Accessible":
+            by == null? "By":
+            lpar == null? "Lpar":
+            accessor == null? "Accessor":
+            rpar == null? "Rpar": null;
         if(missingName != null)
             throw new ArgumentNullException(missingName, $"{nameof(OraPlAccessibleByClause)} must not contain null members.");
       return true;

@@ -42,7 +42,7 @@ public class OraPlAssociateArrayIndexByClause : OraCompound
             ? "By"
             : dataType == null
             ? "DataType"
-            : (string)null
+            : null
         );
         if (__memberName != null)
         {

@@ -170,7 +170,7 @@ public class OraPlBody : OraCompound, global::Miberia.AnsiSql.AST.ISqlCodeUnit
 			End_,
 			name != null ? name.Value : Name
 		);
-		((global::Zenletia.Common.AST.Compound)this).TrackCopy(copyNode, trackerTokenSource);
+            this.TrackCopy(copyNode, trackerTokenSource);
 		return copyNode;
 	}
 

@@ -376,7 +376,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// <summary>
 		/// The unique key of this node.
 		/// </summary>
-		private const long uniqueKey = (long)639276723780472430L;
+		private const long uniqueKey = 639276723780472430L;
 
 		/// <summary>
 		/// Overrides <see cref="Zenletia.Common.AST.Compound.Replace"/>.

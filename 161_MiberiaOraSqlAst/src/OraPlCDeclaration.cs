@@ -229,7 +229,7 @@ namespace Miberia.Ora.Sql.Ast
                 node.Name1.Serialize(ctx);
                 // Library is written as a plain node rather than an Option, since it is required
                 // and always present.
-                ctx.Write((global::Miberia.Ora.Sql.Ast.OraLibraryClause)node.Library);
+                ctx.Write(node.Library);
                 node.Name2.Serialize(ctx);
                 node.Language.Serialize(ctx);
                 node.AgentIn.Serialize(ctx);

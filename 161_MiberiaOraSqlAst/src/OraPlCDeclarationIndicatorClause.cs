@@ -143,14 +143,14 @@ namespace Miberia.Ora.Sql.Ast
                 // The write order here must match the read order in CreateObject: first Indicator,
                 // then the option.
                 ctx.Write<SqlKeyword>(node.Indicator);
-                ((Option<OraTdoStructKeyword>)node.TdoOrStruct).Serialize(ctx);
+                node.TdoOrStruct.Serialize(ctx);
             }
 
             protected override OraPlCDeclarationIndicatorClause CreateObject(SerializerContext ctx)
             {
                 // Reading uses the filler constructor, so a stream with a null Indicator is not
                 // rejected here.
-                return new OraPlCDeclarationIndicatorClause((SqlKeyword)(SqlKeyword)ctx.Read(), (Option<OraTdoStructKeyword>)Option<OraTdoStructKeyword>.Read(ctx), 0);
+                return new OraPlCDeclarationIndicatorClause((SqlKeyword)ctx.Read(), Option<OraTdoStructKeyword>.Read(ctx), 0);
             }
         }
         const long uniqueKey = 639276723780303962;

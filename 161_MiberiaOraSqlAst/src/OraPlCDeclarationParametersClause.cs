@@ -155,13 +155,13 @@ namespace Miberia.Ora.Sql.Ast
             {
                 ctx.Write<SqlKeyword>(node.Parameters);
                 ctx.Write<SqlPunctuator>(node.Lpar);
-                ((Sequence<OraPlCDeclarationExternalParameter, SqlComma>)node.ParametersList).Serialize(ctx);
+                node.ParametersList.Serialize(ctx);
                 ctx.Write<SqlPunctuator>(node.Rpar);
             }
 
             protected override OraPlCDeclarationParametersClause CreateObject(SerializerContext ctx)
             {
-                return new OraPlCDeclarationParametersClause((SqlKeyword)(SqlKeyword)ctx.Read(), (SqlPunctuator)(SqlPunctuator)ctx.Read(), Sequence<OraPlCDeclarationExternalParameter, SqlComma>.Read(ctx), (SqlPunctuator)(SqlPunctuator)ctx.Read(), 0);
+                return new OraPlCDeclarationParametersClause((SqlKeyword)ctx.Read(), (SqlPunctuator)ctx.Read(), Sequence<OraPlCDeclarationExternalParameter, SqlComma>.Read(ctx), (SqlPunctuator)ctx.Read(), 0);
             }
         }
         const long uniqueKey = 639276723780306868;
@@ -223,13 +223,13 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     // A built sequence from the pending builder is used when it exists; otherwise
                     // the stored list is used, so a null builder result also falls back.
-                    return Origin.Copy((Sequence<OraPlCDeclarationExternalParameter, SqlComma>)((BaseBuilder<Sequence<OraPlCDeclarationExternalParameter, SqlComma>>) parametersListBuilder)?.Build() ?? parametersList, CopyTrackerToken);
+                    return Origin.Copy((((BaseBuilder<Sequence<OraPlCDeclarationExternalParameter, SqlComma>>)parametersListBuilder)?.Build()) ?? parametersList, CopyTrackerToken);
                 }
 	            try {
 		            // Without an origin, only the list is supplied; the other tokens are made by
 		            // the emitter, and a missing list surfaces as the ArgumentNullException
 		            // handled below.
-		            return OraEmit.Instance.PlCDeclarationParametersClause((Sequence<OraPlCDeclarationExternalParameter, SqlComma>)((BaseBuilder<Sequence<OraPlCDeclarationExternalParameter, SqlComma>>) parametersListBuilder)?.Build() ?? parametersList, Comments);
+		            return OraEmit.Instance.PlCDeclarationParametersClause((((BaseBuilder<Sequence<OraPlCDeclarationExternalParameter, SqlComma>>)parametersListBuilder)?.Build()) ?? parametersList, Comments);
 	            } catch (ArgumentNullException e) {
 		            throw GetMissingMemberException(e);
 	            }

@@ -125,14 +125,14 @@ namespace Miberia.Ora.Sql.Ast
 
             protected override void WriteChildren(OraPlCDeclarationProperty node, SerializerContext ctx)
             {
-                ((Choice<OraCDeclarationPropertyKeyword, OraPlCDeclarationIndicatorClause>)node.PropertyOption).Serialize(ctx);
+                node.PropertyOption.Serialize(ctx);
             }
 
             protected override OraPlCDeclarationProperty CreateObject(SerializerContext ctx)
             {
                 // The Choice reads its own tag and value, so its write order and read order must
                 // stay the same.
-                return new OraPlCDeclarationProperty((Choice<OraCDeclarationPropertyKeyword, OraPlCDeclarationIndicatorClause>)Choice<OraCDeclarationPropertyKeyword, OraPlCDeclarationIndicatorClause>.Read(ctx), 0);
+                return new OraPlCDeclarationProperty(Choice<OraCDeclarationPropertyKeyword, OraPlCDeclarationIndicatorClause>.Read(ctx), 0);
             }
         }
         const long uniqueKey = 639276723780309208;
@@ -190,11 +190,11 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     // Building from the pending choice builder also saves the result back into
                     // propertyOption, so later builds without the sub-builder still see it.
-                    return Origin.Copy(propertyOptionBuilder != null ? propertyOption = ((BaseBuilder<Choice<OraCDeclarationPropertyKeyword, OraPlCDeclarationIndicatorClause>>) propertyOptionBuilder).Build() : propertyOption, CopyTrackerToken);
+                    return Origin.Copy(propertyOptionBuilder != null ? propertyOption = propertyOptionBuilder.Build() : propertyOption, CopyTrackerToken);
                 }
 	            try {
 		            // Unlike the other builders here, Comments are not passed along in this case.
-		            return OraEmit.Instance.PlCDeclarationProperty(propertyOptionBuilder != null ? propertyOption = ((BaseBuilder<Choice<OraCDeclarationPropertyKeyword, OraPlCDeclarationIndicatorClause>>) propertyOptionBuilder).Build() : propertyOption);
+		            return OraEmit.Instance.PlCDeclarationProperty(propertyOptionBuilder != null ? propertyOption = propertyOptionBuilder.Build() : propertyOption);
 	            } catch (ArgumentNullException e) {
 		            throw GetMissingMemberException(e);
 	            }

@@ -468,31 +468,31 @@ namespace Miberia.Ora.Sql.Ast
 				{
 					if (origin.CollectionVariable.HasValue)
 					{
-						collectionVariable.Value = ((Option<SqlName>)origin.CollectionVariable).Value;
+						collectionVariable.Value = origin.CollectionVariable.Value;
 					}
 					if (origin.Index.HasValue)
 					{
-						index.Value = ((Option<OraPlCollectionMethodIndex>)origin.Index).Value;
+						index.Value = origin.Index.Value;
 					}
 					collectionName.Value = origin.CollectionName;
 					if (origin.OuterElementIndex.HasValue)
 					{
-						outerElementIndex.Value = ((Option<SqlParenthesizedExpr>)origin.OuterElementIndex).Value;
+						outerElementIndex.Value = origin.OuterElementIndex.Value;
 					}
 					if (origin.ElementIndex.HasValue)
 					{
-						elementIndex.Value = ((Option<SqlParenthesizedExpr>)origin.ElementIndex).Value;
+						elementIndex.Value = origin.ElementIndex.Value;
 					}
 					keyword = origin.Keyword;
 					if (origin.Lpar.HasValue)
 					{
 						// This is always true here because HasValue was just checked. An origin
 						// without a parenthesis leaves lpar null.
-						lpar = ((Option<SqlPunctuator>)origin.Lpar).HasValue;
+						lpar = origin.Lpar.HasValue;
 					}
 					if (origin.Rpar.HasValue)
 					{
-						rpar = ((Option<SqlPunctuator>)origin.Rpar).HasValue;
+						rpar = origin.Rpar.HasValue;
 					}
 				}
 			}

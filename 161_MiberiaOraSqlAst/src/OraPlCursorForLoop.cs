@@ -302,7 +302,7 @@ namespace Miberia.Ora.Sql.Ast
                     // its result is written back so later builds see the same value.
                     if (cursorOrSelectBuilder is not null)
                     {
-                        newCursorOrSelect = cursorOrSelect = ((BaseBuilder<Choice<OraPlNameParameters, SqlSetQuery>>)cursorOrSelectBuilder).Build();
+                        newCursorOrSelect = cursorOrSelect = cursorOrSelectBuilder.Build();
                     }
                     else
                     {
@@ -319,7 +319,7 @@ namespace Miberia.Ora.Sql.Ast
                     Choice<OraPlNameParameters, SqlSetQuery> newCursorOrSelect;
                     if (cursorOrSelectBuilder is not null)
                     {
-                        newCursorOrSelect = cursorOrSelect = ((BaseBuilder<Choice<OraPlNameParameters, SqlSetQuery>>)cursorOrSelectBuilder).Build();
+                        newCursorOrSelect = cursorOrSelect = cursorOrSelectBuilder.Build();
                     }
                     else
                     {

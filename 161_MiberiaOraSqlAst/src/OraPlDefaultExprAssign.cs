@@ -319,7 +319,7 @@ namespace Miberia.Ora.Sql.Ast
                     // When a choice builder is in use, its result wins and is also stored back, so
                     // the field matches what was built.
                     Choice<SqlKeyword, SqlOperator> choice = assingOrDefaultBuilder is not null
-                        ? (assingOrDefault = ((BaseBuilder<Choice<SqlKeyword, SqlOperator>>)assingOrDefaultBuilder).Build())
+                        ? (assingOrDefault = assingOrDefaultBuilder.Build())
                         : assingOrDefault;
                     // With an origin the node is built through Copy, so unset members keep the
                     // origin's values and the copy stays tracked.
@@ -329,7 +329,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     OraEmit emit = OraEmit.Instance;
                     Choice<SqlKeyword, SqlOperator> choice = assingOrDefaultBuilder is not null
-                        ? (assingOrDefault = ((BaseBuilder<Choice<SqlKeyword, SqlOperator>>)assingOrDefaultBuilder).Build())
+                        ? (assingOrDefault = assingOrDefaultBuilder.Build())
                         : assingOrDefault;
                     // Building from nothing goes through the emitter, and a null member there is
                     // turned into a missing-member error.

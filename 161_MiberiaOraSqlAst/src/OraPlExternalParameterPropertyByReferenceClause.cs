@@ -361,7 +361,7 @@ namespace Miberia.Ora.Sql.Ast
                     // If a child builder was requested, its result wins and is written back to the
                     // field, so a later Build sees the same value.
                     Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlKeyword, global::Miberia.AnsiSql.AST.SqlName> newReturnOrParameterName = returnOrParameterNameBuilder != null
-                        ? (returnOrParameterName = ((BaseBuilder<Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlKeyword, global::Miberia.AnsiSql.AST.SqlName>>)returnOrParameterNameBuilder).Build())
+                        ? (returnOrParameterName = returnOrParameterNameBuilder.Build())
                         : returnOrParameterName;
                     // For each optional member, a nested builder's output takes precedence over
                     // its plain value. Option.New then wraps the result. Because a non-null
@@ -379,7 +379,7 @@ namespace Miberia.Ora.Sql.Ast
                 try
                 {
                     Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlKeyword, global::Miberia.AnsiSql.AST.SqlName> newReturnOrParameterName = returnOrParameterNameBuilder != null
-                        ? (returnOrParameterName = ((BaseBuilder<Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlKeyword, global::Miberia.AnsiSql.AST.SqlName>>)returnOrParameterNameBuilder).Build())
+                        ? (returnOrParameterName = returnOrParameterNameBuilder.Build())
                         : returnOrParameterName;
                     // Optional members are passed as raw values here, while the origin path wraps
                     // them in Option.New.

@@ -302,7 +302,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     try
                     {
-                        return OraEmit.Instance.PlItemMemberError((ISqlDeclarationItem)this.plItemList.GetValue());
+                        return OraEmit.Instance.PlItemMemberError(this.plItemList.GetValue());
                     }
                     catch (ArgumentNullException exception)
                     {

@@ -40,7 +40,7 @@ namespace Miberia.Ora.Sql.Ast
     [ExcludeFromCodeCoverage]
     private static bool MemberValidation(SqlName plsIdentifier)
     {
-      if ((object)plsIdentifier == null)
+      if (plsIdentifier == null)
         throw new ArgumentNullException("PlsIdentifier", "OraPlIterandDeclarator must not contain null members.");
 
       return true;

@@ -36,11 +36,11 @@ namespace Miberia.Ora.Sql.Ast
     [ExcludeFromCodeCoverage]
     private static bool MemberValidation(OraValuesIndicesPairsKeyword values, SqlKeyword of, OraPlIterationOfControlValue value)
     {
-      if ((object)values == null)
+      if (values == null)
         throw new ArgumentNullException("Values", "OraPlIterationOfControl must not contain null members.");
-      if ((object)of == null)
+      if (of == null)
         throw new ArgumentNullException("Of", "OraPlIterationOfControl must not contain null members.");
-      if ((object)value == null)
+      if (value == null)
         throw new ArgumentNullException("Value", "OraPlIterationOfControl must not contain null members.");
 
       return true;
@@ -220,7 +220,7 @@ namespace Miberia.Ora.Sql.Ast
         {
           // Null is allowed only when there is an origin, since Copy then falls back to the
           // origin's Values. Without an origin a null would only fail later in the emitter.
-          if (Origin == null && (object)value == null)
+          if (Origin == null && value == null)
             throw new ArgumentNullException("value", "Values value can't be null.");
           values = value;
           SetModified();

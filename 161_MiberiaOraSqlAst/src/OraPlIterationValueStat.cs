@@ -44,7 +44,7 @@ namespace Miberia.Ora.Sql.Ast
                   (lpar == null) ? "Lpar" :
                   (sqlStatement == null) ? "SqlStatement" :
                   (rpar == null) ? "Rpar" :
-                  (string)null;
+                  null;
             if (argument != null) throw new ArgumentNullException(argument, "OraPlIterationValueStat must not contain null members.");
             return true;
         }

@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
                   (iterandDecl == null) ? "IterandDecl" :
                   (@in == null) ? "In" :
                   (iterationCtlSeq == null) ? "IterationCtlSeq" :
-                  (string)null;
+                  null;
             if (argument != null) throw new ArgumentNullException(argument, "OraPlIterator must not contain null members.");
             return true;
         }

@@ -68,7 +68,7 @@ namespace Miberia.Ora.Sql.Ast {
             // The first null member in declaration order is the one reported, so when Open and For
             // are both null the exception names Open. UsingClause is optional and is never
             // checked.
-            string memberName = (object)open == null
+            string memberName = open == null
                                     ? "Open"
                                     : cursorVariable.Value == null
                                           ? "CursorVariable"
@@ -232,9 +232,9 @@ namespace Miberia.Ora.Sql.Ast {
             protected override void WriteChildren(OraPlOpenForStatement node, SerializerContext ctx)
             {
                 // The read order in CreateObject must match this write order exactly.
-                ctx.Write((SqlKeyword)node.Open);
+                ctx.Write(node.Open);
 node.CursorVariable.Serialize(ctx);
-ctx.Write((SqlKeyword)node.For);
+ctx.Write(node.For);
 node.ForValue.Serialize(ctx);
 node.UsingClause.Serialize(ctx);
         }
@@ -324,7 +324,7 @@ public class Builder: CompoundBuilder<OraPlOpenForStatement>
     {
         usingClause.SetBuilder(builder, this);
     }
-    public MemberProxy<SqlUsing> GetUsingClauseSlot() => CreateMemberProxy(this, (c) => ref ((Builder)c).usingClause);
+    public MemberProxy<SqlUsing> GetUsingClauseSlot() => CreateMemberProxy(this, (c) => ref c.usingClause);
     protected override OraPlOpenForStatement BuildImpl() {
      if (Origin != null)
      {

@@ -188,7 +188,7 @@ namespace Miberia.Ora.Sql.Ast
             return
                 this.Copy(
                     name,
-                    (Option<OraPlParameterDescription>?)null,
+                    null,
                     trackerTokenSource);
         }
 
@@ -244,7 +244,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void WriteChildren(OraPlParameterDeclaration node, SerializerContext ctx)
             {
-                ((Option<SqlName>)node.Name).Serialize(ctx);
+                node.Name.Serialize(ctx);
                 node.ParameterDescription.Serialize(ctx);
 
             }

@@ -30,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         public override IEnumerable<ISqlName> GetAssignedVariableNames()
         {
-            yield return (ISqlName)HostVariable;
+            yield return HostVariable;
         }
 
         [return: NotNull]

@@ -32,7 +32,7 @@ public class OraPlPragmaAutonomousTransaction : OraPlPragma
 	{
 		var param_name = pragma == null ? nameof(Pragma) :
 							autonomous_Transaction == null ? nameof(Autonomous_Transaction) :
-							(string)null;
+                            null;
 		if (param_name != null)
 			throw new ArgumentNullException(param_name, $"OraPlPragmaAutonomousTransaction must not contain null members.");
 		return true;

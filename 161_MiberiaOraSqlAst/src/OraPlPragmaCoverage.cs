@@ -39,7 +39,7 @@ public class OraPlPragmaCoverage : OraPlPragma
 							lpar == null ? nameof(Lpar) :
 							pragmaArgument == null ? nameof(PragmaArgument) :
 							rpar == null ? nameof(Rpar) :
-							(string)null;
+                            null;
 		if (param_name != null)
 			throw new ArgumentNullException(param_name, $"OraPlPragmaCoverage must not contain null members.");
 		return true;

@@ -38,7 +38,7 @@ public class OraPlPragmaStat : SqlStat
 	/// <summary>Member Pragma</summary>
 	public readonly OraPlPragma Pragma;
 	[ExcludeFromCodeCoverage]
-	internal OraPlPragmaStat(OraPlPragma pragma) : this(MemberValidation(pragma) ? pragma : (OraPlPragma)(null), 0 /*dummy*/) {}
+	internal OraPlPragmaStat(OraPlPragma pragma) : this(MemberValidation(pragma) ? pragma : null, 0 /*dummy*/) {}
 
 	[ExcludeFromCodeCoverage]
 	private static bool MemberValidation(OraPlPragma pragma)
@@ -53,7 +53,7 @@ public class OraPlPragmaStat : SqlStat
 		Pragma = pragma;
 	}
 	[ExcludeFromCodeCoverage]
-	internal OraPlPragmaStat(OraPlPragma pragma, ref Border locationInfo) : this(ref locationInfo, MemberValidation(pragma) ? pragma : (OraPlPragma)(null)) {}
+	internal OraPlPragmaStat(OraPlPragma pragma, ref Border locationInfo) : this(ref locationInfo, MemberValidation(pragma) ? pragma : null) {}
 	[ExcludeFromCodeCoverage]
 	protected OraPlPragmaStat(ref Border locationInfo, OraPlPragma pragma) : base(ref locationInfo, false)
 	{

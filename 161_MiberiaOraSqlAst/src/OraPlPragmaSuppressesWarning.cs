@@ -41,7 +41,7 @@ namespace Miberia.Ora.Sql.Ast
 				}
 			}
 
-			public override int TypeId { get { return ( int ) OraConstants.PlPragmaSuppressesWarning; } }
+			public override int TypeId { get { return OraConstants.PlPragmaSuppressesWarning; } }
 
 			public SqlName PlsIdentifier
 			{

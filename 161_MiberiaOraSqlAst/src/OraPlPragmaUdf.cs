@@ -31,7 +31,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 			}
 
-			public override int TypeId { get { return ( int ) OraConstants.PlPragmaUdf; } }
+			public override int TypeId { get { return OraConstants.PlPragmaUdf; } }
 
 			/// <summary>
 			/// With no settable members, building from an origin is a plain copy. A fresh build

@@ -88,7 +88,7 @@ public class OraPlProcedureCall : SqlStat, ISqlNodeWithSignatureCall, ISqlNamedE
 		return node;
 	}
 	[ExcludeFromCodeCoverage]
-	internal OraPlProcedureCall(SqlName name, Option<SqlArgumentList> parameterList, Sequence<OraPlNestedCall> nestedCall) : this(MemberValidation(name, nestedCall) ? name : (SqlName)(null), parameterList, nestedCall, 0 /*dummy*/) {}
+	internal OraPlProcedureCall(SqlName name, Option<SqlArgumentList> parameterList, Sequence<OraPlNestedCall> nestedCall) : this(MemberValidation(name, nestedCall) ? name : null, parameterList, nestedCall, 0 /*dummy*/) {}
 
 	[ExcludeFromCodeCoverage]
 	private static bool MemberValidation(SqlName name,
@@ -111,7 +111,7 @@ public class OraPlProcedureCall : SqlStat, ISqlNodeWithSignatureCall, ISqlNamedE
 	[ExcludeFromCodeCoverage]
 	internal OraPlProcedureCall(SqlName name,
 		Option<SqlArgumentList> parameterList,
-		Sequence<OraPlNestedCall> nestedCall, ref Border locationInfo) : this(ref locationInfo, MemberValidation(name, nestedCall) ? name : (SqlName)(null), parameterList, nestedCall) {}
+		Sequence<OraPlNestedCall> nestedCall, ref Border locationInfo) : this(ref locationInfo, MemberValidation(name, nestedCall) ? name : null, parameterList, nestedCall) {}
 	[ExcludeFromCodeCoverage]
 	protected OraPlProcedureCall(ref Border locationInfo,
 		SqlName name,

@@ -79,8 +79,8 @@ public class OraPlProcedureDefinition : OraPlRoutineElement, IOraTypeDeclElement
    {
         // The first missing member wins: a null heading is reported even when properties is null
         // too.
-        string missingName = (object)heading == null? "Heading": 
-            (object)properties == null? "Properties": null;
+        string missingName = heading == null? "Heading":
+            properties == null? "Properties": null;
         if(missingName != null)
             throw new ArgumentNullException(missingName, $"{nameof(OraPlProcedureDefinition)} must not contain null members.");
       return true;

@@ -129,7 +129,7 @@ namespace Miberia.Ora.Sql.Ast
             lpar is null ? "Lpar" :
             fieldDefinition is null ? "FieldDefinition" :
             rpar is null ? "Rpar" :
-            (string) null;
+             null;
             if (nullArgument is not null) throw new System.ArgumentNullException(nullArgument, "OraPlRecordTypeDefinition must not contain null members.");
             return true;
         }

@@ -331,7 +331,7 @@ namespace  Miberia.Ora.Sql.Ast
 					// value unchanged. The constructor seeds it from the origin, so the origin's
 					// value carries over unless it was changed. A nested builder, when present,
 					// takes precedence over a directly set value.
-					return Origin.Copy( typeName.GetValue(), @return, Option.New( (SqlTypeAttribute) returnType.Builder?.Build() ?? returnType.Value ), CopyTrackerToken );
+					return Origin.Copy( typeName.GetValue(), @return, Option.New((returnType.Builder?.Build()) ?? returnType.Value ), CopyTrackerToken );
 				}
 				else
 				{
@@ -339,7 +339,7 @@ namespace  Miberia.Ora.Sql.Ast
 					{
 						// A null required member surfaces here as an ArgumentNullException, which
 						// is translated into the builder's missing-member exception.
-						return OraEmit.Instance.PlRefCursorTypeDefinition( typeName.GetValue(), @return, (SqlTypeAttribute) returnType.Builder?.Build() ?? returnType.Value, Comments );
+						return OraEmit.Instance.PlRefCursorTypeDefinition( typeName.GetValue(), @return, (returnType.Builder?.Build()) ?? returnType.Value, Comments );
 					}
 					catch ( ArgumentNullException ex )
 					{

@@ -131,7 +131,7 @@ internal OraPlSqlBlock(Option<SqlDeclareStatement> declareSection, OraPlBody bod
         public OraPlSqlBlock Copy(
 Option<SqlDeclareStatement>? declareSection = null, OraPlBody body = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var node = (OraPlSqlBlock)OraEmit.Instance.CreatePlSqlBlock(
+            var node = OraEmit.Instance.CreatePlSqlBlock(
                 declareSection.HasValue ? declareSection.Value : this.DeclareSection, body ?? this.Body);
             this.TrackCopy(node, trackerTokenSource);
             return node;
@@ -269,14 +269,14 @@ this.body.SetValue(value, this);
                     // When built from an origin, the result goes through Copy so the copy is
                     // tracked. For each member, a child builder takes precedence over a directly
                     // set value.
-                    return (OraPlSqlBlock)this.Origin.
-                        Copy(Option.New<SqlDeclareStatement>(this.declareSection.Builder?.Build() ?? this.declareSection.Value), 
+                    return this.Origin.
+                        Copy(Option.New<SqlDeclareStatement>(this.declareSection.Builder?.Build() ?? this.declareSection.Value),
 this.body.Builder?.Build() ?? this.body.Value, this.CopyTrackerToken);
                 }
 
                 try
                 {
-                    return (OraPlSqlBlock)OraEmit.Instance.PlSqlBlock(this.declareSection.Builder?.Build() ?? this.declareSection.Value, this.body.Builder?.Build() ?? this.body.Value);
+                    return OraEmit.Instance.PlSqlBlock(this.declareSection.Builder?.Build() ?? this.declareSection.Value, this.body.Builder?.Build() ?? this.body.Value);
                 }
                 catch (ArgumentNullException ex)
                 {

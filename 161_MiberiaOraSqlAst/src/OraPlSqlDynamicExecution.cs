@@ -208,7 +208,7 @@ public class OraPlCursorReturn : OraCompound
 		public Builder(OraPlCursorReturn origin = null)
 			: base(origin)
 		{
-			if ((Object)origin != null)
+			if (origin != null)
 			{
 				this.returnType.Value = origin.ReturnType;
 			}
@@ -254,7 +254,7 @@ public class OraPlCursorReturn : OraCompound
 		/// </summary>
 		protected override OraPlCursorReturn BuildImpl()
 		{
-			if ((Object)Origin != null)
+			if (Origin != null)
 			{
 				return Origin.Copy(returnType.GetValue(), this.CopyTrackerToken);
 			}
@@ -503,7 +503,7 @@ public class OraPlDbmsSqlParseCall : OraPlProcedureCall, ISqlDynamicSqlExecution
 		public Builder(OraPlDbmsSqlParseCall origin = null)
 			: base(origin)
 		{
-			if ((Object)origin != null)
+			if (origin != null)
 			{
 				this.name.Value = origin.Name;
 				if (origin.ParameterList.HasValue)
@@ -609,7 +609,7 @@ public class OraPlDbmsSqlParseCall : OraPlProcedureCall, ISqlDynamicSqlExecution
 
 		protected override OraPlDbmsSqlParseCall BuildImpl()
 		{
-			if ((Object)Origin != null)
+			if (Origin != null)
 			{
 				// When copying from an origin, the parameter list is always wrapped with
 				// Option.New. A pending sub-builder takes precedence over the stored value, so

@@ -30,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     static bool MemberValidation(OraKeyword sql_macro)
     {
-      { var nullArg = ((object)sql_macro == null) ? "Sql_macro" : null;
+      { var nullArg = (sql_macro == null) ? "Sql_macro" : null;
         // Only Sql_macro is checked; MacroType is an Option and may be empty.
         if (nullArg != null) throw new ArgumentNullException(nullArg, "OraPlSqlMacroClause must not contain null members."); }
       return true;

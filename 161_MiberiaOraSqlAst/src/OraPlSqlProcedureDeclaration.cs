@@ -31,7 +31,7 @@ namespace Miberia.Ora.Sql.Ast
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     static bool MemberValidation(SqlKeyword select)
     {
-      { var nullArg = ((object)select == null) ? "Select" : null;
+      { var nullArg = (select == null) ? "Select" : null;
         // Fails fast with the member name, so a builder can turn this into a missing-member error
         // rather than a bare null failure.
         if (nullArg != null) throw new ArgumentNullException(nullArg, "OraPlSqlProcedureDeclaration must not contain null members."); }

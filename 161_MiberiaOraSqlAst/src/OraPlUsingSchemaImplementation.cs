@@ -296,7 +296,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     try
                     {
-                        return OraEmit.Instance.PlUsingSchemaImplementation((SqlName)this.schemaImplementation.GetValue(), this.Comments);
+                        return OraEmit.Instance.PlUsingSchemaImplementation(this.schemaImplementation.GetValue(), this.Comments);
                     }
                     catch (ArgumentNullException exception)
                     {

@@ -74,7 +74,7 @@ namespace Miberia.Ora.Sql.Ast
                   (lpar2 == null ? "Lpar2" :
                   (items == null ? "Items" :
                   (rpar2 == null ? "Rpar2" :
-                  (string)null))));
+                  null))));
             if (memberWithNull != null)
                 throw new ArgumentNullException(
                     memberWithNull,

@@ -70,7 +70,7 @@ namespace Miberia.Ora.Sql.Ast
 			// Only the first null member, in declaration order, is named. For example, if both
 			// order and by are null, the exception names "Order". WithClause is never checked
 			// because an empty Option stands for a missing WITHIN part.
-			var nullMemberName = hierarchy == null ? "Hierarchy" : hierarchyRef == null ? "HierarchyRef" : order == null ? "Order" : by == null ? "By" : orderByClauses == null ? "OrderByClauses" : (string)null;
+			var nullMemberName = hierarchy == null ? "Hierarchy" : hierarchyRef == null ? "HierarchyRef" : order == null ? "Order" : by == null ? "By" : orderByClauses == null ? "OrderByClauses" : null;
 			if (nullMemberName != null) {
 				throw new ArgumentNullException(nullMemberName, nameof(OraRankClause) + " must not contain null members.");
 			}

@@ -273,7 +273,7 @@ namespace Miberia.Ora.Sql.Ast
 					{
 						// A pending nested builder wins over the stored value, and its result is
 						// written back so later builds see it.
-						_value = value = ((Zenletia.Common.AST.BaseBuilder<Choice<SqlName,SqlLiteralExpr>>)valueBuilder).Build();
+						_value = value = valueBuilder.Build();
 					}
 					else
 					{
@@ -289,7 +289,7 @@ namespace Miberia.Ora.Sql.Ast
 						Choice<SqlName,SqlLiteralExpr> _value;
 						if(valueBuilder != null)
 						{
-							_value = value = ((Zenletia.Common.AST.BaseBuilder<Choice<SqlName,SqlLiteralExpr>>)valueBuilder).Build();
+							_value = value = valueBuilder.Build();
 						}
 						else
 						{

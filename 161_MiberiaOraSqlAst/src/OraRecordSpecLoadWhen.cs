@@ -145,7 +145,7 @@ namespace Miberia.Ora.Sql.Ast {
         [ExcludeFromCodeCoverage]
         public OraRecordSpecLoadWhen Copy(SqlExpr condition = null, ICopyTrackerTokenSource trackerTokenSource = null) {
             OraRecordSpecLoadWhen compound = OraEmit.Instance.CreateRecordSpecLoadWhen(this.Load, this.When, condition ?? this.Condition);
-            (this as Compound).TrackCopy(compound, trackerTokenSource);
+            this.TrackCopy(compound, trackerTokenSource);
             return compound;
         }
 
@@ -231,7 +231,7 @@ namespace Miberia.Ora.Sql.Ast {
             }
 
             public void SetConditionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr {
-                this.condition.SetBuilder((IAstBuilder<SqlExpr>)builder, (BaseBuilder)this);
+                this.condition.SetBuilder((IAstBuilder<SqlExpr>)builder, this);
             }
 
             public MemberProxy<SqlExpr> GetConditionSlot() {

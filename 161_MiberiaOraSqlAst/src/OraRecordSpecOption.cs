@@ -117,7 +117,7 @@ namespace Miberia.Ora.Sql.Ast {
         [ExcludeFromCodeCoverage]
         public OraRecordSpecOption Copy(Zenletia.Common.AST.Sequence<OraRecordSpecItem> items = null, ICopyTrackerTokenSource trackerTokenSource = null) {
             OraRecordSpecOption compound = OraEmit.Instance.CreateRecordSpecOption(items ?? this.Items);
-            (this as Compound).TrackCopy(compound, trackerTokenSource);
+            this.TrackCopy(compound, trackerTokenSource);
             return compound;
         }
 

@@ -161,7 +161,7 @@ namespace Miberia.Ora.Sql.Ast
                 Reuse,
                 Settings
             );
-            ((Compound)this).TrackCopy(copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
 

@@ -33,7 +33,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				// Members are checked in declaration order, so when both are null the exception
 				// names "Row".
-				string message = (object)row == null ? "Row" : ((object)archival == null ? "Archival" : (string)null);
+				string message = row == null ? "Row" : (archival == null ? "Archival" : null);
 				if (message != null)
 					throw new ArgumentNullException(message, "OraRowArchival must not contain null members.");
 				return true;
@@ -94,7 +94,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				get
 				{
-					return (int)OraConstants.RowArchival;
+					return OraConstants.RowArchival;
 				}
 			}
 
@@ -125,7 +125,7 @@ namespace Miberia.Ora.Sql.Ast
 				{
 					// Lazy creation is not locked, so two threads may each build a factory; either
 					// one works the same.
-					return (Factory<OraRowArchival, OraRowArchival.Builder>)OraRowArchival.factory ?? (Factory<OraRowArchival, OraRowArchival.Builder>)(OraRowArchival.factory = new OraRowArchival.NodeFactory());
+					return (Factory<OraRowArchival, OraRowArchival.Builder>)OraRowArchival.factory ?? (OraRowArchival.factory = new OraRowArchival.NodeFactory());
 				}
 			}
 
@@ -134,14 +134,14 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				// The copy reuses the same keyword instances rather than cloning them.
 				OraRowArchival oraRowArchival = OraEmit.Instance.CreateRowArchival(this.Row, this.Archival);
-				((Compound)this).TrackCopy((Compound)oraRowArchival, trackerTokenSource);
+            this.TrackCopy(oraRowArchival, trackerTokenSource);
 				return oraRowArchival;
 			}
 
 			[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 			protected override Compound Replace(ReplacerContext ctx)
 			{
-				return (Compound)OraEmit.Instance.CreateRowArchival(ctx.Apply<SqlKeyword>(this.Row), ctx.Apply<OraKeyword>(this.Archival));
+				return OraEmit.Instance.CreateRowArchival(ctx.Apply<SqlKeyword>(this.Row), ctx.Apply<OraKeyword>(this.Archival));
 			}
 
 			[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -32,7 +32,7 @@ namespace Miberia.Ora.Sql.Ast
 			private static bool MemberValidation(SqlEnableDisableKeyword state, SqlKeyword row, OraKeyword movement)
 			{
 				// Checked in order State, Row, Movement; only the first null one is named.
-				string message = (object)state == null ? "State" : ((object)row == null ? "Row" : ((object)movement == null ? "Movement" : (string)null));
+				string message = state == null ? "State" : (row == null ? "Row" : (movement == null ? "Movement" : null));
 				if (message != null)
 					throw new ArgumentNullException(message, "OraRowMovementClause must not contain null members.");
 				return true;
@@ -91,7 +91,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				get
 				{
-					return (int)OraConstants.RowMovementClause;
+					return OraConstants.RowMovementClause;
 				}
 			}
 
@@ -127,7 +127,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				get
 				{
-					return (Factory<OraRowMovementClause, OraRowMovementClause.Builder>)OraRowMovementClause.factory ?? (Factory<OraRowMovementClause, OraRowMovementClause.Builder>)(OraRowMovementClause.factory = new OraRowMovementClause.NodeFactory());
+					return (Factory<OraRowMovementClause, OraRowMovementClause.Builder>)OraRowMovementClause.factory ?? (OraRowMovementClause.factory = new OraRowMovementClause.NodeFactory());
 				}
 			}
 
@@ -135,15 +135,15 @@ namespace Miberia.Ora.Sql.Ast
 			public OraRowMovementClause Copy(SqlEnableDisableKeyword state = null, ICopyTrackerTokenSource trackerTokenSource = null)
 			{
 				// A null state means keep the current one, so Copy cannot be used to clear State.
-				OraRowMovementClause oraRowMovementClause = OraEmit.Instance.CreateRowMovementClause((object)state == null ? this.State : state, this.Row, this.Movement);
-				((Compound)this).TrackCopy((Compound)oraRowMovementClause, trackerTokenSource);
+				OraRowMovementClause oraRowMovementClause = OraEmit.Instance.CreateRowMovementClause(state == null ? this.State : state, this.Row, this.Movement);
+            this.TrackCopy(oraRowMovementClause, trackerTokenSource);
 				return oraRowMovementClause;
 			}
 
 			[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 			protected override Compound Replace(ReplacerContext ctx)
 			{
-				return (Compound)OraEmit.Instance.CreateRowMovementClause(ctx.Apply<SqlEnableDisableKeyword>(this.State), ctx.Apply<SqlKeyword>(this.Row), ctx.Apply<OraKeyword>(this.Movement));
+				return OraEmit.Instance.CreateRowMovementClause(ctx.Apply<SqlEnableDisableKeyword>(this.State), ctx.Apply<SqlKeyword>(this.Row), ctx.Apply<OraKeyword>(this.Movement));
 			}
 
 			[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -187,7 +187,7 @@ namespace Miberia.Ora.Sql.Ast
 
 				protected override OraRowMovementClause CreateObject(SerializerContext ctx)
 				{
-					return new OraRowMovementClause((SqlEnableDisableKeyword)(object)ctx.Read(), (SqlKeyword)(object)ctx.Read(), (OraKeyword)(object)ctx.Read(), 0);
+					return new OraRowMovementClause((SqlEnableDisableKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), (OraKeyword)ctx.Read(), 0);
 				}
 			}
 
@@ -200,7 +200,7 @@ namespace Miberia.Ora.Sql.Ast
 				: base(origin)
 				{
 					// A fresh builder starts with a null state, which must be set before building.
-					if ((object)origin == null)
+					if (origin == null)
 						return;
 					this.state = origin.State;
 				}
@@ -209,7 +209,7 @@ namespace Miberia.Ora.Sql.Ast
 				{
 					get
 					{
-						return (int)OraConstants.RowMovementClause;
+						return OraConstants.RowMovementClause;
 					}
 				}
 

@@ -16,13 +16,13 @@ namespace Miberia.Ora.Sql.Ast
         private const long uniqueKey = 639276723780810500L;
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal OraRowPattern(OraRowPatternClause element)
-          : this(OraRowPattern.MemberValidation(element) ? element : (OraRowPatternClause)null, 0)
+          : this(OraRowPattern.MemberValidation(element) ? element : null, 0)
           {
           }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(OraRowPatternClause element)
           {
-            string str = element == null ? "Element" : (string)null;
+            string str = element == null ? "Element" : null;
             if (str != null)
               throw new ArgumentNullException(str, "OraRowPattern must not contain null members.");
             return true;
@@ -35,7 +35,7 @@ namespace Miberia.Ora.Sql.Ast
           }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal OraRowPattern(OraRowPatternClause element, ref LocationInfo locationInfo)
-          : this(ref locationInfo, OraRowPattern.MemberValidation(element) ? element : (OraRowPatternClause) null)
+          : this(ref locationInfo, OraRowPattern.MemberValidation(element) ? element : null)
           {
           }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -111,7 +111,7 @@ namespace Miberia.Ora.Sql.Ast
             // Forwards every argument unchanged to the Element's Copy, so this node adds no copy
             // logic of its own and only wraps the copied clause in a new RowPattern.
             OraRowPattern oraRowPattern = OraEmit.Instance.CreateRowPattern(this.Element.Copy(partitionBy, orderBy, measures, rowsPerMatch, pattern, define, trackerTokenSource));
-            ((Compound) this).TrackCopy((Compound) oraRowPattern, trackerTokenSource);
+            this.TrackCopy(oraRowPattern, trackerTokenSource);
             return oraRowPattern;
           }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -119,7 +119,7 @@ namespace Miberia.Ora.Sql.Ast
           {
             // Builds a new node from whatever the context returns for Element, instead of changing
             // this node in place.
-            return (Compound) OraEmit.Instance.CreateRowPattern(ctx.Apply<OraRowPatternClause>(this.Element));
+            return OraEmit.Instance.CreateRowPattern(ctx.Apply<OraRowPatternClause>(this.Element));
           }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private class NodeFactory : Factory<OraRowPattern, OraRowPattern.Builder>
@@ -178,7 +178,7 @@ namespace Miberia.Ora.Sql.Ast
                   return;
                 // Seeds the builder from an existing node, so Build returns an equivalent node
                 // unless a member is changed.
-                this.element.Value = (OraRowPatternClause) origin.Element;
+                this.element.Value = origin.Element;
               }
             public override int TypeId
               {
@@ -197,8 +197,8 @@ namespace Miberia.Ora.Sql.Ast
                   {
                     // Rejects null at assignment time. An Element that was never set is still only
                     // detected in BuildImpl.
-                    this.element.SetValue((OraRowPatternClause) (value ?? throw new ArgumentNullException(nameof (value), 
-                    "Element value can't be null.")), (BaseBuilder) this);
+                    this.element.SetValue(value ?? throw new ArgumentNullException(nameof(value),
+                    "Element value can't be null."), this);
                   }
               }
             public TBuilder GetElementBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : OraRowPatternClause where TBuilder : BaseBuilder, IAstBuilder<TNode>
@@ -209,11 +209,11 @@ namespace Miberia.Ora.Sql.Ast
               }
             public OraRowPatternClause.Builder GetElementBuilder()
               {
-                return this.GetElementBuilder<OraRowPatternClause, OraRowPatternClause.Builder>((IBuilderFactory<OraRowPatternClause, OraRowPatternClause.Builder>) OraRowPatternClause.Factory);
+                return this.GetElementBuilder<OraRowPatternClause, OraRowPatternClause.Builder>(OraRowPatternClause.Factory);
               }
             public void SetElementBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : OraRowPatternClause
               {
-                this.element.SetBuilder((IAstBuilder<OraRowPatternClause>) (IAstBuilder<TNode>) builder, (BaseBuilder) this);
+                this.element.SetBuilder((IAstBuilder<OraRowPatternClause>)builder, this);
               }
             public MemberProxy<OraRowPatternClause> GetElementSlot()
               {
@@ -231,7 +231,7 @@ namespace Miberia.Ora.Sql.Ast
                   {
                     // A null Element reaches the emitter as an ArgumentNullException, which is
                     // rethrown as a missing-member error for this builder.
-                    throw this.GetMissingMemberException((Exception) ex);
+                    throw this.GetMissingMemberException(ex);
                   }
               }
           }

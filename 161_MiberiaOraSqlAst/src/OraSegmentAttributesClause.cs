@@ -42,7 +42,7 @@ namespace Miberia.Ora.Sql.Ast
 		 private static bool MemberValidation(Sequence<SqlClause> items)
 		 {
 			// Only a null sequence is rejected; an empty Items sequence is allowed.
-			var paramName = (object) items == null ? "Items" : null;
+			var paramName = items == null ? "Items" : null;
 			if (paramName != null)
 				throw new ArgumentNullException(paramName, "OraSegmentAttributesClause must not contain null members.");
 			return true;

@@ -109,7 +109,7 @@ namespace Miberia.Ora.Sql.Ast
 
 	[ExcludeFromCodeCoverage]
 	protected override int AstType {
-	    get { return (int) OraConstants.SelectBody; }
+	    get { return OraConstants.SelectBody; }
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -171,7 +171,7 @@ namespace Miberia.Ora.Sql.Ast
 	    }
 
 	    public override int TypeId {
-            get { return (int) OraConstants.SelectBody; }
+            get { return OraConstants.SelectBody; }
 	    }
 
 		Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlSelectBodyStartOption> startOptions;

@@ -76,7 +76,7 @@ namespace Miberia.Ora.Sql.Ast
 
 	[ExcludeFromCodeCoverage]
 	protected override int AstType {
-	    get { return (int) OraConstants.SetQuantifierUnique; }
+	    get { return OraConstants.SetQuantifierUnique; }
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -134,7 +134,7 @@ namespace Miberia.Ora.Sql.Ast
 	    public Builder(OraSetQuantifierUnique origin = null) : base(origin) { }
 
 	    public override int TypeId {
-            get { return (int) OraConstants.SetQuantifierUnique; }
+            get { return OraConstants.SetQuantifierUnique; }
 	    }
 
 	    protected override OraSetQuantifierUnique BuildImpl() {

@@ -277,8 +277,8 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				// The two required keywords are written first, then the seven optional parts, in
 				// slot order.
-				ctx.Write((SqlKeyword)node.Set);
-				ctx.Write((SqlKeyword)node.Transaction);
+				ctx.Write(node.Set);
+				ctx.Write(node.Transaction);
 				node.TransactionMode.Serialize(ctx);
 				node.Use.Serialize(ctx);
 				node.Rollback.Serialize(ctx);

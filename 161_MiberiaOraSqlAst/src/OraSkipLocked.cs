@@ -48,7 +48,7 @@ namespace Miberia.Ora.Sql.Ast
 		
 		[ExcludeFromCodeCoverage]
 		protected OraSkipLocked(OraKeyword skip, OraKeyword locked, int __filler)
-			: base((int)0)
+			: base(0)
 		{
 			Skip = skip;
 			Locked = locked;

@@ -66,7 +66,7 @@ namespace Miberia.Ora.Sql.Ast
 		
 		[ExcludeFromCodeCoverage]
 		protected OraStat(ISqlStatement stat, Option<SqlPunctuator> semicolon, int __filler)
-			: base((int)0)
+			: base(0)
 		{
 			_ = InitToken;
 

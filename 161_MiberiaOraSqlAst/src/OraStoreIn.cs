@@ -26,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal OraStoreIn(OraKeyword store, SqlKeyword @in, SqlPunctuator lpar, SqlNameList tablespaces, SqlPunctuator rpar)
-          : this(OraStoreIn.MemberValidation(store, @in, lpar, tablespaces, rpar) ? store : (OraKeyword) null, @in, lpar, tablespaces, rpar, 0)
+          : this(OraStoreIn.MemberValidation(store, @in, lpar, tablespaces, rpar) ? store : null, @in, lpar, tablespaces, rpar, 0)
         {
         }
 
@@ -35,7 +35,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Members are checked in source order, so only the first null is named, e.g. null @in
             // and null rpar reports "In".
-            string str = (object) store == null ? nameof (Store) : ((object) @in == null ? nameof (In) : ((object) lpar == null ? nameof (Lpar) : ((object) tablespaces == null ? nameof (Tablespaces) : ((object) rpar == null ? nameof (Rpar) : (string) null))));
+            string str = store == null ? nameof (Store) : (@in == null ? nameof (In) : (lpar == null ? nameof (Lpar) : (tablespaces == null ? nameof (Tablespaces) : (rpar == null ? nameof (Rpar) : null))));
             if (str != null)
                 throw new ArgumentNullException(str, "OraStoreIn must not contain null members.");
             return true;
@@ -70,7 +70,7 @@ namespace Miberia.Ora.Sql.Ast
           SqlNameList tablespaces,
           SqlPunctuator rpar,
           ref LocationInfo locationInfo)
-          : this(ref locationInfo, OraStoreIn.MemberValidation(store, @in, lpar, tablespaces, rpar) ? store : (OraKeyword) null, @in, lpar, tablespaces, rpar)
+          : this(ref locationInfo, OraStoreIn.MemberValidation(store, @in, lpar, tablespaces, rpar) ? store : null, @in, lpar, tablespaces, rpar)
         {
         }
 
@@ -169,7 +169,7 @@ namespace Miberia.Ora.Sql.Ast
             {
                 // Lazy creation has no locking, so two threads may each build a factory; any one
                 // works because it holds no state.
-                return (Factory<OraStoreIn, OraStoreIn.Builder>) (OraStoreIn.factory ?? (OraStoreIn.factory = new OraStoreIn.NodeFactory()));
+                return OraStoreIn.factory ?? (OraStoreIn.factory = new OraStoreIn.NodeFactory());
             }
         }
 
@@ -182,7 +182,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             OraStoreIn tgt = OraEmit.Instance.CreateStoreIn(this.Store, this.In, this.Lpar, tablespaces ?? this.Tablespaces, this.Rpar);
             // The copy is linked to its source so tracking can follow it through rewrites.
-            this.TrackCopy((Compound) tgt, trackerTokenSource);
+            this.TrackCopy(tgt, trackerTokenSource);
             return tgt;
         }
 
@@ -283,7 +283,7 @@ namespace Miberia.Ora.Sql.Ast
                 set
                 {
                     // Null is rejected at once, so the builder can never hold a cleared list.
-                    this.tablespaces.SetValue(value != null ? value : throw new ArgumentNullException(nameof (value), "Tablespaces value can't be null."), (BaseBuilder) this);
+                    this.tablespaces.SetValue(value != null ? value : throw new ArgumentNullException(nameof (value), "Tablespaces value can't be null."), this);
                 }
             }
 
@@ -297,17 +297,17 @@ namespace Miberia.Ora.Sql.Ast
 
             public SqlNameList.Builder GetTablespacesBuilder()
             {
-                return this.GetTablespacesBuilder<SqlNameList, SqlNameList.Builder>((IBuilderFactory<SqlNameList, SqlNameList.Builder>) SqlNameList.Factory);
+                return this.GetTablespacesBuilder<SqlNameList, SqlNameList.Builder>(SqlNameList.Factory);
             }
 
             public void SetTablespacesBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlNameList
             {
-                this.tablespaces.SetBuilder((IAstBuilder<SqlNameList>) builder, (BaseBuilder) this);
+                this.tablespaces.SetBuilder((IAstBuilder<SqlNameList>) builder, this);
             }
 
             public MemberProxy<SqlNameList> GetTablespacesSlot()
             {
-                return BaseBuilder.CreateMemberProxy<OraStoreIn.Builder, SqlNameList>(this, (BaseBuilder.MemberAccessor<SqlNameList, OraStoreIn.Builder>) (builder => ref builder.tablespaces));
+                return BaseBuilder.CreateMemberProxy<OraStoreIn.Builder, SqlNameList>(this, builder => ref builder.tablespaces);
             }
             protected override OraStoreIn BuildImpl()
             {

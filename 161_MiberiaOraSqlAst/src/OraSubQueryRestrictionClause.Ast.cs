@@ -132,7 +132,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void WriteChildren( OraSubQueryRestrictionClause node, SerializerContext ctx )
             {
-                ctx.Write((SqlKeyword) node.With );
+                ctx.Write(node.With);
                 node.ReadOnlyOrCheckOption.Serialize( ctx );
                 node.ConstraintName.Serialize( ctx );
             }

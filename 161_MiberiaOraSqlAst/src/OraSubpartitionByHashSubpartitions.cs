@@ -25,7 +25,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// Only the first null member is reported. When both members are null, the exception
 			// names Subpartitions.
-			string text = (object)subpartitions == null ? "Subpartitions" : (object)integer == null ? "Integer" : null;
+			string text = subpartitions == null ? "Subpartitions" : integer == null ? "Integer" : null;
 			if (text != null)
 			{
 				throw new ArgumentNullException(text, "OraSubpartitionByHashSubpartitions must not contain null members.");
@@ -100,7 +100,7 @@ namespace Miberia.Ora.Sql.Ast
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public OraSubpartitionByHashSubpartitions Copy(SqlLiteral integer = null, Option<OraStoreIn>? storeInTablespace = default(Option<OraStoreIn>?), global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			OraSubpartitionByHashSubpartitions oraSubpartitionByHashSubpartitions = OraEmit.Instance.CreateSubpartitionByHashSubpartitions(Subpartitions, (object)integer == null ? Integer : integer, (!storeInTablespace.HasValue) ? StoreInTablespace : storeInTablespace.Value);
+			OraSubpartitionByHashSubpartitions oraSubpartitionByHashSubpartitions = OraEmit.Instance.CreateSubpartitionByHashSubpartitions(Subpartitions, integer == null ? Integer : integer, (!storeInTablespace.HasValue) ? StoreInTablespace : storeInTablespace.Value);
 			((Compound)(object)this).TrackCopy(oraSubpartitionByHashSubpartitions, trackerTokenSource);
 			return oraSubpartitionByHashSubpartitions;
 		}
@@ -153,7 +153,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				// The filler constructor is used, so deserialized nodes skip the null checks and
 				// are never rejected for missing members.
-				return new OraSubpartitionByHashSubpartitions((OraKeyword)(object)ctx.Read(), (SqlLiteral)(object)ctx.Read(), Option<OraStoreIn>.Read(ctx), 0);
+				return new OraSubpartitionByHashSubpartitions((OraKeyword)ctx.Read(), (SqlLiteral)ctx.Read(), Option<OraStoreIn>.Read(ctx), 0);
 			}
 			public Serializer()
 			{
@@ -168,7 +168,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				// The keyword is not copied into the builder. It comes back from Origin through
 				// Copy in BuildImpl.
-				if ((object)origin != null)
+				if (origin != null)
 				{
 					integer = origin.Integer;
 					if (origin.StoreInTablespace.HasValue)
@@ -194,7 +194,7 @@ namespace Miberia.Ora.Sql.Ast
 				{
 					// Null is accepted only when editing an existing node, where Copy treats null
 					// as "keep the original Integer".
-					if ((object)base.Origin == null && (object)value == null)
+					if (Origin == null && value == null)
 					{
 						throw new ArgumentNullException("value", "Integer value can't be null.");
 					}
@@ -231,7 +231,7 @@ namespace Miberia.Ora.Sql.Ast
 			}
 			protected override OraSubpartitionByHashSubpartitions BuildImpl()
 			{
-				if ((object)base.Origin != null)
+				if (Origin != null)
 				{
 					// Option.New wraps whatever value is present, and a nested builder takes
 					// priority over a plain value. Whether null here ends up as an absent option

@@ -20,7 +20,7 @@ namespace Miberia.Ora.Sql.Ast
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static bool MemberValidation(OraTableSubpartitioningClause subpartitioningClause)
 		{
-			string text = (object)subpartitioningClause == null ? "SubpartitioningClause" : null;
+			string text = subpartitioningClause == null ? "SubpartitioningClause" : null;
 			if (text != null)
 			{
 				throw new ArgumentNullException(text, "OraSubpartitionByList must not contain null members.");
@@ -145,7 +145,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				// Reading goes through the non-validating constructor, so a stored null clause is
 				// not rejected here.
-				return new OraSubpartitionByList((OraTableSubpartitioningClause)(object)ctx.Read(), Option<OraSubpartitionTemplate>.Read(ctx), 0);
+				return new OraSubpartitionByList((OraTableSubpartitioningClause)ctx.Read(), Option<OraSubpartitionTemplate>.Read(ctx), 0);
 			}
 			public Serializer()
 			{
@@ -158,7 +158,7 @@ namespace Miberia.Ora.Sql.Ast
 			private BaseBuilder.Member<OraSubpartitionTemplate> subpartitionTemplate;
 			public Builder(OraSubpartitionByList origin = null) : base(origin)
 			{
-				if ((object)origin != null)
+				if (origin != null)
 				{
 					// Unlike the hash node's builder, the required member is copied into a Member
 					// slot, so it can also be edited through a nested builder.
@@ -234,7 +234,7 @@ namespace Miberia.Ora.Sql.Ast
 			}
 			protected override OraSubpartitionByList BuildImpl()
 			{
-				if ((object)base.Origin != null)
+				if (Origin != null)
 				{
 					// GetValue should resolve either a nested builder or a plain value for the
 					// clause. The template prefers a nested builder's result over its stored

@@ -51,7 +51,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		protected OraSubstitutableAtAllLevels(Option<SqlKeyword> not, OraKeyword substitutable, SqlKeyword at, SqlKeyword all, OraKeyword levels, int __filler)
-			: base((int)0)
+			: base(0)
 		{
 			Not = not;
 			Substitutable = substitutable;

@@ -180,8 +180,8 @@ namespace Miberia.Ora.Sql.Ast
 
 			protected override void WriteChildren(OraSystemGenerated node, Zenletia.Common.Serialization.SerializerContext ctx)
 			{
-				ctx.Write(((Miberia.AnsiSql.AST.SqlKeyword)(node.System)));
-				ctx.Write(((Miberia.AnsiSql.AST.SqlKeyword)(node.Generated)));
+				ctx.Write(node.System);
+				ctx.Write(node.Generated);
 			}
 
 			protected override OraSystemGenerated CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)

@@ -29,7 +29,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal OraSystemPartitioning(OraKeyword partition, SqlKeyword by, SqlKeyword system, Choice<OraIndividualHashPartitions, OraHashPartitionByQuantity> individualHashPartitionsOrHashPartitionsByQuantity)
-          : this(OraSystemPartitioning.MemberValidation(partition, by, system, individualHashPartitionsOrHashPartitionsByQuantity) ? partition : (OraKeyword) null, by, system, individualHashPartitionsOrHashPartitionsByQuantity, 0)
+          : this(OraSystemPartitioning.MemberValidation(partition, by, system, individualHashPartitionsOrHashPartitionsByQuantity) ? partition : null, by, system, individualHashPartitionsOrHashPartitionsByQuantity, 0)
         {
         }
 
@@ -38,7 +38,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The choice is tested through Value because the struct itself cannot be null; an
             // empty choice is reported by its member name.
-            string str = (object) partition == null ? nameof (Partition) : ((object) by == null ? nameof (By) : ((object) system == null ? nameof (System) : ((object) individualHashPartitionsOrHashPartitionsByQuantity.Value == null ? nameof (IndividualHashPartitionsOrHashPartitionsByQuantity) : (string) null)));
+            string str = partition == null ? nameof (Partition) : (by == null ? nameof (By) : (system == null ? nameof (System) : (individualHashPartitionsOrHashPartitionsByQuantity.Value == null ? nameof (IndividualHashPartitionsOrHashPartitionsByQuantity) : null)));
             if (str != null)
                 throw new ArgumentNullException(str, "OraSystemPartitioning must not contain null members.");
             return true;
@@ -60,7 +60,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal OraSystemPartitioning(OraKeyword partition, SqlKeyword by, SqlKeyword system, Choice<OraIndividualHashPartitions, OraHashPartitionByQuantity> individualHashPartitionsOrHashPartitionsByQuantity, ref LocationInfo locationInfo)
-          : this(ref locationInfo, OraSystemPartitioning.MemberValidation(partition, by, system, individualHashPartitionsOrHashPartitionsByQuantity) ? partition : (OraKeyword) null, by, system, individualHashPartitionsOrHashPartitionsByQuantity)
+          : this(ref locationInfo, OraSystemPartitioning.MemberValidation(partition, by, system, individualHashPartitionsOrHashPartitionsByQuantity) ? partition : null, by, system, individualHashPartitionsOrHashPartitionsByQuantity)
         {
         }
 
@@ -155,7 +155,7 @@ namespace Miberia.Ora.Sql.Ast
             {
                 // Lazy creation without a lock; a second instance from a race is harmless because
                 // the factory keeps no state.
-                return (Factory<OraSystemPartitioning, OraSystemPartitioning.Builder>) (OraSystemPartitioning.factory ?? (OraSystemPartitioning.factory = new OraSystemPartitioning.NodeFactory()));
+                return OraSystemPartitioning.factory ?? (OraSystemPartitioning.factory = new OraSystemPartitioning.NodeFactory());
             }
         }
 
@@ -167,7 +167,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraSystemPartitioning Copy(Choice<OraIndividualHashPartitions, OraHashPartitionByQuantity> individualHashPartitionsOrHashPartitionsByQuantity = default(Choice<OraIndividualHashPartitions, OraHashPartitionByQuantity>), ICopyTrackerTokenSource trackerTokenSource = null)
         {
             OraSystemPartitioning tgt = OraEmit.Instance.CreateSystemPartitioning(this.Partition, this.By, this.System, individualHashPartitionsOrHashPartitionsByQuantity.Kind == ChoiceKind.None ? this.IndividualHashPartitionsOrHashPartitionsByQuantity : individualHashPartitionsOrHashPartitionsByQuantity);
-            this.TrackCopy((Compound) tgt, trackerTokenSource);
+            this.TrackCopy(tgt, trackerTokenSource);
             return tgt;
         }
 
@@ -287,7 +287,7 @@ namespace Miberia.Ora.Sql.Ast
                     this.SetModified();
                     // Dropping the sub-builder keeps a stale builder from overwriting the value
                     // just set.
-                    this.individualHashPartitionsOrHashPartitionsByQuantityBuilder = (ChoiceBuilder<OraIndividualHashPartitions, OraHashPartitionByQuantity>) null;
+                    this.individualHashPartitionsOrHashPartitionsByQuantityBuilder = null;
                 }
             }
             protected override OraSystemPartitioning BuildImpl()

@@ -213,7 +213,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     // Null is rejected here, so the builder only ends up without a clause when
                     // none was ever set.
-                    this.lobStorageClause.SetValue(value ?? throw new System.ArgumentNullException("value", "LobStorageClause value can't be null."), (Zenletia.Common.AST.BaseBuilder)this);
+                    this.lobStorageClause.SetValue(value ?? throw new System.ArgumentNullException("value", "LobStorageClause value can't be null."), this);
                 }
             }
             public TBuilder GetLobStorageClauseBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory) where TNode : OraLobStorageClause where TBuilder : Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode>
@@ -224,11 +224,11 @@ namespace Miberia.Ora.Sql.Ast
             }
             public Miberia.Ora.Sql.Ast.OraLobStorageClause.Builder GetLobStorageClauseBuilder()
             {
-                return GetLobStorageClauseBuilder<OraLobStorageClause, OraLobStorageClause.Builder>((Zenletia.Common.AST.IBuilderFactory<OraLobStorageClause, OraLobStorageClause.Builder>)OraLobStorageClause.Factory);
+                return GetLobStorageClauseBuilder<OraLobStorageClause, OraLobStorageClause.Builder>(OraLobStorageClause.Factory);
             }
             public void SetLobStorageClauseBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : OraLobStorageClause
             {
-                this.lobStorageClause.SetBuilder((Zenletia.Common.AST.IAstBuilder<OraLobStorageClause>) builder, (Zenletia.Common.AST.BaseBuilder)this);
+                this.lobStorageClause.SetBuilder((Zenletia.Common.AST.IAstBuilder<OraLobStorageClause>) builder, this);
             }
             public Zenletia.Common.AST.MemberProxy<OraLobStorageClause> GetLobStorageClauseSlot()
             {

@@ -50,7 +50,7 @@ namespace Miberia.Ora.Sql.Ast
 		 private static bool MemberValidation(SqlKeyword tablespace, SqlName tablespaceName)
 		 {
 			// Set is optional and not checked; Tablespace is checked before TablespaceName.
-			var paramName = (object) tablespace == null ? "Tablespace" : (object) tablespaceName == null ? "TablespaceName" : null;
+			var paramName = tablespace == null ? "Tablespace" : tablespaceName == null ? "TablespaceName" : null;
 			if (paramName != null)
 				throw new ArgumentNullException(paramName, "OraTablespaceClause must not contain null members.");
 			return true;
@@ -232,7 +232,7 @@ namespace Miberia.Ora.Sql.Ast
 				{
 					// Maps a present SET keyword to true and an absent one to null, never to
 					// false, so a rebuild from an unchanged builder keeps Set as it was.
-					this.set = origin.Set.HasValue ? origin.Set.HasValue : (bool?) null;
+					this.set = origin.Set.HasValue ? origin.Set.HasValue : null;
 					this.tablespaceName.Value = origin.TablespaceName;
 				}
 			 }

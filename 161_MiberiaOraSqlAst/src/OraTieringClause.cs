@@ -265,7 +265,7 @@ namespace Miberia.Ora.Sql.Ast
                 catch (ArgumentNullException ex)
                 {
                     // Turns a null-member failure into the builder's missing-member exception.
-                    throw this.GetMissingMemberException((ArgumentException)ex);
+                    throw this.GetMissingMemberException(ex);
                 }
             }
         }

@@ -76,8 +76,8 @@ namespace Miberia.Ora.Sql.Ast
 			   (statements == null ? "Statements" : 
 			    (end_ == null ? "End_" : 
 			     (timingPoint2 == null ? "TimingPoint2" : 
-			      (semicolon == null ? "Semicolon" : 
-			       (string)null)))))));
+			      (semicolon == null ? "Semicolon" :
+                   null)))))));
 			// The offending member name goes in the ParamName of the ArgumentNullException. The
 			// builder's BuildImpl catches this exception type and turns it into a missing-member
 			// error.

@@ -61,13 +61,13 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// A null returnValue means "keep the current one"; the keywords are always reused from
 			// this node, since only the return value is meant to vary.
-			OraToFunctionDefault copy = (OraToFunctionDefault)OraEmit.Instance.CreateToFunctionDefault(
-				Default,
-				returnValue is null ? ReturnValue : returnValue,
-				On,
-				Conversion,
-				Error
-			);
+			OraToFunctionDefault copy = OraEmit.Instance.CreateToFunctionDefault(
+                Default,
+                returnValue is null ? ReturnValue : returnValue,
+                On,
+                Conversion,
+                Error
+            );
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}
@@ -340,15 +340,15 @@ namespace Miberia.Ora.Sql.Ast
 			Option<SqlExpr>? nlsparam = null,
 			ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			OraToFunctionFormatNLSParam copy = (OraToFunctionFormatNLSParam)OraEmit.Instance.CreateToFunctionFormatNLSParam(
-				Comma,
-				format ?? Format,
-				comma2.HasValue
-				   ? comma2.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Comma
-						: Option.Empty
-				   : this.Comma2,
-				nlsparam.HasValue ? nlsparam.Value : this.Nlsparam
-			);
+			OraToFunctionFormatNLSParam copy = OraEmit.Instance.CreateToFunctionFormatNLSParam(
+                Comma,
+                format ?? Format,
+                comma2.HasValue
+                   ? comma2.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Comma
+                        : Option.Empty
+                   : this.Comma2,
+                nlsparam.HasValue ? nlsparam.Value : this.Nlsparam
+            );
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

@@ -364,7 +364,7 @@ namespace Miberia.Ora.Sql.Ast
                 {
                     // A member left unset without an origin ends up here as a missing-member
                     // error.
-                    throw this.GetMissingMemberException((ArgumentException)ex);
+                    throw this.GetMissingMemberException(ex);
                 }
             }
         }

@@ -17,7 +17,7 @@ namespace Miberia.Ora.Sql.Ast
         static readonly Nil InitToken = OraLanguageServices.InitToken;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        internal OraTransitionTableOrVariable(OraReferencingOptionKeyword referencingOption, SqlAsClause asClause) : this(MemberValidation(referencingOption, asClause) ? referencingOption : (OraReferencingOptionKeyword)null, asClause, 0) { }
+        internal OraTransitionTableOrVariable(OraReferencingOptionKeyword referencingOption, SqlAsClause asClause) : this(MemberValidation(referencingOption, asClause) ? referencingOption : null, asClause, 0) { }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static bool MemberValidation(OraReferencingOptionKeyword referencingOption, SqlAsClause asClause)
         {
@@ -44,7 +44,7 @@ namespace Miberia.Ora.Sql.Ast
             this.ReferencingOption = referencingOption;
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        internal OraTransitionTableOrVariable(OraReferencingOptionKeyword referencingOption, SqlAsClause asClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(referencingOption, asClause) ? referencingOption : (OraReferencingOptionKeyword)null, asClause) { }
+        internal OraTransitionTableOrVariable(OraReferencingOptionKeyword referencingOption, SqlAsClause asClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(referencingOption, asClause) ? referencingOption : null, asClause) { }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraTransitionTableOrVariable(ref LocationInfo locationInfo, OraReferencingOptionKeyword referencingOption, SqlAsClause asClause) : base(ref locationInfo, asClause)
         {

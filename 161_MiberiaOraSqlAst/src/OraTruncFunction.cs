@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         internal OraTruncFunction(OraKeyword trunc, SqlArgumentList arguments)
-            : this((MemberValidation(trunc, arguments) ? (OraKeyword)trunc : null), (SqlArgumentList)arguments, 0) { }
+            : this((MemberValidation(trunc, arguments) ? trunc : null), arguments, 0) { }
 
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(OraKeyword trunc, SqlArgumentList arguments)
@@ -64,7 +64,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal OraTruncFunction(OraKeyword trunc, SqlArgumentList arguments, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(trunc, arguments) ? (OraKeyword)trunc : null, (SqlArgumentList)arguments) { }
+            : this(ref locationInfo, MemberValidation(trunc, arguments) ? trunc : null, arguments) { }
 
         /// <summary>
         /// Location-carrying variant; validation happens in the internal overload that forwards
@@ -226,10 +226,10 @@ namespace Miberia.Ora.Sql.Ast
             protected override OraTruncFunction BuildImpl()
             {
                 if (Origin != null)
-                    return Origin.Copy((SqlArgumentList)arguments.Builder?.Build() ?? arguments.Value, CopyTrackerToken);
+                    return Origin.Copy((arguments.Builder?.Build()) ?? arguments.Value, CopyTrackerToken);
                 try
                 {
-                    return OraEmit.Instance.TruncFunction((SqlArgumentList)arguments.Builder?.Build() ?? arguments.Value, Comments);
+                    return OraEmit.Instance.TruncFunction((arguments.Builder?.Build()) ?? arguments.Value, Comments);
                 }
                 catch (System.ArgumentNullException e)
                 {

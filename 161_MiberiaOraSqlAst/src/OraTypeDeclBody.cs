@@ -26,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
         /// yielding a node with null children.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        internal OraTypeDeclBody(OraIsAsKeyword asIsKeyword, Sequence<OraTypeDeclElement> bodyElements, SqlKeyword end_) : this(MemberValidation(asIsKeyword, bodyElements, end_) ? asIsKeyword : null, bodyElements, end_, (int)0)
+        internal OraTypeDeclBody(OraIsAsKeyword asIsKeyword, Sequence<OraTypeDeclElement> bodyElements, SqlKeyword end_) : this(MemberValidation(asIsKeyword, bodyElements, end_) ? asIsKeyword : null, bodyElements, end_, 0)
         {
         }
         [ExcludeFromCodeCoverage]
@@ -192,7 +192,7 @@ namespace Miberia.Ora.Sql.Ast
             protected override OraTypeDeclBody CreateObject(SerializerContext ctx)
             {
                 // Skips MemberValidation, so stored nodes are restored without null checks.
-                return new OraTypeDeclBody((OraIsAsKeyword)ctx.Read(), Sequence<OraTypeDeclElement>.Read(ctx), (SqlKeyword)ctx.Read(), (int)0);
+                return new OraTypeDeclBody((OraIsAsKeyword)ctx.Read(), Sequence<OraTypeDeclElement>.Read(ctx), (SqlKeyword)ctx.Read(), 0);
             }
         }
         /// <summary>

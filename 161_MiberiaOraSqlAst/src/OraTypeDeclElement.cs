@@ -26,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
         public const string NodeName = "TypeDeclElement";
 
         [ExcludeFromCodeCoverage]
-        internal OraTypeDeclElement(Sequence<OraCreateTypeInheritanceClause> inheritanceClause, Option<OraMemberOrStaticKeyword> keyword, IOraTypeDeclElement objectDeclaration, SqlPunctuator semicolon) : this(MemberValidation(inheritanceClause, objectDeclaration, semicolon) ? inheritanceClause : null, keyword, objectDeclaration, semicolon, (int)0)
+        internal OraTypeDeclElement(Sequence<OraCreateTypeInheritanceClause> inheritanceClause, Option<OraMemberOrStaticKeyword> keyword, IOraTypeDeclElement objectDeclaration, SqlPunctuator semicolon) : this(MemberValidation(inheritanceClause, objectDeclaration, semicolon) ? inheritanceClause : null, keyword, objectDeclaration, semicolon, 0)
         {
         }
         [ExcludeFromCodeCoverage]
@@ -177,7 +177,7 @@ namespace Miberia.Ora.Sql.Ast
 
             protected override OraTypeDeclElement CreateObject(SerializerContext ctx)
             {
-                return new OraTypeDeclElement(Zenletia.Common.AST.Sequence<OraCreateTypeInheritanceClause>.Read(ctx), Zenletia.Common.AST.Option<OraMemberOrStaticKeyword>.Read(ctx), (IOraTypeDeclElement)ctx.Read(), (SqlPunctuator)ctx.Read(), (int)0);
+                return new OraTypeDeclElement(Zenletia.Common.AST.Sequence<OraCreateTypeInheritanceClause>.Read(ctx), Zenletia.Common.AST.Option<OraMemberOrStaticKeyword>.Read(ctx), (IOraTypeDeclElement)ctx.Read(), (SqlPunctuator)ctx.Read(), 0);
             }
         }
         /// <summary>

@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         internal OraUidFunction(OraKeyword uid)
-            : this((MemberValidation(uid) ? (OraKeyword)uid : null), 0) { }
+            : this((MemberValidation(uid) ? uid : null), 0) { }
 
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(OraKeyword uid)
@@ -62,7 +62,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal OraUidFunction(OraKeyword uid, ref LocationInfo locationInfo)
-            : this(ref locationInfo, MemberValidation(uid) ? (OraKeyword)uid : null) { }
+            : this(ref locationInfo, MemberValidation(uid) ? uid : null) { }
 
         [ExcludeFromCodeCoverage]
         protected OraUidFunction(ref LocationInfo locationInfo, OraKeyword uid)

@@ -370,7 +370,7 @@ this);
 
             public Miberia.AnsiSql.AST.SqlNameList.Builder GetNameListBuilder()
             {
-                return GetNameListBuilder((IBuilderFactory<Miberia.AnsiSql.AST.SqlNameList, Miberia.AnsiSql.AST.SqlNameList.Builder>)Miberia.AnsiSql.AST.SqlNameList.Factory);
+                return GetNameListBuilder(SqlNameList.Factory);
             }
 
             public void SetNameListBuilder<TNode>(IAstBuilder<TNode> builder)

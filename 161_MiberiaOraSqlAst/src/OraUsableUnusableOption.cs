@@ -249,7 +249,7 @@ namespace Miberia.Ora.Sql.Ast
                 }
                 catch (ArgumentNullException ex)
                 {
-                    throw this.GetMissingMemberException((ArgumentException)ex);
+                    throw this.GetMissingMemberException(ex);
                 }
             }
         }

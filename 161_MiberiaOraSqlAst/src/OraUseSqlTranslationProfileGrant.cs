@@ -44,7 +44,7 @@ public class OraUseSqlTranslationProfileGrant : OraCompound, ISqlGrant
   {
     // Members are checked in slot order, so only the first null is named. For example, if both Any
     // and TranslationProfile are null, the exception reports "Any".
-    var member = (object) use == null ? "Use" : (object) any == null ? "Any" : (object) translationProfile == null ? "TranslationProfile" : null;
+    var member = use == null ? "Use" : any == null ? "Any" : translationProfile == null ? "TranslationProfile" : null;
     if (member != null)
     {
       throw new ArgumentNullException(member, "OraUseSqlTranslationProfileGrant must not contain null members.");

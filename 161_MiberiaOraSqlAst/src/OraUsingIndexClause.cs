@@ -153,7 +153,7 @@ public class OraUsingIndexClause : OraCompound
     public OraUsingIndexClause Copy(Option<OraUsingIndexElement>? indexElement = null, ICopyTrackerTokenSource trackerTokenSource = null)
     {
         var copy = OraEmit.Instance.CreateUsingIndexClause(Using, Index, indexElement.HasValue ? indexElement.Value : IndexElement);
-        ((Compound)this).TrackCopy(copy, trackerTokenSource);
+        this.TrackCopy(copy, trackerTokenSource);
         return copy;
     }
 

@@ -129,7 +129,7 @@ public class OraUsingIndexName : OraUsingIndexElement
     public OraUsingIndexName Copy(SqlName indexName = null, ICopyTrackerTokenSource trackerTokenSource = null)
     {
         var copy = OraEmit.Instance.CreateUsingIndexName(indexName ?? IndexName);
-        ((Compound)this).TrackCopy(copy, trackerTokenSource);
+        this.TrackCopy(copy, trackerTokenSource);
         return copy;
     }
 

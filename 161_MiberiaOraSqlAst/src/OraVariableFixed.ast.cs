@@ -26,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
 		private static bool MemberValidation(OraVariableFixedKeyword keyword, Miberia.AnsiSql.AST.SqlLiteral value)
 		{
 			// Keyword is checked first, so when both are null the exception names "Keyword".
-			string nullMemberName = (object)keyword == null ? "Keyword" : (object)value == null ? "Value" : null;
+			string nullMemberName = keyword == null ? "Keyword" : value == null ? "Value" : null;
 			if (nullMemberName != null)
 				throw new global::System.ArgumentNullException(nullMemberName, "OraVariableFixed must not contain null members.");
 
@@ -136,8 +136,8 @@ namespace Miberia.Ora.Sql.Ast
 			// A null argument means "keep the current member", so Copy cannot be used to clear a
 			// member.
 			var node = OraEmit.Instance.CreateVariableFixed(
-				(object)keyword == null ? Keyword : keyword,
-				(object)value == null ? Value : value);
+                keyword == null ? Keyword : keyword,
+                value == null ? Value : value);
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}

@@ -278,7 +278,7 @@ namespace Miberia.Ora.Sql.Ast
             /// <returns>The builder used by the <see cref="SubstitutableColumn"/> member.</returns>
             public  Miberia.Ora.Sql.Ast.OraSubstitutableColumnClause.Builder GetSubstitutableColumnBuilder()
             {
-                return GetSubstitutableColumnBuilder((IBuilderFactory<Miberia.Ora.Sql.Ast.OraSubstitutableColumnClause, Miberia.Ora.Sql.Ast.OraSubstitutableColumnClause.Builder>)Miberia.Ora.Sql.Ast.OraSubstitutableColumnClause.Factory);
+                return GetSubstitutableColumnBuilder(OraSubstitutableColumnClause.Factory);
             }
         
             public void SetSubstitutableColumnBuilder<TNode>(IAstBuilder<TNode> builder)

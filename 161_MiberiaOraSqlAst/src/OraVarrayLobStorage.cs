@@ -312,7 +312,7 @@ namespace Miberia.Ora.Sql.Ast
             /// <returns>The builder used by the <see cref="Partition"/> member.</returns>
             public  Miberia.Ora.Sql.Ast.OraLobPartitionStorage.Builder GetPartitionBuilder()
             {
-                return GetPartitionBuilder((IBuilderFactory<Miberia.Ora.Sql.Ast.OraLobPartitionStorage, Miberia.Ora.Sql.Ast.OraLobPartitionStorage.Builder>)Miberia.Ora.Sql.Ast.OraLobPartitionStorage.Factory);
+                return GetPartitionBuilder(OraLobPartitionStorage.Factory);
             }
         
             public void SetPartitionBuilder<TNode>(IAstBuilder<TNode> builder)

@@ -24,7 +24,7 @@ namespace Miberia.Ora.Sql.Ast
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static bool MemberValidation(OraKeyword @virtual)
 		{
-			string nullMemberName = (object)@virtual == null ? "Virtual" : null;
+			string nullMemberName = @virtual == null ? "Virtual" : null;
 			if (nullMemberName != null)
 				throw new global::System.ArgumentNullException(nullMemberName, "OraVirtualColumnOption must not contain null members.");
 

@@ -24,7 +24,7 @@ namespace Miberia.Ora.Sql.Ast
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static bool MemberValidation(OraVisibleOrInvisibleKeyword keyword)
 		{
-			string nullMemberName = (object)keyword == null ? "Keyword" : null;
+			string nullMemberName = keyword == null ? "Keyword" : null;
 			if (nullMemberName != null)
 				throw new global::System.ArgumentNullException(nullMemberName, "OraVisibleOrInvisibleColumnOption must not contain null members.");
 
@@ -128,7 +128,7 @@ namespace Miberia.Ora.Sql.Ast
 			ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			var node = OraEmit.Instance.CreateVisibleOrInvisibleColumnOption(
-				(object)keyword == null ? Keyword : keyword);
+                keyword == null ? Keyword : keyword);
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}

@@ -389,7 +389,7 @@ namespace Miberia.Ora.Sql.Ast
             /// <typeparam name="TNode">The node's type</typeparam>
             public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
             {
-                this.name.SetBuilder((IAstBuilder<SqlName>)builder, (BaseBuilder)this);
+                this.name.SetBuilder((IAstBuilder<SqlName>)builder, this);
             }
 
             /// <summary>

@@ -167,12 +167,12 @@ namespace Miberia.Ora.Sql.Ast
             public override long Key { get { return uniqueKey; } }
             protected override void WriteChildren(OraWrappedTypeHeading node, SerializerContext ctx)
             {
-                ctx.Write((SqlKeyword)node.Create);
+                ctx.Write(node.Create);
                 node.Or.Serialize(ctx);
                 node.REPLACE.Serialize(ctx);
                 node.EditionableKeyword.Serialize(ctx);
-                ctx.Write((OraKeyword)node.Type);
-                ctx.Write((SqlName)node.Name);
+                ctx.Write(node.Type);
+                ctx.Write(node.Name);
             }
 
             /// <summary>

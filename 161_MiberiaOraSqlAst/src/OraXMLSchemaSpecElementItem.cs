@@ -121,7 +121,7 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
-		public OraXMLSchemaSpecElementItem Copy(global::Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlName, global::Miberia.Ora.Sql.Ast.OraXmlSchemaURLNumeralElement> elementItem = default(global::Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlName, global::Miberia.Ora.Sql.Ast.OraXmlSchemaURLNumeralElement>), global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = (global::Zenletia.Common.Tools.ICopyTrackerTokenSource)null)
+		public OraXMLSchemaSpecElementItem Copy(global::Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlName, global::Miberia.Ora.Sql.Ast.OraXmlSchemaURLNumeralElement> elementItem = default(global::Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlName, global::Miberia.Ora.Sql.Ast.OraXmlSchemaURLNumeralElement>), global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			// A choice whose Kind is 0 is treated as "not given", so calling Copy() with no
 			// arguments keeps the current ElementItem.
@@ -195,7 +195,7 @@ namespace Miberia.Ora.Sql.Ast
 
 			private ChoiceBuilder<global::Miberia.AnsiSql.AST.SqlName, global::Miberia.Ora.Sql.Ast.OraXmlSchemaURLNumeralElement> elementItemBuilder;
 
-			public Builder(OraXMLSchemaSpecElementItem origin = (global::Miberia.Ora.Sql.Ast.OraXMLSchemaSpecElementItem)null) : base(origin)
+			public Builder(OraXMLSchemaSpecElementItem origin = null) : base(origin)
 			{
 				if (null != origin) {
 					elementItem = origin.ElementItem;

@@ -24,7 +24,7 @@ namespace Miberia.Ora.Sql.Ast
 		private const long uniqueKey = 639276723779116770L;
 
 		[ExcludeFromCodeCoverage]
-		internal OraXMLSchemaSpecId(OraKeyword id, global::Miberia.AnsiSql.AST.SqlLiteralExpr number) : this((OraKeyword)(MemberValidation(id, number) ? id : null), number, 0)
+		internal OraXMLSchemaSpecId(OraKeyword id, global::Miberia.AnsiSql.AST.SqlLiteralExpr number) : this(MemberValidation(id, number) ? id : null, number, 0)
 		{
 		}
 
@@ -52,7 +52,7 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
-		internal OraXMLSchemaSpecId(OraKeyword id, global::Miberia.AnsiSql.AST.SqlLiteralExpr number, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, (OraKeyword)((MemberValidation(id, number) ? id : null)), number)
+		internal OraXMLSchemaSpecId(OraKeyword id, global::Miberia.AnsiSql.AST.SqlLiteralExpr number, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, (MemberValidation(id, number) ? id : null), number)
 		{
 		}
 
@@ -130,7 +130,7 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
-		public OraXMLSchemaSpecId Copy(global::Miberia.AnsiSql.AST.SqlLiteralExpr number = default(global::Miberia.AnsiSql.AST.SqlLiteralExpr), global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = (global::Zenletia.Common.Tools.ICopyTrackerTokenSource)null)
+		public OraXMLSchemaSpecId Copy(global::Miberia.AnsiSql.AST.SqlLiteralExpr number = default(global::Miberia.AnsiSql.AST.SqlLiteralExpr), global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			// Id is always taken from this node; a null number argument means "keep the current
 			// Number".
@@ -203,7 +203,7 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			private BaseBuilder.Member<global::Miberia.AnsiSql.AST.SqlLiteralExpr> number;
 
-			public Builder(OraXMLSchemaSpecId origin = (global::Miberia.Ora.Sql.Ast.OraXMLSchemaSpecId)null) : base(origin)
+			public Builder(OraXMLSchemaSpecId origin = null) : base(origin)
 			{
 				if (null != origin) {
 					number.Value = origin.Number;

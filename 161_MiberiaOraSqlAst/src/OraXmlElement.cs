@@ -436,7 +436,7 @@ namespace Miberia.Ora.Sql.Ast
             }
             public MemberProxy<SqlExpr> GetElementNameSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<SqlExpr, Builder>)((Builder builder) => ref builder.elementName));
+                return CreateMemberProxy(this, (Builder builder) => ref builder.elementName);
             }
 
             public bool? Comma { get { return comma; } set { comma = value; SetModified(); } }

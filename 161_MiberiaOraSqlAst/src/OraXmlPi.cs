@@ -66,7 +66,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Only the first null member is reported, checked in source order. Comma and ValueExpr
             // are optional, so they are not checked.
-            string parmName = xmlPi == null ? NodeName : lpar == null ? "Lpar" : name == null ? "Name" : target == null ? "Target" : rpar == null ? "Rpar" : (string)null;
+            string parmName = xmlPi == null ? NodeName : lpar == null ? "Lpar" : name == null ? "Name" : target == null ? "Target" : rpar == null ? "Rpar" : null;
             if (parmName != null)
                 throw new ArgumentNullException(parmName, "OraXmlPi must not contain null members.");
             return true;

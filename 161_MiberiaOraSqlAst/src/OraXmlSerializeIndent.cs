@@ -172,7 +172,7 @@ public class OraXmlSerializeIndent : SqlCompound, IOraAst
 		protected override OraXmlSerializeIndent CreateObject(SerializerContext ctx) =>
 			new OraXmlSerializeIndent(
 				Option<SqlKeyword>.Read(ctx),
-				(OraKeyword)(object)ctx.Read(),
+				(OraKeyword)ctx.Read(),
 				Option<OraXmlSerializeSizeAssign>.Read(ctx),
 				default
 				);

@@ -60,14 +60,14 @@ namespace Miberia.Ora.Sql.Ast
             Option<OraOidClause> oidClause,
             Option<OraOidIndexClause> oidIndexClause,
             Option<OraPhysicalAndTableProperties> physicalAndTableProperty)
-            : this(MemberValidation(of, xMLType) ? (SqlKeyword)of : null, (OraKeyword)xMLType, (Option<SqlTableElementList>)objectProperties, (Option<OraXmlTypeWithStorage>)xmlTypeWithStorage, (Option<OraXMLSchemaSpec>)xmlSchemaSpec, (Option<OraXMLTypeVirtualColumns>)virtualColumns, (Option<OraTableOnCommitRows>)commitRows, (Option<OraOidClause>)oidClause, (Option<OraOidIndexClause>)oidIndexClause, (Option<OraPhysicalAndTableProperties>)physicalAndTableProperty, 0)
+            : this(MemberValidation(of, xMLType) ? of : null, xMLType, objectProperties, xmlTypeWithStorage, xmlSchemaSpec, virtualColumns, commitRows, oidClause, oidIndexClause, physicalAndTableProperty, 0)
         {
         }
 
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SqlKeyword of, OraKeyword xMLType)
         {
-            string argName = ((object)of == null) ? "Of" : ((object)xMLType == null) ? "XMLType" : null;
+            string argName = (of == null) ? "Of" : (xMLType == null) ? "XMLType" : null;
             if (argName != null)
                 throw new ArgumentNullException(argName, "OraXmlTypeTable must not contain null members.");
             return true;
@@ -115,7 +115,7 @@ namespace Miberia.Ora.Sql.Ast
             Option<OraOidClause> oidClause,
             Option<OraOidIndexClause> oidIndexClause,
             Option<OraPhysicalAndTableProperties> physicalAndTableProperty,
-            ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(of, xMLType) ? (SqlKeyword)of : null, (OraKeyword)xMLType, (Option<SqlTableElementList>)objectProperties, (Option<OraXmlTypeWithStorage>)xmlTypeWithStorage, (Option<OraXMLSchemaSpec>)xmlSchemaSpec, (Option<OraXMLTypeVirtualColumns>)virtualColumns, (Option<OraTableOnCommitRows>)commitRows, (Option<OraOidClause>)oidClause, (Option<OraOidIndexClause>)oidIndexClause, (Option<OraPhysicalAndTableProperties>)physicalAndTableProperty)
+            ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(of, xMLType) ? of : null, xMLType, objectProperties, xmlTypeWithStorage, xmlSchemaSpec, virtualColumns, commitRows, oidClause, oidIndexClause, physicalAndTableProperty)
         {
         }
 

@@ -116,7 +116,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         public OraPlSqlFunctionDeclaration Copy(OraPlFunctionDefinition functionDeclaration = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var node = (OraPlSqlFunctionDeclaration)OraEmit.Instance.
+            var node = OraEmit.Instance.
                 CreatePlSqlFunctionDeclaration(functionDeclaration ?? this.FunctionDeclaration, this.Semicolon);
             this.TrackCopy(node, trackerTokenSource);
             return node;
@@ -216,7 +216,7 @@ this.functionDeclaration.SetValue(value, this);
                 // records the copy.
                 if (this.Origin != null)
                 {
-                    return (OraPlSqlFunctionDeclaration)this.Origin.
+                    return this.Origin.
                         Copy(this.functionDeclaration.GetValue(), this.CopyTrackerToken);
                 }
 
@@ -225,7 +225,7 @@ this.functionDeclaration.SetValue(value, this);
                     // Without an origin the emitter receives the builder's comments instead of a
                     // semicolon token. A missing definition comes back from the emitter as
                     // ArgumentNullException and is rethrown as a missing-member error.
-                    return (OraPlSqlFunctionDeclaration)OraEmit.Instance.PlSqlFunctionDeclaration(
+                    return OraEmit.Instance.PlSqlFunctionDeclaration(
 this.functionDeclaration.GetValue(), this.Comments);
                 }
                 catch (ArgumentNullException ex)

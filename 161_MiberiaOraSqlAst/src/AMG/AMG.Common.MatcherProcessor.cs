@@ -32,7 +32,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					// bindings through unchanged, and a mismatch in either direction gives no
 					// results.
 					if (c.Self.HasValue && this.SelfPropMatcher.Specified)
-						SelfPropRetVal = this.SelfPropMatcher.Matcher.MultiMatchAtom((Atom)c.Self.Value, tempIMatchResult, ctxt);
+						SelfPropRetVal = this.SelfPropMatcher.Matcher.MultiMatchAtom(c.Self.Value, tempIMatchResult, ctxt);
 					else if ((!c.Self.HasValue && !this.SelfPropMatcher.Specified))
 						SelfPropRetVal = MatchResult.SingleElementSequence(tempIMatchResult);
 					else
@@ -50,7 +50,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						tempIMatchResult = SelfProp;
 						IEnumerable<IMatchResult> InPropRetVal;
 						if (c.In.HasValue && this.InPropMatcher.Specified)
-							InPropRetVal = this.InPropMatcher.Matcher.MultiMatchAtom((Atom)c.In.Value, tempIMatchResult, ctxt);
+							InPropRetVal = this.InPropMatcher.Matcher.MultiMatchAtom(c.In.Value, tempIMatchResult, ctxt);
 						else if ((!c.In.HasValue && !this.InPropMatcher.Specified))
 							InPropRetVal = MatchResult.SingleElementSequence(tempIMatchResult);
 						else break;
@@ -59,7 +59,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 							tempIMatchResult = InProp;
 							IEnumerable<IMatchResult> OutPropRetVal;
 							if (c.Out.HasValue && this.OutPropMatcher.Specified)
-								OutPropRetVal = this.OutPropMatcher.Matcher.MultiMatchAtom((Atom)c.Out.Value, tempIMatchResult, ctxt);
+								OutPropRetVal = this.OutPropMatcher.Matcher.MultiMatchAtom(c.Out.Value, tempIMatchResult, ctxt);
 							else if ((!c.Out.HasValue && !this.OutPropMatcher.Specified))
 								OutPropRetVal = MatchResult.SingleElementSequence(tempIMatchResult);
 							else yield break;
@@ -68,7 +68,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 								tempIMatchResult = OutProp;
 								IEnumerable<IMatchResult> DataTypePropRetVal;
 								if (c.DataType.HasValue && this.DataTypePropMatcher.Specified)
-									DataTypePropRetVal = this.DataTypePropMatcher.Matcher.MultiMatchCompound((ICompound)c.DataType.Value, tempIMatchResult, ctxt);
+									DataTypePropRetVal = this.DataTypePropMatcher.Matcher.MultiMatchCompound(c.DataType.Value, tempIMatchResult, ctxt);
 								else if ((!c.DataType.HasValue && !this.DataTypePropMatcher.Specified))
 									DataTypePropRetVal = MatchResult.SingleElementSequence(tempIMatchResult);
 								else yield break;
@@ -77,7 +77,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 									tempIMatchResult = DataTypeProp;
 									IEnumerable<IMatchResult> CommaPropRetVal;
 									if (c.Comma.HasValue && this.CommaPropMatcher.Specified)
-										CommaPropRetVal = this.CommaPropMatcher.Matcher.MultiMatchAtom((Atom)c.Comma.Value, tempIMatchResult, ctxt);
+										CommaPropRetVal = this.CommaPropMatcher.Matcher.MultiMatchAtom(c.Comma.Value, tempIMatchResult, ctxt);
 									else if ((!c.Comma.HasValue && !this.CommaPropMatcher.Specified))
 										CommaPropRetVal = MatchResult.SingleElementSequence(tempIMatchResult);
 									else yield break;
@@ -86,7 +86,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 										tempIMatchResult = CommaProp;
 										// ParameterList is required and has no presence check, so
 										// it always goes to its matcher.
-										foreach (var ParameterListProp in ParameterListPropMatcher.MultiMatchCompound((ICompound)c.ParameterList, tempIMatchResult, ctxt))
+										foreach (var ParameterListProp in ParameterListPropMatcher.MultiMatchCompound(c.ParameterList, tempIMatchResult, ctxt))
 										{
 											tempIMatchResult = ParameterListProp;
 											// Only a binding that has passed every property
@@ -196,7 +196,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					// Both present runs the sub-matcher, both absent succeeds, and a mismatch
 					// fails.
 					if (c.Comma.HasValue && this.CommaPropMatcher.Specified)
-						r = this.CommaPropMatcher.Matcher.MatchAtom((Atom)c.Comma.Value);
+						r = this.CommaPropMatcher.Matcher.MatchAtom(c.Comma.Value);
 					else if ((!c.Comma.HasValue && !this.CommaPropMatcher.Specified))
 						r = new MatchResult(true);
 					else r = (MatchResult.Fail);
@@ -205,7 +205,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					retVal = retVal.Combine(r);
 
 					if (c.RestrictReferences.HasValue && this.RestrictReferencesPropMatcher.Specified)
-						r = this.RestrictReferencesPropMatcher.Matcher.MatchCompound((ICompound)c.RestrictReferences.Value);
+						r = this.RestrictReferencesPropMatcher.Matcher.MatchCompound(c.RestrictReferences.Value);
 					else if ((!c.RestrictReferences.HasValue && !this.RestrictReferencesPropMatcher.Specified))
 						r = new MatchResult(true);
 					else r = (MatchResult.Fail);
@@ -241,7 +241,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 							tempIMatchResult = SpecItemProp;
 							IEnumerable<IMatchResult> CommaPropRetVal;
 							if (c.Comma.HasValue && this.CommaPropMatcher.Specified)
-								CommaPropRetVal = this.CommaPropMatcher.Matcher.MultiMatchAtom((Atom)c.Comma.Value, tempIMatchResult, ctxt);
+								CommaPropRetVal = this.CommaPropMatcher.Matcher.MultiMatchAtom(c.Comma.Value, tempIMatchResult, ctxt);
 							else if ((!c.Comma.HasValue && !this.CommaPropMatcher.Specified))
 								CommaPropRetVal = MatchResult.SingleElementSequence(tempIMatchResult);
 							else yield break;
@@ -250,7 +250,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 								tempIMatchResult = CommaProp;
 								IEnumerable<IMatchResult> RestrictReferencesPropRetVal;
 								if (c.RestrictReferences.HasValue && this.RestrictReferencesPropMatcher.Specified)
-									RestrictReferencesPropRetVal = this.RestrictReferencesPropMatcher.Matcher.MultiMatchCompound((ICompound)c.RestrictReferences.Value, tempIMatchResult, ctxt);
+									RestrictReferencesPropRetVal = this.RestrictReferencesPropMatcher.Matcher.MultiMatchCompound(c.RestrictReferences.Value, tempIMatchResult, ctxt);
 								else if ((!c.RestrictReferences.HasValue && !this.RestrictReferencesPropMatcher.Specified))
 									RestrictReferencesPropRetVal = MatchResult.SingleElementSequence(tempIMatchResult);
 								else yield break;
@@ -325,7 +325,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					// value is compared.
 					IMatchResult NotRslt;
 					if (c.Not.HasValue && this.NotPropMatcher.Specified)
-						NotRslt = this.NotPropMatcher.Matcher.MatchAtom((Atom)c.Not.Value);
+						NotRslt = this.NotPropMatcher.Matcher.MatchAtom(c.Not.Value);
 					else if ((!c.Not.HasValue && !this.NotPropMatcher.Specified))
 						NotRslt = new MatchResult(true);
 					else NotRslt = (MatchResult.Fail);
@@ -333,7 +333,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return NotRslt;
 					retVal = retVal.Combine(NotRslt);
 					// This property is required and is matched directly without a presence check.
-					IMatchResult OverridingOrFinalOrInstantiableRslt = this.OverridingOrFinalOrInstantiablePropMatcher.MatchAtom((Atom)c.OverridingOrFinalOrInstantiable);
+					IMatchResult OverridingOrFinalOrInstantiableRslt = this.OverridingOrFinalOrInstantiablePropMatcher.MatchAtom(c.OverridingOrFinalOrInstantiable);
 					if (!OverridingOrFinalOrInstantiableRslt.Success)
 						return OverridingOrFinalOrInstantiableRslt;
 					retVal = retVal.Combine(OverridingOrFinalOrInstantiableRslt);
@@ -358,14 +358,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 					IEnumerable<IMatchResult> NotMultiMatchRetVal;
 					if (c.Not.HasValue && this.NotPropMatcher.Specified)
-						NotMultiMatchRetVal = this.NotPropMatcher.Matcher.MultiMatchAtom((Atom)c.Not.Value, tempIMatchResult, ctxt);
+						NotMultiMatchRetVal = this.NotPropMatcher.Matcher.MultiMatchAtom(c.Not.Value, tempIMatchResult, ctxt);
 					else if ((!c.Not.HasValue && !this.NotPropMatcher.Specified))
 						NotMultiMatchRetVal = MatchResult.SingleElementSequence(tempIMatchResult);
 					else yield break;
 					foreach (var NotProp in NotMultiMatchRetVal)
 					{
 						tempIMatchResult = NotProp;
-						foreach (var OverridingOrFinalOrInstantiableProp in OverridingOrFinalOrInstantiablePropMatcher.MultiMatchAtom((Atom)c.OverridingOrFinalOrInstantiable, tempIMatchResult, ctxt))
+						foreach (var OverridingOrFinalOrInstantiableProp in OverridingOrFinalOrInstantiablePropMatcher.MultiMatchAtom(c.OverridingOrFinalOrInstantiable, tempIMatchResult, ctxt))
 						{
 							tempIMatchResult = OverridingOrFinalOrInstantiableProp;
 							yield return tempIMatchResult;
@@ -425,26 +425,26 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 					IMatchResult retVal = new MatchResult(true);
 
-					IMatchResult MapOrOrderRslt = this.MapOrOrderPropMatcher.MatchAtom((Atom)c.MapOrOrder);
+					IMatchResult MapOrOrderRslt = this.MapOrOrderPropMatcher.MatchAtom(c.MapOrOrder);
 					if (!MapOrOrderRslt.Success)
 						return MapOrOrderRslt;
 					retVal = retVal.Combine(MapOrOrderRslt);
 
-					IMatchResult MemberOrStaticRslt = this.MemberOrStaticPropMatcher.MatchAtom((Atom)c.MemberOrStatic);
+					IMatchResult MemberOrStaticRslt = this.MemberOrStaticPropMatcher.MatchAtom(c.MemberOrStatic);
 					if (!MemberOrStaticRslt.Success)
 						return MemberOrStaticRslt;
 					retVal = retVal.Combine(MemberOrStaticRslt);
 
 					// Definition is a compound, so it goes through MatchCompound rather than
 					// MatchAtom.
-					IMatchResult DefinitionRslt = this.DefinitionPropMatcher.MatchCompound((ICompound)c.Definition);
+					IMatchResult DefinitionRslt = this.DefinitionPropMatcher.MatchCompound(c.Definition);
 					if (!DefinitionRslt.Success)
 						return DefinitionRslt;
 					retVal = retVal.Combine(DefinitionRslt);
 
 					IMatchResult IsAsRslt;
 					if (c.IsAs.HasValue && this.IsAsPropMatcher.Specified)
-						IsAsRslt = this.IsAsPropMatcher.Matcher.MatchAtom((Atom)c.IsAs.Value);
+						IsAsRslt = this.IsAsPropMatcher.Matcher.MatchAtom(c.IsAs.Value);
 					else if ((!c.IsAs.HasValue && !this.IsAsPropMatcher.Specified))
 						IsAsRslt = new MatchResult(true);
 					else IsAsRslt = (MatchResult.Fail);
@@ -456,7 +456,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					// Body must be absent on both sides or present on both; for example, a pattern
 					// with a body does not match a bodiless spec.
 					if (c.Body.HasValue && this.BodyPropMatcher.Specified)
-						BodyRslt = this.BodyPropMatcher.Matcher.MatchCompound((ICompound)c.Body.Value);
+						BodyRslt = this.BodyPropMatcher.Matcher.MatchCompound(c.Body.Value);
 					else if ((!c.Body.HasValue && !this.BodyPropMatcher.Specified))
 						BodyRslt = new MatchResult(true);
 					else BodyRslt = (MatchResult.Fail);
@@ -481,18 +481,18 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				{
 					OraMapOrderFunctionSpec c = (OraMapOrderFunctionSpec)(compound);
 
-					foreach (var MapOrOrderProp in this.MapOrOrderPropMatcher.MultiMatchAtom((Atom)c.MapOrOrder, tempIMatchResult, ctxt))
+					foreach (var MapOrOrderProp in this.MapOrOrderPropMatcher.MultiMatchAtom(c.MapOrOrder, tempIMatchResult, ctxt))
 					{
 						tempIMatchResult = MapOrOrderProp;
-						foreach (var MemberOrStaticProp in this.MemberOrStaticPropMatcher.MultiMatchAtom((Atom)c.MemberOrStatic, tempIMatchResult, ctxt))
+						foreach (var MemberOrStaticProp in this.MemberOrStaticPropMatcher.MultiMatchAtom(c.MemberOrStatic, tempIMatchResult, ctxt))
 						{
 							tempIMatchResult = MemberOrStaticProp;
-							foreach (var DefinitionProp in this.DefinitionPropMatcher.MultiMatchCompound((ICompound)c.Definition, tempIMatchResult, ctxt))
+							foreach (var DefinitionProp in this.DefinitionPropMatcher.MultiMatchCompound(c.Definition, tempIMatchResult, ctxt))
 							{
 								tempIMatchResult = DefinitionProp;
 								IEnumerable<IMatchResult> IsAsPropResult;
 								if (c.IsAs.HasValue && this.IsAsPropMatcher.Specified)
-									IsAsPropResult = this.IsAsPropMatcher.Matcher.MultiMatchAtom((Atom)c.IsAs.Value, tempIMatchResult, ctxt);
+									IsAsPropResult = this.IsAsPropMatcher.Matcher.MultiMatchAtom(c.IsAs.Value, tempIMatchResult, ctxt);
 								else if ((!c.IsAs.HasValue && !this.IsAsPropMatcher.Specified))
 									IsAsPropResult = MatchResult.SingleElementSequence(tempIMatchResult);
 								else yield break;
@@ -501,7 +501,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 									tempIMatchResult = IsAsProp;
 									IEnumerable<IMatchResult> BodyPropRetVal;
 									if (c.Body.HasValue && this.BodyPropMatcher.Specified)
-										BodyPropRetVal = this.BodyPropMatcher.Matcher.MultiMatchCompound((ICompound)c.Body.Value, tempIMatchResult, ctxt);
+										BodyPropRetVal = this.BodyPropMatcher.Matcher.MultiMatchCompound(c.Body.Value, tempIMatchResult, ctxt);
 									else if ((!c.Body.HasValue && !this.BodyPropMatcher.Specified))
 										BodyPropRetVal = MatchResult.SingleElementSequence(tempIMatchResult);
 									else yield break;
@@ -582,12 +582,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 					IMatchResult retVal = new MatchResult(true);
 
-					IMatchResult MemberOrStaticRslt = this.MemberOrStaticPropMatcher.MatchAtom((Atom)c.MemberOrStatic);
+					IMatchResult MemberOrStaticRslt = this.MemberOrStaticPropMatcher.MatchAtom(c.MemberOrStatic);
 					if (!MemberOrStaticRslt.Success)
 						return MemberOrStaticRslt;
 					retVal = retVal.Combine(MemberOrStaticRslt);
 
-					IMatchResult DefinitionRslt = this.DefinitionPropMatcher.MatchCompound((ICompound)c.Definition);
+					IMatchResult DefinitionRslt = this.DefinitionPropMatcher.MatchCompound(c.Definition);
 					if (!DefinitionRslt.Success)
 						return DefinitionRslt;
 					retVal = retVal.Combine(DefinitionRslt);
@@ -596,7 +596,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					// Both present runs the sub-matcher, both absent succeeds, and a mismatch
 					// fails.
 					if (c.IsAs.HasValue && this.IsAsPropMatcher.Specified)
-						IsAsRslt = this.IsAsPropMatcher.Matcher.MatchAtom((Atom)c.IsAs.Value);
+						IsAsRslt = this.IsAsPropMatcher.Matcher.MatchAtom(c.IsAs.Value);
 					else if ((!c.IsAs.HasValue && !this.IsAsPropMatcher.Specified))
 						IsAsRslt = new MatchResult(true);
 					else IsAsRslt = (MatchResult.Fail);
@@ -606,7 +606,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 					IMatchResult BodyRslt;
 					if (c.Body.HasValue && this.BodyPropMatcher.Specified)
-						BodyRslt = this.BodyPropMatcher.Matcher.MatchCompound((ICompound)c.Body.Value);
+						BodyRslt = this.BodyPropMatcher.Matcher.MatchCompound(c.Body.Value);
 					else if ((!c.Body.HasValue && !this.BodyPropMatcher.Specified))
 						BodyRslt = new MatchResult(true);
 					else BodyRslt = (MatchResult.Fail);
@@ -631,15 +631,15 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				{
 					OraSubProgramSpec c = (OraSubProgramSpec)(compound);
 
-					foreach (var MemberOrStaticProp in this.MemberOrStaticPropMatcher.MultiMatchAtom((Atom)c.MemberOrStatic, tempIMatchResult, ctxt))
+					foreach (var MemberOrStaticProp in this.MemberOrStaticPropMatcher.MultiMatchAtom(c.MemberOrStatic, tempIMatchResult, ctxt))
 					{
 						tempIMatchResult = MemberOrStaticProp;
-						foreach (var DefinitionProp in this.DefinitionPropMatcher.MultiMatchCompound((ICompound)c.Definition, tempIMatchResult, ctxt))
+						foreach (var DefinitionProp in this.DefinitionPropMatcher.MultiMatchCompound(c.Definition, tempIMatchResult, ctxt))
 						{
 							tempIMatchResult = DefinitionProp;
 							IEnumerable<IMatchResult> IsAsPropResult;
 							if (c.IsAs.HasValue && this.IsAsPropMatcher.Specified)
-								IsAsPropResult = this.IsAsPropMatcher.Matcher.MultiMatchAtom((Atom)c.IsAs.Value, tempIMatchResult, ctxt);
+								IsAsPropResult = this.IsAsPropMatcher.Matcher.MultiMatchAtom(c.IsAs.Value, tempIMatchResult, ctxt);
 							else if ((!c.IsAs.HasValue && !this.IsAsPropMatcher.Specified))
 								IsAsPropResult = MatchResult.SingleElementSequence(tempIMatchResult);
 							else yield break;
@@ -648,7 +648,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 								tempIMatchResult = IsAsProp;
 								IEnumerable<IMatchResult> BodyPropRetVal;
 								if (c.Body.HasValue && this.BodyPropMatcher.Specified)
-									BodyPropRetVal = this.BodyPropMatcher.Matcher.MultiMatchCompound((ICompound)c.Body.Value, tempIMatchResult, ctxt);
+									BodyPropRetVal = this.BodyPropMatcher.Matcher.MultiMatchCompound(c.Body.Value, tempIMatchResult, ctxt);
 								else if ((!c.Body.HasValue && !this.BodyPropMatcher.Specified))
 									BodyPropRetVal = MatchResult.SingleElementSequence(tempIMatchResult);
 								else yield break;

@@ -341,7 +341,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // failure gives up no possible matches.
                     if (typedCompound.To.HasValue && this.ToPropMatcher.Specified)
                     {
-                        match_11 = this.ToPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom) typedCompound.To.Value), res, ctxt);
+                        match_11 = this.ToPropMatcher.Matcher.MultiMatchAtom(typedCompound.To.Value, res, ctxt);
                     }
                     else if (!typedCompound.To.HasValue && !this.ToPropMatcher.Specified)
                     {
@@ -808,7 +808,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> match_27;
                         if (typedCompound.Path.HasValue && this.PathPropMatcher.Specified)
                         {
-                            match_27 = this.PathPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom) typedCompound.Path.Value), res, ctxt);
+                            match_27 = this.PathPropMatcher.Matcher.MultiMatchAtom(typedCompound.Path.Value, res, ctxt);
                         }
                         else if (!typedCompound.Path.HasValue && !this.PathPropMatcher.Specified)
                         {

@@ -291,7 +291,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					// what was matched before.
 					if (grant.Any.HasValue && this.AnyPropMatcher.Specified)
 					{
-						propResults = this.AnyPropMatcher.Matcher.MultiMatchAtom((Atom)grant.Any.Value, result, ctxt);
+						propResults = this.AnyPropMatcher.Matcher.MultiMatchAtom(grant.Any.Value, result, ctxt);
 					}
 					else if (!grant.Any.HasValue && !this.AnyPropMatcher.Specified)
 					{
@@ -352,7 +352,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					IMatchResult propResult;
 					if (grant.Any.HasValue && this.AnyPropMatcher.Specified)
 					{
-						propResult = this.AnyPropMatcher.Matcher.MatchAtom((Atom)grant.Any.Value);
+						propResult = this.AnyPropMatcher.Matcher.MatchAtom(grant.Any.Value);
 					}
 					else if (!grant.Any.HasValue && !this.AnyPropMatcher.Specified)
 					{
@@ -380,7 +380,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					IEnumerable<IMatchResult> propResults;
 					if (grant.Any.HasValue && this.AnyPropMatcher.Specified)
 					{
-						propResults = this.AnyPropMatcher.Matcher.MultiMatchAtom((Atom)grant.Any.Value, result, ctxt);
+						propResults = this.AnyPropMatcher.Matcher.MultiMatchAtom(grant.Any.Value, result, ctxt);
 					}
 					else if (!grant.Any.HasValue && !this.AnyPropMatcher.Specified)
 					{
@@ -430,7 +430,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					IMatchResult propResult;
 					if (grant.Any.HasValue && this.AnyPropMatcher.Specified)
 					{
-						propResult = this.AnyPropMatcher.Matcher.MatchAtom((Atom)grant.Any.Value);
+						propResult = this.AnyPropMatcher.Matcher.MatchAtom(grant.Any.Value);
 					}
 					else if (!grant.Any.HasValue && !this.AnyPropMatcher.Specified)
 					{
@@ -458,7 +458,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					IEnumerable<IMatchResult> propResults;
 					if (grant.Any.HasValue && this.AnyPropMatcher.Specified)
 					{
-						propResults = this.AnyPropMatcher.Matcher.MultiMatchAtom((Atom)grant.Any.Value, result, ctxt);
+						propResults = this.AnyPropMatcher.Matcher.MultiMatchAtom(grant.Any.Value, result, ctxt);
 					}
 					else if (!grant.Any.HasValue && !this.AnyPropMatcher.Specified)
 					{
@@ -515,7 +515,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					IMatchResult propResult;
 					if (grant.Any.HasValue && this.AnyPropMatcher.Specified)
 					{
-						propResult = this.AnyPropMatcher.Matcher.MatchAtom((Atom)grant.Any.Value);
+						propResult = this.AnyPropMatcher.Matcher.MatchAtom(grant.Any.Value);
 					}
 					else if (!grant.Any.HasValue && !this.AnyPropMatcher.Specified)
 					{
@@ -535,7 +535,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					// success the returned result holds both property results.
 					if (grant.Dimension.HasValue && this.DimensionPropMatcher.Specified)
 					{
-						propResult = this.DimensionPropMatcher.Matcher.MatchAtom((Atom)grant.Dimension.Value);
+						propResult = this.DimensionPropMatcher.Matcher.MatchAtom(grant.Dimension.Value);
 					}
 					else if (!grant.Dimension.HasValue && !this.DimensionPropMatcher.Specified)
 					{
@@ -565,7 +565,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					IEnumerable<IMatchResult> propResults;
 					if (grant.Any.HasValue && this.AnyPropMatcher.Specified)
 					{
-						propResults = this.AnyPropMatcher.Matcher.MultiMatchAtom((Atom)grant.Any.Value, result, ctxt);
+						propResults = this.AnyPropMatcher.Matcher.MultiMatchAtom(grant.Any.Value, result, ctxt);
 					}
 					else if (!grant.Any.HasValue && !this.AnyPropMatcher.Specified)
 					{
@@ -584,7 +584,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						IEnumerable<IMatchResult> dimensionResults;
 						if (grant.Dimension.HasValue && this.DimensionPropMatcher.Specified)
 						{
-							dimensionResults = this.DimensionPropMatcher.Matcher.MultiMatchAtom((Atom)grant.Dimension.Value, result, ctxt);
+							dimensionResults = this.DimensionPropMatcher.Matcher.MultiMatchAtom(grant.Dimension.Value, result, ctxt);
 						}
 						else if (!grant.Dimension.HasValue && !this.DimensionPropMatcher.Specified)
 						{
@@ -648,7 +648,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					// option's matcher.
 					if (grant.Public.HasValue && this.PublicPropMatcher.Specified)
 					{
-						propResult = this.PublicPropMatcher.Matcher.MatchAtom((Atom)grant.Public.Value);
+						propResult = this.PublicPropMatcher.Matcher.MatchAtom(grant.Public.Value);
 					}
 					else if (!grant.Public.HasValue && !this.PublicPropMatcher.Specified)
 					{
@@ -677,7 +677,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					// A Public flag present on only one side yields no alternatives at all.
 					if (grant.Public.HasValue && this.PublicPropMatcher.Specified)
 					{
-						propResults = this.PublicPropMatcher.Matcher.MultiMatchAtom((Atom)grant.Public.Value, result, ctxt);
+						propResults = this.PublicPropMatcher.Matcher.MultiMatchAtom(grant.Public.Value, result, ctxt);
 					}
 					else if (!grant.Public.HasValue && !this.PublicPropMatcher.Specified)
 					{
@@ -728,7 +728,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					IMatchResult propResult;
 					if (grant.Any.HasValue && this.AnyPropMatcher.Specified)
 					{
-						propResult = this.AnyPropMatcher.Matcher.MatchAtom((Atom)grant.Any.Value);
+						propResult = this.AnyPropMatcher.Matcher.MatchAtom(grant.Any.Value);
 					}
 					else if (!grant.Any.HasValue && !this.AnyPropMatcher.Specified)
 					{
@@ -757,7 +757,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					IEnumerable<IMatchResult> propResults;
 					if (grant.Any.HasValue && this.AnyPropMatcher.Specified)
 					{
-						propResults = this.AnyPropMatcher.Matcher.MultiMatchAtom((Atom)grant.Any.Value, result, ctxt);
+						propResults = this.AnyPropMatcher.Matcher.MultiMatchAtom(grant.Any.Value, result, ctxt);
 					}
 					else if (!grant.Any.HasValue && !this.AnyPropMatcher.Specified)
 					{

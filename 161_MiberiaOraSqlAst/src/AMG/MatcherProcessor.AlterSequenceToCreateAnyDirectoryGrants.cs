@@ -920,7 +920,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // is specified, it is matched as an atom. If it is absent and the option is
                     // not specified, the match succeeds. Any other pairing fails the whole node.
                     if (Bstyped.Any.HasValue && AnyPropMatcher.Specified)
-                          Bsmr = AnyPropMatcher.Matcher.MatchAtom((Atom)Bstyped.Any.Value);
+                          Bsmr = AnyPropMatcher.Matcher.MatchAtom(Bstyped.Any.Value);
                     else if (!Bstyped.Any.HasValue && !AnyPropMatcher.Specified)
                           Bsmr = new MatchResult(true);
                     else Bsmr = MatchResult.Fail;
@@ -953,7 +953,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // agree that Any is absent, the sequence holds only the incoming result, so
                     // exactly one match is yielded.
                     if (Bstyped.Any.HasValue && AnyPropMatcher.Specified)
-                          AnyPropMatchings = AnyPropMatcher.Matcher.MultiMatchAtom((Atom)Bstyped.Any.Value, BsRMR, ctxt);
+                          AnyPropMatchings = AnyPropMatcher.Matcher.MultiMatchAtom(Bstyped.Any.Value, BsRMR, ctxt);
                     else if (!Bstyped.Any.HasValue && !AnyPropMatcher.Specified)
                           AnyPropMatchings = MatchResult.SingleElementSequence(BsRMR);
                     else yield break;

@@ -21,7 +21,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
       /// </summary>
       public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
       {
-        var priorBestSolution = (IMatchResult)currBs;
+        var priorBestSolution = currBs;
         if (compound is OraCastMultiset)
         {
           var castedNode = (OraCastMultiset)compound;
@@ -121,7 +121,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
       
       public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
       {
-        var priorBestSolution = (IMatchResult)currBs;
+        var priorBestSolution = currBs;
         if (compound is OraExtractAbbrRegionFieldKeyword)
         {
           var castedNode = (OraExtractAbbrRegionFieldKeyword)compound;
@@ -235,7 +235,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
       
       public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
       {
-        var priorBestSolution = (IMatchResult)currBs;
+        var priorBestSolution = currBs;
         if (compound is OraFirstOrLastFunction)
         {
           var castedNode = (OraFirstOrLastFunction)compound;
@@ -408,7 +408,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
       /// </summary>
       public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
       {
-        var priorBestSolution = (IMatchResult)currBs;
+        var priorBestSolution = currBs;
         if (compound is OraGeneralSetFunction)
         {
           var castedNode = (OraGeneralSetFunction)compound;
@@ -564,7 +564,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
       
       public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
       {
-        var priorBestSolution = (IMatchResult)currBs;
+        var priorBestSolution = currBs;
         if (compound is OraKeepDenseRank)
         {
           var castedNode = (OraKeepDenseRank)compound;
@@ -663,7 +663,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
       
       public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
       {
-        var priorBestSolution = (IMatchResult)currBs;
+        var priorBestSolution = currBs;
         if (compound is OraOverAvWindowClause)
         {
           var castedNode = (OraOverAvWindowClause)compound;
@@ -739,7 +739,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
       
       public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
       {
-        var priorBestSolution = (IMatchResult)currBs;
+        var priorBestSolution = currBs;
         if (compound is OraRatioToReportFunction)
         {
           var castedNode = (OraRatioToReportFunction)compound;
@@ -810,7 +810,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
       /// </summary>
       public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
       {
-        var priorBestSolution = (IMatchResult)currBs;
+        var priorBestSolution = currBs;
         if (compound is OraSysdateFunction)
         {
           var castedNode = (OraSysdateFunction)compound;

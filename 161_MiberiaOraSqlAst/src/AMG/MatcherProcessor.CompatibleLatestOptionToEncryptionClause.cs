@@ -24,12 +24,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Matching starts from an empty success, and each property's bindings are
                     // merged in with Combine in declaration order.
                     IMatchResult result = new MatchResult(true);
-                    var localResult = SourceFieldPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)target.SourceField));
+                    var localResult = SourceFieldPropMatcher.MatchCompound(target.SourceField);
                     // The first property that fails ends the match. Its own failing result is
                     // returned, not MatchResult.Fail, and later properties are never examined.
                     if(!localResult.Success) return localResult;
                     result = result.Combine(localResult);
-                    localResult = LengthPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)target.Length));
+                    localResult = LengthPropMatcher.MatchCompound(target.Length);
                     if(!localResult.Success) return localResult;
                     result = result.Combine(localResult);
                     return result;
@@ -57,13 +57,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // every way Length can match. The number of results is the product of the two
                     // counts: 2 SourceField matches with 3 Length matches gives 6 results, and 0
                     // for either gives none.
-                    foreach(var result1 in SourceFieldPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)target.SourceField), result,ctxt))
+                    foreach(var result1 in SourceFieldPropMatcher.MultiMatchCompound(target.SourceField, result,ctxt))
                     {
                         // Each inner match starts from the bindings of the outer one. Length
                         // therefore sees what SourceField bound, and `result` always holds the
                         // bindings of the combination currently being yielded.
                         result =result1;
-                        foreach(var result2 in LengthPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)target.Length), result,ctxt))
+                        foreach(var result2 in LengthPropMatcher.MultiMatchCompound(target.Length, result,ctxt))
                         {
                             result =result2;
                             yield return result;
@@ -133,7 +133,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IMatchResult result = new MatchResult(true);
                     // CompatibleLatest is treated as an atom, so the atom-level entry points of
                     // the inner matcher are used.
-                    var localResult = CompatibleLatestPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)target.CompatibleLatest));
+                    var localResult = CompatibleLatestPropMatcher.MatchAtom(target.CompatibleLatest);
                     if(!localResult.Success) return localResult;
                     result = result.Combine(localResult);
                     return result;
@@ -155,7 +155,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var target = ((OraCompatibleLatestOption)compound);
                     // There is one result for each way the CompatibleLatest atom matches, each
                     // building on currBs.
-                    foreach(var result1 in CompatibleLatestPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)target.CompatibleLatest), result,ctxt))
+                    foreach(var result1 in CompatibleLatestPropMatcher.MultiMatchAtom(target.CompatibleLatest, result,ctxt))
                     {
                         result =result1;
                         yield return result;
@@ -218,7 +218,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // presence. Both present hands the atom to the inner matcher, both absent
                     // succeeds without binding anything, and any mismatch fails.
                     var localResult = target.EnabledDisabled.HasValue && EnabledDisabledPropMatcher.Specified
-    ? EnabledDisabledPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)target.EnabledDisabled.Value))
+    ? EnabledDisabledPropMatcher.Matcher.MatchAtom(target.EnabledDisabled.Value)
     : (!target.EnabledDisabled.HasValue && !EnabledDisabledPropMatcher.Specified
         ? new MatchResult(true)
         : MatchResult.Fail);
@@ -228,7 +228,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // CompressionOption is checked only after EnabledDisabled has succeeded, under
                     // the same presence rule.
                     localResult = target.CompressionOption.HasValue && CompressionOptionPropMatcher.Specified
-    ? CompressionOptionPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)target.CompressionOption.Value))
+    ? CompressionOptionPropMatcher.Matcher.MatchAtom(target.CompressionOption.Value)
     : (!target.CompressionOption.HasValue && !CompressionOptionPropMatcher.Specified
         ? new MatchResult(true)
         : MatchResult.Fail);
@@ -253,7 +253,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // absence passes the incoming bindings through as exactly one result, and a
                     // mismatch gives an empty sequence, so the loops below yield nothing.
                     var results = target.EnabledDisabled.HasValue && EnabledDisabledPropMatcher.Specified
-    ? EnabledDisabledPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)target.EnabledDisabled.Value), result,ctxt)
+    ? EnabledDisabledPropMatcher.Matcher.MultiMatchAtom(target.EnabledDisabled.Value, result,ctxt)
     : !target.EnabledDisabled.HasValue && !EnabledDisabledPropMatcher.Specified
         ? MatchResult.SingleElementSequence(result)
         : new IMatchResult[]{};
@@ -263,7 +263,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // This is built per EnabledDisabled result, so CompressionOption extends
                         // those bindings. A presence mismatch here removes only that branch.
                         var results2 = target.CompressionOption.HasValue && CompressionOptionPropMatcher.Specified
-        ? CompressionOptionPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)target.CompressionOption.Value), result,ctxt)
+        ? CompressionOptionPropMatcher.Matcher.MultiMatchAtom(target.CompressionOption.Value, result,ctxt)
         : !target.CompressionOption.HasValue && !CompressionOptionPropMatcher.Specified
             ? MatchResult.SingleElementSequence(result)
             : new IMatchResult[]{};
@@ -323,7 +323,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 {
                     var target = ((OraDatapumpAccessParameter)compound);
                     IMatchResult result = new MatchResult(true);
-                    var localResult = DatapumpAccessParameterPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)target.DatapumpAccessParameter));
+                    var localResult = DatapumpAccessParameterPropMatcher.MatchAtom(target.DatapumpAccessParameter);
                     if(!localResult.Success) return localResult;
                     result = result.Combine(localResult);
                     return result;
@@ -343,7 +343,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var target = ((OraDatapumpAccessParameter)compound);
                     // There is one result per way the atom matches, and an empty sequence when the
                     // node is another type.
-                    foreach(var result1 in DatapumpAccessParameterPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)target.DatapumpAccessParameter), result,ctxt))
+                    foreach(var result1 in DatapumpAccessParameterPropMatcher.MultiMatchAtom(target.DatapumpAccessParameter, result,ctxt))
                     {
                         result =result1;
                         yield return result;
@@ -390,7 +390,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var target = ((OraDatapumpClause)compound);
                     IMatchResult result = new MatchResult(true);
                     // TableName is matched as a compound node, not an atom.
-                    var localResult = TableNamePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)target.TableName));
+                    var localResult = TableNamePropMatcher.MatchCompound(target.TableName);
                     if(!localResult.Success) return localResult;
                     result = result.Combine(localResult);
                     return result;
@@ -409,7 +409,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 {
                     var target = ((OraDatapumpClause)compound);
                     // This yields each way TableName matches, starting from currBs.
-                    foreach(var result1 in TableNamePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)target.TableName), result,ctxt))
+                    foreach(var result1 in TableNamePropMatcher.MultiMatchCompound(target.TableName, result,ctxt))
                     {
                         result =result1;
                         yield return result;
@@ -457,7 +457,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IMatchResult result = new MatchResult(true);
                     // ParenthesizedExpr is a compound, so it is handed to the inner matcher's
                     // compound entry point.
-                    var localResult = ParenthesizedExprPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)target.ParenthesizedExpr));
+                    var localResult = ParenthesizedExprPropMatcher.MatchCompound(target.ParenthesizedExpr);
                     if(!localResult.Success) return localResult;
                     result = result.Combine(localResult);
                     return result;
@@ -476,7 +476,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 {
                     var target = ((OraDebugClause)compound);
                     // There is one result for each way ParenthesizedExpr matches.
-                    foreach(var result1 in ParenthesizedExprPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)target.ParenthesizedExpr), result,ctxt))
+                    foreach(var result1 in ParenthesizedExprPropMatcher.MultiMatchCompound(target.ParenthesizedExpr, result,ctxt))
                     {
                         result =result1;
                         yield return result;
@@ -532,9 +532,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // when both sides agree on it.
                     var localResult = target.Value.Kind == ValuePropMatcher.Kind
     ? (target.Value.Kind == 1
-        ? ValuePropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)target.Value.Value1))
+        ? ValuePropMatcher.Matcher.MatchCompound(target.Value.Value1)
         : (target.Value.Kind == 2
-            ? ValuePropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)target.Value.Value2))
+            ? ValuePropMatcher.Matcher.MatchCompound(target.Value.Value2)
             : MatchResult.Fail))
     : MatchResult.Fail;
                     if(!localResult.Success) return localResult;
@@ -561,9 +561,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // Any Kind other than 1 or 2 gets an empty sequence, so nothing is yielded
                         // for it.
                         var results=target.Value.Kind == 1
-            ? ValuePropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)target.Value.Value1), result,ctxt)
+            ? ValuePropMatcher.Matcher.MultiMatchCompound(target.Value.Value1, result,ctxt)
             : target.Value.Kind == 2
-                ? ValuePropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)target.Value.Value2), result,ctxt)
+                ? ValuePropMatcher.Matcher.MultiMatchCompound(target.Value.Value2, result,ctxt)
                 : new IMatchResult[]{};
                         foreach(var result1 in results)
                         {
@@ -616,7 +616,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Detected follows the presence rule: both present delegates, both absent
                     // succeeds, and anything else fails.
                     var localResult = target.Detected.HasValue && DetectedPropMatcher.Specified
-    ? DetectedPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)target.Detected.Value))
+    ? DetectedPropMatcher.Matcher.MatchAtom(target.Detected.Value)
     : (!target.Detected.HasValue && !DetectedPropMatcher.Specified
         ? new MatchResult(true)
         : MatchResult.Fail);
@@ -640,7 +640,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Agreeing absence yields currBs unchanged exactly once, and a mismatch yields
                     // nothing.
                     var results = target.Detected.HasValue && DetectedPropMatcher.Specified
-    ? DetectedPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)target.Detected.Value), result,ctxt)
+    ? DetectedPropMatcher.Matcher.MultiMatchAtom(target.Detected.Value, result,ctxt)
     : !target.Detected.HasValue && !DetectedPropMatcher.Specified
         ? MatchResult.SingleElementSequence(result)
         : new IMatchResult[]{};
@@ -704,12 +704,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var target = ((OraEnclosedBy)compound);
                     IMatchResult result = new MatchResult(true);
                     // String is required, so it is matched directly with no presence check.
-                    var localResult = StringPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)target.String));
+                    var localResult = StringPropMatcher.MatchAtom(target.String);
                     if(!localResult.Success) return localResult;
                     result = result.Combine(localResult);
                     // And is checked only after String has matched.
                     localResult = target.And.HasValue && AndPropMatcher.Specified
-    ? AndPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)target.And.Value))
+    ? AndPropMatcher.Matcher.MatchAtom(target.And.Value)
     : (!target.And.HasValue && !AndPropMatcher.Specified
         ? new MatchResult(true)
         : MatchResult.Fail);
@@ -718,7 +718,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // String2 is checked last, so a failure in String or And means it is never
                     // examined.
                     localResult = target.String2.HasValue && String2PropMatcher.Specified
-    ? String2PropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)target.String2.Value))
+    ? String2PropMatcher.Matcher.MatchAtom(target.String2.Value)
     : (!target.String2.HasValue && !String2PropMatcher.Specified
         ? new MatchResult(true)
         : MatchResult.Fail);
@@ -742,11 +742,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // There are three nested levels, so the number of results is the product of
                     // the counts for String, And and String2. Each level extends the bindings of
                     // the level above it.
-                    foreach(var result1 in StringPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)target.String), result,ctxt))
+                    foreach(var result1 in StringPropMatcher.MultiMatchAtom(target.String, result,ctxt))
                     {
                         result =result1;
                         var results = target.And.HasValue && AndPropMatcher.Specified
-        ? AndPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)target.And.Value), result,ctxt)
+        ? AndPropMatcher.Matcher.MultiMatchAtom(target.And.Value, result,ctxt)
         : !target.And.HasValue && !AndPropMatcher.Specified
             ? MatchResult.SingleElementSequence(result)
             : new IMatchResult[]{};
@@ -756,7 +756,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             // This is rebuilt for each And result, so String2 sees the bindings
                             // from String and And.
                             var results2 = target.String2.HasValue && String2PropMatcher.Specified
-            ? String2PropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)target.String2.Value), result,ctxt)
+            ? String2PropMatcher.Matcher.MultiMatchAtom(target.String2.Value, result,ctxt)
             : !target.String2.HasValue && !String2PropMatcher.Specified
                 ? MatchResult.SingleElementSequence(result)
                 : new IMatchResult[]{};

@@ -176,7 +176,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           {
             partRes = AnyPropMatcher.Matcher.MatchAtom(_.Any.Value);
           }
-          else if (((bool)(!_.Any.HasValue)) && ((bool)(!AnyPropMatcher.Specified)))
+          else if (!_.Any.HasValue && !AnyPropMatcher.Specified)
           {
             partRes = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -220,7 +220,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             ;
           }
 
-          else if (((bool)(!_.Any.HasValue)) && ((bool)(!AnyPropMatcher.Specified)))
+          else if (!_.Any.HasValue && !AnyPropMatcher.Specified)
           {
              // Both absent: exactly one result, the binding set received from the caller.
              iResIterator1 = MatchResult.SingleElementSequence(res);
@@ -378,7 +378,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           {
             partRes = AnyPropMatcher.Matcher.MatchAtom(_.Any.Value);
           }
-          else if (((bool)(!_.Any.HasValue)) && ((bool)(!AnyPropMatcher.Specified)))
+          else if (!_.Any.HasValue && !AnyPropMatcher.Specified)
           {
             partRes = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -433,7 +433,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             ;
           }
 
-          else if (((bool)(!_.Any.HasValue)) && ((bool)(!AnyPropMatcher.Specified)))
+          else if (!_.Any.HasValue && !AnyPropMatcher.Specified)
           {
              iResIterator2 = MatchResult.SingleElementSequence(res);
           }
@@ -503,7 +503,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           {
             partRes = AnyPropMatcher.Matcher.MatchAtom(_.Any.Value);
           }
-          else if (((bool)(!_.Any.HasValue)) && ((bool)(!AnyPropMatcher.Specified)))
+          else if (!_.Any.HasValue && !AnyPropMatcher.Specified)
           {
             partRes = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -542,7 +542,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             ;
           }
 
-          else if (((bool)(!_.Any.HasValue)) && ((bool)(!AnyPropMatcher.Specified)))
+          else if (!_.Any.HasValue && !AnyPropMatcher.Specified)
           {
              iResIterator4 = MatchResult.SingleElementSequence(res);
           }
@@ -638,7 +638,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           {
             partRes = AnyPropMatcher.Matcher.MatchAtom(_.Any.Value);
           }
-          else if (((bool)(!_.Any.HasValue)) && ((bool)(!AnyPropMatcher.Specified)))
+          else if (!_.Any.HasValue && !AnyPropMatcher.Specified)
           {
             partRes = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -677,7 +677,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             ;
           }
 
-          else if (((bool)(!_.Any.HasValue)) && ((bool)(!AnyPropMatcher.Specified)))
+          else if (!_.Any.HasValue && !AnyPropMatcher.Specified)
           {
              iResIterator5 = MatchResult.SingleElementSequence(res);
           }
@@ -862,7 +862,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           {
             partRes = DimensionPropMatcher.Matcher.MatchAtom(_.Dimension.Value);
           }
-          else if (((bool)(!_.Dimension.HasValue)) && ((bool)(!DimensionPropMatcher.Specified)))
+          else if (!_.Dimension.HasValue && !DimensionPropMatcher.Specified)
           {
             partRes = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -901,7 +901,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             ;
           }
 
-          else if (((bool)(!_.Dimension.HasValue)) && ((bool)(!DimensionPropMatcher.Specified)))
+          else if (!_.Dimension.HasValue && !DimensionPropMatcher.Specified)
           {
              iResIterator6 = MatchResult.SingleElementSequence(res);
           }

@@ -579,7 +579,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				{
 		// The sequence is lazy, so the atom matcher runs only as the caller enumerates. Each of
 		// its alternatives becomes one result of this method.
-		foreach(var bs_Dimension_it in DimensionPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)nOraDropCubeGrant.Dimension.Value, bs_Dimension, ctxt))
+		foreach(var bs_Dimension_it in DimensionPropMatcher.Matcher.MultiMatchAtom(nOraDropCubeGrant.Dimension.Value, bs_Dimension, ctxt))
 				{
 					bs_Dimension = bs_Dimension_it;
 					var bs = bs_Dimension;

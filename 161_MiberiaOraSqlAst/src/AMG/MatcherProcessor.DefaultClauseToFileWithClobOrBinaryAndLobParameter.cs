@@ -229,7 +229,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         return bRes;
                     result = result.Combine(bRes);
                     if (node.Cascade.HasValue && CascadePropMatcher.Specified)
-                        bRes = CascadePropMatcher.Matcher.MatchAtom((Atom)node.Cascade.Value);
+                        bRes = CascadePropMatcher.Matcher.MatchAtom(node.Cascade.Value);
                     else if (!node.Cascade.HasValue && !CascadePropMatcher.Specified)
                         bRes = new MatchResult(true);
                     else
@@ -258,14 +258,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     global::Miberia.Ora.Sql.Ast.OraEnableDisableClause node = (global::Miberia.Ora.Sql.Ast.OraEnableDisableClause) compound;
                     // The required keyword has no absent case, so its results feed the loops
                     // directly.
-                    foreach(IMatchResult enableDisableKeywordRes in EnableDisableKeywordPropMatcher.MultiMatchAtom((Atom)node.EnableDisableKeyword, resMatchResult, ctxt))
+                    foreach(IMatchResult enableDisableKeywordRes in EnableDisableKeywordPropMatcher.MultiMatchAtom(node.EnableDisableKeyword, resMatchResult, ctxt))
                     {
                         // Atom matchers currently never match multiple results
                         resMatchResult = enableDisableKeywordRes;
                         IEnumerable<IMatchResult> validateNoValidateResIt;
                         if (node.ValidateNoValidate.HasValue && ValidateNoValidatePropMatcher.Specified)
                             // Atom matchers currently never match multiple results
-                            validateNoValidateResIt = ValidateNoValidatePropMatcher.Matcher.MultiMatchAtom((Atom)node.ValidateNoValidate.Value, resMatchResult, ctxt);
+                            validateNoValidateResIt = ValidateNoValidatePropMatcher.Matcher.MultiMatchAtom(node.ValidateNoValidate.Value, resMatchResult, ctxt);
                         else if (!node.ValidateNoValidate.HasValue && !ValidateNoValidatePropMatcher.Specified)
                             validateNoValidateResIt = MatchResult.SingleElementSequence(resMatchResult);
                         else
@@ -317,7 +317,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                         IEnumerable<IMatchResult> cascadeResIt;
                                         if (node.Cascade.HasValue && CascadePropMatcher.Specified)
                                             // Atom matchers currently never match multiple results
-                                            cascadeResIt = CascadePropMatcher.Matcher.MultiMatchAtom((Atom)node.Cascade.Value, resMatchResult, ctxt);
+                                            cascadeResIt = CascadePropMatcher.Matcher.MultiMatchAtom(node.Cascade.Value, resMatchResult, ctxt);
                                         else if (!node.Cascade.HasValue && !CascadePropMatcher.Specified)
                                             cascadeResIt = MatchResult.SingleElementSequence(resMatchResult);
                                         else
@@ -409,7 +409,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult(true);
                     IMatchResult bRes;
                     if (node.Using.HasValue && UsingPropMatcher.Specified)
-                        bRes = UsingPropMatcher.Matcher.MatchAtom((Atom)node.Using.Value);
+                        bRes = UsingPropMatcher.Matcher.MatchAtom(node.Using.Value);
                     else if (!node.Using.HasValue && !UsingPropMatcher.Specified)
                         bRes = new MatchResult(true);
                     else
@@ -418,7 +418,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         return bRes;
                     result = result.Combine(bRes);
                     if (node.EncryptAlgorithm.HasValue && EncryptAlgorithmPropMatcher.Specified)
-                        bRes = EncryptAlgorithmPropMatcher.Matcher.MatchAtom((Atom)node.EncryptAlgorithm.Value);
+                        bRes = EncryptAlgorithmPropMatcher.Matcher.MatchAtom(node.EncryptAlgorithm.Value);
                     else if (!node.EncryptAlgorithm.HasValue && !EncryptAlgorithmPropMatcher.Specified)
                         bRes = new MatchResult(true);
                     else
@@ -436,7 +436,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         return bRes;
                     result = result.Combine(bRes);
                     if (node.IntegrityAlgorithm.HasValue && IntegrityAlgorithmPropMatcher.Specified)
-                        bRes = IntegrityAlgorithmPropMatcher.Matcher.MatchAtom((Atom)node.IntegrityAlgorithm.Value);
+                        bRes = IntegrityAlgorithmPropMatcher.Matcher.MatchAtom(node.IntegrityAlgorithm.Value);
                     else if (!node.IntegrityAlgorithm.HasValue && !IntegrityAlgorithmPropMatcher.Specified)
                         bRes = new MatchResult(true);
                     else
@@ -474,7 +474,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IEnumerable<IMatchResult> usingResIt;
                     if (node.Using.HasValue && UsingPropMatcher.Specified)
                         // Atom matchers currently never match multiple results
-                        usingResIt = UsingPropMatcher.Matcher.MultiMatchAtom((Atom)node.Using.Value, resMatchResult, ctxt);
+                        usingResIt = UsingPropMatcher.Matcher.MultiMatchAtom(node.Using.Value, resMatchResult, ctxt);
                     else if (!node.Using.HasValue && !UsingPropMatcher.Specified)
                         usingResIt = MatchResult.SingleElementSequence(resMatchResult);
                     else
@@ -486,7 +486,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         IEnumerable<IMatchResult> encryptAlgorithmResIt;
                         if (node.EncryptAlgorithm.HasValue && EncryptAlgorithmPropMatcher.Specified)
                             // Atom matchers currently never match multiple results
-                            encryptAlgorithmResIt = EncryptAlgorithmPropMatcher.Matcher.MultiMatchAtom((Atom)node.EncryptAlgorithm.Value, resMatchResult, ctxt);
+                            encryptAlgorithmResIt = EncryptAlgorithmPropMatcher.Matcher.MultiMatchAtom(node.EncryptAlgorithm.Value, resMatchResult, ctxt);
                         else if (!node.EncryptAlgorithm.HasValue && !EncryptAlgorithmPropMatcher.Specified)
                             encryptAlgorithmResIt = MatchResult.SingleElementSequence(resMatchResult);
                         else
@@ -508,7 +508,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                 IEnumerable<IMatchResult> integrityAlgorithmResIt;
                                 if (node.IntegrityAlgorithm.HasValue && IntegrityAlgorithmPropMatcher.Specified)
                                     // Atom matchers currently never match multiple results
-                                    integrityAlgorithmResIt = IntegrityAlgorithmPropMatcher.Matcher.MultiMatchAtom((Atom)node.IntegrityAlgorithm.Value, resMatchResult, ctxt);
+                                    integrityAlgorithmResIt = IntegrityAlgorithmPropMatcher.Matcher.MultiMatchAtom(node.IntegrityAlgorithm.Value, resMatchResult, ctxt);
                                 else if (!node.IntegrityAlgorithm.HasValue && !IntegrityAlgorithmPropMatcher.Specified)
                                     integrityAlgorithmResIt = MatchResult.SingleElementSequence(resMatchResult);
                                 else
@@ -596,7 +596,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // A pattern that expects the file keyword fails on nodes without it, and one
                     // that leaves it unspecified fails on nodes that have it.
                     if (node.FileKeyw.HasValue && FileKeywPropMatcher.Specified)
-                        bRes = FileKeywPropMatcher.Matcher.MatchAtom((Atom)node.FileKeyw.Value);
+                        bRes = FileKeywPropMatcher.Matcher.MatchAtom(node.FileKeyw.Value);
                     else if (!node.FileKeyw.HasValue && !FileKeywPropMatcher.Specified)
                         bRes = new MatchResult(true);
                     else
@@ -610,7 +610,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     if (node.ClobOrBinaryXml.Kind == ClobOrBinaryXmlPropMatcher.Kind)
                     {
                         if (node.ClobOrBinaryXml.Kind == 1)
-                            bRes = ClobOrBinaryXmlPropMatcher.Matcher.MatchAtom((Atom)node.ClobOrBinaryXml.Value1);
+                            bRes = ClobOrBinaryXmlPropMatcher.Matcher.MatchAtom(node.ClobOrBinaryXml.Value1);
                         else if (node.ClobOrBinaryXml.Kind == 2)
                             bRes = ClobOrBinaryXmlPropMatcher.Matcher.MatchCompound(node.ClobOrBinaryXml.Value2);
                         else

@@ -214,11 +214,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         IEnumerable<IMatchResult> result;
 						if (castedCompound.InmemoryMemcompressClause.Kind == 1)
 						{
-							result = InmemoryMemcompressClausePropMatcher.Matcher.MultiMatchCompound((ICompound)castedCompound.InmemoryMemcompressClause.Value1, resultingBs, ctxt);
+							result = InmemoryMemcompressClausePropMatcher.Matcher.MultiMatchCompound(castedCompound.InmemoryMemcompressClause.Value1, resultingBs, ctxt);
 						}
 						else if (castedCompound.InmemoryMemcompressClause.Kind == 2)
 						{
-							result = InmemoryMemcompressClausePropMatcher.Matcher.MultiMatchCompound((ICompound)castedCompound.InmemoryMemcompressClause.Value2, resultingBs, ctxt);
+							result = InmemoryMemcompressClausePropMatcher.Matcher.MultiMatchCompound(castedCompound.InmemoryMemcompressClause.Value2, resultingBs, ctxt);
 						}
 						else
 							yield break;
@@ -332,7 +332,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 							}
 							else if (castedCompound.ForStatement.Kind == 2)
 							{
-								result = ForStatementPropMatcher.Matcher.MatchCompound((ICompound)castedCompound.ForStatement.Value2);
+								result = ForStatementPropMatcher.Matcher.MatchCompound(castedCompound.ForStatement.Value2);
 							}
 							else
 								result = MatchResult.Fail;
@@ -367,7 +367,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						}
 						else if (castedCompound.ForStatement.Kind == 2)
 						{
-							result = ForStatementPropMatcher.Matcher.MultiMatchCompound((ICompound)castedCompound.ForStatement.Value2, resultingBs, ctxt);
+							result = ForStatementPropMatcher.Matcher.MultiMatchCompound(castedCompound.ForStatement.Value2, resultingBs, ctxt);
 						}
 						else
 							yield break;
@@ -518,11 +518,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         {
 							if (castedCompound.InmemoryOrNoInmemory.Kind == 1)
 							{
-								result = InmemoryOrNoInmemoryPropMatcher.Matcher.MatchCompound((ICompound)castedCompound.InmemoryOrNoInmemory.Value1);
+								result = InmemoryOrNoInmemoryPropMatcher.Matcher.MatchCompound(castedCompound.InmemoryOrNoInmemory.Value1);
 							}
 							else if (castedCompound.InmemoryOrNoInmemory.Kind == 2)
 							{
-								result = InmemoryOrNoInmemoryPropMatcher.Matcher.MatchCompound((ICompound)castedCompound.InmemoryOrNoInmemory.Value2);
+								result = InmemoryOrNoInmemoryPropMatcher.Matcher.MatchCompound(castedCompound.InmemoryOrNoInmemory.Value2);
 							}
 							else
 								result = MatchResult.Fail;
@@ -552,11 +552,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         IEnumerable<IMatchResult> result;
 						if (castedCompound.InmemoryOrNoInmemory.Kind == 1)
 						{
-							result = InmemoryOrNoInmemoryPropMatcher.Matcher.MultiMatchCompound((ICompound)castedCompound.InmemoryOrNoInmemory.Value1, resultingBs, ctxt);
+							result = InmemoryOrNoInmemoryPropMatcher.Matcher.MultiMatchCompound(castedCompound.InmemoryOrNoInmemory.Value1, resultingBs, ctxt);
 						}
 						else if (castedCompound.InmemoryOrNoInmemory.Kind == 2)
 						{
-							result = InmemoryOrNoInmemoryPropMatcher.Matcher.MultiMatchCompound((ICompound)castedCompound.InmemoryOrNoInmemory.Value2, resultingBs, ctxt);
+							result = InmemoryOrNoInmemoryPropMatcher.Matcher.MultiMatchCompound(castedCompound.InmemoryOrNoInmemory.Value2, resultingBs, ctxt);
 						}
 						else
 							yield break;
@@ -751,11 +751,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         {
 							if (castedCompound.IndexOrgTableClauseItem.Kind == 1)
 							{
-								result = IndexOrgTableClauseItemPropMatcher.Matcher.MatchCompound((ICompound)castedCompound.IndexOrgTableClauseItem.Value1);
+								result = IndexOrgTableClauseItemPropMatcher.Matcher.MatchCompound(castedCompound.IndexOrgTableClauseItem.Value1);
 							}
 							else if (castedCompound.IndexOrgTableClauseItem.Kind == 2)
 							{
-								result = IndexOrgTableClauseItemPropMatcher.Matcher.MatchCompound((ICompound)castedCompound.IndexOrgTableClauseItem.Value2);
+								result = IndexOrgTableClauseItemPropMatcher.Matcher.MatchCompound(castedCompound.IndexOrgTableClauseItem.Value2);
 							}
 							else
 								result = MatchResult.Fail;
@@ -785,11 +785,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         IEnumerable<IMatchResult> result;
 						if (castedCompound.IndexOrgTableClauseItem.Kind == 1)
 						{
-							result = IndexOrgTableClauseItemPropMatcher.Matcher.MultiMatchCompound((ICompound)castedCompound.IndexOrgTableClauseItem.Value1, resultingBs, ctxt);
+							result = IndexOrgTableClauseItemPropMatcher.Matcher.MultiMatchCompound(castedCompound.IndexOrgTableClauseItem.Value1, resultingBs, ctxt);
 						}
 						else if (castedCompound.IndexOrgTableClauseItem.Kind == 2)
 						{
-							result = IndexOrgTableClauseItemPropMatcher.Matcher.MultiMatchCompound((ICompound)castedCompound.IndexOrgTableClauseItem.Value2, resultingBs, ctxt);
+							result = IndexOrgTableClauseItemPropMatcher.Matcher.MultiMatchCompound(castedCompound.IndexOrgTableClauseItem.Value2, resultingBs, ctxt);
 						}
 						else
 							yield break;

@@ -25,14 +25,14 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     result = new MatchResult(true);
                     // ObjectKey is matched as an atom and ArrayStep as a compound, so each uses
                     // the MatchAtom or MatchCompound entry point that fits its kind.
-                    ir1 = this.ObjectKeyPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)(id0.ObjectKey)));
+                    ir1 = this.ObjectKeyPropMatcher.MatchAtom(id0.ObjectKey);
                     if ((ir1.Success == false)) {
                         // The first failing property result is returned as it is, so the caller
                         // gets that result, not MatchResult.Fail. Later properties are not tried.
                         return ir1;
                     }
                     result = result.Combine(ir1);
-                    ir1 = this.ArrayStepPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(id0.ArrayStep)));
+                    ir1 = this.ArrayStepPropMatcher.MatchCompound(id0.ArrayStep);
                     if ((ir1.Success == false)) {
                         return ir1;
                     }
@@ -55,13 +55,13 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     // ObjectKey results are expanded first, and each one seeds the ArrayStep
                     // matcher. The nested loops therefore yield every ObjectKey choice combined
                     // with every ArrayStep choice that fits with it.
-                    foreach (var ir1 in this.ObjectKeyPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(id0.ObjectKey)), currBsR, ctxt)) {
+                    foreach (var ir1 in this.ObjectKeyPropMatcher.MultiMatchAtom(id0.ObjectKey, currBsR, ctxt)) {
                         // currBsR has to be set before the inner matcher is called, because the
                         // inner call takes its bindings from it. Each outer iteration overwrites
                         // it again, so a value left by an earlier inner iteration does not carry
                         // over.
                         currBsR = ir1;
-                        foreach (var ir2 in this.ArrayStepPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(id0.ArrayStep)), currBsR, ctxt)) {
+                        foreach (var ir2 in this.ArrayStepPropMatcher.MultiMatchCompound(id0.ArrayStep, currBsR, ctxt)) {
                             currBsR = ir2;
                             yield return currBsR;
                         }
@@ -108,7 +108,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     result = new MatchResult(true);
                     // The sequence matcher starts at index 0, so the pattern has to account for
                     // the list from its first element.
-                    ir1 = this.ObjectArrayPropMatcher.Match(0, ((ISequence<OraJsonObjectArray>)(id0.ObjectArray)));
+                    ir1 = this.ObjectArrayPropMatcher.Match(0, id0.ObjectArray);
                     if ((ir1.Success == false)) {
                         return ir1;
                     }
@@ -126,7 +126,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     var id0 = (OraJsonObjectKeySequence)(compound);
                     // Each way the sequence matcher can consume the list from index 0 gives a
                     // separate result.
-                    foreach (var ir1 in this.ObjectArrayPropMatcher.MultiMatch(0, ((ISequence<OraJsonObjectArray>)(id0.ObjectArray)), currBsR, ctxt)) {
+                    foreach (var ir1 in this.ObjectArrayPropMatcher.MultiMatch(0, id0.ObjectArray, currBsR, ctxt)) {
                         currBsR = ir1;
                         yield return currBsR;
                     }
@@ -179,7 +179,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     IMatchResult ir1;
                     var id0 = (OraJsonQueryColumn)(compound);
                     result = new MatchResult(true);
-                    ir1 = this.ColumnNamePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(id0.ColumnName)));
+                    ir1 = this.ColumnNamePropMatcher.MatchCompound(id0.ColumnName);
                     if ((ir1.Success == false)) {
                         return ir1;
                     }
@@ -190,7 +190,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     // pairing fails, so an unspecified pattern never matches a present value.
                     if (((id0.DataType.HasValue == true)
                                 && (this.DataTypePropMatcher.Specified == true))) {
-                        ir1 = this.DataTypePropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(id0.DataType.Value)));
+                        ir1 = this.DataTypePropMatcher.Matcher.MatchCompound(id0.DataType.Value);
                     } else if (((id0.DataType.HasValue == false)
                                 && (this.DataTypePropMatcher.Specified == false))) {
                         ir1 = new MatchResult(true);
@@ -219,14 +219,14 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                         return ir1;
                     }
                     result = result.Combine(ir1);
-                    ir1 = this.FormatJsonPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(id0.FormatJson)));
+                    ir1 = this.FormatJsonPropMatcher.MatchCompound(id0.FormatJson);
                     if ((ir1.Success == false)) {
                         return ir1;
                     }
                     result = result.Combine(ir1);
                     if (((id0.WrapperClause.HasValue == true)
                                 && (this.WrapperClausePropMatcher.Specified == true))) {
-                        ir1 = this.WrapperClausePropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(id0.WrapperClause.Value)));
+                        ir1 = this.WrapperClausePropMatcher.Matcher.MatchCompound(id0.WrapperClause.Value);
                     } else if (((id0.WrapperClause.HasValue == false)
                                 && (this.WrapperClausePropMatcher.Specified == false))) {
                         ir1 = new MatchResult(true);
@@ -240,7 +240,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     result = result.Combine(ir1);
                     if (((id0.Path.HasValue == true)
                                 && (this.PathPropMatcher.Specified == true))) {
-                        ir1 = this.PathPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(id0.Path.Value)));
+                        ir1 = this.PathPropMatcher.Matcher.MatchAtom(id0.Path.Value);
                     } else if (((id0.Path.HasValue == false)
                                 && (this.PathPropMatcher.Specified == false))) {
                         ir1 = new MatchResult(true);
@@ -254,7 +254,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     result = result.Combine(ir1);
                     if (((id0.ColumnPathSpecification.HasValue == true)
                                 && (this.ColumnPathSpecificationPropMatcher.Specified == true))) {
-                        ir1 = this.ColumnPathSpecificationPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(id0.ColumnPathSpecification.Value)));
+                        ir1 = this.ColumnPathSpecificationPropMatcher.Matcher.MatchCompound(id0.ColumnPathSpecification.Value);
                     } else if (((id0.ColumnPathSpecification.HasValue == false)
                                 && (this.ColumnPathSpecificationPropMatcher.Specified == false))) {
                         ir1 = new MatchResult(true);
@@ -268,7 +268,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     result = result.Combine(ir1);
                     // OnEmptyError is a list that is matched from index 0, as a whole sequence,
                     // after all the scalar properties.
-                    ir1 = this.OnEmptyErrorPropMatcher.Match(0, ((ISequence<SqlJsonTableBehavior>)(id0.OnEmptyError)));
+                    ir1 = this.OnEmptyErrorPropMatcher.Match(0, id0.OnEmptyError);
                     if ((ir1.Success == false)) {
                         return ir1;
                     }
@@ -289,12 +289,12 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                 IMatchResult currBsR = currBs;
                 if ((compound as OraJsonQueryColumn) != default(OraJsonQueryColumn)) {
                     var id0 = (OraJsonQueryColumn)(compound);
-                    foreach (var ir1 in this.ColumnNamePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(id0.ColumnName)), currBsR, ctxt)) {
+                    foreach (var ir1 in this.ColumnNamePropMatcher.MultiMatchCompound(id0.ColumnName, currBsR, ctxt)) {
                         currBsR = ir1;
                         IEnumerable<IMatchResult> irs2;
                         if (((id0.DataType.HasValue == true)
                                     && (this.DataTypePropMatcher.Specified == true))) {
-                            irs2 = this.DataTypePropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(id0.DataType.Value)), currBsR, ctxt);
+                            irs2 = this.DataTypePropMatcher.Matcher.MultiMatchCompound(id0.DataType.Value, currBsR, ctxt);
                         } else if (((id0.DataType.HasValue == false)
                                     && (this.DataTypePropMatcher.Specified == false))) {
                             // When an optional property is absent and unspecified, the current
@@ -313,7 +313,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                             IEnumerable<IMatchResult> irs4;
                             if (((id0.Truncate.HasValue == true)
                                         && (this.TruncatePropMatcher.Specified == true))) {
-                                irs4 = this.TruncatePropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(id0.Truncate.Value)), currBsR, ctxt);
+                                irs4 = this.TruncatePropMatcher.Matcher.MultiMatchAtom(id0.Truncate.Value, currBsR, ctxt);
                             } else if (((id0.Truncate.HasValue == false)
                                         && (this.TruncatePropMatcher.Specified == false))) {
                                 irs4 = MatchResult.SingleElementSequence(currBsR);
@@ -326,12 +326,12 @@ namespace Miberia.Ora.Sql.Ast.AMG {
 
                             foreach (var ir5 in irs4) {
                                 currBsR = ir5;
-                                foreach (var ir6 in this.FormatJsonPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(id0.FormatJson)), currBsR, ctxt)) {
+                                foreach (var ir6 in this.FormatJsonPropMatcher.MultiMatchCompound(id0.FormatJson, currBsR, ctxt)) {
                                     currBsR = ir6;
                                     IEnumerable<IMatchResult> irs7;
                                     if (((id0.WrapperClause.HasValue == true)
                                                 && (this.WrapperClausePropMatcher.Specified == true))) {
-                                        irs7 = this.WrapperClausePropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(id0.WrapperClause.Value)), currBsR, ctxt);
+                                        irs7 = this.WrapperClausePropMatcher.Matcher.MultiMatchCompound(id0.WrapperClause.Value, currBsR, ctxt);
                                     } else if (((id0.WrapperClause.HasValue == false)
                                                 && (this.WrapperClausePropMatcher.Specified == false))) {
                                         irs7 = MatchResult.SingleElementSequence(currBsR);
@@ -344,7 +344,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                                         IEnumerable<IMatchResult> irs9;
                                         if (((id0.Path.HasValue == true)
                                                     && (this.PathPropMatcher.Specified == true))) {
-                                            irs9 = this.PathPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(id0.Path.Value)), currBsR, ctxt);
+                                            irs9 = this.PathPropMatcher.Matcher.MultiMatchAtom(id0.Path.Value, currBsR, ctxt);
                                         } else if (((id0.Path.HasValue == false)
                                                     && (this.PathPropMatcher.Specified == false))) {
                                             irs9 = MatchResult.SingleElementSequence(currBsR);
@@ -357,7 +357,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                                             IEnumerable<IMatchResult> irs11;
                                             if (((id0.ColumnPathSpecification.HasValue == true)
                                                         && (this.ColumnPathSpecificationPropMatcher.Specified == true))) {
-                                                irs11 = this.ColumnPathSpecificationPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(id0.ColumnPathSpecification.Value)), currBsR, ctxt);
+                                                irs11 = this.ColumnPathSpecificationPropMatcher.Matcher.MultiMatchCompound(id0.ColumnPathSpecification.Value, currBsR, ctxt);
                                             } else if (((id0.ColumnPathSpecification.HasValue == false)
                                                         && (this.ColumnPathSpecificationPropMatcher.Specified == false))) {
                                                 irs11 = MatchResult.SingleElementSequence(currBsR);
@@ -370,7 +370,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                                                 // Only here, after every property has matched, is a
                                                 // result yielded. Results from earlier levels are
                                                 // never yielded alone.
-                                                foreach (var ir13 in this.OnEmptyErrorPropMatcher.MultiMatch(0, ((ISequence<SqlJsonTableBehavior>)(id0.OnEmptyError)), currBsR, ctxt)) {
+                                                foreach (var ir13 in this.OnEmptyErrorPropMatcher.MultiMatch(0, id0.OnEmptyError, currBsR, ctxt)) {
                                                     currBsR = ir13;
                                                     yield return currBsR;
                                                 }
@@ -455,12 +455,12 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     result = new MatchResult(true);
                     // The ErrorBehaviour sequence is matched from index 0. If it fails,
                     // TableColumnsClause is never tried.
-                    ir1 = this.ErrorBehaviourPropMatcher.Match(0, ((ISequence<SqlJsonTableBehavior>)(id0.ErrorBehaviour)));
+                    ir1 = this.ErrorBehaviourPropMatcher.Match(0, id0.ErrorBehaviour);
                     if ((ir1.Success == false)) {
                         return ir1;
                     }
                     result = result.Combine(ir1);
-                    ir1 = this.TableColumnsClausePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(id0.TableColumnsClause)));
+                    ir1 = this.TableColumnsClausePropMatcher.MatchCompound(id0.TableColumnsClause);
                     if ((ir1.Success == false)) {
                         return ir1;
                     }
@@ -478,9 +478,9 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     var id0 = (OraJsonTableColumnsValue)(compound);
                     // Each way of matching the ErrorBehaviour list seeds the TableColumnsClause
                     // matcher, so the results come out in ErrorBehaviour-major order.
-                    foreach (var ir1 in this.ErrorBehaviourPropMatcher.MultiMatch(0, ((ISequence<SqlJsonTableBehavior>)(id0.ErrorBehaviour)), currBsR, ctxt)) {
+                    foreach (var ir1 in this.ErrorBehaviourPropMatcher.MultiMatch(0, id0.ErrorBehaviour, currBsR, ctxt)) {
                         currBsR = ir1;
-                        foreach (var ir2 in this.TableColumnsClausePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(id0.TableColumnsClause)), currBsR, ctxt)) {
+                        foreach (var ir2 in this.TableColumnsClausePropMatcher.MultiMatchCompound(id0.TableColumnsClause, currBsR, ctxt)) {
                             currBsR = ir2;
                             yield return currBsR;
                         }
@@ -537,7 +537,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                                 && (this.PathPropMatcher.Specified == true))) {
                         // Path is matched as an atom, while ArrayStep and NestedPathName are
                         // matched as compounds.
-                        ir1 = this.PathPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(id0.Path.Value)));
+                        ir1 = this.PathPropMatcher.Matcher.MatchAtom(id0.Path.Value);
                     } else if (((id0.Path.HasValue == false)
                                 && (this.PathPropMatcher.Specified == false))) {
                         ir1 = new MatchResult(true);
@@ -551,14 +551,14 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     result = result.Combine(ir1);
                     // PathSpecification is required, so it is always matched without a presence
                     // check.
-                    ir1 = this.PathSpecificationPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(id0.PathSpecification)));
+                    ir1 = this.PathSpecificationPropMatcher.MatchCompound(id0.PathSpecification);
                     if ((ir1.Success == false)) {
                         return ir1;
                     }
                     result = result.Combine(ir1);
                     if (((id0.ArrayStep.HasValue == true)
                                 && (this.ArrayStepPropMatcher.Specified == true))) {
-                        ir1 = this.ArrayStepPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(id0.ArrayStep.Value)));
+                        ir1 = this.ArrayStepPropMatcher.Matcher.MatchCompound(id0.ArrayStep.Value);
                     } else if (((id0.ArrayStep.HasValue == false)
                                 && (this.ArrayStepPropMatcher.Specified == false))) {
                         ir1 = new MatchResult(true);
@@ -572,7 +572,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     result = result.Combine(ir1);
                     if (((id0.NestedPathName.HasValue == true)
                                 && (this.NestedPathNamePropMatcher.Specified == true))) {
-                        ir1 = this.NestedPathNamePropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(id0.NestedPathName.Value)));
+                        ir1 = this.NestedPathNamePropMatcher.Matcher.MatchCompound(id0.NestedPathName.Value);
                     } else if (((id0.NestedPathName.HasValue == false)
                                 && (this.NestedPathNamePropMatcher.Specified == false))) {
                         ir1 = new MatchResult(true);
@@ -584,7 +584,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                         return ir1;
                     }
                     result = result.Combine(ir1);
-                    ir1 = this.ColumnsClausePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(id0.ColumnsClause)));
+                    ir1 = this.ColumnsClausePropMatcher.MatchCompound(id0.ColumnsClause);
                     if ((ir1.Success == false)) {
                         return ir1;
                     }

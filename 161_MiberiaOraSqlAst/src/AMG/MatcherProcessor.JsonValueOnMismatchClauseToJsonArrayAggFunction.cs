@@ -34,7 +34,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // pattern specifies none. If only one side is present, the match fails, so an
                     // unspecified pattern does not act as a wildcard for a present value.
                     if (curr.Literal.HasValue && this.LiteralPropMatcher.Specified)
-                        result = this.LiteralPropMatcher.Matcher.MatchAtom((Zenletia.Common.AST.Atom)curr.Literal.Value);
+                        result = this.LiteralPropMatcher.Matcher.MatchAtom(curr.Literal.Value);
                     else if (!curr.Literal.HasValue && !this.LiteralPropMatcher.Specified)
                         result = new MatchResult(true);
                     else 
@@ -80,7 +80,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // That check does not depend on the ErrorNullDefault binding, so the
                         // method yields no results at all, just as Match would fail.
                         if (curr.Literal.HasValue && this.LiteralPropMatcher.Specified)
-                            currProps = this.LiteralPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)curr.Literal.Value, ret, ctxt);
+                            currProps = this.LiteralPropMatcher.Matcher.MultiMatchAtom(curr.Literal.Value, ret, ctxt);
                         else if (!curr.Literal.HasValue && !this.LiteralPropMatcher.Specified)
                             currProps = MatchResult.SingleElementSequence(ret);
                         else
@@ -156,7 +156,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // present and specified, or both absent and unspecified. Values is a compound,
                     // so it is matched with MatchCompound, not MatchAtom.
                     if (curr.Values.HasValue && this.ValuesPropMatcher.Specified)
-                        result = this.ValuesPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)curr.Values.Value);
+                        result = this.ValuesPropMatcher.Matcher.MatchCompound(curr.Values.Value);
                     else if (!curr.Values.HasValue && !this.ValuesPropMatcher.Specified)
                         result = new MatchResult(true);
                     else 
@@ -186,7 +186,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // not depend on the IgnoreOrErrorOrNull binding, so the whole sequence
                         // comes out empty.
                         if (curr.Values.HasValue && this.ValuesPropMatcher.Specified)
-                            currProps = this.ValuesPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)curr.Values.Value, ret, ctxt);
+                            currProps = this.ValuesPropMatcher.Matcher.MultiMatchCompound(curr.Values.Value, ret, ctxt);
                         else if (!curr.Values.HasValue && !this.ValuesPropMatcher.Specified)
                             currProps = MatchResult.SingleElementSequence(ret);
                         else
@@ -328,14 +328,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
                     // Every binding of ReturnType is passed on to the Ascii check, and the
                     // surviving combinations are yielded in order.
-                    foreach (var prop in ReturnTypePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)curr.ReturnType, ret, ctxt))
+                    foreach (var prop in ReturnTypePropMatcher.MultiMatchCompound(curr.ReturnType, ret, ctxt))
                     {
                         ret = prop;
                         System.Collections.Generic.IEnumerable<IMatchResult> currProps;
                         // If Ascii presence and specification disagree, the break stops the method
                         // before anything is yielded.
                         if (curr.Ascii.HasValue && this.AsciiPropMatcher.Specified)
-                            currProps = this.AsciiPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)curr.Ascii.Value, ret, ctxt);
+                            currProps = this.AsciiPropMatcher.Matcher.MultiMatchAtom(curr.Ascii.Value, ret, ctxt);
                         else if (!curr.Ascii.HasValue && !this.AsciiPropMatcher.Specified)
                             currProps = MatchResult.SingleElementSequence(ret);
                         else
@@ -385,7 +385,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // The type test against OraJsonValueReturnType decides the match. The DataType
                     // matcher only refines it, so a varchar or user-defined return node with the
                     // same DataType does not match here.
-                    var result = DataTypePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)curr.DataType);
+                    var result = DataTypePropMatcher.MatchCompound(curr.DataType);
                     if (!result.Success) return result;
                     bsresult =bsresult.Combine(result);return bsresult;
                 }
@@ -403,7 +403,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
                     // This yields one result for each way DataType can match, each one built on
                     // currBs.
-                    foreach (var prop in DataTypePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)curr.DataType, ret, ctxt))
+                    foreach (var prop in DataTypePropMatcher.MultiMatchCompound(curr.DataType, ret, ctxt))
                     {
                         ret = prop;
                         yield return ret;
@@ -439,7 +439,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var bsresult = new MatchResult(true);
                     // This method is the same as the other return-type matchers except for the
                     // node type it tests, OraJsonValueReturnUserDefinedType.
-                    var result = DataTypePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)curr.DataType);
+                    var result = DataTypePropMatcher.MatchCompound(curr.DataType);
                     if (!result.Success) return result;
                     bsresult =bsresult.Combine(result);return bsresult;
                 }
@@ -455,7 +455,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if (curr != null)
                 {
 
-                    foreach (var prop in DataTypePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)curr.DataType, ret, ctxt))
+                    foreach (var prop in DataTypePropMatcher.MultiMatchCompound(curr.DataType, ret, ctxt))
                     {
                         ret = prop;
                         yield return ret;
@@ -491,7 +491,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var bsresult = new MatchResult(true);
                     // Only an OraJsonValueReturnVarchar node passes this type test. DataType is
                     // then matched as a compound.
-                    var result = DataTypePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)curr.DataType);
+                    var result = DataTypePropMatcher.MatchCompound(curr.DataType);
                     if (!result.Success) return result;
                     bsresult =bsresult.Combine(result);return bsresult;
                 }
@@ -507,7 +507,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if (curr != null)
                 {
 
-                    foreach (var prop in DataTypePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)curr.DataType, ret, ctxt))
+                    foreach (var prop in DataTypePropMatcher.MultiMatchCompound(curr.DataType, ret, ctxt))
                     {
                         ret = prop;
                         yield return ret;

@@ -93,12 +93,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         {
                             if ((obj.NullOrLiteral.Kind == 1))
                             {
-                                matchingResult = this.NullOrLiteralPropMatcher.Matcher.MatchCompound(((ICompound)(obj.NullOrLiteral.Value1)));
+                                matchingResult = this.NullOrLiteralPropMatcher.Matcher.MatchCompound(obj.NullOrLiteral.Value1);
                             }
 
                             else if ((obj.NullOrLiteral.Kind == 2))
                             {
-                                matchingResult = this.NullOrLiteralPropMatcher.Matcher.MatchAtom(((Atom)(obj.NullOrLiteral.Value2)));
+                                matchingResult = this.NullOrLiteralPropMatcher.Matcher.MatchAtom(obj.NullOrLiteral.Value2);
                             }
 
                             else
@@ -143,12 +143,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         IEnumerable<IMatchResult> results;
                         if ((obj.NullOrLiteral.Kind == 1))
                         {
-                            results = this.NullOrLiteralPropMatcher.Matcher.MultiMatchCompound(((ICompound)(obj.NullOrLiteral.Value1)), currentBindings, ctxt);
+                            results = this.NullOrLiteralPropMatcher.Matcher.MultiMatchCompound(obj.NullOrLiteral.Value1, currentBindings, ctxt);
                         }
 
                         else if ((obj.NullOrLiteral.Kind == 2))
                         {
-                            results = this.NullOrLiteralPropMatcher.Matcher.MultiMatchAtom(((Atom)(obj.NullOrLiteral.Value2)), currentBindings, ctxt);
+                            results = this.NullOrLiteralPropMatcher.Matcher.MultiMatchAtom(obj.NullOrLiteral.Value2, currentBindings, ctxt);
                         }
 
                         else
@@ -307,7 +307,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IMatchResult result = new MatchResult(true);
                     {
                         IMatchResult matchingResult;
-                        matchingResult = this.StoreInPropMatcher.MatchCompound(((ICompound)(obj.StoreIn)));
+                        matchingResult = this.StoreInPropMatcher.MatchCompound(obj.StoreIn);
                         if ((matchingResult.Success == false))
                         {
                             return matchingResult;
@@ -332,7 +332,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if ((compound is OraOverFlowStoreIn))
                 {
                     OraOverFlowStoreIn obj = ((OraOverFlowStoreIn)(compound));
-                    foreach (IMatchResult matchingResult in this.StoreInPropMatcher.MultiMatchCompound(((ICompound)(obj.StoreIn)), currentBindings, ctxt))
+                    foreach (IMatchResult matchingResult in this.StoreInPropMatcher.MultiMatchCompound(obj.StoreIn, currentBindings, ctxt))
                     {
                         currentBindings = matchingResult;
                         yield return currentBindings;
@@ -393,7 +393,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IMatchResult result = new MatchResult(true);
                     {
                         IMatchResult matchingResult;
-                        matchingResult = this.ExprPropMatcher.MatchCompound(((ICompound)(obj.Expr)));
+                        matchingResult = this.ExprPropMatcher.MatchCompound(obj.Expr);
                         if ((matchingResult.Success == false))
                         {
                             return matchingResult;
@@ -407,7 +407,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         if (((obj.Store.HasValue == true)
                                     && (this.StorePropMatcher.Specified == true)))
                         {
-                            matchingResult = this.StorePropMatcher.Matcher.MatchCompound(((ICompound)(obj.Store.Value)));
+                            matchingResult = this.StorePropMatcher.Matcher.MatchCompound(obj.Store.Value);
                         }
 
                         else if (((obj.Store.HasValue == false)
@@ -446,7 +446,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if ((compound is OraPartitionByInterval))
                 {
                     OraPartitionByInterval obj = ((OraPartitionByInterval)(compound));
-                    foreach (IMatchResult matchingResult in this.ExprPropMatcher.MultiMatchCompound(((ICompound)(obj.Expr)), currentBindings, ctxt))
+                    foreach (IMatchResult matchingResult in this.ExprPropMatcher.MultiMatchCompound(obj.Expr, currentBindings, ctxt))
                     {
                         // currentBindings is set again on every outer iteration, so each Store
                         // match starts from that Expr result and never from bindings left over by
@@ -458,7 +458,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             // the bindings, so it comes out the same on every outer iteration.
                             if ((obj.Store.HasValue && (this.StorePropMatcher.Specified == true)))
                             {
-                                results = this.StorePropMatcher.Matcher.MultiMatchCompound(((ICompound)(obj.Store.Value)), currentBindings, ctxt);
+                                results = this.StorePropMatcher.Matcher.MultiMatchCompound(obj.Store.Value, currentBindings, ctxt);
                             }
 
                             else if (((obj.Store.HasValue == false)
@@ -554,7 +554,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IMatchResult result = new MatchResult(true);
                     {
                         IMatchResult matchingResult;
-                        matchingResult = this.ColumnsPropMatcher.MatchCompound(((ICompound)(obj.Columns)));
+                        matchingResult = this.ColumnsPropMatcher.MatchCompound(obj.Columns);
                         if ((matchingResult.Success == false))
                         {
                             return matchingResult;
@@ -567,7 +567,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         if (((obj.Interval.HasValue == true)
                                     && (this.IntervalPropMatcher.Specified == true)))
                         {
-                            matchingResult = this.IntervalPropMatcher.Matcher.MatchCompound(((ICompound)(obj.Interval.Value)));
+                            matchingResult = this.IntervalPropMatcher.Matcher.MatchCompound(obj.Interval.Value);
                         }
 
                         else if (((obj.Interval.HasValue == false)
@@ -605,14 +605,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if ((compound is OraPartitionByRange))
                 {
                     OraPartitionByRange obj = ((OraPartitionByRange)(compound));
-                    foreach (IMatchResult matchingResult in this.ColumnsPropMatcher.MultiMatchCompound(((ICompound)(obj.Columns)), currentBindings, ctxt))
+                    foreach (IMatchResult matchingResult in this.ColumnsPropMatcher.MultiMatchCompound(obj.Columns, currentBindings, ctxt))
                     {
                         currentBindings = matchingResult;
                         {
                             IEnumerable<IMatchResult> results;
                             if ((obj.Interval.HasValue && (this.IntervalPropMatcher.Specified == true)))
                             {
-                                results = this.IntervalPropMatcher.Matcher.MultiMatchCompound(((ICompound)(obj.Interval.Value)), currentBindings, ctxt);
+                                results = this.IntervalPropMatcher.Matcher.MultiMatchCompound(obj.Interval.Value, currentBindings, ctxt);
                             }
 
                             else if (((obj.Interval.HasValue == false)
@@ -712,7 +712,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         if (((obj.PartitionName.HasValue == true)
                                     && (this.PartitionNamePropMatcher.Specified == true)))
                         {
-                            matchingResult = this.PartitionNamePropMatcher.Matcher.MatchCompound(((ICompound)(obj.PartitionName.Value)));
+                            matchingResult = this.PartitionNamePropMatcher.Matcher.MatchCompound(obj.PartitionName.Value);
                         }
 
                         else if (((obj.PartitionName.HasValue == false)
@@ -734,7 +734,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         result = result.Combine(matchingResult);
                         // RangeValuesClause is not optional, so it is always matched once
                         // PartitionName has passed.
-                        matchingResult = this.RangeValuesClausePropMatcher.MatchCompound(((ICompound)(obj.RangeValuesClause)));
+                        matchingResult = this.RangeValuesClausePropMatcher.MatchCompound(obj.RangeValuesClause);
                         if ((matchingResult.Success == false))
                         {
                             return matchingResult;
@@ -744,7 +744,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         if (((obj.TablePartitionDesc.HasValue == true)
                                     && (this.TablePartitionDescPropMatcher.Specified == true)))
                         {
-                            matchingResult = this.TablePartitionDescPropMatcher.Matcher.MatchCompound(((ICompound)(obj.TablePartitionDesc.Value)));
+                            matchingResult = this.TablePartitionDescPropMatcher.Matcher.MatchCompound(obj.TablePartitionDesc.Value);
                         }
 
                         else if (((obj.TablePartitionDesc.HasValue == false)
@@ -767,7 +767,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         if (((obj.RangePartitionDescOptions.HasValue == true)
                                     && (this.RangePartitionDescOptionsPropMatcher.Specified == true)))
                         {
-                            matchingResult = this.RangePartitionDescOptionsPropMatcher.Matcher.MatchCompound(((ICompound)(obj.RangePartitionDescOptions.Value)));
+                            matchingResult = this.RangePartitionDescOptionsPropMatcher.Matcher.MatchCompound(obj.RangePartitionDescOptions.Value);
                         }
 
                         else if (((obj.RangePartitionDescOptions.HasValue == false)
@@ -810,7 +810,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         IEnumerable<IMatchResult> partitionNameResults;
                         if ((obj.PartitionName.HasValue && (this.PartitionNamePropMatcher.Specified == true)))
                         {
-                            partitionNameResults = this.PartitionNamePropMatcher.Matcher.MultiMatchCompound(((ICompound)(obj.PartitionName.Value)), currentBindings, ctxt);
+                            partitionNameResults = this.PartitionNamePropMatcher.Matcher.MultiMatchCompound(obj.PartitionName.Value, currentBindings, ctxt);
                         }
 
                         else if (((obj.PartitionName.HasValue == false)
@@ -831,14 +831,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         foreach (IMatchResult partitionNameResult in partitionNameResults)
                         {
                             currentBindings = partitionNameResult;
-                            foreach (IMatchResult rangeValuesResult in this.RangeValuesClausePropMatcher.MultiMatchCompound(((ICompound)(obj.RangeValuesClause)), currentBindings, ctxt))
+                            foreach (IMatchResult rangeValuesResult in this.RangeValuesClausePropMatcher.MultiMatchCompound(obj.RangeValuesClause, currentBindings, ctxt))
                             {
                                 currentBindings = rangeValuesResult;
                                 {
                                     IEnumerable<IMatchResult> tablePartitionDescResults;
                                     if ((obj.TablePartitionDesc.HasValue && (this.TablePartitionDescPropMatcher.Specified == true)))
                                     {
-                                        tablePartitionDescResults = this.TablePartitionDescPropMatcher.Matcher.MultiMatchCompound(((ICompound)(obj.TablePartitionDesc.Value)), currentBindings, ctxt);
+                                        tablePartitionDescResults = this.TablePartitionDescPropMatcher.Matcher.MultiMatchCompound(obj.TablePartitionDesc.Value, currentBindings, ctxt);
                                     }
 
                                     else if (((obj.TablePartitionDesc.HasValue == false)
@@ -863,7 +863,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                             IEnumerable<IMatchResult> optionsResults;
                                             if ((obj.RangePartitionDescOptions.HasValue && (this.RangePartitionDescOptionsPropMatcher.Specified == true)))
                                             {
-                                                optionsResults = this.RangePartitionDescOptionsPropMatcher.Matcher.MultiMatchCompound(((ICompound)(obj.RangePartitionDescOptions.Value)), currentBindings, ctxt);
+                                                optionsResults = this.RangePartitionDescOptionsPropMatcher.Matcher.MultiMatchCompound(obj.RangePartitionDescOptions.Value, currentBindings, ctxt);
                                             }
 
                                             else if (((obj.RangePartitionDescOptions.HasValue == false)
@@ -978,12 +978,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         {
                             if ((obj.RangePartitionDescOptions.Kind == 1))
                             {
-                                matchingResult = this.RangePartitionDescOptionsPropMatcher.Matcher.MatchCompound(((ICompound)(obj.RangePartitionDescOptions.Value1)));
+                                matchingResult = this.RangePartitionDescOptionsPropMatcher.Matcher.MatchCompound(obj.RangePartitionDescOptions.Value1);
                             }
 
                             else if ((obj.RangePartitionDescOptions.Kind == 2))
                             {
-                                matchingResult = this.RangePartitionDescOptionsPropMatcher.Matcher.MatchCompound(((ICompound)(obj.RangePartitionDescOptions.Value2)));
+                                matchingResult = this.RangePartitionDescOptionsPropMatcher.Matcher.MatchCompound(obj.RangePartitionDescOptions.Value2);
                             }
 
                             else
@@ -1027,12 +1027,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         IEnumerable<IMatchResult> results;
                         if ((obj.RangePartitionDescOptions.Kind == 1))
                         {
-                            results = this.RangePartitionDescOptionsPropMatcher.Matcher.MultiMatchCompound(((ICompound)(obj.RangePartitionDescOptions.Value1)), currentBindings, ctxt);
+                            results = this.RangePartitionDescOptionsPropMatcher.Matcher.MultiMatchCompound(obj.RangePartitionDescOptions.Value1, currentBindings, ctxt);
                         }
 
                         else if ((obj.RangePartitionDescOptions.Kind == 2))
                         {
-                            results = this.RangePartitionDescOptionsPropMatcher.Matcher.MultiMatchCompound(((ICompound)(obj.RangePartitionDescOptions.Value2)), currentBindings, ctxt);
+                            results = this.RangePartitionDescOptionsPropMatcher.Matcher.MultiMatchCompound(obj.RangePartitionDescOptions.Value2, currentBindings, ctxt);
                         }
 
                         else
@@ -1102,7 +1102,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IMatchResult result = new MatchResult(true);
                     {
                         IMatchResult matchingResult;
-                        matchingResult = this.OnlyOrWriteKeywordPropMatcher.MatchAtom(((Atom)(obj.OnlyOrWriteKeyword)));
+                        matchingResult = this.OnlyOrWriteKeywordPropMatcher.MatchAtom(obj.OnlyOrWriteKeyword);
                         if ((matchingResult.Success == false))
                         {
                             return matchingResult;

@@ -37,11 +37,11 @@ public abstract partial class MatcherProcessor
 					// it equals the pattern's Kind.
 					if(compoundTypedAsBase.ArrobaDblinkOrPartition.Kind == 1)
 					{
-						Res_ = ArrobaDblinkOrPartitionPropMatcher.Matcher.MatchCompound((ICompound)compoundTypedAsBase.ArrobaDblinkOrPartition.Value1);
+						Res_ = ArrobaDblinkOrPartitionPropMatcher.Matcher.MatchCompound(compoundTypedAsBase.ArrobaDblinkOrPartition.Value1);
 					}
 					else if(compoundTypedAsBase.ArrobaDblinkOrPartition.Kind == 2)
 					{
-						Res_ = ArrobaDblinkOrPartitionPropMatcher.Matcher.MatchCompound((ICompound)compoundTypedAsBase.ArrobaDblinkOrPartition.Value2);
+						Res_ = ArrobaDblinkOrPartitionPropMatcher.Matcher.MatchCompound(compoundTypedAsBase.ArrobaDblinkOrPartition.Value2);
 					}
 					else
 					{
@@ -79,11 +79,11 @@ public abstract partial class MatcherProcessor
 					IEnumerable<IMatchResult> MatchesFrom_;
 					if(compoundTypedAsBase.ArrobaDblinkOrPartition.Kind == 1)
 					{
-						MatchesFrom_ = ArrobaDblinkOrPartitionPropMatcher.Matcher.MultiMatchCompound((ICompound)compoundTypedAsBase.ArrobaDblinkOrPartition.Value1, currPartial, ctxt);
+						MatchesFrom_ = ArrobaDblinkOrPartitionPropMatcher.Matcher.MultiMatchCompound(compoundTypedAsBase.ArrobaDblinkOrPartition.Value1, currPartial, ctxt);
 					}
 					else if(compoundTypedAsBase.ArrobaDblinkOrPartition.Kind == 2)
 					{
-						MatchesFrom_ = ArrobaDblinkOrPartitionPropMatcher.Matcher.MultiMatchCompound((ICompound)compoundTypedAsBase.ArrobaDblinkOrPartition.Value2, currPartial, ctxt);
+						MatchesFrom_ = ArrobaDblinkOrPartitionPropMatcher.Matcher.MultiMatchCompound(compoundTypedAsBase.ArrobaDblinkOrPartition.Value2, currPartial, ctxt);
 					}
 					else
 					{

@@ -52,7 +52,7 @@ public abstract partial class MatcherProcessor
 				ResPartial = ResPartial.Combine(Res_);
 				// Alias is checked only after Aas succeeds, and its bindings are combined onto
 				// those from Aas.
-				Res_ = AliasPropMatcher.MatchCompound((ICompound)compoundTypedAsBase.Alias);
+				Res_ = AliasPropMatcher.MatchCompound(compoundTypedAsBase.Alias);
 				if(!Res_.Success)
 				{
 					return Res_;

@@ -32,7 +32,7 @@ public abstract partial class MatcherProcessor
 			{
 				IMatchResult Res_;
 				var compoundTypedAsBase = (ASTNodes.OraAtDbLinkName)compound;				ResPartial = new MatchResult(true);
-				Res_ = LeftPropMatcher.MatchCompound((ICompound)compoundTypedAsBase.Left);
+				Res_ = LeftPropMatcher.MatchCompound(compoundTypedAsBase.Left);
 				if(!Res_.Success)
 				{
 					return Res_;
@@ -40,7 +40,7 @@ public abstract partial class MatcherProcessor
 				ResPartial = ResPartial.Combine(Res_);
 				// Right is examined only when Left succeeded, so a failing Left returns its own
 				// result and Right is never checked.
-				Res_ = RightPropMatcher.MatchCompound((ICompound)compoundTypedAsBase.Right);
+				Res_ = RightPropMatcher.MatchCompound(compoundTypedAsBase.Right);
 				if(!Res_.Success)
 				{
 					return Res_;

@@ -67,7 +67,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     currBs = currBs.Combine(res);
                     // DerivedTable and Options are read through the base types
                     // SqlDerivedTableFactor and SqlTableFactor, since the node inherits them.
-                    res = (DerivedTablePropMatcher.MatchCompound(((SqlDerivedTableFactor)temp).DerivedTable));
+                    res = (DerivedTablePropMatcher.MatchCompound(temp.DerivedTable));
                     if (!res.Success)
                     {
                         return res;
@@ -95,7 +95,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     currBs = currBs.Combine(res);
                     // The option sequence is matched from index 0, so the pattern has to account
                     // for the whole list from its start.
-                    res = OptionsPropMatcher.Match(0, ((SqlTableFactor)temp).Options);
+                    res = OptionsPropMatcher.Match(0, temp.Options);
                     if (!res.Success)
                     {
                         return res;
@@ -141,7 +141,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         newBindings = res0_item;
                         // Each way DerivedTable fits under the current Lateral bindings is tried
                         // in turn; the nesting yields the cross product of alternatives.
-                        foreach (IMatchResult res1_item in DerivedTablePropMatcher.MultiMatchCompound(((SqlDerivedTableFactor)temp).DerivedTable, newBindings, ctxt))
+                        foreach (IMatchResult res1_item in DerivedTablePropMatcher.MultiMatchCompound(temp.DerivedTable, newBindings, ctxt))
                         {
                             newBindings = res1_item;
                             if (temp.RestrictionClause.HasValue && RestrictionClausePropMatcher.Specified)
@@ -162,7 +162,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             foreach (IMatchResult res2_item in res2)
                             {
                                 newBindings = res2_item;
-                                foreach (IMatchResult res3_item in OptionsPropMatcher.MultiMatch(0, ((SqlTableFactor)temp).Options, newBindings, ctxt))
+                                foreach (IMatchResult res3_item in OptionsPropMatcher.MultiMatch(0, temp.Options, newBindings, ctxt))
                                 {
                                     newBindings = res3_item;
                                     yield return newBindings;

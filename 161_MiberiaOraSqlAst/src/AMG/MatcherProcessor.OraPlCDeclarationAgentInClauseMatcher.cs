@@ -30,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var c = (OraPlCDeclarationAgentInClause)compound;
                     var r = new MatchResult(true);
                     {
-                        var r1 = ArgumentsPropMatcher.MatchCompound((ICompound)c.Arguments);
+                        var r1 = ArgumentsPropMatcher.MatchCompound(c.Arguments);
                         if (!r1.Success)
                             return r1;
                         // Combining with the starting true result keeps whatever the Arguments
@@ -52,7 +52,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if (compound is OraPlCDeclarationAgentInClause)
                 {
                     var c = (OraPlCDeclarationAgentInClause)compound;
-                    foreach (var r1 in ArgumentsPropMatcher.MultiMatchCompound((ICompound)c.Arguments, acc, ctxt))
+                    foreach (var r1 in ArgumentsPropMatcher.MultiMatchCompound(c.Arguments, acc, ctxt))
                     {
                         acc = r1;
                         yield return acc;

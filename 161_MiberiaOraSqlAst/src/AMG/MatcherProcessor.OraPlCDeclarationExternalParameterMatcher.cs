@@ -36,10 +36,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             // Kind 1 holds an atom and kind 2 holds a compound, which is the
                             // opposite of StartClause in the declaration. Any other kind fails.
                             if (c.ParameterOption.Kind == 1)
-                                r1 = this.ParameterOptionPropMatcher.Matcher.MatchAtom((Atom)c.ParameterOption.Value1);
+                                r1 = this.ParameterOptionPropMatcher.Matcher.MatchAtom(c.ParameterOption.Value1);
                             else
                                 if (c.ParameterOption.Kind == 2)
-                                r1 = this.ParameterOptionPropMatcher.Matcher.MatchCompound((ICompound)c.ParameterOption.Value2);
+                                r1 = this.ParameterOptionPropMatcher.Matcher.MatchCompound(c.ParameterOption.Value2);
                             else
                                 r1 = MatchResult.Fail;
                             // A failed inner result is returned as is, without being combined.
@@ -69,9 +69,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         IEnumerable<IMatchResult> papk1;
                         if (c.ParameterOption.Kind == 1)
-                            papk1 = this.ParameterOptionPropMatcher.Matcher.MultiMatchAtom((Atom)c.ParameterOption.Value1, acc, ctxt);
+                            papk1 = this.ParameterOptionPropMatcher.Matcher.MultiMatchAtom(c.ParameterOption.Value1, acc, ctxt);
                         else if (c.ParameterOption.Kind == 2)
-                            papk1 = this.ParameterOptionPropMatcher.Matcher.MultiMatchCompound((ICompound)c.ParameterOption.Value2, acc, ctxt);
+                            papk1 = this.ParameterOptionPropMatcher.Matcher.MultiMatchCompound(c.ParameterOption.Value2, acc, ctxt);
                         else
                             yield break;
                         foreach (var r1 in papk1)

@@ -33,7 +33,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         IMatchResult r1;
                         if (c.TdoOrStruct.HasValue && TdoOrStructPropMatcher.Specified)
-                            r1 = this.TdoOrStructPropMatcher.Matcher.MatchAtom((Atom)(c.TdoOrStruct.Value));
+                            r1 = this.TdoOrStructPropMatcher.Matcher.MatchAtom(c.TdoOrStruct.Value);
                         else
                             if (!c.TdoOrStruct.HasValue && !TdoOrStructPropMatcher.Specified)
                             r1 = new MatchResult(true);
@@ -60,7 +60,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var c = (OraPlCDeclarationIndicatorClause)compound;
                     IEnumerable<IMatchResult> papk1;
                     if (c.TdoOrStruct.HasValue && TdoOrStructPropMatcher.Specified)
-                        papk1 = this.TdoOrStructPropMatcher.Matcher.MultiMatchAtom((Atom)(c.TdoOrStruct.Value), acc, ctxt);
+                        papk1 = this.TdoOrStructPropMatcher.Matcher.MultiMatchAtom(c.TdoOrStruct.Value, acc, ctxt);
                     else
                         if (!c.TdoOrStruct.HasValue && !TdoOrStructPropMatcher.Specified)
                         papk1 = MatchResult.SingleElementSequence(acc);

@@ -46,7 +46,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             // agree on presence. When both lack it, the current result passes
                             // through unchanged as a single element.
                             if (c.Name1.HasValue && Name1PropMatcher.Specified)
-                                papk2 = this.Name1PropMatcher.Matcher.MultiMatchCompound((ICompound)(c.Name1.Value), acc, ctxt);
+                                papk2 = this.Name1PropMatcher.Matcher.MultiMatchCompound(c.Name1.Value, acc, ctxt);
                             else if (!c.Name1.HasValue && !Name1PropMatcher.Specified)
                                 papk2 = MatchResult.SingleElementSequence(acc);
                             else
@@ -56,12 +56,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                 acc = r2;
                                 // Library is not optional, so it is always matched, and it is
                                 // matched directly by its matcher with no presence test.
-                                foreach (var r3 in LibraryPropMatcher.MultiMatchCompound((ICompound)c.Library, acc, ctxt))
+                                foreach (var r3 in LibraryPropMatcher.MultiMatchCompound(c.Library, acc, ctxt))
                                 {
                                     acc = r3;
                                     IEnumerable<IMatchResult> papk3;
                                     if (c.Name2.HasValue && Name2PropMatcher.Specified)
-                                        papk3 = Name2PropMatcher.Matcher.MultiMatchCompound((ICompound)(c.Name2.Value), acc, ctxt);
+                                        papk3 = Name2PropMatcher.Matcher.MultiMatchCompound(c.Name2.Value, acc, ctxt);
                                     else if (!c.Name2.HasValue && !Name2PropMatcher.Specified)
                                         papk3 = MatchResult.SingleElementSequence(acc);
                                     else
@@ -71,7 +71,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                         acc = r4;
                                         IEnumerable<IMatchResult> papk4;
                                         if (c.Language.HasValue && LanguagePropMatcher.Specified)
-                                            papk4 = LanguagePropMatcher.Matcher.MultiMatchCompound((ICompound)(c.Language.Value), acc, ctxt);
+                                            papk4 = LanguagePropMatcher.Matcher.MultiMatchCompound(c.Language.Value, acc, ctxt);
                                         else if (!c.Language.HasValue && !LanguagePropMatcher.Specified)
                                             papk4 = MatchResult.SingleElementSequence(acc);
                                         else
@@ -81,7 +81,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                             acc = r5;
                                             IEnumerable<IMatchResult> papk5;
                                             if (c.AgentIn.HasValue && AgentInPropMatcher.Specified)
-                                                papk5 = AgentInPropMatcher.Matcher.MultiMatchCompound((ICompound)(c.AgentIn.Value), acc, ctxt);
+                                                papk5 = AgentInPropMatcher.Matcher.MultiMatchCompound(c.AgentIn.Value, acc, ctxt);
                                             else if (!c.AgentIn.HasValue && !AgentInPropMatcher.Specified)
                                                 papk5 = MatchResult.SingleElementSequence(acc);
                                             else
@@ -91,7 +91,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                                 acc = r6;
                                                 IEnumerable<IMatchResult> papk6;
                                                 if (c.WithContext.HasValue && WithContextPropMatcher.Specified)
-                                                    papk6 = WithContextPropMatcher.Matcher.MultiMatchCompound((ICompound)(c.WithContext.Value), acc, ctxt);
+                                                    papk6 = WithContextPropMatcher.Matcher.MultiMatchCompound(c.WithContext.Value, acc, ctxt);
                                                 else if (!c.WithContext.HasValue && !WithContextPropMatcher.Specified)
                                                     papk6 = MatchResult.SingleElementSequence(acc);
                                                 else
@@ -101,7 +101,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                                     acc = r7;
                                                     IEnumerable<IMatchResult> papk7;
                                                     if (c.ParametersClause.HasValue && ParametersClausePropMatcher.Specified)
-                                                        papk7 = ParametersClausePropMatcher.Matcher.MultiMatchCompound((ICompound)(c.ParametersClause.Value), acc, ctxt);
+                                                        papk7 = ParametersClausePropMatcher.Matcher.MultiMatchCompound(c.ParametersClause.Value, acc, ctxt);
                                                     else if (!c.ParametersClause.HasValue && !ParametersClausePropMatcher.Specified)
                                                         papk7 = MatchResult.SingleElementSequence(acc);
                                                     else

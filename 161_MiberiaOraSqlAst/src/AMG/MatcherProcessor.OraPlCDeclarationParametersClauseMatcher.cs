@@ -52,7 +52,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if (compound is OraPlCDeclarationParametersClause)
                 {
                     var c = (OraPlCDeclarationParametersClause)compound;
-                    foreach (var r1 in ParametersListPropMatcher.MultiMatch(0, (ISequence<OraPlCDeclarationExternalParameter>)c.ParametersList, acc, ctxt))
+                    foreach (var r1 in ParametersListPropMatcher.MultiMatch(0, c.ParametersList, acc, ctxt))
                     {
                         acc = r1;
                         yield return acc;

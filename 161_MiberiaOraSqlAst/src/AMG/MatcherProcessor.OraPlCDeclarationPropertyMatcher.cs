@@ -36,10 +36,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             // Kind 1 is an atom and kind 2 is a compound. Any other kind yields
                             // Fail.
                             if (c.PropertyOption.Kind == 1)
-                                r1 = this.PropertyOptionPropMatcher.Matcher.MatchAtom((Atom)c.PropertyOption.Value1);
+                                r1 = this.PropertyOptionPropMatcher.Matcher.MatchAtom(c.PropertyOption.Value1);
                             else
                                 if (c.PropertyOption.Kind == 2)
-                                r1 = this.PropertyOptionPropMatcher.Matcher.MatchCompound((ICompound)c.PropertyOption.Value2);
+                                r1 = this.PropertyOptionPropMatcher.Matcher.MatchCompound(c.PropertyOption.Value2);
                             else
                                 r1 = MatchResult.Fail;
                             // A failed inner match is returned directly, so the caller receives
@@ -70,9 +70,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         IEnumerable<IMatchResult> papk1;
                         if (c.PropertyOption.Kind == 1)
-                            papk1 = this.PropertyOptionPropMatcher.Matcher.MultiMatchAtom((Atom)c.PropertyOption.Value1, acc, ctxt);
+                            papk1 = this.PropertyOptionPropMatcher.Matcher.MultiMatchAtom(c.PropertyOption.Value1, acc, ctxt);
                         else if (c.PropertyOption.Kind == 2)
-                            papk1 = this.PropertyOptionPropMatcher.Matcher.MultiMatchCompound((ICompound)c.PropertyOption.Value2, acc, ctxt);
+                            papk1 = this.PropertyOptionPropMatcher.Matcher.MultiMatchCompound(c.PropertyOption.Value2, acc, ctxt);
                         else
                             yield break;
                         foreach (var r1 in papk1)

@@ -34,10 +34,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         {
                             IMatchResult r1;
                             if (c.ArgumentOption.Kind == 1)
-                                r1 = this.ArgumentOptionPropMatcher.Matcher.MatchAtom((Atom)c.ArgumentOption.Value1);
+                                r1 = this.ArgumentOptionPropMatcher.Matcher.MatchAtom(c.ArgumentOption.Value1);
                             else
                                 if (c.ArgumentOption.Kind == 2)
-                                r1 = this.ArgumentOptionPropMatcher.Matcher.MatchCompound((ICompound)c.ArgumentOption.Value2);
+                                r1 = this.ArgumentOptionPropMatcher.Matcher.MatchCompound(c.ArgumentOption.Value2);
                             else
                                 r1 = MatchResult.Fail;
                             if (!r1.Success)
@@ -66,9 +66,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         IEnumerable<IMatchResult> papk1;
                         if (c.ArgumentOption.Kind == 1)
-                            papk1 = this.ArgumentOptionPropMatcher.Matcher.MultiMatchAtom((Atom)c.ArgumentOption.Value1, acc, ctxt);
+                            papk1 = this.ArgumentOptionPropMatcher.Matcher.MultiMatchAtom(c.ArgumentOption.Value1, acc, ctxt);
                         else if (c.ArgumentOption.Kind == 2)
-                            papk1 = this.ArgumentOptionPropMatcher.Matcher.MultiMatchCompound((ICompound)c.ArgumentOption.Value2, acc, ctxt);
+                            papk1 = this.ArgumentOptionPropMatcher.Matcher.MultiMatchCompound(c.ArgumentOption.Value2, acc, ctxt);
                         else
                             yield break;
                         foreach (var r1 in papk1)

@@ -32,7 +32,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         IMatchResult r1;
                         if (c.Argument.HasValue && ArgumentPropMatcher.Specified)
-                            r1 = this.ArgumentPropMatcher.Matcher.MatchCompound((ICompound)(c.Argument.Value));
+                            r1 = this.ArgumentPropMatcher.Matcher.MatchCompound(c.Argument.Value);
                         else
                             if (!c.Argument.HasValue && !ArgumentPropMatcher.Specified)
                             r1 = new MatchResult(true);
@@ -59,7 +59,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var c = (OraPlCDeclarationSelfClause)compound;
                     IEnumerable<IMatchResult> papk1;
                     if (c.Argument.HasValue && ArgumentPropMatcher.Specified)
-                        papk1 = this.ArgumentPropMatcher.Matcher.MultiMatchCompound((ICompound)(c.Argument.Value), acc, ctxt);
+                        papk1 = this.ArgumentPropMatcher.Matcher.MultiMatchCompound(c.Argument.Value, acc, ctxt);
                     else
                         if (!c.Argument.HasValue && !ArgumentPropMatcher.Specified)
                         papk1 = MatchResult.SingleElementSequence(acc);

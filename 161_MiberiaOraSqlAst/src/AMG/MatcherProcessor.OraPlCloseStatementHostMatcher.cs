@@ -31,7 +31,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     OraPlCloseStatementHost typedNode = (OraPlCloseStatementHost)compound;
                     IMatchResult result = new MatchResult(true);
                     IMatchResult subres;
-                    subres = HostCursorPropMatcher.MatchCompound((ICompound)typedNode.HostCursor);
+                    subres = HostCursorPropMatcher.MatchCompound(typedNode.HostCursor);
                     if(!subres.Success) { return subres; }
                     result = result.Combine(subres);
                     return result;
@@ -52,7 +52,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if(compound is OraPlCloseStatementHost)
                 {
                     OraPlCloseStatementHost typedNode = (OraPlCloseStatementHost)compound;
-                    foreach(IMatchResult hostCursorSubResult in HostCursorPropMatcher.MultiMatchCompound((ICompound)typedNode.HostCursor, currB, ctxt))
+                    foreach(IMatchResult hostCursorSubResult in HostCursorPropMatcher.MultiMatchCompound(typedNode.HostCursor, currB, ctxt))
                     {
                         currB = hostCursorSubResult;
                         yield return currB;

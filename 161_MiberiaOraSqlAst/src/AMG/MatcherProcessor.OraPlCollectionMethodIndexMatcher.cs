@@ -31,7 +31,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     OraPlCollectionMethodIndex typedNode = (OraPlCollectionMethodIndex)compound;
                     IMatchResult result = new MatchResult(true);
                     IMatchResult subres;
-                    subres = NamePropMatcher.MatchCompound((ICompound)typedNode.Name);
+                    subres = NamePropMatcher.MatchCompound(typedNode.Name);
                     if(!subres.Success) { return subres; }
                     result = result.Combine(subres);
                     return result;
@@ -52,7 +52,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if(compound is OraPlCollectionMethodIndex)
                 {
                     OraPlCollectionMethodIndex typedNode = (OraPlCollectionMethodIndex)compound;
-                    foreach(IMatchResult nameSubResult in NamePropMatcher.MultiMatchCompound((ICompound)typedNode.Name, currB, ctxt))
+                    foreach(IMatchResult nameSubResult in NamePropMatcher.MultiMatchCompound(typedNode.Name, currB, ctxt))
                     {
                         currB = nameSubResult;
                         yield return currB;

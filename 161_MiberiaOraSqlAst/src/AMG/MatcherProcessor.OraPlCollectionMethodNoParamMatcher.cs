@@ -61,7 +61,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // needs an unspecified option. A mixed pair fails.
                     if((typedNode.CollectionVariable.HasValue && CollectionVariablePropMatcher.Specified))
                     {
-                        subres = CollectionVariablePropMatcher.Matcher.MatchCompound((ICompound)typedNode.CollectionVariable.Value);
+                        subres = CollectionVariablePropMatcher.Matcher.MatchCompound(typedNode.CollectionVariable.Value);
                     }else if((!typedNode.CollectionVariable.HasValue && !CollectionVariablePropMatcher.Specified))
                     {
                         subres = new MatchResult(true);
@@ -73,7 +73,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(subres);
                     if((typedNode.Index.HasValue && IndexPropMatcher.Specified))
                     {
-                        subres = IndexPropMatcher.Matcher.MatchCompound((ICompound)typedNode.Index.Value);
+                        subres = IndexPropMatcher.Matcher.MatchCompound(typedNode.Index.Value);
                     }else if((!typedNode.Index.HasValue && !IndexPropMatcher.Specified))
                     {
                         subres = new MatchResult(true);
@@ -85,12 +85,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(subres);
                     // CollectionName is required on the node, so it is matched directly with no
                     // presence check.
-                    subres = CollectionNamePropMatcher.MatchCompound((ICompound)typedNode.CollectionName);
+                    subres = CollectionNamePropMatcher.MatchCompound(typedNode.CollectionName);
                     if(!subres.Success) { return subres; }
                     result = result.Combine(subres);
                     if((typedNode.OuterElementIndex.HasValue && OuterElementIndexPropMatcher.Specified))
                     {
-                        subres = OuterElementIndexPropMatcher.Matcher.MatchCompound((ICompound)typedNode.OuterElementIndex.Value);
+                        subres = OuterElementIndexPropMatcher.Matcher.MatchCompound(typedNode.OuterElementIndex.Value);
                     }else if((!typedNode.OuterElementIndex.HasValue && !OuterElementIndexPropMatcher.Specified))
                     {
                         subres = new MatchResult(true);
@@ -102,7 +102,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(subres);
                     if((typedNode.ElementIndex.HasValue && ElementIndexPropMatcher.Specified))
                     {
-                        subres = ElementIndexPropMatcher.Matcher.MatchCompound((ICompound)typedNode.ElementIndex.Value);
+                        subres = ElementIndexPropMatcher.Matcher.MatchCompound(typedNode.ElementIndex.Value);
                     }else if((!typedNode.ElementIndex.HasValue && !ElementIndexPropMatcher.Specified))
                     {
                         subres = new MatchResult(true);
@@ -113,14 +113,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     if(!subres.Success) { return subres; }
                     result = result.Combine(subres);
                     // Keyword is an atom, so it goes through MatchAtom rather than MatchCompound.
-                    subres = KeywordPropMatcher.MatchAtom((Atom)typedNode.Keyword);
+                    subres = KeywordPropMatcher.MatchAtom(typedNode.Keyword);
                     if(!subres.Success) { return subres; }
                     result = result.Combine(subres);
                     // Lpar and Rpar are optional atoms and are checked independently. A node with
                     // only one of them matches only a pattern that specifies exactly that one.
                     if((typedNode.Lpar.HasValue && LparPropMatcher.Specified))
                     {
-                        subres = LparPropMatcher.Matcher.MatchAtom((Atom)typedNode.Lpar.Value);
+                        subres = LparPropMatcher.Matcher.MatchAtom(typedNode.Lpar.Value);
                     }else if((!typedNode.Lpar.HasValue && !LparPropMatcher.Specified))
                     {
                         subres = new MatchResult(true);
@@ -132,7 +132,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(subres);
                     if((typedNode.Rpar.HasValue && RparPropMatcher.Specified))
                     {
-                        subres = RparPropMatcher.Matcher.MatchAtom((Atom)typedNode.Rpar.Value);
+                        subres = RparPropMatcher.Matcher.MatchAtom(typedNode.Rpar.Value);
                     }else if((!typedNode.Rpar.HasValue && !RparPropMatcher.Specified))
                     {
                         subres = new MatchResult(true);
@@ -168,7 +168,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IEnumerable<IMatchResult> collectionVariableSubMatcher;
                     if((typedNode.CollectionVariable.HasValue && CollectionVariablePropMatcher.Specified))
                     {
-                        collectionVariableSubMatcher = CollectionVariablePropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.CollectionVariable.Value, currB, ctxt);
+                        collectionVariableSubMatcher = CollectionVariablePropMatcher.Matcher.MultiMatchCompound(typedNode.CollectionVariable.Value, currB, ctxt);
                     }else if((!typedNode.CollectionVariable.HasValue && !CollectionVariablePropMatcher.Specified))
                     {
                         // An absent optional part that the matcher leaves unspecified adds exactly
@@ -185,7 +185,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         IEnumerable<IMatchResult> indexSubMatcher;
                         if((typedNode.Index.HasValue && IndexPropMatcher.Specified))
                         {
-                            indexSubMatcher = IndexPropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.Index.Value, currB, ctxt);
+                            indexSubMatcher = IndexPropMatcher.Matcher.MultiMatchCompound(typedNode.Index.Value, currB, ctxt);
                         }else if((!typedNode.Index.HasValue && !IndexPropMatcher.Specified))
                         {
                             indexSubMatcher = MatchResult.SingleElementSequence(currB);
@@ -198,13 +198,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             currB = indexSubResult;
                             // CollectionName is required, so its sub-matcher's alternatives feed
                             // the next level directly.
-                            foreach(IMatchResult collectionNameSubResult in CollectionNamePropMatcher.MultiMatchCompound((ICompound)typedNode.CollectionName, currB, ctxt))
+                            foreach(IMatchResult collectionNameSubResult in CollectionNamePropMatcher.MultiMatchCompound(typedNode.CollectionName, currB, ctxt))
                             {
                                 currB = collectionNameSubResult;
                                 IEnumerable<IMatchResult> outerElementIndexSubMatcher;
                                 if((typedNode.OuterElementIndex.HasValue && OuterElementIndexPropMatcher.Specified))
                                 {
-                                    outerElementIndexSubMatcher = OuterElementIndexPropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.OuterElementIndex.Value, currB, ctxt);
+                                    outerElementIndexSubMatcher = OuterElementIndexPropMatcher.Matcher.MultiMatchCompound(typedNode.OuterElementIndex.Value, currB, ctxt);
                                 }else if((!typedNode.OuterElementIndex.HasValue && !OuterElementIndexPropMatcher.Specified))
                                 {
                                     outerElementIndexSubMatcher = MatchResult.SingleElementSequence(currB);
@@ -218,7 +218,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                     IEnumerable<IMatchResult> elementIndexSubMatcher;
                                     if((typedNode.ElementIndex.HasValue && ElementIndexPropMatcher.Specified))
                                     {
-                                        elementIndexSubMatcher = ElementIndexPropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.ElementIndex.Value, currB, ctxt);
+                                        elementIndexSubMatcher = ElementIndexPropMatcher.Matcher.MultiMatchCompound(typedNode.ElementIndex.Value, currB, ctxt);
                                     }else if((!typedNode.ElementIndex.HasValue && !ElementIndexPropMatcher.Specified))
                                     {
                                         elementIndexSubMatcher = MatchResult.SingleElementSequence(currB);
@@ -231,13 +231,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                         currB = elementIndexSubResult;
                                         // Keyword is matched as an atom. Every alternative it
                                         // yields restarts the Lpar and Rpar levels beneath it.
-                                        foreach(IMatchResult keywordSubResult in KeywordPropMatcher.MultiMatchAtom((Atom)typedNode.Keyword, currB, ctxt))
+                                        foreach(IMatchResult keywordSubResult in KeywordPropMatcher.MultiMatchAtom(typedNode.Keyword, currB, ctxt))
                                         {
                                             currB = keywordSubResult;
                                             IEnumerable<IMatchResult> lparSubMatcher;
                                             if((typedNode.Lpar.HasValue && LparPropMatcher.Specified))
                                             {
-                                                lparSubMatcher = LparPropMatcher.Matcher.MultiMatchAtom((Atom)typedNode.Lpar.Value, currB, ctxt);
+                                                lparSubMatcher = LparPropMatcher.Matcher.MultiMatchAtom(typedNode.Lpar.Value, currB, ctxt);
                                             }else if((!typedNode.Lpar.HasValue && !LparPropMatcher.Specified))
                                             {
                                                 lparSubMatcher = MatchResult.SingleElementSequence(currB);
@@ -251,7 +251,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                                 IEnumerable<IMatchResult> rparSubMatcher;
                                                 if((typedNode.Rpar.HasValue && RparPropMatcher.Specified))
                                                 {
-                                                    rparSubMatcher = RparPropMatcher.Matcher.MultiMatchAtom((Atom)typedNode.Rpar.Value, currB, ctxt);
+                                                    rparSubMatcher = RparPropMatcher.Matcher.MultiMatchAtom(typedNode.Rpar.Value, currB, ctxt);
                                                 }else if((!typedNode.Rpar.HasValue && !RparPropMatcher.Specified))
                                                 {
                                                     rparSubMatcher = MatchResult.SingleElementSequence(currB);

@@ -62,10 +62,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         switch(typedNode.ReturnOrParameterName.Kind)
                         {
                             case 1:
-                                subres = ReturnOrParameterNamePropMatcher.Matcher.MatchAtom((Atom)typedNode.ReturnOrParameterName.Value1);
+                                subres = ReturnOrParameterNamePropMatcher.Matcher.MatchAtom(typedNode.ReturnOrParameterName.Value1);
                                 break;
                             case 2:
-                                subres = ReturnOrParameterNamePropMatcher.Matcher.MatchCompound((ICompound)typedNode.ReturnOrParameterName.Value2);
+                                subres = ReturnOrParameterNamePropMatcher.Matcher.MatchCompound(typedNode.ReturnOrParameterName.Value2);
                                 break;
                             // Only kinds 1 and 2 exist. Any other kind fails, even when the two
                             // kinds agree.
@@ -85,7 +85,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // never satisfied by nothing.
                     if((typedNode.Property.HasValue && PropertyPropMatcher.Specified))
                     {
-                        subres = PropertyPropMatcher.Matcher.MatchCompound((ICompound)typedNode.Property.Value);
+                        subres = PropertyPropMatcher.Matcher.MatchCompound(typedNode.Property.Value);
                     }else if((!typedNode.Property.HasValue && !PropertyPropMatcher.Specified))
                     {
                         subres = new MatchResult(true);
@@ -97,7 +97,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(subres);
                     if((typedNode.ByReference.HasValue && ByReferencePropMatcher.Specified))
                     {
-                        subres = ByReferencePropMatcher.Matcher.MatchCompound((ICompound)typedNode.ByReference.Value);
+                        subres = ByReferencePropMatcher.Matcher.MatchCompound(typedNode.ByReference.Value);
                     }else if((!typedNode.ByReference.HasValue && !ByReferencePropMatcher.Specified))
                     {
                         subres = new MatchResult(true);
@@ -109,7 +109,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(subres);
                     if((typedNode.DataType.HasValue && DataTypePropMatcher.Specified))
                     {
-                        subres = DataTypePropMatcher.Matcher.MatchCompound((ICompound)typedNode.DataType.Value);
+                        subres = DataTypePropMatcher.Matcher.MatchCompound(typedNode.DataType.Value);
                     }else if((!typedNode.DataType.HasValue && !DataTypePropMatcher.Specified))
                     {
                         subres = new MatchResult(true);
@@ -147,10 +147,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         switch(typedNode.ReturnOrParameterName.Kind)
                         {
                             case 1:
-                                returnOrParameterNameSubMatcher = ReturnOrParameterNamePropMatcher.Matcher.MultiMatchAtom((Atom)typedNode.ReturnOrParameterName.Value1, currB, ctxt);
+                                returnOrParameterNameSubMatcher = ReturnOrParameterNamePropMatcher.Matcher.MultiMatchAtom(typedNode.ReturnOrParameterName.Value1, currB, ctxt);
                                 break;
                             case 2:
-                                returnOrParameterNameSubMatcher = ReturnOrParameterNamePropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.ReturnOrParameterName.Value2, currB, ctxt);
+                                returnOrParameterNameSubMatcher = ReturnOrParameterNamePropMatcher.Matcher.MultiMatchCompound(typedNode.ReturnOrParameterName.Value2, currB, ctxt);
                                 break;
                             default:
                                 yield break;
@@ -164,7 +164,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             IEnumerable<IMatchResult> propertySubMatcher;
                             if((typedNode.Property.HasValue && PropertyPropMatcher.Specified))
                             {
-                                propertySubMatcher = PropertyPropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.Property.Value, currB, ctxt);
+                                propertySubMatcher = PropertyPropMatcher.Matcher.MultiMatchCompound(typedNode.Property.Value, currB, ctxt);
                             }else if((!typedNode.Property.HasValue && !PropertyPropMatcher.Specified))
                             {
                                 // An absent part that the matcher also leaves unspecified adds no
@@ -181,7 +181,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                 IEnumerable<IMatchResult> byReferenceSubMatcher;
                                 if((typedNode.ByReference.HasValue && ByReferencePropMatcher.Specified))
                                 {
-                                    byReferenceSubMatcher = ByReferencePropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.ByReference.Value, currB, ctxt);
+                                    byReferenceSubMatcher = ByReferencePropMatcher.Matcher.MultiMatchCompound(typedNode.ByReference.Value, currB, ctxt);
                                 }else if((!typedNode.ByReference.HasValue && !ByReferencePropMatcher.Specified))
                                 {
                                     byReferenceSubMatcher = MatchResult.SingleElementSequence(currB);
@@ -195,7 +195,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                     IEnumerable<IMatchResult> dataTypeSubMatcher;
                                     if((typedNode.DataType.HasValue && DataTypePropMatcher.Specified))
                                     {
-                                        dataTypeSubMatcher = DataTypePropMatcher.Matcher.MultiMatchCompound((ICompound)typedNode.DataType.Value, currB, ctxt);
+                                        dataTypeSubMatcher = DataTypePropMatcher.Matcher.MultiMatchCompound(typedNode.DataType.Value, currB, ctxt);
                                     }else if((!typedNode.DataType.HasValue && !DataTypePropMatcher.Specified))
                                     {
                                         dataTypeSubMatcher = MatchResult.SingleElementSequence(currB);

@@ -31,7 +31,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     OraPlJavaDeclaration typedNode = (OraPlJavaDeclaration)compound;
                     IMatchResult result = new MatchResult(true);
                     IMatchResult subres;
-                    subres = StringPropMatcher.MatchAtom((Atom)typedNode.String);
+                    subres = StringPropMatcher.MatchAtom(typedNode.String);
                     if(!subres.Success) { return subres; }
                     result = result.Combine(subres);
                     return result;
@@ -52,7 +52,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if(compound is OraPlJavaDeclaration)
                 {
                     OraPlJavaDeclaration typedNode = (OraPlJavaDeclaration)compound;
-                    foreach(IMatchResult stringSubResult in StringPropMatcher.MultiMatchAtom((Atom)typedNode.String, currB, ctxt))
+                    foreach(IMatchResult stringSubResult in StringPropMatcher.MultiMatchAtom(typedNode.String, currB, ctxt))
                     {
                         currB = stringSubResult;
                         yield return currB;

@@ -31,10 +31,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         switch (__casted_val.ReadOnlyOrCheckOption.Kind)
                         {
                             case 1:
-                                __sequence__ReadOnlyOrCheckOptionPropMatcher = ReadOnlyOrCheckOptionPropMatcher.Matcher.MultiMatchCompound((ICompound)__casted_val.ReadOnlyOrCheckOption.Value1, lastBs, ctxt);
+                                __sequence__ReadOnlyOrCheckOptionPropMatcher = ReadOnlyOrCheckOptionPropMatcher.Matcher.MultiMatchCompound(__casted_val.ReadOnlyOrCheckOption.Value1, lastBs, ctxt);
                                 break;
                             case 2:
-                                __sequence__ReadOnlyOrCheckOptionPropMatcher = ReadOnlyOrCheckOptionPropMatcher.Matcher.MultiMatchCompound((ICompound)__casted_val.ReadOnlyOrCheckOption.Value2, lastBs, ctxt);
+                                __sequence__ReadOnlyOrCheckOptionPropMatcher = ReadOnlyOrCheckOptionPropMatcher.Matcher.MultiMatchCompound(__casted_val.ReadOnlyOrCheckOption.Value2, lastBs, ctxt);
                                 break;
                            // Kind values other than 1 and 2 end the sequence with no results.
                            default:
@@ -48,7 +48,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             // present, with the values compared, or both absent.
                             if (__casted_val.ConstraintName.HasValue && ConstraintNamePropMatcher.Specified)
                             {
-                                __sequence__ConstraintNamePropMatcher = ConstraintNamePropMatcher.Matcher.MultiMatchCompound((ICompound)__casted_val.ConstraintName.Value, lastBs, ctxt);
+                                __sequence__ConstraintNamePropMatcher = ConstraintNamePropMatcher.Matcher.MultiMatchCompound(__casted_val.ConstraintName.Value, lastBs, ctxt);
                             }
                             else if (!__casted_val.ConstraintName.HasValue && !ConstraintNamePropMatcher.Specified)
                             {

@@ -100,7 +100,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // unspecified one. Either other pairing fails, so an unspecified option is a
                     // requirement that the child be absent, not a wildcard.
                     if ((node.Keyword.HasValue) && this.KeywordPropMatcher.Specified)
-                        newBs = this.KeywordPropMatcher.Matcher.MatchAtom((Atom)node.Keyword.Value);
+                        newBs = this.KeywordPropMatcher.Matcher.MatchAtom(node.Keyword.Value);
                     else if ((!node.Keyword.HasValue) && !this.KeywordPropMatcher.Specified)
                         newBs = new MatchResult(true);
                     else
@@ -150,7 +150,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // presence mismatch ends the whole enumeration on its first pass and the
                         // node yields no results at all. It does not just skip one alternative.
                         if ((node.Keyword.HasValue) && this.KeywordPropMatcher.Specified)
-                            phi2 = this.KeywordPropMatcher.Matcher.MultiMatchAtom((Atom)node.Keyword.Value, newBs, ctxt);
+                            phi2 = this.KeywordPropMatcher.Matcher.MultiMatchAtom(node.Keyword.Value, newBs, ctxt);
                         else if ((!node.Keyword.HasValue) && !this.KeywordPropMatcher.Specified)
                             phi2 = MatchResult.SingleElementSequence(newBs);
                         else
@@ -262,7 +262,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var node = (OraPlIterationOfControl)compound;
                     // Each Values alternative is paired with every Value alternative compatible
                     // with it, so the number of results is at most the product of both counts.
-                    foreach (var phi in ValuesPropMatcher.MultiMatchAtom((Atom)node.Values, newBs, ctxt))
+                    foreach (var phi in ValuesPropMatcher.MultiMatchAtom(node.Values, newBs, ctxt))
                     {
                         newBs = phi;
                         foreach (var phi2 in ValuePropMatcher.MultiMatchCompound(node.Value, newBs, ctxt))
@@ -659,7 +659,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // absent together with unspecified options, or present with specified ones,
                     // for the match to continue.
                     if ((node.Comma.HasValue) && this.CommaPropMatcher.Specified)
-                        newBs = this.CommaPropMatcher.Matcher.MatchAtom((Atom)node.Comma.Value);
+                        newBs = this.CommaPropMatcher.Matcher.MatchAtom(node.Comma.Value);
                     else if ((!node.Comma.HasValue) && !this.CommaPropMatcher.Specified)
                         newBs = new MatchResult(true);
                     else
@@ -703,7 +703,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // IterandDecl2 does not vary per alternative. It therefore stops the
                         // enumeration before anything is yielded.
                         if ((node.Comma.HasValue) && this.CommaPropMatcher.Specified)
-                            phi2 = this.CommaPropMatcher.Matcher.MultiMatchAtom((Atom)node.Comma.Value, newBs, ctxt);
+                            phi2 = this.CommaPropMatcher.Matcher.MultiMatchAtom(node.Comma.Value, newBs, ctxt);
                         else if ((!node.Comma.HasValue) && !this.CommaPropMatcher.Specified)
                             phi2 = MatchResult.SingleElementSequence(newBs);
                         else

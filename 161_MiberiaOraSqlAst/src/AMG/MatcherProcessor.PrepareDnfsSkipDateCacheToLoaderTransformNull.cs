@@ -45,7 +45,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// pattern matches only the same branch.
 			return Factory.CreateOraEtOutputFilesMatcher(
 			     PrepareChoiceTypeMatcher(xF.FileOption.Kind, 
-			     xF.FileOption.Kind == 1 ? (IMatcher)PrepareAtomValueMatcher(xF.FileOption.Value1, ctxt) :
+			     xF.FileOption.Kind == 1 ? PrepareAtomValueMatcher(xF.FileOption.Value1, ctxt) :
 			       PrepareTypeMatcher(xF.FileOption.Value2, ctxt)));
         }
         public virtual IMatcher PrepareEtOutputFilesOptionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -55,8 +55,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// whichever of Directory or FileName is absent.
 			return Factory.CreateOraEtOutputFilesOptionMatcher(
 			     PrepareAtomValueMatcher(xF.Keyword, ctxt),
-			     PrepareOptionTypeMatcher(true, !xF.Directory.HasValue ? (IMatcher)null : PrepareTypeMatcher(xF.Directory.Value, ctxt)),
-			     PrepareOptionTypeMatcher(true, !xF.FileName.HasValue ? (IMatcher)null : PrepareTypeMatcher(xF.FileName.Value, ctxt)));
+			     PrepareOptionTypeMatcher(true, !xF.Directory.HasValue ? null : PrepareTypeMatcher(xF.Directory.Value, ctxt)),
+			     PrepareOptionTypeMatcher(true, !xF.FileName.HasValue ? null : PrepareTypeMatcher(xF.FileName.Value, ctxt)));
         }
         public virtual IMatcher PrepareEtOutputFilesSequenceMatcher(ICompound xP, IPrepareContext ctxt)
         {
@@ -73,14 +73,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// and anything else means Value2.
 			return Factory.CreateOraNameColonMatcher(
 			     PrepareChoiceTypeMatcher(xF.Name.Kind, 
-			     xF.Name.Kind == 1 ? (IMatcher)PrepareTypeMatcher(xF.Name.Value1, ctxt) :
+			     xF.Name.Kind == 1 ? PrepareTypeMatcher(xF.Name.Value1, ctxt) :
 			       PrepareTypeMatcher(xF.Name.Value2, ctxt)));
         }
         public virtual IMatcher PrepareRecordSpecAllFilesMatcher(ICompound xP, IPrepareContext ctxt)
         {
             OraRecordSpecAllFiles xF = (OraRecordSpecAllFiles)xP;	
 			return Factory.CreateOraRecordSpecAllFilesMatcher(
-			     PrepareOptionTypeMatcher(false, !xF.Ignore.HasValue ? (IMatcher)null : PrepareAtomValueMatcher(xF.Ignore.Value, ctxt)));
+			     PrepareOptionTypeMatcher(false, !xF.Ignore.HasValue ? null : PrepareAtomValueMatcher(xF.Ignore.Value, ctxt)));
         }
         public virtual IMatcher PrepareRecordSpecByteorderMatcher(ICompound xP, IPrepareContext ctxt)
         {
@@ -95,7 +95,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// nodes.
 			return Factory.CreateOraRecordSpecCredentialMatcher(
 			     PrepareChoiceTypeMatcher(xF.Value.Kind, 
-			     xF.Value.Kind == 1 ? (IMatcher)PrepareTypeMatcher(xF.Value.Value1, ctxt) :
+			     xF.Value.Kind == 1 ? PrepareTypeMatcher(xF.Value.Value1, ctxt) :
 			       PrepareTypeMatcher(xF.Value.Value2, ctxt)));
         }
         public virtual IMatcher PrepareRecordSpecDataIsMatcher(ICompound xP, IPrepareContext ctxt)
@@ -117,14 +117,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// node.
 			return Factory.CreateOraRecordSpecFieldNamesMatcher(
 			     PrepareChoiceTypeMatcher(xF.Value.Kind, 
-			     xF.Value.Kind == 1 ? (IMatcher)PrepareAtomValueMatcher(xF.Value.Value1, ctxt) :
+			     xF.Value.Kind == 1 ? PrepareAtomValueMatcher(xF.Value.Value1, ctxt) :
 			       PrepareTypeMatcher(xF.Value.Value2, ctxt)));
         }
         public virtual IMatcher PrepareRecordSpecFirstFileMatcher(ICompound xP, IPrepareContext ctxt)
         {
             OraRecordSpecFirstFile xF = (OraRecordSpecFirstFile)xP;	
 			return Factory.CreateOraRecordSpecFirstFileMatcher(
-			     PrepareOptionTypeMatcher(false, !xF.Ignore.HasValue ? (IMatcher)null : PrepareAtomValueMatcher(xF.Ignore.Value, ctxt)));
+			     PrepareOptionTypeMatcher(false, !xF.Ignore.HasValue ? null : PrepareAtomValueMatcher(xF.Ignore.Value, ctxt)));
         }
         public virtual IMatcher PrepareRecordSpecIoOptionsMatcher(ICompound xP, IPrepareContext ctxt)
         {
@@ -150,7 +150,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// Directory is optional and typed, so the flag is true. Name is always present and is
 			// matched as an atom.
 			return Factory.CreateOraRecordSpecPreprocessorMatcher(
-			     PrepareOptionTypeMatcher(true, !xF.Directory.HasValue ? (IMatcher)null : PrepareTypeMatcher(xF.Directory.Value, ctxt)),
+			     PrepareOptionTypeMatcher(true, !xF.Directory.HasValue ? null : PrepareTypeMatcher(xF.Directory.Value, ctxt)),
 			     PrepareAtomValueMatcher(xF.Name, ctxt));
         }
         public virtual IMatcher PrepareRecordSpecStringSizeMatcher(ICompound xP, IPrepareContext ctxt)
@@ -202,7 +202,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// atom, so it passes false.
 			return Factory.CreateOraConstantDefinitionMatcher(
 			     PrepareTypeMatcher(xF.ConstantName, ctxt),
-			     PrepareOptionTypeMatcher(false, !xF.Colon.HasValue ? (IMatcher)null : PrepareAtomValueMatcher(xF.Colon.Value, ctxt)));
+			     PrepareOptionTypeMatcher(false, !xF.Colon.HasValue ? null : PrepareAtomValueMatcher(xF.Colon.Value, ctxt)));
         }
         /// <summary>
         /// Ten positional parts, in field order. Atom options pass false, and typed options pass
@@ -238,8 +238,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
         {
             OraFieldDefinitionCsv xF = (OraFieldDefinitionCsv)xP;	
 			return Factory.CreateOraFieldDefinitionCsvMatcher(
-			     PrepareOptionTypeMatcher(false, !xF.Keyword.HasValue ? (IMatcher)null : PrepareAtomValueMatcher(xF.Keyword.Value, ctxt)),
-			     PrepareOptionTypeMatcher(false, !xF.Embedded.HasValue ? (IMatcher)null : PrepareAtomValueMatcher(xF.Embedded.Value, ctxt)));
+			     PrepareOptionTypeMatcher(false, !xF.Keyword.HasValue ? null : PrepareAtomValueMatcher(xF.Keyword.Value, ctxt)),
+			     PrepareOptionTypeMatcher(false, !xF.Embedded.HasValue ? null : PrepareAtomValueMatcher(xF.Embedded.Value, ctxt)));
         }
         /// <summary>
         /// The field named Value is itself optional, so its content is read through Value.Value
@@ -291,7 +291,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			     PrepareAtomValueMatcher(xF.Keyword, ctxt),
 			     PrepareAtomValueMatcher(xF.Comparison, ctxt),
 			     PrepareChoiceTypeMatcher(xF.Value.Kind, 
-			     xF.Value.Kind == 1 ? (IMatcher)PrepareAtomValueMatcher(xF.Value.Value1, ctxt) :
+			     xF.Value.Kind == 1 ? PrepareAtomValueMatcher(xF.Value.Value1, ctxt) :
 			       PrepareAtomValueMatcher(xF.Value.Value2, ctxt)));
         }
         public virtual IMatcher PrepareFieldDefinitionRejectMatcher(ICompound xP, IPrepareContext ctxt)
@@ -308,7 +308,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// null inner matcher with the typed flag.
 			return Factory.CreateOraFieldDefinitionsMatcher(
 			     PrepareCompoundSequenceTypeMatcher(xF.Definitions, ctxt),
-			     PrepareOptionTypeMatcher(true, !xF.FieldList.HasValue ? (IMatcher)null : PrepareTypeMatcher(xF.FieldList.Value, ctxt)));
+			     PrepareOptionTypeMatcher(true, !xF.FieldList.HasValue ? null : PrepareTypeMatcher(xF.FieldList.Value, ctxt)));
         }
         public virtual IMatcher PrepareFieldDefinitionTrimSpecMatcher(ICompound xP, IPrepareContext ctxt)
         {
@@ -329,13 +329,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// FieldNames. The trailing optional Comma is an atom, so it passes false.
 			return Factory.CreateOraFieldListItemMatcher(
 			     PrepareChoiceTypeMatcher(xF.FieldName.Kind, 
-			     xF.FieldName.Kind == 1 ? (IMatcher)PrepareTypeMatcher(xF.FieldName.Value1, ctxt) :
+			     xF.FieldName.Kind == 1 ? PrepareTypeMatcher(xF.FieldName.Value1, ctxt) :
 			       PrepareAtomValueMatcher(xF.FieldName.Value2, ctxt)),
-			     PrepareOptionTypeMatcher(true, !xF.PosSpec.HasValue ? (IMatcher)null : PrepareTypeMatcher(xF.PosSpec.Value, ctxt)),
-			     PrepareOptionTypeMatcher(true, !xF.DataTypeSpec.HasValue ? (IMatcher)null : PrepareTypeMatcher(xF.DataTypeSpec.Value, ctxt)),
-			     PrepareOptionTypeMatcher(true, !xF.InitSpec.HasValue ? (IMatcher)null : PrepareTypeMatcher(xF.InitSpec.Value, ctxt)),
-			     PrepareOptionTypeMatcher(true, !xF.LLSClause.HasValue ? (IMatcher)null : PrepareTypeMatcher(xF.LLSClause.Value, ctxt)),
-			     PrepareOptionTypeMatcher(false, !xF.Comma.HasValue ? (IMatcher)null : PrepareAtomValueMatcher(xF.Comma.Value, ctxt)));
+			     PrepareOptionTypeMatcher(true, !xF.PosSpec.HasValue ? null : PrepareTypeMatcher(xF.PosSpec.Value, ctxt)),
+			     PrepareOptionTypeMatcher(true, !xF.DataTypeSpec.HasValue ? null : PrepareTypeMatcher(xF.DataTypeSpec.Value, ctxt)),
+			     PrepareOptionTypeMatcher(true, !xF.InitSpec.HasValue ? null : PrepareTypeMatcher(xF.InitSpec.Value, ctxt)),
+			     PrepareOptionTypeMatcher(true, !xF.LLSClause.HasValue ? null : PrepareTypeMatcher(xF.LLSClause.Value, ctxt)),
+			     PrepareOptionTypeMatcher(false, !xF.Comma.HasValue ? null : PrepareAtomValueMatcher(xF.Comma.Value, ctxt)));
         }
         public virtual IMatcher PrepareFieldListPosSpecMatcher(ICompound xP, IPrepareContext ctxt)
         {
@@ -343,20 +343,20 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// Value's choice takes the atom for Kind 1 and the typed node otherwise. Position,
 			// Colon, Plus and EndOrLength are all optional atoms and pass false.
 			return Factory.CreateOraFieldListPosSpecMatcher(
-			     PrepareOptionTypeMatcher(false, !xF.Position.HasValue ? (IMatcher)null : PrepareAtomValueMatcher(xF.Position.Value, ctxt)),
+			     PrepareOptionTypeMatcher(false, !xF.Position.HasValue ? null : PrepareAtomValueMatcher(xF.Position.Value, ctxt)),
 			     PrepareChoiceTypeMatcher(xF.Value.Kind, 
-			     xF.Value.Kind == 1 ? (IMatcher)PrepareAtomValueMatcher(xF.Value.Value1, ctxt) :
+			     xF.Value.Kind == 1 ? PrepareAtomValueMatcher(xF.Value.Value1, ctxt) :
 			       PrepareTypeMatcher(xF.Value.Value2, ctxt)),
-			     PrepareOptionTypeMatcher(false, !xF.Colon.HasValue ? (IMatcher)null : PrepareAtomValueMatcher(xF.Colon.Value, ctxt)),
-			     PrepareOptionTypeMatcher(false, !xF.Plus.HasValue ? (IMatcher)null : PrepareAtomValueMatcher(xF.Plus.Value, ctxt)),
-			     PrepareOptionTypeMatcher(false, !xF.EndOrLength.HasValue ? (IMatcher)null : PrepareAtomValueMatcher(xF.EndOrLength.Value, ctxt)));
+			     PrepareOptionTypeMatcher(false, !xF.Colon.HasValue ? null : PrepareAtomValueMatcher(xF.Colon.Value, ctxt)),
+			     PrepareOptionTypeMatcher(false, !xF.Plus.HasValue ? null : PrepareAtomValueMatcher(xF.Plus.Value, ctxt)),
+			     PrepareOptionTypeMatcher(false, !xF.EndOrLength.HasValue ? null : PrepareAtomValueMatcher(xF.EndOrLength.Value, ctxt)));
         }
         public virtual IMatcher PrepareFieldOrConstantDefinitionMatcher(ICompound xP, IPrepareContext ctxt)
         {
             OraFieldOrConstantDefinition xF = (OraFieldOrConstantDefinition)xP;	
 			return Factory.CreateOraFieldOrConstantDefinitionMatcher(
 			     PrepareChoiceTypeMatcher(xF.FieldNameOrConstant.Kind, 
-			     xF.FieldNameOrConstant.Kind == 1 ? (IMatcher)PrepareTypeMatcher(xF.FieldNameOrConstant.Value1, ctxt) :
+			     xF.FieldNameOrConstant.Kind == 1 ? PrepareTypeMatcher(xF.FieldNameOrConstant.Value1, ctxt) :
 			       PrepareTypeMatcher(xF.FieldNameOrConstant.Value2, ctxt)));
         }
         public virtual IMatcher PrepareFieldRangeConditionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -387,7 +387,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             OraLLSClause xF = (OraLLSClause)xP;	
 			// The only part is optional. A pattern without Name passes a null inner matcher.
 			return Factory.CreateOraLLSClauseMatcher(
-			     PrepareOptionTypeMatcher(true, !xF.Name.HasValue ? (IMatcher)null : PrepareTypeMatcher(xF.Name.Value, ctxt)));
+			     PrepareOptionTypeMatcher(true, !xF.Name.HasValue ? null : PrepareTypeMatcher(xF.Name.Value, ctxt)));
         }
         public virtual IMatcher PrepareLoaderTransformMatcher(ICompound xP, IPrepareContext ctxt)
         {

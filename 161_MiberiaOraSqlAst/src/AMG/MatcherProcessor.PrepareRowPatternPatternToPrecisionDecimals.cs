@@ -165,8 +165,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                                             PrepareOptionTypeMatcher(true, xT.PartitionOrDblink.HasValue != false ? 
                                                                                                 PrepareTypeMatcher((ICompound)xT.PartitionOrDblink!.Value, ctxt) : 
                                                                                                 null), 
-                                                            PrepareOptionTypeMatcher(true, ((SqlUpdateTarget)xT).AsCorrelationName.HasValue != false ? 
-                                                                                                PrepareTypeMatcher((ICompound)((SqlUpdateTarget)xT).AsCorrelationName!.Value, ctxt) : 
+                                                            PrepareOptionTypeMatcher(true, xT.AsCorrelationName.HasValue != false ? 
+                                                                                                PrepareTypeMatcher((ICompound)xT.AsCorrelationName!.Value, ctxt) : 
                                                                                                 null));
         }
         public virtual IMatcher PrepareUsageQueueMatcher(ICompound xP, IPrepareContext ctxt)

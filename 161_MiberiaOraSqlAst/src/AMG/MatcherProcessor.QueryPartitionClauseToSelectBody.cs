@@ -409,26 +409,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				// OrderBy, ResultOffset and FetchFirstClause are read through the SqlSetQuery view
 				// of the node. If OraSelect declares members of the same name that hide these,
 				// those members are not the ones matched.
-				if (((SqlSetQuery)_comp).OrderBy.HasValue && OrderByPropMatcher.Specified)
+				if (_comp.OrderBy.HasValue && OrderByPropMatcher.Specified)
 				{
-					tmpRes = OrderByPropMatcher.Matcher.MatchCompound(((SqlSetQuery)_comp).OrderBy.Value);
+					tmpRes = OrderByPropMatcher.Matcher.MatchCompound(_comp.OrderBy.Value);
 				}
-				else if (!((SqlSetQuery)_comp).OrderBy.HasValue && !OrderByPropMatcher.Specified)
-				{
-					tmpRes = new MatchResult(true);
-				}
-				else
-				{
-					tmpRes = MatchResult.Fail;
-				}
-				if (!tmpRes.Success) return tmpRes;
-				_res = _res.Combine(tmpRes);
-
-				if (((SqlSetQuery)_comp).ResultOffset.HasValue && ResultOffsetPropMatcher.Specified)
-				{
-					tmpRes = ResultOffsetPropMatcher.Matcher.MatchCompound(((SqlSetQuery)_comp).ResultOffset.Value);
-				}
-				else if (!((SqlSetQuery)_comp).ResultOffset.HasValue && !ResultOffsetPropMatcher.Specified)
+				else if (!_comp.OrderBy.HasValue && !OrderByPropMatcher.Specified)
 				{
 					tmpRes = new MatchResult(true);
 				}
@@ -439,11 +424,26 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				if (!tmpRes.Success) return tmpRes;
 				_res = _res.Combine(tmpRes);
 
-				if (((SqlSetQuery)_comp).FetchFirstClause.HasValue && FetchFirstClausePropMatcher.Specified)
+				if (_comp.ResultOffset.HasValue && ResultOffsetPropMatcher.Specified)
 				{
-					tmpRes = FetchFirstClausePropMatcher.Matcher.MatchCompound(((SqlSetQuery)_comp).FetchFirstClause.Value);
+					tmpRes = ResultOffsetPropMatcher.Matcher.MatchCompound(_comp.ResultOffset.Value);
 				}
-				else if (!((SqlSetQuery)_comp).FetchFirstClause.HasValue && !FetchFirstClausePropMatcher.Specified)
+				else if (!_comp.ResultOffset.HasValue && !ResultOffsetPropMatcher.Specified)
+				{
+					tmpRes = new MatchResult(true);
+				}
+				else
+				{
+					tmpRes = MatchResult.Fail;
+				}
+				if (!tmpRes.Success) return tmpRes;
+				_res = _res.Combine(tmpRes);
+
+				if (_comp.FetchFirstClause.HasValue && FetchFirstClausePropMatcher.Specified)
+				{
+					tmpRes = FetchFirstClausePropMatcher.Matcher.MatchCompound(_comp.FetchFirstClause.Value);
+				}
+				else if (!_comp.FetchFirstClause.HasValue && !FetchFirstClausePropMatcher.Specified)
 				{
 					tmpRes = new MatchResult(true);
 				}
@@ -494,11 +494,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						foreach(IMatchResult _currBs_lw35c7 in _doNotInlineVariableName1)
 						{
 							_currBs = _currBs_lw35c7;
-							if (((SqlSetQuery)_comp).OrderBy.HasValue && OrderByPropMatcher.Specified)
+							if (_comp.OrderBy.HasValue && OrderByPropMatcher.Specified)
 							{
-								_newBsCol = OrderByPropMatcher.Matcher.MultiMatchCompound(((SqlSetQuery)_comp).OrderBy.Value, _currBs, ctxt);
+								_newBsCol = OrderByPropMatcher.Matcher.MultiMatchCompound(_comp.OrderBy.Value, _currBs, ctxt);
 							}
-							else if (!((SqlSetQuery)_comp).OrderBy.HasValue && !OrderByPropMatcher.Specified)
+							else if (!_comp.OrderBy.HasValue && !OrderByPropMatcher.Specified)
 							{
 								_newBsCol = MatchResult.SingleElementSequence(_currBs);
 							}
@@ -509,11 +509,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
 							foreach(IMatchResult _currBs_dosvUO in _newBsCol)
 							{
 								_currBs = _currBs_dosvUO;
-								if (((SqlSetQuery)_comp).ResultOffset.HasValue && ResultOffsetPropMatcher.Specified)
+								if (_comp.ResultOffset.HasValue && ResultOffsetPropMatcher.Specified)
 								{
-									_newBsCol = ResultOffsetPropMatcher.Matcher.MultiMatchCompound(((SqlSetQuery)_comp).ResultOffset.Value, _currBs, ctxt);
+									_newBsCol = ResultOffsetPropMatcher.Matcher.MultiMatchCompound(_comp.ResultOffset.Value, _currBs, ctxt);
 								}
-								else if (!((SqlSetQuery)_comp).ResultOffset.HasValue && !ResultOffsetPropMatcher.Specified)
+								else if (!_comp.ResultOffset.HasValue && !ResultOffsetPropMatcher.Specified)
 								{
 									_newBsCol = MatchResult.SingleElementSequence(_currBs);
 								}
@@ -524,11 +524,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
 								foreach(IMatchResult _currBs_46BlzF in _newBsCol)
 								{
 									_currBs = _currBs_46BlzF;
-									if (((SqlSetQuery)_comp).FetchFirstClause.HasValue && FetchFirstClausePropMatcher.Specified)
+									if (_comp.FetchFirstClause.HasValue && FetchFirstClausePropMatcher.Specified)
 									{
-										_newBsCol = FetchFirstClausePropMatcher.Matcher.MultiMatchCompound(((SqlSetQuery)_comp).FetchFirstClause.Value, _currBs, ctxt);
+										_newBsCol = FetchFirstClausePropMatcher.Matcher.MultiMatchCompound(_comp.FetchFirstClause.Value, _currBs, ctxt);
 									}
-									else if (!((SqlSetQuery)_comp).FetchFirstClause.HasValue && !FetchFirstClausePropMatcher.Specified)
+									else if (!_comp.FetchFirstClause.HasValue && !FetchFirstClausePropMatcher.Specified)
 									{
 										_newBsCol = MatchResult.SingleElementSequence(_currBs);
 									}

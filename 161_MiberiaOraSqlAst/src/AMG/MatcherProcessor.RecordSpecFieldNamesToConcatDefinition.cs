@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						// The argument matchResult is read once, when this call is made.
 						// Reassigning it inside the loop does not change what this enumeration
 						// runs on.
-						foreach(var item2  in  ValuePropMatcher.Matcher.MultiMatchAtom((Atom) OraRecordSpecFieldNamesinst1.Value.Value1, matchResult, ctxt))
+						foreach(var item2  in  ValuePropMatcher.Matcher.MultiMatchAtom(OraRecordSpecFieldNamesinst1.Value.Value1, matchResult, ctxt))
 						{
 							{
 								matchResult = item2;
@@ -46,7 +46,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						}
 						break;
 						case 2:
-						foreach(var item4  in  ValuePropMatcher.Matcher.MultiMatchCompound((ICompound) OraRecordSpecFieldNamesinst1.Value.Value2, matchResult, ctxt))
+						foreach(var item4  in  ValuePropMatcher.Matcher.MultiMatchCompound(OraRecordSpecFieldNamesinst1.Value.Value2, matchResult, ctxt))
 						{
 							{
 								matchResult = item4;
@@ -123,7 +123,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				// Property "Ignore".
 				if(OraRecordSpecFirstFileinst1.Ignore.HasValue && IgnorePropMatcher.Specified)
 				{
-					subResult = IgnorePropMatcher.Matcher.MatchAtom((Atom) OraRecordSpecFirstFileinst1.Ignore.Value);
+					subResult = IgnorePropMatcher.Matcher.MatchAtom(OraRecordSpecFirstFileinst1.Ignore.Value);
 				}
 				else if(!OraRecordSpecFirstFileinst1.Ignore.HasValue && !IgnorePropMatcher.Specified)
 				{
@@ -168,7 +168,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				{
 					// Each binding set the inner matcher produces becomes one alternative result
 					// of this node.
-					foreach(IMatchResult subResult in IgnorePropMatcher.Matcher.MultiMatchAtom((Atom) OraRecordSpecFirstFileinst1.Ignore.Value, matchResult, ctxt))
+					foreach(IMatchResult subResult in IgnorePropMatcher.Matcher.MultiMatchAtom(OraRecordSpecFirstFileinst1.Ignore.Value, matchResult, ctxt))
 					{
         { 
 						matchResult = subResult;
@@ -246,7 +246,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				result = new MatchResult(true);
 				IMatchResult subResult;
 				// Property "Value".
-				subResult = ValuePropMatcher.MatchAtom((Atom) OraRecordSpecIoOptionsinst1.Value);
+				subResult = ValuePropMatcher.MatchAtom(OraRecordSpecIoOptionsinst1.Value);
 				if(!subResult.Success)
 				{
                                     return subResult;
@@ -273,7 +273,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 				var OraRecordSpecIoOptionsinst1 = (OraRecordSpecIoOptions)(compound);
    // Setting current bindings as local variable in order to update with bindings of the child properties of the object
-				foreach(IMatchResult subResult in ValuePropMatcher.MultiMatchAtom((Atom) OraRecordSpecIoOptionsinst1.Value, matchResult, ctxt))
+				foreach(IMatchResult subResult in ValuePropMatcher.MultiMatchAtom(OraRecordSpecIoOptionsinst1.Value, matchResult, ctxt))
 				{
      { 
 					matchResult = subResult;
@@ -333,7 +333,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				result = new MatchResult(true);
 				IMatchResult subResult;
 				// Property "Condition".
-				subResult = ConditionPropMatcher.MatchCompound((ICompound) OraRecordSpecLoadWheninst1.Condition);
+				subResult = ConditionPropMatcher.MatchCompound(OraRecordSpecLoadWheninst1.Condition);
 				if(!subResult.Success)
 				{
                                     return subResult;
@@ -360,7 +360,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 				var OraRecordSpecLoadWheninst1 = (OraRecordSpecLoadWhen)(compound);
    // Setting current bindings as local variable in order to update with bindings of the child properties of the object
-				foreach(IMatchResult subResult in ConditionPropMatcher.MultiMatchCompound((ICompound) OraRecordSpecLoadWheninst1.Condition, matchResult, ctxt))
+				foreach(IMatchResult subResult in ConditionPropMatcher.MultiMatchCompound(OraRecordSpecLoadWheninst1.Condition, matchResult, ctxt))
 				{
      { 
 					matchResult = subResult;
@@ -420,7 +420,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				result = new MatchResult(true);
 				IMatchResult subResult;
 				// Property "Items".
-				subResult = ItemsPropMatcher.Match(0, (ISequence<OraRecordSpecItem>) OraRecordSpecOptioninst1.Items);
+				subResult = ItemsPropMatcher.Match(0, OraRecordSpecOptioninst1.Items);
 				if(!subResult.Success)
 				{
                                     return subResult;
@@ -447,7 +447,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 				var OraRecordSpecOptioninst1 = (OraRecordSpecOption)(compound);
    // Setting current bindings as local variable in order to update with bindings of the child properties of the object
-				foreach(IMatchResult subResult in ItemsPropMatcher.MultiMatch(0, (ISequence<OraRecordSpecItem>) OraRecordSpecOptioninst1.Items, matchResult, ctxt))
+				foreach(IMatchResult subResult in ItemsPropMatcher.MultiMatch(0, OraRecordSpecOptioninst1.Items, matchResult, ctxt))
 				{
      { 
 					matchResult = subResult;
@@ -514,7 +514,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				// Property "Directory".
 				if(OraRecordSpecPreprocessorinst1.Directory.HasValue && DirectoryPropMatcher.Specified)
 				{
-					subResult = DirectoryPropMatcher.Matcher.MatchCompound((ICompound) OraRecordSpecPreprocessorinst1.Directory.Value);
+					subResult = DirectoryPropMatcher.Matcher.MatchCompound(OraRecordSpecPreprocessorinst1.Directory.Value);
 				}
 				else if(!OraRecordSpecPreprocessorinst1.Directory.HasValue && !DirectoryPropMatcher.Specified)
 				{
@@ -531,7 +531,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				}
 				result = result.Combine(subResult);
 				// Property "Name".
-				subResult = NamePropMatcher.MatchAtom((Atom) OraRecordSpecPreprocessorinst1.Name);
+				subResult = NamePropMatcher.MatchAtom(OraRecordSpecPreprocessorinst1.Name);
 				if(!subResult.Success)
 				{
                                     return subResult;
@@ -563,13 +563,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					// Matching is nested. For each Directory binding set, every Name binding set
 					// built on it is yielded. For example, 2 Directory results times 3 Name
 					// results give 6 results.
-					foreach(IMatchResult subResult in DirectoryPropMatcher.Matcher.MultiMatchCompound((ICompound) OraRecordSpecPreprocessorinst1.Directory.Value, matchResult, ctxt))
+					foreach(IMatchResult subResult in DirectoryPropMatcher.Matcher.MultiMatchCompound(OraRecordSpecPreprocessorinst1.Directory.Value, matchResult, ctxt))
 					{
 						// matchResult is reset from the outer result on every outer pass. This
 						// way, Name bindings from an earlier pass never carry into the next
 						// Directory alternative.
 						matchResult = subResult;
-						foreach(IMatchResult subResult2 in NamePropMatcher.MultiMatchAtom((Atom) OraRecordSpecPreprocessorinst1.Name, matchResult, ctxt))
+						foreach(IMatchResult subResult2 in NamePropMatcher.MultiMatchAtom(OraRecordSpecPreprocessorinst1.Name, matchResult, ctxt))
 						{
         { 
 							matchResult = subResult2;
@@ -584,7 +584,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					foreach(IMatchResult subResult in MatchResult.SingleElementSequence(matchResult))
 					{
 						matchResult = subResult;
-						foreach(IMatchResult subResult2 in NamePropMatcher.MultiMatchAtom((Atom) OraRecordSpecPreprocessorinst1.Name, matchResult, ctxt))
+						foreach(IMatchResult subResult2 in NamePropMatcher.MultiMatchAtom(OraRecordSpecPreprocessorinst1.Name, matchResult, ctxt))
 						{
         { 
 							matchResult = subResult2;
@@ -659,7 +659,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				result = new MatchResult(true);
 				IMatchResult subResult;
 				// Property "Value".
-				subResult = ValuePropMatcher.MatchAtom((Atom) OraRecordSpecStringSizeinst1.Value);
+				subResult = ValuePropMatcher.MatchAtom(OraRecordSpecStringSizeinst1.Value);
 				if(!subResult.Success)
 				{
                                     return subResult;
@@ -686,7 +686,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 				var OraRecordSpecStringSizeinst1 = (OraRecordSpecStringSize)(compound);
    // Setting current bindings as local variable in order to update with bindings of the child properties of the object
-				foreach(IMatchResult subResult in ValuePropMatcher.MultiMatchAtom((Atom) OraRecordSpecStringSizeinst1.Value, matchResult, ctxt))
+				foreach(IMatchResult subResult in ValuePropMatcher.MultiMatchAtom(OraRecordSpecStringSizeinst1.Value, matchResult, ctxt))
 				{
      { 
 					matchResult = subResult;
@@ -747,7 +747,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				result = new MatchResult(true);
 				IMatchResult subResult;
 				// Property "Keyword".
-				subResult = KeywordPropMatcher.MatchAtom((Atom) OraRecoredSpecByteorderinst1.Keyword);
+				subResult = KeywordPropMatcher.MatchAtom(OraRecoredSpecByteorderinst1.Keyword);
 				if(!subResult.Success)
 				{
                                     return subResult;
@@ -774,7 +774,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 				var OraRecoredSpecByteorderinst1 = (OraRecoredSpecByteorder)(compound);
    // Setting current bindings as local variable in order to update with bindings of the child properties of the object
-				foreach(IMatchResult subResult in KeywordPropMatcher.MultiMatchAtom((Atom) OraRecoredSpecByteorderinst1.Keyword, matchResult, ctxt))
+				foreach(IMatchResult subResult in KeywordPropMatcher.MultiMatchAtom(OraRecoredSpecByteorderinst1.Keyword, matchResult, ctxt))
 				{
      { 
 					matchResult = subResult;
@@ -834,7 +834,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				result = new MatchResult(true);
 				IMatchResult subResult;
 				// Property "BlobOrClob".
-				subResult = BlobOrClobPropMatcher.MatchAtom((Atom) OraBlobClobClauseinst1.BlobOrClob);
+				subResult = BlobOrClobPropMatcher.MatchAtom(OraBlobClobClauseinst1.BlobOrClob);
 				if(!subResult.Success)
 				{
                                     return subResult;
@@ -861,7 +861,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 				var OraBlobClobClauseinst1 = (OraBlobClobClause)(compound);
    // Setting current bindings as local variable in order to update with bindings of the child properties of the object
-				foreach(IMatchResult subResult in BlobOrClobPropMatcher.MultiMatchAtom((Atom) OraBlobClobClauseinst1.BlobOrClob, matchResult, ctxt))
+				foreach(IMatchResult subResult in BlobOrClobPropMatcher.MultiMatchAtom(OraBlobClobClauseinst1.BlobOrClob, matchResult, ctxt))
 				{
      { 
 					matchResult = subResult;
@@ -921,7 +921,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				result = new MatchResult(true);
 				IMatchResult subResult;
 				// Property "CharacterSetClause".
-				subResult = CharacterSetClausePropMatcher.MatchCompound((ICompound) OraCharacterSetClauseinst1.CharacterSetClause);
+				subResult = CharacterSetClausePropMatcher.MatchCompound(OraCharacterSetClauseinst1.CharacterSetClause);
 				if(!subResult.Success)
 				{
                                     return subResult;
@@ -948,7 +948,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 				var OraCharacterSetClauseinst1 = (OraCharacterSetClause)(compound);
    // Setting current bindings as local variable in order to update with bindings of the child properties of the object
-				foreach(IMatchResult subResult in CharacterSetClausePropMatcher.MultiMatchCompound((ICompound) OraCharacterSetClauseinst1.CharacterSetClause, matchResult, ctxt))
+				foreach(IMatchResult subResult in CharacterSetClausePropMatcher.MultiMatchCompound(OraCharacterSetClauseinst1.CharacterSetClause, matchResult, ctxt))
 				{
      { 
 					matchResult = subResult;
@@ -1008,7 +1008,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				result = new MatchResult(true);
 				IMatchResult subResult;
 				// Property "TransformDescription".
-				subResult = TransformDescriptionPropMatcher.Match(0, (ISequence<OraLoaderTransform>) OraColumnTransformsClauseinst1.TransformDescription);
+				subResult = TransformDescriptionPropMatcher.Match(0, OraColumnTransformsClauseinst1.TransformDescription);
 				if(!subResult.Success)
 				{
                                     return subResult;
@@ -1035,7 +1035,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 				var OraColumnTransformsClauseinst1 = (OraColumnTransformsClause)(compound);
    // Setting current bindings as local variable in order to update with bindings of the child properties of the object
-				foreach(IMatchResult subResult in TransformDescriptionPropMatcher.MultiMatch(0, (ISequence<OraLoaderTransform>) OraColumnTransformsClauseinst1.TransformDescription, matchResult, ctxt))
+				foreach(IMatchResult subResult in TransformDescriptionPropMatcher.MultiMatch(0, OraColumnTransformsClauseinst1.TransformDescription, matchResult, ctxt))
 				{
      { 
 					matchResult = subResult;
@@ -1095,7 +1095,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				result = new MatchResult(true);
 				IMatchResult subResult;
 				// Property "FieldOrConstantSequence".
-				subResult = FieldOrConstantSequencePropMatcher.Match(0, (ISequence<OraFieldOrConstantDefinition>) OraConcatDefinitioninst1.FieldOrConstantSequence);
+				subResult = FieldOrConstantSequencePropMatcher.Match(0, OraConcatDefinitioninst1.FieldOrConstantSequence);
 				if(!subResult.Success)
 				{
                                     return subResult;
@@ -1122,7 +1122,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 				var OraConcatDefinitioninst1 = (OraConcatDefinition)(compound);
    // Setting current bindings as local variable in order to update with bindings of the child properties of the object
-				foreach(IMatchResult subResult in FieldOrConstantSequencePropMatcher.MultiMatch(0, (ISequence<OraFieldOrConstantDefinition>) OraConcatDefinitioninst1.FieldOrConstantSequence, matchResult, ctxt))
+				foreach(IMatchResult subResult in FieldOrConstantSequencePropMatcher.MultiMatch(0, OraConcatDefinitioninst1.FieldOrConstantSequence, matchResult, ctxt))
 				{
      { 
 					matchResult = subResult;

@@ -271,7 +271,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = mr.Combine(matched);
                     if ((element.RollbackSegmentName.HasValue && this.RollbackSegmentNamePropMatcher.Specified))
                     {
-                        matched = this.RollbackSegmentNamePropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)element.RollbackSegmentName.Value);
+                        matched = this.RollbackSegmentNamePropMatcher.Matcher.MatchCompound(element.RollbackSegmentName.Value);
                     }
                     else if (!element.RollbackSegmentName.HasValue && !this.RollbackSegmentNamePropMatcher.Specified)
                     {
@@ -520,7 +520,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if (compound is Miberia.Ora.Sql.Ast.OraMaterializedViewColumnAlias)
                 {
                     var element = (Miberia.Ora.Sql.Ast.OraMaterializedViewColumnAlias)compound;
-                    foreach (var aliasResult in this.ColumnAliasPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)element.ColumnAlias, intermediateResult, ctxt))
+                    foreach (var aliasResult in this.ColumnAliasPropMatcher.MultiMatchCompound(element.ColumnAlias, intermediateResult, ctxt))
                     {
                         System.Collections.Generic.IEnumerable<IMatchResult> encryptResults;
                         // Each encrypt search must start from this alias candidate's bindings, not
@@ -528,7 +528,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         intermediateResult = aliasResult;
                         if ((element.Encrypt.HasValue && this.EncryptPropMatcher.Specified))
                         {
-                            encryptResults = this.EncryptPropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)element.Encrypt.Value, intermediateResult, ctxt);
+                            encryptResults = this.EncryptPropMatcher.Matcher.MultiMatchCompound(element.Encrypt.Value, intermediateResult, ctxt);
                         }
                         else
                         {
@@ -752,11 +752,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                     	if (element.UsingIndexOrUsingNoIndex.Kind == 1)
                     	{
-                            matched = this.UsingIndexOrUsingNoIndexPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)element.UsingIndexOrUsingNoIndex.Value1);
+                            matched = this.UsingIndexOrUsingNoIndexPropMatcher.Matcher.MatchCompound(element.UsingIndexOrUsingNoIndex.Value1);
                     	}
                     	else if (element.UsingIndexOrUsingNoIndex.Kind == 2)
                     	{
-                            matched = this.UsingIndexOrUsingNoIndexPropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)element.UsingIndexOrUsingNoIndex.Value2);
+                            matched = this.UsingIndexOrUsingNoIndexPropMatcher.Matcher.MatchCompound(element.UsingIndexOrUsingNoIndex.Value2);
                     	}
                         else
                             matched = MatchResult.Fail;

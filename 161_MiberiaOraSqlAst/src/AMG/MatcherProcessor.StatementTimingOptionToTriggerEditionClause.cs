@@ -101,7 +101,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           IMatchResult resPartial;
           
           resPartial = this.ActionTimePropMatcher.MatchCompound(
-            (ICompound)asOraTimingPoint.ActionTime);
+            asOraTimingPoint.ActionTime);
           if(!resPartial.Success)
           {
             return resPartial;
@@ -111,7 +111,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           }
           
           resPartial = this.TimingOptionPropMatcher.MatchCompound(
-            (ICompound)asOraTimingPoint.TimingOption);
+            asOraTimingPoint.TimingOption);
           if(!resPartial.Success)
           {
             return resPartial;
@@ -147,12 +147,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
           
           foreach(var currBsPropActionTime in
             this.ActionTimePropMatcher.MultiMatchCompound(
-              (ICompound)asOraTimingPoint.ActionTime, currBsSpecific, ctxt))
+              asOraTimingPoint.ActionTime, currBsSpecific, ctxt))
           {
             currBsSpecific = currBsPropActionTime;
             foreach(var currBsPropTimingOption in
               this.TimingOptionPropMatcher.MultiMatchCompound(
-                (ICompound)asOraTimingPoint.TimingOption, currBsSpecific, ctxt))
+                asOraTimingPoint.TimingOption, currBsSpecific, ctxt))
             {
               currBsSpecific = currBsPropTimingOption;
             
@@ -222,7 +222,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           IMatchResult resPartial;
           
           resPartial = this.TimingPoint1PropMatcher.MatchCompound(
-            (ICompound)asOraTimingPointSection.TimingPoint1);
+            asOraTimingPointSection.TimingPoint1);
           if(!resPartial.Success)
           {
             return resPartial;
@@ -234,7 +234,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           // Sequence matchers take a start index; 0 means the whole Statements sequence is matched
           // from its first element.
           resPartial = this.StatementsPropMatcher.Match(
-            0, (ISequence<ISqlStatement>)asOraTimingPointSection.Statements);
+            0, asOraTimingPointSection.Statements);
           if(!resPartial.Success)
           {
             return resPartial;
@@ -249,7 +249,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           if (asOraTimingPointSection.Exception.HasValue && this.ExceptionPropMatcher.Specified)
           {
               resPartial = this.ExceptionPropMatcher.Matcher.MatchCompound(
-                (ICompound)asOraTimingPointSection.Exception.Value);
+                asOraTimingPointSection.Exception.Value);
           }
           else if (!asOraTimingPointSection.Exception.HasValue && !this.ExceptionPropMatcher.Specified)
           {
@@ -269,7 +269,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           }
           
           resPartial = this.TimingPoint2PropMatcher.MatchCompound(
-            (ICompound)asOraTimingPointSection.TimingPoint2);
+            asOraTimingPointSection.TimingPoint2);
           if(!resPartial.Success)
           {
             return resPartial;
@@ -309,7 +309,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           // yielded.
           foreach(var currBsPropTimingPoint1 in
             this.TimingPoint1PropMatcher.MultiMatchCompound(
-              (ICompound)asOraTimingPointSection.TimingPoint1, currBsSpecific, ctxt))
+              asOraTimingPointSection.TimingPoint1, currBsSpecific, ctxt))
           {
             // currBsSpecific is reassigned on every outer iteration, so each inner enumeration
             // starts from the bindings of its own enclosing match rather than from a sibling
@@ -317,7 +317,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             currBsSpecific = currBsPropTimingPoint1;
             foreach(var currBsPropStatements in
               this.StatementsPropMatcher.MultiMatch(
-                0, (ISequence<ISqlStatement>)asOraTimingPointSection.Statements, currBsSpecific, ctxt))
+                0, asOraTimingPointSection.Statements, currBsSpecific, ctxt))
             {
               currBsSpecific = currBsPropStatements;
             
@@ -329,7 +329,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
               {
                   optionalExceptionMultiMatches = 
                     this.ExceptionPropMatcher.Matcher.MultiMatchCompound(
-                      (ICompound)asOraTimingPointSection.Exception.Value,
+                      asOraTimingPointSection.Exception.Value,
                        currBsSpecific,
                        ctxt);
               }
@@ -354,7 +354,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 currBsSpecific = currBsOptExceptionPossibleMatch;
                 foreach(var currBsPropTimingPoint2 in
                   this.TimingPoint2PropMatcher.MultiMatchCompound(
-                    (ICompound)asOraTimingPointSection.TimingPoint2, currBsSpecific, ctxt))
+                    asOraTimingPointSection.TimingPoint2, currBsSpecific, ctxt))
                 {
                   currBsSpecific = currBsPropTimingPoint2;
                 
@@ -424,7 +424,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           // ReferencingOption is an atom and AsClause a compound, so each uses the matcher entry
           // point for its own kind.
           resPartial = this.ReferencingOptionPropMatcher.MatchAtom(
-            (Atom)asOraTransitionTableOrVariable.ReferencingOption);
+            asOraTransitionTableOrVariable.ReferencingOption);
           if(!resPartial.Success)
           {
             return resPartial;
@@ -434,7 +434,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           }
           
           resPartial = this.AsClausePropMatcher.MatchCompound(
-            (ICompound)asOraTransitionTableOrVariable.AsClause);
+            asOraTransitionTableOrVariable.AsClause);
           if(!resPartial.Success)
           {
             return resPartial;
@@ -470,12 +470,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
           
           foreach(var currBsPropReferencingOption in
             this.ReferencingOptionPropMatcher.MultiMatchAtom(
-              (Atom)asOraTransitionTableOrVariable.ReferencingOption, currBsSpecific, ctxt))
+              asOraTransitionTableOrVariable.ReferencingOption, currBsSpecific, ctxt))
           {
             currBsSpecific = currBsPropReferencingOption;
             foreach(var currBsPropAsClause in
               this.AsClausePropMatcher.MultiMatchCompound(
-                (ICompound)asOraTransitionTableOrVariable.AsClause, currBsSpecific, ctxt))
+                asOraTransitionTableOrVariable.AsClause, currBsSpecific, ctxt))
             {
               currBsSpecific = currBsPropAsClause;
             
@@ -553,7 +553,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           if (asOraTriggerAction.ForEach.HasValue && this.ForEachPropMatcher.Specified)
           {
               resPartial = this.ForEachPropMatcher.Matcher.MatchCompound(
-                (ICompound)asOraTriggerAction.ForEach.Value);
+                asOraTriggerAction.ForEach.Value);
           }
           else if (!asOraTriggerAction.ForEach.HasValue && !this.ForEachPropMatcher.Specified)
           {
@@ -575,7 +575,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           if (asOraTriggerAction.EditionClause.HasValue && this.EditionClausePropMatcher.Specified)
           {
               resPartial = this.EditionClausePropMatcher.Matcher.MatchCompound(
-                (ICompound)asOraTriggerAction.EditionClause.Value);
+                asOraTriggerAction.EditionClause.Value);
           }
           else if (!asOraTriggerAction.EditionClause.HasValue && !this.EditionClausePropMatcher.Specified)
           {
@@ -597,7 +597,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           if (asOraTriggerAction.OrderingClause.HasValue && this.OrderingClausePropMatcher.Specified)
           {
               resPartial = this.OrderingClausePropMatcher.Matcher.MatchCompound(
-                (ICompound)asOraTriggerAction.OrderingClause.Value);
+                asOraTriggerAction.OrderingClause.Value);
           }
           else if (!asOraTriggerAction.OrderingClause.HasValue && !this.OrderingClausePropMatcher.Specified)
           {
@@ -621,7 +621,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
               // EnableDisable holds an atom rather than a compound, so it goes through MatchAtom;
               // the other optional parts are compounds.
               resPartial = this.EnableDisablePropMatcher.Matcher.MatchAtom(
-                (Atom)asOraTriggerAction.EnableDisable.Value);
+                asOraTriggerAction.EnableDisable.Value);
           }
           else if (!asOraTriggerAction.EnableDisable.HasValue && !this.EnableDisablePropMatcher.Specified)
           {
@@ -643,7 +643,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           if (asOraTriggerAction.WhenClause.HasValue && this.WhenClausePropMatcher.Specified)
           {
               resPartial = this.WhenClausePropMatcher.Matcher.MatchCompound(
-                (ICompound)asOraTriggerAction.WhenClause.Value);
+                asOraTriggerAction.WhenClause.Value);
           }
           else if (!asOraTriggerAction.WhenClause.HasValue && !this.WhenClausePropMatcher.Specified)
           {
@@ -663,7 +663,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           }
           
           resPartial = this.TriggeredStatementPropMatcher.MatchCompound(
-            (ICompound)asOraTriggerAction.TriggeredStatement);
+            asOraTriggerAction.TriggeredStatement);
           if(!resPartial.Success)
           {
             return resPartial;
@@ -705,7 +705,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           {
               optionalForEachMultiMatches = 
                 this.ForEachPropMatcher.Matcher.MultiMatchCompound(
-                  (ICompound)asOraTriggerAction.ForEach.Value,
+                  asOraTriggerAction.ForEach.Value,
                    currBsSpecific,
                    ctxt);
           }
@@ -729,7 +729,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             {
                 optionalEditionClauseMultiMatches = 
                   this.EditionClausePropMatcher.Matcher.MultiMatchCompound(
-                    (ICompound)asOraTriggerAction.EditionClause.Value,
+                    asOraTriggerAction.EditionClause.Value,
                      currBsSpecific,
                      ctxt);
             }
@@ -751,7 +751,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
               {
                   optionalOrderingClauseMultiMatches = 
                     this.OrderingClausePropMatcher.Matcher.MultiMatchCompound(
-                      (ICompound)asOraTriggerAction.OrderingClause.Value,
+                      asOraTriggerAction.OrderingClause.Value,
                        currBsSpecific,
                        ctxt);
               }
@@ -773,7 +773,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 {
                     optionalEnableDisableMultiMatches = 
                       this.EnableDisablePropMatcher.Matcher.MultiMatchAtom(
-                        (Atom)asOraTriggerAction.EnableDisable.Value,
+                        asOraTriggerAction.EnableDisable.Value,
                          currBsSpecific,
                          ctxt);
                 }
@@ -796,7 +796,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                   {
                       optionalWhenClauseMultiMatches = 
                         this.WhenClausePropMatcher.Matcher.MultiMatchCompound(
-                          (ICompound)asOraTriggerAction.WhenClause.Value,
+                          asOraTriggerAction.WhenClause.Value,
                            currBsSpecific,
                            ctxt);
                   }
@@ -815,7 +815,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     currBsSpecific = currBsOptWhenClausePossibleMatch;
                     foreach(var currBsPropTriggeredStatement in
                       this.TriggeredStatementPropMatcher.MultiMatchCompound(
-                        (ICompound)asOraTriggerAction.TriggeredStatement, currBsSpecific, ctxt))
+                        asOraTriggerAction.TriggeredStatement, currBsSpecific, ctxt))
                     {
                       currBsSpecific = currBsPropTriggeredStatement;
                     
@@ -894,7 +894,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           // The labels are matched as a sequence starting at index 0, so the pattern must account
           // for every label.
           resPartial = this.LabelsPropMatcher.Match(
-            0, (ISequence<SqlLabelTagged>)asOraTriggeredBlockStatement.Labels);
+            0, asOraTriggeredBlockStatement.Labels);
           if(!resPartial.Success)
           {
             return resPartial;
@@ -904,7 +904,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           }
           
           resPartial = this.PlSqlBlockPropMatcher.MatchCompound(
-            (ICompound)asOraTriggeredBlockStatement.PlSqlBlock);
+            asOraTriggeredBlockStatement.PlSqlBlock);
           if(!resPartial.Success)
           {
             return resPartial;
@@ -939,12 +939,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
           
           foreach(var currBsPropLabels in
             this.LabelsPropMatcher.MultiMatch(
-              0, (ISequence<SqlLabelTagged>)asOraTriggeredBlockStatement.Labels, currBsSpecific, ctxt))
+              0, asOraTriggeredBlockStatement.Labels, currBsSpecific, ctxt))
           {
             currBsSpecific = currBsPropLabels;
             foreach(var currBsPropPlSqlBlock in
               this.PlSqlBlockPropMatcher.MultiMatchCompound(
-                (ICompound)asOraTriggeredBlockStatement.PlSqlBlock, currBsSpecific, ctxt))
+                asOraTriggeredBlockStatement.PlSqlBlock, currBsSpecific, ctxt))
             {
               currBsSpecific = currBsPropPlSqlBlock;
             
@@ -1002,7 +1002,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
           IMatchResult resPartial;
           
           resPartial = this.ForwardReversePropMatcher.MatchAtom(
-            (Atom)asOraTriggerEditionClause.ForwardReverse);
+            asOraTriggerEditionClause.ForwardReverse);
           if(!resPartial.Success)
           {
             return resPartial;

@@ -22,7 +22,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // ForwardReverse is an atom, so it is matched through MultiMatchAtom. Every
                     // binding set the property matcher produces is passed straight through
                     // unchanged.
-                    foreach (var match1 in ForwardReversePropMatcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)(q.ForwardReverse), currBs1, ctxt))
+                    foreach (var match1 in ForwardReversePropMatcher.MultiMatchAtom(q.ForwardReverse, currBs1, ctxt))
                     {
                         currBs1 = match1;
                         yield return currBs1;
@@ -76,7 +76,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Starts from an empty successful result. Each property's bindings are folded
                     // into it with Combine.
                     var result = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
-                    var matchRes = NestedTableClausePropMatcher.MatchCompound((global::Zenletia.Common.AST.ICompound)(q.NestedTableClause));
+                    var matchRes = NestedTableClausePropMatcher.MatchCompound(q.NestedTableClause);
                     // The first failing property stops the match. Its own failure result is
                     // returned rather than MatchResult.Fail, so the caller sees what that
                     // sub-matcher reported.
@@ -87,7 +87,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(matchRes);
                     // TableOrViewName is only checked once NestedTableClause has succeeded. The
                     // properties are tried in declaration order.
-                    matchRes = TableOrViewNamePropMatcher.MatchCompound((global::Zenletia.Common.AST.ICompound)(q.TableOrViewName));
+                    matchRes = TableOrViewNamePropMatcher.MatchCompound(q.TableOrViewName);
                     if (!matchRes.Success)
                     {
                         return matchRes;
@@ -110,13 +110,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // The inner MultiMatchCompound is called again for every outer result. This
                     // lets the TableOrViewName matcher see, and stay consistent with, bindings
                     // made while matching NestedTableClause.
-                    foreach (var match1 in NestedTableClausePropMatcher.MultiMatchCompound((global::Zenletia.Common.AST.ICompound)(q.NestedTableClause), match, ctxt))
+                    foreach (var match1 in NestedTableClausePropMatcher.MultiMatchCompound(q.NestedTableClause, match, ctxt))
                     {
                         // Reassigning match here resets it from whatever the previous inner loop
                         // left behind. Each inner enumeration therefore starts from this outer
                         // result.
                         match = match1;
-                        foreach (var match2 in TableOrViewNamePropMatcher.MultiMatchCompound((global::Zenletia.Common.AST.ICompound)(q.TableOrViewName), match, ctxt))
+                        foreach (var match2 in TableOrViewNamePropMatcher.MultiMatchCompound(q.TableOrViewName, match, ctxt))
                         {
                             match = match2;
                             yield return match;
@@ -171,7 +171,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // succeeds with no bindings. If only one side is present, it fails. So an
                     // unspecified option never matches a present value, and a specified one never
                     // matches an absent value.
-                    var matchRes = ((q.Pluggable.HasValue && PluggablePropMatcher.Specified)) ? PluggablePropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)(q.Pluggable.Value)) : ((!q.Pluggable.HasValue && !PluggablePropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
+                    var matchRes = ((q.Pluggable.HasValue && PluggablePropMatcher.Specified)) ? PluggablePropMatcher.Matcher.MatchAtom(q.Pluggable.Value) : ((!q.Pluggable.HasValue && !PluggablePropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!matchRes.Success)
                     {
                         return matchRes;
@@ -192,7 +192,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // gives the inner matcher's results. Absent on both sides gives exactly one
                     // result, currBs unchanged. A mismatch gives an empty sequence, so no results
                     // are produced.
-                    var opt1 = ((q.Pluggable.HasValue && PluggablePropMatcher.Specified)) ? PluggablePropMatcher.Matcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)(q.Pluggable.Value), match, ctxt) : ((!q.Pluggable.HasValue && !PluggablePropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
+                    var opt1 = ((q.Pluggable.HasValue && PluggablePropMatcher.Specified)) ? PluggablePropMatcher.Matcher.MultiMatchAtom(q.Pluggable.Value, match, ctxt) : ((!q.Pluggable.HasValue && !PluggablePropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
                     foreach (var match1 in opt1)
                     {
                         match = match1;
@@ -240,7 +240,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var result = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // The atom property uses MatchAtom and the list uses MatchCompound. Swapping
                     // either call would send the node to the wrong overload.
-                    var matchRes = FollowsPrecedesPropMatcher.MatchAtom((global::Zenletia.Common.AST.Atom)(q.FollowsPrecedes));
+                    var matchRes = FollowsPrecedesPropMatcher.MatchAtom(q.FollowsPrecedes);
                     if (!matchRes.Success)
                     {
                         return matchRes;
@@ -248,7 +248,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(matchRes);
                     // TriggerNameList is only matched after FollowsPrecedes has succeeded. A
                     // failure on either property returns that sub-matcher's failure.
-                    matchRes = TriggerNameListPropMatcher.MatchCompound((global::Zenletia.Common.AST.ICompound)(q.TriggerNameList));
+                    matchRes = TriggerNameListPropMatcher.MatchCompound(q.TriggerNameList);
                     if (!matchRes.Success)
                     {
                         return matchRes;
@@ -267,10 +267,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // The results are the cross product of the FollowsPrecedes matches and the
                     // TriggerNameList matches. The bindings from the first are threaded into the
                     // second.
-                    foreach (var match1 in FollowsPrecedesPropMatcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)(q.FollowsPrecedes), match, ctxt))
+                    foreach (var match1 in FollowsPrecedesPropMatcher.MultiMatchAtom(q.FollowsPrecedes, match, ctxt))
                     {
                         match = match1;
-                        foreach (var match2 in TriggerNameListPropMatcher.MultiMatchCompound((global::Zenletia.Common.AST.ICompound)(q.TriggerNameList), match, ctxt))
+                        foreach (var match2 in TriggerNameListPropMatcher.MultiMatchCompound(q.TriggerNameList, match, ctxt))
                         {
                             match = match2;
                             yield return match;
@@ -339,20 +339,20 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // sides have a value and the inner matcher accepts it, and it succeeds
                     // trivially when both are absent. Presence on only one side fails the whole
                     // match.
-                    var matchRes = ((q.Final.HasValue && FinalPropMatcher.Specified)) ? FinalPropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)(q.Final.Value)) : ((!q.Final.HasValue && !FinalPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
+                    var matchRes = ((q.Final.HasValue && FinalPropMatcher.Specified)) ? FinalPropMatcher.Matcher.MatchAtom(q.Final.Value) : ((!q.Final.HasValue && !FinalPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!matchRes.Success)
                     {
                         return matchRes;
                     }
                     result = result.Combine(matchRes);
-                    matchRes = ((q.Instantiable.HasValue && InstantiablePropMatcher.Specified)) ? InstantiablePropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)(q.Instantiable.Value)) : ((!q.Instantiable.HasValue && !InstantiablePropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
+                    matchRes = ((q.Instantiable.HasValue && InstantiablePropMatcher.Specified)) ? InstantiablePropMatcher.Matcher.MatchAtom(q.Instantiable.Value) : ((!q.Instantiable.HasValue && !InstantiablePropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!matchRes.Success)
                     {
                         return matchRes;
                     }
                     result = result.Combine(matchRes);
                     // DataType has no option wrapper, so its matcher is always consulted.
-                    matchRes = DataTypePropMatcher.MatchCompound((global::Zenletia.Common.AST.ICompound)(q.DataType));
+                    matchRes = DataTypePropMatcher.MatchCompound(q.DataType);
                     if (!matchRes.Success)
                     {
                         return matchRes;
@@ -360,19 +360,19 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(matchRes);
                     // OutDefinition and Body are compound values, so they use MatchCompound.
                     // Final, Instantiable and IsAs are atoms and use MatchAtom.
-                    matchRes = ((q.OutDefinition.HasValue && OutDefinitionPropMatcher.Specified)) ? OutDefinitionPropMatcher.Matcher.MatchCompound((global::Zenletia.Common.AST.ICompound)(q.OutDefinition.Value)) : ((!q.OutDefinition.HasValue && !OutDefinitionPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
+                    matchRes = ((q.OutDefinition.HasValue && OutDefinitionPropMatcher.Specified)) ? OutDefinitionPropMatcher.Matcher.MatchCompound(q.OutDefinition.Value) : ((!q.OutDefinition.HasValue && !OutDefinitionPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!matchRes.Success)
                     {
                         return matchRes;
                     }
                     result = result.Combine(matchRes);
-                    matchRes = ((q.IsAs.HasValue && IsAsPropMatcher.Specified)) ? IsAsPropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)(q.IsAs.Value)) : ((!q.IsAs.HasValue && !IsAsPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
+                    matchRes = ((q.IsAs.HasValue && IsAsPropMatcher.Specified)) ? IsAsPropMatcher.Matcher.MatchAtom(q.IsAs.Value) : ((!q.IsAs.HasValue && !IsAsPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!matchRes.Success)
                     {
                         return matchRes;
                     }
                     result = result.Combine(matchRes);
-                    matchRes = ((q.Body.HasValue && BodyPropMatcher.Specified)) ? BodyPropMatcher.Matcher.MatchCompound((global::Zenletia.Common.AST.ICompound)(q.Body.Value)) : ((!q.Body.HasValue && !BodyPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
+                    matchRes = ((q.Body.HasValue && BodyPropMatcher.Specified)) ? BodyPropMatcher.Matcher.MatchCompound(q.Body.Value) : ((!q.Body.HasValue && !BodyPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!matchRes.Success)
                     {
                         return matchRes;
@@ -396,35 +396,35 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 {
                     // For an optional property, a mismatch in presence gives an empty sequence.
                     // That skips every deeper level for this branch.
-                    var opt1 = ((q.Final.HasValue && FinalPropMatcher.Specified)) ? FinalPropMatcher.Matcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)(q.Final.Value), match, ctxt) : ((!q.Final.HasValue && !FinalPropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
+                    var opt1 = ((q.Final.HasValue && FinalPropMatcher.Specified)) ? FinalPropMatcher.Matcher.MultiMatchAtom(q.Final.Value, match, ctxt) : ((!q.Final.HasValue && !FinalPropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
                     foreach (var match1 in opt1)
                     {
                         match = match1;
                         // opt2 is rebuilt inside the loop for each result of opt1, so it starts
                         // from that result's bindings.
-                        var opt2 = ((q.Instantiable.HasValue && InstantiablePropMatcher.Specified)) ? InstantiablePropMatcher.Matcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)(q.Instantiable.Value), match, ctxt) : ((!q.Instantiable.HasValue && !InstantiablePropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
+                        var opt2 = ((q.Instantiable.HasValue && InstantiablePropMatcher.Specified)) ? InstantiablePropMatcher.Matcher.MultiMatchAtom(q.Instantiable.Value, match, ctxt) : ((!q.Instantiable.HasValue && !InstantiablePropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
                         foreach (var match2 in opt2)
                         {
                             match = match2;
                             // DataType is required and is always matched through
                             // MultiMatchCompound at this level.
-                            foreach (var match3 in DataTypePropMatcher.MultiMatchCompound((global::Zenletia.Common.AST.ICompound)(q.DataType), match, ctxt))
+                            foreach (var match3 in DataTypePropMatcher.MultiMatchCompound(q.DataType, match, ctxt))
                             {
                                 match = match3;
                                 // If OutDefinition is absent on both sides, a single-element
                                 // sequence carries the current bindings through unchanged to the
                                 // IsAs level.
-                                var opt3 = ((q.OutDefinition.HasValue && OutDefinitionPropMatcher.Specified)) ? OutDefinitionPropMatcher.Matcher.MultiMatchCompound((global::Zenletia.Common.AST.ICompound)(q.OutDefinition.Value), match, ctxt) : ((!q.OutDefinition.HasValue && !OutDefinitionPropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
+                                var opt3 = ((q.OutDefinition.HasValue && OutDefinitionPropMatcher.Specified)) ? OutDefinitionPropMatcher.Matcher.MultiMatchCompound(q.OutDefinition.Value, match, ctxt) : ((!q.OutDefinition.HasValue && !OutDefinitionPropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
                                 foreach (var match4 in opt3)
                                 {
                                     match = match4;
-                                    var opt4 = ((q.IsAs.HasValue && IsAsPropMatcher.Specified)) ? IsAsPropMatcher.Matcher.MultiMatchAtom((global::Zenletia.Common.AST.Atom)(q.IsAs.Value), match, ctxt) : ((!q.IsAs.HasValue && !IsAsPropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
+                                    var opt4 = ((q.IsAs.HasValue && IsAsPropMatcher.Specified)) ? IsAsPropMatcher.Matcher.MultiMatchAtom(q.IsAs.Value, match, ctxt) : ((!q.IsAs.HasValue && !IsAsPropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
                                     foreach (var match5 in opt4)
                                     {
                                         match = match5;
                                         // Body is the innermost level. Only complete results that
                                         // have passed all six properties are yielded.
-                                        var opt5 = ((q.Body.HasValue && BodyPropMatcher.Specified)) ? BodyPropMatcher.Matcher.MultiMatchCompound((global::Zenletia.Common.AST.ICompound)(q.Body.Value), match, ctxt) : ((!q.Body.HasValue && !BodyPropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
+                                        var opt5 = ((q.Body.HasValue && BodyPropMatcher.Specified)) ? BodyPropMatcher.Matcher.MultiMatchCompound(q.Body.Value, match, ctxt) : ((!q.Body.HasValue && !BodyPropMatcher.Specified)) ? global::Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(match) : global::System.Linq.Enumerable.Empty<global::Zenletia.Common.Tools.Matching.MatchResult>();
                                         foreach (var match6 in opt5)
                                         {
                                             match = match6;
@@ -526,19 +526,19 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Each optional property follows the same three-way rule. Both present means
                     // the inner matcher decides, both absent means success, and presence on only
                     // one side means failure.
-                    var matchRes = ((q.Self.HasValue && SelfPropMatcher.Specified)) ? SelfPropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)(q.Self.Value)) : ((!q.Self.HasValue && !SelfPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
+                    var matchRes = ((q.Self.HasValue && SelfPropMatcher.Specified)) ? SelfPropMatcher.Matcher.MatchAtom(q.Self.Value) : ((!q.Self.HasValue && !SelfPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!matchRes.Success)
                     {
                         return matchRes;
                     }
                     result = result.Combine(matchRes);
-                    matchRes = ((q.In.HasValue && InPropMatcher.Specified)) ? InPropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)(q.In.Value)) : ((!q.In.HasValue && !InPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
+                    matchRes = ((q.In.HasValue && InPropMatcher.Specified)) ? InPropMatcher.Matcher.MatchAtom(q.In.Value) : ((!q.In.HasValue && !InPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!matchRes.Success)
                     {
                         return matchRes;
                     }
                     result = result.Combine(matchRes);
-                    matchRes = ((q.Out.HasValue && OutPropMatcher.Specified)) ? OutPropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)(q.Out.Value)) : ((!q.Out.HasValue && !OutPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
+                    matchRes = ((q.Out.HasValue && OutPropMatcher.Specified)) ? OutPropMatcher.Matcher.MatchAtom(q.Out.Value) : ((!q.Out.HasValue && !OutPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!matchRes.Success)
                     {
                         return matchRes;
@@ -546,13 +546,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(matchRes);
                     // DataType here is optional and a compound, unlike the required DataType of
                     // OraConstructorSpec.
-                    matchRes = ((q.DataType.HasValue && DataTypePropMatcher.Specified)) ? DataTypePropMatcher.Matcher.MatchCompound((global::Zenletia.Common.AST.ICompound)(q.DataType.Value)) : ((!q.DataType.HasValue && !DataTypePropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
+                    matchRes = ((q.DataType.HasValue && DataTypePropMatcher.Specified)) ? DataTypePropMatcher.Matcher.MatchCompound(q.DataType.Value) : ((!q.DataType.HasValue && !DataTypePropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!matchRes.Success)
                     {
                         return matchRes;
                     }
                     result = result.Combine(matchRes);
-                    matchRes = ((q.Comma.HasValue && CommaPropMatcher.Specified)) ? CommaPropMatcher.Matcher.MatchAtom((global::Zenletia.Common.AST.Atom)(q.Comma.Value)) : ((!q.Comma.HasValue && !CommaPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
+                    matchRes = ((q.Comma.HasValue && CommaPropMatcher.Specified)) ? CommaPropMatcher.Matcher.MatchAtom(q.Comma.Value) : ((!q.Comma.HasValue && !CommaPropMatcher.Specified)) ? new global::Zenletia.Common.Tools.Matching.MatchResult(true) : global::Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!matchRes.Success)
                     {
                         return matchRes;
@@ -560,7 +560,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(matchRes);
                     // ParameterList is always matched, even when every optional property is
                     // absent.
-                    matchRes = ParameterListPropMatcher.MatchCompound((global::Zenletia.Common.AST.ICompound)(q.ParameterList));
+                    matchRes = ParameterListPropMatcher.MatchCompound(q.ParameterList);
                     if (!matchRes.Success)
                     {
                         return matchRes;

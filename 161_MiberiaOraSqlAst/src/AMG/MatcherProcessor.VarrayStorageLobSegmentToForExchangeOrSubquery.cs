@@ -26,7 +26,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				// any mix fails, so an unspecified pattern never accepts a value.
 				if (c.SecureOrBasicFile.HasValue && SecureOrBasicFilePropMatcher.Specified)
 				{
-					rs = SecureOrBasicFilePropMatcher.Matcher.MatchAtom((Atom)(c.SecureOrBasicFile.Value));
+					rs = SecureOrBasicFilePropMatcher.Matcher.MatchAtom(c.SecureOrBasicFile.Value);
 				}
 				else if (!c.SecureOrBasicFile.HasValue && !SecureOrBasicFilePropMatcher.Specified)
 				{
@@ -45,7 +45,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				ts = ts.Combine(rs);
 				if (c.LobSegnameOrLobParameters.HasValue && LobSegnameOrLobParametersPropMatcher.Specified)
 				{
-					rs = LobSegnameOrLobParametersPropMatcher.Matcher.MatchCompound((ICompound)(c.LobSegnameOrLobParameters.Value));
+					rs = LobSegnameOrLobParametersPropMatcher.Matcher.MatchCompound(c.LobSegnameOrLobParameters.Value);
 				}
 				else if (!c.LobSegnameOrLobParameters.HasValue && !LobSegnameOrLobParametersPropMatcher.Specified)
 				{
@@ -77,7 +77,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				OraVarrayStorageClause c = (OraVarrayStorageClause) compound;				IEnumerable<IMatchResult> ts;
 				if (c.SecureOrBasicFile.HasValue && SecureOrBasicFilePropMatcher.Specified)
 				{
-					ts = SecureOrBasicFilePropMatcher.Matcher.MultiMatchAtom((Atom)(c.SecureOrBasicFile.Value), bs, ctxt);
+					ts = SecureOrBasicFilePropMatcher.Matcher.MultiMatchAtom(c.SecureOrBasicFile.Value, bs, ctxt);
 				}
 				else if (!c.SecureOrBasicFile.HasValue && !SecureOrBasicFilePropMatcher.Specified)
 				{
@@ -95,7 +95,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					bs = rs;
 					if (c.LobSegnameOrLobParameters.HasValue && LobSegnameOrLobParametersPropMatcher.Specified)
 					{
-						us = LobSegnameOrLobParametersPropMatcher.Matcher.MultiMatchCompound((ICompound)(c.LobSegnameOrLobParameters.Value), bs, ctxt);
+						us = LobSegnameOrLobParametersPropMatcher.Matcher.MultiMatchCompound(c.LobSegnameOrLobParameters.Value, bs, ctxt);
 					}
 					else if (!c.LobSegnameOrLobParameters.HasValue && !LobSegnameOrLobParametersPropMatcher.Specified)
 					{
@@ -163,7 +163,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				IMatchResult rs;
 				if (c.SegmentName.HasValue && SegmentNamePropMatcher.Specified)
 				{
-					rs = SegmentNamePropMatcher.Matcher.MatchCompound((ICompound)(c.SegmentName.Value));
+					rs = SegmentNamePropMatcher.Matcher.MatchCompound(c.SegmentName.Value);
 				}
 				else if (!c.SegmentName.HasValue && !SegmentNamePropMatcher.Specified)
 				{
@@ -178,7 +178,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				ts = ts.Combine(rs);
 				// LobStorageParameters is required, so its matcher is always called with no
 				// presence check.
-				rs = LobStorageParametersPropMatcher.MatchCompound((ICompound)(c.LobStorageParameters));
+				rs = LobStorageParametersPropMatcher.MatchCompound(c.LobStorageParameters);
 				if (!rs.Success)
 					return rs;
 				ts = ts.Combine(rs);
@@ -196,7 +196,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				OraVarrayStorageLobSegment c = (OraVarrayStorageLobSegment) compound;				IEnumerable<IMatchResult> ts;
 				if (c.SegmentName.HasValue && SegmentNamePropMatcher.Specified)
 				{
-					ts = SegmentNamePropMatcher.Matcher.MultiMatchCompound((ICompound)(c.SegmentName.Value), bs, ctxt);
+					ts = SegmentNamePropMatcher.Matcher.MultiMatchCompound(c.SegmentName.Value, bs, ctxt);
 				}
 				else if (!c.SegmentName.HasValue && !SegmentNamePropMatcher.Specified)
 				{
@@ -210,7 +210,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					bs = rs;
 					// Each SegmentName candidate is extended by every LobStorageParameters result,
 					// so the yields are all combinations in nested order.
-					foreach (IMatchResult us in LobStorageParametersPropMatcher.MultiMatchCompound((ICompound)(c.LobStorageParameters), bs, ctxt)) {
+					foreach (IMatchResult us in LobStorageParametersPropMatcher.MultiMatchCompound(c.LobStorageParameters, bs, ctxt)) {
 						bs = us;
 						yield return bs;
 					}				}
@@ -263,7 +263,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				IMatchResult rs;
 				if (c.Column.HasValue && ColumnPropMatcher.Specified)
 				{
-					rs = ColumnPropMatcher.Matcher.MatchAtom((Atom)(c.Column.Value));
+					rs = ColumnPropMatcher.Matcher.MatchAtom(c.Column.Value);
 				}
 				else if (!c.Column.HasValue && !ColumnPropMatcher.Specified)
 				{
@@ -277,13 +277,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					return rs;
 				ts = ts.Combine(rs);
 				// ColumnName is required and matched unconditionally.
-				rs = ColumnNamePropMatcher.MatchCompound((ICompound)(c.ColumnName));
+				rs = ColumnNamePropMatcher.MatchCompound(c.ColumnName);
 				if (!rs.Success)
 					return rs;
 				ts = ts.Combine(rs);
 				if (c.XMLTypeStorage.HasValue && XMLTypeStoragePropMatcher.Specified)
 				{
-					rs = XMLTypeStoragePropMatcher.Matcher.MatchCompound((ICompound)(c.XMLTypeStorage.Value));
+					rs = XMLTypeStoragePropMatcher.Matcher.MatchCompound(c.XMLTypeStorage.Value);
 				}
 				else if (!c.XMLTypeStorage.HasValue && !XMLTypeStoragePropMatcher.Specified)
 				{
@@ -298,7 +298,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				ts = ts.Combine(rs);
 				if (c.XMLSchemaSpec.HasValue && XMLSchemaSpecPropMatcher.Specified)
 				{
-					rs = XMLSchemaSpecPropMatcher.Matcher.MatchCompound((ICompound)(c.XMLSchemaSpec.Value));
+					rs = XMLSchemaSpecPropMatcher.Matcher.MatchCompound(c.XMLSchemaSpec.Value);
 				}
 				else if (!c.XMLSchemaSpec.HasValue && !XMLSchemaSpecPropMatcher.Specified)
 				{
@@ -325,7 +325,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				OraXMLTypeColumnProperties c = (OraXMLTypeColumnProperties) compound;				IEnumerable<IMatchResult> ts;
 				if (c.Column.HasValue && ColumnPropMatcher.Specified)
 				{
-					ts = ColumnPropMatcher.Matcher.MultiMatchAtom((Atom)(c.Column.Value), bs, ctxt);
+					ts = ColumnPropMatcher.Matcher.MultiMatchAtom(c.Column.Value, bs, ctxt);
 				}
 				else if (!c.Column.HasValue && !ColumnPropMatcher.Specified)
 				{
@@ -337,11 +337,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				}
 				foreach (IMatchResult rs in ts) {
 					bs = rs;
-					foreach (IMatchResult us in ColumnNamePropMatcher.MultiMatchCompound((ICompound)(c.ColumnName), bs, ctxt)) {						IEnumerable<IMatchResult> vs;
+					foreach (IMatchResult us in ColumnNamePropMatcher.MultiMatchCompound(c.ColumnName, bs, ctxt)) {						IEnumerable<IMatchResult> vs;
 						bs = us;
 						if (c.XMLTypeStorage.HasValue && XMLTypeStoragePropMatcher.Specified)
 						{
-							vs = XMLTypeStoragePropMatcher.Matcher.MultiMatchCompound((ICompound)(c.XMLTypeStorage.Value), bs, ctxt);
+							vs = XMLTypeStoragePropMatcher.Matcher.MultiMatchCompound(c.XMLTypeStorage.Value, bs, ctxt);
 						}
 						else if (!c.XMLTypeStorage.HasValue && !XMLTypeStoragePropMatcher.Specified)
 						{
@@ -359,7 +359,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 							bs = ws;
 							if (c.XMLSchemaSpec.HasValue && XMLSchemaSpecPropMatcher.Specified)
 							{
-								xs = XMLSchemaSpecPropMatcher.Matcher.MultiMatchCompound((ICompound)(c.XMLSchemaSpec.Value), bs, ctxt);
+								xs = XMLSchemaSpecPropMatcher.Matcher.MultiMatchCompound(c.XMLSchemaSpec.Value, bs, ctxt);
 							}
 							else if (!c.XMLSchemaSpec.HasValue && !XMLSchemaSpecPropMatcher.Specified)
 							{
@@ -435,11 +435,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					// pattern's, fails.
 					if (c.StoreOptions.Kind == 1)
 					{
-						rs = StoreOptionsPropMatcher.Matcher.MatchCompound((ICompound)(c.StoreOptions.Value1));
+						rs = StoreOptionsPropMatcher.Matcher.MatchCompound(c.StoreOptions.Value1);
 					}
 					else if (c.StoreOptions.Kind == 2)
 					{
-						rs = StoreOptionsPropMatcher.Matcher.MatchCompound((ICompound)(c.StoreOptions.Value2));
+						rs = StoreOptionsPropMatcher.Matcher.MatchCompound(c.StoreOptions.Value2);
 					}
 					else
 					{
@@ -472,11 +472,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				{					IEnumerable<IMatchResult> ts;
 					if (c.StoreOptions.Kind == 1)
 					{
-						ts = StoreOptionsPropMatcher.Matcher.MultiMatchCompound((ICompound)(c.StoreOptions.Value1), bs, ctxt);
+						ts = StoreOptionsPropMatcher.Matcher.MultiMatchCompound(c.StoreOptions.Value1, bs, ctxt);
 					}
 					else if (c.StoreOptions.Kind == 2)
 					{
-						ts = StoreOptionsPropMatcher.Matcher.MultiMatchCompound((ICompound)(c.StoreOptions.Value2), bs, ctxt);
+						ts = StoreOptionsPropMatcher.Matcher.MultiMatchCompound(c.StoreOptions.Value2, bs, ctxt);
 					}
 					else
 					{
@@ -522,7 +522,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				OraAsSubquery c = (OraAsSubquery) compound;
 				IMatchResult ts = new MatchResult(true);
 				IMatchResult rs;
-				rs = TableSubqueryPropMatcher.MatchCompound((ICompound)(c.TableSubquery));
+				rs = TableSubqueryPropMatcher.MatchCompound(c.TableSubquery);
 				if (!rs.Success)
 					return rs;
 				ts = ts.Combine(rs);
@@ -539,7 +539,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			{
 				OraAsSubquery c = (OraAsSubquery) compound;
 				// Passes each subquery result straight through; no other property adds bindings.
-				foreach (IMatchResult rs in TableSubqueryPropMatcher.MultiMatchCompound((ICompound)(c.TableSubquery), bs, ctxt)) {
+				foreach (IMatchResult rs in TableSubqueryPropMatcher.MultiMatchCompound(c.TableSubquery, bs, ctxt)) {
 					bs = rs;
 					yield return bs;
 				}			}		}
@@ -583,7 +583,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				if (c.No.HasValue && NoPropMatcher.Specified)
 				{
 					// No is an atom, so it is matched with MatchAtom rather than MatchCompound.
-					rs = NoPropMatcher.Matcher.MatchAtom((Atom)(c.No.Value));
+					rs = NoPropMatcher.Matcher.MatchAtom(c.No.Value);
 				}
 				else if (!c.No.HasValue && !NoPropMatcher.Specified)
 				{
@@ -598,7 +598,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				ts = ts.Combine(rs);
 				if (c.Name.HasValue && NamePropMatcher.Specified)
 				{
-					rs = NamePropMatcher.Matcher.MatchCompound((ICompound)(c.Name.Value));
+					rs = NamePropMatcher.Matcher.MatchCompound(c.Name.Value);
 				}
 				else if (!c.Name.HasValue && !NamePropMatcher.Specified)
 				{
@@ -625,7 +625,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				OraFlashbackArchiveClause c = (OraFlashbackArchiveClause) compound;				IEnumerable<IMatchResult> ts;
 				if (c.No.HasValue && NoPropMatcher.Specified)
 				{
-					ts = NoPropMatcher.Matcher.MultiMatchAtom((Atom)(c.No.Value), bs, ctxt);
+					ts = NoPropMatcher.Matcher.MultiMatchAtom(c.No.Value, bs, ctxt);
 				}
 				else if (!c.No.HasValue && !NoPropMatcher.Specified)
 				{
@@ -639,7 +639,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					bs = rs;
 					if (c.Name.HasValue && NamePropMatcher.Specified)
 					{
-						us = NamePropMatcher.Matcher.MultiMatchCompound((ICompound)(c.Name.Value), bs, ctxt);
+						us = NamePropMatcher.Matcher.MultiMatchCompound(c.Name.Value, bs, ctxt);
 					}
 					else if (!c.Name.HasValue && !NamePropMatcher.Specified)
 					{
@@ -698,11 +698,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				{
 					if (c.Item.Kind == 1)
 					{
-						rs = ItemPropMatcher.Matcher.MatchCompound((ICompound)(c.Item.Value1));
+						rs = ItemPropMatcher.Matcher.MatchCompound(c.Item.Value1);
 					}
 					else if (c.Item.Kind == 2)
 					{
-						rs = ItemPropMatcher.Matcher.MatchCompound((ICompound)(c.Item.Value2));
+						rs = ItemPropMatcher.Matcher.MatchCompound(c.Item.Value2);
 					}
 					else
 					{
@@ -734,11 +734,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				{					IEnumerable<IMatchResult> ts;
 					if (c.Item.Kind == 1)
 					{
-						ts = ItemPropMatcher.Matcher.MultiMatchCompound((ICompound)(c.Item.Value1), bs, ctxt);
+						ts = ItemPropMatcher.Matcher.MultiMatchCompound(c.Item.Value1, bs, ctxt);
 					}
 					else if (c.Item.Kind == 2)
 					{
-						ts = ItemPropMatcher.Matcher.MultiMatchCompound((ICompound)(c.Item.Value2), bs, ctxt);
+						ts = ItemPropMatcher.Matcher.MultiMatchCompound(c.Item.Value2, bs, ctxt);
 					}
 					else
 					{

@@ -32,7 +32,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // sequence with no results.
                     if (heading.Or.HasValue && OrPropMatcher.Specified)
                     {
-                        orMatches = OrPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.Or.Value)), current, ctxt);
+                        orMatches = OrPropMatcher.Matcher.MultiMatchAtom(heading.Or.Value, current, ctxt);
                     }
                     else if (!heading.Or.HasValue && !OrPropMatcher.Specified)
                     {
@@ -54,7 +54,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> replaceMatches;
                         if (heading.REPLACE.HasValue && REPLACEPropMatcher.Specified)
                         {
-                            replaceMatches = REPLACEPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.REPLACE.Value)), current, ctxt);
+                            replaceMatches = REPLACEPropMatcher.Matcher.MultiMatchAtom(heading.REPLACE.Value, current, ctxt);
                         }
                         else if (!heading.REPLACE.HasValue && !REPLACEPropMatcher.Specified)
                         {
@@ -74,7 +74,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> editionableMatches;
                             if (heading.EditionableKeyword.HasValue && EditionableKeywordPropMatcher.Specified)
                             {
-                                editionableMatches = EditionableKeywordPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.EditionableKeyword.Value)), current, ctxt);
+                                editionableMatches = EditionableKeywordPropMatcher.Matcher.MultiMatchAtom(heading.EditionableKeyword.Value, current, ctxt);
                             }
                             else if (!heading.EditionableKeyword.HasValue && !EditionableKeywordPropMatcher.Specified)
                             {
@@ -186,7 +186,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     if (heading.Or.HasValue && OrPropMatcher.Specified)
                     {
-                        mrField = OrPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.Or.Value)));
+                        mrField = OrPropMatcher.Matcher.MatchAtom(heading.Or.Value);
                     }
                     else if (!heading.Or.HasValue && !OrPropMatcher.Specified)
                     {
@@ -208,7 +208,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = mr.Combine(mrField);
                     if (heading.REPLACE.HasValue && REPLACEPropMatcher.Specified)
                     {
-                        mrField = REPLACEPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.REPLACE.Value)));
+                        mrField = REPLACEPropMatcher.Matcher.MatchAtom(heading.REPLACE.Value);
                     }
                     else if (!heading.REPLACE.HasValue && !REPLACEPropMatcher.Specified)
                     {
@@ -225,7 +225,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = mr.Combine(mrField);
                     if (heading.EditionableKeyword.HasValue && EditionableKeywordPropMatcher.Specified)
                     {
-                        mrField = EditionableKeywordPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.EditionableKeyword.Value)));
+                        mrField = EditionableKeywordPropMatcher.Matcher.MatchAtom(heading.EditionableKeyword.Value);
                     }
                     else if (!heading.EditionableKeyword.HasValue && !EditionableKeywordPropMatcher.Specified)
                     {
@@ -269,7 +269,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> orMatches;
                     if (heading.Or.HasValue && OrPropMatcher.Specified)
                     {
-                        orMatches = OrPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.Or.Value)), current, ctxt);
+                        orMatches = OrPropMatcher.Matcher.MultiMatchAtom(heading.Or.Value, current, ctxt);
                     }
                     else if (!heading.Or.HasValue && !OrPropMatcher.Specified)
                     {
@@ -285,7 +285,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> replaceMatches;
                         if (heading.REPLACE.HasValue && REPLACEPropMatcher.Specified)
                         {
-                            replaceMatches = REPLACEPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.REPLACE.Value)), current, ctxt);
+                            replaceMatches = REPLACEPropMatcher.Matcher.MultiMatchAtom(heading.REPLACE.Value, current, ctxt);
                         }
                         else if (!heading.REPLACE.HasValue && !REPLACEPropMatcher.Specified)
                         {
@@ -303,7 +303,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> editionableMatches;
                             if (heading.EditionableKeyword.HasValue && EditionableKeywordPropMatcher.Specified)
                             {
-                                editionableMatches = EditionableKeywordPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.EditionableKeyword.Value)), current, ctxt);
+                                editionableMatches = EditionableKeywordPropMatcher.Matcher.MultiMatchAtom(heading.EditionableKeyword.Value, current, ctxt);
                             }
                             else if (!heading.EditionableKeyword.HasValue && !EditionableKeywordPropMatcher.Specified)
                             {
@@ -400,7 +400,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     if (heading.Or.HasValue && OrPropMatcher.Specified)
                     {
-                        mrField = OrPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.Or.Value)));
+                        mrField = OrPropMatcher.Matcher.MatchAtom(heading.Or.Value);
                     }
                     else if (!heading.Or.HasValue && !OrPropMatcher.Specified)
                     {
@@ -418,7 +418,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = mr.Combine(mrField);
                     if (heading.REPLACE.HasValue && REPLACEPropMatcher.Specified)
                     {
-                        mrField = REPLACEPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.REPLACE.Value)));
+                        mrField = REPLACEPropMatcher.Matcher.MatchAtom(heading.REPLACE.Value);
                     }
                     else if (!heading.REPLACE.HasValue && !REPLACEPropMatcher.Specified)
                     {
@@ -435,7 +435,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = mr.Combine(mrField);
                     if (heading.EditionableKeyword.HasValue && EditionableKeywordPropMatcher.Specified)
                     {
-                        mrField = EditionableKeywordPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.EditionableKeyword.Value)));
+                        mrField = EditionableKeywordPropMatcher.Matcher.MatchAtom(heading.EditionableKeyword.Value);
                     }
                     else if (!heading.EditionableKeyword.HasValue && !EditionableKeywordPropMatcher.Specified)
                     {
@@ -477,7 +477,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> orMatches;
                     if (heading.Or.HasValue && OrPropMatcher.Specified)
                     {
-                        orMatches = OrPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.Or.Value)), current, ctxt);
+                        orMatches = OrPropMatcher.Matcher.MultiMatchAtom(heading.Or.Value, current, ctxt);
                     }
                     else if (!heading.Or.HasValue && !OrPropMatcher.Specified)
                     {
@@ -493,7 +493,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> replaceMatches;
                         if (heading.REPLACE.HasValue && REPLACEPropMatcher.Specified)
                         {
-                            replaceMatches = REPLACEPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.REPLACE.Value)), current, ctxt);
+                            replaceMatches = REPLACEPropMatcher.Matcher.MultiMatchAtom(heading.REPLACE.Value, current, ctxt);
                         }
                         else if (!heading.REPLACE.HasValue && !REPLACEPropMatcher.Specified)
                         {
@@ -511,7 +511,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> editionableMatches;
                             if (heading.EditionableKeyword.HasValue && EditionableKeywordPropMatcher.Specified)
                             {
-                                editionableMatches = EditionableKeywordPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.EditionableKeyword.Value)), current, ctxt);
+                                editionableMatches = EditionableKeywordPropMatcher.Matcher.MultiMatchAtom(heading.EditionableKeyword.Value, current, ctxt);
                             }
                             else if (!heading.EditionableKeyword.HasValue && !EditionableKeywordPropMatcher.Specified)
                             {
@@ -605,7 +605,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     if (heading.Or.HasValue && OrPropMatcher.Specified)
                     {
-                        mrField = OrPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.Or.Value)));
+                        mrField = OrPropMatcher.Matcher.MatchAtom(heading.Or.Value);
                     }
                     else if (!heading.Or.HasValue && !OrPropMatcher.Specified)
                     {
@@ -623,7 +623,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = mr.Combine(mrField);
                     if (heading.REPLACE.HasValue && REPLACEPropMatcher.Specified)
                     {
-                        mrField = REPLACEPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.REPLACE.Value)));
+                        mrField = REPLACEPropMatcher.Matcher.MatchAtom(heading.REPLACE.Value);
                     }
                     else if (!heading.REPLACE.HasValue && !REPLACEPropMatcher.Specified)
                     {
@@ -640,7 +640,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = mr.Combine(mrField);
                     if (heading.EditionableKeyword.HasValue && EditionableKeywordPropMatcher.Specified)
                     {
-                        mrField = EditionableKeywordPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.EditionableKeyword.Value)));
+                        mrField = EditionableKeywordPropMatcher.Matcher.MatchAtom(heading.EditionableKeyword.Value);
                     }
                     else if (!heading.EditionableKeyword.HasValue && !EditionableKeywordPropMatcher.Specified)
                     {
@@ -682,7 +682,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> orMatches;
                     if (heading.Or.HasValue && OrPropMatcher.Specified)
                     {
-                        orMatches = OrPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.Or.Value)), current, ctxt);
+                        orMatches = OrPropMatcher.Matcher.MultiMatchAtom(heading.Or.Value, current, ctxt);
                     }
                     else if (!heading.Or.HasValue && !OrPropMatcher.Specified)
                     {
@@ -698,7 +698,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> replaceMatches;
                         if (heading.REPLACE.HasValue && REPLACEPropMatcher.Specified)
                         {
-                            replaceMatches = REPLACEPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.REPLACE.Value)), current, ctxt);
+                            replaceMatches = REPLACEPropMatcher.Matcher.MultiMatchAtom(heading.REPLACE.Value, current, ctxt);
                         }
                         else if (!heading.REPLACE.HasValue && !REPLACEPropMatcher.Specified)
                         {
@@ -716,7 +716,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> editionableMatches;
                             if (heading.EditionableKeyword.HasValue && EditionableKeywordPropMatcher.Specified)
                             {
-                                editionableMatches = EditionableKeywordPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(heading.EditionableKeyword.Value)), current, ctxt);
+                                editionableMatches = EditionableKeywordPropMatcher.Matcher.MultiMatchAtom(heading.EditionableKeyword.Value, current, ctxt);
                             }
                             else if (!heading.EditionableKeyword.HasValue && !EditionableKeywordPropMatcher.Specified)
                             {
@@ -810,7 +810,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     if (heading.Or.HasValue && OrPropMatcher.Specified)
                     {
-                        mrField = OrPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.Or.Value)));
+                        mrField = OrPropMatcher.Matcher.MatchAtom(heading.Or.Value);
                     }
                     else if (!heading.Or.HasValue && !OrPropMatcher.Specified)
                     {
@@ -831,7 +831,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = mr.Combine(mrField);
                     if (heading.REPLACE.HasValue && REPLACEPropMatcher.Specified)
                     {
-                        mrField = REPLACEPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.REPLACE.Value)));
+                        mrField = REPLACEPropMatcher.Matcher.MatchAtom(heading.REPLACE.Value);
                     }
                     else if (!heading.REPLACE.HasValue && !REPLACEPropMatcher.Specified)
                     {
@@ -848,7 +848,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     mr = mr.Combine(mrField);
                     if (heading.EditionableKeyword.HasValue && EditionableKeywordPropMatcher.Specified)
                     {
-                        mrField = EditionableKeywordPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(heading.EditionableKeyword.Value)));
+                        mrField = EditionableKeywordPropMatcher.Matcher.MatchAtom(heading.EditionableKeyword.Value);
                     }
                     else if (!heading.EditionableKeyword.HasValue && !EditionableKeywordPropMatcher.Specified)
                     {

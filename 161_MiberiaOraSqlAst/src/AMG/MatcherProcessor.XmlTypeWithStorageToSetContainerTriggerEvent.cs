@@ -424,7 +424,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					result = result.Combine(partResult);
 					// Name is read through SqlTriggerStart, so the member declared on that type is
 					// the one matched.
-					partResult = NamePropMatcher.MatchCompound(((SqlTriggerStart)typeObj).Name);
+					partResult = NamePropMatcher.MatchCompound(typeObj.Name);
 					if (!partResult.Success)
 					{
 						return partResult;
@@ -475,7 +475,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						foreach (IMatchResult nexttRs1 in partResultEnum1)
 						{
 							currResult = nexttRs1;
-							foreach (IMatchResult nexttRs2 in NamePropMatcher.MultiMatchCompound(((SqlTriggerStart)typeObj).Name, currResult, ctxt))
+							foreach (IMatchResult nexttRs2 in NamePropMatcher.MultiMatchCompound(typeObj.Name, currResult, ctxt))
 							{
 								currResult = nexttRs2;
 								yield return currResult;

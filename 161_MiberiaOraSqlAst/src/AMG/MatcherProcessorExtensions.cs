@@ -105,7 +105,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             // give up to six yields, in outer-major order.
                             foreach (IMatchResult bs2_2 in E2_) {
                                 bs = bs2_2;
-                                yield return (IMatchResult)(bs);
+                                yield return bs;
                             }
                         }
                         else {
@@ -171,7 +171,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     global::System.Collections.Generic.IEnumerable<IMatchResult> E1 = ParallelOptionsSequencePropMatcher.MultiMatch(0, _.ParallelOptionsSequence, bs, ctxt);
                     foreach (IMatchResult bs2_ in E1) {
                         bs = bs2_;
-                        yield return (IMatchResult)(bs);
+                        yield return bs;
                     }
                 }
             }
@@ -253,7 +253,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         }
                         foreach (IMatchResult bs2_ in E1) {
                             bs = bs2_;
-                            yield return (IMatchResult)(bs);
+                            yield return bs;
                         }
                     }
                 }
@@ -366,7 +366,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             }
                             foreach (IMatchResult bs2_3 in E3_) {
                                 bs = bs2_3;
-                                yield return (IMatchResult)(bs);
+                                yield return bs;
                             }
                         }
                     }
@@ -419,7 +419,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if (compound is OraSetNull) {
                     OraSetNull _ = ((OraSetNull)(compound));
                     // The incoming bindings are passed through unchanged, exactly once.
-                    yield return (IMatchResult)(bs);
+                    yield return bs;
                 }
                 else {
                     yield break;
@@ -478,7 +478,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         global::System.Collections.Generic.IEnumerable<IMatchResult> E2_ = NumberPropMatcher.MultiMatchAtom(_.Number, bs, ctxt);
                         foreach (IMatchResult bs2_2 in E2_) {
                             bs = bs2_2;
-                            yield return (IMatchResult)(bs);
+                            yield return bs;
                         }
                     }
                 }
@@ -533,7 +533,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     global::System.Collections.Generic.IEnumerable<IMatchResult> E1 = ItemsPropMatcher.MultiMatch(0, _.Items, bs, ctxt);
                     foreach (IMatchResult bs2_ in E1) {
                         bs = bs2_;
-                        yield return (IMatchResult)(bs);
+                        yield return bs;
                     }
                 }
             }
@@ -625,7 +625,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         global::System.Collections.Generic.IEnumerable<IMatchResult> E2_ = TablespaceNamePropMatcher.MultiMatchCompound(_.TablespaceName, bs, ctxt);
                         foreach (IMatchResult bs2_2 in E2_) {
                             bs = bs2_2;
-                            yield return (IMatchResult)(bs);
+                            yield return bs;
                         }
                     }
                 }
@@ -680,7 +680,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     global::System.Collections.Generic.IEnumerable<IMatchResult> E1 = KeywordPropMatcher.MultiMatchAtom(_.Keyword, bs, ctxt);
                     foreach (IMatchResult bs2_ in E1) {
                         bs = bs2_;
-                        yield return (IMatchResult)(bs);
+                        yield return bs;
                     }
                 }
             }

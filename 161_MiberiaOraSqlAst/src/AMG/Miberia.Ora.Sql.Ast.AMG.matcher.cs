@@ -28,7 +28,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // If the property match fails, that failing result is returned as it stands
                     // rather than MatchResult.Fail. Callers then see the inner failure.
-                    tmpResult = VarrayColPropertiesPropMatcher.MatchCompound((ICompound)ourCompound.VarrayColProperties);
+                    tmpResult = VarrayColPropertiesPropMatcher.MatchCompound(ourCompound.VarrayColProperties);
                     if (!tmpResult.Success)
                     {
                         return tmpResult;
@@ -55,7 +55,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Each candidate binding from the property matcher is passed straight through.
                     // The count of results equals the count the inner matcher produces from
                     // currBs.
-                    foreach (var VarrayColPropertiesBs in VarrayColPropertiesPropMatcher.MultiMatchCompound((ICompound)ourCompound.VarrayColProperties, tmpResult, ctxt))
+                    foreach (var VarrayColPropertiesBs in VarrayColPropertiesPropMatcher.MultiMatchCompound(ourCompound.VarrayColProperties, tmpResult, ctxt))
                     {
                         tmpResult = VarrayColPropertiesBs;
                         yield return tmpResult;
@@ -121,7 +121,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // presence test and not a wildcard.
                     if (ourCompound.Lpar.HasValue && LparPropMatcher.Specified)
                     {
-                        tmpResult = LparPropMatcher.Matcher.MatchAtom((Atom)ourCompound.Lpar.Value);
+                        tmpResult = LparPropMatcher.Matcher.MatchAtom(ourCompound.Lpar.Value);
                     }
                     else if (!ourCompound.Lpar.HasValue && !LparPropMatcher.Specified)
                     {
@@ -140,7 +140,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(tmpResult);
                     // The sequence matcher starts at index 0, so the pattern is applied to the
                     // whole sequence from its first element.
-                    tmpResult = DirectoryLocationSequencePropMatcher.Match(0, (ISequence<OraDirectoryLocationSpecifier>)ourCompound.DirectoryLocationSequence);
+                    tmpResult = DirectoryLocationSequencePropMatcher.Match(0, ourCompound.DirectoryLocationSequence);
                     if (!tmpResult.Success)
                     {
                         return tmpResult;
@@ -148,7 +148,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(tmpResult);
                     if (ourCompound.Rpar.HasValue && RparPropMatcher.Specified)
                     {
-                        tmpResult = RparPropMatcher.Matcher.MatchAtom((Atom)ourCompound.Rpar.Value);
+                        tmpResult = RparPropMatcher.Matcher.MatchAtom(ourCompound.Rpar.Value);
                     }
                     else if (!ourCompound.Rpar.HasValue && !RparPropMatcher.Specified)
                     {
@@ -186,7 +186,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IEnumerable<IMatchResult> LparBss;
                     if (ourCompound.Lpar.HasValue && LparPropMatcher.Specified)
                     {
-                        LparBss = LparPropMatcher.Matcher.MultiMatchAtom((Atom)ourCompound.Lpar.Value, tmpResult, ctxt);
+                        LparBss = LparPropMatcher.Matcher.MultiMatchAtom(ourCompound.Lpar.Value, tmpResult, ctxt);
                     }
                     else if (!ourCompound.Lpar.HasValue && !LparPropMatcher.Specified)
                     {
@@ -206,13 +206,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         tmpResult = LparBs;
                         // The sequence matcher is re-run for every Lpar candidate, because each
                         // candidate may carry different bindings that constrain it.
-                        foreach (var DirectoryLocationSequenceBs in DirectoryLocationSequencePropMatcher.MultiMatch(0, (ISequence<OraDirectoryLocationSpecifier>)ourCompound.DirectoryLocationSequence, tmpResult, ctxt))
+                        foreach (var DirectoryLocationSequenceBs in DirectoryLocationSequencePropMatcher.MultiMatch(0, ourCompound.DirectoryLocationSequence, tmpResult, ctxt))
                         {
                             tmpResult = DirectoryLocationSequenceBs;
                             IEnumerable<IMatchResult> RparBss;
                             if (ourCompound.Rpar.HasValue && RparPropMatcher.Specified)
                             {
-                                RparBss = RparPropMatcher.Matcher.MultiMatchAtom((Atom)ourCompound.Rpar.Value, tmpResult, ctxt);
+                                RparBss = RparPropMatcher.Matcher.MultiMatchAtom(ourCompound.Rpar.Value, tmpResult, ctxt);
                             }
                             else if (!ourCompound.Rpar.HasValue && !RparPropMatcher.Specified)
                             {
@@ -286,7 +286,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // A failing sequence result is returned as it stands, so the caller sees the
                     // sequence matcher's own failure.
-                    tmpResult = IndividualHashSubpartsSequencePropMatcher.Match(0, (ISequence<OraIndividualHashPartitionItem>)ourCompound.IndividualHashSubpartsSequence);
+                    tmpResult = IndividualHashSubpartsSequencePropMatcher.Match(0, ourCompound.IndividualHashSubpartsSequence);
                     if (!tmpResult.Success)
                     {
                         return tmpResult;
@@ -308,7 +308,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var ourCompound = (OraIndividualHashSubpartsSequence)compound;
                     // Each sequence candidate is yielded unchanged. No candidates means no
                     // results.
-                    foreach (var IndividualHashSubpartsSequenceBs in IndividualHashSubpartsSequencePropMatcher.MultiMatch(0, (ISequence<OraIndividualHashPartitionItem>)ourCompound.IndividualHashSubpartsSequence, tmpResult, ctxt))
+                    foreach (var IndividualHashSubpartsSequenceBs in IndividualHashSubpartsSequencePropMatcher.MultiMatch(0, ourCompound.IndividualHashSubpartsSequence, tmpResult, ctxt))
                     {
                         tmpResult = IndividualHashSubpartsSequenceBs;
                         yield return tmpResult;
@@ -371,7 +371,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // the match, and so does the reverse.
                     if (ourCompound.SubpartitionName.HasValue && SubpartitionNamePropMatcher.Specified)
                     {
-                        tmpResult = SubpartitionNamePropMatcher.Matcher.MatchCompound((ICompound)ourCompound.SubpartitionName.Value);
+                        tmpResult = SubpartitionNamePropMatcher.Matcher.MatchCompound(ourCompound.SubpartitionName.Value);
                     }
                     else if (!ourCompound.SubpartitionName.HasValue && !SubpartitionNamePropMatcher.Specified)
                     {
@@ -388,7 +388,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(tmpResult);
                     // ListValuesClause is not optional, so it is matched directly with no presence
                     // test.
-                    tmpResult = ListValuesClausePropMatcher.MatchCompound((ICompound)ourCompound.ListValuesClause);
+                    tmpResult = ListValuesClausePropMatcher.MatchCompound(ourCompound.ListValuesClause);
                     if (!tmpResult.Success)
                     {
                         return tmpResult;
@@ -396,7 +396,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(tmpResult);
                     if (ourCompound.ReadOnlyClause.HasValue && ReadOnlyClausePropMatcher.Specified)
                     {
-                        tmpResult = ReadOnlyClausePropMatcher.Matcher.MatchCompound((ICompound)ourCompound.ReadOnlyClause.Value);
+                        tmpResult = ReadOnlyClausePropMatcher.Matcher.MatchCompound(ourCompound.ReadOnlyClause.Value);
                     }
                     else if (!ourCompound.ReadOnlyClause.HasValue && !ReadOnlyClausePropMatcher.Specified)
                     {
@@ -413,7 +413,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(tmpResult);
                     if (ourCompound.IndexingClause.HasValue && IndexingClausePropMatcher.Specified)
                     {
-                        tmpResult = IndexingClausePropMatcher.Matcher.MatchCompound((ICompound)ourCompound.IndexingClause.Value);
+                        tmpResult = IndexingClausePropMatcher.Matcher.MatchCompound(ourCompound.IndexingClause.Value);
                     }
                     else if (!ourCompound.IndexingClause.HasValue && !IndexingClausePropMatcher.Specified)
                     {
@@ -430,7 +430,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(tmpResult);
                     if (ourCompound.PartitoningStorageClause.HasValue && PartitoningStorageClausePropMatcher.Specified)
                     {
-                        tmpResult = PartitoningStorageClausePropMatcher.Matcher.MatchCompound((ICompound)ourCompound.PartitoningStorageClause.Value);
+                        tmpResult = PartitoningStorageClausePropMatcher.Matcher.MatchCompound(ourCompound.PartitoningStorageClause.Value);
                     }
                     else if (!ourCompound.PartitoningStorageClause.HasValue && !PartitoningStorageClausePropMatcher.Specified)
                     {
@@ -447,7 +447,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = result.Combine(tmpResult);
                     if (ourCompound.ExternalPartSubpartDataProps.HasValue && ExternalPartSubpartDataPropsPropMatcher.Specified)
                     {
-                        tmpResult = ExternalPartSubpartDataPropsPropMatcher.Matcher.MatchCompound((ICompound)ourCompound.ExternalPartSubpartDataProps.Value);
+                        tmpResult = ExternalPartSubpartDataPropsPropMatcher.Matcher.MatchCompound(ourCompound.ExternalPartSubpartDataProps.Value);
                     }
                     else if (!ourCompound.ExternalPartSubpartDataProps.HasValue && !ExternalPartSubpartDataPropsPropMatcher.Specified)
                     {
@@ -484,7 +484,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IEnumerable<IMatchResult> SubpartitionNameBss;
                     if (ourCompound.SubpartitionName.HasValue && SubpartitionNamePropMatcher.Specified)
                     {
-                        SubpartitionNameBss = SubpartitionNamePropMatcher.Matcher.MultiMatchCompound((ICompound)ourCompound.SubpartitionName.Value, tmpResult, ctxt);
+                        SubpartitionNameBss = SubpartitionNamePropMatcher.Matcher.MultiMatchCompound(ourCompound.SubpartitionName.Value, tmpResult, ctxt);
                     }
                     else if (!ourCompound.SubpartitionName.HasValue && !SubpartitionNamePropMatcher.Specified)
                     {
@@ -499,13 +499,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         tmpResult = SubpartitionNameBs;
                         // The required ListValuesClause is matched once for each subpartition-name
                         // candidate, starting from that candidate's bindings.
-                        foreach (var ListValuesClauseBs in ListValuesClausePropMatcher.MultiMatchCompound((ICompound)ourCompound.ListValuesClause, tmpResult, ctxt))
+                        foreach (var ListValuesClauseBs in ListValuesClausePropMatcher.MultiMatchCompound(ourCompound.ListValuesClause, tmpResult, ctxt))
                         {
                             tmpResult = ListValuesClauseBs;
                             IEnumerable<IMatchResult> ReadOnlyClauseBss;
                             if (ourCompound.ReadOnlyClause.HasValue && ReadOnlyClausePropMatcher.Specified)
                             {
-                                ReadOnlyClauseBss = ReadOnlyClausePropMatcher.Matcher.MultiMatchCompound((ICompound)ourCompound.ReadOnlyClause.Value, tmpResult, ctxt);
+                                ReadOnlyClauseBss = ReadOnlyClausePropMatcher.Matcher.MultiMatchCompound(ourCompound.ReadOnlyClause.Value, tmpResult, ctxt);
                             }
                             else if (!ourCompound.ReadOnlyClause.HasValue && !ReadOnlyClausePropMatcher.Specified)
                             {
@@ -524,7 +524,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                 IEnumerable<IMatchResult> IndexingClauseBss;
                                 if (ourCompound.IndexingClause.HasValue && IndexingClausePropMatcher.Specified)
                                 {
-                                    IndexingClauseBss = IndexingClausePropMatcher.Matcher.MultiMatchCompound((ICompound)ourCompound.IndexingClause.Value, tmpResult, ctxt);
+                                    IndexingClauseBss = IndexingClausePropMatcher.Matcher.MultiMatchCompound(ourCompound.IndexingClause.Value, tmpResult, ctxt);
                                 }
                                 else if (!ourCompound.IndexingClause.HasValue && !IndexingClausePropMatcher.Specified)
                                 {
@@ -540,7 +540,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                     IEnumerable<IMatchResult> PartitoningStorageClauseBss;
                                     if (ourCompound.PartitoningStorageClause.HasValue && PartitoningStorageClausePropMatcher.Specified)
                                     {
-                                        PartitoningStorageClauseBss = PartitoningStorageClausePropMatcher.Matcher.MultiMatchCompound((ICompound)ourCompound.PartitoningStorageClause.Value, tmpResult, ctxt);
+                                        PartitoningStorageClauseBss = PartitoningStorageClausePropMatcher.Matcher.MultiMatchCompound(ourCompound.PartitoningStorageClause.Value, tmpResult, ctxt);
                                     }
                                     else if (!ourCompound.PartitoningStorageClause.HasValue && !PartitoningStorageClausePropMatcher.Specified)
                                     {
@@ -556,7 +556,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                         IEnumerable<IMatchResult> ExternalPartSubpartDataPropsBss;
                                         if (ourCompound.ExternalPartSubpartDataProps.HasValue && ExternalPartSubpartDataPropsPropMatcher.Specified)
                                         {
-                                            ExternalPartSubpartDataPropsBss = ExternalPartSubpartDataPropsPropMatcher.Matcher.MultiMatchCompound((ICompound)ourCompound.ExternalPartSubpartDataProps.Value, tmpResult, ctxt);
+                                            ExternalPartSubpartDataPropsBss = ExternalPartSubpartDataPropsPropMatcher.Matcher.MultiMatchCompound(ourCompound.ExternalPartSubpartDataProps.Value, tmpResult, ctxt);
                                         }
                                         else if (!ourCompound.ExternalPartSubpartDataProps.HasValue && !ExternalPartSubpartDataPropsPropMatcher.Specified)
                                         {
@@ -645,7 +645,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // A failing sequence result is returned as it stands, not replaced by
                     // MatchResult.Fail.
-                    tmpResult = ListSubpartitionDescSequencePropMatcher.Match(0, (ISequence<OraListSubpartitionDesc>)ourCompound.ListSubpartitionDescSequence);
+                    tmpResult = ListSubpartitionDescSequencePropMatcher.Match(0, ourCompound.ListSubpartitionDescSequence);
                     if (!tmpResult.Success)
                     {
                         return tmpResult;
@@ -667,7 +667,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     var ourCompound = (OraListSubpartitionDescSequence)compound;
                     // Each sequence candidate is passed through unchanged. An empty candidate set
                     // yields nothing.
-                    foreach (var ListSubpartitionDescSequenceBs in ListSubpartitionDescSequencePropMatcher.MultiMatch(0, (ISequence<OraListSubpartitionDesc>)ourCompound.ListSubpartitionDescSequence, tmpResult, ctxt))
+                    foreach (var ListSubpartitionDescSequenceBs in ListSubpartitionDescSequencePropMatcher.MultiMatch(0, ourCompound.ListSubpartitionDescSequence, tmpResult, ctxt))
                     {
                         tmpResult = ListSubpartitionDescSequenceBs;
                         yield return tmpResult;

@@ -404,7 +404,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						{
 							// Match and iterate through object's "NameOrDefault" option = (ICompound([1]) results
 
-							foreach (var NameOrDefaultResult in NameOrDefaultPropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.NameOrDefault.Value1, chainedBs, ctxt))
+							foreach (var NameOrDefaultResult in NameOrDefaultPropMatcher.Matcher.MultiMatchCompound(typedCompound.NameOrDefault.Value1, chainedBs, ctxt))
 							{
 								chainedBs = NameOrDefaultResult;
 								// Match and iterate through object's "Mode" results
@@ -422,7 +422,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						{
 							// Match and iterate through object's "NameOrDefault" option = (Atom([2])) results
 		
-							foreach (var NameOrDefaultResult in NameOrDefaultPropMatcher.Matcher.MultiMatchAtom((Atom)typedCompound.NameOrDefault.Value2, chainedBs, ctxt))
+							foreach (var NameOrDefaultResult in NameOrDefaultPropMatcher.Matcher.MultiMatchAtom(typedCompound.NameOrDefault.Value2, chainedBs, ctxt))
 							{
 								chainedBs = NameOrDefaultResult;
 								// Match and iterate through object's "Mode" results
@@ -785,7 +785,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // whether it is present. If both lack it, that counts as success with no
                     // bindings. If only one has it, the match fails.
                     if (typedCompound.Comma.HasValue && CommaPropMatcher.Specified)
-                        CommaResult = CommaPropMatcher.Matcher.MatchAtom((Atom)typedCompound.Comma.Value);
+                        CommaResult = CommaPropMatcher.Matcher.MatchAtom(typedCompound.Comma.Value);
                     else if ((!typedCompound.Comma.HasValue) && (!CommaPropMatcher.Specified))
                         CommaResult = new MatchResult(true);
                     else
@@ -804,7 +804,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // The character literal is optional and follows the same presence rule as the
                     // comma, but it is matched as a compound.
                     if (typedCompound.CharacterLiteral.HasValue && CharacterLiteralPropMatcher.Specified)
-                        CharacterLiteralResult = CharacterLiteralPropMatcher.Matcher.MatchCompound((ICompound)typedCompound.CharacterLiteral.Value);
+                        CharacterLiteralResult = CharacterLiteralPropMatcher.Matcher.MatchCompound(typedCompound.CharacterLiteral.Value);
                     else if ((!typedCompound.CharacterLiteral.HasValue) && (!CharacterLiteralPropMatcher.Specified))
                         CharacterLiteralResult = new MatchResult(true);
                     else
@@ -857,7 +857,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						// Presence must agree here as in Match. If both lack the comma, the
 						// current bindings pass through unchanged as a single result.
 						if (typedCompound.Comma.HasValue && CommaPropMatcher.Specified)
-		                     CommaResults = CommaPropMatcher.Matcher.MultiMatchAtom((Atom)typedCompound.Comma.Value, chainedBs, ctxt);
+		                     CommaResults = CommaPropMatcher.Matcher.MultiMatchAtom(typedCompound.Comma.Value, chainedBs, ctxt);
 						else if ((!typedCompound.Comma.HasValue) && (!CommaPropMatcher.Specified))
 							CommaResults = MatchResult.SingleElementSequence(chainedBs); // no match of option value
 						else
@@ -874,7 +874,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 							// this loop. Later identifier or comma results are never tried, since
 							// the mismatch would repeat for each of them.
 							if (typedCompound.CharacterLiteral.HasValue && CharacterLiteralPropMatcher.Specified)
-			                     CharacterLiteralResults = CharacterLiteralPropMatcher.Matcher.MultiMatchCompound((ICompound)typedCompound.CharacterLiteral.Value, chainedBs, ctxt);
+			                     CharacterLiteralResults = CharacterLiteralPropMatcher.Matcher.MultiMatchCompound(typedCompound.CharacterLiteral.Value, chainedBs, ctxt);
 							else if ((!typedCompound.CharacterLiteral.HasValue) && (!CharacterLiteralPropMatcher.Specified))
 								CharacterLiteralResults = MatchResult.SingleElementSequence(chainedBs); // no match of option value
 							else
@@ -1210,7 +1210,7 @@ public class OraPlPragmaSeriallyReusableMatcher : BaseTypeMatcher
 
                     // Match property "Keyword" with (type) "IMatcher"
 
-                    IMatchResult KeywordResult = KeywordPropMatcher.MatchAtom((Atom)typedCompound.Keyword);
+                    IMatchResult KeywordResult = KeywordPropMatcher.MatchAtom(typedCompound.Keyword);
 
                     if (!KeywordResult.Success)
                         return KeywordResult;
@@ -1225,7 +1225,7 @@ public class OraPlPragmaSeriallyReusableMatcher : BaseTypeMatcher
                     // The comma is optional; present on both sides it is matched as an atom,
                     // absent on both it succeeds, otherwise the mode fails.
                     if (typedCompound.Comma.HasValue && CommaPropMatcher.Specified)
-                        CommaResult = CommaPropMatcher.Matcher.MatchAtom((Atom)typedCompound.Comma.Value);
+                        CommaResult = CommaPropMatcher.Matcher.MatchAtom(typedCompound.Comma.Value);
                     else if ((!typedCompound.Comma.HasValue) && (!CommaPropMatcher.Specified))
                         CommaResult = new MatchResult(true);
                     else
