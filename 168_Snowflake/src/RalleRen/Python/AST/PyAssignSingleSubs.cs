@@ -147,7 +147,7 @@ public class PyAssignSingleSubs : PyAssignment, IPyVariableDecl
 		protected override PyAssignSingleSubs CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 		{
 			// Reads happen in the order written: target, colon, type hint, then the Option.
-			return new PyAssignSingleSubs((PySingleSubscriptAttributeTarget)(object)ctx.Read(), (PyPunctuator)(object)ctx.Read(), (PyTypeHint)(object)ctx.Read(), Zenletia.Common.AST.Option<PyAssignAnnotatedRhs>.Read(ctx), 0);
+			return new PyAssignSingleSubs((PySingleSubscriptAttributeTarget)ctx.Read(), (PyPunctuator)ctx.Read(), (PyTypeHint)ctx.Read(), Zenletia.Common.AST.Option<PyAssignAnnotatedRhs>.Read(ctx), 0);
 		}
 	}
 #endregion

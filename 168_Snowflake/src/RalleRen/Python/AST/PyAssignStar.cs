@@ -142,7 +142,7 @@ public class PyAssignStar : PyAssignment, IPyVariableDecl
 
 		protected override PyAssignStar CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 		{
-			return new PyAssignStar(Zenletia.Common.AST.Sequence<PyStarTargetsAssign>.Read(ctx), (PyAnnotatedRhs)(object)ctx.Read(), 0);
+			return new PyAssignStar(Zenletia.Common.AST.Sequence<PyStarTargetsAssign>.Read(ctx), (PyAnnotatedRhs)ctx.Read(), 0);
 		}
 	}
 #endregion

@@ -30,7 +30,7 @@ namespace Snowflake.SnowConvert.Python.AST
 			var nullMemberName =
 				comma == null ? "Comma" :
 				kwargOrStar == null ? "KwargOrStar" :
-				(string) null;
+                 null;
 			if (nullMemberName != null) throw new ArgumentNullException(nullMemberName, "PyCommaKwargOrStar must not contain null members.");
 			return true;
 		}

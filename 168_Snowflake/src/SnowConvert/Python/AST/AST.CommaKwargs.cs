@@ -32,7 +32,7 @@ namespace Snowflake.SnowConvert.Python.AST
 			var nullMemberName =
 				comma == null ? "Comma" :
 				kwargs == null ? "Kwargs" :
-				(string) null;
+                 null;
 			if (nullMemberName != null) throw new ArgumentNullException(nullMemberName, "PyCommaKwargs must not contain null members.");
 			return true;
 		}

@@ -480,7 +480,7 @@ public class PyDoubleStarExpr : PyCompound
 				(backSlash.HasValue)
 					? backSlash.Value ? (Option<PyPunctuator>)(PyPunctuator)Punctuator.BackSlash : Option.Empty
 					: this.BackSlash,
-				(object)name == null ? this.Name : name,
+                name == null ? this.Name : name,
 				this.Assign,
 				expr ?? this.Expr);
 

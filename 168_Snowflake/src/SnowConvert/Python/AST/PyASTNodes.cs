@@ -168,7 +168,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             get
             {
-                return ((Factory<PyTPrimaryDotName, Builder>)(factory = (factory ?? new Factory286())));
+                return factory = (factory ?? new Factory286());
             }
         }
         
@@ -494,7 +494,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             get
             {
-                return ((Factory<PySingleSubsAttribTargetBrace, Builder>)(factory = (factory ?? new Factory287())));
+                return factory = (factory ?? new Factory287());
             }
         }
         

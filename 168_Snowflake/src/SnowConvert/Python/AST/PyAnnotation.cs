@@ -200,7 +200,7 @@ ctx.Write(node.TypeHint);
             /// <exclude />
             public override int TypeId
             {
-                get { return (int)PyConstants.Annotation; }
+                get { return PyConstants.Annotation; }
             }
 
 private Member<PyTypeHint> typeHint;
@@ -269,7 +269,7 @@ public MemberProxy<PyTypeHint> GetTypeHintSlot()
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
-            return (PyAnnotation)PyEmit.Instance.CreateAnnotation(colon: ctx.Apply<PyPunctuator>(Colon), typeHint: ctx.Apply<PyTypeHint>(TypeHint));
+            return PyEmit.Instance.CreateAnnotation(colon: ctx.Apply<PyPunctuator>(Colon), typeHint: ctx.Apply<PyTypeHint>(TypeHint));
         }
     }
 }

@@ -363,7 +363,7 @@ namespace Snowflake.SnowConvert.Python.AST
               set{ 
                     // Unlike the Kwargs setter in PyArgsKwargs, this setter has no null check of
                     // its own.
-                    this.commaKwargs.SetValue(value, (Zenletia.Common.AST.BaseBuilder)this);
+                    this.commaKwargs.SetValue(value, this);
                 }
             }
 
@@ -388,7 +388,7 @@ namespace Snowflake.SnowConvert.Python.AST
             /// <param name="builder">The child builder.</param>
             public void SetCommaKwargsBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : Snowflake.SnowConvert.Python.AST.PyCommaKwargs        
             {
-                this.commaKwargs.SetBuilder(builder, (Zenletia.Common.AST.BaseBuilder)this);
+                this.commaKwargs.SetBuilder(builder, this);
             }
 
             public Zenletia.Common.AST.MemberProxy<Snowflake.SnowConvert.Python.AST.PyCommaKwargs> GetCommaKwargsSlot()

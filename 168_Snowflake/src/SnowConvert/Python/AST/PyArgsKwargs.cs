@@ -296,7 +296,7 @@ namespace Snowflake.SnowConvert.Python.AST
               set{ 
                     // Null is rejected at assignment, so an unset member can only come from never
                     // assigning it.
-                    this.kwargs.SetValue(value ?? throw new System.ArgumentNullException ("value", "Kwargs value can't be null."), (Zenletia.Common.AST.BaseBuilder)this);
+                    this.kwargs.SetValue(value ?? throw new System.ArgumentNullException ("value", "Kwargs value can't be null."), this);
                 }
             }
 
@@ -321,7 +321,7 @@ namespace Snowflake.SnowConvert.Python.AST
             /// <param name="builder">The child builder.</param>
             public void SetKwargsBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : Snowflake.SnowConvert.Python.AST.PyKwargs        
             {
-                this.kwargs.SetBuilder(builder, (Zenletia.Common.AST.BaseBuilder)this);
+                this.kwargs.SetBuilder(builder, this);
             }
 
             public Zenletia.Common.AST.MemberProxy<Snowflake.SnowConvert.Python.AST.PyKwargs> GetKwargsSlot()

@@ -124,7 +124,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		[ExcludeFromCodeCoverage]
 		protected override int AstType
 		{
-			get { return (int)PyConstants.AssertStat; }
+			get { return PyConstants.AssertStat; }
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -247,7 +247,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
 			public override int TypeId
 			{
-				get { return (int)PyConstants.AssertStat; }
+				get { return PyConstants.AssertStat; }
 			}
 
 			#region Expr

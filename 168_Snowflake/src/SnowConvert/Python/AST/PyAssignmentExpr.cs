@@ -44,7 +44,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PyAssignmentExpr(PyName name, PyOperator walrus, PyExpr expr)
-          : this(MemberValidation(name, walrus, expr) ? name : (PyName) null, walrus, expr, 0)
+          : this(MemberValidation(name, walrus, expr) ? name : null, walrus, expr, 0)
         {
         }
 
@@ -55,7 +55,7 @@ namespace Snowflake.SnowConvert.Python.AST
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(PyName name, PyOperator walrus, PyExpr expr)
         {
-            string str = name == null ? "Name" : (walrus == null ? "Walrus" : (expr == null ? "Expr" : (string) null));
+            string str = name == null ? "Name" : (walrus == null ? "Walrus" : (expr == null ? "Expr" : null));
             if (str != null)
                 throw new ArgumentNullException(str, "PyAssignmentExpr must not contain null members.");
             return true;
@@ -76,7 +76,7 @@ namespace Snowflake.SnowConvert.Python.AST
           PyOperator walrus,
           PyExpr expr,
           ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(name, walrus, expr) ? name : (PyName) null, walrus, expr)
+          : this(ref locationInfo, MemberValidation(name, walrus, expr) ? name : null, walrus, expr)
         {
         }
 
@@ -152,7 +152,7 @@ namespace Snowflake.SnowConvert.Python.AST
           ICopyTrackerTokenSource trackerTokenSource = null)
         {
             PyAssignmentExpr node = PyEmit.Instance.CreateAssignmentExpr(name ?? this.Name, this.Walrus, expr ?? this.Expr);
-            this.TrackCopy((Compound) node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
@@ -161,7 +161,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // Every child, including the operator, goes through the replacer, so rewriting can
             // replace the walrus token as well.
-            return (Compound) PyEmit.Instance.CreateAssignmentExpr(ctx.Apply<PyName>(this.Name), ctx.Apply<PyOperator>(this.Walrus), ctx.Apply<PyExpr>(this.Expr));
+            return PyEmit.Instance.CreateAssignmentExpr(ctx.Apply<PyName>(this.Name), ctx.Apply<PyOperator>(this.Walrus), ctx.Apply<PyExpr>(this.Expr));
         }
 
         [ExcludeFromCodeCoverage]
@@ -223,7 +223,7 @@ namespace Snowflake.SnowConvert.Python.AST
             {
                 get => this.expr.Value;
                 // Expr rejects null even when an origin exists.
-                set => this.expr.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Expr value can't be null."), (BaseBuilder) this);
+                set => this.expr.SetValue(value ?? throw new ArgumentNullException(nameof (value), "Expr value can't be null."), this);
             }
 
             public TBuilder GetExprBuilder<TNode, TBuilder>(
@@ -236,12 +236,12 @@ namespace Snowflake.SnowConvert.Python.AST
 
             public void SetExprBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PyExpr
             {
-                this.expr.SetBuilder<TNode>(builder, (BaseBuilder) this);
+                this.expr.SetBuilder<TNode>(builder, this);
             }
 
             public MemberProxy<PyExpr> GetExprSlot()
             {
-                return BaseBuilder.CreateMemberProxy<Builder, PyExpr>(this, (BaseBuilder.MemberAccessor<PyExpr, Builder>) ((PyAssignmentExpr.Builder builder) => ref builder.expr));
+                return BaseBuilder.CreateMemberProxy<Builder, PyExpr>(this, (PyAssignmentExpr.Builder builder) => ref builder.expr);
             }
 
             protected override PyAssignmentExpr BuildImpl()

@@ -113,7 +113,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		[ExcludeFromCodeCoverage]
 		protected override int AstType
 		{
-			get { return (int)PyConstants.Break; }
+			get { return PyConstants.Break; }
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -220,7 +220,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
 			public override int TypeId
 			{
-				get { return (int)PyConstants.Break; }
+				get { return PyConstants.Break; }
 			}
 
 

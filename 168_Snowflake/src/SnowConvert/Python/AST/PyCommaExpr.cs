@@ -35,7 +35,7 @@ namespace Snowflake.SnowConvert.Python.AST
         static bool MemberValidation(PyPunctuator comma, PyExpr expr)
         {
             // Comma is checked before Expr, so when both are null the exception names Comma.
-            string nullMember = (object)comma == null ? "Comma" : (object)expr == null ? "Expr" : null;
+            string nullMember = comma == null ? "Comma" : expr == null ? "Expr" : null;
             if (nullMember != null)
                 throw new ArgumentNullException(nullMember, "PyCommaExpr must not contain null members.");
             return true;

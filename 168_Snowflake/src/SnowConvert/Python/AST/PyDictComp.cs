@@ -58,7 +58,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 : kvpair == null ? nameof(Kvpair)  
                 : forIfClauses == null ? nameof(ForIfClauses)  
                 : rbrace == null ? nameof(Rbrace)  
-                : (string)null;
+                : null;
             if(failingMember!=null)
                 throw new ArgumentNullException(failingMember, "PyDictComp must not contain null members.");
             return true;

@@ -46,7 +46,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PySlashNoDefault SlashNoDefault(PySlashCommaOrSlash slashCommaOrSlash, Sequence<PyParamNoDefault> paramsNoDefault = null)
         {
             return CreateSlashNoDefault(
-                paramsNoDefault: paramsNoDefault ?? (Sequence<PyParamNoDefault>)Sequence<PyParamNoDefault>.Empty,
+                paramsNoDefault: paramsNoDefault ?? Sequence<PyParamNoDefault>.Empty,
                 slashCommaOrSlash: slashCommaOrSlash
             );
         }
@@ -63,8 +63,8 @@ namespace Snowflake.SnowConvert.Python.AST
         public PySlashWithDefault SlashWithDefault(PySlashCommaOrSlash slashCommaOrSlash, Sequence<PyParamNoDefault> paramsNoDefault = null, Sequence<PyParamWithDefault> paramsWithDefault = null)
         {
             return CreateSlashWithDefault(
-                paramsNoDefault: paramsNoDefault ?? (Sequence<PyParamNoDefault>)Sequence<PyParamNoDefault>.Empty,
-                paramsWithDefault: paramsWithDefault ?? (Sequence<PyParamWithDefault>)Sequence<PyParamWithDefault>.Empty,
+                paramsNoDefault: paramsNoDefault ?? Sequence<PyParamNoDefault>.Empty,
+                paramsWithDefault: paramsWithDefault ?? Sequence<PyParamWithDefault>.Empty,
                 slashCommaOrSlash: slashCommaOrSlash
             );
         }
@@ -108,7 +108,7 @@ namespace Snowflake.SnowConvert.Python.AST
             return CreateStarEtcMaybeDefault(
                 star: Instance.Operator(AST.Operator.Star, comments),
                 comma: Instance.Punctuator(AST.Punctuator.Comma, comments),
-                paramMaybeDefault: paramMaybeDefault ?? (Sequence<PyParamMaybeDefault>)Sequence<PyParamMaybeDefault>.Empty,
+                paramMaybeDefault: paramMaybeDefault ?? Sequence<PyParamMaybeDefault>.Empty,
                 kwds: kwds ?? (PyKwds)Option<PyKwds>.Empty
             );
         }
@@ -127,7 +127,7 @@ namespace Snowflake.SnowConvert.Python.AST
             return CreateStarEtcNoDefault(
                 star: Instance.Operator(AST.Operator.Star, comments),
                 paramNoDefault: paramNoDefault,
-                paramsMaybeDefault: paramsMaybeDefault ?? (Sequence<PyParamMaybeDefault>)Sequence<PyParamMaybeDefault>.Empty,
+                paramsMaybeDefault: paramsMaybeDefault ?? Sequence<PyParamMaybeDefault>.Empty,
                 kwds: kwds ?? (PyKwds)Option<PyKwds>.Empty
             );
         }
@@ -146,7 +146,7 @@ namespace Snowflake.SnowConvert.Python.AST
             return CreateStarEtcNoDefaultStar(
                 star: Instance.Operator(AST.Operator.Star, comments),
                 paramNoDefStarAnnotation: paramNoDefStarAnnotation,
-                paramsMaybeDefault: paramsMaybeDefault ?? (Sequence<PyParamMaybeDefault>)Sequence<PyParamMaybeDefault>.Empty,
+                paramsMaybeDefault: paramsMaybeDefault ?? Sequence<PyParamMaybeDefault>.Empty,
                 kwds: kwds ?? (PyKwds)Option<PyKwds>.Empty
             );
         }
@@ -161,7 +161,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             return CreateTypeCommentSuffixComma(
                 comma: Instance.Punctuator(AST.Punctuator.Comma, comments),
-                typeComment: (PyTypeComment)typeComment ?? (PyTypeComment)Option<PyTypeComment>.Empty
+                typeComment: typeComment ?? (PyTypeComment)Option<PyTypeComment>.Empty
             );
         }
 
@@ -174,7 +174,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyTypeCommentSuffixSingle TypeCommentSuffixSingle(PyTypeComment typeComment = null)
         {
             return CreateTypeCommentSuffixSingle(
-                typeComment: (PyTypeComment)typeComment ?? (PyTypeComment)Option<PyTypeComment>.Empty
+                typeComment: typeComment ?? (PyTypeComment)Option<PyTypeComment>.Empty
             );
         }
 
@@ -260,7 +260,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 colon: Instance.Punctuator(AST.Punctuator.Colon, comments),
                 typeHint: typeHint,
                 backSlash: (backSlash ?? assignNameBackSlashDefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty,
-                assignAnnotatedRhs: (PyAssignAnnotatedRhs)assignAnnotatedRhs ?? (PyAssignAnnotatedRhs)Option<PyAssignAnnotatedRhs>.Empty
+                assignAnnotatedRhs: assignAnnotatedRhs ?? (PyAssignAnnotatedRhs)Option<PyAssignAnnotatedRhs>.Empty
             );
         }
 
@@ -281,7 +281,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 rpar: Instance.Punctuator(AST.Punctuator.Rpar, comments),
                 colon: Instance.Punctuator(AST.Punctuator.Colon, comments),
                 typeHint: typeHint,
-                assignAnnotatedRhs: (PyAssignAnnotatedRhs)assignAnnotatedRhs ?? (PyAssignAnnotatedRhs)Option<PyAssignAnnotatedRhs>.Empty
+                assignAnnotatedRhs: assignAnnotatedRhs ?? (PyAssignAnnotatedRhs)Option<PyAssignAnnotatedRhs>.Empty
             );
         }
 
@@ -300,7 +300,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 singleSubscrptAttributeTarget: singleSubscrptAttributeTarget,
                 colon: Instance.Punctuator(AST.Punctuator.Colon, comments),
                 typeHint: typeHint,
-                assignAnnotatedRhs: (PyAssignAnnotatedRhs)assignAnnotatedRhs ?? (PyAssignAnnotatedRhs)Option<PyAssignAnnotatedRhs>.Empty
+                assignAnnotatedRhs: assignAnnotatedRhs ?? (PyAssignAnnotatedRhs)Option<PyAssignAnnotatedRhs>.Empty
             );
         }
 
@@ -313,7 +313,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyAssignStar AssignStar(PyAnnotatedRhs annotatedRhs, Sequence<PyStarTargetsAssign> starTargetsAssign = null)
         {
             return CreateAssignStar(
-                starTargetsAssign: starTargetsAssign ?? (Sequence<PyStarTargetsAssign>)Sequence<PyStarTargetsAssign>.Empty,
+                starTargetsAssign: starTargetsAssign ?? Sequence<PyStarTargetsAssign>.Empty,
                 annotatedRhs: annotatedRhs
             );
         }
@@ -360,7 +360,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             return CreateExcept(
                 except: Instance.Keyword(AST.Keyword.Except, comments),
-                exprAsName: (PyExprAsName)exprAsName ?? (PyExprAsName)Option<PyExprAsName>.Empty,
+                exprAsName: exprAsName ?? (PyExprAsName)Option<PyExprAsName>.Empty,
                 colon: Instance.Punctuator(AST.Punctuator.Colon, comments),
                 body: body ?? Instance.Block()
             );
@@ -375,9 +375,9 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyExcepts Excepts(Sequence<PyExcept> excepts = null, PyElse @else = null, PyFinally @finally = null)
         {
             return CreateExcepts(
-                excepts: excepts ?? (Sequence<PyExcept>)Sequence<PyExcept>.Empty,
-                @else: (PyElse)@else ?? (PyElse)Option<PyElse>.Empty,
-                @finally: (PyFinally)@finally ?? (PyFinally)Option<PyFinally>.Empty
+                excepts: excepts ?? Sequence<PyExcept>.Empty,
+                @else: @else ?? (PyElse)Option<PyElse>.Empty,
+                @finally: @finally ?? (PyFinally)Option<PyFinally>.Empty
             );
         }
 
@@ -418,7 +418,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             return CreateExprAsName(
                 expr: expr,
-                asName: (PyAsName)asName ?? (PyAsName)Option<PyAsName>.Empty
+                asName: asName ?? (PyAsName)Option<PyAsName>.Empty
             );
         }
 
@@ -472,7 +472,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyDottedName DottedName(Sequence<PyName, PyDot> names = null)
         {
             return CreateDottedName(
-                names: names ?? (Sequence<PyName, PyDot>)Sequence<PyName, PyDot>.Empty
+                names: names ?? Sequence<PyName, PyDot>.Empty
             );
         }
 
@@ -495,7 +495,7 @@ namespace Snowflake.SnowConvert.Python.AST
             return CreateImportFromAsName(
                 backSlash: (backSlash ?? importFromAsNameBackSlashDefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty,
                 name: name,
-                asName: (PyAsName)asName ?? (PyAsName)Option<PyAsName>.Empty
+                asName: asName ?? (PyAsName)Option<PyAsName>.Empty
             );
         }
 
@@ -511,7 +511,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyImportFromAsNames ImportFromAsNames(Sequence<PyImportFromAsName, PyComma> importFromAsNames = null)
         {
             return CreateImportFromAsNames(
-                importFromAsNames: importFromAsNames ?? (Sequence<PyImportFromAsName, PyComma>)Sequence<PyImportFromAsName, PyComma>.Empty
+                importFromAsNames: importFromAsNames ?? Sequence<PyImportFromAsName, PyComma>.Empty
             );
         }
 

@@ -174,12 +174,12 @@ namespace Snowflake.SnowConvert.Python.AST
 
         public PyTry Try(PyTryExcepts TryExcepts)
         {
-            return (PyTry)TryExcepts;
+            return TryExcepts;
         }
 
         public PyTry Try(PyTryFinally TryFinally)
         {
-            return (PyTry)TryFinally;
+            return TryFinally;
         }
 
         public PyTPrimary TPrimary(PyAtomElem atomElem, params PyTPrimarySuffix[] suffixes)
@@ -255,7 +255,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 // wrapped rather than added as it is.
                 if (compound is PySmallStat smallStat)
                 {
-                    items.Add((PyStat)SimpleStat(smallStat));
+                    items.Add(SimpleStat(smallStat));
                 }
                 else if (compound is PyStat stat)
                 {

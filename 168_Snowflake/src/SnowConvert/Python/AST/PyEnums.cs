@@ -104,9 +104,9 @@ public enum AssignOperator : long
     /// </summary>
     public enum DotEllipsis
     {
-        Dot = (int)Punctuator.Dot, 
-        Ellipsis = (int)Punctuator.Ellipsis
-    }
+        Dot = Punctuator.Dot, 
+        Ellipsis = Punctuator.Ellipsis
+}
     public enum FactorOperator : long
     {
         Plus = 8589934592,

@@ -501,12 +501,12 @@ namespace Snowflake.SnowConvert.Python.AST
       protected override PyFor BuildImpl()
       {
         if (Origin != null)
-          return Origin.Copy(async, starTargets.GetValue(), backSlash, (((IBuilder<PyStarExprs>) (this.starExprs.Builder)) as IBuilder<PyStarExprs>)?.Build() ?? starExprs.Value, (((IBuilder<PyTypeComment>) (this.typeComment.Builder)) as IBuilder<PyTypeComment>)?.Build() ?? typeComment.Value, (((IBuilder<PyBlock>) (this.body.Builder)) as IBuilder<PyBlock>)?.Build() ?? body.Value, (((IBuilder<PyElse>) (this.@else.Builder)) as IBuilder<PyElse>)?.Build() ?? @else.Value, CopyTrackerToken);
+          return Origin.Copy(async, starTargets.GetValue(), backSlash, ((IBuilder<PyStarExprs>) (this.starExprs.Builder))?.Build() ?? starExprs.Value, ((IBuilder<PyTypeComment>) (this.typeComment.Builder))?.Build() ?? typeComment.Value, ((IBuilder<PyBlock>) (this.body.Builder))?.Build() ?? body.Value, ((IBuilder<PyElse>) (this.@else.Builder))?.Build() ?? @else.Value, CopyTrackerToken);
         // Without an origin, a required member that is still null surfaces as
         // ArgumentNullException. It is rethrown as the builder's missing-member error.
         try
         {
-          return PyEmit.Instance.For(starTargets.GetValue(), @async, backSlash, (((IBuilder<PyStarExprs>) (this.starExprs.Builder)) as IBuilder<PyStarExprs>)?.Build() ?? starExprs.Value, (((IBuilder<PyTypeComment>) (this.typeComment.Builder)) as IBuilder<PyTypeComment>)?.Build() ?? typeComment.Value, (((IBuilder<PyBlock>) (this.body.Builder)) as IBuilder<PyBlock>)?.Build() ?? body.Value, (((IBuilder<PyElse>) (this.@else.Builder)) as IBuilder<PyElse>)?.Build() ?? @else.Value, Comments);
+          return PyEmit.Instance.For(starTargets.GetValue(), @async, backSlash, ((IBuilder<PyStarExprs>) (this.starExprs.Builder))?.Build() ?? starExprs.Value, ((IBuilder<PyTypeComment>) (this.typeComment.Builder))?.Build() ?? typeComment.Value, ((IBuilder<PyBlock>) (this.body.Builder))?.Build() ?? body.Value, ((IBuilder<PyElse>) (this.@else.Builder))?.Build() ?? @else.Value, Comments);
         }
         catch (ArgumentNullException e)
         {

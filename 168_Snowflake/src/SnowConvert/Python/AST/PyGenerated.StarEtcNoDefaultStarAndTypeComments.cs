@@ -212,10 +212,10 @@ namespace Snowflake.SnowConvert.Python.AST
 			/// </summary>
 			protected override void WriteChildren(PyStarEtcNoDefaultStar node, SerializerContext ctx)
 			{
-				ctx.Write((PyOperator)(node.Star));
-				ctx.Write((PyParamNoDefaultStarAnnotation)(node.ParamNoDefStarAnnotation));
-				((Sequence<PyParamMaybeDefault>)(node.ParamsMaybeDefault)).Serialize(ctx);
-				((Option<PyKwds>)(node.Kwds)).Serialize(ctx);
+				ctx.Write(node.Star);
+				ctx.Write(node.ParamNoDefStarAnnotation);
+                node.ParamsMaybeDefault.Serialize(ctx);
+                node.Kwds.Serialize(ctx);
 			}
 
 			/// <summary>
@@ -588,8 +588,8 @@ namespace Snowflake.SnowConvert.Python.AST
 			/// </summary>
 			protected override void WriteChildren(PyTypeCommentSuffixComma node, SerializerContext ctx)
 			{
-				ctx.Write((PyPunctuator)(node.Comma));
-				((Option<PyTypeComment>)(node.TypeComment)).Serialize(ctx);
+				ctx.Write(node.Comma);
+                node.TypeComment.Serialize(ctx);
 			}
 
 			protected override PyTypeCommentSuffixComma CreateObject(SerializerContext ctx)

@@ -30,7 +30,7 @@ namespace Snowflake.SnowConvert.Python.AST {
     /// <summary>
     /// Initialize a new instance of PySingleTargetSingleSubscript.
     /// </summary>
-    [ExcludeFromCodeCoverage] internal PySingleTargetSingleSubscript(PySingleSubscriptAttributeTarget singleSubscriptAttributeTarget) : this(MemberValidation(singleSubscriptAttributeTarget) ? (PySingleSubscriptAttributeTarget)singleSubscriptAttributeTarget : null, 0) { }
+    [ExcludeFromCodeCoverage] internal PySingleTargetSingleSubscript(PySingleSubscriptAttributeTarget singleSubscriptAttributeTarget) : this(MemberValidation(singleSubscriptAttributeTarget) ? singleSubscriptAttributeTarget : null, 0) { }
     /// <summary>
     /// Validates non-null members.
     /// </summary>
@@ -53,7 +53,7 @@ namespace Snowflake.SnowConvert.Python.AST {
     /// <summary>
     /// Initialize a new instance of PySingleTargetSingleSubscript.
     /// </summary>
-    [ExcludeFromCodeCoverage] internal PySingleTargetSingleSubscript(PySingleSubscriptAttributeTarget singleSubscriptAttributeTarget, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(singleSubscriptAttributeTarget) ? (PySingleSubscriptAttributeTarget)singleSubscriptAttributeTarget : null) { }
+    [ExcludeFromCodeCoverage] internal PySingleTargetSingleSubscript(PySingleSubscriptAttributeTarget singleSubscriptAttributeTarget, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(singleSubscriptAttributeTarget) ? singleSubscriptAttributeTarget : null) { }
     /// <summary>
     /// Sets all the members. Used by factories.
     /// </summary>
@@ -263,7 +263,7 @@ namespace Snowflake.SnowConvert.Python.AST {
     /// <summary>
     /// Initialize a new instance of PyStarAtomBStar.
     /// </summary>
-    [ExcludeFromCodeCoverage] internal PyStarAtomBStar(PyPunctuator lbracket, Option<PyStarTargetsListSeq> starTargetsListSeq, PyPunctuator rbracket) : this(MemberValidation(lbracket, rbracket) ? (PyPunctuator)lbracket : null, starTargetsListSeq, rbracket, 0) { }
+    [ExcludeFromCodeCoverage] internal PyStarAtomBStar(PyPunctuator lbracket, Option<PyStarTargetsListSeq> starTargetsListSeq, PyPunctuator rbracket) : this(MemberValidation(lbracket, rbracket) ? lbracket : null, starTargetsListSeq, rbracket, 0) { }
     /// <summary>
     /// Validates non-null members.
     /// </summary>
@@ -288,7 +288,7 @@ namespace Snowflake.SnowConvert.Python.AST {
     /// <summary>
     /// Initialize a new instance of PyStarAtomBStar.
     /// </summary>
-    [ExcludeFromCodeCoverage] internal PyStarAtomBStar(PyPunctuator lbracket, Option<PyStarTargetsListSeq> starTargetsListSeq, PyPunctuator rbracket, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lbracket, rbracket) ? (PyPunctuator)lbracket : null, starTargetsListSeq, rbracket) { }
+    [ExcludeFromCodeCoverage] internal PyStarAtomBStar(PyPunctuator lbracket, Option<PyStarTargetsListSeq> starTargetsListSeq, PyPunctuator rbracket, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lbracket, rbracket) ? lbracket : null, starTargetsListSeq, rbracket) { }
     /// <summary>
     /// Sets all the members. Used by factories.
     /// </summary>
@@ -478,7 +478,7 @@ namespace Snowflake.SnowConvert.Python.AST {
     /// <summary>
     /// Initialize a new instance of PyStarAtomName.
     /// </summary>
-    [ExcludeFromCodeCoverage] internal PyStarAtomName(PyName name) : this(MemberValidation(name) ? (PyName)name : null, 0) { }
+    [ExcludeFromCodeCoverage] internal PyStarAtomName(PyName name) : this(MemberValidation(name) ? name : null, 0) { }
     /// <summary>
     /// Validates non-null members.
     /// </summary>
@@ -499,7 +499,7 @@ namespace Snowflake.SnowConvert.Python.AST {
     /// <summary>
     /// Initialize a new instance of PyStarAtomName.
     /// </summary>
-    [ExcludeFromCodeCoverage] internal PyStarAtomName(PyName name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name) ? (PyName)name : null) { }
+    [ExcludeFromCodeCoverage] internal PyStarAtomName(PyName name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name) ? name : null) { }
     /// <summary>
     /// Sets all the members. Used by factories.
     /// </summary>

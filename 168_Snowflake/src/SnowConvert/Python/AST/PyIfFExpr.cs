@@ -32,7 +32,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PyIfFExpr(PyKeyword @if, PyFExpr fExpr)
-          : this(MemberValidation(@if, fExpr) ? @if : (PyKeyword) null, fExpr, 0)
+          : this(MemberValidation(@if, fExpr) ? @if : null, fExpr, 0)
         {
         }
 
@@ -41,7 +41,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // Reports only the first null member in declaration order; if both are null the
             // message names "If".
-            string str = @if == null ? "If" : (fExpr == null ? "FExpr" : (string) null);
+            string str = @if == null ? "If" : (fExpr == null ? "FExpr" : null);
             if (str != null)
                 throw new ArgumentNullException(str, "PyIfFExpr must not contain null members.");
             return true;
@@ -57,7 +57,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PyIfFExpr(PyKeyword @if, PyFExpr fExpr, ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(@if, fExpr) ? @if : (PyKeyword) null, fExpr)
+          : this(ref locationInfo, MemberValidation(@if, fExpr) ? @if : null, fExpr)
         {
         }
 
@@ -130,14 +130,14 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             PyIfFExpr node = PyEmit.Instance.CreateIfFExpr(this.If, fExpr ?? this.FExpr);
             // Links the new node to this one so the copy can be traced back to its source.
-            this.TrackCopy((Compound) node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return (Compound) PyEmit.Instance.CreateIfFExpr(ctx.Apply<PyKeyword>(this.If), ctx.Apply<PyFExpr>(this.FExpr));
+            return PyEmit.Instance.CreateIfFExpr(ctx.Apply<PyKeyword>(this.If), ctx.Apply<PyFExpr>(this.FExpr));
         }
 
         [ExcludeFromCodeCoverage]
@@ -183,7 +183,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 get => this.fExpr.Value;
                 // Null is rejected even when an origin exists, unlike Name setters elsewhere that
                 // allow null to mean "keep the original".
-                set => this.fExpr.SetValue(value ?? throw new ArgumentNullException(nameof (value), "FExpr value can't be null."), (BaseBuilder) this);
+                set => this.fExpr.SetValue(value ?? throw new ArgumentNullException(nameof (value), "FExpr value can't be null."), this);
             }
 
             public TBuilder GetFExprBuilder<TNode, TBuilder>(
@@ -196,12 +196,12 @@ namespace Snowflake.SnowConvert.Python.AST
 
             public void SetFExprBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PyFExpr
             {
-                this.fExpr.SetBuilder<TNode>(builder, (BaseBuilder) this);
+                this.fExpr.SetBuilder<TNode>(builder, this);
             }
 
             public MemberProxy<PyFExpr> GetFExprSlot()
             {
-                return BaseBuilder.CreateMemberProxy<Builder, PyFExpr>(this, (BaseBuilder.MemberAccessor<PyFExpr, Builder>) ((PyIfFExpr.Builder builder) => ref builder.fExpr));
+                return BaseBuilder.CreateMemberProxy<Builder, PyFExpr>(this, (PyIfFExpr.Builder builder) => ref builder.fExpr);
             }
 
             protected override PyIfFExpr BuildImpl()

@@ -142,7 +142,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		[ExcludeFromCodeCoverage]
 		protected override int AstType
 		{
-			get { return (int)PyConstants.ImportName; }
+			get { return PyConstants.ImportName; }
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -262,7 +262,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
 			public override int TypeId
 			{
-				get { return (int)PyConstants.ImportName; }
+				get { return PyConstants.ImportName; }
 			}
 
 			#region DottedAsNames

@@ -155,7 +155,7 @@ namespace Snowflake.SnowConvert.Python.AST
             var result = PyEmit.Instance.CreateImportFromAsName(((backSlash.HasValue ? backSlash.Value ? (Option<PyPunctuator>)(PyPunctuator)Punctuator.BackSlash : (Option<PyPunctuator>)Option.Empty : BackSlash)), (name != null ? name : Name), (asName.HasValue ? asName.Value : AsName));
             // Records the link from this node to the copy so that later passes can trace the copy
             // back to its source.
-            TrackCopy((Compound)result, trackerTokenSource);
+            TrackCopy(result, trackerTokenSource);
             return result;
         }
 
@@ -466,7 +466,7 @@ namespace Snowflake.SnowConvert.Python.AST
             // A null argument keeps the current list; nothing else can be changed through this
             // Copy.
             var result = PyEmit.Instance.CreateImportFromAsNames((importFromAsNames != null ? importFromAsNames : this.ImportFromAsNames));
-            TrackCopy((Compound)result, trackerTokenSource);
+            TrackCopy(result, trackerTokenSource);
             return result;
         }
 
@@ -711,7 +711,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyImportFromAsNameSeq Copy(Sequence<PyImportFromAsName, PyComma> importFromAsNames = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var result = PyEmit.Instance.CreateImportFromAsNameSeq(this.ImportFromAsNames.Copy(importFromAsNames, trackerTokenSource));
-            TrackCopy((Compound)result, trackerTokenSource);
+            TrackCopy(result, trackerTokenSource);
             return result;
         }
 

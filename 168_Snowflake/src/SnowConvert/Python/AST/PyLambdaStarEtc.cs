@@ -77,7 +77,7 @@ namespace Snowflake.SnowConvert.Python.AST
             {
                 // The member name goes into the exception so that the builder's
                 // GetMissingMemberException can report which slot was empty.
-                var memberName = ((object)lambdaKwds == null) ? "LambdaKwds" : null;
+                var memberName = (lambdaKwds == null) ? "LambdaKwds" : null;
                 if (memberName != null)
                     throw new System.ArgumentNullException(memberName, "PyLambdaStarEtcKwds must not contain null members.");
             }
@@ -240,7 +240,7 @@ namespace Snowflake.SnowConvert.Python.AST
             {
                 // A builder made without an origin starts with an empty LambdaKwds, so BuildImpl
                 // fails unless the member is set first.
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     lambdaKwds.Value = origin.LambdaKwds;
                 }

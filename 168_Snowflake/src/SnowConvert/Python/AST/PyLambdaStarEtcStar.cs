@@ -47,7 +47,7 @@ namespace Snowflake.SnowConvert.Python.AST
             {
                 // Checks in order Star, LambdaParamNoDefault, LambdaParamMaybeDefaults and reports
                 // only the first null. An empty sequence passes; only a null sequence is rejected.
-                var memberName = ((object)star == null) ? "Star" : (((object)lambdaParamNoDefault == null) ? "LambdaParamNoDefault" : (((object)lambdaParamMaybeDefaults == null) ? "LambdaParamMaybeDefaults" : null));
+                var memberName = (star == null) ? "Star" : ((lambdaParamNoDefault == null) ? "LambdaParamNoDefault" : ((lambdaParamMaybeDefaults == null) ? "LambdaParamMaybeDefaults" : null));
                 if (memberName != null)
                     throw new System.ArgumentNullException(memberName, "PyLambdaStarEtcStar must not contain null members.");
             }
@@ -243,7 +243,7 @@ ctx.Apply<PyLambdaParamMaybeDefault>(LambdaParamMaybeDefaults)
             public Builder(PyLambdaStarEtcStar origin = null)
               : base(origin)
             {
-                if ((object)origin != null)
+                if (origin != null)
                 {
                     lambdaParamNoDefault.Value = origin.LambdaParamNoDefault;
                     // The sequence is held as a whole; a sequence builder is made only when

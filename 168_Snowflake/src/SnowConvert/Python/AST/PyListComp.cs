@@ -58,7 +58,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 : namedExpr == null ? nameof(NamedExpr)  
                 : forIfClauses == null ? nameof(ForIfClauses)  
                 : rbracket == null ? nameof(Rbracket)  
-                : (string)null;
+                : null;
             if(failingMember!=null)
                 throw new ArgumentNullException(failingMember, "PyListComp must not contain null members.");
             return true;

@@ -31,7 +31,7 @@ namespace Snowflake.SnowConvert.Python.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         internal PyMagicExpr(PyMagicName name, Option<PyMagicArgs> args)
-          : this(MemberValidation(name) ? name : (PyMagicName) null, args, 0)
+          : this(MemberValidation(name) ? name : null, args, 0)
         {
         }
 
@@ -53,7 +53,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
         [ExcludeFromCodeCoverage]
         internal PyMagicExpr(PyMagicName name, Option<PyMagicArgs> args, ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(name) ? name : (PyMagicName) null, args)
+          : this(ref locationInfo, MemberValidation(name) ? name : null, args)
         {
         }
 
@@ -125,14 +125,14 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // A null args argument keeps the current Args; passing an empty Option removes them.
             PyMagicExpr node = PyEmit.Instance.CreateMagicExpr(name ?? this.Name, args ?? this.Args);
-            this.TrackCopy((Compound) node, trackerTokenSource);
+            this.TrackCopy(node, trackerTokenSource);
             return node;
         }
 
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return (Compound) PyEmit.Instance.CreateMagicExpr(ctx.Apply<PyMagicName>(this.Name), ctx.Apply<PyMagicArgs>(this.Args));
+            return PyEmit.Instance.CreateMagicExpr(ctx.Apply<PyMagicName>(this.Name), ctx.Apply<PyMagicArgs>(this.Args));
         }
 
         [ExcludeFromCodeCoverage]

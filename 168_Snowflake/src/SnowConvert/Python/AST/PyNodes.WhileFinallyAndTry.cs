@@ -40,7 +40,7 @@ namespace Snowflake.SnowConvert.Python.AST
 			// Members are checked in slot order, and the first null one is named in the exception.
 			// A null keyword is reported under NodeName ("While") rather than a member name. Else
 			// is optional and never checked here.
-			var memberName = @while is null ? NodeName : condition is null ? "Condition" : colon is null ? "Colon" : body is null ? "Body" : (string)null;
+			var memberName = @while is null ? NodeName : condition is null ? "Condition" : colon is null ? "Colon" : body is null ? "Body" : null;
 			if (memberName is not null)
 			{
 				throw new ArgumentNullException(memberName, "PyWhile must not contain null members.");
@@ -392,7 +392,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(PyKeyword @finally, PyPunctuator colon, PyBlock block)
 		{
-			var memberName = @finally is null ? NodeName : colon is null ? "Colon" : block is null ? "Block" : (string)null;
+			var memberName = @finally is null ? NodeName : colon is null ? "Colon" : block is null ? "Block" : null;
 			if (memberName is not null)
 			{
 				throw new ArgumentNullException(memberName, "PyFinally must not contain null members.");

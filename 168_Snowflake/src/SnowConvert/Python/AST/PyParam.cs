@@ -182,7 +182,7 @@ namespace Snowflake.SnowConvert.Python.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
         public PyParam Copy(PyName name = null, bool? backSlash = null, Zenletia.Common.AST.Option<PyAnnotation>? annotation = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            PyParam copiedNode = PyEmit.Instance.CreateParam(((object)(name)) == null ? this.Name : name, (backSlash == null ? this.BackSlash : backSlash.Value ? ((Zenletia.Common.AST.Option<PyPunctuator>)((PyPunctuator)(Punctuator.BackSlash))) : Zenletia.Common.AST.Option.Empty), annotation == null ? this.Annotation : annotation.Value);
+            PyParam copiedNode = PyEmit.Instance.CreateParam(name == null ? this.Name : name, (backSlash == null ? this.BackSlash : backSlash.Value ? ((Zenletia.Common.AST.Option<PyPunctuator>)((PyPunctuator)(Punctuator.BackSlash))) : Zenletia.Common.AST.Option.Empty), annotation == null ? this.Annotation : annotation.Value);
             TrackCopy(copiedNode, trackerTokenSource);
             return copiedNode;
         }

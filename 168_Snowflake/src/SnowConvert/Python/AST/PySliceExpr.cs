@@ -189,7 +189,7 @@ namespace Snowflake.SnowConvert.Python.AST
             {
                 // Writes exactly one child; CreateObject reads exactly one, and the two must stay
                 // in the same order.
-                ctx.Write((PyNamedExpr)node.NamedExpr);
+                ctx.Write(node.NamedExpr);
             }
     
             protected override PySliceExpr CreateObject(SerializerContext ctx)
@@ -273,7 +273,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 // Copy receives the member's current value; if it is null, the origin's child is
                 // kept.
                 if (Origin != null)
-                    return ((PySliceExpr)Origin).Copy(namedExpr.GetValue(), CopyTrackerToken);
+                    return Origin.Copy(namedExpr.GetValue(), CopyTrackerToken);
                 try
                 {
                     return PyEmit.Instance.SliceExpr(namedExpr.GetValue());

@@ -182,7 +182,7 @@ namespace Snowflake.SnowConvert.Python.AST
             {
                 // Must write the same number of children, in the same order, that CreateObject
                 // reads.
-                ctx.Write((PySlice)node.Slice);
+                ctx.Write(node.Slice);
             }
     
             protected override PySliceExprSlice CreateObject(SerializerContext ctx)
@@ -265,7 +265,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 // With an origin, a null member value falls back to the origin's Slice inside
                 // Copy.
                 if (Origin != null)
-                    return ((PySliceExprSlice)Origin).Copy(slice.GetValue(), CopyTrackerToken);
+                    return Origin.Copy(slice.GetValue(), CopyTrackerToken);
                 try
                 {
                     return PyEmit.Instance.SliceExprSlice(slice.GetValue());

@@ -276,7 +276,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 // The sequence builder wins over the plain field when it exists; Comments pass
                 // only on the fresh-emit path, not on the copy path.
                 if (Origin != null)
-                    return ((PySliceMultiple)Origin).Copy(sliceSequenceBuilder?.Build() ?? sliceSequence, comma, CopyTrackerToken);
+                    return Origin.Copy(sliceSequenceBuilder?.Build() ?? sliceSequence, comma, CopyTrackerToken);
                 try
                 {
                     return PyEmit.Instance.SliceMultiple(sliceSequenceBuilder?.Build() ?? sliceSequence, comma, Comments);

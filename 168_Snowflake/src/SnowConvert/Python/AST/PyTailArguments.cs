@@ -269,7 +269,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		                
 		                // Always stores true, since this line only runs when the origin has a
 		                // backslash.
-		                this.backSlash = (bool?)origin.BackSlash.HasValue;
+		                this.backSlash = origin.BackSlash.HasValue;
 		            }
 		        }
 		    }

@@ -169,7 +169,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
 			public Builder(PyTestTPSDotNameLpar origin = null) : base(origin)
 			{
-				if ((Object)origin != null)
+				if (origin != null)
 				{
 					this.tPSDotName.Value = origin.TPSDotName;
 				}
@@ -193,7 +193,7 @@ namespace Snowflake.SnowConvert.Python.AST
 			{
 				// With an origin the builder copies it, keeping the origin's Lpar and tracking the
 				// copy; otherwise a new node is emitted with the builder's comments.
-				if ((Object)Origin != null) return Origin.Copy(tPSDotName.GetValue(), this.CopyTrackerToken);
+				if (Origin != null) return Origin.Copy(tPSDotName.GetValue(), this.CopyTrackerToken);
 				try
 				{
 					return PyEmit.Instance.TestTPSDotNameLpar(tPSDotName.GetValue(), Comments);

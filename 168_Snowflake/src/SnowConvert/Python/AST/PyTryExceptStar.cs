@@ -362,7 +362,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // Null arguments mean keep the current member; Try and Colon are always carried over.
             // The copy is recorded through TrackCopy with the given token source.
-            var newNode = (PyTryExceptStar)PyEmit.Instance.CreateTryExceptStar(
+            var newNode = PyEmit.Instance.CreateTryExceptStar(
                 this.Try,
                  this.Colon,
                 body ?? this.Body,
@@ -380,10 +380,10 @@ namespace Snowflake.SnowConvert.Python.AST
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(PyKeyword @try, PyPunctuator colon, PyBlock body, Sequence<PyExceptStarBlock> excepts)
         {
-            if (((object)@try) == null) throw new ArgumentNullException("Try", "PyTryExceptStar must not contain null members.");
-            if (((object)colon) == null) throw new ArgumentNullException("Colon", "PyTryExceptStar must not contain null members.");
-            if (((object)body) == null) throw new ArgumentNullException("Body", "PyTryExceptStar must not contain null members.");
-            if (((object)excepts) == null) throw new ArgumentNullException("Excepts", "PyTryExceptStar must not contain null members.");
+            if (@try == null) throw new ArgumentNullException("Try", "PyTryExceptStar must not contain null members.");
+            if (colon == null) throw new ArgumentNullException("Colon", "PyTryExceptStar must not contain null members.");
+            if (body == null) throw new ArgumentNullException("Body", "PyTryExceptStar must not contain null members.");
+            if (excepts == null) throw new ArgumentNullException("Excepts", "PyTryExceptStar must not contain null members.");
             return true;
         }
 
@@ -396,7 +396,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
 		[ExcludeFromCodeCoverage]
         protected PyTryExceptStar(PyKeyword @try, PyPunctuator colon, PyBlock body, Sequence<PyExceptStarBlock> excepts, Option<PyElse> @else, Option<PyFinally> @finally, int __filler)
-            : base((Int32)0)
+            : base(0)
         {
             
             Try = @try;

@@ -250,7 +250,7 @@ block.Value = origin.Block;
             /// <exclude />
             public override int TypeId
             {
-                get { return (int)PyConstants.WithPar; }
+                get { return PyConstants.WithPar; }
             }
 
 /// <summary>
@@ -378,7 +378,7 @@ public MemberProxy<PyBlock> GetBlockSlot()
         {
             // Rebuilds the node with every child passed through the replacer context, keeping the
             // original slot order.
-            return (PyWithPar)PyEmit.Instance.CreateWithPar(async: ctx.Apply<PyAsync>(Async), with: ctx.Apply<PyKeyword>(With), lpar: ctx.Apply<PyPunctuator>(Lpar), withItem: ctx.Apply(WithItem), comma: ctx.Apply<PyComma>(Comma), rpar: ctx.Apply<PyPunctuator>(Rpar), colon: ctx.Apply<PyPunctuator>(Colon), block: ctx.Apply<PyBlock>(Block));
+            return PyEmit.Instance.CreateWithPar(async: ctx.Apply<PyAsync>(Async), with: ctx.Apply<PyKeyword>(With), lpar: ctx.Apply<PyPunctuator>(Lpar), withItem: ctx.Apply(WithItem), comma: ctx.Apply<PyComma>(Comma), rpar: ctx.Apply<PyPunctuator>(Rpar), colon: ctx.Apply<PyPunctuator>(Colon), block: ctx.Apply<PyBlock>(Block));
         }
     }
 }

@@ -150,7 +150,7 @@ public class PyMaybeSPattern : PyMaybeStarPattern {
                 return this.Origin.Copy(this.starPattern.GetValue(),  this.CopyTrackerToken);
             }
             try {
-                return PyEmit.Instance.MaybeSPattern((PyStarPattern)this.starPattern.GetValue()!);
+                return PyEmit.Instance.MaybeSPattern(this.starPattern.GetValue()!);
             } catch (System.ArgumentNullException e) {
                 throw this.GetMissingMemberException(e);
             }
@@ -337,7 +337,7 @@ public class PyAsPatternCaptureTarget : PyCompound {
             try {
                 // Comments collected on the builder go to the emitter only on this fresh-build
                 // path; the origin path relies on Copy instead.
-                return PyEmit.Instance.AsPatternCaptureTarget((PyCapturePattern)this.capturePattern.GetValue()!, this.Comments);
+                return PyEmit.Instance.AsPatternCaptureTarget(this.capturePattern.GetValue()!, this.Comments);
             } catch (System.ArgumentNullException e) {
                 throw this.GetMissingMemberException(e);
             }

@@ -224,7 +224,7 @@ public class PySlashNoDefault: PyCompound
          // here is stored as is rather than rejected.
          return new PySlashNoDefault(
             Sequence<PyParamNoDefault>.Read(ctx),
-            (PySlashCommaOrSlash)(object)ctx.Read(),
+            (PySlashCommaOrSlash)ctx.Read(),
             0);
       }
    }
@@ -555,7 +555,7 @@ public class PySlashWithDefault: PyCompound
          return new PySlashWithDefault(
             Sequence<PyParamNoDefault>.Read(ctx),
             Sequence<PyParamWithDefault>.Read(ctx),
-            (PySlashCommaOrSlash)(object)ctx.Read(),
+            (PySlashCommaOrSlash)ctx.Read(),
             0);
       }
    }

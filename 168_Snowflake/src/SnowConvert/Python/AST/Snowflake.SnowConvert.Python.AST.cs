@@ -46,7 +46,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		/// </summary>
 		protected override (string, string?, string?) InitCommentedAstMarks()
 		{
-			return ("#", "#", (string?)null);
+			return ("#", "#", null);
 		}
 
 

@@ -51,7 +51,7 @@ protected internal PyStarAnnotation(ref Zenletia.Common.AST.LocationInfo locatio
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 protected PyStarAnnotation(Zenletia.Common.AST.PlainAtom node) : base(node) {}
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-protected override int AstType { get { return (int) PyConstants.StarAnnotation; } }
+protected override int AstType { get { return PyConstants.StarAnnotation; } }
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 protected override int GetSlot(int index, ref Zenletia.Common.AST.Slot slot) {
@@ -122,7 +122,7 @@ internal class Serializer : Zenletia.Common.AST.Compound.CompoundSerializer<PySt
 				}
 			}
 
-			public override int TypeId { get { return (int) PyConstants.StarAnnotation; } }
+			public override int TypeId { get { return PyConstants.StarAnnotation; } }
 			public PyStarExpr StarExpr {
 				get { return starExpr.Value; }
 				set {

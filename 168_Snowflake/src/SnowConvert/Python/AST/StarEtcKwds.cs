@@ -42,7 +42,7 @@ protected internal PyStarEtcKwds(ref Zenletia.Common.AST.LocationInfo locationIn
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 protected PyStarEtcKwds(Zenletia.Common.AST.PlainAtom node) : base(node) {}
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-protected override int AstType { get { return (int) PyConstants.StarEtcKwds; } }
+protected override int AstType { get { return PyConstants.StarEtcKwds; } }
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 protected override int GetSlot(int index, ref Zenletia.Common.AST.Slot slot) {
@@ -110,7 +110,7 @@ internal class Serializer : Zenletia.Common.AST.Compound.CompoundSerializer<PySt
 				}
 			}
 
-			public override int TypeId { get { return (int) PyConstants.StarEtcKwds; } }
+			public override int TypeId { get { return PyConstants.StarEtcKwds; } }
 			public PyKwds Kwds {
 				get { return kwds.Value; }
 				set {

@@ -102,7 +102,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
           // Either mismatch fails the match, so a pattern with no BackSlash never matches a node
           // that has one.
           if (prg_0.BackSlash.HasValue && BackSlashPropMatcher.Specified)
-            rx_0 = BackSlashPropMatcher.Matcher.MatchAtom((Atom)prg_0.BackSlash.Value);
+            rx_0 = BackSlashPropMatcher.Matcher.MatchAtom(prg_0.BackSlash.Value);
           else if (!prg_0.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
             rx_0 = new MatchResult(true);
           else rx_0 = MatchResult.Fail;
@@ -138,7 +138,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
           // incoming bindings pass through once unchanged. When presence disagrees, the method
           // yields nothing, so callers see zero ways to match.
           if (prg_0.BackSlash.HasValue && BackSlashPropMatcher.Specified)
-            s = BackSlashPropMatcher.Matcher.MultiMatchAtom((Atom)prg_0.BackSlash.Value, r, ctxt);
+            s = BackSlashPropMatcher.Matcher.MultiMatchAtom(prg_0.BackSlash.Value, r, ctxt);
           else if (!prg_0.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
             s = MatchResult.SingleElementSequence(r);
           else yield break;
@@ -152,7 +152,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             // the current outer alternative, never a result left over from a previous inner
             // iteration.
             r = y_0;
-            foreach (var y_1 in NamePropMatcher.MultiMatchAtom((Atom)prg_0.Name, r, ctxt))
+            foreach (var y_1 in NamePropMatcher.MultiMatchAtom(prg_0.Name, r, ctxt))
             {
               r = y_1;
               foreach (var y_2 in ExprPropMatcher.MultiMatchCompound(prg_0.Expr, r, ctxt))

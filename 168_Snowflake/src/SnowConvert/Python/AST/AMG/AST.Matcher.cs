@@ -101,7 +101,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyAtomTuple)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    propResult2 = TuplePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.Tuple);
+                    propResult2 = TuplePropMatcher.MatchCompound(castedCompound2.Tuple);
                     if (!propResult2.Success)
                     {
                         return propResult2;
@@ -127,7 +127,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                 if (compound is Snowflake.SnowConvert.Python.AST.PyAtomTuple)
                 {
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyAtomTuple)compound;
-                    foreach (var bs2 in TuplePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.Tuple, accBs2, ctxt))
+                    foreach (var bs2 in TuplePropMatcher.MultiMatchCompound(castedCompound2.Tuple, accBs2, ctxt))
                     {
                         accBs2 = bs2;
                         yield return accBs2;
@@ -185,7 +185,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyBinaryExpr)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    propResult2 = LeftExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.LeftExpr);
+                    propResult2 = LeftExprPropMatcher.MatchCompound(castedCompound2.LeftExpr);
                     if (!propResult2.Success)
                     {
                         return propResult2;
@@ -197,7 +197,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     // exactly one present fails.
                     if (castedCompound2.BackSlash1.HasValue && BackSlash1PropMatcher.Specified)
                     {
-                        propResult2 = BackSlash1PropMatcher.Matcher.MatchAtom((Zenletia.Common.AST.Atom)castedCompound2.BackSlash1.Value);
+                        propResult2 = BackSlash1PropMatcher.Matcher.MatchAtom(castedCompound2.BackSlash1.Value);
                     }
                     else
                     {
@@ -219,7 +219,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     }
 
                     result = result.Combine(propResult2);
-                    propResult2 = OperatorPropMatcher.MatchAtom((Zenletia.Common.AST.Atom)castedCompound2.Operator);
+                    propResult2 = OperatorPropMatcher.MatchAtom(castedCompound2.Operator);
                     if (!propResult2.Success)
                     {
                         return propResult2;
@@ -230,7 +230,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     // unspecified rejects any node that carries one.
                     if (castedCompound2.BackSlash2.HasValue && BackSlash2PropMatcher.Specified)
                     {
-                        propResult2 = BackSlash2PropMatcher.Matcher.MatchAtom((Zenletia.Common.AST.Atom)castedCompound2.BackSlash2.Value);
+                        propResult2 = BackSlash2PropMatcher.Matcher.MatchAtom(castedCompound2.BackSlash2.Value);
                     }
                     else
                     {
@@ -250,7 +250,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     }
 
                     result = result.Combine(propResult2);
-                    propResult2 = RightExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.RightExpr);
+                    propResult2 = RightExprPropMatcher.MatchCompound(castedCompound2.RightExpr);
                     if (!propResult2.Success)
                     {
                         return propResult2;
@@ -278,7 +278,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                 if (compound is Snowflake.SnowConvert.Python.AST.PyBinaryExpr)
                 {
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyBinaryExpr)compound;
-                    foreach (var bs2 in LeftExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.LeftExpr, accBs2, ctxt))
+                    foreach (var bs2 in LeftExprPropMatcher.MultiMatchCompound(castedCompound2.LeftExpr, accBs2, ctxt))
                     {
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> iter242;
                         // accBs2 is overwritten at each level with the candidate currently being
@@ -287,7 +287,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                         accBs2 = bs2;
                         if (castedCompound2.BackSlash1.HasValue && BackSlash1PropMatcher.Specified)
                         {
-                            iter242 = BackSlash1PropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)castedCompound2.BackSlash1.Value, accBs2, ctxt);
+                            iter242 = BackSlash1PropMatcher.Matcher.MultiMatchAtom(castedCompound2.BackSlash1.Value, accBs2, ctxt);
                         }
                         else
                         {
@@ -311,12 +311,12 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                         {
                             System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> iter244;
                             accBs2 = bs243;
-                            foreach (var bs245 in OperatorPropMatcher.MultiMatchAtom((Zenletia.Common.AST.Atom)castedCompound2.Operator, accBs2, ctxt))
+                            foreach (var bs245 in OperatorPropMatcher.MultiMatchAtom(castedCompound2.Operator, accBs2, ctxt))
                             {
                                 accBs2 = bs245;
                                 if (castedCompound2.BackSlash2.HasValue && BackSlash2PropMatcher.Specified)
                                 {
-                                    iter244 = BackSlash2PropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)castedCompound2.BackSlash2.Value, accBs2, ctxt);
+                                    iter244 = BackSlash2PropMatcher.Matcher.MultiMatchAtom(castedCompound2.BackSlash2.Value, accBs2, ctxt);
                                 }
                                 else
                                 {
@@ -339,7 +339,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                                 foreach (var bs246 in iter244)
                                 {
                                     accBs2 = bs246;
-                                    foreach (var bs247 in RightExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.RightExpr, accBs2, ctxt))
+                                    foreach (var bs247 in RightExprPropMatcher.MultiMatchCompound(castedCompound2.RightExpr, accBs2, ctxt))
                                     {
                                         accBs2 = bs247;
                                         yield return accBs2;
@@ -477,7 +477,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyExprs)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Matching starts at index 0 of Exprs.
-                    propResult2 = ExprsPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<Snowflake.SnowConvert.Python.AST.PyExpr>)castedCompound2.Exprs);
+                    propResult2 = ExprsPropMatcher.Match(0, castedCompound2.Exprs);
                     if (!propResult2.Success)
                     {
                         return propResult2;
@@ -501,7 +501,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyExprs)compound;
                     // Each yielded result is a binding set from the sequence matcher starting at
                     // index 0 with currBs.
-                    foreach (var bs2 in ExprsPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<Snowflake.SnowConvert.Python.AST.PyExpr>)castedCompound2.Exprs, accBs2, ctxt))
+                    foreach (var bs2 in ExprsPropMatcher.MultiMatch(0, castedCompound2.Exprs, accBs2, ctxt))
                     {
                         accBs2 = bs2;
                         yield return accBs2;
@@ -548,7 +548,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyFExprIf)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    propResult2 = FExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr);
+                    propResult2 = FExprPropMatcher.MatchCompound(castedCompound2.FExpr);
                     if (!propResult2.Success)
                     {
                         return propResult2;
@@ -559,7 +559,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     // specifies it; a one-sided value fails the whole match.
                     if (castedCompound2.IfFExprElse.HasValue && IfFExprElsePropMatcher.Specified)
                     {
-                        propResult2 = IfFExprElsePropMatcher.Matcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.IfFExprElse.Value);
+                        propResult2 = IfFExprElsePropMatcher.Matcher.MatchCompound(castedCompound2.IfFExprElse.Value);
                     }
                     else
                     {
@@ -598,13 +598,13 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                 if (compound is Snowflake.SnowConvert.Python.AST.PyFExprIf)
                 {
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyFExprIf)compound;
-                    foreach (var bs2 in FExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr, accBs2, ctxt))
+                    foreach (var bs2 in FExprPropMatcher.MultiMatchCompound(castedCompound2.FExpr, accBs2, ctxt))
                     {
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> iter243;
                         accBs2 = bs2;
                         if (castedCompound2.IfFExprElse.HasValue && IfFExprElsePropMatcher.Specified)
                         {
-                            iter243 = IfFExprElsePropMatcher.Matcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.IfFExprElse.Value, accBs2, ctxt);
+                            iter243 = IfFExprElsePropMatcher.Matcher.MultiMatchCompound(castedCompound2.IfFExprElse.Value, accBs2, ctxt);
                         }
                         else
                         {
@@ -678,14 +678,14 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyIfFExprElse)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    propResult2 = FExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr);
+                    propResult2 = FExprPropMatcher.MatchCompound(castedCompound2.FExpr);
                     if (!propResult2.Success)
                     {
                         return propResult2;
                     }
 
                     result = result.Combine(propResult2);
-                    propResult2 = ExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.Expr);
+                    propResult2 = ExprPropMatcher.MatchCompound(castedCompound2.Expr);
                     if (!propResult2.Success)
                     {
                         return propResult2;
@@ -711,10 +711,10 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                 if (compound is Snowflake.SnowConvert.Python.AST.PyIfFExprElse)
                 {
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyIfFExprElse)compound;
-                    foreach (var bs2 in FExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr, accBs2, ctxt))
+                    foreach (var bs2 in FExprPropMatcher.MultiMatchCompound(castedCompound2.FExpr, accBs2, ctxt))
                     {
                         accBs2 = bs2;
-                        foreach (var bs243 in ExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.Expr, accBs2, ctxt))
+                        foreach (var bs243 in ExprPropMatcher.MultiMatchCompound(castedCompound2.Expr, accBs2, ctxt))
                         {
                             accBs2 = bs243;
                             yield return accBs2;
@@ -764,7 +764,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyStarBitwiseOr)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    propResult2 = FExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr);
+                    propResult2 = FExprPropMatcher.MatchCompound(castedCompound2.FExpr);
                     if (!propResult2.Success)
                     {
                         return propResult2;
@@ -789,7 +789,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                 if (compound is Snowflake.SnowConvert.Python.AST.PyStarBitwiseOr)
                 {
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyStarBitwiseOr)compound;
-                    foreach (var bs2 in FExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr, accBs2, ctxt))
+                    foreach (var bs2 in FExprPropMatcher.MultiMatchCompound(castedCompound2.FExpr, accBs2, ctxt))
                     {
                         accBs2 = bs2;
                         yield return accBs2;
@@ -830,7 +830,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyTypeHint)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    propResult2 = ExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.Expr);
+                    propResult2 = ExprPropMatcher.MatchCompound(castedCompound2.Expr);
                     if (!propResult2.Success)
                     {
                         return propResult2;
@@ -855,7 +855,7 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
                 if (compound is Snowflake.SnowConvert.Python.AST.PyTypeHint)
                 {
                     var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyTypeHint)compound;
-                    foreach (var bs2 in ExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.Expr, accBs2, ctxt))
+                    foreach (var bs2 in ExprPropMatcher.MultiMatchCompound(castedCompound2.Expr, accBs2, ctxt))
                     {
                         accBs2 = bs2;
                         yield return accBs2;

@@ -200,7 +200,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 result = new MatchResult(success: true);
                 // The sequence matcher starts at index 0, so the pattern has to account for the
                 // node's whole list from its first element.
-                r = LambdaParamWithDefaultPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<PyLambdaParamWithDefault>)typedCompound.LambdaParamWithDefault);
+                r = LambdaParamWithDefaultPropMatcher.Match(0, typedCompound.LambdaParamWithDefault);
                 if (!r.Success)
                 {
                     return r;
@@ -244,7 +244,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             IMatchResult result = currBs;
             if (compound is PyLambdaParamsWithDefault typedCompound)
             {
-                foreach (var r in LambdaParamWithDefaultPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<PyLambdaParamWithDefault>)typedCompound.LambdaParamWithDefault, result, ctxt))
+                foreach (var r in LambdaParamWithDefaultPropMatcher.MultiMatch(0, typedCompound.LambdaParamWithDefault, result, ctxt))
                 {
                     result = r;
                     System.Collections.Generic.IEnumerable<IMatchResult> enum2;
@@ -355,7 +355,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             IMatchResult result = currBs;
             if (compound is PyLambdaSlashNoDefault typedCompound)
             {
-                foreach (var r in LambdaParamNoDefaultsPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<PyLambdaParamNoDefault>)typedCompound.LambdaParamNoDefaults, result, ctxt))
+                foreach (var r in LambdaParamNoDefaultsPropMatcher.MultiMatch(0, typedCompound.LambdaParamNoDefaults, result, ctxt))
                 {
                     result = r;
                     foreach (var r2 in SlashCommaOrSlashPropMatcher.MultiMatchCompound(typedCompound.SlashCommaOrSlash, result, ctxt))
@@ -412,7 +412,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             {
                 IMatchResult r;
                 result = new MatchResult(success: true);
-                r = LambdaParamNoDefaultsPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<PyLambdaParamNoDefault>)typedCompound.LambdaParamNoDefaults);
+                r = LambdaParamNoDefaultsPropMatcher.Match(0, typedCompound.LambdaParamNoDefaults);
                 if (!r.Success)
                 {
                     return r;
@@ -421,7 +421,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 result = result.Combine(r);
                 // Both sequence matchers start at index 0 of their own list. The two lists are
                 // matched independently and are not treated as one joined sequence.
-                r = LambdaParamWithDefaultsPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<PyLambdaParamWithDefault>)typedCompound.LambdaParamWithDefaults);
+                r = LambdaParamWithDefaultsPropMatcher.Match(0, typedCompound.LambdaParamWithDefaults);
                 if (!r.Success)
                 {
                     return r;
@@ -453,10 +453,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             IMatchResult result = currBs;
             if (compound is PyLambdaSlashWithDefault typedCompound)
             {
-                foreach (var r in LambdaParamNoDefaultsPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<PyLambdaParamNoDefault>)typedCompound.LambdaParamNoDefaults, result, ctxt))
+                foreach (var r in LambdaParamNoDefaultsPropMatcher.MultiMatch(0, typedCompound.LambdaParamNoDefaults, result, ctxt))
                 {
                     result = r;
-                    foreach (var r2 in LambdaParamWithDefaultsPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<PyLambdaParamWithDefault>)typedCompound.LambdaParamWithDefaults, result, ctxt))
+                    foreach (var r2 in LambdaParamWithDefaultsPropMatcher.MultiMatch(0, typedCompound.LambdaParamWithDefaults, result, ctxt))
                     {
                         result = r2;
                         foreach (var r3 in SlashCommaOrSlashPropMatcher.MultiMatchCompound(typedCompound.SlashCommaOrSlash, result, ctxt))
@@ -592,7 +592,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 }
 
                 result = result.Combine(r);
-                r = LambdaParamMaybeDefaultsPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<PyLambdaParamMaybeDefault>)typedCompound.LambdaParamMaybeDefaults);
+                r = LambdaParamMaybeDefaultsPropMatcher.Match(0, typedCompound.LambdaParamMaybeDefaults);
                 if (!r.Success)
                 {
                     return r;
@@ -641,7 +641,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 foreach (var r in LambdaParamNoDefaultPropMatcher.MultiMatchCompound(typedCompound.LambdaParamNoDefault, result, ctxt))
                 {
                     result = r;
-                    foreach (var r2 in LambdaParamMaybeDefaultsPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<PyLambdaParamMaybeDefault>)typedCompound.LambdaParamMaybeDefaults, result, ctxt))
+                    foreach (var r2 in LambdaParamMaybeDefaultsPropMatcher.MultiMatch(0, typedCompound.LambdaParamMaybeDefaults, result, ctxt))
                     {
                         result = r2;
                         System.Collections.Generic.IEnumerable<IMatchResult> enum3;
@@ -718,7 +718,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             {
                 IMatchResult r;
                 result = new MatchResult(success: true);
-                r = LambdaParamMaybeDefaultsPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<PyLambdaParamMaybeDefault>)typedCompound.LambdaParamMaybeDefaults);
+                r = LambdaParamMaybeDefaultsPropMatcher.Match(0, typedCompound.LambdaParamMaybeDefaults);
                 if (!r.Success)
                 {
                     return r;
@@ -758,7 +758,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             IMatchResult result = currBs;
             if (compound is PyLambdaStarEtcStarComma typedCompound)
             {
-                foreach (var r in LambdaParamMaybeDefaultsPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<PyLambdaParamMaybeDefault>)typedCompound.LambdaParamMaybeDefaults, result, ctxt))
+                foreach (var r in LambdaParamMaybeDefaultsPropMatcher.MultiMatch(0, typedCompound.LambdaParamMaybeDefaults, result, ctxt))
                 {
                     result = r;
                     System.Collections.Generic.IEnumerable<IMatchResult> enum2;

@@ -97,7 +97,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         {
             if (compound is PyUnaryExpr casted)
             {
-                var result = (IMatchResult)currBs;
+                var result = currBs;
                 IEnumerable<IMatchResult> currResults;
 
                 if (casted.BackSlash1.HasValue && BackSlash1PropMatcher.Specified)
@@ -224,7 +224,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         {
             if (compound is PyUnsupportedExpr casted)
             {
-                var result = (IMatchResult)currBs;
+                var result = currBs;
 
                 // Exactly one alternative, the incoming result unchanged. A node of another type
                 // yields none.
@@ -276,7 +276,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         {
             if (compound is PyStarExprExpr casted)
             {
-                var result = (IMatchResult)currBs;
+                var result = currBs;
 
                 foreach (var exprResult in ExprPropMatcher.MultiMatchCompound(casted.Expr, result, ctxt))
                 {
@@ -336,7 +336,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         {
             if (compound is PyStarExprStar casted)
             {
-                var result = (IMatchResult)currBs;
+                var result = currBs;
 
                 foreach (var starBitwiseOrResult in StarBitwiseOrPropMatcher.MultiMatchCompound(casted.StarBitwiseOr, result, ctxt))
                 {
@@ -439,7 +439,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         {
             if (compound is PyStarNamedExprs casted)
             {
-                var result = (IMatchResult)currBs;
+                var result = currBs;
 
                 // The sequence matcher can give several alternatives, for example several ways to
                 // divide the list among wildcards. Each one is tried against the comma and
@@ -561,7 +561,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         {
             if (compound is PyStarNameExprNamed casted)
             {
-                var result = (IMatchResult)currBs;
+                var result = currBs;
 
                 foreach (var namedExprResult in NamedExprPropMatcher.MultiMatchCompound(casted.NamedExpr, result, ctxt))
                 {
@@ -621,7 +621,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         {
             if (compound is PyStarNameExprStar casted)
             {
-                var result = (IMatchResult)currBs;
+                var result = currBs;
 
                 foreach (var starBitwiseOrResult in StarBitwiseOrPropMatcher.MultiMatchCompound(casted.StarBitwiseOr, result, ctxt))
                 {
@@ -682,7 +682,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         {
             if (compound is PyYieldExprFrom casted)
             {
-                var result = (IMatchResult)currBs;
+                var result = currBs;
 
                 foreach (var exprResult in ExprPropMatcher.MultiMatchCompound(casted.Expr, result, ctxt))
                 {
@@ -758,7 +758,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         {
             if (compound is PyYieldExprStar casted)
             {
-                var result = (IMatchResult)currBs;
+                var result = currBs;
                 IEnumerable<IMatchResult> currResults;
 
                 if (casted.StarExprs.HasValue && StarExprsPropMatcher.Specified)
@@ -849,7 +849,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         {
             if (compound is PyDictComp casted)
             {
-                var result = (IMatchResult)currBs;
+                var result = currBs;
 
                 foreach (var kvpairResult in KvpairPropMatcher.MultiMatchCompound(casted.Kvpair, result, ctxt))
                 {
