@@ -62,7 +62,7 @@ internal sealed class EtlJoinEndpointResolver
 
             // The original source object is returned when no join changed, so untouched sources
             // keep their identity.
-            return changed ? (ITestbedConstraintSource)(state with { Joins = joins }) : source;
+            return changed ? (state with { Joins = joins }) : source;
         })];
         return resolved;
     }

@@ -101,7 +101,7 @@ internal sealed class CompoundFileWriter
         BinaryPrimitives.WriteUInt16LittleEndian(header[32..], 6);
         BinaryPrimitives.WriteUInt32LittleEndian(header[44..], (uint)fatSectors);
         BinaryPrimitives.WriteUInt32LittleEndian(header[48..], (uint)directorySector);
-        BinaryPrimitives.WriteUInt32LittleEndian(header[56..], (uint)MiniStreamCutoff);
+        BinaryPrimitives.WriteUInt32LittleEndian(header[56..], MiniStreamCutoff);
         // The mini FAT start at 60 and the DIFAT start at 68 are both end-of-chain, because
         // neither a mini-stream nor a DIFAT is present.
         BinaryPrimitives.WriteUInt32LittleEndian(header[60..], EndOfChain);

@@ -245,7 +245,7 @@ internal static class ColumnDemandBuilder
     private static int? CapAtDeclaredWidth(int? minLength, int? declaredWidth) =>
         minLength is { } min && declaredWidth is > 0 and { } width && min > width
             ? width
-            : (int?)minLength;
+            : minLength;
 
     private static string? NullIfEmpty(string? value) => string.IsNullOrEmpty(value) ? null : value;
 

@@ -53,7 +53,7 @@ internal sealed class ColumnDomain
             // through the folded hint.
             _enumDomain[i] = state.EffectiveEnum is { Count: > 0 }
                 ? [.. state.EffectiveEnum.Select(member => _kinds[i].TryCoerce(member, out var canonical) ? canonical! : member)]
-                : (HashSet<object>?)null;
+                : null;
         }
     }
 

@@ -394,7 +394,7 @@ internal static class EtlKeyExpression
                 }
                 // IN yields 1 or 0 as a double while NOTIN yields a bool; both render as "1" or
                 // "0".
-                value = fn.Equals("IN", StringComparison.OrdinalIgnoreCase) ? (object)(found ? 1d : 0d) : !found;
+                value = fn.Equals("IN", StringComparison.OrdinalIgnoreCase) ? found ? 1d : 0d : !found;
                 return true;
             }
             case "LTRIM":
@@ -468,7 +468,7 @@ internal static class EtlKeyExpression
                 if (args.Count < 1 || !EvalArg(0, out var operand))
                     return false;
                 var text = Render(operand);
-                value = text is null ? null : (object)(double)text.Length;
+                value = text is null ? null : (double)text.Length;
                 return true;
             }
             case "SUBSTR":

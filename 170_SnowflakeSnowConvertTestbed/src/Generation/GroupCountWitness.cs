@@ -193,9 +193,9 @@ internal sealed class GroupCountWitness
         // InputsOf is preferred; ComputedInputs is used only when InputsOf yields no names.
         var names = computed is null
             ? Array.Empty<string>()
-            : (IReadOnlyList<string>)(ComputedColumnValues.InputsOf(computed) is { Count: > 0 } inputs
+            : ComputedColumnValues.InputsOf(computed) is { Count: > 0 } inputs
                 ? inputs
-                : computed.ComputedInputs ?? Array.Empty<string>());
+                : computed.ComputedInputs ?? Array.Empty<string>();
 
         var indexes = new List<int>(names.Count);
         foreach (var name in names)

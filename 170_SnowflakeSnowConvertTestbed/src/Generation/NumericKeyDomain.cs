@@ -60,7 +60,7 @@ public readonly record struct NumericKeyDomain(long Low, long High, int Scale)
     /// The decimal value of integer cell units at the scale.
     /// </summary>
     public static decimal UnitsToDecimal(long units, int scale) =>
-        (decimal)units / DecimalScaleFactor(scale);
+        units / DecimalScaleFactor(scale);
 
     /// <summary>
     /// The signed integer mantissa of a decimal value, without its scale.

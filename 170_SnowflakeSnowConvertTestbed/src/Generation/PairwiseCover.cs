@@ -118,7 +118,7 @@ internal sealed class PairwiseCover
             // passed; with a cap of 10 the bound is 1,000, so axes of 10, 10 and 11 candidates are
             // too wide.
             width *= axis.Candidates.Count;
-            if (width > (long)_cap * SearchWidthPerCall)
+            if (width > _cap * SearchWidthPerCall)
             {
                 return true;
             }

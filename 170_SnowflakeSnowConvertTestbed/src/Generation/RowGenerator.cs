@@ -445,7 +445,7 @@ internal sealed class RowGenerator
                     reached, reachedRows.RowCount, fkPlan, indexBudgetsByTable[member], keyUniverses, null);
                 var reachedSeed = runContext.SeedOverride ?? reached.Seed;
                 var plans = InPrecedenceOrder(
-                    (IEnumerable<BranchColumnPlan>)mustIncludeSource.ForTable(reached, reachedCount, reachedSeed).Plans,
+                    mustIncludeSource.ForTable(reached, reachedCount, reachedSeed).Plans,
                     branchSource.ForTable(reached, reachedCount, reachedSeed).Plans,
                     parameterPinSource.ForTable(reached, reachedCount, reachedSeed).Plans,
                     constantPredicateSource.ForTable(reached, reachedCount, reachedSeed).Plans,

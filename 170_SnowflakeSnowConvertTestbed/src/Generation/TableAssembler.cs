@@ -1797,7 +1797,7 @@ internal sealed partial class TableAssembler
         // gives a span of 2^64-1, which saturates to long.MaxValue instead of overflowing on the
         // +1.
         var span = unchecked((ulong)(high - low));
-        return span >= (ulong)long.MaxValue ? long.MaxValue : unchecked((long)span + 1);
+        return span >= long.MaxValue ? long.MaxValue : unchecked((long)span + 1);
     }
 
     /// <summary>

@@ -211,7 +211,7 @@ internal static class ValueKindExtensions
                                    CultureInfo.InvariantCulture, out var whole)
                && whole == decimal.Truncate(whole)
                && whole >= long.MinValue && whole <= long.MaxValue
-               && ((decimal)(integral = (long)whole)) == whole;
+               && (integral = (long)whole) == whole;
     }
 
     /// <summary>

@@ -104,7 +104,7 @@ internal sealed class AssignedSinkWidthResolver
     private static int? Precision(IReadOnlyList<TestbedTableState> tables, ColumnRef column)
     {
         int? precision = tables[column.Table].Columns[column.Column].Precision;
-        return precision is > 0 ? (int)precision : null;
+        return precision is > 0 ? precision : null;
     }
 
     /// <summary>

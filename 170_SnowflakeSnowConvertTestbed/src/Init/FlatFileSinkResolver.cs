@@ -120,7 +120,7 @@ internal sealed class FlatFileSinkResolver
                 .OfType<string>()
                 .SelectMany(unitId => unitReferences.TryGetValue(unitId, out var references)
                     ? references.Written
-                    : (IReadOnlyList<string>)[])
+                    : [])
                 .Distinct(StringComparer.Ordinal)
                 .Order(StringComparer.Ordinal)
                 .Select(tableId => tablesById.GetValueOrDefault(tableId))

@@ -133,7 +133,7 @@ namespace Snowflake.SnowConvert.Testbed.Init
                     Check = column.CheckDecomposition == null ? null : ToCheckState(column.CheckDecomposition),
                     // The column's own case sensitivity when the context knows it; otherwise null.
                     CaseInsensitive = context.ColumnCaseInsensitive?.TryGetValue(column.Name, out var columnCaseInsensitive) == true
-                        ? columnCaseInsensitive : (bool?)null,
+                        ? columnCaseInsensitive : null,
                 }, column.UsedType));
             }
 

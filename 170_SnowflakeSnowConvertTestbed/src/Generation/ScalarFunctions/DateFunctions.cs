@@ -112,7 +112,7 @@ internal sealed class DateFunctions : ITypedScalarFunction
                     // DateOnly truncates the carried date-and-time to its date.
                     ? DateOnly.FromDateTime(shifted.Moment) is {} day
                         ? ScalarValue.OfDate(new DateOnly(day.Year, day.Month, DateTime.DaysInMonth(day.Year, day.Month)))
-                        : (ScalarValue?)null
+                        : null
                     : null
             : null;
 }
