@@ -4051,7 +4051,7 @@ public static class ScErrors
 
         public static string MapErrorCode(int errorCode)
         {
-            return ((IReadOnlyDictionary<int, string>)ErrorCodeMap).GetValueOrDefault(errorCode, UnknownError);
+            return ErrorCodeMap.GetValueOrDefault(errorCode, UnknownError);
         }
 
         private static readonly Dictionary<int, string> ErrorCodeMap = new()
