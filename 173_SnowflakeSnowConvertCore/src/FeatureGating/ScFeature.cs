@@ -37,7 +37,7 @@ public sealed record ScFeature
     /// </summary>
     public (string Key, object Value)[] ToFailureContext() => new[]
     {
-        ("Feature", (object)Name),
+        ("Feature", Name),
         ("Channel", (object)ChannelExtensions.ToCanonicalString(MaxChannel))
     };
 }
