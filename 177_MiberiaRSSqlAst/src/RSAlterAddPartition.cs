@@ -44,7 +44,7 @@ namespace Miberia.RS.Sql.Ast {
       string argumentName =
         add == null ? "Add" :
         partitionLocationList == null ? "PartitionLocationList" :
-        (string)null;
+        null;
       if (argumentName != null)
         throw new ArgumentNullException(argumentName, "RSAlterAddPartition must not contain null members.");
       return true;

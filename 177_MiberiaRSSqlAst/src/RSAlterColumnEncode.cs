@@ -39,7 +39,7 @@ namespace Miberia.RS.Sql.Ast {
     private static bool MemberValidation(RSEncodeColumnAttribute encodeValue) {
       string argumentName =
         encodeValue == null ? "EncodeValue" :
-        (string)null;
+        null;
       if (argumentName != null)
         throw new ArgumentNullException(argumentName, "RSAlterColumnEncode must not contain null members.");
       return true;

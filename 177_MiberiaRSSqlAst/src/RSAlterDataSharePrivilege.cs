@@ -39,7 +39,7 @@ namespace Miberia.RS.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal RSAlterDataSharePrivilege(SqlKeyword alter, RSKeyword dataShare)
-          : this(MemberValidation(alter, dataShare) ? alter : (SqlKeyword)null, dataShare, 0)
+          : this(MemberValidation(alter, dataShare) ? alter : null, dataShare, 0)
         { }
 
         [ExcludeFromCodeCoverage]
@@ -60,7 +60,7 @@ namespace Miberia.RS.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal RSAlterDataSharePrivilege(SqlKeyword alter, RSKeyword dataShare, ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(alter, dataShare) ? alter : (SqlKeyword)null, dataShare)
+          : this(ref locationInfo, MemberValidation(alter, dataShare) ? alter : null, dataShare)
         { }
 
         [ExcludeFromCodeCoverage]

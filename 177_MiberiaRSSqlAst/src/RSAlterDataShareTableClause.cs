@@ -185,7 +185,7 @@ public class RSAlterDataShareTableClause : RSCompound, IRSDataShareClause
         protected override void WriteChildren(RSAlterDataShareTableClause node, SerializerContext ctx)
         {
             node.All.Serialize(ctx);
-            ctx.Write((RSTableOrTablesKeyword)node.Table);
+            ctx.Write(node.Table);
             node.In.Serialize(ctx);
             node.Schema.Serialize(ctx);
             node.Names.Serialize(ctx);

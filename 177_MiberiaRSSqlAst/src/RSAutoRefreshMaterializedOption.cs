@@ -25,8 +25,8 @@ namespace Miberia.RS.Sql.Ast
     auto == null? "Auto" :
     refresh == null? "Refresh" :
     yesOrNo == null? "YesOrNo" :
-    
-    (string) null;
+
+     null;
 
    if(name != null)
    {

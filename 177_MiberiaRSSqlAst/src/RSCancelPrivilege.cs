@@ -156,7 +156,7 @@ namespace Miberia.RS.Sql.Ast {
             }
         }
 
-        const long uniqueKey = (long)639276723832879752;
+        const long uniqueKey = 639276723832879752;
         #endregion
 #endif
         #region Copy

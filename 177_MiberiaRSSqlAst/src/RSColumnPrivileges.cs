@@ -217,7 +217,7 @@ namespace Miberia.RS.Sql.Ast {
             }
         }
 
-        const long uniqueKey = (long)639276723832881622;
+        const long uniqueKey = 639276723832881622;
         #endregion
 #endif
         #region Copy

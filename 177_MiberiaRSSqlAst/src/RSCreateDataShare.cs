@@ -38,10 +38,10 @@ namespace Miberia.RS.Sql.Ast
 			// Members are checked in declaration order, so only the first null one is named in the
 			// exception.
 			String __null = null;
-			if(((object)create) == null) __null = "Create";
-			else if(((object)dataShare) == null) __null = "DataShare";
-			else if(((object)name) == null) __null = "Name";
-			else if(((object)clauses) == null) __null = "Clauses";
+			if(create == null) __null = "Create";
+			else if(dataShare == null) __null = "DataShare";
+			else if(name == null) __null = "Name";
+			else if(clauses == null) __null = "Clauses";
 			if(__null != null)
 				throw new System.ArgumentNullException(__null, "RSCreateDataShare must not contain null members.");
 			return true;

@@ -28,7 +28,7 @@ namespace Miberia.RS.Sql.Ast
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal RSCreateIdentityProvider(SqlKeyword create, SqlKeyword identity, RSKeyword provider, SqlName name, SqlKeyword type, SqlName typeName, RSKeyword @namespace, SqlName namespaceName, SqlKeyword parameters, SqlLiteral parametersString)
-      : this(RSCreateIdentityProvider.MemberValidation(create, identity, provider, name, type, typeName, @namespace, namespaceName, parameters, parametersString) ? create : (SqlKeyword) null, identity, provider, name, type, typeName, @namespace, namespaceName, parameters, parametersString, 0)
+      : this(RSCreateIdentityProvider.MemberValidation(create, identity, provider, name, type, typeName, @namespace, namespaceName, parameters, parametersString) ? create : null, identity, provider, name, type, typeName, @namespace, namespaceName, parameters, parametersString, 0)
     {
     }
 
@@ -37,7 +37,7 @@ namespace Miberia.RS.Sql.Ast
     {
       // Checks members in declaration order and reports only the first null one, so a node missing
       // both Name and TypeName throws with the parameter name "Name".
-      string paramName = (object) create == null ? "Create" : ((object) identity == null ? "Identity" : ((object) provider == null ? "Provider" : ((object) name == null ? "Name" : ((object) type == null ? "Type" : ((object) typeName == null ? "TypeName" : ((object) @namespace == null ? "Namespace" : ((object) namespaceName == null ? "NamespaceName" : ((object) parameters == null ? "Parameters" : ((object) parametersString == null ? "ParametersString" : (string) null)))))))));
+      string paramName = create == null ? "Create" : (identity == null ? "Identity" : (provider == null ? "Provider" : (name == null ? "Name" : (type == null ? "Type" : (typeName == null ? "TypeName" : (@namespace == null ? "Namespace" : (namespaceName == null ? "NamespaceName" : (parameters == null ? "Parameters" : (parametersString == null ? "ParametersString" : null)))))))));
       if (paramName != null)
         throw new ArgumentNullException(paramName, "RSCreateIdentityProvider must not contain null members.");
       return true;
@@ -52,7 +52,7 @@ namespace Miberia.RS.Sql.Ast
     protected RSCreateIdentityProvider(SqlKeyword create, SqlKeyword identity, RSKeyword provider, SqlName name, SqlKeyword type, SqlName typeName, RSKeyword @namespace, SqlName namespaceName, SqlKeyword parameters, SqlLiteral parametersString, int __filler)
       : base(0)
     {
-      object obj = (object) RSCreateIdentityProvider.InitToken;
+      object obj = InitToken;
       this.Create = create;
       this.Identity = identity;
       this.Provider = provider;
@@ -67,7 +67,7 @@ namespace Miberia.RS.Sql.Ast
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal RSCreateIdentityProvider(SqlKeyword create, SqlKeyword identity, RSKeyword provider, SqlName name, SqlKeyword type, SqlName typeName, RSKeyword @namespace, SqlName namespaceName, SqlKeyword parameters, SqlLiteral parametersString, ref LocationInfo locationInfo)
-      : this(ref locationInfo, RSCreateIdentityProvider.MemberValidation(create, identity, provider, name, type, typeName, @namespace, namespaceName, parameters, parametersString) ? create : (SqlKeyword) null, identity, provider, name, type, typeName, @namespace, namespaceName, parameters, parametersString)
+      : this(ref locationInfo, RSCreateIdentityProvider.MemberValidation(create, identity, provider, name, type, typeName, @namespace, namespaceName, parameters, parametersString) ? create : null, identity, provider, name, type, typeName, @namespace, namespaceName, parameters, parametersString)
     {
     }
 
@@ -86,7 +86,7 @@ namespace Miberia.RS.Sql.Ast
       SqlLiteral parametersString)
       : base(ref locationInfo, false)
     {
-      object obj = (object) RSCreateIdentityProvider.InitToken;
+      object obj = InitToken;
       this.Create = create;
       this.Identity = identity;
       this.Provider = provider;
@@ -103,28 +103,28 @@ namespace Miberia.RS.Sql.Ast
     protected RSCreateIdentityProvider(ref LocationInfo locationInfo, bool isError)
       : base(ref locationInfo, isError)
     {
-      object obj = (object) RSCreateIdentityProvider.InitToken;
+      object obj = InitToken;
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected internal RSCreateIdentityProvider(Sequence<PlainAtom> text)
       : base(text)
     {
-      object obj = (object) RSCreateIdentityProvider.InitToken;
+      object obj = InitToken;
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected internal RSCreateIdentityProvider(ref LocationInfo locationInfo)
       : base(ref locationInfo, true)
     {
-      object obj = (object) RSCreateIdentityProvider.InitToken;
+      object obj = InitToken;
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected RSCreateIdentityProvider(PlainAtom node)
       : base(node)
     {
-      object obj = (object) RSCreateIdentityProvider.InitToken;
+      object obj = InitToken;
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -187,7 +187,7 @@ namespace Miberia.RS.Sql.Ast
       {
         // Created lazily on first use. Two threads racing here can each create a factory, and the
         // last assignment wins, which is harmless because NodeFactory holds no state.
-        return (Factory<RSCreateIdentityProvider, RSCreateIdentityProvider.Builder>) RSCreateIdentityProvider.factory ?? (Factory<RSCreateIdentityProvider, RSCreateIdentityProvider.Builder>) (RSCreateIdentityProvider.factory = new RSCreateIdentityProvider.NodeFactory());
+        return (Factory<RSCreateIdentityProvider, RSCreateIdentityProvider.Builder>) RSCreateIdentityProvider.factory ?? (RSCreateIdentityProvider.factory = new RSCreateIdentityProvider.NodeFactory());
       }
     }
 
@@ -197,9 +197,9 @@ namespace Miberia.RS.Sql.Ast
       // Only the four variable parts can be overridden. The keywords are always carried over from
       // this node. A null argument means "keep the current value", so a copy can never clear a
       // member.
-      RSCreateIdentityProvider identityProvider = RSEmit.Instance.CreateCreateIdentityProvider(this.Create, this.Identity, this.Provider, name ?? this.Name, this.Type, typeName ?? this.TypeName, this.Namespace, namespaceName ?? this.NamespaceName, this.Parameters, (object) parametersString == null ? this.ParametersString : parametersString);
+      RSCreateIdentityProvider identityProvider = RSEmit.Instance.CreateCreateIdentityProvider(this.Create, this.Identity, this.Provider, name ?? this.Name, this.Type, typeName ?? this.TypeName, this.Namespace, namespaceName ?? this.NamespaceName, this.Parameters, parametersString == null ? this.ParametersString : parametersString);
       // Links the copy to this node so tools that follow copies can map one to the other.
-      this.TrackCopy((Compound) identityProvider, trackerTokenSource);
+      this.TrackCopy(identityProvider, trackerTokenSource);
       return identityProvider;
     }
 
@@ -208,7 +208,7 @@ namespace Miberia.RS.Sql.Ast
     {
       // Every member, keywords included, goes through the replacer context, unlike Copy, which
       // keeps the keywords as they are.
-      return (Compound) RSEmit.Instance.CreateCreateIdentityProvider(ctx.Apply<SqlKeyword>(this.Create), ctx.Apply<SqlKeyword>(this.Identity), ctx.Apply<RSKeyword>(this.Provider), ctx.Apply<SqlName>(this.Name), ctx.Apply<SqlKeyword>(this.Type), ctx.Apply<SqlName>(this.TypeName), ctx.Apply<RSKeyword>(this.Namespace), ctx.Apply<SqlName>(this.NamespaceName), ctx.Apply<SqlKeyword>(this.Parameters), ctx.Apply<SqlLiteral>(this.ParametersString));
+      return RSEmit.Instance.CreateCreateIdentityProvider(ctx.Apply<SqlKeyword>(this.Create), ctx.Apply<SqlKeyword>(this.Identity), ctx.Apply<RSKeyword>(this.Provider), ctx.Apply<SqlName>(this.Name), ctx.Apply<SqlKeyword>(this.Type), ctx.Apply<SqlName>(this.TypeName), ctx.Apply<RSKeyword>(this.Namespace), ctx.Apply<SqlName>(this.NamespaceName), ctx.Apply<SqlKeyword>(this.Parameters), ctx.Apply<SqlLiteral>(this.ParametersString));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -216,7 +216,7 @@ namespace Miberia.RS.Sql.Ast
     {
       get
       {
-        return (LanguageServices) RSLanguageServices.Instance;
+        return RSLanguageServices.Instance;
       }
     }
 
@@ -329,7 +329,7 @@ namespace Miberia.RS.Sql.Ast
           // leave the property untouched instead.
           if (sqlName == null)
             throw new ArgumentNullException(nameof (value), "Name value can't be null.");
-          local.SetValue(sqlName, (BaseBuilder) this);
+          local.SetValue(sqlName, this);
         }
       }
 
@@ -345,7 +345,7 @@ namespace Miberia.RS.Sql.Ast
 
       public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
       {
-        this.name.SetBuilder((IAstBuilder<SqlName>) builder, (BaseBuilder) this);
+        this.name.SetBuilder((IAstBuilder<SqlName>) builder, this);
       }
 
       public MemberProxy<SqlName> GetNameSlot()
@@ -367,7 +367,7 @@ namespace Miberia.RS.Sql.Ast
           SqlName sqlName = value;
           if (sqlName == null)
             throw new ArgumentNullException(nameof (value), "TypeName value can't be null.");
-          local.SetValue(sqlName, (BaseBuilder) this);
+          local.SetValue(sqlName, this);
         }
       }
 
@@ -381,7 +381,7 @@ namespace Miberia.RS.Sql.Ast
 
       public void SetTypeNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
       {
-        this.typeName.SetBuilder((IAstBuilder<SqlName>) builder, (BaseBuilder) this);
+        this.typeName.SetBuilder((IAstBuilder<SqlName>) builder, this);
       }
 
       public MemberProxy<SqlName> GetTypeNameSlot()
@@ -401,7 +401,7 @@ namespace Miberia.RS.Sql.Ast
           SqlName sqlName = value;
           if (sqlName == null)
             throw new ArgumentNullException(nameof (value), "NamespaceName value can't be null.");
-          local.SetValue(sqlName, (BaseBuilder) this);
+          local.SetValue(sqlName, this);
         }
       }
 
@@ -415,7 +415,7 @@ namespace Miberia.RS.Sql.Ast
 
       public void SetNamespaceNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
       {
-        this.namespaceName.SetBuilder((IAstBuilder<SqlName>) builder, (BaseBuilder) this);
+        this.namespaceName.SetBuilder((IAstBuilder<SqlName>) builder, this);
       }
 
       public MemberProxy<SqlName> GetNamespaceNameSlot()
@@ -459,7 +459,7 @@ namespace Miberia.RS.Sql.Ast
         {
           // A member left unset reaches the emitter as null. The resulting ArgumentNullException
           // is turned into the builder's own missing-member error.
-          throw this.GetMissingMemberException((Exception) ex);
+          throw this.GetMissingMemberException(ex);
         }
       }
     }

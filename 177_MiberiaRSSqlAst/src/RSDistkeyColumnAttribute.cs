@@ -142,7 +142,7 @@ namespace Miberia.RS.Sql.Ast
       // Copy goes through RSEmit so validation and construction stay in one place, then records
       // the copy for tracking.
       RSDistkeyColumnAttribute copy = RSEmit.Instance.CreateDistkeyColumnAttribute(Distkey);
-      ((Compound)this).TrackCopy((Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
       return copy;
     }
 

@@ -19,7 +19,7 @@ namespace Miberia.RS.Sql.Ast
 			// overrides it. The caller's comments go on that keyword, so with the keyword left out
 			// those comments are not attached here. A null options sequence becomes an empty one,
 			// so the node never holds a null list.
-			return CreateUnpivotObjectClause((!unpivot.HasValue ? unpivotObjectClauseUnpivotDefaultValue : unpivot.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Unpivot, comments) : Option<SqlKeyword>.Empty, expression, asClause, Option.New(attributeAlias), (object)options == null ? Sequence<ISqlTableFactorOption>.Empty : options);
+			return CreateUnpivotObjectClause((!unpivot.HasValue ? unpivotObjectClauseUnpivotDefaultValue : unpivot.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Unpivot, comments) : Option<SqlKeyword>.Empty, expression, asClause, Option.New(attributeAlias), options == null ? Sequence<ISqlTableFactorOption>.Empty : options);
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace Miberia.RS.Sql.Ast
 			// When with is null, withRoleOptionWithDefaultValue decides whether WITH is emitted. A
 			// null roleOption list is replaced by an empty sequence, so the node keeps only the
 			// user-password option.
-			return CreateWithRoleOption((!with.HasValue ? withRoleOptionWithDefaultValue : with.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, userPassword, (object)roleOption == null ? Sequence<IPgRoleOption>.Empty : roleOption);
+			return CreateWithRoleOption((!with.HasValue ? withRoleOptionWithDefaultValue : with.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, userPassword, roleOption == null ? Sequence<IPgRoleOption>.Empty : roleOption);
 		}
 
 		/// <summary>
@@ -137,7 +137,7 @@ namespace Miberia.RS.Sql.Ast
 			// The argument order differs from the public signature: the options and table columns
 			// come before allOrPredicate, matching the create method. COLUMNS is always emitted
 			// after allOrPredicate. Null options and column lists become empty sequences.
-			return CreateAnalyzeStatement(analyze, (object)analyzeOptions == null ? Sequence<IPgAnalyzeOption>.Empty : analyzeOptions, (object)tableColumn == null ? Sequence<IPgAnalyzeTableColumn>.Empty : tableColumn, allOrPredicate, SqlEmit.Instance.Keyword(AnsiKeyword.Columns, comments));
+			return CreateAnalyzeStatement(analyze, analyzeOptions == null ? Sequence<IPgAnalyzeOption>.Empty : analyzeOptions, tableColumn == null ? Sequence<IPgAnalyzeTableColumn>.Empty : tableColumn, allOrPredicate, SqlEmit.Instance.Keyword(AnsiKeyword.Columns, comments));
 		}
 
 		/// <summary>
@@ -162,9 +162,9 @@ namespace Miberia.RS.Sql.Ast
 			SqlArgumentList arguments = argumentList;
 			// With no argument list given, an empty one is built, so the call still has a list and
 			// never holds null. Passing an explicit list keeps it as given.
-			if ((object)argumentList == null)
+			if (argumentList == null)
 			{
-				arguments = SqlEmit.Instance.ArgumentList((Sequence<SqlArgumentBase, SqlComma>)null, default(Comments));
+				arguments = SqlEmit.Instance.ArgumentList(null, default(Comments));
 			}
 			return CreateApproximateCountFunction(approximate, count, arguments);
 		}
@@ -378,7 +378,7 @@ namespace Miberia.RS.Sql.Ast
 			// Every part after DROP SCHEMA is optional. A null name list becomes an empty
 			// sequence, so a node with no schema names can be built. A null if-exists clause or
 			// drop behavior becomes an empty Option.
-			return CreateDropSchema(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments), Option.New(ifExists), (object)schemaNames == null ? Sequence<SqlName, SqlComma>.Empty : schemaNames, Option.New(dropBehavior));
+			return CreateDropSchema(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments), Option.New(ifExists), schemaNames == null ? Sequence<SqlName, SqlComma>.Empty : schemaNames, Option.New(dropBehavior));
 		}
 
 		/// <summary>
@@ -419,7 +419,7 @@ namespace Miberia.RS.Sql.Ast
 			// mergeStatementIntoDefaultValue when into is null. A null mergeOperation becomes an
 			// empty sequence. A null correlation name or output clause becomes an empty Option
 			// rather than a null child.
-			return CreateMergeStatement(SqlEmit.Instance.Keyword(AnsiKeyword.Merge, comments), (!into.HasValue ? mergeStatementIntoDefaultValue : into.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Into, comments) : Option<SqlKeyword>.Empty, target, Option.New(asCorrelationName), SqlEmit.Instance.Keyword(AnsiKeyword.Using, comments), mergeUsing, SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), searchCondition, (object)mergeOperation == null ? Sequence<ISqlMergeMatchOperation>.Empty : mergeOperation, Option.New(outputClause));
+			return CreateMergeStatement(SqlEmit.Instance.Keyword(AnsiKeyword.Merge, comments), (!into.HasValue ? mergeStatementIntoDefaultValue : into.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Into, comments) : Option<SqlKeyword>.Empty, target, Option.New(asCorrelationName), SqlEmit.Instance.Keyword(AnsiKeyword.Using, comments), mergeUsing, SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), searchCondition, mergeOperation == null ? Sequence<ISqlMergeMatchOperation>.Empty : mergeOperation, Option.New(outputClause));
 		}
 
 		/// <summary>
@@ -480,7 +480,7 @@ namespace Miberia.RS.Sql.Ast
 			// with an empty keepValues list, and values can be stored while the keyword is left
 			// out; the two are never checked against each other. The same comments are passed to
 			// the function keyword, both parentheses and both optional keywords.
-			return CreateObjectTransformFunction(Instance.Keyword(Ast.Keyword.ObjectTransform, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), input, (!keep.HasValue ? objectTransformFunctionKeepDefaultValue : keep.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Keep, comments) : Option<SqlKeyword>.Empty, (object)keepValues == null ? Sequence<SqlExpr, SqlComma>.Empty : keepValues, (!@set.HasValue ? objectTransformFunctionSetDefaultValue : @set.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Set, comments) : Option<SqlKeyword>.Empty, (object)setValues == null ? Sequence<SqlExpr, SqlComma>.Empty : setValues, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
+			return CreateObjectTransformFunction(Instance.Keyword(Ast.Keyword.ObjectTransform, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), input, (!keep.HasValue ? objectTransformFunctionKeepDefaultValue : keep.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Keep, comments) : Option<SqlKeyword>.Empty, keepValues == null ? Sequence<SqlExpr, SqlComma>.Empty : keepValues, (!@set.HasValue ? objectTransformFunctionSetDefaultValue : @set.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Set, comments) : Option<SqlKeyword>.Empty, setValues == null ? Sequence<SqlExpr, SqlComma>.Empty : setValues, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		/// <summary>
@@ -502,11 +502,11 @@ namespace Miberia.RS.Sql.Ast
 			// order of the node's fields.
 			SqlKeyword partition = SqlEmit.Instance.Keyword(AnsiKeyword.Partition, comments);
 			SqlParenthesizedExpr partitionValues = partitionExpr;
-			if ((object)partitionExpr == null)
+			if (partitionExpr == null)
 			{
 				// With no partition values given, an empty parenthesized expression is built, so
 				// PARTITION always has a value group, empty or not, and never a null child.
-				partitionValues = SqlEmit.Instance.ParenthesizedExpr((Sequence<SqlExpr, SqlComma>)null, default(Comments));
+				partitionValues = SqlEmit.Instance.ParenthesizedExpr(null, default(Comments));
 			}
 			return CreatePartitionLocation(partition, partitionValues, SqlEmit.Instance.Keyword(AnsiKeyword.Location, comments), locationExpr);
 		}

@@ -137,7 +137,7 @@ namespace Miberia.RS.Sql.Ast
       // A null argument keeps the current EncodingKeyword; passing a value, even an empty Option,
       // replaces it.
       RSEncodeColumnAttribute copy = RSEmit.Instance.CreateEncodeColumnAttribute(Encode, encodingKeyword ?? EncodingKeyword);
-      ((Compound)this).TrackCopy((Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
       return copy;
     }
 

@@ -39,7 +39,7 @@ namespace Miberia.RS.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal RSExternalObjectPrivilege(SqlKeyword external, RSTableOrSchemaKeyword tableOrSchema)
-          : this(MemberValidation(external, tableOrSchema) ? external : (SqlKeyword)null, tableOrSchema, 0)
+          : this(MemberValidation(external, tableOrSchema) ? external : null, tableOrSchema, 0)
         { }
 
         [ExcludeFromCodeCoverage]
@@ -60,7 +60,7 @@ namespace Miberia.RS.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal RSExternalObjectPrivilege(SqlKeyword external, RSTableOrSchemaKeyword tableOrSchema, ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(external, tableOrSchema) ? external : (SqlKeyword)null, tableOrSchema)
+          : this(ref locationInfo, MemberValidation(external, tableOrSchema) ? external : null, tableOrSchema)
         { }
 
         [ExcludeFromCodeCoverage]

@@ -262,7 +262,7 @@ arn is null ? ("Arn", 0) :
         public Builder(RSFromARNAttribute? origin = default!)
             : base(origin)
         {
-            if ((object?)origin != null)
+            if (origin != null)
             {
                 name = origin.Name;
                 catalogSchema.Value = origin.CatalogSchema;

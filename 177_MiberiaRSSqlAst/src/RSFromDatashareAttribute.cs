@@ -37,7 +37,7 @@ public class RSFromDatashareAttribute : RSCompound, IPgDatabaseAttribute {
     {
       // The check covers only the six required members, so empty optional members are valid. The
       // first null member in order is the one reported.
-      String missing = ((from == null)? "From" :((dataShare == null)? "DataShare" :((name == null)? "Name" :((of == null)? "Of" :((@namespace == null)? "Namespace" :((namespaceName == null)? "NamespaceName" :((string)null)))))));
+      String missing = ((from == null)? "From" :((dataShare == null)? "DataShare" :((name == null)? "Name" :((of == null)? "Of" :((@namespace == null)? "Namespace" :((namespaceName == null)? "NamespaceName" : null))))));
       if ((missing != null)) {
         throw new ArgumentNullException(missing,"RSFromDatashareAttribute must not contain null members.");
       }

@@ -129,7 +129,7 @@ namespace Miberia.RS.Sql.Ast
     {
       // A null argument keeps the current Literal; any non-null sequence replaces it.
       RSGeneratedAsIdentityBody copy = RSEmit.Instance.CreateGeneratedAsIdentityBody(literal ?? Literal);
-      ((Compound)this).TrackCopy((Compound)copy, trackerTokenSource);
+            this.TrackCopy(copy, trackerTokenSource);
       return copy;
     }
 

@@ -26,8 +26,8 @@ namespace Miberia.RS.Sql.Ast
    var name =
     iamRole == null? "IamRole" :
     expression.Value == null? "Expression" :
-    
-    (string) null;
+
+     null;
 
    if(name != null)
    {

@@ -30,7 +30,7 @@ public class RSIsolationLevelAttribute : RSCompound, IPgDatabaseAttribute {
     {
       // Only the first null member, in declaration order, is reported. With both Level and
       // SerializableOrSnapshot null, the exception names Level.
-      String unused = ((isolation == null)? "Isolation" :((level == null)? "Level" :((serializableOrSnapshot == null)? "SerializableOrSnapshot" :((string)null))));
+      String unused = ((isolation == null)? "Isolation" :((level == null)? "Level" :((serializableOrSnapshot == null)? "SerializableOrSnapshot" : null)));
       if ((unused != null)) {
         throw new ArgumentNullException(unused,"RSIsolationLevelAttribute must not contain null members.");
       }

@@ -65,7 +65,7 @@ namespace Miberia.RS.Sql.Ast
         protected override string SetKind(int value, bool getText)
         {
             kind = (ushort)value;
-            return getText ? RSKeywordExt.ToText((Keyword)kind) : (string)null;
+            return getText ? RSKeywordExt.ToText((Keyword)kind) : null;
         }
 
         [ExcludeFromCodeCoverage]

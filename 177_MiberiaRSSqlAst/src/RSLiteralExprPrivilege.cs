@@ -34,7 +34,7 @@ namespace Miberia.RS.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal RSLiteralExprPrivilege(Sequence<SqlExpr, SqlComma> expression)
-          : this(MemberValidation(expression) ? expression : (Sequence<SqlExpr, SqlComma>)null, 0)
+          : this(MemberValidation(expression) ? expression : null, 0)
         { }
 
         [ExcludeFromCodeCoverage]
@@ -54,7 +54,7 @@ namespace Miberia.RS.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         internal RSLiteralExprPrivilege(Sequence<SqlExpr, SqlComma> expression, ref LocationInfo locationInfo)
-          : this(ref locationInfo, MemberValidation(expression) ? expression : (Sequence<SqlExpr, SqlComma>)null)
+          : this(ref locationInfo, MemberValidation(expression) ? expression : null)
         { }
 
         [ExcludeFromCodeCoverage]

@@ -32,8 +32,8 @@ namespace Miberia.RS.Sql.Ast
 		{
 			// Only the two required members are checked; an empty Set or Equals is valid.
 			String __null = null;
-			if(((object)managedBy) == null) __null = "ManagedBy";
-			else if(((object)adx) == null) __null = "Adx";
+			if(managedBy == null) __null = "ManagedBy";
+			else if(adx == null) __null = "Adx";
 			if(__null != null)
 				throw new System.ArgumentNullException(__null, "RSManagedByClause must not contain null members.");
 			return true;

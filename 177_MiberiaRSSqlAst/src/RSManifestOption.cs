@@ -153,7 +153,7 @@ namespace Miberia.RS.Sql.Ast
             ICopyTrackerTokenSource trackerTokenSource = default)
         {
             RSManifestOption copy = RSEmit.Instance.CreateManifestOption(
-                (object)keyword == null ? Keyword : keyword, 
+                keyword == null ? Keyword : keyword, 
                  Verbose);
             TrackCopy(copy, trackerTokenSource);
             return copy;

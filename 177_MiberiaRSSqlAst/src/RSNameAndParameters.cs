@@ -139,7 +139,7 @@ namespace Miberia.RS.Sql.Ast
             {
                 // Uses the non-validating constructor, so a null name read from the stream is not
                 // rejected here.
-                return new RSNameAndParameters((SqlName)(object)ctx.Read(), Option<SqlParameterList>.Read(ctx), 0);
+                return new RSNameAndParameters((SqlName)ctx.Read(), Option<SqlParameterList>.Read(ctx), 0);
             }
 
         }

@@ -41,7 +41,7 @@ private static bool MemberValidation(
         @for == null ? "For" :
         schema == null ? "Schema" :
         schemaName == null ? "SchemaName" :
-        (string)null;
+        null;
     if (firstMissing != null)
         throw new ArgumentNullException(firstMissing, "RSSetIncludenewClause must not contain null members.");
     return true;

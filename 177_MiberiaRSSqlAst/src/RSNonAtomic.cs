@@ -138,7 +138,7 @@ namespace Miberia.RS.Sql.Ast
             {
                 // Uses the non-validating constructor, so the keyword read from the stream is not
                 // null-checked here.
-                return new RSNonAtomic((RSKeyword)(object)ctx.Read(), 0);
+                return new RSNonAtomic((RSKeyword)ctx.Read(), 0);
             }
 
         }

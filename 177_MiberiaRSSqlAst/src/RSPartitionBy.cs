@@ -171,7 +171,7 @@ namespace Miberia.RS.Sql.Ast
 			// and false drops it, so the original Include token and its trivia are kept only when
 			// include is null.
 			var __result__ = RSEmit.Instance.CreatePartitionBy(this.Partition, this.By, this.Lpar, elements ?? this.Elements, this.Rpar, include.HasValue ? include.Value ? (Option<PgKeyword>)(PgKeyword)Miberia.Pg.Sql.Ast.Keyword.Include : Option.Empty : this.Include);
-			((Compound)this).TrackCopy(__result__, trackerTokenSource);
+            this.TrackCopy(__result__, trackerTokenSource);
 			return __result__;
 		}
 

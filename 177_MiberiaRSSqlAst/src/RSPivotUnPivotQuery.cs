@@ -58,7 +58,7 @@ namespace Miberia.RS.Sql.Ast {
             var nullMemberName = tableOrQuery == null ? "TableOrQuery" :
                                  pivotUnpivotkeyword == null ? "PivotUnpivotkeyword" :
                                  options == null ? "Options" :
-                                 (String)null;
+                                 null;
 
             if (nullMemberName != null) {
                 throw new ArgumentNullException(nullMemberName, "RSPivotUnPivotQuery must not contain null members.");

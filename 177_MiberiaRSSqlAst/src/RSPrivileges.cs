@@ -111,8 +111,8 @@ namespace Miberia.RS.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public RSPrivileges Copy(Zenletia.Common.AST.Sequence<ISqlObjectPrivileges, SqlComma> privilegesNode = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            RSPrivileges copy = RSEmit.Instance.CreatePrivileges((Zenletia.Common.AST.Sequence<  ISqlObjectPrivileges, SqlComma>) (privilegesNode ??  PrivilegesNode));
-            ((Zenletia.Common.AST.Compound) this).TrackCopy(copy,  trackerTokenSource);
+            RSPrivileges copy = RSEmit.Instance.CreatePrivileges(privilegesNode ?? PrivilegesNode);
+            this.TrackCopy(copy,  trackerTokenSource);
             return copy;
         }
 
@@ -212,13 +212,13 @@ namespace Miberia.RS.Sql.Ast
             protected override RSPrivileges BuildImpl()
             {
                 if (Origin != null) 
-                    return ((RSPrivileges)Origin).Copy(privilegesNodeBuilder?.Build() ?? privilegesNode,  CopyTrackerToken);
+                    return Origin.Copy(privilegesNodeBuilder?.Build() ?? privilegesNode,  CopyTrackerToken);
 
                 try
                 {
                    // Without an origin and with no list set, RSEmit raises ArgumentNullException,
                    // which is reported as a missing member.
-                   return RSEmit.Instance.Privileges((Zenletia.Common.AST.Sequence< ISqlObjectPrivileges, SqlComma>) (privilegesNodeBuilder?.Build() ?? privilegesNode));
+                   return RSEmit.Instance.Privileges(privilegesNodeBuilder?.Build() ?? privilegesNode);
                 }
                 catch (ArgumentNullException ex)
                 {

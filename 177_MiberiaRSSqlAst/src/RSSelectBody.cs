@@ -22,7 +22,7 @@ namespace Miberia.RS.Sql.Ast
         static bool MemberValidation(Sequence<ISqlSelectBodyStartOption> startOptions, Sequence<SqlExpr, SqlComma> columns, Sequence<SqlSelectBodyClause> selectBodyClauses)
         {
             // Members are checked in declaration order and only the first null one is reported.
-            string str = (startOptions == null) ? "StartOptions" : (columns == null ? "Columns" : (selectBodyClauses == null) ? "SelectBodyClauses" : (string)null);
+            string str = (startOptions == null) ? "StartOptions" : (columns == null ? "Columns" : (selectBodyClauses == null) ? "SelectBodyClauses" : null);
             if (str != null)
                 throw new System.ArgumentNullException(str, "RSSelectBody must not contain null members.");
             return true;
@@ -121,7 +121,7 @@ namespace Miberia.RS.Sql.Ast
         /// and either is usable.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public static Factory<RSSelectBody, RSSelectBody.Builder> Factory => (Factory<RSSelectBody, RSSelectBody.Builder>)(RSSelectBody.factory ?? (RSSelectBody.factory = new RSSelectBody.NodeFactory()));
+        public static Factory<RSSelectBody, RSSelectBody.Builder> Factory => RSSelectBody.factory ?? (RSSelectBody.factory = new RSSelectBody.NodeFactory());
 
         [ExcludeFromCodeCoverage]
         public RSSelectBody Copy(
@@ -137,7 +137,7 @@ namespace Miberia.RS.Sql.Ast
             RSSelectBody rsSelectBody = RSEmit.Instance.CreateSelectBody(topClause.HasValue ? topClause.Value : this.TopClause, startOptions ?? this.StartOptions, columns ?? this.Columns, selectBodyClauses ?? this.SelectBodyClauses);
             // Copy tracking links the new node to this one so later passes can map between the two
             // trees.
-            this.TrackCopy((Compound)rsSelectBody, trackerTokenSource);
+            this.TrackCopy(rsSelectBody, trackerTokenSource);
             return rsSelectBody;
         }
 
@@ -146,10 +146,10 @@ namespace Miberia.RS.Sql.Ast
         /// this node itself is never modified.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected override Compound Replace(ReplacerContext ctx) => (Compound)RSEmit.Instance.CreateSelectBody(ctx.Apply<RSTopClause>(this.TopClause), ctx.Apply<ISqlSelectBodyStartOption>(this.StartOptions), ctx.Apply<SqlExpr, SqlComma>(this.Columns), ctx.Apply<SqlSelectBodyClause>(this.SelectBodyClauses));
+        protected override Compound Replace(ReplacerContext ctx) => RSEmit.Instance.CreateSelectBody(ctx.Apply<RSTopClause>(this.TopClause), ctx.Apply<ISqlSelectBodyStartOption>(this.StartOptions), ctx.Apply<SqlExpr, SqlComma>(this.Columns), ctx.Apply<SqlSelectBodyClause>(this.SelectBodyClauses));
 
         [ExcludeFromCodeCoverage]
-        public override LanguageServices Services => (LanguageServices)RSLanguageServices.Instance;
+        public override LanguageServices Services => RSLanguageServices.Instance;
 
         /// <summary>
         /// Taking the token from RSLanguageServices forces that class to initialize first.
@@ -223,12 +223,12 @@ namespace Miberia.RS.Sql.Ast
             public RSTopClause TopClause
             {
                 get => this.topClause.Value;
-                set => this.topClause.SetValue(value, (BaseBuilder)this);
+                set => this.topClause.SetValue(value, this);
             }
 
             public TBuilder GetTopClauseBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : RSTopClause where TBuilder : BaseBuilder, IAstBuilder<TNode> => ((BaseBuilder.IBaseBuilder)this).GetBuilder<RSTopClause, TNode, TBuilder>(factory, ref this.topClause);
 
-            public void SetTopClauseBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : RSTopClause => this.topClause.SetBuilder((IAstBuilder<RSTopClause>)builder, (BaseBuilder)this);
+            public void SetTopClauseBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : RSTopClause => this.topClause.SetBuilder((IAstBuilder<RSTopClause>)builder, this);
 
             public MemberProxy<RSTopClause> GetTopClauseSlot() => BaseBuilder.CreateMemberProxy<RSSelectBody.Builder, RSTopClause>(this, builder => ref builder.topClause);
 
@@ -248,7 +248,7 @@ namespace Miberia.RS.Sql.Ast
                     // Dropping the cached sequence builder makes the next StartOptionsBuilder
                     // start from the newly set sequence; otherwise BuildImpl would prefer the
                     // stale builder's output.
-                    this.startOptionsBuilder = (SequenceBuilder<ISqlSelectBodyStartOption>)null;
+                    this.startOptionsBuilder = null;
                 }
             }
 
@@ -263,7 +263,7 @@ namespace Miberia.RS.Sql.Ast
                     this.SetModified();
                     // Dropping the cached builder keeps BuildImpl from overriding the assigned
                     // columns with an older builder's result.
-                    this.columnsBuilder = (SequenceBuilder<SqlExpr, SqlComma>)null;
+                    this.columnsBuilder = null;
                 }
             }
 
@@ -278,7 +278,7 @@ namespace Miberia.RS.Sql.Ast
                     this.SetModified();
                     // Dropping the cached builder keeps BuildImpl from overriding the assigned
                     // clauses with an older builder's result.
-                    this.selectBodyClausesBuilder = (SequenceBuilder<SqlSelectBodyClause>)null;
+                    this.selectBodyClausesBuilder = null;
                 }
             }
 

@@ -113,9 +113,9 @@ public class RSSetPublicAccessibleClause : RSCompound, IRSDataShareClause
         {
                     return new RSSetPublicAccessibleClause(
                         Option<SqlKeyword>.Read(ctx), //Set
-                        ((RSKeyword)((object)ctx.Read())), //PublicAccessible
+                        ((RSKeyword)ctx.Read()), //PublicAccessible
                         Option<SqlOperator>.Read(ctx), //Equals
-                        ((SqlLiteralExpr)((object)ctx.Read())), //IsAccesible
+                        ((SqlLiteralExpr)ctx.Read()), //IsAccesible
                         0); //unique
         }
     }

@@ -220,7 +220,7 @@ namespace Miberia.RS.Sql.Ast
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected override Compound Replace(ReplacerContext ctx) =>
-			RSEmit.Instance.CreateSortkeyColumns(ctx.Apply(CompoundOrInterleaved), ctx.Apply((RSKeyword)Sortkey), ctx.Apply(ColumnList));
+			RSEmit.Instance.CreateSortkeyColumns(ctx.Apply(CompoundOrInterleaved), ctx.Apply(Sortkey), ctx.Apply(ColumnList));
 
 		/// <summary>
 		/// Serialization identity for this node type; changing it breaks reading of data already
@@ -240,8 +240,8 @@ namespace Miberia.RS.Sql.Ast
 			/// </summary>
 			protected override void WriteChildren(RSSortkeyColumns node, SerializerContext ctx) {
 				node.CompoundOrInterleaved.Serialize(ctx);
-				ctx.Write((RSKeyword)node.Sortkey);
-				ctx.Write((SqlColumnNameList)node.ColumnList);
+				ctx.Write(node.Sortkey);
+				ctx.Write(node.ColumnList);
 			}
 
 			/// <summary>

@@ -137,7 +137,7 @@ namespace Miberia.RS.Sql.Ast
 		protected override Compound Replace(ReplacerContext ctx)
 		{
 			return RSEmit.Instance.CreateStat(
-				ctx.Apply((ISqlStatement)Stat),
+				ctx.Apply(Stat),
 				ctx.Apply<SqlPunctuator>(Semicolon));
 		}
 
@@ -166,7 +166,7 @@ namespace Miberia.RS.Sql.Ast
 			/// same order.
 			/// </summary>
 			protected override void WriteChildren(RSStat node, SerializerContext ctx) {
-				ctx.Write((ISqlStatement)node.Stat);
+				ctx.Write(node.Stat);
 				node.Semicolon.Serialize(ctx);
 			}
 			

@@ -490,7 +490,7 @@ namespace Miberia.RS.Sql.Ast
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
     protected override Compound Replace(ReplacerContext ctx)
     {
-        return RSEmit.Instance.CreateTopClause((SqlKeyword)ctx.Apply(this.Top), (SqlLiteralExpr)ctx.Apply(this.Number));
+        return RSEmit.Instance.CreateTopClause(ctx.Apply(this.Top), ctx.Apply(this.Number));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]

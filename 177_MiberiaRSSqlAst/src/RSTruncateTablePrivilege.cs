@@ -120,7 +120,7 @@ namespace Miberia.RS.Sql.Ast
             // The copy goes through RSEmit, so it receives the same keyword instances rather than
             // cloned ones.
             RSTruncateTablePrivilege copy = RSEmit.Instance.CreateTruncateTablePrivilege(Truncate, Table);
-            ((Zenletia.Common.AST.Compound) this).TrackCopy(copy,  trackerTokenSource);
+            this.TrackCopy(copy,  trackerTokenSource);
             return copy;
         }
 
@@ -201,7 +201,7 @@ namespace Miberia.RS.Sql.Ast
                 // node. This Builder has no member setters, so that copy is its only way to carry
                 // over the keywords.
                 if (Origin != null) 
-                    return ((RSTruncateTablePrivilege)Origin).Copy(CopyTrackerToken);
+                    return Origin.Copy(CopyTrackerToken);
 
                 try
                 {

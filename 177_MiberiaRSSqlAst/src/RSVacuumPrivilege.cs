@@ -113,7 +113,7 @@ namespace Miberia.RS.Sql.Ast
             // The copy shares the same Vacuum keyword instance and is registered with the copy
             // tracker when a token source is given.
             RSVacuumPrivilege copy = RSEmit.Instance.CreateVacuumPrivilege(Vacuum);
-            ((Zenletia.Common.AST.Compound) this).TrackCopy(copy,  trackerTokenSource);
+            this.TrackCopy(copy,  trackerTokenSource);
             return copy;
         }
 
@@ -187,7 +187,7 @@ namespace Miberia.RS.Sql.Ast
                 // With an origin, building yields a copy of that node. Without one, the node comes
                 // from RSEmit using only Comments.
                 if (Origin != null) 
-                    return ((RSVacuumPrivilege)Origin).Copy(CopyTrackerToken);
+                    return Origin.Copy(CopyTrackerToken);
 
                 try
                 {

@@ -139,11 +139,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 {
                     if (tShape.DisableOrLiteral.Kind == 1)
                     {
-                        innerMatch = DisableOrLiteralPropMatcher.Matcher.MatchAtom(((Atom)tShape.DisableOrLiteral.Value1));
+                        innerMatch = DisableOrLiteralPropMatcher.Matcher.MatchAtom(tShape.DisableOrLiteral.Value1);
                     }
                     else if (tShape.DisableOrLiteral.Kind == 2)
                     {
-                        innerMatch = DisableOrLiteralPropMatcher.Matcher.MatchCompound(((ICompound)tShape.DisableOrLiteral.Value2));
+                        innerMatch = DisableOrLiteralPropMatcher.Matcher.MatchCompound(tShape.DisableOrLiteral.Value2);
                     }
                     else
                     {
@@ -182,11 +182,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     IEnumerable<IMatchResult> innerMatchings;
                     if (tShape.DisableOrLiteral.Kind == 1)
                     {
-                        innerMatchings = DisableOrLiteralPropMatcher.Matcher.MultiMatchAtom(((Atom)tShape.DisableOrLiteral.Value1), current, ctxt);
+                        innerMatchings = DisableOrLiteralPropMatcher.Matcher.MultiMatchAtom(tShape.DisableOrLiteral.Value1, current, ctxt);
                     }
                     else if (tShape.DisableOrLiteral.Kind == 2)
                     {
-                        innerMatchings = DisableOrLiteralPropMatcher.Matcher.MultiMatchCompound(((ICompound)tShape.DisableOrLiteral.Value2), current, ctxt);
+                        innerMatchings = DisableOrLiteralPropMatcher.Matcher.MultiMatchCompound(tShape.DisableOrLiteral.Value2, current, ctxt);
                     }
                     else
                     {
@@ -303,7 +303,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // match fails before Expr is tried.
                 if (tShape.To.HasValue && ToPropMatcher.Specified)
                 {
-                    innerMatch = ToPropMatcher.Matcher.MatchAtom(((Atom)tShape.To.Value));
+                    innerMatch = ToPropMatcher.Matcher.MatchAtom(tShape.To.Value);
                 }
                 else if (!tShape.To.HasValue && !ToPropMatcher.Specified)
                 {
@@ -316,7 +316,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 if (!innerMatch.Success) return innerMatch;
                 res = res.Combine(innerMatch);
 
-                innerMatch = (ExprPropMatcher.MatchCompound(((ICompound)tShape.Expr)));
+                innerMatch = (ExprPropMatcher.MatchCompound(tShape.Expr));
                 if (!innerMatch.Success) return innerMatch;
                 res = res.Combine(innerMatch);
 
@@ -324,7 +324,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // is used, both absent means success, and anything else fails.
                 if (tShape.ViaCatalogOption.HasValue && ViaCatalogOptionPropMatcher.Specified)
                 {
-                    innerMatch = ViaCatalogOptionPropMatcher.Matcher.MatchCompound(((ICompound)tShape.ViaCatalogOption.Value));
+                    innerMatch = ViaCatalogOptionPropMatcher.Matcher.MatchCompound(tShape.ViaCatalogOption.Value);
                 }
                 else if (!tShape.ViaCatalogOption.HasValue && !ViaCatalogOptionPropMatcher.Specified)
                 {
@@ -361,7 +361,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // unspecified matcher passes with current unchanged. Any mismatch yields nothing.
                 if (tShape.To.HasValue && ToPropMatcher.Specified)
                 {
-                    innerMatching = ToPropMatcher.Matcher.MultiMatchAtom(((Atom)tShape.To.Value), current, ctxt);
+                    innerMatching = ToPropMatcher.Matcher.MultiMatchAtom(tShape.To.Value, current, ctxt);
                 }
                 else if (!tShape.To.HasValue && !ToPropMatcher.Specified)
                 {
@@ -386,7 +386,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                             IEnumerable<IMatchResult> innerMatchings;
                             if (tShape.ViaCatalogOption.HasValue && ViaCatalogOptionPropMatcher.Specified)
                             {
-                                innerMatchings = ViaCatalogOptionPropMatcher.Matcher.MultiMatchCompound(((ICompound)tShape.ViaCatalogOption.Value), current, ctxt);
+                                innerMatchings = ViaCatalogOptionPropMatcher.Matcher.MultiMatchCompound(tShape.ViaCatalogOption.Value, current, ctxt);
                             }
                             else if (!tShape.ViaCatalogOption.HasValue && !ViaCatalogOptionPropMatcher.Specified)
                             {
@@ -472,7 +472,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // presence lets matching reach Expr.
                 if (tShape.To.HasValue && ToPropMatcher.Specified)
                 {
-                    innerMatch = ToPropMatcher.Matcher.MatchAtom(((Atom)tShape.To.Value));
+                    innerMatch = ToPropMatcher.Matcher.MatchAtom(tShape.To.Value);
                 }
                 else if (!tShape.To.HasValue && !ToPropMatcher.Specified)
                 {
@@ -485,7 +485,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 if (!innerMatch.Success) return innerMatch;
                 res = res.Combine(innerMatch);
 
-                innerMatch = (ExprPropMatcher.MatchCompound(((ICompound)tShape.Expr)));
+                innerMatch = (ExprPropMatcher.MatchCompound(tShape.Expr));
                 if (!innerMatch.Success) return innerMatch;
                 res = res.Combine(innerMatch);
 
@@ -509,7 +509,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 IEnumerable<IMatchResult> innerMatching;
                 if (tShape.To.HasValue && ToPropMatcher.Specified)
                 {
-                    innerMatching = ToPropMatcher.Matcher.MultiMatchAtom(((Atom)tShape.To.Value), current, ctxt);
+                    innerMatching = ToPropMatcher.Matcher.MultiMatchAtom(tShape.To.Value, current, ctxt);
                 }
                 else if (!tShape.To.HasValue && !ToPropMatcher.Specified)
                 {
@@ -584,7 +584,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 var res = new MatchResult(true);
 
                 IMatchResult innerMatch;
-                innerMatch = (NameListPropMatcher.MatchCompound(((ICompound)tShape.NameList)));
+                innerMatch = (NameListPropMatcher.MatchCompound(tShape.NameList));
                 if (!innerMatch.Success) return innerMatch;
                 res = res.Combine(innerMatch);
 
@@ -745,7 +745,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 var res = new MatchResult(true);
 
                 IMatchResult innerMatch;
-                innerMatch = KeywordPropMatcher.MatchAtom(((Atom)tShape.Keyword));
+                innerMatch = KeywordPropMatcher.MatchAtom(tShape.Keyword);
                 if (!innerMatch.Success) return innerMatch;
                 res = res.Combine(innerMatch);
 
@@ -883,7 +883,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 var res = new MatchResult(true);
 
                 IMatchResult innerMatch;
-                innerMatch = AllOrDefaultPropMatcher.MatchAtom(((Atom)tShape.AllOrDefault));
+                innerMatch = AllOrDefaultPropMatcher.MatchAtom(tShape.AllOrDefault);
                 if (!innerMatch.Success) return innerMatch;
                 res = res.Combine(innerMatch);
 

@@ -95,7 +95,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                     // one needs a specified sub-pattern. Either mismatch fails, so an unspecified
                     // option matcher means "must be absent", not "anything".
                     if (c.TopClause.HasValue && TopClausePropMatcher.Specified) {
-                        r = TopClausePropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(c.TopClause.Value)));
+                        r = TopClausePropMatcher.Matcher.MatchCompound(c.TopClause.Value);
                     }
                     else if ((!(c.TopClause.HasValue) && !(TopClausePropMatcher.Specified))) {
                         r = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -141,7 +141,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                     RSSelectBody c = ((RSSelectBody)(compound));
                     IEnumerable<IMatchResult> r;
                     if (c.TopClause.HasValue && TopClausePropMatcher.Specified) {
-                        r = TopClausePropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(c.TopClause.Value)), result, ctxt);
+                        r = TopClausePropMatcher.Matcher.MultiMatchCompound(c.TopClause.Value, result, ctxt);
                     }
                     else {
                         // Reached when exactly one of "value present" and "sub-pattern specified"
@@ -228,12 +228,12 @@ namespace Miberia.RS.Sql.Ast.AMG {
                                         Zenletia.Common.Tools.Matching.IMatchResult r;
                     RSShowProcedure c = ((RSShowProcedure)(compound));
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    r = NamePropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(c.Name)));
+                    r = NamePropMatcher.MatchCompound(c.Name);
                     if ((r.Success == false)) {
                         return r;
                     }
                     result = result.Combine(r);
-                    r = ArgumentsPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(c.Arguments)));
+                    r = ArgumentsPropMatcher.MatchCompound(c.Arguments);
                     if ((r.Success == false)) {
                         return r;
                     }
@@ -254,9 +254,9 @@ namespace Miberia.RS.Sql.Ast.AMG {
                     RSShowProcedure c = ((RSShowProcedure)(compound));
                     // The bindings from each Name alternative are passed into Arguments matching,
                     // so Arguments sees variables bound while matching Name.
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult r in NamePropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(c.Name)), result, ctxt)) {
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult r in NamePropMatcher.MultiMatchCompound(c.Name, result, ctxt)) {
                         result = r;
-                        foreach (Zenletia.Common.Tools.Matching.IMatchResult r1 in ArgumentsPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(c.Arguments)), result, ctxt)) {
+                        foreach (Zenletia.Common.Tools.Matching.IMatchResult r1 in ArgumentsPropMatcher.MultiMatchCompound(c.Arguments, result, ctxt)) {
                             result = r1;
                             yield return result;
                         }
@@ -354,7 +354,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                     // is the same as for TopClause: absent needs unspecified, present needs
                     // specified.
                     if (c.CompoundOrInterleaved.HasValue && CompoundOrInterleavedPropMatcher.Specified) {
-                        r = CompoundOrInterleavedPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(c.CompoundOrInterleaved.Value)));
+                        r = CompoundOrInterleavedPropMatcher.Matcher.MatchAtom(c.CompoundOrInterleaved.Value);
                     }
                     else if ((!(c.CompoundOrInterleaved.HasValue) && !(CompoundOrInterleavedPropMatcher.Specified))) {
                         r = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -366,7 +366,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                         return r;
                     }
                     result = result.Combine(r);
-                    r = ColumnListPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(c.ColumnList)));
+                    r = ColumnListPropMatcher.MatchCompound(c.ColumnList);
                     if ((r.Success == false)) {
                         return r;
                     }
@@ -389,7 +389,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                     // An option mismatch ends the enumeration before any ColumnList match is
                     // tried, so no partial result is yielded.
                     if (c.CompoundOrInterleaved.HasValue && CompoundOrInterleavedPropMatcher.Specified) {
-                        r = CompoundOrInterleavedPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(c.CompoundOrInterleaved.Value)), result, ctxt);
+                        r = CompoundOrInterleavedPropMatcher.Matcher.MultiMatchAtom(c.CompoundOrInterleaved.Value, result, ctxt);
                     }
                     else {
                         if ((c.CompoundOrInterleaved.HasValue || CompoundOrInterleavedPropMatcher.Specified)) {
@@ -399,7 +399,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                     }
                     foreach (Zenletia.Common.Tools.Matching.IMatchResult r1 in r) {
                         result = r1;
-                        foreach (Zenletia.Common.Tools.Matching.IMatchResult r2 in ColumnListPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(c.ColumnList)), result, ctxt)) {
+                        foreach (Zenletia.Common.Tools.Matching.IMatchResult r2 in ColumnListPropMatcher.MultiMatchCompound(c.ColumnList, result, ctxt)) {
                             result = r2;
                             yield return result;
                         }
@@ -449,7 +449,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                                         Zenletia.Common.Tools.Matching.IMatchResult r;
                     RSStat c = ((RSStat)(compound));
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    r = StatPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(c.Stat)));
+                    r = StatPropMatcher.MatchCompound(c.Stat);
                     if ((r.Success == false)) {
                         return r;
                     }
@@ -459,7 +459,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                     Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> optProperty = c.Semicolon;
                     if (optProperty.HasValue && SemicolonPropMatcher.Specified) {
                         optProperty = c.Semicolon;
-                        r = SemicolonPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(optProperty.Value)));
+                        r = SemicolonPropMatcher.Matcher.MatchAtom(optProperty.Value);
                     }
                     else {
                         optProperty = c.Semicolon;
@@ -488,7 +488,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                 Zenletia.Common.Tools.Matching.IMatchResult result = currBs;
                 if (compound is Miberia.RS.Sql.Ast.RSStat) {
                     RSStat c = ((RSStat)(compound));
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult r in StatPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(c.Stat)), result, ctxt)) {
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult r in StatPropMatcher.MultiMatchCompound(c.Stat, result, ctxt)) {
                         result = r;
                         IEnumerable<IMatchResult> r1;
                         Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> optProperty = c.Semicolon;
@@ -496,7 +496,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                         // that alternative's bindings.
                         if (optProperty.HasValue && SemicolonPropMatcher.Specified) {
                             optProperty = c.Semicolon;
-                            r1 = SemicolonPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(optProperty.Value)), result, ctxt);
+                            r1 = SemicolonPropMatcher.Matcher.MultiMatchAtom(optProperty.Value, result, ctxt);
                         }
                         else {
                             optProperty = c.Semicolon;
@@ -603,7 +603,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                                         Zenletia.Common.Tools.Matching.IMatchResult r;
                     RSTopClause c = ((RSTopClause)(compound));
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
-                    r = NumberPropMatcher.MatchCompound(((Zenletia.Common.AST.ICompound)(c.Number)));
+                    r = NumberPropMatcher.MatchCompound(c.Number);
                     if ((r.Success == false)) {
                         return r;
                     }
@@ -624,7 +624,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                     RSTopClause c = ((RSTopClause)(compound));
                     // Yields one result per Number alternative, each extending the bindings passed
                     // in.
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult r in NumberPropMatcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(c.Number)), result, ctxt)) {
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult r in NumberPropMatcher.MultiMatchCompound(c.Number, result, ctxt)) {
                         result = r;
                         yield return result;
                     }
@@ -667,7 +667,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Keyword is matched as an atom, so the sub-matcher's atom overload decides
                     // the match, not its compound overload.
-                    r = KeywordPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)(c.Keyword)));
+                    r = KeywordPropMatcher.MatchAtom(c.Keyword);
                     if ((r.Success == false)) {
                         return r;
                     }
@@ -688,7 +688,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                     RSEncryptedOption c = ((RSEncryptedOption)(compound));
                     // Yields one result per alternative of the Keyword atom matcher; when it
                     // yields none, the node does not match.
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult r in KeywordPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(c.Keyword)), result, ctxt)) {
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult r in KeywordPropMatcher.MultiMatchAtom(c.Keyword, result, ctxt)) {
                         result = r;
                         yield return result;
                     }
@@ -732,7 +732,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Same rule as the encrypted option: the node matches exactly when its Keyword
                     // atom matches.
-                    r = this.KeywordPropMatcher.MatchAtom(((Zenletia.Common.AST.Atom)(c.Keyword)));
+                    r = this.KeywordPropMatcher.MatchAtom(c.Keyword);
                     if ((r.Success == false)) {
                         return r;
                     }
@@ -751,7 +751,7 @@ namespace Miberia.RS.Sql.Ast.AMG {
                 Zenletia.Common.Tools.Matching.IMatchResult result = currBs;
                 if ((compound is Miberia.RS.Sql.Ast.RSManifestOption)) {
                     RSManifestOption c = ((RSManifestOption)(compound));
-                    foreach (Zenletia.Common.Tools.Matching.IMatchResult r in this.KeywordPropMatcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(c.Keyword)), result, ctxt)) {
+                    foreach (Zenletia.Common.Tools.Matching.IMatchResult r in this.KeywordPropMatcher.MultiMatchAtom(c.Keyword, result, ctxt)) {
                         result = r;
                         yield return result;
                     }

@@ -322,7 +322,7 @@ namespace Miberia.RS.Sql.Ast.AMG
     {
       var x = (RSCreateExternalFunctionStart)xP;
       return Factory.CreateRSCreateExternalFunctionStartMatcher(
-        PrepareCompoundSequenceTypeMatcher(((Miberia.AnsiSql.AST.SqlFunctionDefinitionStart)x).Options, ctxt)
+        PrepareCompoundSequenceTypeMatcher(x.Options, ctxt)
         , PrepareOptionTypeMatcher(true, !x.IfNotExists.HasValue ? null: PrepareTypeMatcher((ICompound)x.IfNotExists.Value, ctxt))
       );
     }

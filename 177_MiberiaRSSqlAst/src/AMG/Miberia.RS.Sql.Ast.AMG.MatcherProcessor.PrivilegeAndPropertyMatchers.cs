@@ -188,7 +188,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 result = new MatchResult(true);
                 // The sequence matcher starts at index 0 of PrivilegesNode, so the pattern is
                 // matched from the first element.
-                var rsprivilegesarg_PrivilegesNodeMatchResult = this.PrivilegesNodePropMatcher.Match(0, (ISequence<ISqlObjectPrivileges>) rsprivilegesarg.PrivilegesNode);
+                var rsprivilegesarg_PrivilegesNodeMatchResult = this.PrivilegesNodePropMatcher.Match(0, rsprivilegesarg.PrivilegesNode);
                 if(!rsprivilegesarg_PrivilegesNodeMatchResult.Success)
 				{
 					return rsprivilegesarg_PrivilegesNodeMatchResult;
@@ -211,7 +211,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             {
                 // Each sequence match becomes a separate result, and each builds on the binding
                 // passed in, so the caller sees every way the list can match.
-                foreach (var rsprivilegesarg_PrivilegesNodeMatchResult in this.PrivilegesNodePropMatcher.MultiMatch(0, (ISequence<ISqlObjectPrivileges>) rsprivilegesarg.PrivilegesNode, localResult, ctxt))
+                foreach (var rsprivilegesarg_PrivilegesNodeMatchResult in this.PrivilegesNodePropMatcher.MultiMatch(0, rsprivilegesarg.PrivilegesNode, localResult, ctxt))
                 {
                     localResult = rsprivilegesarg_PrivilegesNodeMatchResult;
                     yield return localResult;
@@ -315,7 +315,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 result = new MatchResult(true);
                 // Roles is matched as a sequence from index 0; each element there is an
                 // RSObjectPrivilege.
-                var rsrolelistprivilegearg_RolesMatchResult = this.RolesPropMatcher.Match(0, (ISequence<RSObjectPrivilege>) rsrolelistprivilegearg.Roles);
+                var rsrolelistprivilegearg_RolesMatchResult = this.RolesPropMatcher.Match(0, rsrolelistprivilegearg.Roles);
                 if(!rsrolelistprivilegearg_RolesMatchResult.Success)
 				{
 					return rsrolelistprivilegearg_RolesMatchResult;
@@ -336,7 +336,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             var localResult = currBs;
             if (compound is RSRoleListPrivilege rsrolelistprivilegearg)
             {
-                foreach (var rsrolelistprivilegearg_RolesMatchResult in this.RolesPropMatcher.MultiMatch(0, (ISequence<RSObjectPrivilege>) rsrolelistprivilegearg.Roles, localResult, ctxt))
+                foreach (var rsrolelistprivilegearg_RolesMatchResult in this.RolesPropMatcher.MultiMatch(0, rsrolelistprivilegearg.Roles, localResult, ctxt))
                 {
                     localResult = rsrolelistprivilegearg_RolesMatchResult;
                     yield return localResult;
@@ -712,11 +712,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     IEnumerable<IMatchResult> rsiamroleclausearg_ExpressionMatchResults;
                     if(rsiamroleclausearg.Expression.Kind == 1)
 		            {
-		            	rsiamroleclausearg_ExpressionMatchResults = this.ExpressionPropMatcher.Matcher.MultiMatchAtom((Atom) rsiamroleclausearg.Expression.Value1, localResult, ctxt);
+		            	rsiamroleclausearg_ExpressionMatchResults = this.ExpressionPropMatcher.Matcher.MultiMatchAtom(rsiamroleclausearg.Expression.Value1, localResult, ctxt);
 		            }
                 	else if(rsiamroleclausearg.Expression.Kind == 2)
 		            {
-		            	rsiamroleclausearg_ExpressionMatchResults = this.ExpressionPropMatcher.Matcher.MultiMatchAtom((Atom) rsiamroleclausearg.Expression.Value2, localResult, ctxt);
+		            	rsiamroleclausearg_ExpressionMatchResults = this.ExpressionPropMatcher.Matcher.MultiMatchAtom(rsiamroleclausearg.Expression.Value2, localResult, ctxt);
 		            }
                 	else 
 		            {
