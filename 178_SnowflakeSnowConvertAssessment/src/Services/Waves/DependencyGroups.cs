@@ -117,7 +117,7 @@ internal static class DependencyGroups
             // Targets that have no key of their own in forward still get a frame and become
             // singleton groups. They are walked with an empty child list.
             var children = (
-                _forward.TryGetValue(v, out var next) ? next : (IReadOnlySet<string>)EmptySet
+                _forward.TryGetValue(v, out var next) ? next : EmptySet
             )
                 .OrderBy(n => n, StringComparer.Ordinal)
                 .GetEnumerator();
