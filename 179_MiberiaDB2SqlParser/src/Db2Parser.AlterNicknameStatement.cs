@@ -289,7 +289,7 @@ namespace Miberia.DB2.Sql.Parser
 			c.c.SyncParent();
 			// Exactly one outConv_ variable is set on this path, so the chain of ?? operators
 			// returns that single match.
-			return (Db2AlterNicknameRequiredStatements)outConv_alterNicknameAllowCacheClause??(Db2AlterNicknameRequiredStatements)outConv_alterConstraint??(Db2AlterNicknameRequiredStatements)outConv_dropSpecification??(Db2AlterNicknameRequiredStatements)outConv_addConstraint??(Db2AlterNicknameRequiredStatements)outConv_alterTableSpec;
+			return (Db2AlterNicknameRequiredStatements)outConv_alterNicknameAllowCacheClause??(Db2AlterNicknameRequiredStatements)outConv_alterConstraint??(Db2AlterNicknameRequiredStatements)outConv_dropSpecification??(Db2AlterNicknameRequiredStatements)outConv_addConstraint?? outConv_alterTableSpec;
 		}
 
 		//<alter-nickname-allow-or-disallow-caching-clause> ::= ALLOW CACHING

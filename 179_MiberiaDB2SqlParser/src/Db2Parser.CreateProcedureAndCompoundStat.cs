@@ -223,7 +223,7 @@ namespace Miberia.DB2.Sql.Parser
                         // ParameterDeclarationRecovery is passed to Seq as its recovery handler
                         // for elements that fail to parse. The separator tokens are collected into
                         // seps, so the list node keeps its commas.
-                        if (NullableFailOps.MλIsFail(base.Seq<SqlParameterDeclaration, Db2Parser, SqlParameterDeclarationValue>(this, in fragment, new SequenceElementParser<SqlParameterDeclaration, Db2Parser>((p, s2) => p.ParameterDeclaration(in s2)), AnsiTokens._COMMA, ParameterDeclarationRecovery, (Factory<SqlParameterDeclarationValue>)SqlParameterDeclarationValue.Factory, ref declsOp, ref seps, false, 0, int.MaxValue)))
+                        if (NullableFailOps.MλIsFail(base.Seq<SqlParameterDeclaration, Db2Parser, SqlParameterDeclarationValue>(this, in fragment, new SequenceElementParser<SqlParameterDeclaration, Db2Parser>((p, s2) => p.ParameterDeclaration(in s2)), AnsiTokens._COMMA, ParameterDeclarationRecovery, SqlParameterDeclarationValue.Factory, ref declsOp, ref seps, false, 0, int.MaxValue)))
                         {
                             cursor.c.Rollback();
                             cursor.c.Reset(_pos);

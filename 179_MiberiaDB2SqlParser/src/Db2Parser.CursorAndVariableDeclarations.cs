@@ -31,7 +31,7 @@ namespace Miberia.DB2.Sql.Parser
         r1 = c.c.RootIndex;
         if ((c.c.MoveNext()))
         {
-          if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._BUSINESS_TIME, (BaseParser)this, default)))
+          if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._BUSINESS_TIME, this, default)))
           {
             MλMatched(c.c.Value);
             tkbusiness = c.c.Value;
@@ -57,7 +57,7 @@ namespace Miberia.DB2.Sql.Parser
         r1 = c.c.RootIndex;
         if ((c.c.MoveNext()))
         {
-          if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SYSTEM_TIME, (BaseParser)this, default)))
+          if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SYSTEM_TIME, this, default)))
           {
             MλMatched(c.c.Value);
             tksystem = c.c.Value;
@@ -98,7 +98,7 @@ namespace Miberia.DB2.Sql.Parser
         goto L2;
       }
 
-      if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(Tokens._CLIENT, (BaseParser)this, default))))
+      if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(Tokens._CLIENT, this, default))))
       {
         MλFailed(c.c.Value);
         goto L2;
@@ -118,7 +118,7 @@ namespace Miberia.DB2.Sql.Parser
       r2 = r2 & 18446744073709551611UL;
       r2 = r2 & 18446744073709551613UL;
       r2 = r2 & 18446744073709551614UL;
-      if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(Tokens._ACCTNG, (BaseParser)this, default))))
+      if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(Tokens._ACCTNG, this, default))))
       {
         MλFailed(c.c.Value);
         goto L1;
@@ -136,7 +136,7 @@ namespace Miberia.DB2.Sql.Parser
         // The bit is set before the match so that, if the alternatives are re-entered, APPLNAME is
         // not retried and the chain moves on to the next keyword.
         r2 = r2 | 1;
-        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._APPLNAME, (BaseParser)this, default)))
+        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._APPLNAME, this, default)))
         {
           MλMatched(c.c.Value);
           goto L0;
@@ -151,7 +151,7 @@ namespace Miberia.DB2.Sql.Parser
       if (((r2 & 2) == 0))
       {
         r2 = r2 | 2;
-        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._USERID, (BaseParser)this, default)))
+        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._USERID, this, default)))
         {
           MλMatched(c.c.Value);
           goto L0;
@@ -166,7 +166,7 @@ namespace Miberia.DB2.Sql.Parser
       if (((r2 & 4) == 0))
       {
         r2 = r2 | 4;
-        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._WRKSTNNAME, (BaseParser)this, default)))
+        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._WRKSTNNAME, this, default)))
         {
           MλMatched(c.c.Value);
           goto L0;
@@ -207,7 +207,7 @@ namespace Miberia.DB2.Sql.Parser
         r1 = c.c.RootIndex;
         if ((c.c.MoveNext()))
         {
-          if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LPAR, (BaseParser)this, default)))
+          if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LPAR, this, default)))
           {
             MλMatched(c.c.Value);
             tklpar = c.c.Value;
@@ -226,7 +226,7 @@ namespace Miberia.DB2.Sql.Parser
             c.c.Commit();
             if ((c.c.MoveNext()))
             {
-              if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._RPAR, (BaseParser)this, default)))
+              if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._RPAR, this, default)))
               {
                 MλMatched(c.c.Value);
                 tkrpar = c.c.Value;
@@ -327,13 +327,13 @@ namespace Miberia.DB2.Sql.Parser
         r1 = c.c.RootIndex;
         if ((c.c.MoveNext()))
         {
-          if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._RESULT_SET_LOCATOR, (BaseParser)this, default)))
+          if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(Tokens._RESULT_SET_LOCATOR, this, default)))
           {
             MλMatched(c.c.Value);
             tkresult_set_locator = c.c.Value;
             if ((c.c.MoveNext()))
             {
-              if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._VARYING, (BaseParser)this, default)))
+              if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._VARYING, this, default)))
               {
                 MλMatched(c.c.Value);
                 tkvarying = c.c.Value;
@@ -384,7 +384,7 @@ namespace Miberia.DB2.Sql.Parser
           goto L0;
         }
 
-        if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._DECLARE, (BaseParser)this, default))))
+        if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._DECLARE, this, default))))
         {
           MλFailed(c.c.Value);
           goto L0;
@@ -409,7 +409,7 @@ namespace Miberia.DB2.Sql.Parser
           goto L0;
         }
 
-        if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._CONDITION, (BaseParser)this, default))))
+        if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._CONDITION, this, default))))
         {
           MλFailed(c.c.Value);
           goto L0;
@@ -432,7 +432,7 @@ namespace Miberia.DB2.Sql.Parser
         // Snapshot the FOR clause state (still unset here) so the fallback can restore exactly
         // what existed before the attempt.
         t1 = new ErrorStateSnapshot<SqlErrorStateCondition, Token>(sqlStateCondition, tkFor);
-        if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._FOR, (BaseParser)this, default))))
+        if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._FOR, this, default))))
         {
           MλFailed(c.c.Value);
         }
@@ -548,7 +548,7 @@ namespace Miberia.DB2.Sql.Parser
       // ...583 is ~32. This clears the SQLCODE "tried" bit so that SQLCODE is offered as the
       // alternative to SQLSTATE.
       r2 = r2 & 18446744073709551583UL;
-      if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._SQLSTATE, (BaseParser)this, default))))
+      if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._SQLSTATE, this, default))))
       {
         MλFailed(c.c.Value);
         goto L7;
@@ -569,7 +569,7 @@ namespace Miberia.DB2.Sql.Parser
       r2 = r2 & 18446744073709551599UL;
       r2 = r2 & 18446744073709551607UL;
       r2 = r2 & 18446744073709551611UL;
-      if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._CHARACTER, (BaseParser)this, default))))
+      if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._CHARACTER, this, default))))
       {
         MλFailed(c.c.Value);
         goto L5;
@@ -621,7 +621,7 @@ namespace Miberia.DB2.Sql.Parser
       // Snapshot the current default value and token, which are still unset at this point, for
       // that fallback.
       t1 = new DefaultClauseSnapshot<SqlExpr, Token>(sqlExpr, tkDefault);
-      if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._DEFAULT, (BaseParser)this, default))))
+      if ((c.c.Value is null || !(c.c.Value.MλMatch<RObjectType>(AnsiTokens._DEFAULT, this, default))))
       {
         MλFailed(c.c.Value);
       }
@@ -673,7 +673,7 @@ namespace Miberia.DB2.Sql.Parser
       if (((r2 & 4) == 0))
       {
         r2 = r2 | 4;
-        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._CHAR, (BaseParser)this, default)))
+        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._CHAR, this, default)))
         {
           MλMatched(c.c.Value);
           goto L1;
@@ -688,7 +688,7 @@ namespace Miberia.DB2.Sql.Parser
       if (((r2 & 8) == 0))
       {
         r2 = r2 | 8;
-        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._INT, (BaseParser)this, default)))
+        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._INT, this, default)))
         {
           MλMatched(c.c.Value);
           goto L1;
@@ -703,7 +703,7 @@ namespace Miberia.DB2.Sql.Parser
       if (((r2 & 16) == 0))
       {
         r2 = r2 | 16;
-        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._INTEGER, (BaseParser)this, default)))
+        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._INTEGER, this, default)))
         {
           MλMatched(c.c.Value);
           goto L1;
@@ -722,7 +722,7 @@ namespace Miberia.DB2.Sql.Parser
       if (((r2 & 32) == 0))
       {
         r2 = r2 | 32;
-        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SQLCODE, (BaseParser)this, default)))
+        if ((c.c.Value is not null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SQLCODE, this, default)))
         {
           MλMatched(c.c.Value);
           goto L0;

@@ -296,7 +296,7 @@ namespace Miberia.DB2.Sql.Parser
       goto L1;
     L0:
       c.c.SyncParent();
-      return CreateLocalVariableAssignExpression(option, (ISqlVariableValue)constructor);
+      return CreateLocalVariableAssignExpression(option, constructor);
     L1:
       return base.LocalVariableAssignExpression(in s);
     }

@@ -17,24 +17,24 @@ namespace Miberia.DB2.Sql.Parser {
 		/* 1 */
 		protected virtual Db2FormatJsonBson FormatJsonBson(in Fragment<Token> s) {
 			var c = new CursorForFragment<Token>();
-			uint l = (uint)0;
+			uint l = 0;
 			int p = 0;
 			Token r = null;
 			Token t = null;
 			if (!s.Alloc(out c)) goto _fail_restore;
 			p = c.RootIndex;
 			if (!c.MoveNext()) goto end0;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._FORMAT, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end0; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._FORMAT, this, default(RObjectType))) { Failed(c.Value); goto end0; }
 			Matched(c.Value);
 			r = c.Value;
 			if (!c.MoveNext()) goto end0;
 			c.Save(); l &= unchecked((uint)-2);
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._JSON, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end1; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._JSON, this, default(RObjectType))) { Failed(c.Value); goto end1; }
 			Matched(c.Value);
 			_0: t = c.Value; goto _ok;
-			end1: if ((l & (uint)1) == 0) {
+			end1: if ((l & 1) == 0) {
 				l |= 1;
-				if (c.Value != null && c.Value.Match(Tokens._BSON, (BaseParser)this, default(RObjectType))) { Matched(c.Value); goto _0; }
+				if (c.Value != null && c.Value.Match(Tokens._BSON, this, default(RObjectType))) { Matched(c.Value); goto _0; }
 				else Failed(c.Value);
 			}
 			c.Rollback();
@@ -53,7 +53,7 @@ namespace Miberia.DB2.Sql.Parser {
 		/* 2 */
 		protected virtual Db2OnErrorClause OnErrorClause(in Fragment<Token> s) {
 			var c = new CursorForFragment<Token>();
-			uint l = (uint)0;
+			uint l = 0;
 			int p = 0;
 			Token r = null;
 			Token t = null;
@@ -64,34 +64,34 @@ namespace Miberia.DB2.Sql.Parser {
 			// All three bits are cleared here, so the retry chain below starts with TRUE even on a
 			// later call.
 			c.Save(); l &=unchecked(~(uint)4); l &=unchecked(~(uint)2); l &= unchecked(~(uint)1);
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._FALSE, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end1; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._FALSE, this, default(RObjectType))) { Failed(c.Value); goto end1; }
 			Matched(c.Value);
 			_0: r = c.Value;
 			if (!c.MoveNext()) goto _fail;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._ON, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto _fail; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._ON, this, default(RObjectType))) { Failed(c.Value); goto _fail; }
 			Matched(c.Value);
 			t = c.Value;
 			if (!c.MoveNext()) goto _fail;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._ERROR, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto _fail; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._ERROR, this, default(RObjectType))) { Failed(c.Value); goto _fail; }
 			Matched(c.Value);
 			w = c.Value;
 			goto _ok;
 			// If ON or ERROR fails after a leading keyword, the cursor is restored to that
 			// keyword's position and the next alternative is tested there.
 			_fail: c.Restore();
-			end1: if ((l & (uint)1) == 0) {
+			end1: if ((l & 1) == 0) {
 				l |= 1;
-				if (c.Value != null && c.Value.Match(Miberia.AnsiSql.Parser.Tokens._TRUE, (BaseParser)this, default(RObjectType))) { Matched(c.Value); goto _0; }
+				if (c.Value != null && c.Value.Match(Miberia.AnsiSql.Parser.Tokens._TRUE, this, default(RObjectType))) { Matched(c.Value); goto _0; }
 				else Failed(c.Value);
 			}
-			if ((l & (uint)2) == 0) {
+			if ((l & 2) == 0) {
 				l |= 2;
-				if (c.Value != null && c.Value.Match(Miberia.AnsiSql.Parser.Tokens._UNKNOWN, (BaseParser)this, default(RObjectType))) { Matched(c.Value); goto _0; }
+				if (c.Value != null && c.Value.Match(Miberia.AnsiSql.Parser.Tokens._UNKNOWN, this, default(RObjectType))) { Matched(c.Value); goto _0; }
 				else Failed(c.Value);
 			}
-			if ((l & (uint)4) == 0) {
+			if ((l & 4) == 0) {
 				l |= 4;
-				if (c.Value != null && c.Value.Match(Miberia.AnsiSql.Parser.Tokens._ERROR, (BaseParser)this, default(RObjectType))) { Matched(c.Value); goto _0; }
+				if (c.Value != null && c.Value.Match(Miberia.AnsiSql.Parser.Tokens._ERROR, this, default(RObjectType))) { Matched(c.Value); goto _0; }
 				else Failed(c.Value);
 			}
 			c.Rollback();
@@ -109,7 +109,7 @@ namespace Miberia.DB2.Sql.Parser {
 			// The three optional parts own bits 4, 2 and 1 of l. A set bit means that part has
 			// already been dropped, so each part is retried at most once without it.
 			var c = new CursorForFragment<Token>();
-			uint l = (uint)0;
+			uint l = 0;
 			int p = 0;
 			Token r = null;
 			Token t = null;
@@ -133,11 +133,11 @@ namespace Miberia.DB2.Sql.Parser {
 			if (!s.Alloc(out c)) goto end1;
 			p = c.RootIndex;
 			if (!c.MoveNext()) goto end0;
-			if (c.Value == null || !c.Value.Match(Tokens._JSON_EXISTS, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end0; }
+			if (c.Value == null || !c.Value.Match(Tokens._JSON_EXISTS, this, default(RObjectType))) { Failed(c.Value); goto end0; }
 			Matched(c.Value);
 			r = c.Value;
 			if (!c.MoveNext()) goto end0;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._LPAR, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end0; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType))) { Failed(c.Value); goto end0; }
 			Matched(c.Value);
 			t = c.Value;
 			c.Save();
@@ -159,7 +159,7 @@ namespace Miberia.DB2.Sql.Parser {
 			} cd = by;
 			_0:
 			if (!c.MoveNext()) goto end3;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._COMMA, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end3; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._COMMA, this, default(RObjectType))) { Failed(c.Value); goto end3; }
 			Matched(c.Value);
 			ch = c.Value;
 			c.Save();
@@ -192,7 +192,7 @@ namespace Miberia.DB2.Sql.Parser {
 			} fn = fm;
 			_2:
 			if (!c.MoveNext()) goto end1;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._RPAR, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end1; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType))) { Failed(c.Value); goto end1; }
 			Matched(c.Value);
 			fo = c.Value;
 			goto _ok;
@@ -200,20 +200,20 @@ namespace Miberia.DB2.Sql.Parser {
 			// does not match, the parse first retries without ON ERROR, then without the AS
 			// clause, then without FORMAT. Each retry restarts from the point just before that
 			// part.
-			end1: if ((l & (uint)1) == 0) {
+			end1: if ((l & 1) == 0) {
 				l |= 1;
 				c.Restore(); fn = fp; goto _2;
 			}
 			c.Rollback();
 			// This label is reached only after ON ERROR has been dropped, or when the AS clause
 			// itself fails. Dropping the AS clause then resumes at _1, which tries ON ERROR again.
-			end2: if ((l & (uint)2) == 0) {
+			end2: if ((l & 2) == 0) {
 				l |= 2;
 				c.Restore(); fl = fq; goto _1;
 			}
 			c.Rollback();
 			// Dropping FORMAT resumes at _0, which re-reads the comma and everything after it.
-			end3: if ((l & (uint)4) == 0) {
+			end3: if ((l & 4) == 0) {
 				l |= 4;
 				c.Restore(); cd = fr; goto _0;
 			}
@@ -229,7 +229,7 @@ namespace Miberia.DB2.Sql.Parser {
 		/* 4 */
 		protected virtual Db2XmlExistsFunction XmlExistsFunction(in Fragment<Token> s) {
 			var c = new CursorForFragment<Token>();
-			uint l = (uint)0;
+			uint l = 0;
 			int p = 0;
 			Token r = null;
 			Token t = null;
@@ -242,11 +242,11 @@ namespace Miberia.DB2.Sql.Parser {
 			if (!s.Alloc(out c)) goto end1;
 			p = c.RootIndex;
 			if (!c.MoveNext()) goto end0;
-			if (c.Value == null || !c.Value.Match(Tokens._XMLEXISTS, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end0; }
+			if (c.Value == null || !c.Value.Match(Tokens._XMLEXISTS, this, default(RObjectType))) { Failed(c.Value); goto end0; }
 			Matched(c.Value);
 			r = c.Value;
 			if (!c.MoveNext()) goto end0;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._LPAR, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end0; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType))) { Failed(c.Value); goto end0; }
 			Matched(c.Value);
 			t = c.Value;
 			c.Save();
@@ -268,14 +268,14 @@ namespace Miberia.DB2.Sql.Parser {
 			} cd = by;
 			_skip0:
 			if (!c.MoveNext()) goto end1;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._RPAR, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end1; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType))) { Failed(c.Value); goto end1; }
 			Matched(c.Value);
 			ch = c.Value;
 			goto _ok;
 			// If the closing parenthesis fails after PASSING, the clause is discarded and cd goes
 			// back to its snapshot. The parenthesis is then retried once right after the
 			// expression.
-			end1: if ((l & (uint)1) == 0) {
+			end1: if ((l & 1) == 0) {
 				l |= 1;
 				c.Restore(); cd = @do; goto _skip0;
 			}
@@ -291,7 +291,7 @@ namespace Miberia.DB2.Sql.Parser {
 		/* 5 */
 		protected virtual Db2XmlExistsPassing XmlExistsPassing(in Fragment<Token> s) {
 			var c = new CursorForFragment<Token>();
-			uint l = (uint)0;
+			uint l = 0;
 			int r = 0;
 			Token t = null;
 			Token w = null;
@@ -302,22 +302,22 @@ namespace Miberia.DB2.Sql.Parser {
 			if (!s.Alloc(out c)) goto end1;
 			r = c.RootIndex;
 			if (!c.MoveNext()) goto end0;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._PASSING, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end0; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._PASSING, this, default(RObjectType))) { Failed(c.Value); goto end0; }
 			Matched(c.Value);
 			t = c.Value;
 			c.Save();
 			// If input ends right after PASSING, BY REF is skipped. The argument list still has to
 			// match, so a bare PASSING fails.
-			if (!c.MoveNext()) { l |= (uint)1; goto _skip0; }
+			if (!c.MoveNext()) { l |= 1; goto _skip0; }
 			l &= unchecked(~(uint)1);
 			// ch snapshots the BY and REF tokens before they are overwritten. A failed optional BY
 			// REF can then be undone.
 			ch = Tuple.Create(@as, w);
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._BY, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end1; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._BY, this, default(RObjectType))) { Failed(c.Value); goto end1; }
 			Matched(c.Value);
 			w = c.Value;
 			if (!c.MoveNext()) goto end1;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._REF, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end1; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._REF, this, default(RObjectType))) { Failed(c.Value); goto end1; }
 			Matched(c.Value);
 			@as = c.Value;
 			_skip0:
@@ -329,7 +329,7 @@ namespace Miberia.DB2.Sql.Parser {
 			}
 			// Dropping BY REF restores the cursor to just after PASSING and retries the argument
 			// list from there. Bit 1 stops a second retry.
-			end1: if ((l & (uint)1) == 0) {
+			end1: if ((l & 1) == 0) {
 				c.Restore();
 				l |= 1;
 				@as = ch.Item1;
@@ -348,7 +348,7 @@ namespace Miberia.DB2.Sql.Parser {
 		/* 6 */
 		protected virtual Db2XQueryArgument XQueryArgument(in Fragment<Token> s) {
 			var c = new CursorForFragment<Token>();
-			uint l = (uint)0;
+			uint l = 0;
 			int p = 0;
 			SqlExpr r = null;
 			SqlExpr t = null;
@@ -368,7 +368,7 @@ namespace Miberia.DB2.Sql.Parser {
 			c.Sync(); c.Commit();
 			} t = r;
 			if (!c.MoveNext()) goto end0;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._AS, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end0; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._AS, this, default(RObjectType))) { Failed(c.Value); goto end0; }
 			Matched(c.Value);
 			w = c.Value;
 			c.Save();
@@ -380,21 +380,21 @@ namespace Miberia.DB2.Sql.Parser {
 			} by = @as;
 			c.Save();
 			// If no token follows the name, BY REF is treated as absent and the argument succeeds.
-			if (!c.MoveNext()) { l |= (uint)1; goto _skip1; }
+			if (!c.MoveNext()) { l |= 1; goto _skip1; }
 			l &= unchecked(~(uint)1);
 			// Snapshot of the REF and BY tokens, restored below when BY REF only partly matches.
 			// For example, BY followed by a comma restores both to null and keeps the argument
 			// without BY REF.
 			@do = Tuple.Create(ch, cd);
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._BY, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto _skip0; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._BY, this, default(RObjectType))) { Failed(c.Value); goto _skip0; }
 			Matched(c.Value);
 			cd = c.Value;
 			if (!c.MoveNext()) goto _skip0;
-			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._REF, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto _skip0; }
+			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._REF, this, default(RObjectType))) { Failed(c.Value); goto _skip0; }
 			Matched(c.Value);
 			ch = c.Value;
 			goto _skip1;
-			_skip0: if ((l & (uint)1) == 0) {
+			_skip0: if ((l & 1) == 0) {
 				c.Restore();
 				l |= 1;
 				ch = @do.Item1;

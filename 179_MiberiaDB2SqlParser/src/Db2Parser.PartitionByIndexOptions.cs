@@ -40,7 +40,7 @@ namespace Miberia.DB2.Sql.Parser
 				goto L2;
 			}
 			MλMatched(c.c.Value);
-			r = (Zenletia.Parsers.Coco.Token) c.c.Value;
+			r = c.c.Value;
 			if (!c.c.MoveNext())
 				goto L2;
 			c.c.Save();
@@ -54,7 +54,7 @@ namespace Miberia.DB2.Sql.Parser
 			}
 			MλMatched(c.c.Value);
 			L0:
-			t = (Zenletia.Parsers.Coco.Token) c.c.Value;
+			t = c.c.Value;
 			goto L4;
 			// NO is tested against the same token YES just failed on, because the cursor is not
 			// moved again before this match. If NO also fails, the saved position is rolled back
@@ -132,7 +132,7 @@ namespace Miberia.DB2.Sql.Parser
 					goto L1;
 				}
 				MλMatched(c.c.Value);
-				r = (Zenletia.Parsers.Coco.Token) c.c.Value;
+				r = c.c.Value;
 			}
 			L0:
 			if (c.c.MoveNext())
@@ -144,7 +144,7 @@ namespace Miberia.DB2.Sql.Parser
 				else
 				{
 					MλMatched(c.c.Value);
-					t = (Zenletia.Parsers.Coco.Token) c.c.Value;
+					t = c.c.Value;
 					goto L2;
 				}
 			}
@@ -202,7 +202,7 @@ namespace Miberia.DB2.Sql.Parser
 				goto L2;
 			}
 			MλMatched(c.c.Value);
-			t = (Zenletia.Parsers.Coco.Token) c.c.Value;
+			t = c.c.Value;
 			if (!c.c.MoveNext())
 				goto L2;
 			if (!(c.c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._BY, this) ?? (Miberia.AnsiSql.Parser.Tokens._BY == null)))
@@ -211,7 +211,7 @@ namespace Miberia.DB2.Sql.Parser
 				goto L2;
 			}
 			MλMatched(c.c.Value);
-			w = (Zenletia.Parsers.Coco.Token) c.c.Value;
+			w = c.c.Value;
 			c.c.Save();
 			if (!c.c.MoveNext())
 			{
@@ -222,14 +222,14 @@ namespace Miberia.DB2.Sql.Parser
 				// en keeps the pre-RANGE value of @as (default) so the retry without RANGE can
 				// clear a RANGE token taken by the failed first attempt.
 				l &= 4294967294;
-				en = (Zenletia.Parsers.Coco.Token) @as;
+				en = @as;
 				if (!(c.c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._RANGE, this) ?? (Miberia.AnsiSql.Parser.Tokens._RANGE == null)))
 				{
 					MλFailed(c.c.Value);
 					goto L1;
 				}
 				MλMatched(c.c.Value);
-				@as = (Zenletia.Parsers.Coco.Token) c.c.Value;
+				@as = c.c.Value;
 			}
 			L0:
 			if (c.c.MoveNext())
@@ -241,7 +241,7 @@ namespace Miberia.DB2.Sql.Parser
 				else
 				{
 					MλMatched(c.c.Value);
-					by = (Zenletia.Parsers.Coco.Token) c.c.Value;
+					by = c.c.Value;
 					c.c.Save();
 					Fragment<Zenletia.Parsers.Coco.Token> fd = c.c.CreateFragment();
 					// Seq demands between 1 and int.MaxValue elements separated by commas. cd
@@ -262,7 +262,7 @@ namespace Miberia.DB2.Sql.Parser
 						else
 						{
 							MλMatched(c.c.Value);
-							@do = (Zenletia.Parsers.Coco.Token) c.c.Value;
+							@do = c.c.Value;
 							goto L4;
 						}
 					}
@@ -273,7 +273,7 @@ namespace Miberia.DB2.Sql.Parser
 			{
 				c.c.Restore();
 				l |= 1;
-				@as = (Zenletia.Parsers.Coco.Token) en;
+				@as = en;
 				goto L0;
 			}
 			c.c.Rollback();
@@ -327,7 +327,7 @@ namespace Miberia.DB2.Sql.Parser
 				goto L2;
 			}
 			MλMatched(c.c.Value);
-			r = (Zenletia.Parsers.Coco.Token) c.c.Value;
+			r = c.c.Value;
 			c.c.Save();
 			Fragment<Zenletia.Parsers.Coco.Token> fl = c.c.CreateFragment();
 			t = this.LiteralExpression(ref fl);
@@ -344,7 +344,7 @@ namespace Miberia.DB2.Sql.Parser
 			// BoundarySpec's commit or rollback.
 			c.c.Save();
 			l &= 4294967294;
-			en = (Db2BoundarySpec) by;
+			en = by;
 			c.c.Save();
 			Db2Parser fr = this;
 			fl = c.c.CreateFragment();
@@ -384,7 +384,7 @@ namespace Miberia.DB2.Sql.Parser
 			{
 				l |= 1;
 				c.c.Restore();
-				by = (Db2BoundarySpec) en;
+				by = en;
 				goto L0;
 			}
 			c.c.Rollback();
@@ -592,7 +592,7 @@ namespace Miberia.DB2.Sql.Parser
 				{
 					c.c.Sync();
 					c.c.Commit();
-					r = (SqlWithoutOverlapSpecification) p;
+					r = p;
 					goto L0;
 				}
 			}
@@ -660,7 +660,7 @@ namespace Miberia.DB2.Sql.Parser
 					else
 					{
 						MλMatched(c.c.Value);
-						p = (Zenletia.Parsers.Coco.Token) c.c.Value;
+						p = c.c.Value;
 						goto L0;
 					}
 				}

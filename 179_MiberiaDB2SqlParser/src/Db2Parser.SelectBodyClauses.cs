@@ -39,7 +39,7 @@ namespace Miberia.DB2.Sql.Parser
                 // Bits 8 down to 0 mark which optional clause has already been skipped. Bit 8 is
                 // into and bit 0 is the trailing select clause. Each bit is set once, so no clause
                 // is retried after it has been skipped.
-                uint l/* 1 */ = (uint)0;
+                uint l/* 1 */ = 0;
                 // Root index of this fragment. A total failure resets the cursor to it so the
                 // caller sees no tokens consumed.
                 int p/* 2 */ = 0;
@@ -443,7 +443,7 @@ namespace Miberia.DB2.Sql.Parser
             protected virtual Db2UpdateClause UpdateClause(in Fragment<Token> s)
             {
                 var c/* 0 */ = default(CursorForFragment<Token>);
-                uint l/* 1 */ = (uint)0;
+                uint l/* 1 */ = 0;
                 int p/* 2 */ = 0;
                 Token r/* 3 */ = default(Token);
                 Token t/* 4 */ = default(Token);
@@ -508,7 +508,7 @@ namespace Miberia.DB2.Sql.Parser
             protected virtual Db2ReadOnlyClause ReadOnlyClause(in Fragment<Token> s)
             {
                 var c/* 0 */ = default(CursorForFragment<Token>);
-                uint l/* 1 */ = (uint)0;
+                uint l/* 1 */ = 0;
                 int p/* 2 */ = 0;
                 Token r/* 3 */ = default(Token);
                 Token t/* 4 */ = default(Token);

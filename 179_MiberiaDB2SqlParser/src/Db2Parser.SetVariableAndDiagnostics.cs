@@ -54,7 +54,7 @@ namespace Miberia.DB2.Sql.Parser
 					{
 						// A null token counts as a mismatch, so the equals sign is reported as
 						// failed rather than throwing.
-						bool matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._EQ, (BaseParser)this, default(RObjectType));
+						bool matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._EQ, this, default(RObjectType));
 						if (!matched)
 						{
 							MλFailed(cursor.c.Value);
@@ -183,7 +183,7 @@ namespace Miberia.DB2.Sql.Parser
 				else
 				{
 					savedSqlstate = sqlstateToken;
-					matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._SQLSTATE, (BaseParser)this, default(RObjectType));
+					matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._SQLSTATE, this, default(RObjectType));
 					if (matched)
 					{
 						MλMatched(cursor.c.Value);
@@ -220,7 +220,7 @@ namespace Miberia.DB2.Sql.Parser
 							keywordSkipped = false;
 							savedKeyword = keywordToken;
 							likeTried = false;
-							matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._VALUE, (BaseParser)this, default(RObjectType));
+							matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._VALUE, this, default(RObjectType));
 							if (matched)
 							{
 								MλMatched(cursor.c.Value);
@@ -289,7 +289,7 @@ namespace Miberia.DB2.Sql.Parser
 						if (!likeTried)
 						{
 							likeTried = true;
-							matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._LIKE, (BaseParser)this, default(RObjectType));
+							matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._LIKE, this, default(RObjectType));
 							if (matched)
 							{
 								MλMatched(cursor.c.Value);
@@ -359,7 +359,7 @@ namespace Miberia.DB2.Sql.Parser
 				else
 				{
 					savedPatternSqlstate = patternSqlstate;
-					matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._SQLSTATE, (BaseParser)this, default(RObjectType));
+					matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._SQLSTATE, this, default(RObjectType));
 					if (matched)
 					{
 						MλMatched(cursor.c.Value);
@@ -388,7 +388,7 @@ namespace Miberia.DB2.Sql.Parser
 							patternKeywordSkipped = false;
 							savedPatternKeyword = patternKeyword;
 							patternLikeTried = false;
-							matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._VALUE, (BaseParser)this, default(RObjectType));
+							matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._VALUE, this, default(RObjectType));
 							if (matched)
 							{
 								MλMatched(cursor.c.Value);
@@ -422,7 +422,7 @@ namespace Miberia.DB2.Sql.Parser
 										// A fallback can then return them to their prior values
 										// while keeping the parsed pattern.
 										escapeSnapshot = Tuple.Create(escapeExpr, escapeToken);
-										matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ESCAPE, (BaseParser)this, default(RObjectType));
+										matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ESCAPE, this, default(RObjectType));
 										if (matched)
 										{
 											MλMatched(cursor.c.Value);
@@ -468,7 +468,7 @@ namespace Miberia.DB2.Sql.Parser
 							if (!patternLikeTried)
 							{
 								patternLikeTried = true;
-								matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._LIKE, (BaseParser)this, default(RObjectType));
+								matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._LIKE, this, default(RObjectType));
 								if (matched)
 								{
 									MλMatched(cursor.c.Value);
@@ -558,7 +558,7 @@ namespace Miberia.DB2.Sql.Parser
 					return null;
 				}
 				cursor.c.Save();
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._IDENT, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._IDENT, this, default(RObjectType));
 				if (matched)
 				{
 					MλMatched(cursor.c.Value);
@@ -616,7 +616,7 @@ namespace Miberia.DB2.Sql.Parser
 				if (!quotedTried)
 				{
 					quotedTried = true;
-					matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._QUOTEDIDENTIFIER, (BaseParser)this, default(RObjectType));
+					matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._QUOTEDIDENTIFIER, this, default(RObjectType));
 					if (matched)
 					{
 						MλMatched(cursor.c.Value);
@@ -653,7 +653,7 @@ namespace Miberia.DB2.Sql.Parser
 				root = cursor.c.RootIndex;
 				if (cursor.c.MoveNext())
 				{
-					matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._DOUBLEDOT, (BaseParser)this, default(RObjectType));
+					matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._DOUBLEDOT, this, default(RObjectType));
 					if (!matched)
 					{
 						MλFailed(cursor.c.Value);
@@ -665,7 +665,7 @@ namespace Miberia.DB2.Sql.Parser
 						if (cursor.c.MoveNext())
 						{
 							cursor.c.Save();
-							matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._IDENT, (BaseParser)this, default(RObjectType));
+							matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._IDENT, this, default(RObjectType));
 							if (matched)
 							{
 								MλMatched(cursor.c.Value);
@@ -689,7 +689,7 @@ namespace Miberia.DB2.Sql.Parser
 			}
 			if (tryQuoted)
 			{
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._QUOTEDIDENTIFIER, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._QUOTEDIDENTIFIER, this, default(RObjectType));
 				if (matched)
 				{
 					MλMatched(cursor.c.Value);
@@ -797,7 +797,7 @@ namespace Miberia.DB2.Sql.Parser
 					name = parsedName;
 					if (cursor.c.MoveNext())
 					{
-						matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._EQ, (BaseParser)this, default(RObjectType));
+						matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._EQ, this, default(RObjectType));
 						if (!matched)
 						{
 							MλFailed(cursor.c.Value);
@@ -809,7 +809,7 @@ namespace Miberia.DB2.Sql.Parser
 							if (cursor.c.MoveNext())
 							{
 								cursor.c.Save();
-								matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(Tokens._DB2_RETURN_STATUS, (BaseParser)this, default(RObjectType));
+								matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(Tokens._DB2_RETURN_STATUS, this, default(RObjectType));
 								if (matched)
 								{
 									MλMatched(cursor.c.Value);
@@ -834,7 +834,7 @@ namespace Miberia.DB2.Sql.Parser
 			}
 			if (tryAlternatives)
 			{
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(Tokens._DB2_SQL_NESTING_LEVEL, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(Tokens._DB2_SQL_NESTING_LEVEL, this, default(RObjectType));
 				if (matched)
 				{
 					MλMatched(cursor.c.Value);
@@ -843,7 +843,7 @@ namespace Miberia.DB2.Sql.Parser
 				else
 				{
 					MλFailed(cursor.c.Value);
-					matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ROW_COUNT, (BaseParser)this, default(RObjectType));
+					matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(AnsiTokens._ROW_COUNT, this, default(RObjectType));
 					if (matched)
 					{
 						MλMatched(cursor.c.Value);

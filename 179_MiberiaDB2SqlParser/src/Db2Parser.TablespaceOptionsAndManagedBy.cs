@@ -31,7 +31,7 @@ if(!s.MλAlloc(ref cursor)){goto Label3;}
 rootIndex=cursor.c.RootIndex;
 if(!cursor.c.MoveNext()){goto Label2;}
 bool isPrefetchSize;
-if((object)cursor.c.Value==null){isPrefetchSize=false;}else {isPrefetchSize=cursor.c.Value.MλMatch<RObjectType>(Tokens._PREFETCHSIZE,this,default(RObjectType));}
+if(cursor.c.Value == null){isPrefetchSize=false;}else {isPrefetchSize=cursor.c.Value.MλMatch<RObjectType>(Tokens._PREFETCHSIZE,this,default(RObjectType));}
 if(!isPrefetchSize){this.MλFailed(cursor.c.Value);goto Label2;}
 this.MλMatched(cursor.c.Value);
 prefetchSizeToken=cursor.c.Value;
@@ -56,7 +56,7 @@ alternatives&=unchecked((uint)~2);
 savedUnitToken=unitToken;
 alternatives&=unchecked((uint)~1);
 bool isKilobytes;
-if((object)cursor.c.Value==null){isKilobytes=false;}else {isKilobytes=cursor.c.Value.MλMatch<RObjectType>(Tokens._K,this,default(RObjectType));}
+if(cursor.c.Value == null){isKilobytes=false;}else {isKilobytes=cursor.c.Value.MλMatch<RObjectType>(Tokens._K,this,default(RObjectType));}
 if(!isKilobytes){this.MλFailed(cursor.c.Value);goto Label1;}
 this.MλMatched(cursor.c.Value);
 Label0:;
@@ -68,7 +68,7 @@ Label1:;
 if((alternatives&1u)==0u){
 alternatives|=1u;
 bool isMegabytes;
-if((object)cursor.c.Value==null){isMegabytes=false;}else {isMegabytes=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._M,this,default(RObjectType));}
+if(cursor.c.Value == null){isMegabytes=false;}else {isMegabytes=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._M,this,default(RObjectType));}
 if(isMegabytes){this.MλMatched(cursor.c.Value);goto Label0;}
 this.MλFailed(cursor.c.Value);
 }
@@ -98,13 +98,13 @@ if(s.MλAlloc(ref cursor)){
 rootIndex=cursor.c.RootIndex;
 if(cursor.c.MoveNext()){
 bool isAutomaticPrefetchSize;
-if((object)cursor.c.Value==null){isAutomaticPrefetchSize=false;}else {isAutomaticPrefetchSize=cursor.c.Value.MλMatch<RObjectType>(Tokens._PREFETCHSIZE,this,default(RObjectType));}
+if(cursor.c.Value == null){isAutomaticPrefetchSize=false;}else {isAutomaticPrefetchSize=cursor.c.Value.MλMatch<RObjectType>(Tokens._PREFETCHSIZE,this,default(RObjectType));}
 if(!isAutomaticPrefetchSize){this.MλFailed(cursor.c.Value);}else {
 this.MλMatched(cursor.c.Value);
 automaticPrefetchSizeToken=cursor.c.Value;
 if(cursor.c.MoveNext()){
 bool isAutomatic;
-if((object)cursor.c.Value==null){isAutomatic=false;}else {isAutomatic=cursor.c.Value.MλMatch<RObjectType>(Tokens._AUTOMATIC,this,default(RObjectType));}
+if(cursor.c.Value == null){isAutomatic=false;}else {isAutomatic=cursor.c.Value.MλMatch<RObjectType>(Tokens._AUTOMATIC,this,default(RObjectType));}
 if(!isAutomatic){this.MλFailed(cursor.c.Value);}else {this.MλMatched(cursor.c.Value);automaticToken=cursor.c.Value;goto Label6;}
 }
 }
@@ -134,7 +134,7 @@ if(!cursor.c.MoveNext()){goto Label2;}
 cursor.c.Save();
 alternatives&=unchecked((uint)~1);
 bool isLarge;
-if((object)cursor.c.Value==null){isLarge=false;}else {isLarge=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LARGE,this,default(RObjectType));}
+if(cursor.c.Value == null){isLarge=false;}else {isLarge=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LARGE,this,default(RObjectType));}
 if(!isLarge){this.MλFailed(cursor.c.Value);goto Label1;}
 this.MλMatched(cursor.c.Value);
 Label0:;
@@ -146,7 +146,7 @@ Label1:;
 if((alternatives&1u)==0u){
 alternatives|=1u;
 bool isRegular;
-if((object)cursor.c.Value==null){isRegular=false;}else {isRegular=cursor.c.Value.MλMatch<RObjectType>(Tokens._REGULAR,this,default(RObjectType));}
+if(cursor.c.Value == null){isRegular=false;}else {isRegular=cursor.c.Value.MλMatch<RObjectType>(Tokens._REGULAR,this,default(RObjectType));}
 if(isRegular){this.MλMatched(cursor.c.Value);goto Label0;}
 this.MλFailed(cursor.c.Value);
 }
@@ -176,7 +176,7 @@ alternatives&=unchecked((uint)~4);
 savedSystemOrUserToken=systemOrUserToken;
 alternatives&=unchecked((uint)~2);
 bool isSystem;
-if((object)cursor.c.Value==null){isSystem=false;}else {isSystem=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SYSTEM,this,default(RObjectType));}
+if(cursor.c.Value == null){isSystem=false;}else {isSystem=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SYSTEM,this,default(RObjectType));}
 if(!isSystem){this.MλFailed(cursor.c.Value);goto Label9;}
 this.MλMatched(cursor.c.Value);
 Label6:;
@@ -184,7 +184,7 @@ systemOrUserToken=cursor.c.Value;
 Label7:;
 if(cursor.c.MoveNext()){
 bool isTemporary;
-if((object)cursor.c.Value==null){isTemporary=false;}else {isTemporary=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._TEMPORARY,this,default(RObjectType));}
+if(cursor.c.Value == null){isTemporary=false;}else {isTemporary=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._TEMPORARY,this,default(RObjectType));}
 if(!isTemporary){this.MλFailed(cursor.c.Value);}else {this.MλMatched(cursor.c.Value);temporaryToken=cursor.c.Value;goto Label11;}
 }
 Label8:;
@@ -196,7 +196,7 @@ Label9:;
 if((alternatives&2u)==0u){
 alternatives|=2u;
 bool isUser;
-if((object)cursor.c.Value==null){isUser=false;}else {isUser=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._USER,this,default(RObjectType));}
+if(cursor.c.Value == null){isUser=false;}else {isUser=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._USER,this,default(RObjectType));}
 if(isUser){this.MλMatched(cursor.c.Value);goto Label6;}
 this.MλFailed(cursor.c.Value);
 }
@@ -229,13 +229,13 @@ if(s.MλAlloc(ref cursor)){
 rootIndex=cursor.c.RootIndex;
 if(cursor.c.MoveNext()){
 bool isManaged;
-if((object)cursor.c.Value==null){isManaged=false;}else {isManaged=cursor.c.Value.MλMatch<RObjectType>(Tokens._MANAGED,this,default(RObjectType));}
+if(cursor.c.Value == null){isManaged=false;}else {isManaged=cursor.c.Value.MλMatch<RObjectType>(Tokens._MANAGED,this,default(RObjectType));}
 if(!isManaged){this.MλFailed(cursor.c.Value);}else {
 this.MλMatched(cursor.c.Value);
 managedToken=cursor.c.Value;
 if(cursor.c.MoveNext()){
 bool isBy;
-if((object)cursor.c.Value==null){isBy=false;}else {isBy=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._BY,this,default(RObjectType));}
+if(cursor.c.Value == null){isBy=false;}else {isBy=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._BY,this,default(RObjectType));}
 if(!isBy){this.MλFailed(cursor.c.Value);}else {
 this.MλMatched(cursor.c.Value);
 byToken=cursor.c.Value;
@@ -280,13 +280,13 @@ if(!s.MλAlloc(ref cursor)){goto Label1;}
 rootIndex=cursor.c.RootIndex;
 if(!cursor.c.MoveNext()){goto Label3;}
 bool isAutomatic;
-if((object)cursor.c.Value==null){isAutomatic=false;}else {isAutomatic=cursor.c.Value.MλMatch<RObjectType>(Tokens._AUTOMATIC,this,default(RObjectType));}
+if(cursor.c.Value == null){isAutomatic=false;}else {isAutomatic=cursor.c.Value.MλMatch<RObjectType>(Tokens._AUTOMATIC,this,default(RObjectType));}
 if(!isAutomatic){this.MλFailed(cursor.c.Value);goto Label3;}
 this.MλMatched(cursor.c.Value);
 automaticToken=cursor.c.Value;
 if(!cursor.c.MoveNext()){goto Label3;}
 bool isStorage;
-if((object)cursor.c.Value==null){isStorage=false;}else {isStorage=cursor.c.Value.MλMatch<RObjectType>(Tokens._STORAGE,this,default(RObjectType));}
+if(cursor.c.Value == null){isStorage=false;}else {isStorage=cursor.c.Value.MλMatch<RObjectType>(Tokens._STORAGE,this,default(RObjectType));}
 if(!isStorage){this.MλFailed(cursor.c.Value);goto Label3;}
 this.MλMatched(cursor.c.Value);
 storageToken=cursor.c.Value;
@@ -335,7 +335,7 @@ if(s.MλAlloc(ref cursor)){
 rootIndex=cursor.c.RootIndex;
 if(cursor.c.MoveNext()){
 bool isSystem;
-if((object)cursor.c.Value==null){isSystem=false;}else {isSystem=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SYSTEM,this,default(RObjectType));}
+if(cursor.c.Value == null){isSystem=false;}else {isSystem=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SYSTEM,this,default(RObjectType));}
 if(!isSystem){this.MλFailed(cursor.c.Value);}else {
 this.MλMatched(cursor.c.Value);
 systemToken=cursor.c.Value;
@@ -379,7 +379,7 @@ if(s.MλAlloc(ref cursor)){
 rootIndex=cursor.c.RootIndex;
 if(!cursor.c.MoveNext()){goto Label8;}
 bool isDatabase;
-if((object)cursor.c.Value==null){isDatabase=false;}else {isDatabase=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._DATABASE,this,default(RObjectType));}
+if(cursor.c.Value == null){isDatabase=false;}else {isDatabase=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._DATABASE,this,default(RObjectType));}
 if(!isDatabase){this.MλFailed(cursor.c.Value);goto Label8;}
 this.MλMatched(cursor.c.Value);
 databaseToken=cursor.c.Value;
@@ -440,7 +440,7 @@ if(!s.MλAlloc(ref cursor)){goto Label1;}
 rootIndex=cursor.c.RootIndex;
 if(!cursor.c.MoveNext()){goto Label3;}
 bool isOn;
-if((object)cursor.c.Value==null){isOn=false;}else {isOn=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._ON,this,default(RObjectType));}
+if(cursor.c.Value == null){isOn=false;}else {isOn=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._ON,this,default(RObjectType));}
 if(!isOn){this.MλFailed(cursor.c.Value);goto Label3;}
 this.MλMatched(cursor.c.Value);
 onToken=cursor.c.Value;
@@ -448,14 +448,14 @@ if(!cursor.c.MoveNext()){goto Label3;}
 cursor.c.Save();
 alternatives&=unchecked((uint)~1);
 bool isPartitionNum;
-if((object)cursor.c.Value==null){isPartitionNum=false;}else {isPartitionNum=cursor.c.Value.MλMatch<RObjectType>(Tokens._DBPARTITIONNUM,this,default(RObjectType));}
+if(cursor.c.Value == null){isPartitionNum=false;}else {isPartitionNum=cursor.c.Value.MλMatch<RObjectType>(Tokens._DBPARTITIONNUM,this,default(RObjectType));}
 if(!isPartitionNum){this.MλFailed(cursor.c.Value);goto Label2;}
 this.MλMatched(cursor.c.Value);
 Label0:;
 partitionNumToken=cursor.c.Value;
 if(cursor.c.MoveNext()){
 bool isLeftParenthesis;
-if((object)cursor.c.Value==null){isLeftParenthesis=false;}else {isLeftParenthesis=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR,this,default(RObjectType));}
+if(cursor.c.Value == null){isLeftParenthesis=false;}else {isLeftParenthesis=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR,this,default(RObjectType));}
 if(!isLeftParenthesis){this.MλFailed(cursor.c.Value);}else {
 this.MλMatched(cursor.c.Value);
 leftParenthesisToken=cursor.c.Value;
@@ -468,7 +468,7 @@ cursor.c.Sync();
 cursor.c.Commit();
 if(cursor.c.MoveNext()){
 bool isRightParenthesis;
-if((object)cursor.c.Value==null){isRightParenthesis=false;}else {isRightParenthesis=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR,this,default(RObjectType));}
+if(cursor.c.Value == null){isRightParenthesis=false;}else {isRightParenthesis=cursor.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR,this,default(RObjectType));}
 if(!isRightParenthesis){this.MλFailed(cursor.c.Value);}else {this.MλMatched(cursor.c.Value);rightParenthesisToken=cursor.c.Value;goto Label5;}
 }
 }
@@ -481,7 +481,7 @@ Label2:;
 if((alternatives&1u)==0u){
 alternatives|=1u;
 bool isPartitionNums;
-if((object)cursor.c.Value==null){isPartitionNums=false;}else {isPartitionNums=cursor.c.Value.MλMatch<RObjectType>(Tokens._DBPARTITIONNUMS,this,default(RObjectType));}
+if(cursor.c.Value == null){isPartitionNums=false;}else {isPartitionNums=cursor.c.Value.MλMatch<RObjectType>(Tokens._DBPARTITIONNUMS,this,default(RObjectType));}
 if(isPartitionNums){this.MλMatched(cursor.c.Value);goto Label0;}
 this.MλFailed(cursor.c.Value);
 }
