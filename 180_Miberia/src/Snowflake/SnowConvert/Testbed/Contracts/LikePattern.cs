@@ -103,7 +103,7 @@ public sealed class LikePattern
     private static char? EscapeCharacterOf(LikeMatchOptions options) =>
         options.EscapeCharacter != null && options.EscapeCharacter.Length == 1
             ? options.EscapeCharacter[0]
-            : (char?)null;
+            : null;
 
     private static void AppendAnyRun(List<LikePatternToken> tokens)
     {
