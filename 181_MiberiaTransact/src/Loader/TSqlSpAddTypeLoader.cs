@@ -82,7 +82,7 @@ public class TSqlSpAddTypeLoader : SearchAstDelegate<SqlExecute, TSqlSymbolLoade
 
         // A separate parser reads the definition text as a data type. A user-defined or erroneous
         // result is rejected, so an alias never builds on another alias.
-        var parser = new TSqlParser((ISqlParsingErrorMessageCustomizer?)null, false);
+        var parser = new TSqlParser(null, false);
         var sql = Unquote(definition.Literal.Text);
         var parsedType = parser.ParseDataType(sql, default);
         // No nested UDTs.

@@ -84,7 +84,7 @@ public static class TSqlProcedureResultSetSilence
             // Any OUTPUT clause declines the statement, even one with INTO, and so does a nested
             // execute anywhere inside it.
             case SqlInsertStatement or SqlUpdateStatement or SqlDelete or SqlMergeStatement:
-                return !((ICompound)statement).Descendants(false)
+                return !statement.Descendants(false)
                     .Any(descendant => descendant is SqlOutputClause or SqlExecute);
             // Only a fetch INTO variables keeps its row away from the caller.
             case SqlFetchStatement { Action: { HasValue: true } fetch }:

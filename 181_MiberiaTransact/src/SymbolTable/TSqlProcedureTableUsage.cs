@@ -272,7 +272,7 @@ public sealed class TSqlProcedureTableUsage
         // itself the arm statement is found.
         return statements.OfType<ICompound>()
             .SelectMany(statement => statement.Descendants()
-                .Prepend((IAst)statement))
+                .Prepend(statement))
             .SelectMany(ReadCreations);
     }
 

@@ -306,7 +306,7 @@ public class TSqlTypeSolver : AnsiTypeSolver
         {
             if (qualitiedName.Left is TSqlQualifiedNameExpr twoPartName)
             {
-                return qualitiedName.Copy((SqlExprName)twoPartName.Right);
+                return qualitiedName.Copy(twoPartName.Right);
             }
         }
 
@@ -738,7 +738,7 @@ public class TSqlTypeSolver : AnsiTypeSolver
         return firstArgument switch
         {
             TSqlDataTypeArgument { DataType: var dataType } => TSqlTypeAnalyzer
-                .Instance.CreateType((ISqlDataType)dataType),
+                .Instance.CreateType(dataType),
             SqlArgument { Expr: TSqlSingleNameExpr typeName } => new SqlUserDefinedSymbolType(
                 typeName.GetName(NameFormat.FullyQualified)
             ),
