@@ -181,7 +181,7 @@ namespace Snowflake.Ds.DsBasicExpr.AST
   	        // A null id keeps the current Id, so a copy can never have a null Id through this
   	        // method.
   	        DsBasicExprIdentRef copy = DsBasicExprEmit.Instance.CreateIdentRef(
-		        (object)id == null ? Id : id);
+                id == null ? Id : id);
   	        TrackCopy(copy, trackerTokenSource);
   	        return copy;
   	    }

@@ -93,7 +93,7 @@ namespace Snowflake.Ds.DsBasicExpr.AST
         }
         
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected DsBasicExprIfExpression(PlainAtom node) : base((PlainAtom)node)
+        protected DsBasicExprIfExpression(PlainAtom node) : base(node)
         {
         }
         
@@ -174,7 +174,7 @@ namespace Snowflake.Ds.DsBasicExpr.AST
             
             protected override DsBasicExprIfExpression CreateErrorNode(Sequence<PlainAtom> text)
             {
-                return new DsBasicExprIfExpression((Sequence<PlainAtom>)(text));
+                return new DsBasicExprIfExpression(text);
             }
             
             public override Builder CreateBuilder(DsBasicExprIfExpression node)

@@ -79,7 +79,7 @@ namespace Snowflake.Ds.DsBasicExpr.AST
         }
         
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected DsBasicExprKeywordBinaryExpr(PlainAtom node) : base((PlainAtom)node)
+        protected DsBasicExprKeywordBinaryExpr(PlainAtom node) : base(node)
         {
         }
         
@@ -152,7 +152,7 @@ namespace Snowflake.Ds.DsBasicExpr.AST
             
             protected override DsBasicExprKeywordBinaryExpr CreateErrorNode(Sequence<PlainAtom> text)
             {
-                return new DsBasicExprKeywordBinaryExpr((Sequence<PlainAtom>)(text));
+                return new DsBasicExprKeywordBinaryExpr(text);
             }
             
             public override Builder CreateBuilder(DsBasicExprKeywordBinaryExpr node)
