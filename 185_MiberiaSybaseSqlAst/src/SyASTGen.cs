@@ -567,7 +567,7 @@ namespace Miberia.Sybase.Sql.Ast
       {
       get
         {
-        return (Int32)kind;
+        return kind;
         }
       }
     [ExcludeFromCodeCoverage]

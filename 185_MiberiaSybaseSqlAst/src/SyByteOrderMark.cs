@@ -193,7 +193,7 @@ namespace Miberia.Sybase.Sql.Ast
     public SyByteOrderMark Copy(OnOffKeyword? onOff = null, ICopyTrackerTokenSource trackerTokenSource = null)
     {
       var __newNode = SyEmit.Instance.CreateByteOrderMark(this.Byte, this.Order, this.Mark, (onOff == null) ? this.OnOff : SqlEmit.Instance.OnOffKeyword(onOff.Value, new Comments()));
-      this.TrackCopy((Compound)__newNode, trackerTokenSource);
+      this.TrackCopy(__newNode, trackerTokenSource);
       return __newNode;
     }
     #endregion
@@ -251,7 +251,7 @@ namespace Miberia.Sybase.Sql.Ast
         {
           // The builder keeps only the on/off kind, not the keyword node, so the other keywords
           // come from the origin when building.
-          this.onOff = (OnOffKeyword)((SqlKeyword)origin.OnOff).Kind;
+          this.onOff = (OnOffKeyword)origin.OnOff.Kind;
         }
       }
       public override int TypeId

@@ -30,17 +30,17 @@ namespace Miberia.Sybase.Sql.Ast
 		#region Constructors
 		[ExcludeFromCodeCoverage]
 		internal SyCommentOnForeignKey(SqlKeyword foreign, SqlKeyword key, SqlName objectName)
-			: this((MemberValidation(foreign, key, objectName)? foreign : (SqlKeyword)null), key, objectName, 0)
+			: this((MemberValidation(foreign, key, objectName)? foreign : null), key, objectName, 0)
 		{ }
 		[ExcludeFromCodeCoverage]
 		static bool MemberValidation(SqlKeyword foreign, SqlKeyword key, SqlName objectName)
 		{
 			// Checks members in declaration order and reports the first null one found.
 			string name =
-			 ((object)foreign == null) ? "Foreign" :
-			 ((object)key == null) ? "Key" :
-			 ((object)objectName == null) ? "ObjectName" :
-			 (string)null;
+			 (foreign == null) ? "Foreign" :
+			 (key == null) ? "Key" :
+			 (objectName == null) ? "ObjectName" :
+             null;
 			if (name != null)
 				throw new ArgumentNullException(name, "SyCommentOnForeignKey must not contain null members.");
 			return true;
@@ -60,7 +60,7 @@ namespace Miberia.Sybase.Sql.Ast
 		}
 		[ExcludeFromCodeCoverage]
 		internal SyCommentOnForeignKey(SqlKeyword foreign, SqlKeyword key, SqlName objectName, ref LocationInfo locationInfo)
-			: this(ref locationInfo, (MemberValidation(foreign, key, objectName)? foreign : (SqlKeyword)null), key, objectName)
+			: this(ref locationInfo, (MemberValidation(foreign, key, objectName)? foreign : null), key, objectName)
 		{ }
 		[ExcludeFromCodeCoverage]
 		protected SyCommentOnForeignKey(ref LocationInfo locationInfo, SqlKeyword foreign, SqlKeyword key, SqlName objectName)

@@ -152,7 +152,7 @@ namespace Miberia.Sybase.Sql.Ast
         {
             // Every child, keywords included, goes through the replacer, unlike Copy which keeps
             // the keywords as they are.
-            return (Compound)SyEmit.Instance.CreateCompositePartitioningScheme(ctx.Apply<SyHashPartitioningScheme>(this.HashPartitioningScheme), ctx.Apply<SyKeyword>(this.SubPartition), ctx.Apply<SqlKeyword>(this.By), ctx.Apply<SyRangePartitioningScheme>(this.RangePartitioningScheme));
+            return SyEmit.Instance.CreateCompositePartitioningScheme(ctx.Apply<SyHashPartitioningScheme>(this.HashPartitioningScheme), ctx.Apply<SyKeyword>(this.SubPartition), ctx.Apply<SqlKeyword>(this.By), ctx.Apply<SyRangePartitioningScheme>(this.RangePartitioningScheme));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -246,7 +246,7 @@ namespace Miberia.Sybase.Sql.Ast
                 {
                     // Null is rejected here, so a set member can be replaced but never cleared
                     // through this property.
-                    hashPartitioningScheme.SetValue(value ?? throw new ArgumentNullException("value", "HashPartitioningScheme value can't be null."), (BaseBuilder)this);
+                    hashPartitioningScheme.SetValue(value ?? throw new ArgumentNullException("value", "HashPartitioningScheme value can't be null."), this);
                 }
             }
 
@@ -263,7 +263,7 @@ namespace Miberia.Sybase.Sql.Ast
 
             public void SetHashPartitioningSchemeBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SyHashPartitioningScheme
             {
-                hashPartitioningScheme.SetBuilder((IAstBuilder<SyHashPartitioningScheme>)builder, (BaseBuilder)this);
+                hashPartitioningScheme.SetBuilder((IAstBuilder<SyHashPartitioningScheme>)builder, this);
             }
 
             public MemberProxy<SyHashPartitioningScheme> GetHashPartitioningSchemeSlot()
@@ -280,7 +280,7 @@ namespace Miberia.Sybase.Sql.Ast
                 }
                 set
                 {
-                    rangePartitioningScheme.SetValue(value ?? throw new ArgumentNullException("value", "RangePartitioningScheme value can't be null."), (BaseBuilder)this);
+                    rangePartitioningScheme.SetValue(value ?? throw new ArgumentNullException("value", "RangePartitioningScheme value can't be null."), this);
                 }
             }
 
@@ -295,7 +295,7 @@ namespace Miberia.Sybase.Sql.Ast
 
             public void SetRangePartitioningSchemeBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SyRangePartitioningScheme
             {
-                rangePartitioningScheme.SetBuilder((IAstBuilder<SyRangePartitioningScheme>)builder, (BaseBuilder)this);
+                rangePartitioningScheme.SetBuilder((IAstBuilder<SyRangePartitioningScheme>)builder, this);
             }
 
             public MemberProxy<SyRangePartitioningScheme> GetRangePartitioningSchemeSlot()

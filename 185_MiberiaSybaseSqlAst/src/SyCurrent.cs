@@ -153,7 +153,7 @@ namespace Miberia.Sybase.Sql.Ast
         protected override Compound Replace(ReplacerContext ctx)
         {
           // Both the CURRENT keyword and the value keyword pass through the replacer.
-          return (Compound) SyEmit.Instance.CreateCurrent(ctx.Apply<SqlKeyword>(this.Current), ctx.Apply<SyCurrentValueKeyword>(this.Keyword));
+          return SyEmit.Instance.CreateCurrent(ctx.Apply<SqlKeyword>(this.Current), ctx.Apply<SyCurrentValueKeyword>(this.Keyword));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -258,7 +258,7 @@ namespace Miberia.Sybase.Sql.Ast
                 // With an origin, the keyword is passed only when its kind changed, so Copy reuses
                 // the origin's keyword node otherwise.
                 if (this.Origin != null)
-                    return this.Origin.Copy((CurrentValueKeyword)this.Origin.Keyword.Kind == this.keyword ? (CurrentValueKeyword?)null : this.keyword, this.CopyTrackerToken);
+                    return this.Origin.Copy((CurrentValueKeyword)this.Origin.Keyword.Kind == this.keyword ? null : this.keyword, this.CopyTrackerToken);
                 try
                 {
                     return SyEmit.Instance.Current(this.keyword, this.Comments);

@@ -8,13 +8,13 @@ using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Sybase.Sql.Ast
 {
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute((byte)2, 70)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute(2, 70)]
 	public abstract partial class SyDelegateProvider<TContext> : TSqlDelegateProvider<TContext>
 	{
 /// <summary>
 /// Visits SyCurrentRemoteUser node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 4, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 4, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenCurrentRemoteUser(SyCurrentRemoteUser node, TContext ctx)
 {
 	// base. calls the TSqlDelegateProvider implementation of AfterChildrenExpr directly. A
@@ -27,7 +27,7 @@ protected virtual void AfterChildrenCurrentRemoteUser(SyCurrentRemoteUser node, 
 /// <summary>
 /// Visits SyCurrentRemoteUser node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 4, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 4, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeCurrentRemoteUser(SyCurrentRemoteUser node, TContext ctx)
 {
 	// This forwards straight to the base EnterNodeExpr, skipping any override of EnterNodeExpr
@@ -40,7 +40,7 @@ protected virtual void EnterNodeCurrentRemoteUser(SyCurrentRemoteUser node, TCon
 /// <summary>
 /// Visits SyCurrentRemoteUser node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 4, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 4, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeCurrentRemoteUser(SyCurrentRemoteUser node, TContext ctx)
 {
 	// This is a non-virtual call to the base ExitNodeExpr. It keeps the generic Expr exit
@@ -51,7 +51,7 @@ protected virtual void ExitNodeCurrentRemoteUser(SyCurrentRemoteUser node, TCont
 /// <summary>
 /// Visits SyCurrentTimestamp node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 5, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 5, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitCurrentTimestamp(SyCurrentTimestamp node, TContext ctx)
 {
 	// SyCurrentTimestamp is handled as a plain expression. base.VisitExpr binds to the parent
@@ -63,7 +63,7 @@ protected virtual void VisitCurrentTimestamp(SyCurrentTimestamp node, TContext c
 /// <summary>
 /// Visits SyCurrentTimestamp node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 5, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 5, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenCurrentTimestamp(SyCurrentTimestamp node, TContext ctx)
 {
 	// This uses the same base-only binding as the other SyCurrentTimestamp hooks. To change
@@ -76,7 +76,7 @@ protected virtual void BeforeChildrenCurrentTimestamp(SyCurrentTimestamp node, T
 /// <summary>
 /// Visits SyCurrentTimestamp node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 5, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 5, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenCurrentTimestamp(SyCurrentTimestamp node, TContext ctx)
 {
 	// This is a non-virtual call to the base AfterChildrenExpr, so an override of
@@ -88,7 +88,7 @@ protected virtual void AfterChildrenCurrentTimestamp(SyCurrentTimestamp node, TC
 /// <summary>
 /// Visits SyCurrentTimestamp node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 5, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 5, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeCurrentTimestamp(SyCurrentTimestamp node, TContext ctx)
 {
 	// This forwards to the base EnterNodeExpr implementation rather than the most-derived one.
@@ -99,7 +99,7 @@ protected virtual void EnterNodeCurrentTimestamp(SyCurrentTimestamp node, TConte
 /// <summary>
 /// Visits SyCurrentTimestamp node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 5, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 5, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeCurrentTimestamp(SyCurrentTimestamp node, TContext ctx)
 {
 	// This forwards to the base ExitNodeExpr implementation rather than the most-derived one.
@@ -109,7 +109,7 @@ protected virtual void ExitNodeCurrentTimestamp(SyCurrentTimestamp node, TContex
 /// <summary>
 /// Visits SyHashPartitioningScheme node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 6, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 6, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitHashPartitioningScheme(SyHashPartitioningScheme node, TContext ctx)
 {
 	// This call is unqualified, unlike the Expr hooks above. It dispatches virtually, so a
@@ -122,7 +122,7 @@ protected virtual void VisitHashPartitioningScheme(SyHashPartitioningScheme node
 /// <summary>
 /// Visits SyHashPartitioningScheme node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 6, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 6, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenHashPartitioningScheme(SyHashPartitioningScheme node, TContext ctx)
 {
 	// This dispatches virtually to BeforeChildrenCompound. The most-derived override runs for this
@@ -134,7 +134,7 @@ protected virtual void BeforeChildrenHashPartitioningScheme(SyHashPartitioningSc
 /// <summary>
 /// Visits SyHashPartitioningScheme node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 6, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 6, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenHashPartitioningScheme(SyHashPartitioningScheme node, TContext ctx)
 {
 	// This dispatches virtually to AfterChildrenCompound. A subclass that overrides the Compound
@@ -146,7 +146,7 @@ protected virtual void AfterChildrenHashPartitioningScheme(SyHashPartitioningSch
 /// <summary>
 /// Visits SyHashPartitioningScheme node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 6, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 6, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeHashPartitioningScheme(SyHashPartitioningScheme node, TContext ctx)
 {
 	// This is a virtual call, so overrides of EnterNodeCompound apply to SyHashPartitioningScheme.
@@ -157,7 +157,7 @@ protected virtual void EnterNodeHashPartitioningScheme(SyHashPartitioningScheme 
 /// <summary>
 /// Visits SyHashPartitioningScheme node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 6, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 6, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeHashPartitioningScheme(SyHashPartitioningScheme node, TContext ctx)
 {
 	// This is a virtual call, so overrides of ExitNodeCompound apply to SyHashPartitioningScheme.
@@ -167,7 +167,7 @@ protected virtual void ExitNodeHashPartitioningScheme(SyHashPartitioningScheme n
 /// <summary>
 /// Visits SyInDbSpace node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 7, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 7, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitInDbSpace(SyInDbSpace node, TContext ctx)
 {
 	// SyInDbSpace falls back to the Compound handling through virtual dispatch. An override of
@@ -179,7 +179,7 @@ protected virtual void VisitInDbSpace(SyInDbSpace node, TContext ctx)
 /// <summary>
 /// Visits SyInDbSpace node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 7, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 7, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenInDbSpace(SyInDbSpace node, TContext ctx)
 {
 	// This dispatches virtually to BeforeChildrenCompound, the most-derived version.
@@ -190,7 +190,7 @@ protected virtual void BeforeChildrenInDbSpace(SyInDbSpace node, TContext ctx)
 /// <summary>
 /// Visits SyInDbSpace node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 7, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 7, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenInDbSpace(SyInDbSpace node, TContext ctx)
 {
 	// This dispatches virtually to AfterChildrenCompound, the most-derived version.
@@ -201,7 +201,7 @@ protected virtual void AfterChildrenInDbSpace(SyInDbSpace node, TContext ctx)
 /// <summary>
 /// Visits SyInDbSpace node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 7, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 7, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeInDbSpace(SyInDbSpace node, TContext ctx)
 {
 	// This dispatches virtually to EnterNodeCompound, the most-derived version.
@@ -212,7 +212,7 @@ protected virtual void EnterNodeInDbSpace(SyInDbSpace node, TContext ctx)
 /// <summary>
 /// Visits SyInDbSpace node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 7, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 7, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeInDbSpace(SyInDbSpace node, TContext ctx)
 {
 	// This dispatches virtually to ExitNodeCompound, the most-derived version.
@@ -222,7 +222,7 @@ protected virtual void ExitNodeInDbSpace(SyInDbSpace node, TContext ctx)
 /// <summary>
 /// Visits SyIqUniqueConstraint node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 8, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 8, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitIqUniqueConstraint(SyIqUniqueConstraint node, TContext ctx)
 {
 	// SyIqUniqueConstraint is treated as a table constraint. base. binds to the parent
@@ -234,7 +234,7 @@ protected virtual void VisitIqUniqueConstraint(SyIqUniqueConstraint node, TConte
 /// <summary>
 /// Visits SyIqUniqueConstraint node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 8, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 8, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenIqUniqueConstraint(SyIqUniqueConstraint node, TContext ctx)
 {
 	// This is a non-virtual call to the base BeforeChildrenTableConstraint. To customise this
@@ -246,7 +246,7 @@ protected virtual void BeforeChildrenIqUniqueConstraint(SyIqUniqueConstraint nod
 /// <summary>
 /// Visits SyIqUniqueConstraint node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 8, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 8, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenIqUniqueConstraint(SyIqUniqueConstraint node, TContext ctx)
 {
 	// This is a non-virtual call to the base AfterChildrenTableConstraint.
@@ -257,7 +257,7 @@ protected virtual void AfterChildrenIqUniqueConstraint(SyIqUniqueConstraint node
 /// <summary>
 /// Visits SyIqUniqueConstraint node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 8, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 8, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeIqUniqueConstraint(SyIqUniqueConstraint node, TContext ctx)
 {
 	// This is a non-virtual call to the base EnterNodeTableConstraint.
@@ -268,7 +268,7 @@ protected virtual void EnterNodeIqUniqueConstraint(SyIqUniqueConstraint node, TC
 /// <summary>
 /// Visits SyIqUniqueConstraint node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 8, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 8, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeIqUniqueConstraint(SyIqUniqueConstraint node, TContext ctx)
 {
 	// This is a non-virtual call to the base ExitNodeTableConstraint.
@@ -278,7 +278,7 @@ protected virtual void ExitNodeIqUniqueConstraint(SyIqUniqueConstraint node, TCo
 /// <summary>
 /// Visits SyLastUser node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 9, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 9, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitLastUser(SyLastUser node, TContext ctx)
 {
 	// SyLastUser is handled as an expression through base.VisitExpr. Overrides of VisitExpr in
@@ -290,7 +290,7 @@ protected virtual void VisitLastUser(SyLastUser node, TContext ctx)
 /// <summary>
 /// Visits SyLastUser node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 9, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 9, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenLastUser(SyLastUser node, TContext ctx)
 {
 	// This forwards to the base BeforeChildrenExpr without virtual dispatch.
@@ -301,7 +301,7 @@ protected virtual void BeforeChildrenLastUser(SyLastUser node, TContext ctx)
 /// <summary>
 /// Visits SyLastUser node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 9, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 9, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenLastUser(SyLastUser node, TContext ctx)
 {
 	// This forwards to the base AfterChildrenExpr without virtual dispatch.
@@ -312,7 +312,7 @@ protected virtual void AfterChildrenLastUser(SyLastUser node, TContext ctx)
 /// <summary>
 /// Visits SyLastUser node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 9, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 9, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeLastUser(SyLastUser node, TContext ctx)
 {
 	// This forwards to the base EnterNodeExpr without virtual dispatch.
@@ -323,7 +323,7 @@ protected virtual void EnterNodeLastUser(SyLastUser node, TContext ctx)
 /// <summary>
 /// Visits SyLastUser node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 9, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 9, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeLastUser(SyLastUser node, TContext ctx)
 {
 	// This forwards to the base ExitNodeExpr without virtual dispatch.
@@ -333,7 +333,7 @@ protected virtual void ExitNodeLastUser(SyLastUser node, TContext ctx)
 /// <summary>
 /// Visits SyLock node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 10, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 10, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitLock(SyLock node, TContext ctx)
 {
 	// SyLock defaults to Compound handling through a virtual call. A subclass override of
@@ -345,7 +345,7 @@ protected virtual void VisitLock(SyLock node, TContext ctx)
 /// <summary>
 /// Visits SyLock node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 10, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 10, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenLock(SyLock node, TContext ctx)
 {
 	// This dispatches virtually to BeforeChildrenCompound.
@@ -356,7 +356,7 @@ protected virtual void BeforeChildrenLock(SyLock node, TContext ctx)
 /// <summary>
 /// Visits SyLock node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 10, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 10, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenLock(SyLock node, TContext ctx)
 {
 	// This dispatches virtually to AfterChildrenCompound.
@@ -367,7 +367,7 @@ protected virtual void AfterChildrenLock(SyLock node, TContext ctx)
 /// <summary>
 /// Visits SyLock node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 10, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 10, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeLock(SyLock node, TContext ctx)
 {
 	// This dispatches virtually to EnterNodeCompound.
@@ -378,7 +378,7 @@ protected virtual void EnterNodeLock(SyLock node, TContext ctx)
 /// <summary>
 /// Visits SyLock node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 10, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 10, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeLock(SyLock node, TContext ctx)
 {
 	// This dispatches virtually to ExitNodeCompound.
@@ -388,7 +388,7 @@ protected virtual void ExitNodeLock(SyLock node, TContext ctx)
 /// <summary>
 /// Visits SyPartitionBy node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 11, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 11, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitPartitionBy(SyPartitionBy node, TContext ctx)
 {
 	// SyPartitionBy defaults to Compound handling. The call is unqualified, so the most-derived
@@ -400,7 +400,7 @@ protected virtual void VisitPartitionBy(SyPartitionBy node, TContext ctx)
 /// <summary>
 /// Visits SyPartitionBy node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 11, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 11, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenPartitionBy(SyPartitionBy node, TContext ctx)
 {
 	// This dispatches virtually to BeforeChildrenCompound.
@@ -411,7 +411,7 @@ protected virtual void BeforeChildrenPartitionBy(SyPartitionBy node, TContext ct
 /// <summary>
 /// Visits SyPartitionBy node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 11, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 11, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenPartitionBy(SyPartitionBy node, TContext ctx)
 {
 	// This dispatches virtually to AfterChildrenCompound.
@@ -422,7 +422,7 @@ protected virtual void AfterChildrenPartitionBy(SyPartitionBy node, TContext ctx
 /// <summary>
 /// Visits SyPartitionBy node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 11, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 11, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodePartitionBy(SyPartitionBy node, TContext ctx)
 {
 	// This dispatches virtually to EnterNodeCompound.
@@ -433,7 +433,7 @@ protected virtual void EnterNodePartitionBy(SyPartitionBy node, TContext ctx)
 /// <summary>
 /// Visits SyPartitionBy node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 11, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 11, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodePartitionBy(SyPartitionBy node, TContext ctx)
 {
 	// This dispatches virtually to ExitNodeCompound.
@@ -443,7 +443,7 @@ protected virtual void ExitNodePartitionBy(SyPartitionBy node, TContext ctx)
 /// <summary>
 /// Visits SyPartitionSubpartitionOption node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 12, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 12, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitPartitionSubpartitionOption(SyPartitionSubpartitionOption node, TContext ctx)
 {
 	// SyPartitionSubpartitionOption defaults to Compound handling through virtual dispatch.
@@ -454,7 +454,7 @@ protected virtual void VisitPartitionSubpartitionOption(SyPartitionSubpartitionO
 /// <summary>
 /// Visits SyPartitionSubpartitionOption node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 12, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 12, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenPartitionSubpartitionOption(SyPartitionSubpartitionOption node, TContext ctx)
 {
 	// This dispatches virtually to BeforeChildrenCompound.
@@ -465,7 +465,7 @@ protected virtual void BeforeChildrenPartitionSubpartitionOption(SyPartitionSubp
 /// <summary>
 /// Visits SyPartitionSubpartitionOption node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 12, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 12, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenPartitionSubpartitionOption(SyPartitionSubpartitionOption node, TContext ctx)
 {
 	// This dispatches virtually to AfterChildrenCompound.
@@ -476,7 +476,7 @@ protected virtual void AfterChildrenPartitionSubpartitionOption(SyPartitionSubpa
 /// <summary>
 /// Visits SyPartitionSubpartitionOption node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 12, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 12, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodePartitionSubpartitionOption(SyPartitionSubpartitionOption node, TContext ctx)
 {
 	// This dispatches virtually to EnterNodeCompound.
@@ -487,7 +487,7 @@ protected virtual void EnterNodePartitionSubpartitionOption(SyPartitionSubpartit
 /// <summary>
 /// Visits SyPartitionSubpartitionOption node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 12, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 12, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodePartitionSubpartitionOption(SyPartitionSubpartitionOption node, TContext ctx)
 {
 	// This dispatches virtually to ExitNodeCompound.
@@ -497,7 +497,7 @@ protected virtual void ExitNodePartitionSubpartitionOption(SyPartitionSubpartiti
 /// <summary>
 /// Visits SyPartitionElement node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 13, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 13, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitPartitionElement(SyPartitionElement node, TContext ctx)
 {
 	// SyPartitionElement defaults to Compound handling through virtual dispatch, so an override of
@@ -509,7 +509,7 @@ protected virtual void VisitPartitionElement(SyPartitionElement node, TContext c
 /// <summary>
 /// Visits SyPartitionElement node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 13, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 13, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenPartitionElement(SyPartitionElement node, TContext ctx)
 {
 	// This dispatches virtually to BeforeChildrenCompound.
@@ -520,7 +520,7 @@ protected virtual void BeforeChildrenPartitionElement(SyPartitionElement node, T
 /// <summary>
 /// Visits SyPartitionElement node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 13, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 13, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenPartitionElement(SyPartitionElement node, TContext ctx)
 {
 	// This dispatches virtually to AfterChildrenCompound.
@@ -531,7 +531,7 @@ protected virtual void AfterChildrenPartitionElement(SyPartitionElement node, TC
 /// <summary>
 /// Visits SyPartitionElement node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 13, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 13, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodePartitionElement(SyPartitionElement node, TContext ctx)
 {
 	// This dispatches virtually to EnterNodeCompound.
@@ -542,7 +542,7 @@ protected virtual void EnterNodePartitionElement(SyPartitionElement node, TConte
 /// <summary>
 /// Visits SyPartitionElement node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 13, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 13, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodePartitionElement(SyPartitionElement node, TContext ctx)
 {
 	// This dispatches virtually to ExitNodeCompound.
@@ -552,7 +552,7 @@ protected virtual void ExitNodePartitionElement(SyPartitionElement node, TContex
 /// <summary>
 /// Visits SyRangePartitionDeclaration node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 14, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 14, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitRangePartitionDeclaration(SyRangePartitionDeclaration node, TContext ctx)
 {
 	// SyRangePartitionDeclaration defaults to Compound handling through virtual dispatch.
@@ -563,7 +563,7 @@ protected virtual void VisitRangePartitionDeclaration(SyRangePartitionDeclaratio
 /// <summary>
 /// Visits SyRangePartitionDeclaration node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 14, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 14, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenRangePartitionDeclaration(SyRangePartitionDeclaration node, TContext ctx)
 {
 	// This dispatches virtually to BeforeChildrenCompound.
@@ -574,7 +574,7 @@ protected virtual void BeforeChildrenRangePartitionDeclaration(SyRangePartitionD
 /// <summary>
 /// Visits SyRangePartitionDeclaration node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 14, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 14, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenRangePartitionDeclaration(SyRangePartitionDeclaration node, TContext ctx)
 {
 	// This dispatches virtually to AfterChildrenCompound.
@@ -585,7 +585,7 @@ protected virtual void AfterChildrenRangePartitionDeclaration(SyRangePartitionDe
 /// <summary>
 /// Visits SyRangePartitionDeclaration node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 14, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 14, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeRangePartitionDeclaration(SyRangePartitionDeclaration node, TContext ctx)
 {
 	// This dispatches virtually to EnterNodeCompound.
@@ -596,7 +596,7 @@ protected virtual void EnterNodeRangePartitionDeclaration(SyRangePartitionDeclar
 /// <summary>
 /// Visits SyRangePartitionDeclaration node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 14, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 14, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeRangePartitionDeclaration(SyRangePartitionDeclaration node, TContext ctx)
 {
 	// This dispatches virtually to ExitNodeCompound.
@@ -606,7 +606,7 @@ protected virtual void ExitNodeRangePartitionDeclaration(SyRangePartitionDeclara
 /// <summary>
 /// Visits SyRangePartitioningScheme node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 15, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 15, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitRangePartitioningScheme(SyRangePartitioningScheme node, TContext ctx)
 {
 	// SyRangePartitioningScheme defaults to Compound handling through virtual dispatch.
@@ -617,7 +617,7 @@ protected virtual void VisitRangePartitioningScheme(SyRangePartitioningScheme no
 /// <summary>
 /// Visits SyRangePartitioningScheme node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 15, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 15, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenRangePartitioningScheme(SyRangePartitioningScheme node, TContext ctx)
 {
 	// This dispatches virtually to BeforeChildrenCompound.
@@ -628,7 +628,7 @@ protected virtual void BeforeChildrenRangePartitioningScheme(SyRangePartitioning
 /// <summary>
 /// Visits SyRangePartitioningScheme node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 15, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 15, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenRangePartitioningScheme(SyRangePartitioningScheme node, TContext ctx)
 {
 	// This dispatches virtually to AfterChildrenCompound.
@@ -639,7 +639,7 @@ protected virtual void AfterChildrenRangePartitioningScheme(SyRangePartitioningS
 /// <summary>
 /// Visits SyRangePartitioningScheme node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 15, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 15, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeRangePartitioningScheme(SyRangePartitioningScheme node, TContext ctx)
 {
 	// This dispatches virtually to EnterNodeCompound.
@@ -650,7 +650,7 @@ protected virtual void EnterNodeRangePartitioningScheme(SyRangePartitioningSchem
 /// <summary>
 /// Visits SyRangePartitioningScheme node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 15, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 15, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeRangePartitioningScheme(SyRangePartitioningScheme node, TContext ctx)
 {
 	// This dispatches virtually to ExitNodeCompound.
@@ -660,7 +660,7 @@ protected virtual void ExitNodeRangePartitioningScheme(SyRangePartitioningScheme
 /// <summary>
 /// Visits SyRLV node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 16, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 16, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitRLV(SyRLV node, TContext ctx)
 {
 	// SyRLV defaults to Compound handling through virtual dispatch.
@@ -671,7 +671,7 @@ protected virtual void VisitRLV(SyRLV node, TContext ctx)
 /// <summary>
 /// Visits SyRLV node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 16, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 16, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenRLV(SyRLV node, TContext ctx)
 {
 	// This dispatches virtually to BeforeChildrenCompound.
@@ -682,7 +682,7 @@ protected virtual void BeforeChildrenRLV(SyRLV node, TContext ctx)
 /// <summary>
 /// Visits SyRLV node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 16, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 16, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenRLV(SyRLV node, TContext ctx)
 {
 	// This dispatches virtually to AfterChildrenCompound.
@@ -693,7 +693,7 @@ protected virtual void AfterChildrenRLV(SyRLV node, TContext ctx)
 /// <summary>
 /// Visits SyRLV node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 16, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 16, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeRLV(SyRLV node, TContext ctx)
 {
 	// This dispatches virtually to EnterNodeCompound.
@@ -704,7 +704,7 @@ protected virtual void EnterNodeRLV(SyRLV node, TContext ctx)
 /// <summary>
 /// Visits SyRLV node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 16, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 16, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeRLV(SyRLV node, TContext ctx)
 {
 	// This dispatches virtually to ExitNodeCompound.
@@ -714,7 +714,7 @@ protected virtual void ExitNodeRLV(SyRLV node, TContext ctx)
 /// <summary>
 /// Visits SyWithTableOption node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 17, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 17, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitWithTableOption(SyWithTableOption node, TContext ctx)
 {
 	// SyWithTableOption defaults to Compound handling through virtual dispatch.
@@ -725,7 +725,7 @@ protected virtual void VisitWithTableOption(SyWithTableOption node, TContext ctx
 /// <summary>
 /// Visits SyWithTableOption node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 17, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 17, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenWithTableOption(SyWithTableOption node, TContext ctx)
 {
 	// This dispatches virtually to BeforeChildrenCompound.
@@ -736,7 +736,7 @@ protected virtual void BeforeChildrenWithTableOption(SyWithTableOption node, TCo
 /// <summary>
 /// Visits SyWithTableOption node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 17, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 17, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenWithTableOption(SyWithTableOption node, TContext ctx)
 {
 	// This dispatches virtually to AfterChildrenCompound.
@@ -747,7 +747,7 @@ protected virtual void AfterChildrenWithTableOption(SyWithTableOption node, TCon
 /// <summary>
 /// Visits SyWithTableOption node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 17, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 17, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeWithTableOption(SyWithTableOption node, TContext ctx)
 {
 	// This dispatches virtually to EnterNodeCompound.
@@ -758,7 +758,7 @@ protected virtual void EnterNodeWithTableOption(SyWithTableOption node, TContext
 /// <summary>
 /// Visits SyWithTableOption node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 17, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 17, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeWithTableOption(SyWithTableOption node, TContext ctx)
 {
 	// This dispatches virtually to ExitNodeCompound.
@@ -768,7 +768,7 @@ protected virtual void ExitNodeWithTableOption(SyWithTableOption node, TContext 
 /// <summary>
 /// Visits SyCreateVariable node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 18, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 18, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitCreateVariable(SyCreateVariable node, TContext ctx)
 {
 	// SyCreateVariable is treated as a statement. base.VisitStat calls the parent implementation
@@ -780,7 +780,7 @@ protected virtual void VisitCreateVariable(SyCreateVariable node, TContext ctx)
 /// <summary>
 /// Visits SyCreateVariable node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 18, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 18, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenCreateVariable(SyCreateVariable node, TContext ctx)
 {
 	// This is a non-virtual call to the base BeforeChildrenStat. To customise this node, override
@@ -792,7 +792,7 @@ protected virtual void BeforeChildrenCreateVariable(SyCreateVariable node, TCont
 /// <summary>
 /// Visits SyCreateVariable node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 18, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 18, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenCreateVariable(SyCreateVariable node, TContext ctx)
 {
 	// This is a non-virtual call to the base AfterChildrenStat.
@@ -803,7 +803,7 @@ protected virtual void AfterChildrenCreateVariable(SyCreateVariable node, TConte
 /// <summary>
 /// Visits SyCreateVariable node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 18, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 18, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeCreateVariable(SyCreateVariable node, TContext ctx)
 {
 	// This is a non-virtual call to the base EnterNodeStat.
@@ -814,7 +814,7 @@ protected virtual void EnterNodeCreateVariable(SyCreateVariable node, TContext c
 /// <summary>
 /// Visits SyCreateVariable node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 18, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 18, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeCreateVariable(SyCreateVariable node, TContext ctx)
 {
 	// This is a non-virtual call to the base ExitNodeStat.
@@ -824,7 +824,7 @@ protected virtual void ExitNodeCreateVariable(SyCreateVariable node, TContext ct
 /// <summary>
 /// Visits SyDropVariable node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 19, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 19, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitDropVariable(SyDropVariable node, TContext ctx)
 {
 	// SyDropVariable is handled as a drop statement. base. binds to the parent VisitDropStatement,
@@ -836,7 +836,7 @@ protected virtual void VisitDropVariable(SyDropVariable node, TContext ctx)
 /// <summary>
 /// Visits SyDropVariable node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 19, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 19, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenDropVariable(SyDropVariable node, TContext ctx)
 {
 	// This is a non-virtual call to the base BeforeChildrenDropStatement.
@@ -847,7 +847,7 @@ protected virtual void BeforeChildrenDropVariable(SyDropVariable node, TContext 
 /// <summary>
 /// Visits SyDropVariable node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 19, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 19, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenDropVariable(SyDropVariable node, TContext ctx)
 {
 	// This is a non-virtual call to the base AfterChildrenDropStatement.
@@ -858,7 +858,7 @@ protected virtual void AfterChildrenDropVariable(SyDropVariable node, TContext c
 /// <summary>
 /// Visits SyDropVariable node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 19, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 19, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeDropVariable(SyDropVariable node, TContext ctx)
 {
 	// This is a non-virtual call to the base EnterNodeDropStatement.
@@ -869,7 +869,7 @@ protected virtual void EnterNodeDropVariable(SyDropVariable node, TContext ctx)
 /// <summary>
 /// Visits SyDropVariable node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 19, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 19, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeDropVariable(SyDropVariable node, TContext ctx)
 {
 	// This is a non-virtual call to the base ExitNodeDropStatement.
@@ -879,7 +879,7 @@ protected virtual void ExitNodeDropVariable(SyDropVariable node, TContext ctx)
 /// <summary>
 /// Visits SyByteOrderMark node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 20, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 20, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitByteOrderMark(SyByteOrderMark node, TContext ctx)
 {
 	// This call is qualified with base., unlike the other Compound-mapped nodes in this class. A
@@ -892,7 +892,7 @@ protected virtual void VisitByteOrderMark(SyByteOrderMark node, TContext ctx)
 /// <summary>
 /// Visits SyByteOrderMark node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 20, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 20, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenByteOrderMark(SyByteOrderMark node, TContext ctx)
 {
 	// This is a base-only call to BeforeChildrenCompound. Overrides of the Compound hook are
@@ -904,7 +904,7 @@ protected virtual void BeforeChildrenByteOrderMark(SyByteOrderMark node, TContex
 /// <summary>
 /// Visits SyByteOrderMark node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 20, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 20, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenByteOrderMark(SyByteOrderMark node, TContext ctx)
 {
 	// This is a base-only call to AfterChildrenCompound. Overrides of the Compound hook are
@@ -916,7 +916,7 @@ protected virtual void AfterChildrenByteOrderMark(SyByteOrderMark node, TContext
 /// <summary>
 /// Visits SyByteOrderMark node body (i.e. node children)
 /// </summary>
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)2, 20, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(2, 20, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeByteOrderMark(SyByteOrderMark node, TContext ctx)
 {
 	// This is a base-only call to EnterNodeCompound. Overrides of the Compound hook are bypassed

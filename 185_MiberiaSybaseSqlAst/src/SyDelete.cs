@@ -284,7 +284,7 @@ namespace Miberia.Sybase.Sql.Ast
 			// keyword, and false removes it. Other null arguments keep the current member, and
 			// Delete is always carried over unchanged.
 			SyDelete baseCopy = SyEmit.Instance.CreateDelete(Delete, topClause ?? TopClause, from.HasValue? from.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.From : Option.Empty: From, 
-				tableName ?? TableName, alias ?? Alias, withHint ?? WithHint, outputClause ?? OutputClause, fromClause ?? ((SqlDeleteStatement)this).FromClause, where ?? Where, optionClause?? OptionClause, @using ?? Using);
+				tableName ?? TableName, alias ?? Alias, withHint ?? WithHint, outputClause ?? OutputClause, fromClause ?? this.FromClause, where ?? Where, optionClause?? OptionClause, @using ?? Using);
 			// The copy is registered with the tracker token source, so tracking can link it back
 			// to this node.
 			TrackCopy(baseCopy, trackerTokenSource);
@@ -303,7 +303,7 @@ namespace Miberia.Sybase.Sql.Ast
 					ctx.Apply(Alias),
                     ctx.Apply(WithHint),
 					ctx.Apply(OutputClause),
-					ctx.Apply(((SqlDeleteStatement)this).FromClause),
+					ctx.Apply(this.FromClause),
 					ctx.Apply(Where),
                     ctx.Apply(OptionClause),
 					ctx.Apply(Using)
@@ -337,7 +337,7 @@ namespace Miberia.Sybase.Sql.Ast
 					if (origin.Alias.HasValue) alias.Value = origin.Alias.Value;
 					if (origin.WithHint.HasValue) withHint.Value = origin.WithHint.Value;
 					if (origin.OutputClause.HasValue) outputClause.Value = origin.OutputClause.Value;
-					if (((SqlDeleteStatement)origin).FromClause.HasValue) fromClause.Value = ((SqlDeleteStatement)origin).FromClause.Value;
+					if (origin.FromClause.HasValue) fromClause.Value = origin.FromClause.Value;
 					if (origin.Where.HasValue) where.Value = origin.Where.Value;
 					if (origin.OptionClause.HasValue) optionClause.Value = origin.OptionClause.Value;
 				}
@@ -562,7 +562,7 @@ namespace Miberia.Sybase.Sql.Ast
 				node.Alias.Serialize(ctx);
 				node.WithHint.Serialize(ctx);
 				node.OutputClause.Serialize(ctx);
-				((SqlDeleteStatement)node).FromClause.Serialize(ctx);
+                node.FromClause.Serialize(ctx);
 				node.Where.Serialize(ctx);
 				node.OptionClause.Serialize(ctx);
 				node.Using.Serialize(ctx);

@@ -41,7 +41,7 @@ lpar2 == null ? "Lpar2" :
 tableVersionName == null ? "TableVersionName" :
 rpar2 == null ? "Rpar2" :
 options == null ? "Options" :
-(string)null;
+null;
             if (name != null)
             {
                 // The parameter name passed here is the member's name, which the builder maps back

@@ -210,7 +210,7 @@ namespace Miberia.Sybase.Sql.Ast
     public SyDropVariable Copy(Sequence<SqlName, SqlComma> variableNames = null, ICopyTrackerTokenSource trackerTokenSource = null)
     {
       var __newNode = SyEmit.Instance.CreateDropVariable(this.Drop, this.Variable, variableNames ?? this.VariableNames);
-      this.TrackCopy((Compound)__newNode, trackerTokenSource);
+      this.TrackCopy(__newNode, trackerTokenSource);
       return __newNode;
     }
     #endregion

@@ -185,9 +185,9 @@ namespace Miberia.Sybase.Sql.Ast
 			{
 				// Uses the unvalidated constructor, so a null read from the stream is stored as is
 				// rather than rejected.
-				return (SyFirstClause)new SyFirstClause((SqlKeyword)ctx.Read(), 
-					0
-				);
+				return new SyFirstClause((SqlKeyword)ctx.Read(),
+                    0
+                );
 			}
 		}
 

@@ -219,7 +219,7 @@ namespace Miberia.Sybase.Sql.Ast
         {
             SyHashPartitioningScheme copy = SyEmit.Instance.CreateHashPartitioningScheme(Hash, Lpar, partitionKeys ?? PartitionKeys, Rpar);
             TrackCopy(copy, trackerTokenSource);
-            return (SyHashPartitioningScheme)copy;
+            return copy;
         }
 
         #endregion

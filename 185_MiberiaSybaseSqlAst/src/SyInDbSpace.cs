@@ -186,7 +186,7 @@ namespace Miberia.Sybase.Sql.Ast
         {
             SyInDbSpace copy = SyEmit.Instance.CreateInDbSpace(In, dbSpaceName ?? DbSpaceName);
             TrackCopy(copy, trackerTokenSource);
-            return (SyInDbSpace)copy;
+            return copy;
         }
 
         #endregion

@@ -239,9 +239,9 @@ namespace Miberia.Sybase.Sql.Ast
 			{
 				// Argument evaluation in C# runs left to right, so the four reads get the keywords
 				// in the order they were written.
-				return (SyInto)new SyInto((SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), Sequence<SqlArgumentBase, SqlComma>.Read(ctx), 
-					0
-				);
+				return new SyInto((SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), Sequence<SqlArgumentBase, SqlComma>.Read(ctx),
+                    0
+                );
 			}
 		}
 

@@ -40,7 +40,7 @@ namespace Miberia.Sybase.Sql.Ast
 			const string ModuleName = "SyMessageDestination";
 			// Members are checked in declaration order, so when both are null the exception names
 			// To. DebugOnly is an Option and may be empty, so it is not checked.
-			if(((object)to == null ? "To" : (object)messageDestinationType == null ? "MessageDestinationType" : (string)null) is string missingMember)
+			if((to == null ? "To" : messageDestinationType == null ? "MessageDestinationType" : null) is string missingMember)
 				throw new ArgumentNullException(missingMember, $"{ModuleName} must not contain null members.");
 			return true;
 		}

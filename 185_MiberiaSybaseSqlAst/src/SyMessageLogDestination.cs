@@ -32,7 +32,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			const string ModuleName = "SyMessageLogDestination";
 			// Only Log is required; an empty LogType Option is valid.
-			if(((object)log == null ? "Log" : (string)null) is string missingMember)
+			if((log == null ? "Log" : null) is string missingMember)
 				throw new ArgumentNullException(missingMember, $"{ModuleName} must not contain null members.");
 			return true;
 		}

@@ -52,7 +52,7 @@ namespace Miberia.Sybase.Sql.Ast
 		#region Constructors
 		[ExcludeFromCodeCoverage]
 		internal SyMessageStatement(TSqlKeyword message, Sequence<SqlExpr,SqlComma> expressions, Option<SyMessageClientType> messageType, Option<SyMessageDestination> destination)
-			: this((MemberValidation(message, expressions)? message : (TSqlKeyword)null), expressions, messageType, destination, 0)
+			: this((MemberValidation(message, expressions)? message : null), expressions, messageType, destination, 0)
 		{ }
 		/// <summary>
 		/// Only Message and Expressions are checked here. The two Option members are value slots
@@ -63,9 +63,9 @@ namespace Miberia.Sybase.Sql.Ast
 		static bool MemberValidation(TSqlKeyword message, Sequence<SqlExpr,SqlComma> expressions)
 		{
 			string name =
-			 ((object)message == null) ? "Message" :
-			 ((object)expressions == null) ? "Expressions" :
-			 (string)null;
+			 (message == null) ? "Message" :
+			 (expressions == null) ? "Expressions" :
+             null;
 			if (name != null)
 				throw new ArgumentNullException(name, "SyMessageStatement must not contain null members.");
 			return true;
@@ -87,7 +87,7 @@ namespace Miberia.Sybase.Sql.Ast
 		}
 		[ExcludeFromCodeCoverage]
 		internal SyMessageStatement(TSqlKeyword message, Sequence<SqlExpr,SqlComma> expressions, Option<SyMessageClientType> messageType, Option<SyMessageDestination> destination, ref LocationInfo locationInfo)
-			: this(ref locationInfo, (MemberValidation(message, expressions)? message : (TSqlKeyword)null), expressions, messageType, destination)
+			: this(ref locationInfo, (MemberValidation(message, expressions)? message : null), expressions, messageType, destination)
 		{ }
 		[ExcludeFromCodeCoverage]
 		protected SyMessageStatement(ref LocationInfo locationInfo, TSqlKeyword message, Sequence<SqlExpr,SqlComma> expressions, Option<SyMessageClientType> messageType, Option<SyMessageDestination> destination)

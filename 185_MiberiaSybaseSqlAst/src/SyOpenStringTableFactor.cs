@@ -477,7 +477,7 @@ using Miberia.Sybase.Sql.Ast;
                 stringExpression: stringExpression != null ? stringExpression : this.StringExpression,
                 rpar: this.Rpar,
                 with: this.With,
-                table: table.HasValue ? table.Value ? (Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)(global::Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Table : (Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty : this.Table,
+                table: table.HasValue ? table.Value ? (Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)AnsiSql.AST.Keyword.Table : (Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty : this.Table,
                 tableName: tableName.HasValue ? tableName.Value : this.TableName,
                 lpar2: this.Lpar2,
                 columns: columns != null ? columns : this.Columns,

@@ -199,7 +199,7 @@ namespace Miberia.Sybase.Sql.Ast
         /// Gets the AST type identifier of this node.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)SyConstants.SetTemporaryOptionStatement; } }
+        protected override int AstType { get { return SyConstants.SetTemporaryOptionStatement; } }
 
         /// <summary>
         /// Obtains reference to a child using a slot index.
@@ -373,7 +373,7 @@ namespace Miberia.Sybase.Sql.Ast
                 {
                     get
                     {
-                        return (int)SyConstants.SetTemporaryOptionStatement;
+                        return SyConstants.SetTemporaryOptionStatement;
                     }
                 }
 

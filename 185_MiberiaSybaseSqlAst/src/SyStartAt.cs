@@ -131,7 +131,7 @@ namespace Miberia.Sybase.Sql.Ast
         /// Gets the AST type identifier of this node.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override int AstType { get { return (int)SyConstants.StartAt; } }
+        protected override int AstType { get { return SyConstants.StartAt; } }
         /// <summary>
         /// Obtains reference to a child using a slot index.
         /// </summary>
@@ -251,7 +251,7 @@ namespace Miberia.Sybase.Sql.Ast
             {
                 get
                 {
-                    return (int)SyConstants.StartAt;
+                    return SyConstants.StartAt;
                 }
             }
             #region Member: Start

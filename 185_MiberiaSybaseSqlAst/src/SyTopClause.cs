@@ -184,7 +184,7 @@ namespace Miberia.Sybase.Sql.Ast
                 // The reads must follow the write order in WriteChildren: top, expression,
                 // percent, with-ties, start-at. The filler constructor used here skips
                 // MemberValidation.
-                return new SyTopClause ((TSqlKeyword)(object)ctx.Read (), (SqlExpr)(object)ctx.Read (), Option<SqlKeyword>.Read (ctx), Option<SqlWithTies>.Read (ctx), Option<SyStartAt>.Read (ctx), 0);
+                return new SyTopClause ((TSqlKeyword)ctx.Read(), (SqlExpr)ctx.Read(), Option<SqlKeyword>.Read (ctx), Option<SqlWithTies>.Read (ctx), Option<SyStartAt>.Read (ctx), 0);
             }
         }
         const long uniqueKey = 639276723919742804L;

@@ -178,7 +178,7 @@ namespace Miberia.Sybase.Sql.Ast
             /// Identifies this node type in the serialized stream; changing it makes previously
             /// written data unreadable as this node.
             /// </summary>
-            private const long uniqueKey = (long)639276723919652067;
+            private const long uniqueKey = 639276723919652067;
         #endregion
 
         #region Node builder

@@ -136,11 +136,11 @@ namespace Miberia.Sybase.Sql.Ast.AMG
                 res = res.Combine(result);
                 // FromClause is read through the SqlDeleteStatement view of the node. If SyDelete
                 // declares its own member with that name, this still reads the base one.
-                if (((SqlDeleteStatement)astCompound).FromClause.HasValue && FromClausePropMatcher.Specified)
+                if (astCompound.FromClause.HasValue && FromClausePropMatcher.Specified)
                 {
-                    result = FromClausePropMatcher.Matcher.MatchCompound(((SqlDeleteStatement)astCompound).FromClause.Value);
+                    result = FromClausePropMatcher.Matcher.MatchCompound(astCompound.FromClause.Value);
                 }
-                else if (!((SqlDeleteStatement)astCompound).FromClause.HasValue && !FromClausePropMatcher.Specified)
+                else if (!astCompound.FromClause.HasValue && !FromClausePropMatcher.Specified)
                 {
                     result = new MatchResult(true);
                 }
@@ -155,11 +155,11 @@ namespace Miberia.Sybase.Sql.Ast.AMG
                 res = res.Combine(result);
                 // Where is read through the SqlDelete view, so the base declaration is used even
                 // if SyDelete hides it. Using, further down, is read the same way.
-                if (((SqlDelete)astCompound).Where.HasValue && WherePropMatcher.Specified)
+                if (astCompound.Where.HasValue && WherePropMatcher.Specified)
                 {
-                    result = WherePropMatcher.Matcher.MatchCompound(((SqlDelete)astCompound).Where.Value);
+                    result = WherePropMatcher.Matcher.MatchCompound(astCompound.Where.Value);
                 }
-                else if (!((SqlDelete)astCompound).Where.HasValue && !WherePropMatcher.Specified)
+                else if (!astCompound.Where.HasValue && !WherePropMatcher.Specified)
                 {
                     result = new MatchResult(true);
                 }
@@ -189,11 +189,11 @@ namespace Miberia.Sybase.Sql.Ast.AMG
                     return result;
                 }
                 res = res.Combine(result);
-                if (((SqlDelete)astCompound).Using.HasValue && UsingPropMatcher.Specified)
+                if (astCompound.Using.HasValue && UsingPropMatcher.Specified)
                 {
-                    result = UsingPropMatcher.Matcher.MatchCompound(((SqlDelete)astCompound).Using.Value);
+                    result = UsingPropMatcher.Matcher.MatchCompound(astCompound.Using.Value);
                 }
-                else if (!((SqlDelete)astCompound).Using.HasValue && !UsingPropMatcher.Specified)
+                else if (!astCompound.Using.HasValue && !UsingPropMatcher.Specified)
                 {
                     result = new MatchResult(true);
                 }
@@ -315,11 +315,11 @@ namespace Miberia.Sybase.Sql.Ast.AMG
                                     }
                                     foreach (var res6 in sequence)
                                     {
-                                        if (((SqlDeleteStatement)astCompound).FromClause.HasValue && FromClausePropMatcher.Specified)
+                                        if (astCompound.FromClause.HasValue && FromClausePropMatcher.Specified)
                                         {
-                                            sequence = FromClausePropMatcher.Matcher.MultiMatchCompound(((SqlDeleteStatement)astCompound).FromClause.Value, res6, ctxt);
+                                            sequence = FromClausePropMatcher.Matcher.MultiMatchCompound(astCompound.FromClause.Value, res6, ctxt);
                                         }
-                                        else if (!((SqlDeleteStatement)astCompound).FromClause.HasValue && !FromClausePropMatcher.Specified)
+                                        else if (!astCompound.FromClause.HasValue && !FromClausePropMatcher.Specified)
                                         {
                                             sequence = MatchResult.SingleElementSequence(res6);
                                         }
@@ -329,11 +329,11 @@ namespace Miberia.Sybase.Sql.Ast.AMG
                                         }
                                         foreach (var res7 in sequence)
                                         {
-                                            if (((SqlDelete)astCompound).Where.HasValue && WherePropMatcher.Specified)
+                                            if (astCompound.Where.HasValue && WherePropMatcher.Specified)
                                             {
-                                                sequence = WherePropMatcher.Matcher.MultiMatchCompound(((SqlDelete)astCompound).Where.Value, res7, ctxt);
+                                                sequence = WherePropMatcher.Matcher.MultiMatchCompound(astCompound.Where.Value, res7, ctxt);
                                             }
-                                            else if (!((SqlDelete)astCompound).Where.HasValue && !WherePropMatcher.Specified)
+                                            else if (!astCompound.Where.HasValue && !WherePropMatcher.Specified)
                                             {
                                                 sequence = MatchResult.SingleElementSequence(res7);
                                             }
@@ -357,11 +357,11 @@ namespace Miberia.Sybase.Sql.Ast.AMG
                                                 }
                                                 foreach (var res9 in sequence)
                                                 {
-                                                    if (((SqlDelete)astCompound).Using.HasValue && UsingPropMatcher.Specified)
+                                                    if (astCompound.Using.HasValue && UsingPropMatcher.Specified)
                                                     {
-                                                        sequence = UsingPropMatcher.Matcher.MultiMatchCompound(((SqlDelete)astCompound).Using.Value, res9, ctxt);
+                                                        sequence = UsingPropMatcher.Matcher.MultiMatchCompound(astCompound.Using.Value, res9, ctxt);
                                                     }
-                                                    else if (!((SqlDelete)astCompound).Using.HasValue && !UsingPropMatcher.Specified)
+                                                    else if (!astCompound.Using.HasValue && !UsingPropMatcher.Specified)
                                                     {
                                                         sequence = MatchResult.SingleElementSequence(res9);
                                                     }
