@@ -44,7 +44,7 @@ namespace Miberia.Snow.OraToSnow
                 OraEmit.Instance.NameObjectReference(
                   name: SqlEmit.Instance.SimpleName((SqlIdent)name.GetName(NameFormat.Fullname)),
                   options: null
-                ) as SqlFromElement
+                )
               )))));
       return true;
     }

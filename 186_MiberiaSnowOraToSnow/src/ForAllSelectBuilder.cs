@@ -80,7 +80,7 @@ internal class ForAllSelectBuilder : IForAllSelectBuilder
         // the loop index under the Oracle variable's name.
         var forallIndex = Sql.ExprAlias(
             Sql.FunctionExpr(Sql.SingleNameExpr("seq4")),
-            Sql.AsClause((SqlName)Sql.SimpleName(forallPattern.IndexName))
+            Sql.AsClause(Sql.SimpleName(forallPattern.IndexName))
         );
 
         var tableName = Sql.SimpleName("TABLE");

@@ -371,7 +371,7 @@ namespace Miberia.Snow.OraToSnow
         {
             if (Dml != null && cursorInfo.HasFetchBulkUsage)
             {
-                Decorations.SetIsFetchBulkUsage((ICompound)Dml, decorable);
+                Decorations.SetIsFetchBulkUsage(Dml, decorable);
                 cursorInfo.HasFetchBulkUsage = false;
             }
         }

@@ -224,7 +224,7 @@ namespace Miberia.Snow.OraToSnow
       }
       // This check runs on the SYS-stripped name even when the name was empty, so an empty name
       // always gives false.
-      bool flag = customTypeName != string.Empty && ((ISymbolResolver) symbolResolver).GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(customTypeName)) is ISqlCustomTypeSymbol;
+      bool flag = customTypeName != string.Empty && symbolResolver.GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(customTypeName)) is ISqlCustomTypeSymbol;
       // Both conditions must hold: the schema part must resolve to a built-in package and the
       // whole name must resolve to a custom type.
       return flag1 && flag;
@@ -249,9 +249,9 @@ namespace Miberia.Snow.OraToSnow
       // "NUMBER_TABLE" are both found.
       if (!OraCollectionHelper.IsCollection(symbolResolver, sqlName) && !OraCollectionHelper.IsCollection(symbolResolver, name))
         return false;
-      Miberia.Common.SymbolTable.Interfaces.ISymbol symbol = ((ISymbolResolver) symbolResolver).GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(sqlName));
+      Miberia.Common.SymbolTable.Interfaces.ISymbol symbol = symbolResolver.GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(sqlName));
       if (symbol == null)
-        symbol = ((ISymbolResolver) symbolResolver).GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(name));
+        symbol = symbolResolver.GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(name));
       // The symbol must be reachable through the written qualifier, be a custom type and be built
       // in; a symbol of another kind gives false.
       return OraBuiltInPackageUtils.IsReachableThroughSchema(symbol, str1) && symbol is ISqlCustomTypeSymbol customTypeSymbol && customTypeSymbol.IsBuiltInElement;
@@ -276,7 +276,7 @@ namespace Miberia.Snow.OraToSnow
 
     public static bool IsBuiltInType(string typeName, IAnsiSymbolResolver symbolResolver)
     {
-      return ((ISymbolResolver) symbolResolver).GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(typeName)) is ISqlCustomTypeSymbol customTypeSymbol && customTypeSymbol.IsBuiltInElement;
+      return symbolResolver.GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(typeName)) is ISqlCustomTypeSymbol customTypeSymbol && customTypeSymbol.IsBuiltInElement;
     }
 
     public bool IsSupportedBuiltInPackage(string builtInPackageName)
@@ -313,7 +313,7 @@ namespace Miberia.Snow.OraToSnow
       // Keeps only the last two segments, so "SYS.DBMS_OUTPUT.PUT_LINE" or "PKG:PROC" becomes
       // "DBMS_OUTPUT.PUT_LINE"; a name with no '.' or ':' gives one segment and the index -2
       // throws.
-      builtInPackageName = $"{strArray[((IEnumerable<string>) strArray).Count<string>() - 2]}.{strArray[((IEnumerable<string>) strArray).Count<string>() - 1]}";
+      builtInPackageName = $"{strArray[strArray.Count<string>() - 2]}.{strArray[strArray.Count<string>() - 1]}";
       // Upper-casing after quote removal lets the result match the upper-case keys of
       // SupportedBuiltInPackages, whose dictionary uses the default case-sensitive comparer.
       return NameManipulationUtils.RemoveDoubleQuotes(builtInPackageName).ToUpper();
@@ -333,7 +333,7 @@ namespace Miberia.Snow.OraToSnow
       string[] strArray = functionName.Split('.');
       // Returns the last dot-separated segment; a null or empty name gives an empty string, which
       // IsBuiltInPkg treats as not built in.
-      return strArray[((IEnumerable<string>) strArray).Count<string>() - 1];
+      return strArray[strArray.Count<string>() - 1];
     }
 
     public bool IsBuiltInPkg(string pkgName, ISymbolResolverContext ctx)
@@ -377,7 +377,7 @@ namespace Miberia.Snow.OraToSnow
       string first1;
       if (!(factor.GetOption<SqlAsCorrelationName>() is SqlAsCorrelationName option))
       {
-        first1 = (string) null;
+        first1 = null;
       }
       else
       {
@@ -447,7 +447,7 @@ namespace Miberia.Snow.OraToSnow
     /// </summary>
     public static ICompound GetProceduralScope<TContext>(TContext context) where TContext : class, ISearchState
     {
-      return context.SearchState.GetParents().FirstOrDefault<TContext>(context, (Func<TContext, Compound, bool>) ((_, parent) => parent is OraPlProcedureDeclareSectionBody || parent is OraPlSqlBlock));
+      return context.SearchState.GetParents().FirstOrDefault<TContext>(context, (_, parent) => parent is OraPlProcedureDeclareSectionBody || parent is OraPlSqlBlock);
     }
 
     public static bool IsAggregateTargetLoop(
@@ -460,14 +460,14 @@ namespace Miberia.Snow.OraToSnow
         return false;
       // A match on either bound is enough, so "t.COUNT .. 1" is also treated as a loop over a
       // target.
-      return OraBulkCollectLoopUtils.IsAggregateTargetCount((SqlExpr) iterationControl.LowerBound, targets) || OraBulkCollectLoopUtils.IsAggregateTargetCount((SqlExpr) iterationControl.UpperBound, targets);
+      return OraBulkCollectLoopUtils.IsAggregateTargetCount(iterationControl.LowerBound, targets) || OraBulkCollectLoopUtils.IsAggregateTargetCount(iterationControl.UpperBound, targets);
     }
 
     public static bool HasEarlyExit(OraPlForLoopStatement loop)
     {
       // Searches the whole loop body, nested statements included, for an EXIT; CONTINUE and other
       // interruptions are ignored.
-      return ((IEnumerable<SqlFlowInterruptionStatement>) ((Compound) loop.BasicLoop).Descendants(false).OfType<SqlFlowInterruptionStatement>()).Any<SqlFlowInterruptionStatement>((Func<SqlFlowInterruptionStatement, bool>) (flow => (int) ((SqlKeyword) flow.Action).Kind == ExitKeywordKind));
+      return loop.BasicLoop.Descendants(false).OfType<SqlFlowInterruptionStatement>().Any<SqlFlowInterruptionStatement>(flow => (int)flow.Action.Kind == ExitKeywordKind);
     }
 
     private static bool IsAggregateTargetCount(
@@ -475,7 +475,7 @@ namespace Miberia.Snow.OraToSnow
       IBulkCollectIntoTargets targets)
     {
       // Handles the member-access form "target.COUNT"; the owner can be a qualified name.
-      if (expression is SqlMemberAccessExpr memberAccessExpr && memberAccessExpr.Owner is ISqlName owner && "COUNT".Equals(((SqlName) memberAccessExpr.Member).GetName(NameFormat.FullName), StringComparison.OrdinalIgnoreCase))
+      if (expression is SqlMemberAccessExpr memberAccessExpr && memberAccessExpr.Owner is ISqlName owner && "COUNT".Equals(memberAccessExpr.Member.GetName(NameFormat.FullName), StringComparison.OrdinalIgnoreCase))
       {
         string name = owner.GetName(NameFormat.FullName);
         return targets.IsAggregateTarget(name) || targets.IsMarkerFreeObjectArrayTarget(name);
@@ -487,7 +487,7 @@ namespace Miberia.Snow.OraToSnow
       // target "pkg.tab"; a lone "COUNT" gives false.
       if (list.Count < 2 || !"COUNT".Equals(list[list.Count - 1], StringComparison.OrdinalIgnoreCase))
         return false;
-      string name1 = string.Join(".", ((IEnumerable<string>) list).Take<string>(list.Count - 1));
+      string name1 = string.Join(".", list.Take<string>(list.Count - 1));
       return targets.IsAggregateTarget(name1) || targets.IsMarkerFreeObjectArrayTarget(name1);
     }
   }
@@ -527,17 +527,17 @@ namespace Miberia.Snow.OraToSnow
       if (!OraBulkCollectHelper.TryGetBulkCollectInfo(withCte, packageForAllCollectionReferences, out SqlSelect select, out OraPlBulkCollectIntoClause intoClause))
         return;
       // The first INTO item names the result-set group under which every later item is registered.
-      string name1 = OraBulkCollectTargetRegistryBuilder.ExtractName((SqlArgumentBase) ((SqlInto) intoClause).Arguments.First);
+      string name1 = OraBulkCollectTargetRegistryBuilder.ExtractName(intoClause.Arguments.First);
       if (string.IsNullOrEmpty(name1))
         return;
       if (targets == null)
-        targets = (IBulkCollectIntoTargets) new BulkCollectIntoTargets();
+        targets = new BulkCollectIntoTargets();
       // The index tracks position in the INTO list so each item pairs with the select column at
       // the same position; unnamed items still advance it to keep the pairing.
       int num = 0;
-      foreach (OraPlBulkCollectionItem bulkCollectionItem in ((SqlInto) intoClause).Arguments.OfType<OraPlBulkCollectionItem>())
+      foreach (OraPlBulkCollectionItem bulkCollectionItem in intoClause.Arguments.OfType<OraPlBulkCollectionItem>())
       {
-        string name2 = OraBulkCollectTargetRegistryBuilder.ExtractName((SqlArgumentBase) bulkCollectionItem);
+        string name2 = OraBulkCollectTargetRegistryBuilder.ExtractName(bulkCollectionItem);
         if (string.IsNullOrEmpty(name2))
         {
           ++num;
@@ -564,16 +564,16 @@ namespace Miberia.Snow.OraToSnow
     {
       // Only a single-item BULK COLLECT into a plain name, not already claimed as a package FORALL
       // collection, qualifies.
-      if (!(select.SelectBody?.IntoClause is OraPlBulkCollectIntoClause intoClause) || ((SqlInto) intoClause).Arguments.Count != 1 || !(((SqlInto) intoClause).Arguments.First is OraPlBulkCollectionItem bulkCollectionItem) || !(bulkCollectionItem.Item.Value is ISqlName itemName) || packageForAllCollectionReferences != null && packageForAllCollectionReferences.IsCollection((SqlInto) intoClause, out string _))
+      if (!(select.SelectBody?.IntoClause is OraPlBulkCollectIntoClause intoClause) || intoClause.Arguments.Count != 1 || !(intoClause.Arguments.First is OraPlBulkCollectionItem bulkCollectionItem) || !(bulkCollectionItem.Item.Value is ISqlName itemName) || packageForAllCollectionReferences != null && packageForAllCollectionReferences.IsCollection(intoClause, out string _))
         return;
       string name = itemName.GetName(NameFormat.FullName);
       // The target must be a dense collection of table rows whose field count equals the column
       // count. "SELECT *", unsupported clauses, ORDER BY, OFFSET and FETCH FIRST all exclude it,
       // so the columns can be mapped to fields by position.
-      if (!OraCollectionHelper.IsDenseCollection(context.SymbolResolver, name) || !OraCollectionHelper.IsTableRowTypeCollection(context.SymbolResolver, name) || !OraCollectionHelper.TryGetRecordCollectionFieldNames(context.SymbolResolver, name, out IReadOnlyList<string> fieldNames) || fieldNames.Count != select.SelectBody.Columns.Count || select.SelectBody.Columns.Any<SqlExpr>((Func<SqlExpr, bool>) (column => column is ISqlSelectAllColumns selectAllColumns && selectAllColumns.HasAsterisk)) || !select.SelectBody.SelectBodyClauses.All<SqlSelectBodyClause>(new Func<SqlSelectBodyClause, bool>(OraCollectionHelper.IsSupportedDenseBulkCollectClause)) || select.OrderBy.HasValue || select.ResultOffset.HasValue || select.FetchFirstClause.HasValue)
+      if (!OraCollectionHelper.IsDenseCollection(context.SymbolResolver, name) || !OraCollectionHelper.IsTableRowTypeCollection(context.SymbolResolver, name) || !OraCollectionHelper.TryGetRecordCollectionFieldNames(context.SymbolResolver, name, out IReadOnlyList<string> fieldNames) || fieldNames.Count != select.SelectBody.Columns.Count || select.SelectBody.Columns.Any<SqlExpr>(column => column is ISqlSelectAllColumns selectAllColumns && selectAllColumns.HasAsterisk) || !select.SelectBody.SelectBodyClauses.All<SqlSelectBodyClause>(new Func<SqlSelectBodyClause, bool>(OraCollectionHelper.IsSupportedDenseBulkCollectClause)) || select.OrderBy.HasValue || select.ResultOffset.HasValue || select.FetchFirstClause.HasValue)
         return;
       if (targets == null)
-        targets = (IBulkCollectIntoTargets) new BulkCollectIntoTargets();
+        targets = new BulkCollectIntoTargets();
       targets.AddMarkerFreeObjectArrayTarget(name);
       OraBulkCollectTargetRegistryBuilder.RegisterBackingType(bulkCollectionItem, context, targets);
     }

@@ -90,7 +90,7 @@ public class NotSupportedTypeExpressionManager
         }
         // The original expression is kept as a block comment beside the placeholder so the output
         // still shows what was replaced.
-        result = NodeCommentsUtils.ApplyBlockCommentToSqlNodeRight(result, CommonUtils.PrettyPrint((ICompound)node, ctx.CurrentFileLocator, withSpaces: true));
+        result = NodeCommentsUtils.ApplyBlockCommentToSqlNodeRight(result, CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, withSpaces: true));
         // The warning names the custom type category when the node is a member access with a known
         // category, otherwise the node's friendly name.
         ewiProcessor.AddEwiDecoration(result, ctx, IssueName.OraTypeNotSupported4X, CommentPos.Right, GetNodeName(node, ctx));

@@ -42,7 +42,7 @@ namespace Miberia.Snow.OraToSnow
 		/// </summary>
 		public SqlExpr EmitDateDiffFunction(SqlBinaryOperation node)
 		{
-			var secondArg = Sql.Argument((SqlExpr)Sql.SingleNameExpr(Sql.Ident(Day)));
+			var secondArg = Sql.Argument(Sql.SingleNameExpr(Sql.Ident(Day)));
 
 			List<SqlArgumentBase> emptyList =
 			[
@@ -53,7 +53,7 @@ namespace Miberia.Snow.OraToSnow
 
 			var dateDiffArgs = Sql.ArgumentList(emptyList);
 
-			return Sql.FunctionExpr((SqlExpr)Sql.SingleNameExpr(Sql.Ident("DATEDIFF")), dateDiffArgs);
+			return Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("DATEDIFF")), dateDiffArgs);
 		}
 
 		public bool IsSupportedType(SqlSymbolType type) => this.symbolTypeHelper.IsNumericType(type) || this.symbolTypeHelper.IsDateType(type);
@@ -159,7 +159,7 @@ namespace Miberia.Snow.OraToSnow
 
 			var argumentsList = sql.ArgumentList(args);
 
-			return Sql.FunctionExpr((SqlExpr)Sql.SingleNameExpr(Sql.Ident("TO_DOUBLE")), argumentsList);
+			return Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("TO_DOUBLE")), argumentsList);
 		}
 
 		/// <summary>
@@ -178,13 +178,13 @@ namespace Miberia.Snow.OraToSnow
 			var sql = Sql;
 			List<SqlArgumentBase> emptyList =
 			[
-				Sql.Argument((SqlExpr)Sql.SingleNameExpr(Sql.Ident(Second))),
+				Sql.Argument(Sql.SingleNameExpr(Sql.Ident(Second))),
 				sql.Argument(secondsPerDay),
 				Sql.Argument(date)
 			];
 
 			var args = sql.ArgumentList(emptyList);
-			var functionCall = Sql.FunctionExpr((SqlExpr)Sql.SingleNameExpr(Sql.Ident("DATEADD")), args);
+			var functionCall = Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("DATEADD")), args);
 			context.CurrentItem.SourceBuilder.CopyDecorations(functionCall, node, true);
 			return functionCall;
 		}

@@ -45,7 +45,7 @@ public class OraCaseStatementElseTransformer : OraBaseTransformAstDelegate<SqlCa
 		}
 		// The trailing break keeps the default section from falling through, since a CASE runs
 		// exactly one branch.
-		list.Add(Js.Break((JSIdent)null, default(bool?), default(Comments)));
+		list.Add(Js.Break(null, default(bool?), default(Comments)));
 		result = Js.SwitchSection((Sequence<JSSwitchLabel>)new List<JSSwitchLabel>
 		{
 			Js.DefaultCase(default(Comments))

@@ -54,7 +54,7 @@ public class OraCaseStatementWhenTransformer : OraBaseTransformAstDelegate<SqlCa
 		}
 		// JavaScript cases fall through, so the break keeps each WHEN to its own statements as in
 		// PL/SQL.
-		statements.Add(Js.Break((JSIdent)null, default(bool?), default(Comments)));
+		statements.Add(Js.Break(null, default(bool?), default(Comments)));
 		JSCase caseLabel = Js.Case(condition, default(Comments));
 		result = Js.SwitchSection((Sequence<JSSwitchLabel>)new List<JSSwitchLabel>
 		{

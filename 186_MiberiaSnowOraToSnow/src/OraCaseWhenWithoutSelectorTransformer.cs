@@ -20,7 +20,7 @@ public class OraCaseWhenWithoutSelectorTransformer : OraBaseTransformAstDelegate
 {
 	public override PriorityLevel SCPriority => PriorityLevel.Low;
 
-	protected override ICompound DefaultValue => Js.If(JSDefaults.DefaultCondition, JSDefaults.DefaultStatement, (JSElse)null, default(Comments));
+	protected override ICompound DefaultValue => Js.If(JSDefaults.DefaultCondition, JSDefaults.DefaultStatement, null, default(Comments));
 
 	protected override bool IsApplicable(SqlCaseWhenStatement delegator, OraToJsContext context)
 	{
@@ -51,7 +51,7 @@ public class OraCaseWhenWithoutSelectorTransformer : OraBaseTransformAstDelegate
 			}
 		}
 		// The else is left null so the chaining step can attach the next WHEN or the ELSE.
-		result = Js.If(condition, Js.Block((Sequence<JSStat>)statements, default(Comments)), (JSElse)null, default(Comments));
+		result = Js.If(condition, Js.Block((Sequence<JSStat>)statements, default(Comments)), null, default(Comments));
 		return true;
 	}
 }

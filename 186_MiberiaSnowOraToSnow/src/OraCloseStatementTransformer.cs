@@ -27,8 +27,8 @@ public class OraCloseStatementTransformer : OraBaseTransformAstDelegate<SqlClose
 		Dictionary<CommentPos, List<IComment>> comments = CommentUtils.CopyNodeComments<SqlCloseStatement>(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 		// The first child result must be the converted cursor expression.
 		JSExpr arg = (JSExpr)postfixResult[0];
-		JSCall closeCall = Js.Call(Js.ExprMemberAccess(arg, (JSIdent)"CLOSE", default(Comments)), Js.ArgList((Sequence<JSExpr, JSComma>)null, default(Comments)));
-		result = NodeCommentsUtils.AddOriginalComments<JSExpressionStat>(Js.ExpressionStat(closeCall, true, default(Comments)), comments, (ICopyTrackerTokenSource)null);
+		JSCall closeCall = Js.Call(Js.ExprMemberAccess(arg, (JSIdent)"CLOSE", default(Comments)), Js.ArgList(null, default(Comments)));
+		result = NodeCommentsUtils.AddOriginalComments<JSExpressionStat>(Js.ExpressionStat(closeCall, true, default(Comments)), comments, null);
 		return true;
 	}
 }

@@ -90,7 +90,7 @@ namespace Miberia.Snow.OraToSnow
             var declDataType = (OraPlDataTypeAttributeRef)node.DataType;
             // An unresolved type yields an empty name, which IsCollection reports as not a
             // collection, so the declaration is kept.
-            string typeName = ((SqlTypeAnalyzer)OraTypeAnalyzer.Instance).CreateType(declDataType.DataType)?.Name ?? string.Empty;
+            string typeName = OraTypeAnalyzer.Instance.CreateType(declDataType.DataType)?.Name ?? string.Empty;
             return IsCollection(symbolResolver, typeName);
         }
 
@@ -119,7 +119,7 @@ namespace Miberia.Snow.OraToSnow
             if (expr is SqlExprName exprName)
                 return ShouldBeCommented(exprName, symbolResolver);
 
-            string typeName = ((AnsiTypeSolver)OraTypeSolver.Instance).GetType(
+            string typeName = OraTypeSolver.Instance.GetType(
                     expr, key => symbolResolver.GetSymbol(key), recursionContext: null, forceOriginalType: false)?.Name
                               ?? string.Empty;
 
@@ -665,9 +665,9 @@ namespace Miberia.Snow.OraToSnow
             var attributeNames = new List<string>();
             foreach (string attributeName in memberNames.TypeElementNameList)
             {
-                var column = ((Scope)customType).GetSymbol(
+                var column = customType.GetSymbol(
                     symbolResolver.KeyFactory.CreateKey(attributeName),
-                    (SymbolResolutionContext?)null) as ColumnSymbol;
+                    null) as ColumnSymbol;
 
                 // One unusable attribute fails the whole type, so a partial field list is never
                 // returned.

@@ -380,22 +380,22 @@ namespace Miberia.Snow.OraToSnow
             var orderValues = Sequence.Create<SqlOrderByValue, SqlComma>(
                 new List<SqlOrderByValue>
                 {
-                    Sql.OrderDirection(Sql.SingleNameExpr((SqlIdent)column), (SqlDirection?)null, (SqlNullsFirstLast?)null),
+                    Sql.OrderDirection(Sql.SingleNameExpr((SqlIdent)column), null, null),
                 },
-                (SqlComma?)null,
+                null,
                 false);
             SqlOrderBy orderBy = Sql.OrderBy(orderValues, default(Comments));
             SqlWindowNameOrSpecification window = Sql.WindowNameOrSpecification(
                 (Choice<SqlName, SqlWindowSpecification>)Sql.WindowSpecification(
-                    (SqlName?)null,
-                    (ISqlWindowPartitioning?)null,
+                    null,
+                    null,
                     orderBy,
-                    (SqlWindowFrameClause?)null,
+                    null,
                     default(Comments)));
 
             return Sql.CompositeFunction(
                 Sql.SingleNameExpr(Sql.Ident("ROW_NUMBER", default(Comments))),
-                Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(new List<SqlArgumentBase>(), (SqlComma?)null, false), default(Comments)),
+                Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(new List<SqlArgumentBase>(), null, false), default(Comments)),
                 (Sequence<ISqlPostFunction>)new List<ISqlPostFunction> { Sql.OverExpression(window, default(Comments)) });
         }
 

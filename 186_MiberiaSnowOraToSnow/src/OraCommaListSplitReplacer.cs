@@ -303,7 +303,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Sort order can sit on the body or on the enclosing statement. The body's clause wins
             // when both are present.
-            return node.SelectBody.OrderByClause ?? (SqlOrderBy)((SqlSetQuery)node).OrderBy;
+            return node.SelectBody.OrderByClause ?? (SqlOrderBy)node.OrderBy;
         }
 
         /// <summary>
@@ -339,7 +339,7 @@ namespace Miberia.Snow.OraToSnow
                 // Each direction is copied with its rewritten expression, so the sort direction
                 // stays the same.
                 columns.Add(column is SqlOrderDirection direction
-                    ? (SqlOrderByValue)direction.Copy(OraCommaListSplitIdiom.RewriteLevel(direction.Expr, level))
+                    ? direction.Copy(OraCommaListSplitIdiom.RewriteLevel(direction.Expr, level))
                     : column);
             }
 

@@ -303,8 +303,8 @@ public static class OraCompoundDateFormatUtils
     /// </summary>
     public static bool TryResolvePlainValueType(SqlExpr value, OraToSnowContext context, out SqlType? type)
     {
-        type = context.SymbolResolver == null ? null : ((Miberia.AnsiSql.SymbolTable.AnsiTypeSolver)Miberia.Ora.SymbolTable.OraTypeSolver.Instance)
-            .GetType(value, key => ((Miberia.Common.SymbolTable.Interfaces.ISymbolResolver)context.SymbolResolver).GetSymbol(key))?.Value;
+        type = context.SymbolResolver == null ? null : Ora.SymbolTable.OraTypeSolver.Instance
+            .GetType(value, key => context.SymbolResolver.GetSymbol(key))?.Value;
         return type.HasValue;
     }
 

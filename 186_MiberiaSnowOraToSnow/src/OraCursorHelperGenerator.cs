@@ -752,7 +752,7 @@ namespace Miberia.Snow.OraToSnow
             var arrowFunction = JsHelperGenerator.Js
                 .ArrowFunction(
                     JsHelperGenerator.Js.ArgList(),
-                    (Choice<JSExpr, JSBlock>)(JSExpr)JsHelperGenerator.Js.SingleAccess(IsOpenVar)
+                    (Choice<JSExpr, JSBlock>)JsHelperGenerator.Js.SingleAccess(IsOpenVar)
                 );
 
             return JsHelperGenerator.Js.ExpressionStat(
@@ -928,7 +928,7 @@ namespace Miberia.Snow.OraToSnow
             var arrowFunction = JsHelperGenerator.Js
                 .ArrowFunction(
                     JsHelperGenerator.Js.ArgList(),
-                    (Choice<JSExpr, JSBlock>)(JSExpr)call
+                    (Choice<JSExpr, JSBlock>)call
                 );
             return JsHelperGenerator.Js
                 .ExpressionStat(

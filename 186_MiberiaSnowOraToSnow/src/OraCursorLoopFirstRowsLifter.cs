@@ -284,7 +284,7 @@ public static class OraCursorLoopFirstRowsLifter
             // while moving only its position in the query.
             var orderIdentifier = $"{OrderKeyColumnPrefix}{orderColumns.Count + 1}";
             columns.Add(Alias(order.Expr, orderIdentifier));
-            orderColumns.Add((SqlOrderByValue)order.Copy(Sql.SingleNameExpr(Sql.Ident(orderIdentifier))));
+            orderColumns.Add(order.Copy(Sql.SingleNameExpr(Sql.Ident(orderIdentifier))));
         }
 
         // The ORDER BY is taken out because the inner query's row order has no effect once it is

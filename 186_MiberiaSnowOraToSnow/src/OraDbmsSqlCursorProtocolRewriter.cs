@@ -789,7 +789,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
 
         if (plan.FetchKind != FetchKind.None)
         {
-            declarations.Add(Sql.DeclarationItemWithSemiColon(Sf.ResultsetDeclaration((SqlName)Sql.SimpleName(ResultName))));
+            declarations.Add(Sql.DeclarationItemWithSemiColon(Sf.ResultsetDeclaration(Sql.SimpleName(ResultName))));
         }
 
         return declarations;
@@ -942,30 +942,30 @@ public static class OraDbmsSqlCursorProtocolRewriter
         IDecorable instance)
     {
         yield return Sf.Stat(Sf.InlineDeclaration(Sf.CursorDeclaration(
-            (SqlName)Sql.SimpleName(plan.CursorName),
-            Sql.CursorSetQueryOrName((SqlName)Sql.SimpleName(ResultName)))));
+            Sql.SimpleName(plan.CursorName),
+            Sql.CursorSetQueryOrName(Sql.SimpleName(ResultName)))));
 
         // The scalar fetch opens the cursor, fetches once into the destinations in ordinal order,
         // and closes it. An empty scalar fetch goes through the FOR loop instead, so a missing row
         // assigns nothing.
         if (plan.FetchKind == FetchKind.Scalar && !plan.EmptyScalarFetch)
         {
-            yield return Sf.Stat(Sql.OpenStatement((SqlName)Sql.SimpleName(plan.CursorName)));
+            yield return Sf.Stat(Sql.OpenStatement(Sql.SimpleName(plan.CursorName)));
             var targets = plan.FetchDestinations
                 .OrderBy(item => item.Ordinal)
                 .Select(item => Sql.Argument(Sql.SingleNameExpr(item.Destination)))
                 .Cast<SqlArgumentBase>()
                 .ToList();
             var into = Sql.FetchStatementInto(Sql.Into(Sequence.Create<SqlArgumentBase, SqlComma>(targets)));
-            yield return Sf.Stat(Sql.FetchStatement(Sql.FetchName((SqlName)Sql.SimpleName(plan.CursorName)), action: into));
-            yield return Sf.Stat(Sql.CloseStatement(Sql.CloseStatementName((SqlName)Sql.SimpleName(plan.CursorName))));
+            yield return Sf.Stat(Sql.FetchStatement(Sql.FetchName(Sql.SimpleName(plan.CursorName)), action: into));
+            yield return Sf.Stat(Sql.CloseStatement(Sql.CloseStatementName(Sql.SimpleName(plan.CursorName))));
             yield break;
         }
 
         var body = BuildLoopStatements(originalFetch, convertedFetch, plan, instance);
         yield return Sf.Stat(Sql.ForStatement(
             AsInKeyword.In,
-            Sf.ForCursorBody((SqlName)Sql.SimpleName(plan.CursorName)),
+            Sf.ForCursorBody(Sql.SimpleName(plan.CursorName)),
             Sql.ForDoLoopBody(Sequence.Create(body)),
             Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(RecordName)))));
     }

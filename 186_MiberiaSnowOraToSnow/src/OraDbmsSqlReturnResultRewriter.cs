@@ -405,7 +405,7 @@ public static class OraDbmsSqlReturnResultRewriter
             // Columns are compared by position: the same names in a different order do not match,
             // because the procedure declares one fixed column list for every branch.
             if (!OraDbmsSqlProtocolHelpers.NamesEqual(left[index].Name, right[index].Name) ||
-                !((MiberiaAST.Compound)left[index].DataType).SEquals(right[index].DataType))
+                !left[index].DataType.SEquals(right[index].DataType))
             {
                 return false;
             }

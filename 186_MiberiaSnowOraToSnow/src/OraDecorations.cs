@@ -213,7 +213,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // A zero facts value is not stored. The getter returns 0 for an absent entry anyway,
             // so reading back gives the same result without writing a slot entry.
-            if ((int)facts != 0)
+            if (facts != 0)
             {
                 instance.GetDecoration<int>(DbmsSqlProtocolFactsKey).Save(node, (int)facts);
             }
@@ -523,7 +523,7 @@ namespace Miberia.Snow.OraToSnow
             WritableDecoration<HashSet<string>> decoration = instance.GetDecoration<HashSet<string>>(InsertColumnTargetDecfloatType);
             // When this node has no set yet, a new case-insensitive set is created. "Amount" and
             // "AMOUNT" then count as one column.
-            HashSet<string> columns = ((Decoration<HashSet<string>>)decoration).TryGetValue(node, out HashSet<string> existing)
+            HashSet<string> columns = decoration.TryGetValue(node, out HashSet<string> existing)
                 ? existing
                 : new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             columns.Add(columnName);
@@ -1497,7 +1497,7 @@ namespace Miberia.Snow.OraToSnow
             // false when nothing was stored.
             hoistable = false;
             WritableDecoration<bool> decoration = instance.GetDecoration<bool>(CursorLoopRecordHoistableKey);
-            return decoration != null && ((Decoration<bool>)decoration).TryGetValue(node, out hoistable);
+            return decoration != null && decoration.TryGetValue(node, out hoistable);
         }
 
         public static void SetCursorIsOpenNoOpGuard(this ICompound node, IDecorable instance)

@@ -43,7 +43,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 return false;
             }
-            var parents = ((Zenletia.Common.Tools.SearchState)ctx).GetParents();
+            var parents = ctx.GetParents();
             return CanTakeUnionRead(node, parents, ctx)
                 && parents.Any(ctx, static (_, p) =>
                     p is SqlSelectBody or SqlUpdateFromOption or SqlMergeUsing);
@@ -64,7 +64,7 @@ namespace Miberia.Snow.OraToSnow
             var writerSource = Sql.Select(Sql.SelectBody(null, selectList, new SqlSelectBodyClause[] { fromClause }));
             // The writer's columns are read first and the error projections appended; the union is
             // corresponding, so branches align by column name rather than position.
-            var projections = projectionBuilder.BuildProjections(columns, errorNames, ctx, ((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode);
+            var projections = projectionBuilder.BuildProjections(columns, errorNames, ctx, ctx.OriginalNode);
             var subQuery = Sql.SubQuery(
                 OraErrorTableProjectionBuilder.UnionAll(writerSource, projections),
                 lpar: true,

@@ -47,7 +47,7 @@ namespace Miberia.Snow.OraToSnow
             }
 
             var compound = node;
-            var stmtResult = CommonUtils.PrettyPrint(compound, ctx.CurrentFileLocator, true, false, (IDecorated)ctx.ItemInstance);
+            var stmtResult = CommonUtils.PrettyPrint(compound, ctx.CurrentFileLocator, true, false, ctx.ItemInstance);
             // A backslash-escaped quote in the printed SQL is rewritten to the doubled form '' so
             // that it stays a quote inside the SQL text sent to Snowflake.
             stmtResult = stmtResult.Replace("\\'", "''").Trim();
@@ -93,7 +93,7 @@ namespace Miberia.Snow.OraToSnow
                 }
             }
           
-            var stmtResult = CommonUtils.PrettyPrint(node, ctx?.CurrentFileLocator, decorated:ctx?.ItemInstance as IDecorated);
+            var stmtResult = CommonUtils.PrettyPrint(node, ctx?.CurrentFileLocator, decorated:ctx?.ItemInstance);
             stmtResult = stmtResult.Replace("`", "\\`");
             var literal = JsHelperGenerator.Js.Literal(stmtResult.Trim(), QuoteType.BackTick);
             List<JSExpr> argumentList = new List<JSExpr> { literal };

@@ -110,7 +110,7 @@ static class OraExecuteImmediateSelectIntoExpand
         // Case-insensitive, so a declared name differing only in letter case still counts as
         // taken.
         var declaredNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-        var routine = ((SearchState)ctx).GetParents().FirstOrDefault(
+        var routine = ctx.GetParents().FirstOrDefault(
             ctx,
             (_, parent) =>
                 parent is SqlCreateProcedure
@@ -201,7 +201,7 @@ static class OraExecuteImmediateSelectIntoExpand
 
     private static SfStat CreateCursorDeclaration(string cursorName, string resultName)
     {
-        var query = Sql.CursorSetQueryOrName((SqlName)Sql.SimpleName(resultName));
+        var query = Sql.CursorSetQueryOrName(Sql.SimpleName(resultName));
         var declaration = SnowflakeAst.CursorDeclaration(Sql.SimpleName(cursorName), query);
 
         return SnowflakeAst.Stat(SnowflakeAst.InlineDeclaration(declaration));

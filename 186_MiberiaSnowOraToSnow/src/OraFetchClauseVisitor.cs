@@ -35,7 +35,7 @@ public class OraFetchClauseVisitor : BaseAssessmentVisitor<SqlFetchFirstClause, 
 	/// </summary>
 	private static bool IsNotUncorrelatedScalar(SqlFetchFirstClause node, SqlSubQuery subQuery, OraPreConversionAssessmentContext ctx)
 	{
-		bool flag = ((SqlKeyword)node.RowRowsKeyword).Kind.Equals(Keyword.Row);
+		bool flag = node.RowRowsKeyword.Kind.Equals(Keyword.Row);
 		return !(Decorations.GetDecorationSubQueryType(subQuery, ctx.ItemInstance) == SubQueryTypes.UncorrelatedScalar && flag);
 	}
 }

@@ -52,7 +52,7 @@ namespace Miberia.Snow.OraToSnow
             var commentsDictName = CommentUtils.CopyNodeComments(name, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
             // Assumes a name child was found and its Name is an Atom; otherwise this throws.
-            var sqlName = Js.PropertyName(((Atom)name.Name).Text).
+            var sqlName = Js.PropertyName(name.Name.Text).
                 AddOriginalComments(commentsDictName);
 
             // Without a default the field carries only the name's comments, not those of the whole

@@ -35,7 +35,7 @@ namespace Miberia.Snow.OraToSnow
 			// && binds tighter than ||, so any function expression qualifies, while a bare name
 			// qualifies only if it is a user-defined function.
 			return delegator is SqlFunctionExpr
-				|| NameManipulationUtils.IsNameExpr(delegator as SqlExpr) // For handling cases where the function does not have parenthesis
+				|| NameManipulationUtils.IsNameExpr(delegator) // For handling cases where the function does not have parenthesis
 				&& OraUdfTransformationService.IsUserDefinedFunction(delegator as SqlExprName, context, context.SymbolResolver);
 
 		}

@@ -17,7 +17,7 @@ public class OraFunctionNameExprReplacer : OraSingleReplaceAstDelegate<SqlSingle
     {
         // Only names that are the callee of a function call are considered; other single names are
         // left alone.
-        if (((SearchState)context).Parent is not SqlFunctionExpr funcExpr)
+        if (context.Parent is not SqlFunctionExpr funcExpr)
         {
             return false;
         }

@@ -43,7 +43,7 @@ namespace Miberia.Snow.OraToSnow
                     // Comments on the old terminator are captured first, since the copy replaces
                     // the terminator and would drop them.
                     var comments = CommentUtils.ExtractAtomComments(statWithTermination.StatTermination.Value);
-                    newStat = (SA.IScriptStat)statWithTermination.Copy(
+                    newStat = statWithTermination.Copy(
                         null,
                         stmtTermination, oraToSnowContext); // We create a new one instead of modifying statWithTermination beacuse the child must be modified
 

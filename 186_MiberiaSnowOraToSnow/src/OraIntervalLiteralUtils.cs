@@ -16,7 +16,7 @@ public static class OraIntervalLiteralUtils
     startToEnd = (SqlIntervalQualifier) node.IntervalQualifier;
     // Only the surrounding single quotes are removed; spaces and signs inside the literal are kept
     // for the split steps below.
-    literalValue = ((SqlLiteralExpr) node).Literal.Text.Trim('\'');
+    literalValue = node.Literal.Text.Trim('\'');
     sign = node.Sign.HasValue ? node.Sign.Value.Operator.Text : string.Empty;
   }
 
@@ -67,13 +67,13 @@ public static class OraIntervalLiteralUtils
       else
         timeParts = literalValue.Split(':');
       ArrayList<string> newTimeParts = OraIntervalLiteralUtils.GetNewTimeParts(timeParts, end);
-      values.AddRange((IEnumerable<string>) newTimeParts);
+      values.AddRange(newTimeParts);
       // The start field sets where the suffixes begin. HOUR starts at "h", so '3:04' gets "3h,
       // 4m".
       int timeUnitPosition = OraIntervalLiteralUtils.GetTimeUnitPosition(start);
       OraIntervalLiteralUtils.AddCorrespondingSuffix(ref values, OraIntervalLiteralUtils.SfIntervalSuffix, timeUnitPosition);
       string prefix = sign == "-" ? "-" : string.Empty;
-      content = string.Join(", ", ((IEnumerable<string>) values).Select(v => prefix + v));
+      content = string.Join(", ", values.Select(v => prefix + v));
       sign = string.Empty;
     }
     return sign + content;
@@ -90,7 +90,7 @@ public static class OraIntervalLiteralUtils
   private static ArrayList<string> GetNewTimeParts(string[] timeParts, string endField)
   {
     ArrayList<string> newTimeParts = new ArrayList<string>();
-    newTimeParts.AddRange((IEnumerable<string>) timeParts);
+    newTimeParts.AddRange(timeParts);
     if (endField.Equals("SECOND", StringComparison.OrdinalIgnoreCase))
     {
       int index = timeParts.Length - 1;

@@ -39,7 +39,7 @@ namespace Miberia.Snow.OraToSnow
 		public static SqlDataType SecondsType()
 		{
 			return Sql.SimpleDataType(
-				(SqlTypeAliasKeywordBase)Sql.TypeAliasKeyword(SqlTypeAlias.Decimal),
+                Sql.TypeAliasKeyword(SqlTypeAlias.Decimal),
 				Sql.DataTypeSize(
 					Sql.LiteralPrecision(SecondsTypePrecision),
 					true,

@@ -276,7 +276,7 @@ internal static class OraJsonTableTransformationUtils
         string memberName = plan.DocumentMember;
         return BuildTableFlatten(
             BuildGuardedFlattenInput(() => owner == null
-                ? (SqlExpr)Sql.SingleNameExpr(memberName)
+                ? Sql.SingleNameExpr(memberName)
                 : Sql.QualifiedNameExpr(Sql.SingleNameExpr(owner), Sql.SingleNameExpr(memberName), new Comments())),
             plan.Alias);
     }

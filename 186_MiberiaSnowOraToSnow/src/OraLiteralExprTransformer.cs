@@ -21,9 +21,9 @@ public class OraLiteralExprTransformer : OraBaseTransformAstDelegate<SqlLiteralE
         // Identifiers are lowercased so they match the casing used for converted JavaScript names.
         if(node.Literal.Kind == LiteralKind.Identifier)
         {
-            result = JSEmit.Instance.SingleAccess((JSIdent)((Atom)node.Literal).Text.ToLower());
+            result = JSEmit.Instance.SingleAccess((JSIdent)node.Literal.Text.ToLower());
         }
-        else if(node.Literal.Kind == LiteralKind.Null || ((Atom)node.Literal).Text.Equals(EmptyStringLiteral))
+        else if(node.Literal.Kind == LiteralKind.Null || node.Literal.Text.Equals(EmptyStringLiteral))
         {
             // NULL and the empty string '' both become undefined, because Oracle treats an empty
             // string as NULL.

@@ -146,7 +146,7 @@ namespace Miberia.Snow.OraToSnow
         private static bool IsDistinct(Option<SqlAllOrDistinctAlias> allOrDistinct)
         {
             return allOrDistinct.HasValue &&
-                   ((SqlKeyword)allOrDistinct.Value).Kind == Miberia.AnsiSql.AST.Keyword.Distinct;
+                   allOrDistinct.Value.Kind == Miberia.AnsiSql.AST.Keyword.Distinct;
         }
     }
 }

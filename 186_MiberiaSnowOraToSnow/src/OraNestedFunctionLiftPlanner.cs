@@ -20,11 +20,11 @@ namespace Miberia.Snow.OraToSnow
     {
         public bool TryPlanLift(SqlCreateFunction node, OraPreprocessContext ctx)
         {
-            var nested = ((Compound)node).Descendants(false).OfType<ISqlNestedProcedureDefinition>().Cast<ICompound>()
-                .Concat(((Compound)node).Descendants(false).OfType<OraPlFunctionDefinition>()).ToList();
+            var nested = node.Descendants(false).OfType<ISqlNestedProcedureDefinition>().Cast<ICompound>()
+                .Concat(node.Descendants(false).OfType<OraPlFunctionDefinition>()).ToList();
             var functions = nested.OfType<OraPlFunctionDefinition>().ToList();
             if (functions.Count == 0 || functions.Count != nested.Count
-                || functions.Any(function => ((Compound)function).Descendants(false).OfType<OraPlFunctionDefinition>().Any()))
+                || functions.Any(function => function.Descendants(false).OfType<OraPlFunctionDefinition>().Any()))
             {
                 return false;
             }
@@ -35,8 +35,8 @@ namespace Miberia.Snow.OraToSnow
             {
                 ownerNames.Add(OraDeclarationCountHelper.SimpleName(parameter.GetParameterName()));
             }
-            var nestedLocals = functions.SelectMany(function => ((Compound)function).Descendants(false)).ToHashSet();
-            foreach (SqlLocalVariableDeclare declaration in ((Compound)node).Descendants(false).OfType<SqlLocalVariableDeclare>()
+            var nestedLocals = functions.SelectMany(function => function.Descendants(false)).ToHashSet();
+            foreach (SqlLocalVariableDeclare declaration in node.Descendants(false).OfType<SqlLocalVariableDeclare>()
                          .Where(declaration => !nestedLocals.Contains(declaration)))
             {
                 foreach (SqlName name in declaration.VariablesNames.Names)
@@ -49,7 +49,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 IEnumerable<SqlParameterDeclaration> parameters = function.Heading?.ParametersList.Value?.ParametersDeclarionList;
                 if (parameters?.Any(parameter => parameter.GetParameterMode() is ParameterModeKind.Out or ParameterModeKind.InOut) == true
-                    || ((Compound)function).Descendants(false).OfType<ISqlName>().Any(name => ownerNames.Contains(name.GetName(NameFormat.FriendlyName))))
+                    || function.Descendants(false).OfType<ISqlName>().Any(name => ownerNames.Contains(name.GetName(NameFormat.FriendlyName))))
                 {
                     return false;
                 }

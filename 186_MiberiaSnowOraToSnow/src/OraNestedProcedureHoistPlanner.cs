@@ -118,11 +118,11 @@ namespace Miberia.Snow.OraToSnow
                         return new List<ICompound>();
                     case ISqlNestedProcedureDefinition:
                     case OraPlFunctionDefinition:
-                        routines.Add((ICompound)parent);
+                        routines.Add(parent);
                         break;
                     case SqlCreateProcedure:
                     case SqlCreateFunction:
-                        routines.Add((ICompound)parent);
+                        routines.Add(parent);
                         // Stops at the first created routine so that routines outside it are never
                         // collected.
                         return routines;
@@ -222,7 +222,7 @@ namespace Miberia.Snow.OraToSnow
 
             // Matching is by name without case; an overloaded sibling of the same name also counts
             // as a call to itself.
-            return ((Compound)body).Descendants(false).OfType<OraPlProcedureCall>()
+            return body.Descendants(false).OfType<OraPlProcedureCall>()
                 .Any(call => string.Equals(
                     call.Name.GetName(NameFormat.FriendlyName),
                     ownName,
@@ -255,7 +255,7 @@ namespace Miberia.Snow.OraToSnow
             var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             // Every name node counts, qualified parts included, so this set may hold more than the
             // variables actually used.
-            foreach (ISqlName name in ((Compound)definition).Descendants(false).OfType<ISqlName>())
+            foreach (ISqlName name in definition.Descendants(false).OfType<ISqlName>())
             {
                 names.Add(name.GetName(NameFormat.FriendlyName));
             }
@@ -267,7 +267,7 @@ namespace Miberia.Snow.OraToSnow
         {
             var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             foreach (ISqlVariableAssignment assignment in
-                     ((Compound)definition).Descendants(false).OfType<ISqlVariableAssignment>())
+                     definition.Descendants(false).OfType<ISqlVariableAssignment>())
             {
                 foreach (ISqlName name in assignment.GetAssignedVariableNames())
                 {

@@ -55,7 +55,7 @@ namespace Miberia.Snow.OraToSnow
     private void SetMaxPrecisionInAssessment(SqlSimpleDataType node)
     {
       var currentValue = SourceCalculator.GetFieldValue("NUMBERMaxPrecisionInTables");
-      var fieldValue = OraTypeAnalyzer.Instance.CreateType(node) as SqlSymbolType;
+      var fieldValue = OraTypeAnalyzer.Instance.CreateType(node);
       if (fieldValue is null) return;
 
       long precisionAsInt = fieldValue.Size.Precision;

@@ -25,7 +25,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         protected override bool IsApplicable(SqlDeclarationItemWithSemiColon node, OraPackageSplitContext context)
         {
-            var topLevelStatement = node.Item as ISqlTopLevelStatement;
+            var topLevelStatement = node.Item;
             return (topLevelStatement is OraPlFunctionDefinition or OraPlProcedureDefinition) && !node.IsError;
         }
 

@@ -54,7 +54,7 @@ public static class OraPackageVariablesTransformationUtils
     public static SfSet TransformVariableDeclaration(this IdentifierConverter identConverter, OraPlVariableDeclaration node, OraPlVariableDeclaration originalNode, OraToSnowContext ctx, IEwiProcessor ewiProcessor)
     {
         var setValue = GetSetValue(node, ctx.ShouldMigrateToSnowScript, ctx);
-        var varName = ((SqlLocalVariableDeclare)node).VariablesNames.Names.First();
+        var varName = node.VariablesNames.Names.First();
         var convertedVarName = identConverter.TransformIdentifierName(varName.GetName(), out var isQuoted);
 
         var imeplictSchemaAndName = identConverter.FixPackageName(ctx.GetImplicitHierarchyName());
@@ -559,7 +559,7 @@ public static class OraPackageVariablesTransformationUtils
             // Wrap in a scalar sub-select.
             if (varExpr is not SqlLiteralExpr)
             {
-                return Sql.SelectExpr(Sql.Select(Sql.SelectBody(columns: Sequence.Create<SqlExpr, SqlComma>((SqlExpr)concat))));
+                return Sql.SelectExpr(Sql.Select(Sql.SelectBody(columns: Sequence.Create<SqlExpr, SqlComma>(concat))));
             }
 
             return concat;

@@ -144,7 +144,7 @@ public static class OraPipelinedLoopStateLowerer
                 Sql.Argument(Sql.LiteralExpr(Sql.Literal("FALSE", LiteralKind.Boolean))),
             };
             var continueFunction = Sql.FunctionExpr(
-                (SqlExpr)Sql.SingleNameExpr((SqlIdent)"COALESCE"),
+                Sql.SingleNameExpr((SqlIdent)"COALESCE"),
                 Sql.ArgumentList(arguments));
             ExitCondition = boundCondition;
             // Statements after the exit IF run only on passes that do not exit. COALESCE maps a

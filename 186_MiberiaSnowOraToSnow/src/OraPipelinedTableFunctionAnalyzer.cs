@@ -584,7 +584,7 @@ internal static class OraPipelinedTableFunctionAnalyzer
 				{
 					// Positional arguments keep a null slot, so names stay index-aligned with the
 					// projection.
-					names.Add((string?)null!);
+					names.Add(null!);
 				}
 			}
 		}

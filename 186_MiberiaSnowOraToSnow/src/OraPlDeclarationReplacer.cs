@@ -19,7 +19,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         protected override void EnterNode(OraPlSqlDeclaration node, OraToSnowContext ctx)
         {
-            (ctx as SearchState).Visitor.SkipChildren(false);
+            ctx.Visitor.SkipChildren(false);
             base.EnterNode(node, ctx);
         }
 

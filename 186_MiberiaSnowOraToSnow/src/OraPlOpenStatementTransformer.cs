@@ -231,7 +231,7 @@ namespace Miberia.Snow.OraToSnow
             string name = ((SqlName)(object)node.Options.First).GetName(NameFormat.Friendly).ToUpper();
             string[] exceptionData = context.OraExceptions.GetDataForException(name);
 
-            JSArgList args = JS.ArgList(Js, Js.Literal((long)int.Parse(exceptionData[0])),
+            JSArgList args = JS.ArgList(Js, Js.Literal(int.Parse(exceptionData[0])),
                 Js.Literal(name, QuoteType.SingleQuote),
                 Js.Literal(exceptionData[1], QuoteType.SingleQuote));
             JSCall raise = Js.Call(Js.SingleAccess("RAISE"), args);

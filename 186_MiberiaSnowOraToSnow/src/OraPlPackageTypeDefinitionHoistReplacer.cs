@@ -128,7 +128,7 @@ namespace Miberia.Snow.OraToSnow
             // element domain type.
             bool objectArray = facts.Kind == OraPackageTypeHoistKind.ObjectArray;
             SqlDataType element = objectArray
-                ? (SqlDataType)OraObjectTypeBuilder.Build(BuildAttributes(facts))
+                ? OraObjectTypeBuilder.Build(BuildAttributes(facts))
                 : ElementType(facts);
 
             return Sf.ArrayType().Copy(true, (Option<SqlDataType>)element, true);

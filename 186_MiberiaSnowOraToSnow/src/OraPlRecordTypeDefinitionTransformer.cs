@@ -24,7 +24,7 @@ public class OraPlRecordTypeDefinitionTransformer : OraBaseTransformAstDelegate<
 
 	protected override bool Transform(OraPlRecordTypeDefinition node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
 	{
-		Dictionary<CommentPos, List<IComment>> comments = CommentUtils.CopyNodeComments<OraPlRecordTypeDefinition>(node, EmbeddedCommentsBehavior.AddToFirstTokenChild, (CommentPos?)null);
+		Dictionary<CommentPos, List<IComment>> comments = CommentUtils.CopyNodeComments<OraPlRecordTypeDefinition>(node, EmbeddedCommentsBehavior.AddToFirstTokenChild, null);
 		JSIdent record_identifier = null;
 		List<JSClassMember> class_body = new List<JSClassMember>();
 		// Children arrive in postfix order; only the first JSSingleAccess is taken as the class

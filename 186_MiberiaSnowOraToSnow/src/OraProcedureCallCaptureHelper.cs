@@ -53,7 +53,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 return false;
             }
-            ArrayList<Compound>.Array parents = ((SearchState)ctx).GetParents();
+            ArrayList<Compound>.Array parents = ctx.GetParents();
             object child = callSite;
             // Set when an argument list is crossed and read one level up by the function node that
             // owns that list. It stays -1 until an argument list has been seen, so a function
@@ -153,7 +153,7 @@ namespace Miberia.Snow.OraToSnow
         /// single-row <c>SELECT ... INTO</c> written straight into variables.</returns>
         public static bool IsInSingleRowSelectIntoStatement(OraToSnowContext ctx)
         {
-            ArrayList<Compound>.Array parents = ((SearchState)ctx).GetParents();
+            ArrayList<Compound>.Array parents = ctx.GetParents();
             for (int index = 0; index < parents.Count; index++)
             {
                 Compound parent = parents[index];
@@ -379,7 +379,7 @@ namespace Miberia.Snow.OraToSnow
                     // The capture statement itself is treated as an owner node. Its marker is
                     // pushed last so it pops first, and any captures recorded inside it are
                     // emitted before it.
-                    work.Push(((ICompound)found[index], null));
+                    work.Push((found[index], null));
                 }
             }
 

@@ -29,12 +29,12 @@ public class OraRecordConstructorTransformer : OraBaseTransformAstDelegate<SqlFu
 	{
 		// Applies when the function name resolves to a record custom type symbol, or when it sits
 		// inside a declaration typed by a user-defined type.
-		return OraTypeSolver.Instance.IsType(delegator.GetFunctionName(NameFormat.Default), (ISymbolKey key) => ((ISymbolResolver)context.SymbolResolver).GetSymbol(key), out var _, typeof(IOraRecordCustomTypeSymbol)) || ParentIsCustomTypeInitialization(context);
+		return OraTypeSolver.Instance.IsType(delegator.GetFunctionName(NameFormat.Default), (ISymbolKey key) => context.SymbolResolver.GetSymbol(key), out var _, typeof(IOraRecordCustomTypeSymbol)) || ParentIsCustomTypeInitialization(context);
 	}
 
 	protected override bool Transform(SqlFunctionExpr node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
 	{
-		Dictionary<CommentPos, List<IComment>> comments = CommentUtils.CopyNodeComments<SqlFunctionExpr>(node, EmbeddedCommentsBehavior.AddToFirstTokenChild, (CommentPos?)null);
+		Dictionary<CommentPos, List<IComment>> comments = CommentUtils.CopyNodeComments<SqlFunctionExpr>(node, EmbeddedCommentsBehavior.AddToFirstTokenChild, null);
 		JSExpr record_constructor = null;
 		JSArgList argsList = null;
 		// The last JSArgList seen becomes the argument list and the last other JSExpr becomes the

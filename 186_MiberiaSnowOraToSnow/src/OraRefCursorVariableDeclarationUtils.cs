@@ -32,9 +32,9 @@ public static class OraRefCursorVariableDeclarationUtils
             // can match.
             return declarations.Children(false).OfType<SqlDeclarationItemWithSemiColon>()
                 .Select(item => item.Item).OfType<OraPlVariableDeclaration>().FirstOrDefault(variable =>
-                    ((SqlLocalVariableDeclare)variable).VariablesNames.Names.Count == 1
+                    variable.VariablesNames.Names.Count == 1
                     && OraReusedRefCursorPlanner.NamesMatch(
-                        ((SqlLocalVariableDeclare)variable).VariablesNames.Names.First.GetName(), variableName));
+                        variable.VariablesNames.Names.First.GetName(), variableName));
         }
 
         return null;
@@ -43,7 +43,7 @@ public static class OraRefCursorVariableDeclarationUtils
     private static bool IsSysRefCursorVariable(OraPlVariableDeclaration node)
     {
         // Matches only the built-in type written through a data-type attribute reference.
-        return ((SqlLocalVariableDeclare)node).DataType.Value is OraPlDataTypeAttributeRef
+        return node.DataType.Value is OraPlDataTypeAttributeRef
         {
             DataType: SqlSimpleDataType { TypeAlias.Kind: (Miberia.AnsiSql.AST.Keyword)OraTypeAlias.Sys_Refcursor }
         };
@@ -54,7 +54,7 @@ public static class OraRefCursorVariableDeclarationUtils
     {
         // Only the first declared name is looked up, and its resolved type must be a ref-cursor
         // type symbol.
-        var variableName = ((SqlLocalVariableDeclare)node).VariablesNames.Names.First.GetName();
+        var variableName = node.VariablesNames.Names.First.GetName();
         return OraTypeSolver.Instance.IsType(variableName, getSymbol, out _, typeof(IOraRefCursorTypeSymbol));
     }
 }

@@ -419,7 +419,7 @@ internal static class OraReturningIntoRewriter
 
         // Every name inside the expression is collected, including names that are not columns; the
         // extra names can only make an overlap more likely, which means a more cautious plan.
-        var descendants = ((Compound)expr).Descendants(false);
+        var descendants = expr.Descendants(false);
         foreach (var descendant in descendants.OfType<SqlExprName>())
         {
             names.Add(descendant.GetName());

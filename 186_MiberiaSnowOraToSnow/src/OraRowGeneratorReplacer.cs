@@ -314,7 +314,7 @@ namespace Miberia.Snow.OraToSnow
             // any part of the union.
             var outer = Sql.Select(
                 outerBody,
-                orderBy: ((SqlSetQuery)node).OrderBy.GetValueOrDefault());
+                orderBy: node.OrderBy.GetValueOrDefault());
 
             result = WrapWith(node, outer, GeneratorCte(generator, anchor, recursive), ctx);
             return true;
@@ -335,9 +335,9 @@ namespace Miberia.Snow.OraToSnow
             // Only name references, table-or-query factors and derived tables can be copied here.
             // Any other element yields null, and that rejects the rewrite.
             return element is OraNameObjectReference nameReference
-                ? nameReference.Copy((SqlName?)null, null, ctx)
+                ? nameReference.Copy(null, null, ctx)
                 : element is SqlTableOrQueryFactor tableOrQuery
-                ? tableOrQuery.Copy((SqlName?)null, null, ctx)
+                ? tableOrQuery.Copy(null, null, ctx)
                 : element is SqlDerivedTableFactor derived
                 ? derived.Copy(null, null, ctx)
                 : (SqlFromElement?)null;
@@ -348,7 +348,7 @@ namespace Miberia.Snow.OraToSnow
             var copies = new List<SqlFromElement>();
             foreach (var table in from.Tables)
             {
-                if (CopyFromElement(table as SqlFromElement, ctx) is not { } copy)
+                if (CopyFromElement(table, ctx) is not { } copy)
                 {
                     return null;
                 }
@@ -414,7 +414,7 @@ namespace Miberia.Snow.OraToSnow
                     body,
                     GeneratorFrom(generator, carriedSource)));
 
-            return Sql.Select(outerBody, orderBy: ((SqlSetQuery)node).OrderBy.GetValueOrDefault());
+            return Sql.Select(outerBody, orderBy: node.OrderBy.GetValueOrDefault());
         }
 
         /// <summary>

@@ -336,8 +336,8 @@ namespace Miberia.Snow.OraToSnow
             // FIRST/NEXT and ROW/ROWS keywords and the quantity.
             SqlFetchFirstClause fetchFirstWithTiesClause = node.RowLimitingClause!.FetchFirst!.Value!;
             SqlFetchFirstClause newClause = sql.FetchFirstClause(
-                (FirstNextKeyword)((SqlKeyword)fetchFirstWithTiesClause.FirstNextKeyword).Kind,
-                (RowRowsKeyword)((SqlKeyword)fetchFirstWithTiesClause.RowRowsKeyword).Kind,
+                (FirstNextKeyword)fetchFirstWithTiesClause.FirstNextKeyword.Kind,
+                (RowRowsKeyword)fetchFirstWithTiesClause.RowRowsKeyword.Kind,
                 sql.WithTies(),
                 quantity: fetchFirstWithTiesClause.Quantity.Value);
 

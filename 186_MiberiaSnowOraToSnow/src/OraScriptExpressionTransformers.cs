@@ -130,7 +130,7 @@ namespace Miberia.Snow.OraToSnow
 
             // If no call child was found, cursorLoadCall is null and this line or the next one
             // throws.
-            var cursorFirstLoad = Js.ExpressionStat((JSExpr)cursorLoadCall);
+            var cursorFirstLoad = Js.ExpressionStat(cursorLoadCall);
             // The cursor name is taken from the owner of the load call, so the call must be a
             // member access on a plain cursor name.
             var cursorName = (JSSingleAccess)((JSExprMemberAccess)cursorLoadCall.Method).OwnerExpr;
@@ -144,7 +144,7 @@ namespace Miberia.Snow.OraToSnow
 
             var whileStat = CreateJsWhile(node, context, recordVariableName.Name, cursorName, loopStatements).AddOriginalComments(declarationComments);
             var cursorClose = Js.ExprMemberAccess(cursorName, (JSIdent)"CLOSE");
-            var cursorCloseCall = Js.ExpressionStat((JSExpr)Js.Call(cursorClose));
+            var cursorCloseCall = Js.ExpressionStat(Js.Call(cursorClose));
 
             context.PreserveEwisDecoration(recordVariableName, whileStat);
             // The order of these statements matters: the cursor is loaded before the loop and

@@ -54,7 +54,7 @@ namespace Miberia.Snow.OraToSnow
                 (JSExpr)Js.ObjectLiteral(
                     Js.NameValuePropertyAssignment(
                         Js.PropertyName("binds"),
-                        (JSExpr)Js.ArrayLiteral(bindParameters.Arguments)
+                        Js.ArrayLiteral(bindParameters.Arguments)
                         )
                 )});
             }

@@ -106,7 +106,7 @@ namespace Miberia.Snow.OraToSnow
 
         private static void RemoveFromMissingObjects(string errorTableName, OraToSnowContext ctx)
         {
-            foreach (var parent in ((SearchState)ctx).GetParents())
+            foreach (var parent in ctx.GetParents())
             {
                 Decorations.GetMissingObjects(parent, ctx.ItemInstance)?.RemoveWhere(
                     missingName => CommonUtils.StripIdentifierDelimiters(missingName).Equals(errorTableName, StringComparison.OrdinalIgnoreCase));

@@ -66,7 +66,7 @@ public class OraSequenceGeneratorOptionReplacer
 
         // Text that does not parse as ulong leaves auxResult at 0, except an integer beyond the
         // unsigned range, which is treated as the largest value so that it is flagged.
-        var literalText = ((SqlLiteralExpr)startValue.StartValue).Literal.Text;
+        var literalText = startValue.StartValue.Literal.Text;
         if (!ulong.TryParse(literalText, out var auxResult)
             && System.Numerics.BigInteger.TryParse(literalText, out var bigResult)
             && bigResult > ulong.MaxValue)

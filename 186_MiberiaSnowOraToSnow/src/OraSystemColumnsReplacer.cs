@@ -337,7 +337,7 @@ namespace Miberia.Snow.OraToSnow
             // control. A source nested inside one keeps that reduction.
             return IsCollectionProvenance(fromElement)
                 || fromElement.Descendants(includeSelf: false).Any(descendant => IsCollectionProvenance(
-                    (Zenletia.Common.AST.IAst)descendant));
+                    descendant));
         }
 
         internal static bool IsCollectionProvenance(object node)

@@ -386,7 +386,7 @@ namespace Miberia.Snow.OraToSnow
             }
 
             return Sql.DerivedTableFactor(
-                Sql.SubQuery((ISqlQuery)querySpec, true, true), options);
+                Sql.SubQuery(querySpec, true, true), options);
         }
     }
 }

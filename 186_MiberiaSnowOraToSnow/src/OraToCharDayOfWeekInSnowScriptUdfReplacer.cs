@@ -89,7 +89,7 @@ namespace Miberia.Snow.OraToSnow
                 {
                     // The surrounding single quotes are trimmed before the case-insensitive
                     // comparison, so 'd' and 'D' both match.
-                    var formatLiteral = (literalExpr.Literal as SqlLiteral).Text.Trim('\'');
+                    var formatLiteral = literalExpr.Literal.Text.Trim('\'');
                     return formatLiteral.Equals(DayOfWeekFormat, System.StringComparison.OrdinalIgnoreCase);
                 }
             }

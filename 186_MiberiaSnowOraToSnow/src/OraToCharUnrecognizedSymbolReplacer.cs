@@ -85,7 +85,7 @@ namespace Miberia.Snow.OraToSnow
                     // member access keeps the flag true and is not flagged.
                     if (!(argumentExprName is SqlMemberAccessExpr) || IsQualifiedNameExpr(argumentExprName))
                     {
-                        var argumentExprNameStr = (argumentExprName as SqlExprName)?.GetName();
+                        var argumentExprNameStr = argumentExprName?.GetName();
                         var key = SqlSymbolKeyFactory.Instance.CreateKey(argumentExprNameStr);
                         argumentNeedsWarning = context.SymbolResolver.GetSymbol(key) != null;
                     }

@@ -598,7 +598,7 @@ namespace Miberia.Snow.OraToSnow
 
             var temporaryCursorDeclaration = Sf.CursorDeclaration(
                 Sql.SimpleName(temporaryCursorName),
-                Sql.CursorSetQueryOrName(new Choice<ISqlQuery, SqlName>((ISqlQuery)forLoop.CursorOrSelect.Value2)));
+                Sql.CursorSetQueryOrName(new Choice<ISqlQuery, SqlName>(forLoop.CursorOrSelect.Value2)));
 
             var rowIdKeyPlan = OraRowIdPrimaryKeyRewritePlan.Read(forLoop, ctx.ItemInstance);
             if (rowIdKeyPlan != null)
@@ -669,7 +669,7 @@ namespace Miberia.Snow.OraToSnow
             return Sf.Stat(Sql.DropTableStatement(
                     ifNotExists: Sql.IfNotExists(false),
                     tableNames: Sequence.Create<SqlName, SqlComma>(
-                        (SqlName)Sql.SimpleName(tableName))),
+                        Sql.SimpleName(tableName))),
                 semicolon: true);
         }
 

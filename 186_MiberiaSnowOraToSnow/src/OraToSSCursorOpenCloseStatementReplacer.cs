@@ -65,7 +65,7 @@ namespace Miberia.Snow.OraToSnow {
 				// only needs its IS OPEN flag set after the statement.
 				return OraCursorIsOpenOpenForGate.UsesLetExpansion(
 					openFor,
-					((SearchState)context).Parent is OraLabeledStat,
+                    context.Parent is OraLabeledStat,
 					context.SymbolResolver)
 					|| OraDecorations.GetCursorIsOpenFlag(openFor, context.ItemInstance) != null;
 			}
@@ -81,7 +81,7 @@ namespace Miberia.Snow.OraToSnow {
 				// After earlier rewrites the node may already be replaced, and decorations are
 				// keyed on the original statement, so the original is looked up first and the
 				// current node is the fallback.
-				var noOpSite = ((ReplaceState)ctx).OriginalNode as OraStat ?? node;
+				var noOpSite = ctx.OriginalNode as OraStat ?? node;
 				if (OraDecorations.GetCursorIsOpenNoOpGuard(noOpSite, ctx.ItemInstance))
 				{
 					// A guard that was proven redundant is removed by returning no statements at
@@ -92,7 +92,7 @@ namespace Miberia.Snow.OraToSnow {
 			// The plain OPEN/CLOSE check uses the original node because the flag decoration is
 			// stored there. The statement is kept and followed by the flag update, for example SET
 			// flag = TRUE after OPEN or FALSE after CLOSE.
-			if (TryGetPlainOpenOrCloseFlag(((ReplaceState)ctx).OriginalNode as OraStat, ctx, out var plainFlag, out var plainIsOpen))
+			if (TryGetPlainOpenOrCloseFlag(ctx.OriginalNode as OraStat, ctx, out var plainFlag, out var plainIsOpen))
 			{
 				return new SqlStat[]
 				{
@@ -101,14 +101,14 @@ namespace Miberia.Snow.OraToSnow {
 				};
 			}
 			if (ctx.IsSnowScriptTarget()
-				&& ((ReplaceState)ctx).OriginalNode is OraStat proactiveReusedOpen
+				&& ctx.OriginalNode is OraStat proactiveReusedOpen
 				&& OraDecorations.GetReusedRefCursorMergedOpen(proactiveReusedOpen, ctx.ItemInstance) is string proactiveMergedCursor
 				&& !OraDecorations.IsRefCursorTableReturn(proactiveReusedOpen, ctx.ItemInstance))
 			{
 				return CreateMergedOpenStatements(node, proactiveReusedOpen, proactiveMergedCursor, ctx);
 			}
 			if (ctx.IsSnowScriptTarget()
-				&& ((ReplaceState)ctx).OriginalNode is OraStat capturedOpen
+				&& ctx.OriginalNode is OraStat capturedOpen
 				&& IsCapturedProcedureCallSite(capturedOpen, ctx)
 				&& OraDecorations.GetRefCursorCallCaptureOpen(capturedOpen, ctx.ItemInstance) is string capturedResultset)
 			{
@@ -130,7 +130,7 @@ namespace Miberia.Snow.OraToSnow {
 					// preservation is turned off to keep comments from being copied onto every
 					// generated statement.
 					localCtx.SuppressCommentPreservation = true;
-					bool noDataFound = ((ReplaceState)ctx).OriginalNode is OraStat noDataFoundStatement
+					bool noDataFound = ctx.OriginalNode is OraStat noDataFoundStatement
 						&& OraDecorations.GetNoDataFoundRowCheck(noDataFoundStatement, ctx.ItemInstance);
 					return OraExecuteImmediateSelectIntoExpand.CreateStatements(
 						sqlExecuteBodyExpr.Expr,
@@ -145,7 +145,7 @@ namespace Miberia.Snow.OraToSnow {
 			// When no LET expansion is needed, the statement is kept as is and only the open-flag
 			// update is appended.
 			if (!(node.Stat is OraPlOpenForStatement openForStatement) ||
-				!OraCursorIsOpenOpenForGate.UsesLetExpansion(openForStatement, ((SearchState)ctx).Parent is OraLabeledStat, ctx.SymbolResolver))
+				!OraCursorIsOpenOpenForGate.UsesLetExpansion(openForStatement, ctx.Parent is OraLabeledStat, ctx.SymbolResolver))
 			{
 				var statements = new List<SqlStat> { Sf.Stat(node.Stat, true) };
 				AppendOpenForIsOpenFlagSet(ctx, statements);
@@ -247,7 +247,7 @@ namespace Miberia.Snow.OraToSnow {
 		{
 			// The flag is read from the original OPEN FOR because the decoration lives on the
 			// pre-rewrite node. It is only ever set to TRUE here, because this path handles opens.
-			if (((ReplaceState)ctx).OriginalNode is OraStat { Stat: OraPlOpenForStatement origOpenFor } &&
+			if (ctx.OriginalNode is OraStat { Stat: OraPlOpenForStatement origOpenFor } &&
 				OraDecorations.GetCursorIsOpenFlag(origOpenFor, ctx.ItemInstance) is string flag)
 			{
 				newStatements.Add(OraCursorIsOpenEmitHelper.BuildSetStatement(flag, true));
@@ -340,7 +340,7 @@ namespace Miberia.Snow.OraToSnow {
 		{
 			bool forValueOverride = false;
 			string reusedMergedCursor = null;
-			if (((ReplaceState)ctx).OriginalNode is OraStat { Stat: OraPlOpenForStatement ownOpenFor })
+			if (ctx.OriginalNode is OraStat { Stat: OraPlOpenForStatement ownOpenFor })
 			{
 				forValueOverride = OraDecorations.IsReusedRefCursorBranchOpen(ownOpenFor, ctx.ItemInstance)
 					|| OraDecorations.IsRefCursorTableReturn(ownOpenFor, ctx.ItemInstance);

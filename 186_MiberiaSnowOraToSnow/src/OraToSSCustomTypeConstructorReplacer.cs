@@ -248,7 +248,7 @@ namespace Miberia.Snow.OraToSnow
             var parent = ctx.Parent as SqlFunctionExpr;
             // True when this node is the callee of an enclosing call, such as coll(i)(j). That
             // shape is never treated as a field or attribute read.
-            bool parentIsCall = parent != null && (object)parent.Name == node;
+            bool parentIsCall = parent != null && parent.Name == node;
             var hostName = OraCollectionHelper.UnwrapHostName(node.Name);
 
             // record(i).field member access on a record collection.
@@ -296,7 +296,7 @@ namespace Miberia.Snow.OraToSnow
                 // in its aggregate form.
                 if (indexExpr is SqlMemberAccessExpr methodAccess
                     && OraCollectionSizeMethodUtils.IsCollectionSizeMethodName(
-                        ((SqlName)methodAccess.Member).GetName(NameFormat.SIMPLE_NAME))
+                        methodAccess.Member.GetName(NameFormat.SIMPLE_NAME))
                     && OraCollectionSizeMethodUtils.TryTranslateDenseCollectionMethod(
                         methodAccess, ctx, EwiProcessor, guardEmpty: true,
                         out var methodAsAggregate))

@@ -37,7 +37,7 @@ public class OraToSSDefaultForAllUpdateReplacer(
         );
 
         var newUpdateFromOption = Sql.UpdateFromOption(
-            Sql.FromClause(true, (Sequence<SqlFromElement, SqlComma>)newTableRefernces)
+            Sql.FromClause(true, newTableRefernces)
         );
 
         var newUpdateOptions = new SequenceBuilder<SqlUpdateOption>(node.UpdateOptions);

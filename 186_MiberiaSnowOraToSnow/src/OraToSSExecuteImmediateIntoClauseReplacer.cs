@@ -21,15 +21,15 @@ public class OraToSSExecuteImmediateIntoClauseReplacer : BaseCommentOutEwiReplac
     protected override bool IsApplicable(SqlInto node, OraToSnowContext context)
     {
         // INTO clauses anywhere else belong to other statements and are left alone.
-        if (((SearchState)context).Parent is not OraPlDynamicReturningClause
-            && ((SearchState)context).Parent is not SqlExecuteBodyInto)
+        if (context.Parent is not OraPlDynamicReturningClause
+            && context.Parent is not SqlExecuteBodyInto)
         {
             return false;
         }
 
-        if (((SearchState)context).Parent is SqlExecuteBodyInto)
+        if (context.Parent is SqlExecuteBodyInto)
         {
-            var matchedExecute = ((SearchState)context).GetParents().FirstOrDefault(
+            var matchedExecute = context.GetParents().FirstOrDefault(
                 context,
                 static (_, parent) => parent is SqlExecute) as SqlExecute;
             // A provable select-into is rewritten as a cursor fetch elsewhere, so commenting it

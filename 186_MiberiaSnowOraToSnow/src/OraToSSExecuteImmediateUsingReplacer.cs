@@ -132,7 +132,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // Each item is copied without its mode keywords, so the emitted USING list holds
                 // plain names only.
-                targets.Add((ISqlUsingItem)item.Copy(false, false, argument: item.Argument, trackerTokenSource: ctx));
+                targets.Add(item.Copy(false, false, argument: item.Argument, trackerTokenSource: ctx));
             }
 
             return CreateExecute(execute, body, sql, targets, ctx);
@@ -150,7 +150,7 @@ namespace Miberia.Snow.OraToSnow
             foreach (var position in assignment.InputPositions)
             {
                 var item = items[position];
-                innerUsingItems.Add((ISqlUsingItem)item.Copy(false, false, argument: item.Argument, trackerTokenSource: ctx));
+                innerUsingItems.Add(item.Copy(false, false, argument: item.Argument, trackerTokenSource: ctx));
             }
 
             SqlExecuteBodyUsing? innerUsing = null;
@@ -245,7 +245,7 @@ namespace Miberia.Snow.OraToSnow
                 return false;
             }
 
-            bindPositions = ((ICompound)executeBody.Expr).GetDynamicSqlBindPositions(ctx.ItemInstance);
+            bindPositions = executeBody.Expr.GetDynamicSqlBindPositions(ctx.ItemInstance);
             var printed = CommonUtils.PrettyPrint(analyzedBranch, ctx.CurrentFileLocator);
             // A printed branch that still holds a bare marker cannot be turned into literal SQL
             // text, so the whole lowering is abandoned.

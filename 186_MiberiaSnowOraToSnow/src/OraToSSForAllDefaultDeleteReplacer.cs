@@ -45,7 +45,7 @@ public class OraToSSForAllDefaultDeleteReplacer
         var tableIndexGenerator = ForAllSelectBuilder.GetTableIndexGenerator(ctx);
         var derivedTable = Sql.SubQuery(tableIndexGenerator);
         var deleteUsing = Sql.Using(true, Sequence.Create<ISqlUsingItem, SqlComma>(Sql.UsingItem(derivedTable)), true);
-        var dele = Sf.Delete((SqlFromClause)node.FromClause, deleteUsing, (SqlWhereClause)((SqlDelete)node).Where);
+        var dele = Sf.Delete((SqlFromClause)node.FromClause, deleteUsing, (SqlWhereClause)node.Where);
         // Clearing the target after use keeps it from leaking into a later DELETE that does not
         // set one.
         ctx.DeleteTargetTable = null;

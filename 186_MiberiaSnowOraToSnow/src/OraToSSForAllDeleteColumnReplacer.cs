@@ -25,7 +25,7 @@ namespace Miberia.Snow.OraToSnow
             var targetName = nameProvider.GetNewName(ctx.DeleteTargetTable!, false);
             return Sql.MemberAccessExpr(
                 Sql.SingleNameExpr(targetName.GetName(NameFormat.SimpleNameCaseInSensitive)),
-                Sql.SimpleName(((SqlExprName)node).GetName(NameFormat.SimpleNameCaseInSensitive)));
+                Sql.SimpleName(node.GetName(NameFormat.SimpleNameCaseInSensitive)));
         }
     }
 }

@@ -91,7 +91,7 @@ public class OraToSSForAllInsertReplacer : OraToSSMultiReplaceAstDelegate<OraSta
                 try
                 {
                     cursorQueryExpr = DynamicSqlBlockAssembler
-                        .From(CommonUtils.PrettyPrint(blockNode, ctx.CurrentFileLocator, true, false, ctx.ItemInstance as Zenletia.Common.AST.IDecorated), null, null)
+                        .From(CommonUtils.PrettyPrint(blockNode, ctx.CurrentFileLocator, true, false, ctx.ItemInstance), null, null)
                         .ComputeOriginalArg();
                 }
                 catch (NullReferenceException)

@@ -85,7 +85,7 @@ namespace Miberia.Snow.OraToSnow
             var helperCall = ctx.UdfManager?.GetUdpInvocation(
                 HelperName,
                 Sql.ArgumentList(arguments.Build()),
-                context: (IUdfProcessorContext)ctx);
+                context: ctx);
 
             // Wrapped as a subquery so the helper call can stand as the right side of the
             // assignment.

@@ -254,7 +254,7 @@ public class OraToSSForAllReplacer(
 	/// </summary>
 	private static OraPlForAllStatement GetBoundsForAll(OraPlForAllStatement forAll, OraToSnowContext context)
 	{
-		return (((ScaiState)context).OriginalNode as OraStat)?.Stat as OraPlForAllStatement ?? forAll;
+		return (context.OriginalNode as OraStat)?.Stat as OraPlForAllStatement ?? forAll;
 	}
 
 	/// <summary>

@@ -40,7 +40,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // Assumes Member is an SqlName; the qualifier is dropped and only the member
                 // identifier is kept.
-                var simpleName = Sql.SingleNameExpr((SqlIdent)((SqlName)node.Member).GetName(NameFormat.Identifier));
+                var simpleName = Sql.SingleNameExpr((SqlIdent)node.Member.GetName(NameFormat.Identifier));
                 // As an assignment target the name stays plain; elsewhere it is read as a bind
                 // parameter.
                 if (ctx.Parent is Miberia.Ora.Sql.Ast.OraPlExpressionTarget)

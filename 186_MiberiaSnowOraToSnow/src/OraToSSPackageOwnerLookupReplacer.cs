@@ -365,7 +365,7 @@ namespace Miberia.Snow.OraToSnow
 
         private static bool IsWholeStatement(SqlSelect node, OraToSnowContext ctx)
         {
-            return ctx.Parent is ISqlStatementWithTermination termination && (object)termination.GetStatement() == node;
+            return ctx.Parent is ISqlStatementWithTermination termination && termination.GetStatement() == node;
         }
 
         private static bool TryGetEnclosingPackage(MatchContext ctx, out string packageName, out string packageSchema)

@@ -134,7 +134,7 @@ namespace Miberia.Snow.OraToSnow
 
             // Reads from package-typed slots are wrapped so the declared type's domain is enforced
             // on the value.
-            if (((ReplaceState)ctx).OriginalNode is ICompound original)
+            if (ctx.OriginalNode is ICompound original)
             {
                 built = OraPackageTypeDomainEnforcer.TypedSlotRead(built, original, ctx.ItemInstance);
             }
@@ -146,7 +146,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Only a field read directly off a function-call owner can come from a bulk-collect
             // target.
-            if (((ReplaceState)ctx).OriginalNode is not SqlMemberAccessExpr { Owner: SqlFunctionExpr call })
+            if (ctx.OriginalNode is not SqlMemberAccessExpr { Owner: SqlFunctionExpr call })
             {
                 return false;
             }

@@ -110,7 +110,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         private static bool IsRowTypeRecord(SqlTypeAttribute dataType) =>
             dataType is OraPlTypeAttributeAccess typeAttributeRef &&
-            (int)((OraKeyword)typeAttributeRef.Keyword).Kind == RowTypeKeywordKind;
+            (int)typeAttributeRef.Keyword.Kind == RowTypeKeywordKind;
 
         private void AddNorvevexIfRowTypeIsRecord(OraPlVariableDeclaration node, ISqlDeclarationItem result, OraToSnowContext ctx)
         {

@@ -74,7 +74,7 @@ namespace Miberia.Snow.OraToSnow
 
             // The lookup succeeds only when the name resolves to a REF CURSOR type symbol, not
             // just to any type.
-            return ((AnsiTypeSolver)OraTypeSolver.Instance)
+            return OraTypeSolver.Instance
                 .IsType(typeName.GetName(), (k) => ctx.SymbolResolver.GetSymbol(k), out _, typeof(IOraRefCursorTypeSymbol));
         }
     }

@@ -153,7 +153,7 @@ public partial class OraToSSSelectBulkCollectReplacer(
             // Swap the BULK COLLECT INTO clause for the plain SQL INTO built
             // above. Every other clause is emitted unchanged.
             var emittedClause = clause is OraPlBulkCollectIntoClause
-                ? (SqlSelectBodyClause)plainInto
+                ? plainInto
                 : clause;
             bodyClauses.Add(emittedClause);
         }
@@ -167,8 +167,8 @@ public partial class OraToSSSelectBulkCollectReplacer(
         var result = Sql.Select(
             body,
             null,
-            ((SqlSetQuery)node).ResultOffset.HasValue ? ((SqlSetQuery)node).ResultOffset.Value : null,
-            ((SqlSetQuery)node).FetchFirstClause.HasValue ? ((SqlSetQuery)node).FetchFirstClause.Value : null);
+            node.ResultOffset.HasValue ? node.ResultOffset.Value : null,
+            node.FetchFirstClause.HasValue ? node.FetchFirstClause.Value : null);
         ctx.CurrentItem.SourceBuilder.CopyDecorations(result, node);
         // A scalar ARRAY_AGG may coerce values as it aggregates them, so it is always flagged. The
         // record object path takes this flag only when the next check fails.
@@ -1422,7 +1422,7 @@ public partial class OraToSSSelectBulkCollectReplacer(
     {
         var derivedTable = Sql.SubQuery(select, true, true);
         var alias = Sql.AsCorrelationName(
-            false, (SqlName)Sql.SimpleName((SqlIdent)aliasName));
+            false, Sql.SimpleName((SqlIdent)aliasName));
         var tableFactor = Sql.DerivedTableFactor(
             derivedTable,
             TableFactorOptionEmitter.CreateSequence(alias));
@@ -1535,7 +1535,7 @@ public partial class OraToSSSelectBulkCollectReplacer(
                         Sql.WindowSpecification(null, null, windowOrder, null))),
             });
         return Sql.ExprAlias(rowNumber, Sql.AsClause(
-            (SqlName)Sql.SimpleName((SqlIdent)RowNumberAlias), true));
+            Sql.SimpleName((SqlIdent)RowNumberAlias), true));
     }
 
     private static SqlOrderBy BuildOrderByName(string name)
@@ -1605,7 +1605,7 @@ public partial class OraToSSSelectBulkCollectReplacer(
 
     private static SqlExpr BuildAliasedProjection(SqlExpr projection, string alias)
     {
-        return Sql.ExprAlias(GetProjectionValue(projection), Sql.AsClause((SqlName)Sql.SimpleName((SqlIdent)alias), true));
+        return Sql.ExprAlias(GetProjectionValue(projection), Sql.AsClause(Sql.SimpleName((SqlIdent)alias), true));
     }
 
     private static bool TryBuildHostBoundIntoTargets(

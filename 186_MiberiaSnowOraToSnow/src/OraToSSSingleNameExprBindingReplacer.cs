@@ -48,7 +48,7 @@ namespace Miberia.Snow.OraToSnow
                     SqlFunctionExpr functionExpr = context.Parent as SqlFunctionExpr;
                     // Inside INSERT VALUES with aggregate targets every name applies, except the
                     // name of the enclosing function call itself.
-                    if (functionExpr == null || (object)functionExpr.Name != node) return true;
+                    if (functionExpr == null || functionExpr.Name != node) return true;
                 }
             }
 
@@ -82,7 +82,7 @@ namespace Miberia.Snow.OraToSnow
                 return stripped;
             }
 
-            var name = (SqlIdent)((SqlExprName)node).GetName(NameFormat.Identifier);
+            var name = (SqlIdent)node.GetName(NameFormat.Identifier);
 
             // Package constants take the converted procedural identifier rather than the raw name.
             if (OraConstantsAndVariablesUtils.IsPackageConstant(node, ctx.SymbolResolver, ctx.CurrentPackageName, ctx.ProcedureOrFunctionName))
@@ -106,14 +106,14 @@ namespace Miberia.Snow.OraToSnow
         {
             return context.UsePackageOwnerLookupInOutInput
                 && !string.IsNullOrEmpty(context.PackageOwnerLookupInOutParameterName)
-                && string.Equals(((SqlExprName)node).GetName(NameFormat.Identifier), context.PackageOwnerLookupInOutParameterName, StringComparison.OrdinalIgnoreCase);
+                && string.Equals(node.GetName(NameFormat.Identifier), context.PackageOwnerLookupInOutParameterName, StringComparison.OrdinalIgnoreCase);
         }
 
         private static void BuildParameter(SqlSingleNameExpr node, OraToSnowContext ctx, SqlIdent name)
         {
             // Matching is by exact string, so names differing only in case are treated as
             // different parameters.
-            var param = ctx.ParameterSymbols.Find(param => (string)param.Name == (string)name);
+            var param = ctx.ParameterSymbols.Find(param => param.Name == (string)name);
 
             if (param == null)
             {
@@ -179,7 +179,7 @@ namespace Miberia.Snow.OraToSnow
 
         private bool IsQuotedVariable(SqlSingleNameExpr node)
         {
-            var name = ((SqlExprName)node).GetName(NameFormat.Identifier);
+            var name = node.GetName(NameFormat.Identifier);
 
             // A quoted name such as "\"X\"" is never bound.
             return name.StartsWith("\"") && name.EndsWith("\"");
@@ -213,8 +213,8 @@ namespace Miberia.Snow.OraToSnow
 
         private bool IsLocalVariableParameter(SqlSingleNameExpr node, OraToSnowContext context)
         {
-            var key = SqlSymbolKeyFactory.Instance.CreateKey(((SqlExprName)node).GetName(NameFormat.Identifier));
-            var symbol = ((MSymbolResolver)context.SymbolResolver).GetSymbol(key);
+            var key = SqlSymbolKeyFactory.Instance.CreateKey(node.GetName(NameFormat.Identifier));
+            var symbol = context.SymbolResolver.GetSymbol(key);
 
             // In an INSERT row value a column of the same name would hide the variable, so the
             // scopes are searched again skipping columns.
@@ -249,7 +249,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Scopes are searched in ScopeStack order and the first non-column symbol wins; null
             // when every match is a column.
-            foreach (var actual in ((MSymbolResolver)context.SymbolResolver).ScopeStack)
+            foreach (var actual in context.SymbolResolver.ScopeStack)
             {
                 var symbol = actual.Item1.GetSymbol(key);
                 if (symbol != null && !(symbol is IColumnSymbol))

@@ -68,7 +68,7 @@ namespace Miberia.Snow.OraToSnow
             EwiProcessor.AddEwiDecoration(forStatement, ctx, IssueName.RemoveForCursorLoop);
 
             // Nested cursors get an extra warning on the same loop statement.
-            if (Miberia.Snow.Common.Decorations.GetNestedCursor((ISqlCompound)GetCursorForLoopStatement(node), ctx.ItemInstance))
+            if (Miberia.Snow.Common.Decorations.GetNestedCursor(GetCursorForLoopStatement(node), ctx.ItemInstance))
             {
                 EwiProcessor.AddEwiDecoration(forStatement, ctx, IssueName.NestedCursorFixTemporaryFor);
             }

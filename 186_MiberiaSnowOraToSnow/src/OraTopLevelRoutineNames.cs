@@ -19,7 +19,7 @@ public static class OraTopLevelRoutineNames
     /// </summary>
     public static HashSet<string>? TryRead(IAnsiSymbolResolver? resolver)
     {
-        var scopeStack = resolver is not null ? ((ISymbolResolver)resolver).ScopeStack : null;
+        var scopeStack = resolver is not null ? resolver.ScopeStack : null;
         IScope? root;
         if (scopeStack is { Count: > 0 })
         {

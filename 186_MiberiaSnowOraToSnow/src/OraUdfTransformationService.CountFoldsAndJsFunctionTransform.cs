@@ -166,7 +166,7 @@ public partial class OraUdfTransformationService
     private static bool CallsUserDefinedFunction(SqlSelect query, OraPreprocessContext ctx)
     {
         return query.DescendentCompounds().OfType<SqlFunctionExpr>().Any(call =>
-            ((AnsiTypeSolver)OraTypeSolver.Instance).IsUserDefinedFunction(
+            OraTypeSolver.Instance.IsUserDefinedFunction(
                 call, key => ctx.SymbolResolver.GetSymbol(key), out _));
     }
 

@@ -186,7 +186,7 @@ namespace Miberia.Snow.OraToSnow
         /// query.
         /// </summary>
         private static bool ReadsRowNum(SqlSelect select) =>
-            ((Compound)select).DescendentCompounds().OfType<OraRowNumExpr>().Any();
+            select.DescendentCompounds().OfType<OraRowNumExpr>().Any();
  
         /// <summary>
         /// This fails without a symbol resolver or without any FROM element. The column set is the
@@ -206,7 +206,7 @@ namespace Miberia.Snow.OraToSnow
 
             // FROM elements of nested queries are included, so every source anywhere in the query
             // must be a known single table.
-            var sources = ((Compound)select).DescendentCompounds()
+            var sources = select.DescendentCompounds()
                 .OfType<SqlFromElement>()
                 .ToList();
 
@@ -287,7 +287,7 @@ namespace Miberia.Snow.OraToSnow
             // are not reads.
             var notReads = CollectNamePositionsThatAreNotReads(select);
 
-            foreach (var name in ((Compound)select).DescendentCompounds().OfType<ISqlName>())
+            foreach (var name in select.DescendentCompounds().OfType<ISqlName>())
             {
                 if (notReads.Contains(name))
                     continue;
@@ -329,7 +329,7 @@ namespace Miberia.Snow.OraToSnow
 
             if (select.SelectBody.FromClause is { } from)
             {
-                foreach (var table in ((Compound)from).DescendentCompounds().OfType<ISqlSingleTableReference>())
+                foreach (var table in from.DescendentCompounds().OfType<ISqlSingleTableReference>())
                 {
                     Collect(table.GetBaseTableName());
                     Collect(table.GetTableAlias());
@@ -339,7 +339,7 @@ namespace Miberia.Snow.OraToSnow
             // INTO targets are written by the query, not read.
             Collect(select.SelectBody.IntoClause);
 
-            foreach (var compound in ((Compound)select).DescendentCompounds())
+            foreach (var compound in select.DescendentCompounds())
             {
                 switch (compound)
                 {
@@ -349,7 +349,7 @@ namespace Miberia.Snow.OraToSnow
                     // For a compound name, the inner names are excluded but the outer name itself
                     // is still checked as a read.
                     case SqlExprName name when HasNestedName(name):
-                        foreach (var part in ((Compound)name).DescendentCompounds())
+                        foreach (var part in name.DescendentCompounds())
                         {
                             if (!ReferenceEquals(part, name))
                                 collected.Add(part);
@@ -368,7 +368,7 @@ namespace Miberia.Snow.OraToSnow
         }
 
         private static bool HasNestedName(SqlExprName name) =>
-            ((Compound)name).DescendentCompounds().Any(part => part is ISqlName && !ReferenceEquals(part, name));
+            name.DescendentCompounds().Any(part => part is ISqlName && !ReferenceEquals(part, name));
  
         /// <summary>
         /// A single statement with no handler, a SELECT without INTO projecting exactly one column,

@@ -198,7 +198,7 @@ public partial class OraUdfTransformationService
         // VARIANT is used when the referenced function is null or carries no type.
         var tempType = referencedFunction?.Type is { } functionType
             ? OraDataTypesConversionUtils.GetOraTypeCast(functionType.Value)
-            : (SqlDataType)Sql.VariantType();
+            : Sql.VariantType();
 
         return Sf.InlineDeclaration(
             declaration: Sql.LocalVariableDeclare(

@@ -32,7 +32,7 @@ namespace Miberia.Snow.OraToSnow
 			{
 				// The match is transformed as a copy so the original node stays intact; the
 				// original is still passed as the source for locations and warnings.
-				IAst countCopy = countSelect.Copy((SqlSelectBody)null, null, null, null, ctx);
+				IAst countCopy = countSelect.Copy(null, null, null, null, ctx);
 				OraToSnowTransformationUtils.ApplyTransformToSnow(ref countCopy, ctx, this.ewiProcessor, ctx.LocationService, countSelect);
 				SqlSelect existenceSelect;
 				if (countCopy is SqlSelect transformedCount && TryBuildCountExistenceSelect(transformedCount, literal, elseLiteral, ctx, out existenceSelect))
@@ -45,7 +45,7 @@ namespace Miberia.Snow.OraToSnow
 			SqlExpr handlerConstant = null;
 			if (lookupNode != null && TryMatchNoDataFoundLookupShape(lookupNode, out var lookupSelect, out handlerConstant))
 			{
-				IAst lookupCopy = lookupSelect.Copy((SqlSelectBody)null, null, null, null, ctx);
+				IAst lookupCopy = lookupSelect.Copy(null, null, null, null, ctx);
 				OraToSnowTransformationUtils.ApplyTransformToSnow(ref lookupCopy, ctx, this.ewiProcessor, ctx.LocationService, lookupSelect);
 				// A lookup whose transformed copy is not a SELECT falls through to the remaining
 				// shapes instead of returning null.
@@ -53,7 +53,7 @@ namespace Miberia.Snow.OraToSnow
 				{
 					bool requiresAggregate = Decorations.GetDecorationLiftedFunctionQueryRequiresAggregateFunction(lookupNode, ctx.ItemInstance);
 					SqlSelect foldedLookup = OraUdfTransformationService.EmitNoDataFoundLookupFold(transformedLookup, OraUdfTransformationService.BuildNoDataFoundSubstitute(node, returnsType, handlerConstant, ctx), requiresAggregate, ctx);
-					((ReplaceContext)ctx).CurrentItem.SourceBuilder.CopyDecorations((ICompound)foldedLookup.SelectBody, (ICompound)lookupSelect.SelectBody, false);
+                    ctx.CurrentItem.SourceBuilder.CopyDecorations(foldedLookup.SelectBody, lookupSelect.SelectBody, false);
 					return FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, foldedLookup, ctx);
 				}
 			}
@@ -86,7 +86,7 @@ namespace Miberia.Snow.OraToSnow
 					// Runs before the decoration copy below, so the markers it removes are not
 					// carried onto the emitted query.
 					RemoveRepeatedMarkers(transformedCursorQuery, ctx.ItemInstance);
-					((ReplaceContext)ctx).CurrentItem.SourceBuilder.CopyDecorations((ICompound)firstRowsSelect.SelectBody, (ICompound)transformedCursorQuery.SelectBody, false);
+                    ctx.CurrentItem.SourceBuilder.CopyDecorations(firstRowsSelect.SelectBody, transformedCursorQuery.SelectBody, false);
 					return FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, firstRowsSelect, ctx);
 				}
 				return null;
@@ -173,11 +173,11 @@ namespace Miberia.Snow.OraToSnow
 			{
 				foreach (SqlSelectBody item2 in liftedBodies)
 				{
-					((ReplaceContext)ctx).CurrentItem.SourceBuilder.CopyDecorations((ICompound)resultSelect.SelectBody, (ICompound)item2, false);
+                    ctx.CurrentItem.SourceBuilder.CopyDecorations(resultSelect.SelectBody, item2, false);
 				}
 				// harvestedRoutineBody is null unless the fallback above took the original body's
 				// query.
-				EmbeddedSqlEwiHarvester.HarvestAndStamp(harvestedRoutineBody, (ICompound)resultSelect.SelectBody, ctx.ItemInstance, false);
+				EmbeddedSqlEwiHarvester.HarvestAndStamp(harvestedRoutineBody, resultSelect.SelectBody, ctx.ItemInstance, false);
 			}
 			if (resultSelect == null)
 			{
@@ -257,7 +257,7 @@ namespace Miberia.Snow.OraToSnow
 			List<SqlExpr> list = new List<SqlExpr>();
 			if (grouped)
 			{
-				SqlExpr item = (SqlExpr)Sql.ExprAlias(projectedColumn, Sql.AsClause(Sql.SimpleName((SqlIdent)text), true, default(Comments)));
+				SqlExpr item = Sql.ExprAlias(projectedColumn, Sql.AsClause(Sql.SimpleName((SqlIdent)text), true, default(Comments)));
 				list.Add(item);
 			}
 			else
@@ -267,17 +267,17 @@ namespace Miberia.Snow.OraToSnow
 			// The INTO clause is left out of the copied clauses, which turns SELECT … INTO into a
 			// plain query.
 			Sequence<SqlSelectBodyClause> sqlSelectBodyClauses = Sql.SelectBodySequence(selectBody.FromClause, selectBody.WhereClause, selectBody.GroupByClause, selectBody.HavingClause, selectBody.WindowsClause, selectBody.OrderByClause, selectBody.HierarchicalClause);
-			SqlSelect innerSelect = Sql.Select(selectBody.Copy((Sequence<ISqlSelectBodyStartOption>)null, (Sequence<SqlExpr, SqlComma>)list, sqlSelectBodyClauses, (ICopyTrackerTokenSource)null), (SqlOrderBy)null, (SqlResultOffsetClause)null, (SqlFetchFirstClause)null, default(Comments));
+			SqlSelect innerSelect = Sql.Select(selectBody.Copy(null, (Sequence<SqlExpr, SqlComma>)list, sqlSelectBodyClauses, null), null, null, null, default(Comments));
 			if (grouped)
 			{
 				SqlExpr functionQuery = OraUdfTransformationService.BuildAggregateCall("MAX", Sql.SingleNameExpr((SqlIdent)text));
-				SqlFromClause fromClause = Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(Sql.DerivedTableFactor(Sql.SubQuery((ISqlQuery)innerSelect, true, true), (Sequence<ISqlTableFactorOption>)null)), default(Comments));
-				return Sql.Select(Sql.SelectBody((Sequence<ISqlSelectBodyStartOption>)null, (Sequence<SqlExpr, SqlComma>)new List<SqlExpr> { OraUdfTransformationService.BuildCoalesceCall(functionQuery, substitute) }, Sequence.Create<SqlSelectBodyClause>(fromClause)), (SqlOrderBy)null, (SqlResultOffsetClause)null, (SqlFetchFirstClause)null, default(Comments));
+				SqlFromClause fromClause = Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(Sql.DerivedTableFactor(Sql.SubQuery(innerSelect, true, true), null)), default(Comments));
+				return Sql.Select(Sql.SelectBody(null, (Sequence<SqlExpr, SqlComma>)new List<SqlExpr> { OraUdfTransformationService.BuildCoalesceCall(functionQuery, substitute) }, Sequence.Create<SqlSelectBodyClause>(fromClause)), null, null, null, default(Comments));
 			}
 			// An ungrouped scalar subquery yields NULL on zero rows, so COALESCE falls back to the
 			// substitute.
-			SqlSubQuery functionQuery2 = Sql.SubQuery((ISqlQuery)innerSelect, true, true);
-			return Sql.Select(Sql.SelectBody((Sequence<ISqlSelectBodyStartOption>)null, (Sequence<SqlExpr, SqlComma>)new List<SqlExpr> { OraUdfTransformationService.BuildCoalesceCall(functionQuery2, substitute) }, (Sequence<SqlSelectBodyClause>)null), (SqlOrderBy)null, (SqlResultOffsetClause)null, (SqlFetchFirstClause)null, default(Comments));
+			SqlSubQuery functionQuery2 = Sql.SubQuery(innerSelect, true, true);
+			return Sql.Select(Sql.SelectBody(null, (Sequence<SqlExpr, SqlComma>)new List<SqlExpr> { OraUdfTransformationService.BuildCoalesceCall(functionQuery2, substitute) }, null), null, null, null, default(Comments));
 		}
 
 		/// <summary>
@@ -300,7 +300,7 @@ namespace Miberia.Snow.OraToSnow
 					return true;
 				}
 			}
-			IAst ast = originalCount.Copy((SqlSelectBody)null, null, null, null, ctx);
+			IAst ast = originalCount.Copy(null, null, null, null, ctx);
 			OraToSnowTransformationUtils.ApplyTransformToSnow(ref ast, ctx, this.ewiProcessor, ctx.LocationService, originalCount);
 			SqlSelect transformedCount = ast as SqlSelect;
 			if (transformedCount == null)

@@ -111,7 +111,7 @@ public partial class OraUdfTransformationService
             null,
             routineBody);
 
-        ((ReplaceContext)ctx).CurrentItem.SourceBuilder.CopyDecorations(
+        ctx.CurrentItem.SourceBuilder.CopyDecorations(
             sqlFunctionNode,
             node,
             true);

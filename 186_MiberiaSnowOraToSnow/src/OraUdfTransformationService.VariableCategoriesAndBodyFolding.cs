@@ -39,7 +39,7 @@ namespace Miberia.Snow.OraToSnow
 
             if (unprojected.Count == 0) return true;
 
-            List<ISqlName> names = ((Compound)projection)
+            List<ISqlName> names = projection
                 .DescendentCompounds(includeSelf: false)
                 .OfType<ISqlName>()
                 .ToList();

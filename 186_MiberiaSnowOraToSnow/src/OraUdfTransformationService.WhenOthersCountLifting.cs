@@ -321,7 +321,7 @@ public partial class OraUdfTransformationService {
         var references = new HashSet<string>(StringComparer.Ordinal);
 
         // Every single-table reference under the select is read, not just those in the top FROM.
-        foreach (var reference in ((Compound)select).DescendentCompounds(false).OfType<ISqlSingleTableReference>()) {
+        foreach (var reference in select.DescendentCompounds(false).OfType<ISqlSingleTableReference>()) {
             if (reference is not SqlTableFactor { Options: var factorOptions } tableFactor ||
                 factorOptions.Any(option => option is not SqlAsCorrelationName) ||
                 ResolveCountQueryTable(reference.GetBaseTableName().GetName(NameFormat.Serialized), owner, ctx.SymbolResolver) is not { } tableSymbol)
@@ -368,7 +368,7 @@ public partial class OraUdfTransformationService {
             return false;
 
         var owner = GetRoutineOwner(node, ctx);
-        foreach (var reference in ((Compound)selectInto).DescendentCompounds(false).OfType<ISqlSingleTableReference>()) {
+        foreach (var reference in selectInto.DescendentCompounds(false).OfType<ISqlSingleTableReference>()) {
             if (ResolveCountQueryTable(reference.GetBaseTableName().GetName(NameFormat.Serialized), owner, ctx.SymbolResolver) is not { } table)
                 return true;
 

@@ -38,7 +38,7 @@ public class OraVariableInCursorDeclarationVisitor : SqlAbstractVariableInCursor
 		ISymbolKey iSymbolKey = SqlSymbolKeyFactory.Instance.CreateKey(ctx.CurrentCursorName);
 		// A missing symbol, or one that is not a cursor declaration, becomes null here and counts
 		// as not a parameter.
-		SqlCursorDeclareSymbol cursorSymbol = ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(iSymbolKey, (ExceptionHandler)null, default(CancellationToken)) as SqlCursorDeclareSymbol;
+		SqlCursorDeclareSymbol cursorSymbol = ctx.SymbolResolver.GetSymbol(iSymbolKey, null, default(CancellationToken)) as SqlCursorDeclareSymbol;
 		if (cursorSymbol == null)
 		{
 			return false;

@@ -17,7 +17,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
             if (expr is null)
                 return false;
             // Types the solver cannot resolve never count as cookie_table.
-            var t = OraTypeSolver.Instance.GetType(expr, key => ctx.SymbolResolver.GetSymbol(key)) as SqlSymbolType;
+            var t = OraTypeSolver.Instance.GetType(expr, key => ctx.SymbolResolver.GetSymbol(key));
             if (t is null)
                 return false;
             // A user-defined type's declared name is preferred over the generic symbol name.

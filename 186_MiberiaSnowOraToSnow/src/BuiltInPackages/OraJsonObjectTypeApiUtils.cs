@@ -220,7 +220,7 @@ public static class OraJsonObjectTypeApiUtils
     /// <summary>A key argument rendered as a quoted identifier name, when it is a string literal.</summary>
     private static SqlSimpleName? KeyName(Sequence<SqlArgumentBase, SqlComma> arguments) =>
         OraJsonVariantEmit.FirstArgExpr(arguments) is SqlLiteralExpr { Literal.Kind: LiteralKind.STRING or LiteralKind.QUOTED_STRING or LiteralKind.NlString } literal
-            ? Sql.SimpleName(Sql.Ident("\"" + KeyText(((Atom)literal.Literal).Text) + "\""))
+            ? Sql.SimpleName(Sql.Ident("\"" + KeyText(literal.Literal.Text) + "\""))
             : null;
 
     /// <summary>The value of a string literal: the text between the quotes or the alternative-quoting delimiters.</summary>

@@ -43,7 +43,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
 			// Only the first constraint sequence and its first DEFAULT constraint are inspected; a
 			// later DEFAULT in another sequence is ignored.
 			var defaultOption = (node.ColumnOptions.FirstOrDefault(e => e is OraColumnConstraintSequence) as OraColumnConstraintSequence)?.ColumnConstraint.FirstOrDefault(dc=> dc.ColumnConstraint is SqlDefaultColumnConstraint);
-			var defaultClause = (defaultOption?.ColumnConstraint as SqlDefaultColumnConstraint)?.DefaultClause as SqlDefaultClause;
+			var defaultClause = (defaultOption?.ColumnConstraint as SqlDefaultColumnConstraint)?.DefaultClause;
 			var isSysDateAsDefault = (defaultClause?.DefaultOption.Value as SqlDefaultOptionExpression)?.ValueExpression is OraSysdateFunction;
 			// If the analyzer cannot build a type, the column counts as non-date and is still
 			// rewritten.

@@ -43,7 +43,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             }
 
             var isMax = IsMaxFunction(node);
-            var kind = ((OraKeyword)keepDenseRank.Keyword).Kind;
+            var kind = keepDenseRank.Keyword.Kind;
             // Only MAX ... KEEP FIRST and MIN ... KEEP LAST are handled; MAX/LAST and MIN/FIRST
             // are left alone.
             var isFirst = kind == Keyword.First && isMax;

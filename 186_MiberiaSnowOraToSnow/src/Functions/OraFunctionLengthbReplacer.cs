@@ -37,7 +37,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             EwiProcessor.AddEwiDecoration(transformed, ctx, IssueName.FunctionDefMayVary, CommentPos.Below);
             // Status is recorded on the original node held in the replace state, not on the new
             // node.
-            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)((ReplaceState)ctx).OriginalNode, ctx.ItemInstance, Miberia.Snow.Assessment.FunctionMigrationStatus.Transformation);
+            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, Miberia.Snow.Assessment.FunctionMigrationStatus.Transformation);
             return transformed;
         }
     }

@@ -116,7 +116,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         {
             // Any first argument not typed as VARCHAR2 is flagged, because the hash result may
             // differ for other types.
-            if (OraTypeSolver.Instance.GetType((SqlExpr)node.ArgumentList.Arguments[0], key => ctx.SymbolResolver.GetSymbol(key)) != SqlType.Varchar2)
+            if (OraTypeSolver.Instance.GetType(node.ArgumentList.Arguments[0], key => ctx.SymbolResolver.GetSymbol(key)) != SqlType.Varchar2)
             {
                 ctx.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedArgumentsForHash);
             }

@@ -251,13 +251,13 @@ namespace Miberia.Snow.OraToSnow.Functions
         {
             // Without a symbol resolver or the original call the type is unknown, and the value is
             // treated as not date-time.
-            if (ctx.SymbolResolver == null || ((ReplaceState)ctx).OriginalNode is not SqlFunctionExpr originalFunction)
+            if (ctx.SymbolResolver == null || ctx.OriginalNode is not SqlFunctionExpr originalFunction)
             {
                 return false;
             }
 
             var expression = FunctionArgumentUtils.GetExpression(originalFunction.ArgumentList.Arguments[0]);
-            var type = ((AnsiTypeSolver)OraTypeSolver.Instance).GetType(expression, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key))?.Value;
+            var type = OraTypeSolver.Instance.GetType(expression, key => ctx.SymbolResolver.GetSymbol(key))?.Value;
             return type == SqlType.Date ||
                 type == SqlType.Timestamp ||
                 type == SqlType.Timestamptz;

@@ -437,7 +437,7 @@ public static class OraToNcharFunctionReplacer
 
         return OraTypeSolver.Instance.GetType(
             value,
-            key => ctx.SymbolResolver.GetSymbol((ISymbolKey)key));
+            key => ctx.SymbolResolver.GetSymbol(key));
     }
 
     private static bool IsCharacterType(SqlSymbolType type) => type?.Value switch

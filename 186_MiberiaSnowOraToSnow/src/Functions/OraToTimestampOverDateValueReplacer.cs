@@ -23,7 +23,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         /// </summary>
         public override PriorityLevel SCPriority => PriorityLevel.High;
 
-        protected override object SelectionKey => (object) "TO_TIMESTAMP";
+        protected override object SelectionKey => "TO_TIMESTAMP";
 
         protected override bool IsApplicable( SqlFunctionExpr node, OraToSnowContext context )
         {

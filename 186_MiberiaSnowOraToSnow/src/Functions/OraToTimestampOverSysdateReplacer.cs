@@ -23,7 +23,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         /// Shares its selection key with the other TO_TIMESTAMP rewrites; priority alone decides
         /// which one applies.
         /// </summary>
-        protected override object SelectionKey => (object) "TO_TIMESTAMP";
+        protected override object SelectionKey => "TO_TIMESTAMP";
 
         protected override bool IsApplicable( SqlFunctionExpr node, OraToSnowContext context )
         {

@@ -41,7 +41,7 @@ public static class OraTrimNullIfHelper
     /// are looked up through the given resolver.
     /// </summary>
     public static bool IsRawType(this SqlExpr expression, IAnsiSymbolResolver symbolResolver)
-        => ((AnsiTypeSolver)OraTypeSolver.Instance).GetType(expression, key => symbolResolver.GetSymbol(key, null, default), null, false) == (SqlType)Miberia.Ora.Sql.Ast.OraType.Raw;
+        => OraTypeSolver.Instance.GetType(expression, key => symbolResolver.GetSymbol(key, null, default), null, false) == (SqlType)Miberia.Ora.Sql.Ast.OraType.Raw;
 
     private static SqlFunctionExpr WrapWithHexConversion(SqlExpr expression, string functionName)
     {

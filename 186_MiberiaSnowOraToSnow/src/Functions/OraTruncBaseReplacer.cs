@@ -74,7 +74,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             var allArgsAreNumeric = false;
             foreach (var arg in node.ArgumentList.Arguments)
             {
-                allArgsAreNumeric |= SymbolTypeHelper.IsNumericType(OraTypeSolver.Instance.GetType((SqlExpr)arg, key => context.SymbolResolver.GetSymbol(key)));
+                allArgsAreNumeric |= SymbolTypeHelper.IsNumericType(OraTypeSolver.Instance.GetType(arg, key => context.SymbolResolver.GetSymbol(key)));
             }
             return !allArgsAreNumeric;
         }
@@ -104,7 +104,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         protected SqlFunctionExpr HandleSingleParameterCase(SqlFunctionExpr node, OraToSnowContext ctx)
         {
             var originalArgument = FunctionArgumentUtils.GetArgumentAt((SqlFunctionExpr)ctx.OriginalNode, 0);
-            var type = OraTypeSolver.Instance.GetType((SqlExpr)originalArgument, key => ctx.SymbolResolver.GetSymbol(key))
+            var type = OraTypeSolver.Instance.GetType(originalArgument, key => ctx.SymbolResolver.GetSymbol(key))
                 ?? ResolveEtlVariablePlaceholderExpressionType(originalArgument?.GetExpression(), ctx);
             if (!SymbolTypeHelper.IsDateType(type))
             {

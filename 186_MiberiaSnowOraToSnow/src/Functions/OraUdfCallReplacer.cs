@@ -165,7 +165,7 @@ public class OraUdfCallReplacer : OraSingleReplaceAstDelegate<SourceContext, Tar
         // own to resolve from.
         if (OraProcedureCallCaptureHelper.IsCapturablePosition(sourceName, ctx))
         {
-            ScalarFunction? sourceFunction = ctx.SymbolResolver.GetSymbol<ScalarFunction>((ISqlName)sourceName, true);
+            ScalarFunction? sourceFunction = ctx.SymbolResolver.GetSymbol<ScalarFunction>(sourceName, true);
             return TransformStatementCall(ctx, call, call.ArgumentList, sourceName, sourceFunction);
         }
 

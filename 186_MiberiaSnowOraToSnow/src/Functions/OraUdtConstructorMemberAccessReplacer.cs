@@ -80,7 +80,7 @@ public class OraUdtConstructorMemberAccessReplacer : OraSingleReplaceAstDelegate
             return node;
         }
 
-        SqlName memberRaw = (SqlName)node.Member;
+        SqlName memberRaw = node.Member;
         string member = OraRecordsUtils.GetStructuredObjectFieldKey(memberRaw.GetName(NameFormat.CaseInsensitive));
         // Case-insensitive lookup: Oracle identifiers are case-insensitive.
         int index = fieldKeys.FindIndex(field => string.Equals(field, member, System.StringComparison.OrdinalIgnoreCase));

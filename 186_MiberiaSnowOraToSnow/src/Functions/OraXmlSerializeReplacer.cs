@@ -27,7 +27,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             // and only flagged.
             if (node.ValueExpr == null)
             {
-                EwiProcessor.AddEwiDecoration((ICompound)node, ctx, Snow.Issues.IssueName.ExpressionNotSuported, CommentPos.Above, FunctionName);
+                EwiProcessor.AddEwiDecoration(node, ctx, Snow.Issues.IssueName.ExpressionNotSuported, CommentPos.Above, FunctionName);
                 return node;
             }
 
@@ -35,7 +35,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             // with the source.
             var transformedExpression = node.Copy(null, null, null, null, ctx).ValueExpr;
             var replacement = OraXmlFunctionCallBuilder.Call("TO_VARCHAR", [transformedExpression]);
-            EwiProcessor.AddEwiDecoration((ICompound)replacement, ctx, Snow.Issues.IssueName.CollectionNotTransformed);
+            EwiProcessor.AddEwiDecoration(replacement, ctx, Snow.Issues.IssueName.CollectionNotTransformed);
             return replacement;
         }
     }

@@ -38,7 +38,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, OraToSnowContext ctx)
         {
             // The node is returned unchanged and only flagged as unsupported.
-            EwiProcessor.AddEwiDecoration((ICompound)node, ctx, Snow.Issues.IssueName.ExpressionNotSuported, CommentPos.Above, FunctionName);
+            EwiProcessor.AddEwiDecoration(node, ctx, Snow.Issues.IssueName.ExpressionNotSuported, CommentPos.Above, FunctionName);
             return node;
         }
     }

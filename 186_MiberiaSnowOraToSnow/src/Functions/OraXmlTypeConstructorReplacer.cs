@@ -41,7 +41,7 @@ namespace Miberia.Snow.OraToSnow.Functions
            // this point because of IsApplicable.
            var replacement = OraXmlFunctionCallBuilder.Call("PARSE_XML", node.ArgumentList.Copy(null, ctx));
             // Flagged because PARSE_XML does not reproduce every XMLTYPE constructor behavior.
-            EwiProcessor.AddEwiDecoration((ICompound)replacement, ctx, Snow.Issues.IssueName.ConstructorTransformationNotSupported);
+            EwiProcessor.AddEwiDecoration(replacement, ctx, Snow.Issues.IssueName.ConstructorTransformationNotSupported);
             return replacement;
         }
     }

@@ -34,7 +34,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, OraToSnowContext ctx)
         {
             // The node is kept as written and flagged for manual conversion.
-            EwiProcessor.AddEwiDecoration((ICompound)node, ctx, Snow.Issues.IssueName.ExpressionNotSuported, CommentPos.Above, MethodName);
+            EwiProcessor.AddEwiDecoration(node, ctx, Snow.Issues.IssueName.ExpressionNotSuported, CommentPos.Above, MethodName);
             return node;
         }
     }

@@ -35,7 +35,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             // After the rewrite the call no longer refers to the name, so its missing-object entry
             // would report a false dependency.
             RemoveFalseMissingDependency(node, ctx);
-            EwiProcessor.AddEwiDecoration((ICompound)replacement, ctx, Snow.Issues.IssueName.ConstructorTransformationNotSupported);
+            EwiProcessor.AddEwiDecoration(replacement, ctx, Snow.Issues.IssueName.ConstructorTransformationNotSupported);
             return replacement;
         }
 

@@ -52,7 +52,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             // Upper-cased so the warning shows the method name the same way whatever case the
             // source used.
             memberName = memberName.ToUpperInvariant();
-            EwiProcessor.AddEwiDecoration((ICompound)node, ctx, Snow.Issues.IssueName.ExpressionNotSuported, CommentPos.Above, memberName);
+            EwiProcessor.AddEwiDecoration(node, ctx, Snow.Issues.IssueName.ExpressionNotSuported, CommentPos.Above, memberName);
             return node;
         }
     }

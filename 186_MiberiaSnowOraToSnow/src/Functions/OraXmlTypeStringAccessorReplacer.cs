@@ -34,7 +34,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             var replacement = OraXmlFunctionCallBuilder.Call("TO_VARCHAR", [OraXmlTypeTransformationUtils.CopyReceiver(node, ctx)]);
             // Flagged because the text form of the converted value may differ from the source
             // output.
-            EwiProcessor.AddEwiDecoration((ICompound)replacement, ctx, Snow.Issues.IssueName.CollectionNotTransformed);
+            EwiProcessor.AddEwiDecoration(replacement, ctx, Snow.Issues.IssueName.CollectionNotTransformed);
             return replacement;
         }
     }

@@ -264,7 +264,7 @@ public class OraAdditionOrSubtractionWithNumToIntervalReplacer:OraSingleReplaceA
                 // This marks the NUMTO*INTERVAL call so that it is not transformed separately. Its
                 // arguments are consumed here directly as DATEADD arguments. Note that this side
                 // effect happens while IsApplicable is being evaluated.
-                Decorations.SetDecorationShouldTransformFunction((Zenletia.Common.AST.ICompound)secondOp, context.ItemInstance, false);
+                Decorations.SetDecorationShouldTransformFunction(secondOp, context.ItemInstance, false);
                 return true;
             }
             
@@ -307,7 +307,7 @@ public class OraAdditionOrSubtractionWithNumToIntervalReplacer:OraSingleReplaceA
 
             // This suppresses the separate function transformation because the literal is
             // rewritten in place as an interval expression.
-            Decorations.SetDecorationShouldTransformFunction((Zenletia.Common.AST.ICompound)secondOp, context.ItemInstance, false);
+            Decorations.SetDecorationShouldTransformFunction(secondOp, context.ItemInstance, false);
             return true;
         }
 
@@ -426,7 +426,7 @@ public class OraAdditionOrSubtractionWithNumToIntervalReplacer:OraSingleReplaceA
             }
 
             EwiProcessor.AddEwiDecoration(
-                (Zenletia.Common.AST.ICompound)result,
+                result,
                 context,
                 IssueName.YearMonthIntervalAdditionClampsInvalidDate,
                 Zenletia.Common.AST.CommentPos.Before);

@@ -88,7 +88,7 @@ namespace Miberia.Snow.OraToSnow.Operators
                 newNode = BuildDateAddSeconds(node.Right, node.Left);
             }
 
-            ((ReplaceContext)ctx).CurrentItem.SourceBuilder.CopyDecorations(newNode, node, true);
+            ctx.CurrentItem.SourceBuilder.CopyDecorations(newNode, node, true);
             return newNode;
         }
 

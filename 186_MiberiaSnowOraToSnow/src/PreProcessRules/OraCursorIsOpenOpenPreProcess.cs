@@ -17,7 +17,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
 
         protected override void Visit(OraPlOpenStatement node, OraPreprocessContext ctx)
         {
-            var cursorVariableName = ((SqlOpenStatement)node).CursorName;
+            var cursorVariableName = node.CursorName;
 
             if (!OraCursorIsOpenScopeResolver.TryResolve(ctx, cursorVariableName, out var scopeUsage, out var entityKey))
             {

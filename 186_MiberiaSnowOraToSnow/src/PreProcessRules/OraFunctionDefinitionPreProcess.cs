@@ -169,7 +169,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
         {
             if (call.Name is SqlMemberAccessExpr memberAccess)
             {
-                var localSource = ((SqlName)memberAccess.Member).GetName(NameFormat.CaseSensitive);
+                var localSource = memberAccess.Member.GetName(NameFormat.CaseSensitive);
                 var sourceSchemaText = memberAccess.Owner is ISqlName owner
                     ? owner.GetName(NameFormat.CaseSensitive | NameFormat.External)
                     : string.Empty;

@@ -136,7 +136,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
 
             // Every table reference in the body counts, including ones nested in subqueries, and a
             // table referenced twice is checked twice.
-            foreach (var tableReference in ((Compound)node.RoutineBody).Descendants(false)
+            foreach (var tableReference in node.RoutineBody.Descendants(false)
                 .OfType<ISqlTableReference>())
             {
                 // DUAL is skipped, so it neither adds a database nor needs to resolve to a symbol.

@@ -166,7 +166,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
         {
             foreach (var col in select.Columns.OfType<SqlSingleNameExpr>())
             {
-                if (((Atom)col.Name).Text.Equals(AsteriskString, StringComparison.Ordinal))
+                if (col.Name.Text.Equals(AsteriskString, StringComparison.Ordinal))
                     plan.HasBareAsterisk = true;
             }
 

@@ -128,9 +128,9 @@ public class OraLabelQualifierReferencePreProcess : BaseSearchAstDelegate<SqlMem
         // binding, unless binding is forbidden for this node.
         if (innerStatement is OraPlForLoopStatement && remaining.Count == 1
             && ctx.GetParents().HasOfType<ISqlDml>(ctx)
-            && !ctx.BindingManager.MustNotBeBinded((ICompound)node, ctx.ItemInstance))
+            && !ctx.BindingManager.MustNotBeBinded(node, ctx.ItemInstance))
         {
-            ctx.BindingManager.MarkAsBinding((ICompound)node, ctx.ItemInstance);
+            ctx.BindingManager.MarkAsBinding(node, ctx.ItemInstance);
         }
     }
 

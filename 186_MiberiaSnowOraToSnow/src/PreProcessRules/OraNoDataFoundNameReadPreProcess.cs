@@ -27,7 +27,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
 			// The function lookup is skipped once every active region already calls a routine, so
 			// the fact is added at most once.
 			if (regions.Active.Any(region => !region.CallsRoutine)
-				&& ((AnsiTypeSolver)Ora.SymbolTable.OraTypeSolver.Instance).IsUserDefinedFunction(node, key => ctx.SymbolResolver.GetSymbol(key), out _))
+				&& OraTypeSolver.Instance.IsUserDefinedFunction(node, key => ctx.SymbolResolver.GetSymbol(key), out _))
 			{
 				// a called function may raise the condition itself
 				regions.AddFacts(RaisedByCalledRoutine);

@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
         protected override void EnterNodeLogic(OraPlVariableDeclaration node, OraPreprocessContext ctx)
         {
             // Include both identifier styles.
-            var names = ((SqlLocalVariableDeclare)node).VariablesNames?.Names;
+            var names = node.VariablesNames?.Names;
             // With no names, the base logic still runs so the traversal continues normally.
             if (names is null)
             {

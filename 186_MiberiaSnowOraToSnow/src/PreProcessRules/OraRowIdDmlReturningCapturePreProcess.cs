@@ -38,7 +38,7 @@ public class OraRowIdDmlReturningCapturePreProcess : BaseSearchAstDelegate<OraRe
         }
         // The parent must be the UPDATE or DELETE statement itself; a RETURNING clause under any
         // other parent is ignored.
-        if (!(((SearchState)ctx).Parent is ISqlStatement parentStatement)
+        if (!(ctx.Parent is ISqlStatement parentStatement)
             || !(parentStatement is OraUpdateStatement || parentStatement is OraDeleteStatement)
             || node.ExprSequence.Count != 1
             || !OraRowIdTransformationUtils.IsRowIdExpr(node.ExprSequence.First)

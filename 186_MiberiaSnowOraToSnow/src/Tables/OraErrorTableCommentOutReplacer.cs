@@ -95,7 +95,7 @@ public class OraErrorTableCommentOutReplacer : SqlWithTerminationReplacer<IScrip
             var status = ctx != null && ((IEwiProcessorContext)ctx).ShouldMarkWithEmbeddedStatus
                 ? AssessmentStatus.EmbeddedNotSupported
                 : AssessmentStatus.NotSupported;
-            ctx.OriginalNode.MarkTransformation(ctx as IAssessmentContext, status, true, true);
+            ctx.OriginalNode.MarkTransformation(ctx, status, true, true);
             PrettyPrinter.CommentOut(ctx.ItemInstance, node, default(ImmutableArray<string>));
         }
 

@@ -156,7 +156,7 @@ public class OraErrorTableProjectionBuilder : IOraErrorTableProjectionBuilder
         ToSnowContext ctx,
         Zenletia.Common.AST.IAst locationNode)
     {
-        SqlAsClause alias = Sql.AsClause((SqlName)Sql.SimpleName(RenderColumnName(column)), true);
+        SqlAsClause alias = Sql.AsClause(Sql.SimpleName(RenderColumnName(column)), true);
         bool isQuoted = column.IsQuoted;
         
         // The order of checks matters: top-level fields win, then metadata fields, then known

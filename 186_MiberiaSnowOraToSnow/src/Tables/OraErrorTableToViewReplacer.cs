@@ -84,7 +84,7 @@ public class OraErrorTableToViewReplacer : OraTopLevelObjectReplaceAstDelegate<S
         return Sql.CreateView(
             Sql.CreateViewStart(
                 Sequence.Create<SqlStartOption>(Sql.OrReplace())),
-            (SqlName)Sql.SimpleName(Sql.Ident(viewName)),
+            Sql.SimpleName(Sql.Ident(viewName)),
             viewSpecs.ToSeq(),
             true,
             Sql.ViewQueryExpression(viewBody));

@@ -81,7 +81,7 @@ public class OraTablePropertiesConverter
         {
             // With comments but no elements, a dummy column is added only to carry them, since an
             // empty table body has nothing to hang them on.
-            newList.Push((ISqlTableElement)NodeCommentsUtils.ApplyBlockCommentToSqlNodeBelow(comments, SfEmit.Instance.DummyColumnDefinition()));
+            newList.Push(NodeCommentsUtils.ApplyBlockCommentToSqlNodeBelow(comments, SfEmit.Instance.DummyColumnDefinition()));
         }
     }
 }

@@ -61,7 +61,7 @@ public static class OraCollectionSizeMethodUtils
         }
 
         // Upper-casing here makes the match case-insensitive, so "Count" and "count" both qualify.
-        string memberName = ((SqlName)memberAccess.Member).GetName(NameFormat.RequiresQuotes).ToUpperInvariant();
+        string memberName = memberAccess.Member.GetName(NameFormat.RequiresQuotes).ToUpperInvariant();
         return memberName is Count or First or Last;
     }
 
@@ -145,7 +145,7 @@ public static class OraCollectionSizeMethodUtils
 
         // Only count is handled here; first and last over associative arrays go through
         // TryTranslateAssociativeKeyBound.
-        if (!string.Equals(((SqlName)memberAccess.Member).GetName(NameFormat.RequiresQuotes), Count, StringComparison.OrdinalIgnoreCase))
+        if (!string.Equals(memberAccess.Member.GetName(NameFormat.RequiresQuotes), Count, StringComparison.OrdinalIgnoreCase))
         {
             return false;
         }
@@ -184,7 +184,7 @@ public static class OraCollectionSizeMethodUtils
             return false;
         }
 
-        string aggregateName = ((SqlName)memberAccess.Member).GetName(NameFormat.RequiresQuotes).ToUpperInvariant() switch
+        string aggregateName = memberAccess.Member.GetName(NameFormat.RequiresQuotes).ToUpperInvariant() switch
         {
             First => "MIN",
             Last => "MAX",
@@ -273,7 +273,7 @@ public static class OraCollectionSizeMethodUtils
     {
         result = null;
 
-        string memberName = ((SqlName)memberAccess.Member).GetName(NameFormat.RequiresQuotes).ToUpperInvariant();
+        string memberName = memberAccess.Member.GetName(NameFormat.RequiresQuotes).ToUpperInvariant();
 
         // Non-null only when the owner is a single name; it decides both the emitted operand and
         // whether guarding is possible.

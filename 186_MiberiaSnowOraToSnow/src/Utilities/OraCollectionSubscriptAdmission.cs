@@ -209,7 +209,7 @@ public static class OraCollectionSubscriptAdmission
         // An empty collection name never matches, so a size method is only admitted when the
         // subscripted collection is known.
         return !string.IsNullOrEmpty(collectionName)
-            && OraCollectionSizeMethodUtils.IsCollectionSizeMethodName(((SqlName)boundMethod.Member).GetName(NameFormat.RequiresQuotes))
+            && OraCollectionSizeMethodUtils.IsCollectionSizeMethodName(boundMethod.Member.GetName(NameFormat.RequiresQuotes))
             && boundMethod.GetOwnerName(NameFormat.Unquoted).Equals(collectionName, StringComparison.OrdinalIgnoreCase);
     }
 }

@@ -256,10 +256,10 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
             if (value is SqlSignedNumericLiteral signedLiteral &&
                 signedLiteral.Sign is { Value: SqlMinusOperator })
             {
-                return "-" + ((Atom)literal.Literal).Text;
+                return "-" + literal.Literal.Text;
             }
 
-            return ((Atom)literal.Literal).Text;
+            return literal.Literal.Text;
         }
 
         private static SqlExpr Atomic(SqlExpr value)

@@ -293,7 +293,7 @@ public static class OraPackageTypeItemIndex
                 packageRecordTypes.Add(packageOwner + "." + recordType.TypeName.GetName(NameFormat.None));
         }
 
-        foreach (var child in ((Compound)package).Children())
+        foreach (var child in package.Children())
         {
             if (child is OraPlFunctionDefinition or OraPlProcedureDefinition)
             {

@@ -708,7 +708,7 @@ public sealed class OraPackageTypeUseGrammar
 
         if (value is SqlMemberAccessExpr access && this.OwnsMemberSlot(value, access.Owner))
         {
-            return this.facts.TryGetAttributeDomain(((SqlName)access.Member).GetName(), out domain);
+            return this.facts.TryGetAttributeDomain(access.Member.GetName(), out domain);
         }
 
         // A single-argument call on the member variable reads one element and takes the element
