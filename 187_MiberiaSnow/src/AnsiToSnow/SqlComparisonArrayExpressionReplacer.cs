@@ -31,7 +31,7 @@ namespace Miberia.Snow.AnsiToSnow
                 if ((node is SqlDifferent) && node.Alias.Value.Text.Equals("ALL", StringComparison.OrdinalIgnoreCase) 
                 || (node is SqlEql) && node.Alias.Value.Text.Equals("ANY", StringComparison.OrdinalIgnoreCase))
                 {
-                  var parenExpr = (node as SqlBinaryOperation).Right as SqlParenthesizedExpr;
+                  var parenExpr = node.Right as SqlParenthesizedExpr;
                   if (parenExpr != null)
                   {
                     // Only the first expression in the parentheses is checked, so a subquery or
@@ -57,14 +57,14 @@ namespace Miberia.Snow.AnsiToSnow
             // A null flip yields a plain IN.
             var operatorFlip = node is SqlDifferent ? Sql.NotKeyword() : null;
             
-            var arrayExpression = ((node as SqlBinaryOperation).Right as SqlParenthesizedExpr).Expr.First as SqlArrayExpression;
+            var arrayExpression = (node.Right as SqlParenthesizedExpr).Expr.First as SqlArrayExpression;
             
             var sequenceList = arrayExpression.ArrayElements;
 
             // The array elements are reused directly as the parenthesized IN list.
             var leftExpr = Sql.ParenthesizedExpr(sequenceList);
 
-            return Sql.InPredicate((node as SqlBinaryOperation).Left, leftExpr, operatorFlip);            
+            return Sql.InPredicate(node.Left, leftExpr, operatorFlip);            
         }
     }
 }

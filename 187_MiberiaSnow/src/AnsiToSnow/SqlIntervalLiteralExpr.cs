@@ -51,7 +51,7 @@ public class SqlIntervalLiteralExpr
             var unit = node.IntervalQualifier.Value.Start.Keyword.Value?.Text ?? string.Empty;
             // Builds text such as "-10 month" from sign "-", literal '10' and unit MONTH: the
             // quotes are stripped and the unit is lowercased.
-            var literal = sign + ((SqlLiteralExpr)node).Literal.Text.Trim('\'') + ' ' + unit.ToLower();
+            var literal = sign + node.Literal.Text.Trim('\'') + ' ' + unit.ToLower();
             // Under an equality the interval becomes a plain string literal; elsewhere it is
             // emitted as an interval literal.
             if (ctx.Parent is SqlEql)

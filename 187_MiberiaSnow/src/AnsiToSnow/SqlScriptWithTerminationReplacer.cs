@@ -74,7 +74,7 @@ public class SqlScriptWithTerminationReplacer
             var item = Sfs.StatWithTermination(node.GetStat());
             // Marking is done on the original node so assessment reports it as handled by this
             // rule.
-            ctx.OriginalNode.MarkTransformation((IAssessmentContext)ctx, default(AssessmentStatus));
+            ctx.OriginalNode.MarkTransformation(ctx, default(AssessmentStatus));
             return item;
         }
         else

@@ -84,12 +84,12 @@ public class SqlCompositeFunctionPreProcess : BaseSearchAstDelegate<SqlComposite
     }
 
     private static string GetFunctionName(SqlCompositeFunction node)
-        => ((SqlFunctionExpr)node).GetFunctionName(NameFormat.SimpleQualified).RemoveQuotes();
+        => node.GetFunctionName(NameFormat.SimpleQualified).RemoveQuotes();
 
     private static SqlExpr GetFirstParameterExpression(SqlCompositeFunction node)
     {
         var functionParameterExpression =
-            ((SqlFunctionExpr)node)
+            node
             .GetParameterExpressions().First().GetExpr();
 
         // A composite argument is unwrapped to its inner argument.

@@ -57,7 +57,7 @@ public class SqlExternalTableColumnDefinitionReplacer : SingleReplaceAstDelegate
             )
         );
 
-        var castExpression = Sql.CastSpecification(Sql.CastOperand((SqlExpr)getIgnoreCaseFunction), Sql.CastTargetType(columnType));
+        var castExpression = Sql.CastSpecification(Sql.CastOperand(getIgnoreCaseFunction), Sql.CastTargetType(columnType));
         var columnOption = Sql.AsExpressionColumnOption(castExpression);
         return columnOption;
     }

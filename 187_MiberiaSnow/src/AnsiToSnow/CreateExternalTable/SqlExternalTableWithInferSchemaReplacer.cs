@@ -25,7 +25,7 @@ public class SqlExternalTableWithInferSchemaReplacer : MultiReplaceAstDelegate<I
         var newNodes = new List<IScriptStatWithTermination>();
         // The file type is read from the original node, not the replaced one, since this delegate
         // may receive an already rewritten statement.
-        var fileType = ((SqlCreateExternalTable)((IScriptStatWithTermination)((ReplaceState)ctx).OriginalNode).GetStat()).GetExternalTableFileType(ctx.ItemInstance);
+        var fileType = ((SqlCreateExternalTable)((IScriptStatWithTermination)ctx.OriginalNode).GetStat()).GetExternalTableFileType(ctx.ItemInstance);
         var fileTypeString = ((FileType)fileType).ToString().ToUpper();
 
         // A file format is emitted only for non-variant types and when a format name has been set;
@@ -64,7 +64,7 @@ public class SqlExternalTableWithInferSchemaReplacer : MultiReplaceAstDelegate<I
             Sql.SimpleName(ctx.CurrentExternalTableFileFormatName),
             Sql.OrReplace(),
             true,
-            (SqlIfNotExists)null,
+            null,
             nameExprs);
     }
 }

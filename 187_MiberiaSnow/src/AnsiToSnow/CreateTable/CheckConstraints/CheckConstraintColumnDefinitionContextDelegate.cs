@@ -39,7 +39,7 @@ public class CheckConstraintColumnDefinitionContextDelegate : SingleReplaceAstDe
         // column, instead of on each child.
         if (ctx.PendingCheckConstraintDisableRemoved)
         {
-            EwiProcessor.AddEwiDecoration((ICompound)node, ctx, Issues.IssueName._00139, CommentPos.Above, "DISABLE");
+            EwiProcessor.AddEwiDecoration(node, ctx, Issues.IssueName._00139, CommentPos.Above, "DISABLE");
             ctx.PendingCheckConstraintDisableRemoved = false;
         }
         // Cleared after children so the next column starts outside a CHECK constraint.
