@@ -258,7 +258,7 @@ public class DsxParser : BaseParser<DsxSource>
 
         var value = c.c.Value;
         // A null token, such as one past the end, counts as a failed match, not as an error.
-        var matched = (object)value != null && value.MλMatch<RObjectType>(kind, (BaseParser)this, default(RObjectType));
+        var matched = value != null && value.MλMatch<RObjectType>(kind, this, default(RObjectType));
         if (!matched)
         {
             // The failure and match callbacks feed the runtime's tracking. Every token test must

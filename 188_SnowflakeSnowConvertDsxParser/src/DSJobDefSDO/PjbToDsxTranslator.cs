@@ -29,8 +29,8 @@ namespace Snowflake.SnowConvert.Dsx.Parser.DSJobDefSDO
             // top-level elements in the unit.
             var elements = new System.Collections.Generic.List<DsxTopLevelElement>
             {
-                (DsxTopLevelElement)BuildHeader(root),
-                (DsxTopLevelElement)BuildJob(root),
+                BuildHeader(root),
+                BuildJob(root),
             };
 
             return DsxEmit.Instance.Unit(Sequence.Create(elements));
