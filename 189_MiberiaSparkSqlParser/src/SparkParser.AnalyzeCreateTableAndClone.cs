@@ -49,7 +49,7 @@ namespace Miberia.Spark.Sql.Parser
 			// The table name is mandatory; a failed name rolls back and the rule fails without
 			// trying the later parts.
 			c.c.Save();
-			SparkParser __g28_52 = (SparkParser)this;
+			SparkParser __g28_52 = this;
 			Fragment<Token> ad = c.c.CreateFragment();
 			aw = __g28_52.Name(in ad);
 			if (MatcherOps.MλIsFail<SqlName>(aw))
@@ -68,7 +68,7 @@ namespace Miberia.Spark.Sql.Parser
 			// clause is skipped.
 			bc = az;
 			c.c.Save();
-			SparkParser __g31_52 = (SparkParser)this;
+			SparkParser __g31_52 = this;
 			ad = c.c.CreateFragment();
 			ay = __g31_52.PartitionClause(in ad);
 			if (MatcherOps.MλIsFail<HvPartitionClause>(ay))
@@ -83,7 +83,7 @@ namespace Miberia.Spark.Sql.Parser
 			az = ay;
 		L0:;
 			c.c.Save();
-			SparkParser __g32_56 = (SparkParser)this;
+			SparkParser __g32_56 = this;
 			ad = c.c.CreateFragment();
 			// The compute-statistics clause is required; its failure falls to L1, where a second
 			// failure (bit 0 already set) abandons the whole rule.
@@ -118,7 +118,7 @@ namespace Miberia.Spark.Sql.Parser
 			// az may be null here when the partition clause was skipped.
 			return CreateAnalyzeTable(@as, av, ax, az, bb);
 		L4:;
-			return (SparkAnalyzeTable)null;
+			return null;
 		}
 		/// <summary>
 		/// Description for non terminal createTableOptions alias.
@@ -140,7 +140,7 @@ namespace Miberia.Spark.Sql.Parser
 			{
 				p = c.c.RootIndex;
 				c.c.Save();
-				SparkParser __g33_55 = (SparkParser)this;
+				SparkParser __g33_55 = this;
 				Fragment<Token> ad = c.c.CreateFragment();
 				t = __g33_55.AsSubqueryClause(in ad);
 				if (MatcherOps.MλIsFail<SqlAsSubqueryClause>(t))
@@ -169,7 +169,7 @@ namespace Miberia.Spark.Sql.Parser
 			{
 				p = c.c.RootIndex;
 				c.c.Save();
-				SparkParser __g33_82 = (SparkParser)this;
+				SparkParser __g33_82 = this;
 				Fragment<Token> ad = c.c.CreateFragment();
 				aw = __g33_82.TableProperties(in ad);
 				if (MatcherOps.MλIsFail<HvTableProperties>(aw))
@@ -224,7 +224,7 @@ namespace Miberia.Spark.Sql.Parser
 			{
 				p = c.c.RootIndex;
 				c.c.Save();
-				SparkParser __g35_50 = (SparkParser)this;
+				SparkParser __g35_50 = this;
 				Fragment<Token> ad = c.c.CreateFragment();
 				ba = __g35_50.Location(in ad);
 				if (MatcherOps.MλIsFail<HvLocation>(ba))
@@ -251,7 +251,7 @@ namespace Miberia.Spark.Sql.Parser
 			{
 				p = c.c.RootIndex;
 				c.c.Save();
-				SparkParser __g37_47 = (SparkParser)this;
+				SparkParser __g37_47 = this;
 				Fragment<Token> ad = c.c.CreateFragment();
 				bc = __g37_47.Options(in ad);
 				if (MatcherOps.MλIsFail<SparkOptions>(bc))
@@ -325,7 +325,7 @@ namespace Miberia.Spark.Sql.Parser
 			p &= 0xfffffffbu;
 			bd = av;
 			c.c.Save();
-			SparkParser __g43_49 = (SparkParser)this;
+			SparkParser __g43_49 = this;
 			Fragment<Token> ad = c.c.CreateFragment();
 			@as = __g43_49.ColumnNameList(in ad);
 			if (MatcherOps.MλIsFail<SqlColumnNameList>(@as))
@@ -356,7 +356,7 @@ namespace Miberia.Spark.Sql.Parser
 			}
 		L1:;
 			c.c.Save();
-			SparkParser __g43_82 = (SparkParser)this;
+			SparkParser __g43_82 = this;
 			ad = c.c.CreateFragment();
 			ax = __g43_82.SubQuery(in ad);
 			if (MatcherOps.MλIsFail<SqlSubQuery>(ax))
@@ -373,7 +373,7 @@ namespace Miberia.Spark.Sql.Parser
 			p &= 0xfffffffeu;
 			bb = ba;
 			c.c.Save();
-			SparkParser __g43_123 = (SparkParser)this;
+			SparkParser __g43_123 = this;
 			ad = c.c.CreateFragment();
 			az = __g43_123.DataFillingOption(in ad);
 			if (MatcherOps.MλIsFail<SqlDataFillingOption>(az))
@@ -424,7 +424,7 @@ namespace Miberia.Spark.Sql.Parser
 			// always present.
 			return this.CreateAsSubqueryClause(av, aw, ay, ba);
 		L6:;
-			return (SqlAsSubqueryClause)null;
+			return null;
 		}
 		/// <summary>
 		/// Description for non terminal tableContentsSource alias.
@@ -471,7 +471,7 @@ namespace Miberia.Spark.Sql.Parser
 			{
 				p = c.c.RootIndex;
 				c.c.Save();
-				SparkParser __g45_54 = (SparkParser)this;
+				SparkParser __g45_54 = this;
 				Fragment<Token> ad = c.c.CreateFragment();
 				aw = __g45_54.Location(in ad);
 				if (MatcherOps.MλIsFail<HvLocation>(aw))
@@ -558,7 +558,7 @@ namespace Miberia.Spark.Sql.Parser
 			c.c.SyncParent();
 			return ToShallowDeepKeyword(@as);
 		L5:;
-			return (SparkShallowDeepKeyword)null;
+			return null;
 		}
 		/// <summary>
 		/// SparkTableCloneClause - Description for non terminal cloneClause alias.
@@ -605,7 +605,7 @@ namespace Miberia.Spark.Sql.Parser
 				this.MλMatched(c.c.Value);
 				aw = c.c.Value;
 				c.c.Save();
-				SparkParser __g54_65 = (SparkParser)this;
+				SparkParser __g54_65 = this;
 				ad = c.c.CreateFragment();
 				ax = __g54_65.Name(in ad);
 				if (MatcherOps.MλIsFail<SqlName>(ax))
@@ -636,7 +636,7 @@ namespace Miberia.Spark.Sql.Parser
 			// av is null when no SHALLOW or DEEP keyword was given.
 			return CreateCloneClause(av, aw, ay);
 		L3:;
-			return (SparkTableCloneClause)null;
+			return null;
 		}
 		/// <summary>
 		/// Description for non terminal insertStatementBody alias.
@@ -666,7 +666,7 @@ namespace Miberia.Spark.Sql.Parser
 					this.MλMatched(c.c.Value);
 					t = c.c.Value;
 					c.c.Save();
-					SparkParser __g52_54 = (SparkParser)this;
+					SparkParser __g52_54 = this;
 					Fragment<Token> ad = c.c.CreateFragment();
 					@as = __g52_54.Name(in ad);
 					if (MatcherOps.MλIsFail<SqlName>(@as))
@@ -684,7 +684,7 @@ namespace Miberia.Spark.Sql.Parser
 							this.MλMatched(c.c.Value);
 							aw = c.c.Value;
 							c.c.Save();
-							SparkParser __g53_66 = (SparkParser)this;
+							SparkParser __g53_66 = this;
 							ad = c.c.CreateFragment();
 							ax = __g53_66.Name(in ad);
 							if (MatcherOps.MλIsFail<SqlName>(ax))

@@ -532,5 +532,5 @@ public partial class SparkParser : HvParser
     /// <summary>
     /// The Spark starters are combined with the inherited recovery set rather than replacing it.
     /// </summary>
-    protected override FollowSet OptionalsLastRecovery => (FollowSet)(SparkInitializerTokens + base.OptionalsLastRecovery);
+    protected override FollowSet OptionalsLastRecovery => SparkInitializerTokens + base.OptionalsLastRecovery;
 }

@@ -89,7 +89,7 @@ namespace Miberia.Spark.Sql.Parser
 						// A file source must be a format keyword followed directly by a dot and a
 						// literal path; if either part is missing, the whole element fails and
 						// nothing is consumed.
-						bool isDot = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._DOT, (BaseParser)this, default(RObjectType));
+						bool isDot = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._DOT, this, default(RObjectType));
 						if (!isDot) {
 							this.MλFailed (cursor.c.Value);
 						} else {
@@ -128,7 +128,7 @@ namespace Miberia.Spark.Sql.Parser
 				cursor.c.Save ();
 				// Formats are tried in a fixed order against the same token, and the first match
 				// wins; each check runs only while nothing has matched.
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._AVRO, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._AVRO, this, default(RObjectType));
 				if (matched)
 					this.MλMatched (cursor.c.Value);
 				else
@@ -139,56 +139,56 @@ namespace Miberia.Spark.Sql.Parser
 			// If the fragment gave no cursor, the checks below still run on the restored cursor,
 			// and a null current token fails every check.
 			if (!matched) {
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (Tokens._BINARYFILE, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (Tokens._BINARYFILE, this, default(RObjectType));
 				if (matched)
 					this.MλMatched (cursor.c.Value);
 				else
 					this.MλFailed (cursor.c.Value);
 			}
 			if (!matched) {
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._CSV, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._CSV, this, default(RObjectType));
 				if (matched)
 					this.MλMatched (cursor.c.Value);
 				else
 					this.MλFailed (cursor.c.Value);
 			}
 			if (!matched) {
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._DELTA, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._DELTA, this, default(RObjectType));
 				if (matched)
 					this.MλMatched (cursor.c.Value);
 				else
 					this.MλFailed (cursor.c.Value);
 			}
 			if (!matched) {
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._JSON, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._JSON, this, default(RObjectType));
 				if (matched)
 					this.MλMatched (cursor.c.Value);
 				else
 					this.MλFailed (cursor.c.Value);
 			}
 			if (!matched) {
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._ORC, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._ORC, this, default(RObjectType));
 				if (matched)
 					this.MλMatched (cursor.c.Value);
 				else
 					this.MλFailed (cursor.c.Value);
 			}
 			if (!matched) {
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._PARQUET, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._PARQUET, this, default(RObjectType));
 				if (matched)
 					this.MλMatched (cursor.c.Value);
 				else
 					this.MλFailed (cursor.c.Value);
 			}
 			if (!matched) {
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._TEXT, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._TEXT, this, default(RObjectType));
 				if (matched)
 					this.MλMatched (cursor.c.Value);
 				else
 					this.MλFailed (cursor.c.Value);
 			}
 			if (!matched) {
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._XML, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._XML, this, default(RObjectType));
 				if (matched)
 					this.MλMatched (cursor.c.Value);
 				else
@@ -216,7 +216,7 @@ namespace Miberia.Spark.Sql.Parser
 					// A query parameter is the opening double braces, one literal, then the
 					// closing double braces; any missing part gives null and the cursor goes back
 					// to the root.
-					bool isOpen = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (Tokens._DOUBLELBRACES, (BaseParser)this, default(RObjectType));
+					bool isOpen = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (Tokens._DOUBLELBRACES, this, default(RObjectType));
 					if (!isOpen) {
 						this.MλFailed (cursor.c.Value);
 					} else {
@@ -233,7 +233,7 @@ namespace Miberia.Spark.Sql.Parser
 							cursor.c.Sync ();
 							cursor.c.Commit ();
 							if (cursor.c.MoveNext ()) {
-								bool isClose = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (Tokens._DOUBLERBRACES, (BaseParser)this, default(RObjectType));
+								bool isClose = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (Tokens._DOUBLERBRACES, this, default(RObjectType));
 								if (!isClose) {
 									this.MλFailed (cursor.c.Value);
 								} else {
@@ -262,7 +262,7 @@ namespace Miberia.Spark.Sql.Parser
 			if (s.MλAlloc (ref cursor)) {
 				rootIndex = cursor.c.RootIndex;
 				if (cursor.c.MoveNext ()) {
-					bool isBlock = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (Tokens._QUERYPARAMBLOCK, (BaseParser)this, default(RObjectType));
+					bool isBlock = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (Tokens._QUERYPARAMBLOCK, this, default(RObjectType));
 					if (!isBlock) {
 						this.MλFailed (cursor.c.Value);
 					} else {
@@ -293,7 +293,7 @@ namespace Miberia.Spark.Sql.Parser
 					return null;
 				}
 				cursor.c.Save ();
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._ALTER, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._ALTER, this, default(RObjectType));
 				if (matched)
 					this.MλMatched (cursor.c.Value);
 				else
@@ -302,7 +302,7 @@ namespace Miberia.Spark.Sql.Parser
 				cursor.c.Restore ();
 			}
 			if (!matched) {
-				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (Tokens._CHANGE, (BaseParser)this, default(RObjectType));
+				matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (Tokens._CHANGE, this, default(RObjectType));
 				if (matched)
 					this.MλMatched (cursor.c.Value);
 				else
@@ -346,7 +346,7 @@ namespace Miberia.Spark.Sql.Parser
 					columnSkipped = true;
 					atName = true;
 				} else {
-					bool isColumn = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._COLUMN, (BaseParser)this, default(RObjectType));
+					bool isColumn = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType> (AnsiTokens._COLUMN, this, default(RObjectType));
 					if (isColumn) {
 						this.MλMatched (cursor.c.Value);
 						column = cursor.c.Value;

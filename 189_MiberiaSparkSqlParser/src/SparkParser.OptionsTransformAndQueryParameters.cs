@@ -18,7 +18,7 @@ namespace Miberia.Spark.Sql.Parser
         {
             // A null token counts as a failed match and is reported through MλFailed like any
             // other mismatch.
-            if ((object)token == null || !token.MλMatch(kind, (BaseParser)this, default(RObjectType)))
+            if (token == null || !token.MλMatch(kind, this, default(RObjectType)))
             {
                 MλFailed(token);
                 return false;

@@ -24,29 +24,29 @@ namespace Miberia.Spark.Sql.Parser {
         protected SparkCreateWidget CreateWidget(in Fragment<Token> s) {
             CursorForFragment<Token> cursor = default(CursorForFragment<Token>);
             int mark=0;
-            Token createToken = (Token)null;
-            Token widgetToken = (Token)null;
-            Token textToken = (Token)null;
-            SqlName nameResult = (SqlName)null;
-            SqlName name = (SqlName)null;
-            SqlDefaultClause defaultResult = (SqlDefaultClause)null;
-            SqlDefaultClause defaultClause = (SqlDefaultClause)null;
+            Token createToken = null;
+            Token widgetToken = null;
+            Token textToken = null;
+            SqlName nameResult = null;
+            SqlName name = null;
+            SqlDefaultClause defaultResult = null;
+            SqlDefaultClause defaultClause = null;
             if(s.MλAlloc(ref cursor)) {
                 mark=cursor.c.RootIndex;
                 if(cursor.c.MoveNext()) {
-                    if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._CREATE, (BaseParser)this, default(RObjectType)):false))))
+                    if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._CREATE, this, default(RObjectType)):false))))
                         MλFailed(cursor.c.Value);
                     else {
                         MλMatched(cursor.c.Value);
                         createToken = cursor.c.Value;
                         if(cursor.c.MoveNext()) {
-                            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._WIDGET, (BaseParser)this, default(RObjectType)):false))))
+                            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._WIDGET, this, default(RObjectType)):false))))
                                 MλFailed(cursor.c.Value);
                             else {
                                 MλMatched(cursor.c.Value);
                                 widgetToken = cursor.c.Value;
                                 if(cursor.c.MoveNext()) {
-                                    if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._TEXT, (BaseParser)this, default(RObjectType)):false))))
+                                    if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._TEXT, this, default(RObjectType)):false))))
                                         MλFailed(cursor.c.Value);
                                     else {
                                         MλMatched(cursor.c.Value);
@@ -94,7 +94,7 @@ namespace Miberia.Spark.Sql.Parser {
             return CreateWidget(createToken, widgetToken, textToken, name, defaultClause);
         L1:
             
-            return (SparkCreateWidget)null;
+            return null;
         }
         
         /// <summary>
@@ -103,20 +103,20 @@ namespace Miberia.Spark.Sql.Parser {
         protected SparkRemoveWidget RemoveWidget(in Fragment<Token> s) {
             CursorForFragment<Token> cursor = default(CursorForFragment<Token>);
             int mark=0;
-            Token removeToken = (Token)null;
-            Token widgetToken = (Token)null;
-            SqlName nameResult = (SqlName)null;
-            SqlName name = (SqlName)null;
+            Token removeToken = null;
+            Token widgetToken = null;
+            SqlName nameResult = null;
+            SqlName name = null;
             if(s.MλAlloc(ref cursor)) {
                 mark=cursor.c.RootIndex;
                 if(cursor.c.MoveNext()) {
-                    if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._REMOVE, (BaseParser)this, default(RObjectType)):false))))
+                    if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._REMOVE, this, default(RObjectType)):false))))
                         MλFailed(cursor.c.Value);
                     else {
                         MλMatched(cursor.c.Value);
                         removeToken = cursor.c.Value;
                         if(cursor.c.MoveNext()) {
-                            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._WIDGET, (BaseParser)this, default(RObjectType)):false))))
+                            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._WIDGET, this, default(RObjectType)):false))))
                                 MλFailed(cursor.c.Value);
                             else {
                                 MλMatched(cursor.c.Value);
@@ -146,7 +146,7 @@ namespace Miberia.Spark.Sql.Parser {
             return CreateRemoveWidget(removeToken, widgetToken, name);
         L1:
             
-            return (SparkRemoveWidget)null;
+            return null;
         }
         
         /// <summary>
@@ -157,13 +157,13 @@ namespace Miberia.Spark.Sql.Parser {
             CursorForFragment<Token> cursor = default(CursorForFragment<Token>);
             uint tried=0u;
             int mark=0;
-            Token keyword=(Token)null;
+            Token keyword= null;
             if(!s.MλAlloc(ref cursor)) goto L3;
             mark=cursor.c.RootIndex;
             if(!cursor.c.MoveNext()) goto L2;
             cursor.c.Save();
             tried&=~(1u<<1);tried&=~(1u<<0);
-            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._USER, (BaseParser)this, default(RObjectType)):false)))) {
+            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._USER, this, default(RObjectType)):false)))) {
                 MλFailed(cursor.c.Value);
                 goto L1;
             }
@@ -175,7 +175,7 @@ namespace Miberia.Spark.Sql.Parser {
                 tried|=1u<<0;
                 // Every alternative tests the same token. The cursor is not advanced again after
                 // the first MoveNext.
-                if(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._SYSTEM, (BaseParser)this, default(RObjectType)):false))) {
+                if(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._SYSTEM, this, default(RObjectType)):false))) {
                     MλMatched(cursor.c.Value);
                     goto L0;
                 }
@@ -183,7 +183,7 @@ namespace Miberia.Spark.Sql.Parser {
             }
             if((tried&(1u<<1))==0u) {
                 tried|=1u<<1;
-                if(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._ALL, (BaseParser)this, default(RObjectType)):false))) {
+                if(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._ALL, this, default(RObjectType)):false))) {
                     MλMatched(cursor.c.Value);
                     goto L0;
                 }
@@ -202,7 +202,7 @@ namespace Miberia.Spark.Sql.Parser {
             return ToFunctionKindKeyword(keyword);
         L5:
             
-            return (SparkFunctionKindKeyword)null;
+            return null;
         }
         
         /// <summary>
@@ -212,13 +212,13 @@ namespace Miberia.Spark.Sql.Parser {
             CursorForFragment<Token> cursor = default(CursorForFragment<Token>);
             uint tried=0u;
             int mark=0;
-            Token keyword=(Token)null;
+            Token keyword= null;
             if(!s.MλAlloc(ref cursor)) goto L3;
             mark=cursor.c.RootIndex;
             if(!cursor.c.MoveNext()) goto L2;
             cursor.c.Save();
             tried&=~(1u<<0);
-            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._FROM_, (BaseParser)this, default(RObjectType)):false)))) {
+            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._FROM_, this, default(RObjectType)):false)))) {
                 MλFailed(cursor.c.Value);
                 goto L1;
             }
@@ -228,7 +228,7 @@ namespace Miberia.Spark.Sql.Parser {
         L1:
             if((tried&(1u<<0))==0u) {
                 tried|=1u<<0;
-                if(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._IN, (BaseParser)this, default(RObjectType)):false))) {
+                if(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._IN, this, default(RObjectType)):false))) {
                     MλMatched(cursor.c.Value);
                     goto L0;
                 }
@@ -245,7 +245,7 @@ namespace Miberia.Spark.Sql.Parser {
             return ToFromOrInKeyword(keyword);
         L5:
             
-            return (SparkFromOrInKeyword)null;
+            return null;
         }
         
         /// <summary>
@@ -255,10 +255,10 @@ namespace Miberia.Spark.Sql.Parser {
         protected SparkFromInSchema FromInSchema(in Fragment<Token> s) {
             CursorForFragment<Token> cursor = default(CursorForFragment<Token>);
             int mark=0;
-            SparkFromOrInKeyword keywordResult = (SparkFromOrInKeyword)null;
-            SparkFromOrInKeyword keyword = (SparkFromOrInKeyword)null;
-            SqlName nameResult = (SqlName)null;
-            SqlName name = (SqlName)null;
+            SparkFromOrInKeyword keywordResult = null;
+            SparkFromOrInKeyword keyword = null;
+            SqlName nameResult = null;
+            SqlName name = null;
             if(s.MλAlloc(ref cursor)) {
                 mark=cursor.c.RootIndex;
                 cursor.c.Save();
@@ -292,7 +292,7 @@ namespace Miberia.Spark.Sql.Parser {
             return CreateFromInSchema(keyword, name);
         L1:
             
-            return (SparkFromInSchema)null;
+            return null;
         }
         
         /// <summary>
@@ -302,8 +302,8 @@ namespace Miberia.Spark.Sql.Parser {
         protected virtual Choice<SqlName, SqlLiteralExpr> NameOrLiteralExpr(in Fragment<Token> s) {
             CursorForFragment<Token> cursor = default(CursorForFragment<Token>);
             int mark=0;
-            SqlExpr literalResult = (SqlExpr)null;
-            SqlLiteralExpr literal = (SqlLiteralExpr)null;
+            SqlExpr literalResult = null;
+            SqlLiteralExpr literal = null;
             SqlLiteralExpr literalCandidate;
             Fragment<Token> fragment;
             if(s.MλAlloc(ref cursor)) {
@@ -336,8 +336,8 @@ namespace Miberia.Spark.Sql.Parser {
             return literal;
         L1:
             
-            SqlName nameResult = (SqlName)null;
-            SqlName name = (SqlName)null;
+            SqlName nameResult = null;
+            SqlName name = null;
             if(s.MλAlloc(ref cursor)) {
                 mark=cursor.c.RootIndex;
                 cursor.c.Save();
@@ -372,7 +372,7 @@ namespace Miberia.Spark.Sql.Parser {
             CursorForFragment<Token> cursor = default(CursorForFragment<Token>);
             uint tried=0u;
             int mark=0;
-            Token likeToken=(Token)null;
+            Token likeToken= null;
             Choice<SqlName, SqlLiteralExpr> choiceResult = default(Choice<SqlName, SqlLiteralExpr>);
             Choice<SqlName, SqlLiteralExpr> choice = default(Choice<SqlName, SqlLiteralExpr>);
             Token savedLikeToken=likeToken;
@@ -385,7 +385,7 @@ namespace Miberia.Spark.Sql.Parser {
             else {
                 tried&=~(1u<<0);
                 savedLikeToken = likeToken;
-                if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._LIKE, (BaseParser)this, default(RObjectType)):false)))) {
+                if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._LIKE, this, default(RObjectType)):false)))) {
                     MλFailed(cursor.c.Value);
                     // A token other than LIKE is not an error. L1 restores the cursor and parses
                     // that same token as the pattern.
@@ -427,7 +427,7 @@ namespace Miberia.Spark.Sql.Parser {
             return CreateLikeSqlNameOrRegex(likeToken, choice);
         L3:
             
-            return (SparkLikeSqlNameOrRegex)null;
+            return null;
         }
         
         /// <summary>
@@ -439,21 +439,21 @@ namespace Miberia.Spark.Sql.Parser {
             CursorForFragment<Token> cursor = default(CursorForFragment<Token>);
             uint tried=0u;
             int mark=0;
-            Token showToken=(Token)null;
-            SparkFunctionKindKeyword kindResult = (SparkFunctionKindKeyword)null;
-            SparkFunctionKindKeyword kind = (SparkFunctionKindKeyword)null;
-            Token functionsToken=(Token)null;
-            SparkFromInSchema schemaResult = (SparkFromInSchema)null;
-            SparkFromInSchema schema = (SparkFromInSchema)null;
-            SparkLikeSqlNameOrRegex likeResult = (SparkLikeSqlNameOrRegex)null;
-            SparkLikeSqlNameOrRegex like = (SparkLikeSqlNameOrRegex)null;
+            Token showToken= null;
+            SparkFunctionKindKeyword kindResult = null;
+            SparkFunctionKindKeyword kind = null;
+            Token functionsToken= null;
+            SparkFromInSchema schemaResult = null;
+            SparkFromInSchema schema = null;
+            SparkLikeSqlNameOrRegex likeResult = null;
+            SparkLikeSqlNameOrRegex like = null;
             SparkLikeSqlNameOrRegex savedLike=like;
             SparkFromInSchema savedSchema=schema;
             SparkFunctionKindKeyword savedKind=kind;
             if(!s.MλAlloc(ref cursor)) goto L2;
             mark=cursor.c.RootIndex;
             if(!cursor.c.MoveNext()) goto L5;
-            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._SHOW, (BaseParser)this, default(RObjectType)):false)))) {
+            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._SHOW, this, default(RObjectType)):false)))) {
                 MλFailed(cursor.c.Value);
                 goto L5;
             }
@@ -479,7 +479,7 @@ namespace Miberia.Spark.Sql.Parser {
             kind = kindResult;
         L0:
             if(!cursor.c.MoveNext()) goto L4;
-            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._FUNCTIONS, (BaseParser)this, default(RObjectType)):false)))) {
+            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._FUNCTIONS, this, default(RObjectType)):false)))) {
                 MλFailed(cursor.c.Value);
                 // A missing FUNCTIONS keyword also lands in L4. If a kind had matched, the rule
                 // retries once without it. If bit 2 is already set, the whole rule fails.
@@ -555,7 +555,7 @@ namespace Miberia.Spark.Sql.Parser {
             return CreateShowFunctions(showToken, kind, functionsToken, schema, like);
         L7:
             
-            return (SparkShowFunctions)null;
+            return null;
         }
         
         /// <summary>
@@ -566,19 +566,19 @@ namespace Miberia.Spark.Sql.Parser {
             CursorForFragment<Token> cursor = default(CursorForFragment<Token>);
             uint tried=0u;
             int mark=0;
-            Token showToken=(Token)null;
-            SparkTablesViewsKeyword keywordResult = (SparkTablesViewsKeyword)null;
-            SparkTablesViewsKeyword keyword = (SparkTablesViewsKeyword)null;
-            SparkFromInSchema schemaResult = (SparkFromInSchema)null;
-            SparkFromInSchema schema = (SparkFromInSchema)null;
-            SparkLikeSqlNameOrRegex likeResult = (SparkLikeSqlNameOrRegex)null;
-            SparkLikeSqlNameOrRegex like = (SparkLikeSqlNameOrRegex)null;
+            Token showToken= null;
+            SparkTablesViewsKeyword keywordResult = null;
+            SparkTablesViewsKeyword keyword = null;
+            SparkFromInSchema schemaResult = null;
+            SparkFromInSchema schema = null;
+            SparkLikeSqlNameOrRegex likeResult = null;
+            SparkLikeSqlNameOrRegex like = null;
             SparkLikeSqlNameOrRegex savedLike=like;
             SparkFromInSchema savedSchema=schema;
             if(!s.MλAlloc(ref cursor)) goto L1;
             mark=cursor.c.RootIndex;
             if(!cursor.c.MoveNext()) goto L3;
-            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._SHOW, (BaseParser)this, default(RObjectType)):false)))) {
+            if(!(((cursor.c.Value!=null?cursor.c.Value.MλMatch<RObjectType>(Tokens._SHOW, this, default(RObjectType)):false)))) {
                 MλFailed(cursor.c.Value);
                 goto L3;
             }
@@ -651,7 +651,7 @@ namespace Miberia.Spark.Sql.Parser {
             return CreateShowTablesViews(showToken, keyword, schema, like);
         L5:
             
-            return (SparkShowTablesViews)null;
+            return null;
         }
     }
 }
