@@ -286,14 +286,14 @@ namespace Miberia.Vt.Sql.Parser
 				be = r;
 				
 				bool bk;
-				if ((object)c.c.Value == null)
+				if (c.c.Value == null)
 				{
 					_ = Miberia.AnsiSql.Parser.Tokens._QUERY;
 					bk = false;
 				}
 				else
 				{
-					bk = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._QUERY, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
+					bk = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._QUERY, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 				}
 				
 				if (!bk)
@@ -386,7 +386,7 @@ namespace Miberia.Vt.Sql.Parser
 			L4: ;
 			c.c.SyncParent();
 			// Optional parts that were not found are passed as null.
-			return CreateForQueryBody(r, al, (Zenletia.Parsers.Coco.Token)null, bc, (Zenletia.Parsers.Coco.Token)null);
+			return CreateForQueryBody(r, al, null, bc, null);
 			L5: ;
 			return null;
 		}
@@ -428,14 +428,14 @@ namespace Miberia.Vt.Sql.Parser
 			}
 			
 			bool bo;
-			if ((object)c.c.Value == null)
+			if (c.c.Value == null)
 			{
 				_ = Miberia.AnsiSql.Parser.Tokens._RANGE;
 				bo = false;
 			}
 			else
 			{
-				bo = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RANGE, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
+				bo = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RANGE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 			}
 			
 			if (!bo)
@@ -463,14 +463,14 @@ namespace Miberia.Vt.Sql.Parser
 				bi = t;
 				
 				bool bs;
-				if ((object)c.c.Value == null)
+				if (c.c.Value == null)
 				{
 					_ = Miberia.AnsiSql.Parser.Tokens._REVERSE;
 					bs = false;
 				}
 				else
 				{
-					bs = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._REVERSE, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
+					bs = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._REVERSE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 				}
 				
 				if (!bs)
@@ -513,14 +513,14 @@ namespace Miberia.Vt.Sql.Parser
 			}
 			
 			bool bx;
-			if ((object)c.c.Value == null)
+			if (c.c.Value == null)
 			{
 				_ = Miberia.AnsiSql.Parser.Tokens._DOUBLEDOT;
 				bx = false;
 			}
 			else
 			{
-				bx = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._DOUBLEDOT, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
+				bx = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._DOUBLEDOT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 			}
 			
 			if (!bx)
@@ -631,14 +631,14 @@ namespace Miberia.Vt.Sql.Parser
 				if (c.c.MoveNext())
 				{
 					bool bh;
-					if ((object)c.c.Value == null)
+					if (c.c.Value == null)
 					{
 						_ = Miberia.AnsiSql.Parser.Tokens._CURSOR;
 						bh = false;
 					}
 					else
 					{
-						bh = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._CURSOR, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
+						bh = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._CURSOR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 					}
 					
 					if (!bh)
@@ -721,14 +721,14 @@ namespace Miberia.Vt.Sql.Parser
 				if (c.c.MoveNext())
 				{
 					bool bg;
-					if ((object)c.c.Value == null)
+					if (c.c.Value == null)
 					{
 						_ = Miberia.AnsiSql.Parser.Tokens._LPAR;
 						bg = false;
 					}
 					else
 					{
-						bg = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
+						bg = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 					}
 					
 					if (!bg)
@@ -763,14 +763,14 @@ namespace Miberia.Vt.Sql.Parser
 						if (c.c.MoveNext())
 						{
 							bool bn;
-							if ((object)c.c.Value == null)
+							if (c.c.Value == null)
 							{
 								_ = Miberia.AnsiSql.Parser.Tokens._RPAR;
 								bn = false;
 							}
 							else
 							{
-								bn = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
+								bn = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 							}
 							
 							if (!bn)
@@ -868,14 +868,14 @@ namespace Miberia.Vt.Sql.Parser
 			}
 			
 			bool bk;
-			if ((object)c.c.Value == null)
+			if (c.c.Value == null)
 			{
 				_ = Miberia.AnsiSql.Parser.Tokens._COLONASSIGN;
 				bk = false;
 			}
 			else
 			{
-				bk = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLONASSIGN, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
+				bk = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLONASSIGN, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 			}
 			
 			if (!bk)
@@ -972,14 +972,14 @@ namespace Miberia.Vt.Sql.Parser
 			}
 			
 			bool bp;
-			if ((object)c.c.Value == null)
+			if (c.c.Value == null)
 			{
 				_ = Miberia.AnsiSql.Parser.Tokens._INSERT;
 				bp = false;
 			}
 			else
 			{
-				bp = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._INSERT, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
+				bp = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._INSERT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 			}
 			
 			if (!bp)

@@ -291,7 +291,7 @@ namespace Miberia.Vt.Sql.Parser
                         c.c.SyncParent();
                         // The ALL node is passed in the expression slot with no offset, so later
                         // stages see one limit shape in both cases.
-                        return CreateLimitClause(limitTkn, default(SqlOffsetWithinLimitClause), (SqlExpr)allToken);
+                        return CreateLimitClause(limitTkn, default(SqlOffsetWithinLimitClause), allToken);
                     }
                 }
             }

@@ -421,7 +421,7 @@ namespace Miberia.Vt.Sql.Parser
         {
             // The column definitions of AS COPY carry no data type, so Option.Empty takes the
             // type's place in the standard column definition.
-            return base.CreateColumnDefinition( name, (SqlDataType)null, columnDefinitions );
+            return base.CreateColumnDefinition( name, null, columnDefinitions );
         }
 
         protected virtual VtAsCopyFromSource CreateAsCopyFromSource( SqlExpr source, VtFromSourceOn fromSourceOn )
