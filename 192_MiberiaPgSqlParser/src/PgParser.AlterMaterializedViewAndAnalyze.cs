@@ -50,37 +50,37 @@ namespace Miberia.Pg.Sql.Parser {
         bool keywordsMatched = false;
         start = c.c.RootIndex;
         if (c.c.MoveNext()) {
-          if (!(((object)c.c.Value != null) && c.c.Value.MλMatch(Tokens._ALTER, this, default(RObjectType)))) {
+          if (!((c.c.Value != null) && c.c.Value.MλMatch(Tokens._ALTER, this, default(RObjectType)))) {
             MλFailed(c.c.Value);
           } else {
             MλMatched(c.c.Value);
             alterKeyword = c.c.Value;
             if (c.c.MoveNext()) {
-              if (!(((object)c.c.Value != null) && c.c.Value.MλMatch(Tokens._MATERIALIZED, this, default(RObjectType)))) {
+              if (!((c.c.Value != null) && c.c.Value.MλMatch(Tokens._MATERIALIZED, this, default(RObjectType)))) {
                 MλFailed(c.c.Value);
               } else {
                 MλMatched(c.c.Value);
                 materializedKeyword = c.c.Value;
                 if (c.c.MoveNext()) {
-                  if (!(((object)c.c.Value != null) && c.c.Value.MλMatch(Tokens._VIEW, this, default(RObjectType)))) {
+                  if (!((c.c.Value != null) && c.c.Value.MλMatch(Tokens._VIEW, this, default(RObjectType)))) {
                     MλFailed(c.c.Value);
                   } else {
                     MλMatched(c.c.Value);
                     viewKeyword = c.c.Value;
                     if (c.c.MoveNext()) {
-                      if (!(((object)c.c.Value != null) && c.c.Value.MλMatch(Tokens._ALL, this, default(RObjectType)))) {
+                      if (!((c.c.Value != null) && c.c.Value.MλMatch(Tokens._ALL, this, default(RObjectType)))) {
                         MλFailed(c.c.Value);
                       } else {
                         MλMatched(c.c.Value);
                         allKeyword = c.c.Value;
                         if (c.c.MoveNext()) {
-                          if (!(((object)c.c.Value != null) && c.c.Value.MλMatch(Tokens._IN, this, default(RObjectType)))) {
+                          if (!((c.c.Value != null) && c.c.Value.MλMatch(Tokens._IN, this, default(RObjectType)))) {
                             MλFailed(c.c.Value);
                           } else {
                             MλMatched(c.c.Value);
                             inKeyword = c.c.Value;
                             if (c.c.MoveNext()) {
-                              if (!(((object)c.c.Value != null) && c.c.Value.MλMatch(Tokens._TABLESPACE, this, default(RObjectType)))) {
+                              if (!((c.c.Value != null) && c.c.Value.MλMatch(Tokens._TABLESPACE, this, default(RObjectType)))) {
                                 MλFailed(c.c.Value);
                               } else {
                                 MλMatched(c.c.Value);
@@ -393,13 +393,13 @@ namespace Miberia.Pg.Sql.Parser {
         bool nameMatched = false;
         start = c.c.RootIndex;
         if (c.c.MoveNext()) {
-          if (!(((object)c.c.Value != null) && c.c.Value.MλMatch(Tokens._SET, this, default(RObjectType)))) {
+          if (!((c.c.Value != null) && c.c.Value.MλMatch(Tokens._SET, this, default(RObjectType)))) {
             MλFailed(c.c.Value);
           } else {
             MλMatched(c.c.Value);
             setKeyword = c.c.Value;
             if (c.c.MoveNext()) {
-              if (!(((object)c.c.Value != null) && c.c.Value.MλMatch(Tokens._TABLESPACE, this, default(RObjectType)))) {
+              if (!((c.c.Value != null) && c.c.Value.MλMatch(Tokens._TABLESPACE, this, default(RObjectType)))) {
                 MλFailed(c.c.Value);
               } else {
                 MλMatched(c.c.Value);
@@ -485,7 +485,7 @@ namespace Miberia.Pg.Sql.Parser {
       if (s.MλAlloc(ref c)) {
         start = c.c.RootIndex;
         if (c.c.MoveNext()) {
-          if (!(((object)c.c.Value != null) && c.c.Value.MλMatch(Tokens._SET, this, default(RObjectType)))) {
+          if (!((c.c.Value != null) && c.c.Value.MλMatch(Tokens._SET, this, default(RObjectType)))) {
             MλFailed(c.c.Value);
           } else {
             MλMatched(c.c.Value);
@@ -540,11 +540,11 @@ namespace Miberia.Pg.Sql.Parser {
         c.c.Save();
         // Save comes before the keyword test so that Rollback can undo it if neither spelling
         // matches.
-        bool keywordMatched = ((object)c.c.Value != null) && c.c.Value.MλMatch(Tokens._ANALYZE, this, default(RObjectType));
+        bool keywordMatched = (c.c.Value != null) && c.c.Value.MλMatch(Tokens._ANALYZE, this, default(RObjectType));
         if (!keywordMatched) {
           MλFailed(c.c.Value);
           // The second spelling is tried on the same token, without moving the cursor.
-          keywordMatched = ((object)c.c.Value != null) && c.c.Value.MλMatch(Tokens._ANALYSE, this, default(RObjectType));
+          keywordMatched = (c.c.Value != null) && c.c.Value.MλMatch(Tokens._ANALYSE, this, default(RObjectType));
           if (!keywordMatched) {
             MλFailed(c.c.Value);
             c.c.Rollback();

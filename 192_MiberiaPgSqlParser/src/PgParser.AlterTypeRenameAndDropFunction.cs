@@ -557,7 +557,7 @@ namespace Miberia.Pg.Sql.Parser
                             // both attempts because they are passed by ref.
                             if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<SqlParameterDeclarationValue, PgParser, SqlParameterDeclarationValue>(this, ref fragment,
                                     new BaseParser.SequenceElementParser<SqlParameterDeclarationValue, PgParser>((PgParser parser, Fragment<Token> elementFragment) => parser.ParameterDeclarationValue(ref elementFragment)),
-                                    global::Miberia.AnsiSql.Parser.Tokens._COMMA, SqlParser.FunctionArgumentsRecovery, (Factory<SqlParameterDeclarationValue>)SqlParameterDeclarationValue.Factory,
+                                    global::Miberia.AnsiSql.Parser.Tokens._COMMA, SqlParser.FunctionArgumentsRecovery, SqlParameterDeclarationValue.Factory,
                                     ref parameters, ref separators, false, 0, int.MaxValue)))
                             {
                                 cursor.c.Rollback();
@@ -614,7 +614,7 @@ namespace Miberia.Pg.Sql.Parser
             // function drop returns null, so other DROP forms can still be tried.
             if (recover)
             {
-                PgDropFunction recovered = base.TryRecover<PgDropFunction>(in s, DropFunctionRecovery, (Factory<PgDropFunction>)PgDropFunction.Factory);
+                PgDropFunction recovered = base.TryRecover<PgDropFunction>(in s, DropFunctionRecovery, PgDropFunction.Factory);
                 if (!recovered.MλIsFail())
                 {
                     return recovered;

@@ -40,7 +40,7 @@ public partial class PgParser : SqlParser
         if (!c._.MoveNext())
             goto Finish;
 
-        if (!((c._.Value)?.MλMatch((Tokens._CONSTRAINT), (BaseParser)this) ?? false))
+        if (!((c._.Value)?.MλMatch((Tokens._CONSTRAINT), this) ?? false))
         {
             MλFailed(c._.Value);
             goto Finish;
@@ -67,7 +67,7 @@ public partial class PgParser : SqlParser
         if (!c._.MoveNext())
             goto Finish;
 
-        if (!((c._.Value)?.MλMatch((Tokens._ON), (BaseParser)this) ?? false))
+        if (!((c._.Value)?.MλMatch((Tokens._ON), this) ?? false))
         {
             MλFailed(c._.Value);
             goto Finish;
@@ -86,7 +86,7 @@ public partial class PgParser : SqlParser
         {
             // cc keeps the value of w from before DOMAIN, so a retry can put it back.
             f &= 0xfffffffe; cc = w;
-            if (!((c._.Value)?.MλMatch((Tokens._DOMAIN), (BaseParser)this) ?? false))
+            if (!((c._.Value)?.MλMatch((Tokens._DOMAIN), this) ?? false))
             {
                 MλFailed(c._.Value);
                 goto Finish2;
@@ -163,7 +163,7 @@ public partial class PgParser : SqlParser
         if (!c._.MoveNext())
             goto Finish;
 
-        if (!((c._.Value)?.MλMatch((Tokens._INDEX), (BaseParser)this) ?? false))
+        if (!((c._.Value)?.MλMatch((Tokens._INDEX), this) ?? false))
         {
             MλFailed(c._.Value);
             goto Finish;
@@ -181,7 +181,7 @@ public partial class PgParser : SqlParser
         else
         {
             f &= 0xfffffff7; ct = t;
-            if (!((c._.Value)?.MλMatch((Tokens._CONCURRENTLY), (BaseParser)this) ?? false))
+            if (!((c._.Value)?.MλMatch((Tokens._CONCURRENTLY), this) ?? false))
             {
                 MλFailed(c._.Value);
                 goto NextAlternative4;
@@ -238,7 +238,7 @@ public partial class PgParser : SqlParser
             f &= 0xfffffffe;
         }
 
-        if (!((c._.Value)?.MλMatch((Tokens._CASCADE), (BaseParser)this) ?? false))
+        if (!((c._.Value)?.MλMatch((Tokens._CASCADE), this) ?? false))
         {
             MλFailed(c._.Value);
             goto NextAlternative5;
@@ -255,7 +255,7 @@ public partial class PgParser : SqlParser
             f |= 0x01;
             // RESTRICT is compared with the token CASCADE just rejected. The cursor is not
             // advanced in between.
-            if (((c._.Value)?.MλMatch((Tokens._RESTRICT), (BaseParser)this) ?? false))
+            if (((c._.Value)?.MλMatch((Tokens._RESTRICT), this) ?? false))
             {
                 MλMatched(c._.Value);
                 goto Matched;
@@ -408,7 +408,7 @@ public partial class PgParser : SqlParser
             f = c._.RootIndex;
             if (c._.MoveNext())
             {
-                if (!((c._.Value)?.MλMatch((Tokens._EVENT), (BaseParser)this) ?? false))
+                if (!((c._.Value)?.MλMatch((Tokens._EVENT), this) ?? false))
                     MλFailed(c._.Value);
 
                 else
@@ -417,7 +417,7 @@ public partial class PgParser : SqlParser
                     l = c._.Value;
                     if (c._.MoveNext())
                     {
-                        if (!((c._.Value)?.MλMatch((Tokens._TRIGGER), (BaseParser)this) ?? false))
+                        if (!((c._.Value)?.MλMatch((Tokens._TRIGGER), this) ?? false))
                             MλFailed(c._.Value);
 
                         else

@@ -111,7 +111,7 @@ namespace Miberia.Pg.Sql.Parser
         goto CSVOPTION2;
         CSVOPTION1:
         _c.c.SyncParent();
-        return ((IPgCopyCsvOption)_0Λ1);
+        return _0Λ1;
         CSVOPTION2:
         if ((s.MλAlloc(out _c) == true))
         {
@@ -137,7 +137,7 @@ namespace Miberia.Pg.Sql.Parser
         goto CSVOPTION4;
         CSVOPTION3:
         _c.c.SyncParent();
-        return ((IPgCopyCsvOption)_1Λ1);
+        return _1Λ1;
         CSVOPTION4:
         if ((s.MλAlloc(out _c) == true))
         {
@@ -163,7 +163,7 @@ namespace Miberia.Pg.Sql.Parser
         goto CSVOPTION6;
         CSVOPTION5:
         _c.c.SyncParent();
-        return ((IPgCopyCsvOption)_2Λ1);
+        return _2Λ1;
         CSVOPTION6:
         if ((s.MλAlloc(out _c) == true))
         {
@@ -189,7 +189,7 @@ namespace Miberia.Pg.Sql.Parser
         goto CSVOPTION8;
         CSVOPTION7:
         _c.c.SyncParent();
-        return ((IPgCopyCsvOption)_3Λ1);
+        return _3Λ1;
         CSVOPTION8:
         if ((s.MλAlloc(out _c) == true))
         {
@@ -215,7 +215,7 @@ namespace Miberia.Pg.Sql.Parser
         goto CSVOPTION10;
         CSVOPTION9:
         _c.c.SyncParent();
-        return ((IPgCopyCsvOption)_4Λ1);
+        return _4Λ1;
         CSVOPTION10:
         return null;
     }
@@ -249,7 +249,7 @@ namespace Miberia.Pg.Sql.Parser
             _f = _c.c.RootIndex;
             if (_c.c.MoveNext())
             {
-                if ((((object)(_c.c.Value)) == null) || !_c.c.Value.MλMatch(Tokens._FORCE, this, default(RObjectType)))
+                if ((_c.c.Value == null) || !_c.c.Value.MλMatch(Tokens._FORCE, this, default(RObjectType)))
                 {
                     MλFailed(_c.c.Value);
                 }
@@ -259,7 +259,7 @@ namespace Miberia.Pg.Sql.Parser
                     _0 = _c.c.Value;
                     if (_c.c.MoveNext())
                     {
-                        if ((((object)(_c.c.Value)) == null) || !_c.c.Value.MλMatch(Tokens._NOT, this, default(RObjectType)))
+                        if ((_c.c.Value == null) || !_c.c.Value.MλMatch(Tokens._NOT, this, default(RObjectType)))
                         {
                             MλFailed(_c.c.Value);
                         }
@@ -269,7 +269,7 @@ namespace Miberia.Pg.Sql.Parser
                             _1 = _c.c.Value;
                             if (_c.c.MoveNext())
                             {
-                                if ((((object)(_c.c.Value)) == null) || !_c.c.Value.MλMatch(Tokens._NULL, this, default(RObjectType)))
+                                if ((_c.c.Value == null) || !_c.c.Value.MλMatch(Tokens._NULL, this, default(RObjectType)))
                                 {
                                     MλFailed(_c.c.Value);
                                 }
@@ -347,7 +347,7 @@ namespace Miberia.Pg.Sql.Parser
             _f = _c.c.RootIndex;
             if (_c.c.MoveNext())
             {
-                if ((((object)(_c.c.Value)) == null) || !_c.c.Value.MλMatch(Tokens._FORCE, this, default(RObjectType)))
+                if ((_c.c.Value == null) || !_c.c.Value.MλMatch(Tokens._FORCE, this, default(RObjectType)))
                 {
                     MλFailed(_c.c.Value);
                 }
@@ -357,7 +357,7 @@ namespace Miberia.Pg.Sql.Parser
                     _0 = _c.c.Value;
                     if (_c.c.MoveNext())
                     {
-                        if ((((object)(_c.c.Value)) == null) || !_c.c.Value.MλMatch(Tokens._QUOTE, this, default(RObjectType)))
+                        if ((_c.c.Value == null) || !_c.c.Value.MλMatch(Tokens._QUOTE, this, default(RObjectType)))
                         {
                             MλFailed(_c.c.Value);
                         }
@@ -427,7 +427,7 @@ namespace Miberia.Pg.Sql.Parser
             _f = _c.c.RootIndex;
             if (_c.c.MoveNext())
             {
-                if ((((object)(_c.c.Value)) == null) || !_c.c.Value.MλMatch(Tokens._LPAR, this, default(RObjectType)))
+                if ((_c.c.Value == null) || !_c.c.Value.MλMatch(Tokens._LPAR, this, default(RObjectType)))
                 {
                     MλFailed(_c.c.Value);
                 }
@@ -454,7 +454,7 @@ namespace Miberia.Pg.Sql.Parser
                         MatcherOps.AddBinding(ref _1Λ, _1π0);
                         if (_c.c.MoveNext())
                         {
-                            if ((((object)(_c.c.Value)) == null) || !_c.c.Value.MλMatch(Tokens._RPAR, this, default(RObjectType)))
+                            if ((_c.c.Value == null) || !_c.c.Value.MλMatch(Tokens._RPAR, this, default(RObjectType)))
                             {
                                 MλFailed(_c.c.Value);
                             }
@@ -537,9 +537,9 @@ namespace Miberia.Pg.Sql.Parser
                 _c.c.Commit();
                 // A committed but null option result does not count as a match, and control falls
                 // through to the expression branch.
-                if (((object)(_5Λ0) != null))
+                if ((_5Λ0 != null))
                 {
-                    _5Λ1 = ((IPgCopyFromOption)(_5Λ0));
+                    _5Λ1 = _5Λ0;
                     _0Λ0 = _5Λ1;
                     goto EXPR_OR_FROM_OPTION1;
                 }
@@ -552,7 +552,7 @@ namespace Miberia.Pg.Sql.Parser
         goto EXPR_OR_FROM_OPTION2;
         EXPR_OR_FROM_OPTION1:
         _c.c.SyncParent();
-        return new Choice<SqlExpr, IPgCopyFromOption>(((IPgCopyFromOption)(_0Λ0)));
+        return new Choice<SqlExpr, IPgCopyFromOption>(_0Λ0);
         EXPR_OR_FROM_OPTION2:
         if ((s.MλAlloc(out _c) == true))
         {
@@ -568,7 +568,7 @@ namespace Miberia.Pg.Sql.Parser
             {
                 _c.c.Sync();
                 _c.c.Commit();
-                _6Λ1 = ((SqlExpr)(_6Λ0));
+                _6Λ1 = _6Λ0;
                 goto EXPR_OR_FROM_OPTION3;
             }
 
@@ -653,13 +653,13 @@ namespace Miberia.Pg.Sql.Parser
         // on the same empty input.
         if (_c.c.MoveNext() == false)
         {
-            _g |= ((uint)1);
+            _g |= 1;
         }
         else
         {
             _g &= ~((uint)1);
             _9 = _0;
-            if ((((object)(_c.c.Value)) == null) || !_c.c.Value.MλMatch(Tokens._WITH, this, default(RObjectType)))
+            if ((_c.c.Value == null) || !_c.c.Value.MλMatch(Tokens._WITH, this, default(RObjectType)))
             {
                 MλFailed(_c.c.Value);
                 // A first token other than WITH is not consumed here; Spawn_0 restores the cursor
@@ -674,7 +674,7 @@ namespace Miberia.Pg.Sql.Parser
     MixinSpawn_0:
         if (_c.c.MoveNext())
         {
-            if ((((object)(_c.c.Value)) == null) || !_c.c.Value.MλMatch(Tokens._LPAR, this, default(RObjectType)))
+            if ((_c.c.Value == null) || !_c.c.Value.MλMatch(Tokens._LPAR, this, default(RObjectType)))
             {
                 MλFailed(_c.c.Value);
             }
@@ -698,7 +698,7 @@ namespace Miberia.Pg.Sql.Parser
                 _c.c.Commit();
                 if (_c.c.MoveNext())
                 {
-                    if ((((object)(_c.c.Value)) == null) || !_c.c.Value.MλMatch(Tokens._RPAR, this, default(RObjectType)))
+                    if ((_c.c.Value == null) || !_c.c.Value.MλMatch(Tokens._RPAR, this, default(RObjectType)))
                     {
                         MλFailed(_c.c.Value);
                     }
@@ -721,7 +721,7 @@ namespace Miberia.Pg.Sql.Parser
         if ((((_g >> 0) & 1) == 0))
         {
             _c.c.Restore();
-            _g |= ((uint)1);
+            _g |= 1;
             // Restoring _0 from _9 means a WITH token matched on the failed attempt is not
             // reported in the result of the retry.
             _0 = _9;
@@ -771,7 +771,7 @@ namespace Miberia.Pg.Sql.Parser
             _f = _c.c.RootIndex;
             if (_c.c.MoveNext())
             {
-                if ((((object)(_c.c.Value)) == null) || !_c.c.Value.MλMatch(Tokens._WHERE, this, default(RObjectType)))
+                if ((_c.c.Value == null) || !_c.c.Value.MλMatch(Tokens._WHERE, this, default(RObjectType)))
                 {
                     MλFailed(_c.c.Value);
                 }

@@ -226,7 +226,7 @@ namespace Miberia.Pg.Sql.Parser {
                         option = CreateNullPredicateIsOrNotNull(keyword);
                         if (!FailTest.MλIsFail(option)) {
                             cursor.c.SyncParent();
-                            return CreateNullPredicate(l, (SqlNullPredicateOption)option);
+                            return CreateNullPredicate(l, option);
                         }
                         // ISNULL matched but no option could be built; restoring to the save
                         // before it lets the same token be tested as NOTNULL.
@@ -245,7 +245,7 @@ namespace Miberia.Pg.Sql.Parser {
                     option = CreateNullPredicateIsOrNotNull(keyword);
                     if (!FailTest.MλIsFail(option)) {
                         cursor.c.SyncParent();
-                        return CreateNullPredicate(l, (SqlNullPredicateOption)option);
+                        return CreateNullPredicate(l, option);
                     }
                     cursor.c.Restore();
                 } else {

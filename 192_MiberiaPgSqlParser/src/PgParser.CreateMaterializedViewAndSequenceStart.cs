@@ -149,7 +149,7 @@ partial class PgParser
         {
             // Recovery starts again from the original fragment s, not from the partly advanced
             // cursor.
-            SqlCreateMaterializedView recovered = base.TryRecover<SqlCreateMaterializedView>(in s, CreateMaterializedViewRecovery, (Zenletia.Common.AST.Factory<SqlCreateMaterializedView>)SqlCreateMaterializedView.Factory);
+            SqlCreateMaterializedView recovered = base.TryRecover<SqlCreateMaterializedView>(in s, CreateMaterializedViewRecovery, SqlCreateMaterializedView.Factory);
             if (!recovered.MλIsFail())
             {
                 return recovered;

@@ -336,7 +336,7 @@ protected override bool? NameSeq(in Fragment<Token> s,out IList<Token> names, ou
 					break;
 				}
 				c7.c.Save();
-		var x11 = TokenIdent(c7.c.CreateFragment(), (HashSet<int>)null)
+		var x11 = TokenIdent(c7.c.CreateFragment(), null)
 ;
 		if (AnyFail.MλIsFail(x11))
 		{

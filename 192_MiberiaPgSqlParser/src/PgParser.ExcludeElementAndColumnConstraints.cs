@@ -23,7 +23,7 @@ namespace Miberia.Pg.Sql.Parser
 				SqlName p;
 				SqlName r = null;
 				// TABLESPACE and a following name are both required; there is no partial result.
-				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._TABLESPACE, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((l = (Token)c.c.Value) != null) : false))
+				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(c.c.Value.MλMatch<RObjectType>(Tokens._TABLESPACE, this, default(RObjectType))) ? MλFailed(c.c.Value) : MλMatched(c.c.Value)) != false ? ((l = c.c.Value) != null) : false))
 				{
 					c.c.Save();
 					p = Name(c.c.CreateFragment());
@@ -103,7 +103,7 @@ namespace Miberia.Pg.Sql.Parser
 								// A name followed directly by WITH is not kept as the element's
 								// name. Control falls through to the retry below, which parses the
 								// element again with the name left out.
-								if (!((w == null) ? false : (!(((Token)w).MλMatch<RObjectType>(Tokens._WITH, this, default(RObjectType))) ? MλFailed((Token)w) : MλMatched((Token)w)) != false))
+								if (!((w == null) ? false : (!(w.MλMatch<RObjectType>(Tokens._WITH, this, default(RObjectType))) ? MλFailed(w) : MλMatched(w)) != false))
 								{
 									goto _15;
 								}
@@ -255,15 +255,15 @@ namespace Miberia.Pg.Sql.Parser
 				int l = c.c.RootIndex;
 				Token p = null;
 				Token r = null;
-				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._NULLS, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((p = (Token)c.c.Value) != null ? c.c.MoveNext() : false) : false))
+				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(c.c.Value.MλMatch<RObjectType>(Tokens._NULLS, this, default(RObjectType))) ? MλFailed(c.c.Value) : MλMatched(c.c.Value)) != false ? ((p = c.c.Value) != null ? c.c.MoveNext() : false) : false))
 				{
 					c.c.Save();
 					f &= 4294967294;
 					// The FIRST test runs first. Bit 1 lets the LAST test run only once and only
 					// after FIRST has failed.
-					if (((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._FIRST, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false) || ((f & 1) == 0 && (f |= 1) > 0 && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._LAST, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false)))
+					if (((c.c.Value == null) ? false : (!(c.c.Value.MλMatch<RObjectType>(Tokens._FIRST, this, default(RObjectType))) ? MλFailed(c.c.Value) : MλMatched(c.c.Value)) != false) || ((f & 1) == 0 && (f |= 1) > 0 && ((c.c.Value == null) ? false : (!(c.c.Value.MλMatch<RObjectType>(Tokens._LAST, this, default(RObjectType))) ? MλFailed(c.c.Value) : MλMatched(c.c.Value)) != false)))
 					{
-						r = (Token)c.c.Value;
+						r = c.c.Value;
 						goto _5;
 					}
 					c.c.Rollback();
@@ -292,12 +292,12 @@ namespace Miberia.Pg.Sql.Parser
 				if (!(c.c.MoveNext()))
 				{
 				}
-				else if (!(((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._CHECK, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false)))
+				else if (!(((c.c.Value == null) ? false : (!(c.c.Value.MλMatch<RObjectType>(Tokens._CHECK, this, default(RObjectType))) ? MλFailed(c.c.Value) : MλMatched(c.c.Value)) != false)))
 				{
 				}
 				else
 				{
-					p = (Token)c.c.Value;
+					p = c.c.Value;
 					c.c.Save();
 					SqlCheckBody r = CheckBody(c.c.CreateFragment());
 					if (MatcherOps.MλIsFail<SqlCheckBody>(r))
@@ -354,9 +354,9 @@ namespace Miberia.Pg.Sql.Parser
 				int f = c.c.RootIndex;
 				Token l = null;
 				Token p = null;
-				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._NO, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((l = (Token)c.c.Value) != null ? (c.c.MoveNext()) : false) : false))
+				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(c.c.Value.MλMatch<RObjectType>(Tokens._NO, this, default(RObjectType))) ? MλFailed(c.c.Value) : MλMatched(c.c.Value)) != false ? ((l = c.c.Value) != null ? (c.c.MoveNext()) : false) : false))
 				{
-					if ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._INHERIT, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((p = (Token)c.c.Value) != null) : false)
+					if ((c.c.Value == null) ? false : (!(c.c.Value.MλMatch<RObjectType>(Tokens._INHERIT, this, default(RObjectType))) ? MλFailed(c.c.Value) : MλMatched(c.c.Value)) != false ? ((p = c.c.Value) != null) : false)
 					{
 						goto _4;
 					}
@@ -467,7 +467,7 @@ namespace Miberia.Pg.Sql.Parser
 				SqlExpr p;
 				SqlParenthesizedExpr r = null;
 				Token u = null;
-				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._AS, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((l = (Token)c.c.Value) != null) : false))
+				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(c.c.Value.MλMatch<RObjectType>(Tokens._AS, this, default(RObjectType))) ? MλFailed(c.c.Value) : MλMatched(c.c.Value)) != false ? ((l = c.c.Value) != null) : false))
 				{
 					c.c.Save();
 					p = base.ParenthesizedValueExpression(c.c.CreateFragment());
@@ -485,7 +485,7 @@ namespace Miberia.Pg.Sql.Parser
 						if ((t = p as SqlParenthesizedExpr) != null)
 						{
 							r = t;
-							if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._STORED, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((u = (Token)c.c.Value) != null) : false))
+							if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(c.c.Value.MλMatch<RObjectType>(Tokens._STORED, this, default(RObjectType))) ? MλFailed(c.c.Value) : MλMatched(c.c.Value)) != false ? ((u = c.c.Value) != null) : false))
 							{
 								goto _10;
 							}
@@ -552,18 +552,18 @@ namespace Miberia.Pg.Sql.Parser
 				{
 					f &= 4294967294;
 					p = null;
-					if (!((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._NOT, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false))
+					if (!((c.c.Value == null) ? false : (!(c.c.Value.MλMatch<RObjectType>(Tokens._NOT, this, default(RObjectType))) ? MλFailed(c.c.Value) : MλMatched(c.c.Value)) != false))
 					{
 						// A first token other than NOT is not consumed. The retry below restores
 						// the saved position and reads DEFERRABLE from there.
 						goto _9;
 					}
-					p = (Token)c.c.Value;
+					p = c.c.Value;
 				}
 			_3:;
 				if (c.c.MoveNext())
 				{
-					if ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._DEFERRABLE, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((r = (Token)c.c.Value) != null) : false)
+					if ((c.c.Value == null) ? false : (!(c.c.Value.MλMatch<RObjectType>(Tokens._DEFERRABLE, this, default(RObjectType))) ? MλFailed(c.c.Value) : MλMatched(c.c.Value)) != false ? ((r = c.c.Value) != null) : false)
 					{
 						goto _4;
 					}

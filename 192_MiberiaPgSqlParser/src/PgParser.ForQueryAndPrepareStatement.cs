@@ -290,7 +290,7 @@ namespace Miberia.Pg.Sql.Parser
 									c.c.SyncParent();
 									// The subscript node is passed as a general expression to the
 									// shared dimension node.
-									return CreateDimsExpr(tkOpen, (SqlExpr)lottSubscript, tkClose);
+									return CreateDimsExpr(tkOpen, lottSubscript, tkClose);
 								}
 							}
 						}

@@ -46,7 +46,7 @@ public partial class PgParser: SqlParser
 				{
 					{
 						this.MλMatched (cursor.Value);
-						withToken = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+						withToken = cursor.Value;
 						// Terminal 'Expression Sql.Sql.T_LPAR'
 
 						if (cursor.MoveNext ())
@@ -58,7 +58,7 @@ public partial class PgParser: SqlParser
 							else
 							{
 								this.MλMatched (cursor.Value);
-								leftParen = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+								leftParen = cursor.Value;
 								// This save point covers only the item list. If the list fails, L1
 								// rolls it back before the whole rule is abandoned at L0.
 								cursor.Save ();
@@ -88,7 +88,7 @@ public partial class PgParser: SqlParser
 									else
 									{
 										this.MλMatched (cursor.Value);
-										rightParen = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+										rightParen = cursor.Value;
 										goto L2;
 									}
 								}
@@ -145,7 +145,7 @@ L3:
 				{
 					{
 						this.MλMatched (cursor.Value);
-						withoutToken = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+						withoutToken = cursor.Value;
 						// Terminal 'Expression Pg.Sql.T_OIDS'
 						if (cursor.MoveNext ())
 						{
@@ -156,7 +156,7 @@ L3:
 							else
 							{
 								this.MλMatched (cursor.Value);
-								oidsToken = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+								oidsToken = cursor.Value;
 								goto L0;
 							}
 						}
@@ -182,7 +182,7 @@ L1:
 	protected override Miberia.AnsiSql.AST.SqlBaseIf IfStat( in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
 	{
 		var cursor = new Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>();
-		uint backtrackFlags = (uint) (0);
+		uint backtrackFlags = 0;
 		int rootIndex = 0;
 		Zenletia.Parsers.Coco.Token ifToken = default;
 		Miberia.AnsiSql.AST.SqlExpr conditionResult = default;
@@ -211,7 +211,7 @@ L1:
 			goto L2;
 		}
 		this.MλMatched (cursor.Value);
-		ifToken = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+		ifToken = cursor.Value;
 		// If the condition fails, this save point is rolled back and the whole IF resets. No
 		// partial node is built.
 		cursor.Save ();
@@ -235,7 +235,7 @@ L1:
 			goto L2;
 		}
 		this.MλMatched (cursor.Value);
-		thenToken = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+		thenToken = cursor.Value;
 		// statements starts as null, so the count starts at 0. MatcherOps.AddBinding creates or
 		// extends the list.
 		statementCount = statements == null ? 0 : statements.Count;
@@ -319,7 +319,7 @@ L0:
 			{
 				{
 					this.MλMatched (cursor.Value);
-					endToken = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+					endToken = cursor.Value;
 					// Terminal 'Expression Sql.T_IF_'
 
 					if (cursor.MoveNext ())
@@ -331,7 +331,7 @@ L0:
 						else
 						{
 							this.MλMatched (cursor.Value);
-							endIfToken = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+							endIfToken = cursor.Value;
 							goto L3;
 						}
 					}
@@ -343,7 +343,7 @@ L1:
 		// Bit 1 makes the retry happen at most once, so the jump back to L0 cannot loop.
 		if (((backtrackFlags) & ( 1)) == ( 0))
 		{
-			backtrackFlags |= (uint) (1);
+			backtrackFlags |= 1;
 			cursor.Restore ();
 			elseClause = savedElseClause;
 			goto L0;
@@ -423,7 +423,7 @@ L4:
 								else
 								{
 									this.MλMatched (cursor.Value);
-									thenToken = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+									thenToken = cursor.Value;
 									statementCount = statements == null ? 0 : statements.Count;
 									// The loop stops at the first statement that fails. The failed
 									// attempt is rolled back, so the next rule sees its tokens.
@@ -476,7 +476,7 @@ L1:
 	protected override Miberia.AnsiSql.AST.SqlSetQuery NestedQuery(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
 	{
 		var cursor = new Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>();
-		uint backtrackFlags = (uint) (0);
+		uint backtrackFlags = 0;
 		int rootIndex = 0;
 		Zenletia.Parsers.Coco.Token leftParen = default;
 		Miberia.AnsiSql.AST.ISqlSetQuery bodyResult = default;
@@ -506,7 +506,7 @@ L1:
 			goto L7;
 		}
 		this.MλMatched (cursor.Value);
-		leftParen = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+		leftParen = cursor.Value;
 		cursor.Save ();
 		// Marker (Default)       Expression Pg.Sql.PgParser.QueryExpressionBody
 		{
@@ -591,7 +591,7 @@ L2:
 			goto L4;
 		}
 		this.MλMatched (cursor.Value);
-		rightParen = (Zenletia.Parsers.Coco.Token) (cursor.Value);
+		rightParen = cursor.Value;
 		cursor.Save ();
 		// The outer ORDER BY comes after ")" and is optional. If it fails, L3 restores and the
 		// node is built with the saved value.
@@ -617,7 +617,7 @@ L3:
 ;
 		if (((backtrackFlags) & ( 1)) == ( 0))
 		{
-			backtrackFlags |= (uint) (1);
+			backtrackFlags |= 1;
 			cursor.Restore ();
 			// outerOrderBy goes back to its value from before the attempt, so a partial match is
 			// never kept.
@@ -629,7 +629,7 @@ L4:
 ;
 		if (((backtrackFlags) & ( 2)) == ( 0))
 		{
-			backtrackFlags |= (uint) (2);
+			backtrackFlags |= 2;
 			cursor.Restore ();
 			fetchFirst = savedFetchFirst;
 			goto L2;
@@ -639,7 +639,7 @@ L5:
 ;
 		if (((backtrackFlags) & ( 4)) == ( 0))
 		{
-			backtrackFlags |= (uint) (4);
+			backtrackFlags |= 4;
 			cursor.Restore ();
 			offset = savedOffset;
 			goto L1;
@@ -649,7 +649,7 @@ L6:
 ;
 		if (((backtrackFlags) & ( 8)) == ( 0))
 		{
-			backtrackFlags |= (uint) (8);
+			backtrackFlags |= 8;
 			cursor.Restore ();
 			orderBy = savedOrderBy;
 			goto L0;

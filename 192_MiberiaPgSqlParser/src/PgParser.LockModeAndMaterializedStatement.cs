@@ -23,7 +23,7 @@ namespace Miberia.Pg.Sql.Parser
       global::Zenletia.Parsers.Coco.Token t = default;
       if (s.MλAlloc(ref c))
       {
-        f = ( int )c.c.RootIndex;
+        f = c.c.RootIndex;
         if (c.c.MoveNext())
         {
           if ((object)c.c.Value is null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._IN, this))
@@ -84,7 +84,7 @@ namespace Miberia.Pg.Sql.Parser
       global::Zenletia.Parsers.Coco.Token p = default;
       if (s.MλAlloc(ref c))
       {
-        f = ( int )c.c.RootIndex;
+        f = c.c.RootIndex;
         if (c.c.MoveNext())
         {
           if ((object)c.c.Value is null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ACCESS, this))
@@ -133,7 +133,7 @@ namespace Miberia.Pg.Sql.Parser
       bool tryMaterialized = false;
       if (s.MλAlloc(ref c))
       {
-        l = ( int )c.c.RootIndex;
+        l = c.c.RootIndex;
         // Saved before NOT so Restore can rewind here for the retry.
         c.c.Save();
         if (!c.c.MoveNext())

@@ -70,33 +70,33 @@ namespace Miberia.Pg.Sql.Parser {
         cursor.c.Save();
         // These masks each clear one bit. Because tried starts at 0 they leave it at 0, and every
         // alternative below stays open on a fresh entry.
-        tried &= ((uint)4286578687u);
-        tried &= ((uint)4290772991u);
-        tried &= ((uint)4292870143u);
-        tried &= ((uint)4293918719u);
-        tried &= ((uint)4294443007u);
-        tried &= ((uint)4294705151u);
-        tried &= ((uint)4294836223u);
-        tried &= ((uint)4294901759u);
-        tried &= ((uint)4294934527u);
-        tried &= ((uint)4294950911u);
-        tried &= ((uint)4294959103u);
-        tried &= ((uint)4294963199u);
-        tried &= ((uint)4294965247u);
-        tried &= ((uint)4294966271u);
-        tried &= ((uint)4294966783u);
-        tried &= ((uint)4294967039u);
-        tried &= ((uint)4294967167u);
-        tried &= ((uint)4294967231u);
-        tried &= ((uint)4294967263u);
-        tried &= ((uint)4294967279u);
-        tried &= ((uint)4294967287u);
-        tried &= ((uint)4294967291u);
-        tried &= ((uint)4294967293u);
-        tried &= ((uint)4294967294u);
+        tried &= 4286578687u;
+        tried &= 4290772991u;
+        tried &= 4292870143u;
+        tried &= 4293918719u;
+        tried &= 4294443007u;
+        tried &= 4294705151u;
+        tried &= 4294836223u;
+        tried &= 4294901759u;
+        tried &= 4294934527u;
+        tried &= 4294950911u;
+        tried &= 4294959103u;
+        tried &= 4294963199u;
+        tried &= 4294965247u;
+        tried &= 4294966271u;
+        tried &= 4294966783u;
+        tried &= 4294967039u;
+        tried &= 4294967167u;
+        tried &= 4294967231u;
+        tried &= 4294967263u;
+        tried &= 4294967279u;
+        tried &= 4294967287u;
+        tried &= 4294967291u;
+        tried &= 4294967293u;
+        tried &= 4294967294u;
         // The generic ANY keyword is tried first and has no bit of its own, so it is checked once
         // and only on this path.
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._ANY_, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._ANY_, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -109,8 +109,8 @@ namespace Miberia.Pg.Sql.Parser {
       // later test needs !matched. If two token kinds could accept the same text, the earlier one
       // in this list would win.
       if (!matched && 0 == (1U & tried)) {
-        tried |= ((uint)1u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYARRAY, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 1u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYARRAY, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -118,8 +118,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (2U & tried)) {
-        tried |= ((uint)2u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYCOMPATIBLE, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 2u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYCOMPATIBLE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -127,8 +127,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (4U & tried)) {
-        tried |= ((uint)4u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYCOMPATIBLEARRAY, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 4u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYCOMPATIBLEARRAY, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -136,8 +136,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (8U & tried)) {
-        tried |= ((uint)8u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYCOMPATIBLEMULTIRANGE, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 8u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYCOMPATIBLEMULTIRANGE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -145,8 +145,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (16U & tried)) {
-        tried |= ((uint)16u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYCOMPATIBLENONARRAY, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 16u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYCOMPATIBLENONARRAY, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -154,8 +154,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (32U & tried)) {
-        tried |= ((uint)32u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYCOMPATIBLERANGE, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 32u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYCOMPATIBLERANGE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -163,8 +163,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (64U & tried)) {
-        tried |= ((uint)64u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYELEMENT, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 64u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYELEMENT, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -172,8 +172,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (128U & tried)) {
-        tried |= ((uint)128u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYENUM, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 128u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYENUM, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -181,8 +181,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (256U & tried)) {
-        tried |= ((uint)256u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYMULTIRANGE, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 256u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYMULTIRANGE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -190,8 +190,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (512U & tried)) {
-        tried |= ((uint)512u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYNONARRAY, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 512u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYNONARRAY, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -199,8 +199,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (1024U & tried)) {
-        tried |= ((uint)1024u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYRANGE, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 1024u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._ANYRANGE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -208,8 +208,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (2048U & tried)) {
-        tried |= ((uint)2048u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._CSTRING, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 2048u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._CSTRING, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -217,8 +217,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (4096U & tried)) {
-        tried |= ((uint)4096u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._EVENT_TRIGGER, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 4096u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._EVENT_TRIGGER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -226,8 +226,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (8192U & tried)) {
-        tried |= ((uint)8192u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._FDW_HANDLER, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 8192u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._FDW_HANDLER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -235,8 +235,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (16384U & tried)) {
-        tried |= ((uint)16384u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._INDEX_AM_HANDLER, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 16384u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._INDEX_AM_HANDLER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -244,8 +244,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (32768U & tried)) {
-        tried |= ((uint)32768u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._INTERNAL, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 32768u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._INTERNAL, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -253,8 +253,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (65536U & tried)) {
-        tried |= ((uint)65536u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._LANGUAGE_HANDLER, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 65536u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._LANGUAGE_HANDLER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -262,8 +262,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (131072U & tried)) {
-        tried |= ((uint)131072u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._PG_DDL_COMMAND, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 131072u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._PG_DDL_COMMAND, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -271,8 +271,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (262144U & tried)) {
-        tried |= ((uint)262144u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._RECORD, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 262144u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._RECORD, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -280,8 +280,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (524288U & tried)) {
-        tried |= ((uint)524288u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._TABLE_AM_HANDLER, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 524288u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._TABLE_AM_HANDLER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -289,10 +289,10 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (1048576U & tried)) {
-        tried |= ((uint)1048576u);
+        tried |= 1048576u;
         // TRIGGER and UNKNOWN come from the shared ANSI token set, not the PostgreSQL one. The
         // lexer must therefore produce those shared kinds for this branch to match.
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._TRIGGER, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._TRIGGER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -300,8 +300,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (2097152U & tried)) {
-        tried |= ((uint)2097152u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._TSM_HANDLER, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 2097152u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._TSM_HANDLER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -309,8 +309,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (4194304U & tried)) {
-        tried |= ((uint)4194304u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._UNKNOWN, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 4194304u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._UNKNOWN, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -318,8 +318,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (8388608U & tried)) {
-        tried |= ((uint)8388608u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._VOID, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 8388608u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._VOID, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -359,18 +359,18 @@ namespace Miberia.Pg.Sql.Parser {
         cursor.c.Save();
         // These clear bits on a value that is still 0, so all eleven reg* alternatives remain
         // available.
-        tried &= ((uint)4294966271u);
-        tried &= ((uint)4294966783u);
-        tried &= ((uint)4294967039u);
-        tried &= ((uint)4294967167u);
-        tried &= ((uint)4294967231u);
-        tried &= ((uint)4294967263u);
-        tried &= ((uint)4294967279u);
-        tried &= ((uint)4294967287u);
-        tried &= ((uint)4294967291u);
-        tried &= ((uint)4294967293u);
-        tried &= ((uint)4294967294u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._OID, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried &= 4294966271u;
+        tried &= 4294966783u;
+        tried &= 4294967039u;
+        tried &= 4294967167u;
+        tried &= 4294967231u;
+        tried &= 4294967263u;
+        tried &= 4294967279u;
+        tried &= 4294967287u;
+        tried &= 4294967291u;
+        tried &= 4294967293u;
+        tried &= 4294967294u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._OID, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -382,8 +382,8 @@ namespace Miberia.Pg.Sql.Parser {
       // The first keyword that matches wins, in list order. Tokens later in the chain are only
       // tested after every earlier one has failed.
       if (!matched && 0 == (1U & tried)) {
-        tried |= ((uint)1u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGCLASS, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 1u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGCLASS, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -391,8 +391,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (2U & tried)) {
-        tried |= ((uint)2u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGCOLLATION, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 2u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGCOLLATION, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -400,8 +400,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (4U & tried)) {
-        tried |= ((uint)4u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGCONFIG, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 4u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGCONFIG, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -409,8 +409,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (8U & tried)) {
-        tried |= ((uint)8u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGDICTIONARY, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 8u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGDICTIONARY, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -418,8 +418,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (16U & tried)) {
-        tried |= ((uint)16u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGNAMESPACE, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 16u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGNAMESPACE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -427,8 +427,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (32U & tried)) {
-        tried |= ((uint)32u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGOPER, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 32u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGOPER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -436,8 +436,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (64U & tried)) {
-        tried |= ((uint)64u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGOPERATOR, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 64u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGOPERATOR, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -445,8 +445,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (128U & tried)) {
-        tried |= ((uint)128u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGPROC, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 128u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGPROC, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -454,8 +454,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (256U & tried)) {
-        tried |= ((uint)256u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGPROCEDURE, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 256u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGPROCEDURE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -463,8 +463,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (512U & tried)) {
-        tried |= ((uint)512u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGROLE, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 512u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGROLE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -472,8 +472,8 @@ namespace Miberia.Pg.Sql.Parser {
         }
       }
       if (!matched && 0 == (1024U & tried)) {
-        tried |= ((uint)1024u);
-        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGTYPE, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+        tried |= 1024u;
+        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.Pg.Sql.Parser.Tokens._REGTYPE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
         if (matched) {
           MλMatched(cursor.c.Value);
         } else {
@@ -514,7 +514,7 @@ namespace Miberia.Pg.Sql.Parser {
         tryWithoutSize = false;
         start = cursor.c.RootIndex;
         if (cursor.c.MoveNext()) {
-          if (cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._LBRACK, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+          if (cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._LBRACK, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
             MλMatched(cursor.c.Value);
             leftBracket = cursor.c.Value;
             cursor.c.Save();
@@ -530,14 +530,14 @@ namespace Miberia.Pg.Sql.Parser {
               cursor.c.Commit();
               keyword = keywordResult;
               if (cursor.c.MoveNext()) {
-                if (cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._RBRACK, ((global::Zenletia.Common.Tools.Parser.BaseParser)(this)), default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
+                if (cursor.c.Value is not null && cursor.c.Value.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._RBRACK, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                   MλMatched(cursor.c.Value);
                   rightBracket = cursor.c.Value;
                   // This save point marks the position just after "]". It is what Restore goes
                   // back to when no size follows, so "[int]" ends after the bracket.
                   cursor.c.Save();
                   // This clears bit 1 so the no-size branch below can run once.
-                  tried &= ((uint)4294967294u);
+                  tried &= 4294967294u;
                   savedSize = size;
                   // This second save point guards only the size parse. Rollback on failure pops it
                   // and leaves the one from just after "]" for Restore.
@@ -570,7 +570,7 @@ namespace Miberia.Pg.Sql.Parser {
       if (tryWithoutSize) {
         // Bit 1 makes sure this fallback is taken at most once.
         if (0 == (1U & tried)) {
-          tried |= ((uint)1u);
+          tried |= 1u;
           cursor.c.Restore();
           // savedSize was captured before the size attempt, so a failed DataTypeSize call leaves
           // nothing behind in size.

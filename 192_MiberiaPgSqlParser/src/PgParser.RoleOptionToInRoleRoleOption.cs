@@ -351,7 +351,7 @@ public partial class PgParser : SqlParser
             {
                 if (c0.c.Value is not null &&
                     c0.c.Value.MλMatch(Tokens._ADMIN,
-                    (BaseParser)this,
+                    this,
                     (RObjectType)default))
                 {
                     MλMatched(c0.c.Value);
@@ -411,7 +411,7 @@ public partial class PgParser : SqlParser
             {
                 if (c0.c.Value is not null &&
                     c0.c.Value.MλMatch(Tokens._CONNECTION,
-                    (BaseParser)this,
+                    this,
                     (RObjectType)default))
                 {
                     MλMatched(c0.c.Value);
@@ -421,7 +421,7 @@ public partial class PgParser : SqlParser
                     {
                         if (c0.c.Value is not null &&
                         c0.c.Value.MλMatch(Tokens._LIMIT,
-                        (BaseParser)this,
+                        this,
                         (RObjectType)default))
                         {
                             MλMatched(c0.c.Value);
@@ -490,7 +490,7 @@ public partial class PgParser : SqlParser
             if (c0.c.MoveNext())
             {
                 if (c0.c.Value is not null &&
-                    c0.c.Value.MλMatch<RObjectType>(Tokens._UNLIMITED, (BaseParser)this, default))
+                    c0.c.Value.MλMatch<RObjectType>(Tokens._UNLIMITED, this, default))
                 {
                     MλMatched(c0.c.Value);
                     e0 = c0.c.Value;
@@ -565,7 +565,7 @@ public partial class PgParser : SqlParser
             {
                 if (c0.c.Value is not null &&
                     c0.c.Value.MλMatch(Tokens._IN,
-                    (BaseParser)this,
+                    this,
                     (RObjectType)default))
                 {
                     MλMatched(c0.c.Value);
@@ -575,7 +575,7 @@ public partial class PgParser : SqlParser
                     {
                         if (c0.c.Value is not null &&
                         c0.c.Value.MλMatch(Tokens._GROUP,
-                        (BaseParser)this,
+                        this,
                         (RObjectType)default))
                         {
                             MλMatched(c0.c.Value);
@@ -662,7 +662,7 @@ public partial class PgParser : SqlParser
 
             if (c0.c.Value is not null &&
                 c0.c.Value.MλMatch(Tokens._IN,
-                (BaseParser)this,
+                this,
                 (RObjectType)default))
             {
                 MλMatched(c0.c.Value);
@@ -681,7 +681,7 @@ public partial class PgParser : SqlParser
         {
             if (c0.c.Value is not null &&
                 c0.c.Value.MλMatch(Tokens._ROLE,
-                (BaseParser)this,
+                this,
                 (RObjectType)default))
             {
                 MλMatched(c0.c.Value);

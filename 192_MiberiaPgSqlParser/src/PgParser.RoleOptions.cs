@@ -35,21 +35,21 @@ namespace Miberia.Pg.Sql.Parser
 			// Clears all fifteen "already tried" bits, one per alternative after SUPERUSER. Bit 1
 			// stands for NOSUPERUSER and bit 16384 for NOBYPASSRLS, so the whole mask fits in 15
 			// bits.
-			f &= unchecked((uint)~(uint)(16384L));
-			f &= unchecked((uint)~(uint)(8192L));
-			f &= unchecked((uint)~(uint)(4096L));
-			f &= unchecked((uint)~(uint)(2048L));
-			f &= unchecked((uint)~(uint)(1024L));
-			f &= unchecked((uint)~(uint)(512L));
-			f &= unchecked((uint)~(uint)(256L));
-			f &= unchecked((uint)~(uint)(128L));
-			f &= unchecked((uint)~(uint)(64L));
-			f &= unchecked((uint)~(uint)(32L));
-			f &= unchecked((uint)~(uint)(16L));
-			f &= unchecked((uint)~(uint)(8L));
-			f &= unchecked((uint)~(uint)(4L));
-			f &= unchecked((uint)~(uint)(2L));
-			f &= unchecked((uint)~(uint)(1L));
+			f &= unchecked(~(uint)(16384L));
+			f &= unchecked(~(uint)(8192L));
+			f &= unchecked(~(uint)(4096L));
+			f &= unchecked(~(uint)(2048L));
+			f &= unchecked(~(uint)(1024L));
+			f &= unchecked(~(uint)(512L));
+			f &= unchecked(~(uint)(256L));
+			f &= unchecked(~(uint)(128L));
+			f &= unchecked(~(uint)(64L));
+			f &= unchecked(~(uint)(32L));
+			f &= unchecked(~(uint)(16L));
+			f &= unchecked(~(uint)(8L));
+			f &= unchecked(~(uint)(4L));
+			f &= unchecked(~(uint)(2L));
+			f &= unchecked(~(uint)(1L));
 			// SUPERUSER is tested inline. Every later alternative is reached only through L_fail,
 			// which re-tests the same current token and does not advance the cursor.
 			if ((c.c.Value == null ? !(Tokens._SUPERUSER == null) : !(c.c.Value.MλMatch<RObjectType>(Tokens._SUPERUSER, this, default(RObjectType)))))
@@ -307,7 +307,7 @@ namespace Miberia.Pg.Sql.Parser
 			}
 			else
 			{
-				f = (f & unchecked((uint)~(uint)(1UL)));
+				f = (f & unchecked(~(uint)(1UL)));
 				x_w = p;
 				if ((c.c.Value == null ? !(Tokens._ENCRYPTED == null) : !(c.c.Value.MλMatch<RObjectType>(Tokens._ENCRYPTED, this, default(RObjectType)))))
 				{

@@ -756,7 +756,7 @@ namespace Miberia.Pg.Sql.Parser
             else
             {
                 // Clears bit 1 so that a later failure still allows one retry without EXTERNAL.
-                matchedAlternativeBitmask &= unchecked((uint)~(uint)(1u));
+                matchedAlternativeBitmask &= unchecked(~1u);
                 savedExternalToken = externalToken;
                 if (cursor.Value?.MλMatch(Tokens._EXTERNAL, this) != true)
                 {

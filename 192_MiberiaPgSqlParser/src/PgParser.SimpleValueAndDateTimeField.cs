@@ -79,7 +79,7 @@ namespace Miberia.Pg.Sql.Parser
 					;
 				}
 			}
-			return ((bool?)null);
+			return null;
 		}
 
 		/// <summary>
@@ -292,7 +292,7 @@ namespace Miberia.Pg.Sql.Parser
 					;
 				}
 			}
-			return ((SqlExpr)null);
+			return null;
 		}
 
 		/// <summary>
@@ -452,7 +452,7 @@ namespace Miberia.Pg.Sql.Parser
 					;
 				}
 			}
-			return ((SqlSingleDateTimeField)null);
+			return null;
 		}
 	}
 }

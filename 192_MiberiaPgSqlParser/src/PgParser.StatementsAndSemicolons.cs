@@ -239,7 +239,7 @@ namespace Miberia.Pg.Sql.Parser
 					{
 					// A token that is not a semicolon is reported through MλFailed before the jump
 					// that abandons this alternative.
-					if (!((c.Value != null) && c.Value.MλMatch( Miberia.AnsiSql.Parser.Tokens._SCOLON, (Zenletia.Common.Tools.Parser.BaseParser)this, default (Zenletia.Matchine.Runtime.Matcher.RObjectType))))
+					if (!((c.Value != null) && c.Value.MλMatch( Miberia.AnsiSql.Parser.Tokens._SCOLON, this, default (Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 					{ this.MλFailed(c.Value); goto l3eof; }
 					this.MλMatched(c.Value);
 					r = c.Value;
@@ -277,7 +277,7 @@ namespace Miberia.Pg.Sql.Parser
 			// back the non-semicolon token instead of failing the parse.
 			if (!c.MoveNext()) {f |= 1u; goto l1;} f &=  ~ 1u;
 			r=p;
-			if (!((c.Value != null) && c.Value.MλMatch( Miberia.AnsiSql.Parser.Tokens._SCOLON, (Zenletia.Common.Tools.Parser.BaseParser)this, default (Zenletia.Matchine.Runtime.Matcher.RObjectType))))
+			if (!((c.Value != null) && c.Value.MλMatch( Miberia.AnsiSql.Parser.Tokens._SCOLON, this, default (Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 					{ this.MλFailed(c.Value); }
 			else
 			{
@@ -713,11 +713,11 @@ namespace Miberia.Pg.Sql.Parser
 		 // SqlStatementWithTermination under the name "STATEMENT". If recovery also fails, null is
 		 // returned.
 		 Miberia.AnsiSql.AST.SqlStatementWithTermination rerr0;
-		rerr0 = base.TryRecover( in s, new Zenletia.Common.Tools.Parser.RecoverySetup(64, (string) "STATEMENT", Miberia.Pg.Sql.Parser.PgParser.StatementStart, follow, Miberia.AnsiSql.Parser.SqlParser.StandardNesting, false), Miberia.AnsiSql.AST.SqlStatementWithTermination.Factory);
+		rerr0 = base.TryRecover( in s, new Zenletia.Common.Tools.Parser.RecoverySetup(64, "STATEMENT", Miberia.Pg.Sql.Parser.PgParser.StatementStart, follow, Miberia.AnsiSql.Parser.SqlParser.StandardNesting, false), Miberia.AnsiSql.AST.SqlStatementWithTermination.Factory);
 		if ((!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(rerr0)))
 		{
 			{
-				 Miberia.AnsiSql.AST.SqlStatementWithTermination rerr1 = (Miberia.AnsiSql.AST.SqlStatementWithTermination) rerr0;
+				 Miberia.AnsiSql.AST.SqlStatementWithTermination rerr1 = rerr0;
 				return rerr1 ;
 			}
 		}
@@ -785,7 +785,7 @@ namespace Miberia.Pg.Sql.Parser
 			// No Save is made before matching DECLARE, so failure here is undone with Reset(l)
 			// alone.
 			l = c.RootIndex; if (!c.MoveNext()) {goto l1eof;}
-			if (!((c.Value != null) && c.Value.MλMatch( Miberia.AnsiSql.Parser.Tokens._DECLARE, (Zenletia.Common.Tools.Parser.BaseParser)this, default (Zenletia.Matchine.Runtime.Matcher.RObjectType))))
+			if (!((c.Value != null) && c.Value.MλMatch( Miberia.AnsiSql.Parser.Tokens._DECLARE, this, default (Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 					{ this.MλFailed(c.Value); goto l1eof; }
 					this.MλMatched(c.Value);
 			p = c.Value;

@@ -43,7 +43,7 @@ namespace Miberia.Pg.Sql.Parser
                     bool matched;
                     // TABLE is tried first, outside the loop, so that it takes precedence over the
                     // other three keywords when the loop first runs.
-                    if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._TABLE, (SqlParser)this, default(RObjectType))))
+                    if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._TABLE, this, default(RObjectType))))
                     {
                         this.MλFailed(c.c.Value);
                         matched = false;
@@ -100,7 +100,7 @@ namespace Miberia.Pg.Sql.Parser
                                 }
 
                                 c.c.SyncParent();
-                                return ((PgParser)(this)).CreatePgExprByQuery(_1, _3, as_);
+                                return this.CreatePgExprByQuery(_1, _3, as_);
                             }
 
                             // This undoes the save made before the subquery attempt, so the next
@@ -110,8 +110,8 @@ namespace Miberia.Pg.Sql.Parser
 
                         if ((f & (1 << 1)) == 0)
                         {
-                            f |= (uint)(1 << 1);
-                            if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._MULTISET, (SqlParser)this, default(RObjectType))))
+                            f |= 1 << 1;
+                            if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._MULTISET, this, default(RObjectType))))
                             {
                                 this.MλFailed(c.c.Value);
                             }
@@ -127,8 +127,8 @@ namespace Miberia.Pg.Sql.Parser
 
                         if ((f & (1 << 2)) == 0)
                         {
-                            f |= (uint)(1 << 2);
-                            if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._LATERAL, (SqlParser)this, default(RObjectType))))
+                            f |= 1 << 2;
+                            if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._LATERAL, this, default(RObjectType))))
                             {
                                 this.MλFailed(c.c.Value);
                             }
@@ -142,8 +142,8 @@ namespace Miberia.Pg.Sql.Parser
 
                         if ((f & (1 << 3)) == 0)
                         {
-                            f |= (uint)(1 << 3);
-                            if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._ARRAY, (SqlParser)this, default(RObjectType))))
+                            f |= 1 << 3;
+                            if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._ARRAY, this, default(RObjectType))))
                             {
                                 this.MλFailed(c.c.Value);
                             }
@@ -181,7 +181,7 @@ namespace Miberia.Pg.Sql.Parser
                 f = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._WHEN, (SqlParser)this, default(RObjectType))))
+                    if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._WHEN, this, default(RObjectType))))
                     {
                         this.MλFailed(c.c.Value);
                     }
@@ -207,7 +207,7 @@ namespace Miberia.Pg.Sql.Parser
                             c.c.SyncParent();
                             // The WHEN token is passed along with the condition so the node keeps
                             // its source position.
-                            return ((PgParser)(this)).CreateWhenClause(_1, _3);
+                            return this.CreateWhenClause(_1, _3);
                         }
                     }
                 }
@@ -247,7 +247,7 @@ namespace Miberia.Pg.Sql.Parser
                     // rule fails and resets to the root.
                     if (c.c.MoveNext())
                     {
-                        if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._ALIAS, (SqlParser)this, default(RObjectType))))
+                        if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._ALIAS, this, default(RObjectType))))
                         {
                             this.MλFailed(c.c.Value);
                         }
@@ -258,7 +258,7 @@ namespace Miberia.Pg.Sql.Parser
                             _3 = c.c.Value;
                             if (c.c.MoveNext())
                             {
-                                if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._FOR, (SqlParser)this, default(RObjectType))))
+                                if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._FOR, this, default(RObjectType))))
                                 {
                                     this.MλFailed(c.c.Value);
                                 }
@@ -284,7 +284,7 @@ namespace Miberia.Pg.Sql.Parser
                                         c.c.SyncParent();
                                         // All four parts are handed on, including both keyword
                                         // tokens, so the declaration keeps its exact source text.
-                                        return ((PgParser)(this)).CreateAliasParameter(_2, _3, _4, _6);
+                                        return this.CreateAliasParameter(_2, _3, _4, _6);
                                     }
                                 }
                             }
@@ -325,7 +325,7 @@ namespace Miberia.Pg.Sql.Parser
                     // PositionalParameterReference returns a general SqlExpr. Only a
                     // SqlDollarExpression is accepted here; any other expression type falls
                     // through to the name alternative after the reset.
-                    _3 = ((SqlExpr)_1) as SqlDollarExpression;
+                    _3 = _1 as SqlDollarExpression;
                     if (!(_3 is null))
                     {
                         SqlDollarExpression _2 = default;
@@ -405,7 +405,7 @@ namespace Miberia.Pg.Sql.Parser
                         SqlTableElementList _4 = default;
                         _4 = _3;
                         c.c.SyncParent();
-                        return ((PgParser)(this)).CreateAsColumnDefinition(_2, _4);
+                        return this.CreateAsColumnDefinition(_2, _4);
                     }
                 }
             }
@@ -429,7 +429,7 @@ namespace Miberia.Pg.Sql.Parser
                 f = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._AS, (SqlParser)this, default(RObjectType))))
+                    if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._AS, this, default(RObjectType))))
                     {
                         this.MλFailed(c.c.Value);
                     }
@@ -454,7 +454,7 @@ namespace Miberia.Pg.Sql.Parser
                             SqlName _3 = default;
                             _3 = _2;
                             c.c.SyncParent();
-                            return ((PgParser)(this)).CreateAsCorrelationName(_1, _3);
+                            return this.CreateAsCorrelationName(_1, _3);
                         }
                     }
                 }
@@ -466,7 +466,7 @@ namespace Miberia.Pg.Sql.Parser
                 f = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._AS, (SqlParser)this, default(RObjectType))))
+                    if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._AS, this, default(RObjectType))))
                     {
                         this.MλFailed(c.c.Value);
                     }
@@ -478,7 +478,7 @@ namespace Miberia.Pg.Sql.Parser
                         c.c.SyncParent();
                         // Matches an AS that has no name after it, producing a correlation node
                         // with a null name.
-                        return ((PgParser)(this)).CreateAsCorrelationName(_4, default(SqlName));
+                        return this.CreateAsCorrelationName(_4, default(SqlName));
                     }
                 }
             }
@@ -526,7 +526,7 @@ namespace Miberia.Pg.Sql.Parser
                     c.c.SyncParent();
                     // A bare alias without AS is built with a default token in place of the AS
                     // keyword.
-                    return ((PgParser)(this)).CreateAsCorrelationName(default(ParserToken), _8);
+                    return this.CreateAsCorrelationName(default(ParserToken), _8);
                 }
             }
 
@@ -632,7 +632,7 @@ namespace Miberia.Pg.Sql.Parser
                 f = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._LPAR, (SqlParser)this, default(RObjectType))))
+                    if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._LPAR, this, default(RObjectType))))
                     {
                         this.MλFailed(c.c.Value);
                     }
@@ -653,7 +653,7 @@ namespace Miberia.Pg.Sql.Parser
                             Fragment<ParserToken> fragment = c.c.CreateFragment();
                             // The lambda takes the fragment through its own parameter because a
                             // ref to the captured fragment cannot be used inside it.
-                            if (NullableMatch.MatcherOps.MλIsFail<bool>(base.Seq<ISqlTableElement, PgParser, SqlColumnDefinition>(this, ref fragment, new BaseParser.SequenceElementParser<ISqlTableElement, PgParser>((PgParser p, Fragment<ParserToken> s2) => p.FirstTableElement(ref s2)), _Tokens._COMMA, ColumnDefinitionRecovery, (Factory<SqlColumnDefinition>)SqlColumnDefinition.Factory, ref tableElements, ref commas, false, 0, Int32.MaxValue)))
+                            if (NullableMatch.MatcherOps.MλIsFail<bool>(base.Seq<ISqlTableElement, PgParser, SqlColumnDefinition>(this, ref fragment, new BaseParser.SequenceElementParser<ISqlTableElement, PgParser>((PgParser p, Fragment<ParserToken> s2) => p.FirstTableElement(ref s2)), _Tokens._COMMA, ColumnDefinitionRecovery, SqlColumnDefinition.Factory, ref tableElements, ref commas, false, 0, Int32.MaxValue)))
                             {
                                 break;
                             }
@@ -678,7 +678,7 @@ namespace Miberia.Pg.Sql.Parser
                         // the cursor resets, even if some elements were parsed.
                         if (c.c.MoveNext())
                         {
-                            if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._RPAR, (SqlParser)this, default(RObjectType))))
+                            if (!(((c.c.Value) is null) ? false : (c.c.Value).MλMatch<RObjectType>(_Tokens._RPAR, this, default(RObjectType))))
                             {
                                 this.MλFailed(c.c.Value);
                             }
@@ -688,7 +688,7 @@ namespace Miberia.Pg.Sql.Parser
                                 ParserToken _2 = default;
                                 _2 = c.c.Value;
                                 c.c.SyncParent();
-                                return ((PgParser)(this)).CreateSqlTableElementList(_1, tableElements, commas, _2);
+                                return this.CreateSqlTableElementList(_1, tableElements, commas, _2);
                             }
                         }
                     }

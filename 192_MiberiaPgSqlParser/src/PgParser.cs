@@ -51,7 +51,7 @@ namespace Miberia.Pg.Sql.Parser
         protected virtual HashSet<int> InvalidTablesNames { get; set; } = new HashSet<int> { AnsiTokens._ORDER, AnsiTokens._WITH };
 
         public PgParser(ISqlParsingErrorMessageCustomizer parsingErrorCustomizer = null, bool isDynamicSqlContext = false)
-            : base(parsingErrorCustomizer, (EnumValuesUtils)null, isDynamicSqlContext)
+            : base(parsingErrorCustomizer, null, isDynamicSqlContext)
         {
             // The order matters. SetInvalidVariablesNames copies ReservedFunctionNames, so it must
             // run after SetReservedFunctionNames has finished adding and removing entries.
