@@ -78,7 +78,7 @@ namespace Snowflake.SnowConvert.Json.Parser
         {
             if (pendingParseErrors.Count > 0 || pendingLocationNode.Count > 0)
             {
-                var completeSourceBuilder = (AstSourceBuilder)mainSource.ToBuilder();
+                var completeSourceBuilder = mainSource.ToBuilder();
                 foreach (var parseError in pendingParseErrors)
                 {
                     var commentDecoration = completeSourceBuilder.GetCommentOutDecoration();
