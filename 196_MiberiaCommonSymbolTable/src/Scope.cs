@@ -318,7 +318,7 @@ namespace Miberia.Common.SymbolTable
 
 		internal void AddScope(IScope newScope)
 		{
-			((IRepositoryAwareObject)newScope).SetRepository(_repo);
+            newScope.SetRepository(_repo);
 			ScopeRef refe = new ScopeRef(newScope);
 			AddLocked(Scopes, refe);
 			AddHardRefLocked(newScope);
@@ -326,7 +326,7 @@ namespace Miberia.Common.SymbolTable
 
 		internal bool AddScope(IScopeBuilder child)
 		{
-			((IRepositoryAwareObject)child).SetRepository(_repo);
+            child.SetRepository(_repo);
 			IScope scopeObject = child.ToScope();
 			ISymbolKey key = (scopeObject as IScopeSymbol)?.Key;
 			ScopeRef refe = CreateScopeRef(child, scopeObject as IScopeSymbol);
@@ -421,9 +421,9 @@ namespace Miberia.Common.SymbolTable
 
 		private bool AddScopeSymbol(IScopeSymbol scope, bool addToHardRefs)
 		{
-			((IRepositoryAwareObject)scope).SetRepository(_repo);
+            scope.SetRepository(_repo);
 			
-			ScopeRef refe = new ScopeRef((IScope)scope);
+			ScopeRef refe = new ScopeRef(scope);
 			
 			if (scope.IsProvided)
 			{

@@ -48,7 +48,7 @@ namespace Miberia.Common.SymbolTable
         /// again after Finish.
         /// </summary>
         public Interfaces.IScope Item => (pendingChild == null)
-            ? (theRef.Item ?? unstoredChild)! : ((Interfaces.IScope)pendingChild.ToScope());
+            ? (theRef.Item ?? unstoredChild)! : pendingChild.ToScope();
 
         /// <summary>
         /// Turns a pending builder into a finished scope reference. This runs before serializing so
