@@ -59,7 +59,7 @@ namespace Miberia.RS.Sql.Parser
 
                 savedToToken = toToken;
                 if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._TO_, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._TO_, this, default(RObjectType)) == false)
                 {
                     (this).MλFailed((cursor.c).Value);
                     // Not TO, so L0 restores the saved position and tries the same token as
@@ -81,7 +81,7 @@ namespace Miberia.RS.Sql.Parser
                 goto L0;
             }
             if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Tokens._ACCOUNT, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Tokens._ACCOUNT, this, default(RObjectType)) == false)
             {
                 (this).MλFailed((cursor.c).Value);
                 goto L0;
@@ -203,7 +203,7 @@ namespace Miberia.RS.Sql.Parser
 
                 savedToToken = toToken;
                 if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._TO_, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._TO_, this, default(RObjectType)) == false)
                 {
                     (this).MλFailed((cursor.c).Value);
                     goto L0;
@@ -220,7 +220,7 @@ namespace Miberia.RS.Sql.Parser
                 goto L0;
             }
             if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Tokens._NAMESPACE, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Tokens._NAMESPACE, this, default(RObjectType)) == false)
             {
                 (this).MλFailed((cursor.c).Value);
                 goto L0;
@@ -297,7 +297,7 @@ namespace Miberia.RS.Sql.Parser
                 goto L1;
             }
             if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Tokens._VIA, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Tokens._VIA, this, default(RObjectType)) == false)
             {
                 (this).MλFailed((cursor.c).Value);
                 goto L1;
@@ -310,7 +310,7 @@ namespace Miberia.RS.Sql.Parser
                 goto L1;
             }
             if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._DATA, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._DATA, this, default(RObjectType)) == false)
             {
                 (this).MλFailed((cursor.c).Value);
                 goto L1;
@@ -323,7 +323,7 @@ namespace Miberia.RS.Sql.Parser
                 goto L1;
             }
             if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._CATALOG, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._CATALOG, this, default(RObjectType)) == false)
             {
                 (this).MλFailed((cursor.c).Value);
                 goto L1;
@@ -546,7 +546,7 @@ namespace Miberia.RS.Sql.Parser
 
             tried &= ~0x1u;
             if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._ALL, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._ALL, this, default(RObjectType)) == false)
             {
                 (this).MλFailed((cursor.c).Value);
                 goto L2;
@@ -561,7 +561,7 @@ namespace Miberia.RS.Sql.Parser
                 goto L1;
             }
             if (nextToken is null
-                    || nextToken.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._TO_, (BaseParser)this, default(RObjectType)) == false)
+                    || nextToken.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._TO_, this, default(RObjectType)) == false)
             {
                 (this).MλFailed(nextToken);
                 goto L1;
@@ -584,7 +584,7 @@ namespace Miberia.RS.Sql.Parser
             {
                 tried |= 0x1u;
                 if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._DEFAULT, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._DEFAULT, this, default(RObjectType)) == false)
                 {
                     (this).MλFailed((cursor.c).Value);
                     goto L2;
@@ -725,7 +725,7 @@ namespace Miberia.RS.Sql.Parser
                 goto L1;
             }
             if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._FOR, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._FOR, this, default(RObjectType)) == false)
             {
                 (this).MλFailed((cursor.c).Value);
                 goto L1;
@@ -911,7 +911,7 @@ namespace Miberia.RS.Sql.Parser
             tried &= ~0x2u;
             tried &= ~0x1u;
             if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._ALL, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._ALL, this, default(RObjectType)) == false)
             {
                 (this).MλFailed((cursor.c).Value);
                 goto L1;
@@ -931,7 +931,7 @@ namespace Miberia.RS.Sql.Parser
             {
                 tried |= 0x1u;
                 if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._COPY_, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._COPY_, this, default(RObjectType)) == false)
                 {
                     (this).MλFailed((cursor.c).Value);
                     goto L1;
@@ -945,7 +945,7 @@ namespace Miberia.RS.Sql.Parser
             {
                 tried |= 0x2u;
                 if ((cursor.c).Value is null
-                    || (cursor.c).Value.MλMatch<RObjectType>(Tokens._UNLOAD, (BaseParser)this, default(RObjectType)) == false)
+                    || (cursor.c).Value.MλMatch<RObjectType>(Tokens._UNLOAD, this, default(RObjectType)) == false)
                 {
                     (this).MλFailed((cursor.c).Value);
                     goto L1;

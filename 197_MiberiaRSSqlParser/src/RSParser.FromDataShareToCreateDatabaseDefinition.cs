@@ -74,7 +74,7 @@ namespace Miberia.RS.Sql.Parser
             {
                 goto L4;
             }
-            if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._FROM_ ) == null : c.c.Value.MλMatch( ap.Tokens._FROM_,  this) ) 
+            if (c.c.Value == null ? ( _ = ap.Tokens._FROM_ ) == null : c.c.Value.MλMatch( ap.Tokens._FROM_,  this) ) 
             {
                 this.MλMatched(c.c.Value);
                 t = c.c.Value;
@@ -88,7 +88,7 @@ namespace Miberia.RS.Sql.Parser
             {
                 goto L4;
             }
-            if ( ((object)c.c.Value ) == null ? ( _ = Tokens._DATASHARE ) == null : c.c.Value.MλMatch( Tokens._DATASHARE,  this) ) 
+            if (c.c.Value == null ? ( _ = Tokens._DATASHARE ) == null : c.c.Value.MλMatch( Tokens._DATASHARE,  this) ) 
             {
                 this.MλMatched(c.c.Value);
                 x = c.c.Value;
@@ -126,7 +126,7 @@ namespace Miberia.RS.Sql.Parser
             // This snapshots the WITH and PERMISSIONS tokens as they were before the attempt, so a
             // retry without the group can restore them. They are still null on the first pass.
             dc = (ct, ch);
-            if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._WITH ) == null : c.c.Value.MλMatch( ap.Tokens._WITH,  this) ) 
+            if (c.c.Value == null ? ( _ = ap.Tokens._WITH ) == null : c.c.Value.MλMatch( ap.Tokens._WITH,  this) ) 
             {
                 this.MλMatched(c.c.Value);
                 ch = c.c.Value;
@@ -140,7 +140,7 @@ namespace Miberia.RS.Sql.Parser
             {
                 goto L3;
             }
-            if ( ((object)c.c.Value ) == null ? ( _ = Tokens._PERMISSIONS ) == null : c.c.Value.MλMatch( Tokens._PERMISSIONS,  this) ) 
+            if (c.c.Value == null ? ( _ = Tokens._PERMISSIONS ) == null : c.c.Value.MλMatch( Tokens._PERMISSIONS,  this) ) 
             {
                 this.MλMatched(c.c.Value);
                 ct = c.c.Value;
@@ -157,7 +157,7 @@ L0: ;
             {
                 goto L3;
             }
-            if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._OF ) == null : c.c.Value.MλMatch( ap.Tokens._OF,  this) ) 
+            if (c.c.Value == null ? ( _ = ap.Tokens._OF ) == null : c.c.Value.MλMatch( ap.Tokens._OF,  this) ) 
             {
                 this.MλMatched(c.c.Value);
                 cu = c.c.Value;
@@ -180,7 +180,7 @@ L0: ;
             // This snapshots the ACCOUNT token and literal before the attempt. Restoring them on a
             // retry clears any partial ACCOUNT match.
             db = (cx, cv);
-            if ( ((object)c.c.Value ) == null ? ( _ = Tokens._ACCOUNT ) == null : c.c.Value.MλMatch( Tokens._ACCOUNT,  this) ) 
+            if (c.c.Value == null ? ( _ = Tokens._ACCOUNT ) == null : c.c.Value.MλMatch( Tokens._ACCOUNT,  this) ) 
             {
                 this.MλMatched(c.c.Value);
                 cv = c.c.Value;
@@ -208,7 +208,7 @@ L1: ;
             {
                 goto L2;
             }
-            if ( ((object)c.c.Value ) == null ? ( _ = Tokens._NAMESPACE ) == null : c.c.Value.MλMatch( Tokens._NAMESPACE,  this) ) 
+            if (c.c.Value == null ? ( _ = Tokens._NAMESPACE ) == null : c.c.Value.MλMatch( Tokens._NAMESPACE,  this) ) 
             {
                 this.MλMatched(c.c.Value);
                 cy = c.c.Value;
@@ -299,7 +299,7 @@ L6: ;
                 {
                     goto L0;
                 }
-                if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._FROM_ ) == null : c.c.Value.MλMatch( ap.Tokens._FROM_,  this) ) 
+                if (c.c.Value == null ? ( _ = ap.Tokens._FROM_ ) == null : c.c.Value.MλMatch( ap.Tokens._FROM_,  this) ) 
                 {
                     this.MλMatched(c.c.Value);
                     t = c.c.Value;
@@ -313,7 +313,7 @@ L6: ;
                 {
                     goto L0;
                 }
-                if ( ((object)c.c.Value ) == null ? ( _ = Tokens._ARN ) == null : c.c.Value.MλMatch( Tokens._ARN,  this) ) 
+                if (c.c.Value == null ? ( _ = Tokens._ARN ) == null : c.c.Value.MλMatch( Tokens._ARN,  this) ) 
                 {
                     this.MλMatched(c.c.Value);
                     x = c.c.Value;
@@ -410,7 +410,7 @@ L2: ;
                 l = c.c.RootIndex;
                 if ( c.c.MoveNext()) 
                 {
-                    if ( ((object)c.c.Value ) == null ? ( _ = Tokens._IAM_ROLE ) == null : c.c.Value.MλMatch( Tokens._IAM_ROLE,  this) ) 
+                    if (c.c.Value == null ? ( _ = Tokens._IAM_ROLE ) == null : c.c.Value.MλMatch( Tokens._IAM_ROLE,  this) ) 
                     {
                         this.MλMatched(c.c.Value);
                         p = c.c.Value;
@@ -467,31 +467,31 @@ L1: ;
                 l = c.c.RootIndex;
                 if ( c.c.MoveNext()) 
                 {
-                    if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._WITH ) == null : c.c.Value.MλMatch( ap.Tokens._WITH,  this) ) 
+                    if (c.c.Value == null ? ( _ = ap.Tokens._WITH ) == null : c.c.Value.MλMatch( ap.Tokens._WITH,  this) ) 
                     {
                         this.MλMatched(c.c.Value);
                         p = c.c.Value;
                         if ( c.c.MoveNext()) 
                         {
-                            if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._NO ) == null : c.c.Value.MλMatch( ap.Tokens._NO,  this) ) 
+                            if (c.c.Value == null ? ( _ = ap.Tokens._NO ) == null : c.c.Value.MλMatch( ap.Tokens._NO,  this) ) 
                             {
                                 this.MλMatched(c.c.Value);
                                 t = c.c.Value;
                                 if ( c.c.MoveNext()) 
                                 {
-                                    if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._DATA ) == null : c.c.Value.MλMatch( ap.Tokens._DATA,  this) ) 
+                                    if (c.c.Value == null ? ( _ = ap.Tokens._DATA ) == null : c.c.Value.MλMatch( ap.Tokens._DATA,  this) ) 
                                     {
                                         this.MλMatched(c.c.Value);
                                         x = c.c.Value;
                                         if ( c.c.MoveNext()) 
                                         {
-                                            if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._CATALOG ) == null : c.c.Value.MλMatch( ap.Tokens._CATALOG,  this) ) 
+                                            if (c.c.Value == null ? ( _ = ap.Tokens._CATALOG ) == null : c.c.Value.MλMatch( ap.Tokens._CATALOG,  this) ) 
                                             {
                                                 this.MλMatched(c.c.Value);
                                                 at = c.c.Value;
                                                 if ( c.c.MoveNext()) 
                                                 {
-                                                    if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._SCHEMA ) == null : c.c.Value.MλMatch( ap.Tokens._SCHEMA,  this) ) 
+                                                    if (c.c.Value == null ? ( _ = ap.Tokens._SCHEMA ) == null : c.c.Value.MλMatch( ap.Tokens._SCHEMA,  this) ) 
                                                     {
                                                         this.MλMatched(c.c.Value);
                                                         by = c.c.Value;
@@ -550,25 +550,25 @@ L1: ;
                 l = c.c.RootIndex;
                 if ( c.c.MoveNext()) 
                 {
-                    if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._WITH ) == null : c.c.Value.MλMatch( ap.Tokens._WITH,  this) ) 
+                    if (c.c.Value == null ? ( _ = ap.Tokens._WITH ) == null : c.c.Value.MλMatch( ap.Tokens._WITH,  this) ) 
                     {
                         this.MλMatched(c.c.Value);
                         ch = c.c.Value;
                         if ( c.c.MoveNext()) 
                         {
-                            if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._DATA ) == null : c.c.Value.MλMatch( ap.Tokens._DATA,  this) ) 
+                            if (c.c.Value == null ? ( _ = ap.Tokens._DATA ) == null : c.c.Value.MλMatch( ap.Tokens._DATA,  this) ) 
                             {
                                 this.MλMatched(c.c.Value);
                                 ct = c.c.Value;
                                 if ( c.c.MoveNext()) 
                                 {
-                                    if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._CATALOG ) == null : c.c.Value.MλMatch( ap.Tokens._CATALOG,  this) ) 
+                                    if (c.c.Value == null ? ( _ = ap.Tokens._CATALOG ) == null : c.c.Value.MλMatch( ap.Tokens._CATALOG,  this) ) 
                                     {
                                         this.MλMatched(c.c.Value);
                                         cu = c.c.Value;
                                         if ( c.c.MoveNext()) 
                                         {
-                                            if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._SCHEMA ) == null : c.c.Value.MλMatch( ap.Tokens._SCHEMA,  this) ) 
+                                            if (c.c.Value == null ? ( _ = ap.Tokens._SCHEMA ) == null : c.c.Value.MλMatch( ap.Tokens._SCHEMA,  this) ) 
                                             {
                                                 this.MλMatched(c.c.Value);
                                                 cv = c.c.Value;

@@ -152,7 +152,7 @@ namespace  Miberia.RS.Sql.Parser
 	    _KB = c.c.Value;					
 		goto LAB_4;
 	LAB_1:;
-	    if ( ( alt&(uint)1 ) == (uint)0 )
+	    if ( ( alt& 1) == 0)
 	    {
 	    alt |= 1U;
 	    if ( c.c.Value.MλMatch<RObjectType>( Tokens._MB, this, new RObjectType(  ) ) )
@@ -162,7 +162,7 @@ namespace  Miberia.RS.Sql.Parser
 	    }
 	    this.MλFailed( c.c.Value );
 	    }
-	    if ( ( alt&(uint)2 ) == (uint)0 )
+	    if ( ( alt& 2) == 0)
 	    {
 	    alt |= 2U;
 	    c.c.Restore( );
@@ -178,7 +178,7 @@ namespace  Miberia.RS.Sql.Parser
 	LAB_3:;
 		// Here the clause is retried from the unit alternatives only while the no-unit fallback
 		// (bit 2) has not yet been used; otherwise the cursor is rolled back and the clause fails.
-		if ( ( alt&(uint)2 ) == (uint)0 )
+		if ( ( alt& 2) == 0)
 		{
 		c.c.Restore( );
 			goto LAB_1;
@@ -417,7 +417,7 @@ namespace  Miberia.RS.Sql.Parser
 	    _TB = c.c.Value;					
 		goto LAB_6;
 	LAB_3:;
-	    if ( ( alt&(uint)1 ) == (uint)0 )
+	    if ( ( alt& 1) == 0)
 	    {
 	    alt |= 1U;
 	    if ( c.c.Value.MλMatch<RObjectType>( Tokens._GB, this, new RObjectType(  ) ) )
@@ -427,7 +427,7 @@ namespace  Miberia.RS.Sql.Parser
 	    }
 	    this.MλFailed( c.c.Value );
 	    }
-	    if ( ( alt&(uint)2 ) == (uint)0 )
+	    if ( ( alt& 2) == 0)
 	    {
 	    alt |= 2U;
 	    if ( c.c.Value.MλMatch<RObjectType>( Tokens._TB, this, new RObjectType(  ) ) )
@@ -437,7 +437,7 @@ namespace  Miberia.RS.Sql.Parser
 	    }
 	    this.MλFailed( c.c.Value );
 	    }
-	    if ( ( alt&(uint)4 ) == (uint)0 )
+	    if ( ( alt& 4) == 0)
 	    {
 	    alt |= 4U;
 	    c.c.Restore( );
@@ -452,7 +452,7 @@ namespace  Miberia.RS.Sql.Parser
 	LAB_5:;
 		// Once the no-unit fallback (bit 4) has been taken, nothing is left to try and the option
 		// fails.
-		if ( ( alt&(uint)4 ) != (uint)0 )
+		if ( ( alt& 4) != 0)
 		{
 		c.c.Rollback( );
 			goto LAB_4;
@@ -615,7 +615,7 @@ namespace  Miberia.RS.Sql.Parser
 			}
 			c1.c.Rollback( );
 		LAB_1:;
-		    if ( ( alt&(uint)1 ) == (uint)0 )
+		    if ( ( alt& 1) == 0)
 		    {
 		    alt |= 1U;
 		    c1.c.Restore( );

@@ -42,7 +42,7 @@ public partial class RSParser : PgParser
 		else
 		{
 			savedAsToken = asToken;
-			if ((object)c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._AS, this, default(RObjectType)))
+			if (c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._AS, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				asFailed = true;
@@ -138,7 +138,7 @@ public partial class RSParser : PgParser
 			else
 			{
 				savedFormatToken = formatToken;
-				if ((object)c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._FORMAT, this, default(RObjectType)))
+				if (c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._FORMAT, this, default(RObjectType)))
 				{
 					MλFailed(c.c.Value);
 					formatFailed = true;
@@ -172,7 +172,7 @@ public partial class RSParser : PgParser
 					{
 						withoutAsTried = false;
 						savedAsToken = asToken;
-						if ((object)c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._AS, this, default(RObjectType)))
+						if (c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._AS, this, default(RObjectType)))
 						{
 							MλFailed(c.c.Value);
 							asFailed = true;
@@ -256,7 +256,7 @@ public partial class RSParser : PgParser
 				c.c.Reset(rootIndex);
 				return null;
 			}
-			if ((object)c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._PARTITION, this, default(RObjectType)))
+			if (c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._PARTITION, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(rootIndex);
@@ -269,7 +269,7 @@ public partial class RSParser : PgParser
 				c.c.Reset(rootIndex);
 				return null;
 			}
-			if ((object)c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._BY, this, default(RObjectType)))
+			if (c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._BY, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(rootIndex);
@@ -282,7 +282,7 @@ public partial class RSParser : PgParser
 				c.c.Reset(rootIndex);
 				return null;
 			}
-			if ((object)c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._LPAR, this, default(RObjectType)))
+			if (c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._LPAR, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(rootIndex);
@@ -307,7 +307,7 @@ public partial class RSParser : PgParser
 				c.c.Reset(rootIndex);
 				return null;
 			}
-			if ((object)c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._RPAR, this, default(RObjectType)))
+			if (c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._RPAR, this, default(RObjectType)))
 			{
 				MλFailed(c.c.Value);
 				c.c.Reset(rootIndex);
@@ -324,7 +324,7 @@ public partial class RSParser : PgParser
 				return CreatePartitionBy(partitionToken, byToken, leftParen, elements, commas, rightParen, includeToken);
 			}
 			savedIncludeToken = includeToken;
-			if ((object)c.c.Value != null && c.c.Value.MλMatch(AnsiTokens._INCLUDE, this, default(RObjectType)))
+			if (c.c.Value != null && c.c.Value.MλMatch(AnsiTokens._INCLUDE, this, default(RObjectType)))
 			{
 				MλMatched(c.c.Value);
 				includeToken = c.c.Value;
@@ -360,7 +360,7 @@ public partial class RSParser : PgParser
 			rootIndex = c.c.RootIndex;
 			if (c.c.MoveNext())
 			{
-				if ((object)c.c.Value != null && c.c.Value.MλMatch(Tokens._AUTO, this, default(RObjectType)))
+				if (c.c.Value != null && c.c.Value.MλMatch(Tokens._AUTO, this, default(RObjectType)))
 				{
 					MλMatched(c.c.Value);
 					Token autoToken = c.c.Value;
@@ -378,7 +378,7 @@ public partial class RSParser : PgParser
 			rootIndex = c.c.RootIndex;
 			if (c.c.MoveNext())
 			{
-				if ((object)c.c.Value != null && c.c.Value.MλMatch(PgTokens._VERBOSE, this, default(RObjectType)))
+				if (c.c.Value != null && c.c.Value.MλMatch(PgTokens._VERBOSE, this, default(RObjectType)))
 				{
 					MλMatched(c.c.Value);
 					Token verboseToken = c.c.Value;
@@ -539,7 +539,7 @@ public partial class RSParser : PgParser
 			rootIndex = c.c.RootIndex;
 			if (c.c.MoveNext())
 			{
-				if ((object)c.c.Value == null || !c.c.Value.MλMatch(Tokens._UNLOAD, this, default(RObjectType)))
+				if (c.c.Value == null || !c.c.Value.MλMatch(Tokens._UNLOAD, this, default(RObjectType)))
 				{
 					MλFailed(c.c.Value);
 				}
@@ -552,7 +552,7 @@ public partial class RSParser : PgParser
 					recoverable = true;
 					if (c.c.MoveNext())
 					{
-						if ((object)c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._LPAR, this, default(RObjectType)))
+						if (c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._LPAR, this, default(RObjectType)))
 						{
 							MλFailed(c.c.Value);
 						}
@@ -574,7 +574,7 @@ public partial class RSParser : PgParser
 								query = parsedQuery;
 								if (c.c.MoveNext())
 								{
-									if ((object)c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._RPAR, this, default(RObjectType)))
+									if (c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._RPAR, this, default(RObjectType)))
 									{
 										MλFailed(c.c.Value);
 									}
@@ -584,7 +584,7 @@ public partial class RSParser : PgParser
 										rightParen = c.c.Value;
 										if (c.c.MoveNext())
 										{
-											if ((object)c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._TO_, this, default(RObjectType)))
+											if (c.c.Value == null || !c.c.Value.MλMatch(AnsiTokens._TO_, this, default(RObjectType)))
 											{
 												MλFailed(c.c.Value);
 											}

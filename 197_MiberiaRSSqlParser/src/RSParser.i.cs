@@ -41,8 +41,8 @@ namespace Miberia.RS.Sql.Parser
 							(
 								(
 									(
-										((bool)(c.c.Value != null))
-										? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
+                                        c.c.Value != null
+                                        ? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
 											Miberia.AnsiSql.Parser.Tokens._DOUBLEDOLLARSIGN,
 											this,
 											default
@@ -66,8 +66,8 @@ namespace Miberia.RS.Sql.Parser
 									(
 										(
 											(
-												((bool)(c.c.Value != null))
-												? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
+                                                c.c.Value != null
+                                                ? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
 													Miberia.AnsiSql.Parser.Tokens._LBRACE,
 													this,
 													default
@@ -100,8 +100,8 @@ namespace Miberia.RS.Sql.Parser
 												(
 													(
 														(
-															((bool)(c.c.Value != null))
-															? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
+                                                            c.c.Value != null
+                                                            ? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
 																Miberia.AnsiSql.Parser.Tokens._RBRACE,
 																this,
 																default
@@ -125,8 +125,8 @@ namespace Miberia.RS.Sql.Parser
 														(
 															(
 																(
-																	((bool)(c.c.Value != null))
-																	? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
+                                                                    c.c.Value != null
+                                                                    ? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
 																		Miberia.AnsiSql.Parser.Tokens._DOUBLEDOLLARSIGN,
 																		this,
 																		default
@@ -200,8 +200,8 @@ namespace Miberia.RS.Sql.Parser
 							(
 								(
 									(
-										((bool)(c.c.Value != null))
-										? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
+                                        c.c.Value != null
+                                        ? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
 											Miberia.AnsiSql.Parser.Tokens._COLON,
 											this,
 											default
@@ -258,8 +258,8 @@ namespace Miberia.RS.Sql.Parser
 							(
 								(
 									(
-										((bool)(c.c.Value != null))
-										? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
+                                        c.c.Value != null
+                                        ? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
 											Miberia.AnsiSql.Parser.Tokens._LANGUAGE,
 											this,
 											default
@@ -283,8 +283,8 @@ namespace Miberia.RS.Sql.Parser
 									(
 										(
 											(
-												((bool)(c.c.Value != null))
-												? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
+                                                c.c.Value != null
+                                                ? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
 													Miberia.AnsiSql.Parser.Tokens._IDENT,
 													this,
 													default
@@ -336,8 +336,8 @@ namespace Miberia.RS.Sql.Parser
 							(
 								(
 									(
-										((bool)(c.c.Value != null))
-										? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
+                                        c.c.Value != null
+                                        ? c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
 											Tokens._NONATOMIC,
 											this,
 											default
@@ -670,8 +670,8 @@ namespace Miberia.RS.Sql.Parser
 							(
 								(
 									(
-										((bool)(l.c.Value != null))
-										? l.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
+                                        l.c.Value != null
+                                        ? l.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(
 											Miberia.AnsiSql.Parser.Tokens._CREATE,
 											this,
 											default

@@ -38,7 +38,7 @@ namespace Miberia.RS.Sql.Parser
             c.c.Save();
             // Clear the retry bit before the first alternative. The fallback below tries NO
             // exactly once after YES fails.
-            l &= ~((UInt32)1u);
+            l &= ~1u;
             if (c.c.Value is null || !c.c.Value.MλMatch(Miberia.RS.Sql.Parser.Tokens._YES, this, default(Matcher.RObjectType))) { MλFailed(c.c.Value); goto L1;}
              MλMatched(c.c.Value);
             // Shared success point for both YES and NO. The token under the cursor is whichever
@@ -88,7 +88,7 @@ namespace Miberia.RS.Sql.Parser
             t = c.c.Value;
             if (!c.c.MoveNext()) goto L2;
             c.c.Save();
-            l &= ~((UInt32)1u);
+            l &= ~1u;
             if (c.c.Value is null || !c.c.Value.MλMatch(Miberia.RS.Sql.Parser.Tokens._YES, this, default(Matcher.RObjectType))) { MλFailed(c.c.Value); goto L1;}
              MλMatched(c.c.Value);
             L0: ;
@@ -298,7 +298,7 @@ namespace Miberia.RS.Sql.Parser
                 // Nothing follows the style option, so succeed at once without a key. Setting bit
                 // 1 marks the fallback as used so it is never tried.
                 if (!c.c.MoveNext()){ l |= 1u; goto L1; }
-                l &= ~((UInt32)1u);
+                l &= ~1u;
                 // Snapshot the key token and column name before trying DISTKEY. At this point both
                 // are still null, so a failed tail always leaves them null rather than
                 // half-filled.
@@ -387,7 +387,7 @@ namespace Miberia.RS.Sql.Parser
             else
             {
 
-                l &= ~((UInt32)1u);
+                l &= ~1u;
                 // Remember the pre-COMPOUND token so the fallback can undo the capture if COMPOUND
                 // is absent.
                 B = x;
@@ -470,7 +470,7 @@ namespace Miberia.RS.Sql.Parser
             p = c.c.RootIndex;
             if (!c.c.MoveNext()) goto L2;
             c.c.Save();
-            l &= ~((UInt32)1u);
+            l &= ~1u;
             if (c.c.Value is null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._NONE, this, default(Matcher.RObjectType))) { MλFailed(c.c.Value); goto L1;}
              MλMatched(c.c.Value);
             L0: ;
