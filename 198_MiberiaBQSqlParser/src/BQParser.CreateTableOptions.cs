@@ -145,7 +145,7 @@ namespace Miberia.BQ.Sql.Parser
 			// clause is absent, the whole match fails and the cursor returns to the root, so
 			// DEFAULT on its own is never consumed here.
 			if(s.MλAlloc(ref c)) { l0=c.c.RootIndex;
-				if(c.c.MoveNext()){ if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._DEFAULT,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; c.c.Save();
+				if(c.c.MoveNext()){ if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._DEFAULT, this, default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; c.c.Save();
 					{
 						Fragment<Token> hc=c.c.CreateFragment();
 						Miberia.BQ.Sql.Ast.BQCollate l1=default(Miberia.BQ.Sql.Ast.BQCollate);
@@ -192,14 +192,14 @@ namespace Miberia.BQ.Sql.Parser
 			if(!s.MλAlloc(ref c)) return default(Miberia.BQ.Sql.Ast.BQCollate);
 			l2=c.c.RootIndex;
 			if(!c.c.MoveNext()) goto Lf0;
-			if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLLATE,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; }
+			if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLLATE, this, default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; }
 			else { this.MλFailed(c.c.Value); goto Lf0; }
 			c.c.Save();
 			// When there is no token after COLLATE, bit 2 is set at once so a later failure will
 			// not retry the parenthesis branch.
 			if(!c.c.MoveNext()){l0 |= 2u;}
 			else{ 
-				l0 &=~2u; v10=v1; if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v1=c.c.Value;    } 
+				l0 &=~2u; v10=v1; if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType))){ this.MλMatched(c.c.Value); v1=c.c.Value;    } 
 				else { this.MλFailed(c.c.Value);goto Lcs0; }
 			}
 			Ll0: c.c.Save();
@@ -210,7 +210,7 @@ namespace Miberia.BQ.Sql.Parser
 			// LiteralExpression may produce an SqlExpr that is not an SqlLiteralExpr. That counts
 			// as a failure of this element, not a match.
 			l1=v2 as Miberia.AnsiSql.AST.SqlLiteralExpr;
-			if((object)l1==null) goto Lcs0;
+			if(l1 == null) goto Lcs0;
 			Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Miberia.AnsiSql.AST.SqlLiteralExpr,Miberia.AnsiSql.AST.SqlLiteralExpr>(ref v3, l1);
 			while(true) { c.c.Save();
 				if(!c.c.MoveNext())goto Lbrk0;
@@ -219,14 +219,14 @@ namespace Miberia.BQ.Sql.Parser
 				// item with a comma but no valid literal after it is discarded. For example, for
 				// 'a', 'b', x the lists are cut back to two literals and one comma.
 				l4=new b<int,int,Token>(v6==null?(0):v6.Count,v3==null?(0):v3.Count,v4);
-				if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._COMMA,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v4=c.c.Value;    } 
+				if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._COMMA, this, default(RObjectType))){ this.MλMatched(c.c.Value); v4=c.c.Value;    } 
 				else { this.MλFailed(c.c.Value);break; }
 				c.c.Save();
 				hc=c.c.CreateFragment();
 				v5=this.LiteralExpression(ref hc);
 				if(Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(v5)){ c.c.Rollback();break; } c.c.Sync(); c.c.Commit();
 				l1=v5 as Miberia.AnsiSql.AST.SqlLiteralExpr;
-				if((object)l1==null){break;}
+				if(l1 == null){break;}
 				Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Miberia.AnsiSql.AST.SqlLiteralExpr,Miberia.AnsiSql.AST.SqlLiteralExpr>(ref v3, l1);
 				// The comma is added only after its following literal has been accepted, which
 				// keeps the comma count one less than the literal count.
@@ -242,8 +242,8 @@ namespace Miberia.BQ.Sql.Parser
 			// ")" is required only when "(" was matched. In the form without parentheses the next
 			// token is left for the caller, but the MoveNext above has already run and is restored
 			// through Lcf0.
-			if((object)v1!=null) {
-				if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v8=c.c.Value;  goto Lp0;  } 
+			if(v1 != null) {
+				if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType))){ this.MλMatched(c.c.Value); v8=c.c.Value;  goto Lp0;  } 
 				this.MλFailed(c.c.Value); l0|=1u;
 			}
 			Lcf0:
@@ -277,8 +277,8 @@ namespace Miberia.BQ.Sql.Parser
 			// cursor to the root, so a bare WITH is left for later alternatives such as WITH
 			// PARTITION COLUMNS.
 			if(s.MλAlloc(ref c)) { l0=c.c.RootIndex;
-				if(c.c.MoveNext()){ if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._WITH,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value;
-					if(c.c.MoveNext()){ if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._CONNECTION,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v1=c.c.Value; c.c.Save();
+				if(c.c.MoveNext()){ if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._WITH, this, default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value;
+					if(c.c.MoveNext()){ if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._CONNECTION, this, default(RObjectType))){ this.MλMatched(c.c.Value); v1=c.c.Value; c.c.Save();
 						{
 							Fragment<Token> hc=c.c.CreateFragment();
 							Miberia.AnsiSql.AST.SqlName l1=default(Miberia.AnsiSql.AST.SqlName);
@@ -318,13 +318,13 @@ namespace Miberia.BQ.Sql.Parser
 			{ 
 				l2=c.c.RootIndex;
 				if(!c.c.MoveNext()) goto Lf0;
-				if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._WITH,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; }
+				if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._WITH, this, default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; }
 				else { this.MλFailed(c.c.Value); goto Lf0; }
 				if(!c.c.MoveNext()) goto Lf0;
-				if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._PARTITION,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v1=c.c.Value; }
+				if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._PARTITION, this, default(RObjectType))){ this.MλMatched(c.c.Value); v1=c.c.Value; }
 				else { this.MλFailed(c.c.Value); goto Lf0; }
 				if(!c.c.MoveNext()) goto Lf0;
-				if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLUMNS,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v2=c.c.Value; c.c.Save(); }
+				if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLUMNS, this, default(RObjectType))){ this.MλMatched(c.c.Value); v2=c.c.Value; c.c.Save(); }
 				else { this.MλFailed(c.c.Value); goto Lf0; }
 				// v5 keeps v4 so that the fallback at line 296 can undo a partially assigned list.
 				l0 &=~1u; v5=v4; c.c.Save();
@@ -361,13 +361,13 @@ namespace Miberia.BQ.Sql.Parser
 
 
 			if(s.MλAlloc(ref c)) { l0=c.c.RootIndex;
-				if(c.c.MoveNext()){ if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; c.c.Save();
+				if(c.c.MoveNext()){ if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; c.c.Save();
 					Fragment<Token> hc=c.c.CreateFragment();
 					// Parses one or more ColumnDefinitions separated by commas (minimum 1, maximum
 					// int.MaxValue), so "()" is rejected. The definitions go into v1 and the
 					// commas into v2.
 					if(Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.BQ.Sql.Parser.BQParser>(this,ref hc, new Zenletia.Common.Tools.Parser.BaseParser.SequenceElementParser<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.BQ.Sql.Parser.BQParser>((Miberia.BQ.Sql.Parser.BQParser p, Fragment<Token> s1)=>p.ColumnDefinition(ref s1,false)), Miberia.AnsiSql.Parser.Tokens._COMMA,ref v1,ref v2,false,1,int.MaxValue))){ c.c.Rollback(); }  else { c.c.Sync(); c.c.Commit();
-						if(c.c.MoveNext()){ if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v3=c.c.Value; c.c.SyncParent();return CreateColumnDefinitionList(v0,v1,v2,v3);  } 
+						if(c.c.MoveNext()){ if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType))){ this.MλMatched(c.c.Value); v3=c.c.Value; c.c.SyncParent();return CreateColumnDefinitionList(v0,v1,v2,v3);  } 
 								else { this.MλFailed(c.c.Value); }
 						}
 					}
@@ -397,15 +397,15 @@ namespace Miberia.BQ.Sql.Parser
 			if(!s.MλAlloc(ref c)) return default(Miberia.BQ.Sql.Ast.BQAsStructValue);
 			l2=c.c.RootIndex;
 			if(!c.c.MoveNext()) goto Lf0;
-			if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._AS,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; }
+			if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._AS, this, default(RObjectType))){ this.MλMatched(c.c.Value); v0=c.c.Value; }
 			else { this.MλFailed(c.c.Value); goto Lf0; }
 			if(!c.c.MoveNext()) goto Lf0;
 			c.c.Save();
 			l0 &=~1u;
-			if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._STRUCT,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); goto Ls0; } 
+			if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._STRUCT, this, default(RObjectType))){ this.MλMatched(c.c.Value); goto Ls0; } 
 			this.MλFailed(c.c.Value);
 			Lalt0:
-			if((l0&1u)==0u){l0|=1u; if((object)c.c.Value!=null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._VALUE,(Zenletia.Common.Tools.Parser.BaseParser)this,default(RObjectType))){ this.MλMatched(c.c.Value); goto Ls0;  } this.MλFailed(c.c.Value); }
+			if((l0&1u)==0u){l0|=1u; if(c.c.Value != null&&c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._VALUE, this, default(RObjectType))){ this.MλMatched(c.c.Value); goto Ls0;  } this.MλFailed(c.c.Value); }
 			c.c.Rollback();
 			Lf0:
 			c.c.Reset(l2);

@@ -55,7 +55,7 @@ public partial class BQParser : SqlParser
 					var xs = p0;
 					if (c.c.MoveNext())
 					{
-						if ((c.c.Value == null ? false : c.c.Value.MλMatch<RObjectType>(Tokens._THEN, (BaseParser)this, default(RObjectType))))
+						if ((c.c.Value == null ? false : c.c.Value.MλMatch<RObjectType>(Tokens._THEN, this, default(RObjectType))))
 						{
 							this.MλMatched(c.c.Value);
 							var curToken = c.c.Value;
@@ -127,7 +127,7 @@ public partial class BQParser : SqlParser
 				// loop ends only once that bit is set.
 				mλ89_ &= 4294967294U;
 				mλ88_ = curToken;
-				if ((c.c.Value == null ? false : c.c.Value.MλMatch<RObjectType>(Tokens._FROM_, (BaseParser)this, default(RObjectType))))
+				if ((c.c.Value == null ? false : c.c.Value.MλMatch<RObjectType>(Tokens._FROM_, this, default(RObjectType))))
 				{
 					this.MλMatched(c.c.Value);
 					curToken = c.c.Value;
@@ -235,7 +235,7 @@ public partial class BQParser : SqlParser
 			{
 				mλ89_ &= 4294967294U;
 				mλ88_ = curToken;
-				if ((c.c.Value == null ? false : c.c.Value.MλMatch<RObjectType>(Tokens._INTO, (BaseParser)this, default(RObjectType))))
+				if ((c.c.Value == null ? false : c.c.Value.MλMatch<RObjectType>(Tokens._INTO, this, default(RObjectType))))
 				{
 					this.MλMatched(c.c.Value);
 					curToken = c.c.Value;
@@ -525,7 +525,7 @@ public partial class BQParser : SqlParser
 			mλ1i0 = c.c.RootIndex;
 			if (c.c.MoveNext())
 			{
-				if ((c.c.Value == null ? false : c.c.Value.MλMatch<RObjectType>(Tokens._LPAR, (BaseParser)this, default(RObjectType))))
+				if ((c.c.Value == null ? false : c.c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default(RObjectType))))
 				{
 					this.MλMatched(c.c.Value);
 					var p = c.c.Value;
@@ -536,7 +536,7 @@ public partial class BQParser : SqlParser
 					// The true argument together with the recovery set and the SqlColumnDefinition
 					// factory lets the sequence continue after a bad element by building a column
 					// definition node.
-					var mλ1b0 = base.Seq<ISqlTableElement, BQParser, SqlColumnDefinition>(this, mλ2s_, (p0, s2) => p0.FirstTableElement(s2), Tokens._COMMA, SqlParser.ColumnDefinitionRecovery, (Factory<SqlColumnDefinition>)SqlColumnDefinition.Factory, ref x, ref cs, true, 1, Int32.MaxValue).MλIsFail();
+					var mλ1b0 = base.Seq<ISqlTableElement, BQParser, SqlColumnDefinition>(this, mλ2s_, (p0, s2) => p0.FirstTableElement(s2), Tokens._COMMA, SqlParser.ColumnDefinitionRecovery, SqlColumnDefinition.Factory, ref x, ref cs, true, 1, Int32.MaxValue).MλIsFail();
 					if (!mλ1b0)
 					{
 						c.c.Sync();
@@ -555,7 +555,7 @@ public partial class BQParser : SqlParser
 						// element parsed.
 						if (c.c.MoveNext())
 						{
-							if ((c.c.Value == null ? false : c.c.Value.MλMatch<RObjectType>(Tokens._RPAR, (BaseParser)this, default(RObjectType))))
+							if ((c.c.Value == null ? false : c.c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default(RObjectType))))
 							{
 								this.MλMatched(c.c.Value);
 								var p0 = c.c.Value;

@@ -26,20 +26,20 @@ namespace Miberia.BQ.Sql.Parser{
 			// 0b10 for INCLUDE/EXCLUDE NULLS and 0b1 for the alias. A set bit stops a retry loop
 			// from taking the same branch again.
 			uint l=0u;/*!*/
-			/*Dec*/int t=(int)0/*!*/;
-			/*Dec*/Token x=(Token)null/*!*/;
-			/*Dec*/SqlIncludeExcludeNulls @as=(SqlIncludeExcludeNulls)null/*!*/;
-			/*Dec*/SqlIncludeExcludeNulls at=(SqlIncludeExcludeNulls)null/*!*/;
-			/*Dec*/Token bq=(Token)null/*!*/;
-			/*Dec*/IList<SqlExpr> br=(IList<SqlExpr>)null/*!*/;
-			/*Dec*/IList<Token> bs=(IList<Token>)null/*!*/;
-			/*Dec*/BQPivotingFor bt=(BQPivotingFor)null/*!*/;
-			/*Dec*/BQPivotingFor bu=(BQPivotingFor)null/*!*/;
-			/*Dec*/BQPivotingIn bv=(BQPivotingIn)null/*!*/;
-			/*Dec*/BQPivotingIn bw=(BQPivotingIn)null/*!*/;
-			/*Dec*/Token bx=(Token)null/*!*/;
-			/*Dec*/SqlAsCorrelationName by=(SqlAsCorrelationName)null/*!*/;
-			/*Dec*/SqlAsCorrelationName bz=(SqlAsCorrelationName)null/*!*/;
+			/*Dec*/int t= 0/*!*/;
+			/*Dec*/Token x= null/*!*/;
+			/*Dec*/SqlIncludeExcludeNulls @as= null/*!*/;
+			/*Dec*/SqlIncludeExcludeNulls at= null/*!*/;
+			/*Dec*/Token bq= null/*!*/;
+			/*Dec*/IList<SqlExpr> br= null/*!*/;
+			/*Dec*/IList<Token> bs= null/*!*/;
+			/*Dec*/BQPivotingFor bt= null/*!*/;
+			/*Dec*/BQPivotingFor bu= null/*!*/;
+			/*Dec*/BQPivotingIn bv= null/*!*/;
+			/*Dec*/BQPivotingIn bw= null/*!*/;
+			/*Dec*/Token bx= null/*!*/;
+			/*Dec*/SqlAsCorrelationName by= null/*!*/;
+			/*Dec*/SqlAsCorrelationName bz= null/*!*/;
 			/*Dec*/SqlAsCorrelationName ca=bz;/*!*/
 			/*Dec*/SqlIncludeExcludeNulls cb=at;/*!*/
 			// If no cursor can be allocated, control goes to the alias fallback at L2. That path
@@ -196,8 +196,8 @@ namespace Miberia.BQ.Sql.Parser{
 		
 	/*Decl*/CursorForFragment<Token> c=default;/*!*/
 			uint l=0u;/*!*/
-			/*Dec*/int p=(int)0/*!*/;
-			/*Dec*/Token t=(Token)null/*!*/;
+			/*Dec*/int p= 0/*!*/;
+			/*Dec*/Token t= null/*!*/;
 			if(!s.MλAlloc(out c)){
 				goto /*Or*/L3;
 			}
@@ -248,11 +248,11 @@ namespace Miberia.BQ.Sql.Parser{
 			/*If*/
 		
 	/*Decl*/CursorForFragment<Token> c=default;/*!*/
-			/*Dec*/int l=(int)0/*!*/;
-			/*Dec*/BQExceptReplaceNameExpr p=(BQExceptReplaceNameExpr)null/*!*/;
-			/*Dec*/BQExceptReplaceNameExpr t=(BQExceptReplaceNameExpr)null/*!*/;
-			/*Dec*/SqlArgumentList x=(SqlArgumentList)null/*!*/;
-			/*Dec*/SqlArgumentList @as=(SqlArgumentList)null/*!*/;
+			/*Dec*/int l= 0/*!*/;
+			/*Dec*/BQExceptReplaceNameExpr p= null/*!*/;
+			/*Dec*/BQExceptReplaceNameExpr t= null/*!*/;
+			/*Dec*/SqlArgumentList x= null/*!*/;
+			/*Dec*/SqlArgumentList @as= null/*!*/;
 			// This check only passes through left. If the check fails the method returns null, and
 			// the same check is repeated at L1.
 			if(!((left != null) ? left.MλMatch(left, this) : (left == null))){
@@ -292,7 +292,7 @@ namespace Miberia.BQ.Sql.Parser{
 				// The keyword node and its argument list are wrapped as a function call applied to
 				// the star selector. For example, "* EXCEPT (a, b)" becomes an EXCEPT-replace
 				// operator over "*" with the call "EXCEPT(a, b)".
-				return CreateExceptReplaceOperator(left,CreateFunctionExpr((SqlExpr)t,@as));
+				return CreateExceptReplaceOperator(left,CreateFunctionExpr(t, @as));
 			}
 			L1:;
 			if(!((left != null) ? left.MλMatch(left, this) : (left == null))){
@@ -309,11 +309,11 @@ namespace Miberia.BQ.Sql.Parser{
 
 			/*Decl*/CursorForFragment<Token> c=default;/*!*/
 			uint l=0u;/*!*/
-			/*Dec*/int p=(int)0/*!*/;
-			/*Dec*/SqlExpr t=(SqlExpr)null/*!*/;
-			/*Dec*/SqlExpr x=(SqlExpr)null/*!*/;
-			/*Dec*/SqlExpr @as=(SqlExpr)null/*!*/;
-			/*Dec*/SqlExpr at=(SqlExpr)null/*!*/;
+			/*Dec*/int p= 0/*!*/;
+			/*Dec*/SqlExpr t= null/*!*/;
+			/*Dec*/SqlExpr x= null/*!*/;
+			/*Dec*/SqlExpr @as= null/*!*/;
+			/*Dec*/SqlExpr at= null/*!*/;
 			/*Dec*/SqlExpr bq=at;/*!*/
 			Fragment<Token> br;/*!*/
 			if(s.MλAlloc(out c)){
@@ -363,8 +363,8 @@ namespace Miberia.BQ.Sql.Parser{
 			c.c.SyncParent();
 			return at;
 			L2:;
-			/*Dec*/SqlExpr bs=(SqlExpr)null/*!*/;
-			/*Dec*/SqlExpr bt=(SqlExpr)null/*!*/;
+			/*Dec*/SqlExpr bs= null/*!*/;
+			/*Dec*/SqlExpr bt= null/*!*/;
 			if(s.MλAlloc(out c)){
 				/*Assign*/p = c.c.RootIndex;/*!*/
 				c.c.Save();/*!*/
@@ -394,7 +394,7 @@ namespace Miberia.BQ.Sql.Parser{
 
 			/*Decl*/CursorForFragment<Token> c=default;/*!*/
 			uint l=0u;/*!*/
-			/*Dec*/int p=(int)0/*!*/;
+			/*Dec*/int p= 0/*!*/;
 			if(s.MλAlloc(out c)){
 				/*Assign*/p = c.c.RootIndex;/*!*/
 				if(c.c.MoveNext()){
@@ -414,9 +414,9 @@ namespace Miberia.BQ.Sql.Parser{
 			c.c.SyncParent();
 			return null;
 			L1:;
-			/*Dec*/Token x=(Token)null/*!*/;
-			/*Dec*/SqlName @as=(SqlName)null/*!*/;
-			/*Dec*/SqlName at=(SqlName)null/*!*/;
+			/*Dec*/Token x= null/*!*/;
+			/*Dec*/SqlName @as= null/*!*/;
+			/*Dec*/SqlName at= null/*!*/;
 			/*Dec*/Token bq=x;/*!*/
 			if(!s.MλAlloc(out c)){
 				goto /*Or*/L3;
@@ -474,22 +474,22 @@ namespace Miberia.BQ.Sql.Parser{
 
 			/*Decl*/CursorForFragment<Token> c=default;/*!*/
 			uint l=0u;/*!*/
-			/*Dec*/int p=(int)0/*!*/;
-			/*Dec*/Token t=(Token)null/*!*/;
-			/*Dec*/SqlExpr x=(SqlExpr)null/*!*/;
-			/*Dec*/SqlExpr @as=(SqlExpr)null/*!*/;
-			/*Dec*/Token at=(Token)null/*!*/;
-			/*Dec*/ISqlStatement bq=(ISqlStatement)null/*!*/;
-			/*Dec*/IList<ISqlStatement> br=(IList<ISqlStatement>)null/*!*/;
-			/*Dec*/SqlElseIf bs=(SqlElseIf)null/*!*/;
-			/*Dec*/IList<SqlElseIf> bt=(IList<SqlElseIf>)null/*!*/;
-			/*Dec*/SqlElse bu=(SqlElse)null/*!*/;
-			/*Dec*/SqlElse bv=(SqlElse)null/*!*/;
-			/*Dec*/Token bw=(Token)null/*!*/;
-			/*Dec*/Token bx=(Token)null/*!*/;
+			/*Dec*/int p= 0/*!*/;
+			/*Dec*/Token t= null/*!*/;
+			/*Dec*/SqlExpr x= null/*!*/;
+			/*Dec*/SqlExpr @as= null/*!*/;
+			/*Dec*/Token at= null/*!*/;
+			/*Dec*/ISqlStatement bq= null/*!*/;
+			/*Dec*/IList<ISqlStatement> br= null/*!*/;
+			/*Dec*/SqlElseIf bs= null/*!*/;
+			/*Dec*/IList<SqlElseIf> bt= null/*!*/;
+			/*Dec*/SqlElse bu= null/*!*/;
+			/*Dec*/SqlElse bv= null/*!*/;
+			/*Dec*/Token bw= null/*!*/;
+			/*Dec*/Token bx= null/*!*/;
 			/*Dec*/SqlElse by=bv;/*!*/
-			/*Dec*/int bz=(int)0/*!*/;
-			/*Dec*/int ca=(int)0/*!*/;
+			/*Dec*/int bz= 0/*!*/;
+			/*Dec*/int ca= 0/*!*/;
 			if(!s.MλAlloc(out c)){
 				goto /*Or*/L1;
 			}
@@ -521,7 +521,7 @@ namespace Miberia.BQ.Sql.Parser{
 			}
 			/*Or*/MλMatched(c.c.Value);
 			at = c.c.Value;/*!*/
-			/*Assign*/ca = (((br == null))? (int)0: (int)br.Count);/*!*/
+			/*Assign*/ca = (((br == null))? 0 : br.Count);/*!*/
 			while(true){
 				c.c.Save();/*!*/
 				// Statements in the THEN branch are parsed until one fails. An empty branch is
@@ -534,10 +534,10 @@ namespace Miberia.BQ.Sql.Parser{
 				c.c.Sync();/*!*/
 				c.c.Commit();/*!*/
 				MatcherOps.AddBinding<ISqlStatement,ISqlStatement>(ref br, bq0 );
-				/*Assign*/ca = (((br == null))? (int)0: (int)br.Count);/*!*/
+				/*Assign*/ca = (((br == null))? 0 : br.Count);/*!*/
 			}
 			MatcherOps.SetLength<ISqlStatement>(br, ca );
-			/*Assign*/bz = (((bt == null))? (int)0: (int)bt.Count);/*!*/
+			/*Assign*/bz = (((bt == null))? 0 : bt.Count);/*!*/
 			while(true){
 				c.c.Save();/*!*/
 				SqlElseIf bs0 = this.ElseIf(c.c.CreateFragment()) ;
@@ -548,7 +548,7 @@ namespace Miberia.BQ.Sql.Parser{
 				c.c.Sync();/*!*/
 				c.c.Commit();/*!*/
 				MatcherOps.AddBinding<SqlElseIf,SqlElseIf>(ref bt, bs0 );
-				/*Assign*/bz = (((bt == null))? (int)0: (int)bt.Count);/*!*/
+				/*Assign*/bz = (((bt == null))? 0 : bt.Count);/*!*/
 			}
 			MatcherOps.SetLength<SqlElseIf>(bt, bz );
 			c.c.Save();/*!*/
