@@ -71,7 +71,7 @@ public class BQArrayAccessReplacer : SingleReplaceAstDelegate<SqlArrayAccess, Sq
     private SqlExpr GetIndexArgument(SqlFunctionExpr functionExpr)
     {
         // Assumes at least one argument; only the first one is read.
-        return ((SqlArgumentBase)functionExpr.ArgumentList.Arguments.First).GetExpr();
+        return functionExpr.ArgumentList.Arguments.First.GetExpr();
     }
 
     private SqlFunctionExpr TransformToOffsetUdf(SqlExpr arrayName, SqlExpr indexValue, BQToSnowContext context)

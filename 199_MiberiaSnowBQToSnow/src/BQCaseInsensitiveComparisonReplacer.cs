@@ -59,8 +59,8 @@ public class BQCaseInsensitiveComparisonReplacer : SingleReplaceAstDelegate<ISql
             resultExpression = resultExpression == null
                 ? search
                 : node.IsNegativeComparison()
-                    ? (SqlExpr)Sql.And(resultExpression, search)
-                    : (SqlExpr)Sql.Or(resultExpression, search);
+                    ? Sql.And(resultExpression, search)
+                    : Sql.Or(resultExpression, search);
         }
 
         return resultExpression;
@@ -79,7 +79,7 @@ public class BQCaseInsensitiveComparisonReplacer : SingleReplaceAstDelegate<ISql
 
         // Only the first argument of LOWER/UPPER is kept; the case function itself is dropped
         // because the search is done by SEARCH.
-        var col = Sql.Argument(Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>((SqlExpr)leftPart.ArgumentList.Arguments.First)));
+        var col = Sql.Argument(Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(leftPart.ArgumentList.Arguments.First)));
         var query = Sql.Argument(Sql.LiteralExpr(literal));
         var searchMode = Sql.NamedArgument(Sql.SimpleName("search_mode"), Sql.LiteralExpr("EXACT"));
 

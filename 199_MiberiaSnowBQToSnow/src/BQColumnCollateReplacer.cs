@@ -14,7 +14,7 @@ namespace Miberia.Snow.BQToSnow
         {
             // Only COLLATE placed directly on a column definition is changed. COLLATE in other
             // positions is left as it is.
-            return ((SearchState)context).Parent is SqlColumnDefinition;
+            return context.Parent is SqlColumnDefinition;
         }
 
         protected override SqlCollate NewNode(SqlCollate node, BQToSnowContext ctx)

@@ -53,7 +53,7 @@ public class BQCreateProcedureReplacer : BQTopLevelObjectReplaceAstDelegate<SqlC
 
         var executeAsCaller = Sf.ExecuteAsClause(Sf.Caller());
         // The language clause goes first, ahead of any options carried over from the source.
-        var languageClause = Sql.LanguageClause((SqlLanguageName)Sf.SpecificLanguague(Sf.LanguagueNameKeyword(Miberia.SnowFlake.Sql.Ast.LanguageName.SQL)));
+        var languageClause = Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(Miberia.SnowFlake.Sql.Ast.LanguageName.SQL)));
         var configurationOptions = node.GetConfigurationOptions().OfType<ISqlRoutineCharacteristic>().ToList();
         configurationOptions.Insert(0, languageClause);
         var comment = this.ObjectTaggingProvider.GetObjectTagComment(ctx);
@@ -72,7 +72,7 @@ public class BQCreateProcedureReplacer : BQTopLevelObjectReplaceAstDelegate<SqlC
         if (unsupportedProcedureFallback != null)
         {
             base.EwiProcessor.AddEwiDecoration(
-                (ICompound)createProcedure,
+                createProcedure,
                 ctx,
                 IssueName.UnsupportedProcedureConversion,
                 default, unsupportedProcedureFallback.GetReasonListText());

@@ -53,7 +53,7 @@ public class BQDefaultCollateOptionReplacer : SingleReplaceAstDelegate<BQDefault
     {
         // The first literal's quotes are stripped and colons become dashes, so 'und:ci' becomes
         // und-ci.
-        var collationStr = ((Atom)node.Collate.Literal.First.Literal).Text.Trim('\'').Replace(':', '-');
+        var collationStr = node.Collate.Literal.First.Literal.Text.Trim('\'').Replace(':', '-');
         var ddlConfigElement = Sf.SimpleDdlConfigurationElement(
             Sf.DdlConfigurationKeyword(DdlConfigurationOption.DefaultDdlCollation), Sf.DdlLiteralConfigurationValue(
                 (SqlLiteral)collationStr));

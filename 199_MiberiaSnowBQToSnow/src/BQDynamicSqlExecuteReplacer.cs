@@ -60,7 +60,7 @@ public class BQDynamicSqlExecuteReplacer : DynamicSqlExecuteReplacer
         // copied.
         var finalNode = BQExecuteImmediateReplacerBase.ShouldRewriteNamedUsing(executeWithBody)
             ? BQExecuteImmediateReplacerBase.RewriteNamedUsingAndLower(executeWithBody, (BQToSnowContext)ctx)
-            : (SqlStat)executeWithBody;
+            : executeWithBody;
 
         // Decorations are copied before diagnostics are emitted, so the new warnings sit beside
         // the existing ones.

@@ -185,7 +185,7 @@ namespace Miberia.Snow.BQToSnow
 
             var cursorDecl = Sf.CursorDeclaration(
                 cursorName,
-                SqlAst.CursorSetQueryOrName((SqlName)resultsetName),
+                SqlAst.CursorSetQueryOrName(resultsetName),
                 null,
                 default(Comments));
             prelude.Add(Sf.Stat(Sf.InlineDeclaration(cursorDecl, default(Comments)), true, default(Comments)));
@@ -263,7 +263,7 @@ namespace Miberia.Snow.BQToSnow
                 // IsSnowflakeUsingBindReference then accepts. Running the lift a second time
                 // therefore changes nothing.
                 newItems.Add(us.Copy(
-                    SqlAst.SingleNameExpr(((SqlName)bindName).GetName(NameFormat.SimpleQualified)),
+                    SqlAst.SingleNameExpr(bindName.GetName(NameFormat.SimpleQualified)),
                     ctx));
             }
 

@@ -22,7 +22,7 @@ public class BQFormatReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlExp
     {
         // Reads the first argument before the count check, so a call with no arguments fails here
         // rather than returning false.
-        var format = LiteralEmitterUtils.RemoveQuotes(((SqlExpr)node.ArgumentList.Arguments[0]).GetValue());
+        var format = LiteralEmitterUtils.RemoveQuotes(node.ArgumentList.Arguments[0].GetValue());
         return node.ArgumentList.Arguments.Count == 2 && SupportedFormats.Contains(format);
     }
 

@@ -51,7 +51,7 @@ public class BQFormatTimestampReplacer : BaseFormatTypeReplacer<BQToSnowContext>
         {
             var expression = arguments[1];
             var timezone = arguments[2];
-            return Sql.Argument(Sql.FunctionExpr(Sql.SingleNameExpr("CONVERT_TIMEZONE"), Sql.ArgumentList([timezone, expression]))) as SqlArgumentBase;
+            return Sql.Argument(Sql.FunctionExpr(Sql.SingleNameExpr("CONVERT_TIMEZONE"), Sql.ArgumentList([timezone, expression])));
 
         }
 

@@ -52,7 +52,7 @@ namespace Miberia.Snow.BQToSnow
 
             // Marking the original node lets the assessment count this call as partial even though
             // the output is a same-named copy.
-            if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
+            if (ctx.OriginalNode is SqlFunctionExpr original)
             {
                 original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }
@@ -82,7 +82,7 @@ namespace Miberia.Snow.BQToSnow
             // spheroid request.
             if (!BQSpheroidArgumentHelper.IsLiteralFalse(args[2]))
             {
-                if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
+                if (ctx.OriginalNode is SqlFunctionExpr original)
                 {
                     EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.StDistanceUseSpheroidNotSupported);
                     original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
@@ -150,7 +150,7 @@ namespace Miberia.Snow.BQToSnow
             // Same rule as ST_DISTANCE: only a literal FALSE spheroid flag is dropped silently.
             if (!BQSpheroidArgumentHelper.IsLiteralFalse(args[1]))
             {
-                if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
+                if (ctx.OriginalNode is SqlFunctionExpr original)
                 {
                     EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.StLengthUseSpheroidNotSupported);
                     original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);

@@ -29,7 +29,7 @@ public class BQGeogFromTextFunctionReplacer : SingleReplaceAstDelegate<SqlFuncti
             // Outside INSERT, extra arguments are stripped because only the text argument is
             // carried over, and a warning records the removal.
             SqlFunctionExpr newNode = node.Copy(null,
-                Sql.ArgumentList([firstArg])) as SqlFunctionExpr;
+                Sql.ArgumentList([firstArg]));
             expr = newNode;
             EwiProcessor.AddEwiDecoration(expr!, ctx, IssueName.UnsupportedFunctionArgumentsRemoved,
                 Zenletia.Common.AST.CommentPos.Right);

@@ -26,8 +26,8 @@ public class BQGeogPointFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionE
 
         if (ctx.GetParents().HasOfType<SqlInsertStatement>(ctx))
         {
-            var lng = (SqlArgument)(SqlArgumentBase)node.ArgumentList.Arguments.First!;
-            var lat = (SqlArgument)(SqlArgumentBase)node.ArgumentList.Arguments[1];
+            var lng = (SqlArgument)node.ArgumentList.Arguments.First!;
+            var lat = (SqlArgument)node.ArgumentList.Arguments[1];
             string longitude = GetSignedNumericLiteral(lng.Expr);
             string latitude = GetSignedNumericLiteral(lat.Expr);
             // Example: ST_GEOGPOINT(-73.9, 40.7) becomes 'POINT(-73.9 40.7)', because the negate

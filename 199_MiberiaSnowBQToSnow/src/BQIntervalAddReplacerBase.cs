@@ -87,13 +87,13 @@ namespace Miberia.Snow.BQToSnow
             {
                 return Sql.Negate(
                     Sql.SignedNumericLiteral(signedNumeric.Literal,
-                        (SqlSign)null));
+                        null));
             }
 
             // Compound values are parenthesized first, so a negated a + b means -(a + b) rather
             // than -a + b.
             var operand = BQSubIntervalHelper.NeedsParentheses(primary)
-                ? (SqlExpr)Sql.ParenthesizedExpr(new List<SqlExpr> { primary })
+                ? Sql.ParenthesizedExpr(new List<SqlExpr> { primary })
                 : primary;
 
             return Sql.Negate(operand);

@@ -60,7 +60,7 @@ public class BQParseTimeReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
         if (hasUnsupportedElements)
         {
             // The warning shows the source format with its quotes removed.
-            EwiProcessor.AddEwiDecoration(copy, ctx.OriginalNode, ctx, IssueName.FormatSpecifierNotSupported, CommentPos.Right, new[] { ((string?)format).RemoveQuotes() });
+            EwiProcessor.AddEwiDecoration(copy, ctx.OriginalNode, ctx, IssueName.FormatSpecifierNotSupported, CommentPos.Right, new[] { format.RemoveQuotes() });
         }
         return copy;
     }

@@ -25,7 +25,7 @@ public class BQStAreaReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlFun
 
         // The spheroid flag is dropped because only the geography argument is passed on.
         SqlArgumentList argumentList = Sql.ArgumentList([args[0]]);
-        SqlFunctionExpr result = node.Copy(null, argumentList, ctx) as SqlFunctionExpr;
+        SqlFunctionExpr result = node.Copy(null, argumentList, ctx);
 
         // A literal FALSE matches the kept behaviour, so it adds no warning; anything else may
         // change results.

@@ -55,7 +55,7 @@ namespace Miberia.Snow.BQToSnow
                 // The sign is inverted for subtraction: INTERVAL 3 DAY yields -3, while INTERVAL
                 // -3 DAY yields 3.
                 return hasNegativeSign
-                    ? (SqlExpr)Sql.SignedNumericLiteral(snl.Literal)
+                    ? Sql.SignedNumericLiteral(snl.Literal)
                     : Sql.Negate(Sql.SignedNumericLiteral(snl.Literal));
             }
             // Compound expressions are parenthesised so the negation applies to the whole value,

@@ -23,7 +23,7 @@ namespace Miberia.Snow.BQToSnow
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, BQToSnowContext ctx)
         {
             // The part name is turned into a string literal.
-            var snowPart = Sql.Argument(Sql.LiteralExpr(((SqlExpr)node.ArgumentList.Arguments[1]).GetValue()));
+            var snowPart = Sql.Argument(Sql.LiteralExpr(node.ArgumentList.Arguments[1].GetValue()));
             // The arguments are swapped because DATE_TRUNC takes the part first, then the time.
             var argList = Sql.ArgumentList(new List<SqlArgumentBase> { snowPart, node.ArgumentList.Arguments[0] });
             return node.Copy(Sql.SingleNameExpr("DATE_TRUNC"), argList, ctx);

@@ -38,7 +38,7 @@ namespace Miberia.Snow.BQToSnow
         {
             var args = node.ArgumentList.Arguments;
             // The part is emitted as a literal from its own value, so DAY becomes 'DAY'.
-            var snowPart = Sql.Argument(Sql.LiteralExpr(((SqlExpr)args[1]).GetValue()));
+            var snowPart = Sql.Argument(Sql.LiteralExpr(args[1].GetValue()));
             // With a timezone, the timestamp is wrapped in a timezone conversion before it is
             // truncated.
             var ts = args.Count == 3

@@ -41,7 +41,7 @@ public class BigQueryPreConversionAssessmentTask : SourceAssessmentPreprocessor<
     {
         // No configuration provider is passed to the context, even though this task receives one.
         // The locator token ties findings to the current file.
-        return new BQPreConversionAssessmentContext(builder, (IAnsiSymbolResolver)((ISymbolTable)SymbolTable).CreateSymbolResolver())
+        return new BQPreConversionAssessmentContext(builder, (IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver())
         {
             Mappings = new BQMappings(),
             CurrentFileLocator = source.GetLocatorToken()

@@ -28,7 +28,7 @@ public class BQTableValuedFunctionCallReplacer : SingleReplaceAstDelegate<SqlTab
         CommonReplacer.IsApplicable(node, context);
 
     protected override SqlTableValuedFunctionCall NewNode(SqlTableValuedFunctionCall node, BQToSnowContext ctx) =>
-        CommonReplacer.EmitSfTableValuedFunctionCall(node, (SqlExpr)null, ProcessAnyTypeArguments(node, ctx));
+        CommonReplacer.EmitSfTableValuedFunctionCall(node, null, ProcessAnyTypeArguments(node, ctx));
 
     /// <summary>
     /// Returns the original argument list untouched when no parameter is any-typed, so calls

@@ -19,7 +19,7 @@ namespace Miberia.Snow.BQToSnow.PreProcess
         /// </summary>
         protected override void EnterNodeLogic(SqlCollectionDerivedTableFactor node, BQToSnowPreProcessContext ctx)
         {
-            var expr = ((SqlExpr)node.UnnestFunction.ArgList.Arguments.First).GetExpr();
+            var expr = node.UnnestFunction.ArgList.Arguments.First.GetExpr();
             var type = BQTypeSolver.Instance.GetType(expr, (key) => ctx.SymbolResolver.GetSymbol(key)) as SqlArraySymbolType;
             // An array of structs is decorated as invalid and given no aliases.
             if (type is not null && type.ContentType?.Value == SqlType.Struct)

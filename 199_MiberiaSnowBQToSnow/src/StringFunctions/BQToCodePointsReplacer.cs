@@ -87,8 +87,7 @@ namespace Miberia.Snow.BQToSnow.StringFunctions
                     Sql.ArgumentList(new List<SqlArgumentBase>
                     {
                         Sql.Argument(argExpr)
-                    }))
-                as SqlCompositeFunction;
+                    }));
 
             return BuildNullAndEmptyCaseExpr(node, call, ctx);
         }
@@ -111,8 +110,7 @@ namespace Miberia.Snow.BQToSnow.StringFunctions
                     Sql.ArgumentList(new List<SqlArgumentBase>
                     {
                         Sql.Argument(hexBridgeExpr)
-                    }))
-                as SqlCompositeFunction;
+                    }));
 
             // The guards wrap the original argument, not the hex string, so LENGTH here counts the
             // input itself.
@@ -133,7 +131,7 @@ namespace Miberia.Snow.BQToSnow.StringFunctions
             var lengthCall = Sql.CompositeFunction(
                 Sql.SingleNameExpr("LENGTH"),
                 Sql.ArgumentList(new List<SqlArgumentBase>{ Sql.Argument(argExpr1) })
-            ) as SqlCompositeFunction;
+            );
 
             var lengthZero = Sql.Eql(lengthCall, Sql.LiteralExpr(Sql.Literal("0", LiteralKind.Number)));
             var nullCheck = Sql.NullPredicate(argExpr2, Sql.NullPredicateIsNotNull());
@@ -158,7 +156,7 @@ namespace Miberia.Snow.BQToSnow.StringFunctions
                 {
                     Sql.Argument(innerExpr)
                 })
-            ) as SqlCompositeFunction;
+            );
 
             var lowerCall = Sql.CompositeFunction(
                 Sql.SingleNameExpr("LOWER"),
@@ -166,7 +164,7 @@ namespace Miberia.Snow.BQToSnow.StringFunctions
                 {
                     Sql.Argument(hexUpperCall)
                 })
-            ) as SqlCompositeFunction;
+            );
 
             return lowerCall;
         }
@@ -181,7 +179,7 @@ namespace Miberia.Snow.BQToSnow.StringFunctions
                 {
                     Sql.Argument(Sql.LiteralExpr(Sql.Literal("'[]'", LiteralKind.String)))
                 })
-            ) as SqlCompositeFunction;
+            );
 
             return parseJsonCall;
         }

@@ -36,20 +36,20 @@ namespace Miberia.Snow.Preprocess
             // counted only as a table function even if it also has a language or remote clause.
             if (create is { ReturnsClause.Value.ReturnsType: BQReturnsTable })
             {
-                AssessmentFunctionCollector.AddAssessmentInformation((ICompound)node, ctx.CurrentFileLocator, "SqlTableValueFunction", "SqlTableFunctionLoC");
+                AssessmentFunctionCollector.AddAssessmentInformation(node, ctx.CurrentFileLocator, "SqlTableValueFunction", "SqlTableFunctionLoC");
             }
             else if (create.Specs.Any(item => item is SqlLanguageClause { LanguageName: BQSpecificLanguage }))
             {
-                AssessmentFunctionCollector.AddAssessmentInformation((ICompound)node, ctx.CurrentFileLocator, "SqlJavaScriptFunction", "SqlJavaScriptFunctionLoC");
+                AssessmentFunctionCollector.AddAssessmentInformation(node, ctx.CurrentFileLocator, "SqlJavaScriptFunction", "SqlJavaScriptFunctionLoC");
             }
             else if (create.Specs.Any(item => item is BQRemoteFunction))
             {
-                AssessmentFunctionCollector.AddAssessmentInformation((ICompound)node, ctx.CurrentFileLocator, "SqlRemoteFunction", "SqlRemoteFunctionLoC");
+                AssessmentFunctionCollector.AddAssessmentInformation(node, ctx.CurrentFileLocator, "SqlRemoteFunction", "SqlRemoteFunctionLoC");
             }
             else
             {
                 // Functions matching none of the special cases are counted as scalar functions.
-                AssessmentFunctionCollector.AddAssessmentInformation((ICompound)node, ctx.CurrentFileLocator, "SqlScalarFunctionTotalOccurrences", "SqlScalarFunctionLoC");
+                AssessmentFunctionCollector.AddAssessmentInformation(node, ctx.CurrentFileLocator, "SqlScalarFunctionTotalOccurrences", "SqlScalarFunctionLoC");
             }
         }
     }
