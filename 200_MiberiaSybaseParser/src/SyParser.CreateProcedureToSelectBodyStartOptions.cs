@@ -126,22 +126,22 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 			if (s.MλAlloc(ref c)) {
 				rootIdxDeclareStatement_1 = c.c.RootIndex;
 				if (c.c.MoveNext()) {
-					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._DECLARE, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._DECLARE, this, default(RObjectType)))) {
 						this.MλFailed(c.c.Value);
 					} else {
 						this.MλMatched(c.c.Value);
 						if (c.c.MoveNext()) {
-							if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LOCAL, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+							if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LOCAL, this, default(RObjectType)))) {
 								this.MλFailed(c.c.Value);
 							} else {
 								this.MλMatched(c.c.Value);
 								if (c.c.MoveNext()) {
-									if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._TEMPORARY, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+									if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._TEMPORARY, this, default(RObjectType)))) {
 										this.MλFailed(c.c.Value);
 									} else {
 										this.MλMatched(c.c.Value);
 										if (c.c.MoveNext()) {
-											if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._TABLE, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+											if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._TABLE, this, default(RObjectType)))) {
 												this.MλFailed(c.c.Value);
 											} else {
 												this.MλMatched(c.c.Value);
@@ -181,7 +181,7 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 				} else {
 					flagsSemicolon_4 &= 0xfffffffeu;
 					semicolonToken_saved = semicolonToken;
-					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SCOLON, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._SCOLON, this, default(RObjectType)))) {
 						this.MλFailed(c.c.Value);
 					} else {
 						this.MλMatched(c.c.Value);
@@ -256,7 +256,7 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 				} else {
 					flagsSimpleDataType_3 &= 0xffffffefu;
 					unsignedToken_saved = unsignedToken;
-					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._UNSIGNED, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._UNSIGNED, this, default(RObjectType)))) {
 						this.MλFailed(c.c.Value);
 						// If the first token is not UNSIGNED, the schema path is never entered
 						// here. RetryUnsigned restores the cursor and starts the Schema step again
@@ -294,7 +294,7 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 							step = SimpleDataTypeStep.RetrySchema;
 							break;
 						}
-						if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._DOT, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+						if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._DOT, this, default(RObjectType)))) {
 							this.MλFailed(c.c.Value);
 							step = SimpleDataTypeStep.RetrySchema;
 							break;
@@ -312,7 +312,7 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 						} else {
 							flagsSimpleDataType_3 &= 0xfffffffbu;
 							lbrackToken_saved = lbrackToken;
-							if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LBRACK, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+							if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LBRACK, this, default(RObjectType)))) {
 								this.MλFailed(c.c.Value);
 								step = SimpleDataTypeStep.RetryLeftBracket;
 								break;
@@ -347,7 +347,7 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 								step = SimpleDataTypeStep.RetryRightBracket;
 								break;
 							}
-							if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._RBRACK, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+							if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._RBRACK, this, default(RObjectType)))) {
 								this.MλFailed(c.c.Value);
 								step = SimpleDataTypeStep.RetryRightBracket;
 								break;
@@ -441,7 +441,7 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 						c.c.SyncParent();
 						// The schema, brackets, alias and size make up the inherited simple type,
 						// and it is wrapped in an unsigned node. unsignedToken may be null here.
-						return this.CreateUnsignedType(unsignedToken, (Miberia.AnsiSql.AST.SqlDataType)this.CreateTSqlSimpleDataType(schema, dotToken, lbrackToken, typeAlias, rbrackToken, tSize));
+						return this.CreateUnsignedType(unsignedToken, this.CreateTSqlSimpleDataType(schema, dotToken, lbrackToken, typeAlias, rbrackToken, tSize));
 				}
 			}
 		}
@@ -461,25 +461,25 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 			if (s.MλAlloc(ref c)) {
 				rootIdxInto_1 = c.c.RootIndex;
 				if (c.c.MoveNext()) {
-					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._INTO, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._INTO, this, default(RObjectType)))) {
 						this.MλFailed(c.c.Value);
 					} else {
 						this.MλMatched(c.c.Value);
 						intoToken = c.c.Value;
 						if (c.c.MoveNext()) {
-							if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LOCAL, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+							if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._LOCAL, this, default(RObjectType)))) {
 								this.MλFailed(c.c.Value);
 							} else {
 								this.MλMatched(c.c.Value);
 								localToken = c.c.Value;
 								if (c.c.MoveNext()) {
-									if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._TEMPORARY, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+									if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._TEMPORARY, this, default(RObjectType)))) {
 										this.MλFailed(c.c.Value);
 									} else {
 										this.MλMatched(c.c.Value);
 										temporaryToken = c.c.Value;
 										if (c.c.MoveNext()) {
-											if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._TABLE, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+											if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._TABLE, this, default(RObjectType)))) {
 												this.MλFailed(c.c.Value);
 											} else {
 												this.MλMatched(c.c.Value);
@@ -525,7 +525,7 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 			if (s.MλAlloc(ref c)) {
 				rootIdxTopClause_1 = c.c.RootIndex;
 				if (c.c.MoveNext()) {
-					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(TSqlTokens._TOP, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(TSqlTokens._TOP, this, default(RObjectType)))) {
 						this.MλFailed(c.c.Value);
 					} else {
 						this.MλMatched(c.c.Value);
@@ -572,13 +572,13 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 			if (s.MλAlloc(ref c)) {
 				rootIdxStartAt_1 = c.c.RootIndex;
 				if (c.c.MoveNext()) {
-					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._START, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+					if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._START, this, default(RObjectType)))) {
 						this.MλFailed(c.c.Value);
 					} else {
 						this.MλMatched(c.c.Value);
 						startToken = c.c.Value;
 						if (c.c.MoveNext()) {
-							if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._AT, (Zenletia.Common.Tools.Parser.BaseParser)(this), default(RObjectType)))) {
+							if (!((c.c.Value) != null && c.c.Value.MλMatch<RObjectType>(AnsiTokens._AT, this, default(RObjectType)))) {
 								this.MλFailed(c.c.Value);
 							} else {
 								this.MλMatched(c.c.Value);

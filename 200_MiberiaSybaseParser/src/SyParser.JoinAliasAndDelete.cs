@@ -71,7 +71,7 @@ namespace Miberia.Sybase.Parser
                     Token key = cursor.c.Value;
                     // Only the KEY token is consumed here, so a following JOIN keyword is left for
                     // the caller.
-                    if (key is not null && key.MλMatch<RObjectType>(AnsiTokens._KEY, (BaseParser)this, default(RObjectType)))
+                    if (key is not null && key.MλMatch<RObjectType>(AnsiTokens._KEY, this, default(RObjectType)))
                     {
                         MλMatched(key);
                         cursor.c.SyncParent();
@@ -99,13 +99,13 @@ namespace Miberia.Sybase.Parser
                 if (cursor.c.MoveNext())
                 {
                     Token key = cursor.c.Value;
-                    if (key is not null && key.MλMatch<RObjectType>(AnsiTokens._KEY, (BaseParser)this, default(RObjectType)))
+                    if (key is not null && key.MλMatch<RObjectType>(AnsiTokens._KEY, this, default(RObjectType)))
                     {
                         MλMatched(key);
                         if (cursor.c.MoveNext())
                         {
                             Token join = cursor.c.Value;
-                            if (join is not null && join.MλMatch<RObjectType>(AnsiTokens._JOIN, (BaseParser)this, default(RObjectType)))
+                            if (join is not null && join.MλMatch<RObjectType>(AnsiTokens._JOIN, this, default(RObjectType)))
                             {
                                 // "KEY JOIN" is never a correlation name
                                 MλMatched(join);
@@ -151,7 +151,7 @@ namespace Miberia.Sybase.Parser
                 {
                     cursor.c.Save();
                     Token ident = cursor.c.Value;
-                    matched = ident is not null && ident.MλMatch<RObjectType>(AnsiTokens._IDENT, (BaseParser)this, default(RObjectType));
+                    matched = ident is not null && ident.MλMatch<RObjectType>(AnsiTokens._IDENT, this, default(RObjectType));
                     if (matched)
                         MλMatched(ident);
                     else
@@ -166,7 +166,7 @@ namespace Miberia.Sybase.Parser
                         // than the colons.
                         if (!RuntimeOps.GetRelativeItem<Token>(ref cursor.c, 1, ref firstColon))
                             break;
-                        if (firstColon is null || !firstColon.MλMatch<RObjectType>(AnsiTokens._COLON, (BaseParser)this, default(RObjectType)))
+                        if (firstColon is null || !firstColon.MλMatch<RObjectType>(AnsiTokens._COLON, this, default(RObjectType)))
                         {
                             MλFailed(firstColon);
                             break;
@@ -174,7 +174,7 @@ namespace Miberia.Sybase.Parser
                         MλMatched(firstColon);
                         if (RuntimeOps.GetRelativeItem<Token>(ref cursor.c, 2, ref secondColon))
                         {
-                            if (secondColon is null || !secondColon.MλMatch<RObjectType>(AnsiTokens._COLON, (BaseParser)this, default(RObjectType)))
+                            if (secondColon is null || !secondColon.MλMatch<RObjectType>(AnsiTokens._COLON, this, default(RObjectType)))
                             {
                                 MλFailed(secondColon);
                             }
@@ -206,7 +206,7 @@ namespace Miberia.Sybase.Parser
                         break;
                     backtickTried = true;
                     Token backtick = cursor.c.Value;
-                    matched = backtick is not null && backtick.MλMatch<RObjectType>(AnsiTokens._BTICKIDENT, (BaseParser)this, default(RObjectType));
+                    matched = backtick is not null && backtick.MλMatch<RObjectType>(AnsiTokens._BTICKIDENT, this, default(RObjectType));
                     if (!matched)
                     {
                         MλFailed(backtick);
@@ -231,7 +231,7 @@ namespace Miberia.Sybase.Parser
                 {
                     cursor.c.Save();
                     Token ident = cursor.c.Value;
-                    matched = ident is not null && ident.MλMatch<RObjectType>(AnsiTokens._IDENT, (BaseParser)this, default(RObjectType));
+                    matched = ident is not null && ident.MλMatch<RObjectType>(AnsiTokens._IDENT, this, default(RObjectType));
                     if (matched)
                         MλMatched(ident);
                     else
@@ -246,7 +246,7 @@ namespace Miberia.Sybase.Parser
                         if (cursor.c.MoveNext())
                         {
                             Token colon = cursor.c.Value;
-                            if (colon is not null && colon.MλMatch<RObjectType>(AnsiTokens._COLON, (BaseParser)this, default(RObjectType)))
+                            if (colon is not null && colon.MλMatch<RObjectType>(AnsiTokens._COLON, this, default(RObjectType)))
                             {
                                 MλMatched(colon);
                                 cursor.c.SyncParent();
@@ -267,7 +267,7 @@ namespace Miberia.Sybase.Parser
                         break;
                     backtickTried = true;
                     Token backtick = cursor.c.Value;
-                    matched = backtick is not null && backtick.MλMatch<RObjectType>(AnsiTokens._BTICKIDENT, (BaseParser)this, default(RObjectType));
+                    matched = backtick is not null && backtick.MλMatch<RObjectType>(AnsiTokens._BTICKIDENT, this, default(RObjectType));
                     if (!matched)
                     {
                         MλFailed(backtick);
@@ -286,7 +286,7 @@ namespace Miberia.Sybase.Parser
                 if (cursor.c.MoveNext())
                 {
                     Token go = cursor.c.Value;
-                    if (go is not null && go.MλMatch<RObjectType>(TransactTokens._GO, (BaseParser)this, default(RObjectType)))
+                    if (go is not null && go.MλMatch<RObjectType>(TransactTokens._GO, this, default(RObjectType)))
                     {
                         MλMatched(go);
                         // GO counts as an identifier only when VSpacing is zero, meaning it has no
@@ -314,7 +314,7 @@ namespace Miberia.Sybase.Parser
                 if (cursor.c.MoveNext())
                 {
                     Token open = cursor.c.Value;
-                    if (open is not null && open.MλMatch<RObjectType>(AnsiTokens._LBRACK, (BaseParser)this, default(RObjectType)))
+                    if (open is not null && open.MλMatch<RObjectType>(AnsiTokens._LBRACK, this, default(RObjectType)))
                     {
                         MλMatched(open);
                         // The bracket tokens are collected into a single list that GetBracketToken
@@ -336,7 +336,7 @@ namespace Miberia.Sybase.Parser
                             // can truncate the list back to the tokens that already matched.
                             openCount = bracketTokens == null ? 0 : bracketTokens.Count;
                             Token nested = cursor.c.Value;
-                            if (nested is null || !nested.MλMatch<RObjectType>(AnsiTokens._LBRACK, (BaseParser)this, default(RObjectType)))
+                            if (nested is null || !nested.MλMatch<RObjectType>(AnsiTokens._LBRACK, this, default(RObjectType)))
                             {
                                 MλFailed(nested);
                                 break;
@@ -396,7 +396,7 @@ namespace Miberia.Sybase.Parser
                                 }
                                 closeCount = bracketTokens == null ? 0 : bracketTokens.Count;
                                 Token close = cursor.c.Value;
-                                if (close is null || !close.MλMatch<RObjectType>(AnsiTokens._RBRACK, (BaseParser)this, default(RObjectType)))
+                                if (close is null || !close.MλMatch<RObjectType>(AnsiTokens._RBRACK, this, default(RObjectType)))
                                 {
                                     MλFailed(close);
                                     break;
@@ -440,7 +440,7 @@ namespace Miberia.Sybase.Parser
                 {
                     cursor.c.Save();
                     Token ident = cursor.c.Value;
-                    matched = ident is not null && ident.MλMatch<RObjectType>(AnsiTokens._IDENT, (BaseParser)this, default(RObjectType));
+                    matched = ident is not null && ident.MλMatch<RObjectType>(AnsiTokens._IDENT, this, default(RObjectType));
                     if (matched)
                         MλMatched(ident);
                     else
@@ -470,7 +470,7 @@ namespace Miberia.Sybase.Parser
                     {
                         dollarTried = true;
                         Token dollar = cursor.c.Value;
-                        matched = dollar is not null && dollar.MλMatch<RObjectType>(AnsiTokens._DOLLARIDENT, (BaseParser)this, default(RObjectType));
+                        matched = dollar is not null && dollar.MλMatch<RObjectType>(AnsiTokens._DOLLARIDENT, this, default(RObjectType));
                         if (matched)
                         {
                             MλMatched(dollar);
@@ -484,7 +484,7 @@ namespace Miberia.Sybase.Parser
                     {
                         backtickTried = true;
                         Token backtick = cursor.c.Value;
-                        matched = backtick is not null && backtick.MλMatch<RObjectType>(AnsiTokens._BTICKIDENT, (BaseParser)this, default(RObjectType));
+                        matched = backtick is not null && backtick.MλMatch<RObjectType>(AnsiTokens._BTICKIDENT, this, default(RObjectType));
                         if (matched)
                         {
                             MλMatched(backtick);
@@ -507,14 +507,14 @@ namespace Miberia.Sybase.Parser
                 if (cursor.c.MoveNext())
                 {
                     Token open = cursor.c.Value;
-                    if (open is not null && open.MλMatch<RObjectType>(AnsiTokens._LBRACK, (BaseParser)this, default(RObjectType)))
+                    if (open is not null && open.MλMatch<RObjectType>(AnsiTokens._LBRACK, this, default(RObjectType)))
                     {
                         MλMatched(open);
                         RuntimeOps.AddBinding<Token, Token>(ref emptyBrackets, open);
                         if (cursor.c.MoveNext())
                         {
                             Token close = cursor.c.Value;
-                            if (close is not null && close.MλMatch<RObjectType>(AnsiTokens._RBRACK, (BaseParser)this, default(RObjectType)))
+                            if (close is not null && close.MλMatch<RObjectType>(AnsiTokens._RBRACK, this, default(RObjectType)))
                             {
                                 MλMatched(close);
                                 RuntimeOps.AddBinding<Token, Token>(ref emptyBrackets, close);
@@ -551,7 +551,7 @@ namespace Miberia.Sybase.Parser
                 if (cursor.c.MoveNext())
                 {
                     Token withToken = cursor.c.Value;
-                    if (withToken is not null && withToken.MλMatch<RObjectType>(AnsiTokens._WITH, (BaseParser)this, default(RObjectType)))
+                    if (withToken is not null && withToken.MλMatch<RObjectType>(AnsiTokens._WITH, this, default(RObjectType)))
                     {
                         MλMatched(withToken);
                         with = withToken;
@@ -620,7 +620,7 @@ namespace Miberia.Sybase.Parser
             {
                 withoutFrom = false;
                 Token fromKeyword = cursor.c.Value;
-                matched = fromKeyword is not null && fromKeyword.MλMatch<RObjectType>(AnsiTokens._FROM_, (BaseParser)this, default(RObjectType));
+                matched = fromKeyword is not null && fromKeyword.MλMatch<RObjectType>(AnsiTokens._FROM_, this, default(RObjectType));
                 if (matched)
                 {
                     MλMatched(fromKeyword);
