@@ -39,7 +39,7 @@ namespace Snowflake.SnowConvert.Seldavex.AST
         /// </summary>
         public override void WriteTo(XmlWriter writer)
         {
-            ((XmCompound)Root).WriteTo(writer);
+            Root.WriteTo(writer);
         }
         
         /// <summary>
@@ -59,7 +59,7 @@ namespace Snowflake.SnowConvert.Seldavex.AST
             var whichMemberIsNull =
             root == null ? "Root" :
             xmlDeclaration == null ? "XmlDeclaration" :
-            (string)default;
+            default;
             
             if (whichMemberIsNull != null)
           {
