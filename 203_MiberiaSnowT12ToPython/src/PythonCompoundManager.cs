@@ -79,7 +79,7 @@ namespace Miberia.Snow.T12ToPython
         {
             // The warning text comes first and the original statement is printed beneath it. Both
             // are emitted together as Python comment lines.
-            var comments = Utilities.CreateComments(this.ewiProcessor.ProcessEWI(node, ctx as IEwiProcessorContext, reason, string.Empty) + "\n" + NodePrinter.PrettyPrint(node));
+            var comments = Utilities.CreateComments(this.ewiProcessor.ProcessEWI(node, ctx, reason, string.Empty) + "\n" + NodePrinter.PrettyPrint(node));
             TargetUtils.Add<PyStat>(target, comments);
         }
 

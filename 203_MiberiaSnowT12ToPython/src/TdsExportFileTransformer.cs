@@ -25,7 +25,7 @@ namespace Miberia.Snow.T12ToPython
             // fr"C:\out\a.txt".
             var dataToExport = PyEmit.Instance.SingleAccess($"fr\"{node.File.Filename.FullOriginalPath}\"");
             // The arrow punctuator text is passed as the second argument after the path.
-            var arrowPunctuator = PyEmit.Instance.SimpleLiteralExpr(((Atom)PyEmit.Instance.Operator(Miberia.Python.AST.Operator.Arrow)).Text);
+            var arrowPunctuator = PyEmit.Instance.SimpleLiteralExpr(PyEmit.Instance.Operator(Miberia.Python.AST.Operator.Arrow).Text);
             var exportData = new PyExpr[] { dataToExport, arrowPunctuator };
             // Comments are cut from the node rather than copied, so they are emitted once, on the
             // new call.

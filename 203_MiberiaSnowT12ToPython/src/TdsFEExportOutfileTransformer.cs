@@ -19,7 +19,7 @@ namespace Miberia.Snow.T12ToPython
             // Builds the same Export.data(path, arrow) call as a plain export, using FileId as the
             // path.
             var dataToExport = PyEmit.Instance.SingleAccess($"fr\"{node.FileId.FullOriginalPath}\"");
-            var arrowPunctuator = PyEmit.Instance.SimpleLiteralExpr(((Atom)PyEmit.Instance.Operator(Miberia.Python.AST.Operator.Arrow)).Text);
+            var arrowPunctuator = PyEmit.Instance.SimpleLiteralExpr(PyEmit.Instance.Operator(Miberia.Python.AST.Operator.Arrow).Text);
             var exportData = new PyExpr[] { dataToExport, arrowPunctuator};
             var comments = CommentUtils.CutNodeComments(ref node, ctx.EmbeddedCommentsBehavior);
             var createdCall = Utilities.CreateFunctionCall("Export", "data", exportData);

@@ -243,7 +243,7 @@ namespace Miberia.Snow.T12ToPython
         private PyStat CreateMainIf()
         {
             return PyEmit.Instance.If2(PyEmit.Instance.Eq(PyEmit.Instance.SingleAccess("__name__"), PyEmit.Instance.SimpleLiteralExpr("__main__")),
-                                  PyEmit.Instance.Block(Utilities.CreateFunctionCall(null, "main") as PyStat), null);
+                                  PyEmit.Instance.Block(Utilities.CreateFunctionCall(null, "main")), null);
         }
 
         private PyStat[] CreateModules()

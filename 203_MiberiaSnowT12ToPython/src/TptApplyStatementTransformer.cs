@@ -120,7 +120,7 @@ namespace Miberia.Snow.T12ToPython
                 return;
             }
 
-            var code = ((TdsAtom)literal.Literal).Text;
+            var code = literal.Literal.Text;
             var wasTransformed = TransformLiteral(code, literal, ctx, out var newCode, out var ast);
             // Only an INSERT under a consumer operator is rewritten as INSERT…SELECT over the
             // producer; any other statement that translates goes through the plain path below.
@@ -142,7 +142,7 @@ namespace Miberia.Snow.T12ToPython
 
         private void TransformDmlWithConsumerOperator(List<PyStat> body, T12ToPythonContext ctx, TdsTptApplyQuerySpec querySpec, TdsTptConsumerOperatorSpec operatorSpec, TdsLiteralExpr literal, string newCode)
         {
-            var oldCode = ((TdsAtom)literal.Literal).Text;
+            var oldCode = literal.Literal.Text;
             newCode = ModifyScriptVariablesReferences(newCode);
             newCode = GenerateNewInsertStatement(newCode, querySpec, operatorSpec);
 
@@ -158,7 +158,7 @@ namespace Miberia.Snow.T12ToPython
 
         private void TransformDml(List<PyStat> body, T12ToPythonContext ctx, TdsLiteralExpr literal)
         {
-            var code = ((TdsAtom)literal.Literal).Text;
+            var code = literal.Literal.Text;
             // The literal is translated a second time here; only the success flag and the new text
             // are used, not the parsed tree.
             var isValid = TransformLiteral(code, literal, ctx, out var newCode, out _);
@@ -227,8 +227,8 @@ namespace Miberia.Snow.T12ToPython
         {
             // The consumer name comes from the consumer operator spec and the producer name from
             // the apply query's template, and both become method calls on self in the f-string.
-            var consumerName = ((TdsAtom)operatorSpec.Literal.ProducerOperatorName.Name).Text;
-            var producerName = ((TdsAtom)querySpec.QuerySpec.ProducerOperatorSpecification.TemplateSpec.ProducerOption.Name).Text;
+            var consumerName = operatorSpec.Literal.ProducerOperatorName.Name.Text;
+            var producerName = querySpec.QuerySpec.ProducerOperatorSpecification.TemplateSpec.ProducerOption.Name.Text;
             sb.AppendLine("FROM (");
             var columns = querySpec.QuerySpec.Columns;
             if (columns.HasValue1)
@@ -264,10 +264,10 @@ namespace Miberia.Snow.T12ToPython
             switch(column)
             {
                 case TdsSingleAccess colum:
-                    columnName = ((TdsAtom)colum.Name).Text;
+                    columnName = colum.Name.Text;
                     break;
                 case TdsLiteralExpr colum:
-                    columnName = ((TdsAtom)colum.Literal).Text;
+                    columnName = colum.Literal.Text;
                     break;
                 default:
                     columnName = string.Empty;

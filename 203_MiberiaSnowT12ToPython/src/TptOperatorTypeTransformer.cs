@@ -263,7 +263,7 @@ namespace Miberia.Snow.T12ToPython
 			var result = new Dictionary<string, string>();
 			foreach (var attribute in items)
 			{
-				var attributeToProcess = ((Atom)attribute.AttributeName.Name).Text;
+				var attributeToProcess = attribute.AttributeName.Name.Text;
 				// The key stored is the attribute name as written in the script, while the search
 				// set ignores case.
 				SearchForAttributeDeclarationType(ref result, attribute, attributeToProcess, valuesToSearch);
