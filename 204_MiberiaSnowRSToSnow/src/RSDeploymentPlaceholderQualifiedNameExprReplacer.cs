@@ -16,11 +16,11 @@ namespace Miberia.Snow.RSToSnow
         public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         protected override bool IsApplicable(SqlQualifiedNameExpr node, RSToSnowContext context) =>
-            RSDeploymentPlaceholderRewrite.ContainsPlaceholder(((SqlExprName)node).GetName(NameFormat.SimpleQualified));
+            RSDeploymentPlaceholderRewrite.ContainsPlaceholder(node.GetName(NameFormat.SimpleQualified));
 
         protected override SqlExpr NewNode(SqlQualifiedNameExpr node, RSToSnowContext context)
         {
-            var originalName = ((SqlExprName)node).GetName(NameFormat.SimpleQualified);
+            var originalName = node.GetName(NameFormat.SimpleQualified);
             return Sql.SingleNameExpr(RSDeploymentPlaceholderRewrite.MarkAndConvert(originalName, context));
         }
     }

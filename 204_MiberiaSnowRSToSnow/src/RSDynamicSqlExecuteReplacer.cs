@@ -198,7 +198,7 @@ namespace Miberia.Snow.RSToSnow
             var liftedExecute = execute.Copy(null, bodyExpr, ctx);
 
             // Build: declare @X; set @X = <argument>, then execute using @X
-            var statements = new List<ISqlStatement>() { declareAndAssignment, SfEmit.Instance.Stat((ISqlStatement)liftedExecute)};
+            var statements = new List<ISqlStatement>() { declareAndAssignment, SfEmit.Instance.Stat(liftedExecute) };
             var replacedCompound = Sql.CompoundStat(Sequence.Create(statements.ToArray()));
             return replacedCompound;
         }

@@ -57,14 +57,14 @@ namespace Miberia.Snow.RSToSnow
             // ALL keeps duplicate rows. For example, three rows give SELECT r1 UNION ALL SELECT r2
             // UNION ALL SELECT r3.
             var parts = selects.Skip(1)
-                .Select(select => Sql.SetOperationPart(Sql.Union(Sql.SetQuantifierAll()), (ISqlSetQuery)select))
+                .Select(select => Sql.SetOperationPart(Sql.Union(Sql.SetQuantifierAll()), select))
                 .ToArray();
 
             // This index cannot fail, because IsApplicable has already required at least one row.
             ISqlQuery query = selects[0];
             if (parts.Length > 0)
             {
-                query = Sql.SetOperation((ISqlStatement)selects[0], parts);
+                query = Sql.SetOperation(selects[0], parts);
             }
 
             // The column list is kept so the values still map to the same target columns.

@@ -48,7 +48,7 @@ namespace Miberia.Snow.RSToSnow
             // can become several terminated statements.
             return this.MergeTransformationHelper
                 .GetReplacement(deleteStatement)
-                .Select(stat => RSsEmit.Instance.StatWithTermination((IScriptTopLevelElement)stat, true))
+                .Select(stat => RSsEmit.Instance.StatWithTermination(stat, true))
                 .ToArray();
         }
     }

@@ -72,7 +72,7 @@ public class RSOpenRefcursorReplacer : MultiReplaceAstDelegate<RSStat, RSStat, R
             // -- query associated to cursor is composed only by a SqlExecute statement.  
             // for example: OPEN ref_cur_name FOR EXECUTE IMMEDIATE 'qry' || ';' || 'sql';
                var executeAssignRefCursorVar =
-                CreateAssignmentStatement(originalName, (SqlExecute)selExecute.Copy(Sql.ExecuteImmediate(), null, ctx));
+                CreateAssignmentStatement(originalName, selExecute.Copy(Sql.ExecuteImmediate(), null, ctx));
             // The EXECUTE is copied with an EXECUTE IMMEDIATE keyword so that the query assigned
             // to the refcursor is valid Snowflake dynamic SQL.
             stats.Add(executeAssignRefCursorVar);

@@ -108,7 +108,7 @@ public class RSProcedureRoutineBodyDollarQuoteReplacer :
                 endLabelName: Option<SqlName>.Empty,
                 trackerTokenSource: ctx);
 
-            statements[i] = (ISqlStatement)statement.Copy(guardedBody, trackerTokenSource: ctx);
+            statements[i] = statement.Copy(guardedBody, trackerTokenSource: ctx);
             return node.Copy(Sequence.Create(statements), trackerTokenSource: ctx);
         }
 
@@ -158,7 +158,7 @@ public class RSProcedureRoutineBodyDollarQuoteReplacer :
             var rewrittenStatements = new System.Collections.Generic.List<ISqlStatement>();
             foreach (var outParameter in outParameters)
             {
-                rewrittenStatements.Add((ISqlStatement)Sf.Stat(Sf.InlineDeclaration(
+                rewrittenStatements.Add(Sf.Stat(Sf.InlineDeclaration(
                     Sql.LocalVariableDeclare(
                         Sql.NameList(new SqlName[] { Sql.SimpleName(outParameter.Name) }),
                         Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Variant))))),
@@ -197,7 +197,7 @@ public class RSProcedureRoutineBodyDollarQuoteReplacer :
             }
 
             var rewrittenBody = body.Copy(Sequence.Create((System.Collections.Generic.IEnumerable<ISqlStatement>)rewrittenStatements), trackerTokenSource: ctx);
-            statements[i] = (ISqlStatement)statement.Copy(rewrittenBody, trackerTokenSource: ctx);
+            statements[i] = statement.Copy(rewrittenBody, trackerTokenSource: ctx);
             return node.Copy(Sequence.Create(statements), trackerTokenSource: ctx);
         }
 

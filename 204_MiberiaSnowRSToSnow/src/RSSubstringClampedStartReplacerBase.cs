@@ -312,7 +312,7 @@ namespace Miberia.Snow.RSToSnow {
         /// </summary>
         private static int CountCursorBindings(SqlExpr expression)
         {
-            return ((Compound)expression).Descendants()
+            return expression.Descendants()
                 .Prepend(expression)
                 .OfType<SqlSingleNameExpr>()
                 .Count(name => name.GetName(NameFormat.SimpleQualified) == CursorBindingMarker);

@@ -17,7 +17,7 @@ using Miberia.RS.SymbolTable;
 public class RSToSnowPreProcessContext : PgToSnowPreProcessContext
 {
     public RSToSnowPreProcessContext()
-        : base((ExceptionHandler?)null, RSBindingManager.Instance)
+        : base(null, RSBindingManager.Instance)
     {
     }
 

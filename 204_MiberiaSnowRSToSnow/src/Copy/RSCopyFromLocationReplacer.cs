@@ -66,7 +66,7 @@ namespace Miberia.Snow.RSToSnow.Copy
             // early.
             foreach (var diagnostic in plan.Diagnostics)
             {
-                EwiProcessor.AddEwiDecoration((ICompound)copyInto, ctx, diagnostic.Issue, CommentPos.Left, diagnostic.Arguments);
+                EwiProcessor.AddEwiDecoration(copyInto, ctx, diagnostic.Issue, CommentPos.Left, diagnostic.Arguments);
             }
 
             return copyInto;

@@ -38,7 +38,7 @@ public class RSVarcharWidthCastSpecificationReplacer : SingleReplaceAstDelegate<
         // bytes has a known result.
         if (RSVarcharWidthCutBuilder.MayDifferForNonAscii(kind))
         {
-            EwiProcessor.AddEwiDecoration((ICompound)copy, ctx, IssueName.RS_RST_8008_VARCHAR_WIDTH_CUT_OUTSIDE_ASCII, CommentPos.Right);
+            EwiProcessor.AddEwiDecoration(copy, ctx, IssueName.RS_RST_8008_VARCHAR_WIDTH_CUT_OUTSIDE_ASCII, CommentPos.Right);
         }
 
         return copy;

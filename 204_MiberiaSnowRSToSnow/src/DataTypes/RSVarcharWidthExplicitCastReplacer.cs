@@ -34,7 +34,7 @@ public class RSVarcharWidthExplicitCastReplacer : SingleReplaceAstDelegate<SqlEx
         // Only the unverified kinds carry the outside-ASCII warning.
         if (RSVarcharWidthCutBuilder.MayDifferForNonAscii(kind))
         {
-            EwiProcessor.AddEwiDecoration((ICompound)copy, ctx, IssueName.RS_RST_8008_VARCHAR_WIDTH_CUT_OUTSIDE_ASCII, CommentPos.Right);
+            EwiProcessor.AddEwiDecoration(copy, ctx, IssueName.RS_RST_8008_VARCHAR_WIDTH_CUT_OUTSIDE_ASCII, CommentPos.Right);
         }
 
         return copy;

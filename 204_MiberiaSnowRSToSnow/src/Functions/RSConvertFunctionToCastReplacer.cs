@@ -63,7 +63,7 @@ public class RSConvertFunctionToCastReplacer : SingleReplaceAstDelegate<SqlFunct
     {
         // The original call is read because earlier rewrites may have changed the supplied node's
         // type token.
-        SqlFunctionExpr original = ((ReplaceState)ctx).OriginalNode as SqlFunctionExpr ?? node;
+        SqlFunctionExpr original = ctx.OriginalNode as SqlFunctionExpr ?? node;
 
         SqlExpr sourceValue = RSConvertCall.ReadValue(original);
         // The value comes from the current node so that rewrites already made inside it are kept.
