@@ -50,7 +50,7 @@ namespace Miberia.Databricks.Script.Parser
         protected override DbxsSource CreateSource(HvsUnit unit) =>
             unit is not null
             ? new DbxsSource(CreateSourceMetadata(unit), unit)
-            : new DbxsSource(CreateSourceMetadata((Compound)null), CreateCommentedRoot());
+            : new DbxsSource(CreateSourceMetadata(null), CreateCommentedRoot());
 
         /// <summary>
         /// Returns null when the nested parser throws, so the caller rewinds the cursor and falls
@@ -74,7 +74,7 @@ namespace Miberia.Databricks.Script.Parser
                     },
                     static (DbxParser nested, in Fragment<Token> tokens, string ctx) =>
                     {
-                        return ((SqlParser)nested).Parse(tokens, CancellationToken.None);
+                        return nested.Parse(tokens, CancellationToken.None);
                     }
                 ) as IScriptTopLevelElement;
             }
