@@ -39,8 +39,8 @@ public class PgCompoundStatEmptyReplacer : SingleReplaceAstDelegate<SqlCompoundS
         // The copy passes null for the exception handler section and the label, so only the
         // statement list is replaced.
         return node.Copy((Sequence<ISqlStatement>)EmptyBranchGuard.EnsureNonEmpty(node.Statements, ctx.ItemInstance),
-            (Option<SqlExceptionHandlerSection>?)null,
-            (Option<SqlName>?)null,
+            null,
+            null,
             ctx);
     }
 }

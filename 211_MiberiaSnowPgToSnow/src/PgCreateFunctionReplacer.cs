@@ -42,7 +42,7 @@ namespace Miberia.Snow.PgToSnow
             // Only the merged characteristics are replaced; the trailing characteristics are
             // emptied so no entry is emitted twice.
             result = node.Copy(
-                (SqlFunctionDefinitionStart)null,
+                null,
                 null,
                 default(Option<SqlParameterList>?),
                 default(Option<SqlReturnsClause>?),

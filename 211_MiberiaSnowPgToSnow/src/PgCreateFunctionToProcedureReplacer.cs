@@ -33,7 +33,7 @@ namespace Miberia.Snow.PgToSnow
 
       // The symbol is looked up on the node before replacement, since the new procedure node is
       // not the one the resolver knows.
-      var originalNode = (PgCreateFunction)((ReplaceState)ctx).OriginalNode;
+      var originalNode = (PgCreateFunction)ctx.OriginalNode;
       var resolvedFunctionSymbol = ctx.SymbolResolver.GetSymbol<IFunctionSymbol>(originalNode);
       var functionSymbol = resolvedFunctionSymbol as ScalarFunction;
 
@@ -46,7 +46,7 @@ namespace Miberia.Snow.PgToSnow
       else
       {
         // The warning is anchored on the original function's start token.
-        var createFunction = (SqlCreateFunction)((ReplaceState)ctx).OriginalNode;
+        var createFunction = (SqlCreateFunction)ctx.OriginalNode;
         EwiProcessor.AddEwiDecoration(sqlCreateProcedure, createFunction.FunctionStart, ctx,
         IssueName.FunctionToProcedureReplacementWithoutReturns);
       }

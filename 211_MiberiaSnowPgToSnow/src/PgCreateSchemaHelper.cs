@@ -28,7 +28,7 @@ public class PgCreateSchemaHelper : IPgCreateSchemaHelper
             // dropped.
             if (option is ISqlTopLevelStatement topLevelStatement)
             {
-                items.Add(Pgs.StatWithTermination((IScriptTopLevelElement)topLevelStatement, true));
+                items.Add(Pgs.StatWithTermination(topLevelStatement, true));
             }
         }
 

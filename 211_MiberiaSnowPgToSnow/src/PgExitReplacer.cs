@@ -30,7 +30,7 @@ public class PgExitReplacer : SingleReplaceAstDelegate<SqlFlowInterruptionStatem
     protected override PgStat NewNode(SqlFlowInterruptionStatement node, PgToSnowContext ctx)
     {
         // An EXIT without WHEN is only wrapped as is.
-        var flowInterruptionStatement = node.When.HasValue ? TransformWhenToIf(node) : (SqlStat)node;
+        var flowInterruptionStatement = node.When.HasValue ? TransformWhenToIf(node) : node;
         return Pg.Stat(flowInterruptionStatement);
     }
 

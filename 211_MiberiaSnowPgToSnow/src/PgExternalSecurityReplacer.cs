@@ -22,7 +22,7 @@ public class PgExternalSecurityReplacer
     {
         var secuity = node.SecurityClause.SecurityPrivilege switch
         {
-            SqlSecurityInvoker => Sf.Caller() as SfCallerOrOwner,
+            SqlSecurityInvoker => Sf.Caller(),
             SqlSecurityDefiner => Sf.Owner() as SfCallerOrOwner,
             _ => null
         };

@@ -33,7 +33,7 @@ public class PgFunctionsNameExprReplacer : SingleReplaceAstDelegate<SqlQualified
     protected override void BeforeChildren(SqlQualifiedNameExpr node, PgToSnowContext ctx)
     {
         // the node would be nuked anyways.
-        ((Zenletia.Common.Tools.SearchState)ctx).Visitor.SkipChildren(false);
+        ctx.Visitor.SkipChildren(false);
         base.BeforeChildren(node, ctx);
     }
 
@@ -42,14 +42,14 @@ public class PgFunctionsNameExprReplacer : SingleReplaceAstDelegate<SqlQualified
         // Only the name in function-call position is rewritten; a pg_catalog-qualified table or
         // column name is left as is.
         return IsPgCatalogFunction(node)
-            && ((Zenletia.Common.Tools.SearchState)context).Parent is SqlFunctionExpr;
+            && context.Parent is SqlFunctionExpr;
     }
 
     protected override SqlExprName NewNode(SqlQualifiedNameExpr node, PgToSnowContext ctx)
     {
         // Takes the name part as written in the source, without quotes, so "pg_catalog"."lower"
         // becomes LOWER.
-        var nameWithoutQuotes = ((SqlExprName)node)
+        var nameWithoutQuotes = node
             .GetName(NameFormat.SimpleQualified)
             .RemoveQuotes();
         // Upper-cased with the invariant culture, so results do not vary by locale.

@@ -243,7 +243,7 @@ public static class PgInsertOnConflictMergeBuilder
         return Sql.DerivedTableFactor(Sql.SubQuery(select), Zenletia.Common.AST.Sequence.Create<ISqlTableFactorOption>(
             Sql.AsCorrelationName(
                 true,
-                (SqlName)Sql.SimpleName(Sql.Ident("excluded")))));
+                Sql.SimpleName(Sql.Ident("excluded")))));
     }
 
     private static SqlCompositeFunction BuildRowNumber(IReadOnlyList<string> keyNames, SqlExpr order)

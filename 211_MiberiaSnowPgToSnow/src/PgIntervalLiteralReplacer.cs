@@ -39,7 +39,7 @@ namespace Miberia.Snow.PgToSnow
         {
             result = node;
             SqlIntervalLiteral transformedInterval;
-            var atomText = ((Atom)node.Literal).Text;
+            var atomText = node.Literal.Text;
 
             // Intervals directly under a select body are left as they are and only flagged.
             if (ctx.Parent is SqlSelectBody)

@@ -55,7 +55,7 @@ namespace Miberia.Snow.PgToSnow
             string transformedLiteral = TryTransformDate(originalLiteral);
             if (!string.IsNullOrEmpty(transformedLiteral))
             {
-                return Sql.IntervalLiteral(Sql.Literal(transformedLiteral), null, (SqlIntervalQualifier)null);
+                return Sql.IntervalLiteral(Sql.Literal(transformedLiteral), null, null);
             }
 
             return null;
@@ -131,7 +131,7 @@ namespace Miberia.Snow.PgToSnow
             // Literal is only a time, e.g. '01:02:03' gives "01 hour, 02 minutes, 03 seconds".
             if (m.Value == originalLiteralWithoutQuotes)
             {
-                return Sql.IntervalLiteral(Sql.Literal(hours), null, (SqlIntervalQualifier)null);
+                return Sql.IntervalLiteral(Sql.Literal(hours), null, null);
             }
 
             // Fallback text used when the remaining date parts cannot be rewritten.
@@ -144,7 +144,7 @@ namespace Miberia.Snow.PgToSnow
                 initialTransformation = (dateValue + ", " + hours).Trim(' ');
             }
 
-            var result = Sql.IntervalLiteral(Sql.Literal(initialTransformation), null, (SqlIntervalQualifier)null);
+            var result = Sql.IntervalLiteral(Sql.Literal(initialTransformation), null, null);
 
             Regex afterTranformation = new Regex(AfterTranformationValidation, FormatOpts);
             m = afterTranformation.Match(initialTransformation);
@@ -218,7 +218,7 @@ namespace Miberia.Snow.PgToSnow
 
             string literalTransformed = literalParts[0] + " seconds, " + milisecond + " ms";
 
-            return Sql.IntervalLiteral(Sql.Literal(literalTransformed), null, (SqlIntervalQualifier)null);
+            return Sql.IntervalLiteral(Sql.Literal(literalTransformed), null, null);
         }
         #endregion
     }

@@ -21,7 +21,7 @@ namespace Miberia.Snow.PgToSnow
             {
                 // The builder starts from an empty sequence, so the list holds only the PERFORM
                 // value.
-                var selectList = new SequenceBuilder<SqlExpr, SqlComma>((Sequence<SqlExpr, SqlComma>)null);
+                var selectList = new SequenceBuilder<SqlExpr, SqlComma>(null);
                 selectList.Add((SqlExpr)node.PerformValue.Value);
                 return Sql.Select(Sql.SelectBody(null, selectList.Build(), null));
             }

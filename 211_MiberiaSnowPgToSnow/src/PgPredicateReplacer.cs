@@ -28,7 +28,7 @@ namespace Miberia.Snow.PgToSnow
             var negated = node.Not.HasValue;
 
             // Any other predicate keyword returns the node unchanged, so no rewrite happens.
-            return ((PgKeyword)(node.Predicate)).Kind switch
+            return node.Predicate.Kind switch
             {
                 Miberia.Pg.Sql.Ast.Keyword.True         => DistinctFrom(operand,  true,  negated),
                 Miberia.Pg.Sql.Ast.Keyword.False        => DistinctFrom(operand, false,  negated),

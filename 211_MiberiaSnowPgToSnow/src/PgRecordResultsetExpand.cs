@@ -719,7 +719,7 @@ public static class PgRecordResultsetExpand
 		var original = CommonUtils.PrettyPrint(
 			block,
 			ctx.CurrentFileLocator,
-			decorated: ctx.ItemInstance as Zenletia.Common.AST.IDecorated);
+			decorated: ctx.ItemInstance);
 		return DynamicSqlBlockAssembler
 			.From(original)
 			.ComputeOriginalArg();

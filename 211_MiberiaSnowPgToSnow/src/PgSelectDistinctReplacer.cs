@@ -107,7 +107,7 @@ public class PgSelectDistinctReplacer : PgTopLevelQueryReplaceAstDelegate<ISqlSe
          }
 
          result = Sf.QuerySyntax(
-            query: (ISqlQuery)select,
+            query: select,
             qualify: qualify,
             orderBy: null,
             resultOffset: null,

@@ -34,7 +34,7 @@ public class PgSplitToArrayReplacer
         var additionalArgument = Sql.Argument(Sql.SignedNumericLiteral((SqlLiteral)CommaDelimiter, null));
         // arguments[0] assumes at least one argument; an empty list throws here before the count
         // check.
-        var splitToArrayArguments = new List<SqlArgumentBase> { arguments[0], (SqlArgumentBase) additionalArgument };
+        var splitToArrayArguments = new List<SqlArgumentBase> { arguments[0], additionalArgument };
 
         if (node.ArgumentList.Arguments.Count == 1)
         {

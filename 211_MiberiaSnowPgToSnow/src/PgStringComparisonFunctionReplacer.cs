@@ -43,7 +43,7 @@ public class PgStringComparisonFunctionReplacer : SingleReplaceAstDelegate<SqlFu
         // argument wrapped in RTRIM.
         if (!node.ArgumentList.Arguments.Any(argument =>
         {
-            var type = ((AnsiTypeSolver)PgTypeSolver.Instance).GetType((SqlExpr)argument, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default(CancellationToken)));
+            var type = PgTypeSolver.Instance.GetType(argument, key => ctx.SymbolResolver.GetSymbol(key, null, default(CancellationToken)));
             return type != null && TypeIgnoredTrailingSpaces(type.Value);
         }))
         {
@@ -87,7 +87,7 @@ public class PgStringComparisonFunctionReplacer : SingleReplaceAstDelegate<SqlFu
     {
         return Zenletia.Common.AST.Sequence.Create<SqlArgumentBase, SqlComma>(arguments.Select(argument => WrapArgument(argument))
             .Select(argumentList => CreateRTrimFunction(argumentList))
-            .Select(rtrimFunction => (SqlArgumentBase)Sql.Argument((SqlExpr)rtrimFunction))
+            .Select(rtrimFunction => (SqlArgumentBase)Sql.Argument(rtrimFunction))
             .Cast<SqlArgumentBase>().ToList().ToSeq());
     }
 
@@ -95,7 +95,7 @@ public class PgStringComparisonFunctionReplacer : SingleReplaceAstDelegate<SqlFu
     {
         return Sql.ArgumentList(new List<SqlArgumentBase>
         {
-            Sql.Argument((SqlExpr)argument)
+            Sql.Argument(argument)
         });
     }
 

@@ -196,7 +196,7 @@ namespace Miberia.Snow.PgToSnow
                 key => context.SymbolResolver.GetSymbol(key));
 
             // An unresolved type yields null and counts as not datetime rather than throwing.
-            return type != null && datetimeTypes.Contains((SqlType)type.Value);
+            return type != null && datetimeTypes.Contains(type.Value);
         }
     }
 }

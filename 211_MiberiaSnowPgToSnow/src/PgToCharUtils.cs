@@ -177,7 +177,7 @@ namespace Miberia.Snow.PgToSnow
                 firstArgument,
                 key => context.SymbolResolver.GetSymbol(key));
 
-            return type != null && NumericTypes.Contains((SqlType)type.Value);
+            return type != null && NumericTypes.Contains(type.Value);
         }
 
         /// <summary>

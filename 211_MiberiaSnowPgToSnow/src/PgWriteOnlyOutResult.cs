@@ -84,7 +84,7 @@ public static class PgWriteOnlyOutResult
     {
         // This collects every assignment to the name anywhere in the body, not only the terminal
         // one.
-        var terminalAssignments = ((Zenletia.Common.AST.Compound)procedure.RoutineBody).DescendentCompounds(false)
+        var terminalAssignments = procedure.RoutineBody.DescendentCompounds(false)
             .OfType<PgAssignStat>()
             .Where(assignment => AssignsName(assignment, name))
             .ToList();
@@ -105,7 +105,7 @@ public static class PgWriteOnlyOutResult
                 permitted.Add(descendant);
         }
 
-        foreach (var reference in ((Zenletia.Common.AST.Compound)procedure.RoutineBody).DescendentCompounds(false).OfType<ISqlName>())
+        foreach (var reference in procedure.RoutineBody.DescendentCompounds(false).OfType<ISqlName>())
         {
             if (!PgRecordUsageClassifier.NamesMatch(
                 PgRecordUsageClassifier.SimpleNameOf(reference),
@@ -125,7 +125,7 @@ public static class PgWriteOnlyOutResult
     private static bool LastStatementAssigns(SqlCreateProcedure procedure, string name)
     {
         // The first compound statement found in the body is treated as the routine's main block.
-        var body = ((Zenletia.Common.AST.Compound)procedure.RoutineBody).DescendentCompounds(false)
+        var body = procedure.RoutineBody.DescendentCompounds(false)
             .OfType<SqlCompoundStat>()
             .FirstOrDefault();
         var last = body?.Statements.LastOrDefault();

@@ -75,7 +75,7 @@ public class PgFetchCursorReplacer : SingleReplaceAstDelegate<SqlFetchStatement,
             && parsedValue == 1;
         }
 
-        if (reference?.Reference is PgReference pgReference && (int)((PgKeyword)pgReference.Alias).Kind == NextKeywordKind)
+        if (reference?.Reference is PgReference pgReference && (int)pgReference.Alias.Kind == NextKeywordKind)
         {
             // The NEXT keyword counts only when no count follows it.
             return !reference.SimpleValueSpecification.HasValue;

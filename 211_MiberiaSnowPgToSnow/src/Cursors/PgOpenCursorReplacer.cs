@@ -39,7 +39,7 @@ public class PgOpenCursorReplacer : SingleReplaceAstDelegate<SqlOpenStatement, S
             ? pgCursorOpenBoundCase.CursorValue.Value?.Expression.Value2?.Arguments
             : null) ?? Sequence<SqlArgumentBase, SqlComma>.Empty;
 
-        var originalUsingItems = (argumentsFromBindings.Select(argument => Sql.UsingItem((SqlExpr)argument))).ToList();
+        var originalUsingItems = (argumentsFromBindings.Select(argument => Sql.UsingItem(argument))).ToList();
 
         SqlUsing newUsing = CreateNewUsing(originalUsingItems, openCursorBindingsInformation);
 

@@ -57,7 +57,7 @@ namespace Miberia.Snow.RSToSnow
         {
             if(node.CommentedObjectType.HasValue && node.CommentedObjectType.Value is PgCommentOnObject pgCommentOn)
             {
-                return ((PgKeyword)pgCommentOn.Keyword).Kind == Miberia.Pg.Sql.Ast.Keyword.Column;
+                return pgCommentOn.Keyword.Kind == Miberia.Pg.Sql.Ast.Keyword.Column;
             }
             return false;
         }

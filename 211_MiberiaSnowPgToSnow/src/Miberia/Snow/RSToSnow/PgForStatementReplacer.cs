@@ -122,7 +122,7 @@ public class PgForStatementReplacer : SingleReplaceAstDelegate<SqlForStatement, 
             }
             // The result is a compound of the resultset declaration followed by a loop over that
             // resultset through a cursor body.
-            return (ISqlStatement)Sql.CompoundStat(
+            return Sql.CompoundStat(
                 Sequence.Create<ISqlStatement>(
                     resultsetLet,
                     Sf.Stat(node.Copy(null, null, Sf.ForCursorBody(Sql.SimpleName(cursorName2)), cursorBody, ctx), semicolon: true)));
