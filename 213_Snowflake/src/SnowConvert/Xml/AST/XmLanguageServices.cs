@@ -70,19 +70,19 @@ namespace Snowflake.SnowConvert.Xml.AST
             // Define the indexes of the types that are compounds. Only for optimization purposes.
             var compounds = new int[][]
                 {
-                    new int[]{ (int)XmTaggedConstants.Attribute},
-                    new int[]{ (int)XmTaggedConstants.Cdata},
-                    new int[]{ (int)XmTaggedConstants.Comment},
-                    new int[]{ (int)XmTaggedConstants.Document},
-                    new int[]{ (int)XmTaggedConstants.Element},
-                    new int[]{ (int)XmTaggedConstants.Literal},
-                    new int[]{ (int)XmTaggedConstants.Text},
-                    new int[]{ (int)XmTaggedConstants.Ident},
-                    new int[]{ (int)XmTaggedConstants.LiteralValue},
+                    new int[]{ XmTaggedConstants.Attribute },
+                    new int[]{ XmTaggedConstants.Cdata },
+                    new int[]{ XmTaggedConstants.Comment },
+                    new int[]{ XmTaggedConstants.Document },
+                    new int[]{ XmTaggedConstants.Element },
+                    new int[]{ XmTaggedConstants.Literal },
+                    new int[]{ XmTaggedConstants.Text },
+                    new int[]{ XmTaggedConstants.Ident },
+                    new int[]{ XmTaggedConstants.LiteralValue },
 
-                    new int[]{ (int)XmTaggedConstants.Ident, (int)XmTaggedConstants.LiteralValue},
-                    new int[]{ (int)XmTaggedConstants.Attribute, (int)XmTaggedConstants.Cdata, (int)XmTaggedConstants.Comment, (int)XmTaggedConstants.Document, (int)XmTaggedConstants.Element, (int)XmTaggedConstants.Literal, (int)XmTaggedConstants.Text},
-                    new int[]{ (int)XmTaggedConstants.Cdata, (int)XmTaggedConstants.Comment, (int)XmTaggedConstants.Element, (int)XmTaggedConstants.Text}
+                    new int[]{ XmTaggedConstants.Ident, XmTaggedConstants.LiteralValue },
+                    new int[]{ XmTaggedConstants.Attribute, XmTaggedConstants.Cdata, XmTaggedConstants.Comment, XmTaggedConstants.Document, XmTaggedConstants.Element, XmTaggedConstants.Literal, XmTaggedConstants.Text },
+                    new int[]{ XmTaggedConstants.Cdata, XmTaggedConstants.Comment, XmTaggedConstants.Element, XmTaggedConstants.Text }
 
                 };
 
