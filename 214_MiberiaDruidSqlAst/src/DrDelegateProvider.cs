@@ -50,7 +50,7 @@ namespace Miberia.Druid.Sql.Ast
         /// </summary>
         protected override IAstDelegate<TContext> CreateDelegate(int languageExtent, int astType, VisitorRequest request)
         {
-            if (languageExtent == (int)DrDelegateProviderIdentifiers.Language)
+            if (languageExtent == DrDelegateProviderIdentifiers.Language)
             {
                 switch (astType)
                 {
@@ -908,15 +908,15 @@ namespace Miberia.Druid.Sql.Ast
         /// Keywords are leaf nodes, so they fall back to the standard atom handlers rather than to
         /// any compound handler.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.Visit)]
         protected virtual void VisitKeyword(DrKeyword node, TContext ctx) { this.VisitAtom(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenKeyword(DrKeyword node, TContext ctx) { this.BeforeChildrenAtom(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenKeyword(DrKeyword node, TContext ctx) { this.AfterChildrenAtom(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeKeyword(DrKeyword node, TContext ctx) { this.EnterNodeAtom(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeKeyword(DrKeyword node, TContext ctx) { this.ExitNodeAtom(node, ctx); }
 
 
@@ -926,15 +926,15 @@ namespace Miberia.Druid.Sql.Ast
         /// forwards to the same phase of the node's category. Overriding only one phase leaves the
         /// other four on their default chain.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.Visit)]
         protected virtual void VisitClusteredBy(DrClusteredBy node, TContext ctx) { this.VisitCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenClusteredBy(DrClusteredBy node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenClusteredBy(DrClusteredBy node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeClusteredBy(DrClusteredBy node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeClusteredBy(DrClusteredBy node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
@@ -944,267 +944,267 @@ namespace Miberia.Druid.Sql.Ast
         /// recurse endlessly. Unlike the other dialect kinds, this one goes straight to its SQL
         /// counterpart with no dialect category in between.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.Visit)]
         protected virtual void VisitInsertIntoBody(DrInsertIntoBody node, TContext ctx) { this.VisitInsertIntoBody((SqlInsertIntoBody)node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInsertIntoBody(DrInsertIntoBody node, TContext ctx) { this.BeforeChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInsertIntoBody(DrInsertIntoBody node, TContext ctx) { this.AfterChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInsertIntoBody(DrInsertIntoBody node, TContext ctx) { this.EnterNodeInsertIntoBody((SqlInsertIntoBody)node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInsertIntoBody(DrInsertIntoBody node, TContext ctx) { this.ExitNodeInsertIntoBody((SqlInsertIntoBody)node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.Visit)]
         protected virtual void VisitPartitionedBy(DrPartitionedBy node, TContext ctx) { this.VisitCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPartitionedBy(DrPartitionedBy node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPartitionedBy(DrPartitionedBy node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionedBy(DrPartitionedBy node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionedBy(DrPartitionedBy node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.Visit)]
         protected virtual void VisitAndFilter(DrAndFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAndFilter(DrAndFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAndFilter(DrAndFilter node, TContext ctx) { this.AfterChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAndFilter(DrAndFilter node, TContext ctx) { this.EnterNodeFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAndFilter(DrAndFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.Visit)]
         protected virtual void VisitAnyValueAggregation(DrAnyValueAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAnyValueAggregation(DrAnyValueAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAnyValueAggregation(DrAnyValueAggregation node, TContext ctx) { this.AfterChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAnyValueAggregation(DrAnyValueAggregation node, TContext ctx) { this.EnterNodeAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAnyValueAggregation(DrAnyValueAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.Visit)]
         protected virtual void VisitApproxCountDistinctAggregation(DrApproxCountDistinctAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenApproxCountDistinctAggregation(DrApproxCountDistinctAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenApproxCountDistinctAggregation(DrApproxCountDistinctAggregation node, TContext ctx) { this.AfterChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeApproxCountDistinctAggregation(DrApproxCountDistinctAggregation node, TContext ctx) { this.EnterNodeAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeApproxCountDistinctAggregation(DrApproxCountDistinctAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.Visit)]
         protected virtual void VisitContainsFilter(DrContainsFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenContainsFilter(DrContainsFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenContainsFilter(DrContainsFilter node, TContext ctx) { this.AfterChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeContainsFilter(DrContainsFilter node, TContext ctx) { this.EnterNodeFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeContainsFilter(DrContainsFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.Visit)]
         protected virtual void VisitCountAggregation(DrCountAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCountAggregation(DrCountAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCountAggregation(DrCountAggregation node, TContext ctx) { this.AfterChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCountAggregation(DrCountAggregation node, TContext ctx) { this.EnterNodeAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCountAggregation(DrCountAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.Visit)]
         protected virtual void VisitDimension(DrDimension node, TContext ctx) { this.VisitCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDimension(DrDimension node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDimension(DrDimension node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDimension(DrDimension node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDimension(DrDimension node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.Visit)]
         protected virtual void VisitEarliestAggregation(DrEarliestAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEarliestAggregation(DrEarliestAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenEarliestAggregation(DrEarliestAggregation node, TContext ctx) { this.AfterChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEarliestAggregation(DrEarliestAggregation node, TContext ctx) { this.EnterNodeAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEarliestAggregation(DrEarliestAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.Visit)]
         protected virtual void VisitFilteredAggregation(DrFilteredAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFilteredAggregation(DrFilteredAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFilteredAggregation(DrFilteredAggregation node, TContext ctx) { this.AfterChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFilteredAggregation(DrFilteredAggregation node, TContext ctx) { this.EnterNodeAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFilteredAggregation(DrFilteredAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.Visit)]
         protected virtual void VisitGranularity(DrGranularity node, TContext ctx) { this.VisitCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenGranularity(DrGranularity node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenGranularity(DrGranularity node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGranularity(DrGranularity node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGranularity(DrGranularity node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.Visit)]
         protected virtual void VisitGreaterThanFilter(DrGreaterThanFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenGreaterThanFilter(DrGreaterThanFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenGreaterThanFilter(DrGreaterThanFilter node, TContext ctx) { this.AfterChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGreaterThanFilter(DrGreaterThanFilter node, TContext ctx) { this.EnterNodeFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGreaterThanFilter(DrGreaterThanFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.Visit)]
         protected virtual void VisitInFilter(DrInFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInFilter(DrInFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInFilter(DrInFilter node, TContext ctx) { this.AfterChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInFilter(DrInFilter node, TContext ctx) { this.EnterNodeFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInFilter(DrInFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.Visit)]
         protected virtual void VisitInsensitiveContainsFilter(DrInsensitiveContainsFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInsensitiveContainsFilter(DrInsensitiveContainsFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInsensitiveContainsFilter(DrInsensitiveContainsFilter node, TContext ctx) { this.AfterChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInsensitiveContainsFilter(DrInsensitiveContainsFilter node, TContext ctx) { this.EnterNodeFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInsensitiveContainsFilter(DrInsensitiveContainsFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.Visit)]
         protected virtual void VisitInterval(DrInterval node, TContext ctx) { this.VisitCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInterval(DrInterval node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInterval(DrInterval node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInterval(DrInterval node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInterval(DrInterval node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.Visit)]
         protected virtual void VisitJavascriptAggregation(DrJavascriptAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenJavascriptAggregation(DrJavascriptAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenJavascriptAggregation(DrJavascriptAggregation node, TContext ctx) { this.AfterChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeJavascriptAggregation(DrJavascriptAggregation node, TContext ctx) { this.EnterNodeAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeJavascriptAggregation(DrJavascriptAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.Visit)]
         protected virtual void VisitLatestAggregation(DrLatestAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLatestAggregation(DrLatestAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLatestAggregation(DrLatestAggregation node, TContext ctx) { this.AfterChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLatestAggregation(DrLatestAggregation node, TContext ctx) { this.EnterNodeAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLatestAggregation(DrLatestAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.Visit)]
         protected virtual void VisitLessThanFilter(DrLessThanFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLessThanFilter(DrLessThanFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLessThanFilter(DrLessThanFilter node, TContext ctx) { this.AfterChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLessThanFilter(DrLessThanFilter node, TContext ctx) { this.EnterNodeFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLessThanFilter(DrLessThanFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.Visit)]
         protected virtual void VisitLikeFilter(DrLikeFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLikeFilter(DrLikeFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLikeFilter(DrLikeFilter node, TContext ctx) { this.AfterChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLikeFilter(DrLikeFilter node, TContext ctx) { this.EnterNodeFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLikeFilter(DrLikeFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.Visit)]
         protected virtual void VisitLimitSpec(DrLimitSpec node, TContext ctx) { this.VisitCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLimitSpec(DrLimitSpec node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLimitSpec(DrLimitSpec node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLimitSpec(DrLimitSpec node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLimitSpec(DrLimitSpec node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.Visit)]
         protected virtual void VisitMaxAggregation(DrMaxAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMaxAggregation(DrMaxAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMaxAggregation(DrMaxAggregation node, TContext ctx) { this.AfterChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMaxAggregation(DrMaxAggregation node, TContext ctx) { this.EnterNodeAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMaxAggregation(DrMaxAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.Visit)]
         protected virtual void VisitMinAggregation(DrMinAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMinAggregation(DrMinAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMinAggregation(DrMinAggregation node, TContext ctx) { this.AfterChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMinAggregation(DrMinAggregation node, TContext ctx) { this.EnterNodeAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMinAggregation(DrMinAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
@@ -1212,63 +1212,63 @@ namespace Miberia.Druid.Sql.Ast
         /// All four native query kinds share the statement fallback below. An override of one of
         /// them does not affect the other three.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.Visit)]
         protected virtual void VisitNativeAggregationQuery(DrNativeAggregationQuery node, TContext ctx) { this.VisitStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNativeAggregationQuery(DrNativeAggregationQuery node, TContext ctx) { this.BeforeChildrenStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNativeAggregationQuery(DrNativeAggregationQuery node, TContext ctx) { this.AfterChildrenStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNativeAggregationQuery(DrNativeAggregationQuery node, TContext ctx) { this.EnterNodeStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNativeAggregationQuery(DrNativeAggregationQuery node, TContext ctx) { this.ExitNodeStat(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.Visit)]
         protected virtual void VisitNativeScanQuery(DrNativeScanQuery node, TContext ctx) { this.VisitStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNativeScanQuery(DrNativeScanQuery node, TContext ctx) { this.BeforeChildrenStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNativeScanQuery(DrNativeScanQuery node, TContext ctx) { this.AfterChildrenStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNativeScanQuery(DrNativeScanQuery node, TContext ctx) { this.EnterNodeStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNativeScanQuery(DrNativeScanQuery node, TContext ctx) { this.ExitNodeStat(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.Visit)]
         protected virtual void VisitNativeSearchQuery(DrNativeSearchQuery node, TContext ctx) { this.VisitStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNativeSearchQuery(DrNativeSearchQuery node, TContext ctx) { this.BeforeChildrenStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNativeSearchQuery(DrNativeSearchQuery node, TContext ctx) { this.AfterChildrenStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNativeSearchQuery(DrNativeSearchQuery node, TContext ctx) { this.EnterNodeStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNativeSearchQuery(DrNativeSearchQuery node, TContext ctx) { this.ExitNodeStat(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.Visit)]
         protected virtual void VisitNativeUnsupportedQuery(DrNativeUnsupportedQuery node, TContext ctx) { this.VisitStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNativeUnsupportedQuery(DrNativeUnsupportedQuery node, TContext ctx) { this.BeforeChildrenStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNativeUnsupportedQuery(DrNativeUnsupportedQuery node, TContext ctx) { this.AfterChildrenStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNativeUnsupportedQuery(DrNativeUnsupportedQuery node, TContext ctx) { this.EnterNodeStat(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNativeUnsupportedQuery(DrNativeUnsupportedQuery node, TContext ctx) { this.ExitNodeStat(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.Visit)]
         protected virtual void VisitNotFilter(DrNotFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNotFilter(DrNotFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNotFilter(DrNotFilter node, TContext ctx) { this.AfterChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNotFilter(DrNotFilter node, TContext ctx) { this.EnterNodeFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNotFilter(DrNotFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
@@ -1276,87 +1276,87 @@ namespace Miberia.Druid.Sql.Ast
         /// Ascending and descending items share one category fallback. Override the kind-specific
         /// method only when the sort direction matters.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.Visit)]
         protected virtual void VisitOrderByAsc(DrOrderByAsc node, TContext ctx) { this.VisitOrderByColumn(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOrderByAsc(DrOrderByAsc node, TContext ctx) { this.BeforeChildrenOrderByColumn(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOrderByAsc(DrOrderByAsc node, TContext ctx) { this.AfterChildrenOrderByColumn(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOrderByAsc(DrOrderByAsc node, TContext ctx) { this.EnterNodeOrderByColumn(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOrderByAsc(DrOrderByAsc node, TContext ctx) { this.ExitNodeOrderByColumn(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.Visit)]
         protected virtual void VisitOrderByDesc(DrOrderByDesc node, TContext ctx) { this.VisitOrderByColumn(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOrderByDesc(DrOrderByDesc node, TContext ctx) { this.BeforeChildrenOrderByColumn(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOrderByDesc(DrOrderByDesc node, TContext ctx) { this.AfterChildrenOrderByColumn(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOrderByDesc(DrOrderByDesc node, TContext ctx) { this.EnterNodeOrderByColumn(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOrderByDesc(DrOrderByDesc node, TContext ctx) { this.ExitNodeOrderByColumn(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.Visit)]
         protected virtual void VisitOrFilter(DrOrFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOrFilter(DrOrFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOrFilter(DrOrFilter node, TContext ctx) { this.AfterChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOrFilter(DrOrFilter node, TContext ctx) { this.EnterNodeFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOrFilter(DrOrFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.Visit)]
         protected virtual void VisitPostAggregation(DrPostAggregation node, TContext ctx) { this.VisitCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPostAggregation(DrPostAggregation node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPostAggregation(DrPostAggregation node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePostAggregation(DrPostAggregation node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePostAggregation(DrPostAggregation node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.Visit)]
         protected virtual void VisitRegexFilter(DrRegexFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRegexFilter(DrRegexFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRegexFilter(DrRegexFilter node, TContext ctx) { this.AfterChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRegexFilter(DrRegexFilter node, TContext ctx) { this.EnterNodeFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRegexFilter(DrRegexFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.Visit)]
         protected virtual void VisitSelectorFilter(DrSelectorFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSelectorFilter(DrSelectorFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSelectorFilter(DrSelectorFilter node, TContext ctx) { this.AfterChildrenFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSelectorFilter(DrSelectorFilter node, TContext ctx) { this.EnterNodeFilter(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSelectorFilter(DrSelectorFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.Visit)]
         protected virtual void VisitSumAggregation(DrSumAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSumAggregation(DrSumAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSumAggregation(DrSumAggregation node, TContext ctx) { this.AfterChildrenAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSumAggregation(DrSumAggregation node, TContext ctx) { this.EnterNodeAggregation(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSumAggregation(DrSumAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
@@ -1365,15 +1365,15 @@ namespace Miberia.Druid.Sql.Ast
         /// interval, dimension, limit and post-aggregation have no intermediate category. They fall
         /// back directly to the dialect compound handlers.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.Visit)]
         protected virtual void VisitOverwriteClause(DrOverwriteClause node, TContext ctx) { this.VisitCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOverwriteClause(DrOverwriteClause node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOverwriteClause(DrOverwriteClause node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverwriteClause(DrOverwriteClause node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverwriteClause(DrOverwriteClause node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
@@ -1382,15 +1382,15 @@ namespace Miberia.Druid.Sql.Ast
         /// dialect DrStat chain. This lets shared logic written for SQL DML statements apply to
         /// them too.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.Visit)]
         protected virtual void VisitReplaceStatement(DrReplaceStatement node, TContext ctx) { this.VisitDataManipulationLanguage(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenReplaceStatement(DrReplaceStatement node, TContext ctx) { this.BeforeChildrenDataManipulationLanguage(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenReplaceStatement(DrReplaceStatement node, TContext ctx) { this.AfterChildrenDataManipulationLanguage(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeReplaceStatement(DrReplaceStatement node, TContext ctx) { this.EnterNodeDataManipulationLanguage(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeReplaceStatement(DrReplaceStatement node, TContext ctx) { this.ExitNodeDataManipulationLanguage(node, ctx); }
 
 
@@ -1399,15 +1399,15 @@ namespace Miberia.Druid.Sql.Ast
         /// the DrStat or DrCompound chain. Overrides at those dialect levels do not see this node
         /// kind.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.Visit)]
         protected virtual void VisitSetVariableStatement(DrSetVariableStatement node, TContext ctx) { this.VisitTransactionControlLanguage(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetVariableStatement(DrSetVariableStatement node, TContext ctx) { this.BeforeChildrenTransactionControlLanguage(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetVariableStatement(DrSetVariableStatement node, TContext ctx) { this.AfterChildrenTransactionControlLanguage(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetVariableStatement(DrSetVariableStatement node, TContext ctx) { this.EnterNodeTransactionControlLanguage(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetVariableStatement(DrSetVariableStatement node, TContext ctx) { this.ExitNodeTransactionControlLanguage(node, ctx); }
 
 
@@ -1452,15 +1452,15 @@ namespace Miberia.Druid.Sql.Ast
         /// dialect compound handler rather than straight to SQL, and overrides of the compound
         /// handlers still apply.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.Visit)]
         protected virtual void VisitAggregation(DrAggregation node, TContext ctx) { this.VisitCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAggregation(DrAggregation node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAggregation(DrAggregation node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAggregation(DrAggregation node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAggregation(DrAggregation node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
@@ -1469,15 +1469,15 @@ namespace Miberia.Druid.Sql.Ast
         /// handlers, so an override at the compound level also affects filters that have no
         /// override of their own.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.Visit)]
         protected virtual void VisitFilter(DrFilter node, TContext ctx) { this.VisitCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFilter(DrFilter node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFilter(DrFilter node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFilter(DrFilter node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFilter(DrFilter node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
@@ -1485,15 +1485,15 @@ namespace Miberia.Druid.Sql.Ast
         /// Shared fallback for ascending and descending ORDER BY items. It continues to the dialect
         /// compound handlers.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.Visit)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.Visit)]
         protected virtual void VisitOrderByColumn(DrOrderByColumn node, TContext ctx) { this.VisitCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOrderByColumn(DrOrderByColumn node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.AfterChildren)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOrderByColumn(DrOrderByColumn node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.EnterNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOrderByColumn(DrOrderByColumn node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.ExitNode)]
+        [DelegateRequest(DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOrderByColumn(DrOrderByColumn node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
         #endregion // Virtual Methods

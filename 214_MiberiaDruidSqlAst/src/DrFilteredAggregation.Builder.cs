@@ -31,7 +31,7 @@ namespace Miberia.Druid.Sql.Ast {
                 get { return this.outputName.Value; }
                 // OutputName is required, so null is rejected here; a missing value is only
                 // reported at build time.
-                set { this.outputName.SetValue(value ?? throw new ArgumentNullException(nameof(value), (System.String)"OutputName value can't be null."), this); }
+                set { this.outputName.SetValue(value ?? throw new ArgumentNullException(nameof(value), "OutputName value can't be null."), this); }
             }
             /// <summary>
             /// Allows to get a builder that produced the represented node.
@@ -103,7 +103,7 @@ namespace Miberia.Druid.Sql.Ast {
             public DrAggregation Aggregator {
                 get { return this.aggregator.Value; }
                 // Aggregator is required, so null is rejected here.
-                set { this.aggregator.SetValue(value ?? throw new ArgumentNullException(nameof(value), (System.String)"Aggregator value can't be null."), this); }
+                set { this.aggregator.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Aggregator value can't be null."), this); }
             }
             /// <summary>
             /// Allows to get a builder that produced the represented node.
@@ -139,7 +139,7 @@ namespace Miberia.Druid.Sql.Ast {
             public DrFilter Filter {
                 get { return this.filter.Value; }
                 // Filter is required, so null is rejected here.
-                set { this.filter.SetValue(value ?? throw new ArgumentNullException(nameof(value), (System.String)"Filter value can't be null."), this); }
+                set { this.filter.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Filter value can't be null."), this); }
             }
             /// <summary>
             /// Allows to get a builder that produced the represented node.

@@ -150,6 +150,6 @@ namespace Miberia.Druid.Sql.Ast {
                 return new DrFilteredAggregation((Miberia.AnsiSql.AST.SqlExpr)ctx.Read(), Option<Miberia.AnsiSql.AST.SqlExpr>.Read(ctx), (DrAggregation)ctx.Read(), (DrFilter)ctx.Read(), 0);
             }
         }
-        private const Int64 uniqueKey = (Int64)639276723716739040L;
+        private const Int64 uniqueKey = 639276723716739040L;
     }
 }

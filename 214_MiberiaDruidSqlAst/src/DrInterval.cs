@@ -239,7 +239,7 @@ namespace Miberia.Druid.Sql.Ast
 			}
 			public void SetStartBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr
 			{
-				start.SetBuilder(builder, (BaseBuilder) this);
+				start.SetBuilder(builder, this);
 			}
 			public MemberProxy<SqlExpr> GetStartSlot()
 			{
@@ -264,7 +264,7 @@ namespace Miberia.Druid.Sql.Ast
 			}
 			public void SetEndBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr
 			{
-				end.SetBuilder(builder, (BaseBuilder) this);
+				end.SetBuilder(builder, this);
 			}
 			public MemberProxy<SqlExpr> GetEndSlot()
 			{

@@ -235,7 +235,7 @@ namespace Miberia.Druid.Sql.Ast
 			}
 			public void SetOutputNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr
 			{
-				outputName.SetBuilder(builder, (BaseBuilder) this);
+				outputName.SetBuilder(builder, this);
 			}
 			public MemberProxy<SqlExpr> GetOutputNameSlot()
 			{
@@ -261,7 +261,7 @@ namespace Miberia.Druid.Sql.Ast
 			}
 			public void SetFieldNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr
 			{
-				fieldName.SetBuilder(builder, (BaseBuilder) this);
+				fieldName.SetBuilder(builder, this);
 			}
 			public MemberProxy<SqlExpr> GetFieldNameSlot()
 			{

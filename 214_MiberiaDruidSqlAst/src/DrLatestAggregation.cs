@@ -27,7 +27,7 @@ namespace Miberia.Druid.Sql.Ast {
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(Miberia.AnsiSql.AST.SqlExpr outputName) {
             string paramName = null;
-            if ((object)outputName == null) { paramName = "OutputName"; }
+            if (outputName == null) { paramName = "OutputName"; }
             if (paramName != null) { throw new System.ArgumentNullException(paramName, "DrLatestAggregation must not contain null members."); }
             return true;
         }

@@ -33,7 +33,7 @@ namespace Miberia.Druid.Sql.Ast {
             string paramName = null;
             // Aggregation is checked first, so when both are null the exception names only
             // Aggregation.
-            if ((object)aggregation == null) { paramName = "Aggregation"; } else if ((object)value == null) { paramName = "Value"; }
+            if (aggregation == null) { paramName = "Aggregation"; } else if (value == null) { paramName = "Value"; }
             if (paramName != null) { throw new System.ArgumentNullException(paramName, "DrLessThanFilter must not contain null members."); }
             return true;
         }

@@ -160,7 +160,7 @@ public class DrOverwriteClause : DrCompound
 		{
 			// Fields are read back in exactly the order WriteChildren wrote them: Overwrite, All,
 			// Where, Predicate. Reordering either method breaks stored data.
-			return new DrOverwriteClause((SqlKeyword)(object)ctx.Read(), Option<SqlKeyword>.Read(ctx), Option<SqlKeyword>.Read(ctx), Option<SqlExpr>.Read(ctx), 0);
+			return new DrOverwriteClause((SqlKeyword)ctx.Read(), Option<SqlKeyword>.Read(ctx), Option<SqlKeyword>.Read(ctx), Option<SqlExpr>.Read(ctx), 0);
 		}
 	}
 

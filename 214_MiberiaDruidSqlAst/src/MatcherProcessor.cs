@@ -96,7 +96,7 @@ namespace AMG {
                     // The result starts as a success so that combining it with the first property
                     // result leaves that result's bindings intact.
                     resultState = new MatchResult(true);
-					cmpRes = PeriodPropMatcher.MatchCompound(((ICompound)(drgranularity.Period)));
+					cmpRes = PeriodPropMatcher.MatchCompound(drgranularity.Period);
                     if ((cmpRes.Success == false)) {
                         // The failing sub-result itself is returned, not MatchResult.Fail, and
                         // TimeZone is never examined once Period fails.
@@ -114,7 +114,7 @@ namespace AMG {
                         if ((drgranularity.TimeZone.HasValue && TimeZonePropMatcher.Specified)) {
                             // The matcher is reached only when both the value and the pattern are
                             // present, so reading Value here never touches an empty option.
-                            cmpRes = TimeZonePropMatcher.Matcher.MatchCompound(((ICompound)(drgranularity.TimeZone.Value)));
+                            cmpRes = TimeZonePropMatcher.Matcher.MatchCompound(drgranularity.TimeZone.Value);
                         }
                         else {
                             cmpRes = new MatchResult(true);
@@ -147,7 +147,7 @@ namespace AMG {
                     DrGranularity drgranularity = ((DrGranularity)(compound));
                     // Property matchers run in declaration order, Period before TimeZone, each
                     // seeded with the bindings accumulated so far.
-                    foreach (IMatchResult cb in PeriodPropMatcher.MultiMatchCompound(((ICompound)(drgranularity.Period)), currResult, ctxt)) {
+                    foreach (IMatchResult cb in PeriodPropMatcher.MultiMatchCompound(drgranularity.Period, currResult, ctxt)) {
                         System.Collections.Generic.IEnumerable<IMatchResult> cbs;
                         // Each Period candidate is threaded into the TimeZone matcher as its
                         // starting bindings, so later properties only see bindings consistent with
@@ -160,7 +160,7 @@ namespace AMG {
                                 // This may yield several results per Period candidate. The total
                                 // output is the sum over all Period candidates of their TimeZone
                                 // candidates.
-                                cbs = TimeZonePropMatcher.Matcher.MultiMatchCompound(((ICompound)(drgranularity.TimeZone.Value)), currResult, ctxt);
+                                cbs = TimeZonePropMatcher.Matcher.MultiMatchCompound(drgranularity.TimeZone.Value, currResult, ctxt);
                             }
                             else {
                                 // When both the TimeZone value and the pattern for it are absent,
@@ -245,7 +245,7 @@ namespace AMG {
                     // This starts as a success so the first Combine keeps the Aggregation
                     // bindings.
                     resultState = new MatchResult(true);
-					cmpRes = AggregationPropMatcher.MatchCompound(((ICompound)(drgreaterthanfilter.Aggregation)));
+					cmpRes = AggregationPropMatcher.MatchCompound(drgreaterthanfilter.Aggregation);
                     if ((cmpRes.Success == false)) {
                         // Matching stops at the first failing property. Value is not matched when
                         // Aggregation fails, and the caller gets that property's own failure
@@ -253,7 +253,7 @@ namespace AMG {
                         return cmpRes;
                     }
                     resultState = resultState.Combine(cmpRes);
-                    cmpRes = ValuePropMatcher.MatchCompound(((ICompound)(drgreaterthanfilter.Value)));
+                    cmpRes = ValuePropMatcher.MatchCompound(drgreaterthanfilter.Value);
                     if ((cmpRes.Success == false)) {
                         return cmpRes;
                     }
@@ -279,11 +279,11 @@ namespace AMG {
                     // Each Aggregation candidate seeds the Value matcher, so every yielded result
                     // carries bindings from both properties. For example, 2 Aggregation candidates
                     // with 3 Value candidates each give up to 6 results.
-                    foreach (IMatchResult cb in AggregationPropMatcher.MultiMatchCompound(((ICompound)(drgreaterthanfilter.Aggregation)), currResult, ctxt)) {
+                    foreach (IMatchResult cb in AggregationPropMatcher.MultiMatchCompound(drgreaterthanfilter.Aggregation, currResult, ctxt)) {
                         currResult = cb;
                         // currResult is reassigned to the Aggregation candidate just before this
                         // call, so Value matching always starts from that candidate's bindings.
-                        foreach (IMatchResult cb0 in ValuePropMatcher.MultiMatchCompound(((ICompound)(drgreaterthanfilter.Value)), currResult, ctxt)) {
+                        foreach (IMatchResult cb0 in ValuePropMatcher.MultiMatchCompound(drgreaterthanfilter.Value, currResult, ctxt)) {
                             currResult = cb0;
                             yield return currResult;
                         }
@@ -350,7 +350,7 @@ namespace AMG {
                     resultState = new MatchResult(true);
 					// Dimension is matched before Values, and a Dimension failure returns without
 					// touching Values.
-					cmpRes = DimensionPropMatcher.MatchCompound(((ICompound)(drinfilter.Dimension)));
+					cmpRes = DimensionPropMatcher.MatchCompound(drinfilter.Dimension);
                     if ((cmpRes.Success == false)) {
                         return cmpRes;
                     }
@@ -377,7 +377,7 @@ namespace AMG {
                 IMatchResult currResult = currBs;
                 if ((compound is DrInFilter)) {
                     DrInFilter drinfilter = ((DrInFilter)(compound));
-                    foreach (IMatchResult cb in DimensionPropMatcher.MultiMatchCompound(((ICompound)(drinfilter.Dimension)), currResult, ctxt)) {
+                    foreach (IMatchResult cb in DimensionPropMatcher.MultiMatchCompound(drinfilter.Dimension, currResult, ctxt)) {
                         currResult = cb;
                         // Multi-matching of Values also starts at index 0, seeded with the
                         // bindings produced for Dimension.
@@ -452,21 +452,21 @@ namespace AMG {
                     IMatchResult cmpRes;
 					DrInsensitiveContainsFilter drinsensitivecontainsfilter = ((DrInsensitiveContainsFilter)(compound));
                     resultState = new MatchResult(true);
-					cmpRes = DimensionPropMatcher.MatchCompound(((ICompound)(drinsensitivecontainsfilter.Dimension)));
+					cmpRes = DimensionPropMatcher.MatchCompound(drinsensitivecontainsfilter.Dimension);
                     if ((cmpRes.Success == false)) {
                         return cmpRes;
                     }
                     resultState = resultState.Combine(cmpRes);
 					// Pattern is matched only after Dimension succeeds, and Escape only after
 					// Pattern succeeds. The first failing property's result is returned.
-					cmpRes = PatternPropMatcher.MatchCompound(((ICompound)(drinsensitivecontainsfilter.Pattern)));
+					cmpRes = PatternPropMatcher.MatchCompound(drinsensitivecontainsfilter.Pattern);
                     if ((cmpRes.Success == false)) {
                         return cmpRes;
                     }
                     resultState = resultState.Combine(cmpRes);
 					// Escape is a required property here and is matched directly, with no presence
 					// check.
-					cmpRes = EscapePropMatcher.MatchCompound(((ICompound)(drinsensitivecontainsfilter.Escape)));
+					cmpRes = EscapePropMatcher.MatchCompound(drinsensitivecontainsfilter.Escape);
                     if ((cmpRes.Success == false)) {
                         return cmpRes;
                     }
@@ -485,14 +485,14 @@ namespace AMG {
                 IMatchResult currResult = currBs;
                 if ((compound is DrInsensitiveContainsFilter)) {
                     DrInsensitiveContainsFilter drinsensitivecontainsfilter = ((DrInsensitiveContainsFilter)(compound));
-                    foreach (IMatchResult cb in DimensionPropMatcher.MultiMatchCompound(((ICompound)(drinsensitivecontainsfilter.Dimension)), currResult, ctxt)) {
+                    foreach (IMatchResult cb in DimensionPropMatcher.MultiMatchCompound(drinsensitivecontainsfilter.Dimension, currResult, ctxt)) {
                         currResult = cb;
-                        foreach (IMatchResult cb0 in PatternPropMatcher.MultiMatchCompound(((ICompound)(drinsensitivecontainsfilter.Pattern)), currResult, ctxt)) {
+                        foreach (IMatchResult cb0 in PatternPropMatcher.MultiMatchCompound(drinsensitivecontainsfilter.Pattern, currResult, ctxt)) {
                             currResult = cb0;
                             // Three nested loops carry bindings Dimension, then Pattern, then
                             // Escape. The yield count is the product of candidate counts along
                             // each path.
-                            foreach (IMatchResult cb1 in EscapePropMatcher.MultiMatchCompound(((ICompound)(drinsensitivecontainsfilter.Escape)), currResult, ctxt)) {
+                            foreach (IMatchResult cb1 in EscapePropMatcher.MultiMatchCompound(drinsensitivecontainsfilter.Escape, currResult, ctxt)) {
                                 currResult = cb1;
                                 yield return currResult;
                             }
@@ -563,12 +563,12 @@ namespace AMG {
 					DrInterval drinterval = ((DrInterval)(compound));
                     resultState = new MatchResult(true);
 					// Start is matched first. An End mismatch is reached only if Start succeeded.
-					cmpRes = StartPropMatcher.MatchCompound(((ICompound)(drinterval.Start)));
+					cmpRes = StartPropMatcher.MatchCompound(drinterval.Start);
                     if ((cmpRes.Success == false)) {
                         return cmpRes;
                     }
                     resultState = resultState.Combine(cmpRes);
-					cmpRes = EndPropMatcher.MatchCompound(((ICompound)(drinterval.End)));
+					cmpRes = EndPropMatcher.MatchCompound(drinterval.End);
                     if ((cmpRes.Success == false)) {
                         return cmpRes;
                     }
@@ -588,11 +588,11 @@ namespace AMG {
                 IMatchResult currResult = currBs;
                 if ((compound is DrInterval)) {
                     DrInterval drinterval = ((DrInterval)(compound));
-                    foreach (IMatchResult cb in StartPropMatcher.MultiMatchCompound(((ICompound)(drinterval.Start)), currResult, ctxt)) {
+                    foreach (IMatchResult cb in StartPropMatcher.MultiMatchCompound(drinterval.Start, currResult, ctxt)) {
                         currResult = cb;
                         // Each Start candidate seeds the End matcher, so both bounds' bindings
                         // appear together in every yielded result.
-                        foreach (IMatchResult cb0 in EndPropMatcher.MultiMatchCompound(((ICompound)(drinterval.End)), currResult, ctxt)) {
+                        foreach (IMatchResult cb0 in EndPropMatcher.MultiMatchCompound(drinterval.End, currResult, ctxt)) {
                             currResult = cb0;
                             yield return currResult;
                         }
@@ -659,7 +659,7 @@ namespace AMG {
                     resultState = new MatchResult(true);
 					// OutputName is required and matched first. A failure there returns before
 					// FieldName's presence is checked.
-					cmpRes = OutputNamePropMatcher.MatchCompound(((ICompound)(drjavascriptaggregation.OutputName)));
+					cmpRes = OutputNamePropMatcher.MatchCompound(drjavascriptaggregation.OutputName);
                     if ((cmpRes.Success == false)) {
                         return cmpRes;
                     }
@@ -673,7 +673,7 @@ namespace AMG {
                         if ((drjavascriptaggregation.FieldName.HasValue && FieldNamePropMatcher.Specified)) {
                             // The inner matcher is called only when both the node's FieldName and
                             // the pattern's are present.
-                            cmpRes = FieldNamePropMatcher.Matcher.MatchCompound(((ICompound)(drjavascriptaggregation.FieldName.Value)));
+                            cmpRes = FieldNamePropMatcher.Matcher.MatchCompound(drjavascriptaggregation.FieldName.Value);
                         }
                         else {
                             cmpRes = new MatchResult(true);
@@ -703,14 +703,14 @@ namespace AMG {
                     DrJavascriptAggregation drjavascriptaggregation = ((DrJavascriptAggregation)(compound));
                     // Each OutputName candidate becomes the starting bindings for FieldName
                     // matching.
-                    foreach (IMatchResult cb in OutputNamePropMatcher.MultiMatchCompound(((ICompound)(drjavascriptaggregation.OutputName)), currResult, ctxt)) {
+                    foreach (IMatchResult cb in OutputNamePropMatcher.MultiMatchCompound(drjavascriptaggregation.OutputName, currResult, ctxt)) {
                         System.Collections.Generic.IEnumerable<IMatchResult> cbs;
                         currResult = cb;
                         if (((drjavascriptaggregation.FieldName.HasValue && FieldNamePropMatcher.Specified) 
                                     || ((drjavascriptaggregation.FieldName.HasValue == false) 
                                     && (FieldNamePropMatcher.Specified == false)))) {
                             if ((drjavascriptaggregation.FieldName.HasValue && FieldNamePropMatcher.Specified)) {
-                                cbs = FieldNamePropMatcher.Matcher.MultiMatchCompound(((ICompound)(drjavascriptaggregation.FieldName.Value)), currResult, ctxt);
+                                cbs = FieldNamePropMatcher.Matcher.MultiMatchCompound(drjavascriptaggregation.FieldName.Value, currResult, ctxt);
                             }
                             else {
                                 // With FieldName absent on both sides, the bindings from
@@ -789,7 +789,7 @@ namespace AMG {
 					DrLatestAggregation drlatestaggregation = ((DrLatestAggregation)(compound));
                     resultState = new MatchResult(true);
 					// OutputName must match before the optional FieldName is considered.
-					cmpRes = OutputNamePropMatcher.MatchCompound(((ICompound)(drlatestaggregation.OutputName)));
+					cmpRes = OutputNamePropMatcher.MatchCompound(drlatestaggregation.OutputName);
                     if ((cmpRes.Success == false)) {
                         return cmpRes;
                     }
@@ -800,7 +800,7 @@ namespace AMG {
                                 || ((drlatestaggregation.FieldName.HasValue == false) 
                                 && (FieldNamePropMatcher.Specified == false)))) {
                         if ((drlatestaggregation.FieldName.HasValue && FieldNamePropMatcher.Specified)) {
-                            cmpRes = FieldNamePropMatcher.Matcher.MatchCompound(((ICompound)(drlatestaggregation.FieldName.Value)));
+                            cmpRes = FieldNamePropMatcher.Matcher.MatchCompound(drlatestaggregation.FieldName.Value);
                         }
                         else {
                             cmpRes = new MatchResult(true);
@@ -829,14 +829,14 @@ namespace AMG {
                     DrLatestAggregation drlatestaggregation = ((DrLatestAggregation)(compound));
                     // OutputName candidates are enumerated lazily, and each one is threaded into
                     // FieldName matching.
-                    foreach (IMatchResult cb in OutputNamePropMatcher.MultiMatchCompound(((ICompound)(drlatestaggregation.OutputName)), currResult, ctxt)) {
+                    foreach (IMatchResult cb in OutputNamePropMatcher.MultiMatchCompound(drlatestaggregation.OutputName, currResult, ctxt)) {
                         System.Collections.Generic.IEnumerable<IMatchResult> cbs;
                         currResult = cb;
                         if (((drlatestaggregation.FieldName.HasValue && FieldNamePropMatcher.Specified) 
                                     || ((drlatestaggregation.FieldName.HasValue == false) 
                                     && (FieldNamePropMatcher.Specified == false)))) {
                             if ((drlatestaggregation.FieldName.HasValue && FieldNamePropMatcher.Specified)) {
-                                cbs = FieldNamePropMatcher.Matcher.MultiMatchCompound(((ICompound)(drlatestaggregation.FieldName.Value)), currResult, ctxt);
+                                cbs = FieldNamePropMatcher.Matcher.MultiMatchCompound(drlatestaggregation.FieldName.Value, currResult, ctxt);
                             }
                             else {
                                 // When neither side has a FieldName, the OutputName bindings are
@@ -915,12 +915,12 @@ namespace AMG {
                     resultState = new MatchResult(true);
 					// Aggregation is matched before Value, and the first failure is returned as
 					// is.
-					cmpRes = AggregationPropMatcher.MatchCompound(((ICompound)(drlessthanfilter.Aggregation)));
+					cmpRes = AggregationPropMatcher.MatchCompound(drlessthanfilter.Aggregation);
                     if ((cmpRes.Success == false)) {
                         return cmpRes;
                     }
                     resultState = resultState.Combine(cmpRes);
-                    cmpRes = ValuePropMatcher.MatchCompound(((ICompound)(drlessthanfilter.Value)));
+                    cmpRes = ValuePropMatcher.MatchCompound(drlessthanfilter.Value);
                     if ((cmpRes.Success == false)) {
                         return cmpRes;
                     }
@@ -943,9 +943,9 @@ namespace AMG {
                     DrLessThanFilter drlessthanfilter = ((DrLessThanFilter)(compound));
                     // Each Aggregation candidate seeds Value matching, and every result yielded
                     // carries both sets of bindings.
-                    foreach (IMatchResult cb in AggregationPropMatcher.MultiMatchCompound(((ICompound)(drlessthanfilter.Aggregation)), currResult, ctxt)) {
+                    foreach (IMatchResult cb in AggregationPropMatcher.MultiMatchCompound(drlessthanfilter.Aggregation, currResult, ctxt)) {
                         currResult = cb;
-                        foreach (IMatchResult cb0 in ValuePropMatcher.MultiMatchCompound(((ICompound)(drlessthanfilter.Value)), currResult, ctxt)) {
+                        foreach (IMatchResult cb0 in ValuePropMatcher.MultiMatchCompound(drlessthanfilter.Value, currResult, ctxt)) {
                             currResult = cb0;
                             yield return currResult;
                         }

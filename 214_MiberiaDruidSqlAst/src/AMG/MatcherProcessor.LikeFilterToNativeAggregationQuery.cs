@@ -104,7 +104,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                             bs = bs2;
                             if ((typedCompound.Escape.HasValue && EscapePropMatcher.Specified))
                             {
-                                __compVar0 = EscapePropMatcher.Matcher.MultiMatchCompound(((ICompound)(typedCompound.Escape.Value)), bs, ctxt);
+                                __compVar0 = EscapePropMatcher.Matcher.MultiMatchCompound(typedCompound.Escape.Value, bs, ctxt);
                             }
                             else if (((typedCompound.Escape.HasValue == false) 
                                         && (EscapePropMatcher.Specified == false)))
@@ -206,7 +206,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                     // matcher for it, or a matcher with no limit to check, fails the match.
                     if ((typedCompound.Limit.HasValue && LimitPropMatcher.Specified))
                     {
-                        propMatchResult = LimitPropMatcher.Matcher.MatchCompound(((ICompound)(typedCompound.Limit.Value)));
+                        propMatchResult = LimitPropMatcher.Matcher.MatchCompound(typedCompound.Limit.Value);
                     }
                     else if (((typedCompound.Limit.HasValue == false) 
                                 && (LimitPropMatcher.Specified == false)))
@@ -248,7 +248,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                         bs = bs1;
                         if ((typedCompound.Limit.HasValue && LimitPropMatcher.Specified))
                         {
-                            __compVar0 = LimitPropMatcher.Matcher.MultiMatchCompound(((ICompound)(typedCompound.Limit.Value)), bs, ctxt);
+                            __compVar0 = LimitPropMatcher.Matcher.MultiMatchCompound(typedCompound.Limit.Value, bs, ctxt);
                         }
                         else if (((typedCompound.Limit.HasValue == false) 
                                     && (LimitPropMatcher.Specified == false)))
@@ -328,7 +328,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                     // one side has it, the match fails instead of the property being ignored.
                     if ((typedCompound.FieldName.HasValue && FieldNamePropMatcher.Specified))
                     {
-                        propMatchResult = FieldNamePropMatcher.Matcher.MatchCompound(((ICompound)(typedCompound.FieldName.Value)));
+                        propMatchResult = FieldNamePropMatcher.Matcher.MatchCompound(typedCompound.FieldName.Value);
                     }
                     else if (((typedCompound.FieldName.HasValue == false) 
                                 && (FieldNamePropMatcher.Specified == false)))
@@ -368,7 +368,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                         bs = bs1;
                         if ((typedCompound.FieldName.HasValue && FieldNamePropMatcher.Specified))
                         {
-                            __compVar0 = FieldNamePropMatcher.Matcher.MultiMatchCompound(((ICompound)(typedCompound.FieldName.Value)), bs, ctxt);
+                            __compVar0 = FieldNamePropMatcher.Matcher.MultiMatchCompound(typedCompound.FieldName.Value, bs, ctxt);
                         }
                         else if (((typedCompound.FieldName.HasValue == false) 
                                     && (FieldNamePropMatcher.Specified == false)))
@@ -448,7 +448,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                     // unspecified.
                     if ((typedCompound.FieldName.HasValue && FieldNamePropMatcher.Specified))
                     {
-                        propMatchResult = FieldNamePropMatcher.Matcher.MatchCompound(((ICompound)(typedCompound.FieldName.Value)));
+                        propMatchResult = FieldNamePropMatcher.Matcher.MatchCompound(typedCompound.FieldName.Value);
                     }
                     else if (((typedCompound.FieldName.HasValue == false) 
                                 && (FieldNamePropMatcher.Specified == false)))
@@ -484,7 +484,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                         bs = bs1;
                         if ((typedCompound.FieldName.HasValue && FieldNamePropMatcher.Specified))
                         {
-                            __compVar0 = FieldNamePropMatcher.Matcher.MultiMatchCompound(((ICompound)(typedCompound.FieldName.Value)), bs, ctxt);
+                            __compVar0 = FieldNamePropMatcher.Matcher.MultiMatchCompound(typedCompound.FieldName.Value, bs, ctxt);
                         }
                         else if (((typedCompound.FieldName.HasValue == false) 
                                     && (FieldNamePropMatcher.Specified == false)))
@@ -609,7 +609,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                     // the whole query match.
                     if ((typedCompound.Filter.HasValue && FilterPropMatcher.Specified))
                     {
-                        propMatchResult = FilterPropMatcher.Matcher.MatchCompound(((ICompound)(typedCompound.Filter.Value)));
+                        propMatchResult = FilterPropMatcher.Matcher.MatchCompound(typedCompound.Filter.Value);
                     }
                     else if (((typedCompound.Filter.HasValue == false) 
                                 && (FilterPropMatcher.Specified == false)))
@@ -645,7 +645,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                     result = result.Combine(propMatchResult);
                     if ((typedCompound.Granularity.HasValue && GranularityPropMatcher.Specified))
                     {
-                        propMatchResult = GranularityPropMatcher.Matcher.MatchCompound(((ICompound)(typedCompound.Granularity.Value)));
+                        propMatchResult = GranularityPropMatcher.Matcher.MatchCompound(typedCompound.Granularity.Value);
                     }
                     else if (((typedCompound.Granularity.HasValue == false) 
                                 && (GranularityPropMatcher.Specified == false)))
@@ -663,7 +663,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                     result = result.Combine(propMatchResult);
                     if ((typedCompound.LimitSpec.HasValue && LimitSpecPropMatcher.Specified))
                     {
-                        propMatchResult = LimitSpecPropMatcher.Matcher.MatchCompound(((ICompound)(typedCompound.LimitSpec.Value)));
+                        propMatchResult = LimitSpecPropMatcher.Matcher.MatchCompound(typedCompound.LimitSpec.Value);
                     }
                     else if (((typedCompound.LimitSpec.HasValue == false) 
                                 && (LimitSpecPropMatcher.Specified == false)))
@@ -681,7 +681,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                     result = result.Combine(propMatchResult);
                     if ((typedCompound.PerBucketLimit.HasValue && PerBucketLimitPropMatcher.Specified))
                     {
-                        propMatchResult = PerBucketLimitPropMatcher.Matcher.MatchCompound(((ICompound)(typedCompound.PerBucketLimit.Value)));
+                        propMatchResult = PerBucketLimitPropMatcher.Matcher.MatchCompound(typedCompound.PerBucketLimit.Value);
                     }
                     else if (((typedCompound.PerBucketLimit.HasValue == false) 
                                 && (PerBucketLimitPropMatcher.Specified == false)))
@@ -699,7 +699,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                     result = result.Combine(propMatchResult);
                     if ((typedCompound.Having.HasValue && HavingPropMatcher.Specified))
                     {
-                        propMatchResult = HavingPropMatcher.Matcher.MatchCompound(((ICompound)(typedCompound.Having.Value)));
+                        propMatchResult = HavingPropMatcher.Matcher.MatchCompound(typedCompound.Having.Value);
                     }
                     else if (((typedCompound.Having.HasValue == false) 
                                 && (HavingPropMatcher.Specified == false)))
@@ -719,7 +719,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                     // a pattern that leaves it unspecified.
                     if ((typedCompound.Descending.HasValue && DescendingPropMatcher.Specified))
                     {
-                        propMatchResult = DescendingPropMatcher.Matcher.MatchCompound(((ICompound)(typedCompound.Descending.Value)));
+                        propMatchResult = DescendingPropMatcher.Matcher.MatchCompound(typedCompound.Descending.Value);
                     }
                     else if (((typedCompound.Descending.HasValue == false) 
                                 && (DescendingPropMatcher.Specified == false)))
@@ -737,7 +737,7 @@ namespace Miberia.Druid.Sql.Ast.AMG
                     result = result.Combine(propMatchResult);
                     if ((typedCompound.GrandTotal.HasValue && GrandTotalPropMatcher.Specified))
                     {
-                        propMatchResult = GrandTotalPropMatcher.Matcher.MatchCompound(((ICompound)(typedCompound.GrandTotal.Value)));
+                        propMatchResult = GrandTotalPropMatcher.Matcher.MatchCompound(typedCompound.GrandTotal.Value);
                     }
                     else if (((typedCompound.GrandTotal.HasValue == false) 
                                 && (GrandTotalPropMatcher.Specified == false)))
