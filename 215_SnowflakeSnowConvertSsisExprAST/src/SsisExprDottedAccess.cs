@@ -38,15 +38,15 @@ namespace Snowflake.SnowConvert.SsisExpr.AST {
         
         [ExcludeFromCodeCoverage]
         internal SsisExprDottedAccess(SsisExprIdentifierAccess source, SsisExprPunctuator dot, SsisExprIdentifierAccess member) :
-            this((MemberValidation(source, dot, member)) ? (source) : (SsisExprIdentifierAccess)null, dot, member, 0) { }
+            this((MemberValidation(source, dot, member)) ? (source) : null, dot, member, 0) { }
         
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SsisExprIdentifierAccess source, SsisExprPunctuator dot, SsisExprIdentifierAccess member) {
             // Reports the first null child in slot order (Source, then Dot, then Member), so with
             // several nulls only the earliest is named.
-            var missingName = (object)source == null ? "Source" :
-                (object)dot == null ? "Dot" :
-                (object)member == null ? "Member" :
+            var missingName = source == null ? "Source" :
+                dot == null ? "Dot" :
+                member == null ? "Member" :
                 null;
             if (missingName != null) { throw new System.ArgumentNullException(missingName, "SsisExprDottedAccess must not contain null members."); }
             
@@ -69,7 +69,7 @@ namespace Snowflake.SnowConvert.SsisExpr.AST {
         
         [ExcludeFromCodeCoverage]
         internal SsisExprDottedAccess(SsisExprIdentifierAccess source, SsisExprPunctuator dot, SsisExprIdentifierAccess member, ref LocationInfo locationInfo) :
-            this(ref locationInfo, (MemberValidation(source, dot, member)) ? (source) : (SsisExprIdentifierAccess)null, dot, member) { }
+            this(ref locationInfo, (MemberValidation(source, dot, member)) ? (source) : null, dot, member) { }
         
         [ExcludeFromCodeCoverage]
         protected SsisExprDottedAccess(ref LocationInfo locationInfo, SsisExprIdentifierAccess source, SsisExprPunctuator dot, SsisExprIdentifierAccess member) :
@@ -194,7 +194,7 @@ namespace Snowflake.SnowConvert.SsisExpr.AST {
             private BaseBuilder.Member<SsisExprIdentifierAccess> source;
             private BaseBuilder.Member<SsisExprIdentifierAccess> member;
             public Builder(T origin = null) : base(origin) {
-                if ((object)origin != null) {
+                if (origin != null) {
                     this.source.Value = origin.Source;
                     this.member.Value = origin.Member;
                 }

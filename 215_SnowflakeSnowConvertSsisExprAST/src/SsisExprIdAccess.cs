@@ -17,12 +17,12 @@ namespace Snowflake.SnowConvert.SsisExpr.AST {
         
         [ExcludeFromCodeCoverage]
         internal SsisExprIdAccess(SsisExprIdent id) :
-            this((MemberValidation(id)) ? (id) : (SsisExprIdent)null, 0) { }
+            this((MemberValidation(id)) ? (id) : null, 0) { }
         
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation(SsisExprIdent id) {
             // Id is the only required child; a null Id throws naming "Id".
-            var missingName = (object)id == null ? "Id" :
+            var missingName = id == null ? "Id" :
                 null;
             if (missingName != null) { throw new System.ArgumentNullException(missingName, "SsisExprIdAccess must not contain null members."); }
             
@@ -39,7 +39,7 @@ namespace Snowflake.SnowConvert.SsisExpr.AST {
         
         [ExcludeFromCodeCoverage]
         internal SsisExprIdAccess(SsisExprIdent id, ref LocationInfo locationInfo) :
-            this(ref locationInfo, (MemberValidation(id)) ? (id) : (SsisExprIdent)null) { }
+            this(ref locationInfo, (MemberValidation(id)) ? (id) : null) { }
         
         [ExcludeFromCodeCoverage]
         protected SsisExprIdAccess(ref LocationInfo locationInfo, SsisExprIdent id) :
@@ -146,7 +146,7 @@ namespace Snowflake.SnowConvert.SsisExpr.AST {
         public class Builder : CompoundBuilder<T> {
             private SsisExprIdent id;
             public Builder(T origin = null) : base(origin) {
-                if ((object)origin != null) {
+                if (origin != null) {
                     this.id = origin.Id;
                 }
             }

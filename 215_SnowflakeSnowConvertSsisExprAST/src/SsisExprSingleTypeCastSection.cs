@@ -208,7 +208,7 @@ namespace Snowflake.SnowConvert.SsisExpr.AST
             /// </summary>
             protected override SsisExprSingleTypeCastSection CreateObject(SerializerContext ctx)
             {
-                return new SsisExprSingleTypeCastSection((SsisExprPunctuator)(object)ctx.Read(), (SsisExprIdent)(object)ctx.Read(), (SsisExprPunctuator)(object)ctx.Read(), 0);
+                return new SsisExprSingleTypeCastSection((SsisExprPunctuator)ctx.Read(), (SsisExprIdent)ctx.Read(), (SsisExprPunctuator)ctx.Read(), 0);
             }
            
         }
