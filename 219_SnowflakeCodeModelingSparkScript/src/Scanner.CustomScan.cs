@@ -32,7 +32,7 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
                     return;
                 }
             }
-            else if (rstate == (int)InBlockComment)
+            else if (rstate == InBlockComment)
             {
                 // Inside an unfinished block comment, scanning continues the comment instead of
                 // reading ordinary tokens.
@@ -49,10 +49,10 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
                 {
                     // A block comment part with no closing delimiter yet pushes InBlockComment, so
                     // the next scan continues the comment.
-                    this.PushState((int)InBlockComment);
+                    this.PushState(InBlockComment);
                 }
             }
-            else if (rstate == (int)InBlockComment)
+            else if (rstate == InBlockComment)
             {
                 if (t.kind == Tokens.BLOCKCOMMENT)
                 {
