@@ -171,7 +171,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 
             protected override void WriteChildren(SparkPartitionLocation node, SerializerContext ctx)
             {
-                ctx.Write((SparkPartitionClause) node.PartitionClause);
+                ctx.Write(node.PartitionClause);
                 node.Location.Serialize(ctx);
             }
 
@@ -192,7 +192,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             var node = SparkEmit.Instance.CreatePartitionLocation(
                 (partitionClause ?? PartitionClause),
-                (Option<SparkLocation>) (location ?? Location)
+                 location ?? Location
             );
             TrackCopy(node, trackerTokenSource);
             return node;
@@ -520,7 +520,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 
             protected override void WriteChildren(SparkPositionIdentifierAfter node, SerializerContext ctx)
             {
-                ctx.Write((SqlKeyword) node.After);
+                ctx.Write(node.After);
                 node.Identifier.Serialize(ctx);
             }
 
@@ -540,7 +540,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             var node = SparkEmit.Instance.CreatePositionIdentifierAfter(
                 After,
-                (Option<SqlName>) (identifier ?? Identifier)
+                 identifier ?? Identifier
             );
             TrackCopy(node, trackerTokenSource);
             return node;

@@ -16,7 +16,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             };
 
             // The length must equal the Operator member count, or type initialization throws.
-            if ((int)Values.Length != (int)82)
+            if (Values.Length != 82)
                 throw new InvalidOperationException("Operator enumeration is out of sync.");
         }
         /// <summary>

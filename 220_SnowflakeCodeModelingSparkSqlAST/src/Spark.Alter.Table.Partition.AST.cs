@@ -38,7 +38,7 @@ public class SparkPartitionSetLocation : SqlAlterTableAction {
 			(partition == null)? "Partition" :
 			(set == null)? "Set" :
 			(location == null)? "Location" :
-			(string)null;
+            null;
 
 		if (nullMember != null) throw new ArgumentNullException(nullMember, "SparkPartitionSetLocation must not contain null members.");
 

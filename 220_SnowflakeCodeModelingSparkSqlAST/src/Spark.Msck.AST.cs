@@ -35,7 +35,7 @@ public class SparkRecoverPartitions : SqlAlterTableAction {
 		var nullMember =
 			(recover == null)? "Recover" :
 			(partitions == null)? "Partitions" :
-			(string)null;
+            null;
 
 		if (nullMember != null) throw new ArgumentNullException(nullMember, "SparkRecoverPartitions must not contain null members.");
 

@@ -284,8 +284,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         private static bool MemberValidation(SqlKeyword @with, SparkDatabaseProperties dbProperties)
         {
             // With is checked first, so when both are null the reported name is "With".
-            var paramName = (object)@with == null ? "With"
-                : (object)dbProperties == null ? "DbProperties"
+            var paramName = @with == null ? "With"
+                : dbProperties == null ? "DbProperties"
                 : null;
             if (paramName != null)
             {

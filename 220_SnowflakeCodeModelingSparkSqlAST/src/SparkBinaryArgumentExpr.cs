@@ -328,12 +328,12 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             /// <summary>Slot getter for <see cref="Label"/> property.</summary>
             public Zenletia.Common.AST.MemberProxy<Miberia.AnsiSql.AST.SqlExpr> GetLabelSlot()
             {
-                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, ((Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlExpr, SparkBinaryArgumentExpr.Builder>)((builder) => 
+                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, (builder) =>
                           {
                               // Returns the field by reference so the proxy reads and writes the
                               // builder's own member, not a copy.
-                              return ref builder.label; 
-                          })));
+                              return ref builder.label;
+                          });
             }
             
             /// <summary>Property corresponding to <see cref="ArgumentValue"/>.</summary>
@@ -367,10 +367,10 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             /// <summary>Slot getter for <see cref="ArgumentValue"/> property.</summary>
             public Zenletia.Common.AST.MemberProxy<Miberia.AnsiSql.AST.SqlExpr> GetArgumentValueSlot()
             {
-                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, ((Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlExpr, SparkBinaryArgumentExpr.Builder>)((builder) => 
+                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, (builder) =>
                           {
-                              return ref builder.argumentValue; 
-                          })));
+                              return ref builder.argumentValue;
+                          });
             }
             
             /// <summary>Private builder implementation.</summary>

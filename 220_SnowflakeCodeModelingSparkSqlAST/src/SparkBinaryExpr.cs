@@ -304,10 +304,10 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             /// <summary>Slot getter for <see cref="LeftExpr"/> property.</summary>
             public Zenletia.Common.AST.MemberProxy<Miberia.AnsiSql.AST.SqlExpr> GetLeftExprSlot()
             {
-                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, ((Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlExpr, SparkBinaryExpr.Builder>)((builder) => 
+                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, (builder) =>
                           {
-                              return ref builder.leftExpr; 
-                          })));
+                              return ref builder.leftExpr;
+                          });
             }
             
             /// <summary>Property corresponding to <see cref="Operator"/>.</summary>
@@ -357,10 +357,10 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             /// <summary>Slot getter for <see cref="RightExpr"/> property.</summary>
             public Zenletia.Common.AST.MemberProxy<Miberia.AnsiSql.AST.SqlExpr> GetRightExprSlot()
             {
-                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, ((Zenletia.Common.AST.BaseBuilder.MemberAccessor<Miberia.AnsiSql.AST.SqlExpr, SparkBinaryExpr.Builder>)((builder) => 
+                return Zenletia.Common.AST.BaseBuilder.CreateMemberProxy(this, (builder) =>
                           {
-                              return ref builder.rightExpr; 
-                          })));
+                              return ref builder.rightExpr;
+                          });
             }
             
             /// <summary>Private builder implementation.</summary>

@@ -166,8 +166,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
 
       public Builder(SparkDataSourceOptions origin = null) : base(origin) {
         if (origin != null) {
-          this.using_.Value = (SparkUsing)origin.Using;
-          this.options.Value = (SparkOptions)origin.Options;
+          this.using_.Value = origin.Using;
+          this.options.Value = origin.Options;
         }
       }
 

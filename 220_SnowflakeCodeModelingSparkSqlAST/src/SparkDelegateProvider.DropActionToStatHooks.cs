@@ -359,7 +359,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             // The call goes through the SparkCompound before-children handler, which in turn
             // reaches SqlCompound.
-            this.BeforeChildrenCompound((SparkCompound)node, ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
         /// <summary>
         /// Delegate After-Children of a node of type <see cref="SparkPivotColumnList"/>
@@ -370,7 +370,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         protected virtual void AfterChildrenPivotColumnList(SparkPivotColumnList node, TContext ctx)
         {
             // The call goes through the SparkCompound after-children handler.
-            this.AfterChildrenCompound((SparkCompound)node, ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
         #endregion
 
@@ -384,7 +384,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         protected virtual void EnterNodePivotColumnList(SparkPivotColumnList node, TContext ctx)
         {
             // The call goes through the SparkCompound enter handler.
-            this.EnterNodeCompound((SparkCompound)node, ctx);
+            this.EnterNodeCompound(node, ctx);
         }
 
         /// <summary>
@@ -396,7 +396,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         protected virtual void ExitNodePivotColumnList(SparkPivotColumnList node, TContext ctx)
         {
             // The call goes through the SparkCompound exit handler.
-            this.ExitNodeCompound((SparkCompound)node, ctx);
+            this.ExitNodeCompound(node, ctx);
         }
 
         #endregion
@@ -627,7 +627,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             // A set item is routed through the Spark compound handlers in the same way as a pivot
             // column list.
-            this.VisitCompound((SparkCompound)node, ctx);
+            this.VisitCompound(node, ctx);
         }
         #endregion
 
@@ -641,7 +641,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         protected virtual void BeforeChildrenSetItem(SparkSetItem node, TContext ctx)
         {
             // The call goes through the SparkCompound before-children handler.
-            this.BeforeChildrenCompound((SparkCompound)node, ctx);
+            this.BeforeChildrenCompound(node, ctx);
         }
         /// <summary>
         /// Delegate After-Children of a node of type <see cref="SparkSetItem"/>
@@ -652,7 +652,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         protected virtual void AfterChildrenSetItem(SparkSetItem node, TContext ctx)
         {
             // The call goes through the SparkCompound after-children handler.
-            this.AfterChildrenCompound((SparkCompound)node, ctx);
+            this.AfterChildrenCompound(node, ctx);
         }
         #endregion
 
@@ -666,7 +666,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         protected virtual void EnterNodeSetItem(SparkSetItem node, TContext ctx)
         {
             // The call goes through the SparkCompound enter handler.
-            this.EnterNodeCompound((SparkCompound)node, ctx);
+            this.EnterNodeCompound(node, ctx);
         }
 
         /// <summary>
@@ -678,7 +678,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         protected virtual void ExitNodeSetItem(SparkSetItem node, TContext ctx)
         {
             // The call goes through the SparkCompound exit handler.
-            this.ExitNodeCompound((SparkCompound)node, ctx);
+            this.ExitNodeCompound(node, ctx);
         }
 
         #endregion

@@ -429,7 +429,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 			
 			// This is a non-virtual call to the base VisitStat, matching the other request 76
 			// hooks. Overrides of VisitStat in subclasses are not reached for SparkSetStatement.
-			base.VisitStat((SqlStat)node, ctx);
+			base.VisitStat(node, ctx);
 		}
 	}
 }

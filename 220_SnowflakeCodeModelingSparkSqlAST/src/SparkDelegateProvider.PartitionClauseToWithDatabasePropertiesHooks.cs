@@ -45,31 +45,31 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             // The call binds to whichever VisitKeyword overload best fits SparkAlterChangeKeyword
             // at compile time. If another, closer overload is added, the forwarding target changes
             // silently.
-            VisitKeyword((SparkAlterChangeKeyword)node, ctx);
+            VisitKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 83, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterChangeKeyword(SparkAlterChangeKeyword node, TContext ctx)
         {
-            BeforeChildrenKeyword((SparkAlterChangeKeyword)node, ctx);
+            BeforeChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 83, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterChangeKeyword(SparkAlterChangeKeyword node, TContext ctx)
         {
-            AfterChildrenKeyword((SparkAlterChangeKeyword)node, ctx);
+            AfterChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 83, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterChangeKeyword(SparkAlterChangeKeyword node, TContext ctx)
         {
-            EnterNodeKeyword((SparkAlterChangeKeyword)node, ctx);
+            EnterNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 83, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterChangeKeyword(SparkAlterChangeKeyword node, TContext ctx)
         {
-            ExitNodeKeyword((SparkAlterChangeKeyword)node, ctx);
+            ExitNodeKeyword(node, ctx);
         }
 
         /// <summary>
@@ -80,61 +80,61 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         [DelegateRequest(1, 84, VisitorRequest.Visit)]
         protected virtual void VisitBinaryOperator(SparkBinaryOperator node, TContext ctx)
         {
-            VisitOperator((SparkBinaryOperator)node, ctx);
+            VisitOperator(node, ctx);
         }
 
         [DelegateRequest(1, 84, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBinaryOperator(SparkBinaryOperator node, TContext ctx)
         {
-            BeforeChildrenOperator((SparkBinaryOperator)node, ctx);
+            BeforeChildrenOperator(node, ctx);
         }
 
         [DelegateRequest(1, 84, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBinaryOperator(SparkBinaryOperator node, TContext ctx)
         {
-            AfterChildrenOperator((SparkBinaryOperator)node, ctx);
+            AfterChildrenOperator(node, ctx);
         }
 
         [DelegateRequest(1, 84, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBinaryOperator(SparkBinaryOperator node, TContext ctx)
         {
-            EnterNodeOperator((SparkBinaryOperator)node, ctx);
+            EnterNodeOperator(node, ctx);
         }
 
         [DelegateRequest(1, 84, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBinaryOperator(SparkBinaryOperator node, TContext ctx)
         {
-            ExitNodeOperator((SparkBinaryOperator)node, ctx);
+            ExitNodeOperator(node, ctx);
         }
 
         [DelegateRequest(1, 85, VisitorRequest.Visit)]
         protected virtual void VisitDatabaseSchemaKeyword(SparkDatabaseSchemaKeyword node, TContext ctx)
         {
-            VisitKeyword((SparkDatabaseSchemaKeyword)node, ctx);
+            VisitKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 85, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDatabaseSchemaKeyword(SparkDatabaseSchemaKeyword node, TContext ctx)
         {
-            BeforeChildrenKeyword((SparkDatabaseSchemaKeyword)node, ctx);
+            BeforeChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 85, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDatabaseSchemaKeyword(SparkDatabaseSchemaKeyword node, TContext ctx)
         {
-            AfterChildrenKeyword((SparkDatabaseSchemaKeyword)node, ctx);
+            AfterChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 85, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDatabaseSchemaKeyword(SparkDatabaseSchemaKeyword node, TContext ctx)
         {
-            EnterNodeKeyword((SparkDatabaseSchemaKeyword)node, ctx);
+            EnterNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 85, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDatabaseSchemaKeyword(SparkDatabaseSchemaKeyword node, TContext ctx)
         {
-            ExitNodeKeyword((SparkDatabaseSchemaKeyword)node, ctx);
+            ExitNodeKeyword(node, ctx);
         }
 
         /// <summary>
@@ -144,91 +144,91 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         [DelegateRequest(1, 86, VisitorRequest.Visit)]
         protected virtual void VisitDelimitedIdent(SparkDelimitedIdent node, TContext ctx)
         {
-            VisitIdent((SparkDelimitedIdent)node, ctx);
+            VisitIdent(node, ctx);
         }
 
         [DelegateRequest(1, 86, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDelimitedIdent(SparkDelimitedIdent node, TContext ctx)
         {
-            BeforeChildrenIdent((SparkDelimitedIdent)node, ctx);
+            BeforeChildrenIdent(node, ctx);
         }
 
         [DelegateRequest(1, 86, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDelimitedIdent(SparkDelimitedIdent node, TContext ctx)
         {
-            AfterChildrenIdent((SparkDelimitedIdent)node, ctx);
+            AfterChildrenIdent(node, ctx);
         }
 
         [DelegateRequest(1, 86, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDelimitedIdent(SparkDelimitedIdent node, TContext ctx)
         {
-            EnterNodeIdent((SparkDelimitedIdent)node, ctx);
+            EnterNodeIdent(node, ctx);
         }
 
         [DelegateRequest(1, 86, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDelimitedIdent(SparkDelimitedIdent node, TContext ctx)
         {
-            ExitNodeIdent((SparkDelimitedIdent)node, ctx);
+            ExitNodeIdent(node, ctx);
         }
 
         [DelegateRequest(1, 87, VisitorRequest.Visit)]
         protected virtual void VisitDescOrDescribeKeyword(SparkDescOrDescribeKeyword node, TContext ctx)
         {
-            VisitKeyword((SparkDescOrDescribeKeyword)node, ctx);
+            VisitKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 87, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDescOrDescribeKeyword(SparkDescOrDescribeKeyword node, TContext ctx)
         {
-            BeforeChildrenKeyword((SparkDescOrDescribeKeyword)node, ctx);
+            BeforeChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 87, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDescOrDescribeKeyword(SparkDescOrDescribeKeyword node, TContext ctx)
         {
-            AfterChildrenKeyword((SparkDescOrDescribeKeyword)node, ctx);
+            AfterChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 87, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDescOrDescribeKeyword(SparkDescOrDescribeKeyword node, TContext ctx)
         {
-            EnterNodeKeyword((SparkDescOrDescribeKeyword)node, ctx);
+            EnterNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 87, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDescOrDescribeKeyword(SparkDescOrDescribeKeyword node, TContext ctx)
         {
-            ExitNodeKeyword((SparkDescOrDescribeKeyword)node, ctx);
+            ExitNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 88, VisitorRequest.Visit)]
         protected virtual void VisitFunctionKindKeyword(SparkFunctionKindKeyword node, TContext ctx)
         {
-            VisitKeyword((SparkFunctionKindKeyword)node, ctx);
+            VisitKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 88, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFunctionKindKeyword(SparkFunctionKindKeyword node, TContext ctx)
         {
-            BeforeChildrenKeyword((SparkFunctionKindKeyword)node, ctx);
+            BeforeChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 88, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFunctionKindKeyword(SparkFunctionKindKeyword node, TContext ctx)
         {
-            AfterChildrenKeyword((SparkFunctionKindKeyword)node, ctx);
+            AfterChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 88, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFunctionKindKeyword(SparkFunctionKindKeyword node, TContext ctx)
         {
-            EnterNodeKeyword((SparkFunctionKindKeyword)node, ctx);
+            EnterNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 88, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFunctionKindKeyword(SparkFunctionKindKeyword node, TContext ctx)
         {
-            ExitNodeKeyword((SparkFunctionKindKeyword)node, ctx);
+            ExitNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 89, VisitorRequest.Visit)]
@@ -315,61 +315,61 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         [DelegateRequest(1, 91, VisitorRequest.Visit)]
         protected virtual void VisitOperator(SparkOperator node, TContext ctx)
         {
-            VisitAtom((SparkOperator)node, ctx);
+            VisitAtom(node, ctx);
         }
 
         [DelegateRequest(1, 91, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOperator(SparkOperator node, TContext ctx)
         {
-            BeforeChildrenAtom((SparkOperator)node, ctx);
+            BeforeChildrenAtom(node, ctx);
         }
 
         [DelegateRequest(1, 91, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOperator(SparkOperator node, TContext ctx)
         {
-            AfterChildrenAtom((SparkOperator)node, ctx);
+            AfterChildrenAtom(node, ctx);
         }
 
         [DelegateRequest(1, 91, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOperator(SparkOperator node, TContext ctx)
         {
-            EnterNodeAtom((SparkOperator)node, ctx);
+            EnterNodeAtom(node, ctx);
         }
 
         [DelegateRequest(1, 91, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOperator(SparkOperator node, TContext ctx)
         {
-            ExitNodeAtom((SparkOperator)node, ctx);
+            ExitNodeAtom(node, ctx);
         }
 
         [DelegateRequest(1, 92, VisitorRequest.Visit)]
         protected virtual void VisitOverwriteIntoKeyword(SparkOverwriteIntoKeyword node, TContext ctx)
         {
-            VisitKeyword((SparkOverwriteIntoKeyword)node, ctx);
+            VisitKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 92, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOverwriteIntoKeyword(SparkOverwriteIntoKeyword node, TContext ctx)
         {
-            BeforeChildrenKeyword((SparkOverwriteIntoKeyword)node, ctx);
+            BeforeChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 92, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOverwriteIntoKeyword(SparkOverwriteIntoKeyword node, TContext ctx)
         {
-            AfterChildrenKeyword((SparkOverwriteIntoKeyword)node, ctx);
+            AfterChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 92, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverwriteIntoKeyword(SparkOverwriteIntoKeyword node, TContext ctx)
         {
-            EnterNodeKeyword((SparkOverwriteIntoKeyword)node, ctx);
+            EnterNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 92, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverwriteIntoKeyword(SparkOverwriteIntoKeyword node, TContext ctx)
         {
-            ExitNodeKeyword((SparkOverwriteIntoKeyword)node, ctx);
+            ExitNodeKeyword(node, ctx);
         }
 
         /// <summary>
@@ -378,121 +378,121 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         [DelegateRequest(1, 93, VisitorRequest.Visit)]
         protected virtual void VisitPunctuator(SparkPunctuator node, TContext ctx)
         {
-            VisitAtom((SparkPunctuator)node, ctx);
+            VisitAtom(node, ctx);
         }
 
         [DelegateRequest(1, 93, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPunctuator(SparkPunctuator node, TContext ctx)
         {
-            BeforeChildrenAtom((SparkPunctuator)node, ctx);
+            BeforeChildrenAtom(node, ctx);
         }
 
         [DelegateRequest(1, 93, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPunctuator(SparkPunctuator node, TContext ctx)
         {
-            AfterChildrenAtom((SparkPunctuator)node, ctx);
+            AfterChildrenAtom(node, ctx);
         }
 
         [DelegateRequest(1, 93, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePunctuator(SparkPunctuator node, TContext ctx)
         {
-            EnterNodeAtom((SparkPunctuator)node, ctx);
+            EnterNodeAtom(node, ctx);
         }
 
         [DelegateRequest(1, 93, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePunctuator(SparkPunctuator node, TContext ctx)
         {
-            ExitNodeAtom((SparkPunctuator)node, ctx);
+            ExitNodeAtom(node, ctx);
         }
 
         [DelegateRequest(1, 94, VisitorRequest.Visit)]
         protected virtual void VisitSetDropKeyword(SparkSetDropKeyword node, TContext ctx)
         {
-            VisitKeyword((SparkSetDropKeyword)node, ctx);
+            VisitKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 94, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetDropKeyword(SparkSetDropKeyword node, TContext ctx)
         {
-            BeforeChildrenKeyword((SparkSetDropKeyword)node, ctx);
+            BeforeChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 94, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetDropKeyword(SparkSetDropKeyword node, TContext ctx)
         {
-            AfterChildrenKeyword((SparkSetDropKeyword)node, ctx);
+            AfterChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 94, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetDropKeyword(SparkSetDropKeyword node, TContext ctx)
         {
-            EnterNodeKeyword((SparkSetDropKeyword)node, ctx);
+            EnterNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 94, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetDropKeyword(SparkSetDropKeyword node, TContext ctx)
         {
-            ExitNodeKeyword((SparkSetDropKeyword)node, ctx);
+            ExitNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 95, VisitorRequest.Visit)]
         protected virtual void VisitShallowDeepKeyword(SparkShallowDeepKeyword node, TContext ctx)
         {
-            VisitKeyword((SparkShallowDeepKeyword)node, ctx);
+            VisitKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 95, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenShallowDeepKeyword(SparkShallowDeepKeyword node, TContext ctx)
         {
-            BeforeChildrenKeyword((SparkShallowDeepKeyword)node, ctx);
+            BeforeChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 95, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenShallowDeepKeyword(SparkShallowDeepKeyword node, TContext ctx)
         {
-            AfterChildrenKeyword((SparkShallowDeepKeyword)node, ctx);
+            AfterChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 95, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeShallowDeepKeyword(SparkShallowDeepKeyword node, TContext ctx)
         {
-            EnterNodeKeyword((SparkShallowDeepKeyword)node, ctx);
+            EnterNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 95, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeShallowDeepKeyword(SparkShallowDeepKeyword node, TContext ctx)
         {
-            ExitNodeKeyword((SparkShallowDeepKeyword)node, ctx);
+            ExitNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 96, VisitorRequest.Visit)]
         protected virtual void VisitTablesViewsKeyword(SparkTablesViewsKeyword node, TContext ctx)
         {
-            VisitKeyword((SparkTablesViewsKeyword)node, ctx);
+            VisitKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 96, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTablesViewsKeyword(SparkTablesViewsKeyword node, TContext ctx)
         {
-            BeforeChildrenKeyword((SparkTablesViewsKeyword)node, ctx);
+            BeforeChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 96, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTablesViewsKeyword(SparkTablesViewsKeyword node, TContext ctx)
         {
-            AfterChildrenKeyword((SparkTablesViewsKeyword)node, ctx);
+            AfterChildrenKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 96, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTablesViewsKeyword(SparkTablesViewsKeyword node, TContext ctx)
         {
-            EnterNodeKeyword((SparkTablesViewsKeyword)node, ctx);
+            EnterNodeKeyword(node, ctx);
         }
 
         [DelegateRequest(1, 96, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTablesViewsKeyword(SparkTablesViewsKeyword node, TContext ctx)
         {
-            ExitNodeKeyword((SparkTablesViewsKeyword)node, ctx);
+            ExitNodeKeyword(node, ctx);
         }
 
         /// <summary>
@@ -541,31 +541,31 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             // The upcast fixes the target to the SqlCompound hook regardless of which other
             // Compound overloads exist.
-            VisitCompound((SqlCompound)node, ctx);
+            VisitCompound(node, ctx);
         }
 
         [DelegateRequest(1, 33, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
-            BeforeChildrenCompound((SqlCompound)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 33, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
-            AfterChildrenCompound((SqlCompound)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 33, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
-            EnterNodeCompound((SqlCompound)node, ctx);
+            EnterNodeCompound(node, ctx);
         }
 
         [DelegateRequest(1, 33, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
-            ExitNodeCompound((SqlCompound)node, ctx);
+            ExitNodeCompound(node, ctx);
         }
 
         /// <summary>
@@ -575,19 +575,19 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         [DelegateRequest(1, 34, VisitorRequest.Visit)]
         protected virtual void VisitWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
         {
-            VisitCompound((SparkWithDatabaseProperties)node, ctx);
+            VisitCompound(node, ctx);
         }
 
         [DelegateRequest(1, 34, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
         {
-            BeforeChildrenCompound((SparkWithDatabaseProperties)node, ctx);
+            BeforeChildrenCompound(node, ctx);
         }
 
         [DelegateRequest(1, 34, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
         {
-            AfterChildrenCompound((SparkWithDatabaseProperties)node, ctx);
+            AfterChildrenCompound(node, ctx);
         }
 
         /// <summary>
@@ -597,7 +597,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         [DelegateRequest(1, 34, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
         {
-            EnterNodeCompound((SparkWithDatabaseProperties)node, ctx);
+            EnterNodeCompound(node, ctx);
         }
     }
 }

@@ -247,7 +247,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             // keyword and false clears it, so a null bool? never clears. Passing Option.Empty for
             // partitionClause or colName clears them, while leaving them null keeps the existing
             // value.
-            var node = SparkEmit.Instance.CreateDescribeTable((object)descOrDescribeKeyword == null ? DescOrDescribeKeyword : descOrDescribeKeyword, (table != null) ? (table.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Table : (Option<SqlKeyword>)Option.Empty) : Table, (extended != null) ? (extended.Value ? (Option<SparkKeyword>)(SparkKeyword)Keyword.Extended : (Option<SparkKeyword>)Option.Empty) : Extended, name ?? Name, (partitionClause != null) ? partitionClause.Value : PartitionClause, (colName != null) ? colName.Value : ColName);
+            var node = SparkEmit.Instance.CreateDescribeTable(descOrDescribeKeyword == null ? DescOrDescribeKeyword : descOrDescribeKeyword, (table != null) ? (table.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Table : (Option<SqlKeyword>)Option.Empty) : Table, (extended != null) ? (extended.Value ? (Option<SparkKeyword>)(SparkKeyword)Keyword.Extended : (Option<SparkKeyword>)Option.Empty) : Extended, name ?? Name, (partitionClause != null) ? partitionClause.Value : PartitionClause, (colName != null) ? colName.Value : ColName);
             TrackCopy(node, trackerTokenSource);
             return node;
         }

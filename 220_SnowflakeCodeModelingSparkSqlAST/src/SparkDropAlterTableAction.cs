@@ -32,7 +32,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         static bool MemberValidation(SqlKeyword drop, Sequence<SparkDropAction> dropActions)
         {
             // Drop is checked first, so when both members are null the exception names Drop.
-            var nullMemberName = (object) drop == null? "Drop": (object) dropActions == null? "DropActions": null;
+            var nullMemberName = drop == null? "Drop": dropActions == null? "DropActions": null;
             if (nullMemberName != null)
                 throw new ArgumentNullException(nullMemberName, $"{nameof(SparkDropAlterTableAction)} must not contain null members.");
             return true;

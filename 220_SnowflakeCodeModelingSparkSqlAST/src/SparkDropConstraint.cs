@@ -39,7 +39,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         static bool MemberValidation(SqlKeyword constraint, SqlName name)
         {
             // Constraint is checked first, so when both are null the exception names Constraint.
-            var nullMemberName = (object) constraint == null? "Constraint": (object) name == null? "Name": null;
+            var nullMemberName = constraint == null? "Constraint": name == null? "Name": null;
             if (nullMemberName != null)
                 throw new ArgumentNullException(nullMemberName, $"{nameof(SparkDropConstraint)} must not contain null members.");
             return true;

@@ -105,7 +105,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
 				return new SparkDropPartition(text);
 			}
 			public override SparkDropPartition.Builder CreateBuilder(SparkDropPartition node) {
-				return new SparkDropPartition.Builder((SparkDropPartition)node);
+				return new SparkDropPartition.Builder(node);
 			}
 		}
 		[ExcludeFromCodeCoverage]

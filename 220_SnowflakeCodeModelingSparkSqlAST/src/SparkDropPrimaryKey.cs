@@ -120,7 +120,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
 				return new SparkDropPrimaryKey(text);
 			}
 			public override SparkDropPrimaryKey.Builder CreateBuilder(SparkDropPrimaryKey node) {
-				return new SparkDropPrimaryKey.Builder((SparkDropPrimaryKey)node);
+				return new SparkDropPrimaryKey.Builder(node);
 			}
 		}
 		[ExcludeFromCodeCoverage]
@@ -161,7 +161,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
 					if (origin.CascadeOrRestrict.HasValue) {
 						// Only the keyword kind is kept, so building from this builder creates a
 						// new keyword token instead of reusing the origin's.
-						this.cascadeOrRestrict = (CascadeRestrictKeyword)((SqlKeyword)origin.CascadeOrRestrict.Value).Kind;
+						this.cascadeOrRestrict = (CascadeRestrictKeyword)origin.CascadeOrRestrict.Value.Kind;
 					}
 				}
 			}

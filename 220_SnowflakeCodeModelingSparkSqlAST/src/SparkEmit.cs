@@ -61,7 +61,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             Option<SqlNotKeywordBase> createdNot = not;
             if (not == null)
             {
-                createdNot = (Option<SqlNotKeywordBase>)Option<SqlNotKeywordBase>.Empty;
+                createdNot = Option<SqlNotKeywordBase>.Empty;
             }
             var createdDeferrable = SqlEmit.Instance.Keyword(AnsiKeyword.Deferrable, comments);
             return CreateInitiallyDeferrable(createdInitially, createdNot, createdDeferrable);
@@ -468,7 +468,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             Option<SqlNameList> columnNamesCreated = columnNames;
             if (columnNames == null)
             {
-                columnNamesCreated = (Option<SqlNameList>)Option<SqlNameList>.Empty;
+                columnNamesCreated = Option<SqlNameList>.Empty;
             }
             return CreateForClause(createdFor, createdAll, createdFrom, columnNamesCreated);
         }
@@ -856,7 +856,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             var using2EmptyIfNull = using_ ?? Option<SqlUsing>.Empty;
             // Every clause after DELETE is optional, so calling this with no arguments gives just
             // the DELETE keyword.
-            var concat2EmptyIfNull = concat ?? (Option<SparkConcatStat>)Option<SparkConcatStat>.Empty;
+            var concat2EmptyIfNull = concat ?? Option<SparkConcatStat>.Empty;
             return CreateDeleteStatement(delete, fromClauseEmptyIfNull, whereEmptyIfNull, using2EmptyIfNull, concat2EmptyIfNull);
         }
         [ExcludeFromCodeCoverage]
@@ -965,9 +965,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             Option<SqlWhereClause> whereCreated = whereClause;
             if (whereClause == null)
             {
-                whereCreated = (Option<SqlWhereClause>)Option<SqlWhereClause>.Empty;
+                whereCreated = Option<SqlWhereClause>.Empty;
             }
-            var zOrderEmptyIfNull = zOrder ?? (Option<SparkZOrderClause>)Option<SparkZOrderClause>.Empty;
+            var zOrderEmptyIfNull = zOrder ?? Option<SparkZOrderClause>.Empty;
             return CreateOptimize(optimize, tableNameCreated, whereCreated, zOrderEmptyIfNull);
         }
         [ExcludeFromCodeCoverage]
@@ -999,7 +999,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             // Only the column type is required. The mode, the name and the default are empty
             // options when they are omitted.
             var parameterModeEmptyIfNull = parameterMode ?? Option<SqlBaseParameterMode>.Empty;
-            var nameEmptyIfNull = name ?? (Option<SqlName>)Option<SqlName>.Empty;
+            var nameEmptyIfNull = name ?? Option<SqlName>.Empty;
             var columnTypeCreated = columnType;
             var defaultClauseEmptyIfNull = defaultClause ?? Option<SqlDefaultClause>.Empty;
             return CreateParameterDeclarationValue(parameterModeEmptyIfNull, nameEmptyIfNull, columnTypeCreated, defaultClauseEmptyIfNull);

@@ -299,7 +299,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
                             SqlName
                         where TBuilder :
                             BaseBuilder, IAstBuilder<TNode> {
-                return ((TBuilder)(((BaseBuilder.IBaseBuilder)this).GetBuilder<SqlName, TNode, TBuilder>(factory, ref this.name)));
+                return ((BaseBuilder.IBaseBuilder)this).GetBuilder<SqlName, TNode, TBuilder>(factory, ref this.name);
             }
             
             public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName {

@@ -246,7 +246,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 			{
 				// Uses the non-validating constructor, so null members from the stream are not
 				// rejected here.
-				return new SparkInsertIntoBody((SparkOverwriteIntoKeyword)(object)ctx.Read(), Option<SqlKeyword>.Read(ctx), Option<SqlKeyword>.Read(ctx), (SqlInsertionTarget)(object)ctx.Read(), Option<SparkPartitionClause>.Read(ctx), Option<SqlInsertIntoValues>.Read(ctx), 0);
+				return new SparkInsertIntoBody((SparkOverwriteIntoKeyword)ctx.Read(), Option<SqlKeyword>.Read(ctx), Option<SqlKeyword>.Read(ctx), (SqlInsertionTarget)ctx.Read(), Option<SparkPartitionClause>.Read(ctx), Option<SqlInsertIntoValues>.Read(ctx), 0);
 			}
 		}
 

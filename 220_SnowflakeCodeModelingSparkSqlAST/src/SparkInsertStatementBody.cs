@@ -40,7 +40,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 		{
 			// The first null member found, checked in slot order, names the parameter reported in
 			// the exception; later nulls are not reported.
-			string arg = (object)overwrite == null ? "Overwrite" : (object)nameTargetTable == null ? "NameTargetTable" : (object)table == null ? "Table" : (object)nameSourceTable == null ? "NameSourceTable" : null;
+			string arg = overwrite == null ? "Overwrite" : nameTargetTable == null ? "NameTargetTable" : table == null ? "Table" : nameSourceTable == null ? "NameSourceTable" : null;
 			if (arg != null)
 			{
 				throw new System.ArgumentNullException(arg, "SparkInsertStatementBody must not contain null members.");
@@ -228,7 +228,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 			/// </summary>
 			public Builder(SparkInsertStatementBody origin = null) : base(origin)
 			{
-				if((object)origin != null)
+				if(origin != null)
 				{
 					this.nameTargetTable.Value = origin.NameTargetTable;
 					this.nameSourceTable.Value = origin.NameSourceTable;

@@ -67,9 +67,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             , SqlExpr right
         )
         {
-            var canoveMember = (object)left == null ? "Left" :
-                (object)integerDivision == null ? "Operator" :
-                (object)right == null ? "Right" : null;
+            var canoveMember = left == null ? "Left" :
+                integerDivision == null ? "Operator" :
+                right == null ? "Right" : null;
 
             if(canoveMember != null)
             {
@@ -403,7 +403,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             {
                 if(Origin != null)
                 {
-                    return ((SparkIntegerDivision) Origin).Copy(
+                    return Origin.Copy(
                         left.GetValue()
                         , right.GetValue()
                         , CopyTrackerToken

@@ -57,7 +57,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 
             // The total must equal the number of Keyword members; adding a keyword here or in the
             // enum without the other throws at type initialization.
-            if ((int)Values.Length != (int)629)
+            if (Values.Length != 629)
                 throw new InvalidOperationException("Keyword enumeration is out of sync.");
         }
         /// <summary>

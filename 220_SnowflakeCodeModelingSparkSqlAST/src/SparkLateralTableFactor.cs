@@ -64,7 +64,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             // Only the first null member is reported, checked in the order Lateral, DerivedTable,
             // Options.
-            var __param = (object)lateral == null ? "Lateral" : ((object)derivedTable) == null ? "DerivedTable" : ((object)options == null) ? "Options" : null;
+            var __param = lateral == null ? "Lateral" : derivedTable == null ? "DerivedTable" : (options == null) ? "Options" : null;
             if (__param != null)
                 throw new ArgumentNullException(__param, "SparkLateralTableFactor must not contain null members.");
             return true;
@@ -244,7 +244,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 			/// </summary>
 			public Builder(SparkLateralTableFactor origin = null) : base(origin)
 			{
-				if ((object)origin != null)
+				if (origin != null)
 				{
 					// Lateral is not held by the builder; a build from an origin reuses the
 					// origin's keyword through Copy.

@@ -39,7 +39,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static bool MemberValidation(SqlKeyword insert, SqlPunctuator pointer)
 		{
-			string arg = (object)insert == null ? "Insert" : (object)pointer == null ? "Pointer" : null;
+			string arg = insert == null ? "Insert" : pointer == null ? "Pointer" : null;
 			if (arg != null)
 			{
 				throw new System.ArgumentNullException(arg, "SparkMergeInsertSpecification must not contain null members.");

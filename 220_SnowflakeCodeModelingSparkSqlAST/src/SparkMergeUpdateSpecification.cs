@@ -81,9 +81,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             // Members are checked in slot order, so with several nulls only the first one,
             // counting Update, then Set, then SetClauseList, is reported.
-            var canoveMember = (object)update == null ? "Update" :
-                (object)set == null ? "Set" :
-                (object)setClauseList == null ? "SetClauseList" : null;
+            var canoveMember = update == null ? "Update" :
+                set == null ? "Set" :
+                setClauseList == null ? "SetClauseList" : null;
 
             if(canoveMember != null)
             {
@@ -362,7 +362,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             {
                 if(Origin != null)
                 {
-                    return ((SparkMergeUpdateSpecification) Origin).Copy(
+                    return Origin.Copy(
                         pointer
                         , setClauseListBuilder?.Build() ?? setClauseList
                         , CopyTrackerToken

@@ -186,7 +186,7 @@ public class SparkName: Miberia.AnsiSql.AST.SqlName {
               SparkIdent ident = null,
               ICopyTrackerTokenSource trackerTokenSource = null) {
         var copy = SparkEmit.Instance.CreateName(
-                ((object)ident == null) ? this.Ident :
+                (ident == null) ? this.Ident :
                 ident);
         TrackCopy( copy, trackerTokenSource );
         return copy;

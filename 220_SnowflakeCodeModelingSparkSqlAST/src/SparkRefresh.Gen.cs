@@ -217,7 +217,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 		        {
 		            // An origin without TABLE yields null rather than false, which in Copy means
 		            // keep as is; with TABLE it is true.
-		            table = origin.Table.HasValue ? origin.Table.HasValue : (bool?)null;
+		            table = origin.Table.HasValue ? origin.Table.HasValue : null;
 		            // Assigned straight to the member, skipping SetModified, so the preload does
 		            // not count as an edit.
 		            name.Value = origin.Name;

@@ -348,7 +348,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
                 {
                     return Origin.Copy(
                         serdeClassName.GetValue(),
-                        (Option<SparkWithSerdeProperties>)((SparkWithSerdeProperties)withSerdeProperties.Builder?.Build() ?? withSerdeProperties.Value),
+                        (Option<SparkWithSerdeProperties>)((withSerdeProperties.Builder?.Build()) ?? withSerdeProperties.Value),
                         CopyTrackerToken);
                 }
 
@@ -359,7 +359,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
                     // error.
                     return SparkEmit.Instance.SetSerde(
                         serdeClassName.GetValue(),
-                        (SparkWithSerdeProperties)withSerdeProperties.Builder?.Build() ?? withSerdeProperties.Value,
+                        (withSerdeProperties.Builder?.Build()) ?? withSerdeProperties.Value,
                         Comments);
                 }
                 catch (ArgumentNullException anex)

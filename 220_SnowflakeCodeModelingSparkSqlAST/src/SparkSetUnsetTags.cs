@@ -305,14 +305,14 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             {
                 if (Origin != null)
                 {
-                    return Origin.Copy(setUnset, (SqlArgumentList)argumentList.Builder?.Build() ?? argumentList.Value, CopyTrackerToken);
+                    return Origin.Copy(setUnset, (argumentList.Builder?.Build()) ?? argumentList.Value, CopyTrackerToken);
                 }
 
                 try
                 {
                     // Any null here causes node validation to throw, and the builder reports it as
                     // a missing member.
-                    return SparkEmit.Instance.SetUnsetTags(setUnset, (SqlArgumentList)argumentList.Builder?.Build() ?? argumentList.Value, Comments);
+                    return SparkEmit.Instance.SetUnsetTags(setUnset, (argumentList.Builder?.Build()) ?? argumentList.Value, Comments);
                 }
                 catch (ArgumentNullException anex)
                 {

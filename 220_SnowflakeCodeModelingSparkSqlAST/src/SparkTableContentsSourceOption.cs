@@ -165,7 +165,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
 
       public Builder(SparkTableContentsSourceOption origin = null) : base(origin) {
         if (origin != null) {
-          this.value.Value = (SqlTableContentsSource)origin.Value;
+          this.value.Value = origin.Value;
         }
       }
 

@@ -36,7 +36,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             string invalid_member =
 
-     (object)columnName == null
+     columnName == null
        ? "ColumnName"
 : null;
 

@@ -128,7 +128,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
 
                     // Options are matched as a sequence starting at index 0. Whether the sequence
                     // must be used up completely is up to OptionsPropMatcher.
-                    partialResult = OptionsPropMatcher.Match(0, (ISequence<ISqlTableFactorOption>)c.Options);
+                    partialResult = OptionsPropMatcher.Match(0, c.Options);
 
                     if (!partialResult.Success) return partialResult;
 
@@ -156,7 +156,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
                 {
                     var c = (SparkLateralTableFactor)compound;
 
-                    foreach (var newResult in DerivedTablePropMatcher.MultiMatchCompound((ICompound)c.DerivedTable, currResult, ctxt))
+                    foreach (var newResult in DerivedTablePropMatcher.MultiMatchCompound(c.DerivedTable, currResult, ctxt))
                     {
 
                         // currResult is reassigned rather than kept per branch. The inner call
@@ -164,7 +164,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
                         // loop starts right after the assignment.
                         currResult = newResult;
 
-                        foreach (var newResult0 in OptionsPropMatcher.MultiMatch(0, (ISequence<ISqlTableFactorOption>)c.Options, currResult, ctxt))
+                        foreach (var newResult0 in OptionsPropMatcher.MultiMatch(0, c.Options, currResult, ctxt))
                         {
 
                             currResult = newResult0;
@@ -272,7 +272,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
                     result = new MatchResult(true);
 
 
-                    IMatchResult partialResult = OverwriteIntoPropMatcher.MatchAtom((Atom)c.OverwriteInto);
+                    IMatchResult partialResult = OverwriteIntoPropMatcher.MatchAtom(c.OverwriteInto);
 
                     if (!partialResult.Success) return partialResult;
 
@@ -288,7 +288,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
                     if (c.Table.HasValue && TablePropMatcher.Specified)
 
 
-                        partialResult = TablePropMatcher.Matcher.MatchAtom((Atom)c.Table.Value);
+                        partialResult = TablePropMatcher.Matcher.MatchAtom(c.Table.Value);
 
                     else if (!c.Table.HasValue && !TablePropMatcher.Specified)
 
@@ -309,7 +309,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
                     if (c.Into.HasValue && IntoPropMatcher.Specified)
 
 
-                        partialResult = IntoPropMatcher.Matcher.MatchAtom((Atom)c.Into.Value);
+                        partialResult = IntoPropMatcher.Matcher.MatchAtom(c.Into.Value);
 
                     else if (!c.Into.HasValue && !IntoPropMatcher.Specified)
 
@@ -327,7 +327,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
 
 
 
-                    partialResult = InsertionTargetPropMatcher.MatchCompound((ICompound)c.InsertionTarget);
+                    partialResult = InsertionTargetPropMatcher.MatchCompound(c.InsertionTarget);
 
                     if (!partialResult.Success) return partialResult;
 
@@ -338,7 +338,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
                     if (c.PartitionClause.HasValue && PartitionClausePropMatcher.Specified)
 
 
-                        partialResult = PartitionClausePropMatcher.Matcher.MatchCompound((ICompound)c.PartitionClause.Value);
+                        partialResult = PartitionClausePropMatcher.Matcher.MatchCompound(c.PartitionClause.Value);
 
                     else if (!c.PartitionClause.HasValue && !PartitionClausePropMatcher.Specified)
 
@@ -359,7 +359,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
                     if (c.InsertBody.HasValue && InsertBodyPropMatcher.Specified)
 
 
-                        partialResult = InsertBodyPropMatcher.Matcher.MatchCompound((ICompound)c.InsertBody.Value);
+                        partialResult = InsertBodyPropMatcher.Matcher.MatchCompound(c.InsertBody.Value);
 
                     else if (!c.InsertBody.HasValue && !InsertBodyPropMatcher.Specified)
 
@@ -398,7 +398,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
                 {
                     var c = (SparkInsertIntoBody)compound;
 
-                    foreach (var newResult in OverwriteIntoPropMatcher.MultiMatchAtom((Atom)c.OverwriteInto, currResult, ctxt))
+                    foreach (var newResult in OverwriteIntoPropMatcher.MultiMatchAtom(c.OverwriteInto, currResult, ctxt))
                     {
 
                         currResult = newResult;
@@ -408,7 +408,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
                         // for every outer result, but the answer only depends on the node and the
                         // matcher, so it never changes between iterations.
                         if (c.Table.HasValue && TablePropMatcher.Specified)
-                            tableResults = TablePropMatcher.Matcher.MultiMatchAtom((Atom)c.Table.Value, currResult, ctxt);
+                            tableResults = TablePropMatcher.Matcher.MultiMatchAtom(c.Table.Value, currResult, ctxt);
                         else if (!c.Table.HasValue && !TablePropMatcher.Specified)
                             tableResults = MatchResult.SingleElementSequence(currResult);
                         else
@@ -421,7 +421,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
 
                             IEnumerable<IMatchResult> intoResults;
                             if (c.Into.HasValue && IntoPropMatcher.Specified)
-                                intoResults = IntoPropMatcher.Matcher.MultiMatchAtom((Atom)c.Into.Value, currResult, ctxt);
+                                intoResults = IntoPropMatcher.Matcher.MultiMatchAtom(c.Into.Value, currResult, ctxt);
                             else if (!c.Into.HasValue && !IntoPropMatcher.Specified)
                                 intoResults = MatchResult.SingleElementSequence(currResult);
                             else
@@ -432,14 +432,14 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
 
                                 currResult = newResult1;
 
-                                foreach (var newResult2 in InsertionTargetPropMatcher.MultiMatchCompound((ICompound)c.InsertionTarget, currResult, ctxt))
+                                foreach (var newResult2 in InsertionTargetPropMatcher.MultiMatchCompound(c.InsertionTarget, currResult, ctxt))
                                 {
 
                                     currResult = newResult2;
 
                                     IEnumerable<IMatchResult> partitionResults;
                                     if (c.PartitionClause.HasValue && PartitionClausePropMatcher.Specified)
-                                        partitionResults = PartitionClausePropMatcher.Matcher.MultiMatchCompound((ICompound)c.PartitionClause.Value, currResult, ctxt);
+                                        partitionResults = PartitionClausePropMatcher.Matcher.MultiMatchCompound(c.PartitionClause.Value, currResult, ctxt);
                                     else if (!c.PartitionClause.HasValue && !PartitionClausePropMatcher.Specified)
                                         partitionResults = MatchResult.SingleElementSequence(currResult);
                                     else
@@ -452,7 +452,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
 
                                         IEnumerable<IMatchResult> insertBodyResults;
                                         if (c.InsertBody.HasValue && InsertBodyPropMatcher.Specified)
-                                            insertBodyResults = InsertBodyPropMatcher.Matcher.MultiMatchCompound((ICompound)c.InsertBody.Value, currResult, ctxt);
+                                            insertBodyResults = InsertBodyPropMatcher.Matcher.MultiMatchCompound(c.InsertBody.Value, currResult, ctxt);
                                         else if (!c.InsertBody.HasValue && !InsertBodyPropMatcher.Specified)
                                             insertBodyResults = MatchResult.SingleElementSequence(currResult);
                                         else
@@ -611,7 +611,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
                     result = new MatchResult(true);
 
 
-                    IMatchResult partialResult = NameTargetTablePropMatcher.MatchCompound((ICompound)c.NameTargetTable);
+                    IMatchResult partialResult = NameTargetTablePropMatcher.MatchCompound(c.NameTargetTable);
 
                     if (!partialResult.Success) return partialResult;
 
@@ -619,7 +619,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
 
 
 
-                    partialResult = NameSourceTablePropMatcher.MatchCompound((ICompound)c.NameSourceTable);
+                    partialResult = NameSourceTablePropMatcher.MatchCompound(c.NameSourceTable);
 
                     if (!partialResult.Success) return partialResult;
 
@@ -646,12 +646,12 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
                 {
                     var c = (SparkInsertStatementBody)compound;
 
-                    foreach (var newResult in NameTargetTablePropMatcher.MultiMatchCompound((ICompound)c.NameTargetTable, currResult, ctxt))
+                    foreach (var newResult in NameTargetTablePropMatcher.MultiMatchCompound(c.NameTargetTable, currResult, ctxt))
                     {
 
                         currResult = newResult;
 
-                        foreach (var newResult0 in NameSourceTablePropMatcher.MultiMatchCompound((ICompound)c.NameSourceTable, currResult, ctxt))
+                        foreach (var newResult0 in NameSourceTablePropMatcher.MultiMatchCompound(c.NameSourceTable, currResult, ctxt))
                         {
 
                             currResult = newResult0;

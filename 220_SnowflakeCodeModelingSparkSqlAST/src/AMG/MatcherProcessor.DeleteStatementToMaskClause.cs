@@ -62,9 +62,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
 					IEnumerable<IMatchResult> matchResCurr;
 					// Where and Using are read through the SqlDelete view of the node, while
 					// FromClause and Concat are read directly from SparkDeleteStatement.
-					if ( ((SqlDelete) cast).Where.HasValue && this.WherePropMatcher.Specified ) {
-						matchResCurr = this.WherePropMatcher.Matcher.MultiMatchCompound( ((SqlDelete) cast).Where.Value, matchResult, ctxt );
-					} else if ( !((SqlDelete) cast).Where.HasValue && !this.WherePropMatcher.Specified ) {
+					if (cast.Where.HasValue && this.WherePropMatcher.Specified ) {
+						matchResCurr = this.WherePropMatcher.Matcher.MultiMatchCompound(cast.Where.Value, matchResult, ctxt );
+					} else if ( !cast.Where.HasValue && !this.WherePropMatcher.Specified ) {
 						matchResCurr = MatchResult.SingleElementSequence(matchResult);
 					} else {
 						// This exit leaves the whole method and not just this loop, so the results
@@ -76,9 +76,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
 					{
 						matchResult = whereResult;
 						IEnumerable<IMatchResult> usingResults;
-						if ( ((SqlDelete) cast).Using.HasValue && this.UsingPropMatcher.Specified ) {
-							usingResults = this.UsingPropMatcher.Matcher.MultiMatchCompound( ((SqlDelete) cast).Using.Value, matchResult, ctxt );
-						} else if ( !((SqlDelete) cast).Using.HasValue && !this.UsingPropMatcher.Specified ) {
+						if (cast.Using.HasValue && this.UsingPropMatcher.Specified ) {
+							usingResults = this.UsingPropMatcher.Matcher.MultiMatchCompound(cast.Using.Value, matchResult, ctxt );
+						} else if ( !cast.Using.HasValue && !this.UsingPropMatcher.Specified ) {
 							usingResults = MatchResult.SingleElementSequence(matchResult);
 						} else {
 							yield break;
