@@ -240,7 +240,7 @@ public partial class SparkParser : SqlParser
                                     // The final false and the 1 and int.MaxValue bounds are the
                                     // Seq arguments for this list. An empty list such as "ZORDER
                                     // BY ()" fails here and the clause returns null.
-                                    if (global::Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, _cur.c.CreateFragment(), (SequenceElementParser<global::Miberia.AnsiSql.AST.SqlName, global::Snowflake.CodeModeling.Spark.Sql.Parser.SparkParser>)((p, s2) => p.Name(s2)), global::Miberia.AnsiSql.Parser.Tokens._COMMA, ref _tmpName, ref _sepName1, false, 1, int.MaxValue)))
+                                    if (global::Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, _cur.c.CreateFragment(), (p, s2) => p.Name(s2), global::Miberia.AnsiSql.Parser.Tokens._COMMA, ref _tmpName, ref _sepName1, false, 1, int.MaxValue)))
                                     {
                                         _cur.c.Rollback();
                                     }

@@ -37,19 +37,19 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                 l = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._CREATE, this) : false)
+                    if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._CREATE, this) : false)
                     {
                         this.MλMatched (c.c.Value);
                         p = c.c.Value ;
                         if (c.c.MoveNext())
                         {
-                            if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Tokens._WIDGET, this) : false)
+                            if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Tokens._WIDGET, this) : false)
                             {
                                 this.MλMatched (c.c.Value);
                                 r = c.c.Value ;
                                 if (c.c.MoveNext())
                                 {
-                                    if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._TEXT, this) : false)
+                                    if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._TEXT, this) : false)
                                     {
                                         this.MλMatched (c.c.Value);
                                         t = c.c.Value ;
@@ -133,13 +133,13 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                 l = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Tokens._REMOVE, this) : false)
+                    if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Tokens._REMOVE, this) : false)
                     {
                         this.MλMatched (c.c.Value);
                         p = c.c.Value ;
                         if (c.c.MoveNext())
                         {
-                            if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Tokens._WIDGET, this) : false)
+                            if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Tokens._WIDGET, this) : false)
                             {
                                 this.MλMatched (c.c.Value);
                                 r = c.c.Value ;
@@ -204,7 +204,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             // since l begins at 0 this has no effect on the first pass.
             l = l & 4294967293U;
             l = l & 4294967294U;
-            if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._USER, this) : false)
+            if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._USER, this) : false)
             {
                 this.MλMatched (c.c.Value);
             }
@@ -224,7 +224,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             if ((l & 1U) == 0U)
             {
                 l |= 1U;
-                if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SYSTEM, this) : false)
+                if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SYSTEM, this) : false)
                 {
                     this.MλMatched (c.c.Value);
                     goto L0;
@@ -237,7 +237,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             if ((l & 2U) == 0U)
             {
                 l |= 2U;
-                if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._ALL, this) : false)
+                if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._ALL, this) : false)
                 {
                     this.MλMatched (c.c.Value);
                     goto L0;
@@ -285,7 +285,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             }
             c.c.Save();
             l = l & 4294967294U;
-            if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._FROM_, this) : false)
+            if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._FROM_, this) : false)
             {
                 this.MλMatched (c.c.Value);
             }
@@ -301,7 +301,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             if ((l & 1U) == 0U)
             {
                 l |= 1U;
-                if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._IN, this) : false)
+                if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._IN, this) : false)
                 {
                     this.MλMatched (c.c.Value);
                     goto L0;
@@ -404,7 +404,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                     // A LiteralExpression result that is not an SqlLiteralExpr counts as no match;
                     // the cursor is reset and the name alternative is tried instead.
                     t = p as SqlLiteralExpr ;
-                    if ((object)t != null)
+                    if (t != null)
                     {
                         r = t;
                         goto L0;
@@ -480,7 +480,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             {
                 l = l & 4294967294U;
                 ar = r;
-                if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LIKE, this) : false)
+                if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._LIKE, this) : false)
                 {
                     this.MλMatched (c.c.Value);
                     r = c.c.Value ;
@@ -505,7 +505,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                 aq = t;
                 // A Choice that succeeded but has neither side set is still treated as a failure,
                 // so the retry path is taken.
-                if ((object)aq.Value1 != null || (object)aq.Value2 != null)
+                if (aq.Value1 != null || aq.Value2 != null)
                 {
                     goto L2;
                 }
@@ -560,7 +560,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             {
                 goto L5;
             }
-            if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SHOW, this) : false)
+            if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SHOW, this) : false)
             {
                 this.MλMatched (c.c.Value);
                 r = c.c.Value ;
@@ -592,7 +592,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             {
                 goto L4;
             }
-            if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Tokens._FUNCTIONS, this) : false)
+            if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Tokens._FUNCTIONS, this) : false)
             {
                 this.MλMatched (c.c.Value);
                 ar = c.c.Value ;
@@ -705,7 +705,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             {
                 goto L3;
             }
-            if ((object)c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SHOW, this) : false)
+            if (c.c.Value != null ? c.c.Value.MλMatch<RObjectType>(Miberia.AnsiSql.Parser.Tokens._SHOW, this) : false)
             {
                 this.MλMatched (c.c.Value);
                 r = c.c.Value ;
