@@ -62,7 +62,7 @@ public class DbxsPunctuator : HvsPunctuator
     }
 
     internal static Option<HvsPunctuator> AsHive(Option<DbxsPunctuator> punctuator)
-        => punctuator.HasValue ? (HvsPunctuator)punctuator.Value : Option<HvsPunctuator>.Empty;
+        => punctuator.HasValue ? punctuator.Value : Option<HvsPunctuator>.Empty;
 }
 
 /// <summary>A statement with its optional semicolon.</summary>
