@@ -92,7 +92,7 @@ public class AstFrameworkTests
         var where = SampleWhere();
         var b = ((SqlMult)((SqlPlus)((SqlEql)where.Condition).Left).Right).Left;
 
-        var replaced = (SqlWhereClause)new ReplacerContext(new Dictionary<IAst, IAst> { [b] = Name("z") }).Run(where);
+        var replaced = new ReplacerContext(new Dictionary<IAst, IAst> { [b] = Name("z") }).Run(where);
 
         Assert.NotSame(where, replaced);
         Assert.Equal(new[] { "a", "+", "z", "*", "c", "=", "1" }, Tokens(replaced).Skip(1).ToArray());

@@ -44,6 +44,6 @@ public class Db2ParserTests
     {
         const string sql = "VALUES (1, 2), (3, 4";
         var statement = new Db2Parser(null, false).ParseStat(new StringBuffer(sql, 0, sql.Length), CancellationToken.None);
-        Assert.Equal("VALUES(1,2)", Squash(Print((IAst)statement)));
+        Assert.Equal("VALUES(1,2)", Squash(Print(statement)));
     }
 }

@@ -196,7 +196,7 @@ public class OracleScriptTests
         // The printer writes each command back (without the script's line breaks, which the printer
         // of the first commit has no layout for).
         for (int i = 0; i < lines.Length; i++)
-            Assert.Equal(Squash(lines[i]), Squash(Print((IAst)statements[i])));
+            Assert.Equal(Squash(lines[i]), Squash(Print(statements[i])));
     }
 
     [Fact]

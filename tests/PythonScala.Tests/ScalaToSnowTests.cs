@@ -51,7 +51,7 @@ public class ScalaToSnowTests
             resolver.CloseScope();
 
             Assert.True(visitors.GetReplacer<PySclReplacerContext>("Scala->Snow", Traversal.PreOrder).Execute(builder, ctx, true));
-            var output = ((ICompound)builder.Root).SclPrettyPrint();
+            var output = builder.Root.SclPrettyPrint();
             Assert.Contains("import com.snowflake.snowpark_extensions.Extensions._", output);
             Assert.Contains(".groupBy(\"region\")", output);
         }

@@ -211,7 +211,7 @@ public class SnowflakeSqlTests
     public void ArrowFunctionIsParenthesizedWhenAMemberOfItIsCalled()
     {
         var js = JSEmit.Instance;
-        var arrow = js.ArrowFunction(js.ArgList(js.Id("x")), (Choice<JSExpr, JSBlock>)(JSExpr)js.Id("x"));
+        var arrow = js.ArrowFunction(js.ArgList(js.Id("x")), (Choice<JSExpr, JSBlock>)js.Id("x"));
 
         Assert.Equal("((x) => x).call(null, 1)", JSPrettyPrinter.Instance.Print(js.Call(js.Dot(arrow, "call"), js.Null(), js.Literal(1))));
     }
