@@ -11,7 +11,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Visit, 4 AfterChildren, 8 EnterNode, 16 ExitNode. The flags are distinct powers of two,
         /// so a changed or duplicated flag would bind a method to the wrong stage.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 364, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 364, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDispatchClause(Db2DispatchClause node, TContext ctx)
         {
             // The upcast to SqlCompound makes overload resolution pick the general Compound
@@ -24,7 +24,7 @@ namespace Miberia.DB2.Sql.Ast
         /// The ExitNode stage for number 364 pairs with the EnterNode forwarder above. Both route
         /// to the Compound handlers, so enter and exit stay symmetric.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 364, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 364, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDispatchClause(Db2DispatchClause node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -35,7 +35,7 @@ namespace Miberia.DB2.Sql.Ast
         /// matching Compound stage, so an override here replaces the shared handling only for this
         /// node kind.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 365, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 365, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitExploitationRule(Db2ExploitationRule node, TContext ctx)
         {
             // The cast routes this node to the general Compound visit, so it is treated like any
@@ -43,25 +43,25 @@ namespace Miberia.DB2.Sql.Ast
             VisitCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 365, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 365, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExploitationRule(Db2ExploitationRule node, TContext ctx)
         {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 365, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 365, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExploitationRule(Db2ExploitationRule node, TContext ctx)
         {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 365, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 365, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExploitationRule(Db2ExploitationRule node, TContext ctx)
         {
             EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 365, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 365, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExploitationRule(Db2ExploitationRule node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -71,31 +71,31 @@ namespace Miberia.DB2.Sql.Ast
         /// Number 366, the AS-expression node, follows the same five-stage pattern as the others
         /// and forwards to the Compound handlers.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 366, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 366, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitExpressionAs(Db2ExpressionAs node, TContext ctx)
         {
             VisitCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 366, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 366, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExpressionAs(Db2ExpressionAs node, TContext ctx)
         {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 366, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 366, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExpressionAs(Db2ExpressionAs node, TContext ctx)
         {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 366, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 366, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExpressionAs(Db2ExpressionAs node, TContext ctx)
         {
             EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 366, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 366, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExpressionAs(Db2ExpressionAs node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -103,31 +103,31 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Number 367, external action, forwards every stage to the Compound handlers.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 367, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 367, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitExternalAction(Db2ExternalAction node, TContext ctx)
         {
             VisitCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 367, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 367, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExternalAction(Db2ExternalAction node, TContext ctx)
         {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 367, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 367, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExternalAction(Db2ExternalAction node, TContext ctx)
         {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 367, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 367, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExternalAction(Db2ExternalAction node, TContext ctx)
         {
             EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 367, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 367, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExternalAction(Db2ExternalAction node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -137,7 +137,7 @@ namespace Miberia.DB2.Sql.Ast
         /// without a cast, so the compiler picks whichever DataFilterOptions overload accepts this
         /// node's static type.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 368, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 368, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitIndexExploitation(Db2IndexExploitation node, TContext ctx)
         {
             // No explicit upcast is used here. If a DataFilterOptions overload taking this exact
@@ -145,25 +145,25 @@ namespace Miberia.DB2.Sql.Ast
             VisitDataFilterOptions(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 368, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 368, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIndexExploitation(Db2IndexExploitation node, TContext ctx)
         {
             BeforeChildrenDataFilterOptions(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 368, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 368, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndexExploitation(Db2IndexExploitation node, TContext ctx)
         {
             AfterChildrenDataFilterOptions(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 368, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 368, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndexExploitation(Db2IndexExploitation node, TContext ctx)
         {
             EnterNodeDataFilterOptions(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 368, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 368, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndexExploitation(Db2IndexExploitation node, TContext ctx)
         {
             ExitNodeDataFilterOptions(node, ctx);
@@ -172,31 +172,31 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Number 369, inherit isolation, forwards all five stages to the Compound handlers.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 369, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 369, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitInheritIsolation(Db2InheritIsolation node, TContext ctx)
         {
             VisitCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 369, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 369, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInheritIsolation(Db2InheritIsolation node, TContext ctx)
         {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 369, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 369, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInheritIsolation(Db2InheritIsolation node, TContext ctx)
         {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 369, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 369, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInheritIsolation(Db2InheritIsolation node, TContext ctx)
         {
             EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 369, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 369, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInheritIsolation(Db2InheritIsolation node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -205,31 +205,31 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Number 370, inherit special, forwards all five stages to the Compound handlers.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 370, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 370, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitInheritSpecial(Db2InheritSpecial node, TContext ctx)
         {
             VisitCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 370, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 370, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInheritSpecial(Db2InheritSpecial node, TContext ctx)
         {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 370, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 370, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInheritSpecial(Db2InheritSpecial node, TContext ctx)
         {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 370, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 370, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInheritSpecial(Db2InheritSpecial node, TContext ctx)
         {
             EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 370, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 370, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInheritSpecial(Db2InheritSpecial node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -238,7 +238,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Number 371 goes to the NullClauseRoutine handlers, not to Compound. The cast to
         /// SqlNullClauseRoutine pins the call to that general handler.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 371, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 371, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitNullCall(Db2NullCall node, TContext ctx)
         {
             // The upcast to SqlNullClauseRoutine fixes which overload runs. Without it, a more
@@ -246,25 +246,25 @@ namespace Miberia.DB2.Sql.Ast
             VisitNullClauseRoutine((SqlNullClauseRoutine)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 371, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 371, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNullCall(Db2NullCall node, TContext ctx)
         {
             BeforeChildrenNullClauseRoutine((SqlNullClauseRoutine)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 371, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 371, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNullCall(Db2NullCall node, TContext ctx)
         {
             AfterChildrenNullClauseRoutine((SqlNullClauseRoutine)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 371, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 371, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNullCall(Db2NullCall node, TContext ctx)
         {
             EnterNodeNullClauseRoutine((SqlNullClauseRoutine)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 371, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 371, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNullCall(Db2NullCall node, TContext ctx)
         {
             ExitNodeNullClauseRoutine((SqlNullClauseRoutine)node, ctx);
@@ -272,31 +272,31 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Number 372, parallel clause, forwards all five stages to the Compound handlers.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 372, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 372, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitParallelClause(Db2ParallelClause node, TContext ctx)
         {
             VisitCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 372, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 372, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParallelClause(Db2ParallelClause node, TContext ctx)
         {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 372, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 372, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParallelClause(Db2ParallelClause node, TContext ctx)
         {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 372, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 372, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeParallelClause(Db2ParallelClause node, TContext ctx)
         {
             EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 372, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 372, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeParallelClause(Db2ParallelClause node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -305,31 +305,31 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Number 373, parameter CCSID, forwards all five stages to the Compound handlers.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 373, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 373, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitParameterCcsid(Db2ParameterCcsid node, TContext ctx)
         {
             VisitCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 373, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 373, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParameterCcsid(Db2ParameterCcsid node, TContext ctx)
         {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 373, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 373, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParameterCcsid(Db2ParameterCcsid node, TContext ctx)
         {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 373, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 373, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeParameterCcsid(Db2ParameterCcsid node, TContext ctx)
         {
             EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 373, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 373, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeParameterCcsid(Db2ParameterCcsid node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -338,31 +338,31 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Number 374, predicate specification, forwards all five stages to the Compound handlers.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 374, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 374, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPredicateSpecification(Db2PredicateSpecification node, TContext ctx)
         {
             VisitCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 374, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 374, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPredicateSpecification(Db2PredicateSpecification node, TContext ctx)
         {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 374, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 374, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPredicateSpecification(Db2PredicateSpecification node, TContext ctx)
         {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 374, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 374, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePredicateSpecification(Db2PredicateSpecification node, TContext ctx)
         {
             EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 374, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 374, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePredicateSpecification(Db2PredicateSpecification node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -371,31 +371,31 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Number 375, secured clause, forwards all five stages to the Compound handlers.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 375, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 375, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSecuredClause(Db2SecuredClause node, TContext ctx)
         {
             VisitCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 375, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 375, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSecuredClause(Db2SecuredClause node, TContext ctx)
         {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 375, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 375, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSecuredClause(Db2SecuredClause node, TContext ctx)
         {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 375, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 375, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSecuredClause(Db2SecuredClause node, TContext ctx)
         {
             EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 375, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 375, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSecuredClause(Db2SecuredClause node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -404,7 +404,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Number 376 routes to the SelectBodyClause handlers. An isolation clause is therefore
         /// handled as a general select-body clause unless this method is overridden.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 376, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 376, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitIsolationClause(Db2IsolationClause node, TContext ctx)
         {
             // The upcast to SqlSelectBodyClause makes the general select-body handler run for this
@@ -412,25 +412,25 @@ namespace Miberia.DB2.Sql.Ast
             VisitSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 376, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 376, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIsolationClause(Db2IsolationClause node, TContext ctx)
         {
             BeforeChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 376, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 376, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIsolationClause(Db2IsolationClause node, TContext ctx)
         {
             AfterChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 376, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 376, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIsolationClause(Db2IsolationClause node, TContext ctx)
         {
             EnterNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 376, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 376, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIsolationClause(Db2IsolationClause node, TContext ctx)
         {
             ExitNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
@@ -440,31 +440,31 @@ namespace Miberia.DB2.Sql.Ast
         /// Number 377, optimize clause, forwards to the SelectBodyClause handlers through the same
         /// upcast as the isolation clause.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 377, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 377, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitOptimizeClause(Db2OptimizeClause node, TContext ctx)
         {
             VisitSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 377, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 377, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOptimizeClause(Db2OptimizeClause node, TContext ctx)
         {
             BeforeChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 377, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 377, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOptimizeClause(Db2OptimizeClause node, TContext ctx)
         {
             AfterChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 377, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 377, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOptimizeClause(Db2OptimizeClause node, TContext ctx)
         {
             EnterNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 377, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 377, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOptimizeClause(Db2OptimizeClause node, TContext ctx)
         {
             ExitNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
@@ -474,19 +474,19 @@ namespace Miberia.DB2.Sql.Ast
         /// Number 378, read-only clause, forwards its stages to the SelectBodyClause handlers
         /// through an upcast.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 378, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 378, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitReadOnlyClause(Db2ReadOnlyClause node, TContext ctx)
         {
             VisitSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 378, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 378, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenReadOnlyClause(Db2ReadOnlyClause node, TContext ctx)
         {
             BeforeChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 378, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 378, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenReadOnlyClause(Db2ReadOnlyClause node, TContext ctx)
         {
             AfterChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
@@ -496,7 +496,7 @@ namespace Miberia.DB2.Sql.Ast
         /// The EnterNode stage, flag 8, for number 378 forwards to the select-body EnterNode
         /// handler.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 378, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)1, 378, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeReadOnlyClause(Db2ReadOnlyClause node, TContext ctx)
         {
             EnterNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
