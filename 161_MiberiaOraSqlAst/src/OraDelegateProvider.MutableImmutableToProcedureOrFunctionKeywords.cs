@@ -14,7 +14,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// higher than the type before it. Request value 1 is used on every before-children hook
         /// here.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1268, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1268, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraMonitoringNoMonitoringKeyword'.
         /// </summary>
@@ -29,7 +29,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// Request value 4 is used on every after-children hook in this class.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1268, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1268, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraMonitoringNoMonitoringKeyword'.
         /// </summary>
@@ -44,7 +44,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// Request value 8 is used on every enter-node hook in this class.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1268, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1268, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraMonitoringNoMonitoringKeyword'.
         /// </summary>
@@ -62,7 +62,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// Request value 16 is used on every exit-node hook in this class. The request values 1, 2,
         /// 4, 8 and 16 are distinct powers of two, one per hook kind.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1268, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1268, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraMonitoringNoMonitoringKeyword'.
         /// </summary>
@@ -81,7 +81,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// OraMutableImmutableKeyword hooks together. Changing it on one hook alone would split
         /// them from their siblings.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1269, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1269, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraMutableImmutableKeyword'.
         /// </summary>
@@ -95,7 +95,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1269, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1269, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraMutableImmutableKeyword'.
         /// </summary>
@@ -106,7 +106,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1269, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1269, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraMutableImmutableKeyword'.
         /// </summary>
@@ -117,7 +117,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1269, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1269, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraMutableImmutableKeyword'.
         /// </summary>
@@ -131,7 +131,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1269, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1269, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraMutableImmutableKeyword'.
         /// </summary>
@@ -147,7 +147,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1270 is shared by all five hooks for OraNoBadDiscardLogfileKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1270, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1270, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraNoBadDiscardLogfileKeyword'.
         /// </summary>
@@ -160,7 +160,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1270, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1270, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraNoBadDiscardLogfileKeyword'.
         /// </summary>
@@ -171,7 +171,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1270, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1270, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraNoBadDiscardLogfileKeyword'.
         /// </summary>
@@ -182,7 +182,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1270, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1270, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraNoBadDiscardLogfileKeyword'.
         /// </summary>
@@ -195,7 +195,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1270, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1270, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraNoBadDiscardLogfileKeyword'.
         /// </summary>
@@ -211,7 +211,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1271 is shared by all five hooks for OraNonEditionableKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1271, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1271, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraNonEditionableKeyword'.
         /// </summary>
@@ -224,7 +224,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1271, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1271, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraNonEditionableKeyword'.
         /// </summary>
@@ -235,7 +235,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1271, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1271, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraNonEditionableKeyword'.
         /// </summary>
@@ -246,7 +246,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1271, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1271, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraNonEditionableKeyword'.
         /// </summary>
@@ -259,7 +259,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1271, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1271, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraNonEditionableKeyword'.
         /// </summary>
@@ -275,7 +275,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1272 is shared by all five hooks for OraNullifNoNullifDefaultifKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1272, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1272, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraNullifNoNullifDefaultifKeyword'.
         /// </summary>
@@ -288,7 +288,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1272, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1272, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraNullifNoNullifDefaultifKeyword'.
         /// </summary>
@@ -298,7 +298,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1272, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1272, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraNullifNoNullifDefaultifKeyword'.
         /// </summary>
@@ -308,7 +308,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1272, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1272, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraNullifNoNullifDefaultifKeyword'.
         /// </summary>
@@ -320,7 +320,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1272, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1272, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraNullifNoNullifDefaultifKeyword'.
         /// </summary>
@@ -335,7 +335,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1273 is shared by all five hooks for OraObjectNameKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1273, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1273, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraObjectNameKeyword'.
         /// </summary>
@@ -348,7 +348,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1273, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1273, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraObjectNameKeyword'.
         /// </summary>
@@ -358,7 +358,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1273, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1273, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraObjectNameKeyword'.
         /// </summary>
@@ -368,7 +368,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1273, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1273, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraObjectNameKeyword'.
         /// </summary>
@@ -380,7 +380,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1273, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1273, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraObjectNameKeyword'.
         /// </summary>
@@ -395,7 +395,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1274 is shared by all five hooks for OraOnlyOrWriteKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1274, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1274, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraOnlyOrWriteKeyword'.
         /// </summary>
@@ -407,7 +407,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1274, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1274, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraOnlyOrWriteKeyword'.
         /// </summary>
@@ -417,7 +417,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1274, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1274, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraOnlyOrWriteKeyword'.
         /// </summary>
@@ -427,7 +427,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1274, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1274, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraOnlyOrWriteKeyword'.
         /// </summary>
@@ -439,7 +439,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1274, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1274, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraOnlyOrWriteKeyword'.
         /// </summary>
@@ -455,7 +455,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// All five OraOperator hooks carry the same second attribute argument, 1275, and differ
         /// only in the VisitorRequest value. The method name tells which hook each value requests.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1275, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1275, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraOperator'.
         /// </summary>
@@ -470,7 +470,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1275, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1275, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraOperator'.
         /// </summary>
@@ -483,7 +483,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1275, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1275, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraOperator'.
         /// </summary>
@@ -495,7 +495,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1275, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1275, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraOperator'.
         /// </summary>
@@ -509,7 +509,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1275, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1275, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraOperator'.
         /// </summary>
@@ -528,7 +528,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// 1276 is shared by all five hooks for OraOrderClusterKeyword. The sequence continues
         /// after the operator's 1275, so operators and keywords are numbered in one series.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1276, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1276, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraOrderClusterKeyword'.
         /// </summary>
@@ -541,7 +541,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1276, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1276, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraOrderClusterKeyword'.
         /// </summary>
@@ -551,7 +551,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1276, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1276, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraOrderClusterKeyword'.
         /// </summary>
@@ -561,7 +561,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1276, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1276, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraOrderClusterKeyword'.
         /// </summary>
@@ -573,7 +573,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1276, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1276, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraOrderClusterKeyword'.
         /// </summary>
@@ -588,7 +588,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1277 is shared by all five hooks for OraOverridingOrFinalOrInstantiableKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1277, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1277, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraOverridingOrFinalOrInstantiableKeyword'.
         /// </summary>
@@ -600,7 +600,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1277, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1277, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraOverridingOrFinalOrInstantiableKeyword'.
         /// </summary>
@@ -610,7 +610,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1277, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1277, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraOverridingOrFinalOrInstantiableKeyword'.
         /// </summary>
@@ -620,7 +620,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1277, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1277, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraOverridingOrFinalOrInstantiableKeyword'.
         /// </summary>
@@ -632,7 +632,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1277, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1277, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraOverridingOrFinalOrInstantiableKeyword'.
         /// </summary>
@@ -647,7 +647,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1278 is shared by all five hooks for OraPartitionSubpartitionKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1278, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1278, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraPartitionSubpartitionKeyword'.
         /// </summary>
@@ -659,7 +659,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1278, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1278, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraPartitionSubpartitionKeyword'.
         /// </summary>
@@ -669,7 +669,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1278, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1278, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraPartitionSubpartitionKeyword'.
         /// </summary>
@@ -679,7 +679,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1278, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1278, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraPartitionSubpartitionKeyword'.
         /// </summary>
@@ -691,7 +691,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1278, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1278, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraPartitionSubpartitionKeyword'.
         /// </summary>
@@ -706,7 +706,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1279 is shared by all five hooks for OraPartialOrFullKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1279, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1279, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraPartialOrFullKeyword'.
         /// </summary>
@@ -718,7 +718,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1279, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1279, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraPartialOrFullKeyword'.
         /// </summary>
@@ -728,7 +728,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1279, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1279, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraPartialOrFullKeyword'.
         /// </summary>
@@ -738,7 +738,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1279, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1279, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraPartialOrFullKeyword'.
         /// </summary>
@@ -750,7 +750,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1279, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1279, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraPartialOrFullKeyword'.
         /// </summary>
@@ -765,7 +765,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1280 is shared by all five hooks for OraPhysicalAttributeTypeKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1280, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1280, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraPhysicalAttributeTypeKeyword'.
         /// </summary>
@@ -777,7 +777,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1280, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1280, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraPhysicalAttributeTypeKeyword'.
         /// </summary>
@@ -787,7 +787,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1280, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1280, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraPhysicalAttributeTypeKeyword'.
         /// </summary>
@@ -797,7 +797,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1280, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1280, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraPhysicalAttributeTypeKeyword'.
         /// </summary>
@@ -809,7 +809,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1280, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1280, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraPhysicalAttributeTypeKeyword'.
         /// </summary>
@@ -824,7 +824,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1281 is shared by all five hooks for OraPlFunctionDescriptionKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1281, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1281, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraPlFunctionDescriptionKeyword'.
         /// </summary>
@@ -836,7 +836,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1281, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1281, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraPlFunctionDescriptionKeyword'.
         /// </summary>
@@ -846,7 +846,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1281, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1281, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraPlFunctionDescriptionKeyword'.
         /// </summary>
@@ -856,7 +856,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1281, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1281, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraPlFunctionDescriptionKeyword'.
         /// </summary>
@@ -868,7 +868,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1281, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1281, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraPlFunctionDescriptionKeyword'.
         /// </summary>
@@ -883,7 +883,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1282 is shared by all five hooks for OraPrecheckOrNoPrecheckKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1282, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1282, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraPrecheckOrNoPrecheckKeyword'.
         /// </summary>
@@ -895,7 +895,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1282, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1282, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraPrecheckOrNoPrecheckKeyword'.
         /// </summary>
@@ -905,7 +905,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1282, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1282, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraPrecheckOrNoPrecheckKeyword'.
         /// </summary>
@@ -915,7 +915,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1282, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1282, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraPrecheckOrNoPrecheckKeyword'.
         /// </summary>
@@ -927,7 +927,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1282, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1282, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraPrecheckOrNoPrecheckKeyword'.
         /// </summary>
@@ -942,7 +942,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1283 is shared by all five hooks for OraPreservePurgeKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1283, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1283, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraPreservePurgeKeyword'.
         /// </summary>
@@ -954,7 +954,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1283, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1283, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraPreservePurgeKeyword'.
         /// </summary>
@@ -964,7 +964,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1283, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1283, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraPreservePurgeKeyword'.
         /// </summary>
@@ -974,7 +974,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1283, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1283, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraPreservePurgeKeyword'.
         /// </summary>
@@ -986,7 +986,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1283, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1283, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraPreservePurgeKeyword'.
         /// </summary>
@@ -1001,7 +1001,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// 1284 is shared by all five hooks for OraPrivilegeKeyword.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1284, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1284, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraPrivilegeKeyword'.
         /// </summary>
@@ -1013,7 +1013,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1284, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1284, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraPrivilegeKeyword'.
         /// </summary>
@@ -1023,7 +1023,7 @@ namespace Miberia.Ora.Sql.Ast {
         }         
 
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1284, (Zenletia.Common.Visitor.VisitorRequest)4)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1284, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]     
         /// <summary>
         /// Does something after doing the children of of node 'OraPrivilegeKeyword'.
         /// </summary>
@@ -1033,7 +1033,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1284, (Zenletia.Common.Visitor.VisitorRequest)8)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1284, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]     
         /// <summary>
         /// Visitor to enter node for 'OraPrivilegeKeyword'.
         /// </summary>
@@ -1045,7 +1045,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1284, (Zenletia.Common.Visitor.VisitorRequest)16)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1284, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]     
         /// <summary>
         /// Visitor to exit node 'OraPrivilegeKeyword'.
         /// </summary>
@@ -1061,7 +1061,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// 1285 is shared by all hooks for OraProcedureOrFunctionKeyword. Only the visit and
         /// before-children hooks for it appear in this part of the class.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1285, (Zenletia.Common.Visitor.VisitorRequest)2)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1285, Zenletia.Common.Visitor.VisitorRequest.Visit)]     
         /// <summary>
         /// Visitor to Node 'OraProcedureOrFunctionKeyword'.
         /// </summary>
@@ -1073,7 +1073,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1285, (Zenletia.Common.Visitor.VisitorRequest)1)]     
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1285, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]     
         /// <summary>
         /// Does something before doing the children of the node 'OraProcedureOrFunctionKeyword'.
         /// </summary>
