@@ -212,7 +212,7 @@ public partial class PgParser
 {
     /// <summary>
     /// The alias of an UPDATE target: [AS] name, where the name may not be one of the <paramref name="forbidden"/>
-    /// token kinds (e.g. SET, which starts the SET clause after the target). Added: PgParser.DeleteReturningAndUpdateStatement.cs and .18.cs
+    /// token kinds (e.g. SET, which starts the SET clause after the target). Added: PgParser.DeleteReturningAndUpdateStatement.cs and PgParser.SelectBodyOptionsAndInto.cs
     /// call this form, which the first commit does not hold; the name test follows Name(s, forbidden).
     /// </summary>
     protected virtual SqlAsCorrelationName AsCorrelationName(in Fragment<Token> s, HashSet<int> forbidden)
