@@ -48,7 +48,7 @@ namespace Miberia.SnowFlake.Sql.Ast
    // An object construct is visited as an ordinary expression. The upcast only widens the
    // argument, because the handler name differs from this method's name. Each of the five hooks
    // for a node kind shares the same request number in its DelegateRequest attribute.
-   this.VisitExpr(node, ctx);
+   this.VisitExpr((SqlExpr)node, ctx);
   }
 
   /// <summary>

@@ -237,7 +237,7 @@ namespace Miberia.Python.AST
             {
                 // This uses a reference comparison through object, so no user-defined equality
                 // operator is involved.
-                if (origin != null)
+                if ((object)origin != null)
                     yieldExpr.Value = origin.YieldExpr;
             }
 

@@ -247,7 +247,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// The explicit upcast fixes the call to the SqlCompound overload of VisitCompound.
 			// Without it, any more specific VisitCompound overload that accepts this node type
 			// would be chosen instead.
-			VisitCompound(node, ctx);
+			VisitCompound(node as SqlCompound, ctx);
         }
 
 		[DelegateRequest(1, 33, VisitorRequest.BeforeChildren)]
@@ -255,25 +255,25 @@ namespace Miberia.T12Data.Sql.Ast
         {
 			// The upcast pins overload resolution to the SqlCompound handler, as in
 			// VisitCastArgument.
-			BeforeChildrenCompound(node, ctx);
+			BeforeChildrenCompound(node as SqlCompound, ctx);
         }
 
 		[DelegateRequest(1, 33, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCastArgument(TdCastArgument node, TContext ctx)
         {
-			AfterChildrenCompound(node, ctx);
+			AfterChildrenCompound(node as SqlCompound, ctx);
         }
 
 		[DelegateRequest(1, 33, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCastArgument(TdCastArgument node, TContext ctx)
         {
-			EnterNodeCompound(node, ctx);
+			EnterNodeCompound(node as SqlCompound, ctx);
         }
 
 		[DelegateRequest(1, 33, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCastArgument(TdCastArgument node, TContext ctx)
         {
-			ExitNodeCompound(node, ctx);
+			ExitNodeCompound(node as SqlCompound, ctx);
         }
 
 		[DelegateRequest(1, 34, VisitorRequest.Visit)]

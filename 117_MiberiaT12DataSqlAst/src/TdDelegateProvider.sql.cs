@@ -14,15 +14,15 @@ protected virtual void AfterChildrenDefaultOptionDatabase(global::Miberia.T12Dat
 // The upcast always succeeds, because TdDefaultOptionDatabase is accepted where SqlDefaultOption
 // is expected. It sends the node to the standard option hook, so shared handling for default
 // options lives in one place.
-AfterChildrenDefaultOption(node, ctx);
+AfterChildrenDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
 [ DelegateRequest(1, 126, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeDefaultOptionDatabase(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionDatabase node, TContext ctx) {
-EnterNodeDefaultOption(node, ctx);
+EnterNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
 [ DelegateRequest(1, 126, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeDefaultOptionDatabase(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionDatabase node, TContext ctx) {
-ExitNodeDefaultOption(node, ctx);
+ExitNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
 /// <summary>
 /// The five TdDefaultOption* node types all fall back to the same SqlDefaultOption hooks. An

@@ -366,9 +366,9 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Reference comparisons via object, so overloaded equality operators on the keyword
             // types are bypassed.
-            string paramName =
-                restricted == null? "Restricted" :
-                session == null? "Session" : 
+            string paramName = 
+                (object)restricted == null? "Restricted" : 
+                (object)session == null? "Session" : 
                 null;
 
             if (paramName != null)

@@ -336,7 +336,7 @@ namespace Miberia.Ora.Sql.Ast {
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]public OraModifiedExternalAccessParameters Copy(OraBadDiscardLogfileKeyword keyword=null, SqlLiteralExpr fileName=null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource=null)
     {
-        var result = OraEmit.Instance.CreateModifiedExternalAccessParameters(Access, Parameters, (keyword == null) ? this.Keyword : keyword, (fileName == null) ? this.FileName : fileName);
+        var result = (OraModifiedExternalAccessParameters)OraEmit.Instance.CreateModifiedExternalAccessParameters(Access, Parameters,((object)keyword == (object)null) ?this.Keyword: keyword, ((object)fileName == (object)null) ?this.FileName: fileName);
         // The result is recorded against this node, which lets trackerTokenSource relate copies to
         // their source.
         base.TrackCopy(result, trackerTokenSource);

@@ -260,7 +260,7 @@ ctx.Write(node.ForDataShares);
                 {
                     // Assumes the stored OnOffKeyword is a SqlKeyword; any other type throws
                     // InvalidCastException here.
-                    this.onOffKeyword = (Miberia.AnsiSql.AST.OnOffKeyword)origin.OnOffKeyword.Kind;
+                    this.onOffKeyword = (Miberia.AnsiSql.AST.OnOffKeyword)((SqlKeyword) origin.OnOffKeyword).Kind;
 this.forDataShares.Value = origin.ForDataShares;
                 }
             }

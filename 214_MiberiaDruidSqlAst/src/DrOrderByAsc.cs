@@ -25,7 +25,7 @@ namespace Miberia.Druid.Sql.Ast
         {
             string _missingMember = null;
             // The reference comparison bypasses any == operator that SqlExpr may define.
-            if (dimension == null) _missingMember = "Dimension";
+            if ((object)dimension == null) _missingMember = "Dimension";
             if (_missingMember != null)
             {
                 throw new ArgumentNullException(_missingMember, "DrOrderByAsc must not contain null members.");

@@ -223,7 +223,7 @@ namespace Snowflake.SnowConvert.SsisExpr.AST
             /// </summary>
             protected override SsisExprTypeCastLengthCodePrecSection CreateObject(SerializerContext ctx)
             {
-                return new SsisExprTypeCastLengthCodePrecSection((SsisExprPunctuator)ctx.Read(), (SsisExprIdent)ctx.Read(), (SsisExprPunctuator)ctx.Read(), (SsisExprLiteralValue)ctx.Read(), (SsisExprPunctuator)ctx.Read(), (SsisExprLiteralValue)ctx.Read(), (SsisExprPunctuator)ctx.Read(), 0);
+                return new SsisExprTypeCastLengthCodePrecSection((SsisExprPunctuator)(object)ctx.Read(), (SsisExprIdent)(object)ctx.Read(), (SsisExprPunctuator)(object)ctx.Read(), (SsisExprLiteralValue)(object)ctx.Read(), (SsisExprPunctuator)(object)ctx.Read(), (SsisExprLiteralValue)(object)ctx.Read(), (SsisExprPunctuator)(object)ctx.Read(), 0);
             }
            
         }

@@ -541,31 +541,31 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             // The upcast fixes the target to the SqlCompound hook regardless of which other
             // Compound overloads exist.
-            VisitCompound(node, ctx);
+            VisitCompound((SqlCompound)node, ctx);
         }
 
         [DelegateRequest(1, 33, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
-            BeforeChildrenCompound(node, ctx);
+            BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
         [DelegateRequest(1, 33, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
-            AfterChildrenCompound(node, ctx);
+            AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
         [DelegateRequest(1, 33, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
-            EnterNodeCompound(node, ctx);
+            EnterNodeCompound((SqlCompound)node, ctx);
         }
 
         [DelegateRequest(1, 33, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
-            ExitNodeCompound(node, ctx);
+            ExitNodeCompound((SqlCompound)node, ctx);
         }
 
         /// <summary>

@@ -430,7 +430,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
             // prepared with PrepareAtomValueMatcher and the option flag false. ContinueHandler is
             // a subtree, so it is prepared with PrepareTypeMatcher and the flag true. Keep each
             // flag paired with the kind of inner matcher it wraps.
-            return Factory.CreateDb2LateralTableFactorMatcher(PrepareOptionTypeMatcher<global::Zenletia.Common.AST.Atom>(false, x39.Lateral.HasValue ? PrepareAtomValueMatcher(x39.Lateral.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ContinueHandler>(true, x39.ContinueHandler.HasValue ? PrepareTypeMatcher(x39.ContinueHandler.Value, ctxt) : default), PrepareTypeMatcher(x39.DerivedTable, ctxt), PrepareCompoundSequenceTypeMatcher(x39.Options, ctxt));
+            return Factory.CreateDb2LateralTableFactorMatcher(PrepareOptionTypeMatcher<global::Zenletia.Common.AST.Atom>(false, x39.Lateral.HasValue ? PrepareAtomValueMatcher(x39.Lateral.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ContinueHandler>(true, x39.ContinueHandler.HasValue ? PrepareTypeMatcher(x39.ContinueHandler.Value, ctxt) : default), PrepareTypeMatcher(((SqlDerivedTableFactor)x39).DerivedTable, ctxt), PrepareCompoundSequenceTypeMatcher(((SqlTableFactor)x39).Options, ctxt));
         }
 
         /// <summary>

@@ -169,7 +169,7 @@ namespace Miberia.T12Data.Sql
         // The base-class copy path has no way to pass the dialect members, so it passes null for
         // attributes and trace. That keeps this node's current values and stops an upcast copy
         // from dropping them.
-        return this.Copy(new Option<TdCreateTableAttributes>?(), new bool?(), orReplace1, tableScope1, ifNotExists1, trackerTokenSource1);
+        return (Miberia.AnsiSql.AST.SqlCreateTableStart) this.Copy(new Option<TdCreateTableAttributes>?(), new bool?(), orReplace1, tableScope1, ifNotExists1, trackerTokenSource1);
       }
 [ExcludeFromCodeCoverage]
       protected override Miberia.AnsiSql.AST.SqlCreateTableStartBase CopyCreateTableStartBase(Option<Miberia.AnsiSql.AST.SqlOrReplace>? orReplace, Option<Miberia.AnsiSql.AST.SqlTableScope>? tableScope, Option<Miberia.AnsiSql.AST.SqlIfNotExists>? ifNotExists, ICopyTrackerTokenSource trackerTokenSource)
@@ -178,7 +178,7 @@ namespace Miberia.T12Data.Sql
         Option<Miberia.AnsiSql.AST.SqlTableScope>? tableScope1 = tableScope;
         Option<Miberia.AnsiSql.AST.SqlIfNotExists>? ifNotExists1 = ifNotExists;
         ICopyTrackerTokenSource trackerTokenSource1 = trackerTokenSource;
-        return this.Copy(new Option<TdCreateTableAttributes>?(), new bool?(), orReplace1, tableScope1, ifNotExists1, trackerTokenSource1);
+        return (Miberia.AnsiSql.AST.SqlCreateTableStartBase) this.Copy(new Option<TdCreateTableAttributes>?(), new bool?(), orReplace1, tableScope1, ifNotExists1, trackerTokenSource1);
       }
 [ExcludeFromCodeCoverage]
       public TdCreateTableStart Copy(Option<TdCreateTableAttributes>? attributes = null, bool? trace = null, Option<Miberia.AnsiSql.AST.SqlOrReplace>? orReplace = null, Option<Miberia.AnsiSql.AST.SqlTableScope>? tableScope = null, Option<Miberia.AnsiSql.AST.SqlIfNotExists>? ifNotExists = null, ICopyTrackerTokenSource trackerTokenSource = null)
