@@ -16,11 +16,12 @@ namespace Miberia.Ora.Script.Ast
     private const long uniqueKey = 639276724018065548L;
 
     /// <summary>
-    /// The root argument is not stored by this constructor; only the metadata reaches the base.
+    /// The metadata reaches the base; the root argument becomes the source's root.
     /// </summary>
     internal OrasSource(in AstSourceMetadata md,
       Compound root) : base(in md)
     {
+      this.Root = root;
     }
 
     internal OrasSource(OrasSourceInstance builder)

@@ -293,21 +293,20 @@ namespace Miberia.T12Data.Script.Parser
                     MλAppliesLength = applies == null ? 0 : applies.Count;
                 }
 
-                // The node is built only when at least one part and at least one apply matched.
-                // Any other outcome goes through the fallbacks below, and after the last fallback
-                // null is returned.
+                // The node is built once at least one part matched; the applies are optional.
+                // Zero parts goes through the fallbacks below, and after the last fallback null
+                // is returned.
                 if ((MλState & 1U) != 0U)
                 {
                     Zenletia.Matchine.Runtime.MatcherOps.SetLength(applies, MλAppliesLength);
-                    goto LABEL5;
                 }
+                goto LABEL5;
             }
 
         LABEL2:;
-            // Reached when the mod-or-hold-free clause fails or the parts and applies do not
-            // match. The first time through, the input is rewound and matching resumes at the
-            // parts with that clause dropped. The second time, control falls through to the
-            // in-file fallback.
+            // Reached when the mod-or-hold-free clause fails or no part matches. The first time
+            // through, the input is rewound and matching resumes at the parts with that clause
+            // dropped. The second time, control falls through to the in-file fallback.
             if ((MλState & 4U) == 0U)
             {
                 MλState |= 4U;

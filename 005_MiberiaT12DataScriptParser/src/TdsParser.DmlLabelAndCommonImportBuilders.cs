@@ -152,18 +152,16 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 
 	protected TdsTPumpDmlLabelSerializeOn CreateTPDmlLabelSerializeOn(Token so, Token lp, IList<Token> fields, IList<Token> commas, Token rp)
 	{
-		// Assumes fields and commas are both non-null, unlike ToCommaSeq, which treats a null list
-		// as empty through Count; a null list here throws before any node is built.
-		Sequence<TdsIdent, TdsComma> seq = fields.ToSeq(0, fields.Count, commas, 0, commas.Count, ToIdent, ToComma);
-		return new TdsTPumpDmlLabelSerializeOn(ToKeyword(so, Keyword.Serialize), ToPunctuator(lp), seq, ToPunctuator(rp));
+		// Assumes fields is non-null; commas is null when a single field is given, and Count reads
+		// it as empty, as ToCommaSeq does.
+		Sequence<TdsIdent, TdsComma> seq = fields.ToSeq(0, fields.Count, commas, 0, Count(commas), ToIdent, ToComma);
+		return new TdsTPumpDmlLabelSerializeOn(ToKeyword(so, Keyword.SerializeOn), ToPunctuator(lp), seq, ToPunctuator(rp));
 	}
 
 	protected TdsTPumpDmlLabelUse CreateTPDmlLabelUse(Token us, Token lp, IList<Token> fields, IList<Token> commas, Token rp)
 	{
-		Sequence<TdsIdent, TdsComma> seq = fields.ToSeq(0, fields.Count, commas, 0, commas.Count, ToIdent, ToComma);
-		// This clause takes Keyword._SERIALIZE for its first token, the same keyword the SERIALIZE
-		// ON clause uses.
-		return new TdsTPumpDmlLabelUse(ToKeyword(us, Keyword.Serialize), ToPunctuator(lp), seq, ToPunctuator(rp));
+		Sequence<TdsIdent, TdsComma> seq = fields.ToSeq(0, fields.Count, commas, 0, Count(commas), ToIdent, ToComma);
+		return new TdsTPumpDmlLabelUse(ToKeyword(us, Keyword.Use), ToPunctuator(lp), seq, ToPunctuator(rp));
 	}
 
 	protected TdsTPumpDmlLabelPartition CreateTPDmlLabelPartition(Token tp, TdsSingleAccess pname)
