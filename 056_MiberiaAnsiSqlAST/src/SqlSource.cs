@@ -11,9 +11,9 @@ namespace Miberia.AnsiSql.AST {
 /// </summary>
 public class SqlSource : AstSource {
 	/// <summary>
-	/// The root argument is not passed to the base here.
+	/// The root argument becomes the source's root.
 	/// </summary>
-	internal SqlSource(in AstSourceMetadata md, Compound root) : base(in md) { }
+	internal SqlSource(in AstSourceMetadata md, Compound root) : base(in md) { Root = root; }
 
 	internal SqlSource(SqlSourceInstance builder) : base(builder) { }
 

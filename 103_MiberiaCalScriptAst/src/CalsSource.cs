@@ -27,7 +27,7 @@ namespace Miberia.Cal.Script.Ast
 		/// <param name="root"> the script content </param>
 		internal CalsSource(in AstSourceMetadata md, Compound root)
 			: base(in md)
-		{ }
+		{ Root = root; }
 
 		/// <summary>
 		/// Creates a new source collection from the script content code.

@@ -25,9 +25,9 @@ namespace Miberia.T12Data.Script.Ast
         private const long uniqueKey = 639276723739527385;
         
         /// <summary>
-        /// The root argument is not used by this constructor.
+        /// The root argument becomes the source's root.
         /// </summary>
-        internal TdsSource(in AstSourceMetadata md, Compound root) : base(in md) { }
+        internal TdsSource(in AstSourceMetadata md, Compound root) : base(in md) { Root = root; }
 
         public Compound ScriptContent { get { return Root; } }
         

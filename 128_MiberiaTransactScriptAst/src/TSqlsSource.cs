@@ -16,10 +16,11 @@ namespace Miberia.Transact.Script.Ast
 		const long uniqueKey = 639276723910460381;
 
 		/// <summary>
-		/// The root argument is not used here; only the metadata goes to the base.
+		/// The metadata goes to the base; the root argument becomes the source's root.
 		/// </summary>
 		protected internal TSqlsSource(in AstSourceMetadata md, Compound root) : base(md)
 		{
+			Root = root;
 		}
 
 		protected internal TSqlsSource(TSqlsSourceInstance builder) : base(builder)

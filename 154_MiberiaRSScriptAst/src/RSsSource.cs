@@ -31,7 +31,7 @@ namespace Miberia.RS.Script.Ast
 		/// <param name="root"> the script content </param>
 		internal RSsSource(in AstSourceMetadata md, Compound root)
 			: base(in md)
-		{ }
+		{ Root = root; }
 
 		/// <summary>
 		/// Creates a new source collection from the script content code.

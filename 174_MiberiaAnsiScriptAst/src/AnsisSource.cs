@@ -30,7 +30,7 @@ namespace Miberia.Ansi.Script.Ast
 		/// <param name="root"> the script content </param>
 		internal AnsisSource(in AstSourceMetadata md, Compound root)
 			: base(in md)
-		{ }
+		{ Root = root; }
 
 		/// <summary>
 		/// Creates a new source collection from the script content code.

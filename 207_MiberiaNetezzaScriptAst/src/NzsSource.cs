@@ -15,6 +15,7 @@ public class NzsSource : AstSource
 
     internal NzsSource(in AstSourceMetadata md, Compound root) : base(in md)
     {
+        Root = root;
     }
 
     internal NzsSource(NzsSourceInstance builder) : base(builder)

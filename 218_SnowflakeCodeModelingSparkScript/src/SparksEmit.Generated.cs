@@ -266,10 +266,11 @@ namespace Snowflake.CodeModeling.Spark.Script.AST {
 
     #region Constructors
     /// <summary>
-    /// The root argument is not passed to the base here; the base gets only the metadata.
+    /// The base gets the metadata; the root argument becomes the source's root.
     /// </summary>
     internal SparksSource(in Zenletia.Common.AST.AstSourceMetadata md, Zenletia.Common.AST.Compound root): base(in md)
     {
+      Root = root;
     }
 
     internal SparksSource(SparksSourceInstance builder) : base(builder as Zenletia.Common.AST.AstSourceBuilder)

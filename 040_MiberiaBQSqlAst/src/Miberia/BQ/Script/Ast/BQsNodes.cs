@@ -190,6 +190,7 @@ namespace Miberia.BQ.Script.Ast
 
         public BQsSource(in AstSourceMetadata md, Compound root) : base(in md)
         {
+            Root = root;
         }
 
         internal BQsSource(BQsSourceInstance builder) : base(builder)

@@ -190,6 +190,7 @@ namespace Miberia.GP.Script.Ast
 
         public GPsSource(in AstSourceMetadata md, Compound root) : base(in md)
         {
+            Root = root;
         }
 
         internal GPsSource(GPsSourceInstance builder) : base(builder)

@@ -166,6 +166,7 @@ namespace Miberia.Vt.Script.Ast
 
         public VtsSource(in AstSourceMetadata md, Compound root) : base(in md)
         {
+            Root = root;
         }
 
         internal VtsSource(VtsSourceInstance builder) : base(builder)

@@ -195,6 +195,7 @@ namespace Miberia.DB2.Script.Ast
 
         public Db2sSource(in AstSourceMetadata md, Compound root) : base(in md)
         {
+            Root = root;
         }
 
         internal Db2sSource(Db2sSourceInstance builder) : base(builder)
