@@ -309,14 +309,11 @@ namespace Snowflake.SnowConvert.Python.Parser
         private static Zenletia.Common.Tools.Parser.RecoverySetup BracedSliceRecovery;
 
         /// <summary>
-        /// The static fields are assigned in this order. Each recovery setup reads the nesting and
-        /// follow fields as they stand at the moment it is constructed.
+        /// Each recovery setup reads the nesting and follow fields as they stand at the moment it is
+        /// constructed, so it is assigned after the fields it reads.
         /// </summary>
         static PythonParser()
         {
-            // ProgramRecovery is created with no start set and no follow set, only a nesting
-            // field.
-            ProgramRecovery = new(0, "PROGRAM", default, default, StandardNesting);
             // If the configuration holds no MaxRecursionDepth value for this parser, the depth is
             // 15.
             MaxRecursionDepth = Config.GetValue<PythonParser>("MaxRecursionDepth", 15);
@@ -341,6 +338,9 @@ namespace Snowflake.SnowConvert.Python.Parser
                     Tokens._RBRACKET
                 }
             };
+            // ProgramRecovery is created with no start set and no follow set, only a nesting
+            // field.
+            ProgramRecovery = new(0, "PROGRAM", default, default, StandardNesting);
             // The closing bracket is the only follow token for braced-slice recovery.
             BracketFollow = new FollowSet.Builder
             {

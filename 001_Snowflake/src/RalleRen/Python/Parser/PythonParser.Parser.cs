@@ -111,7 +111,7 @@ namespace Snowflake.SnowConvert.Python.Parser
    var l4 = e3;
    int l5 = 0;
    if (!s . MλAlloc (ref c))
-    goto l1;
+    goto l5;
    l1 = c . c . RootIndex;
    if (!c . c . MoveNext ())
     goto l3;
@@ -217,9 +217,6 @@ namespace Snowflake.SnowConvert.Python.Parser
      goto l4;
     }
    }
-   // This label is also the target when MλAlloc fails at the start. On that path bit 0 is clear,
-   // so the flow reaches Restore and CreateTryExcepts with no cursor work done. Keep this ordering
-   // in mind before moving the label.
    l1:
    if ((l0 & 1u) == 0)
    {
@@ -273,7 +270,7 @@ namespace Snowflake.SnowConvert.Python.Parser
    var l4 = e3;
    int l5 = 0;
    if (!s . MλAlloc (ref c))
-    goto l1;
+    goto l5;
    l1 = c . c . RootIndex;
    if (!c . c . MoveNext ())
     goto l3;
@@ -372,7 +369,6 @@ namespace Snowflake.SnowConvert.Python.Parser
      goto l4;
     }
    }
-   // As in TryExcepts, a failed MλAlloc also reaches this label with bit 0 clear.
    l1:
    if ((l0 & 1u) == 0)
    {

@@ -384,10 +384,9 @@ namespace Snowflake.SnowConvert.Python.Parser
                 if ((!allocated || reachedTail) && MatchOptionalCommaAndRBrace(ref c, allocated, ref trailingComma, out rbrace))
                 {
                     c.c.SyncParent ();
-                    // In this alternative the trailing comma takes the separator-comma argument
-                    // slot and the double-star slots are null. Builders of the node depend on this
-                    // position.
-                    return CreateMappingPattern (lbrace, items, trailingComma, null, null, rbrace);
+                    // Here the separator comma and the double-star pattern are null, and the
+                    // optional comma takes the trailing-comma slot.
+                    return CreateMappingPattern (lbrace, items, null, null, trailingComma, rbrace);
                 }
                 c.c.Reset(r);
             }

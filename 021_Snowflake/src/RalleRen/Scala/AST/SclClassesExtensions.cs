@@ -19,9 +19,9 @@ public class SclSimpleTypeTypes : SclSimpleType
 
     public override string GetName()
     {
-        // Splits the Types name on commas only to count elements, then rejoins it unchanged. For
-        // example, "A,B,C" gives 3 parts and "Tuple3[A,B,C]".
-        var names = Types.GetName().Split(',');
+        // Takes one name per element type, so the commas inside a generic element are not counted.
+        // For example, "A,B,C" gives 3 parts and "Tuple3[A,B,C]".
+        var names = Types.Types.Select(t => t.GetName()).ToArray();
         return $"Tuple{names.Length}" + $"[{string.Join(",", names)}]";
     }
 

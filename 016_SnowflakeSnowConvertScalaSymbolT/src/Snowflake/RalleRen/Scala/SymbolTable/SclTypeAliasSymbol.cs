@@ -39,6 +39,7 @@ public class SclTypeAliasSymbol : SclTypeSymbol, ISclTypeAliasSymbol
             node.Origin = (Origin)ctx.Reader.ReadByte();
             node.ScopeKind = (SclScopeKind)ctx.Reader.ReadByte();
             node.AccessModifier = (AccessModifier) ctx.Reader.ReadByte();
+            node.TypeFullName = (string?)ctx.Read();
             node.typeRef = (SclSymbolRef?)ctx.Read();
         }
 
@@ -52,6 +53,7 @@ public class SclTypeAliasSymbol : SclTypeSymbol, ISclTypeAliasSymbol
             ctx.Writer.Write((byte)node.Origin);
             ctx.Writer.Write((byte)node.ScopeKind);
             ctx.Writer.Write((byte)node.AccessModifier);
+            ctx.Write(node.TypeFullName);
             ctx.Write(node.typeRef);
         }
     }
