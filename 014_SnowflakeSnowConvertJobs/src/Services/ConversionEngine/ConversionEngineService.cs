@@ -156,7 +156,7 @@ public class ConversionEngineService : IConversionEngineService
             // Runs after the allowed-path check so a failure there returns first and the main
             // paths are never validated.
             var status = _controller.FileSystemValidator.ValidatePathsOnSubmit(inputPath, outputPath);
-            if (status != FileSystemValidationStatus.OK && warnings.Ok)
+            if (status != FileSystemValidationStatus.OK)
             {
                 // A missing-input-files status is accepted here because the listed allowed paths
                 // may hold no SQL sources.

@@ -146,6 +146,16 @@ public class SnowflakeConnectionsProvider
     }
 
     /// <summary>
+    /// Deletes a connection from the active credentials file.
+    /// </summary>
+    public Result DeleteConnection(string connectionId)
+    {
+        return _connectionsManager.Exists()
+            ? _connectionsManager.DeleteConnection(DbType.Snowflake, connectionId)
+            : _configManager.DeleteConnection(DbType.Snowflake, connectionId);
+    }
+
+    /// <summary>
     /// Gets the default connection name from config.toml.
     /// </summary>
     public Result<string?> GetDefaultConnectionName()

@@ -533,9 +533,12 @@ public class TomlCredentialsManager(
             return Task.FromResult(Result.Failure("CNX0001"));
         }
 
-        // Every DbType, including Snowflake, is deleted through the source provider. In-memory
-        // entries are left in place, so a temporary entry with this id still loads afterwards.
-        var result = _sourceProvider.DeleteConnection(dbType, connectionId);
+        // Snowflake is deleted from its own credentials file, every other DbType through the
+        // source provider. In-memory entries are left in place, so a temporary entry with this id
+        // still loads afterwards.
+        var result = dbType == DbType.Snowflake
+            ? _snowflakeSource.DeleteConnection(connectionId)
+            : _sourceProvider.DeleteConnection(dbType, connectionId);
 
         return Task.FromResult(result);
     }

@@ -26,6 +26,8 @@ public class MetadataExtractionOptions : BaseExtractionOptions
         {
             CredentialsId = codeOptions.CredentialsId,
             DatabaseType = codeOptions.DatabaseType,
+            TimeoutMs = codeOptions.TimeoutMs,
+            RetryAttempts = codeOptions.RetryAttempts,
             DatabaseFilters = codeOptions.DatabaseFilters,
             SchemaFilters = codeOptions.SchemaFilters,
             ObjectTypes = codeOptions.ObjectTypes,
