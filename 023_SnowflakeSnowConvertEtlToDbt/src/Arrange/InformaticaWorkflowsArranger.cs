@@ -66,9 +66,10 @@ public sealed class InformaticaWorkflowsArranger
             parameterRewriter.Rewrite(splitResult.WrittenFiles, parameterBinding.Values);
         }
 
-        // Each unresolved split file is reported as a skip, with its reason
+        // Each unresolved or deliberately skipped split file is reported as a skip, with its reason
         // translated onto the legacy reasons.
         List<InfPcArrangeSkip> legacySkipped = splitResult.UnresolvedFiles
+            .Concat(splitResult.SkippedFiles)
             .Select(u => new InfPcArrangeSkip(
                 u.SourceFile,
                 ToLegacyReason(u.Reason),

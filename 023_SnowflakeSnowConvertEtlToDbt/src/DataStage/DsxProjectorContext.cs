@@ -38,6 +38,7 @@ public class DsxProjectorContext : BaseProjectionContext, IDagProjectionContext
         : base(ewiService, etlAssessmentBuilderForPipelineContainer)
     {
         Source = source;
+        InputFileName = System.IO.Path.ChangeExtension(source.GetItemName(), null);
         Job = job;
         ProjectId = projectId;
         CharacterSet = characterSet;

@@ -95,7 +95,9 @@ public sealed class IdentityReprojectCteRemover
         // Recomputed per attempt because earlier drops shrink the set of valid upstream names.
         var cteNames = CollectCteNames(allCtes);
 
-        if (!TryGetIdentityUpstream(candidate.CommonTableExpression.Query, candidateName, cteNames, out var upstreamName, out var isStarBody))
+        // A column list of its own renames the body's columns, so such a CTE is never an identity.
+        if (candidate.CommonTableExpression.WithColumnNameList.HasValue
+            || !TryGetIdentityUpstream(candidate.CommonTableExpression.Query, candidateName, cteNames, out var upstreamName, out var isStarBody))
         {
             return false;
         }
