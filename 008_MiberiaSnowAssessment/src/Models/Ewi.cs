@@ -142,6 +142,7 @@ public class Ewi : INotificationItem
             })?.ToImmutableList();
             ewi.CodeUnitKey = (long?)ctx.Read();
             ewi.NodeType = (string)ctx.Read();
+            ewi.Code = (string)ctx.Read();
             ewi.FileId = (string)ctx.Read();
             ewi.EwiDescriptionArguments = ctx.ReadCollection(n => new List<object>(), (int i, List<object> set, SerializerContext ctx2) => {
                 set.Add(ctx2.Reader.ReadString());
@@ -161,6 +162,7 @@ public class Ewi : INotificationItem
             ctx.Write(ewi.TopLevelObjectKeys, (item, ctx2) => ctx2.Writer.Write(item));
             ctx.Write(ewi.CodeUnitKey);
             ctx.Write(ewi.NodeType);
+            ctx.Write(ewi.Code);
             ctx.Write(ewi.FileId);
             ctx.Write(ewi.EwiDescriptionArguments, (item, ctx2) => ctx2.Writer.Write(item.ToString() ?? string.Empty));
             ctx.Write(ewi.OriginalNode);

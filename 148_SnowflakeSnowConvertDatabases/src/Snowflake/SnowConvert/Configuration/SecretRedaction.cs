@@ -159,7 +159,7 @@ public static partial class SecretRedaction
             LookerCredentialReference = RedactMap(settings.LookerCredentialReference),
             LookerSshSettings = RedactMap(settings.LookerSshSettings),
             UseSsl = settings.UseSsl,
-            PrivateKey = settings.PrivateKey,
+            PrivateKey = RedactSecrets(settings.PrivateKey),
             PrivateKeyPath = RedactSecrets(settings.PrivateKeyPath),
             PrivateKeyPwd = RedactSecrets(settings.PrivateKeyPwd),
             SslMode = settings.SslMode,
