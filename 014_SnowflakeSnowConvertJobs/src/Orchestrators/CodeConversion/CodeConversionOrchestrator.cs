@@ -98,7 +98,7 @@ public class CodeConversionOrchestrator : JobOrchestratorBase<CodeConversionOpti
     try
     {
       // Executes with the parameters saved by the last validation call, which were forced to
-      // ValidateOnly mode there.
+      // ExecutionMode.Unset there.
       ControllerExecutionResult executionResult = controller.Execute(lastProductExecutionParameters);
       // Success needs at least one processor result and all of them successful; an empty or null
       // list is a failure.
@@ -299,7 +299,7 @@ public class CodeConversionOrchestrator : JobOrchestratorBase<CodeConversionOpti
   /// </summary>
   public StatusDto ValidateAndGetCodeDescriptor(ProductExecutionParameters executionParameters)
   {
-    // Rebuilt with ExecutionMode.ValidateOnly regardless of the caller's mode; other fields are
+    // Rebuilt with ExecutionMode.Unset regardless of the caller's mode; other fields are
     // copied across.
     executionParameters = new ProductExecutionParameters(
       inputPath: executionParameters.InputPath,
