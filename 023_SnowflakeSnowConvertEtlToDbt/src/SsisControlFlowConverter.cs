@@ -166,13 +166,13 @@ namespace Snowflake.SnowConvert.EtlToDbt
 
             context.AdditionalProcedures[procIndex] = issueCommentGenerator.AddIssueCommentToSqlNode(
                 onPreExecuteProc,
-                IssueInstances.SsisNameSanitizedWarning);
+                (IssueName.SsisEventHandlerRaisedExternally, Array.Empty<object>()));
 
             // First throws if no OnPreExecute task is present, so this relies on the procedure
             // existing only when such a handler was configured.
             var onPreExecuteTask = context.PackageEventHandlerTasks.First(eventHandler =>
                 eventHandler.EventType.Equals("OnPreExecute", StringComparison.OrdinalIgnoreCase));
-            assessmentBuilder.RegisterEwi(onPreExecuteTask.FullName, IssueInstances.SsisNameSanitizedWarning.issueName);
+            assessmentBuilder.RegisterEwi(onPreExecuteTask.FullName, IssueName.SsisEventHandlerRaisedExternally);
             assessmentBuilder.RegisterStatus(onPreExecuteTask.FullName, EtlReplatformStatus.Partial);
         }
 

@@ -51,6 +51,73 @@ public sealed class InformaticaArrangeAndShrinkTests : IDisposable
         Assert.Contains("SELECT CUST AS NAME FROM renamed)", mart);
     }
 
+    [Fact]
+    public async Task SavedDag_OfARouterMappingNamesTheRouterAsItsMappingDoes()
+    {
+        // Without chains the Router's groups are collapsed again in the mapping, so the graph written beside it must not
+        // keep the expanded RTR_SPLIT___HIGH group nodes.
+        var (output, _) = await ConvertAsync(new() { ["SaveEtlDotDag"] = "true" }, ("m_route_customers.xml", RouterMapping));
+        var dot = File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "graphviz", "m_route_customers.dot"));
+        Assert.Contains("RTR_SPLIT", dot);
+        Assert.DoesNotContain("RTR_SPLIT___", dot);
+    }
+
+    [Fact]
+    public async Task DatabaseManifest_KeepsTheSourceFieldsPrecisionAndScale()
+    {
+        // The source's AMOUNT is a number(10,2): the manifest's CUSTOMERS table carries that size, not precision 0.
+        var (output, _) = await ConvertAsync([], ("m_route_customers.xml", RouterMapping));
+        var manifest = string.Join(" ", File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "database-manifest.json")).Split((char[]?)null, StringSplitOptions.RemoveEmptyEntries));
+        Assert.Contains("\"name\": \"AMOUNT\", \"sourceDataType\": \"number\", \"precision\": 10, \"scale\": 2,", manifest);
+    }
+
+    // A mapping Source -> Source Qualifier -> Router (group HIGH: NAME = 'A', default group) -> one target per group.
+    private const string RouterMapping = """
+        <?xml version="1.0" encoding="UTF-8"?>
+        <POWERMART CREATION_DATE="01/15/2024 10:00:00" REPOSITORY_VERSION="188.97">
+        <REPOSITORY NAME="REPO" VERSION="188" CODEPAGE="UTF-8" DATABASETYPE="Oracle">
+        <FOLDER NAME="SALES" GROUP="" OWNER="admin" SHARED="NOTSHARED" DESCRIPTION="" PERMISSIONS="rwx---r--" UUID="0f13">
+          <SOURCE DATABASETYPE="Oracle" DBDNAME="ORA" NAME="CUSTOMERS" OWNERNAME="APP">
+            <SOURCEFIELD DATATYPE="varchar2" FIELDNUMBER="1" KEYTYPE="NOT A KEY" NAME="NAME" NULLABLE="NULL" PRECISION="50" SCALE="0"/>
+            <SOURCEFIELD DATATYPE="number" FIELDNUMBER="2" KEYTYPE="NOT A KEY" NAME="AMOUNT" NULLABLE="NULL" PRECISION="10" SCALE="2"/>
+          </SOURCE>
+          <TARGET DATABASETYPE="Oracle" NAME="DIM_A">
+            <TARGETFIELD DATATYPE="varchar2" FIELDNUMBER="1" KEYTYPE="NOT A KEY" NAME="NAME" NULLABLE="NULL" PRECISION="50" SCALE="0"/>
+          </TARGET>
+          <TARGET DATABASETYPE="Oracle" NAME="DIM_OTHER">
+            <TARGETFIELD DATATYPE="varchar2" FIELDNUMBER="1" KEYTYPE="NOT A KEY" NAME="NAME" NULLABLE="NULL" PRECISION="50" SCALE="0"/>
+          </TARGET>
+          <MAPPING ISVALID="YES" NAME="m_route_customers">
+            <TRANSFORMATION NAME="SQ_CUSTOMERS" REUSABLE="NO" TYPE="Source Qualifier">
+              <TRANSFORMFIELD DATATYPE="string" NAME="NAME" PORTTYPE="INPUT/OUTPUT" PRECISION="50" SCALE="0"/>
+              <TRANSFORMFIELD DATATYPE="decimal" NAME="AMOUNT" PORTTYPE="INPUT/OUTPUT" PRECISION="10" SCALE="2"/>
+            </TRANSFORMATION>
+            <TRANSFORMATION NAME="RTR_SPLIT" REUSABLE="NO" TYPE="Router">
+              <GROUP DESCRIPTION="" NAME="INPUT" ORDER="1" TYPE="INPUT"/>
+              <GROUP DESCRIPTION="" EXPRESSION="NAME = 'A'" NAME="HIGH" ORDER="2" TYPE="OUTPUT"/>
+              <GROUP DESCRIPTION="" NAME="DEFAULT1" ORDER="3" TYPE="OUTPUT/DEFAULT"/>
+              <TRANSFORMFIELD DATATYPE="string" GROUP="INPUT" NAME="NAME" PORTTYPE="INPUT" PRECISION="50" SCALE="0"/>
+              <TRANSFORMFIELD DATATYPE="string" GROUP="HIGH" NAME="NAME1" PORTTYPE="OUTPUT" PRECISION="50" REF_FIELD="NAME" SCALE="0"/>
+              <TRANSFORMFIELD DATATYPE="string" GROUP="DEFAULT1" NAME="NAME2" PORTTYPE="OUTPUT" PRECISION="50" REF_FIELD="NAME" SCALE="0"/>
+            </TRANSFORMATION>
+            <INSTANCE NAME="CUSTOMERS" TRANSFORMATION_NAME="CUSTOMERS" TRANSFORMATION_TYPE="Source Definition" TYPE="SOURCE" DBDNAME="ORA"/>
+            <INSTANCE NAME="SQ_CUSTOMERS" REUSABLE="NO" TRANSFORMATION_NAME="SQ_CUSTOMERS" TRANSFORMATION_TYPE="Source Qualifier" TYPE="TRANSFORMATION">
+              <ASSOCIATED_SOURCE_INSTANCE NAME="CUSTOMERS"/>
+            </INSTANCE>
+            <INSTANCE NAME="RTR_SPLIT" REUSABLE="NO" TRANSFORMATION_NAME="RTR_SPLIT" TRANSFORMATION_TYPE="Router" TYPE="TRANSFORMATION"/>
+            <INSTANCE NAME="DIM_A" TRANSFORMATION_NAME="DIM_A" TRANSFORMATION_TYPE="Target Definition" TYPE="TARGET"/>
+            <INSTANCE NAME="DIM_OTHER" TRANSFORMATION_NAME="DIM_OTHER" TRANSFORMATION_TYPE="Target Definition" TYPE="TARGET"/>
+            <CONNECTOR FROMFIELD="NAME" FROMINSTANCE="CUSTOMERS" FROMINSTANCETYPE="Source Definition" TOFIELD="NAME" TOINSTANCE="SQ_CUSTOMERS" TOINSTANCETYPE="Source Qualifier"/>
+            <CONNECTOR FROMFIELD="AMOUNT" FROMINSTANCE="CUSTOMERS" FROMINSTANCETYPE="Source Definition" TOFIELD="AMOUNT" TOINSTANCE="SQ_CUSTOMERS" TOINSTANCETYPE="Source Qualifier"/>
+            <CONNECTOR FROMFIELD="NAME" FROMINSTANCE="SQ_CUSTOMERS" FROMINSTANCETYPE="Source Qualifier" TOFIELD="NAME" TOINSTANCE="RTR_SPLIT" TOINSTANCETYPE="Router"/>
+            <CONNECTOR FROMFIELD="NAME1" FROMINSTANCE="RTR_SPLIT" FROMINSTANCETYPE="Router" TOFIELD="NAME" TOINSTANCE="DIM_A" TOINSTANCETYPE="Target Definition"/>
+            <CONNECTOR FROMFIELD="NAME2" FROMINSTANCE="RTR_SPLIT" FROMINSTANCETYPE="Router" TOFIELD="NAME" TOINSTANCE="DIM_OTHER" TOINSTANCETYPE="Target Definition"/>
+          </MAPPING>
+        </FOLDER>
+        </REPOSITORY>
+        </POWERMART>
+        """;
+
     // A mapping Source -> Source Qualifier (an SQL override with a CTE whose column list renames NAME to CUST) -> Filter -> Target.
     private const string Mapping = """
         <?xml version="1.0" encoding="UTF-8"?>

@@ -274,4 +274,25 @@ public sealed class DataStageTranslationTests : IDisposable
         var sql = File.ReadAllText(Path.Combine(models, "int_Join_Orders.sql"));
         Assert.Contains("COALESCE(lnk_a.ID, lnk_b.ID) AS ID", sql);
     }
+
+    // A parallel shared container whose ROOT record names it SC_Clean while its block Identifier is SC_Clean_v2: the
+    // registry names the unit by the ROOT name, as it names a job and as the arranged file is named.
+    [Fact]
+    public async Task SharedContainerIsRegisteredByItsRootName()
+    {
+        await ConvertAsync("Shared", Header + """
+            BEGIN DSSHAREDCONTAINER
+               Identifier "SC_Clean_v2"
+               BEGIN DSRECORD
+                  Identifier "ROOT"
+                  OLEType "CContainerView"
+                  Name "SC_Clean"
+                  JobType "3"
+               END DSRECORD
+            END DSSHAREDCONTAINER
+            """);
+
+        var registry = File.ReadAllText(Path.Combine(root, ".scai", "registry", "code-units.json"));
+        Assert.Contains("\"name\":\"Shop.SC_Clean\"", registry);
+    }
 }

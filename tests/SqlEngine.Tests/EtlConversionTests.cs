@@ -262,6 +262,78 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Contains("contains no recognized ETL sources", failed.Error?.Context["error"]?.ToString());
     }
 
+    // A Send Mail task whose body comes from a file connection (MessageSourceType 1), beside a task that cannot be
+    // converted, under a package-level OnPreExecute handler that is therefore not called for every executable.
+    [Fact]
+    public async Task Controller_ReportsTheSendMailFileBodyAndTheUncalledPreExecuteHandler()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var etl = Directory.CreateDirectory(Path.Combine(root, "etl")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT);\n");
+        File.WriteAllText(Path.Combine(etl, "Notify.dtsx"), """
+            <?xml version="1.0"?>
+            <DTS:Executable xmlns:DTS="www.microsoft.com/SqlServer/Dts" DTS:refId="Package" DTS:CreationName="Microsoft.Package" DTS:DTSID="{11111111-0000-0000-0000-000000000081}" DTS:ExecutableType="Microsoft.Package" DTS:ObjectName="Notify">
+            <DTS:ConnectionManagers>
+            <DTS:ConnectionManager DTS:refId="Package.ConnectionManagers[Shop]" DTS:CreationName="OLEDB" DTS:DTSID="{22222222-0000-0000-0000-000000000081}" DTS:ObjectName="Shop"><DTS:ObjectData><DTS:ConnectionManager DTS:ConnectionString="Data Source=localhost;Initial Catalog=Shop;Provider=SQLNCLI11.1;Integrated Security=SSPI;" /></DTS:ObjectData></DTS:ConnectionManager>
+            </DTS:ConnectionManagers>
+            <DTS:Executables>
+            <DTS:Executable DTS:refId="Package\Mail" DTS:CreationName="Microsoft.SendMailTask" DTS:DTSID="{33333333-0000-0000-0000-000000000081}" DTS:ExecutableType="Microsoft.SendMailTask" DTS:ObjectName="Mail"><DTS:ObjectData><SendMailTask:SendMailTaskData SendMailTask:To="ops@example.com" SendMailTask:Subject="Loaded" SendMailTask:MessageSourceType="1" SendMailTask:MessageSource="body.txt" xmlns:SendMailTask="www.microsoft.com/sqlserver/dts/tasks/sendmailtask" /></DTS:ObjectData></DTS:Executable>
+            <DTS:Executable DTS:refId="Package\Ping" DTS:CreationName="Microsoft.WebServiceTask" DTS:DTSID="{33333333-0000-0000-0000-000000000082}" DTS:ExecutableType="Microsoft.WebServiceTask" DTS:ObjectName="Ping" />
+            </DTS:Executables>
+            <DTS:EventHandlers>
+            <DTS:EventHandler DTS:refId="Package.EventHandlers[OnPreExecute]" DTS:CreationName="OnPreExecute" DTS:DTSID="{55555555-0000-0000-0000-000000000081}" DTS:EventName="OnPreExecute">
+            <DTS:Executables>
+            <DTS:Executable DTS:refId="Package.EventHandlers[OnPreExecute]\Log" DTS:CreationName="Microsoft.ExecuteSQLTask" DTS:DTSID="{33333333-0000-0000-0000-000000000083}" DTS:ExecutableType="Microsoft.ExecuteSQLTask" DTS:ObjectName="Log"><DTS:ObjectData><SQLTask:SqlTaskData SQLTask:Connection="{22222222-0000-0000-0000-000000000081}" SQLTask:SqlStatementSource="INSERT INTO dbo.RunLog VALUES (1)" xmlns:SQLTask="www.microsoft.com/sqlserver/dts/tasks/sqltask" /></DTS:ObjectData></DTS:Executable>
+            </DTS:Executables>
+            </DTS:EventHandler>
+            </DTS:EventHandlers>
+            </DTS:Executable>
+            """);
+
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>
+        {
+            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true",
+        }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        var converted = string.Concat(Directory.GetFiles(Path.Combine(output, "Output", "SnowConvert", "ETL"), "*.sql", SearchOption.AllDirectories).Select(File.ReadAllText));
+        // The body read from a file is marked, as SSIS numbers the source types from 0 (direct input, file, variable).
+        Assert.Contains("SSISMail_FileConnection", converted);
+        // The OnPreExecute procedure the tasks call is written, its RETURN terminated, and it is marked as a handler the
+        // converted body does not raise for every executable.
+        Assert.Contains("INSERT INTO dbo.RunLog VALUES(1);\nRETURN 'SUCCESS';", converted);
+        Assert.Contains("SsisEventHandlerRaisedExternally", converted);
+    }
+
+    // Load.dtsx with its precedence constraint evaluating an expression over a package variable: the task it leads to
+    // reads the variable and returns early unless the expression holds, each statement terminated.
+    [Fact]
+    public async Task Controller_TerminatesThePrecedenceExpressionGuard()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var etl = Directory.CreateDirectory(Path.Combine(root, "etl")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT);\n");
+        File.WriteAllText(Path.Combine(etl, "Load.dtsx"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx"))
+            .Replace("<DTS:ConnectionManagers>", "<DTS:Variables><DTS:Variable DTS:CreationName=\"\" DTS:DTSID=\"{66666666-0000-0000-0000-000000000001}\" DTS:Namespace=\"User\" DTS:ObjectName=\"Go\"><DTS:VariableValue DTS:DataType=\"3\">1</DTS:VariableValue></DTS:Variable></DTS:Variables><DTS:ConnectionManagers>")
+            .Replace("DTS:LogicalAnd=\"True\"", "DTS:LogicalAnd=\"True\" DTS:EvalOp=\"1\" DTS:Expression=\"@[User::Go] == 1\""));
+
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>
+        {
+            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true",
+        }));
+        Assert.True(result.Ok, result.Error?.Message);
+        var taskGraph = File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "Load", "Load.sql"));
+        Assert.Contains(":: NUMBER;\nIF(NOT COALESCE(:User_Go = 1, FALSE)) THEN RETURN 'SKIPPED';\nEND IF;", taskGraph);
+    }
+
     // A DataStage export (`-e` folder holding a .dsx; 120 asks for the IBM_DATASTAGE runner): the job's DataSet source,
     // Copy (to a DataSet target and to a Transformer with a stage variable, feeding a second target) become a dbt project.
     [Fact]

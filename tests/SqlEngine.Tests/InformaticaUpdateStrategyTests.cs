@@ -38,6 +38,30 @@ public sealed class InformaticaUpdateStrategyTests : IDisposable
         Assert.DoesNotContain("SELECT CUST_NAME\n", mart);
     }
 
+    [Fact]
+    public async Task UpdateStrategyTarget_InsertOrUpdateMergeLeavesOutRejectedRows()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var etl = Directory.CreateDirectory(Path.Combine(root, "etl")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
+        File.WriteAllText(Path.Combine(etl, "m_upd_customers.xml"), UpdateMapping.Replace(
+            "IIF(NAME = 'X', DD_DELETE, DD_UPDATE)", "IIF(NAME = 'X', DD_REJECT, IIF(NAME = 'N', DD_INSERT, DD_UPDATE))"));
+
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>
+        {
+            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true",
+        }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        // The strategy inserts, updates or rejects: the merged model keeps only the rows flagged DD_INSERT or DD_UPDATE.
+        var mart = File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_upd_customers", "models", "marts", "DIM_CUSTOMER.sql"));
+        Assert.Contains("END IN(0 /*INSERT*/ , 1 /*UPDATE*/ )", mart);
+    }
+
     // A mapping Source -> Source Qualifier -> Update Strategy (deletes NAME = 'X', updates the rest) -> two instances of a target
     // whose key CUST_NAME is fed by the port NAME.
     private const string UpdateMapping = """

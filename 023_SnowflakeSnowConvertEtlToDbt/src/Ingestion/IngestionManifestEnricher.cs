@@ -32,7 +32,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Ingestion
             // slash for the file name to land inside it.
             var stagePrefix = $"@{stage.Name}/{source.BoundPrefix}";
             var fileName = source.Selection.FileName;
-            // A RegularName selection with a blank or whitespace file name counts as a scan of the
+            // An Exact selection with a blank or whitespace file name counts as a scan of the
             // prefix, so both object paths stay null.
             bool fileSelector = source.Selection.Kind == IngestionSelectionKind.Exact
                 && !string.IsNullOrWhiteSpace(fileName);

@@ -151,7 +151,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         // the same MERGE-by-unique-key shape as the static INSERT + static UPDATE case.
         if (InfPcUpdateStrategyTranslatorBase.IsControlColumnDispatch(nonRejectOps))
         {
-            return TranslateInsertOrUpdate(transformation, updateStrategyEntity, incomingNode, ctx);
+            return TranslateInsertOrUpdate(transformation, updateStrategyEntity, incomingNode, ctx, isRejected);
         }
 
         // INSERT-only (with optional REJECT decoration) — append model.
@@ -365,13 +365,15 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
 
     /// <summary>
     /// Emits a <c>merge</c> model for a mixed INSERT+UPDATE target (no DELETE involvement).
+    /// When the expression can also reject, the model keeps only the INSERT and UPDATE rows.
     /// Registered alongside the other legs via <see cref="CreateMartQueryResult"/>.
     /// </summary>
     private ITranslationResult[] TranslateInsertOrUpdate(
         OptimizedUpdateStrategyTargetTransformation transformation,
         Transformation updateStrategyEntity,
         Dag.DagNode<Transformation> incomingNode,
-        IEtlIrToDbtContext ctx)
+        IEtlIrToDbtContext ctx,
+        bool isRejected)
     {
         logger.LogDebug(
             "Optimized Update Strategy Target {TargetName} has INSERT+UPDATE operations - generating merge strategy",
@@ -380,10 +382,20 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         var (inlinedSelect, allColumnExpressions) = BuildSelectForOptimizedPath(transformation, incomingNode, ctx);
 
         var fromClause = CreateFromClauseToModelForFirstConnectedColumn(transformation, ctx);
+        var bodyClauses = isRejected
+            ? new SqlSelectBodyClause[]
+            {
+                fromClause,
+                BuildWhereClauseForOperations(
+                    transformation.InlinedUpdateStrategyExpression,
+                    UpdateStrategyOperations.Insert | UpdateStrategyOperations.Update,
+                    ctx),
+            }
+            : new SqlSelectBodyClause[] { fromClause };
         var queryBody = Sql.SelectBody(
             null,
             new Sequence<SqlExpr, SqlComma>(allColumnExpressions.ToArray(), Comments.Empty(), Comments.Empty()),
-            new Sequence<SqlSelectBodyClause>(new SqlSelectBodyClause[] { fromClause }));
+            new Sequence<SqlSelectBodyClause>(bodyClauses));
         inlinedSelect = Sql.Select(queryBody);
 
         var uniqueKey = ExtractUniqueKey(transformation, ctx);

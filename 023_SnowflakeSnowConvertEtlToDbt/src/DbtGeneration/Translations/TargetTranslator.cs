@@ -138,7 +138,7 @@ public class TargetTranslator : TargetTranslatorBase
         {
             withCte = ctx.AddIssueToElement(
                 withCte,
-                IssueName.SnowConvertEtlTargetTableNameReference + 1,
+                IssueName.EtlDatabaseIngestionWriteRetargeted,
                 RelationalLandingSqlNames.FormatDisplayName(target.Database, target.SchemaName, target.TableName),
                 RelationalLandingSqlNames.FormatDisplayName(pinned));
         }

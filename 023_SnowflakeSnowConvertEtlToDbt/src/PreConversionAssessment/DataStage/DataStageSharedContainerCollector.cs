@@ -57,12 +57,11 @@ public class DataStageSharedContainerCollector : EtlPreConversionAssessmentDeleg
         // ReadCalledContainers sees every record.
         var realStageRecords = node.Records.ToList();
 
-        // Argument order is identifier then fqn, the reverse of the job collector; it matches the
-        // constructor's second and third slots as this collector uses them.
+        // Argument order is fqn then identifier, as in the job collector.
         inventory.RegisterJob(new DataStageJobMetadata(
             ctx.ProjectId,
-            identifier,
             fqn,
+            identifier,
             DataStageJobKind.SharedContainer,
             etlRelativePath,
             DataStageStageReader.ReadStages(realStageRecords),

@@ -156,8 +156,7 @@ public abstract class InfPcPipelineContainerLinearizator<TContainer>
         IReadOnlyDictionary<string, IReadOnlyList<CarryColumnMapping>> carryColumns =
             ReadOnlyDictionary<string, IReadOnlyList<CarryColumnMapping>>.Empty;
 
-        // With no chains the container passes through without connector edits, and the original
-        // DAG is reused.
+        // With no chains the container passes through without connector edits.
         if (chains.Count > 0)
         {
             // Create a mapping of connectors that should be removed from each transformation
@@ -187,8 +186,9 @@ public abstract class InfPcPipelineContainerLinearizator<TContainer>
         // PreprocessContainer are always collapsed again.
         var linearizedContainer = PostprocessContainer(containerToProcess);
 
-        // The DAG is rebuilt from the postprocessed container, so it reflects the collapsed shape.
-        var linearizedDag = chains.Count > 0
+        // The DAG is rebuilt whenever the postprocessed container differs from the one the original
+        // DAG describes, so it reflects the collapsed shape.
+        var linearizedDag = !ReferenceEquals(linearizedContainer, container)
             ? dagBuilder.BuildDag(linearizedContainer)
             : dag;
 

@@ -94,7 +94,8 @@ public class SourceTransformationConfigurator :
         {
             Name = field.Name.Value.AsString(),
             DataType = field.DataType.Value?.Value.AsString() ?? DefaultDataType,
-            Precision = 0,
+            Precision = InformaticaProjectionHelper.ParseIntOrZero(field.Precision.Value?.Value.AsString()),
+            Scale = InformaticaProjectionHelper.ParseIntOrZero(field.Scale.Value?.Value.AsString()),
             KeyType = keyType,
             ReferencedTable = field.ReferencedTable.Value?.Value.AsString(),
             ReferencedField = field.ReferencedField.Value?.Value.AsString(),

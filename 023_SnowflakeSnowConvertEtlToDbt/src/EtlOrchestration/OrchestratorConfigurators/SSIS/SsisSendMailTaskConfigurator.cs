@@ -116,13 +116,13 @@ public class SsisSendMailTaskConfigurator : IOrchestratorTaskConfigurator<DtsxCo
     private static string ParseMessageSourceType(Option<DtsxLiteral> messageSourceType)
     {
         // A missing or null value defaults to direct input; other unknown codes pass through
-        // unchanged, so "0" stays "0".
+        // unchanged, so "3" stays "3".
         return messageSourceType.HasValue ?
             messageSourceType.Value.Value.AsString() switch
             {
-                "1" => "DirectInput",
-                "2" => "FileConnection",
-                "3" => "Variable",
+                "0" => "DirectInput",
+                "1" => "FileConnection",
+                "2" => "Variable",
                 null => "DirectInput",
                 var other => other
             } :

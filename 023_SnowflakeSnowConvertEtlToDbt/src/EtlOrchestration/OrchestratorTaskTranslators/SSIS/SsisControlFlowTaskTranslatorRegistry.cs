@@ -45,7 +45,7 @@ public class SsisControlFlowTaskTranslatorRegistry : OrchestratorTaskTranslatorR
         return new SsisControlFlowTaskTranslationContext(
             context.InputFilePath,
             orchestratorTraversalDetailsProvider.OrchestratorAssessmentBuilder,
-            new List<ICompound>(),
+            context.AdditionalProcedures,
             orchestratorTraversalDetailsProvider.OrchestratorDagPipeline,
             orchestratorTraversalDetailsProvider.OrchestratorDdlName,
             context.AllDefinitions,

@@ -755,7 +755,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
 
                     // The handler reports SUCCESS to its caller.
                     wrappedStatements.Add(Sql.StatementWithTermination(
-                        Sql.ReturnStatement(Sql.LiteralExpr((SqlLiteral)"SUCCESS"))));
+                        Sql.ReturnStatement(Sql.LiteralExpr((SqlLiteral)"SUCCESS")), semicolon: true));
 
                     SfStat handlerStatement = Sf.Stat(Sql.CompoundStat(wrappedStatements));
 

@@ -213,10 +213,10 @@ public static class SsisPrecedenceExpressionGuardBuilder
         var predicate = CoalesceFalse(condition);
         var skip = Sql.ParenthesizedBooleanValueExpression(Sql.Not(predicate));
         var returnSkipped = Sql.StatementWithTermination(
-            Sql.ReturnStatement(Sql.LiteralExpr(Sql.Literal(SkippedStatus))));
+            Sql.ReturnStatement(Sql.LiteralExpr(Sql.Literal(SkippedStatus))), semicolon: true);
 
         statements.Add(Sql.StatementWithTermination(
-            Sql.IfStatement(skip, new ISqlStatement[] { returnSkipped })));
+            Sql.IfStatement(skip, new ISqlStatement[] { returnSkipped }), semicolon: true));
         return statements;
     }
 
@@ -225,7 +225,7 @@ public static class SsisPrecedenceExpressionGuardBuilder
     {
         var predicate = Sql.ParenthesizedBooleanValueExpression(CoalesceFalse(condition));
         var statement = Sql.IfStatement(predicate, body.ToArray());
-        return Sql.StatementWithTermination(statement);
+        return Sql.StatementWithTermination(statement, semicolon: true);
     }
 
     /// <summary>Wraps the body in an IF that runs it only when the condition is not true.</summary>
@@ -233,7 +233,7 @@ public static class SsisPrecedenceExpressionGuardBuilder
     {
         var predicate = Sql.ParenthesizedBooleanValueExpression(Sql.Not(CoalesceFalse(condition)));
         var statement = Sql.IfStatement(predicate, body.ToArray());
-        return Sql.StatementWithTermination(statement);
+        return Sql.StatementWithTermination(statement, semicolon: true);
     }
 
     /// <summary>
@@ -249,9 +249,9 @@ public static class SsisPrecedenceExpressionGuardBuilder
         ISqlStatement[] statements = body.Count > 0
             ? body.ToArray()
             : [Sql.StatementWithTermination(
-                Sql.ReturnStatement(Sql.LiteralExpr(Sql.Literal(SkippedStatus))))];
+                Sql.ReturnStatement(Sql.LiteralExpr(Sql.Literal(SkippedStatus))), semicolon: true)];
         var statement = Sql.IfStatement(predicate, statements);
-        return Sql.StatementWithTermination(statement);
+        return Sql.StatementWithTermination(statement, semicolon: true);
     }
 
     /// <summary>
@@ -477,6 +477,6 @@ public static class SsisPrecedenceExpressionGuardBuilder
         // The declaration is wrapped as an inline declaration in a statement with termination.
         // This is one of the two shapes IsDeclaration accepts, so LeadingDeclarationCount counts
         // it.
-        return Sql.StatementWithTermination(Sf.InlineDeclaration(declareStatement));
+        return Sql.StatementWithTermination(Sf.InlineDeclaration(declareStatement), semicolon: true);
     }
 }

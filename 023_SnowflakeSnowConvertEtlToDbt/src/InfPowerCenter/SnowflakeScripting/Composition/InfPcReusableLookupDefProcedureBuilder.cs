@@ -110,11 +110,11 @@ public class InfPcReusableLookupDefProcedureBuilder : IInfPcReusableLookupDefPro
         {
             InfPcReusableDefProcSqlHelper.BuildVarcharParameter("source_table"),
         };
-        // Only added when the override names a variable; the name matches the bind reference
+        // One parameter per variable the override names; each name matches the bind reference
         // written into the override text.
-        if (overrideVar is not null)
+        foreach (var variableName in ResolveOverrideVariableNames(lookup))
         {
-            parameters.Add(InfPcReusableDefProcSqlHelper.BuildVarcharParameter(overrideVar));
+            parameters.Add(InfPcReusableDefProcSqlHelper.BuildVarcharParameter(variableName));
         }
 
         return procedureEmitter.EmitReusablePackageProcedureStatement(
@@ -152,6 +152,15 @@ public class InfPcReusableLookupDefProcedureBuilder : IInfPcReusableLookupDefPro
         }
 
         return match.Groups[1].Value.ToLowerInvariant();
+    }
+
+    /// <summary>Every distinct variable the override names, lower-cased, in order of first use.</summary>
+    internal static IReadOnlyList<string> ResolveOverrideVariableNames(InfPcConnectedLookup lookup)
+    {
+        return OverrideVariableNamePattern.Matches(lookup.SqlOverride?.Trim() ?? string.Empty)
+            .Select(match => match.Groups[1].Value.ToLowerInvariant())
+            .Distinct()
+            .ToList();
     }
 
     private static SqlReturnsClause BuildReusableLookupReturnsClause(
@@ -415,8 +424,8 @@ public class InfPcReusableLookupDefProcedureBuilder : IInfPcReusableLookupDefPro
     /// <summary>
     /// Builds <c>(SELECT &lt;port-aliased cols&gt; FROM &lt;override&gt;) AS lkp</c> from the
     /// lookup's <see cref="InfPcConnectedLookup.SqlOverride"/> and declared
-    /// <see cref="InfPcConnectedLookup.LookupColumns"/>. The override's <c>$$NAME</c> placeholders
-    /// are rewritten to a bind reference of the override variable, and unqualified tables are
+    /// <see cref="InfPcConnectedLookup.LookupColumns"/>. Each of the override's <c>$$NAME</c>
+    /// placeholders is rewritten to a bind reference of its own variable, and unqualified tables are
     /// qualified with the <c>YOUR_DB</c>.<c>YOUR_SCHEMA</c> placeholders.
     /// </summary>
     private static SqlDerivedTableFactor BuildOverrideSubqueryFactor(
@@ -443,9 +452,11 @@ public class InfPcReusableLookupDefProcedureBuilder : IInfPcReusableLookupDefPro
         {
             return overrideText;
         }
-        // Every $$-style token is replaced with the single bind name taken from the first match,
-        // so an override with two different variables binds both to one parameter.
-        return OverrideVarBindPattern.Replace(overrideText, ":" + overrideVar);
+        // Every $$-style token is replaced with a bind reference of its own lower-cased name, the
+        // name of the procedure parameter that carries that variable.
+        return OverrideVarBindPattern.Replace(
+            overrideText,
+            match => ":" + OverrideVariableNamePattern.Match(match.Value).Groups[1].Value.ToLowerInvariant());
     }
 
     /// <summary>
@@ -481,8 +492,8 @@ public class InfPcReusableLookupDefProcedureBuilder : IInfPcReusableLookupDefPro
     private static readonly Regex OverrideVarBindPattern = new Regex(@"'?\$+\w+'?", RegexOptions.Compiled);
 
     /// <summary>
-    /// Only the first match is used, and the name is lower-cased so the bind reference and the
-    /// procedure parameter always agree; "$$Run_Date" yields "run_date".
+    /// The name is lower-cased so the bind reference and the procedure parameter always agree;
+    /// "$$Run_Date" yields "run_date".
     /// </summary>
     private static readonly Regex OverrideVariableNamePattern = new Regex(@"\$+(\w+)", RegexOptions.Compiled);
 }

@@ -24,7 +24,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Compo
 /// the source-qualifier temp table, a temporary input table built from the qualifier rows
 /// (a <c>__row_id</c> column stamped with <c>ROW_NUMBER() OVER (ORDER BY NULL)</c>, the condition input ports
 /// aliased to their lookup-side names, and the remaining input ports deduplicated case-insensitively),
-/// a <c>CALL PUBLIC.&lt;LookupName&gt;('&lt;InputTable&gt;', &lt;override variable | instance source filter&gt;)</c>,
+/// a <c>CALL PUBLIC.&lt;LookupName&gt;('&lt;InputTable&gt;', &lt;override variables | instance source filter&gt;)</c>,
 /// the result-scan output table, and an <c>INSERT</c> into the target joining the output and input tables on
 /// <c>__row_id</c>. The lookup procedure definition itself is claimed once through
 /// <see cref="IInfPcReusableTransformationTracker"/> and added as an extra orchestration unit.
@@ -269,7 +269,11 @@ public class InfPcReusableLookupScriptingPipeline : IInfPcScriptingPipeline
         var instanceSourceFilter = lookup.InstanceSourceFilter?.Trim();
         if (overrideVariable is not null)
         {
-            arguments.Add(Sql.Argument(Sql.HostParameterName(Sql.SingleNameExpr(overrideVariable))));
+            // One argument per variable the override names, in the order of the procedure's parameters.
+            foreach (var variableName in InfPcReusableLookupDefProcedureBuilder.ResolveOverrideVariableNames(lookup))
+            {
+                arguments.Add(Sql.Argument(Sql.HostParameterName(Sql.SingleNameExpr(variableName))));
+            }
         }
         else if (!string.IsNullOrEmpty(instanceSourceFilter))
         {
