@@ -295,7 +295,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // Create new SELECT body with updated clauses
             var selectBody = Sql.SelectBody(
-                startOptions: null,
+                startOptions: select.SelectBody.StartOptions,
                 columns: select.SelectBody.Columns.ToArray(),
                 selectBodyClauses: selectBodyClauses.ToArray());
 

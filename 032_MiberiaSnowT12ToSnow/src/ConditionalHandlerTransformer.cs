@@ -132,10 +132,10 @@ namespace Miberia.Snow.T12ToSnow
             }
             else
             {
-                // Overwrites error.message, losing the original text, and rethrows the error when
-                // no default handler exists.
+                // Appends the note to error.message and throws that text when no default handler
+                // exists.
                 var commentThrow = Js.Nested(Js.Assign(Js.ExprMemberAccess(Js.SingleAccess("error"), Js.Ident("message"))
-                    , AsgOperator.Assign, Js.Literal(" and Handler for state not found", QuoteType.DoubleQuote)));
+                    , AsgOperator.Plus, Js.Literal(" and Handler for state not found", QuoteType.DoubleQuote)));
                 var throwtSt = Js.Throw(commentThrow);
 
                 var def = Js.SwitchSection([Js.DefaultCase()], [throwtSt]);

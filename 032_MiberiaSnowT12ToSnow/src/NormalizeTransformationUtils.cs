@@ -44,11 +44,12 @@ namespace Miberia.Snow.T12ToSnow
             return EmitAsClauseExpression(caseStatement, GroupStartName);
         }
 
-        public SqlExprAlias EmitGroupIdColumn(SqlSingleNameExpr periodBeginName, List<SqlExpr> columnReferenceList)
+        public SqlExprAlias EmitGroupIdColumn(SqlSingleNameExpr periodBeginName, SqlSingleNameExpr periodEndName, List<SqlExpr> columnReferenceList)
         {
-            // The running group number is ordered by the begin column only. Partitioning uses the
-            // same column list as the start flag, so both windows see the same row sets.
-            List<SqlExpr> orderByList = new List<SqlExpr>() { periodBeginName };
+            // The running group number is ordered by begin and then end, as the start flag's LAG
+            // is, and partitioned by the same column list, so both windows walk the same rows in
+            // the same sequence.
+            List<SqlExpr> orderByList = new List<SqlExpr>() { periodBeginName, periodEndName };
             SqlWindowSpecification windowSpecification = EmitSqlWindowSpecificationWithWindowFrameClause(orderByList, columnReferenceList);
             string fastFillFunctionForForwardFill = "SUM";
             // A running SUM of the 0/1 start flags numbers the groups. For example, flags

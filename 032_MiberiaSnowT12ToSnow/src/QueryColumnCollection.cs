@@ -64,8 +64,8 @@ namespace Miberia.Snow.T12ToSnow
         }
 
         /// <summary>
-        /// Columns with a null expression are dropped, but the index still advances. With items A,
-        /// null, B, B maps to 2 while the list holds it at 1.
+        /// Columns with a null expression are dropped and the index advances only for kept ones, so
+        /// each mapped index is the column's list position. With items A, null, B, B maps to 1.
         /// </summary>
         public void UpdateCollectionValues(IEnumerable<QueryColumn> queryColumnEnumerable)
         {
@@ -79,9 +79,8 @@ namespace Miberia.Snow.T12ToSnow
                 {
                     this.QueryColumnList.Add(queryColumnItem);
                     this.QueryColumnExprToIndexMapping.Add(queryColumnItem.QueryColumnExpr, currentColumnIndex);
+                    currentColumnIndex++;
                 }
-
-                currentColumnIndex++;
             }
         }
 

@@ -18,7 +18,7 @@ namespace Miberia.Snow.T12ToSnow
             // original select (the pre-process saw that node); a different decoration type would fail this cast.
             var collector = (SelectTopCollector)Decorations.GetTopPercentageDecoration(ctx.OriginalNode as SqlSelect ?? node, ctx.ItemInstance);
             var columns = node.SelectBody.Columns;
-            var qualify = EmitQualify(node.SelectBody.OrderByClause, node.SelectBody.FromClause, collector);
+            var qualify = EmitQualify(node.SelectBody.OrderByClause, collector);
             // The list order follows SQL clause order, with QUALIFY after WINDOW and before ORDER
             // BY; missing clauses are filtered out.
             var selectBodyClauses = (new List<SqlSelectBodyClause>
@@ -39,9 +39,9 @@ namespace Miberia.Snow.T12ToSnow
 
         /// <summary>
         /// Build QUALIFY ROW_NUMBER() (or RANK() when ties are kept) OVER (ORDER BY ...)
-        /// &lt;= (SELECT ROUND(COUNT(*) * (percentage / 100)) FROM ...).
+        /// &lt;= ROUND(COUNT(*) OVER () * (percentage / 100)).
         /// </summary>
-        private SqlQualify EmitQualify(SqlOrderBy orderBy, SqlFromClause from, SelectTopCollector collector)
+        private SqlQualify EmitQualify(SqlOrderBy orderBy, SelectTopCollector collector)
         {
             SqlSingleNameExpr rowNumber = null;
             if (collector.HasTies)
@@ -57,27 +57,23 @@ namespace Miberia.Snow.T12ToSnow
             SqlWindowNameOrSpecification windowBody = Sql.WindowNameOrSpecification(Sql.WindowSpecification(null, null, orderBy, null));
             SqlOverExpression over = Sql.OverExpression(windowBody);
             SqlCompositeFunction v1 = Sql.CompositeFunction(rowNumber, null, new List<ISqlPostFunction> { over });
-            // The row count comes from the same FROM clause, so WHERE and GROUP BY are not applied
-            // to it.
-            var round = EmitSelectRound(collector.Percentage, from);
+            // The row count is a window over the query's own rows, so it counts them after WHERE,
+            // GROUP BY and HAVING, as TOP does.
+            var round = EmitSelectRound(collector.Percentage);
             var pToRound = Sql.LtEq(v1, round);
             return Sql.Qualify(pToRound);
         }
 
-        private SqlSubQuery EmitSelectRound(SqlLiteral percentage, SqlFromClause from)
+        private SqlFunctionExpr EmitSelectRound(SqlLiteral percentage)
         {
             SqlArgument arg1 = Sql.Argument(Sql.SingleNameExpr("*"));
-            SqlFunctionExpr v1 = Sql.FunctionExpr(Sql.SingleNameExpr("COUNT"), Sql.ArgumentList(new List<SqlArgumentBase> { arg1 }));
+            SqlOverExpression over = Sql.OverExpression(Sql.WindowNameOrSpecification(Sql.WindowSpecification(null, null, null, null)));
+            SqlCompositeFunction v1 = Sql.CompositeFunction(Sql.SingleNameExpr("COUNT"), Sql.ArgumentList(new List<SqlArgumentBase> { arg1 }), new List<ISqlPostFunction> { over });
             // For example, with 10 percent and 57 rows, ROUND(57 * (10 / 100)) gives 6, and rows
             // numbered up to 6 are kept.
             SqlDiv divided = Sql.Div(Sql.SignedNumericLiteral(percentage), Sql.SignedNumericLiteral(100));
             SqlArgument arg = Sql.Argument(Sql.Mult(v1, divided));
-            SqlFunctionExpr fun = Sql.FunctionExpr(Sql.SingleNameExpr("ROUND"), Sql.ArgumentList(new List<SqlArgumentBase> { arg }));
-            List<SqlExpr> cols = [fun];
-            List<SqlSelectBodyClause> clauses = [from];
-            SqlSelectBody selectBody = Sql.SelectBody(null, cols, clauses);
-            SqlSelect select = Sql.Select(selectBody, null, null, null);
-            return Sql.SubQuery(select, true, true);
+            return Sql.FunctionExpr(Sql.SingleNameExpr("ROUND"), Sql.ArgumentList(new List<SqlArgumentBase> { arg }));
         }
     }
 }

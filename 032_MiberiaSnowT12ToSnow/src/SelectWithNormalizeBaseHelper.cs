@@ -129,7 +129,7 @@ namespace Miberia.Snow.T12ToSnow
 
             var periodBeginAccess = Sql.SingleNameExpr(normalizeContext.PeriodBeginName);
 
-            var groupIdColumn = NormalizeTransformationUtils.EmitGroupIdColumn(periodBeginAccess, normalizeContext.ColumnNameExpressionList);
+            var groupIdColumn = NormalizeTransformationUtils.EmitGroupIdColumn(periodBeginAccess, Sql.SingleNameExpr(normalizeContext.PeriodEndName), normalizeContext.ColumnNameExpressionList);
 
             var selectColumns = new List<SqlExpr>() { derivedTableAllColumns, groupIdColumn };
 

@@ -253,9 +253,9 @@ namespace Miberia.Snow.T12ToSnow
 
             SqlFunctionExpr toCharFunction = Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("TO_CHAR")), arguments);
 
-            // Bare TIME becomes CAST(TO_CHAR(CURRENT_TIME, 'HH24MISS.FF') AS TIME). For the time
-            // 13:05:09.25, the inner call yields '130509.25'.
-            return Sql.ExplicitCast(toCharFunction, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Time)));
+            // Bare TIME is Teradata's FLOAT clock value and becomes CAST(TO_CHAR(CURRENT_TIME,
+            // 'HH24MISS.FF') AS FLOAT). For the time 13:05:09.25, the inner call yields '130509.25'.
+            return Sql.ExplicitCast(toCharFunction, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Float)));
         }
     }
 

@@ -20,12 +20,13 @@ namespace Miberia.Snow.T12ToSnow
             if (targetResp == null)
                 return;
 
-            // Builds nested "a && b || ..." chains: each WHEN becomes (condition && value), joined
-            // by OR, and the ELSE value fills the last right slot. For example WHEN c1 THEN v1
-            // WHEN c2 THEN v2 ELSE v3 gives (c1 && v1) || ((c2 && v2) || v3).
-            var currentOrBuilder = new JSOr.Builder();
+            // Builds nested "a ? b : ..." conditionals: each WHEN becomes condition ? value, the
+            // next option fills its else slot, and the ELSE value (or null without one) the last.
+            // For example WHEN c1 THEN v1 WHEN c2 THEN v2 ELSE v3 gives c1 ? v1 : (c2 ? v2 : v3),
+            // which keeps a value of 0, '' or false that an && / || chain would skip.
+            var currentCondBuilder = new JSCond.Builder();
 
-            JSAnd.Builder andBuilder;
+            JSCond.Builder condBuilder;
             var last = node.CaseOption.Last;
 
             foreach (var caseop in node.CaseOption)
@@ -33,68 +34,58 @@ namespace Miberia.Snow.T12ToSnow
                 if (caseop is SqlCaseWhen whenCase)
                 {
                     CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
-                    // The first option either fills the target directly or opens the outer OR;
-                    // later options extend its right side.
+                    // The first option fills the target directly; later options fill the else side
+                    // of the one before.
                     if (node.CaseOption.IndexOf(caseop).Equals(0))
                     {
-                        andBuilder = VerifyIfOnlyOneCaseOptionElement(targetResp, ref currentOrBuilder, last, caseop);
+                        condBuilder = VerifyIfOnlyOneCaseOptionElement(targetResp, ref currentCondBuilder, last, caseop);
 
-                        ConvertIntoComparison(node, whenCase.Condition, andBuilder.GetLeftSlot(), ctx);
+                        ConvertIntoComparison(node, whenCase.Condition, condBuilder.GetConditionSlot(), ctx);
 
-                        whenCase.Expr.SetTarget(andBuilder.GetRightSlot(), JSDefaults.DefaultCondition, ctx);
+                        whenCase.Expr.SetTarget(condBuilder.GetThenSlot(), JSDefaults.DefaultCondition, ctx);
                     }
                     else
                     {
-                        andBuilder = VerifyCaseOptionLastElement(ref currentOrBuilder, last, caseop);
+                        condBuilder = VerifyCaseOptionLastElement(ref currentCondBuilder, last, caseop);
 
-                        ConvertIntoComparison(node, whenCase.Condition, andBuilder.GetLeftSlot(), ctx);
+                        ConvertIntoComparison(node, whenCase.Condition, condBuilder.GetConditionSlot(), ctx);
 
-                        whenCase.Expr.SetTarget(andBuilder.GetRightSlot(), JSDefaults.DefaultCondition, ctx);
+                        whenCase.Expr.SetTarget(condBuilder.GetThenSlot(), JSDefaults.DefaultCondition, ctx);
                     }
                 }
                 else if (caseop is SqlCaseElse casElse)
                 {
                     CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
-                    // Relies on the ELSE option coming last, so the current OR still has a free
-                    // right slot.
-                    casElse.Expr.SetTarget(currentOrBuilder.GetRightSlot(), JSDefaults.DefaultCondition, ctx);
+                    // Relies on the ELSE option coming last, so the current conditional still has a
+                    // free else slot.
+                    casElse.Expr.SetTarget(currentCondBuilder.GetElseSlot(), JSDefaults.DefaultCondition, ctx);
                 }
             }
         }
 
         //case with only one option
-        private static JSAnd.Builder VerifyIfOnlyOneCaseOptionElement(IBuilderSlot<JSExpr> expr, ref JSOr.Builder currentOrBuilder, SqlCaseOption last, SqlCaseOption caseop)
+        private static JSCond.Builder VerifyIfOnlyOneCaseOptionElement(IBuilderSlot<JSExpr> expr, ref JSCond.Builder currentCondBuilder, SqlCaseOption last, SqlCaseOption caseop)
         {
-            JSAnd.Builder andBuilder;
-
+            currentCondBuilder = expr.GetBuilder<JSCond, JSCond.Builder>(JSCond.Factory);
             if (last == caseop)
             {
-                andBuilder = expr.GetBuilder<JSAnd, JSAnd.Builder>(JSAnd.Factory);
-            }
-            else
-            {
-                currentOrBuilder = expr.GetBuilder<JSOr, JSOr.Builder>(JSOr.Factory);
-                andBuilder = currentOrBuilder.GetLeftBuilder<JSAnd, JSAnd.Builder>(JSAnd.Factory);
+                // A CASE without ELSE is null when no WHEN matches.
+                currentCondBuilder.Else = JSEmit.Instance.Null();
             }
 
-            return andBuilder;
+            return currentCondBuilder;
         }
 
         //case with more than one element
-        private static JSAnd.Builder VerifyCaseOptionLastElement(ref JSOr.Builder currentOrBuilder, SqlCaseOption last, SqlCaseOption caseop)
+        private static JSCond.Builder VerifyCaseOptionLastElement(ref JSCond.Builder currentCondBuilder, SqlCaseOption last, SqlCaseOption caseop)
         {
-            JSAnd.Builder andBuilder;
+            currentCondBuilder = currentCondBuilder.GetElseBuilder<JSCond, JSCond.Builder>(JSCond.Factory);
             if (last == caseop)
             {
-                andBuilder = currentOrBuilder.GetRightBuilder<JSAnd, JSAnd.Builder>(JSAnd.Factory);
-            }
-            else
-            {
-                currentOrBuilder = currentOrBuilder.GetRightBuilder<JSOr, JSOr.Builder>(JSOr.Factory);
-                andBuilder = currentOrBuilder.GetLeftBuilder<JSAnd, JSAnd.Builder>(JSAnd.Factory);
+                currentCondBuilder.Else = JSEmit.Instance.Null();
             }
 
-            return andBuilder;
+            return currentCondBuilder;
         }
 
         private void ConvertIntoComparison(SqlCaseExpr casexp, SqlExpr condition, IBuilderSlot<JSExpr> target, T12ToJsTransformerContext ctx)
@@ -111,7 +102,9 @@ namespace Miberia.Snow.T12ToSnow
                     JSExpr left;
                     if (casexp.Expr.Value is SqlSingleNameExpr singleName)
                     {
-                        left = JSEmit.Instance.SingleAccess((JSIdent)singleName.Name.Text);
+                        // Named as TdSingleAccessTransformer names it, so a local or parameter reads
+                        // the upper-case variable it is declared as.
+                        left = JSEmit.Instance.SingleAccess((JSIdent)BindingTransformer.Instance.GetUppercaseSingleAccessText(singleName, a => T12ProcedureResultCodeVariablesUtils.IsProcedureResultCodeVariable(a) || SymbolUtils.IsLocalOrParameterSymbol(a, ctx.SymbolResolver)));
                     }
                     else
                     {

@@ -350,7 +350,7 @@ namespace Miberia.Snow.T12ToSnow
             var primaryIndex = value?.Value as TdPrimaryIndex;
             var uniqueIndex = value?.Value as TdIndex;
 
-            if (primaryIndex is null || primaryIndex.Unique.HasValue || uniqueIndex.Unique.HasValue)
+            if (primaryIndex is null || primaryIndex.Unique.HasValue || uniqueIndex?.Unique.HasValue == true)
             {
                 // Only a column element list can take a constraint, so a subquery-based table gets
                 // none.

@@ -40,6 +40,8 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "classify.sql"), "REPLACE PROCEDURE classify(IN p_id INTEGER, OUT p_label VARCHAR(20))\nBEGIN\n  DECLARE v_total DECIMAL(12,2);\n  SELECT amount INTO v_total FROM orders WHERE id = p_id;\n  IF v_total > 100 THEN\n    SET p_label = 'big';\n  ELSE\n    SET p_label = 'small';\n  END IF;\n  WHILE v_total > 0 DO\n    SET v_total = v_total - 50;\n  END WHILE;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "recent_orders.sql"), "SEL TOP 10 id, created (FORMAT 'YYYYMMDD') AS d FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "top_share.sql"), "SELECT TOP 10 PERCENT id FROM orders ORDER BY id;\n");
+        File.WriteAllText(Path.Combine(input, "top_share_filtered.sql"), "SELECT TOP 10 PERCENT id FROM orders WHERE amount > 5 ORDER BY id;\n");
+        File.WriteAllText(Path.Combine(input, "clock.sql"), "SELECT id, TIME AS t FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "order_days.sql"), "SELECT id, CAST(CURRENT_DATE AS FORMAT 'MMMBDD,BYYYY') AS d FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "order_years.sql"), "SELECT id, SUBSTR(CURRENT_DATE (FORMAT 'YYYYMMDD'), 1, 4) AS y FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "name_list.sql"), "SELECT XMLAGG(TRIM(name) || ',') (VARCHAR(1000)) FROM customers;\n");
@@ -128,7 +130,11 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.StartsWith("SELECT id, ", recent);
         Assert.Contains("SSC-EWI-1860 - FormatNotSupportedRemoved: YYYYMMDD ***/!!!\ncreated AS d FROM orders LIMIT 10;", recent);
         // TOP n PERCENT (with ORDER BY) keeps the first rows up to that share of the row count.
-        Assert.Contains("SELECT id FROM orders QUALIFY ROW_NUMBER() OVER(ORDER BY id) <= (SELECT ROUND(COUNT(*) * 10 / 100) FROM orders) ORDER BY id;", Converted(output, "top_share.sql"));
+        Assert.Contains("SELECT id FROM orders QUALIFY ROW_NUMBER() OVER(ORDER BY id) <= ROUND(COUNT(*) OVER() * 10 / 100) ORDER BY id;", Converted(output, "top_share.sql"));
+        // The share is of the rows the WHERE keeps (032 SelectTopUtils counted the whole table in a subquery over the FROM).
+        Assert.Contains("SELECT id FROM orders WHERE amount > 5 QUALIFY ROW_NUMBER() OVER(ORDER BY id) <= ROUND(COUNT(*) OVER() * 10 / 100) ORDER BY id;", Converted(output, "top_share_filtered.sql"));
+        // Bare TIME is Teradata's FLOAT clock value hhmmss.ff (032 TdTimeReplacer cast that text to TIME, which cannot read it).
+        Assert.Contains("SELECT id, TO_CHAR(CURRENT_TIME, 'HH24MISS.FF') :: FLOAT AS t FROM orders;", Converted(output, "clock.sql"));
         // CAST(... AS FORMAT ...) of a DATE in a result column prints by its picture, mapped to Snowflake's.
         Assert.Contains("SELECT id, TO_CHAR(CURRENT_DATE(), 'Mon DD, YYYY') AS d FROM orders;", Converted(output, "order_days.sql"));
         // A FORMAT cast inside a call's argument is converted too (the call's arguments are walked).
@@ -281,6 +287,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "load_orders.tpt"), "DEFINE JOB load_orders\n(\n  DEFINE OPERATOR load_op TYPE LOAD SCHEMA * ATTRIBUTES (VARCHAR TargetTable = 'orders');\n  STEP s1\n  (\n    APPLY ('INSERT INTO orders (id) VALUES (:id);') TO OPERATOR (load_op);\n  );\n);\n");
         File.WriteAllText(Path.Combine(input, "ddl_job.tpt"), "DEFINE JOB ddl_job\n(\n  DEFINE OPERATOR ddl_op TYPE DDL ATTRIBUTES (VARCHAR UserName = 'u', VARCHAR UserPassword = 'p');\n  STEP s1\n  (\n    APPLY ('DELETE FROM orders;') TO OPERATOR (ddl_op);\n  );\n);\n");
         File.WriteAllText(Path.Combine(input, "js_loops.sql"), "REPLACE PROCEDURE js_loops()\nBEGIN\n  DECLARE n INTEGER DEFAULT 0;\n  DECLARE c2 CONDITION FOR SQLSTATE '22012';\n  FOR r AS c CURSOR FOR SELECT id FROM orders DO\n    INSERT INTO order_ids (id) VALUES (r.id);\n  END FOR;\n  L1: LOOP\n    SET n = n + 1;\n    IF n > 3 THEN\n      LEAVE L1;\n    END IF;\n  END LOOP L1;\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "js_case.sql"), "REPLACE PROCEDURE js_case(OUT r INTEGER)\nBEGIN\n  DECLARE n INTEGER DEFAULT 5;\n  SET r = CASE WHEN n > 3 THEN 0 ELSE 1 END;\n  SET r = CASE n WHEN 5 THEN 0 END;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "schema_job.tpt"), "DEFINE JOB schema_job\n(\n  DEFINE SCHEMA s (id VARCHAR(10), qty INTEGER, name VARCHAR(20));\n  DEFINE OPERATOR reader TYPE DATACONNECTOR PRODUCER SCHEMA s ATTRIBUTES (VARCHAR FileName = 'in.txt');\n  STEP s1\n  (\n    APPLY ('DELETE FROM orders;') TO OPERATOR (reader);\n  );\n);\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -318,6 +325,9 @@ public sealed class TeradataConversionTests : IDisposable
         // A procedure converted to JavaScript (PLTargetLanguage) keeps its CONDITION FOR SQLSTATE, cursor FOR loop and LOOP (032 TdLocalConditionDeclarationTransformer with 125's literal emitter mapping NlString, TdForStatementTransformer, TdLoopTransformer: JSEmit.Comments threw on its default Comments).
         // An integer literal prints as a number (125's literal emitter mapped Long, not the parser's Integer: it printed null under SSC-EWI-3005),
         // and an IF keeps its THEN block (109's JSIf cast a derived node's factory to the member's node type, which threw, and the IF was dropped).
+        // A CASE becomes nested conditionals, so a WHEN whose value is 0 yields 0 and no match without ELSE yields null; a simple CASE's
+        // operand is the declared variable (032 TdCaseExpressionTransformer built c && v || e, which gave 1 here, and compared an undeclared n).
+        Assert.All(new[] { "R = N > 3 ? 0 : 1;", "R = N == 5 ? 0 : null;" }, part => Assert.Contains(part, Converted(output, "js_case.sql")));
         Assert.All(new[] { "var N = 0;", "var c2 = { sqlstate : \"22012\" };", "for(let C = new CURSOR(`SELECT id FROM orders`, [], false).OPEN(); C.NEXT();) {", "} C.CLOSE() L1 : { while(true) { N = N + 1;\nif(N > 3) { break L1;" }, part => Assert.Contains(part, Converted(output, "js_loops.sql")));
     }
 }

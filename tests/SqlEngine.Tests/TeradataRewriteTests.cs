@@ -18,13 +18,15 @@ public sealed class TeradataRewriteTests : IDisposable
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 
-    // Converts sql (with the tables of schema in a file beside it) and returns its converted text.
-    private async Task<string> ConvertAsync(string sql, string? schema = null, string? plTargetLanguage = null)
+    // Converts sql (with the tables of schema in a file beside it) and returns its converted text; a .bteq file
+    // converts to Snowflake Scripting, <name>_BTEQ.sql.
+    private async Task<string> ConvertAsync(string sql, string? schema = null, string? plTargetLanguage = null, string file = "q.sql",
+        IDictionary<string, string>? options = null)
     {
         var run = Path.Combine(root, (++runs).ToString());
         var input = Directory.CreateDirectory(Path.Combine(run, "in")).FullName;
         var output = Path.Combine(run, "out");
-        File.WriteAllText(Path.Combine(input, "q.sql"), sql);
+        File.WriteAllText(Path.Combine(input, file), sql);
         if (schema != null)
         {
             File.WriteAllText(Path.Combine(input, "schema.sql"), schema);
@@ -34,12 +36,21 @@ public sealed class TeradataRewriteTests : IDisposable
         {
             settings["PLTargetLanguage"] = plTargetLanguage;
         }
+        if (file.EndsWith(".bteq"))
+        {
+            settings["BteqTargetLanguage"] = "SnowScript";
+            file = Path.GetFileNameWithoutExtension(file) + "_BTEQ.sql";
+        }
+        foreach (var option in options ?? new Dictionary<string, string>())
+        {
+            settings[option.Key] = option.Value;
+        }
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, settings));
         Assert.True(result.Ok, result.Error?.Message);
-        return File.ReadAllText(Directory.GetFiles(Path.Combine(output, "Output"), "q.sql", SearchOption.AllDirectories).Single());
+        return File.ReadAllText(Directory.GetFiles(Path.Combine(output, "Output"), file, SearchOption.AllDirectories).Single());
     }
 
     [Fact]
@@ -154,5 +165,43 @@ public sealed class TeradataRewriteTests : IDisposable
         var converted = await ConvertAsync("REPLACE PROCEDURE p3()\nBEGIN\n  DECLARE v_dec DEC(5,2) DEFAULT 1.5;\n  DECLARE v_total INTEGER;\n  SELECT id INTO v_total FROM orders WHERE id = v_dec;\nEND;\n", plTargetLanguage: "JavaScript");
         Assert.Contains("var V_DEC = 1.5;", converted);
         Assert.DoesNotContain("ExceptionThown", converted);
+    }
+
+    [Fact]
+    public async Task BteqImportSelect_KeepsDistinct()
+    {
+        // The SELECT read against the staging table keeps its start options (032 BteqImportStagingPatternHelper rebuilt
+        // the body without them, so DISTINCT was lost).
+        Assert.Contains("SELECT DISTINCT name FROM customers, sc_import_staging SRC WHERE cid = SRC.id;",
+            await ConvertAsync(".IMPORT VARTEXT ',' FILE = data.csv;\n.REPEAT *\nUSING (id VARCHAR(10)) SELECT DISTINCT name FROM customers WHERE cid = :id;\n", file: "q.bteq"));
+    }
+
+    [Fact]
+    public async Task ErrorStateWithoutHandler_KeepsItsMessage()
+    {
+        // An error state no handler names is rethrown with the note appended to its message (032
+        // ConditionalHandlerTransformer assigned the note, losing the message).
+        Assert.Contains("default : throw(error.message += \" and Handler for state not found\");",
+            await ConvertAsync("REPLACE PROCEDURE p4(IN v INTEGER)\nBEGIN\n  DECLARE EXIT HANDLER FOR SQLSTATE '22012' BEGIN SET v = 0; END;\n  DELETE FROM orders WHERE id = v;\nEND;\n", plTargetLanguage: "JavaScript"));
+    }
+
+    [Fact]
+    public async Task JsonTable_LowerCaseTypeWithoutSize_IsConverted()
+    {
+        // A COLEXPR type without parentheses is matched whatever its case (032 ColexprTypeParser matched only upper case,
+        // so the column was dropped).
+        Assert.Contains("rowexpr.value : a :: INT Column_0, rowexpr.value : c :: VARCHAR(20) Column_1 FROM",
+            await ConvertAsync("SELECT * FROM JSON_TABLE(ON (SELECT id, j FROM jt) USING rowexpr('$.items[*]') colexpr('[{\"jsonpath\" : \"$.a\", \"type\" : \"integer\"}, {\"jsonpath\" : \"$.c\", \"type\" : \"varchar(20)\"}]')) AS t;\n",
+                "CREATE TABLE jt (id INTEGER, j JSON(1000));\n"));
+    }
+
+    [Fact]
+    public async Task Normalize_GroupIdOrdersRowsAsTheStartFlag()
+    {
+        // The running group number orders by begin and end, as the start flag's LAG does, so rows with equal begins are
+        // walked alike (032 NormalizeTransformationUtils ordered the SUM by begin only).
+        Assert.Contains("SUM(GroupStartFlag) OVER(PARTITION BY id, duration ORDER BY PeriodColumn_begin, PeriodColumn_end ROWS UNBOUNDED PRECEDING)",
+            await ConvertAsync("SELECT NORMALIZE id, duration FROM tp;\n", "CREATE TABLE tp (id INTEGER, duration PERIOD(DATE));\n",
+                options: new Dictionary<string, string> { ["UsePeriodDatatype"] = "false" }));
     }
 }

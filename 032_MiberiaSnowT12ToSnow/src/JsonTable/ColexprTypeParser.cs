@@ -68,10 +68,12 @@ namespace Miberia.Snow.T12ToSnow.JsonTable
             typeWithOutPrecision = type;
             precisionIntList = new List<int>();
 
-            // No parentheses: the text is passed through unnormalised, so processors only match it
-            // if it is already upper case with single spaces.
+            // No parentheses: the name is normalised as the name before a precision list is.
             if (aux.Length == 1)
+            {
+                typeWithOutPrecision = NormalizeString(type);
                 return true;
+            }
 
             // 3 elements: Character Type / Precision / Parameter position
             if (aux.Length <= 3 && GetPrecisionIntList(aux[1], out precisionIntList))
