@@ -26,7 +26,7 @@ public class SsisForEachFileEnumeratorContainerConfigurator : SsisForEachLoopCon
     /// <summary>
     /// Higher priority than the base default since this supports only FileEnumerator.
     /// </summary>
-    public override PriorityLevel Priority => PriorityLevel.MergeStat;
+    public override PriorityLevel Priority => PriorityLevel.EtlDerivedConfigurator;
 
     /// <summary>
     /// Determines if this configurator should handle the given ForEach container.
