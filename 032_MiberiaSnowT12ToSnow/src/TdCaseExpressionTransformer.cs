@@ -99,25 +99,21 @@ namespace Miberia.Snow.T12ToSnow
                 {
                     TdEmbeddedTransformer<T12ToJsTransformerContext> embeddedTransformerEquality = new(ctx, casexp);
 
-                    JSExpr left;
-                    if (casexp.Expr.Value is SqlSingleNameExpr singleName)
+                    var eqlBuilder = target.GetBuilder<JSEql, JSEql.Builder>(JSEql.Factory);
+                    if (casexp.Expr.Value is SqlSingleNameExpr)
                     {
-                        // Named as TdSingleAccessTransformer names it, so a local or parameter reads
-                        // the upper-case variable it is declared as.
-                        left = JSEmit.Instance.SingleAccess((JSIdent)BindingTransformer.Instance.GetUppercaseSingleAccessText(singleName, a => T12ProcedureResultCodeVariablesUtils.IsProcedureResultCodeVariable(a) || SymbolUtils.IsLocalOrParameterSymbol(a, ctx.SymbolResolver)));
+                        // Transformed as any name is (TdSingleAccessTransformer), so a local or
+                        // parameter reads the upper-case variable it is declared as.
+                        casexp.Expr.Value.SetTarget(eqlBuilder.GetLeftSlot(), JSDefaults.DefaultCondition, ctx);
                     }
                     else
                     {
                         // This cast assumes the case value is a literal when it is not a single
                         // name; any other expression kind would throw.
-                        left = LiteralEmitterUtils.CreateSimpleLiteral((SqlLiteralExpr)casexp.Expr.Value, embeddedTransformerEquality);
+                        eqlBuilder.GetLeftSlot().Add(LiteralEmitterUtils.CreateSimpleLiteral((SqlLiteralExpr)casexp.Expr.Value, embeddedTransformerEquality));
                     }
 
-                    JSExpr right = LiteralEmitterUtils.CreateSimpleLiteral((SqlLiteralExpr)condition, embeddedTransformerEquality);
-
-                    JSEql eqlEmit = JSEmit.Instance.Eql(left, right);
-
-                    target.Add(eqlEmit);
+                    eqlBuilder.GetRightSlot().Add(LiteralEmitterUtils.CreateSimpleLiteral((SqlLiteralExpr)condition, embeddedTransformerEquality));
                     return;
                 }
 
