@@ -47,11 +47,11 @@ public class TdIntegerToDateUdfReplacer
 
         // Each side is typed again here because NewNode gets the already-rewritten node, and its
         // operands may differ from the ones IsApplicable checked.
-        var leftNew = TdTypeSolver.Instance.GetType(node.Left, key => ctx.SymbolResolver.GetSymbol(key), null, false) == SqlType.Date
+        var leftNew = TdTypeSolver.Instance.GetType(node.Left, key => ctx.SymbolResolver.GetSymbol(key), null, false) == SqlType.Integer
             ? IntroduceUdfExpr(node.Left, oldWrapper.Left, ctx)
             : null;
 
-        var rightNew = TdTypeSolver.Instance.GetType(node.Right, key => ctx.SymbolResolver.GetSymbol(key), null, false) == SqlType.Date
+        var rightNew = TdTypeSolver.Instance.GetType(node.Right, key => ctx.SymbolResolver.GetSymbol(key), null, false) == SqlType.Integer
             ? IntroduceUdfExpr(node.Right, oldWrapper.Right, ctx)
             : null;
 

@@ -1,5 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
+using Zenletia.Common.Tools.Transform;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
@@ -27,8 +28,8 @@ public class TdOpenStatementTransformer : TdBaseTransformAstDelegate<SqlOpenStat
             var arguments = new List<JSExpr>();
             foreach (ISqlUsingItem usingItem in node.Using.Value.Arguments)
             {
-                // Only plain single-name arguments are passed on; any other USING item shape is
-                // dropped from the array.
+                // A plain single name is passed on by its name; any other item (a literal, an
+                // expression) is converted in its place, so later parameters keep their positions.
                 if (usingItem is SqlUsingItem sqlUsingItem &&
                     sqlUsingItem.Argument is SqlArgument sqlArgument &&
                     sqlArgument.Expr is SqlSingleNameExpr param)
@@ -38,6 +39,12 @@ public class TdOpenStatementTransformer : TdBaseTransformAstDelegate<SqlOpenStat
                     // declared, while other names keep their spelling.
                     argName = param.IsLocalOrParameterSymbol(ctx.SymbolResolver) ? argName.ToUpper() : argName;
                     arguments.Add(u.SingleAccess(argName));
+                }
+                else if (usingItem is SqlUsingItem otherItem)
+                {
+                    var value = new Target<JSExpr>();
+                    otherItem.Argument.GetExpr().SetTarget(value, JSDefaults.DefaultExpression, ctx);
+                    arguments.Add(value.Value);
                 }
             }
             argumentsSequence = Sequence.Create<JSExpr, JSComma>(arguments);

@@ -47,25 +47,27 @@ public class TdStringSimilarityReplacer : TdSingleReplaceAstDelegate<TdTableOper
     protected override SqlFromElement  NewNode(TdTableOperator node, T12ToSnowReplacerContext ctx)
     {
 
-        // Assumes a ComparisonColumnPairs spec exists and that its first expression is a literal;
+        // Assumes a ComparisonColumnPairs spec exists and that its expressions are literals;
         // otherwise First or the cast throws.
         var usingspec = node.UsingNameValues.Value.UsingSpecs
         .First(spec => spec.Name.GetName().Equals("ComparisonColumnPairs", StringComparison.OrdinalIgnoreCase));
-        var literalExpr = (SqlLiteralExpr)usingspec.ExpressionList.First.GetExpr();
+        var literalExprs = usingspec.ExpressionList.Select(expr => (SqlLiteralExpr)expr.GetExpr()).ToList();
 
         SqlFromElement resultExpression;
 
-        if (IsFunctionSupported(literalExpr, out var snowFunction))
+        // Every pair must be supported, so no similarity column is dropped from the result.
+        string snowFunction = null;
+        if (literalExprs.All(literalExpr => IsFunctionSupported(literalExpr, out snowFunction)))
         {
-            var expression = GetExpressionFromLiteral(literalExpr);
-            resultExpression = Transform(node, expression, ctx, snowFunction);
+            var expressions = literalExprs.Select(GetExpressionFromLiteral).ToList();
+            resultExpression = Transform(node, expressions, ctx, snowFunction);
 
             EwiProcessor.AddEwiDecoration(resultExpression, ctx, IssueName.NotStandarFunctionReplaced);
         }
         else
         {
-            // An unsupported comparison leaves the operator unchanged, flagged with a UsingRowSet
-            // issue.
+            // An unsupported comparison in any pair leaves the operator unchanged, flagged with a
+            // UsingRowSet issue.
             EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UsingRowSet);
             resultExpression = node;
 
@@ -88,7 +90,7 @@ public class TdStringSimilarityReplacer : TdSingleReplaceAstDelegate<TdTableOper
         return false;
     }
 
-    private SqlDerivedTableFactor Transform(TdTableOperator node, SqlExpr sqlExpr, T12ToSnowReplacerContext ctx, string snowFunction)
+    private SqlDerivedTableFactor Transform(TdTableOperator node, List<SqlExpr> sqlExprs, T12ToSnowReplacerContext ctx, string snowFunction)
     {
        
         
@@ -104,18 +106,20 @@ public class TdStringSimilarityReplacer : TdSingleReplaceAstDelegate<TdTableOper
 
         if (accumulate != null)
         {
-            // The quotes are stripped so a literal like 'id' becomes the column name id, which is
-            // selected ahead of the similarity column.
-            var accumulateColumn = (SqlLiteralExpr)accumulate.ExpressionList.First;
-            selectionValues.Add(Sql.SingleNameExpr(accumulateColumn.Literal.Text.Replace("'", string.Empty)));
+            // The quotes are stripped so a literal like 'id' becomes the column name id; each
+            // accumulated column is selected, in order, ahead of the similarity columns.
+            foreach (SqlLiteralExpr accumulateColumn in accumulate.ExpressionList)
+            {
+                selectionValues.Add(Sql.SingleNameExpr(accumulateColumn.Literal.Text.Replace("'", string.Empty)));
+            }
         }
         UdfManager?.AddUDF(snowFunction, ctx);
 
         var qualifiedFunction = UdfHelperCatalog.QualifyOrDefault(UdfManager, snowFunction, false);
-        selectionValues.Add(TransformExprToSnow(sqlExpr, qualifiedFunction));
+        selectionValues.AddRange(sqlExprs.Select(sqlExpr => TransformExprToSnow(sqlExpr, qualifiedFunction)));
 
         // The original select list is replaced entirely: the select holds only the accumulate
-        // column, if any, plus the similarity expression.
+        // columns, if any, plus the similarity expressions.
         var newSelectBody = query.SelectBody.Copy(null, Sequence.Create<SqlExpr, SqlComma>(selectionValues), null, ctx);
         var newQuery = query.Copy(newSelectBody, trackerTokenSource: ctx);
         var newSubQuery = subQuery.Copy(null, newQuery, null, ctx);

@@ -153,11 +153,10 @@ namespace Miberia.Snow.T12ToSnow
         /// <returns>The built SqlRoutineBody</returns>
         private SqlRoutineBody BuildRoutineBodyFromGivenStatementList(List<ISqlStatement> macroStatements, T12ToSnowReplacerContext ctx)
         {
-            // The threshold differs from ShouldWrapInTransaction: with exactly two transactional
-            // DML statements the body is wrapped in a transaction and DELETE is still turned into
-            // TRUNCATE; from three on, neither TRUNCATE nor the single-statement shortcut applies.
-            // For example, 2 DML statements give true here and also trigger wrapping.
-            var isOnlyDmlInMacroBody = macroStatements.Count(IsTransactionalDml) < 3;
+            // The threshold matches ShouldWrapInTransaction's: with two or more transactional DML
+            // statements the body runs as one transaction, so a DELETE there is kept, not turned
+            // into TRUNCATE.
+            var isOnlyDmlInMacroBody = macroStatements.Count(IsTransactionalDml) < 2;
 
             List<ISqlStatement> macroStatsFromList;
             int macroReturnableStatsCount;
@@ -172,8 +171,8 @@ namespace Miberia.Snow.T12ToSnow
             // transaction.
             if (addTxn)
             {
-                macroStatsFromList.Insert(0, Sf.Stat(Sql.BeginTransaction(BeginStartKeywords.Begin, null)));
-                macroStatsFromList.Add(Sf.Stat(Sf.Commit()));
+                macroStatsFromList.Insert(0, Sf.Stat(Sql.BeginTransaction(BeginStartKeywords.Begin, null), true));
+                macroStatsFromList.Add(Sf.Stat(Sf.Commit(), true));
             }
 
             List<SqlDeclarationItemWithSemiColon> declarationStatementList;
@@ -197,7 +196,7 @@ namespace Miberia.Snow.T12ToSnow
         /// <param name="procedureStatements">The result between the process of statements</param>
         /// <param name="returnableStatsCount">The counter that accounts for the returnable statements in the procedures</param>
         /// <param name="ctx">The replacer context</param>
-        /// <param name="shouldConvertDeleteToTruncate">When true, the macro body has fewer than three transactional DML statements,
+        /// <param name="shouldConvertDeleteToTruncate">When true, the macro body has fewer than two transactional DML statements,
         /// so a DELETE without WHERE gets converted to a TRUNCATE</param>
         private void ConvertMacroStatsToProcedureStats(List<ISqlStatement> macroStatements, out List<ISqlStatement> procedureStatements, out int returnableStatsCount, T12ToSnowReplacerContext ctx, bool shouldConvertDeleteToTruncate)
         {
@@ -241,7 +240,7 @@ namespace Miberia.Snow.T12ToSnow
                             names: Sequence.Create<SqlName, SqlComma>(tableOrQuery));
                         var originalDelete = NodePrinter.PrettyPrint(sqlDelete).Trim();
                         EwiProcessor.AddEwiDecoration(truncate, ctx, IssueName.SingleDeleteConvertedToTruncate, default, originalDelete);
-                        procedureStatements.Add(Sf.Stat(truncate));
+                        procedureStatements.Add(Sf.Stat(truncate, true));
                         continue;
                     }
                     if (NeedsReturnStat(macroStatement))
@@ -403,8 +402,8 @@ namespace Miberia.Snow.T12ToSnow
             // ROLLBACK comes before RAISE so that the partial changes are undone before the error
             // reaches the caller.
             var whenOther = TdToSSExceptionHandlerEmitter.WhenOther(
-                Sf.Stat(Sql.Rollback()),
-                Sf.Stat(Sql.Raise()));
+                Sf.Stat(Sql.Rollback(), true),
+                Sf.Stat(Sql.Raise(), true));
             return whenOther;
         }
     }

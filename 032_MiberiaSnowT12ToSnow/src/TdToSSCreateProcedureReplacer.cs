@@ -109,9 +109,9 @@ namespace Miberia.Snow.T12ToSnow
                     if (parameterDeclaration.Name.HasValue)
                     {
                         var mode = parameterDeclaration.GetParameterMode();
-                        // Both Out and None count as non-inbound, so In and InOut are the only
-                        // modes noted.
-                        var isInParameter = mode != ParameterModeKind.Out && mode != ParameterModeKind.DefaultMode;
+                        // Only Out is non-inbound: a parameter written without a mode is IN, so
+                        // None, In and InOut are noted.
+                        var isInParameter = mode != ParameterModeKind.Out;
                         if (isInParameter)
                         {
                             ctx.NoteLiveDynamicSqlWriter(parameterDeclaration.Name.Value.GetName(NameFormat.NameOnly));

@@ -33,7 +33,9 @@ namespace Miberia.Snow.T12ToSnow
         protected override SqlWindowSpecification NewNode(SqlWindowSpecification node, T12ToSnowReplacerContext ctx)
         {
             SqlWindowSpecification sqlWindowSpecification = node;
-            ctx.SelectHasResetWhenClause = true;
+            // Only an ordering that carries a reset expression marks the select as having RESET WHEN.
+            if (node.OrderByClause.HasValue && node.OrderByClause.Value is TdWindowOrderBy { Expression.HasValue: true })
+                ctx.SelectHasResetWhenClause = true;
             // A frame clause needs an ordering, so a window with a frame but no ORDER BY gets
             // ORDER BY 1.
             if (!node.OrderByClause.HasValue && node.FrameClause.HasValue)

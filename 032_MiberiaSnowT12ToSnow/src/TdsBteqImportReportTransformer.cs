@@ -63,12 +63,12 @@ public class TdsBteqImportReportTransformer
         // Ordered (name, width) pairs of the USING columns.
         var columns = ExtractColumnsWithWidths(parts.UsingModifier);
 
-        // REPORT imports have no header row to skip, so HeaderLines is always 0, and the widths
-        // list keeps the same order as the column names.
+        // SKIP = N skips the first N rows as header lines (0 without SKIP or with unparsable
+        // text), and the widths list keeps the same order as the column names.
         var request = new BteqImportRequest(
             PathInfo: BteqImportPathInfoBuilder.Build(parts.File.Filename.FullOriginalPath, parts.File, ctx),
             Delimiter: ReportDelimiter,
-            SkipHeader: 0,
+            SkipHeader: !parts.File.Skip.HasValue || !int.TryParse(parts.File.Skip.Value.N.Text, out var skip) ? 0 : skip,
             ColumnNames: columns.Select(c => c.name).ToList(),
             ColumnWidths: columns.Select(c => c.width).ToList(),
             UsingModifier: parts.UsingModifier,

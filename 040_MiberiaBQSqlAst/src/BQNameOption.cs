@@ -87,10 +87,7 @@ namespace Miberia.BQ.Sql.Ast
 
         public override string GetName(NameFormat format)
         {
-            // Only unquoted formats are supported. Any format without the Unquoted flag returns an
-            // empty string rather than the inner name.
-            if ((format & NameFormat.Simple) == 0) 
-                return "";
+            // The options add nothing to the name: every format reads the inner name.
             return Name.GetName(format);
         }
 

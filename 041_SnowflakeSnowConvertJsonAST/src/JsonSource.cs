@@ -20,17 +20,17 @@ namespace Snowflake.SnowConvert.Json.AST
         protected JsonSource() { }
 
         /// <summary>
-        /// Adds no source-specific state on top of the base serializer, so a NotebookType that was
-        /// set is not written and comes back as None.
+        /// Adds the NotebookType on top of the base serializer; it is read back in the order it is
+        /// written.
         /// </summary>
         [global::System.ComponentModel.Composition.ExportAttribute(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
         protected class Serializer : Zenletia.Common.AST.AstSource.Serializer<JsonSource>,
                                                                Zenletia.Common.Serialization.ISerializerDelegate, Zenletia.Common.Tools.IWellKnownDelegate {
             protected override JsonSource CreateObject(Zenletia.Common.Serialization.SerializerContext ctx) { return new JsonSource(); }
 
-            protected override void DeserializeSourceImpl(JsonSource node, Zenletia.Common.Serialization.SerializerContext ctx) { }
+            protected override void DeserializeSourceImpl(JsonSource node, Zenletia.Common.Serialization.SerializerContext ctx) { node.NotebookType = (NotebookType)ctx.Reader.ReadInt32(); }
 
-            protected override void SerializeSourceImpl(JsonSource node, Zenletia.Common.Serialization.SerializerContext ctx) { }
+            protected override void SerializeSourceImpl(JsonSource node, Zenletia.Common.Serialization.SerializerContext ctx) { ctx.Writer.Write((int)node.NotebookType); }
 
             public override long Key { get { return uniqueKey; } }
         }

@@ -246,7 +246,7 @@ namespace Miberia.T12Data.Sql.Parser
 		}
 		private TdChecksumIntegrityCheckingOption CreateChechsumIntegrityCheckingAll(Token tk)
 		{
-			return new TdChecksumNoneIntegrityCheckingOption(ToAtom(tk, Keyword.All));
+			return new TdChecksumAllIntegrityCheckingOption(ToAtom(tk, Keyword.All));
 		}
 		private TdTableOption CreateLogOption(Token NO, Token LOG)
 		{

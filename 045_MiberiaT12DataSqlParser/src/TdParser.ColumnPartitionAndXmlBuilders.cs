@@ -277,7 +277,7 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected virtual SqlIsolationLevel CreateIsolationLevelSerializableAcronym(Token sr)
         {
-            return new TdIsolationLevelReadUncommitedAcronym(ToAtom(sr, TdKeyword.Sr));
+            return new TdIsolationLevelSerializableAcronym(ToAtom(sr, TdKeyword.Sr));
         }
 
         /// <summary>

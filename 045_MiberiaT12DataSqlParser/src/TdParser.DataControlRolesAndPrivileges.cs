@@ -273,9 +273,8 @@ namespace Miberia.T12Data.Sql.Parser
 
       if (!s.MλAlloc(ref cursor))
       {
-        cursor.c.Restore();
-        cursor.c.SyncParent();
-        return CreatePrivilegeAction(keyword, names);
+        cursor.c.Reset(start);
+        return null;
       }
 
       start = cursor.c.RootIndex;

@@ -700,9 +700,8 @@ public partial class TdParser : SqlParser
         // Optional Expression
         if (!s.MλAlloc(ref cursor))
         {
-            /* Restore cursor at index */ cursor.c.Restore();
-            /* Sync cursor */ cursor.c.SyncParent();
-            /* RobjectTree Node Initialization */ return CreateIndent(tNO, tINDENT, sizeAssign);
+            /* Reset cursor to root index */ cursor.c.Reset(tIndex);
+            /* Fail match */ return null;
         }
         /* cache head index */ tIndex = cursor.c.RootIndex;
         /* save cursor state */ cursor.c.Save();

@@ -119,6 +119,14 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
 		}
 		#endregion
 		#region Construction
+		protected SMapParamSuffix CreateParamSuffix(Token lpar, SMapFullNameSeq fullNames, Token rpar)
+		{
+		    var lparAtom = ToAtom(lpar, Punctuator.LPar);
+		    var rparAtom = ToAtom(rpar, Punctuator.RPar);
+		    return new SMapParamSuffix(lparAtom, fullNames, rparAtom);
+		}
+		#endregion
+		#region Construction
 		protected SMapFullNameSeq CreateFullNameSeq(IList<SMapFullName> fullNames, IList<Token> commas)
 		{
 		    var seq = ToKeywordSeq(fullNames, commas, ToComma);
@@ -612,9 +620,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
 		        root = cursor.c.RootIndex;
 		        cursor.c.Save();
 		        fragment = cursor.c.CreateFragment();
-		        // A parenthesised suffix is built as the same node type as a bracketed one. The
-		        // two differ only in the punctuator atoms they hold.
-		        SMapGenericSuffix paramSuffix = ParamSuffix(in fragment);
+		        SMapParamSuffix paramSuffix = ParamSuffix(in fragment);
 		        if (paramSuffix.MλIsFail())
 		        {
 		            cursor.c.Rollback();
@@ -725,7 +731,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
 		    return null;
 		}
 
-		private SMapGenericSuffix ParamSuffix(in Fragment<Token> s)
+		private SMapParamSuffix ParamSuffix(in Fragment<Token> s)
 		{
 		    CursorForFragment<Token> cursor = default;
 		    int root = 0;
@@ -766,7 +772,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
 		                            MλMatched(cursor.c.Value);
 		                            Token close = cursor.c.Value;
 		                            cursor.c.SyncParent();
-		                            return CreateGenericSuffix(open, fullNames, close);
+		                            return CreateParamSuffix(open, fullNames, close);
 		                        }
 		                    }
 		                }

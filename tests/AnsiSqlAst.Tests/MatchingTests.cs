@@ -93,4 +93,15 @@ public class MatchingTests
 
         Assert.Equal("(SqlPlus _: ((@`_.Left` :(_ x))&(@`_.Right` :(SqlSingleNameExpr _: ((@`_.Name` :(SqlIdent \"b\")))))))", builder.ToString());
     }
+
+    [Fact]
+    public void GenerateMatchinePatternOfARowValueSpecialCaseIsBalanced()
+    {
+        var builder = new StringBuilder();
+
+        Prepare(E.RowValueExpressionSpecialCase(E.RowValueSpecialCase(Name("a")))).GenerateMatchinePattern(builder);
+
+        // Each node closes its own three openers, no more.
+        Assert.Equal("(SqlRowValueExpressionSpecialCase _: ((@`_.RowValueSpecialCase` :(SqlRowValueSpecialCase _: ((@`_.NonParenthesizedValueExpressionPrimary` :(SqlSingleNameExpr _: ((@`_.Name` :(SqlIdent \"a\"))))))))))", builder.ToString());
+    }
 }

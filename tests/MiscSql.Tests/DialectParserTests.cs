@@ -52,6 +52,15 @@ public class DialectParserTests
     }
 
     [Fact]
+    public void BigQueryViewColumnWithOptionsGivesItsNameInEveryFormat()
+    {
+        var view = Assert.IsType<SqlCreateView>(Parse(new BQParser(null, false), "CREATE VIEW ds.v (s.a OPTIONS(description = 'x')) AS SELECT 1"));
+        var column = Assert.Single(view.Descendants().OfType<BQNameOption>());
+        Assert.Equal("s.a", column.GetName(NameFormat.SimpleQualified));
+        Assert.Equal("a", column.GetName(NameFormat.Qualified)); // the inner name's last part, as it gives it, not ""
+    }
+
+    [Fact]
     public void VerticaCreateTableReadsSegmentationAndKsafe()
     {
         const string sql = "CREATE TABLE t (a INT, b VARCHAR(10)) SEGMENTED BY HASH(a) ALL NODES KSAFE 1";

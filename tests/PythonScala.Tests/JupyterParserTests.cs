@@ -8,6 +8,7 @@ using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Scala.Parser;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
+using Zenletia.Common.Serialization;
 using Zenletia.Parsers.Coco.Buffers;
 
 namespace PythonScala.Tests;
@@ -41,6 +42,20 @@ public class JupyterParserTests
 
         Assert.Single(source.Errors);
         Assert.Single(source.Root.Descendants().OfType<JupyterCodeCell>());
+    }
+
+    [Fact]
+    public void NotebookTypeIsKeptThroughTheBinarySerializer()
+    {
+        var source = Parse(Notebook("print(1)"));
+        var serializer = Serializer.ForAssemblies(typeof(JsonSource).Assembly, typeof(JupyterCodeCell).Assembly, typeof(PyProgram).Assembly);
+
+        using var stream = new MemoryStream();
+        serializer.Serialize(source, serializer.CreateContext(stream));
+        stream.Position = 0;
+        var back = Assert.IsType<JsonSource>(serializer.Deserialize(serializer.CreateContext(stream, write: false)));
+
+        Assert.Equal(Snowflake.SnowConvert.Json.NotebookType.Jupyter, back.NotebookType);
     }
 
     private sealed class ScalaParams : IScalaParserParams

@@ -248,6 +248,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "export.bteq"), ".EXPORT DATA FILE = /data/out.txt;\nSELECT id FROM orders;\n.EXPORT RESET;\n");
         File.WriteAllText(Path.Combine(input, "call_out.bteq"), "CALL unknownp(1, y);\n");
         File.WriteAllText(Path.Combine(input, "export_q.bteq"), ".EXPORT REPORT FILE = '/data/out.txt';\nSELECT id FROM orders;\n.EXPORT RESET;\n");
+        File.WriteAllText(Path.Combine(input, "import_report.bteq"), ".IMPORT REPORT FILE = data.txt, SKIP = 2;\n.REPEAT *\nUSING (id CHAR(10)) INSERT INTO orders (id) VALUES (:id);\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
@@ -275,6 +276,29 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.All(new[] { "y VARCHAR !!!RESOLVE EWI!!! /*** SSC-EWI-3028 - UnknownVariableTypeForCallOutArgument: y ***/!!!", "y := NULL;\nCALL unknownp(1, :y);" }, part => Assert.Contains(part, Converted(output, "call_out_BTEQ.sql")));
         // .EXPORT's GET copies to the path's directory as file://<dir>/, one token (032 BteqExportGetEmitter; it printed file : / / /data/, and file : / /./ for an unquoted path, whose file-URI node it did not read).
         Assert.All(new[] { "export_BTEQ.sql", "export_q_BTEQ.sql" }, name => Assert.Contains("/*GET @sc_export_stage/out.txt file:///data/*/;", Converted(output, name)));
+        // A REPORT import's SKIP = 2 skips the file's first 2 rows (032 TdsBteqImportReportTransformer always gave SKIP_HEADER 0, so they were loaded).
+        Assert.Contains("FROM @sc_import_stage/data.txt) FILE_FORMAT = (TYPE = CSV FIELD_DELIMITER = '\\x7f' SKIP_HEADER = 2) ON_ERROR = 'CONTINUE';", Converted(output, "import_report_BTEQ.sql"));
+    }
+
+    [Fact]
+    public async Task Teradata_WindowWithoutResetWhenKeepsLaterRewrites()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "schema.sql"), "CREATE TABLE tp (id INTEGER, duration PERIOD(DATE));\n");
+        File.WriteAllText(Path.Combine(input, "periods.sql"), "SELECT id, ROW_NUMBER() OVER (ORDER BY id) FROM tp;\nSELECT NORMALIZE id, duration FROM tp;\nSELECT id, BEGIN(pd) FROM tp EXPAND ON duration AS pd BY ANCHOR MONTH_BEGIN;\n");
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
+            new Dictionary<string, string> { ["SourceLanguage"] = "Teradata", ["UsePeriodDatatype"] = "false" }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        // A window with no RESET WHEN leaves the later NORMALIZE and EXPAND ON rewritten (032 TdWindowFunctionSpecificationReplacer
+        // flagged every window as RESET WHEN, so both were left as Teradata wrote them).
+        var periods = Converted(output, "periods.sql");
+        Assert.All(new[] { "SELECT id, ROW_NUMBER() OVER(ORDER BY id) FROM tp;", "WITH NormalizeCTE AS(", "WITH ExpandOnCTE AS(", "FROM tp, ExpandOnCTE;" }, part => Assert.Contains(part, periods));
+        Assert.DoesNotContain("EXPAND ON", periods);
     }
 
     [Fact]

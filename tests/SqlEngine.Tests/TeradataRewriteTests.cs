@@ -204,4 +204,41 @@ public sealed class TeradataRewriteTests : IDisposable
             await ConvertAsync("SELECT NORMALIZE id, duration FROM tp;\n", "CREATE TABLE tp (id INTEGER, duration PERIOD(DATE));\n",
                 options: new Dictionary<string, string> { ["UsePeriodDatatype"] = "false" }));
     }
+
+    [Fact]
+    public async Task IntegerComparedWithDate_ConvertsTheInteger()
+    {
+        // INT_TO_DATE_UDF takes the INTEGER operand, in either order (032 TdIntegerToDateUdfReplacer wrapped the DATE one).
+        var converted = await ConvertAsync("CREATE TABLE d (n INTEGER, dt DATE);\nSELECT * FROM d WHERE n > dt;\nSELECT * FROM d WHERE dt <= n;\n");
+        Assert.Contains("SELECT * FROM d WHERE AIM_DB.PUBLIC.INT_TO_DATE_UDF(n) > dt;", converted);
+        Assert.Contains("SELECT * FROM d WHERE dt <= AIM_DB.PUBLIC.INT_TO_DATE_UDF(n);", converted);
+    }
+
+    [Fact]
+    public async Task OpenCursorUsing_KeepsALiteralInItsPosition()
+    {
+        // A literal in the USING list is bound in its place (032 TdOpenStatementTransformer dropped it, so v took the first
+        // parameter).
+        Assert.Contains("C1.OPEN([5, V])", await ConvertAsync("REPLACE PROCEDURE p5(IN v INTEGER)\nDYNAMIC RESULT SETS 1\nBEGIN\n  DECLARE sql_text VARCHAR(200);\n  DECLARE c1 CURSOR WITH RETURN ONLY FOR s1;\n  SET sql_text = 'SELECT id FROM orders WHERE id = ? AND amount > ?';\n  PREPARE s1 FROM sql_text;\n  OPEN c1 USING 5, v;\nEND;\n", plTargetLanguage: "JavaScript"));
+    }
+
+    [Fact]
+    public async Task StringSimilarity_KeepsEveryPairAndAccumulatedColumn()
+    {
+        // Each comparison pair and accumulated column is selected (032 TdStringSimilarityReplacer kept only the first of each).
+        Assert.Contains("(SELECT id, a, AIM_DB.PUBLIC.JAROWINKLER_UDF(a, b) AS sim1, AIM_DB.PUBLIC.JAROWINKLER_UDF(b, a) AS sim2 FROM t) dt;",
+            await ConvertAsync("SELECT * FROM StringSimilarity (ON (SELECT id, a, b FROM t) PARTITION BY ANY USING ComparisonColumnPairs ('jaro_winkler(a,b) AS sim1', 'jaro_winkler(b,a) AS sim2') Accumulate ('id', 'a')) AS dt;\n"));
+    }
+
+    [Fact]
+    public async Task Macro_DeleteInAWrappedBodyIsKeptAndEveryStatementIsTerminated()
+    {
+        // With two transactional DML statements the body runs as one transaction, so DELETE stays a DELETE (032
+        // TdToSSCreateMacroReplacer turned it into TRUNCATE below three); the statements the converter adds end with ';'.
+        var wrapped = await ConvertAsync("CREATE MACRO m3 AS ( MERGE INTO t1 USING s ON t1.id = s.id WHEN MATCHED THEN UPDATE SET v = s.v; MERGE INTO t3 USING s ON t3.id = s.id WHEN MATCHED THEN UPDATE SET v = s.v; DELETE FROM t2; );\n");
+        Assert.Contains("BEGIN BEGIN TRANSACTION;", wrapped);
+        Assert.Contains("DELETE FROM t2;\nCOMMIT;\nEXCEPTION WHEN OTHER THEN ROLLBACK;\nRAISE;", wrapped);
+        Assert.DoesNotContain("TRUNCATE", wrapped);
+        Assert.Contains("TRUNCATE TABLE t2;", await ConvertAsync("CREATE MACRO m2 AS ( DELETE FROM t2; );\n"));
+    }
 }

@@ -96,12 +96,14 @@ public class SelectBodyEmitterHelper : ISelectBodyEmitterHelper
     }
 
     /// <summary>
-    /// Outside a query-with context the given fromClause is left unchanged, and it may stay null.
+    /// Outside a query-with context a null fromClause falls back to the original FROM clause, and a
+    /// given one is left unchanged.
     /// </summary>
     private static void ProcessFromClause(SqlSelectBody selectBody, ref SqlFromClause fromClause, T12ToSnowReplacerContext context)
     {
         if (!context.IsWithinQueryWithContext())
         {
+            fromClause ??= selectBody.FromClause;
             return;
         }
 

@@ -88,7 +88,6 @@ namespace Miberia.AnsiSql.AST.AMG
 
                 builder.Append(")");
                 builder.Append(")");
-                builder.Append(")");
             }
         }
 
@@ -167,7 +166,6 @@ namespace Miberia.AnsiSql.AST.AMG
 
                 builder.Append(")");
                 builder.Append(")");
-                builder.Append(")");
             }
         }
 
@@ -240,7 +238,6 @@ namespace Miberia.AnsiSql.AST.AMG
                 this.NonParenthesizedValueExpressionPrimaryPropMatcher.GenerateMatchinePattern(builder);
                 builder.Append(")");
 
-                builder.Append(")");
                 builder.Append(")");
                 builder.Append(")");
             }
@@ -334,7 +331,6 @@ namespace Miberia.AnsiSql.AST.AMG
 
                 builder.Append(")");
                 builder.Append(")");
-                builder.Append(")");
             }
         }
 
@@ -415,7 +411,6 @@ namespace Miberia.AnsiSql.AST.AMG
                 this.QuantifierPropMatcher.GenerateMatchinePattern(builder);
                 builder.Append(")");
 
-                builder.Append(")");
                 builder.Append(")");
                 builder.Append(")");
             }
@@ -500,7 +495,6 @@ namespace Miberia.AnsiSql.AST.AMG
 
                 builder.Append(")");
                 builder.Append(")");
-                builder.Append(")");
             }
         }
 
@@ -581,7 +575,6 @@ namespace Miberia.AnsiSql.AST.AMG
                 this.QuantifierPropMatcher.GenerateMatchinePattern(builder);
                 builder.Append(")");
 
-                builder.Append(")");
                 builder.Append(")");
                 builder.Append(")");
             }
@@ -695,7 +688,6 @@ namespace Miberia.AnsiSql.AST.AMG
                 this.LimitValuePropMatcher.GenerateMatchinePattern(builder);
                 builder.Append(")");
 
-                builder.Append(")");
                 builder.Append(")");
                 builder.Append(")");
             }

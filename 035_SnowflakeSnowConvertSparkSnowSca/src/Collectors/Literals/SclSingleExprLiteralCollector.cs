@@ -68,10 +68,10 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Literals
             lock (LockObj)
             {
                 SclReplacerUtils.SnippetNames.Add(key);
+                // The returned name depends on the key's position in the shared list, so keys must be
+                // added before the lookup, and the lookup holds the same lock as the additions.
+                return SclReplacerUtils.GetIndexSnippetNames(key);
             }
-            // The returned name depends on the key's position in the shared list, so keys must be
-            // added before the lookup.
-            return SclReplacerUtils.GetIndexSnippetNames(key);
         }
 
         private void WriteSnippet(string pathReports, string snippetName, string expr)

@@ -34,8 +34,8 @@ public class SclTailExprDotIdReplacer : SclMappingReplacer<SclTailExprDotId, Scl
     {
         var parent = ctx.Parents.OfType<SclSimpleExprBase>().FirstOrDefault();
         var symbol = ctx.SclSymbolResolver.GetSymbolWithParent(node, parent);
-        // The full name is looked up raw here, without the cleaning the tail-call replacer
-        // applies.
-        return RuleMappings.GetMappingValue(symbol?.FullName);
+        // The full name is cleaned before lookup so that it matches the keys in the mapping table.
+        var symbolFullName = SparkFullNameUtils.CleanFullName(symbol?.FullName);
+        return RuleMappings.GetMappingValue(symbolFullName);
     }
 }
