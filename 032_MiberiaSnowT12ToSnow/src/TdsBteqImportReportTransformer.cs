@@ -68,7 +68,7 @@ public class TdsBteqImportReportTransformer
         var request = new BteqImportRequest(
             PathInfo: BteqImportPathInfoBuilder.Build(parts.File.Filename.FullOriginalPath, parts.File, ctx),
             Delimiter: ReportDelimiter,
-            SkipHeader: !parts.File.Skip.HasValue || !int.TryParse(parts.File.Skip.Value.N.Text, out var skip) ? 0 : skip,
+            SkipHeader: TdsBteqImportVartextTransformer.ResolveSkipHeader(parts.File),
             ColumnNames: columns.Select(c => c.name).ToList(),
             ColumnWidths: columns.Select(c => c.width).ToList(),
             UsingModifier: parts.UsingModifier,

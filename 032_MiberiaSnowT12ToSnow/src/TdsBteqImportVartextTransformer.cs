@@ -92,7 +92,7 @@ public class TdsBteqImportVartextTransformer
     /// BTEQ <c>SKIP = N</c> means skip the first N input rows. Returns 0 when no
     /// SKIP is given or its value is not a number.
     /// </summary>
-    private static int ResolveSkipHeader(TdsFileOrDdName file)
+    internal static int ResolveSkipHeader(TdsFileOrDdName file)
     {
         // With SKIP = 2 the import skips 2 rows; a missing SKIP or unparsable text gives 0.
         return !file.Skip.HasValue || !int.TryParse(file.Skip.Value.N.Text, out var n)

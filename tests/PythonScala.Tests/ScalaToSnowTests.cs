@@ -23,47 +23,15 @@ public class ScalaToSnowTests
     [Fact]
     public void SparkJobGetsTheSnowparkImportsAndItsMethodScopeOpens()
     {
-        var source = ScalaParserTests.Parse(ScalaParserTests.SparkJob);
-        var work = Directory.CreateTempSubdirectory("scalatosnow").FullName;
-        var appFolder = Directory.CreateDirectory(Path.Combine(work, "app")).FullName;
-        var baseDirectory = AppContext.GetData("APP_CONTEXT_BASE_DIRECTORY");
-        try
+        var output = Convert(ScalaParserTests.Parse(ScalaParserTests.SparkJob), resolver =>
         {
-            // As in SclSymbolTableTests: MEF reads a copy of the product's assemblies only.
-            foreach (var dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
-                         .Where(f => Path.GetFileName(f) is var n && (n.StartsWith("Snowflake.") || n.StartsWith("Zenletia.") || n.StartsWith("Miberia."))))
-                File.Copy(dll, Path.Combine(appFolder, Path.GetFileName(dll)));
-            AppContext.SetData("APP_CONTEXT_BASE_DIRECTORY", appFolder + Path.DirectorySeparatorChar);
-            var table = new SclSymbolTable(DumpUtils.GetDumpRepository(), null, TimeSpan.MaxValue);
-            table.LoadSourceSymbols(Path.Combine(work, "sales"), new AstSource[] { source }, false, null,
-                Microsoft.Extensions.Logging.Abstractions.NullLogger.Instance);
-            var resolver = (ISclSymbolResolver)table.CreateSymbolResolver();
-            resolver.Source = source;
-
-            using var container = new CompositionContainer(new AssemblyCatalog(typeof(SclUnitReplacer).Assembly));
-            var visitors = new TransformationVisitors(container);
-            var builder = source.ToBuilder();
-            var ctx = new PySclReplacerContext
-            {
-                TransformationVisitors = visitors, CurrentFileName = source.Name, CurrentFileLocator = source.GetLocatorToken(),
-                SclSymbolResolver = resolver, ConversionStatusData = new ConversionStatusData(), ItemInstance = builder,
-                NotebookCellLocationDecoration = builder.GetDecoration<(int, int, int, int)>(638580215149252970L),
-            };
             // The method's scope is the function symbol the loader named by its signature.
             Assert.True(resolver.OpenScope("SalesJob") && resolver.OpenScope("main(_Unresolved.Array[String])"));
             resolver.CloseScope();
             resolver.CloseScope();
-
-            Assert.True(visitors.GetReplacer<PySclReplacerContext>("Scala->Snow", Traversal.PreOrder).Execute(builder, ctx, true));
-            var output = builder.Root.SclPrettyPrint();
-            Assert.Contains("import com.snowflake.snowpark_extensions.Extensions._", output);
-            Assert.Contains(".groupBy(\"region\")", output);
-        }
-        finally
-        {
-            AppContext.SetData("APP_CONTEXT_BASE_DIRECTORY", baseDirectory);
-            Directory.Delete(work, true);
-        }
+        }).SclPrettyPrint();
+        Assert.Contains("import com.snowflake.snowpark_extensions.Extensions._", output);
+        Assert.Contains(".groupBy(\"region\")", output);
     }
 
     [Fact]
@@ -79,7 +47,7 @@ public class ScalaToSnowTests
         rule.RuleMappings.AddMapping("Box.size", "Box.count");
         rule.RuleMappings.AddMapping("Box.total", "Box.sum");
 
-        var output = Convert(source, rule).SclPrettyPrint();
+        var output = Convert(source, null, rule).SclPrettyPrint();
 
         Assert.Contains("val n = Box.make().count", output);
         Assert.Contains("val t = Box.make().sum", output);
@@ -87,15 +55,17 @@ public class ScalaToSnowTests
 
     /// <summary>
     /// Runs the "Scala->Snow" replacers, and the mapping rules given (exported as 102's LoadMappingsTask exports
-    /// them), over the source, with the symbols of a Scala source loaded; gives the converted tree.
+    /// them), over the source, with the symbols of a Scala source loaded, after checkResolver has looked at its
+    /// resolver; gives the converted tree.
     /// </summary>
-    private static Compound Convert(AstSource source, params IExtensibleAstDelegate[] rules)
+    private static Compound Convert(AstSource source, Action<ISclSymbolResolver> checkResolver, params IExtensibleAstDelegate[] rules)
     {
         var work = Directory.CreateTempSubdirectory("scalatosnow").FullName;
         var appFolder = Directory.CreateDirectory(Path.Combine(work, "app")).FullName;
         var baseDirectory = AppContext.GetData("APP_CONTEXT_BASE_DIRECTORY");
         try
         {
+            // As in SclSymbolTableTests: MEF reads a copy of the product's assemblies only.
             foreach (var dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
                          .Where(f => Path.GetFileName(f) is var n && (n.StartsWith("Snowflake.") || n.StartsWith("Zenletia.") || n.StartsWith("Miberia."))))
                 File.Copy(dll, Path.Combine(appFolder, Path.GetFileName(dll)));
@@ -119,6 +89,7 @@ public class ScalaToSnowTests
                 SclSymbolResolver = resolver, ConversionStatusData = new ConversionStatusData(), ItemInstance = builder,
                 NotebookCellLocationDecoration = builder.GetDecoration<(int, int, int, int)>(638580215149252970L),
             };
+            checkResolver?.Invoke(resolver);
             Assert.True(visitors.GetReplacer<PySclReplacerContext>("Scala->Snow", Traversal.PreOrder).Execute(builder, ctx, true));
             return builder.Root;
         }
