@@ -39,8 +39,8 @@ namespace Miberia.Pg.Sql.Ast
 		/// Basic operator precedence
 		protected override AnsiSql.AST.Precedence Precedence
 		{
-			// Shares the Namespace precedence level; changing it alters where parentheses are
-			// needed when the node is printed next to other operators.
+			// Shares the RelationalAndTypeTesting precedence level; changing it alters where
+			// parentheses are needed when the node is printed next to other operators.
 			get { return AnsiSql.AST.Precedence.RelationalAndTypeTesting; }
 		}
 

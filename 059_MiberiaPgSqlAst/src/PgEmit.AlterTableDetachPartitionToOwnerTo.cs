@@ -17,7 +17,7 @@ public partial class PgEmit : Emit
     {
         // The comments argument is attached to every keyword token this factory creates. A null
         // partition name or keyword becomes an empty option.
-        return this.CreateAlterTableDetachPartition(SqlEmit.Instance.Keyword(AnsiKeyword.Attach, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Partition, comments), Option.New(partitionName), Option.New(keyword));
+        return this.CreateAlterTableDetachPartition(SqlEmit.Instance.Keyword(AnsiKeyword.Detach, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Partition, comments), Option.New(partitionName), Option.New(keyword));
     }
 
     /// <summary>

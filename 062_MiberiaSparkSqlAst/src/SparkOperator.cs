@@ -101,11 +101,11 @@ namespace Miberia.Spark.Sql.Ast
 
         static OperatorExt()
         {
-            Values = new string[] {
-                "DIV" }
-            ;
-            // The table has to hold exactly 71 entries, one per Operator member, or type
-            // initialization throws.
+            // The enum is sparse (IS is 70), so each text is placed at its member's value.
+            Values = new string[71];
+            Values[(int)Operator.IS] = "IS";
+            // The table has to hold exactly 71 entries, one past the highest Operator value, or
+            // type initialization throws.
             if (Values.Length != 71)
                 throw new InvalidOperationException("Operator enumeration is out of sync.");
         }

@@ -21,8 +21,8 @@ namespace Miberia.Snow.HvToSnow
         /// </summary>
         protected override object[] GetSelectionKeys()
         {
-            // Every name listed here is rewritten the same way, by casting its single argument to
-            // DATE; a new key added here gets that cast too.
+            // Every name listed here is rewritten by casting its single argument: HOUR, MINUTE and
+            // SECOND to TIMESTAMP, every other name to DATE; a new key added here gets the DATE cast.
             return [
                 "DAY",
                 "DAYOFWEEK",
@@ -51,9 +51,10 @@ namespace Miberia.Snow.HvToSnow
             // Only the first argument is read, and the rebuilt list holds just the cast, so any
             // further arguments are dropped.
             SqlArgumentBase dateArg = node.GetArgumentAt(0);
-            // HOUR, MINUTE and SECOND are listed among the keys, so their argument is also cast to
-            // DATE.
-            SqlExplicitCast castArg = Sql.ExplicitCast(dateArg, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Date)));
+            // HOUR, MINUTE and SECOND read the time part, so their argument is cast to TIMESTAMP,
+            // which keeps it; a DATE cast would leave them always 0.
+            SqlTypeAlias castType = node.GetFunctionName().ToUpperInvariant() is "HOUR" or "MINUTE" or "SECOND" ? SqlTypeAlias.Timestamp : SqlTypeAlias.Date;
+            SqlExplicitCast castArg = Sql.ExplicitCast(dateArg, Sql.SimpleDataType(Sql.TypeAliasKeyword(castType)));
             SqlArgument[] args = [Sql.Argument(castArg)];
 
             // Passing null as the name keeps the original function name, such as DAYOFWEEK.

@@ -35,7 +35,7 @@ public enum Keyword
         Any = 15,
         Delimiter = 687,
         End = 187,
-        Fields = 738,
+        Fields = 702,
         Escape = 190,
         Encoding = 693,
         Group = 237,

@@ -18,7 +18,7 @@ namespace Miberia.Python.AST
         /// </summary>
         private const long uniqueKey = 636625024530619136L;
 
-        internal PySource(in AstSourceMetadata md, Compound program) : base(in md) {}
+        internal PySource(in AstSourceMetadata md, Compound program) : base(in md) { Root = program; }
 
         internal PySource(PySourceInstance builder) : base(builder) { }
 

@@ -186,6 +186,10 @@ internal static class DrNativeQueryLowering
                 return InsensitiveContainsPredicate(insensitiveContains, Dim(insensitiveContains.Dimension));
             case DrRegexFilter regex:
                 return RegexPredicate(regex, Dim(regex.Dimension));
+            case DrGreaterThanFilter greaterThan:
+                return Sql.Gt(Dim(greaterThan.Aggregation), greaterThan.Value);
+            case DrLessThanFilter lessThan:
+                return Sql.Lt(Dim(lessThan.Aggregation), lessThan.Value);
             default:
                 // Filters without a native lowering are treated as always true.
                 return Sql.Eql(Sql.LiteralExpr("1"), Sql.LiteralExpr("1"));

@@ -11,11 +11,17 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         private static readonly string[] Values;
         static OperatorExt()
         {
-            Values = new string[] {
-                "DIV",
-            };
+            // The kinds start at 76, so each text is placed at its member's value.
+            Values = new string[82];
+            Values[(int)Operator.DOUBLEEQUAL] = "==";
+            Values[(int)Operator.IS] = "IS";
+            Values[(int)Operator.PERC] = "%";
+            Values[(int)Operator.RLIKE] = "RLIKE";
+            Values[(int)Operator.TRIPLEEQUAL] = "===";
+            Values[(int)Operator.IntegerDivision] = "DIV";
 
-            // The length must equal the Operator member count, or type initialization throws.
+            // The length must be one past the highest Operator value (LAST), or type initialization
+            // throws.
             if (Values.Length != 82)
                 throw new InvalidOperationException("Operator enumeration is out of sync.");
         }

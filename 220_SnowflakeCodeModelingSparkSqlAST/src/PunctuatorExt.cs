@@ -19,13 +19,11 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         #region Initialization
         static PunctuatorExt()
         {
-            // ToText and GetText index this array by the enum's integer value, so entries must
-            // follow the declaration order of Punctuator.
-            Values = new string[]
-			{
-				"{{"		// BraceLeft
-				, "}}"		// BraceRight
-			};
+            // ToText and GetText index this array by the enum's integer value; the kinds start at
+            // 27, so each text is placed at its member's value.
+            Values = new string[29];
+            Values[(int)Punctuator.DoubleLBraces] = "{{";
+            Values[(int)Punctuator.DoubleRBraces] = "}}";
             // This runs at type initialization, so a count mismatch makes every use of this class
             // fail.
             if (Values.Length != 29)

@@ -10,7 +10,7 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 namespace EtlEngine.Tests;
 
 /// <summary>
-/// Power BI (`scai code convert -p`, 209) and Seldavex (`--seldavexRepointing`, 093 through 120's RepointingTask) repointing
+/// Power BI (`scai code convert -p`, 209), SSIS (`-p` with a connection mappings file, 067) and Seldavex (`--seldavexRepointing`, 093 through 120's RepointingTask) repointing
 /// through controller, engine process and TaskManager, on a SQL Server project.
 /// </summary>
 public sealed class RepointingTests : IDisposable
@@ -19,7 +19,7 @@ public sealed class RepointingTests : IDisposable
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 
-    private async Task<string> ConvertAsync(string option, string folder)
+    private async Task<string> ConvertAsync(string option, string folder, string? connectionMappings = null)
     {
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
         var output = Path.Combine(root, "out");
@@ -27,8 +27,9 @@ public sealed class RepointingTests : IDisposable
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
-        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
-            new Dictionary<string, string> { ["SourceLanguage"] = "SqlServer", [option] = folder }));
+        var parameters = new Dictionary<string, string> { ["SourceLanguage"] = "SqlServer", [option] = folder };
+        if (connectionMappings != null) parameters["ConnectionMappingsFilePath"] = connectionMappings;
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, parameters));
         Assert.True(result.Ok, result.Error?.Message);
         return output;
     }
@@ -68,5 +69,47 @@ public sealed class RepointingTests : IDisposable
         Assert.Contains("<connection class='snowflake' dbname='' server=''", workbook);
         Assert.Contains("name='snowflake.0abc'", workbook);
         Assert.Contains(">SELECT CAST(id AS NUMBER(38, 4)) AS m FROM dbo.customers</relation>", workbook);
+    }
+
+    private static string SsisPackage(string name, string salesId, string extraConnection = "") => $$"""
+        <?xml version="1.0"?>
+        <DTS:Executable xmlns:DTS="www.microsoft.com/SqlServer/Dts" DTS:refId="Package" DTS:CreationName="Microsoft.Package" DTS:DTSID="{{{name}}-0}" DTS:ExecutableType="Microsoft.Package" DTS:ObjectName="{{name}}">
+          <DTS:ConnectionManagers>
+            <DTS:ConnectionManager DTS:refId="Package.ConnectionManagers[Sales]" DTS:CreationName="OLEDB" DTS:DTSID="{{salesId}}" DTS:ObjectName="Sales">
+              <DTS:ObjectData><DTS:ConnectionManager DTS:ConnectionString="Data Source=srv;Initial Catalog=sales;Provider=SQLNCLI11.1;" /></DTS:ObjectData>
+            </DTS:ConnectionManager>{{extraConnection}}
+          </DTS:ConnectionManagers>
+          <DTS:Executables>
+            <DTS:Executable DTS:refId="Package\Copy" DTS:CreationName="Microsoft.Pipeline" DTS:DTSID="{{{name}}-1}" DTS:ExecutableType="Microsoft.Pipeline" DTS:ObjectName="Copy">
+              <DTS:ObjectData><pipeline version="1"><components>
+                <component refId="Package\Copy\Source" componentClassID="Microsoft.OLEDBSource" name="Source">
+                  <properties><property dataType="System.String" name="SqlCommand">SELECT id FROM dbo.customers</property></properties>
+                  <connections><connection refId="Package\Copy\Source.Connections[OleDbConnection]" connectionManagerID="Package.ConnectionManagers[Sales]" connectionManagerRefId="Package.ConnectionManagers[Sales]" name="OleDbConnection" /></connections>
+                </component>
+              </components></pipeline></DTS:ObjectData>
+            </DTS:Executable>
+          </DTS:Executables>
+        </DTS:Executable>
+        """;
+
+    [Fact]
+    public async Task SsisPackagesSharingAConnectionName_EachSourceFollowsItsOwnPackagesConnection()
+    {
+        // Both packages name their connection Sales (the same refId); only A's is mapped, and B is a target
+        // through its mapped Other connection. A's source is repointed to ODBC, B's stays OLE DB.
+        var ssis = Directory.CreateDirectory(Path.Combine(root, "ssis")).FullName;
+        File.WriteAllText(Path.Combine(ssis, "A.dtsx"), SsisPackage("A", "{AAAAAAAA-0000-0000-0000-000000000001}"));
+        File.WriteAllText(Path.Combine(ssis, "B.dtsx"), SsisPackage("B", "{BBBBBBBB-0000-0000-0000-000000000001}", """
+            <DTS:ConnectionManager DTS:refId="Package.ConnectionManagers[Other]" DTS:CreationName="OLEDB" DTS:DTSID="{CCCCCCCC-0000-0000-0000-000000000001}" DTS:ObjectName="Other">
+              <DTS:ObjectData><DTS:ConnectionManager DTS:ConnectionString="Data Source=srv;Initial Catalog=other;Provider=SQLNCLI11.1;" /></DTS:ObjectData>
+            </DTS:ConnectionManager>
+            """));
+        var mappings = Path.Combine(root, "mappings.csv");
+        File.WriteAllLines(mappings, ["{AAAAAAAA-0000-0000-0000-000000000001},acct,usr,db,sch,wh,role",
+            "{CCCCCCCC-0000-0000-0000-000000000001},acct,usr,db,sch,wh,role"]);
+        var output = await ConvertAsync("InputRepointing", ssis, mappings);
+        string Package(string file) => File.ReadAllText(Directory.GetFiles(output, file, SearchOption.AllDirectories).Single());
+        Assert.Contains("componentClassID=\"Microsoft.SSISODBCSrc\"", Package("A.dtsx"));
+        Assert.Contains("componentClassID=\"Microsoft.OLEDBSource\"", Package("B.dtsx"));
     }
 }

@@ -50,4 +50,12 @@ public class GPParserTests
         var printed = Print(statement);
         Assert.Equal(Squash(sql), Squash(printed));
     }
+
+    [Fact]
+    public void GPFormatFillEmitsFieldsNotList()
+    {
+        var fill = GPEmit.Instance.FormatFill();
+
+        Assert.Equal("FILLMISSINGFIELDS", Squash(Print(fill)));
+    }
 }

@@ -62,4 +62,31 @@ public class SparkSqlTests
         Assert.Contains("the WHERE could not be parsed", error.Text);
         Assert.True(Assert.Single(select.Descendants().OfType<SqlWhereClause>()).IsError);
     }
+
+    [Fact]
+    public void IsExpressionBuiltByTheEmitterPrintsItsOperator()
+    {
+        var parser = NewParser();
+        var select = Assert.IsType<SqlSelect>(ParseStatement(parser, "SELECT a FROM t WHERE a = b"));
+        Assert.Empty(parser.Errors);
+        var names = Assert.Single(select.Descendants().OfType<SqlWhereClause>()).Descendants().OfType<SqlSingleNameExpr>().ToList();
+
+        // The operator node takes its text from the Spark operator table (OperatorExt).
+        var isExpr = SparkEmit.Instance.BinaryExpr(names[0], Miberia.Spark.Sql.Ast.BinaryOperator.Is, names[1]);
+
+        Assert.Equal("a IS b", Print(isExpr).Trim());
+    }
+
+    [Fact]
+    public void QueryParameterBuiltByTheEmitterPrintsItsBraces()
+    {
+        var parser = NewParser();
+        var select = Assert.IsType<SqlSelect>(ParseStatement(parser, "SELECT 'x'"));
+        Assert.Empty(parser.Errors);
+
+        // The braces take their text from the Spark punctuator table (PunctuatorExt).
+        var parameter = SparkEmit.Instance.QueryParameter(Assert.Single(select.Descendants().OfType<SqlLiteral>()));
+
+        Assert.Equal("{{'x'}}", Squash(Print(parameter)));
+    }
 }

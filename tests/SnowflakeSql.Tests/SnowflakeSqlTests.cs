@@ -232,4 +232,16 @@ public class SnowflakeSqlTests
             CultureInfo.CurrentCulture = culture;
         }
     }
+
+    [Fact]
+    public void MaskingPolicyBodyBuiltByTheEmitterPrintsItsArrow()
+    {
+        var source = Load("CREATE MASKING POLICY p AS (val STRING) RETURNS STRING -> val;");
+        Assert.Empty(source.Errors);
+        var parsed = Assert.Single(source.Root.Descendants().OfType<SfMaskingPolicyBody>());
+
+        var built = SfEmit.Instance.MaskingPolicyBody(parsed.ArgTypeToMask, parsed.ExprOnArgName, parsed.NameDataType);
+
+        Assert.Equal("(valSTRING)RETURNSSTRING->val", Squash(Print(built)));
+    }
 }

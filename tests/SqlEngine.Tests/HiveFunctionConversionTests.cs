@@ -42,4 +42,12 @@ public sealed class HiveFunctionConversionTests : IDisposable
         Assert.Contains("TO_VARCHAR(CURRENT_TIMESTAMP(), 'YYYY-MM-DD HH24:MI TZH:TZM')",
             await ConvertAsync("SELECT DATE_FORMAT(CURRENT_TIMESTAMP(), 'yyyy-MM-dd HH:mm XXX') AS d;\n"));
     }
+
+    [Fact]
+    public async Task Hour_OfATimestampColumn_CastsToTimestampKeepingTheTime()
+    {
+        // HOUR reads the time part, so its argument is cast to TIMESTAMP (064 HvDayFunctionsReplacer cast it to DATE,
+        // which drops the time, so the hour was always 0).
+        Assert.Contains("SELECT HOUR(ts :: TIMESTAMP) FROM t;", await ConvertAsync("SELECT HOUR(ts) FROM t;\n"));
+    }
 }

@@ -395,7 +395,7 @@ public class ConnectionRepointer
 
             // Falls back to the raw refId when the mapper knows no GUID, so mappings keyed by that
             // text can still match.
-            return ssisConnectionIdMapper.GetGuidFromRefId(refIdPart) ?? refIdPart;
+            return ssisConnectionIdMapper.GetGuidFromRefId(component.Document, refIdPart) ?? refIdPart;
         }
 
         return string.Empty;

@@ -12,10 +12,10 @@ namespace Miberia.Snow.SSISInventory.ConnectionRepointing;
 public class SSISConnectionIdMapper
 {
 	/// <summary>
-	/// One map across all packages: a refId seen again in a later package overwrites the earlier
-	/// GUID.
+	/// Keyed by package document and refId, so the same refId in two packages keeps each package's
+	/// own GUID.
 	/// </summary>
-	private readonly Dictionary<string, string> refIdToGuidMap = [];
+	private readonly Dictionary<(XDocument?, string), string> refIdToGuidMap = [];
 	/// <summary>
 	/// Connection managers and their DTSID/refId attributes are matched only in this namespace;
 	/// unprefixed attributes are not found.
@@ -46,15 +46,16 @@ public class SSISConnectionIdMapper
 					continue;
 				
 				// Store the mapping from refId to GUID
-				refIdToGuidMap[refId] = guid;
+				refIdToGuidMap[(package.Document, refId)] = guid;
 			}
 		}
 	}
 
 	/// <summary>
-	/// Gets the GUID for a given refId
+	/// Gets the GUID for a given refId within the given package document
 	/// </summary>
+	/// <param name="document">The package document the refId is used in</param>
 	/// <param name="refId">The refId to look up</param>
 	/// <returns>The corresponding GUID or the refId itself if not found</returns>
-	public string GetGuidFromRefId(string refId) => refIdToGuidMap.GetValueOrDefault(refId, refId);
+	public string GetGuidFromRefId(XDocument? document, string refId) => refIdToGuidMap.GetValueOrDefault((document, refId), refId);
 }

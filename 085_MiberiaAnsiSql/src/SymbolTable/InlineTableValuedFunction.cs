@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
@@ -140,15 +141,18 @@ public class InlineTableValuedFunction : SignatureSymbol, IInlineTableValuedFunc
             node.ObjectName = ctx.Read<string>();
             node.SchemaName = ctx.Read<string>();
             node.DatabaseName = ctx.Read<string>();
+            node.ParametersNameList = ctx.ReadCollection(
+                n => new List<string>(),
+                (i, list, ctx2) => list.Add(ctx2.Reader.ReadString()))?.ToImmutableList();
         }
 
         protected override void SerializeScope(InlineTableValuedFunction node, SerializerContext ctx)
         {
-            // Parameter names are not written, so a deserialized function has no parameter list.
             ctx.Write<ISymbolKey>(node.Key);
             ctx.Write<string>(node.ObjectName);
             ctx.Write<string>(node.SchemaName);
             ctx.Write<string>(node.DatabaseName);
+            ctx.Write(node.ParametersNameList, (item, ctx2) => ctx2.Writer.Write(item));
         }
     }
 }

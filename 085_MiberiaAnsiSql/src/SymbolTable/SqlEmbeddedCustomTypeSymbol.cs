@@ -30,22 +30,20 @@ namespace Miberia.AnsiSql.SymbolTable
 
         public ISqlSymbolType Kind { get; set; }
 
-        public bool IsBuiltInElement { get; }
+        public bool IsBuiltInElement { get; private set; }
 
         public SqlType Value { get; set; }
 
         public ISymbolKey Key { get; set; }
 
-        /// <summary>
-        /// IsBuiltInElement has no setter, so clones and deserialized objects always report false.
-        /// </summary>
         protected override Scope CreateClone()
         {
             return new SqlEmbeddedCustomTypeSymbol
             {
                 Value = Value,
                 Kind = Kind,
-                Key = Key
+                Key = Key,
+                IsBuiltInElement = IsBuiltInElement
             };
         }
 
@@ -67,6 +65,7 @@ namespace Miberia.AnsiSql.SymbolTable
                 // ISqlSymbolType implementation cannot be loaded.
                 node.Kind = (SqlSymbolType)ctx.Read();
                 node.Key = (ISymbolKey)ctx.Read();
+                node.IsBuiltInElement = (bool)ctx.Read();
             }
 
             protected override void SerializeScope(SqlEmbeddedCustomTypeSymbol node, SerializerContext ctx)
@@ -74,6 +73,7 @@ namespace Miberia.AnsiSql.SymbolTable
                 ctx.WritePacked((uint)node.Value);
                 ctx.Write(node.Kind);
                 ctx.Write(node.Key);
+                ctx.Write(node.IsBuiltInElement);
             }
         }
     }

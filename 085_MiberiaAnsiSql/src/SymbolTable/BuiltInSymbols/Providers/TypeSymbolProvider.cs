@@ -57,12 +57,13 @@ namespace Miberia.AnsiSql.SymbolTable.BuiltInSymbols.Providers
     }
 
     /// <summary>
-    /// Built-in entries read their type from NAME; other loaders make a Custom type named after the
-    /// symbol. The database argument is always an empty string.
+    /// Built-in entries read their type from NAME; a NAME that is not a type name, and entries of
+    /// other loaders, make a Custom type named after the symbol. The database argument is always an
+    /// empty string.
     /// </summary>
     protected override IScopeSymbol CreateSymbol(IData data, ISymbolKey key, SymbolLoader factory)
     {
-      var sqlType = factory.IsBuiltIn ? factory.CreateSqlSymbolType(TypeNameField, data) : new SqlSymbolType(Miberia.AnsiSql.AST.SqlType.UserDefined, data.GetSymbolName(), null);
+      var sqlType = (factory.IsBuiltIn ? factory.CreateSqlSymbolType(TypeNameField, data) : null) ?? new SqlSymbolType(Miberia.AnsiSql.AST.SqlType.UserDefined, data.GetSymbolName(), null);
       return new SqlTopLevelCustomTypeSymbol(key, data.GetSymbolName(), data.GetSymbolSchema(), sqlType, factory.IsBuiltIn, "");
     }
   }
